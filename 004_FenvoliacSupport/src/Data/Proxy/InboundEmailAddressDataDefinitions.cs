@@ -1,0 +1,20 @@
+using Fenvolia.cSupport.Security;
+using Fenvolia.cSupport.Logic;
+using Fenvolia.cSupport.Exceptions;
+using FENVOLIAData;
+using FENVOLIACommon;
+
+namespace Fenvolia.cSupport.Data.Proxy
+{
+	public struct InboundEmailAddressDataDefinitions
+	{
+		/// <summary>
+		/// Column names of INBOUND_EMAIL_ADDRESS_DEFINITIONS. Each address row carries an
+		/// ID_TEMPLATE.
+		/// </summary>
+		public const string TABLE = "INBOUND_EMAIL_ADDRESS_DEFINITIONS";
+		public const string FIELD_ID = "ID";
+		public const string FIELD_EMAIL_ADDRESS = "EMAIL_ADDRESS";
+		public const string FIELD_ID_TEMPLATE = "ID_TEMPLATE";
+	}
+}

@@ -1,0 +1,17 @@
+namespace Fenvolia.cSupport.Entities
+{
+	using System;
+
+	[Serializable]
+	public class BooleanQueryFilter : QueryFilter
+	{
+		public BooleanQueryFilter()
+        {
+        }
+
+		public BooleanQueryFilter(FilterConditions condition, FilterCombinationTypes combination)
+			: base(condition, combination)
+		{
+		}
+	}
+}

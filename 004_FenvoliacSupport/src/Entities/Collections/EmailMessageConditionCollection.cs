@@ -1,0 +1,14 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of EmailMessageCondition items that adds nothing to EntityList.
+    /// </summary>
+    public class EmailMessageConditionCollection : EntityList<EmailMessageCondition, EmailMessageConditionLoadSpan>
+    {
+        public EmailMessageConditionCollection() : base() { }
+    }
+}

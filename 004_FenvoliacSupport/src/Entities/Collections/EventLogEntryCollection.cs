@@ -1,0 +1,14 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of EventLogEntry items that adds nothing to EntityList.
+    /// </summary>
+    public class EventLogEntryCollection : EntityList<EventLogEntry, EventLogEntryLoadSpan>
+    {
+        public EventLogEntryCollection() : base() { }
+    }
+}

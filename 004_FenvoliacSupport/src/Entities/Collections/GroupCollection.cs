@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    public class GroupCollection : EntityList<Group, GroupLoadSpan>
+    {
+        public GroupCollection() : base() { }
+
+        /// <summary>
+        /// Builds a new collection in input order. An empty list gives an empty collection, and a
+        /// null list throws.
+        /// </summary>
+        public static GroupCollection ConvertFromApiList(List<Api.Entities.Group> apiGroupList)
+        {
+            GroupCollection groupCollection = new GroupCollection();
+
+            foreach (Api.Entities.Group apiGroup in apiGroupList)
+            {
+                groupCollection.Add(apiGroup);
+            }
+
+            return groupCollection;
+        }
+
+        public static List<Api.Entities.Group> ConvertToApiList(GroupCollection GroupCollection)
+        {
+            List<Api.Entities.Group> apiGroupList = new List<Api.Entities.Group>();
+
+            foreach (Group group in GroupCollection)
+            {
+                // Group must convert implicitly to Api.Entities.Group for this Add to compile.
+                apiGroupList.Add(group);
+            }
+
+            return apiGroupList;
+        }
+
+    }
+}

@@ -1,0 +1,14 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of IncidentSLAHistory items that adds nothing to EntityList.
+    /// </summary>
+    public class IncidentSLAHistoryCollection : EntityList<IncidentSLAHistory, IncidentSLAHistoryLoadSpan>
+    {
+        public IncidentSLAHistoryCollection() : base() { }
+    }
+}

@@ -1,0 +1,14 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of KnowledgeEntryAuditHistory items that adds nothing to EntityList.
+    /// </summary>
+    public class KnowledgeEntryAuditHistoryCollection : EntityList<KnowledgeEntryAuditHistory, KnowledgeEntryAuditHistoryLoadSpan>
+    {
+        public KnowledgeEntryAuditHistoryCollection() : base() { }
+    }
+}

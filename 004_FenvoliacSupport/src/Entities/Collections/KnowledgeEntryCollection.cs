@@ -1,0 +1,14 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of KnowledgeEntry items that adds nothing to EntityList.
+    /// </summary>
+    public class KnowledgeEntryCollection : EntityList<KnowledgeEntry, KnowledgeEntryLoadSpan>
+    {
+        public KnowledgeEntryCollection() : base() { }
+    }
+}

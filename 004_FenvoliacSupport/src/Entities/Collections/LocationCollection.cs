@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    public class LocationCollection : EntityList<Location, LocationLoadSpan>
+    {
+        public LocationCollection() : base() { }
+
+        /// <summary>
+        /// Items keep the input order. A null list throws once the foreach starts.
+        /// </summary>
+        public static LocationCollection ConvertFromApiList(List<Api.Entities.Location> apiLocationList)
+        {
+            LocationCollection LocationCollection = new LocationCollection();
+
+            foreach (Api.Entities.Location apiLocation in apiLocationList)
+            {
+                LocationCollection.Add(apiLocation);
+            }
+
+            return LocationCollection;
+        }
+
+        public static List<Api.Entities.Location> ConvertToApiList(LocationCollection LocationCollection)
+        {
+            List<Api.Entities.Location> apiLocationList = new List<Api.Entities.Location>();
+
+            foreach (Location location in LocationCollection)
+            {
+                // Location must convert implicitly to Api.Entities.Location for this Add to
+                // compile.
+                apiLocationList.Add(location);
+            }
+
+            return apiLocationList;
+        }
+
+    }
+}

@@ -1,0 +1,15 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of ServiceLevelAgreementMatrixEmergencyEntry items that adds nothing beyond
+    /// EntityList.
+    /// </summary>
+    public class ServiceLevelAgreementMatrixEmergencyEntryCollection : EntityList<ServiceLevelAgreementMatrixEmergencyEntry, ServiceLevelAgreementMatrixEmergencyEntryLoadSpan>
+    {
+        public ServiceLevelAgreementMatrixEmergencyEntryCollection() : base() { }
+    }
+}

@@ -1,0 +1,14 @@
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.DAL;
+using Fenvolia.cSupport.Utility;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    /// <summary>
+    /// Entity list of Skill items that adds nothing to EntityList.
+    /// </summary>
+    public class SkillCollection : EntityList<Skill, SkillLoadSpan>
+    {
+        public SkillCollection() : base() { }
+    }
+}

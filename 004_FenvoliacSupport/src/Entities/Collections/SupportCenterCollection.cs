@@ -1,0 +1,8 @@
+using Fenvolia.cSupport.DomainObjects;
+
+namespace Fenvolia.cSupport.Entities.Collections
+{
+    public partial class SupportCenterCollection : Fenvolia.Collections.CollectionWithEvents
+    {
+    }
+}

@@ -1,0 +1,77 @@
+namespace Fenvolia.cSupport.Entities
+{
+	using System;
+	using System.Xml.Serialization;
+
+	[Serializable]
+	public class ElapsedDaysQueryFilter : DateQueryFilter
+	{
+		public ElapsedDaysQueryFilter()
+        {
+        }
+
+		public ElapsedDaysQueryFilter(FilterConditions condition, FilterCombinationTypes combination)
+			: base(condition, combination)
+		{
+			Value1 = NumericEmptyValue;
+			Value2 = NumericEmptyValue;
+		}
+
+		#region Methods
+		[XmlIgnore]
+		public int Value1ToInteger
+		{
+			get {
+				if (Value1 == null)
+				{
+					Value1 = NumericEmptyValue;
+				}
+				return (int)Value1; }
+			set { Value1 = value; }
+		}
+
+		[XmlIgnore]
+		public int Value2ToInteger
+		{
+			get {
+				if (Value2 == null)
+				{
+					Value2 = NumericEmptyValue;
+				}
+				return (int)Value2; }
+			set { Value2 = value; }
+		}
+
+		public override bool IsValid()
+		{
+			return (base.IsValid() && AreValuesValid());
+		}
+
+		private bool AreValuesValid()
+		{
+			bool value1Valid = ( Value1ToInteger != NumericEmptyValue && Value1ToInteger != 0);
+			bool value2Valid = ( Value2ToInteger != NumericEmptyValue && Value2ToInteger != 0);
+
+			if (FilterCondition == FilterConditions.Between)
+			{
+				//if "Between" we need both values to be valid, otherwise just the first value has to be valid
+				return (value1Valid && value2Valid);
+			}
+			else
+			{
+				return value1Valid;
+			}
+		}
+
+		public override string ToSql(QueryColumn column)
+		{
+			return ConstructFilterSQL(ToElapsedDaysSQL(column.GetSQLForWhereClause()), Value1ToInteger.ToString(), Value2ToInteger.ToString());
+		}
+
+		public override string FilterToString(bool includeCombination, QueryColumn column)
+		{
+			return ConstructFilterString(Value1ToInteger.ToString(), Value2ToInteger.ToString(), includeCombination);
+		}
+		#endregion
+	}
+}

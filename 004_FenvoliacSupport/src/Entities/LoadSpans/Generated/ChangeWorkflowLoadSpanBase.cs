@@ -1,0 +1,82 @@
+using System;
+using Fenvolia;
+using Fenvolia.Data;
+using Fenvolia.cSupport.Business;
+using Fenvolia.cSupport.BusinessInterfaces;
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Data.Interfaces;
+
+namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
+{
+	/// <summary>
+	/// Load span for a change workflow, with a single Workflow flag.
+	/// </summary>
+	public abstract class ChangeWorkflowLoadSpanBase : LoadSpanBase
+	{
+		private LoadSpanProperty workflow;
+
+		/// <summary>
+		/// Copy constructor. It copies the span's own Load flag and the Workflow flag. The copy has
+		/// no instantiating span.
+		/// </summary>
+		protected ChangeWorkflowLoadSpanBase(ChangeWorkflowLoadSpanBase loadSpan)
+			: this(false, null)
+		{
+			Load = loadSpan.Load;
+			Workflow.Load = loadSpan.Workflow.Load;
+		}
+
+		protected ChangeWorkflowLoadSpanBase(
+			bool loadAllProperties,
+			LoadSpanBase instantiatingLoadSpan
+			)
+			:
+			base(loadAllProperties, instantiatingLoadSpan)
+		{
+		}
+
+		public LoadSpanProperty Workflow
+		{
+			get
+			{
+				if (workflow == null)
+				{
+					workflow = new LoadSpanProperty(this);
+				}
+				return workflow;
+			}
+		}
+
+		internal virtual bool LoadProperties
+		{
+			get
+			{
+				return Workflow.Load;
+			}
+		}
+
+		internal bool IsBaseDirty
+		{
+			get
+			{
+				return Workflow.State.Equals(LoadSpanState.Dirty);
+			}
+		}
+
+		/// <summary>
+		/// Workflow stays requested if either side requests it. Its state is then replaced by the
+		/// state in loadSpan.
+		/// </summary>
+		internal virtual void Merge(
+			ChangeWorkflowLoadSpan loadSpan)
+		{
+			Workflow.Load = Workflow.Load || loadSpan.Workflow.Load;
+			Workflow.SetState(loadSpan.Workflow.State);
+		}
+
+		public override void LoadAllProperties()
+		{
+			Workflow.Load = true;
+		}
+	}
+}

@@ -1,0 +1,114 @@
+using GizmoxWebServer;
+using Fenvolia;
+using Fenvolia.cSupport;
+using Fenvolia.Workflow;
+using Fenvolia.Data;
+using Fenvolia.Security;
+using Gizmox.WebGUI.Common;
+using System.Workflow.Activities ;
+using Fenvolia.EventArguments;
+using Fenvolia.Workflow.WebActivation;
+using System.Resources;
+using Fenvolia.Design;
+using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+
+namespace Fenvolia.cSupport.Entities.LoadSpans
+{
+	/// <summary>
+	/// Keeps track of which business object properties need to be included in a read operation as well as child relationships.
+	/// </summary>
+	public class KnowledgeEntryLoadSpan : KnowledgeEntryLoadSpanBase
+	{
+		private KnowledgeEntryFeedbackLoadSpan feedback;
+		private KnowledgeEntryUsefulnessLoadSpan usefulness;
+
+		public KnowledgeEntryLoadSpan() : this(false, null)
+		{
+		}
+
+		public KnowledgeEntryLoadSpan(bool loadAllProperties) : this(loadAllProperties, null)
+		{
+		}
+
+		internal KnowledgeEntryLoadSpan(bool loadAllProperties, LoadSpanBase instantiatingLoadSpan) : base(loadAllProperties, instantiatingLoadSpan)
+		{
+		}
+
+		/// <summary>
+		/// Feedback is copied only when the source selects it. Otherwise the field stays null until
+		/// the getter creates an empty one.
+		/// </summary>
+		internal KnowledgeEntryLoadSpan(KnowledgeEntryLoadSpan loadSpan) : base(loadSpan)
+		{
+			if (loadSpan.Feedback.Load)
+			{
+				feedback = new KnowledgeEntryFeedbackLoadSpan(loadSpan.Feedback);
+			}
+		}
+
+		internal override bool LoadProperties
+		{
+			get
+			{
+				// A selected Feedback child is enough for this span to report properties to load,
+				// even when no base property is chosen.
+				return base.LoadProperties || Feedback.Load;
+			}
+		}
+
+		public bool IsDirty
+		{
+			get
+			{
+				return base.IsBaseDirty || Feedback.State == LoadSpanState.Dirty;
+			}
+		}
+
+		internal override void Merge(KnowledgeEntryLoadSpan loadSpan)
+		{
+			base.Merge(loadSpan);
+			// Feedback is merged only when the other span selects it, but its state is always
+			// taken from loadSpan afterwards.
+			if (loadSpan.Feedback.Load)
+			{
+				Feedback.Merge(loadSpan.Feedback);
+			}
+			Feedback.SetState(loadSpan.Feedback.State);
+		}
+
+		public override void LoadAllProperties()
+		{
+			base.LoadAllProperties();
+			Feedback.Load = true;
+		}
+
+		/// <summary>
+		/// A collection of properties that tells the reader of the given entity which properties of that entity to load.
+		/// </summary>
+		public new KnowledgeEntryFeedbackLoadSpan Feedback
+		{
+			// Created on first read with this span as its instantiating span, so Feedback and
+			// Usefulness never return null.
+			get
+			{
+				if (feedback == null)
+				{
+					feedback = new KnowledgeEntryFeedbackLoadSpan(false, this);
+				}
+				return feedback;
+			}
+		}
+
+		public new KnowledgeEntryUsefulnessLoadSpan Usefulness
+		{
+			get
+			{
+				if (usefulness == null)
+				{
+					usefulness = new KnowledgeEntryUsefulnessLoadSpan(false, this);
+				}
+				return usefulness;
+			}
+		}
+	}
+}

@@ -1,0 +1,78 @@
+#region usings
+
+using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+
+#endregion
+
+namespace Fenvolia.cSupport.Entities.LoadSpans
+{
+	/// <summary>
+	/// Load span for vendor products. It adds nothing to the generated base, so every override
+	/// delegates straight to it.
+	/// </summary>
+	public class VendorProductLoadSpan : VendorProductLoadSpanBase 
+	{
+		#region Constructors / Deconstructor
+		
+		public VendorProductLoadSpan() : this(false, null)
+		{
+		}
+
+		public VendorProductLoadSpan(bool loadAllProperties) : this(loadAllProperties, null)
+		{
+		}
+
+		internal VendorProductLoadSpan(bool loadAllProperties, LoadSpanBase instantiatingLoadSpan) : base(loadAllProperties, instantiatingLoadSpan)
+		{
+		}
+
+		internal VendorProductLoadSpan(VendorProductLoadSpan loadSpan) : base(loadSpan)
+		{
+		}
+
+		#endregion
+
+
+		internal override bool LoadProperties
+		{			
+			get 
+			{ 
+				return base.LoadProperties; 
+			}
+		}
+		
+		/// <summary>
+		/// Reflects the base dirty check only.
+		/// </summary>
+		public bool IsDirty
+		{
+			get
+			{
+				return 
+					base.IsBaseDirty;
+			}
+		}
+		
+		private bool IsBaseDirty
+		{
+			get
+			{
+				return 
+					true;
+			}
+		}
+
+		internal override void Merge(VendorProductLoadSpan loadSpan)
+		{
+			base.Merge(loadSpan);
+
+		}
+		
+		public override void LoadAllProperties()
+		{
+			base.LoadAllProperties();
+			
+		}
+	}
+}

@@ -1,0 +1,810 @@
+#region Using Directives
+
+using System;
+using System.Data;
+using System.Text;
+using System.Data.SqlClient;
+
+using Fenvolia.Data.Access;
+using Fenvolia.Exceptions;
+using Fenvolia.LoggingManagement;
+
+using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Entities.Collections;
+using Fenvolia.cSupport.Entities.Generated;
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+
+#endregion
+namespace Fenvolia.cSupport.Providers.Generated
+{	
+	/// <summary>
+	/// Provides the ability to perform type safe searches against EmailMessageRule.
+	/// </summary>
+	internal abstract partial class EmailMessageRuleProviderBase : ProviderBase {
+		#region Internals
+		
+		/// <summary>
+		/// Loads one rule by identifier. When no row matches, Load throws EntryNotFoundException
+		/// rather than returning null.
+		/// </summary>
+		internal virtual EmailMessageRule Get(Int32 identifier, EmailMessageRuleLoadSpan loadSpan)
+		{	
+			this.ValidateIdentifier(identifier);
+			
+			this.ValidateLoadSpan(loadSpan, "loadSpan");
+			
+			EmailMessageRule emailMessageRule = new EmailMessageRule(identifier, loadSpan);
+			return this.Load(emailMessageRule);
+		}
+		
+		/// <summary>
+		/// Fills the supplied instance in place. Load casts it to EmailMessageRule, so any other
+		/// EmailMessageRuleBase subtype fails with InvalidCastException.
+		/// </summary>
+		internal virtual void Fill(EmailMessageRuleBase emailMessageRule)
+		{
+			this.Load(emailMessageRule);
+		}
+		
+		internal virtual void Insert(EmailMessageRule emailMessageRule)
+		{
+			this.Insert(emailMessageRule, true);
+		}
+
+		/// <summary>
+		/// The public overload passes true and the retry passes false, so a second deadlock in a
+		/// row is rethrown to the caller.
+		/// </summary>
+		private void Insert(EmailMessageRule emailMessageRule, bool reTryOnSqlException)
+		{
+			this.ValidateEntity(emailMessageRule, "emailMessageRule", false);
+			this.ValidateLoadSpan(emailMessageRule.LoadSpan, "emailMessageRule.LoadSpan");
+
+			int identifier = 0;
+
+			try
+			{
+				StringBuilder insertStatement = new StringBuilder("INSERT INTO RULES");
+
+				// Only fields marked Dirty are named in the column list; a rule with nothing dirty
+				// takes the DEFAULT VALUES branch.
+				if (emailMessageRule.LoadSpan.IsDirty)
+				{
+					insertStatement.Append(" (");
+
+					StringBuilder valuesStatement = new StringBuilder(" VALUES (");
+
+					if (emailMessageRule.LoadSpan.Name.State == LoadSpanState.Dirty)
+					{
+						// A null Name is sent as DBNull so the column is stored as SQL NULL.
+						if (emailMessageRule.Name == null)
+							this.DataAccessService.AddParameter("@Name",
+								DataDefinitionsBase.NameColumn, DBNull.Value);
+						else
+							this.DataAccessService.AddParameter(
+								"@Name", DataDefinitionsBase.NameColumn, emailMessageRule.Name);
+
+						insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.Name);
+						valuesStatement.Append("@Name,");
+					}
+
+					if (emailMessageRule.LoadSpan.Description.State == LoadSpanState.Dirty)
+					{
+						if (emailMessageRule.Description == null)
+							this.DataAccessService.AddParameter("@Description",
+								DataDefinitionsBase.DescriptionColumn, DBNull.Value);
+						else
+							this.DataAccessService.AddParameter(
+								"@Description", DataDefinitionsBase.DescriptionColumn,
+								emailMessageRule.Description);
+
+						insertStatement.AppendFormat("[{0}],",
+							DataDefinitionsBase.Description);
+						valuesStatement.Append("@Description,");
+					}
+
+					if (emailMessageRule.LoadSpan.Ordering.State == LoadSpanState.Dirty)
+					{
+							this.DataAccessService.AddParameter(
+								"@Ordering", DataDefinitionsBase.OrderingColumn,
+								emailMessageRule.Ordering);
+
+						insertStatement.AppendFormat("[{0}],",
+							DataDefinitionsBase.Ordering);
+						valuesStatement.Append("@Ordering,");
+					}
+
+					if (emailMessageRule.LoadSpan.Active.State == LoadSpanState.Dirty)
+					{
+							this.DataAccessService.AddParameter(
+								"@Active", DataDefinitionsBase.ActiveColumn,
+								emailMessageRule.Active);
+
+						insertStatement.AppendFormat("[{0}],",
+							DataDefinitionsBase.Active);
+						valuesStatement.Append("@Active,");
+					}
+
+					// Each column and value was appended with a trailing comma, so the last one is
+					// dropped. With Name and Active dirty the result is "INSERT INTO RULES
+					// ([NAME],[ACTIVE]) VALUES (@Name,@Active)".
+					insertStatement.Remove(insertStatement.Length - 1, 1);
+					valuesStatement.Remove(valuesStatement.Length - 1, 1);
+
+					valuesStatement.Append(")");
+
+					insertStatement.Append(")");
+
+					insertStatement.Append(valuesStatement.ToString());
+				}
+				else
+				{
+					insertStatement.Append("DEFAULT VALUES");
+				}
+
+				this.DataAccessService.AddParameter("@identifier",
+					ParameterDirection.Output,
+					ParameterType.Int32, 4);
+
+				// The insert and SCOPE_IDENTITY run in one batch, so the output parameter receives
+				// the identity generated by this INSERT and not one from a trigger.
+				insertStatement.Append(" SET @identifier = SCOPE_IDENTITY()");
+
+				this.DataAccessService.Execute(System.Data.CommandType.Text,
+						insertStatement.ToString());
+
+				// The value must be read here, before finally clears the parameters.
+				this.DataAccessService.GetParameterValue("@identifier", out identifier);
+			}
+			catch (SqlException exception)
+			{
+				//Number 1205 is deadlock
+				if (reTryOnSqlException && exception.Number == 1205)
+				{
+					// Only SQL Server error 1205, the deadlock victim, is retried, and only once;
+					// every other SqlException propagates.
+					LoggingManager.Publish(
+						string.Format(
+						"A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", 
+						Environment.NewLine,
+						ExceptionManager.BuildMessage(exception)), LogEntryLevel.Warning);
+
+					// The retry registers every parameter again, so the set is emptied first to
+					// keep each name added once.
+					this.DataAccessService.ClearParameters();
+
+					this.Insert(emailMessageRule, false);
+					// Return skips SetIdentifier below: the retry has already set it, and the
+					// local identifier here is still 0.
+					return;
+				}
+				else
+				{
+					throw;
+				}
+			}
+			finally
+			{
+				this.DataAccessService.ClearParameters();
+			}
+
+			// Reached only after a successful execute; on any exception the entity keeps its
+			// previous identifier.
+			emailMessageRule.SetIdentifier(identifier);
+
+		}
+
+		internal virtual void Update(EmailMessageRule emailMessageRule)
+		{
+			this.Update(emailMessageRule, true);
+		}
+
+		private void Update(EmailMessageRule emailMessageRule, bool reTryOnSqlException)
+		{
+			this.ValidateEntity(emailMessageRule, "emailMessageRule");
+			this.ValidateLoadSpan(emailMessageRule.LoadSpan, "emailMessageRule.LoadSpan");
+
+			// With no dirty base fields no statement is issued and the database is not touched.
+			if (!((EmailMessageRuleLoadSpan)emailMessageRule.LoadSpan).IsBaseDirty)
+				return;
+
+			StringBuilder updateStatement = new StringBuilder("UPDATE RULES SET ");
+
+			try
+			{
+
+				if (emailMessageRule.LoadSpan.Name.State == LoadSpanState.Dirty)
+				{
+						this.DataAccessService.AddParameter("@Name",
+							DataDefinitionsBase.NameColumn, emailMessageRule.Name);
+
+					updateStatement.AppendFormat("[{0}]{1}",
+						DataDefinitionsBase.Name, " = @Name,");
+				}
+
+				if (emailMessageRule.LoadSpan.Description.State == LoadSpanState.Dirty)
+				{
+						this.DataAccessService.AddParameter("@Description",
+							DataDefinitionsBase.DescriptionColumn, emailMessageRule.Description);
+
+					updateStatement.AppendFormat("[{0}]{1}",
+						DataDefinitionsBase.Description, " = @Description,");
+				}
+
+				if (emailMessageRule.LoadSpan.Ordering.State == LoadSpanState.Dirty)
+				{
+						this.DataAccessService.AddParameter("@Ordering",
+							DataDefinitionsBase.OrderingColumn, emailMessageRule.Ordering);
+
+					updateStatement.AppendFormat("[{0}]{1}",
+						DataDefinitionsBase.Ordering, " = @Ordering,");
+				}
+
+				if (emailMessageRule.LoadSpan.Active.State == LoadSpanState.Dirty)
+				{
+						this.DataAccessService.AddParameter("@Active",
+							DataDefinitionsBase.ActiveColumn, emailMessageRule.Active);
+
+					updateStatement.AppendFormat("[{0}]{1}",
+						DataDefinitionsBase.Active, " = @Active,");
+				}
+
+				// Removes the trailing comma, e.g. "UPDATE RULES SET [NAME] = @Name,[ORDERING] =
+				// @Ordering WHERE ID = @identifier".
+				updateStatement.Remove(updateStatement.Length - 1, 1);
+
+				updateStatement.Append(" WHERE ID = @identifier");
+
+				this.DataAccessService.AddParameter(
+					"@identifier", DataDefinitionsBase.IdentifierColumn,
+					emailMessageRule.Identifier);
+
+				this.DataAccessService.Execute(System.Data.CommandType.Text,
+						updateStatement.ToString());
+			}
+			catch (SqlException exception)
+			{
+				//Number 1205 is deadlock
+				if (reTryOnSqlException && exception.Number == 1205)
+				{
+					LoggingManager.Publish(
+						string.Format(
+						"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
+						Environment.NewLine,
+						ExceptionManager.BuildMessage(exception)), LogEntryLevel.Warning);
+
+					// As in Insert, the set is emptied because the retry registers every parameter
+					// again.
+					this.DataAccessService.ClearParameters();
+
+					this.Update(emailMessageRule, false);
+				}
+				else
+				{
+					throw;
+				}
+
+			}
+			finally
+			{
+				this.DataAccessService.ClearParameters();
+			}
+		}
+
+		protected EmailMessageRule Load(EmailMessageRuleBase emailMessageRule)
+		{
+			this.ValidateEntity(emailMessageRule, "emailMessageRule");
+			
+			EntityQuery query = new EntityQuery();
+
+			query.CustomWhereCondition = string.Format("{0}.{1} = @identifier", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+
+			try
+			{
+					this.DataAccessService.AddParameter(
+						"@identifier", DataDefinitionsBase.IdentifierColumn,
+							emailMessageRule.Identifier);
+
+				// The where text refers to @identifier, so the parameter must stay registered
+				// until the reader is built; it is cleared only after Load returns.
+				return this.Load(emailMessageRule, query);
+			}
+			finally
+			{
+				this.DataAccessService.ClearParameters();
+			}
+		}
+
+		protected EmailMessageRule Load(EmailMessageRuleBase emailMessageRule, EntityQuery entityQuery)
+		{
+			return this.Load(emailMessageRule, entityQuery, true);
+		}
+
+		/// <summary>
+		/// Returns the filled rule or throws EntryNotFoundException carrying the Identifier; it
+		/// never returns null.
+		/// </summary>
+		private EmailMessageRule Load(EmailMessageRuleBase emailMessageRule, EntityQuery entityQuery, bool reTryOnSqlException)
+		{
+			this.ValidateEntity(emailMessageRule, "emailMessageRule");
+			
+			IDataReader reader = null;
+
+			try
+			{
+				reader = this.GetReader(emailMessageRule.LoadSpan, entityQuery);
+			
+				if (reader != null && reader.Read())
+				{
+					return this.LoadFromReader((EmailMessageRule)emailMessageRule, reader);
+				}
+				else
+				{
+					EntryNotFoundException entryNotFoundException =
+						new EntryNotFoundException(
+						"No entry was found for the supplied Identifier.");
+					entryNotFoundException.AdditionalInformation.Add(
+						"Identifier", emailMessageRule.Identifier.ToString());
+					throw entryNotFoundException;
+				}
+			}
+			catch (SqlException exception)
+			{
+				//Number 1205 is deadlock
+				if (reTryOnSqlException && exception.Number == 1205)
+				{
+					LoggingManager.Publish(
+						string.Format(
+						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
+						Environment.NewLine,
+						ExceptionManager.BuildMessage(exception)), LogEntryLevel.Warning);
+
+					// The first reader is closed before the retry opens a new one.
+					if (reader != null)
+						reader.Close();
+
+					return this.Load(emailMessageRule, entityQuery, false);
+				}
+				else
+				{
+					throw;
+				}
+
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+			}
+
+		}
+
+		protected EmailMessageRule Load(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery)
+		{
+			return this.Load(loadSpan, entityQuery, true);
+		}
+
+		/// <summary>
+		/// Unlike the entity overload, a missing row yields null here.
+		/// </summary>
+		private EmailMessageRule Load(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery, bool reTryOnSqlException)
+		{
+			this.ValidateLoadSpan(loadSpan, "loadSpan");
+
+			IDataReader reader = null;
+
+			try
+			{
+				reader = this.GetReader(loadSpan, entityQuery);
+			
+				if (reader != null && reader.Read())
+				{
+					return this.LoadFromReader(
+						new EmailMessageRule(
+						(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+				}
+				else
+				{
+					return null;
+				}
+			}
+			catch (SqlException exception)
+			{
+				//Number 1205 is deadlock
+				if (reTryOnSqlException && exception.Number == 1205)
+				{
+					LoggingManager.Publish(
+						string.Format(
+						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
+						Environment.NewLine,
+						ExceptionManager.BuildMessage(exception)), LogEntryLevel.Warning);
+
+					if (reader != null)
+						reader.Close();
+					
+					return this.Load(loadSpan, entityQuery, false);
+				}
+				else
+				{
+					throw;
+				}
+
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+			}
+		}
+
+		protected virtual EmailMessageRuleCollection LoadCollection(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery)
+		{
+			// Uses the query's SqlTimeout when a query is given, otherwise 30.
+			if (entityQuery != null)
+				return this.LoadCollection(loadSpan, entityQuery, entityQuery.SqlTimeout);
+			else
+				return this.LoadCollection(loadSpan, entityQuery, 30);
+		}
+
+		protected virtual EmailMessageRuleCollection LoadCollection(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout)
+		{
+			return this.LoadCollection(loadSpan, entityQuery, commandTimeout, true);
+		}
+
+		private EmailMessageRuleCollection LoadCollection(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout, bool reTryOnSqlException)
+		{
+			this.ValidateLoadSpan(loadSpan, "loadSpan");
+
+			IDataReader reader = null;
+			EmailMessageRuleCollection collection = new EmailMessageRuleCollection();
+
+			try
+			{
+				reader = this.GetReader(loadSpan, entityQuery, commandTimeout);
+
+				if (reader != null && reader.Read())
+				{
+					// IsLoading is set on the local collection only. A retry discards it and
+					// builds a new one, so rows read before a deadlock are never duplicated.
+					collection.IsLoading = true;
+
+					EmailMessageRule emailMessageRule = null;
+
+					do
+					{
+						emailMessageRule = new EmailMessageRule(
+							(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+
+						collection.Add(
+							this.LoadFromReader(emailMessageRule, reader));
+					} while (reader.Read());
+
+					collection.IsLoading = false;
+				}
+				// No rows gives an empty collection, never null.
+				return collection;
+			}
+			catch (SqlException exception)
+			{
+				//Number 1205 is deadlock
+				if (reTryOnSqlException && exception.Number == 1205)
+				{
+					LoggingManager.Publish(
+						string.Format(
+						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
+						Environment.NewLine,
+						ExceptionManager.BuildMessage(exception)), LogEntryLevel.Warning);
+
+					if (reader != null)
+						reader.Close();
+					
+					return this.LoadCollection(loadSpan, entityQuery, commandTimeout, false);
+				}
+				else
+				{
+					throw;
+				}
+
+			}
+			finally
+			{
+				if (reader != null)
+					reader.Close();
+			}
+		}
+
+		internal int GetCollectionCount(EntityQuery entityQuery)
+		{
+			if (entityQuery != null)
+				return this.GetCollectionCount(entityQuery, entityQuery.SqlTimeout);
+			else
+				return this.GetCollectionCount(entityQuery, 30);
+		}
+
+		internal int GetCollectionCount(EntityQuery entityQuery, int commandTimeout)
+		{
+			return this.GetCollectionCount(entityQuery, commandTimeout, true);
+		}
+
+		/// <summary>
+		/// Adds and clears no parameters: any the where clause refers to must already be on
+		/// DataAccessService, and they are left for the caller to clear.
+		/// </summary>
+		private int GetCollectionCount(EntityQuery entityQuery, int commandTimeout, bool reTryOnSqlException)
+		{
+			StringBuilder selectStatement = new StringBuilder();
+
+            selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+
+			if (entityQuery != null)
+			{
+				selectStatement.Append(
+					entityQuery.GetJoinStatement(null));
+
+				selectStatement.Append(
+					entityQuery.GetResolvedWhereClause(new
+					EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
+			}
+
+			try
+			{
+				// COUNT yields an int in SQL Server, matching the cast.
+				return (int)this.DataAccessService.ExecuteScalar(System.Data.CommandType.Text, selectStatement.ToString(), commandTimeout);
+			}
+			catch (SqlException exception)
+			{
+				//Number 1205 is deadlock
+				if (reTryOnSqlException && exception.Number == 1205)
+				{
+					LoggingManager.Publish(
+						string.Format(
+						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
+						Environment.NewLine,
+						ExceptionManager.BuildMessage(exception)), LogEntryLevel.Warning);
+
+					return this.GetCollectionCount(entityQuery, commandTimeout, false);
+				}
+				else
+				{
+					throw;
+				}
+
+			}
+		}
+
+
+		protected IDataReader GetReader(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery)
+		{
+			// Single-entity loads go through this overload, so they always run with 30 regardless
+			// of the query's SqlTimeout.
+			return this.GetReader(loadSpan, entityQuery, 30);
+		}
+
+		protected IDataReader GetReader(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout)
+		{
+			this.ValidateLoadSpan(loadSpan, "loadSpan");
+			
+			IDataReader reader = null;
+			
+			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
+			
+			this.DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, ref reader, commandTimeout);
+			
+			return reader;
+		}
+
+		/// <summary>
+		/// Fields marked Dirty are neither selected nor overwritten, so unsaved edits survive a
+		/// reload. The Load and State tests here must match GetColumnsToSelect exactly, or a column
+		/// would be read that the statement never selected.
+		/// </summary>
+		protected EmailMessageRule LoadFromReader(EmailMessageRule emailMessageRule, IDataReader reader)
+		{
+			this.ValidateEntity(emailMessageRule, "emailMessageRule");
+			
+			if (emailMessageRule.LoadSpan.LoadProperties)
+			{
+				emailMessageRule.SetLoadingStatus(true);
+
+                if ( emailMessageRule.LoadSpan.Name.Load && 
+                    emailMessageRule.LoadSpan.Name.State != LoadSpanState.Dirty)
+                {
+				    emailMessageRule.Name = (string)
+					    DataAccessHelper.GetValueFromReader(reader, "NAME",
+					    string.Empty);
+                }
+
+                if ( emailMessageRule.LoadSpan.Description.Load && 
+                    emailMessageRule.LoadSpan.Description.State != LoadSpanState.Dirty)
+                {
+				    emailMessageRule.Description = (string)
+					    DataAccessHelper.GetValueFromReader(reader, "DESCRIPTION",
+					    string.Empty);
+                }
+
+                if ( emailMessageRule.LoadSpan.Ordering.Load && 
+                    emailMessageRule.LoadSpan.Ordering.State != LoadSpanState.Dirty)
+                {
+				    emailMessageRule.Ordering = (int)
+					    DataAccessHelper.GetValueFromReader(reader, "ORDERING",
+					    0);
+                }
+
+                if ( emailMessageRule.LoadSpan.Active.Load && 
+                    emailMessageRule.LoadSpan.Active.State != LoadSpanState.Dirty)
+                {
+				    emailMessageRule.Active = (bool)
+					    DataAccessHelper.GetValueFromReader(reader, "ACTIVE",
+					    false);
+                }
+
+				emailMessageRule.SetLoadingStatus(false);
+			}
+			return emailMessageRule;
+		}
+
+		/// <summary>
+		/// With paging the statement is wrapped. For example, StartRowIndex 20 and MaximumRows 10
+		/// give "SELECT cols FROM (SELECT cols, ROW_NUMBER() OVER(ORDER BY RULES.ID) as RowNum FROM
+		/// RULES ...) as RULES WHERE RowNum BETWEEN 21 AND 30".
+		/// </summary>
+		protected string GetSelectStatement(EmailMessageRuleLoadSpan loadSpan, EntityQuery entityQuery)
+		{
+			this.ValidateLoadSpan(loadSpan, "loadSpan");
+
+			StringBuilder selectStatement = new StringBuilder("SELECT ");
+			
+			string columnsToSelect = this.GetColumnsToSelect(loadSpan);
+
+			selectStatement.Append(columnsToSelect);
+
+			if (entityQuery != null && entityQuery.EnablePaging)
+			{
+				selectStatement.Append(", ROW_NUMBER() OVER(ORDER BY ");
+
+				// Without a sort expression, rows are numbered by ID so page boundaries stay
+				// stable between calls.
+				if (string.IsNullOrEmpty(entityQuery.SortExpression))
+					selectStatement.Append(string.Format("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier));
+				else
+					selectStatement.Append(
+						entityQuery.GetResolvedSortExpression(new
+						EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
+
+				selectStatement.Append(") as RowNum");
+			}
+			
+			selectStatement.AppendFormat(" FROM {0} ", DataDefinitionsBase.Table);
+			
+			if (entityQuery != null)
+			{
+				selectStatement.Append(
+					entityQuery.GetJoinStatement(null));
+				
+				selectStatement.Append(
+					entityQuery.GetResolvedWhereClause(new
+					EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
+			
+			}
+
+			// While paging, the sort is applied through ROW_NUMBER instead, since SQL Server does
+			// not accept ORDER BY in a derived table without TOP.
+			if (entityQuery != null && !string.IsNullOrEmpty(entityQuery.SortExpression) && !entityQuery.EnablePaging)
+				selectStatement.AppendFormat(" ORDER BY {0}",
+					entityQuery.GetResolvedSortExpression(new
+					EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
+
+			if (entityQuery != null && entityQuery.EnablePaging)
+			{
+				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
+
+				// The derived table is aliased RULES so the outer column list, written as
+				// RULES.ID, RULES.[NAME] and so on, still resolves.
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+					DataDefinitionsBase.Table,
+					(entityQuery.StartRowIndex + 1).ToString(),
+					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+			}
+
+			return selectStatement.ToString();
+		}
+
+		protected string GetColumnsToSelect(EmailMessageRuleLoadSpan loadSpan)
+		{
+			StringBuilder columnsToSelect = new StringBuilder();
+			
+			// ID is always selected, and always first, whatever the load span says.
+			columnsToSelect.Append(string.Format("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier));
+			
+			
+			if ( loadSpan.Name.Load && 
+				loadSpan.Name.State != LoadSpanState.Dirty)
+			{
+				columnsToSelect.Append(string.Format(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.Name));
+			}
+
+			if ( loadSpan.Description.Load && 
+				loadSpan.Description.State != LoadSpanState.Dirty)
+			{
+				columnsToSelect.Append(string.Format(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.Description));
+			}
+
+			if ( loadSpan.Ordering.Load && 
+				loadSpan.Ordering.State != LoadSpanState.Dirty)
+			{
+				columnsToSelect.Append(string.Format(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.Ordering));
+			}
+
+			if ( loadSpan.Active.Load && 
+				loadSpan.Active.State != LoadSpanState.Dirty)
+			{
+				columnsToSelect.Append(string.Format(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.Active));
+			}
+			return columnsToSelect.ToString();
+		}
+	
+		/// <summary>
+		/// Looks for another rule, one whose ID differs from this entity's, with the same Name
+		/// compared case-insensitively through LOWER on both sides. It returns the first match or
+		/// null, with no deadlock retry.
+		/// </summary>
+		internal virtual EmailMessageRule GetDuplicateEntity(EmailMessageRule emailMessageRule, EmailMessageRuleLoadSpan loadSpan)
+		{
+			this.ValidateEntity(emailMessageRule, "emailMessageRule", false);
+			this.ValidateLoadSpan(loadSpan, "loadSpan");
+
+			IDataReader reader = null;
+
+			StringBuilder customWhereCondition = new StringBuilder();
+
+			customWhereCondition.Append(DataDefinitionsBase.Identifier);
+			customWhereCondition.Append(" != @identifier ");
+			
+			try
+			{
+					this.DataAccessService.AddParameter(
+						"@identifier", DataDefinitionsBase.IdentifierColumn,
+						emailMessageRule.Identifier);
+
+					this.DataAccessService.AddParameter(
+						"@Name", DataDefinitionsBase.NameColumn,
+						emailMessageRule.Name);
+
+					customWhereCondition.Append(" AND LOWER(");
+					customWhereCondition.AppendFormat("[{0}]", DataDefinitionsBase.Name);
+					customWhereCondition.Append(") = LOWER(@Name)");
+
+				
+				EntityQuery entityQuery = new EntityQuery();
+				
+				entityQuery.CustomWhereCondition = customWhereCondition.ToString();
+
+				reader = this.GetReader(
+					loadSpan, entityQuery);
+
+				if (reader != null && reader.Read())
+				{
+					EmailMessageRule savedEntity =
+						new EmailMessageRule(
+						(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+
+					return this.LoadFromReader(savedEntity, reader);
+				}
+
+				return null;
+			}
+			finally
+			{
+				// Cleared in finally so @identifier and @Name do not remain for the next
+				// statement.
+				this.DataAccessService.ClearParameters();
+
+				if (reader != null)
+					reader.Close();
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,260 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Diagnostics;
+using System.Text;
+
+using Fenvolia.Data.Access;
+using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Entities.FieldInfos;
+using Fenvolia.cSupport.Providers.Generated;
+
+namespace Fenvolia.cSupport.Providers
+{
+	/// <summary>
+	/// Provides functions to load and persist <see cref="ServiceContract"/> entities
+	/// from a data repository. 
+	/// </summary>
+	internal class ServiceContractProvider : ServiceContractProviderBase
+	{
+		#region Data Definitions & Parameters
+
+		/// <summary>
+		/// This class holds all the data definitions for the generated methods in the ProviderBase.
+		/// It is in a nested class so it can be overridden and include new or modified
+		/// column definitions.
+		/// </summary>
+		internal class DataDefinitions : DataDefinitionsBase
+		{
+			public const String ServiceContractCustomersTable = "SERVICE_CONTRACT_CUSTOMERS";
+			/// <summary>
+			/// These alias the generated column-name constants, so join and parameter code can
+			/// refer to them by link-table meaning.
+			/// </summary>
+			public const String ServiceContractCustomersCustomerIdentifier = ID_CUSTOMER;
+			public const String ServiceContractCustomersServiceContractIdentifier = ID_SERVICE_CONTRACT;		
+		
+			public static readonly ColumnInfo ServiceContractCustomersCustomerIdentifierColumn =
+				new ColumnInfo(ID_CUSTOMER, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractCustomersServiceContractIdentifierColumn =
+				new ColumnInfo(ID_SERVICE_CONTRACT, ParameterType.Int32);
+
+			public const String ServiceContractCompaniesTable = "SERVICE_CONTRACT_COMPANIES";
+			public const String ServiceContractCompaniesCompanyIdentifier = ID_COMPANY;
+			public const String ServiceContractCompaniesServiceContractIdentifier = ID_SERVICE_CONTRACT;
+			
+			public static readonly ColumnInfo ServiceContractCompaniesCompanyIdentifierColumn =
+				new ColumnInfo(ID_COMPANY, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractCompaniesServiceContractIdentifierColumn =
+				new ColumnInfo(ID_SERVICE_CONTRACT, ParameterType.Int32);
+
+			public const String ServiceContractAssetsTable = "SERVICE_CONTRACT_ASSETS";
+			public const String ServiceContractAssetsAssetIdentifier = ID_ASSET;
+			public const String ServiceContractAssetsServiceContractIdentifier = ID_SERVICE_CONTRACT;
+			
+			public static readonly ColumnInfo ServiceContractAssetsAssetIdentifierColumn =
+				new ColumnInfo(ID_ASSET, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractAssetsServiceContractIdentifierColumn =
+				new ColumnInfo(ID_SERVICE_CONTRACT, ParameterType.Int32);
+
+			public const String ServiceContractContactsServiceContractIdentifier = ID_SERVICE_CONTRACT;
+			public const String ServiceContractContactsContactType = CONTACT_TYPE;
+
+			public static readonly ColumnInfo ServiceContractContactsServiceContractIdentifierColumn =
+				new ColumnInfo(ID_SERVICE_CONTRACT, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractContactsContactTypeColumn =
+				new ColumnInfo(CONTACT_TYPE, ParameterType.Int32);
+
+			public const String ServiceContractTemplateContactsServiceContractIdentifier = ID_SERVICE_CONTRACT_TEMPLATE;
+			public const String ServiceContractTemplateContactsContactType = CONTACT_TYPE;
+
+			public const String ServiceContractCustomerContactsTable = "SERVICE_CONTRACT_CUSTOMER_CONTACTS";
+			public const String ServiceContractCustomerContactsCustomerIdentifier = ID_CUSTOMER;
+			public const String ServiceContractCompanyContactsTable = "SERVICE_CONTRACT_COMPANY_CONTACTS";
+			public const String ServiceContractCompanyContactsCompanyIdentifier = ID_COMPANY;
+			public const String ServiceContractRepContactsTable = "SERVICE_CONTRACT_REP_CONTACTS";
+			public const String ServiceContractRepContactsRepIdentifier = ID_REP;
+			public static readonly ColumnInfo ServiceContractCustomerContactsCustomerIdentifierColumn =
+				new ColumnInfo(ID_CUSTOMER, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractCompanyContactsCompanyIdentifierColumn =
+				new ColumnInfo(ID_COMPANY, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractRepContactsRepIdentifierColumn =
+				new ColumnInfo(ID_REP, ParameterType.Int32);
+
+
+			public static readonly ColumnInfo ServiceContractTemplateContactsServiceContractIdentifierColumn =
+				new ColumnInfo(ID_SERVICE_CONTRACT_TEMPLATE, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractTemplateContactsContactTypeColumn =
+				new ColumnInfo(CONTACT_TYPE, ParameterType.Int32);
+			public const String ServiceContractTemplateCustomerContactsTable = "SERVICE_CONTRACT_TEMPLATE_CUSTOMER_CONTACTS";
+			public const String ServiceContractTemplateCustomerContactsCustomerIdentifier = ID_CUSTOMER;
+			public const String ServiceContractTemplateCompanyContactsTable = "SERVICE_CONTRACT_TEMPLATE_COMPANY_CONTACTS";
+			public const String ServiceContractTemplateCompanyContactsCompanyIdentifier = ID_COMPANY;
+			public const String ServiceContractTemplateRepContactsTable = "SERVICE_CONTRACT_TEMPLATE_REP_CONTACTS";
+			public const String ServiceContractTemplateRepContactsRepIdentifier = ID_REP;
+			public static readonly ColumnInfo ServiceContractTemplateCustomerContactsCustomerIdentifierColumn =
+				new ColumnInfo(ID_CUSTOMER, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractTemplateCompanyContactsCompanyIdentifierColumn =
+				new ColumnInfo(ID_COMPANY, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractTemplateRepContactsRepIdentifierColumn =
+				new ColumnInfo(ID_REP, ParameterType.Int32);
+
+			public const String CustomFieldsTable = "SERVICE_CONTRACT_CUSTOM_FIELDS";
+
+			public const String ServiceContractBlockedDatesTable = "SERVICE_CONTRACT_BLOCK_DATES";
+			public const String ServiceContractBlockedDatesServiceContractIdentifier = ID_SERVICE_CONTRACT;
+			public const String ServiceContractBlockedDatesDate = DATE;
+			public static readonly ColumnInfo ServiceContractBlockedDatesServiceContractIdentifierColumnInfo =
+				new ColumnInfo(ServiceContractBlockedDatesServiceContractIdentifier, ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractBlockedDatesDateColumnInfo =
+				new ColumnInfo(ServiceContractBlockedDatesDate, ParameterType.DateTime, 4);
+		}
+		#endregion
+
+		#region Public Methods and Functions
+
+		/// <summary>
+		/// ValidateEntity runs before any parameter is added, so a rejected entity leaves no
+		/// parameter behind. Only the SERVICE_CONTRACTS row is deleted here.
+		/// </summary>
+		internal void Delete(ServiceContract serviceContract)
+		{
+			ValidateEntity(serviceContract, "serviceContract");
+
+			string sql = "DELETE FROM SERVICE_CONTRACTS WHERE ID = @identifier";
+
+			try
+			{
+				DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, serviceContract.Identifier);
+				DataAccessService.Execute(CommandType.Text, sql.ToString());
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
+		}
+
+		/// <summary>
+		/// There is no entity validation here. This removes every blocked date for the contract. To
+		/// replace the whole set, call this method and then AddBlockedDate once per date.
+		/// </summary>
+		internal void DeleteBlockedDates(ServiceContract serviceContract)
+		{
+			string sql = "DELETE FROM SERVICE_CONTRACT_BLOCK_DATES WHERE ID_SERVICE_CONTRACT = @serviceContractIdentifier";
+
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractIdentifier", DataDefinitions.ServiceContractBlockedDatesServiceContractIdentifierColumnInfo, serviceContract.Identifier);
+				DataAccessService.Execute(CommandType.Text, sql.ToString());
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
+		}
+
+		/// <summary>
+		/// Nothing here checks for an existing row. Adding the same date twice inserts a second row
+		/// unless the database rejects it.
+		/// </summary>
+		internal void AddBlockedDate(ServiceContract serviceContract, DateTime date)
+		{
+			string sql = String.Format("INSERT INTO {0}({1}, {2}) VALUES(@serviceContractIdentifier, @newDate)", ServiceContractBlockedDates.Table, ID_SERVICE_CONTRACT, DATE);
+
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractIdentifier", DataDefinitions.ServiceContractBlockedDatesServiceContractIdentifierColumnInfo, serviceContract.Identifier);
+				DataAccessService.AddParameter("@newDate", DataDefinitions.ServiceContractBlockedDatesDateColumnInfo, date);
+				DataAccessService.Execute(CommandType.Text, sql.ToString());
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
+		}
+
+		internal ArrayList GetBlockedDates(ServiceContract serviceContract)
+		{
+			// The assert only fires in debug builds. ValidateEntity runs in every build.
+			Debug.Assert(!serviceContract.IsNew);
+			ValidateEntity(serviceContract, "serviceContract");
+
+			StringBuilder sql = new StringBuilder("SELECT ");
+
+			sql.Append(ServiceContractBlockedDates.Fields.Date);
+			sql.Append(" FROM ");
+			sql.Append(ServiceContractBlockedDates.Table);
+			sql.Append(" WHERE ");
+			sql.Append(ServiceContractBlockedDates.Fields.ServiceContractIdentifier);
+			sql.Append(" = @serviceContractIdentifier");
+
+			// Entries are boxed DateTime values. The list is empty when there are no rows or no
+			// reader.
+			ArrayList blockedDates = new ArrayList();
+
+			// The reader is declared outside the try so the finally block can close it. The reader
+			// is closed before the parameters are cleared.
+			IDataReader reader = null;
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractIdentifier", DataDefinitions.ServiceContractBlockedDatesServiceContractIdentifierColumnInfo, serviceContract.Identifier);
+
+				//Execute the query.
+				DataAccessService.Execute(CommandType.Text, sql.ToString(), out reader);
+
+				if (reader != null)
+				{
+					// A NULL date is read as DateTime.MinValue instead of throwing on the cast.
+					while (reader.Read())
+						blockedDates.Add((DateTime)DataAccessHelper.GetValueFromReader(reader, DATE, DateTime.MinValue));
+				}
+			}
+			finally
+			{
+				//Close the reader if it's not null.
+				if (reader != null)
+					reader.Close();
+
+				DataAccessService.ClearParameters();
+			}
+
+			return blockedDates;
+		}
+
+		/// <summary>
+		/// Retrieves all the custom field intances for a specific service contract.
+		/// </summary>
+		/// <param name="serviceContract">The service contract to retrieve the custom fields for</param>
+		/// <returns>
+		/// A dataset with a table containing the custom field instances.
+		/// </returns>
+		internal DataSet GetCustomFieldsForServiceContract(ServiceContract serviceContract, Int32 eudId)
+		{
+			// An unsaved contract has no identifier to look up. Callers get null rather than an
+			// empty DataSet.
+			if (serviceContract.IsNew)
+				return null;
+
+			
+
+			try
+			{
+				// The 4 is the byte size of the Int32 parameter.
+				DataAccessService.AddParameter("@serviceContractID", ParameterDirection.Input, ParameterType.Int32, 4, serviceContract.Identifier);
+				DataAccessService.AddParameter("@eudID", ParameterDirection.Input, ParameterType.Int32, 4, eudId);
+
+				DataSet dsCustomFields;
+				// The stored procedure's result is loaded into a table named
+				// SERVICE_CONTRACT_CUSTOM_FIELDS inside the returned DataSet.
+				DataAccessService.Execute(CommandType.StoredProcedure, GET_SERVICE_CONTRACT_CUSTOM_FIELDS, "SERVICE_CONTRACT_CUSTOM_FIELDS", out dsCustomFields);
+
+				return dsCustomFields;
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Fenvolia.cSupport.WebServices.Entities.Generated
+{
+    /// <summary>
+    /// Identifier, entry text and creation date of one correspondence history record.
+    /// </summary>
+    public abstract class ChangeCorrespondenceHistoryBase
+    {
+        public int Identifier;
+        public string Entry;
+        public DateTime CreatedDate = DateTime.MinValue;
+
+    }
+}

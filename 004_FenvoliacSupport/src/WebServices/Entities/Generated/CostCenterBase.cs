@@ -1,0 +1,27 @@
+using System;
+
+namespace Fenvolia.cSupport.WebServices.Entities.Generated
+{
+	/// <summary>
+	/// The base object for the CostCenter structure
+	/// </summary>
+    public abstract class CostCenterBase
+	{
+		/// <summary>
+		/// Field containing the value for the Identifier property
+		/// </summary>
+		public System.Int32 Identifier;
+  
+		/// <summary>
+		/// Field containing the value for the Name property
+		/// </summary>
+		public System.String Name = null;
+  
+		/// <summary>
+		/// Field containing the value for the CustomFieldCollectionIdentifier property
+		/// </summary>
+		public System.Int32 CustomFieldCollectionIdentifier;
+
+	}
+
+}

@@ -1,0 +1,5 @@
+namespace Fenvolia.Common.userControls
+{
+	public delegate void AssetScanSelectHandler(object sender,AssetScanSelectEventArgs e);
+
+}

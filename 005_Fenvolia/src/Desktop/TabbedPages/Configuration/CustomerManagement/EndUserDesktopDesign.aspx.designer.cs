@@ -1,0 +1,7 @@
+namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
+{
+  public partial class EndUserDesktopDesign
+  {
+    protected global::Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.EndUserDesktopDesign uxEndUserDesktopDesign;
+  }
+}

@@ -1,0 +1,12 @@
+namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
+{
+    public partial class Integration
+    {
+        protected global::System.Web.UI.WebControls.LinkButton uxLinkButton_Create;
+        protected global::System.Web.UI.WebControls.LinkButton uxLinkButton_Copy;
+        protected global::System.Web.UI.WebControls.LinkButton uxLinkButton_Sync;
+        protected global::System.Web.UI.WebControls.LinkButton uxLinkButton_Delete;
+        protected global::Fenvolia.Web.UI.WebControls.FenvoliaGridView uxGridView_IntegrationDefinitions;
+        protected global::System.Web.UI.WebControls.ObjectDataSource uxObjectDataSource_IntegrationDefinitions;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ProblemManagement
+{
+    public partial class CustomStatuses
+    {
+        protected global::Fenvolia.cSupport.Web.UI.Common.UserControls.CustomStatuses uxCustomStatuses_Problem;
+    }
+}

@@ -1,0 +1,16 @@
+namespace Fenvolia.cSupport.Web.FileUploadService {
+    using System;
+    using System.ServiceModel;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://vendor.example/", ConfigurationName="FileUploadService.IFileUploadService")]
+    public partial interface IFileUploadService {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://vendor.example/IFileUploadService/UploadFile", ReplyAction="http://vendor.example/IFileUploadService/UploadFileResponse")]
+        Fenvolia.cSupport.Web.FileUploadService.UploadFileResponse UploadFile(Fenvolia.cSupport.Web.FileUploadService.FileUploadRequest request);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://vendor.example/IFileUploadService/DeleteFile", ReplyAction="http://vendor.example/IFileUploadService/DeleteFileResponse")]
+        Fenvolia.cSupport.Web.FileUploadService.DeleteFileResponse DeleteFile(Fenvolia.cSupport.Web.FileUploadService.FileUploadRequest request);
+    }
+}

@@ -1,0 +1,72 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Fenvolia.cSupport.Entities;
+
+namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
+{
+    /// <summary>
+    /// Toolbar action that opens the dialog unlinking a contact from a company.
+    /// </summary>
+    internal class RemoveFromCompanyAction : ActionBase
+    {
+        internal RemoveFromCompanyAction(Control container, QueryEngineModule module) :
+            base(container, module)
+        { }
+
+        #region Default Implementation
+        #region Properties
+        ///<summary>
+        ///This will set description appears when the mouse point to the ahh button.  
+        ///</summary>
+        public override string ToolTip
+        {
+            get
+            {
+                return "Remove from Company";
+            }
+        }
+
+        ///<summary>
+        ///This is the command name of the image button.  The onclick will recieve this command name in the CommandEvents class.
+        ///</summary>
+        public override string CommandName
+        {
+            get
+            {
+                return "RemoveFromCompany";
+            }
+        }
+
+        public override string ClientClick
+        {
+            get
+            {
+                // Only the Contact module assigns Path here; other modules leave Path at whatever
+                // value it already had.
+                switch (Module)
+                {
+                    case QueryEngineModule.Contact:
+                        Path = "~/Customer/dialogs/RemoveCompany.aspx";
+                        break;
+                }
+                // The first script argument carries the module's integer value, e.g.
+                // (int)QueryEngineModule.Contact, rather than a fixed literal. The trailing
+                // "return false;" cancels the postback so only the dialog script runs.
+                return string.Format("doViewAction('{1}', '660', '480', 0, '{0}'); return false;", Container.ResolveClientUrl(Path), ((int)Module).ToString());
+            }
+        }
+        #endregion # Properties
+        #endregion # Default Implementation
+
+        ///<summary>
+        ///Set the url of the image.  Everything wlll apear next to it, depending on the CSS style.
+        ///</summary>
+        public override string ImageUrl
+        {
+            get
+            {
+                return "~/Desktop/Images/QueryEngine/RemoveFromCompany.png";
+            }
+        }
+    }
+}

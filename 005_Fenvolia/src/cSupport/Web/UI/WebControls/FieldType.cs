@@ -1,0 +1,10 @@
+namespace Fenvolia.cSupport.Web.UI.WebControls
+{
+    public enum FieldType
+    {
+        To,
+        From,
+        Subject,
+        Body
+    }
+}

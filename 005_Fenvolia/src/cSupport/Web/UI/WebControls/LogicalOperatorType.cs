@@ -1,0 +1,8 @@
+namespace Fenvolia.cSupport.Web.UI.WebControls
+{
+    public enum LogicalOperatorType
+    {
+        OR,
+        AND
+    }
+}

@@ -1,0 +1,305 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+
+namespace Fenvolia.Web.UI.WebControls
+{
+    /// <summary>
+    /// GridView that always has a row-selector column at index 0. It applies an initial sort on the
+    /// first request, puts a sort-direction image in the header, and still renders a header row
+    /// when there is no data.
+    /// </summary>
+    [ToolboxData("<{0}:FenvoliaGridView runat=server></{0}:FenvoliaGridView>")]
+    public class FenvoliaGridView : GridView
+    {
+        private FenvoliaRowSelectorField _rowSelector;
+
+        /// <summary>
+        /// Gets or sets the image to use when sorting This property defaults to none.
+        /// </summary>
+        /// <value>The image to use if sorting is enabled.</value>
+        [Localizable(false), Bindable(false), Category("Appearance"), DefaultValue("/Common/image/imgSortUp.gif")]
+        public string SortImageAsc
+        {
+            get
+            {
+                string s = (string)ViewState["SortImageAsc"];
+                return s != null ? s : String.Empty;
+            }
+            set
+            {
+                ViewState["SortImageAsc"] = value;
+            }
+        }
+
+        [Category("Appearance"), Localizable(false), Bindable(false), DefaultValue("/Common/image/imgSortDown.gif")]
+        public string SortImageDesc
+        {
+            get
+            {
+                string s = (string)ViewState["SortImageDesc"];
+                return s != null ? s : String.Empty;
+            }
+            set
+            {
+                ViewState["SortImageDesc"] = value;
+            }
+        }
+
+        [DefaultValue(""), Localizable(false), Bindable(false), Category("Appearance")]
+        public string InitialSortExpression
+        {
+            get
+            {
+                string s = (string)ViewState["InitialSortExpression"];
+                return s != null ? s : String.Empty;
+            }
+            set
+            {
+                ViewState["InitialSortExpression"] = value;
+            }
+        }
+
+        [Localizable(false), Category("Appearance"), Bindable(false), DefaultValue(SortDirection.Ascending)]
+        public SortDirection InitialSortDirection
+        {
+            get
+            {
+                object direction = ViewState["InitialSortDirection"];
+                return direction != null ? (SortDirection)direction : SortDirection.Ascending;
+            }
+            set
+            {
+                ViewState["InitialSortDirection"] = value;
+            }
+        }
+
+        [Localizable(false), Category("Behavior"), Bindable(false), DefaultValue(false)]
+        public bool AutoGenerateRowSelector
+        {
+            get
+            {
+                object val = ViewState["AutoGenerateRowSelector"];
+                return val != null && (bool)val;
+            }
+            set
+            {
+                bool oldval = AutoGenerateRowSelector;
+                if (value != oldval)
+                {
+                    ViewState["AutoGenerateRowSelector"] = value;
+                    if (Initialized)
+                        RequiresDataBinding = true;
+                }
+            }
+        }
+
+        [Localizable(false), Category("Behavior"), Bindable(false), DefaultValue("!")]
+        public string RowSelectorDataKeyName
+        {
+            get
+            {
+                string s = (string)ViewState["RowSelectorDataKeyName"];
+                return s != null ? s : String.Empty;
+            }
+            set
+            {
+                string oldval = RowSelectorDataKeyName;
+                if (value != oldval)
+                {
+                    ViewState["RowSelectorDataKeyName"] = value;
+                    if (Initialized) RequiresDataBinding = true;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The result is cached after the first lookup. OnInit inserts the selector at index 0, so
+        /// this normally finds that field.
+        /// </summary>
+        public FenvoliaRowSelectorField RowSelector
+        {
+            get
+            {
+                if (_rowSelector == null)
+                {
+                    foreach (DataControlField field in Columns)
+                    {
+                        if (field is FenvoliaRowSelectorField)
+                        {
+                            _rowSelector = field as FenvoliaRowSelectorField;
+                            break;
+                        }
+                    }
+                }
+                return _rowSelector;
+            }
+        }
+
+        /// <summary>
+        /// The nullable fields cache the ViewState values. The getters read ViewState only while
+        /// the cache is empty, and a missing value counts as false.
+        /// </summary>
+        private bool? _allowSortingInitalValue = null;
+
+        private bool AllowSortingInitalValue
+        {
+            get
+            {
+                if (!_allowSortingInitalValue.HasValue && ViewState["AllowSortingInitalValue"] is bool)
+                    _allowSortingInitalValue = (bool)ViewState["AllowSortingInitalValue"];
+                return _allowSortingInitalValue ?? false;
+            }
+            set
+            {
+                _allowSortingInitalValue = value;
+                ViewState["AllowSortingInitalValue"] = value;
+            }
+        }
+
+        private bool? _sortingDisabledDueToNoRecords = null;
+
+        private bool SortingDisabledDueToNoRecords
+        {
+            get
+            {
+                if (!_sortingDisabledDueToNoRecords.HasValue && ViewState["SortingDisabledDueToNoRecords"] is bool)
+                    _sortingDisabledDueToNoRecords = (bool)ViewState["SortingDisabledDueToNoRecords"];
+                return _sortingDisabledDueToNoRecords ?? false;
+            }
+            set
+            {
+                _sortingDisabledDueToNoRecords = value;
+                ViewState["SortingDisabledDueToNoRecords"] = value;
+            }
+        }
+
+        /// <summary>
+        /// The selector is inserted before base.OnInit. From here on it is always Columns[0], and
+        /// every declared column sits one index later.
+        /// </summary>
+        protected override void OnInit(EventArgs e)
+        {
+            Columns.Insert(0, new FenvoliaRowSelectorField(RowSelectorDataKeyName));
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// Handle the Load event to set the initial sort
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            // The initial sort runs only on the first request. The starting AllowSorting is
+            // recorded here so DataBind can restore it after switching it off for an empty result.
+            if (!Page.IsPostBack)
+            {
+                if (AllowSorting && !String.IsNullOrEmpty(this.InitialSortExpression))
+                    Sort(InitialSortExpression, InitialSortDirection);
+                AllowSortingInitalValue = AllowSorting;
+            }
+
+            base.OnLoad(e);
+        }
+
+        protected override void OnPreRender(EventArgs e)
+        {
+            // This runs on every request, after event handling, so a change to
+            // AutoGenerateRowSelector made in a handler still applies. The column always exists;
+            // only its visibility changes.
+            Columns[0].Visible = AutoGenerateRowSelector;
+            base.OnPreRender(e);
+        }
+
+        /// <summary>
+        /// Binds a data source to the invoked server control and all its child controls.
+        /// </summary>
+        public void DataBind()
+        {
+            // An empty result switches sorting off. Sorting comes back on only if it was on at
+            // first load and this method turned it off. Example: 0 rows then 12 rows restores it,
+            // while a grid that started unsortable stays unsortable.
+            base.DataBind();
+
+            //disable sorting if there are no records to sort. 
+            if (Rows.Count < 1 && AllowSorting)
+            {
+                SortingDisabledDueToNoRecords = true;
+                AllowSorting = false;
+            }
+            //enable sorting if there are records and sorting is active initally was enabled, but disabled on the rendering this data bind event
+            if (Rows.Count > 0 && AllowSortingInitalValue && SortingDisabledDueToNoRecords)
+            {
+                SortingDisabledDueToNoRecords = false;
+                AllowSorting = true;
+            }
+        }
+
+        protected override void OnRowCreated(GridViewRowEventArgs e)
+        {
+            //add sort direction images and tweak column styling
+            if ((e.Row.RowType == DataControlRowType.Header))
+            {
+                //add sort images
+                if (AllowSorting && !string.IsNullOrEmpty(SortImageAsc) && !string.IsNullOrEmpty(SortImageDesc))
+                {
+                    foreach (DataControlField field in Columns)
+                    {
+                        // Only the column matching the current SortExpression gets an image. When
+                        // no sort is active, no image is added.
+                        if (!string.IsNullOrEmpty(SortExpression) && field.SortExpression == SortExpression)
+                        {
+                            Image img = new Image();
+                            img.Style.Add(HtmlTextWriterStyle.MarginLeft, "5px");
+                            if (SortDirection == SortDirection.Ascending)
+                            {
+                                img.ImageUrl = SortImageAsc;
+                                img.AlternateText = "Sorted ascending";
+                            }
+                            else
+                            {
+                                img.ImageUrl = SortImageDesc;
+                                img.AlternateText = "Sorted descending";
+                            }
+                            int colIdx = (Columns.IndexOf(field));
+                            if (AutoGenerateDeleteButton || AutoGenerateEditButton || AutoGenerateSelectButton)
+                                colIdx++;
+
+                            e.Row.Cells[colIdx].Controls.Add(img);
+                            break;
+                        }
+                    }
+                }
+                foreach (TableCell cell in e.Row.Cells)
+                {
+                    cell.Wrap = false;
+                }
+            }
+            // base raises RowCreated, so page handlers see the header with the sort image and
+            // no-wrap already applied.
+            base.OnRowCreated(e);//This had better stay last!
+        }
+
+        protected override int CreateChildControls(IEnumerable dataSource, bool dataBinding)
+        {
+            int count = base.CreateChildControls(dataSource, dataBinding);
+
+            // With zero data rows the base builds no header. A table holding one header row, built
+            // from the column definitions, is added so the column headings still show. A row index
+            // of -1 marks it as not a data row.
+            if (count == 0)
+            {
+                var t = new Table();
+                var r = CreateRow(-1, -1, DataControlRowType.Header, DataControlRowState.Normal);
+                var fields = new DataControlField[Columns.Count];
+                Columns.CopyTo(fields, 0);
+                InitializeRow(r, fields);
+                t.Rows.Add(r);
+                Controls.Add(t);
+            }
+            return count;
+        }
+    }
+}
