@@ -40,7 +40,7 @@ namespace Fenvolia.Data.Access
 			{
 				ConnectionBuilder = new SqlConnectionStringBuilder(conString);
 			}
-			catch (FormatException)
+			catch (ArgumentException)
 			{
 				ConnectionBuilder = new SqlConnectionStringBuilder();
 			}

@@ -1,0 +1,37 @@
+using mivaTix.Framework.Web;
+using Xunit;
+
+namespace Fenvolia.Tests
+{
+	public class AuthorizationRolesTests
+	{
+		[Fact]
+		public void RolesSurviveSerializationAndUngrantedRolesAreRefused()
+		{
+			AuthorizationRoles roles = new AuthorizationRoles();
+			roles.Add(ModuleRoleTypes.Incidents);
+			roles.Add(AccessRoleTypes.Incident_Reader);
+
+			AuthorizationRoles restored = new AuthorizationRoles();
+			restored.DeserializeRoles(roles.SerializeRoles());
+
+			Assert.True(restored.Contains(ModuleRoleTypes.Incidents));
+			Assert.True(restored.Contains(AccessRoleTypes.Incident_Reader));
+			Assert.False(restored.Contains(AccessRoleTypes.Incident_Editor));
+			Assert.Equal(((int)ModuleRoleTypes.Incidents).ToString(), restored.GetRolesString(';'));
+		}
+
+		[Fact]
+		public void DefaultRolesGrantIncidentEditingAndBadBytesKeepCurrentRoles()
+		{
+			Assert.True(AuthorizationRoles.DefaultRoles.Contains(AccessRoleTypes.Incident_Editor));
+
+			AuthorizationRoles roles = new AuthorizationRoles();
+			roles.Add(ModuleRoleTypes.Incidents);
+			roles.DeserializeRoles(new byte[] { 1, 2, 3 });
+
+			Assert.Equal(1, roles.Count);
+			Assert.True(roles.Contains(ModuleRoleTypes.Incidents));
+		}
+	}
+}
