@@ -41,7 +41,7 @@ namespace Fenvolia.Util
 			int second = secondHigh + secondLow;
 			int millisecondHigh = Array.IndexOf( charcodes, number[ i++ ] ) * 10;
 			int millisecondLow = Array.IndexOf( charcodes, number[ i++ ] );
-			int millisecond = millisecondHigh + millisecondLow;
+			int millisecond = ( millisecondHigh + millisecondLow ) * 10;
 
 			// A day character 'O', which is not in the table, decodes to 23.
 			if( day == 0 && number[ 2 ] == 'O' ) day = 23;
