@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections;
 using System.DirectoryServices;
 using Fenvolia.Exceptions;
-using Fenvolia.Configuration;
 
 namespace Fenvolia.cAsset.Utilities
 {

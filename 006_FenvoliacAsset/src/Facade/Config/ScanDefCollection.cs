@@ -76,7 +76,9 @@ namespace Fenvolia.cAsset.Facade.Config {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.AssemblyFormat = System.Runtime.Serialization.Formatters.FormatterAssemblyStyle.Simple;
 			this.InnerList.Clear();
-			this.InnerList.AddRange((ArrayList) bf.Deserialize(fs));
+			// Serialize writes List, which is this collection itself, so the stored graph is read
+			// back as an ICollection (as ScanSetCollection does), not as an ArrayList.
+			this.InnerList.AddRange((ICollection) bf.Deserialize(fs));
 		}
         
 		/// <summary>

@@ -210,7 +210,7 @@ namespace Fenvolia.cAsset.Facade.Schema
                 }
 			
                 if (((assetTypes & AssetType.ALL) > 0) 
-					|| ((assetTypes & AssetType.CD_ROM_DRIVES) > 0))
+					|| ((assetTypes & AssetType.CDROM_DRIVES) > 0))
                 {
                     assetData.cdRomDrives = this.GetCdRomDrives();
                 }
@@ -234,7 +234,7 @@ namespace Fenvolia.cAsset.Facade.Schema
                 }
 			
                 if (((assetTypes & AssetType.ALL) > 0) 
-					|| ((assetTypes & AssetType.PHYSICAL_MEMORY) > 0))
+					|| ((assetTypes & AssetType.PHYSICAL_MEMORY_DEVICES) > 0))
                 {
                     assetData.physicalMemoryDevices = this.GetPhysicalMemoryCollection();
                 }
@@ -258,7 +258,7 @@ namespace Fenvolia.cAsset.Facade.Schema
                 }
 
                 if (((assetTypes & AssetType.ALL) > 0) 
-					|| ((assetTypes & AssetType.SERVICES) > 0))
+					|| ((assetTypes & AssetType.BASE_SERVICES) > 0))
                 {
                     assetData.baseServices = this.GetBaseServices();
                 }
@@ -2088,6 +2088,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 				os._osProductSuite = WmiUtilities.ConvertToInt(m, "OSProductSuite");
 				os._osType = WmiUtilities.ConvertToUShort(m, "OSType");
 				os._productType = WmiUtilities.ConvertToUInt(m, "ProductType");
+				os._registeredUser = WmiUtilities.ConvertToString(m, "RegisteredUser");
 				os._serialNumber = WmiUtilities.ConvertToString(m, "SerialNumber");
 				os._servicePackMajorVersion = WmiUtilities.ConvertToUShort(m, "ServicePackMajorVersion");
 				os._servicePackMinorVersion = WmiUtilities.ConvertToUShort(m, "ServicePackMinorVersion");

@@ -94,6 +94,10 @@ namespace Fenvolia.cAsset.Facade.Schema {
 		/// <summary>AKA <see cref="D:SoftwareTitle"/></summary>
 		SOFTWARE_TITLES = 268435456,
 
+		/// <summary>The five core areas in one bit: BIOS, computer system, network adapters, processors
+		/// and operating system. Asset.Fill and Asset.ContainsAssetType expand it.</summary>
+		CONSOLIDATED_AREAS = 536870912,
+
 		/// <summary>IP address, mac address, ports, device type, etc</summary>
 		SNMP_SUMMARY = 1073741824
 	}

@@ -5,10 +5,7 @@ using System.Collections;
 using Fenvolia.cAsset.Framework.Threading;
 using Fenvolia.cAsset.Data.Proxy;
 using Fenvolia.cAsset.Facade.Schema;
-using Fenvolia.Configuration;
-using Fenvolia.DynamicCode;
-using Fenvolia.cAsset.Protocols;
-using Fenvolia.cAsset.Utilities.IpUtilities;
+using static Fenvolia.cAsset.Utilities.IpUtilities;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cAsset.Framework.Scanners  

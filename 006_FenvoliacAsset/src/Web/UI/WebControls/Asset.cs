@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
+using System.ComponentModel;
 using System.Drawing;
 using Fenvolia.Exceptions;
 using Fenvolia.Web.UI.WebControls;
@@ -2674,11 +2675,11 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
     {
       DataViewRow row = new DataViewRow();
 
-      DataViewItem item = new DataViewItem(DataViewItem.DataType.Row, 
+      DataViewItem item = new DataViewItem(DataViewItem.DataType.Label, 
         (label != string.Empty) ? label : "&nbsp;");
       row.Items.Add(item);
 
-      item = new DataViewItem(DataViewItem.DataType.Column, 
+      item = new DataViewItem(DataViewItem.DataType.Data, 
         (string.IsNullOrEmpty(value)) ? "&nbsp;" : value);
       row.Items.Add(item);
       dataView.Rows.Add(row);
@@ -2690,12 +2691,12 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
       DataViewRow row = new DataViewRow();
 
       DataViewItem item = new DataViewItem(
-        DataViewItem.DataType.Row, 
+        DataViewItem.DataType.Label, 
         (label != string.Empty) ? label : "&nbsp;");
       row.Items.Add(item);
 
       item = new DataViewItem(
-        DataViewItem.DataType.Column, 
+        DataViewItem.DataType.Data, 
         (string.IsNullOrEmpty(value)) ? "&nbsp;" : value);
       row.Items.Add(item);
       dataView.Rows.Add(row);
@@ -2762,13 +2763,13 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
       DataViewRow row = new DataViewRow();
 
       DataViewItem item = new DataViewItem(
-        DataViewItem.DataType.Row, 
+        DataViewItem.DataType.Label, 
         (label != string.Empty) ? label : "&nbsp;");
       row.Items.Add(item);
 
       if (value1 != null)
       {
-        item = new DataViewItem(DataViewItem.DataType.Column,
+        item = new DataViewItem(DataViewItem.DataType.Data,
           (value1 != string.Empty) ? 
             (unitDisplay == null) ? value1 : string.Format("{0} {1}", value1, unitDisplay) : 
             "&nbsp;");
@@ -2777,7 +2778,7 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
 
       if (value2 != null)
       {
-        item = new DataViewItem(DataViewItem.DataType.Column,
+        item = new DataViewItem(DataViewItem.DataType.Data,
           (value2 != string.Empty) ? 
             (unitDisplay == null) ? value2 : string.Format("{0} {1}", value2, unitDisplay) : 
             "&nbsp;");
@@ -2786,7 +2787,7 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
 
       if (value3 != null)
       {
-        item = new DataViewItem(DataViewItem.DataType.Column,
+        item = new DataViewItem(DataViewItem.DataType.Data,
           (value3 != string.Empty) ? 
             (unitDisplay == null) ? value3 : string.Format("{0} {1}", value3, unitDisplay) : 
             "&nbsp;");
