@@ -2,7 +2,6 @@ namespace Fenvolia.cSupport.Entities {
 	using System;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.ServiceRequests;
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.WebServices.Entities;
 

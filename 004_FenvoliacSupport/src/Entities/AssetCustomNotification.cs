@@ -1,10 +1,7 @@
 using Fenvolia;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Strategies;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Utility;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Rules;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -1,7 +1,6 @@
 using Fenvolia;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Utility;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Entities

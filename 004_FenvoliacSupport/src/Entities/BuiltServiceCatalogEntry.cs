@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 
-using Fenvolia.cSupport.Constants;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Data;
-using Fenvolia.cCommon;
-using Fenvolia.cCommon.Services;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

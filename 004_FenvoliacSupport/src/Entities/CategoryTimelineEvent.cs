@@ -4,7 +4,6 @@ using System.Text;
 using System.Xml.Serialization;
 
 using Fenvolia.Data;
-using Fenvolia.cCommon.Services;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

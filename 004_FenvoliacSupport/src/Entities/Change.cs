@@ -1,11 +1,8 @@
 using System;
-using Fenvolia.cSupport.Core;
 using Fenvolia.cSupport.Api.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.DataLayer.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.SortHelpers;
 using Fenvolia.cSupport.Workflow;
 using Fenvolia.cSupport.WebServices.Entities;
 using WsEntities = Fenvolia.cSupport.WebServices.Entities;

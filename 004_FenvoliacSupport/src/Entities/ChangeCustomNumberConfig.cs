@@ -1,6 +1,5 @@
 using System;
 
-using Fenvolia.cSupport.Api.Entities.Client;
 using Fenvolia.cSupport.Entities.Generated;
 
 namespace Fenvolia.cSupport.Entities

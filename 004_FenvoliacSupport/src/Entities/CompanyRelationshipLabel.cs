@@ -1,7 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Caching;
-using Fenvolia.cSupport.Entities.Validation;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Entities

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;

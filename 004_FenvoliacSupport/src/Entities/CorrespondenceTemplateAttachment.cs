@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Entities
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Services;
-	using Fenvolia.cSupport.Utility;
 
 	/// <summary>
 	/// Object representation of the 'CorrespondenceTemplateAttachment' table. <br />

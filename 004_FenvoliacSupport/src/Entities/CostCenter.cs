@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 
-using Fenvolia.cSupport.Collections;
 
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;

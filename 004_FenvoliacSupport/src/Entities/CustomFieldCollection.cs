@@ -1,4 +1,3 @@
-using Fenvolia.cSupport.Collections;
 
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,4 +1,3 @@
-using Fenvolia.cSupport.Api.Utilities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Utilities;
 

@@ -1,6 +1,5 @@
 using System.Data.SqlClient;
 using Fenvolia;
-using Fenvolia.DataAccess.DynamicQuery;
 using Fenvolia.cSupport.WebServices.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

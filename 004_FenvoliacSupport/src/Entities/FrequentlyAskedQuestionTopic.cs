@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using Fenvolia.cSupport.BusinessRule;
-using Fenvolia.cSupport.BusinessRule.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 

@@ -4,9 +4,7 @@ namespace Fenvolia.cSupport.Entities {
 	using System.Xml.Serialization;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.Generated;
-	using Fenvolia.cSupport.Entities.Interfaces;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Security;
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Utilities;
 	using Fenvolia.cSupport.WebServices;

@@ -4,7 +4,6 @@ namespace Fenvolia.cSupport.Entities {
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.Generated;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Security;
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Utilities;
 	using Fenvolia.cSupport.WebServices;

@@ -1,38 +1,14 @@
 using System;
 using System.Web;
 using System.Workflow.Runtime;
-using Fenvolia.cSupport.Api.Helpers;
-using Fenvolia.cSupport.ApplicationFramework;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.DataSourceObjects;
-using Fenvolia.cSupport.Entities.Exceptions;
-using Fenvolia.cSupport.Entities.Filters;
-using Fenvolia.cSupport.Entities.FilterTerms;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.SortOrders;
-using Fenvolia.cSupport.Entities.Views;
-using Fenvolia.cSupport.Jaro;
-using Fenvolia.cSupport.SearchBuilder;
-using Fenvolia.cSupport.SearchBuilder.ListProviders;
-using Fenvolia.cSupport.FENVOLIAWorkflow;
-using Fenvolia.cSupport.Data.DataAccess;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia;
-using Fenvolia.cSupport.Workflow.Base;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Services;
-using Fenvolia.Cache;
-using FenvoliaAsset=Fenvolia.cSupport.FenvoliaAsset;
-using Fenvolia.Email;
-using Fenvolia.cSupport.QueryBuilding.Builders;
-using Fenvolia.cSupport.QueryBuilding;
-using Fenvolia.cSupport.Utilities.Helpers;
-using Fenvolia.cSupport.Framework;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.cSupport.Enums.Attributes;
-using Fenvolia.cSupport.PostalAddress;
-using KnownColor = Fenvolia.cSupport.Utilities.Colors.KnownColor;
 
 
 namespace Fenvolia.cSupport.Entities

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.ValueStore;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Fenvolia.cSupport.ValueStore;
 
 namespace Fenvolia.cSupport.Entities
 {

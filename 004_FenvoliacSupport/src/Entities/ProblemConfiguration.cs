@@ -1,12 +1,6 @@
 using System;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Entities.Interfaces;
-using Fenvolia.cSupportWebAPI.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Record.IncludeSpans;
-using Fenvolia.cSupport.Entities.Record;
-using Fenvolia.cSupport.DataAccess;
-using DASchema = Fenvolia.cSupport.DataAccess.Schema;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Entities

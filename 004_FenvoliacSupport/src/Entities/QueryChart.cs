@@ -4,7 +4,6 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Entities.DataObjects;
 
 namespace Fenvolia.cSupport.Entities
 {

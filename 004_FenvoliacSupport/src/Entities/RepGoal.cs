@@ -2,8 +2,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cAsset.Facade.Schema;
-using Fenvolia.Net;
-using Fenvolia.Web.Logging;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -9,8 +9,6 @@ using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Exceptions;
-using Fenvolia.Web.Logging;
-using Fenvolia.cAsset.Facade.Definitions;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.Predicates;
 
 namespace Fenvolia.cSupport.Entities
 {

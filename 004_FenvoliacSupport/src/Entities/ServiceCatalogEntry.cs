@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using Fenvolia.cSupport.Framework.Utility;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Entities

@@ -1,6 +1,4 @@
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Comparers;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 

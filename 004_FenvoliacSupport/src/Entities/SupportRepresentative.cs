@@ -4,7 +4,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Globalization;
-using mivaTix.Framework.Utility;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Entities

@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.DataAccessLayers;
 using Fenvolia.Data.Access;
-using Fenvolia.Logging;
 
 namespace Fenvolia.cSupport.Providers
 {

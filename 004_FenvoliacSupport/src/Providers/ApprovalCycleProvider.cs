@@ -5,8 +5,6 @@ using Fenvolia.Data;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.Logging;
-using Fenvolia.DataAccessLayers;
 using Fenvolia.cSupport.Entities.Collections;
 
 namespace Fenvolia.cSupport.Providers

@@ -2,11 +2,9 @@ using System;
 using System.Data;
 
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
-using Fenvolia.Logging;
 
 namespace Fenvolia.cSupport.Providers
 {

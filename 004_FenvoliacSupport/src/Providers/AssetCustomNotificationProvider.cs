@@ -3,10 +3,8 @@ using System.Data.SqlClient;
 
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Debug;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Utilities;
-using Fenvolia.cSupport.Validation;
 
 namespace Fenvolia.cSupport.Providers 
 {

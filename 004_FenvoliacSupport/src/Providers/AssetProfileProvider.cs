@@ -1,7 +1,5 @@
-using Logging = Fenvolia.Logging;
 using System.Text;
 using System.Data;
-using Fenvolia.ChangeTracking.ServiceObjects;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

@@ -12,7 +12,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Profiling;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Services;
 

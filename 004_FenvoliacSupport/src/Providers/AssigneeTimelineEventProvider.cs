@@ -3,7 +3,6 @@ using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Filters;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Providers {

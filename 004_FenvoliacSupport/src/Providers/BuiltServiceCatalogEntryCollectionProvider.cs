@@ -4,15 +4,11 @@ using System.Xml.Serialization;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Editors;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Diagnostics;
-using Fenvolia.Security;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -9,8 +9,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Diagnostics;
-using Fenvolia.Security;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -2,14 +2,9 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using Fenvolia.Net.Data;
-using Fenvolia.Net.Data.Generation;
-using Fenvolia.Net.Services.Data;
-using Fenvolia.Net.Util;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Providers;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

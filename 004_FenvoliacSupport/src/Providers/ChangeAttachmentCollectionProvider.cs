@@ -1,12 +1,8 @@
 using System;
 
-using Fenvolia.AssetBuilder;
-using Fenvolia.DataAccess;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.DataAccess;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Providers

@@ -1,7 +1,6 @@
 using System.Text;
 using System.Data;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.DataAccess;
 
 namespace Fenvolia.cSupport.Providers
 {

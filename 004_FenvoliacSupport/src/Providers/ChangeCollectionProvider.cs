@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 using Fenvolia.Data.Access;
 using mivaTix.Framework;
-using mivaTix.Framework.Cache;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Utilities;

@@ -10,7 +10,6 @@ namespace Fenvolia.cSupport.Providers
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Generated;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Entities.Collections.Generated;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 	using Fenvolia.LoggingManagement;

@@ -4,7 +4,6 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.DataAccess;
 
 namespace Fenvolia.cSupport.Providers
 {

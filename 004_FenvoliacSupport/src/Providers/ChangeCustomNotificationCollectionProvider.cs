@@ -1,7 +1,6 @@
 using System;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Commands;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 

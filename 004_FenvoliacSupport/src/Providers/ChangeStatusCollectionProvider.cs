@@ -3,13 +3,10 @@ namespace Fenvolia.cSupport.Providers {
     using System.Text;
 
     using Fenvolia;
-    using Fenvolia.Security;
-    using Fenvolia.Interfaces;
     using Fenvolia.Data.Access;
     using Fenvolia.Exceptions;
 
     using Fenvolia.cSupport;
-    using Fenvolia.cSupport.Security;
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Entities.Collections;

@@ -8,7 +8,6 @@ namespace Fenvolia.cSupport.Providers {
     using Fenvolia.Exceptions;
 
     using Fenvolia.cSupport;
-    using Fenvolia.cSupport.Security;
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Entities.Collections;

@@ -1,6 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Validators;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 

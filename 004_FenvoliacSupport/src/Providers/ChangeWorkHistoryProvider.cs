@@ -1,7 +1,6 @@
 using System.Data;
 using System.Text;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Validators;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 

@@ -4,8 +4,6 @@ using System.Data.SqlClient;
 
 using Fenvolia;
 using Fenvolia.Data;
-using Fenvolia.Runtime.Diagnostics;
-using Fenvolia.Runtime.Change;
 
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;

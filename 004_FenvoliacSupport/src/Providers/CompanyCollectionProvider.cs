@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Text;
 using Fenvolia.Data.Access;
-using Fenvolia.Entities;
 
 namespace Fenvolia.cSupport.Providers
 {

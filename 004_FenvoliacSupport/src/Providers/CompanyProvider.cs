@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Text;
 using Fenvolia.Data.Access;
-using Fenvolia.Entities;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Providers

@@ -6,9 +6,6 @@ namespace Fenvolia.cSupport.Providers
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using SqlHydration = cSharpFramework.SqlHydration;
-	using SqlDynamicFilter = cSharpFramework.SqlDynamicFilter;
-	using SqlRow = cSharpFramework.SqlRow;
 
 	#endregion
 

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.Network.Data;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

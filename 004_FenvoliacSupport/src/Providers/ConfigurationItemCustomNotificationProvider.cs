@@ -1,6 +1,4 @@
 using System.Data;
-using Fenvolia.Network.Data;
-using Fenvolia.Network.Shared;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 

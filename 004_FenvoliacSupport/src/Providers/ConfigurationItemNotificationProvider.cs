@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 using System.Text;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Common;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Providers {

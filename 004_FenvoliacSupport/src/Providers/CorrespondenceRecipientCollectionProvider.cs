@@ -3,11 +3,9 @@ using System;
 using Fenvolia.cSupport.Entities; 
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Collections.FilterConditionCollections;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.Data.Access;
 
-using Fenvolia.FENVOLIAEnvironment;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -2,7 +2,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using Fenvolia.Data.Access;
-using Fenvolia.FENVOLIAEnvironment;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

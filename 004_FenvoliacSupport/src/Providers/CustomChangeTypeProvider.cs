@@ -3,16 +3,12 @@ using System.Text;
 using System.Data;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Transactions;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.HelperClasses;
-using Fenvolia.cSupport.Entities.FactoryClasses;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Exceptions;
-using Fenvolia.Exceptions.Helpers;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -6,7 +6,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Queries;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Providers {

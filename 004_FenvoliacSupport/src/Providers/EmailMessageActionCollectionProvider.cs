@@ -1,6 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Aliases;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Utilities;
 

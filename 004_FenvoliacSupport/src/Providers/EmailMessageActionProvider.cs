@@ -1,7 +1,6 @@
 using System.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Aliases;
 using Fenvolia.cSupport.Utilities;
 
 namespace Fenvolia.cSupport.Providers

@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.LoadSpans.EntityRelationships;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -6,11 +6,9 @@ namespace Fenvolia.cSupport.Providers
 	using System.Data;
 	using System.Text;
 	using mivaTix.Framework.Web;
-	using Fenvolia.cSupport.Common;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Providers.Generated;
 	using Fenvolia.Data.Access;
-    using Fenvolia.Data.Exceptions;
 
 	#endregion
 

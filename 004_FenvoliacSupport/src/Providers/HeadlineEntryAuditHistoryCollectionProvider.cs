@@ -1,15 +1,10 @@
 using System;
 
 using Fenvolia;
-using Fenvolia.DataAccess;
-using Fenvolia.DataAccess.Constants;
-using Fenvolia.DataAccess.Configuration;
 using Fenvolia.cSupport.Entities;
 using EntityBase = Fenvolia.cSupport.Entities.EntityBase;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Providers.Constants;
-using Fenvolia.cSupport.Providers.Constants.NameSpace;
 
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 using System.Text;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Common;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -7,7 +7,6 @@ using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Services;
 #endregion
 

@@ -4,7 +4,6 @@ using System.Data.SqlTypes;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Helper;
 
 namespace Fenvolia.cSupport.Providers
 {

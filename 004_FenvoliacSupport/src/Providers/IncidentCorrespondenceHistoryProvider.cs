@@ -2,7 +2,6 @@ using System.Data;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Helper;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -5,7 +5,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Providers.Generated;
-using DataColumns = Fenvolia.cSupport.Providers.IncidentCustomNotificationAttachmentProvider.DataDefinitions;
 
 namespace Fenvolia.cSupport.Providers
 {

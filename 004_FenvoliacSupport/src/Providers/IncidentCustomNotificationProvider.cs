@@ -1,5 +1,4 @@
 using System.Data;
-using Fenvolia.Data.EntitySpecifications;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

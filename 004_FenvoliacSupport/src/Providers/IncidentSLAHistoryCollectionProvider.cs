@@ -2,10 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Text;
 
-using Fenvolia.DataAccess;
-using Fenvolia.DataAccess.Transactions;
 
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;

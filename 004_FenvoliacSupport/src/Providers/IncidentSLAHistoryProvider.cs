@@ -2,11 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using Fenvolia.DataAccess;
-using Fenvolia.DataAccess.Transactions;
 
-using Fenvolia.cSupport.Common;
-using Fenvolia.cSupport.Utility;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -6,7 +6,6 @@ using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Filters;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -4,8 +4,6 @@ namespace Fenvolia.cSupport.Providers
 	using System;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.BusinessObjects.Instrumentation;
-	using Fenvolia.Data.DataObjects;
 	#endregion
 	
 	/// <summary>

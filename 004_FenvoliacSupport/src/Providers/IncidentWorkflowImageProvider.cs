@@ -1,7 +1,4 @@
 using System.Data;
-using Fenvolia.BusinessObjects;
-using Fenvolia.BusinessObjects.Instrumentation;
-using Fenvolia.Data.DataObjects;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 

@@ -3,13 +3,12 @@ using System.Data;
 using System.Text;
 using System.Data.SqlClient;
 using Fenvolia.Data.Access;
-using Fenvolia.Security;
-using Fenvolia.cSupport.Authentication;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
+using KnowledgeApprovalStatusTypes = Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -1,13 +1,8 @@
 using System.Data;
-using Fenvolia.Accessor;
 using Fenvolia.Data.Access;
-using Fenvolia.Security;
-using Fenvolia.cSupport.Authentication;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.EntityLoaders;
-using Fenvolia.cSupport.Caching;
 using Fenvolia.cSupport.Providers.Generated;
 
 

@@ -4,8 +4,6 @@ using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.EntityProperties;
-using Fenvolia.cSupport.Entities.DataComparands;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -4,9 +4,7 @@ using System;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.ExceptionHandlingService;
 
 #endregion
 

@@ -4,11 +4,8 @@ using System.Data;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.ExceptionHandlingService;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.cSupport.Utility;
 
 #endregion
 

@@ -6,6 +6,8 @@ using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Category = Fenvolia.cSupport.Entities.Category;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Transactions;
 
-using Fenvolia.Net;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers.Generated;

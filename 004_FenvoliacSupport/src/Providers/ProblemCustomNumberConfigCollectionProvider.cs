@@ -4,8 +4,6 @@ using Fenvolia;
 using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport;
-using Fenvolia.cSupport.Enums;
-using Fenvolia.cSupport.Caching;
 using Fenvolia.cSupport.Providers;
 
 namespace Fenvolia.cSupport.Providers

@@ -5,7 +5,6 @@ using Fenvolia;
 using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

@@ -2,7 +2,6 @@ using System;
 using Fenvolia.Data.Access;
 using System.Data;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.Data.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Utilities;

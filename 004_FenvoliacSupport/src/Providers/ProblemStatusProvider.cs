@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.QExpress;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

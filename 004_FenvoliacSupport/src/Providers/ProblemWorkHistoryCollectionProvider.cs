@@ -2,12 +2,10 @@ using System;
 using Fenvolia.cSupport.Providers;
 
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Delegates;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
-using Fenvolia.cSupport.Abstract;
 
 namespace Fenvolia.cSupport.Providers
 {

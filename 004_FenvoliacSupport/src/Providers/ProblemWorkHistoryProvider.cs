@@ -7,7 +7,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers.Generated;
 
-using Fenvolia.cSupport.Abstract;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -8,16 +8,9 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.DataDefinitions;
-using Fenvolia.cSupport.Entities.Filters;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Extensions;
-using Fenvolia.cSupport.Interfaces;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Aggregates;
-using Fenvolia.cSupport.Entities.Aggregates.Definitions;
-using Fenvolia.cSupport.Entities.Enums;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -4,9 +4,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Data.Access;
 using System.Data.SqlClient;
-using Fenvolia.Data.Access.QueryStructure;
-using Fenvolia.Data.Access.Translation;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Providers

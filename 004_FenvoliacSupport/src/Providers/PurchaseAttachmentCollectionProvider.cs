@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Transactions;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers.Generated;

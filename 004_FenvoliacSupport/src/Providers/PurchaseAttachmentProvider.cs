@@ -1,12 +1,10 @@
 using System.Data;
 using System.Data.SqlClient;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Transactions;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers.Generated;
 using System.Data.Odbc;
-using Fenvolia.cSupport.Entities.QueryConditions;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -4,7 +4,6 @@ using System.Data;
 using System.Text;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.DAOs.Generated;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.Data.Access;
 using mivaTix.Framework.Web;

@@ -2,7 +2,6 @@ using System;
 using Fenvolia;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Providers.Constraints;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -3,7 +3,6 @@ using System.Data;
 using Fenvolia;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Providers.Constraints;
 using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Providers

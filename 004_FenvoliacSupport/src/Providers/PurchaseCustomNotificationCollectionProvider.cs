@@ -4,10 +4,7 @@ namespace Fenvolia.cSupport.Providers
 
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.Collections;
-    using Fenvolia.cSupport.Entities.Exceptions;
     using Fenvolia.cSupport.Entities.LoadSpans;
-    using Fenvolia.cSupport.Entities.EntityQuerying;
-    using Fenvolia.cSupport.Entities.EntityQuerying.QueryComparisons;
 
     /// <summary>
     /// Data access class for retrieving and persisting

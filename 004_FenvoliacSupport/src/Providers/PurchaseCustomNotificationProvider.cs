@@ -4,9 +4,7 @@ namespace Fenvolia.cSupport.Providers
 
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.Collections;
-    using Fenvolia.cSupport.Entities.Exceptions;
     using Fenvolia.cSupport.Entities.LoadSpans;
-    using Fenvolia.cSupport.Entities.EntityQuerying;
 
     /// <summary>
     /// Data access class for retrieving and persisting

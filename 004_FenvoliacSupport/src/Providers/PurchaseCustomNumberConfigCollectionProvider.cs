@@ -1,13 +1,8 @@
 using System;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Access.Util;
-using Fenvolia.cSupport.Common;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Validation;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Providers.Extensions;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

@@ -1,9 +1,7 @@
 using System;
 
-using Gap.Localization;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Validation;
 
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Entities;

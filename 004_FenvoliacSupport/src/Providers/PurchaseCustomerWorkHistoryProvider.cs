@@ -1,10 +1,8 @@
 using System;
 using System.Data;
 
-using Gap.Localization;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Validation;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

@@ -6,7 +6,6 @@ using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Serializers;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Services;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 
 using Fenvolia.Data.Access;
-using Fenvolia.DiagnosticManagement.Timing;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

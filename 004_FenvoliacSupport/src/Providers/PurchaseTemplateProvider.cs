@@ -2,12 +2,10 @@ using System.Web;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Data;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using System.Data;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.DiagnosticManagement.Timing;
 
 namespace Fenvolia.cSupport.Providers
 {

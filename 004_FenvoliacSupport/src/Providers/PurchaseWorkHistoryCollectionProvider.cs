@@ -1,9 +1,7 @@
 #region using
 using System;
-using Fenvolia.cSupport.DataAccess;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Queries;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 #endregion

@@ -1,7 +1,6 @@
 #region using
 using System.Data;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.cSupport.DataAccess;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 #endregion

@@ -3,8 +3,6 @@ namespace Fenvolia.cSupport.Providers {
 
     using Fenvolia.cSupport;
     using Fenvolia.cSupport.Entities;
-    using Fenvolia.cSupport.Entities.CriteriaFields;
-    using Fenvolia.cSupport.Entities.Criterias;
     using Fenvolia.cSupport.Entities.Collections;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Providers.Generated;

@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Providers {
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Providers.Generated;
-	using Fenvolia.cSupport.Providers.DataAccess;
 
 	// Object/Table Interaction Layer
 	/// <summary>

@@ -4,7 +4,6 @@ namespace Fenvolia.cSupport.Providers {
 
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Providers.Generated;
-	using Fenvolia.cSupport.Providers.DataAccess;
 
 	// Object/Table Interaction Layer
 	/// <summary>

@@ -4,7 +4,6 @@ namespace Fenvolia.cSupport.Providers
     using System.Data;
     using System.Text;
     using Fenvolia.Data.Access;
-    using Fenvolia.cSupport.Common.Enums;
     using Fenvolia.cSupport.Providers.Generated;
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.Collections;

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Text;
 
-using Fenvolia.Utility;
 using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport.Entities;

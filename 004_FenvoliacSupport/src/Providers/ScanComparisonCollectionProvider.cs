@@ -1,7 +1,6 @@
 using System;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Model;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Model;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;

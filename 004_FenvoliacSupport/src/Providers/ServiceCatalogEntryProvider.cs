@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Keys;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using ColumnInfo = Fenvolia.Data.Access.ColumnInfo;
 

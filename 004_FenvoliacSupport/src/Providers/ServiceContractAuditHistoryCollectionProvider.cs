@@ -4,7 +4,6 @@ using System.ServiceModel;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Services.DataContracts;
 
 namespace Fenvolia.cSupport.Providers
 {

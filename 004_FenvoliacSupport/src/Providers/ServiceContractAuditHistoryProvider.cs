@@ -6,7 +6,6 @@ using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
-using Extensibility = Fenvolia.cSupport.Extensibility;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -7,11 +7,9 @@ using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.FieldInfos;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 
-using ServiceContractColumns = Fenvolia.cSupport.Entities.FieldInfos.ServiceContractFieldInfo;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -6,7 +6,6 @@ using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.SortExpressions;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Providers.Generated;
 

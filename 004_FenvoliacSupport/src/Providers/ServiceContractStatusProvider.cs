@@ -8,9 +8,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.cSupport.Providers.SearchSpecifications;
 using Fenvolia.cSupport.Services;
-using Fenvolia.Entities;
 using Fenvolia.Exceptions;
 
 #endregion

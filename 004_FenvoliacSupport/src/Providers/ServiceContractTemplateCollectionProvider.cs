@@ -3,7 +3,6 @@ namespace Fenvolia.cSupport.Providers
 	using System;
 
 	using Fenvolia.Data.Access;
-	using Fenvolia.Data.Query;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;

@@ -3,7 +3,6 @@ using System.Data.Common;
 using System.Text;
 
 
-using Fenvolia.cSupport.Exceptions;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

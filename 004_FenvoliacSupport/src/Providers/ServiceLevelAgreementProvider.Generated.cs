@@ -8,15 +8,11 @@ using System.Text;
 
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Access.OleDb;
-using Fenvolia.Data.Access.SqlClient;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Delegates;
-using Fenvolia.cSupport.Entities.Persistence;
 
 using Fenvolia.cSupport.Providers.Generated;
 

@@ -4,7 +4,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.DataPortal.DataPortalMediation;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Providers

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.FieldLengths;
 using Fenvolia.cSupport.Providers.Generated;
 #endregion
 

@@ -4,7 +4,6 @@ using System;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Statics;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;

@@ -5,7 +5,6 @@ using System.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Statics;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Data.Access;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;

@@ -3,11 +3,9 @@ using System;
 using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Objects;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.cSupport.Framework.Configuration;
 
 namespace Fenvolia.cSupport.Providers
 {

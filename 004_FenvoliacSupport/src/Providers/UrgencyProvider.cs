@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Providers
     using Fenvolia.cSupport.Services;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Entities.Collections;
-    using Fenvolia.cSupport.Entities.Enumerations;
 
 	/// <summary>
 	/// Provides the dataLayer for Urgency entities.

@@ -1,11 +1,9 @@
 using System;
 using System.Data.SqlClient;
 
-using Fenvolia.Attributes;
 using Fenvolia.Exceptions;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.EntityEngine;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;

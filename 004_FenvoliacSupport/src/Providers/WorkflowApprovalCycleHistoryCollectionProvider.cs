@@ -1,7 +1,4 @@
 using System;
-using Fenvolia.DataAccess.PluginData;
-using Fenvolia.DataAccess.Utility;
-using Fenvolia.Utility;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,9 +1,6 @@
 using System.Data;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.FilterSpans;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.DataAccess.Utility;
-using Fenvolia.Utility;
 
 namespace Fenvolia.cSupport.Providers
 {

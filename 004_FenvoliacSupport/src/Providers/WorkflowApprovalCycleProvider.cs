@@ -3,11 +3,9 @@ using System.Data.SqlClient;
 
 using FW = mivaTix.Framework;
 
-using Fenvolia.Attributes;
 using Fenvolia.Exceptions;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.EntityEngine;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

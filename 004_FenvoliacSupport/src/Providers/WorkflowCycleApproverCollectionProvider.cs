@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Providers.OleDb;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

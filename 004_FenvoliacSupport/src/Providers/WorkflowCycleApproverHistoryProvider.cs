@@ -1,7 +1,5 @@
 using Fenvolia;
 using Fenvolia.cSupport.Entities;
-using FenvoliaEntityKeys = Fenvolia.cSupport.Entities.EntityKeys;
-using FenvoliaEntityGroups = Fenvolia.cSupport.Entities.EntityGroups;
 using Fenvolia.cSupport.Providers.Generated;
 using System.Data;
 using Fenvolia.cSupport.Entities.LoadSpans;

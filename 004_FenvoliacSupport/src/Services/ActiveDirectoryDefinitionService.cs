@@ -1,7 +1,5 @@
 using System;
 using Fenvolia.Exceptions;
-using Fenvolia.Data.SqlSyntax;
-using Fenvolia.Data.SqlSyntax.Resources;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;

@@ -1,10 +1,8 @@
 using System;
 
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Security;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Entities.Queries;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Services

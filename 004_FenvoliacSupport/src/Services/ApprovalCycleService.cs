@@ -1,11 +1,8 @@
 using System;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Filters;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Helpers;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Services

@@ -9,15 +9,12 @@ using System.Workflow.Activities;
 using System.Workflow.Runtime;
 using System.Workflow.Runtime.Hosting;
 
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Workflow.LocalServcies;
-using Fenvolia.cSupport.Workflow.Entities;
-using Fenvolia.cSupport.Workflow.Library;
 
 namespace Fenvolia.cSupport.Services {
 	/// <summary>

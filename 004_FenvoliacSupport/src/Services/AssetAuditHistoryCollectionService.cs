@@ -1,12 +1,8 @@
 using System;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Enumerations;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Notifications;
-using Fenvolia.cSupport.Entities.Utility;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.DataAccess;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -3,7 +3,6 @@ using System.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 

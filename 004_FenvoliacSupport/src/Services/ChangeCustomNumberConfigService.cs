@@ -1,11 +1,7 @@
 using System.Transactions;
 
 using Fenvolia.Data;
-using Fenvolia.Data.Expressions;
-using Fenvolia.Data.Orm;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Data.Access;
-using Fenvolia.cSupport.Data.Common;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Fenvolia.Cache;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

@@ -6,14 +6,12 @@ namespace Fenvolia.cSupport.Services
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Enums;
 	using Fenvolia.cSupport.Providers;
 	using Fenvolia.cSupport.Utilities;
 	using Fenvolia.cSupport.Data.Proxy;
 	using Fenvolia.Globalization;
 	using Fenvolia;
 	using Fenvolia.Exceptions;
-	using Fenvolia.DomainObjects;
 	using System.Text;
 	using Fenvolia.cSupport.Data.Proxy.Config;
 

@@ -2,16 +2,9 @@ using System;
 using System.Transactions;
 
 using Fenvolia.Data;
-using Fenvolia.Data.Expressions;
-using Fenvolia.Data.Orm;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Data.Access;
-using Fenvolia.cSupport.Data.Common;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Configurations;
-using Fenvolia.cSupport.Entities.Parameters;
-using Fenvolia.cSupport.Entities.ResultSets;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 

@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Services
 	using System.Web.UI.WebControls;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities;
-	using Fenvolia.cSupport.Entities.Validation;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Providers;
 	using Fenvolia.Data.Access;

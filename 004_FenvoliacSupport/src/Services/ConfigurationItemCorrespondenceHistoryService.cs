@@ -8,7 +8,6 @@ namespace Fenvolia.cSupport.Services
 	using Fenvolia.Data.Access;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Entities.Validation;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Providers;
 	using Fenvolia.cSupport.Services;

@@ -3,11 +3,6 @@ using System.Text;
 using System.Data.Common;
 using System.ComponentModel;
 
-using FENVOLIA.Data;
-using FENVOLIA.Search;
-using FENVOLIA.Object;
-using FENVOLIA.Management;
-using FENVOLIA.Net.Mail;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
@@ -15,8 +10,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Utilities;
 using Fenvolia.cSupport.DomainObjects;
-using Fenvolia.cSupport.Exceptions;
-using Fenvolia.cSupport.Event;
 
 namespace Fenvolia.cSupport.Services
 {

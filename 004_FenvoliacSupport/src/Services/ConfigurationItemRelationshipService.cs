@@ -2,15 +2,11 @@ using System;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Enumerations;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.ServiceLayer.Authentication;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.CmdbFacade;
 using Fenvolia.cSupport.Services.Exceptions;
 
 using Fenvolia.Exceptions;
-using Fenvolia.Diagnostics;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -2,7 +2,6 @@ using System;
 using Fenvolia;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Constants;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Services;

@@ -1,7 +1,6 @@
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Managers;
 using Fenvolia.cSupport.Providers;
 
 namespace Fenvolia.cSupport.Services

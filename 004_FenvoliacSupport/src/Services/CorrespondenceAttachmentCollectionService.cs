@@ -2,9 +2,10 @@ using System;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.DomainObjects;
+using Correspondence = Fenvolia.cSupport.Entities.Correspondence;
+using CorrespondenceTemplate = Fenvolia.cSupport.Entities.CorrespondenceTemplate;
 
 namespace Fenvolia.cSupport.Services {
 	/// <summary>

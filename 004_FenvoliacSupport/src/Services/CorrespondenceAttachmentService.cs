@@ -1,11 +1,10 @@
 using System;
 
-using Fenvolia.Net.Framework;
-using Fenvolia.Net.Utilities;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.DomainObjects;
+using Correspondence = Fenvolia.cSupport.Entities.Correspondence;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -1,7 +1,5 @@
 using System;
 
-using Fenvolia.Net.Framework;
-using Fenvolia.Net.Utilities;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Web.Services;
 using System.Xml.Serialization;
-using Fenvolia.cSupport.Caching;
-using Fenvolia.cSupport.Common.Messenger;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

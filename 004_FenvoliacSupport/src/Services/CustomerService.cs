@@ -6,8 +6,6 @@ using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Entities.BusinessRules;
-using Fenvolia.cSupport.Entities.Comparers;
 
 namespace Fenvolia.cSupport.Services
 {

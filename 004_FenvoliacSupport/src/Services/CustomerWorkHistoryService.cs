@@ -1,8 +1,6 @@
 using System;
 using Fenvolia.Data.Access;
-using Fenvolia.Diagnostics;
 using Fenvolia.Exceptions;
-using Fenvolia.Net;
 using FenvoliaCommon=Fenvolia;
 
 using Fenvolia.cSupport.Providers;

@@ -4,8 +4,6 @@ using System;
 using System.ComponentModel;
 using System.Web.Services;
 using System.Xml.Serialization;
-using Fenvolia.cSupport.Caching;
-using Fenvolia.cSupport.Common.Messenger;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -3,8 +3,6 @@
 using System;
 using System.ComponentModel;
 
-using Fenvolia.cSupport.Caching;
-using Fenvolia.cSupport.Common.Messenger;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.Data.Validators;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;

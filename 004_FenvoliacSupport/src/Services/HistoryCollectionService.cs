@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using Fenvolia.Data;
 
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -7,7 +7,6 @@ namespace Fenvolia.cSupport.Services
 	using Fenvolia;
 	using Fenvolia.Collections;
 	using Fenvolia.cSupport.Providers;
-	using Fenvolia.Services;
 
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.LoadSpans;
@@ -46,8 +45,8 @@ namespace Fenvolia.cSupport.Services
 		/// <exception cref="System.ArgumentNullException">
 		/// <paramref name="loadSpan"/> is null.
 		/// </exception>
-		/// <exception cref="Fenvolia.LoadSpanStateException">
-		/// <paramref name="loadSpan"/> has a <see cref="Fenvolia.LoadSpanState.None"/> state.
+		/// <exception cref="Fenvolia.cSupport.Entities.LoadSpans.LoadSpanStateException">
+		/// <paramref name="loadSpan"/> has a <see cref="Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.None"/> state.
 		/// </exception>
 		/// <exception cref="Fenvolia.DatabaseConnectivityException">
 		/// The attempt to interact with the database failed. More information is available in the InnerException property.

@@ -1,7 +1,6 @@
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Factories;
 using Fenvolia.cSupport.Providers;
 using System;
 

@@ -3,8 +3,6 @@ using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Enums;
-using Fenvolia.cSupport.Exceptions;
 using System;
 
 namespace Fenvolia.cSupport.Services

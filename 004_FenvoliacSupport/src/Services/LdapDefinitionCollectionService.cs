@@ -1,6 +1,5 @@
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Factories;
 using Fenvolia.cSupport.Providers;
 using System;
 

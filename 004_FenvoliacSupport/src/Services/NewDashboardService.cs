@@ -4,7 +4,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Exceptions;

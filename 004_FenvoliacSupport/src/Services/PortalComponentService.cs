@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Fenvolia.Web.Community;
 
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Sql.ClassFiles;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,6 +1,5 @@
 using System;
 
-using Fenvolia.cSupport.Data.Sql.ClassFiles;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,4 +1,3 @@
-using Fenvolia.cSupport.Data.Sql.ClassFiles;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

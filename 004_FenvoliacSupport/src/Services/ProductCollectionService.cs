@@ -2,7 +2,6 @@ using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Providers;
 using System.Collections.Generic;
 

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Utilities;
@@ -11,6 +10,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data.Proxy;
 using ID = Fenvolia.cSupport.Entities.IncidentNotificationRecipient;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Services
 {

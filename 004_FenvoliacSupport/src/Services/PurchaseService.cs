@@ -16,6 +16,7 @@ using Fenvolia.Exceptions;
 using Fenvolia.Util;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 #endregion
 

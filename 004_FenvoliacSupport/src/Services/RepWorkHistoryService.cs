@@ -1,7 +1,6 @@
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
-using Fenvolia.cSupport.Entities.Filters;
 
 using Fenvolia.cSupport.Providers;
 

@@ -3,11 +3,9 @@ using System;
 using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Exceptions;
-using Fenvolia.Xml;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Flags;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 

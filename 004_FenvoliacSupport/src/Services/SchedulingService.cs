@@ -5,7 +5,6 @@ using System.Text;
 using Fenvolia.Util;
 using Fenvolia.Web;
 using Fenvolia.Exceptions;
-using Fenvolia.Drawing;
 using Fenvolia.Globalization;
 using Fenvolia.Data.Access;
 using Fenvolia.LoggingManagement;
@@ -16,7 +15,7 @@ using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Enums;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Services {
     /// <summary>

@@ -5,7 +5,6 @@ namespace Fenvolia.cSupport.Services
 	using System.Web;
 	using System.Web.Security;
 	using Fenvolia.cSupport.Data;
-	using Fenvolia.cSupport.Data.SqlClient;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;

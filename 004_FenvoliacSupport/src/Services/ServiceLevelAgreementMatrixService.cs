@@ -6,10 +6,8 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.ValidationEngine;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.Exceptions;
-using Fenvolia.Resources;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -4,12 +4,10 @@ using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.Xml;
 
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Flags;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 

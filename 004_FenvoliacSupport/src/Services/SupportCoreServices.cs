@@ -2,18 +2,12 @@ using System;
 using System.Data;
 
 using Fenvolia.Data;
-using Fenvolia.Data.Dex;
 using Fenvolia.Exceptions;
 
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Comparers;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.SortSpans;
-using Fenvolia.cSupport.Events;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Security;
 using Fenvolia.cSupport.Services.Exceptions;
 
 namespace Fenvolia.cSupport.Services

@@ -1,7 +1,6 @@
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Rules;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -5,8 +5,6 @@ namespace Fenvolia.cSupport.Services {
 	using System.Text;
 
 	using Fenvolia.Data;
-	using Fenvolia.Data.Services;
-	using Fenvolia.Data.Events;
 
 	using Fenvolia.Data.Access;
 
@@ -16,17 +14,11 @@ namespace Fenvolia.cSupport.Services {
 	using System.Data;
 	using System.Data.Common;
 
-	using Fenvolia.cSupport.Database.Commands;
-	using Fenvolia.cSupport.Validation;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Data;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Entities.Utilities;
-	using Fenvolia.cSupport.Services.Utilities;
-	using Fenvolia.cSupport.Entities.Query;
 	using Fenvolia.cSupport.Data.Proxy;
 	using Fenvolia.cSupport.Providers;
-	using Fenvolia.cSupport.Entities.Components;
 
 	using mivaTix.Framework.Web;
 

@@ -1,13 +1,11 @@
 using System.Data;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Config;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.DomainObjects;
-using Fenvolia.cSupport.Common;
-using Fenvolia.cSupport.Common.Constants;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Utilities
 {

@@ -1,11 +1,9 @@
 using System;
 using System.Text;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Config;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 

@@ -5,7 +5,6 @@ using System.Text;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Exceptions;
 

@@ -1,7 +1,5 @@
 using System;
-using Fenvolia.Aspects;
 using System.Runtime.Serialization;
-using Fenvolia.Aspects.DataContract;
 
 namespace Fenvolia.cSupport.Api.Entities
 {

@@ -1,7 +1,5 @@
 using System;
-using Fenvolia.Aspects.DataContract;
 using System.Runtime.Serialization;
-using Fenvolia.Aspects;
 
 namespace Fenvolia.cSupport.Api.Entities
 {        

@@ -1,6 +1,4 @@
-using Fenvolia.Aspects;
 using System.Runtime.Serialization;
-using Fenvolia.Aspects.DataContract;
 
 namespace Fenvolia.cSupport.Api.Entities {
     /// <summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Fenvolia.Aspects.DataContract;
 using System.Runtime.Serialization;
 
 namespace Fenvolia.cSupport.Api.Entities {

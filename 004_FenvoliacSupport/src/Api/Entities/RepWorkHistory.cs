@@ -1,6 +1,3 @@
-using Fenvolia.cSupport.Data.Proxy.Entities;
-using Fenvolia.cSupport.Naming;
-using Fenvolia.cSupport.Security;
 
 namespace Fenvolia.cSupport.Api.Entities
 {

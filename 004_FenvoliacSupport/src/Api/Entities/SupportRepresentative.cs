@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Fenvolia.cSupport.Data.Proxy.Entities;
-using Fenvolia.cSupport.Naming;
-using Fenvolia.cSupport.Security;
 using PermissionRoleTypes = mivaTix.Framework.Web.PermissionRoleTypes;
 
 // ReSharper disable CheckNamespace

@@ -1,7 +1,6 @@
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.PhoneManager;
 using Fenvolia.cSupport.Api;
 using Fenvolia.cSupport.Entities;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.ServiceModel;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.PhoneManager;
 using Fenvolia.cSupport.Api;
 using Fenvolia.cSupport.Entities;
 

@@ -1,22 +1,15 @@
 using System;
 using System.ServiceModel;
 
-using Fenvolia.Net.Logging;
 using Fenvolia.Data.Access;
-using Fenvolia.Global.Entities;
-using Fenvolia.Global.Entities.LoadSpans;
-using Fenvolia.Global.Entities.Collections;
-using Fenvolia.Global.Services;
 
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Data.Cache;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Api.Entities;
-using Fenvolia.cSupport.Api.ExceptionHandling;
 
 namespace Fenvolia.cSupport.Api.Services
 {

@@ -1,8 +1,6 @@
 using System.ServiceModel;
 using System.DirectoryServices;
 
-using Fenvolia.Net.Logging;
-using Fenvolia.Global.Services;
 
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;

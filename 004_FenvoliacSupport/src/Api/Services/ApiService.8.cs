@@ -8,8 +8,6 @@ using System.Xml;
 using Fenvolia.Globalization;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Services;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Web;
 using Fenvolia.cSupport.Entities;

@@ -7,12 +7,9 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
-using Fenvolia.cSupport.Data.Proxy.Data;
-using Fenvolia.cSupport.LinkProvider;
 using Fenvolia;
 using Fenvolia.cSupport.Api;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.Utilities;
 
 
 namespace Fenvolia.cSupport.Api.Services

@@ -7,8 +7,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
-using Fenvolia.cSupport.Data.Proxy.Data;
-using Fenvolia.cSupport.LinkProvider;
 using Fenvolia;
 using Fenvolia.cSupport.Api;
 using Fenvolia.cSupport.Data.Proxy;

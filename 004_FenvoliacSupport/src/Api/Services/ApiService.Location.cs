@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using Fenvolia.cSupport.Api.Entities;
-using BLL = Fenvolia.cSupport.BusinessLogic;
 using DataSupport = Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities.LoadSpans;
 

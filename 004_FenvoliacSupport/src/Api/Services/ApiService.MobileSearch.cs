@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using Fenvolia.cSupport.Api.Entities;
-using MS = Fenvolia.Workflow.Runtime.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 #endregion

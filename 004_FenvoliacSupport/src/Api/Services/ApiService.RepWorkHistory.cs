@@ -2,9 +2,9 @@
 
 using System.Collections.Generic;
 using Fenvolia.cSupport.Api.Entities;
-using MS = Fenvolia.Workflow.Runtime.Services;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using RepWorkHistory = Fenvolia.cSupport.Api.Entities.RepWorkHistory;
 
 #endregion
 

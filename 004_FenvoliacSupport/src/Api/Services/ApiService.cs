@@ -13,7 +13,6 @@ using Fenvolia.cSupport.Api.Entities;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Criteria;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;

@@ -2,7 +2,6 @@ using System;
 using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Net.Network;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

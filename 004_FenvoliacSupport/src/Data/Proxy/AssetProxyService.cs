@@ -3,7 +3,6 @@ using System.Data;
 using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Net.Network;
 using System.Text;
 
 namespace Fenvolia.cSupport.Data.Proxy

@@ -2,7 +2,6 @@ using System;
 using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Net.Network;
 using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Data.Proxy

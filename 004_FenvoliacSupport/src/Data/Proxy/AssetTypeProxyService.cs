@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Net.Network;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Data.Proxy

@@ -1,16 +1,11 @@
 using System.Web.Configuration;
-using Fenvolia.cSupport.Security;
-using Fenvolia.cSupport.Logic;
-using Fenvolia.cSupport.Exceptions;
-using FENVOLIACommon;
-using FENVOLIAData;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {
 	/// <summary>
 	/// Summary description for ConfigProxy.
 	/// </summary>
-	public struct ConfigDataDefinitions
+	public partial struct ConfigDataDefinitions
 	{
 		/// <summary>
 		/// Column names of the CONFIG table. These are const strings, so their values are compiled
@@ -21,7 +16,6 @@ namespace Fenvolia.cSupport.Data.Proxy
 		public const string FIELD_DISPLAY_CATEGORY = "DISPLAY_CATEGORY";
 		public const string FIELD_SHOW_ANNOUNCEMENT = "SHOW_ANNOUNCEMENT";
 		public const string FIELD_ANNOUNCEMENT_TEXT = "ANNOUNCEMENT_TEXT";
-		public const string FIELD_ID = "ID";
 		public const string FIELD_DISPLAY_TAB_UPDATE_STATUS = "DISPLAY_TAB_UPDATE_STATUS";
 		public const string FIELD_SHOW_UPDATE_BUTTON = "SHOW_UPDATE_BUTTON";
 		public const string FIELD_DATE_STYLE = "DATE_STYLE";

@@ -7,7 +7,7 @@ namespace Fenvolia.cSupport.Data.Proxy
     /// into each calling assembly when that assembly is built, so a changed value reaches another
     /// assembly only after it is rebuilt.
     /// </summary>
-    public struct ConfigDataDefinitions
+    public partial struct ConfigDataDefinitions
     {
         /// <summary>
         /// Nothing in this struct records which of these tables holds which FIELD_ column; a column

@@ -1,10 +1,8 @@
 using System.Data;
-using Fenvolia.cSupport.Core;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.CustomPOCO;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -6,7 +6,6 @@ using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.Data;
 using Fenvolia.cSupport.DomainObjects;
-using Fenvolia.cSupport.Assets;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities;
 
@@ -17,7 +16,7 @@ namespace Fenvolia.cSupport.Data.Proxy
     /// the dependent status, location, template, group and component rows are replaced, all inside
     /// one transaction.
     /// </summary>
-    public class ConfigEUDProxyService : DataProxyService
+    public partial class ConfigEUDProxyService : DataProxyService
     {
         /// <summary>
         /// Returns the identifier of the saved configuration. Throws DuplicateEntryException when

@@ -7,7 +7,6 @@ using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Specifications;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities.Collections;

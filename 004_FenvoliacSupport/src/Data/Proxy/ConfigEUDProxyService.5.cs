@@ -7,8 +7,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Enums;
-using DataServices;
 using Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Data.Proxy

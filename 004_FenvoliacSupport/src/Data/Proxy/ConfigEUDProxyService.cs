@@ -1,11 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
-using cSupport.Common.Data.Proxy;
-using Fenvolia.cSupport.Data.Enumerator;
-using Fenvolia.cSupport.Data.Hooks.Model;
-using Fenvolia.cSupport.Data.Hooks.Service;
-using Fenvolia.cSupport.Data.Mapping;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

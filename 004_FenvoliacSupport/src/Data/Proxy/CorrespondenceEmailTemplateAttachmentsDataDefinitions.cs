@@ -1,6 +1,3 @@
-using Fenvolia.cSupport.Logic;
-using FENVOLIAData;
-using FENVOLIACommon;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -8,11 +8,8 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Entities.PortalComponents;
-using Fenvolia.cSupport.Entities.DesignPatterns;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Globalization;
-using Fenvolia.Net;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

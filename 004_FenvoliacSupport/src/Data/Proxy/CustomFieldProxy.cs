@@ -1,5 +1,3 @@
-using FENVOLIAData;
-using FENVOLIACommon;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

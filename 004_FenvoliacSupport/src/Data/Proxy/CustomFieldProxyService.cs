@@ -2,9 +2,7 @@ using System;
 using System.Data;
 using System.Text;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Framework;
 using Fenvolia.Data.Access;
-using Fenvolia.WKF;
 using Fenvolia.cSupport.Data.Proxy.Config;
 
 

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Data;
 
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.PortalComponents;
 using Fenvolia.cSupport.Entities.Collections;
 
 namespace Fenvolia.cSupport.Data.Proxy

@@ -14,7 +14,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Facades;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;

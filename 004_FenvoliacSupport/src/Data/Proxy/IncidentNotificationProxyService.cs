@@ -4,18 +4,10 @@ using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Repositories;
-using Fenvolia.cSupport.Data.Proxy.Config.Collections;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.DataAccessLayer;
-using Fenvolia.Security;
 using System.Data.SqlClient;
-using Fenvolia.IO;
 using System.Web;
-using Fenvolia.cSupport.DataTransferObjects;
-using Fenvolia.cSupport.Entities.Utility;
-using Fenvolia.cSupport.Entities.Collections.DataTransferObjects;
 
 
 namespace Fenvolia.cSupport.Data.Proxy

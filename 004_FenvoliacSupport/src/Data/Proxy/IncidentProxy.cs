@@ -1,19 +1,12 @@
 using System;
 using System.Data.SqlTypes;
 using Fenvolia.Data.Access;
-using Fenvolia.Security;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Finders;
-using Fenvolia.cSupport.Entities.DynamicForms.Core.Internal.Exceptions;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Repositories;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.ApplicationCore.Entities;
-using Fenvolia.IO;
 using Fenvolia.Data;
-using Fenvolia.cSupport.Entities.Query;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

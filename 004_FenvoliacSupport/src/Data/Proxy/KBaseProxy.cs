@@ -1,7 +1,4 @@
 using System;
-using Fenvolia.cSupport.Logic;
-using FENVOLIAData;
-using FENVOLIACommon;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -1,8 +1,3 @@
-using Fenvolia.cSupport.Security;
-using Fenvolia.cSupport.Logic;
-using Fenvolia.cSupport.Exceptions;
-using FENVOLIAData;
-using FENVOLIACommon;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.DiagnosticLog;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.Collections;

@@ -1,9 +1,5 @@
 using System.Data.SqlClient;
 using System.Web;
-using Fenvolia.cSupport.Logic;
-using Fenvolia.cSupport.Exceptions;
-using FENVOLIAData;
-using FENVOLIACommon;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -3,10 +3,8 @@ using System.Data;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.DiagnosticLog;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Access.Common;
 using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Data.Proxy

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Web;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.Reporting;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Data.Proxy.Config;

@@ -7,9 +7,7 @@ using System.Web;
 using System.Xml;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.Encryption;
 using Fenvolia.Exceptions;
-using Fenvolia.Net.Mail;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -3,7 +3,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.Data.Access;
 using System.Data;
 using Fenvolia.Exceptions;
-using Fenvolia.Net.Mail;
 using Fenvolia.cSupport.DomainObjects;
 
 namespace Fenvolia.cSupport.Data.Proxy

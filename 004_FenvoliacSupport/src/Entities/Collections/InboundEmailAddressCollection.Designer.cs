@@ -2,7 +2,6 @@ using System;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.Collections;
 using System.Reflection.Emit;
-using Fenvolia.cSupport.DAL;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Entities.Collections

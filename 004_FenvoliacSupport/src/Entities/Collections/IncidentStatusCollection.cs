@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.DAL;
-using Fenvolia.cSupport.Utility;
 
 namespace Fenvolia.cSupport.Entities.Collections
 {

@@ -1,6 +1,4 @@
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.DAL;
-using Fenvolia.cSupport.Utility;
 
 namespace Fenvolia.cSupport.Entities.Collections
 {

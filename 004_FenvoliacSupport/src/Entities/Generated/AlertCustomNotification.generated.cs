@@ -5,7 +5,6 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.QueryModel;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Entities.Generated

@@ -1,6 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.SPList;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Entities.Generated

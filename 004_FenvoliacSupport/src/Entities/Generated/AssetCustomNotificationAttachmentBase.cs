@@ -1,6 +1,5 @@
 using System;
 using Fenvolia;
-using Fenvolia.Data.Orm.Persistence;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Xml.Serialization;
 
-using Fenvolia.cSupport.Constants;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

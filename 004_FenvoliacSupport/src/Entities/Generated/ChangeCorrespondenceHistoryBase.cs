@@ -2,9 +2,7 @@ using System;
 using System.Data.Common;
 using System.Xml.Serialization;
 
-using Sql = Fenvolia.cSupport.Entities.Sql;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Tools;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Services;

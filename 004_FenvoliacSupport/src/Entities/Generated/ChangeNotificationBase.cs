@@ -1,6 +1,5 @@
 using System;
 
-using Fenvolia.cSupport.Change;
 
 namespace Fenvolia.cSupport.Entities.Generated {
 	/// <summary>

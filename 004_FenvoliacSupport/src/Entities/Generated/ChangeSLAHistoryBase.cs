@@ -2,9 +2,6 @@ using System;
 
 using System.Data.SqlClient;
 
-using Fenvolia.cSupport.Db;
-using Fenvolia.cSupport.Db.Filters;
-using Fenvolia.cSupport.Db.Order;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using Fenvolia.Framework.Utilities;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

@@ -1,7 +1,5 @@
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Data.SqlClient;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Filters;
 using Fenvolia.cSupport.Services;
 using System;
 

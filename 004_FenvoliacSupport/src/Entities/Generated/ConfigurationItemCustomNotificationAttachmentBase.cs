@@ -1,21 +1,7 @@
 using System;
-using Fenvolia.cSupport.Filters;
-using Fenvolia.cSupport.Order;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.UserProfiles;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Globalization;
-using Fenvolia.Framework.Server;
-using Fenvolia.Framework.Server.Entities;
-using Fenvolia.Framework.Server.Filters.Clauses;
-using Fenvolia.Framework.Server.Filters.Expressions;
-using Fenvolia.Framework.Server.Order;
-using Fenvolia.Framework.Server.Order.Expressions;
-using Fenvolia.Framework.Server.Security.Cryptography;
-using Fenvolia.Framework.Server.Services;
-using Fenvolia.Framework.Server.Services.Logging;
-using Fenvolia.Framework.Server.Services.ObjectProcessing;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 

@@ -1,8 +1,6 @@
 using System;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Validation;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Services.Exceptions;
 using Fenvolia.cSupport.Utilities;

@@ -2,8 +2,6 @@ namespace Fenvolia.cSupport.Entities.Generated
 {
 	using System;
 
-	using Fenvolia.cSupport.Utility;
-	using Fenvolia.cSupport.Utility.DataTypes;
 	
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;

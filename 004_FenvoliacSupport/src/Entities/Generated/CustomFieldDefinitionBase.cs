@@ -1,6 +1,5 @@
 using System;
 
-using Fenvolia.cSupport.Collections;
 
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -4,7 +4,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.Net;
 using Fenvolia;
 
 namespace Fenvolia.cSupport.Entities.Generated

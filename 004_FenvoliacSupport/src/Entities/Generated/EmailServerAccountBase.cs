@@ -1,8 +1,6 @@
 using System;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Rules;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Utilities;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using Fenvolia;
-using Fenvolia.DataAccess.DynamicQuery;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Data.Wrappers;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Entities.Generated

@@ -1,9 +1,7 @@
 using System;
 using System.Data.SqlClient;
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Entities.Generated

@@ -2,8 +2,6 @@ namespace Fenvolia.cSupport.Entities.Generated
 {
     using System;
     using Fenvolia.cSupport.Entities.LoadSpans;
-    using Fenvolia.cSupport.Filters.IncidentCustomNotificationAttachmentFilters;
-    using Fenvolia.cSupport.Tasks;
     using Fenvolia.cSupport.Services;
     /// <summary>
     /// Base for a file attached to a custom notification. A lazy read calls

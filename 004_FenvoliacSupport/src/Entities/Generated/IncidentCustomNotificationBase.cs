@@ -2,8 +2,6 @@ namespace Fenvolia.cSupport.Entities.Generated
 {
     using System;
     using Fenvolia.cSupport.Entities.LoadSpans;
-    using Fenvolia.cSupport.Filters.IncidentCustomNotificationFilters;
-    using Fenvolia.cSupport.Tasks;
     using Fenvolia.cSupport.Services;
     /// <summary>
     /// Base for a notification sent on an incident event. Lazy reads call

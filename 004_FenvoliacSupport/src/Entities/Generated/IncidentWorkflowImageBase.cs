@@ -2,7 +2,6 @@ namespace Fenvolia.cSupport.Entities.Generated
 {
 	using System;
 	using System.Diagnostics.CodeAnalysis;
-	using Fenvolia.cSupport.Utility;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Entities.LoadSpans;

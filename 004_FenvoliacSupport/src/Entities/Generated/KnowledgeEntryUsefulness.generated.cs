@@ -2,11 +2,8 @@ using System;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Generated.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Persistence;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.Spans;
 
 namespace Fenvolia.cSupport.Entities.Generated {
      /// <summary>

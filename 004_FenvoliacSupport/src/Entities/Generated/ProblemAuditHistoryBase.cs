@@ -2,7 +2,6 @@ namespace Fenvolia.cSupport.Entities.Generated {
 	using System;
 
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Entities.Validation;
 	using Fenvolia.cSupport.Services;
 
 	public abstract class ProblemAuditHistoryBase : EntityBase {

@@ -2,7 +2,6 @@ using System;
 using System.CodeDom;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Data.DataAccess;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 

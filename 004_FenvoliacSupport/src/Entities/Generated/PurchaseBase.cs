@@ -4,7 +4,6 @@ namespace Fenvolia.cSupport.Entities.Generated
 
 	using Fenvolia;
 	using Fenvolia.Data;
-	using Fenvolia.Net;
 
 	using Fenvolia.cSupport;
 	using Fenvolia.cSupport.Entities.LoadSpans;

@@ -1,11 +1,8 @@
 using System;
 
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Entities.Exceptions;
 
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Base.Validation;
-using Fenvolia.cSupport.Entities.Base.Workflow;
 using Fenvolia.cSupport.Services;
 
 

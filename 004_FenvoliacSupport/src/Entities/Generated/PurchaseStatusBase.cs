@@ -3,8 +3,6 @@
 
 using System;
 using Fenvolia;
-using Fenvolia.Asset;
-using Fenvolia.Workflow;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -2,7 +2,6 @@ using System;
 using System.Xml.Serialization;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Entities.Criteria;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Entities.Generated {

@@ -2,11 +2,8 @@ namespace Fenvolia.cSupport.Entities.Generated
 {
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Entities;
-	using Fenvolia.cSupport.Entities.Interfaces;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Constants;
-	using Fenvolia.cSupport.Diagnostics.Logging;
 	
 	/// <summary>
 	/// Each property is backed by a field and its own entry in the load span. On a stored entity,

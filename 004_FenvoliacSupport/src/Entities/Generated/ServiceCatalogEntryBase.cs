@@ -3,11 +3,8 @@ namespace Fenvolia.cSupport.Entities.Generated
 	using System;
 	using System.Data.SqlClient;
 	using Fenvolia.cSupport.Data;
-	using Fenvolia.cSupport.Diagnostics;
 	using Fenvolia.cSupport.Entities;
-	using Fenvolia.cSupport.Entities.Exceptions;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Entities.Sorting;
 	using Fenvolia.cSupport.Services;
 
 	/// <summary>

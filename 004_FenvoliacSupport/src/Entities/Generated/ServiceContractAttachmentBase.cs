@@ -1,12 +1,8 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Filters;
-using Fenvolia.cSupport.Entities.SortMaps;
 using Fenvolia.cSupport.Services;
-using CU=Fenvolia.cSupport.Entities.ConfigUtilities;
 namespace Fenvolia.cSupport.Entities.Generated
 {
 	/// <summary>

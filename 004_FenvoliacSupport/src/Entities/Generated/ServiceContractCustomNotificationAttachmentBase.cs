@@ -1,13 +1,7 @@
 using System;
 
-using Fenvolia.cSupport.Security.Keys;
-using Fenvolia.cSupport.Security.Acls;
-using Fenvolia.cSupport.Security.Sids;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Validation;
-using Fenvolia.cSupport.Entities.Reports;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Factories;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 

@@ -7,14 +7,10 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Xml.Serialization;
 
-using ZenleVia.Data;
-using Fenvolia.Accounts;
 
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Security;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Data.Oracle;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 #endregion

@@ -7,7 +7,6 @@ namespace Fenvolia.cSupport.Entities.Generated
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Services;
     using Fenvolia.cSupport.Entities.LoadSpans;
-    using Fenvolia.cSupport.Entities.Constants;
 
 
 

@@ -4,10 +4,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Entities.Interfaces;
-	using Fenvolia.cSupport.Collections.Generic;
 	using Fenvolia.cSupport.Services;
-	using Fenvolia.cSupport.Utilities.ExtensionMethods;
 	
 	/// <summary>
 	/// Abstract base for a service level agreement entity. Each scalar field pairs with an entry in

@@ -1,25 +1,10 @@
 using System;
 using System.Data.SqlClient;
 using Fenvolia;
-using Fenvolia.Logs;
-using Fenvolia.DataIntegration;
-using Fenvolia.DataAccess;
-using Fenvolia.SharedInterfaces;
-using Fenvolia.DomainCatalog;
-using Fenvolia.DomainCatalog.Dml;
-using Fenvolia.BusinessEntitiesFramework;
-using Fenvolia.SqlPhraseGenerator;
-using Fenvolia.SqlPhraseGenerator.Dml;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Statics.Framework;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.CacheNotification;
-using Fenvolia.cSupport.Services.Framework;
-using Fenvolia.cSupport.Dml;
-using Fenvolia.cSupport.Datasets.Framework;
 using Fenvolia.cSupport;
-using Fenvolia.cSupport.DomainCatalog;
 using Fenvolia.cSupport.Web;
 
 namespace Fenvolia.cSupport.Entities.Generated

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using Fenvolia.cSupport.Entities.Custom;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 namespace Fenvolia.cSupport.Entities.Generated

@@ -1,6 +1,5 @@
 using System;
 
-using FENVOLIA.EntityManager.Framework;
 
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

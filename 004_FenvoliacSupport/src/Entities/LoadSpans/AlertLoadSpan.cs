@@ -1,7 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using ZalraLix.Common;
-using Fenvolia.cSupport.Validation.ValidationBase;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans

@@ -1,6 +1,4 @@
 using System.Data.SqlClient;
-using ZalraLix.Common;
-using Fenvolia.cSupport.Validation.ValidationBase;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans

@@ -4,7 +4,6 @@ using Fenvolia.Data;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Collections.Generated;
 
 
 namespace Fenvolia.cSupport.Entities.LoadSpans

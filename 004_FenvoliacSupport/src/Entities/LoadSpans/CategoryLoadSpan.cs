@@ -1,9 +1,6 @@
 using System;
 
-using mivaTix.Framework.NetDataProvider.Interfaces;
 
-using Fenvolia.cSupport.Entities.DataAccessInterfaces;
-using Fenvolia.cSupport.Framework.DataAccess;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans
 {

@@ -4,15 +4,9 @@ using System.Net.Sockets;
 using System.Transactions;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
-using Fenvolia.Common.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Business;
-using Fenvolia.cSupport.Business.Repository;
-using Fenvolia.cSupport.Common;
-using Fenvolia.cSupport.Entities.Reference;
-using Fenvolia.cSupport.Entities.Security;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans
 {

@@ -1,5 +1,4 @@
 using Fenvolia;
-using Fenvolia.cSupport.Business;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans

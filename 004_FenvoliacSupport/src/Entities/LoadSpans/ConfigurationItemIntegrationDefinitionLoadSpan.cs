@@ -1,4 +1,3 @@
-using Fenvolia.DataAccess;
 
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 

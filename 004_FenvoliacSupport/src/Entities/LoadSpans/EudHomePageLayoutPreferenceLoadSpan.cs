@@ -1,5 +1,4 @@
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Bralevik;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans
 {	

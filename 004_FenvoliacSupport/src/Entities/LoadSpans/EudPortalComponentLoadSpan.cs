@@ -1,4 +1,3 @@
-using Fenvolia.cSupport.Core;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans

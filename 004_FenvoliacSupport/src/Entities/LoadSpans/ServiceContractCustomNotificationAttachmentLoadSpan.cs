@@ -1,5 +1,4 @@
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.DataAccess;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans
 {

@@ -1,6 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.DataAccess;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans
 {

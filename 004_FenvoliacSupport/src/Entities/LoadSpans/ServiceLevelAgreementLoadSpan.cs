@@ -1,15 +1,8 @@
-using GizmoxWebServer;
 using Fenvolia;
 using Fenvolia.cSupport;
-using Fenvolia.Workflow;
 using Fenvolia.Data;
-using Fenvolia.Security;
-using Gizmox.WebGUI.Common;
 using System.Workflow.Activities ;
-using Fenvolia.EventArguments;
-using Fenvolia.Workflow.WebActivation;
 using System.Resources;
-using Fenvolia.Design;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans

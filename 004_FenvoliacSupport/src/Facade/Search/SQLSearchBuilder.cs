@@ -1,7 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using cSupport.Classes;
-using cSupport_Framework.Utilities;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Globalization;
 

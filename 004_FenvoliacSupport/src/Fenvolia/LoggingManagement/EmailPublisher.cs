@@ -8,9 +8,6 @@ using System.Workflow.Activities;
 using System.Workflow.Runtime;
 using System.Workflow.Runtime.Configuration;
 
-using Fenvolia.Constants.Common;
-using Fenvolia.cSupport.Common;
-using Fenvolia.cSupport.Common.Constants;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;

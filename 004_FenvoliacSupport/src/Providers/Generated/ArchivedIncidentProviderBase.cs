@@ -6,7 +6,6 @@ using System.Text;
 
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.Security;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

@@ -10,24 +10,11 @@ using System.Data.SqlClient;
 using Fenvolia.Exceptions;
 using Fenvolia.Data.Access;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Net.SFTP;
-using Fenvolia.Net.FTPS;
-using Fenvolia.RT;
-using Fenvolia.Security;
-using Fenvolia.Serialization;
-using Fenvolia.SecurityManagement;
-using Fenvolia.SyncGuidan;
-using Fenvolia.Threading;
-using Fenvolia.Utility;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Entities.ManualPartials.Collections;
-using Fenvolia.cSupport.Entities.ManualPartials.Entities;
-using Fenvolia.cSupport.Entities.ManualPartials.LoadSpans;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -5,7 +5,6 @@ using System.Text;
 
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Caching;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 

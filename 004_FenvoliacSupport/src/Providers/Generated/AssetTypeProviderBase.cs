@@ -11,28 +11,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 	using Fenvolia;
 	using Fenvolia.Data;
-	using Fenvolia.Data.Aspect;
-	using Fenvolia.Data.AuditScan.ResultsEnum;
 	using Fenvolia.Exceptions;
-	using Fenvolia.LabelManagement.PrintingSupport;
-	using Fenvolia.Lock;
 	using Fenvolia.LoggingManagement;
-	using Fenvolia.Mail.Helpers;
-	using Fenvolia.Net;
-	using Fenvolia.Scheduler.Engine.Controller;
-	using Fenvolia.Scheduler.Engine.Core;
-	using Fenvolia.Text;
 	using Fenvolia.cSupport;
-	using Fenvolia.cSupport.Business;
-	using Fenvolia.cSupport.Messaging.Integration;
-	using Fenvolia.cSupport.Entities.ReportParameters;
-	using Fenvolia.cSupport.ListSystem;
 	using Fenvolia.cSupport.Providers;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Workflow.Task.Service;
-	using cSupport.UdXecutionProvider;
-	using Atls = Fenvolia.AssetTransferDotNet;
 
 	#endregion
 	/// <summary>

@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Providers.Factories;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -7,7 +7,6 @@ using System.Text;
 using Fenvolia;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.Net;
 using Fenvolia.LoggingManagement;
 
 using Fenvolia.cSupport.Entities;

@@ -8,7 +8,6 @@ using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Collections.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Providers.Generated

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Text;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Access.Filters;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 

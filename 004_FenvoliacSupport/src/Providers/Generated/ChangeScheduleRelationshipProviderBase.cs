@@ -7,13 +7,11 @@ namespace Fenvolia.cSupport.Providers.Generated
   using System.Data.SqlClient;
   using Fenvolia.Data.Access;
   using Fenvolia.Exceptions;
-  using Fenvolia.Interfaces;
   using Fenvolia.LoggingManagement;
   using Fenvolia.cSupport.Entities;
   using Fenvolia.cSupport.Entities.Collections;
   using Fenvolia.cSupport.Entities.LoadSpans;
   using Fenvolia.cSupport.Entities.Generated;
-  using Fenvolia.cSupport.Exceptions;
   
   /// <summary>
   /// Provides a base class for all <see cref="ChangeScheduleRelationshipProvider"/> and related implemetations to inherit from. (Inheriting from

@@ -6,9 +6,7 @@ using System.Xml.Serialization;
 using System.Workflow.Runtime;
 
 using Fenvolia.Exceptions;
-using Fenvolia.Data.DataManagement;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.ConnectionManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -7,8 +7,6 @@ using System.Text;
 
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Transactions;
-using Fenvolia.Diagnostics;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 
@@ -16,7 +14,6 @@ using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Entities.Interface;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 #endregion

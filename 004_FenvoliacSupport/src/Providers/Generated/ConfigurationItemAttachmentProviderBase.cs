@@ -12,7 +12,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.Services.Serialization.ServiceData;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

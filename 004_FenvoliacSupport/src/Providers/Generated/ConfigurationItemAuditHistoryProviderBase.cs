@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using Fenvolia.Api;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;

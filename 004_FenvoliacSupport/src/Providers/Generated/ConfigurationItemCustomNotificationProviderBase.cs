@@ -9,8 +9,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Entities.SearchContexts;
-	using Fenvolia.cSupport.Entities.Behaviors;
 	using System.Data.SqlClient;
 
 	/// <summary>

@@ -7,7 +7,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Common;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 

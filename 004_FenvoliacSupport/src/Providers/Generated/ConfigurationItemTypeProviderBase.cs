@@ -10,9 +10,6 @@ using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.CacheManagement;
-using Fenvolia.cSupport.Entities.Providers;
-using Fenvolia.cSupport.Entities.QueryDefinitions;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

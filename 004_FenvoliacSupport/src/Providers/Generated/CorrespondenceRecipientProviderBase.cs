@@ -3,7 +3,6 @@ using System.Text;
 using System.Data;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using Fenvolia.FENVOLIAEnvironment;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;

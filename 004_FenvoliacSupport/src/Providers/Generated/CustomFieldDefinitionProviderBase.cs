@@ -6,17 +6,14 @@ using System.Collections.Generic;
 
 using Fenvolia;
 using Fenvolia.Data;
-using Fenvolia.Logger;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
-using Fenvolia.cSupport.Logging;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Entities.Collections.Generated;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using Fenvolia.LoggingManagement;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.LogicalLayer;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;

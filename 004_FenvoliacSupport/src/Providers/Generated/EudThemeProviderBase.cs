@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Entities.Cacheable;
 	
 	
 	/// <summary>

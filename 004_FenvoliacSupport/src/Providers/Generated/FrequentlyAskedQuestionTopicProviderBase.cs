@@ -16,7 +16,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 	using Fenvolia.cSupport.Entities.Generated;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
-	using Fenvolia.cSupport.Entities.LoadSpans.EntityRelationships;
 	using Fenvolia.cSupport.Providers;
 	
 	/// <summary>

@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Data.Common;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;

@@ -10,7 +10,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.QueryHelpers;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -8,7 +8,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 	using Fenvolia.Data.Access;
 	using Fenvolia.Exceptions;
-	using Fenvolia.Exceptions.Sql;
 	using Fenvolia.LoggingManagement;
 
 	using Fenvolia.cSupport.Entities;

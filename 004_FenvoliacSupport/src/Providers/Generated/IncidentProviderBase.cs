@@ -5,7 +5,6 @@ using System.Data;
 using System.Data.SqlClient;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Configuration;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Text;
-using Fenvolia.AssetManagement.Entities;
-using Fenvolia.AssetManagement.Entities.Collections;
-using Fenvolia.AssetManagement.Entities.LoadSpans;
-using Fenvolia.AssetManagement.Providers.Factories;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Providers.Factories;
 
 namespace Fenvolia.cSupport.Providers.Generated {
 	/// <summary>

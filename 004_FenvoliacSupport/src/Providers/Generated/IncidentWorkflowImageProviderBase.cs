@@ -7,17 +7,13 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Xml.Serialization;
 
-using Fenvolia.Caching.Supporting;
 using Fenvolia.cSupport.Configuration;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Providers.Cacheing;
 using Fenvolia.cSupport.Providers.Generated;
-using Fenvolia.cSupport.Providers.Queuing;
-using Fenvolia.cSupport.SystemManagement;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;

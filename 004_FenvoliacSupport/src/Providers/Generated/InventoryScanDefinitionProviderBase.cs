@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Providers.Generated
   using Fenvolia.Exceptions;
   using Fenvolia.LoggingManagement;
 
-  using Fenvolia.cSupport.Data.DataAccess;
   using Fenvolia.cSupport.Entities;
   using Fenvolia.cSupport.Entities.Collections;
   using Fenvolia.cSupport.Entities.LoadSpans;

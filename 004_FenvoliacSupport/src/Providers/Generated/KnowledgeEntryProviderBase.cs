@@ -7,7 +7,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 	using System.Text;
 	using System.Transactions;
 	using Configuration = System.Configuration;
-	using DataAccessObject = System.ComponentModel.DataObject;
 
 	using Fenvolia.LoggingManagement;
 	using Fenvolia.Exceptions;

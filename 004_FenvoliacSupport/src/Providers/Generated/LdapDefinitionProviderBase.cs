@@ -4,8 +4,6 @@ using System.Data.SqlClient;
 using System.Text;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Common;
-using Fenvolia.Data.SqlServer;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 

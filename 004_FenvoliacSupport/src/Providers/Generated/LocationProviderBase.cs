@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using System.Collections.Generic;
 
-using Fenvolia.Isona;
 using Fenvolia.Data.Access;
 using Fenvolia.LoggingManagement;
 using Fenvolia.Exceptions;

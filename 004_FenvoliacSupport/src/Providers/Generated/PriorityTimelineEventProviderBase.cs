@@ -6,7 +6,6 @@ using System.Text;
 
 
 using Fenvolia;
-using Fenvolia.DataValidation;
 using Fenvolia.Exceptions;
 using Fenvolia.Data.Access;
 using Fenvolia.LoggingManagement;

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Data.Validation;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;

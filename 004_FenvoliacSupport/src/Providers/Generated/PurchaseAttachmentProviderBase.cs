@@ -7,7 +7,6 @@ using Fenvolia;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.Exceptions.Extensions;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

@@ -4,11 +4,9 @@ using System.Text;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Security;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Security;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Text;
 using Fenvolia;
 using Fenvolia.Exceptions;
-using Fenvolia.Logging;
 using Fenvolia.LoggingManagement;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;

@@ -5,12 +5,10 @@ using System.Text;
 using System.Data.SqlClient;
 
 using Fenvolia.Data.Access;
-using Fenvolia.DiagnosticManagement.Timing;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Data;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -7,8 +7,6 @@ using Fenvolia;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
-using Fenvolia.cSupport.Providers.Connectors;
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Caching;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;

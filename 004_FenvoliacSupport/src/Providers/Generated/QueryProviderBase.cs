@@ -8,17 +8,12 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Caching;
-using Fenvolia.cSupport.Entities.Collections.Generated;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
-using Fenvolia.Logging;
-using Fenvolia.TransactionManagement;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Reporting;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

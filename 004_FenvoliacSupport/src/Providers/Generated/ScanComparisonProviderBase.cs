@@ -7,13 +7,11 @@ using System.Collections.Generic;
 using  Fenvolia.Data;
 using  Fenvolia.Data.Access;
 using  Fenvolia.Exceptions;
-using  Fenvolia.DataTypes;
 using  Fenvolia.LoggingManagement;
 
 using  Fenvolia.cSupport.Entities;
 using  Fenvolia.cSupport.Entities.Generated;
 using  Fenvolia.cSupport.Entities.Collections;
-using  Fenvolia.cSupport.Entities.Validation;
 using  Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Providers.Generated

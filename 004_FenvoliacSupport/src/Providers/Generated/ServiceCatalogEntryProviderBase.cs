@@ -4,7 +4,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using Fenvolia.Exceptions;
-using Fenvolia.DataAccess;
 using Fenvolia.LoggingManagement;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;

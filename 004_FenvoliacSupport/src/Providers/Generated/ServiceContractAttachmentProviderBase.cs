@@ -2,11 +2,9 @@ using System;
 using System.Text;
 using System.Data.SqlClient;
 using Fenvolia.Data.Access;
-using Fenvolia.cSupport.Framework;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Collections.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using Fenvolia.Data.Access;
-using Fenvolia.Diagnostics;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.ValueObjects;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Entities.Collections.Generated;
 
 	using Fenvolia.Data.Access;
 	using Fenvolia.Exceptions;

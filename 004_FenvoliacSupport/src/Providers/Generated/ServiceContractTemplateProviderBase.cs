@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Providers.Generated
 	using Fenvolia.LoggingManagement;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Framework;
 	using Fenvolia.cSupport.Providers;
 	using Fenvolia.cSupport.Services;
 	using LoadSpans = Fenvolia.cSupport.Entities.LoadSpans;

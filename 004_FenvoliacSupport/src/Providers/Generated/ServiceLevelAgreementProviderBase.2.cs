@@ -5,11 +5,8 @@ using System.Data.SqlClient;
 using Fenvolia.Data.Access;
 using Fenvolia.LoggingManagement;
 using Fenvolia.Exceptions;
-using Fenvolia.Caching;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
-using Fenvolia.cSupport.Collections.Generic;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -1,7 +1,5 @@
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers.Generated;
-using Instr;
-using Instr.Web;
 using System;
 
 namespace Fenvolia.cSupport.Providers.Generated

@@ -13,10 +13,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Exceptions;
-using Fenvolia.cSupport.Net.Webservices.Utilities.Contracts;
-using Fenvolia.cSupport.Providers.Evaluation;
-using Fenvolia.cSupport.Providers.Minimalization;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

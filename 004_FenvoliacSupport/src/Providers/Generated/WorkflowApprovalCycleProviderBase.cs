@@ -6,12 +6,10 @@ using System.Data.SqlClient;
 
 using FW = mivaTix.Framework;
 
-using Fenvolia.Attributes;
 using Fenvolia.Exceptions;
 using Fenvolia.Data.Access;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.EntityEngine;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Generated;

@@ -5,8 +5,6 @@ using System.Data.SqlClient;
 using System.Security.Principal;
 using System.Text;
 
-using Fenvolia.Caching;
-using Fenvolia.Configuration;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;

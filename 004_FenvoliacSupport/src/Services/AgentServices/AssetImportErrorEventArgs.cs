@@ -1,13 +1,9 @@
 using System;
 using System.Web;
 using System.Workflow.Runtime.Hosting;
-using Fenvolia.Cache;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Utilities;
-using Fenvolia.DesktopTransfer;
 using Fenvolia.Exceptions;
-using Fenvolia.Net;
-using Fenvolia.Utilities.SystemUtilities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;

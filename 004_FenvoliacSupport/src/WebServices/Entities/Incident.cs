@@ -7,7 +7,6 @@ using Fenvolia.cSupport.WebServices.Entities;
 using Fenvolia.cSupport.WebServices.Entities.Generated;
 using Fenvolia.cSupport.WebServices.Entities.Collections;
 
-using Fenvolia.cSupport.DomainModels.Constants;
 
 #endregion
 

@@ -6,7 +6,6 @@ using Fenvolia.cSupport.WebServices.Entities;
 using Fenvolia.cSupport.WebServices.Entities.Generated;
 using Fenvolia.cSupport.WebServices.Entities.Collections;
 
-using Fenvolia.cSupport.DomainModels.Constants;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Text;
 
 using Fenvolia.cSupport.WebServices.Entities.Generated;
 using cSupport = Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.Apex.Common.ClassBridging;
 using Fenvolia.Web;
 
 namespace Fenvolia.cSupport.WebServices.Entities

@@ -2,7 +2,6 @@ using System;
 
 using Fenvolia.cSupport.WebServices.Entities.Generated;
 using cSupport = Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.Apex.Common.ClassBridging;
 using Fenvolia.Web;
 
 namespace Fenvolia.cSupport.WebServices.Entities

@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Workflow.Entities;
 using Fenvolia.cSupport.Workflow.LocalServcies;
 using System.Diagnostics;
 using System.Collections.Generic;
@@ -9,8 +8,6 @@ using System.Collections.Generic;
 namespace Fenvolia.cSupport.Workflow.LocalServcies
 {
   using Entities = Fenvolia.cSupport.Entities;
-  using ApprovalCycle = Fenvolia.cSupport.Workflow.Entities.ApprovalCycle;
-  using ApprovalResponse = Fenvolia.cSupport.Workflow.Entities.ApprovalResponse;
   using Approver = Fenvolia.cSupport.Workflow.Entities.Approver;
   using Approvers = Fenvolia.cSupport.Workflow.Entities.Approvers;
   using ApproverType = Fenvolia.cSupport.Workflow.Entities.ApproverType;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using Fenvolia.cSupport.Workflow.Entities;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Workflow.ServiceModel

@@ -1,7 +1,6 @@
 using System;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.BusinessLogic;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Web.UI;

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Fenvolia.cSupport.Web.UI.Common.Session;
 
 namespace Fenvolia.Desktop.MasterPages
 {

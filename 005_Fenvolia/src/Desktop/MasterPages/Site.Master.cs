@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 
-using Fenvolia.cSupport.Web.UI.Common.Session;
 
 namespace Fenvolia.Desktop.MasterPages
 {

@@ -6,7 +6,6 @@ using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Web.UI.Security;
 using Fenvolia.cSupport.Web.Licensing;
 
 namespace Fenvolia.cSupport.Web

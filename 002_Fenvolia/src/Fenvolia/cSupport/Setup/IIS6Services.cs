@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Xml;
 using System.Runtime.InteropServices;
-using IISOLE;
 
 namespace Fenvolia.cSupport.Setup
 {

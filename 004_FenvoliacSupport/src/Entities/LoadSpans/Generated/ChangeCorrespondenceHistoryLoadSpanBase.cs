@@ -5,10 +5,7 @@ using System.Net.Sockets;
 using System.Transactions;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
-using Fenvolia.Common.Exceptions;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Business;
-using Fenvolia.cSupport.Business.Repository;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.ComponentModel;
 using System.Xml.Serialization;
-using Fenvolia.cSupport.Entities.GlobalPropertyPages;
-using Fenvolia.cSupport.CustomExceptions;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

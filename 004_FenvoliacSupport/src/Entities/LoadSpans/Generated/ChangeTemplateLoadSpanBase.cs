@@ -1,7 +1,6 @@
 using System;
 using Fenvolia;
 using Fenvolia.Data;
-using Fenvolia.cSupport.Business;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

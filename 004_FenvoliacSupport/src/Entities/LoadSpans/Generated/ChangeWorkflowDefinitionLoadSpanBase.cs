@@ -1,10 +1,7 @@
 using System;
 using Fenvolia;
 using Fenvolia.Data;
-using Fenvolia.cSupport.Business;
-using Fenvolia.cSupport.BusinessInterfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Data.Interfaces;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

@@ -1,6 +1,5 @@
 using System;
 
-using Fenvolia.cSupport.BusinessObjects;
 using Fenvolia.cSupport.Data;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated

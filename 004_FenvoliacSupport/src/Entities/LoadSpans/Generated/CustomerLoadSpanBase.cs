@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using Fenvolia.cSupport.Entities.Cache;
-using Fenvolia.Common.Logic;
-using Fenvolia.Asset.Entities.Cache;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

@@ -1,7 +1,6 @@
 using System;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Microsoft.SqlServer.Server;
-using Bralevik;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

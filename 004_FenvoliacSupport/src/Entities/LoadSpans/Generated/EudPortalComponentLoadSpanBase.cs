@@ -1,6 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Core;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

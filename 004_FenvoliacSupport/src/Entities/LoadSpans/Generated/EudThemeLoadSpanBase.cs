@@ -1,4 +1,3 @@
-using Fenvolia.cSupport.Management;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

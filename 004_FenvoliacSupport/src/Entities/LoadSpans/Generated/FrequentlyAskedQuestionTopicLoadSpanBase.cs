@@ -1,7 +1,5 @@
 using System;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Criteria;
-using Fenvolia.cSupport.Entities.Criteria.Operator;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

@@ -5,7 +5,6 @@
 // </auto-generated>
 // ------------------------------------------------------------------------------
 
-using Fenvolia.cSupport.Entities.Managers;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

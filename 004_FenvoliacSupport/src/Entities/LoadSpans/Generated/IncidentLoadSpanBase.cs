@@ -6,7 +6,6 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using System.ComponentModel;
-using Fenvolia.cSupport.Policies;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

@@ -1,6 +1,4 @@
 using System;
-using mivaTix.Framework.Entities;
-using mivaTix.Framework.Entities.PersistenceModels;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated

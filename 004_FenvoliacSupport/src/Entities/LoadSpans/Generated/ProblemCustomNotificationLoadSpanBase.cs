@@ -1,9 +1,6 @@
 using System;
 
 using Fenvolia.cSupport.Entities;
-using FENVOLIA.Data.AccessControl;
-using FENVOLIA.Exceptions;
-using Fenvolia.Net.Extentions;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated {
 	/// <summary>

@@ -1,16 +1,6 @@
 // This file is generated
 
 using System;
-using Fenvolia.cSupport.Data.CoBrand;
-using Fenvolia.cSupport.Entities.ChangeRequests.Implementations;
-using Fenvolia.cSupport.Entities.Companies.Implementations;
-using Fenvolia.cSupport.Entities.CustomStatuses.Implementations;
-using Fenvolia.cSupport.Entities.Itsr;
-using Fenvolia.cSupport.Entities.LoadSpans.EntityLoadSpans;
-using Fenvolia.cSupport.Entities.Notifications.Implementations;
-using Fenvolia.cSupport.Entities.Problems.Implementations;
-using Fenvolia.cSupport.Entities.ProblemSolutions.Implementations;
-using Fenvolia.cSupport.Entities.ProductFeatureRequests.Implementations;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

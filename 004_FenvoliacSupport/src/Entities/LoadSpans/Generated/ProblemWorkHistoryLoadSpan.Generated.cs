@@ -1,9 +1,6 @@
 // This file is generated
 
 using System;
-using Fenvolia.cSupport.Entities.LoadSpans.EntityLoadSpans;
-using Fenvolia.cSupport.Entities.Notifications.Implementations;
-using Fenvolia.cSupport.Entities.Problems.Implementations;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

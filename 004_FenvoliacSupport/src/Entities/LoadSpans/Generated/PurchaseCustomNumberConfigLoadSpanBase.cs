@@ -2,7 +2,6 @@
 
 using System;
 using System.Xml.Serialization;
-using Fenvolia.cSupport.BusinessLayer;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 #endregion

@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using System.Diagnostics.CodeAnalysis;
-using Fenvolia.Net;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

@@ -1,16 +1,9 @@
 using System;
 using System.Xml.Serialization;
 
-using Fenvolia.cSupport.Accessor;
-using Fenvolia.cSupport.Criteria;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Accessor;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Entities.Search;
-using Fenvolia.cSupport.Entities.Search.Generated;
-using Fenvolia.cSupport.Entities.SearchComparers.Generated;
-using Fenvolia.cSupport.Entities.SearchComparers.Generated.Enumerations;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated {
 	/// <summary>

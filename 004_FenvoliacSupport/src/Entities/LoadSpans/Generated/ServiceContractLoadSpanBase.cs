@@ -11,46 +11,46 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
       /// Each field stays null until its getter first runs. Code in this class always goes through
       /// the getter and never reads these fields directly, so it never meets a null.
       /// </summary>
-      private Fenvolia.cSupport.Entities.LoadSpanProperty guid;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty number;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty customNumber;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty enableAutomatedReminder;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty comments;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty usedCount;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty durationCount;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty durationStart;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty durationEnd;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty contractID;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty name;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty sundayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty sundayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty mondayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty mondayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty tuesdayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty tuesdayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty wednesdayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty wednesdayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty thursdayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty thursdayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty fridayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty fridayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty saturdayStartTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty saturdayEndTime;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty createdDate;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty modifiedDate;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty expiredDate;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty reminderValueOne;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty reminderValueTwo;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty reminderOneSent;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty reminderTwoSent;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty daysOpen;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty contractType;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty whoToNotifyOnInitialSave;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty whoToNotifyOnDurationChange;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty whoToNotifyOnContractDecremented;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty whoToNotifyOnStatusChange;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty whoToNotifyOnAutomatedReminder;
-      private Fenvolia.cSupport.Entities.LoadSpanProperty durationCountType;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty guid;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty number;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty customNumber;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty enableAutomatedReminder;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty comments;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty usedCount;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty durationCount;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty durationStart;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty durationEnd;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty contractID;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty name;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty sundayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty sundayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty mondayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty mondayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty tuesdayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty tuesdayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty wednesdayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty wednesdayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty thursdayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty thursdayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty fridayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty fridayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty saturdayStartTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty saturdayEndTime;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty createdDate;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty modifiedDate;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty expiredDate;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty reminderValueOne;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty reminderValueTwo;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty reminderOneSent;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty reminderTwoSent;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty daysOpen;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty contractType;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty whoToNotifyOnInitialSave;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty whoToNotifyOnDurationChange;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty whoToNotifyOnContractDecremented;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty whoToNotifyOnStatusChange;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty whoToNotifyOnAutomatedReminder;
+      private Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty durationCountType;
       /// <summary>
       /// Each nested span stays null until its getter runs, or until the copy constructor fills it
       /// from a source whose matching span has Load set.
@@ -140,400 +140,400 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
       /// return that same instance, so a caller can keep the returned object and set Load or State
       /// on it directly. The other column getters below follow the same pattern.
       /// </summary>
-      public Fenvolia.cSupport.Entities.LoadSpanProperty Guid {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty Guid {
          get {
             if( guid == null ) {
-               guid = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               guid = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return guid;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty Number {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty Number {
          get {
             if( number == null ) {
-               number = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               number = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return number;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty CustomNumber {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty CustomNumber {
          get {
             if( customNumber == null ) {
-               customNumber = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               customNumber = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return customNumber;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty EnableAutomatedReminder {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty EnableAutomatedReminder {
          get {
             if( enableAutomatedReminder == null ) {
-               enableAutomatedReminder = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               enableAutomatedReminder = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return enableAutomatedReminder;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty Comments {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty Comments {
          get {
             if( comments == null ) {
-               comments = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               comments = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return comments;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty UsedCount {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty UsedCount {
          get {
             if( usedCount == null ) {
-               usedCount = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               usedCount = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return usedCount;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty DurationCount {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty DurationCount {
          get {
             if( durationCount == null ) {
-               durationCount = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               durationCount = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return durationCount;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty DurationStart {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty DurationStart {
          get {
             if( durationStart == null ) {
-               durationStart = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               durationStart = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return durationStart;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty DurationEnd {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty DurationEnd {
          get {
             if( durationEnd == null ) {
-               durationEnd = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               durationEnd = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return durationEnd;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ContractID {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ContractID {
          get {
             if( contractID == null ) {
-               contractID = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               contractID = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return contractID;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty Name {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty Name {
          get {
             if( name == null ) {
-               name = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               name = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return name;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty SundayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty SundayStartTime {
          get {
             if( sundayStartTime == null ) {
-               sundayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               sundayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return sundayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty SundayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty SundayEndTime {
          get {
             if( sundayEndTime == null ) {
-               sundayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               sundayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return sundayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty MondayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty MondayStartTime {
          get {
             if( mondayStartTime == null ) {
-               mondayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               mondayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return mondayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty MondayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty MondayEndTime {
          get {
             if( mondayEndTime == null ) {
-               mondayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               mondayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return mondayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty TuesdayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty TuesdayStartTime {
          get {
             if( tuesdayStartTime == null ) {
-               tuesdayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               tuesdayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return tuesdayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty TuesdayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty TuesdayEndTime {
          get {
             if( tuesdayEndTime == null ) {
-               tuesdayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               tuesdayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return tuesdayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WednesdayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WednesdayStartTime {
          get {
             if( wednesdayStartTime == null ) {
-               wednesdayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               wednesdayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return wednesdayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WednesdayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WednesdayEndTime {
          get {
             if( wednesdayEndTime == null ) {
-               wednesdayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               wednesdayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return wednesdayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ThursdayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ThursdayStartTime {
          get {
             if( thursdayStartTime == null ) {
-               thursdayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               thursdayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return thursdayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ThursdayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ThursdayEndTime {
          get {
             if( thursdayEndTime == null ) {
-               thursdayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               thursdayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return thursdayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty FridayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty FridayStartTime {
          get {
             if( fridayStartTime == null ) {
-               fridayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               fridayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return fridayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty FridayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty FridayEndTime {
          get {
             if( fridayEndTime == null ) {
-               fridayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               fridayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return fridayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty SaturdayStartTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty SaturdayStartTime {
          get {
             if( saturdayStartTime == null ) {
-               saturdayStartTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               saturdayStartTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return saturdayStartTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty SaturdayEndTime {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty SaturdayEndTime {
          get {
             if( saturdayEndTime == null ) {
-               saturdayEndTime = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               saturdayEndTime = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return saturdayEndTime;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty CreatedDate {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty CreatedDate {
          get {
             if( createdDate == null ) {
-               createdDate = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               createdDate = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return createdDate;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ModifiedDate {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ModifiedDate {
          get {
             if( modifiedDate == null ) {
-               modifiedDate = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               modifiedDate = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return modifiedDate;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ExpiredDate {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ExpiredDate {
          get {
             if( expiredDate == null ) {
-               expiredDate = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               expiredDate = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return expiredDate;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ReminderValueOne {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ReminderValueOne {
          get {
             if( reminderValueOne == null ) {
-               reminderValueOne = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               reminderValueOne = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return reminderValueOne;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ReminderValueTwo {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ReminderValueTwo {
          get {
             if( reminderValueTwo == null ) {
-               reminderValueTwo = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               reminderValueTwo = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return reminderValueTwo;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ReminderOneSent {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ReminderOneSent {
          get {
             if( reminderOneSent == null ) {
-               reminderOneSent = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               reminderOneSent = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return reminderOneSent;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ReminderTwoSent {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ReminderTwoSent {
          get {
             if( reminderTwoSent == null ) {
-               reminderTwoSent = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               reminderTwoSent = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return reminderTwoSent;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty DaysOpen {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty DaysOpen {
          get {
             if( daysOpen == null ) {
-               daysOpen = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               daysOpen = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return daysOpen;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty ContractType {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty ContractType {
          get {
             if( contractType == null ) {
-               contractType = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               contractType = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return contractType;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WhoToNotifyOnInitialSave {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WhoToNotifyOnInitialSave {
          get {
             if( whoToNotifyOnInitialSave == null ) {
-               whoToNotifyOnInitialSave = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               whoToNotifyOnInitialSave = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return whoToNotifyOnInitialSave;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WhoToNotifyOnDurationChange {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WhoToNotifyOnDurationChange {
          get {
             if( whoToNotifyOnDurationChange == null ) {
-               whoToNotifyOnDurationChange = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               whoToNotifyOnDurationChange = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return whoToNotifyOnDurationChange;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WhoToNotifyOnContractDecremented {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WhoToNotifyOnContractDecremented {
          get {
             if( whoToNotifyOnContractDecremented == null ) {
-               whoToNotifyOnContractDecremented = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               whoToNotifyOnContractDecremented = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return whoToNotifyOnContractDecremented;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WhoToNotifyOnStatusChange {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WhoToNotifyOnStatusChange {
          get {
             if( whoToNotifyOnStatusChange == null ) {
-               whoToNotifyOnStatusChange = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               whoToNotifyOnStatusChange = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return whoToNotifyOnStatusChange;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty WhoToNotifyOnAutomatedReminder {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty WhoToNotifyOnAutomatedReminder {
          get {
             if( whoToNotifyOnAutomatedReminder == null ) {
-               whoToNotifyOnAutomatedReminder = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               whoToNotifyOnAutomatedReminder = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return whoToNotifyOnAutomatedReminder;
          }
       }
 
-      public Fenvolia.cSupport.Entities.LoadSpanProperty DurationCountType {
+      public Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty DurationCountType {
          get {
             if( durationCountType == null ) {
-               durationCountType = new Fenvolia.cSupport.Entities.LoadSpanProperty( this );
+               durationCountType = new Fenvolia.cSupport.Entities.LoadSpans.LoadSpanProperty( this );
             }
 
             return durationCountType;
@@ -606,7 +606,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
       /// </summary>
       internal bool IsBaseDirty {
          get {
-            return Guid.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || Number.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || CustomNumber.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || EnableAutomatedReminder.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || Comments.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || UsedCount.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || DurationCount.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || DurationStart.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || DurationEnd.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ContractID.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || Name.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || SundayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || SundayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || MondayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || MondayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || TuesdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || TuesdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WednesdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WednesdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ThursdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ThursdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || FridayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || FridayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || SaturdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || SaturdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || CreatedDate.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ModifiedDate.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ExpiredDate.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ReminderValueOne.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ReminderValueTwo.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ReminderOneSent.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ReminderTwoSent.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || DaysOpen.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ContractType.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WhoToNotifyOnInitialSave.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WhoToNotifyOnDurationChange.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WhoToNotifyOnContractDecremented.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WhoToNotifyOnStatusChange.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || WhoToNotifyOnAutomatedReminder.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || DurationCountType.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || Status.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || Author.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || ModifiedBy.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty ) || Template.State.Equals( Fenvolia.cSupport.Entities.LoadSpanState.Dirty );
+            return Guid.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || Number.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || CustomNumber.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || EnableAutomatedReminder.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || Comments.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || UsedCount.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || DurationCount.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || DurationStart.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || DurationEnd.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ContractID.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || Name.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || SundayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || SundayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || MondayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || MondayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || TuesdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || TuesdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WednesdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WednesdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ThursdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ThursdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || FridayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || FridayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || SaturdayStartTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || SaturdayEndTime.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || CreatedDate.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ModifiedDate.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ExpiredDate.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ReminderValueOne.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ReminderValueTwo.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ReminderOneSent.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ReminderTwoSent.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || DaysOpen.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ContractType.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WhoToNotifyOnInitialSave.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WhoToNotifyOnDurationChange.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WhoToNotifyOnContractDecremented.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WhoToNotifyOnStatusChange.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || WhoToNotifyOnAutomatedReminder.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || DurationCountType.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || Status.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || Author.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || ModifiedBy.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty ) || Template.State.Equals( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty );
          }
       }
 

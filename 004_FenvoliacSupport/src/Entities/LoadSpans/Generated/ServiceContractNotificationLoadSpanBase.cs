@@ -1,10 +1,5 @@
 using System;
-using Fenvolia.cSupport.BusinessLogicLayer;
-using Fenvolia.cSupport.BusinessLogicLayer.Filters;
-using Fenvolia.cSupport.BusinessLogicLayer.SortOrders;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Filters;
-using Fenvolia.cSupport.Entities.SortOrders;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.WorkFlow.BusinessLogic.EntityLayer;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

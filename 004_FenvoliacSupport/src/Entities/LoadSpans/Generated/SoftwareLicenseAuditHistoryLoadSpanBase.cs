@@ -1,6 +1,5 @@
 using System;
 using Fenvolia;
-using Spans = Fenvolia.Data.Spans;
 
 namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 {

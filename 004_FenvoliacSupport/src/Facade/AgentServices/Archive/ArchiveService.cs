@@ -7,8 +7,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Exceptions;
 using System.Xml.Schema;
-using Fenvolia.cSupport.Data.Proxy.Services.Agents.Archive;
-using Fenvolia.cSupport.Data.TypedDatasets;
 
 namespace Fenvolia.cSupport.Facade.AgentServices.Archive
 {

@@ -4,7 +4,6 @@ using System.Text;
 using System.Net.Mail;
 using System.Net.Mime;
 
-using Fenvolia.ApplicationFramework.Common;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Entities;
@@ -12,7 +11,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.DomainObjects.Services;
 using File = System.IO.File;
 using AssetNotificationRecipient = Fenvolia.cSupport.Entities.AssetNotificationRecipient;
 

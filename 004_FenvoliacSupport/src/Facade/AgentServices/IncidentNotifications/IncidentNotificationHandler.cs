@@ -3,7 +3,6 @@ using System;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Exceptions;
-using Fenvolia.Util.Logging;
 using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Facade.AgentServices.IncidentNotifications

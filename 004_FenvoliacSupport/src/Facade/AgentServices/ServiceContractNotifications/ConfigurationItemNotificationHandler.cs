@@ -7,7 +7,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.DomainObjects;
 using System.Net.Mime;
-using Fenvolia.cSupport.Communication.Transport;
 using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Facade.AgentServices.ServiceContractNotifications

@@ -2,11 +2,6 @@ namespace Fenvolia.mivaTix.Providers
 {
 	using System;
 	using Fenvolia.Data.Access;
-	using Fenvolia.mivaTix.Entities;
-	using Fenvolia.mivaTix.Entities.Special;
-	using Fenvolia.mivaTix.Entities.LoadSpans;
-	using Fenvolia.mivaTix.Providers.Generated;
-	using Fenvolia.mivaTix.Entities.Collections;
 
 	/// <summary>This is a component of the mivaTix Framework.</summary>
 	internal class ChangeProvider : ChangeProviderBase

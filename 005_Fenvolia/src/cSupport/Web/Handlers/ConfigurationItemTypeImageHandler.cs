@@ -7,7 +7,6 @@ using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
-using FENVOLIAAsset;
 
 namespace Fenvolia.cSupport.Web.Handlers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Web;
 
-using FENVOLIAAsset;
 
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities;

@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Web.Licensing
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.Collections;
     using Fenvolia.cSupport.Services;
-    using Fenvolia.cSupport.Services.Infrastructure;
 
 
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Web.UI;
-using Fenvolia.cSupport.Data.Proxy.Factories;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.cSupport.Data.Proxy.Config;

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Resources;
 using System.Text;
-using Fenvolia.cSupport.Web.Data;
 
 using System.ComponentModel;
 using Fenvolia.cSupport.Web.Licensing;

@@ -8,7 +8,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Utility;
 using Fenvolia.Web;
 
 using Impact = Fenvolia.cSupport.WebServices.Entities.Impact;

@@ -1,6 +1,6 @@
 using System;
 
-namespace Fenvolia.cSupport.Setup.WizardScreenControls
+namespace FENVOLIA.Setup.Win
 {
     [AttributeUsage(AttributeTargets.Property, AllowMultiple = true, Inherited = false)]
     internal sealed class LoggingAttribute : Attribute

@@ -20,8 +20,6 @@ using System.DirectoryServices;
 using Microsoft.Win32.Security;
 using Microsoft.Win32;
 
-using Fenvolia.cSupport.Web.UI.ReportingServices;
-using Fenvolia.cSupport.Web.Utilities;
 using Fenvolia.cSupport.Web.Licensing;
 
 namespace Fenvolia.cSupport.Setup.WizardScreenControls 

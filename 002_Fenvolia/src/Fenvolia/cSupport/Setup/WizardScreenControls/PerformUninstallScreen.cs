@@ -6,7 +6,6 @@ using System.IO;
 using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
-using Fenvolia.Logging;
 using System.Security.Principal;
 using System.ServiceProcess;
 using System.Threading;

@@ -4,9 +4,6 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 
-using Fenvolia.cSupport.Common;
-using Fenvolia.cSupport.DataAccess;
-using Fenvolia.cSupport.Security;
 
 #endregion
 

@@ -6,7 +6,6 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using Fenvolia.cSupport.Data.Proxy.Config;
 
 
 namespace Fenvolia.cSupport.Setup.WizardScreenControls

@@ -10,7 +10,6 @@ using System.Windows.Forms;
 using Fenvolia.cSupport.Setup.WizardScreenControls;
 using Fenvolia.cSupport.Setup.RepClientConfigurationService;
 
-using Fenvolia.cSupportSetup;
 using System.Reflection;
 using System.Resources;
 

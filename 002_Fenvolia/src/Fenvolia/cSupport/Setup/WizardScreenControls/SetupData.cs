@@ -9,7 +9,6 @@ using System.Security.Principal;
 using System.DirectoryServices;
 using System.Security.AccessControl;
 using Microsoft.Win32;
-using FENVOLIA.Reporter.ssrs2005;
 using System.ServiceProcess;
 using FENVOLIA.Setup.Win;
 using Microsoft.SqlServer.Management.Smo;

@@ -17,7 +17,6 @@ using Fenvolia.cSupport.Web;
 using Fenvolia.Exceptions;
 using System.Data;
 using Fenvolia.cSupport.Web.Licensing;
-using Microsoft.Web.Administration;
 
 namespace Fenvolia.cSupport.Setup.WizardScreenControls
 {

@@ -13,7 +13,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using Fenvolia.cSupport.Web.Shell;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
@@ -23,7 +22,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
-using Fenvolia.cSupport.Web.UI.LicenseControl.LicenseControl;
 using Telerik.Web.UI;
 using SysConfig = Fenvolia.cSupport.Data.Proxy.Config.SysConfig;
 using AgentServices = Fenvolia.cSupport.AgentServices;

@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Web.Authorization;
 using Fenvolia.cSupport.Services;
 
 using Fenvolia.Web.UI.WebControls;

@@ -10,7 +10,6 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
     using Fenvolia.cSupport.Web.UI.WebControls;
     using global::Telerik.Web.UI;
 
-    using Fenvolia.cSupport.Data.Proxy.Config.Mapper;
     using Fenvolia.Web.UI.WebControls;
 
     /// <summary>

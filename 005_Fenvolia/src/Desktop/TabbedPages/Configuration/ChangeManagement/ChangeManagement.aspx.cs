@@ -16,8 +16,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Query;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Services.Exceptions;
 using Fenvolia.cSupport.Web.Desktop.UserControls.Configuration;

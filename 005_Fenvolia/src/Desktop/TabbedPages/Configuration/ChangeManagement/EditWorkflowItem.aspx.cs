@@ -14,7 +14,6 @@ using Fenvolia.cSupport.Facade.Services;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Services.Security;
 using Telerik.Web.UI;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement

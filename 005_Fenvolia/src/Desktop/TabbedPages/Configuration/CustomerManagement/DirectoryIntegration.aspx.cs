@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Entities.Properties;
 using Fenvolia.cSupport.Facade.AgentServices.DirectoryServices;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;

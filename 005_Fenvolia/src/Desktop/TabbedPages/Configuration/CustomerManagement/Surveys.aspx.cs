@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Web.Security;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;

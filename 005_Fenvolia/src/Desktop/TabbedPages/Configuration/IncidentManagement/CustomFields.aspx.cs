@@ -2,7 +2,6 @@ using System;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Web.Security;
 using Fenvolia.Web.UI.WebControls;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Web.UI;

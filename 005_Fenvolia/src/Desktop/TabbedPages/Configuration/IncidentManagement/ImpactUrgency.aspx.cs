@@ -1,7 +1,6 @@
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Web.Security;
 using Fenvolia.Web.UI.WebControls;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Web.UI;

@@ -11,12 +11,10 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Reporting;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.Data.Access;
-using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 {

@@ -6,24 +6,20 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 
-using Fenvolia.cSupport.Common;
 
 using Fenvolia.Common.userControls;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 using Fenvolia.cSupport.Facade.Services;
-using Fenvolia.Desktop.TabbedPages.Tasks;
 using Fenvolia.Desktop.UserControls.Configuration;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement

@@ -7,14 +7,10 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.cSupport.ProductConfiguration;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.KeyConstants;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.UI;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.DebugInfo;
 
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications

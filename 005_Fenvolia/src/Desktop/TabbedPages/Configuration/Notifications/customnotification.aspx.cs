@@ -5,7 +5,6 @@ using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Fenvolia.cSupport.KeyConstants;
 using Fenvolia.cSupport.Web;
 using Fenvolia.cSupport.Web.UI;
 

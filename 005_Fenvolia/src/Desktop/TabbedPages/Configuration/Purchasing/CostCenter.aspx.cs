@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.Framework;
 using Fenvolia.cSupport.Web.UI;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {

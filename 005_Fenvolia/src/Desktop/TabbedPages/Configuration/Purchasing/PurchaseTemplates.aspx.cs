@@ -15,7 +15,6 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
     using Fenvolia.cSupport.Web.UI.WebControls;
     using Fenvolia.cSupport.Data.Proxy.Config;
     using Fenvolia.Exceptions;
-    using Fenvolia.cSupport.Entities.Filters;
 
     /// <summary>
     /// This page is used for creating and editing PurchaseTemplate objects.

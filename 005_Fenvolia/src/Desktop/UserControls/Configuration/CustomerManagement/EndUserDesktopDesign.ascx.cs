@@ -14,7 +14,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.cSupport.Web.UI.Common.report.add;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Web.UI.Configuration;

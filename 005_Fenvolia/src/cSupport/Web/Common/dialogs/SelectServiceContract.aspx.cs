@@ -13,7 +13,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 

@@ -22,7 +22,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using Fenvolia.Web.UI.WebControls;
-using FENVOLIA.StaticData;
 using mivaTix.Framework.Web;
 using Fenvolia.Desktop.UserControls;
 using System.Text;

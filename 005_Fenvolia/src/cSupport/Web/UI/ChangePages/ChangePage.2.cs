@@ -10,14 +10,10 @@ using AjaxControlToolkit;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.Filters;
-using mivaTix.Framework.Entities.LoadSpans.Collection;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Web.Common.userControls.EntityLists;
 
 #endregion
 

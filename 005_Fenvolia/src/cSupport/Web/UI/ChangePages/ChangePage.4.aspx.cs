@@ -13,28 +13,18 @@ using System.ServiceModel;
 
 
 using Fenvolia;
-using Fenvolia.Reflection;
-using Fenvolia.Web.HttpModules;
 using Fenvolia.Collections;
-using Fenvolia.Security;
-using Fenvolia.Security.Extensions;
-using Fenvolia.cSupport.Security.Permission;
 
-using Fenvolia.cSupport.Knowledge;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Security;
-using Fenvolia.cSupport.Timeline;
-using Fenvolia.cSupport.Scheduling;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 using Fenvolia.Framework.UI.WebControls;
 using Telerik.Web.UI;
 using mivaTix.Framework.Web;
-using mivaTix.Framework.Integration;
 
 #endregion
 

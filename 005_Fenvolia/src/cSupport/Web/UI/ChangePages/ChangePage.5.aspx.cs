@@ -21,13 +21,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 	using Fenvolia.Common.userControls;
 	using Fenvolia.Framework.UI;
 	using Fenvolia.Framework.UI.WebControls;
-	using Fenvolia.cSupport.Web.UI.KnowledgeBase;
 	using mivaTix.Framework;
-	using mivaTix.Framework.Data;
-	using mivaTix.Framework.Entities;
-	using mivaTix.Framework.Extensions;
 	using mivaTix.Framework.Web;
-	using mivaTix.Framework.Web.UI.WebControls;
 
 	#endregion 
 

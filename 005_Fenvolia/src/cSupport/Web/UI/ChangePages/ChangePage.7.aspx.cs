@@ -5,16 +5,11 @@ using System.Web;
 using System.Web.UI;
 using Telerik.Web.UI;
 using mivaTix.Framework.Web;
-using Fenvolia.cSupport.Utility;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Utility.Common;
-using Fenvolia.cSupport.Utility.Configuration;
-using Fenvolia.cSupport.Web.UI.ChangePages.UserControls.Save;
-using Fenvolia.cSupport.Web.UI.UserControls;
-using Fenvolia.cSupport.Web.UI.UserControls.Space;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Data.Proxy;
+using static Fenvolia.cSupport.Web.UI.ChangePages.UserControls.Save;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {

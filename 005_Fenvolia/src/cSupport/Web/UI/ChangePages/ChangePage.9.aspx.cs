@@ -12,25 +12,12 @@ using Telerik.Web.UI;
 
 using Fenvolia.Collections;
 using Fenvolia.cSupport.Web.Common.userControls;
-using Fenvolia.cSupport.Commands.Commands;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Logging;
-using Fenvolia.cSupport.Entities.Search;
-using Fenvolia.cSupport.Entities.Validation;
-using Fenvolia.cSupport.Entities.Validation.Rules;
-using Fenvolia.cSupport.Entities.Validation.Rules.ChangeRules;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Data.Repositories;
-using Fenvolia.cSupport.Data.Repositories.Security;
-using Fenvolia.cSupport.Generators;
-using Fenvolia.cSupport.Pipelines;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.Searches;
-using Fenvolia.cSupport.Web.Common.userControls.AssetViewer;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
-using Fenvolia.cSupport.Web.Utility;
-using Fenvolia.cSupport.Entities.Intra;
+using static Fenvolia.cSupport.Web.Common.userControls.AssetViewer;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {

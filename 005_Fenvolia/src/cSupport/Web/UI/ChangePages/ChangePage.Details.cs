@@ -5,40 +5,14 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-using Fenvolia.cSupport.Data.Framework.DataAccess;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Framework.ObjectDataSources;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.Services;
-using Fenvolia.cSupport.Web.UI.Commands;
-using Fenvolia.cSupport.Web.UI.Commands.Approval;
-using Fenvolia.cSupport.Web.UI.Commands.Assignee;
-using Fenvolia.cSupport.Web.UI.Commands.Chat;
-using Fenvolia.cSupport.Web.UI.Commands.Incident;
-using Fenvolia.cSupport.Web.UI.Commands.Silverlight;
-using Fenvolia.cSupport.Web.UI.Commands.UserControl;
-using Fenvolia.cSupport.Web.UI.Commands.WorkflowNode;
-using Fenvolia.cSupport.Web.UI.Filters;
-using Fenvolia.cSupport.Web.UI.Filters.Files;
-using Fenvolia.cSupport.Web.UI.Filters.Incidents;
-using Fenvolia.cSupport.Web.UI.Filters.Problems;
-using Fenvolia.cSupport.Web.UI.Filters.Workflows;
-using Fenvolia.cSupport.Web.UI.SystemAdmin.Tables;
-using Fenvolia.cSupport.Web.UI.SystemAdmin.Tasks;
-using Fenvolia.cSupport.Web.WebChat.Controllers;
-using Fenvolia.cSupport.Web.WebChat.Models;
-using Fenvolia.Framework.Services;
 using Fenvolia.Framework.UI.WebControls;
-using Fenvolia.Framework.Web;
-using Fenvolia.Framework.Web.UI;
-using Fenvolia.Framework.Web.WebControls;
 using Telerik.Web.UI;
-using mivaTix.Framework.Web.WebControls;
 using mivaTix.Framework.Web;
-using FenvoliaPresentationCore.Commands;
 
 #endregion
 

@@ -4,13 +4,11 @@ using System.Web.UI.HtmlControls;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Filters;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Web.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.cSupport.Web.UI.WebControls;
-using Fenvolia.Global_Functions;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages

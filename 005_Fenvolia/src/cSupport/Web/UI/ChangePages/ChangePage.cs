@@ -11,9 +11,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.Common.userControls;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Data.Query.Generated;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Data.Query;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Entities.Generated;
 

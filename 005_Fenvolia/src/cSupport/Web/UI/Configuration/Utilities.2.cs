@@ -12,10 +12,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Utilities;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Entities.ReportEntities;
-using Fenvolia.cSupport.Entities.Reports;
 using System.Data.SqlClient;
-using Fenvolia.cSupport.Entities.BaseLibrary;
 
 namespace Fenvolia.cSupport.Web.UI.Configuration
 {

@@ -11,23 +11,17 @@ using Telerik.Web.UI;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Services.Exceptions;
 using fenvolia = Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Data.Proxy.Utility;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Web.Common.enums;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
-using Fenvolia.cSupport.Web.Common.controls;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Exceptions;
 using Fenvolia.Web;
-using mivaTix.Framework.Data;
-using FENVOLIACommon;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.CorrespondencePages

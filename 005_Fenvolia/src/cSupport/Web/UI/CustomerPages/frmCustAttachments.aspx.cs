@@ -10,7 +10,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Web.UI.Utility;
 
 namespace Fenvolia.cSupport.Web.UI.CustomerPages
 {

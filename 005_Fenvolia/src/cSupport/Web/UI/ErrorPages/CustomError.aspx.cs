@@ -8,10 +8,8 @@ namespace Fenvolia.cSupport.Web.UI.ErrorPages
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using System.Security.Principal;
-	using Fenvolia.cSupport.Collections.Specialized;
 	using Fenvolia.cSupport.Entities;
     using System.Resources;
-    using Fenvolia.cSupport.Globalization;
 
 	public class CustomError : PageBase
 	{

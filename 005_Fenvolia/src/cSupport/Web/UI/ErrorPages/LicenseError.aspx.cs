@@ -2,7 +2,6 @@ namespace Fenvolia.cSupport.Web.UI.ErrorPages
 {
 	using System;
 	using System.Web;
-	using Fenvolia.cSupport.Collections.Specialized;
 
 	public class LicenseError : PageBase
 	{

@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 using Fenvolia.Collections;
-using mivaTix.Framework.General;
 
 using mivaTix.Framework.Web;
 
@@ -20,9 +19,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Utility;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;
 

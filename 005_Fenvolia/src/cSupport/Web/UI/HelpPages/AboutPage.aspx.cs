@@ -5,14 +5,11 @@ using System.Web.UI.HtmlControls;
 
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Entities;
 
 using Fenvolia.cSupport.Web;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.cSupport.Web.UI.Security;
 using Fenvolia.cSupport.Web.Licensing;
 using Fenvolia.cSupport.Web.UI.WebControls;
-using Fenvolia.cSupport.Web.Subscription;
 
 
 namespace Fenvolia.cSupport.Web.UI.HelpPages

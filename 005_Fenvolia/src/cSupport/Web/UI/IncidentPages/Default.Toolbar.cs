@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.Common.userControls;
-using Fenvolia.Framework.Data.UnitOfWorkCurrency;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages

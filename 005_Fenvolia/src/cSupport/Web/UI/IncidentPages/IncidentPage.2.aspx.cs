@@ -14,8 +14,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
 using mivaTix.Framework.Web;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Enums;
-using Fenvolia.cSupport.Web.UI.BasePages.WorkItemPages;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {

@@ -12,28 +12,17 @@ using Telerik.Web.UI;
 
 using mivaTix.Framework.Web;
 
-using Fenvolia.Net.Mail;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.Cache;
-using Fenvolia.cSupport.Services.Paging;
-using Fenvolia.cSupport.Services.Library;
-using Fenvolia.cSupport.Services.EventAndTriggerEngine;
-using Fenvolia.cSupport.Services.Notification;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Entities.Queries.Generated;
-using Fenvolia.cSupport.Entities.Joins.Generated;
 
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Data.Proxy.Incident;
-using Fenvolia.cSupport.Data.Proxy.Incident.Enums;
 using Fenvolia.cSupport.Data.Proxy.Config;
 
-using Fenvolia.cSupport.Web.Custom_Controls;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {

@@ -6,22 +6,14 @@ using System.Web;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Data.Web;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Entities.Workflow;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Proxy.Customization;
-using Fenvolia.cSupport.Data.Proxy.Workflow;
 using Fenvolia.cSupport.Web.UI.WebControls;
-using Fenvolia.Framework.Utilities;
 using Fenvolia.Framework.UI.WebControls;
 using mivaTix.Framework.Web;
 using Twitterizer;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Fenvolia.cSupport.Cloud.Public.Entities;
-using Fenvolia.cSupport.Cloud.Public.Enums;
-using Fenvolia.cSupport.Data.Proxy.Cloud;
 
 #endregion
 namespace Fenvolia.cSupport.Web.UI.IncidentPages

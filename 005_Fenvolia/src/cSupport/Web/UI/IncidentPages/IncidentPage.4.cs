@@ -17,14 +17,9 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Data;
 using System.Linq;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Data.Composites;
-using Fenvolia.cSupport.Entities.ViewModels;
 using System.Web.Services;
-using Fenvolia.cSupport.Entities.ConfigurationSections;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Entities.BusinessEntities;
-using Fenvolia.cSupport.Data.Proxy.SearchResults;
 using Fenvolia.Util;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages

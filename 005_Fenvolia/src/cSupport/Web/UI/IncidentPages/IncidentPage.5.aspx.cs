@@ -3,19 +3,13 @@
 using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Fenvolia.cSupport.Assets;
-using Fenvolia.cSupport.CMDB;
-using Fenvolia.cSupport.CMDB.Impact;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Criteria;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.UI.Controls.IncidentControls;
-using Fenvolia.cSupport.Web.UI.IncidentPages.Tabs;
 using Telerik.Web.UI;
 
 #endregion

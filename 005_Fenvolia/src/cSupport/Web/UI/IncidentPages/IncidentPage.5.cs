@@ -14,7 +14,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Facade.Services;
-using Fenvolia.cSupport.Entities.Exceptions;
 using Fenvolia.cSupport.Web;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common;

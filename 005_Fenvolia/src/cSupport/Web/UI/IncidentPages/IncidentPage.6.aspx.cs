@@ -10,23 +10,17 @@ using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using System.Runtime.InteropServices;
 using Telerik.Web.UI;
-using mivaTix.Framework.Web.Sessions;
 using AjaxControlToolkit;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.UI.UserControls.CustomFields;
-using Fenvolia.cSupport.Web.UI.UserControls.TicketDialogs;
 using Fenvolia.cSupport.Web.Common;
-using Fenvolia.TextProcessing;
 using Fenvolia.Data.Access;
-using Fenvolia.SoundService;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.TextProcessing.CustomTokenProviders;
 #endregion
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages

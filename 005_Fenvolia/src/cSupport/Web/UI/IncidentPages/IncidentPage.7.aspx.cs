@@ -5,35 +5,25 @@ using System.Security.Cryptography;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Fenvolia.cSupport.Data.Managers;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Security;
 using System.Xml.Serialization;
 
 using System.Diagnostics.Contracts;
 
 using Fenvolia.Common;
-using Fenvolia.Common.EmailTemplates.DataObjects;
-using Fenvolia.Common.MiscObjects;
 using Fenvolia.cSupport.Web.Common;
-using Fenvolia.cSupport.Web.Common.userControls.AssetViewer;
-using Fenvolia.cSupport.Web.Common.Utils;
 using Fenvolia.cSupport.Web.Common.userControls;
 using Fenvolia.cSupport.Web.UI.IncidentPages.UserControls;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Utilities;
-using Fenvolia.cSupport.Utilities.CacheProvider;
-using Fenvolia.Entities;
 using Fenvolia.Web.UI.WebControls;
-using Fenvolia.Telerik.Web.UI;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.FenvoliaTimesheet;
-using Fenvolia.cSupport.Entities.MobileFenvolia;
 
 using Telerik.Web.UI;
 
 using TelerikWeb = Telerik.Web;
+using static Fenvolia.cSupport.Web.Common.userControls.AssetViewer;
 
 
 

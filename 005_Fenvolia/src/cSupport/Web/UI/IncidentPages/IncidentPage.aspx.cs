@@ -4,11 +4,7 @@ using Fenvolia.cSupport.Entities;
 using System.Linq;
 using System.Security.Policy;
 using System.Web.UI;
-using Fenvolia.cSupport.ExternalServices;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Entities.Cache;
-using Fenvolia.cSupport.Entities.Chat;
-using Fenvolia.cSupport.Rules;
 using LicensingKeys = Fenvolia.cSupport.Rules.LicensingKeys;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages

@@ -3,7 +3,6 @@ using System.Web;
 using System.Web.Security;
 using System.Web.UI;
 
-using Fenvolia.Cache;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -16,7 +16,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.UI.ControlWork.AssetControls;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.Util;

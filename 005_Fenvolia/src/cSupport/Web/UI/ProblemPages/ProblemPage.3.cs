@@ -4,14 +4,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Microsoft.Win32;
-using Fenvolia.Framework.UI.CrossCuttingWebControls.Interfaces;
 using Fenvolia.Framework.UI.WebControls;
-using Fenvolia.cSupport.BusinessObjects.Assets;
-using Fenvolia.cSupport.BusinessObjects.Attachments;
-using Fenvolia.cSupport.BusinessObjects.Changes;
-using Fenvolia.cSupport.BusinessObjects.Communications;
-using Fenvolia.cSupport.BusinessObjects.Incidents;
-using Fenvolia.cSupport.BusinessObjects.Problems;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
@@ -19,7 +12,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.Problems;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.ProblemPages

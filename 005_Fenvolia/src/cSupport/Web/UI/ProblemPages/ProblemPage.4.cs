@@ -5,13 +5,9 @@ using System.Collections.Generic;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Types.Search.Criteria;
-using Fenvolia.cSupport.Entities.Types.Search.Containers;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Common;
 using Fenvolia.Collections;
-using Fenvolia.cSupport.Entities.Logging;
 using Fenvolia.Framework.UI.WebControls;
 using mivaTix.Framework.Web;
 

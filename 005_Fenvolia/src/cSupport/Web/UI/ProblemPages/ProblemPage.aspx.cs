@@ -10,12 +10,8 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Metadata;
-using Fenvolia.cSupport.Entities.Resources.en_US;
 
-using Fenvolia.cSupport.Web.BusinessLogic;
 using Fenvolia.cSupport.Web.Common;
-using Fenvolia.cSupport.Web.RouteProxy;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 
 namespace Fenvolia.cSupport.Web.UI.ProblemPages {

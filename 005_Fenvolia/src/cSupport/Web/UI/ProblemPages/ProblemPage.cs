@@ -11,8 +11,6 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
     using System.Web.UI.WebControls.WebParts;
 
     using Entities;
-    using Entities.CollectionLoadSpans;
-    using Entities.CollectionLoadSpans.Generated;
     using Entities.LoadSpans;
     using Entities.LoadSpans.Generated;
 

@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Exceptions;
 using mivaTix.Framework.Web;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Web.UI.Utilities;
 
 namespace Fenvolia.cSupport.Web.UI.PurchasePages
 {

@@ -9,7 +9,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;
 using System.Text;
-using Fenvolia.Common.Graphics;
 using Fenvolia.cSupport.Web.UI.PurchasePages;
 using mivaTix.Framework.Web;
 

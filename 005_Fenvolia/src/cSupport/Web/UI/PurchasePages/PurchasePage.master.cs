@@ -10,22 +10,13 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.Linq;
-using Fenvolia.cSupport.Web.UI.DataAccess;
 using Telerik.Web.UI;
-using Fenvolia.Web.Utilities;
-using Fenvolia.Web.UI.WebControls.GridViewControls;
-using Fenvolia.Web.Utilities.Documents;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Data.Utilities;
-using Fenvolia.Entities;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.RelatedItems;
-using Fenvolia.cSupport.Entities.Utilities;
 using Fenvolia.cSupport.Services;
 using FenvoliaEntity = Fenvolia.Entities;
-using Fenvolia.Web.UI.ApplicationBlocks.UserInterface;
 using Fenvolia.cSupport.Data.Proxy;
 
 #endregion

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using Fenvolia.Common.Web.UI;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
@@ -22,8 +21,6 @@ using Fenvolia.Exceptions;
 using Telerik.Web.UI;
 using mivaTix.Framework.Web;
 using Fenvolia.Common;
-using Fenvolia.Queueing;
-using Fenvolia.cSupport.BusinessRules;
 
 namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 {

@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Web.UI.Controls.ContactsControls;
 using Fenvolia.Collections;
 using Fenvolia.Web.UI;
 using LoadSpans = Fenvolia.cSupport.Entities.LoadSpans;

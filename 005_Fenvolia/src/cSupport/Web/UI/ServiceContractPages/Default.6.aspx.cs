@@ -3,16 +3,11 @@ using Fenvolia.cSupport;
 using Fenvolia.cSupport.Services;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Fenvolia.cSupport.CompLib;
 using Fenvolia.cSupport.Data.Proxy;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Data;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Sorting;
-using Fenvolia.cSupport.Web.UI.BasePages;
-using mivaTix.Framework.Entities.Constraints;
 using Telerik.Web.UI;
 
 namespace Fenvolia.cSupport.Web.UI.ServiceContractPages

@@ -10,18 +10,12 @@ using Telerik.Web.UI.Calendar;
 
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Statics;
 using Fenvolia.cSupport.Entities.Collections;
 
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.Detours;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
-using Fenvolia.cSupport.Web.Rendering;
 using Fenvolia.cSupport.Entities;
 using System.Collections.Generic;
-using Fenvolia.cSupport.Web.UI.Common.Statics;
-using Fenvolia.cSupport.Entities.Planning;
-using Fenvolia.Common.Extensions;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;
 using Fenvolia.Exceptions;

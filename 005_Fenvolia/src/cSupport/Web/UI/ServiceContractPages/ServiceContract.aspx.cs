@@ -15,7 +15,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Data.Proxy.Config.ConfigurationViews;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.ServiceContractPages

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Telerik.Web.UI;
-using Fenvolia.cSupport.Entities.ServiceCatalogEntry;
 using System.Web.UI.WebControls;
-using FENVOLIA.cSupport.Web.Common;
 using System.Web.UI;
+using static Fenvolia.cSupport.Entities.ServiceCatalogEntry;
 
 namespace Fenvolia.cSupport.Web.UI.ServiceRequestPages
 {

@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.Web.Service_References.ReportWebService;
 
 namespace Fenvolia.cSupport.Web.UI.WebControls
 {

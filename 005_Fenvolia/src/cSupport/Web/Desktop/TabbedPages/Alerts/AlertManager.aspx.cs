@@ -8,8 +8,6 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Alerts
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
 
-    using Fenvolia.cSupport.BusinessRules.DataIntegrity;
-    using Fenvolia.cSupport.Collections.Synchronized;
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Services;
     using Fenvolia.cSupport.Web.UI;

@@ -6,9 +6,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using System.Text;
 using System.Web.UI.WebControls;
 using System.Collections.Specialized;
-using Fenvolia.cSupport.Entities.Loaders;
 using System.Web;
-using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
 {

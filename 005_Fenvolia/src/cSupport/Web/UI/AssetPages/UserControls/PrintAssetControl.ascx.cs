@@ -12,14 +12,9 @@ using Fenvolia.Data.Access;
 using Fenvolia.Web;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Data.Proxy.Constants;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 
-using FENVOLIA.cSupport.Common;
-using FENVOLIA.cSupport.Base;
-using FENVOLIA.cSupport.BaseTypes;
-using FENVOLIA.StringExtensions;
 
 using Fenvolia.cAsset.Data.Proxy;
 using Fenvolia.cSupport.Entities;

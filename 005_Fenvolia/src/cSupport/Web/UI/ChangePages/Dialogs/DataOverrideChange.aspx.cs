@@ -9,7 +9,6 @@ using System.Web.UI.WebControls.WebParts;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;

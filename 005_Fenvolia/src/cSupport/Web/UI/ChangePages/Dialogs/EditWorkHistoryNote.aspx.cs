@@ -10,7 +10,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Enums.Generated;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 {

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Web.UI.Common.lib;
 using Fenvolia.Web.UI;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs

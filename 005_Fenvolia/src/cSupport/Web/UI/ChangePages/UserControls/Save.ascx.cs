@@ -4,11 +4,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Data.Data.Fenvolia;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Framework.Core;
-using Fenvolia.cSupport.Web.UI.Common.lib;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages.UserControls

@@ -1,8 +1,5 @@
 #region UsingDirectives
 using System;
-using Fenvolia.cSupport.Web.UI.Library.Component;
-using Fenvolia.cSupport.Web.Desktop.Library.Component.PrintViews;
-using Fenvolia.cSupport.Web.Desktop.UserControls.Component.PrintViews;
 #endregion UsingDirectives
 
 namespace Fenvolia.cSupport.Web.UI.Common.AssetPages

@@ -8,9 +8,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Web.UI.Common.Extensions;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Telerik.Web.UI;
 

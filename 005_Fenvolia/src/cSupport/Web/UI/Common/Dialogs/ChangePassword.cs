@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 
-	using global::mivaTix.Framework.Web.UI.WebControls;
 	using Fenvolia.cSupport.Data.Proxy;
 	using Fenvolia.cSupport.Web.UI;
     using System.Text;

@@ -4,7 +4,6 @@ using System.Collections;
 using cSupport = Fenvolia.cSupport;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Web.Managers;
 
 namespace Fenvolia.cSupport.Web.UI.Common.dialogs
 {

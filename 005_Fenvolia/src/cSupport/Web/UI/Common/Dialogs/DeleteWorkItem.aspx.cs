@@ -8,7 +8,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Security;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
 using Fenvolia.Exceptions;

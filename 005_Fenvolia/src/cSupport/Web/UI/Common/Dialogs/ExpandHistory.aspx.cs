@@ -5,9 +5,6 @@ using System.Xml.XPath;
 using System.Web;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
-using Fenvolia.cSupport.Enums;
-using Fenvolia.cSupport.LogManager;
-using Fenvolia.cSupport.History;
 
 namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 {

@@ -12,7 +12,6 @@ using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Data.Proxy;
 using System.Text;
 using mivaTix.Framework.Web;
-using FENVOLIAAsset;
 using Fenvolia.cSupport.DomainObjects;
 using Fenvolia.cSupport.Services;
 

@@ -6,7 +6,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Collections;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 

@@ -12,7 +12,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.Exceptions;

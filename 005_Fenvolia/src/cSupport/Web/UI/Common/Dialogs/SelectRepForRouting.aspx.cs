@@ -3,7 +3,6 @@ using Fenvolia.cSupport.Web;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.Utilities;
 
 using System.Data;
 using Fenvolia.Web.UI.WebControls;

@@ -13,7 +13,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.dialogs
     using System.Web.UI.HtmlControls;
     using Fenvolia.Web.UI.WebControls;
     using Fenvolia.cSupport.Data.Proxy;
-    using Fenvolia.Utility;
     using Fenvolia.Exceptions;
     using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
     using Fenvolia.cSupport.Facade.AgentServices.Survey;

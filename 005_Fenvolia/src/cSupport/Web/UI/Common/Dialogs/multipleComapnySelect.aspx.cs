@@ -12,7 +12,6 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Collections;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 

@@ -9,9 +9,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Security;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Collections;
 using Fenvolia.cSupport.Web.UI;
 
 namespace Fenvolia.cSupport.Web.UI.Common.Dialogs

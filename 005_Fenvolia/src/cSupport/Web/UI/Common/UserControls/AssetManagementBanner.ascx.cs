@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

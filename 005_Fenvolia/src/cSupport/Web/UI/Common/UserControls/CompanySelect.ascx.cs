@@ -11,16 +11,14 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
-using EntityQuery;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Extensions;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Net;
 using Fenvolia.Web.UI.WebControls;
+using static Fenvolia.cSupport.EntityQuery;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

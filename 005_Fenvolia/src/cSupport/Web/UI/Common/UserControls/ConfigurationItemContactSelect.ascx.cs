@@ -6,16 +6,15 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Telerik.Web.UI;
-using EntityQuery;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Web.UI.SearchFilters.UserControls;
 using Fenvolia.LoggingManagement;
 using Fenvolia.Collections;
+using static Fenvolia.cSupport.EntityQuery;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

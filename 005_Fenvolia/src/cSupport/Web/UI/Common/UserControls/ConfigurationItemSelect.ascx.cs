@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
-using Fenvolia.Web.UI.WebControls.WebFormTemplates;
 using EntityQuery = Fenvolia.cSupport.Entities.EntityQuery;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Data.Client;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services.Exceptions;

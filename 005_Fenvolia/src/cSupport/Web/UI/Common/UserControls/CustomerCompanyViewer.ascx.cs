@@ -15,7 +15,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Fenvolia.cSupport.Entities.LoadSpans.Validated;
 using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls

@@ -8,7 +8,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Entities.Validation;
 using Fenvolia.cSupport.Web.Framework;
 using Telerik.Web.UI;
 

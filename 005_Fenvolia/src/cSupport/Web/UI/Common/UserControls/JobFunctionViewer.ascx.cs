@@ -7,14 +7,9 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.Web.UI.WebControls;
-using Fenvolia.Utilities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.Queries;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.DataFilters;
-using Fenvolia.cSupport.Entities.Parameters;
-using Fenvolia.cSupport.Entities.Results;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls

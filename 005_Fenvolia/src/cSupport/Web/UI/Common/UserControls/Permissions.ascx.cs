@@ -6,7 +6,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Common;
 using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls

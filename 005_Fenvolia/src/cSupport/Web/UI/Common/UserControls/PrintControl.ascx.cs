@@ -7,11 +7,8 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Enumerations;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Searches;
-using Fenvolia.cSupport.Util;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

@@ -13,7 +13,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
-using mivaTix.Framework.Common;
 using System.Drawing.Printing;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls

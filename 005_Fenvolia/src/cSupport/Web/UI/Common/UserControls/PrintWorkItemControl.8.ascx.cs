@@ -5,9 +5,7 @@ using Fenvolia.cSupport.Services;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Web.Properties;
 using Fenvolia.cSupport.Utilities;
-using Fenvolia.cSupport.BusinessServices;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

@@ -6,12 +6,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Web.UI.WebControls;
-using Fenvolia.cSupport.Core.ApplicationLogic;
 using System.Data.SqlClient;
-using Fenvolia.cSupport.Core.Misc;
 
 using Telerik.Web.UI;
-using SolveLor.WebFramework.Library.Common;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

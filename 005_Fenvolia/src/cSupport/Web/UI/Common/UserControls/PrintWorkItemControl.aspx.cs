@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
     using Data.Proxy;
     using Entities;
     using Entities.Collections;
-    using Entities.LoadSpans.Custom;
     using Services;
 
     public partial class PrintWorkItemControl : PrintControl

@@ -11,7 +11,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.Collections;
-	using Fenvolia.cSupport.Services.Search;
 	using Fenvolia.cSupport.Data.Proxy;
 	using Fenvolia.cSupport.Data.Proxy.Config;
 	using Fenvolia.cSupport.Entities.LoadSpans;

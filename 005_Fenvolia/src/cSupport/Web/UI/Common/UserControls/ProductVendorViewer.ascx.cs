@@ -14,11 +14,9 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.Diagnostics;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Exceptions;
-using Fenvolia.cSupport.Code;
 using System.Globalization;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls

@@ -15,7 +15,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.Web.UI.Controls;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

@@ -7,7 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Services.Validators;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Data.Proxy;

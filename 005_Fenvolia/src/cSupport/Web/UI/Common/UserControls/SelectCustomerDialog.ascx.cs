@@ -8,15 +8,11 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Data.Proxy;
-using mivaTix.Framework.Security;
-using mivaTix.Framework.Wcf;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.StringModifiers;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.Query;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 
 namespace Fenvolia.cSupport.Web.UI.Common.userControls

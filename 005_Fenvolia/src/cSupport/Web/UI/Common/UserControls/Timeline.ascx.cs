@@ -3,14 +3,8 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.SilverlightControls;
 using System.Web.UI.WebControls;
-using Fenvolia.cSupport.Enums;
-using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.DataGrids;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Legacy.InterfaceV2;
-using Fenvolia.cSupport.Enums.Configuration;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.BusinessRules.SharedRuleLoader;
-using Fenvolia.cSupport.Entities.BusinessRules.CriteriaRuleLoader;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;
 

@@ -8,11 +8,8 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Entities.BusinessRules.Validation;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
-using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.DataGrids;
 using Fenvolia.cSupport.Web.UI.Common;
 using System.Text;
 

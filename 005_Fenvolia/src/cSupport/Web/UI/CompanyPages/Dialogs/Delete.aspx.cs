@@ -5,7 +5,6 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using Fenvolia.cSupport.Data;
-	using Fenvolia.cSupport.Security;	
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;

@@ -7,7 +7,6 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 	using Fenvolia.Web.UI.WebControls;
 
 	using Fenvolia.cSupport.Data;
-	using Fenvolia.cSupport.Security;
 	using Fenvolia.cSupport.Entities;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Services;

@@ -1,7 +1,6 @@
 using System;
 using System.Web.UI.WebControls;
 using mivaTix.Framework.Web;
-using mivaTix.Framework.Web.Page;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities;

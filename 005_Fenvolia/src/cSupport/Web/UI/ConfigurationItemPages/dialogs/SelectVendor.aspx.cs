@@ -1,5 +1,4 @@
 using System;
-using mivaTix.Framework.Web.Page;
 
 namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs
 {

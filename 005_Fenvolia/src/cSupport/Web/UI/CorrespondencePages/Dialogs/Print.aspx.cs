@@ -4,7 +4,6 @@ using System.Net.Mail;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Email;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

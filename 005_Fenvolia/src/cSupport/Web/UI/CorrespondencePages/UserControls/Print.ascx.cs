@@ -7,10 +7,8 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Email;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
-using Fenvolia.cSupport.Web.UI.Utility;
 
 
 namespace Fenvolia.cSupport.Web.UI.CorrespondencePages.UserControls

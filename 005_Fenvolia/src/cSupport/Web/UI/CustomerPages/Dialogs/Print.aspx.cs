@@ -7,7 +7,6 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common;
-using Fenvolia.cSupport.Web.UI.Utility;
 
 namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 {

@@ -9,6 +9,7 @@ using Telerik.Web.UI;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
+using Fenvolia.Web;
 
 namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 {

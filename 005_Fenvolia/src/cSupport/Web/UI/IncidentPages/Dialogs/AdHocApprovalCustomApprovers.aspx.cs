@@ -18,9 +18,6 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Entities.LoadSpans.Generated;
     using Fenvolia.cSupport.Data.Proxy;
-    using Fenvolia.cSupport.Data.Search;
-    using Fenvolia.cSupport.Data.Sorting;
-    using Fenvolia.cSupport.Web.UI.Admin;
     using Fenvolia.Web.UI.WebControls;
     using Fenvolia.cSupport.Services;
     using Fenvolia.cSupport.Data.Proxy.Config;

@@ -11,17 +11,13 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 
 using mivaTix.Framework.Web;
-using mivaTix.Framework.Web.Cache;
-using mivaTix.Framework.Web.Controls;
 
-using Fenvolia.BusinessRules;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.Providers;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.Web.UI.WebControls;

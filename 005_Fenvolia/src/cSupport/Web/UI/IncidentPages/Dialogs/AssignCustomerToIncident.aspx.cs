@@ -4,10 +4,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
-using Fenvolia.cSupport.Common;
 using Fenvolia.cSupport.Data;
-using Fenvolia.cSupport.Logic;
-using Fenvolia.cSupport.Logic.Interfaces;
 using Fenvolia.cSupport.Web.UI;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs

@@ -2,11 +2,9 @@
 
 using System;
 using System.Web;
-using Fenvolia.cSupport.Core;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 
 #endregion

@@ -14,7 +14,6 @@ using Fenvolia.cSupport.Data.Proxy;
 
 using Telerik.Web.UI;
 
-using cSupport.Web.UI.Common;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 {

@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 {

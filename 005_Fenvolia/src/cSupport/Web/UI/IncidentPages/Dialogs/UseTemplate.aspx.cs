@@ -11,7 +11,6 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.Collections;
-using Fenvolia.cSupport.Entities.QuerySpans;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Web;
 

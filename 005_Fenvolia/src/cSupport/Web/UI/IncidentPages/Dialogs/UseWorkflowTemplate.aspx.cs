@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
   using Fenvolia.cSupport.Data;
   using Fenvolia.cSupport.Data.Proxy;
   using Fenvolia.cSupport.Data.Proxy.Config;
-  using Fenvolia.cSupport.Data.Infrastructure;
   using Fenvolia.cSupport.Entities;
   using Fenvolia.cSupport.Entities.LoadSpans;
   using Fenvolia.cSupport.Services;

@@ -11,11 +11,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Data.Orm;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.UI.Controls;
-using Fenvolia.cSupport.Data.Orm.Semantics;
-using Fenvolia.cSupport.Web.UI.Controls.Shared.Dialogs;
 using Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs

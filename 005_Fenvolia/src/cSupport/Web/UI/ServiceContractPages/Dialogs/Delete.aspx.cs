@@ -1,5 +1,4 @@
 using System;
-using Fenvolia.cSupport.CompLib;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;

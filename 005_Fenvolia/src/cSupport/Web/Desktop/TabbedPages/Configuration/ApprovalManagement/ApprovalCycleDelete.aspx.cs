@@ -8,10 +8,7 @@ using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.SortSpans;
-using Fenvolia.cSupport.Entities.UtilityClasses;
 using Fenvolia.cSupport.Services;
-using Fenvolia.E2;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Web.UI;
 

@@ -7,8 +7,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using FENVOLIA.cSupport;
-using FENVOLIA.cSupport.Configuration;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

@@ -12,9 +12,7 @@ using System.Text;
 using Fenvolia.Data.Access;
 using System.Data;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Integration.Database.Services;
 using Fenvolia.Exceptions;
-using Fenvolia.Desktop.Tabs;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB

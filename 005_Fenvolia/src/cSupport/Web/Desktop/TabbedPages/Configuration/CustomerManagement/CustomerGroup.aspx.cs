@@ -7,20 +7,11 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Entities.Types.Collections;
-using Fenvolia.cSupport.Entities.Types.Generated;
-using Fenvolia.cSupport.Query;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Services.Criteria;
 using Fenvolia.cSupport.Utilities;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.Configuration;
-using Fenvolia.Entities;
 using Fenvolia.Exceptions;
-using Fenvolia.Services.Criteria;
-using Fenvolia.Utilities;
 using Fenvolia.Web.UI;
-using Fenvolia.Web.UI.Criteria;
 using Fenvolia.Web.UI.WebControls;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CustomerManagement

@@ -7,13 +7,7 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Security;
-using Fenvolia.cSupport.Security.Enums;
-using Fenvolia.cSupport.SecurityAzman;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.Net.cSupport.Security.Azman;
-using Fenvolia.Net.cSupport.Security.Azman.Credentials;
-using Fenvolia.Net.cSupport.Security.Azman.Domain;
 using RadComboBoxItem = Telerik.Web.UI.RadComboBoxItem;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement

@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Text;
 using System.Data.SqlClient;
-using Fenvolia.cSupport.Server;
 using System.Net.Mail;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.Desktop.UserControls;
@@ -17,14 +16,8 @@ using System.Web.Script.Serialization;
 using System.Web.Script.Services;
 using System.Web.Services;
 using Telerik.Web.UI;
-using cSupport.Objects;
-using cSupport.Utilities;
 using System.ServiceModel;
-using Fenvolia.Net;
-using cSupport.BusinessLogic.DuplicateCaseDelegate;
-using cSupport.DuplicateCaseWCF;
 
-using Fenvolia.cSupport.Server.BusinessLogic;
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 {
     public partial class ServiceLevelAgreementPage : LicensedPageBase

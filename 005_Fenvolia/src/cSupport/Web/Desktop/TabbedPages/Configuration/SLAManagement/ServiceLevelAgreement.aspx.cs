@@ -14,9 +14,7 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Templates;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.Exceptions;
 
@@ -606,50 +604,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
     #region Members
 
-    private const string NoneText = "None";
-    private const string AssociatedCustomerText = "Cycle associated with customer";
-    private const string AssociatedCompanyText = "Cycle associated with company";
-    private const string AssociatedCategoryText = "Cycle associated with category";
-    private ServiceLevelAgreement _currentSLA = null;
-    private static XmlDocument _document;
-
-    protected RadTabStrip uxRadTabStrip_Main;
-    protected global::System.Web.UI.WebControls.CheckBox cbIsDefault;
-    protected global::System.Web.UI.WebControls.CheckBox cbIsChangeDefault;
-    protected global::System.Web.UI.WebControls.CheckBox uxCheckBox_IncidentRequireApprovals;
-    protected global::System.Web.UI.WebControls.CheckBox uxCheckBox_ChangeRequireApprovals;
-    protected global::System.Web.UI.WebControls.DropDownList ddlType;
-    protected global::Telerik.Web.UI.RadCalendar BlockedDatesCalendar;
-    protected global::System.Web.UI.WebControls.DropDownList uxDropDownList_IncidentEvents;
-    protected global::System.Web.UI.WebControls.Label uxLabel_WorkHistorySave;
-    protected global::System.Web.UI.WebControls.CheckBoxList uxCheckBoxList_IncidentWorkHistorySave1;
-    protected PlaceHolder uxPlaceHolder_CustomerWorkHistorySummary;
-    protected Telerik.Web.UI.RadPageView uxPageViewIncidentAcknowledgment;
-    #region DropDown
-
-    protected DropDownList uxDropDownList_FirstChangeApprovalCycleToRun;
-    protected DropDownList uxDropDownList_FirstConfiguredChangeApprovalCycleToRun;
-    protected DropDownList uxDropDownList_SecondConfiguredChangeApprovalCycleToRun;
-    protected System.Web.UI.HtmlControls.HtmlTableRow uxTableRow_ThirdConfiguredChangeApprovalCycleToRun;
-    protected DropDownList uxDropDownList_ThirdConfiguredChangeApprovalCycleToRun;
-    protected DropDownList uxDropDownList_ChangeApprovalCycleToRunIfNoneConfigured;
-    protected DropDownList uxDropDownList_LastChangeApprovalCycleToRun;
-
-    protected DropDownList uxDropDownList_FirstApprovalCycleToRun;
-    protected DropDownList uxDropDownList_FirstConfiguredApprovalCycleToRun;
-    protected DropDownList uxDropDownList_SecondConfiguredApprovalCycleToRun;
-    protected System.Web.UI.HtmlControls.HtmlTableRow uxTableRow_ThirdConfiguredApprovalCycleToRun;
-    protected DropDownList uxDropDownList_ThirdConfiguredApprovalCycleToRun;
-    protected DropDownList uxDropDownList_ApprovalCycleToRunIfNoneConfigured;
-    protected DropDownList uxDropDownList_LastApprovalCycleToRun;
-
-    #endregion
-
-    #region Controls
-
-    protected global::System.Web.UI.HtmlControls.HtmlInputHidden txtID;
-
-    #endregion
+    // The constants, the agreement field, the shared document and the controls are declared
+    // once, in ServiceLevelAgreementPage.aspx.cs.
 
     /// <summary>
     /// These are built with the same CreateEntityLineItemValue call as the recipient list items, so

@@ -5,9 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Entities.Interfaces.Data.Base;
 using Fenvolia.cSupport.Entities.Generated;
-using Fenvolia.cSupport.Logic;
 using System.Text;
 using Fenvolia.cSupport.Web.UI;
 

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using System.Text;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Entities;
-using Fenvolia.cSupport.Web.Controls;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Data.Proxy;
@@ -22,7 +21,6 @@ using System.ServiceModel.Web;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 {
-	[ScriptService]
     public partial class ServiceLevelAgreementPage : Fenvolia.cSupport.Web.UI.LicensedPageBase
     {
         #region Helper Functions

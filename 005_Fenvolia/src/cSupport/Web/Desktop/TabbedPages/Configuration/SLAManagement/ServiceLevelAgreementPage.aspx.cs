@@ -13,7 +13,6 @@ using Telerik.Web.UI;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 {
-    [ScriptService]
     public partial class ServiceLevelAgreementPage : LicensedPageBase
     {
         #region Constants

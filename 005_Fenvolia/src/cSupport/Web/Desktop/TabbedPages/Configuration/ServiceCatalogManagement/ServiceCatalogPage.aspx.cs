@@ -15,7 +15,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Exceptions;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common.userControls;

@@ -13,8 +13,6 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.CustomerManag
     using Fenvolia.cSupport.Entities.Collections;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Services;
-	using Fenvolia.cSupport.Services.Criteria;
-    using Fenvolia.cSupport.Entities.Criteria;
    
     /// <summary>
     ///  This control lets the user select a list of categories

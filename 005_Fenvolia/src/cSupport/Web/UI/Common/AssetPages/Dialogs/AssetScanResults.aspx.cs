@@ -6,7 +6,6 @@ using Telerik.Web.UI;
 using System.Text;
 
 using Fenvolia.Framework.UI.WebControls;
-using Fenvolia.Framework.Web;
 using Fenvolia.Data.Access;
 using mivaTix.Framework.Web;
 

@@ -6,7 +6,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
 	using System.Web.UI.WebControls;
     using System.Web;
 
-	using global::mivaTix.Framework.Web.UI.WebControls;
 
 	using Fenvolia.cSupport.Data.Proxy;
 	using Fenvolia.cSupport.Web.UI;

@@ -10,7 +10,6 @@ using Fenvolia.Data.Access;
 using System.Data;
 using System.Collections.Generic;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Tools.Formatters;
 
 namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
 {

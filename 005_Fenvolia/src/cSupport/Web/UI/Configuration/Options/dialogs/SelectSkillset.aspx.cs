@@ -2,7 +2,6 @@
 
 using System;
 using System.Configuration;
-using Fenvolia.cSupport.Web.UI.WebUtilities;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using System.Web;
 using System.Web.Security;

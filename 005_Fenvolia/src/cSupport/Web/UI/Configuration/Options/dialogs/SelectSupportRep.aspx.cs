@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Fenvolia.Web.UI.WebControls;
-using Fenvolia.cSupport.Web.UI.WebUtilities;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
-using Fenvolia.cSupport.Web.UI.WebUtilities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 #endregion

@@ -8,7 +8,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using Fenvolia.cSupport.SupportCenterAdmin.Controllers;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Globalization;
 using Fenvolia.cSupport.Web.UI.Common;

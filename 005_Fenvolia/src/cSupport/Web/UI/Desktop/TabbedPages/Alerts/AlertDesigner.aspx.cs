@@ -23,7 +23,6 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
     using Fenvolia.cSupport.Entities.Collections;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Web.ObjectDataSources;
-    using Fenvolia.cSupport.Web.UI.Desktop.Custom.Image;
     using Fenvolia.cSupport.Data.Proxy;
 
     /// <summary>
