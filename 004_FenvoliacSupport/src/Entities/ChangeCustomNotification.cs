@@ -1,6 +1,7 @@
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Generated;
+using Fenvolia.cSupport.Entities.Interfaces;
 
 namespace Fenvolia.cSupport.Entities
 {

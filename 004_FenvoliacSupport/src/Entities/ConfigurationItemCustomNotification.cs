@@ -2,6 +2,7 @@ using System;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Entities.Interfaces;
 
 namespace Fenvolia.cSupport.Entities
 {

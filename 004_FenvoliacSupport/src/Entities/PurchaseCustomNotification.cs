@@ -1,5 +1,6 @@
 using System;
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Entities.Interfaces;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -1,6 +1,7 @@
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Entities.Interfaces;
 
 namespace Fenvolia.cSupport.Entities
 {

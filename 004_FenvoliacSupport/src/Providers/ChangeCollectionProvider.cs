@@ -12,6 +12,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 using Fenvolia.cSupport.Workflow;
+using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Providers
 {

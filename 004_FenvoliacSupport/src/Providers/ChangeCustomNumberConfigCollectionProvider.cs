@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Providers
 		/// <returns></returns>
 		internal Fenvolia.cSupport.Entities.Collections.ChangeCustomNumberConfigCollection
 			Get(
-			Fenvolia.Data.EntityQuery query, Fenvolia.cSupport.Entities.LoadSpans.ChangeCustomNumberConfigLoadSpan loadSpan)
+			Fenvolia.cSupport.EntityQuery query, Fenvolia.cSupport.Entities.LoadSpans.ChangeCustomNumberConfigLoadSpan loadSpan)
 		{
 			// Here a null query is rejected instead of meaning no filter; callers wanting every
 			// record use the other overload.

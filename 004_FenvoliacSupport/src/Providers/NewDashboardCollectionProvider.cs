@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using EntityQuery = Fenvolia.Data.Access.EntityQuery;
+using EntityQuery = Fenvolia.cSupport.EntityQuery;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -5,7 +5,7 @@ using System.Text;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
-using EntityQuery = Fenvolia.Data.Access.EntityQuery;
+using EntityQuery = Fenvolia.cSupport.EntityQuery;
 
 namespace Fenvolia.cSupport.Providers {
     /// <summary>

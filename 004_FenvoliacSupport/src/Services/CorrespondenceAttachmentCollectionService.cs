@@ -4,6 +4,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.DomainObjects;
+using Fenvolia.cSupport.Entities.Interfaces;
 using Correspondence = Fenvolia.cSupport.Entities.Correspondence;
 using CorrespondenceTemplate = Fenvolia.cSupport.Entities.CorrespondenceTemplate;
 

@@ -40,13 +40,13 @@ namespace Fenvolia.cSupport.Entities.Generated
 		protected string message = string.Empty;
 		protected bool includeAttachments;
 		protected Guid guid = System.Guid.Empty;
-		protected Fenvolia.cSupport.ServiceContractNotificationEvent notificationEvent = default(Fenvolia.cSupport.ServiceContractNotificationEvent);
-		protected Fenvolia.cSupport.IncidentNotificationRecipient recipients = Fenvolia.cSupport.IncidentNotificationRecipient.None;
+		protected Fenvolia.cSupport.Entities.ServiceContractNotificationEvent notificationEvent = default(Fenvolia.cSupport.ServiceContractNotificationEvent);
+		protected Fenvolia.cSupport.Entities.IncidentNotificationRecipient recipients = Fenvolia.cSupport.IncidentNotificationRecipient.None;
 		/// <summary>
 		/// Starts at the enum value -1 rather than the zero default, and a new entity keeps -1
 		/// until it is set.
 		/// </summary>
-		protected Fenvolia.cSupport.EmailPriority deliveryPriority = ((Fenvolia.cSupport.EmailPriority) (-1));
+		protected Fenvolia.cSupport.Entities.EmailPriority deliveryPriority = ((Fenvolia.cSupport.EmailPriority) (-1));
 
 		private ServiceContractCustomNotificationLoadSpan loadSpan;
 		/// <summary>
@@ -236,7 +236,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 		
-		public virtual Fenvolia.cSupport.ServiceContractNotificationEvent NotificationEvent
+		public virtual Fenvolia.cSupport.Entities.ServiceContractNotificationEvent NotificationEvent
 		{
 			get
 			{
@@ -271,7 +271,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 		
-		public virtual Fenvolia.cSupport.IncidentNotificationRecipient Recipients
+		public virtual Fenvolia.cSupport.Entities.IncidentNotificationRecipient Recipients
 		{
 			get
 			{
@@ -306,7 +306,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 		
-		public virtual Fenvolia.cSupport.EmailPriority DeliveryPriority
+		public virtual Fenvolia.cSupport.Entities.EmailPriority DeliveryPriority
 		{
 			get
 			{

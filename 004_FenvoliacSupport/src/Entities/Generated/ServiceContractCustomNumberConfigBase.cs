@@ -64,8 +64,8 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// Both fix types start at the enum value -1, not the zero default, so an unset type
 		/// differs from the enum's first zero-valued member.
 		/// </summary>
-		protected Fenvolia.cSupport.CustomNumberFixTypes prefixType = ((Fenvolia.cSupport.CustomNumberFixTypes) (-1));
-		protected Fenvolia.cSupport.CustomNumberFixTypes suffixType = ((Fenvolia.cSupport.CustomNumberFixTypes) (-1));
+		protected Fenvolia.cSupport.Entities.CustomNumberFixTypes prefixType = ((Fenvolia.cSupport.CustomNumberFixTypes) (-1));
+		protected Fenvolia.cSupport.Entities.CustomNumberFixTypes suffixType = ((Fenvolia.cSupport.CustomNumberFixTypes) (-1));
 
 		private ServiceContractCustomNumberConfigLoadSpan loadSpan;
 
@@ -614,7 +614,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 
-		public virtual Fenvolia.cSupport.CustomNumberFixTypes PrefixType
+		public virtual Fenvolia.cSupport.Entities.CustomNumberFixTypes PrefixType
 		{
 			get
 			{
@@ -651,7 +651,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 
-		public virtual Fenvolia.cSupport.CustomNumberFixTypes SuffixType
+		public virtual Fenvolia.cSupport.Entities.CustomNumberFixTypes SuffixType
 		{
 			get
 			{

@@ -8,7 +8,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
     /// Loaded while loading and Dirty otherwise. Related entities take their span from this
     /// entity's span and are always read-only through it.
     /// </summary>
-    public abstract class SupportRepresentativeBase : Fenvolia.cSupport.Entities.Generated.EntityBase {
+    public abstract class SupportRepresentativeBase : Fenvolia.cSupport.Entities.EntityBase {
         /// <summary>
         /// Starts as Guid.Empty. A new entity keeps that until it is set, since new entities never
         /// fill.
@@ -86,19 +86,19 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// Relation fields may hold null. Their getters swap null for a read-only placeholder on
         /// read.
         /// </summary>
-        protected Fenvolia.cSupport.NewDashboard defaultDashboard;
+        protected Fenvolia.cSupport.Entities.NewDashboard defaultDashboard;
 
-        protected Fenvolia.cSupport.SupportRepresentative firstRepToNotify;
+        protected Fenvolia.cSupport.Entities.SupportRepresentative firstRepToNotify;
 
-        protected Fenvolia.cSupport.SupportRepresentative secondRepToNotify;
+        protected Fenvolia.cSupport.Entities.SupportRepresentative secondRepToNotify;
 
-        protected Fenvolia.cSupport.Location location;
+        protected Fenvolia.cSupport.Entities.Location location;
 
-        protected Fenvolia.cSupport.Group defaultGroup;
+        protected Fenvolia.cSupport.Entities.Group defaultGroup;
 
-        protected Fenvolia.cSupport.ConfigurationItem associatedConfigurationItem;
+        protected Fenvolia.cSupport.Entities.ConfigurationItem associatedConfigurationItem;
 
-        protected Fenvolia.cSupport.UserAvatarImage avatarImage;
+        protected Fenvolia.cSupport.Entities.UserAvatarImage avatarImage;
 
         //The load span of this domain object instance.
         private SupportRepresentativeLoadSpan loadSpan;
@@ -1007,7 +1007,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// The getter loads, then swaps null for a placeholder. The setter marks state, then
         /// attaches and locks the new instance.
         /// </summary>
-        public virtual Fenvolia.cSupport.NewDashboard DefaultDashboard {
+        public virtual Fenvolia.cSupport.Entities.NewDashboard DefaultDashboard {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.DefaultDashboard.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.DefaultDashboard.Load) {
@@ -1074,7 +1074,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// The type is the same as this class's concrete type, so a chain of contacts is read one
         /// level at a time through these getters.
         /// </summary>
-        public virtual Fenvolia.cSupport.SupportRepresentative FirstRepToNotify {
+        public virtual Fenvolia.cSupport.Entities.SupportRepresentative FirstRepToNotify {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.FirstRepToNotify.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.FirstRepToNotify.Load) {
@@ -1121,7 +1121,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
         }
 
-        public virtual Fenvolia.cSupport.SupportRepresentative SecondRepToNotify {
+        public virtual Fenvolia.cSupport.Entities.SupportRepresentative SecondRepToNotify {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.SecondRepToNotify.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.SecondRepToNotify.Load) {
@@ -1168,7 +1168,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// <summary>
         /// The location follows the same relation rules as the dashboard.
         /// </summary>
-        public virtual Fenvolia.cSupport.Location Location {
+        public virtual Fenvolia.cSupport.Entities.Location Location {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.Location.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.Location.Load) {
@@ -1213,7 +1213,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// <summary>
         /// The default group follows the same relation rules as the dashboard.
         /// </summary>
-        public virtual Fenvolia.cSupport.Group DefaultGroup {
+        public virtual Fenvolia.cSupport.Entities.Group DefaultGroup {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.DefaultGroup.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.DefaultGroup.Load) {
@@ -1259,7 +1259,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// This is the only member of this class that carries the Auditable attribute.
         /// </summary>
         [Fenvolia.cSupport.Services.Auditable("Associated Configuration Item", false, false, 5)]
-        public virtual Fenvolia.cSupport.ConfigurationItem AssociatedConfigurationItem {
+        public virtual Fenvolia.cSupport.Entities.ConfigurationItem AssociatedConfigurationItem {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.AssociatedConfigurationItem.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.AssociatedConfigurationItem.Load) {
@@ -1304,7 +1304,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
         /// <summary>
         /// The avatar image follows the same relation rules as the dashboard.
         /// </summary>
-        public virtual Fenvolia.cSupport.UserAvatarImage AvatarImage {
+        public virtual Fenvolia.cSupport.Entities.UserAvatarImage AvatarImage {
             get {
                 if ((!this.IsLoading) && (!this.IsNew) && (this.LoadSpan.AvatarImage.State == LoadSpanState.Unloaded)) {
                     if (!this.LoadSpan.AvatarImage.Load) {

@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Incident Priority link
 		/// </summary>
-		protected Fenvolia.cSupport.IncidentPriority priority = Fenvolia.cSupport.IncidentPriority.Unspecified;
+		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.IncidentPriority.Unspecified;
 
 		#endregion
 
@@ -176,7 +176,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// Accessing this property when it has not yet been loaded may 
 		/// cause a lazy load.
 		/// </remarks>
-		virtual public Fenvolia.cSupport.IncidentPriority Priority
+		virtual public Fenvolia.cSupport.Entities.IncidentPriority Priority
 		{
 			get
 			{

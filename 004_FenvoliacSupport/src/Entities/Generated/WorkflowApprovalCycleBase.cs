@@ -60,7 +60,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Status property link
 		/// </summary>
-		protected Fenvolia.cSupport.ApprovalStatus status = Fenvolia.cSupport.ApprovalStatus.Unspecified;
+		protected Fenvolia.cSupport.Entities.ApprovalStatus status = Fenvolia.cSupport.ApprovalStatus.Unspecified;
 
 		#endregion
 
@@ -166,7 +166,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// Accessing this property when it has not yet been loaded may 
 		/// cause a lazy load.
 		/// </remarks>
-		virtual public Fenvolia.cSupport.ApprovalStatus Status
+		virtual public Fenvolia.cSupport.Entities.ApprovalStatus Status
 		{
 			get
 			{

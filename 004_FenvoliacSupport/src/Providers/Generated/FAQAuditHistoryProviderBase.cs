@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// <para>Fills empty loadable properties in the <paramref name="fAQAuditHistory"/> entity instance.</para>
 		/// <para><remarks>This function will throw an exception if the entity instance is missing.</remarks></para>
 		/// </summary>
-		internal virtual void Fill(Generated.FAQAuditHistoryBase fAQAuditHistory)
+		internal virtual void Fill(Fenvolia.cSupport.Entities.Generated.FAQAuditHistoryBase fAQAuditHistory)
 		{
 			// The supplied instance is filled in place. Load throws if no row matches its
 			// identifier.
@@ -266,7 +266,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		
 		#region Load Methods
 
-		protected FAQAuditHistory Load(Generated.FAQAuditHistoryBase fAQAuditHistory)
+		protected FAQAuditHistory Load(Fenvolia.cSupport.Entities.Generated.FAQAuditHistoryBase fAQAuditHistory)
 		{
 			ValidateEntity(fAQAuditHistory, "fAQAuditHistory");
 			EntityQuery entityQuery = new EntityQuery();
@@ -286,11 +286,11 @@ namespace Fenvolia.cSupport.Providers.Generated
 			}
 		}
 
-		protected FAQAuditHistory Load(Generated.FAQAuditHistoryBase fAQAuditHistory, EntityQuery entityQuery)
+		protected FAQAuditHistory Load(Fenvolia.cSupport.Entities.Generated.FAQAuditHistoryBase fAQAuditHistory, EntityQuery entityQuery)
 		{
 			return Load(fAQAuditHistory, entityQuery, true);
 		}
-		private FAQAuditHistory Load(Generated.FAQAuditHistoryBase fAQAuditHistory, EntityQuery entityQuery, bool reTryOnSqlException)
+		private FAQAuditHistory Load(Fenvolia.cSupport.Entities.Generated.FAQAuditHistoryBase fAQAuditHistory, EntityQuery entityQuery, bool reTryOnSqlException)
 		{
 			ValidateEntity(fAQAuditHistory, "fAQAuditHistory");
 			IDataReader reader = null;

@@ -42,7 +42,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Fill an instance of <see cref="ServiceCatalogEntry"/> in accordance with its LoadSpan property.
 		/// </summary>
 		/// <param name="serviceCatalogEntry">An instance of <see cref="ServiceCatalogEntry"/> whose loaded dependencies are defined by its LoadSpan property.</param>
-		internal virtual void Fill(Generated.ServiceCatalogEntryBase serviceCatalogEntry)
+		internal virtual void Fill(Fenvolia.cSupport.Entities.Generated.ServiceCatalogEntryBase serviceCatalogEntry)
 		{
 			// Fills the entity in place; the returned reference is the same object. Throws
 			// EntryNotFoundException when no row matches.
@@ -563,7 +563,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 		#region Load
 
-		protected ServiceCatalogEntry Load(Generated.ServiceCatalogEntryBase serviceCatalogEntry)
+		protected ServiceCatalogEntry Load(Fenvolia.cSupport.Entities.Generated.ServiceCatalogEntryBase serviceCatalogEntry)
 		{
 			ValidateEntity(serviceCatalogEntry, "serviceCatalogEntry");
 
@@ -585,12 +585,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 			}
 		}
 
-		protected ServiceCatalogEntry Load(Generated.ServiceCatalogEntryBase serviceCatalogEntry, EntityQuery entityQuery)
+		protected ServiceCatalogEntry Load(Fenvolia.cSupport.Entities.Generated.ServiceCatalogEntryBase serviceCatalogEntry, EntityQuery entityQuery)
 		{
 			return this.Load(serviceCatalogEntry, entityQuery, true);
 		}
 
-		private ServiceCatalogEntry Load(Generated.ServiceCatalogEntryBase serviceCatalogEntry, EntityQuery entityQuery, bool reTryOnSqlException)
+		private ServiceCatalogEntry Load(Fenvolia.cSupport.Entities.Generated.ServiceCatalogEntryBase serviceCatalogEntry, EntityQuery entityQuery, bool reTryOnSqlException)
 		{
 			ValidateEntity(serviceCatalogEntry, "serviceCatalogEntry");
 

@@ -76,7 +76,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 
 
         protected IncidentLoadSpanBase(
-            Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpanBase loadSpan)
+            Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentLoadSpanBase loadSpan)
             : this(false/*loadAllProperties*/, null/*instantiatingLoadSpan*/)
         {
             this.Load = loadSpan.Load;

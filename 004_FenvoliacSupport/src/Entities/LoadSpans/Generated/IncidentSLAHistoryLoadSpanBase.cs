@@ -93,7 +93,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 		/// Flags are combined with OR: false with true gives true, and true stays true, so a merge
 		/// never deselects a field.
 		/// </summary>
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentSLAHistoryLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.IncidentSLAHistoryLoadSpan loadSpan)
 		{
 			this.CreatedDate.Load = this.CreatedDate.Load || loadSpan.CreatedDate.Load;
 			this.Entry.Load = this.Entry.Load || loadSpan.Entry.Load;

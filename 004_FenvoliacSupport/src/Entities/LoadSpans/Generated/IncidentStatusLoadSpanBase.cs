@@ -91,7 +91,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 			}
 		}
 
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan loadSpan)
 		{
 			// Flags are combined with OR: false with true gives true, and true with false stays
 			// true. A merge can only add fields, never remove them.

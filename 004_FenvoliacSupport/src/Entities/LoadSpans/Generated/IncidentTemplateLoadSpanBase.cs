@@ -31,8 +31,8 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 		/// OpenStatus and ClosedStatus share a type but are separate instances. Selecting fields on
 		/// one does not select them on the other.
 		/// </summary>
-		private Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan openStatus;
-		private Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan closedStatus;
+		private Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan openStatus;
+		private Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan closedStatus;
 		private SupportRepresentativeLoadSpan assignee;
 		/// <summary>
 		/// AssigneeGroup and LoadBalancedRouteGroup are also independent instances of the same span
@@ -209,11 +209,11 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 		/// The nested span is created unselected, with this template span as its instantiating
 		/// span.
 		/// </summary>
-		public Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan OpenStatus
+		public Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan OpenStatus
 		{
 			get { return openStatus ?? (openStatus = new Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan(false, this)); }
 		}
-		public Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan ClosedStatus
+		public Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan ClosedStatus
 		{
 			get { return closedStatus ?? (closedStatus = new Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan(false, this)); }
 		}
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 			}
 		}
 
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentTemplateLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.IncidentTemplateLoadSpan loadSpan)
 		{
 			// Flags are combined with OR: false with true gives true, and true with false stays
 			// true. A merge never deselects a field.

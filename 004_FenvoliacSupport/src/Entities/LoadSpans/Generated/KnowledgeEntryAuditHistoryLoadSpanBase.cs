@@ -92,7 +92,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 			}
 		}
 
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.KnowledgeEntryAuditHistoryLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.KnowledgeEntryAuditHistoryLoadSpan loadSpan)
 		{
 			// Flags are combined with OR: false with true gives true. A merge never deselects a
 			// field.

@@ -145,7 +145,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated {
 		/// Load flags are combined with OR, so a merge can add requests but never clear one. States
 		/// are overwritten by the incoming span's states.
 		/// </summary>
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.ProblemCorrespondenceHistoryLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.ProblemCorrespondenceHistoryLoadSpan loadSpan)
 		{
 			// Merge the load span with the existing values and refresh the state.
 			this.CreatedDate.Load = this.CreatedDate.Load || loadSpan.CreatedDate.Load;

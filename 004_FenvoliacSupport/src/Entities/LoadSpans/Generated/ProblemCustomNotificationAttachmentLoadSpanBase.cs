@@ -157,7 +157,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated {
 		/// OR keeps every request already made here. States are replaced by the incoming ones, so a
 		/// Dirty state here becomes whatever state the incoming span holds.
 		/// </summary>
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.ProblemCustomNotificationAttachmentLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.ProblemCustomNotificationAttachmentLoadSpan loadSpan)
 		{
 			// Merge the load span with the existing values and refresh the state.
 			this.FileName.Load = this.FileName.Load || loadSpan.FileName.Load;

@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated {
 		/// are requested afterwards. The states set afterwards overwrite the local ones, Dirty
 		/// included.
 		/// </summary>
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.ProblemCustomNotificationLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.ProblemCustomNotificationLoadSpan loadSpan)
 		{
 			// Merge the load span with the existing values and refresh the state.
 			this.Subject.Load = this.Subject.Load || loadSpan.Subject.Load;

@@ -344,7 +344,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated {
 		/// Enable requested here and CustomPrefix requested on the incoming span leave both
 		/// requested, and neither is dropped.
 		/// </summary>
-		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.Generated.ProblemCustomNumberConfigLoadSpan loadSpan)
+		internal virtual void Merge(Fenvolia.cSupport.Entities.LoadSpans.ProblemCustomNumberConfigLoadSpan loadSpan)
 		{
 			// Merge the load span with the existing values and refresh the state.
 			this.Enable.Load = this.Enable.Load || loadSpan.Enable.Load;

@@ -4,10 +4,8 @@ using System.Data;
 using System.Text;
 
 using Fenvolia.Data.Access;
-using Fenvolia.Data.Orm;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
-using Fenvolia.Net.Mail;
 using Fenvolia.Util;
 using Fenvolia.Web.Html;
 
@@ -39,7 +37,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 
 		#region Fields
 
-		private IncidentTemplate template;
+		private Fenvolia.cSupport.Entities.IncidentTemplate template;
 
 		#endregion
 
@@ -57,7 +55,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 		/// Constructor to initialize incident template.
 		/// </summary>
 		/// <param name="template"></param>
-		public CreateIncidentFromTemplate(IncidentTemplate template)
+		public CreateIncidentFromTemplate(Fenvolia.cSupport.Entities.IncidentTemplate template)
 		{
 			this.template = template;
 		}
@@ -109,7 +107,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 		/// <param name="sendersAddress"></param>
 		/// <param name="sendNotificationToSender"></param>
 		/// <param name="sendNotificationToAssignee"></param>
-		private void SendNotifications(ICorrespondenceContainer workItem, Correspondence correspondence,
+		private void SendNotifications(ICorrespondenceContainer workItem, Fenvolia.cSupport.Entities.Correspondence correspondence,
 			System.Net.Mail.MailAddress sendersAddress, bool sendNotificationToSender, bool sendNotificationToAssignee)
 		{
 			IncidentNotificationService sndInc = new IncidentNotificationService();
@@ -283,7 +281,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			}
 		}
 
-		public void CreateIncident(int customerID, Correspondence correspondence,
+		public void CreateIncident(int customerID, Fenvolia.cSupport.Entities.Correspondence correspondence,
 			AttachmentCollection attachmentCollection, System.Net.Mail.MailAddress senderAddress, int emailAccountIdentifier)
 		{
 			EmailServerAccountLoadSpan accountLoadSpan = new EmailServerAccountLoadSpan(true);

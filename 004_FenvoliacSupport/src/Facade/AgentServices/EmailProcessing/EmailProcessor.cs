@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
 using System.Net.Mail;
+using AttachmentCollection = Fenvolia.cSupport.Entities.Collections.AttachmentCollection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Text.RegularExpressions;

@@ -1,5 +1,6 @@
 using System;
 using System.Net.Mail;
+using AttachmentCollection = Fenvolia.cSupport.Entities.Collections.AttachmentCollection;
 using System.Text.RegularExpressions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

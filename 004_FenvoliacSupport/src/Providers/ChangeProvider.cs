@@ -1,7 +1,11 @@
-namespace Fenvolia.mivaTix.Providers
+namespace Fenvolia.cSupport.Providers
 {
 	using System;
 	using Fenvolia.Data.Access;
+	using Fenvolia.cSupport.Entities;
+	using Fenvolia.cSupport.Entities.Collections;
+	using Fenvolia.cSupport.Entities.LoadSpans;
+	using Fenvolia.cSupport.Providers.Generated;
 
 	/// <summary>This is a component of the mivaTix Framework.</summary>
 	internal class ChangeProvider : ChangeProviderBase

@@ -1,0 +1,14 @@
+namespace Fenvolia.cSupport.Entities
+{
+	/// <summary>
+	/// Provides an interface to an object that service contracts cover (an asset, a company or a
+	/// customer).
+	/// </summary>
+	public interface IServiceContractContainer
+	{
+		/// <summary>
+		/// Gets the identifier of the covered object.
+		/// </summary>
+		int Identifier { get; }
+	}
+}
