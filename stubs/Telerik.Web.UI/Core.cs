@@ -1,0 +1,267 @@
+// Stand-in for the outside library Telerik.Web.UI, written for this build on Linux.
+// Shared pieces: list entries (nodes, items, tabs) and their lists, kept in the owner's ViewState.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Telerik.Web.UI
+{
+	/// <summary>An entry of a list control. Its properties live in a table that the owner saves in its ViewState.</summary>
+	[ParseChildren(true), PersistChildren(false)]
+	public abstract class ControlItem : WebControl, INamingContainer
+	{
+		internal Hashtable State = new Hashtable();
+		internal IItemList OwnerList;
+
+		protected T Get<T>(string key, T fallback) { object v = State[key]; return v == null ? fallback : (T)v; }
+		protected void Set(string key, object value) { State[key] = value; }
+
+		public virtual string Text { get { return Get("Text", ""); } set { Set("Text", value); } }
+		public virtual string Value { get { return Get("Value", ""); } set { Set("Value", value); } }
+		public string ImageUrl { get { return Get("ImageUrl", ""); } set { Set("ImageUrl", value); } }
+		public string NavigateUrl { get { return Get("NavigateUrl", ""); } set { Set("NavigateUrl", value); } }
+		public string Target { get { return Get("Target", ""); } set { Set("Target", value); } }
+		public override string ToolTip { get { return Get("ToolTip", ""); } set { Set("ToolTip", value); } }
+		public override string CssClass { get { return Get("CssClass", ""); } set { Set("CssClass", value); } }
+		public override string AccessKey { get { return Get("AccessKey", ""); } set { Set("AccessKey", value); } }
+		public virtual bool Selected { get { return Get("Selected", false); } set { Set("Selected", value); } }
+		public override bool Enabled { get { return Get("Enabled", true); } set { Set("Enabled", value); } }
+		public override bool Visible { get { return Get("Visible", true); } set { Set("Visible", value); } }
+		public override Unit Height { get { return Get("Height", Unit.Empty); } set { Set("Height", value); } }
+		public override Unit Width { get { return Get("Width", Unit.Empty); } set { Set("Width", value); } }
+		public object DataItem { get; set; }
+
+		/// <summary>Content from the markup shown inside the entry.</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty), TemplateInstance(TemplateInstance.Single)]
+		public ITemplate ItemTemplate { get; set; }
+
+		/// <summary>The control or parent entry that holds this entry.</summary>
+		public Control Owner { get { return OwnerList == null ? null : OwnerList.Owner; } }
+		public int Index { get { return OwnerList == null ? -1 : OwnerList.IndexOf(this); } }
+
+		/// <summary>The entries below this one, for the hierarchical lists.</summary>
+		internal virtual IItemList ChildList { get { return null; } }
+
+		/// <summary>The list control at the root of the entry's tree.</summary>
+		internal Control RootControl
+		{
+			get { Control o = Owner; return o is ControlItem ? ((ControlItem)o).RootControl : o; }
+		}
+
+		/// <summary>Position of the entry from the root, as "0_2_1".</summary>
+		internal string Path
+		{
+			get { ControlItem p = Owner as ControlItem; return (p == null ? "" : p.Path + "_") + Index; }
+		}
+
+		protected override void CreateChildControls()
+		{
+			if (ItemTemplate != null) ItemTemplate.InstantiateIn(this);
+		}
+
+		/// <summary>Writes the template content (the controls that are not entries).</summary>
+		internal void RenderContent(HtmlTextWriter writer)
+		{
+			EnsureChildControls();
+			foreach (Control c in Controls) if (!(c is ControlItem)) c.RenderControl(writer);
+		}
+
+		internal bool HasContent
+		{
+			get { EnsureChildControls(); return Controls.Cast<Control>().Any(c => !(c is ControlItem)); }
+		}
+
+		internal object SaveItem()
+		{
+			var attrs = new Hashtable();
+			foreach (string k in Attributes.Keys) attrs[k] = Attributes[k];
+			return new object[] { GetType().AssemblyQualifiedName, State, attrs, ChildList == null ? null : ChildList.SaveItems() };
+		}
+
+		internal void LoadItem(object[] saved)
+		{
+			State = (Hashtable)saved[1];
+			Attributes.Clear();
+			foreach (DictionaryEntry e in (Hashtable)saved[2]) Attributes[(string)e.Key] = (string)e.Value;
+			if (ChildList != null) ChildList.LoadItems(saved[3]);
+		}
+	}
+
+	internal interface IItemList
+	{
+		Control Owner { get; }
+		int IndexOf(ControlItem item);
+		void Detach(ControlItem item);
+		object SaveItems();
+		void LoadItems(object saved);
+		IEnumerable<ControlItem> Entries { get; }
+	}
+
+	/// <summary>A list of entries that keeps each entry's owner and puts the entries in the owner's control tree.</summary>
+	public class ItemList<T> : IList<T>, IList, IItemList where T : ControlItem
+	{
+		private readonly List<T> items = new List<T>();
+		private readonly Control owner;
+
+		public ItemList(Control owner) { this.owner = owner; }
+
+		Control IItemList.Owner { get { return owner; } }
+		IEnumerable<ControlItem> IItemList.Entries { get { return items.Cast<ControlItem>(); } }
+		int IItemList.IndexOf(ControlItem item) { return items.IndexOf(item as T); }
+		void IItemList.Detach(ControlItem item) { items.Remove((T)item); owner.Controls.Remove(item); item.OwnerList = null; }
+
+		public T this[int index] { get { return items[index]; } set { RemoveAt(index); Insert(index, value); } }
+		public int Count { get { return items.Count; } }
+		public bool IsReadOnly { get { return false; } }
+
+		public void Add(T item) { Insert(items.Count, item); }
+		public void AddRange(IEnumerable<T> range) { foreach (T item in range.ToList()) Add(item); }
+
+		public void Insert(int index, T item)
+		{
+			if (item.OwnerList != null) item.OwnerList.Detach(item);
+			if (index > items.Count) index = items.Count;
+			items.Insert(index, item);
+			item.OwnerList = this;
+			owner.Controls.Add(item);
+		}
+
+		public bool Remove(T item)
+		{
+			if (!items.Contains(item)) return false;
+			((IItemList)this).Detach(item);
+			return true;
+		}
+
+		public void RemoveAt(int index) { Remove(items[index]); }
+		public void Clear() { foreach (T item in items.ToList()) Remove(item); }
+		public int IndexOf(T item) { return items.IndexOf(item); }
+		public bool Contains(T item) { return items.Contains(item); }
+		public void CopyTo(T[] array, int index) { items.CopyTo(array, index); }
+		public T[] ToArray() { return items.ToArray(); }
+		public IEnumerator<T> GetEnumerator() { return items.GetEnumerator(); }
+		IEnumerator IEnumerable.GetEnumerator() { return items.GetEnumerator(); }
+
+		object IList.this[int index] { get { return items[index]; } set { this[index] = (T)value; } }
+		bool IList.IsFixedSize { get { return false; } }
+		int IList.Add(object value) { Add((T)value); return items.Count - 1; }
+		bool IList.Contains(object value) { return items.Contains(value as T); }
+		int IList.IndexOf(object value) { return items.IndexOf(value as T); }
+		void IList.Insert(int index, object value) { Insert(index, (T)value); }
+		void IList.Remove(object value) { Remove((T)value); }
+		void ICollection.CopyTo(Array array, int index) { ((ICollection)items).CopyTo(array, index); }
+		bool ICollection.IsSynchronized { get { return false; } }
+		object ICollection.SyncRoot { get { return this; } }
+
+		/// <summary>The first entry, at any depth, that passes the test.</summary>
+		internal T Find(Func<T, bool> test)
+		{
+			return ItemList.Flatten(this).OfType<T>().FirstOrDefault(test);
+		}
+
+		public object SaveItems() { return items.Select(i => i.SaveItem()).ToArray(); }
+
+		public void LoadItems(object saved)
+		{
+			object[] all = (object[])saved ?? new object[0];
+			for (int i = 0; i < all.Length; i++)
+			{
+				object[] one = (object[])all[i];
+				if (i >= items.Count) Add((T)Activator.CreateInstance(Type.GetType((string)one[0], true)));
+				items[i].LoadItem(one);
+			}
+			while (items.Count > all.Length) RemoveAt(items.Count - 1);
+		}
+	}
+
+	internal static class ItemList
+	{
+		/// <summary>All entries of a list and of the lists below it, parents first.</summary>
+		public static IEnumerable<ControlItem> Flatten(IItemList list)
+		{
+			foreach (ControlItem item in list.Entries)
+			{
+				yield return item;
+				if (item.ChildList != null) foreach (ControlItem child in Flatten(item.ChildList)) yield return child;
+			}
+		}
+
+		/// <summary>The entry at a path made by ControlItem.Path.</summary>
+		public static ControlItem ByPath(IItemList list, string path)
+		{
+			ControlItem item = null;
+			foreach (string part in path.Split('_'))
+			{
+				if (list == null) return null;
+				item = list.Entries.ElementAtOrDefault(int.Parse(part));
+				if (item == null) return null;
+				list = item.ChildList;
+			}
+			return item;
+		}
+
+		/// <summary>Writes an entry as a link (or plain text) with its image.</summary>
+		public static void RenderLink(HtmlTextWriter w, ControlItem item, string href)
+		{
+			if (!string.IsNullOrEmpty(item.NavigateUrl)) href = item.ResolveClientUrl(item.NavigateUrl);
+			if (!string.IsNullOrEmpty(item.CssClass)) w.AddAttribute(HtmlTextWriterAttribute.Class, item.CssClass);
+			if (!string.IsNullOrEmpty(item.ToolTip)) w.AddAttribute(HtmlTextWriterAttribute.Title, item.ToolTip);
+			if (!string.IsNullOrEmpty(item.AccessKey)) w.AddAttribute(HtmlTextWriterAttribute.Accesskey, item.AccessKey);
+			foreach (string k in item.Attributes.Keys) w.AddAttribute(k, item.Attributes[k]);
+			bool link = item.Enabled && !string.IsNullOrEmpty(href);
+			if (link)
+			{
+				w.AddAttribute(HtmlTextWriterAttribute.Href, href);
+				if (!string.IsNullOrEmpty(item.Target)) w.AddAttribute(HtmlTextWriterAttribute.Target, item.Target);
+			}
+			w.RenderBeginTag(link ? HtmlTextWriterTag.A : HtmlTextWriterTag.Span);
+			if (!string.IsNullOrEmpty(item.ImageUrl))
+			{
+				w.AddAttribute(HtmlTextWriterAttribute.Src, item.ResolveClientUrl(item.ImageUrl));
+				w.AddAttribute(HtmlTextWriterAttribute.Alt, "");
+				w.RenderBeginTag(HtmlTextWriterTag.Img);
+				w.RenderEndTag();
+			}
+			w.Write(item.Text);
+			w.RenderEndTag();
+		}
+
+		/// <summary>Reads a named field of a data item, or null when there is no such field.</summary>
+		public static string Field(object dataItem, string field)
+		{
+			if (string.IsNullOrEmpty(field) || dataItem == null) return null;
+			var node = dataItem as System.Xml.XmlNode;
+			if (node != null) return node.Attributes != null && node.Attributes[field] != null ? node.Attributes[field].Value : null;
+			object v = Eval(dataItem, field);
+			return v == null || v is DBNull ? null : Convert.ToString(v, System.Globalization.CultureInfo.CurrentCulture);
+		}
+
+		/// <summary>A field of a record: a column of a DataRow, else a property (path) read by DataBinder.</summary>
+		public static object Eval(object record, string field)
+		{
+			var row = record as System.Data.DataRow;
+			return row != null ? row[field] : DataBinder.Eval(record, field);
+		}
+	}
+
+	/// <summary>Writes a script block that runs after the page has loaded.</summary>
+	internal static class ClientScript
+	{
+		public static string Js(string s) { return HttpUtility.JavaScriptStringEncode(s ?? ""); }
+
+		/// <summary>A __doPostBack call to the control whose argument is the given script expression.</summary>
+		public static string PostBack(Control c, string argumentExpression)
+		{
+			return c.Page.ClientScript.GetPostBackEventReference(c, "__ARG__").Replace("'__ARG__'", argumentExpression);
+		}
+
+		public static void Startup(Control c, string key, string script)
+		{
+			if (c.Page != null) c.Page.ClientScript.RegisterStartupScript(c.GetType(), key + c.ClientID, script, true);
+		}
+	}
+}
