@@ -1,0 +1,460 @@
+// Stand-in for SQL Server used only on this Linux machine (it speaks TDS to System.Data.SqlClient and keeps
+// its data in PostgreSQL); it is not part of the product. This file: one T-SQL statement or expression, parsed
+// by ScriptDom, written as PostgreSQL. Fragments without a rule of their own are written token by token with
+// their children translated; variables become $n parameters, names become lower-case quoted identifiers.
+using System.Collections.Concurrent;
+using System.Reflection;
+using System.Text;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+
+namespace SqlStandIn;
+
+sealed class Tr
+{
+	readonly Engine E; readonly Scope Sc;
+	public readonly List<string> Binds = new();
+	/// <summary>Result column names as the T-SQL text spells them, by lower-case name.</summary>
+	public readonly Dictionary<string, string> Names = new();
+	/// <summary>Result columns sent as bit or tinyint (CAST to bit, a bit variable), by lower-case name.</summary>
+	public readonly Dictionary<string, K> Kinds = new();
+	/// <summary>SELECT @v = expr: the variables, in the order of the columns.</summary>
+	public List<(string Var, AssignmentKind Kind)> Assign;
+	string _into; bool _output;
+
+	public Tr(Engine e, Scope sc) { E = e; Sc = sc; }
+
+	public string Bind(string name)
+	{
+		name = name.ToLowerInvariant();
+		int i = Binds.IndexOf(name);
+		if (i < 0) { Binds.Add(name); i = Binds.Count - 1; }
+		return "$" + (i + 1);
+	}
+
+	public static string Q(string s) => "\"" + s.ToLowerInvariant().Replace("\"", "\"\"") + "\"";
+	public static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
+	static readonly HashSet<string> SysViews = new() { "sysobjects", "syscolumns", "sysdatabases", "syslogins", "sysusers", "sysindexes" };
+
+	public string Obj(SchemaObjectName n)
+	{
+		string b = n.BaseIdentifier.Value.ToLowerInvariant(), sch = n.SchemaIdentifier?.Value.ToLowerInvariant(), db = n.DatabaseIdentifier?.Value;
+		if (sch == "sys") return "_tsql." + Q("sys_" + b);
+		if (sch == "information_schema") return "information_schema." + Q(b);
+		if (SysViews.Contains(b) && (sch == null || sch == "dbo")) return "_tsql." + Q(b);
+		if (b.StartsWith('#')) return Q(b);
+		return db != null ? Q(db) + "." + Q(b) : Q(b);
+	}
+
+	public string TableVar(string name) => Sc.Vars.TryGetValue(name, out var v) && v.Table != null ? Q(v.Table)
+		: throw new TsqlError(1087, $"Must declare the table variable \"{name}\".") { Abort = true };
+
+	public string R(TSqlFragment f)
+	{
+		switch (f)
+		{
+			case null: return "";
+			case Identifier id: return Q(id.Value);
+			case SchemaObjectName n: return Obj(n);
+			case MultiPartIdentifier m: return Parts(m);
+			case ColumnReferenceExpression c: return Column(c);
+			case VariableReference v: return Bind(v.Name);
+			case GlobalVariableExpression g: return Bind(g.Name);
+			case StringLiteral s: return Lit(s.Value);
+			case NullLiteral: return "NULL";
+			case DefaultLiteral: return "DEFAULT";
+			case BinaryLiteral b: return "'\\x" + b.Value[2..] + "'::bytea";
+			case MoneyLiteral m: return m.Value.TrimStart('$');
+			case IdentifierLiteral il: return Lit(il.Value);
+			case Literal l: return l.Value;
+			case FunctionCall fc: return Func(fc);
+			case LeftFunctionCall lf: return "left(" + string.Join(", ", lf.Parameters.Select(R)) + ")";
+			case RightFunctionCall rf: return "right(" + string.Join(", ", rf.Parameters.Select(R)) + ")";
+			case CastCall cc: return Cast(cc.DataType, R(cc.Parameter));
+			case TryCastCall tc: return Cast(tc.DataType, R(tc.Parameter));
+			case ConvertCall cv: return Convert(cv.DataType, cv.Parameter, cv.Style);
+			case TryConvertCall tv: return Convert(tv.DataType, tv.Parameter, tv.Style);
+			case ParameterlessCall p: return p.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp ? "_tsql.getdate()" : "_tsql.suser_sname()";
+			case IIfCall ii: return $"CASE WHEN {R(ii.Predicate)} THEN {R(ii.ThenExpression)} ELSE {R(ii.ElseExpression)} END";
+			case ExpressionWithSortOrder o: return R(o.Expression) + (o.SortOrder == SortOrder.Descending ? " DESC NULLS LAST" : " NULLS FIRST");
+			case BinaryExpression be when be.BinaryExpressionType == BinaryExpressionType.BitwiseXor: return $"({R(be.FirstExpression)} # {R(be.SecondExpression)})";
+			case QuerySpecification q: return Query(q);
+			case SelectStatement s: return Select(s);
+			case SelectScalarExpression se: return SelectElem(se);
+			case SelectStarExpression ss: return ss.Qualifier == null ? "*" : Q(ss.Qualifier.Identifiers.Last().Value) + ".*";
+			case SelectSetVariable sv:
+				(Assign ??= new()).Add((sv.Variable.Name, sv.AssignmentKind));
+				return R(sv.Expression);
+			case NamedTableReference t: return Obj(t.SchemaObject) + (t.Alias != null ? " AS " + Q(t.Alias.Value) : "");
+			case VariableTableReference vt: return TableVar(vt.Variable.Name) + (vt.Alias != null ? " AS " + Q(vt.Alias.Value) : "");
+			case UnqualifiedJoin uj when uj.UnqualifiedJoinType == UnqualifiedJoinType.CrossApply: return R(uj.FirstTableReference) + " CROSS JOIN LATERAL " + R(uj.SecondTableReference);
+			case UnqualifiedJoin uj when uj.UnqualifiedJoinType == UnqualifiedJoinType.OuterApply: return R(uj.FirstTableReference) + " LEFT JOIN LATERAL " + R(uj.SecondTableReference) + " ON true";
+			case WithCtesAndXmlNamespaces w: return "WITH RECURSIVE " + string.Join(", ", w.CommonTableExpressions.Select(R)) + " ";
+			case InsertStatement i: return R(i.WithCtesAndXmlNamespaces) + Insert(i.InsertSpecification);
+			case UpdateStatement u: return R(u.WithCtesAndXmlNamespaces) + Update(u.UpdateSpecification);
+			case DeleteStatement d: return R(d.WithCtesAndXmlNamespaces) + Delete(d.DeleteSpecification);
+			case TopRowFilter: return "";
+			case SchemaObjectFunctionTableReference tf: return TableFunc(tf.SchemaObject.BaseIdentifier.Value, tf.SchemaObject.SchemaIdentifier?.Value, tf.Parameters, tf.Alias);
+			case BuiltInFunctionTableReference bf: return TableFunc(bf.Name.Value, null, bf.Parameters, bf.Alias);
+			case ExistsPredicate ep: return "EXISTS (" + R(ep.Subquery.QueryExpression) + ")";
+			case ScalarSubquery sq: return "(" + R(sq.QueryExpression) + ")";
+			default: return Generic(f);
+		}
+	}
+
+	string Arg(ScalarExpression p) => p is DefaultLiteral ? "NULL" : R(p);
+
+	string TableFunc(string name, string schema, IList<ScalarExpression> ps, Identifier alias)
+	{
+		name = name.ToLowerInvariant();
+		var fn = name == "fn_listextendedproperty" ? "_tsql.fn_listextendedproperty" : (schema != null && schema.ToLowerInvariant() is not "dbo" and not "sys" ? Q(schema) + "." : "") + Q(name);
+		return fn + "(" + string.Join(", ", ps.Select(Arg)) + ")" + (alias != null ? " AS " + Q(alias.Value) : "");
+	}
+
+	/// <summary>SET ROWCOUNT n: the outermost query of the statement gets LIMIT n.</summary>
+	public int RowLimit;
+
+	// ---- the generic writer: the fragment's own tokens, its children translated in place
+	static readonly ConcurrentDictionary<Type, PropertyInfo[]> Props = new();
+
+	static IEnumerable<TSqlFragment> Kids(TSqlFragment f)
+	{
+		var ps = Props.GetOrAdd(f.GetType(), t => t.GetProperties().Where(p => p.GetIndexParameters().Length == 0 && p.Name != "ScriptTokenStream"
+			&& (typeof(TSqlFragment).IsAssignableFrom(p.PropertyType) || (p.PropertyType.IsGenericType && typeof(System.Collections.IEnumerable).IsAssignableFrom(p.PropertyType)))).ToArray());
+		foreach (var p in ps)
+		{
+			var v = p.GetValue(f);
+			if (v is TSqlFragment c) yield return c;
+			else if (v is System.Collections.IEnumerable en) foreach (var x in en) if (x is TSqlFragment cx) yield return cx;
+		}
+	}
+
+	string Generic(TSqlFragment f)
+	{
+		var toks = f.ScriptTokenStream;
+		if (toks == null || f.FirstTokenIndex < 0) return "";
+		var kids = Kids(f).Where(k => k.FirstTokenIndex >= f.FirstTokenIndex && k.LastTokenIndex <= f.LastTokenIndex)
+			.OrderBy(k => k.FirstTokenIndex).ThenByDescending(k => k.LastTokenIndex).ToList();
+		var sb = new StringBuilder();
+		int i = f.FirstTokenIndex;
+		foreach (var k in kids)
+		{
+			if (k.FirstTokenIndex < i) continue;
+			Tokens(sb, toks, i, k.FirstTokenIndex - 1);
+			sb.Append(' ').Append(R(k)).Append(' ');
+			i = k.LastTokenIndex + 1;
+		}
+		Tokens(sb, toks, i, f.LastTokenIndex);
+		return sb.ToString().Trim();
+	}
+
+	void Tokens(StringBuilder sb, IList<TSqlParserToken> toks, int from, int to)
+	{
+		for (int i = from; i <= to; i++)
+		{
+			var t = toks[i];
+			switch (t.TokenType)
+			{
+				case TSqlTokenType.QuotedIdentifier: sb.Append(Q(t.Text[1..^1])); break;
+				case TSqlTokenType.Identifier: sb.Append(t.Text.StartsWith('#') ? Q(t.Text) : t.Text.ToLowerInvariant()); break;
+				case TSqlTokenType.Variable: sb.Append(Bind(t.Text)); break;
+				case TSqlTokenType.UnicodeStringLiteral: sb.Append(t.Text[1..]); break;
+				case TSqlTokenType.Semicolon: break;
+				case TSqlTokenType.SingleLineComment: case TSqlTokenType.MultilineComment: sb.Append(' '); break;
+				default: sb.Append(t.Text); break;
+			}
+		}
+	}
+
+	// ---- names
+	string Parts(MultiPartIdentifier m)
+	{
+		var ids = m.Identifiers;
+		return ids.Count switch
+		{
+			1 => Q(ids[0].Value),
+			2 => Q(ids[0].Value) + "." + Q(ids[1].Value),
+			3 => Q(ids[1].Value) + "." + Q(ids[2].Value),
+			_ => Q(ids[0].Value) + "." + Q(ids[2].Value) + "." + Q(ids[3].Value)
+		};
+	}
+
+	string Column(ColumnReferenceExpression c)
+	{
+		var m = c.MultiPartIdentifier;
+		if (_output && m != null && m.Identifiers.Count > 1 && m.Identifiers[0].Value.ToLowerInvariant() is "inserted" or "deleted")
+			return c.ColumnType == ColumnType.Wildcard ? "*" : Q(m.Identifiers.Last().Value);
+		if (c.ColumnType == ColumnType.Wildcard) return m == null ? "*" : Q(m.Identifiers.Last().Value) + ".*";
+		if (m == null) throw new TsqlError(40000, "The SQL Server stand-in does not support $IDENTITY or $ROWGUID columns.");
+		return Parts(m);
+	}
+
+	// ---- expressions
+	string DatePart(ScalarExpression p) => p switch
+	{
+		ColumnReferenceExpression c => Lit(c.MultiPartIdentifier.Identifiers.Last().Value.ToLowerInvariant()),
+		IdentifierLiteral il => Lit(il.Value.ToLowerInvariant()),
+		_ => R(p)
+	};
+
+	string Func(FunctionCall fc)
+	{
+		var name = fc.FunctionName.Value.ToLowerInvariant();
+		var ps = fc.Parameters;
+		var a = new List<string>();
+		bool datefn = name is "dateadd" or "datediff" or "datepart" or "datename";
+		for (int i = 0; i < ps.Count; i++)
+			a.Add(datefn && i == 0 ? DatePart(ps[0]) : datefn && i == ps.Count - 1 + (name == "datediff" ? -1 : 0) || datefn && i == ps.Count - 1
+				? (ps[i] is IntegerLiteral il ? $"_tsql.int2ts({il.Value})" : Arg(ps[i])) : Arg(ps[i]));
+		string args = string.Join(", ", a), over = fc.OverClause != null ? " " + Generic(fc.OverClause) : "";
+		if (fc.CallTarget != null)
+		{
+			if (fc.CallTarget is MultiPartIdentifierCallTarget mt && mt.MultiPartIdentifier.Count >= 2)
+				return Q(mt.MultiPartIdentifier.Identifiers[0].Value) + "." + Q(name) + "(" + args + ")";
+			return Q(name) + "(" + args + ")";
+		}
+		string r = name switch
+		{
+			"isnull" => $"coalesce({args})",
+			"getdate" or "sysdatetime" or "current_timestamp" => "_tsql.getdate()",
+			"getutcdate" or "sysutcdatetime" => "_tsql.getutcdate()",
+			"dateadd" or "datediff" or "datepart" or "datename" or "len" or "charindex" or "datalength" or "object_id" or "db_name" or "db_id"
+				or "user_name" or "suser_sname" or "suser_name" or "host_name" or "app_name" or "year" or "month" or "day" or "space" or "stuff"
+				or "isdate" or "isnumeric" or "quotename" or "str" or "square" or "patindex" or "objectproperty" or "col_length" or "object_name"
+				or "serverproperty" or "fulltextserviceproperty" or "is_srvrolemember" or "is_member" or "has_dbaccess" or "ident_current" => $"_tsql.{name}({args})",
+			"round" => $"_tsql.round({args})",
+			"scope_identity" => Bind("scope_identity()"),
+			"error_message" or "error_number" or "error_severity" or "error_state" or "error_line" or "error_procedure" or "xact_state" => Bind(name + "()"),
+			"newid" or "newsequentialid" => "gen_random_uuid()",
+			"replicate" => $"repeat({args})",
+			"count_big" => "count(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + args + ")",
+			"char" or "nchar" => $"chr({args})",
+			"unicode" => $"ascii({args})",
+			"log" when a.Count == 1 => $"ln({args})",
+			"log10" => $"log({args})",
+			"rand" => "random()",
+			"atn2" => $"atan2({args})",
+			"checksum" or "binary_checksum" => "hashtext(concat(" + args + "))",
+			_ => name + "(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + args + ")"
+		};
+		return name == "count" ? "CAST(" + r + over + " AS integer)" : r + over;
+	}
+
+	string Cast(DataTypeReference dt, string e)
+	{
+		var t = TType.Of(dt);
+		return t.N == "bit" ? $"_tsql.tobit({e})" : $"CAST({e} AS {t.PgCast})";
+	}
+
+	string Convert(DataTypeReference dt, ScalarExpression p, ScalarExpression style)
+	{
+		var t = TType.Of(dt);
+		if (style == null) return Cast(dt, R(p));
+		if (t.IsString) return $"CAST(_tsql.convert_style({R(p)}, {R(style)}) AS {t.PgCast})";
+		if (t.IsDate) return $"CAST(_tsql.to_datetime({R(p)}, {R(style)}) AS {t.PgCast})";
+		return Cast(dt, R(p));
+	}
+
+	// ---- queries
+	string Select(SelectStatement s)
+	{
+		var sb = R(s.WithCtesAndXmlNamespaces);
+		if (s.Into != null) _into = (s.Into.BaseIdentifier.Value.StartsWith('#') ? "TEMP " : "") + Obj(s.Into);
+		return sb + R(s.QueryExpression);
+	}
+
+	string Query(QuerySpecification q)
+	{
+		int limit = RowLimit; RowLimit = 0;
+		var sb = new StringBuilder("SELECT ");
+		if (q.UniqueRowFilter == UniqueRowFilter.Distinct) sb.Append("DISTINCT ");
+		sb.Append(string.Join(", ", q.SelectElements.Select(R)));
+		if (_into != null) { sb.Append(" INTO ").Append(_into); _into = null; }
+		if (q.FromClause != null) sb.Append(" FROM ").Append(string.Join(", ", q.FromClause.TableReferences.Select(R)));
+		if (q.WhereClause != null) sb.Append(" WHERE ").Append(R(q.WhereClause.SearchCondition));
+		if (q.GroupByClause != null) sb.Append(' ').Append(Generic(q.GroupByClause));
+		if (q.HavingClause != null) sb.Append(" HAVING ").Append(R(q.HavingClause.SearchCondition));
+		if (q.OrderByClause != null) sb.Append(' ').Append(Generic(q.OrderByClause));
+		if (q.OffsetClause != null) sb.Append(' ').Append(Generic(q.OffsetClause));
+		if (limit > 0 && q.TopRowFilter == null) sb.Append(" LIMIT " + limit);
+		if (q.TopRowFilter is { } top)
+		{
+			if (top.Percent) throw new TsqlError(40000, "The SQL Server stand-in does not support TOP ... PERCENT.");
+			sb.Append(top.WithTies ? $" FETCH FIRST ({R(top.Expression)}) ROWS WITH TIES" : $" LIMIT ({R(top.Expression)})");
+		}
+		return sb.ToString();
+	}
+
+	string SelectElem(SelectScalarExpression se)
+	{
+		var e = R(se.Expression);
+		string alias = se.ColumnName?.Value;
+		string spelled = alias ?? (se.Expression is ColumnReferenceExpression { ColumnType: ColumnType.Regular } c ? c.MultiPartIdentifier.Identifiers.Last().Value : null);
+		if (spelled != null) Names.TryAdd(spelled.ToLowerInvariant(), spelled);
+		var inner = se.Expression is ParenthesisExpression pe ? pe.Expression : se.Expression;
+		if ((inner as CastCall)?.DataType is SqlDataTypeReference { SqlDataTypeOption: SqlDataTypeOption.Bit }
+			|| (inner as ConvertCall)?.DataType is SqlDataTypeReference { SqlDataTypeOption: SqlDataTypeOption.Bit })
+			Kinds[alias?.ToLowerInvariant() ?? "tobit"] = K.Bit;
+		if (inner is VariableReference vr && Sc.Vars.TryGetValue(vr.Name, out var var) && var.T.N is "bit" or "tinyint")
+			Kinds[alias?.ToLowerInvariant() ?? "?column?"] = var.T.N == "bit" ? K.Bit : K.Int1;
+		return alias != null ? e + " AS " + Q(alias) : e;
+	}
+
+	// ---- data changes
+	public string Target(TableReference t) => t switch
+	{
+		NamedTableReference n => Obj(n.SchemaObject),
+		VariableTableReference v => TableVar(v.Variable.Name),
+		_ => R(t)
+	};
+
+	string Output(OutputClause o, OutputIntoClause oi, string dml)
+	{
+		_output = true;
+		try
+		{
+			if (oi != null)
+			{
+				var cols = oi.IntoTableColumns.Count > 0 ? " (" + string.Join(", ", oi.IntoTableColumns.Select(c => Q(c.MultiPartIdentifier.Identifiers.Last().Value))) + ")" : "";
+				return $"WITH \"_o\" AS ({dml} RETURNING {string.Join(", ", oi.SelectColumns.Select(R))}) INSERT INTO {Target(oi.IntoTable)}{cols} SELECT * FROM \"_o\"";
+			}
+			return o == null ? dml : dml + " RETURNING " + string.Join(", ", o.SelectColumns.Select(R));
+		}
+		finally { _output = false; }
+	}
+
+	string Insert(InsertSpecification ins)
+	{
+		var sb = new StringBuilder("INSERT INTO ").Append(Target(ins.Target));
+		if (ins.Columns.Count > 0) sb.Append(" (").Append(string.Join(", ", ins.Columns.Select(c => Q(c.MultiPartIdentifier.Identifiers.Last().Value)))).Append(')');
+		switch (ins.InsertSource)
+		{
+			case ValuesInsertSource v when v.IsDefaultValues: sb.Append(" DEFAULT VALUES"); break;
+			case ValuesInsertSource v:
+				sb.Append(" VALUES ").Append(string.Join(", ", v.RowValues.Select(rv => "(" + string.Join(", ", rv.ColumnValues.Select(R)) + ")")));
+				break;
+			case SelectInsertSource s: sb.Append(' ').Append(R(s.Select)); break;
+			default: throw new TsqlError(40000, "The SQL Server stand-in does not support this INSERT source.");
+		}
+		return Output(ins.OutputClause, ins.OutputIntoClause, sb.ToString());
+	}
+
+	/// <summary>UPDATE/DELETE with a FROM naming the target by alias: the real table, joined to the FROM by ctid.</summary>
+	(string Real, string Key) FindTarget(TableReference target, FromClause from)
+	{
+		if (from == null || target is not NamedTableReference nt) return (null, null);
+		string want = nt.SchemaObject.BaseIdentifier.Value.ToLowerInvariant();
+		bool single = nt.SchemaObject.Identifiers.Count == 1;
+		foreach (var r in Flatten(from.TableReferences))
+		{
+			if (r is NamedTableReference n)
+			{
+				var key = (n.Alias?.Value ?? n.SchemaObject.BaseIdentifier.Value).ToLowerInvariant();
+				if (key == want && (single || n.Alias == null)) return (Obj(n.SchemaObject), key);
+			}
+			else if (r is VariableTableReference v && v.Alias?.Value.ToLowerInvariant() == want) return (TableVar(v.Variable.Name), want);
+		}
+		return (null, null);
+	}
+
+	static IEnumerable<TableReference> Flatten(IEnumerable<TableReference> refs)
+	{
+		foreach (var r in refs)
+		{
+			if (r is JoinTableReference j) { foreach (var x in Flatten(new[] { j.FirstTableReference, j.SecondTableReference })) yield return x; }
+			else if (r is JoinParenthesisTableReference p) { foreach (var x in Flatten(new[] { p.Join })) yield return x; }
+			else yield return r;
+		}
+	}
+
+	string SetClause(SetClause s, string qual)
+	{
+		if (s is not AssignmentSetClause a || a.Column == null) throw new TsqlError(40000, "The SQL Server stand-in does not support this SET clause.");
+		var col = Q(a.Column.MultiPartIdentifier.Identifiers.Last().Value);
+		var v = R(a.NewValue);
+		string op = a.AssignmentKind switch
+		{
+			AssignmentKind.AddEquals => "+", AssignmentKind.SubtractEquals => "-", AssignmentKind.MultiplyEquals => "*",
+			AssignmentKind.DivideEquals => "/", AssignmentKind.ModEquals => "%", _ => null
+		};
+		return op == null ? col + " = " + v : $"{col} = {qual}{col} {op} ({v})";
+	}
+
+	string Update(UpdateSpecification u)
+	{
+		if (u.TopRowFilter != null) throw new TsqlError(40000, "The SQL Server stand-in does not support UPDATE TOP.");
+		var (real, key) = FindTarget(u.Target, u.FromClause);
+		string where = u.WhereClause?.SearchCondition != null ? R(u.WhereClause.SearchCondition) : null, sql;
+		if (real != null)
+		{
+			var sets = string.Join(", ", u.SetClauses.Select(s => SetClause(s, "\"_u\".")));
+			sql = $"UPDATE {real} AS \"_u\" SET {sets} FROM {string.Join(", ", u.FromClause.TableReferences.Select(R))} WHERE \"_u\".ctid = {Q(key)}.ctid"
+				+ (where != null ? $" AND ({where})" : "");
+		}
+		else
+		{
+			var t = Target(u.Target);
+			var sets = string.Join(", ", u.SetClauses.Select(s => SetClause(s, t + ".")));
+			sql = $"UPDATE {t} SET {sets}" + (u.FromClause != null ? " FROM " + string.Join(", ", u.FromClause.TableReferences.Select(R)) : "")
+				+ (where != null ? " WHERE " + where : "");
+		}
+		return Output(u.OutputClause, u.OutputIntoClause, sql);
+	}
+
+	string Delete(DeleteSpecification d)
+	{
+		if (d.TopRowFilter != null) throw new TsqlError(40000, "The SQL Server stand-in does not support DELETE TOP.");
+		var (real, key) = FindTarget(d.Target, d.FromClause);
+		string where = d.WhereClause?.SearchCondition != null ? R(d.WhereClause.SearchCondition) : null, sql;
+		if (real != null)
+			sql = $"DELETE FROM {real} AS \"_u\" USING {string.Join(", ", d.FromClause.TableReferences.Select(R))} WHERE \"_u\".ctid = {Q(key)}.ctid"
+				+ (where != null ? $" AND ({where})" : "");
+		else
+			sql = $"DELETE FROM {Target(d.Target)}" + (d.FromClause != null ? " USING " + string.Join(", ", d.FromClause.TableReferences.Select(R)) : "")
+				+ (where != null ? " WHERE " + where : "");
+		return Output(d.OutputClause, d.OutputIntoClause, sql);
+	}
+
+	// ---- tables
+	public string ColumnDef(ColumnDefinition c, string table, List<string> after, List<(string Name, string Col)> defaults)
+	{
+		var sb = new StringBuilder(Q(c.ColumnIdentifier.Value)).Append(' ');
+		if (c.DataType == null) throw new TsqlError(40000, "The SQL Server stand-in does not support computed columns.");
+		sb.Append(TType.Of(c.DataType).PgColumn);
+		if (c.IdentityOptions is { } io)
+			sb.Append($" GENERATED BY DEFAULT AS IDENTITY (START WITH {(io.IdentitySeed != null ? R(io.IdentitySeed) : "1")} INCREMENT BY {(io.IdentityIncrement != null ? R(io.IdentityIncrement) : "1")})");
+		if (c.DefaultConstraint is { } dc)
+		{
+			sb.Append(" DEFAULT ").Append(R(dc.Expression));
+			if (dc.ConstraintIdentifier != null) defaults.Add((dc.ConstraintIdentifier.Value, c.ColumnIdentifier.Value));
+		}
+		foreach (var k in c.Constraints)
+		{
+			if (k is NullableConstraintDefinition nc) sb.Append(nc.Nullable ? " NULL" : " NOT NULL");
+			else sb.Append(' ').Append(Constraint(k, c.ColumnIdentifier.Value));
+		}
+		if (c.ColumnIdentifier.Value != c.ColumnIdentifier.Value.ToLowerInvariant())
+			after.Add($"COMMENT ON COLUMN {table}.{Q(c.ColumnIdentifier.Value)} IS {Lit(c.ColumnIdentifier.Value)}");
+		return sb.ToString();
+	}
+
+	public string Constraint(ConstraintDefinition k, string column = null)
+	{
+		string name = k.ConstraintIdentifier != null ? "CONSTRAINT " + Q(k.ConstraintIdentifier.Value) + " " : "";
+		string Cols(IEnumerable<Identifier> ids) => "(" + string.Join(", ", ids.Select(i => Q(i.Value))) + ")";
+		switch (k)
+		{
+			case UniqueConstraintDefinition u:
+				return name + (u.IsPrimaryKey ? "PRIMARY KEY" : "UNIQUE") + (u.Columns.Count > 0 ? " (" + string.Join(", ", u.Columns.Select(c => Q(c.Column.MultiPartIdentifier.Identifiers.Last().Value))) + ")" : "");
+			case ForeignKeyConstraintDefinition f:
+				string Act(DeleteUpdateAction a) => a switch
+				{
+					DeleteUpdateAction.Cascade => "CASCADE", DeleteUpdateAction.SetNull => "SET NULL", DeleteUpdateAction.SetDefault => "SET DEFAULT", _ => "NO ACTION"
+				};
+				return name + (f.Columns.Count > 0 ? "FOREIGN KEY " + Cols(f.Columns) + " " : "") + "REFERENCES " + Obj(f.ReferenceTableName)
+					+ (f.ReferencedTableColumns.Count > 0 ? " " + Cols(f.ReferencedTableColumns) : "")
+					+ " ON DELETE " + Act(f.DeleteAction) + " ON UPDATE " + Act(f.UpdateAction);
+			case CheckConstraintDefinition ch: return name + "CHECK (" + R(ch.CheckCondition) + ")";
+			default: throw new TsqlError(40000, "The SQL Server stand-in does not support the constraint " + k.GetType().Name);
+		}
+	}
+}
