@@ -8,7 +8,6 @@ using Fenvolia.Data;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Web;
 
 namespace Fenvolia.cSupport.Entities
 {

@@ -7,7 +7,6 @@ using Fenvolia.Data;
 using Fenvolia.cSupport;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
-using Fenvolia.cSupport.Web;
 using Fenvolia.Globalization;
 
 namespace Fenvolia.cSupport.Entities

@@ -38,6 +38,38 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		public IncidentNotificationRecipient Recipients { get; set; }
 
+		/// <summary>
+		/// The events this notification is sent for, as ConfigurationItemNotificationEvent flags.
+		/// A configuration item notification holds no event of its own: each configuration item
+		/// type map that uses it names one. So this is the OR of the events of those maps, read
+		/// on every call; a notification not saved yet, or used by no map, gives None.
+		/// </summary>
+		public long NotificationEventInt
+		{
+			get
+			{
+				int events = ConfigurationItemNotificationEvent.None;
+
+				if (this.IsNew)
+				{
+					return events;
+				}
+
+				EntityQuery query = new EntityQuery();
+				query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ConfigurationItemCustomNotification.Identifier", EntityQuery.SearchFilterCondition.Is, this.Identifier));
+
+				ConfigurationItemTypeCustomNotificationMapLoadSpan loadSpan = new ConfigurationItemTypeCustomNotificationMapLoadSpan(false);
+				loadSpan.NotificationEvent.Load = true;
+
+				foreach (ConfigurationItemTypeCustomNotificationMap map in Fenvolia.cSupport.Services.ConfigurationItemTypeCustomNotificationMapCollectionService.Get(query, loadSpan))
+				{
+					events |= map.NotificationEvent;
+				}
+
+				return events;
+			}
+		}
+
 		#endregion
 	}
 }

@@ -8,7 +8,6 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Services;
-using Fenvolia.cSupport.Web.UI;
 
 
 namespace Fenvolia.cSupport.Entities

@@ -216,7 +216,7 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// The current state of this WorkItemViewerQueryType. By default, it is set to WorkItemViewerQueryType.NULL.
         /// </summary>
-        private object value = null;
+        private object value;
 
         #endregion
     }

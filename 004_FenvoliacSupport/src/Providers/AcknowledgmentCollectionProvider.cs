@@ -5,7 +5,8 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 
-namespace Fenvolia.cSupport.Providers;
+namespace Fenvolia.cSupport.Providers
+{
 
 /// &lt;summary&gt;
 /// Retrieves collections of acknowledgment entities from the data persistence layer, either all of them or those matching a query, as described by a load span
@@ -33,4 +34,5 @@ internal class AcknowledgmentCollectionProvider : AcknowledgmentProviderBase
         return this.LoadCollection(loadSpan, query);
     }
 #endregion
+}
 }

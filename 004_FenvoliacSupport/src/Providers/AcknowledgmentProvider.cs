@@ -5,7 +5,8 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
 
-namespace Fenvolia.cSupport.Providers;
+namespace Fenvolia.cSupport.Providers
+{
 
 /// &lt;summary&gt;
 /// Manages data persistence operations for Acknowledgment entities in the cSupport system. Provides deletion of acknowledgment records from the underlying data source
@@ -40,4 +41,5 @@ internal class AcknowledgmentProvider : AcknowledgmentProviderBase
         }
     }
 #endregion
+}
 }

@@ -7,7 +7,6 @@ using System.Web.Caching;
 using Fenvolia.Data;
 using Fenvolia.Data.Access;
 
-using Fenvolia.cSupport.Api.Entities.Configuration;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;

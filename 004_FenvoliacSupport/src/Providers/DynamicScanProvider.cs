@@ -196,7 +196,7 @@ AND {0} IS NOT NULL",
         /// <summary>
         /// Reads the SCAN column of this scan's own row and deserializes it into an Asset.
         /// </summary>
-        private Asset GetAsset(DynamicScan dynamicScan)
+        private Fenvolia.cAsset.Facade.Schema.Asset GetAsset(DynamicScan dynamicScan)
         {
             string sqlStatement = string.Format("SELECT {0} from {1} where {2} = @identifier",
                                                 DataDefinitions.Scan, DataDefinitions.Table, DataDefinitions.Identifier);
@@ -206,7 +206,7 @@ AND {0} IS NOT NULL",
                 DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, dynamicScan.Identifier);
 
                 var data = (byte[])DataAccessService.ExecuteScalar(System.Data.CommandType.Text, sqlStatement);
-                return Asset.Deserialize(data);
+                return Fenvolia.cAsset.Facade.Schema.Asset.Deserialize(data);
             }
             finally
             {

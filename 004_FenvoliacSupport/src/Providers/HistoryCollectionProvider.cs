@@ -5,6 +5,7 @@ using System.Text;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Providers
 {

@@ -24,7 +24,7 @@ namespace Fenvolia.cSupport.Providers
 		///<summary>
 		///Uses default Query.
 		///</summary>
-        internal Collections.IncidentTemplateCollection Get(LoadSpans.IncidentTemplateLoadSpan loadSpan)
+        internal Entities.Collections.IncidentTemplateCollection Get(LoadSpans.IncidentTemplateLoadSpan loadSpan)
         {
             ValidateLoadSpan(loadSpan, "loadSpan");
             return LoadCollection(loadSpan);
@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Providers
 		///<summary>
 		///Uses custom Query only. Use the constructor of IncidentTemplateQuery and set the custom Where condition. Do not specify and arguments.
 		///</summary>
-        internal Collections.IncidentTemplateCollection Get(EntityQuery query, LoadSpans.IncidentTemplateLoadSpan loadSpan)
+        internal Entities.Collections.IncidentTemplateCollection Get(EntityQuery query, LoadSpans.IncidentTemplateLoadSpan loadSpan)
         {
             // The query is checked before the load span, so a null query is reported even when the
             // load span is also invalid.
@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Providers
 		///<summary>
         /// Gets incident templates that are not associated with any edit tree
         ///</summary>
-        internal Collections.IncidentTemplateCollection GetIncidentTemplates(LoadSpans.IncidentTemplateLoadSpan loadSpan)
+        internal Entities.Collections.IncidentTemplateCollection GetIncidentTemplates(LoadSpans.IncidentTemplateLoadSpan loadSpan)
         {
             ValidateLoadSpan(loadSpan, "loadSpan");
 
@@ -70,7 +70,7 @@ namespace Fenvolia.cSupport.Providers
         /// <summary>
         /// Gets incident workflow templates, i.e. templates whose tree entry has no tree root
         /// </summary>
-        internal Collections.IncidentTemplateCollection GetIncidentWorkflowTemplates(LoadSpans.IncidentTemplateLoadSpan loadSpan)
+        internal Entities.Collections.IncidentTemplateCollection GetIncidentWorkflowTemplates(LoadSpans.IncidentTemplateLoadSpan loadSpan)
         {
             ValidateLoadSpan(loadSpan, "loadSpan");
 

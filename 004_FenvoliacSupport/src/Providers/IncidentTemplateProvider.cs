@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.Providers
         /// INCIDENT_TEMPLATE_TREES and ID_TEMPLATE literally in its subqueries, so a rename has to
         /// touch both.
         /// </summary>
-        internal class DataDefinitions : IncidentTemplateProviderBase.DataDefinitionsBase
+        internal class DataDefinitions : Generated.IncidentTemplateProviderBase.DataDefinitionsBase
 		{
             public const string ApplyTemplateStoredProcedure = "INCIDENT_APPLY_TEMPLATE";
             public const string IncidentTemplateTreesTable = "INCIDENT_TEMPLATE_TREES";

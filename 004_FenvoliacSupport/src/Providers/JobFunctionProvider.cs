@@ -2,7 +2,7 @@ namespace Fenvolia.cSupport.Providers
 {
  using System.Data;
  using Entities;
- using Data.Access;
+ using Fenvolia.Data.Access;
  using Generated;
 
  internal class JobFunctionProvider : JobFunctionProviderBase

@@ -25,6 +25,19 @@ namespace Fenvolia.cSupport.Providers
 		/// </summary>
 		internal class DataDefinitions : DataDefinitionsBase
 		{
+			/// <summary>
+			/// Column names of the link, contact and blocked-date tables, which the generated
+			/// definitions of SERVICE_CONTRACTS do not hold.
+			/// </summary>
+			private const String ID_CUSTOMER = "ID_CUSTOMER";
+			private const String ID_COMPANY = "ID_COMPANY";
+			private const String ID_ASSET = "ID_ASSET";
+			private const String ID_REP = "ID_REP";
+			private const String ID_SERVICE_CONTRACT = "ID_SERVICE_CONTRACT";
+			private const String ID_SERVICE_CONTRACT_TEMPLATE = "ID_SERVICE_CONTRACT_TEMPLATE";
+			private const String CONTACT_TYPE = "CONTACT_TYPE";
+			private const String DATE = "DATE";
+
 			public const String ServiceContractCustomersTable = "SERVICE_CONTRACT_CUSTOMERS";
 			/// <summary>
 			/// These alias the generated column-name constants, so join and parameter code can

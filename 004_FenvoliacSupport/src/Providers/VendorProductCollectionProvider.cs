@@ -21,7 +21,7 @@ namespace Fenvolia.cSupport.Providers
         internal struct VendorInfo
         {
             public string Column;
-            public Data.Access.ColumnInfo ColumnInfo;
+            public Fenvolia.Data.Access.ColumnInfo ColumnInfo;
             public string VendorParameter;
         }
 

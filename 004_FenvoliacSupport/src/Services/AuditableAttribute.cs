@@ -22,6 +22,17 @@ namespace Fenvolia.cSupport.Services
         private int _order;
         private Boolean _showTimeAndDate;
         /// <summary>
+        /// Initializes a new instance of AuditableAttribute for the only audited property of an
+        /// entity: its audit order is 0, which no other property of the entity then shares.
+        /// </summary>
+        /// <param name="displayName">The name to use to describe the action that took place upon
+        ///                           value change of the entity's property.</param>
+        public AuditableAttribute(string displayName)
+            : this(displayName, 0)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of AuditableAttribute with all the meta information specified by the developer. This will be used by the auditor when it comes time to retrieve the events. 
         /// </summary>
         /// <param name="displayName">The name to use to describe the action that took place upon

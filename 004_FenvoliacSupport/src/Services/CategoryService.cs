@@ -5,6 +5,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services
 {

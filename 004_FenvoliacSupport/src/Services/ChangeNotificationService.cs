@@ -14,6 +14,7 @@ namespace Fenvolia.cSupport.Services
 	using Fenvolia.Exceptions;
 	using System.Text;
 	using Fenvolia.cSupport.Data.Proxy.Config;
+	using Fenvolia.cSupport.Enums;
 
 	public class ChangeNotificationService : ServiceBase
 	{

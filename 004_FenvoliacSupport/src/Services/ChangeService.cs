@@ -17,6 +17,7 @@ using Fenvolia.cSupport.Workflow.ServiceModel;
 using Fenvolia.Exceptions;
 using Fenvolia.Globalization;
 using Fenvolia.Util;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -6,6 +6,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using System.Collections.ObjectModel;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -18,6 +18,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Utilities;
 using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -3,7 +3,6 @@ using System;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
-using Fenvolia.cSupport.Tools;
 
 namespace Fenvolia.cSupport.Services
 {

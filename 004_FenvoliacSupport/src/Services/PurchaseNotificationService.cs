@@ -11,6 +11,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data.Proxy;
 using ID = Fenvolia.cSupport.Entities.IncidentNotificationRecipient;
 using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services
 {

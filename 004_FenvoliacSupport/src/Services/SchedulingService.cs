@@ -16,6 +16,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services {
     /// <summary>

@@ -348,7 +348,7 @@ CREATE TABLE [dbo].[EMAIL_ATTACHMENTS] (
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
  [FILE_SIZE] int NULL,
- [FILE_DATA] nvarchar(max) NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [EMAIL_MESSAGE_GUID] uniqueidentifier NULL
 )
 GO
@@ -446,8 +446,8 @@ CREATE TABLE [dbo].[CUSTOMER_ATTACHMENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
- [FILE_SIZE] nvarchar(255) NULL,
- [FILE_DATA] nvarchar(255) NULL,
+ [FILE_SIZE] int NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [CUSTOMER_GUID] uniqueidentifier NULL
 )
 GO
@@ -607,8 +607,8 @@ CREATE TABLE [dbo].[INCIDENT_ATTACHMENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
- [FILE_SIZE] nvarchar(255) NULL,
- [FILE_DATA] nvarchar(255) NULL,
+ [FILE_SIZE] int NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [INCIDENT_NUMBER] nvarchar(255) NULL,
  [DT_CREATED] datetime NULL
 )
@@ -737,8 +737,8 @@ CREATE TABLE [dbo].[KBASE_ATTACHMENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
- [FILE_SIZE] nvarchar(255) NULL,
- [FILE_DATA] nvarchar(255) NULL,
+ [FILE_SIZE] int NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [KB_NUMBER] nvarchar(255) NULL
 )
 GO
@@ -1935,8 +1935,8 @@ CREATE TABLE [dbo].[CONFIGURATION_ITEM_CUSTOM_NOTIFICATIONS_ATTACHMENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
- [FILE_SIZE] nvarchar(255) NULL,
- [FILE_DATA] nvarchar(255) NULL,
+ [FILE_SIZE] int NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [GUID] uniqueidentifier NULL DEFAULT NEWID()
 )
 GO
@@ -2684,7 +2684,7 @@ CREATE TABLE [dbo].[PROBLEM_ATTACHMENTS] (
  [FILE_NAME] varchar(255) NULL,
  [FILE_TYPE] varchar(255) NULL,
  [FILE_SIZE] int NULL,
- [PROBLEM_NUMBER] float NULL,
+ [PROBLEM_NUMBER] varchar(10) NULL,
  [FILE_DATA] varbinary(max) NULL,
  [DT_CREATED] datetime NULL
 )
@@ -2875,8 +2875,8 @@ CREATE TABLE [dbo].[PURCHASE_CUSTOM_NOTIFICATIONS_ATTACHMENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
- [FILE_SIZE] nvarchar(255) NULL,
- [FILE_DATA] nvarchar(255) NULL,
+ [FILE_SIZE] int NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [GUID] uniqueidentifier NULL DEFAULT NEWID()
 )
 GO
@@ -3213,8 +3213,8 @@ CREATE TABLE [dbo].[SERVICE_CONTRACT_ATTACHMENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
- [FILE_SIZE] nvarchar(255) NULL,
- [FILE_DATA] nvarchar(255) NULL,
+ [FILE_SIZE] int NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [DT_CREATED] datetime NULL,
  [GUID] uniqueidentifier NULL DEFAULT NEWID()
 )
@@ -3256,7 +3256,7 @@ CREATE TABLE [dbo].[SERVICE_CONTRACT_CUSTOM_NOTIFICATIONS_ATTACHMENTS] (
  [FILE_NAME] nvarchar(255) NULL,
  [FILE_TYPE] nvarchar(255) NULL,
  [FILE_SIZE] int NULL,
- [FILE_DATA] tinyint NULL,
+ [FILE_DATA] varbinary(max) NULL,
  [GUID] uniqueidentifier NULL DEFAULT NEWID()
 )
 GO
@@ -4010,6 +4010,62 @@ CREATE VIEW [dbo].[CONFIG_ASSET] AS SELECT * FROM [dbo].[CONFIG]
 GO
 CREATE VIEW [dbo].[CONFIG_WIZARD] AS SELECT * FROM [dbo].[CONFIG]
 GO
+-- Minutes as elapsed time for the query builder's Elapsed columns: "2d 3h 15m".
+CREATE FUNCTION [dbo].[fn_GetFormattedTime] (@minutes int)
+RETURNS nvarchar(50)
+AS
+BEGIN
+ RETURN CASE WHEN @minutes IS NULL THEN NULL
+  ELSE CAST(@minutes / 1440 AS nvarchar(10)) + N'd ' + CAST((@minutes % 1440) / 60 AS nvarchar(10)) + N'h ' + CAST(@minutes % 60 AS nvarchar(10)) + N'm' END
+END
+GO
+-- The category and every category below it (the knowledge base search of a category takes its children's entries too).
+CREATE FUNCTION [dbo].[fn_GetCategoryChildHeirarchy] (@id int)
+RETURNS TABLE
+AS
+RETURN
+ WITH [TREE] ([ID], [ID_PARENT], [CAT_LEVEL], [ENTRY]) AS (
+  SELECT [ID], [ID_PARENT], [CAT_LEVEL], [ENTRY] FROM [dbo].[CATEGORIES] WHERE [ID] = @id
+  UNION ALL
+  SELECT c.[ID], c.[ID_PARENT], c.[CAT_LEVEL], c.[ENTRY] FROM [dbo].[CATEGORIES] c INNER JOIN [TREE] t ON c.[ID_PARENT] = t.[ID])
+ SELECT [ID], [ID_PARENT], [CAT_LEVEL], [ENTRY] FROM [TREE]
+GO
+-- The category and every category above it, up to its root.
+CREATE FUNCTION [dbo].[fn_GetCategoryAncestry] (@id int)
+RETURNS TABLE
+AS
+RETURN
+ WITH [ANCESTRY] ([ID], [ID_PARENT], [CAT_LEVEL], [ENTRY]) AS (
+  SELECT [ID], [ID_PARENT], [CAT_LEVEL], [ENTRY] FROM [dbo].[CATEGORIES] WHERE [ID] = @id
+  UNION ALL
+  SELECT p.[ID], p.[ID_PARENT], p.[CAT_LEVEL], p.[ENTRY] FROM [dbo].[CATEGORIES] p INNER JOIN [ANCESTRY] a ON p.[ID] = a.[ID_PARENT])
+ SELECT [ID], [ID_PARENT], [CAT_LEVEL], [ENTRY] FROM [ANCESTRY]
+GO
+-- Every category with its level and the names of its path from the root, one column a level (NULL below its own level).
+CREATE FUNCTION [dbo].[fn_GetCategories] ()
+RETURNS TABLE
+AS
+RETURN
+ WITH [PATHS] ([ID], [ID_ANCESTOR], [ID_PARENT]) AS (
+  SELECT [ID], [ID], [ID_PARENT] FROM [dbo].[CATEGORIES]
+  UNION ALL
+  SELECT p.[ID], c.[ID], c.[ID_PARENT] FROM [PATHS] p INNER JOIN [dbo].[CATEGORIES] c ON c.[ID] = p.[ID_PARENT])
+ SELECT c.[ID], c.[CAT_LEVEL],
+  (SELECT a.[ENTRY] FROM [PATHS] x INNER JOIN [dbo].[CATEGORIES] a ON a.[ID] = x.[ID_ANCESTOR] WHERE x.[ID] = c.[ID] AND a.[CAT_LEVEL] = 1) AS [LEVEL1],
+  (SELECT a.[ENTRY] FROM [PATHS] x INNER JOIN [dbo].[CATEGORIES] a ON a.[ID] = x.[ID_ANCESTOR] WHERE x.[ID] = c.[ID] AND a.[CAT_LEVEL] = 2) AS [LEVEL2],
+  (SELECT a.[ENTRY] FROM [PATHS] x INNER JOIN [dbo].[CATEGORIES] a ON a.[ID] = x.[ID_ANCESTOR] WHERE x.[ID] = c.[ID] AND a.[CAT_LEVEL] = 3) AS [LEVEL3],
+  (SELECT a.[ENTRY] FROM [PATHS] x INNER JOIN [dbo].[CATEGORIES] a ON a.[ID] = x.[ID_ANCESTOR] WHERE x.[ID] = c.[ID] AND a.[CAT_LEVEL] = 4) AS [LEVEL4],
+  (SELECT a.[ENTRY] FROM [PATHS] x INNER JOIN [dbo].[CATEGORIES] a ON a.[ID] = x.[ID_ANCESTOR] WHERE x.[ID] = c.[ID] AND a.[CAT_LEVEL] = 5) AS [LEVEL5]
+ FROM [dbo].[CATEGORIES] c
+GO
+-- The reps' skill levels by category, with the category's name and level and the rep's name.
+CREATE FUNCTION [dbo].[fn_GetCategorySkills] ()
+RETURNS TABLE
+AS
+RETURN
+ SELECT s.[ID_REP], s.[ID_CATEGORY], s.[SKILL_LEVEL], c.[ENTRY] AS [CATEGORY], c.[CAT_LEVEL], c.[ID_PARENT], r.[FNAME], r.[LNAME]
+ FROM [dbo].[REP_SKILLS] s INNER JOIN [dbo].[CATEGORIES] c ON c.[ID] = s.[ID_CATEGORY] INNER JOIN [dbo].[REPS] r ON r.[ID] = s.[ID_REP]
+GO
 CREATE PROCEDURE [dbo].[GET_DB_VERSION]
 @DBVersion nvarchar(32) = NULL OUTPUT
 AS
@@ -4258,8 +4314,9 @@ CREATE PROCEDURE [dbo].[COPY_INCIDENT_ATTACHMENTS_TO_KBASE]
 @kbNumber nvarchar(max) = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENT_ATTACHMENTS] ([INCIDENT_NUMBER]) VALUES (@incidentNumber)
-RETURN SCOPE_IDENTITY()
+INSERT INTO [dbo].[KBASE_ATTACHMENTS] ([KB_NUMBER], [FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA])
+SELECT @kbNumber, [FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA] FROM [dbo].[INCIDENT_ATTACHMENTS] WHERE [INCIDENT_NUMBER] = @incidentNumber
+RETURN @@ROWCOUNT
 GO
 CREATE PROCEDURE [dbo].[COPY_INCIDENT_DATA]
 @id_parent int = NULL,
@@ -4276,8 +4333,9 @@ CREATE PROCEDURE [dbo].[COPY_PROBLEM_ATTACHMENTS_TO_KBASE]
 @kbNumber nvarchar(max) = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[PROBLEM_ATTACHMENTS] ([PROBLEM_NUMBER]) VALUES (@problemNumber)
-RETURN SCOPE_IDENTITY()
+INSERT INTO [dbo].[KBASE_ATTACHMENTS] ([KB_NUMBER], [FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA])
+SELECT @kbNumber, [FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA] FROM [dbo].[PROBLEM_ATTACHMENTS] WHERE [PROBLEM_NUMBER] = @problemNumber
+RETURN @@ROWCOUNT
 GO
 CREATE PROCEDURE [dbo].[DELETE_ASSET_ATTACHMENT]
 @id int = NULL
@@ -5255,7 +5313,7 @@ SET @configurationId = SCOPE_IDENTITY()
 GO
 CREATE PROCEDURE [dbo].[SAVE_ASSET_ATTACHMENT]
 @assetGUID uniqueidentifier = NULL,
-@fileData varchar(max) = NULL,
+@fileData varbinary(max) = NULL,
 @fileName nvarchar(255) = NULL,
 @fileSize int = NULL,
 @fileType nvarchar(255) = NULL

@@ -7,6 +7,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Exceptions;
+using Fenvolia.cSupport.Enums;
 
 #endregion
 

@@ -315,92 +315,92 @@ namespace Fenvolia.cSupport.Api.Entities
 			c.Identifier = changeEntity.Identifier;
 			// Each member has its own check against its own LoadSpan entry. A member added to the
 			// class without such a check is never copied.
-			if (changeEntity.LoadSpan.Number.Load || changeEntity.LoadSpan.Number.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Number.Load || changeEntity.LoadSpan.Number.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Number = changeEntity.Number;
-			if (changeEntity.LoadSpan.CreatedDate.Load || changeEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.CreatedDate.Load || changeEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.CreatedDate = changeEntity.CreatedDate;
-			if (changeEntity.LoadSpan.ModifiedDate.Load || changeEntity.LoadSpan.ModifiedDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.ModifiedDate.Load || changeEntity.LoadSpan.ModifiedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.ModifiedDate = changeEntity.ModifiedDate;
-			if (changeEntity.LoadSpan.ClosedDate.Load || changeEntity.LoadSpan.ClosedDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.ClosedDate.Load || changeEntity.LoadSpan.ClosedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.ClosedDate = changeEntity.ClosedDate;
-			if (changeEntity.LoadSpan.AuthorizationDate.Load || changeEntity.LoadSpan.AuthorizationDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.AuthorizationDate.Load || changeEntity.LoadSpan.AuthorizationDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.AuthorizationDate = changeEntity.AuthorizationDate;
-			if (changeEntity.LoadSpan.ScheduleImplementationDate.Load || changeEntity.LoadSpan.ScheduleImplementationDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.ScheduleImplementationDate.Load || changeEntity.LoadSpan.ScheduleImplementationDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.ScheduleImplementationDate = changeEntity.ScheduleImplementationDate;
-			if (changeEntity.LoadSpan.ActualImplementationDate.Load || changeEntity.LoadSpan.ActualImplementationDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.ActualImplementationDate.Load || changeEntity.LoadSpan.ActualImplementationDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.ActualImplementationDate = changeEntity.ActualImplementationDate;
-			if (changeEntity.LoadSpan.ReviewDate.Load || changeEntity.LoadSpan.ReviewDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.ReviewDate.Load || changeEntity.LoadSpan.ReviewDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.ReviewDate = changeEntity.ReviewDate;
-			if (changeEntity.LoadSpan.DueDate.Load || changeEntity.LoadSpan.DueDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.DueDate.Load || changeEntity.LoadSpan.DueDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.DueDate = changeEntity.DueDate;
 
-			if (changeEntity.LoadSpan.Reason.Load || changeEntity.LoadSpan.Reason.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Reason.Load || changeEntity.LoadSpan.Reason.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Reason = changeEntity.Reason;
-			if (changeEntity.LoadSpan.Description.Load || changeEntity.LoadSpan.Description.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Description.Load || changeEntity.LoadSpan.Description.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Description = changeEntity.Description;
-			if (changeEntity.LoadSpan.Results.Load || changeEntity.LoadSpan.Results.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Results.Load || changeEntity.LoadSpan.Results.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Results = changeEntity.Results;
-			if (changeEntity.LoadSpan.CustomNumber.Load || changeEntity.LoadSpan.CustomNumber.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.CustomNumber.Load || changeEntity.LoadSpan.CustomNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.CustomNumber = changeEntity.CustomNumber;			
 			// The cast goes through int, so IncidentPriority and IncidentSource must keep the same
 			// numeric values as the internal Priority and Source. The mapping is by number, not by
 			// name.
-			if (changeEntity.LoadSpan.Priority.Load || changeEntity.LoadSpan.Priority.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Priority.Load || changeEntity.LoadSpan.Priority.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Priority = (IncidentPriority)(int) changeEntity.Priority;
-			if (changeEntity.LoadSpan.Source.Load || changeEntity.LoadSpan.Source.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Source.Load || changeEntity.LoadSpan.Source.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Source = (IncidentSource)(int) changeEntity.Source;
-			if (changeEntity.LoadSpan.ChangeType.Load || changeEntity.LoadSpan.ChangeType.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.ChangeType.Load || changeEntity.LoadSpan.ChangeType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.ChangeType = (CustomChangeType) changeEntity.ChangeType;
 
 			// Related records are converted by the explicit operators of their API types.
 			// ChangeStatus, for one, applies the same LoadSpan rule to its own members.
-			if( changeEntity.LoadSpan.Assignee.Load || changeEntity.LoadSpan.Assignee.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Assignee.Load || changeEntity.LoadSpan.Assignee.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Assignee = (SupportRepresentative) changeEntity.Assignee;
-			if (changeEntity.LoadSpan.PreviousAssignee.Load || changeEntity.LoadSpan.PreviousAssignee.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.PreviousAssignee.Load || changeEntity.LoadSpan.PreviousAssignee.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.PreviousAssignee = (SupportRepresentative)changeEntity.PreviousAssignee;
-			if (changeEntity.LoadSpan.Author.Load || changeEntity.LoadSpan.Author.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.Author.Load || changeEntity.LoadSpan.Author.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.Author = (SupportRepresentative) changeEntity.Author;
 
-			if( changeEntity.LoadSpan.ModifiedBy.Load || changeEntity.LoadSpan.ModifiedBy.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.ModifiedBy.Load || changeEntity.LoadSpan.ModifiedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.ModifiedBy = (SupportRepresentative) changeEntity.ModifiedBy;
-			if( changeEntity.LoadSpan.ClosedBy.Load || changeEntity.LoadSpan.ClosedBy.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.ClosedBy.Load || changeEntity.LoadSpan.ClosedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.ClosedBy = (SupportRepresentative) changeEntity.ClosedBy;
-			if( changeEntity.LoadSpan.Authorizer.Load || changeEntity.LoadSpan.Authorizer.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Authorizer.Load || changeEntity.LoadSpan.Authorizer.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Authorizer = (SupportRepresentative) changeEntity.Authorizer;
 			
 			
 
-			if( changeEntity.LoadSpan.CustomerAuthorizer.Load || changeEntity.LoadSpan.CustomerAuthorizer.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.CustomerAuthorizer.Load || changeEntity.LoadSpan.CustomerAuthorizer.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.CustomerAuthorizer = (Customer) changeEntity.CustomerAuthorizer;
-			if( changeEntity.LoadSpan.Customer.Load || changeEntity.LoadSpan.Customer.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Customer.Load || changeEntity.LoadSpan.Customer.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Customer = (Customer) changeEntity.Customer;
 
-			if( changeEntity.LoadSpan.Company.Load || changeEntity.LoadSpan.Company.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Company.Load || changeEntity.LoadSpan.Company.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Company = (Company) changeEntity.Company;
 			
-			if( changeEntity.LoadSpan.Category.Load || changeEntity.LoadSpan.Category.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Category.Load || changeEntity.LoadSpan.Category.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Category = (Category) changeEntity.Category;
-			if( changeEntity.LoadSpan.Group.Load || changeEntity.LoadSpan.Group.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Group.Load || changeEntity.LoadSpan.Group.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Group = (Group) changeEntity.Group;
-			if( changeEntity.LoadSpan.Status.Load || changeEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Status.Load || changeEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Status = (ChangeStatus) changeEntity.Status;
 
-			if( changeEntity.LoadSpan.Impact.Load || changeEntity.LoadSpan.Impact.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Impact.Load || changeEntity.LoadSpan.Impact.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Impact = (Impact) changeEntity.Impact;
-			if( changeEntity.LoadSpan.Urgency.Load || changeEntity.LoadSpan.Urgency.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.Urgency.Load || changeEntity.LoadSpan.Urgency.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.Urgency = (Urgency) changeEntity.Urgency;
 
-			if( changeEntity.LoadSpan.StaticEffectiveSla.Load || changeEntity.LoadSpan.StaticEffectiveSla.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+			if( changeEntity.LoadSpan.StaticEffectiveSla.Load || changeEntity.LoadSpan.StaticEffectiveSla.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
 				c.StaticEffectiveSla = (ServiceLevelAgreement)changeEntity.StaticEffectiveSla;
 
 			// A skipped IsPendingApproval arrives as false, and a client cannot tell that apart
 			// from a change that is not pending.
-			if (changeEntity.LoadSpan.IsPendingApproval.Load || changeEntity.LoadSpan.IsPendingApproval.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.IsPendingApproval.Load || changeEntity.LoadSpan.IsPendingApproval.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.IsPendingApproval = changeEntity.IsPendingApproval;
 
 			// ConvertToApiList converts the custom field values as a whole list. When they are
 			// skipped, CustomFields stays null, not an empty list.
-			if (changeEntity.LoadSpan.CustomFields.Load || changeEntity.LoadSpan.CustomFields.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+			if (changeEntity.LoadSpan.CustomFields.Load || changeEntity.LoadSpan.CustomFields.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
 				c.CustomFields = Fenvolia.cSupport.Entities.Collections.CustomFieldValueCollection.ConvertToApiList(changeEntity.CustomFields);
 
 			return c;

@@ -52,11 +52,11 @@ namespace Fenvolia.cSupport.Api.Entities
             ChangeApprovalHistory c = new ChangeApprovalHistory();
 
             c.Identifier = changeApprovalHistoryEntity.Identifier;
-            if (changeApprovalHistoryEntity.LoadSpan.CreatedDate.Load || changeApprovalHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeApprovalHistoryEntity.LoadSpan.CreatedDate.Load || changeApprovalHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.CreatedDate = changeApprovalHistoryEntity.CreatedDate;
-            if (changeApprovalHistoryEntity.LoadSpan.Entry.Load || changeApprovalHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeApprovalHistoryEntity.LoadSpan.Entry.Load || changeApprovalHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.Entry = changeApprovalHistoryEntity.Entry;
-            if (changeApprovalHistoryEntity.LoadSpan.Owner.Load || changeApprovalHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeApprovalHistoryEntity.LoadSpan.Owner.Load || changeApprovalHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.Owner = (SupportRepresentative)changeApprovalHistoryEntity.Owner;
 
             return c;

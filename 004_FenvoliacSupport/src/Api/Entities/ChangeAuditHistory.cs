@@ -60,16 +60,16 @@ namespace Fenvolia.cSupport.Api.Entities
             ChangeAuditHistory c = new ChangeAuditHistory();
 
             c.Identifier = changeAuditHistoryEntity.Identifier;
-            if( changeAuditHistoryEntity.LoadSpan.CreatedDate.Load || changeAuditHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeAuditHistoryEntity.LoadSpan.CreatedDate.Load || changeAuditHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.CreatedDate = changeAuditHistoryEntity.CreatedDate;
-            if( changeAuditHistoryEntity.LoadSpan.Entry.Load || changeAuditHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeAuditHistoryEntity.LoadSpan.Entry.Load || changeAuditHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.Entry = changeAuditHistoryEntity.Entry;
 
             // ChangeNumber follows the same rule, so an entry can arrive with no link to its
             // change.
-            if( changeAuditHistoryEntity.LoadSpan.ChangeNumber.Load || changeAuditHistoryEntity.LoadSpan.ChangeNumber.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeAuditHistoryEntity.LoadSpan.ChangeNumber.Load || changeAuditHistoryEntity.LoadSpan.ChangeNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.ChangeNumber = changeAuditHistoryEntity.ChangeNumber;
-            if( changeAuditHistoryEntity.LoadSpan.Owner.Load || changeAuditHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeAuditHistoryEntity.LoadSpan.Owner.Load || changeAuditHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.Owner = (SupportRepresentative)changeAuditHistoryEntity.Owner;
 
             return c;

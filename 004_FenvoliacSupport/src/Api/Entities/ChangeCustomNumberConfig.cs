@@ -64,15 +64,15 @@ namespace Fenvolia.cSupport.Api.Entities
             ChangeCustomNumberConfig c = new ChangeCustomNumberConfig();
 
             c.Identifier = changeCustomNumberConfigEntity.Identifier;
-            if (changeCustomNumberConfigEntity.LoadSpan.Enable.Load || changeCustomNumberConfigEntity.LoadSpan.Enable.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeCustomNumberConfigEntity.LoadSpan.Enable.Load || changeCustomNumberConfigEntity.LoadSpan.Enable.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.Enable = changeCustomNumberConfigEntity.Enable;
-            if (changeCustomNumberConfigEntity.LoadSpan.AutoGenerate.Load || changeCustomNumberConfigEntity.LoadSpan.AutoGenerate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeCustomNumberConfigEntity.LoadSpan.AutoGenerate.Load || changeCustomNumberConfigEntity.LoadSpan.AutoGenerate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.AutoGenerate = changeCustomNumberConfigEntity.AutoGenerate;
-            if (changeCustomNumberConfigEntity.LoadSpan.RequireOnSave.Load || changeCustomNumberConfigEntity.LoadSpan.RequireOnSave.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeCustomNumberConfigEntity.LoadSpan.RequireOnSave.Load || changeCustomNumberConfigEntity.LoadSpan.RequireOnSave.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.RequireOnSave = changeCustomNumberConfigEntity.RequireOnSave;
-            if (changeCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.Load || changeCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.Load || changeCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.ReadOnlyOnceSaved = changeCustomNumberConfigEntity.ReadOnlyOnceSaved;
-            if (changeCustomNumberConfigEntity.LoadSpan.CustomLabel.Load || changeCustomNumberConfigEntity.LoadSpan.CustomLabel.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded)
+            if (changeCustomNumberConfigEntity.LoadSpan.CustomLabel.Load || changeCustomNumberConfigEntity.LoadSpan.CustomLabel.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded)
                 c.CustomLabel = changeCustomNumberConfigEntity.CustomLabel;
 
             return c;

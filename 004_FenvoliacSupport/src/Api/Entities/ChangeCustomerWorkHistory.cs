@@ -71,13 +71,13 @@ namespace Fenvolia.cSupport.Api.Entities
             ChangeCustomerWorkHistory c = new ChangeCustomerWorkHistory();
 
             c.Identifier = changeCustomerWorkHistoryEntity.Identifier;
-            if( changeCustomerWorkHistoryEntity.LoadSpan.CreatedDate.Load || changeCustomerWorkHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeCustomerWorkHistoryEntity.LoadSpan.CreatedDate.Load || changeCustomerWorkHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.CreatedDate = changeCustomerWorkHistoryEntity.CreatedDate;
-            if( changeCustomerWorkHistoryEntity.LoadSpan.Entry.Load || changeCustomerWorkHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeCustomerWorkHistoryEntity.LoadSpan.Entry.Load || changeCustomerWorkHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.Entry = changeCustomerWorkHistoryEntity.Entry;
-            if( changeCustomerWorkHistoryEntity.LoadSpan.ChangeNumber.Load || changeCustomerWorkHistoryEntity.LoadSpan.ChangeNumber.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeCustomerWorkHistoryEntity.LoadSpan.ChangeNumber.Load || changeCustomerWorkHistoryEntity.LoadSpan.ChangeNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.ChangeNumber = changeCustomerWorkHistoryEntity.ChangeNumber;
-            if( changeCustomerWorkHistoryEntity.LoadSpan.Owner.Load || changeCustomerWorkHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.EntityLoadState.Loaded )
+            if( changeCustomerWorkHistoryEntity.LoadSpan.Owner.Load || changeCustomerWorkHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded )
                 c.Owner = (SupportRepresentative)changeCustomerWorkHistoryEntity.Owner;
 
             return c;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-using EntityLoaderState = Fenvolia.cSupport.Entities.EntityLoadState;
+using EntityLoaderState = Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState;
 
 namespace Fenvolia.cSupport.Api.Entities
 {

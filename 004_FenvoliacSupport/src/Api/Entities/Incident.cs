@@ -29,67 +29,67 @@ namespace Fenvolia.cSupport.Api.Entities
 			// Identifier is copied unconditionally, so a reply always names its incident even when
 			// nothing else was loaded.
 			apiIncident.Identifier = incidentEntity.Identifier;
-			if (incidentEntity.LoadSpan.ClosedDate.Load || incidentEntity.LoadSpan.ClosedDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.ClosedDate.Load || incidentEntity.LoadSpan.ClosedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.ClosedDate = incidentEntity.ClosedDate;
-			if (incidentEntity.LoadSpan.CreatedDate.Load || incidentEntity.LoadSpan.CreatedDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.CreatedDate.Load || incidentEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.CreatedDate = incidentEntity.CreatedDate;
-			if (incidentEntity.LoadSpan.FollowupDate.Load || incidentEntity.LoadSpan.FollowupDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.FollowupDate.Load || incidentEntity.LoadSpan.FollowupDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.FollowupDate = incidentEntity.FollowupDate;
-			if (incidentEntity.LoadSpan.ModifiedDate.Load || incidentEntity.LoadSpan.ModifiedDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.ModifiedDate.Load || incidentEntity.LoadSpan.ModifiedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.ModifiedDate = incidentEntity.ModifiedDate;
-			if (incidentEntity.LoadSpan.Number.Load || incidentEntity.LoadSpan.Number.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Number.Load || incidentEntity.LoadSpan.Number.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Number = incidentEntity.Number;
-			if (incidentEntity.LoadSpan.CustomNumber.Load || incidentEntity.LoadSpan.CustomNumber.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.CustomNumber.Load || incidentEntity.LoadSpan.CustomNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.CustomNumber = incidentEntity.CustomNumber;
-			if (incidentEntity.LoadSpan.IssueDescription.Load || incidentEntity.LoadSpan.IssueDescription.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.IssueDescription.Load || incidentEntity.LoadSpan.IssueDescription.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.IssueDescription = incidentEntity.IssueDescription;
-			if (incidentEntity.LoadSpan.IssueResolution.Load || incidentEntity.LoadSpan.IssueResolution.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.IssueResolution.Load || incidentEntity.LoadSpan.IssueResolution.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.IssueResolution = incidentEntity.IssueResolution;
-			if (incidentEntity.LoadSpan.ShortDescription.Load || incidentEntity.LoadSpan.ShortDescription.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.ShortDescription.Load || incidentEntity.LoadSpan.ShortDescription.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.ShortDescription = incidentEntity.ShortDescription;
 			// Cast rather than assigned because the internal value is of a different type than the
 			// API's IncidentPriority; Source below is handled the same way.
-			if (incidentEntity.LoadSpan.Priority.Load || incidentEntity.LoadSpan.Priority.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Priority.Load || incidentEntity.LoadSpan.Priority.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Priority = (IncidentPriority)incidentEntity.Priority;
-			if (incidentEntity.LoadSpan.Source.Load || incidentEntity.LoadSpan.Source.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Source.Load || incidentEntity.LoadSpan.Source.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Source = (IncidentSource)incidentEntity.Source;
 			// Related records go through the API type's explicit conversion. The condition here
 			// only decides whether that conversion runs at all; what the nested object carries is
 			// up to that conversion.
-			if (incidentEntity.LoadSpan.Assignee.Load || incidentEntity.LoadSpan.Assignee.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Assignee.Load || incidentEntity.LoadSpan.Assignee.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Assignee = (SupportRepresentative)incidentEntity.Assignee;
-			if (incidentEntity.LoadSpan.PreviousAssignee.Load || incidentEntity.LoadSpan.PreviousAssignee.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.PreviousAssignee.Load || incidentEntity.LoadSpan.PreviousAssignee.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.PreviousAssignee = (SupportRepresentative)incidentEntity.PreviousAssignee;
-			if (incidentEntity.LoadSpan.Author.Load || incidentEntity.LoadSpan.Author.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Author.Load || incidentEntity.LoadSpan.Author.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Author = (SupportRepresentative)incidentEntity.Author;
-			if (incidentEntity.LoadSpan.ModifiedBy.Load || incidentEntity.LoadSpan.ModifiedBy.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.ModifiedBy.Load || incidentEntity.LoadSpan.ModifiedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.ModifiedBy = (SupportRepresentative)incidentEntity.ModifiedBy;
-			if (incidentEntity.LoadSpan.ClosedBy.Load || incidentEntity.LoadSpan.ClosedBy.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.ClosedBy.Load || incidentEntity.LoadSpan.ClosedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.ClosedBy = (SupportRepresentative)incidentEntity.ClosedBy;
-			if (incidentEntity.LoadSpan.Customer.Load || incidentEntity.LoadSpan.Customer.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Customer.Load || incidentEntity.LoadSpan.Customer.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Customer = (Customer)incidentEntity.Customer;
-			if (incidentEntity.LoadSpan.Company.Load || incidentEntity.LoadSpan.Company.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Company.Load || incidentEntity.LoadSpan.Company.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Company = (Company)incidentEntity.Company;
-			if (incidentEntity.LoadSpan.Category.Load || incidentEntity.LoadSpan.Category.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Category.Load || incidentEntity.LoadSpan.Category.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Category = (Category)incidentEntity.Category;
-			if (incidentEntity.LoadSpan.Group.Load || incidentEntity.LoadSpan.Group.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Group.Load || incidentEntity.LoadSpan.Group.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Group = (Group)incidentEntity.Group;
 			// Uses IncidentStatus's conversion, so the status always carries its Identifier, and
 			// Label, Position and Type follow the status record's own LoadSpan.
-			if (incidentEntity.LoadSpan.Status.Load || incidentEntity.LoadSpan.Status.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Status.Load || incidentEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Status = (IncidentStatus)incidentEntity.Status;
-			if (incidentEntity.LoadSpan.CurrentAcknowledgment.Load || incidentEntity.LoadSpan.CurrentAcknowledgment.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.CurrentAcknowledgment.Load || incidentEntity.LoadSpan.CurrentAcknowledgment.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.CurrentAcknowledgment = (Acknowledgment)incidentEntity.CurrentAcknowledgment;
-			if (incidentEntity.LoadSpan.StaticEffectiveSla.Load || incidentEntity.LoadSpan.StaticEffectiveSla.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.StaticEffectiveSla.Load || incidentEntity.LoadSpan.StaticEffectiveSla.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.StaticEffectiveSla = (ServiceLevelAgreement)incidentEntity.StaticEffectiveSla;
-			if (incidentEntity.LoadSpan.Impact.Load || incidentEntity.LoadSpan.Impact.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Impact.Load || incidentEntity.LoadSpan.Impact.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Impact = (Impact)incidentEntity.Impact;
-			if (incidentEntity.LoadSpan.Urgency.Load || incidentEntity.LoadSpan.Urgency.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.Urgency.Load || incidentEntity.LoadSpan.Urgency.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.Urgency = (Urgency)incidentEntity.Urgency;
-			if (incidentEntity.LoadSpan.IsPendingApproval.Load || incidentEntity.LoadSpan.IsPendingApproval.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.IsPendingApproval.Load || incidentEntity.LoadSpan.IsPendingApproval.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.IsPendingApproval = incidentEntity.IsPendingApproval;
 			// When skipped, CustomFields stays null rather than becoming an empty list.
-			if (incidentEntity.LoadSpan.CustomFields.Load || incidentEntity.LoadSpan.CustomFields.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentEntity.LoadSpan.CustomFields.Load || incidentEntity.LoadSpan.CustomFields.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncident.CustomFields = CustomFieldValueCollection.ConvertToApiList(incidentEntity.CustomFields);
 
 			return apiIncident;

@@ -22,11 +22,11 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			IncidentApprovalHistory apiIncidentApprovalHistory = new IncidentApprovalHistory();
 			apiIncidentApprovalHistory.Identifier = incidentApprovalHistoryEntity.Identifier;
-			if (incidentApprovalHistoryEntity.LoadSpan.CreatedDate.Load || incidentApprovalHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentApprovalHistoryEntity.LoadSpan.CreatedDate.Load || incidentApprovalHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentApprovalHistory.CreatedDate = incidentApprovalHistoryEntity.CreatedDate;
-			if (incidentApprovalHistoryEntity.LoadSpan.Entry.Load || incidentApprovalHistoryEntity.LoadSpan.Entry.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentApprovalHistoryEntity.LoadSpan.Entry.Load || incidentApprovalHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentApprovalHistory.Entry = incidentApprovalHistoryEntity.Entry;
-			if (incidentApprovalHistoryEntity.LoadSpan.Owner.Load || incidentApprovalHistoryEntity.LoadSpan.Owner.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentApprovalHistoryEntity.LoadSpan.Owner.Load || incidentApprovalHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentApprovalHistory.Owner = (SupportRepresentative)incidentApprovalHistoryEntity.Owner;
 
 			return apiIncidentApprovalHistory;

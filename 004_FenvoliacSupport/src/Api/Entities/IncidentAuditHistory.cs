@@ -22,15 +22,15 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			IncidentAuditHistory apiIncidentAuditHistory = new IncidentAuditHistory();
 			apiIncidentAuditHistory.Identifier = incidentAuditHistoryEntity.Identifier;
-			if (incidentAuditHistoryEntity.LoadSpan.CreatedDate.Load || incidentAuditHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentAuditHistoryEntity.LoadSpan.CreatedDate.Load || incidentAuditHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentAuditHistory.CreatedDate = incidentAuditHistoryEntity.CreatedDate;
-			if (incidentAuditHistoryEntity.LoadSpan.Entry.Load || incidentAuditHistoryEntity.LoadSpan.Entry.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentAuditHistoryEntity.LoadSpan.Entry.Load || incidentAuditHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentAuditHistory.Entry = incidentAuditHistoryEntity.Entry;
 			// IncidentNumber is read from the audit record itself, so it needs no incident object
 			// in the reply.
-			if (incidentAuditHistoryEntity.LoadSpan.IncidentNumber.Load || incidentAuditHistoryEntity.LoadSpan.IncidentNumber.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentAuditHistoryEntity.LoadSpan.IncidentNumber.Load || incidentAuditHistoryEntity.LoadSpan.IncidentNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentAuditHistory.IncidentNumber = incidentAuditHistoryEntity.IncidentNumber;
-			if (incidentAuditHistoryEntity.LoadSpan.Owner.Load || incidentAuditHistoryEntity.LoadSpan.Owner.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentAuditHistoryEntity.LoadSpan.Owner.Load || incidentAuditHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentAuditHistory.Owner = (SupportRepresentative)incidentAuditHistoryEntity.Owner;
 
 			return apiIncidentAuditHistory;

@@ -21,13 +21,13 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			IncidentCustomNumberConfig apiIncidentCustomNumberConfig = new IncidentCustomNumberConfig();
 			apiIncidentCustomNumberConfig.Identifier = incidentCustomNumberConfigEntity.Identifier;
-			if (incidentCustomNumberConfigEntity.LoadSpan.Enable.Load || incidentCustomNumberConfigEntity.LoadSpan.Enable.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentCustomNumberConfigEntity.LoadSpan.Enable.Load || incidentCustomNumberConfigEntity.LoadSpan.Enable.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentCustomNumberConfig.Enable = incidentCustomNumberConfigEntity.Enable;
-			if (incidentCustomNumberConfigEntity.LoadSpan.AutoGenerate.Load || incidentCustomNumberConfigEntity.LoadSpan.AutoGenerate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentCustomNumberConfigEntity.LoadSpan.AutoGenerate.Load || incidentCustomNumberConfigEntity.LoadSpan.AutoGenerate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentCustomNumberConfig.AutoGenerate = incidentCustomNumberConfigEntity.AutoGenerate;
-			if (incidentCustomNumberConfigEntity.LoadSpan.RequireOnSave.Load || incidentCustomNumberConfigEntity.LoadSpan.RequireOnSave.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentCustomNumberConfigEntity.LoadSpan.RequireOnSave.Load || incidentCustomNumberConfigEntity.LoadSpan.RequireOnSave.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentCustomNumberConfig.RequireOnSave = incidentCustomNumberConfigEntity.RequireOnSave;
-			if (incidentCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.Load || incidentCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.Load || incidentCustomNumberConfigEntity.LoadSpan.ReadOnlyOnceSaved.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentCustomNumberConfig.ReadOnlyOnceSaved = incidentCustomNumberConfigEntity.ReadOnlyOnceSaved;
 
 			return apiIncidentCustomNumberConfig;

@@ -22,11 +22,11 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			IncidentStatus apiIncidentStatus = new IncidentStatus();
 			apiIncidentStatus.Identifier = incidentStatusEntity.Identifier;
-			if (incidentStatusEntity.LoadSpan.Label.Load || incidentStatusEntity.LoadSpan.Label.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentStatusEntity.LoadSpan.Label.Load || incidentStatusEntity.LoadSpan.Label.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentStatus.Label = incidentStatusEntity.Label;
-			if (incidentStatusEntity.LoadSpan.Position.Load || incidentStatusEntity.LoadSpan.Position.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentStatusEntity.LoadSpan.Position.Load || incidentStatusEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentStatus.Position = incidentStatusEntity.Position;
-			if (incidentStatusEntity.LoadSpan.Type.Load || incidentStatusEntity.LoadSpan.Type.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (incidentStatusEntity.LoadSpan.Type.Load || incidentStatusEntity.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentStatus.Type = (IncidentStatusTypes)incidentStatusEntity.Type;
 
 			return apiIncidentStatus;

@@ -16,7 +16,7 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			Location apiLocation = new Location();
 			apiLocation.Identifier = locationEntity.Identifier;
-			if (locationEntity.LoadSpan.Name.Load || locationEntity.LoadSpan.Name.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (locationEntity.LoadSpan.Name.Load || locationEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiLocation.Name = locationEntity.Name;
 
 			return apiLocation;

@@ -21,19 +21,19 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			MobileSearch apiMobileSearch = new MobileSearch();
 			apiMobileSearch.Identifier = mobileSearchEntity.Identifier;
-			if (mobileSearchEntity.LoadSpan.Name.Load || mobileSearchEntity.LoadSpan.Name.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (mobileSearchEntity.LoadSpan.Name.Load || mobileSearchEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.Name = mobileSearchEntity.Name;
-			if (mobileSearchEntity.LoadSpan.DefaultSortPropertyName.Load || mobileSearchEntity.LoadSpan.DefaultSortPropertyName.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (mobileSearchEntity.LoadSpan.DefaultSortPropertyName.Load || mobileSearchEntity.LoadSpan.DefaultSortPropertyName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.DefaultSortPropertyName = mobileSearchEntity.DefaultSortPropertyName;
 			// Assigned without a conversion, unlike EntityType and Owner, so the entity's property
 			// must be assignable to List<EntityQuery.SearchFilter>.
-			if (mobileSearchEntity.LoadSpan.SearchFilters.Load || mobileSearchEntity.LoadSpan.SearchFilters.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (mobileSearchEntity.LoadSpan.SearchFilters.Load || mobileSearchEntity.LoadSpan.SearchFilters.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.SearchFilters = mobileSearchEntity.SearchFilters;
-			if (mobileSearchEntity.LoadSpan.SortAscending.Load || mobileSearchEntity.LoadSpan.SortAscending.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (mobileSearchEntity.LoadSpan.SortAscending.Load || mobileSearchEntity.LoadSpan.SortAscending.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.SortAscending = mobileSearchEntity.SortAscending;
-			if (mobileSearchEntity.LoadSpan.EntityType.Load || mobileSearchEntity.LoadSpan.EntityType.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (mobileSearchEntity.LoadSpan.EntityType.Load || mobileSearchEntity.LoadSpan.EntityType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.EntityType = (EntityTypes)mobileSearchEntity.EntityType;
-			if (mobileSearchEntity.LoadSpan.Owner.Load || mobileSearchEntity.LoadSpan.Owner.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (mobileSearchEntity.LoadSpan.Owner.Load || mobileSearchEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.Owner = (SupportRepresentative)mobileSearchEntity.Owner;
 
 			return apiMobileSearch;

@@ -22,11 +22,11 @@ namespace Fenvolia.cSupport.Api.Entities
 		{
 			PurchaseApprovalHistory apiPurchaseApprovalHistory = new PurchaseApprovalHistory();
 			apiPurchaseApprovalHistory.Identifier = purchaseApprovalHistoryEntity.Identifier;
-			if (purchaseApprovalHistoryEntity.LoadSpan.CreatedDate.Load || purchaseApprovalHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (purchaseApprovalHistoryEntity.LoadSpan.CreatedDate.Load || purchaseApprovalHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiPurchaseApprovalHistory.CreatedDate = purchaseApprovalHistoryEntity.CreatedDate;
-			if (purchaseApprovalHistoryEntity.LoadSpan.Entry.Load || purchaseApprovalHistoryEntity.LoadSpan.Entry.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (purchaseApprovalHistoryEntity.LoadSpan.Entry.Load || purchaseApprovalHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiPurchaseApprovalHistory.Entry = purchaseApprovalHistoryEntity.Entry;
-			if (purchaseApprovalHistoryEntity.LoadSpan.Owner.Load || purchaseApprovalHistoryEntity.LoadSpan.Owner.State != Fenvolia.ObjectGraphLoaderHelper.LoadState.ForcedNoLoad)
+			if (purchaseApprovalHistoryEntity.LoadSpan.Owner.Load || purchaseApprovalHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiPurchaseApprovalHistory.Owner = (SupportRepresentative)purchaseApprovalHistoryEntity.Owner;
 
 			return apiPurchaseApprovalHistory;

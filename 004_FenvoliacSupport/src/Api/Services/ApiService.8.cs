@@ -26,6 +26,7 @@ using Incident = Fenvolia.cSupport.Entities.Incident;
 using Change = Fenvolia.cSupport.Entities.Change;
 using IncidentNotification = Fenvolia.cSupport.Data.Proxy.IncidentNotification;
 using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Api.Services
 {

@@ -214,7 +214,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		/// <summary>
 		/// Saves a scan to the database
 		/// </summary>
-		public int SaveScan(Asset asset, DateTime timeStamp, int repID)
+		public int SaveScan(Fenvolia.cAsset.Facade.Schema.Asset asset, DateTime timeStamp, int repID)
 		{
 			int result;
 			// Only an AssetTypes value equal to 0x40000000 uses asset.Name. Any other value, for

@@ -5,7 +5,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport;
-using Fenvolia.cSupport.Web;
 
 namespace Fenvolia.cSupport.Entities.Generated
 {

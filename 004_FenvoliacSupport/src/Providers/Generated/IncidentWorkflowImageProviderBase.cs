@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 using System.Text;
 using System.Xml.Serialization;
 
-using Fenvolia.cSupport.Api.Entities.Configuration;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;

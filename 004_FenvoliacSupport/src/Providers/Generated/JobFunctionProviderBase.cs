@@ -8,6 +8,7 @@ using Fenvolia.LoggingManagement;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Entities.Generated;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -8,6 +8,7 @@ using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.Collections;
 
 namespace Fenvolia.cSupport.Providers.Generated

@@ -25,7 +25,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
             // The parent is fetched again by identifier, reusing this entity's LoadSpan, and only
             // when its span is not Unloaded and it has been saved.
-            if( categoryEntity.LoadSpan.Parent.State != Fenvolia.Entity.States.Unloaded && !categoryEntity.Parent.IsNew ) {
+            if( categoryEntity.LoadSpan.Parent.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded && !categoryEntity.Parent.IsNew ) {
                 category.Parent = (Category) Fenvolia.cSupport.Services.CategoryService.Get( categoryEntity.Parent.Identifier, categoryEntity.LoadSpan );
             }
 

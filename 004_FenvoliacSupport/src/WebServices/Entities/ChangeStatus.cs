@@ -14,16 +14,16 @@ namespace Fenvolia.cSupport.WebServices.Entities
             ChangeStatus changeStatus = new ChangeStatus();
 
             changeStatus.Identifier = changeStatusEntity.Identifier;
-            if( changeStatusEntity.LoadSpan.Label.Load || changeStatusEntity.LoadSpan.Label.State != Fenvolia.Entity.States.Unloaded ) {
+            if( changeStatusEntity.LoadSpan.Label.Load || changeStatusEntity.LoadSpan.Label.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded ) {
                 changeStatus.Label = changeStatusEntity.Label;
             }
-            if( changeStatusEntity.LoadSpan.Position.Load || changeStatusEntity.LoadSpan.Position.State != Fenvolia.Entity.States.Unloaded ) {
+            if( changeStatusEntity.LoadSpan.Position.Load || changeStatusEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded ) {
                 changeStatus.Position = changeStatusEntity.Position;
             }
-            if( changeStatusEntity.LoadSpan.EudLabel.Load || changeStatusEntity.LoadSpan.EudLabel.State != Fenvolia.Entity.States.Unloaded ) {
+            if( changeStatusEntity.LoadSpan.EudLabel.Load || changeStatusEntity.LoadSpan.EudLabel.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded ) {
                 changeStatus.EudLabel = changeStatusEntity.EudLabel;
             }
-            if( changeStatusEntity.LoadSpan.Type.Load || changeStatusEntity.LoadSpan.Type.State != Fenvolia.Entity.States.Unloaded ) {
+            if( changeStatusEntity.LoadSpan.Type.Load || changeStatusEntity.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded ) {
                 // Crosses enums through int, so both ChangeStatusTypes enums must keep matching
                 // numeric values.
                 changeStatus.Type = (ChangeStatusTypes) (int) changeStatusEntity.Type;

@@ -14,6 +14,8 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
   using ApprovalMethod = Fenvolia.cSupport.Workflow.Entities.ApprovalMethod;
   using ApprovalContext = Fenvolia.cSupport.Workflow.Entities.ApprovalContext;
   using IApprover = Fenvolia.cSupport.Entities.IApprover;
+  using ApprovalCycle = Fenvolia.cSupport.Workflow.Entities.ApprovalCycle;
+  using ApprovalResponse = Fenvolia.cSupport.Workflow.Entities.ApprovalResponse;
 
   public class ApprovalWorkflowService : IApprovalWorkflowService
   {

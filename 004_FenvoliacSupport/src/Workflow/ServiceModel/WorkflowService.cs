@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Workflow.Entities;
 
 namespace Fenvolia.cSupport.Workflow.ServiceModel
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Fenvolia.Exceptions;
+using Fenvolia.cSupport.Workflow.Entities;
 
 namespace Fenvolia.cSupport.Workflow.ServiceModel
 {

@@ -17,6 +17,7 @@ namespace Fenvolia.Desktop.ComponentPages
     using Fenvolia.cSupport.Web;
     using Fenvolia.cSupport.Web.UI;
     using Fenvolia.Web;	
+    using Proxy = Fenvolia.cSupport.Data.Proxy;
 
     public partial class KnowledgeSearch : LicensedPageBase
     {

@@ -13,6 +13,7 @@ using System.Collections.Specialized;
 using Fenvolia.cSupport.Data;
 using Fenvolia.Exceptions;
 using System.Linq;
+using Proxy = Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Web.WebServices
 {

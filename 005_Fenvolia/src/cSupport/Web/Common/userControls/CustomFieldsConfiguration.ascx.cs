@@ -4,6 +4,7 @@ using AjaxControlToolkit;
 using Fenvolia.Web.UI.WebControls;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Data.Proxy;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 
 

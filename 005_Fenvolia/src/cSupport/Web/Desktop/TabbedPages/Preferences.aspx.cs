@@ -12,6 +12,7 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Desktop.MasterPages;
 using mivaTix.Framework.Web;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 {

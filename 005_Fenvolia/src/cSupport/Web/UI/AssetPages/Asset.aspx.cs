@@ -17,6 +17,7 @@ using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Web;
 using Fenvolia.Web.UI.WebControls;
 using mivaTix.Framework.Web;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.AssetPages
 {

@@ -12,6 +12,7 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using mivaTix.Framework.Web;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {

@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Data.Proxy;
 using static Fenvolia.cSupport.Web.UI.ChangePages.UserControls.Save;
+using Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {

@@ -18,6 +18,7 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
 using static Fenvolia.cSupport.Web.Common.userControls.AssetViewer;
+using Proxy = Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {

@@ -13,6 +13,7 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.Framework.UI.WebControls;
 using Telerik.Web.UI;
 using mivaTix.Framework.Web;
+using Fenvolia.cSupport.Data.Proxy.Config;
 
 #endregion
 

@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Web.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using mivaTix.Framework.Web;
+using Proxy = Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {

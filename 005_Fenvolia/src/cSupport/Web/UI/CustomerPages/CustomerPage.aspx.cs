@@ -23,6 +23,7 @@ using Fenvolia.Exceptions;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;
 using Telerik.Web.UI;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.CustomerPages
 {

@@ -16,6 +16,7 @@ using Telerik.Web.UI;
 using FenvoliaRadMenuItem = Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem;
 using FenvoliaRadMenuSeparatorItem = Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuSeparatorItem;
 using PermissionRoleTypes = mivaTix.Framework.Web.PermissionRoleTypes;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {

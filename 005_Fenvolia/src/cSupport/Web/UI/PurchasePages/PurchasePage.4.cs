@@ -12,6 +12,7 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Util;
 using mivaTix.Framework.Web;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.PurchasePages
 {

@@ -11,6 +11,7 @@ using Fenvolia.cSupport.Services;
 using System.Text;
 using Fenvolia.cSupport.Web.UI.PurchasePages;
 using mivaTix.Framework.Web;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.PurchasePages
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.ComponentModel;
 

@@ -17,6 +17,7 @@ using Table = System.Web.UI.HtmlControls.HtmlTable;
 using TableCell = System.Web.UI.WebControls.TableCell;
 using TableRow = System.Web.UI.WebControls.TableRow;
 using Control = System.Web.UI.Control;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
 {

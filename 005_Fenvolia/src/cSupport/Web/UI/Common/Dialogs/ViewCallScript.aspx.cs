@@ -10,6 +10,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
     using Fenvolia.cSupport.Entities.Collections;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Services;
+    using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 	public class ViewCallScript : LicensedPageBase
 	{

@@ -9,6 +9,7 @@ using Fenvolia.LoggingManagement;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Data;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
 
     // Literals

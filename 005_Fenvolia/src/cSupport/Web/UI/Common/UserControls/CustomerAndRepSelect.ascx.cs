@@ -4,6 +4,7 @@ using System.Web;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
 

@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using mivaTix.Framework.Web;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

@@ -8,6 +8,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
     using System.Web;
     using System.Web.UI.WebControls;
     using System.Web.UI;
+    using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
     public partial class PrintWorkItemControl : PrintControl
     {

@@ -12,6 +12,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
+	using Proxy = Fenvolia.cSupport.Data.Proxy;
     using global::mivaTix.Framework.Web;
 
 	/// <summary>

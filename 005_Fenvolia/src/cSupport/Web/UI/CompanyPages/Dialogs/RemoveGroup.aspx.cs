@@ -12,6 +12,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 	using Fenvolia.cSupport.Services;
 	using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
 	using Fenvolia.cSupport.Entities.Collections;
+	using Proxy = Fenvolia.cSupport.Data.Proxy;
     using global::mivaTix.Framework.Web;
 
 	/// <summary>

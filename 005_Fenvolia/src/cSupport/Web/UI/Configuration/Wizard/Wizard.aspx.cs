@@ -22,6 +22,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Data.Proxy.Config;
 
 namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
 {

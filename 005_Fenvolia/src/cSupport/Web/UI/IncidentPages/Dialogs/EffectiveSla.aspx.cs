@@ -6,6 +6,7 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 
 #endregion
 

@@ -3,6 +3,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
     using System;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
+    using Fenvolia.Web;
 
     public partial class ViewRelatedIncidents : LicensedPageBase
     {

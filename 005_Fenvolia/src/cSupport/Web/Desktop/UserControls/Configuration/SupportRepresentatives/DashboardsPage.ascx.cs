@@ -18,6 +18,7 @@ using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.cSupport.Web.ObjectDataSources;
 using Fenvolia.Exceptions;
 using Fenvolia.Web.UI.WebControls;
+using Proxy = Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepresentatives
 {

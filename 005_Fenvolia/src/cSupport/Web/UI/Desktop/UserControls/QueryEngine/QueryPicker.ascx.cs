@@ -13,6 +13,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using mivaTix.Framework.Web;
 using Telerik.Web.UI;
+using Proxy = Fenvolia.cSupport.Data.Proxy;
 
 namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 {

@@ -1,0 +1,16 @@
+namespace Fenvolia.cSupport.Setup
+{
+	/// <summary>
+	/// The kind of run the user chose on the welcome screen. Install is zero: the application pool
+	/// screen tests (int)SetupType == 0 for a new install. New and NewInstall are the older names
+	/// of Install that some screens still use.
+	/// </summary>
+	public enum SetupType
+	{
+		Install = 0,
+		Upgrade = 1,
+		Uninstall = 2,
+		New = Install,
+		NewInstall = Install
+	}
+}

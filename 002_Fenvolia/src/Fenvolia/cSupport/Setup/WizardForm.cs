@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Fenvolia.cSupport.Setup.WizardScreenControls;
+
+namespace Fenvolia.cSupport.Setup
+{
+	/// <summary>
+	/// The wizard's window. It holds the screens in the order the run goes through them and
+	/// shows one at a time: Next shows the next screen whose Display is true for the choices made
+	/// so far, Back returns to the screen shown before.
+	/// </summary>
+	public class WizardForm : Form
+	{
+		private readonly SetupData _context;
+		private readonly List<WizardScreen> _screens = new List<WizardScreen>();
+		private readonly Stack<int> _history = new Stack<int>();
+		private int _current = -1;
+
+		public WizardForm(SetupData context)
+		{
+			_context = context;
+
+			this.Text = "iSupport Setup";
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = true;
+			this.StartPosition = FormStartPosition.CenterScreen;
+			this.ClientSize = new Size(504, 358);
+
+			// Licence file before the agreement and the options (both depend on the licence
+			// type); paths before the database login (an upgrade reads the installed version);
+			// the error screen right after the login, which sends to it; the upgrade warnings
+			// once the database is known; then accounts, pool, virtual directories, review, the
+			// work itself, and the end.
+			AddScreen(new WelcomeScreen());
+			AddScreen(new SetupInstructionsScreen());
+			AddScreen(new SelectLicenseFilePathScreen());
+			AddScreen(new LicenseErrorScreen());
+			AddScreen(new LicenseScreen());
+			AddScreen(new SetupOptionsScreen());
+			AddScreen(new SelectFilePathScreen());
+			// EnterDBLoginScreen comes here once it is in the build.
+			AddScreen(new ErrorScreen());
+			AddScreen(new UpgradeWarningScreen(UpgradeWarningScreen.WarningTypes.Ldap));
+			AddScreen(new UpgradeWarningScreen(UpgradeWarningScreen.WarningTypes.CrmContracts));
+			AddScreen(new EnterUserInfo(EnterUserInfo.UserType.WebUser));
+			AddScreen(new EnterUserInfo(EnterUserInfo.UserType.DBWebUser));
+			AddScreen(new EnterUserInfo(EnterUserInfo.UserType.ServiceUser));
+			AddScreen(new EnterAppPoolInfo());
+			AddScreen(new SelectVirtualDirectoriesScreen());
+			// ReviewSettingScreen, PerformInstallScreen and PerformUninstallScreen come here once
+			// they are in the build.
+			AddScreen(new FinishedScreen());
+
+			ShowScreen(NextToDisplay(-1));
+		}
+
+		/// <summary>
+		/// The screens in the order of the run.
+		/// </summary>
+		public IList<WizardScreen> Screens
+		{
+			get { return _screens.AsReadOnly(); }
+		}
+
+		/// <summary>
+		/// The screen shown now.
+		/// </summary>
+		public WizardScreen CurrentScreen
+		{
+			get { return _current < 0 ? null : _screens[_current]; }
+		}
+
+		private void AddScreen(WizardScreen screen)
+		{
+			screen.Context = _context;
+			screen.Visible = false;
+			screen.Location = new Point(0, 0);
+			screen.Next += new EventHandler(Screen_Next);
+			screen.Back += new EventHandler(Screen_Back);
+			screen.Cancel += new EventHandler(Screen_Cancel);
+			_screens.Add(screen);
+			this.Controls.Add(screen);
+		}
+
+		private int NextToDisplay(int after)
+		{
+			for (int i = after + 1; i < _screens.Count; i++)
+			{
+				if (_screens[i].Display)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// Shows the screen (its Load runs the first time it becomes visible) and activates it.
+		/// </summary>
+		private void ShowScreen(int index)
+		{
+			if (index < 0)
+			{
+				Close();
+				return;
+			}
+
+			if (_current >= 0)
+			{
+				_screens[_current].Visible = false;
+			}
+
+			_current = index;
+			WizardScreen screen = _screens[index];
+			screen.Visible = true;
+			screen.BringToFront();
+			screen.Activate();
+			this.AcceptButton = screen.DefaultButton;
+			this.CancelButton = screen.CancelButton;
+		}
+
+		private void Screen_Next(object sender, EventArgs e)
+		{
+			int from = _screens.IndexOf((WizardScreen)sender);
+			_history.Push(from);
+			ShowScreen(NextToDisplay(from));
+		}
+
+		private void Screen_Back(object sender, EventArgs e)
+		{
+			if (_history.Count > 0)
+			{
+				ShowScreen(_history.Pop());
+			}
+		}
+
+		private void Screen_Cancel(object sender, EventArgs e)
+		{
+			Close();
+		}
+	}
+}

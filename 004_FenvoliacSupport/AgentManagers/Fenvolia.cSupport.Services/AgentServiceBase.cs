@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.ServiceProcess;
+using System.Threading;
+
+using Fenvolia.cSupport.Data.Proxy.Config;
+using Fenvolia.Exceptions;
+using Fenvolia.LoggingManagement;
+
+namespace Fenvolia.cSupport.AgentManager
+{
+	/// <summary>
+	/// A Windows service (under Mono, mono-service) that runs agents one after another on a worker
+	/// thread. Every poll it loads SysConfig from the database, so switches and intervals saved on
+	/// the agents page apply without a restart, then runs the agents that are due. Stopping waits
+	/// for the agent that is running to finish.
+	/// </summary>
+	public abstract class AgentServiceBase : ServiceBase
+	{
+		/// <summary>The seconds between two checks of the agents (appSettings).</summary>
+		public const string PollIntervalSetting = "AgentManager.PollSeconds";
+
+		private readonly ManualResetEvent stopping = new ManualResetEvent(false);
+		private Thread worker;
+		private IList<AgentJob> jobs;
+		private bool configurationFailed;
+
+		protected AgentServiceBase(string serviceName)
+		{
+			this.ServiceName = serviceName;
+			this.CanStop = true;
+			this.CanShutdown = true;
+			this.AutoLog = false;
+		}
+
+		/// <summary>The agents of this manager, in the order they run.</summary>
+		public IList<AgentJob> Jobs
+		{
+			get
+			{
+				if (this.jobs == null)
+				{
+					this.jobs = this.CreateJobs();
+				}
+				return this.jobs;
+			}
+		}
+
+		protected abstract IList<AgentJob> CreateJobs();
+
+		/// <summary>
+		/// Logging first, under the service's name, so that a failed SysConfig load is published.
+		/// </summary>
+		protected override void OnStart(string[] args)
+		{
+			LoggingManager.ConfigurationProvider = new DefaultConfigurationProvider(this.ServiceName);
+			this.stopping.Reset();
+			this.worker = new Thread(this.Work);
+			this.worker.Name = this.ServiceName;
+			this.worker.Start();
+			LoggingManager.Publish(String.Format("{0} started with {1} agents.", this.ServiceName, this.Jobs.Count), LogEntryLevel.Informational);
+		}
+
+		protected override void OnStop()
+		{
+			this.stopping.Set();
+			if (this.worker != null)
+			{
+				this.worker.Join();
+				this.worker = null;
+			}
+			LoggingManager.Publish(String.Format("{0} stopped.", this.ServiceName), LogEntryLevel.Informational);
+		}
+
+		protected override void OnShutdown()
+		{
+			this.OnStop();
+		}
+
+		/// <summary>
+		/// Runs the service in the foreground until Enter or Ctrl+C. Without a console to read
+		/// (input at its end), only Ctrl+C stops it.
+		/// </summary>
+		public void RunInForeground(string[] args)
+		{
+			ManualResetEvent quit = new ManualResetEvent(false);
+			Console.CancelKeyPress += delegate(object sender, ConsoleCancelEventArgs e)
+			{
+				e.Cancel = true;
+				quit.Set();
+			};
+			Thread input = new Thread(delegate()
+			{
+				if (Console.ReadLine() != null)
+				{
+					quit.Set();
+				}
+			});
+			input.IsBackground = true;
+
+			this.OnStart(args);
+			Console.WriteLine("{0} is running. Press Enter or Ctrl+C to stop.", this.ServiceName);
+			input.Start();
+			quit.WaitOne();
+			Console.WriteLine("{0} is stopping.", this.ServiceName);
+			this.OnStop();
+		}
+
+		/// <summary>
+		/// Reads a number of the program's appSettings; a missing or unreadable value gives 0,
+		/// which keeps an agent with that interval off.
+		/// </summary>
+		protected static long ReadSetting(string key)
+		{
+			long value;
+			return Int64.TryParse(ConfigurationManager.AppSettings[key], out value) ? value : 0;
+		}
+
+		private void Work()
+		{
+			long seconds = ReadSetting(PollIntervalSetting);
+			TimeSpan poll = TimeSpan.FromSeconds(seconds > 0 ? seconds : 60);
+
+			do
+			{
+				if (this.LoadConfiguration())
+				{
+					foreach (AgentJob job in this.Jobs)
+					{
+						if (this.stopping.WaitOne(0))
+						{
+							break;
+						}
+						job.RunIfDue(DateTime.Now);
+					}
+				}
+			}
+			while (!this.stopping.WaitOne(poll));
+		}
+
+		/// <summary>
+		/// Outside a web request the connection strings are read only by the path overload, from
+		/// the program's own configuration file. A failure is published once, and its end once.
+		/// </summary>
+		private bool LoadConfiguration()
+		{
+			try
+			{
+				if (SysConfig.IsInitalized)
+				{
+					SysConfig.Refresh();
+				}
+				else
+				{
+					SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+				}
+
+				if (this.configurationFailed)
+				{
+					this.configurationFailed = false;
+					LoggingManager.Publish(String.Format("{0} has loaded its configuration again; the agents run.", this.ServiceName), LogEntryLevel.Warning);
+				}
+				return true;
+			}
+			catch (Exception ex)
+			{
+				if (!this.configurationFailed)
+				{
+					this.configurationFailed = true;
+					ExceptionManager.Publish(new FenvoliaException(String.Format("{0} could not load its configuration; no agent runs until it can.", this.ServiceName), ex));
+				}
+				return false;
+			}
+		}
+	}
+}

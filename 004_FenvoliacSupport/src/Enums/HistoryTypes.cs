@@ -1,0 +1,26 @@
+using System;
+
+namespace Fenvolia.cSupport.Enums
+{
+	/// <summary>
+	/// The kinds of history a work item keeps, as bits, so one value asks for several at once
+	/// (AuditHistory | RepWorkHistory). HistoryCollectionProvider writes the single kind of each
+	/// row into its HISTORY_TYPE column, and the timeline colours a row by it.
+	/// </summary>
+	/// <remarks>
+	/// Not Fenvolia.cSupport.Data.Proxy.HistoryTypes, which names the incident history tables
+	/// that HistoryProxy writes to.
+	/// </remarks>
+	[Flags]
+	public enum HistoryTypes
+	{
+		/// <summary>No history; the provider returns nothing for it.</summary>
+		None = 0,
+		AuditHistory = 1,
+		CustomerWorkHistory = 2,
+		RepWorkHistory = 4,
+		SLAHistory = 8,
+		ApprovalHistory = 16,
+		CorrespondenceHistory = 32
+	}
+}
