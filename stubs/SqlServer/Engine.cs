@@ -316,7 +316,7 @@ sealed partial class Engine : IDisposable
 
 	// ---------------------------------------------------------------- results to the client
 	static readonly ConcurrentDictionary<uint, Dictionary<int, (string Type, string Name, bool Ident)>> ColInfo = new();
-	public static void SchemaChanged() => ColInfo.Clear();
+	public static void SchemaChanged() { ColInfo.Clear(); ColTypes.Clear(); }
 
 	Dictionary<int, (string, string, bool)> TableCols(uint oid)
 	{
@@ -331,6 +331,12 @@ sealed partial class Engine : IDisposable
 		return ColInfo[oid] = d;
 	}
 
+	static readonly ConcurrentDictionary<string, string> ColTypes = new();
+
+	/// <summary>The type name of a column of a table (as the translated name gives it), or null.</summary>
+	public string ColumnType(string table, string column) => ColTypes.GetOrAdd(Db + "|" + table + "|" + column, _ =>
+		Scalar<string>("SELECT t.typname::text FROM pg_attribute a JOIN pg_type t ON t.oid = a.atttypid WHERE a.attrelid = to_regclass($1) AND a.attname = $2 AND NOT a.attisdropped", table, column));
+
 	List<Col> Cols(Res res, Tr tr)
 	{
 		var cols = new List<Col>();
@@ -342,7 +348,7 @@ sealed partial class Engine : IDisposable
 			{ dom = info.Item1; ident = info.Item3; if (info.Item2 != null) name = info.Item2; }
 			if (tr != null && tr.Names.TryGetValue(pgName, out var spelled)) name = spelled;
 			K? forced = tr != null && tr.Kinds.TryGetValue(pgName, out var fk) ? fk : null;
-			if (name == "?column?" || (name == "tobit" && forced != null)) name = "";
+			if (name.StartsWith("?column?")) name = "";
 			var typ = f.PostgresType?.Name ?? f.DataTypeName;
 			K k = forced ?? dom switch { "tbit" => K.Bit, "ttinyint" => K.Int1, _ => typ switch
 			{

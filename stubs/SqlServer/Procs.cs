@@ -32,14 +32,38 @@ sealed partial class Engine
 	static string Text(TSqlFragment f) =>
 		string.Concat(Enumerable.Range(f.FirstTokenIndex, f.LastTokenIndex - f.FirstTokenIndex + 1).Select(i => f.ScriptTokenStream[i].Text));
 
-	void SaveProc(ProcedureStatementBody p)
+	/// <summary>CREATE/ALTER PROCEDURE or FUNCTION: the T-SQL text is kept in _tsql.procs (one namespace, as on SQL Server).</summary>
+	void SaveProc(SchemaObjectName n, TSqlFragment p, bool create)
 	{
-		var (db, name) = ProcName(p.ProcedureReference.Name);
+		var (db, name) = ProcName(n);
 		bool exists = Scalar<long>("SELECT count(*) FROM _tsql.procs WHERE db = $1 AND name = $2", db, name) > 0;
-		if (p is CreateProcedureStatement && exists) throw new TsqlError(2714, $"There is already an object named '{p.ProcedureReference.Name.BaseIdentifier.Value}' in the database.");
-		if (p is AlterProcedureStatement && !exists) throw new TsqlError(208, $"Invalid object name '{p.ProcedureReference.Name.BaseIdentifier.Value}'.");
+		if (create && exists) throw new TsqlError(2714, $"There is already an object named '{n.BaseIdentifier.Value}' in the database.");
+		if (p is AlterProcedureStatement or AlterFunctionStatement && !exists) throw new TsqlError(208, $"Invalid object name '{n.BaseIdentifier.Value}'.");
 		Pgx("INSERT INTO _tsql.procs (db, name, definition) VALUES ($1, $2, $3) ON CONFLICT (db, name) DO UPDATE SET definition = EXCLUDED.definition", db, name, Text(p));
-		ProcCache.TryRemove(db + "." + name, out _);
+		ProcCache.TryRemove(db + "." + name, out _); FuncCache.Clear();
+	}
+
+	/// <summary>User-defined functions are run inline: a scalar function whose body is one RETURN of an expression, or an
+	/// inline table-valued function (RETURNS TABLE AS RETURN SELECT ...), is written into the calling statement.</summary>
+	void SaveFunc(FunctionStatementBody f)
+	{
+		var body = f.StatementList?.Statements;
+		while (body is { Count: 1 } && body[0] is BeginEndBlockStatement b) body = b.StatementList.Statements;
+		if (f.ReturnType is not SelectFunctionReturnType && !(f.ReturnType is ScalarFunctionReturnType && body is { Count: 1 } && body[0] is ReturnStatement))
+			throw new TsqlError(40000, $"The SQL Server stand-in runs only inline functions (one RETURN of an expression, or RETURNS TABLE AS RETURN SELECT): {f.Name.BaseIdentifier.Value}.");
+		SaveProc(f.Name, f, f is CreateFunctionStatement);
+	}
+
+	static readonly ConcurrentDictionary<string, FunctionStatementBody> FuncCache = new();
+
+	/// <summary>The user-defined function of that name in that database (the current one when null), or null.</summary>
+	public FunctionStatementBody Function(string db, string name)
+	{
+		var key = Catalog.Schema(db ?? Db) + "." + name.ToLowerInvariant();
+		if (FuncCache.TryGetValue(key, out var f)) return f;
+		var def = Scalar<string>("SELECT definition FROM _tsql.procs WHERE db = $1 AND name = $2", Catalog.Schema(db ?? Db), name.ToLowerInvariant());
+		f = def == null ? null : Parse(def, out _).Batches[0].Statements[0] as FunctionStatementBody;
+		return FuncCache[key] = f;
 	}
 
 	ProcedureStatementBody LoadProc(string db, string name)
@@ -138,8 +162,9 @@ sealed partial class Engine
 			{
 				var text = string.Concat(sl.Strings.Select(x => TokenWriter.Str(Eval(x, sc))));
 				var inner = new Scope { Proc = sc.Proc };
-				RunText(text, inner);
-				DropTemps(inner);
+				var db = Db;
+				try { RunText(text, inner); }
+				finally { DropTemps(inner); if (Db != db) Use(db, true); }
 				break;
 			}
 			default: throw new TsqlError(40000, "The SQL Server stand-in does not support this EXEC.");
@@ -153,7 +178,7 @@ sealed partial class Engine
 		foreach (var b in script.Batches) ExecList(b.Statements, sc);
 	}
 
-	/// <summary>sp_executesql: the statement runs in a scope of its own whose variables are the declared parameters.</summary>
+	/// <summary>sp_executesql: the statement runs in a scope of its own whose variables are the declared parameters; a USE in it lasts until it ends.</summary>
 	void ExecSql(string stmt, string decl, List<(string Name, object Value, bool Output)> args, Scope sc, Dictionary<string, object> outs)
 	{
 		var outputs = new List<string>();
@@ -177,9 +202,9 @@ sealed partial class Engine
 			}
 		}
 		_depth++;
-		var (noCount, xact) = (_noCount, _xactAbort);
+		var (noCount, xact, db) = (_noCount, _xactAbort, Db);
 		try { RunText(stmt ?? "", sc); }
-		finally { _depth--; DropTemps(sc); (_noCount, _xactAbort) = (noCount, xact); }
+		finally { _depth--; DropTemps(sc); (_noCount, _xactAbort) = (noCount, xact); if (Db != db) Use(db, true); }
 		foreach (var o in outputs) outs[o] = sc.Vars[o].V;
 	}
 

@@ -159,13 +159,14 @@ sealed partial class Engine
 					if (Catalog.Schema(Db) == schema) throw new TsqlError(3702, $"Cannot drop database \"{n.Value}\" because it is currently in use.");
 					Simple($"DROP SCHEMA IF EXISTS {Tr.Q(schema)} CASCADE");
 					Simple($"DELETE FROM _tsql.databases WHERE name = {Tr.Lit(schema)}; DELETE FROM _tsql.procs WHERE db = {Tr.Lit(schema)}; DELETE FROM _tsql.defaults WHERE db = {Tr.Lit(schema)}");
-					ProcCache.Clear(); SchemaChanged();
+					ProcCache.Clear(); FuncCache.Clear(); SchemaChanged();
 				}
 				return Flow.Next;
 			case CreateLoginStatement cl: Logins(cl, sc); return Flow.Next;
 			case AlterLoginOptionsStatement al: Logins(al, sc); return Flow.Next;
 			case DropLoginStatement dlo: Logins(dlo, sc); return Flow.Next;
-			case ProcedureStatementBody p: SaveProc(p); return Flow.Next;
+			case ProcedureStatementBody p: SaveProc(p.ProcedureReference.Name, p, p is CreateProcedureStatement); return Flow.Next;
+			case FunctionStatementBody fn: SaveFunc(fn); return Flow.Next;
 			case DropProcedureStatement dp:
 				foreach (var o in dp.Objects)
 				{
@@ -176,9 +177,19 @@ sealed partial class Engine
 					ProcCache.TryRemove(db + "." + name, out _);
 				}
 				return Flow.Next;
-			case CreateFunctionStatement or AlterFunctionStatement or CreateOrAlterFunctionStatement or CreateTriggerStatement or AlterTriggerStatement or CreateOrAlterTriggerStatement:
-				throw new TsqlError(40000, "The SQL Server stand-in does not run user-defined functions or triggers (" + s.GetType().Name + ").");
-			case DropFunctionStatement or DropTriggerStatement: return Flow.Next;
+			case CreateTriggerStatement or AlterTriggerStatement or CreateOrAlterTriggerStatement:
+				throw new TsqlError(40000, "The SQL Server stand-in does not run triggers (" + s.GetType().Name + ").");
+			case DropFunctionStatement df:
+				foreach (var o in df.Objects)
+				{
+					var (db, name) = ProcName(o);
+					if (Scalar<long>("SELECT count(*) FROM _tsql.procs WHERE db = $1 AND name = $2", db, name) == 0)
+					{ if (df.IsIfExists) continue; throw new TsqlError(3701, $"Cannot drop the function '{o.BaseIdentifier.Value}', because it does not exist or you do not have permission."); }
+					Pgx("DELETE FROM _tsql.procs WHERE db = $1 AND name = $2", db, name);
+					FuncCache.Clear();
+				}
+				return Flow.Next;
+			case DropTriggerStatement: return Flow.Next;
 			case DeclareCursorStatement dc: sc.Cursors[dc.Name.Value] = new Cursor { Query = dc.CursorDefinition.Select }; return Flow.Next;
 			case OpenCursorStatement oc:
 			{
@@ -241,7 +252,7 @@ sealed partial class Engine
 				var body = tr.R(v.SelectStatement);
 				if (s is not CreateViewStatement) Ddl($"DROP VIEW IF EXISTS {name}", null, sc);
 				Ddl($"CREATE VIEW {name}{cols} AS {body}", tr, sc);
-				foreach (var c in v.Columns) tr.Names[c.Value.ToLowerInvariant()] = c.Value;
+				foreach (var c in v.Columns) tr.Names[Tr.Pg(c.Value)] = c.Value;
 				foreach (var kv in tr.Names.Where(kv => kv.Key != kv.Value))
 					Simple($"DO $$ BEGIN COMMENT ON COLUMN {name}.{Tr.Q(kv.Key)} IS {Tr.Lit(kv.Value)}; EXCEPTION WHEN undefined_column THEN NULL; END $$");
 				return Flow.Next;

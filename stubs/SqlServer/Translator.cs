@@ -20,18 +20,28 @@ sealed class Tr
 	/// <summary>SELECT @v = expr: the variables, in the order of the columns.</summary>
 	public List<(string Var, AssignmentKind Kind)> Assign;
 	string _into; bool _output;
+	Dictionary<string, string> _subst;
 
 	public Tr(Engine e, Scope sc) { E = e; Sc = sc; }
 
 	public string Bind(string name)
 	{
 		name = name.ToLowerInvariant();
+		if (_subst != null && _subst.TryGetValue(name, out var arg)) return arg;
 		int i = Binds.IndexOf(name);
 		if (i < 0) { Binds.Add(name); i = Binds.Count - 1; }
 		return "$" + (i + 1);
 	}
 
-	public static string Q(string s) => "\"" + s.ToLowerInvariant().Replace("\"", "\"\"") + "\"";
+	public static string Q(string s) => "\"" + Pg(s).Replace("\"", "\"\"") + "\"";
+	/// <summary>A name as PostgreSQL keeps it: lower case, and names past its 63 bytes shortened with a hash of the rest.</summary>
+	public static string Pg(string s)
+	{
+		s = s.ToLowerInvariant();
+		if (Encoding.UTF8.GetByteCount(s) <= 63) return s;
+		var h = System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(s));
+		return s[..50] + "_" + System.Convert.ToHexString(h)[..12].ToLowerInvariant();
+	}
 	public static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
 	static readonly HashSet<string> SysViews = new() { "sysobjects", "syscolumns", "sysdatabases", "syslogins", "sysusers", "sysindexes" };
 
@@ -93,7 +103,7 @@ sealed class Tr
 			case UpdateStatement u: return R(u.WithCtesAndXmlNamespaces) + Update(u.UpdateSpecification);
 			case DeleteStatement d: return R(d.WithCtesAndXmlNamespaces) + Delete(d.DeleteSpecification);
 			case TopRowFilter: return "";
-			case SchemaObjectFunctionTableReference tf: return TableFunc(tf.SchemaObject.BaseIdentifier.Value, tf.SchemaObject.SchemaIdentifier?.Value, tf.Parameters, tf.Alias);
+			case SchemaObjectFunctionTableReference tf: return TableFunc(tf.SchemaObject.BaseIdentifier.Value, tf.SchemaObject.SchemaIdentifier?.Value, tf.Parameters, tf.Alias, tf.SchemaObject.DatabaseIdentifier?.Value);
 			case BuiltInFunctionTableReference bf: return TableFunc(bf.Name.Value, null, bf.Parameters, bf.Alias);
 			case ExistsPredicate ep: return "EXISTS (" + R(ep.Subquery.QueryExpression) + ")";
 			case ScalarSubquery sq: return "(" + R(sq.QueryExpression) + ")";
@@ -103,11 +113,35 @@ sealed class Tr
 
 	string Arg(ScalarExpression p) => p is DefaultLiteral ? "NULL" : R(p);
 
-	string TableFunc(string name, string schema, IList<ScalarExpression> ps, Identifier alias)
+	string TableFunc(string name, string schema, IList<ScalarExpression> ps, Identifier alias, string db = null)
 	{
+		if (E.Function(db, name) is { ReturnType: SelectFunctionReturnType sel } udf)
+			return "(" + Inline(udf, ps, sel.SelectStatement) + ") AS " + Q(alias?.Value ?? name);
 		name = name.ToLowerInvariant();
 		var fn = name == "fn_listextendedproperty" ? "_tsql.fn_listextendedproperty" : (schema != null && schema.ToLowerInvariant() is not "dbo" and not "sys" ? Q(schema) + "." : "") + Q(name);
 		return fn + "(" + string.Join(", ", ps.Select(Arg)) + ")" + (alias != null ? " AS " + Q(alias.Value) : "");
+	}
+
+	/// <summary>A user-defined function's body written in place, its parameters standing for the arguments' SQL.</summary>
+	string Inline(FunctionStatementBody f, IList<ScalarExpression> args, TSqlFragment body)
+	{
+		var map = new Dictionary<string, string>();
+		for (int i = 0; i < f.Parameters.Count; i++)
+		{
+			var p = f.Parameters[i];
+			var a = i < args.Count && args[i] is not DefaultLiteral ? R(args[i]) : p.Value != null ? R(p.Value) : "NULL";
+			var t = TType.Of(p.DataType);
+			map[p.VariableName.Value.ToLowerInvariant()] = t.IsString ? "(" + a + ")" : $"CAST(({a}) AS {t.PgCast})";
+		}
+		var saved = _subst; _subst = map;
+		try { return R(body); } finally { _subst = saved; }
+	}
+
+	string ScalarUdf(FunctionStatementBody f, IList<ScalarExpression> args)
+	{
+		var body = f.StatementList.Statements;
+		while (body[0] is BeginEndBlockStatement b) body = b.StatementList.Statements;
+		return "(" + Inline(f, args, ((ReturnStatement)body[0]).Expression) + ")";
 	}
 
 	/// <summary>SET ROWCOUNT n: the outermost query of the statement gets LIMIT n.</summary>
@@ -139,7 +173,10 @@ sealed class Tr
 		foreach (var k in kids)
 		{
 			if (k.FirstTokenIndex < i) continue;
-			Tokens(sb, toks, i, k.FirstTokenIndex - 1);
+			// ScriptDom's EXISTS predicate may begin past its keyword; the keyword is written with the predicate
+			int end = k.FirstTokenIndex - 1;
+			while (k is ExistsPredicate && end >= i && toks[end].TokenType == TSqlTokenType.WhiteSpace) end--;
+			Tokens(sb, toks, i, k is ExistsPredicate && end >= i && toks[end].TokenType == TSqlTokenType.Exists ? end - 1 : k.FirstTokenIndex - 1);
 			sb.Append(' ').Append(R(k)).Append(' ');
 			i = k.LastTokenIndex + 1;
 		}
@@ -155,7 +192,7 @@ sealed class Tr
 			switch (t.TokenType)
 			{
 				case TSqlTokenType.QuotedIdentifier: sb.Append(Q(t.Text[1..^1])); break;
-				case TSqlTokenType.Identifier: sb.Append(t.Text.StartsWith('#') ? Q(t.Text) : t.Text.ToLowerInvariant()); break;
+				case TSqlTokenType.Identifier: sb.Append(t.Text.StartsWith('#') || t.Text.Length > 63 ? Q(t.Text) : t.Text.ToLowerInvariant()); break;
 				case TSqlTokenType.Variable: sb.Append(Bind(t.Text)); break;
 				case TSqlTokenType.UnicodeStringLiteral: sb.Append(t.Text[1..]); break;
 				case TSqlTokenType.Semicolon: break;
@@ -206,6 +243,8 @@ sealed class Tr
 			a.Add(datefn && i == 0 ? DatePart(ps[0]) : datefn && i == ps.Count - 1 + (name == "datediff" ? -1 : 0) || datefn && i == ps.Count - 1
 				? (ps[i] is IntegerLiteral il ? $"_tsql.int2ts({il.Value})" : Arg(ps[i])) : Arg(ps[i]));
 		string args = string.Join(", ", a), over = fc.OverClause != null ? " " + Generic(fc.OverClause) : "";
+		if (fc.CallTarget is MultiPartIdentifierCallTarget udt && E.Function(udt.MultiPartIdentifier.Count >= 2 ? udt.MultiPartIdentifier.Identifiers[0].Value : null, name) is { ReturnType: ScalarFunctionReturnType } sf)
+			return ScalarUdf(sf, ps);
 		if (fc.CallTarget != null)
 		{
 			if (fc.CallTarget is MultiPartIdentifierCallTarget mt && mt.MultiPartIdentifier.Count >= 2)
@@ -214,7 +253,7 @@ sealed class Tr
 		}
 		string r = name switch
 		{
-			"isnull" => $"coalesce({args})",
+			"isnull" => IsNullDomain(fc) is { } dom ? $"CAST(coalesce({args}) AS _tsql.{dom})" : $"coalesce({args})",
 			"getdate" or "sysdatetime" or "current_timestamp" => "_tsql.getdate()",
 			"getutcdate" or "sysutcdatetime" => "_tsql.getutcdate()",
 			"dateadd" or "datediff" or "datepart" or "datename" or "len" or "charindex" or "datalength" or "object_id" or "db_name" or "db_id"
@@ -234,6 +273,7 @@ sealed class Tr
 			"rand" => "random()",
 			"atn2" => $"atan2({args})",
 			"checksum" or "binary_checksum" => "hashtext(concat(" + args + "))",
+			_ when E.Function(null, name) is { ReturnType: ScalarFunctionReturnType } uf => ScalarUdf(uf, ps),
 			_ => name + "(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + args + ")"
 		};
 		return name == "count" ? "CAST(" + r + over + " AS integer)" : r + over;
@@ -267,7 +307,8 @@ sealed class Tr
 		int limit = RowLimit; RowLimit = 0;
 		var sb = new StringBuilder("SELECT ");
 		if (q.UniqueRowFilter == UniqueRowFilter.Distinct) sb.Append("DISTINCT ");
-		sb.Append(string.Join(", ", q.SelectElements.Select(R)));
+		var from = _from; _from = q.FromClause;
+		try { sb.Append(string.Join(", ", q.SelectElements.Select(R))); } finally { _from = from; }
 		if (_into != null) { sb.Append(" INTO ").Append(_into); _into = null; }
 		if (q.FromClause != null) sb.Append(" FROM ").Append(string.Join(", ", q.FromClause.TableReferences.Select(R)));
 		if (q.WhereClause != null) sb.Append(" WHERE ").Append(R(q.WhereClause.SearchCondition));
@@ -289,14 +330,34 @@ sealed class Tr
 		var e = R(se.Expression);
 		string alias = se.ColumnName?.Value;
 		string spelled = alias ?? (se.Expression is ColumnReferenceExpression { ColumnType: ColumnType.Regular } c ? c.MultiPartIdentifier.Identifiers.Last().Value : null);
-		if (spelled != null) Names.TryAdd(spelled.ToLowerInvariant(), spelled);
+		if (spelled != null) Names.TryAdd(Pg(spelled), spelled);
+		// an expression without a name has none on SQL Server either: it gets a name of its own here, sent back empty
+		string key = spelled != null ? Pg(spelled) : "?column?" + ++_unnamed;
 		var inner = se.Expression is ParenthesisExpression pe ? pe.Expression : se.Expression;
 		if ((inner as CastCall)?.DataType is SqlDataTypeReference { SqlDataTypeOption: SqlDataTypeOption.Bit }
 			|| (inner as ConvertCall)?.DataType is SqlDataTypeReference { SqlDataTypeOption: SqlDataTypeOption.Bit })
-			Kinds[alias?.ToLowerInvariant() ?? "tobit"] = K.Bit;
+			Kinds[key] = K.Bit;
 		if (inner is VariableReference vr && Sc.Vars.TryGetValue(vr.Name, out var var) && var.T.N is "bit" or "tinyint")
-			Kinds[alias?.ToLowerInvariant() ?? "?column?"] = var.T.N == "bit" ? K.Bit : K.Int1;
-		return alias != null ? e + " AS " + Q(alias) : e;
+			Kinds[key] = var.T.N == "bit" ? K.Bit : K.Int1;
+		if (inner is FunctionCall { FunctionName.Value: var fn } fc && fn.Equals("isnull", StringComparison.OrdinalIgnoreCase) && IsNullDomain(fc) is { } dom)
+			Kinds[key] = dom == "tbit" ? K.Bit : K.Int1;
+		return alias != null || spelled == null ? e + " AS " + Q(key) : e;
+	}
+	int _unnamed;
+
+	/// <summary>The FROM of the query being written, for the types of the columns its select list names.</summary>
+	FromClause _from;
+
+	/// <summary>ISNULL has the type of its first argument: bit or tinyint when that is a column of one (of a table of the FROM).</summary>
+	string IsNullDomain(FunctionCall fc)
+	{
+		if (_from == null || fc.Parameters.Count == 0 || fc.Parameters[0] is not ColumnReferenceExpression { ColumnType: ColumnType.Regular } c) return null;
+		var ids = c.MultiPartIdentifier.Identifiers;
+		string qual = ids.Count > 1 ? ids[^2].Value : null;
+		foreach (var r in Flatten(_from.TableReferences).OfType<NamedTableReference>())
+			if (qual == null || qual.Equals(r.Alias?.Value ?? r.SchemaObject.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase))
+				if (E.ColumnType(Obj(r.SchemaObject), Pg(ids[^1].Value)) is var t && t is "tbit" or "ttinyint") return t;
+		return null;
 	}
 
 	// ---- data changes
@@ -432,7 +493,7 @@ sealed class Tr
 			if (k is NullableConstraintDefinition nc) sb.Append(nc.Nullable ? " NULL" : " NOT NULL");
 			else sb.Append(' ').Append(Constraint(k, c.ColumnIdentifier.Value));
 		}
-		if (c.ColumnIdentifier.Value != c.ColumnIdentifier.Value.ToLowerInvariant())
+		if (c.ColumnIdentifier.Value != Pg(c.ColumnIdentifier.Value))
 			after.Add($"COMMENT ON COLUMN {table}.{Q(c.ColumnIdentifier.Value)} IS {Lit(c.ColumnIdentifier.Value)}");
 		return sb.ToString();
 	}

@@ -169,7 +169,9 @@ CREATE OR REPLACE VIEW _tsql.sys_objects AS
   SELECT c.oid::int AS object_id, c.relname::citext AS name, (CASE c.relkind WHEN 'v' THEN 'V' ELSE 'U' END)::citext AS type,
     (CASE c.relkind WHEN 'v' THEN 'VIEW' ELSE 'USER_TABLE' END)::citext AS type_desc, 1 AS schema_id, 0 AS parent_object_id, localtimestamp AS create_date, localtimestamp AS modify_date
     FROM pg_class c WHERE c.relnamespace = current_schema()::regnamespace AND c.relkind IN ('r', 'v', 'p')
-  UNION ALL SELECT 1000000000 + id, name::citext, 'P', 'SQL_STORED_PROCEDURE', 1, 0, created, created FROM _tsql.procs WHERE db = current_schema()
+  UNION ALL SELECT 1000000000 + id, name::citext, f.t::citext, (CASE f.t WHEN 'P' THEN 'SQL_STORED_PROCEDURE' WHEN 'IF' THEN 'SQL_INLINE_TABLE_VALUED_FUNCTION' ELSE 'SQL_SCALAR_FUNCTION' END)::citext,
+    1, 0, created, created FROM _tsql.procs, LATERAL (SELECT CASE WHEN definition !~* '^\s*(create|alter)\s+function' THEN 'P' WHEN definition ~* '\mreturns\s+table\M' THEN 'IF' ELSE 'FN' END AS t) f
+    WHERE db = current_schema()
   UNION ALL SELECT k.oid::int, k.conname::citext, (CASE k.contype WHEN 'f' THEN 'F' WHEN 'p' THEN 'PK' WHEN 'u' THEN 'UQ' ELSE 'C' END)::citext,
     (CASE k.contype WHEN 'f' THEN 'FOREIGN_KEY_CONSTRAINT' WHEN 'p' THEN 'PRIMARY_KEY_CONSTRAINT' WHEN 'u' THEN 'UNIQUE_CONSTRAINT' ELSE 'CHECK_CONSTRAINT' END)::citext,
     1, k.conrelid::int, localtimestamp, localtimestamp FROM pg_constraint k WHERE k.connamespace = current_schema()::regnamespace;
@@ -212,3 +214,10 @@ DO $$ BEGIN
   CREATE CAST (double precision AS timestamp) WITH FUNCTION _tsql.float2ts(double precision);
   CREATE CAST (integer AS timestamp) WITH FUNCTION _tsql.int2ts(integer);
 EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+
+-- a string assigned to a number, date or uniqueidentifier column converts, as SQL Server converts it implicitly
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['integer', 'bigint', 'smallint', 'numeric', 'double precision', 'real', 'timestamp', 'date', 'uuid'] LOOP
+    BEGIN EXECUTE format('CREATE CAST (_tsql.citext AS %s) WITH INOUT AS ASSIGNMENT', t); EXCEPTION WHEN duplicate_object THEN NULL; END;
+  END LOOP;
+END $$;
