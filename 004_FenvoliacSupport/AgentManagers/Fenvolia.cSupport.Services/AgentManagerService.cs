@@ -64,6 +64,10 @@ namespace Fenvolia.cSupport.AgentManager
 				new AgentJob("SLA", () => true, () => SysConfig.Agent.SlaThreshold, NoStartTime, RunIncidentEscalations),
 				new AgentJob("Change SLA", () => SysConfig.Global.UseChangeManagement, () => SysConfig.Agent.SlaThreshold, NoStartTime, RunChangeEscalations),
 
+				// Mail into incidents before the notification queues, so that what the SLA and e-mail
+				// processing agents queue goes out in the same pass.
+				new AgentJob("Email Processing", () => true, () => SysConfig.Agent.EmailProcessingThreshold, NoStartTime, RunEmailProcessing),
+
 				// Notification agent: the queues of each module in use.
 				new AgentJob("Incident Notification", () => true, () => SysConfig.Agent.NotifyThreshold, NoStartTime, RunIncidentNotifications),
 				new AgentJob("Problem Notification", () => SysConfig.Global.UseProblemManagement, () => SysConfig.Agent.NotifyThreshold, NoStartTime, RunProblemNotifications),
@@ -71,8 +75,6 @@ namespace Fenvolia.cSupport.AgentManager
 				new AgentJob("Purchase Notification", () => SysConfig.Global.UsePurchasing, () => SysConfig.Agent.NotifyThreshold, NoStartTime, RunPurchaseNotifications),
 				new AgentJob("Service Contract Notification", () => SysConfig.Global.UseServiceContracts, () => SysConfig.Agent.NotifyThreshold, NoStartTime, RunServiceContractNotifications),
 				new AgentJob("Configuration Item Notification", () => SysConfig.Global.UseCMDB, () => SysConfig.Agent.NotifyThreshold, NoStartTime, RunConfigurationItemNotifications),
-
-				new AgentJob("Email Processing", () => true, () => SysConfig.Agent.EmailProcessingThreshold, NoStartTime, RunEmailProcessing),
 
 				new AgentJob("Alert", () => true, () => SysConfig.Agent.AlertAgentThreshold, () => SysConfig.Agent.AlertAgentStartTime, RunAlerts),
 				new AgentJob("Service Contract", () => SysConfig.Global.UseServiceContracts, () => SysConfig.Agent.ServiceContractAgentThreshold, () => SysConfig.Agent.ServiceContractAgentStartTime, RunServiceContracts),

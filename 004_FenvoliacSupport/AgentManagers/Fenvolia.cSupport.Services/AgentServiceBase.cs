@@ -140,10 +140,12 @@ namespace Fenvolia.cSupport.AgentManager
 		}
 
 		/// <summary>
-		/// Outside a web request the connection strings are read only by the path overload, from
-		/// the program's own configuration file. A failure is published once, and its end once.
+		/// Loads SysConfig, as every check does before the agents run. Outside a web request the
+		/// connection strings are read only by the path overload, from the program's own
+		/// configuration file. A failure is published once, and its end once.
 		/// </summary>
-		private bool LoadConfiguration()
+		/// <returns>Whether the configuration is loaded.</returns>
+		public bool LoadConfiguration()
 		{
 			try
 			{

@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.Entities
             entity.Description = apiApprovalCycle.Description;
             entity.NumberOfVerdictsToApprove = apiApprovalCycle.NumberOfVerdictsToApprove;
             entity.NumberOfVerdictsToDecline = apiApprovalCycle.NumberOfVerdictsToDecline;
-            entity.NotificationOrderType = (ApprovalCycleNotificationOrderType)apiApprovalCycle.NotificationOrderType;
+            entity.NotificationOrderType = (ApprovalCycleNotificationOrderType)(int)apiApprovalCycle.NotificationOrderType;
 
             return entity;
         }

@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.Entities
             StringBuilder stringBuilder = new StringBuilder("Unexpected Lazy Loading Occurred.");
             stringBuilder.AppendFormat("{0}{1}{0}{0}Stack Trace:{0}{1}{0}", System.Environment.NewLine, TEXT_SEPARATOR);
             stringBuilder.Append(StackTraceUtil.GetCurrentStackTraceString(2));
-            LoggingManager.Publish(stringBuilder.ToString(), LogEntryLevel.Major);
+            LoggingManager.Publish(stringBuilder.ToString(), LogEntryLevel.Error);
         }
         #endregion
 
@@ -173,7 +173,7 @@ namespace Fenvolia.cSupport.Entities
                 StringBuilder stringBuilder = new StringBuilder("A set operation should not be performed on a read only entity object.");
                 stringBuilder.AppendFormat("{0}{1}{0}{0}Stack Trace:{0}{1}{0}", System.Environment.NewLine, TEXT_SEPARATOR);
                 stringBuilder.Append(StackTraceUtil.GetCurrentStackTraceString(0));
-                LoggingManager.Publish(stringBuilder.ToString(), LogEntryLevel.Major);
+                LoggingManager.Publish(stringBuilder.ToString(), LogEntryLevel.Error);
             }
         }
 

@@ -466,7 +466,7 @@ namespace Fenvolia.cSupport.Entities
 			return new Group(apiGroup.Identifier)
 			       	{
 			       		Name = apiGroup.Name,
-			       		GroupType = (GroupTypes) apiGroup.GroupType
+			       		GroupType = (GroupTypes) (int)apiGroup.GroupType
 			       	};
 		}
 		#endregion

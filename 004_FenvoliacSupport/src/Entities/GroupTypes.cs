@@ -16,6 +16,17 @@ namespace Fenvolia.cSupport.Entities
         public const int SupportRepresentative = 1;
         public const int Asset = 2;
         public const int ConfigurationItem = 3;
+        /// <summary>
+        /// The names the services and providers also use for the kinds above.
+        /// </summary>
+        public const int CustomerType = Customer;
+        public const int SupportRep = SupportRepresentative;
+        public const int Representative = SupportRepresentative;
+        public const int SupportGroup = SupportRepresentative;
+        public const int SupportRepresentativeGroup = SupportRepresentative;
+        public const int RepOnly = SupportRepresentative;
+        public const int AssetGroup = Asset;
+        public const int ConfigurationItemGroup = ConfigurationItem;
         public const string NullStringValue = "";
         public const string CustomerStringValue = "Customer";
         public const string SupportRepresentativeStringValue = "Support Representative";

@@ -36,7 +36,7 @@ namespace Fenvolia.cSupport.Entities
 			{
 				Label = webServiceIncidentStatus.Label,
 				LabelOnEud = webServiceIncidentStatus.LabelOnEud,
-				Type = (IncidentStatusTypes)webServiceIncidentStatus.Type
+				Type = (IncidentStatusTypes)(int)webServiceIncidentStatus.Type
 			};
 		}
 
@@ -46,7 +46,7 @@ namespace Fenvolia.cSupport.Entities
 			{
 				Label = apiIncidentStatus.Label,
 				Position = apiIncidentStatus.Position,
-				Type = (IncidentStatusTypes)apiIncidentStatus.Type
+				Type = (IncidentStatusTypes)(int)apiIncidentStatus.Type
 			};
 		}
 		#endregion

@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Entities
 			mobileSearch.Name = apiMobileSearch.Name;
 			mobileSearch.DefaultSortPropertyName = apiMobileSearch.DefaultSortPropertyName;
 			mobileSearch.SortAscending = apiMobileSearch.SortAscending;
-			mobileSearch.EntityType = (EntityTypes) apiMobileSearch.EntityType;
+			mobileSearch.EntityType = (EntityTypes) (int)apiMobileSearch.EntityType;
 			
 			// An owner with an identifier of zero or less is treated as no owner.
 			if (apiMobileSearch.Owner != null && apiMobileSearch.Owner.Identifier > 0)

@@ -805,7 +805,7 @@ namespace Fenvolia.cSupport.Entities
                 string label = string.Empty;
                 // Contract types other than the three listed give an empty label. The count parts
                 // show the adjusted numbers followed by the DurationCountType enum name.
-                switch ((ServiceContractType)this.ContractType)
+                switch ((int)((ServiceContractType)this.ContractType))
                 {
                     case ServiceContractType.Date:
                         label = string.Format("Start: {0}, End: {1}", this.DurationStart, this.DurationEnd);

@@ -77,7 +77,7 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                switch (this.Priority)
+                switch ((int)this.Priority)
                 {
                     case IncidentPriority.Low: return "Low";
                     case IncidentPriority.Medium: return "Medium";

@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.Entities
 			WorkflowCycleApprover newWorkflowCycleApprover = new WorkflowCycleApprover(apiWorkflowCycleApprover.Identifier);
 			// This is a numeric cast between the two enums, so their values must line up. An
 			// undefined number is kept as it is, without an error.
-			newWorkflowCycleApprover.Status = (ApprovalStatus)apiWorkflowCycleApprover.Status;
+			newWorkflowCycleApprover.Status = (ApprovalStatus)(int)apiWorkflowCycleApprover.Status;
 			if (apiWorkflowCycleApprover.WorkflowApprovalCycle != null && apiWorkflowCycleApprover.WorkflowApprovalCycle.Identifier > 0)
 			{
 				newWorkflowCycleApprover.WorkflowApprovalCycle = new WorkflowApprovalCycle(apiWorkflowCycleApprover.WorkflowApprovalCycle.Identifier);

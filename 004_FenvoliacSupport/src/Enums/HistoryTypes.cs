@@ -21,6 +21,19 @@ namespace Fenvolia.cSupport.Enums
 		RepWorkHistory = 4,
 		SLAHistory = 8,
 		ApprovalHistory = 16,
-		CorrespondenceHistory = 32
+		CorrespondenceHistory = 32,
+
+		/// <summary>
+		/// The names the end user desktop's purchase settings use for the histories it shows
+		/// (EUDPurchase.HistoryTypesToDisplay).
+		/// </summary>
+		Approval = ApprovalHistory,
+		Audit = AuditHistory,
+		Correspondence = CorrespondenceHistory,
+		WorkHistory = CustomerWorkHistory,
+		DisplayCustomerApprovalHistory = ApprovalHistory,
+		DisplayCustomerAuditHistory = AuditHistory,
+		DisplayCorrespondenceHistory = CorrespondenceHistory,
+		DisplayCustomerWorkHistory = CustomerWorkHistory
 	}
 }

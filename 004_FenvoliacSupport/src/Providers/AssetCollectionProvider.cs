@@ -8,6 +8,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Services.AgentServices;
+using GroupType = Fenvolia.cSupport.Entities.GroupTypes;
 
 namespace Fenvolia.cSupport.Providers
 {

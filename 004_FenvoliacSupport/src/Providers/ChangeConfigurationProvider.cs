@@ -623,7 +623,7 @@ namespace Fenvolia.cSupport.Providers
 						{
 							// Error: 1205 = Transaction (Process ID %d) was deadlocked
 							LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + Environment.NewLine
-								+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Details);
+								+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Debug);
 							// The retry rebuilds the statement and adds every parameter again
 							// under the same names. The list is emptied first so the second
 							// attempt starts clean.
@@ -796,7 +796,7 @@ namespace Fenvolia.cSupport.Providers
 						{
 							// Error: 1205 = Transaction (Process ID %d) was deadlocked
 							LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + Environment.NewLine
-								+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Details);
+								+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Debug);
 							DataAccessService.ClearParameters();
 
 							this.Update(changeConfiguration, false);
@@ -920,7 +920,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// Error: 1205 = Transaction (Process ID %d) was deadlocked
 						LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine
-							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Details);
+							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Debug);
 						// The reader is closed before the second attempt opens a new one.
 						if (reader != null)
 							reader.Close();
@@ -988,7 +988,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// Error: 1205 = Transaction (Process ID %d) was deadlocked
 						LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine
-							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Details);
+							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Debug);
 						if (reader != null)
 							reader.Close();
 
@@ -1090,7 +1090,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// Error: 1205 = Transaction (Process ID %d) was deadlocked
 						LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine
-							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Details);
+							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Debug);
 						if (reader != null)
 							reader.Close();
 
@@ -1169,7 +1169,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// Error: 1205 = Transaction (Process ID %d) was deadlocked
 						LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine
-							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Details);
+							+ ExceptionManager.BuildMessage(sex), LogEntryLevel.Debug);
 						// Retried once on deadlock. Nothing is cleared in between, so parameters
 						// added by the caller are still there for the second attempt.
 						return this.GetCollectionCount(entityQuery, commandTimeout, false);
@@ -1216,7 +1216,7 @@ namespace Fenvolia.cSupport.Providers
 
 				// Only builds the statement text and runs it. Any parameters it references must
 				// already have been added by the caller.
-				DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+				DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 				return reader;
 			} 

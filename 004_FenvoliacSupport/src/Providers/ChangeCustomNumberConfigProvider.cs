@@ -59,7 +59,7 @@ namespace Fenvolia.cSupport.Providers
 				this.DataAccessService.AddParameter("@intSourceType", ParameterDirection.Input, ParameterType.Int32, 4, cSupport.Enums.CustomNumberConfigSourceType.ChangeRequest);
 				this.DataAccessService.Execute(CommandType.StoredProcedure, "GET_NEXT_CUSTOM_NUMBER", resultsetIndex);
 				// Output values are only available once the procedure has executed.
-				this.DataAccessService.GetParameterValue("@customNumber", ref nextCustomNumber);
+				this.DataAccessService.GetParameterValue("@customNumber", out nextCustomNumber);
 
 				return nextCustomNumber;
 			}

@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Providers
 			/// </summary>
 			public static string ResolveOwnerTable( EntityTypes ownerType )
 			{
-				switch ( ownerType )
+				switch ((int)ownerType)
 				{
 					case EntityTypes.Customer:
 						return "CUSTOMERS";
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Providers
 
 			public static string ResolveOwnerColumn( EntityTypes ownerType )
 			{
-				switch ( ownerType )
+				switch ((int)ownerType)
 				{
 					case EntityTypes.Customer:
 						return DataDefinitions.PrimaryCustomerOwnerIdentifier;

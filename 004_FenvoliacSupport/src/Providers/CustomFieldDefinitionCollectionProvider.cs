@@ -46,7 +46,7 @@ namespace Fenvolia.cSupport.Providers
 		/// </summary>
 		internal int ResolveCollectionIdentifier(CustomFieldCollectionTypes collectionType)
 		{
-			switch (collectionType)
+			switch ((int)collectionType)
 			{
 				case CustomFieldCollectionTypes.Incident:
 					return this.IncidentCollectionIdentifier;
@@ -60,7 +60,7 @@ namespace Fenvolia.cSupport.Providers
 		{
 			try
 			{
-				switch (collectionType)
+				switch ((int)collectionType)
 				{
 					case CustomFieldCollectionTypes.Incident:
 					case CustomFieldCollectionTypes.BusinessProcess:
@@ -69,19 +69,19 @@ namespace Fenvolia.cSupport.Providers
 					case CustomFieldCollectionTypes.Service:
 					case CustomFieldCollectionTypes.Change:
 					case CustomFieldCollectionTypes.Release:
-						DataAccessService.AddParameter("@tinyintCollectionType", ParameterDirection.Input, Data.Access.ParameterType.TinyInt, 4, (int)collectionType);
+						DataAccessService.AddParameter("@tinyintCollectionType", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.TinyInt, 4, (int)collectionType);
 						break;
 					// Purchase is looked up with the Asset collection type, so both get the same
 					// identifier.
 					case CustomFieldCollectionTypes.Purchase:
-						DataAccessService.AddParameter("@tinyintCollectionType", ParameterDirection.Input, Data.Access.ParameterType.TinyInt, 4, (int)CustomFieldCollectionTypes.Asset);
+						DataAccessService.AddParameter("@tinyintCollectionType", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.TinyInt, 4, (int)CustomFieldCollectionTypes.Asset);
 						break;
 					default:
 						throw new Exceptions.FenvoliaException("Only Incident, Customer, Problem, Change, Asset, and Purchase have default collection types.");
 				}
 
 				var collectionIdentifier = 0;
-				DataAccessService.AddParameter("@return", ParameterDirection.ReturnValue, Data.Access.ParameterType.Int, 4);
+				DataAccessService.AddParameter("@return", ParameterDirection.ReturnValue, Fenvolia.Data.Access.ParameterType.Int, 4);
 
 				DataAccessService.Execute(CommandType.StoredProcedure, "GET_CUSTOM_FIELD_COLLECTION_ID");
 

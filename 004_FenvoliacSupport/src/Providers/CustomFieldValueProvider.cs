@@ -53,7 +53,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 			public static string ResolveTableName(CustomFieldCollectionTypes collectionType)
 			{
-				switch (collectionType)
+				switch ((int)collectionType)
 				{
 					case CustomFieldCollectionTypes.Incident:
 						return DataDefinitions.IncidentCustomFieldsTable;
@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 			public static string ResolveContainerIdentifierColumnName(CustomFieldCollectionTypes collectionType)
 			{
-				switch (collectionType)
+				switch ((int)collectionType)
 				{
 					case CustomFieldCollectionTypes.Incident:
 						return DataDefinitions.IncidentRelationColumn;
@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Providers
 			/// </summary>
 			public static string ResolveContainerNumberColumnName(CustomFieldCollectionTypes collectionType)
 			{
-				switch (collectionType)
+				switch ((int)collectionType)
 				{
 					case CustomFieldCollectionTypes.Incident:
 						return DataDefinitions.IncidentNumberColumn;

@@ -9,6 +9,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 
 using Fenvolia.cSupport.Providers.Generated;
+using GroupType = Fenvolia.cSupport.Entities.GroupTypes;
 
 namespace Fenvolia.cSupport.Providers
 {

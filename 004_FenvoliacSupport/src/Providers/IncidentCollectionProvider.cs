@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Providers
                     DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)IncidentStatusTypes.Complete);
                     
                     // A querySelector outside these four cases leaves only the status filter.
-                    switch(querySelector)
+                    switch ((int)querySelector)
                     {
                         case IncidentViewerQueryType.AssignedToMe:
                             whereClause.AppendFormat(" AND {0} = @id_rep", "ID_ASSIGNEE");
@@ -573,7 +573,7 @@ namespace Fenvolia.cSupport.Providers
                 query.AppendFormat(" WHERE {0}.{1} = @status_Type", "INCIDENT_STATUSES", "TYPE");
                 DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)IncidentStatusTypes.Complete);
 
-                switch (querySelector)
+                switch ((int)querySelector)
                 {
                     case IncidentViewerQueryType.AssignedToMe:
                         query.AppendFormat(" AND {0} = @id_rep", "ID_ASSIGNEE");

@@ -76,7 +76,7 @@ namespace Fenvolia.cSupport.Providers
 				DataAccessService.Execute(CommandType.StoredProcedure, "GET_NEXT_CUSTOM_NUMBER", commandTimeout);
 
 				// Output values can only be read after Execute has finished.
-				DataAccessService.GetParameterValue("@customNumber", ref customNumber);
+				DataAccessService.GetParameterValue("@customNumber", out customNumber);
 
 				return customNumber;
 			}

@@ -56,7 +56,7 @@ namespace Fenvolia.cSupport.Providers
 		{
 			ValidateLoadSpan(loadSpan, "loadSpan");
 
-			Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
+			Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
 			// Outer joins keep queries that have no rep or group share rows, so authored and team
 			// queries still come through; the WHERE clause decides access.
 			query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
@@ -118,7 +118,7 @@ namespace Fenvolia.cSupport.Providers
 		{
 			ValidateLoadSpan(loadSpan, "loadSpan");
 
-			Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
+			Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
 			// Inner join: only queries with a favourite row for this rep come back, and a rep with
 			// no favourites matches no rows.
 			query.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",

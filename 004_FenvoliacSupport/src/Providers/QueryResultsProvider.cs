@@ -232,7 +232,7 @@ namespace Fenvolia.cSupport.Providers
 
             string groupBy = string.Empty;
             string dateFunction = string.Empty;
-            switch (chartDate)
+            switch ((int)chartDate)
             {
                 case DatePart.Day:
                     dateFunction = string.Format("cast(DATEPART(DAY, {0}) as nvarchar) + '-' + cast(DATEPART(MONTH, {0}) as nvarchar) + '-' + cast(DATEPART(YEAR, {0}) as nvarchar)", columnName);
@@ -250,7 +250,7 @@ namespace Fenvolia.cSupport.Providers
                 topValue == 0 ? (takeValue == 0 ? string.Empty : string.Format("TOP {0}", takeValue)) : string.Format("TOP {0}", topValue), nullText.Replace("'", "''")));
 
             // We need to group by the display column also
-            switch (chartDate)
+            switch ((int)chartDate)
             {
                 case DatePart.Day:                    
                     groupBy = string.Format("DATEPART(YEAR, {0}), DATEPART(MONTH, {0}), DATEPART(DAY, {0})", columnName);                    
@@ -298,7 +298,7 @@ namespace Fenvolia.cSupport.Providers
 
                 foreach (DataRow dr in resultSet.Tables[0].Rows)
                 {
-                    switch (chartDate)
+                    switch ((int)chartDate)
                     {
                         case DatePart.Day:   
                             formatString = "d";
@@ -437,7 +437,7 @@ namespace Fenvolia.cSupport.Providers
 
                 nullText = query.GetColumnNullText(columnName);
 
-                switch (datePart)
+                switch ((int)datePart)
                 {
                     case DatePart.Day:
                         dateFunction = string.Format("cast(DATEPART(DAY, {0}) as nvarchar) + '-' + cast(DATEPART(MONTH, {0}) as nvarchar) + '-' + cast(DATEPART(YEAR, {0}) as nvarchar)", columnName);                        
@@ -472,7 +472,7 @@ namespace Fenvolia.cSupport.Providers
 
                 foreach (DataRow dr in resultSet.Tables[0].Rows)
                 {
-                    switch (datePart)
+                    switch ((int)datePart)
                     {
                         case DatePart.Day:
                             formatString = "d";                            
@@ -565,7 +565,7 @@ namespace Fenvolia.cSupport.Providers
                     nullText = query.GetColumnNullText(columnName);
                     bool isNullValue = nullText == gaugeValue;
 
-                    switch (datePart)
+                    switch ((int)datePart)
                     {
                         case DatePart.Day:
                             if (!isNullValue)

@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
+using GroupType = Fenvolia.cSupport.Entities.GroupTypes;
 
 #endregion
 

@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Providers
         {
             VendorInfo info = new VendorInfo();
 
-            switch (vendorType)
+            switch ((int)vendorType)
             {
                 case EntityTypes.Customer:
                     info.Column = "ID_CUSTOMER";

@@ -10,6 +10,7 @@ using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Utilities;
 using Fenvolia.Exceptions;
 using Fenvolia.Globalization;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Services
 {
@@ -106,7 +107,7 @@ namespace Fenvolia.cSupport.Services
                             this.ProcessScheduledImplementationEscalation( change, convertedCurDateTime, timeZone );
                         }
 
-                        switch ( change.EffectiveSla.EscalationType )
+                        switch ((int)change.EffectiveSla.EscalationType)
                         {
                             // This should never ever happen unless bad data, but we need to be careful I am looking at you prod DB
                             case EscalationTypes.None:
@@ -319,7 +320,7 @@ namespace Fenvolia.cSupport.Services
             int minutesSinceLastEscalation = 0;
 
             // need to determine, what SLA values to use depending on the priority of this Change
-            switch ( change.Priority )
+            switch ((int)change.Priority)
             {
                 case IncidentPriority.Low:
                     if ( change.EffectiveSla.ChangeLowPriorityIncrementEnabled )
@@ -360,7 +361,7 @@ namespace Fenvolia.cSupport.Services
             if ( needsIncrease )
             {
                 // need to determine the new priority
-                switch ( change.Priority )
+                switch ((int)change.Priority)
                 {
                     case IncidentPriority.Low:
                         change.Priority = IncidentPriority.Medium;
@@ -417,7 +418,7 @@ namespace Fenvolia.cSupport.Services
                     int intervalConstraint = 0;
                     ChangeNotificationEvent notificationEvent = ChangeNotificationEvent.None;
 
-                    switch ( change.Priority )
+                    switch ((int)change.Priority)
                     {
                         case IncidentPriority.Low:
                             if ( change.EffectiveSla.ChangeLowPriorityWarningEnabled )
@@ -701,7 +702,7 @@ namespace Fenvolia.cSupport.Services
                     // event of the level it left: Medium sends the Low escalation and High sends
                     // the Medium one. Low never matches, since nothing escalates into it, and that
                     // path returns false.
-                    switch ( change.Priority )
+                    switch ((int)change.Priority)
                     {
                         case IncidentPriority.Medium:
 

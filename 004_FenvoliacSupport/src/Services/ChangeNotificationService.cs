@@ -15,6 +15,7 @@ namespace Fenvolia.cSupport.Services
 	using System.Text;
 	using Fenvolia.cSupport.Data.Proxy.Config;
 	using Fenvolia.cSupport.Enums;
+	using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 	public class ChangeNotificationService : ServiceBase
 	{
@@ -375,7 +376,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationsToHistory(ChangeNotification notification,
             IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
-            switch (notification.ChangeEvent)
+            switch ((int)notification.ChangeEvent)
             {
                 case ChangeNotificationEvent.ApprovalInitiated:
                 case ChangeNotificationEvent.ApprovalRequested:
@@ -399,7 +400,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationNoteToApprovalHistory(ChangeNotification notification, IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
             StringBuilder entry = new StringBuilder();
-            switch (notification.ChangeEvent)
+            switch ((int)notification.ChangeEvent)
             {
                 case ChangeNotificationEvent.ApprovalInitiated: entry.Append("Approval Initiated"); break;
                 case ChangeNotificationEvent.ApprovalRequested: entry.Append("Approval Request"); break;
@@ -427,7 +428,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationNoteToAuditHistory(ChangeNotification notification, IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
             StringBuilder entry = new StringBuilder("- ");
-            switch (notification.ChangeEvent)
+            switch ((int)notification.ChangeEvent)
             {
                 case ChangeNotificationEvent.WorkHistoryAdded: entry.Append( "Work History Added" ); break;
                 case ChangeNotificationEvent.CustomerWorkHistoryAdded: entry.Append( "Customer Work History Added" ); break;
@@ -863,7 +864,7 @@ namespace Fenvolia.cSupport.Services
                 string tempSubject = null;
                 StringBuilder tempBody = new StringBuilder("<html><body>");
 
-                switch (notification.ChangeEvent)
+                switch ((int)notification.ChangeEvent)
                 {
                     case ChangeNotificationEvent.CreationBySupportRep:
                         tempSubject = string.Format(CREATED_REP_SUBJECT, postClause);
@@ -1379,7 +1380,7 @@ namespace Fenvolia.cSupport.Services
             {
                 string tempSubject = null;
                 StringBuilder tempBody = new StringBuilder("<html><body>");
-                switch (notification.ChangeEvent)
+                switch ((int)notification.ChangeEvent)
                 {
                     case ChangeNotificationEvent.CreationBySupportRep:
                         tempSubject = string.Format(CREATED_CUST_SUBJECT);
@@ -1757,7 +1758,7 @@ namespace Fenvolia.cSupport.Services
 				notification.OldAssignee.LoadSpan.SecondRepToNotify.EmailAddress.Load = true;
 				notification.InitiatingSupportRep.LoadSpan.EmailAddress.Load = true;
 
-                switch (notification.ChangeEvent)
+                switch ((int)notification.ChangeEvent)
                 {
                     case ChangeNotificationEvent.ApprovalInitiated:
                         notification.ApprovalCycle.LoadSpan.WhoToNotifyOnInitiated.Load = true;
@@ -1887,7 +1888,7 @@ namespace Fenvolia.cSupport.Services
 		{
 			IncidentNotificationRecipient whoToNotify = IncidentNotificationRecipient.None;
 
-			switch (notification.ChangeEvent)
+			switch ((int)notification.ChangeEvent)
 			{
                 case ChangeNotificationEvent.WorkHistoryAdded:
                     whoToNotify = notification.Change.EffectiveSla.ChangeWorkHistoryAddWhoToNotify;

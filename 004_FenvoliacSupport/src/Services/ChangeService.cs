@@ -2903,7 +2903,7 @@ namespace Fenvolia.cSupport.Services
 
         private static ApprovalCycle GetApprovalCycleForEntity(Change change, EntityTypes entityType)
         {
-            switch(entityType)
+            switch ((int)entityType)
             {
                 case EntityTypes.Customer:
                     return change.Customer.ApprovalCycle;

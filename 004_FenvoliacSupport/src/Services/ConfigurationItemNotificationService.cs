@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Utilities;
 using Fenvolia.cSupport.DomainObjects;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Services
 {
@@ -205,7 +206,7 @@ namespace Fenvolia.cSupport.Services
             // Set the default to nothing to notify
             ConfigurationItemRecipient whoToNotify = ConfigurationItemRecipient.None;
 
-            switch (notification.NotificationEvent)
+            switch ((int)notification.NotificationEvent)
             {
                 case ConfigurationItemNotificationEvent.InitialSave:
                     whoToNotify = notification.ConfigurationItem.Type.NotifyOnInitialSave;
@@ -490,7 +491,7 @@ namespace Fenvolia.cSupport.Services
 
                 if (emailIsForCustomers)
                 {
-                    switch (notification.NotificationEvent)
+                    switch ((int)notification.NotificationEvent)
                     {
                         case ConfigurationItemNotificationEvent.InitialSave:
                             subject = CREATED_CUST_SUBJECT;
@@ -511,7 +512,7 @@ namespace Fenvolia.cSupport.Services
                 }
                 else
                 {
-                    switch (notification.NotificationEvent)
+                    switch ((int)notification.NotificationEvent)
                     {
                         case ConfigurationItemNotificationEvent.InitialSave:
                             string initialSaveConfigItemName = string.IsNullOrEmpty(notification.ConfigurationItem.PrimaryOwnerDisplayName) ? string.Empty : " for " + notification.ConfigurationItem.PrimaryOwnerDisplayName;
@@ -635,7 +636,7 @@ namespace Fenvolia.cSupport.Services
             //Default note to have a header explaining the notification features.
             StringBuilder notificationSentToEntry = new StringBuilder("- ");
 
-            switch (notification.NotificationEvent)
+            switch ((int)notification.NotificationEvent)
             {
                 case ConfigurationItemNotificationEvent.InitialSave:
                     notificationSentToEntry.Append("Initial Configuration Item Save");

@@ -330,7 +330,7 @@ namespace Fenvolia.cSupport.Services
             // not listed are allowed in both branches.
             if (SysConfig.Global.PermissionsEnabled)
             {
-                switch (query.Module)
+                switch ((int)query.Module)
                 {
                     case QueryEngineModule.Assets:
                         return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessAssetTracker);
@@ -407,7 +407,7 @@ namespace Fenvolia.cSupport.Services
                 }
             }
 
-            switch (query.Module)
+            switch ((int)query.Module)
             {
                 case QueryEngineModule.Changes:
                     return SysConfig.Global.UseChangeManagement;

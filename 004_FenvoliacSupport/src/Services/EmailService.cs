@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Services
         /// </summary>
         public static string GetPriorityLabel(EmailPriority priority)
         {
-            switch (priority)
+            switch ((int)priority)
             {
                 case EmailPriority.High:
                     return "High";
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Services
             msg.AlternateViews.Add(av2);
 
             // end images
-            switch ((EmailPriority)email.Priority)
+            switch ((int)((EmailPriority)email.Priority))
             {
                 // Values outside the three enum members leave MailMessage's default priority,
                 // Normal.
@@ -348,7 +348,7 @@ namespace Fenvolia.cSupport.Services
 
             // end images
 
-            switch ((EmailPriority)email.Priority)
+            switch ((int)((EmailPriority)email.Priority))
             {
                 case EmailPriority.High:
                     msg.Priority = MailPriority.High;

@@ -9,6 +9,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
+using GroupType = Fenvolia.cSupport.Entities.GroupTypes;
 
 namespace Fenvolia.cSupport.Services
 {

@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Utilities;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.Globalization;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Services
 {
@@ -105,7 +106,7 @@ namespace Fenvolia.cSupport.Services
                         // before the priority or reassignment step.
                         this.ProcessIncidentClosureEscalation(incident, convertedCurDateTime, timezone);
 
-                        switch (incident.EffectiveSla.EscalationType)
+                        switch ((int)incident.EffectiveSla.EscalationType)
                         {
                             case EscalationTypes.PriorityEscalation:
                                 this.ProcessIncidentPriorityEscalation(incident, convertedCurDateTime, timezone);
@@ -309,7 +310,7 @@ namespace Fenvolia.cSupport.Services
             // This stays 0 when the increment for the current priority is disabled. The warning
             // branch then computes the full threshold as the time left.
             int elapsedMinutes = 0;
-            switch (incident.Priority)
+            switch ((int)incident.Priority)
             {
                 case IncidentPriority.Low:
                     if (incident.EffectiveSla.LowPriorityIncrementEnabled)
@@ -358,7 +359,7 @@ namespace Fenvolia.cSupport.Services
 
             if (escalate)
             {
-                switch (incident.Priority)
+                switch ((int)incident.Priority)
                 {
                     case IncidentPriority.Low:
                         incident.Priority = IncidentPriority.Medium;
@@ -427,7 +428,7 @@ namespace Fenvolia.cSupport.Services
                 // Zero means no warning is due. It stays zero when warnings are disabled or the
                 // time left is still outside the warning window.
                 IncidentNotifcationEvent notificationEvent = 0;
-                switch (incident.Priority)
+                switch ((int)incident.Priority)
                 {
                     case IncidentPriority.Low:
                         if (incident.EffectiveSla.LowPriorityWarningEnabled)
@@ -735,14 +736,14 @@ namespace Fenvolia.cSupport.Services
             IncidentNotifcationEvent notificationEvent = 0;
 
             // check if the notification should be sent for the correct event and is enabled.
-            switch (escalationType)
+            switch ((int)escalationType)
             {
                 case EscalationTypes.PriorityEscalation:
                     // The priority has already been raised before this is called, so each case
                     // reports the level that was left. For example, Medium here means the incident
                     // was escalated from Low, and it uses the Low "who to notify" setting and
                     // LowPriorityExceeded.
-                    switch (incident.Priority)
+                    switch ((int)incident.Priority)
                     {
                         case IncidentPriority.Medium:
                             if (incident.EffectiveSla.LowPriorityWhoToNotify == IncidentNotificationGroup.None)

@@ -18,7 +18,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Utilities;
 using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
-using Fenvolia.cSupport.Enums;
+using ApprovalRequestDeliveryMethod = Fenvolia.cSupport.Enums.ApprovalRequestDeliveryMethod;
 
 namespace Fenvolia.cSupport.Services
 {
@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Services
         private IncidentNotificationRecipient GetWhoToNotify(IncidentNotification notification)
         {
             IncidentNotificationRecipient whoToNotify = IncidentNotificationRecipient.None;
-            switch (notification.EventType)
+            switch ((int)notification.EventType)
             {
                 case IncidentNotifcationEvent.DesktopIncidentSave:
                     whoToNotify = notification.Incident.EffectiveSla.DesktopIncidentCreateWhoToNotify;
@@ -1292,7 +1292,7 @@ namespace Fenvolia.cSupport.Services
             {
                 string customerSubject = null;
                 StringBuilder customerMessage = new StringBuilder("<html><body>");
-                switch (notification.EventType)
+                switch ((int)notification.EventType)
                 {
                     case IncidentNotifcationEvent.DesktopIncidentSave:
                         customerSubject = CREATED_CUST_SUBJECT;
@@ -1595,7 +1595,7 @@ namespace Fenvolia.cSupport.Services
             {
                 string repSubject = null;
                 StringBuilder repMessage = new StringBuilder("<html><body>");
-                switch (notification.EventType)
+                switch ((int)notification.EventType)
                 {
                     case IncidentNotifcationEvent.DesktopIncidentSave:
                         repSubject = string.Format(CREATED_REP_SUBJECT, notification.Customer.DisplayName);
@@ -2015,7 +2015,7 @@ namespace Fenvolia.cSupport.Services
         {
             StringBuilder noteEntry = new StringBuilder();
             HistoryTypes histType = HistoryTypes.IncidentAudit;
-            switch (notification.EventType)
+            switch ((int)notification.EventType)
             {
                 case IncidentNotifcationEvent.DesktopIncidentSave:
                     noteEntry.Append("Initial Incident Save");

@@ -116,8 +116,8 @@ namespace Fenvolia.cSupport.Services
 			{
 				// Workflow groups and the four timeline lists are queried by an
 				// Incident.Identifier filter instead of by entity.
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 
 				incident.SetLoadingStatus(true);
 				incident.IncidentWorkflowGroups = IncidentWorkflowGroupCollectionService.Get(query, incident.LoadSpan.IncidentWorkflowGroups);
@@ -132,32 +132,32 @@ namespace Fenvolia.cSupport.Services
 			if (incident.LoadSpan.PriorityTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.PriorityTimelineEvents = Fenvolia.cSupport.Services.PriorityTimelineEventCollectionService.Get(query, incident.LoadSpan.PriorityTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
 			if (incident.LoadSpan.CategoryTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.CategoryTimelineEvents = Fenvolia.cSupport.Services.CategoryTimelineEventCollectionService.Get(query, incident.LoadSpan.CategoryTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
 			if (incident.LoadSpan.StatusTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.StatusTimelineEvents = Fenvolia.cSupport.Services.StatusTimelineEventCollectionService.Get(query, incident.LoadSpan.StatusTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
 			if (incident.LoadSpan.AssigneeTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.AssigneeTimelineEvents = Fenvolia.cSupport.Services.AssigneeTimelineEventCollectionService.Get(query, incident.LoadSpan.AssigneeTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
@@ -317,8 +317,8 @@ namespace Fenvolia.cSupport.Services
 			}
 			if (incident.LoadSpan.IncidentWorkflowGroups.Load)
 			{
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 
 				incident.SetLoadingStatus(true);
 				incident.IncidentWorkflowGroups = IncidentWorkflowGroupCollectionService.Get(query, incident.LoadSpan.IncidentWorkflowGroups);
@@ -333,32 +333,32 @@ namespace Fenvolia.cSupport.Services
 			if (incident.LoadSpan.PriorityTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.PriorityTimelineEvents = Fenvolia.cSupport.Services.PriorityTimelineEventCollectionService.Get(query, incident.LoadSpan.PriorityTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
 			if (incident.LoadSpan.CategoryTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.CategoryTimelineEvents = Fenvolia.cSupport.Services.CategoryTimelineEventCollectionService.Get(query, incident.LoadSpan.CategoryTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
 			if (incident.LoadSpan.StatusTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.StatusTimelineEvents = Fenvolia.cSupport.Services.StatusTimelineEventCollectionService.Get(query, incident.LoadSpan.StatusTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
 			if (incident.LoadSpan.AssigneeTimelineEvents.Load)
 			{
 				incident.SetLoadingStatus(true);
-				Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-				query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+				Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+				query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 				incident.AssigneeTimelineEvents = Fenvolia.cSupport.Services.AssigneeTimelineEventCollectionService.Get(query, incident.LoadSpan.AssigneeTimelineEvents);
 				incident.SetLoadingStatus(false);
 			}
@@ -538,8 +538,8 @@ namespace Fenvolia.cSupport.Services
 				if (incident.LoadSpan.IncidentWorkflowGroups.Load &&
 					incident.LoadSpan.IncidentWorkflowGroups.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-					query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+					Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+					query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 
 					incident.SetLoadingStatus(true);
 					incident.IncidentWorkflowGroups = IncidentWorkflowGroupCollectionService.Get(query, incident.LoadSpan.IncidentWorkflowGroups);
@@ -556,8 +556,8 @@ namespace Fenvolia.cSupport.Services
 					incident.LoadSpan.PriorityTimelineEvents.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					incident.SetLoadingStatus(true);
-					Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-					query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+					Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+					query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 					incident.PriorityTimelineEvents = Fenvolia.cSupport.Services.PriorityTimelineEventCollectionService.Get(query, incident.LoadSpan.PriorityTimelineEvents);
 					incident.SetLoadingStatus(false);
 				}
@@ -565,8 +565,8 @@ namespace Fenvolia.cSupport.Services
 					incident.LoadSpan.CategoryTimelineEvents.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					incident.SetLoadingStatus(true);
-					Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-					query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+					Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+					query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 					incident.CategoryTimelineEvents = Fenvolia.cSupport.Services.CategoryTimelineEventCollectionService.Get(query, incident.LoadSpan.CategoryTimelineEvents);
 					incident.SetLoadingStatus(false);
 				}
@@ -574,8 +574,8 @@ namespace Fenvolia.cSupport.Services
 					incident.LoadSpan.StatusTimelineEvents.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					incident.SetLoadingStatus(true);
-					Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-					query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+					Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+					query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 					incident.StatusTimelineEvents = Fenvolia.cSupport.Services.StatusTimelineEventCollectionService.Get(query, incident.LoadSpan.StatusTimelineEvents);
 					incident.SetLoadingStatus(false);
 				}
@@ -583,8 +583,8 @@ namespace Fenvolia.cSupport.Services
 					incident.LoadSpan.AssigneeTimelineEvents.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					incident.SetLoadingStatus(true);
-					Fenvolia.cSupport.Entities.EntityQuery query = new Fenvolia.cSupport.Entities.EntityQuery();
-					query.SearchFilters.Add(new Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
+					Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
+					query.SearchFilters.Add(new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Incident.Identifier", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, incident.Identifier));
 					incident.AssigneeTimelineEvents = Fenvolia.cSupport.Services.AssigneeTimelineEventCollectionService.Get(query, incident.LoadSpan.AssigneeTimelineEvents);
 					incident.SetLoadingStatus(false);
 				}
@@ -3142,7 +3142,7 @@ namespace Fenvolia.cSupport.Services
 
         private static Fenvolia.cSupport.Entities.ApprovalCycle GetApprovalCycleForEntity(Fenvolia.cSupport.Entities.Incident incident, Fenvolia.cSupport.Entities.EntityTypes entityType)
         {
-            switch (entityType)
+            switch ((int)entityType)
             {
                 case Fenvolia.cSupport.Entities.EntityTypes.Customer:
                     {

@@ -9,6 +9,7 @@ using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Utilities;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Services
 {

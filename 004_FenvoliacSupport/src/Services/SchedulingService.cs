@@ -341,7 +341,7 @@ namespace Fenvolia.cSupport.Services {
                     // Daily, monthly and yearly give one date per run, so a schedule that is
                     // behind catches up by one occurrence each run. Weekly gives the remaining
                     // dates of one week.
-                    switch ( schedule.RecurrenceType ) {
+                    switch ((int)schedule.RecurrenceType) {
                         case RecurrenceType.Daily:
                             nextScheduleDate = GetNextDailyOccurrence( schedule );
                             break;
@@ -514,7 +514,7 @@ namespace Fenvolia.cSupport.Services {
                 InnerErrorMessage = new StringBuilder();
 
                 try {
-                    switch ( schedule.RecurrenceType ) {
+                    switch ((int)schedule.RecurrenceType) {
                         case RecurrenceType.Daily:
                             nextScheduleDate = GetNextDailyOccurrence( schedule );
                             break;
@@ -2381,7 +2381,7 @@ namespace Fenvolia.cSupport.Services {
             // RecurrenceType. Examples: weekly with 2 and 10 gives "Every 2 week(s) on Monday,
             // Wednesday", and daily with 0 gives "Every weekday".
             StringBuilder pattern = new StringBuilder();
-            switch ( schedule.RecurrenceType ) {
+            switch ((int)schedule.RecurrenceType) {
                 case RecurrenceType.Daily:
                     if ( schedule.ScheduleData1 > 0 ) {
                         pattern.AppendFormat( "Every {0} day(s)",
@@ -2482,7 +2482,7 @@ namespace Fenvolia.cSupport.Services {
         /// <returns>returns name string of regularity</returns>
         private static string handleWhen( ScheduleRegularity when ) {
             string regularity = string.Empty;
-            switch ( when ) {
+            switch ((int)when) {
                 case ScheduleRegularity.First:
                     // Lower case, so the text reads "The first Monday of every 1 month(s)". An
                     // unknown value gives an empty string.
@@ -2544,7 +2544,7 @@ namespace Fenvolia.cSupport.Services {
         /// <returns>returns a month of the year from an integer value</returns>
         private static string handleMonth( Months month ) {
             string months = string.Empty;
-            switch ( month ) {
+            switch ((int)month) {
                 case Months.January:
                     months = "January";
                     break;
@@ -2999,7 +2999,7 @@ namespace Fenvolia.cSupport.Services {
         private int GetNumberOfDaysInMonth( Months month, int year ) {
             // Any value outside January to December gives 0.
             int days = 0;
-            switch ( month ) {
+            switch ((int)month) {
                 case Months.January:
                 case Months.March:
                 case Months.May:

@@ -131,7 +131,7 @@ namespace Fenvolia.cSupport.Services
                 new EntityQuery.SearchFilterCriteria(
                     false, 
                     "Name", 
-                    global::Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Contains, 
+                    global::Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Contains, 
                     searchText)
 				);
 
@@ -174,7 +174,7 @@ namespace Fenvolia.cSupport.Services
                 new EntityQuery.SearchFilterCriteria(
                     false, 
                     "ChangeTemplate.Category.Entry", 
-                    global::Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.Contains, 
+                    global::Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Contains, 
                     searchText)
 				);
 			query.SearchFilters.Add(filterGroup);
@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Services
 			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(
 				true,
                 "Parent.Identifier",
-                global::Fenvolia.cSupport.Entities.EntityQuery.SearchFilterCondition.IsDBNull,
+                global::Fenvolia.cSupport.EntityQuery.SearchFilterCondition.IsDBNull,
                 null));
 				
 			global::Fenvolia.cSupport.Entities.LoadSpans.ServiceCatalogEntryLoadSpan serviceCatalogEntryLoadSpan = new global::Fenvolia.cSupport.Entities.LoadSpans.ServiceCatalogEntryLoadSpan();

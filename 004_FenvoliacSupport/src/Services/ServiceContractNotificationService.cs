@@ -14,6 +14,7 @@ namespace Fenvolia.cSupport.Services
 	using Entities.LoadSpans;
 	using Services;
 	using NotificationDetails = Entities.NotificationDetails;
+	using SupportRepresentative = Entities.SupportRepresentative;
 	using ServiceContractCustomNotificationLoadSpan = Entities.LoadSpans.ServiceContractCustomNotificationLoadSpan;
 	using ServiceContractNotificationLoadSpan = Entities.LoadSpans.ServiceContractNotificationLoadSpan;
 	/// <summary>
@@ -344,7 +345,7 @@ namespace Fenvolia.cSupport.Services
 		{
 			StringBuilder result = new StringBuilder();
 
-			switch (notification.ServiceContractEvent)
+			switch ((int)notification.ServiceContractEvent)
 			{
 				case ServiceContractNotificationEvent.InitialSave:
 					result.Append("Initial Save");
@@ -510,7 +511,7 @@ namespace Fenvolia.cSupport.Services
 				string subject = null;
 				StringBuilder body = new StringBuilder("<html><body>");
 
-				switch (notification.ServiceContractEvent)
+				switch ((int)notification.ServiceContractEvent)
 				{
 					case ServiceContractNotificationEvent.InitialSave:
 						subject = string.Format(INITIAL_SAVE_SUBJECT);
@@ -734,7 +735,7 @@ namespace Fenvolia.cSupport.Services
 				string subject = null;
 				StringBuilder body = new StringBuilder("<html><body>");
 
-				switch (notification.ServiceContractEvent)
+				switch ((int)notification.ServiceContractEvent)
 				{
 					case ServiceContractNotificationEvent.InitialSave:
 						subject = string.Format(INITIAL_SAVE_SUBJECT);
@@ -1089,7 +1090,7 @@ namespace Fenvolia.cSupport.Services
 		{
 			IncidentNotificationRecipient whoToNotify = 0;
 
-			switch (notification.ServiceContractEvent)
+			switch ((int)notification.ServiceContractEvent)
 			{
 				// Each event reads its own recipient flags from the contract.
 				case ServiceContractNotificationEvent.InitialSave:

@@ -255,7 +255,7 @@ namespace Fenvolia.cSupport.Services
             }
 
 			// process new matrix depending on current type
-			switch(incident.EffectiveSla.EscalationType)
+			switch ((int)incident.EffectiveSla.EscalationType)
 			{
 				#region Non Escalation
 				case EscalationTypes.None:
@@ -404,7 +404,7 @@ namespace Fenvolia.cSupport.Services
 					// and stops at the first disabled increment.
 					Boolean lowCheck = false, mediumCheck = false, highCheck = false;
 					
-					switch(incident.Priority)
+					switch ((int)incident.Priority)
 					{
 						case SlaMatrixPriority.Medium:
 							lowCheck = true;
@@ -2561,7 +2561,7 @@ namespace Fenvolia.cSupport.Services
 		{
 			System.Text.StringBuilder sbEntry = new System.Text.StringBuilder();
             sbEntry.AppendFormat("\r\n- {0}",slaName);
-            switch (type)
+            switch ((int)type)
             {
                 case EscalationTypes.None:
                     sbEntry.Append(" non-escalation SLA met.");

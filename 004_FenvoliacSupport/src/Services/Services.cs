@@ -4,6 +4,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
+using GroupType = Fenvolia.cSupport.Entities.GroupTypes;
 
 namespace Fenvolia.cSupport.Services
 {

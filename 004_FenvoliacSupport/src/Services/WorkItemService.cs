@@ -376,7 +376,7 @@ namespace Fenvolia.cSupport.Services {
 			bool hasManagePermission = GetFilterClause(parentWorkItemType, childrenWorkItemType, whereClause);
 			query.CustomWhereCondition = whereClause.ToString();
 
-			switch (childrenWorkItemType) {
+			switch ((int)childrenWorkItemType) {
 				case EntityTypes.Change:
 					ChangeCollection changes = ChangeCollectionService.Get(query, (ChangeLoadSpan)loadSpan);
 					foreach (Change change in changes) {
@@ -420,7 +420,7 @@ namespace Fenvolia.cSupport.Services {
 			bool hasManagePermission = GetFilterClause(parentWorkItemType, childrenWorkItemType, whereClause);
 			query.CustomWhereCondition = whereClause.ToString();
 
-			switch (childrenWorkItemType) {
+			switch ((int)childrenWorkItemType) {
 				case EntityTypes.Incident:
 					retVal = IncidentCollectionService.GetCount(query);
 					break;
@@ -447,7 +447,7 @@ namespace Fenvolia.cSupport.Services {
 		public static IWorkItemLoadSpan GetWorkItemLoadSpan(EntityTypes workItemType) {
 			// These spans load only the fields shown in related item lists. An unknown type gets
 			// an empty IncidentLoadSpan.
-			switch (workItemType) {
+			switch ((int)workItemType) {
 				case EntityTypes.Incident:
 					return new IncidentLoadSpan {
 						Assignee = { DisplayName = { Load = true } },
@@ -762,7 +762,7 @@ namespace Fenvolia.cSupport.Services {
 
 			// The permission filter is appended after any link exclusion, so both conditions go
 			// into the same where clause.
-			switch (childrenWorkItemType) {
+			switch ((int)childrenWorkItemType) {
 				case EntityTypes.Incident:
 					IncidentCollectionService.FilterResults(permissions, new Entities.SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier), whereClause);
 					break;
@@ -788,7 +788,7 @@ namespace Fenvolia.cSupport.Services {
 			// Other types get an empty role set.
 			AuthorizationRoles permissions = new AuthorizationRoles();
 
-			switch (childrenWorkItemType) {
+			switch ((int)childrenWorkItemType) {
 				case EntityTypes.Incident:
 					permissions = GetIncidentPermissions();
 					break;

@@ -141,7 +141,7 @@ namespace Fenvolia.cSupport.Utilities
                     case EscalationTypes.PriorityChange:
                         // Only Medium, High and Emergency produce entries. Other priorities leave
                         // both strings empty.
-                        switch (workItem.Priority)
+                        switch ((int)workItem.Priority)
                         {
                             case IncidentPriority.Medium:
                                 slaEntry = "- " + "SLA agent changed the priority to Medium.";

@@ -13,7 +13,11 @@ namespace Fenvolia.Collections
 		public enum SortDirection
 		{
 			Ascending = 0,
-			Descending = 1
+			Descending = 1,
+
+			// the names the entity lists use for the same directions
+			Asc = Ascending,
+			Desc = Descending
 		}
 
 		private string[] sortProperties;

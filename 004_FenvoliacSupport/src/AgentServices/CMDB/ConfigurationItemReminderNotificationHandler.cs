@@ -506,7 +506,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
         /// </summary>
         private MailPriority GetMailPriority(EmailPriority emailPriority)
         {
-            switch (emailPriority)
+            switch ((int)emailPriority)
             {
                 case EmailPriority.Low:
                     return MailPriority.Low;

@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.Serialization;
+using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Api.Entities
 {

@@ -1,4 +1,5 @@
 using System.Runtime.Serialization;
+using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Api.Entities {
     /// <summary>

@@ -61,16 +61,16 @@ namespace Fenvolia.cSupport.Api.Entities
 		    CustomChangeType customChangeType = new CustomChangeType();
 		    customChangeType.Identifier = customChangeTypeEntity.Identifier;
 		    if (customChangeTypeEntity.LoadSpan.Label.Load ||
-		        customChangeTypeEntity.LoadSpan.Label.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customChangeTypeEntity.LoadSpan.Label.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customChangeType.Label = customChangeTypeEntity.Label;
 		    if (customChangeTypeEntity.LoadSpan.Position.Load ||
-		        customChangeTypeEntity.LoadSpan.Position.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customChangeTypeEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customChangeType.Position = customChangeTypeEntity.Position;
 		    // Where both ChangeType types are enums, this cast maps by numeric value, not by name,
 		    // so their numbering must match.
 		    if (customChangeTypeEntity.LoadSpan.Type.Load ||
-		        customChangeTypeEntity.LoadSpan.Type.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
-		        customChangeType.Type = (ChangeType)customChangeTypeEntity.Type;
+		        customChangeTypeEntity.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
+		        customChangeType.Type = (ChangeType)(int)customChangeTypeEntity.Type;
 		    return customChangeType;
 		}			
 	}

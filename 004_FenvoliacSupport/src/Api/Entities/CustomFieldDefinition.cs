@@ -140,34 +140,34 @@ namespace Fenvolia.cSupport.Api.Entities
 		    CustomFieldDefinition customFieldDefinition = new CustomFieldDefinition();
 		    customFieldDefinition.Identifier = customFieldDefinitionEntity.Identifier;
 		    if (customFieldDefinitionEntity.LoadSpan.CollectionId.Load ||
-		        customFieldDefinitionEntity.LoadSpan.CollectionId.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.CollectionId.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.CollectionId = customFieldDefinitionEntity.CollectionId;
 		    if (customFieldDefinitionEntity.LoadSpan.Position.Load ||
-		        customFieldDefinitionEntity.LoadSpan.Position.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.Position = customFieldDefinitionEntity.Position;
 		    if (customFieldDefinitionEntity.LoadSpan.Label.Load ||
-		        customFieldDefinitionEntity.LoadSpan.Label.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.Label.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.Label = customFieldDefinitionEntity.Label;
 		    if (customFieldDefinitionEntity.LoadSpan.Requiered.Load ||
-		        customFieldDefinitionEntity.LoadSpan.Requiered.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.Requiered.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.Requiered = customFieldDefinitionEntity.Requiered;
 		    if (customFieldDefinitionEntity.LoadSpan.RequieredOnClose.Load ||
-		        customFieldDefinitionEntity.LoadSpan.RequieredOnClose.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.RequieredOnClose.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.RequieredOnClose = customFieldDefinitionEntity.RequieredOnClose;
 		    if (customFieldDefinitionEntity.LoadSpan.Options.Load ||
-		        customFieldDefinitionEntity.LoadSpan.Options.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.Options.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.Options = customFieldDefinitionEntity.Options;
 		    if (customFieldDefinitionEntity.LoadSpan.DefaultValue.Load ||
-		        customFieldDefinitionEntity.LoadSpan.DefaultValue.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.DefaultValue.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.DefaultValue = customFieldDefinitionEntity.DefaultValue;
 		    if (customFieldDefinitionEntity.LoadSpan.AvailableToCustomers.Load ||
-		        customFieldDefinitionEntity.LoadSpan.AvailableToCustomers.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldDefinitionEntity.LoadSpan.AvailableToCustomers.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldDefinition.AvailableToCustomers = customFieldDefinitionEntity.AvailableToCustomers;
 		    // Where both CustomFieldTypes types are enums, this cast maps by numeric value, so
 		    // their numbering must match.
 		    if (customFieldDefinitionEntity.LoadSpan.Type.Load ||
-		        customFieldDefinitionEntity.LoadSpan.Type.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
-		        customFieldDefinition.Type = (CustomFieldTypes)customFieldDefinitionEntity.Type;
+		        customFieldDefinitionEntity.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
+		        customFieldDefinition.Type = (CustomFieldTypes)(int)customFieldDefinitionEntity.Type;
 		    return customFieldDefinition;
 		}			
 	}

@@ -51,12 +51,12 @@ namespace Fenvolia.cSupport.Api.Entities
 		    CustomFieldValue customFieldValue = new CustomFieldValue();
 		    customFieldValue.Identifier = customFieldValueEntity.Identifier;
 		    if (customFieldValueEntity.LoadSpan.Value.Load ||
-		        customFieldValueEntity.LoadSpan.Value.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldValueEntity.LoadSpan.Value.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldValue.Value = customFieldValueEntity.Value;
 		    // The CustomFieldDefinition converter reads Identifier from its argument without a
 		    // check. A Definition that passes the load test must therefore not be null.
 		    if (customFieldValueEntity.LoadSpan.Definition.Load ||
-		        customFieldValueEntity.LoadSpan.Definition.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customFieldValueEntity.LoadSpan.Definition.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customFieldValue.Definition = (CustomFieldDefinition)customFieldValueEntity.Definition;
 		    return customFieldValue;
 		}			

@@ -303,90 +303,90 @@ namespace Fenvolia.cSupport.Api.Entities
 		    Customer customer = new Customer();
 		    customer.Identifier = customerEntity.Identifier;
 		    if (customerEntity.LoadSpan.FirstName.Load ||
-		        customerEntity.LoadSpan.FirstName.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.FirstName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.FirstName = customerEntity.FirstName;
 		    if (customerEntity.LoadSpan.LastName.Load ||
-		        customerEntity.LoadSpan.LastName.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.LastName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.LastName = customerEntity.LastName;
 		    if (customerEntity.LoadSpan.EmailAddress.Load ||
-		        customerEntity.LoadSpan.EmailAddress.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.EmailAddress.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.EmailAddress = customerEntity.EmailAddress;
 		    if (customerEntity.LoadSpan.CustomerID.Load ||
-		        customerEntity.LoadSpan.CustomerID.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.CustomerID.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.CustomerID = customerEntity.CustomerID;
 		    if (customerEntity.LoadSpan.Location.Load ||
-		        customerEntity.LoadSpan.Location.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Location.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Location = customerEntity.Location;
 		    if (customerEntity.LoadSpan.Department.Load ||
-		        customerEntity.LoadSpan.Department.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Department.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Department = customerEntity.Department;
 		    if (customerEntity.LoadSpan.Phone.Load ||
-		        customerEntity.LoadSpan.Phone.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Phone.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Phone = customerEntity.Phone;
 		    if (customerEntity.LoadSpan.Cellular.Load ||
-		        customerEntity.LoadSpan.Cellular.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Cellular.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Cellular = customerEntity.Cellular;
 		    if (customerEntity.LoadSpan.Manager.Load ||
-		        customerEntity.LoadSpan.Manager.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Manager.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Manager = customerEntity.Manager;
 		    if (customerEntity.LoadSpan.Title.Load ||
-		        customerEntity.LoadSpan.Title.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Title.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Title = customerEntity.Title;
 		    if (customerEntity.LoadSpan.Comments.Load ||
-		        customerEntity.LoadSpan.Comments.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Comments.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Comments = customerEntity.Comments;
 		    if (customerEntity.LoadSpan.Address1.Load ||
-		        customerEntity.LoadSpan.Address1.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Address1.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Address1 = customerEntity.Address1;
 		    if (customerEntity.LoadSpan.Address2.Load ||
-		        customerEntity.LoadSpan.Address2.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Address2.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Address2 = customerEntity.Address2;
 		    if (customerEntity.LoadSpan.Address3.Load ||
-		        customerEntity.LoadSpan.Address3.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Address3.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Address3 = customerEntity.Address3;
 		    if (customerEntity.LoadSpan.City.Load ||
-		        customerEntity.LoadSpan.City.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.City.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.City = customerEntity.City;
 		    if (customerEntity.LoadSpan.AddressState.Load ||
-		        customerEntity.LoadSpan.AddressState.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.AddressState.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.AddressState = customerEntity.AddressState;
 		    if (customerEntity.LoadSpan.PostalCode.Load ||
-		        customerEntity.LoadSpan.PostalCode.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.PostalCode.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.PostalCode = customerEntity.PostalCode;
 		    if (customerEntity.LoadSpan.Country.Load ||
-		        customerEntity.LoadSpan.Country.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Country.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Country = customerEntity.Country;
 		    if (customerEntity.LoadSpan.Login.Load ||
-		        customerEntity.LoadSpan.Login.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Login.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Login = customerEntity.Login;
 		    if (customerEntity.LoadSpan.ApprovedToAccessEUD.Load ||
-		        customerEntity.LoadSpan.ApprovedToAccessEUD.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.ApprovedToAccessEUD.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.ApprovedToAccessEUD = customerEntity.ApprovedToAccessEUD;
 		    if (customerEntity.LoadSpan.SecondaryLogin.Load ||
-		        customerEntity.LoadSpan.SecondaryLogin.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.SecondaryLogin.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.SecondaryLogin = customerEntity.SecondaryLogin;
 		    // Where both CustomerSource types are enums, this cast maps by numeric value, so the
 		    // two must keep the same numbering.
 		    if (customerEntity.LoadSpan.Source.Load ||
-		        customerEntity.LoadSpan.Source.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
-		        customer.Source = (CustomerSource)customerEntity.Source;
+		        customerEntity.LoadSpan.Source.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
+		        customer.Source = (CustomerSource)(int)customerEntity.Source;
 		    // Company and AvatarImage are converted through their own explicit operators, not
 		    // copied by reference.
 		    if (customerEntity.LoadSpan.Company.Load ||
-		        customerEntity.LoadSpan.Company.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Company.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.Company = (Company)customerEntity.Company;
 		    // The Group converter reads Identifier from its argument without a check, so a
 		    // PrimaryGroup that passes the load test must not be null.
 		    if (customerEntity.LoadSpan.PrimaryGroup.Load ||
-		        customerEntity.LoadSpan.PrimaryGroup.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.PrimaryGroup.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.PrimaryGroup = (Group)customerEntity.PrimaryGroup;
 		    if (customerEntity.LoadSpan.AvatarImage.Load ||
-		        customerEntity.LoadSpan.AvatarImage.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.AvatarImage.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customer.AvatarImage = (UserAvatarImage)customerEntity.AvatarImage;
 		    // Companies is built only when loaded or set. Otherwise it stays null, not empty, so a
 		    // null list means "not loaded" and an empty list means "loaded with no companies".
 		    if (customerEntity.LoadSpan.Companies.Load ||
-		        customerEntity.LoadSpan.Companies.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerEntity.LoadSpan.Companies.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		    {
 		      customer.Companies = new List<Company>();
 		      // foreach needs customerEntity.Companies to be non-null once this branch is taken.

@@ -86,18 +86,18 @@ namespace Fenvolia.cSupport.Api.Entities
 		    CustomerWorkHistory customerWorkHistory = new CustomerWorkHistory();
 		    customerWorkHistory.Identifier = customerWorkHistoryEntity.Identifier;
 		    if (customerWorkHistoryEntity.LoadSpan.CreatedDate.Load ||
-		        customerWorkHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerWorkHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customerWorkHistory.CreatedDate = customerWorkHistoryEntity.CreatedDate;
 		    if (customerWorkHistoryEntity.LoadSpan.Entry.Load ||
-		        customerWorkHistoryEntity.LoadSpan.Entry.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerWorkHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customerWorkHistory.Entry = customerWorkHistoryEntity.Entry;
 		    if (customerWorkHistoryEntity.LoadSpan.IncidentNumber.Load ||
-		        customerWorkHistoryEntity.LoadSpan.IncidentNumber.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerWorkHistoryEntity.LoadSpan.IncidentNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customerWorkHistory.IncidentNumber = customerWorkHistoryEntity.IncidentNumber;
 		    // Owner goes through the SupportRepresentative explicit operator. When it is not
 		    // loaded, Owner stays null.
 		    if (customerWorkHistoryEntity.LoadSpan.Owner.Load ||
-		        customerWorkHistoryEntity.LoadSpan.Owner.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        customerWorkHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        customerWorkHistory.Owner = (SupportRepresentative)customerWorkHistoryEntity.Owner;
 		    return customerWorkHistory;
 		}			

@@ -56,13 +56,13 @@ namespace Fenvolia.cSupport.Api.Entities
 		    Group group = new Group();
 		    group.Identifier = groupEntity.Identifier;
 		    if (groupEntity.LoadSpan.Name.Load ||
-		        groupEntity.LoadSpan.Name.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        groupEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        group.Name = groupEntity.Name;
 		    // Where both GroupTypes types are enums, this cast maps by numeric value, so their
 		    // numbering must match.
 		    if (groupEntity.LoadSpan.GroupType.Load ||
-		        groupEntity.LoadSpan.GroupType.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
-		        group.GroupType = (GroupTypes)groupEntity.GroupType;
+		        groupEntity.LoadSpan.GroupType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
+		        group.GroupType = (GroupTypes)(int)groupEntity.GroupType;
 		    return group;
 		}			
 	}

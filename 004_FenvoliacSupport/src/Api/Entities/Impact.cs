@@ -64,13 +64,13 @@ namespace Fenvolia.cSupport.Api.Entities
 		    Impact impact = new Impact();
 		    impact.Identifier = impactEntity.Identifier;
 		    if (impactEntity.LoadSpan.Name.Load ||
-		        impactEntity.LoadSpan.Name.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        impactEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        impact.Name = impactEntity.Name;
 		    if (impactEntity.LoadSpan.Position.Load ||
-		        impactEntity.LoadSpan.Position.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        impactEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        impact.Position = impactEntity.Position;
 		    if (impactEntity.LoadSpan.PendingDeletion.Load ||
-		        impactEntity.LoadSpan.PendingDeletion.State != Fenvolia.Mvpd.Assets.MvpdLoadState.Default)
+		        impactEntity.LoadSpan.PendingDeletion.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Default)
 		        impact.PendingDeletion = impactEntity.PendingDeletion;
 		    return impact;
 		}			

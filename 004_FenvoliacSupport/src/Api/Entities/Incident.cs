@@ -50,9 +50,9 @@ namespace Fenvolia.cSupport.Api.Entities
 			// Cast rather than assigned because the internal value is of a different type than the
 			// API's IncidentPriority; Source below is handled the same way.
 			if (incidentEntity.LoadSpan.Priority.Load || incidentEntity.LoadSpan.Priority.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
-				apiIncident.Priority = (IncidentPriority)incidentEntity.Priority;
+				apiIncident.Priority = (IncidentPriority)(int)incidentEntity.Priority;
 			if (incidentEntity.LoadSpan.Source.Load || incidentEntity.LoadSpan.Source.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
-				apiIncident.Source = (IncidentSource)incidentEntity.Source;
+				apiIncident.Source = (IncidentSource)(int)incidentEntity.Source;
 			// Related records go through the API type's explicit conversion. The condition here
 			// only decides whether that conversion runs at all; what the nested object carries is
 			// up to that conversion.

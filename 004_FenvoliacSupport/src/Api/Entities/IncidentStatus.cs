@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Api.Entities
 			if (incidentStatusEntity.LoadSpan.Position.Load || incidentStatusEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiIncidentStatus.Position = incidentStatusEntity.Position;
 			if (incidentStatusEntity.LoadSpan.Type.Load || incidentStatusEntity.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
-				apiIncidentStatus.Type = (IncidentStatusTypes)incidentStatusEntity.Type;
+				apiIncidentStatus.Type = (IncidentStatusTypes)(int)incidentStatusEntity.Type;
 
 			return apiIncidentStatus;
 		}

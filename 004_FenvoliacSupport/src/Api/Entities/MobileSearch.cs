@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Api.Entities
 			if (mobileSearchEntity.LoadSpan.SortAscending.Load || mobileSearchEntity.LoadSpan.SortAscending.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.SortAscending = mobileSearchEntity.SortAscending;
 			if (mobileSearchEntity.LoadSpan.EntityType.Load || mobileSearchEntity.LoadSpan.EntityType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
-				apiMobileSearch.EntityType = (EntityTypes)mobileSearchEntity.EntityType;
+				apiMobileSearch.EntityType = (EntityTypes)(int)mobileSearchEntity.EntityType;
 			if (mobileSearchEntity.LoadSpan.Owner.Load || mobileSearchEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				apiMobileSearch.Owner = (SupportRepresentative)mobileSearchEntity.Owner;
 

@@ -85,21 +85,21 @@ namespace Fenvolia.cSupport.Api.Entities
         {
             RepWorkHistory repWorkHistory = new RepWorkHistory();
             repWorkHistory.Identifier = repWorkHistoryEntity.Identifier;
-            if ((repWorkHistoryEntity.LoadSpan.CreatedDate.Load == true) || (repWorkHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((repWorkHistoryEntity.LoadSpan.CreatedDate.Load == true) || (repWorkHistoryEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 repWorkHistory.CreatedDate = repWorkHistoryEntity.CreatedDate;
             }
-            if ((repWorkHistoryEntity.LoadSpan.Entry.Load == true) || (repWorkHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((repWorkHistoryEntity.LoadSpan.Entry.Load == true) || (repWorkHistoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 repWorkHistory.Entry = repWorkHistoryEntity.Entry;
             }
 
-            if ((repWorkHistoryEntity.LoadSpan.IncidentNumber.Load == true) || (repWorkHistoryEntity.LoadSpan.IncidentNumber.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((repWorkHistoryEntity.LoadSpan.IncidentNumber.Load == true) || (repWorkHistoryEntity.LoadSpan.IncidentNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 repWorkHistory.IncidentNumber = repWorkHistoryEntity.IncidentNumber;
             }
 
-            if ((repWorkHistoryEntity.LoadSpan.TimeWorked.Load == true) || (repWorkHistoryEntity.LoadSpan.TimeWorked.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((repWorkHistoryEntity.LoadSpan.TimeWorked.Load == true) || (repWorkHistoryEntity.LoadSpan.TimeWorked.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 repWorkHistory.TimeWorked = repWorkHistoryEntity.TimeWorked;
             }
@@ -107,11 +107,11 @@ namespace Fenvolia.cSupport.Api.Entities
             // Goes through the SupportRepresentative conversion below. The nested owner therefore
             // carries only its own loaded members, and it gets Permissions only if its roles were
             // loaded.
-            if ((repWorkHistoryEntity.LoadSpan.Owner.Load == true) || (repWorkHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((repWorkHistoryEntity.LoadSpan.Owner.Load == true) || (repWorkHistoryEntity.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 repWorkHistory.Owner = (SupportRepresentative)repWorkHistoryEntity.Owner;
             }
-            if ((repWorkHistoryEntity.LoadSpan.OwnerGroupIdentifier.Load == true) || (repWorkHistoryEntity.LoadSpan.OwnerGroupIdentifier.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((repWorkHistoryEntity.LoadSpan.OwnerGroupIdentifier.Load == true) || (repWorkHistoryEntity.LoadSpan.OwnerGroupIdentifier.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 repWorkHistory.OwnerGroup = (Group)repWorkHistoryEntity.OwnerGroupIdentifier;
             }

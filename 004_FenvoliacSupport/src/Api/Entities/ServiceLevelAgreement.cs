@@ -31,7 +31,7 @@ namespace Fenvolia.cSupport.Api.Entities
         {
             ServiceLevelAgreement serviceLevelAgreement = new ServiceLevelAgreement();
             serviceLevelAgreement.Identifier = serviceLevelAgreementEntity.Identifier;
-            if ((serviceLevelAgreementEntity.LoadSpan.Name.Load == true) || (serviceLevelAgreementEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((serviceLevelAgreementEntity.LoadSpan.Name.Load == true) || (serviceLevelAgreementEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 serviceLevelAgreement.Name = serviceLevelAgreementEntity.Name;
             }

@@ -150,71 +150,71 @@ namespace Fenvolia.cSupport.Api.Entities
             // identifies its record.
             supportRepresentative.Identifier = supportRepresentativeEntity.Identifier;
 
-            if ((supportRepresentativeEntity.LoadSpan.FirstName.Load == true) || (supportRepresentativeEntity.LoadSpan.FirstName.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.FirstName.Load == true) || (supportRepresentativeEntity.LoadSpan.FirstName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.FirstName = supportRepresentativeEntity.FirstName;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.LastName.Load == true) || (supportRepresentativeEntity.LoadSpan.LastName.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.LastName.Load == true) || (supportRepresentativeEntity.LoadSpan.LastName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.LastName = supportRepresentativeEntity.LastName;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.EmailAddress.Load == true) || (supportRepresentativeEntity.LoadSpan.EmailAddress.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.EmailAddress.Load == true) || (supportRepresentativeEntity.LoadSpan.EmailAddress.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.EmailAddress = supportRepresentativeEntity.EmailAddress;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.PagerAddress.Load == true) || (supportRepresentativeEntity.LoadSpan.PagerAddress.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.PagerAddress.Load == true) || (supportRepresentativeEntity.LoadSpan.PagerAddress.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.PagerAddress = supportRepresentativeEntity.PagerAddress;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.IsAvailableForRouting.Load == true) || (supportRepresentativeEntity.LoadSpan.IsAvailableForRouting.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.IsAvailableForRouting.Load == true) || (supportRepresentativeEntity.LoadSpan.IsAvailableForRouting.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.IsAvailableForRouting = supportRepresentativeEntity.IsAvailableForRouting;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.AllowApproverOverride.Load == true) || (supportRepresentativeEntity.LoadSpan.AllowApproverOverride.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.AllowApproverOverride.Load == true) || (supportRepresentativeEntity.LoadSpan.AllowApproverOverride.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.AllowApproverOverride = supportRepresentativeEntity.AllowApproverOverride;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.Phone.Load == true) || (supportRepresentativeEntity.LoadSpan.Phone.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.Phone.Load == true) || (supportRepresentativeEntity.LoadSpan.Phone.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.Phone = supportRepresentativeEntity.Phone;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.EnableMobileStyles.Load == true) || (supportRepresentativeEntity.LoadSpan.EnableMobileStyles.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.EnableMobileStyles.Load == true) || (supportRepresentativeEntity.LoadSpan.EnableMobileStyles.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.EnableMobileStyles = supportRepresentativeEntity.EnableMobileStyles;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.MobileCustomFieldCount.Load == true) || (supportRepresentativeEntity.LoadSpan.MobileCustomFieldCount.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.MobileCustomFieldCount.Load == true) || (supportRepresentativeEntity.LoadSpan.MobileCustomFieldCount.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.MobileCustomFieldCount = supportRepresentativeEntity.MobileCustomFieldCount;
             }
 
             // Nested objects are converted with the explicit operators of their contract types
             // rather than passed through as entities.
-            if ((supportRepresentativeEntity.LoadSpan.Location.Load == true) || (supportRepresentativeEntity.LoadSpan.Location.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.Location.Load == true) || (supportRepresentativeEntity.LoadSpan.Location.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.Location = (Location)supportRepresentativeEntity.Location;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.DefaultGroup.Load == true) || (supportRepresentativeEntity.LoadSpan.DefaultGroup.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.DefaultGroup.Load == true) || (supportRepresentativeEntity.LoadSpan.DefaultGroup.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.DefaultGroup = (Group)supportRepresentativeEntity.DefaultGroup;
             }
 
-            if ((supportRepresentativeEntity.LoadSpan.AvatarImage.Load == true) || (supportRepresentativeEntity.LoadSpan.AvatarImage.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.AvatarImage.Load == true) || (supportRepresentativeEntity.LoadSpan.AvatarImage.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.AvatarImage = (UserAvatarImage)supportRepresentativeEntity.AvatarImage;
             }
 
             // Groups becomes a new API list built from the entity collection. When the groups were
             // not loaded it stays null, not empty.
-            if ((supportRepresentativeEntity.LoadSpan.Groups.Load == true) || (supportRepresentativeEntity.LoadSpan.Groups.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+            if ((supportRepresentativeEntity.LoadSpan.Groups.Load == true) || (supportRepresentativeEntity.LoadSpan.Groups.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 supportRepresentative.Groups = Fenvolia.cSupport.Entities.Collections.GroupCollection.ConvertToApiList(supportRepresentativeEntity.Groups);
             }
@@ -223,7 +223,7 @@ namespace Fenvolia.cSupport.Api.Entities
             // differs from loaded roles with permissions switched off, where the object exists but
             // no flag is filled in from roles.
             if ((supportRepresentativeEntity.LoadSpan.Roles.Load == true) ||
-                (supportRepresentativeEntity.LoadSpan.Roles.State != Fenvolia.cSupport.Entities.LoadingStateTypes.No))
+                (supportRepresentativeEntity.LoadSpan.Roles.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded))
             {
                 LoadSupportRepPermissions(supportRepresentative, supportRepresentativeEntity);
             }

@@ -49,9 +49,9 @@ namespace Fenvolia.cSupport.Api.Entities {
 
 			urgency.Identifier = urgencyEntity.Identifier;
 
-			if( urgencyEntity.LoadSpan.Name.Load || urgencyEntity.LoadSpan.Name.State != Fenvolia.LoadState.Null ) urgency.Name = urgencyEntity.Name;
-			if( urgencyEntity.LoadSpan.Position.Load || urgencyEntity.LoadSpan.Position.State != Fenvolia.LoadState.Null ) urgency.Position = urgencyEntity.Position;
-			if( urgencyEntity.LoadSpan.PendingDeletion.Load || urgencyEntity.LoadSpan.PendingDeletion.State != Fenvolia.LoadState.Null ) urgency.PendingDeletion = urgencyEntity.PendingDeletion;
+			if( urgencyEntity.LoadSpan.Name.Load || urgencyEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) urgency.Name = urgencyEntity.Name;
+			if( urgencyEntity.LoadSpan.Position.Load || urgencyEntity.LoadSpan.Position.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) urgency.Position = urgencyEntity.Position;
+			if( urgencyEntity.LoadSpan.PendingDeletion.Load || urgencyEntity.LoadSpan.PendingDeletion.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) urgency.PendingDeletion = urgencyEntity.PendingDeletion;
 
 			return urgency;
 		}

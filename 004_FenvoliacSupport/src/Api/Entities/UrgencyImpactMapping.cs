@@ -51,11 +51,11 @@ namespace Fenvolia.cSupport.Api.Entities {
 			// The enum is converted through its integer value, so the entity's priority enum and
 			// IncidentPriority must keep the same numbers. A number with no matching member passes
 			// through as a bare value.
-			if( urgencyImpactMappingEntity.LoadSpan.Priority.Load || urgencyImpactMappingEntity.LoadSpan.Priority.State != Fenvolia.LoadState.Null ) urgencyImpactMapping.Priority = ( IncidentPriority )( int )urgencyImpactMappingEntity.Priority;
+			if( urgencyImpactMappingEntity.LoadSpan.Priority.Load || urgencyImpactMappingEntity.LoadSpan.Priority.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) urgencyImpactMapping.Priority = ( IncidentPriority )( int )urgencyImpactMappingEntity.Priority;
 			// This cast runs Urgency's explicit operator, so only the nested record's loaded
 			// fields reach the client.
-			if( urgencyImpactMappingEntity.LoadSpan.Urgency.Load || urgencyImpactMappingEntity.LoadSpan.Urgency.State != Fenvolia.LoadState.Null ) urgencyImpactMapping.Urgency = ( Urgency )urgencyImpactMappingEntity.Urgency;
-			if( urgencyImpactMappingEntity.LoadSpan.Impact.Load || urgencyImpactMappingEntity.LoadSpan.Impact.State != Fenvolia.LoadState.Null ) urgencyImpactMapping.Impact = ( Impact )urgencyImpactMappingEntity.Impact;
+			if( urgencyImpactMappingEntity.LoadSpan.Urgency.Load || urgencyImpactMappingEntity.LoadSpan.Urgency.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) urgencyImpactMapping.Urgency = ( Urgency )urgencyImpactMappingEntity.Urgency;
+			if( urgencyImpactMappingEntity.LoadSpan.Impact.Load || urgencyImpactMappingEntity.LoadSpan.Impact.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) urgencyImpactMapping.Impact = ( Impact )urgencyImpactMappingEntity.Impact;
 
 			return urgencyImpactMapping;
 		}

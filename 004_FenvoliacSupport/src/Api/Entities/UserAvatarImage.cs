@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Api.Entities {
 
 			// Left null unless the image data was requested or loaded. Converting without it in
 			// the load span sends only the identifier.
-			if( userAvatarImageEntity.LoadSpan.ImageData.Load || userAvatarImageEntity.LoadSpan.ImageData.State != Fenvolia.LoadState.Null ) userAvatarImage.ImageData = userAvatarImageEntity.ImageData;
+			if( userAvatarImageEntity.LoadSpan.ImageData.Load || userAvatarImageEntity.LoadSpan.ImageData.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) userAvatarImage.ImageData = userAvatarImageEntity.ImageData;
 
 			return userAvatarImage;
 		}

@@ -66,24 +66,24 @@ namespace Fenvolia.cSupport.Api.Entities {
 
 			workflowApprovalCycle.Identifier = workflowApprovalCycleEntity.Identifier;
 
-			if( workflowApprovalCycleEntity.LoadSpan.WorkflowGroupGuid.Load || workflowApprovalCycleEntity.LoadSpan.WorkflowGroupGuid.State != Fenvolia.LoadState.Null ) workflowApprovalCycle.WorkflowGroupGuid = workflowApprovalCycleEntity.WorkflowGroupGuid;
+			if( workflowApprovalCycleEntity.LoadSpan.WorkflowGroupGuid.Load || workflowApprovalCycleEntity.LoadSpan.WorkflowGroupGuid.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycle.WorkflowGroupGuid = workflowApprovalCycleEntity.WorkflowGroupGuid;
 			// Converted by integer value, so the two ApprovalStatus enums must share the same
 			// numbers.
-			if( workflowApprovalCycleEntity.LoadSpan.Status.Load || workflowApprovalCycleEntity.LoadSpan.Status.State != Fenvolia.LoadState.Null ) workflowApprovalCycle.Status = ( ApprovalStatus )( int )workflowApprovalCycleEntity.Status;
-			if( workflowApprovalCycleEntity.LoadSpan.ApprovalCycle.Load || workflowApprovalCycleEntity.LoadSpan.ApprovalCycle.State != Fenvolia.LoadState.Null ) workflowApprovalCycle.ApprovalCycle = ( ApprovalCycle )workflowApprovalCycleEntity.ApprovalCycle;
+			if( workflowApprovalCycleEntity.LoadSpan.Status.Load || workflowApprovalCycleEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycle.Status = ( ApprovalStatus )( int )workflowApprovalCycleEntity.Status;
+			if( workflowApprovalCycleEntity.LoadSpan.ApprovalCycle.Load || workflowApprovalCycleEntity.LoadSpan.ApprovalCycle.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycle.ApprovalCycle = ( ApprovalCycle )workflowApprovalCycleEntity.ApprovalCycle;
 
 			// A new list is built, so changing it does not touch the entity's collection. The
 			// typed foreach casts each element explicitly to WorkflowCycleApprover. When the
 			// elements are entity records, that cast runs WorkflowCycleApprover's operator, which
 			// builds the approver's own cycle as a separate object, not a reference back to this
 			// one.
-			if( workflowApprovalCycleEntity.LoadSpan.Approvers.Load || workflowApprovalCycleEntity.LoadSpan.Approvers.State != Fenvolia.LoadState.Null ) {
+			if( workflowApprovalCycleEntity.LoadSpan.Approvers.Load || workflowApprovalCycleEntity.LoadSpan.Approvers.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) {
 				workflowApprovalCycle.Approvers = new List<WorkflowCycleApprover>();
 				foreach( WorkflowCycleApprover item in workflowApprovalCycleEntity.Approvers ) workflowApprovalCycle.Approvers.Add( item );
 			}
             // Same rules for history entries: a new list, left null when not loaded, with each
             // element cast explicitly to WorkflowApprovalCycleHistory.
-            if (workflowApprovalCycleEntity.LoadSpan.WorkflowApprovalCycleHistoryEntries.Load || workflowApprovalCycleEntity.LoadSpan.WorkflowApprovalCycleHistoryEntries.State != Fenvolia.LoadState.Null) {
+            if (workflowApprovalCycleEntity.LoadSpan.WorkflowApprovalCycleHistoryEntries.Load || workflowApprovalCycleEntity.LoadSpan.WorkflowApprovalCycleHistoryEntries.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded) {
                 workflowApprovalCycle.WorkflowApprovalCycleHistoryEntries = new List<WorkflowApprovalCycleHistory>();
                 foreach (WorkflowApprovalCycleHistory item in workflowApprovalCycleEntity.WorkflowApprovalCycleHistoryEntries) workflowApprovalCycle.WorkflowApprovalCycleHistoryEntries.Add(item);
             }

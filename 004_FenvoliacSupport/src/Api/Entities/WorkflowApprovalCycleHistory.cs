@@ -71,16 +71,16 @@ namespace Fenvolia.cSupport.Api.Entities {
 
 			workflowApprovalCycleHistory.Identifier = workflowApprovalCycleHistoryEntity.Identifier;
 
-			if( workflowApprovalCycleHistoryEntity.LoadSpan.IsAfter.Load || workflowApprovalCycleHistoryEntity.LoadSpan.IsAfter.State != Fenvolia.LoadState.Null ) workflowApprovalCycleHistory.IsAfter = workflowApprovalCycleHistoryEntity.IsAfter;
-			if( workflowApprovalCycleHistoryEntity.LoadSpan.Synopsis.Load || workflowApprovalCycleHistoryEntity.LoadSpan.Synopsis.State != Fenvolia.LoadState.Null ) workflowApprovalCycleHistory.Synopsis = workflowApprovalCycleHistoryEntity.Synopsis;
+			if( workflowApprovalCycleHistoryEntity.LoadSpan.IsAfter.Load || workflowApprovalCycleHistoryEntity.LoadSpan.IsAfter.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycleHistory.IsAfter = workflowApprovalCycleHistoryEntity.IsAfter;
+			if( workflowApprovalCycleHistoryEntity.LoadSpan.Synopsis.Load || workflowApprovalCycleHistoryEntity.LoadSpan.Synopsis.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycleHistory.Synopsis = workflowApprovalCycleHistoryEntity.Synopsis;
 			// Converting the parent cycle creates a new WorkflowApprovalCycle. It does not refer
 			// back to the object being built here, even if that cycle's history holds this entry.
-			if( workflowApprovalCycleHistoryEntity.LoadSpan.WorkflowApprovalCycle.Load || workflowApprovalCycleHistoryEntity.LoadSpan.WorkflowApprovalCycle.State != Fenvolia.LoadState.Null ) workflowApprovalCycleHistory.WorkflowApprovalCycle = ( WorkflowApprovalCycle )workflowApprovalCycleHistoryEntity.WorkflowApprovalCycle;
+			if( workflowApprovalCycleHistoryEntity.LoadSpan.WorkflowApprovalCycle.Load || workflowApprovalCycleHistoryEntity.LoadSpan.WorkflowApprovalCycle.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycleHistory.WorkflowApprovalCycle = ( WorkflowApprovalCycle )workflowApprovalCycleHistoryEntity.WorkflowApprovalCycle;
 			// Any combination of the three approval-history references may end up set. Those not
 			// requested or loaded stay null.
-			if( workflowApprovalCycleHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.Load || workflowApprovalCycleHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.State != Fenvolia.LoadState.Null ) workflowApprovalCycleHistory.IncidentApprovalHistoryEntry = ( IncidentApprovalHistory )workflowApprovalCycleHistoryEntity.IncidentApprovalHistoryEntry;
-			if( workflowApprovalCycleHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.Load || workflowApprovalCycleHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.State != Fenvolia.LoadState.Null ) workflowApprovalCycleHistory.ChangeApprovalHistoryEntry = ( ChangeApprovalHistory )workflowApprovalCycleHistoryEntity.ChangeApprovalHistoryEntry;
-			if( workflowApprovalCycleHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.Load || workflowApprovalCycleHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.State != Fenvolia.LoadState.Null ) workflowApprovalCycleHistory.PurchaseApprovalHistoryEntry = ( PurchaseApprovalHistory )workflowApprovalCycleHistoryEntity.PurchaseApprovalHistoryEntry;
+			if( workflowApprovalCycleHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.Load || workflowApprovalCycleHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycleHistory.IncidentApprovalHistoryEntry = ( IncidentApprovalHistory )workflowApprovalCycleHistoryEntity.IncidentApprovalHistoryEntry;
+			if( workflowApprovalCycleHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.Load || workflowApprovalCycleHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycleHistory.ChangeApprovalHistoryEntry = ( ChangeApprovalHistory )workflowApprovalCycleHistoryEntity.ChangeApprovalHistoryEntry;
+			if( workflowApprovalCycleHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.Load || workflowApprovalCycleHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowApprovalCycleHistory.PurchaseApprovalHistoryEntry = ( PurchaseApprovalHistory )workflowApprovalCycleHistoryEntity.PurchaseApprovalHistoryEntry;
 
 			return workflowApprovalCycleHistory;
 		}

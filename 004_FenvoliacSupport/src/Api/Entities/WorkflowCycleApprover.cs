@@ -65,24 +65,24 @@ namespace Fenvolia.cSupport.Api.Entities {
 			workflowCycleApprover.Identifier = workflowCycleApproverEntity.Identifier;
 
 			// Converted by integer value, so both ApprovalStatus enums must keep the same numbers.
-			if( workflowCycleApproverEntity.LoadSpan.Status.Load || workflowCycleApproverEntity.LoadSpan.Status.State != Fenvolia.LoadState.Null ) workflowCycleApprover.Status = ( ApprovalStatus )( int )workflowCycleApproverEntity.Status;
+			if( workflowCycleApproverEntity.LoadSpan.Status.Load || workflowCycleApproverEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) workflowCycleApprover.Status = ( ApprovalStatus )( int )workflowCycleApproverEntity.Status;
 
 			// The owning cycle becomes a new WorkflowApprovalCycle with its own loaded fields. It
 			// is not the in-memory parent that may hold this approver.
-			if( workflowCycleApproverEntity.LoadSpan.WorkflowApprovalCycle.Load || workflowCycleApproverEntity.LoadSpan.WorkflowApprovalCycle.State != Fenvolia.LoadState.Null )
+			if( workflowCycleApproverEntity.LoadSpan.WorkflowApprovalCycle.Load || workflowCycleApproverEntity.LoadSpan.WorkflowApprovalCycle.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded )
 				workflowCycleApprover.WorkflowApprovalCycle = ( WorkflowApprovalCycle )workflowCycleApproverEntity.WorkflowApprovalCycle;
 
-			if( workflowCycleApproverEntity.LoadSpan.Customer.Load || workflowCycleApproverEntity.LoadSpan.Customer.State != Fenvolia.LoadState.Null ) {
+			if( workflowCycleApproverEntity.LoadSpan.Customer.Load || workflowCycleApproverEntity.LoadSpan.Customer.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) {
 				workflowCycleApprover.Customer = ( Customer )workflowCycleApproverEntity.Customer;
 			}
 
-			if( workflowCycleApproverEntity.LoadSpan.Rep.Load || workflowCycleApproverEntity.LoadSpan.Rep.State != Fenvolia.LoadState.Null ) {
+			if( workflowCycleApproverEntity.LoadSpan.Rep.Load || workflowCycleApproverEntity.LoadSpan.Rep.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) {
 				workflowCycleApprover.Rep = ( SupportRepresentative )workflowCycleApproverEntity.Rep;
 			}
 
 			// A new list that is null when not loaded and empty when the loaded collection is
 			// empty. Each element is cast explicitly to WorkflowCycleApproverHistory.
-			if( workflowCycleApproverEntity.LoadSpan.WorkflowCycleApproverHistoryEntries.Load || workflowCycleApproverEntity.LoadSpan.WorkflowCycleApproverHistoryEntries.State != Fenvolia.LoadState.Null ) {
+			if( workflowCycleApproverEntity.LoadSpan.WorkflowCycleApproverHistoryEntries.Load || workflowCycleApproverEntity.LoadSpan.WorkflowCycleApproverHistoryEntries.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ) {
 				workflowCycleApprover.WorkflowCycleApproverHistoryEntries = new List<WorkflowCycleApproverHistory>();
 				foreach( WorkflowCycleApproverHistory item in workflowCycleApproverEntity.WorkflowCycleApproverHistoryEntries ) workflowCycleApprover.WorkflowCycleApproverHistoryEntries.Add( item );
 			}

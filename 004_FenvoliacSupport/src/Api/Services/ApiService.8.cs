@@ -625,7 +625,7 @@ namespace Fenvolia.cSupport.Api.Services
             // to build timeline entry text.
             Fenvolia.cSupport.Entities.SupportRepresentative rep = SupportRepresentativeService.Get(supportRepresentativeId, suppLoadspan);
 
-            switch (display)
+            switch ((int)display)
             {
                 case TimelineDisplay.TimeLine:
 

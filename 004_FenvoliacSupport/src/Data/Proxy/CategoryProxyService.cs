@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				das.AddParameter("@availableToEUD",	ParameterDirection.Input,	ParameterType.Boolean,	1,		category.AvailableToCustomers);
 				// The SLA is sent only when it is loaded and positive; otherwise @id_sla is left
 				// out.
-				if(category.LoadSpan.SlaID.State != LoadState.Unloaded && category.SlaID > 0)
+				if(category.LoadSpan.SlaID.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded && category.SlaID > 0)
 					das.AddParameter("@id_sla",				ParameterDirection.Input,	ParameterType.Int,		4,		category.SlaID);
 				if(SysConfig.Incident.Approvals.enabled)
 				{
@@ -44,7 +44,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                     else
                         das.AddParameter("@id_approvalCycle", ParameterDirection.Input, ParameterType.Int, 4, category.ApprovalCycle.Identifier);
 				}
-				if(category.LoadSpan.CustomFieldCollectionIdentifier.State != LoadState.Unloaded && category.CustomFieldCollectionIdentifier > 0)
+				if(category.LoadSpan.CustomFieldCollectionIdentifier.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded && category.CustomFieldCollectionIdentifier > 0)
 					das.AddParameter("@id_CustomFieldCollection",	ParameterDirection.Input,	ParameterType.Int,		4,		category.CustomFieldCollectionIdentifier);
 				das.AddParameter("@return",					ParameterDirection.ReturnValue,	ParameterType.Int,	4);
 
@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 						das.AddParameter("@id_parent",				ParameterDirection.Input,	ParameterType.Int,		4,		category.Parent.Identifier);
 					das.AddParameter("@cat_level",			ParameterDirection.Input,	ParameterType.Int,		4,		category.Level);
 					das.AddParameter("@children",			ParameterDirection.Input,	ParameterType.Boolean,	1,		category.HasChildren);
-					if(category.LoadSpan.PendingDeletion.State != LoadState.Unloaded)
+					if(category.LoadSpan.PendingDeletion.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Unloaded)
 						das.AddParameter("@pendingDeletion",	ParameterDirection.Input,	ParameterType.Boolean,	1,		category.PendingDeletion);
 
 					das.Execute(CommandType.StoredProcedure, "UPDATE_CATEGORY");

@@ -169,23 +169,23 @@ namespace Fenvolia.cSupport.Data.Proxy
                 // read must stay above them. For example, with only the approval and audit bits
                 // set, DisplayApprovalHistory and DisplayAuditHistory become true and
                 // correspondence and customer work history false. A value of 0 turns all four off.
-                endUserDesktop.Purchase.HistoryTypesToDisplay = (HistoryTypes)DataAccessHelper.GetValueFromDataRow(dr, PURCHASE_HISTORY_TYPES_TO_DISPLAY, 0);
+                endUserDesktop.Purchase.HistoryTypesToDisplay = (Fenvolia.cSupport.Enums.HistoryTypes)DataAccessHelper.GetValueFromDataRow(dr, PURCHASE_HISTORY_TYPES_TO_DISPLAY, 0);
                 endUserDesktop.Purchase.DefaultPurchaseStatus = (int)DataAccessHelper.GetValueFromDataRow(dr, ID_DEFAULT_PURCHASE_STATUS, 0);
                 endUserDesktop.Purchase.EnableAssetSelection = (bool)DataAccessHelper.GetValueFromDataRow(dr, PURCHASE_ASSET_ENABLED, false);
                 endUserDesktop.Purchase.EnableAttachmentSelection = (bool)DataAccessHelper.GetValueFromDataRow(dr, PURCHASE_ATTACHMENTS_ENABLED, false);
                 endUserDesktop.Purchase.RequesterSubmitter = (bool)DataAccessHelper.GetValueFromDataRow(dr, PURCHASE_REQUESTOR_SUBMITTER, false);
                 endUserDesktop.Purchase.SubmitMessage = (string)DataAccessHelper.GetValueFromDataRow(dr, PURCHASE_SUBMIT_MESSAGE, string.Empty);
-                endUserDesktop.Purchase.DisplayApprovalHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)HistoryTypes.DisplayCustomerApprovalHistory) > 0);
-                endUserDesktop.Purchase.DisplayAuditHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)HistoryTypes.DisplayCustomerAuditHistory) > 0);
-                endUserDesktop.Purchase.DisplayCorrespondenceHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)HistoryTypes.DisplayCorrespondenceHistory) > 0);
-                endUserDesktop.Purchase.DisplayCustomerWorkHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)HistoryTypes.DisplayCustomerWorkHistory) > 0);
+                endUserDesktop.Purchase.DisplayApprovalHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)Fenvolia.cSupport.Enums.HistoryTypes.DisplayCustomerApprovalHistory) > 0);
+                endUserDesktop.Purchase.DisplayAuditHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)Fenvolia.cSupport.Enums.HistoryTypes.DisplayCustomerAuditHistory) > 0);
+                endUserDesktop.Purchase.DisplayCorrespondenceHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)Fenvolia.cSupport.Enums.HistoryTypes.DisplayCorrespondenceHistory) > 0);
+                endUserDesktop.Purchase.DisplayCustomerWorkHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)Fenvolia.cSupport.Enums.HistoryTypes.DisplayCustomerWorkHistory) > 0);
                 endUserDesktop.Incident.DisplayShortDescription = (bool) DataAccessHelper.GetValueFromDataRow(dr, INCIDENT_SHOW_SHORT_DESCRIPTION, false );
                 // This is only provisional. It is narrowed further down by the incident custom
                 // number config.
                 endUserDesktop.Incident.DisplayAlternateNumber = (bool) DataAccessHelper.GetValueFromDataRow(dr, INCIDENT_SHOW_ALT_NUMBER, false );
                 endUserDesktop.Features.NavigationLayout = (EudNavigationLayout) DataAccessHelper.GetValueFromDataRow(dr, NAVIGATION_LAYOUT, 0 );
                 endUserDesktop.Features.HomePageComponentLayout = (string)DataAccessHelper.GetValueFromDataRow(dr, HOME_PAGE_COMPONENT_LAYOUT, string.Empty);
-                endUserDesktop.Purchase.DisplayAuditHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)HistoryTypes.DisplayCustomerAuditHistory) > 0);
+                endUserDesktop.Purchase.DisplayAuditHistory = (((int)endUserDesktop.Purchase.HistoryTypesToDisplay & (int)Fenvolia.cSupport.Enums.HistoryTypes.DisplayCustomerAuditHistory) > 0);
                 endUserDesktop.Features.EnableHomePageComponentReposition = (bool)DataAccessHelper.GetValueFromDataRow(dr, ENABLE_HOME_PAGE_COMPONENT_REPOSITION, false );
                 endUserDesktop.Features.EnableIncidentPrioritySelect = (bool)DataAccessHelper.GetValueFromDataRow(dr, ENABLE_INCIDENT_PRIORITY_SELECT, false );
                 endUserDesktop.Features.EnableChangePrioritySelect = (bool)DataAccessHelper.GetValueFromDataRow(dr, ENABLE_CHANGE_PRIORITY_SELECT, false);

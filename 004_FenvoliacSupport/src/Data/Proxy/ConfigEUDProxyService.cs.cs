@@ -178,7 +178,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					// The stored value is a set of HistoryTypes bit flags. The four purchase
 					// history display flags below are derived from it, not read from their own
 					// columns.
-					entity.Purchase.HistoryTypesToDisplay = (HistoryTypes)DataAccessHelper.GetValueFromDataRow( dr, PURCHASE_HISTORY_TYPES_TO_DISPLAY, false ).ToInt();
+					entity.Purchase.HistoryTypesToDisplay = (Fenvolia.cSupport.Enums.HistoryTypes)DataAccessHelper.GetValueFromDataRow( dr, PURCHASE_HISTORY_TYPES_TO_DISPLAY, false ).ToInt();
 					entity.Purchase.DefaultPurchaseStatus = DataAccessHelper.GetValueFromDataRow( dr, ID_DEFAULT_PURCHASE_STATUS, 0 ).ToInt();
 					entity.Purchase.EnableAssetSelection = DataAccessHelper.GetValueFromDataRow( dr, PURCHASE_ASSET_ENABLED, false ).ToBool();
 					entity.Purchase.EnableAttachmentSelection = DataAccessHelper.GetValueFromDataRow( dr, PURCHASE_ATTACHMENTS_ENABLED, false ).ToBool();
@@ -188,10 +188,10 @@ namespace Fenvolia.cSupport.Data.Proxy
 					// Approval | Audit gives approval and audit history true, and correspondence
 					// and work history false. These lines must stay after HistoryTypesToDisplay is
 					// assigned.
-					entity.Purchase.DisplayApprovalHistory = ( entity.Purchase.HistoryTypesToDisplay & HistoryTypes.Approval ) > 0;
-					entity.Purchase.DisplayAuditHistory = ( entity.Purchase.HistoryTypesToDisplay & HistoryTypes.Audit ) > 0;
-					entity.Purchase.DisplayCorrespondenceHistory = ( entity.Purchase.HistoryTypesToDisplay & HistoryTypes.Correspondence ) > 0;
-					entity.Purchase.DisplayCustomerWorkHistory = ( entity.Purchase.HistoryTypesToDisplay & HistoryTypes.WorkHistory ) > 0;
+					entity.Purchase.DisplayApprovalHistory = ( entity.Purchase.HistoryTypesToDisplay & Fenvolia.cSupport.Enums.HistoryTypes.Approval ) > 0;
+					entity.Purchase.DisplayAuditHistory = ( entity.Purchase.HistoryTypesToDisplay & Fenvolia.cSupport.Enums.HistoryTypes.Audit ) > 0;
+					entity.Purchase.DisplayCorrespondenceHistory = ( entity.Purchase.HistoryTypesToDisplay & Fenvolia.cSupport.Enums.HistoryTypes.Correspondence ) > 0;
+					entity.Purchase.DisplayCustomerWorkHistory = ( entity.Purchase.HistoryTypesToDisplay & Fenvolia.cSupport.Enums.HistoryTypes.WorkHistory ) > 0;
 
 					entity.Incident.EnableUpdateReceiptConfirmation = DataAccessHelper.GetValueFromDataRow( dr, INCIDENT_UPDATE_REC_CONF, false ).ToBool();
 					entity.Change.EnableUpdateReceiptConfirmation = DataAccessHelper.GetValueFromDataRow( dr, CHANGE_UPDATE_REC_CONF, false ).ToBool();

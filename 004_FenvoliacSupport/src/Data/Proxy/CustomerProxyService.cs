@@ -19,6 +19,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.Data.Access;
 using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
+using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 
 namespace Fenvolia.cSupport.Data.Proxy
 {

@@ -294,7 +294,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				das.AddParameter("@recipientID", ParameterDirection.Input, ParameterType.Int, 0, pintCustomerID);
 				das.AddParameter("@emailAddress", ParameterDirection.Output, ParameterType.NVarChar, 50);
 				das.Execute(CommandType.StoredProcedure, "cSurvey.dbo.GET_SURVEY_RECIPIENT_EMAIL");
-				das.GetParameterValue("@emailAddress", ref strEMail);
+				das.GetParameterValue("@emailAddress", out strEMail);
 				das.ClearParameters();
 			}
 

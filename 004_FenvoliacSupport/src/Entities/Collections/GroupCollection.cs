@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.Group apiGroup in apiGroupList)
             {
-                groupCollection.Add(apiGroup);
+                groupCollection.Add((Group)apiGroup);
             }
 
             return groupCollection;
@@ -29,8 +29,8 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Group group in GroupCollection)
             {
-                // Group must convert implicitly to Api.Entities.Group for this Add to compile.
-                apiGroupList.Add(group);
+                // Each item goes through the entity's explicit conversion to its API type.
+                apiGroupList.Add((Api.Entities.Group)group);
             }
 
             return apiGroupList;

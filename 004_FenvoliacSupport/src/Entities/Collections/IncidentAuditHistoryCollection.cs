@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.IncidentAuditHistory apiIncidentAuditHistory in apiIncidentAuditHistoryList)
             {
-                IncidentAuditHistoryCollection.Add(apiIncidentAuditHistory);
+                IncidentAuditHistoryCollection.Add((IncidentAuditHistory)apiIncidentAuditHistory);
             }
 
             return IncidentAuditHistoryCollection;
@@ -29,9 +29,8 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (IncidentAuditHistory incidentAuditHistory in IncidentAuditHistoryCollection)
             {
-                // IncidentAuditHistory must convert implicitly to the API type for this Add to
-                // compile.
-                apiIncidentAuditHistoryList.Add(incidentAuditHistory);
+                // Each item goes through the entity's explicit conversion to its API type.
+                apiIncidentAuditHistoryList.Add((Api.Entities.IncidentAuditHistory)incidentAuditHistory);
             }
 
             return apiIncidentAuditHistoryList;

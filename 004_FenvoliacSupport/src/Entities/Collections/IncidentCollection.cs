@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.Incident apiIncident in apiIncidentList)
             {
-                IncidentCollection.Add(apiIncident);
+                IncidentCollection.Add((Incident)apiIncident);
             }
 
             return IncidentCollection;
@@ -29,9 +29,8 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Incident incident in IncidentCollection)
             {
-                // Incident must convert implicitly to Api.Entities.Incident for this Add to
-                // compile.
-                apiIncidentList.Add(incident);
+                // Each item goes through the entity's explicit conversion to its API type.
+                apiIncidentList.Add((Api.Entities.Incident)incident);
             }
 
             return apiIncidentList;

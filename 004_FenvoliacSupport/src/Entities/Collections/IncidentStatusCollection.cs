@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.IncidentStatus apiIncidentStatus in apiIncidentStatusList)
             {
-                IncidentStatusCollection.Add(apiIncidentStatus);
+                IncidentStatusCollection.Add((IncidentStatus)apiIncidentStatus);
             }
 
             return IncidentStatusCollection;
@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (IncidentStatus incidentStatus in IncidentStatusCollection)
             {
-                apiIncidentStatusList.Add(incidentStatus);
+                apiIncidentStatusList.Add((Api.Entities.IncidentStatus)incidentStatus);
             }
 
             return apiIncidentStatusList;

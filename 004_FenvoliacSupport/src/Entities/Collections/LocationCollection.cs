@@ -16,7 +16,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.Location apiLocation in apiLocationList)
             {
-                LocationCollection.Add(apiLocation);
+                LocationCollection.Add((Location)apiLocation);
             }
 
             return LocationCollection;
@@ -28,9 +28,8 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Location location in LocationCollection)
             {
-                // Location must convert implicitly to Api.Entities.Location for this Add to
-                // compile.
-                apiLocationList.Add(location);
+                // Each item goes through the entity's explicit conversion to its API type.
+                apiLocationList.Add((Api.Entities.Location)location);
             }
 
             return apiLocationList;

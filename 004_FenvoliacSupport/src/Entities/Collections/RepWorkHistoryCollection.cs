@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.RepWorkHistory apiRepWorkHistory in apiRepWorkHistoryList)
             {
-                repWorkHistoryCollection.Add(apiRepWorkHistory);
+                repWorkHistoryCollection.Add((RepWorkHistory)apiRepWorkHistory);
             }
 
             return repWorkHistoryCollection;
@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Entities.Collections
             {
                 // RepWorkHistory needs an implicit conversion to the API type for this Add to
                 // compile.
-                apiRepWorkHistoryList.Add(repWorkHistory);
+                apiRepWorkHistoryList.Add((Api.Entities.RepWorkHistory)repWorkHistory);
             }
 
             return apiRepWorkHistoryList;

@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.ServiceLevelAgreement apiServiceLevelAgreement in apiServiceLevelAgreementList)
             {
-                ServiceLevelAgreementCollection.Add(apiServiceLevelAgreement);
+                ServiceLevelAgreementCollection.Add((ServiceLevelAgreement)apiServiceLevelAgreement);
             }
 
             return ServiceLevelAgreementCollection;
@@ -29,9 +29,8 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (ServiceLevelAgreement serviceLevelAgreement in ServiceLevelAgreementCollection)
             {
-                // ServiceLevelAgreement must convert implicitly to
-                // Api.Entities.ServiceLevelAgreement for this Add to compile.
-                apiServiceLevelAgreementList.Add(serviceLevelAgreement);
+                // Each item goes through the entity's explicit conversion to its API type.
+                apiServiceLevelAgreementList.Add((Api.Entities.ServiceLevelAgreement)serviceLevelAgreement);
             }
 
             return apiServiceLevelAgreementList;

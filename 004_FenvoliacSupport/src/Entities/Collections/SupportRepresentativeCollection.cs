@@ -17,7 +17,7 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (Api.Entities.SupportRepresentative apiSupportRepresentative in apiSupportRepresentativeList)
             {
-                SupportRepresentativeCollection.Add(apiSupportRepresentative);
+                SupportRepresentativeCollection.Add((SupportRepresentative)apiSupportRepresentative);
             }
 
             return SupportRepresentativeCollection;
@@ -29,9 +29,8 @@ namespace Fenvolia.cSupport.Entities.Collections
 
             foreach (SupportRepresentative supportRepresentative in SupportRepresentativeCollection)
             {
-                // SupportRepresentative must convert implicitly to the API type for this Add to
-                // compile.
-                apiSupportRepresentativeList.Add(supportRepresentative);
+                // Each item goes through the entity's explicit conversion to its API type.
+                apiSupportRepresentativeList.Add((Api.Entities.SupportRepresentative)supportRepresentative);
             }
 
             return apiSupportRepresentativeList;

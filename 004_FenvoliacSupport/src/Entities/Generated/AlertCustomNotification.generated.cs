@@ -23,7 +23,7 @@ namespace Fenvolia.cSupport.Entities.Generated
         /// <summary>
         /// Undefined stays the value until a load or an assignment replaces it.
         /// </summary>
-        protected EmailPriority deliveryPriority = EmailPriority.Undefined;
+        protected EmailPriority deliveryPriority = EmailPriority.Null;
 
         #endregion
 

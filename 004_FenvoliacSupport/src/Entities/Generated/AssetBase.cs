@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		protected decimal			itemCostPrice		= 0.00m;
 		protected decimal			itemListPrice		= 0.00m;
 		protected bool 				lowUnitCountNotifSent;
-		protected AssetSource 		source 				= AssetSource.NotSet;
+		protected AssetSource 		source 				= AssetSource.Null;
 		protected ConfigurationItem associatedConfigurationItem;
 		protected AssetType type;
 		protected AssetRDBIntegrationDefinition rDBIntegrationDefinition;

@@ -23,8 +23,8 @@ namespace Fenvolia.cSupport.Entities.Generated
 
       protected AssetType assetType;
       protected AssetCustomNotification assetCustomNotification;
-      protected AssetNotificationEvent notificationEvent = AssetNotificationEvent.Null;
-      protected AssetNotificationRecipient recipients = AssetNotificationRecipient.Null;
+      protected AssetNotificationEvent notificationEvent = AssetNotificationEvent.None;
+      protected AssetNotificationRecipient recipients = AssetNotificationRecipient.None;
 
       private AssetTypeCustomNotificationMapLoadSpan loadSpan;
 

@@ -172,12 +172,12 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Enum fields start at Unknown, and a new change reports that until they are set.
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.IncidentAutoRouteLevel autoRouteLevel = Fenvolia.cSupport.Entities.IncidentAutoRouteLevel.Unknown;
-		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.Entities.IncidentPriority.Unknown;
-		protected Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus scheduleImplementationExceededStatus = Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus.Unknown;
-		protected Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus reviewExceededStatus = Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus.Unknown;
-		protected Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus dueExceededStatus = Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus.Unknown;
-		protected Fenvolia.cSupport.Entities.IncidentSource source = Fenvolia.cSupport.Entities.IncidentSource.Unknown;
+		protected Fenvolia.cSupport.Entities.IncidentAutoRouteLevel autoRouteLevel = Fenvolia.cSupport.Entities.IncidentAutoRouteLevel.Null;
+		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.Entities.IncidentPriority.Null;
+		protected Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus scheduleImplementationExceededStatus = Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus.Null;
+		protected Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus reviewExceededStatus = Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus.Null;
+		protected Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus dueExceededStatus = Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus.Null;
+		protected Fenvolia.cSupport.Entities.IncidentSource source = Fenvolia.cSupport.Entities.IncidentSource.Null;
 		
 		#endregion
 		#region Constructors

@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// A new entity reports UNKNOWN until a value is set or loaded.
 		/// </summary>
-		protected CustomerWorkHistoryPostMethod includeWorkHistoryNotes = CustomerWorkHistoryPostMethod.UNKNOWN;
+		protected CustomerWorkHistoryPostMethod includeWorkHistoryNotes = CustomerWorkHistoryPostMethod.Null;
 		protected SupportRepresentative defaultAssignee;
 		protected UrgencyImpactMapping defaultMapping;
 		protected ChangeStatus defaultStatus;

@@ -20,8 +20,8 @@ namespace Fenvolia.cSupport.Entities.Generated
                 protected DateTime startDate = DateTime.MinValue;
         protected DateTime endDate = DateTime.MinValue;
         protected DateTime lastOccurrenceDate = DateTime.MinValue;
-        protected ScheduleType scheduleType = ScheduleType.NotSet;
-        protected RecurrenceType recurrenceType = RecurrenceType.NotSet;
+        protected ScheduleType scheduleType = ScheduleType.Null;
+        protected RecurrenceType recurrenceType = RecurrenceType.Null;
 		protected int warningInterval;
 		protected int generationInterval;
 		protected int endAfterOcc;

@@ -32,8 +32,8 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// A new map reports these defaults until a value is assigned or loaded.
 		/// </summary>
-		protected ConfigurationItemNotificationEvent notificationEvent = ConfigurationItemNotificationEvent.NetCabinetChange;
-		protected ConfigurationItemRecipient recipients = ConfigurationItemRecipient.Empty;
+		protected ConfigurationItemNotificationEvent notificationEvent = ConfigurationItemNotificationEvent.None;
+		protected ConfigurationItemRecipient recipients = ConfigurationItemRecipient.None;
 		protected ConfigurationItemMaintenanceWarrantyRecipient maintenanceWarrantyRecipients = ConfigurationItemMaintenanceWarrantyRecipient.None;
 		/// <summary>
 		/// Initializes a new instance of this class.

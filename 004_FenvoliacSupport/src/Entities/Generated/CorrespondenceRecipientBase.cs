@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.Entities.Generated
         /// <summary>
         /// Starts as Unspecified until it is assigned or filled.
         /// </summary>
-        protected EmailRecipientType type = EmailRecipientType.Unspecified;
+        protected EmailRecipientType type = EmailRecipientType.None;
         protected Correspondence correspondence;
         #endregion
 

@@ -697,7 +697,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Gets or sets the backing store for Containers.
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType containers = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Ticket;
+		protected Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType containers = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.None;
 
 		/// <summary>
 		/// Gets or sets the Containers.

@@ -1458,7 +1458,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 
 		#region AutoRouteLevel
 
-		protected IncidentAutoRouteLevel autoRouteLevel = IncidentAutoRouteLevel.Unknown;
+		protected IncidentAutoRouteLevel autoRouteLevel = IncidentAutoRouteLevel.Null;
 
 		/// <summary>
 		/// Gets or sets a value on how aggressively this incident should be routed.
@@ -1509,7 +1509,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Column Description: Priority level, used to determine SLAs
 		/// </summary>
-		protected IncidentPriority priority = IncidentPriority.Unknown;
+		protected IncidentPriority priority = IncidentPriority.Null;
 
 		/// <summary>
 		/// Gets or sets the incident priority.
@@ -1564,7 +1564,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Column Description: How did this customer contact us? By phone, email, website, or sys-generated?
 		/// </summary>
-		protected IncidentSource source = IncidentSource.Unknown;
+		protected IncidentSource source = IncidentSource.Null;
 
 		/// <summary>
 		/// Gets or sets the source from which this incident originated.
@@ -1617,7 +1617,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// Column Description: Incident closure notification status (meaning: not sent, needs to be sent, given notice that it will be
 		/// sent, or already sent)
 		/// </summary>
-		protected IncidentClosureNotificationStatus slaClosureNotificationStatus = IncidentClosureNotificationStatus.Unknown;
+		protected IncidentClosureNotificationStatus slaClosureNotificationStatus = IncidentClosureNotificationStatus.Null;
 
 		/// <summary>
 		/// Gets or sets the closure notification status.

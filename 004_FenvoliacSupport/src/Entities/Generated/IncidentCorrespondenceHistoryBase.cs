@@ -82,7 +82,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 // Lazy. Once the field leaves Lazy, reads return it directly.
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.CreatedDate.State == LoadState.Lazy)
+                  && LoadSpan.CreatedDate.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     // The Load flag is set once, so only the first read logs. Fill is still called
                     // on every read while the state stays Lazy.
@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.CreatedDate.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.CreatedDate.State == LoadState.Lazy ||
+                else if (LoadSpan.CreatedDate.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   createdDate != newValue)
                 {
                     // A Lazy field counts as changed whatever the value, because its stored value
@@ -125,7 +125,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Entry.State == LoadState.Lazy)
+                  && LoadSpan.Entry.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.Entry.Load)
                     {
@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Entry.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Entry.State == LoadState.Lazy ||
+                else if (LoadSpan.Entry.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   entry != newValue)
                 {
                     LoadSpan.Entry.SetState(LoadSpanState.Dirty);
@@ -163,7 +163,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.IncidentNumber.State == LoadState.Lazy)
+                  && LoadSpan.IncidentNumber.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.IncidentNumber.Load)
                     {
@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.IncidentNumber.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.IncidentNumber.State == LoadState.Lazy ||
+                else if (LoadSpan.IncidentNumber.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   incidentNumber != newValue)
                 {
                     LoadSpan.IncidentNumber.SetState(LoadSpanState.Dirty);
@@ -199,7 +199,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Owner.State == LoadState.Lazy)
+                  && LoadSpan.Owner.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.Owner.Load)
                     {
@@ -229,7 +229,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Owner.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Owner.State == LoadState.Lazy ||
+                else if (LoadSpan.Owner.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   owner != newValue)
                 {
                     // Owners are compared by reference, so a different object for the same

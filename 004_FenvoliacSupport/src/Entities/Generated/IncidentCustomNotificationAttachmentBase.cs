@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 // After that the field is returned as held.
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.FileName.State == LoadState.Lazy)
+                  && LoadSpan.FileName.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     // Logs on the first lazy read only. Fill repeats on each read while the state
                     // remains Lazy.
@@ -112,7 +112,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                     // Values set during a load are marked Loaded, not Dirty.
                     LoadSpan.FileName.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.FileName.State == LoadState.Lazy ||
+                else if (LoadSpan.FileName.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   fileName != newValue)
                 {
                     // A Lazy field is marked Dirty on any set, because there is nothing loaded to
@@ -129,7 +129,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.FileType.State == LoadState.Lazy)
+                  && LoadSpan.FileType.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.FileType.Load)
                     {
@@ -150,7 +150,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.FileType.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.FileType.State == LoadState.Lazy ||
+                else if (LoadSpan.FileType.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   fileType != newValue)
                 {
                     LoadSpan.FileType.SetState(LoadSpanState.Dirty);
@@ -165,7 +165,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.FileSize.State == LoadState.Lazy)
+                  && LoadSpan.FileSize.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.FileSize.Load)
                     {
@@ -185,7 +185,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.FileSize.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.FileSize.State == LoadState.Lazy ||
+                else if (LoadSpan.FileSize.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   fileSize != newValue)
                 {
                     LoadSpan.FileSize.SetState(LoadSpanState.Dirty);
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 // Reading FileData on a stored entity may trigger a fill of the attachment.
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.FileData.State == LoadState.Lazy)
+                  && LoadSpan.FileData.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.FileData.Load)
                     {
@@ -221,7 +221,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.FileData.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.FileData.State == LoadState.Lazy ||
+                else if (LoadSpan.FileData.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   fileData != newValue)
                 {
                     // Arrays are compared by reference. A new array with the same bytes marks
@@ -240,7 +240,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Guid.State == LoadState.Lazy)
+                  && LoadSpan.Guid.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.Guid.Load)
                     {
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Guid.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Guid.State == LoadState.Lazy ||
+                else if (LoadSpan.Guid.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   guid != newValue)
                 {
                     LoadSpan.Guid.SetState(LoadSpanState.Dirty);

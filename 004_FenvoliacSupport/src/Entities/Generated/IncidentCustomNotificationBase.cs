@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Entities.Generated
         protected System.Guid guid = System.Guid.Empty;
         protected IncidentNotifcationEvent notificationEvent = IncidentNotifcationEvent.None;
         protected IncidentNotificationRecipient recipients = IncidentNotificationRecipient.None;
-        protected EmailPriority deliveryPriority = EmailPriority.NONE;
+        protected EmailPriority deliveryPriority = EmailPriority.Null;
         private IncidentCustomNotificationLoadSpan loadSpan;
         #region Constructors
         public IncidentCustomNotificationBase() :
@@ -84,7 +84,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 // Lazy. While IsLoading is set, reads never start a fill.
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Subject.State == LoadState.Lazy)
+                  && LoadSpan.Subject.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     // The flag makes the lazy-load log happen once per field. It does not stop
                     // Fill from running again while the state stays Lazy.
@@ -110,7 +110,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Subject.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Subject.State == LoadState.Lazy ||
+                else if (LoadSpan.Subject.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   subject != newValue)
                 {
                     LoadSpan.Subject.SetState(LoadSpanState.Dirty);
@@ -125,7 +125,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Message.State == LoadState.Lazy)
+                  && LoadSpan.Message.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.Message.Load)
                     {
@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Message.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Message.State == LoadState.Lazy ||
+                else if (LoadSpan.Message.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   message != newValue)
                 {
                     LoadSpan.Message.SetState(LoadSpanState.Dirty);
@@ -163,7 +163,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.IncludeAttachments.State == LoadState.Lazy)
+                  && LoadSpan.IncludeAttachments.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.IncludeAttachments.Load)
                     {
@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.IncludeAttachments.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.IncludeAttachments.State == LoadState.Lazy ||
+                else if (LoadSpan.IncludeAttachments.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   includeAttachments != newValue)
                 {
                     // Dirty when the field was still Lazy, or when the flag actually flips.
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Guid.State == LoadState.Lazy)
+                  && LoadSpan.Guid.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.Guid.Load)
                     {
@@ -221,7 +221,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Guid.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Guid.State == LoadState.Lazy ||
+                else if (LoadSpan.Guid.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   guid != newValue)
                 {
                     // Guids are compared by value, so assigning an equal Guid on a loaded field is
@@ -238,7 +238,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.NotificationEvent.State == LoadState.Lazy)
+                  && LoadSpan.NotificationEvent.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.NotificationEvent.Load)
                     {
@@ -258,7 +258,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.NotificationEvent.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.NotificationEvent.State == LoadState.Lazy ||
+                else if (LoadSpan.NotificationEvent.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   notificationEvent != newValue)
                 {
                     // Enum values are compared by value. Reassigning the current event leaves the
@@ -275,7 +275,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.Recipients.State == LoadState.Lazy)
+                  && LoadSpan.Recipients.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.Recipients.Load)
                     {
@@ -295,7 +295,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.Recipients.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.Recipients.State == LoadState.Lazy ||
+                else if (LoadSpan.Recipients.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   recipients != newValue)
                 {
                     // Recipients is compared as a whole value. Any difference between old and new
@@ -312,7 +312,7 @@ namespace Fenvolia.cSupport.Entities.Generated
             {
                 if (!IsLoading
                   && !IsNew
-                  && LoadSpan.DeliveryPriority.State == LoadState.Lazy)
+                  && LoadSpan.DeliveryPriority.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
                 {
                     if (!LoadSpan.DeliveryPriority.Load)
                     {
@@ -332,7 +332,7 @@ namespace Fenvolia.cSupport.Entities.Generated
                 {
                     LoadSpan.DeliveryPriority.SetState(LoadSpanState.Loaded);
                 }
-                else if (LoadSpan.DeliveryPriority.State == LoadState.Lazy ||
+                else if (LoadSpan.DeliveryPriority.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded ||
                   deliveryPriority != newValue)
                 {
                     LoadSpan.DeliveryPriority.SetState(LoadSpanState.Dirty);

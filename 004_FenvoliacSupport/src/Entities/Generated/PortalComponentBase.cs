@@ -18,7 +18,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
 		protected string name = String.Empty;
 		protected string parameter1 = String.Empty;
 		protected string parameter2 = String.Empty;
-		protected PortalComponentType type = PortalComponentType.NoDefinition;
+		protected PortalComponentType type = PortalComponentType.Null;
 		protected SupportRepresentative supportRepresentative = null;
 		private Fenvolia.cSupport.Entities.LoadSpans.PortalComponentLoadSpan loadSpan = null;
 

@@ -11,7 +11,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
 		public PriorityTimelineEventBase(int identifier) : this(identifier, null) {}
 
 		protected DateTime createdDate = DateTime.MinValue;
-		protected IncidentPriority priority = IncidentPriority.NoDefinition;
+		protected IncidentPriority priority = IncidentPriority.Null;
 		protected Incident incident = null;
 		protected Problem problem = null;
 		protected Change change = null;

@@ -159,12 +159,12 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Provides access to the <see cref="Priority"/> property.
 		/// </summary>
-		protected IncidentPriority priority = IncidentPriority.Unassigned;
+		protected IncidentPriority priority = IncidentPriority.Null;
 
 		/// <summary>
 		/// Provides access to the <see cref="PublishedStatus"/> property.
 		/// </summary>
-		protected ProblemPublishedStatus publishedStatus = ProblemPublishedStatus.NA;
+		protected ProblemPublishedStatus publishedStatus = ProblemPublishedStatus.Null;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="ProblemBase"/> class.

@@ -253,7 +253,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Returned for new entities, and during loading before the store sets it.
 		/// </summary>
-		protected ProblemNotificationEvent notificationEvent = ProblemNotificationEvent.OrganizationContactCreation;
+		protected ProblemNotificationEvent notificationEvent = ProblemNotificationEvent.None;
 		/// <summary>
 		/// This is the NotificationEvent property of this instance.
 		/// </summary>
@@ -297,7 +297,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 
-		protected IncidentNotificationRecipient recipients = IncidentNotificationRecipient.Reporter;
+		protected IncidentNotificationRecipient recipients = IncidentNotificationRecipient.None;
 		/// <summary>
 		/// This is the Recipients property of this instance.
 		/// </summary>
@@ -339,7 +339,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 
-		protected EmailPriority deliveryPriority = EmailPriority.NotSpecified;
+		protected EmailPriority deliveryPriority = EmailPriority.Null;
 		/// <summary>
 		/// This is the DeliveryPriority property of this instance.
 		/// </summary>

@@ -114,7 +114,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		
 		protected Guid currentWorkflowGroup = Guid.Empty;
 		
-		protected ApprovalRequestAction approvalState = ApprovalRequestAction.Empty;
+		protected ApprovalRequestAction approvalState = ApprovalRequestAction.Null;
 		
 		/// <summary>
 		/// A null span is replaced by a fresh PurchaseLoadSpan(false). Otherwise a new

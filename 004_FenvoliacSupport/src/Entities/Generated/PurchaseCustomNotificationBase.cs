@@ -226,7 +226,7 @@ namespace Fenvolia.cSupport.Entities.Generated
         /// <summary>
         /// A new notification starts on NewIncident until another event is assigned or loaded.
         /// </summary>
-        protected PurchaseNotificationEvent notificationEvent = PurchaseNotificationEvent.NewIncident;
+        protected PurchaseNotificationEvent notificationEvent = PurchaseNotificationEvent.None;
 
  		public virtual PurchaseNotificationEvent NotificationEvent
  		{
@@ -310,7 +310,7 @@ namespace Fenvolia.cSupport.Entities.Generated
         /// <summary>
         /// A new notification starts with None as its delivery priority.
         /// </summary>
-        protected EmailPriority deliveryPriority = EmailPriority.None;
+        protected EmailPriority deliveryPriority = EmailPriority.Null;
 
  		public virtual EmailPriority DeliveryPriority
  		{

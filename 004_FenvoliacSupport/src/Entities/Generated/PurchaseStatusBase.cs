@@ -55,7 +55,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		protected string label = string.Empty;
 		protected int position;
 		protected string eudLabel = string.Empty;
-		protected PurchaseStatusTypes type = PurchaseStatusTypes.NotStarted;
+		protected PurchaseStatusTypes type = PurchaseStatusTypes.None;
 		private PurchaseStatusLoadSpan loadSpan;
 
 		#endregion

@@ -20,23 +20,23 @@ namespace Fenvolia.cSupport.Entities.Generated
 				/// These defaults are what a new entity reports, since its getters never fill from
 				/// storage.
 				/// </summary>
-				protected IncidentNotificationRecipient whoToNotifyOnInitiated = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnRequest = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnRequestApproved = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnRequestDeclined = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnFinalApproval = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnFinalDecline = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnCommentAdded = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnCanceled = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnSubmit = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnItemsReceived = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnPurchaseStatusChange = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnAllItemsReceived = IncidentNotificationRecipient.IncidentProjectOpener;
-				protected IncidentNotificationRecipient whoToNotifyOnWorkHistoryAdded = IncidentNotificationRecipient.IncidentProjectOpener;
+				protected IncidentNotificationRecipient whoToNotifyOnInitiated = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnRequest = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnRequestApproved = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnRequestDeclined = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnFinalApproval = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnFinalDecline = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnCommentAdded = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnCanceled = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnSubmit = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnItemsReceived = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnPurchaseStatusChange = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnAllItemsReceived = IncidentNotificationRecipient.None;
+				protected IncidentNotificationRecipient whoToNotifyOnWorkHistoryAdded = IncidentNotificationRecipient.None;
 				/// <summary>
 				/// A new entity reports None for this setting.
 				/// </summary>
-				protected CustomerWorkHistoryPostMethod includeWorkHistoryNotes = CustomerWorkHistoryPostMethod.None;
+				protected CustomerWorkHistoryPostMethod includeWorkHistoryNotes = CustomerWorkHistoryPostMethod.Null;
 				/// <summary>
 				/// Entity-valued fields start null, and their getters substitute empty read-only
 				/// placeholders.

@@ -79,7 +79,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 
 		protected DateTime modifiedDate = DateTime.MinValue;
 		protected String subfolder = String.Empty;
-		protected QueryEngineModule module = QueryEngineModule.Invalid;
+		protected QueryEngineModule module = QueryEngineModule.None;
 
 		public virtual String ViewName
 		{

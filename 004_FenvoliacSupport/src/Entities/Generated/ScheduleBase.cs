@@ -26,8 +26,8 @@ namespace Fenvolia.cSupport.Entities.Generated {
 		protected int scheduleData3;
 		protected bool scheduleCompleted;
 		protected DateTime lastOccurrenceDate = DateTime.MinValue;
-		protected ScheduleType scheduleType = ScheduleType.Invalid;
-		protected RecurrenceType recurrenceType = RecurrenceType.Invalid;
+		protected ScheduleType scheduleType = ScheduleType.Null;
+		protected RecurrenceType recurrenceType = RecurrenceType.Null;
 		protected Incident baseIncident;
 		protected IncidentStatus startStatus;
 		protected IncidentStatus closeStatus;

@@ -40,13 +40,13 @@ namespace Fenvolia.cSupport.Entities.Generated
 		protected string message = string.Empty;
 		protected bool includeAttachments;
 		protected Guid guid = System.Guid.Empty;
-		protected Fenvolia.cSupport.Entities.ServiceContractNotificationEvent notificationEvent = default(Fenvolia.cSupport.ServiceContractNotificationEvent);
-		protected Fenvolia.cSupport.Entities.IncidentNotificationRecipient recipients = Fenvolia.cSupport.IncidentNotificationRecipient.None;
+		protected Fenvolia.cSupport.Entities.ServiceContractNotificationEvent notificationEvent = default(Fenvolia.cSupport.Entities.ServiceContractNotificationEvent);
+		protected Fenvolia.cSupport.Entities.IncidentNotificationRecipient recipients = Fenvolia.cSupport.Entities.IncidentNotificationRecipient.None;
 		/// <summary>
 		/// Starts at the enum value -1 rather than the zero default, and a new entity keeps -1
 		/// until it is set.
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.EmailPriority deliveryPriority = ((Fenvolia.cSupport.EmailPriority) (-1));
+		protected Fenvolia.cSupport.Entities.EmailPriority deliveryPriority = ((Fenvolia.cSupport.Entities.EmailPriority) (-1));
 
 		private ServiceContractCustomNotificationLoadSpan loadSpan;
 		/// <summary>
@@ -256,7 +256,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			set
 			{
 				VerifyIsEditable();
-				Fenvolia.cSupport.ServiceContractNotificationEvent newValue = value;
+				Fenvolia.cSupport.Entities.ServiceContractNotificationEvent newValue = value;
 		
 				if (IsLoading)
 				{
@@ -291,7 +291,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			set
 			{
 				VerifyIsEditable();
-				Fenvolia.cSupport.IncidentNotificationRecipient newValue = value;
+				Fenvolia.cSupport.Entities.IncidentNotificationRecipient newValue = value;
 		
 				if (IsLoading)
 				{
@@ -326,7 +326,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			set
 			{
 				VerifyIsEditable();
-				Fenvolia.cSupport.EmailPriority newValue = value;
+				Fenvolia.cSupport.Entities.EmailPriority newValue = value;
 		
 				if (IsLoading)
 				{

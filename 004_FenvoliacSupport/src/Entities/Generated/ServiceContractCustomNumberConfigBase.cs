@@ -64,8 +64,8 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// Both fix types start at the enum value -1, not the zero default, so an unset type
 		/// differs from the enum's first zero-valued member.
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.CustomNumberFixTypes prefixType = ((Fenvolia.cSupport.CustomNumberFixTypes) (-1));
-		protected Fenvolia.cSupport.Entities.CustomNumberFixTypes suffixType = ((Fenvolia.cSupport.CustomNumberFixTypes) (-1));
+		protected Fenvolia.cSupport.Entities.CustomNumberFixTypes prefixType = ((Fenvolia.cSupport.Entities.CustomNumberFixTypes) (-1));
+		protected Fenvolia.cSupport.Entities.CustomNumberFixTypes suffixType = ((Fenvolia.cSupport.Entities.CustomNumberFixTypes) (-1));
 
 		private ServiceContractCustomNumberConfigLoadSpan loadSpan;
 
@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				VerifyIsEditable();
 				// Enum setters accept any underlying value, including undefined ones such as the
 				// -1 default.
-				Fenvolia.cSupport.CustomNumberFixTypes newValue = value;
+				Fenvolia.cSupport.Entities.CustomNumberFixTypes newValue = value;
 
 				if (IsLoading)
 				{
@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			set
 			{
 				VerifyIsEditable();
-				Fenvolia.cSupport.CustomNumberFixTypes newValue = value;
+				Fenvolia.cSupport.Entities.CustomNumberFixTypes newValue = value;
 
 				if (IsLoading)
 				{

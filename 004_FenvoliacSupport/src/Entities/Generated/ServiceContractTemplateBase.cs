@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		protected int saturdayStartTime;
 		protected int saturdayEndTime;
 		protected WeekDays daysOpen = WeekDays.None;
-		protected ServiceContractType contractType = ServiceContractType.Unset;
+		protected ServiceContractType contractType = ServiceContractType.Null;
 		/// <summary>
 		/// Status has no initial value and stays null until it is assigned or first read through
 		/// the Status property.

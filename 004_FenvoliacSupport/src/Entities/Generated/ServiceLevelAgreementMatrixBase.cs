@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// New entities start at Unknown and None until set. Reads on a new entity do not call
 		/// Fill, so these defaults are what they return.
 		/// </summary>
-		protected EscalationTypes escalationType = EscalationTypes.Unknown;
+		protected EscalationTypes escalationType = EscalationTypes.None;
 		protected EscalationEvents nextEscalationEvent = EscalationEvents.None;
 		/// <summary>
 		/// This stays null until loaded or assigned. The EffectiveSla getter never exposes the

@@ -163,7 +163,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                     // Fill takes the entity as a SupportRepresentative. The cast throws
                     // InvalidCastException for any subclass that does not derive from that type,
                     // so every concrete subclass must.
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.guid;
             }
@@ -203,7 +203,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.FirstName.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.firstName;
             }
@@ -237,7 +237,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.LastName.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.lastName;
             }
@@ -267,7 +267,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.EmailAddress.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.emailAddress;
             }
@@ -297,7 +297,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.Login.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.login;
             }
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.Password.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.password;
             }
@@ -356,7 +356,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.PagerAddress.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.pagerAddress;
             }
@@ -386,7 +386,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.HomeView.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.homeView;
             }
@@ -416,7 +416,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.PendingDeletion.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.pendingDeletion;
             }
@@ -443,7 +443,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.ShowConfigurationWizard.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.showConfigurationWizard;
             }
@@ -470,7 +470,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.IsAdministrator.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.isAdministrator;
             }
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.IsAvailableForRouting.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.isAvailableForRouting;
             }
@@ -524,7 +524,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.IsKnowledgeApprover.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.isKnowledgeApprover;
             }
@@ -551,7 +551,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.AllowIncidentDataOverride.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.allowIncidentDataOverride;
             }
@@ -578,7 +578,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.AllowApproverOverride.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.allowApproverOverride;
             }
@@ -605,7 +605,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.EnableTab.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.enableTab;
             }
@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.ViewPageSize.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.viewPageSize;
             }
@@ -668,7 +668,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.Phone.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.phone;
             }
@@ -695,7 +695,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.IsVendor.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.isVendor;
             }
@@ -722,7 +722,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.ShowConfigTab.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.showConfigTab;
             }
@@ -749,7 +749,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.UseSilverlightCharts.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.useSilverlightCharts;
             }
@@ -776,7 +776,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.AllowMobileAccess.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.allowMobileAccess;
             }
@@ -803,7 +803,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.EnableMobileStyles.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.enableMobileStyles;
             }
@@ -833,7 +833,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.MobileCustomFieldCount.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.mobileCustomFieldCount;
             }
@@ -862,7 +862,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.ShowReportsTab.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.showReportsTab;
             }
@@ -893,7 +893,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.TimeZoneKey.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.timeZoneKey;
             }
@@ -923,7 +923,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.DesktopCreateToolbarSettings.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.desktopCreateToolbarSettings;
             }
@@ -953,7 +953,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.ToolbarMode.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.toolbarMode;
             }
@@ -983,7 +983,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.loadSpan.DesktopCreateToolbarLocation.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 return this.desktopCreateToolbarLocation;
             }
@@ -1017,14 +1017,14 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         // has run.
                         this.LoadSpan.DefaultDashboard.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 // When the reference is still null after the fill step, a read-only placeholder is
                 // created, so this getter never returns null. Callers cannot test for a missing
                 // dashboard with a null check. The placeholder uses this entity's sub-span for the
                 // dashboard as its own span.
                 if (this.defaultDashboard == null) {
-                    this.defaultDashboard = new Fenvolia.cSupport.NewDashboard();
+                    this.defaultDashboard = new Fenvolia.cSupport.Entities.NewDashboard();
                     this.LoadSpan.DefaultDashboard.Merge(this.defaultDashboard.LoadSpan);
                     this.defaultDashboard.SetLoadSpan(this.LoadSpan.DefaultDashboard);
                     // The placeholder is read-only like any instance held by this relation, so
@@ -1035,7 +1035,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.NewDashboard coercedValue = value;
+                Fenvolia.cSupport.Entities.NewDashboard coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.DefaultDashboard.SetState(LoadSpanState.Loaded);
@@ -1081,13 +1081,13 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.LoadSpan.FirstRepToNotify.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 if (this.firstRepToNotify == null) {
                     // The placeholder is another SupportRepresentative built with the default
                     // constructor. Its span is this entity's sub-span for the first contact, so
                     // its own lazy reads follow that sub-span's states.
-                    this.firstRepToNotify = new Fenvolia.cSupport.SupportRepresentative();
+                    this.firstRepToNotify = new Fenvolia.cSupport.Entities.SupportRepresentative();
                     this.LoadSpan.FirstRepToNotify.Merge(this.firstRepToNotify.LoadSpan);
                     this.firstRepToNotify.SetLoadSpan(this.LoadSpan.FirstRepToNotify);
                     this.firstRepToNotify.SetReadOnly();
@@ -1096,7 +1096,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.SupportRepresentative coercedValue = value;
+                Fenvolia.cSupport.Entities.SupportRepresentative coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.FirstRepToNotify.SetState(LoadSpanState.Loaded);
@@ -1128,12 +1128,12 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.LoadSpan.SecondRepToNotify.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 if (this.secondRepToNotify == null) {
                     // This works like the first contact, using the sub-span for the second
                     // contact.
-                    this.secondRepToNotify = new Fenvolia.cSupport.SupportRepresentative();
+                    this.secondRepToNotify = new Fenvolia.cSupport.Entities.SupportRepresentative();
                     this.LoadSpan.SecondRepToNotify.Merge(this.secondRepToNotify.LoadSpan);
                     this.secondRepToNotify.SetLoadSpan(this.LoadSpan.SecondRepToNotify);
                     this.secondRepToNotify.SetReadOnly();
@@ -1142,7 +1142,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.SupportRepresentative coercedValue = value;
+                Fenvolia.cSupport.Entities.SupportRepresentative coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.SecondRepToNotify.SetState(LoadSpanState.Loaded);
@@ -1175,10 +1175,10 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.LoadSpan.Location.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 if (this.location == null) {
-                    this.location = new Fenvolia.cSupport.Location();
+                    this.location = new Fenvolia.cSupport.Entities.Location();
                     this.LoadSpan.Location.Merge(this.location.LoadSpan);
                     this.location.SetLoadSpan(this.LoadSpan.Location);
                     this.location.SetReadOnly();
@@ -1187,7 +1187,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.Location coercedValue = value;
+                Fenvolia.cSupport.Entities.Location coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.Location.SetState(LoadSpanState.Loaded);
@@ -1220,10 +1220,10 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.LoadSpan.DefaultGroup.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 if (this.defaultGroup == null) {
-                    this.defaultGroup = new Fenvolia.cSupport.Group();
+                    this.defaultGroup = new Fenvolia.cSupport.Entities.Group();
                     this.LoadSpan.DefaultGroup.Merge(this.defaultGroup.LoadSpan);
                     this.defaultGroup.SetLoadSpan(this.LoadSpan.DefaultGroup);
                     this.defaultGroup.SetReadOnly();
@@ -1232,7 +1232,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.Group coercedValue = value;
+                Fenvolia.cSupport.Entities.Group coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.DefaultGroup.SetState(LoadSpanState.Loaded);
@@ -1266,10 +1266,10 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.LoadSpan.AssociatedConfigurationItem.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 if (this.associatedConfigurationItem == null) {
-                    this.associatedConfigurationItem = new Fenvolia.cSupport.ConfigurationItem();
+                    this.associatedConfigurationItem = new Fenvolia.cSupport.Entities.ConfigurationItem();
                     this.LoadSpan.AssociatedConfigurationItem.Merge(this.associatedConfigurationItem.LoadSpan);
                     this.associatedConfigurationItem.SetLoadSpan(this.LoadSpan.AssociatedConfigurationItem);
                     this.associatedConfigurationItem.SetReadOnly();
@@ -1278,7 +1278,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.ConfigurationItem coercedValue = value;
+                Fenvolia.cSupport.Entities.ConfigurationItem coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.AssociatedConfigurationItem.SetState(LoadSpanState.Loaded);
@@ -1311,12 +1311,12 @@ namespace Fenvolia.cSupport.Entities.Generated {
                         this.LogLazyLoad();
                         this.LoadSpan.AvatarImage.Load = true;
                     }
-                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.SupportRepresentative)(this));
+                    Fenvolia.cSupport.Services.SupportRepresentativeService.Fill((Fenvolia.cSupport.Entities.SupportRepresentative)(this));
                 }
                 // As with the other relations, a null image is replaced on read by a read-only
                 // placeholder, so this never returns null.
                 if (this.avatarImage == null) {
-                    this.avatarImage = new Fenvolia.cSupport.UserAvatarImage();
+                    this.avatarImage = new Fenvolia.cSupport.Entities.UserAvatarImage();
                     this.LoadSpan.AvatarImage.Merge(this.avatarImage.LoadSpan);
                     this.avatarImage.SetLoadSpan(this.LoadSpan.AvatarImage);
                     this.avatarImage.SetReadOnly();
@@ -1325,7 +1325,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
             }
             set { 
                 this.VerifyIsEditable();
-                Fenvolia.cSupport.UserAvatarImage coercedValue = value;
+                Fenvolia.cSupport.Entities.UserAvatarImage coercedValue = value;
 
                 if (this.IsLoading) {
                     this.LoadSpan.AvatarImage.SetState(LoadSpanState.Loaded);

@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Incident Priority link
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.IncidentPriority.Unspecified;
+		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.Entities.IncidentPriority.Unspecified;
 
 		#endregion
 
@@ -195,7 +195,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			{
 				this.VerifyIsEditable();
 
-				Fenvolia.cSupport.IncidentPriority val = value;
+				Fenvolia.cSupport.Entities.IncidentPriority val = value;
 
 				if (this.IsLoading)
 				{

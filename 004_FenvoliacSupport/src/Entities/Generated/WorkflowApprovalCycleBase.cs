@@ -60,7 +60,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Status property link
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.ApprovalStatus status = Fenvolia.cSupport.ApprovalStatus.Unspecified;
+		protected Fenvolia.cSupport.Entities.ApprovalStatus status = Fenvolia.cSupport.Entities.ApprovalStatus.Unspecified;
 
 		#endregion
 
@@ -186,7 +186,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			{
 				this.VerifyIsEditable();
 
-				Fenvolia.cSupport.ApprovalStatus val = value;
+				Fenvolia.cSupport.Entities.ApprovalStatus val = value;
 
 				if (this.IsLoading)
 				{

@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					Fenvolia.LoggingManagement.LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-						Fenvolia.LoggingManagement.LogEntryLevel.Exception);
+						Fenvolia.LoggingManagement.LogEntryLevel.Error);
 					
 					DataAccessService.ClearParameters();
 					// The retry passes false, so a second deadlock is rethrown instead of retried
@@ -321,7 +321,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					Fenvolia.LoggingManagement.LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-						Fenvolia.LoggingManagement.LogEntryLevel.Exception);
+						Fenvolia.LoggingManagement.LogEntryLevel.Error);
 					
 					DataAccessService.ClearParameters();
 					// Retries once with false. Parameters are cleared first because the nested
@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					Fenvolia.LoggingManagement.LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-						Fenvolia.LoggingManagement.LogEntryLevel.Exception);
+						Fenvolia.LoggingManagement.LogEntryLevel.Error);
 						
 					// The reader is closed before retrying so the second statement does not run
 					// while it is still open. The finally block closes it again.
@@ -458,7 +458,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					Fenvolia.LoggingManagement.LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-						Fenvolia.LoggingManagement.LogEntryLevel.Exception);
+						Fenvolia.LoggingManagement.LogEntryLevel.Error);
 						
 					if(reader != null)
 					{
@@ -537,7 +537,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					Fenvolia.LoggingManagement.LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-						Fenvolia.LoggingManagement.LogEntryLevel.Exception);
+						Fenvolia.LoggingManagement.LogEntryLevel.Error);
 						
 					if(reader != null)
 					{
@@ -605,7 +605,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					Fenvolia.LoggingManagement.LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-						Fenvolia.LoggingManagement.LogEntryLevel.Exception);
+						Fenvolia.LoggingManagement.LogEntryLevel.Error);
 					
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
@@ -632,7 +632,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			
 			string sqlStatement = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, sqlStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlStatement, out reader, commandTimeout);
 			
 			return reader;
 		}

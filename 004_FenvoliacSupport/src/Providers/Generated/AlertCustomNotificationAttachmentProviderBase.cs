@@ -583,7 +583,7 @@ namespace Fenvolia.cSupport.Providers.Generated
       ValidateLoadSpan(loadSpan, "loadSpan");
       IDataReader reader = null;
       string selectStatement = GetSelectStatement(loadSpan, entityQuery);
-      DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+      DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
       return reader;
     }
 

@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             string _sql = GetSelectStatement(loadSpan, entityQuery);
             // The reader is returned through the ref argument, and the caller is responsible for
             // closing it.
-            DataAccessService.Execute(CommandType.Text, _sql, ref _reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, _sql, out _reader, commandTimeout);
 		    return _reader;
         }
         #endregion

@@ -927,7 +927,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			System.Data.IDataReader reader = null;
 			string sql = this.GetSelectStatement(loadSpan, entityQuery);
 
-			this.DataAccessService.Execute(System.Data.CommandType.Text, sql, ref reader, commandTimeout);
+			this.DataAccessService.Execute(System.Data.CommandType.Text, sql, out reader, commandTimeout);
 
 			return reader;
 		}

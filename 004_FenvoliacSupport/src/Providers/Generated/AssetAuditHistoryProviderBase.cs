@@ -556,7 +556,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			IDataReader reader = null;
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
-			this.DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			this.DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 			return reader;
 		}
 		

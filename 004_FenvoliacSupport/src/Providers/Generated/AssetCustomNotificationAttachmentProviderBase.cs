@@ -588,7 +588,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
 
-			this.DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			this.DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -396,7 +396,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only that error is retried; every other SqlException is rethrown.
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Information);
+					LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Informational);
 					// Parameters are cleared before the second attempt, so it starts from an empty
 					// list and re-adds each parameter once from the entity.
 					DataAccessService.ClearParameters();
@@ -690,7 +690,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// attempt re-adds them.
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Information);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Informational);
 					DataAccessService.ClearParameters();
 					this.Update(asset, false);
 				}
@@ -757,7 +757,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Information);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Informational);
 
 					// The reader from the failed attempt is closed before the retry opens a new
 					// one.
@@ -805,7 +805,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Information);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Informational);
 
 					if (reader != null)
 						reader.Close();
@@ -881,7 +881,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Information);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Informational);
 
 					if (reader != null)
 						reader.Close();
@@ -953,7 +953,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Information);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(sqlException), LogEntryLevel.Informational);
 
 					return this.GetCollectionCount(entityQuery, includePendingDeletion, commandTimeout, false);
 				}
@@ -983,7 +983,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 			
 			return reader;
 		}

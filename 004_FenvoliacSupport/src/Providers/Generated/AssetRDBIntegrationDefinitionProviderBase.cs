@@ -105,7 +105,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				// The builder holds an INSERT statement despite its name.
 				StringBuilder updateStatement = new StringBuilder("INSERT INTO ");
-				updateStatement.Append(AssetRDBIntegrationDefinition.DataDefinitions.Table);
+				updateStatement.Append(DataDefinitionsBase.Table);
 
 				// Only properties whose span state is Dirty are written. Columns that are never
 				// set are left to their database defaults.
@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.LabelColumn,
 								assetRDBIntegrationDefinition.Label);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.LabelColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.LabelColumn.ColumnName);
 						values.Append("@Label,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.ConnectionString.State == LoadSpanState.Dirty)
@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.ConnectionStringColumn,
 								assetRDBIntegrationDefinition.ConnectionString);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.ConnectionStringColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.ConnectionStringColumn.ColumnName);
 						values.Append("@ConnectionString,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.WindowsAuthentication.State == LoadSpanState.Dirty)
@@ -160,7 +160,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.WindowsAuthenticationColumn,
 							assetRDBIntegrationDefinition.WindowsAuthentication);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.WindowsAuthenticationColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.WindowsAuthenticationColumn.ColumnName);
 						values.Append("@WindowsAuthentication,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.SQLQuery.State == LoadSpanState.Dirty)
@@ -176,7 +176,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.SQLQueryColumn,
 								assetRDBIntegrationDefinition.SQLQuery);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.SQLQueryColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.SQLQueryColumn.ColumnName);
 						values.Append("@SQLQuery,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.User.State == LoadSpanState.Dirty)
@@ -192,7 +192,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.UserColumn,
 								assetRDBIntegrationDefinition.User);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.UserColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.UserColumn.ColumnName);
 						values.Append("@User,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.Password.State == LoadSpanState.Dirty)
@@ -208,7 +208,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.PasswordColumn,
 								assetRDBIntegrationDefinition.Password);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.PasswordColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.PasswordColumn.ColumnName);
 						values.Append("@Password,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.AssetNameColumn.State == LoadSpanState.Dirty)
@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.AssetNameColumnColumn,
 								assetRDBIntegrationDefinition.AssetNameColumn);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.AssetNameColumnColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.AssetNameColumnColumn.ColumnName);
 						values.Append("@AssetNameColumn,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.MapAssetType.State == LoadSpanState.Dirty)
@@ -234,7 +234,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.MapAssetTypeColumn,
 							assetRDBIntegrationDefinition.MapAssetType);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.MapAssetTypeColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.MapAssetTypeColumn.ColumnName);
 						values.Append("@MapAssetType,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.AssetTypeColumn.State == LoadSpanState.Dirty)
@@ -250,7 +250,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.AssetTypeColumnColumn,
 								assetRDBIntegrationDefinition.AssetTypeColumn);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.AssetTypeColumnColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.AssetTypeColumnColumn.ColumnName);
 						values.Append("@AssetTypeColumn,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.MapAssetOwner.State == LoadSpanState.Dirty)
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.MapAssetOwnerColumn,
 							assetRDBIntegrationDefinition.MapAssetOwner);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.MapAssetOwnerColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.MapAssetOwnerColumn.ColumnName);
 						values.Append("@MapAssetOwner,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.OwnerFirstNameColumn.State == LoadSpanState.Dirty)
@@ -276,7 +276,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OwnerFirstNameColumnColumn,
 								assetRDBIntegrationDefinition.OwnerFirstNameColumn);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.OwnerFirstNameColumnColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.OwnerFirstNameColumnColumn.ColumnName);
 						values.Append("@OwnerFirstNameColumn,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.OwnerLastNameColumn.State == LoadSpanState.Dirty)
@@ -292,7 +292,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OwnerLastNameColumnColumn,
 								assetRDBIntegrationDefinition.OwnerLastNameColumn);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.OwnerLastNameColumnColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.OwnerLastNameColumnColumn.ColumnName);
 						values.Append("@OwnerLastNameColumn,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.OwnerEmailColumn.State == LoadSpanState.Dirty)
@@ -308,7 +308,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OwnerEmailColumnColumn,
 								assetRDBIntegrationDefinition.OwnerEmailColumn);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.OwnerEmailColumnColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.OwnerEmailColumnColumn.ColumnName);
 						values.Append("@OwnerEmailColumn,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.CreateOwner.State == LoadSpanState.Dirty)
@@ -318,7 +318,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.CreateOwnerColumn,
 							assetRDBIntegrationDefinition.CreateOwner);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.CreateOwnerColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.CreateOwnerColumn.ColumnName);
 						values.Append("@CreateOwner,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.MappedColumns.State == LoadSpanState.Dirty)
@@ -334,7 +334,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.MappedColumnsColumn,
 								assetRDBIntegrationDefinition.MappedColumns);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.MappedColumnsColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.MappedColumnsColumn.ColumnName);
 						values.Append("@MappedColumns,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.Active.State == LoadSpanState.Dirty)
@@ -344,7 +344,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.ActiveColumn,
 							assetRDBIntegrationDefinition.Active);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.ActiveColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.ActiveColumn.ColumnName);
 						values.Append("@Active,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.AgentThreshold.State == LoadSpanState.Dirty)
@@ -354,7 +354,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.AgentThresholdColumn,
 							assetRDBIntegrationDefinition.AgentThreshold);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.AgentThresholdColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.AgentThresholdColumn.ColumnName);
 						values.Append("@AgentThreshold,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.DateTimeLastSync.State == LoadSpanState.Dirty)
@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.DateTimeLastSyncColumn,
 								assetRDBIntegrationDefinition.DateTimeLastSync);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.DateTimeLastSyncColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.DateTimeLastSyncColumn.ColumnName);
 						values.Append("@DateTimeLastSync,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.OverrideSchedule.State == LoadSpanState.Dirty)
@@ -383,7 +383,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OverrideScheduleColumn,
 							assetRDBIntegrationDefinition.OverrideSchedule);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.OverrideScheduleColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.OverrideScheduleColumn.ColumnName);
 						values.Append("@OverrideSchedule,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.PendingDeletion.State == LoadSpanState.Dirty)
@@ -393,7 +393,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.PendingDeletionColumn,
 							assetRDBIntegrationDefinition.PendingDeletion);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.PendingDeletionColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.PendingDeletionColumn.ColumnName);
 						values.Append("@PendingDeletion,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.SyncFields.State == LoadSpanState.Dirty)
@@ -406,7 +406,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.SyncFieldsColumn,
 							(int) assetRDBIntegrationDefinition.SyncFields);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.SyncFieldsColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.SyncFieldsColumn.ColumnName);
 						values.Append("@SyncFields,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.DefaultOwner.State == LoadSpanState.Dirty)
@@ -426,7 +426,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.DefaultOwnerIdentifierColumn,
 								assetRDBIntegrationDefinition.DefaultOwner.Identifier);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.DefaultOwnerIdentifierColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.DefaultOwnerIdentifierColumn.ColumnName);
 						values.Append("@DefaultOwnerIdentifier,");
 					}
 					if (assetRDBIntegrationDefinition.LoadSpan.DefaultAssetType.State == LoadSpanState.Dirty)
@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 								AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.DefaultAssetTypeIdentifierColumn,
 								assetRDBIntegrationDefinition.DefaultAssetType.Identifier);
 
-						updateStatement.AppendFormat("[{0}],", AssetRDBIntegrationDefinition.DataDefinitions.DefaultAssetTypeIdentifierColumn.ColumnName);
+						updateStatement.AppendFormat("[{0}],", DataDefinitionsBase.DefaultAssetTypeIdentifierColumn.ColumnName);
 						values.Append("@DefaultAssetTypeIdentifier,");
 					}
 					// Each branch leaves a trailing comma. One character is dropped from each list
@@ -549,7 +549,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			StringBuilder updateStatement = new StringBuilder("UPDATE ");
 			updateStatement.AppendFormat(
-				"{0} SET ", AssetRDBIntegrationDefinition.DataDefinitions.Table);
+				"{0} SET ", DataDefinitionsBase.Table);
 
 			try
 			{
@@ -562,7 +562,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.LabelColumn,
 						assetRDBIntegrationDefinition.Label);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.LabelColumn.ColumnName, " = @Label,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.LabelColumn.ColumnName, " = @Label,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.ConnectionString.State == LoadSpanState.Dirty)
 				{
@@ -571,7 +571,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.ConnectionStringColumn,
 						assetRDBIntegrationDefinition.ConnectionString);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.ConnectionStringColumn.ColumnName, " = @ConnectionString,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.ConnectionStringColumn.ColumnName, " = @ConnectionString,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.WindowsAuthentication.State == LoadSpanState.Dirty)
 				{
@@ -580,7 +580,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.WindowsAuthenticationColumn,
 						assetRDBIntegrationDefinition.WindowsAuthentication);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.WindowsAuthenticationColumn.ColumnName, " = @WindowsAuthentication,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.WindowsAuthenticationColumn.ColumnName, " = @WindowsAuthentication,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.SQLQuery.State == LoadSpanState.Dirty)
 				{
@@ -589,7 +589,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.SQLQueryColumn,
 						assetRDBIntegrationDefinition.SQLQuery);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.SQLQueryColumn.ColumnName, " = @SQLQuery,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.SQLQueryColumn.ColumnName, " = @SQLQuery,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.User.State == LoadSpanState.Dirty)
 				{
@@ -598,7 +598,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.UserColumn,
 						assetRDBIntegrationDefinition.User);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.UserColumn.ColumnName, " = @User,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.UserColumn.ColumnName, " = @User,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.Password.State == LoadSpanState.Dirty)
 				{
@@ -607,7 +607,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.PasswordColumn,
 						assetRDBIntegrationDefinition.Password);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.PasswordColumn.ColumnName, " = @Password,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.PasswordColumn.ColumnName, " = @Password,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.AssetNameColumn.State == LoadSpanState.Dirty)
 				{
@@ -616,7 +616,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.AssetNameColumnColumn,
 						assetRDBIntegrationDefinition.AssetNameColumn);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.AssetNameColumnColumn.ColumnName, " = @AssetNameColumn,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.AssetNameColumnColumn.ColumnName, " = @AssetNameColumn,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.MapAssetType.State == LoadSpanState.Dirty)
 				{
@@ -625,7 +625,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.MapAssetTypeColumn,
 						assetRDBIntegrationDefinition.MapAssetType);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.MapAssetTypeColumn.ColumnName, " = @MapAssetType,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.MapAssetTypeColumn.ColumnName, " = @MapAssetType,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.AssetTypeColumn.State == LoadSpanState.Dirty)
 				{
@@ -634,7 +634,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.AssetTypeColumnColumn,
 						assetRDBIntegrationDefinition.AssetTypeColumn);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.AssetTypeColumnColumn.ColumnName, " = @AssetTypeColumn,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.AssetTypeColumnColumn.ColumnName, " = @AssetTypeColumn,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.MapAssetOwner.State == LoadSpanState.Dirty)
 				{
@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.MapAssetOwnerColumn,
 						assetRDBIntegrationDefinition.MapAssetOwner);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.MapAssetOwnerColumn.ColumnName, " = @MapAssetOwner,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.MapAssetOwnerColumn.ColumnName, " = @MapAssetOwner,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.OwnerFirstNameColumn.State == LoadSpanState.Dirty)
 				{
@@ -652,7 +652,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OwnerFirstNameColumnColumn,
 						assetRDBIntegrationDefinition.OwnerFirstNameColumn);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.OwnerFirstNameColumnColumn.ColumnName, " = @OwnerFirstNameColumn,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.OwnerFirstNameColumnColumn.ColumnName, " = @OwnerFirstNameColumn,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.OwnerLastNameColumn.State == LoadSpanState.Dirty)
 				{
@@ -661,7 +661,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OwnerLastNameColumnColumn,
 						assetRDBIntegrationDefinition.OwnerLastNameColumn);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.OwnerLastNameColumnColumn.ColumnName, " = @OwnerLastNameColumn,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.OwnerLastNameColumnColumn.ColumnName, " = @OwnerLastNameColumn,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.OwnerEmailColumn.State == LoadSpanState.Dirty)
 				{
@@ -670,7 +670,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OwnerEmailColumnColumn,
 						assetRDBIntegrationDefinition.OwnerEmailColumn);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.OwnerEmailColumnColumn.ColumnName, " = @OwnerEmailColumn,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.OwnerEmailColumnColumn.ColumnName, " = @OwnerEmailColumn,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.CreateOwner.State == LoadSpanState.Dirty)
 				{
@@ -679,7 +679,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.CreateOwnerColumn,
 						assetRDBIntegrationDefinition.CreateOwner);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.CreateOwnerColumn.ColumnName, " = @CreateOwner,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.CreateOwnerColumn.ColumnName, " = @CreateOwner,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.MappedColumns.State == LoadSpanState.Dirty)
 				{
@@ -688,7 +688,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.MappedColumnsColumn,
 						assetRDBIntegrationDefinition.MappedColumns);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.MappedColumnsColumn.ColumnName, " = @MappedColumns,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.MappedColumnsColumn.ColumnName, " = @MappedColumns,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.Active.State == LoadSpanState.Dirty)
 				{
@@ -697,7 +697,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.ActiveColumn,
 						assetRDBIntegrationDefinition.Active);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.ActiveColumn.ColumnName, " = @Active,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.ActiveColumn.ColumnName, " = @Active,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.AgentThreshold.State == LoadSpanState.Dirty)
 				{
@@ -706,7 +706,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.AgentThresholdColumn,
 						assetRDBIntegrationDefinition.AgentThreshold);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.AgentThresholdColumn.ColumnName, " = @AgentThreshold,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.AgentThresholdColumn.ColumnName, " = @AgentThreshold,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.DateTimeLastSync.State == LoadSpanState.Dirty)
 				{
@@ -722,7 +722,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.DateTimeLastSyncColumn,
 							assetRDBIntegrationDefinition.DateTimeLastSync);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.DateTimeLastSyncColumn.ColumnName, " = @DateTimeLastSync,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.DateTimeLastSyncColumn.ColumnName, " = @DateTimeLastSync,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.OverrideSchedule.State == LoadSpanState.Dirty)
 				{
@@ -731,7 +731,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.OverrideScheduleColumn,
 						assetRDBIntegrationDefinition.OverrideSchedule);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.OverrideScheduleColumn.ColumnName, " = @OverrideSchedule,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.OverrideScheduleColumn.ColumnName, " = @OverrideSchedule,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.PendingDeletion.State == LoadSpanState.Dirty)
 				{
@@ -740,7 +740,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.PendingDeletionColumn,
 						assetRDBIntegrationDefinition.PendingDeletion);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.PendingDeletionColumn.ColumnName, " = @PendingDeletion,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.PendingDeletionColumn.ColumnName, " = @PendingDeletion,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.SyncFields.State == LoadSpanState.Dirty)
 				{
@@ -749,7 +749,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.SyncFieldsColumn,
 						(int) assetRDBIntegrationDefinition.SyncFields);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.SyncFieldsColumn.ColumnName, " = @SyncFields,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.SyncFieldsColumn.ColumnName, " = @SyncFields,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.DefaultOwner.State == LoadSpanState.Dirty)
 				{
@@ -766,7 +766,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.DefaultOwnerIdentifierColumn,
 							assetRDBIntegrationDefinition.DefaultOwner.Identifier);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.DefaultOwnerIdentifierColumn.ColumnName, " = @DefaultOwnerIdentifier,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.DefaultOwnerIdentifierColumn.ColumnName, " = @DefaultOwnerIdentifier,");
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.DefaultAssetType.State == LoadSpanState.Dirty)
 				{
@@ -783,7 +783,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.DefaultAssetTypeIdentifierColumn,
 							assetRDBIntegrationDefinition.DefaultAssetType.Identifier);
 
-					updateStatement.AppendFormat("[{0}]{1}", AssetRDBIntegrationDefinition.DataDefinitions.DefaultAssetTypeIdentifierColumn.ColumnName, " = @DefaultAssetTypeIdentifier,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.DefaultAssetTypeIdentifierColumn.ColumnName, " = @DefaultAssetTypeIdentifier,");
 				}
 
 				// The trailing comma after the last "[col] = @param" pair is removed before the
@@ -847,7 +847,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             // The WHERE condition qualifies ID with the table name, so it still refers to this
             // table if joins are added.
             entityQuery.CustomWhereCondition = 
-                 String.Format("{0}.{1} = @identifier", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.Identifier);
+                 String.Format("{0}.{1} = @identifier", DataDefinitionsBase.Table, AssetRDBIntegrationDefinitionProviderBase.DataDefinitionsBase.Identifier);
 			try
 			{
 				// @identifier is added here and cleared only in the finally below. A deadlock
@@ -1155,7 +1155,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// This produces "SELECT COUNT(<table>.ID) FROM <table>" followed by any joins and
 			// WHERE clause from the query. Paging and sorting are not applied to the count.
 			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}",
-                AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.IdentifierColumn.ColumnName);
+                DataDefinitionsBase.Table, DataDefinitionsBase.IdentifierColumn.ColumnName);
 
 			if (entityQuery != null)
 			{
@@ -1380,7 +1380,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// With no SortExpression, rows are numbered by the table's ID column, which gives
 				// paging a fixed order.
 				if (String.IsNullOrEmpty(entityQuery.SortExpression))
-					selectStatement.Append(String.Format("{0}.{1}", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.IdentifierColumn.ColumnName));
+					selectStatement.Append(String.Format("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.IdentifierColumn.ColumnName));
 				else
 					selectStatement.Append(entityQuery.GetResolvedSortExpression(
 						new EntityQuery.ResolvePropertyNameDelegate(
@@ -1390,7 +1390,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			}
 
 			// The trailing space lets the join and WHERE text from entityQuery follow directly.
-			selectStatement.AppendFormat(" FROM {0} ", AssetRDBIntegrationDefinition.DataDefinitions.Table);
+			selectStatement.AppendFormat(" FROM {0} ", DataDefinitionsBase.Table);
 			if (entityQuery != null)
 			{
 				selectStatement.Append(entityQuery.GetJoinStatement(
@@ -1424,7 +1424,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// derived table is aliased with the table's own name, so the table-qualified names
 				// in columnsToSelect still resolve in the outer SELECT.
 				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
-					AssetRDBIntegrationDefinition.DataDefinitions.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
+					DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
 			}
 			return selectStatement.ToString();
 		}
@@ -1441,7 +1441,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// ID is always selected first and without brackets, because every loader reads "ID"
 			// from each row to build or identify the entity. The other columns are bracketed.
 			columnsToSelect.AppendFormat(
-				"{0}.{1}", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.IdentifierColumn.ColumnName);
+				"{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.IdentifierColumn.ColumnName);
 
 			// Dirty properties are left out of the SELECT so their in-memory values survive a
 			// reload. For example, a span loading only Label selects
@@ -1449,73 +1449,73 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// CONFIG_ASSET_RDB_INTEGRATION_DEFINITIONS.[LABEL]".
 			if (loadSpan.Label.Load && loadSpan.Label.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.LabelColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.LabelColumn.ColumnName);
 			if (loadSpan.ConnectionString.Load && loadSpan.ConnectionString.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.ConnectionStringColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.ConnectionStringColumn.ColumnName);
 			if (loadSpan.WindowsAuthentication.Load && loadSpan.WindowsAuthentication.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.WindowsAuthenticationColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.WindowsAuthenticationColumn.ColumnName);
 			if (loadSpan.SQLQuery.Load && loadSpan.SQLQuery.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.SQLQueryColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.SQLQueryColumn.ColumnName);
 			if (loadSpan.User.Load && loadSpan.User.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.UserColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.UserColumn.ColumnName);
 			if (loadSpan.Password.Load && loadSpan.Password.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.PasswordColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.PasswordColumn.ColumnName);
 			if (loadSpan.AssetNameColumn.Load && loadSpan.AssetNameColumn.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.AssetNameColumnColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.AssetNameColumnColumn.ColumnName);
 			if (loadSpan.MapAssetType.Load && loadSpan.MapAssetType.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.MapAssetTypeColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.MapAssetTypeColumn.ColumnName);
 			if (loadSpan.AssetTypeColumn.Load && loadSpan.AssetTypeColumn.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.AssetTypeColumnColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.AssetTypeColumnColumn.ColumnName);
 			if (loadSpan.MapAssetOwner.Load && loadSpan.MapAssetOwner.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.MapAssetOwnerColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.MapAssetOwnerColumn.ColumnName);
 			if (loadSpan.OwnerFirstNameColumn.Load && loadSpan.OwnerFirstNameColumn.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.OwnerFirstNameColumnColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.OwnerFirstNameColumnColumn.ColumnName);
 			if (loadSpan.OwnerLastNameColumn.Load && loadSpan.OwnerLastNameColumn.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.OwnerLastNameColumnColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.OwnerLastNameColumnColumn.ColumnName);
 			if (loadSpan.OwnerEmailColumn.Load && loadSpan.OwnerEmailColumn.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.OwnerEmailColumnColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.OwnerEmailColumnColumn.ColumnName);
 			if (loadSpan.CreateOwner.Load && loadSpan.CreateOwner.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.CreateOwnerColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.CreateOwnerColumn.ColumnName);
 			if (loadSpan.MappedColumns.Load && loadSpan.MappedColumns.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.MappedColumnsColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.MappedColumnsColumn.ColumnName);
 			if (loadSpan.Active.Load && loadSpan.Active.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.ActiveColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.ActiveColumn.ColumnName);
 			if (loadSpan.AgentThreshold.Load && loadSpan.AgentThreshold.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.AgentThresholdColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.AgentThresholdColumn.ColumnName);
 			if (loadSpan.DateTimeLastSync.Load && loadSpan.DateTimeLastSync.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.DateTimeLastSyncColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.DateTimeLastSyncColumn.ColumnName);
 			if (loadSpan.OverrideSchedule.Load && loadSpan.OverrideSchedule.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.OverrideScheduleColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.OverrideScheduleColumn.ColumnName);
 			if (loadSpan.PendingDeletion.Load && loadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.PendingDeletionColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletionColumn.ColumnName);
 			if (loadSpan.SyncFields.Load && loadSpan.SyncFields.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.SyncFieldsColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.SyncFieldsColumn.ColumnName);
 			if (loadSpan.DefaultOwner.Load && loadSpan.DefaultOwner.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.DefaultOwnerIdentifierColumn.ColumnName);
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.DefaultOwnerIdentifierColumn.ColumnName);
 			if (loadSpan.DefaultAssetType.Load && loadSpan.DefaultAssetType.State != LoadSpanState.Dirty)
 				columnsToSelect.AppendFormat(
-					", {0}.[{1}]", AssetRDBIntegrationDefinition.DataDefinitions.Table, AssetRDBIntegrationDefinition.DataDefinitions.DefaultAssetTypeIdentifierColumn.ColumnName);			
+					", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.DefaultAssetTypeIdentifierColumn.ColumnName);			
 			return columnsToSelect.ToString();
 		}
 
@@ -1540,7 +1540,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			StringBuilder whereClause = new StringBuilder();
 			// "ID != @identifier" keeps the entity itself out of the result when it has already
 			// been saved.
-			whereClause.Append(AssetRDBIntegrationDefinition.DataDefinitions.IdentifierColumn.ColumnName);
+			whereClause.Append(DataDefinitionsBase.IdentifierColumn.ColumnName);
 			whereClause.Append(" != @identifier ");
 
 			try
@@ -1553,7 +1553,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Both sides are lowercased, so labels that differ only in letter case count as
 				// duplicates whatever the column collation is.
 				whereClause.Append(" AND LOWER(");
-				whereClause.AppendFormat("[{0}]", AssetRDBIntegrationDefinition.DataDefinitions.LabelColumn.ColumnName);
+				whereClause.AppendFormat("[{0}]", DataDefinitionsBase.LabelColumn.ColumnName);
 				whereClause.Append(") = LOWER(@Label)");
                 EntityQuery entityQuery = new EntityQuery();
 				entityQuery.CustomWhereCondition = whereClause.ToString();

@@ -334,7 +334,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// and the entityQuery.
 		/// </summary>		
 		/// <param name="assetTypeCustomNotificationMap"><see cref="Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		protected Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap Load(Fenvolia.cSupport.Entities.Generated.AssetTypeCustomNotificationMapBase assetTypeCustomNotificationMap, EntityQuery entityQuery)
 		{
 			return Load(assetTypeCustomNotificationMap, entityQuery, true);
@@ -345,7 +345,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// and the <see cref="LoadSpan"/>.
 		/// </summary>		
 		/// <param name="assetTypeCustomNotificationMap"><see cref="Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <param name="reTryOnSqlException">Specifies whether the SQL query should be retried if an occur.</param>
 		private Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap Load(Fenvolia.cSupport.Entities.Generated.AssetTypeCustomNotificationMapBase assetTypeCustomNotificationMap, EntityQuery entityQuery, bool reTryOnSqlException)
 		{
@@ -404,7 +404,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Loads a AssetTypeCustomNotificationMap using a <see cref="LoadSpan"/>.
 		/// </summary>		
 		/// <param name="loadSpan"><see cref="Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		protected Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap Load(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery)
 		{
 			return Load(loadSpan, entityQuery, true);
@@ -414,7 +414,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Loads a AssetTypeCustomNotificationMap using a <see cref="LoadSpan"/>.
 		/// </summary>		
 		/// <param name="loadSpan"><see cref="Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <param name="reTryOnSqlException">Specifies whether the SQL query should be retried if an occur.</param>
 		private Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap Load(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery, bool reTryOnSqlException)
 		{
@@ -470,7 +470,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Loads a collection of AssetTypeCustomNotificationMap objects.
 		/// </summary>
 		/// <param name="loadSpan"><see cref="Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <returns><see cref="Fenvolia.cSupport.Entities.Collections.AssetTypeCustomNotificationMapCollection"/></returns>
 		protected virtual Fenvolia.cSupport.Entities.Collections.AssetTypeCustomNotificationMapCollection LoadCollection(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery) 
 		{
@@ -487,7 +487,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Loads a collection of AssetTypeCustomNotificationMap objects.
 		/// </summary>
 		/// <param name="loadSpan"><see cref="Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <returns><see cref="Fenvolia.cSupport.Entities.Collections.AssetTypeCustomNotificationMapCollection"/></returns>
 		/// <param name="commandTimeout">The time in seconds to wait for the command to execute.</param>	
 		protected virtual Fenvolia.cSupport.Entities.Collections.AssetTypeCustomNotificationMapCollection LoadCollection(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout) 
@@ -499,7 +499,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Loads a collection of AssetTypeCustomNotificationMap objects.
 		/// </summary>
 		/// <param name="loadSpan"><see cref="Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <returns><see cref="Fenvolia.cSupport.Entities.Collections.AssetTypeCustomNotificationMapCollection"/></returns>
 		/// <param name="commandTimeout">The time in seconds to wait for the command to execute.</param>	/// <param name="reTryOnSqlException">Specifies whether the SQL query should be retried if an occur.</param>
 		private Fenvolia.cSupport.Entities.Collections.AssetTypeCustomNotificationMapCollection LoadCollection(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout, bool reTryOnSqlException) 
@@ -565,7 +565,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// <summary>
 		/// Returns a Integer value indicating the number of entries that matched the criteria.
 		/// </summary>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <returns>Number of entries that would be returned based on the queryCondition.</returns>
 		internal int GetCollectionCount(EntityQuery entityQuery) 
 		{
@@ -580,7 +580,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// <summary>
 		/// Returns a Integer value indicating the number of entries that matched the criteria.
 		/// </summary>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <param name="commandTimeout">The time in seconds to wait for the command to execute.</param>	
 		/// <returns>Number of entries that would be returned based on the queryCondition.</returns>
 		internal int GetCollectionCount(EntityQuery entityQuery, int commandTimeout)
@@ -591,7 +591,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// <summary>
 		/// Returns a Integer value indicating the number of entries that matched the criteria.
 		/// </summary>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <param name="commandTimeout">The time in seconds to wait for the command to execute.</param>	
 		/// <param name="reTryOnSqlException">Specifies whether the SQL query should be retried if an occur.</param>
 		/// <returns>Number of entries that would be returned based on the queryCondition.</returns>
@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Returns a <see cref="System.Data.IDataReader"/> based on the supplied <see cref="LoadSpan"/>.
 		/// </summary>
 		/// <param name="loadSpan">The LoadSpan of the query.</param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		protected System.Data.IDataReader GetReader(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery) 
 		{
 			// This overload always uses 30 seconds, whatever entityQuery.SqlTimeout holds. Only
@@ -656,7 +656,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// </summary>
 		/// <param name="loadSpan">The LoadSpan of the query.</param>
 		/// <param name="commandTimeout">The time in seconds to wait for the command to execute.</param>	
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		protected System.Data.IDataReader GetReader(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout) 
 		{
 			ValidateLoadSpan(loadSpan, "loadSpan");
@@ -754,7 +754,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// Returns a populated SQL Select statement based on the supplied LoadSpan.
 		/// </summary>
 		/// <param name="loadSpan"><see cref="Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan"/></param>
-		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.Entities.EntityQuery"/></param>
+		/// <param name="entityQuery"><see cref="Fenvolia.cSupport.EntityQuery"/></param>
 		/// <returns>SQL select statement</returns>
 		protected string GetSelectStatement(Fenvolia.cSupport.Entities.LoadSpans.AssetTypeCustomNotificationMapLoadSpan loadSpan, EntityQuery entityQuery)
 		{

@@ -1237,7 +1237,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		{
 			StringBuilder selectStatement = new StringBuilder();
 			// COUNT over the key column counts rows with a non-null ID.
-			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitions.AssetType.Table, DataDefinitions.AssetType.Identifier);
+			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
 			// Rows flagged for pending deletion are excluded unless the caller asks for them.
 			if ( !includePendingDeletion )
@@ -1247,14 +1247,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // With a query, the filter is added to the query's custom condition so it goes
                     // through the same where-clause building as the caller's own filters. This
                     // changes the EntityQuery object the caller passed in.
-                    entityQuery.CustomWhereCondition += $" {DataDefinitions.AssetType.Table}.{DataDefinitions.AssetType.PendingDeletion} != 1 ";
+                    entityQuery.CustomWhereCondition += $" {DataDefinitionsBase.Table}.{DataDefinitionsBase.PendingDeletion} != 1 ";
 				}
 				else
 				{
                     // The interpolated string turns the doubled braces into literal "{0}" and
                     // "{1}", which AppendFormat then fills in. The result is " WHERE
                     // ASSET_TYPES.PENDING_DELETION != 1 " when the names resolve to those columns.
-                    selectStatement.AppendFormat($" WHERE {{0}}.{{1}} != 1 ", DataDefinitions.AssetType.Table, DataDefinitions.AssetType.PendingDeletion);
+                    selectStatement.AppendFormat($" WHERE {{0}}.{{1}} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 				}
 			}
 
@@ -1328,7 +1328,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The reader comes back through the ref argument. Closing it is the caller's job, and
 			// every caller in this class closes it in a finally block.
-			this.DataAccessService.Execute(CommandType.Text, sqlStatement, ref reader, commandTimeout);
+			this.DataAccessService.Execute(CommandType.Text, sqlStatement, out reader, commandTimeout);
 			return reader;
 		}
 
@@ -1623,7 +1623,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             StringBuilder additionalWhereClause = new StringBuilder();
             // The entity's own row is excluded, so re-saving a type under its current name does
             // not report itself as a duplicate.
-            additionalWhereClause.AppendFormat("{0}", DataDefinitions.AssetType.Identifier);
+            additionalWhereClause.AppendFormat("{0}", DataDefinitionsBase.Identifier);
             additionalWhereClause.Append(" != @identifier ");
             
 
@@ -1636,12 +1636,12 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // LOWER is applied to both sides, so names that differ only in case, such as
                 // "Laptop" and "LAPTOP", count as duplicates.
                 additionalWhereClause.AppendFormat(" AND LOWER(");
-                additionalWhereClause.AppendFormat("[{0}]", DataDefinitions.AssetType.Type);
+                additionalWhereClause.AppendFormat("[{0}]", DataDefinitionsBase.Type);
                 additionalWhereClause.Append(") = LOWER(@Type)");
 
 
                 // Rows marked for pending deletion do not block reuse of their name.
-                additionalWhereClause.AppendFormat(" AND {0} != 1", DataDefinitions.AssetType.PendingDeletion);
+                additionalWhereClause.AppendFormat(" AND {0} != 1", DataDefinitionsBase.PendingDeletion);
 
                 EntityQuery entityQuery = new EntityQuery();
 

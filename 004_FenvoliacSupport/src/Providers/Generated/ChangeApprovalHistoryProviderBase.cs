@@ -167,7 +167,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					LoggingManager.Publish(
 					String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception))
-					, LogEntryLevel.Medium);
+					, LogEntryLevel.Warning);
 					
 					// The shared parameter set is emptied before the retry, so the nested call
 					// starts without the parameters this attempt added.
@@ -269,7 +269,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					LoggingManager.Publish(
 					String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception))
-					, LogEntryLevel.Medium);
+					, LogEntryLevel.Warning);
 					
 					DataAccessService.ClearParameters();
 					// The nested call runs with retries disabled and clears its own parameters.
@@ -369,7 +369,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     LoggingManager.Publish(
                     String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception))
-                    , LogEntryLevel.Medium);
+                    , LogEntryLevel.Warning);
 
                     // The first reader is closed before the retry opens a new one on the same data
                     // access service.
@@ -434,7 +434,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					LoggingManager.Publish(
 					String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception))
-					, LogEntryLevel.Medium);
+					, LogEntryLevel.Warning);
 					
 					if (reader != null)
 						reader.Close();
@@ -508,7 +508,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					LoggingManager.Publish(
 					String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception))
-					, LogEntryLevel.Medium);
+					, LogEntryLevel.Warning);
 					
 					if (reader != null)
 						reader.Close();
@@ -565,7 +565,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					LoggingManager.Publish(
 					String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception))
-					, LogEntryLevel.Medium);
+					, LogEntryLevel.Warning);
 					
 					// No parameters are cleared before this retry, because this method adds none
 					// itself.
@@ -600,7 +600,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             
 			IDataReader theReader = null;
 			string statement = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, statement, ref theReader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, statement, out theReader, commandTimeout);
 
 			return theReader;
 		}

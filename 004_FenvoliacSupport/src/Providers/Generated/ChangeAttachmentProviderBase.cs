@@ -856,7 +856,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
 
 			// Get the reader.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -1140,7 +1140,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             this.DataAccessService.Execute(
                 CommandType.Text,
                 sqlStatement,
-                ref reader,
+                out reader,
                 commandTimeout);
 
             return reader;

@@ -1146,7 +1146,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The reader comes back through the ref argument and stays open. Closing it is the
 			// caller's job, which every loader does in its finally block.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 			return reader;
 		}
 

@@ -629,7 +629,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			System.Data.IDataReader reader = null;
 			string sqlCommand = this.GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, sqlCommand, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlCommand, out reader, commandTimeout);
 
 			return reader;
 		}

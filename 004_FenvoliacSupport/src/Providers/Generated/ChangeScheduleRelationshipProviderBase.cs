@@ -134,7 +134,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Exception);
+						Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 					DataAccessService.ClearParameters();
 					Insert(changeScheduleRelationship, false);
 					return;
@@ -227,7 +227,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Exception);
+						Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 					DataAccessService.ClearParameters();
 					Update(changeScheduleRelationship, false);
 				}
@@ -312,7 +312,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Exception);
+						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 					if (reader != null)
 					{
 						reader.Close();
@@ -379,7 +379,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Exception);
+						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 					if (reader != null)
 					{
 						reader.Close();
@@ -475,7 +475,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Exception);
+						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 					if (reader != null)
 					{
 						reader.Close();
@@ -550,7 +550,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Exception);
+						 Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
 				else
@@ -584,7 +584,7 @@ namespace Fenvolia.cSupport.Providers.Generated
       IDataReader reader = null;
       string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 
-      DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+      DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
       return reader;
     }
 

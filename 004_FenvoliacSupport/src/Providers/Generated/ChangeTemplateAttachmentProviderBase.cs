@@ -579,7 +579,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			IDataReader dataReader = null;
 			string sqlStatement = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, sqlStatement, ref dataReader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlStatement, out dataReader, commandTimeout);
 
 			return dataReader;
 		}

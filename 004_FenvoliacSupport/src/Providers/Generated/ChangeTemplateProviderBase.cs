@@ -1030,7 +1030,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			IDataReader reader = null;
 			string sqlQuery = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, sqlQuery, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlQuery, out reader, commandTimeout);
 			return reader;
 		}
 		

@@ -683,7 +683,7 @@ namespace Fenvolia.cSupport.Providers.Generated
       string query = GetSelectStatement(loadSpan, entityQuery);
 
       // Give the sql query to the service and get a reader
-      this.DataAccessService.Execute(CommandType.Text, query, ref reader, commandTimeout);
+      this.DataAccessService.Execute(CommandType.Text, query, out reader, commandTimeout);
       // The caller owns the returned reader and must close it; the Load methods do this in
       // finally.
       return reader;

@@ -843,7 +843,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The caller owns the returned reader and must close it. Every loader here does so in
 			// a finally block.
-			DataAccessService.Execute(CommandType.Text, sql, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sql, out reader, commandTimeout);
 
 			return reader;
 		}

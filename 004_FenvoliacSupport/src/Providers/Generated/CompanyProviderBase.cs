@@ -1302,7 +1302,7 @@ namespace Fenvolia.cSupport.Providers.Generated
  
 			string commandText = GetSelectStatement(loadSpan, entityQuery);
 			
-			DataAccessService.Execute(CommandType.Text, commandText, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, commandText, out reader, commandTimeout);
 
 			// The reader is returned open, and the caller owns it. Every caller shown closes it in
 			// a finally block.

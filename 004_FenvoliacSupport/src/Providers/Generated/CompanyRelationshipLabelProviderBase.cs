@@ -603,7 +603,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             IDataReader reader = null;
 
             string comm = GetSelectStatement(loadSpan, entityQuery);
-            DataAccessService.Execute(CommandType.Text, comm, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, comm, out reader, commandTimeout);
 
             return reader;
         }

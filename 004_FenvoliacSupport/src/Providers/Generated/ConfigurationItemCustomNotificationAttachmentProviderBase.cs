@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// or connection issue.
 					// Microsoft recommendation for errors 1205 and -2 is to retry the transaction.
 					// http://support.microsoft.com/default.aspx?kbid=832524
-					Fenvolia.LoggingManagement.LoggingManager.Publish( string.Format( "A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage( sqlException ) ), Fenvolia.LoggingManagement.LogEntryLevel.Info );
+					Fenvolia.LoggingManagement.LoggingManager.Publish( string.Format( "A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage( sqlException ) ), Fenvolia.LoggingManagement.LogEntryLevel.Informational );
 					// Parameters are cleared before the recursive call because the retry adds the
 					// same parameter names again. The finally block then clears once more after
 					// the retry has finished.
@@ -312,7 +312,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format(
 						"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
 						System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-							Fenvolia.LoggingManagement.LogEntryLevel.Info);
+							Fenvolia.LoggingManagement.LogEntryLevel.Informational);
 					// Cleared before the retry because the recursive Update adds the same
 					// parameter names again. There is no return after it, so control reaches the
 					// finally block once the retry completes.
@@ -417,7 +417,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format(
 						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 						System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-							Fenvolia.LoggingManagement.LogEntryLevel.Info);
+							Fenvolia.LoggingManagement.LogEntryLevel.Informational);
 					// The first reader is closed before the second attempt. Parameters are not
 					// cleared on this path, so the @identifier added by the calling Load overload
 					// is still present for the retry.
@@ -483,7 +483,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format(
 						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 						System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-							Fenvolia.LoggingManagement.LogEntryLevel.Info);
+							Fenvolia.LoggingManagement.LogEntryLevel.Informational);
 					if (reader != null)
 						reader.Close();
 
@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format(
 						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 						System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-							Fenvolia.LoggingManagement.LogEntryLevel.Info);
+							Fenvolia.LoggingManagement.LogEntryLevel.Informational);
 					if (reader != null)
 						reader.Close();
 
@@ -651,7 +651,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format(
 						"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 						System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(sqlException)),
-							Fenvolia.LoggingManagement.LogEntryLevel.Info);
+							Fenvolia.LoggingManagement.LogEntryLevel.Informational);
 
 					// Retried once with the same SQL text and timeout. No parameters are added in
 					// this method, so there is nothing to clear before the retry.
@@ -683,7 +683,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string sqlCommand = this.GetSelectStatement(loadSpan, entityQuery);
 			// The reader is returned open. The caller closes it, as every Load and LoadCollection
 			// overload does in its finally block.
-			DataAccessService.Execute(System.Data.CommandType.Text, sqlCommand, ref reader, commandTimeout);
+			DataAccessService.Execute(System.Data.CommandType.Text, sqlCommand, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// other SqlException, propagates to the caller.
 				if (reTryOnSqlException && sqlException.Number == 1205) 
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Information);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
                     // Parameters are held on the shared DataAccessService. Clearing them first
                     // lets the retry re-add every parameter under the same names onto an empty
                     // list.
@@ -322,7 +322,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{	
 				if (reTryOnSqlException && sqlException.Number == 1205) 
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Information);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
                     DataAccessService.ClearParameters();
 					// The retry's own finally clears its parameters. This call's finally then runs
 					// again, which leaves the list empty either way.
@@ -435,7 +435,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{	
 				if (reTryOnSqlException && sqlException.Number == 1205) 
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Information);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
                     
 					// The reader from the failed attempt is closed before the retry opens a new
 					// one.
@@ -518,7 +518,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{	
 				if (reTryOnSqlException && sqlException.Number == 1205) 
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Information);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
                     
 					if (reader != null)
 					{
@@ -644,7 +644,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{	
 				if (reTryOnSqlException && sqlException.Number == 1205) 
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Information);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
                     
 					if (reader != null)
 					{
@@ -743,7 +743,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// This path clears no parameters before the retry, because none are added on
 					// this path.
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Information);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					return this.GetCollectionCount(entityQuery, commandTimeout, false);
 				}
 				else
@@ -796,7 +796,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectCommandText = this.GetSelectStatement(loadSpan, entityQuery);
 			// The reader comes back through the ref argument. Closing it is the caller's
 			// responsibility, as the Load and LoadCollection finally blocks do.
-			DataAccessService.Execute(CommandType.Text, selectCommandText, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectCommandText, out reader, commandTimeout);
 
 			return reader;
 		}

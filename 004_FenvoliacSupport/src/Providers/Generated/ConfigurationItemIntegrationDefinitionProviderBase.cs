@@ -1447,7 +1447,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string sql = GetSelectStatement(loadSpan, entityQuery);
 
 			// The reader is returned open. Every caller closes it in a finally block.
-			DataAccessService.Execute(CommandType.Text, sql, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sql, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -645,7 +645,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             
             string commandText = this.GetSelectStatement(loadSpan, entityQuery);
             // The reader is returned open, and callers are responsible for closing it.
-            DataAccessService.Execute(CommandType.Text, commandText, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, commandText, out reader, commandTimeout);
             return reader;
         }
 		#endregion

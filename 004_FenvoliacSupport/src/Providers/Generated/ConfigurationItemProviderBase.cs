@@ -1516,7 +1516,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             // The reader is returned open and the caller owns it. Every caller in this class
             // closes it in a finally.
-            DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
             return reader;
         }

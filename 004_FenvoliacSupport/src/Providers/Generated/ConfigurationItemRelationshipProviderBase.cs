@@ -214,7 +214,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// SqlException, and a second 1205 during the retry, is rethrown.
 				if ( reTryOnSqlException && sqlException.Number == 1205 )
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Critical);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					// Parameters collect on the shared DataAccessService, so they are cleared
 					// before the nested call adds them again under the same names.
@@ -346,7 +346,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if ( reTryOnSqlException && sqlException.Number == 1205 )
 				{
-					LoggingManager.Publish( string.Format( "A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage( sqlException ) ), LogEntryLevel.Critical );
+					LoggingManager.Publish( string.Format( "A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage( sqlException ) ), LogEntryLevel.Error );
 
 					// Cleared first so the nested call can add @identifier and the column
 					// parameters again without duplicates.
@@ -458,7 +458,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if ( reTryOnSqlException && sqlException.Number == 1205 )
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Critical);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					// The failed reader is closed before the retry opens a new one on the same
 					// data access service.
 					if ( reader != null )
@@ -541,7 +541,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if ( reTryOnSqlException && sqlException.Number == 1205 )
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Critical);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					if ( reader != null )
 					{
 						reader.Close();
@@ -648,7 +648,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if ( reTryOnSqlException && sqlException.Number == 1205 )
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Critical);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					if ( reader != null )
 					{
 						reader.Close();
@@ -759,7 +759,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if ( reTryOnSqlException && sqlException.Number == 1205 )
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Critical);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					// The count query adds no parameters and opens no reader, so there is nothing
 					// to release before the retry.
 					return GetCollectionCount(entityQuery, includePendingDeletion, commandTimeout, false);
@@ -797,7 +797,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string commandText = GetSelectStatement(loadSpan, entityQuery);
 
 			// The reader is returned open; callers close it in their finally blocks.
-			DataAccessService.Execute(CommandType.Text, commandText, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, commandText, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -568,7 +568,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			IDataReader _result = null;
 			string _selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, _selectStatement, ref _result, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, _selectStatement, out _result, commandTimeout);
 			
 			return _result;
 		}

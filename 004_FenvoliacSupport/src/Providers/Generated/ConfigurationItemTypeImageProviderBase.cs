@@ -548,7 +548,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The reader is returned open, and the caller must close it.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 			return reader;
 		}
 

@@ -378,7 +378,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && (
 					sqlException.Number == 1205))
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Exception);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					// Parameters are cleared first because the retry adds the same parameter names
 					// again.
@@ -496,7 +496,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && (
 					sqlException.Number == 1205))
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Exception);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					DataAccessService.ClearParameters();
 
@@ -575,7 +575,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && (
 					sqlException.Number == 1205))
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Exception);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					// The reader is closed before the retry opens a new one.
 					if (reader != null) { reader.Close(); }
@@ -627,7 +627,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && (
 					sqlException.Number == 1205))
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Exception);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					if (reader != null) { reader.Close(); }
 
@@ -703,7 +703,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && (
 					sqlException.Number == 1205))
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Exception);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					if (reader != null) { reader.Close(); }
 
@@ -763,7 +763,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && (
 					sqlException.Number == 1205))
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Exception);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
@@ -789,7 +789,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

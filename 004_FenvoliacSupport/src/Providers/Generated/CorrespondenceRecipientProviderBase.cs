@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// SetIdentifier below, since the retried call has already set it.
 				if (reTryOnSqlException && (e.Number == 1205))
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informative);
+					LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informational);
 					
 					DataAccessService.ClearParameters();
 					Insert(correspondenceRecipient, false);
@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Parameters are cleared because the retry adds them all again.
 				if (reTryOnSqlException && (e.Number == 1205))
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informative);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informational);
 
 					DataAccessService.ClearParameters();
 					Update(correspondenceRecipient, false);
@@ -292,7 +292,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// added. The failed reader is closed before a new one is opened.
 				if (reTryOnSqlException && (e.Number == 1205))
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informative);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informational);
 					
 					if (reader != null) reader.Close();
 					return Load(correspondenceRecipient, entityQuery, false);
@@ -336,7 +336,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && (e.Number == 1205))
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informative);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informational);
 					
 					if (reader != null) reader.Close();
 					return Load(loadSpan, entityQuery, false);
@@ -408,7 +408,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && (e.Number == 1205))
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informative);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informational);
 					
 					if (reader != null) reader.Close();
 					return LoadCollection(loadSpan, entityQuery, commandTimeout, false);
@@ -464,7 +464,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 	    	{
 				if (reTryOnSqlException && (e.Number == 1205))
 				{
-					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informative);
+					LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + ExceptionManager.BuildMessage(e), LogEntryLevel.Informational);
 					
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
@@ -490,7 +490,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			string statement = GetSelectStatement(loadSpan, entityQuery);
 
-	        DataAccessService.Execute(CommandType.Text, statement, ref reader, commandTimeout);
+	        DataAccessService.Execute(CommandType.Text, statement, out reader, commandTimeout);
 	
 			return reader;
 		}

@@ -134,7 +134,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							, System.Environment.NewLine
 							, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)
 						)
-						, Fenvolia.LoggingManagement.LogEntryLevel.Warn
+						, Fenvolia.LoggingManagement.LogEntryLevel.Warning
 					);
 					
 					// Yes, this is a recusrive method but one should only occur.
@@ -230,7 +230,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							, System.Environment.NewLine
 							, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)
 						)
-						, Fenvolia.LoggingManagement.LogEntryLevel.Warn
+						, Fenvolia.LoggingManagement.LogEntryLevel.Warning
 					);
 
 					// Yes, this is a recusrive method but one should only occur.
@@ -316,7 +316,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							, System.Environment.NewLine
 							, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)
 						)
-						, Fenvolia.LoggingManagement.LogEntryLevel.Warn
+						, Fenvolia.LoggingManagement.LogEntryLevel.Warning
 					);
 
 					if (reader != null)
@@ -383,7 +383,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							, System.Environment.NewLine
 							, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)
 						)
-						, Fenvolia.LoggingManagement.LogEntryLevel.Warn
+						, Fenvolia.LoggingManagement.LogEntryLevel.Warning
 					);
 
 					if (reader != null)
@@ -474,7 +474,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							, System.Environment.NewLine
 							, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)
 						)
-						, Fenvolia.LoggingManagement.LogEntryLevel.Warn
+						, Fenvolia.LoggingManagement.LogEntryLevel.Warning
 					);
 
 					if (reader != null)
@@ -588,7 +588,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							, System.Environment.NewLine
 							, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)
 						)
-						, Fenvolia.LoggingManagement.LogEntryLevel.Warn
+						, Fenvolia.LoggingManagement.LogEntryLevel.Warning
 					);
 
 					// This statement uses no parameters, so nothing needs clearing before the
@@ -616,7 +616,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			System.Data.IDataReader reader = null;
 
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;		
 		}

@@ -572,7 +572,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The reader is opened by the data access service. Callers own it and must close it,
 			// as the Load methods do in their finally blocks.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

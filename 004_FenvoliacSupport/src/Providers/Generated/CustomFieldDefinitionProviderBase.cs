@@ -198,7 +198,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // SqlException, or a second deadlock, is rethrown.
                 if (reTryOnSqlException && ex.Number == 1205) //Deadlock
                 {
-                    LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Information);
+                    LoggingManager.Publish("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Informational);
 
                     // Parameters live on the shared DataAccessService. The retry adds the same
                     // names again, so the old set must be cleared first.
@@ -322,7 +322,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             {
                 if (reTryOnSqlException && ex.Number == 1205) //Deadlock
                 {
-                    LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Information);
+                    LoggingManager.Publish("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Informational);
 
                     DataAccessService.ClearParameters();
                     Update(customFieldDefinition, false);
@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
             if (reTryOnSqlException && ex.Number == 1205) //Deadlock
             {
-                LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Information);
+                LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Informational);
 
                 // The reader is closed before the retry opens a new one on the same data access
                 // service.
@@ -457,7 +457,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             {
                 if (reTryOnSqlException && ex.Number == 1205) //Deadlock
                 {
-                    LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Information);
+                    LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Informational);
 
                     if (reader != null)
                         reader.Close();
@@ -525,7 +525,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
             if (reTryOnSqlException && ex.Number == 1205) //Deadlock
             {
-                LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Information);
+                LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Informational);
 
                 if (reader != null)
                     reader.Close();
@@ -599,7 +599,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
             if (reTryOnSqlException && ex.Number == 1205) //Deadlock
             {
-                LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Information);
+                LoggingManager.Publish("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + Environment.NewLine + ExceptionManager.BuildMessage(ex), LogEntryLevel.Informational);
 
                 return GetCollectionCount(entityQuery, includePendingDeletion, commandTimeout, false);
             }

@@ -182,7 +182,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// rather than retried again.
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warn);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					// The retry adds the same parameter names again, so the parameters from the
 					// failed attempt must be removed first.
 					DataAccessService.ClearParameters();
@@ -291,7 +291,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warn);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					DataAccessService.ClearParameters();
 					// Nothing follows the retry, so no return is needed. The finally block clears
 					// the parameters again after the nested call.
@@ -374,7 +374,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warn);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					// The reader is closed before the retry so that only one reader is open at a
 					// time. The finally block closes it again after the retry returns.
 					if(reader != null)
@@ -423,7 +423,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warn);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					if(reader != null)
 						reader.Close();
 					return Load(loadSpan, entityQuery, false);
@@ -503,7 +503,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warn);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					if(reader != null)
 						reader.Close();
 					return LoadCollection(loadSpan, entityQuery, commandTimeout, false);
@@ -563,7 +563,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warn);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
 				else
@@ -600,7 +600,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectSql = GetSelectStatement(loadSpan, entityQuery);			
 			// The reader is returned still open, and ownership passes to the caller, which must
 			// close it. This is also why the dispose warning is suppressed here.
-			DataAccessService.Execute(CommandType.Text, selectSql, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectSql, out reader, commandTimeout);
 			
 			return reader;			
 		}				

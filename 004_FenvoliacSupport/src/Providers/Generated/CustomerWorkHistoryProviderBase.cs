@@ -730,7 +730,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			// The caller owns the returned reader and must close it, as the Load methods do in
 			// their finally blocks.
-			DataAccessService.Execute(CommandType.Text, query, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, query, out reader, commandTimeout);
 
 			return reader;
 		}

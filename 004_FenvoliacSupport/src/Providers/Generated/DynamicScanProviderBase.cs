@@ -172,7 +172,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The insert statement threw a SQL exception, either because it timed out, or because a deadlock occurred against a resource that was being accessed
                     // by another user, so instead of failing completely, lets just try to re-insert this time, and if it fails again let it throw the exception up to the
                     // application.
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
                     // Parameters are cleared before the recursive call because it re-adds @Title,
                     // @ScanDate and the other parameters under the same names. Keeping the old
@@ -279,7 +279,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The update statement threw a SQL exception, either because it timed out, or because a deadlock occurred against a resource that was being accessed
                     // by another user, so instead of failing completely, lets just try to re-update this time, and if it fails again let it throw the exception up to the
                     // application.
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
                     DataAccessService.ClearParameters();
 
@@ -357,7 +357,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The load statement threw a SQL exception, either because it timed out, or because a deadlock occurred against a resource that was being accessed
                     // by another user, so instead of failing completely, lets just try to re-load this time, and if it fails again let it throw the exception up to the
                     // application.
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
                     if (reader != null)
                     {
@@ -413,7 +413,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The load statement threw a SQL exception, either because it timed out, or because a deadlock occurred against a resource that was being accessed
                     // by another user, so instead of failing completely, lets just try to re-load this time, and if it fails again let it throw the exception up to the
                     // application.
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
                     if (reader != null)
                     {
@@ -492,7 +492,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The load statement threw a SQL exception, either because it timed out, or because a deadlock occurred against a resource that was being accessed
                     // by another user, so instead of failing completely, lets just try to re-load this time, and if it fails again let it throw the exception up to the
                     // application.
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
                     if (reader != null)
                     {
@@ -558,7 +558,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The load statement threw a SQL exception, either because it timed out, or because a deadlock occurred against a resource that was being accessed
                     // by another user, so instead of failing completely, lets just try to re-load this time, and if it fails again let it throw the exception up to the
                     // application.
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time." + System.Environment.NewLine + "{0}", ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
                     return GetCollectionCount(entityQuery, commandTimeout, false);
                 }

@@ -135,7 +135,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)	// If the sql exception was the result of a deadlock, retry once.
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warn);
+						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
 					// Parameters are cleared so that the retry starts empty and adds each named
 					// parameter once.
@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)	// If the sql exception was the result of a deadlock, retry once.
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warn);
+						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
 					DataAccessService.ClearParameters();
 
@@ -298,7 +298,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)	// If the sql exception was the result of a deadlock, retry once.
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warn);
+						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
 					// The inner Load does not clear parameters on retry. The caller added
 					// @identifier and owns it, and clears it in its own finally block.
@@ -349,7 +349,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)	// If the sql exception was the result of a deadlock, retry once.
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warn);
+						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
 					if (reader != null)
 						reader.Close();
@@ -418,7 +418,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)	// If the sql exception was the result of a deadlock, retry once.
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warn);
+						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
 					if (reader != null)
 						reader.Close();
@@ -472,7 +472,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)	// If the sql exception was the result of a deadlock, retry once.
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warn);
+						Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
@@ -500,7 +500,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

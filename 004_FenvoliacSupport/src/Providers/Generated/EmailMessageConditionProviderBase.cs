@@ -731,7 +731,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// The statement text is built fresh on every call, and the select reads whatever
 			// parameters are currently bound on DataAccessService.
 			string cmdText = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, cmdText, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, cmdText, out reader, commandTimeout);
 			return reader;
 		}
 

@@ -589,7 +589,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
 			
-			this.DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, ref reader, commandTimeout);
+			this.DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, out reader, commandTimeout);
 			
 			return reader;
 		}

@@ -1224,7 +1224,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
 			// The reader comes back through the ref argument. The caller owns it, must check it
 			// for null and must close it; every caller here closes it in a finally block.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

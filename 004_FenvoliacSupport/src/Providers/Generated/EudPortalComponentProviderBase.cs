@@ -635,7 +635,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			String sql = this.GetSelectStatement(loadSpan, entityQuery);
 			// The reader is returned open, and the caller must close it.
-			this.DataAccessService.Execute(CommandType.Text, sql, ref reader, commandTimeout);
+			this.DataAccessService.Execute(CommandType.Text, sql, out reader, commandTimeout);
 			return reader;
 		}
 			

@@ -651,7 +651,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The reader is passed by reference and may stay null. Every caller checks for null
 			// before reading.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

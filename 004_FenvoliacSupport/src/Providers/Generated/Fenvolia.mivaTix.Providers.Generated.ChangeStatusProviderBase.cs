@@ -751,7 +751,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatment = GetSelectStatement(loadSpan, entityQuery);
 
 			// Execute the select statement
-			base.DataAccessService.Execute(CommandType.Text, selectStatment, ref reader, commandTimeout);
+			base.DataAccessService.Execute(CommandType.Text, selectStatment, out reader, commandTimeout);
 
 			// Returns the reader
 			return reader;

@@ -199,7 +199,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// rethrown.
 				if (reTryOnSqlException && sqlException.Number == 1205) // SQL deadlock
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					// The retry adds every parameter again under the same names, so the ones from
 					// the failed attempt are removed first.
@@ -332,7 +332,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// once, with parameters cleared first because the retry adds them again.
 				if (reTryOnSqlException && sqlException.Number == 1205) // SQL deadlock
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					DataAccessService.ClearParameters();
 					Update(frequentlyAskedQuestion, false);
@@ -409,7 +409,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205) // SQL deadlock
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					// The failed reader is closed before the retry so that two readers are never
 					// open at once. The finally block closes it again after the retry returns.
 					if (reader != null)
@@ -467,7 +467,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205) // SQL deadlock
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					if (reader != null)
 					{
 						reader.Close();
@@ -543,7 +543,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205) // SQL deadlock
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					if (reader != null)
 					{
 						reader.Close();
@@ -608,7 +608,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205) // SQL deadlock
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					return this.GetCollectionCount(entityQuery, commandTimeout, false);
 				}
 				else
@@ -634,7 +634,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -547,7 +547,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			IDataReader reader = null;
 			string cmdTxt = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, cmdTxt, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, cmdTxt, out reader, commandTimeout);
 			return reader;
 		}
 		

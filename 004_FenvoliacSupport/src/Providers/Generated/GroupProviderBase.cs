@@ -824,7 +824,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// finally block.
 			string sqlStatement = GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, sqlStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlStatement, out reader, commandTimeout);
 
 			return reader;
 		}

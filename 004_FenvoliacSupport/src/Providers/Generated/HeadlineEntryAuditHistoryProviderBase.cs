@@ -766,7 +766,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The caller owns the returned reader and must close it.
-			DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, out reader, commandTimeout);
 			
 			return reader;
 		}

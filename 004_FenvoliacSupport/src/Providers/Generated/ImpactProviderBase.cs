@@ -9,6 +9,7 @@ using Fenvolia.Exceptions;
 using Fenvolia.LoggingManagement;
 using GE = Fenvolia.cSupport.Entities;
 using GEG = Fenvolia.cSupport.Entities.Generated;
+using Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

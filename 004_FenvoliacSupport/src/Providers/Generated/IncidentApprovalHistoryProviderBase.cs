@@ -994,7 +994,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The reader is returned open, and the caller must close it. Every load method here
 			// does so in its finally block.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

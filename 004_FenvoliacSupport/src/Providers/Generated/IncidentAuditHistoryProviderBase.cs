@@ -592,7 +592,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             IDataReader reader = null;
 
             string selectStatement = GetSelectStatement(loadSpan, entityQuery);
-            DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
             return reader;
         }
         #endregion

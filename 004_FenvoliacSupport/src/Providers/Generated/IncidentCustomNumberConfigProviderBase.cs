@@ -280,7 +280,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This is a timeout or deadlock exception
 					LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
-									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Info);
+									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// Parameters are held on the shared DataAccessService. They are cleared before
 					// the nested call adds the same names again, so no name is added twice.
@@ -444,7 +444,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This is a timeout or deadlock exception
 					LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
-									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Info);
+									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// Cleared so the nested call can add the same parameter names again.
 					DataAccessService.ClearParameters();
@@ -521,7 +521,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This is a timeout or deadlock exception
 					LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Info);
+									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The open reader is closed before the nested call runs the select again. The
 					// finally block closes it again on the way out.
@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This is a timeout or deadlock exception
 					LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Info);
+									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The reader is closed before the nested call opens a new one.
 					if (reader != null)
@@ -653,7 +653,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This is a timeout or deadlock exception
 					LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Info);
+									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					if (reader != null)
 						reader.Close();
@@ -716,7 +716,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This is a timeout or deadlock exception
 					LoggingManager.Publish(
 						string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Info);
+									  Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					return this.GetCollectionCount(entityQuery, commandTimeout, false);
 				}

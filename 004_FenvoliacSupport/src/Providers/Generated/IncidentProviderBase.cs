@@ -633,7 +633,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// SCOPE_IDENTITY returns only the identity generated in the current scope. An
 				// identity produced by a trigger on INCIDENTS therefore does not end up in this
 				// value.
-				base.DataAccessService.AddParameter("@identifier", ParameterDirection.Output, Data.Access.ParameterType.Int32, 4);
+				base.DataAccessService.AddParameter("@identifier", ParameterDirection.Output, Fenvolia.Data.Access.ParameterType.Int32, 4);
 				// This is appended to the same batch as the INSERT so both run as one command.
 				// That keeps SCOPE_IDENTITY in the scope where the row was created.
 				insertStatement.Append(" SET @identifier = SCOPE_IDENTITY()");
@@ -653,7 +653,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
 					//Deadlock or connection error... rerty the insert one more time...
-					LoggingManager.Publish( string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish( string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					// The failed attempt's parameters must go before the retry, because the retry
 					// adds every parameter again under the same names. Leftovers from the first
@@ -1165,7 +1165,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Only the deadlock-victim error 1205 is retried, once. Any other SqlException
 					// is rethrown unchanged.
-					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					base.DataAccessService.ClearParameters();
 
@@ -1267,7 +1267,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// including one on the retry, is rethrown unchanged.
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					// The failed attempt's reader is closed before the retry opens another, so it
 					// is not left open during the second query. The finally block below still runs
@@ -1343,7 +1343,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// parameters are reused.
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					if(reader != null)
 					{
@@ -1451,7 +1451,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Same single retry rule. The retry keeps the caller's timeout and load span.
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					
 					if(reader != null)
 					{
@@ -1538,7 +1538,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Same single retry rule. The retry keeps the caller's timeout.
 				if(reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish( string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					// Nothing is cleared before retrying. Any parameters the caller added for the
 					// where clause are still in place for the second attempt.
@@ -1583,7 +1583,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			// The reader comes back through ref and belongs to the caller. Every caller in this
 			// class closes it in a finally block.
-			base.DataAccessService.Execute(CommandType.Text, query, ref reader, commandTimeout );
+			base.DataAccessService.Execute(CommandType.Text, query, out reader, commandTimeout );
 			
 			return reader;
 		}
@@ -2652,187 +2652,187 @@ namespace Fenvolia.cSupport.Providers.Generated
 			/// <summary>
 			/// "IdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo IdentifierColumn = new ColumnInfo(Identifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo IdentifierColumn = new ColumnInfo(Identifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "GuidColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo GuidColumn = new ColumnInfo(Guid, Data.Access.ParameterType.Guid, 16);
+			public static readonly ColumnInfo GuidColumn = new ColumnInfo(Guid, Fenvolia.Data.Access.ParameterType.Guid, 16);
 			/// <summary>
 			/// "RouteCountColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo RouteCountColumn = new ColumnInfo(RouteCount, Data.Access.ParameterType.Int32, 4);
+			public static readonly ColumnInfo RouteCountColumn = new ColumnInfo(RouteCount, Fenvolia.Data.Access.ParameterType.Int32, 4);
 			/// <summary>
 			/// "ClosedDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ClosedDateColumn = new ColumnInfo(ClosedDate, Data.Access.ParameterType.DateTime, 8);
+			public static readonly ColumnInfo ClosedDateColumn = new ColumnInfo(ClosedDate, Fenvolia.Data.Access.ParameterType.DateTime, 8);
 			/// <summary>
 			/// "CreatedDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CreatedDateColumn = new ColumnInfo(CreatedDate, Data.Access.ParameterType.DateTime, 8);
+			public static readonly ColumnInfo CreatedDateColumn = new ColumnInfo(CreatedDate, Fenvolia.Data.Access.ParameterType.DateTime, 8);
 			/// <summary>
 			/// "FollowupDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo FollowupDateColumn = new ColumnInfo(FollowupDate, Data.Access.ParameterType.Date, 4);
+			public static readonly ColumnInfo FollowupDateColumn = new ColumnInfo(FollowupDate, Fenvolia.Data.Access.ParameterType.Date, 4);
 			/// <summary>
 			/// "LastEscalationDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo LastEscalationDateColumn = new ColumnInfo(LastEscalationDate, Data.Access.ParameterType.DateTime, 8);
+			public static readonly ColumnInfo LastEscalationDateColumn = new ColumnInfo(LastEscalationDate, Fenvolia.Data.Access.ParameterType.DateTime, 8);
 			/// <summary>
 			/// "ModifiedDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ModifiedDateColumn = new ColumnInfo(ModifiedDate, Data.Access.ParameterType.DateTime, 8);
+			public static readonly ColumnInfo ModifiedDateColumn = new ColumnInfo(ModifiedDate, Fenvolia.Data.Access.ParameterType.DateTime, 8);
 			/// <summary>
 			/// "NumberColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo NumberColumn = new ColumnInfo(Number, Data.Access.ParameterType.String, 10);
+			public static readonly ColumnInfo NumberColumn = new ColumnInfo(Number, Fenvolia.Data.Access.ParameterType.String, 10);
 			/// <summary>
 			/// "IssueDescriptionColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo IssueDescriptionColumn = new ColumnInfo(IssueDescription, Data.Access.ParameterType.Text);
+			public static readonly ColumnInfo IssueDescriptionColumn = new ColumnInfo(IssueDescription, Fenvolia.Data.Access.ParameterType.Text);
 			/// <summary>
 			/// "IssueResolutionColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo IssueResolutionColumn = new ColumnInfo(IssueResolution, Data.Access.ParameterType.Text);
+			public static readonly ColumnInfo IssueResolutionColumn = new ColumnInfo(IssueResolution, Fenvolia.Data.Access.ParameterType.Text);
 			/// <summary>
 			/// "SlaPriorityWarningSentColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo SlaPriorityWarningSentColumn = new ColumnInfo(SlaPriorityWarningSent, Data.Access.ParameterType.Boolean, 1);
+			public static readonly ColumnInfo SlaPriorityWarningSentColumn = new ColumnInfo(SlaPriorityWarningSent, Fenvolia.Data.Access.ParameterType.Boolean, 1);
 			/// <summary>
 			/// "SlaAutoReassignmentWarningSentColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo SlaAutoReassignmentWarningSentColumn = new ColumnInfo(SlaAutoReassignmentWarningSent, Data.Access.ParameterType.Boolean, 1);
+			public static readonly ColumnInfo SlaAutoReassignmentWarningSentColumn = new ColumnInfo(SlaAutoReassignmentWarningSent, Fenvolia.Data.Access.ParameterType.Boolean, 1);
 			/// <summary>
 			/// "ScheduledConversionWarningSentColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ScheduledConversionWarningSentColumn = new ColumnInfo(ScheduledConversionWarningSent, Data.Access.ParameterType.Boolean, 1);
+			public static readonly ColumnInfo ScheduledConversionWarningSentColumn = new ColumnInfo(ScheduledConversionWarningSent, Fenvolia.Data.Access.ParameterType.Boolean, 1);
 			/// <summary>
 			/// "MissedEscalationsCountColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo MissedEscalationsCountColumn = new ColumnInfo(MissedEscalationsCount, Data.Access.ParameterType.Int32, 4);
+			public static readonly ColumnInfo MissedEscalationsCountColumn = new ColumnInfo(MissedEscalationsCount, Fenvolia.Data.Access.ParameterType.Int32, 4);
 			/// <summary>
 			/// "MissedEmergencyEscalationsCountColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo MissedEmergencyEscalationsCountColumn = new ColumnInfo(MissedEmergencyEscalationsCount, Data.Access.ParameterType.Int32, 4);
+			public static readonly ColumnInfo MissedEmergencyEscalationsCountColumn = new ColumnInfo(MissedEmergencyEscalationsCount, Fenvolia.Data.Access.ParameterType.Int32, 4);
 			/// <summary>
 			/// "GeneratedDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo GeneratedDateColumn = new ColumnInfo(GeneratedDate, Data.Access.ParameterType.DateTime, 8);
+			public static readonly ColumnInfo GeneratedDateColumn = new ColumnInfo(GeneratedDate, Fenvolia.Data.Access.ParameterType.DateTime, 8);
 			/// <summary>
 			/// "ConversionDateColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ConversionDateColumn = new ColumnInfo(ConversionDate, Data.Access.ParameterType.DateTime, 8);
+			public static readonly ColumnInfo ConversionDateColumn = new ColumnInfo(ConversionDate, Fenvolia.Data.Access.ParameterType.DateTime, 8);
 			/// <summary>
 			/// "CurrentApprovalWorkflowGuidColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CurrentApprovalWorkflowGuidColumn = new ColumnInfo(CurrentApprovalWorkflowGuid, Data.Access.ParameterType.Guid, 16);
+			public static readonly ColumnInfo CurrentApprovalWorkflowGuidColumn = new ColumnInfo(CurrentApprovalWorkflowGuid, Fenvolia.Data.Access.ParameterType.Guid, 16);
 			/// <summary>
 			/// "IsCurrentApprovalCycleAdHocColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo IsCurrentApprovalCycleAdHocColumn = new ColumnInfo(IsCurrentApprovalCycleAdHoc, Data.Access.ParameterType.Boolean, 1);
+			public static readonly ColumnInfo IsCurrentApprovalCycleAdHocColumn = new ColumnInfo(IsCurrentApprovalCycleAdHoc, Fenvolia.Data.Access.ParameterType.Boolean, 1);
 			/// <summary>
 			/// "ShortDescriptionColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ShortDescriptionColumn = new ColumnInfo(ShortDescription, Data.Access.ParameterType.AnsiString, 100);
+			public static readonly ColumnInfo ShortDescriptionColumn = new ColumnInfo(ShortDescription, Fenvolia.Data.Access.ParameterType.AnsiString, 100);
 			/// <summary>
 			/// "CustomNumberColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CustomNumberColumn = new ColumnInfo(CustomNumber, Data.Access.ParameterType.String, 15);
+			public static readonly ColumnInfo CustomNumberColumn = new ColumnInfo(CustomNumber, Fenvolia.Data.Access.ParameterType.String, 15);
 			/// <summary>
 			/// "IsCourtesyTicketColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo IsCourtesyTicketColumn = new ColumnInfo(IsCourtesyTicket, Data.Access.ParameterType.Boolean, 1);
+			public static readonly ColumnInfo IsCourtesyTicketColumn = new ColumnInfo(IsCourtesyTicket, Fenvolia.Data.Access.ParameterType.Boolean, 1);
 			/// <summary>
 			/// "AutoRouteLevelColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo AutoRouteLevelColumn = new ColumnInfo(AutoRouteLevel, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo AutoRouteLevelColumn = new ColumnInfo(AutoRouteLevel, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "PriorityColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo PriorityColumn = new ColumnInfo(Priority, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo PriorityColumn = new ColumnInfo(Priority, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "SourceColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo SourceColumn = new ColumnInfo(Source, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo SourceColumn = new ColumnInfo(Source, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "SlaClosureNotificationStatusColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo SlaClosureNotificationStatusColumn = new ColumnInfo(SlaClosureNotificationStatus, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo SlaClosureNotificationStatusColumn = new ColumnInfo(SlaClosureNotificationStatus, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "AssigneeIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo AssigneeIdentifierColumn = new ColumnInfo(AssigneeIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo AssigneeIdentifierColumn = new ColumnInfo(AssigneeIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "PreviousAssigneeIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo PreviousAssigneeIdentifierColumn = new ColumnInfo(PreviousAssigneeIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo PreviousAssigneeIdentifierColumn = new ColumnInfo(PreviousAssigneeIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "AuthorIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo AuthorIdentifierColumn = new ColumnInfo(AuthorIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo AuthorIdentifierColumn = new ColumnInfo(AuthorIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "ModifiedByIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ModifiedByIdentifierColumn = new ColumnInfo(ModifiedByIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo ModifiedByIdentifierColumn = new ColumnInfo(ModifiedByIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "ClosedByIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ClosedByIdentifierColumn = new ColumnInfo(ClosedByIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo ClosedByIdentifierColumn = new ColumnInfo(ClosedByIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "CustomerIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CustomerIdentifierColumn = new ColumnInfo(CustomerIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo CustomerIdentifierColumn = new ColumnInfo(CustomerIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "CompanyIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CompanyIdentifierColumn = new ColumnInfo(CompanyIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo CompanyIdentifierColumn = new ColumnInfo(CompanyIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "CategoryIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CategoryIdentifierColumn = new ColumnInfo(CategoryIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo CategoryIdentifierColumn = new ColumnInfo(CategoryIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "GroupIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo GroupIdentifierColumn = new ColumnInfo(GroupIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo GroupIdentifierColumn = new ColumnInfo(GroupIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "TemplateIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo TemplateIdentifierColumn = new ColumnInfo(TemplateIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo TemplateIdentifierColumn = new ColumnInfo(TemplateIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "StatusIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo StatusIdentifierColumn = new ColumnInfo(StatusIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo StatusIdentifierColumn = new ColumnInfo(StatusIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "CurrentSlaMatrixIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CurrentSlaMatrixIdentifierColumn = new ColumnInfo(CurrentSlaMatrixIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo CurrentSlaMatrixIdentifierColumn = new ColumnInfo(CurrentSlaMatrixIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "CurrentAcknowledgmentIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CurrentAcknowledgmentIdentifierColumn = new ColumnInfo(CurrentAcknowledgmentIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo CurrentAcknowledgmentIdentifierColumn = new ColumnInfo(CurrentAcknowledgmentIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "CurrentApprovalCycleIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo CurrentApprovalCycleIdentifierColumn = new ColumnInfo(CurrentApprovalCycleIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo CurrentApprovalCycleIdentifierColumn = new ColumnInfo(CurrentApprovalCycleIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "StaticEffectiveSlaIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo StaticEffectiveSlaIdentifierColumn = new ColumnInfo(StaticEffectiveSlaIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo StaticEffectiveSlaIdentifierColumn = new ColumnInfo(StaticEffectiveSlaIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "ImpactIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ImpactIdentifierColumn = new ColumnInfo(ImpactIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo ImpactIdentifierColumn = new ColumnInfo(ImpactIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "UrgencyIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo UrgencyIdentifierColumn = new ColumnInfo(UrgencyIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo UrgencyIdentifierColumn = new ColumnInfo(UrgencyIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "EmailServerAccountIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo EmailServerAccountIdentifierColumn = new ColumnInfo(EmailServerAccountIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo EmailServerAccountIdentifierColumn = new ColumnInfo(EmailServerAccountIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// "ServiceContractIdentifierColumn" column info.
 			/// </summary>
-			public static readonly ColumnInfo ServiceContractIdentifierColumn = new ColumnInfo(ServiceContractIdentifier, Data.Access.ParameterType.Int32);
+			public static readonly ColumnInfo ServiceContractIdentifierColumn = new ColumnInfo(ServiceContractIdentifier, Fenvolia.Data.Access.ParameterType.Int32);
 			#endregion
 
 			#region ResolvePropertyName

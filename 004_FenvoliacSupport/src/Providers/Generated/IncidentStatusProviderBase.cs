@@ -456,7 +456,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
         /// </summary>
         /// <param name="loadSpan">An instance of <see cref="Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan" /> to used to specify the data points to retrieve.</param>
         /// <param name="entityQuery">A <see cref="Fenvolia.AssetManagement.Entities.EntityQuery" /> object used to specify what the query should return and criteria that it should match.</param>
-        /// <returns>A paginated <see cref="Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection" /> that contains discreet instances of <see cref="Fenvolia.cSupport.Entities.IncidentStatus" /> based on the provided <see cref="Fenvolia.cSupport.Entities.EntityQuery" />.</returns>
+        /// <returns>A paginated <see cref="Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection" /> that contains discreet instances of <see cref="Fenvolia.cSupport.Entities.IncidentStatus" /> based on the provided <see cref="Fenvolia.cSupport.EntityQuery" />.</returns>
 		protected virtual IncidentStatusCollection LoadCollection(IncidentStatusLoadSpan loadSpan, EntityQuery entityQuery) {
 			// A null query falls back to a 30-second command timeout.
 			if (entityQuery != null) {
@@ -471,7 +471,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
         /// <param name="loadSpan">An instance of <see cref="Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan" /> to used to specify the data points to retrieve.</param>
         /// <param name="entityQuery">A <see cref="Fenvolia.AssetManagement.Entities.EntityQuery" /> object used to specify what the query should return and criteria that it should match.</param>
         /// <param name="commandTimeout">An integer value denoting the amount of time in seconds before the command should time out.</param>
-        /// <returns>A paginated <see cref="Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection" /> that contains discreet instances of <see cref="Fenvolia.cSupport.Entities.IncidentStatus" /> based on the provided <see cref="Fenvolia.cSupport.Entities.EntityQuery" />.</returns>
+        /// <returns>A paginated <see cref="Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection" /> that contains discreet instances of <see cref="Fenvolia.cSupport.Entities.IncidentStatus" /> based on the provided <see cref="Fenvolia.cSupport.EntityQuery" />.</returns>
 		protected virtual IncidentStatusCollection LoadCollection(IncidentStatusLoadSpan loadSpan, EntityQuery entityQuery, Int32 commandTimeout) {
 			// The public overload allows one retry after a deadlock.
 			return LoadCollection(loadSpan, entityQuery, commandTimeout, true);
@@ -484,7 +484,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
         /// <param name="entityQuery">A <see cref="Fenvolia.AssetManagement.Entities.EntityQuery" /> object used to specify what the query should return and criteria that it should match.</param>
         /// <param name="commandTimeout">An integer value denoting the amount of time in seconds before the command should time out.</param>
         /// <param name="reTryOnSqlException">Boolean denoting whether the call should be re-tried if a SQL exception was encountered.</param>
-        /// <returns>A paginated <see cref="Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection" /> that contains discreet instances of <see cref="Fenvolia.cSupport.Entities.IncidentStatus" /> based on the provided <see cref="Fenvolia.cSupport.Entities.EntityQuery" />.</returns>
+        /// <returns>A paginated <see cref="Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection" /> that contains discreet instances of <see cref="Fenvolia.cSupport.Entities.IncidentStatus" /> based on the provided <see cref="Fenvolia.cSupport.EntityQuery" />.</returns>
 		private IncidentStatusCollection LoadCollection(IncidentStatusLoadSpan loadSpan, EntityQuery entityQuery, Int32 commandTimeout, Boolean reTryOnSqlException) {
 			this.ValidateLoadSpan(loadSpan, "loadSpan");
 			IDataReader reader = null;
@@ -623,7 +623,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 			// The caller owns the returned reader and must close it. Every caller in this class
 			// closes it in a finally block.
 			String selectStatement = GetSelectStatement(loadSpan, entityQuery);
-			this.DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			this.DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -878,7 +878,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             string sqlSelect = GetSelectStatement(loadSpan, entityQuery);  
 
             // Query for the data
-            DataAccessService.Execute(CommandType.Text, sqlSelect, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, sqlSelect, out reader, commandTimeout);
 
             // The reader is returned open. The caller owns it and must close it; every caller in
             // this class does so in a finally block.

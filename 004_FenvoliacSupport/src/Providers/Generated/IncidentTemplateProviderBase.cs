@@ -1073,7 +1073,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             string statement = GetSelectStatement(loadSpan, entityQuery);
             // The reader comes back open. Every caller in this class closes it in a finally block,
             // and any new caller must do the same.
-            DataAccessService.Execute(CommandType.Text, statement, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, statement, out reader, commandTimeout);
             return reader;
         }
 

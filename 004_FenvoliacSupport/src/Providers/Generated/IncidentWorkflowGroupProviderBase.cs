@@ -130,7 +130,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(
 						string.Format(
 							"A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
-							Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Information);
+							Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The retry adds every parameter again under the same names, so the set is
 					// emptied first.
@@ -214,7 +214,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(
 						string.Format(
 							"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
-							Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Information);
+							Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					DataAccessService.ClearParameters();
 					Update(incidentWorkflowGroup, false);
@@ -295,7 +295,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(
 						string.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}"
-							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Information);
+							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The failed reader is closed before the retry opens a new one on the same
 					// data access service.
@@ -347,7 +347,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(
 						string.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}"
-							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Information);
+							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					if (reader != null) reader.Close();
 					return Load(loadSpan, entityQuery, false);
@@ -417,7 +417,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(
 						string.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}"
-							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Information);
+							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					if (reader != null) reader.Close();
 					return LoadCollection(loadSpan, entityQuery, commandTimeout, false);
@@ -474,7 +474,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(
 						string.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}"
-							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Information);
+							, Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The statement uses no parameters, so nothing needs clearing before the
 					// retry.

@@ -226,7 +226,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Major);
+						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					
 					// The parameters added by the failed attempt are cleared so the nested Insert
 					// can add the same names again.
@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Major);
+						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					
 					DataAccessService.ClearParameters();
 	
@@ -481,7 +481,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Major);
+						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					
 					// Cleanup before attempting re-issue.
 					if (reader != null)
@@ -556,7 +556,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Major);
+						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					
 					// Cleanup before attempting re-issue.
 					if (reader != null)
@@ -654,7 +654,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Major);
+						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 					
 					// Cleanup before attempting re-issue.
 					if (reader != null)
@@ -728,7 +728,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Major);
+						Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Error);
 
 					// The re-issued count keeps any parameters the caller added, because this
 					// method never clears them.

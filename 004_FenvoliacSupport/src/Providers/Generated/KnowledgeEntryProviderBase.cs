@@ -354,7 +354,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// rethrown.
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Low);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 					
 					// The failed attempt left its parameters in the shared DataAccessService list.
 					// Clearing them lets the retry add the same names again without duplicates.
@@ -539,7 +539,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Low);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// Clears the failed attempt's parameters so the retry can add the same names
 					// again.
@@ -632,7 +632,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Low);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 					
 					// Closing here releases the reader before the second attempt runs. This call's
 					// finally only runs after the retry returns.
@@ -686,7 +686,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Low);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The first reader is closed before the retry opens a new one, so the two are
 					// not held at once.
@@ -771,7 +771,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Low);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// The first reader is closed before the second attempt opens its own.
 					if (reader != null) { reader.Close(); }
@@ -828,7 +828,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Low);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Informational);
 
 					// This method adds no parameters of its own, so it clears nothing before
 					// retrying.

@@ -491,7 +491,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// rolled back, so running the statement again does not apply it twice. The
 					// retry passes false, so there is at most one extra attempt, and a second
 					// deadlock propagates.
-					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					//
 					// Clear query as the outer scope of this method will attempt to clear them also.
@@ -645,7 +645,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//
 				if (reTryOnSqlException == true && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					//
 					// Clear query as the outer scope of this method will attempt to clear them also.
@@ -751,7 +751,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//
 				if (reTryOnSqlException == true && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					if (reader != null)
 					{
 						reader.Close();
@@ -815,7 +815,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//
 				if (reTryOnSqlException == true && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					if (reader != null)
 					{
 						reader.Close();
@@ -895,7 +895,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//
 				if (reTryOnSqlException == true && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					if (reader != null)
 					{
 						reader.Close();
@@ -955,7 +955,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//
 				if (reTryOnSqlException == true && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Info);
+					LoggingManager.Publish(string.Format(@"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
 				else
@@ -984,7 +984,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// DataAccessService, as the one-argument Load does for @identifier.
 			string selectStatement = GetSelectStatement(loadSpan,entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 			return reader;
 		}
 

@@ -95,42 +95,42 @@ namespace Fenvolia.cSupport.Providers.Generated
 					if (mobileSearch.LoadSpan.Name.State == LoadSpanState.Dirty)
 					{
 						if (mobileSearch.Name == null)
-							DataAccessService.AddParameter("@Name", MobileSearch.DataDefinitions.NameColumn, DBNull.Value);
+							DataAccessService.AddParameter("@Name", DataDefinitionsBase.NameColumn, DBNull.Value);
 						else
-							DataAccessService.AddParameter("@Name", MobileSearch.DataDefinitions.NameColumn, mobileSearch.Name);
-						insert.AppendFormat("[{0}],", MobileSearch.DataDefinitions.Name); 
+							DataAccessService.AddParameter("@Name", DataDefinitionsBase.NameColumn, mobileSearch.Name);
+						insert.AppendFormat("[{0}],", DataDefinitionsBase.Name); 
 						values.Append("@Name,");
 					}
 					if (mobileSearch.LoadSpan.DefaultSortPropertyName.State == LoadSpanState.Dirty)
 					{
 						if (mobileSearch.DefaultSortPropertyName == null)
-							DataAccessService.AddParameter("@DefaultSortPropertyName", MobileSearch.DataDefinitions.DefaultSortPropertyNameColumn, DBNull.Value);
+							DataAccessService.AddParameter("@DefaultSortPropertyName", DataDefinitionsBase.DefaultSortPropertyNameColumn, DBNull.Value);
 						else
-							DataAccessService.AddParameter("@DefaultSortPropertyName", MobileSearch.DataDefinitions.DefaultSortPropertyNameColumn, mobileSearch.DefaultSortPropertyName);
-						insert.AppendFormat("[{0}],", MobileSearch.DataDefinitions.DefaultSortPropertyName); 
+							DataAccessService.AddParameter("@DefaultSortPropertyName", DataDefinitionsBase.DefaultSortPropertyNameColumn, mobileSearch.DefaultSortPropertyName);
+						insert.AppendFormat("[{0}],", DataDefinitionsBase.DefaultSortPropertyName); 
 						values.Append("@DefaultSortPropertyName,");
 					}
 					if (mobileSearch.LoadSpan.SortAscending.State == LoadSpanState.Dirty)
 					{
-						DataAccessService.AddParameter("@SortAscending", MobileSearch.DataDefinitions.SortAscendingColumn, mobileSearch.SortAscending);
-						insert.AppendFormat("[{0}],", MobileSearch.DataDefinitions.SortAscending); 
+						DataAccessService.AddParameter("@SortAscending", DataDefinitionsBase.SortAscendingColumn, mobileSearch.SortAscending);
+						insert.AppendFormat("[{0}],", DataDefinitionsBase.SortAscending); 
 						values.Append("@SortAscending,");
 					}
 					if (mobileSearch.LoadSpan.SearchFiltersXml.State == LoadSpanState.Dirty)
 					{
 						if (mobileSearch.SearchFiltersXml == null)
-							DataAccessService.AddParameter("@SearchFiltersXml", MobileSearch.DataDefinitions.SearchFiltersXmlColumn, DBNull.Value);
+							DataAccessService.AddParameter("@SearchFiltersXml", DataDefinitionsBase.SearchFiltersXmlColumn, DBNull.Value);
 						else
-							DataAccessService.AddParameter("@SearchFiltersXml", MobileSearch.DataDefinitions.SearchFiltersXmlColumn, mobileSearch.SearchFiltersXml);
-						insert.AppendFormat("[{0}],", MobileSearch.DataDefinitions.SearchFiltersXml); 
+							DataAccessService.AddParameter("@SearchFiltersXml", DataDefinitionsBase.SearchFiltersXmlColumn, mobileSearch.SearchFiltersXml);
+						insert.AppendFormat("[{0}],", DataDefinitionsBase.SearchFiltersXml); 
 						values.Append("@SearchFiltersXml,");
 					}
 					if (mobileSearch.LoadSpan.EntityType.State == LoadSpanState.Dirty)
 					{
 						// EntityType is stored in an Int32 column, so the enum is passed as its
 						// integer value.
-						DataAccessService.AddParameter("@EntityType", MobileSearch.DataDefinitions.EntityTypeColumn, (int)mobileSearch.EntityType);
-						insert.AppendFormat("[{0}],", MobileSearch.DataDefinitions.EntityType); 
+						DataAccessService.AddParameter("@EntityType", DataDefinitionsBase.EntityTypeColumn, (int)mobileSearch.EntityType);
+						insert.AppendFormat("[{0}],", DataDefinitionsBase.EntityType); 
 						values.Append("@EntityType,");
 					}
 					if (mobileSearch.LoadSpan.Owner.State == LoadSpanState.Dirty)
@@ -138,10 +138,10 @@ namespace Fenvolia.cSupport.Providers.Generated
 						// An owner that is null or not yet saved has no identifier to store, so
 						// the column is written as NULL.
 						if (mobileSearch.Owner == null || mobileSearch.Owner.IsNew)
-							DataAccessService.AddParameter("@OwnerIdentifier", MobileSearch.DataDefinitions.OwnerIdentifierColumn, DBNull.Value);
+							DataAccessService.AddParameter("@OwnerIdentifier", DataDefinitionsBase.OwnerIdentifierColumn, DBNull.Value);
 						else
-							DataAccessService.AddParameter("@OwnerIdentifier", MobileSearch.DataDefinitions.OwnerIdentifierColumn, mobileSearch.Owner.Identifier);
-						insert.AppendFormat("[{0}],", MobileSearch.DataDefinitions.OwnerIdentifier); 
+							DataAccessService.AddParameter("@OwnerIdentifier", DataDefinitionsBase.OwnerIdentifierColumn, mobileSearch.Owner.Identifier);
+						insert.AppendFormat("[{0}],", DataDefinitionsBase.OwnerIdentifier); 
 						values.Append("@OwnerIdentifier,");
 					}
 
@@ -237,37 +237,37 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (mobileSearch.LoadSpan.Name.State == LoadSpanState.Dirty)
 				{
-					DataAccessService.AddParameter("@Name", MobileSearch.DataDefinitions.NameColumn, mobileSearch.Name);
-					update.AppendFormat("[{0}]{1}", MobileSearch.DataDefinitions.Name, " = @Name,");
+					DataAccessService.AddParameter("@Name", DataDefinitionsBase.NameColumn, mobileSearch.Name);
+					update.AppendFormat("[{0}]{1}", DataDefinitionsBase.Name, " = @Name,");
 				}
 				if (mobileSearch.LoadSpan.DefaultSortPropertyName.State == LoadSpanState.Dirty)
 				{
-					DataAccessService.AddParameter("@DefaultSortPropertyName", MobileSearch.DataDefinitions.DefaultSortPropertyNameColumn, mobileSearch.DefaultSortPropertyName);
-					update.AppendFormat("[{0}]{1}", MobileSearch.DataDefinitions.DefaultSortPropertyName, " = @DefaultSortPropertyName,");
+					DataAccessService.AddParameter("@DefaultSortPropertyName", DataDefinitionsBase.DefaultSortPropertyNameColumn, mobileSearch.DefaultSortPropertyName);
+					update.AppendFormat("[{0}]{1}", DataDefinitionsBase.DefaultSortPropertyName, " = @DefaultSortPropertyName,");
 				}
 				if (mobileSearch.LoadSpan.SortAscending.State == LoadSpanState.Dirty)
 				{
-					DataAccessService.AddParameter("@SortAscending", MobileSearch.DataDefinitions.SortAscendingColumn, mobileSearch.SortAscending);
-					update.AppendFormat("[{0}]{1}", MobileSearch.DataDefinitions.SortAscending, " = @SortAscending,");
+					DataAccessService.AddParameter("@SortAscending", DataDefinitionsBase.SortAscendingColumn, mobileSearch.SortAscending);
+					update.AppendFormat("[{0}]{1}", DataDefinitionsBase.SortAscending, " = @SortAscending,");
 				}
 				if (mobileSearch.LoadSpan.SearchFiltersXml.State == LoadSpanState.Dirty)
 				{
-					DataAccessService.AddParameter("@SearchFiltersXml", MobileSearch.DataDefinitions.SearchFiltersXmlColumn, mobileSearch.SearchFiltersXml);
-					update.AppendFormat("[{0}]{1}", MobileSearch.DataDefinitions.SearchFiltersXml, " = @SearchFiltersXml,");
+					DataAccessService.AddParameter("@SearchFiltersXml", DataDefinitionsBase.SearchFiltersXmlColumn, mobileSearch.SearchFiltersXml);
+					update.AppendFormat("[{0}]{1}", DataDefinitionsBase.SearchFiltersXml, " = @SearchFiltersXml,");
 				}
 				if (mobileSearch.LoadSpan.EntityType.State == LoadSpanState.Dirty)
 				{
-					DataAccessService.AddParameter("@EntityType", MobileSearch.DataDefinitions.EntityTypeColumn, (int)mobileSearch.EntityType);
-					update.AppendFormat("[{0}]{1}", MobileSearch.DataDefinitions.EntityType, " = @EntityType,");
+					DataAccessService.AddParameter("@EntityType", DataDefinitionsBase.EntityTypeColumn, (int)mobileSearch.EntityType);
+					update.AppendFormat("[{0}]{1}", DataDefinitionsBase.EntityType, " = @EntityType,");
 				}
 				if (mobileSearch.LoadSpan.Owner.State == LoadSpanState.Dirty)
 				{
 					// A new, unsaved owner is written as NULL because it has no identifier yet.
 					if (mobileSearch.Owner.IsNew)
-						DataAccessService.AddParameter("@OwnerIdentifier", MobileSearch.DataDefinitions.OwnerIdentifierColumn, DBNull.Value);
+						DataAccessService.AddParameter("@OwnerIdentifier", DataDefinitionsBase.OwnerIdentifierColumn, DBNull.Value);
 					else
-						DataAccessService.AddParameter("@OwnerIdentifier", MobileSearch.DataDefinitions.OwnerIdentifierColumn, mobileSearch.Owner.Identifier);
-					update.AppendFormat("[{0}]{1}", MobileSearch.DataDefinitions.OwnerIdentifier, " = @OwnerIdentifier,");
+						DataAccessService.AddParameter("@OwnerIdentifier", DataDefinitionsBase.OwnerIdentifierColumn, mobileSearch.Owner.Identifier);
+					update.AppendFormat("[{0}]{1}", DataDefinitionsBase.OwnerIdentifier, " = @OwnerIdentifier,");
 				}
 
 				update.Remove(update.Length-1, 1);
@@ -276,7 +276,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the entity's own identifier.
 				update.Append(" WHERE ID = @identifier");
 
-				DataAccessService.AddParameter("@identifier", MobileSearch.DataDefinitions.IdentifierColumn, mobileSearch.Identifier);
+				DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, mobileSearch.Identifier);
 
 				DataAccessService.Execute(CommandType.Text, update.ToString());
 			}
@@ -319,14 +319,14 @@ namespace Fenvolia.cSupport.Providers.Generated
 			ValidateEntity(mobileSearch, "mobileSearch");
 			
 			EntityQuery entityQuery = new EntityQuery();
-			entityQuery.CustomWhereCondition = string.Format("{0}.{1} = @identifier", MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.Identifier);
+			entityQuery.CustomWhereCondition = string.Format("{0}.{1} = @identifier", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 			
 			try
 			{
 				// The @identifier parameter is added before the read, so the command built in
 				// GetReader picks it up. The select retry below does not clear parameters, so the
 				// value is still present on the second attempt.
-				DataAccessService.AddParameter("@identifier", MobileSearch.DataDefinitions.IdentifierColumn, mobileSearch.Identifier);
+				DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, mobileSearch.Identifier);
 			
 				return Load(mobileSearch, entityQuery);
 			}
@@ -452,7 +452,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The new entity takes its identifier from the row itself. A NULL ID falls
 					// back to 0.
 					return LoadFromReader(new MobileSearch(
-						(int)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.Identifier, 0), loadSpan), reader);
+						(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -559,7 +559,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
          				mobileSearch = new MobileSearch(
-							(int)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.Identifier, 0), loadSpan);
+							(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						mobileSearchCollection.Add(LoadFromReader(mobileSearch, reader));
 					} 
@@ -639,12 +639,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// This counts every row matching the query's joins and WHERE clause. Sorting and
 			// paging are not applied.
 			select.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}",
-				MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.Identifier);
+				DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
 			if (entityQuery != null)
 			{
-				select.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(MobileSearch.DataDefinitions.AddJoinsForPropertyName)));
-				select.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(MobileSearch.DataDefinitions.ResolvePropertyName)));
+				select.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(DataDefinitionsBase.AddJoinsForPropertyName)));
+				select.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
 			}
 
 			try
@@ -707,7 +707,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			string select = GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, select, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, select, out reader, commandTimeout);
 
 			return reader;
 		}
@@ -736,29 +736,29 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (mobileSearch.LoadSpan.Name.Load && mobileSearch.LoadSpan.Name.State != LoadSpanState.Dirty)
 				{
 					// A NULL column falls back to the given default: an empty string, false or 0.
-					mobileSearch.Name = (string)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.Name, string.Empty);
+					mobileSearch.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 				if (mobileSearch.LoadSpan.DefaultSortPropertyName.Load && mobileSearch.LoadSpan.DefaultSortPropertyName.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.DefaultSortPropertyName = (string)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.DefaultSortPropertyName, string.Empty);
+					mobileSearch.DefaultSortPropertyName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultSortPropertyName, string.Empty);
 				}
 				if (mobileSearch.LoadSpan.SortAscending.Load && mobileSearch.LoadSpan.SortAscending.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.SortAscending = (bool)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.SortAscending, false);
+					mobileSearch.SortAscending = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SortAscending, false);
 				}
 				if (mobileSearch.LoadSpan.SearchFiltersXml.Load && mobileSearch.LoadSpan.SearchFiltersXml.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.SearchFiltersXml = (string)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.SearchFiltersXml, string.Empty);
+					mobileSearch.SearchFiltersXml = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchFiltersXml, string.Empty);
 				}
 				if (mobileSearch.LoadSpan.EntityType.Load && mobileSearch.LoadSpan.EntityType.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.EntityType = (EntityTypes)(int)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.EntityType, 0);
+					mobileSearch.EntityType = (EntityTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EntityType, 0);
 				}
 				{
 					int ownerIdentifier = 0;
 					if (mobileSearch.LoadSpan.Owner.Load && mobileSearch.LoadSpan.Owner.State != LoadSpanState.Dirty)
 					{
-						ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, MobileSearch.DataDefinitions.OwnerIdentifier, 0);
+						ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 
 						// The existing Owner object is kept when the stored identifier matches it.
 						// A 0 or NULL ID_OWNER gives an empty SupportRepresentative rather than
@@ -808,19 +808,19 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// With no sort expression, rows are numbered by ID so that paging still has a
 				// defined ordering.
 				if (string.IsNullOrEmpty(entityQuery.SortExpression))
-					select.Append(string.Format("{0}.{1}", MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.Identifier));
+					select.Append(string.Format("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier));
 				else
-					select.Append(entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(MobileSearch.DataDefinitions.ResolvePropertyName)));
+					select.Append(entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
 				
 				select.Append(") as RowNum");
 			}
 			
-			select.AppendFormat(" FROM {0} ", MobileSearch.DataDefinitions.Table);
+			select.AppendFormat(" FROM {0} ", DataDefinitionsBase.Table);
 
 			if (entityQuery != null)
 			{
-				select.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(MobileSearch.DataDefinitions.AddJoinsForPropertyName)));
-				select.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(MobileSearch.DataDefinitions.ResolvePropertyName)));
+				select.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(DataDefinitionsBase.AddJoinsForPropertyName)));
+				select.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
 			}
 			
 			// ORDER BY is added only when paging is off. When paging is on, the sort expression
@@ -828,7 +828,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// inside a derived table without TOP.
 			if (entityQuery != null &&!string.IsNullOrEmpty(entityQuery.SortExpression) && !entityQuery.EnablePaging)
 			{
-				select.AppendFormat(" ORDER BY {0}", entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(MobileSearch.DataDefinitions.ResolvePropertyName)));
+				select.AppendFormat(" ORDER BY {0}", entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
 			}
 
 			if (entityQuery != null && entityQuery.EnablePaging)
@@ -839,7 +839,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// AND 30, because ROW_NUMBER starts at 1 while StartRowIndex starts at 0.
 				select.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
-					MobileSearch.DataDefinitions.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+					DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return select.ToString();
@@ -857,33 +857,33 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			// ID is always selected first, whatever the load span says, because readers build each
 			// MobileSearch from it.
-			columnsToSelect.AppendFormat("{0}.{1}", MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.Identifier);
+			columnsToSelect.AppendFormat("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
 			// Columns are selected under the same Load and not-Dirty rule that LoadFromReader uses
 			// to read them.
 			if (loadSpan.Name.Load && loadSpan.Name.State != LoadSpanState.Dirty)
 			{
-				columnsToSelect.AppendFormat(", {0}.[{1}]",	MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.Name);
+				columnsToSelect.AppendFormat(", {0}.[{1}]",	DataDefinitionsBase.Table, DataDefinitionsBase.Name);
 			}
 			if (loadSpan.DefaultSortPropertyName.Load && loadSpan.DefaultSortPropertyName.State != LoadSpanState.Dirty)
 			{
-				columnsToSelect.AppendFormat(", {0}.[{1}]",	MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.DefaultSortPropertyName);
+				columnsToSelect.AppendFormat(", {0}.[{1}]",	DataDefinitionsBase.Table, DataDefinitionsBase.DefaultSortPropertyName);
 			}
 			if (loadSpan.SortAscending.Load && loadSpan.SortAscending.State != LoadSpanState.Dirty)
 			{
-				columnsToSelect.AppendFormat(", {0}.[{1}]",	MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.SortAscending);
+				columnsToSelect.AppendFormat(", {0}.[{1}]",	DataDefinitionsBase.Table, DataDefinitionsBase.SortAscending);
 			}
 			if (loadSpan.SearchFiltersXml.Load && loadSpan.SearchFiltersXml.State != LoadSpanState.Dirty)
 			{
-				columnsToSelect.AppendFormat(", {0}.[{1}]",	MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.SearchFiltersXml);
+				columnsToSelect.AppendFormat(", {0}.[{1}]",	DataDefinitionsBase.Table, DataDefinitionsBase.SearchFiltersXml);
 			}
 			if (loadSpan.EntityType.Load && loadSpan.EntityType.State != LoadSpanState.Dirty)
 			{
-				columnsToSelect.AppendFormat(", {0}.[{1}]",	MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.EntityType);
+				columnsToSelect.AppendFormat(", {0}.[{1}]",	DataDefinitionsBase.Table, DataDefinitionsBase.EntityType);
 			}
 			if (loadSpan.Owner.Load && loadSpan.Owner.State != LoadSpanState.Dirty)
 			{
-				columnsToSelect.AppendFormat(", {0}.[{1}]",	MobileSearch.DataDefinitions.Table, MobileSearch.DataDefinitions.OwnerIdentifier);
+				columnsToSelect.AppendFormat(", {0}.[{1}]",	DataDefinitionsBase.Table, DataDefinitionsBase.OwnerIdentifier);
 			}
 
 			return columnsToSelect.ToString();
@@ -914,26 +914,26 @@ namespace Fenvolia.cSupport.Providers.Generated
 			#region Column Names and ColumnInfo
 
 			public const string Identifier = "ID";
-			public static readonly ColumnInfo IdentifierColumn = new ColumnInfo(MobileSearch.DataDefinitions.Identifier, ParameterType.Int32);
+			public static readonly ColumnInfo IdentifierColumn = new ColumnInfo(DataDefinitionsBase.Identifier, ParameterType.Int32);
 			public const string Name = "NAME";
 			/// <summary>
 			/// NAME and DEFAULT_SORT_PROPERTY_NAME are sent as fixed-length ANSI strings of 50
 			/// characters.
 			/// </summary>
-			public static readonly ColumnInfo NameColumn = new ColumnInfo(MobileSearch.DataDefinitions.Name, ParameterType.AnsiStringFixedLength, 50);
+			public static readonly ColumnInfo NameColumn = new ColumnInfo(DataDefinitionsBase.Name, ParameterType.AnsiStringFixedLength, 50);
 			public const string DefaultSortPropertyName = "DEFAULT_SORT_PROPERTY_NAME";
-			public static readonly ColumnInfo DefaultSortPropertyNameColumn = new ColumnInfo(MobileSearch.DataDefinitions.DefaultSortPropertyName, ParameterType.AnsiStringFixedLength, 50);
+			public static readonly ColumnInfo DefaultSortPropertyNameColumn = new ColumnInfo(DataDefinitionsBase.DefaultSortPropertyName, ParameterType.AnsiStringFixedLength, 50);
 			public const string SortAscending = "SORT_ASCENDING";
-			public static readonly ColumnInfo SortAscendingColumn = new ColumnInfo(MobileSearch.DataDefinitions.SortAscending, ParameterType.Boolean, 1);
+			public static readonly ColumnInfo SortAscendingColumn = new ColumnInfo(DataDefinitionsBase.SortAscending, ParameterType.Boolean, 1);
 			public const string SearchFiltersXml = "SEARCH_FILTERS";
 			/// <summary>
 			/// SEARCH_FILTERS is an ANSI string with no length given.
 			/// </summary>
-			public static readonly ColumnInfo SearchFiltersXmlColumn = new ColumnInfo(MobileSearch.DataDefinitions.SearchFiltersXml, ParameterType.AnsiString);
+			public static readonly ColumnInfo SearchFiltersXmlColumn = new ColumnInfo(DataDefinitionsBase.SearchFiltersXml, ParameterType.AnsiString);
 			public const string EntityType = "ENTITY_TYPE";
-			public static readonly ColumnInfo EntityTypeColumn = new ColumnInfo(MobileSearch.DataDefinitions.EntityType, ParameterType.Int32);
+			public static readonly ColumnInfo EntityTypeColumn = new ColumnInfo(DataDefinitionsBase.EntityType, ParameterType.Int32);
 			public const string OwnerIdentifier = "ID_OWNER";
-			public static readonly ColumnInfo OwnerIdentifierColumn = new ColumnInfo(MobileSearch.DataDefinitions.OwnerIdentifier, ParameterType.Int32);
+			public static readonly ColumnInfo OwnerIdentifierColumn = new ColumnInfo(DataDefinitionsBase.OwnerIdentifier, ParameterType.Int32);
 
 			#endregion
 

@@ -91,14 +91,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     	// survives a round trip.
                     	if (pendingApprovalRequest.LastReminderDate == DateTime.MinValue)
 						{
-                            DataAccessService.AddParameter("@LastReminderDate", DataDefinitions.LastReminderDateColumn, DBNull.Value);
+                            DataAccessService.AddParameter("@LastReminderDate", DataDefinitionsBase.LastReminderDateColumn, DBNull.Value);
                         }
                         else
                         {
-                            DataAccessService.AddParameter("@LastReminderDate", DataDefinitions.LastReminderDateColumn, pendingApprovalRequest.LastReminderDate);
+                            DataAccessService.AddParameter("@LastReminderDate", DataDefinitionsBase.LastReminderDateColumn, pendingApprovalRequest.LastReminderDate);
                         }
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.LastReminderDateColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.LastReminderDateColumn);
                         valuesStatement.Append("@LastReminderDate,");
                     	
                     }
@@ -108,9 +108,9 @@ namespace Fenvolia.cSupport.Providers.Generated
                     	
 						// Parameter names must match the placeholders appended to valuesStatement
 						// below.
-						DataAccessService.AddParameter("@RemindersSentCount", DataDefinitions.RemindersSentCountColumn, pendingApprovalRequest.RemindersSentCount);
+						DataAccessService.AddParameter("@RemindersSentCount", DataDefinitionsBase.RemindersSentCountColumn, pendingApprovalRequest.RemindersSentCount);
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.RemindersSentCountColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.RemindersSentCountColumn);
                         valuesStatement.Append("@RemindersSentCount,");
                     	
                     }
@@ -118,9 +118,9 @@ namespace Fenvolia.cSupport.Providers.Generated
                     if (pendingApprovalRequest.LoadSpan.ReminderDeliveryMethod.State == LoadSpanState.Dirty)
 					{
                     	
-						DataAccessService.AddParameter("@ReminderDeliveryMethod", DataDefinitions.ReminderDeliveryMethodColumn, pendingApprovalRequest.ReminderDeliveryMethod);
+						DataAccessService.AddParameter("@ReminderDeliveryMethod", DataDefinitionsBase.ReminderDeliveryMethodColumn, pendingApprovalRequest.ReminderDeliveryMethod);
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.ReminderDeliveryMethodColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.ReminderDeliveryMethodColumn);
                         valuesStatement.Append("@ReminderDeliveryMethod,");
                     	
                     }
@@ -128,9 +128,9 @@ namespace Fenvolia.cSupport.Providers.Generated
                     if (pendingApprovalRequest.LoadSpan.EntityPendingApprovalIdentifier.State == LoadSpanState.Dirty)
 					{
                     	
-						DataAccessService.AddParameter("@EntityPendingApprovalIdentifier", DataDefinitions.EntityPendingApprovalIdentifierColumn, pendingApprovalRequest.EntityPendingApprovalIdentifier);
+						DataAccessService.AddParameter("@EntityPendingApprovalIdentifier", DataDefinitionsBase.EntityPendingApprovalIdentifierColumn, pendingApprovalRequest.EntityPendingApprovalIdentifier);
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.EntityPendingApprovalIdentifierColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.EntityPendingApprovalIdentifierColumn);
                         valuesStatement.Append("@EntityPendingApprovalIdentifier,");
                     	
                     }
@@ -140,9 +140,9 @@ namespace Fenvolia.cSupport.Providers.Generated
                     	
 						// The enum is stored as its integer value. LoadFromReader casts it back to
 						// EntityTypes.
-						DataAccessService.AddParameter("@EntityPendingApprovalType", DataDefinitions.EntityPendingApprovalTypeColumn, (int)pendingApprovalRequest.EntityPendingApprovalType);
+						DataAccessService.AddParameter("@EntityPendingApprovalType", DataDefinitionsBase.EntityPendingApprovalTypeColumn, (int)pendingApprovalRequest.EntityPendingApprovalType);
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.EntityPendingApprovalTypeColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.EntityPendingApprovalTypeColumn);
                         valuesStatement.Append("@EntityPendingApprovalType,");
                     	
                     }
@@ -155,14 +155,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     	// reference.
                     	if (pendingApprovalRequest.ApprovalCycle == null || pendingApprovalRequest.ApprovalCycle.IsNew) 
 						{
-                            DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitions.ApprovalCycleIdentifierColumn, DBNull.Value);
+                            DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitionsBase.ApprovalCycleIdentifierColumn, DBNull.Value);
                         }
                         else
                         {
-                            DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitions.ApprovalCycleIdentifierColumn, pendingApprovalRequest.ApprovalCycle.Identifier);
+                            DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitionsBase.ApprovalCycleIdentifierColumn, pendingApprovalRequest.ApprovalCycle.Identifier);
                         }
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.ApprovalCycleIdentifierColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.ApprovalCycleIdentifierColumn);
                         valuesStatement.Append("@ApprovalCycleIdentifier,");
                     	
                     }
@@ -172,14 +172,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     	
                     	if (pendingApprovalRequest.CustomerRecipient == null || pendingApprovalRequest.CustomerRecipient.IsNew) 
 						{
-                            DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitions.CustomerRecipientIdentifierColumn, DBNull.Value);
+                            DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitionsBase.CustomerRecipientIdentifierColumn, DBNull.Value);
                         }
                         else
                         {
-                            DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitions.CustomerRecipientIdentifierColumn, pendingApprovalRequest.CustomerRecipient.Identifier);
+                            DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitionsBase.CustomerRecipientIdentifierColumn, pendingApprovalRequest.CustomerRecipient.Identifier);
                         }
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.CustomerRecipientIdentifierColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.CustomerRecipientIdentifierColumn);
                         valuesStatement.Append("@CustomerRecipientIdentifier,");
                     	
                     }
@@ -189,14 +189,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     	
                     	if (pendingApprovalRequest.RepRecipient == null || pendingApprovalRequest.RepRecipient.IsNew) 
 						{
-                            DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitions.RepRecipientIdentifierColumn, DBNull.Value);
+                            DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitionsBase.RepRecipientIdentifierColumn, DBNull.Value);
                         }
                         else
                         {
-                            DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitions.RepRecipientIdentifierColumn, pendingApprovalRequest.RepRecipient.Identifier);
+                            DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitionsBase.RepRecipientIdentifierColumn, pendingApprovalRequest.RepRecipient.Identifier);
                         }
 						
-                    	insertStatement.AppendFormat("[{0}],", DataDefinitions.RepRecipientIdentifierColumn);
+                    	insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.RepRecipientIdentifierColumn);
                         valuesStatement.Append("@RepRecipientIdentifier,");
                     	
                     }
@@ -298,46 +298,46 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Same mapping as Insert: DateTime.MinValue is written as NULL.
 					if (pendingApprovalRequest.LastReminderDate == DateTime.MinValue) 
 					{
-						DataAccessService.AddParameter("@LastReminderDate", DataDefinitions.LastReminderDateColumn, DBNull.Value);
+						DataAccessService.AddParameter("@LastReminderDate", DataDefinitionsBase.LastReminderDateColumn, DBNull.Value);
 					}
 					else
 					{
-						DataAccessService.AddParameter("@LastReminderDate", DataDefinitions.LastReminderDateColumn, pendingApprovalRequest.LastReminderDate);
+						DataAccessService.AddParameter("@LastReminderDate", DataDefinitionsBase.LastReminderDateColumn, pendingApprovalRequest.LastReminderDate);
 					}
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.LastReminderDateColumn, " = @LastReminderDate,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.LastReminderDateColumn, " = @LastReminderDate,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.RemindersSentCount.State == LoadSpanState.Dirty)
 				{
                     
-					DataAccessService.AddParameter("@RemindersSentCount", DataDefinitions.RemindersSentCountColumn, pendingApprovalRequest.RemindersSentCount);
+					DataAccessService.AddParameter("@RemindersSentCount", DataDefinitionsBase.RemindersSentCountColumn, pendingApprovalRequest.RemindersSentCount);
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.RemindersSentCountColumn, " = @RemindersSentCount,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.RemindersSentCountColumn, " = @RemindersSentCount,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.ReminderDeliveryMethod.State == LoadSpanState.Dirty)
 				{
                     
-					DataAccessService.AddParameter("@ReminderDeliveryMethod", DataDefinitions.ReminderDeliveryMethodColumn, pendingApprovalRequest.ReminderDeliveryMethod);
+					DataAccessService.AddParameter("@ReminderDeliveryMethod", DataDefinitionsBase.ReminderDeliveryMethodColumn, pendingApprovalRequest.ReminderDeliveryMethod);
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.ReminderDeliveryMethodColumn, " = @ReminderDeliveryMethod,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.ReminderDeliveryMethodColumn, " = @ReminderDeliveryMethod,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.EntityPendingApprovalIdentifier.State == LoadSpanState.Dirty)
 				{
                     
-					DataAccessService.AddParameter("@EntityPendingApprovalIdentifier", DataDefinitions.EntityPendingApprovalIdentifierColumn, pendingApprovalRequest.EntityPendingApprovalIdentifier);
+					DataAccessService.AddParameter("@EntityPendingApprovalIdentifier", DataDefinitionsBase.EntityPendingApprovalIdentifierColumn, pendingApprovalRequest.EntityPendingApprovalIdentifier);
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.EntityPendingApprovalIdentifierColumn, " = @EntityPendingApprovalIdentifier,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.EntityPendingApprovalIdentifierColumn, " = @EntityPendingApprovalIdentifier,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.EntityPendingApprovalType.State == LoadSpanState.Dirty)
 				{
                     
-					DataAccessService.AddParameter("@EntityPendingApprovalType", DataDefinitions.EntityPendingApprovalTypeColumn, (int)pendingApprovalRequest.EntityPendingApprovalType);
+					DataAccessService.AddParameter("@EntityPendingApprovalType", DataDefinitionsBase.EntityPendingApprovalTypeColumn, (int)pendingApprovalRequest.EntityPendingApprovalType);
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.EntityPendingApprovalTypeColumn, " = @EntityPendingApprovalType,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.EntityPendingApprovalTypeColumn, " = @EntityPendingApprovalType,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.ApprovalCycle.State == LoadSpanState.Dirty)
@@ -347,14 +347,14 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// written as its identifier.
 					if (pendingApprovalRequest.ApprovalCycle.IsNew) 
 					{
-						DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitions.ApprovalCycleIdentifierColumn, DBNull.Value);
+						DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitionsBase.ApprovalCycleIdentifierColumn, DBNull.Value);
 					}
 					else
 					{
-						DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitions.ApprovalCycleIdentifierColumn, pendingApprovalRequest.ApprovalCycle.Identifier);
+						DataAccessService.AddParameter("@ApprovalCycleIdentifier", DataDefinitionsBase.ApprovalCycleIdentifierColumn, pendingApprovalRequest.ApprovalCycle.Identifier);
 					}
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.ApprovalCycleIdentifierColumn, " = @ApprovalCycleIdentifier,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.ApprovalCycleIdentifierColumn, " = @ApprovalCycleIdentifier,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.CustomerRecipient.State == LoadSpanState.Dirty)
@@ -362,14 +362,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     
 					if (pendingApprovalRequest.CustomerRecipient.IsNew) 
 					{
-						DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitions.CustomerRecipientIdentifierColumn, DBNull.Value);
+						DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitionsBase.CustomerRecipientIdentifierColumn, DBNull.Value);
 					}
 					else
 					{
-						DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitions.CustomerRecipientIdentifierColumn, pendingApprovalRequest.CustomerRecipient.Identifier);
+						DataAccessService.AddParameter("@CustomerRecipientIdentifier", DataDefinitionsBase.CustomerRecipientIdentifierColumn, pendingApprovalRequest.CustomerRecipient.Identifier);
 					}
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.CustomerRecipientIdentifierColumn, " = @CustomerRecipientIdentifier,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.CustomerRecipientIdentifierColumn, " = @CustomerRecipientIdentifier,");
                     
                 }
                 if(pendingApprovalRequest.LoadSpan.RepRecipient.State == LoadSpanState.Dirty)
@@ -377,14 +377,14 @@ namespace Fenvolia.cSupport.Providers.Generated
                     
 					if (pendingApprovalRequest.RepRecipient.IsNew) 
 					{
-						DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitions.RepRecipientIdentifierColumn, DBNull.Value);
+						DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitionsBase.RepRecipientIdentifierColumn, DBNull.Value);
 					}
 					else
 					{
-						DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitions.RepRecipientIdentifierColumn, pendingApprovalRequest.RepRecipient.Identifier);
+						DataAccessService.AddParameter("@RepRecipientIdentifier", DataDefinitionsBase.RepRecipientIdentifierColumn, pendingApprovalRequest.RepRecipient.Identifier);
 					}
 					
-				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.RepRecipientIdentifierColumn, " = @RepRecipientIdentifier,");
+				    updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.RepRecipientIdentifierColumn, " = @RepRecipientIdentifier,");
                     
                 }
 
@@ -396,7 +396,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// The key parameter is added after the SET parameters. Parameters are matched by
 				// name, so the order does not matter.
-				DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, pendingApprovalRequest.Identifier);
+				DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, pendingApprovalRequest.Identifier);
 			
                 DataAccessService.Execute(System.Data.CommandType.Text, updateStatement.ToString());
 				}
@@ -437,13 +437,13 @@ namespace Fenvolia.cSupport.Providers.Generated
 			EntityQuery entityQuery = new EntityQuery();
 			// The WHERE condition refers to @identifier. That parameter must be added before
 			// GetReader runs the query.
-			entityQuery.CustomWhereCondition = String.Format("{0}.{1} = @identifier", DataDefinitions.Table, DataDefinitions.Identifier);
+			entityQuery.CustomWhereCondition = String.Format("{0}.{1} = @identifier", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
             try
             {
                 // The parameter is added inside the try so that ClearParameters in the finally
                 // block always removes it, even when the load throws.
-                DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, pendingApprovalRequest.Identifier);
+                DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, pendingApprovalRequest.Identifier);
 
                 return Load(pendingApprovalRequest, entityQuery);
             }
@@ -741,14 +741,14 @@ namespace Fenvolia.cSupport.Providers.Generated
 			System.Text.StringBuilder sqlCount = new System.Text.StringBuilder();
 			// COUNT ignores paging and sorting. Only the joins and WHERE clause from the query
 			// apply.
-			sqlCount.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitions.Table, DataDefinitions.Identifier);
+			sqlCount.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
 			if (entityQuery != null)
 			{
                 // Joins must come before the WHERE clause, because the clause may refer to join
                 // aliases.
-                sqlCount.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(DataDefinitions.AddJoinsForPropertyName)));
-				sqlCount.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitions.ResolvePropertyName)));
+                sqlCount.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(DataDefinitionsBase.AddJoinsForPropertyName)));
+				sqlCount.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
 			}
 
             try
@@ -802,7 +802,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             // Execute fills reader through the ref argument. The caller owns the reader and must
             // close it.
-            DataAccessService.Execute(System.Data.CommandType.Text, sqlSelect, ref reader, commandTimeout);
+            DataAccessService.Execute(System.Data.CommandType.Text, sqlSelect, out reader, commandTimeout);
 
 			return reader;
 		}
@@ -944,22 +944,22 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // defined numbering order.
                 if (string.IsNullOrEmpty(entityQuery.SortExpression))
                 {
-                    sqlSelect.Append(string.Format("{0}.{1}", DataDefinitions.Table, DataDefinitions.Identifier));
+                    sqlSelect.Append(string.Format("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier));
                 }
                 else
                 {
-                    sqlSelect.Append(entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitions.ResolvePropertyName)));
+                    sqlSelect.Append(entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
                 }
                 sqlSelect.Append(") as RowNum");
             }
 
 			// The trailing space separates the table name from join text that may follow.
-			sqlSelect.AppendFormat(" FROM {0} ", DataDefinitions.Table);
+			sqlSelect.AppendFormat(" FROM {0} ", DataDefinitionsBase.Table);
 
 			if (entityQuery != null)
 			{
-                sqlSelect.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(DataDefinitions.AddJoinsForPropertyName)));
-				sqlSelect.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitions.ResolvePropertyName)));
+                sqlSelect.Append(entityQuery.GetJoinStatement(new EntityQuery.AddJoinsForPropertyNameDelegate(DataDefinitionsBase.AddJoinsForPropertyName)));
+				sqlSelect.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
 			}
 
             // When paging is on, the sort goes into the ROW_NUMBER() OVER clause above and is left
@@ -967,7 +967,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             // similar is also used.
             if (entityQuery != null && !string.IsNullOrEmpty(entityQuery.SortExpression) && !entityQuery.EnablePaging)
             {
-                sqlSelect.AppendFormat(" ORDER BY {0}", entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitions.ResolvePropertyName)));
+                sqlSelect.AppendFormat(" ORDER BY {0}", entityQuery.GetResolvedSortExpression(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
             }
 
             if (entityQuery != null && entityQuery.EnablePaging)
@@ -984,7 +984,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30. The derived
                 // table takes the main table's name as its alias, so the table-qualified column
                 // list from GetColumnsToSelect still resolves in the outer SELECT.
-                sqlSelect.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitions.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sqlSelect.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 			
 			return sqlSelect.ToString();
@@ -1002,48 +1002,48 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
 			System.Text.StringBuilder columnsToSelect = new System.Text.StringBuilder();
 			// ID is always selected first, because every loader reads "ID" to build the entity.
-			columnsToSelect.AppendFormat("{0}.{1}", DataDefinitions.Table, DataDefinitions.Identifier);
+			columnsToSelect.AppendFormat("{0}.{1}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
             
             if (loadSpan.LastReminderDate.Load && loadSpan.LastReminderDate.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.LastReminderDate);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.LastReminderDate);
             }
 
             if (loadSpan.RemindersSentCount.Load && loadSpan.RemindersSentCount.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.RemindersSentCount);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.RemindersSentCount);
             }
 
             if (loadSpan.ReminderDeliveryMethod.Load && loadSpan.ReminderDeliveryMethod.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.ReminderDeliveryMethod);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.ReminderDeliveryMethod);
             }
 
             if (loadSpan.EntityPendingApprovalIdentifier.Load && loadSpan.EntityPendingApprovalIdentifier.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.EntityPendingApprovalIdentifier);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.EntityPendingApprovalIdentifier);
             }
 
             if (loadSpan.EntityPendingApprovalType.Load && loadSpan.EntityPendingApprovalType.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.EntityPendingApprovalType);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.EntityPendingApprovalType);
             }
 
             // For related records, only the foreign key column is selected. The related entity is
             // created from that identifier alone, and its own data is not loaded here.
             if (loadSpan.ApprovalCycle.Load && loadSpan.ApprovalCycle.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.ApprovalCycleIdentifier);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.ApprovalCycleIdentifier);
             }
 
             if (loadSpan.CustomerRecipient.Load && loadSpan.CustomerRecipient.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.CustomerRecipientIdentifier);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.CustomerRecipientIdentifier);
             }
 
             if (loadSpan.RepRecipient.Load && loadSpan.RepRecipient.State != LoadSpanState.Dirty)
             {
-                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitions.Table, DataDefinitions.RepRecipientIdentifier);
+                columnsToSelect.AppendFormat(", {0}.[{1}]", DataDefinitionsBase.Table, DataDefinitionsBase.RepRecipientIdentifier);
             }
 
 			return columnsToSelect.ToString();

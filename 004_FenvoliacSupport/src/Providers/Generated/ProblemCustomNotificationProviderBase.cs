@@ -660,7 +660,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             // The caller owns the returned reader and must close it. Every caller in this class
             // does so in a finally block.
-            DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, ref reader, commandTimeout);
+            DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, out reader, commandTimeout);
             return reader;
         }
 

@@ -907,7 +907,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The reader is handed back open. Every caller closes it in a finally block.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -634,7 +634,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The reader is returned open; callers close it.
 			string sqlStatement = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, sqlStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlStatement, out reader, commandTimeout);
 
 			return reader;
 		}

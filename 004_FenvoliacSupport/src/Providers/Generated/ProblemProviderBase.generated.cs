@@ -504,7 +504,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the caller.
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Medium);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 
 					// The recursive Insert adds every parameter again. Clearing first keeps names
 					// such as @Number from being added twice on the shared data access service.
@@ -855,7 +855,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the flag false, so a second failure is rethrown.
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Medium);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 
 					// Parameters are cleared before the retry because the recursive Update adds
 					// them all again.
@@ -956,7 +956,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Medium);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 
 					// The reader is closed before retrying so the second attempt does not run
 					// while this reader is still open. The finally block still runs after the
@@ -1018,7 +1018,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Medium);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 
 					if (reader != null) reader.Close();
 
@@ -1105,7 +1105,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Medium);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 
 					if (reader != null) reader.Close();
 
@@ -1178,7 +1178,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Medium);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 
 					// No reader or parameters are held here, so the retry simply runs the same
 					// count text again.

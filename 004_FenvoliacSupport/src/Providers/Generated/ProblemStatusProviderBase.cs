@@ -220,7 +220,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
-													 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.CriticalError);
+													 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 
 					// Clearing here lets the retry add every parameter again from an empty set.
 					// The finally block clears them again once the retry returns or throws.
@@ -315,7 +315,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
-														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.CriticalError);
+														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 
 					DataAccessService.ClearParameters();
 
@@ -410,7 +410,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.CriticalError);
+														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 
 					if (reader != null)
 						reader.Close();
@@ -478,7 +478,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.CriticalError);
+														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 
 					if (reader != null)
 						reader.Close();
@@ -570,7 +570,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.CriticalError);
+														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 
 					if (reader != null)
 						reader.Close();
@@ -660,7 +660,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
-														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.CriticalError);
+														 Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 
 					return GetCollectionCount(entityQuery, includePendingDeletion, commandTimeout, false);
 				}

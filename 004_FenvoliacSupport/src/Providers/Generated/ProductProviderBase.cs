@@ -627,7 +627,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			IDataReader reader = null;
 			string sql = GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, sql, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sql, out reader, commandTimeout);
 			return reader;
 		}
 		#endregion

@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				        "A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
 				        Environment.NewLine,
 				        ExceptionManager.BuildMessage(e)), 
-				      LogEntryLevel.Medium);
+				      LogEntryLevel.Warning);
 				  // Parameters of the failed attempt are cleared first, because the retry adds
 				  // every parameter again on the same DataAccessService.
 				  DataAccessService.ClearParameters();
@@ -219,7 +219,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				        "A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
 				        Environment.NewLine,
 				        ExceptionManager.BuildMessage(e)), 
-				      LogEntryLevel.Medium);		
+				      LogEntryLevel.Warning);		
 				  DataAccessService.ClearParameters();
 				  Update(purchaseApprovalHistory, false);
 				} else {
@@ -287,7 +287,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				        "A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 				        Environment.NewLine,
 				        ExceptionManager.BuildMessage(e)), 
-				      LogEntryLevel.Medium);
+				      LogEntryLevel.Warning);
               // The reader is closed before the retry opens a new one.
               if(reader != null) {
                 reader.Close();
@@ -335,7 +335,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				        "A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 				        Environment.NewLine,
 				        ExceptionManager.BuildMessage(e)), 
-				      LogEntryLevel.Medium);
+				      LogEntryLevel.Warning);
               if(reader != null) {
                 reader.Close();
               }
@@ -411,7 +411,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				        "A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 				        Environment.NewLine,
 				        ExceptionManager.BuildMessage(e)), 
-				      LogEntryLevel.Medium);
+				      LogEntryLevel.Warning);
               if(reader != null) {
                 reader.Close();
               }
@@ -475,7 +475,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				        "A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 				        Environment.NewLine,
 				        ExceptionManager.BuildMessage(e)), 
-				      LogEntryLevel.Medium);
+				      LogEntryLevel.Warning);
 				  return GetCollectionCount(entityQuery, commandTimeout, false);
 				} else {
 				    throw;

@@ -381,7 +381,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					&& (reader.Read() == true))
 				{
 					// Builds a new entity from the first row only. Any further rows are ignored.
-					return LoadFromReader(new Entities.PurchaseCustomNotificationAttachment(Data.Access.DataAccessHelper.GetValueFromReader<int>(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new Entities.PurchaseCustomNotificationAttachment(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<int>(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -462,7 +462,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						purchaseCustomNotificationAttachment = new Entities.PurchaseCustomNotificationAttachment(Data.Access.DataAccessHelper.GetValueFromReader<int>(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseCustomNotificationAttachment = new Entities.PurchaseCustomNotificationAttachment(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<int>(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						purchaseCustomNotificationAttachmentCollection.Add(LoadFromReader(purchaseCustomNotificationAttachment, reader));
 					}
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			System.Data.IDataReader reader = null;
 			string selectSql = this.GetSelectStatement(loadSpan, entityQuery);
-			DataAccessService.Execute(CommandType.Text, selectSql, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectSql, out reader, commandTimeout);
 			return reader;
 		}
 
@@ -598,27 +598,27 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ((purchaseCustomNotificationAttachment.LoadSpan.FileName.Load == true)
 					&& (purchaseCustomNotificationAttachment.LoadSpan.FileName.State != Entities.LoadSpans.LoadSpanState.Dirty))
 				{
-					purchaseCustomNotificationAttachment.FileName = Data.Access.DataAccessHelper.GetValueFromReader<string>(reader, DataDefinitionsBase.FileName, string.Empty);
+					purchaseCustomNotificationAttachment.FileName = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<string>(reader, DataDefinitionsBase.FileName, string.Empty);
 				}
 				if ((purchaseCustomNotificationAttachment.LoadSpan.FileType.Load == true)
 					&& (purchaseCustomNotificationAttachment.LoadSpan.FileType.State != Entities.LoadSpans.LoadSpanState.Dirty))
 				{
-					purchaseCustomNotificationAttachment.FileType = Data.Access.DataAccessHelper.GetValueFromReader<string>(reader, DataDefinitionsBase.FileType, string.Empty);
+					purchaseCustomNotificationAttachment.FileType = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<string>(reader, DataDefinitionsBase.FileType, string.Empty);
 				}
 				if ((purchaseCustomNotificationAttachment.LoadSpan.FileSize.Load == true)
 					&& (purchaseCustomNotificationAttachment.LoadSpan.FileSize.State != Entities.LoadSpans.LoadSpanState.Dirty))
 				{
-					purchaseCustomNotificationAttachment.FileSize = Data.Access.DataAccessHelper.GetValueFromReader<Int32>(reader, DataDefinitionsBase.FileSize, 0);
+					purchaseCustomNotificationAttachment.FileSize = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<Int32>(reader, DataDefinitionsBase.FileSize, 0);
 				}
 				if ((purchaseCustomNotificationAttachment.LoadSpan.FileData.Load == true)
 					&& (purchaseCustomNotificationAttachment.LoadSpan.FileData.State != Entities.LoadSpans.LoadSpanState.Dirty))
 				{
-					purchaseCustomNotificationAttachment.FileData = Data.Access.DataAccessHelper.GetValueFromReader<Byte[]>(reader, DataDefinitionsBase.FileData, null);
+					purchaseCustomNotificationAttachment.FileData = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<Byte[]>(reader, DataDefinitionsBase.FileData, null);
 				}
 				if ((purchaseCustomNotificationAttachment.LoadSpan.Guid.Load == true)
 					&& (purchaseCustomNotificationAttachment.LoadSpan.Guid.State != Entities.LoadSpans.LoadSpanState.Dirty))
 				{
-					purchaseCustomNotificationAttachment.Guid = Data.Access.DataAccessHelper.GetValueFromReader<System.Guid>(reader, DataDefinitionsBase.Guid, System.Guid.Empty);
+					purchaseCustomNotificationAttachment.Guid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader<System.Guid>(reader, DataDefinitionsBase.Guid, System.Guid.Empty);
 				}
 
 				purchaseCustomNotificationAttachment.SetLoadingStatus(false);
@@ -739,15 +739,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 			public const string FileData = "FILE_DATA";
 			public const string Guid = "GUID";
 
-			public static readonly Fenvolia.Data.Access.ColumnInfo IdentifierColumn = new Fenvolia.Data.Access.ColumnInfo(Identifier, Data.Access.ParameterType.Int32);
+			public static readonly Fenvolia.Data.Access.ColumnInfo IdentifierColumn = new Fenvolia.Data.Access.ColumnInfo(Identifier, Fenvolia.Data.Access.ParameterType.Int32);
 			/// <summary>
 			/// Strings are sent with a declared length of 255. FileData is sent without a length.
 			/// </summary>
-			public static readonly Fenvolia.Data.Access.ColumnInfo FileNameColumn = new Fenvolia.Data.Access.ColumnInfo(FileName, Data.Access.ParameterType.String, 255);
-			public static readonly Fenvolia.Data.Access.ColumnInfo FileTypeColumn = new Fenvolia.Data.Access.ColumnInfo(FileType, Data.Access.ParameterType.String, 255);
-			public static readonly Fenvolia.Data.Access.ColumnInfo FileSizeColumn = new Fenvolia.Data.Access.ColumnInfo(FileSize, Data.Access.ParameterType.Int32, 4);
-			public static readonly Fenvolia.Data.Access.ColumnInfo FileDataColumn = new Fenvolia.Data.Access.ColumnInfo(FileData, Data.Access.ParameterType.Binary);
-			public static readonly Fenvolia.Data.Access.ColumnInfo GuidColumn = new Fenvolia.Data.Access.ColumnInfo(Guid, Data.Access.ParameterType.Guid, 16);
+			public static readonly Fenvolia.Data.Access.ColumnInfo FileNameColumn = new Fenvolia.Data.Access.ColumnInfo(FileName, Fenvolia.Data.Access.ParameterType.String, 255);
+			public static readonly Fenvolia.Data.Access.ColumnInfo FileTypeColumn = new Fenvolia.Data.Access.ColumnInfo(FileType, Fenvolia.Data.Access.ParameterType.String, 255);
+			public static readonly Fenvolia.Data.Access.ColumnInfo FileSizeColumn = new Fenvolia.Data.Access.ColumnInfo(FileSize, Fenvolia.Data.Access.ParameterType.Int32, 4);
+			public static readonly Fenvolia.Data.Access.ColumnInfo FileDataColumn = new Fenvolia.Data.Access.ColumnInfo(FileData, Fenvolia.Data.Access.ParameterType.Binary);
+			public static readonly Fenvolia.Data.Access.ColumnInfo GuidColumn = new Fenvolia.Data.Access.ColumnInfo(Guid, Fenvolia.Data.Access.ParameterType.Guid, 16);
 
 			/// <summary>
 			/// Maps a property name, alone or followed by a space and more text such as a

@@ -687,7 +687,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}		

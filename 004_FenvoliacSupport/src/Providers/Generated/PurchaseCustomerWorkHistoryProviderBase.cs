@@ -142,7 +142,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If a deadlock occurred, the insert statment will be executed one more time.
 				if (reTryOnSqlException && e.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Free);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Informational);
 					// The retry adds every parameter again, so the list is emptied first to avoid
 					// duplicate names.
 					DataAccessService.ClearParameters();
@@ -233,7 +233,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If a deadlock occurred, the update statment will be executed one more time.
 				if (reTryOnSqlException && e.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Free);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Informational);
 					DataAccessService.ClearParameters();
 					Update(purchaseCustomerWorkHistory, false);
 				}
@@ -301,7 +301,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If a deadlock occurred, the select statment will be executed one more time.
 				if (reTryOnSqlException && e.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Free);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Informational);
 					// The reader is closed before retrying so the connection is free for the new
 					// command; the finally block closes it again.
 					if (reader != null) reader.Close();
@@ -345,7 +345,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If a deadlock occurred, the select statment will be executed one more time.
 				if (reTryOnSqlException && e.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Free);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Informational);
 					if (reader != null) reader.Close();
 					return Load(loadSpan, entityQuery, false);
 				}
@@ -410,7 +410,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If a deadlock occurred, the select statment will be executed one more time.
 				if (reTryOnSqlException && e.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Free);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Informational);
 					if (reader != null) reader.Close();
 					// The retry passes false, so a second deadlock is rethrown.
 					return LoadCollection(loadSpan, entityQuery, commandTimeout, false);
@@ -466,7 +466,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && e.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Free);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, CustomExceptions.ExceptionManager.BuildMessage(e)), LogEntryLevel.Informational);
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}
 				else
@@ -487,7 +487,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader dataReader = null;
 			String selectStatement = GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref dataReader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out dataReader, commandTimeout);
 			return dataReader;
 		}
 

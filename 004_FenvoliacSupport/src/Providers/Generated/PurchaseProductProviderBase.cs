@@ -627,7 +627,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             string selectStatment = GetSelectStatement(loadSpan, entityQuery);
 
-            DataAccessService.Execute(CommandType.Text, selectStatment, ref reader, commandTimeout);
+            DataAccessService.Execute(CommandType.Text, selectStatment, out reader, commandTimeout);
 
             return reader;
         }

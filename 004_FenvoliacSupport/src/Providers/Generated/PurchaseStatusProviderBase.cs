@@ -508,7 +508,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			string sql = this.GetSelectStatement(loadSpan, entityQuery);
 
-			this.DataAccessService.Execute(CommandType.Text, sql, ref reader, commandTimeout);
+			this.DataAccessService.Execute(CommandType.Text, sql, out reader, commandTimeout);
 
 			return reader;
 		}

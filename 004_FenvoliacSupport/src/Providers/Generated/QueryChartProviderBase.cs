@@ -897,7 +897,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 
 			string sqlStatement = GetSelectStatement( loadSpan, entityQuery );
-			DataAccessService.Execute( CommandType.Text, sqlStatement, ref reader, commandTimeout );
+			DataAccessService.Execute( CommandType.Text, sqlStatement, out reader, commandTimeout );
 
 			return reader;
 		}

@@ -548,7 +548,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             IDataReader reader = null;
             string select = GetSelectStatement(loadSpan, entityQuery);
-            DataAccessService.Execute(CommandType.Text, select, ref reader, commandTimeout); 
+            DataAccessService.Execute(CommandType.Text, select, out reader, commandTimeout); 
             return reader;
         }
         

@@ -866,7 +866,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// in finally.
 			string sqlCommand = this.GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, sqlCommand, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlCommand, out reader, commandTimeout);
 
 			return reader;
 		}

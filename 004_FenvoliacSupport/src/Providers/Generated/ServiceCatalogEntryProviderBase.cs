@@ -327,7 +327,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							"A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
 							ExceptionManager.BuildMessage(error)), 
-						LogEntryLevel.VerboseWarning
+						LogEntryLevel.Warning
 					);
 
 					// The nested call binds every parameter again. The ones from the failed
@@ -542,7 +542,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
 							ExceptionManager.BuildMessage(error)), 
-						LogEntryLevel.VerboseWarning
+						LogEntryLevel.Warning
 					);
 
 					DataAccessService.ClearParameters();
@@ -626,7 +626,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
 							ExceptionManager.BuildMessage(error)),
-						LogEntryLevel.VerboseWarning
+						LogEntryLevel.Warning
 					);
 
 					// The reader from the failed attempt is closed before the nested call opens a
@@ -688,7 +688,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
 							ExceptionManager.BuildMessage(error)),
-						LogEntryLevel.VerboseWarning
+						LogEntryLevel.Warning
 					);
 
 					if (reader != null)
@@ -777,7 +777,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
 							ExceptionManager.BuildMessage(error)),
-						LogEntryLevel.VerboseWarning
+						LogEntryLevel.Warning
 					);
 
 					if (reader != null)
@@ -852,7 +852,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
 							ExceptionManager.BuildMessage(error)),
-						LogEntryLevel.VerboseWarning
+						LogEntryLevel.Warning
 					);
 
 					// Parameters are not cleared before the retry, so any the caller bound for the

@@ -623,7 +623,7 @@ private ServiceContractAttachment Load(ServiceContractAttachmentLoadSpan loadSpa
 
             System.Data.IDataReader reader = null;
             string SQL = GetSelectStatement(loadSpan, entityQuery);
-            DataAccessService.Execute(System.Data.CommandType.Text, SQL, ref reader, commandTimeout);
+            DataAccessService.Execute(System.Data.CommandType.Text, SQL, out reader, commandTimeout);
             return reader;
         }
 

@@ -594,7 +594,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The reader is returned still open, and the caller must close it. Every caller in
 			// this class does so in a finally block.
-			DataAccessService.Execute(CommandType.Text, sqlStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sqlStatement, out reader, commandTimeout);
 			return reader;
 		}
 		#endregion

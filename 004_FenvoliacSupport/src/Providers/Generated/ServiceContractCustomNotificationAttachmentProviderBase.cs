@@ -928,7 +928,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 
 			// The reader is returned open. Callers close it in their finally blocks.
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

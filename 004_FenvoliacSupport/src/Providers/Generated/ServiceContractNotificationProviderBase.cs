@@ -773,7 +773,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The reader is returned open, and the caller owns it. Every Load and LoadCollection
 			// here closes it in its finally block.
-			base.DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			base.DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -545,7 +545,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			DataAccessService.Execute(
 				CommandType.Text,
 				selectStatement,
-				ref reader,
+				out reader,
 				commandTimeout);
 
 			return reader;

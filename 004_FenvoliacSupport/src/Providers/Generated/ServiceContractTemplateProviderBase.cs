@@ -392,7 +392,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// 1205 is the SQL Server error number for a transaction chosen as deadlock
 					// victim. Any other SqlException is rethrown at once. The insert is sent once
 					// more with retry switched off, so a second deadlock reaches the caller.
-					LoggingManager.Publish(message, LogEntryLevel.High);
+					LoggingManager.Publish(message, LogEntryLevel.Error);
 					
 					// Clear Parameters to allow reuse otherwise they will not be refreshed.
 					DataAccessService.ClearParameters();
@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					string message = string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
 					// Same deadlock rule as in Insert: only error 1205 triggers a single second
 					// attempt, and that attempt runs with retry switched off.
-					LoggingManager.Publish(message, LogEntryLevel.High);
+					LoggingManager.Publish(message, LogEntryLevel.Error);
 					
 					// Clear Parameters to allow reuse otherwise they will not be refreshed.
 					DataAccessService.ClearParameters();
@@ -786,7 +786,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Deadlock occured (Just log exception)
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.High);
+					LoggingManager.Publish(message, LogEntryLevel.Error);
 					
 					// The reader from the failed attempt is closed before the query is sent again.
 					// Parameters are not cleared here because the second attempt still needs the
@@ -866,7 +866,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Deadlock occured (Just log exception)
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.High);
+					LoggingManager.Publish(message, LogEntryLevel.Error);
 					
 					// The failed reader is closed before the retry. Any parameters the caller
 					// registered stay in place for the second attempt.
@@ -978,7 +978,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Deadlock occured (Just log exception)
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.High);
+					LoggingManager.Publish(message, LogEntryLevel.Error);
 					
 					// The failed reader is closed before the retry. The same load span, query and
 					// timeout are used for the second attempt.
@@ -1076,7 +1076,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Nothing is cleared before the retry because this method registers no
 					// parameters of its own. Parameters the caller registered remain for the
 					// second attempt.
-					LoggingManager.Publish(message, LogEntryLevel.High);
+					LoggingManager.Publish(message, LogEntryLevel.Error);
 
 					// Execute Select SQL without deadlock handling in final version.
 					return this.GetCollectionCount(entityQuery, commandTimeout, false);
@@ -1121,7 +1121,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			// The reader is returned open, and the caller owns it. Every caller in this class
 			// closes it in a finally block.
-			DataAccessService.Execute(CommandType.Text, sql, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, sql, out reader, commandTimeout);
 			
 			return reader;
 		}

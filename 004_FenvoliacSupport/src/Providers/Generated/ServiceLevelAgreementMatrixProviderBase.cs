@@ -1791,7 +1791,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             string executeStatement = GetSelectStatement(loadSpan, entityQuery);
 
             // The reader comes back through ref and may be null, and callers test for that.
-            DataAccessService.Execute(System.Data.CommandType.Text, executeStatement, ref serviceLevelAgreementMatrixReader, commandTimeout);
+            DataAccessService.Execute(System.Data.CommandType.Text, executeStatement, out serviceLevelAgreementMatrixReader, commandTimeout);
 
             return serviceLevelAgreementMatrixReader;
         }

@@ -89,7 +89,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // other SqlException is rethrown at once.
                 if (reTryOnSqlException && (exception.Number == 1205))
                 {
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Priority);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 
                     if (reader != null)
                     {
@@ -151,7 +151,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             {
                 if (reTryOnSqlException && (exception.Number == 1205))
                 {
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Priority);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 
                     if (reader != null)
                     {
@@ -241,7 +241,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             {
                 if (reTryOnSqlException && (exception.Number == 1205))
                 {
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Priority);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 
                     if (reader != null)
                     {
@@ -350,7 +350,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             {
                 if (reTryOnSqlException && (exception.Number == 1205))
                 {
-                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Priority);
+                    LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(exception)), LogEntryLevel.Error);
 
                     // There is no reader to release, so the count is simply run once more with
                     // retry disabled.

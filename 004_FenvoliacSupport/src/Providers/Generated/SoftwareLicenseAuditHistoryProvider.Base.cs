@@ -762,7 +762,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		    IDataReader reader = null;
 			string fullSelectStatement = GetSelectStatement(loadSpan, entityQuery);
 
-		    DataAccessService.Execute(CommandType.Text, fullSelectStatement, ref reader, commandTimeout);
+		    DataAccessService.Execute(CommandType.Text, fullSelectStatement, out reader, commandTimeout);
 			
 			return reader;	
 		}

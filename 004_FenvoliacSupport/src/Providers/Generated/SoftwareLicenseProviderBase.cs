@@ -1336,7 +1336,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             DataAccessService.Execute(
                 CommandType.Text,
                 selectStatement,
-                ref reader,
+                out reader,
                 commandTimeout);
 
             return reader;

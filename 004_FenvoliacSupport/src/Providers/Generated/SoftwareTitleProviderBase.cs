@@ -531,7 +531,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			IDataReader reader = null;
 			var query = GetSelectStatement(loadSpan, entityQuery);
 			
-			DataAccessService.Execute(CommandType.Text, query, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, query, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -237,7 +237,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					string message = string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.Information);
+					LoggingManager.Publish(message, LogEntryLevel.Informational);
 
 					// Parameters added before the failure are removed here because the retry adds
 					// every parameter again from the start. Leaving them would bind each name
@@ -406,7 +406,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					string message = string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.Information);
+					LoggingManager.Publish(message, LogEntryLevel.Informational);
 
 					DataAccessService.ClearParameters();
 					Update(statusTimelineEvent, false);
@@ -502,7 +502,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.Information);
+					LoggingManager.Publish(message, LogEntryLevel.Informational);
 
 					// The failed reader is closed before the retry. The finally block closes it
 					// again after the retry returns, because the retry opens and closes its own
@@ -569,7 +569,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.Information);
+					LoggingManager.Publish(message, LogEntryLevel.Informational);
 
 					if (reader != null)
 					{
@@ -665,7 +665,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.Information);
+					LoggingManager.Publish(message, LogEntryLevel.Informational);
 
 					if (reader != null)
 					{
@@ -744,7 +744,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
 					string message = string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, ExceptionManager.BuildMessage(sqlException));
-					LoggingManager.Publish(message, LogEntryLevel.Information);
+					LoggingManager.Publish(message, LogEntryLevel.Informational);
 					// A count binds no parameters, so nothing has to be cleared before the retry.
 					return this.GetCollectionCount(entityQuery, commandTimeout, false);
 				}

@@ -571,7 +571,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// transaction that caused the deadlock as the victim.  Reattempt the
 					// insert statement 1 more time.
 
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Critical);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Error);
 
 					// Parameters live on the shared DataAccessService. The nested Insert adds
 					// every parameter again from the start, so they are cleared here first.
@@ -977,7 +977,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// transaction that caused the deadlock as the victim.  Reattempt the
 					// update statement 1 more time.  
 					
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Critical);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Error);
 					
 					// The nested Update rebuilds the whole parameter set, so the parameters from
 					// the failed attempt are removed first.
@@ -1081,7 +1081,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// transaction that caused the deadlock as the victim.  Reattempt the
 					// select statement 1 more time.
 
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Critical);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Error);
 
 					// The failed reader is closed before the second attempt opens a new one, so it
 					// is not held open while the retry runs.
@@ -1163,7 +1163,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// transaction that caused the deadlock as the victim.  Reattempt the
 					// select statement 1 more time.
 
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Critical);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Error);
 
 					if (reader != null)
 					{
@@ -1271,7 +1271,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// transaction that caused the deadlock as the victim.  Reattempt the
 					// select statement 1 more time.
 
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Critical);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Error);
 
 					if (reader != null)
 					{
@@ -1361,7 +1361,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// transaction that caused the deadlock as the victim.  Reattempt the
 					// select statement 1 more time.
 
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Critical);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(e)), Fenvolia.LoggingManagement.LogEntryLevel.Error);
 
 					// This method adds no parameters, so nothing needs clearing before the single
 					// retry.

@@ -645,7 +645,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// must still be present when the statement runs.
 			string selectStatement = this.GetSelectStatement(loadSpan, entityQuery);
 
-			DataAccessService.Execute(CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(CommandType.Text, selectStatement, out reader, commandTimeout);
 
 			return reader;
 		}

@@ -115,7 +115,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // The statement has been terminated, is the reason it would be good to retry the statement
         if (reTryOnSqlException && ex.Number == 1205)
         {
-          LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Notice);
+          LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
           // The retried call adds the same parameter names again, so the list must be empty first.
           this.DataAccessService.ClearParameters();
           this.Insert(userAvatarImage, false);
@@ -185,7 +185,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // The statement has been terminated, is the reason it would be good to retry the select again
         if (reTryOnSqlException && ex.Number == 1205)
         {
-          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Notice);
+          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
           // As in Insert, the retry re-adds its parameters to an empty list.
           this.DataAccessService.ClearParameters();
           this.Update(userAvatarImage, false);
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // The statement has been terminated, is the reason it would be good to retry the select again
         if (reTryOnSqlException && ex.Number == 1205)
         {
-          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Notice);
+          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
           // Closed before retrying so the first reader is not held open while the second select
           // runs.
@@ -318,7 +318,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // The statement has been terminated, is the reason it would be good to retry the select again
         if (reTryOnSqlException && ex.Number == 1205)
         {
-          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Notice);
+          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
           if (reader != null)
           {
@@ -398,7 +398,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // The statement has been terminated, is the reason it would be good to retry the select again
         if (reTryOnSqlException && ex.Number == 1205)
         {
-          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Notice);
+          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
           if (reader != null)
           {
@@ -466,7 +466,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // The statement has been terminated, is the reason it would be good to retry the select again
         if (reTryOnSqlException && ex.Number == 1205)
         {
-          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Notice);
+          LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Warning);
 
           return this.GetCollectionCount(entityQuery, commandTimeout, false);
         }

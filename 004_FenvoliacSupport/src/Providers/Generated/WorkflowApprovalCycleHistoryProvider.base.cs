@@ -187,7 +187,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If error is 1205, deadlock occurred - we'll simply try again.
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warn);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warning);
 					// Parameters are cleared before the second attempt because it adds the same
 					// parameter names again.
 					DataAccessService.ClearParameters();
@@ -321,7 +321,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If error is 1205, deadlock occurred - we'll simply try again.
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warn);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warning);
 					// Cleared for the same reason as on insert: the second attempt adds every
 					// parameter again.
 					DataAccessService.ClearParameters();
@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If error is 1205, deadlock occurred - we'll simply try again.
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warn);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warning);
 					if (reader != null) reader.Close();
 					// Parameters are not cleared before this retry. The @identifier value added by
 					// the calling Load overload must still be present when the statement runs
@@ -455,7 +455,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If error is 1205, deadlock occurred - we'll simply try again.
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warn);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warning);
 					if (reader != null) reader.Close();
 					return Load(loadSpan, entityQuery, false);
 				}
@@ -540,7 +540,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If error is 1205, deadlock occurred - we'll simply try again.
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warn);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warning);
 					if (reader != null) reader.Close();
 					return LoadCollection(loadSpan, entityQuery, commandTimeout, false);
 				}
@@ -608,7 +608,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// If error is 1205, deadlock occurred - we'll simply try again.
 				if (reTryOnSqlException && exception.Number == 1205)
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warn);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", System.Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(exception)), Fenvolia.LoggingManagement.LogEntryLevel.Warning);
 					// There is no reader or parameter to release here, so the retry simply runs
 					// the same query again.
 					return GetCollectionCount(entityQuery, commandTimeout, false);
@@ -644,7 +644,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			string selectStatement = GetSelectStatement(loadSpan, entityQuery);
 			// The reader is returned open. Callers must close it, and every caller in this class
 			// does so in a finally block.
-			DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, ref reader, commandTimeout);
+			DataAccessService.Execute(System.Data.CommandType.Text, selectStatement, out reader, commandTimeout);
 			return reader;
 		} // GetReader
 		

@@ -168,7 +168,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// rethrown unchanged.
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 					// Parameters must be cleared before the retry because the retry adds the same
 					// parameter names again.
 					DataAccessService.ClearParameters();
@@ -259,7 +259,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 					// Parameters are cleared so the retry can add the same names again. The outer
 					// finally then clears the list a second time.
 					DataAccessService.ClearParameters();
@@ -338,7 +338,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{			
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 					// The reader is closed before the retry because the retry opens a new reader
 					// for the same statement.
 					if (reader != null)
@@ -394,7 +394,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 					if (reader != null)
 						reader.Close();
 					return Load(loadSpan, entityQuery, false);
@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{					
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 					if (reader != null)
 						reader.Close();
 					return LoadCollection(loadSpan, entityQuery, commandTimeout, false);
@@ -569,7 +569,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && ex.Number == 1205)
 				{
-					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.High);
+					LoggingManager.Publish(string.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(ex)), LogEntryLevel.Error);
 					// There is no reader or parameter list to reset here before the single retry.
 					return GetCollectionCount(entityQuery, commandTimeout, false);
 				}

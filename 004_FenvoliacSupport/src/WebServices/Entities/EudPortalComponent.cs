@@ -29,8 +29,8 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			       		Parameter_1 = eudPortalComponentEntity.Parameter_1,
 			       		Parameter_2 = eudPortalComponentEntity.Parameter_2,
 			       		Parameter_3 = eudPortalComponentEntity.Parameter_3,
-			       		Type = (EudPortalComponentType) eudPortalComponentEntity.Type,
-			       		WorkItemQueryType = (WorkItemViewerQueryType) eudPortalComponentEntity.WorkItemQueryType
+			       		Type = (EudPortalComponentType) (int)eudPortalComponentEntity.Type,
+			       		WorkItemQueryType = (WorkItemViewerQueryType) (int)eudPortalComponentEntity.WorkItemQueryType
 			       	};
 		}
 

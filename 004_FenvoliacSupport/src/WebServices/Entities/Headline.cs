@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			       		Message = headlineEntity.Message,
 			       		Details = headlineEntity.Details,
 			       		ExpirationDate = headlineEntity.ExpirationDate,
-			       		Audience = (HeadlineAudience) headlineEntity.Audience
+			       		Audience = (HeadlineAudience) (int)headlineEntity.Audience
 			       	};
 		}
 

@@ -71,7 +71,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 			if (incidentEntity.LoadSpan.Priority.Load || incidentEntity.LoadSpan.Priority.State != 0)
 			{
-				incident.Priority = (IncidentPriority) incidentEntity.Priority;
+				incident.Priority = (IncidentPriority) (int)incidentEntity.Priority;
 			}
 			if (incidentEntity.LoadSpan.Status.LabelOnEud.Load || incidentEntity.LoadSpan.Status.LabelOnEud.State != 0)
 			{

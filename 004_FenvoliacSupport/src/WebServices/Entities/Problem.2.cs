@@ -103,14 +103,14 @@ namespace Fenvolia.cSupport.WebServices.Entities
             #region Complex Types
 
             // Load state is checked before IsNew, so Category is read only when it was loaded.
-            if (problemEntity.LoadSpan.Category.State != cSupport.ObjectLoadState.NotLoaded &&
+            if (problemEntity.LoadSpan.Category.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !problemEntity.Category.IsNew)
             {
                 retobj.Category = (Category)problemEntity.Category;
                 retobj.CategoryLabel = problemEntity.Category.ToEudString();
             }
 
-			if (problemEntity.LoadSpan.Status.State != cSupport.ObjectLoadState.NotLoaded &&
+			if (problemEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
 				!problemEntity.Status.IsNew)
 			{				
                 // Only EudLabel is filled. A blank or whitespace-only end-user label falls back to
@@ -120,7 +120,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
                 retobj.StatusLabel = retobj.Status.EudLabel;
 			}
 
-			if (problemEntity.LoadSpan.Impact.State != cSupport.ObjectLoadState.NotLoaded &&
+			if (problemEntity.LoadSpan.Impact.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
 				!problemEntity.Impact.IsNew)
 			{				
 				retobj.Impact = new Impact();
@@ -128,7 +128,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 				retobj.Impact.Name = problemEntity.Impact.Name;
 			}
 
-			if (problemEntity.LoadSpan.Urgency.State != cSupport.ObjectLoadState.NotLoaded &&
+			if (problemEntity.LoadSpan.Urgency.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
 				!problemEntity.Urgency.IsNew)
 			{				
 				retobj.Urgency = new Urgency();
@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
             // A loaded but empty list still yields an empty collection here, unlike in Purchase.
-            if (problemEntity.LoadSpan.Attachments.State != cSupport.ObjectLoadState.NotLoaded)
+            if (problemEntity.LoadSpan.Attachments.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 retobj.Attachments = new Fenvolia.cSupport.WebServices.Entities.Collections.ProblemAttachmentCollection();
 

@@ -39,7 +39,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			
 			#region Complex Types
 
-			if (productEntity.LoadSpan.AssetType.State != cSupport.ObjectLoadState.NotLoaded &&
+			if (productEntity.LoadSpan.AssetType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
 				!productEntity.AssetType.IsNew)
 			{				
 				retobj.AssetType = (AssetType)productEntity.AssetType;

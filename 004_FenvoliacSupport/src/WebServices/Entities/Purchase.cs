@@ -115,71 +115,71 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			retobj.Identifier = purchaseEntity.Identifier;
 			retobj.EntityName = purchaseEntity.EntityName;
 
-			if (purchaseEntity.LoadSpan.Number.Load || purchaseEntity.LoadSpan.Number.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.Number.Load || purchaseEntity.LoadSpan.Number.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.Number = purchaseEntity.Number;
 			}
 
-			if (purchaseEntity.LoadSpan.CustomNumber.Load || purchaseEntity.LoadSpan.CustomNumber.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.CustomNumber.Load || purchaseEntity.LoadSpan.CustomNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.CustomNumber = purchaseEntity.CustomNumber;
 			}
 
-			if (purchaseEntity.LoadSpan.CreatedDate.Load || purchaseEntity.LoadSpan.CreatedDate.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.CreatedDate.Load || purchaseEntity.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.CreatedDate = purchaseEntity.CreatedDate;
 			}
 
-			if (purchaseEntity.LoadSpan.ModifiedDate.Load || purchaseEntity.LoadSpan.ModifiedDate.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.ModifiedDate.Load || purchaseEntity.LoadSpan.ModifiedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.ModifiedDate = purchaseEntity.ModifiedDate;
 			}
 
-			if (purchaseEntity.LoadSpan.ClosedDate.Load || purchaseEntity.LoadSpan.ClosedDate.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.ClosedDate.Load || purchaseEntity.LoadSpan.ClosedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.ClosedDate = purchaseEntity.ClosedDate;
 			}
 
-			if (purchaseEntity.LoadSpan.ShortDescription.Load || purchaseEntity.LoadSpan.ShortDescription.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.ShortDescription.Load || purchaseEntity.LoadSpan.ShortDescription.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				// Only ShortDescription and Comments are cleaned here; BillTo and RequestedBy go
 				// out as stored.
 				retobj.ShortDescription = HtmlUtility.RemoveInvalidHexValues(purchaseEntity.ShortDescription);
 			}
 
-            if (purchaseEntity.LoadSpan.RequestNumber.Load || purchaseEntity.LoadSpan.RequestNumber.State != cSupport.ObjectLoadState.NotLoaded)
+            if (purchaseEntity.LoadSpan.RequestNumber.Load || purchaseEntity.LoadSpan.RequestNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.RequestNumber = purchaseEntity.RequestNumber;
 			}
 
-			if (purchaseEntity.LoadSpan.Comments.Load || purchaseEntity.LoadSpan.Comments.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.Comments.Load || purchaseEntity.LoadSpan.Comments.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.Comments = HtmlUtility.RemoveInvalidHexValues(purchaseEntity.Comments);
 			}
 
-			if (purchaseEntity.LoadSpan.AssociatedCost.Load || purchaseEntity.LoadSpan.AssociatedCost.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.AssociatedCost.Load || purchaseEntity.LoadSpan.AssociatedCost.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.AssociatedCost = purchaseEntity.AssociatedCost;
 			}
 
-			if (purchaseEntity.LoadSpan.BillTo.Load || purchaseEntity.LoadSpan.BillTo.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.BillTo.Load || purchaseEntity.LoadSpan.BillTo.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.BillTo = purchaseEntity.BillTo;
 			}
 
-			if (purchaseEntity.LoadSpan.RequestedBy.Load || purchaseEntity.LoadSpan.RequestedBy.State != cSupport.ObjectLoadState.NotLoaded)
+			if (purchaseEntity.LoadSpan.RequestedBy.Load || purchaseEntity.LoadSpan.RequestedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				retobj.RequestedBy = purchaseEntity.RequestedBy;
 			}
 
             // Unlike the checks around it, this one ignores the Load flag, so the company is sent
             // only when its state shows it was loaded.
-            if (purchaseEntity.LoadSpan.CustomerRecipientCompany.State != cSupport.ObjectLoadState.NotLoaded &&
+            if (purchaseEntity.LoadSpan.CustomerRecipientCompany.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !purchaseEntity.CustomerRecipientCompany.IsNew)
             {
                 retobj.CustomerRecipientCompany = (Company)purchaseEntity.CustomerRecipientCompany;
             }
-            if (purchaseEntity.LoadSpan.IsPendingApproval.Load || purchaseEntity.LoadSpan.IsPendingApproval.State != cSupport.ObjectLoadState.NotLoaded)
+            if (purchaseEntity.LoadSpan.IsPendingApproval.Load || purchaseEntity.LoadSpan.IsPendingApproval.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 retobj.IsPendingApproval = purchaseEntity.IsPendingApproval;
             }
@@ -189,7 +189,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 			// Requesting only the status's EudLabel is enough to enter here. The cast fills every
 			// status field, and then EudLabel is replaced by the blank fallback.
-			if(purchaseEntity.LoadSpan.Status.EudLabel.Load || purchaseEntity.LoadSpan.Status.State != cSupport.ObjectLoadState.NotLoaded)
+			if(purchaseEntity.LoadSpan.Status.EudLabel.Load || purchaseEntity.LoadSpan.Status.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 if (!purchaseEntity.Status.IsNew)
                 {
@@ -203,7 +203,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
 			if (purchaseEntity.LoadSpan.CustomerRequestedBy.Load || 
-                purchaseEntity.LoadSpan.CustomerRequestedBy.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.CustomerRequestedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 // Related records are converted only when they are not new, even when their span
                 // was requested.
@@ -214,7 +214,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
             if (purchaseEntity.LoadSpan.CustomerRecipient.Load || 
-                purchaseEntity.LoadSpan.CustomerRecipient.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.CustomerRecipient.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 if (!purchaseEntity.CustomerRecipient.IsNew)
                 {
@@ -223,7 +223,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
             }
 
 			if (purchaseEntity.LoadSpan.CustomerBillTo.Load || 
-                purchaseEntity.LoadSpan.CustomerBillTo.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.CustomerBillTo.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 if (!purchaseEntity.CustomerBillTo.IsNew)
                 {
@@ -232,7 +232,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
 			if (purchaseEntity.LoadSpan.CostCenter.Load || 
-                purchaseEntity.LoadSpan.CostCenter.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.CostCenter.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 if (!purchaseEntity.CostCenter.IsNew)
                 {
@@ -241,7 +241,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
 			if (purchaseEntity.LoadSpan.JobFunction.Load || 
-                purchaseEntity.LoadSpan.JobFunction.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.JobFunction.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 if (!purchaseEntity.JobFunction.IsNew)
                 {
@@ -252,7 +252,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 			
 			if (purchaseEntity.LoadSpan.SourceIncident.Load ||
-				purchaseEntity.LoadSpan.SourceIncident.State != cSupport.ObjectLoadState.NotLoaded)
+				purchaseEntity.LoadSpan.SourceIncident.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 if (!purchaseEntity.SourceIncident.IsNew)
                 {
@@ -262,7 +262,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 
             if (purchaseEntity.LoadSpan.SourceProblem.Load ||
-                purchaseEntity.LoadSpan.SourceProblem.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.SourceProblem.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 if (!purchaseEntity.SourceProblem.IsNew)
                 {
@@ -272,7 +272,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 
             if (purchaseEntity.LoadSpan.SourceChange.Load ||
-                purchaseEntity.LoadSpan.SourceChange.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.SourceChange.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 if (!purchaseEntity.SourceChange.IsNew)
                 {
@@ -282,7 +282,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 
             if (purchaseEntity.LoadSpan.SourceAsset.Load ||
-                purchaseEntity.LoadSpan.SourceAsset.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.SourceAsset.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 if (!purchaseEntity.SourceAsset.IsNew)
                 {
@@ -291,7 +291,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
             }
 
 			if (purchaseEntity.LoadSpan.Attachments.Load || 
-                purchaseEntity.LoadSpan.Attachments.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.Attachments.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 
                 // The collection is created only when there are items, so a loaded but empty list
@@ -309,7 +309,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
 			if (purchaseEntity.LoadSpan.PurchaseProducts.Load || 
-                purchaseEntity.LoadSpan.PurchaseProducts.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.PurchaseProducts.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 // Same rule as Attachments: an empty list creates no collection.
                 if (purchaseEntity.PurchaseProducts.Count > 0)
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 
 			if (purchaseEntity.LoadSpan.Assets.Load || 
-                purchaseEntity.LoadSpan.Assets.State != cSupport.ObjectLoadState.NotLoaded)
+                purchaseEntity.LoadSpan.Assets.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
                 if (purchaseEntity.Assets.Count > 0)
                 {
@@ -339,7 +339,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
             // When the Load flag is set, IsNew is not checked; otherwise the recipient must be
             // loaded and not new.
             if (purchaseEntity.LoadSpan.CustomerRecipient.DisplayName.Load ||
-                (purchaseEntity.LoadSpan.CustomerRecipient.DisplayName.State != cSupport.ObjectLoadState.NotLoaded &&
+                (purchaseEntity.LoadSpan.CustomerRecipient.DisplayName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !purchaseEntity.CustomerRecipient.IsNew))
             {
                 retobj.CustomerName = purchaseEntity.CustomerRecipient.DisplayName;
@@ -348,7 +348,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
             // Appends each group's GUID followed by ':', then trims the trailing colon. For
             // example, groups A and B give "A:B:", which becomes "A:B".
             if (purchaseEntity.LoadSpan.PurchaseWorkflowGroups.WorkflowGroupGuid.Load ||
-                (purchaseEntity.LoadSpan.PurchaseWorkflowGroups.WorkflowGroupGuid.State != cSupport.ObjectLoadState.NotLoaded &&
+                (purchaseEntity.LoadSpan.PurchaseWorkflowGroups.WorkflowGroupGuid.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 purchaseEntity.PurchaseWorkflowGroups.Count > 0))
             {
                 StringBuilder wgGuids = new StringBuilder(string.Empty);

@@ -88,7 +88,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 			// The full VendorProduct object is guarded by load state, while the flattened names
 			// above are not.
-			if (purchaseProductEntity.LoadSpan.VendorProduct.State != cSupport.ObjectLoadState.NotLoaded &&
+			if (purchaseProductEntity.LoadSpan.VendorProduct.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
 				!purchaseProductEntity.VendorProduct.IsNew)
 			{				
 				retobj.VendorProduct = (VendorProduct)purchaseProductEntity.VendorProduct;

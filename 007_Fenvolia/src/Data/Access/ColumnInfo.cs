@@ -38,6 +38,23 @@ namespace Fenvolia.Data.Access
 			set{ _name = value; }
 		}
 
+		/// <summary>
+		/// The column name, as Name; the generated providers write it into the column lists of
+		/// their INSERT and UPDATE statements.
+		/// </summary>
+		public string ColumnName
+		{
+			get{ return _name; }
+		}
+
+		/// <summary>
+		/// The column name, as Name; the collection providers use it in their joins.
+		/// </summary>
+		public string Label
+		{
+			get{ return _name; }
+		}
+
 		public ParameterType Type
 		{
 			get{ return _type; }

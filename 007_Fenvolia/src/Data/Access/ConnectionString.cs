@@ -90,6 +90,15 @@ namespace Fenvolia.Data.Access
 			set { ConnectionBuilder.Password = value; }
 		}
 
+		/// <summary>
+		/// Takes the keyword (such as "User ID" or "Password") out of the connection string; a
+		/// keyword that is not there is ignored.
+		/// </summary>
+		public void RemoveProperty(string keyword)
+		{
+			ConnectionBuilder.Remove(keyword);
+		}
+
 		public override string ToString()
 		{
 			return ConnectionBuilder.ConnectionString;

@@ -4,14 +4,11 @@ using System.Data;
 namespace Fenvolia.Data.Access
 {
 	/// <summary>
-	/// Static helpers only. The private constructor stops instances from being created.
+	/// Static helpers only. GetValueFromReader, GetValueFromDataRow, ToInt and ToBool can also be
+	/// called as extension methods (reader.GetValueFromReader(...)).
 	/// </summary>
-	public class DataAccessHelper
+	public static class DataAccessHelper
 	{
-		private DataAccessHelper()
-		{
-
-		}
 
 		/// <summary>
 		/// Validates a dataset to ensure that there are at least 1 table and 1 row in that table.
@@ -50,7 +47,7 @@ namespace Fenvolia.Data.Access
 		/// <param name="defaultValue">The default value to return if the underlying datareader is null.</param>
 		/// <returns>Returns either the supplied default value or a non-nullable value extracted from the reader... 
 		/// NOTE: THE VALUE MUST BE COALESCED TO THE VALUE TYPE.</returns>
-		public static object GetValueFromReader(IDataReader reader, string columnName, object defaultValue)
+		public static object GetValueFromReader(this IDataReader reader, string columnName, object defaultValue)
 		{
 			// The reader must already be positioned on a row by Read(), and an unknown column name
 			// throws. The result is boxed, so callers cast it; for example,
@@ -73,7 +70,7 @@ namespace Fenvolia.Data.Access
 		/// <param name="defaultValue">The default value to return if the value in the DataRow is null.</param>
 		/// <returns>Returns either the supplied default value or a non-nullable value extracted from the DataRow... 
 		/// NOTE: THE VALUE MUST BE COALESCED TO THE VALUE TYPE.</returns>
-		public static object GetValueFromDataRow(DataRow dataRow, string columnName, object defaultValue)
+		public static object GetValueFromDataRow(this DataRow dataRow, string columnName, object defaultValue)
 		{
 			// IsNull throws for a column the row's table does not have, so the default is only
 			// returned for a real NULL.
@@ -85,6 +82,55 @@ namespace Fenvolia.Data.Access
 			{
 				return dataRow[columnName];
 			}
+		}
+
+		/// <summary>
+		/// Returns the column's value as T, or the supplied default when it is NULL. A value of
+		/// another type is converted (an Int16 column read as int, say); a value that cannot be
+		/// converted throws InvalidCastException. The type argument is always given
+		/// (GetValueFromReader&lt;int&gt;(...)), so calls without one keep the object overload.
+		/// </summary>
+		/// <param name="reader">The datareader, positioned on a row.</param>
+		/// <param name="columnName">The name of the column containing the value.</param>
+		/// <param name="defaultValue">The value to return when the column is NULL.</param>
+		public static T GetValueFromReader<T>(this IDataReader reader, string columnName, object defaultValue)
+		{
+			return ConvertValue<T>(reader[columnName], defaultValue);
+		}
+
+		/// <summary>
+		/// Converts a value read from a reader or a DataRow to an int; null and DBNull give 0.
+		/// </summary>
+		public static int ToInt(this object value)
+		{
+			return ConvertValue<int>(value, 0);
+		}
+
+		/// <summary>
+		/// Converts a value read from a reader or a DataRow to a bool; null and DBNull give false,
+		/// and a number is true when it is not 0.
+		/// </summary>
+		public static bool ToBool(this object value)
+		{
+			return ConvertValue<bool>(value, false);
+		}
+
+		// the value as T; null and DBNull take the default, and a null default gives default(T)
+		private static T ConvertValue<T>(object value, object defaultValue)
+		{
+			if(value == null || value == System.DBNull.Value)
+			{
+				value = defaultValue;
+			}
+			if(value == null)
+			{
+				return default(T);
+			}
+			if(value is T)
+			{
+				return (T)value;
+			}
+			return (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
 		}
 	}
 }

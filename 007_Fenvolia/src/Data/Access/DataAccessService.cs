@@ -72,6 +72,33 @@ namespace Fenvolia.Data.Access
 		}
 
 		/// <summary>
+		/// Executes a non query command that is defined by the statementType, sql, commandType of the object and returns the number of rows it affected.
+		/// </summary>
+		public void Execute(CommandType statementType, string sql, out int rowsAffected)
+		{
+			try
+			{
+				GetConnection();
+				this.SetCommandData(_command, statementType, sql);
+				// As ExecuteNonQuery reports it: -1 for a statement that changes no rows, such as a
+				// stored procedure run with SET NOCOUNT ON.
+				rowsAffected = _command.ExecuteNonQuery();
+			}
+			catch (SqlException sq)
+			{
+				int errNumber = sq.Number;
+				if ( errNumber == 547 ) // SQL Error
+				{
+					throw new FenvoliaConstraintException( sq.Message, sq );
+				}
+				else
+				{
+					throw;
+				}
+			}
+		}
+
+		/// <summary>
 		/// Executes a command that is defined by the statementType, sql, commandType of the object and fills the DataSet object.
 		/// </summary>
 		public void Execute(CommandType statementType, string sql, string table, out DataSet dataSet)

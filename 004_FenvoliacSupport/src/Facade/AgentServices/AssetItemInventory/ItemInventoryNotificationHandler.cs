@@ -362,7 +362,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 		/// </summary>
 		private System.Net.Mail.MailPriority GetMailPriority(Fenvolia.cSupport.Entities.EmailPriority emailPriority)
 		{
-			switch (emailPriority)
+			switch ((int)emailPriority)
 			{
 				case Fenvolia.cSupport.Entities.EmailPriority.Low:
 					return System.Net.Mail.MailPriority.Low;

@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetReminders
 		/// </summary>
 		private MailPriority GetMailPriority(EmailPriority emailPriority)
 		{
-			switch (emailPriority)
+			switch ((int)emailPriority)
 			{
 				case (EmailPriority.Low):
 					return (MailPriority.Low);

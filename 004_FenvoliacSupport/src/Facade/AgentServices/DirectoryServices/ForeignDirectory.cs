@@ -715,7 +715,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
           // connection, in its final branch.
           asyncState.Service = new CustomerProxyService();
 
-          LoggingManager.Publish(string.Format("Starting synchronization process for LDAP Definition: {0}", ld.Label), LogEntryLevel.MajorEvent, 20);
+          LoggingManager.Publish(string.Format("Starting synchronization process for LDAP Definition: {0}", ld.Label), LogEntryLevel.Error, 20);
           // With ReturnPartialResultsAndNotifyCallback the callback runs for each batch of partial
           // results and once more at completion, so customers are stored while the search is still
           // running. BeginSendRequest returns at once; the loop moves on, and several definitions
@@ -855,7 +855,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
           asyncState.LdapDefinition.OverrideSchedule = false;
           LdapDefinitionService.Save(asyncState.LdapDefinition);
 
-          LoggingManager.Publish(string.Format(@"The synchronization process has completed for LDAP Definition: {0}", asyncState.LdapDefinition.Label), LogEntryLevel.MajorEvent, 20);
+          LoggingManager.Publish(string.Format(@"The synchronization process has completed for LDAP Definition: {0}", asyncState.LdapDefinition.Label), LogEntryLevel.Error, 20);
         }
       }
     }
@@ -1257,7 +1257,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
         {
           this.AdScanSecondaryLoginErrorMessageLogged = true;
           Exception notResolved = new Exception("Unable to resolve Secondary Login.", e);
-          LoggingManager.Publish(ExceptionManager.BuildMessage(notResolved), LogEntryLevel.MajorEvent);
+          LoggingManager.Publish(ExceptionManager.BuildMessage(notResolved), LogEntryLevel.Error);
         }
         return string.Empty;
       }

@@ -638,7 +638,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			}
 			catch ( Exception exc )
 			{
-				Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email header attachment", exc)), LogEntryLevel.Extended);
+				Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email header attachment", exc)), LogEntryLevel.Debug);
 			}
 
 			//Process the original body of the email
@@ -675,7 +675,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			catch ( Exception exc )
 			{
 				emailBodyFootNotesText.AppendFormat("{0}{1}", Environment.NewLine, "Unable to attach the original format of the email body.");
-				Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email body attachment", exc)), LogEntryLevel.Extended);
+				Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email body attachment", exc)), LogEntryLevel.Debug);
 			}
 
 
@@ -714,7 +714,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 				catch (Exception exc)
 				{
 					 allAttachmentProcessable = true;
-					 Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email attachment", exc)), LogEntryLevel.Extended);
+					 Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email attachment", exc)), LogEntryLevel.Debug);
 				}
 			}
 
@@ -763,7 +763,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 				}
 				catch ( Exception exc )
 				{
-					Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email part as an attachment", exc)), LogEntryLevel.Extended);
+					Fenvolia.LoggingManagement.LoggingManager.Publish(ExceptionManager.BuildMessage(new FenvoliaException("Failed to process an email part as an attachment", exc)), LogEntryLevel.Debug);
 				}
 			}
 
@@ -1159,7 +1159,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 					details.Add("From", correspondence.From);
 					details.Add("Subject", correspondence.Subject);
 					details.Add("Attachment File", a.Name);
-					LoggingManager.Publish(ExceptionManager.BuildMessage(exc), details, LogEntryLevel.Extended);
+					LoggingManager.Publish(ExceptionManager.BuildMessage(exc), details, LogEntryLevel.Debug);
 				}
 			}
 		}

@@ -12,7 +12,6 @@ using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
-using Fenvolia.cSupport.Entities.Generated;
 
 namespace Fenvolia.cSupport.Web.Licensing
 {

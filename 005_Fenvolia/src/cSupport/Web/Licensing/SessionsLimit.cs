@@ -12,7 +12,6 @@ using System.Globalization;
 
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Data.Proxy;
-using Fenvolia.cSupport.Entities.Generated;
 
 namespace Fenvolia.cSupport.Web.Licensing
 {

@@ -266,7 +266,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         NameValueCollection nvc = new NameValueCollection();
                         nvc.Add("Exception:", exception.ToString());
                         LoggingManager.Publish(string.Format("Unable to load settings from \"{0}\" cookie.", SearchSettingsCookieName),
-                            nvc, LogEntryLevel.Unimportant, 0);
+                            nvc, LogEntryLevel.Informational, 0);
                     }
                 }
 
@@ -604,7 +604,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 NameValueCollection nvc = new NameValueCollection();
                 nvc.Add("Exception:", exception.ToString());
                 LoggingManager.Publish(string.Format("Unable to perform search on {0}.", searchColumn),
-                    nvc, LogEntryLevel.Unimportant, 0);
+                    nvc, LogEntryLevel.Informational, 0);
             }
         }
     }

@@ -682,7 +682,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     {
                         NameValueCollection nvcEventInfo = new NameValueCollection();
                         nvcEventInfo.Add("Exception:", error.ToString());
-                        LoggingManager.Publish(String.Format("Unable to load settings from \"{0}\" cookie.", SearchSettingsCookieName), nvcEventInfo, LogEntryLevel.ERROR);
+                        LoggingManager.Publish(String.Format("Unable to load settings from \"{0}\" cookie.", SearchSettingsCookieName), nvcEventInfo, LogEntryLevel.Error);
                     }
                 }
 
@@ -1231,7 +1231,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             {
                 NameValueCollection nvcEventInfo = new NameValueCollection();
                 nvcEventInfo.Add("Exception:", error.ToString());
-                LoggingManager.Publish(String.Format("Unable to perform search on {0}.", searchColumn), nvcEventInfo, LogEntryLevel.ERROR);
+                LoggingManager.Publish(String.Format("Unable to perform search on {0}.", searchColumn), nvcEventInfo, LogEntryLevel.Error);
             }
         }
 
