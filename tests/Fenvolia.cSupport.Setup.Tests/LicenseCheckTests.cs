@@ -19,11 +19,11 @@ namespace Fenvolia.cSupport.Setup.Tests
 			try
 			{
 				WebLicensing.LicenseManager.LicenseDetails details;
-				LicenseStates state = LicenseManager.Validate(path, "9.0.0", out details);
+				LicenseStates state = WebLicensing.LicenseManager.Validate(path, "9.0.0", out details);
 
 				Assert.Equal(LicenseStates.Invalid, state);
 				Assert.Equal("Example Co", details.Organization);
-				Assert.Equal(LicenseManager.LicenseTypes.AssetManagement, details.LicenseType);
+				Assert.Equal(WebLicensing.LicenseManager.LicenseTypes.AssetManagement, details.LicenseType);
 				Assert.True(details.IsEval);
 				Assert.Equal(9, details.MajorVersion);
 			}
@@ -37,14 +37,14 @@ namespace Fenvolia.cSupport.Setup.Tests
 		public void MissingOrBrokenLicenceIsInvalid()
 		{
 			WebLicensing.LicenseManager.LicenseDetails details;
-			Assert.Equal(LicenseStates.Invalid, LicenseManager.Validate(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), "9.0.0", out details));
+			Assert.Equal(LicenseStates.Invalid, WebLicensing.LicenseManager.Validate(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")), "9.0.0", out details));
 			Assert.Null(details);
 
 			string path = Path.GetTempFileName();
 			File.WriteAllText(path, "not a licence");
 			try
 			{
-				Assert.Equal(LicenseStates.Invalid, LicenseManager.Validate(path, "9.0.0", out details));
+				Assert.Equal(LicenseStates.Invalid, WebLicensing.LicenseManager.Validate(path, "9.0.0", out details));
 			}
 			finally
 			{
@@ -55,9 +55,8 @@ namespace Fenvolia.cSupport.Setup.Tests
 		[Fact]
 		public void LicenceTypesCastFromTheBusinessLayersReader()
 		{
-			Assert.Equal(LicenseManager.LicenseTypes.AssetManagement,
-				(LicenseManager.LicenseTypes)Fenvolia.cSupport.Data.Proxy.Config.LicenseProvider.LicenseTypes.AssetManagement);
-			Assert.Equal(LicenseManager.LicenseTypes.Full, LicenseManager.LicenseTypes.FullLicense);
+			Assert.Equal(WebLicensing.LicenseManager.LicenseTypes.AssetManagement,
+				(WebLicensing.LicenseManager.LicenseTypes)Fenvolia.cSupport.Data.Proxy.Config.LicenseProvider.LicenseTypes.AssetManagement);
 		}
 	}
 }

@@ -23,7 +23,7 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		public int HistoryType
 		{
-			get { return (int)EntryTypes.SLAChange; }
+			get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.SLAHistory; }
 		}
 
 		public int TimeWorked

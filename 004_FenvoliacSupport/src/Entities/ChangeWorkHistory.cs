@@ -71,7 +71,7 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// Reports this record as change history to IHistoryContainer users.
         /// </summary>
-        public int HistoryType { get { return (int)HistoryTypes.Change; } }
+        public int HistoryType { get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory; } }
 
         #region Internal / Private Methods
         /// <summary>

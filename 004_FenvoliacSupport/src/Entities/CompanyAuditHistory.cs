@@ -48,7 +48,7 @@ namespace Fenvolia.cSupport.Entities
         public int HistoryType
         {
             // Every company audit entry reports the Audit history type.
-            get { return (int)Fenvolia.cSupport.Api.Entities.HistoryTypes.Audit; }
+            get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory; }
         }
 
 

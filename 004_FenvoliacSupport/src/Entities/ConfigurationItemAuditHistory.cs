@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 			// Identifies this container as audit history to code that handles any
 			// IHistoryContainer.
-			get { return (int)Constants.HistoryType.ConfigurationItemAuditHistory; }
+			get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory; }
 		}
 
 		/// <summary>

@@ -45,7 +45,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 			// Identifies this container as correspondence history to code that handles any
 			// IHistoryContainer.
-			get { return (int)Constants.HistoryType.ConfigurationItemCorrespondenceHistory; }
+			get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.CorrespondenceHistory; }
 		}
 
 		/// <summary>

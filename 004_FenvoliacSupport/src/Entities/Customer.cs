@@ -706,8 +706,8 @@ namespace Fenvolia.cSupport.Entities
             get
             {
                 // Format is "identifier:type". For example, identifier 42 gives "42:" followed by
-                // the integer value of VendorTypes.Customer.
-                return string.Format("{0}:{1}", Identifier, (int)VendorTypes.Customer);
+                // the integer value of EntityTypes.Customer.
+                return string.Format("{0}:{1}", Identifier, (int)EntityTypes.Customer);
             }
         }
 
@@ -729,13 +729,13 @@ namespace Fenvolia.cSupport.Entities
 
         public int TypeToNotify
         {
-            get { return (int)OthersToNotifyType.Customer; }
+            get { return (int)EntityTypes.Customer; }
         }
 
         public string OthersToNotifyTypeAndId
         {
-            // Same "identifier:type" format as VendorInfo, using the OthersToNotifyType value.
-            get { return string.Format("{0}:{1}", Identifier, (int)OthersToNotifyType.Customer); }
+            // Same "identifier:type" format as VendorInfo, using the EntityTypes value.
+            get { return string.Format("{0}:{1}", Identifier, (int)EntityTypes.Customer); }
         }
 
         #endregion

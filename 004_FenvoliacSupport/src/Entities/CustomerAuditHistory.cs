@@ -18,7 +18,7 @@ namespace Fenvolia.cSupport.Entities
 
         public int HistoryType
         {
-            get { return (int)HistoryTypes.Audit; }
+            get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory; }
         }
 
         public int TimeWorked

@@ -47,7 +47,7 @@ namespace Fenvolia.cSupport.Entities {
 		/// </summary>
 		public int HistoryType {
 			get {
-				return (int) Fenvolia.cSupport.Entities.ParameterValues.HistoryType.PdaHeadline;
+				return (int)Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory;
 			}
 		}
 

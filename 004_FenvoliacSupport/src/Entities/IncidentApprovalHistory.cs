@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Entities {
 		/// </summary>
 		public int HistoryType {
 			get {
-				return (int) Fenvolia.cSupport.Entities.ParameterValues.HistoryType.IncidentApprovalHistory;
+				return (int)Fenvolia.cSupport.Enums.HistoryTypes.ApprovalHistory;
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Entities {
 		/// </summary>
 		public int HistoryType {
 			get {
-				return (int) Fenvolia.cSupport.Entities.ParameterValues.HistoryType.IncidentCorrespondenceHistory;
+				return (int)Fenvolia.cSupport.Enums.HistoryTypes.CorrespondenceHistory;
 			}
 		}
 

@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Entities
         /// </summary>
         public int HistoryType
         {
-            get { return (int)Enums.HistoryType.SYSTEM; }
+            get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory; }
         }
 
         /// <summary>

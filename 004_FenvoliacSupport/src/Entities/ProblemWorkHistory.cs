@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Entities
         /// </summary>
         public int HistoryType
         {
-            get { return (int)Enums.HistoryType.INTERNALWORK; }
+            get { return (int)Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory; }
         }
         #endregion
 

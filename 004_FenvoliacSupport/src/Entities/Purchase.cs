@@ -547,9 +547,9 @@ namespace Fenvolia.cSupport.Entities
 			get
 			{
 				// A purchase counts as a request while it has an approval workflow running, while
-				// it is unsaved, or while its approval state is Pending. Only when none of these
-				// apply is it an order.
-				return IsPendingApproval || IsNew || ApprovalState == PurchaseApprovalState.Pending;
+				// it is unsaved, or while no approval action is recorded on it yet (ApprovalState
+				// Null). Only when none of these apply is it an order.
+				return IsPendingApproval || IsNew || ApprovalState == ApprovalRequestAction.Null;
 			}
 		}
 
@@ -1097,7 +1097,7 @@ namespace Fenvolia.cSupport.Entities
 
 		public IncidentPriority Priority
 		{
-			get { return IncidentPriority.None; }
+			get { return IncidentPriority.Null; }
 		}
 
 		public ServiceContract ServiceContract

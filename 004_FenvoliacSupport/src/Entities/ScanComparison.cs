@@ -64,8 +64,8 @@ namespace Fenvolia.cSupport.Entities
 			}
 		}
 
-		private Asset _assetA;
-		private Asset _assetB;
+		private Fenvolia.cAsset.Facade.Schema.Asset _assetA;
+		private Fenvolia.cAsset.Facade.Schema.Asset _assetB;
 		private ScanComparisonData _data;
 		#region Load state by LoadState...
 
@@ -96,7 +96,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 		}
 
-		public Asset AssetA
+		public Fenvolia.cAsset.Facade.Schema.Asset AssetA
 		{
 			get
 			{
@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Entities
 					{
 						Data = new ScanComparisonData();
 					}
-					_assetA = Asset.Deserialize(Data.AssetAData);
+					_assetA = Fenvolia.cAsset.Facade.Schema.Asset.Deserialize(Data.AssetAData);
 				}
 				return _assetA;
 			}
@@ -153,7 +153,7 @@ namespace Fenvolia.cSupport.Entities
 			}
 		}
 
-		public Asset AssetB
+		public Fenvolia.cAsset.Facade.Schema.Asset AssetB
 		{
 			get
 			{
@@ -176,7 +176,7 @@ namespace Fenvolia.cSupport.Entities
 					{
 						Data = new ScanComparisonData();
 					}
-					_assetB = Asset.Deserialize(Data.AssetBData);
+					_assetB = Fenvolia.cAsset.Facade.Schema.Asset.Deserialize(Data.AssetBData);
 				}
 				return _assetB;
 			}

@@ -755,7 +755,7 @@ namespace Fenvolia.cSupport.Entities
                 // Minute counts are turned into hours and rounded to two places, so 90 gives 1.5
                 // and 100 gives 1.67. Other count types pass through unchanged apart from the
                 // rounding.
-                return Math.Round(Convert.ToDouble(DurationCount) / Convert.ToDouble((DurationCountType == Entities.DurationCountType.Minutes) ? 60 : 1), 2);
+                return Math.Round(Convert.ToDouble(DurationCount) / Convert.ToDouble((DurationCountType == Entities.DurationCountType.Hours) ? 60 : 1), 2);
             }
         }
 
@@ -766,7 +766,7 @@ namespace Fenvolia.cSupport.Entities
             {
                 // Uses the same conversion as AdjustedDurationCount, so used and contracted
                 // amounts stay in the same unit.
-                return Math.Round(Convert.ToDouble(UsedCount) / Convert.ToDouble((DurationCountType == Entities.DurationCountType.Minutes) ? 60 : 1), 2);
+                return Math.Round(Convert.ToDouble(UsedCount) / Convert.ToDouble((DurationCountType == Entities.DurationCountType.Hours) ? 60 : 1), 2);
             }
         }
 
@@ -775,9 +775,9 @@ namespace Fenvolia.cSupport.Entities
             get
             {
                 // This is converted to hours only for minute counts on a contract that is not
-                // date-only. With Minutes, 120 becomes 2 on a Count or Both contract but stays 120
-                // on a Date contract.
-                return Math.Round(Convert.ToDouble(ReminderValueOne) / Convert.ToDouble(((DurationCountType == Entities.DurationCountType.Minutes) && (ContractType != Entities.ServiceContractType.Date)) ? 60 : 1), 2);
+                // date-only. With Hours (counted in minutes), 120 becomes 2 on a Count or Both contract but stays 120
+                // on a Duration (calendar) contract.
+                return Math.Round(Convert.ToDouble(ReminderValueOne) / Convert.ToDouble(((DurationCountType == Entities.DurationCountType.Hours) && (ContractType != Entities.ServiceContractType.Duration)) ? 60 : 1), 2);
             }
         }
 
@@ -807,7 +807,7 @@ namespace Fenvolia.cSupport.Entities
                 // show the adjusted numbers followed by the DurationCountType enum name.
                 switch ((int)((ServiceContractType)this.ContractType))
                 {
-                    case ServiceContractType.Date:
+                    case ServiceContractType.Duration:
                         label = string.Format("Start: {0}, End: {1}", this.DurationStart, this.DurationEnd);
                         break;
                     case ServiceContractType.Count:
@@ -826,12 +826,12 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                // DaysOpen is a bit set of days. Only an exact match with WEEKDAY_ALL gives 24/7,
+                // DaysOpen is a bit set of days. Only an exact match with WeekDays.EveryDay gives 24/7,
                 // and then no per-day times are shown. Any other mix lists each open day from
                 // Sunday to Saturday with its start and end time.
                 string label = string.Empty;
                 /* 24 / 7 */
-                if (DaysOpen == (int)Days.WEEKDAY_ALL)
+                if (DaysOpen == (int)WeekDays.EveryDay)
                 {
                     label = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;24/7";
                 }
@@ -839,19 +839,19 @@ namespace Fenvolia.cSupport.Entities
                 {
                     // Sunday assigns instead of appending because it is written first, while the
                     // label is still empty.
-                    if ((DaysOpen & (int)Days.WEEKDAY_SUNDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Sunday) > 0)
                         label = string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Sunday {0} - {1}<br />", GetTimeDisplay(SundayStartTime), GetTimeDisplay(SundayEndTime));
-                    if ((DaysOpen & (int)Days.WEEKDAY_MONDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Monday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Monday  {0} - {1}<br />", GetTimeDisplay(MondayStartTime), GetTimeDisplay(MondayEndTime));
-                    if ((DaysOpen & (int)Days.WEEKDAY_TUESDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Tuesday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Tuesday {0} - {1}<br />", GetTimeDisplay(TuesdayStartTime), GetTimeDisplay(TuesdayEndTime));
-                    if ((DaysOpen & (int)Days.WEEKDAY_WEDNESDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Wednesday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Wednesday {0} - {1}<br />", GetTimeDisplay(WednesdayStartTime), GetTimeDisplay(WednesdayEndTime));
-                    if ((DaysOpen & (int)Days.WEEKDAY_THURSDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Thursday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Thursday {0} - {1}<br />", GetTimeDisplay(ThursdayStartTime), GetTimeDisplay(ThursdayEndTime));
-                    if ((DaysOpen & (int)Days.WEEKDAY_FRIDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Friday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Friday {0} - {1}<br />", GetTimeDisplay(FridayStartTime), GetTimeDisplay(FridayEndTime));
-                    if ((DaysOpen & (int)Days.WEEKDAY_SATURDAY) > 0)
+                    if ((DaysOpen & (int)WeekDays.Saturday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Saturday {0} - {1}<br />", GetTimeDisplay(SaturdayStartTime), GetTimeDisplay(SaturdayEndTime));
                 }
 
@@ -1146,9 +1146,9 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                // These flags mark business hours, assets, correspondence and attachments support,
-                // matching the interfaces this class implements.
-                return Entities.EntityTypes.ServiceContract | EntityTypes.BusinessHours | EntityTypes.HasAssets | EntityTypes.HasCorrespondence | EntityTypes.HasAttachments;
+                // The entity type alone, as every other entity gives it; callers compare it with
+                // EntityTypes.ServiceContract.
+                return Entities.EntityTypes.ServiceContract;
             }
         }
 

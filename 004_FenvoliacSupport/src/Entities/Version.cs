@@ -13,6 +13,8 @@ namespace Fenvolia.cSupport.Entities
 		public const int Company = 2;
 		public const int Category = 4;
 		public const int SupportRep = 8;
+		/// <summary>The name the representative entities use for SupportRep.</summary>
+		public const int SupportRepresentative = SupportRep;
 		public const int Incident = 16;
 		public const int Problem = 32;
 		public const int Change = 64;

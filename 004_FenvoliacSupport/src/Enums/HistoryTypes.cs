@@ -5,7 +5,8 @@ namespace Fenvolia.cSupport.Enums
 	/// <summary>
 	/// The kinds of history a work item keeps, as bits, so one value asks for several at once
 	/// (AuditHistory | RepWorkHistory). HistoryCollectionProvider writes the single kind of each
-	/// row into its HISTORY_TYPE column, and the timeline colours a row by it.
+	/// row into its HISTORY_TYPE column, and the timeline colours a row by it; each history entity
+	/// gives the same number as its HistoryType.
 	/// </summary>
 	/// <remarks>
 	/// Not Fenvolia.cSupport.Data.Proxy.HistoryTypes, which names the incident history tables
@@ -17,8 +18,8 @@ namespace Fenvolia.cSupport.Enums
 		/// <summary>No history; the provider returns nothing for it.</summary>
 		None = 0,
 		AuditHistory = 1,
-		CustomerWorkHistory = 2,
-		RepWorkHistory = 4,
+		RepWorkHistory = 2,
+		CustomerWorkHistory = 4,
 		SLAHistory = 8,
 		ApprovalHistory = 16,
 		CorrespondenceHistory = 32,

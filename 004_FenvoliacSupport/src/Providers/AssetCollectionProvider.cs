@@ -57,7 +57,7 @@ namespace Fenvolia.cSupport.Providers
 			// The count skips assets marked for deletion whether or not a query is given. A query
 			// with no search filters is treated as no query, so its joins and custom condition are
 			// not used here.
-			StringBuilder cmdText = new StringBuilder(string.Format("SELECT COUNT(" + DataDefinitions.TableName + "." + DataDefinitions.Identifier + ") FROM " + DataDefinitions.TableName));
+			StringBuilder cmdText = new StringBuilder(string.Format("SELECT COUNT(" + DataDefinitions.Table + "." + DataDefinitions.Identifier + ") FROM " + DataDefinitions.Table));
 			if (query != null && query.SearchFilters.Count > 0)
 			{
 				// Joins have to come before the where clause in the statement text, so they are
@@ -67,12 +67,12 @@ namespace Fenvolia.cSupport.Providers
 				// supply the WHERE keyword itself.
 				cmdText.Append(string.Format(" {0} AND {1}.{2} != 1",
 					query.GetResolvedWhereClause(DataDefinitions.ResolvePropertyName),
-						DataDefinitions.TableName, DataDefinitions.PendingDeletion));
+						DataDefinitions.Table, DataDefinitions.PendingDeletion));
 			}
 			else
 			{
 				cmdText.Append(string.Format(" WHERE {0}.{1} != 1",
-					DataDefinitions.TableName, DataDefinitions.PendingDeletion));
+					DataDefinitions.Table, DataDefinitions.PendingDeletion));
 			}
 			return (int)DataAccessService.ExecuteScalar(CommandType.Text, cmdText.ToString());
 		}
@@ -98,7 +98,7 @@ namespace Fenvolia.cSupport.Providers
 			{
 				query = new EntityQuery();
 				query.CustomWhereCondition = string.Format(" {0}.{1} != 1 ",
-					DataDefinitions.TableName, DataDefinitions.PendingDeletion);
+					DataDefinitions.Table, DataDefinitions.PendingDeletion);
 			}
 			return LoadCollection(loadSpan, query);
 		}
@@ -125,7 +125,7 @@ namespace Fenvolia.cSupport.Providers
 			if (!includePendingDeletion)
 			{
 				string whereAddend = string.Format(" {0}.{1} != 1 ",
-					DataDefinitions.TableName, DataDefinitions.PendingDeletion);
+					DataDefinitions.Table, DataDefinitions.PendingDeletion);
 				// An empty condition takes the addend as is, so the text never starts with a
 				// dangling AND.
 				if (query.CustomWhereCondition.Length > 0)
@@ -167,7 +167,7 @@ namespace Fenvolia.cSupport.Providers
 			if (!includePendingDeletion)
 			{
 				string whereAddend = string.Format(" {0}.{1} != 1 ",
-					DataDefinitions.TableName, DataDefinitions.PendingDeletion);
+					DataDefinitions.Table, DataDefinitions.PendingDeletion);
 				if (query.CustomWhereCondition.Length > 0)
 				{
 					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, whereAddend);
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Providers
 			// Builds "<table>.<id> IN (3,7)" for identifiers {3, 7}. The trailing comma after the
 			// last identifier is removed before the closing bracket.
 			StringBuilder where = new StringBuilder();
-			where.AppendFormat("{0}.{1}", DataDefinitions.TableName, DataDefinitions.Identifier);
+			where.AppendFormat("{0}.{1}", DataDefinitions.Table, DataDefinitions.Identifier);
 			where.Append(" IN (");
 			foreach (int i in identifiers)
 			{
@@ -333,7 +333,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			StringBuilder where = new StringBuilder();
-			where.Append(DataDefinitions.TableName);
+			where.Append(DataDefinitions.Table);
 			where.Append(".");
 			where.Append(DataDefinitions.Identifier);		
 			where.Append(" IN ( SELECT ");
@@ -583,7 +583,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 
 			StringBuilder where = new StringBuilder();
-			where.Append(DataDefinitions.TableName);
+			where.Append(DataDefinitions.Table);
 			where.Append(".");
 			where.Append(DataDefinitions.Identifier);		
 			where.Append(" IN ( SELECT ");
@@ -593,7 +593,7 @@ namespace Fenvolia.cSupport.Providers
 			where.Append(" WHERE ");
 			where.Append(AssetProvider.AssetOwnersTable.IdentifierColumn);
 			where.Append(" = @customerId)");
-			where.AppendFormat(" AND {0}.{1} = 0", DataDefinitions.TableName, DataDefinitions.PendingDeletion);
+			where.AppendFormat(" AND {0}.{1} = 0", DataDefinitions.Table, DataDefinitions.PendingDeletion);
 
 			EntityQuery query = new EntityQuery();
 			query.CustomWhereCondition = where.ToString();
@@ -628,7 +628,7 @@ namespace Fenvolia.cSupport.Providers
                 // An associated inventory id of 0 counts as no association, as does NULL. For two
                 // GUIDs, string.Join gives IN ('g1','g2').
                 query.CustomWhereCondition = string.Format("{0}.{1} IS NOT NULL AND {0}.{1} > 0 AND {0}.{2} IN ('{3}')", 
-                    DataDefinitions.TableName, AssetProvider.DataDefinitions.AssociatedInventoryAssetIdColumn.Name, DataDefinitions.Guid,
+                    DataDefinitions.Table, AssetProvider.DataDefinitions.AssociatedInventoryAssetIdColumn.Name, DataDefinitions.Guid,
                     string.Join("','", assetGuids.ConvertAll<string>(ConvertFromGuidToString).ToArray()));
                 return LoadCollection(loadSpan, query);
             }
@@ -641,7 +641,7 @@ namespace Fenvolia.cSupport.Providers
             ValidateLoadSpan(loadSpan, "loadSpan");
             EntityQuery query = new EntityQuery();
             query.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
-                PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsTableName, DataDefinitions.TableName,
+                PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsTableName, DataDefinitions.Table,
                 DataDefinitions.Identifier, PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsAssetIdColumnName));
             // The parameter is named @id_asset but is bound to the purchase identifier. The name
             // only has to match between the condition and AddParameter.
@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Providers
             query.Joins.Add(string.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}", 
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, 
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetAlias,
-                DataDefinitions.TableName,DataDefinitions.Identifier));
+                DataDefinitions.Table,DataDefinitions.Identifier));
             query.CustomWhereCondition = String.Format("{0}.{1} = @serviceContractIdentifier",
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, 
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifierColumn.Name);

@@ -196,7 +196,7 @@ namespace Fenvolia.cSupport.Providers
                     assetCount.UnitCount -= asset.WorkItemItemCount;
 
                     queryBuilder = new StringBuilder();
-                    queryBuilder.AppendFormat("UPDATE {0} SET {1} = @unitCount WHERE {2} = @assetIdentifier", DataDefinitions.Table, DataDefinitions.AssetUnitCount, DataDefinitions.IdentifierColumnName);
+                    queryBuilder.AppendFormat("UPDATE {0} SET {1} = @unitCount WHERE {2} = @assetIdentifier", DataDefinitions.Table, DataDefinitions.AssetUnitCount, DataDefinitions.Identifier);
 
                     // The INSERT's parameters are still bound on the shared DataAccessService, and
                     // @unitCount is about to be added again, so they must be cleared first.
@@ -318,7 +318,7 @@ namespace Fenvolia.cSupport.Providers
                     updateCommand = new StringBuilder();
                     // This column name literal must name the same column as
                     // LowUnitCountNotifSentColumn.
-                    updateCommand.AppendFormat("UPDATE {0} SET {1} = @unitCount, {2} = @lowUnitCountNotifSent WHERE {3} = @assetIdentifier", DataDefinitions.Table, DataDefinitions.AssetUnitCount, "LOW_UNIT_COUNT_NOTIF_SENT", DataDefinitions.IdentifierColumnName);
+                    updateCommand.AppendFormat("UPDATE {0} SET {1} = @unitCount, {2} = @lowUnitCountNotifSent WHERE {3} = @assetIdentifier", DataDefinitions.Table, DataDefinitions.AssetUnitCount, "LOW_UNIT_COUNT_NOTIF_SENT", DataDefinitions.Identifier);
 
                     // The link-row parameters are cleared before binding the ASSET update, which
                     // reuses the name @assetIdentifier.
@@ -410,7 +410,7 @@ namespace Fenvolia.cSupport.Providers
                             }
 
                             StringBuilder addCommand = new StringBuilder();
-                            addCommand.AppendFormat("UPDATE {0} SET {1} = @unitCount, {2} = @lowUnitCountNotifSent WHERE {3} = @assetIdentifier", DataDefinitions.Table, DataDefinitions.AssetUnitCount, "LOW_UNIT_COUNT_NOTIF_SENT", DataDefinitions.IdentifierColumnName);
+                            addCommand.AppendFormat("UPDATE {0} SET {1} = @unitCount, {2} = @lowUnitCountNotifSent WHERE {3} = @assetIdentifier", DataDefinitions.Table, DataDefinitions.AssetUnitCount, "LOW_UNIT_COUNT_NOTIF_SENT", DataDefinitions.Identifier);
 
                             // No parameters are cleared here, so this UPDATE reuses the
                             // @assetIdentifier bound above, and the DELETE below runs with
@@ -583,11 +583,11 @@ namespace Fenvolia.cSupport.Providers
             // @type and @identifier in this condition are bound in the try block below, so the
             // names must match.
             customWhereCondition.AppendFormat("{0}.{1} != @type", ProblemStatusProvider.DataDefinitions.Table, ProblemStatusProvider.DataDefinitions.TypeColumnName);
-            customWhereCondition.AppendFormat(" AND {0}.{1} = @identifier", AssetProvider.DataDefinitions.Table, AssetProvider.DataDefinitions.IdentifierColumnName);
+            customWhereCondition.AppendFormat(" AND {0}.{1} = @identifier", AssetProvider.DataDefinitions.Table, AssetProvider.DataDefinitions.Identifier);
             query.CustomWhereCondition = customWhereCondition.ToString();
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", DataDefinitions.ProblemAssetRelationshipTable, DataDefinitions.Table, DataDefinitions.IdentifierColumnName, DataDefinitions.ProblemAssetRelationshipAssetIdentifier));
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemProvider.DataDefinitions.Table, DataDefinitions.ProblemAssetRelationshipTable, DataDefinitions.ProblemAssetRelationshipProblemIdentifier, ProblemProvider.DataDefinitions.IdentifierColumnName));
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemStatusProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.StatusColumnName, ProblemStatusProvider.DataDefinitions.IdentifierColumnName));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", DataDefinitions.ProblemAssetRelationshipTable, DataDefinitions.Table, DataDefinitions.Identifier, DataDefinitions.ProblemAssetRelationshipAssetIdentifier));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemProvider.DataDefinitions.Table, DataDefinitions.ProblemAssetRelationshipTable, DataDefinitions.ProblemAssetRelationshipProblemIdentifier, ProblemProvider.DataDefinitions.Identifier));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemStatusProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.StatusColumnName, ProblemStatusProvider.DataDefinitions.Identifier));
 
             try
             {
@@ -621,11 +621,11 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder customWhereCondition = new StringBuilder();
 
             customWhereCondition.AppendFormat("{0}.{1} != @type", ChangeStatusProvider.DataDefinitions.Table, ChangeStatusProvider.DataDefinitions.TypeColumnName);
-            customWhereCondition.AppendFormat(" AND {0}.{1} = @identifier", AssetProvider.DataDefinitions.Table, AssetProvider.DataDefinitions.IdentifierColumnName);
+            customWhereCondition.AppendFormat(" AND {0}.{1} = @identifier", AssetProvider.DataDefinitions.Table, AssetProvider.DataDefinitions.Identifier);
             query.CustomWhereCondition = customWhereCondition.ToString();
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", DataDefinitions.ChangeAssetRelationshipTable, DataDefinitions.Table, DataDefinitions.IdentifierColumnName, DataDefinitions.ChangeAssetRelationshipAssetIdentifier));
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeProvider.DataDefinitions.Table, DataDefinitions.ChangeAssetRelationshipTable, DataDefinitions.ChangeAssetRelationshipChangeIdentifier, ChangeProvider.DataDefinitions.IdentifierColumnName));
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeStatusProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.StatusColumnName, ChangeStatusProvider.DataDefinitions.IdentifierColumnName));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", DataDefinitions.ChangeAssetRelationshipTable, DataDefinitions.Table, DataDefinitions.Identifier, DataDefinitions.ChangeAssetRelationshipAssetIdentifier));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeProvider.DataDefinitions.Table, DataDefinitions.ChangeAssetRelationshipTable, DataDefinitions.ChangeAssetRelationshipChangeIdentifier, ChangeProvider.DataDefinitions.Identifier));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeStatusProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.StatusColumnName, ChangeStatusProvider.DataDefinitions.Identifier));
 
             try
             {

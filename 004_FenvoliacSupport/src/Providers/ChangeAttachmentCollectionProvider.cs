@@ -42,7 +42,7 @@ namespace Fenvolia.cSupport.Providers
 
 			// The column is qualified with the table name, and its value is bound through @number
 			// rather than written into the condition text.
-			query.CustomWhereCondition = string.Format( "{0}.{1} = @number", DataDefinitions.TableName, DataDefinitions.NumberColumn.ColumnName );
+			query.CustomWhereCondition = string.Format( "{0}.{1} = @number", DataDefinitions.Table, DataDefinitions.NumberColumn.ColumnName );
 
 			try
 			{

@@ -28,7 +28,7 @@ namespace Fenvolia.cSupport.Providers {
                 query = new EntityQuery();
                 query.CustomWhereCondition =
                     string.Format(" {0}.{1} != 1 ",
-                    ChangeStatusProvider.DataDefinitions.TableName,
+                    ChangeStatusProvider.DataDefinitions.Table,
                     ChangeStatusProvider.DataDefinitions.PendingDeletionColumn);
             }
 
@@ -45,7 +45,7 @@ namespace Fenvolia.cSupport.Providers {
 
             if (!includePendingDeletion) {
                 string condition = string.Format(" {0}.{1} != 1 ",
-                    ChangeStatusProvider.DataDefinitions.TableName,
+                    ChangeStatusProvider.DataDefinitions.Table,
                     ChangeStatusProvider.DataDefinitions.PendingDeletionColumn);
                 // The caller's query is changed in place. Any existing condition is kept, and the
                 // pending-deletion filter is joined to it with AND.
@@ -87,7 +87,7 @@ namespace Fenvolia.cSupport.Providers {
 
             if (!includePendingDeletion) {
                 customWhere.AppendFormat (" AND {0}.{1} != 1 ",
-                    ChangeStatusProvider.DataDefinitions.TableName,
+                    ChangeStatusProvider.DataDefinitions.Table,
                     ChangeStatusProvider.DataDefinitions.PendingDeletionColumn);
             }
 

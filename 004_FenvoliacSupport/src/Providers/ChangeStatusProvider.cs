@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Providers {
 
             // Check which way we have to update the positions to avoid unique constraint
             StringBuilder sql = new StringBuilder ("UPDATE ");
-            sql.Append             (DataDefinitions.TableName);
+            sql.Append             (DataDefinitions.Table);
             sql.Append             (" SET ");
             sql.Append             (DataDefinitions.PositionColumn);
             sql.Append             (" = ");
@@ -238,7 +238,7 @@ namespace Fenvolia.cSupport.Providers {
             // Prepare query
             // Check which way we have to update the positions to avoid unique constraint
             StringBuilder sql = new StringBuilder ("UPDATE ");
-            sql.Append             (DataDefinitions.TableName);
+            sql.Append             (DataDefinitions.Table);
             sql.Append             (" SET ");
             sql.Append             (DataDefinitions.PositionColumn);
             sql.Append             (" = ");

@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Providers
 				query.CustomWhereCondition =
 						String.Format(
 							" {0}.{1} != 1 ",
-							DataDefinitions.TableName,
+							DataDefinitions.Table,
 							DataDefinitions.PendingDeletionColumn);
 			}
 
@@ -60,7 +60,7 @@ namespace Fenvolia.cSupport.Providers
 				string customWhereConditionPending =
 						String.Format(
 							" {0}.{1} != 1 ",
-							DataDefinitions.TableName,
+							DataDefinitions.Table,
 							DataDefinitions.PendingDeletionColumn);
 
 				// AND is added only when the caller already set a condition, so an empty condition
@@ -99,7 +99,7 @@ namespace Fenvolia.cSupport.Providers
 				string customWhereConditionPending =
 						String.Format(
 							" {0}.{1} != 1 ",
-							DataDefinitions.TableName,
+							DataDefinitions.Table,
 							DataDefinitions.PendingDeletionColumn);
 
 				if (query.CustomWhereCondition.Length > 0)
@@ -160,7 +160,7 @@ namespace Fenvolia.cSupport.Providers
 			query.CustomWhereCondition =
 					String.Format(
 						"{0}.{1} = @approvalCycleIdentifier",
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.ApprovalCycleIdentifierColumn);
 
 			// Parameters live on the shared DataAccessService. Clearing them in finally keeps them
@@ -200,7 +200,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			StringBuilder builder = new StringBuilder();
-			builder.Append(DataDefinitions.TableName);
+			builder.Append(DataDefinitions.Table);
 			builder.Append(".");
 			builder.Append(DataDefinitions.IdentifierColumn);
 			builder.Append(" IN (");
@@ -256,7 +256,7 @@ namespace Fenvolia.cSupport.Providers
 					               query.CustomWhereCondition,
 					               DataDefinitions.IdentifierColumn,
 					               VendorProductProvider.DataDefinitions.CompanyIdentifierColumn,
-					               VendorProductProvider.DataDefinitions.TableName,
+					               VendorProductProvider.DataDefinitions.Table,
 					               VendorProductProvider.DataDefinitions.ProductIdentifierColumn);
 
 					// This parameter is added inside the try, so the finally clears it.
@@ -305,11 +305,11 @@ namespace Fenvolia.cSupport.Providers
 
 				string joins = string.Format(@" INNER JOIN {0} ON {0}.{1} = {2}.{3}
                                                 INNER JOIN {4} ON {4}.{5} = {0}.{6}",
-								   ProductProvider.DataDefinitions.TableName,
+								   ProductProvider.DataDefinitions.Table,
 								   ProductProvider.DataDefinitions.IdentifierColumn,
-								   VendorProductProvider.DataDefinitions.TableName,
+								   VendorProductProvider.DataDefinitions.Table,
 								   VendorProductProvider.DataDefinitions.ProductIdentifierColumn,
-								   AssetTypeProvider.DataDefinitions.TableName,
+								   AssetTypeProvider.DataDefinitions.Table,
 								   AssetTypeProvider.DataDefinitions.IdentifierColumn,
 								   ProductProvider.DataDefinitions.AssetTypeIdentifierColumn);
 
@@ -317,18 +317,18 @@ namespace Fenvolia.cSupport.Providers
 				// the LEFT OUTER JOIN text. The asset type condition in the WHERE clause then
 				// drops companies that reached no matching product.
 				query.Joins.Add(string.Format(@" LEFT OUTER JOIN {2} ON {0}.{1} = {2}.{3} {4}",
-								   DataDefinitions.TableName,
+								   DataDefinitions.Table,
 								   DataDefinitions.IdentifierColumn,
-								   VendorProductProvider.DataDefinitions.TableName,
+								   VendorProductProvider.DataDefinitions.Table,
 								   VendorProductProvider.DataDefinitions.CompanyIdentifierColumn,
 								   joins));
 
 				query.CustomWhereCondition =
 					String.Format(
 						" {0}.{1} = @assetTypeId AND ({2}.{3} IS NOT NULL AND {2}.{4} = 1)",
-						AssetTypeProvider.DataDefinitions.TableName,
+						AssetTypeProvider.DataDefinitions.Table,
 						AssetTypeProvider.DataDefinitions.IdentifierColumn,
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn,
 						DataDefinitions.VendorColumn);
 
@@ -340,7 +340,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					query.CustomWhereCondition = string.Format(" {0} AND {1}.{2} = 1",
 					   query.CustomWhereCondition,
-					   ProductProvider.DataDefinitions.TableName,
+					   ProductProvider.DataDefinitions.Table,
 					   ProductProvider.DataDefinitions.AvailableToEventMonitoringDevicesColumn);
 				}
 
@@ -411,7 +411,7 @@ namespace Fenvolia.cSupport.Providers
 					String.Format(
 						" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
 						AssetProvider.DataDefinitions.CompanyAssetRelationshipTable,
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn,
 						AssetProvider.DataDefinitions.CompanyAssetRelationshipCompanyIdentifierColumn));
 
@@ -440,7 +440,7 @@ namespace Fenvolia.cSupport.Providers
 					String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}",
 						ServiceContractProvider.DataDefinitions.CompaniesTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesCompanyIdentifierColumn,
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn));
 
 			query.CustomWhereCondition =
@@ -466,7 +466,7 @@ namespace Fenvolia.cSupport.Providers
 					String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}",
 						ServiceContractProvider.DataDefinitions.CompanyContactsTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsCompanyIdentifierColumn,
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn));
 
 			query.CustomWhereCondition =
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Providers
 					String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}",
 						"SERVICE_CONTRACT_TEMPLATE_COMPANY_CONTACTS",
 						ServiceContractProvider.DataDefinitions.ServiceContractTemplateCompanyContactsCompanyIdentifierColumn,
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn));
 
 			query.CustomWhereCondition =
@@ -525,7 +525,7 @@ namespace Fenvolia.cSupport.Providers
 					String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}",
 						CustomerProvider.DataDefinitions.CustomerCompanyAssociationsTable,
 						CompanyProvider.DataDefinitions.CustomerCompanyAssociationsCompanyIdentifierColumn,
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn));
 
 			query.CustomWhereCondition =
@@ -546,7 +546,7 @@ namespace Fenvolia.cSupport.Providers
 
 			query.CustomWhereCondition =
 					String.Format("{0}.{1} = @relationshipLabelIdentifier",
-									  DataDefinitions.TableName,
+									  DataDefinitions.Table,
 									  DataDefinitions.CompanyRelationshipLabelIdentifierColumn);
 
 			DataAccessService.AddParameter("@relationshipLabelIdentifier",

@@ -28,7 +28,7 @@ namespace Fenvolia.cSupport.Providers
 				includePendingDeletionQuery = new EntityQuery();
 				// The column is qualified with the table name so the filter stays unambiguous if
 				// the load adds joins to tables with a column of the same name.
-				includePendingDeletionQuery.CustomWhereCondition = string.Format( " {0}.{1} != 1 ", DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn.Name );
+				includePendingDeletionQuery.CustomWhereCondition = string.Format( " {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
 			}
 
 			return base.LoadCollection( loadSpan, includePendingDeletionQuery );
@@ -47,7 +47,7 @@ namespace Fenvolia.cSupport.Providers
 
 			if ( ! includePendingDeletion )
 			{
-				string pendingDeletionJoinStatement = string.Format( " {0}.{1} != 1 ", DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn.Name );
+				string pendingDeletionJoinStatement = string.Format( " {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
 				// For example, a condition "X = 5" becomes "X = 5 AND  <table>.<pendingColumn> !=
 				// 1 ".
 				if ( query.CustomWhereCondition.Length > 0 )
@@ -78,7 +78,7 @@ namespace Fenvolia.cSupport.Providers
 			// a parameter.
 			StringBuilder stringBuilder = new StringBuilder();
 
-			stringBuilder.Append( DataDefinitions.TableName );
+			stringBuilder.Append( DataDefinitions.Table );
 			stringBuilder.Append( "." );
 			stringBuilder.Append( DataDefinitions.IdentifierColumn.Name );
 			stringBuilder.Append( " IN ( SELECT " );
@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Providers
 			EntityQuery query = new EntityQuery();
 
 			//build the query object
-			query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", tableInfo.TableName, DataDefinitions.TableName, DataDefinitions.IdentifierColumn.Name, ConfigurationItemProvider.DataDefinitions.ConfigurationItemIdentifierColumn.Name ) );
+			query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", tableInfo.TableName, DataDefinitions.Table, DataDefinitions.IdentifierColumn.Name, ConfigurationItemProvider.DataDefinitions.ConfigurationItemIdentifierColumn.Name ) );
 			// The join to the container's link table keeps only items linked to this incident,
 			// problem or change.
 			query.CustomWhereCondition = string.Format( "{0}.{1} = @id_container", tableInfo.TableName, tableInfo.ForeignKeyColumn.Name );
@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Providers
 			if ( relationshipId != 0 )
 			{
 				//build up the join statements
-				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.TableName, DataDefinitions.TableName, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.ConfigurationItemTypeIdentifierColumn.Name ) );
+				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.Table, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.ConfigurationItemTypeIdentifierColumn.Name ) );
 
 
 				//build up the where clause
@@ -164,16 +164,16 @@ namespace Fenvolia.cSupport.Providers
 			if ( relationshipId != 0 )
 			{
 				//build up the join statements
-				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.TableName, DataDefinitions.TableName, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.ConfigurationItemTypeIdentifierColumn.Name ) );
+				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.Table, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.ConfigurationItemTypeIdentifierColumn.Name ) );
 
 				//build up the where clause
-				query.CustomWhereCondition = string.Format( "{0}.{1} = {2} AND {3}.{4} != 1", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.TableName, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.RelationshipTypeIdentifierColumn.Name, relationshipId, DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn.Name );
+				query.CustomWhereCondition = string.Format( "{0}.{1} = {2} AND {3}.{4} != 1", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.Table, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.RelationshipTypeIdentifierColumn.Name, relationshipId, DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
 
 				StringBuilder sqlStatement = new StringBuilder();
 
 				// The count SQL is built by hand and does not go through Get. The pending-deletion
 				// filter therefore has to be written into the where condition above.
-				sqlStatement.AppendFormat( "SELECT COUNT({0}.{1}) FROM {0}", DataDefinitions.TableName, DataDefinitions.IdentifierColumn.Name );
+				sqlStatement.AppendFormat( "SELECT COUNT({0}.{1}) FROM {0}", DataDefinitions.Table, DataDefinitions.IdentifierColumn.Name );
 				sqlStatement.Append( query.GetJoinStatement( new EntityQuery.AddJoinsForPropertyNameDelegate( Generated.ConfigurationItemProviderBase.DataDefinitionsBase.AddJoinsForPropertyName ) ) );
 				sqlStatement.Append( query.GetResolvedWhereClause( new EntityQuery.ResolvePropertyNameDelegate( Generated.ConfigurationItemProviderBase.DataDefinitionsBase.ResolvePropertyName ) ) );
 

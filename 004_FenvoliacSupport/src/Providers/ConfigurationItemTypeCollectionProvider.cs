@@ -28,7 +28,7 @@ namespace Fenvolia.cSupport.Providers
                 // that column is dropped as well.
                 query.CustomWhereCondition = String.Format(
                     " {0}.{1} != 1 ", 
-                    DataDefinitions.TableName,
+                    DataDefinitions.Table,
                     DataDefinitions.PendingDeletionColumn);
                     
             }
@@ -53,7 +53,7 @@ namespace Fenvolia.cSupport.Providers
             {
                 string condition = String.Format(
                     " {0}.{1} != 1 ", 
-                    DataDefinitions.TableName,
+                    DataDefinitions.Table,
                     DataDefinitions.PendingDeletionColumn);
 
                 // Example: an existing "A.X = 5" becomes "A.X = 5 AND  T.P != 1 ", so both
@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Providers
                 "INNER JOIN {0} ON {0}.{1} = {2}.{3}", 
                 ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTableName, 
                 ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentifierColumn, 
-                DataDefinitions.TableName, 
+                DataDefinitions.Table, 
                 DataDefinitions.IdentifierColumn));
 
             query.CustomWhereCondition = String.Format(
@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Providers
                 "INNER JOIN {0} ON {0}.{1} = {2}.{3}",
                 ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTableName,
                 ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentifierColumn,
-                DataDefinitions.TableName,
+                DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn));
 
             query.CustomWhereCondition = String.Format(

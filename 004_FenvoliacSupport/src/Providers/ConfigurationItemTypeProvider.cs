@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Providers
         {
             ValidateEntity(configurationItemType, "configurationItemType");
 
-            string sql = String.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.TableName, DataDefinitions.IdentifierColumn);
+            string sql = String.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.Table, DataDefinitions.IdentifierColumn);
 
             try
             {

@@ -71,11 +71,11 @@ namespace Fenvolia.cSupport.Providers
             DataDefinitions.SourceColumn, //3
           DataDefinitions.EventColumn, //4
             DataDefinitions.EntryColumn, //5
-            DataDefinitions.TableName //6
+            DataDefinitions.Table //6
             );
 
         //Execute the sql
-        DataAccessService.Execute(CommandType.Text, sqlQueryText, DataDefinitions.TableName, out retDataSet);
+        DataAccessService.Execute(CommandType.Text, sqlQueryText, DataDefinitions.Table, out retDataSet);
       }
       finally
       {
@@ -159,7 +159,7 @@ namespace Fenvolia.cSupport.Providers
             DataDefinitions.SourceColumn, //3
             DataDefinitions.EventColumn, //4
             DataDefinitions.EntryColumn, //5
-            DataDefinitions.TableName, //6
+            DataDefinitions.Table, //6
             sortExpression //7
             );
 
@@ -167,7 +167,7 @@ namespace Fenvolia.cSupport.Providers
         DataAccessService.AddParameter("@maximumRows", ParameterDirection.Input, ParameterType.Int, 4, maximumRows);
 
         //Execute the sql
-        DataAccessService.Execute(CommandType.Text, sqlQueryText, DataDefinitions.TableName, out retDataSet);
+        DataAccessService.Execute(CommandType.Text, sqlQueryText, DataDefinitions.Table, out retDataSet);
 
       }
       finally
@@ -187,7 +187,7 @@ namespace Fenvolia.cSupport.Providers
 
       string sqlQueryText =
         string.Format(@"SELECT COUNT({0}.{1}) FROM {0}",
-          DataDefinitions.TableName,
+          DataDefinitions.Table,
           DataDefinitions.IdentifierColumn
         );
 

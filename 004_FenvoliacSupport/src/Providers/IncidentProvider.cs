@@ -70,7 +70,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			EntityQuery query = new EntityQuery();
-			query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.TableName, DataDefinitions.CurrentApprovalWorkflowGuidColumnName);
+			query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.Table, DataDefinitions.CurrentApprovalWorkflowGuidColumnName);
 
 			try
 			{
@@ -157,8 +157,8 @@ namespace Fenvolia.cSupport.Providers
 				" LEFT OUTER JOIN {4} ON {0}.{1} = {4}.{5}" +
 				" WHERE {0}.{1} = @idIncident" +
 				" AND ({2}.{3} IS NOT NULL OR {4}.{5} IS NOT NULL)",
-				IncidentProvider.DataDefinitions.TableName,
-				IncidentProvider.DataDefinitions.IdentifierColumnName,
+				IncidentProvider.DataDefinitions.Table,
+				IncidentProvider.DataDefinitions.Identifier,
 				"CHANGES",
 				"ID_SOURCE_INCIDENT",
 				"PROBLEMS",
@@ -181,12 +181,12 @@ namespace Fenvolia.cSupport.Providers
 		internal void UpdateStaticEffectiveSla(Incident incident)
 		{
 			System.Text.StringBuilder updateSql = new System.Text.StringBuilder("UPDATE ");
-			updateSql.Append(DataDefinitions.TableName);
+			updateSql.Append(DataDefinitions.Table);
 			updateSql.Append(" SET ");
 			updateSql.Append(DataDefinitions.EffectiveSlaIdentifier);
 			updateSql.Append(" = @StaticEffectiveSlaIdentifier");
 			updateSql.Append(" WHERE ");
-			updateSql.Append(DataDefinitions.IdentifierColumnName);
+			updateSql.Append(DataDefinitions.Identifier);
 			updateSql.Append(" = @identifier");
 
 			try

@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Providers
                 // Rows whose PENDING_DELETION equals 1 are left out. Any other value is kept.
                 query.CustomWhereCondition = 
                     string.Format(" {0}.{1} != 1 ", 
-                        LocationProvider.DataDefinitions.TableName,
+                        LocationProvider.DataDefinitions.Table,
                         "PENDING_DELETION");
             }
 
@@ -70,7 +70,7 @@ namespace Fenvolia.cSupport.Providers
             {                
                 string where = string.Format(
                     " {0}.{1} != 1 ",
-                    LocationProvider.DataDefinitions.TableName,
+                    LocationProvider.DataDefinitions.Table,
                     "PENDING_DELETION");
 
                 // The caller's query is changed in place. Calling this twice with the same query
@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Providers
             // (SELECT ... = @id_eud)) AND PENDING_DELETION != @pendingDeletion ORDER BY
             // LOCATION_NAME".
             query.CustomWhereCondition = String.Format(
-                "({0} IN (", DataDefinitions.IdentifierName);
+                "({0} IN (", DataDefinitions.Identifier);
 
             // Parameters are added to the shared DataAccessService before LoadCollection runs. The
             // finally block clears them even if the load throws, so they don't leak into the next
@@ -166,7 +166,7 @@ namespace Fenvolia.cSupport.Providers
                     query.CustomWhereCondition +=
                         String.Format(
                             " OR {0} IN (SELECT {1} FROM {2} WHERE {3} = @id_eud)) AND {4} != @pendingDeletion ORDER BY {5}",
-                            LocationProvider.DataDefinitions.IdentifierName,
+                            LocationProvider.DataDefinitions.Identifier,
                             LocationCollectionProvider.DataDefinitions.RepLocationsIdLocation,
                             LocationCollectionProvider.DataDefinitions.RepLocationsTable,
                             LocationCollectionProvider.DataDefinitions.RepLocationsIdEudConfig,
@@ -178,7 +178,7 @@ namespace Fenvolia.cSupport.Providers
                     query.CustomWhereCondition +=
                         String.Format(
                             " OR {0} IN (SELECT {1} FROM {2} WHERE {3} = @id_eud)) AND {4} != @pendingDeletion ORDER BY {5}",
-                            LocationProvider.DataDefinitions.IdentifierName,
+                            LocationProvider.DataDefinitions.Identifier,
                             LocationCollectionProvider.DataDefinitions.ChangeRepLocationsIdLocation,
                             LocationCollectionProvider.DataDefinitions.ChangeRepLocationsTable,
                                           LocationCollectionProvider.DataDefinitions.ChangeRepLocationsIdEudConfig,
@@ -219,9 +219,9 @@ namespace Fenvolia.cSupport.Providers
             // deletion. The location's own PENDING_DELETION flag is not checked.
             query.CustomWhereCondition = String.Format(
                 "{0} IN (SELECT {1} FROM {2} WHERE {3} = @isAvailable AND {4} != @pendingDeletion) ORDER BY {5}",
-                            LocationProvider.DataDefinitions.IdentifierName,
+                            LocationProvider.DataDefinitions.Identifier,
                             SupportRepresentativeProvider.DataDefinitions.LocationIdentifierColumn,
-                            SupportRepresentativeProvider.DataDefinitions.TableName,
+                            SupportRepresentativeProvider.DataDefinitions.Table,
                             "IS_AVAILABLE",
                             "PENDING_DELETION",
                             "LOCATION_NAME");

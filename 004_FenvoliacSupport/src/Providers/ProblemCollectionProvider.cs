@@ -109,7 +109,7 @@ namespace Fenvolia.cSupport.Providers
                 // text is placed last in the generated statement. Any condition added to this
                 // query must come before it.
                 whereClause.CustomWhereCondition = string.Format("{0}.{1} = @publishedStatus AND {2}.{3} = @id_eud ORDER BY {0}.{4} DESC", 
-                                                                DataDefinitions.TableName, 
+                                                                DataDefinitions.Table, 
                                                                 DataDefinitions.PublishedStatusColumn, 
                                                                 DataDefinitions.EudStatusesTableName,
                                                                 DataDefinitions.EudStatusesIdEudColumn,
@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.Providers
                 whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {0}.{1} = {2}.{3}",
                                                     DataDefinitions.EudStatusesTableName,
                                                     DataDefinitions.EudStatusesIdStatusColumn,
-                                                    DataDefinitions.TableName,
+                                                    DataDefinitions.Table,
                                                     DataDefinitions.StatusIdentifierColumn));
                 // Only problems whose published status equals PublishedState.EudKbOnHold are
                 // returned.
@@ -152,12 +152,12 @@ namespace Fenvolia.cSupport.Providers
                 // The join exposes the status table, whose type column the status conditions built
                 // below compare against.
                 whereClause.Joins.Add(string.Format(" INNER JOIN {2} ON {0}.{1} = {2}.{3}",
-                                                    DataDefinitions.TableName,
+                                                    DataDefinitions.Table,
                                                     DataDefinitions.StatusIdentifierColumn,
                                                     ProblemStatusProvider.TABLE_NAME,
                                                     ProblemStatusProvider.DataDefinitions.IdentifierColumn));
                 whereClause.CustomWhereCondition = string.Format("{0}.{1} = @categoryId",
-                                                                    DataDefinitions.TableName,
+                                                                    DataDefinitions.Table,
                                                                     DataDefinitions.CategoryIdentifierColumn);
                 // The inner call tests Closed first and returns whether it appended anything,
                 // which tells the outer call whether to prefix " OR ". With Open|Closed the text
@@ -193,7 +193,7 @@ namespace Fenvolia.cSupport.Providers
             clause.Append("SELECT ");
             clause.Append(ProblemStatusProvider.DataDefinitions.IdentifierColumn);
             clause.Append(" FROM ");
-            clause.Append(ProblemStatusProvider.DataDefinitions.TableName);
+            clause.Append(ProblemStatusProvider.DataDefinitions.Table);
             clause.Append(" WHERE ");
             AppendTypeWhereClause(clause, problemStatusTypes, ProblemStatusTypes.Open,
                 AppendTypeWhereClause(clause, problemStatusTypes, ProblemStatusTypes.Closed, false));
@@ -202,7 +202,7 @@ namespace Fenvolia.cSupport.Providers
             whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {0}.{1} = {2}.{3}",
                                                 AssetProvider.ProblemAssetRelationship.TableName,
                                                 AssetProvider.ProblemAssetRelationship.ProblemIdentifierDefinition.ColumnName,
-                                                DataDefinitions.TableName,
+                                                DataDefinitions.Table,
                                                 DataDefinitions.IdentifierColumn));
 
             // This condition follows the subquery's closing ") ", so it starts with " AND" to join
@@ -249,7 +249,7 @@ namespace Fenvolia.cSupport.Providers
             clause.Append("SELECT ");
             clause.Append(ProblemStatusProvider.DataDefinitions.IdentifierColumn);
             clause.Append(" FROM ");
-            clause.Append(ProblemStatusProvider.DataDefinitions.TableName);
+            clause.Append(ProblemStatusProvider.DataDefinitions.Table);
             clause.Append(" WHERE ");
             AppendTypeWhereClause(clause, problemStatusTypes, ProblemStatusTypes.Open,
                 AppendTypeWhereClause(clause, problemStatusTypes, ProblemStatusTypes.Closed, false));
@@ -335,7 +335,7 @@ namespace Fenvolia.cSupport.Providers
                 if (entity as Category != null)
                 {
                     whereClause.AppendFormat(" AND {0}.{1} = @id_category",
-                                               ProblemProvider.DataDefinitions.TableName, DataDefinitions.CategoryIdentifierColumn);
+                                               ProblemProvider.DataDefinitions.Table, DataDefinitions.CategoryIdentifierColumn);
                     DataAccessService.AddParameter("@id_category", 
                                                    Generated.ProblemProviderBase.DataDefinitionsBase.CategoryIdentifierColumn, 
                                                    (entity as Category).Identifier);
@@ -413,7 +413,7 @@ namespace Fenvolia.cSupport.Providers
             var whereClause = new EntityQuery();
             whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
                 IncidentProvider.ProblemRelatedIncidents.TableName,
-                DataDefinitions.TableName,
+                DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn,
                 IncidentProvider.ProblemRelatedIncidents.ProblemIdentifierDefinition.ColumnName));
 
@@ -423,7 +423,7 @@ namespace Fenvolia.cSupport.Providers
                 string.Format("{0}.{1} = @id_incident AND {2}.{3} LIKE '_%'",
                     IncidentProvider.ProblemRelatedIncidents.TableName,
                     IncidentProvider.ProblemRelatedIncidents.IncidentIdentifierDefinition.ColumnName,
-                    DataDefinitions.TableName,
+                    DataDefinitions.Table,
                     ProblemProvider.DataDefinitions.WorkaroundColumn);
 
             try
@@ -457,7 +457,7 @@ namespace Fenvolia.cSupport.Providers
             var whereClause = new EntityQuery();
             whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
                 IncidentProvider.ProblemRelatedIncidents.TableName,
-                DataDefinitions.TableName,
+                DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn,
                 IncidentProvider.ProblemRelatedIncidents.ProblemIdentifierDefinition.ColumnName));
 
@@ -488,13 +488,13 @@ namespace Fenvolia.cSupport.Providers
         {
             query.CustomWhereCondition = string.Format("{0} AND {1}.{2} != @closedStatus",
                 query.CustomWhereCondition,
-                ProblemStatusProvider.DataDefinitions.TableName,
+                ProblemStatusProvider.DataDefinitions.Table,
                 ProblemStatusProvider.DataDefinitions.TypeColumn);
 
             // The condition above refers to the status table's type column, so this join must go
             // with it.
             query.Joins.Add(string.Format(" INNER JOIN {2} ON {0}.{1} = {2}.{3}",
-                                                DataDefinitions.TableName,
+                                                DataDefinitions.Table,
                                                 DataDefinitions.StatusIdentifierColumn,
                                                 ProblemStatusProvider.TABLE_NAME,
                                                 ProblemStatusProvider.DataDefinitions.IdentifierColumn));
@@ -566,7 +566,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(" IN ( SELECT ");
                     whereClause.Append(GroupProvider.DataDefinitions.IdentifierColumn);
                     whereClause.Append(" FROM ");
-                    whereClause.Append(GroupProvider.DataDefinitions.TableName);
+                    whereClause.Append(GroupProvider.DataDefinitions.Table);
                     whereClause.Append(" WHERE ");
 
                     whereClause.Append(GroupProvider.DataDefinitions.MemberIdentifierColumn);
@@ -659,7 +659,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(" IN ( SELECT ");
                     whereClause.Append(GroupProvider.DataDefinitions.IdentifierColumn);
                     whereClause.Append(" FROM ");
-                    whereClause.Append(GroupProvider.DataDefinitions.TableName);
+                    whereClause.Append(GroupProvider.DataDefinitions.Table);
                     whereClause.Append(" WHERE ");
 
                     whereClause.Append(GroupProvider.DataDefinitions.MemberIdentifierColumn);
@@ -710,7 +710,7 @@ namespace Fenvolia.cSupport.Providers
             // table.
             whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
                 ChangeProvider.ChangeAssociatedProblems.TableName,
-                DataDefinitions.TableName,
+                DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn,
                 ChangeProvider.ChangeAssociatedProblems.ProblemIdentifierDefinition.ColumnName));
 
@@ -747,7 +747,7 @@ namespace Fenvolia.cSupport.Providers
             // table.
             whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
                 PurchaseProvider.PurchaseAssociatedProblems.TableName,
-                DataDefinitions.TableName,
+                DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn,
                 PurchaseProvider.PurchaseAssociatedProblems.ProblemIdentifierDefinition.ColumnName));
 
@@ -785,7 +785,7 @@ namespace Fenvolia.cSupport.Providers
             clause.Append("SELECT ");
             clause.Append(ProblemStatusProvider.DataDefinitions.IdentifierColumn);
             clause.Append(" FROM ");
-            clause.Append(ProblemStatusProvider.DataDefinitions.TableName);
+            clause.Append(ProblemStatusProvider.DataDefinitions.Table);
             clause.Append(" WHERE ");
             AppendTypeWhereClause(clause, statusTypes, ProblemStatusTypes.Open,
                 AppendTypeWhereClause(clause, statusTypes, ProblemStatusTypes.Closed, false));
@@ -796,7 +796,7 @@ namespace Fenvolia.cSupport.Providers
             whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {0}.{1} = {2}.{3}",
                 ProblemProvider.ProblemAssociatedConfigurationItems.TableName,
                 ProblemProvider.ProblemAssociatedConfigurationItems.ProblemIdentifierDefinition.ColumnName,
-                DataDefinitions.TableName,
+                DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn));
 
             clause.AppendFormat(" AND {0}.{1} = @id_configurationItem", ProblemProvider.ProblemAssociatedConfigurationItems.TableName, ProblemProvider.ProblemAssociatedConfigurationItems.ConfigurationIdentifierDefinition.ColumnName);

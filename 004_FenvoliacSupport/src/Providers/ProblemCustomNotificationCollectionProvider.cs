@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Providers
 				if (notification.IsNew == false)
 				{
 					query.CustomWhereCondition =
-						string.Format("{0} AND {1} != @id", query.CustomWhereCondition, DataDefinitions.IdentifierColumnName);
+						string.Format("{0} AND {1} != @id", query.CustomWhereCondition, DataDefinitions.Identifier);
 
 					this.DataAccessService.AddParameter(
 						"@id", DataDefinitions.IdentifierColumn, notification.Identifier);

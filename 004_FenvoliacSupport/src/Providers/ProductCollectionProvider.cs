@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Providers
 
 			try
 			{
-				query.Joins.Add(String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.VendorProductTableName, DataDefinitions.VendorProductIdentifierColumn.Name, DataDefinitions.TableName, DataDefinitions.IdentifierColumn.Name));
+				query.Joins.Add(String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.VendorProductTableName, DataDefinitions.VendorProductIdentifierColumn.Name, DataDefinitions.Table, DataDefinitions.IdentifierColumn.Name));
 				query.CustomWhereCondition = String.Format(" {0}.{1} = {2}", DataDefinitions.VendorProductTableName, vendorInfo.Column, vendorInfo.VendorParameter);
 				DataAccessService.AddParameter(vendorInfo.VendorParameter, vendorInfo.ColumnInfo, vendorId);
 
@@ -154,7 +154,7 @@ namespace Fenvolia.cSupport.Providers
 				if (getAvailableToEud)
 				{
 					// The flag is compared with a literal 1, so no parameter is added for it.
-					query.CustomWhereCondition = String.Format(" {0} AND {1}.{2} = 1", query.CustomWhereCondition, DataDefinitions.TableName, DataDefinitions.AvailableToEudColumn.Name);
+					query.CustomWhereCondition = String.Format(" {0} AND {1}.{2} = 1", query.CustomWhereCondition, DataDefinitions.Table, DataDefinitions.AvailableToEudColumn.Name);
 				}
 
 				query.SortExpression = "Name";

@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Providers
             // its first-purchase reference stay in place.
             var deleteAssociatedPurchasesQuery = string.Format
                 ("UPDATE {0} SET {1} = NULL WHERE {1} = @identifier", DataDefinitions.PurchaseAssociatedPurchasesTable, DataDefinitions.PurchaseAssociatedPurchasesSecondPurchaseIdentifier);
-            var deletePurchaseQuery = string.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.TableName, DataDefinitions.ID);
+            var deletePurchaseQuery = string.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.Table, DataDefinitions.ID);
             try
             {
                 // One @identifier parameter serves both statements, so it must not be cleared
@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Providers
             // The column is qualified with the purchase table name so the condition names that
             // table's column and cannot be read as a same-named column of another table in the
             // load query.
-            query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.TableName, DataDefinitions.CurrentApprovalWorkflowGuidColumnName);
+            query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.Table, DataDefinitions.CurrentApprovalWorkflowGuidColumnName);
             try
             {
                 DataAccessService.AddParameter("@workflowIdentifier", DataDefinitions.CurrentApprovalWorkflowGuidColumn, workflowInstanceIdentifier);
@@ -366,7 +366,7 @@ namespace Fenvolia.cSupport.Providers
                 // The initial false is always overwritten by the first count.
                 var result = false;
                 var query = string.Format(@"SELECT COUNT({0}.{1}) FROM {0} INNER JOIN {2} ON {0}.{1} = {2}.{3} 
-                    WHERE {0}.{1} = @idPurchase", DataDefinitions.TableName, DataDefinitions.ID, ChangeProvider.DataDefinitions.TableName, ChangeProvider.DataDefinitions.ChangeSourcePurchaseId);
+                    WHERE {0}.{1} = @idPurchase", DataDefinitions.Table, DataDefinitions.ID, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.ChangeSourcePurchaseId);
                 DataAccessService.AddParameter("@idPurchase", DataDefinitions.IdentifierColumn, purchase.Identifier);
                 // COUNT returns an int, so the unboxing cast holds. The count is above 0 only when
                 // a change row names this purchase as its source.
@@ -374,7 +374,7 @@ namespace Fenvolia.cSupport.Providers
                 // The second query reuses the @idPurchase parameter added above, since parameters
                 // are cleared only in the finally block.
                 query = string.Format(@"SELECT COUNT({0}.{1}) FROM {0} INNER JOIN {2} ON {0}.{1} = {2}.{3} 
-                    WHERE {0}.{1} = @idPurchase", DataDefinitions.TableName, DataDefinitions.ID, ProblemProvider.DataDefinitions.TableName, ProblemProvider.DataDefinitions.ProblemSourcePurchaseId);
+                    WHERE {0}.{1} = @idPurchase", DataDefinitions.Table, DataDefinitions.ID, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.ProblemSourcePurchaseId);
                 // The || short-circuits: when a source change was found, the problem query is
                 // never executed.
                 return result || (int)DataAccessService.ExecuteScalar(CommandType.Text, query) > 0;

@@ -44,7 +44,7 @@ namespace Fenvolia.cSupport.Providers
 			{
 				query = new EntityQuery();
 				query.CustomWhereCondition = String.Format(" {0}.{1} != 1 ",
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.PendingDeletionColumn);
 			}
 
@@ -68,7 +68,7 @@ namespace Fenvolia.cSupport.Providers
 				// The caller's query object is changed in place. Passing the same instance again
 				// appends the pending-deletion condition a second time.
 				String pendingDeletionStatement = String.Format(" {0}.{1} != 1 ",
-						DataDefinitions.TableName,
+						DataDefinitions.Table,
 						DataDefinitions.PendingDeletionColumn);
 
 				// Set the statement in the query, if the query does not contain custom statements
@@ -110,7 +110,7 @@ namespace Fenvolia.cSupport.Providers
 
 			if (includePendingDeletion == false)
 			{
-				whereClause.AppendFormat(" AND {0}.{1} != 1 ", DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn);
+				whereClause.AppendFormat(" AND {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn);
 			}
 
 			EntityQuery query = new EntityQuery();

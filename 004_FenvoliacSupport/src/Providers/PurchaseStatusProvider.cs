@@ -82,7 +82,7 @@ namespace Fenvolia.cSupport.Providers
 				// Remove this object
 				String deleteParameter = "@identifier";
 				String deleteSql = String.Format("DELETE FROM {0} WHERE {1} = {2}",
-					DataDefinitions.TableName,
+					DataDefinitions.Table,
 					DataDefinitions.Identifier,
 					deleteParameter);
 
@@ -235,7 +235,7 @@ namespace Fenvolia.cSupport.Providers
 		private void UpdatePosition(PurchaseStatus purchaseStatus, Int32 oldPosition)
 		{
 			StringBuilder sqlStatement = new StringBuilder("UPDATE ");
-			sqlStatement.Append(DataDefinitions.TableName);
+			sqlStatement.Append(DataDefinitions.Table);
 			sqlStatement.Append(" SET ");
 			sqlStatement.Append(DataDefinitions.Position);
 			sqlStatement.Append(" = ");
@@ -286,7 +286,7 @@ namespace Fenvolia.cSupport.Providers
 		private void DeletePosition(PurchaseStatus purchaseStatus)
 		{
 			StringBuilder sqlStatement = new StringBuilder("UPDATE ");
-			sqlStatement.Append(DataDefinitions.TableName);
+			sqlStatement.Append(DataDefinitions.Table);
 			sqlStatement.Append(" SET ");
 			sqlStatement.Append(DataDefinitions.Position);
 			sqlStatement.Append(" = ");

@@ -200,8 +200,8 @@ namespace Fenvolia.cSupport.Providers
         {
             // LEFT OUTER joins keep charts that have no share rows, such as the agent's own charts
             // and team charts.
-            query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.RepQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.IdentifierColumnName, QueryChartProvider.DataDefinitions.RepQueryChartsQueryChartIdentifier }));
-            query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.GroupQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.IdentifierColumnName, QueryChartProvider.DataDefinitions.GroupQueryChartsQueryChartIdentifier }));
+            query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.RepQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.Identifier, QueryChartProvider.DataDefinitions.RepQueryChartsQueryChartIdentifier }));
+            query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.GroupQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.Identifier, QueryChartProvider.DataDefinitions.GroupQueryChartsQueryChartIdentifier }));
             string idsFromGroups = string.Empty;
 
             foreach (Group group in currentRep.Groups)

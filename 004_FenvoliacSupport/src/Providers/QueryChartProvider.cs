@@ -26,7 +26,7 @@ namespace Fenvolia.cSupport.Providers
             this.ValidateEntity(queryChart, "queryChart");
 
             // Only the identifier is a parameter; the table and column names come from constants.
-            string sql = string.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.QueryChartsTable, DataDefinitions.IdentifierColumnName);
+            string sql = string.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.QueryChartsTable, DataDefinitions.Identifier);
 
             try
             {
@@ -58,7 +58,7 @@ namespace Fenvolia.cSupport.Providers
             this.ValidateLoadSpan(loadSpan, "loadSpan");
             IDataReader reader = null;
             StringBuilder condition = new StringBuilder();
-            condition.Append(DataDefinitions.IdentifierColumnName);
+            condition.Append(DataDefinitions.Identifier);
             // This excludes the chart itself, so saving an existing chart does not match its own
             // row.
             condition.Append(" != @identifier ");
@@ -87,8 +87,8 @@ namespace Fenvolia.cSupport.Providers
                     condition.AppendFormat(" AND ( {0}.{1} = 1 OR {2}.{3} IS NOT NULL OR {4}.{5} IS NOT NULL )", QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.TeamChartColumnName, QueryChartProvider.DataDefinitions.RepQueryChartsTable, QueryChartProvider.DataDefinitions.RepQueryChartsRepIdentifier, QueryChartProvider.DataDefinitions.GroupQueryChartsTable, QueryChartProvider.DataDefinitions.GroupQueryChartsGroupIdentifier);
                     // The joins are added only in this branch, because only this condition refers
                     // to the share tables.
-                    entityQuery.Joins.Add(string.Format("LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.RepQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.IdentifierColumnName, QueryChartProvider.DataDefinitions.RepQueryChartsQueryChartIdentifier }));
-                    entityQuery.Joins.Add(string.Format("LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.GroupQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.IdentifierColumnName, QueryChartProvider.DataDefinitions.GroupQueryChartsQueryChartIdentifier }));
+                    entityQuery.Joins.Add(string.Format("LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.RepQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.Identifier, QueryChartProvider.DataDefinitions.RepQueryChartsQueryChartIdentifier }));
+                    entityQuery.Joins.Add(string.Format("LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}", new object[] { QueryChartProvider.DataDefinitions.GroupQueryChartsTable, QueryChartProvider.DataDefinitions.QueryChartsTable, QueryChartProvider.DataDefinitions.Identifier, QueryChartProvider.DataDefinitions.GroupQueryChartsQueryChartIdentifier }));
                 }
                 else
                 {

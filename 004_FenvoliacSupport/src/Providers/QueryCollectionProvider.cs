@@ -61,12 +61,12 @@ namespace Fenvolia.cSupport.Providers
 			// queries still come through; the WHERE clause decides access.
 			query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
 				QueryProvider.DataDefinitions.RepQueriesTable,
-				QueryProvider.DataDefinitions.TableName,
+				QueryProvider.DataDefinitions.Table,
 				QueryProvider.DataDefinitions.IdentifierColumn.Label,
 				QueryProvider.DataDefinitions.RepQueriesQueryIdentifierColumn.Label));
 			query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
 				QueryProvider.DataDefinitions.GroupQueriesTable,
-				QueryProvider.DataDefinitions.TableName,
+				QueryProvider.DataDefinitions.Table,
 				QueryProvider.DataDefinitions.IdentifierColumn.Label,
 				QueryProvider.DataDefinitions.GroupQueriesQueryIdentifierColumn.Label));
 
@@ -82,7 +82,7 @@ namespace Fenvolia.cSupport.Providers
 			// rep, or it is shared with one of the rep's groups. With no groups the list becomes
 			// IN (NULL), which matches no row, so only the other three tests apply.
 			query.CustomWhereCondition = string.Format("{0}.{1} = @id_rep OR {0}.{2} = 1 OR {3}.{4} = @id_rep OR {5}.{6} IN ({7})",
-				QueryProvider.DataDefinitions.TableName,
+				QueryProvider.DataDefinitions.Table,
 				QueryProvider.DataDefinitions.AuthorIdentifierColumn.Label,
 				QueryProvider.DataDefinitions.TeamQueryColumn.Label,
 				QueryProvider.DataDefinitions.RepQueriesTable,
@@ -123,7 +123,7 @@ namespace Fenvolia.cSupport.Providers
 			// no favourites matches no rows.
 			query.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
 				QueryProvider.DataDefinitions.RepFavoriteQueriesTable,
-				QueryProvider.DataDefinitions.TableName,
+				QueryProvider.DataDefinitions.Table,
 				QueryProvider.DataDefinitions.IdentifierColumn.Label,
 				QueryProvider.DataDefinitions.RepFavoriteQueriesQueryIdentifierColumn.Label));
 
@@ -157,10 +157,10 @@ namespace Fenvolia.cSupport.Providers
             // startRowIndex is zero-based: 0 gives rows 1 to 10, and 20 gives rows 21 to 30. The
             // search is a prefix match, and any % or _ in searchText keeps its LIKE meaning.
             string sql = string.Format(@"SELECT {0}.{1} FROM (SELECT {0}.{1}, ROW_NUMBER() OVER(ORDER BY {0}.{1}) as RowNum FROM (SELECT DISTINCT {0}.{1} FROM {0} WHERE {2}{0}.{1} IS NOT NULL AND {0}.{1} != '') as {0}) as {0} WHERE RowNum BETWEEN {3} AND {4}",
-                    QueryProvider.DataDefinitions.TableName,
+                    QueryProvider.DataDefinitions.Table,
                     QueryProvider.DataDefinitions.SubFolderColumn.Label,
                     // Adds where (Defines search)
-                    string.IsNullOrEmpty(searchText) ? string.Empty : string.Format("{0}.{1} LIKE @searchText + '%' AND ", QueryProvider.DataDefinitions.TableName, QueryProvider.DataDefinitions.SubFolderColumn.Label),
+                    string.IsNullOrEmpty(searchText) ? string.Empty : string.Format("{0}.{1} LIKE @searchText + '%' AND ", QueryProvider.DataDefinitions.Table, QueryProvider.DataDefinitions.SubFolderColumn.Label),
                     startRowIndex + 1,      // rows are indexed starting from 0 but SQL starts counting from 1
                     startRowIndex + 10);    // always return 10 rows
 
@@ -216,10 +216,10 @@ namespace Fenvolia.cSupport.Providers
             // Uses the same filter as GetDistinctSubfolders, so this total matches the rows that
             // paging can reach.
             string sql = string.Format(@"SELECT COUNT(1) FROM (SELECT DISTINCT {0}.{1} FROM {0} WHERE {2}{0}.{1} IS NOT NULL AND {0}.{1} != '') as results",
-                    QueryProvider.DataDefinitions.TableName,
+                    QueryProvider.DataDefinitions.Table,
                     QueryProvider.DataDefinitions.SubFolderColumn.Label,
                     // Adds where (Defines search)
-                    string.IsNullOrEmpty(searchText) ? string.Empty : string.Format("{0}.{1} LIKE @searchText + '%' AND ", QueryProvider.DataDefinitions.TableName, QueryProvider.DataDefinitions.SubFolderColumn.Label));
+                    string.IsNullOrEmpty(searchText) ? string.Empty : string.Format("{0}.{1} LIKE @searchText + '%' AND ", QueryProvider.DataDefinitions.Table, QueryProvider.DataDefinitions.SubFolderColumn.Label));
             
             try
             {

@@ -82,7 +82,7 @@ namespace Fenvolia.cSupport.Providers
 			// bound or cleared here. The inner join limits the match to the query set as default
 			// for that rep on that dashboard; without such a row nothing matches.
 			query.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3} AND {0}.{4} = {5} AND {0}.{6} = {7}",
-				NewDashboardProvider.DataDefinitions.RepDashboardsTable, DataDefinitions.TableName, DataDefinitions.IdentifierColumn.Label,
+				NewDashboardProvider.DataDefinitions.RepDashboardsTable, DataDefinitions.Table, DataDefinitions.IdentifierColumn.Label,
 				NewDashboardProvider.DataDefinitions.RepDashboardsQueryIdentifierColumn.Label, NewDashboardProvider.DataDefinitions.RepDashboardsDashboardIdentifierColumn.Label, dashboard.Identifier,
 				NewDashboardProvider.DataDefinitions.RepDashboardsRepIdentifierColumn.Label, rep.Identifier));
 
@@ -237,16 +237,16 @@ namespace Fenvolia.cSupport.Providers
 					// or group share row counts, whoever it is shared with. IS NOT NULL on the
 					// outer-joined columns tests that such a share row exists.
 					whereCondition.Append(string.Format(" AND ( {0}.{1} = 1 OR {2}.{3} IS NOT NULL OR {4}.{5} IS NOT NULL )",
-						DataDefinitions.TableName, DataDefinitions.TeamQueryColumn.Label,
+						DataDefinitions.Table, DataDefinitions.TeamQueryColumn.Label,
 						DataDefinitions.RepQueriesTable, DataDefinitions.RepQueriesRepIdentifierColumn.Label,
 						DataDefinitions.GroupQueriesTable, DataDefinitions.GroupQueriesGroupIdentifierColumn.Label));
 
 					entityQuery.Joins.Add(string.Format("LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
-						DataDefinitions.RepQueriesTable, DataDefinitions.TableName, DataDefinitions.IdentifierColumn.Label,
+						DataDefinitions.RepQueriesTable, DataDefinitions.Table, DataDefinitions.IdentifierColumn.Label,
 						DataDefinitions.RepQueriesQueryIdentifierColumn.Label));
 
 					entityQuery.Joins.Add(string.Format("LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
-						DataDefinitions.GroupQueriesTable, DataDefinitions.TableName, DataDefinitions.IdentifierColumn.Label,
+						DataDefinitions.GroupQueriesTable, DataDefinitions.Table, DataDefinitions.IdentifierColumn.Label,
 						DataDefinitions.GroupQueriesQueryIdentifierColumn.Label));
 				}
 				// if it wasn't a team query, then check authorID.

@@ -44,7 +44,7 @@ namespace Fenvolia.cSupport.Providers
 			// supply the dependee identifiers.
 			StringBuilder conditionBuilder = new StringBuilder();
 
-			conditionBuilder.Append(DataDefinitions.IdentifierColumnName);
+			conditionBuilder.Append(DataDefinitions.Identifier);
 			conditionBuilder.Append(" IN (SELECT ");
 			conditionBuilder.Append(DataDefinitions.DependeeIdentifier);
 			conditionBuilder.Append(" FROM ");
@@ -79,7 +79,7 @@ namespace Fenvolia.cSupport.Providers
 			// dependent identifiers, which gives the entries that depend on it.
 			StringBuilder conditionBuilder = new StringBuilder();
 
-			conditionBuilder.Append(DataDefinitions.IdentifierColumnName);
+			conditionBuilder.Append(DataDefinitions.Identifier);
 			conditionBuilder.Append(" IN (SELECT ");
 			conditionBuilder.Append(DataDefinitions.DependentIdentifier);
 			conditionBuilder.Append(" FROM ");

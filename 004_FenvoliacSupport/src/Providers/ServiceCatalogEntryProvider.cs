@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Providers
 			StringBuilder deleteCommandBuilder = new StringBuilder("DELETE FROM ");
 			deleteCommandBuilder.Append(DataDefinitions.Table);
 			deleteCommandBuilder.Append(" WHERE ");
-			deleteCommandBuilder.Append(DataDefinitions.IdentifierColumnName);
+			deleteCommandBuilder.Append(DataDefinitions.Identifier);
 			deleteCommandBuilder.Append(" = @identifier");
 
 			try
@@ -195,30 +195,30 @@ namespace Fenvolia.cSupport.Providers
 			StringBuilder updateBuilder = new StringBuilder("UPDATE ");
 			updateBuilder.Append(DataDefinitions.Table);
 			updateBuilder.Append(" SET ");
-			updateBuilder.Append(DataDefinitions.PositionColumnName);
+			updateBuilder.Append(DataDefinitions.Position);
 			updateBuilder.Append(" = ");
-			updateBuilder.Append(DataDefinitions.PositionColumnName);
+			updateBuilder.Append(DataDefinitions.Position);
 
 			if (serviceCatalogEntry.Position < oldPosition)
 			{
 				updateBuilder.Append(" + 1 WHERE ");
-				updateBuilder.Append(DataDefinitions.PositionColumnName);
+				updateBuilder.Append(DataDefinitions.Position);
 				updateBuilder.Append(" >= @newPosition AND ");
-				updateBuilder.Append(DataDefinitions.PositionColumnName);
+				updateBuilder.Append(DataDefinitions.Position);
 				updateBuilder.Append(" < @oldPosition");
 			}
 			else
 			{
 				updateBuilder.Append(" - 1 WHERE ");
-				updateBuilder.Append(DataDefinitions.PositionColumnName);
+				updateBuilder.Append(DataDefinitions.Position);
 				updateBuilder.Append(" <= @newPosition AND ");
-				updateBuilder.Append(DataDefinitions.PositionColumnName);
+				updateBuilder.Append(DataDefinitions.Position);
 				updateBuilder.Append(" > @oldPosition");
 			}
 
 			// The moved entry already holds its new position and must not be shifted itself.
 			updateBuilder.Append(" AND ");
-			updateBuilder.Append(DataDefinitions.IdentifierColumnName);
+			updateBuilder.Append(DataDefinitions.Identifier);
 			updateBuilder.Append(" != @identifier");
 
 			updateBuilder.AppendFormat(" AND {0} = @serviceCatalogID", DataDefinitionsBase.ServiceCatalogIdentifierColumnName);
@@ -247,11 +247,11 @@ namespace Fenvolia.cSupport.Providers
 			StringBuilder updateBuilder = new StringBuilder("UPDATE ");
 			updateBuilder.Append(DataDefinitions.Table);
 			updateBuilder.Append(" SET ");
-			updateBuilder.Append(DataDefinitions.PositionColumnName);
+			updateBuilder.Append(DataDefinitions.Position);
 			updateBuilder.Append(" = ");
-			updateBuilder.Append(DataDefinitions.PositionColumnName);
+			updateBuilder.Append(DataDefinitions.Position);
 			updateBuilder.Append(" - 1 WHERE ");
-			updateBuilder.Append(DataDefinitions.PositionColumnName);
+			updateBuilder.Append(DataDefinitions.Position);
 			updateBuilder.Append(" > @oldPosition");
 
 			updateBuilder.AppendFormat(" AND {0} = @serviceCatalogID", DataDefinitionsBase.ServiceCatalogIdentifierColumnName);

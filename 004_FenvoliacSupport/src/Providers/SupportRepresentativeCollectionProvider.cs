@@ -59,7 +59,7 @@ namespace Fenvolia.cSupport.Providers
 			if (includePendingDeletion == false)
 			{
 				query = new EntityQuery();
-				query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, " {0}.{1} != 1 ", DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn);
+				query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, " {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn);
 			}
 
 			return LoadCollection(loadSpan, query);
@@ -84,7 +84,7 @@ namespace Fenvolia.cSupport.Providers
 
 			if (includePendingDeletion == false)
 			{
-				string pendingDeletionCriteria = string.Format(CultureInfo.InvariantCulture, " {0}.{1} != 1 ", DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn);
+				string pendingDeletionCriteria = string.Format(CultureInfo.InvariantCulture, " {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn);
 				if (query.CustomWhereCondition.Length > 0)
 				{
 					query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0} AND {1}", query.CustomWhereCondition, pendingDeletionCriteria);
@@ -139,13 +139,13 @@ namespace Fenvolia.cSupport.Providers
                 EntityQuery query = new EntityQuery();
                 // Only reps whose pending-deletion flag is exactly 0 and whose vendor flag is 1
                 // are candidates.
-                query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = 0 AND {0}.{2} = 1", DataDefinitions.TableName, DataDefinitions.PendingDeletionColumn, DataDefinitions.IsVendorColumn);
+                query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = 0 AND {0}.{2} = 1", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn, DataDefinitions.IsVendorColumn);
 				if (product.IsNew == false)
 				{
 					// For a saved product, vendors already linked to it are excluded. The IS NOT
 					// NULL guard matters because in SQL a single NULL in a NOT IN list makes the
 					// condition match no rows.
-					query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0} AND {1} NOT IN (SELECT {2} FROM {3} WHERE {4} = @productId AND {2} IS NOT NULL)", query.CustomWhereCondition, DataDefinitions.IdentifierColumn, VendorProductProvider.DataDefinitions.SupportRepresentativeIdentifierColumn, VendorProductProvider.DataDefinitions.TableName, VendorProductProvider.DataDefinitions.ProductIdentifierColumn);
+					query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0} AND {1} NOT IN (SELECT {2} FROM {3} WHERE {4} = @productId AND {2} IS NOT NULL)", query.CustomWhereCondition, DataDefinitions.IdentifierColumn, VendorProductProvider.DataDefinitions.SupportRepresentativeIdentifierColumn, VendorProductProvider.DataDefinitions.Table, VendorProductProvider.DataDefinitions.ProductIdentifierColumn);
 					DataAccessService.AddParameter("@productId", VendorProductProviderBase.DataDefinitionsBase.ProductIdentifierColumn, product.Identifier);
 				}
 				else if (preInsertIds.Count > 0)
@@ -191,7 +191,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 	
 			StringBuilder query = new StringBuilder();
-			query.Append(DataDefinitions.TableName);
+			query.Append(DataDefinitions.Table);
 			query.Append(".");
 			query.Append(DataDefinitions.IdentifierColumn);
 			query.Append(" IN ( SELECT ");
@@ -259,7 +259,7 @@ namespace Fenvolia.cSupport.Providers
         internal SupportRepresentativeCollection GetCurrentApprovers(Incident incident, SupportRepresentativeLoadSpan loadSpan)
         {
 			EntityQuery entityQuery = new EntityQuery();
-			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.IncidentCurrentApproversTable, DataDefinitions.IncidentCurrentApproversReps, DataDefinitions.TableName, DataDefinitions.IdentifierColumn));
+			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.IncidentCurrentApproversTable, DataDefinitions.IncidentCurrentApproversReps, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = {2}", DataDefinitions.IncidentCurrentApproversTable, DataDefinitions.IncidentCurrentApproversIncidentIdentifier, incident.Identifier.ToString());
 
 			return LoadCollection(loadSpan, entityQuery);
@@ -271,7 +271,7 @@ namespace Fenvolia.cSupport.Providers
 		internal SupportRepresentativeCollection GetCurrentApprovers(Change change, SupportRepresentativeLoadSpan loadSpan)
 		{
 			EntityQuery entityQuery = new EntityQuery();
-			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ChangeCurrentApproversTable, DataDefinitions.ChangeCurrentApproversReps, DataDefinitions.TableName, DataDefinitions.IdentifierColumn));
+			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ChangeCurrentApproversTable, DataDefinitions.ChangeCurrentApproversReps, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = {2}", DataDefinitions.ChangeCurrentApproversTable, DataDefinitions.ChangeCurrentApproversChangeIdentifier, change.Identifier.ToString());
 
 			return LoadCollection(loadSpan, entityQuery);
@@ -283,7 +283,7 @@ namespace Fenvolia.cSupport.Providers
 		internal SupportRepresentativeCollection GetCurrentApprovers(Purchase purchase, SupportRepresentativeLoadSpan loadSpan)
 		{
 			EntityQuery entityQuery = new EntityQuery();
-			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.PurchaseCurrentApproversTable, DataDefinitions.PurchaseCurrentApproversReps, DataDefinitions.TableName, DataDefinitions.IdentifierColumn));
+			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.PurchaseCurrentApproversTable, DataDefinitions.PurchaseCurrentApproversReps, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = {2}", DataDefinitions.PurchaseCurrentApproversTable, DataDefinitions.PurchaseCurrentApproversIncidentIdentifier, purchase.Identifier.ToString());
 
 			return LoadCollection(loadSpan, entityQuery);
@@ -305,24 +305,24 @@ namespace Fenvolia.cSupport.Providers
                 // vendor-product, product, asset type is kept.
                 string finalJoins = string.Format(CultureInfo.InvariantCulture, @" INNER JOIN {0} ON {0}.{1} = {2}.{3}
                                                 INNER JOIN {4} ON {4}.{5} = {0}.{6}", 
-                                                                                  ProductProvider.DataDefinitions.TableName, 
+                                                                                  ProductProvider.DataDefinitions.Table, 
                                                                                   ProductProvider.DataDefinitions.IdentifierColumn, 
-                                                                                  VendorProductProvider.DataDefinitions.TableName, 
+                                                                                  VendorProductProvider.DataDefinitions.Table, 
                                                                                   VendorProductProvider.DataDefinitions.ProductIdentifierColumn, 
-                                                                                  AssetTypeProvider.DataDefinitions.TableName, 
+                                                                                  AssetTypeProvider.DataDefinitions.Table, 
                                                                                   AssetTypeProvider.DataDefinitions.IdentifierColumn, 
                                                                                   ProductProvider.DataDefinitions.AssetTypeIdentifierColumn);
-                query.Joins.Add(string.Format(CultureInfo.InvariantCulture, " LEFT OUTER JOIN {2} ON {0}.{1} = {2}.{3} {4}", SupportRepresentativeProvider.DataDefinitions.TableName, SupportRepresentativeProvider.DataDefinitions.IdentifierColumn, VendorProductProvider.DataDefinitions.TableName, VendorProductProvider.DataDefinitions.SupportRepresentativeIdentifierColumn, finalJoins));
+                query.Joins.Add(string.Format(CultureInfo.InvariantCulture, " LEFT OUTER JOIN {2} ON {0}.{1} = {2}.{3} {4}", SupportRepresentativeProvider.DataDefinitions.Table, SupportRepresentativeProvider.DataDefinitions.IdentifierColumn, VendorProductProvider.DataDefinitions.Table, VendorProductProvider.DataDefinitions.SupportRepresentativeIdentifierColumn, finalJoins));
                 // A rep with no vendor-product row gets NULL asset type columns, so the asset type
                 // condition drops it. Only vendor reps linked to a product of this asset type
                 // remain.
-                query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, " {0}.{1} = @assetTypeId AND ({2}.{3} IS NOT NULL) AND {2}.{4} = 1", AssetTypeProvider.DataDefinitions.TableName, AssetTypeProvider.DataDefinitions.IdentifierColumn, SupportRepresentativeProvider.DataDefinitions.TableName, SupportRepresentativeProvider.DataDefinitions.IdentifierColumn, SupportRepresentativeProvider.DataDefinitions.IsVendorColumn);
+                query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, " {0}.{1} = @assetTypeId AND ({2}.{3} IS NOT NULL) AND {2}.{4} = 1", AssetTypeProvider.DataDefinitions.Table, AssetTypeProvider.DataDefinitions.IdentifierColumn, SupportRepresentativeProvider.DataDefinitions.Table, SupportRepresentativeProvider.DataDefinitions.IdentifierColumn, SupportRepresentativeProvider.DataDefinitions.IsVendorColumn);
 
                 DataAccessService.AddParameter("@assetTypeId", AssetTypeProviderBase.DataDefinitionsBase.IdentifierColumn, assetType.Identifier);
 
                 if (getAvailableToEud == true)
                 {
-                    query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, " {0} AND {1}.{2} = 1", query.CustomWhereCondition, ProductProvider.DataDefinitions.TableName, ProductProvider.DataDefinitions.AvailableToEudColumn);
+                    query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, " {0} AND {1}.{2} = 1", query.CustomWhereCondition, ProductProvider.DataDefinitions.Table, ProductProvider.DataDefinitions.AvailableToEudColumn);
                 }
 
                 // don't need the members collection, we are only interested in the reps
@@ -383,7 +383,7 @@ namespace Fenvolia.cSupport.Providers
             ValidateLoadSpan(loadSpan, "loadSpan");
 
 			StringBuilder query = new StringBuilder();
-			query.Append(DataDefinitions.TableName);
+			query.Append(DataDefinitions.Table);
 			query.Append(".");
 			query.Append(DataDefinitions.IdentifierColumn);
 			query.Append(" IN ( SELECT ");
@@ -456,7 +456,7 @@ namespace Fenvolia.cSupport.Providers
         internal SupportRepresentativeCollection GetServiceContractRepContacts(ServiceContract serviceContract, SupportRepresentativeLoadSpan loadSpan, ServiceContractContactType serviceContractContactType)
         {
 			EntityQuery entityQuery = new EntityQuery();
-			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ServiceContractRepContactsTable, DataDefinitions.ServiceContractRepContactsRepIdentifier, DataDefinitions.TableName, DataDefinitions.IdentifierColumn));
+			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ServiceContractRepContactsTable, DataDefinitions.ServiceContractRepContactsRepIdentifier, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = @serviceContractIdentifier AND {0}.{2} = @serviceContractContactType", DataDefinitions.ServiceContractRepContactsTable, DataDefinitions.ServiceContractRepContactsServiceContractIdentifier, DataDefinitions.ServiceContractRepContactsContactType);
             DataAccessService.AddParameter("@serviceContractIdentifier", ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn, serviceContract.Identifier);
 			DataAccessService.AddParameter("@serviceContractContactType", ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn, (Int32)serviceContractContactType);
@@ -470,7 +470,7 @@ namespace Fenvolia.cSupport.Providers
         internal SupportRepresentativeCollection GetServiceContractTemplateRepContacts(ServiceContractTemplate serviceContractTemplate, SupportRepresentativeLoadSpan loadSpan, ServiceContractContactType serviceContractContactType)
         {
 			EntityQuery entityQuery = new EntityQuery();
-			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ServiceContractTemplateRepContactsTable, DataDefinitions.ServiceContractTemplateRepContactsRepIdentifier, DataDefinitions.TableName, DataDefinitions.IdentifierColumn));
+			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ServiceContractTemplateRepContactsTable, DataDefinitions.ServiceContractTemplateRepContactsRepIdentifier, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = @serviceContractTemplateIdentifier AND {0}.{2} = @serviceContractContactType", DataDefinitions.ServiceContractTemplateRepContactsTable, DataDefinitions.ServiceContractTemplateRepContactsServiceContractIdentifier, DataDefinitions.ServiceContractTemplateRepContactsContactType);
             DataAccessService.AddParameter("@serviceContractTemplateIdentifier", ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn, serviceContractTemplate.Identifier);
             DataAccessService.AddParameter("@serviceContractContactType", ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactTypeColumn, (Int32)serviceContractContactType);

@@ -1,94 +1,46 @@
 using System;
-using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Configuration;
-using System.Diagnostics;
 
 namespace Fenvolia.LoggingManagement
 {
 	/// <summary>
-	/// Reads the logging publishers of an application from the appSettings of its configuration
-	/// file. "Logging.Publishers" lists the publishers' type names, separated by semicolons;
-	/// "Logging.Level" is the least severe level published (Warning by default); each setting
-	/// "Logging.{TypeName}.{key}" is handed to that publisher as "key", and every publisher gets
-	/// "applicationName". With no publisher listed, messages go to the trace.
+	/// Reads the module of the given name from the loggingManagement section of the program's own
+	/// configuration file (see LoggingManagementSectionHandler).
 	/// </summary>
-	public class DefaultConfigurationProvider
+	public class DefaultConfigurationProvider : ILoggingManagementConfigurationProvider
 	{
-		private readonly string applicationName;
-		private List<ILoggingPublisher> publishers;
-		private Dictionary<Type, NameValueCollection> settings = new Dictionary<Type, NameValueCollection>();
-		private LogEntryLevel level = LogEntryLevel.Warning;
+		private const string SECTION_NAME = "loggingManagement";
 
-		public DefaultConfigurationProvider(string applicationName)
+		private readonly string name;
+		private ConfigurationSettingsModule module;
+
+		public DefaultConfigurationProvider(string name)
 		{
-			this.applicationName = applicationName;
+			this.name = name;
 		}
 
-		public string ApplicationName
+		public ConfigurationSettingsModule GetConfig()
 		{
-			get { return applicationName; }
-		}
-
-		/// <summary>
-		/// The publishers for a message of the level: none when it is less severe than the
-		/// configured level.
-		/// </summary>
-		public IList<ILoggingPublisher> GetPublishers(LogEntryLevel logEntryLevel)
-		{
-			if (publishers == null)
+			if (module == null)
 			{
-				Load();
+				RefreshConfig();
 			}
-			return logEntryLevel <= level ? publishers : new List<ILoggingPublisher>();
+			return module;
 		}
 
-		public NameValueCollection GetSettings(ILoggingPublisher publisher)
+		public void RefreshConfig()
 		{
-			NameValueCollection values;
-			return settings.TryGetValue(publisher.GetType(), out values) ? values : new NameValueCollection();
-		}
-
-		private void Load()
-		{
-			NameValueCollection appSettings = ConfigurationManager.AppSettings;
-			List<ILoggingPublisher> loaded = new List<ILoggingPublisher>();
-			if (!string.IsNullOrEmpty(appSettings["Logging.Level"]))
+			ConfigurationManager.RefreshSection(SECTION_NAME);
+			ConfigurationSettingsModules modules = ConfigurationManager.GetSection(SECTION_NAME) as ConfigurationSettingsModules;
+			if (modules != null)
 			{
-				level = (LogEntryLevel)Enum.Parse(typeof(LogEntryLevel), appSettings["Logging.Level"], true);
-			}
-			foreach (string typeName in (appSettings["Logging.Publishers"] ?? string.Empty).Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
-			{
-				Type type = Type.GetType(typeName.Trim(), true);
-				NameValueCollection values = new NameValueCollection();
-				values["applicationName"] = applicationName;
-				string prefix = "Logging." + type.Name + ".";
-				foreach (string key in appSettings.AllKeys)
+				foreach (ConfigurationSettingsModule candidate in modules)
 				{
-					if (key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase))
+					if (string.Equals(candidate.Name, name, StringComparison.OrdinalIgnoreCase))
 					{
-						values[key.Substring(prefix.Length)] = appSettings[key];
+						module = candidate;
 					}
 				}
-				settings[type] = values;
-				loaded.Add((ILoggingPublisher)Activator.CreateInstance(type));
-			}
-			if (loaded.Count == 0)
-			{
-				loaded.Add(new TracePublisher());
-				settings[typeof(TracePublisher)] = new NameValueCollection();
-			}
-			publishers = loaded;
-		}
-
-		/// <summary>
-		/// Writes messages to the trace when no publisher is configured.
-		/// </summary>
-		private sealed class TracePublisher : ILoggingPublisher
-		{
-			public void Publish(string message, NameValueCollection additionalInfo, NameValueCollection configSettings, LogEntryLevel logEntryLevel, int eventIdentifier)
-			{
-				Trace.WriteLine(string.Format("{0} {1}: {2}", logEntryLevel, eventIdentifier, message));
 			}
 		}
 	}

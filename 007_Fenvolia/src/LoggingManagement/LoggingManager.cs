@@ -5,20 +5,21 @@ using System.Diagnostics;
 namespace Fenvolia.LoggingManagement
 {
 	/// <summary>
-	/// Publishes log messages to every publisher that the configuration provider names. A
-	/// publisher that fails does not stop the others; its failure and the message go to the trace.
+	/// Publishes log messages to every publisher of the module that the configuration provider
+	/// gives. A publisher that fails does not stop the others; its failure and the message go to
+	/// the trace, as does a message when no module is configured.
 	/// </summary>
 	public sealed class LoggingManager
 	{
-		private static DefaultConfigurationProvider configurationProvider;
+		private static ILoggingManagementConfigurationProvider configurationProvider;
 
 		private LoggingManager() { }
 
 		/// <summary>
-		/// Where the publishers and their settings come from. Until one is set, the settings of
-		/// the application's configuration file are used under the name "Fenvolia".
+		/// Where the module comes from. Until one is set, the module named "Fenvolia" of the
+		/// program's configuration file is used.
 		/// </summary>
-		public static DefaultConfigurationProvider ConfigurationProvider
+		public static ILoggingManagementConfigurationProvider ConfigurationProvider
 		{
 			get
 			{
@@ -53,16 +54,25 @@ namespace Fenvolia.LoggingManagement
 
 		public static void Publish(string message, NameValueCollection additionalInfo, LogEntryLevel logEntryLevel, int eventIdentifier)
 		{
-			DefaultConfigurationProvider provider = ConfigurationProvider;
-			foreach (ILoggingPublisher publisher in provider.GetPublishers(logEntryLevel))
+			ConfigurationSettingsModule module = ConfigurationProvider.GetConfig();
+			if (module == null || module.Publishers.Count == 0)
+			{
+				Trace.WriteLine(string.Format("{0} {1}: {2}", logEntryLevel, eventIdentifier, message));
+				return;
+			}
+			if (logEntryLevel > module.Level)
+			{
+				return;
+			}
+			foreach (ConfigurationSettingsPublisher entry in module.Publishers)
 			{
 				try
 				{
-					publisher.Publish(message, additionalInfo, provider.GetSettings(publisher), logEntryLevel, eventIdentifier);
+					entry.Publisher.Publish(message, additionalInfo, entry.Settings, logEntryLevel, eventIdentifier);
 				}
 				catch (Exception ex)
 				{
-					Trace.WriteLine(string.Format("{0} failed: {1}{2}{3}", publisher.GetType().Name, ex, Environment.NewLine, message), provider.ApplicationName);
+					Trace.WriteLine(string.Format("{0} failed: {1}{2}{3}", entry.Publisher.GetType().Name, ex, Environment.NewLine, message), module.Name);
 				}
 			}
 		}

@@ -1,6 +1,7 @@
 namespace Fenvolia.cSupport.Entities.Generated {
 	using System;
 	using Fenvolia.cSupport.Entities.LoadSpans;
+	using Fenvolia.cSupport.Services;
 
 	public abstract class AssetAuditHistoryBase : EntityBase {
 		#region Attributes

@@ -814,7 +814,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		}
 
 		/// <summary>
-		/// ApprovalState starts as ApprovalRequestAction.Empty on a new purchase and follows the
+		/// ApprovalState starts as ApprovalRequestAction.Null on a new purchase and follows the
 		/// common value pattern.
 		/// </summary>
 		public virtual ApprovalRequestAction ApprovalState

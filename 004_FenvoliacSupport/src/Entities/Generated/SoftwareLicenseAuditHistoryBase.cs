@@ -161,7 +161,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				if (this.owner == null)
 				{
 					this.owner = new SupportRepresentative();
-					this.LoadSpan.Owner.Merge(this.owner.LoadSpan as IMergable);
+					this.LoadSpan.Owner.Merge(this.owner.LoadSpan);
 					this.owner.SetLoadSpan(this.LoadSpan.Owner);
 					this.owner.SetReadOnly();
 				}
@@ -189,7 +189,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				{
 					if (this.owner.LoadSpan != LoadSpan.Owner)
 					{
-						this.LoadSpan.Owner.Merge(this.owner.LoadSpan as IMergable);
+						this.LoadSpan.Owner.Merge(this.owner.LoadSpan);
 						this.owner.SetLoadSpan(LoadSpan.Owner);
 					}
 					this.owner.SetReadOnly();
@@ -215,7 +215,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				if (this.softwareLicense == null)
 				{
 					this.softwareLicense = new SoftwareLicense();
-					this.LoadSpan.SoftwareLicense.Merge(this.softwareLicense.LoadSpan as IMergable);
+					this.LoadSpan.SoftwareLicense.Merge(this.softwareLicense.LoadSpan);
 					this.softwareLicense.SetLoadSpan(this.LoadSpan.SoftwareLicense);
 					this.softwareLicense.SetReadOnly();
 				}
@@ -240,7 +240,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				{
 					if (this.softwareLicense.LoadSpan != LoadSpan.SoftwareLicense)
 					{
-						this.LoadSpan.SoftwareLicense.Merge(this.softwareLicense.LoadSpan as IMergable);
+						this.LoadSpan.SoftwareLicense.Merge(this.softwareLicense.LoadSpan);
 						this.softwareLicense.SetLoadSpan(LoadSpan.SoftwareLicense);
 					}
 					this.softwareLicense.SetReadOnly();

@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				if (this.license == null)
 				{
 					this.license = new SoftwareLicense();
-					this.LoadSpan.License.Merge(this.license.LoadSpan as IMergable);
+					this.LoadSpan.License.Merge(this.license.LoadSpan);
 					this.license.SetLoadSpan(this.LoadSpan.License);
 					this.license.SetReadOnly();
 				}
@@ -218,7 +218,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				{
 					if (this.license.LoadSpan != LoadSpan.License)
 					{
-						this.LoadSpan.License.Merge(this.license.LoadSpan as IMergable);
+						this.LoadSpan.License.Merge(this.license.LoadSpan);
 						this.license.SetLoadSpan(LoadSpan.License);
 					}
 					this.license.SetReadOnly();

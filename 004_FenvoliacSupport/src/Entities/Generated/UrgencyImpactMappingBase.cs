@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Incident Priority link
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.Entities.IncidentPriority.Unspecified;
+		protected Fenvolia.cSupport.Entities.IncidentPriority priority = Fenvolia.cSupport.Entities.IncidentPriority.Null;
 
 		#endregion
 

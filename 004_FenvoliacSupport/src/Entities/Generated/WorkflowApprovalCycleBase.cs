@@ -60,7 +60,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// <summary>
 		/// Status property link
 		/// </summary>
-		protected Fenvolia.cSupport.Entities.ApprovalStatus status = Fenvolia.cSupport.Entities.ApprovalStatus.Unspecified;
+		protected Fenvolia.cSupport.Entities.ApprovalStatus status = Fenvolia.cSupport.Entities.ApprovalStatus.Null;
 
 		#endregion
 

@@ -1636,8 +1636,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// <returns>An instance of IDataReader.</returns>
 		protected IDataReader GetReader(ArchivedIncidentLoadSpan loadSpan, EntityQuery entityQuery)
 		{
-			// Uses the data access service's default timeout, not the query's SqlTimeout.
-			return this.GetReader(loadSpan, entityQuery, (int) DataAccessService.DefaultCommandTimeout);
+			// Uses the 30-second default timeout of the data access service, not the query's SqlTimeout.
+			return this.GetReader(loadSpan, entityQuery, 30);
 		}
 
 		/// <summary>

@@ -859,7 +859,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		/// </summary>
 		protected IDataReader GetReader(ChangeWorkHistoryLoadSpan loadSpan, EntityQuery entityQuery)
 		{
-			return this.GetReader(loadSpan, entityQuery, DataAccessService.DefaultTimeout);
+			return this.GetReader(loadSpan, entityQuery, 30);
 		}
 
 		protected IDataReader GetReader(ChangeWorkHistoryLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout)

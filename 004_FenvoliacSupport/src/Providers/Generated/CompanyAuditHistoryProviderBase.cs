@@ -665,9 +665,9 @@ namespace Fenvolia.cSupport.Providers.Generated
         /// <returns>An instance of <see cref="IDataReader"/>.</returns>
         protected IDataReader GetReader(CompanyAuditHistoryLoadSpan loadSpan, EntityQuery entityQuery)
         {
-            // This overload uses the provider-wide SqlCommandTimeOutSeconds, whereas
+            // This overload uses the 30-second default command timeout, whereas
             // LoadCollection passes its own timeout.
-            return GetReader(loadSpan, entityQuery, SqlCommandTimeOutSeconds);
+            return GetReader(loadSpan, entityQuery, 30);
         }
 
         /// <summary>

@@ -1185,8 +1185,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 		protected IDataReader GetReader(ConfigurationItemTypeLoadSpan loadSpan, EntityQuery entityQuery)
 		{
-			// Without an explicit timeout, the medium SQL timeout default applies.
-			return GetReader(loadSpan, entityQuery, SqlTimeDefaults.MediumSqlTimeoutSeconds);
+			// Without an explicit timeout, the 30-second default applies.
+			return GetReader(loadSpan, entityQuery, 30);
 		}
 
 		protected IDataReader GetReader(ConfigurationItemTypeLoadSpan loadSpan, EntityQuery entityQuery, int commandTimeout)

@@ -569,7 +569,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
         protected IDataReader GetReader(DynamicScanLoadSpan loadSpan, EntityQuery entityQuery)
         {
-            return GetReader(loadSpan, entityQuery, DefaultSqlTimeout);
+            return GetReader(loadSpan, entityQuery, 30);
         }
 
         protected IDataReader GetReader(DynamicScanLoadSpan loadSpan, EntityQuery entityQuery, Int32 commandTimeout)

@@ -968,7 +968,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		protected IDataReader GetReader(ScheduleLoadSpan loadSpan, EntityQuery entityQuery)
 		{
 			// Uses DefaultSqlTimeout, whereas LoadCollection without a query uses 30 seconds.
-			return GetReader(loadSpan, entityQuery, DefaultSqlTimeout);
+			return GetReader(loadSpan, entityQuery, 30);
 		}
 
 		/// <summary>

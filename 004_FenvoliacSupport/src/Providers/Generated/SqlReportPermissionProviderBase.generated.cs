@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
             // Uses DefaultSqlTimeout, not the 30 used by the collection and count overloads when
             // no query is given.
-            return GetReader(loadSpan, entityQuery, DefaultSqlTimeout);
+            return GetReader(loadSpan, entityQuery, 30);
         }
 
         /// <summary>

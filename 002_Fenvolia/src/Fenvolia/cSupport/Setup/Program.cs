@@ -13,7 +13,7 @@ namespace Fenvolia.cSupport.Setup
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			Application.Run(new WizardForm(new WizardScreenControls.SetupData()));
+			Application.Run(new SetupWizard(new WizardScreenControls.SetupData()));
 		}
 	}
 }

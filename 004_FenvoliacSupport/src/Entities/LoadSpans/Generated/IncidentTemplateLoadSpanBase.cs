@@ -83,11 +83,11 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 			{
 				// A new instance is built from the source's nested span rather than sharing the
 				// source's reference.
-				openStatus = new Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan(loadSpan.OpenStatus);
+				openStatus = new Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan(loadSpan.OpenStatus);
 			}
 			if (loadSpan.ClosedStatus.Load)
 			{
-				closedStatus = new Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan(loadSpan.ClosedStatus);
+				closedStatus = new Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan(loadSpan.ClosedStatus);
 			}
 			if (loadSpan.Assignee.Load)
 			{
@@ -211,11 +211,11 @@ namespace Fenvolia.cSupport.Entities.LoadSpans.Generated
 		/// </summary>
 		public Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan OpenStatus
 		{
-			get { return openStatus ?? (openStatus = new Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan(false, this)); }
+			get { return openStatus ?? (openStatus = new Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan(false, this)); }
 		}
 		public Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan ClosedStatus
 		{
-			get { return closedStatus ?? (closedStatus = new Fenvolia.cSupport.Entities.LoadSpans.Generated.IncidentStatusLoadSpan(false, this)); }
+			get { return closedStatus ?? (closedStatus = new Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan(false, this)); }
 		}
 		public SupportRepresentativeLoadSpan Assignee
 		{

@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 
             string supportUrl = null;
             string supportEmail = null;
-            if (Context.LicenseType == LicenseManager.LicenseTypes.AssetManagement)
+            if (Context.LicenseType == Web.Licensing.LicenseManager.LicenseTypes.AssetManagement)
             {
                 supportUrl = rm.GetString("Wizard_iSupportAssetOnlyContactUrl");
                 supportEmail = rm.GetString("Wizard_iSupportAssetOnlyContactEmail");

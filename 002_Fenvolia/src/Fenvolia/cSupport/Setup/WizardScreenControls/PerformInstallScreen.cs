@@ -2006,7 +2006,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                     this.ExecuteResource("Fenvolia.Create_Scripts.InsertEvalData.sql");
                 }
 
-                if(Context.LicenseType == LicenseManager.LicenseTypes.AssetManagement) 
+                if(Context.LicenseType == Web.Licensing.LicenseManager.LicenseTypes.AssetManagement) 
                 {
                     this.ExecuteResource("Fenvolia.Create_Scripts.InsertAssetOnlyData.sql");
                 }

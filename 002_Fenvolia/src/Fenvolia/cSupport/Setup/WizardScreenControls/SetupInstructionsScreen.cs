@@ -168,7 +168,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                 // opens the upgrade guide.
                 if (Context.SetupType == SetupType.Install)
                 {
-                    if (Context.LicenseType == LicenseManager.LicenseTypes.AssetManagement)
+                    if (Context.LicenseType == Web.Licensing.LicenseManager.LicenseTypes.AssetManagement)
                     { 
                         // Resource values are file names resolved against the folder the setup
                         // executable started from.
@@ -181,7 +181,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                 }
                 else
                 {
-                    if (Context.LicenseType == LicenseManager.LicenseTypes.AssetManagement)
+                    if (Context.LicenseType == Web.Licensing.LicenseManager.LicenseTypes.AssetManagement)
                     { 
                         pathToPdf = Path.Combine(Application.StartupPath, rm.GetString("Upgrade_InstructionsPdfLinkAssetUrl"));
                     }

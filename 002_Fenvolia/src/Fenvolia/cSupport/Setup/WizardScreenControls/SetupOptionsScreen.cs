@@ -94,7 +94,7 @@ public class SetupOptionsScreen : WizardScreen
 			}
 			else
 			{
-				if(Context.LicenseType == LicenseManager.LicenseTypes.FullLicense ||
+				if(Context.LicenseType == LicenseManager.LicenseTypes.Full ||
 					Context.LicenseType == LicenseManager.LicenseTypes.LimitedMobile)
 				{
 					optionsTreeView.Nodes.Add(mobileRepClientNode);
@@ -198,7 +198,7 @@ public class SetupOptionsScreen : WizardScreen
 		// repeats the test from Activate.
 		if(mobileRepClientNode.Checked)
 			if( Context.SetupType==SetupType.Uninstall ||
-				Context.LicenseType == LicenseManager.LicenseTypes.FullLicense ||
+				Context.LicenseType == LicenseManager.LicenseTypes.Full ||
 				Context.LicenseType == LicenseManager.LicenseTypes.LimitedMobile)
 				Context.HandleMobileRepClient = true;
 

@@ -10,16 +10,26 @@ namespace Fenvolia.cSupport.Setup
 	/// <summary>
 	/// The wizard's window. It holds the screens in the order the run goes through them and
 	/// shows one at a time: Next shows the next screen whose Display is true for the choices made
-	/// so far, Back returns to the screen shown before.
+	/// so far, Back returns to the screen shown before. An exception that no screen handles
+	/// brings up the error reporting screen.
 	/// </summary>
-	public class WizardForm : Form
+	public class SetupWizard : Form
 	{
-		private readonly SetupData _context;
+		private static SetupData _context;
 		private readonly List<WizardScreen> _screens = new List<WizardScreen>();
 		private readonly Stack<int> _history = new Stack<int>();
+		private readonly ErrorReportingScreen _errorReportingScreen = new ErrorReportingScreen();
 		private int _current = -1;
 
-		public WizardForm(SetupData context)
+		/// <summary>
+		/// The settings of the run, shared by every screen.
+		/// </summary>
+		public static SetupData Context
+		{
+			get { return _context; }
+		}
+
+		public SetupWizard(SetupData context)
 		{
 			_context = context;
 
@@ -42,7 +52,7 @@ namespace Fenvolia.cSupport.Setup
 			AddScreen(new LicenseScreen());
 			AddScreen(new SetupOptionsScreen());
 			AddScreen(new SelectFilePathScreen());
-			// EnterDBLoginScreen comes here once it is in the build.
+			AddScreen(new EnterDBLoginScreen());
 			AddScreen(new ErrorScreen());
 			AddScreen(new UpgradeWarningScreen(UpgradeWarningScreen.WarningTypes.Ldap));
 			AddScreen(new UpgradeWarningScreen(UpgradeWarningScreen.WarningTypes.CrmContracts));
@@ -51,9 +61,14 @@ namespace Fenvolia.cSupport.Setup
 			AddScreen(new EnterUserInfo(EnterUserInfo.UserType.ServiceUser));
 			AddScreen(new EnterAppPoolInfo());
 			AddScreen(new SelectVirtualDirectoriesScreen());
-			// ReviewSettingScreen, PerformInstallScreen and PerformUninstallScreen come here once
-			// they are in the build.
+			AddScreen(new ReviewSettingScreen());
+			AddScreen(new PerformInstallScreen());
+			AddScreen(new PerformUninstallScreen());
 			AddScreen(new FinishedScreen());
+			// After the finished screen: feedback, or the report of what went wrong.
+			AddScreen(_errorReportingScreen);
+
+			Application.ThreadException += new System.Threading.ThreadExceptionEventHandler(Application_ThreadException);
 
 			ShowScreen(NextToDisplay(-1));
 		}
@@ -135,6 +150,23 @@ namespace Fenvolia.cSupport.Setup
 			if (_history.Count > 0)
 			{
 				ShowScreen(_history.Pop());
+			}
+		}
+
+		/// <summary>
+		/// An exception that escaped a screen: it is logged and the error reporting screen offers
+		/// to send it.
+		/// </summary>
+		private void Application_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)
+		{
+			LogService.AddEntryToLog("Unhandled exception:" + Environment.NewLine + Fenvolia.Exceptions.ExceptionManager.BuildMessage(e.Exception));
+			_context.ErrorOccurred = true;
+			_errorReportingScreen.UnhandledExceptionOccurred = true;
+
+			int index = _screens.IndexOf(_errorReportingScreen);
+			if (_current != index)
+			{
+				ShowScreen(index);
 			}
 		}
 
