@@ -52,7 +52,13 @@ namespace Fenvolia.cSupport
             set { _maximumRows = value; }
         }
 
-        private int _sqlTimeout = 30;
+        /// <summary>
+        /// The command timeout in seconds that a query has until SqlTimeout is set, and that
+        /// providers use when they load without a query.
+        /// </summary>
+        public const int DEFAULT_SQL_COMMAND_TIMEOUT = 30;
+
+        private int _sqlTimeout = DEFAULT_SQL_COMMAND_TIMEOUT;
         [DataMember]
         public int SqlTimeout
         {

@@ -239,6 +239,120 @@ namespace Fenvolia.cSupport.Entities
         /// </summary>
         public const long ApprovalReminder = 8796093022208;
 
+        /// <summary>
+        /// The services, the escalation agent, the API and the pages name the events above in their own
+        /// words. Each of these is the same bit under that name, never an event of its own, so
+        /// ValueIsValid and the texts are unchanged. Invalid is no event.
+        /// </summary>
+        public const long Invalid = None;
+        public const long CreationBySupportRep = Create;
+        public const long Created = Create;
+        public const long CHANGE_CREATED = Create;
+        public const long CreateChange = Create;
+        public const long ChangeCreatedByAgent = Create;
+        public const long CreationByCustomer = InitialSaveByCustomer;
+        public const long WorkHistoryAdded = WorkHistoryAdd;
+        public const long ChangeWorkHistoryUpdated = WorkHistoryAdd;
+        public const long AddWorkHistoryNote = WorkHistoryAdd;
+        public const long NewChangeWorkHistory = WorkHistoryAdd;
+        public const long WorkHistory = WorkHistoryAdd;
+        public const long CustomerWorkHistoryAdded = CustomerWorkHistoryAdd;
+        public const long ChangeCustomerCommentAdded = CustomerWorkHistoryAdd;
+        public const long CustomerWorkHistory = CustomerWorkHistoryAdd;
+        public const long CustomerWorkHistoryEntryAdded = CustomerWorkHistoryAdd;
+        public const long NewCustomerWorkHistory = CustomerWorkHistoryAdd;
+        public const long ReassignmentBySupportRep = Reassignment;
+        public const long CHANGE_ASSIGNED = Reassignment;
+        public const long AssignmentChanged = Reassignment;
+        public const long Routed = Reassignment;
+        public const long CurrentRep = Reassignment;
+        public const long ClosureBySupportRep = Closed;
+        public const long CHANGE_CLOSED = Closed;
+        public const long StatusChangedClosed = Closed;
+        public const long RESOLUTION_ADDED = ResultsRecorded;
+        public const long ResultsEntered = ResultsRecorded;
+        public const long UpdatedViaEmail = AssigneeUpdatedFromEmail;
+        public const long AssigneeUpdateFromEmail = AssigneeUpdatedFromEmail;
+        public const long ChangeUpdateEmailToAssignee = AssigneeUpdatedFromEmail;
+        public const long UpdatedViaEmailConfirmation = SenderUpdatedFromEmail;
+        public const long CustomerUpdateFromEmail = SenderUpdatedFromEmail;
+        public const long ChangeUpdateEmailToCustomer = SenderUpdatedFromEmail;
+        public const long EndUserDesktopUpdateSubmitted = EudUpdate;
+        /// <summary>
+        /// Date limits: the implementation date is the scheduled implementation date; the helper's
+        /// plain "implementation date reached" is the third date limit, the due date.
+        /// </summary>
+        public const long ScheduledImpDateReminder = ScheduledImplementationDateWarning;
+        public const long ImplementationDateWarning = ScheduledImplementationDateWarning;
+        public const long ScheduledImpDateEscalated = ScheduledImplementationDateMet;
+        public const long ImplementationDateEscalation = ScheduledImplementationDateMet;
+        public const long ScheduledImplementationDateReached = ScheduledImplementationDateMet;
+        public const long ReviewDateReminder = ReviewDateWarning;
+        public const long ReviewDateEscalated = ReviewDateMet;
+        public const long ReviewDateEscalation = ReviewDateMet;
+        public const long ReviewDateReached = ReviewDateMet;
+        public const long DueToReminder = DueDateWarning;
+        public const long DueEscalated = DueDateMet;
+        public const long DueDateEscalation = DueDateMet;
+        public const long ImplementationDateReached = DueDateMet;
+        /// <summary>
+        /// Priority limits: a reminder is the warning, an escalation the limit exceeded.
+        /// </summary>
+        public const long LowPriorityReminder = LowPriorityWarning;
+        public const long ChangeLowPriorityWarning = LowPriorityWarning;
+        public const long LowPriorityEscalated = LowPriorityExceeded;
+        public const long ChangeLowPriorityEscalation = LowPriorityExceeded;
+        public const long MediumPriorityReminder = MediumPriorityWarning;
+        public const long ChangeMediumPriorityWarning = MediumPriorityWarning;
+        public const long MediumPriorityEscalated = MediumPriorityExceeded;
+        public const long ChangeMediumPriorityEscalation = MediumPriorityExceeded;
+        public const long HighPriorityReminder = HighPriorityWarning;
+        public const long ChangeHighPriorityWarning = HighPriorityWarning;
+        public const long HighPriorityEscalated = HighPriorityExceeded;
+        public const long ChangeHighPriorityEscalation = HighPriorityExceeded;
+        public const long EmergPriorityReminder = EmergencyPriorityWarning;
+        public const long ChangeEmergencyPriorityWarning = EmergencyPriorityWarning;
+        public const long EmergPriorityEscalated = EmergencyPriorityExceeded;
+        public const long ChangeEmergencyPriorityEscalation = EmergencyPriorityExceeded;
+        /// <summary>
+        /// Automatic reassignments, first to fourth (levels 1 to 4).
+        /// </summary>
+        public const long ChangeAutoReassignWarning = FirstReassignmentWarning;
+        public const long ChangeReassignmentEscalationLevel1Warning = FirstReassignmentWarning;
+        public const long ChangeAutoReassigned = FirstReassignmentExceeded;
+        public const long ChangeReassignmentEscalationLevel1 = FirstReassignmentExceeded;
+        public const long Change2ndAutoReassignWarning = SecondReassignmentWarning;
+        public const long ChangeReassignmentEscalationLevel2Warning = SecondReassignmentWarning;
+        public const long Change2ndAutoReassigned = SecondReassignmentExceeded;
+        public const long ChangeReassignmentEscalationLevel2 = SecondReassignmentExceeded;
+        public const long Change3ndAutoReassignWarning = ThirdReassignmentWarning;
+        public const long ChangeReassignmentEscalationLevel3Warning = ThirdReassignmentWarning;
+        public const long Change3ndAutoReassigned = ThirdReassignmentExceeded;
+        public const long ChangeReassignmentEscalationLevel3 = ThirdReassignmentExceeded;
+        public const long Change4ndAutoReassignWarning = FourthReassignmentWarning;
+        public const long ChangeReassignmentEscalationLevel4Warning = FourthReassignmentWarning;
+        public const long Change4ndAutoReassigned = FourthReassignmentExceeded;
+        public const long ChangeReassignmentEscalationLevel4 = FourthReassignmentExceeded;
+        /// <summary>
+        /// Scheduling and approvals: the workflow's invitation is the approval request, an individual
+        /// response a request approved or declined.
+        /// </summary>
+        public const long ConvertedToOpen = SchedulingPendingChangeConverted;
+        public const long ScheduledToOpen = SchedulingPendingChangeConverted;
+        public const long ConvertedOpenWarning = SchedulingPendingChangeConvertedWarning;
+        public const long ScheduledWarning = SchedulingPendingChangeConvertedWarning;
+        public const long ChangeGeneratedPendingAssignment = SchedulingPendingChangeAssigned;
+        public const long NewChangeAssigned = SchedulingPendingChangeAssigned;
+        public const long ApprovalCycleInitiated = ApprovalInitiated;
+        public const long ApprovalRequested = ApprovalRequest;
+        public const long ApprovalCycleConcurrentInvite = ApprovalRequest;
+        public const long IndividualApproval = ApprovalRequestApproved;
+        public const long IndividualDecline = ApprovalRequestDeclined;
+        public const long FinalApproval = ApprovalFinalApproval;
+        public const long FinalDecline = ApprovalFinalDecline;
+        public const long ApprovalCycleComment = ApprovalCommentsAdded;
+        public const long ApprovalCanceled = ApprovalCancelled;
+
         #region StringValues
 
         /// <summary>

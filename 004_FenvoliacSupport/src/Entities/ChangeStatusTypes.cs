@@ -25,6 +25,23 @@ namespace Fenvolia.cSupport.Entities
         /// The scheduled
         /// </summary>
         public const int Scheduled = 8;
+        /// <summary>
+        /// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+        /// </summary>
+        public const int InProgress = Suspended;
+        public const int Abandoned = Scheduled;
+        public const int Assigned = Suspended;
+        public const int Pending = Open;
+        public const int Standing = Closed;
+        public const int Default = Open;
+        public const int Success = Closed;
+        public const int Warning = Suspended;
+        public const int Error = Scheduled;
+        public const int InProcess = Open;
+        public const int Approved = Suspended;
+        public const int Planned = Scheduled;
+        public const int Completed = Closed;
+        public const int AllValues = Open | Closed | Suspended | Scheduled;
 
         #region StringValues
 

@@ -13,6 +13,15 @@ namespace Fenvolia.cSupport.Entities
 	    public const int Standard			= 1 << 0;
 	    public const int Normal				= 1 << 1;
 	    public const int Emergency			= 1 << 2;
+	    /// <summary>
+	    /// The names the custom change type lists also use for the three kinds above.
+	    /// </summary>
+	    public const int Supplier			= Standard;
+	    public const int Product			= Normal;
+	    public const int VendorItems		= Emergency;
+	    public const int EmailNotification	= Standard;
+	    public const int Incident			= Normal;
+	    public const int Asset				= Emergency;
 	    public const string NoneStringValue				= "";
 	    public const string StandardStringValue			= "Standard";
 	    public const string NormalStringValue			= "Normal";

@@ -16,6 +16,12 @@ namespace Fenvolia.cSupport.Entities
 	    public const int SupportRepresentative		= 1 << 3;
 		public const int CustomerGroup				= 1 << 4;
 		public const int SupportRepresentativeGroup	= 1 << 5;
+		/// <summary>
+		/// The names the auto-create and group sync services also use for the kinds above.
+		/// </summary>
+		public const int Rep = SupportRepresentative;
+		public const int Representative = SupportRepresentative;
+		public const int RepGroup = SupportRepresentativeGroup;
 	    public const string NoneStringValue						= "";
 	    public const string AssetStringValue					= "Asset";
 	    public const string CompanyStringValue					= "Company";

@@ -32,6 +32,24 @@ namespace Fenvolia.cSupport.Entities
         public const int WarrantyExpirationReminder = 0B_0001_0000;
         public const int LeaseExpirationReminder = 0B_0010_0000;        
 
+        /// <summary>
+        /// The services, the reminder agent and the CMDB pages name the events above in their own
+        /// words. Each of these is the same flag under that name, never an event of its own.
+        /// </summary>
+        public const int InitialSave = Create;
+        public const int OnInitialSave = Create;
+        public const int WorkHistoryAdded = WorkHistoryAdd;
+        public const int OnWorkHistoryAdded = WorkHistoryAdd;
+        public const int WorkHistoryNote = WorkHistoryAdd;
+        public const int OnStatusChange = StatusChange;
+        public const int MaintenanceExpiring = MaintenanceExpirationReminder;
+        public const int OnMaintenanceWindowApproaching = MaintenanceExpirationReminder;
+        public const int WarrantyExpiring = WarrantyExpirationReminder;
+        public const int WarrantyExpires = WarrantyExpirationReminder;
+        public const int OnWarrantyWindowApproaching = WarrantyExpirationReminder;
+        public const int LeaseExpiring = LeaseExpirationReminder;
+        public const int OnLeaseWindowApproaching = LeaseExpirationReminder;
+
         #endregion
 
         #region String Values

@@ -28,6 +28,15 @@ namespace Fenvolia.cSupport.Entities
         public const int OthersToNotify = 0B_0000_0010;
         public const int Vendor = 0B_0000_0100;        
 
+        /// <summary>
+        /// The same flags under the names the CI notification service uses. Invalid is the empty
+        /// set, as in the tests (sent &amp; X) &gt; Invalid; the others and other reps are the others
+        /// to notify.
+        /// </summary>
+        public const int Invalid = None;
+        public const int Others = OthersToNotify;
+        public const int OtherReps = OthersToNotify;
+
         #endregion
 
         #region String Values

@@ -14,6 +14,10 @@ namespace Fenvolia.cSupport.Entities
 		public const int Sent = 0;
 		public const int Received = 1;
 		public const int Reply = 2;
+		/// <summary>
+		/// The name the correspondence service also uses for sent (outbound) correspondence.
+		/// </summary>
+		public const int Outbound = Sent;
 		public const string NullStringValue = "";
 		public const string SentStringValue = "Sent";
 		public const string ReceivedStringValue = "Received";

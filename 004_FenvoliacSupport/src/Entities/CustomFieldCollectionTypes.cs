@@ -22,6 +22,13 @@ namespace Fenvolia.cSupport.Entities
 		public const int Purchase = 8;
 		public const int ServiceContract = 9;
 		public const int ConfigurationItem = 10;
+		/// <summary>
+		/// The names the custom field definition provider also uses for the collections above.
+		/// </summary>
+		public const int BusinessProcess = Customer;
+		public const int Query = Problem;
+		public const int Service = ServiceContract;
+		public const int Release = ConfigurationItem;
 		public const string NullStringValue = "";
 		public const string IncidentStringValue = "Incident";
 		public const string CustomerStringValue = "Customer";

@@ -13,6 +13,11 @@ namespace Fenvolia.cSupport.Entities
 		public const int Hours = 1;
 		public const int Incidents = 2;
 		public const int Changes = 4;
+		/// <summary>
+		/// The names the services also use: All is every flag, ServiceOrders the changes flag.
+		/// </summary>
+		public const int All = Hours | Incidents | Changes;
+		public const int ServiceOrders = Changes;
 
 		public const string NoneStringValue = "";
 		public const string HoursStringValue = "Hours";

@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		private Guid _attachedAssetGuid = Guid.Empty;
 		private string _attachedIncidentNumber;
-		private Asset _assetData;
+		private Fenvolia.cAsset.Facade.Schema.Asset _assetData;
 
 		public DynamicScan()
 			: base( 0 )
@@ -36,7 +36,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 		}
 
-		public Asset AssetData
+		public Fenvolia.cAsset.Facade.Schema.Asset AssetData
 		{
 			get
 			{

@@ -35,6 +35,61 @@ namespace Fenvolia.cSupport.Entities
 		public const int CustomerCompanyChanged = 524288;
 		public const int Acknowledgment = 1048576;
 		public const int AcknowledgmentDisabled = 2097152;
+
+		/// <summary>
+		/// The escalation services and the SLA matrix name the events above in their own words. Each
+		/// of these is the same flag under that name, so stored values, labels and ValueIsValid are
+		/// unchanged. A priority escalation is named by the priority it leaves (low to medium is Low),
+		/// an automatic reassignment by its level, and "opened" is the upgrade matrix.
+		/// </summary>
+		public const int WarningSent = Warning;
+		public const int LowEscalation = Low;
+		public const int EscalatedFromLowToMedPriority = Low;
+		public const int MediumEscalation = Medium;
+		public const int EscalatedFromMedToHighPriority = Medium;
+		public const int HighEscalation = High;
+		public const int EscalatedFromHighToEmergency = High;
+		public const int EmergencyEscalation = Emergency;
+		public const int ReachedMaxEmergencyEscalation = Emergency;
+		public const int FirstAutoRouteEscalation = FirstAutoRoute;
+		public const int AutoRoutedLevel1 = FirstAutoRoute;
+		public const int SecondAutoRouteEscalation = SecondAutoRoute;
+		public const int AutoRoutedLevel2 = SecondAutoRoute;
+		public const int ThirdAutoRouteEscalation = ThirdAutoRoute;
+		public const int AutoRoutedLevel3 = ThirdAutoRoute;
+		public const int FourthAutoRouteEscalation = FourthAutoRoute;
+		public const int AutoRoutedLevel4 = FourthAutoRoute;
+		public const int ClosureEscalation = Closure;
+		public const int ClosureExceeded = Closure;
+		public const int IncidentOpened = Upgrade;
+		public const int IncidentClosed = Closed;
+		public const int ClosedTicket = Closed;
+		public const int CloseResetToOpen = Closed;
+		public const int IncidentReOpened = Reopened;
+		/// <summary>
+		/// SLA configuration changes that move an incident to another SLA.
+		/// </summary>
+		public const int DefaultSlaConfiguration = DefinitionChanged;
+		public const int SlaChanged = DefinitionChanged;
+		public const int CustomerSlaConfiguration = CustomerSlaChanged;
+		public const int EffectiveSlaChanged = CustomerSlaChanged;
+		public const int CompanySlaConfiguration = CompanySlaChanged;
+		public const int All = CompanySlaChanged;
+		public const int CategorySlaConfiguration = CategorySlaChanged;
+		public const int SLAWinnerSettingChanged = SlaWinnerChanged;
+		public const int SLARecalculation = SlaWinnerChanged;
+		public const int TemplateSlaConfiguration = TemplateSlaChanged;
+		public const int UrgencyImpactSlaChanged = TemplateSlaChanged;
+		public const int CompanyUpdated = CustomerCompanyChanged;
+		public const int CompanyChanged = CustomerCompanyChanged;
+		/// <summary>
+		/// Acknowledgment: the escalation, its limit exceeded, and the incident acknowledged.
+		/// </summary>
+		public const int AcknowledgmentEscalation = Acknowledgment;
+		public const int AcknowledgmentExceeded = Acknowledgment;
+		public const int DuePriorityIncidentAcknowledged = Acknowledgment;
+		public const int IncidentAcknowledged = Acknowledgment;
+		public const int AcknowledgementDisabled = AcknowledgmentDisabled;
 		public const string NoneStringValue = "";
 		public const string WarningStringValue = "Warning";
 		public const string LowStringValue = "Low Priority";

@@ -18,6 +18,23 @@ namespace Fenvolia.cSupport.Entities
 		public const int IncidentClosure = 3;
 		public const int IncidentAcknowledgment = 4;
 		/// <summary>
+		/// The same values under the names the escalation services use. Invalid is the unset Null.
+		/// A change's "increase priority, then reassign" is the priority escalation type, and the
+		/// closure and acknowledgment limits exceeded are the closure and acknowledgment types.
+		/// </summary>
+		public const int Invalid = Null;
+		public const int Reassign = Reassignment;
+		public const int RoutedToNewRep = Reassignment;
+		public const int Priority = IncrementPriority;
+		public const int PriorityEscalation = IncrementPriority;
+		public const int PriorityChange = IncrementPriority;
+		public const int IncreasePriorityThenReassign = IncrementPriority;
+		public const int Closure = IncidentClosure;
+		public const int ClosureExceeded = IncidentClosure;
+		public const int TicketCloseSLAExceeded = IncidentClosure;
+		public const int AcknowledgmentExceeded = IncidentAcknowledgment;
+		public const int IncidentAcknowledgmentSLAExceeded = IncidentAcknowledgment;
+		/// <summary>
 		/// Null (-1) shows as an empty label while None (0) shows the word "None", so the two stay
 		/// distinct in a display.
 		/// </summary>

@@ -36,6 +36,14 @@ namespace Fenvolia.cSupport.Entities
 		/// This field is constant.
 		/// </summary>
 		public const int None = 3;
+		/// <summary>
+		/// The names the services and providers also use for the values above.
+		/// </summary>
+		public const int Customer = Customers;
+		public const int Rep = SupportRepresentatives;
+		public const int Reps = SupportRepresentatives;
+		public const int Both = All;
+		public const int CustomersAndReps = All;
 
 		/// <summary>
 		/// Represents the string value of FAQAudience.Null.

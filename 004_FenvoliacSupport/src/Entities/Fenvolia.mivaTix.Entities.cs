@@ -247,6 +247,16 @@ namespace Fenvolia.cSupport.Entities
 		public const int Approved = 2;
 		public const int Question = 3;
 		public const int Canceled = 4;
+		/// <summary>
+		/// The names the services also use: a cycle not yet started, or a comment, has no status (Null).
+		/// </summary>
+		public const int Accepted = Approved;
+		public const int Cancelled = Canceled;
+		public const int None = Null;
+		public const int NotApplicable = Null;
+		public const int NotStarted = Null;
+		public const int NotSubmitted = Null;
+		public const int Waiting = Null;
 
 		public const string NullStringValue = "";
 		public const string DeclinedStringValue = "Declined";
@@ -1015,6 +1025,9 @@ namespace Fenvolia.cSupport.Entities
 		public const int MaintenanceExpirationReminder = 1;
 		public const int WarrantyExpirationReminder = 2;
 		public const int LowUnitCount = 4;
+		// The reminder agent's names for the two expiration reminders: the same values.
+		public const int MaintenanceExpired = MaintenanceExpirationReminder;
+		public const int WarrantyExpired = WarrantyExpirationReminder;
 
 		public const string NoneStringValue = "";
 		public const string MaintenanceExpirationReminderStringValue = "Maintenance Expiration Reminder";
@@ -1433,6 +1446,11 @@ namespace Fenvolia.cSupport.Entities
 		public const int DirectEntry = 1;
 		public const int AutoAssetCreate = 2;
 		public const int RDBSync = 3;
+		/// <summary>
+		/// The names the import and auto-create services also use for the sources above.
+		/// </summary>
+		public const int AssetSync = RDBSync;
+		public const int InventoryAgent = AutoAssetCreate;
 
 		public const string NullStringValue = "";
 		public const string DirectEntryStringValue = "Direct Entry";

@@ -27,6 +27,8 @@ namespace Fenvolia.cSupport.Entities
         public const int RepOnly = SupportRepresentative;
         public const int AssetGroup = Asset;
         public const int ConfigurationItemGroup = ConfigurationItem;
+        public const int User = SupportRepresentative;
+        public const int Administrator = Customer;
         public const string NullStringValue = "";
         public const string CustomerStringValue = "Customer";
         public const string SupportRepresentativeStringValue = "Support Representative";

@@ -30,6 +30,12 @@ namespace Fenvolia.cSupport.Entities
 		/// This field is constant.
 		/// </summary>
 		public const int Everyone = 2;
+		/// <summary>
+		/// The names the services and providers also use for the values above.
+		/// </summary>
+		public const int Portal = Customers;
+		public const int IntranetOnly = SupportRepresentatives;
+		public const int Both = Everyone;
 
 		/// <summary>
 		/// Represents the string value of HeadlineAudience.Null.

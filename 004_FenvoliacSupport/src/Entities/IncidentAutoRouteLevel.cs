@@ -17,6 +17,19 @@ namespace Fenvolia.cSupport.Entities
 		public const int Third = 2;
 		public const int Fourth = 3;
 		public const int Final = 4;
+		/// <summary>
+		/// The names the escalation services also use for the levels above: level 0 is the origin.
+		/// </summary>
+		public const int Origin = First;
+		public const int RouteLevel0 = First;
+		public const int Level1 = Second;
+		public const int RouteLevel1 = Second;
+		public const int Level2 = Third;
+		public const int RouteLevel2 = Third;
+		public const int Level3 = Fourth;
+		public const int RouteLevel3 = Fourth;
+		public const int Level4 = Final;
+		public const int RouteLevel4 = Final;
 		public const string NullStringValue = "";
 		public const string FirstStringValue = "First";
 		public const string SecondStringValue = "Second";

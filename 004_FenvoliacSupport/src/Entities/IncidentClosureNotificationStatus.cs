@@ -15,6 +15,17 @@ namespace Fenvolia.cSupport.Entities
 		public const int ClosureotificationsNotSent = 0;
 		public const int ClosureExceededNotificationSent = 1;
 		public const int ClosureWarningNotificationSent = 2;
+		/// <summary>
+		/// The same states under the names the escalation and scheduling services use: None is no
+		/// notice sent yet, Sent and ClosureTimeEscalated the exceeded notice, WarningSent and
+		/// ClosureTimeWarningSent the warning, and Unknown the unset Null.
+		/// </summary>
+		public const int Unknown = Null;
+		public const int None = ClosureotificationsNotSent;
+		public const int Sent = ClosureExceededNotificationSent;
+		public const int ClosureTimeEscalated = ClosureExceededNotificationSent;
+		public const int WarningSent = ClosureWarningNotificationSent;
+		public const int ClosureTimeWarningSent = ClosureWarningNotificationSent;
 		public const string NullStringValue = "";
 		public const string ClosureotificationsNotSentStringValue = "Incident Closure Notifications Have Not Been Sent";
 		public const string ClosureExceededNotificationSentStringValue = "Incident Closure Exceeded Notification Sent";

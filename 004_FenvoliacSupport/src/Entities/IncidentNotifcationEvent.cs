@@ -64,6 +64,116 @@ namespace Fenvolia.cSupport.Entities
       public const long EudUpdate = 0x80000000000;
       public const long ApprovalReminder = 0x100000000000;
 
+      /// <summary>
+      /// The services, the SLA texts and the pages name the events above in their own words. Each
+      /// of these is the same bit under that name, never an event of its own, so ToString and
+      /// ValueIsValid are unchanged. Desktop and EUD saves, routes and closures, and the
+      /// automatic (email) incident:
+      /// </summary>
+      public const long DesktopIncidentSave = Created;
+      public const long IncidentCreated = Created;
+      public const long RepCreated = Created;
+      public const long Opened = Created;
+      public const long Create = Created;
+      public const long EUDIncidentSave = CreatedByCustomer;
+      public const long CustomerCreated = CreatedByCustomer;
+      public const long NewTicketSubmittedThroughEUD = CreatedByCustomer;
+      public const long AutomaticIncident = CreatedFromEmail;
+      public const long EmailReceived = CreatedFromEmail;
+      public const long DesktopIncidentRoute = Routed;
+      public const long IncidentRouted = Routed;
+      public const long Route = Routed;
+      public const long CurrentRep = Routed;
+      public const long DesktopIncidentClosed = Closed;
+      public const long IncidentIsClosed = Closed;
+      public const long IncidentClosed = Closed;
+      public const long ClosedFromChange = Closed;
+      public const long ClosedAssociatedToParent = Closed;
+      public const long INCIDENT_CLOSED = Closed;
+      public const long DesktopIncidentReopen = Reopend;
+      /// <summary>
+      /// Priority escalations: IP1 to IP4 are the low to emergency priority limits exceeded.
+      /// </summary>
+      public const long LowPriority = LowPriorityExceeded;
+      public const long IP1ExceedSLA = LowPriorityExceeded;
+      public const long MediumPriority = MediumPriorityExceeded;
+      public const long MedPriorityExceeded = MediumPriorityExceeded;
+      public const long IP2ExceedSLA = MediumPriorityExceeded;
+      public const long HighPriority = HighPriorityExceeded;
+      public const long IP3ExceedSLA = HighPriorityExceeded;
+      public const long EmergencyPriority = EmergencyPriorityExceeded;
+      public const long IP4EscalationExceeded = EmergencyPriorityExceeded;
+      public const long LowPriorityWarningSent = LowPriorityWarning;
+      public const long MedPriorityWarningSent = MediumPriorityWarning;
+      public const long HighPriorityWarningSent = HighPriorityWarning;
+      public const long EmergencyPriorityWarningSent = EmergencyPriorityWarning;
+      public const long CloseExceedSLA = ClosureExceeded;
+      public const long ClosureWarningSent = ClosureWarning;
+      /// <summary>
+      /// Automatic reassignments: auto-route levels 1 to 4 (AR1 to AR4, route levels 0 to 3).
+      /// </summary>
+      public const long FirstAutoRoute = FirstReassignmentExceeded;
+      public const long AR1ExceedSLA = FirstReassignmentExceeded;
+      public const long RouteExceededLevel0 = FirstReassignmentExceeded;
+      public const long SecondAutoRoute = SecondReassignmentExceeded;
+      public const long AR2ExceedSLA = SecondReassignmentExceeded;
+      public const long RouteExceededLevel1 = SecondReassignmentExceeded;
+      public const long ThirdAutoRoute = ThirdReassignmentExceeded;
+      public const long AR3ExceedSLA = ThirdReassignmentExceeded;
+      public const long RouteExceededLevel2 = ThirdReassignmentExceeded;
+      public const long FourthAutoRoute = FourthReassignmentExceeded;
+      public const long AR4ExceedSLA = FourthReassignmentExceeded;
+      public const long RouteExceededLevel3 = FourthReassignmentExceeded;
+      public const long FirstAutoRouteWarning = FirstReassignmentWarning;
+      public const long RouteWarningLevel0 = FirstReassignmentWarning;
+      public const long SecondAutoRouteWarning = SecondReassignmentWarning;
+      public const long RouteWarningLevel1 = SecondReassignmentWarning;
+      public const long ThirdAutoRouteWarning = ThirdReassignmentWarning;
+      public const long RouteWarningLevel2 = ThirdReassignmentWarning;
+      public const long FourthAutoRouteWarning = FourthReassignmentWarning;
+      public const long RouteWarningLevel3 = FourthReassignmentWarning;
+      /// <summary>
+      /// Customer work history, email updates, acknowledgment, scheduling and follow-up.
+      /// </summary>
+      public const long CustomerHistoryAdded = CustomerWorkHistoryAdded;
+      public const long ReceiveCustomerWorkHistoryEntry = CustomerWorkHistoryAdded;
+      public const long CreateWorkHistory = CustomerWorkHistoryAdded;
+      public const long CustomerWorkHistory = CustomerWorkHistoryAdded;
+      public const long NewCustomerHistory = CustomerWorkHistoryAdded;
+      public const long AutomaticEmailUpdate = UpdatedFromEmail;
+      public const long AutomaticEmailUpdateSender = SenderUpdatedFromEmail;
+      public const long AutomaticEmailUpdateAssignee = AssigneeUpdatedFromEmail;
+      public const long EUDIncidentUpdate = EudUpdate;
+      public const long Acknowledged = Acknowledgment;
+      public const long AcknowledgmentWarningSent = AcknowledgmentWarning;
+      public const long ConvertedIncident = SchedulingPendingIncidentConverted;
+      public const long ScheduledToOpen = SchedulingPendingIncidentConverted;
+      public const long ConversionWarning = SchedulingPendingIncidentConvertedWarning;
+      public const long ScheduledWarning = SchedulingPendingIncidentConvertedWarning;
+      public const long ScheduledTicketGenerated = SchedulingPendingIncidentAssigned;
+      public const long NewTicketAssigned = SchedulingPendingIncidentAssigned;
+      public const long FollowUpNotification = FollowUp;
+      /// <summary>
+      /// Approvals: the workflow's invitation is the approval request, an individual response a
+      /// request approved or declined.
+      /// </summary>
+      public const long APInitiated = ApprovalInitiated;
+      public const long ApprovalCycleInitiated = ApprovalInitiated;
+      public const long APRequestSent = ApprovalRequest;
+      public const long ApprovalCycleConcurrentInvite = ApprovalRequest;
+      public const long APResolutionApproved = ApprovalRequestApproved;
+      public const long IndividualApproval = ApprovalRequestApproved;
+      public const long APResolutionDeclined = ApprovalRequestDeclined;
+      public const long IndividualDecline = ApprovalRequestDeclined;
+      public const long APFinalApproval = ApprovalFinalApproval;
+      public const long FinalApproval = ApprovalFinalApproval;
+      public const long APFinalDecline = ApprovalFinalDecline;
+      public const long FinalDecline = ApprovalFinalDecline;
+      public const long APCommentsAdded = ApprovalCommentsAdded;
+      public const long ApprovalCycleComment = ApprovalCommentsAdded;
+      public const long APCanceled = ApprovalCancelled;
+      public const long APReminderAll = ApprovalReminder;
+
       
       public const string NoneStringValue = "";
       /// <summary>

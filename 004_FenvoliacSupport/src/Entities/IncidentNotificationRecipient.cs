@@ -48,6 +48,131 @@ namespace Fenvolia.cSupport.Entities
 		public const int InternalContacts = 0x4000000;
         public const int ExternalContacts = 0x8000000;
 
+		/// <summary>
+		/// Each service names the recipients in its own words. These are the same bits under those names,
+		/// so a mask stored by one service reads the same in another; none is a recipient of its own.
+		/// Invalid is the empty mask, as in the tests (mask &amp; X) &gt; Invalid.
+		/// </summary>
+		public const int Invalid = None;
+		/// <summary>
+		/// The notification helper's sent-to list.
+		/// </summary>
+		public const int Cc = OthersToNotify;
+		public const int CustomerCc = CustomerAndCcOthersToNotify;
+		public const int Approver = CustomerApprover;
+		public const int Sender = EmailSender;
+		public const int AssigneeViaEmail = AssigneeEmail;
+		public const int AssigneeCcViaEmail = AssigneeAndCcOthersToNotify;
+		public const int AssigneeViaPager = AssigneePager;
+		public const int AssigneeFirstRepToNotify = Assignee1stRepToNotify;
+		public const int AssigneeSecondRepToNotify = Assignee2ndRepToNotify;
+		public const int PreviousAssigneeViaEmail = PreviousAssigneeEmail;
+		public const int PreviousAssigneeViaPager = PreviousAssigneePager;
+		public const int PreviousAssigneeFirstRepToNotify = PreviousAssignee1stRepToNotify;
+		public const int PreviousAssigneeSecondRepToNotify = PreviousAssignee2ndRepToNotify;
+		public const int ApproverViaEmail = SupportRepApproverEmail;
+		public const int ApproverViaPager = SupportRepApproverPage;
+		public const int AssociatedAssetOwners = AssetOwners;
+		public const int ClientSubmittingUpdate = CustomerUpdater;
+		public const int CustomerOrCompanyPrimaryContact = CustomerOrCompanysPrimaryContact;
+		/// <summary>
+		/// Incident notifications: the assignee is the current rep, the author the non-hierarchical rep.
+		/// </summary>
+		public const int CustomerWithAssociatedOthersToNotify = CustomerAndCcOthersToNotify;
+		public const int ApproverCustomer = Approvers;
+		public const int CurrentApproverCustomer = CustomerApprover;
+		public const int NonHierarchicalSupportRep = Author;
+		public const int CurrentRepViaEmail = AssigneeEmail;
+		public const int CurrentRepViaEmailWithAssociatedOthersToNotify = AssigneeAndCcOthersToNotify;
+		public const int CurrentRepViaPager = AssigneePager;
+		public const int CurrentRepsFirstRepToNotify = Assignee1stRepToNotify;
+		public const int CurrentRepsSecondRepToNotify = Assignee2ndRepToNotify;
+		public const int PreviousRepViaEmail = PreviousAssigneeEmail;
+		public const int PreviousRepViaPager = PreviousAssigneePager;
+		public const int PreviousRepsFirstRepToNotify = PreviousAssignee1stRepToNotify;
+		public const int PreviousRepsSecondRepToNotify = PreviousAssignee2ndRepToNotify;
+		public const int CurrentApproverSupportRepViaEmail = SupportRepApproverEmail;
+		public const int CurrentApproverSupportRepViaPager = SupportRepApproverPage;
+		public const int AssociatedIncidentsCustomers = AssociatedIncidentCustomers;
+		public const int AssociatedAssetsOwners = AssetOwners;
+		public const int AssignedSupportRep = AssigneeEmail;
+		public const int IncidentCustomerOthers = CustomerAndCcOthersToNotify;
+		public const int IncidentAssigneeOthers = AssigneeAndCcOthersToNotify;
+		/// <summary>
+		/// Change notifications: the managers are the assignee's first and second reps to notify, the old
+		/// assignee is the previous one, and "others to notify also" are the others to notify alone.
+		/// </summary>
+		public const int IncidentAuthor = Author;
+		public const int IncidentCustomer = Customer;
+		public const int IncidentAssignee = AssigneeEmail;
+		public const int IncidentAssigneePager = AssigneePager;
+		public const int IncidentAssigneeOthersToNotify = AssigneeAndCcOthersToNotify;
+		public const int IncidentAssigneeManager1 = Assignee1stRepToNotify;
+		public const int IncidentAssigneeManager2 = Assignee2ndRepToNotify;
+		public const int IncidentOldAssignee = PreviousAssigneeEmail;
+		public const int IncidentOldAssigneePager = PreviousAssigneePager;
+		public const int IncidentOldAssigneeManager1 = PreviousAssignee1stRepToNotify;
+		public const int IncidentOldAssigneeManager2 = PreviousAssignee2ndRepToNotify;
+		public const int IncidentOthersToNotify = CustomerAndCcOthersToNotify;
+		public const int IncidentOthersToNotifyAlso = OthersToNotify;
+		public const int IncidentAssetOwners = AssetOwners;
+		public const int IncidentAssociatedIncidentOwners = AssociatedIncidentCustomers;
+		public const int ApprovalRequestsSentToCurrentApprovers = Approvers;
+		public const int ApprovalRequestForEmailApprovalTypeSent = SupportRepApproverEmail;
+		public const int ApprovalRequestForPageApprovalTypeSent = SupportRepApproverPage;
+		public const int ApprovalRequestForCustomerEmailApprovalTypeSent = CustomerApprover;
+		public const int ChangeSender = EmailSender;
+		/// <summary>
+		/// Problem notifications: the problem's customers are those of its related incidents, its
+		/// customers' environment the owners of its assets.
+		/// </summary>
+		public const int Assignee = AssigneeEmail;
+		public const int AssigneeGroupFirstRepToNotify = Assignee1stRepToNotify;
+		public const int AssigneeGroupSecondRepToNotify = Assignee2ndRepToNotify;
+		public const int FormerAssignee = PreviousAssigneeEmail;
+		public const int FormerAssigneePager = PreviousAssigneePager;
+		public const int FormerAssigneeGroupFirstRepToNotify = PreviousAssignee1stRepToNotify;
+		public const int FormerAssigneeGroupSecondRepToNotify = PreviousAssignee2ndRepToNotify;
+		public const int EmailMessageSender = EmailSender;
+		public const int ProblemCustomers = AssociatedIncidentCustomers;
+		public const int ProblemCustomersEnvironment = AssetOwners;
+		public const int Others = OthersToNotify;
+		public const int AssetOwner = AssetOwners;
+		/// <summary>
+		/// Purchase notifications: a purchase names a rep or a customer in each role, and each pair
+		/// shares its role's bit. The assignee of an emailed update is the purchase's recipient.
+		/// </summary>
+		public const int RepAuthor = Author;
+		public const int RepRequestedBy = RequestedBy;
+		public const int CustRequestedBy = RequestedBy;
+		public const int RepRecipient = Recipient;
+		public const int CustRecipient = Recipient;
+		public const int RepBillTo = BillTo;
+		public const int CustBillTo = BillTo;
+		public const int RepVendor = Vendor;
+		public const int CustVendor = Vendor;
+		public const int RepAllApprovers = Approvers;
+		public const int CustApprover = Approvers;
+		public const int RepApprovalEmail = SupportRepApproverEmail;
+		public const int RepApprovalPage = SupportRepApproverPage;
+		public const int CustApprovalEmail = CustomerApprover;
+		public const int RepAssignedTo = AssigneeEmail;
+		public const int CustUpdater = CustomerUpdater;
+		public const int OtherPeople = OthersToNotify;
+		/// <summary>
+		/// Service contract notifications.
+		/// </summary>
+		public const int NotifySRIncidentAuthor = Author;
+		public const int NotifySRContractInternalContacts = InternalContacts;
+		public const int NotifySRContractExternalContacts = ExternalContacts;
+		public const int NotifyContactsInternal = InternalContacts;
+		public const int NotifyContactsExternal = ExternalContacts;
+		public const int NotifyContractCustomerAndAsset = CustomerOrCompanysPrimaryContact;
+		/// <summary>
+		/// The follow-up reminder goes to each incident's customer contact.
+		/// </summary>
+		public const int AllContacts = Customer;
+
 		public const string NoneStringValue = "";
 		public const string AuthorStringValue = "Author";
 		public const string CustomerStringValue = "Customer";

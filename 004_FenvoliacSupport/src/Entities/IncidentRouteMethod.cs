@@ -20,6 +20,16 @@ namespace Fenvolia.cSupport.Entities
 		public const int ByLocation = 3;
 		public const int BySkill = 4;
 		public const int ByLocationBySkill = 5;
+		/// <summary>
+		/// The names the routing service also uses: All is by name among all reps, Manual is no automatic routing, Workflow leaves the method unset.
+		/// </summary>
+		public const int All = ByName;
+		public const int Group = ByGroup;
+		public const int Location = ByLocation;
+		public const int Skill = BySkill;
+		public const int LocationBySkill = ByLocationBySkill;
+		public const int Manual = None;
+		public const int Workflow = Null;
 
 		public const string NullStringValue = "";
 

@@ -15,6 +15,14 @@ namespace Fenvolia.cSupport.Entities
 		public const int Email = 2;
 		public const int Schedule = 3;
 		public const int MobileDesktop = 4;
+		/// <summary>
+		/// The names the services and providers also use for the values above.
+		/// </summary>
+		public const int Unspecified = Null;
+		public const int EmailRead = Email;
+		public const int EmailDiscarded = Email;
+		public const int EmailUserDefined = Email;
+		public const int Web = EndUserDesktop;
 
 		public const string NullStringValue = "";
 

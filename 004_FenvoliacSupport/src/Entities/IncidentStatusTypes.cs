@@ -19,6 +19,23 @@ namespace Fenvolia.cSupport.Entities
 		public const int Suspended = 0x0000004;
 		public const int Reopened = 0x0000008;
 		public const int Scheduled = 0x0000010;
+		/// <summary>
+		/// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+		/// </summary>
+		public const int Active = Open;
+		public const int InProgress = Open;
+		public const int Assigned = Reopened;
+		public const int Complete = Closed;
+		public const int Pending = Suspended;
+		public const int OnHold = Suspended;
+		public const int Evaluation = Suspended;
+		public const int Waiting = Reopened;
+		public const int Resolved = Reopened;
+		public const int PendingVendor = Reopened;
+		public const int PendingCustomer = Scheduled;
+		public const int Total = Scheduled;
+		public const int Removed = Scheduled;
+		public const int Unassigned = Scheduled;
 
 		public const string NoneStringValue = "";
 		public const string OpenStringValue = "Open";

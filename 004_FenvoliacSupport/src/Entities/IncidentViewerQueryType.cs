@@ -45,6 +45,17 @@ namespace Fenvolia.cSupport.Entities
         /// Used to represent the cSupport Location portal
         /// </summary>
         public const Int32 MyLocation = 5;
+        /// <summary>
+        /// The names the incident and work item providers also use for the values above.
+        /// </summary>
+        public const Int32 All = None;
+        public const Int32 AllOpen = Open;
+        public const Int32 AssignedToMe = MyAssigned;
+        public const Int32 MyGroup = MyGroups;
+        public const Int32 CreateByMe = MyAuthored;
+        public const Int32 SubmittedByMe = MyAuthored;
+        public const Int32 SameLocation = MyLocation;
+        public const Int32 AssignedMyLocation = MyLocation;
 
         #endregion
 

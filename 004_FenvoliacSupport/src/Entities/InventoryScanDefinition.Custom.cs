@@ -130,15 +130,15 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                if (this.ScanType == InventoryScanDefinitionScanTypeType.IP)
+                if (this.ScanType == InventoryScanDefinitionScanType.IPScan)
                 {
                     return "IP Scan";
                 }
-                else if (this.ScanType == InventoryScanDefinitionScanTypeType.AD)
+                else if (this.ScanType == InventoryScanDefinitionScanType.ADScan)
                 {
                     return "AD Scan";
                 }
-                else if (this.ScanType == InventoryScanDefinitionScanTypeType.DNS)
+                else if (this.ScanType == InventoryScanDefinitionScanType.DNSScan)
                 {
                     return "DNS Scan";
                 }
@@ -180,7 +180,7 @@ namespace Fenvolia.cSupport.Entities
                 }
 
                 // skip it on a weekend unless it is scheduled to run on weekends
-                if (this.ScheduledFrequency == InventoryScanDefinitionScheduledFrequencyType.Monthly || this.ScheduledFrequency == InventoryScanDefinitionScheduledFrequencyType.Daily)
+                if (this.ScheduledFrequency == InventoryScanDefinitionFrequency.Monthly || this.ScheduledFrequency == InventoryScanDefinitionFrequency.Daily)
                 {
                     if (this.ScheduleOnWeekends == false)
                     {
@@ -192,33 +192,33 @@ namespace Fenvolia.cSupport.Entities
                 }
 
                 // is it a day to scan?
-                if (this.ScheduledFrequency == InventoryScanDefinitionScheduledFrequencyType.Weekly || this.ScheduledFrequency == InventoryScanDefinitionScheduledFrequencyType.Monthly)
+                if (this.ScheduledFrequency == InventoryScanDefinitionFrequency.Weekly || this.ScheduledFrequency == InventoryScanDefinitionFrequency.Monthly)
                 {
-                    if (this.ScheduledFrequency == InventoryScanDefinitionScheduledFrequencyType.Weekly)
+                    if (this.ScheduledFrequency == InventoryScanDefinitionFrequency.Weekly)
                     {
                         bool IsDayToScan = false;
                         switch (now.DayOfWeek)
                         {
                             case DayOfWeek.Friday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Friday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Friday) > 0);
                                 break;
                             case DayOfWeek.Monday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Monday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Monday) > 0);
                                 break;
                             case DayOfWeek.Saturday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Saturday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Saturday) > 0);
                                 break;
                             case DayOfWeek.Sunday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Sunday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Sunday) > 0);
                                 break;
                             case DayOfWeek.Thursday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Thursday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Thursday) > 0);
                                 break;
                             case DayOfWeek.Tuesday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Tuesday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Tuesday) > 0);
                                 break;
                             case DayOfWeek.Wednesday:
-                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Wednesday) > 0);
+                                IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Wednesday) > 0);
                                 break;
                         }
 
@@ -250,25 +250,25 @@ namespace Fenvolia.cSupport.Entities
             switch (date.DayOfWeek)
             {
                 case DayOfWeek.Friday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Friday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Friday) > 0);
                     break;
                 case DayOfWeek.Monday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Monday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Monday) > 0);
                     break;
                 case DayOfWeek.Saturday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Saturday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Saturday) > 0);
                     break;
                 case DayOfWeek.Sunday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Sunday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Sunday) > 0);
                     break;
                 case DayOfWeek.Thursday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Thursday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Thursday) > 0);
                     break;
                 case DayOfWeek.Tuesday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Tuesday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Tuesday) > 0);
                     break;
                 case DayOfWeek.Wednesday:
-                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & InventoryScanDefinitionScheduledWeeklyDaysToScan.Wednesday) > 0);
+                    IsDayToScan = ((this.ScheduledDaysOfWeekToScan & WeekDays.Wednesday) > 0);
                     break;
             }
             ret = IsDayToScan;

@@ -126,6 +126,10 @@ namespace Fenvolia.cSupport.Entities {
         /// Last day of month flag.
         /// </summary>
         public const int LastDayofMonth = 268435456;
+        /// <summary>
+        /// The name the scan definition also uses for the last day of the month.
+        /// </summary>
+        public const int LAST = LastDayofMonth;
 
         /// <summary>
         /// Display string for when no days are selected.

@@ -15,6 +15,12 @@ namespace Fenvolia.cSupport.Entities
 		public const int ApprovedExternal = 3;
 		public const int ApprovedInternal = 4;
 		public const int Declined = 5;
+		/// <summary>
+		/// The names the services and providers also use for the values above.
+		/// </summary>
+		public const int AnyStatus = Null;
+		public const int Approved = ApprovedExternal;
+		public const int InternalUseOnly = ApprovedInternal;
 
 		public const string NullStringValue = "";
 

@@ -134,6 +134,65 @@ namespace Fenvolia.cSupport.Entities {
         /// Contract Change Details selection flag.
         /// </summary>
         public const long ContractChangeDetails = 1073741824L;
+        /// <summary>
+        /// Contract Status selection flag. Bit 31, the first past the 31 flags above.
+        /// </summary>
+        public const long ContractStatus = 2147483648L;
+
+        /// <summary>
+        /// The services name the flags above in their own words: each of these is the same bit
+        /// under that name. Nothing is the empty selection. Change and problem notifications call
+        /// the rep link Link or ViewIncidentLink and the end-user link EUDLink or
+        /// ViewAccessibleIssueLink.
+        /// </summary>
+        public const long Nothing = None;
+        public const long ChangeNumber = Number;
+        public const long Link = RepLink;
+        public const long EUDLink = UserLink;
+        public const long LongDescription = Description;
+        public const long WorkAround = Workaround;
+        public const long ViewIncidentLink = RepLink;
+        public const long ViewAccessibleIssueLink = UserLink;
+
+        /// <summary>
+        /// Purchase notifications: OpenedBy is the date/time opened, ShortDescription the
+        /// description, AllowedSectionLink the rep's link and AllowedWithRecipient the end user's.
+        /// </summary>
+        public const long PurchaseNumber = RequestNumber;
+        public const long OpenedBy = DateTimeOpened;
+        public const long Requester = RequestedBy;
+        public const long BillToAccount = BillTo;
+        public const long Total = TotalAmount;
+        public const long ShortDescription = Description;
+        public const long AllowedSectionLink = RepLink;
+        public const long AllowedWithRecipient = UserLink;
+
+        /// <summary>
+        /// Sets of purchase flags, not flags of their own. PurchaseRequest is the whole request
+        /// with the rep's link; the customer's mail swaps that link for AllowedWithRecipient.
+        /// WorkHistNotification is the short set for history and approval mail to reps, and
+        /// WorkHistNotificationWithRecipient the same with the end user's link for customers;
+        /// AndTel adds the total, as the reps' approval reminder does.
+        /// </summary>
+        public const long PurchaseRequest = RequestNumber | RequestedBy | Recipient | BillTo | TotalAmount | Vendor | Description | RepLink;
+        public const long WorkHistNotification = RequestNumber | RequestedBy | Recipient | Description | RepLink;
+        public const long WorkHistNotificationWithRecipient = (WorkHistNotification & ~RepLink) | UserLink;
+        public const long WorkHistNotificationWithRecipientAndTel = WorkHistNotificationWithRecipient | TotalAmount;
+
+        /// <summary>
+        /// Service contract notifications: the contract is "for" its assets and customers, its
+        /// history is what has been used, and the incident and change blocks are the contract's
+        /// incident and change details.
+        /// </summary>
+        public const long ContractNumber = Number;
+        public const long ContractDateAndTimeCreated = DateTimeOpened;
+        public const long ContractAssetsAndCustomers = ContractFor;
+        public const long ContractHistory = ContractUsed;
+        public const long ContractUrlForRep = RepLink;
+        public const long ContractUrlForCust = UserLink;
+        public const long IncidentCustomerDetails = CustomerDetails;
+        public const long IncidentDescription = ContractIncidentDetails;
+        public const long ChangeCustomerDetails = ContractChangeDetails;
 
 
         /// <summary>
@@ -266,6 +325,10 @@ namespace Fenvolia.cSupport.Entities {
         /// Text string for Contract Change Details flag.
         /// </summary>
         public const string ContractChangeDetailsStringValue = "Contract Change Details";
+        /// <summary>
+        /// Text string for Contract Status flag.
+        /// </summary>
+        public const string ContractStatusStringValue = "Contract Status";
 
 
         /// <summary>
@@ -311,12 +374,12 @@ namespace Fenvolia.cSupport.Entities {
         /// <param name="value">The value to check</param>
         /// <returns>True if it is valid, false if not.</returns>
         private static Boolean ValueIsValid(long value) {
-            // Valid values are 0 and every positive value below 2147483648, which is 2 to the
-            // 31st. These are the combinations of the 31 flags, from Number at bit 0 to
-            // ContractChangeDetails at bit 30. All flags together sum to 2147483647. Negative
-            // values and any value with bit 31 or higher are rejected, even though a long could
+            // Valid values are 0 and every positive value below 4294967296, which is 2 to the
+            // 32nd. These are the combinations of the 32 flags, from Number at bit 0 to
+            // ContractStatus at bit 31. All flags together sum to 4294967295. Negative
+            // values and any value with bit 32 or higher are rejected, even though a long could
             // hold them.
-            if ((value == None) || (((value > None) && (value < 2147483648L)))) {
+            if ((value == None) || (((value > None) && (value < 4294967296L)))) {
                 return true;
             }
 
@@ -596,6 +659,8 @@ namespace Fenvolia.cSupport.Entities {
                     return ContractIncidentDetailsStringValue;
                 case ContractChangeDetails:
                     return ContractChangeDetailsStringValue;
+                case ContractStatus:
+                    return ContractStatusStringValue;
                 case None:
                     // An all-clear value yields String.Empty, the same text NoneStringValue holds.
                     return String.Empty;
@@ -607,7 +672,7 @@ namespace Fenvolia.cSupport.Entities {
                     StringBuilder result = new StringBuilder();
 
                     // The greater-than-zero test works for every flag because all of them, up to
-                    // bit 30, are positive longs.
+                    // bit 31, are positive longs.
                     if ((this.IntValue & Number) > 0L) {
                         // A separator goes only before the second and later names, so the text
                         // never starts or ends with ", ".
@@ -828,7 +893,14 @@ namespace Fenvolia.cSupport.Entities {
                         result.Append(ContractChangeDetailsStringValue);
                     }
 
-                    // This never returns an empty string. The constructor rejects bits above 30,
+                    if ((this.IntValue & ContractStatus) > 0L) {
+                        if (result.Length > 0) {
+                            result.Append(", ");
+                        }
+                        result.Append(ContractStatusStringValue);
+                    }
+
+                    // This never returns an empty string. The constructor rejects bits above 31,
                     // so every set bit that reaches this branch has a matching block above.
                     return result.ToString();
             }

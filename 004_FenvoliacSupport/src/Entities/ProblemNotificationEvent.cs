@@ -30,6 +30,13 @@ namespace Fenvolia.cSupport.Entities
 		/// Represents the assignee updated from e-mail event and contains <c>128</c>.
 		public const int AssigneeUpdatedFromEmail = 128;
 
+		/// The same events under the names other callers use: a problem closed because its change
+		/// closed is closed, and the route dialog's current rep is a reassignment.
+		public const int ClosedFromChange = Closed;
+		public const int ClosedAssociatedChange = Closed;
+		public const int CurrentRep = Reassignment;
+		public const int WorkHistoryNote = WorkHistoryAdd;
+
 
 		/// Represents the name for no event.
 		public const string NoneStringValue = "";

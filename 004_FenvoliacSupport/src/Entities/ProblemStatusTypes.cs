@@ -12,6 +12,12 @@ namespace Fenvolia.cSupport.Entities
 		/// Represents Closed status and contains <c>2</c>.
 		public const int Closed = 2;
 
+		/// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+		public const int Active = Open;
+		public const int InProcess = Open;
+		public const int OpenProblem = Open;
+		public const int Problem = Closed;
+
 
 		/// Represents the name for no status.
 		public const string NoneStringValue = "";

@@ -54,6 +54,50 @@ namespace Fenvolia.cSupport.Entities
 		/// Represents the approval reminder event and contains <c>32768</c>.
 		public const int ApprovalReminder = 32768;
 
+		/// <summary>
+		/// The purchase services, the workflow, the mail agent and the pages name the events above in
+		/// their own words. Each of these is the same value under that name, never an event of its
+		/// own. A purchase built from the service catalog is announced as created.
+		/// </summary>
+		public const int PurchaseRequestInitialSave = Create;
+		public const int PurchaseCreated = Create;
+		public const int Created = Create;
+		public const int AssigneeChanged = Create;
+		public const int PurchaseOrderItemsReceived = ItemsReceived;
+		public const int PurchaseItemReceived = ItemsReceived;
+		public const int PurchaseOrderStatusChange = PurchaseStatusChange;
+		public const int StatusUpdated = PurchaseStatusChange;
+		public const int PurchaseOrderAllItemsReceived = AllItemsReceived;
+		public const int AllItemsRecieved = AllItemsReceived;
+		public const int WorkHistoryAdded = WorkHistoryAdd;
+		public const int WorkHistory = WorkHistoryAdd;
+		public const int UpdateMadeViaEmail = AssigneeUpdatedFromEmail;
+		public const int AssigneeUpdateFromEmail = AssigneeUpdatedFromEmail;
+		public const int PurchaseUpdateEmailToAssignee = AssigneeUpdatedFromEmail;
+		public const int EmailUpdateAcknowledgment = SenderUpdatedFromEmail;
+		public const int CustomerUpdateFromEmail = SenderUpdatedFromEmail;
+		public const int PurchaseUpdateEmailToCustomer = SenderUpdatedFromEmail;
+		/// <summary>
+		/// Approvals: the workflow's invitation is the approval request, an individual response a
+		/// request approved or declined, the cycle approved or denied the final decision.
+		/// </summary>
+		public const int PurchaseApprovalCycleInitiated = ApprovalInitiated;
+		public const int ApprovalCycleInitiated = ApprovalInitiated;
+		public const int PurchaseApprovalRequestNotification = ApprovalRequest;
+		public const int ApprovalCycleConcurrentInvite = ApprovalRequest;
+		public const int PurchaseApprovalRequestApproved = ApprovalRequestApproved;
+		public const int IndividualApproval = ApprovalRequestApproved;
+		public const int PurchaseApprovalRequestDeclined = ApprovalRequestDeclined;
+		public const int IndividualDecline = ApprovalRequestDeclined;
+		public const int PurchaseApprovalCycleApproved = ApprovalFinalApproval;
+		public const int FinalApproval = ApprovalFinalApproval;
+		public const int PurchaseApprovalCycleDenied = ApprovalFinalDecline;
+		public const int FinalDecline = ApprovalFinalDecline;
+		public const int PurchaseApprovalRequestCommentsUpdated = ApprovalCommentsAdded;
+		public const int ApprovalCycleComment = ApprovalCommentsAdded;
+		public const int PurchaseApprovalCycleCancelled = ApprovalCancelled;
+		public const int PurchaseApprovalCycleReminder = ApprovalReminder;
+
 
 		/// Represents the name for no event.
 		public const string NoneStringValue = "";

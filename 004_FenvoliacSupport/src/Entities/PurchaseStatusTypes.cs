@@ -12,6 +12,14 @@ namespace Fenvolia.cSupport.Entities
 		/// Represents Closed status and contains <c>2</c>.
 		public const int Closed = 2;
 
+		/// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+		public const int InProcess = Open;
+		public const int Approved = Closed;
+		public const int BuyingStatus = Open;
+		public const int ActivityStatus = Closed;
+		public const int Header = Open;
+		public const int Line = Closed;
+
 
 		/// Represents the name for no status.
 		public const string NoneStringValue = "";

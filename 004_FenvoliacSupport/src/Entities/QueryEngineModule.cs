@@ -45,6 +45,40 @@ namespace Fenvolia.cSupport.Entities
 		public const int DesktopContent = 22;
 		public const int ServiceContracts = 23;
 		public const int ConfigurationItems = 24;
+		/// <summary>
+		/// The names the services also use for the modules above.
+		/// </summary>
+		public const int Incident = Incidents;
+		public const int Customer = Customers;
+		public const int Company = Companies;
+		public const int Problem = Problems;
+		public const int Change = Changes;
+		public const int Purchase = Purchases;
+		public const int Product = Products;
+		public const int ArchivedIncident = ArchivedIncidents;
+		public const int Asset = Assets;
+		public const int Headline = Headlines;
+		public const int FrequentlyAskedQuestion = FAQs;
+		public const int KnowledgeEntry = KnowledgeEntries;
+		public const int ServiceContract = ServiceContracts;
+		public const int Defects = Problems;
+		public const int PurchaseOrders = Purchases;
+		public const int PurchaseRequests = Products;
+		public const int ServiceRequests = Incidents;
+		public const int SRDiscussion = Correspondence;
+		public const int Components = SoftwareLicenseProfile;
+		public const int Knowledgebase = KnowledgeEntries;
+		public const int User = Customers;
+		public const int DashboardOrders = Headlines;
+		public const int Projects = ArchivedIncidents;
+		public const int Leases = SurveyResponses;
+		public const int Forms = SurveyRequests;
+		public const int CMDBViews = WorkItems;
+		public const int CMDBClasses = AssetScanComparison;
+		public const int RelationshipTypes = DynamicAssetScan;
+		public const int RelationshipRules = InventoryAssetScan;
+		public const int AD_Ldap = Config;
+		public const int Reports = DesktopContent;
 
 		/// <summary>
 		/// Display texts are not unique. Both survey modules show "Surveys" and all four asset

@@ -24,6 +24,11 @@ namespace Fenvolia.cSupport.Entities
 		public const int Null = -1;
 		public const int Internal = 0;
 		public const int External = 1;
+		/// <summary>
+		/// The names the service contract service also uses for the kinds above.
+		/// </summary>
+		public const int InternalContact = Internal;
+		public const int ExternalContact = External;
 
 		public const string NullStringValue = "";
 		public const string InternalStringValue = "Internal";

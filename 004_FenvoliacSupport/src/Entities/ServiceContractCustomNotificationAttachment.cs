@@ -27,6 +27,20 @@ namespace Fenvolia.cSupport.Entities
 		{
 		}
 
+		/// <summary>
+		/// The names of the entity's properties, as the provider's ResolvePropertyName finds them
+		/// in sort and filter text ("FileName DESC") before mapping them to columns.
+		/// </summary>
+		public static class PropertyNames
+		{
+			public const string Identifier = "Identifier";
+			public const string FileName = "FileName";
+			public const string FileType = "FileType";
+			public const string FileSize = "FileSize";
+			public const string FileData = "FileData";
+			public const string Guid = "Guid";
+		}
+
 		#region Methods
 
 		/// <summary>

@@ -545,6 +545,18 @@ namespace Fenvolia.cSupport.Entities
 		/// Expired needs that bound raised.
 		/// </summary>
 		public const int Expired = 8;
+		/// <summary>
+		/// The names the service contract providers also use for the flags above; each is the same
+		/// bit, not a new one.
+		/// </summary>
+		public const int Open = Active;
+		public const int Billable = Active;
+		public const int Closed = Inactive;
+		public const int NonBillable = Inactive;
+		public const int PendingClose = Suspended;
+		public const int PendingApproval = Suspended;
+		public const int Completed = Expired;
+		public const int Processing = Expired;
 
 		public const string NoneStringValue = "";
 		public const string ActiveStringValue = "Active";

@@ -27,6 +27,18 @@ namespace Fenvolia.cSupport.Entities
 		public const int ContractDecremented = 4;
 		public const int StatusChange = 8;
 		public const int AutomatedReminder = 16;
+		/// <summary>
+		/// The customer satisfaction notice, a case of its own in the notification service (it adds
+		/// no contract details).
+		/// </summary>
+		public const int SendCustomerSatisfactionNotification = 32;
+
+		/// <summary>
+		/// The services name some events above in their own words: the same bits under those names.
+		/// A threshold of remaining days met is the expiration reminder.
+		/// </summary>
+		public const int DecrementContract = ContractDecremented;
+		public const int ThresholdMet = AutomatedReminder;
 
 		public const string NoneStringValue = "";
 		public const string InitialSaveStringValue = "Initial Save";
@@ -37,6 +49,7 @@ namespace Fenvolia.cSupport.Entities
 		/// AutomatedReminder is shown as "Expiration Reminder", and None shows as an empty string.
 		/// </summary>
 		public const string AutomatedReminderStringValue = "Expiration Reminder";
+		public const string SendCustomerSatisfactionNotificationStringValue = "Customer Satisfaction Notification";
 		#endregion
 
 		#region Private Fields
@@ -77,8 +90,8 @@ namespace Fenvolia.cSupport.Entities
 
 		private static Boolean ValueIsValid( Int32 value )
 		{
-			// Any value from 0 to 31, the OR of all five bits, is accepted, so every combination
-			// is valid. Negatives and values above 31 throw. A new flag such as 32 must be ORed in
+			// Any value from 0 to 63, the OR of all six bits, is accepted, so every combination
+			// is valid. Negatives and values above 63 throw. A new flag such as 64 must be ORed in
 			// here, or it will be rejected.
 			if( value == ServiceContractNotificationEvent.None ||
 				( value > ServiceContractNotificationEvent.None &&
@@ -86,7 +99,8 @@ namespace Fenvolia.cSupport.Entities
 						   ServiceContractNotificationEvent.DurationChange |
 						   ServiceContractNotificationEvent.ContractDecremented |
 						   ServiceContractNotificationEvent.StatusChange |
-						   ServiceContractNotificationEvent.AutomatedReminder ) ) )
+						   ServiceContractNotificationEvent.AutomatedReminder |
+						   ServiceContractNotificationEvent.SendCustomerSatisfactionNotification ) ) )
 			{
 				return true;
 			}
@@ -217,7 +231,7 @@ namespace Fenvolia.cSupport.Entities
 		public override String ToString()
 		{
 			// Single events and None are matched directly. Since stored values are limited to 0 to
-			// 31, only a combination of two or more bits reaches the default branch.
+			// 63, only a combination of two or more bits reaches the default branch.
 			switch ( this.IntValue )
 			{
 				case ServiceContractNotificationEvent.InitialSave:
@@ -234,6 +248,9 @@ namespace Fenvolia.cSupport.Entities
 
 				case ServiceContractNotificationEvent.AutomatedReminder:
 					return ServiceContractNotificationEvent.AutomatedReminderStringValue;
+
+				case ServiceContractNotificationEvent.SendCustomerSatisfactionNotification:
+					return ServiceContractNotificationEvent.SendCustomerSatisfactionNotificationStringValue;
 
 				case ServiceContractNotificationEvent.None:
 					return ServiceContractNotificationEvent.NoneStringValue;
@@ -270,6 +287,11 @@ namespace Fenvolia.cSupport.Entities
 						{
 							if ( csv.Length > 0 ) csv.Append( ", " );
 							csv.Append( ServiceContractNotificationEvent.AutomatedReminderStringValue );
+						}
+						if ( ( this.IntValue & ServiceContractNotificationEvent.SendCustomerSatisfactionNotification ) > 0 )
+						{
+							if ( csv.Length > 0 ) csv.Append( ", " );
+							csv.Append( ServiceContractNotificationEvent.SendCustomerSatisfactionNotificationStringValue );
 						}
 
 						return csv.ToString();

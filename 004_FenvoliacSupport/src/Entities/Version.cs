@@ -36,6 +36,20 @@ namespace Fenvolia.cSupport.Entities
 		public const int ServiceContract = 2111552;
 		public const int ConfigurationItem = 4223104;
 		public const int ServiceCatalog = 8446208;
+		/// <summary>
+		/// The names the services and providers also use for the kinds above.
+		/// </summary>
+		public const int Undefined = None;
+		public const int Unknown = None;
+		public const int Rep = SupportRep;
+		public const int INCIDENT = Incident;
+		public const int PROBLEM = Problem;
+		public const int CHANGE = Change;
+		public const int PURCHASE = Purchase;
+		public const int ServiceRequest = Incident;
+		public const int WorkOrder = Change;
+		public const int Workitem = AllWorkItems;
+		public const int CI = ConfigurationItem;
 		
 		/// <summary>
 		/// None displays as an empty string, the same as the Null members of the other structs in
@@ -1322,6 +1336,16 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		public const int Concurrent = 0;
 		public const int Serial = 1;
+		/// <summary>
+		/// The notification services' names for the two orders: all approvers together is
+		/// Concurrent, one at a time in order is Serial.
+		/// </summary>
+		public const int TogetherAll = Concurrent;
+		public const int AllApproversTogether = Concurrent;
+		public const int AllApproversSimultaneously = Concurrent;
+		public const int InOrder = Serial;
+		public const int OneAtATime = Serial;
+		public const int SequentialOrderOfApprovers = Serial;
 
 		public const string NullStringValue = "";
 		public const string ConcurrentStringValue = "Concurrent";
@@ -1484,6 +1508,17 @@ namespace Fenvolia.cSupport.Entities
 		/// rejects it and converting 3 throws.
 		/// </summary>
 		public const int CancelApproval =4;
+		/// <summary>
+		/// The services' and pages' names for the same actions.
+		/// </summary>
+		public const int Approved = Approve;
+		public const int Declined = Decline;
+		public const int Deny = Decline;
+		public const int Denied = Decline;
+		public const int Comment = CommentOny;
+		public const int CommentedOn = CommentOny;
+		public const int Cancel = CancelApproval;
+		public const int Cancelled = CancelApproval;
 	
 		public const string NullStringValue = "";
 		public const string ApproveStringValue = "Approve";

@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Providers
 			q.CustomWhereCondition = string.Format
 				(
 					" {0}.{1} = @met AND {0}.{2} = @alertViaDashboard AND {0}.{3} = @alertedViaDashboard AND {0}.{4} = @id_rep",
-					Tables.Alerts,
+					DataDefinitions.Table,
 					DataDefinitions.MetColumn,
 					DataDefinitions.AlertViaDashboardColumn,
 					DataDefinitions.AlertedViaDashboardColumn,
@@ -176,7 +176,7 @@ namespace Fenvolia.cSupport.Providers
 			// An alert counts as snoozed while its reinstatement date has not yet passed. A NULL
 			// date means it was never snoozed, so it is included. Because the test is strict, an
 			// alert whose date equals the cutoff is still left out.
-			q.CustomWhereCondition = string.Format(" {0}.{1} = @met AND ({0}.{2} < @currentDate OR {0}.{2} IS NULL)", Tables.Alerts, DataDefinitions.MetColumn, DataDefinitions.ReinstatementDateColumn, DateTime.Now);
+			q.CustomWhereCondition = string.Format(" {0}.{1} = @met AND ({0}.{2} < @currentDate OR {0}.{2} IS NULL)", DataDefinitions.Table, DataDefinitions.MetColumn, DataDefinitions.ReinstatementDateColumn, DateTime.Now);
 			try
 			{
 				DataAccessService.AddParameter("@met", DataDefinitions.MetColumn, false);
@@ -202,7 +202,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 			// Only direct children match; grandchildren keep their own parent and are not
 			// returned.
-			q.CustomWhereCondition = string.Format(" {0}.{1} = @id_parent", Tables.Alerts, DataDefinitions.ParentIdentifierColumn);
+			q.CustomWhereCondition = string.Format(" {0}.{1} = @id_parent", DataDefinitions.Table, DataDefinitions.ParentIdentifierColumn);
 			try
 			{
 				// A null alert throws here, and the finally block still clears the parameters.

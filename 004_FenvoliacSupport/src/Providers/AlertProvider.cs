@@ -19,8 +19,8 @@ namespace Fenvolia.cSupport.Providers
 			StringBuilder sql = new StringBuilder();
 			// Children are detached first, in the same batch, so no alert is left pointing at the
 			// deleted row. The one @identifier parameter serves both statements.
-			sql.AppendFormat("UPDATE {0} SET {1} = NULL WHERE {1} = @identifier{2}{2}", Tables.Alerts,DataDefinitions.ParentIdentifierColumn, Environment.NewLine);
-			sql.AppendFormat("DELETE FROM {0} WHERE {1} = @identifier", Tables.Alerts, DataDefinitions.IdentifierColumn);
+			sql.AppendFormat("UPDATE {0} SET {1} = NULL WHERE {1} = @identifier{2}{2}", DataDefinitions.Table,DataDefinitions.ParentIdentifierColumn, Environment.NewLine);
+			sql.AppendFormat("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.Table, DataDefinitions.IdentifierColumn);
 			try
 			{
 				DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, alert.Identifier);

@@ -233,8 +233,8 @@ namespace Fenvolia.cSupport.Providers
 					// asset/unit-count rows.
 					AssetProvider.ContainerTableInfo info = AssetProvider.GetContainerTableInfo(container);
 					StringBuilder sb = new StringBuilder();
-					sb.AppendFormat("SELECT {0}, {1} FROM {2} WHERE {3} IN (", AssetPartsProvider.AssetPartsTable.AssetId,
-						AssetPartsProvider.AssetPartsTable.UnitCount, info.TableName, AssetPartsProvider.AssetPartsTable.AssetId);
+					sb.AppendFormat("SELECT {0}, {1} FROM {2} WHERE {3} IN (", DataDefinitions.AssetIdentifier,
+						DataDefinitions.AssetUnitCount, info.TableName, DataDefinitions.AssetIdentifier);
 					foreach (int i in identifiers)
 					{
 						sb.Append(i.ToString());
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Providers
 								// as a lookup key. Contains and IndexOf depend on Asset equality
 								// matching it to the loaded instance.
 								Asset retrievedAsset = new Asset(
-									(int)DataAccessHelper.GetValueFromReader(reader, AssetPartsProvider.AssetPartsTable.AssetId, 0),
+									(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.AssetIdentifier, 0),
 									new AssetLoadSpan());
 								// Rows for assets not in the loaded collection are ignored, for
 								// example assets dropped by the inventory-type filter.
@@ -268,7 +268,7 @@ namespace Fenvolia.cSupport.Providers
 								{
 									int collectionIndex = coll.IndexOf(retrievedAsset);
 									coll[collectionIndex].WorkItemItemCount = (decimal)DataAccessHelper.GetValueFromReader(reader,
-										AssetPartsProvider.AssetPartsTable.UnitCount, new decimal(0.1));
+										DataDefinitions.AssetUnitCount, new decimal(0.1));
 								}
 							}
 							while (reader.Read());
@@ -341,7 +341,7 @@ namespace Fenvolia.cSupport.Providers
 			where.Append(" FROM ");
 			where.Append(DataDefinitions.GroupMembersTable);
 			where.Append(" WHERE ");
-			where.Append(DefaultDataDefinitions.PendingDeletion);
+			where.Append(DataDefinitions.PendingDeletion);
 			where.Append(" != 1 AND ");
 			where.Append(DataDefinitions.GroupMembersGroupIdentifier);
 			where.Append(" = @groupIdentifier)");
@@ -379,7 +379,7 @@ namespace Fenvolia.cSupport.Providers
 			// The inner join limits results to assets linked to this work item's container table.
 			// An asset linked more than once may appear once per link row.
 			query.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
-				info.TableName, DefaultDataDefinitions.TableName, DefaultDataDefinitions.Identifier, AssetPartsProvider.AssetPartsTable.AssetId));
+				info.TableName, DataDefinitions.Table, DataDefinitions.Identifier, DataDefinitions.AssetIdentifier));
 			// The parameter name here must match the one added below.
 			query.CustomWhereCondition = string.Format("{0}.{1} = @id_work_item", info.TableName, info.ForeignKeyColumn.Name);
             try
@@ -394,8 +394,8 @@ namespace Fenvolia.cSupport.Providers
                         !(workItem is ServiceContract) && !(workItem is Customer) && !(workItem is Company))
                     {
                         StringBuilder sb = new StringBuilder();
-                        sb.AppendFormat("SELECT {0}, {1} FROM {2} WHERE {3} IN (", AssetPartsProvider.AssetPartsTable.AssetId, AssetPartsProvider.AssetPartsTable.UnitCount,
-                            info.TableName, AssetPartsProvider.AssetPartsTable.AssetId);
+                        sb.AppendFormat("SELECT {0}, {1} FROM {2} WHERE {3} IN (", DataDefinitions.AssetIdentifier, DataDefinitions.AssetUnitCount,
+                            info.TableName, DataDefinitions.AssetIdentifier);
                         foreach (Asset asset in addCollection)
                         {
                             sb.Append(asset.Identifier.ToString());
@@ -415,7 +415,7 @@ namespace Fenvolia.cSupport.Providers
                                 do
                                 {
                                     Asset retrievedAsset = new Asset(
-                                        (int)DataAccessHelper.GetValueFromReader(reader, AssetPartsProvider.AssetPartsTable.AssetId, 0),
+                                        (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.AssetIdentifier, 0),
                                         new AssetLoadSpan());
                                     // Each matching row sets WorkItemItemCount on the loaded
                                     // asset. Rows for assets not in the collection are skipped.
@@ -423,7 +423,7 @@ namespace Fenvolia.cSupport.Providers
                                     {
                                         int collectionIndex = addCollection.IndexOf(retrievedAsset);
                                         addCollection[collectionIndex].WorkItemItemCount = (decimal)DataAccessHelper.GetValueFromReader(reader,
-                                            AssetPartsProvider.AssetPartsTable.UnitCount, new decimal(0.1));
+                                            DataDefinitions.AssetUnitCount, new decimal(0.1));
                                     }
                                 }
                                 while (reader.Read());
@@ -587,11 +587,11 @@ namespace Fenvolia.cSupport.Providers
 			where.Append(".");
 			where.Append(DataDefinitions.Identifier);		
 			where.Append(" IN ( SELECT ");
-			where.Append(AssetProvider.AssetOwnersTable.AssetId);
+			where.Append(AssetProvider.DataDefinitions.AssetOwnerIdentifier);
 			where.Append(" FROM ");
-			where.Append(AssetProvider.AssetOwnersTable.TableName);
+			where.Append(AssetProvider.DataDefinitions.AssetOwnersTable);
 			where.Append(" WHERE ");
-			where.Append(AssetProvider.AssetOwnersTable.IdentifierColumn);
+			where.Append(AssetProvider.DataDefinitions.OwnersAssetIdentifier);
 			where.Append(" = @customerId)");
 			where.AppendFormat(" AND {0}.{1} = 0", DataDefinitions.Table, DataDefinitions.PendingDeletion);
 
@@ -628,7 +628,7 @@ namespace Fenvolia.cSupport.Providers
                 // An associated inventory id of 0 counts as no association, as does NULL. For two
                 // GUIDs, string.Join gives IN ('g1','g2').
                 query.CustomWhereCondition = string.Format("{0}.{1} IS NOT NULL AND {0}.{1} > 0 AND {0}.{2} IN ('{3}')", 
-                    DataDefinitions.Table, AssetProvider.DataDefinitions.AssociatedInventoryAssetIdColumn.Name, DataDefinitions.Guid,
+                    DataDefinitions.Table, AssetProvider.DataDefinitions.InventoryAssetIDColumn.Name, DataDefinitions.Guid,
                     string.Join("','", assetGuids.ConvertAll<string>(ConvertFromGuidToString).ToArray()));
                 return LoadCollection(loadSpan, query);
             }
@@ -641,12 +641,12 @@ namespace Fenvolia.cSupport.Providers
             ValidateLoadSpan(loadSpan, "loadSpan");
             EntityQuery query = new EntityQuery();
             query.Joins.Add(string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
-                PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsTableName, DataDefinitions.Table,
-                DataDefinitions.Identifier, PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsAssetIdColumnName));
+                PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsTable, DataDefinitions.Table,
+                DataDefinitions.Identifier, PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsAssetIdentifier));
             // The parameter is named @id_asset but is bound to the purchase identifier. The name
             // only has to match between the condition and AddParameter.
-            query.CustomWhereCondition = string.Format("{0}.{1} = @id_asset", PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsTableName,
-                PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsPurchaseIdentifierColumnName);
+            query.CustomWhereCondition = string.Format("{0}.{1} = @id_asset", PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsTable,
+                PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsPurchaseIdentifier);
             try
             {
                 DataAccessService.AddParameter("@id_asset", PurchaseProvider.DataDefinitions.PurchaseAssociatedAssetsPurchaseIdentifierColumn,
@@ -676,7 +676,7 @@ namespace Fenvolia.cSupport.Providers
             // Pending-deletion assets are not filtered out here.
             query.Joins.Add(string.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}", 
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, 
-                ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetAlias,
+                ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetIdentifier,
                 DataDefinitions.Table,DataDefinitions.Identifier));
             query.CustomWhereCondition = String.Format("{0}.{1} = @serviceContractIdentifier",
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, 

@@ -44,6 +44,14 @@ namespace Fenvolia.cSupport.Providers
 
             public const string AssetIdentifier = "ID_ASSET";
 
+            /// <summary>
+            /// The asset and owner tables and the pending-deletion column under the upper-case
+            /// spelling of the customer collection provider's asset-owner queries.
+            /// </summary>
+            public const string ASSET_TABLE = Table;
+            public const string ASSET_OWNERS_TABLE = AssetOwnersTable;
+            public const string PENDING_DELETION_COLUMN = PendingDeletion;
+
             public const string CompanyAssetRelationshipTable = "COMPANY_ASSETS";
             public const string CompanyAssetRelationshipCompanyIdentifier = "ID_COMPANY";
             public const string CompanyAssetRelationshipAssetIdentifier = "ID_ASSET";
@@ -73,6 +81,17 @@ namespace Fenvolia.cSupport.Providers
             /// </summary>
             public const string AssetUnitCount = "UNIT_COUNT";
             public static new readonly ColumnInfo AssetItemCountColumn = new ColumnInfo(AssetUnitCount, ParameterType.Decimal);
+        }
+
+        /// <summary>
+        /// PROBLEM_ASSETS as the problem collection provider reads it: the table name and the
+        /// column definitions of its two keys.
+        /// </summary>
+        internal static class ProblemAssetRelationship
+        {
+            internal const string TableName = DataDefinitions.ProblemAssetRelationshipTable;
+            internal static readonly ColumnInfo ProblemIdentifierDefinition = DataDefinitions.ProblemAssetRelationshipProblemIdentifierColumn;
+            internal static readonly ColumnInfo AssetIdentifierDefinition = DataDefinitions.ProblemAssetRelationshipAssetIdentifierColumn;
         }
 
         #endregion
@@ -582,12 +601,12 @@ namespace Fenvolia.cSupport.Providers
 
             // @type and @identifier in this condition are bound in the try block below, so the
             // names must match.
-            customWhereCondition.AppendFormat("{0}.{1} != @type", ProblemStatusProvider.DataDefinitions.Table, ProblemStatusProvider.DataDefinitions.TypeColumnName);
+            customWhereCondition.AppendFormat("{0}.{1} != @type", ProblemStatusProvider.DataDefinitions.Table, ProblemStatusProvider.DataDefinitions.Type);
             customWhereCondition.AppendFormat(" AND {0}.{1} = @identifier", AssetProvider.DataDefinitions.Table, AssetProvider.DataDefinitions.Identifier);
             query.CustomWhereCondition = customWhereCondition.ToString();
             query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", DataDefinitions.ProblemAssetRelationshipTable, DataDefinitions.Table, DataDefinitions.Identifier, DataDefinitions.ProblemAssetRelationshipAssetIdentifier));
             query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemProvider.DataDefinitions.Table, DataDefinitions.ProblemAssetRelationshipTable, DataDefinitions.ProblemAssetRelationshipProblemIdentifier, ProblemProvider.DataDefinitions.Identifier));
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemStatusProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.StatusColumnName, ProblemStatusProvider.DataDefinitions.Identifier));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ProblemStatusProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.StatusIdentifier, ProblemStatusProvider.DataDefinitions.Identifier));
 
             try
             {
@@ -620,12 +639,12 @@ namespace Fenvolia.cSupport.Providers
 
             StringBuilder customWhereCondition = new StringBuilder();
 
-            customWhereCondition.AppendFormat("{0}.{1} != @type", ChangeStatusProvider.DataDefinitions.Table, ChangeStatusProvider.DataDefinitions.TypeColumnName);
+            customWhereCondition.AppendFormat("{0}.{1} != @type", ChangeStatusProvider.DataDefinitions.Table, ChangeStatusProvider.DataDefinitions.Type);
             customWhereCondition.AppendFormat(" AND {0}.{1} = @identifier", AssetProvider.DataDefinitions.Table, AssetProvider.DataDefinitions.Identifier);
             query.CustomWhereCondition = customWhereCondition.ToString();
             query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", DataDefinitions.ChangeAssetRelationshipTable, DataDefinitions.Table, DataDefinitions.Identifier, DataDefinitions.ChangeAssetRelationshipAssetIdentifier));
             query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeProvider.DataDefinitions.Table, DataDefinitions.ChangeAssetRelationshipTable, DataDefinitions.ChangeAssetRelationshipChangeIdentifier, ChangeProvider.DataDefinitions.Identifier));
-            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeStatusProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.StatusColumnName, ChangeStatusProvider.DataDefinitions.Identifier));
+            query.Joins.Add(String.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", ChangeStatusProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.StatusIdentifier, ChangeStatusProvider.DataDefinitions.Identifier));
 
             try
             {
@@ -851,7 +870,7 @@ namespace Fenvolia.cSupport.Providers
 
         internal void AddServiceContractAsset(ServiceContract serviceContract, Asset asset)
         {
-            String sql = String.Format("INSERT INTO {0} ({1}, {2}) VALUES (@id_serviceContract, @id_asset)", ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifierColumnName, ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetIdentifierColumnName);
+            String sql = String.Format("INSERT INTO {0} ({1}, {2}) VALUES (@id_serviceContract, @id_asset)", ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifier, ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetIdentifier);
 
             try
             {
@@ -867,7 +886,7 @@ namespace Fenvolia.cSupport.Providers
 
         internal void RemoveServiceContractAsset(ServiceContract serviceContract, Asset asset)
         {
-            String sql = String.Format("DELETE FROM {0} WHERE {1}=@id_serviceContract AND {2}=@id_asset", ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifierColumnName, ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetIdentifierColumnName);
+            String sql = String.Format("DELETE FROM {0} WHERE {1}=@id_serviceContract AND {2}=@id_asset", ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifier, ServiceContractProvider.DataDefinitions.ServiceContractAssetsAssetIdentifier);
 
             try
             {

@@ -97,6 +97,11 @@ namespace Fenvolia.cSupport.Providers
 
 		internal class DataDefinitions : AssetTypeProviderBase.DataDefinitionsBase
 		{
+			/// <summary>
+			/// The ASSET_TYPES table under the spelling of the customer collection provider's
+			/// vendor queries.
+			/// </summary>
+			public const string ASSET_TYPES_TABLE = Table;
 		}
 	}
 }

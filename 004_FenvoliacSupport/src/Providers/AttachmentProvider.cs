@@ -441,8 +441,8 @@ namespace Fenvolia.cSupport.Providers
             attachment.Type = DataAccessHelper.GetValueFromReader
                 (reader, FILE_TYPE, string.Empty) as string;
 
-            attachment.Size = (int) DataAccessHelper.GetValueFromReader
-                (reader, FILE_SIZE, string.Empty);
+            attachment.Size = DataAccessHelper.GetValueFromReader
+                (reader, FILE_SIZE, 0);
 
             // FILE_DATA is cast straight to byte[] and does not go through the default-value
             // helper.
@@ -566,7 +566,7 @@ namespace Fenvolia.cSupport.Providers
                 tableInfo.TableName = CONFIGURATION_ITEM_ATTACHMENTS_TABLE;
                 tableInfo.ForeignKeyColumn = this.ConfigurationItemGuidColumn;
             }
-            else if (containerType == typeof(IncidentTemplate))
+            else if (containerType == typeof(Entities.IncidentTemplate))
             {
                 tableInfo.TableName = "INCIDENT_TEMPLATES_ATTACHMENTS";
                 tableInfo.ForeignKeyColumn = IncidentTemplateAttachmentProviderBase.DataDefinitionsBase.GuidColumn;

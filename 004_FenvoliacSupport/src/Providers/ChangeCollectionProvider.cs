@@ -1258,12 +1258,12 @@ namespace Fenvolia.cSupport.Providers
 		internal void FilterResults(AuthorizationRoles roles, SupportRepresentative rep, StringBuilder whereClause)
 		{
 			// Holders of Change_AssignedToAny get no restriction, and nothing is appended.
-			if (!roles.Contains(PermissionRoleTypes.Change_AssignedToAny))
+			if (!roles.Contains(PermissionRoleTypes.Change_View_All))
 			{
 				// noOrNecessary turns true once the opening parenthesis is written. Each later
 				// role is then joined with OR, and a single closing parenthesis ends the group.
 				bool noOrNecessary = false;
-				if (roles.Contains(PermissionRoleTypes.Change_AssignedToSelf))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Assigned))
 				{
 					if (noOrNecessary)
 					{
@@ -1284,7 +1284,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.Append(rep.Identifier);
 				}
 
-				if (roles.Contains(PermissionRoleTypes.Change_CreatedBySelf))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Authored))
 				{
 					if (noOrNecessary)
 					{
@@ -1300,7 +1300,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.Append(rep.Identifier);
 				}
 
-				if (roles.Contains(PermissionRoleTypes.Change_AssignedInGroup))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Groups))
 				{
 					if (noOrNecessary)
 					{
@@ -1324,7 +1324,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.Append(")");
 				}
 
-				if (roles.Contains(PermissionRoleTypes.Change_AssignedInOffice))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Location))
 				{
 					if (noOrNecessary)
 					{
@@ -1372,10 +1372,10 @@ namespace Fenvolia.cSupport.Providers
 		{
 			// This has the same shape as FilterResults, but it is driven by the view roles. It
 			// always opens with " AND (", so the clause must already hold a condition.
-			if (!roles.Contains(PermissionRoleTypes.Change_ViewAssignedToAny))
+			if (!roles.Contains(PermissionRoleTypes.Change_View_All))
 			{
 				bool noOrNecessary = false;
-				if (roles.Contains(PermissionRoleTypes.Change_ViewAssignedToSelf))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Assigned))
 				{
 					if (noOrNecessary)
 					{
@@ -1391,7 +1391,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.Append(rep.Identifier);
 				}
 
-				if (roles.Contains(PermissionRoleTypes.Change_ViewCreatedBySelf))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Authored))
 				{
 					if (noOrNecessary)
 					{
@@ -1407,7 +1407,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.Append(rep.Identifier);
 				}
 
-				if (roles.Contains(PermissionRoleTypes.Change_ViewAssignedInGroup))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Groups))
 				{
 					if (noOrNecessary)
 					{
@@ -1430,7 +1430,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.Append(")");
 				}
 
-				if (roles.Contains(PermissionRoleTypes.Change_ViewAssignedInOffice))
+				if (roles.Contains(PermissionRoleTypes.Change_View_My_Location))
 				{
 					if (noOrNecessary)
 					{

@@ -72,7 +72,7 @@ namespace Fenvolia.cSupport.Providers
 		{
 			// Event 0 means no event, so the query and the shared parameters are skipped and an
 			// empty collection is returned.
-			if (notificationEvent == 0)
+			if ((long)notificationEvent == 0)
 				return new ChangeCustomNotificationCollection();
 
 			EntityQuery query = new EntityQuery();

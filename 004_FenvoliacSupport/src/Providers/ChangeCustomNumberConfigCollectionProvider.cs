@@ -24,7 +24,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 			// The cast picks the EntityQuery overload; a null query loads the collection without a
 			// filter.
-			return (Entities.Collections.ChangeCustomNumberConfigCollection)base.LoadCollection(loadSpan, (Fenvolia.Data.EntityQuery)null);
+			return (Entities.Collections.ChangeCustomNumberConfigCollection)base.LoadCollection(loadSpan, (Fenvolia.cSupport.EntityQuery)null);
 		}
 
 		/// <summary>

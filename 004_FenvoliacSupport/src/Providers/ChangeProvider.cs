@@ -6,6 +6,9 @@ namespace Fenvolia.cSupport.Providers
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Providers.Generated;
+	// The SQL text of this provider names tables and columns unqualified (CHANGES, ID,
+	// CHANGE_ASSOCIATED_PROBLEMS); they are declared in DataDefinitions below.
+	using static Fenvolia.cSupport.Providers.ChangeProvider.DataDefinitions;
 
 	/// <summary>This is a component of the mivaTix Framework.</summary>
 	internal class ChangeProvider : ChangeProviderBase
@@ -68,9 +71,57 @@ namespace Fenvolia.cSupport.Providers
 
 			public const string ChangeRouteAssigneeIdentifier = "ID_ASSIGNEE";
 
+			/// <summary>
+			/// The upper-case names the SQL text of this provider is written with. The CHANGES
+			/// columns alias the generated names; the link and history tables are those of the
+			/// database script. CHANGES_TABLE serves the customer collection provider.
+			/// </summary>
+			internal const string CHANGES = Table;
+			internal const string CHANGES_TABLE = Table;
+			internal const string ID = Identifier;
+			internal const string NUMBER = Number;
+			internal const string ID_SLA = StaticEffectiveSlaIdentifier;
+			internal const string ID_WORKFLOW = WorkflowIdentifier;
+			internal const string APPROVAL_WORKFLOW_GUID = CurrentApprovalWorkflowGuid;
+
+			internal const string ID_CHANGE = "ID_CHANGE";
+			internal const string ID_INCIDENT = "ID_INCIDENT";
+			internal const string ID_PROBLEM = "ID_PROBLEM";
+
+			internal const string CHANGE_ASSOCIATED_PROBLEMS = ChangeAssociatedProblemsTable;
+			internal const string CHANGE_ASSOCIATED_INCIDENTS = "CHANGE_ASSOCIATED_INCIDENTS";
+			internal const string CHANGE_ASSOCIATED_CHANGES = ChangeAssociatedChangesTable;
+			internal const string ID_FIRST_CHANGE = ChangeAssociatedChangesFirstChangeIdentifier;
+			internal const string ID_SECOND_CHANGE = ChangeAssociatedChangesSecondChangeIdentifier;
+
+			/// <summary>
+			/// CHANGE_WORK_HISTORY keys its rows by the change's number; TIME_WORKED is an int per
+			/// row.
+			/// </summary>
+			internal const string CHANGE_WORK_HISTORY = "CHANGE_WORK_HISTORY";
+			internal const string CHANGE_NUMBER = "CHANGE_NUMBER";
+			internal const string TIME_WORKED = "TIME_WORKED";
+
+			/// <summary>
+			/// A purchase names the change it was created from in PURCHASES.ID_SOURCE_CHANGE.
+			/// </summary>
+			internal const string PURCHASES = PurchaseProvider.DataDefinitions.Table;
+			internal const string ID_SOURCE_CHANGE = PurchaseProvider.DataDefinitions.SourceChangeIdentifier;
+
 			public DataDefinitions()
 			{
 			}
+		}
+
+		/// <summary>
+		/// CHANGE_ASSOCIATED_PROBLEMS as the problem collection provider reads it: the table name
+		/// and the column definitions of its two keys.
+		/// </summary>
+		internal static class ChangeAssociatedProblems
+		{
+			internal const string TableName = DataDefinitions.ChangeAssociatedProblemsTable;
+			internal static readonly ColumnInfo ProblemIdentifierDefinition = DataDefinitions.ChangeAssociatedProblemsProblemIdentifierColumn;
+			internal static readonly ColumnInfo ChangeIdentifierDefinition = DataDefinitions.ChangeAssociatedProblemsChangeIdentifierColumn;
 		}
 
 		#endregion

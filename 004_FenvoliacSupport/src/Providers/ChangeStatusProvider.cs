@@ -67,7 +67,7 @@ namespace Fenvolia.cSupport.Providers {
                 // Build delete sql query statement
                 string sql = string.Concat(
                     "DELETE FROM ",
-                    Generated.ChangeStatusProviderBase.DataDefinitionsBase.TableName,
+                    Generated.ChangeStatusProviderBase.DataDefinitionsBase.Table,
                     " WHERE ", ChangeStatusProvider.DataDefinitions.IdentifierColumn,
                     " = @identifier");
 

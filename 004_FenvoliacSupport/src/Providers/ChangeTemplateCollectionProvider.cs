@@ -99,9 +99,9 @@ namespace Fenvolia.cSupport.Providers
 			// excluded here.
 			string criteria = string.Format("{0}.{1} = 1 AND {0}.{2} = 0", DataDefinitionsBase.Table, "AVAILABLE_TO_REPS", DataDefinitionsBase.IsWorkflowTemplate);
 
-			// ChangeType.Unknown adds neither the join nor the type filter, so templates of every
+			// ChangeType.None adds neither the join nor the type filter, so templates of every
 			// type are returned. CHANGE_TYPES is joined only when its TYPE column is compared.
-			if (type != ChangeType.Unknown)
+			if (type != ChangeType.None)
 			{
 				query.Joins.Add(
 					string.Format(" INNER JOIN {0} ON {1}.{2} = {0}.{3}",
@@ -147,7 +147,7 @@ namespace Fenvolia.cSupport.Providers
 			// This is the same filtering as GetRepTemplates, but keyed on AVAILABLE_TO_CUSTOMERS.
 			string criteria = string.Format("{0}.{1} = 1 AND {0}.{2} = 0", DataDefinitionsBase.Table, "AVAILABLE_TO_CUSTOMERS", DataDefinitionsBase.IsWorkflowTemplate);
 
-			if (type != ChangeType.Unknown)
+			if (type != ChangeType.None)
 			{
 				query.Joins.Add(
 					string.Format(

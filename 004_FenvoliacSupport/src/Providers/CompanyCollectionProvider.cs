@@ -191,11 +191,11 @@ namespace Fenvolia.cSupport.Providers
 			ValidateEntity(group, "group");
 			ValidateLoadSpan(loadSpan, "loadSpan");
 
-			if (group.GroupType != Entities.GroupType.Company)
+			if (group.GroupType != Entities.GroupTypes.Customer)
 			{
 				throw
 						new ArgumentException(
-							String.Format("The Specified Group is not a {0} Group it's a {1} Group.", Entities.GroupType.Company, group.GroupType),
+							String.Format("The Specified Group is not a {0} Group it's a {1} Group.", Entities.GroupTypes.Customer, group.GroupType),
 							"group");
 			}
 
@@ -243,7 +243,7 @@ namespace Fenvolia.cSupport.Providers
 
 				EntityQuery query = new EntityQuery();
 
-				query.CustomWhereCondition = String.Format("{0} = 1 AND {1} = 0", DataDefinitions.VendorColumn, DataDefinitions.PendingDeletionColumn);
+				query.CustomWhereCondition = String.Format("{0} = 1 AND {1} = 0", DataDefinitions.IsVendorColumn, DataDefinitions.PendingDeletionColumn);
 
 				#region Filter out companies who have already been added to a vendor product
 
@@ -330,7 +330,7 @@ namespace Fenvolia.cSupport.Providers
 						AssetTypeProvider.DataDefinitions.IdentifierColumn,
 						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn,
-						DataDefinitions.VendorColumn);
+						DataDefinitions.IsVendorColumn);
 
 				DataAccessService.AddParameter("@assetTypeId", AssetTypeProvider.DataDefinitions.IdentifierColumn, assetType.Identifier);
 
@@ -341,7 +341,7 @@ namespace Fenvolia.cSupport.Providers
 					query.CustomWhereCondition = string.Format(" {0} AND {1}.{2} = 1",
 					   query.CustomWhereCondition,
 					   ProductProvider.DataDefinitions.Table,
-					   ProductProvider.DataDefinitions.AvailableToEventMonitoringDevicesColumn);
+					   ProductProvider.DataDefinitions.AvailableToEUDColumn);
 				}
 
 				Entities.LoadSpans.CompanyLoadSpan loadSpan = new Entities.LoadSpans.CompanyLoadSpan(false);
@@ -372,7 +372,7 @@ namespace Fenvolia.cSupport.Providers
 
 						do
 						{
-							vendor = new Entities.Company((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.IdentifierColumn, 0), loadSpan);
+							vendor = new Entities.Company((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.Identifier, 0), loadSpan);
 
 							vendors.Add(this.LoadFromReader(vendor, reader));
 						}
@@ -438,14 +438,14 @@ namespace Fenvolia.cSupport.Providers
 			EntityQuery query = new EntityQuery();
 			query.Joins.Add(
 					String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}",
-						ServiceContractProvider.DataDefinitions.CompaniesTable,
+						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesCompanyIdentifierColumn,
 						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn));
 
 			query.CustomWhereCondition =
 				String.Format("{0}.{1} = @serviceContractIdentifier",
-				ServiceContractProvider.DataDefinitions.CompaniesTable,
+				ServiceContractProvider.DataDefinitions.ServiceContractCompaniesTable,
 				ServiceContractProvider.DataDefinitions.ServiceContractCompaniesServiceContractIdentifierColumn);
 
 			DataAccessService.AddParameter("@serviceContractIdentifier",
@@ -464,14 +464,14 @@ namespace Fenvolia.cSupport.Providers
 			EntityQuery query = new EntityQuery();
 			query.Joins.Add(
 					String.Format("INNER JOIN {0} ON {0}.{1} = {2}.{3}",
-						ServiceContractProvider.DataDefinitions.CompanyContactsTable,
+						ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsCompanyIdentifierColumn,
 						DataDefinitions.Table,
 						DataDefinitions.IdentifierColumn));
 
 			query.CustomWhereCondition =
 				String.Format("{0}.{1} = @serviceContractIdentifier AND {0}.{2} = @serviceContractContactType",
-				ServiceContractProvider.DataDefinitions.CompanyContactsTable,
+				ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsTable,
 				ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
 				ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn);
 

@@ -36,7 +36,7 @@ namespace Fenvolia.cSupport.Providers
 
 			EntityQuery query = new EntityQuery();
 
-			query.CustomWhereCondition = String.Format("{0}.{1} = @name", DataDefinitionsBase.TableName, DataDefinitionsBase.NameColumn);
+			query.CustomWhereCondition = String.Format("{0}.{1} = @name", DataDefinitionsBase.Table, DataDefinitionsBase.NameColumn);
 
 			IDataReader reader = null;
 
@@ -50,7 +50,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					// The identifier is read first to build the entity; LoadFromReader then fills
 					// the rest from the same row.
-					Entities.Company temporary = new Entities.Company((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn, 0), loadSpan);
+					Entities.Company temporary = new Entities.Company((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					return LoadFromReader(temporary, reader);
 				}
@@ -87,7 +87,7 @@ namespace Fenvolia.cSupport.Providers
 			StringBuilder sql = new StringBuilder();
 
 			sql.Append(string.Format("DELETE FROM {0} WHERE {1} = @identifier",
-				DataDefinitionsBase.TableName,
+				DataDefinitionsBase.Table,
 				DataDefinitionsBase.IdentifierColumn));
 
 			try
@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Providers
 			string sql =
 					String.Format(
 						@"INSERT INTO {0} ({1}, {2}) VALUES (@id_serviceContract, @id_company)",
-						ServiceContractProvider.DataDefinitions.CompaniesTable,
+						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesServiceContractIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesCompanyIdentifierColumn);
 
@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Providers
 			string sql =
 					String.Format(
 						@"DELETE FROM {0} WHERE {1}=@id_serviceContract AND {2}=@id_company",
-						ServiceContractProvider.DataDefinitions.CompaniesTable,
+						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesServiceContractIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesCompanyIdentifierColumn);
 
@@ -166,7 +166,7 @@ namespace Fenvolia.cSupport.Providers
 			string sql =
 					String.Format(
 						@"INSERT INTO {0} ({1}, {2}, {3}) VALUES (@id_serviceContract, @id_company, @serviceContractContactType)",
-						ServiceContractProvider.DataDefinitions.CompanyContactsTable,
+						ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsCompanyIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn);
@@ -192,7 +192,7 @@ namespace Fenvolia.cSupport.Providers
 			string sql =
 					String.Format(
 						@"DELETE FROM {0} WHERE {1}=@id_serviceContract AND {2}=@id_company AND {3}=@serviceContractContactType",
-						ServiceContractProvider.DataDefinitions.CompanyContactsTable,
+						ServiceContractProvider.DataDefinitions.ServiceContractCompanyContactsTable,
 						ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractCompaniesCompanyIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn);
@@ -344,7 +344,20 @@ namespace Fenvolia.cSupport.Providers
 			public static readonly ColumnInfo CustomerCompanyAssociationsCompanyIdentifierColumn =
 				new ColumnInfo(CustomerCompanyAssociationsCompanyIdentifier, ParameterType.Int32);
 
+			/// <summary>
+			/// The association table and the company table's own names under the upper-case
+			/// spelling that the customer collection provider's joins use.
+			/// </summary>
+			public const string CUSTOMER_COMPANY_ASSOCIATIONS_TABLE = CustomerCompanyAssociationsTable;
+
 			#endregion
+
+			/// <summary>
+			/// The company table and its key column under the upper-case spelling that other
+			/// providers' joins use.
+			/// </summary>
+			public const string COMPANIES_TABLE = Table;
+			public const string ID_COLUMN = Identifier;
 		}
 
 		#endregion

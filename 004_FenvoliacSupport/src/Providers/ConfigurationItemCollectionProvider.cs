@@ -148,11 +148,11 @@ namespace Fenvolia.cSupport.Providers
 			if ( relationshipId != 0 )
 			{
 				//build up the join statements
-				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.Table, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.ConfigurationItemTypeIdentifierColumn.Name ) );
+				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentiferColumn.Name ) );
 
 
 				//build up the where clause
-				query.CustomWhereCondition = string.Format( "{0}.{1} = {2}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.TableName, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.RelationshipTypeIdentifierColumn.Name, relationshipId );
+				query.CustomWhereCondition = string.Format( "{0}.{1} = {2}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn.Name, relationshipId );
 			}
 			// This call appends the pending-deletion filter to whatever where condition the query
 			// holds at this point.
@@ -164,10 +164,10 @@ namespace Fenvolia.cSupport.Providers
 			if ( relationshipId != 0 )
 			{
 				//build up the join statements
-				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.Table, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.ConfigurationItemTypeIdentifierColumn.Name ) );
+				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentiferColumn.Name ) );
 
 				//build up the where clause
-				query.CustomWhereCondition = string.Format( "{0}.{1} = {2} AND {3}.{4} != 1", ConfigurationItemTypeRelationshipsProvider.DataDefinitions.Table, ConfigurationItemTypeRelationshipsProvider.DataDefinitions.RelationshipTypeIdentifierColumn.Name, relationshipId, DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
+				query.CustomWhereCondition = string.Format( "{0}.{1} = {2} AND {3}.{4} != 1", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn.Name, relationshipId, DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
 
 				StringBuilder sqlStatement = new StringBuilder();
 

@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Providers {
       // Validation runs before any database access.
       ValidateLoadSpan(loadSpan, "loadSpan");
 
-      return LoadCollection(loadSpan);
+      return LoadCollection(loadSpan, null);
     }
 
     /// <summary>

@@ -192,7 +192,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					case EntityTypes.Customer:
 						return "CUSTOMERS";
-					case EntityTypes.Rep:
+					case EntityTypes.SupportRep:
 						return "REPS";
 					default:
 						throw new NotSupportedException( string.Format( "The '{0}' EntityType is not supported.", ownerType ) );
@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					case EntityTypes.Customer:
 						return DataDefinitions.PrimaryCustomerOwnerIdentifier;
-					case EntityTypes.Rep:
+					case EntityTypes.SupportRep:
 						return DataDefinitions.PrimaryRepOwnerIdentifier;
 					default:
 						throw new NotSupportedException( string.Format( "The '{0}' EntityType is not supported.", ownerType ) );

@@ -81,14 +81,14 @@ namespace Fenvolia.cSupport.Providers
             // table.
             query.Joins.Add(String.Format(
                 "INNER JOIN {0} ON {0}.{1} = {2}.{3}", 
-                ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTableName, 
-                ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentifierColumn, 
+                ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, 
+                ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentiferColumn, 
                 DataDefinitions.Table, 
                 DataDefinitions.IdentifierColumn));
 
             query.CustomWhereCondition = String.Format(
                 "{0}.{1} = @relationshipId",
-                ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTableName,
+                ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable,
                 ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn);
 
             try
@@ -120,14 +120,14 @@ namespace Fenvolia.cSupport.Providers
             // @statusId.
             query.Joins.Add(String.Format(
                 "INNER JOIN {0} ON {0}.{1} = {2}.{3}",
-                ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTableName,
-                ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentifierColumn,
+                ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable,
+                ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentiferColumn,
                 DataDefinitions.Table,
                 DataDefinitions.IdentifierColumn));
 
             query.CustomWhereCondition = String.Format(
                 "{0}.{1} = @statusId",
-                ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTableName,
+                ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable,
                 ConfigurationItemStatusProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceStatusIdentifierColumn);
 
             try

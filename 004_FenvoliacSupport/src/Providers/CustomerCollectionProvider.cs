@@ -9,6 +9,9 @@ using System.Text;
 using System.Collections.Generic;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Data.Access;
+// The SQL text below names the customer table and its columns unqualified, as CUSTOMERS_TABLE,
+// ID_COLUMN and the like; they are declared in CustomerProvider.DataDefinitions.
+using static Fenvolia.cSupport.Providers.CustomerProvider.DataDefinitions;
 
 namespace Fenvolia.cSupport.Providers
 {
@@ -912,7 +915,7 @@ namespace Fenvolia.cSupport.Providers
                     eudViewableStatusColumn = "ID_STATUS";
                     eudCustomerIdentifierColumn = "ID_CUSTOMER";
 
-                    eudDisplayStatusTableName = EudProvider.DataDefinitions.EUD_INCIDENT_STATUSES_TO_DISPLAY_TABLE;
+                    eudDisplayStatusTableName = IncidentStatusProvider.DataDefinitions.EudStatusToDisplayTable;
                     eudCustomerStatusIdentifierColumn = "ID_STATUS";
 
                     eudConfigIdentifierColumn = "ID_CONFIG_EUD";
@@ -923,7 +926,7 @@ namespace Fenvolia.cSupport.Providers
                     eudViewableStatusColumn = "ID_STATUS";
                     eudCustomerIdentifierColumn = "ID_CUSTOMER";
 
-                    eudDisplayStatusTableName = EudProvider.DataDefinitions.EUD_CHANGE_STATUSES_TO_DISPLAY_TABLE;
+                    eudDisplayStatusTableName = ChangeStatusProvider.DataDefinitions.EudStatusToDisplayTable;
                     eudCustomerStatusIdentifierColumn = "ID_STATUS";
 
                     eudConfigIdentifierColumn = "ID_CONFIG_EUD";
@@ -934,7 +937,7 @@ namespace Fenvolia.cSupport.Providers
                     eudViewableStatusColumn = "ID_STATUS";
                     eudCustomerIdentifierColumn = "ID_CUSTOMER_RECIPIENT";
 
-                    eudDisplayStatusTableName = EudProvider.DataDefinitions.EUD_PURCHASE_STATUSES_TO_DISPLAY_TABLE;
+                    eudDisplayStatusTableName = PurchaseStatusProvider.DataDefinitions.EudStatusToDisplayTable;
                     eudCustomerStatusIdentifierColumn = "ID_STATUS";
 
                     eudConfigIdentifierColumn = "ID_CONFIG_EUD";
@@ -944,7 +947,7 @@ namespace Fenvolia.cSupport.Providers
                     eudConfigTableName = ServiceContractProvider.DataDefinitions.SERVICE_CONTRACTS_TABLE;
                     eudViewableStatusColumn = "ID_STATUS";
 
-                    eudDisplayStatusTableName = EudProvider.DataDefinitions.EUD_SERVICE_CONTRACT_STATUSES_TO_DISPLAY_TABLE;
+                    eudDisplayStatusTableName = ServiceContractStatusProvider.DataDefinitions.EudStatusToDisplayTable;
                     eudCustomerStatusIdentifierColumn = "ID_STATUS";
 
                     eudConfigIdentifierColumn = "ID_CONFIG_EUD";

@@ -571,6 +571,30 @@ namespace Fenvolia.cSupport.Providers {
             public const string CustomerCompanyAssociationsCustomerIdentifier = "ID_CUSTOMER";
             public static readonly ColumnInfo CustomerCompanyAssociationsCustomerIdentifierColumn = new ColumnInfo(CustomerCompanyAssociationsCustomerIdentifier, ParameterType.Integer);
 
+            /// <summary>
+            /// The upper-case names that the collection provider's SQL text is written with. Each
+            /// is the generated or association name above under the column's own spelling, so
+            /// both always name the same column. ID_CUSTOMER, ID_COMPANY, ID_INCIDENT, ID_CHANGE
+            /// and ID_PURCHASE are the same in CUSTOMER_COMPANY_ASSOCIATIONS and the three
+            /// *_CURRENT_CUSTOMER_APPROVERS tables.
+            /// </summary>
+            public const string CUSTOMERS_TABLE = Table;
+            public const string ID_COLUMN = Identifier;
+            public const string PENDING_DELETION_COLUMN = PendingDeletion;
+            public const string IS_VENDOR_COLUMN = IsVendor;
+            public const string IS_APPROVED_COLUMN = ApprovedToAccessEUD;
+            public const string ID_COMPANY_COLUMN = CompanyIdentifier;
+            public const string ID_LDAP_DEFINITION_COLUMN = LdapSyncSourceIdentifier;
+            public const string ID_CUSTOMER_OTN_COLUMN = OtherToNotifyCustomerIdentifier;
+            public const string CUSTOMER_COMPANY_ASSOCIATIONS_TABLE = CustomerCompanyAssociationsTable;
+            public const string ID_CUSTOMER_COLUMN = CustomerCompanyAssociationsCustomerIdentifier;
+            public const string INCIDENT_CURRENT_CUSTOMER_APPROVERS_TABLE = "INCIDENT_CURRENT_CUSTOMER_APPROVERS";
+            public const string CHANGE_CURRENT_CUSTOMER_APPROVERS_TABLE = "CHANGE_CURRENT_CUSTOMER_APPROVERS";
+            public const string PURCHASE_CURRENT_CUSTOMER_APPROVERS_TABLE = "PURCHASE_CURRENT_CUSTOMER_APPROVERS";
+            public const string ID_INCIDENT_COLUMN = "ID_INCIDENT";
+            public const string ID_CHANGE_COLUMN = "ID_CHANGE";
+            public const string ID_PURCHASE_COLUMN = "ID_PURCHASE";
+
 
             /// <summary>
             /// The three resolvers must test the same types in the same order, so that the table,

@@ -69,7 +69,7 @@ namespace Fenvolia.cSupport.Providers
             DataDefinitions.DateColumn, //1
             DataDefinitions.TypeColumn, //2
             DataDefinitions.SourceColumn, //3
-          DataDefinitions.EventColumn, //4
+          DataDefinitions.EventIDColumn, //4
             DataDefinitions.EntryColumn, //5
             DataDefinitions.Table //6
             );
@@ -157,7 +157,7 @@ namespace Fenvolia.cSupport.Providers
             DataDefinitions.DateColumn, //1
             DataDefinitions.TypeColumn, //2
             DataDefinitions.SourceColumn, //3
-            DataDefinitions.EventColumn, //4
+            DataDefinitions.EventIDColumn, //4
             DataDefinitions.EntryColumn, //5
             DataDefinitions.Table, //6
             sortExpression //7

@@ -58,7 +58,7 @@ namespace Fenvolia.cSupport.Providers
                                       FrequentlyAskedQuestionProviderBase.DataDefinitionsBase.Table,
                                       FrequentlyAskedQuestionProviderBase.DataDefinitionsBase.AvailableToCustomersColumn);
                 }
-                else if (faqAudience == FAQAudience.Reps)
+                else if (faqAudience == FAQAudience.SupportRepresentatives)
                 {
                     query.CustomWhereCondition =
                         String.Format("{0}.{1} IN (SELECT {3}.{2} FROM {3} WHERE {3}.{4} = 1)",
@@ -68,7 +68,7 @@ namespace Fenvolia.cSupport.Providers
                                       FrequentlyAskedQuestionProviderBase.DataDefinitionsBase.Table,
                                       FrequentlyAskedQuestionProviderBase.DataDefinitionsBase.AvailableToRepsColumn);
                 }
-                else if (faqAudience == FAQAudience.CustomersAndReps)
+                else if (faqAudience == FAQAudience.All)
                 {
                     // Both flags must be set on the same question row; one question for customers
                     // and another for reps does not qualify the topic.

@@ -1191,13 +1191,13 @@ namespace Fenvolia.cSupport.Providers
         internal void FilterResults(AuthorizationRoles roles, SupportRepresentative rep, StringBuilder whereClause)
         {
             // If they have access to everything just return all because they already have the where clause taking care of Project filtering
-            if (!roles.Contains(PermissionRoleTypes.SupportRepViewIncidentAll))
+            if (!roles.Contains(PermissionRoleTypes.Incident_View_All))
             {
                 // Tracks whether the OR group has been opened, so the group is opened once and
                 // closed once.
                 bool conditionAppended = false;
 
-                if (roles.Contains(PermissionRoleTypes.SupportRepViewProjectAssignedTo))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Assigned))
                 {
                     if (conditionAppended)
                     {
@@ -1217,7 +1217,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.SupportRepViewProjectCreated))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Authored))
                 {
                     if (conditionAppended)
                     {
@@ -1234,7 +1234,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.SupportRepViewProjectGroup))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Groups))
                 {
                     if (conditionAppended)
                     {
@@ -1258,7 +1258,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(")");
                 }
 
-                if (roles.Contains(PermissionRoleTypes.SupportRepViewProjectLocation))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Location))
                 {
                     if (conditionAppended)
                     {
@@ -1298,11 +1298,11 @@ namespace Fenvolia.cSupport.Providers
         /// </summary>
         private void FilterResultsByPermissions(AuthorizationRoles roles, SupportRepresentative rep, StringBuilder whereClause)
         {
-            if (!roles.Contains(PermissionRoleTypes.UnirIgnoreIncidentRelations))
+            if (!roles.Contains(PermissionRoleTypes.Incident_View_All))
             {
                 bool conditionAppended = false;
 
-                if (roles.Contains(PermissionRoleTypes.UnirAssigned))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Assigned))
                 {
                     if (conditionAppended)
                     {
@@ -1319,7 +1319,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.UnirCreated))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Authored))
                 {
                     if (conditionAppended)
                     {
@@ -1336,7 +1336,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.UnirGroup))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Groups))
                 {
                     if (conditionAppended)
                     {
@@ -1360,7 +1360,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(")");
                 }
 
-                if (roles.Contains(PermissionRoleTypes.UnirLocation))
+                if (roles.Contains(PermissionRoleTypes.Incident_View_My_Location))
                 {
                     if (conditionAppended)
                     {

@@ -55,6 +55,23 @@ namespace Fenvolia.cSupport.Providers
 			public const string ChangeAssociatedAssetsTable = "CHANGE_ASSETS";
 			public const string ChangeAssociatedAssetsAssetIdentifier = "ID_ASSET";
 			public const string ChangeAssociatedAssetsChangeIdentifier = "ID_CHANGE";
+
+			/// <summary>
+			/// The INCIDENTS table under the spelling of the customer collection provider's
+			/// end-user desktop queries.
+			/// </summary>
+			public const string INCIDENTS_TABLE = Table;
+		}
+
+		/// <summary>
+		/// PROBLEM_RELATED_INCIDENTS as the problem collection provider reads it: the table name
+		/// and the column definitions of its two keys.
+		/// </summary>
+		internal static class ProblemRelatedIncidents
+		{
+			internal const string TableName = DataDefinitions.ProblemRelatedIncidentsTable;
+			internal static readonly ColumnInfo ProblemIdentifierDefinition = DataDefinitions.ProblemRelatedIncidentsProblemIdentifierColumn;
+			internal static readonly ColumnInfo IncidentIdentifierDefinition = DataDefinitions.ProblemRelatedIncidentsIncidentIdentifierColumn;
 		}
 		#endregion
 
@@ -70,7 +87,7 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			EntityQuery query = new EntityQuery();
-			query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.Table, DataDefinitions.CurrentApprovalWorkflowGuidColumnName);
+			query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.Table, DataDefinitions.CurrentApprovalWorkflowGuid);
 
 			try
 			{
@@ -347,7 +364,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 
 			EntityQuery query = new EntityQuery();
-			query.CustomWhereCondition = string.Format("{0} = @number", DataDefinitions.NumberColumnName);
+			query.CustomWhereCondition = string.Format("{0} = @number", DataDefinitions.Number);
 
 			try
 			{

@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Providers
         internal Entities.Collections.IncidentTemplateCollection Get(LoadSpans.IncidentTemplateLoadSpan loadSpan)
         {
             ValidateLoadSpan(loadSpan, "loadSpan");
-            return LoadCollection(loadSpan);
+            return LoadCollection(loadSpan, null);
         }
 
 		///<summary>

@@ -143,7 +143,7 @@ namespace Fenvolia.cSupport.Providers
                     searchFilter = searchFilter.TrimEnd(new char[] { ',', ' ' });
                     // The INNER JOIN keeps only rows that FREETEXTTABLE matched. The KEY_TBL alias
                     // is referenced again by the RANK condition and the ORDER BY appended below.
-                    query.Joins.Add(String.Format(" INNER JOIN FREETEXTTABLE({0}, ({1}), @searchString) AS KEY_TBL ON {2} = KEY_TBL.[KEY]", TableName, searchFilter, DataDefinitions.IdentifierColumn));
+                    query.Joins.Add(String.Format(" INNER JOIN FREETEXTTABLE({0}, ({1}), @searchString) AS KEY_TBL ON {2} = KEY_TBL.[KEY]", DataDefinitions.Table, searchFilter, DataDefinitions.IdentifierColumn));
                     // The raw text travels as a parameter, so it needs no quote doubling on this
                     // branch.
                     DataAccessService.AddParameter("@searchString", DataDefinitions.ProblemColumn, freetextString);
@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Providers
                     {
                         // Each optional condition ends in " AND " because the RANK condition is
                         // always appended last and closes the chain.
-                        query.CustomWhereCondition += String.Format("{0} = @approvalStatus AND ", ApprovalStatusColumn );
+                        query.CustomWhereCondition += String.Format("{0} = @approvalStatus AND ", DataDefinitions.ApprovalStatusColumn );
                         DataAccessService.AddParameter("@approvalStatus", DataDefinitionsBase.ApprovalStatusColumn, (int)approvalStatusType);
                     }
 
@@ -172,7 +172,7 @@ namespace Fenvolia.cSupport.Providers
                         // fallback branch tests IsNew instead.
                         query.CustomWhereCondition += String.Format(
                             "{0} IN (SELECT {1} FROM fn_GetCategoryChildHeirarchy(@id_category)) AND ",
-                            CategoryColumn, CategoryProviderBase.DataDefinitionsBase.IdentifierColumn);
+                            DataDefinitions.CategoryIdentifierColumn, CategoryProviderBase.DataDefinitionsBase.IdentifierColumn);
                         DataAccessService.AddParameter("@id_category", CategoryProviderBase.DataDefinitionsBase.IdentifierColumn, category.Identifier);
                     }
                     
@@ -253,7 +253,7 @@ namespace Fenvolia.cSupport.Providers
                         // No trailing AND is needed here, because nothing else is appended to the
                         // custom condition on this branch.
                         query.CustomWhereCondition += String.Format("{0} IN (SELECT {1} FROM fn_GetCategoryChildHeirarchy(@id_category)) ",
-                            CategoryColumn, CategoryProviderBase.DataDefinitionsBase.IdentifierColumn);
+                            DataDefinitions.CategoryIdentifierColumn, CategoryProviderBase.DataDefinitionsBase.IdentifierColumn);
                         DataAccessService.AddParameter("@id_category", CategoryProviderBase.DataDefinitionsBase.IdentifierColumn, category.Identifier);
                     }
                 }
@@ -276,14 +276,14 @@ namespace Fenvolia.cSupport.Providers
             try
             {
                 // This search always restricts to Approved entries; there is no status argument.
-                query.CustomWhereCondition += String.Format("{0} = @approvalStatus AND ",ApprovalStatusColumn);
+                query.CustomWhereCondition += String.Format("{0} = @approvalStatus AND ",DataDefinitions.ApprovalStatusColumn);
                 DataAccessService.AddParameter("@approvalStatus", DataDefinitionsBase.ApprovalStatusColumn, (int)KnowledgeApprovalStatusTypes.Approved);
 
                 if (category.Identifier > 0)
                 {
                     // This matches the category exactly, so subcategories are not included, unlike
                     // the hierarchy function used in GetEntriesForEud.
-                    query.CustomWhereCondition += String.Format("{0} = @id_category", CategoryIdentifierColumn);
+                    query.CustomWhereCondition += String.Format("{0} = @id_category", DataDefinitions.CategoryIdentifierColumn);
                     DataAccessService.AddParameter("@id_category", DataDefinitionsBase.CategoryIdentifierColumn, category.Identifier);
                 }
                 
@@ -327,7 +327,7 @@ namespace Fenvolia.cSupport.Providers
                                                DataDefinitions.SolutionStepsColumn, DataDefinitions.WebLinkColumn);
                     searchFilter = filterBuilder.ToString();
                     searchFilter = searchFilter.TrimEnd(new char[] {',', ' '});
-                    query.Joins.Add(String.Format(" INNER JOIN FREETEXTTABLE({0}, ({1}), @searchString) AS KEY_TBL ON {2} = KEY_TBL.[KEY]", TableName, searchFilter, DataDefinitions.IdentifierColumn));
+                    query.Joins.Add(String.Format(" INNER JOIN FREETEXTTABLE({0}, ({1}), @searchString) AS KEY_TBL ON {2} = KEY_TBL.[KEY]", DataDefinitions.Table, searchFilter, DataDefinitions.IdentifierColumn));
                     DataAccessService.AddParameter("@searchString", DataDefinitions.ProblemColumn, freetextString);
 
                     if (!showAll)
@@ -335,7 +335,7 @@ namespace Fenvolia.cSupport.Providers
                         // The parentheses keep the ORs from binding with the RANK condition
                         // appended after them. Without showAll, a rep sees approved and
                         // internal-use entries plus their own entries in any status.
-                        query.CustomWhereCondition += String.Format("({0} = @approvedExternal OR {0} = @approvedInternal OR {1} = @id_rep) AND ", ApprovalStatusColumn, AuthorColumn);
+                        query.CustomWhereCondition += String.Format("({0} = @approvedExternal OR {0} = @approvedInternal OR {1} = @id_rep) AND ", DataDefinitions.ApprovalStatusColumn, DataDefinitions.AuthorIdentifierColumn);
                         DataAccessService.AddParameter("@approvedExternal", DataDefinitionsBase.ApprovalStatusColumn, (int)KnowledgeApprovalStatusTypes.Approved);
                         DataAccessService.AddParameter("@approvedInternal", DataDefinitionsBase.ApprovalStatusColumn, (int)KnowledgeApprovalStatusTypes.InternalUseOnly);
                         // rep is dereferenced only when showAll is false, so a null rep is
@@ -394,7 +394,7 @@ namespace Fenvolia.cSupport.Providers
             // search, and accepts both Approved and InternalUseOnly.
             query.CustomWhereCondition = string.Format(@"
             	{0} IN (SELECT ID FROM fn_GetCategoryAncestry(@categoryID)) AND ({1} = @approvedInternal OR {1} = @approvedExternal)",
-                CategoryColumn, ApprovalStatusColumn);
+                DataDefinitions.CategoryIdentifierColumn, DataDefinitions.ApprovalStatusColumn);
 
 			try
 			{

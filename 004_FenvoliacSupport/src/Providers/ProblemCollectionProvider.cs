@@ -111,21 +111,21 @@ namespace Fenvolia.cSupport.Providers
                 whereClause.CustomWhereCondition = string.Format("{0}.{1} = @publishedStatus AND {2}.{3} = @id_eud ORDER BY {0}.{4} DESC", 
                                                                 DataDefinitions.Table, 
                                                                 DataDefinitions.PublishedStatusColumn, 
-                                                                DataDefinitions.EudStatusesTableName,
-                                                                DataDefinitions.EudStatusesIdEudColumn,
-                                                                DataDefinitions.DateCreatedColumn);
+                                                                DataDefinitions.EudStatusToDisplayTable,
+                                                                DataDefinitions.EudStatusIdConfigEudColumn,
+                                                                DataDefinitions.CreatedDateColumn);
                 // The join links each problem's status to the desktop statuses table, which lets
                 // the @id_eud condition filter by desktop.
                 whereClause.Joins.Add(string.Format(" INNER JOIN {0} ON {0}.{1} = {2}.{3}",
-                                                    DataDefinitions.EudStatusesTableName,
+                                                    DataDefinitions.EudStatusToDisplayTable,
                                                     DataDefinitions.EudStatusesIdStatusColumn,
                                                     DataDefinitions.Table,
                                                     DataDefinitions.StatusIdentifierColumn));
-                // Only problems whose published status equals PublishedState.EudKbOnHold are
+                // Only problems whose published status is ProblemPublishedStatus.Published are
                 // returned.
                 DataAccessService.AddParameter("@publishedStatus", 
                                                 Generated.ProblemProviderBase.DataDefinitionsBase.PublishedStatusColumn, 
-                                                PublishedState.EudKbOnHold);
+                                                ProblemPublishedStatus.Published);
                 DataAccessService.AddParameter("@id_eud",
                                                 DataDefinitions.EudStatusesIdStatusColumn, 
                                                 endUserDesktop.Identifier);
@@ -424,7 +424,7 @@ namespace Fenvolia.cSupport.Providers
                     IncidentProvider.ProblemRelatedIncidents.TableName,
                     IncidentProvider.ProblemRelatedIncidents.IncidentIdentifierDefinition.ColumnName,
                     DataDefinitions.Table,
-                    ProblemProvider.DataDefinitions.WorkaroundColumn);
+                    ProblemProvider.DataDefinitions.WorkAroundColumn);
 
             try
             {
@@ -512,10 +512,10 @@ namespace Fenvolia.cSupport.Providers
         /// </summary>
         internal void FilterResults(AuthorizationRoles roles, SupportRepresentative rep, StringBuilder whereClause)
         {
-            if (!roles.Contains(PermissionRoleTypes.viewProblems_ShowAllProblems))
+            if (!roles.Contains(PermissionRoleTypes.Problem_View_All))
             {
                 var addedPermissionClauses = false;
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowMyProblems))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Assigned))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -536,7 +536,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowProblemsCreatedByMe))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Authored))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -552,7 +552,7 @@ namespace Fenvolia.cSupport.Providers
                 }
 
                 // Matches problems whose group has the rep as a member in the group table.
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowProblemsBelongingToMyGroups))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Groups))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Providers
 
                 // Matches problems assigned to any rep at the same location. rep.Location is read
                 // only when this role is held.
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowProblemsBelongingToMyLocation))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Location))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -588,12 +588,12 @@ namespace Fenvolia.cSupport.Providers
                     }
                     whereClause.Append(DataDefinitions.AssigneeIdentifierColumn);
                     whereClause.Append(" IN ( SELECT ");
-                    whereClause.Append(RepProvider.DataDefinitions.IdentifierColumn);
+                    whereClause.Append(SupportRepresentativeProvider.DataDefinitions.IdentifierColumn);
                     whereClause.Append(" FROM ");
-                    whereClause.Append(RepProvider.DataDefinitions.TableName);
+                    whereClause.Append(SupportRepresentativeProvider.DataDefinitions.Table);
                     whereClause.Append(" WHERE ");
 
-                    whereClause.Append(RepProvider.DataDefinitions.LocationIdentifierColumn);
+                    whereClause.Append(SupportRepresentativeProvider.DataDefinitions.LocationIdentifierColumn);
                     whereClause.Append(" = ");
                     whereClause.Append(rep.Location.Identifier);
                     whereClause.Append(")");
@@ -612,10 +612,10 @@ namespace Fenvolia.cSupport.Providers
         private void FilterResultsByPermissions(AuthorizationRoles roles, SupportRepresentative rep, StringBuilder whereClause)
         {
             // Holders of viewProblems_ShowAll get no filter at all.
-            if (!roles.Contains(PermissionRoleTypes.viewProblems_ShowAll))
+            if (!roles.Contains(PermissionRoleTypes.Problem_View_All))
             {
                 var addedPermissionClauses = false;
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowMyAssignedProblems))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Assigned))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -630,7 +630,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowMyCreatedProblems))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Authored))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -645,7 +645,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(rep.Identifier);
                 }
 
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowMyGroupProblems))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Groups))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -668,7 +668,7 @@ namespace Fenvolia.cSupport.Providers
                     whereClause.Append(")");
                 }
 
-                if (roles.Contains(PermissionRoleTypes.viewProblems_ShowMyLocationProblems))
+                if (roles.Contains(PermissionRoleTypes.Problem_View_My_Location))
                 {
                     if (addedPermissionClauses)
                         whereClause.Append(" OR ");
@@ -679,12 +679,12 @@ namespace Fenvolia.cSupport.Providers
                     }
                     whereClause.Append(DataDefinitions.AssigneeIdentifierColumn);
                     whereClause.Append(" IN ( SELECT ");
-                    whereClause.Append(RepProvider.DataDefinitions.IdentifierColumn);
+                    whereClause.Append(SupportRepresentativeProvider.DataDefinitions.IdentifierColumn);
                     whereClause.Append(" FROM ");
-                    whereClause.Append(RepProvider.DataDefinitions.TableName);
+                    whereClause.Append(SupportRepresentativeProvider.DataDefinitions.Table);
                     whereClause.Append(" WHERE ");
 
-                    whereClause.Append(RepProvider.DataDefinitions.LocationIdentifierColumn);
+                    whereClause.Append(SupportRepresentativeProvider.DataDefinitions.LocationIdentifierColumn);
                     whereClause.Append(" = ");
                     whereClause.Append(rep.Location.Identifier);
                     whereClause.Append(")");

@@ -86,7 +86,7 @@ namespace Fenvolia.cSupport.Providers
 			try
 			{
 				query.CustomWhereCondition =
-					string.Format(" {0} = @notificationEvent", DataDefinitions.NotificationEventColumnName);
+					string.Format(" {0} = @notificationEvent", DataDefinitions.NotificationEvent);
 
 				this.DataAccessService.AddParameter(
 					"@notificationEvent", DataDefinitions.NotificationEventColumn, (int)notificationEvent);

@@ -68,7 +68,7 @@ namespace Fenvolia.cSupport.Providers
 			// 4 = 4) but not recipient 2 (5 & 2 = 0).
 			query.CustomWhereCondition = 
 				string.Format("{0} = @notificationEvent AND ({1} & @recipient) > 0",
-					DataDefinitions.NotificationEventColumnName, DataDefinitions.RecipientsColumnName);
+					DataDefinitions.NotificationEvent, DataDefinitions.Recipients);
 
 			try
 			{

@@ -5,6 +5,7 @@ using Fenvolia;
 using Fenvolia.Data.Access;
 
 using Fenvolia.cSupport;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

@@ -41,6 +41,17 @@ namespace Fenvolia.cSupport.Providers
 
     }
 
+    /// <summary>
+    /// PROBLEM_ASSOCIATED_CONFIGURATION_ITEMS as the problem collection provider reads it: the
+    /// table name, declared with the configuration item's link tables, and its two keys.
+    /// </summary>
+    internal static class ProblemAssociatedConfigurationItems
+    {
+      internal const string TableName = ConfigurationItemProvider.DataDefinitions.ProblemConfigurationItemsRelationshipTable;
+      internal static readonly ColumnInfo ProblemIdentifierDefinition = new ColumnInfo(ConfigurationItemProvider.DataDefinitions.ProblemConfigurationItemsRelationshipProblemIdentifier, ParameterType.Int32);
+      internal static readonly ColumnInfo ConfigurationIdentifierDefinition = new ColumnInfo(ConfigurationItemProvider.DataDefinitions.ConfigurationItemIdentifier, ParameterType.Int32);
+    }
+
     internal void Delete(Problem problem)
     {
       // Validated before any parameter is added, so a rejected entity leaves the parameter list

@@ -14,6 +14,11 @@ namespace Fenvolia.cSupport.Providers
 {
 	internal class ProblemStatusProvider : ProblemStatusProviderBase
 	{
+		/// <summary>
+		/// The PROBLEM_STATUSES table, as the problem collection provider's joins name it.
+		/// </summary>
+		internal const string TABLE_NAME = DataDefinitions.Table;
+
 		#region Delete Methods
 		internal void Delete(ProblemStatus problemStatus)
 		{

@@ -11,6 +11,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities.Collections;
+using Fenvolia.Data.Access;
 
 namespace Fenvolia.cSupport.Providers
 {
@@ -171,6 +172,13 @@ namespace Fenvolia.cSupport.Providers
 		/// <summary>Extend DataDefinitions</summary>
 		private class DataDefinitions : ProductProvider.DataDefinitions
 		{
+			/// <summary>
+			/// VENDOR_PRODUCTS links a product (ID_PRODUCT) to the customer, company or
+			/// representative that sells it, so a product is offered by a vendor when a row names
+			/// it there.
+			/// </summary>
+			public const string VendorProductTableName = VendorProductProvider.DataDefinitions.Table;
+			public static readonly ColumnInfo VendorProductIdentifierColumn = VendorProductProvider.DataDefinitions.ProductIdentifierColumn;
 		}
 	}
 }

@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Entities.Collections;
+using Fenvolia.Data.Access;
 
 namespace Fenvolia.cSupport.Providers
 {
@@ -43,6 +44,13 @@ namespace Fenvolia.cSupport.Providers
 		/// <summary>Extend DataDefinitions</summary>
 		internal new class DataDefinitions : Fenvolia.cSupport.Providers.Generated.ProductProviderBase.DataDefinitionsBase
 		{
+			/// <summary>
+			/// The PRODUCTS table and its AVAILABLE_TO_EUD flag under the spellings that the vendor
+			/// queries of the customer, representative and product collection providers use.
+			/// </summary>
+			public const string PRODUCTS_TABLE = Table;
+			public const string AVAILABLE_TO_EUD_COLUMN = AvailableToEUD;
+			public static readonly ColumnInfo AvailableToEudColumn = AvailableToEUDColumn;
 		}
 	}
 }

@@ -13,6 +13,16 @@ namespace Fenvolia.cSupport.Providers
 	/// </summary>
 	public abstract class ProviderBase : IDisposable
 	{
+		#region Constants
+
+		/// <summary>
+		/// The command timeout in seconds of a read that is given neither a query nor a timeout of
+		/// its own; the same value a new <see cref="EntityQuery"/> carries in its SqlTimeout.
+		/// </summary>
+		protected internal const int DefaultCommandTimeout = EntityQuery.DEFAULT_SQL_COMMAND_TIMEOUT;
+
+		#endregion
+
 		#region Instance Fields
 
 		/// <summary>

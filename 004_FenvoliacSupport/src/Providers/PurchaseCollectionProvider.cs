@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Providers
             ValidateLoadSpan(loadSpan, "loadSpan");
 
             //use the base method
-            return LoadCollection(loadSpan);
+            return LoadCollection(loadSpan, null);
         }
 
         /// <summary>
@@ -625,19 +625,19 @@ namespace Fenvolia.cSupport.Providers
         internal bool FilterResults(AuthorizationRoles roles, StringBuilder whereClause)
         {
             bool filter = false;
-            if (roles.Contains(PermissionRoleTypes.CurrentRepViewUnapprovedPurchases) && !roles.Contains(PermissionRoleTypes.CurrentRepViewApprovedPurchases))
+            if (roles.Contains(PermissionRoleTypes.Purchasing_View_Requests) && !roles.Contains(PermissionRoleTypes.Purchasing_View_Orders))
             {
                 //show only non approved items
                 whereClause.AppendFormat(" {3} {0}.{1} IS NULL AND {0}.{2} != 1", "PURCHASES", "APPROVAL_WORKFLOW_GUID", "APPROVAL_STATE", (String.IsNullOrEmpty(whereClause.ToString())) ? String.Empty : " AND");
                 filter = true;
             }
-            else if (!roles.Contains(PermissionRoleTypes.CurrentRepViewUnapprovedPurchases) && roles.Contains(PermissionRoleTypes.CurrentRepViewApprovedPurchases))
+            else if (!roles.Contains(PermissionRoleTypes.Purchasing_View_Requests) && roles.Contains(PermissionRoleTypes.Purchasing_View_Orders))
             {
                 //show only approved
                 whereClause.AppendFormat(" {3} ({0}.{1} IS NOT NULL OR {0}.{2} = 1)", "PURCHASES", "APPROVAL_WORKFLOW_GUID", "APPROVAL_STATE", (String.IsNullOrEmpty(whereClause.ToString())) ? String.Empty : " AND");
                 filter = true;
             }
-            else if (roles.Contains(PermissionRoleTypes.CurrentRepViewUnapprovedPurchases) && roles.Contains(PermissionRoleTypes.CurrentRepViewApprovedPurchases))
+            else if (roles.Contains(PermissionRoleTypes.Purchasing_View_Requests) && roles.Contains(PermissionRoleTypes.Purchasing_View_Orders))
             {
                 //show all
                 filter = true;
@@ -653,19 +653,19 @@ namespace Fenvolia.cSupport.Providers
         private bool FilterResults(StringBuilder whereClause)
         {
             bool filter = false;
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CurrentRepViewUnapprovedPurchases) && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.CurrentRepViewApprovedPurchases))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests) && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders))
             {
                 //show only non approved items
                 whereClause.AppendFormat(" AND {0}.{1} IS NULL AND {0}.{2} != 1", "PURCHASES", "APPROVAL_WORKFLOW_GUID", "APPROVAL_STATE");
                 filter = true;
             }
-            else if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.CurrentRepViewUnapprovedPurchases) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CurrentRepViewApprovedPurchases))
+            else if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders))
             {
                 //show only approved
                 whereClause.AppendFormat(" AND ({0}.{1} IS NOT NULL OR {0}.{2} = 1)", "PURCHASES", "APPROVAL_WORKFLOW_GUID", "APPROVAL_STATE");
                 filter = true;
             }
-            else if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CurrentRepViewUnapprovedPurchases) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CurrentRepViewApprovedPurchases))
+            else if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders))
             {
                 //show all
                 filter = true;

@@ -55,7 +55,7 @@ namespace Fenvolia.cSupport.Providers
             // be sent with the next command.
             try {
                 // Create the query
-                query.CustomWhereCondition = string.Format(" {0} = @notificationEvent", DataDefinitions.NotificationEventTableColumnName);
+                query.CustomWhereCondition = string.Format(" {0} = @notificationEvent", DataDefinitions.NotificationEvent);
                 
 
                 // Add the parameters to the custom query above
@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Providers
                     // A notification that has already been saved would match its own event.
                     // Excluding its identifier leaves only the other notifications for that event.
                     // A new notification has no stored row, so no filter is added.
-                    query.CustomWhereCondition = string.Format("{0} AND {1} != @id", query.CustomWhereCondition, DataDefinitions.IdentifierTableColumnName);
+                    query.CustomWhereCondition = string.Format("{0} AND {1} != @id", query.CustomWhereCondition, DataDefinitions.Identifier);
 
                     // Add the parameter to the custom query above
                     DataAccessService.AddParameter("@id", DataDefinitions.IdentifierColumn, notification.Identifier);

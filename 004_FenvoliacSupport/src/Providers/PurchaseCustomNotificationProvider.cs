@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Providers
             // Recipients are stored as bit flags. A row matches when it shares any bit with
             // recipient. For example, a stored value of 5 matches recipient 4 (5 & 4 = 4) but not
             // recipient 2 (5 & 2 = 0).
-            query.CustomWhereCondition = string.Format("{0} = @notificationEvent AND ({1} & @recipient) > 0", DataDefinitions.NotificationEventTableColumnName, DataDefinitions.RecipientsTableColumnName);
+            query.CustomWhereCondition = string.Format("{0} = @notificationEvent AND ({1} & @recipient) > 0", DataDefinitions.NotificationEvent, DataDefinitions.Recipients);
 
             try {
                 base.DataAccessService.AddParameter("@notificationEvent", DataDefinitions.NotificationEventColumn, (long)eventType);

@@ -4,6 +4,7 @@ using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Providers.Generated;
 
 namespace Fenvolia.cSupport.Providers

@@ -66,6 +66,31 @@ namespace Fenvolia.cSupport.Providers
             public const string PurchaseAssociatedIncidentsPurchaseIdentifier = "ID_PURCHASE";
             public static readonly ColumnInfo PurchaseAssociatedIncidentsIncidentIdentifierColumn = new ColumnInfo("ID_INCIDENT", ParameterType.Integer);
             public static readonly ColumnInfo PurchaseAssociatedIncidentsPurchaseIdentifierColumn = new ColumnInfo("ID_PURCHASE", ParameterType.Integer);
+
+            /// <summary>
+            /// PURCHASE_WORK_HISTORY keys its rows by the purchase's number (PURCHASE_NUMBER), not
+            /// by its identifier; TIME_WORKED is an int of minutes per row.
+            /// </summary>
+            public const string PurchaseWorkHistoryTable = "PURCHASE_WORK_HISTORY";
+            public const string PurchaseWorkHistoryPurchaseNumberColumnName = "PURCHASE_NUMBER";
+            public const string PurchaseWorkHistoryTimeWorkedColumnName = "TIME_WORKED";
+
+            /// <summary>
+            /// The PURCHASES table under the spelling of the customer collection provider's
+            /// end-user desktop queries.
+            /// </summary>
+            public const string PURCHASES_TABLE = Table;
+        }
+
+        /// <summary>
+        /// PURCHASE_ASSOCIATED_PROBLEMS as the problem collection provider reads it: the table
+        /// name and the column definitions of its two keys.
+        /// </summary>
+        internal static class PurchaseAssociatedProblems
+        {
+            internal const string TableName = DataDefinitions.PurchaseAssociatedProblemsTable;
+            internal static readonly ColumnInfo ProblemIdentifierDefinition = DataDefinitions.PurchaseAssociatedProblemsProblemIdentifierColumn;
+            internal static readonly ColumnInfo PurchaseIdentifierDefinition = DataDefinitions.PurchaseAssociatedProblemsPurchaseIdentifierColumn;
         }
 
         #endregion
@@ -81,7 +106,7 @@ namespace Fenvolia.cSupport.Providers
             // its first-purchase reference stay in place.
             var deleteAssociatedPurchasesQuery = string.Format
                 ("UPDATE {0} SET {1} = NULL WHERE {1} = @identifier", DataDefinitions.PurchaseAssociatedPurchasesTable, DataDefinitions.PurchaseAssociatedPurchasesSecondPurchaseIdentifier);
-            var deletePurchaseQuery = string.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.Table, DataDefinitions.ID);
+            var deletePurchaseQuery = string.Format("DELETE FROM {0} WHERE {1} = @identifier", DataDefinitions.Table, DataDefinitions.Identifier);
             try
             {
                 // One @identifier parameter serves both statements, so it must not be cleared
@@ -106,7 +131,7 @@ namespace Fenvolia.cSupport.Providers
         {
             ValidateLoadSpan(loadSpan, "loadSpan");
             var query = new EntityQuery();
-            query.CustomWhereCondition = string.Format("{0} = @number", DataDefinitions.NumberColumnName);
+            query.CustomWhereCondition = string.Format("{0} = @number", DataDefinitions.Number);
             try
             {
                 DataAccessService.AddParameter("@number", DataDefinitions.NumberColumn, number);
@@ -184,7 +209,7 @@ namespace Fenvolia.cSupport.Providers
             // The column is qualified with the purchase table name so the condition names that
             // table's column and cannot be read as a same-named column of another table in the
             // load query.
-            query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.Table, DataDefinitions.CurrentApprovalWorkflowGuidColumnName);
+            query.CustomWhereCondition = string.Format("{0}.{1} = @workflowIdentifier", DataDefinitions.Table, DataDefinitions.CurrentApprovalWorkflowGuid);
             try
             {
                 DataAccessService.AddParameter("@workflowIdentifier", DataDefinitions.CurrentApprovalWorkflowGuidColumn, workflowInstanceIdentifier);
@@ -366,7 +391,7 @@ namespace Fenvolia.cSupport.Providers
                 // The initial false is always overwritten by the first count.
                 var result = false;
                 var query = string.Format(@"SELECT COUNT({0}.{1}) FROM {0} INNER JOIN {2} ON {0}.{1} = {2}.{3} 
-                    WHERE {0}.{1} = @idPurchase", DataDefinitions.Table, DataDefinitions.ID, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.ChangeSourcePurchaseId);
+                    WHERE {0}.{1} = @idPurchase", DataDefinitions.Table, DataDefinitions.Identifier, ChangeProvider.DataDefinitions.Table, ChangeProvider.DataDefinitions.SourcePurchaseIdentifier);
                 DataAccessService.AddParameter("@idPurchase", DataDefinitions.IdentifierColumn, purchase.Identifier);
                 // COUNT returns an int, so the unboxing cast holds. The count is above 0 only when
                 // a change row names this purchase as its source.
@@ -374,7 +399,7 @@ namespace Fenvolia.cSupport.Providers
                 // The second query reuses the @idPurchase parameter added above, since parameters
                 // are cleared only in the finally block.
                 query = string.Format(@"SELECT COUNT({0}.{1}) FROM {0} INNER JOIN {2} ON {0}.{1} = {2}.{3} 
-                    WHERE {0}.{1} = @idPurchase", DataDefinitions.Table, DataDefinitions.ID, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.ProblemSourcePurchaseId);
+                    WHERE {0}.{1} = @idPurchase", DataDefinitions.Table, DataDefinitions.Identifier, ProblemProvider.DataDefinitions.Table, ProblemProvider.DataDefinitions.SourcePurchaseIdentifier);
                 // The || short-circuits: when a source change was found, the problem query is
                 // never executed.
                 return result || (int)DataAccessService.ExecuteScalar(CommandType.Text, query) > 0;

@@ -133,6 +133,16 @@ namespace Fenvolia.cSupport.Providers
         {
             #region Custom
             /// <summary>
+            /// QUERY_CHARTS and the columns that the duplicate and visibility checks compare, under
+            /// the names those checks use.
+            /// </summary>
+            public const string QueryChartsTable = Table;
+            public const string TitleColumnName = Title;
+            public const string ModuleColumnName = Module;
+            public const string TeamChartColumnName = TeamChart;
+            public const string AuthorIdentifierColumnName = AuthorIdentifier;
+
+            /// <summary>
             /// Share tables that link a chart to groups and to agents. Both use ID_QUERY_CHART as
             /// the chart key.
             /// </summary>

@@ -20,6 +20,12 @@ namespace Fenvolia.cSupport.Providers
 		/// </summary>
 		internal class DataDefinitions : Generated.QueryProviderBase.DataDefinitionsBase
 		{
+			/// <summary>
+			/// The SUBFOLDER column under the spelling of the query collection provider's folder
+			/// lists.
+			/// </summary>
+			public static readonly ColumnInfo SubFolderColumn = SubfolderColumn;
+
 			public const string GroupQueriesTable = "GROUP_QUERIES";
 			public static readonly ColumnInfo GroupQueriesGroupIdentifierColumn = new ColumnInfo(GroupQueriesGroupIdentifier, ParameterType.Int);
 			public const string GroupQueriesGroupIdentifier = "ID_GROUP";

@@ -221,8 +221,8 @@ namespace Fenvolia.cSupport.Providers
 			updateBuilder.Append(DataDefinitions.Identifier);
 			updateBuilder.Append(" != @identifier");
 
-			updateBuilder.AppendFormat(" AND {0} = @serviceCatalogID", DataDefinitionsBase.ServiceCatalogIdentifierColumnName);
-			updateBuilder.AppendFormat(" AND {0} IS NULL", DataDefinitionsBase.ParentIdentifierColumnName);
+			updateBuilder.AppendFormat(" AND {0} = @serviceCatalogID", DataDefinitionsBase.ServiceCatalogIdentifier);
+			updateBuilder.AppendFormat(" AND {0} IS NULL", DataDefinitionsBase.ParentIdentifier);
 
 			try
 			{
@@ -254,8 +254,8 @@ namespace Fenvolia.cSupport.Providers
 			updateBuilder.Append(DataDefinitions.Position);
 			updateBuilder.Append(" > @oldPosition");
 
-			updateBuilder.AppendFormat(" AND {0} = @serviceCatalogID", DataDefinitionsBase.ServiceCatalogIdentifierColumnName);
-			updateBuilder.AppendFormat(" AND {0} IS NULL", DataDefinitionsBase.ParentIdentifierColumnName);
+			updateBuilder.AppendFormat(" AND {0} = @serviceCatalogID", DataDefinitionsBase.ServiceCatalogIdentifier);
+			updateBuilder.AppendFormat(" AND {0} IS NULL", DataDefinitionsBase.ParentIdentifier);
 
 			try
 			{

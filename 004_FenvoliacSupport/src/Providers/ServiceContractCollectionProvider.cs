@@ -9,6 +9,9 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers.Generated;
+// The SQL text below names tables and columns unqualified (ServiceContracts.Table, ID_STATUS);
+// they are declared in ServiceContractProvider.DataDefinitions.
+using static Fenvolia.cSupport.Providers.ServiceContractProvider.DataDefinitions;
 
 
 namespace Fenvolia.cSupport.Providers

@@ -7,6 +7,7 @@ using System.Text;
 using Fenvolia.Data.Access;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Providers.Generated;
+using static Fenvolia.cSupport.Providers.ServiceContractProvider.DataDefinitions;
 
 namespace Fenvolia.cSupport.Providers
 {
@@ -27,16 +28,79 @@ namespace Fenvolia.cSupport.Providers
 		{
 			/// <summary>
 			/// Column names of the link, contact and blocked-date tables, which the generated
-			/// definitions of SERVICE_CONTRACTS do not hold.
+			/// definitions of SERVICE_CONTRACTS do not hold. The providers of this file and of
+			/// ServiceContractCollectionProvider import them with using static and write their SQL
+			/// with these names unqualified, so they are internal.
 			/// </summary>
-			private const String ID_CUSTOMER = "ID_CUSTOMER";
-			private const String ID_COMPANY = "ID_COMPANY";
-			private const String ID_ASSET = "ID_ASSET";
+			internal const String ID_CUSTOMER = "ID_CUSTOMER";
+			internal const String ID_COMPANY = "ID_COMPANY";
+			internal const String ID_ASSET = "ID_ASSET";
 			private const String ID_REP = "ID_REP";
-			private const String ID_SERVICE_CONTRACT = "ID_SERVICE_CONTRACT";
+			internal const String ID_SERVICE_CONTRACT = "ID_SERVICE_CONTRACT";
 			private const String ID_SERVICE_CONTRACT_TEMPLATE = "ID_SERVICE_CONTRACT_TEMPLATE";
 			private const String CONTACT_TYPE = "CONTACT_TYPE";
-			private const String DATE = "DATE";
+			internal const String DATE = "DATE";
+
+			/// <summary>
+			/// The SERVICE_CONTRACTS table, the key of SERVICE_CONTRACTS and of SERVICE_CONTRACT_STATUSES, the status column of
+			/// SERVICE_CONTRACTS and the type column of SERVICE_CONTRACT_STATUSES.
+			/// </summary>
+			internal const String SERVICE_CONTRACTS_TABLE = Table;
+			internal const String ID = Identifier;
+			internal const String ID_STATUS = StatusIdentifier;
+			internal const String TYPE = ServiceContractStatusProvider.DataDefinitions.Type;
+
+			/// <summary>
+			/// The link tables under their own names, as ResolveServiceContractContainerInfo uses
+			/// them.
+			/// </summary>
+			internal const String SERVICE_CONTRACT_CUSTOMERS = ServiceContractCustomersTable;
+			internal const String SERVICE_CONTRACT_COMPANIES = ServiceContractCompaniesTable;
+			internal const String SERVICE_CONTRACT_ASSETS = ServiceContractAssetsTable;
+
+			/// <summary>
+			/// The statuses an end-user desktop shows, kept per CONFIG_EUD row; the names are those
+			/// of ServiceContractStatusProvider.DataDefinitions.
+			/// </summary>
+			internal const String EUD_SERVICE_CONTRACT_STATUSES_TO_DISPLAY = ServiceContractStatusProvider.DataDefinitions.EudStatusToDisplayTable;
+			internal const String ID_CONFIG_EUD = ServiceContractStatusProvider.DataDefinitions.EUDStatusToDisplayEudColumn;
+
+			/// <summary>
+			/// The stored procedure that returns a contract's custom field instances for one
+			/// end-user desktop (@serviceContractID, @eudID), named as GET_CHANGE_CUSTOM_FIELDS is
+			/// for changes.
+			/// </summary>
+			internal const String GET_SERVICE_CONTRACT_CUSTOM_FIELDS = "GET_SERVICE_CONTRACT_CUSTOM_FIELDS";
+
+			/// <summary>
+			/// Table names for the SQL text of the service contract providers, each in a class of
+			/// its own as that text reads them (ServiceContracts.Table and so on).
+			/// </summary>
+			internal static class ServiceContracts
+			{
+				internal const String Table = DataDefinitionsBase.Table;
+			}
+
+			internal static class ServiceContractCustomers
+			{
+				internal const String Table = ServiceContractCustomersTable;
+			}
+
+			internal static class ServiceContractStatuses
+			{
+				internal const String Table = ServiceContractStatusProvider.DataDefinitions.Table;
+			}
+
+			internal static class ServiceContractBlockedDates
+			{
+				internal const String Table = ServiceContractBlockedDatesTable;
+
+				internal static class Fields
+				{
+					internal const String ServiceContractIdentifier = ServiceContractBlockedDatesServiceContractIdentifier;
+					internal const String Date = ServiceContractBlockedDatesDate;
+				}
+			}
 
 			public const String ServiceContractCustomersTable = "SERVICE_CONTRACT_CUSTOMERS";
 			/// <summary>

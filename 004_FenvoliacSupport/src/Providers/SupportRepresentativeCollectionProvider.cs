@@ -40,6 +40,50 @@ namespace Fenvolia.cSupport.Providers
             public static readonly ColumnInfo RepDefaultGroupIdentifierColumn = new ColumnInfo(RepDefaultGroupIdentifier, ParameterType.Int32);
 
             #endregion
+
+            #region current approvers
+
+            /// <summary>
+            /// The representatives currently asked to approve a work item: one row per rep
+            /// (ID_REP) and work item in the *_CURRENT_REP_APPROVERS table of its kind. The
+            /// purchase table's key is ID_PURCHASE, whatever the constant's name says.
+            /// </summary>
+            public const string IncidentCurrentApproversTable = "INCIDENT_CURRENT_REP_APPROVERS";
+            public const string IncidentCurrentApproversReps = "ID_REP";
+            public const string IncidentCurrentApproversIncidentIdentifier = "ID_INCIDENT";
+
+            public const string ChangeCurrentApproversTable = "CHANGE_CURRENT_REP_APPROVERS";
+            public const string ChangeCurrentApproversReps = "ID_REP";
+            public const string ChangeCurrentApproversChangeIdentifier = "ID_CHANGE";
+
+            public const string PurchaseCurrentApproversTable = "PURCHASE_CURRENT_REP_APPROVERS";
+            public const string PurchaseCurrentApproversReps = "ID_REP";
+            public const string PurchaseCurrentApproversIncidentIdentifier = "ID_PURCHASE";
+
+            #endregion
+
+            #region others to notify and service contract contacts
+
+            /// <summary>
+            /// The notified rep's column (ID_REP_OTN) of every *_OTHERS_TO_NOTIFY_REPS table.
+            /// </summary>
+            public static readonly ColumnInfo OtherToNotifySupportRepresentativeIdentifierColumn = OtherToNotifyRepIdentifierColumn;
+
+            /// <summary>
+            /// The rep contact tables of contracts and contract templates, with the names that
+            /// ServiceContractProvider.DataDefinitions gives their columns.
+            /// </summary>
+            public const string ServiceContractRepContactsTable = ServiceContractProvider.DataDefinitions.ServiceContractRepContactsTable;
+            public const string ServiceContractRepContactsRepIdentifier = ServiceContractProvider.DataDefinitions.ServiceContractRepContactsRepIdentifier;
+            public const string ServiceContractRepContactsServiceContractIdentifier = ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifier;
+            public const string ServiceContractRepContactsContactType = ServiceContractProvider.DataDefinitions.ServiceContractContactsContactType;
+
+            public const string ServiceContractTemplateRepContactsTable = ServiceContractProvider.DataDefinitions.ServiceContractTemplateRepContactsTable;
+            public const string ServiceContractTemplateRepContactsRepIdentifier = ServiceContractProvider.DataDefinitions.ServiceContractTemplateRepContactsRepIdentifier;
+            public const string ServiceContractTemplateRepContactsServiceContractIdentifier = ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifier;
+            public const string ServiceContractTemplateRepContactsContactType = ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactType;
+
+            #endregion
         }
 
 		#region Instance Methods
@@ -347,7 +391,7 @@ namespace Fenvolia.cSupport.Providers
                         SupportRepresentative supportRep = null;
                         do
                         {
-                            supportRep = new SupportRepresentative((Int32)DataAccessHelper.GetValueFromReader(reader, SupportRepresentativeProvider.DataDefinitions.IdentifierColumn, 0), supportReps);
+                            supportRep = new SupportRepresentative((Int32)DataAccessHelper.GetValueFromReader(reader, SupportRepresentativeProvider.DataDefinitions.Identifier, 0), supportReps);
                             collection.Add(LoadFromReader(supportRep, reader));
                         } while (reader.Read());
 

@@ -14,6 +14,11 @@ namespace Fenvolia.cSupport.Providers
     {
         internal class DataDefinitions : Generated.VendorProductProviderBase.DataDefinitionsBase
         {
+            /// <summary>
+            /// The VENDOR_PRODUCTS table under the spelling of the customer collection provider's
+            /// vendor queries.
+            /// </summary>
+            public const string VENDOR_PRODUCTS_TABLE = Table;
         }
 
         /// <summary>

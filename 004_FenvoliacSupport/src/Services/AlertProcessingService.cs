@@ -54,19 +54,19 @@ namespace Fenvolia.cSupport.Services {
 					try {
 						// A comparison not listed here leaves Met as it was loaded.
 						switch (alert.AlertComparison) {
-							case ComparisonType.EqualTo:
+							case AlertComparison.Equal:
 								alert.Met = alert.CurrentValue == alert.Threshold;
 								break;
-							case ComparisonType.LessThan:
+							case AlertComparison.LessThan:
 								alert.Met = alert.CurrentValue < alert.Threshold;
 								break;
-							case ComparisonType.GreaterThan:
+							case AlertComparison.GreaterThan:
 								alert.Met = alert.CurrentValue > alert.Threshold;
 								break;
-							case ComparisonType.LTorEqualTo:
+							case AlertComparison.LessThanOrEqual:
 								alert.Met = alert.CurrentValue <= alert.Threshold;
 								break;
-							case ComparisonType.GTorEqualTo:
+							case AlertComparison.GreaterThanOrEqual:
 								alert.Met = alert.CurrentValue >= alert.Threshold;
 								break;
 						}

@@ -49,9 +49,9 @@ namespace Fenvolia.cSupport.Services
 					}
 				}
 				// Anything the trimmed database list lacks is new to the cycle.
-				foreach (Approver approver in approvalCycle.Approvers) {
-					if (!databaseApprovers.Contains(approver)) {
-						provider.Insert(approver, approvalCycle);
+				foreach (Approver cycleApprover in approvalCycle.Approvers) {
+					if (!databaseApprovers.Contains(cycleApprover)) {
+						provider.Insert(cycleApprover, approvalCycle);
 					}
 				}
 			}

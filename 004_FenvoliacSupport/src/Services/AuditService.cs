@@ -205,8 +205,8 @@ namespace Fenvolia.cSupport.Services
             }
 
             stringBuilder.Append("\r\n- New customer record created via ");
-            // Only ControlPanel is lowered. Other sources appear with the enum name as written.
-            if (customer.Source == CustomerSource.ControlPanel)
+            // Only DirectEntry is lowered. Other sources appear with the enum name as written.
+            if (customer.Source == CustomerSource.DirectEntry)
                 stringBuilder.Append(customer.Source.ToString().ToLower() + ".");
             else
                 stringBuilder.Append(customer.Source.ToString() + ".");

@@ -708,7 +708,7 @@ namespace Fenvolia.cSupport.Services
 
                             // When the SLA names no recipients, nothing is sent but the escalation
                             // still counts as done.
-                            if ( change.EffectiveSla.ChangeLowPriorityWhoToNotify == WhoToNotifyTypes.None )
+                            if ( change.EffectiveSla.ChangeLowPriorityWhoToNotify == IncidentNotificationRecipient.None )
                             {
                                 return true;
                             }
@@ -717,7 +717,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentPriority.High:
-                            if ( change.EffectiveSla.ChangeMediumPriorityWhoToNotify == WhoToNotifyTypes.None )
+                            if ( change.EffectiveSla.ChangeMediumPriorityWhoToNotify == IncidentNotificationRecipient.None )
                             {
                                 return true;
                             }
@@ -731,7 +731,7 @@ namespace Fenvolia.cSupport.Services
                             // repeated Emergency escalation.
                             if ( change.MissedEmergencyEscalationsCount == 0 )
                             {
-                                if ( change.EffectiveSla.ChangeHighPriorityWhoToNotify == WhoToNotifyTypes.None )
+                                if ( change.EffectiveSla.ChangeHighPriorityWhoToNotify == IncidentNotificationRecipient.None )
                                 {
                                     return true;
                                 }
@@ -740,7 +740,7 @@ namespace Fenvolia.cSupport.Services
                             }
                             else
                             {
-                                if ( change.EffectiveSla.ChangeEmergencyPriorityWhoToNotify == WhoToNotifyTypes.None )
+                                if ( change.EffectiveSla.ChangeEmergencyPriorityWhoToNotify == IncidentNotificationRecipient.None )
                                 {
                                     return true;
                                 }
@@ -759,7 +759,7 @@ namespace Fenvolia.cSupport.Services
                     switch ( change.AutoRouteLevel )
                     {
                         case IncidentAutoRouteLevel.Level1:
-                            if ( change.EffectiveSla.ChangeFirstAutoRouteWhoToNotify == WhoToNotifyTypes.None )
+                            if ( change.EffectiveSla.ChangeFirstAutoRouteWhoToNotify == IncidentNotificationRecipient.None )
                             {
                                 return true;
                             }
@@ -768,7 +768,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentAutoRouteLevel.Level2:
-                            if ( change.EffectiveSla.ChangeSecondAutoRouteWhoToNotify == WhoToNotifyTypes.None )
+                            if ( change.EffectiveSla.ChangeSecondAutoRouteWhoToNotify == IncidentNotificationRecipient.None )
                             {
                                 return true;
                             }
@@ -777,7 +777,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentAutoRouteLevel.Level3:
-                            if ( change.EffectiveSla.ChangeThirdAutoRouteWhoToNotify == WhoToNotifyTypes.None )
+                            if ( change.EffectiveSla.ChangeThirdAutoRouteWhoToNotify == IncidentNotificationRecipient.None )
                             {
                                 return true;
                             }
@@ -786,7 +786,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentAutoRouteLevel.Level4:
-                            if ( change.EffectiveSla.ChangeFourthAutoRouteWhoToNotify == WhoToNotifyTypes.None )
+                            if ( change.EffectiveSla.ChangeFourthAutoRouteWhoToNotify == IncidentNotificationRecipient.None )
                             {
                                 return true;
                             }

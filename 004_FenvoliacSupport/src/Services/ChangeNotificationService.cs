@@ -376,7 +376,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationsToHistory(ChangeNotification notification,
             IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
-            switch ((int)notification.ChangeEvent)
+            switch ((long)notification.ChangeEvent)
             {
                 case ChangeNotificationEvent.ApprovalInitiated:
                 case ChangeNotificationEvent.ApprovalRequested:
@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationNoteToApprovalHistory(ChangeNotification notification, IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
             StringBuilder entry = new StringBuilder();
-            switch ((int)notification.ChangeEvent)
+            switch ((long)notification.ChangeEvent)
             {
                 case ChangeNotificationEvent.ApprovalInitiated: entry.Append("Approval Initiated"); break;
                 case ChangeNotificationEvent.ApprovalRequested: entry.Append("Approval Request"); break;
@@ -428,7 +428,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationNoteToAuditHistory(ChangeNotification notification, IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
             StringBuilder entry = new StringBuilder("- ");
-            switch ((int)notification.ChangeEvent)
+            switch ((long)notification.ChangeEvent)
             {
                 case ChangeNotificationEvent.WorkHistoryAdded: entry.Append( "Work History Added" ); break;
                 case ChangeNotificationEvent.CustomerWorkHistoryAdded: entry.Append( "Customer Work History Added" ); break;
@@ -864,7 +864,7 @@ namespace Fenvolia.cSupport.Services
                 string tempSubject = null;
                 StringBuilder tempBody = new StringBuilder("<html><body>");
 
-                switch ((int)notification.ChangeEvent)
+                switch ((long)notification.ChangeEvent)
                 {
                     case ChangeNotificationEvent.CreationBySupportRep:
                         tempSubject = string.Format(CREATED_REP_SUBJECT, postClause);
@@ -1380,7 +1380,7 @@ namespace Fenvolia.cSupport.Services
             {
                 string tempSubject = null;
                 StringBuilder tempBody = new StringBuilder("<html><body>");
-                switch ((int)notification.ChangeEvent)
+                switch ((long)notification.ChangeEvent)
                 {
                     case ChangeNotificationEvent.CreationBySupportRep:
                         tempSubject = string.Format(CREATED_CUST_SUBJECT);
@@ -1758,7 +1758,7 @@ namespace Fenvolia.cSupport.Services
 				notification.OldAssignee.LoadSpan.SecondRepToNotify.EmailAddress.Load = true;
 				notification.InitiatingSupportRep.LoadSpan.EmailAddress.Load = true;
 
-                switch ((int)notification.ChangeEvent)
+                switch ((long)notification.ChangeEvent)
                 {
                     case ChangeNotificationEvent.ApprovalInitiated:
                         notification.ApprovalCycle.LoadSpan.WhoToNotifyOnInitiated.Load = true;
@@ -1888,7 +1888,7 @@ namespace Fenvolia.cSupport.Services
 		{
 			IncidentNotificationRecipient whoToNotify = IncidentNotificationRecipient.None;
 
-			switch ((int)notification.ChangeEvent)
+			switch ((long)notification.ChangeEvent)
 			{
                 case ChangeNotificationEvent.WorkHistoryAdded:
                     whoToNotify = notification.Change.EffectiveSla.ChangeWorkHistoryAddWhoToNotify;
@@ -2005,7 +2005,7 @@ namespace Fenvolia.cSupport.Services
                     whoToNotify = notification.ApprovalCycle.WhoToNotifyOnCanceled;
                     break;
 				case ChangeNotificationEvent.UpdatedViaEmail:
-					if (notification.SendNotificationToAssignee || notification.Change.Status.Type == StatusType.ClosedRejected)
+					if (notification.SendNotificationToAssignee || notification.Change.Status.Type == ChangeStatusTypes.Closed)
 					{
 						whoToNotify = IncidentNotificationRecipient.IncidentAssignee;
 					}

@@ -1319,8 +1319,8 @@ namespace Fenvolia.cSupport.Services
 
 						// Usage grows only for a contract that has a type and whose duration count
 						// type includes the Changes flag.
-						if(change.ServiceContract.ContractType != ServiceContractTypes.None &&
-							(change.ServiceContract.DurationCountType & ServiceContractDurationCountTypes.Changes) > 0)
+						if(change.ServiceContract.ContractType != ServiceContractType.Duration &&
+							(change.ServiceContract.DurationCountType & DurationCountType.Changes) > 0)
 						{
 							// The count will need to be increased...
 							ServiceContract sc = new ServiceContract(change.ServiceContract.Identifier, change.LoadSpan.ServiceContract);
@@ -1664,8 +1664,8 @@ namespace Fenvolia.cSupport.Services
 				SysConfig.Global.UseServiceContracts &&
 				SysConfig.ServiceContract.UseWithChanges &&
                 change.Status.Type != ChangeStatusTypes.Closed &&
-				change.ServiceContract.ContractType != ServiceContractTypes.None &&
-				(change.ServiceContract.DurationCountType & ServiceContractDurationCountTypes.Changes) > 0 &&
+				change.ServiceContract.ContractType != ServiceContractType.Duration &&
+				(change.ServiceContract.DurationCountType & DurationCountType.Changes) > 0 &&
                 change.ServiceContract.UsedCount > 0)
 			{
 				ServiceContract sc = new ServiceContract(change.ServiceContract.Identifier);
@@ -1893,7 +1893,7 @@ namespace Fenvolia.cSupport.Services
 
 			if(fromEud)
 			{
-				change.Source = IncidentSource.EmailUserDefined;
+				change.Source = IncidentSource.EndUserDesktop;
 			}
 
 			#region Cutoff Days
@@ -1979,8 +1979,8 @@ namespace Fenvolia.cSupport.Services
 			// Post Save. For this one I need to update the service contract and history.
 			if (updateServiceContractUsage)
 			{
-				if(change.ServiceContract.ContractType != ServiceContractTypes.None &&
-					(change.ServiceContract.DurationCountType & ServiceContractDurationCountTypes.Changes) > 0)
+				if(change.ServiceContract.ContractType != ServiceContractType.Duration &&
+					(change.ServiceContract.DurationCountType & DurationCountType.Changes) > 0)
 				{
 					ServiceContractService.Save(new ServiceContract(change.ServiceContract.Identifier){
 						UsedCount = scUsedCount + 1, 
@@ -2698,7 +2698,7 @@ namespace Fenvolia.cSupport.Services
                     ApprovalCycleService.SetCurrentChangeApprovalCycles(change, approvalCyclesToRun);
 
                     // Set the Change Approvers...
-                    if(firstCycle.NotificationOrderType == NotificationOrderType.Sequential)
+                    if(firstCycle.NotificationOrderType == ApprovalCycleNotificationOrderType.Serial)
                     {
                         firstCycle.Approvers.Sort("Sequence");
                         // Sequential notification makes only the lowest-Sequence approver current,

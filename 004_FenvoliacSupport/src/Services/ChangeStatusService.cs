@@ -94,7 +94,7 @@ namespace Fenvolia.cSupport.Services
                     // The label must be loaded so the provider can match on it. The match itself
                     // loads nothing, because only whether a duplicate exists matters.
                     changeStatus.LoadSpan.Label.Load = true;
-                    ChangeStatusLoadSpan loadSpanForDuplicateCheck = new ChangeStatusLoadSpan(LoadSpanDefaults.LoadNone);
+                    ChangeStatusLoadSpan loadSpanForDuplicateCheck = new ChangeStatusLoadSpan(false);
                     duplicateEntity = provider.GetDuplicateEntity(changeStatus, loadSpanForDuplicateCheck);
                 }
 
@@ -134,7 +134,7 @@ namespace Fenvolia.cSupport.Services
             {
                 // The count covers every status of the same Type, including this one, so a count
                 // of 1 means this is the last one.
-                if (ChangeStatusCollectionService.Get(new ChangeStatusLoadSpan(LoadSpanDefaults.LoadNone), changeStatus.Type).Count <= 1)
+                if (ChangeStatusCollectionService.Get(new ChangeStatusLoadSpan(false), changeStatus.Type).Count <= 1)
                 {
                     throw new LastStatusTypeException(Fenvolia.cSupport.Services.Properties.Resources.CannotDeleteLastStatus);
                 }
@@ -157,7 +157,7 @@ namespace Fenvolia.cSupport.Services
                         // A fresh LoadNone span leaves PendingDeletion as the only dirty field, so
                         // the update writes just that flag.
                         ChangeStatusLoadSpan originalLoadSpan = changeStatus.LoadSpan;
-                        changeStatus.SetLoadSpan(new ChangeStatusLoadSpan(LoadSpanDefaults.LoadNone));
+                        changeStatus.SetLoadSpan(new ChangeStatusLoadSpan(false));
                         changeStatus.PendingDeletion = true;
                         provider.Update(changeStatus);
 

@@ -70,8 +70,8 @@ namespace Fenvolia.cSupport.Services
         /// </summary>
         public static ChangeTemplateCollection GetCustomerTemplates(ChangeTemplateLoadSpan loadSpan)
         {
-            // With no type given, ChangeType.Any is passed on to the typed overload.
-            return GetCustomerTemplates(loadSpan, ChangeType.Any);
+            // With no type given, ChangeType.None (no type filter) is passed on to the typed overload.
+            return GetCustomerTemplates(loadSpan, ChangeType.None);
         }
 
         /// <summary>

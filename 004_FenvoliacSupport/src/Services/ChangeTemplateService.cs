@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Services
                     // answers whether a match exists. When overrideCheckForDuplicate is true, this
                     // check runs even for a workflow template or an unchanged name.
                     changeTemplate.LoadSpan.Name.Load = true;
-                    ChangeTemplateLoadSpan loadSpanForDuplicateCheck = new ChangeTemplateLoadSpan(LoadSpanDefaults.LoadNone);
+                    ChangeTemplateLoadSpan loadSpanForDuplicateCheck = new ChangeTemplateLoadSpan(false);
                     duplicateEntity = provider.GetDuplicateEntity(changeTemplate, loadSpanForDuplicateCheck);
                 }
 

@@ -580,11 +580,11 @@ namespace Fenvolia.cSupport.Services
             {
                 messageBody.AppendFormat(CONFIGURATION_ITEM_DETAILS_SOURCE_TEXT, HtmlEncode(configurationItem.Source.ToString()));
             }
-            if ((ConfigurationItemDetailsToInclude.Location & details) > 0 && ((configurationItem.Type.OptionalFields & ConfigurationItemOptionalField.Location) > 0))
+            if ((ConfigurationItemDetailsToInclude.Location & details) > 0 && ((configurationItem.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Location) > 0))
             {
                 messageBody.AppendFormat(CONFIGURATION_ITEM_DETAILS_LOCATION_TEXT, HtmlEncode(configurationItem.Location));
             }
-            if ((ConfigurationItemDetailsToInclude.Owner & details) > 0 && ((configurationItem.Type.OptionalFields & ConfigurationItemOptionalField.Owner) > 0))
+            if ((ConfigurationItemDetailsToInclude.Owner & details) > 0 && ((configurationItem.Type.OptionalFields & ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0))
             {
                 messageBody.AppendFormat(CONFIGURATION_ITEM_DETAILS_OWNER_TEXT, HtmlEncode(configurationItem.PrimaryOwnerDisplayName));
             }

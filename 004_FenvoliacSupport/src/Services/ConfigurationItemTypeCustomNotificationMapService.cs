@@ -72,9 +72,9 @@ namespace Fenvolia.cSupport.Services
 				throw new System.ArgumentException("The field is required and must be assigned a value.", "NotificationEvent");
 			}
 
-			// Whenever the event is assigned, on insert or update, Undefined is rejected.
+			// Whenever the event is assigned, on insert or update, None (no event) is rejected.
 			if (configurationItemTypeCustomNotificationMap.LoadSpan.NotificationEvent.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty
-				&& configurationItemTypeCustomNotificationMap.NotificationEvent == Fenvolia.cSupport.Entities.CustomNotificationEvent.Undefined)
+				&& configurationItemTypeCustomNotificationMap.NotificationEvent == Fenvolia.cSupport.Entities.ConfigurationItemNotificationEvent.None)
 			{
 				throw new System.ArgumentOutOfRangeException("configurationItemTypeCustomNotificationMap.NotificationEvent", configurationItemTypeCustomNotificationMap.NotificationEvent, "The value is not valid.");
 			}

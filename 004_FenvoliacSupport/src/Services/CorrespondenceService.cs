@@ -285,7 +285,7 @@ namespace Fenvolia.cSupport.Services
             ServiceBase.UpdateDirtyLoadSpanStatuses(correspondence.LoadSpan);
 
             //only perform the auditing if the correspondence is outbound.
-		    if (correspondence.Type == CorrespondenceType.Outbound)
+		    if (correspondence.Type == CorrespondenceType.Sent)
 				AuditSentCorrespondence(correspondence, containerInfo);
 			
 		}
@@ -522,7 +522,7 @@ namespace Fenvolia.cSupport.Services
 			html.Append(correspondence.Identifier);
 			html.Append(");\">");
 			
-			if (correspondence.Type == CorrespondenceType.Outbound)
+			if (correspondence.Type == CorrespondenceType.Sent)
 			{
 				html.Append("Correspondence Sent");
                 if (nonSystemAttachmentExists)

@@ -333,32 +333,32 @@ namespace Fenvolia.cSupport.Services
                 switch ((int)query.Module)
                 {
                     case QueryEngineModule.Assets:
-                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessAssetTracker);
+                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Asset_Reader);
                     case QueryEngineModule.Changes:
-                        return SysConfig.Global.UseChangeManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessChanges);
+                        return SysConfig.Global.UseChangeManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Change_Reader);
                     case QueryEngineModule.Defects:
-                        return SysConfig.Global.UseProblemManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessProblems);
+                        return SysConfig.Global.UseProblemManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Problem_Reader);
                     case QueryEngineModule.PurchaseOrders:
                         // Either purchase-order or purchase-request management suffices here,
                         // while purchase requests below need the approve role.
-                        return SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && (rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManagePurchaseOrders) || rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManagePurchaseRequests));
+                        return SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && (rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Orders) || rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Requests));
 					case QueryEngineModule.PurchaseRequests:
-                        return SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ApprovePurchaseRequests);
+                        return SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Products);
                     case QueryEngineModule.ServiceRequests:
                     case QueryEngineModule.SRDiscussion:
-                        return rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessRequests);
+                        return rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Incident_Reader);
                     case QueryEngineModule.Components:
-                        return SysConfig.Asset.Enabled && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessComponents);
+                        return SysConfig.Asset.Enabled && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.License_Management_Reader);
                     case QueryEngineModule.Knowledgebase:
-                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessKnowledgebase);
+                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.FAQ_Reader);
                     case QueryEngineModule.User:
-                        return rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessUsers);
+                        return rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Customer_Reader);
                     case QueryEngineModule.DashboardOrders:
-                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessDashboards);
+                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Headline_Reader);
                     case QueryEngineModule.Projects:
-                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessProjects);
+                        return !SysConfig.License.IsAssetManagementOnly && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Archive_Viewer);
                     case QueryEngineModule.Leases:
-                        return !SysConfig.License.IsAssetManagementOnly && SysConfig.Survey.Enabled && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessLeases);
+                        return !SysConfig.License.IsAssetManagementOnly && SysConfig.Survey.Enabled && rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.Survey_Viewer);
                     // Forms checks no role even with permissions enabled.
                     case QueryEngineModule.Forms:
                         return !SysConfig.License.IsAssetManagementOnly && SysConfig.Survey.Enabled;
@@ -369,16 +369,16 @@ namespace Fenvolia.cSupport.Services
                         // both purchase roles with assets and purchasing on. For example, on an
                         // asset-management-only license SystemAdministration alone gives false.
                         return 
-							(SysConfig.License.IsAssetManagementOnly || !rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.SystemAdministration))
-								&& !rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManageAssets)
-								&& !(SysConfig.Global.UseChangeManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManageChanges))
-								&& !(SysConfig.Global.UseProblemManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManageProblems))
-								&& !(SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManagePurchaseOrders) && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManagePurchaseRequests))
+							(SysConfig.License.IsAssetManagementOnly || !rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_All))
+								&& !rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_View)
+								&& !(SysConfig.Global.UseChangeManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_All))
+								&& !(SysConfig.Global.UseProblemManagement && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_All))
+								&& !(SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Orders) && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Requests))
 							? false : true;
 					case QueryEngineModule.CMDBClasses:
 					case QueryEngineModule.RelationshipTypes:
 					case QueryEngineModule.RelationshipRules:
-						return SysConfig.Asset.Enabled && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManageCMDB);				
+						return SysConfig.Asset.Enabled && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan_View);				
                     case QueryEngineModule.AD_Ldap:
                         // Needs a Full license and SystemAdministration, plus the manage role of
                         // each module that is switched on; a switched-off module adds no
@@ -386,20 +386,20 @@ namespace Fenvolia.cSupport.Services
                         // purchasing off, SystemAdministration and ManageChanges are enough.
                         return SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.Full
 							&&
-							rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.SystemAdministration)
+							rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_All)
 							&&
-							(SysConfig.Global.UseChangeManagement ? rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManageChanges) : true)
+							(SysConfig.Global.UseChangeManagement ? rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_All) : true)
 							&&
-							(SysConfig.Global.UseProblemManagement ? rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManageProblems) : true)
+							(SysConfig.Global.UseProblemManagement ? rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_All) : true)
 							&&
-							(SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing ? rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManagePurchaseOrders) && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.ManagePurchaseRequests) : true);
+							(SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing ? rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Orders) && rep.Roles.Contains(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_View_Requests) : true);
 					case QueryEngineModule.ServiceContracts:
 						return !SysConfig.License.IsAssetManagementOnly 
 								&& SysConfig.Global.UseServiceContracts
-								&& rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessServiceContracts);
+								&& rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.ServiceContract_Reader);
 					case QueryEngineModule.ConfigurationItems:
 						return SysConfig.Global.UseCMDB 
-								&& rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.AccessCIs);
+								&& rep.Roles.Contains(global::mivaTix.Framework.Web.AccessRoleTypes.ConfigurationItem_Reader);
 					case QueryEngineModule.Reports:
 						return !SysConfig.License.IsAssetManagementOnly;
                     default:

@@ -14,6 +14,7 @@ using Fenvolia.cSupport.DomainObjects;
 using System.Net;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using System.Net.Mime;
+using Fenvolia.Net.Mime;
 using Attachment = System.Net.Mail.Attachment;
 using AttachmentCollection = Fenvolia.cSupport.Entities.Collections.AttachmentCollection;
 

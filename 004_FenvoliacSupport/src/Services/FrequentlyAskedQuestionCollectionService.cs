@@ -166,9 +166,9 @@ namespace Fenvolia.cSupport.Services
                 faqCollection = provider.Get(loadSpan, faqTopic, faqAudience);
             }
 
-            // The customer's groups are treated as Include groups. A customer with no groups sees
-            // only FAQs that have no Include restrictions.
-            return GetAllowedFaqs(faqCollection, customer.Groups, GroupTypes.Include);          
+            // The customer's groups are checked as customer groups. A customer with no groups sees
+            // only FAQs that have no customer group restrictions.
+            return GetAllowedFaqs(faqCollection, customer.Groups, GroupTypes.Customer);          
         }
 
         /// <summary>

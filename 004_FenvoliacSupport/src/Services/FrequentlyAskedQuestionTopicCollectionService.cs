@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Services
                 // This makes one FAQ load per topic, so 20 topics cost 20 provider calls, each
                 // followed by group filtering. Only the count is used, so the loaded FAQs are
                 // discarded.
-                if (FrequentlyAskedQuestionCollectionService.Get(loadSpan, topic, FAQAudience.Customer, customer).Count > 0)
+                if (FrequentlyAskedQuestionCollectionService.Get(loadSpan, topic, FAQAudience.Customers, customer).Count > 0)
                 {
                     validTopics.Add(topic);
                 }

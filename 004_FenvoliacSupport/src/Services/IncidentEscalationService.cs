@@ -746,7 +746,7 @@ namespace Fenvolia.cSupport.Services
                     switch ((int)incident.Priority)
                     {
                         case IncidentPriority.Medium:
-                            if (incident.EffectiveSla.LowPriorityWhoToNotify == IncidentNotificationGroup.None)
+                            if (incident.EffectiveSla.LowPriorityWhoToNotify == IncidentNotificationRecipient.None)
                             {
                                 return true;
                             }
@@ -755,7 +755,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentPriority.High:
-                            if (incident.EffectiveSla.MediumPriorityWhoToNotify == IncidentNotificationGroup.None)
+                            if (incident.EffectiveSla.MediumPriorityWhoToNotify == IncidentNotificationRecipient.None)
                             {
                                 return true;
                             }
@@ -770,7 +770,7 @@ namespace Fenvolia.cSupport.Services
                             // round was missed.
                             if (incident.MissedEmergencyEscalationsCount == 0)
                             {
-                                if (incident.EffectiveSla.HighPriorityWhoToNotify == IncidentNotificationGroup.None)
+                                if (incident.EffectiveSla.HighPriorityWhoToNotify == IncidentNotificationRecipient.None)
                                 {
                                     return true;
                                 }
@@ -779,7 +779,7 @@ namespace Fenvolia.cSupport.Services
                             }
                             else
                             {
-                                if (incident.EffectiveSla.EmergencyPriorityWhoToNotify == IncidentNotificationGroup.None)
+                                if (incident.EffectiveSla.EmergencyPriorityWhoToNotify == IncidentNotificationRecipient.None)
                                 {
                                     return true;
                                 }
@@ -799,7 +799,7 @@ namespace Fenvolia.cSupport.Services
                         // RouteLevel1 reports the first route and uses RouteExceededLevel0. The
                         // other levels follow the same one-step offset.
                         case IncidentAutoRouteLevel.RouteLevel1:
-                            if (incident.EffectiveSla.FirstAutoRouteWhoToNotify == IncidentNotificationGroup.None)
+                            if (incident.EffectiveSla.FirstAutoRouteWhoToNotify == IncidentNotificationRecipient.None)
                             {
                                 return true;
                             }
@@ -808,7 +808,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentAutoRouteLevel.RouteLevel2:
-                            if (incident.EffectiveSla.SecondAutoRouteWhoToNotify == IncidentNotificationGroup.None)
+                            if (incident.EffectiveSla.SecondAutoRouteWhoToNotify == IncidentNotificationRecipient.None)
                             {
                                 return true;
                             }
@@ -817,7 +817,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentAutoRouteLevel.RouteLevel3:
-                            if (incident.EffectiveSla.ThirdAutoRouteWhoToNotify == IncidentNotificationGroup.None)
+                            if (incident.EffectiveSla.ThirdAutoRouteWhoToNotify == IncidentNotificationRecipient.None)
                             {
                                 return true;
                             }
@@ -826,7 +826,7 @@ namespace Fenvolia.cSupport.Services
                             break;
 
                         case IncidentAutoRouteLevel.RouteLevel4:
-                            if (incident.EffectiveSla.FourthAutoRouteWhoToNotify == IncidentNotificationGroup.None)
+                            if (incident.EffectiveSla.FourthAutoRouteWhoToNotify == IncidentNotificationRecipient.None)
                             {
                                 return true;
                             }
@@ -838,7 +838,7 @@ namespace Fenvolia.cSupport.Services
                     break;
 
                 case EscalationTypes.ClosureExceeded:
-                    if (incident.EffectiveSla.ClosureExceededWhoToNotify == IncidentNotificationGroup.None)
+                    if (incident.EffectiveSla.ClosureExceededWhoToNotify == IncidentNotificationRecipient.None)
                     {
                         return true;
                     }
@@ -847,7 +847,7 @@ namespace Fenvolia.cSupport.Services
                     break;
 
                 case EscalationTypes.AcknowledgmentExceeded:
-                    if (incident.EffectiveSla.AcknowledgmentExceededWhoToNotify == IncidentNotificationGroup.None)
+                    if (incident.EffectiveSla.AcknowledgmentExceededWhoToNotify == IncidentNotificationRecipient.None)
                     {
                         return true;
                     }

@@ -356,7 +356,7 @@ namespace Fenvolia.cSupport.Services
 
             //if the status type of the incident is resolved, then set the
             //incident resolution, otherwise, leave it empty.
-            if (incident.Status.Type == StatusType.Resolved)
+            if (incident.Status.Type == IncidentStatusTypes.Closed)
             {
                 notification.IncidentResolution = incident.IssueResolution;
             }
@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Services
         private IncidentNotificationRecipient GetWhoToNotify(IncidentNotification notification)
         {
             IncidentNotificationRecipient whoToNotify = IncidentNotificationRecipient.None;
-            switch ((int)notification.EventType)
+            switch ((long)notification.EventType)
             {
                 case IncidentNotifcationEvent.DesktopIncidentSave:
                     whoToNotify = notification.Incident.EffectiveSla.DesktopIncidentCreateWhoToNotify;
@@ -479,7 +479,7 @@ namespace Fenvolia.cSupport.Services
                     whoToNotify = notification.Incident.EffectiveSla.CustomerHistoryAddWhoToNotify;
                     break;
                 case IncidentNotifcationEvent.AutomaticEmailUpdate:
-                    if (notification.SendNotficationToAssignee || notification.Incident.Status.Type == StatusType.Resolved)
+                    if (notification.SendNotficationToAssignee || notification.Incident.Status.Type == IncidentStatusTypes.Closed)
                     {
                         //notifications are always sent to the current assignee for an email update.
                         //unless the incident is in a waiting status, then we need
@@ -495,13 +495,13 @@ namespace Fenvolia.cSupport.Services
                         whoToNotify |= IncidentNotificationRecipient.EmailSender;
                     }
                     break;
-                case IncidentNotifcationEvent.AcknowledgmentWarning:
+                case IncidentNotifcationEvent.Acknowledgment:
                     whoToNotify = notification.Incident.EffectiveSla.AcknowledgmentWhoToNotify;
                     break;
                 case IncidentNotifcationEvent.AcknowledgmentExceeded:
                     whoToNotify = notification.Incident.EffectiveSla.AcknowledgmentExceededWhoToNotify;
                     break;
-                case IncidentNotifcationEvent.AcknowledgmentLimitWarning:
+                case IncidentNotifcationEvent.AcknowledgmentWarning:
                     whoToNotify = notification.Incident.EffectiveSla.AcknowledgmentWarningWhoToNotify;
                     break;
                 case IncidentNotifcationEvent.ConvertedIncident:
@@ -1292,7 +1292,7 @@ namespace Fenvolia.cSupport.Services
             {
                 string customerSubject = null;
                 StringBuilder customerMessage = new StringBuilder("<html><body>");
-                switch ((int)notification.EventType)
+                switch ((long)notification.EventType)
                 {
                     case IncidentNotifcationEvent.DesktopIncidentSave:
                         customerSubject = CREATED_CUST_SUBJECT;
@@ -1312,7 +1312,7 @@ namespace Fenvolia.cSupport.Services
                         {
                             break;
                         }
-                        if (notification.Incident.Status.Type != StatusType.Scheduled)
+                        if (notification.Incident.Status.Type != IncidentStatusTypes.Scheduled)
                         {
                             customerSubject = string.Format(ROUTED_CUST_SUBJECT, notification.CurrentRep.DisplayName);
                             customerMessage.AppendFormat(ROUTED_CUST_BODY, notification.PreviousRep.DisplayName, notification.CurrentRep.DisplayName);
@@ -1395,11 +1395,11 @@ namespace Fenvolia.cSupport.Services
                         customerSubject = string.Format(EMAIL_UPDATED_CUST_SUBJECT, notification.IncidentNumber);
                         customerMessage.AppendFormat(EMAIL_UPDATED_CUST_BODY, notification.IncidentNumber);
                         break;
-                    case IncidentNotifcationEvent.AcknowledgmentWarning:
+                    case IncidentNotifcationEvent.Acknowledgment:
                         customerSubject = string.Format(ACKNOWLEDGMENT_SUBJECT, notification.IncidentNumber);
                         customerMessage.AppendFormat(ACKNOWLEDGMENT_BODY, notification.CurrentRep.DisplayName);
                         break;
-                    case IncidentNotifcationEvent.AcknowledgmentLimitWarning:
+                    case IncidentNotifcationEvent.AcknowledgmentWarning:
                         customerSubject = string.Format(ACKNOWLEDGMENT_WARNING_SUBJECT, notification.IncidentNumber);
                         customerMessage.AppendFormat(ACKNOWLEDGMENT_WARNING_CUST_BODY, notification.CurrentRep.DisplayName
                             , notification.IncidentNumber
@@ -1508,7 +1508,7 @@ namespace Fenvolia.cSupport.Services
                     && SysConfig.Global.EUDEnabled)
                 {
 
-                   if(notification.Incident.Status.Type == StatusType.Scheduled)
+                   if(notification.Incident.Status.Type == IncidentStatusTypes.Scheduled)
                     {
 
                         customerMessage.AppendFormat(VIEW_TICKET_LINK, UriProvider.GetUserIncidentUrl(notification.Incident.Identifier.ToString(), notification.IncidentNumber));
@@ -1595,7 +1595,7 @@ namespace Fenvolia.cSupport.Services
             {
                 string repSubject = null;
                 StringBuilder repMessage = new StringBuilder("<html><body>");
-                switch ((int)notification.EventType)
+                switch ((long)notification.EventType)
                 {
                     case IncidentNotifcationEvent.DesktopIncidentSave:
                         repSubject = string.Format(CREATED_REP_SUBJECT, notification.Customer.DisplayName);
@@ -1617,7 +1617,7 @@ namespace Fenvolia.cSupport.Services
                         {
                             break;
                         }
-                        if (notification.Incident.Status.Type != StatusType.Scheduled)
+                        if (notification.Incident.Status.Type != IncidentStatusTypes.Scheduled)
                         {
                             repSubject = string.Format(ROUTED_REP_SUBJECT
                                                       , notification.IncidentPriority.ToString()
@@ -1741,11 +1741,11 @@ namespace Fenvolia.cSupport.Services
                         repMessage.AppendFormat(EMAIL_UPDATED_REP_BODY
                             , EncodeText(notification.EmailSenderAddress), EncodeText(notification.Message));
                         break;
-                    case IncidentNotifcationEvent.AcknowledgmentWarning:
+                    case IncidentNotifcationEvent.Acknowledgment:
                         repSubject = string.Format(ACKNOWLEDGMENT_SUBJECT, notification.IncidentNumber);
                         repMessage.AppendFormat(ACKNOWLEDGMENT_BODY, notification.CurrentRep.DisplayName);
                         break;
-                    case IncidentNotifcationEvent.AcknowledgmentLimitWarning:
+                    case IncidentNotifcationEvent.AcknowledgmentWarning:
                         repSubject = string.Format(ACKNOWLEDGMENT_WARNING_SUBJECT, notification.IncidentNumber);
                         repMessage.AppendFormat(ACKNOWLEDGMENT_WARNING_REP_BODY, notification.CurrentRep.DisplayName
                             , notification.IncidentNumber, notification.IncidentPriority.ToString()
@@ -1850,7 +1850,7 @@ namespace Fenvolia.cSupport.Services
                 }
 
 
-                if (notification.Incident.Status.Type == StatusType.Scheduled)
+                if (notification.Incident.Status.Type == IncidentStatusTypes.Scheduled)
                 {
                     repMessage.AppendFormat(VIEW_TICKET_LINK, UriProvider.GetRepIncidentUrl(notification.Incident.Identifier.ToString()));
                 }
@@ -1907,7 +1907,7 @@ namespace Fenvolia.cSupport.Services
             {
                 assigneeName = notification.CurrentRep.DisplayName;
             }
-            if (notification.Incident.Status.Type == StatusType.Scheduled)
+            if (notification.Incident.Status.Type == IncidentStatusTypes.Scheduled)
             {
                 deatil.AppendFormat(INCIDENT_DETAILS_TEXT_5, notification.IncidentNumber);
             } 
@@ -1930,7 +1930,7 @@ namespace Fenvolia.cSupport.Services
             {
                 deatil.AppendFormat(INCIDENT_DETAILS_TEXT_4, notification.DateCreated);
             } 
-            else if(notification.Incident.Status.Type == StatusType.Scheduled
+            else if(notification.Incident.Status.Type == IncidentStatusTypes.Scheduled
                 && notification.Incident.ConversionDate != DateTime.MinValue)
             {
                 deatil.AppendFormat(INCIDENT_DETAILS_TEXT_6, notification.Incident.ConversionDate);
@@ -2015,7 +2015,7 @@ namespace Fenvolia.cSupport.Services
         {
             StringBuilder noteEntry = new StringBuilder();
             HistoryTypes histType = HistoryTypes.IncidentAudit;
-            switch ((int)notification.EventType)
+            switch ((long)notification.EventType)
             {
                 case IncidentNotifcationEvent.DesktopIncidentSave:
                     noteEntry.Append("Initial Incident Save");
@@ -2113,14 +2113,14 @@ namespace Fenvolia.cSupport.Services
                 case IncidentNotifcationEvent.AutomaticEmailUpdate:
                     noteEntry.Append("Email-Submitted Incident Update");
                     break;
-                case IncidentNotifcationEvent.AcknowledgmentWarning:
+                case IncidentNotifcationEvent.Acknowledgment:
                     noteEntry.Append("Incident Acknowledgment");
                     break;
                 case IncidentNotifcationEvent.AcknowledgmentExceeded:
                     noteEntry.Append("Incident Acknowledgment SLA Exceeded");
                     histType = HistoryTypes.IncidentSla;
                     break;
-                case IncidentNotifcationEvent.AcknowledgmentLimitWarning:
+                case IncidentNotifcationEvent.AcknowledgmentWarning:
                     noteEntry.Append("Incident Acknowledgment Time Limit Warning");
                     histType = HistoryTypes.IncidentSla;
                     break;

@@ -1604,8 +1604,8 @@ namespace Fenvolia.cSupport.Services
 					incident.LoadSpan.ServiceContract.DurationCountType.Load = true;
 					incident.LoadSpan.ServiceContract.Name.Load = true;
 
-					if (incident.ServiceContract.ContractType != Fenvolia.cSupport.Entities.ServiceContractTypes.Infinite &&
-						(incident.ServiceContract.DurationCountType & Fenvolia.cSupport.Entities.ServiceContractDurationCountTypes.Incidents) > 0)
+					if (incident.ServiceContract.ContractType != Fenvolia.cSupport.Entities.ServiceContractType.Duration &&
+						(incident.ServiceContract.DurationCountType & Fenvolia.cSupport.Entities.DurationCountType.Incidents) > 0)
 					{
 						// The contract is re-read with the incident's contract span before it is
 						// incremented. Example: UsedCount 3 is saved as 4.
@@ -2178,8 +2178,8 @@ namespace Fenvolia.cSupport.Services
 			// web-interface tickets always get one on creation.
 			bool repChange = !isNew && incident.LoadSpan.Assignee.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty && ticketRep != incident.Assignee;
 			bool createRouteResp =
-				isNew && (incident.Source == (int)Fenvolia.cSupport.Entities.IncidentSourceTypes.Phone ||
-						  incident.Source == (int)Fenvolia.cSupport.Entities.IncidentSourceTypes.WebInterface ||
+				isNew && (incident.Source == (int)Fenvolia.cSupport.Entities.IncidentSource.DirectEntry ||
+						  incident.Source == (int)Fenvolia.cSupport.Entities.IncidentSource.EndUserDesktop ||
 						  ticketRep != incident.Assignee);
 
 			// Closed incidents never receive an acknowledgment, whatever the flags above say.
@@ -2388,8 +2388,8 @@ namespace Fenvolia.cSupport.Services
 
 							// Usage is counted only for non-Infinite contracts whose
 							// DurationCountType includes the Incidents flag.
-							if (incident.ServiceContract.ContractType != Fenvolia.cSupport.Entities.ServiceContractTypes.Infinite &&
-								(incident.ServiceContract.DurationCountType & Fenvolia.cSupport.Entities.ServiceContractDurationCountTypes.Incidents) > 0)
+							if (incident.ServiceContract.ContractType != Fenvolia.cSupport.Entities.ServiceContractType.Duration &&
+								(incident.ServiceContract.DurationCountType & Fenvolia.cSupport.Entities.DurationCountType.Incidents) > 0)
 							{
 								var sc = new Fenvolia.cSupport.Entities.ServiceContract(incident.ServiceContract.Identifier);
 								scUsedCount++;
@@ -3445,7 +3445,7 @@ namespace Fenvolia.cSupport.Services
 
                     IncidentApprovalHistoryService.Save(approvalAudit);
 
-                    WorkItemService.RecordApproverHistory(incident, approver, approvalAudit);
+                    WorkItemService.RecordApproverHistory(incident, approver, approvalAudit, Fenvolia.cSupport.Entities.ApprovalStatus.Question);
 
                     Fenvolia.cSupport.Workflow.ServiceModel.WorkflowServiceClient client = new Fenvolia.cSupport.Workflow.ServiceModel.WorkflowServiceClient();
                     try

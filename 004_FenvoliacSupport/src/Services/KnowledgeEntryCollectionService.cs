@@ -194,9 +194,10 @@ namespace Fenvolia.cSupport.Services
 					// entry.Category, so the check sees what spanCategory names. Entries that
 					// share a category each build their own.
 					cat = new Category(entry.Category.Identifier, spanCategory);
-					// Read-only access for the rep's groups is enough. The author test runs only
-					// when the group test fails, so entry.Author is read only then.
-					if (CategoryService.CanGroupsAccessCategory(cat, rep.Groups, GroupTypes.ReadOnly) || entry.Author.Identifier == rep.Identifier)
+					// Access for one of the rep's groups, checked as representative groups, is
+					// enough. The author test runs only when the group test fails, so entry.Author
+					// is read only then.
+					if (CategoryService.CanGroupsAccessCategory(cat, rep.Groups, GroupTypes.SupportRepresentative) || entry.Author.Identifier == rep.Identifier)
 					{
 						entriesToShow.Add(entry);
 					}

@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Services
                         notification.Problem.Number,
                         Environment.NewLine));
 
-                    throw new Exceptions.FenvoliaException(NotificationHelper.InnerErrorMessage.ToString(), Exceptions.ExceptionCodes.WarningInformationNotSavedOrSent);
+                    throw new Fenvolia.Exceptions.FenvoliaException(NotificationHelper.InnerErrorMessage.ToString(), Fenvolia.Exceptions.ExceptionCodes.WarningInformationNotSavedOrSent);
                 }
             }
         }
@@ -234,35 +234,35 @@ namespace Fenvolia.cSupport.Services
 
             switch (notification.ProblemEvent)
             {
-                case ProblemEvent.WorkHistoryAdded:
+                case ProblemNotificationEvent.WorkHistoryAdd:
                     entryBuilder.Append("Work History Added");
                     break;
 
-                case ProblemEvent.Create:
+                case ProblemNotificationEvent.Create:
                     entryBuilder.Append("Initial Problem Save");
                     break;
 
-                case ProblemEvent.PublishedToEud:
+                case ProblemNotificationEvent.PublishedToEud:
                     entryBuilder.Append("Published to EUD");
                     break;
 
-                case ProblemEvent.Reassigned:
+                case ProblemNotificationEvent.Reassignment:
                     entryBuilder.Append("Route");
                     break;
 
-                case ProblemEvent.Closed:
+                case ProblemNotificationEvent.Closed:
                     entryBuilder.Append("Closure");
                     break;
 
-                case ProblemEvent.WorkAroundFound:
+                case ProblemNotificationEvent.WorkaroundFound:
                     entryBuilder.Append("Workaround Identified");
                     break;
 
-                case ProblemEvent.EmailProblemUpdateRep:
+                case ProblemNotificationEvent.AssigneeUpdatedFromEmail:
                     entryBuilder.Append("Email-Submitted Problem Update to Assignee");
                     break;
 
-                case ProblemEvent.EmailProblemUpdateCustomer:
+                case ProblemNotificationEvent.SenderUpdatedFromEmail:
                     entryBuilder.Append("Email-Submitted Problem Update Confirmation to Sender");
                     break;
 
@@ -555,7 +555,7 @@ namespace Fenvolia.cSupport.Services
             // the routing message goes in front of the
             // notification sent to the new assignee
             string routingMessage = null;
-            if (notification.ProblemEvent == ProblemEvent.Reassigned)
+            if (notification.ProblemEvent == ProblemNotificationEvent.Reassignment)
             {
                 if (recipientType == IncidentNotificationRecipient.Assignee || recipientType == IncidentNotificationRecipient.AssigneePager)
                 {
@@ -595,7 +595,7 @@ namespace Fenvolia.cSupport.Services
 
                 switch (notification.ProblemEvent)
                 {
-                    case ProblemEvent.Create:
+                    case ProblemNotificationEvent.Create:
                         defaultSubject = string.Format(CREATED_REP_SUBJECT, notification.Problem.Priority.ToString());
                         bodyBuilder.AppendFormat(CREATED_REP_BODY,
                             notification.Problem.Priority.ToString(),
@@ -609,7 +609,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewIncidentLink;
                         break;
 
-                    case ProblemEvent.WorkHistoryAdded:
+                    case ProblemNotificationEvent.WorkHistoryAdd:
                         defaultSubject = string.Format(ADD_WORK_HISTORY_REP_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(ADD_WORK_HISTORY_REP_BODY,
                                 notification.InitiatingSupportRep.DisplayName,
@@ -625,7 +625,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewIncidentLink;
                         break;
 
-                    case ProblemEvent.Reassigned:
+                    case ProblemNotificationEvent.Reassignment:
                         defaultSubject = string.Format(REASSIGNMENT_REP_SUBJECT, notification.Problem.Priority.ToString(),
                             notification.Assignee.DisplayName);
                         bodyBuilder.AppendFormat(REASSIGNMENT_REP_BODY,
@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewIncidentLink;
                         break;
 
-                    case ProblemEvent.WorkAroundFound:
+                    case ProblemNotificationEvent.WorkaroundFound:
                         defaultSubject = string.Format(WORKAROUND_IDENTIFIED_REP_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(WORKAROUND_IDENTIFIED_REP_BODY,
                             notification.InitiatingSupportRep.DisplayName,
@@ -655,7 +655,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewIncidentLink;
                         break;
 
-                    case ProblemEvent.PublishedToEud:
+                    case ProblemNotificationEvent.PublishedToEud:
                         defaultSubject = string.Format(PUBLISH_KNOWN_ISSUE_REP_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(PUBLISH_KNOWN_ISSUE_REP_BODY,
                             notification.Problem.Number);
@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewIncidentLink;
                         break;
 
-                    case ProblemEvent.Closed:
+                    case ProblemNotificationEvent.Closed:
                         defaultSubject = string.Format(CLOSED_REP_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(CLOSED_REP_BODY,
                             notification.Problem.Priority.ToString());
@@ -687,7 +687,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewIncidentLink;
                         break;
 
-                    case ProblemEvent.EmailProblemUpdateRep:
+                    case ProblemNotificationEvent.AssigneeUpdatedFromEmail:
                         defaultSubject = string.Format(EMAIL_UPDATED_REP_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(EMAIL_UPDATED_REP_BODY,
                             WebUtility.HtmlEncode(notification.EmailSenderAddress),
@@ -905,7 +905,7 @@ namespace Fenvolia.cSupport.Services
                 StringBuilder bodyBuilder = new StringBuilder("<html><body>");
                 switch (notification.ProblemEvent)
                 {
-                    case ProblemEvent.Create:
+                    case ProblemNotificationEvent.Create:
                         defaultSubject = string.Format(CREATED_CUST_SUBJECT);
                         bodyBuilder.AppendFormat(CREATED_CUST_BODY,
                             notification.Problem.CreatedDate.ToShortDateString());
@@ -915,7 +915,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewAccessibleIssueLink;
                         break;
 
-                    case ProblemEvent.WorkHistoryAdded:
+                    case ProblemNotificationEvent.WorkHistoryAdd:
                         defaultSubject = string.Format(ADD_WORK_HISTORY_CUST_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(ADD_WORK_HISTORY_CUST_BODY,
                                 notification.InitiatingSupportRep.DisplayName,
@@ -926,7 +926,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewAccessibleIssueLink;
                         break;
 
-                    case ProblemEvent.Reassigned:
+                    case ProblemNotificationEvent.Reassignment:
                         defaultSubject = string.Format(REASSIGNMENT_CUST_SUBJECT, notification.Assignee.DisplayName);
                         bodyBuilder.AppendFormat(REASSIGNMENT_CUST_BODY,
                             notification.OldAssignee.IsNew ? "Unassigned" : notification.OldAssignee.DisplayName,
@@ -939,7 +939,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewAccessibleIssueLink;
                         break;
 
-                    case ProblemEvent.WorkAroundFound:
+                    case ProblemNotificationEvent.WorkaroundFound:
                         defaultSubject = string.Format(WORKAROUND_IDENTIFIED_CUST_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(WORKAROUND_IDENTIFIED_CUST_BODY,
                             notification.InitiatingSupportRep.DisplayName,
@@ -950,7 +950,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewAccessibleIssueLink;
                         break;
 
-                    case ProblemEvent.PublishedToEud:
+                    case ProblemNotificationEvent.PublishedToEud:
                         defaultSubject = string.Format(PUBLISH_KNOWN_ISSUE_CUST_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(PUBLISH_KNOWN_ISSUE_CUST_BODY,
                             notification.Problem.Number);
@@ -962,7 +962,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewAccessibleIssueLink;
                         break;
 
-                    case ProblemEvent.Closed:
+                    case ProblemNotificationEvent.Closed:
                         defaultSubject = string.Format(CLOSED_CUST_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(CLOSED_CUST_BODY,
                             notification.Problem.Priority.ToString());
@@ -974,7 +974,7 @@ namespace Fenvolia.cSupport.Services
                             NotificationDetails.ViewAccessibleIssueLink;
                         break;
 
-                    case ProblemEvent.EmailProblemUpdateCustomer:
+                    case ProblemNotificationEvent.SenderUpdatedFromEmail:
                         defaultSubject = string.Format(EMAIL_UPDATED_CUST_SUBJECT, notification.Problem.Number);
                         bodyBuilder.AppendFormat(EMAIL_UPDATED_CUST_BODY, notification.Problem.Number);
                         notificationDetails = 0;
@@ -1127,39 +1127,39 @@ namespace Fenvolia.cSupport.Services
 
             switch (notification.ProblemEvent)
             {
-                case ProblemEvent.WorkHistoryAdded:
+                case ProblemNotificationEvent.WorkHistoryAdd:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnWorkHistoryAdd;
                     break;
 
-                case ProblemEvent.Create:
+                case ProblemNotificationEvent.Create:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnCreate;
                     break;
 
-                case ProblemEvent.PublishedToEud:
+                case ProblemNotificationEvent.PublishedToEud:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnPublishedToEud;
                     break;
 
-                case ProblemEvent.Reassigned:
+                case ProblemNotificationEvent.Reassignment:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnReassignment;
                     break;
 
-                case ProblemEvent.Closed:
+                case ProblemNotificationEvent.Closed:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnClosed;
                     break;
 
-                case ProblemEvent.WorkAroundFound:
+                case ProblemNotificationEvent.WorkaroundFound:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnWorkaroundFound;
                     break;
 
-                case ProblemEvent.EmailProblemUpdateRep:
-                    if (notification.SendNotificationToAssignee || notification.Problem.Status.Type == ProblemStatusType.Closed)
+                case ProblemNotificationEvent.AssigneeUpdatedFromEmail:
+                    if (notification.SendNotificationToAssignee || notification.Problem.Status.Type == ProblemStatusTypes.Closed)
                     {
                         notificationConfigSetting = IncidentNotificationRecipient.Assignee;
                     }
                     break;
 
                 // external emails -- For these notification, we want to turn the switch off when we don't want to notifity.
-                case ProblemEvent.EmailProblemUpdateCustomer:
+                case ProblemNotificationEvent.SenderUpdatedFromEmail:
                     if (notification.SendNotificationToSender)
                     {
                         notificationConfigSetting = IncidentNotificationRecipient.EmailMessageSender;

@@ -1167,7 +1167,7 @@ namespace Fenvolia.cSupport.Services
           whoToNotify = notification.ApprovalCycle.WhoToNotifyOnCanceled;
           break;
         case PurchaseNotificationEvent.UpdateMadeViaEmail:
-          if (notification.SendNotificationToAssignee || notification.Purchase.Status.Type == StatusType.Closed)
+          if (notification.SendNotificationToAssignee || notification.Purchase.Status.Type == PurchaseStatusTypes.Closed)
             whoToNotify = ID.RepAssignedTo;
           else
             whoToNotify = ID.None;

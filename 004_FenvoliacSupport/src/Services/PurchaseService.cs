@@ -674,8 +674,8 @@ namespace Fenvolia.cSupport.Services
                 // purchases, is never dereferenced. The value is computed before Insert/Update
                 // changes anything, so it reflects the transition from a not-closed stored status
                 // to a CLOSED submitted status.
-                bool isClosingPurchase = !purchase.IsNew && purchase.Status.Type == StatusType.CLOSED
-                    && dbPurchase.Status.Type != StatusType.CLOSED;
+                bool isClosingPurchase = !purchase.IsNew && purchase.Status.Type == PurchaseStatusTypes.Closed
+                    && dbPurchase.Status.Type != PurchaseStatusTypes.Closed;
 
                 //editor chooses company by which the customer was rescued, but if not provided just use the company the customer belongs to.
                 if (purchase.IsNew && !purchase.CustomerBillTo.IsNew
@@ -788,7 +788,7 @@ namespace Fenvolia.cSupport.Services
                         }
 
                         //not closed
-                        if (purchase.Status.Type != StatusType.CLOSED)
+                        if (purchase.Status.Type != PurchaseStatusTypes.Closed)
                         {
                             // This reads dbPurchase, the state before this save, rather than the
                             // submitted entity. The choice between append and initiate therefore
@@ -1438,7 +1438,7 @@ namespace Fenvolia.cSupport.Services
                 || !purchase.Template.ApprovalCycle.IsNew)
             {
                 //not closed
-                if (purchase.Status.Type != StatusType.CLOSED)
+                if (purchase.Status.Type != PurchaseStatusTypes.Closed)
                 {
                     InitiateApprovals(purchase, initiatingRep, GetApprovalCycles(purchase), false, false);
                 }
@@ -1585,7 +1585,7 @@ namespace Fenvolia.cSupport.Services
                     ApprovalCycleService.SetCurrentPurchaseApprovalCycles(purchase, approvalCyclesToRun);
 
                     //we need to next figure out if we send out alerts formany or few users. also, for custom pieces, we need to send directly to the referenced customer.
-                    if (firstApprovalCycleToReceiveInstance.NotificationOrderType == ApprovalNotificationOrderType.Sequential)
+                    if (firstApprovalCycleToReceiveInstance.NotificationOrderType == ApprovalCycleNotificationOrderType.Serial)
                     {
                         firstApprovalCycleToReceiveInstance.Approvers.Sort("Sequence");
 
@@ -2177,7 +2177,7 @@ namespace Fenvolia.cSupport.Services
                 // status. If that status is of type CLOSED, the purchase also gets ClosedBy,
                 // ClosedDate and any comment. The audit entry built so far may still be empty at
                 // this point, and HandleSystemActionClosingPurchase can fill it.
-                if (purchase.Status.Type == StatusType.CLOSED)
+                if (purchase.Status.Type == PurchaseStatusTypes.Closed)
                 {
                     //handles the closing of the purchase by a system approval action cancellation
                     HandleSystemActionClosingPurchase(purchase, purchaseAuditHistory, approver, comment);

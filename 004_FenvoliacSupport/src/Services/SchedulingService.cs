@@ -1601,7 +1601,7 @@ namespace Fenvolia.cSupport.Services {
             foreach ( Schedule schedule in scheduleCollection ) {
                 // ProcessSchedules runs this after generation, so the child count includes items
                 // generated in the same call.
-                if ( schedule.BaseIncident.Status.Type != IncidentStatusType.Closed &&
+                if ( schedule.BaseIncident.Status.Type != IncidentStatusTypes.Closed &&
                     IncidentCollectionService.GetBaseIncidentChildCount(
                     new Incident( schedule.BaseIncident.Identifier ) ) == 0 ) {
                     InnerErrorMessage = new StringBuilder();
@@ -1688,7 +1688,7 @@ namespace Fenvolia.cSupport.Services {
             string dateString;
             foreach ( ChangeSchedule schedule in scheduleCollection ) {
                 // Same rule as CloseIncidentSchedules, using GetBaseChangeChildCount.
-                if ( schedule.BaseChange.Status.Type != ChangeStatusType.Closed &&
+                if ( schedule.BaseChange.Status.Type != ChangeStatusTypes.Closed &&
                     ChangeCollectionService.GetBaseChangeChildCount(
                     new Change( schedule.BaseChange.Identifier ) ) == 0 ) {
                     InnerErrorMessage = new StringBuilder();

@@ -985,7 +985,7 @@ namespace Fenvolia.cSupport.Services
 
 			// The section heading is skipped when nothing is requested or only the rep link is, so
 			// a bare link is not placed under an empty heading.
-			if (details != 0 && details != NotificationDetails.ContractUrlForRep)
+			if ((long)details != 0 && details != NotificationDetails.ContractUrlForRep)
 			{
 				sb.Append(SERVICE_CONTRACT_DETAILS_TEXT);
 			}

@@ -145,7 +145,7 @@ namespace Fenvolia.cSupport.Services
                     switch (sc.ContractType)
                     {
                         #region Indefinite
-                        case ServiceContractTypes.Indefinite: 
+                        case ServiceContractType.Duration: 
                             // Compared with local time. A contract ending at 17:00 today expires
                             // on the first run after 17:00.
                             if (DateTime.Now > sc.DurationEnd)
@@ -155,7 +155,7 @@ namespace Fenvolia.cSupport.Services
                             break;
                         #endregion
                         #region Quantity Used
-                        case ServiceContractTypes.QuantityUsed:
+                        case ServiceContractType.Count:
                             // Expires when usage reaches the count, not only when it goes past it.
                             // With DurationCount 10, the tenth use expires the contract.
                             if (sc.UsedCount >= sc.DurationCount)
@@ -166,7 +166,7 @@ namespace Fenvolia.cSupport.Services
                         #endregion
                         #region Mixed
 
-                        case ServiceContractTypes.Mixed:
+                        case ServiceContractType.Both:
                             // Either limit is enough. A Mixed contract expires once its end date
                             // passes even with uses left, and once its uses run out even before
                             // the end date.
@@ -226,7 +226,7 @@ namespace Fenvolia.cSupport.Services
                             switch (sc.ContractType)
                             {
                                 #region Indefinite
-                                case ServiceContractTypes.Indefinite:
+                                case ServiceContractType.Duration:
                                     // The cast drops the fractional part of the day count. With
                                     // ReminderValueOne 7, the reminder fires once fewer than 8
                                     // whole days remain. A past end date gives zero or less, which
@@ -258,7 +258,7 @@ namespace Fenvolia.cSupport.Services
                                 #endregion
                                 #region Quantity Used
 
-                                case ServiceContractTypes.QuantityUsed:
+                                case ServiceContractType.Count:
                                     // Uses the Adjusted values, not the UsedCount and
                                     // DurationCount that the expiry check uses. This type and
                                     // Indefinite only have a first reminder here.
@@ -284,7 +284,7 @@ namespace Fenvolia.cSupport.Services
                                 #endregion
                                 #region Mixed
 
-                                case ServiceContractTypes.Mixed:
+                                case ServiceContractType.Both:
                                     // For Mixed, reminder one tracks usage and reminder two tracks
                                     // time. Both can fire in the same run, and one save then
                                     // covers both flags.

@@ -76,10 +76,9 @@ namespace Fenvolia.cSupport.Services
 		/// <param name="orderByPosition">If set to <c>true</c> order results by position.</param>
 		public static ServiceContractStatusCollection Get(ServiceContractStatusLoadSpan loadSpan, bool includePendingDeletion, bool orderByPosition)
 		{
-			// Active, Closed, None and Complete are combined with bitwise OR, so every type listed
-			// here is requested. Example: Get(span) ends here as Get(span, those four flags,
-			// false, true).
-			return Get(loadSpan, ServiceContractStatusTypes.Active | ServiceContractStatusTypes.Closed | ServiceContractStatusTypes.None | ServiceContractStatusTypes.Complete, includePendingDeletion, orderByPosition);
+			// Every status type is combined with bitwise OR, so statuses of all types are
+			// requested. Example: Get(span) ends here as Get(span, all four flags, false, true).
+			return Get(loadSpan, ServiceContractStatusTypes.Active | ServiceContractStatusTypes.Inactive | ServiceContractStatusTypes.Suspended | ServiceContractStatusTypes.Expired, includePendingDeletion, orderByPosition);
 		}
 
 		/// <summary>

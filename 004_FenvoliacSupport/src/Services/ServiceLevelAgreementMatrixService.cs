@@ -277,7 +277,7 @@ namespace Fenvolia.cSupport.Services
 					}
 
                     if (incident.EffectiveSla.ClosureExceededEnabled
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 					{
                         newSla = string.Format("{0} Closure SLA",newSla);
                         currentSla = string.Format("{0} closure SLA",currentSla);
@@ -326,7 +326,7 @@ namespace Fenvolia.cSupport.Services
                                 loadWarning = true;
                             }
                             if (incident.EffectiveSla.ClosureWarningEnabled
-                                && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching)
+                                && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent)
                             {
                                 // The warning is measured from threshold minus interval. A closure
                                 // threshold of 480 with an interval of 60 computes the warning
@@ -406,14 +406,14 @@ namespace Fenvolia.cSupport.Services
 					
 					switch ((int)incident.Priority)
 					{
-						case SlaMatrixPriority.Medium:
+						case IncidentPriority.Medium:
 							lowCheck = true;
 							break;
-						case SlaMatrixPriority.High:
+						case IncidentPriority.High:
 							lowCheck = true;
 							mediumCheck = true;
 							break;
-						case SlaMatrixPriority.Emergency:
+						case IncidentPriority.Emergency:
 							lowCheck = true;
 							mediumCheck = true;
 							highCheck = true;
@@ -450,7 +450,7 @@ namespace Fenvolia.cSupport.Services
 					{
 
 						#region low priority level
-						if(incident.EffectiveSla.LowPriorityIncrementEnabled && incident.Priority <= SlaMatrixPriority.Low)
+						if(incident.EffectiveSla.LowPriorityIncrementEnabled && incident.Priority <= IncidentPriority.Low)
 						{
 							
 								lowCheck = true;
@@ -471,12 +471,12 @@ namespace Fenvolia.cSupport.Services
 								}
 							
 						}
-						else if(!incident.EffectiveSla.LowPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.Low)
+						else if(!incident.EffectiveSla.LowPriorityIncrementEnabled && incident.Priority == IncidentPriority.Low)
 							matrix.EscalationType = EscalationTypes.None;
 						#endregion
 
 						#region medium priority level
-						if((lowCheck && incident.EffectiveSla.MediumPriorityIncrementEnabled && incident.Priority <= SlaMatrixPriority.Medium) || (incident.EffectiveSla.MediumPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.Medium))
+						if((lowCheck && incident.EffectiveSla.MediumPriorityIncrementEnabled && incident.Priority <= IncidentPriority.Medium) || (incident.EffectiveSla.MediumPriorityIncrementEnabled && incident.Priority == IncidentPriority.Medium))
 						{
 							
 								mediumCheck = true;
@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Services
 								// goes to GetMinutesToEscalation. With Low 60 and Medium 120, a
 								// Low incident gets MediumExpected from 180 minutes and a Medium
 								// incident from 120.
-								if(incident.Priority < SlaMatrixPriority.Medium)
+								if(incident.Priority < IncidentPriority.Medium)
 									tempMinutes += incident.EffectiveSla.LowPriorityThreshold;
 								matrix.MediumExpected = adjustedCreationDate.AddMinutes(ServiceLevelAgreementService.GetMinutesToEscalation(adjustedCreationDate, incident.EffectiveSla, tempMinutes + incident.EffectiveSla.MediumPriorityThreshold));
 								if(nextLevelEvent == EscalationEvents.None)
@@ -505,12 +505,12 @@ namespace Fenvolia.cSupport.Services
 								}
 							
 						}
-						else if(!incident.EffectiveSla.MediumPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.Medium)
+						else if(!incident.EffectiveSla.MediumPriorityIncrementEnabled && incident.Priority == IncidentPriority.Medium)
 							matrix.EscalationType = EscalationTypes.None;
 						#endregion
 
 						#region high priority level
-						if((lowCheck && mediumCheck && incident.EffectiveSla.HighPriorityIncrementEnabled && incident.Priority <= SlaMatrixPriority.High) || (incident.EffectiveSla.HighPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.High))
+						if((lowCheck && mediumCheck && incident.EffectiveSla.HighPriorityIncrementEnabled && incident.Priority <= IncidentPriority.High) || (incident.EffectiveSla.HighPriorityIncrementEnabled && incident.Priority == IncidentPriority.High))
 						{
 							
 								highCheck = true;
@@ -518,9 +518,9 @@ namespace Fenvolia.cSupport.Services
 								// With Low 60, Medium 120 and High 240, a Low incident gets
 								// HighExpected from 420 minutes, a Medium incident from 360 and a
 								// High incident from 240.
-								if(incident.Priority < SlaMatrixPriority.Medium)
+								if(incident.Priority < IncidentPriority.Medium)
 									tempMinutes += incident.EffectiveSla.LowPriorityThreshold;
-								if(incident.Priority < SlaMatrixPriority.High)
+								if(incident.Priority < IncidentPriority.High)
 									tempMinutes += incident.EffectiveSla.MediumPriorityThreshold;
 								matrix.HighExpected = adjustedCreationDate.AddMinutes(ServiceLevelAgreementService.GetMinutesToEscalation(adjustedCreationDate, incident.EffectiveSla, tempMinutes + incident.EffectiveSla.HighPriorityThreshold));
 								if(nextLevelEvent == EscalationEvents.None)
@@ -539,7 +539,7 @@ namespace Fenvolia.cSupport.Services
 								}
 							
 						}
-						else if(!incident.EffectiveSla.HighPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.High)
+						else if(!incident.EffectiveSla.HighPriorityIncrementEnabled && incident.Priority == IncidentPriority.High)
 							matrix.EscalationType = EscalationTypes.None;
 						#endregion
 
@@ -547,12 +547,12 @@ namespace Fenvolia.cSupport.Services
 						// The emergency level only raises a flag here. Its entries are created
 						// after the matrix is inserted, and only while the status type is Open.
 						if((lowCheck && mediumCheck && highCheck
-							&& incident.EffectiveSla.EmergencyPriorityIncrementEnabled && incident.Priority <= SlaMatrixPriority.Emergency)
-							|| (incident.EffectiveSla.EmergencyPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.Emergency))
+							&& incident.EffectiveSla.EmergencyPriorityIncrementEnabled && incident.Priority <= IncidentPriority.Emergency)
+							|| (incident.EffectiveSla.EmergencyPriorityIncrementEnabled && incident.Priority == IncidentPriority.Emergency))
 						{
 							emergencyEscalations = true;
 						}
-						else if(!incident.EffectiveSla.EmergencyPriorityIncrementEnabled && incident.Priority == SlaMatrixPriority.Emergency)
+						else if(!incident.EffectiveSla.EmergencyPriorityIncrementEnabled && incident.Priority == IncidentPriority.Emergency)
 							matrix.EscalationType = EscalationTypes.None;
 						#endregion
 
@@ -581,7 +581,7 @@ namespace Fenvolia.cSupport.Services
 						}
 
                         if (incident.EffectiveSla.ClosureExceededEnabled
-                            && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                            && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 						{
 							Boolean loadWarning = false;
 							// Closure sets the type only when no priority level did. A Priority
@@ -596,7 +596,7 @@ namespace Fenvolia.cSupport.Services
 								loadWarning = true;
 							}
 							if (incident.EffectiveSla.ClosureWarningEnabled
-                                && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching)
+                                && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent)
 							{
 								matrix.ClosureWarningExpected = adjustedIncCreationDate.AddMinutes(ServiceLevelAgreementService.GetMinutesToEscalation(adjustedIncCreationDate, incident.EffectiveSla, incident.EffectiveSla.ClosureExceededThreshold - incident.EffectiveSla.ClosureWarningInterval));
 								if(nextLevelEvent == EscalationEvents.ClosureEscalation)
@@ -793,7 +793,7 @@ namespace Fenvolia.cSupport.Services
 						}
 						
                         if (incident.EffectiveSla.ClosureExceededEnabled
-                            && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                            && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 						{
 							Boolean loadWarning = false;
 							if(matrix.EscalationType == EscalationTypes.None)
@@ -806,7 +806,7 @@ namespace Fenvolia.cSupport.Services
 								loadWarning = true;
 							}
 							if (incident.EffectiveSla.ClosureWarningEnabled
-                                && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching)
+                                && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent)
 							{
 								matrix.ClosureWarningExpected = adjustedIncCreationDate.AddMinutes(ServiceLevelAgreementService.GetMinutesToEscalation(adjustedIncCreationDate, incident.EffectiveSla, incident.EffectiveSla.ClosureExceededThreshold - incident.EffectiveSla.ClosureWarningInterval));
 								if(nextLevelEvent == EscalationEvents.ClosureEscalation)
@@ -1721,8 +1721,8 @@ namespace Fenvolia.cSupport.Services
 					// status is not Exceeded.
 					if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 						&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 					{
 						tempNextEscDate = currentMatrix.ClosureWarningExpected;
 						tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1731,7 +1731,7 @@ namespace Fenvolia.cSupport.Services
 					}
 					else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 						&& currentMatrix.ClosureActual == DateTime.MinValue
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 					{
 						tempNextEscDate = currentMatrix.ClosureExpected;
 						tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1767,8 +1767,8 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1777,7 +1777,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1809,8 +1809,8 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1819,7 +1819,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1859,8 +1859,8 @@ namespace Fenvolia.cSupport.Services
 					}
 					else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 						&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 					{
 						tempNextEscDate = currentMatrix.ClosureWarningExpected;
 						tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1869,7 +1869,7 @@ namespace Fenvolia.cSupport.Services
 					}
 					else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 						&& currentMatrix.ClosureActual == DateTime.MinValue
-                        && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                        && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 					{
 						tempNextEscDate = currentMatrix.ClosureExpected;
 						tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1922,8 +1922,8 @@ namespace Fenvolia.cSupport.Services
 						}
 						else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 							&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                            && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                            && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                            && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                            && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 						{
 							tempNextEscDate = currentMatrix.ClosureWarningExpected;
 							tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1933,7 +1933,7 @@ namespace Fenvolia.cSupport.Services
 						}
 						else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 							&& currentMatrix.ClosureActual == DateTime.MinValue
-                            && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                            && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 						{
 							tempNextEscDate = currentMatrix.ClosureExpected;
 							tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1969,8 +1969,8 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -1979,7 +1979,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2011,8 +2011,8 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2021,7 +2021,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2053,8 +2053,8 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2063,7 +2063,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2084,8 +2084,8 @@ namespace Fenvolia.cSupport.Services
 
 				if (currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)	//no point in sending closure warning at this point. Just closure exceeded
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)	//no point in sending closure warning at this point. Just closure exceeded
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2093,7 +2093,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;
@@ -2111,8 +2111,8 @@ namespace Fenvolia.cSupport.Services
 				if((currentMatrix.EffectiveSla.ClosureWarningEnabled
 					&& currentMatrix.ClosureWarningActual == DateTime.MinValue
                     && currentMatrix.ClosureWarningExpected < tempNextEscDate
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Approaching
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded))	//If closure warning is disabled or already sent, we want to skip this
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureWarningNotificationSent
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent))	//If closure warning is disabled or already sent, we want to skip this
 				{
 					tempNextEscDate = currentMatrix.ClosureWarningExpected;
 					tempNextEscEvent = EscalationEvents.Warning;
@@ -2121,7 +2121,7 @@ namespace Fenvolia.cSupport.Services
 				else if(currentMatrix.EffectiveSla.ClosureExceededEnabled
 					&& currentMatrix.ClosureActual == DateTime.MinValue
 					&& currentMatrix.ClosureExpected < tempNextEscDate
-                    && incident.SlaClosureNotificationStatus != IncidentSlaClosureNotifcationStatus.Exceeded)
+                    && incident.SlaClosureNotificationStatus != IncidentClosureNotificationStatus.ClosureExceededNotificationSent)
 				{
 					tempNextEscDate = currentMatrix.ClosureExpected;
 					tempNextEscEvent = EscalationEvents.ClosureEscalation;

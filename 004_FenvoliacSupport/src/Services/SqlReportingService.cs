@@ -2,6 +2,7 @@ using System;
 using System.Net;
 using System.Web.Services.Protocols;
 using Fenvolia.Exceptions;
+using Fenvolia.cSupport.ReportingService;
 
 namespace Fenvolia.cSupport.Services
 {

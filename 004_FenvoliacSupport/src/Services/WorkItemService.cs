@@ -813,20 +813,20 @@ namespace Fenvolia.cSupport.Services {
 
 			// The manager role stands alone and replaces the narrower roles. Otherwise the rep
 			// gets the union of whichever narrower roles they hold.
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManagerAccess)) {
-				permissions.Add(PermissionRoleTypes.ManagerAccess);
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All)) {
+				permissions.Add(PermissionRoleTypes.Incident_View_All);
 			} else {
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.OwnAccess)) {
-					permissions.Add(PermissionRoleTypes.OwnAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored)) {
+					permissions.Add(PermissionRoleTypes.Incident_View_My_Authored);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssigneeAccess)) {
-					permissions.Add(PermissionRoleTypes.AssigneeAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned)) {
+					permissions.Add(PermissionRoleTypes.Incident_View_My_Assigned);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PrivateAccess)) {
-					permissions.Add(PermissionRoleTypes.PrivateAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups)) {
+					permissions.Add(PermissionRoleTypes.Incident_View_My_Groups);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PublicAccess)) {
-					permissions.Add(PermissionRoleTypes.PublicAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location)) {
+					permissions.Add(PermissionRoleTypes.Incident_View_My_Location);
 				}
 			}
 
@@ -838,20 +838,20 @@ namespace Fenvolia.cSupport.Services {
 
 			// The problem manager role replaces the narrower problem roles, as it does for
 			// incidents.
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManagerAccess)) {
-				permissions.Add(PermissionRoleTypes.ProblemManagerAccess);
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All)) {
+				permissions.Add(PermissionRoleTypes.Problem_View_All);
 			} else {
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemOwnAccess)) {
-					permissions.Add(PermissionRoleTypes.ProblemOwnAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Authored)) {
+					permissions.Add(PermissionRoleTypes.Problem_View_My_Authored);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemAssigneeAccess)) {
-					permissions.Add(PermissionRoleTypes.ProblemAssigneeAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Assigned)) {
+					permissions.Add(PermissionRoleTypes.Problem_View_My_Assigned);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemPrivateAccess)) {
-					permissions.Add(PermissionRoleTypes.ProblemPrivateAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Groups)) {
+					permissions.Add(PermissionRoleTypes.Problem_View_My_Groups);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemPublicAccess)) {
-					permissions.Add(PermissionRoleTypes.ProblemPublicAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Location)) {
+					permissions.Add(PermissionRoleTypes.Problem_View_My_Location);
 				}
 			}
 
@@ -863,20 +863,20 @@ namespace Fenvolia.cSupport.Services {
 
 			// The change manager role replaces the narrower change roles, as it does for
 			// incidents.
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManagerAccess)) {
-				permissions.Add(PermissionRoleTypes.ChangeManagerAccess);
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All)) {
+				permissions.Add(PermissionRoleTypes.Change_View_All);
 			} else {
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeOwnAccess)) {
-					permissions.Add(PermissionRoleTypes.ChangeOwnAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Authored)) {
+					permissions.Add(PermissionRoleTypes.Change_View_My_Authored);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAssigneeAccess)) {
-					permissions.Add(PermissionRoleTypes.ChangeAssigneeAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Assigned)) {
+					permissions.Add(PermissionRoleTypes.Change_View_My_Assigned);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangePrivateAccess)) {
-					permissions.Add(PermissionRoleTypes.ChangePrivateAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Groups)) {
+					permissions.Add(PermissionRoleTypes.Change_View_My_Groups);
 				}
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangePublicAccess)) {
-					permissions.Add(PermissionRoleTypes.ChangePublicAccess);
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Location)) {
+					permissions.Add(PermissionRoleTypes.Change_View_My_Location);
 				}
 			}
 
@@ -887,11 +887,11 @@ namespace Fenvolia.cSupport.Services {
 			AuthorizationRoles permissions = new AuthorizationRoles();
 
 			// Purchases have no manager tier. Only the private and public roles are gathered.
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchasePrivateAccess)) {
-				permissions.Add(PermissionRoleTypes.PurchasePrivateAccess);
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests)) {
+				permissions.Add(PermissionRoleTypes.Purchasing_View_Requests);
 			}
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchasePublicAccess)) {
-				permissions.Add(PermissionRoleTypes.PurchasePublicAccess);
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders)) {
+				permissions.Add(PermissionRoleTypes.Purchasing_View_Orders);
 			}
 
 			return permissions;

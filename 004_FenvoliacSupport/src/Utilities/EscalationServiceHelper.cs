@@ -35,17 +35,17 @@ namespace Fenvolia.cSupport.Utilities
             // Assignee.Location must also be loaded.
             switch (workItem.EffectiveSla.RouteMethod)
             {
-                case SlaRouteMethod.BySkillCategory:
+                case IncidentEscalationRouteMethod.SkillsBased:
                     taxonomyId = workItem.Category.Identifier;
                     query = RepProxyService.WorkloadSelectionMethod.BY_SKILL;
                     break;
                 
-                case SlaRouteMethod.ByGroup:
+                case IncidentEscalationRouteMethod.GroupBased:
                     taxonomyId = workItem.Group.Identifier;
                     query = RepProxyService.WorkloadSelectionMethod.BY_GROUP;
                     break;
                 
-                case SlaRouteMethod.ByLocationSkill:
+                case IncidentEscalationRouteMethod.LocationBySkillBased:
                     taxonomyId = workItem.Category.Identifier;
                     // The location comes from the current assignee, not from the customer.
                     locationId = workItem.Assignee.Location.Identifier;

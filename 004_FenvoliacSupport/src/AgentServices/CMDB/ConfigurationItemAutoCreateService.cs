@@ -575,7 +575,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
 
             var newConfigurationItem = new ConfigurationItem();
             newConfigurationItem.Guid = Guid.NewGuid();
-            newConfigurationItem.Source = ConfigurationItemSource.Manual;
+            newConfigurationItem.Source = ConfigurationItemSource.AutoCreate;
             // Only the type's identifier is taken, with a name-only span, so the new item refers
             // to the template's type without copying the type itself.
             newConfigurationItem.Type = new ConfigurationItemType(template.Type.Identifier, tempRelTypeLS);

@@ -228,14 +228,14 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                 // events or both audiences.
                 ConfigurationItemTypeCustomNotificationMap customNotificationMap = customNotifications.Find(map =>
                         (map.NotificationEvent & evt) > 0 &&
-                        (map.MaintenanceWarrantyRecipients & MaintenanceWarrantyRecipients.PrimaryOwnerOnly) > 0);
+                        (map.MaintenanceWarrantyRecipients & ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0);
 
                 customNotifications = type.CustomNotifications;
 
                 // Same search, for the template that targets the digest recipients.
                 ConfigurationItemTypeCustomNotificationMap otherManagerCustomNotificationMap = customNotifications.Find(map =>
                         (map.NotificationEvent & evt) > 0 &&
-                        (map.MaintenanceWarrantyRecipients & MaintenanceWarrantyRecipients.OtherManagerOnly) > 0);
+                        (map.MaintenanceWarrantyRecipients & ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0);
 
                 // A freshly constructed map stands in when none is found, so later code tests
                 // IsNew rather than null. IsNew selects the built-in text; otherwise the custom
@@ -263,8 +263,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
 
                     // WhoToNotify is a flag set. Both bits may be on, so owner mails and a digest
                     // can go out in the same pass.
-                    shouldSendEmail = (type.MaintenanceWhoToNotify & (Int32)MaintenanceWarrantyRecipients.PrimaryOwnerOnly) > 0;
-                    shouldSendNewsletter = (type.MaintenanceWhoToNotify & (Int32)MaintenanceWarrantyRecipients.OtherManagerOnly) > 0;
+                    shouldSendEmail = (type.MaintenanceWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
+                    shouldSendNewsletter = (type.MaintenanceWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
                     mailTo = type.MaintenanceOtherEmail;
                     // This is the same day as the filter window. ToShortDateString drops the time
                     // of day taken from DateTime.Now.
@@ -281,8 +281,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     searchFilterCriteria.Value2 = DateTime.Now.Date.AddDays(type.WarrantyExpirationDays + 1).Subtract(TimeSpan.FromTicks(1));
                     configurationItemQuery.SearchFilters.Add(searchFilterCriteria);
 
-                    shouldSendEmail = (type.WarrantyWhoToNotify & (Int32)MaintenanceWarrantyRecipients.PrimaryOwnerOnly) > 0;
-                    shouldSendNewsletter = (type.WarrantyWhoToNotify & (Int32)MaintenanceWarrantyRecipients.OtherManagerOnly) > 0;
+                    shouldSendEmail = (type.WarrantyWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
+                    shouldSendNewsletter = (type.WarrantyWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
                     mailTo = type.WarrantyOtherEmail;
                     expirationDate = DateTime.Now.AddDays(type.WarrantyExpirationDays).ToShortDateString();
                 }
@@ -295,8 +295,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     searchFilterCriteria.Value = DateTime.Now.Date.AddDays(type.LeaseExpirationDays).Date;
                     searchFilterCriteria.Value2 = DateTime.Now.Date.AddDays(type.LeaseExpirationDays + 1).Subtract(TimeSpan.FromTicks(1));
                     configurationItemQuery.SearchFilters.Add(searchFilterCriteria);
-                    shouldSendEmail = (type.LeaseWhoToNotify & (Int32)MaintenanceWarrantyRecipients.PrimaryOwnerOnly) > 0;
-                    shouldSendNewsletter = (type.LeaseWhoToNotify & (Int32)MaintenanceWarrantyRecipients.OtherManagerOnly) > 0;
+                    shouldSendEmail = (type.LeaseWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
+                    shouldSendNewsletter = (type.LeaseWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
                     mailTo = type.LeaseOtherEmail;
                     expirationDate = DateTime.Now.AddDays(type.LeaseExpirationDays).ToShortDateString();
 

@@ -48,13 +48,13 @@ namespace Fenvolia.cSupport.Api.Entities
          acknowledgmentApi.Identifier = acknowledgmentEntity.Identifier;
 
          if (acknowledgmentEntity.LoadSpan.AcknowledgmentDate.Load || 
-            acknowledgmentEntity.LoadSpan.AcknowledgmentDate.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            acknowledgmentEntity.LoadSpan.AcknowledgmentDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             acknowledgmentApi.AcknowledgmentDate = acknowledgmentEntity.AcknowledgmentDate;
          }
 
          if (acknowledgmentEntity.LoadSpan.AcknowledgmentRep.Load || 
-            acknowledgmentEntity.LoadSpan.AcknowledgmentRep.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            acknowledgmentEntity.LoadSpan.AcknowledgmentRep.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             // Converted through the explicit SupportRepresentative cast, and left null when it was
             // not loaded.

@@ -72,31 +72,31 @@ namespace Fenvolia.cSupport.Api.Entities
          approvalCycleApi.Identifier = approvalCycleEntity.Identifier;
 
          if (approvalCycleEntity.LoadSpan.Name.Load ||
-            approvalCycleEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            approvalCycleEntity.LoadSpan.Name.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             approvalCycleApi.Name = approvalCycleEntity.Name;
          }
 
          if (approvalCycleEntity.LoadSpan.Description.Load ||
-            approvalCycleEntity.LoadSpan.Description.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            approvalCycleEntity.LoadSpan.Description.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             approvalCycleApi.Description = approvalCycleEntity.Description;
          }
 
          if (approvalCycleEntity.LoadSpan.NumberOfVerdictsToApprove.Load ||
-            approvalCycleEntity.LoadSpan.NumberOfVerdictsToApprove.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            approvalCycleEntity.LoadSpan.NumberOfVerdictsToApprove.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             approvalCycleApi.NumberOfVerdictsToApprove = approvalCycleEntity.NumberOfVerdictsToApprove;
          }
 
          if (approvalCycleEntity.LoadSpan.NumberOfVerdictsToDecline.Load ||
-            approvalCycleEntity.LoadSpan.NumberOfVerdictsToDecline.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            approvalCycleEntity.LoadSpan.NumberOfVerdictsToDecline.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             approvalCycleApi.NumberOfVerdictsToDecline = approvalCycleEntity.NumberOfVerdictsToDecline;
          }
 
          if (approvalCycleEntity.LoadSpan.NotificationOrderType.Load ||
-            approvalCycleEntity.LoadSpan.NotificationOrderType.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            approvalCycleEntity.LoadSpan.NotificationOrderType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             // Mapped by numeric value, not by name, so both enums must keep matching numbers. An
             // entity value of 2 becomes API value 2 even if no API member is defined for it.

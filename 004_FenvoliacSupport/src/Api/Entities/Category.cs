@@ -57,19 +57,19 @@ namespace Fenvolia.cSupport.Api.Entities
          categoryApi.Identifier = categoryEntity.Identifier;
 
          if (categoryEntity.LoadSpan.Entry.Load || 
-            categoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            categoryEntity.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             categoryApi.Entry = categoryEntity.Entry;
          }
 
          if (categoryEntity.LoadSpan.CustomFieldCollectionIdentifier.Load ||
-            categoryEntity.LoadSpan.CustomFieldCollectionIdentifier.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+            categoryEntity.LoadSpan.CustomFieldCollectionIdentifier.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             categoryApi.CustomFieldCollectionIdentifier = categoryEntity.CustomFieldCollectionIdentifier;
          }
 
          if (categoryEntity.LoadSpan.Children.Load ||
-             categoryEntity.LoadSpan.Children.State != Fenvolia.cSupport.Entities.LoadableState.NotLoaded)
+             categoryEntity.LoadSpan.Children.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
          {
             // Each child goes through this same cast, so the tree is copied recursively. Each
             // child's own load span decides whether its children come along.

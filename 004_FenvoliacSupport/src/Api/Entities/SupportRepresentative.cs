@@ -255,67 +255,67 @@ namespace Fenvolia.cSupport.Api.Entities
             // Each flag is one membership test against one role, and no flag implies another.
             // Holding CustomerViewAll sets no narrower flag, and a duplicate role in Roles changes
             // nothing.
-            supportRepresentative.Permissions.Customer.HasViewAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerViewAll);
-            supportRepresentative.Permissions.Customer.HasCreateNew = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerCreateNew);
-            supportRepresentative.Permissions.Customer.HasCreateNewFromIncident = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerCreateNewFromIncident);
-            supportRepresentative.Permissions.Customer.HasEdit = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerEdit);
-            supportRepresentative.Permissions.Customer.HasChangeEudPassword = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerChangeEudPassword);
-            supportRepresentative.Permissions.Customer.HasChangeEudAccess = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerChangeEudAccess);
-            supportRepresentative.Permissions.Customer.HasDelete = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.CustomerDelete);
+            supportRepresentative.Permissions.Customer.HasViewAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_View);
+            supportRepresentative.Permissions.Customer.HasCreateNew = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_Create_New);
+            supportRepresentative.Permissions.Customer.HasCreateNewFromIncident = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_Create_New_From_Incident);
+            supportRepresentative.Permissions.Customer.HasEdit = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_Edit);
+            supportRepresentative.Permissions.Customer.HasChangeEudPassword = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_Change_EUD_Password);
+            supportRepresentative.Permissions.Customer.HasChangeEudAccess = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_Change_EUD_Access);
+            supportRepresentative.Permissions.Customer.HasDelete = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Customer_Delete);
 
             // Incident flags follow the same one-role-per-flag rule. Holding IncidentViewAll does
             // not turn on HasViewMyAssigned or the other scoped view flags, because each is tested
             // on its own.
-            supportRepresentative.Permissions.Incident.HasViewAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentViewAll);
-            supportRepresentative.Permissions.Incident.HasViewMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentViewMyAssigned);
-            supportRepresentative.Permissions.Incident.HasViewMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentViewMyAuthored);
-            supportRepresentative.Permissions.Incident.HasViewMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentViewMyGroups);
-            supportRepresentative.Permissions.Incident.HasViewMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentViewMyLocation);
-            supportRepresentative.Permissions.Incident.HasCreateNew = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentCreateNew);
-            supportRepresentative.Permissions.Incident.HasUseHierarchyTemplate = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentUseHierarchyTemplate);
-            supportRepresentative.Permissions.Incident.HasAddWorkHistoryToAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentAddWorkHistoryToAll);
+            supportRepresentative.Permissions.Incident.HasViewAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_View_All);
+            supportRepresentative.Permissions.Incident.HasViewMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_View_My_Assigned);
+            supportRepresentative.Permissions.Incident.HasViewMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_View_My_Authored);
+            supportRepresentative.Permissions.Incident.HasViewMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_View_My_Groups);
+            supportRepresentative.Permissions.Incident.HasViewMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_View_My_Location);
+            supportRepresentative.Permissions.Incident.HasCreateNew = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Create_New);
+            supportRepresentative.Permissions.Incident.HasUseHierarchyTemplate = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Use_Workflows);
+            supportRepresentative.Permissions.Incident.HasAddWorkHistoryToAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Add_Work_History);
             // Contract and role names differ here: HasEditAll reads IncidentEditChangeAll. When
             // editing the list, keep the pairing by role, not by name.
-            supportRepresentative.Permissions.Incident.HasEditAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentEditChangeAll);
-            supportRepresentative.Permissions.Incident.HasEditMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentEditMyAssigned);
-            supportRepresentative.Permissions.Incident.HasEditMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentEditMyAuthored);
-            supportRepresentative.Permissions.Incident.HasEditMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentEditMyGroups);
-            supportRepresentative.Permissions.Incident.HasEditMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentEditMyLocation);
-            supportRepresentative.Permissions.Incident.HasChangeCustomer = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentChangeCustomer);
-            supportRepresentative.Permissions.Incident.HasChangePriority = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentChangePriority);
-            supportRepresentative.Permissions.Incident.HasChangeStatus = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentChangeStatus);
-            supportRepresentative.Permissions.Incident.HasRoute = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentRoute);
+            supportRepresentative.Permissions.Incident.HasEditAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Edit_All);
+            supportRepresentative.Permissions.Incident.HasEditMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Edit_My_Assigned);
+            supportRepresentative.Permissions.Incident.HasEditMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Edit_My_Authored);
+            supportRepresentative.Permissions.Incident.HasEditMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Edit_My_Groups);
+            supportRepresentative.Permissions.Incident.HasEditMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Edit_My_Location);
+            supportRepresentative.Permissions.Incident.HasChangeCustomer = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Change_Customer);
+            supportRepresentative.Permissions.Incident.HasChangePriority = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Change_Priority);
+            supportRepresentative.Permissions.Incident.HasChangeStatus = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Change_Status);
+            supportRepresentative.Permissions.Incident.HasRoute = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Route);
             // HasRouteByGroupOnly reads the RouteToGroupOnly role; the contract says By where the
             // role says To.
-            supportRepresentative.Permissions.Incident.HasRouteByGroupOnly = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentRouteToGroupOnly);
-            supportRepresentative.Permissions.Incident.HasDelete = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentDelete);
-            supportRepresentative.Permissions.Incident.HasChangeImpact = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentChangeImpact);
-            supportRepresentative.Permissions.Incident.HasChangeUrgency = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.IncidentChangeUrgency);
+            supportRepresentative.Permissions.Incident.HasRouteByGroupOnly = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Route_By_Group_Only);
+            supportRepresentative.Permissions.Incident.HasDelete = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Delete);
+            supportRepresentative.Permissions.Incident.HasChangeImpact = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Change_Impact);
+            supportRepresentative.Permissions.Incident.HasChangeUrgency = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Incident_Change_Urgency);
 
             // Change flags mirror the incident list, minus HasChangeCustomer, which exists only
             // for incidents. Each reads the Change-prefixed role of the same meaning.
-            supportRepresentative.Permissions.Change.HasViewAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeViewAll);
-            supportRepresentative.Permissions.Change.HasViewMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeViewMyAssigned);
-            supportRepresentative.Permissions.Change.HasViewMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeViewMyAuthored);
-            supportRepresentative.Permissions.Change.HasViewMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeViewMyGroups);
-            supportRepresentative.Permissions.Change.HasViewMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeViewMyLocation);
-            supportRepresentative.Permissions.Change.HasCreateNew = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeCreateNew);
-            supportRepresentative.Permissions.Change.HasUseHierarchyTemplate = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeUseHierarchyTemplate);
-            supportRepresentative.Permissions.Change.HasAddWorkHistoryToAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeAddWorkHistoryToAll);
+            supportRepresentative.Permissions.Change.HasViewAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_View_All);
+            supportRepresentative.Permissions.Change.HasViewMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_View_My_Assigned);
+            supportRepresentative.Permissions.Change.HasViewMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_View_My_Authored);
+            supportRepresentative.Permissions.Change.HasViewMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_View_My_Groups);
+            supportRepresentative.Permissions.Change.HasViewMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_View_My_Location);
+            supportRepresentative.Permissions.Change.HasCreateNew = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Create_New);
+            supportRepresentative.Permissions.Change.HasUseHierarchyTemplate = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Use_Workflows);
+            supportRepresentative.Permissions.Change.HasAddWorkHistoryToAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Add_Work_History);
             // Unlike the incident list, HasEditAll here reads a role named ChangeEditAll.
-            supportRepresentative.Permissions.Change.HasEditAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeEditAll);
-            supportRepresentative.Permissions.Change.HasEditMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeEditMyAssigned);
-            supportRepresentative.Permissions.Change.HasEditMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeEditMyAuthored);
-            supportRepresentative.Permissions.Change.HasEditMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeEditMyGroups);
-            supportRepresentative.Permissions.Change.HasEditMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeEditMyLocation);
-            supportRepresentative.Permissions.Change.HasChangePriority = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeChangePriority);
-            supportRepresentative.Permissions.Change.HasChangeStatus = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeChangeStatus);
-            supportRepresentative.Permissions.Change.HasRoute = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeRoute);
+            supportRepresentative.Permissions.Change.HasEditAll = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Edit_All);
+            supportRepresentative.Permissions.Change.HasEditMyAssigned = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Edit_My_Assigned);
+            supportRepresentative.Permissions.Change.HasEditMyAuthored = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Edit_My_Authored);
+            supportRepresentative.Permissions.Change.HasEditMyGroups = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Edit_My_Groups);
+            supportRepresentative.Permissions.Change.HasEditMyLocation = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Edit_My_Location);
+            supportRepresentative.Permissions.Change.HasChangePriority = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Change_Priority);
+            supportRepresentative.Permissions.Change.HasChangeStatus = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Change_Status);
+            supportRepresentative.Permissions.Change.HasRoute = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Route);
             // As with incidents, HasRouteByGroupOnly reads the RouteToGroupOnly role.
-            supportRepresentative.Permissions.Change.HasRouteByGroupOnly = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeRouteToGroupOnly);
-            supportRepresentative.Permissions.Change.HasDelete = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeDelete);
-            supportRepresentative.Permissions.Change.HasChangeImpact = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeChangeImpact);
-            supportRepresentative.Permissions.Change.HasChangeUrgency = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.ChangeChangeUrgency);
+            supportRepresentative.Permissions.Change.HasRouteByGroupOnly = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Route_By_Group_Only);
+            supportRepresentative.Permissions.Change.HasDelete = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Delete);
+            supportRepresentative.Permissions.Change.HasChangeImpact = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Change_Impact);
+            supportRepresentative.Permissions.Change.HasChangeUrgency = supportRepresentativeEntity.Roles.Contains(PermissionRoleTypes.Change_Change_Urgency);
         }
     }
 }

@@ -42,28 +42,28 @@ namespace Fenvolia.cSupport.Api.Entities
             // A member is copied when its load was requested or its state is anything other than
             // Empty. Otherwise it stays null, so a null here can mean "not loaded" rather than "no
             // value". The same rule guards each member below.
-            if (workflowCycleApproverHistoryEntity.LoadSpan.Synopsis.Load || workflowCycleApproverHistoryEntity.LoadSpan.Synopsis.State != Fenvolia.cSupport.Entities.LoadState.Empty)
+            if (workflowCycleApproverHistoryEntity.LoadSpan.Synopsis.Load || workflowCycleApproverHistoryEntity.LoadSpan.Synopsis.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 workflowCycleApproverHistory.Synopsis = workflowCycleApproverHistoryEntity.Synopsis;
             }
 
-            if (workflowCycleApproverHistoryEntity.LoadSpan.WorkflowCycleApprover.Load || workflowCycleApproverHistoryEntity.LoadSpan.WorkflowCycleApprover.State != Fenvolia.cSupport.Entities.LoadState.Empty)
+            if (workflowCycleApproverHistoryEntity.LoadSpan.WorkflowCycleApprover.Load || workflowCycleApproverHistoryEntity.LoadSpan.WorkflowCycleApprover.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 // This uses the explicit conversion to the web-service type for the nested record.
                 workflowCycleApproverHistory.WorkflowCycleApprover = (WorkflowCycleApprover)workflowCycleApproverHistoryEntity.WorkflowCycleApprover;
             }
 
-            if (workflowCycleApproverHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.Load || workflowCycleApproverHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadState.Empty)
+            if (workflowCycleApproverHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.Load || workflowCycleApproverHistoryEntity.LoadSpan.IncidentApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 workflowCycleApproverHistory.IncidentApprovalHistoryEntry = (IncidentApprovalHistory)workflowCycleApproverHistoryEntity.IncidentApprovalHistoryEntry;
             }
 
-            if (workflowCycleApproverHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.Load || workflowCycleApproverHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadState.Empty)
+            if (workflowCycleApproverHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.Load || workflowCycleApproverHistoryEntity.LoadSpan.ChangeApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 workflowCycleApproverHistory.ChangeApprovalHistoryEntry = (ChangeApprovalHistory)workflowCycleApproverHistoryEntity.ChangeApprovalHistoryEntry;
             }
 
-            if (workflowCycleApproverHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.Load || workflowCycleApproverHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadState.Empty)
+            if (workflowCycleApproverHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.Load || workflowCycleApproverHistoryEntity.LoadSpan.PurchaseApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 workflowCycleApproverHistory.PurchaseApprovalHistoryEntry = (PurchaseApprovalHistory)workflowCycleApproverHistoryEntity.PurchaseApprovalHistoryEntry;
             }

@@ -624,7 +624,7 @@ namespace Fenvolia.cSupport.Api.Services
                 // clock restarts at ModifiedDate only when the priority differs from the stored
                 // one.
                 realIncident.LastEscalationDate = realIncident.CreatedDate;
-                if (realIncident.Status.Type == StatusType.Closed)
+                if (realIncident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
                 {
                     realIncident.EscalationEvent = EscalationEvents.ClosedTicket;
                 }
@@ -644,7 +644,7 @@ namespace Fenvolia.cSupport.Api.Services
                     realIncident.LastEscalationDate = realIncident.ModifiedDate;
                 }
 
-                if (realIncident.Status.Type == StatusType.Closed && originalIncident.Status.Type != StatusType.Closed)
+                if (realIncident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed && originalIncident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
                 {
                     escalated = true;
                     realIncident.EscalationEvent = EscalationEvents.ClosedTicket;
@@ -754,7 +754,7 @@ namespace Fenvolia.cSupport.Api.Services
                     }
                     // This covers both ways of reaching closed: an existing incident that is
                     // closed now, and a new incident saved as closed.
-                    if (escalated || (isNew && realIncident.Status.Type == StatusType.Closed))
+                    if (escalated || (isNew && realIncident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed))
                     {
                         notificationService.AddNotification(IncidentNotifcationEvent.IncidentIsClosed, realIncident);
                     }

@@ -627,7 +627,7 @@ namespace Fenvolia.cSupport.Api.Services
 
             switch ((int)display)
             {
-                case TimelineDisplay.TimeLine:
+                case TimelineDisplay.History:
 
                     // Unlike the other displays, the plain timeline does not require id > 0. The
                     // number and history type are passed through as given.

@@ -85,13 +85,13 @@ namespace Fenvolia.cSupport.Api.Services
             notificationItem.DateCreated = buisObj.CreatedDate;
             notificationItem.Message = buisObj.Entry;
 
-            ChangeCustomerWorkHistory customerWorkHistoryEntry = null;
+            Fenvolia.cSupport.Entities.ChangeCustomerWorkHistory customerWorkHistoryEntry = null;
             ChangeNotification customerNotificationItem = null;
             //CUSTOMER
             #region CUSTOMER NOTIFICATION
             if (hasChange_CustomerWorkHistoryInfo)
             {
-                customerWorkHistoryEntry = new ChangeCustomerWorkHistory();
+                customerWorkHistoryEntry = new Fenvolia.cSupport.Entities.ChangeCustomerWorkHistory();
                 customerWorkHistoryEntry.CreatedDate = buisObj.CreatedDate;
                 customerWorkHistoryEntry.Entry = buisObj.Entry;
                 customerWorkHistoryEntry.ChangeNumber = buisObj.ChangeNumber;

@@ -25,7 +25,7 @@ namespace Fenvolia.cSupport.Api.Services
             BuildChangeLoadSpan(changeSpan, propertiesToLoad);
 
             Change change_ = ChangeService.Get(identifier, changeSpan);
-            Api.Entities.Change change = change_;
+            Api.Entities.Change change = (Api.Entities.Change)change_;
 
             #region Description Fields
 
@@ -86,7 +86,7 @@ namespace Fenvolia.cSupport.Api.Services
                 {
                     foreach (var incident in change_.AssociatedIncidents)
                     {
-                        if (incident.Status.Type == IncidentStatusType.Active || incident.Status.Type == IncidentStatusType.OnHold)
+                        if (incident.Status.Type == IncidentStatusTypes.Active || incident.Status.Type == IncidentStatusTypes.OnHold)
                         {
                             change.HasOpenIncidents = true;
                             break; // no need to continue looking
@@ -103,7 +103,7 @@ namespace Fenvolia.cSupport.Api.Services
             {
                 // Only the first associated problem is checked, and the result is false when the
                 // setting is off or when there are no problems.
-                change.HasOpenProblem = SysConfig.Change.CloseProblemOnChangeClose && change_.AssociatedProblems.Count > 0 && change_.AssociatedProblems[0].Status.Type != ProblemStatusType.Closed;
+                change.HasOpenProblem = SysConfig.Change.CloseProblemOnChangeClose && change_.AssociatedProblems.Count > 0 && change_.AssociatedProblems[0].Status.Type != ProblemStatusTypes.Closed;
             }
 
             #endregion

@@ -385,23 +385,23 @@ namespace Fenvolia.cSupport.Data.Proxy
 				tblSummary.Rows.Add(trDateRow);
 
 				// Populate the summary table with the proper escalations
-				switch (matrix.EscalationType)
+				switch ((int)matrix.EscalationType)
 				{
 					// IncrementColor and Reassignment add their own levels before acknowledgment
 					// and closure; ElapsedTime shows only acknowledgment and closure. Any other
 					// escalation type gets the heading row only.
-					case EscalationType.IncrementColor:
+					case EscalationTypes.IncrementPriority:
 						tblSummary = PopulateIncrementSummary(matrix, tblSummary);
 						tblSummary = PopulateAcknowledgmentSummary(matrix, tblSummary);
 						tblSummary = PopulateClosureSummary(matrix, tblSummary);
 						break;
 
-					case EscalationType.ElapsedTime:
+					case EscalationTypes.None:
 						tblSummary = PopulateAcknowledgmentSummary(matrix, tblSummary);
 						tblSummary = PopulateClosureSummary(matrix, tblSummary);
 						break;
 
-					case EscalationType.Reassignment:
+					case EscalationTypes.Reassignment:
 						tblSummary = PopulateReassignmentSummary(matrix, tblSummary);
 						tblSummary = PopulateAcknowledgmentSummary(matrix, tblSummary);
 						tblSummary = PopulateClosureSummary(matrix, tblSummary);

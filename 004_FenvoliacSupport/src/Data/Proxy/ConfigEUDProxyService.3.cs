@@ -359,7 +359,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                 stringBuilder.Append(" WHERE ID_CONFIG_EUD = " + identifier.ToString());
                 // Location lists use the ID_LOCATION column instead of ID_STATUS. Apart from that
                 // they follow the same delete-then-insert pattern.
-                foreach (Location location in endUserDesktop.Incident.RepLocationsToDisplay)
+                foreach (Fenvolia.cSupport.Entities.Location location in endUserDesktop.Incident.RepLocationsToDisplay)
                 {
                     stringBuilder.Append(" INSERT INTO EUD_REP_LOCATIONS_TO_DISPLAY");
                     stringBuilder.Append(" (ID_LOCATION, ID_CONFIG_EUD) VALUES (");
@@ -374,7 +374,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                 stringBuilder = new StringBuilder("DELETE FROM ");
                 stringBuilder.Append(CHANGE_REP_LOCATIONS);
                 stringBuilder.Append(" WHERE ID_CONFIG_EUD = " + identifier.ToString());
-                foreach (Location location in endUserDesktop.Change.RepLocationsToDisplay)
+                foreach (Fenvolia.cSupport.Entities.Location location in endUserDesktop.Change.RepLocationsToDisplay)
                 {
                     stringBuilder.Append(" INSERT INTO EUD_CHANGE_REP_LOCATIONS_TO_DISPLAY");
                     stringBuilder.Append(" (ID_LOCATION, ID_CONFIG_EUD) VALUES (");

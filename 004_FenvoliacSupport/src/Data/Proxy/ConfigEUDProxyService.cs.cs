@@ -90,7 +90,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					entity.Incident.DefaultIncidentMappingID = DataAccessHelper.GetValueFromDataRow( dr, ID_DEFAULT_INCIDENT_MAPPING, 0 ).ToInt();
 					entity.Incident.LoadBalancedRouteLocation = DataAccessHelper.GetValueFromDataRow( dr, ID_LOAD_BALANCED_ROUTE_LOCATION, 0 ).ToInt();
 					entity.Incident.LoadBalancedRouteGroup = DataAccessHelper.GetValueFromDataRow( dr, ID_LOAD_BALANCED_ROUTE_GROUP, 0 ).ToInt();
-					entity.Incident.RouteMethod = Convert.ToInt32( DataAccessHelper.GetValueFromDataRow( dr, ROUTE_METHOD, 0 ) ).ToEnum<IncidentRouteMethod>();
+					entity.Incident.RouteMethod = (IncidentRouteMethod)Convert.ToInt32( DataAccessHelper.GetValueFromDataRow( dr, ROUTE_METHOD, 0 ) );
 					// The category level falls back to 1, not 0. The change routing level below
 					// uses the same fallback.
 					entity.Incident.LoadBalancedRouteCategoryLevel = Convert.ToInt32( DataAccessHelper.GetValueFromDataRow( dr, ROUTE_SKILL_LEVEL, 1 ) );
@@ -161,7 +161,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					entity.Change.LoadBalancedRouteLocation = DataAccessHelper.GetValueFromDataRow( dr, ID_CHANGE_LOAD_BALANCED_ROUTE_LOCATION, 0 ).ToInt();
 					// Change routing reuses the IncidentRouteMethod enum, so both routing methods
 					// share the same numeric meanings.
-					entity.Change.RouteMethod = Convert.ToInt32( DataAccessHelper.GetValueFromDataRow( dr, CHANGE_ROUTE_METHOD, 0 ) ).ToEnum<IncidentRouteMethod>();
+					entity.Change.RouteMethod = (IncidentRouteMethod)Convert.ToInt32( DataAccessHelper.GetValueFromDataRow( dr, CHANGE_ROUTE_METHOD, 0 ) );
 
 					entity.Purchase.DisplayStatus = DataAccessHelper.GetValueFromDataRow( dr, PURCHASE_SHOW_STATUS, false ).ToBool();
 					entity.Purchase.DisplayDateClosed = DataAccessHelper.GetValueFromDataRow( dr, PURCHASE_SHOW_DT_CLOSED, false ).ToBool();

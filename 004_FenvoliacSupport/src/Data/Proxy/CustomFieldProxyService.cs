@@ -782,8 +782,8 @@ namespace Fenvolia.cSupport.Data.Proxy
 
                 // Remove all EUD access entries first
                 das.Execute(CommandType.Text,
-                    string.Format("DELETE FROM {0} WHERE {1} = {2}",	CustomFieldEudAccess.TABLE_NAME, 
-                                                                        CustomFieldEudAccess.ID_CUSTOM_FIELD_DEF, 
+                    string.Format("DELETE FROM {0} WHERE {1} = {2}",	CustomFieldDataDefinitions.EUD_ACCESS_TABLE, 
+                                                                        CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CUSTOM_FIELD_ID, 
                                                                         id_custom_field));
                 // Add EUD access entries
                 if (fieldData.AvailableToCustomers)
@@ -796,9 +796,9 @@ namespace Fenvolia.cSupport.Data.Proxy
                     foreach (int eudId in fieldData.EudsWithAccessIds)
                     {
                         sbEudAccess.AppendFormat("INSERT INTO {0} ({1}, {2}) VALUES ({3}, {4}) ", 
-                                                    CustomFieldEudAccess.TABLE_NAME, 
-                                                    CustomFieldEudAccess.ID_CUSTOM_FIELD_DEF,
-                                                    CustomFieldEudAccess.ID_CONFIG_EUD,
+                                                    CustomFieldDataDefinitions.EUD_ACCESS_TABLE, 
+                                                    CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CUSTOM_FIELD_ID,
+                                                    CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CONFIG_EUD_ID,
                                                     id_custom_field,
                                                     eudId);
                     }
@@ -925,8 +925,8 @@ namespace Fenvolia.cSupport.Data.Proxy
             // The result table is named after the EUD access table and holds only the EUD ID
             // column.
             das.Execute(CommandType.Text, string.Format("SELECT {0} FROM {1} WHERE {2} = @intCustomFieldID",
-                CustomFieldEudAccess.ID_CONFIG_EUD, CustomFieldEudAccess.TABLE_NAME, CustomFieldEudAccess.ID_CUSTOM_FIELD_DEF),
-                CustomFieldEudAccess.TABLE_NAME, out eudsWithAccess);
+                CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CONFIG_EUD_ID, CustomFieldDataDefinitions.EUD_ACCESS_TABLE, CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CUSTOM_FIELD_ID),
+                CustomFieldDataDefinitions.EUD_ACCESS_TABLE, out eudsWithAccess);
             das.ClearParameters();
             return eudsWithAccess;
         }
@@ -1103,7 +1103,7 @@ namespace Fenvolia.cSupport.Data.Proxy
             das.AddParameter("@eudId", ParameterDirection.Input, ParameterType.Int32, 4, eudId);
             try
             {
-                das.Execute(CommandType.Text, sql, CustomFieldEudAccess.TABLE_NAME, out customFields);
+                das.Execute(CommandType.Text, sql, CustomFieldDataDefinitions.EUD_ACCESS_TABLE, out customFields);
             }
             finally
             {
@@ -1125,8 +1125,8 @@ namespace Fenvolia.cSupport.Data.Proxy
         {
             // Delete all of the access entries for this End User Definition
             das.Execute(CommandType.Text,
-                string.Format("DELETE FROM {0} WHERE {1} = {2}", CustomFieldEudAccess.TABLE_NAME,
-                                                                 CustomFieldEudAccess.ID_CONFIG_EUD,
+                string.Format("DELETE FROM {0} WHERE {1} = {2}", CustomFieldDataDefinitions.EUD_ACCESS_TABLE,
+                                                                 CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CONFIG_EUD_ID,
                                                                  eudId));
 
             // All access rows for this EUD were deleted above. An empty customFieldIds array
@@ -1136,9 +1136,9 @@ namespace Fenvolia.cSupport.Data.Proxy
             foreach (int customFieldId in customFieldIds)
             {
                 sbEudAccess.AppendFormat("INSERT INTO {0} ({1}, {2}) VALUES ({3}, {4}) ",
-                                            CustomFieldEudAccess.TABLE_NAME,
-                                            CustomFieldEudAccess.ID_CUSTOM_FIELD_DEF,
-                                            CustomFieldEudAccess.ID_CONFIG_EUD,
+                                            CustomFieldDataDefinitions.EUD_ACCESS_TABLE,
+                                            CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CUSTOM_FIELD_ID,
+                                            CustomFieldDataDefinitions.EUD_ACCESS_FIELD_CONFIG_EUD_ID,
                                             customFieldId,
                                             eudId);
             }

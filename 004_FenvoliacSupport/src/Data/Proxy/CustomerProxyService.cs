@@ -26,6 +26,30 @@ namespace Fenvolia.cSupport.Data.Proxy
 	public class CustomerProxyService : DataProxyService
 	{
 		/// <summary>
+		/// Names of the tables in the DataSets this service fills: the CRM read names its table
+		/// CUSTOMERS; the RDB read gives its one table this name, and its readers take Tables[0].
+		/// </summary>
+		private struct TableNames
+		{
+			public const string Customers = CustomerDataDefinitions.TABLE;
+			public const string RdbTable = "RDB_TABLE";
+		}
+
+		/// <summary>
+		/// The event identifier each customer synchronization publishes its errors under, so that
+		/// the product's event log tells the sources apart. LDAP keeps 20, the identifier
+		/// ForeignDirectory's LDAP synchronization logs under.
+		/// </summary>
+		private enum LogProcessId
+		{
+			CustomerSyncLDAP = 20,
+			CustomerSyncActiveDirectory = 21,
+			CustomerSyncNotesWebServices = 22,
+			CustomerSyncCRM = 23,
+			CustomerSyncRdb = 24
+		}
+
+		/// <summary>
 		/// Error message returned when the application tries to add a customer that 
 		/// already exists based on a duplicate email address.
 		/// </summary>
@@ -802,9 +826,9 @@ namespace Fenvolia.cSupport.Data.Proxy
         public void DeleteForgottenPasswordLink(Guid guid)
         {
             StringBuilder sql = new StringBuilder("DELETE FROM ");
-            sql.Append(DataProxyTableNames.CustomerForgottenPasswordLinks);
+            sql.Append(CustomerForgottenPasswordLinksDataDefinitions.TABLE);
             sql.Append(" WHERE ");
-            sql.Append(DataProxyColumnNames.CustomerForgottenPasswordLinksCustomerGuid);
+            sql.Append(CustomerForgottenPasswordLinksDataDefinitions.FIELD_CUSTOMER_GUID);
             sql.Append(" = '");
             sql.Append(guid.ToString());
             sql.Append("'");
@@ -1063,7 +1087,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 						List<Group> syncCustomerGroups = new List<Group>(customerOb.Groups);
 						foreach (Group syncCustomerGroup in syncCustomerGroups)
 						{
-							if (syncCustomerGroup.Source == SyncSource.Customer)
+							if (syncCustomerGroup.Source == GroupSource.DirectoryIntegration)
 							{
 								customerOb.Groups.Remove(syncCustomerGroup);
 							}
@@ -1141,7 +1165,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 								List<Group> syncCustomerGroups = new List<Group>(customerOb.Groups);
 								foreach (Group syncCustomerGroup in syncCustomerGroups)
 								{
-									if (syncCustomerGroup.Source == SyncSource.Customer)
+									if (syncCustomerGroup.Source == GroupSource.DirectoryIntegration)
 									{
 										customerOb.Groups.Remove(syncCustomerGroup);
 									}
@@ -1224,33 +1248,33 @@ namespace Fenvolia.cSupport.Data.Proxy
 				try
 				{
 					StringBuilder sbDrProc = new StringBuilder("SELECT ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersID);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_ID);
 					sbDrProc.Append(" FROM ");
-					sbDrProc.Append(DataProxyTableNames.Customers);
+					sbDrProc.Append(CustomerDataDefinitions.TABLE);
 					sbDrProc.Append(" WHERE ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSource);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SOURCE);
 					sbDrProc.Append(" = @source");
 					if (sourceType == CustomerDataSource.AD)
 					{
 						sbDrProc.Append(" AND ");
-						sbDrProc.Append(DataProxyColumnNames.CustomersIdActiveDirectoryDefinition);
+						sbDrProc.Append(CustomerDataDefinitions.FIELD_AD_SYNC_ID);
 						sbDrProc.Append(" = @sourceAd");
 						das.AddParameter("@sourceAd", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int32, 4, activeDirectoryDefinitionId);
 					}
 					else if (sourceType == CustomerDataSource.LDAP)
 					{
 						sbDrProc.Append(" AND ");
-						sbDrProc.Append(DataProxyColumnNames.CustomersIdLdapDefinition);
+						sbDrProc.Append(CustomerDataDefinitions.FIELD_LDAP_SYNC_ID);
 						sbDrProc.Append(" = @sourceLdap");
 						das.AddParameter("@sourceLdap", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int32, 4, activeDirectoryDefinitionId);
 					}
 					sbDrProc.Append(" AND (");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
 					sbDrProc.Append(" IS NULL OR ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
 					sbDrProc.Append(" != @syncTime)");
 					sbDrProc.Append(" AND ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersPendingDeletion);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_PENDING_DELETION);
 					sbDrProc.Append(" != 1");
 					das.AddParameter("@source", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int32, 4, (int)sourceType);
 					das.AddParameter("@syncTime", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.DateTime, 8, syncTime);
@@ -1270,7 +1294,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					{
 						try
 						{
-							CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[DataProxyColumnNames.CustomersID])));
+							CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[CustomerDataDefinitions.FIELD_ID])));
 						}
 						catch
 						{
@@ -1360,7 +1384,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 						List<Group> syncCustomerGroups = new List<Group>(customerOb.Groups);
 						foreach (Group syncCustomerGroup in syncCustomerGroups)
 						{
-							if (syncCustomerGroup.Source == SyncSource.Customer)
+							if (syncCustomerGroup.Source == GroupSource.DirectoryIntegration)
 							{
 								customerOb.Groups.Remove(syncCustomerGroup);
 							}
@@ -1412,7 +1436,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 								List<Group> syncCustomerGroups = new List<Group>(customerOb.Groups);
 								foreach (Group syncCustomerGroup in syncCustomerGroups)
 								{
-									if (syncCustomerGroup.Source == SyncSource.Customer)
+									if (syncCustomerGroup.Source == GroupSource.DirectoryIntegration)
 									{
 										customerOb.Groups.Remove(syncCustomerGroup);
 									}
@@ -1490,22 +1514,22 @@ namespace Fenvolia.cSupport.Data.Proxy
             try
             {
                 StringBuilder sbDrProc = new StringBuilder("SELECT ");
-                sbDrProc.Append(DataProxyColumnNames.CustomersID);
+                sbDrProc.Append(CustomerDataDefinitions.FIELD_ID);
                 sbDrProc.Append(" FROM ");
-                sbDrProc.Append(DataProxyTableNames.Customers);
+                sbDrProc.Append(CustomerDataDefinitions.TABLE);
                 sbDrProc.Append(" WHERE ");
-                sbDrProc.Append(DataProxyColumnNames.CustomersSource);
+                sbDrProc.Append(CustomerDataDefinitions.FIELD_SOURCE);
                 sbDrProc.Append(" = @source");
                 sbDrProc.Append(" AND ");
-                sbDrProc.Append(DataProxyColumnNames.CustomersIdLdapDefinition);
+                sbDrProc.Append(CustomerDataDefinitions.FIELD_LDAP_SYNC_ID);
                 sbDrProc.Append(" = @sourceLdap");
                 sbDrProc.Append(" AND (");
-                sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+                sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
                 sbDrProc.Append(" IS NULL OR ");
-                sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+                sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
                 sbDrProc.Append(" != @syncTime)");
                 sbDrProc.Append(" AND ");
-                sbDrProc.Append(DataProxyColumnNames.CustomersPendingDeletion);
+                sbDrProc.Append(CustomerDataDefinitions.FIELD_PENDING_DELETION);
                 sbDrProc.Append(" != 1");
                 das.AddParameter("@source", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int32, 4, (int)CustomerDataSource.LDAP);
                 das.AddParameter("@syncTime", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.DateTime, 8, syncTime.ToUniversalTime());
@@ -1526,7 +1550,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                 {
                     try
                     {
-                        CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[DataProxyColumnNames.CustomersID])));
+                        CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[CustomerDataDefinitions.FIELD_ID])));
                     }
                     catch
                     {
@@ -1650,19 +1674,19 @@ namespace Fenvolia.cSupport.Data.Proxy
 				try
 				{
 					StringBuilder sbDrProc = new StringBuilder("SELECT ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersID);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_ID);
 					sbDrProc.Append(" FROM ");
-					sbDrProc.Append(DataProxyTableNames.Customers);
+					sbDrProc.Append(CustomerDataDefinitions.TABLE);
 					sbDrProc.Append(" WHERE ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSource);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SOURCE);
 					sbDrProc.Append(" = @source");
 					sbDrProc.Append(" AND (");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
 					sbDrProc.Append(" IS NULL OR ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
 					sbDrProc.Append(" != @syncTime)");
 					sbDrProc.Append(" AND ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersPendingDeletion);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_PENDING_DELETION);
 					sbDrProc.Append(" != 1");
 
 					das.AddParameter("@source", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int32, 4, (int)CustomerDataSource.CRM);
@@ -1683,7 +1707,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					{
 						try
 						{
-							CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[DataProxyColumnNames.CustomersID])));
+							CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[CustomerDataDefinitions.FIELD_ID])));
 						}
 						catch
 						{
@@ -2204,19 +2228,19 @@ namespace Fenvolia.cSupport.Data.Proxy
 				try
 				{
 					StringBuilder sbDrProc = new StringBuilder("SELECT ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersID);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_ID);
 					sbDrProc.Append(" FROM ");
-					sbDrProc.Append(DataProxyTableNames.Customers);
+					sbDrProc.Append(CustomerDataDefinitions.TABLE);
 					sbDrProc.Append(" WHERE ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSource);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SOURCE);
 					sbDrProc.Append(" = @source");
 					sbDrProc.Append(" AND (");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
 					sbDrProc.Append(" IS NULL OR ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersSyncTime);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_SYNC_TIME);
 					sbDrProc.Append(" != @syncTime)");
 					sbDrProc.Append(" AND ");
-					sbDrProc.Append(DataProxyColumnNames.CustomersPendingDeletion);
+					sbDrProc.Append(CustomerDataDefinitions.FIELD_PENDING_DELETION);
 					sbDrProc.Append(" != 1");
 
 					das.AddParameter("@source", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int32, 4, (int)(CustomerDataSource.RDB));
@@ -2237,7 +2261,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					{
 						try
 						{
-							CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[DataProxyColumnNames.CustomersID])));
+							CustomerService.Delete(new Customer(Convert.ToInt32(drCustomer[CustomerDataDefinitions.FIELD_ID])));
 						}
 						catch
 						{
@@ -2350,38 +2374,38 @@ namespace Fenvolia.cSupport.Data.Proxy
         public static CustomerData ConvertDataRowToCustomer(DataRow customerRow)
         {
             CustomerData customerData = new CustomerData();
-            customerData.ID = (int)customerRow[DataProxyColumnNames.CustomersID];
-            customerData.FirstName = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersFirstName, "");
-            customerData.LastName = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersLastName, "");
-            customerData.Cellular = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCellular, "");
-            customerData.Address1 = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersAddress1, "");
-            customerData.Address2 = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersAddress2, "");
-            customerData.Address3 = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersAddress3, "");
-            customerData.City = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCity, "");
-            customerData.State = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersState, "");
-            customerData.ZIP = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersZip, "");
-            customerData.CompanyIdentifier = (int)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersIdCompany, 0);
-            customerData.Country = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCountry, "");
-            customerData.CustomerNumber = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCustomerNumber, "");
-            customerData.Department = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersDepartment, "");
-            customerData.Email = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersEmail, "");
-            customerData.Fax = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersFax, "");
-            customerData.GUID = (Guid)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersGUID, Guid.Empty);
-            customerData.IsApproved = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersIsApproved, false);
-            customerData.Location = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersLocation, "");
-            customerData.Login = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersLogin, "");
-            customerData.Manager = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersManager, "");
-            customerData.Password = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersPassword, "");
-            customerData.Phone = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersPhone, "");
-            customerData.SecondaryLogin = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersSecondaryLogin, "");
-            customerData.SLAID = (int)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersSlaId, 0);
-            customerData.Source = (int)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersSource, 0);
-            customerData.Title = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersTitle, "");
-            customerData.Comments = (string)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersComments, "");
-            customerData.CanViewCompanyIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCanViewCompanyIncidents, false);
-            customerData.CanViewDeptIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCanViewDepartmentIncidents, false);
-            customerData.CanViewLocIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCanViewLocationIncidents, false);
-            customerData.CanViewGroupIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, DataProxyColumnNames.CustomersCanViewGroupIncidents, false);
+            customerData.ID = (int)customerRow[CustomerDataDefinitions.FIELD_ID];
+            customerData.FirstName = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_FIRST_NAME, "");
+            customerData.LastName = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_LAST_NAME, "");
+            customerData.Cellular = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CELLULAR, "");
+            customerData.Address1 = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_ADDRESS1, "");
+            customerData.Address2 = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_ADDRESS2, "");
+            customerData.Address3 = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_ADDRESS3, "");
+            customerData.City = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CITY, "");
+            customerData.State = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_STATE, "");
+            customerData.ZIP = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_ZIP, "");
+            customerData.CompanyIdentifier = (int)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_ID_COMPANY, 0);
+            customerData.Country = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_COUNTRY, "");
+            customerData.CustomerNumber = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CUSTOMER_NUMBER, "");
+            customerData.Department = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_DEPT, "");
+            customerData.Email = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_EMAIL, "");
+            customerData.Fax = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_FAX, "");
+            customerData.GUID = (Guid)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_GUID, Guid.Empty);
+            customerData.IsApproved = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_IS_APPROVED, false);
+            customerData.Location = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_LOCATION, "");
+            customerData.Login = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_LOGIN, "");
+            customerData.Manager = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_MANAGER, "");
+            customerData.Password = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_PASSWORD, "");
+            customerData.Phone = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_PHONE, "");
+            customerData.SecondaryLogin = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_SECONDARY_LOGIN, "");
+            customerData.SLAID = (int)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_ID_SLA, 0);
+            customerData.Source = (int)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_SOURCE, 0);
+            customerData.Title = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_TITLE, "");
+            customerData.Comments = (string)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_COMMENTS, "");
+            customerData.CanViewCompanyIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CAN_VIEW_COMPANY_INCIDENTS, false);
+            customerData.CanViewDeptIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CAN_VIEW_DEPT_INCIDENTS, false);
+            customerData.CanViewLocIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CAN_VIEW_LOC_INCIDENTS, false);
+            customerData.CanViewGroupIncidents = (bool)DataAccessHelper.GetValueFromDataRow(customerRow, CustomerDataDefinitions.FIELD_CAN_VIEW_GROUP_INCIDENTS, false);
             return customerData;
         }
 

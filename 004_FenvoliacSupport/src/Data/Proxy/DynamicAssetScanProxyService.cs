@@ -245,8 +245,8 @@ namespace Fenvolia.cSupport.Data.Proxy
 		/// <param name="assetGUID">The GUID of the asset to detach it from</param>
 		public void DetachScan(int scanIdentifier, Guid assetGUID)
 		{
-			// EntityTypes.Unknown is sent as @workItemType when detaching from an asset only.
-			DetachScan(scanIdentifier, assetGUID, string.Empty, EntityTypes.Unknown);
+			// EntityTypes.None is sent as @workItemType when detaching from an asset only.
+			DetachScan(scanIdentifier, assetGUID, string.Empty, EntityTypes.None);
 		}
 
 		/// <summary>

@@ -334,7 +334,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			das.AddParameter("@lookupKey", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int, 4, (int)lookupKey);
 
 			// Determine key name based on lookup value
-			if (lookupKey == CustomerLookupKey.CustomerID)
+			if (lookupKey == CustomerLookupKey.BY_CUSTOMER)
 			{
 				// For a customer ID lookup, keyValue must be a boxed int. Any other boxed type
 				// fails the unboxing cast here.

@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                                                     "INCIDENT_TEMPLATE_TREES AS tree " +
                                                     "  ON tree.ID_TEMPLATE = template.ID");
 
-            if (templateType == TemplateTypes.Primary)
+            if (templateType == TemplateTypes.Workflow)
                 query.Append(" WHERE tree.ID IS NOT NULL AND tree.ID_TREE_ROOT IS NULL");
             else
                 query.Append(" WHERE tree.ID IS NULL");

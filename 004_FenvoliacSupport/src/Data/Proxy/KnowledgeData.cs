@@ -163,7 +163,7 @@ namespace Fenvolia.cSupport.Data.Proxy
         public DateTime Created = DateTime.Now;
         public System.String Number = "";
 
-        public KnowledgeApprovalStatusTypes ApprovalStatus = KnowledgeApprovalStatusTypes.Pending;
+        public KnowledgeApprovalStatusTypes ApprovalStatus = KnowledgeApprovalStatusTypes.PendingApproval;
         public System.String Source = "n/a:n/a";
         public int AuthorId = 0;
         /// <summary>

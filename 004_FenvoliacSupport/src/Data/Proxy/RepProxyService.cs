@@ -416,22 +416,22 @@ namespace Fenvolia.cSupport.Data.Proxy
 		{
 			StringBuilder stmtRepsForConfig = new StringBuilder();
 
-			stmtRepsForConfig.AppendFormat("SELECT r.{0}, {1}, {2}, CASE {3}	WHEN 1 THEN 'Yes' ELSE 'No' END AS 'AVAILABLE', ", Reps.ID, Reps.FNAME, Reps.LNAME, Reps.IS_AVAILABLE);
-			stmtRepsForConfig.AppendFormat("(SELECT {0} FROM {1} AS g WHERE g.{2} = r.{3}) AS 'PRIMARY_GROUP' ", Groups.GROUP_NAME, Groups.TABLENAME, Groups.ID, Reps.ID_DEFAULT_GROUP);
+			stmtRepsForConfig.AppendFormat("SELECT r.{0}, {1}, {2}, CASE {3}	WHEN 1 THEN 'Yes' ELSE 'No' END AS 'AVAILABLE', ", RepDataDefinitions.FIELD_ID, RepDataDefinitions.FIELD_FNAME, RepDataDefinitions.FIELD_LNAME, RepDataDefinitions.FIELD_IS_AVAILABLE);
+			stmtRepsForConfig.AppendFormat("(SELECT {0} FROM {1} AS g WHERE g.{2} = r.{3}) AS 'PRIMARY_GROUP' ", GroupDataDefinitions.FIELD_NAME, GroupDataDefinitions.TABLE, GroupDataDefinitions.FIELD_ID, RepDataDefinitions.FIELD_ID_DEFAULT_GROUP);
 
 			if (includeRoles)
 			{
-				stmtRepsForConfig.AppendFormat(", role.ROLES, {0}, {1}, {2} ", Reps.IS_ADMIN, Reps.IS_KB_ADMIN, Reps.ALLOW_INC_DATA_OVERRIDE);
+				stmtRepsForConfig.AppendFormat(", role.ROLES, {0}, {1}, {2} ", RepDataDefinitions.FIELD_IS_ADMIN, RepDataDefinitions.FIELD_IS_KB_ADMIN, RepDataDefinitions.FIELD_ALLOW_INC_DATA_OVERRIDE);
 			}
 
-			stmtRepsForConfig.AppendFormat("FROM {0} AS r", Reps.TABLENAME);
+			stmtRepsForConfig.AppendFormat("FROM {0} AS r", RepDataDefinitions.TABLE);
 
 			if (includeRoles)
 			{
 				stmtRepsForConfig.Append(" LEFT OUTER JOIN AUTHORIZATION_ROLES AS role ON role.ID_REP = r.ID");
 			}
 
-			stmtRepsForConfig.AppendFormat(" WHERE r.{0} != 1 ORDER BY r.{1}, r.{2}", Reps.PENDING_DELETION, Reps.FNAME, Reps.LNAME);
+			stmtRepsForConfig.AppendFormat(" WHERE r.{0} != 1 ORDER BY r.{1}, r.{2}", RepDataDefinitions.FIELD_PENDING_DELETION, RepDataDefinitions.FIELD_FNAME, RepDataDefinitions.FIELD_LNAME);
 
 			return ExecuteQuery(stmtRepsForConfig.ToString());
 		}
@@ -467,7 +467,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				baseValues[2] = nextRep[2];
 				baseValues[3] = nextRep[4];
 
-				if (nextRep[Reps.IS_ADMIN].ToString().Equals("True"))
+				if (nextRep[RepDataDefinitions.FIELD_IS_ADMIN].ToString().Equals("True"))
 				{
 					newRep = newTable.NewRow();
 					newRep.ItemArray = baseValues;
@@ -475,7 +475,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					newRep["PERMISSION"] = "Administrator";
 					newTable.Rows.Add(newRep);
 				}
-				if (nextRep[Reps.IS_KB_ADMIN].ToString().Equals("True"))
+				if (nextRep[RepDataDefinitions.FIELD_IS_KB_ADMIN].ToString().Equals("True"))
 				{
 					newRep = newTable.NewRow();
 					newRep.ItemArray = baseValues;
@@ -483,7 +483,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					newRep["PERMISSION"] = "Approver";
 					newTable.Rows.Add(newRep);
 				}
-				if (nextRep[Reps.ALLOW_INC_DATA_OVERRIDE].ToString().Equals("True"))
+				if (nextRep[RepDataDefinitions.FIELD_ALLOW_INC_DATA_OVERRIDE].ToString().Equals("True"))
 				{
 					newRep = newTable.NewRow();
 					newRep.ItemArray = baseValues;
@@ -515,49 +515,49 @@ namespace Fenvolia.cSupport.Data.Proxy
 
                                 switch ((ModuleRoleTypes)role.Module.EnumValue)
                                 {
-                                    case ModuleRoleTypes.ChangeManagement:
+                                    case ModuleRoleTypes.Changes:
                                         if (!SysConfig.Global.UseChangeManagement)
                                         {
                                             continue;
                                         }
                                         break;
-                                    case ModuleRoleTypes.ProblemManagement:
+                                    case ModuleRoleTypes.Problems:
                                         if (!SysConfig.Global.UseProblemManagement)
                                         {
                                             continue;
                                         }
                                         break;
 
-                                    case ModuleRoleTypes.ProcurementManagement:
+                                    case ModuleRoleTypes.Purchasing:
                                         if (!SysConfig.Global.UsePurchasing)
                                         {
                                             continue;
                                         }
                                         break;
-                                    case ModuleRoleTypes.AssetManagement:
+                                    case ModuleRoleTypes.Assets:
                                         if (!SysConfig.Asset.Enabled)
                                         {
                                             continue;
                                         }
                                         break;
-                                    case ModuleRoleTypes.CMDBManagement:
+                                    case ModuleRoleTypes.ConfigurationItems:
                                         if (!SysConfig.Global.UseCMDB)
                                         {
                                             continue;
                                         }
                                         break;
-                                    case ModuleRoleTypes.IncidentManagement:
-                                    case ModuleRoleTypes.TASKMANAGER:
-                                    case ModuleRoleTypes.ServiceLevelManagement:
-                                    case ModuleRoleTypes.KnowledgeManagement:
+                                    case ModuleRoleTypes.Incidents:
+                                    case ModuleRoleTypes.Archive:
+                                    case ModuleRoleTypes.Headlines:
+                                    case ModuleRoleTypes.FAQs:
                                         if (SysConfig.License.IsAssetManagementOnly)
                                             continue;
                                         break;
-                                    case ModuleRoleTypes.SERVICECONTRACTS:
+                                    case ModuleRoleTypes.ServiceContracts:
                                         if (SysConfig.License.IsAssetManagementOnly || !SysConfig.Global.UseServiceContracts)
                                             continue;
                                         break;
-                                    case ModuleRoleTypes.SURVEYS:
+                                    case ModuleRoleTypes.Survey:
                                         if (SysConfig.License.IsAssetManagementOnly || !SysConfig.Survey.Enabled)
                                             continue;
                                         break;
@@ -985,7 +985,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				string repEmail;
 
 				repRow = repDS.Tables[0].Rows[0];
-				repEmail = repRow[Reps.EMAIL].ToString();
+				repEmail = repRow[RepDataDefinitions.FIELD_EMAIL].ToString();
 
 				return repEmail;
 			}
@@ -1006,9 +1006,9 @@ namespace Fenvolia.cSupport.Data.Proxy
 
 			string repName = "";
 
-			string strSQL = String.Format("SELECT RTRIM(LTRIM({0} + ' ' + {1})) FROM {2} WHERE {3} = {4}", Reps.FNAME, Reps.LNAME, Reps.TABLENAME, Reps.ID, repID);
+			string strSQL = String.Format("SELECT RTRIM(LTRIM({0} + ' ' + {1})) FROM {2} WHERE {3} = {4}", RepDataDefinitions.FIELD_FNAME, RepDataDefinitions.FIELD_LNAME, RepDataDefinitions.TABLE, RepDataDefinitions.FIELD_ID, repID);
 
-			das.Execute(CommandType.Text, strSQL, Reps.TABLENAME, out repDS);
+			das.Execute(CommandType.Text, strSQL, RepDataDefinitions.TABLE, out repDS);
 
 			if (repDS.Tables[0].Rows.Count > 0)
 			{
@@ -1090,7 +1090,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					case((int)DataProxyError.LastcSupportAdmin):
 						throw new ConfigConstraintException("The record cannot be saved because the support representative is the last c.Support administrator. \\nDesignate another support representative as a c.Support administrator before selecting No in the c.Support Administrator field for this support representative.");
 
-					case((int)DataProxyError.DuplicateLogin):
+					case((int)DataProxyError.DuplicateEntry):
 						throw new DuplicateEntryException(String.Format(DUPLICATE_LOGIN_MSG, supportRep.LoginName));
 					
 					default:
@@ -1350,7 +1350,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				strField = fieldValue.ToString();
 			}
 
-			sql.AppendFormat("UPDATE {0} SET {1} = {2} WHERE ID = {3}", Reps.TABLENAME, fieldName, strField, repID.ToString());
+			sql.AppendFormat("UPDATE {0} SET {1} = {2} WHERE ID = {3}", RepDataDefinitions.TABLE, fieldName, strField, repID.ToString());
 
 			try
 			{
@@ -1460,23 +1460,23 @@ namespace Fenvolia.cSupport.Data.Proxy
 
 					if (repPreferencesReader.IsDBNull(6))
 					{
-						repPreferences.EnabledToolbarMode = ToolbarMode.ModeSmall;
+						repPreferences.EnabledToolbarMode = ToolbarMode.Popup;
 					}
 					else
 					{
 						switch (repPreferencesReader.GetInt32(6))
 						{
 							case 1:
-								repPreferences.EnabledToolbarMode = ToolbarMode.ModeSmall;
+								repPreferences.EnabledToolbarMode = ToolbarMode.Popup;
 								break;
 							case 2:
-								repPreferences.EnabledToolbarMode = ToolbarMode.ModeMedium;
+								repPreferences.EnabledToolbarMode = ToolbarMode.Always;
 								break;
 							case 3:
-								repPreferences.EnabledToolbarMode = ToolbarMode.ModeLarge;
+								repPreferences.EnabledToolbarMode = ToolbarMode.Never;
 								break;
 							default:
-								repPreferences.EnabledToolbarMode = ToolbarMode.ModeSmall;
+								repPreferences.EnabledToolbarMode = ToolbarMode.Popup;
 								break;
 						}
 					}
@@ -1508,23 +1508,23 @@ namespace Fenvolia.cSupport.Data.Proxy
 
                     if (repPreferencesReader.IsDBNull(12))
                     {
-                        repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.DcTop;
+                        repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.Above;
                     }
                     else
                     {
                         switch (repPreferencesReader.GetInt32(12))
                         {
                             case 0:
-                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.DcTop;
+                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.Left;
                                 break;
                             case 1:
-                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.DcLeft;
+                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.Above;
                                 break;
                             case 2:
-                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.DcRight;
+                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.Right;
                                 break;
                             default:
-                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.DcTop;
+                                repPreferences.DesktopCreateToolbarLocation = DesktopCreateToolbarLocations.Above;
                                 break;
                         }
                     }
@@ -1604,7 +1604,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		{
 			DataSet ds = null;
 			
-			das.Execute(CommandType.Text, strSQL, Reps.TABLENAME, out ds);
+			das.Execute(CommandType.Text, strSQL, RepDataDefinitions.TABLE, out ds);
 			
 			return ds;
 		}

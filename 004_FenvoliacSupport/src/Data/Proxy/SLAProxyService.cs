@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			// Angle-bracket tokens such as <Customer Name> are returned as literal text, and
 			// nothing here fills them in. Any recipient other than Customer gets the rep wording.
 			// Both out values are set on every path, and unlisted events yield empty strings.
-			switch ((int)eventType)
+			switch ((long)eventType)
 			{
 				case IncidentNotifcationEvent.RepCreated:
 					if(recipient == SLANotificationRecipient.Customer)

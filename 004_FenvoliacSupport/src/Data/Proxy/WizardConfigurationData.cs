@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Data.Proxy
             {
                 // The blank instance handed to Get is built here because only this class can call
                 // the private constructor.
-                return configService.Get<WizardConfigurationData>(new WizardConfigurationData());
+                return configService.Get(new WizardConfigurationData());
             }
         }
         public void Save()

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using ApiEntities = Fenvolia.cSupport.Api.Entities;
 
 namespace Fenvolia.cSupport.Entities.Collections
 {
@@ -12,6 +14,22 @@ namespace Fenvolia.cSupport.Entities.Collections
         /// </summary>
         public CustomChangeTypeCollection()
         {
+        }
+
+        /// <summary>
+        /// Converts a CustomChangeType collection to a List of Api.Entities.CustomChangeType objects, through the
+        /// explicit conversion of each entity, in the same order.
+        /// </summary>
+        public static List<ApiEntities.CustomChangeType> ConvertToApiList(CustomChangeTypeCollection customChangeTypeCollection)
+        {
+            List<ApiEntities.CustomChangeType> c = new List<ApiEntities.CustomChangeType>();
+
+            foreach (CustomChangeType obj in customChangeTypeCollection)
+            {
+                c.Add((ApiEntities.CustomChangeType)obj);
+            }
+
+            return c;
         }
 	}
 }

@@ -464,7 +464,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			sql.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}",AssetAttachmentProviderBase.DataDefinitionsBase.Table,AssetAttachmentProviderBase.DataDefinitionsBase.Identifier);
 
 			if (entityQuery != null) {
-				sql.Append(entityQuery.GetJoinStatement());
+				sql.Append(entityQuery.GetJoinStatement(null));
 				sql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
 			}
 
@@ -567,7 +567,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			//join clauses will be included if the entityQuery is provided
 			if (entityQuery != null) {
-				sql.Append(entityQuery.GetJoinStatement());
+				sql.Append(entityQuery.GetJoinStatement(null));
 				sql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
 			}
 

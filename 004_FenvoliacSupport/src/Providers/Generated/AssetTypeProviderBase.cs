@@ -1260,7 +1260,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if ( entityQuery != null )
 			{
-				selectStatement.Append(entityQuery.GetJoinStatement());
+				selectStatement.Append(entityQuery.GetJoinStatement(null));
 				// Property names in the where clause are mapped to qualified column names through
 				// ResolvePropertyName, which throws for names it does not list.
 				selectStatement.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
@@ -1488,7 +1488,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			if ( entityQuery != null )
 			{
 				// Joins
-				sqlStatement.Append(entityQuery.GetJoinStatement());
+				sqlStatement.Append(entityQuery.GetJoinStatement(null));
 
 				// Where
 				sqlStatement.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));

@@ -612,7 +612,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if (entityQuery != null)
 			{
-				query.Append(entityQuery.GetJoinStatement());
+				query.Append(entityQuery.GetJoinStatement(null));
 				query.Append(entityQuery.GetResolvedWhereClause(ChangeCustomNotificationProviderBase.DataDefinitionsBase.ResolvePropertyName));
 			}
 
@@ -750,7 +750,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if (entityQuery != null)
 			{
-				query.Append(entityQuery.GetJoinStatement());
+				query.Append(entityQuery.GetJoinStatement(null));
 				query.Append(entityQuery.GetResolvedWhereClause(ChangeCustomNotificationProviderBase.DataDefinitionsBase.ResolvePropertyName));
 			}
 

@@ -1067,7 +1067,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             if (entityQuery != null)
             {
-                selectStatement.Append(entityQuery.GetJoinStatement());
+                selectStatement.Append(entityQuery.GetJoinStatement(null));
                 selectStatement.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
             }
 
@@ -1362,7 +1362,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             // names by ResolvePropertyName.
             if (entityQuery != null)
             {
-                selectStatement.Append(entityQuery.GetJoinStatement());
+                selectStatement.Append(entityQuery.GetJoinStatement(null));
                 selectStatement.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
             }
 

@@ -688,7 +688,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				DataAccessService.Execute(CommandType.Text, insert.ToString());
 
-				DataAccessService.GetParameterValue<int>("@identifier", out identifier);
+				DataAccessService.GetParameterValue("@identifier", out identifier);
 			}
 			catch (SqlException sqlException)
 			{

@@ -1109,7 +1109,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// This is a 4-byte output parameter matching the Int32 ID column. It is added
 				// after the column parameters. In a text command, SqlClient binds parameters by
 				// name, so their order in the list does not matter.
-				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, dbType: ParameterType.Int32, size: 4);
+				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
 				// SET runs in the same batch as the insert. SCOPE_IDENTITY therefore returns the
 				// identity produced by this statement, not one produced in another scope such as a
 				// trigger.
@@ -1755,7 +1755,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			if (entityQuery != null)
 			{
-				sbCommand.Append(entityQuery.GetJoinStatement());
+				sbCommand.Append(entityQuery.GetJoinStatement(null));
 				// Property names in the where clause are resolved through ResolvePropertyName, the
 				// same way the select resolves them.
 				sbCommand.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
@@ -2073,7 +2073,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 			if (entityQuery != null)
 			{
-				sbCommand.Append(entityQuery.GetJoinStatement());
+				sbCommand.Append(entityQuery.GetJoinStatement(null));
 				sbCommand.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
 			}
 			

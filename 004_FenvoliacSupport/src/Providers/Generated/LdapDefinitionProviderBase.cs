@@ -875,7 +875,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if (entityQuery != null)
 			{
-				sqlStatement.Append(entityQuery.GetJoinStatement());
+				sqlStatement.Append(entityQuery.GetJoinStatement(null));
 
 				sqlStatement.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(LdapDefinitionProviderBase.DataDefinitionsBase.ResolvePropertyName)));
 			}
@@ -1048,7 +1048,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if (entityQuery != null)
 			{
-				sqlStatement.Append(entityQuery.GetJoinStatement());
+				sqlStatement.Append(entityQuery.GetJoinStatement(null));
 
 				sqlStatement.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(LdapDefinitionProviderBase.DataDefinitionsBase.ResolvePropertyName)));
 			}

@@ -961,7 +961,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (valueContainingPropertyName.StartsWith("Owner."))
 				{
 					valueContainingPropertyName = valueContainingPropertyName.Replace("Owner.", string.Empty);
-					return SupportRepresentativeProviderBase.DataDefinitionsBase.ResolvePropertyName(valueContainingPropertyName, string.Format("{0}__{1}", SupportRepresentative.DataDefinitions.Table,OwnerIdentifier));
+					return SupportRepresentativeProviderBase.DataDefinitionsBase.ResolvePropertyName(valueContainingPropertyName, string.Format("{0}__{1}", SupportRepresentativeProviderBase.DataDefinitionsBase.Table,OwnerIdentifier));
 				}
 				else if (valueContainingPropertyName.Equals("Identifier") || valueContainingPropertyName.StartsWith("Identifier "))
 				{
@@ -1012,12 +1012,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// true and LEFT OUTER otherwise.
 				if (valueContainingPropertyName.StartsWith("Owner."))
 				{
-					string joinTableAlias = string.Format("{0}__{1}", SupportRepresentative.DataDefinitions.Table,OwnerIdentifier);
+					string joinTableAlias = string.Format("{0}__{1}", SupportRepresentativeProviderBase.DataDefinitionsBase.Table,OwnerIdentifier);
 				
 					// A join is added only if no existing join text already contains the alias, so
 					// several Owner properties in one query produce one join.
 					if (joins.TrueForAll(delegate(string value) { return !value.Contains(joinTableAlias); }))
-						joins.Add(string.Format(" {0} JOIN {1} AS {2} ON {3}.{4} = {2}.{5}", innerJoin ? "INNER" : "LEFT OUTER", SupportRepresentative.DataDefinitions.Table, joinTableAlias, tableAlias, OwnerIdentifier, Identifier));
+						joins.Add(string.Format(" {0} JOIN {1} AS {2} ON {3}.{4} = {2}.{5}", innerJoin ? "INNER" : "LEFT OUTER", SupportRepresentativeProviderBase.DataDefinitionsBase.Table, joinTableAlias, tableAlias, OwnerIdentifier, Identifier));
 
 					valueContainingPropertyName = valueContainingPropertyName.Replace("Owner.", string.Empty);
 					// The rest of the path is passed on with the joined alias, so deeper paths add

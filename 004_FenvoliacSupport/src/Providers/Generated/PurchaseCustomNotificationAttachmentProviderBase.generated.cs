@@ -532,7 +532,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			sqlBuilder.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 			if (entityQuery != null)
 			{
-				sqlBuilder.Append(entityQuery.GetJoinStatement());
+				sqlBuilder.Append(entityQuery.GetJoinStatement(null));
 				sqlBuilder.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
 			}
 			try
@@ -658,7 +658,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			sqlBuilder.AppendFormat(" FROM {0} ", DataDefinitionsBase.Table);
 			if (entityQuery != null)
 			{
-				sqlBuilder.Append(entityQuery.GetJoinStatement());
+				sqlBuilder.Append(entityQuery.GetJoinStatement(null));
 				sqlBuilder.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
 			}
 			// ORDER BY is only added when not paging. With paging, the order lives in the OVER

@@ -1056,12 +1056,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (schedule.LoadSpan.ScheduleType.Load && schedule.LoadSpan.ScheduleType.State != LoadSpanState.Dirty)
 				{
-                    schedule.ScheduleType = (ScheduleType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleType, (int)cSupport.Entities.ScheduleType.Empty);
+                    schedule.ScheduleType = (ScheduleType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleType, (int)cSupport.Entities.ScheduleType.Null);
 				}
 
 				if (schedule.LoadSpan.RecurrenceType.Load && schedule.LoadSpan.RecurrenceType.State != LoadSpanState.Dirty)
 				{
-                    schedule.RecurrenceType = (RecurrenceType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RecurrenceType, (int)cSupport.Entities.RecurrenceType.Empty);
+                    schedule.RecurrenceType = (RecurrenceType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RecurrenceType, (int)cSupport.Entities.RecurrenceType.Null);
 				}
 
 				int internalId;

@@ -569,7 +569,7 @@ private ServiceContractAttachment Load(ServiceContractAttachmentLoadSpan loadSpa
 
             if (entityQuery != null)
             {
-                SQL.Append(entityQuery.GetJoinStatement());
+                SQL.Append(entityQuery.GetJoinStatement(null));
                 SQL.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
             }
 
@@ -686,7 +686,7 @@ private ServiceContractAttachment Load(ServiceContractAttachmentLoadSpan loadSpa
 
             if (entityQuery != null)
             {
-                SQL.Append(entityQuery.GetJoinStatement());
+                SQL.Append(entityQuery.GetJoinStatement(null));
                 SQL.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
             }
 

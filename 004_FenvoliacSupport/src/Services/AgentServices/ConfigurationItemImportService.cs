@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 							if (definition.MapOwner)
 							{
 								// Owners
-								if (definition.MapOwnerType == (int)EntityType.Customer)
+								if (definition.MapOwnerType == (int)EntityTypes.Customer)
 								{
 									// Mapping a customer owner replaces the rep owner with an
 									// empty instance, and the other branch does the reverse. The
@@ -194,7 +194,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							// The create path does not check MapOwner here. The owner methods
 							// themselves fall back to the default owner when MapOwner is off.
-							if (definition.MapOwnerType == (int)EntityType.Customer)
+							if (definition.MapOwnerType == (int)EntityTypes.Customer)
 							{
 								configurationItem.PrimaryCustomerOwner = this.GetImportCustomerOwner(dr, definition);
 							}
@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 				// An owner type that is neither Customer nor SupportRepresentative adds no owner
 				// filters even when Owner is a sync field.
-				if (definition.MapOwnerType == (int)EntityType.Customer)
+				if (definition.MapOwnerType == (int)EntityTypes.Customer)
 				{
 					searchFilter = new EntityQuery.SearchFilterCriteria();
 					searchFilter.IsAndFilter = true;
@@ -396,7 +396,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 					searchFilter.Value = usingDefaultOwner ? definition.DefaultCustomerOwner.EmailAddress : drConfigurationItem[definition.OwnerEmailColumn].ToString();
 					searchFilters.SearchFilters.Add(searchFilter);
 				}
-				else if (definition.MapOwnerType == (int)EntityType.SupportRepresentative)
+				else if (definition.MapOwnerType == (int)EntityTypes.SupportRepresentative)
 				{
 					searchFilter = new EntityQuery.SearchFilterCriteria();
 					searchFilter.IsAndFilter = true;

@@ -86,13 +86,13 @@ namespace Fenvolia.cSupport.Services.AgentServices
                     // Equals notifies on any difference, in either direction. With Quantity 10,
                     // finding 9 or 11 both trigger the email. Any other Condition value sends
                     // nothing.
-                    case SoftwareLicenseComparison.Equals:
+                    case MatchingType.Is:
                         notificationRequired = license.AcualQuantity != license.Quantity ? true : false;
                         break;
-                    case SoftwareLicenseComparison.Greater:
+                    case MatchingType.IsGreaterThan:
                         notificationRequired = license.AcualQuantity > license.Quantity ? true : false;
                         break;
-                    case SoftwareLicenseComparison.Less :
+                    case MatchingType.IsLessThan :
                         notificationRequired = license.AcualQuantity < license.Quantity ? true : false;
                         break;
                 }

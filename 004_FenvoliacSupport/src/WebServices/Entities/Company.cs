@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			company.Name = companyEntity.Name;
 
 			// Contracts are copied only when the ServiceContracts span left the NotChanged state.
-			if (companyEntity.LoadSpan.ServiceContracts.State != EntityPropertyState.NotChanged)
+			if (companyEntity.LoadSpan.ServiceContracts.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				// With no contracts, ServiceContracts stays null instead of empty. The loop then
 				// runs zero times, so it never touches the null.

@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 
 			// Type is set only when its span left NotChanged and the related entity is not new;
 			// otherwise it stays null.
-			if (configurationItemEntity.LoadSpan.Type.State != EntityPropertyState.NotChanged &&
+			if (configurationItemEntity.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
 				!configurationItemEntity.Type.IsNew)
 				configurationItem.Type = (ConfigurationItemType)configurationItemEntity.Type;
 

@@ -22,50 +22,50 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			Customer customer = new Customer();
 			customer.Identifier = customerEntity.Identifier;
 
-			if (customerEntity.LoadSpan.FirstName.Load || customerEntity.LoadSpan.FirstName.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.FirstName.Load || customerEntity.LoadSpan.FirstName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.FirstName = customerEntity.FirstName;
 
-			if (customerEntity.LoadSpan.LastName.Load || customerEntity.LoadSpan.LastName.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.LastName.Load || customerEntity.LoadSpan.LastName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.LastName = customerEntity.LastName;
 
-			if (customerEntity.LoadSpan.EmailAddress.Load || customerEntity.LoadSpan.EmailAddress.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.EmailAddress.Load || customerEntity.LoadSpan.EmailAddress.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.EmailAddress = customerEntity.EmailAddress;
 
-			if (customerEntity.LoadSpan.Location.Load || customerEntity.LoadSpan.Location.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.Location.Load || customerEntity.LoadSpan.Location.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.Location = customerEntity.Location;
 
-			if (customerEntity.LoadSpan.Department.Load || customerEntity.LoadSpan.Department.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.Department.Load || customerEntity.LoadSpan.Department.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.Department = customerEntity.Department;
 
-			if (customerEntity.LoadSpan.Phone.Load || customerEntity.LoadSpan.Phone.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.Phone.Load || customerEntity.LoadSpan.Phone.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.Phone = customerEntity.Phone;
 
-			if (customerEntity.LoadSpan.DisplayName.Load || customerEntity.LoadSpan.DisplayName.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.DisplayName.Load || customerEntity.LoadSpan.DisplayName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.DisplayName = customerEntity.DisplayName;
 
-			if (customerEntity.LoadSpan.IsVendor.Load || customerEntity.LoadSpan.IsVendor.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.IsVendor.Load || customerEntity.LoadSpan.IsVendor.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.IsVendor = customerEntity.IsVendor;
 
-			if (customerEntity.LoadSpan.AllowedToSubmitPurchase.Load || customerEntity.LoadSpan.AllowedToSubmitPurchase.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.AllowedToSubmitPurchase.Load || customerEntity.LoadSpan.AllowedToSubmitPurchase.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.AllowedToSubmitPurchase = customerEntity.AllowedToSubmitPurchase;
 
-			if (customerEntity.LoadSpan.AllowedToSelectVendor.Load || customerEntity.LoadSpan.AllowedToSelectVendor.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.AllowedToSelectVendor.Load || customerEntity.LoadSpan.AllowedToSelectVendor.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.AllowedToSelectVendor = customerEntity.AllowedToSelectVendor;
 
-			if (customerEntity.LoadSpan.AllowedToEditRate.Load || customerEntity.LoadSpan.AllowedToEditRate.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.AllowedToEditRate.Load || customerEntity.LoadSpan.AllowedToEditRate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.AllowedToEditRate = customerEntity.AllowedToEditRate;
 
-			if (customerEntity.LoadSpan.CanViewServiceCost.Load || customerEntity.LoadSpan.CanViewServiceCost.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.CanViewServiceCost.Load || customerEntity.LoadSpan.CanViewServiceCost.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.CanViewServiceCost = customerEntity.CanViewServiceCost;
 
 			// This reads through Company, so it depends on the Company.DisplayName span and not on
 			// the Customer's own fields.
-			if (customerEntity.LoadSpan.Company.DisplayName.Load || customerEntity.LoadSpan.Company.DisplayName.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.Company.DisplayName.Load || customerEntity.LoadSpan.Company.DisplayName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 				customer.CompanyName = customerEntity.Company.DisplayName;
 
 			// Groups are appended to the collection created with the field, so Add here never sees
 			// null.
-			if (customerEntity.LoadSpan.Groups.Load || customerEntity.LoadSpan.Groups.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.Groups.Load || customerEntity.LoadSpan.Groups.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				foreach (Fenvolia.cSupport.Entities.Group group in customerEntity.Groups)
 				{
@@ -75,7 +75,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			}
 			
 			// Unlike the other fields, this check ignores Load and tests only State.
-			if (customerEntity.LoadSpan.Companies.State != EntityPropertyState.NotChanged)
+			if (customerEntity.LoadSpan.Companies.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
 			{
 				// With no companies, Companies stays null, unlike Groups, which stays empty. The
 				// loop then runs zero times.

@@ -483,7 +483,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       incident.CurrentApprovalCycle = new Entities.ApprovalCycle();
       incident.IsCurrentApprovalCycleAdHoc = false;
 
-      if (statusChanged && incident.Status.Type == IncidentStatusType.Closed)
+      if (statusChanged && incident.Status.Type == IncidentStatusTypes.Closed)
       {
         Services.IncidentService.HandleSystemActionClosingIncident(incident, auditEntry, response);
         wasIncidentClosed = true;
@@ -612,7 +612,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
         }
       }
 
-      if (statusChanged && change.Status.Type == ChangeStatusType.Closed)
+      if (statusChanged && change.Status.Type == ChangeStatusTypes.Closed)
       {
         Services.ChangeService.HandleSystemActionClosingChange(change, auditEntry, response);
         wasChangeClosed = true;
@@ -706,7 +706,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       purchase.IsCurrentApprovalCycleAdHoc = false;
       purchase.ApprovalState = isFinalApproval ? Fenvolia.cSupport.Entities.ApprovalRequestAction.Approve : Fenvolia.cSupport.Entities.ApprovalRequestAction.Decline;
 
-      if (statusChanged && purchase.Status.Type == PurchaseStatusType.Closed)
+      if (statusChanged && purchase.Status.Type == PurchaseStatusTypes.Closed)
       {
         Services.PurchaseService.HandleSystemActionClosingPurchase(purchase, auditEntry, response);
       }

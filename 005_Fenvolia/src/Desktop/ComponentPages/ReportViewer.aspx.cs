@@ -15,6 +15,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+using Fenvolia.cSupport.ReportingService;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.ObjectDataSources;
 using Fenvolia.cSupport.Web.UI;

@@ -85,15 +85,15 @@ namespace Fenvolia.Data.Access
 		}
 
 		/// <summary>
-		/// Returns the column's value as T, or the supplied default when it is NULL. A value of
-		/// another type is converted (an Int16 column read as int, say); a value that cannot be
-		/// converted throws InvalidCastException. The type argument is always given
-		/// (GetValueFromReader&lt;int&gt;(...)), so calls without one keep the object overload.
+		/// Returns the column's value as T, the type of the default, or the default when it is
+		/// NULL: GetValueFromReader(reader, "QTY", 0) gives an int. A value of another type is
+		/// converted (a smallint column read with an int default, say); a value that cannot be
+		/// converted throws InvalidCastException.
 		/// </summary>
 		/// <param name="reader">The datareader, positioned on a row.</param>
 		/// <param name="columnName">The name of the column containing the value.</param>
 		/// <param name="defaultValue">The value to return when the column is NULL.</param>
-		public static T GetValueFromReader<T>(this IDataReader reader, string columnName, object defaultValue)
+		public static T GetValueFromReader<T>(this IDataReader reader, string columnName, T defaultValue)
 		{
 			return ConvertValue<T>(reader[columnName], defaultValue);
 		}

@@ -18,7 +18,7 @@ namespace Fenvolia.cSupport.Data.Proxy.Config
 		/// <summary>
 		/// Defaults to Normal when not configured.
 		/// </summary>
-		internal IncidentPriority defaultPriority = IncidentPriority.Normal;
+		internal IncidentPriority defaultPriority = IncidentPriority.Medium;
 		internal bool autoCustomerPrompt;
 		internal bool customerSLASettingsWin;
 		internal bool displayTicketCloseKBPrompt;

@@ -57,7 +57,21 @@ namespace Fenvolia.cSupport.Data.Proxy.Config
 		/// <summary>
 		/// An unknown error occured.
 		/// </summary>
-		Unknown							= 1024
+		Unknown							= 1024,
+		/// <summary>
+		/// The names SysConfig and the web application also use for the states above.
+		/// </summary>
+		NoError							= None,
+		AssetDatabaseNotFound			= MissingAssetDatabase,
+		SupportDatabaseNotFound			= MissingSupportDatabase,
+		SupportArchiveDatabaseNotFound	= MissingSupportArchiveDatabase,
+		SurveyDatabaseNotFound			= MissingSurveyDatabase,
+		WorkflowDatabaseNotFound		= MissingSupportWorkflowDatabase,
+		ReportingDatabaseNotFound		= MissingSupportReportingDatabase,
+		AssetDatabaseVersionMismatch	= IncorrectAssetVersion,
+		SupportDatabaseVersionMismatch	= IncorrectSupportVersion,
+		SupportArchiveDatabaseVersionMismatch = IncorrectSupportArchiveVersion,
+		SurveyDatabaseVersionMismatch	= IncorrectSurveyVersion
 	}
 
 	#endregion

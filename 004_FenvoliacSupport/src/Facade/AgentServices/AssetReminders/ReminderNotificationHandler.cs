@@ -465,7 +465,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetReminders
 		/// </summary>
 		private static void GetCustomNotificationAttachments(AssetTypeCustomNotificationMap customNotificationMapping, DataRow drCurAsset, MailMessage message, bool getNotificationAttachments)
 		{
-			AttachmentCollection allAttachments = null;
+			Fenvolia.cSupport.Entities.Collections.AttachmentCollection allAttachments = null;
 
 			if (getNotificationAttachments)
 			{
@@ -473,11 +473,11 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetReminders
 			}
 
 			if(allAttachments == null)
-				allAttachments = new AttachmentCollection();
+				allAttachments = new Fenvolia.cSupport.Entities.Collections.AttachmentCollection();
              
 			if (customNotificationMapping.AssetCustomNotification.IncludeAttachments)
 			{
-				AttachmentCollection assetAttachments = AttachmentService.GetAll(new Asset((int)drCurAsset["ID"]),true);
+				Fenvolia.cSupport.Entities.Collections.AttachmentCollection assetAttachments = AttachmentService.GetAll(new Asset((int)drCurAsset["ID"]),true);
 				if(assetAttachments != null)
 				{
 					foreach(Fenvolia.cSupport.DomainObjects.Attachment att in assetAttachments)

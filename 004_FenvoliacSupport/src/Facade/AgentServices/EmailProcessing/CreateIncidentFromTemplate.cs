@@ -699,7 +699,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 
 			///Send a new incident email notification
 			if (incident.EffectiveSla.EmailIncidentCreateWhoToNotify != NotificationPolicy.Disabled ||
-				(incident.Status.Type == IncidentStatusType.Closed && incident.EffectiveSla.IncidentClosureWhoToNotify !=
+				(incident.Status.Type == IncidentStatusTypes.Closed && incident.EffectiveSla.IncidentClosureWhoToNotify !=
 				NotificationPolicy.Disabled))
 			{
 				// The checks run in order and the first one that matches logs a medium-priority
@@ -750,7 +750,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 						}
 						try
 						{
-							if (incident.Status.Type == IncidentStatusType.Closed)
+							if (incident.Status.Type == IncidentStatusTypes.Closed)
 							{
 								snd.SendNotification(IncidentNotifcationEvent.ClosedFromEmail, incident);
 							}

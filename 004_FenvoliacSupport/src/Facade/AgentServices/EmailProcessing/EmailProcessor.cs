@@ -1080,7 +1080,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 
 					cSupportServices.IncidentService.Save(incident);
 
-					if ( incident.Status.Type == IncidentStatusType.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
+					if ( incident.Status.Type == IncidentStatusTypes.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
 					{
 						SendNotifications(incident, correspondence, sendersAddress, emailAccount.SendIncidentUpdateNotificationToSender, emailAccount.SendIncidentUpdateNotificationToAssignee);
 					}
@@ -1093,7 +1093,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 
 					cSupportServices.ProblemService.Save(problem);
 
-					if ( problem.Status.Type == ProblemStatusType.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
+					if ( problem.Status.Type == ProblemStatusTypes.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
 					{
 						SendNotifications(problem, correspondence, sendersAddress, emailAccount.SendIncidentUpdateNotificationToSender, emailAccount.SendIncidentUpdateNotificationToAssignee);
 					}
@@ -1106,7 +1106,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 
 					cSupportServices.ChangeService.Save(change);
 
-					if ( change.Status.Type == ChangeStatusType.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
+					if ( change.Status.Type == ChangeStatusTypes.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
 					{
 						SendNotifications(change, correspondence, sendersAddress, emailAccount.SendIncidentUpdateNotificationToSender, emailAccount.SendIncidentUpdateNotificationToAssignee);
 					}
@@ -1114,7 +1114,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 				else if ( correspondenceContainer is Purchase )
 				{
 					Purchase purchase = correspondenceContainer as Purchase;
-					if ( purchase.Status.Type == PurchaseStatusType.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
+					if ( purchase.Status.Type == PurchaseStatusTypes.Closed || emailAccount.SendIncidentUpdateNotificationToAssignee == true || emailAccount.SendIncidentUpdateNotificationToSender == true )
 					{
 						SendNotifications(purchase, correspondence, sendersAddress, emailAccount.SendIncidentUpdateNotificationToSender, emailAccount.SendIncidentUpdateNotificationToAssignee);
 					}

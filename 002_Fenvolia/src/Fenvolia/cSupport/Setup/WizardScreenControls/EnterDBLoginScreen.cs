@@ -8,6 +8,7 @@ using System.Xml;
 using System.IO;
 using System.Data;
 using System.Collections.Generic;
+using Fenvolia.cSupport.ReportingService;
 using System.Net;
 using System.Text;
 

@@ -15,6 +15,7 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.Data.Access;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 {

@@ -13,6 +13,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Web.Desktop.UserControls.Configuration;
 using Fenvolia.Data.Access;
 

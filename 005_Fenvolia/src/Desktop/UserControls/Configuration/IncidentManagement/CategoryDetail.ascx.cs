@@ -15,6 +15,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;
 using Telerik.Web.UI;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
 {

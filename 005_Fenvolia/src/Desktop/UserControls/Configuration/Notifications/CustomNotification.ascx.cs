@@ -10,6 +10,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 	using Telerik.Web.UI;
 	
 	using Fenvolia.cSupport.Entities;
+	using Fenvolia.cSupport.Entities.Interfaces;
 	using Fenvolia.cSupport.Entities.LoadSpans;
 	using Fenvolia.cSupport.Entities.Collections;
 	using Fenvolia.cSupport.Services;

@@ -4,6 +4,7 @@ using System.Web.UI;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
+using Fenvolia.cSupport.Entities.Interfaces;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 

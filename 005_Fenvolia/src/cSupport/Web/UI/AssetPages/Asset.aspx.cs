@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.Exceptions;
@@ -18,6 +19,7 @@ using Fenvolia.Web;
 using Fenvolia.Web.UI.WebControls;
 using mivaTix.Framework.Web;
 using Config = Fenvolia.cSupport.Data.Proxy.Config;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.AssetPages
 {

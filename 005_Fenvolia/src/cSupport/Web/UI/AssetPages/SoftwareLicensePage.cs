@@ -16,6 +16,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services.AgentServices;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
@@ -31,6 +32,7 @@ using AjaxControlToolkit;
 using Telerik.Web.UI;
 using mivaTix.Framework.Web;
 using Fenvolia.Exceptions;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.AssetPages
 {

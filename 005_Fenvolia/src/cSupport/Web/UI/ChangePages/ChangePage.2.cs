@@ -10,10 +10,12 @@ using AjaxControlToolkit;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using mivaTix.Framework.Web;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 #endregion
 

@@ -16,6 +16,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
 using Fenvolia.cSupport.Web.UI.WebControls;

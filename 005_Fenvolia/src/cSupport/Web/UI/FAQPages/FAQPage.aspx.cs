@@ -11,6 +11,7 @@ using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Framework.UI.WebControls;
+using Fenvolia.cSupport.Enums;
 using System.Data.SqlClient;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Web.UI.WebControls;

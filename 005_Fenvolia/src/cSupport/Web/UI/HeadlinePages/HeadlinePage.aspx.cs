@@ -19,6 +19,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.Exceptions;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;

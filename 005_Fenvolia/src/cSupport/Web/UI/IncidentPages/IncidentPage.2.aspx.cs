@@ -14,6 +14,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
 using mivaTix.Framework.Web;
 using Telerik.Web.UI;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {

@@ -6,6 +6,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.IncidentPages;
 using Fenvolia.Exceptions;
@@ -16,6 +17,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Telerik.Web.UI;
 using mivaTix.Framework.Web;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 #endregion
 

@@ -6,6 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Xml.XPath;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;

@@ -7,6 +7,7 @@ using System.Text;
 using System.Web.UI.WebControls;
 using System.Collections.Specialized;
 using System.Web;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
 {

@@ -9,12 +9,14 @@ using System.Web.UI.WebControls.WebParts;
 
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Exceptions;
 using Fenvolia.Framework.UI.WebControls;
 using mivaTix.Framework.Web;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 {

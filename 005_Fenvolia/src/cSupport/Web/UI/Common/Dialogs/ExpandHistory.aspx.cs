@@ -5,6 +5,7 @@ using System.Xml.XPath;
 using System.Web;
 using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Web.UI.Common.userControls;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 {

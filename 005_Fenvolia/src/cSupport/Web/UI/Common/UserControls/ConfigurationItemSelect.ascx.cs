@@ -11,7 +11,7 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.cSupport.Web.UI.Common.UserControls;
-using EntityQuery = Fenvolia.cSupport.Entities.EntityQuery;
+using EntityQuery = Fenvolia.cSupport.EntityQuery;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Services;
 using System.Collections.Generic;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Web.UI.Common.userControls

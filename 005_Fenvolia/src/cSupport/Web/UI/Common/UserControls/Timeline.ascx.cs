@@ -3,10 +3,12 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.SilverlightControls;
 using System.Web.UI.WebControls;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {

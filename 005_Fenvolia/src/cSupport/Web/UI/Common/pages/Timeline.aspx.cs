@@ -10,6 +10,7 @@ using Fenvolia.cSupport;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Web.UI;
 
 #endregion Using Directives

@@ -10,7 +10,7 @@ using Fenvolia.cSupport.Services;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 {
-	using Desktop.UserControls.QueryEngine.Actions;
+	using Fenvolia.cSupport.Web.Desktop.UserControls.QueryEngine.Actions;
 
 	public class Delete : ActionPageBase
 	{

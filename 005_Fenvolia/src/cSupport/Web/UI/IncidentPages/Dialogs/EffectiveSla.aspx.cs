@@ -5,6 +5,7 @@ using System.Web;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Config = Fenvolia.cSupport.Data.Proxy.Config;
 

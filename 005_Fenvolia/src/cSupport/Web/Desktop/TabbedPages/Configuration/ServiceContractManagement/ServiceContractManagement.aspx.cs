@@ -9,6 +9,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceContractManagement
 {

@@ -10,6 +10,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Facade.AgentServices.EmailProcessing;
+using Fenvolia.Net.Mime;
 using EmailService = Fenvolia.cSupport.Facade.AgentServices.EmailProcessing.EmailProcessor;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Facade.AgentServices;

@@ -1,0 +1,71 @@
+using System.Web.UI;
+using Fenvolia.cSupport.Entities;
+
+namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
+{
+
+    /// <summary>
+    /// Toolbar action that opens the routing wizard for the selected work items.
+    /// </summary>
+    internal class RouteDocumentAction : ActionBase
+    {
+        internal RouteDocumentAction(Control container, QueryEngineModule module) :
+            base(container, module)
+        { }
+
+        ///<summary>
+        ///The description shown when the mouse points to the button.
+        ///</summary>
+        public override string ToolTip
+        {
+            get
+            {
+                return "Route";
+            }
+        }
+
+        ///<summary>
+        ///The command name of the image button, also its ID.
+        ///</summary>
+        public override string CommandName
+        {
+            get
+            {
+                return "Route";
+            }
+        }
+
+        /// <summary>
+        /// The wizard reads the module from the posted txtModule field, so all kinds share one page. A module not listed keeps Path at
+        /// its current value (empty by default). "return false;" cancels the postback, so only the
+        /// script runs.
+        /// </summary>
+        public override string ClientClick
+        {
+            get
+            {
+                switch ((int)Module)
+                {
+                    case QueryEngineModule.Incidents:
+                    case QueryEngineModule.Problems:
+                    case QueryEngineModule.Changes:
+                        Path = "~/Common/dialogs/Route.aspx";
+                        break;
+                }
+                // The module's number goes first, so the dialog knows what the posted identifiers are.
+                return string.Format("doViewAction('{1}', '660', '480', 0, '{0}'); return false;", Container.ResolveClientUrl(Path), ((int)Module).ToString());
+            }
+        }
+
+        ///<summary>
+        ///The url of the image.
+        ///</summary>
+        public override string ImageUrl
+        {
+            get
+            {
+                return "~/Desktop/Images/QueryEngine/RouteDocument.png";
+            }
+        }
+    }
+}

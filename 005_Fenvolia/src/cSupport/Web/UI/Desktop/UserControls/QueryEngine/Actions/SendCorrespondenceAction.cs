@@ -1,0 +1,75 @@
+using System.Web.UI;
+using Fenvolia.cSupport.Entities;
+
+namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
+{
+
+    /// <summary>
+    /// Toolbar action that opens the dialog writing correspondence about, or to, the selected entries.
+    /// </summary>
+    internal class SendCorrespondenceAction : ActionBase
+    {
+        internal SendCorrespondenceAction(Control container, QueryEngineModule module) :
+            base(container, module)
+        { }
+
+        ///<summary>
+        ///The description shown when the mouse points to the button.
+        ///</summary>
+        public override string ToolTip
+        {
+            get
+            {
+                return "Send Correspondence";
+            }
+        }
+
+        ///<summary>
+        ///The command name of the image button, also its ID.
+        ///</summary>
+        public override string CommandName
+        {
+            get
+            {
+                return "SendCorrespondence";
+            }
+        }
+
+        /// <summary>
+        /// The dialog reads the module from the posted txtModule field. A module not listed keeps Path at
+        /// its current value (empty by default). "return false;" cancels the postback, so only the
+        /// script runs.
+        /// </summary>
+        public override string ClientClick
+        {
+            get
+            {
+                switch ((int)Module)
+                {
+                    case QueryEngineModule.Incidents:
+                    case QueryEngineModule.Customers:
+                    case QueryEngineModule.Problems:
+                    case QueryEngineModule.Changes:
+                    case QueryEngineModule.Purchases:
+                    case QueryEngineModule.ServiceContracts:
+                    case QueryEngineModule.ConfigurationItems:
+                        Path = "~/Correspondence/dialogs/CreateCorrespondence.aspx";
+                        break;
+                }
+                // The module's number goes first, so the dialog knows what the posted identifiers are.
+                return string.Format("doViewAction('{1}', '800', '600', 0, '{0}'); return false;", Container.ResolveClientUrl(Path), ((int)Module).ToString());
+            }
+        }
+
+        ///<summary>
+        ///The url of the image.
+        ///</summary>
+        public override string ImageUrl
+        {
+            get
+            {
+                return "~/Desktop/Images/QueryEngine/SendCorrespondence.png";
+            }
+        }
+    }
+}
