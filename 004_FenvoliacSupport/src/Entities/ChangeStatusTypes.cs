@@ -26,7 +26,8 @@ namespace Fenvolia.cSupport.Entities
         /// </summary>
         public const int Scheduled = 8;
         /// <summary>
-        /// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+        /// The names the services and providers also use for the statuses above; each is the same
+        /// bit, not a new one.
         /// </summary>
         public const int InProgress = Suspended;
         public const int Abandoned = Scheduled;

@@ -13,12 +13,13 @@ namespace Fenvolia.cSupport.Entities
 	/// is filled in, where IsNew counts as not filled in. Notify lists, relationships and groups
 	/// load lazily and share this entity's load span.
 	/// </summary>
-	public class ConfigurationItem : ConfigurationItemBase, IGroupMember, IOthersToNotifyContainer, IAttachmentContainer, ICorrespondenceContainer
+	public class ConfigurationItem : ConfigurationItemBase, IGroupMember, IOthersToNotifyContainer, IAttachmentContainer, ICorrespondenceContainer, ICustomFieldContainer
 	{
 		protected CustomerCollection otherCustomersToNotify;
 		protected SupportRepresentativeCollection otherRepsToNotify;
 		protected ConfigurationItemRelationshipMapCollection relationships;
 		protected GroupCollection groups;
+		protected CustomFieldValueCollection customFields;
 
 		public String DisplayName
 		{
@@ -561,6 +562,39 @@ namespace Fenvolia.cSupport.Entities
 
 			return Convert.ToDouble(temp);
 		}
+
+		#region ICustomFieldContainer Members
+
+		/// <summary>
+		/// A configuration item has no number of its own; its name stands for it wherever a custom
+		/// field container is shown by number.
+		/// </summary>
+		public string Number
+		{
+			get { return this.Name; }
+			set { this.Name = value; }
+		}
+
+		/// <summary>
+		/// The item's custom field values (CONFIGURATION_ITEM_CUSTOM_FIELDS), read on first use;
+		/// an item not saved yet starts with an empty collection.
+		/// </summary>
+		public CustomFieldValueCollection CustomFields
+		{
+			get
+			{
+				if (this.customFields == null)
+				{
+					this.customFields = this.IsNew
+						? new CustomFieldValueCollection()
+						: CustomFieldValueCollectionService.Get(this, new CustomFieldValueLoadSpan(true));
+				}
+				return this.customFields;
+			}
+			set { this.customFields = value; }
+		}
+
+		#endregion
 
 		/// <summary>
 		/// Minutes are the last two digits: 930 gives 30, 1730 gives 30, and 45 gives 45.

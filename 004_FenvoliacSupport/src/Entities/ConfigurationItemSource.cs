@@ -28,7 +28,8 @@ namespace Fenvolia.cSupport.Entities
         public const int RDBSync = 3;
         public const int Wizard = 4;        
         /// <summary>
-        /// The names the import and group sync services also use: an integration import is an RDB sync, a group sync creates from the auto-create templates.
+        /// The names the import and group sync services also use: an integration import is an RDB
+        /// sync, and a group sync creates its items from the auto-create templates.
         /// </summary>
         public const int Integration = RDBSync;
         public const int Sync = AutoCreate;

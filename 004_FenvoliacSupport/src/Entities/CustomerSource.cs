@@ -22,7 +22,8 @@ namespace Fenvolia.cSupport.Entities
 		public const int MicrosoftCRM = 1004;
 		public const int RelationalDB = 1006;
 		/// <summary>
-		/// The names the import services also use: an asset or configuration item sync creates customers from a relational database.
+		/// The names the import services also use: an asset or configuration item sync creates
+		/// customers from a relational database.
 		/// </summary>
 		public const int GenericSync = RelationalDB;
 		public const int Integration = RelationalDB;

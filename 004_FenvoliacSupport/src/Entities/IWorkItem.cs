@@ -23,6 +23,10 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		EntityTypes EntityType { get; }
 		/// <summary>
+		/// Gets the work item's number, as its lists and notifications show it.
+		/// </summary>
+		string Number { get; }
+		/// <summary>
 		/// Gets the key the work-item lists use for the item.
 		/// </summary>
 		string DataKey { get; }
@@ -30,6 +34,22 @@ namespace Fenvolia.cSupport.Entities
 		/// Gets the priority as a number for sorting.
 		/// </summary>
 		int PriorityInt { get; }
+		/// <summary>
+		/// Gets the priority; the timeline records it when it changes.
+		/// </summary>
+		IncidentPriority Priority { get; }
+		/// <summary>
+		/// Gets the category; the timeline records it when it changes.
+		/// </summary>
+		Category Category { get; }
+		/// <summary>
+		/// Gets the support representative the work item is assigned to.
+		/// </summary>
+		SupportRepresentative Assignee { get; }
+		/// <summary>
+		/// Gets when the work item was last saved; the timeline dates its events with it.
+		/// </summary>
+		DateTime ModifiedDate { get; }
 		/// <summary>
 		/// Gets the customer of the work item.
 		/// </summary>

@@ -21,7 +21,8 @@ namespace Fenvolia.cSupport.Entities
 		public const int BySkill = 4;
 		public const int ByLocationBySkill = 5;
 		/// <summary>
-		/// The names the routing service also uses: All is by name among all reps, Manual is no automatic routing, Workflow leaves the method unset.
+		/// The names the routing service also uses: All is by name among all reps, Manual is no
+		/// automatic routing, Workflow leaves the method unset.
 		/// </summary>
 		public const int All = ByName;
 		public const int Group = ByGroup;

@@ -20,7 +20,8 @@ namespace Fenvolia.cSupport.Entities
 		public const int Reopened = 0x0000008;
 		public const int Scheduled = 0x0000010;
 		/// <summary>
-		/// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+		/// The names the services and providers also use for the statuses above; each is the same
+		/// bit, not a new one.
 		/// </summary>
 		public const int Active = Open;
 		public const int InProgress = Open;

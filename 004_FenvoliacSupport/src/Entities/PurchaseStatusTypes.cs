@@ -12,7 +12,8 @@ namespace Fenvolia.cSupport.Entities
 		/// Represents Closed status and contains <c>2</c>.
 		public const int Closed = 2;
 
-		/// The names the services and providers also use for the statuses above; each is the same bit, not a new one.
+		/// The names the services and providers also use for the statuses above; each is the same
+		/// bit, not a new one.
 		public const int InProcess = Open;
 		public const int Approved = Closed;
 		public const int BuyingStatus = Open;

@@ -422,11 +422,11 @@ namespace Fenvolia.cSupport.Providers
                 {
                     return FaqGroupWithAccessTable;
                 }
-                else if (member is Group && ((Group)member).GroupType == GroupType.AssetGroup)
+                else if (member is Group && ((Group)member).GroupType == GroupTypes.AssetGroup)
                 {
                     return AssetGroupWithAccessTable;
                 }
-                else if (member is Group && ((Group)member).GroupType == GroupType.ConfigurationItemGroup)
+                else if (member is Group && ((Group)member).GroupType == GroupTypes.ConfigurationItemGroup)
                 {
                     return ConfigurationItemGroupWithAccessTable;
                 }
@@ -479,11 +479,11 @@ namespace Fenvolia.cSupport.Providers
                 {
                     return GroupsWithAccessFaqIdentifier;
                 }
-                else if (member is Group && ((Group)member).GroupType == GroupType.AssetGroup)
+                else if (member is Group && ((Group)member).GroupType == GroupTypes.AssetGroup)
                 {
                     return GroupsWithAccessAssetGroupIdentifier;
                 }
-                else if (member is Group && ((Group)member).GroupType == GroupType.ConfigurationItemGroup)
+                else if (member is Group && ((Group)member).GroupType == GroupTypes.ConfigurationItemGroup)
                 {
                     return GroupsWithAccessConfigurationItemGroupIdentifier;
                 }

@@ -462,7 +462,7 @@ namespace Fenvolia.cSupport.Providers
 					whereClause.AppendFormat(" and ");
 				}
 
-				switch (filter)
+				switch ((int)filter)
 				{
 					case IncidentViewerQueryType.AssignedToMe:
 						whereClause.AppendFormat("{0}.{1} = @assigneeId", workItemInfo.TableName, workItemInfo.AssigneeIdentifier);

@@ -1,24 +1,22 @@
 //------------------------------------------------------------------------------
-// SOAP client of SQL Server Reporting Services' ReportService2005.asmx endpoint, in the form that
-// wsdl.exe generates, holding the operations and types that the product calls: ListChildren
-// (SqlReportingService reads the edition from its header), GetPermissions (the setup checks the
-// caller's rights on the root folder) and GetReportParameters (the report viewer page builds its
-// parameter controls from the result). The URL comes from the setting
-// Fenvolia_cSupport_ReportingService_ReportingService2005, which GlobalConfig points at the
-// configured report server.
+// The web reference to SQL Server Reporting Services 2005 (ReportService2005.asmx), in the form
+// wsdl.exe gives it, reduced to the calls the product makes: ListChildren, to list the report
+// folders and reports, GetReportParameters, to build the report viewer's parameter prompts, and
+// GetPermissions, with which the setup checks the rights on the root folder.
+// Every call returns the server's ServerInfoHeader, from which the report server edition is read.
 //------------------------------------------------------------------------------
 
+#pragma warning disable 1591
+
 namespace Fenvolia.cSupport.ReportingService {
+    using System;
+    using System.ComponentModel;
     using System.Diagnostics;
     using System.Web.Services;
-    using System.ComponentModel;
     using System.Web.Services.Protocols;
-    using System;
     using System.Xml.Serialization;
     
     
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Web.Services.WebServiceBindingAttribute(Name="ReportingService2005Soap", Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
@@ -26,24 +24,17 @@ namespace Fenvolia.cSupport.ReportingService {
         
         private ServerInfoHeader serverInfoHeaderValueField;
         
-        private bool useDefaultCredentialsSetExplicitly;
-        
-        /// <remarks/>
+        /// <summary>
+        /// The address comes from the application settings (GlobalConfig writes it from the
+        /// configured report server), as for any web reference with a dynamic URL.
+        /// </summary>
         public ReportingService2005() {
             this.Url = global::Fenvolia.cSupport.Properties.Settings.Default.Fenvolia_cSupport_ReportingService_ReportingService2005;
-            if ((this.IsLocalFileSystemWebService(this.Url) == true)) {
-                this.UseDefaultCredentials = true;
-                this.useDefaultCredentialsSetExplicitly = false;
-            }
-            else {
-                this.useDefaultCredentialsSetExplicitly = true;
-            }
         }
         
-        /// <remarks>
-        /// Sent with each request and filled from the response: after a call it holds the report
-        /// server's edition.
-        /// </remarks>
+        /// <summary>
+        /// Filled from the response of each call; it carries the server's edition and version.
+        /// </summary>
         public ServerInfoHeader ServerInfoHeaderValue {
             get {
                 return this.serverInfoHeaderValueField;
@@ -53,36 +44,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
-        public new string Url {
-            get {
-                return base.Url;
-            }
-            set {
-                if ((((this.IsLocalFileSystemWebService(base.Url) == true) 
-                            && (this.useDefaultCredentialsSetExplicitly == false)) 
-                            && (this.IsLocalFileSystemWebService(value) == false))) {
-                    base.UseDefaultCredentials = false;
-                }
-                base.Url = value;
-            }
-        }
-        
-        /// <remarks/>
-        public new bool UseDefaultCredentials {
-            get {
-                return base.UseDefaultCredentials;
-            }
-            set {
-                base.UseDefaultCredentials = value;
-                this.useDefaultCredentialsSetExplicitly = true;
-            }
-        }
-        
-        /// <remarks>
-        /// The items in the folder at Item ("/" is the root folder), and with Recursive those of
-        /// its subfolders too.
-        /// </remarks>
         [System.Web.Services.Protocols.SoapHeaderAttribute("ServerInfoHeaderValue", Direction=System.Web.Services.Protocols.SoapHeaderDirection.Out)]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/ListChildren", RequestNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", ResponseNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlArrayAttribute("CatalogItems")]
@@ -93,29 +54,10 @@ namespace Fenvolia.cSupport.ReportingService {
             return ((CatalogItem[])(results[0]));
         }
         
-        /// <remarks>
-        /// The names of the tasks the caller may perform on the item at Item, such as
-        /// "Create Folder" or "Create Report".
-        /// </remarks>
-        [System.Web.Services.Protocols.SoapHeaderAttribute("ServerInfoHeaderValue", Direction=System.Web.Services.Protocols.SoapHeaderDirection.Out)]
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetPermissions", RequestNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", ResponseNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        [return: System.Xml.Serialization.XmlArrayAttribute("Permissions")]
-        [return: System.Xml.Serialization.XmlArrayItemAttribute("Operation", IsNullable=false)]
-        public string[] GetPermissions(string Item) {
-            object[] results = this.Invoke("GetPermissions", new object[] {
-                        Item});
-            return ((string[])(results[0]));
-        }
-        
-        /// <remarks>
-        /// The parameters of the report at Report. With ForRendering the server also evaluates
-        /// the queries behind valid and default values, using Values for the parameters that
-        /// others depend on.
-        /// </remarks>
         [System.Web.Services.Protocols.SoapHeaderAttribute("ServerInfoHeaderValue", Direction=System.Web.Services.Protocols.SoapHeaderDirection.Out)]
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetReportParameters", RequestNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", ResponseNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         [return: System.Xml.Serialization.XmlArrayAttribute("Parameters")]
-        public ReportParameter[] GetReportParameters(string Report, string HistoryID, bool ForRendering, [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)] ParameterValue[] Values, [System.Xml.Serialization.XmlArrayItemAttribute(IsNullable=false)] DataSourceCredentials[] Credentials) {
+        public ReportParameter[] GetReportParameters(string Report, string HistoryID, bool ForRendering, ParameterValue[] Values, DataSourceCredentials[] Credentials) {
             object[] results = this.Invoke("GetReportParameters", new object[] {
                         Report,
                         HistoryID,
@@ -125,35 +67,39 @@ namespace Fenvolia.cSupport.ReportingService {
             return ((ReportParameter[])(results[0]));
         }
         
-        private bool IsLocalFileSystemWebService(string url) {
-            if (((url == null) 
-                        || (url == string.Empty))) {
-                return false;
-            }
-            System.Uri wsUri = new System.Uri(url);
-            if (((wsUri.Port >= 1024) 
-                        && (string.Compare(wsUri.Host, "localHost", System.StringComparison.OrdinalIgnoreCase) == 0))) {
-                return true;
-            }
-            return false;
+        [System.Web.Services.Protocols.SoapHeaderAttribute("ServerInfoHeaderValue", Direction=System.Web.Services.Protocols.SoapHeaderDirection.Out)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices/GetPermissions", RequestNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", ResponseNamespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [return: System.Xml.Serialization.XmlArrayAttribute("Permissions")]
+        [return: System.Xml.Serialization.XmlArrayItemAttribute("Operation")]
+        public string[] GetPermissions(string Item) {
+            object[] results = this.Invoke("GetPermissions", new object[] {
+                        Item});
+            return ((string[])(results[0]));
         }
     }
     
-    /// <remarks>
-    /// The header in which the report server tells its edition, such as "Standard",
-    /// "Enterprise" or "Express".
-    /// </remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices", IsNullable=false)]
     public partial class ServerInfoHeader : System.Web.Services.Protocols.SoapHeader {
         
+        private string reportServerVersionNumberField;
+        
         private string reportServerEditionField;
         
-        /// <remarks/>
+        public string ReportServerVersionNumber {
+            get {
+                return this.reportServerVersionNumberField;
+            }
+            set {
+                this.reportServerVersionNumberField = value;
+            }
+        }
+        
+        /// <summary>
+        /// "Express", "Standard", "Enterprise", ... as the server reports it.
+        /// </summary>
         public string ReportServerEdition {
             get {
                 return this.reportServerEditionField;
@@ -164,33 +110,17 @@ namespace Fenvolia.cSupport.ReportingService {
         }
     }
     
-    /// <remarks>
-    /// An item of the report server's catalog. The product lists children only for the header
-    /// that comes back with them, so no property of an item is read.
-    /// </remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
     public partial class CatalogItem {
-    }
-    
-    /// <remarks>
-    /// The value of one parameter that is passed to the report server.
-    /// </remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
-    public partial class ParameterValue {
         
         private string nameField;
         
-        private string valueField;
+        private string pathField;
         
-        /// <remarks/>
+        private ItemTypeEnum typeField;
+        
         public string Name {
             get {
                 return this.nameField;
@@ -200,7 +130,64 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
+        public string Path {
+            get {
+                return this.pathField;
+            }
+            set {
+                this.pathField = value;
+            }
+        }
+        
+        public ItemTypeEnum Type {
+            get {
+                return this.typeField;
+            }
+            set {
+                this.typeField = value;
+            }
+        }
+    }
+    
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
+    public enum ItemTypeEnum {
+        
+        Unknown,
+        
+        Folder,
+        
+        Report,
+        
+        Resource,
+        
+        LinkedReport,
+        
+        DataSource,
+        
+        Model,
+    }
+    
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
+    public partial class ParameterValue {
+        
+        private string nameField;
+        
+        private string valueField;
+        
+        private string labelField;
+        
+        public string Name {
+            get {
+                return this.nameField;
+            }
+            set {
+                this.nameField = value;
+            }
+        }
+        
         public string Value {
             get {
                 return this.valueField;
@@ -209,14 +196,18 @@ namespace Fenvolia.cSupport.ReportingService {
                 this.valueField = value;
             }
         }
+        
+        public string Label {
+            get {
+                return this.labelField;
+            }
+            set {
+                this.labelField = value;
+            }
+        }
     }
     
-    /// <remarks>
-    /// The credentials for one of a report's data sources that is passed to the report server.
-    /// </remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
     public partial class DataSourceCredentials {
@@ -227,7 +218,6 @@ namespace Fenvolia.cSupport.ReportingService {
         
         private string passwordField;
         
-        /// <remarks/>
         public string DataSourceName {
             get {
                 return this.dataSourceNameField;
@@ -237,7 +227,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public string UserName {
             get {
                 return this.userNameField;
@@ -247,7 +236,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public string Password {
             get {
                 return this.passwordField;
@@ -258,13 +246,7 @@ namespace Fenvolia.cSupport.ReportingService {
         }
     }
     
-    /// <remarks>
-    /// A report parameter as the report server describes it. The report viewer page keeps the
-    /// parameters in its view state, so the type is serializable.
-    /// </remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
     public partial class ReportParameter {
@@ -285,7 +267,6 @@ namespace Fenvolia.cSupport.ReportingService {
         
         private string[] defaultValuesField;
         
-        /// <remarks/>
         public string Name {
             get {
                 return this.nameField;
@@ -295,7 +276,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public ParameterTypeEnum Type {
             get {
                 return this.typeField;
@@ -305,7 +285,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public bool Nullable {
             get {
                 return this.nullableField;
@@ -315,7 +294,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public bool MultiValue {
             get {
                 return this.multiValueField;
@@ -325,7 +303,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public string Prompt {
             get {
                 return this.promptField;
@@ -335,7 +312,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public bool PromptUser {
             get {
                 return this.promptUserField;
@@ -345,9 +321,9 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks>
-        /// The values the user may choose from, or null when the parameter takes any value.
-        /// </remarks>
+        /// <summary>
+        /// Null when the parameter takes free input rather than a list of values.
+        /// </summary>
         public ValidValue[] ValidValues {
             get {
                 return this.validValuesField;
@@ -357,9 +333,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks>
-        /// The default values as text, or null when the parameter has none.
-        /// </remarks>
         [System.Xml.Serialization.XmlArrayItemAttribute("Value")]
         public string[] DefaultValues {
             get {
@@ -371,34 +344,22 @@ namespace Fenvolia.cSupport.ReportingService {
         }
     }
     
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
     public enum ParameterTypeEnum {
         
-        /// <remarks/>
         Boolean,
         
-        /// <remarks/>
         DateTime,
         
-        /// <remarks/>
         Integer,
         
-        /// <remarks/>
         Float,
         
-        /// <remarks/>
         String,
     }
     
-    /// <remarks>
-    /// One value a parameter may take: the text shown and the value passed.
-    /// </remarks>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.1")]
     [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://schemas.microsoft.com/sqlserver/2005/06/30/reporting/reportingservices")]
     public partial class ValidValue {
@@ -407,7 +368,6 @@ namespace Fenvolia.cSupport.ReportingService {
         
         private string valueField;
         
-        /// <remarks/>
         public string Label {
             get {
                 return this.labelField;
@@ -417,7 +377,6 @@ namespace Fenvolia.cSupport.ReportingService {
             }
         }
         
-        /// <remarks/>
         public string Value {
             get {
                 return this.valueField;

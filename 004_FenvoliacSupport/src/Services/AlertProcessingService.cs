@@ -53,7 +53,7 @@ namespace Fenvolia.cSupport.Services {
                 if (alert.IsTotalAlert || alert.Query.ColumnExists(alert.CountColumn)) {
 					try {
 						// A comparison not listed here leaves Met as it was loaded.
-						switch (alert.AlertComparison) {
+						switch ((int)alert.AlertComparison) {
 							case AlertComparison.Equal:
 								alert.Met = alert.CurrentValue == alert.Threshold;
 								break;
@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Services {
 			Email email = new Email();
 			email.From =SysConfig.Global.DefaultOutboundEmailAccount.OutboundReplyToAddress;
 			email.To = isPager? alert.Assignee.PagerAddress : alert.Assignee.EmailAddress;
-			email.Priority = isPager && !alert.PagerCustomNotification.IsNew? alert.PagerCustomNotification.DeliveryPriority : !isPager && !alert.EmailCustomNotification.IsNew? alert.EmailCustomNotification.DeliveryPriority : EmailPriority.Normal;
+			email.Priority = isPager && !alert.PagerCustomNotification.IsNew? alert.PagerCustomNotification.DeliveryPriority : !isPager && !alert.EmailCustomNotification.IsNew? alert.EmailCustomNotification.DeliveryPriority : (EmailPriority)EmailPriority.Normal;
 			email.Subject = isPager && !alert.PagerCustomNotification.IsNew? ReplaceTagsWithValues(alert, alert.PagerCustomNotification.Subject) : !isPager && !alert.EmailCustomNotification.IsNew ? ReplaceTagsWithValues(alert, alert.EmailCustomNotification.Subject) : string.Format("[iSupport] {0} Alert Met", alert.Title);
 			// Default body example: GreaterThan with threshold 10 on a total alert gives
 			// "Threshold of greaterthan 10 {module} for total met."

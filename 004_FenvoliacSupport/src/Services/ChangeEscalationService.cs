@@ -504,7 +504,7 @@ namespace Fenvolia.cSupport.Services
             int minutesSinceLastEscalation = 0;
             bool needsIncrease = false;
 
-            switch ( change.AutoRouteLevel )
+            switch ( (int)change.AutoRouteLevel )
             {
                 case IncidentAutoRouteLevel.Origin:
                     if ( change.EffectiveSla.ChangeFirstAutoRouteEnabled )
@@ -560,7 +560,7 @@ namespace Fenvolia.cSupport.Services
                     }
 
                     change.RouteCount++;
-                    switch ( change.AutoRouteLevel )
+                    switch ( (int)change.AutoRouteLevel )
                     {
                         case IncidentAutoRouteLevel.Origin:
                             change.AutoRouteLevel = IncidentAutoRouteLevel.Level1;
@@ -616,7 +616,7 @@ namespace Fenvolia.cSupport.Services
                     int intervalConstraint = 0;
                     ChangeNotificationEvent notificationEvent = ChangeNotificationEvent.None;
 
-                    switch ( change.AutoRouteLevel )
+                    switch ( (int)change.AutoRouteLevel )
                     {
                         case IncidentAutoRouteLevel.Origin:
                             if ( change.EffectiveSla.ChangeFirstAutoRouteWarningEnabled )
@@ -695,7 +695,7 @@ namespace Fenvolia.cSupport.Services
         {
             ChangeNotificationEvent notificationEvent = ChangeNotificationEvent.None;
 
-            switch ( escalationType )
+            switch ( (int)escalationType )
             {
                 case EscalationTypes.IncreasePriorityThenReassign:
                     // Priority has already been raised before this runs, so each case picks the
@@ -756,7 +756,7 @@ namespace Fenvolia.cSupport.Services
                 case EscalationTypes.Reassign:
                     // The route level has already been advanced, so Level1 here means the first
                     // reassignment has just happened. Origin never matches and returns false.
-                    switch ( change.AutoRouteLevel )
+                    switch ( (int)change.AutoRouteLevel )
                     {
                         case IncidentAutoRouteLevel.Level1:
                             if ( change.EffectiveSla.ChangeFirstAutoRouteWhoToNotify == IncidentNotificationRecipient.None )

@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Services
 				}
 				else if (customFieldContainer as ConfigurationItem != null)
 				{
-					value.Container = (ICustomFieldContainer)new ConfigurationItem(customFieldContainer.Identifier);
+					value.Container = new ConfigurationItem(customFieldContainer.Identifier);
 				}
                 else if (customFieldContainer as Change != null)
                 {

@@ -603,18 +603,18 @@ namespace Fenvolia.cSupport.Services
             try
             {
                 // Connect smtp server
-                if (emailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.None)
+                if (emailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.None)
                 {                    
                     // None connects in plain text. SslTls starts SSL on connect. Tls connects in
                     // plain text and then upgrades with STARTTLS. Any other value makes no
                     // connection here.
                     smtpClient.Connect(GetSmtpServerAddress(emailAccount), emailAccount.OutboundPortNumber);                    
                 }
-                else if (emailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.SslTls)
+                else if (emailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.SslTls)
                 {                
                     smtpClient.Connect(GetSmtpServerAddress(emailAccount), emailAccount.OutboundPortNumber, true);
                 }
-                else if (emailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.Tls)
+                else if (emailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.Tls)
                 {                  
                     smtpClient.Connect(GetSmtpServerAddress(emailAccount), emailAccount.OutboundPortNumber);                    
                     smtpClient.StartTLS();                    
@@ -969,15 +969,15 @@ namespace Fenvolia.cSupport.Services
                         smtpClient = new Fenvolia.Net.SMTP.Client.SMTP_Client();
 
                         // Connect smtp server
-                        if (SysConfig.Global.DefaultOutboundEmailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.None)
+                        if (SysConfig.Global.DefaultOutboundEmailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.None)
                         {
                             smtpClient.Connect(GetSmtpServerAddress(), SysConfig.Global.DefaultOutboundEmailAccount.OutboundPortNumber);
                         }
-                        else if (SysConfig.Global.DefaultOutboundEmailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.SslTls)
+                        else if (SysConfig.Global.DefaultOutboundEmailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.SslTls)
                         {
                             smtpClient.Connect(GetSmtpServerAddress(), SysConfig.Global.DefaultOutboundEmailAccount.OutboundPortNumber, true);
                         }
-                        else if (SysConfig.Global.DefaultOutboundEmailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.Tls)
+                        else if (SysConfig.Global.DefaultOutboundEmailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.Tls)
                         {
                             smtpClient.Connect(GetSmtpServerAddress(), SysConfig.Global.DefaultOutboundEmailAccount.OutboundPortNumber);
                             smtpClient.StartTLS();
@@ -1048,15 +1048,15 @@ namespace Fenvolia.cSupport.Services
                         smtpClient = new Fenvolia.Net.SMTP.Client.SMTP_Client();
 
                         // Connect smtp server
-                        if (emailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.None)
+                        if (emailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.None)
                         {
                             smtpClient.Connect(GetSmtpServerAddress(emailAccount), emailAccount.OutboundPortNumber);
                         }
-                        else if (emailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.SslTls)
+                        else if (emailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.SslTls)
                         {
                             smtpClient.Connect(GetSmtpServerAddress(emailAccount), emailAccount.OutboundPortNumber, true);
                         }
-                        else if (emailAccount.OutboundMailConnectionEncryptionType == (byte)Enums.EmailConnectionEncryptionType.Tls)
+                        else if (emailAccount.OutboundMailConnectionEncryptionType == (int)Enums.EmailConnectionEncryptionType.Tls)
                         {
                             smtpClient.Connect(GetSmtpServerAddress(emailAccount), emailAccount.OutboundPortNumber);
                             smtpClient.StartTLS();

@@ -305,18 +305,18 @@ namespace Fenvolia.cSupport.Services
             newEud.Change.EnableUpdateReceiptConfirmation = existingEud.Change.EnableUpdateReceiptConfirmation;
 
             // copy collection objects.
-            foreach (Location location in existingEud.Incident.RepLocationsToDisplay)
+            foreach (Fenvolia.cSupport.Entities.Location location in existingEud.Incident.RepLocationsToDisplay)
             {
                 // Each entry is recreated from its identifier alone, so the copy's lists hold new
                 // objects and only the identifiers carry over. Every status list below follows the
                 // same rule.
-                newEud.Incident.RepLocationsToDisplay.Add(new Location(location.Identifier));
+                newEud.Incident.RepLocationsToDisplay.Add(new Fenvolia.cSupport.Entities.Location(location.Identifier));
             }
 
             // copy collection objects.
-            foreach (Location location in existingEud.Change.RepLocationsToDisplay)
+            foreach (Fenvolia.cSupport.Entities.Location location in existingEud.Change.RepLocationsToDisplay)
             {
-                newEud.Change.RepLocationsToDisplay.Add(new Location(location.Identifier));
+                newEud.Change.RepLocationsToDisplay.Add(new Fenvolia.cSupport.Entities.Location(location.Identifier));
             }
 
             //  incident

@@ -484,7 +484,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                 }
 
-                if (notificationEvent != 0)
+                if ((long)notificationEvent != 0)
                 {
                     DateTime nextEscalationTime = convertedCurDateTime.AddMinutes(ServiceLevelAgreementService.GetMinutesToEscalation(convertedCurDateTime, incident.EffectiveSla, minutesLeftBeforeEscalation));
 
@@ -518,7 +518,7 @@ namespace Fenvolia.cSupport.Services
 
             // RouteLevel4 has no case here, so an incident that reaches it is never reassigned or
             // warned again by this service.
-            switch (incident.AutoRouteLevel)
+            switch ((int)incident.AutoRouteLevel)
             {
                 case IncidentAutoRouteLevel.RouteLevel0:
                     if (incident.EffectiveSla.FirstAutoRouteEnabled)
@@ -582,7 +582,7 @@ namespace Fenvolia.cSupport.Services
                     }
 
                     incident.RouteCount++;
-                    switch (incident.AutoRouteLevel)
+                    switch ((int)incident.AutoRouteLevel)
                     {
                         case IncidentAutoRouteLevel.RouteLevel0:
                             incident.AutoRouteLevel = IncidentAutoRouteLevel.RouteLevel1;
@@ -649,7 +649,7 @@ namespace Fenvolia.cSupport.Services
             {
                 int minutesLeftBeforeEscalation = 0;
                 IncidentNotifcationEvent notificationEvent = 0;
-                switch (incident.AutoRouteLevel)
+                switch ((int)incident.AutoRouteLevel)
                 {
                     case IncidentAutoRouteLevel.RouteLevel0:
                         if (incident.EffectiveSla.FirstAutoRouteWarningEnabled)
@@ -704,7 +704,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                 }
 
-                if (notificationEvent != 0)
+                if ((long)notificationEvent != 0)
                 {
                     DateTime nextEscalationTime = convertedCurDateTime.AddMinutes(ServiceLevelAgreementService.GetMinutesToEscalation(convertedCurDateTime, incident.EffectiveSla, minutesLeftBeforeEscalation));
 
@@ -793,7 +793,7 @@ namespace Fenvolia.cSupport.Services
                     break;
 
                 case EscalationTypes.Reassignment:
-                    switch (incident.AutoRouteLevel)
+                    switch ((int)incident.AutoRouteLevel)
                     {
                         // AutoRouteLevel has already been advanced by the reassignment, so
                         // RouteLevel1 reports the first route and uses RouteExceededLevel0. The
@@ -856,7 +856,7 @@ namespace Fenvolia.cSupport.Services
                     break;
             }
 
-            if (notificationEvent != 0)
+            if ((long)notificationEvent != 0)
             {
                 //send the notification
                 IncidentNotificationService notificationService = new IncidentNotificationService();

@@ -250,7 +250,7 @@ namespace Fenvolia.cSupport.Services
 
             notification.InitiatingSupportRep.LoadSpan.EmailAddress.Load = true;
 
-            switch (notification.EventType)
+            switch ((long)notification.EventType)
             {
                 case IncidentNotifcationEvent.APInitiated:
                     notification.ApprovalCycle.LoadSpan.WhoToNotifyOnInitiated.Load = true;
@@ -1946,7 +1946,7 @@ namespace Fenvolia.cSupport.Services
         private void AddNotificationsToHistory(IncidentNotification notification
             , IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
-            switch (notification.EventType)
+            switch ((long)notification.EventType)
             {
                 case IncidentNotifcationEvent.APInitiated:
                 case IncidentNotifcationEvent.APRequestSent:
@@ -1969,7 +1969,7 @@ namespace Fenvolia.cSupport.Services
             , IncidentNotificationRecipient customersNotified, IncidentNotificationRecipient supportRepsNotified)
         {
             StringBuilder noteEntry = new StringBuilder();
-            switch (notification.EventType)
+            switch ((long)notification.EventType)
             {
                 case IncidentNotifcationEvent.APInitiated:
                     noteEntry.Append("Approval Initiated");

@@ -232,7 +232,7 @@ namespace Fenvolia.cSupport.Services
         {
             StringBuilder entryBuilder = new StringBuilder();
 
-            switch (notification.ProblemEvent)
+            switch ((int)notification.ProblemEvent)
             {
                 case ProblemNotificationEvent.WorkHistoryAdd:
                     entryBuilder.Append("Work History Added");
@@ -593,7 +593,7 @@ namespace Fenvolia.cSupport.Services
 
                 StringBuilder bodyBuilder = new StringBuilder("<html><body>");
 
-                switch (notification.ProblemEvent)
+                switch ((int)notification.ProblemEvent)
                 {
                     case ProblemNotificationEvent.Create:
                         defaultSubject = string.Format(CREATED_REP_SUBJECT, notification.Problem.Priority.ToString());
@@ -903,7 +903,7 @@ namespace Fenvolia.cSupport.Services
                 string defaultSubject = null;
 
                 StringBuilder bodyBuilder = new StringBuilder("<html><body>");
-                switch (notification.ProblemEvent)
+                switch ((int)notification.ProblemEvent)
                 {
                     case ProblemNotificationEvent.Create:
                         defaultSubject = string.Format(CREATED_CUST_SUBJECT);
@@ -1037,7 +1037,7 @@ namespace Fenvolia.cSupport.Services
         {
             StringBuilder notificationText = new StringBuilder();
 
-            if (details != 0 && details != NotificationDetails.ViewIncidentLink)
+            if ((long)details != 0 && details != NotificationDetails.ViewIncidentLink)
             {
                 notificationText.Append(PROBLEM_DETAILS_TEXT);
             }
@@ -1125,7 +1125,7 @@ namespace Fenvolia.cSupport.Services
 
             IncidentNotificationRecipient notificationConfigSetting = IncidentNotificationRecipient.None;
 
-            switch (notification.ProblemEvent)
+            switch ((int)notification.ProblemEvent)
             {
                 case ProblemNotificationEvent.WorkHistoryAdd:
                     notificationConfigSetting = SysConfig.Problem.NotifyOnWorkHistoryAdd;

@@ -9,6 +9,7 @@ using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Data.Proxy;
+using Config = Fenvolia.cSupport.Data.Proxy.Config;
 using ID = Fenvolia.cSupport.Entities.IncidentNotificationRecipient;
 using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
 using Fenvolia.cSupport.Enums;
@@ -213,7 +214,7 @@ namespace Fenvolia.cSupport.Services
     #region Private Methods
     private void AddNotificationsToHistory(PurchaseNotification notification, ID customersNotified, ID supportRepsNotified)
     {
-      switch (notification.PurchaseEvent)
+      switch ((int)notification.PurchaseEvent)
       {
         case PurchaseNotificationEvent.PurchaseApprovalCycleInitiated:
         case PurchaseNotificationEvent.PurchaseApprovalRequestNotification:
@@ -234,7 +235,7 @@ namespace Fenvolia.cSupport.Services
     private void AddNotificationNoteToApprovalHistory(PurchaseNotification notification, ID customersNotified, ID supportRepsNotified)
     {
       StringBuilder note = new StringBuilder("- ");
-      switch (notification.PurchaseEvent)
+      switch ((int)notification.PurchaseEvent)
       {
         case PurchaseNotificationEvent.PurchaseApprovalCycleInitiated:
           note.Append("Approval Initiated");
@@ -274,7 +275,7 @@ namespace Fenvolia.cSupport.Services
     private void AddNotificationNoteToAuditHistory(PurchaseNotification notification, ID customersNotified, ID supportRepsNotified)
     {
       StringBuilder note = new StringBuilder("- ");
-      switch (notification.PurchaseEvent)
+      switch ((int)notification.PurchaseEvent)
       {
         case PurchaseNotificationEvent.PurchaseRequestInitialSave:
           note.Append("Initial Purchase Request Save");
@@ -526,7 +527,7 @@ namespace Fenvolia.cSupport.Services
         string subject = null;
 
         StringBuilder body = new StringBuilder("<html><body>");
-        switch (notification.PurchaseEvent)
+        switch ((int)notification.PurchaseEvent)
         {
           case PurchaseNotificationEvent.PurchaseRequestInitialSave:
             subject = string.Format(INITIAL_PURCHASE_REQUEST_SAVE_REP_SUBJECT,
@@ -810,7 +811,7 @@ namespace Fenvolia.cSupport.Services
         string subject = null;
 
         StringBuilder body = new StringBuilder("<html><body>");
-        switch (notification.PurchaseEvent)
+        switch ((int)notification.PurchaseEvent)
         {
           case PurchaseNotificationEvent.PurchaseRequestInitialSave:
             subject = string.Format(INITIAL_PURCHASE_REQUEST_SAVE_REP_SUBJECT,
@@ -1122,7 +1123,7 @@ namespace Fenvolia.cSupport.Services
     public IncidentNotificationRecipient GetWhoToNotify(PurchaseNotification notification)
     {
       IncidentNotificationRecipient whoToNotify = ID.None;
-      switch (notification.PurchaseEvent)
+      switch ((int)notification.PurchaseEvent)
       {
         case PurchaseNotificationEvent.PurchaseRequestInitialSave:
           whoToNotify = Config.SysConfig.Purchasing.WhoToNotifyOnSubmit;
@@ -1195,7 +1196,7 @@ namespace Fenvolia.cSupport.Services
       {
         NotificationHelper.InnerErrorMessage = new StringBuilder();
 
-        switch (notification.PurchaseEvent)
+        switch ((int)notification.PurchaseEvent)
         {
           case PurchaseNotificationEvent.PurchaseApprovalCycleInitiated:
             notification.ApprovalCycle.LoadSpan.WhoToNotifyOnInitiated.Load = true;

@@ -16,6 +16,8 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using SupportRepresentative = Fenvolia.cSupport.Entities.SupportRepresentative;
+using Category = Fenvolia.cSupport.Entities.Category;
+using IncidentTemplate = Fenvolia.cSupport.Entities.IncidentTemplate;
 using Fenvolia.cSupport.Enums;
 
 namespace Fenvolia.cSupport.Services {

@@ -142,7 +142,7 @@ namespace Fenvolia.cSupport.Services
                     // A contract type other than the three handled below leaves this false, and
                     // that contract is never expired here.
                     Boolean setStatusToExpired = false;
-                    switch (sc.ContractType)
+                    switch ((int)sc.ContractType)
                     {
                         #region Indefinite
                         case ServiceContractType.Duration: 
@@ -223,7 +223,7 @@ namespace Fenvolia.cSupport.Services
                         if (!sc.ReminderOneSent || !sc.ReminderTwoSent)
                         {
                             Boolean sendUpdate = false;
-                            switch (sc.ContractType)
+                            switch ((int)sc.ContractType)
                             {
                                 #region Indefinite
                                 case ServiceContractType.Duration:

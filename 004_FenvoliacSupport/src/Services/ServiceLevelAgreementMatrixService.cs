@@ -950,7 +950,7 @@ namespace Fenvolia.cSupport.Services
 		private static string GetSlaSettings(Incident incident)
 		{
             System.Text.StringBuilder sbSettings = new System.Text.StringBuilder();
-            switch (incident.EffectiveSla.EscalationType)
+            switch ((int)incident.EffectiveSla.EscalationType)
 			{
 				#region Reassignment
 				case EscalationTypes.Reassignment:

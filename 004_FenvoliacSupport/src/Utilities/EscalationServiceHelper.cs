@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Utilities
 
             // EffectiveSla must be set. Depending on the method, Category, Group or
             // Assignee.Location must also be loaded.
-            switch (workItem.EffectiveSla.RouteMethod)
+            switch ((int)workItem.EffectiveSla.RouteMethod)
             {
                 case IncidentEscalationRouteMethod.SkillsBased:
                     taxonomyId = workItem.Category.Identifier;
@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Utilities
             // escalationType is Invalid.
             if (escalationType != EscalationTypes.Invalid)
             {
-                switch (escalationType)
+                switch ((int)escalationType)
                 {
                     case EscalationTypes.PriorityChange:
                         // Only Medium, High and Emergency produce entries. Other priorities leave
@@ -215,7 +215,7 @@ namespace Fenvolia.cSupport.Utilities
             else if (escalationEvent != ChangeNotificationEvent.Invalid)
             {
                 // Change notification events only ever produce SLA entries, never customer notes.
-                switch (escalationEvent)
+                switch ((long)escalationEvent)
                 {
                     case ChangeNotificationEvent.ScheduledImplementationDateReached:
                         slaEntry = "- " + "Change Scheduled Implementation Date Met.";

@@ -12,6 +12,7 @@ using Fenvolia.cSupport.WebServices.Entities.Collections;
 using Fenvolia.Web;
 using Problem = Fenvolia.cSupport.WebServices.Entities.Problem;
 using ProblemAttachment = Fenvolia.cSupport.WebServices.Entities.ProblemAttachment;
+using Customer = Fenvolia.cSupport.Entities.Customer;
 
 /// <summary>
 /// Service for manipulating problems.

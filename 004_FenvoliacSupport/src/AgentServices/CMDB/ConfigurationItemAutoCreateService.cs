@@ -608,14 +608,14 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             if ((int)template.Type.OptionalFields > 0)
             {
                 // Optional Fields
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Customer_Rep_Owners) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0)
                 {
                     // Owners
                     newConfigurationItem.PrimaryCustomerOwner = template.PrimaryCustomerOwner;
                     newConfigurationItem.PrimaryRepOwner = template.PrimaryRepOwner;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Vendor) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Vendor) > 0)
                 {
                     // Vendors
                     newConfigurationItem.CustomerVendor = template.CustomerVendor;
@@ -623,42 +623,42 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     newConfigurationItem.CompanyVendor = template.CompanyVendor;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Location_OtherInfo_LongText) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Location) > 0)
                 {
                     // Location
                     newConfigurationItem.Location = template.Location;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Status) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Status) > 0)
                 {
                     // Status
                     newConfigurationItem.Status = template.Status;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Dates) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Maintenance) > 0)
                 {
                     // Dates
                     newConfigurationItem.MaintenanceEndDate = template.MaintenanceEndDate;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Install_Warranty) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Warranty) > 0)
                 {
                     // Warranty
                     newConfigurationItem.WarrantyEndDate = template.WarrantyEndDate;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.Comments) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Comments) > 0)
                 {
                     // Comments
                     newConfigurationItem.Comments = template.Comments;
                 }
 
-                if ((template.Type.OptionalFields & ConfigurationItemOptionalFields.HolidayCriticalTimes) > 0)
+                if ((template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.CriticalHours) > 0)
                 {
                     // Hours of Operation
                     newConfigurationItem.CriticalDaysOfOperation = template.CriticalDaysOfOperation;
                     // All fourteen day start and end times travel together with
-                    // CriticalDaysOfOperation under the single HolidayCriticalTimes flag.
+                    // CriticalDaysOfOperation under the single CriticalHours flag.
                     newConfigurationItem.SundayStartTime = template.SundayStartTime;
                     newConfigurationItem.SundayEndTime = template.SundayEndTime;
                     newConfigurationItem.MondayStartTime = template.MondayStartTime;

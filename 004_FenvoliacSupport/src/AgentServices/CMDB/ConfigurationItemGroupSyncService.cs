@@ -469,41 +469,41 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
 
             // OptionalFields is a bit set on the template's type. A field group is copied only
             // when its bit is set, and anything else stays at the new record's default.
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.Owner) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0)
             {
                 newConfigurationItem.PrimaryCustomerOwner = template.PrimaryCustomerOwner;
                 newConfigurationItem.PrimaryRepOwner = template.PrimaryRepOwner;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.Manufacturer) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Vendor) > 0)
             {
                 newConfigurationItem.CustomerVendor = template.CustomerVendor;
                 newConfigurationItem.RepVendor = template.RepVendor;
                 newConfigurationItem.CompanyVendor = template.CompanyVendor;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.Location) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Location) > 0)
             {
                 newConfigurationItem.Location = template.Location;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.Status) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Status) > 0)
             {
                 newConfigurationItem.Status = template.Status;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.MaintenanceEndDate) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Maintenance) > 0)
             {
                 newConfigurationItem.MaintenanceEndDate = template.MaintenanceEndDate;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.WarrantyEndDate) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Warranty) > 0)
             {
                 newConfigurationItem.WarrantyEndDate = template.WarrantyEndDate;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.Comments) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Comments) > 0)
             {
                 newConfigurationItem.Comments = template.Comments;
             }
 
             // The weekday start and end times are copied only together with the
             // CriticalDaysOfOperation bit.
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemOptionalFields.CriticalDaysOfOperation) > 0)
+            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.CriticalHours) > 0)
             {
                 newConfigurationItem.CriticalDaysOfOperation = template.CriticalDaysOfOperation;
 

@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             searchFilterCriteria.PropertyName = "OptionalFields";
             // InFlag matches types whose OptionalFields flag set includes the given value.
             searchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
-            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalProperty.WarrantyExpirationDate;
+            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalFields.Warranty;
             configurationItemTypeQuery.SearchFilters.Add(searchFilterCriteria);
 
             ConfigurationItemTypeCollection configurationItemTypeCollection = ConfigurationItemTypeCollectionService.Get(configurationItemTypeQuery, configurationItemTypeLoadSpan, true);
@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             searchFilterCriteria.IsAndFilter = false;
             searchFilterCriteria.PropertyName = "OptionalFields";
             searchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
-            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalProperty.MaintenanceExpirationDate;
+            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalFields.Maintenance;
             configurationItemTypeQuery.SearchFilters.Add(searchFilterCriteria);
 
             configurationItemTypeCollection = ConfigurationItemTypeCollectionService.Get(configurationItemTypeQuery, configurationItemTypeLoadSpan, true);
@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             searchFilterCriteria.IsAndFilter = false;
             searchFilterCriteria.PropertyName = "OptionalFields";
             searchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
-            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalProperty.LeaseExpirationDate;
+            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalFields.Lease;
             configurationItemTypeQuery.SearchFilters.Add(searchFilterCriteria);
 
             configurationItemTypeCollection = ConfigurationItemTypeCollectionService.Get(configurationItemTypeQuery, configurationItemTypeLoadSpan, true);
@@ -151,7 +151,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             string newsletterSubjectText = null;
             string mailBodyText = null;
             string mailSubjectText = null;
-            switch (evt)
+            switch ((int)evt)
             {
                 case ConfigurationItemNotificationEvent.MaintenanceExpiring:
                     newsletterBodyText = EXPIRED_MAINT_NEWSLETTER_BODY;
@@ -347,27 +347,27 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                                 mailMessage.Append("<p>");
                                 mailMessage.AppendFormat(MSG_TEXT_CONFIGURATION_ITEM_DETALS, configurationItem.Name, type.Name);
                                 mailMessage.AppendFormat("<br>Source: {0}", configurationItem.Source.ToString());
-                                if ((type.OptionalFields & ConfigurationItemTypeOptionalProperty.Location) > 0 &&
+                                if ((type.OptionalFields & ConfigurationItemTypeOptionalFields.Location) > 0 &&
                                     !String.IsNullOrEmpty(configurationItem.Location))
                                 {
                                     mailMessage.AppendFormat("<br>Location: {0}", configurationItem.Location);
                                 }
-                                if ((type.OptionalFields & ConfigurationItemTypeOptionalProperty.Status) > 0 &&
+                                if ((type.OptionalFields & ConfigurationItemTypeOptionalFields.Status) > 0 &&
                                     !configurationItem.Status.IsNew)
                                 {
                                     mailMessage.AppendFormat("<br>Status: {0}", configurationItem.Status.Label);
                                 }
-                                if ((type.OptionalFields & ConfigurationItemTypeOptionalProperty.WarrantyExpirationDate) > 0 &&
+                                if ((type.OptionalFields & ConfigurationItemTypeOptionalFields.Warranty) > 0 &&
                                     configurationItem.WarrantyEndDate != DateTime.MinValue)
                                 {
                                     mailMessage.AppendFormat("<br>Warranty Expiration Date: {0}", configurationItem.WarrantyEndDate.ToShortDateString());
                                 }
-                                if ((type.OptionalFields & ConfigurationItemTypeOptionalProperty.MaintenanceExpirationDate) > 0 &&
+                                if ((type.OptionalFields & ConfigurationItemTypeOptionalFields.Maintenance) > 0 &&
                                     configurationItem.MaintenanceEndDate != DateTime.MinValue)
                                 {
                                     mailMessage.AppendFormat("<br>Maintenance Expiration Date: {0}", configurationItem.MaintenanceEndDate.ToShortDateString());
                                 }
-                                if ((type.OptionalFields & ConfigurationItemTypeOptionalProperty.LeaseExpirationDate) > 0 &&
+                                if ((type.OptionalFields & ConfigurationItemTypeOptionalFields.Lease) > 0 &&
                                     configurationItem.LeaseEndDate != DateTime.MinValue)
                                 {
                                     mailMessage.AppendFormat("<br>Lease Expiration Date: {0}", configurationItem.LeaseEndDate.ToShortDateString());

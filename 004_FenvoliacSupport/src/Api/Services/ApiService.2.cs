@@ -10,6 +10,12 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Api.Entities;
+using SupportRepresentative = Fenvolia.cSupport.Api.Entities.SupportRepresentative;
+using ChangeStatus = Fenvolia.cSupport.Api.Entities.ChangeStatus;
+using CustomChangeType = Fenvolia.cSupport.Api.Entities.CustomChangeType;
+using UrgencyImpactMapping = Fenvolia.cSupport.Api.Entities.UrgencyImpactMapping;
+using RoutingMethod = Fenvolia.cSupport.Api.Entities.RoutingMethod;
+using IncidentStatus = Fenvolia.cSupport.Api.Entities.IncidentStatus;
 
 namespace Fenvolia.cSupport.Api.Services
 {
@@ -67,7 +73,7 @@ namespace Fenvolia.cSupport.Api.Services
             config.Incident.ShortDescriptionRequired = SysConfig.Incident.Features.ShortDescriptionRequired;
             config.Incident.InsertWorkHistoryInCustomerWorkHistory =
                 (CustomerWorkHistoryInsertType)SysConfig.Incident.CustWorkHistory.AutoPost;
-            config.Incident.DefaultPriority = (IncidentPriority)SysConfig.Incident.Features.DefaultPriority;
+            config.Incident.DefaultPriority = (Fenvolia.cSupport.Api.Entities.IncidentPriority)(int)SysConfig.Incident.Features.DefaultPriority;
             config.Incident.DefaultStatus = (IncidentStatus)SysConfig.Incident.Features.DefaultIncidentStatus;
             // DefaultOwner is never null. It stays an empty representative unless the owner type
             // is Other.
@@ -86,7 +92,7 @@ namespace Fenvolia.cSupport.Api.Services
             }
             // Custom statuses come from the status collection service, not from SysConfig, so each
             // call reads them again.
-            config.Incident.CustomStatuses = Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection.ConvertToApiList(IncidentStatusCollectionService.Get(new IncidentStatusLoadSpan(true), (IncidentStatusTypes)7, false, true));
+            config.Incident.CustomStatuses = Fenvolia.cSupport.Entities.Collections.IncidentStatusCollection.ConvertToApiList(IncidentStatusCollectionService.Get(new IncidentStatusLoadSpan(true), (Fenvolia.cSupport.Entities.IncidentStatusTypes)7, false, true));
 
 
             // Change
@@ -110,7 +116,7 @@ namespace Fenvolia.cSupport.Api.Services
             config.Change.DefaultStatus = (ChangeStatus)SysConfig.Change.DefaultStatus;
             // As with incident statuses, the change status and change type lists are fetched from
             // their collection services on every call.
-            config.Change.CustomStatuses = Fenvolia.cSupport.Entities.Collections.ChangeStatusCollection.ConvertToApiList(ChangeStatusCollectionService.Get(new ChangeStatusLoadSpan(true), (ChangeStatusTypes)7, false, true));
+            config.Change.CustomStatuses = Fenvolia.cSupport.Entities.Collections.ChangeStatusCollection.ConvertToApiList(ChangeStatusCollectionService.Get(new ChangeStatusLoadSpan(true), (Fenvolia.cSupport.Entities.ChangeStatusTypes)7, false, true));
             config.Change.DefaultChangeType = (CustomChangeType)SysConfig.Change.DefaultChangeType;
             config.Change.CustomChangeTypes = Fenvolia.cSupport.Entities.Collections.CustomChangeTypeCollection.ConvertToApiList(CustomChangeTypeCollectionService.Get(new CustomChangeTypeLoadSpan(true), false, true));
             config.Change.DefaultUrgencyImpactMapping = (UrgencyImpactMapping)SysConfig.Change.DefaultMapping;

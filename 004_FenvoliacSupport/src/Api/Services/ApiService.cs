@@ -16,6 +16,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Services;
+using Incident = Fenvolia.cSupport.Entities.Incident;
 
 namespace Fenvolia.cSupport.Api.Services
 {
@@ -84,7 +85,7 @@ namespace Fenvolia.cSupport.Api.Services
                     bEntity.HasOpenIncidents = false;
                     foreach(Incident incident in cEntity.AssociatedIncidents)
                     {
-                        if (incident.Status.Type == (int)Incident.IssueStatus.OPEN || incident.Status.Type == (int)Incident.IssueStatus.AWAITING_CUSTOMER_RESPONSE)
+                        if (incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Open || incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Suspended)
                         {
                             bEntity.HasOpenIncidents = true;
                             break;
@@ -94,7 +95,7 @@ namespace Fenvolia.cSupport.Api.Services
 
                 // Check to see if the change has open problems
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasOpenProblem"))
-                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != (int)Incident.IssueStatus.CANCELLED );
+                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != (int)Fenvolia.cSupport.Entities.ProblemStatusTypes.Closed );
 
                 // Check to see if the change has children
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasChildren"))
@@ -229,7 +230,7 @@ namespace Fenvolia.cSupport.Api.Services
                     convertedChange.LastEscalationDate = convertedChange.ModifiedDate;
 
                 // Check to see if the new change is closed and the old one was not
-                if (convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.Change.ChangeStatus.Closed && oldChange.Status.Type != (int)Fenvolia.cSupport.Entities.Change.ChangeStatus.Closed)
+                if (convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed && oldChange.Status.Type != (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed)
                     changeClosed = true;
 
                 // Check to see if the new change has a different assignee to the old one
@@ -253,7 +254,7 @@ namespace Fenvolia.cSupport.Api.Services
                 ChangeService.Save(convertedChange);
 
                 // close original workflow item
-                if (!convertedChange.Workflow.IsNew && convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.Change.ChangeStatus.Closed)
+                if (!convertedChange.Workflow.IsNew && convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed)
                 { 
                     ChangeWorkflowHierarchy workflow = new ChangeWorkflowHierarchy();
                         
@@ -292,7 +293,7 @@ namespace Fenvolia.cSupport.Api.Services
                     this.SaveChangeNotification(ChangeNotificationEvent.CHANGE_CREATED, convertedChange);
                 if (changeReassigned)
                     this.SaveChangeNotification(ChangeNotificationEvent.CHANGE_ASSIGNED, convertedChange);
-                if (changeClosed || (isNewChange && convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.Change.ChangeStatus.Closed))
+                if (changeClosed || (isNewChange && convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed))
                     this.SaveChangeNotification(ChangeNotificationEvent.CHANGE_CLOSED, convertedChange);
                 if (changeResultAdded)
                     this.SaveChangeNotification(ChangeNotificationEvent.RESOLUTION_ADDED, convertedChange);
@@ -563,7 +564,7 @@ namespace Fenvolia.cSupport.Api.Services
                     bEntity.HasOpenIncidents = false;
                     foreach(Incident incident in cEntity.AssociatedIncidents)
                     {
-                        if (incident.Status.Type == (int)Incident.IssueStatus.OPEN || incident.Status.Type == (int)Incident.IssueStatus.AWAITING_CUSTOMER_RESPONSE)
+                        if (incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Open || incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Suspended)
                         {
                             bEntity.HasOpenIncidents = true;
                             break;
@@ -573,7 +574,7 @@ namespace Fenvolia.cSupport.Api.Services
 
                 // Check to see if the change has open problems
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasOpenProblem"))
-                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != (int)Incident.IssueStatus.CANCELLED );
+                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != (int)Fenvolia.cSupport.Entities.ProblemStatusTypes.Closed );
 
                 // Check to see if the change has children
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasChildren"))

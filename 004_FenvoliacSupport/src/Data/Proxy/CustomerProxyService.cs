@@ -1413,7 +1413,6 @@ namespace Fenvolia.cSupport.Data.Proxy
 							int procId = (int)LogProcessId.CustomerSyncLDAP;
 							LoggingManager.Publish(errorText, level, procId);
 							das.Execute(CommandType.StoredProcedure, "SYNCHRONIZE_CUSTOMER");
-							int customerID;
 							das.GetParameterValue("@customerID", out customerID);
 
 							// Update the customer custom fields

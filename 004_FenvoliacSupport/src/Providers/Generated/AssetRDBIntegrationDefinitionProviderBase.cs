@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						String.Format(
 							"A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
-							sqlException.BuildMessage()),
+							ExceptionManager.BuildMessage(sqlException)),
 						LogEntryLevel.Warning);
 
 					// The retry adds every parameter again under the same names, so the list is
@@ -808,7 +808,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						String.Format(
 							"A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
-							sqlException.BuildMessage()),
+							ExceptionManager.BuildMessage(sqlException)),
 						LogEntryLevel.Warning);
 
 					DataAccessService.ClearParameters();
@@ -930,7 +930,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						String.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
-							sqlException.BuildMessage()),
+							ExceptionManager.BuildMessage(sqlException)),
 						LogEntryLevel.Warning);
 
 					// The first reader is closed before the retry opens a second one, so two
@@ -1001,7 +1001,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						String.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
-							sqlException.BuildMessage()),
+							ExceptionManager.BuildMessage(sqlException)),
 						LogEntryLevel.Warning);
 
 					if (reader != null)
@@ -1115,7 +1115,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						String.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
-							sqlException.BuildMessage()),
+							ExceptionManager.BuildMessage(sqlException)),
 						LogEntryLevel.Warning);
 
 					if (reader != null)
@@ -1182,7 +1182,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						String.Format(
 							"A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}",
 							Environment.NewLine,
-							sqlException.BuildMessage()),
+							ExceptionManager.BuildMessage(sqlException)),
 						LogEntryLevel.Warning);
 
 					// This method adds no parameters, so the retry needs no ClearParameters before

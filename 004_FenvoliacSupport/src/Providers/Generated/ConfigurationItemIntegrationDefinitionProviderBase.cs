@@ -5,6 +5,7 @@ using Fenvolia.Exceptions;
 using Fenvolia.Data.Access;
 using System.Text;
 using Fenvolia.cSupport.Entities.Collections;
+using LoadSpans = Fenvolia.cSupport.Entities.LoadSpans;
 
 namespace Fenvolia.cSupport.Providers.Generated
 {

@@ -209,7 +209,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// SqlException is rethrown straight away.
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, sqlException.BuildMessage()), LogEntryLevel.Informational);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					// Parameters are cleared before the retry because the retry adds every
 					// parameter again under the same names.
 					DataAccessService.ClearParameters();
@@ -341,7 +341,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// block clears the parameters again.
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, sqlException.BuildMessage()), LogEntryLevel.Informational);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The update statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 					DataAccessService.ClearParameters();
 					Update(purchaseAttachment, false);
 				}
@@ -425,7 +425,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, sqlException.BuildMessage()), LogEntryLevel.Informational);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					// The reader from the failed attempt is closed before the retry opens a new
 					// one.
@@ -480,7 +480,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, sqlException.BuildMessage()), LogEntryLevel.Informational);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					if (reader != null)
 						reader.Close();
@@ -568,7 +568,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, sqlException.BuildMessage()), LogEntryLevel.Informational);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					if (reader != null)
 						reader.Close();
@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (reTryOnSqlException && sqlException.Number == 1205)
 				{
-					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, sqlException.BuildMessage()), LogEntryLevel.Informational);
+					LoggingManager.Publish(String.Format("A SQL deadlock or connection error occurred. The select statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Informational);
 
 					// No reader or parameters are held here, so the retry only rebuilds nothing
 					// and runs the same statement again.

@@ -79,7 +79,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					if (serviceContractStatus.LoadSpan.PendingDeletion.State == LoadSpanState.Dirty)
 					{
-						ProviderBase.DataAccessService.AddParameter("@PendingDeletion", DataDefinitionsBase.PendingDeletionColumn, serviceContractStatus.PendingDeletion);
+						DataAccessService.AddParameter("@PendingDeletion", DataDefinitionsBase.PendingDeletionColumn, serviceContractStatus.PendingDeletion);
 						insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.PendingDeletion);
 						insertValuesStatement.Append("@PendingDeletion,");
 					}
@@ -89,16 +89,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 						// On insert, a null label is sent as DBNull so the column is stored as
 						// NULL.
 						if (serviceContractStatus.Label == null)
-							ProviderBase.DataAccessService.AddParameter("@Label", DataDefinitionsBase.LabelColumn, System.DBNull.Value);
+							DataAccessService.AddParameter("@Label", DataDefinitionsBase.LabelColumn, System.DBNull.Value);
 						else
-							ProviderBase.DataAccessService.AddParameter("@Label", DataDefinitionsBase.LabelColumn, serviceContractStatus.Label);
+							DataAccessService.AddParameter("@Label", DataDefinitionsBase.LabelColumn, serviceContractStatus.Label);
 						insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.Label);
 						insertValuesStatement.Append("@Label,");
 					}
 
 					if (serviceContractStatus.LoadSpan.Position.State == LoadSpanState.Dirty)
 					{
-						ProviderBase.DataAccessService.AddParameter("@Position", DataDefinitionsBase.PositionColumn, serviceContractStatus.Position);
+						DataAccessService.AddParameter("@Position", DataDefinitionsBase.PositionColumn, serviceContractStatus.Position);
 						insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.Position);
 						insertValuesStatement.Append("@Position,");
 					}
@@ -106,9 +106,9 @@ namespace Fenvolia.cSupport.Providers.Generated
 					if (serviceContractStatus.LoadSpan.EudLabel.State == LoadSpanState.Dirty)
 					{
 						if (serviceContractStatus.EudLabel == null)
-							ProviderBase.DataAccessService.AddParameter("@EudLabel", DataDefinitionsBase.EudLabelColumn, System.DBNull.Value);
+							DataAccessService.AddParameter("@EudLabel", DataDefinitionsBase.EudLabelColumn, System.DBNull.Value);
 						else
-							ProviderBase.DataAccessService.AddParameter("@EudLabel", DataDefinitionsBase.EudLabelColumn, serviceContractStatus.EudLabel);
+							DataAccessService.AddParameter("@EudLabel", DataDefinitionsBase.EudLabelColumn, serviceContractStatus.EudLabel);
 						insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.EudLabel);
 						insertValuesStatement.Append("@EudLabel,");
 					}
@@ -116,7 +116,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					if (serviceContractStatus.LoadSpan.Type.State == LoadSpanState.Dirty)
 					{
 						// The enum is stored as its int value.
-						ProviderBase.DataAccessService.AddParameter("@Type", DataDefinitionsBase.TypeColumn, (int)serviceContractStatus.Type);
+						DataAccessService.AddParameter("@Type", DataDefinitionsBase.TypeColumn, (int)serviceContractStatus.Type);
 						insertStatement.AppendFormat("[{0}],", DataDefinitionsBase.Type);
 						insertValuesStatement.Append("@Type,");
 					}
@@ -194,31 +194,31 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (serviceContractStatus.LoadSpan.PendingDeletion.State == LoadSpanState.Dirty)
 				{
-					ProviderBase.DataAccessService.AddParameter("@PendingDeletion", DataDefinitionsBase.PendingDeletionColumn, serviceContractStatus.PendingDeletion);
+					DataAccessService.AddParameter("@PendingDeletion", DataDefinitionsBase.PendingDeletionColumn, serviceContractStatus.PendingDeletion);
 					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.PendingDeletion, " = @PendingDeletion,");
 				}
 
 				if (serviceContractStatus.LoadSpan.Label.State == LoadSpanState.Dirty)
 				{
-					ProviderBase.DataAccessService.AddParameter("@Label", DataDefinitionsBase.LabelColumn, serviceContractStatus.Label);
+					DataAccessService.AddParameter("@Label", DataDefinitionsBase.LabelColumn, serviceContractStatus.Label);
 					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.Label, " = @Label,");
 				}
 
 				if (serviceContractStatus.LoadSpan.Position.State == LoadSpanState.Dirty)
 				{
-					ProviderBase.DataAccessService.AddParameter("@Position", DataDefinitionsBase.PositionColumn, serviceContractStatus.Position);
+					DataAccessService.AddParameter("@Position", DataDefinitionsBase.PositionColumn, serviceContractStatus.Position);
 					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.Position, " = @Position,");
 				}
 
 				if (serviceContractStatus.LoadSpan.EudLabel.State == LoadSpanState.Dirty)
 				{
-					ProviderBase.DataAccessService.AddParameter("@EudLabel", DataDefinitionsBase.EudLabelColumn, serviceContractStatus.EudLabel);
+					DataAccessService.AddParameter("@EudLabel", DataDefinitionsBase.EudLabelColumn, serviceContractStatus.EudLabel);
 					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.EudLabel, " = @EudLabel,");
 				}
 
 				if (serviceContractStatus.LoadSpan.Type.State == LoadSpanState.Dirty)
 				{
-					ProviderBase.DataAccessService.AddParameter("@Type", DataDefinitionsBase.TypeColumn, (int)serviceContractStatus.Type);
+					DataAccessService.AddParameter("@Type", DataDefinitionsBase.TypeColumn, (int)serviceContractStatus.Type);
 					updateStatement.AppendFormat("[{0}]{1}", DataDefinitionsBase.Type, " = @Type,");
 				}
 

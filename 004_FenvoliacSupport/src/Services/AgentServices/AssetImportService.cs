@@ -115,7 +115,7 @@ namespace Fenvolia.cSupport.Services.AgentServices {
             // finished.
             DateTime dtUpdateTimeStamp = DateTime.Now;
             // Get a list of the Assets that need to be synced
-            List<AssetRDBIntegrationDefinition> definitions = AssetRDBIntegrationDefinitionCollectionService.GetDefinitionsToRun( new AssetRDBIntegrationDefinitionLoadSpan( true ) );
+            AssetRDBIntegrationDefinitionCollection definitions = AssetRDBIntegrationDefinitionCollectionService.GetDefinitionsToRun( new AssetRDBIntegrationDefinitionLoadSpan( true ) );
             foreach( AssetRDBIntegrationDefinition definition in definitions ) {
                 // Each definition gets its own try block, so one failure does not stop the others.
                 // A failed definition is not saved, so it keeps its previous OverrideSchedule and
@@ -401,17 +401,17 @@ namespace Fenvolia.cSupport.Services.AgentServices {
             // agree on every selected field. For Name plus SerialNumber the suffix is " AND
             // ASSET.NAME = @name AND ASSET.SERIAL_NUMBER = @serialNumber". The sync flags tell the
             // lookup which parameters to supply.
-            if( ( definition.SyncFields & SyncFields.Name ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.Name ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @name", "ASSET", "NAME" );
                 config.syncName = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.Type ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.Type ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @type", "ASSET", "ID_TYPE" );
                 config.syncType = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.Owner ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.Owner ) > 0 ) {
                 // The owner clause is only added when an owner can actually be resolved, meaning a
                 // saved default owner, or mapping with creation enabled. Otherwise the Owner flag
                 // is ignored, and @owner is matched against the syncOwnerId that DoImport sets for
@@ -422,67 +422,67 @@ namespace Fenvolia.cSupport.Services.AgentServices {
                 }
             }
 
-            if( ( definition.SyncFields & SyncFields.Manufacturer ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.Manufacturer ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @manufacturer", "ASSET", "MFG" );
                 config.syncManufacturer = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.Model ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.Model ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @model", "ASSET", "MODEL" );
                 config.syncModel = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.Location ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.Location ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @location", "ASSET", "LOCATION" );
                 config.syncLocation = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.TagNumber ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.TagNumber ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @tagNumber", "ASSET", "TAG_NUMBER" );
                 config.syncTagNumber = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.SerialNumber ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.SerialNumber ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @serialNumber", "ASSET", "SERIAL_NUMBER" );
                 config.syncSerialNumber = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.PurchaseDate ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.PurchaseDate ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @purchaseDate", "ASSET", "DT_PURCHASE" );
                 config.syncPurchaseDate = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.WarrantyExpiration ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.WarrantyEndDate ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @warrentyEndDate", "ASSET", "DT_WAR_END" );
                 config.syncWarrantyEndDate = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.MaintenanceExpiration ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.MaintenanceEndDate ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @maintenanceEndDate", "ASSET", "DT_MAINT_END" );
                 config.syncMaintenanceEndDate = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.SyncKey ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.SynchronizationKey ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @syncKey", "ASSET", "SYNC_KEY" );
                 config.syncSyncKey = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.UnitCount ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.UnitCount ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @unitCount", "ASSET", "UNIT_COUNT" );
                 config.syncUnitCount = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.ItemCostPrice ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.ItemCostPrice ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @itemCostPrice", "ASSET", "ITEM_COST_PRICE" );
                 config.syncItemCostPrice = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.ItemListPrice ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.ItemListPrice ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @itemListPrice", "ASSET", "ITEM_LIST_PRICE" );
                 config.syncItemListPrice = true;
             }
 
-            if( ( definition.SyncFields & SyncFields.UnitLabel ) > 0 ) {
+            if( ( definition.SyncFields & AssetImportSynchronizationFields.UnitLabel ) > 0 ) {
                 config.query.CustomWhereCondition += string.Format( " AND {0}.{1} = @unitLabel", "ASSET", "UNIT_LABEL" );
                 config.syncUnitLabel = true;
             }

@@ -316,7 +316,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 			// Each selected sync field adds another AND filter, so enabling more fields narrows
 			// the match.
-			if ((definition.SyncFields & ConfigurationItemSyncFields.Name) > 0)
+			if ((definition.SyncFields & ConfigurationItemIntegrationFields.Name) > 0)
 			{
 				searchFilter = new EntityQuery.SearchFilterCriteria();
 				searchFilter.IsAndFilter = true;
@@ -326,7 +326,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 				searchFilters.SearchFilters.Add(searchFilter);
 			}
 
-			if ((definition.SyncFields & ConfigurationItemSyncFields.IntegrationType) > 0)
+			if ((definition.SyncFields & ConfigurationItemIntegrationFields.Type) > 0)
 			{
 				searchFilter = new EntityQuery.SearchFilterCriteria();
 				// An empty type column is replaced by the default type name, in the same way as in
@@ -344,7 +344,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 				searchFilters.SearchFilters.Add(searchFilter);
 			}
 
-			if ((definition.SyncFields & ConfigurationItemSyncFields.Status) > 0)
+			if ((definition.SyncFields & ConfigurationItemIntegrationFields.Status) > 0)
 			{
 				searchFilter = new EntityQuery.SearchFilterCriteria();
 				validatedFieldValue = drConfigurationItem[definition.ConfigurationItemStatusColumn] is DBNull ? string.Empty : drConfigurationItem[definition.ConfigurationItemStatusColumn].ToString();
@@ -359,7 +359,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 				searchFilters.SearchFilters.Add(searchFilter);
 			}
 
-			if ((definition.SyncFields & ConfigurationItemSyncFields.Owner) > 0)
+			if ((definition.SyncFields & ConfigurationItemIntegrationFields.Owner) > 0)
 			{
 				bool usingDefaultOwner = false;
 				// If any one of first name, last name or email is null or empty, all three filters
@@ -433,9 +433,9 @@ namespace Fenvolia.cSupport.Services.AgentServices
 				// Ids not listed in this switch add no filter.
 				switch (int.Parse(cols[1]))
 				{
-					case ((int)ConfigurationItemMappedColumns.Location):
+					case ((int)ConfigurationItemIntegrationFields.Location):
 						{
-							if ((definition.SyncFields & ConfigurationItemSyncFields.Location) > 0)
+							if ((definition.SyncFields & ConfigurationItemIntegrationFields.Location) > 0)
 							{
 								searchFilter = new EntityQuery.SearchFilterCriteria();
 								searchFilter.IsAndFilter = true;
@@ -457,9 +457,9 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.SynchronizationKey):
+					case ((int)ConfigurationItemIntegrationFields.SynchronizationKey):
 						{
-							if ((definition.SyncFields & ConfigurationItemSyncFields.SynchronizationKey) > 0)
+							if ((definition.SyncFields & ConfigurationItemIntegrationFields.SynchronizationKey) > 0)
 							{
 								searchFilter = new EntityQuery.SearchFilterCriteria();
 								searchFilter.IsAndFilter = true;
@@ -479,11 +479,11 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.WarrantyEndDate):
+					case ((int)ConfigurationItemIntegrationFields.WarrantyEndDate):
 						{
 							try
 							{
-								if ((definition.SyncFields & ConfigurationItemSyncFields.WarrantyEndDate) > 0)
+								if ((definition.SyncFields & ConfigurationItemIntegrationFields.WarrantyEndDate) > 0)
 								{
 									searchFilter = new EntityQuery.SearchFilterCriteria();
 									searchFilter.IsAndFilter = true;
@@ -510,11 +510,11 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.MaintenanceEndDate):
+					case ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate):
 						{
 							try
 							{
-								if ((definition.SyncFields & ConfigurationItemSyncFields.MaintanenceEndDate) > 0)
+								if ((definition.SyncFields & ConfigurationItemIntegrationFields.MaintenanceEndDate) > 0)
 								{
 									searchFilter = new EntityQuery.SearchFilterCriteria();
 									searchFilter.IsAndFilter = true;
@@ -539,11 +539,11 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.LeaseEndDate):
+					case ((int)ConfigurationItemIntegrationFields.LeaseEndDate):
 						{
 							try
 							{
-								if ((definition.SyncFields & ConfigurationItemSyncFields.LeaseEndDate) > 0)
+								if ((definition.SyncFields & ConfigurationItemIntegrationFields.LeaseEndDate) > 0)
 								{
 									searchFilter = new EntityQuery.SearchFilterCriteria();
 									searchFilter.IsAndFilter = true;
@@ -615,7 +615,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 				switch (int.Parse(cols[1]))
 				{
-					case ((int)ConfigurationItemMappedColumns.Location):
+					case ((int)ConfigurationItemIntegrationFields.Location):
 						{
 							if (!(row[colName] is DBNull))
 							{
@@ -625,7 +625,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 							break;
 						}
 
-					case ((int)ConfigurationItemMappedColumns.SynchronizationKey):
+					case ((int)ConfigurationItemIntegrationFields.SynchronizationKey):
 						{
 
 							if (!(row[colName] is DBNull))
@@ -635,7 +635,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.WarrantyEndDate):
+					case ((int)ConfigurationItemIntegrationFields.WarrantyEndDate):
 						{
 							if (!(row[colName] is DBNull))
 							{
@@ -654,7 +654,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.MaintenanceEndDate):
+					case ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate):
 						{
 							if (!(row[colName] is DBNull))
 							{
@@ -670,7 +670,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemMappedColumns.LeaseEndDate):
+					case ((int)ConfigurationItemIntegrationFields.LeaseEndDate):
 						{
 							if (!(row[colName] is DBNull))
 							{

@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
                 #region Send Email if condition is met.
                 bool notificationRequired = false;
-                switch (license.Condition)
+                switch ((int)license.Condition)
                 {
                     // Equals notifies on any difference, in either direction. With Quantity 10,
                     // finding 9 or 11 both trigger the email. Any other Condition value sends

@@ -89,34 +89,34 @@ namespace Fenvolia.cSupport.WebServices.Entities
             builtServiceCatalogEntry.SelectedTemplateProductIds = builtServiceCatalogEntryEntity.SelectedTemplateProductIds;
             builtServiceCatalogEntry.Link = builtServiceCatalogEntryEntity.Link;
             // && short-circuits, so Change.IsNew is read only when the Change span is loaded.
-            if (builtServiceCatalogEntryEntity.LoadSpan.Change.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload &&
+            if (builtServiceCatalogEntryEntity.LoadSpan.Change.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !builtServiceCatalogEntryEntity.Change.IsNew)
             {
                 builtServiceCatalogEntry.Change = (Change)builtServiceCatalogEntryEntity.Change;
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.Purchase.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload &&
+            if (builtServiceCatalogEntryEntity.LoadSpan.Purchase.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !builtServiceCatalogEntryEntity.Purchase.IsNew)
             {
                 builtServiceCatalogEntry.Purchase = (Purchase)builtServiceCatalogEntryEntity.Purchase;
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.ServiceCatalog.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload &&
+            if (builtServiceCatalogEntryEntity.LoadSpan.ServiceCatalog.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !builtServiceCatalogEntryEntity.ServiceCatalog.IsNew)
             {
                 builtServiceCatalogEntry.ServiceCatalog = (ServiceCatalog)builtServiceCatalogEntryEntity.ServiceCatalog;
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.Parent.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload &&
+            if (builtServiceCatalogEntryEntity.LoadSpan.Parent.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !builtServiceCatalogEntryEntity.Parent.IsNew)
             {
                 // The parent goes through this same operator, so its own references follow the
                 // same load-span rules.
                 builtServiceCatalogEntry.Parent = (BuiltServiceCatalogEntry)builtServiceCatalogEntryEntity.Parent;
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.ConfigurationItem.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload &&
+            if (builtServiceCatalogEntryEntity.LoadSpan.ConfigurationItem.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded &&
                 !builtServiceCatalogEntryEntity.ConfigurationItem.IsNew)
             {
                 builtServiceCatalogEntry.ConfigurationItem = (ConfigurationItem)builtServiceCatalogEntryEntity.ConfigurationItem;
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.Children.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload)
+            if (builtServiceCatalogEntryEntity.LoadSpan.Children.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 // The collection is created only when there is at least one child, so a loaded
                 // empty collection stays null, as an unloaded one does.
@@ -129,7 +129,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
                     builtServiceCatalogEntry.Children.Add((BuiltServiceCatalogEntry)childEntity);
                 }
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.Dependencies.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload)
+            if (builtServiceCatalogEntryEntity.LoadSpan.Dependencies.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 // As with children, an empty loaded collection leaves Dependencies null.
                 if (builtServiceCatalogEntryEntity.Dependencies.Count > 0)
@@ -141,7 +141,7 @@ namespace Fenvolia.cSupport.WebServices.Entities
                     builtServiceCatalogEntry.Dependencies.Add((BuiltServiceCatalogEntry)dependencyEntity);
                 }
             }
-            if (builtServiceCatalogEntryEntity.LoadSpan.Dependents.State != Fenvolia.cSupport.Entities.LoadSpans.Span.SpanState.Unload)
+            if (builtServiceCatalogEntryEntity.LoadSpan.Dependents.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.NotLoaded)
             {
                 // As with children, an empty loaded collection leaves Dependents null.
                 if (builtServiceCatalogEntryEntity.Dependents.Count > 0)

@@ -338,7 +338,7 @@ namespace Fenvolia.Desktop.ComponentPages
                 string endColor = string.Empty;
                 GetColorByteString(useColorScale ? colorCalculator.GetHexString(colorCalculator.finalColor) : queryChart.GaugeColor, ref startColor, ref endColor);
 
-                switch (queryChart.GaugeType)
+                switch ((int)queryChart.GaugeType)
                 {
                     case GaugeType.FullGauge3:
                         System.Web.UI.SilverlightControls.Silverlight fullGaugeChart = new System.Web.UI.SilverlightControls.Silverlight();

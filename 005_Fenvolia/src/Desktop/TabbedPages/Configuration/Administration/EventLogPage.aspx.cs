@@ -16,6 +16,7 @@ using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Web.UI.Configuration;
 using Fenvolia.cSupport.Web.UI;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using EventLogEntry = System.Diagnostics.EventLogEntry;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration {
   public class EventLogPage : LicensedPageBase {

@@ -449,7 +449,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                 if (item.Selected)
                 {
                     AssetImportSynchronizationFields tmp = (AssetImportSynchronizationFields)int.Parse(item.Value);
-                    switch (tmp)
+                    switch ((int)tmp)
                     {
                         case AssetImportSynchronizationFields.NAME:
                             val += AssetImportSynchronizationFields.NAME.GetHashCode();

@@ -20,6 +20,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Exceptions;
 using Page=System.Web.UI.Page;
+using SupportRepresentative = Fenvolia.cSupport.DomainObjects.SupportRepresentative;
 
 namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 {

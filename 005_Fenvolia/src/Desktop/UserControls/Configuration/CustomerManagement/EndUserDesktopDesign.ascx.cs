@@ -383,7 +383,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
             EudPortalComponentType selectedValue = (EudPortalComponentType)int.Parse(uxDropDownListHomePageComponents.SelectedValue);
 
-            switch (selectedValue)
+            switch ((int)selectedValue)
             {
                 case EudPortalComponentType.FAQ:
                     {

@@ -196,7 +196,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement {
 			uxDivKnowledgeSearchBar.Style.Add("display", "none");
 			uxDivUsefulnessEnable.Style.Add("display", "none");
 
-			switch (ComponentType) {
+			switch ((int)ComponentType) {
 				case EudPortalComponentType.Announcements:
 					break;
 				case EudPortalComponentType.Faqs:

@@ -104,7 +104,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 						// A positive ID loads the stored notification. A missing or zero ID builds
 						// a new one with identifier 0, which is what IsNew reports in Page_Load.
 						if(Identifier > 0) {
-							switch(EntityType) {
+							switch((int)EntityType) {
 								//if the current item being displayed is an Change, then get an Change item
 								case EntityTypes.Change:
 									_currentCustomNotification = ChangeCustomNotificationService.Get(Identifier, new ChangeCustomNotificationLoadSpan(true));
@@ -127,7 +127,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 							}
 						}
 						else {
-							switch(EntityType) {
+							switch((int)EntityType) {
 								//if the current item being displayed is an Change, then get an Change item
 								case EntityTypes.Change:
 									_currentCustomNotification = new ChangeCustomNotification(0, new ChangeCustomNotificationLoadSpan(true));
@@ -233,7 +233,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 				}
 
 				string attachmentType = "";
-				switch(EntityType) {
+				switch((int)EntityType) {
 					case EntityTypes.Incident:
 						attachmentType = ((int)ItemType.CustomNotificationIncident).ToString();
 						// The checkbox label holds the word Ticket, which is swapped for the
@@ -362,7 +362,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 			IncidentNotificationRecipient possibleRecipients = (IncidentNotificationRecipient)0;
 
 			Shared shared = new Shared();
-			switch(EntityType) {
+			switch((int)EntityType) {
 				//if the current item being displayed is an Change, then get an Change item
 				case EntityTypes.Change:
 					possibleRecipients = shared.GetChangeRecipients(NotificationEvent);
@@ -434,7 +434,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 		private IncidentNotificationRecipient GetUsedRecipients() {
 			IncidentNotificationRecipient recipient = (IncidentNotificationRecipient)0;
 
-			switch(EntityType) {
+			switch((int)EntityType) {
 				case EntityTypes.Change:
 					ChangeCustomNotificationLoadSpan changeNotifLS = new ChangeCustomNotificationLoadSpan(false);
 					changeNotifLS.Recipients.Load = true;
@@ -540,7 +540,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 			CurrentCustomNotification.IncludeAttachments = checkAttach.Checked;
 			CurrentCustomNotification.Guid = new Guid(this.txtNotificationGuid.Value);
 
-			switch(EntityType) {
+			switch((int)EntityType) {
 				case EntityTypes.Incident:
 					// Each service is given the notification cast to its own entity type.
 					IncidentCustomNotificationService.Save(CurrentCustomNotification as IncidentCustomNotification);
@@ -574,7 +574,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications {
 			// The finally block sends the user back to the list whether the delete succeeds or
 			// throws.
 			try {
-				switch(EntityType) {
+				switch((int)EntityType) {
 					case EntityTypes.Change:
 						// The delete is given a fresh entity carrying only the identifier of the
 						// loaded notification.

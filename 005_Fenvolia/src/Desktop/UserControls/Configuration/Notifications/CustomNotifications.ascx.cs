@@ -36,7 +36,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications
                     Telerik.Web.UI.RadTreeNode foundNode = null;
                     // The event is looked up only in the tree for the current EntityType. An
                     // unknown value leaves foundNode null, and then nothing is selected or bound.
-                    switch (EntityType)
+                    switch ((int)EntityType)
                     {
                         case EntityTypes.Incident:
                             foundNode = uxTreeView_IncidentCustomNotifications.FindNodeByValue(notificationEvent);
@@ -519,7 +519,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications
             {
                 try
                 {
-                    switch (EntityType)
+                    switch ((int)EntityType)
                     {
                         case EntityTypes.Change:
                             ChangeCustomNotificationService.Delete(new ChangeCustomNotification(int.Parse(key)));

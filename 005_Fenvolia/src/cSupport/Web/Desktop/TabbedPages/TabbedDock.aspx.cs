@@ -425,7 +425,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
         private string GetFullScreenUrl(Fenvolia.cSupport.Entities.PortalComponent portalComponent)
         {
             string url = String.Empty;
-            switch (portalComponent.Type)
+            switch ((int)portalComponent.Type)
             {
                 case PortalComponentType.WebSite:
                     url = "http://community.example/";

@@ -33,6 +33,7 @@ using Telerik.Web.UI;
 using mivaTix.Framework.Web;
 using Fenvolia.Exceptions;
 using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
+using MatchingType = Fenvolia.cSupport.Entities.MatchingType;
 
 namespace Fenvolia.cSupport.Web.UI.AssetPages
 {
@@ -901,7 +902,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
                     titles = softwareLicensePage.ScanedSoftwareTitles.FindAll(delegate(InventoryScanSoftwareTitle title)
                     {
-                        switch ((MatchingType)Int32.Parse(searchType))
+                        switch ((int)(MatchingType)Int32.Parse(searchType))
                         {
                             case MatchingType.Contains:
                                 if ((searchColumn == "title" && title.Title.ToLower().Contains(searchText))

@@ -333,7 +333,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     }
                 }
 
-                switch (action)
+                switch ((int)action)
                 {
                     case ApprovalRequestAction.Approved:
                         ChangeService.ApproveApproval(change, overrider, approver, comment);

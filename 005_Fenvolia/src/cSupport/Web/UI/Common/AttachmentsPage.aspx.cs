@@ -14,6 +14,7 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Web.UI.WebControls;
 
 using Telerik.Web.UI;
+using IncidentTemplate = Fenvolia.cSupport.Entities.IncidentTemplate;
 
 namespace Fenvolia.cSupport.Web.UI.Common
 {

@@ -17,6 +17,7 @@ using Fenvolia.Data.Access;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Exceptions;
 using mivaTix.Framework.Web;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.CompanyPages
 {

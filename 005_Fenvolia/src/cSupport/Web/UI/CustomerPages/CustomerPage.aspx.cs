@@ -25,6 +25,7 @@ using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;
 using Telerik.Web.UI;
 using Config = Fenvolia.cSupport.Data.Proxy.Config;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.CustomerPages
 {
@@ -1000,7 +1001,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
     /// <param name="customerSource">The customer source.</param>
     private void DisableSynchronizedFields(CustomerSource customerSource)
     {
-      switch (customerSource)
+      switch ((int)customerSource)
       {
         case CustomerSource.LDAP:
 

@@ -16,6 +16,7 @@ using System.Data.SqlClient;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Web.UI.WebControls;
 using mivaTix.Framework.Web;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.FAQPages
 {

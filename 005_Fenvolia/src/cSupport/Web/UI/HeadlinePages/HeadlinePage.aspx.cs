@@ -23,6 +23,7 @@ using Fenvolia.cSupport.Enums;
 using Fenvolia.Exceptions;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Web.UI.WebControls;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.HeadlinePages
 {

@@ -21,6 +21,7 @@ using System.Web.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.Util;
+using KnowledgeApprovalStatusTypes = Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {

@@ -13,6 +13,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
     using Fenvolia.Exceptions;
     using Fenvolia.Util;
     using Telerik.Web.UI;
+    using KnowledgeApprovalStatusTypes = Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes;
 
     #endregion
 

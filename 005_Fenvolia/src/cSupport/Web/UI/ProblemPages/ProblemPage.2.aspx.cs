@@ -22,6 +22,7 @@ using Fenvolia.Util;
 using Fenvolia.Web;
 
 using ListItem = System.Web.UI.WebControls.ListItem;
+using KnowledgeApprovalStatusTypes = Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes;
 
 namespace Fenvolia.cSupport.Web.UI.ProblemPages
 {

@@ -76,7 +76,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 					}
 				}
 
-				switch(action)
+				switch((int)action)
 				{
 					case ApprovalRequestAction.Approve:
 						PurchaseService.ApproveApproval(purchase, overrider, currentApprover, comment);

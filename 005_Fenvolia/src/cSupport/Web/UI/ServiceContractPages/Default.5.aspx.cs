@@ -39,7 +39,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 
                 // Entity types other than these three are ignored, so their rows are never
                 // removed.
-                switch (entityType)
+                switch ((int)entityType)
                 {
                     case EntityTypes.Customer:
                         // The probe is a new instance, so Contains and Remove only find a match if
@@ -105,7 +105,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                 int contactIdentifier = int.Parse(contactInfo[0]);
                 EntityTypes entityType = (EntityTypes)int.Parse(contactInfo[1]);
 
-                switch (entityType)
+                switch ((int)entityType)
                 {
                     case EntityTypes.Customer:
                         if (customersToDelete.Contains(new Customer(contactIdentifier)))
@@ -164,7 +164,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                 var label_CompanyName = (Label)e.Row.FindControl("uxLabel_CompanyName");
                 var link_CompanyName = (HyperLink)e.Row.FindControl("uxHyperLink_CompanyName");
 
-                switch (entityType)
+                switch ((int)entityType)
                 {
                     // Customers and companies both get a link to the customer page with the
                     // contact identifier, plus a link to the company page.

@@ -437,7 +437,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 Label purchasedDateLabel = e.Row.FindControl("uxLabel_PurchaseDateItemTemplate") as Label;
 
                 string targetButton = string.Empty;
-                switch (containerType)
+                switch ((int)containerType)
                 {
                     case AssetCollectionContainerType.Incident:
                         targetButton = "INCIDENTS";

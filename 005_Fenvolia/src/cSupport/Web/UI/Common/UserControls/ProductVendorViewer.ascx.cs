@@ -307,7 +307,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 					DropDownList uxDropDownList_TypeEditItemTemplate = (DropDownList)(sender as GridView).Rows[e.RowIndex].FindControl("uxDropDownList_TypeEditItemTemplate");
 					vendorType = (EntityTypes)int.Parse(uxDropDownList_TypeEditItemTemplate.SelectedValue);
 
-					switch (vendorType)
+					switch ((int)vendorType)
 					{
 						case EntityTypes.Customer:
 							tEntity.Customer = new Customer(vendorId);
@@ -376,7 +376,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				{
 					if (isNew)
 					{
-						switch (vendorType)
+						switch ((int)vendorType)
 						{
 							case EntityTypes.Customer:
 								CustomerAuditHistory customerAuditHistory = new CustomerAuditHistory();

@@ -669,7 +669,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					this.uxRadioButton_Range_0.Checked = true;
 				}
 
-				switch (CurrentSchedule.RecurrenceType)
+				switch ((int)CurrentSchedule.RecurrenceType)
 				{
 					case RecurrenceType.Daily:
 						if (CurrentSchedule.ScheduleData1 > 0)

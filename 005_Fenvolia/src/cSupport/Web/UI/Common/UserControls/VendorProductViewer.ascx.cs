@@ -235,7 +235,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     vendorProduct.Product = new Product(productIdentifier);
                     vendorProduct.LoadSpan.Product.Name.Load = true;
 
-                    switch (VendorType)
+                    switch ((int)VendorType)
                     {
                         case EntityTypes.Customer:
                             vendorProduct.Customer = new Customer(VendorId);
@@ -274,7 +274,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     if (isNew)
                     {
-                        switch (VendorType)
+                        switch ((int)VendorType)
                         {
                             case EntityTypes.Customer:
                                 var customerAuditHistory = new CustomerAuditHistory();
@@ -344,7 +344,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             if (VendorId != 0 && auditHistoryBuilder.ToString() != string.Empty)
             {
-                switch (VendorType)
+                switch ((int)VendorType)
                 {
                     case EntityTypes.Customer:
                         var customerAuditHistory = new CustomerAuditHistory();
@@ -416,7 +416,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     auditHistoryBuilder.AppendFormat(VENDOR_AUDIT_PRODUCT_ADDED, VendorProductService.Get(pId, loadSpan).ProductName);
                 }
 
-                switch (VendorType)
+                switch ((int)VendorType)
                 {
                     case EntityTypes.Customer:
                         var customerAuditHistory = new CustomerAuditHistory();

@@ -227,7 +227,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     {
                         IWorkItem item = null;
 
-                        switch (ChildrenEntityType)
+                        switch ((int)ChildrenEntityType)
                         {
                             case EntityTypes.Incident:
                                 item = new Incident(int.Parse(workItem));
@@ -285,7 +285,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             IWorkItem item = null;
 
-            switch (ChildrenEntityType)
+            switch ((int)ChildrenEntityType)
             {
                 case EntityTypes.Incident:
                     item = new Incident(int.Parse(id));
@@ -567,7 +567,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                 IWorkItem workItem = null;
 
-                switch (ChildrenEntityType)
+                switch ((int)ChildrenEntityType)
                 {
                     case EntityTypes.Incident:
                         workItem = new Incident();
@@ -1337,7 +1337,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         {
             uxDropDownListWorkItemEnum.Items.Clear();
 
-            switch (ChildrenEntityType)
+            switch ((int)ChildrenEntityType)
             {
                 case EntityTypes.Incident:
                     uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)StatusType.Closed).ToString()));

@@ -12,6 +12,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Web.UI;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 #endregion Using Directives
 

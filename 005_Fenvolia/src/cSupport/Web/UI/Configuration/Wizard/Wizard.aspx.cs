@@ -23,6 +23,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy.Config;
+using Category = Fenvolia.cSupport.Entities.Category;
 
 namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
 {

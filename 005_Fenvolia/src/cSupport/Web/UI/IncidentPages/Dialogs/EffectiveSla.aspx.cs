@@ -8,6 +8,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Enums;
 using Fenvolia.cSupport.Services;
 using Config = Fenvolia.cSupport.Data.Proxy.Config;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 #endregion
 
@@ -226,7 +227,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
                 // Acknowledgment always follows the per-level or reassignment rows and precedes
                 // closure. Any other escalation type gets only its header row.
-                switch (matrix.EscalationType)
+                switch ((int)matrix.EscalationType)
                 {
                     case EscalationTypes.Closure:
                         // only add the acknowledgment summary if enabled

@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     uxRadioButton_Range_0.Checked = true;
                 }
 
-                switch (schedule.RecurrenceType)
+                switch ((int)schedule.RecurrenceType)
                 {
                     case RecurrenceType.Daily:
                         // Zero in ScheduleData1 is the second daily option; FormIsValid zeroes all

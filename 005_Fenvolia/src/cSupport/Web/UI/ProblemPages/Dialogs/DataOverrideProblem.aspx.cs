@@ -24,6 +24,7 @@ using Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs;
 using Fenvolia.cSupport.Web.UI.WebControls;
 using Fenvolia.Framework.UI.WebControls;
 using Fenvolia.Exceptions;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 #endregion
 

@@ -491,7 +491,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                 {
                     var col = (ConfigurationItemIntegrationFields)int.Parse(li.Value);
 
-                    switch (col)
+                    switch ((int)col)
                     {
                         case ConfigurationItemIntegrationFields.ConfigurationItemName:
                             returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemName;

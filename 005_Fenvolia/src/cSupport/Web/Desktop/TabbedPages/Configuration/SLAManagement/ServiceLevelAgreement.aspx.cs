@@ -502,7 +502,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
         // The third list offers only the one entity not already chosen in the first two. For
         // example, customer then company leaves category. If either earlier list is None, the
         // third list is disabled.
-        switch ((EntityTypes)int.Parse(firstList.SelectedValue))
+        switch ((int)(EntityTypes)int.Parse(firstList.SelectedValue))
         {
           case EntityTypes.None:
             {
@@ -512,7 +512,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
           case EntityTypes.IncidentCustomer:
             {
-              switch ((EntityTypes)int.Parse(secondList.SelectedValue))
+              switch ((int)(EntityTypes)int.Parse(secondList.SelectedValue))
               {
                 case EntityTypes.None:
                   {
@@ -538,7 +538,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
           case EntityTypes.IncidentCompany:
             {
-              switch ((EntityTypes)int.Parse(secondList.SelectedValue))
+              switch ((int)(EntityTypes)int.Parse(secondList.SelectedValue))
               {
                 case EntityTypes.None:
                   {
@@ -565,7 +565,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
           case EntityTypes.IncidentCategory:
             {
-              switch ((EntityTypes)int.Parse(secondList.SelectedValue))
+              switch ((int)(EntityTypes)int.Parse(secondList.SelectedValue))
               {
                 case EntityTypes.None:
                   {

@@ -24,6 +24,7 @@ using Fenvolia.Desktop.UserControls.Configuration;
 using Fenvolia.Exceptions;
 using Fenvolia.Web.UI.WebControls;
 using Telerik.Web.UI;
+using ConfigurationItem = Fenvolia.cSupport.Entities.ConfigurationItem;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement
 {

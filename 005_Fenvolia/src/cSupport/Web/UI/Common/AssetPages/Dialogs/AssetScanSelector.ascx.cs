@@ -18,6 +18,7 @@ using System.Data;
 using mivaTix.Framework.Web;
 using System.Threading;
 using System.Web;
+using AssetType = Fenvolia.cAsset.Facade.Schema.AssetType;
 #endregion
 
 namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs

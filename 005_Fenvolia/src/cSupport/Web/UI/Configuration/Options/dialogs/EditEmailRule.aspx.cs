@@ -13,6 +13,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Web.UI.WebControls;
+using IncidentTemplate = Fenvolia.cSupport.Entities.IncidentTemplate;
 
 namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 {

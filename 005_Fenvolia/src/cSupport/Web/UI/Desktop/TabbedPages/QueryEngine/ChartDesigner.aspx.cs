@@ -33,6 +33,8 @@ using Fenvolia.Data.Access;
 using Fenvolia.Desktop.ComponentPages;
 using Fenvolia.cSupport.Web.UI;
 using System.Text.RegularExpressions;
+using Group = Fenvolia.cSupport.Entities.Group;
+using GroupCollection = Fenvolia.cSupport.Entities.Collections.GroupCollection;
 
 namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 {
@@ -1205,7 +1207,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 string startString = string.Empty;
                 string endString = string.Empty;
                 GetColorByteString((isRainbow ? colorCalculator.GetHexString(colorCalculator.finalColor) : uxRadColorPicker_FaceColor.SelectedColor.Name), ref startString, ref endString);
-                switch (gaugeType)
+                switch ((int)gaugeType)
                 {
                     case GaugeType.FullColorableGauge :
                         sb.Append("<div id=\"silverlightControlHost\" style=\"text-align:center;\">");

@@ -787,7 +787,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 					StringBuilder filterExpression = new StringBuilder();
 					StringBuilder permissionFilter = new StringBuilder();
 	
-					switch (SelectedQuery.Module)
+					switch ((int)SelectedQuery.Module)
 					{
 						case QueryEngineModule.Incidents:
 							//hide active incidents that are not assigned to me by sql, so that filtering still works etc
@@ -1720,7 +1720,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				}
 				else
 				{
-					switch (this.DatePart)
+					switch ((int)this.DatePart)
 					{
 						case DatePart.Year:
 							{

@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
 			{
 				// Path is set only for the Company module. For any other module it stays at its
 				// current value, which is empty by default.
-				switch (this.Module)
+				switch ((int)this.Module)
 				{
 					case QueryEngineModule.Company:
 						this.Path = "~/Company/dialogs/AddParentCompany.aspx";
