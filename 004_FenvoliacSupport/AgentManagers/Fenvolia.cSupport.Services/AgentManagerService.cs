@@ -286,7 +286,7 @@ namespace Fenvolia.cSupport.AgentManager
 		private static void RunLicenseManagement()
 		{
 			LicenseManagementService service = new LicenseManagementService();
-			service.Error += (sender, e) => AgentJob.Publish("License Management", e.Message, null);
+			service.Error += e => AgentJob.Publish("License Management", e.Message, null);
 			service.EvaluateLicenses();
 		}
 

@@ -18,6 +18,10 @@ namespace Fenvolia.cSupport.Entities
 		/// The name the correspondence service also uses for sent (outbound) correspondence.
 		/// </summary>
 		public const int Outbound = Sent;
+		/// <summary>
+		/// The name the e-mail processing agent uses for received (inbound) e-mail.
+		/// </summary>
+		public const int InboundEmail = Received;
 		public const string NullStringValue = "";
 		public const string SentStringValue = "Sent";
 		public const string ReceivedStringValue = "Received";

@@ -27,6 +27,10 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		public const int GenericSync = RelationalDB;
 		public const int Integration = RelationalDB;
+		/// <summary>
+		/// The name the e-mail processing agent uses for a customer it creates from an incoming e-mail.
+		/// </summary>
+		public const int EmailToIncident = Email;
 		public const string NullStringValue = "";
 		public const string DirectEntryStringValue = "Direct Entry";
 		public const string EndUserDesktopStringValue = "End User Registration";

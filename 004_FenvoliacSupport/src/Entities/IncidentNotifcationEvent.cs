@@ -80,6 +80,7 @@ namespace Fenvolia.cSupport.Entities
       public const long NewTicketSubmittedThroughEUD = CreatedByCustomer;
       public const long AutomaticIncident = CreatedFromEmail;
       public const long EmailReceived = CreatedFromEmail;
+      public const long NewFromEmail = CreatedFromEmail;
       public const long DesktopIncidentRoute = Routed;
       public const long IncidentRouted = Routed;
       public const long Route = Routed;
@@ -90,6 +91,7 @@ namespace Fenvolia.cSupport.Entities
       public const long ClosedFromChange = Closed;
       public const long ClosedAssociatedToParent = Closed;
       public const long INCIDENT_CLOSED = Closed;
+      public const long ClosedFromEmail = Closed;
       public const long DesktopIncidentReopen = Reopend;
       /// <summary>
       /// Priority escalations: IP1 to IP4 are the low to emergency priority limits exceeded.
@@ -141,6 +143,7 @@ namespace Fenvolia.cSupport.Entities
       public const long CustomerWorkHistory = CustomerWorkHistoryAdded;
       public const long NewCustomerHistory = CustomerWorkHistoryAdded;
       public const long AutomaticEmailUpdate = UpdatedFromEmail;
+      public const long IncidentUpdateEmail = UpdatedFromEmail;
       public const long AutomaticEmailUpdateSender = SenderUpdatedFromEmail;
       public const long AutomaticEmailUpdateAssignee = AssigneeUpdatedFromEmail;
       public const long EUDIncidentUpdate = EudUpdate;

@@ -36,6 +36,12 @@ namespace Fenvolia.cSupport.Entities
 		public const int ClosedAssociatedChange = Closed;
 		public const int CurrentRep = Reassignment;
 		public const int WorkHistoryNote = WorkHistoryAdd;
+		/// The e-mail processing agent's names for the update-from-e-mail confirmations: the one to
+		/// the sender (customer) and the one to the assignee.
+		public const int UpdatedByCustomer = SenderUpdatedFromEmail;
+		public const int ProblemEmailUpdatedToNotifyEvent = SenderUpdatedFromEmail;
+		public const int UpdatedByAssignee = AssigneeUpdatedFromEmail;
+		public const int ProblemEmailUpdatedToAssigneeEvent = AssigneeUpdatedFromEmail;
 
 
 		/// Represents the name for no event.

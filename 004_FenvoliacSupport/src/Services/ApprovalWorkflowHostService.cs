@@ -15,6 +15,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Providers;
 using Fenvolia.cSupport.Workflow.LocalServcies;
+using Fenvolia.cSupport.Workflow.Library;
 using ApprovalContext = Fenvolia.cSupport.Workflow.Entities.ApprovalContext;
 using ApprovalCycle = Fenvolia.cSupport.Workflow.Entities.ApprovalCycle;
 using Approver = Fenvolia.cSupport.Workflow.Entities.Approver;

@@ -43,6 +43,20 @@ namespace Fenvolia.Exceptions
         }
 
         /// <summary>
+        /// Publishes the exception to the Fenvolia Logging API at the level of its priority.
+        /// </summary>
+        /// <param name="exception">The <see cref="System.Exception">Exception</see> to publish.</param>
+        /// <param name="priority">High is logged as an error, Medium as a warning, Low as information.</param>
+        public static void Publish(Exception exception, ExceptionPriority priority)
+        {
+            if (exception == null) { return; }
+
+            LogEntryLevel level = priority == ExceptionPriority.High ? LogEntryLevel.Error
+                : priority == ExceptionPriority.Medium ? LogEntryLevel.Warning : LogEntryLevel.Informational;
+            LoggingManager.Publish(BuildMessage(exception), null, level, 0);
+        }
+
+        /// <summary>
         /// Publishes the exception to the Fenvolia Logging API.
         /// </summary>
         /// <param name="exception">The <see cref="System.Exception">Exception</see> to publish.</param>

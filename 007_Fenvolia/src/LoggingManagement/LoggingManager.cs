@@ -47,6 +47,11 @@ namespace Fenvolia.LoggingManagement
 			Publish(message, null, logEntryLevel, eventIdentifier);
 		}
 
+		public static void Publish(string message, NameValueCollection additionalInfo)
+		{
+			Publish(message, additionalInfo, LogEntryLevel.Error, 0);
+		}
+
 		public static void Publish(string message, NameValueCollection additionalInfo, LogEntryLevel logEntryLevel)
 		{
 			Publish(message, additionalInfo, logEntryLevel, 0);

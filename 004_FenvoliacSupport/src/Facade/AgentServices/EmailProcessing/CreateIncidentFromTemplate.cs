@@ -371,7 +371,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 					// check if to contact is a rep
 					SupportRepresentativeLoadSpan repOTNLoadSpan = new SupportRepresentativeLoadSpan(false);
 					repOTNLoadSpan.DisplayName.Load = true;
-					SupportRepresentative repToNotify = SupportRepresentativeService.Get(to, repOTNLoadSpan);
+					Fenvolia.cSupport.Entities.SupportRepresentative repToNotify = SupportRepresentativeService.Get(to, repOTNLoadSpan);
 					if (!repToNotify.IsNew)
 					{ // is a rep
 						if (!incident.OtherRepsToNotify.Contains(repToNotify))
@@ -397,7 +397,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 						// check if to contact is a rep
 						SupportRepresentativeLoadSpan repOTNLoadSpan = new SupportRepresentativeLoadSpan(false);
 						repOTNLoadSpan.DisplayName.Load = true;
-						SupportRepresentative repToNotify = SupportRepresentativeService.Get(to, repOTNLoadSpan);
+						Fenvolia.cSupport.Entities.SupportRepresentative repToNotify = SupportRepresentativeService.Get(to, repOTNLoadSpan);
 						if (!repToNotify.IsNew)
 						{ // is a rep
 							if (!incident.OtherRepsToNotify.Contains(repToNotify))
@@ -426,8 +426,8 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			// space is then written as the "&nbsp;" entity.
 			incident.IssueDescription = issueDescription.ToString().Replace("\r\n", "<br />").Replace("<br />", "<br />\r\n")
 				.Replace("<br>", "<br />\r\n").Replace("<br />\r\n\u00A0<br />\r\n", "<br />\r\n&nbsp;<br />\r\n");
-			incident.Author = new SupportRepresentative();
-			incident.ModifiedBy = new SupportRepresentative();
+			incident.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
+			incident.ModifiedBy = new Fenvolia.cSupport.Entities.SupportRepresentative();
 			// One timestamp is shared by the created, last escalation and modified dates, and by
 			// the history entries.
 			incident.CreatedDate = DateTime.Now;
@@ -616,7 +616,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			} // if template
 			incident.RouteCount = 0;
 			// The previous assignee starts as the assignee chosen above.
-			incident.PreviousAssignee = new SupportRepresentative(incident.Assignee.Identifier);
+			incident.PreviousAssignee = new Fenvolia.cSupport.Entities.SupportRepresentative(incident.Assignee.Identifier);
 
 			try
 			{
@@ -698,9 +698,9 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			incident.LoadSpan.EffectiveSla.IncidentClosureWhoToNotify.Load = true;
 
 			///Send a new incident email notification
-			if (incident.EffectiveSla.EmailIncidentCreateWhoToNotify != NotificationPolicy.Disabled ||
+			if (incident.EffectiveSla.EmailIncidentCreateWhoToNotify != IncidentNotificationRecipient.None ||
 				(incident.Status.Type == IncidentStatusTypes.Closed && incident.EffectiveSla.IncidentClosureWhoToNotify !=
-				NotificationPolicy.Disabled))
+				IncidentNotificationRecipient.None))
 			{
 				// The checks run in order and the first one that matches logs a medium-priority
 				// error. In that case no notification is sent, neither for creation nor for

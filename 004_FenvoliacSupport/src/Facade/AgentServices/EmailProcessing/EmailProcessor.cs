@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 				return;
 
 			// POP3 processing
-			if ( emailAccount.AccessProtocol == EmailServerAccountAccessProtocol.POP3 )
+			if ( emailAccount.AccessProtocol == EmailAccessProtocol.POP3 )
 			{
 				using ( POP3_Client client = new POP3_Client() )
 				{
@@ -142,7 +142,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			}
 
 			// IMAP
-			if ( emailAccount.AccessProtocol == EmailServerAccountAccessProtocol.IMAP4 )
+			if ( emailAccount.AccessProtocol == EmailAccessProtocol.IMAP4 )
 			{
 				using ( IMAP_Client client = new IMAP_Client() )
 				{
@@ -1488,7 +1488,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 
 			List<Mime> result = new List<Mime>();
 
-			if ( emailAccount.AccessProtocol == EmailServerAccountAccessProtocol.POP3 )
+			if ( emailAccount.AccessProtocol == EmailAccessProtocol.POP3 )
 			{
 				using ( POP3_Client client = new POP3_Client() )
 				{
@@ -1539,7 +1539,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 					}
 				}
 			}
-			else if ( emailAccount.AccessProtocol == EmailServerAccountAccessProtocol.IMAP4 )
+			else if ( emailAccount.AccessProtocol == EmailAccessProtocol.IMAP4 )
 			{
 				using ( IMAP_Client client = new IMAP_Client() )
 				{

@@ -75,19 +75,19 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			}
 
 			// Unknown matching modes fall to the default and evaluate to false.
-			switch (emailMessageCondition.Matching)
+			switch ((int)emailMessageCondition.Matching)
 			{
-				case EmailMessageCondition.Matches.Contains:
+				case MatchingType.Contains:
 					return this.IsEqualityMatch(false, true, emailMessageCondition);
-				case EmailMessageCondition.Matches.DoesNotContain:
+				case MatchingType.DoesNotContain:
 					return this.IsEqualityMatch(false, false, emailMessageCondition);
-				case EmailMessageCondition.Matches.Equals:
+				case MatchingType.Is:
 					return this.IsEqualityMatch(true, true, emailMessageCondition);
-				case EmailMessageCondition.Matches.DoesNotEqual:
+				case MatchingType.IsNot:
 					return this.IsEqualityMatch(true, false, emailMessageCondition);
-				case EmailMessageCondition.Matches.BeginsWith:
+				case MatchingType.StartsWith:
 					return this.IsEqualityMatch(true, true, emailMessageCondition);
-				case EmailMessageCondition.Matches.EndsWith:
+				case MatchingType.EndsWith:
 					return this.IsEqualityMatch(true, true, emailMessageCondition);
 				default:
 					return false;
@@ -109,13 +109,13 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 			// leave abc unanchored.
 			if (match)
 			{
-				beginMatcher = (emailMessageCondition.Matching == EmailMessageCondition.Matches.EndsWith) ? string.Empty : "^";
-				endMatcher = (emailMessageCondition.Matching == EmailMessageCondition.Matches.BeginsWith) ? string.Empty : "$";
+				beginMatcher = (emailMessageCondition.Matching == MatchingType.EndsWith) ? string.Empty : "^";
+				endMatcher = (emailMessageCondition.Matching == MatchingType.StartsWith) ? string.Empty : "$";
 			}
 
-			switch (emailMessageCondition.Field)
+			switch ((int)emailMessageCondition.Field)
 			{
-				case EmailMessageCondition.EmailFields.ToAddress:
+				case FieldType.To:
 					// The condition value is used as a regular expression, not literal text. The
 					// first null or empty address ends the search with false, even for the
 					// negative modes.
@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 						}
 					}
 					return false;
-				case EmailMessageCondition.EmailFields.FromAddress:
+				case FieldType.From:
 					// An empty From, Subject or Body never satisfies a condition, including
 					// DoesNotContain and DoesNotEqual.
 					if (this.from != null && this.from != string.Empty)
@@ -146,7 +146,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 						return this.IsMatch(isEqual, input, pattern);
 					}
 					return false;
-				case EmailMessageCondition.EmailFields.Subject:
+				case FieldType.Subject:
 					if (this.subject != null && this.subject != string.Empty)
 					{
 						input = this.subject;
@@ -154,7 +154,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 						return this.IsMatch(isEqual, input, pattern);
 					}
 					return false;
-				case EmailMessageCondition.EmailFields.Body:
+				case FieldType.Body:
 					if (this.body != null && this.body != string.Empty)
 					{
 						input = this.body;
@@ -162,7 +162,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 						return this.IsMatch(isEqual, input, pattern);
 					}
 					return false;
-				case EmailMessageCondition.EmailFields.CCAddress:
+				case FieldType.Cc:
 					foreach (string c in this.cc)
 					{
 						if (c != null && c != string.Empty)
