@@ -11,7 +11,7 @@ namespace Fenvolia.Web.UI.WebControls
     /// </summary>
     [ToolboxData("<{0}:FenvoliaDialog runat=\"server\"></{0}:FenvoliaDialog>")]
     [ParseChildren(ChildrenAsProperties = false)]
-    [Designer(typeof(System.Web.UI.Design.WebControls.PanelContainerDesigner))]
+    [Designer("System.Web.UI.Design.WebControls.PanelContainerDesigner, System.Design")]
     [DefaultProperty("TitleText")]
     public class FenvoliaDialog : Panel
     {

@@ -5,7 +5,7 @@ using System.Web.UI.WebControls;
 
 namespace Fenvolia.Web.UI.WebControls
 {
-    [Designer(typeof(System.Web.UI.Design.WebControls.PanelContainerDesigner))]
+    [Designer("System.Web.UI.Design.WebControls.PanelContainerDesigner, System.Design")]
     [ParseChildren(ChildrenAsProperties = false)]
     [DefaultProperty("MessageText")]
     [ToolboxData("<{0}:MessageBox runat=\"server\"></{0}:MessageBox>")]

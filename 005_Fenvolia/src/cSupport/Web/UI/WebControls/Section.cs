@@ -8,7 +8,7 @@ using System.Resources;
 namespace Fenvolia.cSupport.Web.UI.WebControls
 {
     [ToolboxData("<{0}:Section runat=\"server\"></{0}:Section>"), 
-        Designer(typeof(System.Web.UI.Design.WebControls.PanelContainerDesigner)),
+        Designer("System.Web.UI.Design.WebControls.PanelContainerDesigner, System.Design"),
         DefaultProperty("TitleText"),
         ParseChildren(ChildrenAsProperties = false)]
     public class Section : System.Web.UI.WebControls.Panel

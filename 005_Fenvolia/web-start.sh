@@ -1,0 +1,53 @@
+#!/bin/bash
+# Starts the web application on this machine: builds it, fills web/bin with the built assemblies,
+# starts the SQL Server stand-in, creates the databases with the setup's scripts when they are not
+# there, and serves web/ under Mono on a loopback port (in the background, like the stand-in).
+# Settings (environment): WEB_PORT (8080), WEB_ADDRESS (127.0.0.1), WEB_LOG (/tmp/csupportweb.log).
+# Debian's xsp4 (4.2) does not start on Mono 6.8 (mono/mono#18500); stubs/XspHost/XspHost.cs takes its
+# place with the same command line (--port --address --root).
+set -e
+here="$(cd "$(dirname "$0")" && pwd)"
+repo="$(dirname "$here")"
+web="$here/web"
+port="${WEB_PORT:-8080}"
+address="${WEB_ADDRESS:-127.0.0.1}"
+log="${WEB_LOG:-/tmp/csupportweb.log}"
+pidfile=/tmp/csupportweb.pid
+
+if ! command -v mcs >/dev/null || ! command -v mono >/dev/null; then
+  apt-get update -qq && apt-get install -y -qq mono-complete >/dev/null
+fi
+
+# The web application and the setup (whose scripts and SqlServices create the databases).
+dotnet build -v q -nologo "$here/Fenvolia.cSupport.Web.csproj" >/dev/null
+dotnet build -v q -nologo "$repo/002_Fenvolia/cSupportSetup.csproj" >/dev/null
+setupbin="$repo/002_Fenvolia/bin/Debug/net48"
+
+mkdir -p "$web/bin"
+cp "$here"/bin/Debug/net48/*.dll "$web/bin/"
+mcs -nologo -warn:0 -out:"$web/bin/Fenvolia.WebHost.exe" -r:System.Web.dll "$repo/stubs/XspHost/XspHost.cs"
+
+# jQuery, which PageBase puts in every page's head as Common/script/jquery-1.3.2.min.js.
+if [ ! -f "$web/Common/script/jquery-1.3.2.min.js" ]; then
+  [ -f /usr/share/javascript/jquery/jquery.min.js ] || { apt-get update -qq && apt-get install -y -qq libjs-jquery >/dev/null; }
+  cp /usr/share/javascript/jquery/jquery.min.js "$web/Common/script/jquery-1.3.2.min.js"
+fi
+
+"$repo/stubs/SqlServer/start.sh"
+
+tools="$(mktemp -d)"
+mcs -nologo -warn:0 -out:"$tools/CreateDatabases.exe" -r:"$setupbin/cSupportSetup.exe" -r:"$setupbin/Fenvolia.dll" \
+  -r:System.Data.dll "$here/web-host/CreateDatabases.cs"
+MONO_PATH="$setupbin" mono "$tools/CreateDatabases.exe" "Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};User ID=${SQLSTANDIN_SA_USER:-sa};Password=${SQLSTANDIN_SA_PASSWORD:-StandIn!2024}"
+rm -rf "$tools"
+
+if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then kill "$(cat "$pidfile")"; sleep 1; fi
+(cd "$web" && nohup mono bin/Fenvolia.WebHost.exe --port "$port" --address "$address" --root "$web" >"$log" 2>&1 </dev/null & echo $! > "$pidfile")
+for i in $(seq 1 120); do
+  if curl -s -o /dev/null "http://$address:$port/Login.aspx"; then
+    echo "c.Support web application on http://$address:$port/ (pid $(cat "$pidfile"), log $log)"; exit 0
+  fi
+  if ! kill -0 "$(cat "$pidfile")" 2>/dev/null; then cat "$log"; exit 1; fi
+  sleep 1
+done
+echo "the web application did not answer; see $log"; exit 1

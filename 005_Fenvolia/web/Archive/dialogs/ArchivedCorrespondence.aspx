@@ -1,0 +1,32 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs.ArchivedCorrespondence" AutoEventWireup="false" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Archived Correspondence</title>
+
+</head>
+<body id="tbodyAttachments" runat="server">
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<asp:Label ID="lblFrom" runat="server" />
+<asp:Literal ID="txtFrom" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Literal ID="txtDate" runat="server" />
+<asp:Label ID="lblTo" runat="server" />
+<asp:Literal ID="txtTo" runat="server" />
+<asp:Label ID="lblTime" runat="server" />
+<asp:Literal ID="txtTime" runat="server" />
+<asp:Label ID="lblCC" runat="server" />
+<asp:Literal ID="txtCC" runat="server" />
+<asp:Label ID="lblPriority" runat="server" />
+<asp:Label ID="lblBCC" runat="server" />
+<asp:Literal ID="txtBCC" runat="server" />
+<asp:Label ID="lblSubject" runat="server" />
+<asp:Literal ID="txtPriority" runat="server" />
+<asp:Literal ID="txtSubject" runat="server" />
+<asp:Literal ID="txtMailBody" runat="server" />
+<a id="idPrintButton" runat="server"></a>
+<asp:PlaceHolder ID="phAttachments" runat="server" />
+</form>
+</body>
+</html>

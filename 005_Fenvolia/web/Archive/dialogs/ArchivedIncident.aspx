@@ -1,0 +1,101 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs.ArchivedIncident" AutoEventWireup="false" %>
+<%@ Register Src="~/Common/userControls/SlaStatistics.ascx" TagPrefix="uc" TagName="SlaStatistics" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Archived Incident</title>
+
+</head>
+<body id="tbodyAttachments" runat="server">
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Literal ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Literal ID="txtCustomerEmail" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Literal ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:Literal ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:Literal ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:Literal ID="txtCustomerDepartment" runat="server" />
+<asp:Literal ID="txtStatus" runat="server" />
+<asp:Label ID="lblPriority" runat="server" />
+<asp:Literal ID="ddlPriority" runat="server" />
+<asp:Label ID="lblCategorization" runat="server" />
+<asp:Literal ID="lstCategories" runat="server" />
+<asp:Label ID="lblNumber" runat="server" />
+<asp:Literal ID="txtTicketNumber" runat="server" />
+<asp:Label ID="lblOpenedDate" runat="server" />
+<asp:Literal ID="txtOpenedDate" runat="server" />
+<asp:Label ID="lblAssignee" runat="server" />
+<asp:Literal ID="txtAssignee" runat="server" />
+<asp:Label ID="lblGroup" runat="server" />
+<asp:Literal ID="txtGroup" runat="server" />
+<asp:Label ID="lblCallAuthor" runat="server" />
+<asp:Literal ID="txtIncidentAuthor" runat="server" />
+<asp:Label ID="lblClosedBy" runat="server" />
+<asp:Literal ID="txtClosedBy" runat="server" />
+<asp:Label ID="lblClosedDate" runat="server" />
+<asp:Literal ID="txtClosedDate" runat="server" />
+<asp:Label ID="lblAssetTagNumber" runat="server" />
+<asp:Literal ID="txtAssetTagNumber" runat="server" />
+<asp:Label ID="lblAssetName" runat="server" />
+<asp:Literal ID="txtAssetName" runat="server" />
+<asp:Label ID="lblAssetType" runat="server" />
+<asp:Literal ID="txtAssetType" runat="server" />
+<asp:Label ID="lblAssetOwner" runat="server" />
+<asp:Literal ID="txtAssetOwner" runat="server" />
+<asp:Label ID="lblAssetLocation" runat="server" />
+<asp:Literal ID="txtAssetLocation" runat="server" />
+<asp:Literal ID="txtIssueDescription" runat="server" />
+<asp:Literal ID="txtIssueResolution" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Literal ID="txtTotalTimeWorkedHr" runat="server" />
+<asp:Literal ID="txtTotalTimeWorkedMin" runat="server" />
+<asp:Label ID="lblRouteCount" runat="server" />
+<asp:Literal ID="txtRouteCount" runat="server" />
+<asp:Label ID="lblEscalationCount" runat="server" />
+<asp:Literal ID="txtEscalationCount" runat="server" />
+<asp:PlaceHolder ID="phCustomFields" runat="server" />
+<asp:PlaceHolder ID="phAssetSection" runat="server" />
+<a id="idPrintButton" runat="server"></a>
+<asp:Label ID="lblFollowUp" runat="server" />
+<asp:Literal ID="txtFollowUp" runat="server" />
+<asp:Label ID="lblSource" runat="server" />
+<asp:Literal ID="txtSourceDisplay" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Literal ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblEffectiveSLA" runat="server" />
+<asp:Literal ID="txtEffectiveSLA" runat="server" />
+<asp:Literal ID="ltlOpenedDate" runat="server" />
+<asp:Literal ID="ltlIncidentAuthor" runat="server" />
+<asp:Literal ID="ltlOpenedVia" runat="server" />
+<asp:Literal ID="ltlOpenedVerb" runat="server" />
+<asp:Literal ID="ltlClosedBy" runat="server" />
+<asp:Literal ID="ltlCustomTabLabel" runat="server" />
+<table><tr><td id="tdModifiedDate" runat="server"></td></tr></table>
+<table><tr><td id="tdClosedDate" runat="server"></td></tr></table>
+<asp:Literal ID="ltlCustomSectionLabel" runat="server" />
+<table><tr id="trCustomSectionLabel" runat="server"><td></td></tr></table>
+<table><tr id="trRelatedIncidentsSection" runat="server"><td></td></tr></table>
+<table id="tblHierarchy" runat="server"></table>
+<asp:Literal ID="txtSlaMatrix" runat="server" />
+<asp:Literal ID="txtWorkHistory" runat="server" />
+<asp:Literal ID="txtAuditHistory" runat="server" />
+<asp:Literal ID="txtSlaHistory" runat="server" />
+<asp:Literal ID="txtApprovalHistory" runat="server" />
+<asp:Literal ID="ltlClosedDate" runat="server" />
+<asp:Literal ID="txtCustomerWorkHistory" runat="server" />
+<asp:PlaceHolder ID="phAttachments" runat="server" />
+<uc:SlaStatistics ID="slaStats" runat="server" />
+<asp:Label ID="trOTNSectionLabel" runat="server" />
+<div id="uxOTNSection" runat="server"></div>
+<table id="uxTable_Assets" runat="server"></table>
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+<asp:Literal ID="txtShortDescription" runat="server" />
+</form>
+</body>
+</html>

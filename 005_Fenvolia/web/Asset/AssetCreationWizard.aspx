@@ -1,0 +1,185 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.AssetPages.AssetCreationWizard" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Asset Creation Wizard</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:Wizard ID="uxCreationWizard" runat="server" OnFinishButtonClick="uxCreationWizard_FinishButtonClick" OnNextButtonClick="uxCreationWizard_NextButtonClick"><WizardSteps><asp:WizardStep ID="uxProfileManagementStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetFieldsStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetSavePromptStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxFinishStep" runat="server"></asp:WizardStep></WizardSteps></asp:Wizard>
+<asp:Panel ID="uxPanelProfiles" runat="server" />
+<asp:LinkButton ID="uxLnkNewProfile" runat="server" Text="Lnk New Profile" />
+<asp:LinkButton ID="uxLnkDeleteProfile" runat="server" Text="Lnk Delete Profile" />
+<fw:FenvoliaGridView ID="uxGridViewProfiles" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSourceProfiles" runat="server" />
+<ajax:RoundedCornersExtender ID="uxRoundedCornersExtenderAssetsFieldsStepFeedback" runat="server" TargetControlID="uxPanelAssetsFieldsStepFeedback" />
+<asp:Panel ID="uxPanelAssetsFieldsStepFeedback" runat="server" />
+<asp:Label ID="uxLabelAssetsFieldsStepFeedback" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:DropDownList ID="uxAssetTypeList" runat="server" OnSelectedIndexChanged="uxAssetTypeList_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_Asset" runat="server" />
+<asp:TextBox ID="uxAssetQuantity" runat="server" />
+<ajax:FilteredTextBoxExtender ID="FilteredTextBoxExtender1" runat="server" TargetControlID="form1" />
+<asp:ObjectDataSource ID="uxObjectDataSourceAssetTypes" runat="server" />
+<asp:Panel ID="uxFieldsPanel" runat="server" />
+<asp:Label ID="uxLblAssetName" runat="server" />
+<asp:TextBox ID="uxTxtAssetName" runat="server" />
+<asp:RadioButtonList ID="uxRadAssetName" runat="server" />
+<table><tr id="uxOwnerRow" runat="server"><td></td></tr></table>
+<a id="uxHrefOwner" runat="server"></a>
+<asp:UpdatePanel ID="uxUpdatePanel_Owner" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:TextBox ID="uxTxtOwnerName" runat="server" />
+<asp:HiddenField ID="uxTxtOwnerID" runat="server" OnValueChanged="uxTxtOwnerID_ValueChanged" />
+<asp:RadioButtonList ID="uxRadOwner" runat="server" />
+<table><tr id="uxModelRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblModel" runat="server" />
+<asp:TextBox ID="uxTxtModel" runat="server" />
+<asp:RadioButtonList ID="uxRadModel" runat="server" />
+<table><tr id="uxManufacturerRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblManufacturer" runat="server" />
+<asp:TextBox ID="uxTxtManufacturer" runat="server" />
+<asp:RadioButtonList ID="uxRadManufacturer" runat="server" />
+<table><tr id="uxTagNumberRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblTagNumber" runat="server" />
+<asp:TextBox ID="uxTxtTagNumber" runat="server" />
+<asp:RadioButtonList ID="uxRadTagNumber" runat="server" />
+<table><tr id="uxSerialNumberRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblSerialNumber" runat="server" />
+<asp:TextBox ID="uxTxtSerialNumber" runat="server" />
+<asp:RadioButtonList ID="uxRadSerialNumber" runat="server" />
+<table><tr id="uxLocationRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblLocation" runat="server" />
+<asp:TextBox ID="uxTxtLocation" runat="server" />
+<asp:RadioButtonList ID="uxRadLocation" runat="server" />
+<table><tr id="uxPurchaseDateRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblPurchaseDate" runat="server" />
+<asp:TextBox ID="uxTxtPurchaseDate" runat="server" />
+<img id="imgPurchaseDatePicker" runat="server" alt="" />
+<asp:RadioButtonList ID="uxRadPurchaseDate" runat="server" />
+<table><tr id="uxCommentsRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblComments" runat="server" />
+<asp:TextBox ID="uxTxtComments" runat="server" />
+<asp:RadioButtonList ID="uxRadComments" runat="server" />
+<table><tr id="uxWarrantyExpDateRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblWarrantyExpDate" runat="server" />
+<asp:TextBox ID="uxTxtWarrantyExpDate" runat="server" />
+<img id="imgWarrExpDatePicker" runat="server" alt="" />
+<asp:RadioButtonList ID="uxRadWarrantyExpDate" runat="server" />
+<table><tr id="uxMaintenanceExpDateRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblMaintenanceExpDate" runat="server" />
+<asp:TextBox ID="uxTxtMaintenanceExpDate" runat="server" />
+<img id="imgMaintExpDatePicker" runat="server" alt="" />
+<asp:RadioButtonList ID="uxRadMaintenanceExpDate" runat="server" />
+<table><tr id="uxtr_UnitCount" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_UnitCount" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_UnitCount" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UnitCount" runat="server" />
+<table><tr id="uxtr_UnitLabel" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_UnitLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_UnitLabel" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UnitLabel" runat="server" />
+<table><tr id="uxtr_ItemCostPrice" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ItemCostPrice" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemCostPrice" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_ItemCostPrice" runat="server" />
+<table><tr id="uxtr_ItemListPrice" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ItemListPrice" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemListPrice" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_ItemListPrice" runat="server" />
+<asp:Panel ID="uxCustomFieldPanel" runat="server" />
+<uc:CustomFields ID="AssetCustomFields" runat="server" />
+<ajax:RoundedCornersExtender ID="RoundedCornersExtenderAssetSavePromptStepFeedback" runat="server" TargetControlID="uxPanelAssetSavePromptStepFeedback" />
+<asp:Panel ID="uxPanelAssetSavePromptStepFeedback" runat="server" />
+<asp:Label ID="uxLabelAssetSavePromptStepFeedback" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<table><tr id="uxAssetNamePromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblAssetNamePrompt" runat="server" />
+<asp:TextBox ID="uxTxtAssetNamePrompt" runat="server" />
+<table><tr id="uxOwnerPromptRow" runat="server"><td></td></tr></table>
+<a id="uxHrefOwnerPrompt" runat="server"></a>
+<asp:UpdatePanel ID="uxUpdatePanel_OwnerPrompt" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:TextBox ID="uxTxtOwnerNamePrompt" runat="server" />
+<asp:HiddenField ID="uxTxtOwnerPromptID" runat="server" OnValueChanged="uxTxtOwnerPromptID_ValueChanged" />
+<table><tr id="uxModelPromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblModelPrompt" runat="server" />
+<asp:TextBox ID="uxTxtModelPrompt" runat="server" />
+<table><tr id="uxManufacturerPromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblManufacturerPrompt" runat="server" />
+<asp:TextBox ID="uxTxtManufacturerPrompt" runat="server" />
+<table><tr id="uxTagNumberPromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblTagNumberPrompt" runat="server" />
+<asp:TextBox ID="uxTxtTagNumberPrompt" runat="server" />
+<table><tr id="uxSerialNumberPromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblSerialNumberPrompt" runat="server" />
+<asp:TextBox ID="uxTxtSerialNumberPrompt" runat="server" />
+<table><tr id="uxLocationPromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblLocationPrompt" runat="server" />
+<asp:TextBox ID="uxTxtLocationPrompt" runat="server" />
+<table><tr id="uxPurchaseDatePromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblPurchaseDatePrompt" runat="server" />
+<asp:TextBox ID="uxTxtPurchaseDatePrompt" runat="server" />
+<img id="imgPurchaseDatePromptPicker" runat="server" alt="" />
+<table><tr id="uxCommentsPromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblCommentsPrompt" runat="server" />
+<asp:TextBox ID="uxTxtCommentsPrompt" runat="server" />
+<table><tr id="uxWarrantyExpDatePromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblWarrantyExpDatePrompt" runat="server" />
+<asp:TextBox ID="uxTxtWarrantyExpDatePrompt" runat="server" />
+<img id="imgWarrExpDatePromptPicker" runat="server" alt="" />
+<table><tr id="uxMaintenanceExpDatePromptRow" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLblMaintenanceExpDatePrompt" runat="server" />
+<asp:TextBox ID="uxTxtMaintenanceExpDatePrompt" runat="server" />
+<img id="imgMaintExpDatePromptPicker" runat="server" alt="" />
+<table><tr id="uxtr_UnitCountPrompt" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_UnitCountPrompt" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_UnitCountPrompt" runat="server" />
+<table><tr id="uxtr_UnitLabelPrompt" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_UnitLabelPrompt" runat="server" />
+<asp:TextBox ID="uxTextBox_UnitLabelPrompt" runat="server" />
+<table><tr id="uxtr_ItemCostPricePrompt" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ItemCostPricePrompt" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemCostPricePrompt" runat="server" />
+<table><tr id="uxtr_ItemListPricePrompt" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ItemListPricePrompt" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemListPricePrompt" runat="server" />
+<asp:Panel ID="uxCancelPromptingPanel" runat="server" />
+<asp:Label ID="uxLblAssetsRemaining" runat="server" />
+<asp:RadioButtonList ID="uxRadCancelChoices" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Button ID="OkButton" runat="server" Text="Ok Button" />
+<asp:Button ID="CancelButton" runat="server" Text="Cancel Button" />
+<asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Lnk Open Cancel Dialog" />
+<input type="button" id="uxBtnModalOk" runat="server" value="Btn Modal Ok" />
+<ajax:ModalPopupExtender ID="ModalPopupExtender1" runat="server" TargetControlID="form1" />
+<ajax:RoundedCornersExtender ID="RoundedCornersExtenderPanelFinishStepFeedback" runat="server" TargetControlID="uxPanelFinishStepFeedback" />
+<asp:Panel ID="uxPanelFinishStepFeedback" runat="server" />
+<asp:Label ID="uxLabelFinishStepFeedback" runat="server" />
+<asp:Label ID="uxLblFinalMessage" runat="server" />
+<asp:Panel ID="uxPanelSaveProfile" runat="server" />
+<asp:Label ID="uxLblSaveProfile" runat="server" />
+<asp:Panel ID="uxPanelSaveProfileAllFields" runat="server" />
+<asp:Panel ID="uxPanelSaveProfileNoBtnSave" runat="server" />
+<asp:Label ID="uxLabelProfileName" runat="server" />
+<asp:TextBox ID="uxTxtProfileName" runat="server" />
+<asp:Label ID="uxLabelProfileDescription" runat="server" />
+<asp:TextBox ID="uxTxtProfileDescription" runat="server" />
+<asp:Button ID="uxBtnSaveProfile" runat="server" Text="Btn Save Profile" />
+<asp:Panel ID="uxPanelHelp" runat="server" />
+<ajax:DragPanelExtender ID="uxDragPanelExtender" runat="server" TargetControlID="form1" />
+<asp:Panel ID="uxPanelHelpTitle" runat="server" />
+<div id="uxDiv_Help" runat="server"></div>
+<asp:Image ID="uxImageHelp" runat="server" />
+<asp:Label ID="uxLabelHelpTitle" runat="server" />
+<asp:Panel ID="uxPanelHelpBody" runat="server" />
+<asp:MultiView ID="uxMultiViewHelp" runat="server"><asp:View ID="uxView_Default" runat="server"></asp:View><asp:View ID="uxView_uxProfileManagementStep" runat="server"></asp:View><asp:View ID="uxView_uxAssetFieldsStep" runat="server"></asp:View><asp:View ID="uxView_uxAssetSavePromptStep" runat="server"></asp:View><asp:View ID="uxView_uxFinishStep" runat="server"></asp:View><asp:View ID="uxView_uxFinishStepSaveExisting" runat="server"></asp:View><asp:View ID="uxView_uxFinishStepExitWizard" runat="server"></asp:View></asp:MultiView>
+<input type="hidden" id="uxCurrentProfileId" runat="server" />
+</form>
+</body>
+</html>

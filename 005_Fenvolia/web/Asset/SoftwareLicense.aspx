@@ -1,0 +1,108 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Software License Page</title>
+
+</head>
+<body>
+<form id="uxForm_SoftwareLicense" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_NewLicense" runat="server"></div>
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<asp:ImageButton ID="uxImageButton_NotifBodySpellCheck" runat="server" />
+<asp:ImageButton ID="uxImageButton_NotifSubjectSpellCheck" runat="server" />
+<div id="uxDiv_ActualQuantity" runat="server"></div>
+<asp:ValidationSummary ID="uxValidationSummary" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SoftwareLicenseIdentifier" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:HiddenField ID="uxHiddenField_SaveAndClose" runat="server" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<ajax:ConfirmButtonExtender ID="uxConfirmButtonExtender_Delete" runat="server" TargetControlID="uxButton_Delete" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxToolbar_Help" runat="server"></div>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Name" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
+<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
+<asp:TextBox ID="uxTextBox_Description" runat="server" />
+<asp:Label ID="uxLabel_Condition" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Condition" runat="server" />
+<asp:Label ID="uxLabel_Quantity" runat="server" />
+<asp:TextBox ID="uxTextBox_Quantity" runat="server" />
+<ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_Quantity" runat="server" TargetControlID="uxDiv_ActualQuantity" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Quantity" runat="server" ControlToValidate="uxTextBox_Quantity" Display="Dynamic" ErrorMessage="*" />
+<asp:Label ID="uxLabel_ActualQuantity" runat="server" />
+<asp:Literal ID="uxLiteral_ActualQuantity" runat="server" />
+<asp:Literal ID="uxLiteral_LastEvalDate" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_SoftwareTitles" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ProfileNotification" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_SoftwareTitles" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHodlder_SoftwareTitles" runat="server" />
+<asp:Panel ID="uxPanel_SoftwareTitleButtons" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ShowSoftwareTitles" runat="server" OnClick="uxLinkButton_ShowSoftwareTitles_Click" Text="Show Software Titles" />
+<asp:LinkButton ID="uxLinkButton_RemoveSoftwareTitles" runat="server" OnClick="uxLinkButton_RemoveSoftwareTitles_Click" Text="Remove Software Titles" />
+<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" />
+<asp:ObjectDataSource ID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelecting="uxObjectDataSource_SoftwareTitles_Selecting" />
+<asp:PlaceHolder ID="uxPlaceHolder_AddSoftwareTitles" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AddTitleSelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AddTitleSelectionType_SelectedIndexChanged" />
+<asp:Panel ID="uxPanel_EditSoftwareTitle" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_InventoryScanSoftwareTitles" runat="server" />
+<asp:Panel ID="uxPanel_SoftwareTitleSearch" runat="server" />
+<asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchType" runat="server" />
+<asp:TextBox ID="uxTextBox_SoftwareTitleSearch" runat="server" />
+<asp:Button ID="uxButton_SoftwareTitleSearch" runat="server" OnClick="uxButton_SoftwareTitleSearch_Click" Text="Software Title Search" />
+<asp:Button ID="uxButton_SoftwareTitleShowAll" runat="server" OnClick="uxButton_SoftwareTitleShowAll_Click" Text="Software Title Show All" />
+<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_ScanedSoftwareTitles" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ScanedSoftwareTitle" runat="server" OnSelecting="uxObjectDataSource_ScanedSoftwareTitle_Selecting" />
+<asp:PlaceHolder ID="uxPlaceHolder_NewSoftwareTitle" runat="server" />
+<asp:Label ID="uxLabel_SoftwareTitle" runat="server" />
+<asp:TextBox ID="uxTextBox_SoftwareTitle" runat="server" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_SoftwareTitle" runat="server" ControlToValidate="uxTextBox_SoftwareTitle" Display="Dynamic" ErrorMessage="*" />
+<asp:Label ID="uxLabel_SoftwarePublisher" runat="server" />
+<asp:TextBox ID="uxTextBox_SoftwarePublisher" runat="server" />
+<asp:Label ID="uxLabel_SoftwareVersion" runat="server" />
+<asp:TextBox ID="uxTextBox_SoftwareVersion" runat="server" />
+<asp:Panel ID="uxPanel_AddSoftwareTitlesButtons" runat="server" />
+<asp:Button ID="uxButton_AddSoftwareTitle" runat="server" OnClick="uxButton_AddSoftwareTitle_Click" Text="Add Software Title" />
+<asp:Button ID="uxButton_UpdateSoftwareTitle" runat="server" OnClick="uxButton_UpdateSoftwareTitle_Click" Text="Update Software Title" />
+<asp:Button ID="uxButton_CancelAddSoftwareTitle" runat="server" OnClick="uxButton_CancelAddSoftwareTitle_Click" Text="Cancel Add Software Title" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<asp:UpdatePanel ID="sdf" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_NotificationEnabled" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_NotificationEnabled" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NotificationEnabled_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:LinkButton ID="uxLinkButton_NotificationTo" runat="server" Text="Notification To" />
+<asp:TextBox ID="uxTextBox_NotificationTo" runat="server" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NofificationTo" runat="server" ControlToValidate="uxTextBox_NotificationTo" Display="Dynamic" ErrorMessage="*" />
+<asp:LinkButton ID="uxLinkButton_NotificationCc" runat="server" Text="Notification Cc" />
+<asp:TextBox ID="uxTextBox_NotificationCc" runat="server" />
+<asp:LinkButton ID="uxLinkButton_NotificationBcc" runat="server" Text="Notification Bcc" />
+<asp:TextBox ID="uxTextBox_NotificationBcc" runat="server" />
+<asp:Label ID="uxLabel_NotificationPriority" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_NotificationPriority" runat="server" />
+<asp:Label ID="uxLabel_NotificationSubject" runat="server" />
+<asp:TextBox ID="uxTextBox_NotificationSubject" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NotificationSubject" runat="server" ControlToValidate="uxTextBox_NotificationSubject" Display="Dynamic" ErrorMessage="*" />
+<asp:Label ID="uxLabel_NotificationBody" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" />
+<asp:TextBox ID="uxTextBox_NotificationBody" runat="server" />
+<asp:TextBox ID="uxTextBox_Comments" runat="server" />
+<telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.AssetPages.Dialogs.ModifyGroupMembership" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Modify Group Membership</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<asp:Panel ID="uxRestrictedAccessDialog" runat="server" />
+<asp:Label ID="uxLabelRestrictedAssets" runat="server" />
+<fw:FenvoliaDataGrid ID="dg_RestrictedAssets" runat="server" />
+<asp:Label ID="uxLabelRestrictedAssetsContinue" runat="server" />
+<asp:Button ID="uxButtonRestrictedAssetContinue" runat="server" OnClick="uxButtonRestrictedAssetContinue_Click" Text="Restricted Asset Continue" />
+<asp:Panel ID="uxGroupMemebershipDialog" runat="server" />
+<asp:Label ID="uxLabelHeader" runat="server" />
+<asp:Label ID="uxLabelSelectGroup" runat="server" />
+<fw:FenvoliaDataGrid ID="uxViewAssetGroups" runat="server" />
+<asp:Label ID="uxLabelConfirm" runat="server" />
+<asp:Button ID="uxButtonConfirm" runat="server" OnClick="uxButtonConfirm_Click" Text="Confirm" />
+</form>
+</body>
+</html>

@@ -1,0 +1,83 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ChangePages.Dialogs.DataOverrideChange" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/UrgencyImpactPrioritySelect.ascx" TagPrefix="uc" TagName="UrgencyImpactPrioritySelect" %>
+<%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
+<%@ Register Src="~/Common/userControls/AssetViewer.ascx" TagPrefix="uc" TagName="AssetViewer" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Data Override Change</title>
+
+</head>
+<body>
+<form id="frmDataOverride" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:TextBox ID="txtAssetName" runat="server" />
+<asp:Label ID="lblPriority" runat="server" />
+<asp:Label ID="lblCategorization" runat="server" />
+<table><tr id="trCategory" runat="server"><td></td></tr></table>
+<uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
+<uc:FENVOLIAEditor ID="radIssueResults" runat="server" />
+<asp:Label ID="lblHistoryView" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<input type="hidden" id="txtChildTicketResolutions" runat="server" />
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<table><tr><td id="txtHead" runat="server"></td></tr></table>
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:TextBox ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:TextBox ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:TextBox ID="txtCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:TextBox ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:TextBox ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:TextBox ID="txtCustomerEmail" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblNumber" runat="server" />
+<asp:TextBox ID="txtTicketNumber" runat="server" />
+<asp:Label ID="uxLabel_ChangeType" runat="server" />
+<cs:CustomChangeTypeDropDownList ID="uxDropDownList_ChangeType" runat="server" />
+<asp:Label ID="lblStatus" runat="server" />
+<cs:ChangeStatusDropDownList ID="ddlStatus" runat="server" />
+<uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
+<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+<telerik:RadTabStrip ID="RadTabStripBottom" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<div id="uxDiv_Reason" runat="server"></div>
+<asp:Label ID="uxLabel_Reason" runat="server" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<asp:TextBox ID="txtReason" runat="server" />
+<asp:Label ID="lblDescription" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:Label ID="lblResults" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Label ID="Label1" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<input type="hidden" id="txtSaveAndClose" runat="server" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<input type="hidden" id="txtID" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerId" runat="server" OnValueChanged="uxHiddenField_CustomerId_ValueChanged" />
+<input type="hidden" id="txtPreStatus" runat="server" />
+<input type="hidden" id="txtHasChildTickets" runat="server" />
+<input type="hidden" id="txtIsInWorkflow" runat="server" />
+<asp:Button ID="uxButton_StatusChange" runat="server" OnClick="uxButton_StatusChange_Click" Text="Status Change" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs.DeleteAssetScan" AutoEventWireup="false" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Delete Asset Scan</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<asp:Label ID="lblConfirmDelete" runat="server" />
+<asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" />
+<input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,41 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.Dialogs.AddWorkHistoryNote" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Add Work History Note</title>
+
+</head>
+<body>
+<form id="frmAddHistoryNote" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:TextBox ID="txtDateCreated" runat="server" />
+<asp:Panel ID="uxPanel_MainEntry" runat="server" />
+<asp:Label ID="lblHistoryType" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
+<asp:TextBox ID="txtHistoryNote" runat="server" />
+<asp:Panel ID="pnlTimeWorked" runat="server" />
+<asp:TextBox ID="txtTimeWorkedHr" runat="server" />
+<asp:TextBox ID="txtTimeWorkedMin" runat="server" />
+<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
+<asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
+<asp:Panel ID="uxPanel_AssociatedPurchases" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_AddLineItem" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_AddLineItem" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Products" runat="server" OnSelectedIndexChanged="uxDropDownList_Products_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_CurrencySymbol" runat="server" />
+<asp:TextBox ID="uxTextBox_Rate" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LineItems" runat="server" OnSelectedIndexChanged="uxDropDownList_LineItems_SelectedIndexChanged" />
+<asp:Panel ID="uxPanel_AddLineItemLink" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddLineItem" runat="server" OnClick="uxLinkButton_AddLineItem_Click" />
+<input type="button" id="btnOk" runat="server" value="Ok" />
+<input type="button" id="btnCancel" runat="server" value="Cancel" />
+<input type="hidden" id="txtHistoryType" runat="server" />
+<input type="hidden" id="txtEntryID" runat="server" />
+<input type="hidden" id="txtWorkHistoryTimeRequired" runat="server" />
+<asp:HiddenField ID="uxHiddenField_LoadedProducts" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,44 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.Dialogs.SelectCustomer" %>
+<%@ Register Src="~/Common/userControls/CustomerSelect.ascx" TagPrefix="uc" TagName="CustomerSelect" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Select Customer</title>
+
+</head>
+<body>
+<form id="frmSelectCustomer" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+<table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
+<uc:CustomerSelect ID="uxCustomerSelect" runat="server" />
+<table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
+<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:TextBox ID="txtCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:TextBox ID="txtCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:TextBox ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:TextBox ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:TextBox ID="txtCustomerDepartment" runat="server" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:TextBox ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:TextBox ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:TextBox ID="txtCustomerEmail" runat="server" />
+<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="hidden" id="txtCustomerID" runat="server" />
+<asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
+<input type="hidden" id="txtSource" runat="server" />
+<input type="hidden" id="boolPromptedScreen" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Finish" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.Dialogs.SelectCompany" %>
+<%@ Register Src="~/Common/userControls/CompanySelect.ascx" TagPrefix="uc" TagName="CompanySelect" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Select Company</title>
+
+</head>
+<body>
+<form id="selectCompany" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<asp:RadioButton ID="searchExistingCompanies" runat="server" Text="search Existing Companies" />
+<asp:RadioButton ID="addNewCompany" runat="server" Text="add New Company" />
+<asp:RadioButton ID="noCompany" runat="server" Text="no Company" />
+<table><tr id="uxtr_SearchExistingCompanies1" runat="server"><td></td></tr></table>
+<uc:CompanySelect ID="uxCompanySelect" runat="server" />
+<table><tr id="uxtr_AddNewCompany" runat="server"><td></td></tr></table>
+<asp:Label ID="lblCompany" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:Label ID="lblCompanyNumber" runat="server" />
+<asp:TextBox ID="txtCompanyNumber" runat="server" />
+<asp:Label ID="lblCompanyPhone" runat="server" />
+<asp:TextBox ID="txtCompanyPhone" runat="server" />
+<asp:Label ID="lblCompanyLocation" runat="server" />
+<asp:TextBox ID="txtCompanyLocation" runat="server" />
+<table><tr id="uxtr_NoCompany" runat="server"><td></td></tr></table>
+<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="hidden" id="txtCompanyID" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.AttachmentsPage" AutoEventWireup="false" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Attachments Page</title>
+
+</head>
+<body id="tbodyAttachments" runat="server">
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<table><tr id="trAddAttachment" runat="server"><td></td></tr></table>
+<table><tr><td id="thDelete" runat="server"></td></tr></table>
+<asp:Label ID="lblAttachment" runat="server" />
+<input type="file" id="txtFile" runat="server" />
+<input type="hidden" id="txtEntryToDelete" runat="server" />
+<input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" />
+<input type="button" id="btnAdd" runat="server" value="Add" />
+<cs:cSupportDataGrid ID="attachmentsList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,48 @@
+// Client functions that the server code names in links and menu items ("javascript:WorkItem.…",
+// "javascript:reopenIncident()"). Plain script; pages load it through PageBase.
+(function () {
+	var root = '/';
+	var s = document.getElementsByTagName('script');
+	for (var i = 0; i < s.length; i++) {
+		var m = /^(.*\/)Common\/script\/cSupport\.js/i.exec(s[i].getAttribute('src') || '');
+		if (m) { root = m[1]; break; }
+	}
+	function query(name) {
+		var m = new RegExp('[?&]' + name + '=([^&#]*)', 'i').exec(window.location.search);
+		return m ? decodeURIComponent(m[1].replace(/\+/g, ' ')) : '';
+	}
+	function open(url, w, h) {
+		return window.open(url, '_blank', 'width=' + (w || 700) + ',height=' + (h || 500) + ',resizable=yes,scrollbars=yes');
+	}
+	function refresh() { window.location.href = window.location.href; }
+	var idParam = { incident: 'IncidentID', problem: 'ProblemID', change: 'ChangeID', purchase: 'PurchaseID' };
+	window.cSupportRoot = root;
+	window.WorkItem = {
+		id: function () { return query('ID') || query('IncidentID') || query('ProblemID') || query('ChangeID') || query('PurchaseID'); },
+		addEntryToWorkHistory: function (type) {
+			type = (type || 'incident').toLowerCase();
+			var p = idParam[type] || 'ID';
+			return open(root + 'Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=' + encodeURIComponent(type) + '&' + p + '=' + encodeURIComponent(WorkItem.id()), 700, 550);
+		},
+		expandHistory: function (type) { return open(root + 'Common/dialogs/ExpandHistory.aspx?HistoryType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
+		refreshHistory: function () { refresh(); },
+		handleHistoryViewChange: function () { refresh(); },
+		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?Type=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
+		doDelete: function (type) { return open(root + 'Common/dialogs/DeleteWorkItem.aspx?Type=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id()), 450, 250); },
+		doClose: function () { if (window.opener) { window.close(); } else { window.location.href = root + 'Default.aspx'; } },
+		openWorkItem: function (type, id) { window.location.href = root + (type || 'Incident') + '/Default.aspx?ID=' + encodeURIComponent(id); },
+		returnNewWorkItem: function () { if (window.opener) { try { window.opener.location.reload(); } catch (e) { } } window.close(); },
+		showToolTip: function () { },
+		resizeForm: function () { }
+	};
+	// Reopen a closed incident: the incident page reopens it when asked with Reopen=True.
+	window.reopenIncident = function () {
+		var url = window.location.href.replace(/([?&])Reopen=[^&]*&?/i, '$1');
+		window.location.href = url + (url.indexOf('?') < 0 ? '?' : (/[?&]$/.test(url) ? '' : '&')) + 'Reopen=True';
+	};
+	// Dialogs opened with window.open hand their result back and close.
+	window.closeDialog = function (refreshOpener) {
+		if (refreshOpener && window.opener) { try { window.opener.location.reload(); } catch (e) { } }
+		window.close();
+	};
+})();

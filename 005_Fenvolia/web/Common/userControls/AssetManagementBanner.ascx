@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.AssetManagementBanner" %>
+

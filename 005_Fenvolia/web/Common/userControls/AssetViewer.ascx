@@ -1,0 +1,59 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.Common.userControls.AssetViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_AddRemoveUpdateButtons" runat="server" />
+<asp:LinkButton ID="uxLinkButton_Add" runat="server" Text="Add" />
+<asp:LinkButton ID="uxLinkButton_Remove" runat="server" OnClick="uxLinkButton_Remove_Click" Text="Remove" />
+<asp:LinkButton ID="uxLinkButton_UpdateItemCounts" runat="server" OnClick="uxLinkButton_UpdateItemCounts_Click" Text="Update Item Counts" />
+<asp:PlaceHolder ID="uxPlaceHolder_UpdateItemCountsButtons" runat="server" />
+<asp:LinkButton ID="uxLinkButton_UpdateItemCountsUpdate" runat="server" OnClick="uxLinkButton_UpdateItemCountsUpdate_Click" Text="Update Item Counts Update" />
+<asp:LinkButton ID="uxLinkButton_UpdateItemCountsCancel" runat="server" OnClick="uxLinkButton_UpdateItemCountsCancel_Click" Text="Update Item Counts Cancel" />
+<asp:Panel ID="uxPanel_MultiView" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AssetDisplay" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AssetDisplay_SelectedIndexChanged" />
+<fw:FenvoliaGridView ID="uxGridView_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Assets" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+<fw:FenvoliaGridView ID="uxFenvoliaGridView_UpdateItemCounts" runat="server" />
+<asp:Panel ID="uxPanel_SingleView" runat="server" />
+<asp:Table ID="tlbAssetDetails" runat="server" />
+<asp:Label ID="lblAssetName" runat="server" />
+<asp:LinkButton ID="txtAssetName" runat="server" />
+<asp:Label ID="lblAssetType" runat="server" />
+<asp:TextBox ID="txtAssetType" runat="server" />
+<asp:PlaceHolder ID="pnlAssetCustomFields" runat="server" />
+<uc:CustomFields ID="AssetCustomFields" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AssetIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ContainerType" runat="server" />
+<asp:HiddenField ID="uxHiddenField_WorkItemItemCounts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssetIds" runat="server" />
+<asp:Button ID="uxButton_Refresh" runat="server" OnClick="uxButton_Refresh_Click" Text="Refresh" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:TextBox ID="txtManufacturer" runat="server" />
+<asp:TextBox ID="txtModel" runat="server" />
+<asp:TextBox ID="txtTag" runat="server" />
+<asp:TextBox ID="txtSerial" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:TextBox ID="txtPDate" runat="server" />
+<asp:TextBox ID="txtWarExp" runat="server" />
+<asp:TextBox ID="txtMainExp" runat="server" />
+<asp:Label ID="lblcust" runat="server" />
+<asp:Label ID="lblModel" runat="server" />
+<asp:Label ID="lblManufacturer" runat="server" />
+<asp:Label ID="lblTag" runat="server" />
+<asp:Label ID="lblSerial" runat="server" />
+<asp:Label ID="lblLocation" runat="server" />
+<asp:Label ID="lblPDate" runat="server" />
+<asp:Label ID="lblMainExp" runat="server" />
+<asp:Label ID="lblWarExp" runat="server" />
+<asp:Label ID="uxLabel_UsedCountLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_UsedCount" runat="server" />
+<asp:Label ID="uxLabel_UnitLabelLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_UnitLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_TotalCostPrice" runat="server" />
+<asp:Label ID="uxLabel_TotalCostPriceLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_TotalListPrice" runat="server" />
+<asp:Label ID="uxLabel_TotalListPriceLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_ItemCostPrice" runat="server" />
+<asp:Label ID="uxLabel_ItemCostPriceLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_ItemListPrice" runat="server" />
+<asp:Label ID="uxLabel_ItemListPriceLabel" runat="server" />

@@ -1,0 +1,18 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.ConfigurationItemContactSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Panel ID="uxPanel_CIContactSearch" runat="server" />
+<asp:DropDownList ID="uxDropDownList_CIContactSearchColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownListCIContactSearchType" runat="server" />
+<asp:TextBox ID="uxTextBox_CIContactSearch" runat="server" />
+<asp:Button ID="uxButton_CIContactSearch" runat="server" OnClick="uxButton_CIContactSearch_Click" Text="CIContact Search" />
+<asp:Button ID="uxButton_CIContactShowAll" runat="server" OnClick="uxButton_CIContactShowAll_Click" Text="CIContact Show All" />
+<asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
+<div id="uxDiv_Link" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_ConfigurationItem" runat="server" Text="Configuration Item" />
+<telerik:RadTreeView ID="uxTreeView_ConfigurationItems" runat="server" OnNodeClick="uxTreeView_ConfigurationItems_NodeClick" />
+<div id="uxDiv_Label" runat="server"></div>
+<asp:Label ID="uxLabel_ConfigurationItem" runat="server" />
+<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_CIContacts" runat="server" OnDataBound="uxGridView_CIContacts_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CIContacts" runat="server" OnSelecting="uxObjectDataSource_CIContacts_Selecting" />

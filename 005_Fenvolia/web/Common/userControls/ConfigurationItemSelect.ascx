@@ -1,0 +1,12 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.ConfigurationItemSelect" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Panel ID="uxPanel_ConfigurationItemSearch" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ConfigurationItemSearchColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownListConfigurationItemSearchType" runat="server" />
+<asp:TextBox ID="uxTextBox_ConfigurationItemSearch" runat="server" />
+<asp:Button ID="uxButton_ConfigurationItemSearch" runat="server" OnClick="uxButton_ConfigurationItemSearch_Click" Text="Configuration Item Search" />
+<asp:Button ID="uxButton_ConfigurationItemShowAll" runat="server" OnClick="uxButton_ConfigurationItemShowAll_Click" Text="Configuration Item Show All" />
+<asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
+<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_ConfigurationItems" runat="server" OnDataBound="uxGridView_ConfigurationItems_DataBound" OnSelectedIndexChanged="uxGridView_ConfigurationItems_SelectedIndexChanged" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ConfigurationItems" runat="server" OnSelecting="uxObjectDataSource_ConfigurationItems_Selecting" />

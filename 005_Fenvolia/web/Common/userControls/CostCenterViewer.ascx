@@ -1,0 +1,7 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.CostCenterViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:UpdatePanel ID="uxUpdatePanel_CostCenters" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HyperLink ID="uxHyperLink_AddCistCenter" runat="server" Text="Add Cist Center" />
+<asp:LinkButton ID="uxLinkButton_DeleteCostCenter" runat="server" OnClick="uxLinkButton_DeleteCostCenter_Click" Text="Delete Cost Center" />
+<fw:FenvoliaGridView ID="uxGridView_CostCenters" runat="server" OnDataBound="uxGridView_CostCenters_DataBound" OnRowDataBound="uxGridView_CostCenters_RowDataBound" OnRowUpdating="uxGridView_CostCenters_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CostCenters" runat="server" OnSelected="uxObjectDataSource_CostCenters_Selected" OnSelecting="uxObjectDataSource_CostCenters_Selecting" />

@@ -1,0 +1,47 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.Common.userControls.CustomFieldsConfiguration" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewIncident" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewProblem" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChange" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomer" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCompany" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAsset" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPurchase" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewServiceContract" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCMDB" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewKnowledgeEntry" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="lblAddIncidentField" runat="server" />
+<a id="delIncidentCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwIncidentCustomFields" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<a id="delProblemCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwProblemCustomFields" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<a id="A1" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwChangeCustomFields" runat="server" />
+<asp:Label ID="lblAddCustomerField" runat="server" />
+<a id="delCustomerCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwCustomerCustomFields" runat="server" />
+<asp:Label ID="lblAddCompanyField" runat="server" />
+<a id="delCompanyCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwCompanyCustomFields" runat="server" />
+<asp:Label ID="lblAddAssetField" runat="server" />
+<a id="delAssetCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwAssetCustomFields" runat="server" />
+<asp:Label ID="uxLabel_PurchaseCustomFields" runat="server" />
+<a id="delPurchaseCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwPurchaseCustomFields" runat="server" />
+<asp:Label ID="uxLabel_ServiceContractCustomFields" runat="server" />
+<a id="delServiceContractCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwServiceContractCustomFields" runat="server" />
+<asp:Label ID="uxLabel_CMDBCustomFields" runat="server" />
+<a id="delCMDBCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwCMDBCustomFields" runat="server" />
+<asp:Label ID="uxLabel_KnowledgeEntryCustomFields" runat="server" />
+<a id="delKnowledgeEntryCustomFields" runat="server"></a>
+<fw:FenvoliaDataGrid ID="viwKnowledgeEntryCustomFields" runat="server" />
+<asp:RadioButtonList ID="rbForceDatePicker" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Button ID="btnSubmit" runat="server" OnClick="btnSubmit_Click" Text="Submit" />
+<asp:Button ID="btnPerformIncidentDelete" runat="server" Text="Perform Incident Delete" />
+<asp:Button ID="btnPerformCustomerDelete" runat="server" Text="Perform Customer Delete" />
+<asp:Button ID="btnPerformCompanyDelete" runat="server" Text="Perform Company Delete" />
+<asp:Button ID="btnPerformAssetDelete" runat="server" Text="Perform Asset Delete" />
+<asp:Button ID="btnPerformProblemDelete" runat="server" Text="Perform Problem Delete" />
+<asp:Button ID="btnPerformChangeDelete" runat="server" Text="Perform Change Delete" />
+<asp:Button ID="btnPerformPurchaseDelete" runat="server" Text="Perform Purchase Delete" />
+<asp:Button ID="btnPerformServiceContractDelete" runat="server" Text="Perform Service Contract Delete" />
+<asp:Button ID="btnPerformCMDBDelete" runat="server" Text="Perform CMDBDelete" />
+<asp:Button ID="btnPerformKnowledgeEntryDelete" runat="server" Text="Perform Knowledge Entry Delete" />

@@ -1,0 +1,28 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.CustomStatuses" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:UpdatePanel ID="UpdatePanel_CustomStatuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_IncidentStatuses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_IncidentAddStatus" runat="server" OnClick="uxLinkButton_IncidentAddStatus_Click" Text="Incident Add Status" />
+<asp:LinkButton ID="uxLinkButton_IncidentDelete" runat="server" Text="Incident Delete" />
+<fw:FenvoliaGridView ID="uxGridView_IncidentStatuses" runat="server" OnDataBound="uxGridView_IncidentStatuses_DataBound" OnRowUpdating="uxGridView_IncidentStatuses_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_IncidentStatuses" runat="server" OnSelected="uxObjectDataSource_IncidentStatuses_Selected" OnSelecting="uxObjectDataSource_IncidentStatuses_Selecting" />
+<asp:Panel ID="uxPanel_ProblemStatuses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ProblemAddStatus" runat="server" OnClick="uxLinkButton_ProblemAddStatus_Click" Text="Problem Add Status" />
+<asp:LinkButton ID="uxLinkButton_ProblemDeleteStatus" runat="server" OnClick="uxLinkButton_ProblemDeleteStatus_Click" Text="Problem Delete Status" />
+<fw:FenvoliaGridView ID="uxGridView_ProblemStatuses" runat="server" OnDataBound="uxGridView_ProblemStatuses_DataBound" OnRowUpdating="uxGridView_ProblemStatuses_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ProblemStatuses" runat="server" OnSelected="uxObjectDataSource_ProblemStatuses_Selected" OnSelecting="uxObjectDataSource_ProblemStatuses_Selecting" />
+<asp:Panel ID="uxPanel_ChangeStatuses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ChangeAddStatus" runat="server" OnClick="uxLinkButton_ChangeAddStatus_Click" Text="Change Add Status" />
+<asp:LinkButton ID="uxLinkButton_ChangeDeleteStatus" runat="server" OnClick="uxLinkButton_ChangeDeleteStatus_Click" Text="Change Delete Status" />
+<fw:FenvoliaGridView ID="uxGridView_ChangeStatuses" runat="server" OnDataBound="uxGridView_ChangeStatuses_DataBound" OnRowUpdating="uxGridView_ChangeStatuses_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ChangeStatuses" runat="server" OnSelected="uxObjectDataSource_ChangeStatuses_Selected" OnSelecting="uxObjectDataSource_ChangeStatuses_Selecting" />
+<asp:Panel ID="uxPanel_PurchaseStatuses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_PurchaseAddStatus" runat="server" OnClick="uxLinkButton_PurchaseAddStatus_Click" Text="Purchase Add Status" />
+<asp:LinkButton ID="uxLinkButton_PurchaseDeleteStatus" runat="server" OnClick="uxLinkButton_PurchaseDeleteStatus_Click" Text="Purchase Delete Status" />
+<fw:FenvoliaGridView ID="uxGridView_PurchaseStatuses" runat="server" OnDataBound="uxGridView_PurchaseStatuses_DataBound" OnRowUpdating="uxGridView_PurchaseStatuses_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_PurchaseStatuses" runat="server" OnSelected="uxObjectDataSource_PurchaseStatuses_Selected" OnSelecting="uxObjectDataSource_PurchaseStatuses_Selecting" />
+<asp:Panel ID="uxPanel_ServiceContractStatuses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ServiceContractAddStatus" runat="server" OnClick="uxLinkButton_ServiceContractAddStatus_Click" Text="Service Contract Add Status" />
+<asp:LinkButton ID="uxLinkButton_ServiceContractDeleteStatus" runat="server" OnClick="uxLinkButton_ServiceContractDeleteStatus_Click" Text="Service Contract Delete Status" />
+<fw:FenvoliaGridView ID="uxGridView_ServiceContractStatuses" runat="server" OnDataBound="uxGridView_ServiceContractStatuses_DataBound" OnRowUpdating="uxGridView_ServiceContractStatuses_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContractStatuses" runat="server" OnSelected="uxObjectDataSource_ServiceContractStatuses_Selected" OnSelecting="uxObjectDataSource_ServiceContractStatuses_Selecting" />

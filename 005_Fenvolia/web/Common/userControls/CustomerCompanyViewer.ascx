@@ -1,0 +1,14 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.CustomerCompanyViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:LinkButton ID="uxLinkButton_AddNewCompany" runat="server" Text="Add New Company" />
+<asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" Text="Add Company" />
+<asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" OnClick="uxLinkButton_DeleteCompany_Click" Text="Delete Company" />
+<fw:FenvoliaGridView ID="uxGridView_Companies" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Companies" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
+<asp:HiddenField ID="uxHiddenField_PreInsertIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCompanies" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" />
+<asp:HiddenField ID="uxHiddenField_EntityId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewPrimaryCompany" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Enabled" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SynchronizedCustomer" runat="server" />

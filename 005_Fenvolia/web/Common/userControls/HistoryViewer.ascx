@@ -1,0 +1,5 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.userControls.HistoryViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<fw:FenvoliaGridView ID="uxFenvoliaGridView_History" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSourceHistory" runat="server" OnSelecting="uxObjectDataSourceHistory_Selecting" />

@@ -1,0 +1,25 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_OTN" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" Text="Add Otn" />
+<table><tr><td id="uxTd_Remove" runat="server"></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_RemoveOtn" runat="server" OnClick="uxLinkButton_RemoveOtn_Click" Text="Remove Otn" />
+<table><tr><td id="uxTd_AllowShowAll" runat="server"></td></tr></table>
+<asp:RadioButton ID="uxRadioButton_Local" runat="server" OnCheckedChanged="uxRadioButton_Local_CheckedChanged" />
+<asp:RadioButton ID="uxRadioButton_All" runat="server" OnCheckedChanged="uxRadioButton_All_CheckedChanged" Text="All" />
+<table><tr><td id="uxTd_Company" runat="server"></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_SelectCompany" runat="server" Text="Select Company" />
+<asp:Label ID="uxLabel_Company" runat="server" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_OthersToNotify" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_OthersToNotify" runat="server" OnSelecting="uxObjectDataSource_OthersToNotify_Selecting" />
+<input type="hidden" id="txtNewOtnCustomers" runat="server" />
+<input type="hidden" id="txtNewOtnSupportRepresentatives" runat="server" />
+<input type="hidden" id="txtCurrentCustomers" runat="server" />
+<input type="hidden" id="txtCurrentSupportRepresentatives" runat="server" />
+<input type="hidden" id="txtIsOtnListDirty" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CompanyId" runat="server" OnValueChanged="uxHiddenField_CompanyId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_AssociateCompanyCustomers" runat="server" />
+<asp:Button ID="uxButton_Update" runat="server" OnClick="uxButton_Update_Click" Text="Update" />

@@ -1,0 +1,356 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.PrintWorkItemControl" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<cs:HistoryGrid ID="idAuditHistory" runat="server" />
+<cs:HistoryGrid ID="idWorkHistory" runat="server" />
+<cs:HistoryGrid ID="idCustomerWorkHistory" runat="server" />
+<cs:HistoryGrid ID="idCorrespondenceHistory" runat="server" />
+<cs:HistoryGrid ID="idSLAHistory" runat="server" />
+<cs:HistoryGrid ID="idApprovalHistory" runat="server" />
+<asp:Label ID="lblAssetName" runat="server" />
+<asp:Literal ID="txtAssetName" runat="server" />
+<asp:Label ID="lblAssetType" runat="server" />
+<asp:Literal ID="txtAssetType" runat="server" />
+<asp:Label ID="lblAssetOwner" runat="server" />
+<asp:Literal ID="txtAssetOwner" runat="server" />
+<asp:Label ID="lblAssetModel" runat="server" />
+<asp:Literal ID="txtAssetModel" runat="server" />
+<asp:Label ID="lblAssetManufacturer" runat="server" />
+<asp:Literal ID="txtAssetManufacturer" runat="server" />
+<asp:Label ID="lblAssetPurchaseDate" runat="server" />
+<asp:Literal ID="txtAssetPurchaseDate" runat="server" />
+<asp:Label ID="lblAssetTagNum" runat="server" />
+<asp:Literal ID="txtAssetTagNum" runat="server" />
+<asp:Label ID="lblAssetMED" runat="server" />
+<asp:Literal ID="txtAssetMED" runat="server" />
+<asp:Label ID="lblAssetSerNum" runat="server" />
+<asp:Literal ID="txtAssetSerNum" runat="server" />
+<asp:Label ID="lblAssetLocation" runat="server" />
+<asp:Literal ID="txtAssetLocation" runat="server" />
+<asp:Label ID="lblAssetWED" runat="server" />
+<asp:Literal ID="txtAssetWED" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_FAQ" runat="server" />
+<table><tr id="uxTableRow_FAQHeader" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_FAQTopic" runat="server"><td></td></tr></table>
+<asp:Label ID="lblFAQTopic" runat="server" />
+<asp:Literal ID="txtFAQTopic" runat="server" />
+<table><tr id="uxTableRow_FAQPosition" runat="server"><td></td></tr></table>
+<asp:Label ID="lblFAQPosition" runat="server" />
+<asp:Literal ID="txtFAQPosition" runat="server" />
+<table><tr id="uxTableRow_FAQAvailableTo" runat="server"><td></td></tr></table>
+<asp:Label ID="lblFAQAvailableTo" runat="server" />
+<asp:Literal ID="txtFAQAvailableTo" runat="server" />
+<table><tr id="uxTableRow_FAQQuestion" runat="server"><td></td></tr></table>
+<asp:Label ID="lblFAQQuestion" runat="server" />
+<asp:Literal ID="txtFAQQuestion" runat="server" />
+<table><tr id="uxTableRow_FAQAnswer" runat="server"><td></td></tr></table>
+<asp:Label ID="lblFAQAnswer" runat="server" />
+<asp:Literal ID="txtFAQAnswer" runat="server" />
+<asp:Label ID="lblAssetWorkItemItemCount" runat="server" />
+<asp:Literal ID="txtAssetWorkItemItemCount" runat="server" />
+<asp:Label ID="lblAssetItemCostPrice" runat="server" />
+<asp:Literal ID="txtAssetItemCostPrice" runat="server" />
+<asp:Label ID="lblAssetItemListPrice" runat="server" />
+<asp:Literal ID="txtAssetItemListPrice" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Customer" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Literal ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Literal ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:Literal ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:Literal ID="txtCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:Literal ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Literal ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Literal ID="txtCustomerEmail" runat="server" />
+<table><tr id="uxTableRow_DetailsHeader" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_ServiceContractName" runat="server"><td></td></tr></table>
+<asp:Label ID="lblServiceContractName" runat="server" />
+<asp:Literal ID="lblServiceContractValue" runat="server" />
+<table><tr id="uxTableRow_ContractID" runat="server"><td></td></tr></table>
+<asp:Label ID="lblContractID" runat="server" />
+<asp:Literal ID="lblContractIDValue" runat="server" />
+<table><tr id="uxTableRow_Number" runat="server"><td></td></tr></table>
+<asp:Label ID="lblNumber" runat="server" />
+<asp:Literal ID="lblNumberValue" runat="server" />
+<table><tr id="uxTableRow_AltNumber" runat="server"><td></td></tr></table>
+<asp:Label ID="lblAltNumber" runat="server" />
+<asp:Literal ID="lblAltNumberValue" runat="server" />
+<table><tr id="uxTableRow_RequestNumber" runat="server"><td></td></tr></table>
+<asp:Label ID="lblRequestNumber" runat="server" />
+<asp:Literal ID="lblRequestNumberValue" runat="server" />
+<table><tr id="uxTableRow_Status" runat="server"><td></td></tr></table>
+<asp:Label ID="lblStatus" runat="server" />
+<asp:Literal ID="lblStatusValue" runat="server" />
+<table><tr id="uxTableRow_Priority" runat="server"><td></td></tr></table>
+<asp:Label ID="lblPriority" runat="server" />
+<asp:Literal ID="lblPriorityValue" runat="server" />
+<table><tr id="uxTableRow_Imact" runat="server"><td></td></tr></table>
+<asp:Label ID="lblImpact" runat="server" />
+<asp:Literal ID="lblImpactValue" runat="server" />
+<table><tr id="uxTableRow_Urgency" runat="server"><td></td></tr></table>
+<asp:Label ID="lblUrgency" runat="server" />
+<asp:Literal ID="lblUrgencyValue" runat="server" />
+<table><tr id="uxTableRow_PublishedStatus" runat="server"><td></td></tr></table>
+<asp:Label ID="lblPublishedStatus" runat="server" />
+<asp:Literal ID="lblPublishedStatusValue" runat="server" />
+<table><tr id="uxTableRow_ChangeType" runat="server"><td></td></tr></table>
+<asp:Label ID="lblChangeType" runat="server" />
+<asp:Literal ID="lblChangeTypeValue" runat="server" />
+<table><tr id="uxTableRow_CostCenter" runat="server"><td></td></tr></table>
+<asp:Label ID="lblCostCenter" runat="server" />
+<asp:Literal ID="lblCostCenterValue" runat="server" />
+<table><tr id="uxTableRow_JobFunction" runat="server"><td></td></tr></table>
+<asp:Label ID="lblJobFunction" runat="server" />
+<asp:Literal ID="lblJobFunctionValue" runat="server" />
+<table><tr id="uxTableRow_ContractType" runat="server"><td></td></tr></table>
+<asp:Label ID="lblContractType" runat="server" />
+<asp:Literal ID="lblContractTypeValue" runat="server" />
+<table><tr id="uxTableRow_DurationStart" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDurationStart" runat="server" />
+<asp:Literal ID="lblDurationStartValue" runat="server" />
+<table><tr id="uxTableRow_DurationEnd" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDurationEnd" runat="server" />
+<asp:Literal ID="lblDurationEndValue" runat="server" />
+<table><tr id="uxTableRow_DurationCount" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDurationCount" runat="server" />
+<asp:Literal ID="lblDurationCountValue" runat="server" />
+<table><tr id="uxTableRow_UsedCount" runat="server"><td></td></tr></table>
+<asp:Label ID="lblUsedCount" runat="server" />
+<asp:Literal ID="lblUsedCountValue" runat="server" />
+<table><tr id="uxTableRow_EnableAutomatedReminder" runat="server"><td></td></tr></table>
+<asp:Label ID="lblEnableAutomatedReminder" runat="server" />
+<asp:Literal ID="lblEnableAutomatedReminderValue" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Category" runat="server" />
+<asp:Label ID="lblCategorization" runat="server" />
+<asp:Literal ID="lblCategorizationValue" runat="server" />
+<table><tr id="uxTableRow_DetailFieldsSplitter" runat="server"><td></td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_Assignee" runat="server" />
+<asp:Label ID="lblAssignee" runat="server" />
+<asp:Literal ID="txtAssignee" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Group" runat="server" />
+<asp:Label ID="lblGroup" runat="server" />
+<asp:Literal ID="txtGroup" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_EffectiveSla" runat="server" />
+<asp:Label ID="lblEffectiveSla" runat="server" />
+<asp:Literal ID="txtEffectiveSla" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_For" runat="server" />
+<asp:Label ID="lblRecipient" runat="server" />
+<asp:Literal ID="txtRecipient" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientEmail" runat="server" />
+<asp:Label ID="uxLabel_EmailRecipient" runat="server" />
+<asp:Label ID="uxLabel_Recipient_Email" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientPhone" runat="server" />
+<asp:Label ID="uxLabel_Recipient_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_Recipient_Phone" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientAddress" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientAddress1" runat="server" />
+<asp:Label ID="uxLabel_Recipient_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_Recipient_Address1" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientAddress23" runat="server" />
+<asp:Label ID="uxLabel_Recipient_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_Recipient_Address23" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientCityStateZip" runat="server" />
+<asp:Label ID="uxLabel_Recipient_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_Recipient_CityStateZip" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RecipientCountry" runat="server" />
+<asp:Label ID="uxLabel_Recipient_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_Recipient_Country" runat="server" />
+<table><tr id="uxTableRow_RecipientSplitter" runat="server"><td></td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedBy" runat="server" />
+<asp:Label ID="lblRequestedBy" runat="server" />
+<asp:Literal ID="txtRequestedBy" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByEmail" runat="server" />
+<asp:Label ID="uxLabel_EmailRequestedBy" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_Email" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByPhone" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_Phone" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByAddress" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByAddress1" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_Address1" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByAddress23" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_Address23" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByCityStateZip" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_CityStateZip" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequestedByCountry" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_Country" runat="server" />
+<table><tr id="uxTableRow_RequestedBySplitter" runat="server"><td></td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_BillTo" runat="server" />
+<asp:Label ID="lblBillTo" runat="server" />
+<asp:Literal ID="txtBillTo" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToEmail" runat="server" />
+<asp:Label ID="uxLabel_EmailBillTo" runat="server" />
+<asp:Label ID="uxLabel_BillTo_Email" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToPhone" runat="server" />
+<asp:Label ID="uxLabel_BillTo_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_BillTo_Phone" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToAddress" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToAddress1" runat="server" />
+<asp:Label ID="uxLabel_BillTo_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_BillTo_Address1" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToAddress23" runat="server" />
+<asp:Label ID="uxLabel_BillTo_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_BillTo_Address23" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToCityStateZip" runat="server" />
+<asp:Label ID="uxLabel_BillTo_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_BillTo_CityStateZip" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BillToCountry" runat="server" />
+<asp:Label ID="uxLabel_BillTo_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_BillTo_Country" runat="server" />
+<table><tr id="uxTableRow_AssigneeSplitter" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_FollowupDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblFollowupDate" runat="server" />
+<table><tr><td id="tdFollowup" runat="server"></td></tr></table>
+<asp:Literal ID="ltlFollowupDate" runat="server" />
+<table><tr id="uxTableRow_NextEscalationDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblNextEscalationDate" runat="server" />
+<table><tr><td id="tdNexEscalatin" runat="server"></td></tr></table>
+<asp:Literal ID="ltlNextEscalationDate" runat="server" />
+<asp:Literal ID="ltlNextEscalationEvent" runat="server" />
+<table><tr id="uxTableRow_OpenedDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblOpenedDate" runat="server" />
+<asp:Literal ID="ltlOpenedDate" runat="server" />
+<asp:Literal ID="ltlIncidentAuthor" runat="server" />
+<asp:Literal ID="ltlVia" runat="server" />
+<asp:Literal ID="ltlSource" runat="server" />
+<table><tr id="uxTableRow_ConversionDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblConversionDate" runat="server" />
+<asp:Literal ID="ltlConversionDate" runat="server" />
+<table><tr id="uxTableRow_ModifiedDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblModifiedDate" runat="server" />
+<table><tr><td id="tdModifiedDate" runat="server"></td></tr></table>
+<asp:Literal ID="ltlModifiedDate" runat="server" />
+<asp:Literal ID="ltlModifiedBy" runat="server" />
+<table><tr id="uxTableRow_AuthorizedDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblAuthorizedDate" runat="server" />
+<table><tr><td id="tdAuthorizedDate" runat="server"></td></tr></table>
+<asp:Literal ID="ltlAuthorizedDate" runat="server" />
+<asp:Literal ID="ltlAuthorizedBy" runat="server" />
+<table><tr id="uxTableRow_ScheduledImplementationDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblScheduledImplementationDate" runat="server" />
+<asp:Literal ID="lblScheduledImplementationDateValue" runat="server" />
+<table><tr id="uxTableRow_ActualImplementationDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblActualImplementationDate" runat="server" />
+<asp:Literal ID="lblActualImplementationDateValue" runat="server" />
+<table><tr id="uxTableRow_ReviewDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblReviewDate" runat="server" />
+<asp:Literal ID="lblReviewDateValue" runat="server" />
+<table><tr id="uxTableRow_DueDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDueDate" runat="server" />
+<asp:Literal ID="lblDueDateValue" runat="server" />
+<table><tr id="uxTableRow_ClosedDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblClosedDate" runat="server" />
+<table><tr><td id="tdClosedDate" runat="server"></td></tr></table>
+<asp:Literal ID="ltlClosedDate" runat="server" />
+<asp:Literal ID="ltlClosedBy" runat="server" />
+<table><tr id="uxTableRow_ExpirationDate" runat="server"><td></td></tr></table>
+<asp:Label ID="lblExpirationDate" runat="server" />
+<asp:Literal ID="lblExpirationDateValue" runat="server" />
+<table><tr id="uxTableRow_ServiceContract" runat="server"><td></td></tr></table>
+<asp:Label ID="lblNewServiceContract" runat="server" />
+<asp:Literal ID="txtServiceContract" runat="server" />
+<table><tr id="uxTableRow_DetailsTableSplitter" runat="server"><td></td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_LineItems" runat="server" />
+<asp:Table ID="tblLineItems" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_OTN" runat="server" />
+<asp:Table ID="tblIncidentOTN" runat="server" />
+<asp:Label ID="uxLabel_OtnType" runat="server" />
+<asp:Table ID="tblCategoryOTN" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CustomerCompanyOtn" runat="server" />
+<asp:Table ID="tblCustomerOTN" runat="server" />
+<asp:Table ID="tblCompanyOTN" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RelatedIncidents" runat="server" />
+<asp:Table ID="tblRelatedIncidents" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AssociateWorkItems" runat="server" />
+<asp:Table ID="tblAssociatedWorkItems" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AssociateConfigurationItems" runat="server" />
+<asp:Table ID="tblAssociatedConfigurationItems" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RelatedHierarchy" runat="server" />
+<table><tr id="trRelatedIncidentsSection" runat="server"><td></td></tr></table>
+<asp:Literal ID="ltlRelatedIncidentsLabel" runat="server" />
+<table id="tblHierarchy" runat="server"></table>
+<asp:PlaceHolder ID="uxPlaceHolder_CustomFields" runat="server" />
+<table><tr id="trCustomSectionLabel" runat="server"><td></td></tr></table>
+<asp:Literal ID="ltlCustomSectionLabel" runat="server" />
+<asp:PlaceHolder ID="phCustomFields" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Customers" runat="server" />
+<asp:Table ID="tblCustomers" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Companies" runat="server" />
+<asp:Table ID="tblCompanies" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" />
+<asp:Table ID="tblAsset" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Scans" runat="server" />
+<asp:Table ID="tblIncidentScans" runat="server" />
+<asp:Label ID="uxLabel_ScanType" runat="server" />
+<asp:Table ID="tblAssetScans" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_HoursOfOperation" runat="server" />
+<asp:Table ID="tblHoursOfOperation" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BlockedDates" runat="server" />
+<asp:Table ID="tblBlockedDates" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_InternalContacts" runat="server" />
+<asp:Table ID="tblInternalContacts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ExternalContacts" runat="server" />
+<asp:Table ID="tblExternalContacts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
+<asp:Label ID="lblContractName" runat="server" />
+<asp:Literal ID="txtContractName" runat="server" />
+<asp:Label ID="lblContractLineName" runat="server" />
+<asp:Literal ID="txtContractLineName" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+<asp:Literal ID="txtShortDescription" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Reason" runat="server" />
+<asp:Literal ID="txtReason" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Description" runat="server" />
+<asp:Literal ID="txtDescription" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Comments" runat="server" />
+<asp:Literal ID="txtComments" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Workaround" runat="server" />
+<asp:Literal ID="txtWorkaround" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RootCause" runat="server" />
+<asp:Literal ID="txtRootCause" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Results" runat="server" />
+<asp:Literal ID="txtResults" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Resolution" runat="server" />
+<asp:Literal ID="txtResolution" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Headline" runat="server" />
+<table><tr id="uxTableRow_HeadlineHeader" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_HeadlineAudience" runat="server"><td></td></tr></table>
+<asp:Label ID="lblHeadlineAudience" runat="server" />
+<asp:Literal ID="txtHeadlineAudience" runat="server" />
+<table><tr id="uxTableRow_HeadlineExpiration" runat="server"><td></td></tr></table>
+<asp:Label ID="lblHeadlineExpiration" runat="server" />
+<asp:Literal ID="txtHeadlineExpiration" runat="server" />
+<table><tr id="uxTableRow_HeadlineMessage" runat="server"><td></td></tr></table>
+<asp:Label ID="lblHeadlineMessage" runat="server" />
+<asp:Literal ID="txtHeadlineMessage" runat="server" />
+<table><tr id="uxTableRow_HeadlineDetails" runat="server"><td></td></tr></table>
+<asp:Label ID="lblHeadlineDetails" runat="server" />
+<asp:Literal ID="txtHeadlineDetails" runat="server" />
+<table><tr><td id="Td1" runat="server"></td></tr></table>
+<table><tr><td id="Td2" runat="server"></td></tr></table>
+<table><tr><td id="Td3" runat="server"></td></tr></table>
+<table><tr><td id="Td4" runat="server"></td></tr></table>
+<table><tr><td id="Td5" runat="server"></td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_Attachments" runat="server" />
+<asp:Table ID="tblAttachments" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Group_Access" runat="server" />
+<asp:Table ID="tableGroupAccess" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_History" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_WorkHistory" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Literal ID="txtTotalTimeWorkedHr" runat="server" />
+<asp:Literal ID="txtTotalTimeWorkedMin" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CustomerWorkHistory" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SlaHistory" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SLAMatrix" runat="server" />
+<asp:Table ID="tblSummary" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AdditionalHistory" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ApprovalHistory" runat="server" />

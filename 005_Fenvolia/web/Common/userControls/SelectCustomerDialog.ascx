@@ -1,0 +1,46 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.userControls.SelectCustomerDialog" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/CustomerSelect.ascx" TagPrefix="uc" TagName="CustomerSelect" %>
+<%@ Register Src="~/Common/userControls/ServiceCatalogSelect.ascx" TagPrefix="uc" TagName="ServiceCatalogSelect" %>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectCustomer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server" />
+<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+<table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
+<uc:CustomerSelect ID="uxCustomerSelect" runat="server" />
+<table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
+<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:TextBox ID="txtCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:TextBox ID="txtCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:TextBox ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:TextBox ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:TextBox ID="txtCustomerDepartment" runat="server" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:TextBox ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:TextBox ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:TextBox ID="txtCustomerEmail" runat="server" />
+<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+<input type="button" id="btnOK" runat="server" value="OK" />
+<asp:PlaceHolder ID="uxPlaceHolder_SelectServiceCatalog" runat="server" />
+<uc:ServiceCatalogSelect ID="uxServiceCatalogSelect" runat="server" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:HiddenField ID="txtCustomerID" runat="server" />
+<asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
+<input type="hidden" id="txtSource" runat="server" />
+<input type="hidden" id="boolPromptedScreen" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Finish" runat="server" />
+<asp:HiddenField ID="uxHiddenField_InitiatedFrom" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NoNewCustomer" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ServiceCatalogID" runat="server" />
+<asp:Button ID="uxButton_ShowDialog" runat="server" OnClick="uxButton_ShowDialog_Click" Text="Show Dialog" />
+<asp:Button ID="uxButton_AdvanceToServiceCatalogSelection" runat="server" OnClick="uxButton_AdvanceToServiceCatalogSelection_Click" Text="Advance To Service Catalog Selection" />
+<asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />

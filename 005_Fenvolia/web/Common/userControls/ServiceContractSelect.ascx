@@ -1,0 +1,12 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractSelect" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Panel ID="uxPanel_ServiceContractSearch" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ServiceContractSearchColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownListServiceContractSearchType" runat="server" />
+<asp:TextBox ID="uxTextBox_ServiceContractSearch" runat="server" />
+<asp:Button ID="uxButton_ServiceContractSearch" runat="server" OnClick="uxButton_ServiceContractSearch_Click" Text="Service Contract Search" />
+<asp:Button ID="uxButton_ServiceContractShowAll" runat="server" OnClick="uxButton_ServiceContractShowAll_Click" Text="Service Contract Show All" />
+<asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
+<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" runat="server" OnDataBound="uxGridView_ServiceContracts_DataBound" OnRowDataBound="uxGridView_ServiceContracts_RowDataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting" />

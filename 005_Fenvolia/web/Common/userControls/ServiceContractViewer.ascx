@@ -1,0 +1,12 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:LinkButton ID="uxLinkButton_AddNewServiceContract" runat="server" Text="Add New Service Contract" />
+<asp:LinkButton ID="uxLinkButton_AddServiceContract" runat="server" Text="Add Service Contract" />
+<asp:LinkButton ID="uxLinkButton_DeleteServiceContract" runat="server" OnClick="uxLinkButton_DeleteServiceContract_Click" Text="Delete Service Contract" />
+<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting" />
+<asp:HiddenField ID="uxHiddenField_PreInsertIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentServiceContracts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewServiceContracts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_EntityId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Enabled" runat="server" />

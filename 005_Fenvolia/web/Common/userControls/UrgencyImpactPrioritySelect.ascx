@@ -1,0 +1,8 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.UrgencyImpactPrioritySelect" %>
+<asp:PlaceHolder ID="uxPlaceHolder_ImpactUrgencyFields" runat="server" />
+<asp:Label ID="uxLabel_Impact" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Impact" runat="server" OnSelectedIndexChanged="uxDropDownList_Impact_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_Urgency" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Urgency" runat="server" OnSelectedIndexChanged="uxDropDownList_Urgency_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_Priority" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Priority" runat="server" />

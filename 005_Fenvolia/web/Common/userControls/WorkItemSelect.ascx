@@ -1,0 +1,18 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.WorkItemSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Panel ID="uxPanel_WorkItemSearch" runat="server" />
+<asp:DropDownList ID="uxDropDownList_WorkItemSearchColumn" runat="server" OnSelectedIndexChanged="uxDropDownList_WorkItemSearchColumn_SelectedIndexChanged"><asp:ListItem Value="Status.Label">Status.Label</asp:ListItem><asp:ListItem Value="Status.Type">Status.Type</asp:ListItem><asp:ListItem Value="Customer.FirstName">Customer.FirstName</asp:ListItem><asp:ListItem Value="Customer.LastName">Customer.LastName</asp:ListItem><asp:ListItem Value="Company.Name">Company.Name</asp:ListItem><asp:ListItem Value="Category.Entry">Category.Entry</asp:ListItem><asp:ListItem Value="CreatedDate">CreatedDate</asp:ListItem><asp:ListItem Value="Priority">Priority</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownListWorkItemSearchType" runat="server" />
+<asp:DropDownList ID="uxDropDownListWorkItemEnum" runat="server" />
+<asp:TextBox ID="uxTextBox_WorkItemSearch" runat="server" />
+<telerik:RadDatePicker ID="uxDatePicker_StartDate" runat="server" />
+<telerik:RadDatePicker ID="uxDatePicker_EndDate" runat="server" />
+<asp:Button ID="uxButton_WorkItemSearch" runat="server" OnClick="uxButton_WorkItemSearch_Click" Text="Work Item Search" />
+<asp:Button ID="uxButton_WorkItemShowAll" runat="server" OnClick="uxButton_WorkItemShowAll_Click" Text="Work Item Show All" />
+<telerik:RadCalendar ID="uxCalendar_SharedCalendar" runat="server" />
+<asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
+<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_WorkItems" runat="server" OnDataBound="uxGridView_WorkItems_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_WorkItems" runat="server" OnSelecting="uxObjectDataSource_WorkItems_Selecting" />
+<asp:HiddenField ID="uxHiddenField_FromSearchClick" runat="server" />

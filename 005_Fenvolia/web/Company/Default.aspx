@@ -1,0 +1,150 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.CompanyPages.CompanyPage" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/CompanyStructureDialog.ascx" TagPrefix="uc" TagName="CompanyStructureDialog" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Src="~/Common/userControls/VendorProductViewer.ascx" TagPrefix="uc" TagName="VendorProductViewer" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/AssetViewer.ascx" TagPrefix="uc" TagName="AssetViewer" %>
+<%@ Register Src="~/Common/userControls/CostCenterSelect.ascx" TagPrefix="uc" TagName="CostCenterSelect" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/ConfigurationItemSelect.ascx" TagPrefix="uc" TagName="ConfigurationItemSelect" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<%@ Register Src="~/Common/userControls/OthersToNotify.ascx" TagPrefix="uc" TagName="OthersToNotify" %>
+<%@ Register Src="~/Common/userControls/ServiceContractViewer.ascx" TagPrefix="uc" TagName="ServiceContractViewer" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Company Page</title>
+
+</head>
+<body>
+<form id="frmCompany" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
+<uc:CompanyStructureDialog ID="uxCompanyStructureDialog" runat="server" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="divSaveButton" runat="server"></div>
+<div id="divSaveAndCloseButton" runat="server"></div>
+<div id="divPrintButton" runat="server"></div>
+<div id="divNewCompanyButton" runat="server"></div>
+<div id="uxToolbar_Help" runat="server"></div>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblCompanyName" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:HyperLink ID="selectPrimaryContact" runat="server" Text="select Primary Contact" />
+<asp:Label ID="lblPrimaryContact" runat="server" />
+<asp:TextBox ID="txtPrimaryContactName" runat="server" />
+<div id="rightGroup" runat="server"></div>
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:TextBox ID="txtParentCompany" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ViewCompanyStructure" runat="server" OnClick="uxLinkButton_ViewCompanyStructure_Click" Text="View Company Structure" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Address" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Purchasing" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CompanyGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblCompanyNumber" runat="server" />
+<asp:TextBox ID="txtCompanyNumber" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:TextBox ID="txtRegion" runat="server" />
+<asp:Label ID="lblPhone" runat="server" />
+<asp:TextBox ID="txtPhone" runat="server" />
+<asp:Label ID="lblIndustry" runat="server" />
+<asp:TextBox ID="txtIndustry" runat="server" />
+<asp:Label ID="lblLocation" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:Label ID="uxLabel_IsVendor" runat="server" />
+<asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
+<div id="uxDiv_RelationshipLabel" runat="server"></div>
+<asp:Label ID="uxLabel_RelationshipLabel" runat="server" />
+<asp:DropDownList ID="uxDropDownList_CompanyRelationshipLabels" runat="server" />
+<asp:Label ID="lblStreetAddress1" runat="server" />
+<asp:TextBox ID="txtStreetAddress1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:TextBox ID="txtStreetAddress2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="txtStreetAddress3" runat="server" />
+<asp:Label ID="lblStreetCity" runat="server" />
+<asp:TextBox ID="txtStreetCity" runat="server" />
+<asp:Label ID="lblStreetState" runat="server" />
+<asp:TextBox ID="txtStreetState" runat="server" />
+<asp:Label ID="lblStreetPostalCode" runat="server" />
+<asp:TextBox ID="txtStreetPostalCode" runat="server" />
+<asp:Label ID="lblStreetCountry" runat="server" />
+<asp:TextBox ID="txtStreetCountry" runat="server" />
+<asp:LinkButton ID="uxLinkButton_OpenStreetAddressMap" runat="server" Text="Open Street Address Map" />
+<asp:Label ID="lblMailingAddress1" runat="server" />
+<asp:TextBox ID="txtMailingAddress1" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:TextBox ID="txtMailingAddress2" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtMailingAddress3" runat="server" />
+<asp:Label ID="lblMailingCity" runat="server" />
+<asp:TextBox ID="txtMailingCity" runat="server" />
+<asp:Label ID="lblMailingState" runat="server" />
+<asp:TextBox ID="txtMailingState" runat="server" />
+<asp:Label ID="lblMailingPostalCode" runat="server" />
+<asp:TextBox ID="txtMailingPostalCode" runat="server" />
+<asp:Label ID="lblMailingCountry" runat="server" />
+<asp:TextBox ID="txtMailingCountry" runat="server" />
+<asp:LinkButton ID="uxLinkButton_OpenMailingAddressMap" runat="server" Text="Open Mailing Address Map" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<cs:Section ID="nonMembersSection" runat="server" />
+<asp:ListBox ID="lbNoMembership" runat="server" />
+<cs:Section ID="membersSection" runat="server" />
+<asp:TextBox ID="tbGroupPrimary" runat="server" />
+<asp:ListBox ID="lbMembershipDisplay" runat="server" />
+<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<div id="uxDiv_SLA" runat="server"></div>
+<asp:Label ID="lblSLAType" runat="server" />
+<asp:DropDownList ID="lstSLAType" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
+<div id="divPurchasing" runat="server"></div>
+<asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
+<uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
+<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
+<asp:Label ID="lblComments" runat="server" />
+<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
+<asp:TextBox ID="txtComments" runat="server" />
+<asp:HiddenField ID="txtParentCompanyID" runat="server" OnValueChanged="txtParentCompanyID_ValueChanged" />
+<input type="submit" id="btnSubmit" runat="server" OnServerClick="btnSubmit_ServerClick" value="Submit" />
+<input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
+<asp:HiddenField ID="txtPrimaryContactID" runat="server" OnValueChanged="txtPrimaryContactID_ValueChanged" />
+<input type="hidden" id="txtIsGroupListDirty" runat="server" />
+<input type="hidden" id="txtApplyGroups" runat="server" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtGUID" runat="server" />
+<input type="hidden" id="txtDataSource" runat="server" />
+<input type="hidden" id="txtSyncKey" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
+<asp:TextBox ID="tbGroupPrimaryId" runat="server" />
+<input type="hidden" id="txtSaveAndClose" runat="server" />
+<asp:ListBox ID="lbMembership" runat="server" />
+<telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<uc:CustomFields ID="CustomFields" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" />
+<uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
+<div id="divIsVendor" runat="server"></div>
+<div id="divApprovals" runat="server"></div>
+<div id="divCostCenterSelect" runat="server"></div>
+<div id="divAssociatedConfigurationItem" runat="server"></div>
+</form>
+</body>
+</html>

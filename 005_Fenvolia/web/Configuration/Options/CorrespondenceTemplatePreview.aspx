@@ -1,0 +1,39 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Configuration.Options.CorrespondenceTemplatePreviewPage" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+<title>Correspondence Template Preview Page</title>
+
+</head>
+<body>
+<form id="CorrespondenceTemplatePreview" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<cs:Section ID="basicsSection" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:TextBox ID="txtTitle" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtFrom" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="lblModifiedByValue" runat="server" />
+<asp:Label ID="lblCC" runat="server" />
+<asp:TextBox ID="txtCC" runat="server" />
+<asp:Label ID="lblModifyDate" runat="server" />
+<asp:Label ID="lblModifyDateValue" runat="server" />
+<asp:Label ID="lblBCC" runat="server" />
+<asp:TextBox ID="txtBCC" runat="server" />
+<asp:Label ID="lblPriority" runat="server" />
+<asp:Literal ID="txtPriority" runat="server" />
+<asp:Label ID="lblSubject" runat="server" />
+<asp:TextBox ID="txtSubject" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtTemplateGuid" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Configuration.Options.Resources.CustomFieldsIframe" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Custom Fields Iframe</title>
+
+</head>
+<body>
+<form id="frmCustomFieldsIframe" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<asp:Label ID="lblAdd" runat="server" />
+<a id="DeleteCustomFields" runat="server"></a>
+<iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaDataGrid ID="viwCustomFields" runat="server" />
+<input type="hidden" id="txtCustFieldCollID" runat="server" />
+<input type="button" id="btnPerformDelete" runat="server" OnServerClick="btnPerformDelete_ServerClick" value="Perform Delete" />
+</form>
+</body>
+</html>

@@ -1,0 +1,39 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs.EditEmailRule" AutoEventWireup="false" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Edit Email Rule</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<div id="idDeleteButton" runat="server"></div>
+<input type="hidden" id="ruleID" runat="server" />
+<input type="hidden" id="actionID" runat="server" />
+<input type="hidden" id="actionGuid" runat="server" />
+<asp:Label ID="lblEmailAddress" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:RadioButtonList ID="templateChoices" runat="server" />
+<asp:RadioButtonList ID="ruleActive" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:DropDownList ID="ruleOrderList" runat="server" />
+<asp:Label ID="lblTemplate" runat="server" />
+<asp:ListBox ID="ddlTemplates" runat="server" />
+<input type="button" id="Submit" runat="server" value="Submit" />
+<fw:FenvoliaDataGrid ID="conditionList" runat="server" />
+<cs:RuleConditionSelector ID="selector" runat="server" />
+<asp:Button ID="btnAdd" runat="server" />
+<asp:Button ID="btnClear" runat="server" />
+<asp:TextBox ID="tbValue" runat="server" />
+<asp:RadioButton ID="rbAnd" runat="server" Text="And" />
+<asp:RadioButton ID="rbOr" runat="server" Text="Or" />
+<asp:DropDownList ID="ddlFieldType" runat="server" />
+<asp:DropDownList ID="ddlMatchingType" runat="server" />
+<asp:DropDownList ID="ddlOrder" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs.EditSurveyQuestion" AutoEventWireup="false" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Edit Survey Question</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<div id="idDeleteButton" runat="server"></div>
+<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<asp:Label ID="lblQuestion" runat="server" />
+<asp:Label ID="lblDetailedDescription" runat="server" />
+<asp:Label ID="lblRequired" runat="server" />
+<asp:RadioButtonList ID="rbRequired" runat="server" />
+<asp:Label ID="lblType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:Label ID="lblOptions" runat="server" />
+<asp:TextBox ID="txtOptions" runat="server" />
+<input type="button" id="btnSave" runat="server" value="Save" />
+<asp:TextBox ID="txtQuestion" runat="server" />
+<asp:TextBox ID="tbDetailedDescription" runat="server" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" />
+<input type="button" id="btnCancel" runat="server" />
+<input type="hidden" id="boolShowWarning" runat="server" />
+<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="hidden" id="boolCloseWindow" runat="server" />
+<input type="hidden" id="boolPictureRemoved" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<img id="imgQuestionPicture" runat="server" alt="" />
+<div id="enableImageBrowseDiv" runat="server"></div>
+<input type="file" id="txtFile" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs.SelectAsset" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Select Asset</title>
+
+</head>
+<body>
+<form id="frmSelectAsset" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<fw:FenvoliaDataGrid ID="viwAssets" runat="server" />
+<span id="uxSpanOkButton" runat="server"></span>
+<asp:Button ID="uxButtonOk" runat="server" OnClick="uxButtonOk_Click" Text="Ok" />
+<input type="hidden" id="hidRunAutoAssetCreate" runat="server" />
+</form>
+</body>
+</html>

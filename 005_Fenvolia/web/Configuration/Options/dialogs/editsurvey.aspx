@@ -1,0 +1,73 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs.EditSurvey" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomerManagement/uxMultiCategorySelector.ascx" TagPrefix="uc" TagName="MultiCategorySelector" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Edit Survey</title>
+
+</head>
+<body>
+<form id="frmEditSurvey" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewDistribution" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMessage" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewQuestions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="lblTitle" runat="server" />
+<asp:TextBox ID="txtTitle" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_txtTitle" runat="server" />
+<asp:Label ID="lblDescription" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:Label ID="lblCreatedBy" runat="server" />
+<asp:Literal ID="ltlCreatedBy" runat="server" />
+<asp:Label ID="lblDateCreated" runat="server" />
+<asp:Literal ID="ltlDateCreated" runat="server" />
+<asp:Label ID="lblModifiedBy" runat="server" />
+<asp:Literal ID="ltlModifiedBy" runat="server" />
+<asp:Label ID="lblDateModified" runat="server" />
+<asp:Literal ID="ltlDateModified" runat="server" />
+<asp:Label ID="lblActive" runat="server" />
+<input type="checkbox" id="chkActive" runat="server" />
+<asp:Label ID="lblAvailableToRep" runat="server" />
+<input type="checkbox" id="chkAvailableToRep" runat="server" />
+<asp:Label ID="lblExpireDate" runat="server" />
+<asp:TextBox ID="txtExpireDate" runat="server" />
+<img id="DatePicker" runat="server" alt="" />
+<asp:Label ID="lblAnonymous" runat="server" />
+<input type="checkbox" id="chkAnonymous" runat="server" />
+<asp:Label ID="lblExpireMessage" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<table id="uxTable_Categories" runat="server"></table>
+<uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />
+<asp:TextBox ID="txtIncidentSurveyInterval" runat="server" />
+<asp:TextBox ID="txtCustomerSurveyInterval" runat="server" />
+<asp:Label ID="lblSubject" runat="server" />
+<asp:TextBox ID="txtSurveyMessageSubject" runat="server" />
+<asp:Label ID="lblBody" runat="server" />
+<cs:Section ID="questionsSection" runat="server" />
+<asp:ListBox ID="lbAllQuestions" runat="server" />
+<cs:Section ID="selectedQuestionsSection" runat="server" />
+<asp:ListBox ID="lbSelectedQuestions" runat="server" />
+<asp:Label ID="uxLabel_IncludeFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeFields" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_Position" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Position" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:DropDownList>
+<asp:CheckBoxList ID="uxCheckBoxList_FieldsToInclude" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem><asp:ListItem Value="6">6</asp:ListItem></asp:CheckBoxList>
+<input type="button" id="btnSave" runat="server" OnServerClick="btnSave_ServerClick" value="Save" />
+<div id="idDeleteButton" runat="server"></div>
+<input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtSelectedQuestionIDs" runat="server" />
+<input type="hidden" id="boolIsPreviewSave" runat="server" />
+<asp:HiddenField ID="uxHiddenFieldSelectedCategories" runat="server" />
+<uc:FENVOLIAEditor ID="gwieDescription" runat="server" />
+<uc:FENVOLIAEditor ID="gwieExpiration" runat="server" />
+<uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.ConfigurationItemPages.dialogs.RemoveGroup" AutoEventWireup="false" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+<title>Remove Group</title>
+
+</head>
+<body>
+<form id="frmRemove" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<asp:Label ID="lblSelectGroup" runat="server" />
+<fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" runat="server" />
+<asp:Label ID="lblConfirmRemove" runat="server" />
+<asp:Button ID="btnConfirmRemove" runat="server" Text="Confirm Remove" />
+<input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
+</form>
+</body>
+</html>

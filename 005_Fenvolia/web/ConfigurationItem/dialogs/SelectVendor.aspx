@@ -1,0 +1,21 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs.SelectVendor" %>
+<%@ Register Src="~/Common/userControls/CustomerSelect.ascx" TagPrefix="uc" TagName="CustomerSelect" %>
+<%@ Register Src="~/Common/userControls/RepSelect.ascx" TagPrefix="uc" TagName="RepSelect" %>
+<%@ Register Src="~/Common/userControls/CompanySelect.ascx" TagPrefix="uc" TagName="CompanySelect" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Select Vendor</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:Label ID="uxLabel_Header" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Type" runat="server" />
+<uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" />
+<uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />
+<uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,208 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.CustomerPages.CustomerPage" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/VendorProductViewer.ascx" TagPrefix="uc" TagName="VendorProductViewer" %>
+<%@ Register Src="~/Common/userControls/AssetViewer.ascx" TagPrefix="uc" TagName="AssetViewer" %>
+<%@ Register Src="~/Common/userControls/CostCenterSelect.ascx" TagPrefix="uc" TagName="CostCenterSelect" %>
+<%@ Register Src="~/Common/userControls/ConfigurationItemSelect.ascx" TagPrefix="uc" TagName="ConfigurationItemSelect" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<%@ Register Src="~/Common/userControls/OthersToNotify.ascx" TagPrefix="uc" TagName="OthersToNotify" %>
+<%@ Register Src="~/Common/userControls/CustomerCompanyViewer.ascx" TagPrefix="uc" TagName="CustomerCompanyViewer" %>
+<%@ Register Src="~/Common/userControls/ServiceContractViewer.ascx" TagPrefix="uc" TagName="ServiceContractViewer" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Customer Page</title>
+
+</head>
+<body>
+<form id="frmCustomer" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" />
+<asp:Label ID="uxLabel_ImageFile" runat="server" />
+<asp:FileUpload ID="uxFileUpload_Image" runat="server" />
+<asp:Button ID="uxButton_SaveImage" runat="server" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
+<asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
+<asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
+<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<div id="uxDiv_Help" runat="server"></div>
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblFirstName" runat="server" />
+<asp:TextBox ID="txtFirstName" runat="server" />
+<asp:Label ID="lblLastName" runat="server" />
+<asp:TextBox ID="txtLastName" runat="server" />
+<asp:Label ID="lblEmail" runat="server" />
+<asp:TextBox ID="txtEmail" runat="server" />
+<asp:Label ID="lblPhone" runat="server" />
+<asp:TextBox ID="txtPhone" runat="server" />
+<div id="uxDiv_SingleCompany" runat="server"></div>
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:TextBox ID="txtCompany" runat="server" />
+<asp:Label ID="uxLabel_IsVendor" runat="server" />
+<asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
+<div id="centerGroup" runat="server"></div>
+<asp:Label ID="uxLabel_Avatar" runat="server" />
+<asp:Image ID="uxImage_Avatar" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" />
+<asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:TextBox ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:TextBox ID="txtTitle" runat="server" />
+<asp:Label ID="lblFax" runat="server" />
+<asp:TextBox ID="txtFax" runat="server" />
+<asp:Label ID="lblCellular" runat="server" />
+<asp:TextBox ID="txtCellular" runat="server" />
+<asp:Label ID="lblLocation" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:Label ID="lblManager" runat="server" />
+<asp:TextBox ID="txtManager" runat="server" />
+<asp:Label ID="lblDepartment" runat="server" />
+<asp:TextBox ID="txtDepartment" runat="server" />
+<asp:Label ID="lblAdditionalEmailAddresses" runat="server" />
+<asp:Label ID="lblNewEmailAddress" runat="server" />
+<asp:TextBox ID="uxTextBox_NewEmailAddress" runat="server" />
+<asp:LinkButton ID="uxButton_AddNewEmailAddress" runat="server" Text="Add New Email Address" />
+<asp:LinkButton ID="uxButton_CancelAddNewEmailAddress" runat="server" Text="Cancel Add New Email Address" />
+<asp:RequiredFieldValidator ID="emailRequiredValidator" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
+<asp:RegularExpressionValidator ID="emailFormatValidator" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="lblAddress1" runat="server" />
+<asp:TextBox ID="txtAddress1" runat="server" />
+<asp:Label ID="lblAddress2" runat="server" />
+<asp:TextBox ID="txtAddress2" runat="server" />
+<asp:Label ID="lblAddress3" runat="server" />
+<asp:TextBox ID="txtAddress3" runat="server" />
+<asp:Label ID="lblCity" runat="server" />
+<asp:TextBox ID="txtCity" runat="server" />
+<asp:Label ID="lblState" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:Label ID="lblZIP" runat="server" />
+<asp:TextBox ID="txtZIPCode" runat="server" />
+<asp:Label ID="lblCountry" runat="server" />
+<asp:TextBox ID="txtCountry" runat="server" />
+<asp:LinkButton ID="uxLinkButton_OpenStreetAddressMap" runat="server" Text="Open Street Address Map" />
+<asp:Label ID="lblUserName" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:Label ID="lblUserName2" runat="server" />
+<asp:TextBox ID="txtUserName2" runat="server" />
+<asp:Label ID="lblPassword" runat="server" />
+<asp:TextBox ID="txtPasswordDisplay" runat="server" />
+<asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
+<div id="lblIsApproved" runat="server"></div>
+<input type="checkbox" id="cbIsApproved" runat="server" />
+<table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" />
+<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
+<table><tr id="uxTableRow_VendorSelect" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_VendorSelect" runat="server" />
+<asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" Text="Vendor Select" />
+<table><tr id="uxTableRow_RateEdit" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_RateEdit" runat="server" />
+<asp:CheckBox ID="uxCheckBox_RateEdit" runat="server" Text="Rate Edit" />
+<table><tr id="uxTableRow_ShowServiceCost" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ShowServiceCost" runat="server" />
+<asp:CheckBox ID="uxCheckBox_ShowServiceCost" runat="server" Text="Show Service Cost" />
+<asp:Label ID="uxLabel_ViewHeader" runat="server" />
+<input type="checkbox" id="cbCanViewCompanyIncidents" runat="server" />
+<div id="lblCanViewCompanyIncidents" runat="server"></div>
+<input type="checkbox" id="cbCanViewDeptIncidents" runat="server" />
+<div id="lblCanViewDeptIncidents" runat="server"></div>
+<input type="checkbox" id="cbCanViewLocIncidents" runat="server" />
+<div id="lblCanViewLocIncidents" runat="server"></div>
+<input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
+<div id="lblCanViewGroupIncidents" runat="server"></div>
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Groups" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<cs:Section ID="noMembershipSection" runat="server" />
+<asp:ListBox ID="lbNoMembership" runat="server" />
+<cs:Section ID="membershipSection" runat="server" />
+<asp:Label ID="uxLabelGroupPrimary" runat="server" />
+<asp:TextBox ID="tbGroupPrimary" runat="server" />
+<asp:ListBox ID="lbMembershipDisplay" runat="server" />
+<asp:Label ID="uxLabel_GroupAssociation" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<asp:Label ID="lblDataSource" runat="server" />
+<asp:TextBox ID="txtDataSourceDisplay" runat="server" />
+<table><tr id="uxTR_SLA" runat="server"><td></td></tr></table>
+<asp:Label ID="lblSLAType" runat="server" />
+<asp:DropDownList ID="lstSLAType" runat="server" />
+<table><tr id="uxTR_Approvals" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
+<table><tr id="uxTR_Purchasing" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
+<table><tr id="uxTableRow_CostCenterSelect" runat="server"><td></td></tr></table>
+<uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
+<table><tr id="uxTableRow_AssociatedConfigurationItem" runat="server"><td></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
+<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
+<asp:Label ID="lblComments" runat="server" />
+<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
+<asp:TextBox ID="txtComments" runat="server" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtCompanyID" runat="server" />
+<input type="hidden" id="txtIsCompanyDirty" runat="server" />
+<input type="hidden" id="txtApplyGroups" runat="server" />
+<input type="hidden" id="txtPreviousCompanyID" runat="server" />
+<input type="hidden" id="txtGUID" runat="server" />
+<input type="hidden" id="txtDataSource" runat="server" />
+<input type="hidden" id="txtSyncKey" runat="server" />
+<input type="hidden" id="originalSlaId" runat="server" />
+<input type="hidden" id="originalCompanyId" runat="server" />
+<input type="hidden" id="txtSaveAndClose" runat="server" />
+<input type="button" id="btnRefreshGroups" runat="server" OnServerClick="btnRefreshGroups_ServerClick" value="Refresh Groups" />
+<asp:HiddenField ID="uxHiddenField_IsEudAccesRevokeOk" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AvatarImageId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CompaniesCountChanged" runat="server" />
+<asp:ListBox ID="lbMembership" runat="server" />
+<asp:TextBox ID="tbGroupPrimaryId" runat="server" />
+<telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
+<input type="button" id="btnRemoveOtn" runat="server" value="Remove Otn" />
+<asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<uc:CustomFields ID="CustomerCustomFields" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" />
+<uc:CustomerCompanyViewer ID="uxCustomerCompanyViewer" runat="server" OnCompaniesCountChanged="uxCustomerCompanyViewer_CompaniesCountChanged" />
+<uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
+<table><tr id="uxtr_ServiceContractSection" runat="server"><td></td></tr></table>
+<div id="divSaveButton" runat="server"></div>
+<div id="divSaveAndCloseButton" runat="server"></div>
+<div id="divPrintButton" runat="server"></div>
+<div id="divNewCustomerButton" runat="server"></div>
+<div id="divSendSurveyButton" runat="server"></div>
+<div id="divSendCorrespondenceButton" runat="server"></div>
+<div id="divViewCompanyRecordButton" runat="server"></div>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<div id="divIsVendor" runat="server"></div>
+<telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddEmailAddress" runat="server" Text="Add Email Address" />
+<asp:LinkButton ID="uxLinkButton_RemoveEmailAddress" runat="server" Text="Remove Email Address" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs.RemoveGroup" AutoEventWireup="false" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Remove Group</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<fw:FenvoliaDataGrid ID="viwCustomerGroups" runat="server" />
+<asp:Button ID="btnConfirmRemove" runat="server" Text="Confirm Remove" />
+<input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.BlogReader" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Blog Reader</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
+<asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Label ID="uxLabel_Error" runat="server" />
+<fw:FenvoliaGridView ID="uxgv_cSupportBlogFeed" runat="server" OnDataBound="uxgv_cSupportBlogFeed_DataBound" />
+<asp:ObjectDataSource ID="uxods_cSupportBlogFeed" runat="server" OnSelected="uxods_cSupportBlogFeed_Selected" OnSelecting="uxods_cSupportBlogFeed_Selecting" />
+<asp:HiddenField ID="uxHiddenField_ItemGuid" runat="server" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<input type="hidden" id="uxHidden_PortalId" runat="server" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+</form>
+</body>
+</html>

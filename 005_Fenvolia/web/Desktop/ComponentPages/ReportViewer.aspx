@@ -1,0 +1,44 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.ReportViewer" %>
+<%@ Register Assembly="Microsoft.ReportViewer.WebForms" Namespace="Microsoft.Reporting.WebForms" TagPrefix="rsweb" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Report Viewer</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
+<asp:Button ID="uxButton_Configuration" runat="server" Text="Configuration" />
+<asp:Panel ID="uxPanel_MainContent" runat="server" />
+<asp:LinkButton ID="uxlbtn_Parameters" runat="server" OnClick="uxlbtn_Parameters_Click" Text="tn Parameters" />
+<asp:Panel ID="uxpn_ReportViewer" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Label ID="uxLabel_Error" runat="server" />
+<rsweb:ReportViewer ID="ReportViewer1" runat="server" />
+<asp:Panel ID="uxpn_Parameters" runat="server" />
+<asp:Label ID="uxChooseParamsLabel" runat="server" />
+<asp:PlaceHolder ID="uxParametersHolder" runat="server" />
+<asp:Button ID="uxbtn_ParametersOk" runat="server" OnClick="uxbtn_ParametersOk_Click" Text="Parameters Ok" />
+<asp:Button ID="uxbtn_ParametersCancel" runat="server" OnClick="uxbtn_ParametersCancel_Click" Text="Parameters Cancel" />
+<asp:Panel ID="uxpn_Reports" runat="server" />
+<asp:Label ID="uxLabel_Report" runat="server" />
+<telerik:RadComboBox ID="uxRadComboBox_Queries" runat="server" />
+<asp:Label ID="uxLabel_Height" runat="server" />
+<asp:DropDownList ID="uxddl_NewComponentHeight" runat="server" />
+<asp:Label ID="uxLabelWidth" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Width" runat="server" />
+<asp:Label ID="uxLabelName" runat="server" />
+<asp:TextBox ID="uxTextBoxName" runat="server" />
+<asp:Label ID="uxLabel_NewComponentRefresh" runat="server" />
+<asp:TextBox ID="uxtb_NewComponentRefresh" runat="server" />
+<asp:Label ID="uxLabel_Min" runat="server" />
+<asp:Button ID="uxbtn_Oks" runat="server" OnClick="uxbtn_Oks_Click" Text="Oks" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<input type="hidden" id="uxHidden_PortalId" runat="server" />
+<input type="hidden" id="uxHidden_ReportPath" runat="server" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+</form>
+</body>
+</html>

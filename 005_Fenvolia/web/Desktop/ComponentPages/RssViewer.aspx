@@ -1,0 +1,23 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.RssViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Rss Viewer</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
+<asp:UpdatePanel ID="uxpn_RssFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Content" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Label ID="uxLabel_Error" runat="server" />
+<fw:FenvoliaGridView ID="uxgv_RssFeed" runat="server" OnDataBound="uxgv_RssFeed_DataBound" />
+<asp:ObjectDataSource ID="uxods_RssFeed" runat="server" OnSelected="uxods_RssFeed_Selected" OnSelecting="uxods_RssFeed_Selecting" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<input type="hidden" id="uxHidden_PortalId" runat="server" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+</form>
+</body>
+</html>

@@ -1,0 +1,102 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration.EmailAccountPage" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Email Account Page" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/Administration/EmailProcessingInboxViewer.ascx" TagPrefix="uc" TagName="EmailProcessingInboxViewer" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/DefaultMappingSelect.ascx" TagPrefix="uc" TagName="DefaultMappingSelect" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="PageViewInbound" runat="server"></telerik:RadPageView><telerik:RadPageView ID="PageViewOutbound" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanelMainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_EmailBasics" runat="server" />
+<asp:Label ID="lblName" runat="server" />
+<asp:TextBox ID="txtAccountName" runat="server" />
+<asp:Label ID="lblAccountActive" runat="server" />
+<asp:RadioButtonList ID="rbEmailAccountsActive" runat="server" />
+<asp:Label ID="lblMailServerAccessProtocol" runat="server" />
+<asp:RadioButtonList ID="rbMailServerAccessProtocol" runat="server" />
+<asp:Label ID="lblUseSSL" runat="server" />
+<asp:RadioButtonList ID="rbUseSSL" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="lblMailServerName" runat="server" />
+<asp:TextBox ID="txtMailServerName" runat="server" />
+<asp:Label ID="lblMailUserName" runat="server" />
+<asp:TextBox ID="txtMailUserName" runat="server" />
+<asp:Label ID="lblMailPassword" runat="server" />
+<asp:TextBox ID="txtPasswordDisplay" runat="server" TextMode="Password" />
+<asp:HyperLink ID="hlMailPassword" runat="server" Text="Mail Password" />
+<asp:HiddenField ID="txtPasswordDisplayHidden" runat="server" />
+<asp:Label ID="lblMailServerPortNumber" runat="server" />
+<asp:TextBox ID="txtMailServerPortNumber" runat="server" />
+<asp:Label ID="lblMailTimeout" runat="server" />
+<asp:TextBox ID="txtMailTimeout" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ShowInboxMessages" runat="server" Text="Show Inbox Messages" />
+<asp:Label ID="uxLabel_AttachAlternateVersion" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AttachAlternateVersion" runat="server" />
+<asp:Label ID="lblIncludeSubjectFromEmail" runat="server" />
+<asp:RadioButtonList ID="rbIncludeSubject" runat="server" />
+<asp:Label ID="lblIncludeBodyFromEmail" runat="server" />
+<asp:RadioButtonList ID="rbIncludeBody" runat="server" />
+<asp:Label ID="lblApproveNewCustomerEudAccess" runat="server" />
+<asp:RadioButtonList ID="rbApproveNewCustomerEudAccess" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_OTNOptions" runat="server" />
+<asp:Label ID="uxLabel_AppendAddressesToOTN" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendAddressesToOTN" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="lblEmailIncidentUpdateEnabled" runat="server" />
+<asp:RadioButtonList ID="rbEmailIncidentUpdateEnabled" runat="server" />
+<asp:Label ID="lblEmailSendIncidentUpdateNotifToSender" runat="server" />
+<asp:RadioButtonList ID="rbEmailSendIncidentUpdateNotifToSender" runat="server" />
+<asp:Label ID="lblEmailSendIncidentUpdateNotifToAssignee" runat="server" />
+<asp:RadioButtonList ID="rbEmailSendIncidentUpdateNotifToAssignee" runat="server" />
+<asp:Label ID="lblTemplateNote" runat="server" />
+<asp:Label ID="lblDefaultEmailOwner" runat="server" />
+<asp:Label ID="lblDefaultEmailOwnerValue" runat="server" />
+<asp:Label ID="lblRouteMethod" runat="server" />
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:PlaceHolder ID="uxPlaceHolder_RouteMethodDetails" runat="server" />
+<asp:Label ID="lblSelectKey" runat="server" />
+<asp:DropDownList ID="ddlSelectKey" runat="server" />
+<asp:Label ID="lblDefaultEmailIncidentStatus" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<cs:IncidentStatusDropDownList ID="ddlDefaultEmailIncidentStatus" runat="server" />
+<table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_DefaultEmailMapping" runat="server" OnClick="uxLinkButton_DefaultEmailMapping_Click" Text="Default Email Mapping" />
+<asp:Label ID="uxLabel_DefaultEmailMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultEmailMappingImpactName" runat="server" />
+<asp:Label ID="uxLabel_DefaultEmailMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultEmailMappingUrgencyName" runat="server" />
+<asp:Label ID="uxLabel_DefaultEmailMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultEmailMappingPriorityName" runat="server" />
+<table><tr id="uxTableRow_DefaultEmailPriorty" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDefaultEmailPriority" runat="server" />
+<asp:DropDownList ID="ddlEmailPriority" runat="server" />
+<uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultEmailMapping" runat="server" />
+<input type="hidden" id="txtDefaultEmailOwnerDisplay" runat="server" />
+<input type="hidden" id="txtDefaultEmailOwnerID" runat="server" />
+<input type="hidden" id="txtDefaultEmailOwnerGroupID" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:Label ID="lblEmailNotifyAddress" runat="server" />
+<asp:TextBox ID="txtEmailNotifyAddress" runat="server" />
+<asp:Label ID="lblUseLocalIISSMTP" runat="server" />
+<asp:RadioButtonList ID="rbUseLocalIISSMTP" runat="server" />
+<asp:Label ID="lblOutboundMailServer" runat="server" />
+<asp:TextBox ID="txtOutboundMailServer" runat="server" />
+<asp:Label ID="lblOutboundMailPortNumber" runat="server" />
+<asp:TextBox ID="txtOutboundMailPortNumber" runat="server" />
+<asp:Label ID="lblOutboundMailUseSMTPAuthentication" runat="server" />
+<asp:RadioButtonList ID="rbOutboundMailUseSMTPAuthentication" runat="server" />
+<asp:Label ID="lblOutboundMailUserName" runat="server" />
+<asp:TextBox ID="txtOutboundMailUserName" runat="server" />
+<asp:Label ID="lblOutboundMailPassword" runat="server" />
+<asp:TextBox ID="txtOutboundMailPassword" runat="server" TextMode="Password" />
+<asp:HyperLink ID="hlOutboundMailPassword" runat="server" Text="Outbound Mail Password" />
+<asp:HiddenField ID="txtOutboundPasswordHidden" runat="server" />
+<asp:Label ID="lblOutboundMailConnectionEncryptionType" runat="server" />
+<asp:RadioButtonList ID="rbOutboundMailConnectionEncryptionType" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<div id="idDeleteButton" runat="server"></div>
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Content>

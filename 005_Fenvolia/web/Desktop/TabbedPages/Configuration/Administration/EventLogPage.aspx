@@ -1,0 +1,13 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Event Log Page" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:HyperLink ID="uxHyperLink_Refresh" runat="server" Text="Refresh" />
+<asp:RadioButtonList ID="uxRadioButtonList_LogType" runat="server"><asp:ListItem Value="Database">Database</asp:ListItem></asp:RadioButtonList>
+<asp:HyperLink ID="uxHyperLink_SetAutoPurge" runat="server" Text="Set Auto Purge" />
+<asp:TextBox ID="uxTextBox_AutoPurge" runat="server" />
+<div id="uxEventLoggingError" runat="server"></div>
+<div id="uxEventLoggingContainer" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_EventLoggingReport" runat="server" />
+<asp:ObjectDataSource ID="DatabaseEventObject" runat="server" />
+<asp:ObjectDataSource ID="WindowsEventObject" runat="server" OnSelecting="WindowsEventObject_Selecting" />
+</asp:Content>

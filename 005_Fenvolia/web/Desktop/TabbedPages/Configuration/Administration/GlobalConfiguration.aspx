@@ -1,0 +1,94 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.Administration.GlobalConfiguration" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Global Configuration" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewFunctionality" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_TechURL" runat="server" />
+<asp:TextBox ID="uxTextBox_TechURL" runat="server" />
+<asp:Label ID="uxLabel_LoginTimeOut" runat="server" />
+<asp:TextBox ID="uxTextBox_LoginTimeOut" runat="server" />
+<asp:Label ID="uxLabel_CustomDict" runat="server" />
+<asp:TextBox ID="uxTextBox_CurWord" runat="server" />
+<asp:ListBox ID="uxListBox_Words" runat="server" />
+<asp:Label ID="uxLabel_EmailNotifyAddress" runat="server" />
+<asp:TextBox ID="uxTextBox_EmailNotifyAddress" runat="server" />
+<asp:Label ID="uxLabel_UseLocalIISSMTP" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseLocalIISSMTP" runat="server" />
+<asp:Label ID="uxLabel_OutboundMailServer" runat="server" />
+<asp:TextBox ID="uxTextBox_OutboundMailServer" runat="server" />
+<asp:Label ID="uxLabel_OutboundMailPortNumber" runat="server" />
+<asp:TextBox ID="uxTextBox_OutboundMailPortNumber" runat="server" />
+<asp:Label ID="uxLabel_OutboundMailUseSMTPAuthentication" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_OutboundMailUseSMTPAuthentication" runat="server" />
+<asp:Label ID="uxLabel_OutboundMailUserName" runat="server" />
+<asp:TextBox ID="uxTextBox_OutboundMailUserName" runat="server" />
+<asp:Label ID="uxLabel_OutboundMailPassword" runat="server" />
+<asp:HyperLink ID="uxHyperLink_OutboundMailPassword" runat="server" Text="Outbound Mail Password" />
+<asp:Label ID="uxLabel_OutboundMailConnectionEncryptionType" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_OutboundMailConnectionEncryptionType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:PlaceHolder ID="uxPlaceHolder_MobileDesktop" runat="server" />
+<asp:Label ID="uxLabel_UseMobileDesktop" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseMobileDesktop" runat="server" />
+<div id="uxDiv_MobileOptions" runat="server"></div>
+<asp:Label ID="uxLabel_MobileDesktopUrl" runat="server" />
+<asp:TextBox ID="uxTextBox_MobileDesktopUrl" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_EndUserDesktop" runat="server" />
+<asp:Label ID="uxLabel_UseEUD" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseEUD" runat="server" />
+<div id="uxDiv_EUDOptions" runat="server"></div>
+<asp:Label ID="uxLabel_EUDURL" runat="server" />
+<asp:TextBox ID="uxTextBox_EUDURL" runat="server" />
+<asp:Label ID="uxLabel_UsePermissions" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UsePermissions" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Categories" runat="server" />
+<asp:Label ID="uxLabel_UseCategories" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseCategories" runat="server" />
+<div id="uxDiv_CategoryOptions" runat="server"></div>
+<asp:Label ID="uxLabel_CategoryDepth" runat="server" />
+<asp:DropDownList ID="uxDropDownList_CategoryDepth" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CMDB" runat="server" />
+<asp:Label ID="uxLabel_UseCMDB" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseCMDB" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceCatalogs" runat="server" />
+<asp:Label ID="uxLabel_UseServiceCatalogs" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseServiceCatalogs" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Asset" runat="server" />
+<asp:Label ID="uxLabel_UseAsset" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseAsset" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
+<asp:Label ID="uxLabel_UsePurchasing" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UsePurchasing" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Survey" runat="server" />
+<asp:Label ID="uxLabel_UseSurvey" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseSurvey" runat="server" />
+<div id="uxDiv_SurveyOptions" runat="server"></div>
+<asp:Label ID="uxLabel_SurveyURL" runat="server" />
+<asp:TextBox ID="uxTextBox_SurveyURL" runat="server" />
+<asp:Label ID="uxLabel_SurveyExistingQuestionsEdit" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_SurveyExistingQuestionsEdit" runat="server" />
+<asp:Label ID="uxLabel_OthersToNotifyQuestion" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_OthersToNotifyQuestion" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Approvals" runat="server" />
+<asp:Label ID="uxLabel_IncidentApprovals" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_IncidentApprovals" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceDeskFeatures" runat="server" />
+<asp:Label ID="uxLabel_ProblemManagement" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_ProblemManagement" runat="server" />
+<asp:Label ID="uxLabel_ChangeManagement" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_ChangeManagement" runat="server" />
+<asp:Label ID="uxLabel_UseSilverlightCharts" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseSilverlightCharts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
+<asp:Label ID="uxLabel_UseServiceContracts" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseServiceContracts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_MultiLevelCompanies" runat="server" />
+<asp:Label ID="uxLabel_UseMultiLevelCompanies" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseMultiLevelCompanies" runat="server" />
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<asp:HiddenField ID="uxHiddenField_DictionaryWords" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SCEWithChangeTemplateCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SCEWithPurchaseTemplateCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SCEWithConfigurationItemCount" runat="server" />
+<asp:Button ID="uxButton_CancelApprovals" runat="server" OnClick="uxButton_CancelApprovals_Click" Text="Cancel Approvals" />
+</asp:Content>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration.ImageManagementDetails" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Image Management Details" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_ImageDirectoryDetails" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_GroupAccess" runat="server" />
+<asp:Label ID="uxLabel_GroupAccessFolderName" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
+<asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
+<asp:CheckBox ID="uxCheckBox_AvailableToEud" runat="server" Text="Available To Eud" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:Panel ID="uxPanel_GroupSelect" runat="server" />
+<asp:Button ID="uxButton_AddSelectedGroups" runat="server" OnClick="uxButton_AddSelectedGroups_Click" Text="Add Selected Groups" />
+<asp:Button ID="uxButton_CancelAddGroups" runat="server" OnClick="uxButton_CancelAddGroups_Click" Text="Cancel Add Groups" />
+</asp:Content>

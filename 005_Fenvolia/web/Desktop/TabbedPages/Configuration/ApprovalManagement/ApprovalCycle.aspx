@@ -1,0 +1,115 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManagement.ApprovalCyclePage" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Approval Cycle Page" %>
+<%@ Register Src="~/Common/userControls/CustomerAndRepSelect.ascx" TagPrefix="uc" TagName="CustomerAndRepSelect" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_InitalStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_FinalApprovalStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_FinalDeclineStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_CanceledStatus" runat="server" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeInitalStatus" runat="server" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeFinalApprovalStatus" runat="server" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeFinalDeclineStatus" runat="server" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeCanceledStatus" runat="server" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingInitalStatus" runat="server" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingFinalApprovalStatus" runat="server" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingFinalDeclineStatus" runat="server" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingCanceledStatus" runat="server" />
+<asp:ValidationSummary ID="uxValidationSummary" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewApprovers" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Name" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
+<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:TextBox ID="uxTextBox_Description" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_ApprovalType" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:RadioButtonList ID="uxRadioButtonList_ApprovalType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_ApprovalType_SelectedIndexChanged" />
+<asp:UpdatePanel ID="uxUpdatePanel_ConcurrentCounts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_ConcurrentCounts" runat="server" />
+<asp:Literal ID="Literal1" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalCount" runat="server" />
+<asp:TextBox ID="uxTextBox_FinalApprovalCount" runat="server" />
+<ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_FinalApprovalCount" runat="server" TargetControlID="uxLabel_FinalApprovalCount" />
+<asp:Label ID="uxLabel_FinalDeclineCount" runat="server" />
+<asp:TextBox ID="uxTextBox_FinalDeclineCount" runat="server" />
+<ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_FinalDeclineCount" runat="server" TargetControlID="uxLabel_FinalDeclineCount" />
+<asp:Literal ID="Literal2" runat="server" />
+<asp:Literal ID="uxLiteral_ChangeApprovalText" runat="server" />
+<asp:Literal ID="uxLiteral_PurchasingApprovalText" runat="server" />
+<asp:Label ID="uxLabel_InitalStatus" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalStatus" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineStatus" runat="server" />
+<asp:Label ID="uxLabel_CanceledStatus" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeApprovalOptions" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_PurchasingApprovalOptions" runat="server" />
+<asp:Label ID="uxLabel_PurchasingInitialStatus" runat="server" />
+<asp:Label ID="uxLabel_PurchasingFinalApprovalStatus" runat="server" />
+<asp:Label ID="uxLabel_PurchasingFinalDeclineStatus" runat="server" />
+<asp:Label ID="uxLabel_PurchasingCancellationStatus" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" Text="View Single" />
+<asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" Text="View All" />
+<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" Text="View Summary" />
+<asp:Panel ID="uxPanel_ViewSingle" runat="server" />
+<asp:Label ID="uxLabel_EventSelection" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" />
+<asp:Label ID="uxLabel_InitiatedNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Initiated" runat="server" />
+<div id="uxDivRequestedNotifications" runat="server"></div>
+<asp:Label ID="uxLabel_RequestNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Requested" runat="server" />
+<asp:Panel ID="uxPanelReminderOptions" runat="server" />
+<asp:Label ID="uxLabelEnableReminders" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonEnableReminders" runat="server" />
+<div id="uxDivReminderSettings" runat="server"></div>
+<asp:Label ID="uxLabelMaxRemindersAllowed" runat="server" />
+<asp:TextBox ID="uxTextBoxMaxRemindersAllowed" runat="server" />
+<asp:Label ID="uxLabelReminderTimeIntervalBefore" runat="server" />
+<asp:TextBox ID="uxTextBoxReminderTimeInterval" runat="server" />
+<asp:Label ID="uxLabelReminderTimeIntervalAfter" runat="server" />
+<asp:Label ID="uxLabel_RequestApprovedNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Approved" runat="server" />
+<asp:Label ID="uxLabel_RequestDeclinedNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Declined" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_FinalApproval" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_FinalDecline" runat="server" />
+<asp:Label ID="uxLabel_CommentsAddedNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_CommentsAdded" runat="server" />
+<asp:Label ID="uxLabel_CanceledNotification" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Cancelled" runat="server" />
+<asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Approvers" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_ApproversGrid" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ShowAddApprovers" runat="server" OnClick="uxLinkButton_ShowAddApprovers_Click" Text="Show Add Approvers" />
+<asp:LinkButton ID="uxLinkButton_RemoveApprovers" runat="server" OnClick="uxLinkButton_RemoveApprovers_Click" Text="Remove Approvers" />
+<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" OnRowCreated="uxGridView_Approvers_RowCreated" OnRowUpdating="uxGridView_Approvers_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
+<asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_StandardButtons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:PlaceHolder ID="uxPlaceHolder_DeleteButton" runat="server" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<ajax:ConfirmButtonExtender ID="uxConfirmButtonExtender_Delete" runat="server" TargetControlID="uxButton_Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:Panel ID="uxPanel_AddApproverButtons" runat="server" />
+<asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Apporvers" />
+<asp:Button ID="uxButton_CancelAddApprovers" runat="server" Text="Cancel Add Approvers" />
+<asp:HiddenField ID="uxHiddenField_IsDisabledEudOk" runat="server" />
+<asp:HiddenField ID="uxHiddenField_IsEudAccesGrantOk" runat="server" />
+<asp:Button ID="uxButton_TabAction" runat="server" OnClick="uxButton_TabAction_Click" Text="Tab Action" />
+</asp:Content>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManagement.ApprovalCycleDelete" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Approval Cycle Delete" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="Div1" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_ReferencedApprovalCycles" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ReferencedApprovalCycles" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:CheckBox ID="uxCheckBox_None" runat="server" OnCheckedChanged="uxCheckBox_None_CheckedChanged" Text="None" />
+<div id="Div2" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_AllApprovalCycles" runat="server" OnSelectedIndexChanged="uxGridView_AllApprovalCycles_SelectedIndexChanged" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllApprovalCycles" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="uxButton_Ok" runat="server" Text="Ok" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+</asp:Content>

@@ -1,0 +1,32 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="CIGroup" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSupportRepMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:TextBox ID="tbGroup" runat="server" />
+<asp:ImageButton ID="uxImageButton_tbDesc" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_tbDesc" runat="server" />
+<asp:TextBox ID="tbDesc" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Membership" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButtonAddConfigurationItems" runat="server" OnClick="uxLinkButtonAddConfigurationItems_Click" Text="Add Configuration Items" />
+<asp:LinkButton ID="uxLinkButtonRemoveConfigurationItems" runat="server" OnClick="uxLinkButtonRemoveConfigurationItems_Click" Text="Remove Configuration Items" />
+<fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
+<asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<div id="idDeleteGroupButton" runat="server"></div>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" />
+<asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<input type="hidden" id="txtNewConfigurationItems" runat="server" />
+<input type="button" id="btnNewConfigurationItems" runat="server" value="New Configuration Items" />
+<input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" />
+</asp:Content>

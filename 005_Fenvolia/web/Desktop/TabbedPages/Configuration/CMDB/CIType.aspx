@@ -1,0 +1,122 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="CIType" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_AddRelationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<fw:FenvoliaGridView ID="uxGridView_AllRelationships" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllRelationships" runat="server" OnSelecting="uxObjectDataSource_AllRelationships_Selecting" />
+<asp:Button ID="uxButton_AddRelationship" runat="server" OnClick="uxButton_AddRelationship_Click" Text="Add Relationship" />
+<asp:Button ID="uxButton_CancelAddRelationship" runat="server" OnClick="uxButton_CancelAddRelationship_Click" Text="Cancel Add Relationship" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_AddStatuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<fw:FenvoliaGridView ID="uxGridView_AllStatuses" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
+<asp:Button ID="uxButton_AddStatus" runat="server" OnClick="uxButton_AddStatus_Click" Text="Add Status" />
+<asp:Button ID="uxButton_CancelAddStatus" runat="server" OnClick="uxButton_CancelAddStatus_Click" Text="Cancel Add Status" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMaintenance" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRelationships" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewStatuses" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:Label ID="uxLabel_RequireWorkHistory" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_RequireWorkHistory" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Image" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_DefaultImage" runat="server" />
+<asp:Image ID="uxImageIcon" runat="server" />
+<telerik:RadComboBox ID="uxRadComboBox_Icon" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddIcon" runat="server" Text="Add Icon" />
+<asp:Panel ID="uxPanel_OptionalFields" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_OptionalFields" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
+<asp:Panel ID="uxPanel_AssociatedItemOptions" runat="server" />
+<asp:Label ID="uxLabel_UseAssociatedItem" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_UseAssociatedItem" runat="server" />
+<asp:Label ID="uxLabel_RequireAssociatedItem" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_RequireAssociatedItem" runat="server" />
+<asp:Label ID="uxLabel_AssociatedItemTypes" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AssociatedItemOptions" runat="server" />
+<asp:Label ID="uxLabel_CustomFields" runat="server" />
+<iframe id="uxIFrame_CustomFields" runat="server" frameborder="0"></iframe>
+<asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
+<asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" OnClick="uxLinkButton_ViewAll_Click" Text="View All" />
+<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
+<asp:Panel ID="uxPanel_ViewSingle" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
+<asp:CheckBoxList ID="uxCheckBoxList_Creation" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChanged" runat="server" />
+<asp:Panel ID="uxPanel_ViewAll" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Creation1" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChanged1" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory1" runat="server" />
+<asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_CreationSummary" runat="server" />
+<asp:Label ID="uxLabel_CreationSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_StatusChangedSummary" runat="server" />
+<asp:Label ID="uxLabel_StatusChangedSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" />
+<asp:Label ID="uxLabel_AddWorkHistorySelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_TrackMaintInfo" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_TrackMaintInfo" runat="server" />
+<asp:Label ID="uxLabel_MaintWhoToNotify" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_MaintWhoToNotify" runat="server" />
+<asp:Label ID="uxLabel_OtherMaintEmailRecips" runat="server" />
+<asp:TextBox ID="uxTextBox_OtherMaintEmailRecips" runat="server" />
+<asp:Label ID="uxLabel_DefaultMaintInterval" runat="server" />
+<asp:TextBox ID="uxTextBox_DefaultMaintInterval" runat="server" />
+<asp:Label ID="uxLabel_MaintExpirationThreshold" runat="server" />
+<asp:TextBox ID="uxTextBox_MaintExpirationThreshold" runat="server" />
+<asp:Label ID="uxLabel_TrackWarrantyInfo" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_TrackWarrantyInfo" runat="server" />
+<asp:Label ID="uxLabel_WarrantyWhoToNotify" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_WarrantyWhoToNotify" runat="server" />
+<asp:Label ID="uxLabel_OtherWarrantyEmailRecips" runat="server" />
+<asp:TextBox ID="uxTextBox_OtherWarrantyEmailRecips" runat="server" />
+<asp:Label ID="uxLabel_DefaultWarrantyInterval" runat="server" />
+<asp:TextBox ID="uxTextBox_DefaultWarrantyInterval" runat="server" />
+<asp:Label ID="uxLabel_WarrantyExpirationThreshold" runat="server" />
+<asp:TextBox ID="uxTextBox_WarrantyExpirationThreshold" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_TrackLeaseInfo" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_LeaseWhoToNotify" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="uxTextBox_OtherLeaseEmailRecips" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:TextBox ID="uxTextBox_DefaultLeaseInterval" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="uxTextBox_LeaseExpirationThreshold" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Relationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_AddRelationship" runat="server" Text="Add Relationship" />
+<asp:LinkButton ID="uxLinkButton_RemoveRelationship" runat="server" OnClick="uxLinkButton_RemoveRelationship_Click" Text="Remove Relationship" />
+<fw:FenvoliaGridView ID="uxGridView_Relationships" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Relationships" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
+<asp:UpdatePanel ID="uxUpdatePanel_Statuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_AddStatus" runat="server" Text="Add Status" />
+<asp:LinkButton ID="uxLinkButton_RemoveStatus" runat="server" OnClick="uxLinkButton_RemoveStatus_Click" Text="Remove Status" />
+<fw:FenvoliaGridView ID="uxGridView_Statuses" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Statuses" runat="server" OnSelecting="uxObjectDataSource_Statuses_Selecting" />
+<telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomFieldCollectionId" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddConfigurationItemTypeImage" runat="server" />
+<asp:Label ID="uxLabel_IconName" runat="server" />
+<asp:TextBox ID="uxTextBox_IconName" runat="server" />
+<asp:Label ID="uxLabel_IconFile" runat="server" />
+<asp:FileUpload ID="uxFileUpload_Icon" runat="server" />
+<asp:Button ID="uxButton_SaveIcon" runat="server" OnClick="uxButton_SaveIcon_Click" Text="Save Icon" />
+<asp:Button ID="uxButton_CancelIcon" runat="server" Text="Cancel Icon" />
+<asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
+<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
+<asp:RequiredFieldValidator ID="uxValidator_ImageName" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
+</asp:Content>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CustomStatuses" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Custom Statuses" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Statuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_AllStatuses" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddStatus" runat="server" OnClick="uxLinkButton_AddStatus_Click" Text="Add Status" />
+<asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
+<fw:FenvoliaGridView ID="uxGridView_AllStatuses" runat="server" OnRowEditing="uxGridView_AllStatuses_RowEditing" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
+<asp:PlaceHolder ID="uxPlaceHolder_Status" runat="server" />
+<asp:Label ID="uxLabel_Label" runat="server" />
+<asp:TextBox ID="uxTextBox_Label" runat="server" />
+<asp:Label ID="uxLabel_LabelOnEud" runat="server" />
+<asp:TextBox ID="uxTextBox_LabelOnEud" runat="server" />
+<asp:Panel ID="uxPanel_Membership" runat="server" />
+<cs:Section ID="uxSection_NoMembership" runat="server" />
+<asp:ListBox ID="uxListBox_NonMembers" runat="server" />
+<cs:Section ID="uxSection_Membership" runat="server" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
+<asp:ListBox ID="uxListBox_Members" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+</asp:Content>

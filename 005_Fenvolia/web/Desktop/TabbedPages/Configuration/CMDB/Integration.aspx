@@ -1,0 +1,10 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.Integration" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Integration" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:LinkButton ID="uxLinkButton_Create" runat="server" OnClick="uxLinkButton_Create_Click" Text="Create" />
+<asp:LinkButton ID="uxLinkButton_Copy" runat="server" OnClick="uxLinkButton_Copy_Click" Text="Copy" />
+<asp:LinkButton ID="uxLinkButton_Sync" runat="server" OnClick="uxLinkButton_Sync_Click" Text="Sync" />
+<asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
+<fw:FenvoliaGridView ID="uxGridView_IntegrationDefinitions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_IntegrationDefinitions" runat="server" OnSelecting="uxObjectDataSource_IntegrationDefinitions_Selecting" />
+</asp:Content>

@@ -1,0 +1,97 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.IntegrationDefinition" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Integration Definition" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewFieldMappings" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabelDefinitionName" runat="server" />
+<asp:TextBox ID="uxTextBoxDefinitionName" runat="server" />
+<asp:Label ID="uxLabelConnectionString" runat="server" />
+<asp:TextBox ID="uxTextBoxConnectionString" runat="server" />
+<asp:Label ID="uxLabelSqlQuery" runat="server" />
+<asp:TextBox ID="uxTextBoxSqlQuery" runat="server" />
+<asp:Label ID="uxLabelAuthentication" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabelButtonRefresh" runat="server" />
+<asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" />
+<div id="uxDivCredentials" runat="server"></div>
+<asp:Label ID="uxLabelUserName" runat="server" />
+<asp:TextBox ID="uxTextBoxUserName" runat="server" />
+<asp:Label ID="uxLabelPassword" runat="server" />
+<asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" />
+<asp:HyperLink ID="uxHyperLinkIntegrationPassword" runat="server" Text="Integration Password" />
+<asp:Label ID="uxLabelActive" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonIsActive" runat="server" />
+<asp:Label ID="uxLabelSyncInterval" runat="server" />
+<asp:DropDownList ID="uxDropDownListSyncInterval" runat="server" />
+<asp:Panel ID="uxPanel_RequiredFields" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RefreshColumns" runat="server" OnClick="uxLinkButton_RefreshColumns_Click" Text="Refresh Columns" />
+<asp:Label ID="uxLabelNameColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbName" runat="server" />
+<asp:Label ID="uxLabelTypeMapping" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonMapType" runat="server" />
+<div id="uxDivTypeMapping" runat="server"></div>
+<asp:Label ID="uxLabelTypeColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbType" runat="server" />
+<asp:Label ID="uxLabel_TypeCreate" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_CreateType" runat="server" />
+<asp:Label ID="uxLabel_DefaultType" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultType" runat="server" />
+<asp:Label ID="uxLabelStatusMapping" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonMapStatus" runat="server" />
+<div id="uxDivStatusMapping" runat="server"></div>
+<asp:Label ID="uxLabelStatusColumn" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbStatus" runat="server" />
+<asp:Label ID="uxLabel_StatusCreate" runat="server" />
+<uc:ToggleButton ID="uxToggleButton_CreateStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_MapOwnerSelection" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonMapOwner" runat="server" />
+<asp:Label ID="uxLabel_OwnerMapType" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_OwnerMapType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Panel ID="uxPanel_MapOwner" runat="server" />
+<asp:Label ID="uxLabel_FirstNameMap" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbFirstName" runat="server" />
+<asp:Label ID="uxLabel_LastNameMap" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbLastName" runat="server" />
+<asp:Label ID="uxLabel_EmailMap" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbEmail" runat="server" />
+<div id="uxDivCreateNewCustomer" runat="server"></div>
+<asp:Label ID="uxLabel_CreateNewCustomer" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonCreateNewCustomer" runat="server" />
+<div id="uxDivDefaultOwner" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" />
+<input type="hidden" id="uxHiddenField_RepOwnerId" runat="server" />
+<input type="hidden" id="uxHiddenField_CustomerOwnerId" runat="server" />
+<asp:Button ID="uxButton_OwnerChange" runat="server" OnClick="uxButton_OwnerChange_Click" Text="Owner Change" />
+<asp:Label ID="uxLabel_DefaultCustomerOwner" runat="server" />
+<asp:Label ID="uxLabel_DefaultRepOwner" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ClearOwner" runat="server" OnClick="uxLinkButton_ClearOwner_Click" Text="Clear Owner" />
+<asp:Panel ID="uxPanel_OptionalFields" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip_Mappings1" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage_Mappings1" runat="server"><telerik:RadPageView ID="uxPageViewStandardFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSynchronization" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_SqlColumns" runat="server" />
+<asp:Label ID="uxLabel_cSupportColumns" runat="server" />
+<asp:Label ID="uxLabel_Mapping" runat="server" />
+<asp:ListBox ID="uxListBox_RdbColumns" runat="server" />
+<asp:ListBox ID="uxListBox_cSupportColumns" runat="server" />
+<asp:Button ID="uxButton_MoveRight" runat="server" OnClick="uxButton_MoveRight_Click" Text="Move Right" />
+<asp:Button ID="uxButton_MoveLeft" runat="server" OnClick="uxButton_MoveLeft_Click" Text="Move Left" />
+<asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
+<asp:Label ID="uxLabel_CustomSqlColumns" runat="server" />
+<asp:Label ID="uxLabel_CustomFieldColumns" runat="server" />
+<asp:Label ID="uxLabel_CustomMapping" runat="server" />
+<asp:ListBox ID="uxListBox_CustomFieldRdbColumns" runat="server" />
+<asp:ListBox ID="uxListBox_CustomFieldColumns" runat="server" />
+<asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />
+<asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
+<asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Synchronization" runat="server" />
+<asp:Button ID="uxButton_SaveDefinition" runat="server" Text="Save Definition" />
+<div id="uxDiv_Scan" runat="server"></div>
+<asp:Button ID="uxButton_RunSync" runat="server" OnClick="uxButton_RunSync_Click" Text="Run Sync" />
+<asp:Button ID="uxButton_CancelDefinition" runat="server" OnClick="uxButton_CancelDefinition_Click" Text="Cancel Definition" />
+</asp:Content>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.Relationship" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Relationship" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRelationships" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_LabelA" runat="server" />
+<asp:TextBox ID="uxTextBox_LabelA" runat="server" />
+<asp:Label ID="uxLabel_LineStyleA" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LineStyleA" runat="server" />
+<asp:Label ID="uxLabel_LineColorA" runat="server" />
+<telerik:RadColorPicker ID="uxColorPicker_LineColorA" runat="server" />
+<asp:Label ID="uxLabel_LabelB" runat="server" />
+<asp:TextBox ID="uxTextBox_LabelB" runat="server" />
+<asp:Label ID="uxLabel_LineStyleB" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LineStyleB" runat="server" />
+<asp:Label ID="uxLabel_LineColorB" runat="server" />
+<telerik:RadColorPicker ID="uxColorPicker_LineColorB" runat="server" />
+<cs:Section ID="uxSection_NoMembership" runat="server" />
+<asp:ListBox ID="uxListBox_NonMembers" runat="server" />
+<cs:Section ID="uxSection_Membership" runat="server" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
+<asp:ListBox ID="uxListBox_Members" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+</asp:Content>

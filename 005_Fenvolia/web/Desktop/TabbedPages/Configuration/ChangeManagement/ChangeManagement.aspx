@@ -1,0 +1,81 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeManagement" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Change Management" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/DefaultMappingSelect.ascx" TagPrefix="uc" TagName="DefaultMappingSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomChangeType" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
+<asp:Label ID="uxLabel_CloseIncidents" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CloseIncidents" runat="server" />
+<asp:Label ID="uxLabel_IncidentStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_IncidentClosedStatus" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ProblemClosure" runat="server" />
+<asp:Label ID="uxLabel_CloseProblems" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CloseProblems" runat="server" />
+<asp:Label ID="uxLabel_ProblemStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ProblemClosedStatus" runat="server" />
+<asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
+<asp:RadioButtonList ID="uxRBLEnableCustomChangeNumber" runat="server" />
+<asp:Label ID="uxLabel_UseCustFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" />
+<asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
+<asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
+<asp:Label ID="uxLabelInheritCustomFields" runat="server" />
+<asp:RadioButtonList ID="uxDropDownListInheritCustomFields" runat="server" />
+<asp:Label ID="uxLabel_IncludeCustWorkHistory" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeCustWorkHistory" runat="server" />
+<asp:Label ID="uxLabel_IncludeWorkHistoryNotes" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeWorkHistoryNotes" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SlaWinner" runat="server" />
+<asp:Label ID="uxLabel_CustomerCategorySlaWinner" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CustomerCategorySlaWinner" runat="server" />
+<asp:Label ID="uxLabel_DefaultAssigneeOption" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_DefaultAssignee" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DefaultAssignee" runat="server" Text="Default Assignee" />
+<asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
+<asp:Label ID="uxLabel_ScheduledImpInterval" runat="server" />
+<asp:TextBox ID="uxTextbox_ScheduledImpInterval" runat="server" />
+<asp:Label ID="uxLabel_ReviewInterval" runat="server" />
+<asp:TextBox ID="uxTextbox_ReviewInterval" runat="server" />
+<asp:Label ID="uxLabel_DueInterval" runat="server" />
+<asp:TextBox ID="uxTextbox_DueInterval" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultChangeType" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultChangeType" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" Text="Default Mapping" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
+<div id="uxdiv_DisplayAssetsTab" runat="server"></div>
+<asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" />
+<div id="uxdiv_DisplayScansTab" runat="server"></div>
+<asp:Label ID="uxLabel_DisplayScansTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" />
+<div id="uxdiv_DisplayConfigurationItemsTab" runat="server"></div>
+<asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_ChangeTypes" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_AddChangeType" runat="server" Text="Add Change Type" />
+<asp:LinkButton ID="uxLinkButton_DeleteChangeType" runat="server" Text="Delete Change Type" />
+<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ChangeTypes" runat="server" OnSelected="uxObjectDataSource_ChangeTypes_Selected" OnSelecting="uxObjectDataSource_ChangeTypes_Selecting" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" Text="Mapping Cancel" />
+</asp:Content>

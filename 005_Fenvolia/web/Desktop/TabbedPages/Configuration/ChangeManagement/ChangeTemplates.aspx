@@ -1,0 +1,85 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeTemplates" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Change Templates" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<cs:ChangeStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
+<cs:CustomChangeTypeDropDownList ID="uxChangeList_DefaultChangeType" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SelectAssignee" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_SelectAssignee" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Results" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<input type="hidden" id="txtTemplateGuid" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<div id="uxDiv_Category" runat="server"></div>
+<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<div id="uxDiv_CallScriptOption" runat="server"></div>
+<asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
+<asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
+<asp:Label ID="uxLabel_Reason" runat="server" />
+<asp:TextBox ID="uxTextBox_Reason" runat="server" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription1" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_AdvancedOptions" runat="server" />
+<asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
+<asp:LinkButton ID="uxLinkButton_SelectAssignee" runat="server" Text="Select Assignee" />
+<asp:Label ID="uxLabel_RouteMethod" runat="server" />
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged" />
+<asp:Label ID="lblSelectKey" runat="server" />
+<asp:DropDownList ID="ddlSelectKey" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultType" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DefaultMapping" runat="server" />
+<asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" />
+<asp:Label ID="uxLabel_AvailableToReps" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" />
+<asp:Label ID="uxLabel_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<asp:Label ID="uxLabel_CustomSLA" runat="server" />
+<asp:DropDownList ID="uxDropDownList_CustomSLA" runat="server" />
+<asp:Label ID="uxLabel_DueDate" runat="server" />
+<asp:TextBox ID="uxTextBox_DueDate" runat="server" />
+<asp:Label ID="uxLabel_ScheduleDate" runat="server" />
+<asp:TextBox ID="uxTextBox_ScheduleDate" runat="server" />
+<asp:Label ID="uxLabel_ReviewDate" runat="server" />
+<asp:TextBox ID="uxTextBox_ReviewDate" runat="server" />
+<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_Mappings" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Mappings" runat="server" OnSelecting="uxObjectDataSource_Mappings_Selecting" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Content>

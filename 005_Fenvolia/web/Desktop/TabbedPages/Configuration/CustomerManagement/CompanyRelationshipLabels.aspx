@@ -1,0 +1,9 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.CompanyRelationshipLabels" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Company Relationship Labels" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_relationshipLabels" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_AddLabel" runat="server" OnClick="uxLinkButton_AddLabel_Click" Text="Add Label" />
+<asp:LinkButton ID="uxLinkButton_DeleteLabel" runat="server" Text="Delete Label" />
+<fw:FenvoliaGridView ID="uxGridView_Labels" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_RelationshipLabels" runat="server" />
+</asp:Content>

@@ -1,0 +1,168 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Directory Integration" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<fw:FenvoliaDialog ID="uxDialog_RetrievingAttributes" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_ActiveDirectory" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Ldap" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="updatePanel_AD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HyperLink ID="uxHyperLinkHelp" runat="server" Text="Help" />
+<telerik:RadToolTip ID="uxRadToolTipHelp" runat="server" />
+<table><tr id="uxtr_AdDefinitions1" runat="server"><td></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_Create" runat="server" OnClick="uxLinkButton_Create_Click" Text="Create" />
+<asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
+<table><tr id="uxtr_AdDefinitions2" runat="server"><td></td></tr></table>
+<fw:FenvoliaGridView ID="uxGridView_AdDefinitions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
+<table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_AdEudAccess" runat="server"><td></td></tr></table>
+<asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" />
+<input type="radio" id="rblADNewCustomerEudAccessEnabledYes" runat="server" />
+<input type="radio" id="rblADNewCustomerEudAccessEnabledNo" runat="server" />
+<asp:Label ID="uxLabel_SyncGroups" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_SyncGroups" runat="server" />
+<asp:Label ID="uxLabel_AdLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_AdLabel" runat="server" />
+<asp:Label ID="lblSearchRoot" runat="server" />
+<asp:TextBox ID="tbSearchRoot" runat="server" />
+<asp:Label ID="lblSearchFilter" runat="server" />
+<asp:TextBox ID="tbSearchFilter" runat="server" />
+<asp:Label ID="uxLabel_Active" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_Active" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Active_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_Threshold" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Threshold" runat="server" />
+<asp:Label ID="lblAuth" runat="server" />
+<asp:Label ID="lblUsername" runat="server" />
+<asp:TextBox ID="tbUsername" runat="server" />
+<asp:Label ID="lblPassword" runat="server" />
+<asp:TextBox ID="uxTextBox_Password" runat="server" TextMode="Password" />
+<asp:HyperLink ID="hlADSyncPassword" runat="server" Text="ADSync Password" />
+<table><tr id="uxTr_DetailsButtons" runat="server"><td></td></tr></table>
+<asp:Button ID="uxButton_SaveDefinition" runat="server" OnClick="uxButton_SaveDefinition_Click" Text="Save Definition" />
+<div id="uxDiv_Scan" runat="server"></div>
+<asp:Button ID="uxButton_RunScan" runat="server" OnClick="uxButton_RunScan_Click" Text="Run Scan" />
+<asp:Button ID="uxButton_CancelDefinition" runat="server" OnClick="uxButton_CancelDefinition_Click" Text="Cancel Definition" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Ldap" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<table><tr id="uxtr_LdapDefinitions1" runat="server"><td></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_LdapCreate" runat="server" OnClick="uxLinkButton_LdapCreate_Click" Text="Ldap Create" />
+<asp:LinkButton ID="uxLinkButton_LdapDelete" runat="server" OnClick="uxLinkButton_LdapDelete_Click" Text="Ldap Delete" />
+<table><tr id="uxtr_LdapDefinitions2" runat="server"><td></td></tr></table>
+<fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
+<table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_LdapEudAccess" runat="server"><td></td></tr></table>
+<asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" />
+<input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" runat="server" />
+<input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" runat="server" />
+<asp:Label ID="uxLabel_LdapLabel" runat="server" />
+<asp:TextBox ID="uxTextBox_LdapLabel" runat="server" />
+<asp:Label ID="lblLdapServer" runat="server" />
+<asp:TextBox ID="tbLdapServer" runat="server" />
+<asp:Label ID="lblLdapSearchRoot" runat="server" />
+<asp:TextBox ID="tbLdapSearchRoot" runat="server" />
+<asp:Label ID="lblLdapSearchFilter" runat="server" />
+<asp:TextBox ID="tbLdapSearchFilter" runat="server" />
+<asp:Label ID="lblUseSsl" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseSsl" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RefreshFields" runat="server" OnClick="uxLinkButton_RefreshFields_Click" Text="Refresh Fields" />
+<telerik:RadTabStrip ID="uxRadTabStrip_Mappings" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageMappings" runat="server"><telerik:RadPageView ID="uxPageView_StandardFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DominoDirectory" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_MicrosoftCRM" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OtherRDB" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_LdapColumns" runat="server" />
+<asp:Label ID="uxLabel_cSupportColumns" runat="server" />
+<asp:Label ID="uxLabel_Mapping" runat="server" />
+<asp:ListBox ID="uxListBox_LdapColumns" runat="server" />
+<asp:ListBox ID="uxListBox_cSupportColumns" runat="server"><asp:ListItem Value="LNAME">LNAME</asp:ListItem><asp:ListItem Value="FNAME">FNAME</asp:ListItem><asp:ListItem Value="EMAIL">EMAIL</asp:ListItem><asp:ListItem Value="SYNC_KEY">SYNC_KEY</asp:ListItem></asp:ListBox>
+<asp:Button ID="uxButton_MoveRight" runat="server" OnClick="uxButton_MoveRight_Click" Text="Move Right" />
+<asp:Button ID="uxButton_MoveLeft" runat="server" OnClick="uxButton_MoveLeft_Click" Text="Move Left" />
+<asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
+<asp:Label ID="uxLabel_CustomSqlColumns" runat="server" />
+<asp:Label ID="uxLabel_CustomFieldColumns" runat="server" />
+<asp:Label ID="uxLabel_CustomMapping" runat="server" />
+<asp:ListBox ID="uxListBox_CustomFieldLdapColumns" runat="server" />
+<asp:ListBox ID="uxListBox_CustomFieldColumns" runat="server" />
+<asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />
+<asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
+<asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
+<asp:Label ID="uxLabel_LdapActive" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_LdapActive" runat="server" OnSelectedIndexChanged="uxRadioButtonList_LdapActive_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_LdapThreshold" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LdapThreshold" runat="server" />
+<asp:Label ID="lblLdapAuth" runat="server" />
+<asp:Label ID="lblLdapUsername" runat="server" />
+<asp:TextBox ID="tbLdapUsername" runat="server" />
+<asp:Label ID="lblLdapPassword" runat="server" />
+<asp:TextBox ID="uxTextBox_LdapPassword" runat="server" OnPreRender="uxTextBox_LdapPassword_PreRender" TextMode="Password" />
+<asp:HyperLink ID="hlLdapSyncPassword" runat="server" Text="Ldap Sync Password" />
+<table><tr id="uxTr_LdapDetailsButtons" runat="server"><td></td></tr></table>
+<asp:Button ID="uxButton_LdapSaveDefinition" runat="server" OnClick="uxButton_LdapSaveDefinition_Click" Text="Ldap Save Definition" />
+<div id="uxDiv_LdapScan" runat="server"></div>
+<asp:Button ID="uxButton_LdapRunScan" runat="server" OnClick="uxButton_LdapRunScan_Click" Text="Ldap Run Scan" />
+<asp:Button ID="uxButton_LdapCancelDefinition" runat="server" OnClick="uxButton_LdapCancelDefinition_Click" Text="Ldap Cancel Definition" />
+<asp:HiddenField ID="uxHiddenField_LdapIdentifier" runat="server" />
+<asp:Label ID="lblNabEnable" runat="server" />
+<input type="radio" id="rblNabEnableYes" runat="server" />
+<asp:Label ID="uxLabel_NabEnabledYes" runat="server" />
+<input type="radio" id="rblNabEnableNo" runat="server" />
+<asp:Label ID="uxLabel_NabEnabledNo" runat="server" />
+<asp:Label ID="lblNabSearchRoot" runat="server" />
+<asp:TextBox ID="tbNabSearchRoot" runat="server" />
+<asp:Label ID="lblNabAuth" runat="server" />
+<asp:Label ID="lblNabUsername" runat="server" />
+<asp:TextBox ID="tbNabUsername" runat="server" />
+<asp:Label ID="lblNabPassword" runat="server" />
+<asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="Nab Sync Password" />
+<asp:Label ID="Label1" runat="server" />
+<input type="radio" id="rblCRMenableYes" runat="server" />
+<asp:Label ID="uxLabel_CRMEnabledYes" runat="server" />
+<input type="radio" id="rblCRMenableNo" runat="server" />
+<asp:Label ID="uxLabel_CRMEnabledNo" runat="server" />
+<asp:Label ID="lblCRMServer" runat="server" />
+<asp:TextBox ID="txtCRMServer" runat="server" />
+<asp:Label ID="lblCRMDatabase" runat="server" />
+<asp:TextBox ID="txtCRMDatabase" runat="server" />
+<asp:Label ID="lblCRMSQLUsername" runat="server" />
+<asp:TextBox ID="txtCRMSQLUsername" runat="server" />
+<asp:Label ID="lblCRMSQLPassword" runat="server" />
+<asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRMSQLPassword" />
+<asp:UpdatePanel ID="uxUpdatePanel_RDB" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="Label2" runat="server" />
+<input type="radio" id="rblRdbEnableYes" runat="server" />
+<asp:Label ID="uxLabel_RDBEnabledYes" runat="server" />
+<input type="radio" id="rblRdbEnableNo" runat="server" />
+<asp:Label ID="uxLabel_RDBEnabledNo" runat="server" />
+<table><tr id="uxTableRow_RdbEudAccess" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabelOtherRDBEnableEUD" runat="server" />
+<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" runat="server" />
+<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" runat="server" />
+<asp:Label ID="lblRdbConnectionString" runat="server" />
+<asp:TextBox ID="txtRdbConnectionString" runat="server" />
+<asp:Label ID="lblRdbSqlQuery" runat="server" />
+<asp:TextBox ID="txtRdbSqlQuery" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" Text="RDBRefresh Columns" />
+<telerik:RadTabStrip ID="uxRadTabStrip_RDBMappings" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageRDBMappings" runat="server"><telerik:RadPageView ID="uxRadPageView_RDBStdFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxRadPageView_RDBCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Advanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="lblSqlColumns" runat="server" />
+<asp:Label ID="lblcSupportColumns" runat="server" />
+<asp:Label ID="lblMapping" runat="server" />
+<asp:ListBox ID="lstSqlColumns" runat="server" />
+<asp:ListBox ID="lstcSupportColumns" runat="server" />
+<asp:ListBox ID="lstMappedColumns" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ListBox ID="lstSqlColumns_CustomTab" runat="server" />
+<asp:ListBox ID="lstRBDCustomFields" runat="server" />
+<asp:ListBox ID="lstRDBCustomFieldMappedColumns" runat="server" />
+<asp:HiddenField ID="uxHiddenField_HideMainSaveAD" runat="server" />
+<asp:HiddenField ID="uxHiddenField_HideMainSaveLDAP" runat="server" />
+<fw:FenvoliaDataGrid ID="viwSyncOrder" runat="server" />
+<asp:UpdatePanel ID="updatePanels_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
+<input type="hidden" id="txtSqlColumnList" runat="server" />
+<input type="hidden" id="txtcSupportColumnList" runat="server" />
+<input type="hidden" id="txtMappedColumnList" runat="server" />
+<input type="hidden" id="txtSqlColumns_CustomTabColumnList" runat="server" />
+<input type="hidden" id="txtRDBCustomFieldMappedColumnList" runat="server" />
+<input type="hidden" id="txtRBDCustomFieldsColumnList" runat="server" />
+</asp:Content>

@@ -1,0 +1,161 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.EudThemeBuilder" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Eud Theme Builder</title>
+
+</head>
+<body id="uxEndUserDesktopTheme_body_left" runat="server">
+<form id="form1" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<div id="uxToolbarContainer" runat="server"></div>
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_SaveSeparator" runat="server"></div>
+<div id="uxToolbar_SaveAs" runat="server"></div>
+<div id="uxToolbar_SaveAsAndClose" runat="server"></div>
+<div id="uxToolbar_Separator2" runat="server"></div>
+<div id="uxToolbar_DiscardChanges" runat="server"></div>
+<div id="uxToolbar_DeleteSeparator" runat="server"></div>
+<div id="uxToolbar_Delete" runat="server"></div>
+<asp:UpdateProgress ID="UpdateProgress2" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
+<asp:UpdatePanel ID="uxUpdatePanel_Top" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_SaveThemeError" runat="server" />
+<asp:Label ID="uxLabel_SaveThemeError" runat="server" />
+<asp:Label ID="uxLabel_ExistingThemeName" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ThemeName" runat="server" OnSelectedIndexChanged="uxDropDownList_ThemeName_SelectedIndexChanged" />
+<asp:Button ID="uxButton_LoadTheme" runat="server" OnClick="uxButton_LoadTheme_Click" Text="Load Theme" />
+<asp:UpdateProgress ID="uxUpdateProgress_ThemeBuilder" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+<asp:Button ID="uxButton_DeleteTheme" runat="server" OnClick="uxButton_DeleteTheme_Click" Text="Delete Theme" />
+<asp:Button ID="uxButton_SaveAs" runat="server" OnClick="uxButton_SaveAs_Click" Text="Save As" />
+<asp:Button ID="uxButton_SaveAsAndClose" runat="server" OnClick="uxButton_SaveAsAndClose_Click" Text="Save As And Close" />
+<asp:HiddenField ID="uxHiddenField_NewThemeName" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:Label ID="uxLabel_BackgroundLabel" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_BackgroundImage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_IncludeBackground" runat="server" />
+<asp:CheckBox ID="uxCheckBox_IncludeBackground" runat="server" Text="Include Background" />
+<asp:UpdatePanel ID="UpdatePanel_BackgroundName" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_BackgroundName" runat="server" />
+<input type="file" id="uxFileInput_Background" runat="server" />
+<asp:Label ID="uxLabel_LogoLabel" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_LogoImage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_IncludeLogo" runat="server" />
+<asp:CheckBox ID="uxCheckBox_IncludeLogo" runat="server" Text="Include Logo" />
+<asp:UpdatePanel ID="UpdatePanel_LogoName" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_LogoName" runat="server" />
+<input type="file" id="uxFileInput_Logo" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Theme" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="Panel2" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ManageSingle" runat="server" OnClick="uxLinkButton_ManageSingle_Click" Text="Manage Single" />
+<asp:LinkButton ID="uxLinkButton_ManageAll" runat="server" OnClick="uxLinkButton_ManageAll_Click" Text="Manage All" />
+<asp:PlaceHolder ID="uxPlaceHolder_ManageStyle" runat="server" />
+<asp:Label ID="uxLabel_ManageStyles" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ManageStyles" runat="server" OnSelectedIndexChanged="uxDropDownList_ManageStyles_SelectedIndexChanged" />
+<asp:PlaceHolder ID="uxPlaceHolder_Header" runat="server" />
+<asp:Label ID="uxLabel_HeaderHeight" runat="server" />
+<asp:TextBox ID="uxTextBox_HeaderHeight" runat="server" />
+<asp:Label ID="uxLabel_NavContentWidth" runat="server" />
+<asp:TextBox ID="uxTextBox_NavigationWidth" runat="server" />
+<asp:Label ID="uxLabel_HeaderBG" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_HeaderBG" runat="server" />
+<asp:TextBox ID="uxTextBox_HeaderBG" runat="server" />
+<asp:Label ID="uxLabel_HeaderLogoBG" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_HeaderLogoBG" runat="server" />
+<asp:TextBox ID="uxTextBox_HeaderLogoBG" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Title" runat="server" />
+<asp:Label ID="uxLabel_TitleFont" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_TitleFont" runat="server" />
+<asp:TextBox ID="uxTextBox_TitleFont" runat="server" />
+<asp:Label ID="uxLabel_TitleBackgroundFont" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_TitleBackgroundFont" runat="server" />
+<asp:TextBox ID="uxTextBox_TitleBackgroundFont" runat="server" />
+<asp:Label ID="uxLabel_TitleFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TitleFontStyle" runat="server" />
+<asp:Label ID="uxLabel_TitleFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TitleFontSize" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Breadcrumb" runat="server" />
+<asp:Label ID="uxLabel_BreadcumbBG" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbBG" runat="server" />
+<asp:TextBox ID="uxTextBox_BreadcrumbBG" runat="server" />
+<asp:Label ID="uxLabel_BreadcrumbFont" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbFont" runat="server" />
+<asp:TextBox ID="uxTextBox_BreadcrumbFont" runat="server" />
+<asp:Label ID="uxLabel_BreadcrumbFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BreadcrumbFontStyle" runat="server" />
+<asp:Label ID="uxLabel_BreadcrumbFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BreadcrumbFontSize" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_BreadcrumbBreaks" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_NavigationSection" runat="server" />
+<asp:Label ID="uxLabel_NavBG" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_NavBG" runat="server" />
+<asp:TextBox ID="uxTextBox_NavBG" runat="server" />
+<asp:Label ID="uxLabel_NavContentBG" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_NavContentBG" runat="server" />
+<asp:TextBox ID="uxTextBox_NavContentBG" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_NavigationLink" runat="server" />
+<asp:Label ID="uxLabel_NavContentHeaderFont" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_NavContentHeaderFont" runat="server" />
+<asp:TextBox ID="uxTextBox_NavContentHeaderFont" runat="server" />
+<asp:Label ID="uxLabel_NavContentHeaderFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentHeaderFontStyle" runat="server" />
+<asp:Label ID="uxLabel_NavContentHeaderFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentHeaderFontSize" runat="server" />
+<asp:Label ID="uxLabel_NavContentFont" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_NavContentFont" runat="server" />
+<asp:TextBox ID="uxTextBox_NavContentFont" runat="server" />
+<asp:Label ID="uxLabel_NavContentFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentFontStyle" runat="server" />
+<asp:Label ID="uxLabel_NavContentFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentFontSize" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Body" runat="server" />
+<asp:Label ID="uxLabel_BodyBG" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_BodyBG" runat="server" />
+<asp:TextBox ID="uxTextBox_BodyBG" runat="server" />
+<asp:Label ID="uxLabel_BodyFont" runat="server" />
+<telerik:RadColorPicker ID="uxRadColorPicker_BodyFont" runat="server" />
+<asp:TextBox ID="uxTextBox_BodyFont" runat="server" />
+<asp:Label ID="uxLabel_BodyFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BodyFontStyle" runat="server" />
+<asp:Label ID="uxLabel_BodyFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server" />
+<asp:Label ID="uxLabel_NavigationLayout" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged" />
+<asp:Panel ID="Panel3" runat="server" />
+<div id="uxEndUserDesktopTheme_left" runat="server"></div>
+<div id="uxEndUserDesktopTheme_header_left" runat="server"></div>
+<div id="uxEndUserDesktopTheme_header_container_left" runat="server"></div>
+<asp:Image ID="uxEndUserDesktopTheme_header_background_left" runat="server" />
+<a id="uxEndUserDesktopTheme_header_logo_background_left" runat="server"></a>
+<asp:Image ID="uxEndUserDesktopTheme_company_logo_left" runat="server" />
+<div id="uxEndUserDesktopTheme_title_background_left" runat="server"></div>
+<div id="uxEndUserDesktopTheme_title_left" runat="server"></div>
+<div id="uxEudUserDesktopTheme_breadcrumb_left" runat="server"></div>
+<div id="uxEndUserDesktopTheme_navigation_left" runat="server"></div>
+<div id="uxEndUserDesktopTheme_navigation_content1" runat="server"></div>
+<div id="uxEudUserDesktopTheme_navigation_content_header1" runat="server"></div>
+<div id="uxEndUserDesktopTheme_navigation_content2" runat="server"></div>
+<div id="uxEudUserDesktopTheme_navigation_content_header2" runat="server"></div>
+<div id="uxEndUserDesktopTheme_top" runat="server"></div>
+<div id="uxEndUserDesktopTheme_header_top" runat="server"></div>
+<div id="uxEndUserDesktopTheme_header_container_top" runat="server"></div>
+<asp:Image ID="uxEndUserDesktopTheme_header_background_top" runat="server" />
+<div id="uxEndUserDesktopTheme_navigation_container_top" runat="server"></div>
+<a id="uxEndUserDesktopTheme_header_logo_background_top" runat="server"></a>
+<asp:Image ID="uxEndUserDesktopTheme_company_logo_top" runat="server" />
+<div id="uxEndUserDesktopTheme_navigation_top" runat="server"></div>
+<div id="uxEndUserDesktopTheme_navigation_dropdown_top" runat="server"></div>
+<div id="uxEndUserDesktopTheme_title_background_top" runat="server"></div>
+<div id="uxEndUserDesktopTheme_title_top" runat="server"></div>
+<div id="uxEudUserDesktopTheme_breadcrumb_top" runat="server"></div>
+<div id="uxEndUserDesktopTheme_body_top" runat="server"></div>
+<asp:TextBox ID="EudUrl" runat="server" />
+</form>
+</body>
+</html>

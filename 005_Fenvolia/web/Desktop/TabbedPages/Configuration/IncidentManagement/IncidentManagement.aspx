@@ -1,0 +1,150 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement.IncidentManagement" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Incident Management" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/DefaultMappingSelect.ascx" TagPrefix="uc" TagName="DefaultMappingSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewTicketFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="PageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRouting" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Mapping" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
+<asp:Label ID="lblLookupCustOnCreate" runat="server" />
+<asp:RadioButtonList ID="rbLookupCustOnCreate" runat="server" />
+<asp:Label ID="lblDisplayOpenTicketCustPrompt" runat="server" />
+<asp:RadioButtonList ID="rbDisplayOpenTicketCustPrompt" runat="server" />
+<table><tr id="uxTr_AutoAssetPrompt" runat="server"><td></td></tr></table>
+<asp:Label ID="lblAutoAssetPrompt" runat="server" />
+<asp:RadioButtonList ID="rbAutoAssetPrompt" runat="server" />
+<asp:Label ID="lblDefaultOwner" runat="server" />
+<asp:RadioButton ID="rdoOwnerAuthor" runat="server" Text="rdo Owner Author" />
+<asp:RadioButton ID="rdoOwnerOther" runat="server" Text="rdo Owner Other" />
+<asp:Label ID="lblOwner" runat="server" />
+<asp:Label ID="lblDefaultOwnerValue" runat="server" />
+<asp:Label ID="lblDefaultIncidentStatus" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_EnableMapping" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EnableMapping" runat="server" OnSelectedIndexChanged="uxRadioButtonList_EnableMapping_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<table><tr id="uxTableRow_DefaultMapping" runat="server"><td></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
+<table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDefaultPriority" runat="server" />
+<asp:DropDownList ID="ddlDefaultPriority" runat="server" />
+<table><tr id="trSLAWinner" runat="server"><td></td></tr></table>
+<asp:Label ID="lblSLAWinner" runat="server" />
+<asp:RadioButtonList ID="rbSLAWinner" runat="server" />
+<asp:Label ID="lblDisplayTicketCloseKBPrompt" runat="server" />
+<asp:RadioButtonList ID="rbDisplayTicketCloseKBPrompt" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RadioButtonList ID="rbDisplayWorkHistoryPrompt" runat="server" />
+<asp:Label ID="uxLabel_EnableAcknowledgement" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EnableAcknowledgement" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:UpdatePanel ID="uxUpdatePanel_TicketFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
+<asp:RadioButtonList ID="uxRBLEnableCustomIncidentNumber" runat="server" />
+<asp:Label ID="lblUseCustomFields" runat="server" />
+<asp:RadioButtonList ID="rbUseCustomFields" runat="server" />
+<asp:Label ID="lblCustomFieldTabName" runat="server" />
+<asp:TextBox ID="txtCustomFieldsTabName" runat="server" />
+<asp:Label ID="uxLabelInheritCustomFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonListInheritCustomFields" runat="server" />
+<asp:Label ID="lblWorkHistoryTimeRequired" runat="server" />
+<asp:RadioButtonList ID="rbWorkHistoryTimeRequired" runat="server" />
+<asp:Label ID="lblAllowWorkHistoryAddOnClosedIncidents" runat="server" />
+<asp:RadioButtonList ID="rbAllowWorkHistoryAddOnClosedIncidents" runat="server" />
+<asp:Label ID="lblIncludeCustWorkHistory" runat="server" />
+<asp:RadioButtonList ID="rbIncludeCustWorkHistory" runat="server" />
+<asp:Label ID="lblCustomerStatusWH" runat="server" />
+<asp:RadioButtonList ID="rbCustomerStatusWH" runat="server" />
+<table><tr id="trAddCallScriptsToHist" runat="server"><td></td></tr></table>
+<asp:Label ID="lblCallScriptsWH" runat="server" />
+<asp:RadioButton ID="rdoCallScriptsWHYes" runat="server" Text="rdo Call Scripts WHYes" />
+<asp:RadioButton ID="rdoCallScriptsWHNo" runat="server" Text="rdo Call Scripts WHNo" />
+<asp:Label ID="lblFollowup" runat="server" />
+<asp:RadioButton ID="rdoFollowupYes" runat="server" Text="rdo Followup Yes" />
+<asp:RadioButton ID="rdoFollowupNo" runat="server" Text="rdo Followup No" />
+<asp:Label ID="lblFollowupDays" runat="server" />
+<asp:TextBox ID="txtFollowupDays" runat="server" />
+<asp:Label ID="lblFollowupMsg" runat="server" />
+<asp:TextBox ID="txtFollowupMsg" runat="server" />
+<asp:ImageButton ID="uxImageButton_txtFollowupMsgSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_txtFollowupMsg" runat="server" />
+<asp:Label ID="uxLabel_ShortDescriptionEnabled" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionEnabled" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<table><tr id="uxTableRow_ShortDescriptionRequired" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ShortDescriptionRequired" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionRequired" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<table><tr id="uxtr_DisplayAssetsTab" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" />
+<table><tr id="uxtr_DisplayScansTab" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_DisplayScansTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" />
+<table><tr id="uxtr_DisplayConfigurationItemsTab" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
+<asp:Label ID="lblUseGroupBasedRouting" runat="server" />
+<asp:RadioButtonList ID="rbUseGroupBasedRouting" runat="server" />
+<asp:Label ID="lblGroupBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbGroupBasedRoutingMethod" runat="server" />
+<asp:Label ID="lblUseLocBasedRouting" runat="server" />
+<asp:RadioButtonList ID="rbUseLocBasedRouting" runat="server" />
+<asp:Label ID="lblLocBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbLocBasedRoutingMethod" runat="server" />
+<asp:Label ID="lblUseNameBasedRouting" runat="server" />
+<asp:RadioButtonList ID="rbUseNameBasedRouting" runat="server" />
+<asp:Label ID="lblNameBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbNameBasedRoutingMethod" runat="server" />
+<asp:Panel ID="pnlSBRSettings" runat="server" />
+<asp:Label ID="lblUseSkillBasedRouting" runat="server" />
+<asp:RadioButtonList ID="rbUseSkillBasedRouting" runat="server" />
+<asp:Label ID="lblSkillBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbSkillBasedRoutingMethod" runat="server" />
+<asp:Label ID="lblUseLocationBySkillBasedRouting" runat="server" />
+<asp:RadioButtonList ID="rbUseLocationBySkillBasedRouting" runat="server" />
+<asp:Label ID="lblLocationBySkillBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbLocationBySkillBasedRoutingMethod" runat="server" />
+<cs:Section ID="idSkillBasedRoutingLevels" runat="server" />
+<asp:Label ID="lblSBRLevel1" runat="server" />
+<asp:TextBox ID="txtSBRLevel1" runat="server" />
+<asp:Label ID="lblSBRLevel2" runat="server" />
+<asp:TextBox ID="txtSBRLevel2" runat="server" />
+<asp:Label ID="lblSBRLevel3" runat="server" />
+<asp:TextBox ID="txtSBRLevel3" runat="server" />
+<asp:Label ID="lblSBRLevel4" runat="server" />
+<asp:TextBox ID="txtSBRLevel4" runat="server" />
+<cs:Section ID="idLoadBalancedWeights" runat="server" />
+<asp:Label ID="lblEmerWeight" runat="server" />
+<asp:TextBox ID="txtEmerWeight" runat="server" />
+<asp:Label ID="lblHighWeight" runat="server" />
+<asp:TextBox ID="txtHighWeight" runat="server" />
+<asp:Label ID="lblMedWeight" runat="server" />
+<asp:TextBox ID="txtMedWeight" runat="server" />
+<asp:Label ID="lblLowWeight" runat="server" />
+<asp:TextBox ID="txtLowWeight" runat="server" />
+<asp:Label ID="lblSuspendWeight" runat="server" />
+<asp:TextBox ID="txtSuspendWeight" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButtonList ID="rbSaveRoutingCommentsToWorkHistory" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:RadioButtonList ID="rbRouteCommentsToTheSameAssignee" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<input type="submit" id="Submit1" runat="server" value="Submit1" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<input type="hidden" id="txtDefaultOwnerDisplay" runat="server" />
+<input type="hidden" id="txtDefaultOwnerID" runat="server" />
+<input type="hidden" id="originalSlaWinner" runat="server" />
+<input type="hidden" id="txtDefaultOwnerGroupID" runat="server" />
+</asp:Content>

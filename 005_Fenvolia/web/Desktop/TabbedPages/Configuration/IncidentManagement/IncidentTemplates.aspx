@@ -1,0 +1,101 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement.IncidentTemplates" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Incident Templates" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/DefaultMappingSelect.ascx" TagPrefix="uc" TagName="DefaultMappingSelect" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<cs:IncidentStatusDropDownList ID="ddlDefaultOpenIncidentStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="ddlDefaultClosedIncidentStatus" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
+<uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<input type="hidden" id="txtTemplateGuid" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+<asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblTemplateName" runat="server" />
+<asp:TextBox ID="txtTemplateName" runat="server" />
+<asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<table><tr id="trCategorization" runat="server"><td></td></tr></table>
+<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<table><tr id="trCategoryCallScript" runat="server"><td></td></tr></table>
+<div id="uxDiv_CallScriptOption" runat="server"></div>
+<asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
+<asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+<asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server" />
+<asp:Label ID="lblDefaultAssignee" runat="server" />
+<input type="hidden" id="txtAssigneeID" runat="server" />
+<input type="hidden" id="txtDefaultAssigneeDisplay" runat="server" />
+<input type="hidden" id="txtAssigneeGroupID" runat="server" />
+<asp:Label ID="lblDefaultAssigneeValue" runat="server" />
+<asp:Label ID="lblRouteMethod" runat="server" />
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1">-1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="lblSelectKey" runat="server" />
+<asp:DropDownList ID="ddlSelectKey" runat="server" />
+<asp:Label ID="lblDefaultOpenIncidnetStatus" runat="server" />
+<table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td></td></tr></table>
+<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
+<table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDefaultPriority" runat="server" />
+<asp:DropDownList ID="ddlPriority" runat="server" />
+<table><tr id="trEnableFollowup" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_EnableFollowup" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EnableFollowup" runat="server" />
+<table><tr id="trDaysToFollowup" runat="server"><td></td></tr></table>
+<asp:Label ID="lblDaysToFollowup" runat="server" />
+<asp:TextBox ID="txtDaysToFollowup" runat="server" />
+<asp:Label ID="uxLabel_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<table><tr id="trAvailableToEndUsers" runat="server"><td></td></tr></table>
+<asp:Label ID="lblAvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" />
+<asp:Label ID="lblAvailableToSupportReps" runat="server" />
+<asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" />
+<asp:Label ID="lblAutoClose" runat="server" />
+<div id="idAutoClose" runat="server"></div>
+<asp:RadioButtonList ID="rbAutoClose" runat="server" />
+<asp:Label ID="lblDefaultClosedIncidnetStatus" runat="server" />
+<asp:Label ID="lblAutoRecordTime" runat="server" />
+<div id="idAutoRecordTime" runat="server"></div>
+<asp:RadioButtonList ID="rbAutoRecordTime" runat="server" />
+<asp:Label ID="lblTimeWorked" runat="server" />
+<div id="idTimeWorked" runat="server"></div>
+<asp:TextBox ID="txtTimeWorkedHr" runat="server" />
+<asp:TextBox ID="txtTimeWorkedMinutes" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" />
+<asp:DropDownList ID="ddlSLAType" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="Submit1" runat="server" Text="Submit1" />
+<div id="idDeleteButton" runat="server"></div>
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" />
+<input type="hidden" id="originalSlaId" runat="server" />
+<input type="hidden" id="txtCategoryHasCallScript" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ShortDescriptionRequired" runat="server" />
+</asp:Content>

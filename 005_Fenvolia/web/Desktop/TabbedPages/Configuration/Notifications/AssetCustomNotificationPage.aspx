@@ -1,0 +1,24 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Notifications.AssetCustomNotificationPage" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Asset Custom Notification Page" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:Label ID="uxLabel_DeliveryPriority" runat="server" />
+<asp:Label ID="uxLabel_Subject" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DeliveryPriority" runat="server" />
+<asp:TextBox ID="uxTextBox_Subject" runat="server" />
+<asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
+<asp:CheckBox ID="checkAttach" runat="server" Text="check Attach" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />
+<asp:LinkButton ID="uxLinkButton_Includes" runat="server" Text="Includes" />
+<uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<input type="hidden" id="txtNotificationGuid" runat="server" />
+</asp:Content>

@@ -1,0 +1,1 @@
+customnotification.aspx

@@ -1,0 +1,63 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.Notifications.CorrespondenceTemplates" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Correspondence Templates" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomerManagement/uxMultiCategorySelector.ascx" TagPrefix="uc" TagName="MultiCategorySelector" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<cs:Section ID="basicsSection" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:TextBox ID="txtTitle" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Title" runat="server" />
+<asp:Button ID="btnTo" runat="server" Text="To" />
+<asp:TextBox ID="txtTo" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncludeCustomerOption" runat="server" />
+<asp:CheckBox ID="uxCheckBox_IncludeCustomersFromTicket" runat="server" Text="Include Customers From Ticket" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncludeCustomerOptionDisabled" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="lblModifiedByValue" runat="server" />
+<asp:Button ID="btnFrom" runat="server" Text="From" />
+<asp:TextBox ID="txtFrom" runat="server" />
+<asp:CheckBox ID="uxCheckBox_Active" runat="server" Text="Active" />
+<asp:Label ID="lblModifyDate" runat="server" />
+<asp:Label ID="lblModifyDateValue" runat="server" />
+<asp:Button ID="btnCC" runat="server" Text="CC" />
+<asp:TextBox ID="txtCC" runat="server" />
+<asp:CheckBox ID="uxCheckBox_ProhibitEditing" runat="server" Text="Prohibit Editing" />
+<asp:Label ID="lblPriority" runat="server" />
+<asp:DropDownList ID="drdPriority" runat="server" />
+<asp:Button ID="btnBCC" runat="server" Text="BCC" />
+<asp:TextBox ID="txtBCC" runat="server" />
+<asp:CheckBox ID="uxCheckBox_CCOthersToNotify" runat="server" Text="CCOthers To Notify" />
+<asp:Label ID="lblSubject" runat="server" />
+<asp:TextBox ID="txtSubject" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
+<a id="uxa_CorrespondencePreview" runat="server"></a>
+<asp:DropDownList ID="uxddl_CorrespondencePreviewSelection" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem><asp:ListItem Value="6">6</asp:ListItem></asp:DropDownList>
+<asp:Label ID="lblUsewith" runat="server" />
+<input type="checkbox" id="chkUseWithIncidents" runat="server" />
+<asp:Label ID="uxlbl_UseWithIncidents" runat="server" />
+<input type="checkbox" id="chkUseWithChanges" runat="server" />
+<asp:Label ID="uxlbl_UseWithChanges" runat="server" />
+<input type="checkbox" id="chkUseWithProblems" runat="server" />
+<asp:Label ID="uxlbl_UseWithProblems" runat="server" />
+<input type="checkbox" id="chkUseWithPurchases" runat="server" />
+<asp:Label ID="uxlbl_UseWithPurchases" runat="server" />
+<input type="checkbox" id="chkUseWithCustomer" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<input type="checkbox" id="chkUseWithServiceContracts" runat="server" />
+<asp:Label ID="uxlbl_UseWithServiceContracts" runat="server" />
+<input type="checkbox" id="chkUseWithConfigurationItems" runat="server" />
+<asp:Label ID="uxlbl_UseWithConfigurationItems" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCategories" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />
+<input type="submit" id="btnSave" runat="server" value="Save" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="uxHiddenField_Identifier" runat="server" />
+<input type="hidden" id="txtTemplateGuid" runat="server" />
+<input type="button" id="uxButton_Delete" runat="server" value="Delete" />
+</asp:Content>

@@ -1,0 +1,92 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.ProblemManagement.ProblemManagement" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Problem Management" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/DefaultMappingSelect.ascx" TagPrefix="uc" TagName="DefaultMappingSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
+<asp:Label ID="uxLabel_CloseIncidents" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CloseIncidents" runat="server" />
+<asp:Label ID="uxLabel_IncidentStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_IncidentClosedStatus" runat="server" />
+<asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
+<asp:RadioButtonList ID="uxRBLEnableCustomProblemNumber" runat="server" />
+<asp:Label ID="uxLabel_UseCustFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
+<asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
+<asp:Label ID="uxLabel_DefaultAssigneeOption" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged" />
+<asp:PlaceHolder ID="uxPlaceHolder_DefaultAssignee" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DefaultAssignee" runat="server" Text="Default Assignee" />
+<asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
+<div id="uxdiv_DisplayAssetsTab" runat="server"></div>
+<asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" />
+<div id="uxdiv_DisplayScansTab" runat="server"></div>
+<asp:Label ID="uxLabel_DisplayScansTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" />
+<div id="uxdiv_DisplayConfigurationItemsTab" runat="server"></div>
+<asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
+<asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" OnClick="uxLinkButton_ViewAll_Click" Text="View All" />
+<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
+<asp:Panel ID="uxPanel_ViewSingle" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
+<asp:CheckBoxList ID="uxCheckBoxList_Creation" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Reassignment" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Workaround" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_PublishedToEud" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Resolve" runat="server" />
+<asp:Panel ID="uxPanel_ViewAll" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Creation1" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory1" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Reassignment1" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Workaround1" runat="server" />
+<asp:Label ID="Label12" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_PublishedToEud1" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Resolve1" runat="server" />
+<asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_CreationSummary" runat="server" />
+<asp:Label ID="uxLabel_CreationSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" />
+<asp:Label ID="uxLabel_AddWorkHistorySelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_ReassignmentSummary" runat="server" />
+<asp:Label ID="uxLabel_ReassignmentSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_WorkaroundSummary" runat="server" />
+<asp:Label ID="uxLabel_WorkaroundSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_PublishedToEudSummary" runat="server" />
+<asp:Label ID="uxLabel_KnownIssueSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_ClosedSummary" runat="server" />
+<asp:Label ID="uxLabel_ClosedSelectionSummary" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Content>

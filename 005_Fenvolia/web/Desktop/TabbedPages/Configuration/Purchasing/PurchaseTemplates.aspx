@@ -1,0 +1,66 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.Purchasing.PurchaseTemplates" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Purchase Templates" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/CostCenterSelect.ascx" TagPrefix="uc" TagName="CostCenterSelect" %>
+<%@ Register Src="~/Common/userControls/TemplateProductViewer.ascx" TagPrefix="uc" TagName="TemplateProductViewer" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<cs:PurchaseStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Comments" runat="server" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<input type="hidden" id="txtTemplateGuid" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="updatePanel_MainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_AvailableToReps" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" />
+<asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" />
+<asp:Label ID="uxLabel_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
+<uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
+<asp:LinkButton ID="uxLinkButton_Recipient" runat="server" Text="Recipient" />
+<asp:Label ID="uxLabel_Recipient" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RequestedBy" runat="server" Text="Requested By" />
+<asp:Label ID="uxLabel_ReqeustedBy" runat="server" />
+<asp:LinkButton ID="uxLinkButton_BillTo" runat="server" Text="Bill To" />
+<asp:Label ID="uxLabel_BillTo" runat="server" />
+<asp:ImageButton ID="imgSpellComments" runat="server" />
+<uc:TemplateProductViewer ID="uxTemplateProductViewer" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" OnValueChanged="uxHiddenField_CustomerRecipientId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" />
+<asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" />
+<asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" />
+<asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" />
+</asp:Content>

@@ -1,0 +1,67 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.Purchasing.Purchasing" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Purchasing" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
+<asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
+<asp:RadioButtonList ID="uxRBLEnableCustomPurchaseNumber" runat="server" />
+<asp:Label ID="uxLabel_UseCustFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
+<asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
+<asp:Label ID="uxLabel_IncludeCustWorkHistory" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeCustWorkHistory" runat="server" OnSelectedIndexChanged="uxRadioButtonList_IncludeCustWorkHistory_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_IncludeWorkHistoryNotes" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeWorkHistoryNotes" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultClosedStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultClosedStatus" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
+<asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" OnClick="uxLinkButton_ViewAll_Click" Text="View All" />
+<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
+<asp:Panel ID="uxPanel_ViewSingle" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
+<asp:CheckBoxList ID="uxCheckBoxList_Submit" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ItemsMarkedReceived" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_PurchaseStatusChange" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AllItemsMarkedReceived" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_WorkHistoryAdded" runat="server" />
+<asp:Panel ID="uxPanel_ViewAll" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Submit1" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_PurchaseStatusChange1" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AllItemsMarkedReceived1" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ItemsMarkedReceived1" runat="server" />
+<asp:Label ID="uxLabel_WorkHistoryAdded" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_WorkHistoryAdded1" runat="server" />
+<asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_SubmitSummary" runat="server" />
+<asp:Label ID="uxLabel_SubmitSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_ItemsMarkedReceivedSummary" runat="server" />
+<asp:Label ID="uxLabel_ItemsMarkedReceivedSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_PurchaseStatusChangeSummary" runat="server" />
+<asp:Label ID="uxLabel_PurchaseStatusChangeSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_AllItemsMarkedReceivedSummary" runat="server" />
+<asp:Label ID="uxLabel_AllItemsMarkedReceivedSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_WorkHistoryAddedSummary" runat="server" />
+<asp:Label ID="uxLabel_WorkHistoryAddedSelectionSummary" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+</asp:Content>

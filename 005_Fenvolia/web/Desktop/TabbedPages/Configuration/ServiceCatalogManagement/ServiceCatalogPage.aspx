@@ -1,0 +1,151 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Service Catalog Page" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/GroupAccessDialog.ascx" TagPrefix="uc" TagName="GroupAccessDialog" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/ConfigurationItemSelect.ascx" TagPrefix="uc" TagName="ConfigurationItemSelect" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:GroupAccessDialog ID="uxGroupAccessDialog" runat="server" OnAddRemoveCompleted="uxGroupAccessDialog_AddRemoveCompleted" />
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_Dependencies" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Dependencis" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_UpdateDependencies" runat="server" OnClick="uxLinkButton_UpdateDependencies_Click" Text="Update Dependencies" />
+<div id="uxDiv_AddRemoveDependencies" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_AddDependency" runat="server" Text="Add Dependency" />
+<asp:LinkButton ID="uxLinkButton_DeleteDependency" runat="server" OnClick="uxLinkButton_DeleteDependency_Click" Text="Delete Dependency" />
+<fw:FenvoliaGridView ID="uxGridView_Dependencies" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Dependencies" runat="server" OnSelecting="uxObjectDataSource_Dependencies_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Dependees" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Dependees" runat="server" OnSelecting="uxObjectDataSource_Dependees_Selecting" />
+<asp:Button ID="uxButton_ApplyDependencies" runat="server" OnClick="uxButton_ApplyDependencies_Click" Text="Apply Dependencies" />
+<asp:Button ID="uxButton_CancelDependencies" runat="server" OnClick="uxButton_CancelDependencies_Click" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
+<asp:Button ID="uxButton_CancelConfigurationItemSelection" runat="server" Text="Cancel Configuration Item Selection" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddServiceCatalogEntryImage" runat="server" />
+<asp:Label ID="uxLabel_ImageFile" runat="server" />
+<asp:FileUpload ID="uxFileUpload_Image" runat="server" />
+<asp:Button ID="uxButton_SaveImage" runat="server" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
+<asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
+<asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
+<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_ServiceCatalogEntries" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:Label ID="uxLabel_Position" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Position" runat="server" />
+<asp:LinkButton ID="uxLinkButton_CatalogGroupAccess" runat="server" OnClick="uxLinkButton_CatalogGroupAccess_Click" Text="Catalog Group Access" />
+<asp:Label ID="uxLabel_RootServiceCatalogEntries" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RootServiceCatalogEntries" runat="server" OnSelectedIndexChanged="uxDropDownList_RootServiceCatalogEntries_SelectedIndexChanged" />
+<asp:LinkButton ID="uxLinkButton_New" runat="server" OnClick="uxLinkButton_New_Click" Text="New" />
+<asp:Label ID="uxLabel_Separator1" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ExpandAll" runat="server" OnClick="uxLinkButton_ExpandAll_Click" Text="Expand All" />
+<asp:Label ID="uxLabel_Separator2" runat="server" />
+<asp:LinkButton ID="uxLinkButton_CollapseAll" runat="server" OnClick="uxLinkButton_CollapseAll_Click" Text="Collapse All" />
+<asp:PlaceHolder ID="uxPlaceHolder_NodeActions" runat="server" />
+<asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
+<asp:Label ID="uxLabel_Separator3" runat="server" />
+<asp:LinkButton ID="uxLinkButton_Edit" runat="server" OnClick="uxLinkButton_Edit_Click" Text="Edit" />
+<asp:Label ID="uxLabel_Separator4" runat="server" />
+<asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
+<telerik:RadTreeView ID="uxRadTreeView_Configure" runat="server" OnContextMenuItemClick="uxRadTreeView_Configure_ContextMenuItemClick" OnNodeClick="uxRadTreeView_Configure_NodeClick" OnNodeDataBound="uxRadTreeView_Configure_NodeDataBound" />
+<telerik:RadTreeViewContextMenu ID="uxRadTreeViewContextMenu_MainContextMenu" runat="server" />
+<div id="uxDiv_EditEntry" runat="server"></div>
+<asp:Label ID="uxLabel_EditName" runat="server" />
+<asp:TextBox ID="uxTextBox_EditName" runat="server" />
+<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<asp:Label ID="uxLabel_EditNameView" runat="server" />
+<div id="uxDiv_IsPlaceHolder" runat="server"></div>
+<asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditIsPlaceHolder" runat="server" />
+<asp:Label ID="uxLabel_EditIsPlaceHolderView" runat="server" />
+<div id="uxDiv_IsLink" runat="server"></div>
+<asp:Label ID="uxLabel_EditIsLink" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditIsLink" runat="server" />
+<asp:Label ID="uxLabel_EditIsLinkView" runat="server" />
+<div id="uxDiv_Link" runat="server"></div>
+<asp:Label ID="uxLabel_EditLink" runat="server" />
+<asp:TextBox ID="uxTextBox_EditLink" runat="server" />
+<asp:Label ID="uxLabel_EditLinkView" runat="server" />
+<div id="uxDiv_TemplateType" runat="server"></div>
+<asp:Label ID="uxLabel_EditTemplate" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditTemplate" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_EditTemplateView" runat="server" />
+<div id="uxDiv_Templates" runat="server"></div>
+<asp:Label ID="uxLabel_EditSelectedTemplate" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ChangeTemplates" runat="server" />
+<asp:DropDownList ID="uxDropDownList_PurchaseTemplates" runat="server" />
+<asp:Label ID="uxLabel_EditSelectedTemplateView" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequiredRadio" runat="server" />
+<asp:Label ID="uxLabel_EditRequired" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditRequired" runat="server" />
+<asp:Label ID="uxLabel_EditRequiredView" runat="server" />
+<div id="uxDiv_IsRadioButton" runat="server"></div>
+<asp:Label ID="uxLabel_EditIsRadioButton" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditIsRadioButton" runat="server" />
+<asp:Label ID="uxLabel_EditIsRadioButtonView" runat="server" />
+<asp:Label ID="uxLabel_EditEntryImage" runat="server" />
+<asp:Image ID="uxImage_EntryImage" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddEntryImage" runat="server" Text="Add Entry Image" />
+<asp:Label ID="uxLabel_ImageActionsSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RemoveEntryImage" runat="server" OnClick="uxLinkButton_RemoveEntryImage_Click" Text="Remove Entry Image" />
+<div id="uxDiv_ConfigurationItem" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
+<asp:Label ID="uxLabel_EditAssociatedConfigurationItem" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
+<asp:Label ID="uxLabel_EditConfigurationItemView" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
+<div id="uxDiv_AssociatedCost" runat="server"></div>
+<asp:Label ID="uxLabel_EditAssociatedCost" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_EditAssociatedCost" runat="server" />
+<asp:Label ID="uxLabel_EditAssociatedCostView" runat="server" />
+<asp:LinkButton ID="uxLinkButton_GroupAccess" runat="server" OnClick="uxLinkButton_GroupAccess_Click" Text="Group Access" />
+<asp:Label ID="uxLabel_EditGroupAccessLabel" runat="server" />
+<asp:Label ID="uxLabel_EditGroupAccess" runat="server" />
+<div id="uxDiv_Dependencies" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_Dependencies" runat="server" OnClick="uxLinkButton_Dependencies_Click" Text="Dependencies" />
+<asp:Label ID="uxLabel_EditDependenciesLabel" runat="server" />
+<asp:Label ID="uxLabel_Dependencies" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Position" runat="server" />
+<asp:Label ID="uxLabel_EditPosition" runat="server" />
+<asp:DropDownList ID="uxDropDownList_EditPosition" runat="server" />
+<asp:Label ID="uxLabel_EditPositionView" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_HeaderFooter" runat="server" />
+<asp:Label ID="uxLabel_EditHeaderTitle" runat="server" />
+<asp:TextBox ID="uxTextBox_EditHeaderTitle" runat="server" />
+<asp:ImageButton ID="uxImageButton_HeaderTitleSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HeaderTitle" runat="server" />
+<asp:Label ID="uxLabel_EditHeaderTitleView" runat="server" />
+<a id="uxA_Header" runat="server"></a>
+<asp:Label ID="uxLabel_Header" runat="server" />
+<asp:ImageButton ID="imgSpellHeader" runat="server" />
+<asp:Label ID="uxLabel_EditFooterTitle" runat="server" />
+<asp:TextBox ID="uxTextBox_EditFooterTitle" runat="server" />
+<asp:ImageButton ID="uxImageButton_FooterTitleSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_FooterTitle" runat="server" />
+<asp:Label ID="uxLabel_EditFooterTitleView" runat="server" />
+<a id="uxA_Footer" runat="server"></a>
+<asp:Label ID="uxLabel_Footer" runat="server" />
+<asp:ImageButton ID="imgSpellFooter" runat="server" />
+<a id="uxA_Description" runat="server"></a>
+<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:Button ID="uxButton_UpdateEntry" runat="server" OnClick="uxButton_UpdateEntry_Click" Text="Update Entry" />
+<asp:Button ID="uxButton_CancelUpdateEntry" runat="server" OnClick="uxButton_CancelUpdateEntry_Click" Text="Cancel Update Entry" />
+<asp:HiddenField ID="uxHiddenField_MadeUpId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_EditId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DeleteIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ChildrenCount" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+</asp:Content>

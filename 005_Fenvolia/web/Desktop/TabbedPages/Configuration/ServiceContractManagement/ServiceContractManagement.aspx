@@ -1,0 +1,65 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceContractManagement.ServiceContractManagement" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Service Contract Management" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNumber" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
+<asp:Label ID="uxLabel_UseWithIncidents" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseWithIncidents" runat="server" />
+<asp:Label ID="uxLabel_UseWithChanges" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseWithChanges" runat="server" />
+<asp:Label ID="uxLabel_AllowCourtesyTickets" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AllowCourtesyTickets" runat="server" />
+<asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
+<asp:RadioButtonList ID="uxRBLEnableCustomServiceContractNumber" runat="server" />
+<asp:Label ID="uxLabel_UseCustFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
+<asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
+<asp:Label ID="uxLabel_DefaultCreateStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultCreateStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultEndStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_DefaultEndStatus" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
+<asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" OnClick="uxLinkButton_ViewAll_Click" Text="View All" />
+<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
+<asp:Panel ID="uxPanel_ViewSingle" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
+<asp:CheckBoxList ID="uxCheckBoxList_InitialSave" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_DurationChange" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChange" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
+<asp:Panel ID="uxPanel_ViewAll" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_InitialSave1" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_DurationChange1" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented1" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChange1" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminder" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder1" runat="server" />
+<asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_InitialSaveSummary" runat="server" />
+<asp:Label ID="uxLabel_InitialSaveSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_DurationChangeSummary" runat="server" />
+<asp:Label ID="uxLabel_DurationChangeSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_ContractDecrementedSummary" runat="server" />
+<asp:Label ID="uxLabel_ContractDecrementedSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_StatusChangeSummary" runat="server" />
+<asp:Label ID="uxLabel_StatusChangeSelectionSummary" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminderSummary" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminderSelectionSummary" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+</asp:Content>

@@ -1,0 +1,29 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives.Locations" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Locations" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_TimeZone" runat="server" />
+<asp:Label ID="uxLabel_TimeZone" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
+<cs:Section ID="uxSection_NonMembersSection" runat="server" />
+<asp:ListBox ID="uxListBox_NonMembers" runat="server" />
+<asp:Image ID="uxImage_AddMember" runat="server" />
+<asp:Image ID="uxImage_RemoveMember" runat="server" />
+<cs:Section ID="uxSection_MembersSection" runat="server" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
+<div id="timeZoneNote" runat="server"></div>
+<asp:CheckBox ID="uxCheckBox_ApplyTimeZoneToAll" runat="server" Text="Apply Time Zone To All" />
+<asp:Label ID="uxLabel_ApplyTimeZoneToAll" runat="server" />
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<div id="idDeleteButton" runat="server"></div>
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:ListBox ID="uxListBox_Members" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
+<asp:Label ID="uxLabel_ApplyPermissions_TimeZone" runat="server" />
+<cs:Section ID="locationMembersSection" runat="server" />
+<iframe id="idLocationMembersFrame" runat="server" frameborder="0"></iframe>
+<asp:Button ID="uxButton_ApplyPermissions" runat="server" OnClick="uxButton_ApplyPermissions_Click" Text="Apply Permissions" />
+<input type="hidden" id="txtID" runat="server" />
+</asp:Content>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives.SupportCenters" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Support Centers" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:CheckBox ID="uxCheckBox_IsDefault" runat="server" Text="Is Default" />
+<asp:PlaceHolder ID="uxPlaceHolder_TimeZone" runat="server" />
+<asp:Label ID="uxLabel_TimeZone" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
+<cs:Section ID="uxSection_NonMembersSection" runat="server" />
+<asp:ListBox ID="uxListBox_NonMembers" runat="server" />
+<asp:Image ID="uxImage_AddMember" runat="server" />
+<asp:Image ID="uxImage_RemoveMember" runat="server" />
+<cs:Section ID="uxSection_MembersSection" runat="server" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<asp:PlaceHolder ID="uxPlaceHolder_Delete" runat="server" />
+<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:ListBox ID="uxListBox_Members" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+</asp:Content>

@@ -1,0 +1,66 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives.SupportRepresentatives" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Support Representatives" %>
+<%@ Register Src="~/Common/userControls/Permissions.ascx" TagPrefix="uc" TagName="Permissions" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/VendorProductViewer.ascx" TagPrefix="uc" TagName="VendorProductViewer" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:Permissions ID="permissions" runat="server" />
+<telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" />
+<asp:Label ID="uxLabel_ImageFile" runat="server" />
+<asp:FileUpload ID="uxFileUpload_Image" runat="server" />
+<asp:Button ID="uxButton_SaveImage" runat="server" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
+<asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
+<asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
+<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewVendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:TextBox ID="tbFName" runat="server" />
+<asp:TextBox ID="tbPhone" runat="server" />
+<asp:Image ID="uxImage_Avatar" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" />
+<asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
+<asp:TextBox ID="tbLName" runat="server" />
+<asp:TextBox ID="tbFax" runat="server" />
+<asp:TextBox ID="tbEmail" runat="server" />
+<asp:TextBox ID="tbCellular" runat="server" />
+<asp:TextBox ID="tbPager" runat="server" />
+<asp:DropDownList ID="ddlLocation" runat="server" />
+<asp:DropDownList ID="ddlSupportCenter" runat="server" />
+<table><tr id="timeZoneRow" runat="server"><td></td></tr></table>
+<asp:DropDownList ID="ddlTimeZone" runat="server" />
+<asp:RadioButtonList ID="rbAvailability" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:TextBox ID="tbLogin" runat="server" />
+<asp:RadioButtonList ID="rbKBApprover" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:TextBox ID="tbPassword" runat="server" TextMode="Password" />
+<asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
+<asp:RadioButtonList ID="rbAdmin" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:DropDownList ID="ddlMgr1" runat="server" />
+<asp:RadioButtonList ID="rbAllowIncDataOverride" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:DropDownList ID="ddlMgr2" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AllowApproverOverride" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_AllowMobileAccess" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbVendor" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<table><tr id="timeZoneNote" runat="server"><td></td></tr></table>
+<cs:Section ID="groupNonMembersSection" runat="server" />
+<asp:ListBox ID="lbGroupOut" runat="server" />
+<cs:Section ID="membershipSection" runat="server" />
+<asp:TextBox ID="tbGroupPrimary" runat="server" />
+<asp:ListBox ID="lbGroupInDisplay" runat="server" />
+<cs:Section ID="skillsSection" runat="server" />
+<asp:ListBox ID="lbSkills" runat="server" />
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<div id="idDeleteButton" runat="server"></div>
+<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" />
+<input type="hidden" id="temp" runat="server" />
+<asp:ListBox ID="lbGroupIn" runat="server" />
+<asp:TextBox ID="tbGroupPrimaryId" runat="server" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="hidden" id="txtGuid" runat="server" />
+<asp:TextBox ID="tbSkillsText" runat="server" />
+<asp:TextBox ID="tbSkillValues" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AvatarImageId" runat="server" />
+</asp:Content>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SupportRepresentatives.RepGroup" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Rep Group" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/Permissions.ascx" TagPrefix="uc" TagName="Permissions" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:TextBox ID="tbGroup" runat="server" />
+<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
+<asp:TextBox ID="tbDesc" runat="server" />
+<uc:Permissions ID="permissions" runat="server" />
+<asp:Panel ID="pnlApplyPermissions" runat="server" />
+<asp:CheckBox ID="cbApplyPermissions" runat="server" Text="Apply Permissions" />
+<cs:Section ID="nonMembersSection" runat="server" />
+<asp:ListBox ID="lbNonMembers" runat="server" />
+<cs:Section ID="membersSection" runat="server" />
+<asp:ListBox ID="lbMembersDisplay" runat="server" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<div id="idDeleteButton" runat="server"></div>
+<asp:ListBox ID="lbMembers" runat="server" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="button" id="btnDelete" runat="server" value="Delete" />
+<asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
+<cs:Section ID="permissionsSection" runat="server" />
+<iframe id="idPermissionsFrame" runat="server" frameborder="0"></iframe>
+<cs:Section ID="groupMembersSection" runat="server" />
+<iframe id="idGroupMembersFrame" runat="server" frameborder="0"></iframe>
+<asp:Button ID="uxButton_ApplyPermissions" runat="server" OnClick="uxButton_ApplyPermissions_Click" Text="Apply Permissions" />
+</asp:Content>

@@ -1,0 +1,65 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine.ChartDesigner" MasterPageFile="~/Desktop/Dock.Master" Title="Chart Designer" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="System.Web.DataVisualization" Namespace="System.Web.UI.DataVisualization.Charting" TagPrefix="chart" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/QueryPicker.ascx" TagPrefix="uc" TagName="QueryPicker" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/Viewer.ascx" TagPrefix="uc" TagName="Viewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/RepSelect.ascx" TagPrefix="uc" TagName="RepSelect" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<telerik:RadTreeView ID="uxRadTreeView_ChartConfig" runat="server" OnNodeClick="uxRadTreeView_ChartConfig_NodeClick" OnNodeEdit="uxRadTreeView_ChartConfig_NodeEdit" />
+<chart:Chart ID="uxChart" runat="server" OnCustomizeMapAreas="uxChart_CustomizeMapAreas" />
+<telerik:RadComboBox ID="uxRadComboBox_GaugeTypes" runat="server" OnSelectedIndexChanged="uxRadComboBox_GaugeTypes_SelectedIndexChanged" />
+<div id="VisifireChartContainer" runat="server"></div>
+<asp:TextBox ID="uxTextBox_Top" runat="server" />
+<asp:TextBox ID="uxTextBox_Take" runat="server" />
+<uc:QueryPicker ID="uxQueryPicker_Manager" runat="server" OnSelectedValueChanged="uxQueryPicker_Manager_SelectedValueChanged" />
+<asp:TextBox ID="uxTextBox_ChartTitle" runat="server" />
+<telerik:RadComboBox ID="uxRadComboBox_ChartTypes" runat="server" OnSelectedIndexChanged="uxRadComboBox_ChartTypes_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_Availability" runat="server" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:RadioButtonList ID="uxRadioButtonList_Top" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Top_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_Take" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Take_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_FaceColor" runat="server" OnSelectedIndexChanged="uxRadioButtonList_FaceColor_SelectedIndexChanged" />
+<telerik:RadColorPicker ID="uxRadColorPicker_FaceColor" runat="server" />
+<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
+<div id="uxDiv_Wrapper" runat="server"></div>
+<div id="uxDiv_NotificationBar" runat="server"></div>
+<asp:TextBox ID="uxTextBox_FaceColor" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_Restrictions" runat="server" />
+<uc:RepSelect ID="uxRepSelect" runat="server" />
+<asp:Panel ID="uxPanel_Availability" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged" />
+<div id="uxDiv_Query" runat="server"></div>
+<asp:Label ID="uxLabel_TopTextbox" runat="server" />
+<asp:Label ID="uxLabel_TakeTextbox" runat="server" />
+<asp:TextBox ID="uxTextBox_MaxGaugeValue" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_GaugeOrChart" runat="server" OnSelectedIndexChanged="uxRadioButtonList_GaugeOrChart_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:PlaceHolder ID="uxPlaceHolder_AvailabilityOptions" runat="server" />
+<asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" />
+<asp:Label ID="uxLabel_Top" runat="server" />
+<asp:Label ID="uxLabel_Take" runat="server" />
+<asp:HiddenField ID="uxHiddenField_QueryId" runat="server" />
+<asp:Button ID="uxButton_Alert" runat="server" Text="Alert" />
+<asp:PlaceHolder ID="uxPlaceHolder_FaceColor" runat="server" />
+<asp:Panel ID="uxPanel_Groups" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ManageAvailability" runat="server" OnClick="uxLinkButton_ManageAvailability_Click" Text="Manage Availability" />
+<div id="uxDiv_ChartNotFound" runat="server"></div>
+<div id="uxDiv_ChartArea" runat="server"></div>
+<asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged" />
+<asp:PlaceHolder ID="uxPlaceHolder_Top" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Take" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SortDirection" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_MaxGaugeValue" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_GaugeTypes" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChartTypes" runat="server" />
+<asp:Panel ID="uxPanel_Reps" runat="server" />
+<asp:Label ID="uxLabel_StepTwo" runat="server" />
+<asp:Label ID="uxLabel_StepThree" runat="server" />
+<asp:Label ID="uxLabel_StepOne" runat="server" />
+<asp:Label ID="uxLabel_ChartTitle" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ChartColumn2" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ChartColumn" runat="server" OnValueChanged="uxHiddenField_ChartColumn_ValueChanged" />
+<div id="uxDiv_Help" runat="server"></div>
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+</asp:Content>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Reports.Explorer" MasterPageFile="~/Desktop/MasterPages/Site.Master" Title="Explorer" %>
+<%@ Register Src="~/Desktop/UserControls/Reports/SQLReportMenu.ascx" TagPrefix="uc" TagName="SQLReportMenu" %>
+<%@ Register Src="~/Desktop/UserControls/Reports/SQLReportList.ascx" TagPrefix="uc" TagName="SQLReportList" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:SQLReportMenu ID="SQLReportMenu" runat="server" />
+<uc:SQLReportList ID="SQLReportList" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server" />
+</asp:Content>

@@ -1,0 +1,66 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.TabbedDock" MasterPageFile="~/Desktop/Dock.Master" Title="Tabbed Dock" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/QueryPicker.ascx" TagPrefix="uc" TagName="QueryPicker" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/Viewer.ascx" TagPrefix="uc" TagName="Viewer" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<%@ Register Src="~/Common/userControls/RepSelect.ascx" TagPrefix="uc" TagName="RepSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Alerts/AlertViewer.ascx" TagPrefix="uc" TagName="AlertViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:QueryPicker ID="uxQueryPicker" runat="server" OnSelectedValueChanged="uxQueryPicker_SelectedValueChanged" />
+<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:RepSelect ID="uxRepSelect" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_QueryOptions" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_QueryOptions" runat="server" />
+<div id="uxDiv_MakeDefault" runat="server"></div>
+<asp:ImageButton ID="uxImageButton_MakeDefault" runat="server" OnClick="uxImageButton_MakeDefault_Click" />
+<div id="uxDiv_AddToFavorites" runat="server"></div>
+<asp:ImageButton ID="uxImageButton_AddToFavorites" runat="server" OnClick="uxImageButton_AddToFavorites_Click" />
+<div id="uxDiv_RemoveFromFavorites" runat="server"></div>
+<asp:ImageButton ID="uxImageButton_RemoveFromFavorites" runat="server" OnClick="uxImageButton_RemoveFromFavorites_Click" />
+<telerik:RadMenu ID="uxRadMenu_NewChart" runat="server" />
+<asp:ImageButton ID="uxImageButton_MinimizeView" runat="server" OnClick="uxImageButton_MinimizeView_Click" />
+<asp:UpdatePanel ID="uxUpdatePanel_Search" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:TextBox ID="uxTextBox_Search" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Search" runat="server" OnValueChanged="uxHiddenField_Search_ValueChanged" />
+<telerik:RadMenu ID="uxrm_SearchMenu" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SelectedViewId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SearchWithinResults" runat="server" />
+<asp:HiddenField ID="uxHiddenField_EnableSearchWithinResults" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AdvancedSearchFilter" runat="server" OnValueChanged="uxHiddenField_AdvancedSearchFilter_ValueChanged" />
+<asp:UpdatePanel ID="uxup_Components" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_AddDock" runat="server" OnValueChanged="uxHiddenField_AddDock_ValueChanged" />
+<div id="centercontents" runat="server"></div>
+<div id="uxDiv_NotificationBar" runat="server"></div>
+<div id="uxDiv_AlertBar" runat="server"></div>
+<uc:AlertViewer ID="uxAlertViewer" runat="server" OnAlertsCountChanged="uxAlertViewer_AlertsCountChanged" />
+<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout" />
+<telerik:RadDockZone ID="RadDockZone1" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_AvailabilityOptions" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextBox_Name" runat="server" />
+<asp:Label ID="uxLabel_Availability" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Availability" runat="server" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:Panel ID="uxPanel_Availability" runat="server" />
+<asp:Panel ID="uxPanel_Options" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddRestriction" runat="server" OnClick="uxLinkButton_AddRestriction_Click" Text="Add Restriction" />
+<asp:LinkButton ID="uxLinkButton_RemoveRestriction" runat="server" OnClick="uxLinkButton_RemoveRestriction_Click" Text="Remove Restriction" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_Restrictions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Restrictions" runat="server" OnSelecting="uxObjectDataSource_Restrictions_Selecting" />
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged" />
+<asp:Panel ID="uxPanel_Groups" runat="server" />
+<asp:Panel ID="uxPanel_Reps" runat="server" />
+<asp:Button ID="uxButton_AddRestriction" runat="server" OnClick="uxButton_AddRestriction_Click" Text="Add Restriction" />
+<asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
+<asp:Button ID="uxButton_ShowAvailability" runat="server" Text="Show Availability" />
+<asp:HiddenField ID="uxHiddenField_MaximizeView" runat="server" OnValueChanged="uxHiddenField_MaximizeView_ValueChanged" />
+<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_View" runat="server" />
+</asp:Content>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.ConfigurationIcons" %>
+<asp:Repeater ID="uxRepeaterMenu" runat="server" />

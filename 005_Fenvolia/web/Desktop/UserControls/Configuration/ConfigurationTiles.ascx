@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.ConfigurationTiles" %>
+<asp:DataList ID="uxDataListConfiguration" runat="server" />

@@ -1,0 +1,66 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.CustomNumberConfig" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<div id="uxDivCustomNumberLabel" runat="server"></div>
+<asp:Label ID="uxLabelCustomNumberLabel" runat="server" />
+<asp:TextBox ID="uxTextBoxCustomNumberLabel" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:RadioButtonList ID="uxRBLCustomNumberGenMethod" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<div id="uxDivManualNumberDetails" runat="server"></div>
+<asp:Label ID="uxLabelCustomNumberRequiredOnIncidentSave" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonRequiredOnIncidentSave" runat="server" />
+<div id="uxDivReadonlyWhenSaved" runat="server"></div>
+<asp:Label ID="Label7" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonRBLMarkReadOnlyWhenSaved" runat="server" />
+<div id="uxDivSeqDetails" runat="server"></div>
+<asp:Label ID="uxLabelNumberLengthNote" runat="server" />
+<div id="uxDivCurrentCharacterCount" runat="server"></div>
+<asp:Label ID="Label14" runat="server" />
+<asp:Label ID="uxLabelCharactersUsed" runat="server" />
+<asp:Label ID="uxLabelPrefixCount" runat="server" />
+<asp:Label ID="uxLabelPrefixCountValue" runat="server" />
+<asp:Label ID="uxLabelSuffixCount" runat="server" />
+<asp:Label ID="uxLabelSuffixCountValue" runat="server" />
+<asp:Label ID="uxLabelSeqNumberCount" runat="server" />
+<asp:Label ID="uxLabelSeqNumberCountValue" runat="server" />
+<asp:Label ID="uxLabelCustomNumberExample1" runat="server" />
+<asp:Label ID="uxLabelCustomNumberExample2" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxListFixOptions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<div id="uxDivPrefixOptions" runat="server"></div>
+<asp:Label ID="uxLabelPrefixType" runat="server" />
+<asp:RadioButtonList ID="uxRBLPrefixType" runat="server" />
+<asp:Label ID="uxLabelStaticPrefixType" runat="server" />
+<div id="uxDivStaticPrefix" runat="server"></div>
+<asp:Label ID="uxLabelCustomPrefix" runat="server" />
+<asp:TextBox ID="uxTextBoxCustomPrefix" runat="server" />
+<div id="uxDivDynamicPrefix" runat="server"></div>
+<asp:Label ID="uxLabelDynamicPrefix" runat="server" />
+<asp:RadioButtonList ID="uxRBLPrefix" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabelPrefixSeparator" runat="server" />
+<asp:TextBox ID="uxTextBoxPrefixSeparator" runat="server" />
+<asp:Label ID="uxLabelSeqStartNumber" runat="server" />
+<asp:TextBox ID="uxTextBoxSeqStartNumber" runat="server" />
+<div id="uxDivDynamicSequenceRestart" runat="server"></div>
+<asp:Label ID="uxLabelRestartSequence" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonRestartSequence" runat="server" />
+<div id="uxDivDynamicEndMaxAllowed" runat="server"></div>
+<asp:Label ID="uxLabelDynamicEndMaxAllowed" runat="server" />
+<div id="uxDivStaticSequenceRestart" runat="server"></div>
+<asp:Label ID="uxLabelSeqEndNumber" runat="server" />
+<asp:TextBox ID="uxTextBoxSeqEndNumber" runat="server" />
+<asp:Label ID="uxLabelStaticEndMaxAllowed" runat="server" />
+<div id="uxDivSuffixOptions" runat="server"></div>
+<asp:Label ID="uxLabelSuffixType" runat="server" />
+<asp:RadioButtonList ID="uxSuffixType" runat="server" />
+<asp:Label ID="uxLabelStaticSuffixType" runat="server" />
+<div id="uxDivStaticSuffix" runat="server"></div>
+<asp:Label ID="uxLabelCustomSuffix" runat="server" />
+<asp:TextBox ID="uxTextBoxCustomSuffix" runat="server" />
+<div id="uxDivDynamicSuffix" runat="server"></div>
+<asp:Label ID="uxLabelDynamicSuffix" runat="server" />
+<asp:RadioButtonList ID="uxRBLSuffix" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabelSuffixSeparator" runat="server" />
+<asp:TextBox ID="uxTexBoxSuffixSeparator" runat="server" />
+<asp:HiddenField ID="uxHiddenFieldCustomNumberEnabled" runat="server" />
+<input type="hidden" id="uxHiddenInputRestartSequence" runat="server" />
+<asp:HiddenField ID="uxHiddenFieldShowedConfirm" runat="server" />
+<asp:HiddenField ID="uxHiddenFieldHostPageSaveButtonID" runat="server" />

@@ -1,0 +1,76 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.EUDNavigatorTreeView" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<asp:UpdatePanel ID="uxUpdatePanelNavigationTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadContextMenu ID="uxAddItemMenu" runat="server" />
+<asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
+<asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
+<telerik:RadTreeView ID="uxTreeView_Navigation" runat="server" OnNodeClick="uxTreeView_Navigation_NodeClick" />
+<fw:MessageBox ID="uxNavigationTreeError" runat="server" />
+<asp:HiddenField ID="uxNavigationTreeErrorChangedTrigger" runat="server" />
+<input type="hidden" id="uxAddedNodeType" runat="server" />
+<input type="hidden" id="uxActualDropPosition" runat="server" />
+<div id="uxDetailsSectionWidth" runat="server"></div>
+<asp:UpdateProgress ID="UpdateProgress1" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
+<asp:UpdatePanel ID="uxUpdatePanelDetails" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxDiv_NavigationItemDetails" runat="server"></div>
+<fw:MessageBox ID="uxErrorMessage" runat="server" />
+<asp:Label ID="NavigatorItemPropertiesHeader" runat="server" />
+<asp:TextBox ID="uxTextBoxNavigatorItemPropertiesHeader" runat="server" />
+<div id="uxDivNavigatorItemLabel" runat="server"></div>
+<asp:Label ID="uxLabelLinkLabel" runat="server" />
+<asp:TextBox ID="NavigatorItemLabelTextBox" runat="server" />
+<div id="uxDivNavigatorItemType" runat="server"></div>
+<asp:Label ID="uxLabelType" runat="server" />
+<asp:DropDownList ID="NavigatorItemTypeDropDownList" runat="server" OnSelectedIndexChanged="NavigatorItemTypeDropDownList_SelectedIndexChanged" />
+<div id="uxDivNavigatorItemIcon" runat="server"></div>
+<asp:Label ID="uxLabelIcon" runat="server" />
+<asp:Image ID="uxImageIcon" runat="server" />
+<telerik:RadComboBox ID="uxRadComboBox_Icon" runat="server" />
+<div id="uxDivNavigatorItemPateTitle" runat="server"></div>
+<asp:Label ID="uxLabelPageTitle" runat="server" />
+<asp:TextBox ID="NavigatorItemPageTitleTextBox" runat="server" />
+<div id="uxDivFaqFields" runat="server"></div>
+<asp:Label ID="uxLabelTopicLabel" runat="server" />
+<asp:TextBox ID="NavigatorItemFaqTopicsLabelTextBox" runat="server" />
+<div id="uxDivDetailPageTitleDetails" runat="server"></div>
+<asp:Label ID="uxLabelDetailPageTitle" runat="server" />
+<asp:TextBox ID="NavigatorItemDetailPageTitleTextBox" runat="server" />
+<div id="uxDivNavigatorItemNavigateUrl" runat="server"></div>
+<asp:Label ID="uxLabelURL" runat="server" />
+<asp:TextBox ID="NavigatorItemNavigateUrlTextBox" runat="server" />
+<div id="uxDivIncidentTemplate" runat="server"></div>
+<asp:Label ID="uxLabelIncidentTemplate" runat="server" />
+<asp:DropDownList ID="NavigatorItemTemplateDropDownList" runat="server" />
+<div id="uxDivIncidentHierarchyTemplate" runat="server"></div>
+<asp:Label ID="uxLabelIncidentHierarchyTemplate" runat="server" />
+<asp:DropDownList ID="NavigatorItemWorkflowDropDownList" runat="server" />
+<div id="uxDivChangeTemplate" runat="server"></div>
+<asp:Label ID="uxLabelChangeTemplate" runat="server" />
+<asp:DropDownList ID="NavigatorItemChangeTemplateDropDownList" runat="server" />
+<div id="uxDivChangeHierarchyTemplate" runat="server"></div>
+<asp:Label ID="uxLabelChangeHierarchyTemplate" runat="server" />
+<asp:DropDownList ID="NavigatorItemChangeHierarchyTemplateDropDownList" runat="server" />
+<div id="uxDivPurchaseTemplate" runat="server"></div>
+<asp:Label ID="uxLabelPurchaseTemplate" runat="server" />
+<asp:DropDownList ID="NavigatorItemPurchaseTemplateDropDownList" runat="server" />
+<div id="uxDivServiceCatalog" runat="server"></div>
+<asp:Label ID="uxLabelServiceCatalog" runat="server" />
+<asp:DropDownList ID="NavigatorItemServiceCatalogDropDownList" runat="server" />
+<div id="uxDivTarget" runat="server"></div>
+<asp:Label ID="uxLabelTarget" runat="server" />
+<asp:DropDownList ID="NavigatorItemTargetDropDownList" runat="server" />
+<div id="uxDivFeedbackEnabled" runat="server"></div>
+<asp:Label ID="uxLabelFeedbackEnabled" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackEnabled" runat="server" />
+<asp:Label ID="uxLabelFeedbackCommentsVisible" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackCommentsVisible" runat="server" />
+<div id="uxDivUsefulnessEnable" runat="server"></div>
+<asp:Label ID="Label3" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemUsefulnessVisible" runat="server" />
+<div id="uxDivNavItemEnabled" runat="server"></div>
+<asp:Label ID="uxLabelEnbaleLink" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemEnabled" runat="server" />
+<input type="hidden" id="uxPreviousNodeValue" runat="server" />
+<input type="hidden" id="uxDraggedNodeOriginalParentNodeValue" runat="server" />

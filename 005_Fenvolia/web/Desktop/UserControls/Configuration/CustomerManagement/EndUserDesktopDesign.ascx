@@ -1,0 +1,75 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.EndUserDesktopDesign" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx" TagPrefix="uc" TagName="EUDNavigatorTreeView" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewHomePage" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNavigation" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdateProgress ID="UpdateProgress1" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
+<asp:UpdatePanel ID="uxUpdatePanelHomePage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblHomePageTitle" runat="server" />
+<asp:TextBox ID="txtHomePageTitle" runat="server" />
+<asp:Label ID="uxLabelThemeName" runat="server" />
+<asp:DropDownList ID="uxDropDownListThemeName" runat="server"><asp:ListItem Value="Classic">Classic</asp:ListItem></asp:DropDownList>
+<asp:LinkButton ID="uxLinkButton_ThemeBuilder" runat="server" Text="Theme Builder" />
+<asp:Button ID="uxButton_UpdateThemes" runat="server" OnClick="uxButton_UpdateThemes_Click" Text="Update Themes" />
+<telerik:RadWindow ID="uxRadWindow_ThemeBuilder" runat="server" />
+<asp:Label ID="lblHomePageContent" runat="server" />
+<asp:TextBox ID="txtHomePageContent" runat="server" />
+<asp:Label ID="uxLabelNavigationLayout" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonListNavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonListNavigationLayout_SelectedIndexChanged" />
+<asp:Label ID="uxLabelEnableComponentReposition" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonEnableComponentReposition" runat="server" />
+<asp:LinkButton ID="uxLinkButtonAddComponent" runat="server" Text="Add Component" />
+<telerik:RadToolTip ID="uxRadToolTipAddComponent" runat="server" />
+<asp:Panel ID="uxPanelComponentDetails" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:DropDownList ID="uxDropDownListHomePageComponents" runat="server" OnSelectedIndexChanged="uxDropDownListHomePageComponents_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<div id="uxDivNonSpacerFields" runat="server"></div>
+<asp:Label ID="uxLabelComponentTitle" runat="server" />
+<asp:TextBox ID="uxTextBoxComponentTitle" runat="server" />
+<div id="uxDivDetailPageTitle" runat="server"></div>
+<asp:Label ID="uxLabelComponentDetailPageTitle" runat="server" />
+<asp:TextBox ID="uxTextBoxComponentDetailPageTitle" runat="server" />
+<div id="uxDivFaqTopicLabel" runat="server"></div>
+<asp:Label ID="uxLabelFaqTopicsLabel" runat="server" />
+<asp:TextBox ID="uxTextBoxHomePageFaqsTopicsLabel" runat="server" />
+<div id="uxDivURLViewer" runat="server"></div>
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="uxTextBoxURL" runat="server" />
+<div id="uxDivKnowledgeSearchBar" runat="server"></div>
+<asp:Label ID="uxLabelFeedbackEnabled" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackEnabled" runat="server" />
+<asp:Label ID="uxLabelFeedbackCommentsVisible" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackCommentsVisible" runat="server" />
+<div id="uxDivUsefulnessEnable" runat="server"></div>
+<asp:Label ID="Label3" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemUsefulnessVisible" runat="server" />
+<div id="uxDivWorkItemType" runat="server"></div>
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="uxDropDownListComponentWidth" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:DropDownList>
+<asp:Button ID="uxButtonAddComponent" runat="server" Text="Add Component" />
+<div id="header" runat="server"></div>
+<div id="uxDivTopLinks" runat="server"></div>
+<div id="navigation_left" runat="server"></div>
+<div id="main" runat="server"></div>
+<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout" />
+<telerik:RadDockZone ID="RadDockZone1" runat="server" />
+<asp:UpdatePanel ID="RadDockHiddenUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_ReloadSettings" runat="server" />
+<uc:EUDNavigatorTreeView ID="uxEUDNavigatorNewStyle" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="uxButtonSubmit" runat="server" Text="Submit" />
+<input type="reset" id="uxButton_Cancel" runat="server" value="Cancel" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtMainContentType" runat="server" />
+<input type="hidden" id="txtMainContentPredefinedType" runat="server" />
+<input type="hidden" id="txtMainContentURL" runat="server" />
+<input type="hidden" id="txtMainContentDisplay" runat="server" />
+<input type="hidden" id="uxContainingZoneID" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SelectedThemeName" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseWindow" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />

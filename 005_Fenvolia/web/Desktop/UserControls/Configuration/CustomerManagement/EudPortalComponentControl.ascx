@@ -1,0 +1,27 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.EudPortalComponentControl" %>
+<%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<div id="uxDivNonSpacerFields" runat="server"></div>
+<asp:Label ID="uxLabelComponentTitle" runat="server" />
+<asp:TextBox ID="uxTextBoxComponentTitle" runat="server" />
+<div id="uxDivURLViewer" runat="server"></div>
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="uxTextBoxURL" runat="server" />
+<div id="uxDivDetailPageTitle" runat="server"></div>
+<asp:Label ID="uxLabelComponentDetailPageTitle" runat="server" />
+<asp:TextBox ID="uxTextBoxComponentDetailPageTitle" runat="server" />
+<div id="uxDivKnowledgeSearchBar" runat="server"></div>
+<asp:Label ID="uxLabelFeedbackEnabled" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackEnabled" runat="server" />
+<asp:Label ID="uxLabelFeedbackCommentsVisible" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackCommentsVisible" runat="server" />
+<div id="uxDivUsefulnessEnable" runat="server"></div>
+<asp:Label ID="Label3" runat="server" />
+<uc:ToggleButton ID="uxToggleButtonNavigatorItemUsefulnessVisible" runat="server" />
+<div id="uxDivFaqTopicLabel" runat="server"></div>
+<asp:Label ID="uxLabelFaqTopicsLabel" runat="server" />
+<asp:TextBox ID="uxTextBoxHomePageFaqsTopicsLabel" runat="server" />
+<div id="uxDivWorkItemType" runat="server"></div>
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="uxDropDownListWorkItemType" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="uxDropDownListComponentWidth" runat="server" OnSelectedIndexChanged="uxDropDownListComponentWidth_SelectedIndexChanged" />

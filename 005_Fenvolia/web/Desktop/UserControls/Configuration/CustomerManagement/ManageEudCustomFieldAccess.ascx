@@ -1,0 +1,10 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.ManageEudCustomFieldAccess" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:UpdatePanel ID="uxUpdatePanel_ManageCustomFieldAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_EudSelection" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Eud" runat="server" OnSelectedIndexChanged="uxDropDownList_Eud_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_CustomFieldDisclaimer" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_CustomFields" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CustomFields" runat="server" />
+<asp:Button ID="uxButton_ApplyChanges" runat="server" OnClick="uxButton_ApplyChanges_Click" Text="Apply Changes" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

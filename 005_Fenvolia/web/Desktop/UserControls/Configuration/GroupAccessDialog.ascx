@@ -1,0 +1,17 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.GroupAccessDialog" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxAccessGroupsGrid" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
+<asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" />
+<asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" />
+<asp:Panel ID="uxPanel_AddGroups" runat="server" />
+<asp:Button ID="uxButton_Add" runat="server" OnClick="uxButton_Add_Click" Text="Add" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />

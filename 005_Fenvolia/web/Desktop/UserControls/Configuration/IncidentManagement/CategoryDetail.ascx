@@ -1,0 +1,68 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/OthersToNotify.ascx" TagPrefix="uc" TagName="OthersToNotify" %>
+<%@ Register Src="~/Common/userControls/RepSelect.ascx" TagPrefix="uc" TagName="RepSelect" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<fw:FenvoliaGridView ID="uxGridView_SkilledReps" runat="server" OnRowUpdating="uxGridView_SkilledReps_RowUpdating" />
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" />
+<uc:RepSelect ID="uxRepSelect_Skills" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<asp:Panel ID="uxPanel_DetailsView" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewOthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRepSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroupAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCorrespondenceTemplates" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="lblEntry" runat="server" />
+<asp:TextBox ID="txtEntry" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" />
+<asp:DropDownList ID="lstSLAType" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
+<asp:Label ID="lblCallScript" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<asp:TextBox ID="txtCallScript" runat="server" />
+<asp:CheckBox ID="cboAvailableToEUD" runat="server" Text="o Available To EUD" />
+<iframe id="ifrCustomFields" runat="server" frameborder="0"></iframe>
+<asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_SkilledRepsGrid" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ShowAddReps" runat="server" OnClick="uxLinkButton_ShowAddReps_Click" Text="Show Add Reps" />
+<asp:LinkButton ID="uxLinkButton_RemoveReps" runat="server" OnClick="uxLinkButton_RemoveReps_Click" Text="Remove Reps" />
+<asp:ObjectDataSource ID="uxObjectDataSource_SkilledReps" runat="server" OnSelecting="uxObjectDataSource_SkilledReps_Selecting" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Skills" runat="server" />
+<asp:Panel ID="uxPanel_AddSkills" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxAccessGroupsGrid" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
+<asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" />
+<asp:Panel ID="uxPanel_AddGroups" runat="server" />
+<telerik:RadTreeView ID="uxRadTreeViewCorrTemplates" runat="server" />
+<asp:Panel ID="uxCancelPromptingPanel" runat="server" />
+<asp:RadioButtonList ID="uxRadGroupSaveChoices" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Button ID="OkButton" runat="server" Text="Ok Button" />
+<asp:Button ID="CancelButton" runat="server" Text="Cancel Button" />
+<asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Lnk Open Cancel Dialog" />
+<input type="button" id="uxBtnModalOk" runat="server" value="Btn Modal Ok" />
+<ajax:ModalPopupExtender ID="uxModalPopupExtender1" runat="server" TargetControlID="uxPanel_DetailsView" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:Panel ID="uxPanel_Add" runat="server" />
+<asp:Button ID="uxButton_AddRep" runat="server" OnClick="uxButton_AddRep_Click" Text="Add Rep" />
+<asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
+<input type="hidden" id="txtGroupAccessChanged" runat="server" />
+<input type="hidden" id="txtCategoryID" runat="server" />
+<input type="hidden" id="txtGuid" runat="server" />
+<input type="hidden" id="txtOldSLAID" runat="server" />
+<input type="hidden" id="updateSla" runat="server" />
+<input type="hidden" id="txtCustFieldCollID" runat="server" />
+<input type="hidden" id="txtOtnList" runat="server" />
+<input type="hidden" id="txtEditMode" runat="server" />
+<input type="hidden" id="txtPreviousAvailableToEUDValue" runat="server" />
+<input type="hidden" id="txtGroupAccessChangeType" runat="server" />
+<input type="hidden" id="txtApplyGroupAccess" runat="server" />
+<asp:Button ID="uxButton_TabAction" runat="server" OnClick="uxButton_TabAction_Click" Text="Tab Action" />

@@ -1,0 +1,24 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.Notifications.CustomNotification" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:Label ID="uxLabel_NotificationRecipient" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_NotificationRecipient" runat="server" />
+<asp:Label ID="uxLabel_DeliveryPriority" runat="server" />
+<asp:Label ID="uxLabel_Subject" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DeliveryPriority" runat="server" />
+<asp:TextBox ID="uxTextBox_Subject" runat="server" />
+<asp:ImageButton ID="uxIB_SpellSubject" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />
+<asp:LinkButton ID="uxLinkButton_Includes" runat="server" Text="Includes" />
+<uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+<asp:CheckBox ID="checkAttach" runat="server" />
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<input type="hidden" id="txtNotificationGuid" runat="server" />

@@ -1,0 +1,29 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.Purchasing.VendorProductImport" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<asp:UpdatePanel ID="uxUpdatePanel_Vendors" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:DropDownList ID="uxDropDownList_VendorType" runat="server" OnSelectedIndexChanged="uxDropDownList_VendorType_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_Vendors" runat="server" />
+<asp:Label ID="uxLabel_VendorMessage" runat="server" />
+<asp:Label ID="uxLabel_FileUpload" runat="server" />
+<input type="file" id="uxInput_FileUpload" runat="server" />
+<asp:Button ID="uxButton_LoadFile" runat="server" OnClick="uxButton_LoadFile_Click" Text="Load File" />
+<asp:Label ID="uxLabel_FileWarning" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Products" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_FileName" runat="server" />
+<asp:Label ID="uxLabel_Worksheet" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Worksheets" runat="server" OnSelectedIndexChanged="uxDropDownList_Worksheets_SelectedIndexChanged" />
+<asp:PlaceHolder ID="uxPlaceHolder_MappingMessage" runat="server" />
+<asp:Label ID="uxLabel_MappingMessage" runat="server" />
+<asp:Label ID="uxLabel_ExcelColumns" runat="server" />
+<asp:ListBox ID="uxListBox_ExcelColumns" runat="server" />
+<asp:Label ID="uxLabel_cSupportColumns" runat="server" />
+<asp:ListBox ID="uxListBox_cSupportColumns" runat="server" />
+<asp:ImageButton ID="uxImageButton_PushRight" runat="server" OnClick="uxImageButton_PushRight_Click" />
+<asp:ImageButton ID="uxImageButton_PushLeft" runat="server" OnClick="uxImageButton_PushLeft_Click" />
+<asp:Label ID="uxLabel_MappedColumns" runat="server" />
+<asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
+<asp:Button ID="uxButton_Populate" runat="server" OnClick="uxButton_Populate_Click" Text="Populate" />
+<asp:Button ID="uxButton_Import" runat="server" OnClick="uxButton_Import_Click" Text="Import" />
+<div id="uxDiv_ProcessingMessage" runat="server"></div>
+<fw:FenvoliaGridView ID="uxFenvoliaGridView_Import" runat="server" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />

@@ -1,0 +1,32 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Viewer" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<div id="uxDiv_AccessDenied" runat="server"></div>
+<telerik:RadSplitter ID="uxRadSplitter" runat="server" />
+<telerik:RadPane ID="uxRadPane_Categories" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CategoriesPaneContent" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_CategoryCommands" runat="server" />
+<asp:ImageButton ID="uxImageButton_Refresh" runat="server" />
+<asp:ImageButton ID="uxImageButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" />
+<asp:ImageButton ID="uxImageButton_Export" runat="server" />
+<telerik:RadTreeView ID="uxRadTreeView_Categories" runat="server" OnNodeClick="uxRadTreeView_Categories_NodeClick" OnNodeExpand="uxRadTreeView_Categories_NodeExpand" />
+<telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />
+<telerik:RadPane ID="uxRadPane_Grid" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadGrid ID="uxRadGrid_Results" runat="server" />
+<asp:HiddenField ID="uxHiddenField_QueryPickerId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SID" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="uxButton_Export" runat="server" OnClick="uxButton_Export_Click" Text="Export" />
+<asp:Button ID="uxButton_Refresh" runat="server" OnClick="uxButton_Refresh_Click" Text="Refresh" />
+<asp:Button ID="uxButton_CancelSearch" runat="server" Text="Cancel Search" />
+<asp:HiddenField ID="uxHiddenField_TotalRecordCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ExportOption_StartPageIndex" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ExportOption_RecordCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ExportOption_Format" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ExportOption_ExportedFromTreeView" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PageSize" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SelectedQueryId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SelectedQueryLastModifiedDate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_LastColumnWidth" runat="server" />
+<asp:HiddenField ID="uxHiddenField_IsPreview" runat="server" />

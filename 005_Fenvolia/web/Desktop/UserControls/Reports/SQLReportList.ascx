@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Reports.SQLReportList" %>
+

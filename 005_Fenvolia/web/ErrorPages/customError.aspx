@@ -1,0 +1,1 @@
+CustomError.aspx

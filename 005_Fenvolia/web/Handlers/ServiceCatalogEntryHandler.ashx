@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Fenvolia.cSupport.Web.Handlers.ServiceCatalogEntryHandler" %>

@@ -1,0 +1,59 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.HeadlinePages.HeadlinePage" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Headline Page</title>
+
+</head>
+<body>
+<form id="frmHeadline" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_NewHeadline" runat="server"></div>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:CheckBox ID="rdoTech" runat="server" Text="rdo Tech" />
+<asp:CheckBox ID="rdoUser" runat="server" Text="rdo User" />
+<asp:Label ID="uxLabel_Expiration" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadDatePicker ID="uxdp_Expiration" runat="server" />
+<telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
+<asp:TextBox ID="tbMessage" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Message" runat="server" />
+<asp:Label ID="lblDetails" runat="server" />
+<asp:TextBox ID="txtDetails" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Details" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxAccessGroupsGrid" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
+<asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" />
+<asp:Panel ID="uxPanel_AddGroups" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Add" runat="server" />
+<asp:Button ID="uxButton_AddGroup" runat="server" OnClick="uxButton_AddGroup_Click" Text="Add Group" />
+<asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
+<asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+</form>
+</body>
+</html>

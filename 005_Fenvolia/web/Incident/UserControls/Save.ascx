@@ -1,0 +1,45 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.IncidentPages.UserControls.Save" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveIncident" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_SavePortion" runat="server" />
+<div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server"></div>
+<telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
+<div id="idMainDialogContent" runat="server"></div>
+<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblPriority" runat="server" />
+<select id="ddlPriority" runat="server"></select>
+<asp:Label ID="lblFollowUp" runat="server" />
+<div id="idFollowUp" runat="server"></div>
+<telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
+<asp:Label ID="lblWorkHistory" runat="server" />
+<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:TextBox ID="txtTimeWorkedHr" runat="server" />
+<asp:Label ID="uxLabel_Hours" runat="server" />
+<asp:TextBox ID="txtTimeWorkedMin" runat="server" />
+<asp:Label ID="uxLabel_Minutes" runat="server" />
+<table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
+<textarea id="txtWorkHistoryComment" runat="server"></textarea>
+<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
+<asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
+<div id="idCustomerWorkHistory" runat="server"></div>
+<asp:Label ID="Label1" runat="server" />
+<textarea id="txtCustomerHistoryComment" runat="server"></textarea>
+<input type="button" id="btnOK" runat="server" value="OK" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:Panel ID="uxPanel_IncidentResolution" runat="server" />
+<asp:LinkButton ID="uxLinkButton_IncidentResolution" runat="server" Text="Incident Resolution" />
+<asp:Button ID="uxButton_IncidentResolutionOk" runat="server" Text="Incident Resolution Ok" />
+<asp:Button ID="uxButton_IncidentResolutionCancel" runat="server" Text="Incident Resolution Cancel" />
+<asp:Panel ID="uxPanel_KbasePortion" runat="server" />
+<asp:Button ID="uxButton_SaveKbaseYes" runat="server" Text="Save Kbase Yes" />
+<asp:Button ID="uxButton_SaveKbaseNo" runat="server" Text="Save Kbase No" />
+<asp:HiddenField ID="uxHiddenField_SaveToKbaseDecision" runat="server" />

@@ -1,0 +1,43 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.IncidentPages.dialogs.AdHocApprovalCustomApprovers" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/CustomerAndRepSelect.ascx" TagPrefix="uc" TagName="CustomerAndRepSelect" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Ad Hoc Approval Custom Approvers</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:ValidationSummary ID="uxValidationSummary" runat="server" />
+<asp:Label ID="uxLabel_ApprovalType" runat="server" />
+<asp:Label ID="uxLabel_ApprovalTypeValue" runat="server" />
+<table><tr id="uxTableRow_ConcurrentCounts" runat="server"><td></td></tr></table>
+<asp:Literal ID="Literal1" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalCount" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalCountValue" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineCount" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineCountValue" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Approvers" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:PlaceHolder ID="uxPlaceHolder_ApproversGrid" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ShowAddApprovers" runat="server" OnClick="uxLinkButton_ShowAddApprovers_Click" Text="Show Add Approvers" />
+<asp:LinkButton ID="uxLinkButton_RemoveApprovers" runat="server" OnClick="uxLinkButton_RemoveApprovers_Click" Text="Remove Approvers" />
+<div id="approversDiv" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" OnRowUpdating="uxGridView_Approvers_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
+<asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
+<uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_StandardButtons" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:Panel ID="uxPanel_AddApproverButtons" runat="server" />
+<asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Apporvers" />
+<asp:Button ID="uxButton_CancelAddApprovers" runat="server" Text="Cancel Add Approvers" />
+<asp:HiddenField ID="uxHiddenField_IsDisabledEudOk" runat="server" />
+<asp:HiddenField ID="uxHiddenField_IsEudAccesGrantOk" runat="server" />
+</form>
+</body>
+</html>

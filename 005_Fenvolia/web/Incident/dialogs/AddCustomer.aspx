@@ -1,0 +1,51 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs.AddCustomer" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Add Customer</title>
+
+</head>
+<body>
+<form id="frmAddCustomer" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+<table><tr id="uxtr_SearchExistingCustomer" runat="server"><td></td></tr></table>
+<asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="EMAIL">EMAIL</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlSearchParams" runat="server" />
+<asp:TextBox ID="txtSearchText" runat="server" />
+<asp:Button ID="btnSearch" runat="server" Text="Search" />
+<asp:Button ID="btnShowAll" runat="server" Text="Show All" />
+<table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
+<fw:FenvoliaDataGrid ID="viwAddExistingCustomer" runat="server" />
+<table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
+<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:TextBox ID="txtCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:TextBox ID="txtCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:TextBox ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:TextBox ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:TextBox ID="txtCustomerDepartment" runat="server" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:TextBox ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:TextBox ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:TextBox ID="txtCustomerEmail" runat="server" />
+<table><tr id="uxtr_OpenCustomerIncidentsFound" runat="server"><td></td></tr></table>
+<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="button" id="btnAddAdditionalCustomer" runat="server" value="Add Additional Customer" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<input type="hidden" id="txtCustomerID" runat="server" />
+<asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
+<asp:Label ID="lblSearchFor" runat="server" />
+</form>
+</body>
+</html>

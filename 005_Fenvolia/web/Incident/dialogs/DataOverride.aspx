@@ -1,0 +1,76 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.IncidentPages.dialogs.DataOverride" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/UrgencyImpactPrioritySelect.ascx" TagPrefix="uc" TagName="UrgencyImpactPrioritySelect" %>
+<%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
+<%@ Register Src="~/Common/userControls/AssetViewer.ascx" TagPrefix="uc" TagName="AssetViewer" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Data Override</title>
+
+</head>
+<body>
+<form id="frmDataOverride" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:TextBox ID="txtCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:TextBox ID="txtCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:TextBox ID="txtCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:TextBox ID="txtCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:TextBox ID="txtCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:TextBox ID="txtCustomerEmail" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblNumber" runat="server" />
+<asp:TextBox ID="txtTicketNumber" runat="server" />
+<asp:Label ID="lblStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="ddlStatus" runat="server" />
+<uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
+<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+<telerik:RadTabStrip ID="RadTabStripBottom" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<table><tr id="uxtr_ShortDescription" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+<asp:Label ID="lblDescription" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" />
+<uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
+<asp:Label ID="lblResolution" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Label ID="Label1" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<input type="hidden" id="txtSaveAndClose" runat="server" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<input type="hidden" id="txtID" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Number" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerId" runat="server" OnValueChanged="uxHiddenField_CustomerId_ValueChanged" />
+<input type="hidden" id="txtPreStatus" runat="server" />
+<input type="hidden" id="txtHasChildTickets" runat="server" />
+<input type="hidden" id="txtIsInWorkflow" runat="server" />
+<input type="hidden" id="txtChildTicketResolutions" runat="server" />
+<asp:Button ID="uxButton_StatusChange" runat="server" OnClick="uxButton_StatusChange_Click" Text="Status Change" />
+</form>
+</body>
+</html>

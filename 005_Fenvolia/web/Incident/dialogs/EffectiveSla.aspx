@@ -1,0 +1,31 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs.EffectiveSla" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+<title>Effective Sla</title>
+
+</head>
+<body>
+<form id="frmEffectiveSLA" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:Literal ID="ltlWindowTitle" runat="server" />
+<asp:Literal ID="ltlDialogTitle" runat="server" />
+<asp:Label ID="lblFiltered" runat="server" />
+<asp:Label ID="numberLbl" runat="server" />
+<asp:Table ID="hoursOfOpTable" runat="server" />
+<div id="divHistoryViewer" runat="server"></div>
+<asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="slaName" runat="server" />
+<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<asp:RadioButtonList ID="rblSelection" runat="server" />
+<asp:HyperLink ID="linkHoursOfOp" runat="server" Text="link Hours Of Op" />
+<asp:HyperLink ID="linkPrint" runat="server" Text="link Print" />
+<asp:Table ID="tblSummaryHeader" runat="server" />
+<iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
+<asp:Table ID="tblSummary" runat="server" />
+<div id="div1" runat="server"></div>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,77 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs.ScheduleIncident" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+<title>Schedule Incident</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Common" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_Occurrence" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Occurrence_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_ScheduledStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_Status" runat="server" />
+<asp:Panel ID="uxPanel_Single" runat="server" />
+<telerik:RadDateTimePicker ID="uxRadDatePicker_OpenDate" runat="server" />
+<asp:Label ID="uxLabel_SingleGenerateInterval" runat="server" />
+<asp:TextBox ID="uxTextBox_SingleGenerateInterval" runat="server" />
+<asp:Label ID="uxLabel_SingleWarningInterval" runat="server" />
+<asp:TextBox ID="uxTextBox_SingleWarningInterval" runat="server" />
+<asp:Panel ID="uxPanel_Recurring" runat="server" />
+<asp:Panel ID="uxPanel_RangeRecurrence" runat="server" />
+<telerik:RadDateTimePicker ID="uxRadDatePicker_StartDateRecurring" runat="server" />
+<asp:Label ID="uxLabel_RangeGenerate" runat="server" />
+<asp:TextBox ID="uxTextBox_RangeGenerate" runat="server" />
+<asp:Label ID="uxLabel_RangeWarning" runat="server" />
+<asp:TextBox ID="uxTextBox_RangeWarning" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Range_0" runat="server" Text="Range 0" />
+<asp:TextBox ID="uxTextBox_RangeOccurrences" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Range_1" runat="server" Text="Range 1" />
+<telerik:RadDatePicker ID="uxRadDatePicker_EndByDateRecurring" runat="server" />
+<asp:Label ID="uxLabel_ScheduledCloseStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_ScheduledCloseStatus" runat="server" />
+<asp:Panel ID="uxPanel_RecurrencePattern" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Panel ID="uxPanel_DailyPattern" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Daily_0" runat="server" Text="Daily 0" />
+<asp:TextBox ID="uxTextBox_Daily" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Daily_1" runat="server" Text="Daily 1" />
+<asp:Panel ID="uxPanel_WeeklyPattern" runat="server" />
+<asp:TextBox ID="uxTextBox_Weekly" runat="server" />
+<asp:CheckBox ID="uxCheckBox_Sunday" runat="server" Text="Sunday" />
+<asp:CheckBox ID="uxCheckBox_Monday" runat="server" Text="Monday" />
+<asp:CheckBox ID="uxCheckBox_Tuesday" runat="server" Text="Tuesday" />
+<asp:CheckBox ID="uxCheckBox_Wednesday" runat="server" Text="Wednesday" />
+<asp:CheckBox ID="uxCheckBox_Thursday" runat="server" Text="Thursday" />
+<asp:CheckBox ID="uxCheckBox_Friday" runat="server" Text="Friday" />
+<asp:CheckBox ID="uxCheckBox_Saturday" runat="server" Text="Saturday" />
+<asp:Panel ID="uxPanel_MonthlyPattern" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Monthly_0" runat="server" Text="Monthly 0" />
+<asp:TextBox ID="uxTextBox_MonthlyDay" runat="server" />
+<asp:TextBox ID="uxTextBox_MonthlyMonth_0" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Monthly_1" runat="server" Text="Monthly 1" />
+<asp:DropDownList ID="uxDropDownList_MonthlyWhen" runat="server" />
+<asp:DropDownList ID="uxDropDownList_MonthlyDay" runat="server" />
+<asp:TextBox ID="uxTextBox_MonthlyMonth_1" runat="server" />
+<asp:Panel ID="uxPanel_YearlyPattern" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Yearly_0" runat="server" Text="Yearly 0" />
+<asp:DropDownList ID="uxDropDownList_YearlyMonthEvery" runat="server" />
+<asp:TextBox ID="uxTextBox_YearlyEveryMonthDay" runat="server" />
+<asp:RadioButton ID="uxRadioButton_Yearly_1" runat="server" Text="Yearly 1" />
+<asp:DropDownList ID="uxDropDownList_YearlyWhen" runat="server" />
+<asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server" />
+<asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:Panel ID="uxPanel_Close" runat="server" />
+<asp:Button ID="uxButton_Close" runat="server" Text="Close" />
+<telerik:RadCalendar ID="uxRadCalendarShared" runat="server" />
+<telerik:RadTimeView ID="uxRadTimeViewShared" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,114 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.KBasePages.KnowledgeEntryPage" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Knowledge Entry Page</title>
+
+</head>
+<body>
+<form id="knowledgeentry" runat="server">
+<asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
+<uc:FENVOLIAEditor ID="txtDescription" runat="server" />
+<uc:FENVOLIAEditor ID="txtResolution" runat="server" />
+<asp:DropDownList ID="ddlKeyword" runat="server" />
+<asp:Table ID="tblEntryDetail" runat="server" />
+<input type="hidden" id="txtDateCreated" runat="server" />
+<cs:FenvoliaRadMenu ID="menuBar" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<div id="divDecline" runat="server"></div>
+<asp:TextBox ID="txtReason" runat="server" />
+<input type="hidden" id="txtAlreadyOpened" runat="server" />
+<div id="uxDiv_Usefulness" runat="server"></div>
+<asp:Label ID="uxLabel_UsefulnessUnrated" runat="server" />
+<asp:Literal ID="uxLiteral_UsefulnessRawPercentage" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_Separator" runat="server"></div>
+<div id="uxToolbar_Categorize" runat="server"></div>
+<div id="uxToolbar_NewKnowledgeEntry" runat="server"></div>
+<div id="uxToolbar_NewIncident" runat="server"></div>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblEntryNumber" runat="server" />
+<asp:TextBox ID="txtEntryNumber" runat="server" />
+<asp:Label ID="lblSource" runat="server" />
+<asp:TextBox ID="txtSource" runat="server" />
+<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<asp:Label ID="lblAuthor" runat="server" />
+<asp:TextBox ID="txtAuthor" runat="server" />
+<asp:Label ID="lblCreated" runat="server" />
+<asp:TextBox ID="txtCreated" runat="server" />
+<asp:Label ID="lblStatus" runat="server" />
+<asp:DropDownList ID="ddlStatus" runat="server" />
+<asp:Label ID="lblReason" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="lblDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:Label ID="lblResolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<asp:Label ID="lblCause" runat="server" />
+<img id="imgCauseSpell" runat="server" alt="" />
+<uc:FENVOLIAEditor ID="uxTextBoxCause" runat="server" />
+<asp:Label ID="lblSteps" runat="server" />
+<img id="imgStepsSpell" runat="server" alt="" />
+<uc:FENVOLIAEditor ID="uxTextBoxSteps" runat="server" />
+<asp:Label ID="lblErrorMessage" runat="server" />
+<img id="imgErrSpell" runat="server" alt="" />
+<uc:FENVOLIAEditor ID="uxTextBoxErrorMessage" runat="server" />
+<asp:Label ID="lblURLs" runat="server" />
+<img id="Img1" runat="server" alt="" />
+<uc:FENVOLIAEditor ID="uxTextBoxURLs" runat="server" />
+<asp:UpdatePanel ID="updateHistory" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_UsefulnessTracking" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />
+<asp:LinkButton ID="uxLinkButton_AddFeedback" runat="server" OnClick="uxLinkButton_AddFeedback_Click" Text="Add Feedback" />
+<asp:LinkButton ID="uxLinkButton_ManageFeedback" runat="server" OnClick="uxLinkButton_ManageFeedback_Click" Text="Manage Feedback" />
+<asp:LinkButton ID="uxLinkButton_DeleteFeedback" runat="server" OnClick="uxLinkButton_DeleteFeedback_Click" Text="Delete Feedback" />
+<asp:LinkButton ID="uxLinkButton_Finish" runat="server" OnClick="uxLinkButton_Finish_Click" Text="Finish" />
+<div id="uxDiv_Rated" runat="server"></div>
+<asp:Label ID="uxLabel_Average" runat="server" />
+<asp:Label ID="uxLabel_Total" runat="server" />
+<asp:Label ID="uxLabel_Votes" runat="server" />
+<div id="uxDiv_Unrated" runat="server"></div>
+<asp:PlaceHolder ID="uxPanel_Feedback" runat="server" />
+<asp:Label ID="uxLabel_Feedback" runat="server" />
+<asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" />
+<ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />
+<asp:Label ID="uxLabel_Rating" runat="server" />
+<asp:TextBox ID="uxTextBox_Feedback" runat="server" />
+<asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
+<asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_FeedBack" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+<asp:Button ID="uxButton_RefreshRating" runat="server" OnClick="uxButton_RefreshRating_Click" Text="Refresh Rating" />
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<input type="hidden" id="txtHiddenDescription" runat="server" />
+<input type="hidden" id="txtHiddenResolution" runat="server" />
+<input type="hidden" id="txtAuthorID" runat="server" />
+<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtPageUpdated" runat="server" />
+<input type="hidden" id="txtSaveAndClose" runat="server" />
+<input type="hidden" id="createdDateValue" runat="server" />
+</form>
+</body>
+</html>

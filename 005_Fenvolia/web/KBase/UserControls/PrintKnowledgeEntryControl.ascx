@@ -1,0 +1,33 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.KBasePages.UserControls.PrintKnowledgeEntryControl" AutoEventWireup="false" %>
+<asp:Label ID="lblCategorization" runat="server" />
+<asp:Literal ID="lstCategories" runat="server" />
+<asp:Label ID="lblNumber" runat="server" />
+<asp:Literal ID="txtNumber" runat="server" />
+<asp:Label ID="lblAuthor" runat="server" />
+<asp:Literal ID="txtAuthor" runat="server" />
+<asp:Label ID="lblCreated" runat="server" />
+<asp:Literal ID="txtCreated" runat="server" />
+<asp:Label ID="lblStatus" runat="server" />
+<asp:Literal ID="ddlStatus" runat="server" />
+<asp:Label ID="lblSource" runat="server" />
+<asp:Literal ID="txtSource" runat="server" />
+<asp:Literal ID="txtIssueDescription" runat="server" />
+<asp:Literal ID="txtIssueResolution" runat="server" />
+<asp:Label ID="lblCause" runat="server" />
+<asp:Literal ID="txtCause" runat="server" />
+<asp:Label ID="lblSteps" runat="server" />
+<asp:Literal ID="txtSteps" runat="server" />
+<asp:Label ID="lblErrorMessages" runat="server" />
+<asp:Literal ID="txtErrorMessages" runat="server" />
+<asp:Label ID="lblURLs" runat="server" />
+<asp:Literal ID="txtReasonForDecline" runat="server" />
+<table id="tblDeclineReason" runat="server"></table>
+<asp:Literal ID="txtURLs" runat="server" />
+<asp:Literal ID="txtAuditHistory" runat="server" />
+<table id="tblFeedback" runat="server"></table>
+<asp:Label ID="uxLabel_Average" runat="server" />
+<asp:Label ID="uxLabel_Total" runat="server" />
+<asp:Label ID="uxLabel_Votes" runat="server" />
+<div id="uxDiv_Rated" runat="server"></div>
+<div id="uxDiv_Unrated" runat="server"></div>
+<table id="tblComments" runat="server"></table>

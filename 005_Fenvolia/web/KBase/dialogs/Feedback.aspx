@@ -1,0 +1,42 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.KBasePages.Dialogs.Feedback" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Feedback</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_AddFeedback" runat="server" OnClick="uxLinkButton_AddFeedback_Click" Text="Add Feedback" />
+<asp:LinkButton ID="uxLinkButton_ManageFeedback" runat="server" OnClick="uxLinkButton_ManageFeedback_Click" Text="Manage Feedback" />
+<asp:LinkButton ID="uxLinkButton_DeleteFeedback" runat="server" OnClick="uxLinkButton_DeleteFeedback_Click" Text="Delete Feedback" />
+<asp:LinkButton ID="uxLinkButton_Finish" runat="server" OnClick="uxLinkButton_Finish_Click" Text="Finish" />
+<div id="uxDiv_Rated" runat="server"></div>
+<asp:Label ID="uxLabel_Average" runat="server" />
+<asp:Label ID="uxLabel_Total" runat="server" />
+<asp:Label ID="uxLabel_Votes" runat="server" />
+<div id="uxDiv_Unrated" runat="server"></div>
+<asp:Panel ID="uxPanel_Feedback" runat="server" />
+<asp:Label ID="uxLabel_Feedback" runat="server" />
+<asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" />
+<ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="form1" />
+<asp:Label ID="uxLabel_Rating" runat="server" />
+<asp:TextBox ID="uxTextBox_Feedback" runat="server" />
+<asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
+<asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
+<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<fw:FenvoliaGridView ID="uxGridView_FeedBack" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+<input type="button" id="btnClose" runat="server" value="Close" />
+</form>
+</body>
+</html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.LicensingPages.Sessions" AutoEventWireup="false" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Sessions</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+</form>
+</body>
+</html>

@@ -1,0 +1,174 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ProblemPages.ProblemPage" %>
+<%@ Register Src="~/Common/userControls/OthersToNotify.ascx" TagPrefix="uc" TagName="OthersToNotify" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/UrgencyImpactPrioritySelect.ascx" TagPrefix="uc" TagName="UrgencyImpactPrioritySelect" %>
+<%@ Register Src="~/Common/userControls/WorkItemAttachments.ascx" TagPrefix="uc" TagName="WorkItemAttachments" %>
+<%@ Register Src="~/Problem/UserControls/Save.ascx" TagPrefix="uc" TagName="Save" %>
+<%@ Register Src="~/Common/userControls/AssigneeInfo.ascx" TagPrefix="uc" TagName="AssigneeInfo" %>
+<%@ Register Src="~/Common/userControls/DateInfo.ascx" TagPrefix="uc" TagName="DateInfo" %>
+<%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Src="~/Common/userControls/AssetViewer.ascx" TagPrefix="uc" TagName="AssetViewer" %>
+<%@ Register Src="~/Common/userControls/AssetScanViewer.ascx" TagPrefix="uc" TagName="AssetScanViewer" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/AssociatedConfigurationItems.ascx" TagPrefix="uc" TagName="AssociatedConfigurationItems" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Problem Page</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" />
+<cs:ProblemStatusDropDownList ID="uxDropDownList_ProblemStatus" runat="server" />
+<uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+<uc:Save ID="uxProblemSaveDialog" runat="server" OnCloseIncidentsCompleted="uxProblemSaveDialog_CloseIncidentsCompleted" OnSaveCompleted="uxProblemSaveDialog_SaveCompleted" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_NewProblem" runat="server"></div>
+<div id="uxToolbar_Separator" runat="server"></div>
+<div id="uxToolbar_Categorize" runat="server"></div>
+<div id="uxToolbar_Knowledge" runat="server"></div>
+<div id="uxToolbar_CategoryEndSeparator" runat="server"></div>
+<div id="uxToolbar_Route" runat="server"></div>
+<div id="uxToolbar_RouteToSelf" runat="server"></div>
+<div id="uxToolbar_RemoveAssignement" runat="server"></div>
+<div id="uxToolbar_RouteEndSeparator" runat="server"></div>
+<div id="uxToolbar_AddWorkHistory" runat="server"></div>
+<div id="uxToolbar_SelectAsset" runat="server"></div>
+<div id="uxToolbar_NewAssetScan" runat="server"></div>
+<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxDivAlternateNumber" runat="server"></div>
+<asp:Label ID="uxLabelAlternateNumber" runat="server" />
+<asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
+<asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+<asp:Label ID="uxLabel_ProblemNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_ProblemNumber" runat="server" />
+<uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
+<uc:DateInfo ID="uxDateInfo" runat="server" />
+<asp:Label ID="uxLabel_ProblemStatus" runat="server" />
+<asp:Label ID="uxLabel_PublishStatus" runat="server" />
+<asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Publish Status" />
+<uc:CategorySelect ID="uxcs_Categories" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
+<asp:Label ID="uxLabel_WorkAround" runat="server" />
+<asp:ImageButton ID="imgSpellWorkAround" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_WorkAround" runat="server" />
+<asp:Label ID="uxLabel_RootCause" runat="server" />
+<asp:ImageButton ID="imgSpellRootCause" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_RootCause" runat="server" />
+<asp:Label ID="uxLabel_Resolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
+<a id="uxExpandHistoryLink" runat="server"></a>
+<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
+<asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<div id="idAttachPopup" runat="server"></div>
+<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />
+<asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
+<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
+<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncidentOpen" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateNewIncident" runat="server" Text="Associate New Incident" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncidentSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateExistingIncident" runat="server" Text="Associate Existing Incident" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncidentClose" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeOpen" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateNewChange" runat="server" Text="Associate New Change" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateExistingChange" runat="server" Text="Associate Existing Change" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeClose" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_PurchaseOpen" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateNewPurchase" runat="server" Text="Associate New Purchase" />
+<asp:PlaceHolder ID="uxPlaceHolder_PurchaseSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateExistingPurchase" runat="server" Text="Associate Existing Purchase" />
+<asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
+<div id="uxDiv_RelatedIncidentsGrid" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
+<asp:Label ID="uxLabel_DenotesSource" runat="server" />
+<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Number" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RelatedIncidentIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewRelatedIncidentIds" runat="server" OnValueChanged="uxHiddenField_NewRelatedIncidentIds_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_AssigneeId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PreviousAssigneeId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PreviousStatusId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TimeWorkedMin" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TimeWorkedHr" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ModifiedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ClosedDate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ClosedBy" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PreviousCategoryId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_GroupId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourcePurchaseId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PromptOnClose" runat="server" />
+<asp:HiddenField ID="uxHiddenField_OpenRelatedIncidentsExist" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PreviousWorkAround" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseRelatedIncidents" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ResolutionForIncidents" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RoutingComments" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ShowSaveToKbaseOption" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SaveDialogWorkHistory" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SaveKbaseEntry" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ClearLoadBalRouteHistory" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RelatedChangeIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewRelatedChangeIds" runat="server" OnValueChanged="uxHiddenField_NewRelatedChangeIds_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_AssociatedPurchaseIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssociatedPurchaseIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedPurchaseIds_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
+<asp:HiddenField ID="txtSolutionFromKBASE" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
+<asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" />
+<asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" />
+<asp:Button ID="uxButton_PromptCloseRelatedIncidents" runat="server" OnClick="uxButton_PromptCloseRelatedIncidents_Click" Text="Prompt Close Related Incidents" />
+</form>
+</body>
+</html>

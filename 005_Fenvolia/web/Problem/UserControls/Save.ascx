@@ -1,0 +1,31 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ProblemPages.UserControls.Save" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveProblem" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<div id="uxDiv_IncidentResolutionSpellCheck" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_IncidentResolution" runat="server" Text="Incident Resolution" />
+<div id="uxDiv_AddWorkHistory" runat="server"></div>
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:TextBox ID="txtTimeWorkedHr" runat="server" />
+<asp:TextBox ID="txtTimeWorkedMin" runat="server" />
+<table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
+<textarea id="txtWorkHistoryComment" runat="server"></textarea>
+<div id="uxDiv_OtherActions" runat="server"></div>
+<table><tr id="uxTableRow_CreateKbase" runat="server"><td></td></tr></table>
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CreateKbase" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<table><tr id="uxTableRow_UpdateIncidents" runat="server"><td></td></tr></table>
+<asp:Label ID="Label4" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<table><tr id="uxTableRow_IncidentResolution" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_IncidentResolution" runat="server" />
+<table><tr id="uxTableRow_Buttons" runat="server"><td></td></tr></table>
+<asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
+<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:HiddenField ID="uxHiddenField_TimeRequired" runat="server" />

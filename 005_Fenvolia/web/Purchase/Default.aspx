@@ -1,0 +1,189 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/CustomerOrCompanyOrRepInfo.ascx" TagPrefix="uc" TagName="CustomerOrCompanyOrRepInfo" %>
+<%@ Register Src="~/Purchase/UserControls/SavePurchase.ascx" TagPrefix="uc" TagName="SavePurchase" %>
+<%@ Register Src="~/Common/userControls/WorkItemAttachments.ascx" TagPrefix="uc" TagName="WorkItemAttachments" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ServiceHierarchyDialog.ascx" TagPrefix="uc" TagName="ServiceHierarchyDialog" %>
+<%@ Register Src="~/Common/userControls/AssigneeInfo.ascx" TagPrefix="uc" TagName="AssigneeInfo" %>
+<%@ Register Src="~/Common/userControls/DateInfo.ascx" TagPrefix="uc" TagName="DateInfo" %>
+<%@ Register Src="~/Common/userControls/CostCenterSelect.ascx" TagPrefix="uc" TagName="CostCenterSelect" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Src="~/Common/userControls/PurchaseProductViewer.ascx" TagPrefix="uc" TagName="PurchaseProductViewer" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Src="~/Common/userControls/AssetViewer.ascx" TagPrefix="uc" TagName="AssetViewer" %>
+<%@ Register Assembly="System.Web.Silverlight" Namespace="System.Web.UI.SilverlightControls" TagPrefix="sl" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Purchase Page</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchaseStatus" runat="server" />
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<uc:CustomerOrCompanyOrRepInfo ID="uxRecipientInfo" runat="server" />
+<uc:CustomerOrCompanyOrRepInfo ID="uxRequestedByInfo" runat="server" />
+<uc:CustomerOrCompanyOrRepInfo ID="uxBillToInfo" runat="server" />
+<uc:SavePurchase ID="uxSaveDialog" runat="server" />
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+<telerik:RadStyleSheetManager ID="uxRadStyleSheetManager" runat="server" />
+<uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_NewPurchase" runat="server"></div>
+<div id="uxToolbar_AddWorkHistory" runat="server"></div>
+<div id="uxToolbar_UseTemplate" runat="server"></div>
+<div id="uxToolbar_SelectAsset" runat="server"></div>
+<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<table id="uxTable_ApprovalActions" runat="server"></table>
+<asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
+<asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
+<asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
+<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
+<span id="uxSpan_ApporverOverride" runat="server"></span>
+<asp:Label ID="uxLabel_CurrentApprover" runat="server" />
+<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
+<asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
+<asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
+<asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
+<asp:Button ID="uxButton_SubmitApprovals" runat="server" OnClick="uxButton_SubmitApprovals_Click" Text="Submit Approvals" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
+<div id="uxDivAlternateNumber" runat="server"></div>
+<asp:Label ID="uxLabelAlternateNumber" runat="server" />
+<asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
+<asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+<asp:Label ID="uxLabel_PurchaseNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_PurchaseNumber" runat="server" />
+<asp:Label ID="uxLabel_ChangeStatus" runat="server" />
+<asp:Label ID="uxLabel_RequestNumber" runat="server" />
+<asp:TextBox ID="uxTextBox_RequestNumber" runat="server" />
+<uc:DateInfo ID="uxDateInfo" runat="server" />
+<uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server" />
+<asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" />
+<asp:Label ID="uxLabel_AssociatedCost" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ViewApprovals" runat="server" Text="View Approvals" />
+<asp:PlaceHolder ID="uxPlaceHolder_ViewServiceHierarchy" runat="server" />
+<asp:LinkButton ID="uxLinkButton_ViewServiceHierarchy" runat="server" OnClick="uxLinkButton_ViewServiceHierarchy_Click" Text="View Service Hierarchy" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_Comments" runat="server" />
+<asp:ImageButton ID="imgSpellComments" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
+<uc:PurchaseProductViewer ID="uxPurchaseProductViewer" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
+<a id="uxExpandHistoryLink" runat="server"></a>
+<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<div id="idAttachPopup" runat="server"></div>
+<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="updatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_RemoveAssociatedWorkItems" runat="server" OnClick="uxLinkButton_RemoveAssociatedWorkItems_Click" Text="Remove Associated Work Items" />
+<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncidentOpen" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateNewIncident" runat="server" Text="Associate New Incident" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncidentSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateExistingIncident" runat="server" Text="Associate Existing Incident" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncidentClose" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ProblemOpen" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateNewProblem" runat="server" Text="Associate New Problem" />
+<asp:PlaceHolder ID="uxPlaceHolder_ProblemSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateExistingProblem" runat="server" Text="Associate Existing Problem" />
+<asp:PlaceHolder ID="uxPlaceHolder_ProblemClose" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeOpen" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateNewChange" runat="server" Text="Associate New Change" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeSeparator" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AssociateExistingChange" runat="server" Text="Associate Existing Change" />
+<asp:PlaceHolder ID="uxPlaceHolder_ChangeClose" runat="server" />
+<asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
+<div id="uxDiv_AssociatedWorkItemsGrid" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" runat="server" OnDataBound="uxGridView_AssociatedWorkItems_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
+<asp:Label ID="uxLabel_DenotesSource" runat="server" />
+<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<a id="uxExpandApprovalHistoryLink" runat="server"></a>
+<div id="uxDiv_Silverlight" runat="server"></div>
+<sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Number" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ModifiedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ClosedDate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ClosedBy" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PreviousStatusId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TimeWorkedMin" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TimeWorkedHr" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SaveDialogWorkHistory" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SaveDialogCustomerWorkHistory" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceProblemId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceAssetId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_VendorProductId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_VendorRate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PurchaseProductId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AssociatedIncidentIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssociatedIncidentIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedIncidentIds_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_AssociatedProblemIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssociatedProblemIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedProblemIds_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_AssociatedChangeIds" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssociatedChangeIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedChangeIds_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AllReceived" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ClosePurchase" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" OnValueChanged="uxHiddenField_TemplateId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_LineItemCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PurchaseProductIdFromWorkHistory" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseWindow" runat="server" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
+<asp:Button ID="uxButton_InitiateApprovals" runat="server" OnClick="uxButton_InitiateApprovals_Click" Text="Initiate Approvals" />
+<asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" />
+<asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" />
+<asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" />
+</form>
+</body>
+</html>

@@ -1,0 +1,36 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.PurchasePages.UserControls.SavePurchase" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<cs:IncidentStatusDropDownList ID="ddlStatus" runat="server" />
+<fw:FenvoliaDialog ID="dialogSavePurchase" runat="server" />
+<div id="divEditorBorder" runat="server"></div>
+<asp:UpdatePanel ID="uxUpdatePanel_Save" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server"></div>
+<telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
+<div id="idMainDialogContent" runat="server"></div>
+<asp:Label ID="lblWorkHistory" runat="server" />
+<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:TextBox ID="txtTimeWorkedHr" runat="server" />
+<asp:Label ID="uxLabel_TimeWorkedHr" runat="server" />
+<asp:TextBox ID="txtTimeWorkedMin" runat="server" />
+<asp:Label ID="uxLabel_TimeWorkedMin" runat="server" />
+<table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
+<asp:TextBox ID="txtWorkHistoryComment" runat="server" />
+<table><tr id="idLineItemAdd" runat="server"><td></td></tr></table>
+<asp:DropDownList ID="uxDropDownList_Products" runat="server" OnSelectedIndexChanged="uxDropDownList_Products_SelectedIndexChanged" />
+<asp:Label ID="uxLabel_CurrencySymbol" runat="server" />
+<asp:TextBox ID="uxTextBox_Rate" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LineItems" runat="server" OnSelectedIndexChanged="uxDropDownList_LineItems_SelectedIndexChanged" />
+<div id="idCustomerWorkHistory" runat="server"></div>
+<asp:Label ID="Label1" runat="server" />
+<textarea id="txtCustomerHistoryComment" runat="server"></textarea>
+<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="button" id="btnCustomerHistoryOK" runat="server" value="Customer History OK" />
+<input type="button" id="btnCancel" runat="server" value="Cancel" />
+<input type="hidden" id="txtCustStatusEnabled" runat="server" />
+<input type="hidden" id="txtCustStatusWHUpdateEnabled" runat="server" />
+<input type="hidden" id="txtCustStatusUpdateMethod" runat="server" />
+<input type="hidden" id="txtWorkHistoryTimeRequired" runat="server" />

@@ -1,0 +1,191 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
+<%@ Register Src="~/Common/userControls/WorkItemAttachments.ascx" TagPrefix="uc" TagName="WorkItemAttachments" %>
+<%@ Register Src="~/Common/userControls/DateInfo.ascx" TagPrefix="uc" TagName="DateInfo" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
+<%@ Register Src="~/Common/userControls/HistoryViewer.ascx" TagPrefix="uc" TagName="HistoryViewer" %>
+<%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+<title>Default</title>
+
+</head>
+<body>
+<form id="form1" runat="server">
+<asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
+<cs:ServiceContractStatusDropDownList ID="uxDropDownList_Status" runat="server" />
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+<asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxToolbarContainer" runat="server"></div>
+<div id="uxToolbar_Save" runat="server"></div>
+<div id="uxToolbar_SaveAndClose" runat="server"></div>
+<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<div id="uxToolbar_UseTemplate" runat="server"></div>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxDivAlternateNumber" runat="server"></div>
+<asp:Label ID="uxLabelAlternateNumber" runat="server" />
+<asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
+<asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+<asp:Label ID="uxLabel_ServiceContractNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_ServiceContractNumber" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:TextBox ID="uxTextbox_Name" runat="server" />
+<asp:Label ID="uxLabel_ContractID" runat="server" />
+<asp:TextBox ID="uxTextBox_ContractID" runat="server" />
+<asp:Label ID="uxLabel_Status" runat="server" />
+<asp:Label ID="uxLabel_Type" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Type" runat="server" />
+<uc:DateInfo ID="uxDateInfo" runat="server" />
+<asp:Label ID="uxLabel_UsedLabel" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_UsedCount" runat="server" />
+<asp:Label ID="uxLabel_Used" runat="server" />
+<asp:Label ID="uxLabel_DurationCount" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_DurationCount" runat="server" />
+<asp:Label ID="uxLabel_DurationCountType" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DurationCountType" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_DurationEntitySelection" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_DurationEntitySelection" runat="server" />
+<asp:Label ID="uxLabel_DurationStart" runat="server" />
+<telerik:RadDatePicker ID="uxRadDateTimePicker_DurationStart" runat="server" />
+<asp:Label ID="uxLabel_DurationEnd" runat="server" />
+<telerik:RadDatePicker ID="uxRadDateTimePicker_DurationEnd" runat="server" />
+<telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
+<asp:Label ID="uxLabel_EnableAutomatedReminder" runat="server" />
+<asp:CheckBox ID="uxCheckBox_EnableAutomatedReminder" runat="server" Text="Enable Automated Reminder" />
+<asp:Label ID="uxLabel_AutomatedReminderOne" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_AutomatedReminderOne" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminderOneSuffix" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminderTwo" runat="server" />
+<telerik:RadNumericTextBox ID="uxRadNumericTextBox_AutomatedReminderTwo" runat="server" />
+<asp:Label ID="uxLabel_Events" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" />
+<asp:Label ID="uxLabel_Blank" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_InitialSave" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_DurationChange" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChange" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Comments" runat="server" />
+<asp:ImageButton ID="imgSpellComments" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_CustomersAndCompanies" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Literal ID="uxLiteral_Customers" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddCustomer" runat="server" Text="Add Customer" />
+<asp:LinkButton ID="uxLinkButton_DeleteCustomer" runat="server" Text="Delete Customer" />
+<fw:FenvoliaGridView ID="uxGridView_Customers" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Customers" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting" />
+<asp:Literal ID="uxLiteral_Companies" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" Text="Add Company" />
+<asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" Text="Delete Company" />
+<fw:FenvoliaGridView ID="uxGridView_Companies" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Companies" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
+<asp:Literal ID="uxLiteral_Assets" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddAsset" runat="server" Text="Add Asset" />
+<asp:LinkButton ID="uxLinkButton_DeleteAsset" runat="server" Text="Delete Asset" />
+<fw:FenvoliaGridView ID="uxGridView_Assets" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Assets" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+<asp:UpdatePanel ID="uxUpdatePanel_HoursOfOperation" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:LinkButton ID="uxLinkButton_Set24Hours" runat="server" Text="Set24Hours" />
+<asp:CheckBox ID="uxCheckBox_SundayEnabled" runat="server" Text="Sunday Enabled" />
+<telerik:RadTimePicker ID="uxdp_SundayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_SundayEndTime" runat="server" />
+<asp:CheckBox ID="uxCheckBox_TuesdayEnabled" runat="server" Text="Tuesday Enabled" />
+<telerik:RadTimePicker ID="uxdp_TuesdayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_TuesdayEndTime" runat="server" />
+<asp:CheckBox ID="uxCheckBox_ThursdayEnabled" runat="server" Text="Thursday Enabled" />
+<telerik:RadTimePicker ID="uxdp_ThursdayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_ThursdayEndTime" runat="server" />
+<asp:CheckBox ID="uxCheckBox_SaturdayEnabled" runat="server" Text="Saturday Enabled" />
+<telerik:RadTimePicker ID="uxdp_SaturdayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_SaturdayEndTime" runat="server" />
+<asp:CheckBox ID="uxCheckBox_MondayEnabled" runat="server" Text="Monday Enabled" />
+<telerik:RadTimePicker ID="uxdp_MondayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_MondayEndTime" runat="server" />
+<asp:CheckBox ID="uxCheckBox_WednesdayEnabled" runat="server" Text="Wednesday Enabled" />
+<telerik:RadTimePicker ID="uxdp_WednesdayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_WednesdayEndTime" runat="server" />
+<asp:CheckBox ID="uxCheckBox_FridayEnabled" runat="server" Text="Friday Enabled" />
+<telerik:RadTimePicker ID="uxdp_FridayStartTime" runat="server" />
+<telerik:RadTimePicker ID="uxdp_FridayEndTime" runat="server" />
+<telerik:RadTimeView ID="uxrc_SharedHoursOfOperationTimeView" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_BlockedDates" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadCalendar ID="BlockedDatesCalendar" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<a id="uxExpandHistoryLink" runat="server"></a>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<div id="idAttachPopup" runat="server"></div>
+<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Contacts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Literal ID="uxLiteral_InternalContactsAdd" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddCustomerInternalContact" runat="server" Text="Add Customer Internal Contact" />
+<asp:LinkButton ID="uxLinkButton_AddCompanyInternalContact" runat="server" Text="Add Company Internal Contact" />
+<asp:LinkButton ID="uxLinkButton_AddRepInternalContact" runat="server" Text="Add Rep Internal Contact" />
+<asp:Literal ID="uxLiteral_InternalContactsDelete" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DeleteCustomerInternalContact" runat="server" Text="Delete Customer Internal Contact" />
+<div id="uxDiv_InternalContacts" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_InternalContacts" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_InternalContacts" runat="server" OnSelecting="uxObjectDataSource_InternalContacts_Selecting" />
+<asp:Literal ID="uxLiteral_ExternalContactsAdd" runat="server" />
+<asp:LinkButton ID="uxLinkButton_AddCustomerExternalContact" runat="server" Text="Add Customer External Contact" />
+<asp:LinkButton ID="uxLinkButton_AddCompanyExternalContact" runat="server" Text="Add Company External Contact" />
+<asp:LinkButton ID="uxLinkButton_AddRepExternalContact" runat="server" Text="Add Rep External Contact" />
+<asp:Literal ID="uxLiteral_ExternalContactsDelete" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DeleteCustomerExternalContact" runat="server" Text="Delete Customer External Contact" />
+<div id="uxDiv_ExternalContacts" runat="server"></div>
+<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ExternalContacts" runat="server" OnSelecting="uxObjectDataSource_ExternalContacts_Selecting" />
+<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Number" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Guid" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCustomers" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCustomers" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCompanies" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentAssets" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssets" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCustomerInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCustomerInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCustomerExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCustomerExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCompanyInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanyInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentCompanyExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanyExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentRepInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewRepInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CurrentRepExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewRepExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ModifiedById" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AssetEnabled" runat="server" />
+<asp:HiddenField ID="uxHiddenField_PreviousStatusId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_UsedCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CanEditUsedCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
+<asp:Button ID="uxButton_DurationCount" runat="server" OnClick="uxButton_DurationCount_Click" Text="Duration Count" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+</form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ServiceContractPages.Dialogs.Delete" %>
+<!DOCTYPE html>
+<html>
+<head id="Head1" runat="server">
+<title>Delete</title>
+
+</head>
+<body>
+<form id="frmDelete" runat="server">
+<asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<table><tr id="Tr1" runat="server"><td></td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_Delete" runat="server" />
+<asp:Label ID="lblConfirmDelete" runat="server" />
+<asp:Button ID="btnConfirmDelete" runat="server" OnClick="btnConfirmDelete_Click" Text="Confirm Delete" />
+<asp:PlaceHolder ID="uxPlaceHolder_Message" runat="server" />
+<asp:Literal ID="uxLiteral_HeaderMessage" runat="server" />
+<asp:Literal ID="uxLiteral_Message" runat="server" />
+<input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
+</form>
+</body>
+</html>

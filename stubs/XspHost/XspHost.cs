@@ -1,0 +1,274 @@
+// Stand-in for Mono's xsp4 on this machine, not part of the product: Debian's mono-xsp4 (4.2)
+// does not start on Mono 6.8 (it names Mono.Security TLS types that Mono 6.8 removed,
+// mono/mono#18500). Same command line: --port N --address A --root DIR. It serves the
+// application in DIR through ASP.NET's own hosting (System.Web.Hosting.ApplicationHost), one
+// HTTP/1.0 exchange per connection. web-start.sh compiles it with mcs into DIR/bin.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Web;
+using System.Web.Hosting;
+
+namespace Fenvolia.WebHost
+{
+	[Serializable]
+	public class Exchange
+	{
+		public string Verb, RawUrl, Version = "HTTP/1.1", RemoteAddress, LocalAddress;
+		public int RemotePort, LocalPort;
+		public List<KeyValuePair<string, string>> Headers = new List<KeyValuePair<string, string>>();
+		public byte[] Body = new byte[0];
+		public int Status = 200;
+		public string StatusText = "OK";
+		public List<KeyValuePair<string, string>> ResponseHeaders = new List<KeyValuePair<string, string>>();
+		public byte[] ResponseBody = new byte[0];
+	}
+
+	/// <summary>Lives in the application's domain and runs one request there.</summary>
+	public class Gateway : MarshalByRefObject
+	{
+		public override object InitializeLifetimeService() { return null; }
+
+		public Exchange Process(Exchange x)
+		{
+			var wr = new WorkerRequest(x);
+			HttpRuntime.ProcessRequest(wr);
+			wr.Done.WaitOne(TimeSpan.FromMinutes(10));
+			x.ResponseBody = wr.Output.ToArray();
+			return x;
+		}
+	}
+
+	public class WorkerRequest : HttpWorkerRequest
+	{
+		readonly Exchange x;
+		readonly string path, query, pathInfo;
+		public readonly ManualResetEvent Done = new ManualResetEvent(false);
+		public readonly MemoryStream Output = new MemoryStream();
+		int bodyRead;
+
+		static readonly string[] Scripted = { ".aspx", ".asmx", ".ashx", ".svc", ".axd" };
+
+		public WorkerRequest(Exchange x)
+		{
+			this.x = x;
+			string raw = x.RawUrl;
+			int q = raw.IndexOf('?');
+			string p = q >= 0 ? raw.Substring(0, q) : raw;
+			query = q >= 0 ? raw.Substring(q + 1) : "";
+			p = HttpUtility.UrlDecode(p);
+			pathInfo = "";
+			foreach (string ext in Scripted)
+			{
+				int i = p.IndexOf(ext + "/", StringComparison.OrdinalIgnoreCase);
+				if (i > 0) { pathInfo = p.Substring(i + ext.Length); p = p.Substring(0, i + ext.Length); break; }
+			}
+			path = p;
+		}
+
+		public override string GetUriPath() { return path + pathInfo; }
+		public override string GetFilePath() { return path; }
+		public override string GetPathInfo() { return pathInfo; }
+		public override string GetQueryString() { return query; }
+		public override byte[] GetQueryStringRawBytes() { return Encoding.UTF8.GetBytes(query); }
+		public override string GetRawUrl() { return x.RawUrl; }
+		public override string GetHttpVerbName() { return x.Verb; }
+		public override string GetHttpVersion() { return x.Version; }
+		public override string GetRemoteAddress() { return x.RemoteAddress; }
+		public override int GetRemotePort() { return x.RemotePort; }
+		public override string GetLocalAddress() { return x.LocalAddress; }
+		public override int GetLocalPort() { return x.LocalPort; }
+		public override string GetServerName() { return x.LocalAddress; }
+		public override string GetAppPath() { return HttpRuntime.AppDomainAppVirtualPath; }
+		public override string GetAppPathTranslated() { return HttpRuntime.AppDomainAppPath; }
+		public override string GetFilePathTranslated() { return MapPath(path); }
+		public override string MapPath(string virtualPath)
+		{
+			string rel = (virtualPath ?? "/").TrimStart('/').Replace('/', Path.DirectorySeparatorChar);
+			return Path.Combine(HttpRuntime.AppDomainAppPath, rel);
+		}
+		public override string GetProtocol() { return "http"; }
+		public override bool IsSecure() { return false; }
+
+		string Header(string name)
+		{
+			foreach (var h in x.Headers) if (string.Equals(h.Key, name, StringComparison.OrdinalIgnoreCase)) return h.Value;
+			return null;
+		}
+		public override string GetKnownRequestHeader(int index) { return Header(GetKnownRequestHeaderName(index)); }
+		public override string GetUnknownRequestHeader(string name) { return Header(name); }
+		public override string[][] GetUnknownRequestHeaders()
+		{
+			var list = new List<string[]>();
+			foreach (var h in x.Headers)
+				if (GetKnownRequestHeaderIndex(h.Key) < 0) list.Add(new[] { h.Key, h.Value });
+			return list.ToArray();
+		}
+		public override string GetServerVariable(string name)
+		{
+			switch (name)
+			{
+				case "HTTPS": return "off";
+				case "SERVER_PROTOCOL": return x.Version;
+				case "SERVER_SOFTWARE": return "Fenvolia.WebHost";
+				default: return null;
+			}
+		}
+
+		public override byte[] GetPreloadedEntityBody() { return x.Body; }
+		public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+		public override int GetTotalEntityBodyLength() { return x.Body.Length; }
+		public override int GetPreloadedEntityBodyLength() { return x.Body.Length; }
+		public override int ReadEntityBody(byte[] buffer, int size)
+		{
+			int n = Math.Min(size, x.Body.Length - bodyRead);
+			if (n <= 0) return 0;
+			Array.Copy(x.Body, bodyRead, buffer, 0, n);
+			bodyRead += n;
+			return n;
+		}
+
+		public override void SendStatus(int statusCode, string statusDescription) { x.Status = statusCode; x.StatusText = statusDescription; }
+		public override void SendKnownResponseHeader(int index, string value) { x.ResponseHeaders.Add(new KeyValuePair<string, string>(GetKnownResponseHeaderName(index), value)); }
+		public override void SendUnknownResponseHeader(string name, string value) { x.ResponseHeaders.Add(new KeyValuePair<string, string>(name, value)); }
+		public override void SendResponseFromMemory(byte[] data, int length) { Output.Write(data, 0, length); }
+		public override void SendResponseFromFile(string filename, long offset, long length)
+		{
+			using (var f = File.OpenRead(filename)) SendResponseFromFile(f.SafeFileHandle.DangerousGetHandle(), offset, length, f);
+		}
+		public override void SendResponseFromFile(IntPtr handle, long offset, long length) { throw new NotSupportedException(); }
+		void SendResponseFromFile(IntPtr handle, long offset, long length, FileStream f)
+		{
+			if (length < 0) length = f.Length - offset;
+			f.Seek(offset, SeekOrigin.Begin);
+			var buf = new byte[64 * 1024];
+			while (length > 0)
+			{
+				int n = f.Read(buf, 0, (int)Math.Min(buf.Length, length));
+				if (n <= 0) break;
+				Output.Write(buf, 0, n);
+				length -= n;
+			}
+		}
+		public override void FlushResponse(bool finalFlush) { }
+		public override void EndOfRequest() { Done.Set(); }
+		public override void CloseConnection() { }
+		public override bool IsClientConnected() { return true; }
+	}
+
+	public static class Program
+	{
+		static Gateway gateway;
+		static string appRoot;
+		static readonly object gate = new object();
+
+		/// <summary>ASP.NET unloads the application's domain when web.config or bin/ changes; a new one is made then.</summary>
+		static Exchange Run(Exchange x)
+		{
+			for (int attempt = 0; ; attempt++)
+			{
+				Gateway g;
+				lock (gate)
+				{
+					if (gateway == null) gateway = (Gateway)ApplicationHost.CreateApplicationHost(typeof(Gateway), "/", appRoot);
+					g = gateway;
+				}
+				try { return g.Process(x); }
+				catch (AppDomainUnloadedException) { if (attempt > 2) throw; }
+				catch (System.Runtime.Remoting.RemotingException) { if (attempt > 2) throw; }
+				lock (gate) { if (gateway == g) gateway = null; }
+			}
+		}
+
+		public static int Main(string[] args)
+		{
+			string address = "127.0.0.1", root = ".";
+			int port = 8080;
+			for (int i = 0; i < args.Length; i++)
+			{
+				string v = i + 1 < args.Length ? args[i + 1] : null;
+				switch (args[i])
+				{
+					case "--port": port = int.Parse(v); i++; break;
+					case "--address": address = v; i++; break;
+					case "--root": root = v; i++; break;
+					case "--nonstop": case "--verbose": break;
+				}
+			}
+			root = Path.GetFullPath(root);
+			appRoot = root;
+			var listener = new TcpListener(IPAddress.Parse(address), port);
+			listener.Start(200);
+			Console.WriteLine("Listening on http://{0}:{1}/ serving {2}", address, port, root);
+			while (true)
+			{
+				TcpClient client = listener.AcceptTcpClient();
+				ThreadPool.QueueUserWorkItem(_ => Serve(client));
+			}
+		}
+
+		static string ReadLine(Stream s)
+		{
+			var sb = new StringBuilder();
+			int b;
+			while ((b = s.ReadByte()) >= 0)
+			{
+				if (b == '\n') break;
+				if (b != '\r') sb.Append((char)b);
+			}
+			return b < 0 && sb.Length == 0 ? null : sb.ToString();
+		}
+
+		static void Serve(TcpClient client)
+		{
+			using (client)
+			using (NetworkStream s = client.GetStream())
+			{
+				try
+				{
+					string line = ReadLine(s);
+					if (string.IsNullOrEmpty(line)) return;
+					string[] parts = line.Split(' ');
+					var x = new Exchange { Verb = parts[0], RawUrl = parts.Length > 1 ? parts[1] : "/", Version = parts.Length > 2 ? parts[2] : "HTTP/1.0" };
+					var remote = (IPEndPoint)client.Client.RemoteEndPoint;
+					var local = (IPEndPoint)client.Client.LocalEndPoint;
+					x.RemoteAddress = remote.Address.ToString(); x.RemotePort = remote.Port;
+					x.LocalAddress = local.Address.ToString(); x.LocalPort = local.Port;
+					int length = 0;
+					while (!string.IsNullOrEmpty(line = ReadLine(s)))
+					{
+						int c = line.IndexOf(':');
+						if (c <= 0) continue;
+						string name = line.Substring(0, c).Trim(), value = line.Substring(c + 1).Trim();
+						x.Headers.Add(new KeyValuePair<string, string>(name, value));
+						if (name.Equals("Content-Length", StringComparison.OrdinalIgnoreCase)) int.TryParse(value, out length);
+					}
+					if (length > 0)
+					{
+						x.Body = new byte[length];
+						int got = 0;
+						while (got < length) { int n = s.Read(x.Body, got, length - got); if (n <= 0) break; got += n; }
+					}
+					x = Run(x);
+					var head = new StringBuilder();
+					head.AppendFormat("HTTP/1.1 {0} {1}\r\n", x.Status, x.StatusText);
+					foreach (var h in x.ResponseHeaders)
+						if (!h.Key.Equals("Content-Length", StringComparison.OrdinalIgnoreCase) && !h.Key.Equals("Connection", StringComparison.OrdinalIgnoreCase) && !h.Key.Equals("Transfer-Encoding", StringComparison.OrdinalIgnoreCase))
+							head.AppendFormat("{0}: {1}\r\n", h.Key, h.Value);
+					head.AppendFormat("Content-Length: {0}\r\nConnection: close\r\n\r\n", x.ResponseBody.Length);
+					byte[] hb = Encoding.UTF8.GetBytes(head.ToString());
+					s.Write(hb, 0, hb.Length);
+					if (x.Verb != "HEAD") s.Write(x.ResponseBody, 0, x.ResponseBody.Length);
+				}
+				catch (Exception ex)
+				{
+					Console.Error.WriteLine(ex);
+				}
+			}
+		}
+	}
+}
