@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Reflection;
 using System.ServiceProcess;
 using System.Threading;
 
@@ -59,7 +60,6 @@ namespace Fenvolia.cSupport.AgentManager
 			this.worker = new Thread(this.Work);
 			this.worker.Name = this.ServiceName;
 			this.worker.Start();
-			LoggingManager.Publish(String.Format("{0} started with {1} agents.", this.ServiceName, this.Jobs.Count), LogEntryLevel.Informational);
 		}
 
 		protected override void OnStop()
@@ -79,8 +79,8 @@ namespace Fenvolia.cSupport.AgentManager
 		}
 
 		/// <summary>
-		/// Runs the service in the foreground until Enter or Ctrl+C. Without a console to read
-		/// (input at its end), only Ctrl+C stops it.
+		/// Runs the service in the foreground until Enter, Ctrl+C or SIGTERM. Without a console to
+		/// read (input at its end), only the signals stop it.
 		/// </summary>
 		public void RunInForeground(string[] args)
 		{
@@ -98,6 +98,9 @@ namespace Fenvolia.cSupport.AgentManager
 				}
 			});
 			input.IsBackground = true;
+			WatchUnixSignals(quit);
+			// What the logging manager can't publish (the database unreachable) goes to the trace.
+			System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.ConsoleTraceListener(true));
 
 			this.OnStart(args);
 			Console.WriteLine("{0} is running. Press Enter or Ctrl+C to stop.", this.ServiceName);
@@ -105,6 +108,32 @@ namespace Fenvolia.cSupport.AgentManager
 			quit.WaitOne();
 			Console.WriteLine("{0} is stopping.", this.ServiceName);
 			this.OnStop();
+		}
+
+		/// <summary>
+		/// Mono raises CancelKeyPress only on a terminal: without one (nohup, timeout, kill) SIGINT
+		/// and SIGTERM are caught through Mono.Posix, where it is there, so that they stop the
+		/// program as Enter does.
+		/// </summary>
+		private static void WatchUnixSignals(ManualResetEvent quit)
+		{
+			Type signal = Type.GetType("Mono.Unix.UnixSignal, Mono.Posix, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756");
+			if (signal == null)
+			{
+				return;
+			}
+			Type signum = signal.Assembly.GetType("Mono.Unix.Native.Signum");
+			Array signals = Array.CreateInstance(signal, 2);
+			signals.SetValue(Activator.CreateInstance(signal, Enum.Parse(signum, "SIGINT")), 0);
+			signals.SetValue(Activator.CreateInstance(signal, Enum.Parse(signum, "SIGTERM")), 1);
+			MethodInfo waitAny = signal.GetMethod("WaitAny", new Type[] { signals.GetType() });
+			Thread watcher = new Thread(delegate()
+			{
+				waitAny.Invoke(null, new object[] { signals });
+				quit.Set();
+			});
+			watcher.IsBackground = true;
+			watcher.Start();
 		}
 
 		/// <summary>
@@ -121,11 +150,18 @@ namespace Fenvolia.cSupport.AgentManager
 		{
 			long seconds = ReadSetting(PollIntervalSetting);
 			TimeSpan poll = TimeSpan.FromSeconds(seconds > 0 ? seconds : 60);
+			bool started = false;
 
 			do
 			{
 				if (this.LoadConfiguration())
 				{
+					// Published once the configuration has given the database its connection string.
+					if (!started)
+					{
+						started = true;
+						LoggingManager.Publish(String.Format("{0} started with {1} agents.", this.ServiceName, this.Jobs.Count), LogEntryLevel.Informational);
+					}
 					foreach (AgentJob job in this.Jobs)
 					{
 						if (this.stopping.WaitOne(0))

@@ -10,5 +10,10 @@ namespace Fenvolia.cSupport.Entities
 		/// Gets the identifier of the covered object.
 		/// </summary>
 		int Identifier { get; }
+
+		/// <summary>
+		/// Gets the kind of the covered object, as the service contract pages pass it on.
+		/// </summary>
+		EntityTypes ContactEntityType { get; }
 	}
 }

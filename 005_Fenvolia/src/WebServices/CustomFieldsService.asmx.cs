@@ -29,29 +29,29 @@ namespace Fenvolia.WebServices
 			DataSet data = null;
 			switch (customCollectionType)
 			{
-				case CustomCollectionType.Change :
+				case CustomCollectionType.CHANGES :
 					data = Fenvolia.cSupport.Services.ChangeService.GetCustomFieldsForChange(new Change(workItemID), eudId);
 					break;
 
-				case CustomCollectionType.Incident :
+				case CustomCollectionType.INCIDENTS :
                     IncidentProxyService incidentService = new IncidentProxyService();
 					data = incidentService.GetCustomFieldsForIncident(workItemID, eudId);
                     incidentService.Dispose();
 					break;
 
-				case CustomCollectionType.Problem :
+				case CustomCollectionType.PROBLEMS :
 					data = Fenvolia.cSupport.Services.ProblemService.GetCustomFieldsForProblem(new Problem(workItemID), eudId);
 					break;
 
-				case CustomCollectionType.Purchase :
+				case CustomCollectionType.PURCHASES :
 					data = Fenvolia.cSupport.Services.PurchaseService.GetCustomFieldsForPurchase(new Purchase(workItemID), eudId);
 					break;
 
-				case CustomCollectionType.ServiceContract :
+				case CustomCollectionType.SERVICE_CONTRACTS :
 					data = Fenvolia.cSupport.Services.ServiceContractService.GetCustomFieldsForServiceContract(new ServiceContract(workItemID), eudId);
 					break;
 					
-				case CustomCollectionType.KnowledgeBase :
+				case CustomCollectionType.KNOWLEDGE_ENTRY :
 					data = Fenvolia.cSupport.Services.KnowledgeEntryService.GetCustomFieldsForKnowledgeEntry(new KnowledgeEntry(workItemID), eudId);
 					break;
                 case CustomCollectionType.FrequentlyAskedQuestion:
@@ -201,7 +201,7 @@ namespace Fenvolia.WebServices
 				if (cfield.DataValue != null)
 				{
 					// catch and remove all '-1' values for radio buttons
-					if ((cfield.Type == CustomFieldType.RadioButtonGroup) && (cfield.DataValue == "-1"))
+					if ((cfield.Type == CustomFieldType.RADIO) && (cfield.DataValue == "-1"))
 					{
 						//do nothing
 					}

@@ -311,16 +311,16 @@ namespace Fenvolia.WebServices
             // Submit appropriate approval action.
             switch (action)
             {
-                case ApprovalRequestAction.Approve:
+                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Approve:
                     Fenvolia.cSupport.Services.PurchaseService.ApproveApproval(purchase, customer, null, comment);
                     break;
-                case ApprovalRequestAction.Deny:
+                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Decline:
                     Fenvolia.cSupport.Services.PurchaseService.DeclineApproval(purchase, customer, null, comment);
                     break;
-                case ApprovalRequestAction.Comment:
+                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Comment:
                     Fenvolia.cSupport.Services.PurchaseService.CommentOnApproval(purchase, customer, comment);
                     break;
-                case ApprovalRequestAction.Cancel:
+                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Cancel:
                     Fenvolia.cSupport.Services.PurchaseService.CancelApproval(purchase, customer, comment);
                     break;
                 default:

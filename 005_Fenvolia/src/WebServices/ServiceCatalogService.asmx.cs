@@ -295,8 +295,8 @@ namespace Fenvolia.WebServices
 			loadSpan.Children.Position.Load = true;
 
 			EntityQuery queryRootCatalog = new EntityQuery();
-			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.isNull));
-			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "ServiceCatalog.Identifier", EntityQuery.SearchFilterCondition.equal, catalogID));
+			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull));
+			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "ServiceCatalog.Identifier", EntityQuery.SearchFilterCondition.Is, catalogID));
 			queryRootCatalog.SortExpression = "Position";
 
 			Fenvolia.cSupport.Entities.Collections.ServiceCatalogEntryCollection col = Fenvolia.cSupport.Services.ServiceCatalogEntryCollectionService.Get(queryRootCatalog, loadSpan);
@@ -1284,7 +1284,7 @@ namespace Fenvolia.WebServices
 				if(field.DataValue != null)
 				{
 					// Select "Select field is not stored
-					if(!((field.Type == CustomFieldType.Select) && (field.DataValue == "-1")))
+					if(!((field.Type == CustomFieldType.DROPDOWN) && (field.DataValue == "-1")))
 					{
 						// Empty fields are not stored
 						if(field.DataValue.Trim() != "")
@@ -1331,7 +1331,7 @@ namespace Fenvolia.WebServices
 
 			// First search for the catalogs themselves.
 			EntityQuery catalogQuery = new EntityQuery();
-			catalogQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Name", EntityQuery.SearchFilterCondition.starts, searchText));
+			catalogQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Name", EntityQuery.SearchFilterCondition.StartsWith, searchText));
 			ServiceCatalogLoadSpan catalogLoadSpan = new ServiceCatalogLoadSpan();
 			catalogLoadSpan.Name.Load = true;
 			catalogLoadSpan.GroupsWithAccess.GroupType.Load = true;
@@ -1340,12 +1340,12 @@ namespace Fenvolia.WebServices
 			// Then search for the root entries.
 			EntityQuery rootCatalogQuery = new EntityQuery();
 			EntityQuery.SearchFilterGroup rootOrGroup = new EntityQuery.SearchFilterGroup(true);
-			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Name", EntityQuery.SearchFilterCondition.starts, searchText));
-			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Description", EntityQuery.SearchFilterCondition.starts, searchText));
-			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ConfigurationItem.Name", EntityQuery.SearchFilterCondition.starts, searchText));
-			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ChangeTemplate.Category.Entry", EntityQuery.SearchFilterCondition.starts, searchText));
+			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Name", EntityQuery.SearchFilterCondition.StartsWith, searchText));
+			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Description", EntityQuery.SearchFilterCondition.StartsWith, searchText));
+			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ConfigurationItem.Name", EntityQuery.SearchFilterCondition.StartsWith, searchText));
+			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ChangeTemplate.Category.Entry", EntityQuery.SearchFilterCondition.StartsWith, searchText));
 			rootCatalogQuery.SearchFilters.Add(rootOrGroup);
-			rootCatalogQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.isNull));
+			rootCatalogQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull));
 			ServiceCatalogEntryLoadSpan rCatalogLoadSpan = new ServiceCatalogEntryLoadSpan();
 			rCatalogLoadSpan.Name.Load = true;
 			rCatalogLoadSpan.ServiceCatalog.Load = true;

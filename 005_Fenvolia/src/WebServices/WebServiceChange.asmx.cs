@@ -814,10 +814,10 @@ namespace Fenvolia.WebServices
             // Switch on the action.
             switch (action)
             {
-                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Approved:
+                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Approve:
                     Fenvolia.cSupport.Services.ChangeService.ApproveApproval(change, commenter, null, comment);
                     break;
-                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Declined:
+                case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Decline:
                     Fenvolia.cSupport.Services.ChangeService.DeclineApproval(change, commenter, null, comment);
                     break;
                 case Fenvolia.cSupport.WebServices.Entities.ApprovalRequestAction.Comment:
@@ -903,7 +903,7 @@ namespace Fenvolia.WebServices
             EntityQuery query = new EntityQuery(); ;
              //Query to make sure that the customer work history created by system is not shown in the listing.
             query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IsSystemCreated", EntityQuery.SearchFilterCondition.IsFalse, null));
-            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("ChangeNumber", EntityQuery.SearchFilterCondition.Equal, changeNumber));
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("ChangeNumber", EntityQuery.SearchFilterCondition.Is, changeNumber));
 
             ChangeCustomerWorkHistoryCollection returnCollection = new ChangeCustomerWorkHistoryCollection();
             ChangeCustomerWorkHistoryLoadSpan loadSpan = new ChangeCustomerWorkHistoryLoadSpan(false);
@@ -929,7 +929,7 @@ namespace Fenvolia.WebServices
             EntityQuery query = new EntityQuery(); ;
             //Query to make sure the auto generated history related to Removed customer approval is shown in the listing.
             query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IsSystemCreated", EntityQuery.SearchFilterCondition.IsTrue, null));
-            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("ChangeNumber", EntityQuery.SearchFilterCondition.Equal, changeNumber));
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("ChangeNumber", EntityQuery.SearchFilterCondition.Is, changeNumber));
 
             ChangeCustomerWorkHistoryCollection returnCollection = new ChangeCustomerWorkHistoryCollection();
             ChangeCustomerWorkHistoryLoadSpan loadSpan = new ChangeCustomerWorkHistoryLoadSpan(false);

@@ -55,8 +55,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return items;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Equals, customerId));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan incidentLoadSpan = ((Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan)(Fenvolia.cSupport.Services.WorkItemService.GetWorkItemLoadSpan(Fenvolia.cSupport.Entities.EntityTypes.Incident)));
                         incidentLoadSpan.IssueDescription.Load = true;
                         Fenvolia.cSupport.Entities.Collections.IncidentCollection incidentCollection = Fenvolia.cSupport.Services.IncidentCollectionService.Get(eq, incidentLoadSpan);
@@ -82,8 +82,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return items;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("PublishedStatus", EntityQuery.SearchFilterCondition.Equals, 2));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("PublishedStatus", EntityQuery.SearchFilterCondition.Is, 2));
                         Fenvolia.cSupport.Entities.Collections.ProblemCollection problemCollection = Fenvolia.cSupport.Services.ProblemCollectionService.Get(eq, problemLoadSpan);
                         foreach (Fenvolia.cSupport.Entities.Problem problem in problemCollection) {
                             items.Add(((cSupport.WebServices.Entities.Problem)(problem)));
@@ -97,8 +97,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return items;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Equals, customerId));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         ChangeService changeService = new ChangeService();
                         Fenvolia.cSupport.Entities.LoadSpans.ChangeLoadSpan changeLoadSpan = changeService.GetChangeLoadSpan();
                         Fenvolia.cSupport.Entities.Collections.ChangeCollection changeCollection = Fenvolia.cSupport.Services.ChangeCollectionService.Get(eq, changeLoadSpan);
@@ -122,8 +122,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return items;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("CustomerRecipient.Identifier", EntityQuery.SearchFilterCondition.Equals, customerId));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("CustomerRecipient.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         PurchaseService purchaseService = new PurchaseService();
                         Fenvolia.cSupport.Entities.LoadSpans.PurchaseLoadSpan purchaseLoadSpan = purchaseService.GetPurchaseLoadSpan();
                         Fenvolia.cSupport.Entities.Collections.PurchaseCollection purchaseCollection = Fenvolia.cSupport.Services.PurchaseCollectionService.Get(eq, purchaseLoadSpan);
@@ -167,8 +167,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return 0;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Equals, customerId));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         count = Fenvolia.cSupport.Services.IncidentCollectionService.GetCount(eq);
                         break;
                     case ((int)(WorkItemViewerQueryType.IncidentCustomerApproval)):
@@ -183,8 +183,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return 0;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("PublishedStatus", EntityQuery.SearchFilterCondition.Equals, 2));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("PublishedStatus", EntityQuery.SearchFilterCondition.Is, 2));
                         count = Fenvolia.cSupport.Services.ProblemCollectionService.GetCount(eq);
                         break;
                     case ((int)(WorkItemViewerQueryType.ChangeList)):
@@ -195,8 +195,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return 0;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Equals, customerId));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         count = Fenvolia.cSupport.Services.ChangeCollectionService.GetCount(eq);
                         break;
                     case ((int)(WorkItemViewerQueryType.ChangeCustomerApproval)):
@@ -211,8 +211,8 @@ namespace Fenvolia.WebServices {
                         if ((statusIdentifiers.Count == 0)) {
                             return 0;
                         }
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.IsIn, statusIdentifiers.ToArray()));
-                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("CustomerRecipient.Identifier", EntityQuery.SearchFilterCondition.Equals, customerId));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Identifier", EntityQuery.SearchFilterCondition.In, statusIdentifiers.ToArray()));
+                        eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("CustomerRecipient.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         count = Fenvolia.cSupport.Services.PurchaseCollectionService.GetCount(eq);
                         break;
                     case ((int)(WorkItemViewerQueryType.PurchaseCustomerApproval)):

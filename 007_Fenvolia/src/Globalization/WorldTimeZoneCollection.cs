@@ -36,6 +36,14 @@ namespace Fenvolia.Globalization
 			}
 		}
 
+		/// <summary>
+		/// The zones in the order they were added, as the settings pages bind them to a list.
+		/// </summary>
+		public IList<WorldTimeZoneInfo> Values
+		{
+			get { return zones.AsReadOnly(); }
+		}
+
 		public int Count
 		{
 			get { return zones.Count; }

@@ -395,17 +395,17 @@ namespace Fenvolia.Common.userControls
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("%'");
                     break;
-                case SelectCustomerSearchOption.StartingWith:
+                case SelectCustomerSearchOption.StartsWith:
                     where.Append(" LIKE '");
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("%'");
                     break;
-                case SelectCustomerSearchOption.EndingWith:
+                case SelectCustomerSearchOption.EndsWith:
                     where.Append(" LIKE '%");
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("'");
                     break;
-                case SelectCustomerSearchOption.ExactMatch:
+                case SelectCustomerSearchOption.Is:
                     where.Append(" = '");
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("'");
@@ -629,17 +629,17 @@ namespace Fenvolia.Common.userControls
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("%'");
                     break;
-                case SelectCustomerSearchOption.StartingWith:
+                case SelectCustomerSearchOption.StartsWith:
                     where.Append(" LIKE '");
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("%'");
                     break;
-                case SelectCustomerSearchOption.EndingWith:
+                case SelectCustomerSearchOption.EndsWith:
                     where.Append(" LIKE '%");
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("'");
                     break;
-                case SelectCustomerSearchOption.ExactMatch:
+                case SelectCustomerSearchOption.Is:
                     where.Append(" = '");
                     where.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     where.Append("'");

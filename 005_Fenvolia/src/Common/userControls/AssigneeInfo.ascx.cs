@@ -229,15 +229,15 @@ namespace Fenvolia.Common.userControls
             {
                 if (WorkItem is Fenvolia.cSupport.Entities.Incident)
                 {
-                    _routeByGroupPermission = global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_RouteByGroup;
+                    _routeByGroupPermission = global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_Route_By_Group_Only;
                 }
                 else if (WorkItem is Fenvolia.cSupport.Entities.Problem)
                 {
-                    _routeByGroupPermission = global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_RouteByGroup;
+                    _routeByGroupPermission = global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_Route_By_Group_Only;
                 }
                 else if (WorkItem is Fenvolia.cSupport.Entities.Change)
                 {
-                    _routeByGroupPermission = global::mivaTix.Framework.Web.PermissionRoleTypes.Change_RouteByGroup;
+                    _routeByGroupPermission = global::mivaTix.Framework.Web.PermissionRoleTypes.Change_Route_By_Group_Only;
                 }
 
                 return _routeByGroupPermission;

@@ -466,7 +466,7 @@ namespace Fenvolia.Common.userControls
 
                 if (SysConfig.Global.UseChangeManagement)
                 {
-                    changes = ChangeCollectionService.GetByCategory(selectedCategory, new ChangeLoadSpan(false), ChangeStatusTypes.Active);
+                    changes = ChangeCollectionService.GetByCategory(selectedCategory, new ChangeLoadSpan(false), ChangeStatusTypes.Open);
                 }
 
                 if (this.Source == CategorySelectSources.Incident)

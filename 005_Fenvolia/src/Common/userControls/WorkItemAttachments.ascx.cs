@@ -426,7 +426,7 @@ namespace Fenvolia.Common.userControls
 
             TableRow tr = null;
 
-            Fenvolia.cSupport.Entities.Collections.ServiceContractAttachmentCollection ServiceContractAttachmentsColl = Fenvolia.cSupport.Services.ServiceContractAttachmentCollectionService.Get(new Fenvolia.cSupport.EntityQuery { SearchFilters = { new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Guid", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Equals, m_strServiceContractGuid) } }, new Fenvolia.cSupport.Entities.LoadSpans.ServiceContractAttachmentLoadSpan(true));
+            Fenvolia.cSupport.Entities.Collections.ServiceContractAttachmentCollection ServiceContractAttachmentsColl = Fenvolia.cSupport.Services.ServiceContractAttachmentCollectionService.Get(new Fenvolia.cSupport.EntityQuery { SearchFilters = { new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Guid", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, m_strServiceContractGuid) } }, new Fenvolia.cSupport.Entities.LoadSpans.ServiceContractAttachmentLoadSpan(true));
             this.tbodyAttachments.Controls.Clear();
 
             if (ServiceContractAttachmentsColl.Count > 0)
@@ -492,7 +492,7 @@ namespace Fenvolia.Common.userControls
 
             TableRow tr = null;
 
-            var configurationItemAttachmentsColl = Fenvolia.cSupport.Services.ConfigurationItemAttachmentCollectionService.Get(new Fenvolia.cSupport.EntityQuery { SearchFilters = { new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Guid", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Equals, m_strConfigurationItemGuid) } }, new Fenvolia.cSupport.Entities.LoadSpans.ConfigurationItemAttachmentLoadSpan(true));
+            var configurationItemAttachmentsColl = Fenvolia.cSupport.Services.ConfigurationItemAttachmentCollectionService.Get(new Fenvolia.cSupport.EntityQuery { SearchFilters = { new Fenvolia.cSupport.EntityQuery.SearchFilterCriteria("Guid", Fenvolia.cSupport.EntityQuery.SearchFilterCondition.Is, m_strConfigurationItemGuid) } }, new Fenvolia.cSupport.Entities.LoadSpans.ConfigurationItemAttachmentLoadSpan(true));
             this.tbodyAttachments.Controls.Clear();
 
             if (configurationItemAttachmentsColl.Count > 0)

@@ -89,7 +89,7 @@ namespace Fenvolia.Desktop.ComponentPages
 			{
 				// The role is checked only on the first load, and only after the item lookup. So a
 				// missing item shows its notice even to staff without the role.
-				if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.SupportRepresentative_ConfigurationItemViewer) == false)
+				if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ConfigurationItem_View) == false)
 				{
 					uxDiv_NotificationBar.Visible = true;
 					uxDiv_NotificationBar.InnerHtml = "You are not authorized to view configuration items.";

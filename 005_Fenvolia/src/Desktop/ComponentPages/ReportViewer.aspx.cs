@@ -138,7 +138,7 @@ namespace Fenvolia.Desktop.ComponentPages
 
             if (!Page.IsPostBack)
             {
-                if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Report_ReportViewer)) {
+                if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Report_Viewer)) {
                     var path = reportUrl.Split("/".ToCharArray());
                     uxRadComboBox_Queries.SelectedItem.Text = path[path.Length-1];
                     uxHidden_ReportPath.Value = reportUrl;

@@ -64,7 +64,7 @@ namespace Fenvolia.Desktop.UserControls
             // in view state.
             if ( !IsPostBack )
             {
-                if ( CurrentRepProxyService.SupportRepresentative.DesktopCreateToolbarLocation == (int) Fenvolia.cSupport.Web.UI.Desktop.DesktopToolbarLocation.Top )
+                if ( CurrentRepProxyService.SupportRepresentative.DesktopCreateToolbarLocation == Fenvolia.cSupport.Entities.DesktopCreateToolbarLocations.Above )
                     uxPlaceHolder_DesktopCreateToolbar.Visible = true;
                 else
                     uxPlaceHolder_DesktopCreateToolbar.Visible = false;

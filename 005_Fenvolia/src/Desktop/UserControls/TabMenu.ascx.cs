@@ -120,32 +120,32 @@ namespace Fenvolia.Desktop.UserControls
 				this.BuildTabs();
 			}
 
-		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewIncident").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddIncidentButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewProblem").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddProblemButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewChange").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddChangeButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewPurchase").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddPurchaseAssetButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewCustomer").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddCustomerButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewCompany").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddCustomerButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewAsset").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddAssetButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewAssetWizard").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddRunAssetScanButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewDynamicAssetScan").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewDynamicAssetScanButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewAssetScanComparison").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewDynamicAssetScanButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewLicenseProfile").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddLicenseProfileButton) ? string.Empty : "none";
-		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_Headline").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewHeadlinesButton) ? string.Empty : "none";
-		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_FAQ").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewFAQButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ServiceContract").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewServiceContractsButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ConfigurationItem").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewConfigurationItemsButton) ? string.Empty : "none";
+		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewIncident").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewProblem").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewChange").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewPurchase").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewCustomer").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewCompany").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewAsset").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewAssetWizard").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewDynamicAssetScan").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewAssetScanComparison").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewLicenseProfile").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New) ? string.Empty : "none";
+		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_Headline").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_View) ? string.Empty : "none";
+		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_FAQ").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_View) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ServiceContract").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly && SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_Active) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ConfigurationItem").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_View) ? string.Empty : "none";
 
 			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ServiceCatalog").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.UseServiceCatalogs ? string.Empty : "none";
 
 		    this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewKnowledgeEntry").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = !SysConfig.License.IsAssetManagementOnly ? string.Empty : "none";
 
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewProduct").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewInventoryCatalogButton) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_NewProduct").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Products) ? string.Empty : "none";
 
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ChartDesigner").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewQueryManagementButton) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddQueryManagementButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_StandardQuery").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewQueryEngineButton) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitAddQueryEngineButton) ? string.Empty : "none";
-			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ManageQueries").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessQueryEngineDesigner) || CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessQueryEngineDesignerReadOnly) || CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessQueryEngineContentManager) || CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessQueryEngineDocReader) ? string.Empty : "none";
-            this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_Reports").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.SqlServerReportingEnabled && CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessNewReporting) && !CurrentRepProxyService.SupportRepresentative.ShowReportsTab ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ChartDesigner").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_StandardQuery").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Create_Shared) ? string.Empty : "none";
+			this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ManageQueries").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Author) || CurrentRepProxyService.IsInRole(ModuleRoleTypes.Views) || CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Editor) || CurrentRepProxyService.IsInRole(ModuleRoleTypes.Views) ? string.Empty : "none";
+            this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_Reports").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] = SysConfig.Global.SqlServerReportingEnabled && CurrentRepProxyService.IsInRole(ModuleRoleTypes.Reports) && !CurrentRepProxyService.SupportRepresentative.ShowReportsTab ? string.Empty : "none";
             
 		    if (this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_ChartDesigner").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] == "none"
 				&& this.uxRadContextMenu_BigMenu.Items[0].FindControl("uxLi_StandardQuery").As<HtmlGenericControl>().Style[HtmlTextWriterStyle.Display] == "none"
@@ -208,7 +208,7 @@ namespace Fenvolia.Desktop.UserControls
 				hasAccessToDashboard =
 					!dashboard.Author.IsNew &&
 					(dashboard.Author == CurrentRepProxyService.SupportRepresentative ||
-					(dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewSaveTabOptionsButton)));
+					(dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)));
 
 
 				#region Regular Dashboard Tabs and Context Menu Items
@@ -279,7 +279,7 @@ namespace Fenvolia.Desktop.UserControls
 
 				RadMenuItem rmiSaveTab = new RadMenuItem("Sharing &amp; Permissions...");
 				rmiSaveTab.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.SaveTab).ToString(), dashboard.Identifier.ToString());
-				rmiSaveTab.Enabled = isRepAuthorOrGroupMember && hl.CssClass == "active" && hasAccessToDashboard != false && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewSaveTabOptionsButton)) && !dashboard.IsDefault;
+				rmiSaveTab.Enabled = isRepAuthorOrGroupMember && hl.CssClass == "active" && hasAccessToDashboard != false && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)) && !dashboard.IsDefault;
 				cm.Items.Add(rmiSaveTab);
 
 				RadMenuItem rmiNewWindow = new RadMenuItem("Open in New Window...");
@@ -308,8 +308,8 @@ namespace Fenvolia.Desktop.UserControls
 						dashboard.IsShared ? "This is a shared tab. Deleting it will delete it for everyone. Ok to delete this tab?" : "Ok to delete this tab?");
 				rmiDelete.Enabled = CurrentRepProxyService.SupportRepresentative.Dashboards.Count > 1 &&
 						isRepAuthorOrGroupMember &&
-						((dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SaveSharedTabButton)) ||
-						(dashboard.Author == CurrentRepProxyService.SupportRepresentative && !dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SavePrivateTabButton))) &&
+						((dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)) ||
+						(dashboard.Author == CurrentRepProxyService.SupportRepresentative && !dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Create_Private))) &&
 						!dashboard.IsDefault && dashboard != CurrentRepProxyService.SupportRepresentative.DefaultDashboard;
 				cm.Items.Add(rmiDelete);
 
@@ -337,7 +337,7 @@ namespace Fenvolia.Desktop.UserControls
 			// code to show the special tabs as additional tabs
 			if (
 				reportsTabID
-				|| (CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessNewReporting) && CurrentRepProxyService.SupportRepresentative.ShowReportsTab)
+				|| (CurrentRepProxyService.IsInRole(ModuleRoleTypes.Reports) && CurrentRepProxyService.SupportRepresentative.ShowReportsTab)
 				)
 			{
 				HtmlGenericControl li = new HtmlGenericControl("li");
@@ -534,12 +534,12 @@ namespace Fenvolia.Desktop.UserControls
 
 			RadMenuItem rmiNewPrivateTab = new RadMenuItem("Add New Private Tab");
 			rmiNewPrivateTab.Value = string.Format("{0}", ((Int32)TabMenuChoices.AddNewTab).ToString());
-			rmiNewPrivateTab.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddTabButton);
+			rmiNewPrivateTab.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Create_Private);
 			cmAdd.Items.Add(rmiNewPrivateTab);
 
 			RadMenuItem rmiNewSharedTab = new RadMenuItem("Add New Shared Tab");
 			rmiNewSharedTab.Value = string.Format("{0}", ((Int32)TabMenuChoices.AddNewSharedTab).ToString());
-			rmiNewSharedTab.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddSharedTabButton);
+			rmiNewSharedTab.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Create_Shared);
 			cmAdd.Items.Add(rmiNewSharedTab);
 
 			RadMenuItem rmiAddShared = new RadMenuItem();
@@ -602,29 +602,29 @@ namespace Fenvolia.Desktop.UserControls
 			// cache permission values...
 
 			// Incident permissions...
-			m_ViewMyAssignedIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewIncidentsAssignedToMeButton);
-			m_ViewMyAuthoredIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyIncidentsButton);
-			m_ViewMyGroupsIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyGroupsIncidentsButton);
-			m_ViewMyLocationIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyLocationsIncidentsButton);
-			m_ViewAllIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAllIncidentsButton);
+			m_ViewMyAssignedIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned);
+			m_ViewMyAuthoredIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored);
+			m_ViewMyGroupsIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups);
+			m_ViewMyLocationIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location);
+			m_ViewAllIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All);
 
 			// Problem permissions...
-			m_ViewMyAssignedProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewProblemsAssignedToMeButton);
-			m_ViewMyAuthoredProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyProblemsButton);
-			m_ViewMyGroupsProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyGroupsProblemsButton);
-			m_ViewMyLocationProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyLocationsProblemsButton);
-			m_ViewAllProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAllProblemsButton);
+			m_ViewMyAssignedProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Assigned);
+			m_ViewMyAuthoredProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Authored);
+			m_ViewMyGroupsProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Groups);
+			m_ViewMyLocationProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Location);
+			m_ViewAllProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All);
 
 			// Change permissions...
-			m_ViewMyAssignedChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewChangesAssignedToMeButton);
-			m_ViewMyAuthoredChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyChangesButton);
-			m_ViewMyGroupsChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyGroupsChangesButton);
-			m_ViewMyLocationChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyLocationsChangesButton);
-			m_ViewAllChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAllChangesButton);
+			m_ViewMyAssignedChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Assigned);
+			m_ViewMyAuthoredChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Authored);
+			m_ViewMyGroupsChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Groups);
+			m_ViewMyLocationChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Location);
+			m_ViewAllChanges = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All);
 
 			// Purchase permissions...
-			m_ViewPurchaseRequests = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewPurchaseRequestsButton);
-			m_ViewPurchaseOrders = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewPurchaseOrdersButton);
+			m_ViewPurchaseRequests = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests);
+			m_ViewPurchaseOrders = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders);
 			m_ViewAllPurchases = m_ViewPurchaseOrders && m_ViewPurchaseRequests;
 
 
@@ -679,7 +679,7 @@ namespace Fenvolia.Desktop.UserControls
 
 			if (
 				SysConfig.Global.SqlServerReportingEnabled
-				&& CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessNewReporting)
+				&& CurrentRepProxyService.IsInRole(ModuleRoleTypes.Reports)
 				)
 			{
 				components = new RadMenuItem("Report Viewer");
@@ -724,7 +724,7 @@ namespace Fenvolia.Desktop.UserControls
 			rmiAddContent.Items.Add(components);
 
 			//configuration item relationship viewer...
-			if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewConfigurationItemViewerButton))
+			if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_View))
 			{
 				components = new RadMenuItem("Configuration Item Relationship Viewer");
 				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)ComponentTypes.ConfigurationItem).ToString());

@@ -10,7 +10,7 @@ namespace Fenvolia.cSupport.Web
     {
         public static string FormatDate(DateTime dateTime)
         {
-            return DateFormatter.FormatDate(dateTime, DateFormat.General);
+            return DateFormatter.FormatDate(dateTime, DateFormat.DateAndTime);
         }
 
         public static string FormatDate(DateTime dateTime, DateFormat dateFormat)
@@ -33,13 +33,13 @@ namespace Fenvolia.cSupport.Web
                 case DateFormat.LongTime:
                     formattedDate = convertedDate.ToLongTimeString();
                     break;
-                case DateFormat.ShortDateLongTime:
+                case DateFormat.FenvoliaDateAndTime:
                     formattedDate = string.Format(@"{0} {1}", convertedDate.ToString("dd-MMM-yyyy"), convertedDate.ToLongTimeString());
                     break;
-                case DateFormat.ShortDateShortTime:
+                case DateFormat.Fenvolia24HourDateAndTime:
                     formattedDate = convertedDate.ToString("dd-MMM-yyyy H:mm");
                     break;
-                case DateFormat.YearNumberMonth:
+                case DateFormat.FenvoliaMonthAndYear:
                     formattedDate = convertedDate.ToString("MMM-yyyy");
                     break;
                 default:

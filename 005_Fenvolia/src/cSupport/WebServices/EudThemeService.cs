@@ -61,7 +61,7 @@ namespace Fenvolia.cSupport.WebServices
 				{                    
 					new EntityQuery.SearchFilterCriteria(
 						"Name",
-						EntityQuery.SearchFilterCondition.Equals,
+						EntityQuery.SearchFilterCondition.Is,
 						themeName)
 				}
             }, new EudThemeLoadSpan(true));

@@ -31,7 +31,7 @@ namespace Fenvolia.Desktop.TabbedPages.Reports
             }
             // This runs after the reporting check and only ever hides the menu. It never shows it
             // again, and it never affects the list.
-            if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.PageAccessCreateReport | AccessRoleTypes.PageAccessDeleteReport | AccessRoleTypes.PageSaveReport))
+            if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.Report_Manager | AccessRoleTypes.Report_Manager | AccessRoleTypes.Report_Manager))
             {
                 SQLReportMenu.Visible = false;
             }

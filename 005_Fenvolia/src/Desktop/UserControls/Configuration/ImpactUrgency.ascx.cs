@@ -197,7 +197,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration
 				if (identifier != 0)
 				{
 					// Only the count matters, so the load span asks for no fields.
-					UrgencyImpactMappingCollection urgencyImpactMappings = UrgencyImpactMappingCollectionService.Get(new EntityQuery() { SearchFilters = { new EntityQuery.SearchFilterCriteria("Impact.Identifier", EntityQuery.SearchFilterCondition.Equals, identifier) } }, new UrgencyImpactMappingLoadSpan(false));
+					UrgencyImpactMappingCollection urgencyImpactMappings = UrgencyImpactMappingCollectionService.Get(new EntityQuery() { SearchFilters = { new EntityQuery.SearchFilterCriteria("Impact.Identifier", EntityQuery.SearchFilterCondition.Is, identifier) } }, new UrgencyImpactMappingLoadSpan(false));
 					if (urgencyImpactMappings.Count > 0)
 					{
 						lastDeleteFailed = true;
@@ -360,7 +360,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration
 				if (identifier != 0)
 				{
 					UrgencyImpactMappingCollection urgencyImpactMappings = UrgencyImpactMappingCollectionService.Get(
-						new EntityQuery() { SearchFilters = { new EntityQuery.SearchFilterCriteria("Urgency.Identifier", EntityQuery.SearchFilterCondition.Equals, identifier) } }, new UrgencyImpactMappingLoadSpan(false));
+						new EntityQuery() { SearchFilters = { new EntityQuery.SearchFilterCriteria("Urgency.Identifier", EntityQuery.SearchFilterCondition.Is, identifier) } }, new UrgencyImpactMappingLoadSpan(false));
 						
 					if (urgencyImpactMappings.Count > 0)
 					{

@@ -765,7 +765,7 @@ namespace Fenvolia.cSupport.Web.Framework
 			EntityQuery.SearchFilterCondition filterCondition = (isDirectory ? EntityQuery.SearchFilterCondition.IsTrue : EntityQuery.SearchFilterCondition.IsFalse);
 
 			EntityQuery query = new EntityQuery();
-			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.EqualTo, parentID));
+			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.Is, parentID));
 			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "IsDirectory", filterCondition, null));
 
 			// Setup the necessary members to load in the image objects.
@@ -775,7 +775,7 @@ namespace Fenvolia.cSupport.Web.Framework
 			ImageDataCollection allimages = ImageDataCollectionService.Get(query, loadSpan);
 
 			// Obtain only the images that the current rep has access to.
-			allowedimages = ImageDataCollectionService.GetAllowedImageDataItems(allimages, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Image);
+			allowedimages = ImageDataCollectionService.GetAllowedImageDataItems(allimages, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative);
 
 			return allowedimages;
 		}
@@ -814,14 +814,14 @@ namespace Fenvolia.cSupport.Web.Framework
 				// Make sure the item exists and the current rep has access to it.
 				if (parentId == 0 && itemName == "Images")
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Identifier", EntityQuery.SearchFilterCondition.EqualTo, 1));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Identifier", EntityQuery.SearchFilterCondition.Is, 1));
 				}
 				else
 				{
 					// Single quotes in the name are doubled before the value goes into the query
 					// filter.
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Name", EntityQuery.SearchFilterCondition.EqualTo, itemName.Replace("'", "''")));
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.EqualTo, parentId));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Name", EntityQuery.SearchFilterCondition.Is, itemName.Replace("'", "''")));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.Is, parentId));
 
 					// Check isDirectory for any part of the path except last one.
 					if ((partIndex + 1) < parts.Length)

@@ -86,7 +86,7 @@ namespace Fenvolia.cSupport.Web.WebServices
             eudCustomer.Login = objCustomer.Login;
             eudCustomer.Password = objCustomer.Password;
             eudCustomer.ApprovedToAccessEUD = objCustomer.IsApproved;
-            eudCustomer.Source = CustomerSource.Web;
+            eudCustomer.Source = CustomerSource.EndUserDesktop;
             eudCustomer.Guid = Guid.NewGuid();
 
             //Save the EUD customer

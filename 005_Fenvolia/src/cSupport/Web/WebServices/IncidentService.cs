@@ -26,7 +26,6 @@ using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Email = Fenvolia.cSupport.DomainObjects.Email;
-using CommunicationNotification = Fenvolia.cSupport.DomainObjects.CommunicationNotification;
 using Fenvolia.cSupport.Utilities;
 
 
@@ -139,7 +138,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			incident.Author = new SupportRepresentative();
 			incident.ModifiedBy = new SupportRepresentative();
 			incident.Status = IncidentStatusService.Get(endUserDesktop.Incident.DefaultIncidentStatus, statusSpan);
-			incident.Source = IncidentSource.Eud;
+			incident.Source = IncidentSource.EndUserDesktop;
 			incident.IssueDescription = issueDescription.Replace("\n ", "\n")
 				.Replace("\n", "<br />\r\n");
 
@@ -460,7 +459,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			customer.Phone = phone;
 			customer.EmailAddress = email;
 			customer.ApprovedToAccessEUD = true;
-			customer.Source = CustomerSource.Eud;
+			customer.Source = CustomerSource.EndUserDesktop;
 
 			//Get all the customer list for this person email and name
 			cmp.Name = company;
@@ -1324,7 +1323,7 @@ namespace Fenvolia.cSupport.Web.WebServices
         {
             EntityQuery query = new EntityQuery();
             query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IsSystemCreated", EntityQuery.SearchFilterCondition.IsFalse, null));
-            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IncidentNumber", EntityQuery.SearchFilterCondition.Equals, incidentNumber));
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IncidentNumber", EntityQuery.SearchFilterCondition.Is, incidentNumber));
 
 			Fenvolia.cSupport.WebServices.Entities.Collections.CustomerWorkHistoryCollection retVal = new Fenvolia.cSupport.WebServices.Entities.Collections.CustomerWorkHistoryCollection();
 
@@ -1345,7 +1344,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 		{
 			EntityQuery query = new EntityQuery();
 			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IsSystemCreated", EntityQuery.SearchFilterCondition.IsTrue, null));
-			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IncidentNumber", EntityQuery.SearchFilterCondition.Equals, incidentNumber));
+			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("IncidentNumber", EntityQuery.SearchFilterCondition.Is, incidentNumber));
 
 			Fenvolia.cSupport.WebServices.Entities.Collections.CustomerWorkHistoryCollection retVal = new Fenvolia.cSupport.WebServices.Entities.Collections.CustomerWorkHistoryCollection();
 
@@ -1537,7 +1536,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 				customerEntity.Phone = phone;
 				customerEntity.EmailAddress = email;
 				customerEntity.ApprovedToAccessEUD = true;
-				customerEntity.Source = CustomerSource.Eud;
+				customerEntity.Source = CustomerSource.EndUserDesktop;
 				customerEntity.Guid = Guid.NewGuid();
 
 				CustomerService.Save(customerEntity);
@@ -1673,7 +1672,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 				incident.Guid = Guid.NewGuid();
 				incident.Author = new SupportRepresentative();
 				incident.Status = IncidentStatusService.Get(endUserDesktop.Incident.DefaultIncidentStatus , statusSpan);
-				incident.Source = IncidentSource.Eud;
+				incident.Source = IncidentSource.EndUserDesktop;
 				incident.LastEscalationDate = incident.CreatedDate;
 				incident.Customer = new Customer(id_Customer);
 				incident.Company = new Company(multiCompanyId > 0 ? multiCompanyId : incident.Customer.Company.Identifier);

@@ -584,35 +584,35 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 
 		private void SetOptionalFieldsAsInteger(AssetTypeOptionalFields intOptionalFields)
 		{
-			if ((((int)AssetTypeOptionalFields.AssetOwner) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Owner) & (int)intOptionalFields) > 0)
 			{
 				cbOwner.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.AssetModel) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Model) & (int)intOptionalFields) > 0)
 			{
 				cbModel.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.AssetManufacturer) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Manufacturer) & (int)intOptionalFields) > 0)
 			{
 				cbManufacturer.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.AssetTag) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Tag_Number) & (int)intOptionalFields) > 0)
 			{
 				cbTagNumber.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.AssetSerial) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Serial_Number) & (int)intOptionalFields) > 0)
 			{
 				cbSerialNumber.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.AssetPurchase) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Purchase_Date) & (int)intOptionalFields) > 0)
 			{
 				cbPurchaseDate.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.AssetComments) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Comments) & (int)intOptionalFields) > 0)
 			{
 				cbComments.Checked = true;
 			}
-			if ((((int)AssetTypeOptionalFields.IncludeLocation) & (int)intOptionalFields) > 0)
+			if ((((int)AssetTypeOptionalFields.Location) & (int)intOptionalFields) > 0)
 			{
 				cbLocation.Checked = true;
 			}
@@ -624,35 +624,35 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 
 			if (cbOwner.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetOwner;
+				optionalFields |= AssetTypeOptionalFields.Owner;
 			}
 			if (cbModel.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetModel;
+				optionalFields |= AssetTypeOptionalFields.Model;
 			}
 			if (cbManufacturer.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetManufacturer;
+				optionalFields |= AssetTypeOptionalFields.Manufacturer;
 			}
 			if (cbTagNumber.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetTag;
+				optionalFields |= AssetTypeOptionalFields.Tag_Number;
 			}
 			if (cbSerialNumber.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetSerial;
+				optionalFields |= AssetTypeOptionalFields.Serial_Number;
 			}
 			if (cbPurchaseDate.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetPurchase;
+				optionalFields |= AssetTypeOptionalFields.Purchase_Date;
 			}
 			if (cbComments.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.AssetComments;
+				optionalFields |= AssetTypeOptionalFields.Comments;
 			}
 			if (cbLocation.Checked)
 			{
-				optionalFields |= AssetTypeOptionalFields.IncludeLocation;
+				optionalFields |= AssetTypeOptionalFields.Location;
 			}
             
 			return (int)optionalFields;

@@ -1036,7 +1036,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
             DataSet results = null;
             using (CustomFieldProxyService proxy = new CustomFieldProxyService())
             {
-                results = proxy.GetCustomFieldsInCollection(CustomCollectionType.Customers);
+                results = proxy.GetCustomFieldsInCollection(CustomCollectionType.CUSTOMERS);
             }
             if (DataAccessHelper.DataSetContainsRows(results))
             {

@@ -267,7 +267,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
             {
                 SearchFilters = 
                 {
-                    new EntityQuery.SearchFilterCriteria( "Name", EntityQuery.SearchFilterCondition.Equals, themeName )
+                    new EntityQuery.SearchFilterCriteria( "Name", EntityQuery.SearchFilterCondition.Is, themeName )
                 }
             },
             new EudThemeLoadSpan(true));

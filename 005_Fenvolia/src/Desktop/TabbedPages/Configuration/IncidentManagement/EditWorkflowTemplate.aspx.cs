@@ -22,8 +22,6 @@ using Fenvolia.Exceptions;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
 using System.Text;
 using IncidentStatusLoadSpan = Fenvolia.cSupport.Entities.LoadSpans.IncidentStatusLoadSpan;
-using AttachmentType = Fenvolia.cSupport.Entities.AttachmentType;
-using IncidentWorker = Fenvolia.Common.Workers;
 using Fenvolia.cSupport.Web.UI;
 using GroupLoadSpan = Fenvolia.cSupport.Entities.LoadSpans.GroupLoadSpan;
 

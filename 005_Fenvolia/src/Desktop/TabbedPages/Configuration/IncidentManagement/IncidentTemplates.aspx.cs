@@ -590,7 +590,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             statusLoadSpan.Type.Load = true;
 
             // Load the default "Open" statuses
-            ddlDefaultOpenIncidentStatus.DataSource = IncidentStatusCollectionService.Get(statusLoadSpan, (IncidentStatusTypes.New | IncidentStatusTypes.Reopened));
+            ddlDefaultOpenIncidentStatus.DataSource = IncidentStatusCollectionService.Get(statusLoadSpan, (IncidentStatusTypes.Open | IncidentStatusTypes.Reopened));
             ddlDefaultOpenIncidentStatus.DataBind();
 
             // Load the default "Closed" status
@@ -721,9 +721,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 
             // Only incidents in New, Reopened or Opened states are recalculated; closed incidents
             // keep their SLA.
-            IncidentStatusTypes statusTypes = IncidentStatusTypes.New;
+            IncidentStatusTypes statusTypes = IncidentStatusTypes.Open;
             statusTypes = statusTypes | IncidentStatusTypes.Reopened;
-            statusTypes = statusTypes | IncidentStatusTypes.Opened;
+            statusTypes = statusTypes | IncidentStatusTypes.Open;
 
             IncidentCollection incidents = IncidentCollectionService.Get(loadSpan, statusTypes, new IncidentTemplate(intID));
 

@@ -210,7 +210,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 			{
 				lblModifiedByValue.Text = template.ModifiedByRep.DisplayName;
 			}
-			lblModifyDateValue.Text = DateFormatter.FormatDate(template.ModifiedDate, Fenvolia.Web.DateFormat.Short);
+			lblModifyDateValue.Text = DateFormatter.FormatDate(template.ModifiedDate, Fenvolia.Web.DateFormat.ShortDate);
 			txtCC.Text = template.Cc;
 			txtBCC.Text = template.Bcc;
 			drdPriority.SelectedValue = template.Priority.ToString();

@@ -124,7 +124,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 			}
 
 			uxVendorProductViewer.VendorId = repId;
-			uxVendorProductViewer.VendorType = EntityTypes.Representative;
+			uxVendorProductViewer.VendorType = EntityTypes.SupportRep;
 		}
 
 		/// <summary>
@@ -311,7 +311,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 
 					if(isNewRep && rep.IsVendor)
 					{
-						uxVendorProductViewer.UpdatePreInsertVendorProducts(repId, EntityTypes.Representative);
+						uxVendorProductViewer.UpdatePreInsertVendorProducts(repId, EntityTypes.SupportRep);
 					}
 				}
 				catch(ConfigConstraintException cEx)

@@ -505,7 +505,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     itemType = NavigatorItemSubType.Link.ToString();
                     itemSubType = NavigatorItemSubType.Separator.ToString();
                     break;
-                case EudNavigatorItemType.Submenu:
+                case EudNavigatorItemType.SubMenu:
                     cmnuMenu = ContextMenuEnum.SubMenuContextMenu.ToString();
                     itemType = NavigatorItemSubType.Link.ToString();
                     itemSubType = NavigatorItemSubType.SubMenu.ToString();
@@ -835,7 +835,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 node.Attributes["ItemType"] = NavigatorItemSubType.Link.ToString();
                 node.Attributes["ItemSubType"] = NavigatorItemSubType.Link.ToString();
                 item.Label = node.Text;
-                item.Type = cSupport.DomainObjects.EudNavigatorItemType.URL;
+                item.Type = cSupport.DomainObjects.EudNavigatorItemType.Custom;
             }
             else if (addedItemType == NavigatorItemSubType.SubMenu.ToString())
             {
@@ -844,7 +844,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 node.Attributes["ItemType"] = NavigatorItemSubType.Link.ToString();
                 node.Attributes["ItemSubType"] = NavigatorItemSubType.SubMenu.ToString();
                 item.Label = node.Text;
-                item.Type = cSupport.DomainObjects.EudNavigatorItemType.Submenu;
+                item.Type = cSupport.DomainObjects.EudNavigatorItemType.SubMenu;
             }
             else if (addedItemType == NavigatorItemSubType.Separator.ToString())
             {
@@ -975,7 +975,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
         {
             string selectedSubType = ((WebControl)uxTreeView_Navigation.SelectedNode).Attributes["ItemSubType"];
 
-            if (SelectedNavigatorItem.Type == EudNavigatorItemType.Submenu)
+            if (SelectedNavigatorItem.Type == EudNavigatorItemType.SubMenu)
             {
                 if (SelectedNavigatorItem.ChildItems.Count > 0)
                 {
@@ -998,7 +998,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             // NavigatorItemSubType names.
             ApplyItemTypeProperties(selectedType.ToString(), SelectedNavigatorItem, uxTreeView_Navigation.SelectedNode);
 
-            if (selectedType == EudNavigatorItemType.Submenu)
+            if (selectedType == EudNavigatorItemType.SubMenu)
             {
                 ((WebControl)uxTreeView_Navigation.SelectedNode).Attributes["ItemSubType"] = NavigatorItemSubType.SubMenu.ToString();
                 uxTreeView_Navigation.SelectedNode.ContextMenuID = ContextMenuEnum.SubMenuContextMenu.ToString();
@@ -1144,8 +1144,8 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             }
             if (LastSelectedNavigatorItem.Type != EudNavigatorItemType.Section
                 && LastSelectedNavigatorItem.Type != EudNavigatorItemType.Separator
-                && LastSelectedNavigatorItem.Type != EudNavigatorItemType.URL
-                && LastSelectedNavigatorItem.Type != EudNavigatorItemType.Submenu
+                && LastSelectedNavigatorItem.Type != EudNavigatorItemType.Custom
+                && LastSelectedNavigatorItem.Type != EudNavigatorItemType.SubMenu
                 && NavigatorItemPageTitleTextBox.Text.Trim().Length == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Page Title"));
@@ -1155,7 +1155,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     NavigatorItemPageTitleTextBox.Focus();
                 }
             }
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.FAQ && NavigatorItemFaqTopicsLabelTextBox.Text.Trim().Length == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.Faq && NavigatorItemFaqTopicsLabelTextBox.Text.Trim().Length == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Topics Label"));
                 if (!hasSetFocus)
@@ -1164,18 +1164,18 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     NavigatorItemFaqTopicsLabelTextBox.Focus();
                 }
             }
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.FAQ
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.KbaseSearch
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.Faq
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.KnowledgeBase
                 || LastSelectedNavigatorItem.Type == EudNavigatorItemType.Headlines
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewIncidentDetail
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.IncidentToBeApproved
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeDetail
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangesPendingApproval
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.PurchasesPendingApproval
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.PurchaseIncidents
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ServiceContract
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ServiceRequest
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ProblemDetail)
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewIncident
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.IncidentViewApprovals
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeView
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeViewApprovals
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.PurchaseViewApprovals
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewPurchase
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewServiceContracts
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewServiceRequests
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.KnownIssues)
             {
                 if (NavigatorItemDetailPageTitleTextBox.Text.Trim().Length == 0)
                 {
@@ -1187,7 +1187,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     }
                 }
             }
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.URL && NavigatorItemNavigateUrlTextBox.Text.Trim().Length == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.Custom && NavigatorItemNavigateUrlTextBox.Text.Trim().Length == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("URL"));
                 if (!hasSetFocus)
@@ -1199,7 +1199,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
             // Drop-downs that pick a template or catalog must not be left at index 0. Index 0 is
             // the "Select an Item" placeholder inserted after binding.
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.IncidentToBeSubmitted && NavigatorItemTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.SubmitIncident && NavigatorItemTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1208,7 +1208,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     NavigatorItemTemplateDropDownList.Focus();
                 }
             }
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.HierarchyIncidentToBeSubmitted && NavigatorItemWorkflowDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.WorkflowTemplate && NavigatorItemWorkflowDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1218,7 +1218,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 }
             }
 
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeToBeSubmitted && NavigatorItemChangeTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeSubmit && NavigatorItemChangeTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1227,7 +1227,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     NavigatorItemChangeTemplateDropDownList.Focus();
                 }
             }
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.HierarchyChangeToBeSubmitted && NavigatorItemChangeHierarchyTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeHierarchyTemplate && NavigatorItemChangeHierarchyTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1237,7 +1237,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 }
             }
 
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.PurchaseRequestToBeSubmitted && NavigatorItemPurchaseTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.SubmitPurchase && NavigatorItemPurchaseTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1248,7 +1248,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             }
 
             //validate the Service Catalog selection
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ServiceCatalogLandingPage
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ServiceCatalogLanding
                 && NavigatorItemServiceCatalogDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue(SERVICE_CATALOG_ITEM_TEXT));
@@ -1321,7 +1321,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
                     //This is not part of Navigator Item and extra property gets added in the xml. Therefore this is an extra 
                     //check not to add this property to any of the above objects i.e URL, SubMenu
-                    if ((LastSelectedNavigatorItem.Type != EudNavigatorItemType.URL) && (LastSelectedNavigatorItem.Type != EudNavigatorItemType.Submenu))
+                    if ((LastSelectedNavigatorItem.Type != EudNavigatorItemType.Custom) && (LastSelectedNavigatorItem.Type != EudNavigatorItemType.SubMenu))
                     {
                         LastSelectedNavigatorItem.PageTitle = NavigatorItemPageTitleTextBox.Text;
                     }
@@ -1329,11 +1329,11 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     //Setting detail page titles
                     switch (LastSelectedNavigatorItem.Type)
                     {
-                        case EudNavigatorItemType.FAQ:
+                        case EudNavigatorItemType.Faq:
                             LastSelectedNavigatorItem.FaqTopicsLabel = NavigatorItemFaqTopicsLabelTextBox.Text;
                             LastSelectedNavigatorItem.DetailPageTitle = NavigatorItemDetailPageTitleTextBox.Text;
                             break;
-                        case EudNavigatorItemType.KbaseSearch:
+                        case EudNavigatorItemType.KnowledgeBase:
                             // Feedback and usefulness flags are ANDed with the global knowledge
                             // settings. While a feature is off globally, its flag is saved as
                             // false even if the toggle was left on.
@@ -1344,42 +1344,42 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                             break;
 
                         case EudNavigatorItemType.Headlines:
-                        case EudNavigatorItemType.IncidentToBeApproved:
-                        case EudNavigatorItemType.ProblemDetail:
-                        case EudNavigatorItemType.ViewIncidentDetail:
-                        case EudNavigatorItemType.ChangeDetail:
-                        case EudNavigatorItemType.ChangesPendingApproval:
-                        case EudNavigatorItemType.PurchaseIncidents:
-                        case EudNavigatorItemType.PurchasesPendingApproval:
-                        case EudNavigatorItemType.SubmitChange:
-                        case EudNavigatorItemType.ServiceContract:
-                        case EudNavigatorItemType.ServiceRequest:
+                        case EudNavigatorItemType.IncidentViewApprovals:
+                        case EudNavigatorItemType.KnownIssues:
+                        case EudNavigatorItemType.ViewIncident:
+                        case EudNavigatorItemType.ChangeView:
+                        case EudNavigatorItemType.ChangeViewApprovals:
+                        case EudNavigatorItemType.ViewPurchase:
+                        case EudNavigatorItemType.PurchaseViewApprovals:
+                        case EudNavigatorItemType.ChangeSubmit:
+                        case EudNavigatorItemType.ViewServiceContracts:
+                        case EudNavigatorItemType.ViewServiceRequests:
                             LastSelectedNavigatorItem.DetailPageTitle = NavigatorItemDetailPageTitleTextBox.Text;
                             break;
 
-                        case EudNavigatorItemType.IncidentToBeSubmitted:
+                        case EudNavigatorItemType.SubmitIncident:
                             // Template ids come straight from the drop-down value. The "Select an
                             // Item" placeholder parses to 0, and validation blocks that case
                             // before this runs.
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemTemplateDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.HierarchyIncidentToBeSubmitted:
+                        case EudNavigatorItemType.WorkflowTemplate:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemWorkflowDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.ChangeToBeSubmitted:
+                        case EudNavigatorItemType.ChangeSubmit:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemChangeTemplateDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.HierarchyChangeToBeSubmitted:
+                        case EudNavigatorItemType.ChangeHierarchyTemplate:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemChangeHierarchyTemplateDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.PurchaseRequestToBeSubmitted:
+                        case EudNavigatorItemType.SubmitPurchase:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemPurchaseTemplateDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.ServiceCatalogLandingPage:
+                        case EudNavigatorItemType.ServiceCatalogLanding:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemServiceCatalogDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.URL:
-                        case EudNavigatorItemType.Submenu:
+                        case EudNavigatorItemType.Custom:
+                        case EudNavigatorItemType.SubMenu:
                             LastSelectedNavigatorItem.NavigateUrl = NavigatorItemNavigateUrlTextBox.Text;
                             break;
 
@@ -1459,7 +1459,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     // Throws unless the target drop-down has an entry for every integer value of
                     // EudNavigatorItemTargetType that can be stored.
                     NavigatorItemTargetDropDownList.Items.FindByValue(((int)SelectedNavigatorItem.Target).ToString()).Selected = true;
-                    if (SelectedNavigatorItem.Type != EudNavigatorItemType.URL && SelectedNavigatorItem.Type != EudNavigatorItemType.Submenu)
+                    if (SelectedNavigatorItem.Type != EudNavigatorItemType.Custom && SelectedNavigatorItem.Type != EudNavigatorItemType.SubMenu)
                     {
                         uxDivNavigatorItemPateTitle.Style.Add("display", "inline");
                     }
@@ -1471,12 +1471,12 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
                     switch (SelectedNavigatorItem.Type)
                     {
-                        case EudNavigatorItemType.FAQ:
+                        case EudNavigatorItemType.Faq:
                             uxDivDetailPageTitleDetails.Style.Add("display", "inline");
                             uxDivFaqFields.Style.Add("display", "inline");
                             NavigatorItemFaqTopicsLabelTextBox.Text = SelectedNavigatorItem.FaqTopicsLabel != string.Empty ? SelectedNavigatorItem.FaqTopicsLabel : FAQ_DEFAULT_TOPICS_LABEL;
                             break;
-                        case EudNavigatorItemType.KbaseSearch:
+                        case EudNavigatorItemType.KnowledgeBase:
                             if (cSupport.Data.Proxy.Config.SysConfig.Knowledge.UseFeedback)
                             {
                                 uxDivFeedbackEnabled.Style.Add("display", "inline");
@@ -1490,18 +1490,18 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                             }
                             break;
                         case EudNavigatorItemType.Headlines:
-                        case EudNavigatorItemType.ViewIncidentDetail:
-                        case EudNavigatorItemType.IncidentToBeApproved:
-                        case EudNavigatorItemType.ProblemDetail:
-                        case EudNavigatorItemType.ChangeDetail:
-                        case EudNavigatorItemType.ChangesPendingApproval:
-                        case EudNavigatorItemType.PurchaseIncidents:
-                        case EudNavigatorItemType.KnownIssueDetail:
-                        case EudNavigatorItemType.ServiceContract:
-                        case EudNavigatorItemType.ServiceRequest:
+                        case EudNavigatorItemType.ViewIncident:
+                        case EudNavigatorItemType.IncidentViewApprovals:
+                        case EudNavigatorItemType.KnownIssues:
+                        case EudNavigatorItemType.ChangeView:
+                        case EudNavigatorItemType.ChangeViewApprovals:
+                        case EudNavigatorItemType.ViewPurchase:
+                        case EudNavigatorItemType.KnownIssues:
+                        case EudNavigatorItemType.ViewServiceContracts:
+                        case EudNavigatorItemType.ViewServiceRequests:
                             uxDivDetailPageTitleDetails.Style.Add("display", "inline");
                             break;
-                        case EudNavigatorItemType.IncidentToBeSubmitted:
+                        case EudNavigatorItemType.SubmitIncident:
                             uxDivIncidentTemplate.Style.Add("display", "inline");
                             NavigatorItemTemplateDropDownList.ClearSelection();
                             // FindByValue returns null when the stored template is no longer
@@ -1512,43 +1512,43 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.HierarchyIncidentToBeSubmitted:
+                        case EudNavigatorItemType.WorkflowTemplate:
                             uxDivIncidentHierarchyTemplate.Style.Add("display", "inline");
                             NavigatorItemWorkflowDropDownList.ClearSelection();
                             try { NavigatorItemWorkflowDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.ChangeToBeSubmitted:
+                        case EudNavigatorItemType.ChangeSubmit:
                             uxDivChangeTemplate.Style.Add("display", "inline");
                             NavigatorItemChangeTemplateDropDownList.ClearSelection();
                             try { NavigatorItemChangeTemplateDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.HierarchyChangeToBeSubmitted:
+                        case EudNavigatorItemType.ChangeHierarchyTemplate:
                             uxDivChangeHierarchyTemplate.Style.Add("display", "inline");
                             NavigatorItemChangeHierarchyTemplateDropDownList.ClearSelection();
                             try { NavigatorItemChangeHierarchyTemplateDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.PurchaseRequestToBeSubmitted:
+                        case EudNavigatorItemType.SubmitPurchase:
                             uxDivPurchaseTemplate.Style.Add("display", "inline");
                             NavigatorItemPurchaseTemplateDropDownList.ClearSelection();
                             try { NavigatorItemPurchaseTemplateDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.ServiceCatalogLandingPage:
+                        case EudNavigatorItemType.ServiceCatalogLanding:
                             uxDivServiceCatalog.Style.Add("display", "inline");
                             NavigatorItemServiceCatalogDropDownList.ClearSelection();
                             try { NavigatorItemServiceCatalogDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.URL:
-                        case EudNavigatorItemType.Submenu:
+                        case EudNavigatorItemType.Custom:
+                        case EudNavigatorItemType.SubMenu:
                             uxDivNavigatorItemNavigateUrl.Style.Add("display", "inline");
                             NavigatorItemNavigateUrlTextBox.Text = SelectedNavigatorItem.NavigateUrl;
                             // URL and submenu items share the same form and the same header.
@@ -1577,37 +1577,37 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             string detailPageTitle = "";
             switch (SelectedNavigatorItem.Type)
             {
-                case EudNavigatorItemType.FAQ:
+                case EudNavigatorItemType.Faq:
                     detailPageTitle = FAQ_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.KbaseSearch:
+                case EudNavigatorItemType.KnowledgeBase:
                     detailPageTitle = KBASE_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.Headlines:
                     detailPageTitle = HEADLINES_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ViewIncidentDetail:
-                case EudNavigatorItemType.IncidentToBeApproved:
+                case EudNavigatorItemType.ViewIncident:
+                case EudNavigatorItemType.IncidentViewApprovals:
                     detailPageTitle = SUBMIT_INCIDENT_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ProblemDetail:
+                case EudNavigatorItemType.KnownIssues:
                     detailPageTitle = PROBLEMS_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ChangeDetail:
-                case EudNavigatorItemType.ChangesPendingApproval:
+                case EudNavigatorItemType.ChangeView:
+                case EudNavigatorItemType.ChangeViewApprovals:
                     detailPageTitle = CHANGES_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.KnownIssueDetail:
+                case EudNavigatorItemType.KnownIssues:
                     detailPageTitle = KNOWN_ISSUES_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.PurchaseIncidents:
-                case EudNavigatorItemType.PurchasesPendingApproval:
+                case EudNavigatorItemType.ViewPurchase:
+                case EudNavigatorItemType.PurchaseViewApprovals:
                     detailPageTitle = VIEW_PURCHASE_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ServiceContract:
+                case EudNavigatorItemType.ViewServiceContracts:
                     detailPageTitle = VIEW_SERVICE_CONTRACT_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ServiceRequest:
+                case EudNavigatorItemType.ViewServiceRequests:
                     detailPageTitle = VIEW_SERVICE_REQUEST_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
                 default:
@@ -1626,29 +1626,29 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
             switch (SelectedNavigatorItem.Type)
             {
-                case EudNavigatorItemType.FAQ:
+                case EudNavigatorItemType.Faq:
                     pageTitle = FAQ_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.KbaseSearch:
+                case EudNavigatorItemType.KnowledgeBase:
                     pageTitle = KBASE_DEFAULT_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.Headlines:
                     pageTitle = HEADLINES_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.IncidentToBeSubmitted:
                 case EudNavigatorItemType.SubmitIncident:
-                case EudNavigatorItemType.HierarchyIncidentToBeSubmitted:
+                case EudNavigatorItemType.SubmitIncident:
+                case EudNavigatorItemType.WorkflowTemplate:
                     pageTitle = SUBMIT_INCIDENT_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ViewIncidentDetail:
-                case EudNavigatorItemType.IncidentToBeApproved:
+                case EudNavigatorItemType.ViewIncident:
+                case EudNavigatorItemType.IncidentViewApprovals:
 
                     pageTitle = VIEW_INCIDENT_DEFAULT_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.ChangePassword:
                     pageTitle = CHANGE_PASSWORD_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.Expert:
+                case EudNavigatorItemType.FindAnExpert:
                     pageTitle = FIND_EXPERT_DEFAULT_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.Register:
@@ -1657,42 +1657,42 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 case EudNavigatorItemType.Login:
                     pageTitle = LOGIN_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.HelpCenter:
+                case EudNavigatorItemType.Help:
                     pageTitle = HELP_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ProblemDetail:
+                case EudNavigatorItemType.KnownIssues:
                     pageTitle = PROBLEMS_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ChangeToBeSubmitted:
-                case EudNavigatorItemType.ChangeDetail:
-                case EudNavigatorItemType.ChangesPendingApproval:
-                case EudNavigatorItemType.HierarchyChangeToBeSubmitted:
+                case EudNavigatorItemType.ChangeSubmit:
+                case EudNavigatorItemType.ChangeView:
+                case EudNavigatorItemType.ChangeViewApprovals:
+                case EudNavigatorItemType.ChangeHierarchyTemplate:
                     pageTitle = CHANGES_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.SubmitChange:
+                case EudNavigatorItemType.ChangeSubmit:
                     pageTitle = "Change";
                     break;
-                case EudNavigatorItemType.KnownIssueDetail:
+                case EudNavigatorItemType.KnownIssues:
                     pageTitle = KNOWN_ISSUES_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.PurchaseIncidents:
-                case EudNavigatorItemType.PurchasesPendingApproval:
+                case EudNavigatorItemType.ViewPurchase:
+                case EudNavigatorItemType.PurchaseViewApprovals:
                     pageTitle = VIEW_PURCHASE_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.SubmitPurchaseRequest:
-                case EudNavigatorItemType.PurchaseRequestToBeSubmitted:
+                case EudNavigatorItemType.SubmitPurchase:
+                case EudNavigatorItemType.SubmitPurchase:
                     pageTitle = SUBMIT_PURCHASE_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ServiceContract:
+                case EudNavigatorItemType.ViewServiceContracts:
                     pageTitle = VIEW_SERVICE_CONTRACT_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ServiceCatalogLandingPage:
+                case EudNavigatorItemType.ServiceCatalogLanding:
                     pageTitle = SERVICE_CATALOG_ITEM_TEXT;
                     break;
-                case EudNavigatorItemType.ServiceRequest:
+                case EudNavigatorItemType.ViewServiceRequests:
                     pageTitle = SERVICE_REQUEST_VIEW_ITEM_TEXT;
                     break;
-                case EudNavigatorItemType.Services:
+                case EudNavigatorItemType.ServiceCatalog:
                     pageTitle = SERVICE_CATALOG_LANDING_ITEM_TEXT;
                     break;
                 default:

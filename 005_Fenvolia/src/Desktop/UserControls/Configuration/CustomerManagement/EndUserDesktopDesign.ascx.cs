@@ -308,7 +308,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 if (uxHiddenField_ReloadSettings.Value == "true")
                 {
                     EntityQuery query = new EntityQuery();
-                    query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("EudID", EntityQuery.SearchFilterCondition.Equals, _identifier));
+                    query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("EudID", EntityQuery.SearchFilterCondition.Is, _identifier));
                     EudHomePageLayoutPreferenceCollection preferences = EudHomePageLayoutPreferenceCollectionService.Get(query, new EudHomePageLayoutPreferenceLoadSpan(true));
                     foreach (EudHomePageLayoutPreference preference in preferences)
                     {

@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Web.Common.dialogs
         {
             // The courtesy option needs both the system setting and the role.
             uxCheckBox_CourtesyTicket.Visible = SysConfig.ServiceContract.AllowCourtesyTickets &&
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeRep_Request_CreateWithSC);
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_Courtesy_Tickets);
 
             // With no contracts and no courtesy option there is nothing to choose, so the client
             // returns at once. ScriptManager registration also works during UpdatePanel partial

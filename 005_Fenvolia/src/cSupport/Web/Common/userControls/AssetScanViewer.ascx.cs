@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
         {
             if (this.Visible)
             {
-                this.uxHyperLink_NewScan.Visible = Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.INVENTORY__SCAN_INITIATE);
+                this.uxHyperLink_NewScan.Visible = Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan);
 
                 // Do not allow new scans on closed or pending approval work items
                 if (AssetContainer is Fenvolia.cSupport.Entities.Incident)
@@ -210,7 +210,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 }
 
                 // get workitem machine info
-                if (Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.INVENTORY__SCAN_VIEW_ASSETS))
+                if (Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_View))
                     LoadAssetInfo();
 
                 // populate the data grid

@@ -540,7 +540,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				td.Controls.Add(this.txtManufacturer);
 				tr.Cells.Add(td);
 			}
-			if ((intOptionalFields & AssetTypeOptionalFields.TagNumber) > 0)
+			if ((intOptionalFields & AssetTypeOptionalFields.Tag_Number) > 0)
 			{
 				if (tr == null)
 				{
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				td.Controls.Add(this.txtTag);
 				tr.Cells.Add(td);
 			}
-			if ((intOptionalFields & AssetTypeOptionalFields.SerialNumber) > 0)
+			if ((intOptionalFields & AssetTypeOptionalFields.Serial_Number) > 0)
 			{
 				if (tr == null)
 				{
@@ -651,7 +651,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				td.Controls.Add(this.txtLocation);
 				tr.Cells.Add(td);
 			}
-			if ((intOptionalFields & AssetTypeOptionalFields.PurchaseDate) > 0)
+			if ((intOptionalFields & AssetTypeOptionalFields.Purchase_Date) > 0)
 			{
 				if (tr == null)
 				{
@@ -685,7 +685,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				this.txtPDate.CssClass = "clsReadOnly";
 				try
 				{
-					this.txtPDate.Text = Fenvolia.Web.DateFormatter.FormatDate(asset.PurchaseDate, Fenvolia.Web.DateFormat.UseUsersDateAndTimeFormat);
+					this.txtPDate.Text = Fenvolia.cSupport.Web.DateFormatter.FormatDate(asset.PurchaseDate, Fenvolia.Web.DateFormat.ShortDate);
 					this.txtPDate.ToolTip = this.txtPDate.Text;
 				}
 				catch
@@ -729,7 +729,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				this.txtMainExp.CssClass = "clsReadOnly";
 				try
 				{
-					this.txtMainExp.Text = Fenvolia.Web.DateFormatter.FormatDate(asset.MaintenanceEndDate, Fenvolia.Web.DateFormat.UseUsersDateAndTimeFormat);
+					this.txtMainExp.Text = Fenvolia.cSupport.Web.DateFormatter.FormatDate(asset.MaintenanceEndDate, Fenvolia.Web.DateFormat.ShortDate);
 					this.txtMainExp.ToolTip = this.txtMainExp.Text;
 				}
 				catch
@@ -772,7 +772,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				this.txtWarExp.CssClass = "clsReadOnly";
 				try
 				{
-					this.txtWarExp.Text = Fenvolia.Web.DateFormatter.FormatDate(asset.WarrantyEndDate, Fenvolia.Web.DateFormat.UseUsersDateAndTimeFormat);
+					this.txtWarExp.Text = Fenvolia.cSupport.Web.DateFormatter.FormatDate(asset.WarrantyEndDate, Fenvolia.Web.DateFormat.ShortDate);
 					this.txtWarExp.ToolTip = this.txtWarExp.Text;
 				}
 				catch
@@ -955,7 +955,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 			this.AssetCustomFields.IsReadOnly = true;
 			this.AssetCustomFields.UseBorder = false;
 			this.AssetCustomFields.Height = Unit.Percentage(100);
-			this.AssetCustomFields.AddCustomFields(CustomCollectionType.Asset);
+			this.AssetCustomFields.AddCustomFields(CustomCollectionType.ASSETS);
 			// The general asset fields are always added. The type's own collection is added only
 			// when its id is non-zero.
 			if (assetTypeCollectionID != 0)
@@ -963,7 +963,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				this.AssetCustomFields.AddCustomFields(assetTypeCollectionID);
 			}
 
-			this.AssetCustomFields.LoadCustomFields(assetID.ToString(), CustomCollectionType.Asset);
+			this.AssetCustomFields.LoadCustomFields(assetID.ToString(), CustomCollectionType.ASSETS);
 			// With no fields at all, the panel is hidden instead of showing an empty frame.
 			if (this.AssetCustomFields.GetFieldCount() == 0)
 			{

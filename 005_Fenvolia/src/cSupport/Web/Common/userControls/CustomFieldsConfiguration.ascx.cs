@@ -79,7 +79,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 if (!Config.SysConfig.License.IsAssetManagementOnly
                     && Config.SysConfig.Incident.CustomFields.Enabled)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.IncidentCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.INCIDENTS);
                     viwIncidentCustomFields.DataSource = ds;
                     viwIncidentCustomFields.DataBind();
                 }
@@ -101,7 +101,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
 
                 // Customers
-                ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CustomerCustomFields);
+                ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CUSTOMERS);
                 viwCustomerCustomFields.DataSource = ds;
                 viwCustomerCustomFields.DataBind();
 
@@ -110,7 +110,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
                 if (Config.SysConfig.Asset.Enabled)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.AssetCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ASSETS);
                     viwAssetCustomFields.DataSource = ds;
                     viwAssetCustomFields.DataBind();
                 }
@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
                 if (Config.SysConfig.Problem.UseCustomFields && Config.SysConfig.Global.UseProblemManagement)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ProblemCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.PROBLEMS);
                     viwProblemCustomFields.DataSource = ds;
                     viwProblemCustomFields.DataBind();
                 }
@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
                 if (Config.SysConfig.Change.UseCustomFields && Config.SysConfig.Global.UseChangeManagement)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ChangeCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CHANGES);
                     viwChangeCustomFields.DataSource = ds;
                     viwChangeCustomFields.DataBind();
                 }
@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
                 if (Config.SysConfig.Purchasing.UseCustomFields && Config.SysConfig.Global.UsePurchasing)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.PurchaseCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.PURCHASES);
                     viwPurchaseCustomFields.DataSource = ds;
                     viwPurchaseCustomFields.DataBind();
                 }
@@ -240,22 +240,22 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
         protected void btnPerformIncidentDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwIncidentCustomFields, CustomCollectionType.IncidentCustomFields);
+            DeleteCustomFields(viwIncidentCustomFields, CustomCollectionType.INCIDENTS);
         }
 
         protected void btnPerformProblemDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwProblemCustomFields, CustomCollectionType.ProblemCustomFields);
+            DeleteCustomFields(viwProblemCustomFields, CustomCollectionType.PROBLEMS);
         }
 
         protected void btnPerformChangeDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwChangeCustomFields, CustomCollectionType.ChangeCustomFields);
+            DeleteCustomFields(viwChangeCustomFields, CustomCollectionType.CHANGES);
         }
 
         protected void btnPerformPurchaseDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwPurchaseCustomFields, CustomCollectionType.PurchaseCustomFields);
+            DeleteCustomFields(viwPurchaseCustomFields, CustomCollectionType.PURCHASES);
         }
 
         protected void btnPerformServiceContractDelete_ServerClick(object sender, EventArgs e)
@@ -265,7 +265,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
         protected void btnPerformCustomerDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwCustomerCustomFields, CustomCollectionType.CustomerCustomFields);
+            DeleteCustomFields(viwCustomerCustomFields, CustomCollectionType.CUSTOMERS);
         }
 
         protected void btnPerformCompanyDelete_ServerClick(object sender, EventArgs e)
@@ -275,7 +275,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
         protected void btnPerformAssetDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwAssetCustomFields, CustomCollectionType.AssetCustomFields);
+            DeleteCustomFields(viwAssetCustomFields, CustomCollectionType.ASSETS);
         }
 
         protected void btnPerformCMDBDelete_ServerClick(object sender, EventArgs e)

@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Web.ConfigurationItemPages.dialogs
 		/// </summary>
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.AccessConfigurationItemGroups))
+			if (!CurrentRepProxyService.IsInRole(ModuleRoleTypes.ConfigurationItems))
 			{
 				// Deny Permission
 				this.DenyPermission();

@@ -124,7 +124,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 					//Views
 					uxPlaceHolder_ShowConfigTab.Visible = CurrentRepProxyService.IsAdmin;
 					uxPlaceHolder_UseSilverlightCharts.Visible = SysConfig.Global.UseSilverlightCharts;
-					uxPlaceHolder_ShowReportsTab.Visible = CurrentRepProxyService.IsInRole(AccessRoleTypes.ServiceRequestManagementReports);
+					uxPlaceHolder_ShowReportsTab.Visible = CurrentRepProxyService.IsInRole(ModuleRoleTypes.Reports);
 
 					uxCheckBox_ShowConfigTab.Checked = preferences.ShowConfigTab;
 					uxCheckBox_UseSilverlightCharts.Checked = preferences.UseSilverlightCharts;
@@ -145,23 +145,23 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 						desktopToolbarSettings.Add(desktopToolbarItem.Split(new[] { '|' })[0]);
 					}
 
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateIncident), ((int)DesktopCreateToolbarLocations.Incident).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateProblem), ((int)DesktopCreateToolbarLocations.Problem).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateChange), ((int)DesktopCreateToolbarLocations.Change).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreatePurchase), ((int)DesktopCreateToolbarLocations.Purchase).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateCompany), ((int)DesktopCreateToolbarLocations.Customer).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateCompany), ((int)DesktopCreateToolbarLocations.Company).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetPermInstallAdmin), ((int)DesktopCreateToolbarLocations.Asset).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetWizard), ((int)DesktopCreateToolbarLocations.AssetWizard).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetScanIIS), ((int)DesktopCreateToolbarLocations.AssetScan).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetScanIIS), ((int)DesktopCreateToolbarLocations.AssetScanComparison).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetLicense), ((int)DesktopCreateToolbarLocations.AssetLicenseProfile).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateHeadline), ((int)DesktopCreateToolbarLocations.Headline).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateFAQ), ((int)DesktopCreateToolbarLocations.FAQ).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateServiceContract), ((int)DesktopCreateToolbarLocations.ServiceContract).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateCI), ((int)DesktopCreateToolbarLocations.ConfigurationItem).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New), ((int)DesktopCreateToolbarLocations.Incident).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New), ((int)DesktopCreateToolbarLocations.Problem).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New), ((int)DesktopCreateToolbarLocations.Change).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests), ((int)DesktopCreateToolbarLocations.Purchase).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)DesktopCreateToolbarLocations.Customer).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)DesktopCreateToolbarLocations.Company).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New), ((int)DesktopCreateToolbarLocations.Asset).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard), ((int)DesktopCreateToolbarLocations.AssetWizard).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)DesktopCreateToolbarLocations.AssetScan).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)DesktopCreateToolbarLocations.AssetScanComparison).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New), ((int)DesktopCreateToolbarLocations.AssetLicenseProfile).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New), ((int)DesktopCreateToolbarLocations.Headline).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs), ((int)DesktopCreateToolbarLocations.FAQ).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New), ((int)DesktopCreateToolbarLocations.ServiceContract).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create), ((int)DesktopCreateToolbarLocations.ConfigurationItem).ToString(), desktopToolbarSettings);
 					InitInactiveToolBarItems(Config.SysConfig.Global.UseServiceCatalogs, ((int)DesktopCreateToolbarLocations.ServiceRequest).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreatePurchaseProduct), ((int)DesktopCreateToolbarLocations.Product).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products), ((int)DesktopCreateToolbarLocations.Product).ToString(), desktopToolbarSettings);
 					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly, ((int)DesktopCreateToolbarLocations.KnowledgeEntry).ToString(), desktopToolbarSettings);
 
 					//Active Toolbar Items and Short Cut Keys
@@ -171,49 +171,49 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 						switch ((DesktopCreateToolbarLocations)int.Parse(option[0]))
 						{
 							case DesktopCreateToolbarLocations.Incident:
-								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateIncident))
+								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Incident", ((int)DesktopCreateToolbarLocations.Incident).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Problem:
-								if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateProblem))
+								if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Problem", ((int)DesktopCreateToolbarLocations.Problem).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Change:
-								if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateChange))
+								if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Change", ((int)DesktopCreateToolbarLocations.Change).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Purchase:
-								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreatePurchase))
+								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Purchase", ((int)DesktopCreateToolbarLocations.Purchase).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Customer:
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateCompany))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Customer", ((int)DesktopCreateToolbarLocations.Customer).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Company:
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateCompany))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Company", ((int)DesktopCreateToolbarLocations.Company).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Asset:
-								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetPermInstallAdmin))
+								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset", ((int)DesktopCreateToolbarLocations.Asset).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Product:
-								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreatePurchaseProduct))
+								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Product", ((int)DesktopCreateToolbarLocations.Product).ToString()));
 								}
@@ -225,49 +225,49 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 								}
 								break;
 							case DesktopCreateToolbarLocations.AssetWizard:
-								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetWizard))
+								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Wizard", ((int)DesktopCreateToolbarLocations.AssetWizard).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.AssetScan:
-								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetScanIIS))
+								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Dynamic Asset Scan", ((int)DesktopCreateToolbarLocations.AssetScan).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.AssetScanComparison:
-								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetScanIIS))
+								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Scan Comparison", ((int)DesktopCreateToolbarLocations.AssetScanComparison).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.AssetLicenseProfile:
-								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateAssetLicense))
+								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("License Profile", ((int)DesktopCreateToolbarLocations.AssetLicenseProfile).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.Headline:
-								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateHeadline))
+								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Headline", ((int)DesktopCreateToolbarLocations.Headline).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.FAQ:
-								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateFAQ))
+								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("FAQ", ((int)DesktopCreateToolbarLocations.FAQ).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.ServiceContract:
-								if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateServiceContract))
+								if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Contract", ((int)DesktopCreateToolbarLocations.ServiceContract).ToString()));
 								}
 								break;
 							case DesktopCreateToolbarLocations.ConfigurationItem:
-								if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DesktopCreateCI))
+								if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
 								{
 									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Configuration Item", ((int)DesktopCreateToolbarLocations.ConfigurationItem).ToString()));
 								}

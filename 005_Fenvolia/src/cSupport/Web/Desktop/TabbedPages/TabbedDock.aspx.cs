@@ -1152,8 +1152,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 dashboard.GroupsWithAccess = new GroupCollection();
                 dashboard.SupportRepresentativesWithAccess = new SupportRepresentativeCollection();
 
-                dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Cleared);
-                dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Cleared);
+                dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.NotLoaded);
+                dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.NotLoaded);
             }
             else if (uxDropDownList_Availability.SelectedValue == "1")//Team
             {
@@ -1256,8 +1256,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 }
             }
 
-            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Cleared);
-            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Cleared);
+            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.NotLoaded);
+            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.NotLoaded);
 
             uxGridView_Restrictions.RowSelector.SelectedValues.Clear();
             uxGridView_Restrictions.RowSelector.ClearSelectedRows(uxGridView_Restrictions);
@@ -1270,13 +1270,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
             {
                 CurrentDashboard.GroupsWithAccess.Add(group);
             }
-            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Cleared);
+            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.NotLoaded);
 
             foreach (SupportRepresentative rep in uxRepSelect.SelectedReps)
             {
                 CurrentDashboard.SupportRepresentativesWithAccess.Add(rep);
             }
-            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Cleared);
+            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.NotLoaded);
 
             //Clear the repselectors collections
             uxGroupSelect.SelectedGroups.Clear();

@@ -385,14 +385,14 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             if (!CurrentAsset.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.BROWSE_ASSET)
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_View)
                     || !CurrentRepProxyService.HasGroupAccess(this.CurrentAsset))
                 {
                     //denied permission
                     DenyPermission();
                 }
 
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EDIT_ASSET))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
                 {
                     //Read-Only
                     readOnly = true;
@@ -420,9 +420,9 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                     uxRadNumericTextBox_ItemsListPrice.Value = 0;
                     uxTextBox_UnitLabel.Text = string.Empty;
                 }
-                uxRadNumericTextBox_UnitCount.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Edit_Inventory_Capacity);
-                uxRadNumericTextBox_ItemsCostPrice.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Edit_Inventory_Capacity);
-                uxRadNumericTextBox_ItemsListPrice.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Edit_Inventory_Capacity);
+                uxRadNumericTextBox_UnitCount.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit_Used_Count);
+                uxRadNumericTextBox_ItemsCostPrice.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit_Used_Count);
+                uxRadNumericTextBox_ItemsListPrice.Enabled = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit_Used_Count);
                 uxTextBox_UnitLabel.Enabled = uxRadNumericTextBox_UnitCount.Enabled;
 
                 // Load the associated audit history
@@ -443,7 +443,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             else
             {
                 //Get Asset Type from QueryString
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_ASSET))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
                 {
                     //denied permission
                     DenyPermission();
@@ -480,7 +480,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
         private void HandlePostBack()
         {
-            if (!CurrentAsset.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EDIT_ASSET))
+            if (!CurrentAsset.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
             {
                 //Read-Only
                 readOnly = true;
@@ -624,7 +624,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                     }
 
                     // Readonly enforcement
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EDIT_ASSET))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
                     {
                         lbNoMembership.Enabled = false;
                         lbMembershipDisplay.Enabled = false;
@@ -640,7 +640,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                         }
                     }
 
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_ASSET))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
                     {
                         //Read-Only
                         lbNoMembership.Enabled = false;
@@ -997,7 +997,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             if (!CurrentAsset.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EDIT_ASSET))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
                 {
                     AssetCustomFields.IsReadOnly = true;
                 }
@@ -1009,14 +1009,14 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             }
 
             AssetCustomFields.UseBorder = false;
-            AssetCustomFields.AddCustomFields(CustomCollectionType.AssetCustom);
+            AssetCustomFields.AddCustomFields(CustomCollectionType.ASSETS);
 
             if (assetTypeCollectionID != 0)
             {
                 AssetCustomFields.AddCustomFields(assetTypeCollectionID);
             }
 
-            AssetCustomFields.LoadCustomFields(CurrentAsset.Identifier.ToString(), CustomCollectionType.AssetCustom);
+            AssetCustomFields.LoadCustomFields(CurrentAsset.Identifier.ToString(), CustomCollectionType.ASSETS);
 
             if (AssetCustomFields.GetFieldCount() == 0)
             {
@@ -1102,7 +1102,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 tr.Cells.Add(tc);
             }
 
-            if ((intOptionalFields & AssetTypeOptionalFields.Number) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Tag_Number) > 0)
             {
                 if (tr == null)
                 {
@@ -1134,7 +1134,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 tr.Cells.Add(tc);
             }
 
-            if ((intOptionalFields & AssetTypeOptionalFields.Serial) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Serial_Number) > 0)
             {
                 if (tr == null)
                 {
@@ -1198,7 +1198,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 tr.Cells.Add(tc);
             }
 
-            if ((intOptionalFields & AssetTypeOptionalFields.PDate) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Purchase_Date) > 0)
             {
                 if (tr == null)
                 {
@@ -1227,7 +1227,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 txtPDate.Enabled = !readOnly; 
                 if (CurrentAsset.PurchaseDate != DateTime.MinValue)
                 {
-                    txtPDate.Text = DateFormatter.FormatDate(CurrentAsset.PurchaseDate, DateFormat.Short);
+                    txtPDate.Text = DateFormatter.FormatDate(CurrentAsset.PurchaseDate, DateFormat.ShortDate);
                 }
                 txtPDate.CssClass = TEXTFIELDCSS;
                 tc.Controls.Add(txtPDate);
@@ -1275,13 +1275,13 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 
                 if (CurrentAsset.MaintenanceEndDate != DateTime.MinValue)
                 {
-                    txtMainExp.Text = DateFormatter.FormatDate(CurrentAsset.MaintenanceEndDate, DateFormat.Short);
+                    txtMainExp.Text = DateFormatter.FormatDate(CurrentAsset.MaintenanceEndDate, DateFormat.ShortDate);
                 }
                 else
                 {
                     if (this.CurrentAsset.IsNew && string.IsNullOrEmpty(txtMainExp.Text))
                     {
-                        txtMainExp.Text = DateFormatter.FormatDate(DateTime.Now.AddDays(this.CurrentAsset.Type.DefaultMaintenanceInterval), DateFormat.Short);
+                        txtMainExp.Text = DateFormatter.FormatDate(DateTime.Now.AddDays(this.CurrentAsset.Type.DefaultMaintenanceInterval), DateFormat.ShortDate);
                     }
                 }
                 txtMainExp.CssClass = TEXTFIELDCSS;
@@ -1330,13 +1330,13 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 txtWarExp.Enabled = !readOnly;
                 if (CurrentAsset.WarrantyEndDate != DateTime.MinValue)
                 {
-                    txtWarExp.Text = DateFormatter.FormatDate(CurrentAsset.WarrantyEndDate, DateFormat.Short);
+                    txtWarExp.Text = DateFormatter.FormatDate(CurrentAsset.WarrantyEndDate, DateFormat.ShortDate);
                 }
                 else
                 {
                     if (this.CurrentAsset.IsNew && string.IsNullOrEmpty(txtWarExp.Text))
                     {
-                        txtWarExp.Text = DateFormatter.FormatDate(DateTime.Now.AddDays(this.CurrentAsset.Type.DefaultWarrantyInterval), DateFormat.Short);
+                        txtWarExp.Text = DateFormatter.FormatDate(DateTime.Now.AddDays(this.CurrentAsset.Type.DefaultWarrantyInterval), DateFormat.ShortDate);
                     }
                 }
                 txtWarExp.CssClass = TEXTFIELDCSS;
@@ -1371,7 +1371,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             }
 
             // Comments
-            if (((int)intOptionalFields & (int)AssetTypeOptionalFields.Comment) > 0)
+            if (((int)intOptionalFields & (int)AssetTypeOptionalFields.Comments) > 0)
             {
                 tblComments.Visible = true;
                 txtComments.Disabled = readOnly;
@@ -1387,7 +1387,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         {
             if (CurrentAsset.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_ASSET) || readOnly)
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New) || readOnly)
                 {
                     uxOwners.ShowAddRemoveLinks = false;
                 }
@@ -1398,7 +1398,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             }
             else
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EDIT_ASSET) || readOnly)
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit) || readOnly)
                 {
                     uxOwners.ShowAddRemoveLinks = false;
                 }
@@ -1484,7 +1484,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                         CreateAssetAndAuditHistoryEntries(this.CurrentAsset, this.SourcePurchase);
                     }
 
-                    AssetCustomFields.SubmitCustField(CurrentAsset.Identifier.ToString(), CustomCollectionType.AssetCustom);
+                    AssetCustomFields.SubmitCustField(CurrentAsset.Identifier.ToString(), CustomCollectionType.ASSETS);
 
                     if (txtSaveAndClose.Value == "true")
                     {
@@ -1558,7 +1558,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             string menuID = uxRadMenu.ClientID;
             FenvoliaRadMenuItem selectionMenu = new FenvoliaRadMenuItem(menuHeader);
 
-            if ((!IsPostBack && this.CurrentAsset.IsNew) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.EDIT_ASSET))
+            if ((!IsPostBack && this.CurrentAsset.IsNew) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
             {
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem("Save", "javascript:handleSubmit()", menuHeader, menuID));
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem("Save and Close Window", "javascript:saveAndClose()", menuHeader, menuID));
@@ -1568,7 +1568,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             if (IsPostBack || !this.CurrentAsset.IsNew)
             {
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.DELETE_ASSET))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Delete))
                 {
                     selectionMenu.Items.Add(new FenvoliaRadMenuItem("Delete", "javascript:cSupport.doDelete()", menuHeader, menuID));
                 }
@@ -1589,14 +1589,14 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             FenvoliaRadMenuItem newMenu = new FenvoliaRadMenuItem(menuHeader);
 
 
-            if (CurrentAsset.Type.IsPcAsset && CurrentRepProxyService.IsInRole(PermissionRoleTypes.TRIGGER_SCAN))
+            if (CurrentAsset.Type.IsPcAsset && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
             {
                 newMenu.Items.Add(new FenvoliaRadMenuItem("Scan...", "javascript:openNewScan()", menuHeader, menuID));
                 this.divNewScanSeparator.Visible = true;
                 this.divNewScanButton.Visible = true;
             }
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_ASSET))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
             {
                 newMenu.Items.Add(new FenvoliaRadMenuItem("Asset...", "javascript:openNewAsset()", menuHeader, menuID));
                 this.divNewAssetButton.Visible = true;
@@ -1610,7 +1610,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
 
             if (!Config.SysConfig.License.IsAssetManagementOnly
-                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_INCIDENT)
+                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New)
                 && Config.SysConfig.Incident.Features.DisplayAssetsTab)
             {
                 newMenu.Items.Add(new FenvoliaRadMenuItem("Incident...", "javascript:window.open('../Incident/default.aspx')", menuHeader, menuID));
@@ -1630,7 +1630,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             if (!Config.SysConfig.License.IsAssetManagementOnly
 				&& Config.SysConfig.Global.UseServiceContracts
-                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_SERVICECONTRACT))
+                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
             {
                 string moduleParameters = "";
 
@@ -1642,7 +1642,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                  newMenu.Items.Add(new FenvoliaRadMenuItem("Service Contract...", "javascript:window.open('../ServiceContract/default.aspx" + moduleParameters + "')", menuHeader, menuID));
             }
 
-			if(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ADD_CONFIGURATION_ITEM))
+			if(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
 			{
 				FenvoliaRadMenuItem menuItem =
 					new FenvoliaRadMenuItem("Associated Configuration Item...", string.Format("javascript:window.open('../ConfigurationItem/default.aspx?AssetID={0}')", this.CurrentAsset.Identifier.ToString()),

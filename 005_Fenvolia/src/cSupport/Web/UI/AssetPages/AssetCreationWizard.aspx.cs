@@ -416,7 +416,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                         // Save must come before SubmitCustField and the history entries, because
                         // both use the identifier the save assigns.
                         AssetService.Save(newAsset);
-                        this.AssetCustomFields.SubmitCustField(newAsset.Identifier.ToString(), CustomCollectionType.Assets);
+                        this.AssetCustomFields.SubmitCustField(newAsset.Identifier.ToString(), CustomCollectionType.ASSETS);
                         if (!SourcePurchase.IsNew)
                         {
                             CreateAssetAndAuditHistoryEntries(newAsset, SourcePurchase);
@@ -457,7 +457,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 // Save first so the custom fields and purchase history can refer to the new
                 // asset's identifier.
                 AssetService.Save(newAsset);
-                this.AssetCustomFields.SubmitCustField(newAsset.Identifier.ToString(), CustomCollectionType.Assets);
+                this.AssetCustomFields.SubmitCustField(newAsset.Identifier.ToString(), CustomCollectionType.ASSETS);
                 if (!SourcePurchase.IsNew)
                 {
                     CreateAssetAndAuditHistoryEntries(newAsset, SourcePurchase);
@@ -676,7 +676,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                     newAsset.Type = currentType;
                     this.FillAsset(newAsset, currentType, false);
                     AssetService.Save(newAsset);
-                    this.AssetCustomFields.SubmitCustField(newAsset.Identifier.ToString(), CustomCollectionType.Assets);
+                    this.AssetCustomFields.SubmitCustField(newAsset.Identifier.ToString(), CustomCollectionType.ASSETS);
                     this.ViewState.Add("quantityAssetsNotCreated", 0);
                     if (!SourcePurchase.IsNew)
                     {
@@ -1021,7 +1021,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             // Purchase date is gated by the type's optional-field flags, while maintenance and
             // warranty dates follow the type's tracking flags.
-            if (this.IsOptionSelected(AssetTypeOptionalFields.PurchaseDate, chosenType.OptionalFields))
+            if (this.IsOptionSelected(AssetTypeOptionalFields.Purchase_Date, chosenType.OptionalFields))
             {
                 if (prompted)
                 {
@@ -1180,11 +1180,11 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             if (withDefaults)
             {
-                this.AssetCustomFields.AddCustomFieldsWithDefaults(CustomCollectionType.Assets);
+                this.AssetCustomFields.AddCustomFieldsWithDefaults(CustomCollectionType.ASSETS);
             }
             else
             {
-                this.AssetCustomFields.AddCustomFields(CustomCollectionType.Assets);
+                this.AssetCustomFields.AddCustomFields(CustomCollectionType.ASSETS);
             }
 
             if (assetType.CustomFieldCollectionID != 0)
@@ -1202,7 +1202,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             // Values are loaded for an unsaved asset, so no stored values are shown, only what the
             // build supplied.
             Asset tmpAsset = new Asset();
-            this.AssetCustomFields.LoadCustomFields(tmpAsset.Identifier.ToString(), CustomCollectionType.Assets);
+            this.AssetCustomFields.LoadCustomFields(tmpAsset.Identifier.ToString(), CustomCollectionType.ASSETS);
 
             // With no custom fields the panel is hidden rather than shown empty.
             if (this.AssetCustomFields.GetFieldCount() == 0)
@@ -1489,7 +1489,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 this.uxRadManufacturer.SelectedIndex = 1;
             }
 
-            if (this.IsOptionSelected(AssetTypeOptionalFields.TagNumber, chosenType.OptionalFields))
+            if (this.IsOptionSelected(AssetTypeOptionalFields.Tag_Number, chosenType.OptionalFields))
             {
                 this.uxTagNumberRow.Style.Add("display", string.Empty);
             }
@@ -1499,7 +1499,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 this.uxRadTagNumber.SelectedIndex = 1;
             }
 
-            if (this.IsOptionSelected(AssetTypeOptionalFields.SerialNumber, chosenType.OptionalFields))
+            if (this.IsOptionSelected(AssetTypeOptionalFields.Serial_Number, chosenType.OptionalFields))
             {
                 this.uxSerialNumberRow.Style.Add("display", string.Empty);
             }
@@ -1519,7 +1519,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 this.uxRadLocation.SelectedIndex = 1;
             }
 
-            if (this.IsOptionSelected(AssetTypeOptionalFields.PurchaseDate, chosenType.OptionalFields))
+            if (this.IsOptionSelected(AssetTypeOptionalFields.Purchase_Date, chosenType.OptionalFields))
             {
                 this.uxPurchaseDateRow.Style.Add("display", string.Empty);
                 this.imgPurchaseDatePicker.Attributes.Add("onclick", "cSupport.openDatePicker('../Common', $('#" + this.uxTxtPurchaseDate.ClientID + "')[0],false)");

@@ -337,7 +337,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 if (!CurrentSoftwareLicense.IsNew)
                 {
                     // Check permission
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseView))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_View))
                         DenyPermission();
 
                     // Enable the UI
@@ -346,14 +346,14 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
                     LoadValues();
 
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseEdit))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Edit))
                         SetUIReadOnly();
 
                 }
                 else
                 {
                     // Check permission
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseAdd))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New))
                         DenyPermission();
 
                     // More UI
@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             FenvoliaRadMenuItem selectionMenu = new FenvoliaRadMenuItem(groupingText);
 
             // Only allow a save if we are allowed to Add / Edit or New
-            if (CurrentSoftwareLicense.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseEdit))
+            if (CurrentSoftwareLicense.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Edit))
             {
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem("Save", "javascript:handleSubmit('false')", groupingText, clientID));
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem("Save and Close Window", "javascript:handleSubmit('true')", groupingText, clientID));
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             // Only allow if not new
             if (!CurrentSoftwareLicense.IsNew)
             {
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseDelete))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Delete))
                     selectionMenu.Items.Add(new FenvoliaRadMenuItem("Delete", "javascript:handleDelete()", groupingText, clientID));
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem("Print...", "javascript:doPrint()", groupingText, clientID));
                 uxToolbar_Print.Visible = true;
@@ -516,7 +516,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             FenvoliaRadMenuItem newMenu = new FenvoliaRadMenuItem(groupingText);
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseAdd))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New))
             {
                 newMenu.Items.Add(new FenvoliaRadMenuItem("Software License Profile", "javascript:openNewSoftwareLicense()", groupingText, clientID));
                 uxToolbar_NewLicense.Visible = true;
@@ -558,7 +558,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         {
             uxDiv_ActualQuantity.Visible = true;
             uxLiteral_ActualQuantity.Text = CurrentSoftwareLicense.AcualQuantity.ToString();
-            uxLiteral_LastEvalDate.Text = DateFormatter.FormatDate(CurrentSoftwareLicense.LastEvaluationDate, DateFormat.JavaScriptFriendly);
+            uxLiteral_LastEvalDate.Text = DateFormatter.FormatDate(CurrentSoftwareLicense.LastEvaluationDate, DateFormat.ShortDate);
         }
 
         protected void uxButton_Delete_Click(object sender, EventArgs e)
@@ -605,7 +605,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                         InitMenus();
 
                         // If they can't edit then set everything to ReadOnly
-                        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.SoftwareLicenseEdit))
+                        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Edit))
                             SetUIReadOnly();
                     }
                 }

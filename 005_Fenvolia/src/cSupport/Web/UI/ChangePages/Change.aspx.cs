@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using WorkItem = Fenvolia.cSupport.Services.WorkItem;
 
 using Telerik.Web.UI;
 

@@ -255,7 +255,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                          + ((int)GetHistoryTypeSelection()) + ", " + ((int)GetAvailableHistoryOptions()) + ", 'change')";
             uxExpandApprovalHistoryLink.HRef = string.Format("javascript:WorkItem.expandHistory('{0}', {1}, {2}, 'change');",
                                               CurrentChange.Number,(int)HistoryTypes.ChangeApproval,(int)GetAvailableHistoryOptions());
-            if (!CurrentChange.IsNew && !AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAddWork))
+            if (!CurrentChange.IsNew && !AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Add_Work_History))
             {
                 lbAddWorkHistory.Visible = false;
             }

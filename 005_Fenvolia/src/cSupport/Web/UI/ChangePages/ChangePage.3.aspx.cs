@@ -29,7 +29,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 		private void InitNewTicket()
 		{
 			// make sure the user has permission to create a change
-			if( !CurrentRepProxyService.IsInRole( PermissionRoleTypes.ChangeCreation ) )
+			if( !CurrentRepProxyService.IsInRole( PermissionRoleTypes.Change_Create_New ) )
 			{
 				DenyPermission();
 			}

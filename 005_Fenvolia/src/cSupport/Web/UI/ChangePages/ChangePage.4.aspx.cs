@@ -211,7 +211,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                ChangeStatusLoadSpan,
                ChangeStatusTypes.Approved |
                ChangeStatusTypes.Closed |
-               ChangeStatusTypes.Resolved, false, true);
+               ChangeStatusTypes.Closed, false, true);
          // DataBind must run before the default is selected, since the selection can only match
          // items already bound.
          uxDropDownList_ChangeStatus.DataBind();
@@ -358,7 +358,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
          // DisableUI hides the approval bar and the Add Work History link, so both must be set
          // again after it runs. Calling DisableUI later would hide the bar again.
          this.uxTableRow_ApprovalActions.Visible = true;
-         if (AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_AddWorkHistory))
+         if (AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Add_Work_History))
          {
             this.lbAddWorkHistory.Visible = true;
          }
@@ -594,7 +594,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
          {
             // Save is offered on a new change to Change_Add holders. It is also offered to anyone
             // with AllowEdit or any of the listed roles, whether or not the change is new.
-            if ((CurrentChange.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Add))
+            if ((CurrentChange.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
                        || (AllowEdit ||
                            CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_SendEmail) ||
                            CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_ViewAssetCost) ||

@@ -29,7 +29,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             ChangeNotificationEvent notifyEvent = ChangeNotificationEvent.None;
             if (CurrentChange.IsNew)
             {
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCreate) == false)
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) == false)
                 {
                     DenyPermission(); return;
                 }
@@ -51,10 +51,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // holds none of the create, edit, scheduler, route or close roles. Any one of them
                 // is enough to get past this check.
                 if ((AllowEdit == false) && 
-                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCreate) == false) && 
+                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) == false) && 
                     (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeEdit) == false) && 
                     (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeScheduler) == false) && 
-                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeRoute) == false)  &&
+                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route) == false)  &&
                     (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeClose) == false)
                    )
                 {
@@ -200,7 +200,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     if (CurrentChange.IsNew == false)
                     {
                         //Double check user has permission to route/close
-                        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeRoute) == false
+                        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route) == false
                             && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeClose) == false)
                         {
                             // On an existing change whose assignee changed, the user needs either
@@ -409,7 +409,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // Custom fields are keyed by the change's number and identifier, so they are
                 // submitted after the change itself is saved.
-                customFields.SubmitCustField(CurrentChange.Number, CustomCollectionType.Change, CurrentChange.Identifier);
+                customFields.SubmitCustField(CurrentChange.Number, CustomCollectionType.CHANGES, CurrentChange.Identifier);
 
                 // Scheduled changes are left out of workflow handling. For workflow templates,
                 // either a new workflow is built for an open change with none, or the change's
@@ -668,7 +668,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                         {
                             // check for count type
                             if (CurrentChange.ServiceContract.ContractType != ServiceContractType.Labor
-                                && CurrentChange.ServiceContract.ContractType != ServiceContractType.Invalid
+                                && CurrentChange.ServiceContract.ContractType != ServiceContractType.Null
                                 && ((Int32)CurrentChange.ServiceContract.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
                             {
                                 // create a notification
@@ -722,7 +722,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                                 // It is read from originalChange, which is why the load span above
                                 // loads the contract type and count type.
                                 if (prevSvc.ContractType != ServiceContractType.Labor
-                                    && prevSvc.ContractType != ServiceContractType.Invalid
+                                    && prevSvc.ContractType != ServiceContractType.Null
                                     && ((Int32)prevSvc.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
                                 {
                                     // subtract one from the count (unconsumed)
@@ -754,7 +754,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                             // check for count type
                             if (originalChange.ServiceContract.ContractType != ServiceContractType.Labor
-                                && originalChange.ServiceContract.ContractType != ServiceContractType.Invalid
+                                && originalChange.ServiceContract.ContractType != ServiceContractType.Null
                               && ((Int32)originalChange.ServiceContract.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
                             {
                                 svc.UsedCount -= 1;
@@ -796,7 +796,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                             // check for count type
                             if (originalChange.ServiceContract.ContractType != ServiceContractType.Labor
-                                && originalChange.ServiceContract.ContractType != ServiceContractType.Invalid
+                                && originalChange.ServiceContract.ContractType != ServiceContractType.Null
                                 && ((Int32)originalChange.ServiceContract.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
                             {
                                 svc.UsedCount -= 1;

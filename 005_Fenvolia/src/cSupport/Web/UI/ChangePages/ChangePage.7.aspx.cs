@@ -322,19 +322,19 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 uxLinkButton_CustomerEmail.Visible = false;
                 uxLabel_CustomerEmail.Visible = true;
             }
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModifyPriority))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Priority))
             {
                 uxUIP_Select.PriorityEnabled = false;
             }
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModifyStatus))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Status))
             {
                 uxDropDownList_ChangeStatus.Enabled = false;
             }
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModifyImpact))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Impact))
             {
                 uxUIP_Select.ImpactEnabled = false;
             }
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModifyUrgency))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Urgency))
             {
                 uxUIP_Select.UrgencyEnabled = false;
             }
@@ -342,7 +342,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             {
                 uxAssigneeInfo.Enabled = false;
             }
-            if (!AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanAddHistoryEntry))
+            if (!AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Add_Work_History))
             {
                 lbAddWorkHistory.Visible = false;
             }

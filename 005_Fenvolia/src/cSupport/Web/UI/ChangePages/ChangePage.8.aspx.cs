@@ -24,7 +24,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			// && binds tighter than ||, so a change pending approval is read-only even when new.
 			// Otherwise only existing changes without AllowEdit are read-only.
 			customFields.IsReadOnly = !CurrentChange.IsNew && !AllowEdit || CurrentChange.IsPendingApproval;
-			customFields.AddCustomFields(CustomCollectionType.Change);
+			customFields.AddCustomFields(CustomCollectionType.CHANGES);
 
 			ArrayList categoryCustomFields = new ArrayList();
 			if (!CurrentChange.Category.IsNew)
@@ -59,7 +59,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 				}
 			}
 
-			customFields.LoadCustomFields(CurrentChange.Number, CustomCollectionType.Change, CurrentChange.Identifier);
+			customFields.LoadCustomFields(CurrentChange.Number, CustomCollectionType.CHANGES, CurrentChange.Identifier);
 		}
 
 		protected void uxHiddenField_NewRelatedIncidentIds_ValueChanged(object sender, EventArgs e)

@@ -231,7 +231,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // active
                 associatedIncidentItem.Items.Add( GetAddIncidentRelationshipSubMenu( IncidentStatusTypes.Active, menuText, menuClientId ) );
                 // completed
-                associatedIncidentItem.Items.Add( GetAddIncidentRelationshipSubMenu( IncidentStatusTypes.Completed, menuText, menuClientId ) );
+                associatedIncidentItem.Items.Add( GetAddIncidentRelationshipSubMenu( IncidentStatusTypes.Closed, menuText, menuClientId ) );
                 // all
                 associatedIncidentItem.Items.Add( GetAddIncidentRelationshipSubMenu( menuText, menuClientId ) );
 
@@ -303,7 +303,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 FenvoliaRadMenuItem addToHierarchy = new FenvoliaRadMenuItem( "Add to Hierarchy" );
                 // active
-                addToHierarchy.Items.Add( GetAddToHierarchySubMenu( ChangeStatusTypes.Active, menuText, menuClientId ) );
+                addToHierarchy.Items.Add( GetAddToHierarchySubMenu( ChangeStatusTypes.Open, menuText, menuClientId ) );
                 // completed
                 addToHierarchy.Items.Add( GetAddToHierarchySubMenu( ChangeStatusTypes.Completed, menuText, menuClientId ) );
                 addToHierarchy.Items.Add( GetAddToHierarchySubMenu( menuText, menuClientId ) );

@@ -353,11 +353,11 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     Group changeGroup = new Group(int.Parse(this.uxHiddenField_GroupId.Value));
 
                     // If this user isn't a changes manager, is not the assigned support rep, is not the author and is not in the group or location the change is for, don't allow the user to edit the change
-                    if (!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangesManager) &&
-                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssignedSupportRep) && this.CurrentChange.PreviousAssignee == Proxy.CurrentRepProxyService.SupportRepresentative) &&
-                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AuthoringSupportRep) && this.CurrentChange.Author == Proxy.CurrentRepProxyService.SupportRepresentative) &&
-                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.GroupChanges) && Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(changeGroup)) &&
-                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.LocationChanges) && !this.CurrentChange.PreviousAssignee.Location.IsNew && !Proxy.CurrentRepProxyService.SupportRepresentative.Location.IsNew && this.CurrentChange.PreviousAssignee.Location == Proxy.CurrentRepProxyService.SupportRepresentative.Location))
+                    if (!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) &&
+                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Assigned) && this.CurrentChange.PreviousAssignee == Proxy.CurrentRepProxyService.SupportRepresentative) &&
+                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Authored) && this.CurrentChange.Author == Proxy.CurrentRepProxyService.SupportRepresentative) &&
+                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Groups) && Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(changeGroup)) &&
+                        !(Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Location) && !this.CurrentChange.PreviousAssignee.Location.IsNew && !Proxy.CurrentRepProxyService.SupportRepresentative.Location.IsNew && this.CurrentChange.PreviousAssignee.Location == Proxy.CurrentRepProxyService.SupportRepresentative.Location))
                     {
                         _allowEdit = false;
                     }

@@ -383,14 +383,14 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            m_ViewMyAssignedChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewMyAssignedChanges);
-            m_ViewMyAuthoredChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewMyAuthoredChanges);
-            m_ViewMyGroupsChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewMyGroupsChanges);
-            m_ViewMyLocationChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewMyLocationChanges);
-            m_ViewAllChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewAllChanges);
+            m_ViewMyAssignedChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_My_Assigned);
+            m_ViewMyAuthoredChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_My_Authored);
+            m_ViewMyGroupsChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_My_Groups);
+            m_ViewMyLocationChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_My_Location);
+            m_ViewAllChanges = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_View_All);
 
-            m_ViewCustomers = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewCustomers);
-            m_ViewAssets = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ViewAssets);
+            m_ViewCustomers = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_View);
+            m_ViewAssets = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_View);
 
             // Event handlers are not kept between requests, so this is wired on every load,
             // postbacks included; without it a schedule set on postback would not update the

@@ -244,8 +244,8 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             // The custom field controls are added and loaded on every request, postbacks included.
             // For an existing company ConfigureUI cleared them earlier in a postback, so they are
             // rebuilt here.
-            CustomFields.AddCustomFields(CustomCollectionType.Company);
-            CustomFields.LoadCustomFields(CurrentCompany.Identifier.ToString(), CustomCollectionType.Company);
+            CustomFields.AddCustomFields(CustomCollectionType.COMPANIES);
+            CustomFields.LoadCustomFields(CurrentCompany.Identifier.ToString(), CustomCollectionType.COMPANIES);
 
             if (CustomFields.GetFieldCount() == 0)
             {
@@ -434,7 +434,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             if (!CurrentCompany.IsNew)
             {
                 // Is the current entity not editable?  Is it pending deletion
-                if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_UPDATE)) ||
+                if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)) ||
                     CurrentCompany.PendingDeletion)
                 {
                     SetUIReadOnly();
@@ -445,14 +445,14 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                 // Clear the menu
                 uxRadMenu.Items.Clear();
             }
-            else if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_ADD)
+            else if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New)
                 || CurrentCompany.PendingDeletion)
             {
                 // A new company needs COMPANY_ADD, not COMPANY_UPDATE, to be editable.
                 SetUIReadOnly();
             }
             // Hide the "New Company" btn if the user can't add companies
-            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_ADD)))
+            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New)))
             {
                 divNewCompanyButton.Visible = false;
             }
@@ -488,7 +488,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             {
                 // DenyPermission redirects and ends the response, so nothing below runs without
                 // COMPANY_VIEW.
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_VIEW))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View))
                 {
                     DenyPermission();
                 }
@@ -500,7 +500,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                 ifraAttachments.Attributes["src"] = "../Common/pages/Attachments.aspx?AttachmentType=9&GUID=" +
                                                     txtGUID.Value;
 
-                if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_UPDATE)) ||
+                if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)) ||
                     CurrentCompany.PendingDeletion)
                 {
                     SetUIReadOnly();
@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                     ifraAttachments.Attributes["src"] += "&ReadOnly=True";
                 }
 
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_ADD))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
                 {
                     divNewCompanyButton.Visible = false;
                 }
@@ -519,7 +519,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             }
             else
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_ADD))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
                 {
                     DenyPermission();
                 }
@@ -923,7 +923,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             // guards the rest of the method.
             if (!CurrentCompany.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_UPDATE))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
                 {
                     DenyPermission();
                     return;
@@ -931,7 +931,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             }
             else
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_ADD))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
                 {
                     DenyPermission();
                     return;
@@ -1080,7 +1080,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                 }
 
                 // save custom fields
-                CustomFields.SubmitCustField(CurrentCompany.Identifier.ToString(), CustomCollectionType.Company);
+                CustomFields.SubmitCustField(CurrentCompany.Identifier.ToString(), CustomCollectionType.COMPANIES);
 
                 // Update the History Viewer
                 uxHistoryViewer.EntityIdentifier = CurrentCompany.Identifier;
@@ -1111,7 +1111,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                 else
                 {
                     // See if we have permissions to edit the new entity.
-                    if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_UPDATE)) ||
+                    if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)) ||
                         CurrentCompany.PendingDeletion)
                     {
                         SetUIReadOnly();
@@ -1122,11 +1122,11 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                     // Recreate the custom fields to fix the update bug
                     CustomFields.ClearCustomFields();
                     CustomFields.UseBorder = false;
-                    CustomFields.AddCustomFields(CustomCollectionType.Company);
+                    CustomFields.AddCustomFields(CustomCollectionType.COMPANIES);
                     // Reloaded with the saved Identifier, which for a new company did not exist
                     // when Page_Load loaded the fields.
                     CustomFields.LoadCustomFields(CurrentCompany.Identifier.ToString(),
-                                                  CustomCollectionType.Company);
+                                                  CustomCollectionType.COMPANIES);
 
                     if (CustomFields.GetFieldCount() == 0)
                     {
@@ -1314,7 +1314,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             // Only an existing company can be deleted; for a new one the click does nothing.
             if (CurrentCompany != null && !CurrentCompany.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_DELETE))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Delete))
                 {
                     DenyPermission();
                     return;
@@ -1345,7 +1345,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             FenvoliaRadMenuItem selectionMenu = new FenvoliaRadMenuItem(name);
             // The Save entries and the toolbar save buttons are shown for a new company, or for a
             // rep with COMPANY_UPDATE.
-            if (CurrentCompany.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_UPDATE))
+            if (CurrentCompany.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
             {
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem("Save", "javascript:handleSubmit();", name, menuClientId));
                 divSaveButton.Visible = true;
@@ -1356,7 +1356,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
 
             if (!CurrentCompany.IsNew)
             {
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_DELETE))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Delete))
                 {
                     selectionMenu.Items.Add(new FenvoliaRadMenuItem("Delete", "javascript:cSupport.doDelete();", name, menuClientId));
                 }
@@ -1383,7 +1383,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
 
             FenvoliaRadMenuItem newMenu = new FenvoliaRadMenuItem(name);
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.COMPANY_ADD))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
             {
                 newMenu.Items.Add(new FenvoliaRadMenuItem("Company...", "javascript:cSupport.openWindow('default.aspx', '795', '558', '', false, false, true, false, false, false, true)", name, menuClientId));
 
@@ -1396,13 +1396,13 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
                 divNewCompanyButton.Visible = true;
             }
 
-            if (!SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.INCIDENT_ADD))
+            if (!SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
             {
                 newMenu.Items.Add(new FenvoliaRadMenuItem("Incident...", "javascript:window.open('../Incident/default.aspx')", name, menuClientId));
             }
 
             // Service Contracts
-            if (!SysConfig.License.IsAssetManagementOnly && SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SERVICE_CONTRACT_ADD))
+            if (!SysConfig.License.IsAssetManagementOnly && SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
             {
                 string compid = "";
                 // CompanyID is passed only once the company has an identifier.
@@ -1414,7 +1414,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             }
 
             // Configuration Item
-            if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CONFIGURATION_ITEM_ADD))
+            if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
             {
                 // Enabled only for a saved company that has no associated configuration item yet.
                 var associatedItem = new FenvoliaRadMenuItem("Associated Configuration Item...",

@@ -251,7 +251,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
 			}
 			else
 			{
-				value = Fenvolia.cSupport.Web.UI.DateFormatter.FormatDate(licenseDetails.ExpirationDate);
+				value = Fenvolia.cSupport.Web.DateFormatter.FormatDate(licenseDetails.ExpirationDate);
 			}
 			this.AddNameValueRow(htmlTable, "Expiration Date:", value);
 			string value2;

@@ -724,7 +724,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
             using (fenvolia.CustomFieldProxyService customFieldsProxy = new fenvolia.CustomFieldProxyService())
             {
-                DataSet dataSetCustomFields = customFieldsProxy.GetCustomFieldsInCollectionForDisplay(fenvolia.CustomCollectionType.ConfigurationItem);
+                DataSet dataSetCustomFields = customFieldsProxy.GetCustomFieldsInCollectionForDisplay(fenvolia.CustomCollectionType.CONFIGURATION_ITEMS);
 
                 int numCustomFieldRows = dataSetCustomFields.Tables[0].Rows.Count;
 
@@ -949,7 +949,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             fenvolia.CustomFieldProxyService customFieldProxyService = new fenvolia.CustomFieldProxyService();
 
             // get the custom fields linked with a customer
-            DataSet dataSetCustomFields = customFieldProxyService.GetCustomFieldsInCollectionForDisplay(fenvolia.CustomCollectionType.Customers);
+            DataSet dataSetCustomFields = customFieldProxyService.GetCustomFieldsInCollectionForDisplay(fenvolia.CustomCollectionType.CUSTOMERS);
 
             // get the number of rows in the custom fields
             int numCustomFieldRows = dataSetCustomFields.Tables[0].Rows.Count;
@@ -1193,7 +1193,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             gwieMailBody.Html = txtgwieMailBody.Value;
             txtHiddenSubject.Value = txtSubject.Text;
 
-            Correspondence correspondence = this.GetCorrespondence();
+            Fenvolia.cSupport.Entities.Correspondence correspondence = this.GetCorrespondence();
 
             if (SelectedIdentifiers != null)
             {
@@ -1308,8 +1308,8 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentType.CorrespondenceSent + @"&Guid=" + txtEmailGuid.Value;
 
             // Initialize some date and time fields.
-            lblDateValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.Date);
-            lblTimeValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.Time);
+            lblDateValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.ShortDate);
+            lblTimeValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.ShortTime);
 
             bool templateSpecified = false,
                 doesNotIncludeCustomerWhoReportedTicket = false,
@@ -1411,7 +1411,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
         {
             CorrespondenceTemplateLoadSpan loadSpan = new CorrespondenceTemplateLoadSpan(true); 
             CorrespondenceTemplate template = CorrespondenceTemplateService.Get(templateIdentifier, loadSpan);
-            Correspondence correspondence = new Correspondence();
+            Fenvolia.cSupport.Entities.Correspondence correspondence = new Fenvolia.cSupport.Entities.Correspondence();
             correspondence.Guid = new Guid(txtEmailGuid.Value);
             CorrespondenceAttachmentCollectionService.CopyCorrespondenceTemplateAttachments(template, correspondence);
 
@@ -1514,7 +1514,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             if (txtID.Value != string.Empty && bool.Parse(txtIsResend.Value) == false)
             {
                 ValidateRepPermission();
-                Correspondence correspondence = null;
+                Fenvolia.cSupport.Entities.Correspondence correspondence = null;
                 try
                 {
                     correspondence = CorrespondenceService.Get(int.Parse(txtID.Value), new CorrespondenceLoadSpan(true));
@@ -1531,8 +1531,8 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                 
                 DateTime sent = correspondence.Sent;
 
-                lblDateValue.Text = DateFormatter.FormatDate(sent, DateFormat.Date);
-                lblTimeValue.Text = DateFormatter.FormatDate(sent, DateFormat.Time);
+                lblDateValue.Text = DateFormatter.FormatDate(sent, DateFormat.ShortDate);
+                lblTimeValue.Text = DateFormatter.FormatDate(sent, DateFormat.ShortTime);
 
                 txtIncidentId.Value = correspondence.Incident.Identifier.ToString();
                 txtProblemId.Value = correspondence.Problem.Identifier.ToString();
@@ -1563,8 +1563,8 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                 this.HandlePopulatingDefaultFromAddresses();
 
                 // Initialize some date and time fields.
-                lblDateValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.Date);
-                lblTimeValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.Time);
+                lblDateValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.ShortDate);
+                lblTimeValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.ShortTime);
 
                 txtEmailGuid.Value = Guid.NewGuid().ToString();
                 CopyAttachments();
@@ -1624,7 +1624,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             cls.Attachments.Load = true;
             cls.Attachments.LoadAllProperties();
 
-            Correspondence copyFromCorrespondence = CorrespondenceService.Get(int.Parse(txtID.Value), cls);
+            Fenvolia.cSupport.Entities.Correspondence copyFromCorrespondence = CorrespondenceService.Get(int.Parse(txtID.Value), cls);
 
             foreach (CorrespondenceAttachment ca in copyFromCorrespondence.Attachments)
             {
@@ -1790,7 +1790,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
         {
             RenderStatus();
 
-            Correspondence correspondence = this.GetCorrespondence();
+            Fenvolia.cSupport.Entities.Correspondence correspondence = this.GetCorrespondence();
 
             try
             {
@@ -1888,9 +1888,9 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             Response.End();
         }
 
-        private Correspondence GetCorrespondence()
+        private Fenvolia.cSupport.Entities.Correspondence GetCorrespondence()
         {
-            Correspondence correspondence = new Correspondence();
+            Fenvolia.cSupport.Entities.Correspondence correspondence = new Fenvolia.cSupport.Entities.Correspondence();
             correspondence.Priority = byte.Parse(drdPriority.SelectedValue);
 
 			correspondence.Guid = new Guid(txtEmailGuid.Value);
@@ -1913,7 +1913,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             return correspondence;
         }
 
-        private void SendForSelectedIdentifiers(Correspondence correspondence)
+        private void SendForSelectedIdentifiers(Fenvolia.cSupport.Entities.Correspondence correspondence)
         {
             StringBuilder messages = new StringBuilder();
             Guid guid = correspondence.Guid;
@@ -1932,7 +1932,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                 {
                     if (SelectedIdentifiers.Length > 1)
                     {
-                        Correspondence newCorrespondence = new Correspondence();
+                        Fenvolia.cSupport.Entities.Correspondence newCorrespondence = new Fenvolia.cSupport.Entities.Correspondence();
                         newCorrespondence.Guid = guid;
 
                         correspondence = CorrespondenceService.Copy(correspondence);

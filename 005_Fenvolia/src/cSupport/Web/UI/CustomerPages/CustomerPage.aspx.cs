@@ -351,7 +351,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
     private void InitNewCustomer()
     {
       // Check permissions.
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewCustomer))
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
       {
         DenyPermission();
       }
@@ -383,7 +383,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
     private void InitExistingCustomer()
     {
       // Check permissions.
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewEditCustomer))
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
       {
         DenyPermission();
       }
@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       Page.Title = "Customer Profile for " + CurrentCustomer.DisplayName;
 
       // Disable profile if no create or edit rights are available.
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.UpdateCustomer)
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)
           || CurrentCustomer.PendingDeletion )
       {
         DisableCustomerProfile();
@@ -971,11 +971,11 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
       if (CurrentCustomer.Source == CustomerSource.ActiveDirectory)
         disableAll = true;
-      else if (CurrentCustomer.Source == CustomerSource.RDB)
+      else if (CurrentCustomer.Source == CustomerSource.RelationalDB)
         disableEud = true;
       else if (CurrentCustomer.Source == CustomerSource.LDAP)
         disableLdap = true;
-      else if (CurrentCustomer.Source == CustomerSource.RDBSync)
+      else if (CurrentCustomer.Source == CustomerSource.RelationalDB)
         disableRDB = true;
 
       // Disable or enable the fields now.
@@ -1025,7 +1025,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
             }
           }
           break;
-        case CustomerSource.RDBSync:
+        case CustomerSource.RelationalDB:
           if (SysConfig.Directory.Syncronization.RDBSyncEnabled)
           {
             System.Collections.ArrayList arrRdbMappedColumns = null;
@@ -1357,8 +1357,8 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       CustomerCustomFields.ClearCustomFields();
 
       CustomerCustomFields.UseBorder = false;
-      CustomerCustomFields.AddCustomFields(CustomCollectionType.Customer);
-      CustomerCustomFields.LoadCustomFields(CurrentCustomer.Identifier.ToString(), CustomCollectionType.Customer);
+      CustomerCustomFields.AddCustomFields(CustomCollectionType.CUSTOMERS);
+      CustomerCustomFields.LoadCustomFields(CurrentCustomer.Identifier.ToString(), CustomCollectionType.CUSTOMERS);
 
       if (CustomerCustomFields.GetFieldCount() == 0)
       {
@@ -1458,7 +1458,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
       if (!CurrentCustomer.IsNew)
       {
-        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.UpdateCustomer) && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.CustomerEud))
+        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit) && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Change_EUD_Access))
         {
           DenyPermission();
           return;
@@ -1466,7 +1466,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       }
       else
       {
-        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewCustomer))
+        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
         {
           DenyPermission();
           return;
@@ -1586,7 +1586,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
         CustomerService.HandleCompanyChange(CurrentCustomer);
       }
       ValidateEudLicense();
-      CustomerCustomFields.SubmitCustField(CurrentCustomer.Identifier.ToString(), CustomCollectionType.Customer);
+      CustomerCustomFields.SubmitCustField(CurrentCustomer.Identifier.ToString(), CustomCollectionType.CUSTOMERS);
 
       // Reload history to ensure all changes show up.
       uxHistoryViewer.EntityIdentifier = CurrentCustomer.Identifier;
@@ -1721,7 +1721,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
     {
       if (CurrentCustomer.IsNew)
       {
-        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewCustomer))
+        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
         {
           uxOthersToNotify_Customer.ShowAddRemoveLinks = false;
         }
@@ -1732,7 +1732,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       }
       else
       {
-        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.UpdateCustomer))
+        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
         {
           uxOthersToNotify_Customer.ShowAddRemoveLinks = false;
         }
@@ -1795,7 +1795,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       this.txtPasswordDisplay.Visible = false;
       this.hlResetPassword.Visible = true;
       this.hlResetPassword.NavigateUrl = "javascript:ShowPasswordDialog('" + CurrentCustomer.Identifier.ToString() + "');";
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ResetEUDPassword))
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Change_EUD_Password))
       {
         this.hlResetPassword.Enabled = false;
       }
@@ -1808,15 +1808,15 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
     {
       // Disable the password editing box if there is already a password
       // and the user is not a manager.
-      if ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.ResetEUDPassword) &&
-          !CurrentRepProxyService.IsInRole(PermissionRoleTypes.UpdateCustomer)) ||
+      if ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Change_EUD_Password) &&
+          !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)) ||
           CurrentCustomer.Password != string.Empty)
       {
         DisplayPasswordLink();
       }
 
       // Disable the password reset if the user doesn't have permission.
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ResetEUDPassword) ||
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Change_EUD_Password) ||
            CurrentCustomer.PendingDeletion)
       {
         DisableEUDPassword();
@@ -1830,13 +1830,13 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       }
 
       // Disable the EUD fields if the user doesn't have permission.
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.CustomerEud) ||
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Change_EUD_Access) ||
        CurrentCustomer.PendingDeletion)
       {
         DisableEUDOptions();
       }
       // Disable the whole profile if no profile create or edit rights are available.
-      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.UpdateCustomer)
+      if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)
           || CurrentCustomer.PendingDeletion)
       {
         DisableCustomerProfile();
@@ -1864,8 +1864,8 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       var menuClientId = uxRadMenu.ClientID;
       var selectionMenu = new FenvoliaRadMenuItem(text);
 
-      if (CurrentCustomer.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.UpdateCustomer)
-        || CurrentRepProxyService.IsInRole(PermissionRoleTypes.CustomerEud))
+      if (CurrentCustomer.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)
+        || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Change_EUD_Access))
       {
         selectionMenu.Items.Add(new FenvoliaRadMenuItem("Save", "javascript:handleSubmit();", text, menuClientId));
         divSaveButton.Visible = true;
@@ -1880,7 +1880,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
       if (!CurrentCustomer.IsNew)
       {
-        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteCustomer))
+        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Delete))
         {
           selectionMenu.Items.Add(new FenvoliaRadMenuItem("Delete", "javascript:cSupport.doDelete();", text, menuClientId));
         }
@@ -1906,7 +1906,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       var newMenu = new FenvoliaRadMenuItem(text);
 
       // Add per-permission selections.
-      if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewCustomer))
+      if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
       {
         newMenu.Items.Add(
           new FenvoliaRadMenuItem("Customer...", "javascript:cSupport.openWindow('default.aspx', '795', '558', '', false, false, true, false, false, false, true)", text, menuClientId));
@@ -1917,7 +1917,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
       if (!SysConfig.License.IsAssetManagementOnly)
       {
-        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewIncident))
+        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
         {
           String path = "";
           if (!CurrentCustomer.IsNew)
@@ -1931,7 +1931,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
       if (SysConfig.Global.UseChangeManagement)
       {
-        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewChange))
+        if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
         {
           String path = "";
           if (!CurrentCustomer.IsNew)
@@ -1976,7 +1976,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       }
 
       if (!SysConfig.License.IsAssetManagementOnly && SysConfig.Global.UseServiceContracts
-        && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ServiceContractViewEdit))
+        && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_All))
       {
         String path = "";
         if (!CurrentCustomer.IsNew)
@@ -1987,7 +1987,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
           new FenvoliaRadMenuItem("Service Contract...", "javascript:window.open('../ServiceContract/default.aspx" + path + "')", text, menuClientId));
       }
 
-      if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItemViewEdit))
+      if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Edit))
       {
         var ciMenu = new FenvoliaRadMenuItem("Associated Configuration Item...", String.Format("javascript:window.open('../ConfigurationItem/default.aspx?CustomerID={0}')", CurrentCustomer.Identifier), text, menuClientId);
         ciMenu.Enabled = !CurrentCustomer.IsNew && CurrentCustomer.AssociatedConfigurationItem.IsNew;

@@ -237,10 +237,10 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
                 // the response, so the return only guards against a redirect that does not end the
                 // request.
                 if( (_faq.IsNew == false
-                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQView ) == false )
+                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_View ) == false )
                     ||
                     (_faq.IsNew
-                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQAdd ) == false ) )
+                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Create_New_FAQs ) == false ) )
                 {
                     //Rep does not have the proper permission role
                     DenyPermission();
@@ -260,9 +260,9 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
                 }
 
                 // Doesn't show Topics button for users who don't have permission for Add,Edit,Delete Topics
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQAddTopic)
-                    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQEditTopic)
-                    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQDeleteTopic))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_Topics)
+                    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Edit_Topics)
+                    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Delete_Topics))
                 {
                     // Reps holding any topic-management role see the manage-topics link in place
                     // of the plain label.
@@ -297,7 +297,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
 
                 //show read-only mode if they rep doesnt have edit permission role
                 if( CurrentFAQ.IsNew == false
-                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQEdit ) == false )
+                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Edit_FAQs ) == false )
                 {
                     // An existing FAQ without FAQEdit is shown read-only.
                     DisableUI();
@@ -305,7 +305,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
 
                 //if they dont have the add permission, show read-only mode
                 if ( CurrentFAQ.IsNew
-                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQAdd ) == false )
+                    && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Create_New_FAQs ) == false )
                 {
                     DisableUI();
                     return;
@@ -345,10 +345,10 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
             //if the FAQ is new and the rep can create a FAQ, 
             //or the FAQ is not new and the rep can edit a FAQ
             if ( ( CurrentFAQ.IsNew
-                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQAdd ) )
+                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs ) )
                 ||
                 ( CurrentFAQ.IsNew == false
-                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQEdit ) ) )
+                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Edit_FAQs ) ) )
             {
                 menuSelection.Items.Add( new FenvoliaRadMenuItem( "Save...",
                     "javascript:__doPostBack('uxButton_Save','');", menuTitle, groupID ) );
@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
             #region Delete
             // Delete is offered only for a stored FAQ when the rep holds FAQDelete.
             if ( CurrentFAQ.IsNew == false
-                && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQDelete ) )
+                && CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Delete_FAQs ) )
             {
                 menuSelection.Items.Add(
                     new FenvoliaRadMenuItem( "Delete...", "javascript:WorkItem.doDelete();", menuTitle, groupID ) );
@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
             FenvoliaRadMenuItem menuNew = new FenvoliaRadMenuItem( menuTitle );
 
             //only reps who can add a new FAQ will see this new option
-            if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQAdd ) )
+            if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Create_New_FAQs ) )
             {
                 menuNew.Items.Add( new FenvoliaRadMenuItem( "FAQ...",
                     "javascript:window.open('Default.aspx');", menuTitle, groupID ) );
@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
             //if this is a new FAQ then
             if ( CurrentFAQ.IsNew )
             {
-                if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQAdd ) == false )
+                if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Create_New_FAQs ) == false )
                 {
                     DenyPermission();
                     return;
@@ -494,7 +494,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
             }
             else
             {
-                if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQEdit ) == false )
+                if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Edit_FAQs ) == false )
                 {
                     DenyPermission();
                     return;
@@ -528,7 +528,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
                 this.uxHiddenField_Identifier.Value = this.CurrentFAQ.Identifier.ToString();
 
                 //update, the record is no longer new
-                if(CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQDelete) )
+                if(CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Delete_FAQs) )
                 {
                     this.uxButton_Delete.Visible = true;
                 }
@@ -615,7 +615,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
         protected void uxButton_Delete_Click( object sender, EventArgs e )
         {
             // Permission is checked again on the server before deleting.
-            if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQDelete ) == false )
+            if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.FAQ_Delete_FAQs ) == false )
             {
                 DenyPermission();
                 return;

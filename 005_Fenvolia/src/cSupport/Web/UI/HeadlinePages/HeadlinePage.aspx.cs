@@ -222,13 +222,13 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
             uxHistoryViewer.EntityType = SupportedHistoryEntities.Headline;
             if (!this.Page.IsPostBack)
             {
-                if (!CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewHeadline))
+                if (!CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_View))
                 {
                     DenyPermission();
                     return;
                 }
 
-                if (CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreateHeadline))
+                if (CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
                 {
                     DenyPermission();
                     return;
@@ -260,11 +260,11 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                     this.uxHistoryViewer.LoadHistory();
                 }
 
-                if (!CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ModifyHeadline))
+                if (!CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Edit))
                 {
                     this.DisableUI();
                 }
-                if (CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreateHeadline))
+                if (CurrentHeadline.IsNew && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
                 {
                     this.DisableUI();
                 }
@@ -297,8 +297,8 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
             clickMenuItem = new FenvoliaRadMenuItem(category);
             string strCloseWindowAction = String.Empty;
 
-            if ((!CurrentHeadline.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ModifyHeadline))
-                || (CurrentHeadline.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreateHeadline)))
+            if ((!CurrentHeadline.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Edit))
+                || (CurrentHeadline.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New)))
             {
                 clickMenuItem.Items.Add(new FenvoliaRadMenuItem("Save...", "javascript:__doPostBack('uxButton_Save','');", category, groupName));
                 clickMenuItem.Items.Add(new FenvoliaRadMenuItem("Save and Close Window...", "javascript:__doPostBack('uxButton_SaveAndClose','');", category, groupName));
@@ -313,7 +313,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                 strCloseWindowAction = "javascript:WorkItem.doClose();";
             }
 
-            if (!CurrentHeadline.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteHeadline))
+            if (!CurrentHeadline.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Delete))
             {
                 clickMenuItem.Items.Add(new FenvoliaRadMenuItem("Delete...", "javascript:WorkItem.doDelete();", category, groupName));
             }
@@ -344,7 +344,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
 
             clickMenuItem = new FenvoliaRadMenuItem(category);
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreateHeadline))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
             {
                 clickMenuItem.Items.Add(new FenvoliaRadMenuItem("Headline...", "javascript:window.open('Default.aspx');", category, groupName));
 
@@ -395,7 +395,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
         {
             if (CurrentHeadline.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreateHeadline))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
                 {
                     DenyPermission();
                     return;
@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
             }
             else
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ModifyHeadline))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Edit))
                 {
                     DenyPermission();
                     return;
@@ -446,7 +446,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                 // PostBacks and Callbacks (for auto-refresh)
                 uxHiddenField_Identifier.Value = CurrentHeadline.Identifier.ToString();
 
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteHeadline))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Delete))
                 {
                     this.uxButton_Delete.Visible = true;
                 }
@@ -515,7 +515,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
 
         protected void uxButton_Delete_Click(object sender, EventArgs e)
         {
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteHeadline))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Delete))
             {
                 DenyPermission();
                 return;

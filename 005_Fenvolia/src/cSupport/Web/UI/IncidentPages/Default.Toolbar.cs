@@ -95,7 +95,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			else
 			{
 				// setting up customer selection opportunity
-				if (!CurrentIncident.IsPendingApproval && (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentChangeCustomer)))
+				if (!CurrentIncident.IsPendingApproval && (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Customer)))
 				{
 					workMenu.Items.Add(new FenvoliaRadMenuItem("Select Customer...", "javascript:WorkItem.selectCustomer('incident')", parent, menuClientId));
 					uxToolbar_SelectCustomer.Visible = true;
@@ -111,11 +111,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				if (CurrentIncident.IsPendingApproval == false)
 				{
 					// setting up additional customer menu elements
-					if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentChangeAdditionalCustomer))
+					if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Additional_Customer))
 					{
 						workMenu.Items.Add(new FenvoliaRadMenuItem("Add Additional Customer...", "javascript:addAdditionalCustomer()", parent, menuClientId));
 					}
-					if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentRemoveAdditionalCustomer))
+					if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Remove_Additional_Customer))
 					{
 						var removeAdditionalCustomer = new FenvoliaRadMenuItem("Remove Additional Customer...", "javascript:removeAdditionalCustomer()", parent, menuClientId);
 						// Still added when there are no additional customers, but disabled, so the
@@ -229,7 +229,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				// setting up route/change group opportunity
 				if (!CurrentIncident.IsPendingApproval && (CurrentIncident.IsNew ||
 					((CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentChangeGroup)) ||
-					(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentRoute))) &&
+					(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route))) &&
 					(routingConfig.GroupBased.Enabled || routingConfig.LocationBased.Enabled || routingConfig.NameBased.Enabled || routingConfig.SkillsBased.Enabled)))
 				{
 					workMenu.Items.Add(new FenvoliaRadMenuItem("Route...", string.Format("javascript:ToggleRouteTreeView()"), parent, menuClientId));

@@ -99,13 +99,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     // no match, so two reps without a location never match.
                     if (PreviousStatus.Type == IncidentStatusType.ClosedLegacy ||
                         (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditClosedIncidents) &&
-                        (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditMyAssignedIncidentsRequests)
+                        (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned)
                         || (CurrentIncident.PreviousAssignee != CurrentRepProxyService.SupportRepresentative))
-                        && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditMyAuthoredIncidentsRequests)
+                        && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Authored)
                         || (CurrentIncident.Author != CurrentRepProxyService.SupportRepresentative))
-                        && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditMyGroupsIncidentsRequests) ||
+                        && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Groups) ||
                         !CurrentRepProxyService.SupportRepresentative.Groups.Contains(group))
-                        && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditMyLocationsIncidentsRequests)
+                        && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Location)
                         || (CurrentIncident.PreviousAssignee.Location.IsNew
                         || CurrentRepProxyService.SupportRepresentative.Location.IsNew
                         || CurrentIncident.PreviousAssignee.Location != CurrentRepProxyService.SupportRepresentative.Location))))
@@ -138,13 +138,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
         {
             // Roles are read on every request, postbacks included, before anything below uses
             // them.
-            m_ViewMyAssignedIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyAssignedIncidentsRequests);
-            m_ViewMyAuthoredIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyAuthoredIncidentsRequests);
-            m_ViewMyGroupsIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyGroupsIncidentsRequests);
-            m_ViewMyLocationIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewMyLocationsIncidentsRequests);
-            m_ViewAllIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAllIncidentsRequests);
-            m_ViewCustomers = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewCustomers);
-            m_ViewAssets = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAssets);
+            m_ViewMyAssignedIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned);
+            m_ViewMyAuthoredIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored);
+            m_ViewMyGroupsIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups);
+            m_ViewMyLocationIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location);
+            m_ViewAllIncidents = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All);
+            m_ViewCustomers = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
+            m_ViewAssets = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_View);
 
             // The config row with id 1 is used. The label gets a trailing colon, while the hidden
             // field keeps the raw label.
@@ -237,7 +237,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             // An unsaved author means the ticket was opened by a customer. Likewise, an unsaved
             // ModifiedBy is shown as "System".
             uxDateInfo.OpenedBy = CurrentIncident.Author.IsNew ? "Customer" : CurrentIncident.Author.DisplayName;
-            uxDateInfo.OpenedVia = CurrentIncident.Source == IncidentSource.EndUserTool ? "End User Desktop" :
+            uxDateInfo.OpenedVia = CurrentIncident.Source == IncidentSource.EndUserDesktop ? "End User Desktop" :
                                     CurrentIncident.Source == IncidentSource.Email ? "Email" :
                                     CurrentIncident.Source == IncidentSource.Schedule ? "Schedule" :
                                     "Direct Entry";

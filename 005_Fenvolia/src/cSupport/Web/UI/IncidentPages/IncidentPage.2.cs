@@ -40,7 +40,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
         void InitNewTicket()
         {
             // check for incident create
-            if(!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentCreate))
+            if(!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
                 DenyPermission();
 
             // A zero ID and never-loaded entities mean "no linked item". The priority, impact and

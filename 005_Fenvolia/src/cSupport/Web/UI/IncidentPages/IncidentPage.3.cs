@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             // Any user with edit permission can see assets for a customer, but only some have
             // access to view asset records directly from here
-            if (AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAssetFromIncident))
+            if (AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_View))
             {
                 subMenu = GetFindAssetsMenu(findMenuText, parentMenuClientId);
                 // GetFindAssetsMenu returns null when assets are turned off in system settings.
@@ -368,7 +368,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             menu.Items.Add(viewCustomer);
             // This check runs last, so it overrides the toolbar visibility set above. Without the
             // permission, all three toolbar items are hidden whatever the incident holds.
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewCustomerFromWorkItem))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View))
             {
                 menu.Items.Add(new FenvoliaRadMenuSeparatorItem());
                 menu.Items.Add(viewPrimaryCustomer);
@@ -429,7 +429,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 {
                     menu.Items.Add(viewAssetFromCustomer);
                 }
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewAssetFromIncident))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_View))
                 {
                     menu.Items.Add(new FenvoliaRadMenuSeparatorItem());
                     menu.Items.Add(viewAssetRecord);
@@ -473,7 +473,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             // displayed, and the role.
             if (SysConfig.Global.UseCMDB &&
                 SysConfig.Incident.Features.DisplayConfigurationItemsTab &&
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewConfigurationItemCorrespondenceFromIncident))
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_View))
             {
                 FenvoliaRadMenuItem viewCorrespondenceByConfigurationItem = new FenvoliaRadMenuItem("For Configuration Items...",
                                                                                            string.Format("javascript:cSupport.openWindow('../Common/dialogs/ViewRelatedDocuments.aspx?View=CORRESPONDENCE_CONFIGURATION_ITEM&Incident={0}', 700, 400, 'winRelatedConfigurationItemCorrespondenceDocuments', false, false, true);", CurrentIncident.Identifier),
@@ -502,7 +502,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             {
                 // A new incident allows adding without the role. Once the incident was resolved,
                 // neither Add nor Remove is offered, while View always is.
-                if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssociateAdditionalCustomerToIncident))
+                if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Additional_Customer))
                 {
                     // Each entry also hides the context menu after running its action.
                     uxRadContextMenu_AdditionalCustomers.Items.Add(new RadMenuItem("Add...", "javascript:addAdditionalCustomer();hideAdditionalCustomersMenu();"));
@@ -511,7 +511,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             uxRadContextMenu_AdditionalCustomers.Items.Add(new RadMenuItem("View...", "javascript:viewAdditionalCustomers();hideAdditionalCustomersMenu();"));
             if (PreviousStatus.Type != IncidentStatusTypes.Resolved)
             {
-                if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.DisassociateAdditionalCustomerFromIncident))
+                if (CurrentIncident.IsNew || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Remove_Additional_Customer))
                 {
                     uxRadContextMenu_AdditionalCustomers.Items.Add(new RadMenuItem("Remove...", "javascript:removeAdditionalCustomer();hideAdditionalCustomersMenu();"));
                 }

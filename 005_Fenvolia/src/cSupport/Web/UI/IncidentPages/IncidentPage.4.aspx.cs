@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 			}
 
-			if (Config.SysConfig.Incident.Categories.Enabled && !CategoryService.CanGroupsAccessCategory(CurrentIncident.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Support) && CurrentIncident.Assignee.Identifier != CurrentRepProxyService.SupportRepresentative.Identifier)
+			if (Config.SysConfig.Incident.Categories.Enabled && !CategoryService.CanGroupsAccessCategory(CurrentIncident.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative) && CurrentIncident.Assignee.Identifier != CurrentRepProxyService.SupportRepresentative.Identifier)
 			{
 				DenyCategoryAccess();
 			}
@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 		{
 			customFields.ClearCustomFields();
 			customFields.IsReadOnly = !CurrentIncident.IsNew && !AllowEdit;
-			customFields.AddCustomFields(CustomCollectionType.IncidentCustomFields);
+			customFields.AddCustomFields(CustomCollectionType.INCIDENTS);
 			var catsCollectionIds = new ArrayList();
 			if (!CurrentIncident.Category.IsNew)
 			{
@@ -139,7 +139,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 			}
 
-			customFields.LoadCustomFields(CurrentIncident.Number, CustomCollectionType.IncidentCustomFields, CurrentIncident.Identifier);
+			customFields.LoadCustomFields(CurrentIncident.Number, CustomCollectionType.INCIDENTS, CurrentIncident.Identifier);
 		}
 
 		void DenyPermission()
@@ -174,15 +174,15 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			FenvoliaRadMenuItem radMenuItem2;
 			if (PreviousStatus.Type != IncidentStatusTypes.Closed && !CurrentIncident.IsPendingApproval)
 			{
-				if (CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentCreate)
+				if (CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New)
 				    || AllowEdit
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditCustomer)
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Customer)
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditDetails)
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditAssignment)
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditStatus)
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Status)
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditCategory)
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditPriority)
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentAddNotes))
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Priority)
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Work_History))
 				{
 					radMenuItem.Items.Add(new FenvoliaRadMenuItem("Save...", "javascript:WorkItem.HandleSave('false')", grp, clientID));
 					uxToolbar_Save.Visible = true;
@@ -206,7 +206,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 			if (!CurrentIncident.IsNew)
 			{
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
 				{
 					radMenuItem.Items.Add(new FenvoliaRadMenuItem("Delete", "javascript:doDelete();", grp, clientID));
 				}
@@ -231,7 +231,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			var radMenuItem = new FenvoliaRadMenuItem(grp);
 			string url = ResolveClientUrl("~/Incident/default.aspx");
 			FenvoliaRadMenuItem radMenuItem2;
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentCreate))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
 			{
 				radMenuItem.Items.Add(new FenvoliaRadMenuItem("Incident...", $"javascript:window.open('{url}')", grp, clientID));
 				uxToolbar_NewIncident.Visible = true;
@@ -303,7 +303,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			}
 
 			FenvoliaRadMenuItem radMenuItem5;
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CustomerCreate))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 			{
 				radMenuItem.Items.Add(new FenvoliaRadMenuItem("Customer...", "javascript:cSupport.openWindow('../Customer/Default.aspx?source=incident', '1050', '558', null, false, false, true, false, false, false, true);", grp, clientID));
 				radMenuItem5 = new FenvoliaRadMenuItem("Customer Similar Profile...", "javascript:CreateSimilarCustomerProfile()", grp, clientID);
@@ -320,12 +320,12 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			}
 
 			radMenuItem.Items.Add(new FenvoliaRadMenuItem("Knowledge Entry...", "javascript:cSupport.openWindow('../KBase/knowledgeentry.aspx', '795', '558', null, false, false, true, false, false, false, true);", grp, clientID));
-			if (uxRadTabStrip.Tabs[3].Visible && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetCreate))
+			if (uxRadTabStrip.Tabs[3].Visible && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
 			{
 				radMenuItem.Items.Add(new FenvoliaRadMenuItem("Asset...", "javascript:cSupport.openWindow('../Asset/dialogs/SelectAssetType.aspx?Action=NewAsset', '660', '350', null, false, false, true, false, false, false, false);", grp, clientID));
 			}
 
-			if (uxRadTabStrip.Tabs[4].Visible && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanCreate) && !CurrentIncident.IsPendingApproval)
+			if (uxRadTabStrip.Tabs[4].Visible && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan) && !CurrentIncident.IsPendingApproval)
 			{
 				radMenuItem.Items.Add(new FenvoliaRadMenuItem("Scan...", "javascript:AssetScanViewer.openNewScan();", grp, clientID));
 				uxToolbar_NewAssetScan.Visible = true;
@@ -370,7 +370,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			}
 
 			radMenuItem.Items.Add(item2);
-			if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCreate) && !CurrentIncident.IsPendingApproval && AllowEdit && CurrentIncident.RelatedProblem.Count == 0 && CurrentIncident.Status.Type != IncidentStatusTypes.Pending && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
+			if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) && !CurrentIncident.IsPendingApproval && AllowEdit && CurrentIncident.RelatedProblem.Count == 0 && CurrentIncident.Status.Type != IncidentStatusTypes.Pending && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
 			{
 				if (!CurrentIncident.IsNew)
 				{
@@ -389,13 +389,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				uxLinkButton_AssociateExistingProblem.Visible = false;
 			}
 
-			if (!CurrentIncident.IsNew && Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeRequestCreate) && !CurrentIncident.IsPendingApproval && CurrentIncident.Status.Type != IncidentStatusTypes.Pending && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
+			if (!CurrentIncident.IsNew && Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) && !CurrentIncident.IsPendingApproval && CurrentIncident.Status.Type != IncidentStatusTypes.Pending && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
 			{
 				var radMenuItem3 = new FenvoliaRadMenuItem("Associated Change...", $"javascript:openChangeRequest({CurrentIncident.Identifier})", grp, clientID);
 				radMenuItem.Items.Add(radMenuItem3);
 			}
 
-			if (!CurrentIncident.IsNew && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseRequestCreate) && !CurrentIncident.IsPendingApproval && CurrentIncident.Status.Type != IncidentStatusTypes.Pending && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
+			if (!CurrentIncident.IsNew && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests) && !CurrentIncident.IsPendingApproval && CurrentIncident.Status.Type != IncidentStatusTypes.Pending && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
 			{
 				var radMenuItem4 = new FenvoliaRadMenuItem("Associated Purchase Request...", $"javascript:WorkItem.openPurchaseRequest('Incident', {CurrentIncident.Identifier})", grp, clientID);
 				radMenuItem.Items.Add(radMenuItem4);

@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             // once.
             if (SysConfig.Knowledge.UseApproval)
             {
-                kbEntry.ApprovalStatus = KnowledgeApprovalStatusTypes.Pending;
+                kbEntry.ApprovalStatus = KnowledgeApprovalStatusTypes.PendingApproval;
             }
             else
             {

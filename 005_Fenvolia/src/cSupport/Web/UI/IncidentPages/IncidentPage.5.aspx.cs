@@ -435,7 +435,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 
 				// UNASSIGNED is shown as "Direct Entry". Every other source shows its enum name.
-				if (CurrentIncident.Source == IncidentSource.UNASSIGNED)
+				if (CurrentIncident.Source == IncidentSource.Unspecified)
 				{
 					uxDateInfo.OpenedVia = "Direct Entry";
 				}

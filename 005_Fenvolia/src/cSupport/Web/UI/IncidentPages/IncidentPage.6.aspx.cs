@@ -299,7 +299,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 CurrentIncident.OtherRepsToNotify = uxOthersToNotify_Incident.CurrentRepsOTN;
                 CurrentIncident.AssociatedConfigurationItems = uxAssociatedConfigurationItems.CurrentConfigurationItems;
 
-                customFields.SubmitCustField(CurrentIncident.Number, CustomCollectionType.Incident, CurrentIncident.Identifier);
+                customFields.SubmitCustField(CurrentIncident.Number, CustomCollectionType.INCIDENTS, CurrentIncident.Identifier);
 
                 Incident preIncident = new Incident();
                 if (!CurrentIncident.IsNew && SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents)
@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         !isNew && !CurrentIncident.ServiceContract.IsNew && preIncident.ServiceContract.IsNew ||
                         !isNew && !CurrentIncident.ServiceContract.IsNew && !preIncident.ServiceContract.IsNew && CurrentIncident.ServiceContract != preIncident.ServiceContract)
                     {
-                        if (CurrentIncident.ServiceContract.ContractType != ServiceContractType.None &&
+                        if (CurrentIncident.ServiceContract.ContractType != ServiceContractType.Null &&
                             CurrentIncident.ServiceContract.ContractType != ServiceContractType.Courtesy &&
                             (CurrentIncident.ServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
                         {
@@ -414,7 +414,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         {
                             ServiceContract revisedServiceContract = new ServiceContract(preIncident.ServiceContract.Identifier, preIncident.ServiceContract.LoadSpan);
 
-                            if (revisedServiceContract.ContractType != ServiceContractType.None &&
+                            if (revisedServiceContract.ContractType != ServiceContractType.Null &&
                                 revisedServiceContract.ContractType != ServiceContractType.Courtesy &&
                                 (revisedServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
                             {
@@ -441,7 +441,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     {
                         ServiceContract preServiceContract = new ServiceContract(preIncident.ServiceContract.Identifier, CurrentIncident.ServiceContract.LoadSpan);
 
-                        if (preIncident.ServiceContract.ContractType != ServiceContractType.None &&
+                        if (preIncident.ServiceContract.ContractType != ServiceContractType.Null &&
                             preIncident.ServiceContract.ContractType != ServiceContractType.Courtesy &&
                             (preIncident.ServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
                         {
@@ -474,7 +474,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     {
                         ServiceContract preServiceContract = new ServiceContract(preIncident.ServiceContract.Identifier, CurrentIncident.ServiceContract.LoadSpan);
 
-                        if (preIncident.ServiceContract.ContractType != ServiceContractType.None &&
+                        if (preIncident.ServiceContract.ContractType != ServiceContractType.Null &&
                             preIncident.ServiceContract.ContractType != ServiceContractType.Courtesy &&
                             (preIncident.ServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
                         {

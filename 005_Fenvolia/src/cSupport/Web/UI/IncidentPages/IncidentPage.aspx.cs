@@ -5,7 +5,6 @@ using System.Linq;
 using System.Security.Policy;
 using System.Web.UI;
 using Telerik.Web.UI;
-using LicensingKeys = Fenvolia.cSupport.Rules.LicensingKeys;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {

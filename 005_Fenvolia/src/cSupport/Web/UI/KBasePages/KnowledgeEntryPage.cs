@@ -422,7 +422,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
             this.uxLinkButton_ManageFeedback.Visible = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.IsKnowledgeApprover;
 
 
-            if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Categories.Enabled && !CategoryService.CanGroupsAccessCategory(this.CurrentEntry.Category, Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups, Fenvolia.cSupport.Entities.GroupTypes.Support))
+            if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Categories.Enabled && !CategoryService.CanGroupsAccessCategory(this.CurrentEntry.Category, Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups, Fenvolia.cSupport.Entities.GroupTypes.SupportRepresentative))
             {
                 if (this.CurrentEntry.Author.Identifier != Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier)
                 {
@@ -455,13 +455,13 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
 
             if (!Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Knowledge.UseApproval)
             {
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", ((int)KnowledgeApprovalStatusTypes.InProcess).ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", ((int)KnowledgeApprovalStatusTypes.InProgress).ToString()));
                 this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", ((int)KnowledgeApprovalStatusTypes.ApprovedExternal).ToString()));
                 this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", ((int)KnowledgeApprovalStatusTypes.ApprovedInternal).ToString()));
             }
             else
             {
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", ((int)KnowledgeApprovalStatusTypes.InProcess).ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", ((int)KnowledgeApprovalStatusTypes.InProgress).ToString()));
                 this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Pending Approval", ((int)KnowledgeApprovalStatusTypes.PendingApproval).ToString()));
 
                 if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.IsKnowledgeApprover)
@@ -669,7 +669,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
             KnowledgeEntryService.Save(this.CurrentEntry);
             this.txtPageUpdated.Value = "true";
 
-            this.customFields.SubmitCustField(this.CurrentEntry.Identifier.ToString(), CustomCollectionType.Knowledgebase, this.CurrentEntry.Identifier);
+            this.customFields.SubmitCustField(this.CurrentEntry.Identifier.ToString(), CustomCollectionType.KNOWLEDGE_ENTRY, this.CurrentEntry.Identifier);
             this.txtID.Value = this.CurrentEntry.Identifier.ToString();
             this.SelectStatus();
 
@@ -998,7 +998,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
         {
             this.customFields.ClearCustomFields();
             this.customFields.IsReadOnly = !this.CurrentEntry.IsNew && this.ReadOnlyEntry;
-            this.customFields.AddCustomFields(CustomCollectionType.Knowledgebase);
+            this.customFields.AddCustomFields(CustomCollectionType.KNOWLEDGE_ENTRY);
 
             System.Collections.ArrayList collections = new System.Collections.ArrayList();
             if (!this.CurrentEntry.Category.IsNew)
@@ -1025,7 +1025,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
                 }
             }
 
-            this.customFields.LoadCustomFields(CurrentEntry.Identifier.ToString(), CustomCollectionType.Knowledgebase, CurrentEntry.Identifier);
+            this.customFields.LoadCustomFields(CurrentEntry.Identifier.ToString(), CustomCollectionType.KNOWLEDGE_ENTRY, CurrentEntry.Identifier);
 
         }
 

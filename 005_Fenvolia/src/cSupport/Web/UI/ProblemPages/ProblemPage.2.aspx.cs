@@ -39,7 +39,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // Make sure the user has permission to perform the save.
             if (CurrentProblem.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanCreateNewProblems))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New))
                 {
                     DenyPermission();
                     return;
@@ -49,8 +49,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             else
             {
                 if (!(AllowEdit ||
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanCreateNewProblems) ||
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemStatus) ||
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) ||
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Status) ||
                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemPriority) ||
                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemAlertNotification) ||
                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemRoutingNotification)))
@@ -246,7 +246,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 // Save Custom Field Data back ot DB
                 customFields.SubmitCustField(
                     CurrentProblem.Number,
-                    CustomCollectionType.Problem,
+                    CustomCollectionType.PROBLEMS,
                     CurrentProblem.Identifier);
 
                 // publish new notifcations if any
@@ -378,11 +378,11 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             kbEntry.Cause = HtmlUtility.RemoveHtmlFromText(CurrentProblem.RootCause, this.Page.Server);
             if (SysConfig.Knowledge.UseApproval)
             {
-                kbEntry.ApprovalStatus = KnowledgeApprovalStatusTypes.Recommended;
+                kbEntry.ApprovalStatus = KnowledgeApprovalStatusTypes.ApprovedInternal;
             }
             else
             {
-                kbEntry.ApprovalStatus = KnowledgeApprovalStatusTypes.NotApplicable;
+                kbEntry.ApprovalStatus = KnowledgeApprovalStatusTypes.Null;
             }
             kbEntry.Number = UniqueNumberGenerator.GetUniqueNumber();
             kbEntry.ProblemNumber = CurrentProblem.Number;

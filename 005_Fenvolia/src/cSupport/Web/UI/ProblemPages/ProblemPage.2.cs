@@ -138,8 +138,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
       m_ViewMyGroupsProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabMyAssignedGroupsCanView);
       m_ViewMyLocationProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabMyLocationCanView);
       m_ViewAllProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabAllCanView);
-      m_ViewCustomers = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsCustomerPageCanView);
-      m_ViewAssets = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsAssetPageCanView);
+      m_ViewCustomers = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
+      m_ViewAssets = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_View);
 
       customNumberConfig = ProblemCustomNumberConfigService.Get(1, new ProblemCustomNumberConfigLoadSpan(true));
 

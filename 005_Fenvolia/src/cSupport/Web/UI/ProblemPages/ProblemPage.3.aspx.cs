@@ -15,9 +15,6 @@ using Fenvolia.cSupport.Web.Common.userControls;
 using Fenvolia.cSupport.Web.UI.ProblemPages.UserControls;
 using Fenvolia.cSupport.Web.UI.Common;
 using Fenvolia.Web.UI.WebControls;
-using cSupport = Fenvolia.cSupport.Common.WebLibrary.cSupport;
-using ModalPopupExtender = Fenvolia.Web.UI.WebControls.ModalPopupExtender;
-using ValidationEventArgs = Fenvolia.cSupport.Common.Validators.EntityValidators.ValidationEventArgs;
 
 #endregion
 

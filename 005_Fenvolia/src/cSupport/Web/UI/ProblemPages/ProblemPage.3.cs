@@ -351,7 +351,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
             //i dont like this part at all, but trying hard to avoid refactoring that copy and past hell
             //of a permissions check :/
-            if ((CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCanCreateProblem)) ||
+            if ((CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New)) ||
                 (AllowEdit || 
                 CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCanEditUnworkedProblem) ||
                 CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncorporateSolution) ||
@@ -398,7 +398,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             if (!CurrentProblem.IsNew)
             {
                 //okay to show the delete link?
-                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCanDeleteProblem))
+                if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Delete))
                 {
                     FenvoliaRadMenuItem deleteMenuItem = new FenvoliaRadMenuItem(
                         "Delete",
@@ -448,7 +448,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             string parentItem = uxRadMenu.ClientID;
             FenvoliaRadMenuItem newMenuItem = new FenvoliaRadMenuItem(context);
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCanCreateProblem))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New))
             {
                 newMenuItem.Items.Add(new FenvoliaRadMenuItem(
                     "Problem",

@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             
                 uxLinkButton_AssociateExistingIncident.Visible = true;
                 uxLinkButton_AssociateExistingIncident.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-                    uxHiddenField_RelatedIncidentIds.ClientID, (int) EntityTypes.Issue, (int) EntityTypes.Incident);
+                    uxHiddenField_RelatedIncidentIds.ClientID, (int) EntityTypes.Incident, (int) EntityTypes.Incident);
 
                 problemMenu.Items.Add(associateIncidentMenu);
             }
@@ -53,7 +53,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             {
                 // Creating a change needs a saved problem, because its identifier and number go
                 // into the query string.
-                if (!CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreateChange))
+                if (!CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
                 {
                     uxLinkButton_AssociateNewChange.Visible = true;
                     uxLinkButton_AssociateNewChange.OnClientClick = string.Format(@"javascript:window.open('../Change/Default.aspx?ProblemID={0}&ProblemNumber={1}'); return false;",
@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
                 uxLinkButton_AssociateExistingChange.Visible = true;
                 uxLinkButton_AssociateExistingChange.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-                    uxHiddenField_RelatedChangeIds.ClientID, (int) EntityTypes.Issue, (int) EntityTypes.Change);
+                    uxHiddenField_RelatedChangeIds.ClientID, (int) EntityTypes.Incident, (int) EntityTypes.Change);
 
                 // FillOutWorkItemMenuBar also assigns this placeholder, using a rule that needs
                 // both change links visible. Whichever of the two runs later decides the final
@@ -88,7 +88,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             {
                 // The same rule applies to purchases: a saved problem plus the CreatePurchase
                 // role.
-                if (!CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CreatePurchase))
+                if (!CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
                 {
                     uxLinkButton_AssociateNewPurchase.Visible = true;
                     uxLinkButton_AssociateNewPurchase.OnClientClick = string.Format(@"javascript:window.open('../Purchase/Default.aspx?ProblemID={0}&ProblemNumber={1}'); return false;",
@@ -101,7 +101,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
                 uxLinkButton_AssociateExistingPurchase.Visible = true;
                 uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-                    uxHiddenField_AssociatedPurchaseIds.ClientID, (int)EntityTypes.Issue, (int)EntityTypes.Purchase);
+                    uxHiddenField_AssociatedPurchaseIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Purchase);
             }
             else
             {
@@ -128,7 +128,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // A new problem always gets the routing items. A saved one needs a route or self-route
             // role and at least one routing mode enabled.
             if (CurrentProblem.IsNew 
-                || ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.RouteProblem)
+                || ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route)
                   || CurrentRepProxyService.IsInRole(PermissionRoleTypes.SelfRouteProblem))
                      && (routingConfig.GroupBased.Enabled || routingConfig.LocationBased.Enabled
                          || routingConfig.NameBased.Enabled || routingConfig.SkillsBased.Enabled)))
@@ -257,10 +257,10 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             FenvoliaRadMenuItem statusSubMenu = new FenvoliaRadMenuItem(displayName + " Incidents");
             FenvoliaRadMenuItem categorySpecificMenu = new FenvoliaRadMenuItem("For Category...",
                 string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}, true, {3}, false, false, true, {4}, {5});",
-                    uxHiddenField_RelatedIncidentIds.ClientID, (int)EntityTypes.Issue, (int)EntityTypes.Incident, (!isAllStatus).ToString().ToLower(), isAllStatus ? "0" : status, CurrentProblem.Category.Identifier),
+                    uxHiddenField_RelatedIncidentIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Incident, (!isAllStatus).ToString().ToLower(), isAllStatus ? "0" : status, CurrentProblem.Category.Identifier),
                     parentMenuText, menuClientId);
             FenvoliaRadMenuItem allMenu = new FenvoliaRadMenuItem("All...",
-                string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2});", uxHiddenField_RelatedIncidentIds.ClientID, (int)EntityTypes.Issue, (int)EntityTypes.Incident),
+                string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2});", uxHiddenField_RelatedIncidentIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Incident),
                     parentMenuText, menuClientId);
 
             // Enabled is only ever set to true here. With an uncategorized problem the item keeps
@@ -331,7 +331,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             #region Get configuration item correspondence
 
             if (SysConfig.Global.UseCMDB && SysConfig.Problem.DisplayConfigurationItemsTab
-                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SelectConfigurationItem))
+                && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_View))
             {
                 FenvoliaRadMenuItem ciCorrespondenceMenu = new FenvoliaRadMenuItem("Correspondence for Configuration Items...",
                     string.Format("javascript:cSupport.openWindow('../Common/dialogs/ViewRelatedDocuments.aspx?View=CORRESPONDENCE_CONFIGURATION_ITEM&Problem={0}', 700, 400, 'winRelatedConfigurationItemCorrespondenceDocuments', false, false, true);" ,CurrentProblem.Identifier), menuGroup, issueClientIdentifier);

@@ -246,11 +246,11 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages {
 			get {
 				if (!allowEditLoaded) {
 					Group group3 = new Group(int.Parse(this.uxHiddenField_GroupId.Value));
-					if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowEditAllProblems)) {
-                        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowEditMyAssignedProblems) || !(((ProblemBase)this.CurrentProblem).PreviousAssignee == CurrentRepProxyService.SupportRepresentative)) {
-							if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowEditMyAuthoredProblems) || !(((ProblemBase)this.CurrentProblem).Author == CurrentRepProxyService.SupportRepresentative)) {
-								if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowEditRelatedGroupProblems) || !CurrentRepProxyService.SupportRepresentative.Groups.Contains(group3)) {
-                                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowEditRelatedLocationProblems) || ((SupportRepresentativeBase)((ProblemBase)this.CurrentProblem).PreviousAssignee).Location.IsNew || ((SupportRepresentativeBase)CurrentRepProxyService.SupportRepresentative).Location.IsNew || !(((SupportRepresentativeBase)((ProblemBase)this.CurrentProblem).PreviousAssignee).Location == ((SupportRepresentativeBase)CurrentRepProxyService.SupportRepresentative).Location)) {
+					if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_All)) {
+                        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Assigned) || !(((ProblemBase)this.CurrentProblem).PreviousAssignee == CurrentRepProxyService.SupportRepresentative)) {
+							if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Authored) || !(((ProblemBase)this.CurrentProblem).Author == CurrentRepProxyService.SupportRepresentative)) {
+								if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Groups) || !CurrentRepProxyService.SupportRepresentative.Groups.Contains(group3)) {
+                                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Location) || ((SupportRepresentativeBase)((ProblemBase)this.CurrentProblem).PreviousAssignee).Location.IsNew || ((SupportRepresentativeBase)CurrentRepProxyService.SupportRepresentative).Location.IsNew || !(((SupportRepresentativeBase)((ProblemBase)this.CurrentProblem).PreviousAssignee).Location == ((SupportRepresentativeBase)CurrentRepProxyService.SupportRepresentative).Location)) {
 										this._allowEdit = false;
 									}
 								}

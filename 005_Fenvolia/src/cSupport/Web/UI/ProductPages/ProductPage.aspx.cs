@@ -130,7 +130,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 				// before the UI is rebuilt.
 				if (!allowEditLoaded)
 				{
-					if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsEdit))
+					if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Products))
 					{
 						_allowEdit = false;
 					}
@@ -145,7 +145,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			//Authorize feature for current rep
-			this.m_ViewProducts = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Feature_Products);
+			this.m_ViewProducts = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Products);
 
 			// Runs before the button click handlers, so SaveProduct sees the posted field values
 			// already copied into CurrentProduct.
@@ -236,7 +236,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 			if ((
 					this.CurrentProduct.IsNew &&
 
-					CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsCreate)
+					CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products)
 				)
 				|| this.AllowEdit)
 			{
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 			}
 
 			if (!this.CurrentProduct.IsNew &&
-				CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsDelete))
+				CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Products))
 			{
 				parentMenuItem.Items.Add(
 					new FenvoliaRadMenuItem("Delete", "javascript:WorkItem.doDelete();", groupName, groupId));
@@ -282,7 +282,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 
 			FenvoliaRadMenuItem parentMenuItem = new FenvoliaRadMenuItem(groupName);
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsCreate))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
 			{
 				parentMenuItem.Items.Add(
 					new FenvoliaRadMenuItem("Product...",
@@ -302,7 +302,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 
 		private void InitNewTicket()
 		{
-			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsCreate))
+			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
 			{
 				DenyPermission();
 			}
@@ -368,7 +368,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 			// postback can still arrive.
 			if (this.CurrentProduct.IsNew)
 			{
-				if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsCreate))
+				if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
 				{
 					this.DenyPermission();
 					return;
@@ -469,7 +469,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 
 		protected void uxButton_Delete_Click(object sender, EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsDelete))
+			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Products))
 			{
 				this.DenyPermission();
 				return;

@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 // role.
                 if (!allowEditLoaded)
                 {
-                    if ((!CurrentPurchase.IsRequest && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseOrderEdit)) || (CurrentPurchase.IsRequest && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseRequestEdit)))
+                    if ((!CurrentPurchase.IsRequest && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Orders)) || (CurrentPurchase.IsRequest && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Requests)))
                     {
                         _allowEdit = false;
                     }
@@ -444,8 +444,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            m_ViewPurchaseOrders = CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseOrderView);
-            m_ViewPurchaseRequests = CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseRequestView);
+            m_ViewPurchaseOrders = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders);
+            m_ViewPurchaseRequests = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests);
 
             // The custom number configuration is a single record with identifier 1. It must be
             // loaded before UpdateUIFromConfig, which reads customNumberConfig.

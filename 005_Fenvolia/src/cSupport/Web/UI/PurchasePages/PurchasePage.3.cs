@@ -260,12 +260,12 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 					LoadPendingApprovalUI();
 				}
 
-				if (this.CurrentPurchase.IsRequest == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseOrderProductAddRemove) == false)
+				if (this.CurrentPurchase.IsRequest == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Order_Line_Items) == false)
 				{
 					this.uxPurchaseProductViewer.LinksVisible
 						= this.uxPurchaseProductViewer.CanSelect = false;
 				}
-				else if (this.CurrentPurchase.IsRequest == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseOrderProductAddRemove))
+				else if (this.CurrentPurchase.IsRequest == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Order_Line_Items))
 				{
 					this.uxPurchaseProductViewer.LinksVisible = this.uxPurchaseProductViewer.CanSelect = this.uxPurchaseProductViewer.CanEdit = true;
 				}
@@ -441,8 +441,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 			//delete button visibility
 		    if (!this.CurrentPurchase.IsNew
-		        && ((this.CurrentPurchase.IsRequest == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseOrderDelete))
-		            || (this.CurrentPurchase.IsRequest && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseRequestDelete))))
+		        && ((this.CurrentPurchase.IsRequest == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Orders))
+		            || (this.CurrentPurchase.IsRequest && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Requests))))
 		    {
 		        uxRadMenuItem_Wrapper_Selection.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Delete", "javascript:WorkItem.doDelete();", menuItemText, uxRadMenuClientId));
 		    }

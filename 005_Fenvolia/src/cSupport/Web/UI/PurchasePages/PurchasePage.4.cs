@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
             // The toolbar button and menu entry share one condition, so they always appear
             // together.
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddPurchase) && !CurrentPurchase.IsPendingApproval &&
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests) && !CurrentPurchase.IsPendingApproval &&
                 PreviousStatus.Type != PurchaseStatusType.Closed)
             {
                 radItemNew.Items.Add(new FenvoliaRadMenuItem("Purchase Request...", String.Format("javascript:window.open('{0}');",
@@ -47,7 +47,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             }
 
             // Unlike the other entries, the incident entry also requires AllowEdit.
-            if (PreviousStatus.Type != PurchaseStatusType.Closed && AllowEdit && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddIncident) && !CurrentPurchase.IsPendingApproval)
+            if (PreviousStatus.Type != PurchaseStatusType.Closed && AllowEdit && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New) && !CurrentPurchase.IsPendingApproval)
             {
                 // Incident
                 string assocIncidentClickEvent = string.Format(
@@ -75,7 +75,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 uxLinkButton_RemoveAssociatedWorkItems.Visible = false;
             }
 
-            if (PreviousStatus.Type != PurchaseStatusType.Closed && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddProblem) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseProblemManagement)
+            if (PreviousStatus.Type != PurchaseStatusType.Closed && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseProblemManagement)
             {
                 // Problem
                 string disableOptions = "try{$find(radMenu).findItemByValue('newAssociatedProblem').hide();$find(radMenu).findItemByValue('associateProblem').hide();}catch(e){}";
@@ -92,7 +92,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 radItemNew.Items.Add(radItem_NewAssociatedProblem);
             }
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddChange) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseChangeManagement && PreviousStatus.Type != PurchaseStatusType.Closed)
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseChangeManagement && PreviousStatus.Type != PurchaseStatusType.Closed)
             {
                 FenvoliaRadMenuItem radItem_NewAssociatedChange = new FenvoliaRadMenuItem("Associated Change...",
                     string.Format("javascript:window.open('{0}?PurchaseID={1}');",
@@ -103,7 +103,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 radItemNew.Items.Add(radItem_NewAssociatedChange);
             }
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddAsset) && PreviousStatus.Type != PurchaseStatusType.Closed && !CurrentPurchase.IsPendingApproval)
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New) && PreviousStatus.Type != PurchaseStatusType.Closed && !CurrentPurchase.IsPendingApproval)
             {
                 // Asset
                 FenvoliaRadMenuItem radItem_NewAsset = new FenvoliaRadMenuItem("Asset...", string.Format("javascript:cSupport.openWindow('../Asset/dialogs/SelectAssetType.aspx?Action=NewAsset&purchaseId={0}&purchaseNumber={1}', '660', '350', null, false, false, false, false, false, false, false);", CurrentPurchase.Identifier, CurrentPurchase.Number), valNew, radMenu);
@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 {
                     // The "new" link needs a saved purchase and the add role. The "existing" link
                     // shows for any editable purchase that is not pending approval.
-                    if (!CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddIncident))
+                    if (!CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
                     {
                         uxLinkButton_AssociateNewIncident.Visible = true;
                     }
@@ -173,7 +173,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 }
                 else
                 {
-                    if (!CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddProblem))
+                    if (!CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New))
                     {
                         uxLinkButton_AssociateNewProblem.Visible = true;
                         uxLinkButton_AssociateNewProblem.OnClientClick = String.Format("javascript:window.open('../Problem/Default.aspx?PurchaseID={0}&PurchaseNumber={1}'); return false;", CurrentPurchase.Identifier.ToString(), CurrentPurchase.Number);
@@ -193,7 +193,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 }
                 else
                 {
-                    if (!CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddChange))
+                    if (!CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
                     {
                         uxLinkButton_AssociateNewChange.Visible = true;
                         uxLinkButton_AssociateNewChange.OnClientClick = String.Format("javascript:window.open('../Change/Default.aspx?PurchaseID={0}&PurchaseNumber={1}'); return false;", CurrentPurchase.Identifier.ToString(), CurrentPurchase.Number);
@@ -233,7 +233,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
             if (CurrentPurchase.IsNew || AllowEdit)
             {
-                if (!CurrentPurchase.IsPendingApproval && CurrentRepProxyService.IsInRole(PermissionRoleTypes.UsePurchaseRequestTemplate))
+                if (!CurrentPurchase.IsPendingApproval && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Use_Templates))
                 {
                     FenvoliaRadMenuItem radIemTemplate = new FenvoliaRadMenuItem("Use Purchase Request Template...", "javascript:useTemplate();", valPurchase, radMenu);
                     radItemPurchase.Items.Add(radIemTemplate);
@@ -323,7 +323,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             // not editable, or when it is pending approval or closed. A new purchase is editable
             // unless one of the last two holds.
             customFields.IsReadOnly = !CurrentPurchase.IsNew && (!AllowEdit) || CurrentPurchase.IsPendingApproval || CurrentPurchase.Status.Type == PurchaseStatusType.Closed;
-            customFields.AddCustomFields(CustomCollectionType.Purchase);
+            customFields.AddCustomFields(CustomCollectionType.PURCHASES);
 
             ArrayList collectionIds = new ArrayList();
 
@@ -352,13 +352,13 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             }
 
             // Display the custom field values
-            customFields.LoadCustomFields(CurrentPurchase.Number, CustomCollectionType.Purchase, CurrentPurchase.Identifier);
+            customFields.LoadCustomFields(CurrentPurchase.Number, CustomCollectionType.PURCHASES, CurrentPurchase.Identifier);
         }
 
         private void InitNewTicket()
         {
             // Creating a purchase requires the AddPurchase role.
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AddPurchase))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
             {
                 DenyPermission();
             }

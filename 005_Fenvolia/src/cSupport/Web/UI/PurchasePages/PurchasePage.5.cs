@@ -345,7 +345,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
                     HandleSaveDialogWorkHistory();
 
-                    customFields.SubmitCustField(CurrentPurchase.Number, CustomCollectionType.Purchase, CurrentPurchase.Identifier);
+                    customFields.SubmitCustField(CurrentPurchase.Number, CustomCollectionType.PURCHASES, CurrentPurchase.Identifier);
 
                     if(events != PurchaseNotificationEvent.None)
                     {

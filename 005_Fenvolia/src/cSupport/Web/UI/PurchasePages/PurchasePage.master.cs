@@ -16,7 +16,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
-using FenvoliaEntity = Fenvolia.Entities;
 using Fenvolia.cSupport.Data.Proxy;
 
 #endregion

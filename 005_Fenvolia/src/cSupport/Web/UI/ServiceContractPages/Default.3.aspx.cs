@@ -37,7 +37,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             if (CurrentServiceContract.IsNew)
             {
                 //Check user Permissions - you need new service contract permission if creating
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewServiceContract))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
                 {
                     DenyPermission();
                     return;
@@ -47,10 +47,10 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             else
             {
                 //Check user Permissions - you need edit service contract permission if editing 
-                if (!AllowEdit &&  !CurrentRepProxyService.IsInRole(PermissionRoleTypes.NewServiceContract) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditServiceContract)  &&
+                if (!AllowEdit &&  !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_All)  &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditServiceContractFinancialInfo)  &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditServiceContractStatus)  &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Change_Status)  &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditServiceContractOtherInfo))
                 {
                     DenyPermission();
@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                 ServiceContractService.Save(CurrentServiceContract, dates);
 
 				// save cust fields
-                customFields.SubmitCustField(CurrentServiceContract.Identifier.ToString(), CustomCollectionType.ServiceContract, CurrentServiceContract.Identifier);
+                customFields.SubmitCustField(CurrentServiceContract.Identifier.ToString(), CustomCollectionType.SERVICE_CONTRACTS, CurrentServiceContract.Identifier);
                 
                 if (notificationEvents != 0)
                 {

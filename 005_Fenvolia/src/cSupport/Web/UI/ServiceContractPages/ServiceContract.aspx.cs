@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                     // close role, or if the rep lacks the edit-expired role. Otherwise the field's
                     // existing value is returned.
                     if ((PreviousStatus.Type == ServiceContractStatusType.Closed && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.RoleServiceContractClose))
-                        || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.RoleServiceContractEditExpiredContracts))
+                        || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Expired_Contracts))
                     {
                         _allowEdit = false;
                     }

@@ -688,7 +688,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
 				// A DBNull or a non-DateTime value makes the cast throw, and the stamp then shows
 				// only the name.
 				System.DateTime tempDate = (DateTime)row[this.DateColumn];
-                returnValue = this.DateFormatter.Format( tempDate, Fenvolia.Web.DateFormat.DefaultShort );
+                returnValue = this.DateFormatter.Format( tempDate, Fenvolia.Web.DateFormat.ShortDate );
 			} 
 			catch 
 			{

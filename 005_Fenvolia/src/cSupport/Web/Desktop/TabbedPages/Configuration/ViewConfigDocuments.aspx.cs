@@ -23,11 +23,6 @@ using Telerik.Web.UI;
 using Fenvolia.cSupport.Services.Exceptions;
 using EntityLoadSpans = Fenvolia.cSupport.Entities.LoadSpans;
 using EntityLoadSpansGenerated = Fenvolia.cSupport.Entities.LoadSpans.Generated;
-using Name = Fenvolia.cSupport.Entities.LoadSpans.Generated.InventoryScanDefinitionLoadSpanBase.Name_LoadSpanClass;
-using ScanType = Fenvolia.cSupport.Entities.LoadSpans.Generated.InventoryScanDefinitionLoadSpanBase.ScanType_LoadSpanClass;
-using ScheduledStartTime = Fenvolia.cSupport.Entities.LoadSpans.Generated.InventoryScanDefinitionLoadSpanBase.ScheduledStartTime_LoadSpanClass;
-using ScheduledDuration = Fenvolia.cSupport.Entities.LoadSpans.Generated.InventoryScanDefinitionLoadSpanBase.ScheduledDuration_LoadSpanClass;
-using IsEnabled = Fenvolia.cSupport.Entities.LoadSpans.Generated.InventoryScanDefinitionLoadSpanBase.IsEnabled_LoadSpanClass;
 
 namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
 {

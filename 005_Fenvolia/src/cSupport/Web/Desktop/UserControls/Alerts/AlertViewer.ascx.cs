@@ -46,8 +46,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 			uxGridView_Alerts.PagerSettings.Position = PagerPosition.Bottom;
 						
 			// Permission checking
-			uxLinkButton_DeleteAlert.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertDeleteOwned) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertDeleteShared);
-			uxPanel_Add.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertCreateOwned) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertCreateShared);					
+			uxLinkButton_DeleteAlert.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Shared);
+			uxPanel_Add.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Create_Shared);					
 
 
             if (fireCountChanged)
@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 				Label titleLabel = (Label)e.Row.FindControl("uxLabel_TitleItemTemplate");
 				Label reinstatementDate = (Label)e.Row.FindControl("uxLabel_ReinstatementDateItemTemplate");
 
-				bool canSeeRowContents = (QueryService.HasPermission(queryModule, CurrentRepProxyService.SupportRepresentative)) && (authorId == CurrentRepProxyService.SupportRepresentative.Identifier || (authorId != CurrentRepProxyService.SupportRepresentative.Identifier && isShared != false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertEditShared)));
+				bool canSeeRowContents = (QueryService.HasPermission(queryModule, CurrentRepProxyService.SupportRepresentative)) && (authorId == CurrentRepProxyService.SupportRepresentative.Identifier || (authorId != CurrentRepProxyService.SupportRepresentative.Identifier && isShared != false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Edit_Shared)));
 
 				if (DashboardViewer || !canSeeRowContents)
 				{
@@ -187,7 +187,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 			AlertLoadSpan loadSpan = new AlertLoadSpan(true);
 
 			List<EntityQuery.SearchFilter> filters = new List<EntityQuery.SearchFilter>();
-			filters.Add(new EntityQuery.SearchFilterCriteria("Assignee.Identifier", EntityQuery.SearchFilterCondition.EqualTo, CurrentRepProxyService.SupportRepresentative.Identifier));
+			filters.Add(new EntityQuery.SearchFilterCriteria("Assignee.Identifier", EntityQuery.SearchFilterCondition.Is, CurrentRepProxyService.SupportRepresentative.Identifier));
 
 			if (dashboardViewer == true)
 			{
@@ -206,7 +206,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 			EntityQuery query = new EntityQuery();
 			List<EntityQuery.SearchFilter> filters = new List<EntityQuery.SearchFilter>();
 
-			filters.Add(new EntityQuery.SearchFilterCriteria("Assignee.Identifier", EntityQuery.SearchFilterCondition.EqualTo, CurrentRepProxyService.SupportRepresentative.Identifier));
+			filters.Add(new EntityQuery.SearchFilterCriteria("Assignee.Identifier", EntityQuery.SearchFilterCondition.Is, CurrentRepProxyService.SupportRepresentative.Identifier));
 
 			if (dashboardViewer == true)
 			{
@@ -347,8 +347,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 				loadSpan.IsShared.Load = true;
 				Alert alert = AlertService.Get(int.Parse(key), loadSpan);
 
-				if ((alert.Author == CurrentRepProxyService.SupportRepresentative && alert.IsShared == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertDeleteOwned)) ||
-					(alert.IsShared == true && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AlertDeleteShared)))
+				if ((alert.Author == CurrentRepProxyService.SupportRepresentative && alert.IsShared == false && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Private)) ||
+					(alert.IsShared == true && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Shared)))
 				{
 					AlertService.Delete(alert);
 					fireTotalChange = true;

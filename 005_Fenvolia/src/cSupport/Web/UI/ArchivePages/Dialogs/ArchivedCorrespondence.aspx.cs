@@ -135,8 +135,8 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
                         // Parses the value's string form with the current culture. Date and time
                         // go to two separate literals.
                         DateTime messageDate = DateTime.Parse(dr["ARCH_DT_MESSAGE"].ToString());
-                        txtDate.Text = DateFormatter.FormatDate(messageDate, DateFormat.Compact);
-                        txtTime.Text = DateFormatter.FormatDate(messageDate, DateFormat.TimeOnly);
+                        txtDate.Text = DateFormatter.FormatDate(messageDate, DateFormat.ShortDate);
+                        txtTime.Text = DateFormatter.FormatDate(messageDate, DateFormat.ShortTime);
                     }
 
                     if (!dr.IsNull("ARCH_PRIORITY"))

@@ -123,7 +123,7 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
         private void Page_Load(object sender, System.EventArgs e)
         {
             // check for archived incident display access
-            if (!(CurrentRepProxyService.IsInRole(AccessRoleTypes.ArchivedIncidentDisplay)))
+            if (!(CurrentRepProxyService.IsInRole(AccessRoleTypes.Archive_Viewer)))
             {
                 //if not in proper role, no view permissions, so send to permission denied page.
                 DenyPermission();

@@ -36,7 +36,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
 
         private void Page_Load(object sender, System.EventArgs e)
         {
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DELETE_INVENTORYSCAN))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
             }

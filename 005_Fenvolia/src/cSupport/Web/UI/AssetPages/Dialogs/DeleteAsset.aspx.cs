@@ -24,7 +24,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
 
         private void Page_Load(object sender, System.EventArgs e)
         {
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DELETE_ASSET))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
             }

@@ -18,7 +18,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
 
         protected void Page_Load(object sender, System.EventArgs e)
         {
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DELETE_LICENSE))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
             }

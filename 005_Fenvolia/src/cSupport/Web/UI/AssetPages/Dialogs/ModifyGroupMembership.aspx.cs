@@ -112,7 +112,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.MODIFY_GROUP_MEMBERSHIP))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
             {
                 DenyPermission();
             }

@@ -409,7 +409,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 tc.Controls.Add(this.txtDetailsManufacturer);
                 tr.Cells.Add(tc);
             }
-            if ((intOptionalFields & AssetTypeOptionalFields.TagNumber) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Tag_Number) > 0)
             {
                 if (tr == null)
                 {
@@ -447,7 +447,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 tc.Controls.Add(this.txtDetailsTagNum);
                 tr.Cells.Add(tc);
             }
-            if ((intOptionalFields & AssetTypeOptionalFields.SerialNumber) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Serial_Number) > 0)
             {
                 if (tr == null)
                 {
@@ -523,7 +523,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 tc.Controls.Add(this.txtDetailsLocation);
                 tr.Cells.Add(tc);
             }
-            if ((intOptionalFields & AssetTypeOptionalFields.PurchDate) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Purchase_Date) > 0)
             {
                 if (tr == null)
                 {
@@ -562,7 +562,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 // it.
                 try
                 {
-                    this.txtDetailsPurchaseDate.Text = DateFormatter.FormatDate((DateTime)asset["DT_PURCHASE"], DateFormat.MMddYYYY);
+                    this.txtDetailsPurchaseDate.Text = DateFormatter.FormatDate((DateTime)asset["DT_PURCHASE"], DateFormat.ShortDate);
                 }
                 catch
                 {
@@ -609,7 +609,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 // As with the purchase date, a null date shows as a blank cell.
                 try
                 {
-                    this.txtDetailsMED.Text = DateFormatter.FormatDate((DateTime)asset["DT_MAINT_END"], DateFormat.MMddYYYY);
+                    this.txtDetailsMED.Text = DateFormatter.FormatDate((DateTime)asset["DT_MAINT_END"], DateFormat.ShortDate);
                 }
                 catch
                 {
@@ -654,7 +654,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 this.txtDetailsWED.ID = "txtDetailsWED";
                 try
                 {
-                    this.txtDetailsWED.Text = DateFormatter.FormatDate((DateTime)asset["DT_WAR_END"], DateFormat.MMddYYYY);
+                    this.txtDetailsWED.Text = DateFormatter.FormatDate((DateTime)asset["DT_WAR_END"], DateFormat.ShortDate);
                 }
                 catch
                 {
@@ -840,13 +840,13 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
 
             try
             {
-                DataSet dsCustomFieldValues = proxy.GetCustomFieldDetails(m_AssetID.ToString(), CustomCollectionType.Asset);
+                DataSet dsCustomFieldValues = proxy.GetCustomFieldDetails(m_AssetID.ToString(), CustomCollectionType.ASSETS);
                 //add in the asset custom fields
                 AddCustomFields(dsCustomFieldValues);
 
                 // Type-specific fields use the collection ID set by LoadAssetTypeInfo. It is 0
                 // when the type had no collection or was not loaded.
-                dsCustomFieldValues = proxy.GetCustomFieldDetails(m_AssetID.ToString(), m_AssetTypeCollectionID, CustomCollectionType.Asset);
+                dsCustomFieldValues = proxy.GetCustomFieldDetails(m_AssetID.ToString(), m_AssetTypeCollectionID, CustomCollectionType.ASSETS);
                 //add in the asset type Specific custom fields
                 AddCustomFields(dsCustomFieldValues);
             }

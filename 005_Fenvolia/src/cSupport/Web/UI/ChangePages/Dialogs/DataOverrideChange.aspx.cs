@@ -525,10 +525,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
         private bool HasChangeViewPermisson(int problemIdentifier)
         {
             if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.MANAGE_DATA_OVERRIDE) ||
-                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.VIEW_OWN_CHANGE)) && (CurrentChange.Assignee == CurrentRepProxyService.SupportRepresentative)) ||
-                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.VIEW_AUTHORED_CHANGE)) && (CurrentChange.Author == CurrentRepProxyService.SupportRepresentative)) ||
-                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.VIEW_GROUP_CHANGE)) && (CurrentRepProxyService.SupportRepresentative.Groups.Contains(CurrentChange.Group))) ||
-                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.VIEW_LOCATION_CHANGE)) &&
+                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Assigned)) && (CurrentChange.Assignee == CurrentRepProxyService.SupportRepresentative)) ||
+                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Authored)) && (CurrentChange.Author == CurrentRepProxyService.SupportRepresentative)) ||
+                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Groups)) && (CurrentRepProxyService.SupportRepresentative.Groups.Contains(CurrentChange.Group))) ||
+                ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Location)) &&
                     CurrentChange.Assignee.Location.IsNew == false && CurrentRepProxyService.SupportRepresentative.Location.IsNew == false &&
                     CurrentChange.Assignee.Location == CurrentRepProxyService.SupportRepresentative.Location))
                 {

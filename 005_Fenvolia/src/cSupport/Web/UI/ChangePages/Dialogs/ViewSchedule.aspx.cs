@@ -28,7 +28,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 				loadSpan.Assignee.DisplayName.Load = true;
 
 				// The first view shows open and shelved changes, with today selected.
-				uxScheduler_Changes.DataSource = ChangeCollectionService.GetScheduledChanges(loadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Shelved);
+				uxScheduler_Changes.DataSource = ChangeCollectionService.GetScheduledChanges(loadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Suspended);
 				uxScheduler_Changes.SelectedDate = DateTime.Now.Date;
 			}
 		}
@@ -42,7 +42,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 			loadSpan.Reason.Load = true;
 			loadSpan.Assignee.DisplayName.Load = true;
 
-			uxScheduler_Changes.DataSource = ChangeCollectionService.GetScheduledChanges(loadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Shelved);
+			uxScheduler_Changes.DataSource = ChangeCollectionService.GetScheduledChanges(loadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Suspended);
 			uxScheduler_Changes.DataBind();
 
 			// Re-runs HandleDateSearchTypeChange on the client after this postback.
@@ -91,7 +91,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 			uxScheduler_Changes.Visible = true;
 			uxScheduler_Changes.DataSource = ChangeCollectionService.GetScheduledChanges(
 					loadSpan,
-					ChangeStatusTypes.Open | ChangeStatusTypes.Shelved,
+					ChangeStatusTypes.Open | ChangeStatusTypes.Suspended,
 					searchField,
 					keywords,
 					startDate,

@@ -12,9 +12,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 	using Entities = Fenvolia.cSupport.Entities;
 	using Framework = global::mivaTix.Framework.Web;
-	using Models = Fenvolia.cSupport.Models;
 	using Services = Fenvolia.cSupport.Services;
-	using Sessions = Fenvolia.cSupport.Service.Session;
 
     public partial class ChangePassword : LicensedPageBase
     {

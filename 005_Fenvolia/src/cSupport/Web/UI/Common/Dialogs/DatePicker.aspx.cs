@@ -2,7 +2,7 @@ using System;
 
 namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 {
-    public class DatePicker : Fenvolia.cSupport.Web.Managers.LicensedPageBase
+    public class DatePicker : Fenvolia.cSupport.Web.UI.LicensedPageBase
     {
         #region Fields
 

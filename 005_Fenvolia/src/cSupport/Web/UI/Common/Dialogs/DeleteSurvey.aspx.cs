@@ -31,7 +31,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.dialogs
         {
             // Permission is checked before anything else. Redirect with true ends the request, so
             // nothing below runs for a rep without the SurveyActivate role.
-            if (!CurrentRepProxyService.IsInRole(global::cSupport.Framework.Web.PermissionRoleTypes.SurveyActivate))
+            if (!CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Survey_Request_And_Response_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
             }

@@ -180,7 +180,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			if (WorkItem is Problem)
 			{
 				if (!CurrentRepProxyService.IsInRole(
-                    PermissionRoleTypes.ProblemsDelete))
+                    PermissionRoleTypes.Problem_Delete))
 				{
 					Response.Redirect("~/ErrorPages/PermissionDenied.aspx",true);
 				}
@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             else if (WorkItem is Change)
             {
                 if (!CurrentRepProxyService.IsInRole(
-                    PermissionRoleTypes.ChangesDelete))
+                    PermissionRoleTypes.Change_Delete))
                 {
                     Response.Redirect("~/ErrorPages/PermissionDenied.aspx",true);
                 }
@@ -196,8 +196,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             else if (WorkItem is Purchase)
             {
                 if (!(
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchasesDelete) ||
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchasesPendingDelete)))
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Orders) ||
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Requests)))
                 {
                     Response.Redirect("~/ErrorPages/PermissionDenied.aspx",true);
                 }
@@ -287,10 +287,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     if (workItem.AssociatedIncidents.Count > 0)
                     {
                         uxTableRow_DeleteRelatedIncidents.Visible = true;
-                        uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete) ? DELETE_MESSAGE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE,
+                        uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete) ? DELETE_MESSAGE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE,
                             workItem.Identifier, workItem.Number, WorkItemString);
 
-                        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+                        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                         {
                             uxButton_DeleteEntryAndRelated.Visible = uxButton_DeleteParentEntryAndChildren.Visible = false;
                             uxButton_DeleteParentEntryOnly.Text = uxButton_DeleteEntryOnly.Text = "Continue";
@@ -427,10 +427,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             {
                 uxTableRow_DeleteRelatedIncidents.Visible = true;
                 uxLiteral_DeleteRelatedIncidents.Text = string.Format(
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete) ? 
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete) ? 
                     DELETE_MESSAGE_MULTIPLE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE_MULTIPLE, WorkItemString.ToLower());
 
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                 {
                     uxButton_DeleteEntryAndRelated.Visible = uxButton_DeleteParentEntryAndChildren.Visible = false;
                     uxButton_DeleteParentEntryOnly.Text = uxButton_DeleteEntryOnly.Text = "Continue";
@@ -488,10 +488,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     uxTableRow_DeleteChildChanges.Visible = false;
                     uxTableRow_DeleteRelatedIncidents.Visible = true;
-                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete) ? DELETE_MESSAGE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE,
+                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete) ? DELETE_MESSAGE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE,
                         workItem.Identifier, workItem.Number, WorkItemString);
 
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                     {
                         uxButton_DeleteEntryAndRelated.Visible = uxButton_DeleteParentEntryAndChildren.Visible = false;
                         uxButton_DeleteParentEntryOnly.Text = uxButton_DeleteEntryOnly.Text = "Continue";
@@ -517,9 +517,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     uxTableRow_DeleteChildChanges.Visible = false;
                     uxTableRow_DeleteRelatedIncidents.Visible = true;
-                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete) ?
+                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete) ?
                         DELETE_MESSAGE_MULTIPLE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE_MULTIPLE, WorkItemString.ToLower());
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                     {
                         uxButton_DeleteEntryAndRelated.Visible = uxButton_DeleteParentEntryAndChildren.Visible = false;
                         uxButton_DeleteParentEntryOnly.Text = uxButton_DeleteEntryOnly.Text = "Continue";
@@ -545,9 +545,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     uxTableRow_DeleteChildChanges.Visible = false;
                     uxTableRow_DeleteRelatedIncidents.Visible = true;
-                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete) ? DELETE_MESSAGE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE,
+                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete) ? DELETE_MESSAGE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE,
                         workItem.Identifier, workItem.Number, WorkItemString);
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                     {
                         uxButton_DeleteEntryAndRelated.Visible = uxButton_DeleteParentEntryAndChildren.Visible = false;
                         uxButton_DeleteParentEntryOnly.Text = uxButton_DeleteEntryOnly.Text = "Continue";
@@ -573,9 +573,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     uxTableRow_DeleteChildChanges.Visible = false;
                     uxTableRow_DeleteRelatedIncidents.Visible = true;
-                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete) ?
+                    uxLiteral_DeleteRelatedIncidents.Text = string.Format(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete) ?
                         DELETE_MESSAGE_MULTIPLE : DELETE_NO_INCIDENT_PERMISSION_MESSAGE_MULTIPLE, WorkItemString.ToLower());
-                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDelete))
+                    if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                     {
                         uxButton_DeleteEntryAndRelated.Visible = uxButton_DeleteParentEntryAndChildren.Visible = false;
                         uxButton_DeleteParentEntryOnly.Text = uxButton_DeleteEntryOnly.Text = "Continue";

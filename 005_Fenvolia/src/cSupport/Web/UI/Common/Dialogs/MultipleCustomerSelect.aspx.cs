@@ -66,7 +66,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 if (uxHiddenField_Source.Value == "incident")
                 {
-                    uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDetailsAllowAddingOtherCustomers);
+                    uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Additional_Customer);
                 }
 
                 if (uxHiddenField_Source.Value == "change")
@@ -133,7 +133,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     customer.Department = uxTextBox_CustomerDepartment.Text;
                     customer.ApprovedToAccessEUD = true;
                     customer.Guid = Guid.NewGuid();
-                    customer.Source = CustomerSource.Manual;
+                    customer.Source = CustomerSource.DirectEntry;
 
                     if (uxHiddenField_CompanyId.Value.Length > 0)
                     {

@@ -1078,7 +1078,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     changeLoadSpan.EffectiveSla.ChangeReassignmentWhoToNotify.Load = true;
                     changeLoadSpan.IsPendingApproval.Load = true;
 
-					ChangeCollection changes = ChangeCollectionService.GetByIds(changeLoadSpan, ChangeStatusTypes.Opened, txtSelectedIdentifiers.Value);
+					ChangeCollection changes = ChangeCollectionService.GetByIds(changeLoadSpan, ChangeStatusTypes.Open, txtSelectedIdentifiers.Value);
 
 					if(!SysConfig.Incident.Routing.CommentsForSameAssigneeEnabled)
 					{
@@ -1223,7 +1223,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 changeLoadSpan.Status.Type.Load = true;
 
                 // For changes only closed items are listed; pending approval is not checked here.
-                ChangeCollection changes = ChangeCollectionService.GetByIds(changeLoadSpan, (ChangeStatusTypes.Opened | ChangeStatusTypes.Closed), txtSelectedIdentifiers.Value);
+                ChangeCollection changes = ChangeCollectionService.GetByIds(changeLoadSpan, (ChangeStatusTypes.Open | ChangeStatusTypes.Closed), txtSelectedIdentifiers.Value);
 
                 foreach (Change change in changes)
                 {
@@ -1551,7 +1551,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			loadLinkedWorkItems.EffectiveSla.ChangeReassignmentWhoToNotify.Load = true;
 			loadLinkedWorkItems.AssigneeTimelineEvents.Load = true;
 
-			ChangeCollection changes = ChangeCollectionService.GetByIds(loadLinkedWorkItems, ChangeStatusTypes.Opened, txtSelectedIdentifiers.Value);
+			ChangeCollection changes = ChangeCollectionService.GetByIds(loadLinkedWorkItems, ChangeStatusTypes.Open, txtSelectedIdentifiers.Value);
 
 			DateTime modifiedDate = DateTime.Now;
 			bool saveCommentsToHistory = SysConfig.Incident.WorkHistory.SaveRouteCommentsToWorkHistory;
@@ -1762,7 +1762,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         /// </summary>
         private IncidentStatusTypes GetTypesForRouting()
         {
-            return IncidentStatusTypes.Opened | IncidentStatusTypes.Deferred | IncidentStatusTypes.ReOpened | IncidentStatusTypes.NeedsApproval;
+            return IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened | IncidentStatusTypes.NeedsApproval;
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             customer.Department = txtCustomerDepartment.Text;
             customer.ApprovedToAccessEUD = true;
             customer.Guid = Guid.NewGuid();
-            customer.Source = CustomerSource.Manual;
+            customer.Source = CustomerSource.DirectEntry;
 
             // Company is optional. The id comes from the hidden field, which the company picker or
             // the CompanyID query value fills.

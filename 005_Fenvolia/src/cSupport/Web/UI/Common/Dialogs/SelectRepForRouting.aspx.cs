@@ -63,15 +63,15 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             {
                 if (WorkItem is Incident)
                 {
-                    _routeByGroupPermission = PermissionRoleTypes.ManageIncidentsRouteByGroup;
+                    _routeByGroupPermission = PermissionRoleTypes.Incident_Route_By_Group_Only;
                 }
                 else if (WorkItem is Problem)
                 {
-                    _routeByGroupPermission = PermissionRoleTypes.ManageProblemsRouteByGroup;
+                    _routeByGroupPermission = PermissionRoleTypes.Problem_Route_By_Group_Only;
                 }
                 else if (WorkItem is Change)
                 {
-                    _routeByGroupPermission = PermissionRoleTypes.ManageChangesRouteByGroup;
+                    _routeByGroupPermission = PermissionRoleTypes.Change_Route_By_Group_Only;
                 }
                 return _routeByGroupPermission;
             }

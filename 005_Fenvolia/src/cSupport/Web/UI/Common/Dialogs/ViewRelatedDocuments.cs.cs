@@ -441,7 +441,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "OPEN_CUSTOMER_INCIDENTS":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.Customer,
+						ds				= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_CUSTOMER,
 																								intKey,
 																								IncidentStatusTypes.Open);
 						// FilterResults must run before the empty check after the switch, because
@@ -471,7 +471,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						proxy = new IncidentProxyService();
 						// Location, company and department lookups pass the raw Key text, not
 						// intKey.
-						ds = ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Location, strKey, IncidentStatusTypes.Open);
+						ds = ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_LOCATION, strKey, IncidentStatusTypes.Open);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle	= "View Open Incidents for Location - " + strKey;
@@ -482,7 +482,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			
 					case "OPEN_CUST_INCIDENTS_BY_COMPANY":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Company, strKey, IncidentStatusTypes.Open);
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_COMPANY, strKey, IncidentStatusTypes.Open);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle	= "View Open Incidents for Company";
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "OPEN_CUST_INCIDENTS_BY_DEPT":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Department, strKey, IncidentStatusTypes.Open);
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_DEPARTMENT, strKey, IncidentStatusTypes.Open);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle	= "View Open Incidents for Department - " + strKey;
@@ -508,7 +508,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					
 					case "CLOSED_CUSTOMER_INCIDENTS":
 						proxy				= new IncidentProxyService();
-						ds					= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.Customer,
+						ds					= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_CUSTOMER,
 								intKey,
 								IncidentStatusTypes.Closed);
 						FilterResults(ds);
@@ -521,7 +521,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "CLOSED_CUST_INCIDENTS_BY_LOC":
 						proxy	= new IncidentProxyService();
-						ds		= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Location, strKey,
+						ds		= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_LOCATION, strKey,
 								IncidentStatusTypes.Closed);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
@@ -533,7 +533,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			
 					case "CLOSED_CUST_INCIDENTS_BY_COMPANY":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Company, strKey,
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_COMPANY, strKey,
 								IncidentStatusTypes.Closed);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
@@ -549,7 +549,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "CLOSED_CUST_INCIDENTS_BY_DEPT":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Department, strKey,
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_DEPARTMENT, strKey,
 								IncidentStatusTypes.Closed);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
@@ -561,7 +561,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "ALL_CUSTOMER_INCIDENTS":
 						proxy	= new IncidentProxyService();
-						ds		= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.Customer, intKey);
+						ds		= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_CUSTOMER, intKey);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle		= "View All Incidents";
@@ -571,7 +571,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 					case "REOPENED_CUSTOMER_INCIDENTS":
 						proxy				= new IncidentProxyService();
-						ds					= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.Customer,
+						ds					= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_CUSTOMER,
 								intKey, IncidentStatusTypes.Reopened);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
@@ -582,7 +582,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 					case "SUSPENDED_CUSTOMER_INCIDENTS":
 						proxy				= new IncidentProxyService();
-						ds					= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.Customer,
+						ds					= ((IncidentProxyService)proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_CUSTOMER,
 								intKey, IncidentStatusTypes.Suspended);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
@@ -594,7 +594,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "ALL_CUST_INCIDENTS_BY_LOC":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Location, strKey);
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_LOCATION, strKey);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle	= "View All Incidents for Location - " + strKey;
@@ -605,7 +605,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			
 					case "ALL_CUST_INCIDENTS_BY_COMPANY":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Company, strKey);
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_COMPANY, strKey);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle	= "View All Incidents for Company";
@@ -620,7 +620,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					case "ALL_CUST_INCIDENTS_BY_DEPT":
 						proxy			= new IncidentProxyService();
-						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.Department, strKey);
+						ds				= ((IncidentProxyService) proxy).GetIncidentsForCustomer(CustomerLookupKey.BY_DEPARTMENT, strKey);
 						FilterResults(ds);
 						RemoveHtmlTagsFromDataSet(ds);
 						strWindowTitle	= "View All Incidents for Department - " + strKey;
@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 
 					case "ASSET_CHANGES":
-						changes = ChangeCollectionService.GetChangesForAsset(new Asset(intKey), changeSpan, ChangeStatusTypes.All, permissions, current);
+						changes = ChangeCollectionService.GetChangesForAsset(new Asset(intKey), changeSpan, ChangeStatusTypes.AllValues, permissions, current);
 						bChangeFiltered = true;
 						strWindowTitle			= "View Open Changes";
 						_noResultsMessage	= NO_CHANGES_MSG;
@@ -778,7 +778,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						// for a Key that parses to 0 or less, or does not parse at all.
 						if(intKey > 0)
 						{
-							filterCriteria.Condition = EntityQuery.SearchFilterCondition.EqualsValue;
+							filterCriteria.Condition = EntityQuery.SearchFilterCondition.Is;
 							filterCriteria.Value = intKey;
 							query.SearchFilters.Add(filterCriteria);
 
@@ -821,7 +821,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 							// rather than running a query with no filter.
 							if (associatedConfigurationItemIdentifiers != null && associatedConfigurationItemIdentifiers.Length > 0)
 							{
-								filterCriteria.Condition = EntityQuery.SearchFilterCondition.AnyInValues;
+								filterCriteria.Condition = EntityQuery.SearchFilterCondition.In;
 								filterCriteria.Value = associatedConfigurationItemIdentifiers;
 								query.SearchFilters.Add(filterCriteria);
 
@@ -1349,7 +1349,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "RELATED_CHANGE_ALL_ALL_CHANGES":
 						bChangeFiltered = true;
 						_noResultsMessage	= NO_CHANGES_MSG;
-						changes = ChangeCollectionService.GetUnrelatedChanges(new Change(intChange), new Category(), ChangeStatusTypes.All, changeSpan, changePermissions, current);
+						changes = ChangeCollectionService.GetUnrelatedChanges(new Change(intChange), new Category(), ChangeStatusTypes.AllValues, changeSpan, changePermissions, current);
 						strWindowTitle		= "All Changes";
 						viwRelatedDocuments.Columns.Add(rscRelate);
 						uxPanel_Close.Visible = false;
@@ -1359,7 +1359,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "RELATED_CHANGE_ALL_CATEGORY_CHANGES":
 						bChangeFiltered = true;
 						strWindowTitle		= "All Changes For Category";
-						changes = ChangeCollectionService.GetUnrelatedChanges(new Change(intChange), new Category(intKey), ChangeStatusTypes.All, changeSpan, changePermissions, current);
+						changes = ChangeCollectionService.GetUnrelatedChanges(new Change(intChange), new Category(intKey), ChangeStatusTypes.AllValues, changeSpan, changePermissions, current);
 						_noResultsMessage	= NO_CHANGES_MSG;
 						viwRelatedDocuments.Columns.Add(rscRelate);
 						uxPanel_Close.Visible = false;
@@ -1470,7 +1470,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						strWindowTitle = "View All Changes";
 						// Change lookups take the Key as text for every lookup kind, customer
 						// included. The incident customer views pass intKey instead.
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.All, changePermissions, current, CustomerLookupKey.Customer, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllValues, changePermissions, current, CustomerLookupKey.BY_CUSTOMER, strKey);
 						break;
 					case "OPEN_CUSTOMER_CHANGES":
 						bChangeFiltered = true;
@@ -1478,7 +1478,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle = "View Open Changes";
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.Customer, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_CUSTOMER, strKey);
 						break;
 					case "CLOSED_CUSTOMER_CHANGES":
 						bChangeFiltered = true;
@@ -1486,7 +1486,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle		= "View Closed Changes";
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.Customer, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.BY_CUSTOMER, strKey);
 						break;
 					case "ALL_CUST_CHANGES_BY_COMPANY":
 						bChangeFiltered = true;
@@ -1499,7 +1499,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 							strWindowTitle += " - " + strDisplayValue;
 						}
 						
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.All, changePermissions, current, CustomerLookupKey.Company, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllValues, changePermissions, current, CustomerLookupKey.BY_COMPANY, strKey);
 						break;
 					case "ALL_CUST_CHANGES_BY_DEPT":
 						bChangeFiltered = true;
@@ -1507,7 +1507,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View All Changes for Department - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.All, changePermissions, current, CustomerLookupKey.Department, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllValues, changePermissions, current, CustomerLookupKey.BY_DEPARTMENT, strKey);
 						break;
 						
 					case "ALL_CUST_CHANGES_BY_LOC":
@@ -1516,7 +1516,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View All Changes for Location - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.All, changePermissions, current, CustomerLookupKey.Location, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllValues, changePermissions, current, CustomerLookupKey.BY_LOCATION, strKey);
 						break;
 					case "OPEN_CUST_CHANGES_BY_COMPANY":
 						bChangeFiltered = true;
@@ -1528,7 +1528,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						{
 							strWindowTitle += " - " + strDisplayValue;
 						}
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.Company, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_COMPANY, strKey);
 						break;
 					case "OPEN_CUST_CHANGES_BY_DEPT":
 						bChangeFiltered = true;
@@ -1536,7 +1536,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View Open Changes for Department - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.Department, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_DEPARTMENT, strKey);
 						break;
 					case "OPEN_CUST_CHANGES_BY_LOC":
 						bChangeFiltered = true;
@@ -1544,7 +1544,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View Open Changes for Location - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.Location, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_LOCATION, strKey);
 						break;
 					case "CLOSED_CUST_CHANGES_BY_COMPANY":
 						bChangeFiltered = true;
@@ -1556,7 +1556,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						{
 							strWindowTitle += " - " + strDisplayValue;
 						}
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.Company, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.BY_COMPANY, strKey);
 						break;
 					case "CLOSED_CUST_CHANGES_BY_DEPT":
 						bChangeFiltered = true;
@@ -1564,7 +1564,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View Closed Changes for Department - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.Department, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.BY_DEPARTMENT, strKey);
 						break;
 					case "CLOSED_CUST_CHANGES_BY_LOC":
 						bChangeFiltered = true;
@@ -1572,7 +1572,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View Closed Changes for Location - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.Location, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Closed, changePermissions, current, CustomerLookupKey.BY_LOCATION, strKey);
 						break;
 					case "CONFIGURATION_ITEMS_ASSOCIATED_OPEN_CHANGES":
 						_noResultsMessage = NO_CHANGES_MSG;
@@ -1596,7 +1596,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "FIND_CHANGES";
 						bChangeFiltered = true;
-						changes = ChangeCollectionService.GetChangesForConfigurationItems(new ConfigurationItem(intKey), changeSpan, ChangeStatusTypes.All, changePermissions, current);
+						changes = ChangeCollectionService.GetChangesForConfigurationItems(new ConfigurationItem(intKey), changeSpan, ChangeStatusTypes.AllValues, changePermissions, current);
 						break;
 					case "CONFIGURATION_ITEMS_ASSOCIATED_OPEN_INCIDENTS":
 						_noResultsMessage = NO_INCIDENTS_MSG;
@@ -1953,7 +1953,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnrelatedIncidents(ref IncidentCollection allIncidents, ref IncidentCollection incidents, int intIncident, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnrelatedIncidents(intIncident, new IncidentLoadSpan(false), role, rep);
 			incidents				= IncidentCollectionService.GetUnrelatedIncidents(intIncident, loadSpan, roles, rep);
 		}
@@ -1961,7 +1961,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnrelatedIncidents(ref IncidentCollection allIncidents, ref IncidentCollection incidents, int intIncident, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep, IncidentStatusTypes types)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnrelatedIncidents(intIncident, new IncidentLoadSpan(false), role, rep, types);
 			incidents				= IncidentCollectionService.GetUnrelatedIncidents(intIncident, loadSpan, roles, rep, types);
 		}
@@ -1969,7 +1969,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnrelatedIncidents(ref IncidentCollection allIncidents, ref IncidentCollection incidents, int intIncident, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep, EntityBase entity)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnrelatedIncidents(intIncident, new IncidentLoadSpan(false), role, rep, entity);
 			incidents				= IncidentCollectionService.GetUnrelatedIncidents(intIncident, loadSpan, roles, rep, entity);
 		}
@@ -1977,7 +1977,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnrelatedIncidents(ref IncidentCollection allIncidents, ref IncidentCollection incidents, int intIncident, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep, IncidentStatusTypes types, EntityBase entity)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnrelatedIncidents(intIncident, new IncidentLoadSpan(false), role, rep, types, entity);
 			incidents				= IncidentCollectionService.GetUnrelatedIncidents(intIncident, loadSpan, roles, rep, types, entity);
 		}
@@ -1989,14 +1989,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnassociatedIncidents(EntityBase workItem, ref IncidentCollection allIncidents, ref IncidentCollection incidents, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, new IncidentLoadSpan(false), role, rep);
 			incidents				= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, loadSpan, roles, rep);
 		}
 		private void GetUnassociatedIncidents(EntityBase workItem, ref IncidentCollection allIncidents, ref IncidentCollection incidents, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep, IncidentStatusTypes types)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, new IncidentLoadSpan(false), role, rep, types);
 			incidents				= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, loadSpan, roles, rep, types);
 		}
@@ -2004,7 +2004,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnassociatedIncidents(EntityBase workItem, ref IncidentCollection allIncidents, ref IncidentCollection incidents, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep, EntityBase entity)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, new IncidentLoadSpan(false), role, rep, entity);
 			incidents				= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, loadSpan, roles, rep, entity);
 		}
@@ -2012,7 +2012,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		private void GetUnassociatedIncidents(EntityBase workItem, ref IncidentCollection allIncidents, ref IncidentCollection incidents, IncidentLoadSpan loadSpan, AuthorizationRoles roles, SupportRepresentative rep, IncidentStatusTypes types, EntityBase entity)
 		{
 			AuthorizationRoles		role = new AuthorizationRoles();
-			role.Add(PermissionRoleTypes.IncidentView);
+			role.Add(PermissionRoleTypes.Incident_View_All);
 			allIncidents			= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, new IncidentLoadSpan(false), role, rep, types, entity);
 			incidents				= IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(workItem, loadSpan, roles, rep, types, entity);
 		}
@@ -2027,9 +2027,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		{
 			AuthorizationRoles		roles = new AuthorizationRoles();
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentView))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All))
 			{
-				roles.Add(PermissionRoleTypes.IncidentView);
+				roles.Add(PermissionRoleTypes.Incident_View_All);
 			}
 			else
 			{
@@ -2063,9 +2063,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		{
 			AuthorizationRoles		roles = new AuthorizationRoles();
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemView))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All))
 			{
-				roles.Add(PermissionRoleTypes.ProblemView);
+				roles.Add(PermissionRoleTypes.Problem_View_All);
 			}
 			else
 			{
@@ -2099,9 +2099,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		{
 			AuthorizationRoles		roles = new AuthorizationRoles();
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeView))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All))
 			{
-				roles.Add(PermissionRoleTypes.ChangeView);
+				roles.Add(PermissionRoleTypes.Change_View_All);
 			}
 			else
 			{
@@ -2161,7 +2161,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		{
 			if (dsDocuments.Tables[0].Rows.Count != 0)
 			{
-				if ( ! CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewAll))
+				if ( ! CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All))
 				{
 					bool bFiltered = false;
 					StringBuilder sbRowFilter = new StringBuilder();
@@ -2195,13 +2195,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 					// Example: rep 5 holding IncidentViewOwner and IncidentViewGroup, in groups 2
 					// and 9, gets the filter "ID_ASSIGNEE = 5 OR ID_GROUP = 2 OR ID_GROUP = 9".
-					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewOwner))
+					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned))
 					{
 						sbRowFilter.Append("ID_ASSIGNEE = ");
 						sbRowFilter.Append(CurrentRepProxyService.SupportRepresentative.Identifier);
 						bFiltered = true;
 					}
-					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewCreator))
+					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored))
 					{
 						if (bFiltered)
 						{
@@ -2211,7 +2211,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						sbRowFilter.Append(CurrentRepProxyService.SupportRepresentative.Identifier);
 						bFiltered = true;
 					}
-					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewGroup))
+					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups))
 					{
 						// The group role adds nothing for a rep in no groups. If that is the only
 						// role held, bFiltered stays false and every row is cleared below.

@@ -34,19 +34,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                     if (source == "incident")
                     {
-                        addNewCompany.Visible = CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AllowCreateNewCompanyOnIncident);
+                        addNewCompany.Visible = CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New_From_Incident);
 
                     }
                     else if (source == "change")
                     {
-                        addNewCompany.Visible = CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AllowCreateNewCompanyOnChange);
+                        addNewCompany.Visible = CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New_From_Change);
 
                     }
 
                 }
                 else
                 {
-                    addNewCompany.Visible = CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AllowCreateNewCompany);
+                    addNewCompany.Visible = CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New);
                 }
             }
 

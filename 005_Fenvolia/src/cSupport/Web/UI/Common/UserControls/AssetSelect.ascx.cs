@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                     whereClause.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     whereClause.Append("'");
                     break;
-                case Config.SelectCustomerSearchOption.ExactMatch:
+                case Config.SelectCustomerSearchOption.Is:
                     whereClause.Append(" = '");
                     whereClause.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     whereClause.Append("'");
@@ -498,7 +498,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                     whereClause.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     whereClause.Append("'");
                     break;
-                case Config.SelectCustomerSearchOption.ExactMatch:
+                case Config.SelectCustomerSearchOption.Is:
                     whereClause.Append(" = '");
                     whereClause.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     whereClause.Append("'");

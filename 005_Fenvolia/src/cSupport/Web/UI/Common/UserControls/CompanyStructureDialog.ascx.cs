@@ -6,7 +6,6 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.Web.UI.WebControls;
 using Fenvolia.Web.UI;
-using GlobalResources = Fenvolia.cSupport.Resources.GlobalResources;
 using System.Web.UI.HtmlControls;
 using Telerik.Web.UI;
 #endregion

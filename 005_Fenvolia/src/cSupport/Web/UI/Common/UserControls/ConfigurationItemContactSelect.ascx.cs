@@ -1051,7 +1051,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         case SearchFilterCondition.EndsWith:
                             _isMatch = _propertyValue.ToLower().EndsWith((_filter.Value).ToString().ToLower());
                             break;
-                        case SearchFilterCondition.ExactMatch:
+                        case SearchFilterCondition.Is:
                            _isMatch = _propertyValue.ToLower().Equals((_filter.Value).ToString().ToLower());
                             break;
                     }

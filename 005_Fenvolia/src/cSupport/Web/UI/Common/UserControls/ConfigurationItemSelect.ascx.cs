@@ -561,7 +561,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // Do not allow to set an association with itself.
                 if (currentConfigurationItem != 0)
                 {
-                    EntityQuery.SearchFilterCriteria searchFilterCriteria = new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.NotEqual, currentConfigurationItem);
+                    EntityQuery.SearchFilterCriteria searchFilterCriteria = new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.IsNot, currentConfigurationItem);
                     query.SearchFilters.Add(searchFilterCriteria);
                 }
 
@@ -571,7 +571,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     EntityQuery.SearchFilterCriteria assosiatedItemTypeSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     assosiatedItemTypeSearchFilterCriteria.IsAndFilter = true;
                     assosiatedItemTypeSearchFilterCriteria.PropertyName = "Type.AvailableAssociatedItemTypes";
-                    assosiatedItemTypeSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.BitwiseAnd;
+                    assosiatedItemTypeSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
                     // The item type's AvailableAssociatedItemTypes must share at least one flag
                     // with the requested types.
                     assosiatedItemTypeSearchFilterCriteria.Value = (Int32)assosiatedItemTypeFilter;
@@ -588,25 +588,25 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedAssetsSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedAssetsSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedAssetsSearchFilterCriteria.PropertyName = "AssociatedAsset.Identifier";
-                    filterCIsWithAssociatedAssetsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedAssetsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedAssetsSearchFilterCriteria);
 
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedCustomersSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedCustomersSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedCustomersSearchFilterCriteria.PropertyName = "AssociatedCustomer.Identifier";
-                    filterCIsWithAssociatedCustomersSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedCustomersSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedCustomersSearchFilterCriteria);
 
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedCompaniesSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedCompaniesSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedCompaniesSearchFilterCriteria.PropertyName = "AssociatedCompany.Identifier";
-                    filterCIsWithAssociatedCompaniesSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedCompaniesSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedCompaniesSearchFilterCriteria);
 
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedRepsSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedRepsSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedRepsSearchFilterCriteria.PropertyName = "AssociatedRep.Identifier";
-                    filterCIsWithAssociatedRepsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedRepsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedRepsSearchFilterCriteria);
 
                     query.SearchFilters.Add(filterCIsWithAssociatedItemsGroup);
@@ -694,7 +694,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // Do not allow to set an association with itself.
                 if (currentConfigurationItem != 0)
                 {
-                    EntityQuery.SearchFilterCriteria searchFilterCriteria = new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.NotEqual, currentConfigurationItem);
+                    EntityQuery.SearchFilterCriteria searchFilterCriteria = new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.IsNot, currentConfigurationItem);
                     query.SearchFilters.Add(searchFilterCriteria);
                 }
 
@@ -704,7 +704,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     EntityQuery.SearchFilterCriteria assosiatedItemTypeSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     assosiatedItemTypeSearchFilterCriteria.IsAndFilter = true;
                     assosiatedItemTypeSearchFilterCriteria.PropertyName = "Type.AvailableAssociatedItemTypes";
-                    assosiatedItemTypeSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.BitwiseAnd;
+                    assosiatedItemTypeSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
                     assosiatedItemTypeSearchFilterCriteria.Value = (Int32)assosiatedItemTypeFilter;
                     query.SearchFilters.Add(assosiatedItemTypeSearchFilterCriteria);
                 }
@@ -717,25 +717,25 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedAssetsSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedAssetsSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedAssetsSearchFilterCriteria.PropertyName = "AssociatedAsset.Identifier";
-                    filterCIsWithAssociatedAssetsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedAssetsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedAssetsSearchFilterCriteria);
 
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedCustomersSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedCustomersSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedCustomersSearchFilterCriteria.PropertyName = "AssociatedCustomer.Identifier";
-                    filterCIsWithAssociatedCustomersSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedCustomersSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedCustomersSearchFilterCriteria);
 
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedCompaniesSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedCompaniesSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedCompaniesSearchFilterCriteria.PropertyName = "AssociatedCompany.Identifier";
-                    filterCIsWithAssociatedCompaniesSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedCompaniesSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedCompaniesSearchFilterCriteria);
 
                     EntityQuery.SearchFilterCriteria filterCIsWithAssociatedRepsSearchFilterCriteria = new EntityQuery.SearchFilterCriteria();
                     filterCIsWithAssociatedRepsSearchFilterCriteria.IsAndFilter = true;
                     filterCIsWithAssociatedRepsSearchFilterCriteria.PropertyName = "AssociatedRep.Identifier";
-                    filterCIsWithAssociatedRepsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsNull;
+                    filterCIsWithAssociatedRepsSearchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.IsDBNull;
                     filterCIsWithAssociatedItemsGroup.SearchFilters.Add(filterCIsWithAssociatedRepsSearchFilterCriteria);
 
                     query.SearchFilters.Add(filterCIsWithAssociatedItemsGroup);

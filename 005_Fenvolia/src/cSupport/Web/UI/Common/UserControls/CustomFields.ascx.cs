@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             td.Width = m_labelWidth;
             td.Wrap = m_labelWrap;
             // Add the expand field anchor tag if field type of memo and field is not read only.
-            if (fieldType == CustomFieldType.MEMO && !m_bolIsReadOnly)
+            if (fieldType == CustomFieldType.TEXTAREA && !m_bolIsReadOnly)
             {
                 StringBuilder anchorBuilder = new StringBuilder(
                     "<a href=\"javascript:expandField.expandResults('");
@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             lbl.ID = "lblFor__cf" + strControlID;
             // HACK: tiny hack not sure why it screws up on these anyway.
             // needed to make custom field labels unique.
-            if (this.m_bolIsReadOnly && fieldType == CustomFieldType.CHECK_BOX)
+            if (this.m_bolIsReadOnly && fieldType == CustomFieldType.CHECKBOX)
             {
                 lbl.ID += "_d";
             }
@@ -427,7 +427,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             td.Controls.Add(ctl);
 
             if (fieldType == CustomFieldType.DATE ||
-                fieldType == CustomFieldType.DATE_TIME)
+                fieldType == CustomFieldType.DATETIME)
             {
                 if (!this.m_bolIsReadOnly)
                 {
@@ -456,7 +456,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
 
             // Handle creation of custom field type HyperLink
-            if (fieldType == CustomFieldType.HYPER_LINK)
+            if (fieldType == CustomFieldType.HYPERLINK)
             {
                 // Initialize holder divs and inputs
                 HtmlGenericControl divWrapper = new HtmlGenericControl("div"),
@@ -583,7 +583,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             switch (fieldType)
             {
-                case CustomFieldType.TEXT_BOX:
+                case CustomFieldType.TEXT:
                     ctl = new TextBox();
                     ((TextBox)ctl).MaxLength = 50;
                     ((TextBox)ctl).Width = (Unit)320;
@@ -591,7 +591,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     break;
 
-                case CustomFieldType.MEMO:
+                case CustomFieldType.TEXTAREA:
                     ctl = new TextBox();
                     ((TextBox)ctl).TextMode = TextBoxMode.MultiLine;
                     ((TextBox)ctl).Rows = 3;
@@ -601,7 +601,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     break;
 
-                case CustomFieldType.CHECK_BOX:
+                case CustomFieldType.CHECKBOX:
                     ctl = new CheckBoxList();
                     ((CheckBoxList)ctl).RepeatColumns = 3;
                     ((CheckBoxList)ctl).RepeatDirection = RepeatDirection.Horizontal;
@@ -610,7 +610,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     break;
 
-                case CustomFieldType.RADIO_BUTTON:
+                case CustomFieldType.RADIO:
                     ctl = new RadioButtonList();
                     ((RadioButtonList) ctl).RepeatColumns = 3;
                     ctl.CssClass = "sysCheckBox";
@@ -619,21 +619,21 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     break;
 
-                case CustomFieldType.LIST_BOX:
+                case CustomFieldType.LISTBOX:
                     ctl = new ListBox();
                     ((ListBox)ctl).SelectionMode = ListSelectionMode.Multiple;
                     this.PopulateListOptions((ListControl)ctl, astrOptions);
 
                     break;
 
-                case CustomFieldType.DROP_DOWN_LIST:
+                case CustomFieldType.DROPDOWN:
                     ctl = new DropDownList();
                     this.PopulateListOptions((ListControl)ctl, astrOptions);
 
                     break;
 
                 case CustomFieldType.DATE:
-                case CustomFieldType.DATE_TIME:
+                case CustomFieldType.DATETIME:
                     ctl = new TextBox();
                     ((TextBox)ctl).MaxLength = 50;
                     ctl.CssClass = "clsInput";
@@ -644,7 +644,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     break;
 
-                case CustomFieldType.FLOAT:
+                case CustomFieldType.NUMBERONLY:
                     ctl = new TextBox();
                     ((TextBox)ctl).Width = (Unit)320;
                     ctl.CssClass = "clsInput decimalNumberFieldKeyPressHandler";
@@ -658,7 +658,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     break;
 
-                case CustomFieldType.HYPER_LINK:
+                case CustomFieldType.HYPERLINK:
                     ctl = new TextBox();
                     ctl.Style.Add(HtmlTextWriterStyle.Display, "none");
                     break;
@@ -666,7 +666,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             ctl.ID = "__cf" + strID;
 
-            if (fieldType == CustomFieldType.DATE || fieldType == CustomFieldType.DATE_TIME)
+            if (fieldType == CustomFieldType.DATE || fieldType == CustomFieldType.DATETIME)
             {
                 ctl.CssClass = string.Format("{0}{1}isDate", ctl.CssClass, string.IsNullOrEmpty(ctl.CssClass) ? string.Empty : " ");
             }
@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     ctl.Enabled = false;
                     //HACK: to fix different ID's
-                    if (fieldType == CustomFieldType.CHECK_BOX)
+                    if (fieldType == CustomFieldType.CHECKBOX)
                     {
                         ctl.ID += "_d";
                     }
@@ -704,20 +704,20 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             {
                 switch (fieldType)
                 {
-                    case CustomFieldType.TEXT_BOX:
-                    case CustomFieldType.MEMO:
+                    case CustomFieldType.TEXT:
+                    case CustomFieldType.TEXTAREA:
                     case CustomFieldType.DATE:
-                    case CustomFieldType.DATE_TIME:
-                    case CustomFieldType.FLOAT:
+                    case CustomFieldType.DATETIME:
+                    case CustomFieldType.NUMBERONLY:
                     case CustomFieldType.CURRENCY:
-                    case CustomFieldType.HYPER_LINK:
+                    case CustomFieldType.HYPERLINK:
                         ((TextBox)ctl).Text = zstrCurFieldDefaultValue;
                         break;
 
-                    case CustomFieldType.RADIO_BUTTON:
-                    case CustomFieldType.CHECK_BOX:
-                    case CustomFieldType.LIST_BOX:
-                    case CustomFieldType.DROP_DOWN_LIST:
+                    case CustomFieldType.RADIO:
+                    case CustomFieldType.CHECKBOX:
+                    case CustomFieldType.LISTBOX:
+                    case CustomFieldType.DROPDOWN:
                         SelectListItem((ListControl)ctl, zstrCurFieldDefaultValue);
                         break;
                 }
@@ -918,16 +918,16 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     switch (collectionType)
                     {
-                        case CustomCollectionType.Incidents:
-                        case CustomCollectionType.Customer:
-                        case CustomCollectionType.Company:
-                        case CustomCollectionType.Asset:
-                        case CustomCollectionType.Problem:
-                        case CustomCollectionType.Change:
-                        case CustomCollectionType.Purchase:
-                        case CustomCollectionType.ServiceContract:
-                        case CustomCollectionType.ConfigurationItem:
-                        case CustomCollectionType.KnowledgeEntry:
+                        case CustomCollectionType.INCIDENTS:
+                        case CustomCollectionType.CUSTOMERS:
+                        case CustomCollectionType.COMPANIES:
+                        case CustomCollectionType.ASSETS:
+                        case CustomCollectionType.PROBLEMS:
+                        case CustomCollectionType.CHANGES:
+                        case CustomCollectionType.PURCHASES:
+                        case CustomCollectionType.SERVICE_CONTRACTS:
+                        case CustomCollectionType.CONFIGURATION_ITEMS:
+                        case CustomCollectionType.KNOWLEDGE_ENTRY:
 
                             if ((drCustomFieldDef != null) && (sb.ToString() != drCustomFieldDef["DEFAULT_VALUE"].ToString()))
                             {
@@ -963,16 +963,16 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     {
                         switch (collectionType)
                         {
-                            case CustomCollectionType.Incidents:
-                            case CustomCollectionType.Customer:
-                            case CustomCollectionType.Company:
-                            case CustomCollectionType.Asset:
-                            case CustomCollectionType.Problem:
-                            case CustomCollectionType.Change:
-                            case CustomCollectionType.Purchase:
-                            case CustomCollectionType.ServiceContract:
-                            case CustomCollectionType.ConfigurationItem:
-                            case CustomCollectionType.KnowledgeEntry:
+                            case CustomCollectionType.INCIDENTS:
+                            case CustomCollectionType.CUSTOMERS:
+                            case CustomCollectionType.COMPANIES:
+                            case CustomCollectionType.ASSETS:
+                            case CustomCollectionType.PROBLEMS:
+                            case CustomCollectionType.CHANGES:
+                            case CustomCollectionType.PURCHASES:
+                            case CustomCollectionType.SERVICE_CONTRACTS:
+                            case CustomCollectionType.CONFIGURATION_ITEMS:
+                            case CustomCollectionType.KNOWLEDGE_ENTRY:
                                 string label = ((Label)this.tblCustomFields.FindControl("lblFor" + ctl.ID)).Text;
                                 if (label.StartsWith("<"))
                                 {
@@ -1044,16 +1044,16 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // Write to audit history
                 switch (collectionType)
                 {
-                    case CustomCollectionType.Incidents:
-                    case CustomCollectionType.Customer:
-                    case CustomCollectionType.Company:
-                    case CustomCollectionType.Asset:
-                    case CustomCollectionType.Problem:
-                    case CustomCollectionType.Change:
-                    case CustomCollectionType.Purchase:
-                    case CustomCollectionType.ServiceContract:
-                    case CustomCollectionType.ConfigurationItem:
-                    case CustomCollectionType.KnowledgeEntry:
+                    case CustomCollectionType.INCIDENTS:
+                    case CustomCollectionType.CUSTOMERS:
+                    case CustomCollectionType.COMPANIES:
+                    case CustomCollectionType.ASSETS:
+                    case CustomCollectionType.PROBLEMS:
+                    case CustomCollectionType.CHANGES:
+                    case CustomCollectionType.PURCHASES:
+                    case CustomCollectionType.SERVICE_CONTRACTS:
+                    case CustomCollectionType.CONFIGURATION_ITEMS:
+                    case CustomCollectionType.KNOWLEDGE_ENTRY:
                         this.UpdateAuditHistory(ref this.m_queAuditHistory, identifier, collectionType);
                         break;
                 }
@@ -1102,7 +1102,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 }
                 switch (collectionType)
                 {
-                    case CustomCollectionType.Asset:
+                    case CustomCollectionType.ASSETS:
 
                         AssetAuditHistory objAssetAuditHistory = new AssetAuditHistory();
                         objAssetAuditHistory.CreatedDate = DateTime.Now;
@@ -1113,7 +1113,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.Company:
+                    case CustomCollectionType.COMPANIES:
 
                         CompanyAuditHistory objCompanyAuditHistory = new CompanyAuditHistory();
                         objCompanyAuditHistory.CreatedDate = DateTime.Now;
@@ -1124,7 +1124,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.Customer:
+                    case CustomCollectionType.CUSTOMERS:
 
                         CustomerAuditHistory objCustomerAuditHistory = new CustomerAuditHistory();
                         objCustomerAuditHistory.CreatedDate = DateTime.Now;
@@ -1135,7 +1135,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.Incidents:
+                    case CustomCollectionType.INCIDENTS:
 
                         IncidentAuditHistory objIncidentAuditHistory = new IncidentAuditHistory();
                         objIncidentAuditHistory.CreatedDate = DateTime.Now;
@@ -1146,7 +1146,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.Problem:
+                    case CustomCollectionType.PROBLEMS:
 
                         ProblemAuditHistory objProblemAuditHistory = new ProblemAuditHistory();
                         objProblemAuditHistory.CreatedDate = DateTime.Now;
@@ -1157,7 +1157,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.Change:
+                    case CustomCollectionType.CHANGES:
 
                         ChangeAuditHistory objChangeAuditHistory = new ChangeAuditHistory();
                         objChangeAuditHistory.CreatedDate = DateTime.Now;
@@ -1168,7 +1168,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.Purchase:
+                    case CustomCollectionType.PURCHASES:
 
                         PurchaseAuditHistory objPurchaseAuditHistory = new PurchaseAuditHistory();
                         objPurchaseAuditHistory.CreatedDate = DateTime.Now;
@@ -1179,7 +1179,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.ServiceContract:
+                    case CustomCollectionType.SERVICE_CONTRACTS:
 
                         ServiceContractAuditHistory objServiceContractAuditHistory = new ServiceContractAuditHistory();
                         objServiceContractAuditHistory.CreatedDate = DateTime.Now;
@@ -1190,7 +1190,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         break;
 
-                    case CustomCollectionType.ConfigurationItem:
+                    case CustomCollectionType.CONFIGURATION_ITEMS:
                         
                         ConfigurationItemAuditHistory objConfigurationItemAuditHistory = new ConfigurationItemAuditHistory();
                         objConfigurationItemAuditHistory.CreatedDate = DateTime.Now;
@@ -1201,7 +1201,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         
                         break;
 
-                    case CustomCollectionType.KnowledgeEntry:
+                    case CustomCollectionType.KNOWLEDGE_ENTRY:
 
                         KnowledgeEntryAuditHistory objKnowledgeEntryAuditHistory = new KnowledgeEntryAuditHistory();
                         objKnowledgeEntryAuditHistory.CreatedDate = DateTime.Now;

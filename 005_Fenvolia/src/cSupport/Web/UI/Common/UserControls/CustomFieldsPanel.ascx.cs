@@ -320,7 +320,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 WebControl webControl = null;
                 switch (customField.Type)
                 {
-                    case CustomFieldType.Checkbox:
+                    case CustomFieldType.CHECKBOX:
                         webControl = new CheckBoxList();
                         foreach (var option in customField.Options)
                         {
@@ -329,7 +329,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         SelectListItem((ListControl)webControl, selectedValue);
                         break;
-                    case CustomFieldType.DropDownList:
+                    case CustomFieldType.DROPDOWN:
                         webControl = new DropDownList();
                         ((DropDownList)webControl).Items.Add(new ListItem("Select", "-1"));
                         foreach (var option in customField.Options)
@@ -339,7 +339,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         SelectListItem((ListControl)webControl, selectedValue);
                         break;
-                    case CustomFieldType.MultipleSelect:
+                    case CustomFieldType.LISTBOX:
                         webControl = new ListBox();
                         ((ListBox)webControl).SelectionMode = ListSelectionMode.Multiple;
                         foreach (var option in customField.Options)
@@ -349,7 +349,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         SelectListItem((ListControl)webControl, selectedValue);
                         break;
-                    case CustomFieldType.RadioButtonList:
+                    case CustomFieldType.RADIO:
                         webControl = new RadioButtonList();
                         foreach (var option in customField.Options)
                         {
@@ -358,19 +358,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         SelectListItem((ListControl)webControl, selectedValue);
                         break;
-                    case CustomFieldType.Text:
-                    case CustomFieldType.TextArea:
-                    case CustomFieldType.DatePicker:
-                    case CustomFieldType.DateTimePicker:
+                    case CustomFieldType.TEXT:
+                    case CustomFieldType.TEXTAREA:
+                    case CustomFieldType.DATE:
+                    case CustomFieldType.DATETIME:
                         webControl = new TextBox();
                         ((TextBox)webControl).Text = selectedValue;
 
-                        if (customField.Type == CustomFieldType.TextArea || customField.Type == CustomFieldType.Text)
+                        if (customField.Type == CustomFieldType.TEXTAREA || customField.Type == CustomFieldType.TEXT)
                         {
                             webControl.Width = new Unit(450, UnitType.Pixel);
                         }
 
-                        if (customField.Type == CustomFieldType.TextArea)
+                        if (customField.Type == CustomFieldType.TEXTAREA)
                         {
                             ((TextBox)webControl).Rows = 5;
                             ((TextBox)webControl).TextMode = TextBoxMode.MultiLine;
@@ -382,12 +382,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         ((TextBox)webControl).Text = selectedValue;
                         ((TextBox)webControl).Width = 320;
                         break;
-                    case CustomFieldType.NetcoreCurrency:
+                    case CustomFieldType.CURRENCY:
                         webControl = new TextBox();
                         ((TextBox)webControl).Text = selectedValue;
                         ((TextBox)webControl).Width = 305;
                         break;
-                    case CustomFieldType.NetcoreUrl:
+                    case CustomFieldType.HYPERLINK:
                         webControl = new TextBox();
                         ((TextBox)webControl).Width = 320;
                         var url = selectedValue;
@@ -409,7 +409,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 webControl.Enabled = this.EditMode;
                 label.AssociatedControlID = webControl.ClientID;
                 
-                if (customField.Type == CustomFieldType.NetcoreCurrency)
+                if (customField.Type == CustomFieldType.CURRENCY)
                 {
                     var lblSymbol = new Label();
                     lblSymbol.Width = 15;
@@ -484,9 +484,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 var ctrl = uxTable_CustomFields.FindControl(string.Format("__cf{0}", customField.Id));
                 switch (customField.Type)
                 {
-                    case CustomFieldType.Checkbox:
-                    case CustomFieldType.RadioButtonList:
-                    case CustomFieldType.MultipleSelect:
+                    case CustomFieldType.CHECKBOX:
+                    case CustomFieldType.RADIO:
+                    case CustomFieldType.LISTBOX:
                         var listController = ctrl as ListControl;
                         if (listController != null)
                         {
@@ -503,7 +503,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             }
                         }
                         break;
-                    case CustomFieldType.DropDownList:
+                    case CustomFieldType.DROPDOWN:
                         if ((ctrl as DropDownList).SelectedValue == "-1")
                         {
                             customField.DataValue = "";
@@ -513,7 +513,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             customField.DataValue = (ctrl as DropDownList).SelectedValue;
                         }
                         break;
-                    case CustomFieldType.NetcoreUrl:
+                    case CustomFieldType.HYPERLINK:
                         var linkText = (ctrl as TextBox).Text;
                         var encodedLink = HttpUtility.HtmlEncode(linkText);
                         customField.DataValue = IsWebLink(linkText)
@@ -533,7 +533,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     }
                     else
                     {
-                        if (customField.Type == CustomFieldType.DatePicker || customField.Type == CustomFieldType.DateTimePicker)
+                        if (customField.Type == CustomFieldType.DATE || customField.Type == CustomFieldType.DATETIME)
                         {
                             try
                             {
@@ -544,7 +544,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                                 validatationMessage += "* " + customField.Label + " - Must be a valid date.<br />";
                             }
                         }
-                        if (customField.Type == CustomFieldType.NetcoreCurrency || customField.Type == CustomFieldType.NetcorePhoneNumber)
+                        if (customField.Type == CustomFieldType.CURRENCY || customField.Type == CustomFieldType.NetcorePhoneNumber)
                         {
                             try
                             {
@@ -554,7 +554,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             {
                                 validatationMessage += "* " + customField.Label + " - Must be a valid numeric value.<br />";
                             }
-                            if (customField.Type == CustomFieldType.NetcoreCurrency && customField.DataValue.IndexOf(".") != -1 && customField.DataValue.Substring(customField.DataValue.IndexOf(".") + 1).Length > 2)
+                            if (customField.Type == CustomFieldType.CURRENCY && customField.DataValue.IndexOf(".") != -1 && customField.DataValue.Substring(customField.DataValue.IndexOf(".") + 1).Length > 2)
                             {
                                 validatationMessage += "* " + customField.Label + " - Only two decimal places allowed.<br />";
                             }
@@ -563,7 +563,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 }
                 else
                 {
-                    if (customField.Type == CustomFieldType.DatePicker || customField.Type == CustomFieldType.DateTimePicker)
+                    if (customField.Type == CustomFieldType.DATE || customField.Type == CustomFieldType.DATETIME)
                     {
                         if (customField.DataValue != null && customField.DataValue.Trim().Length != 0)
                         {
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             }
                         }
                     }
-                    if (customField.Type == CustomFieldType.NetcoreCurrency || customField.Type == CustomFieldType.NetcorePhoneNumber)
+                    if (customField.Type == CustomFieldType.CURRENCY || customField.Type == CustomFieldType.NetcorePhoneNumber)
                     {
                         if (customField.DataValue != null && customField.DataValue.Trim().Length != 0)
                         {
@@ -589,7 +589,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             {
                                 validatationMessage += "* " + customField.Label + " - Must be a valid numeric value.<br />";
                             }
-                            if (customField.Type == CustomFieldType.NetcoreCurrency && customField.DataValue.IndexOf(".") != -1 && customField.DataValue.Substring(customField.DataValue.IndexOf(".") + 1).Length > 2)
+                            if (customField.Type == CustomFieldType.CURRENCY && customField.DataValue.IndexOf(".") != -1 && customField.DataValue.Substring(customField.DataValue.IndexOf(".") + 1).Length > 2)
                             {
                                 validatationMessage += "* " + customField.Label + " - Only two decimal places allowed.<br />";
                             }

@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             // Adding a new company needs a saved customer, the company link role, and an enabled
             // control.
             if (!Customer.IsNew &&
-                cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.InstitutionalCompanyLink) && 
+                cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Edit) && 
                 Enabled)
             {
                 // set uxHiddenField_EntityId

@@ -503,13 +503,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     if (vendorsOnly)
                     {
-                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.Equal, null);
+                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.Is, null);
                         query.SearchFilters.Add(vendorCriteria);
                     }
 
                     if ( excludeCustomersWithConfigurationItems )
                     {
-                        EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsNull, null );
+                        EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null );
                         query.SearchFilters.Add( associatedCIFilter );
                     }
 
@@ -529,13 +529,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     if ( vendorsOnly )
                     {
-                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.Equal, null );
+                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.Is, null );
                         query.SearchFilters.Add( vendorCriteria );
                     }
 
                     if ( excludeCustomersWithConfigurationItems )
                     {
-                        EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsNull, null );
+                        EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null );
                         query.SearchFilters.Add( associatedCIFilter );
                     }
                 }
@@ -596,13 +596,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         if ( vendorsOnly )
                         {
-                            EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.Equal, null );
+                            EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.Is, null );
                             query.SearchFilters.Add( vendorCriteria );
                         }
 
                         if ( excludeCustomersWithConfigurationItems )
                         {
-                            EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsNull, null );
+                            EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null );
                             query.SearchFilters.Add( associatedCIFilter );
                         }
 
@@ -619,13 +619,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     if (vendorsOnly)
                     {
-                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.Equal, null);
+                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.Is, null);
                         query.SearchFilters.Add(vendorCriteria);
                     }
 
                     if ( excludeCustomersWithConfigurationItems )
                     {
-                        EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsNull, null );
+                        EntityQuery.SearchFilterCriteria associatedCIFilter = new EntityQuery.SearchFilterCriteria( "AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null );
                         query.SearchFilters.Add( associatedCIFilter );
                     }
 

@@ -12,6 +12,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 
         protected global::System.Web.UI.WebControls.TextBox txtTextField;
 
-        protected global::FENVOLIAEditor fenvoliaTxtField;
+        protected global::Fenvolia.cSupport.Web.UI.Common.userControls.FENVOLIAEditor fenvoliaTxtField;
     }
 }

@@ -214,14 +214,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
             }
             // Minimal applies only outside full screen. NoToolbar switches to Default mode even in
             // full screen.
-            if (!FullScreen && Data.Proxy.CurrentRepProxyService.SupportRepresentative.ToolbarMode == ToolbarModes.Minimal)
+            if (!FullScreen && Data.Proxy.CurrentRepProxyService.SupportRepresentative.ToolbarMode == Fenvolia.cSupport.Entities.ToolbarMode.Popup)
             {
                 this.ToolbarMode = Telerik.Web.UI.EditorToolbarMode.Default;
                 // This assignment replaces the whole class string, including the default-mode
                 // marker the ToolbarMode setter just appended.
                 RadEditor2.CssClass = "hiddenToolbar";
             }
-            else if (Data.Proxy.CurrentRepProxyService.SupportRepresentative.ToolbarMode == ToolbarModes.NoToolbar)
+            else if (Data.Proxy.CurrentRepProxyService.SupportRepresentative.ToolbarMode == Fenvolia.cSupport.Entities.ToolbarMode.Never)
             {
                 this.ToolbarMode = Telerik.Web.UI.EditorToolbarMode.Default;
             }

@@ -234,7 +234,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             if (excludeGroupsWithAssociatedConfigurationItems)
             {
                 // The IsNull filter keeps only groups with no associated configuration item.
-                EntityQuery.SearchFilterCriteria criteria = new EntityQuery.SearchFilterCriteria("AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsNull, null);
+                EntityQuery.SearchFilterCriteria criteria = new EntityQuery.SearchFilterCriteria("AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null);
                 query.SearchFilters.Add(criteria);
             }
             GroupCollection groups = GroupCollectionService.GetCustomerGroups(query, new GroupLoadSpan(true));
@@ -262,7 +262,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             EntityQuery query = new EntityQuery();
             if (excludeGroupsWithAssociatedConfigurationItems)
             {
-                EntityQuery.SearchFilterCriteria criteria = new EntityQuery.SearchFilterCriteria("AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsNull, null);
+                EntityQuery.SearchFilterCriteria criteria = new EntityQuery.SearchFilterCriteria("AssociatedConfigurationItem.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null);
                 query.SearchFilters.Add(criteria);
             }
             GroupCollection groups = GroupCollectionService.GetSupportRepGroups(query, new GroupLoadSpan(true));

@@ -122,11 +122,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				}
 				if (!Config.SysConfig.Incident.Approvals.Enabled)
 				{
-					var item = lbIncEditor.Items.FindByValue(((int)PermissionRoleTypes.INCIDENT_CAN_CHANGE_APPROVAL_STATUS).ToString());
+					var item = lbIncEditor.Items.FindByValue(((int)PermissionRoleTypes.Incident_Change_Approvers).ToString());
 					if (item != null) lbIncEditor.Items.Remove(item);
-					item = lbChangeEditor.Items.FindByValue(((int)PermissionRoleTypes.CHANGE_CAN_CHANGE_APPROVAL_STATUS).ToString());
+					item = lbChangeEditor.Items.FindByValue(((int)PermissionRoleTypes.Change_Change_Approvers).ToString());
 					if (item != null) lbChangeEditor.Items.Remove(item);
-					item = lbPurchasingEditor.Items.FindByValue(((int)PermissionRoleTypes.PURCHASING_CAN_CHANGE_APPROVAL_STATUS).ToString());
+					item = lbPurchasingEditor.Items.FindByValue(((int)PermissionRoleTypes.Purchasing_Change_Approvers).ToString());
 					if (item != null) lbPurchasingEditor.Items.Remove(item);
 				}
 			}
@@ -160,58 +160,58 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 		private void setRoles(AuthorizationRoles roles)
 		{
 			/*REPORT / Ad Hoc / Manage*/
-			rbReportViewer.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.REPORT_VIEWER);
-			rbReportViewer.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.REPORT_VIEWER);
-			uxRadioButtonList_AdHoc.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.AD_HOC_ACCESS);
-			uxRadioButtonList_AdHoc.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.AD_HOC_ACCESS);
-			uxRadioButtonList_ManageReports.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.MANAGE_REPORT_ACCESS);
-			uxRadioButtonList_ManageReports.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.MANAGE_REPORT_ACCESS);
+			rbReportViewer.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.Report_Viewer);
+			rbReportViewer.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.Report_Viewer);
+			uxRadioButtonList_AdHoc.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.Ad_Hoc_Reports);
+			uxRadioButtonList_AdHoc.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.Ad_Hoc_Reports);
+			uxRadioButtonList_ManageReports.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.Report_Manager);
+			uxRadioButtonList_ManageReports.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.Report_Manager);
 			/*ARCHIVE*/
-			rbArchiveViewer.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.ARCHIVE_VIEWER);
-			rbArchiveViewer.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.ARCHIVE_VIEWER);
+			rbArchiveViewer.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.Archive_Viewer);
+			rbArchiveViewer.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.Archive_Viewer);
 			/*SURVEY*/
-			rbSurveyViewer.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.SURVEY_VIEWER);
-			rbSurveyViewer.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.SURVEY_VIEWER);
-			rbSurveyEditor.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.SURVEY_EDITOR);
-			rbSurveyEditor.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.SURVEY_EDITOR);
+			rbSurveyViewer.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.Survey_Viewer);
+			rbSurveyViewer.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.Survey_Viewer);
+			rbSurveyEditor.Items.FindByValue("0").Selected = !roles.Contains(AccessRoleTypes.Survey_Response_Editor);
+			rbSurveyEditor.Items.FindByValue("1").Selected = roles.Contains(AccessRoleTypes.Survey_Response_Editor);
 
 			/* Permission Options */
 			/*INCIDENT*/
-			cbIncReader.Checked = roles.Contains(AccessRoleTypes.INCIDENT_REPORTER);
+			cbIncReader.Checked = roles.Contains(AccessRoleTypes.Incident_Reader);
 			// setSelected rewrites every item in the list, so selections left over from an earlier
 			// role set are cleared.
 			setSelected(roles, lbIncReader);
-			cbIncAuthor.Checked = roles.Contains(AccessRoleTypes.INCIDENT_ANALYST);
+			cbIncAuthor.Checked = roles.Contains(AccessRoleTypes.Incident_Author);
 			setSelected(roles, lbIncAuthor);
-			cbIncEditor.Checked = roles.Contains(AccessRoleTypes.INCIDENT_ADMIN);
+			cbIncEditor.Checked = roles.Contains(AccessRoleTypes.Incident_Editor);
 			setSelected(roles, lbIncEditor);
 			/*CUSTOMER*/
-			cbCustReader.Checked = roles.Contains(AccessRoleTypes.CUSTOMER_REPORTER);
+			cbCustReader.Checked = roles.Contains(AccessRoleTypes.Customer_Reader);
 			setSelected(roles, lbCustReader);
-			cbCustAuthor.Checked = roles.Contains(AccessRoleTypes.CUSTOMER_ANALYST);
+			cbCustAuthor.Checked = roles.Contains(AccessRoleTypes.Customer_Author);
 			setSelected(roles, lbCustAuthor);
-			cbCustEditor.Checked = roles.Contains(AccessRoleTypes.CUSTOMER_ADMIN);
+			cbCustEditor.Checked = roles.Contains(AccessRoleTypes.Customer_Editor);
 			setSelected(roles, lbCustEditor);
 			/*ASSET*/
-			cbAssReader.Checked = roles.Contains(AccessRoleTypes.ASSET_REPORTER);
+			cbAssReader.Checked = roles.Contains(AccessRoleTypes.Asset_Reader);
 			setSelected(roles, lbAssReader);
-			cbAssAuthor.Checked = roles.Contains(AccessRoleTypes.ASSET_ANALYST);
+			cbAssAuthor.Checked = roles.Contains(AccessRoleTypes.Asset_Author);
 			setSelected(roles, lbAssAuthor);
-			cbAssEditor.Checked = roles.Contains(AccessRoleTypes.ASSET_ADMIN);
+			cbAssEditor.Checked = roles.Contains(AccessRoleTypes.Asset_Editor);
 			setSelected(roles, lbAssEditor);
 			/*PURCHASING*/
-			cbPurchasingReader.Checked = roles.Contains(AccessRoleTypes.PURCHASING_REPORTER);
+			cbPurchasingReader.Checked = roles.Contains(AccessRoleTypes.Purchasing_Reader);
 			setSelected(roles, lbPurchasingReader);
-			cbPurchasingAuthor.Checked = roles.Contains(AccessRoleTypes.PURCHASING_ANALYST);
+			cbPurchasingAuthor.Checked = roles.Contains(AccessRoleTypes.Purchasing_Author);
 			setSelected(roles, lbPurchasingAuthor);
-			cbPurchasingEditor.Checked = roles.Contains(AccessRoleTypes.PURCHASING_ADMIN);
+			cbPurchasingEditor.Checked = roles.Contains(AccessRoleTypes.Purchasing_Editor);
 			setSelected(roles, lbPurchasingEditor);
 			/*SERVICE CONTRACTS*/
-			cbServiceContractReader.Checked = roles.Contains(AccessRoleTypes.SERVICE_CONTRACT_REPORTER);
+			cbServiceContractReader.Checked = roles.Contains(AccessRoleTypes.ServiceContract_Reader);
 			setSelected(roles, lbServiceContractReader);
-			cbServiceContractAuthor.Checked = roles.Contains(AccessRoleTypes.SERVICE_CONTRACT_ANALYST);
+			cbServiceContractAuthor.Checked = roles.Contains(AccessRoleTypes.ServiceContract_Author);
 			setSelected(roles, lbServiceContractAuthor);
-			cbServiceContractEditor.Checked = roles.Contains(AccessRoleTypes.SERVICE_CONTRACT_ADMIN);
+			cbServiceContractEditor.Checked = roles.Contains(AccessRoleTypes.ServiceContract_Editor);
 			setSelected(roles, lbServiceContractEditor);
 			/*ARTICLE*/
 			cbContentAuthor.Checked = roles.Contains(AccessRoleTypes.ARTICLE_ANALYST) || roles.Contains(AccessRoleTypes.ARTICLE_ARCH_ANALYST) 
@@ -221,46 +221,46 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				|| roles.Contains(AccessRoleTypes.ARTICLE_ARCH) || roles.Contains(AccessRoleTypes.ARTICLE_ADMIN_ADMIN);
 			setSelected(roles, lbContentEditor);
 			/*LICENSING*/
-			cbLicenseReader.Checked = roles.Contains(AccessRoleTypes.LICENSE_REPORTER);
+			cbLicenseReader.Checked = roles.Contains(AccessRoleTypes.License_Management_Reader);
 			setSelected(roles, lbLicenseReader);
-			cbLicenseAuthor.Checked = roles.Contains(AccessRoleTypes.LICENSE_ANALYST);
+			cbLicenseAuthor.Checked = roles.Contains(AccessRoleTypes.License_Management_Author);
 			setSelected(roles, lbLicenseAuthor);
-			cbLicenseEditor.Checked = roles.Contains(AccessRoleTypes.LICENSE_ADMIN);
+			cbLicenseEditor.Checked = roles.Contains(AccessRoleTypes.License_Management_Editor);
 			setSelected(roles, lbLicenseEditor);
 			/*PROBLEM*/
-			cbProbReader.Checked = roles.Contains(AccessRoleTypes.PROBLEM_REPORTER);
+			cbProbReader.Checked = roles.Contains(AccessRoleTypes.Problem_Reader);
 			setSelected(roles, lbProbReader);
-			cbProbAuthor.Checked = roles.Contains(AccessRoleTypes.PROBLEM_ANALYST);
+			cbProbAuthor.Checked = roles.Contains(AccessRoleTypes.Problem_Author);
 			setSelected(roles, lbProbAuthor);
-			cbProbEditor.Checked = roles.Contains(AccessRoleTypes.PROBLEM_ADMIN);
+			cbProbEditor.Checked = roles.Contains(AccessRoleTypes.Problem_Editor);
 			setSelected(roles, lbProbEditor);			
 			/*CHANGE*/
-			cbChangeReader.Checked = roles.Contains(AccessRoleTypes.CHANGE_REPORTER);
+			cbChangeReader.Checked = roles.Contains(AccessRoleTypes.Change_Reader);
 			setSelected(roles, lbChangeReader);
-			cbChangeAuthor.Checked = roles.Contains(AccessRoleTypes.CHANGE_ANALYST);
+			cbChangeAuthor.Checked = roles.Contains(AccessRoleTypes.Change_Author);
 			setSelected(roles, lbChangeAuthor);
-			cbChangeEditor.Checked = roles.Contains(AccessRoleTypes.CHANGE_ADMIN);
+			cbChangeEditor.Checked = roles.Contains(AccessRoleTypes.Change_Editor);
 			setSelected(roles, lbChangeEditor);
 			/*HEADLINE*/
-			cbHeadlineReader.Checked = roles.Contains(AccessRoleTypes.HEADLINE_REPORTER);
+			cbHeadlineReader.Checked = roles.Contains(AccessRoleTypes.Headline_Reader);
 			setSelected(roles, lbHeadlineReader);
-			cbHeadlineAuthor.Checked = roles.Contains(AccessRoleTypes.HEADLINE_ANALYST);
+			cbHeadlineAuthor.Checked = roles.Contains(AccessRoleTypes.Headline_Author);
 			setSelected(roles, lbHeadlineAuthor);
-			cbHeadlineEditor.Checked = roles.Contains(AccessRoleTypes.HEADLINE_ADMIN);
+			cbHeadlineEditor.Checked = roles.Contains(AccessRoleTypes.Headline_Editor);
 			setSelected(roles, lbHeadlineEditor);
 			/*FAQ*/
-			cbFAQReader.Checked = roles.Contains(AccessRoleTypes.FAQ_REPORTER);
+			cbFAQReader.Checked = roles.Contains(AccessRoleTypes.FAQ_Reader);
 			setSelected(roles, lbFAQReader);
-			cbFAQAuthor.Checked = roles.Contains(AccessRoleTypes.FAQ_ANALYST);
+			cbFAQAuthor.Checked = roles.Contains(AccessRoleTypes.FAQ_Author);
 			setSelected(roles, lbFAQAuthor);
-			cbFAQEditor.Checked = roles.Contains(AccessRoleTypes.FAQ_ADMIN);
+			cbFAQEditor.Checked = roles.Contains(AccessRoleTypes.FAQ_Editor);
 			setSelected(roles, lbFAQEditor);
 			/*CMDB*/
-			cbCIAuthor.Checked = roles.Contains(AccessRoleTypes.CONFIG_ANALYST);
+			cbCIAuthor.Checked = roles.Contains(AccessRoleTypes.ConfigurationItem_Author);
 			setSelected(roles, lbCIAuthor);
-			cbCIEditor.Checked = roles.Contains(AccessRoleTypes.CONFIG_ADMIN);
+			cbCIEditor.Checked = roles.Contains(AccessRoleTypes.ConfigurationItem_Editor);
             setSelected(roles, lbCIEditor);
-			cbCIReader.Checked = roles.Contains(AccessRoleTypes.CONFIG_REPORTER);
+			cbCIReader.Checked = roles.Contains(AccessRoleTypes.ConfigurationItem_Reader);
             setSelected(roles, lbCIReader);
 		}
 
@@ -312,7 +312,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			if ( rbReportViewer.SelectedItem.Value == "1" )
 			{
 				roles.Add(ModuleRoleTypes.REPORT);
-				roles.Add(AccessRoleTypes.REPORT_VIEWER);
+				roles.Add(AccessRoleTypes.Report_Viewer);
 			}
 			// Ad hoc and manage-report access count only when report viewer is "1". Otherwise
 			// their selection is ignored. REPORT is added in each branch so each branch stands on
@@ -320,31 +320,31 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			if ( uxRadioButtonList_AdHoc.SelectedValue == "1" && rbReportViewer.SelectedItem.Value == "1")
             {
 				roles.Add(ModuleRoleTypes.REPORT);
-				roles.Add(AccessRoleTypes.AD_HOC_ACCESS);
+				roles.Add(AccessRoleTypes.Ad_Hoc_Reports);
 			}
 			if ( uxRadioButtonList_ManageReports.SelectedValue == "1" && rbReportViewer.SelectedItem.Value == "1")
 			{
 				roles.Add(ModuleRoleTypes.REPORT);
-				roles.Add(AccessRoleTypes.MANAGE_REPORT_ACCESS);
+				roles.Add(AccessRoleTypes.Report_Manager);
 			}
 			/*ARCHIVE*/
 			if (rbArchiveViewer.SelectedItem.Value == "1")
 			{
 				roles.Add(ModuleRoleTypes.ARCHIVE);
-				roles.Add(AccessRoleTypes.ARCHIVE_VIEWER);
+				roles.Add(AccessRoleTypes.Archive_Viewer);
 			}
 			/*SURVEY*/
 			if (rbSurveyViewer.SelectedItem.Value == "1")
 			{
 				roles.Add(ModuleRoleTypes.SURVEY);
-				roles.Add(AccessRoleTypes.SURVEY_VIEWER);
+				roles.Add(AccessRoleTypes.Survey_Viewer);
 			}
 			// Survey editor does not require survey viewer. It also adds SURVEY_CAN_EDIT directly,
 			// because surveys have no permission list.
 			if (rbSurveyEditor.SelectedItem.Value == "1")
 			{
 				roles.Add(ModuleRoleTypes.SURVEY);
-				roles.Add(AccessRoleTypes.SURVEY_EDITOR);
+				roles.Add(AccessRoleTypes.Survey_Response_Editor);
 				roles.Add(PermissionRoleTypes.SURVEY_CAN_EDIT);
 			}
 
@@ -352,17 +352,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*INCIDENT*/
 			if (cbIncReader.Checked && AddSelected(roles, lbIncReader))
 			{
-				roles.Add(AccessRoleTypes.INCIDENT_REPORTER);
+				roles.Add(AccessRoleTypes.Incident_Reader);
 				incTreeChecked = true;
 			}
 			if (cbIncAuthor.Checked && AddSelected(roles, lbIncAuthor))
 			{
-				roles.Add(AccessRoleTypes.INCIDENT_ANALYST);
+				roles.Add(AccessRoleTypes.Incident_Author);
 				incTreeChecked = true;
 			}
 			if (cbIncEditor.Checked && AddSelected(roles, lbIncEditor))
 			{
-				roles.Add(AccessRoleTypes.INCIDENT_ADMIN);
+				roles.Add(AccessRoleTypes.Incident_Editor);
 				incTreeChecked = true;
 			}
 			if (incTreeChecked)
@@ -372,17 +372,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*CUSTOMER*/
 			if (cbCustReader.Checked && AddSelected(roles, lbCustReader))
 			{
-				roles.Add(AccessRoleTypes.CUSTOMER_REPORTER);
+				roles.Add(AccessRoleTypes.Customer_Reader);
 				custTreeChecked = true;
 			}
 			if (cbCustAuthor.Checked && AddSelected(roles, lbCustAuthor))
 			{
-				roles.Add(AccessRoleTypes.CUSTOMER_ANALYST);
+				roles.Add(AccessRoleTypes.Customer_Author);
 				custTreeChecked = true;
 			}
 			if (cbCustEditor.Checked && AddSelected(roles, lbCustEditor))
 			{
-				roles.Add(AccessRoleTypes.CUSTOMER_ADMIN);
+				roles.Add(AccessRoleTypes.Customer_Editor);
 				custTreeChecked = true;
 			}
 			if (custTreeChecked)
@@ -392,17 +392,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*ASSET*/
 			if (cbAssReader.Checked && AddSelected(roles, lbAssReader))
 			{
-				roles.Add(AccessRoleTypes.ASSET_REPORTER);
+				roles.Add(AccessRoleTypes.Asset_Reader);
 				assetTreeChecked = true;
 			}
 			if (cbAssAuthor.Checked && AddSelected(roles, lbAssAuthor))
 			{
-				roles.Add(AccessRoleTypes.ASSET_ANALYST);
+				roles.Add(AccessRoleTypes.Asset_Author);
 				assetTreeChecked = true;
 			}
 			if (cbAssEditor.Checked && AddSelected(roles, lbAssEditor))
 			{
-				roles.Add(AccessRoleTypes.ASSET_ADMIN);
+				roles.Add(AccessRoleTypes.Asset_Editor);
 				assetTreeChecked = true;
 			}
 			if (assetTreeChecked)
@@ -412,17 +412,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*PURCHASING*/
 			if (cbPurchasingReader.Checked && AddSelected(roles, lbPurchasingReader))
 			{
-				roles.Add(AccessRoleTypes.PURCHASING_REPORTER);
+				roles.Add(AccessRoleTypes.Purchasing_Reader);
 				ppTreeChecked = true;
 			}
 			if (cbPurchasingAuthor.Checked && AddSelected(roles, lbPurchasingAuthor))
 			{
-				roles.Add(AccessRoleTypes.PURCHASING_ANALYST);
+				roles.Add(AccessRoleTypes.Purchasing_Author);
 				ppTreeChecked = true;
 			}
 			if (cbPurchasingEditor.Checked && AddSelected(roles, lbPurchasingEditor))
 			{
-				roles.Add(AccessRoleTypes.PURCHASING_ADMIN);
+				roles.Add(AccessRoleTypes.Purchasing_Editor);
 				ppTreeChecked = true;
 			}
 			if (ppTreeChecked)
@@ -432,17 +432,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*SERVICE CONTRACTS*/
 			if (cbServiceContractReader.Checked && AddSelected(roles, lbServiceContractReader))
 			{
-				roles.Add(AccessRoleTypes.SERVICE_CONTRACT_REPORTER);
+				roles.Add(AccessRoleTypes.ServiceContract_Reader);
 				scTreeChecked = true;
 			}
 			if (cbServiceContractAuthor.Checked && AddSelected(roles, lbServiceContractAuthor))
 			{
-				roles.Add(AccessRoleTypes.SERVICE_CONTRACT_ANALYST);
+				roles.Add(AccessRoleTypes.ServiceContract_Author);
 				scTreeChecked = true;
 			}
 			if (cbServiceContractEditor.Checked && AddSelected(roles, lbServiceContractEditor))
 			{
-				roles.Add(AccessRoleTypes.SERVICE_CONTRACT_ADMIN);
+				roles.Add(AccessRoleTypes.ServiceContract_Editor);
 				scTreeChecked = true;
 			}
 			if (scTreeChecked)
@@ -452,17 +452,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*LICENSE*/
 			if (cbLicenseReader.Checked && AddSelected(roles, lbLicenseReader))
 			{
-				roles.Add(AccessRoleTypes.LICENSE_REPORTER);
+				roles.Add(AccessRoleTypes.License_Management_Reader);
 				licTreeChecked = true;
 			}
 			if (cbLicenseAuthor.Checked && AddSelected(roles, lbLicenseAuthor))
 			{
-				roles.Add(AccessRoleTypes.LICENSE_ANALYST);
+				roles.Add(AccessRoleTypes.License_Management_Author);
 				licTreeChecked = true;
 			}
 			if (cbLicenseEditor.Checked && AddSelected(roles, lbLicenseEditor))
 			{
-				roles.Add(AccessRoleTypes.LICENSE_ADMIN);
+				roles.Add(AccessRoleTypes.License_Management_Editor);
 				licTreeChecked = true;
 			}
 			if (licTreeChecked)
@@ -472,17 +472,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*PROBLEM*/
 			if (cbProbReader.Checked && AddSelected(roles, lbProbReader))
 			{
-				roles.Add(AccessRoleTypes.PROBLEM_REPORTER);
+				roles.Add(AccessRoleTypes.Problem_Reader);
 				probTreeChecked = true;
 			}
 			if (cbProbAuthor.Checked && AddSelected(roles, lbProbAuthor))
 			{
-				roles.Add(AccessRoleTypes.PROBLEM_ANALYST);
+				roles.Add(AccessRoleTypes.Problem_Author);
 				probTreeChecked = true;
 			}
 			if (cbProbEditor.Checked && AddSelected(roles, lbProbEditor))
 			{
-				roles.Add(AccessRoleTypes.PROBLEM_ADMIN);
+				roles.Add(AccessRoleTypes.Problem_Editor);
 				probTreeChecked = true;
 			}
 			if (probTreeChecked)
@@ -492,17 +492,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*CHANGE*/
 			if (cbChangeReader.Checked && AddSelected(roles, lbChangeReader))
 			{
-				roles.Add(AccessRoleTypes.CHANGE_REPORTER);
+				roles.Add(AccessRoleTypes.Change_Reader);
 				changeTreeChecked = true;
 			}
 			if (cbChangeAuthor.Checked && AddSelected(roles, lbChangeAuthor))
 			{
-				roles.Add(AccessRoleTypes.CHANGE_ANALYST);
+				roles.Add(AccessRoleTypes.Change_Author);
 				changeTreeChecked = true;
 			}
 			if (cbChangeEditor.Checked && AddSelected(roles, lbChangeEditor))
 			{
-				roles.Add(AccessRoleTypes.CHANGE_ADMIN);
+				roles.Add(AccessRoleTypes.Change_Editor);
 				changeTreeChecked = true;
 			}
 			if (changeTreeChecked)
@@ -512,17 +512,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*HEADLINE*/
 			if (cbHeadlineReader.Checked && AddSelected(roles, lbHeadlineReader))
 			{
-				roles.Add(AccessRoleTypes.HEADLINE_REPORTER);
+				roles.Add(AccessRoleTypes.Headline_Reader);
 				hlTreeChecked = true;
 			}
 			if (cbHeadlineAuthor.Checked && AddSelected(roles, lbHeadlineAuthor))
 			{
-				roles.Add(AccessRoleTypes.HEADLINE_ANALYST);
+				roles.Add(AccessRoleTypes.Headline_Author);
 				hlTreeChecked = true;
 			}
 			if (cbHeadlineEditor.Checked && AddSelected(roles, lbHeadlineEditor))
 			{
-				roles.Add(AccessRoleTypes.HEADLINE_ADMIN);
+				roles.Add(AccessRoleTypes.Headline_Editor);
 				hlTreeChecked = true;
 			}
 			if (hlTreeChecked)
@@ -532,17 +532,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*FAQ*/
 			if (cbFAQReader.Checked && AddSelected(roles, lbFAQReader))
 			{
-				roles.Add(AccessRoleTypes.FAQ_REPORTER);
+				roles.Add(AccessRoleTypes.FAQ_Reader);
 				faqTreeChecked = true;
 			}
 			if (cbFAQAuthor.Checked && AddSelected(roles, lbFAQAuthor))
 			{
-				roles.Add(AccessRoleTypes.FAQ_ANALYST);
+				roles.Add(AccessRoleTypes.FAQ_Author);
 				faqTreeChecked = true;
 			}
 			if (cbFAQEditor.Checked && AddSelected(roles, lbFAQEditor))
 			{
-				roles.Add(AccessRoleTypes.FAQ_ADMIN);
+				roles.Add(AccessRoleTypes.FAQ_Editor);
 				faqTreeChecked = true;
 			}
 			if (faqTreeChecked)
@@ -623,19 +623,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*CMDB*/
 			if (cbCIAuthor.Checked && AddSelected(roles, lbCIAuthor))
 			{
-				roles.Add(AccessRoleTypes.CONFIG_ANALYST);
+				roles.Add(AccessRoleTypes.ConfigurationItem_Author);
 				ciTreeChecked = true;
 			}
 			if (cbCIEditor.Checked && AddSelected(roles, lbCIEditor))
 			{
-				roles.Add(AccessRoleTypes.CONFIG_ADMIN);
+				roles.Add(AccessRoleTypes.ConfigurationItem_Editor);
 				ciTreeChecked = true;
 			}
 			// Readers are handled last for CMDB. The order does not change the result, since each
 			// branch only adds roles and sets the flag.
 			if (cbCIReader.Checked && AddSelected(roles, lbCIReader))
 			{
-                roles.Add(AccessRoleTypes.CONFIG_REPORTER);
+                roles.Add(AccessRoleTypes.ConfigurationItem_Reader);
 				ciTreeChecked = true;
 			}
 			if (ciTreeChecked)

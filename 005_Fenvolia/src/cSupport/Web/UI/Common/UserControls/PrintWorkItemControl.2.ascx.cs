@@ -302,7 +302,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 System.Data.DataSet ds = null;
                 using (var proxy = new Data.Proxy.CustomFieldProxyService())
                 {
-                    ds = proxy.GetCustomFieldDetails(item.Number, Data.Proxy.CustomCollectionType.Problem);
+                    ds = proxy.GetCustomFieldDetails(item.Number, Data.Proxy.CustomCollectionType.PROBLEMS);
 
                     // Walks from the problem's category up through its parents and merges each
                     // level's custom field details into one DataSet. The walk stops at the first
@@ -315,7 +315,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         // read.
                         h.LoadSpan.CustomFieldCollectionIdentifier.Load = true;
                         h.LoadSpan.Parent.Load = true;
-                        ds.Merge(proxy.GetCustomFieldDetails(item.Number, h.CustomFieldCollectionIdentifier, Data.Proxy.CustomCollectionType.Problem));
+                        ds.Merge(proxy.GetCustomFieldDetails(item.Number, h.CustomFieldCollectionIdentifier, Data.Proxy.CustomCollectionType.PROBLEMS));
 
                         h = h.Parent;
                     }

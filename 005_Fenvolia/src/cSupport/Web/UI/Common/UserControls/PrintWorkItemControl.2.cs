@@ -254,7 +254,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                 // and conversion dates in place of a closed row. It hides uxTableRow_ClosedDate
                 // before the closed-date block further down reads that flag, so this block must
                 // run first.
-                if (incident.Status.Type == StatusType.Closed && incident.Source == IncidentSource.Auto) {
+                if (incident.Status.Type == StatusType.Closed && incident.Source == IncidentSource.Schedule) {
                     this.uxTableRow_ConversionDate.Visible = true;
                     this.uxTableRow_ClosedDate.Visible = false;
                     this.lblOpenedDate.Text = "Generated";
@@ -269,7 +269,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                     this.ltlSource.Text = incident.Source.ToString();
 
                     if (incident.Status.Type != StatusType.Closed &&
-                        incident.Source == IncidentSource.Auto) {
+                        incident.Source == IncidentSource.Schedule) {
                         this.ltlVia.Text = "from";
                     }
                 }
@@ -367,7 +367,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                 using (CustomFieldProxyService cfProxy = new CustomFieldProxyService()) {
                     // Fields on the incident come first, then each ancestor category's fields are
                     // merged in, nearest first. Only Tables[0] of the merged set is rendered.
-                    dsCustomFields = cfProxy.GetCustomFieldDetails(incident.Number, CustomCollectionType.Incident);
+                    dsCustomFields = cfProxy.GetCustomFieldDetails(incident.Number, CustomCollectionType.INCIDENTS);
                     Category cat = incident.Category;
 
                     // loop through all parent categories
@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                         // meaning no further parent.
                         cat.LoadSpan.CustomFieldCollectionIdentifier.Load = true;
                         cat.LoadSpan.Parent.Load = true;
-                        dsCustomFields.Merge(cfProxy.GetCustomFieldDetails(incident.Number, cat.CustomFieldCollectionIdentifier, CustomCollectionType.Incident));
+                        dsCustomFields.Merge(cfProxy.GetCustomFieldDetails(incident.Number, cat.CustomFieldCollectionIdentifier, CustomCollectionType.INCIDENTS));
                         cat = cat.Parent;
                     }
                 }

@@ -435,13 +435,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // center is set.
                 using (CustomFieldProxyService proxyService = new CustomFieldProxyService())
                 {
-                    source = proxyService.GetCustomFieldDetails(entity.Number, CustomCollectionType.Purchase);
+                    source = proxyService.GetCustomFieldDetails(entity.Number, CustomCollectionType.PURCHASES);
                     if (!entity.CostCenter.IsNew)
                     {
                         // The identifier was not requested in the purchase span. Its flag is set
                         // on the cost center's own span just before it is read.
                         entity.CostCenter.LoadSpan.CustomFieldCollectionIdentifier.Load = true;
-                        source.Merge(proxyService.GetCustomFieldDetails(entity.Number, entity.CostCenter.CustomFieldCollectionIdentifier, CustomCollectionType.Purchase));
+                        source.Merge(proxyService.GetCustomFieldDetails(entity.Number, entity.CostCenter.CustomFieldCollectionIdentifier, CustomCollectionType.PURCHASES));
                     }
                 }
 

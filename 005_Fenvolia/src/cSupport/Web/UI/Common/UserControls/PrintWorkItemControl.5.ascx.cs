@@ -286,7 +286,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     // The proxy is disposed when the using block ends, but the returned DataSet is
                     // read afterwards. The code expects at least one table.
-                    customFields = service.GetCustomFieldDetails(serviceContract.Identifier.ToString(), CustomCollectionType.ServiceContract);
+                    customFields = service.GetCustomFieldDetails(serviceContract.Identifier.ToString(), CustomCollectionType.SERVICE_CONTRACTS);
                 }
 
                 // The section title comes from configuration, not from the contract.

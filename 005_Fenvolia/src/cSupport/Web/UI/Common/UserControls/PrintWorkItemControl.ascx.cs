@@ -12,7 +12,7 @@ using Telerik.Web.UI;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {
-    public partial class PrintWorkItemControl : UI.PrintControl
+    public partial class PrintWorkItemControl : PrintControl
     {
         /// <summary>
         /// Each protected field is bound by name to the server control with the same ID in the

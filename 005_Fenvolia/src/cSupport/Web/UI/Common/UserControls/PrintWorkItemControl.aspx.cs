@@ -181,7 +181,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
 
             // *********** Tag Num Info *********
-            if ((((int)AssetTypeOptionalFields.TagNumber) & ((int)intOptionalFields)) > 0)
+            if ((((int)AssetTypeOptionalFields.Tag_Number) & ((int)intOptionalFields)) > 0)
             {
                 if (tr == null)
                     tr = new TableRow();
@@ -220,7 +220,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
 
             // *********** Serial Num Info *********
-            if ((((int)AssetTypeOptionalFields.SerialNumber) & ((int)intOptionalFields)) > 0)
+            if ((((int)AssetTypeOptionalFields.Serial_Number) & ((int)intOptionalFields)) > 0)
             {
                 if (tr == null)
                     tr = new TableRow();
@@ -298,7 +298,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
 
             // *********** purchase date Info *********
-            if ((((int)AssetTypeOptionalFields.PurchaseDate) & ((int)intOptionalFields)) > 0)
+            if ((((int)AssetTypeOptionalFields.Purchase_Date) & ((int)intOptionalFields)) > 0)
             {
                 if (tr == null)
                     tr = new TableRow();
@@ -546,7 +546,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             TableCell tc = null;
 
             // create owner row
-            if ((((int)AssetTypeOptionalFields.Owners) & ((int)m_AssetOptionalFields)) > 0)
+            if ((((int)AssetTypeOptionalFields.Owner) & ((int)m_AssetOptionalFields)) > 0)
             {
                 tr = new TableRow();
                 tc = new TableCell();

@@ -366,7 +366,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
 				using (CustomFieldProxyService readerService = new CustomFieldProxyService())
 				{
-					ds = readerService.GetCustomFieldDetails(change.Number, CustomCollectionType.Change);
+					ds = readerService.GetCustomFieldDetails(change.Number, CustomCollectionType.CHANGES);
 
 
                     // Walks from the change's category up through each parent until it reaches a
@@ -378,7 +378,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     {
                         category.LoadSpan.CustomFieldCollectionIdentifier.Load = true;
                         category.LoadSpan.Parent.Load = true;
-                        ds.Merge(readerService.GetCustomFieldDetails(change.Number, category.CustomFieldCollectionIdentifier, CustomCollectionType.Change));
+                        ds.Merge(readerService.GetCustomFieldDetails(change.Number, category.CustomFieldCollectionIdentifier, CustomCollectionType.CHANGES));
                     }
 				}
 

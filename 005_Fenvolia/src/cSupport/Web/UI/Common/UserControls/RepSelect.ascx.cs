@@ -427,7 +427,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     sb.Append("'");
 
                     break;
-                case SelectCustomerSearchOption.IsEqualTo:
+                case SelectCustomerSearchOption.Is:
                     sb.Append(" = '");
                     sb.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     sb.Append("'");
@@ -478,7 +478,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     sb.Append("'");
 
                     break;
-                case SelectCustomerSearchOption.IsEqualTo:
+                case SelectCustomerSearchOption.Is:
                     sb.Append(" = '");
                     sb.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
                     sb.Append("'");

@@ -211,7 +211,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 
 				// Non-admins never see the occurrence choice. A recurring schedule is shown
 				// read-only to them, with Close in place of OK and Cancel.
-				if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Admin))
+				if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Schedule_Recurring))
 				{
 					this.uxRadioButtonList_Occurrence.Visible = false;
 					if (CurrentSchedule.ScheduleType == ScheduleType.Recurring)

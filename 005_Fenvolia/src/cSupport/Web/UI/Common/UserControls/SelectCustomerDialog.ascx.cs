@@ -175,7 +175,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
             uxPlaceHolder_SelectCustomer.Visible = true;
             uxPlaceHolder_SelectServiceCatalog.Visible = false;
 
-            uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ViewCustomerList);
+            uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
 
             // For "change", a different role decides whether the view selection row shows.
             if (Source == "change")
@@ -261,7 +261,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
                 customer.ApprovedToAccessEUD = true;
 
                 customer.Guid = Guid.NewGuid();
-                customer.Source = CustomerSource.Native;
+                customer.Source = CustomerSource.DirectEntry;
 
                 // Any non-empty value is parsed. Non-numeric text throws FormatException before
                 // the save.

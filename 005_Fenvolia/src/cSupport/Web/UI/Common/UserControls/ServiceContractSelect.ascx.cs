@@ -351,7 +351,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             if (!e.InputParameters.Contains("entityType"))
             {
-                e.InputParameters.Add("entityType", string.IsNullOrEmpty(Request.QueryString["EntityType"]) ? EntityTypes.Unk : (EntityTypes)int.Parse(Request.QueryString["EntityType"]));
+                e.InputParameters.Add("entityType", string.IsNullOrEmpty(Request.QueryString["EntityType"]) ? EntityTypes.Unknown : (EntityTypes)int.Parse(Request.QueryString["EntityType"]));
             }
             if (!e.InputParameters.Contains("multipleSelect"))
             {

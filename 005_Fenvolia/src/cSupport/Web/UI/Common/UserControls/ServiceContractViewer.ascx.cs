@@ -4,6 +4,7 @@ using System.Linq;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
@@ -63,7 +64,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             load.DurationLabel.Load = true;
 
                             EntityQuery query = new EntityQuery();
-                            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.InList, (this.ViewState["CurrentServiceContracts"] as List<int>).ToArray()));
+                            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.In, (this.ViewState["CurrentServiceContracts"] as List<int>).ToArray()));
 
                             _currentServiceContracts = Fenvolia.cSupport.Services.ServiceContractCollectionService.Get(query, load);
                         }
@@ -131,7 +132,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
 
             //Make sure we have a container, the container has an identifier, and that the user has permission to add service contracts.
-            if (Container != null && Container.Identifier != 0 && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Manage_Service_Contracts) && Enabled) {
+            if (Container != null && Container.Identifier != 0 && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Service_Contract_Edit_All) && Enabled) {
                 //Set the entity identifier in the hidden field so the javascript above can see it.
                 uxHiddenField_EntityId.Value = Container.Identifier.ToString();
 

@@ -1279,7 +1279,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             else if (dateSearch)
             {
-                uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Before", ((int)EntityQuery.SearchFilterCondition.Lessthan).ToString()));
+                uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Before", ((int)EntityQuery.SearchFilterCondition.IsLessThan).ToString()));
                 uxDropDownListWorkItemSearchType.Items.Add(new ListItem("After", ((int)EntityQuery.SearchFilterCondition.Greaterthan).ToString()));
                 uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Between", ((int)EntityQuery.SearchFilterCondition.Between).ToString()));
 

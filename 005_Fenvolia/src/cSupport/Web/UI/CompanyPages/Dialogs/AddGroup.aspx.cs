@@ -29,7 +29,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 		{
 			// Response.Redirect with endResponse true ends the request, so no grid binding or
 			// group changes happen without the AssociateCompanyToGroup role.
-			if(!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssociateCompanyToGroup) )
+			if(!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit) )
 			{
 				DenyPermission();
 			}

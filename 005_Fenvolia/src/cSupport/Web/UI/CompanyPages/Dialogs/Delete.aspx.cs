@@ -21,7 +21,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 		    // The redirect ends the request, so nothing is deleted without the DeleteCompany role.
-		    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.DeleteCompany))
+		    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Delete))
 			{
 				Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
 			}

@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.Dialogs
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if(!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssociateCompanyToGroup) )
+			if(!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit) )
 			{
 				DenyPermission();
 			}

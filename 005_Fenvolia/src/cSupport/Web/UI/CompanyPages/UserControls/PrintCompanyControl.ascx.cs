@@ -550,7 +550,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
 
             try
             {
-                custom = cfService.GetCustomFieldDetails(identiferAsInt.ToString(), CustomCollectionType.Company);
+                custom = cfService.GetCustomFieldDetails(identiferAsInt.ToString(), CustomCollectionType.COMPANIES);
             }
             finally
             {
@@ -774,7 +774,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
                 row.Cells.Add(cell);
             }
 
-            if ((((int)AssetTypeOptionalFields.TagNumber) & (int)intOptionalFields) > 0)
+            if ((((int)AssetTypeOptionalFields.Tag_Number) & (int)intOptionalFields) > 0)
             {
                 if (row == null)
                     row = new TableRow();
@@ -812,7 +812,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
                 row.Cells.Add(cell);
             }
 
-            if ((((int)AssetTypeOptionalFields.SerialNumber) & (int)intOptionalFields) > 0)
+            if ((((int)AssetTypeOptionalFields.Serial_Number) & (int)intOptionalFields) > 0)
             {
                 if (row == null)
                     row = new TableRow();
@@ -888,7 +888,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
                 row.Cells.Add(cell);
             }
 
-            if ((((int)AssetTypeOptionalFields.PurchaseDate) & (int)intOptionalFields) > 0)
+            if ((((int)AssetTypeOptionalFields.Purchase_Date) & (int)intOptionalFields) > 0)
             {
                 if (row == null)
                     row = new TableRow();

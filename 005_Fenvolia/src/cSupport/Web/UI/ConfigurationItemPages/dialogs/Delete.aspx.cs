@@ -127,7 +127,7 @@ namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs
 		/// </summary>
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteConfigurationItems))
+			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Delete))
 			{
 				this.Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
 			}
@@ -150,7 +150,7 @@ namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs
 				EntityQuery query = new EntityQuery();
 				// One query fetches the names of all selected items for the selector, matching on
 				// their identifiers parsed to int.
-				query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.OneOf, Array.ConvertAll(this.SelectedIdentifiers, delegate(string identifier) { return Int32.Parse(identifier); })));
+				query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Identifier", EntityQuery.SearchFilterCondition.In, Array.ConvertAll(this.SelectedIdentifiers, delegate(string identifier) { return Int32.Parse(identifier); })));
 				ConfigurationItemCollection selectedItems = ConfigurationItemCollectionService.Get(query, loadSpan);
 				this.uxDropDownList_ItemSelector.DataSource = selectedItems;
 				this.uxDropDownList_ItemSelector.DataTextField = "Name";

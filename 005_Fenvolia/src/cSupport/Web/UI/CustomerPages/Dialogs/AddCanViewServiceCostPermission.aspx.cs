@@ -30,7 +30,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
         {
             // Redirect with endResponse true stops the request, so users without the role never
             // reach the identifier handling or the save.
-            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportSuperUser)))
+            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)))
             {
                 //redirect to permission denied page
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);

@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customers_GroupAdd))
+			if (!CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Edit))
 			{
 				this.DenyPermission();
 			}

@@ -16,7 +16,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customers_CustomerDelete))
+			if (!CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Delete))
 			{
 				Response.Redirect("~/ErrorPages/PermissionDenied.aspx",true);
 			}

@@ -30,7 +30,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
         {
             // Redirect with endResponse true ends the request, so nothing below runs for users
             // without the role.
-            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportSuperUser)))
+            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit)))
             {
                 //redirect to permission denied page
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);

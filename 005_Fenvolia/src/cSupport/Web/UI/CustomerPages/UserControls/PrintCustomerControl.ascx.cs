@@ -820,7 +820,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
             try
             {
                 customFieldData = CustomFieldService.GetCustomFieldDetails(intID.ToString(),
-                    CustomCollectionType.Customer);
+                    CustomCollectionType.CUSTOMERS);
             }
             finally
             {
@@ -1079,7 +1079,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
             }
             #endregion
             #region TagNumber
-            if (((int) intOptionalFields & (int) AssetTypeOptionalFields.TagNum) > 0)
+            if (((int) intOptionalFields & (int) AssetTypeOptionalFields.Tag_Number) > 0)
             {
                 if (tr == null)
                     tr = new TableRow();
@@ -1114,7 +1114,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
             }
             #endregion
             #region Serial Number
-            if (((int) intOptionalFields & (int) AssetTypeOptionalFields.SerNum) > 0)
+            if (((int) intOptionalFields & (int) AssetTypeOptionalFields.Serial_Number) > 0)
             {
                 if (tr == null)
                     tr = new TableRow();
@@ -1184,7 +1184,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
             }
             #endregion
             #region Purchase Date
-            if (((int) intOptionalFields & (int) AssetTypeOptionalFields.PurchaseDate) > 0)
+            if (((int) intOptionalFields & (int) AssetTypeOptionalFields.Purchase_Date) > 0)
             {
                 if (tr == null)
                     tr = new TableRow();

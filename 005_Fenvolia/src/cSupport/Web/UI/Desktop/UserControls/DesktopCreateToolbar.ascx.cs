@@ -95,7 +95,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // PROBLEM
                             case (int)Common.HistoryType.Problem:
-                                if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProblemAdd))
+                                if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_Create_New))
                                 {
                                     name = "Problem";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Problem_16.png";
@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // CHANGE
                             case (int)Common.HistoryType.Change:
-                                if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ChangeAdd))
+                                if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_Create_New))
                                 {
                                     name = "Change";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Change_16.png";
@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                             case (int)Common.HistoryType.Purchase:
                                 // Purchase needs both the asset module and purchasing to be on, in
                                 // addition to the role.
-                                if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.PurchasingAdd))
+                                if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_Author_Requests))
                                 {
                                     name = "Purchase";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Purchasing_16.png";
@@ -130,7 +130,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // CUSTOMER
                             case (int)Common.HistoryType.Customer:
-                                if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.CustomerAdd))
+                                if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New))
                                 {
                                     name = "Customer";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/User-Accounts_16.png";
@@ -143,7 +143,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                             case (int)Common.HistoryType.Company:
                                 // Company buttons use the same CustomerAdd role as Customer
                                 // buttons.
-                                if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.CustomerAdd))
+                                if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New))
                                 {
                                     name = "Company";
                                     imagePath = "~/Desktop/Images/Company.png";
@@ -154,7 +154,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // ASSET
                             case (int)Common.HistoryType.Asset:
-                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AssetAdd))
+                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Create_New))
                                 {
                                     name = "Asset";
                                     imagePath = "~/Resources/Images/Configuration/TreeNode/Asset.png";
@@ -167,7 +167,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                             case (int)Common.HistoryType.Product:
                                 // Product has the same module requirements as Purchase but checks
                                 // the ProductAdd role.
-                                if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProductAdd))
+                                if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_Author_Products))
                                 {
                                     name = "Product";
                                     imagePath = "~/Resources/Images/Configuration/TreeNode/Administration.png";
@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // ASSET SCAN
                             case (int)Common.HistoryType.AssetScan:
-                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AssetScanAdd))
+                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan))
                                 {
                                     name = "Dynamic Asset Scan";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Search-Computer-3_16.png";
@@ -203,7 +203,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                             case (int)Common.HistoryType.AssetScanComparison:
                                 // The comparison shares the AssetScanAdd role with Dynamic Asset
                                 // Scan, so either both are offered or neither is.
-                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AssetScanAdd))
+                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan))
                                 {
                                     name = "Asset Scan Comparison";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Copy_16.png";
@@ -214,7 +214,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // ASSET WIZARD
                             case (int)Common.HistoryType.AssetWizard:
-                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AssetWizard))
+                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Use_Multiple_Asset_Wizard))
                                 {
                                     name = "Asset Wizard";
                                     imagePath = "~/Resources/Images/Configuration/TreeNode/Configuration.png";
@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // HEADLINE
                             case (int)Common.HistoryType.Headline:
-                                if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.HeadlineAdd))
+                                if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Headline_Create_New))
                                 {
                                     name = "Headline";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Information_16.png";
@@ -238,7 +238,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                             case (int)Common.HistoryType.ServiceContract:
                                 // Service Contract needs a full licence, the service contract
                                 // feature and the role all at once.
-                                if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ServiceContractAdd))
+                                if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Service_Contract_Author_Create_New))
                                 {
                                     name = "Service Contract";
                                     imagePath = "~/Resources/Images/Configuration/TreeNode/ServiceContract.png";
@@ -249,7 +249,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // FREQUENTLY ASKED QUESTIONS
                             case (int)Common.HistoryType.Faq:
-                                if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.FaqAdd))
+                                if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.FAQ_Create_New_FAQs))
                                 {
                                     name = "FAQ";
                                     imagePath = "~/Desktop/Images/FAQIcon.png";
@@ -273,7 +273,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
 
                             // LICENSE PROFILE
                             case (int)Common.HistoryType.LicenseProfile:
-                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.AssetLicenseProfileAdd))
+                                if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.License_Management_Create_New))
                                 {
                                     name = "License Profile";
                                     imagePath = "~/Desktop/Images/LicenseProfile.png";
@@ -286,7 +286,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                             case (int)Common.HistoryType.ConfigurationItem:
                                 // Configuration Item requires the CMDB feature to be on in
                                 // addition to the role.
-                                if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ConfigurationItemAdd))
+                                if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ConfigurationItem_Create))
                                 {
                                     name = "Configuration Item";
                                     imagePath = "~/Incident/images/tabs/ConfigurationItems.png";

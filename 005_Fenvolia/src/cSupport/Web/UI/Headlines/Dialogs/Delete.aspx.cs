@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.Web.UI.Headlines.Dialogs
 		private void Page_Load(object sender, System.EventArgs e)
 		{
             //Checking for Permissions
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteHeadline))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx");
                 return;

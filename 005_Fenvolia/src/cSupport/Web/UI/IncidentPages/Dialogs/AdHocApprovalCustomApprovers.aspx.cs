@@ -502,7 +502,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
             }
 
             //:NOTE: EUD granting access
-            if (CurrentApprovalCycle.Approvers.LoadSpan.State == LoadSpanState.ListLoad)
+            if (CurrentApprovalCycle.Approvers.LoadSpan.State == LoadSpanState.Loaded)
             {
                 bool okayToGrantEudAccess;
                 bool.TryParse(this.uxHiddenField_IsEudAccesGrantOk.Value, out okayToGrantEudAccess);
@@ -617,7 +617,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
             {
                 // This state is what later makes PageIsValid run the end-user portal access check,
                 // so any reorder or removal enables that check.
-                approvers.LoadSpan.SetState(LoadSpanState.ListLoad);
+                approvers.LoadSpan.SetState(LoadSpanState.Loaded);
 
                 foreach (Approver currentApprover in approvers)
                 {

@@ -108,7 +108,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     uxLabel_WorkItemType.Text = "incident";
 
                     //if rep doesn't have proper perms, disable creating a new cycle
-                    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.IncidentAdHocApprovalCreateNew))
+                    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_Change_Approvers))
                     {
                         uxPlaceHolder_CreateNewCycle.Visible = false;
                         // With the create-new section hidden, the list is shown with 10 rows.
@@ -131,7 +131,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     uxLabel_WorkItemType.Text = "change";
 
                     //if rep doesn't have proper perms, disable creating a new cycle
-                    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ChangeAdHocApprovalCreateNew))
+                    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_Change_Approvers))
                     {
                         uxPlaceHolder_CreateNewCycle.Visible = false;
                         uxListBox_AdHocApprovalCycles.Rows = 10;
@@ -154,7 +154,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     uxLabel_Associated.Text = "* Associated with recipient and/or recipient's company";
 
                     //if rep doesn't have proper perms, disable creating a new cycle
-                    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.PurchaseAdHocApprovalCreateNew))
+                    if (!Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_Change_Approvers))
                     {
                         uxPlaceHolder_CreateNewCycle.Visible = false;
                         uxListBox_AdHocApprovalCycles.Rows = 10;

@@ -353,7 +353,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 							strCriteria.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
 							strCriteria.Append("' OR ");
 							break;
-						case SelectCustomerSearchOption.ExactMatch:
+						case SelectCustomerSearchOption.Is:
 							strCriteria.Append(" NOT = '");
 							strCriteria.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
 							strCriteria.Append("' OR ");

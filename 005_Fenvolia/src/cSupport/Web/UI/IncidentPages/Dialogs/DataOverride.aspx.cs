@@ -235,7 +235,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     CurrentIncident.ShortDescription = uxTextBox_ShortDescription.Text;
                 }
 
-                if (!CurrentIncident.Customer.IsNew && CurrentIncident.Customer.LoadSpan.State == Entities.LoadSpans.LoadSpanState.FullyLoaded)
+                if (!CurrentIncident.Customer.IsNew && CurrentIncident.Customer.LoadSpan.State == Entities.LoadSpans.LoadSpanState.Loaded)
                 {
                     LoadCustomerFieldValues();
                 }

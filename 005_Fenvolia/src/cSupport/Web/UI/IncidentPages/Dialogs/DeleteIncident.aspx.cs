@@ -48,7 +48,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			if(!CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteGenericIncident))
+			if(!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
 			{
 				Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
 			}

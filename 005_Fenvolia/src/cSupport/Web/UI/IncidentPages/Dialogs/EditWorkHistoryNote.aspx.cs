@@ -118,7 +118,7 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 
 				//set the visible attribute of the options table row
 				if( 
-						serviceContract.ContractType != ServiceContractType.None
+						serviceContract.ContractType != ServiceContractType.Null
 						&& 
 						serviceContract.ContractType != ServiceContractType.KBArticlePermissions
 						&&

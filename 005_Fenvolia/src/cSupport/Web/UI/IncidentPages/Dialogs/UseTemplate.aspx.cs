@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                         if (CategoryService.CanGroupsAccessCategory(
                             new Category(idCategory, categorySpan),
                             CurrentRepProxyService.SupportRepresentative.Groups,
-                            GroupTypes.Support))
+                            GroupTypes.SupportRepresentative))
                         {
                             ResultSet.Tables[0].ImportRow(templateRow);
                         }
@@ -547,7 +547,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                             // in numeric format.
                             intFollowUpDays = (int)row["DAYS_TO_FOLLOWUP"];
                             if (intFollowUpDays > 0)
-                                this.txtFollowupDate.Value = DateFormatter.FormatDate(System.DateTime.Now.AddDays(intFollowUpDays), DateFormat.Numeric);
+                                this.txtFollowupDate.Value = DateFormatter.FormatDate(System.DateTime.Now.AddDays(intFollowUpDays), DateFormat.ShortDate);
                         }
                         catch
                         {

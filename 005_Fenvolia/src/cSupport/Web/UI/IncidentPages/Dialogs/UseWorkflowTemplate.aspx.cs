@@ -475,7 +475,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
               if(intFollowup > 0)
               {
-                txtFollowupDate.Value = DateFormatter.FormatDate(System.DateTime.Now.AddDays(intFollowup), Fenvolia.Web.DateFormat.UserDateFormat);
+                txtFollowupDate.Value = DateFormatter.FormatDate(System.DateTime.Now.AddDays(intFollowup), Fenvolia.Web.DateFormat.ShortDate);
               }
             }
             catch 

@@ -104,7 +104,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
                         Entities.Incident incident = Services.IncidentService.Get(Convert.ToInt32(incID), loadSpan);
 
-                        if (!Data.Proxy.Config.SysConfig.Incident.Categories.Enabled || (Services.CategoryService.CanGroupsAccessCategory(incident.Category, Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups, Entities.GroupTypes.Support)))
+                        if (!Data.Proxy.Config.SysConfig.Incident.Categories.Enabled || (Services.CategoryService.CanGroupsAccessCategory(incident.Category, Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups, Entities.GroupTypes.SupportRepresentative)))
                             cellText = new System.Text.StringBuilder(string.Format(@"<a href=""javascript:void(window.open('../default.aspx?ID={0}'))"">{1}</a>", incID, summary));
                         else
                             cellText = new System.Text.StringBuilder(summary);
@@ -127,7 +127,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
                             Entities.Incident incident = Services.IncidentService.Get(Convert.ToInt32(depID), loadSpan);
 
-                            if (!Data.Proxy.Config.SysConfig.Incident.Categories.Enabled || (Services.CategoryService.CanGroupsAccessCategory(incident.Category, Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups, Entities.GroupTypes.Support)))
+                            if (!Data.Proxy.Config.SysConfig.Incident.Categories.Enabled || (Services.CategoryService.CanGroupsAccessCategory(incident.Category, Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups, Entities.GroupTypes.SupportRepresentative)))
                                 cellText.Append(string.Format(@" (Depends on closure of <a href=""javascript:void(window.open('../default.aspx?ID={0}'))"">{1}</a>)", depID, dependencySummary));
                             else
                                 cellText.Append(string.Format(@" (Depends on closure of {0})", dependencySummary));

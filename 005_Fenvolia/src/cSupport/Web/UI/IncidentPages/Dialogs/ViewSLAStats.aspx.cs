@@ -99,7 +99,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
 
             if (dtmLastUpdate != DateTime.MinValue)
             {
-                this.ltlStatsUpdated.Text = DateFormatter.FormatDate(dtmLastUpdate, Fenvolia.Web.DateFormat.DateTime_Short);
+                this.ltlStatsUpdated.Text = DateFormatter.FormatDate(dtmLastUpdate, Fenvolia.Web.DateFormat.Fenvolia24HourDateAndTime);
             }
         }
     }

@@ -403,14 +403,14 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs
         /// <returns></returns>
         private bool HasProblemViewPermisson(int problemIdentifier)
         {
-            if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProblemViewAll) ||
-                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProblemViewAssigned) &&
+            if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_All) ||
+                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_My_Assigned) &&
                 this.CurrentProblem.Assignee == CurrentRepProxyService.SupportRepresentative) ||
-                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProblemViewAuthored) &&
+                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_My_Authored) &&
                 this.CurrentProblem.Author == CurrentRepProxyService.SupportRepresentative) ||
-                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProblemViewOwnGroup) &&
+                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_My_Groups) &&
                 CurrentRepProxyService.SupportRepresentative.Groups.Contains(this.CurrentProblem.Group)) ||
-                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ProblemViewOwnLocation) &&
+                (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_View_My_Location) &&
                 !this.CurrentProblem.Assignee.Location.IsNew &&
                 !CurrentRepProxyService.SupportRepresentative.Location.IsNew &&
                 this.CurrentProblem.Assignee.Location == CurrentRepProxyService.SupportRepresentative.Location

@@ -56,7 +56,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs
             if (!String.IsNullOrEmpty(txtProblemNumber.Value))
             {
                 var problemQuery = new EntityQuery();
-                var numberCriteria = new EntityQuery.SearchFilterCriteria("Number", (EntityQuery.SearchFilterCondition.IsEqual), txtProblemNumber.Value);
+                var numberCriteria = new EntityQuery.SearchFilterCriteria("Number", (EntityQuery.SearchFilterCondition.Is), txtProblemNumber.Value);
                 problemQuery.SearchFilters.Add(numberCriteria);
 
                 var problemSpan = new ProblemLoadSpan(true);

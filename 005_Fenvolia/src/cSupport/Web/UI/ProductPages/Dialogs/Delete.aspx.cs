@@ -21,7 +21,7 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages.Dialogs
     {
 		private void Page_Load(object sender, System.EventArgs e)
         {
-			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Action_ProductsDelete))
+			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Products))
 			{
 				Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
 			}

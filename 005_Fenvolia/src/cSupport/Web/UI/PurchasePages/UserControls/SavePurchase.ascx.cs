@@ -217,8 +217,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages.UserControls
                 ls.IsPendingApproval.Load = true;
                 ls.ApprovalState.Load = true;
 
-                if ((!purchase.IsRequest && !Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseMaintain)) ||
-                    (purchase.IsRequest && !Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.RequestMaintain)))
+                if ((!purchase.IsRequest && !Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Orders)) ||
+                    (purchase.IsRequest && !Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Requests)))
                     isEditable = false;
 
                 isEditable = isEditable && !purchase.IsPendingApproval; //approved by a lower level is not editable.

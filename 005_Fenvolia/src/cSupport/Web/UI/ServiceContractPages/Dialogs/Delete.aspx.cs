@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages.Dialogs
         private void Page_Load(object sender, EventArgs e)
         {
 
-            if(!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AgentModules_Management_ServiceContractManagement_Delete))
+            if(!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
             }

@@ -72,7 +72,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 
             EntityQuery eq = new EntityQuery();
             eq.SortExpression = "Name";
-            eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Parent.Identifier", EntityQuery.SearchFilterCondition.Equal, 1));
+            eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Parent.Identifier", EntityQuery.SearchFilterCondition.Is, 1));
 
             ImageDataCollection images = Fenvolia.cSupport.Services.ImageDataCollectionService.Get(eq, idls);
 
@@ -142,7 +142,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 
                 EntityQuery eq = new EntityQuery();
                 eq.SortExpression = "Name";
-                eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Parent.Identifier", EntityQuery.SearchFilterCondition.Equal, imageData.Identifier));
+                eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Parent.Identifier", EntityQuery.SearchFilterCondition.Is, imageData.Identifier));
 
                 ImageDataCollection images = Fenvolia.cSupport.Services.ImageDataCollectionService.Get(eq, idls);
 

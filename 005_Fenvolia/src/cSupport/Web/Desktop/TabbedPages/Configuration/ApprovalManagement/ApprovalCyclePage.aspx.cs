@@ -363,7 +363,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
                 uxDropDownList_ChangeInitalStatus.DataSource = changeInitalStatusSource;
                 uxDropDownList_ChangeInitalStatus.DataBind();
 
-                ChangeStatusCollection changeFinalStatusSource = ChangeStatusCollectionService.Get(changeStatusLoadSpan, ChangeStatusTypes.Active | ChangeStatusTypes.Inactive, false, true);
+                ChangeStatusCollection changeFinalStatusSource = ChangeStatusCollectionService.Get(changeStatusLoadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Inactive, false, true);
                 uxDropDownList_ChangeFinalApprovalStatus.DataSource = changeFinalStatusSource;
                 uxDropDownList_ChangeFinalApprovalStatus.DataBind();
 
@@ -594,7 +594,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
                 // With change management off, all four change statuses get the first Active change
                 // status. That query returns at least one status, or indexing [0] throws. The
                 // query runs on every postback.
-                ChangeStatusCollection changeStatusCollection = ChangeStatusCollectionService.Get(new ChangeStatusLoadSpan(false), ChangeStatusTypes.Active, false, true);
+                ChangeStatusCollection changeStatusCollection = ChangeStatusCollectionService.Get(new ChangeStatusLoadSpan(false), ChangeStatusTypes.Open, false, true);
                 ChangeStatus activeChangeStatus = changeStatusCollection[0];
 
                 CurrentApprovalCycle.InitialChangeStatus = new ChangeStatus(activeChangeStatus.Identifier);
@@ -730,7 +730,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
 
             // This check runs only when the approver list is in the FullyLoaded state.
             // UpdateApproverSequence sets that state.
-            if (CurrentApprovalCycle.Approvers.LoadSpan.State == LoadSpanState.FullyLoaded) {
+            if (CurrentApprovalCycle.Approvers.LoadSpan.State == LoadSpanState.Loaded) {
                 bool isEudAccessGrantOk;
                 bool.TryParse(uxHiddenField_IsEudAccesGrantOk.Value, out isEudAccessGrantOk);
                 if (!isEudAccessGrantOk) {
@@ -919,7 +919,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
             if (newSequence != oldSequence) {
                 // Marking the list FullyLoaded also turns on the customer access check in
                 // PageIsValid.
-                approvers.LoadSpan.SetState(LoadSpanState.FullyLoaded);
+                approvers.LoadSpan.SetState(LoadSpanState.Loaded);
 
                 foreach (Approver approver in approvers) {
                     if (approver.Sequence == oldSequence)

@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                         // This runs on the first access in every postback, before any click
                         // handler. The text box values are therefore already on the group when
                         // Save is called, and the type is always forced to Configuration.
-                        this._currentGroup.GroupType = GroupTypes.Configuration;
+                        this._currentGroup.GroupType = GroupTypes.ConfigurationItem;
                         this._currentGroup.Name = this.tbGroup.Text;
                         this._currentGroup.Description = this.tbDesc.Text;
                     }

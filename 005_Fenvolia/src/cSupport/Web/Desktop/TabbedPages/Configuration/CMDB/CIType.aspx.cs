@@ -603,12 +603,12 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             associatedMap.ConfigurationItemCustomNotification = new ConfigurationItemCustomNotification(int.Parse(ddl.SelectedValue));
 
             // force an update
-            if (associatedMap.ConfigurationItemCustomNotification.LoadSpan.State == LoadSpanState.Modified)
+            if (associatedMap.ConfigurationItemCustomNotification.LoadSpan.State == LoadSpanState.Dirty)
             {
               // If assigning the notification marked it Modified, the map and the collection are
               // marked Modified too, so the save writes the change.
-              associatedMap.LoadSpan.SetState(LoadSpanState.Modified);
-              this.CurrentConfigurationItemType.CustomNotifications.LoadSpan.SetState(LoadSpanState.Modified);
+              associatedMap.LoadSpan.SetState(LoadSpanState.Dirty);
+              this.CurrentConfigurationItemType.CustomNotifications.LoadSpan.SetState(LoadSpanState.Dirty);
             }
 
           }

@@ -199,7 +199,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CustomerManage
         {
             Group group = new Group(this.groupId);
 
-            group.GroupType = GroupTypes.CustomerKb;
+            group.GroupType = GroupTypes.Customer;
             group.Name = tbGroup.Text;
             group.Description = tbDesc.Text;
             // The blank entry added by LoadDropDownList has value "0", so an unchosen location is

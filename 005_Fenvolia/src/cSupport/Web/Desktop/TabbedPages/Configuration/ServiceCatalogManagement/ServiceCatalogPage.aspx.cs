@@ -370,8 +370,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalog
         private void LoadServiceCatalogEntries()
         {
             var query = new EntityQuery();
-            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsNull, null));
-            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "ServiceCatalog.Identifier", EntityQuery.SearchFilterCondition.Equals, CurrentServiceCatalog.Identifier));
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null));
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "ServiceCatalog.Identifier", EntityQuery.SearchFilterCondition.Is, CurrentServiceCatalog.Identifier));
             query.SortExpression = "Position";
 
             // The session copy of RootEntries is replaced here. Unsaved temporary roots and

@@ -130,7 +130,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SupportReprese
                           new Group() : GroupService.Get(groupId, groupLoadSpan);
             group.Name = tbGroup.Text.Trim();
             group.Description = tbDesc.Text.Trim();
-            group.GroupType = GroupTypes.Support;
+            group.GroupType = GroupTypes.SupportRepresentative;
 
             SupportRepresentative rep = null;
             SupportRepresentativeCollection members = new SupportRepresentativeCollection();

@@ -263,8 +263,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepres
 					dashboard.LoadSpan.SupportRepresentativesWithAccess.Load = true;
 					dashboard.GroupsWithAccess = new GroupCollection();
 					dashboard.SupportRepresentativesWithAccess = new SupportRepresentativeCollection();
-					dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.FullyLoaded);
-					dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.FullyLoaded);
+					dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Loaded);
+					dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Loaded);
 				}
 				else if (uxDropDownList_Availability.SelectedValue == "-1")
 				{
@@ -497,8 +497,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepres
 				}
 			}
 
-			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.FullyLoaded);
-			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.FullyLoaded);
+			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Loaded);
+			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Loaded);
 			uxGridView_Restrictions.RowSelector.SelectedValues.Clear();
 			uxGridView_Restrictions.RowSelector.ClearSelectedRows(uxGridView_Restrictions);
 			uxGridView_Restrictions.DataBind();
@@ -511,13 +511,13 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepres
 				CurrentConfigDashboard.GroupsWithAccess.Add(group);
 			}
 
-			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.FullyLoaded);
+			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Loaded);
 
 			foreach (SupportRepresentative rep in uxRepSelect.SelectedReps)
 			{
 				CurrentConfigDashboard.SupportRepresentativesWithAccess.Add(rep);
 			}
-			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.FullyLoaded);
+			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Loaded);
 
 			uxGroupSelect.SelectedGroups.Clear();
 			uxRepSelect.SelectedReps.Clear();

@@ -343,13 +343,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             if (!this.IsPostBack)
             {
                 // Figure out which page we should show (selection or comparison).
-                if (CurrentScanComparison.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportCreateScanComparison))
+                if (CurrentScanComparison.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
                 {
                     // A new comparison requires the create role and a saved one requires the view
                     // role. Any other combination redirects away.
                     LoadNewScanComparison();
                 }
-                else if (!CurrentScanComparison.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportViewScanComparisons))
+                else if (!CurrentScanComparison.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_View))
                 {
                     LoadExistingScanComparision();
                 }
@@ -678,7 +678,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
 
             // "New Comparison" is offered whenever the user may create comparisons, whether or not
             // the current one is saved.
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportCreateScanComparison))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
             {
                 uxRadMenu_HeaderMenu.Items.Add(new FenvoliaRadMenuItem
                     (
@@ -725,7 +725,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             }
 
             // Delete
-            if (!CurrentScanComparison.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportDeleteScanComparison))
+            if (!CurrentScanComparison.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
             {
                 // Delete needs both a saved comparison and the delete role.
                 selectionMenu.Items.Add(new FenvoliaRadMenuItem
@@ -824,7 +824,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             // The role is checked again on the server. A postback to this handler is not prevented
             // merely by the menu item being absent. Without the role, nothing is deleted and the
             // window stays open.
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportDeleteScanComparison))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
             {
                 // Delete the comparison.
                 ScanComparisonService.Delete(CurrentScanComparison);

@@ -10,7 +10,6 @@ using Fenvolia.Data.Access;
 using mivaTix.Framework.Web;
 
 using gAsset = Fenvolia.cAsset;
-using gAssetCommon = Fenvolia.cAsset.Common;
 using gAssetData = Fenvolia.cAsset.Data;
 using gSupport = Fenvolia.cSupport;
 using gSupportData = Fenvolia.cSupport.Data;
@@ -235,8 +234,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 // AssetScanManageNewScans. An inventory scan or a stored dynamic scan needs
                 // AssetScanManageExistingScans. This check runs on the first load, not on
                 // postbacks.
-                if ((this.CurrentInventoryScan == null &&  this.CurrentDynamicScan.IsNew && !Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanManageNewScans)) ||
-                    ((this.CurrentInventoryScan != null || !this.CurrentDynamicScan.IsNew) && !Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanManageExistingScans)))
+                if ((this.CurrentInventoryScan == null &&  this.CurrentDynamicScan.IsNew && !Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan)) ||
+                    ((this.CurrentInventoryScan != null || !this.CurrentDynamicScan.IsNew) && !Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan)))
                     this.DenyPermission();
 
                 if(this.CurrentInventoryScan != null)
@@ -305,27 +304,27 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 if (!string.IsNullOrEmpty(this.CurrentDynamicScan.AttachedIncidentNumber))
                 {
                     if (this.WorkItem is gSupportEnts.Problem)
-                        hasPermission = HasProblemPermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.ProblemAuditEdit);
+                        hasPermission = HasProblemPermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Problem_Editor);
                     else if (this.WorkItem is gSupportEnts.Change)
-                        hasPermission = HasChangePermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.ChangeAuditEdit);
+                        hasPermission = HasChangePermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Change_Editor);
                     else
-                        hasPermission = HasIncidentPermisson(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.IncidentAuditEdit);
+                        hasPermission = HasIncidentPermisson(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Incident_Editor);
                 }
                 else if (!string.IsNullOrEmpty(this.WorkItemNumberToAttach))
                 {
                     if (this.WorkItem is gSupportEnts.Problem)
-                        hasPermission = HasProblemPermission(WorkItemNumberToAttach, AccessRoleTypes.ProblemAuditEdit);
+                        hasPermission = HasProblemPermission(WorkItemNumberToAttach, AccessRoleTypes.Problem_Editor);
                     else if (this.WorkItem is gSupportEnts.Change)
-                        hasPermission = HasChangePermission(WorkItemNumberToAttach, AccessRoleTypes.ChangeAuditEdit);
+                        hasPermission = HasChangePermission(WorkItemNumberToAttach, AccessRoleTypes.Change_Editor);
                     else
-                        hasPermission = HasIncidentPermisson(WorkItemNumberToAttach, AccessRoleTypes.IncidentAuditEdit);
+                        hasPermission = HasIncidentPermisson(WorkItemNumberToAttach, AccessRoleTypes.Incident_Editor);
                 }
 
                 // Despite its name, canSave holds the AssetScanAttachDetach role. It gates every
                 // asset attach and detach entry.
-                bool canSave = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanAttachDetach);
+                bool canSave = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit);
 
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanSaveScanInfo))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
                 {
                     // Save is offered only while PendingDeletion is true. Saving clears that flag,
                     // so a scan that has been saved once no longer shows Save.
@@ -423,7 +422,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                     newSelectionItem.Items.Add(new FenvoliaRadMenuItem(string.Format("Detach from {0}", this.WorkItem.EntityName), "javascript:detachScan(false, true, false)", group, id));
 
                 //Check for permission to delete
-                if (!this.CurrentDynamicScan.PendingDeletion && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanDelete))
+                if (!this.CurrentDynamicScan.PendingDeletion && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
                 {
                     //If the scan is not attached to an Incident or if it is attached to an Incident and the user has premission to the incident
                     if (string.IsNullOrEmpty(this.CurrentDynamicScan.AttachedIncidentNumber) || hasPermission)
@@ -444,7 +443,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             this.uxRadMenu.Items.Add(newSelectionItem);
 
             //// Create the New menu
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanSaveScanInfo))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
             {
 
                 FenvoliaRadMenuItem newItem = new FenvoliaRadMenuItem("New");
@@ -478,7 +477,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void btnSaveDynamicScan_ServerClick(object sender, EventArgs e)
         {
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanSaveScanInfo))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
             {
                 // Clearing PendingDeletion is what keeps the scan as a stored scan. The title
                 // comes from the hidden txtTitle field, not from the loaded scan.
@@ -504,7 +503,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void btnAttach_ServerClick(object sender, EventArgs e)
         {
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanSaveScanInfo))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
             {
                 bool criteriaMet = false;
                 bool attachToAsset = false;
@@ -521,16 +520,16 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 }
                 catch { }
 
-                bool canAttachToAsset = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanAttachDetach);
+                bool canAttachToAsset = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit);
                 bool hasPermission = false;
                 if (attachToWorkItem && !string.IsNullOrEmpty(this.WorkItemNumberToAttach))
                 {
                     if (this.WorkItem is gSupportEnts.Problem)
-                        hasPermission = HasProblemPermission(WorkItemNumberToAttach, AccessRoleTypes.ProblemAuditEdit);
+                        hasPermission = HasProblemPermission(WorkItemNumberToAttach, AccessRoleTypes.Problem_Editor);
                     else if (this.WorkItem is gSupportEnts.Change)
-                        hasPermission = HasChangePermission(WorkItemNumberToAttach, AccessRoleTypes.ChangeAuditEdit);
+                        hasPermission = HasChangePermission(WorkItemNumberToAttach, AccessRoleTypes.Change_Editor);
                     else if (this.WorkItem is gSupportEnts.Incident)
-                        hasPermission = HasIncidentPermisson(WorkItemNumberToAttach, AccessRoleTypes.IncidentAuditEdit);
+                        hasPermission = HasIncidentPermisson(WorkItemNumberToAttach, AccessRoleTypes.Incident_Editor);
                 }
                 // Each requested target must be permitted on its own. For example, asking for
                 // asset only with the attach/detach role gives true. Asking for the work item
@@ -676,11 +675,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 if (detachFromIncident)
                 {
                     if (this.WorkItem is gSupportEnts.Incident)
-                        hasPermission = HasIncidentPermisson(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.IncidentAuditEdit);
+                        hasPermission = HasIncidentPermisson(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Incident_Editor);
                     else if (this.WorkItem is gSupportEnts.Problem)
-                        hasPermission = HasProblemPermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.ProblemAuditEdit);
+                        hasPermission = HasProblemPermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Problem_Editor);
                     else if (this.WorkItem is gSupportEnts.Change)
-                        hasPermission = HasChangePermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.ChangeAuditEdit);
+                        hasPermission = HasChangePermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Change_Editor);
                 }
             }
             catch { }
@@ -692,7 +691,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 // Both sides are detached together only when both flags are set, the role is held
                 // and the work item permission passed. A request for both without work item
                 // permission falls to the asset-only branch.
-                if (detachFromAsset && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanAttachDetach) &&
+                if (detachFromAsset && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit) &&
                    detachFromIncident != false && hasPermission)
                 {
                     service.DetachScan(this.CurrentDynamicScan.Identifier,
@@ -709,7 +708,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                     this.CurrentDynamicScan.AttachedIncidentNumber = string.Empty;
                     this.CurrentDynamicScan.AttachedAssetGuid = Guid.Empty;
                 }
-                else if (detachFromAsset && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanAttachDetach))
+                else if (detachFromAsset && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
                 {
                     service.DetachScan(this.CurrentDynamicScan.Identifier, this.CurrentDynamicScan.AttachedAssetGuid);
                     incidentNumberAttachText = "Asset.";
@@ -785,7 +784,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void btnDelete_ServerClick(object sender, EventArgs e)
         {
-            if (!this.CurrentDynamicScan.PendingDeletion && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanDelete))
+            if (!this.CurrentDynamicScan.PendingDeletion && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
             {
                 TransactionManager.BeginTransaction();
                 try
@@ -883,7 +882,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
 
             // A number that matches no incident is judged by the IncidentManageNew role alone.
             if (incidentID == -1)
-                return Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentManageNew);
+                return Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New);
 
             // Typical AccessRole members
             int identifier = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier;
@@ -902,17 +901,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             if (!(firstRow["ID_LOCATION"] is DBNull))
                 incidentLocation = this.ConvertToInt32(firstRow["ID_LOCATION"].ToString());
 
-            if (permission == AccessRoleTypes.IncidentEdit)
+            if (permission == AccessRoleTypes.Incident_Editor)
             {
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentManageAll) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentManageAssignedTo) && assigneeID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentManageCreatedBy) && authorID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentManageMyGroups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(incidentGroup))) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentManageMyLocation) && incidentLocation != -1 && locationID != -1 && incidentLocation == locationID))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned) && assigneeID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Authored) && authorID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Groups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(incidentGroup))) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Location) && incidentLocation != -1 && locationID != -1 && incidentLocation == locationID))
                     return true;
                 return false;
             }
-            else if (permission == AccessRoleTypes.IncidentAuditEdit)
+            else if (permission == AccessRoleTypes.Incident_Editor)
             {
                 // Status is closed, can't edit audit
                 gSupportEnts.LoadSpans.IncidentStatusLoadSpan incidentStatusLS = new gSupportEnts.LoadSpans.IncidentStatusLoadSpan(false);
@@ -923,11 +922,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 if (status.Type == 2)
                     return false;
 
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentAuditManageAll) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentAuditManageAssignedTo) && assigneeID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentAuditManageCreatedBy) && authorID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentAuditManageMyGroups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(incidentGroup))) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentAuditManageMyLocation) && incidentLocation != -1 && locationID != -1 && incidentLocation == locationID))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned) && assigneeID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Authored) && authorID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Groups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(incidentGroup))) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Location) && incidentLocation != -1 && locationID != -1 && incidentLocation == locationID))
                     return true;
                 return false;
             }
@@ -956,7 +955,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             // IsNew means no problem matched the number. That case is judged by the
             // ProblemManageNew role alone.
             if (problem.IsNew)
-                return Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageNew);
+                return Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New);
 
             // Typical AccessRole members
             int identifier = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier;
@@ -969,27 +968,27 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             // as for incidents.
             int orgLocation = problem.Assignee.Location.Identifier;
 
-            if (permission == AccessRoleTypes.ProblemEdit)
+            if (permission == AccessRoleTypes.Problem_Editor)
             {
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageAll) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageAssignedTo) && assigneeID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageCreatedBy) && authorID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageMyGroups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(problemGroup))) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageMyLocation) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_All) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Assigned) && assigneeID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Authored) && authorID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Groups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(problemGroup))) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Location) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
                     return true;
                 return false;
             }
-            else if (permission == AccessRoleTypes.ProblemAuditEdit)
+            else if (permission == AccessRoleTypes.Problem_Editor)
             {
                 // Status is closed, can't edit audit
                 if (problem.Status.Type == 2)
                     return false;
 
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemAuditManageAll) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemAuditManageAssignedTo) && assigneeID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemAuditManageCreatedBy) && authorID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemAuditManageMyGroups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(problemGroup))) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemAuditManageMyLocation) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_All) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Assigned) && assigneeID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Authored) && authorID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Groups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(problemGroup))) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Location) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
                     return true;
                 return false;
             }
@@ -1016,7 +1015,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             // IsNew means no change matched the number. That case is judged by the ChangeManageNew
             // role alone.
             if (change.IsNew)
-                return Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManageNew);
+                return Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New);
 
             // Typical AccessRole members
             int identifier = Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier;
@@ -1029,27 +1028,27 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             // unknown.
             int orgLocation = change.Assignee.Location.Identifier;
 
-            if (permission == AccessRoleTypes.ChangeEdit)
+            if (permission == AccessRoleTypes.Change_Editor)
             {
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManageAll) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManageAssignedTo) && assigneeID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManageCreatedBy) && authorID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManageMyGroups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(changeGroup))) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeManageMyLocation) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Assigned) && assigneeID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Authored) && authorID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Groups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(changeGroup))) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Location) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
                     return true;
                 return false;
             }
-            else if (permission == AccessRoleTypes.ChangeAuditEdit)
+            else if (permission == AccessRoleTypes.Change_Editor)
             {
                 // Status is closed, can't edit audit
                 if (change.Status.Type == 2)
                     return false;
 
-                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAuditManageAll) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAuditManageAssignedTo) && assigneeID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAuditManageCreatedBy) && authorID == identifier) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAuditManageMyGroups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(changeGroup))) ||
-                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeAuditManageMyLocation) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
+                if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Assigned) && assigneeID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Authored) && authorID == identifier) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Groups) && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(new gSupportEnts.Group(changeGroup))) ||
+                    (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Location) && orgLocation != 0 && locationID != 0 && orgLocation == locationID))
                     return true;
                 return false;
             }
@@ -1078,8 +1077,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         protected void uxHiddenField_AssetIdentifierToAttach_ValueChanged(object sender, EventArgs e)
         {
             // Attaching from the asset picker needs both the save role and the attach/detach role.
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanSaveScanInfo) &&
-                Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetScanAttachDetach))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan) &&
+                Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
             {
                 try
                 {

@@ -219,7 +219,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             {
                 uxDiv_Help.Visible = !SysConfig.License.IsAssetManagementOnly;
 
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.MANAGE_DYNAMIC_ASSET_SCAN))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
                 {
                     DenyPermission();
                 }

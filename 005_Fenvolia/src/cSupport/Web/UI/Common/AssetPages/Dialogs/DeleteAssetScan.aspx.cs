@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         private void Page_Load(object sender, EventArgs e)
         {
             if (!CurrentRepProxyService.IsInRole(
-                    PermissionRoleTypes.DELETE_DYNAMIC_ASSET_SCAN))
+                    PermissionRoleTypes.Asset_Scan_Delete))
             {
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);
             }

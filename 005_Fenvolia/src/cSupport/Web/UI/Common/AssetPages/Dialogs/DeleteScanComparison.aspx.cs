@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         protected void Page_Load(object sender, EventArgs e)
         {
             // Check for permissions to be here.
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportDeleteScanComparison))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
             {
                 // Redirect to the permission denied page.
                 Response.Redirect("~/ErrorPages/PermissionDenied.aspx", true);

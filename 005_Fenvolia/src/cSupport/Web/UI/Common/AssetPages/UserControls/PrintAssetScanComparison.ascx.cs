@@ -27,9 +27,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
 		protected void Page_Load(object sender, EventArgs e)
 		{
 			// Make sure the user is allowed to be on this page.
-			if ((ScanAIsInventoryScan || !CurrentScanComparison.IsNew) && !CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.CreateScanComparison))
+			if ((ScanAIsInventoryScan || !CurrentScanComparison.IsNew) && !CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan))
 				Response.Redirect("~/ErrorPages/PermissionDenied.aspx");
-			else if (!ScanAIsInventoryScan && CurrentScanComparison.IsNew && !CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.RunDynamicScan))
+			else if (!ScanAIsInventoryScan && CurrentScanComparison.IsNew && !CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan))
 				Response.Redirect("~/ErrorPages/PermissionDenied.aspx");
 
 			// If its a new one, populate the data for it

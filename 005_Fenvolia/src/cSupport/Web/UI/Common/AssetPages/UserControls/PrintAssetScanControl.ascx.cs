@@ -13,15 +13,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
     using Fenvolia.cAsset.Web.UI.WebControls;
 
     using cAsset = Fenvolia.cAsset.Facade;
-    using Config = Fenvolia.cSupport.Config.Web.UI;
     using Entities = Fenvolia.cSupport.Entities;
     using Framework = global::mivaTix.Framework.Web;
-    using Models = Fenvolia.cSupport.Models;
     using Services = Fenvolia.cSupport.Services;
-    using Sessions = Fenvolia.cSupport.Service.Session;
 
-    using EntityFilter = Fenvolia.cSupport.Entities.Filter;
-    using FilterExpression = Fenvolia.cSupport.Entities.Filter.Expression;
 
     using cAssetProxy = Fenvolia.cAsset.Data.Proxy;
     using cSupportProxy = Fenvolia.cSupport.Data.Proxy;
@@ -81,7 +76,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
 
         private void LoadInventoryScanResults()
         {
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(Framework.PermissionRoleTypes.AssetInventoryScanViewer))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(Framework.PermissionRoleTypes.Asset_Scan_View))
             {
                 cAssetProxy.InventoryScanHistory scan = null;
                 using (cAssetProxy.InventoryScanProxyService service = new cAssetProxy.InventoryScanProxyService())
@@ -108,7 +103,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
 
         private void LoadMostRecentHistoryForScan(int scanIdentifier)
         {
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(Framework.PermissionRoleTypes.AssetInventoryScanViewer))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(Framework.PermissionRoleTypes.Asset_Scan_View))
             {
                 cAssetProxy.InventoryScanHistory scan = null;
                 using (cAssetProxy.InventoryScanProxyService service = new cAssetProxy.InventoryScanProxyService())
@@ -135,7 +130,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
 
         private void LoadDynamicScanResults()
         {
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(Framework.PermissionRoleTypes.AssetInventoryScanViewer))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(Framework.PermissionRoleTypes.Asset_Scan_View))
             {
                 var scan = Services.DynamicScanService.Get(
                     this.m_ScanID, new Entities.LoadSpans.DynamicScanLoadSpan(true));

@@ -66,10 +66,10 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 					// These types take their collection from the type, overriding any
 					// COLLECTION_ID. Submit_OnClick repeats this same list, so keep both in step.
 					if ((m_collectionType == CustomCollectionType.Service ||
-						m_collectionType == CustomCollectionType.Customer ||
+						m_collectionType == CustomCollectionType.CUSTOMERS ||
 						m_collectionType == CustomCollectionType.Queue ||
-						m_collectionType == CustomCollectionType.KnowledgeBase ||
-						m_collectionType == CustomCollectionType.Asset ||
+						m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
+						m_collectionType == CustomCollectionType.ASSETS ||
 						m_collectionType == CustomCollectionType.Product ||
 						m_collectionType == CustomCollectionType.Vendor ||
 						m_collectionType == CustomCollectionType.CustomerAdditional ||
@@ -133,12 +133,12 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 					if (SysConfig.Global.EUDEnabled)
 					{
 						if ((m_collectionType == CustomCollectionType.Service ||
-							 m_collectionType == CustomCollectionType.KnowledgeBase ||
-							 m_collectionType == CustomCollectionType.Asset ||
+							 m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
+							 m_collectionType == CustomCollectionType.ASSETS ||
 							 m_collectionType == CustomCollectionType.Product ||
 							 m_collectionType == CustomCollectionType.NetOpsEndUserAccount ||
 							 m_collectionType == CustomCollectionType.Vendor) ||
-							(m_collectionType == CustomCollectionType.Incident && Request.QueryString["IsForIncident"] != null))
+							(m_collectionType == CustomCollectionType.INCIDENTS && Request.QueryString["IsForIncident"] != null))
 						{
 							uxPlaceHolder_AvailableToCustomers.Visible = true;
 						}
@@ -389,7 +389,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                 data.Type = (CustomFieldType)Int32.Parse(ddlType.SelectedItem.Value);
                 data.DefaultValue = GetDefaultValueForCustomField();
 
-                if (data.Type == CustomFieldType.Date || data.Type == CustomFieldType.DateTime)
+                if (data.Type == CustomFieldType.DATE || data.Type == CustomFieldType.DATETIME)
                 {
                     if (data.DefaultValue.Trim() != string.Empty)
                     {
@@ -402,7 +402,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                         catch
                         {
                             string javascript = "<script type=\"text/javascript\" language=\"JavaScript\">alert(\'Default Value must be a valid ";
-                            if (data.Type == CustomFieldType.Date)
+                            if (data.Type == CustomFieldType.DATE)
                             {
                                 javascript += "Date.\')</script>";
                             }
@@ -450,7 +450,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                 //
                 if
                 (
-                    data.Type == CustomFieldType.MultiSelection ||
+                    data.Type == CustomFieldType.LISTBOX ||
                     data.Type == CustomFieldType.StateSelect ||
                     data.Type == CustomFieldType.MultiState
                     ||
@@ -514,10 +514,10 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                     // Other types reuse COLLECTION_ID, because the postback URL keeps the query
                     // string.
                     if (m_collectionType == CustomCollectionType.Service ||
-                        m_collectionType == CustomCollectionType.Customer ||
+                        m_collectionType == CustomCollectionType.CUSTOMERS ||
                         m_collectionType == CustomCollectionType.Queue ||
-                        m_collectionType == CustomCollectionType.KnowledgeBase ||
-                        m_collectionType == CustomCollectionType.Asset ||
+                        m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
+                        m_collectionType == CustomCollectionType.ASSETS ||
                         m_collectionType == CustomCollectionType.Product ||
                         m_collectionType == CustomCollectionType.Vendor ||
                         m_collectionType == CustomCollectionType.CustomerAdditional || 

@@ -1085,7 +1085,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.IncidentCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.INCIDENTS);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {
@@ -1120,7 +1120,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ProblemCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.PROBLEMS);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {
@@ -1152,7 +1152,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ChangeCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CHANGES);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {
@@ -1185,7 +1185,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.PurchaseCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.PURCHASES);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {
@@ -1252,7 +1252,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CustomerCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CUSTOMERS);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {
@@ -1325,7 +1325,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                 assetCustomFields.Tags.Add(new NotificationTag("Asset Type Custom Fields", "Asset Type Custom Fields"));
 
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.AssetCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ASSETS);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {

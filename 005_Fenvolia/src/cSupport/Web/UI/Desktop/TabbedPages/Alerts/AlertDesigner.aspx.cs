@@ -220,8 +220,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
 
             // support reps can only draw alerts through the query manager or from the query manager
             // users with authority can edit the alert if they created it
-            if (!((this.CurrentAlert.IsNew && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_CREATE) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_CREATE_GENERAL))) ||
-                (!CurrentAlert.IsNew && !CurrentAlert.Author.IsNew && QueryService.HasPermission(CurrentAlert.Query, CurrentRepProxyService.SupportRepresentative) && (CurrentAlert.Author == CurrentRepProxyService.SupportRepresentative || (CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_EDIT_GENERAL))))))
+            if (!((this.CurrentAlert.IsNew && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Create_Shared))) ||
+                (!CurrentAlert.IsNew && !CurrentAlert.Author.IsNew && QueryService.HasPermission(CurrentAlert.Query, CurrentRepProxyService.SupportRepresentative) && (CurrentAlert.Author == CurrentRepProxyService.SupportRepresentative || (CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Edit_Shared))))))
             {
                 uxDiv_Wrapper.Visible = false;
                 uxDiv_NotificationBar.Visible = true;
@@ -238,7 +238,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 uxQueryPicker_Manager.SetSelectedQuery(Page.Request.QueryString["QueryId"]);
             }
 
-            this.uxPlaceHolder_AvailabilityOptions.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_CREATE_GENERAL);
+            this.uxPlaceHolder_AvailabilityOptions.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Create_Shared);
 
             if (!this.Page.IsPostBack)
             {
@@ -330,7 +330,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                             alertSelectedNode.Expanded = true;
 
                             // if it's a date node...
-                            if (CurrentAlert.DatePart != DatePart.Empty)
+                            if (CurrentAlert.DatePart != DatePart.Null)
                             {
                                 alertSelectedNode.Nodes.Clear();
                                 alertSelectedNode.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
@@ -355,7 +355,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                         // expand the node that is chosen for the alert
                         string categoryString = string.Empty;
                         DataSet ds;
-                        if (CurrentAlert.DatePart == DatePart.Empty)
+                        if (CurrentAlert.DatePart == DatePart.Null)
                         {
                             ds = QueryResultsService.GetGaugeRows(CurrentAlert.Query, CurrentAlert.CountColumn, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier));
                             categoryString = "GaugeNode";
@@ -425,9 +425,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
         {
             uxButton_Delete.Visible = !CurrentAlert.IsNew &&
                 (
-                (CurrentAlert.Author == CurrentRepProxyService.SupportRepresentative && !CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_DELETE))
+                (CurrentAlert.Author == CurrentRepProxyService.SupportRepresentative && !CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Private))
                 ||
-                (CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_DELETE_GENERAL))
+                (CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Shared))
                 );
         }
 
@@ -461,7 +461,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 alertSelectedNode.Expanded = true;
 
                 // if it's a date node...
-                if (chart.DatePart != DatePart.Empty)
+                if (chart.DatePart != DatePart.Null)
                 {
                     alertSelectedNode.Nodes.Clear();
                     alertSelectedNode.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             // expand the node that is chosen for the alert
             string categoryString = string.Empty;
             DataSet ds;
-            if (chart.DatePart == DatePart.Empty)
+            if (chart.DatePart == DatePart.Null)
             {
                 ds = QueryResultsService.GetGaugeRows(chart.Query, chart.CountColumn, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier));
                 categoryString = "GaugeNode";
@@ -575,7 +575,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
 
             // parse columnName and DetailDataKeyColumn out of the selected node
             string[] series = null;
-            DatePart detailMemberPart = DatePart.Empty;
+            DatePart detailMemberPart = DatePart.Null;
 
             if (this.uxRadTreeView_AlertConfig.SelectedNode.Category == "DatePart")
             {
@@ -607,7 +607,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
         private void DrawGroupSeries(string seriesName, string columnName, Query query)
         {
 
-            DatePart detailMemberPart = DatePart.Empty;
+            DatePart detailMemberPart = DatePart.Null;
             if (uxRadTreeView_AlertConfig.SelectedNode != null)
             {
                 if (this.uxRadTreeView_AlertConfig.SelectedNode.Category == "GaugeDateNode" ||
@@ -618,7 +618,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             }
     
             DataSet ds = null;
-            if (detailMemberPart == DatePart.Empty)
+            if (detailMemberPart == DatePart.Null)
             {
                 ds = QueryResultsService.GetGaugeCount(query, columnName,
                     uxRadTreeView_AlertConfig.SelectedValue.Replace("'", "''"),
@@ -683,9 +683,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             }
 
             // add a node for total if it does not yet exist
-            if (this.uxRadTreeView_AlertConfig.Nodes.FindNodeByValue(string.Format("{0}:{1}:{2}", string.Empty, string.Empty, (int)DatePart.Empty)) == null)
+            if (this.uxRadTreeView_AlertConfig.Nodes.FindNodeByValue(string.Format("{0}:{1}:{2}", string.Empty, string.Empty, (int)DatePart.Null)) == null)
             {
-                RadTreeNode newNode = new RadTreeNode("Total", string.Format("{0}:{1}:{2}", string.Empty, string.Empty, (int)DatePart.Empty));
+                RadTreeNode newNode = new RadTreeNode("Total", string.Format("{0}:{1}:{2}", string.Empty, string.Empty, (int)DatePart.Null));
                 newNode.Category = "Total";
                 newNode.AllowEdit = false;
                 this.uxRadTreeView_AlertConfig.Nodes.Add(newNode);
@@ -891,7 +891,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             }
             else
             {
-                this.CurrentAlert.DatePart = DatePart.Empty;
+                this.CurrentAlert.DatePart = DatePart.Null;
             }
 
             try
@@ -989,8 +989,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             bool deleted = false;
             try
             {
-                if ((CurrentAlert.Author == CurrentRepProxyService.SupportRepresentative && !CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_DELETE)) ||
-                    (CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CHART_ALERT_DELETE_GENERAL)))
+                if ((CurrentAlert.Author == CurrentRepProxyService.SupportRepresentative && !CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Private)) ||
+                    (CurrentAlert.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Alert_Delete_Shared)))
                 {
                     AlertService.Delete(new Alert(this.CurrentAlert.Identifier));
                     deleted = true;

@@ -137,10 +137,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             ((Fenvolia.Desktop.MasterPages.Site)Master.Master).ShowPageMenu = false;
 
             #region Check Permissions
-            if ((((EntityBase)CurrentQueryChart).IsNew && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_CREATE_CHARTS) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_CREATE_CHARTS_SHARED))) ||
+            if ((((EntityBase)CurrentQueryChart).IsNew && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared))) ||
                 (!((EntityBase)CurrentQueryChart).IsNew && !((EntityBase)CurrentQueryChart.Author).IsNew && QueryService.HasPermission(CurrentQueryChart.Query, CurrentRepProxyService.SupportRepresentative) &&
                     (((EntityBase)CurrentQueryChart.Author) == ((EntityBase)CurrentRepProxyService.SupportRepresentative) ||
-                    (CurrentQueryChart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_EDIT_CHARTS_SHARED)))))
+                    (CurrentQueryChart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Edit_Shared)))))
             {
                 uxDiv_NotificationBar.Visible = false;
             }
@@ -153,7 +153,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             }
             #endregion
 
-            if (!Page.IsPostBack && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_CREATE_CHARTS_SHARED))
+            if (!Page.IsPostBack && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared))
             {
                 uxDropDownList_Availability.Items.Remove(uxDropDownList_Availability.Items[1]);
                 uxPlaceHolder_AvailabilityOptions.Visible = false;
@@ -470,11 +470,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             bool hasEditPermission = !((EntityBase)CurrentQueryChart.Author).IsNew && hasQueryPermission && 
                                      (((EntityBase)CurrentQueryChart.Author) == ((EntityBase)CurrentRepProxyService.SupportRepresentative) ||
                                      ((((EntityBase)CurrentQueryChart.Author) != ((EntityBase)CurrentRepProxyService.SupportRepresentative)) && CurrentQueryChart.IsShared &&
-                                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_EDIT_CHARTS_SHARED)));
+                                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Edit_Shared)));
 
             if ((isCopy || hasEditPermission))
             {
-                if (isCopy && hasQueryPermission && CurrentRepProxyService.IsInRole(AccessRoleTypes.MANAGE_CHARTS))
+                if (isCopy && hasQueryPermission && CurrentRepProxyService.IsInRole(ModuleRoleTypes.Charts))
                 {
                     QueryChart chartCopy = new QueryChart();
                     chartCopy.Author = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
@@ -484,9 +484,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                     chartCopy.GaugeColor = CurrentQueryChart.GaugeColor;
                     chartCopy.GaugeColumn = CurrentQueryChart.GaugeColumn;
                     chartCopy.GaugeType = CurrentQueryChart.GaugeType;
-                    chartCopy.TeamChart = CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_CREATE_CHARTS_SHARED) ? CurrentQueryChart.TeamChart : false;
-                    chartCopy.GroupsWithAccess = CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_CREATE_CHARTS_SHARED) ? CurrentQueryChart.GroupsWithAccess : new GroupCollection();
-                    chartCopy.SupportRepresentativesWithAccess = CurrentRepProxyService.IsInRole(PermissionRoleTypes.DESKTOP_CREATE_CHARTS_SHARED) ? CurrentQueryChart.SupportRepresentativesWithAccess : new SupportRepresentativeCollection();
+                    chartCopy.TeamChart = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared) ? CurrentQueryChart.TeamChart : false;
+                    chartCopy.GroupsWithAccess = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared) ? CurrentQueryChart.GroupsWithAccess : new GroupCollection();
+                    chartCopy.SupportRepresentativesWithAccess = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared) ? CurrentQueryChart.SupportRepresentativesWithAccess : new SupportRepresentativeCollection();
                     chartCopy.IsChart = CurrentQueryChart.IsChart;
                     chartCopy.IsTotalGauge = CurrentQueryChart.IsTotalGauge;
                     chartCopy.MaxGaugeValue = CurrentQueryChart.MaxGaugeValue;
@@ -551,7 +551,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             // Find the chart config node that matches the chart we are editing.
             RadTreeNode groupByNode = uxRadTreeView_ChartConfig.FindNodeByValue(string.Format("{0}:{1}:{2}",
-                                      CurrentQueryChart.CountColumn, CurrentQueryChart.OrderByColumn, (CurrentQueryChart.DatePart == DatePart.None ? -1 : (int)QueryFilter.FilterTypes.DateList)));
+                                      CurrentQueryChart.CountColumn, CurrentQueryChart.OrderByColumn, (CurrentQueryChart.DatePart == DatePart.Null ? -1 : (int)QueryFilter.FilterTypes.DateList)));
 
             // Select the group by node
             if (groupByNode != null)
@@ -560,7 +560,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 groupByNode.Expanded = true;
 
                 // Perform a daily chart
-                if (CurrentQueryChart.DatePart != DatePart.None)
+                if (CurrentQueryChart.DatePart != DatePart.Null)
                 {
                     groupByNode.Nodes.Clear();
                     groupByNode.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
@@ -622,7 +622,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 // Use String.Empty as a default (can't be null)
                 string categoryString = string.Empty;
 
-                if (CurrentQueryChart.DatePart == DatePart.None)
+                if (CurrentQueryChart.DatePart == DatePart.Null)
                 {
                     ds = QueryResultsService.GetGaugeRows(CurrentQueryChart.Query, CurrentQueryChart.CountColumn, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier));
                     categoryString = "GaugeNode";
@@ -707,7 +707,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             DrawSeries();
 
             uxHiddenField_QueryId.Value = CurrentQueryChart.Query.Identifier.ToString();
-            uxButton_Save.Visible = ((EntityBase)CurrentQueryChart).IsNew && CurrentRepProxyService.IsInRole(AccessRoleTypes.MANAGE_CHARTS) ? true : hasEditPermission;
+            uxButton_Save.Visible = ((EntityBase)CurrentQueryChart).IsNew && CurrentRepProxyService.IsInRole(ModuleRoleTypes.Charts) ? true : hasEditPermission;
             
             if (!((EntityBase)CurrentQueryChart).IsNew)
             {
@@ -795,7 +795,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             string[] nodeValues = null;
             int top = 0;
             int take = 0;
-            DatePart datePart = DatePart.None;
+            DatePart datePart = DatePart.Null;
             DataSet result = null;
 
             // set the nodeValues
@@ -832,7 +832,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             
             if (IsChart)
             {
-                if (datePart == DatePart.None)
+                if (datePart == DatePart.Null)
                     result = QueryResultsService.GetGroupCounts(query, nodeValues[0], nodeValues[1], top, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier), sortDirection, take);
                 else
                     result = QueryResultsService.GetGroupCounts(query, nodeValues[0], nodeValues[1], datePart, top, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier), sortDirection, take);
@@ -857,7 +857,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 return;
             }
 
-            DatePart selectedNodeDatePart = DatePart.None;
+            DatePart selectedNodeDatePart = DatePart.Null;
 
             if (uxRadTreeView_ChartConfig.SelectedNode != null)
             {
@@ -869,7 +869,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             DataSet result = null;
 
-            if (selectedNodeDatePart == DatePart.None)
+            if (selectedNodeDatePart == DatePart.Null)
             {
                 result = QueryResultsService.GetGaugeCount(query, columnName, uxRadTreeView_ChartConfig.SelectedValue.Replace("'", "''"), new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier), IsTotalGauge);
             }
@@ -992,7 +992,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                     }
 
                     // datepart
-                    datePart = DatePart.None;
+                    datePart = DatePart.Null;
                     if (uxRadTreeView_ChartConfig.SelectedNode.Category == "DatePart")
                     {
                         datePart = (DatePart)int.Parse(uxRadTreeView_ChartConfig.SelectedValue);
@@ -1003,7 +1003,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                     }
                     else
                     {
-                        datePart = DatePart.None;
+                        datePart = DatePart.Null;
                     }
                     silverlightControl.InitParameters = string.Format("QueryIdentifier={0},CountColumn={1},OrderByColumn={2},ChartDate={3},Top={4},RepIdentifier={5},ChartSeriesType={6},ChartName={7},Height={8},Width={9},SortDirection={10},Take={11},IsDesigner=True", int.Parse(uxQueryPicker_Manager.SelectedQuery), nodeValues[0], nodeValues[1], (int)datePart, top, CurrentRepProxyService.SupportRepresentative.Identifier, int.Parse(uxRadComboBox_ChartTypes.SelectedValue), uxTextBox_ChartTitle.Text.Replace(",", ":|:"), 250, 350, int.Parse(uxDropDownList_SortDirection.SelectedValue), take);
                     silverlightControl.PluginNotInstalledTemplate = new SilverlightNotInstalledTemplate();
@@ -1859,7 +1859,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             }
             else
             {
-                chart.DatePart = DatePart.None;
+                chart.DatePart = DatePart.Null;
             }
 
             // Set Availability

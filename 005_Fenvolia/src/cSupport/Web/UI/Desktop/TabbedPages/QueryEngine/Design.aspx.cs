@@ -20,9 +20,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             // Any one of the query-create, chart-create or override roles opens the designer; only
             // a user with none of the three sees the access-denied panel.
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.QueryCreate)
-                && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChartCreate)
-                && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.QEOverride))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Create_Private)
+                && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private)
+                && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Create_Shared))
             {
                 uxQueryDesigner.Visible = false;
                 uxPanel_AccessDenied.Visible = true;

@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             // Only the custom-design role opens this page; anyone else gets the access-denied
             // panel in place of the designer.
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.QECustomDesign))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Create_Custom))
             {
                 uxQueryDesigner.Visible = false;
                 uxPanel_AccessDenied.Visible = true;

@@ -27,10 +27,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             // Holding any one of the four query or chart roles opens the page; with none, both
             // pickers and the type list are hidden.
-            if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.QueryUnshared)
-                && !CurrentRepProxyService.IsInRole(AccessRoleTypes.QuerySystemShared)
-                && !CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartUnshared)
-                && !CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartSystemShared))
+            if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Author)
+                && !CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Editor)
+                && !CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Author)
+                && !CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Editor))
             {
                 uxQueryPicker_Manager.Visible = false;
                 uxChartPicker_Manager.Visible = false;
@@ -45,11 +45,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 {
                     // With no query role the user can only handle charts, so the chart picker is
                     // forced visible.
-                    if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.QueryUnshared)
-                        && !CurrentRepProxyService.IsInRole(AccessRoleTypes.QuerySystemShared))
+                    if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Author)
+                        && !CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Editor))
                     {
-                        if (CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartUnshared)
-                            || CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartSystemShared))
+                        if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Author)
+                            || CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Editor))
                         {
                             uxDiv_QueryPicker.Style.Add(HtmlTextWriterStyle.Display, "none");
                             uxDiv_ChartPicker.Style.Add(HtmlTextWriterStyle.Display, string.Empty);
@@ -58,11 +58,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                             uxRadioButtonList_ContentType.Visible = false;
                         }
                     }
-                    else if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartUnshared)
-                             && !CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartSystemShared))
+                    else if (!CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Author)
+                             && !CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Editor))
                     {
-                        if (CurrentRepProxyService.IsInRole(AccessRoleTypes.QueryUnshared)
-                            || CurrentRepProxyService.IsInRole(AccessRoleTypes.QuerySystemShared))
+                        if (CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Author)
+                            || CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Editor))
                         {
                             uxDiv_ChartPicker.Style.Add(HtmlTextWriterStyle.Display, "none");
                             uxDiv_QueryPicker.Style.Add(HtmlTextWriterStyle.Display, string.Empty);

@@ -151,7 +151,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
             }
             //always do this
             //Checking to make sure the add view is only visible to those with permission
-            uxDiv_NewChart.Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartManager) ? "inline" : "none";
+            uxDiv_NewChart.Style[HtmlTextWriterStyle.Display] = CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Author) ? "inline" : "none";
 
             // select the chart on page load
             if (!IsPostBack &&
@@ -386,16 +386,16 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                         {
                             allowEdit = !qchart.Author.IsNew && isComponentInThisModule &&
                                 (treenodePlace == 1 ||
-                                (treenodePlace == 0 && qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManageSharedCharts)));
+                                (treenodePlace == 0 && qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Edit_Shared)));
 
-                            allowCopy = isComponentInThisModule && CurrentRepProxyService.IsInRole(AccessRoleTypes.ChartManager);
+                            allowCopy = isComponentInThisModule && CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Author);
 
                             // Because && binds tighter than ||, this reads as an unshared chart of
                             // your own with ManageOwnCharts, or any shared chart with
                             // DeleteSharedCharts. The author check applies to both branches.
                             allowDelete = !qchart.Author.IsNew &&
-                                (treenodePlace == 1 && !qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManageOwnCharts) ||
-                                 qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.DeleteSharedCharts));
+                                (treenodePlace == 1 && !qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private) ||
+                                 qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Delete_Shared));
 
                             // These are written as "true"/"false" and later read back with
                             // bool.Parse. In manager mode every chart node carries all three.
@@ -408,7 +408,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                         {
                             allowEdit = !qchart.Author.IsNew && isComponentInThisModule &&
                                 (treenodePlace == 1 ||
-                                (treenodePlace == 0 && qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManageSharedCharts)));
+                                (treenodePlace == 0 && qchart.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Edit_Shared)));
 
 
                             // Designer mode sets only "edit", which the single-selection designer

@@ -180,7 +180,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                 this.Page.ClientScript.RegisterClientScriptInclude("QueryPickerJavascript",this.ResolveClientUrl("~/Desktop/UserControls/QueryEngine/QueryPicker.ascx.js"));
             }
             // This is set on every request, postback or not, from the current rep's role.
-            this.uxDiv_NewQuery.Style[HtmlTextWriterStyle.Display] = Proxy.CurrentRepProxyService.IsInRole(AccessRoleTypes.RecordNewQuery) ? "inline" : "none";
+            this.uxDiv_NewQuery.Style[HtmlTextWriterStyle.Display] = Proxy.CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Author) ? "inline" : "none";
             if (!this.IsPostBack)
             {
                 RenderStart();
@@ -473,11 +473,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                     if (this.IsManager)
                     {
                         //They will only see this item in the manager if they have access, and that means that they can edit it only if they authored it or they a CAM or above
-                        edit = !query.Author.IsNew && permission && (folderIndex == 2 || folderIndex == 1 && query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.GetCustomAndSharedQueryPermissions));
+                        edit = !query.Author.IsNew && permission && (folderIndex == 2 || folderIndex == 1 && query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Edit_Shared));
                         //You should be able to copy anything as long as it's not a shared custom query, unless you are CAM or above
-                        copy = permission && Proxy.CurrentRepProxyService.IsInRole(AccessRoleTypes.RecordNewQuery) && (!query.IsCustom || Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssignCustomQueries));
+                        copy = permission && Proxy.CurrentRepProxyService.IsInRole(AccessRoleTypes.View_Author) && (!query.IsCustom || Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Create_Custom));
                         //You should only be able to delete if you are the author and it's not a shared one, or a CAM or Higher and it's a shared one
-                        delete = !query.Author.IsNew && ((folderIndex == 2 && !query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditAndDeleteHisElements)) || (query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditAndDeleteSharedElements)));
+                        delete = !query.Author.IsNew && ((folderIndex == 2 && !query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Delete_Private)) || (query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Delete_Shared)));
                         // These flags are stored as lowercase "true"/"false" strings and read back
                         // with bool.Parse in Page_Load and the button handlers, so every query
                         // node in the manager must carry edit, copy, delete, enabled and
@@ -491,14 +491,14 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                         // IsShipping is set for queries with no saved author when the rep holds
                         // the shared permissions role. It lets such queries be enabled or disabled
                         // without edit rights.
-                        node.Attributes["IsShipping"] = (query.Author.IsNew && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.GetCustomAndSharedQueryPermissions)).ToString().ToLower();
+                        node.Attributes["IsShipping"] = (query.Author.IsNew && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Edit_Shared)).ToString().ToLower();
                         node.CssClass = query.Enabled ?  "enabledView" : "disabledView";
                     }
                     //If we are viewing this from the design menu, we don't have the same permissions as in the manager, we can only edit if they authored it or it's shared and they meet the permissions
                     else if (this.IsDesigner)
                     {
                         //They will only see this item in the manager if they have access, and that means that they can edit it only if they authored it or they a CAM or above
-                        edit = !query.Author.IsNew && permission && (folderIndex == 2 || folderIndex == 1 && query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.GetCustomAndSharedQueryPermissions));
+                        edit = !query.Author.IsNew && permission && (folderIndex == 2 || folderIndex == 1 && query.IsShared && Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.View_Edit_Shared));
                         // In designer mode only edit and DesignPage are set on the node.
                         node.Attributes["edit"] = edit.ToString().ToLower();
                     }

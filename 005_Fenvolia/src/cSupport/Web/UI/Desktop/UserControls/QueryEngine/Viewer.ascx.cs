@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 		private int heightOffset = 80;
 		private string chartFilter = string.Empty;
 		private string chartFilterColumn = string.Empty;
-		private DatePart datePart = DatePart.Unknown;
+		private DatePart datePart = DatePart.Null;
 
 		// Tracks whether a callback (e.g. on sort) needs a refresh for the category tree.
 		// This should occur when the view changes while in another module (e.g. dashboard)
@@ -753,7 +753,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 
 					switch (SelectedQuery.Module)
 					{
-						case QueryEngineModule.Survey:
+						case QueryEngineModule.SurveyResponses:
 							formName = "SurveyRequests";
 							break;
 						case QueryEngineModule.NotificationStats:
@@ -791,17 +791,17 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 					{
 						case QueryEngineModule.Incidents:
 							//hide active incidents that are not assigned to me by sql, so that filtering still works etc
-							if (SysConfig.Global.PermissionsEnabled && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_All))
+							if (SysConfig.Global.PermissionsEnabled && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All))
 							{
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_AssignedTo))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned))
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsAssigneeColumnName, CurrentRepProxyService.SupportRepresentative.Identifier);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_Author))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored))
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsAuthorColumnName, CurrentRepProxyService.SupportRepresentative.Identifier);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_Group))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups))
 								{
 									string groups = string.Empty;
 									foreach (Group group in CurrentRepProxyService.SupportRepresentative.Groups)
@@ -814,7 +814,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 									}
 									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsLocationColumnName, CurrentRepProxyService.SupportRepresentative.Location.Identifier);
 								}
@@ -824,19 +824,19 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 								}
 							}
 							break;
-						case QueryEngineModule.ChangeRequests:
+						case QueryEngineModule.Changes:
 							//hide changes that the rep may not see by sql, so that filtering still works etc
-							if (SysConfig.Global.PermissionsEnabled && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_All))
+							if (SysConfig.Global.PermissionsEnabled && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All))
 							{
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_AssignedTo))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Assigned))
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsAssigneeColumnName, CurrentRepProxyService.SupportRepresentative.Identifier);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_Author))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Authored))
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsAuthorColumnName, CurrentRepProxyService.SupportRepresentative.Identifier);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_Group))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Groups))
 								{
 									string groups = string.Empty;
 									foreach (Group group in CurrentRepProxyService.SupportRepresentative.Groups)
@@ -849,7 +849,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 									}
 									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsLocationColumnName, CurrentRepProxyService.SupportRepresentative.Location.Identifier);
 								}
@@ -861,17 +861,17 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 							break;
 						case QueryEngineModule.Problems:
 							//hide problems that the rep may not see by sql, so that filtering still works etc
-							if (SysConfig.Global.PermissionsEnabled && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_All))
+							if (SysConfig.Global.PermissionsEnabled && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All))
 							{
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_AssignedTo))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Assigned))
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsAssigneeColumnName, CurrentRepProxyService.SupportRepresentative.Identifier);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_Author))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Authored))
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsAuthorColumnName, CurrentRepProxyService.SupportRepresentative.Identifier);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_Group))
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Groups))
 								{
 									string groups = string.Empty;
 									foreach (Group group in CurrentRepProxyService.SupportRepresentative.Groups)
@@ -884,7 +884,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 									}
 									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups);
 								}
-								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
+								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
 								{
 									permissionFilter.AppendFormat("{0}{1} = {2}", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsLocationColumnName, CurrentRepProxyService.SupportRepresentative.Location.Identifier);
 								}
@@ -910,21 +910,21 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                             if (SysConfig.Global.PermissionsEnabled)
                             {
                                 if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManageAssetDatabase) 
-                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_All) || !SysConfig.Global.UseChangeManagement 
-                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_All) || !SysConfig.Global.UseProblemManagement 
-                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_All) || !SysConfig.Asset.Enabled 
+                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All) || !SysConfig.Global.UseChangeManagement 
+                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All) || !SysConfig.Global.UseProblemManagement 
+                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All) || !SysConfig.Asset.Enabled 
                                     || !SysConfig.Global.UsePurchasing || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseWorkQueue)  
                                     || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.RequestWorkQueue))
                                 {
-                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentWorkQueue_View_All))
+                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All))
                                     {
                                         permissionFilter.AppendFormat("{0}IncidentIdentifier IS NOT NULL", permissionFilter.Length > 0 ? " OR " : string.Empty);
                                     }
-                                    if (SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeWorkQueue_View_All))
+                                    if (SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All))
                                     {
                                         permissionFilter.AppendFormat("{0}ChangeIdentifier IS NOT NULL", permissionFilter.Length > 0 ? " OR " : string.Empty);
                                     }
-                                    if (SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemWorkQueue_View_All))
+                                    if (SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All))
                                     {
                                         permissionFilter.AppendFormat("{0}ProblemIdentifier IS NOT NULL", permissionFilter.Length > 0 ? " OR " : string.Empty);
                                     }
@@ -944,7 +944,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                                 }
                             }
                             break;
-                        case QueryEngineModule.Requests:
+                        case QueryEngineModule.Incidents:
                             if (SysConfig.Global.PermissionsEnabled)
                             {
                                 if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseWorkQueue)
@@ -964,10 +964,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 						case QueryEngineModule.Assets:
 							//nothing to do here.. no restrictions
 							break;
-						case QueryEngineModule.Contacts:
+						case QueryEngineModule.Customers:
 							//nothing to do here.. no restrictions
 							break;
-						case QueryEngineModule.Users:
+						case QueryEngineModule.Customers:
 							//nothing to do here.. no restrictions
 							break;
 					}
@@ -1713,7 +1713,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				{
 					chartFilterExpression = string.Format("[{0}] IS NULL", this.ChartFilterColumn);
 				}
-				else if (this.DatePart == DatePart.Unknown)
+				else if (this.DatePart == DatePart.Null)
 				{
 					//A custom string from the data, send as is
 					chartFilterExpression = string.Format("[{0}] = '{1}'", this.ChartFilterColumn, this.ChartFilter.Replace("'", "''"));

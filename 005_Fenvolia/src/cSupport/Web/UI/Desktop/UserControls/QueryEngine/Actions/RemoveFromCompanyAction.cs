@@ -43,9 +43,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
             {
                 // Only the Contact module assigns Path here; other modules leave Path at whatever
                 // value it already had.
-                switch (Module)
+                switch ((int)Module)
                 {
-                    case QueryEngineModule.Contact:
+                    case QueryEngineModule.Customers:
                         Path = "~/Customer/dialogs/RemoveCompany.aspx";
                         break;
                 }

@@ -113,12 +113,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
 
                 case ModuleType.Problem:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.ProblemCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Problem_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
@@ -316,13 +316,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
 
                 case ModuleType.ConfigurationItem:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItemCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
                     // Delete requires the delete and edit roles together.
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItemDelete) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItemEdit))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Delete) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Edit))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
@@ -404,18 +404,18 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
 
                 case ModuleType.Asset:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AssetCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Asset_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
                     // Group add and remove share one role, as in Timesheet and Opportunity.
-                    if(CurrentRepProxyService.IsInRole(AccessRoleTypes.AssetGroupEdit))
+                    if(CurrentRepProxyService.IsInRole(AccessRoleTypes.Asset_Editor))
                     {
                         this._container.Controls.Add(new AddToGroupAction(container, this._query.Module).ActionControl);
                         this._container.Controls.Add(new RemoveFromGroupAction(container, this._query.Module).ActionControl);
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssetDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
