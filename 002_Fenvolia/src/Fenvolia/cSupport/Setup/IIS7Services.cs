@@ -421,7 +421,7 @@ namespace Fenvolia.cSupport.Setup
 
 					// Reads the ASP.NET authentication mode that applies to the application. IIS
 					// settings change only when that mode is Windows.
-					Configuration webConfiguration = serverManager.GetWebConfiguration(websiteName, virtualDirectoryName);
+					Microsoft.Web.Administration.Configuration webConfiguration = serverManager.GetWebConfiguration(websiteName, virtualDirectoryName);
 					ConfigurationSection authenticationSection = webConfiguration.GetSection("system.web/authentication");
 					int? authenticationMode = authenticationSection["mode"] as int?;
 
@@ -429,7 +429,7 @@ namespace Fenvolia.cSupport.Setup
 					{
 						Trace.WriteLine("Authentication Mode = Windows");
 
-						Configuration serverConfiguration = serverManager.GetApplicationHostConfiguration();
+						Microsoft.Web.Administration.Configuration serverConfiguration = serverManager.GetApplicationHostConfiguration();
 						// The anonymous and Windows sections are read at the location
 						// "site/app/WebServices", e.g. "Default Web Site/MyApp/WebServices".
 						ConfigurationSection anonymousSection = serverConfiguration.GetSection("system.webServer/security/authentication/anonymousAuthentication", webServicesDirectoryLocalPath);
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Setup
 					string subfolderPath = string.Format("{0}/{1}/{2}", websiteName, virtualDirectoryName, subfolder);
 					Trace.WriteLine("Local Path: " + subfolderPath);
 
-					Configuration serverConfiguration = serverManager.GetApplicationHostConfiguration();
+					Microsoft.Web.Administration.Configuration serverConfiguration = serverManager.GetApplicationHostConfiguration();
 
 					ConfigurationSection anonymousSection = serverConfiguration.GetSection(
 						"system.webServer/security/authentication/anonymousAuthentication", subfolderPath);

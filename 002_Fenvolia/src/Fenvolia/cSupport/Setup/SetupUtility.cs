@@ -55,22 +55,25 @@ namespace Fenvolia.cSupport.Setup
 		}
 
 		/// <summary>
-		/// Checks license.lic beside the setup program and records the outcome in the context:
-		/// its state and, when the file can be read, its type, evaluation flag, organisation and
-		/// serial number. A file that is missing or that LicenseManager does not accept leaves
-		/// the state Invalid.
+		/// Checks the licence through the product's own licence manager and records the outcome in
+		/// the context: its state and, for an accepted licence, its type, evaluation flag,
+		/// organisation and serial number. A licence the manager refuses leaves the state Invalid,
+		/// or OldLicense when it was issued for an earlier version.
 		/// </summary>
 		public static void ValidateLicenseFile(SetupData context)
 		{
-			LicenseManager.LicenseDetails details;
-			context.LicenseState = LicenseManager.Validate(LicenseFilePath, GetProductVersion(), out details);
-
-			if (details != null)
+			try
 			{
+				LicenseManager.LicenseDetails details = LicenseManager.Validate();
 				context.LicenseType = details.LicenseType;
 				context.IsEvalLicense = details.IsEval;
 				context.OrganizationName = details.Organization;
 				context.SerialNumber = details.SerialNumber;
+				context.LicenseState = (details.HasMaintenanceLimit && !details.MaintenanceIsCurrent) ? LicenseStates.ExpiredMaint : LicenseStates.Valid;
+			}
+			catch (System.ComponentModel.LicenseException ex)
+			{
+				context.LicenseState = (ex.Message == LicenseManager.InvalidReasons.NEW_LICENSE_NEEDED) ? LicenseStates.OldLicense : LicenseStates.Invalid;
 			}
 
 			LogService.AddEntryToLog(string.Format("License state: {0}", context.LicenseState));
