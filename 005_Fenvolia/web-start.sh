@@ -1,7 +1,8 @@
 #!/bin/bash
 # Starts the web application on this machine: builds it, fills web/bin with the built assemblies,
-# starts the SQL Server stand-in, creates the databases with the setup's scripts when they are not
-# there, and serves web/ under Mono on a loopback port (in the background, like the stand-in).
+# starts the SQL Server stand-in, writes the time zones to Mono's registry, creates the databases
+# with the setup's scripts when they are not there, and serves web/ under Mono on a loopback port
+# (in the background, like the stand-in).
 # Settings (environment): WEB_PORT (8080), WEB_ADDRESS (127.0.0.1), WEB_LOG (/tmp/csupportweb.log).
 # Debian's xsp4 (4.2) does not start on Mono 6.8 (mono/mono#18500); stubs/XspHost/XspHost.cs takes its
 # place with the same command line (--port --address --root).
@@ -34,6 +35,8 @@ if [ ! -f "$web/Common/script/jquery-1.3.2.min.js" ]; then
 fi
 
 "$repo/stubs/SqlServer/start.sh"
+# The time zones that Windows keeps in its registry (the pages' time-zone lists, WorldTimeZone).
+"$repo/stubs/TimeZoneRegistry/register.sh"
 
 tools="$(mktemp -d)"
 mcs -nologo -warn:0 -out:"$tools/CreateDatabases.exe" -r:"$setupbin/cSupportSetup.exe" -r:"$setupbin/Fenvolia.dll" \
