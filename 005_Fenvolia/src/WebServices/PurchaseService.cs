@@ -102,7 +102,7 @@ namespace Fenvolia.WebServices
                 {
                     purchase.CustomerRequestedByCompany = new Company(template.CustomerRequestedByCompany.Identifier, template.CustomerRequestedByCompany.LoadSpan);
                 }
-                purchase.RepRequestedBy = new SupportRepresentative(template.RepRequestedBy.Identifier, template.RepRequestedBy.LoadSpan);
+                purchase.RepRequestedBy = new Fenvolia.cSupport.Entities.SupportRepresentative(template.RepRequestedBy.Identifier, template.RepRequestedBy.LoadSpan);
             }
             if (!template.CustomerRecipient.IsNew || !template.RepRecipient.IsNew)
             {
@@ -111,7 +111,7 @@ namespace Fenvolia.WebServices
                 {
                     purchase.CustomerRecipientCompany = new Company(template.CustomerRecipientCompany.Identifier, template.CustomerRecipientCompany.LoadSpan);
                 }
-                purchase.RepRecipient = new SupportRepresentative(template.RepRecipient.Identifier, template.RepRecipient.LoadSpan);
+                purchase.RepRecipient = new Fenvolia.cSupport.Entities.SupportRepresentative(template.RepRecipient.Identifier, template.RepRecipient.LoadSpan);
             }
             if (!template.CustomerBillTo.IsNew || !template.RepBillTo.IsNew)
             {
@@ -120,13 +120,13 @@ namespace Fenvolia.WebServices
                 {
                     purchase.CustomerBillToCompany = new Company(template.CustomerBillToCompany.Identifier, template.CustomerBillToCompany.LoadSpan);
                 }
-                purchase.RepBillTo = new SupportRepresentative(template.RepBillTo.Identifier, template.RepBillTo.LoadSpan);
+                purchase.RepBillTo = new Fenvolia.cSupport.Entities.SupportRepresentative(template.RepBillTo.Identifier, template.RepBillTo.LoadSpan);
             }
             #endregion
 
 
-            purchase.Author = new SupportRepresentative();
-            purchase.ModifiedBy = new SupportRepresentative();
+            purchase.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
+            purchase.ModifiedBy = new Fenvolia.cSupport.Entities.SupportRepresentative();
             purchase.CreatedDate = DateTime.Now;
             purchase.ModifiedDate = purchase.CreatedDate;
 
@@ -234,11 +234,11 @@ namespace Fenvolia.WebServices
                 
                 PurchaseNotification notification = new PurchaseNotification();
                 notification.PurchaseEvent = PurchaseNotificationEvent.Created;
-                notification.Author = new SupportRepresentative();
+                notification.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
                 notification.DateCreated = purchase.CreatedDate;
                 notification.Purchase = new Fenvolia.cSupport.Entities.Purchase(purchase.Identifier);
                 notification.PurchaseNumber = purchase.Number;
-                notification.InitiatingSupportRep = new SupportRepresentative();
+                notification.InitiatingSupportRep = new Fenvolia.cSupport.Entities.SupportRepresentative();
                 PurchaseNotificationService.Save(notification);
 
                 Fenvolia.cSupport.Entities.PurchaseAuditHistory audHistory = new Fenvolia.cSupport.Entities.PurchaseAuditHistory();

@@ -117,10 +117,10 @@ namespace Fenvolia.WebServices
             change.LoadSpan.Group.Name.Load = true;
             change.CreatedDate = DateTime.Now;
             change.ModifiedDate = change.CreatedDate;
-            change.ModifiedBy = new SupportRepresentative();
+            change.ModifiedBy = new Fenvolia.cSupport.Entities.SupportRepresentative();
             change.Description = changeDescription.Replace("\n ", "\n").Replace("\n", "<br />\r\n");
             change.Source = IncidentSource.EndUserDesktop;
-            change.Author = new SupportRepresentative();
+            change.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
             change.LoadSpan.Customer.FirstName.Load = true;
             change.LoadSpan.Customer.LastName.Load = true;
             change.LastEscalationDate = change.CreatedDate;
@@ -139,7 +139,7 @@ namespace Fenvolia.WebServices
             change.Customer = new Customer(idCustomer);
             change.Customer.LoadSpan.Company.DisplayName.Load = true;
             change.Company = new Company(multiCompanyId > 0 ? multiCompanyId : change.Customer.Company.Identifier);
-            change.Assignee = new SupportRepresentative();
+            change.Assignee = new Fenvolia.cSupport.Entities.SupportRepresentative();
 
             ServiceContractLoadSpan serviceContractSpan = new ServiceContractLoadSpan();
             serviceContractSpan.DurationCountType.Load = true;
@@ -301,13 +301,13 @@ namespace Fenvolia.WebServices
                 // Save Notification
                 ChangeNotification notification = new ChangeNotification();
                 notification.ChangeEvent = ChangeNotificationEvent.ChangeCreatedByAgent;
-                notification.Author = new SupportRepresentative();
+                notification.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
                 notification.DateCreated = change.CreatedDate;
-                notification.Assignee = new SupportRepresentative(change.Assignee.Identifier);
+                notification.Assignee = new Fenvolia.cSupport.Entities.SupportRepresentative(change.Assignee.Identifier);
                 notification.Change = new Change(change.Identifier);
                 notification.ChangeNumber = change.Number;
-                notification.InitiatingSupportRep = new SupportRepresentative();
-                notification.OldAssignee = new SupportRepresentative();
+                notification.InitiatingSupportRep = new Fenvolia.cSupport.Entities.SupportRepresentative();
+                notification.OldAssignee = new Fenvolia.cSupport.Entities.SupportRepresentative();
 
                 ChangeNotificationService.Save(notification);
 
@@ -327,9 +327,9 @@ namespace Fenvolia.WebServices
                         ((int)ServiceContractDurationCountType.Tickets & change.ServiceContract.DurationCountType) > 0)
                     {
                         ServiceContractNotification scNotification = new ServiceContractNotification();
-                        scNotification.Author = new SupportRepresentative();
+                        scNotification.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
                         scNotification.DateCreated = DateTime.Now;
-                        scNotification.InitiatingSupportRep = new SupportRepresentative();
+                        scNotification.InitiatingSupportRep = new Fenvolia.cSupport.Entities.SupportRepresentative();
                         scNotification.ServiceContract = new ServiceContract(change.ServiceContract.Identifier);
                         scNotification.ServiceContractEvent = ServiceContractNotificationEvent.Updated;
                         scNotification.Message = string.Format("{0}:{1}", ((int)EntityTypes.Change).ToString(), change.Identifier);
@@ -337,7 +337,7 @@ namespace Fenvolia.WebServices
                         ServiceContract sc = new ServiceContract(change.ServiceContract.Identifier, change.ServiceContract.LoadSpan);
                         sc.UsedCount = sc.UsedCount + 1;
                         sc.ModifiedDate = DateTime.Now;
-                        sc.ModifiedBy = new SupportRepresentative();
+                        sc.ModifiedBy = new Fenvolia.cSupport.Entities.SupportRepresentative();
                         scNotification.Guid = sc.Guid;
 
                         ServiceContractService.Save(sc);
@@ -355,7 +355,7 @@ namespace Fenvolia.WebServices
                     ServiceContractAuditHistory scServiceContractHistory = new ServiceContractAuditHistory();
                     scServiceContractHistory.CreatedDate = DateTime.Now;
                     scServiceContractHistory.Entry = string.Format("- Service Contract applied to Change {0}.", Fenvolia.cSupport.Services.ChangeService.GetChangeLink(change));
-                    scServiceContractHistory.Owner = new SupportRepresentative(0); // System
+                    scServiceContractHistory.Owner = new Fenvolia.cSupport.Entities.SupportRepresentative(0); // System
                     scServiceContractHistory.ServiceContract = new ServiceContract(change.ServiceContract.Identifier);
 
                     ServiceContractAuditHistoryService.Save(scServiceContractHistory);
@@ -426,7 +426,7 @@ namespace Fenvolia.WebServices
             ChangeWorkflowService.Save(changeWorkflow);
 
             // Save the changes
-            Fenvolia.cSupport.Services.ChangeService.GenerateChangesForWorkflow(changeWorkflow, new SupportRepresentative(), targetChange.Identifier, true);
+            Fenvolia.cSupport.Services.ChangeService.GenerateChangesForWorkflow(changeWorkflow, new Fenvolia.cSupport.Entities.SupportRepresentative(), targetChange.Identifier, true);
 
             // Update the current change workflow identifier.
             Fenvolia.cSupport.Services.ChangeService.UpdateCurrentWorkflowIdentifier(targetChange, changeWorkflow);
@@ -483,7 +483,7 @@ namespace Fenvolia.WebServices
                 changeAuditNote.CreatedDate = DateTime.Now;
                 changeAuditNote.ChangeNumber = incidentNumber;
                 changeAuditNote.Entry = noteText.Replace("<", "&lt;").Replace(">", "&gt;").Trim();
-                changeAuditNote.Owner = new SupportRepresentative();
+                changeAuditNote.Owner = new Fenvolia.cSupport.Entities.SupportRepresentative();
 
                 try
                 {
@@ -681,7 +681,7 @@ namespace Fenvolia.WebServices
                 {
                     DataRow dr = routingData.Tables[0].Rows[0];
 
-                    change.Assignee = new SupportRepresentative((int)dr["ID"]);
+                    change.Assignee = new Fenvolia.cSupport.Entities.SupportRepresentative((int)dr["ID"]);
                     change.Group = new Group((int)dr["ID_GROUP"]);
                 }
             }
@@ -689,7 +689,7 @@ namespace Fenvolia.WebServices
             if (change.Assignee.IsNew || change.Group.IsNew)
             {
                 change.Group = new Group(endUserDesktop.Change.DefaultOwnerGroup);
-                change.Assignee = new SupportRepresentative(endUserDesktop.Change.DefaultOwnerId);
+                change.Assignee = new Fenvolia.cSupport.Entities.SupportRepresentative(endUserDesktop.Change.DefaultOwnerId);
             }
         }
 

@@ -11,6 +11,7 @@ namespace Fenvolia.WebServices {
     using System.Web.Services;
     using System.Web.Services.Protocols;
     using System.Xml.Serialization;
+    using WorkItemViewerQueryType = Fenvolia.cSupport.WebServices.Entities.WorkItemViewerQueryType;
     
     
     /// <summary>
@@ -38,7 +39,7 @@ namespace Fenvolia.WebServices {
             ArrayList items = new ArrayList();
             // Ensure we have a customer
             if (((customerId > 0) 
-                        && (((WorkItemViewerQueryType)(queryType)) != WorkItemViewerQueryType.None))) {
+                        && (((WorkItemViewerQueryType)(queryType)) != WorkItemViewerQueryType.Null))) {
                 EndUserDesktop eud = EndUserDesktopService.FindByURL(eudUrl);
                 System.Collections.Generic.List<int> statusIdentifiers = new System.Collections.Generic.List<int>();
                 EntityQuery eq = new EntityQuery();
@@ -47,7 +48,7 @@ namespace Fenvolia.WebServices {
                 eq.StartRowIndex = startRowIndex;
                 eq.MaximumRows = maximumRows;
                 switch (queryType) {
-                    case ((int)(WorkItemViewerQueryType.IncidentList)):
+                    case ((int)(WorkItemViewerQueryType.Incidents)):
                         foreach (IncidentStatus status in eud.Incident.IncidentStatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -64,7 +65,7 @@ namespace Fenvolia.WebServices {
                             items.Add(((cSupport.WebServices.Entities.Incident)(incident)));
                         }
                         break;
-                    case ((int)(WorkItemViewerQueryType.IncidentCustomerApproval)):
+                    case ((int)(WorkItemViewerQueryType.IncidentsPendingMyApproval)):
                         incidentLoadSpan = ((Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan)(Fenvolia.cSupport.Services.WorkItemService.GetWorkItemLoadSpan(Fenvolia.cSupport.Entities.EntityTypes.Incident)));
                         incidentLoadSpan.IssueDescription.Load = true;
                         Fenvolia.cSupport.Entities.Collections.IncidentCollection incidentCollectionRequiresCustomerApproval = Fenvolia.cSupport.Services.IncidentCollectionService.GetIncidentsRequiringCustomerApproval(incidentLoadSpan, eq, customerId);
@@ -72,7 +73,7 @@ namespace Fenvolia.WebServices {
                             items.Add(((cSupport.WebServices.Entities.Incident)(incident)));
                         }
                         break;
-                    case ((int)(WorkItemViewerQueryType.ProblemReport)):
+                    case ((int)(WorkItemViewerQueryType.Problems)):
                         ProblemService problemService = new ProblemService();
                         Fenvolia.cSupport.Entities.LoadSpans.ProblemLoadSpan problemLoadSpan = problemService.GetProblemLoadSpan();
                         foreach (Fenvolia.cSupport.Entities.ProblemStatus status in eud.Problem.ProblemStatusesToDisplay) {
@@ -89,7 +90,7 @@ namespace Fenvolia.WebServices {
                             items.Add(((cSupport.WebServices.Entities.Problem)(problem)));
                         }
                         break;
-                    case ((int)(WorkItemViewerQueryType.ChangeList)):
+                    case ((int)(WorkItemViewerQueryType.Changes)):
                         foreach (ChangeStatus status in eud.Change.StatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -106,7 +107,7 @@ namespace Fenvolia.WebServices {
                             items.Add(((cSupport.WebServices.Entities.Change)(change)));
                         }
                         break;
-                    case ((int)(WorkItemViewerQueryType.ChangeCustomerApproval)):
+                    case ((int)(WorkItemViewerQueryType.ChangesPendingMyApproval)):
                         changeService = new ChangeService();
                         changeLoadSpan = changeService.GetChangeLoadSpan();
                         Fenvolia.cSupport.Entities.Collections.ChangeCollection changeCollectionRequiresCustomerApproval = Fenvolia.cSupport.Services.ChangeCollectionService.GetChangesRequiringCustomerApproval(changeLoadSpan, eq, customerId);
@@ -114,7 +115,7 @@ namespace Fenvolia.WebServices {
                             items.Add(((cSupport.WebServices.Entities.Change)(change)));
                         }
                         break;
-                    case ((int)(WorkItemViewerQueryType.PurchaseReport)):
+                    case ((int)(WorkItemViewerQueryType.Purchases)):
                         foreach (PurchaseStatus status in eud.Purchase.StatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -131,7 +132,7 @@ namespace Fenvolia.WebServices {
                             items.Add(((cSupport.WebServices.Entities.Purchase)(purchase)));
                         }
                         break;
-                    case ((int)(WorkItemViewerQueryType.PurchaseCustomerApproval)):
+                    case ((int)(WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval)):
                         Fenvolia.cSupport.Entities.LoadSpans.PurchaseLoadSpan purchaseLoadSpanRequiresCustomerApproval = ((Fenvolia.cSupport.Entities.LoadSpans.PurchaseLoadSpan)(Fenvolia.cSupport.Services.WorkItemService.GetWorkItemLoadSpan(Fenvolia.cSupport.Entities.EntityTypes.Purchase)));
                         Fenvolia.cSupport.Entities.Collections.PurchaseCollection purchaseCollectionRequiresCustomerApproval = Fenvolia.cSupport.Services.PurchaseCollectionService.GetPurchasesRequiringCustomerApproval(purchaseLoadSpanRequiresCustomerApproval, eq, customerId);
                         foreach (Fenvolia.cSupport.Entities.Purchase purchase in purchaseCollectionRequiresCustomerApproval) {
@@ -154,12 +155,12 @@ namespace Fenvolia.WebServices {
             int count = 0;
             // Ensure we have a customer
             if (((customerId > 0) 
-                        && (((WorkItemViewerQueryType)(queryType)) != WorkItemViewerQueryType.None))) {
+                        && (((WorkItemViewerQueryType)(queryType)) != WorkItemViewerQueryType.Null))) {
                 EndUserDesktop eud = EndUserDesktopService.FindByURL(eudUrl);
                 System.Collections.Generic.List<int> statusIdentifiers = new System.Collections.Generic.List<int>();
                 EntityQuery eq = new EntityQuery();
                 switch (queryType) {
-                    case ((int)(WorkItemViewerQueryType.IncidentList)):
+                    case ((int)(WorkItemViewerQueryType.Incidents)):
                         foreach (IncidentStatus status in eud.Incident.IncidentStatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -171,11 +172,11 @@ namespace Fenvolia.WebServices {
                         eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         count = Fenvolia.cSupport.Services.IncidentCollectionService.GetCount(eq);
                         break;
-                    case ((int)(WorkItemViewerQueryType.IncidentCustomerApproval)):
+                    case ((int)(WorkItemViewerQueryType.IncidentsPendingMyApproval)):
                         Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan incidentLoadSpan = new Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan(false);
                         count = Fenvolia.cSupport.Services.IncidentCollectionService.GetIncidentsRequiringCustomerApproval(incidentLoadSpan, eq, customerId).Count;
                         break;
-                    case ((int)(WorkItemViewerQueryType.ProblemReport)):
+                    case ((int)(WorkItemViewerQueryType.Problems)):
                         foreach (ProblemStatus status in eud.Problem.ProblemStatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -187,7 +188,7 @@ namespace Fenvolia.WebServices {
                         eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("PublishedStatus", EntityQuery.SearchFilterCondition.Is, 2));
                         count = Fenvolia.cSupport.Services.ProblemCollectionService.GetCount(eq);
                         break;
-                    case ((int)(WorkItemViewerQueryType.ChangeList)):
+                    case ((int)(WorkItemViewerQueryType.Changes)):
                         foreach (ChangeStatus status in eud.Change.StatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -199,11 +200,11 @@ namespace Fenvolia.WebServices {
                         eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         count = Fenvolia.cSupport.Services.ChangeCollectionService.GetCount(eq);
                         break;
-                    case ((int)(WorkItemViewerQueryType.ChangeCustomerApproval)):
+                    case ((int)(WorkItemViewerQueryType.ChangesPendingMyApproval)):
                         Fenvolia.cSupport.Entities.LoadSpans.ChangeLoadSpan changeLoadSpan = new Fenvolia.cSupport.Entities.LoadSpans.ChangeLoadSpan(false);
                         count = Fenvolia.cSupport.Services.ChangeCollectionService.GetChangesRequiringCustomerApproval(changeLoadSpan, eq, customerId).Count;
                         break;
-                    case ((int)(WorkItemViewerQueryType.PurchaseReport)):
+                    case ((int)(WorkItemViewerQueryType.Purchases)):
                         foreach (PurchaseStatus status in eud.Purchase.StatusesToDisplay) {
                             statusIdentifiers.Add(status.Identifier);
                         }
@@ -215,7 +216,7 @@ namespace Fenvolia.WebServices {
                         eq.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("CustomerRecipient.Identifier", EntityQuery.SearchFilterCondition.Is, customerId));
                         count = Fenvolia.cSupport.Services.PurchaseCollectionService.GetCount(eq);
                         break;
-                    case ((int)(WorkItemViewerQueryType.PurchaseCustomerApproval)):
+                    case ((int)(WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval)):
                         Fenvolia.cSupport.Entities.LoadSpans.PurchaseLoadSpan purchaseLoadSpan = new Fenvolia.cSupport.Entities.LoadSpans.PurchaseLoadSpan(false);
                         count = Fenvolia.cSupport.Services.PurchaseCollectionService.GetPurchasesRequiringCustomerApproval(purchaseLoadSpan, eq, customerId).Count;
                         break;

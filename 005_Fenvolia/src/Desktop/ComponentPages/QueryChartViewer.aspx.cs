@@ -329,7 +329,7 @@ namespace Fenvolia.Desktop.ComponentPages
 
             if (useSilverlightCharts)
             {
-                uxHiddenField_IsVisifireChart.Value = (queryChart.GaugeType == GaugeType.CircularGauge || queryChart.GaugeType == GaugeType.HorizontalGauge ? bool.TrueString : bool.FalseString).ToLower();
+                uxHiddenField_IsVisifireChart.Value = (queryChart.GaugeType == GaugeType.Vertical || queryChart.GaugeType == GaugeType.Horizontal ? bool.TrueString : bool.FalseString).ToLower();
 
                 VisifireChartContainer.Visible = true;
                 uxChart.Visible = false;
@@ -340,7 +340,7 @@ namespace Fenvolia.Desktop.ComponentPages
 
                 switch ((int)queryChart.GaugeType)
                 {
-                    case GaugeType.FullGauge3:
+                    case GaugeType.FullColorable:
                         System.Web.UI.SilverlightControls.Silverlight fullGaugeChart = new System.Web.UI.SilverlightControls.Silverlight();
                         fullGaugeChart.BackColor = Color.FromArgb(232, 232, 232);
                         fullGaugeChart.Source = "../TabbedPages/QueryEngine/Gauges/FullGauge3.xap";
@@ -356,7 +356,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         VisifireChartContainer.Controls.Add(fullGaugeChart);
                         ScriptManager.RegisterClientScriptBlock(Page, Page.GetType(), "silverlightClientID", string.Format("var silverlightClientID = '{0}';", fullGaugeChart.ClientID), true);
                         break;
-                    case GaugeType.HalfGauge3:
+                    case GaugeType.HalfColorable:
                         System.Web.UI.SilverlightControls.Silverlight halfGaugeChart = new System.Web.UI.SilverlightControls.Silverlight();
                         halfGaugeChart.BackColor = Color.FromArgb(232, 232, 232);
                         halfGaugeChart.Source = "../TabbedPages/QueryEngine/Gauges/HalfGauge3.xap";
@@ -372,7 +372,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         VisifireChartContainer.Controls.Add(halfGaugeChart);
                         ScriptManager.RegisterClientScriptBlock(Page, Page.GetType(), "silverlightClientID", string.Format("var silverlightClientID = '{0}';", halfGaugeChart.ClientID), true);
                         break;
-                    case GaugeType.QuarterGauge3:
+                    case GaugeType.QuarterColorable:
                         System.Web.UI.SilverlightControls.Silverlight quarterGaugeChart = new System.Web.UI.SilverlightControls.Silverlight();
                         quarterGaugeChart.BackColor = Color.FromArgb(232, 232, 232);
                         quarterGaugeChart.Source = "../TabbedPages/QueryEngine/Gauges/QuarterGauge3.xap";
@@ -388,7 +388,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         VisifireChartContainer.Controls.Add(quarterGaugeChart);
                         ScriptManager.RegisterClientScriptBlock(Page, Page.GetType(), "silverlightClientID", string.Format("var silverlightClientID = '{0}';", quarterGaugeChart.ClientID), true);
                         break;
-                    case GaugeType.HorizontalThermometer3:
+                    case GaugeType.HorizontalThermometer:
                         System.Web.UI.SilverlightControls.Silverlight horizontalThermometerChart = new System.Web.UI.SilverlightControls.Silverlight();
                         horizontalThermometerChart.BackColor = Color.FromArgb(232, 232, 232);
                         horizontalThermometerChart.Source = "../TabbedPages/QueryEngine/Gauges/HorizontalThermometer3.xap";
@@ -404,7 +404,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         VisifireChartContainer.Controls.Add(horizontalThermometerChart);
                         ScriptManager.RegisterClientScriptBlock(Page, Page.GetType(), "silverlightClientID", string.Format("var silverlightClientID = '{0}';", horizontalThermometerChart.ClientID), true);
                         break;
-                    case GaugeType.VerticalThermometer3:
+                    case GaugeType.VerticalThermometer:
                         System.Web.UI.SilverlightControls.Silverlight verticalThermometerChart = new System.Web.UI.SilverlightControls.Silverlight();
                         verticalThermometerChart.BackColor = Color.FromArgb(232, 232, 232);
                         verticalThermometerChart.Source = "../TabbedPages/QueryEngine/Gauges/VerticalThermometer3.xap";
@@ -420,7 +420,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         VisifireChartContainer.Controls.Add(verticalThermometerChart);
                         ScriptManager.RegisterClientScriptBlock(Page, Page.GetType(), "silverlightClientID", string.Format("var silverlightClientID = '{0}';", verticalThermometerChart.ClientID), true);
                         break;
-                    case GaugeType.CircularGauge:
+                    case GaugeType.Vertical:
                         System.Web.UI.SilverlightControls.Silverlight circularGauge = new System.Web.UI.SilverlightControls.Silverlight();
                         circularGauge.Source = "../TabbedPages/QueryEngine/Visifire/Silverlight3Visifire.xap";
                         circularGauge.OnPluginLoaded = "onVisifireLoad";
@@ -434,7 +434,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         VisifireChartContainer.Controls.Add(circularGauge);
                         ScriptManager.RegisterClientScriptBlock(Page, Page.GetType(), "silverlightClientID", string.Format("var silverlightClientID = '{0}';", circularGauge.ClientID), true);
                         break;
-                    case GaugeType.HorizontalGauge:
+                    case GaugeType.Horizontal:
                         System.Web.UI.SilverlightControls.Silverlight horizontalGauge = new System.Web.UI.SilverlightControls.Silverlight();
                         horizontalGauge.Source = "../TabbedPages/QueryEngine/Visifire/Silverlight3Visifire.xap";
                         horizontalGauge.Windowless = true;
@@ -450,7 +450,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         break;
                 }
             }
-            else if (queryChart.GaugeType == GaugeType.CircularGauge || queryChart.GaugeType == GaugeType.HorizontalGauge || queryChart.GaugeType == GaugeType.HorizontalThermometer3 || queryChart.GaugeType == GaugeType.VerticalThermometer3)
+            else if (queryChart.GaugeType == GaugeType.Vertical || queryChart.GaugeType == GaugeType.Horizontal || queryChart.GaugeType == GaugeType.HorizontalThermometer || queryChart.GaugeType == GaugeType.VerticalThermometer)
             {
                 VisifireChartContainer.Visible = false;
                 uxChart.Visible = true;
@@ -464,10 +464,10 @@ namespace Fenvolia.Desktop.ComponentPages
                 drTemp["COUNT"] = gaugeCount;
                 tempTable.Rows.Add(drTemp);
 
-                SetAspNetChartSeries(queryChart, colorCalculator, tempTable, queryChart.GaugeType == GaugeType.CircularGauge || queryChart.GaugeType == GaugeType.HorizontalThermometer3 ? SeriesChartType.Bar : SeriesChartType.Column);
+                SetAspNetChartSeries(queryChart, colorCalculator, tempTable, queryChart.GaugeType == GaugeType.Vertical || queryChart.GaugeType == GaugeType.HorizontalThermometer ? SeriesChartType.Bar : SeriesChartType.Column);
 
-                uxChart.Width = queryChart.GaugeType == GaugeType.CircularGauge || queryChart.GaugeType == GaugeType.HorizontalThermometer3 ? Unit.Pixel(AdjustedAspNetChartWidth) : Unit.Pixel(AdjustedAspNetGaugeWidth);
-                uxChart.Height = queryChart.GaugeType == GaugeType.CircularGauge || queryChart.GaugeType == GaugeType.HorizontalThermometer3 ? Unit.Pixel(AdjustedAspNetChartHeight) : Unit.Pixel(AdjustedAspNetGaugeHeight);
+                uxChart.Width = queryChart.GaugeType == GaugeType.Vertical || queryChart.GaugeType == GaugeType.HorizontalThermometer ? Unit.Pixel(AdjustedAspNetChartWidth) : Unit.Pixel(AdjustedAspNetGaugeWidth);
+                uxChart.Height = queryChart.GaugeType == GaugeType.Vertical || queryChart.GaugeType == GaugeType.HorizontalThermometer ? Unit.Pixel(AdjustedAspNetChartHeight) : Unit.Pixel(AdjustedAspNetGaugeHeight);
             }
 
             uxHiddenField_ChartFilterColumn.Value = queryChart.CountColumn;
@@ -494,7 +494,7 @@ namespace Fenvolia.Desktop.ComponentPages
                 uxHiddenField_IsVisifireChart.Value = bool.TrueString.ToLower();
 
                 System.Web.UI.SilverlightControls.Silverlight newChart = new System.Web.UI.SilverlightControls.Silverlight();
-                newChart.Source = string.Format("../TabbedPages/QueryEngine/{0}", queryChart.ChartType == ChartSeriesType.TagCloud ? "TagCloud/WordCloud.xap" : "Visifire/Silverlight3Visifire.xap");
+                newChart.Source = string.Format("../TabbedPages/QueryEngine/{0}", (ChartSeriesType)queryChart.ChartType == ChartSeriesType.TagCloud ? "TagCloud/WordCloud.xap" : "Visifire/Silverlight3Visifire.xap");
                 newChart.OnPluginLoaded = "onVisifireLoad";
                 newChart.Windowless = true;
                 newChart.MinimumVersion = "3.0.40624.0";

@@ -69,7 +69,7 @@ namespace Fenvolia.cSupport.Web.WebServices
             }
             else
             {
-                faultDetail.Type = FenvoliaApiServiceException.Types.General;
+                faultDetail.Type = FenvoliaApiServiceException.Types.Unexpected;
             }
 
             // The "Sender" code and the typed detail let callers catch FaultException of

@@ -23,7 +23,7 @@ namespace Fenvolia.cSupport.Web.WebServices
         {
             using (HistoryProxyService historyProxyService = new HistoryProxyService())
             {
-                DataSet historyData = historyProxyService.GetHistoryEntries(HistoryTypes.Incident, incidentNumber);
+                DataSet historyData = historyProxyService.GetHistoryEntries(HistoryTypes.IncidentAll, incidentNumber);
 
                 // No table or no rows leaves the collection empty instead of throwing.
                 if (historyData.Tables == null ||

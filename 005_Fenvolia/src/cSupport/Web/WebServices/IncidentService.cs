@@ -328,7 +328,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 				{
 					using (HistoryProxyService proxy = new HistoryProxyService())
 					{
-						proxy.SaveEntryToHistory(HistoryTypes.CustomerAudit, customerEntry);
+						proxy.SaveEntryToHistory(HistoryTypes.IncidentAudit, customerEntry);
 					}
 				}
 
@@ -791,7 +791,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 						using (HistoryProxyService proxy = new HistoryProxyService())
 						{
 							proxy.SaveEntryToHistory(HistoryTypes.IncidentAudit, entry);
-							proxy.SaveEntryToHistory(HistoryTypes.CustomerAudit, entry);
+							proxy.SaveEntryToHistory(HistoryTypes.IncidentAudit, entry);
 						}
 
 						TransactionManager.ActiveTransaction.Commit();

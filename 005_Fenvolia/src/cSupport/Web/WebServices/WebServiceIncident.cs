@@ -252,7 +252,7 @@ namespace Fenvolia.cSupport.Web.WebServices
                 {
                     IncidentLoadSpan incidentLoadSpan = new IncidentLoadSpan();
                     incidentLoadSpan.IncidentWorkflowGroups.WorkflowGroupGuid.Load = true;
-                    Incident incident = IncidentService.Get(identifier, incidentLoadSpan);
+                    Incident incident = Fenvolia.cSupport.Services.IncidentService.Get(identifier, incidentLoadSpan);
 
                     StringBuilder workflowBuilder = new StringBuilder(String.Empty);
 

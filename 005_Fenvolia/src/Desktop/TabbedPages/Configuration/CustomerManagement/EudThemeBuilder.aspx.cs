@@ -27,7 +27,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
 	public partial class EudThemeBuilder : LicensedPageBase
 	{
 		EudTheme _theme;
-		Utilities _utilities = new Utilities();
+		Fenvolia.cSupport.Web.UI.Configuration.Utilities _utilities = new Fenvolia.cSupport.Web.UI.Configuration.Utilities();
 
 		string ThemeName
 		{

@@ -27,7 +27,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
         #region Private Properties
 
         private int _identifier = -1;
-        private Utilities _utilities = new Utilities();
+        private Fenvolia.cSupport.Web.UI.Configuration.Utilities _utilities = new Fenvolia.cSupport.Web.UI.Configuration.Utilities();
         private EndUserDesktop _endUserDesktop;
         /// <summary>
         /// This never returns null. When no desktop was loaded in this request, every read returns

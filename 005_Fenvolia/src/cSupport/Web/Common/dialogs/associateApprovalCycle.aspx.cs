@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.Web.Common.dialogs
                 int workItemType = int.Parse(Request.QueryString["workItemType"]);
                 switch (workItemType)
                 {
-                    case (int)WorkItemType.Customer:
+                    case Fenvolia.cSupport.Entities.QueryEngineModule.Customers:
                         foreach (string identifier in SelectedIdentifiers)
                         {
                             // have to explitly tell to load the approval cycles so the update works properly
@@ -135,7 +135,7 @@ namespace Fenvolia.cSupport.Web.Common.dialogs
                             CustomerService.Save(customer);
                         }
                         break;
-                    case (int)WorkItemType.Company:
+                    case Fenvolia.cSupport.Entities.QueryEngineModule.Companies:
                         foreach (string identifier in SelectedIdentifiers)
                         {
                             // have to explitly tell to load the approval cycles so the update works properly

@@ -326,7 +326,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
                 }
                 //Next/Last X Days
-                else if (filter.FilterCondition == QueryFilter.FilterConditions.OverTheLastNDays || filter.FilterCondition == QueryFilter.FilterConditions.WithinTheNextNDays)
+                else if (filter.FilterCondition == QueryFilter.FilterConditions.LastNDays || filter.FilterCondition == QueryFilter.FilterConditions.NextNDays)
                 {
                     uxPlaceHolder_NextLastNDays.Visible = true;
                     NextLastNDays = ((filter as DateAsIntegerQueryFilter)).Value1ToInteger;
@@ -412,7 +412,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 if (filterToFill.FilterCondition == QueryFilter.FilterConditions.LastNMinutes || filterToFill.FilterCondition == QueryFilter.FilterConditions.NextNMinutes)
                     (filterToFill as DateAsIntegerQueryFilter).Value1ToInteger = NextLastNMinutes;
                 //Next/Last X Days
-                else if (filterToFill.FilterCondition == QueryFilter.FilterConditions.OverTheLastNDays || filterToFill.FilterCondition == QueryFilter.FilterConditions.WithinTheNextNDays)
+                else if (filterToFill.FilterCondition == QueryFilter.FilterConditions.LastNDays || filterToFill.FilterCondition == QueryFilter.FilterConditions.NextNDays)
                     (filterToFill as DateAsIntegerQueryFilter).Value1ToInteger = NextLastNDays;
             }
             else if (filterToFill is DateOnlyQueryFilter)

@@ -276,7 +276,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 dock.Commands.Add(configButton);
             }
 
-            if (portalComponent.Type == PortalComponentType.QueryChart || portalComponent.Type == PortalComponentType.QueryViewer)
+            if (portalComponent.Type == PortalComponentType.QueryChartViewer || portalComponent.Type == PortalComponentType.QueryViewer)
             {
                 if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AUTOMATED_HELPDESK_ROLE_ALERTS_QUERY))
                 {
@@ -284,7 +284,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                     alertButton.AutoPostBack = false;
                     alertButton.CssClass = "alertButton";
                     alertButton.Text = "Alert";
-                    alertButton.Name = String.Format("Alert|{0}={1}", portalComponent.Type == PortalComponentType.QueryChart ? "QueryChartId" : "QueryId", portalComponent.Parameter_1);
+                    alertButton.Name = String.Format("Alert|{0}={1}", portalComponent.Type == PortalComponentType.QueryChartViewer ? "QueryChartId" : "QueryId", portalComponent.Parameter_1);
 
                     alertButton.OnClientCommand = "commandHandler";
                     dock.Commands.Add(alertButton);
@@ -389,7 +389,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 dock.Commands.Add(maximizeButton);
             }
 
-            if (portalComponent.Type == PortalComponentType.QueryChart || portalComponent.Type == PortalComponentType.QueryViewer)
+            if (portalComponent.Type == PortalComponentType.QueryChartViewer || portalComponent.Type == PortalComponentType.QueryViewer)
             {
                 if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AUTOMATED_HELPDESK_ROLE_ALERTS_QUERY))
                 {
@@ -397,7 +397,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                     alertButton.AutoPostBack = false;
                     alertButton.CssClass = "alertButton";
                     alertButton.Text = "Alert";
-                    alertButton.Name = String.Format("Alert|{0}={1}", portalComponent.Type == PortalComponentType.QueryChart ? "QueryChartId" : "QueryId", portalComponent.Parameter_1);
+                    alertButton.Name = String.Format("Alert|{0}={1}", portalComponent.Type == PortalComponentType.QueryChartViewer ? "QueryChartId" : "QueryId", portalComponent.Parameter_1);
 
                     alertButton.OnClientCommand = "commandHandler";
                     dock.Commands.Add(alertButton);
@@ -427,37 +427,37 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
             string url = String.Empty;
             switch ((int)portalComponent.Type)
             {
-                case PortalComponentType.WebSite:
+                case PortalComponentType.cSupportBlog:
                     url = "http://community.example/";
                     break;
-                case PortalComponentType.EmbdeddedUrl:
+                case PortalComponentType.URLViewer:
                     url = portalComponent.Parameter_1.ToString();
                     break;
-                case PortalComponentType.PortalNews:
+                case PortalComponentType.RSSViewer:
                     url = portalComponent.Parameter_1.ToString();
                     break;
-                case PortalComponentType.Report:
+                case PortalComponentType.ReportViewer:
                     url = String.Format("{0}?ItemPath={1}", ResolveUrl("~/Desktop/TabbedPages/Reports/Report.aspx"), portalComponent.Parameter_1);
                     break;
-                case PortalComponentType.KBaseSearch:
+                case PortalComponentType.KnowledgeSearch:
                     url = ResolveUrl(String.Format(TabbedDock.KBaseSearchUrl, portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), HttpUtility.UrlEncode(portalComponent.Height.ToString())));
                     break;
                 case PortalComponentType.Weather:
                     url = ResolveUrl(String.Format(TabbedDock.WeatherUrl, HttpUtility.UrlEncode(portalComponent.Parameter_1), portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), HttpUtility.UrlEncode(portalComponent.Height.ToString())));
                     break;
-                case PortalComponentType.Goals:
+                case PortalComponentType.RepGoals:
                     url = ResolveUrl(String.Format(TabbedDock.GoalsUrl, portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), HttpUtility.UrlEncode(portalComponent.Height.ToString())));
                     break;
-                case PortalComponentType.FavoriteViews:
+                case PortalComponentType.FavoriteQueries:
                     url = ResolveUrl(String.Format(TabbedDock.FavoriteViewsUrl, portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), HttpUtility.UrlEncode(portalComponent.Height.ToString())));
                     break;
-                case PortalComponentType.QueryChart:
+                case PortalComponentType.QueryChartViewer:
                     url = ResolveUrl(String.Format(TabbedDock.QueryChartViewerUrl, portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), portalComponent.Parameter_1, HttpUtility.UrlEncode(portalComponent.Height.ToString()), (String.IsNullOrEmpty(portalComponent.Parameter_2) ? "0" : portalComponent.Parameter_2)));
                     break;
                 case PortalComponentType.QueryViewer:
                     url = ResolveUrl(String.Format(TabbedDock.QueryViewerUrl, portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), portalComponent.Parameter_1, HttpUtility.UrlEncode(portalComponent.Height.ToString())));
                     break;
-                case PortalComponentType.ConfigurationItemRelationship:
+                case PortalComponentType.ConfigurationItemRelationshipViewer:
                     url = ResolveUrl(String.Format(TabbedDock.ConfigurationItemRelationshipViewerUrl, portalComponent.Identifier, HttpUtility.UrlEncode(portalComponent.Width.ToString()), portalComponent.Parameter_1, HttpUtility.UrlEncode(portalComponent.Height.ToString())));
                     break;
                 case PortalComponentType.TwitterViewer:
@@ -486,34 +486,34 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                     portalComponent.Type = PortalComponentType.Weather;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     break;
-                case ((int)PortalComponentType.PortalNews):
+                case ((int)PortalComponentType.RSSViewer):
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.LoadSpan.Parameter_2.Load = true;
-                    portalComponent.Type = PortalComponentType.PortalNews;
+                    portalComponent.Type = PortalComponentType.RSSViewer;
                     break;
-                case ((int)PortalComponentType.Goals):
-                    portalComponent.Type = PortalComponentType.Goals;
+                case ((int)PortalComponentType.RepGoals):
+                    portalComponent.Type = PortalComponentType.RepGoals;
                     break;
-                case ((int)PortalComponentType.FavoriteViews):
-                    portalComponent.Type = PortalComponentType.FavoriteViews;
+                case ((int)PortalComponentType.FavoriteQueries):
+                    portalComponent.Type = PortalComponentType.FavoriteQueries;
                     break;
-                case ((int)PortalComponentType.KBaseSearch):
-                    portalComponent.Type = PortalComponentType.KBaseSearch;
+                case ((int)PortalComponentType.KnowledgeSearch):
+                    portalComponent.Type = PortalComponentType.KnowledgeSearch;
                     break;
-                case ((int)PortalComponentType.WebSite):
+                case ((int)PortalComponentType.cSupportBlog):
                     portalComponent.Parameter_1 = "BB98D17B-B136-45a3-966A-FE3259124709";
-                    portalComponent.Type = PortalComponentType.WebSite;
+                    portalComponent.Type = PortalComponentType.cSupportBlog;
                     break;
-                case ((int)PortalComponentType.EmbdeddedUrl):
+                case ((int)PortalComponentType.URLViewer):
                     portalComponent.LoadSpan.Parameter_1.Load = true;
-                    portalComponent.Type = PortalComponentType.EmbdeddedUrl;
+                    portalComponent.Type = PortalComponentType.URLViewer;
                     break;
-                case ((int)PortalComponentType.Report):
+                case ((int)PortalComponentType.ReportViewer):
                     portalComponent.LoadSpan.Parameter_1.Load = true;
-                    portalComponent.Type = PortalComponentType.Report;
+                    portalComponent.Type = PortalComponentType.ReportViewer;
                     break;
-                case ((int)PortalComponentType.QueryChart):
-                    portalComponent.Type = PortalComponentType.QueryChart;
+                case ((int)PortalComponentType.QueryChartViewer):
+                    portalComponent.Type = PortalComponentType.QueryChartViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.LoadSpan.Parameter_2.Load = true;
                     break;
@@ -521,8 +521,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                     portalComponent.Type = PortalComponentType.QueryViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     break;
-                case ((int)PortalComponentType.ConfigurationItemRelationship):
-                    portalComponent.Type = PortalComponentType.ConfigurationItemRelationship;
+                case ((int)PortalComponentType.ConfigurationItemRelationshipViewer):
+                    portalComponent.Type = PortalComponentType.ConfigurationItemRelationshipViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.Height = 2;
                     break;
@@ -566,44 +566,44 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
                     ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.Weather;
                     break;
-                case ((int)PortalComponentType.WebSite):
+                case ((int)PortalComponentType.cSupportBlog):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.WebSite;
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.cSupportBlog;
                     break;
-                case ((int)PortalComponentType.EmbdeddedUrl):
+                case ((int)PortalComponentType.URLViewer):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.EmbdeddedUrl;
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.URLViewer;
                     break;
-                case ((int)PortalComponentType.Report):
+                case ((int)PortalComponentType.ReportViewer):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.Report;
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.ReportViewer;
                     break;
-                case ((int)PortalComponentType.PortalNews):
-                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.PortalNews;
-                    break;
-                case ((int)PortalComponentType.Goals):
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.Goals;
-                    break;
-                case ((int)PortalComponentType.KBaseSearch):
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.KBaseSearch;
-                    break;
-                case ((int)PortalComponentType.FavoriteViews):
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.FavoriteViews;
-                    break;
-                case ((int)PortalComponentType.QueryChart):
+                case ((int)PortalComponentType.RSSViewer):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
                     ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.QueryChart;
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.RSSViewer;
+                    break;
+                case ((int)PortalComponentType.RepGoals):
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.RepGoals;
+                    break;
+                case ((int)PortalComponentType.KnowledgeSearch):
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.KnowledgeSearch;
+                    break;
+                case ((int)PortalComponentType.FavoriteQueries):
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.FavoriteQueries;
+                    break;
+                case ((int)PortalComponentType.QueryChartViewer):
+                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
+                    ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.QueryChartViewer;
                     break;
                 case ((int)PortalComponentType.QueryViewer):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
                     ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.QueryViewer;
                     break;
-                case ((int)PortalComponentType.ConfigurationItemRelationship):
+                case ((int)PortalComponentType.ConfigurationItemRelationshipViewer):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.ConfigurationItemRelationship;
+                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.ConfigurationItemRelationshipViewer;
                     break;
                 case ((int)PortalComponentType.TwitterViewer):
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
@@ -1003,14 +1003,14 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                     dock.Width = Unit.Percentage((double)e.Width);
                     dock.Title = e.Title;
 
-                    if (e.PortalComponentType == PortalComponentType.QueryChart || e.PortalComponentType == PortalComponentType.QueryViewer)
+                    if (e.PortalComponentType == PortalComponentType.QueryChartViewer || e.PortalComponentType == PortalComponentType.QueryViewer)
                     {
                         if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AUTOMATED_HELPDESK_ROLE_ALERTS_QUERY))
                         {
                             DockCommand alert = dock.Commands.Find(dc => dc.Name.StartsWith("Alert|"));
                             if (alert != null)
                             {
-                                alert.Name = String.Format("Alert|{0}={1}", e.PortalComponentType == PortalComponentType.QueryChart ? "QueryChartId" : "QueryId", e.Parameter1);
+                                alert.Name = String.Format("Alert|{0}={1}", e.PortalComponentType == PortalComponentType.QueryChartViewer ? "QueryChartId" : "QueryId", e.Parameter1);
                             }
                         }
 

@@ -922,7 +922,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                                     || (searchColumn == "version" && title.Version.ToLower().EndsWith(searchText)))
                                     return true;
                                 break;
-                            case MatchingType.EqualTo:
+                            case MatchingType.Is:
                                 if ((searchColumn == "title" && title.Title.ToLower().Equals(searchText))
                                     || (searchColumn == "publisher" && title.Publisher.ToLower().Equals(searchText))
                                     || (searchColumn == "version" && title.Version.ToLower().Equals(searchText)))

@@ -617,7 +617,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                                             GetType(),
                                             "handleServiceContractSelectionJS",
                                             string.Format("javascript:WorkItem.selectNewServiceContract({0});", 
-                                            (Int32)WorkItemType.Change),
+                                            (Int32)Fenvolia.cSupport.Entities.EntityTypes.Change),
                                             true);
       }
 

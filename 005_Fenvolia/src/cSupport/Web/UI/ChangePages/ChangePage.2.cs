@@ -209,16 +209,16 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             ListItem customerWorkItem = uxHistoryOptionsChkList.Items.FindByText("Customer Work");
             ListItem approvalItem = uxHistoryOptionsChkList.Items.FindByText("Approval");
             auditItem.Value = ((int)HistoryTypes.Audit).ToString();
-            workItem.Value = ((int)HistoryTypes.Work).ToString();
+            workItem.Value = ((int)HistoryTypes.RepWorkHistory).ToString();
             correspondanceItem.Value = ((int)HistoryTypes.Correspondence).ToString();
-            customerWorkItem.Value = ((int)HistoryTypes.CustomerWork).ToString();
-            slaItem.Value = ((int)HistoryTypes.SLA).ToString();
-            approvalItem.Value = ((int)HistoryTypes.ChangeApproval).ToString();
+            customerWorkItem.Value = ((int)HistoryTypes.CustomerWorkHistory).ToString();
+            slaItem.Value = ((int)HistoryTypes.SLAHistory).ToString();
+            approvalItem.Value = ((int)HistoryTypes.ApprovalHistory).ToString();
             if (Request.Cookies["Change"] != null)
             {
                 int tempHistoryVal = int.Parse(Request.Cookies["Change"].Values["HistoryType"]);
 
-                if ((tempHistoryVal & (int)HistoryTypes.Work) > 0 && workItem != null)
+                if ((tempHistoryVal & (int)HistoryTypes.RepWorkHistory) > 0 && workItem != null)
                 {
                     workItem.Selected = true;
                 }
@@ -230,15 +230,15 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 {
                     correspondanceItem.Selected = true;
                 }
-                if ((tempHistoryVal & (int)HistoryTypes.CustomerWork) > 0 && customerWorkItem != null)
+                if ((tempHistoryVal & (int)HistoryTypes.CustomerWorkHistory) > 0 && customerWorkItem != null)
                 {
                     customerWorkItem.Selected = true;
                 }
-                if ((tempHistoryVal & (int)HistoryTypes.SLA) > 0 && slaItem != null)
+                if ((tempHistoryVal & (int)HistoryTypes.SLAHistory) > 0 && slaItem != null)
                 {
                     slaItem.Selected = true;
                 }
-                if ((tempHistoryVal & (int)HistoryTypes.ChangeApproval) > 0 && approvalItem != null)
+                if ((tempHistoryVal & (int)HistoryTypes.ApprovalHistory) > 0 && approvalItem != null)
                 {
                     approvalItem.Selected = true;
                 }                
@@ -254,7 +254,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             uxExpandHistoryLink.HRef = "javascript:WorkItem.expandHistory('" + CurrentChange.Number + "', "
                          + ((int)GetHistoryTypeSelection()) + ", " + ((int)GetAvailableHistoryOptions()) + ", 'change')";
             uxExpandApprovalHistoryLink.HRef = string.Format("javascript:WorkItem.expandHistory('{0}', {1}, {2}, 'change');",
-                                              CurrentChange.Number,(int)HistoryTypes.ChangeApproval,(int)GetAvailableHistoryOptions());
+                                              CurrentChange.Number,(int)HistoryTypes.ApprovalHistory,(int)GetAvailableHistoryOptions());
             if (!CurrentChange.IsNew && !AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Add_Work_History))
             {
                 lbAddWorkHistory.Visible = false;

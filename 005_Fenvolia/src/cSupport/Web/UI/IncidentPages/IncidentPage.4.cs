@@ -173,7 +173,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             // system customer. It holds the queue references as they are now, and a null queue is
             // skipped.
             Queue[] workTables = new Queue[5] { m_queAuditHistory, m_queWorkHistory, m_queNonEditableWorkHistory, m_queCustomerWorkHistory, m_queSystemCustomerWorkHistory };
-            HistoryTypes historyType = HistoryTypes.SupportRepHistory;
+            HistoryTypes historyType = HistoryTypes.IncidentRep;
             object historyData = null;
             StringBuilder sbHistoryTable;
             int nHours = 0;
@@ -212,15 +212,15 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 {
                     if (queue == m_queAuditHistory)
                     {
-                        historyType = HistoryTypes.Audit;
+                        historyType = HistoryTypes.IncidentAudit;
                     }
                     else if (queue == m_queCustomerWorkHistory || queue == m_queSystemCustomerWorkHistory)
                     {
-                        historyType = HistoryTypes.CustomerHistory;
+                        historyType = HistoryTypes.IncidentCustomer;
                     }
                     else if (queue == m_queWorkHistory)
                     {
-                        historyType = HistoryTypes.SupportRepHistory;
+                        historyType = HistoryTypes.IncidentRep;
                         nHours = GetIntFieldValue(uxHiddenField_TimeWorkedHr);
                         nMinutes = GetIntFieldValue(uxHiddenField_TimeWorkedMin);
                         // Time worked is stored in minutes, so 1 hour and 30 minutes gives 90.
@@ -229,7 +229,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     }
                     else if (queue == m_queNonEditableWorkHistory)
                     {
-                        historyType = HistoryTypes.SupportRepHistory;
+                        historyType = HistoryTypes.IncidentRep;
                         coreData.IsEditable = false;
                         nHours = GetIntFieldValue(uxHiddenField_TimeWorkedHr);
                         nMinutes = GetIntFieldValue(uxHiddenField_TimeWorkedMin);
@@ -254,7 +254,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
                     coreData.Entry = sbHistoryTable.ToString();
 
-                    if (historyType == HistoryTypes.CustomerHistory)
+                    if (historyType == HistoryTypes.IncidentCustomer)
                     {
                         // The owner flag is set only when the joined text equals one of these
                         // constants exactly, which means the queue held that single entry.
@@ -283,7 +283,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
                     // Update the Customer_Notify table to note new work entries on the incident
                     //
-                    if (historyType == HistoryTypes.CustomerHistory && queue != m_queSystemCustomerWorkHistory)
+                    if (historyType == HistoryTypes.IncidentCustomer && queue != m_queSystemCustomerWorkHistory)
                     {
                         PlaceNotificationsInQueue(IncidentNotifcationEvent.NewCustomerHistory, coreData);
                     }

@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				// Fallback order when the template assigns no one: the configured default owner,
 				// else the current representative if the incident has no author yet, else the
 				// author. Each path also sets the group from the same source.
-				if (SysConfig.Incident.Assignment.DefaultOwnerType == OwnerType.SupportRepresentative)
+				if (SysConfig.Incident.Assignment.DefaultOwnerType == OwnerType.Other)
 				{
 					CurrentIncident.Assignee = new SupportRepresentative(SysConfig.Incident.Assignment.DefaultOwnerID, srls);
 					CurrentIncident.Group = new Group(SysConfig.Incident.Assignment.DefaultOwnerGroupID, gls);

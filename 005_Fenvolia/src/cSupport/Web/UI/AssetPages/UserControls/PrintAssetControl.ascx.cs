@@ -179,7 +179,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
             {
                 // The formatter must be set before DataBind so that bound dates use it.
                 this.historyGrid.DateFormatter = new DateFormatter();
-                this.historyGrid.DataSource = proxy.GetHistoryEntries(HistoryTypes.Asset, this.m_AssetID);
+                this.historyGrid.DataSource = proxy.GetHistoryEntries(HistoryTypes.AssetAudit, this.m_AssetID);
                 this.historyGrid.DataBind();
             }
         }

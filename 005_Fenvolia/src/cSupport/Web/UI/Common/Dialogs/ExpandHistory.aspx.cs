@@ -66,12 +66,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             // addresses them by index.
             if (!this.Page.IsPostBack) {
 
-                this.uxHistoryOptionsChkList.Items[0].Value = Convert.ToInt32( HistoryTypes.EmailHistory).ToString();
-                this.uxHistoryOptionsChkList.Items[1].Value = Convert.ToInt32(HistoryTypes.CallHistory).ToString(); 
-                this.uxHistoryOptionsChkList.Items[2].Value = Convert.ToInt32(HistoryTypes.NoteHistory).ToString(); 
-                this.uxHistoryOptionsChkList.Items[3].Value = Convert.ToInt32(HistoryTypes.RecordChanges).ToString();
-                this.uxHistoryOptionsChkList.Items[4].Value = Convert.ToInt32(HistoryTypes.Unapproved).ToString();
-                this.uxHistoryOptionsChkList.Items[5].Value = Convert.ToInt32(HistoryTypes.InterWorks).ToString();
+                this.uxHistoryOptionsChkList.Items[0].Value = Convert.ToInt32( HistoryTypes.CorrespondenceHistory).ToString();
+                this.uxHistoryOptionsChkList.Items[1].Value = Convert.ToInt32(HistoryTypes.CustomerWorkHistory).ToString(); 
+                this.uxHistoryOptionsChkList.Items[2].Value = Convert.ToInt32(HistoryTypes.RepWorkHistory).ToString(); 
+                this.uxHistoryOptionsChkList.Items[3].Value = Convert.ToInt32(HistoryTypes.AuditHistory).ToString();
+                this.uxHistoryOptionsChkList.Items[4].Value = Convert.ToInt32(HistoryTypes.ApprovalHistory).ToString();
+                this.uxHistoryOptionsChkList.Items[5].Value = Convert.ToInt32(HistoryTypes.SLAHistory).ToString();
 
                 if (Request.QueryString["HistoryOptions"] != null) {
                     intHistoryViewOpts = 0;
@@ -172,24 +172,24 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         /// </summary>
         protected void UnpackHistoryViewOptions(int options) {
             
-            if ((options & Convert.ToInt32(HistoryTypes.EmailHistory)) != Convert.ToInt32(HistoryTypes.EmailHistory))
+            if ((options & Convert.ToInt32(HistoryTypes.CorrespondenceHistory)) != Convert.ToInt32(HistoryTypes.CorrespondenceHistory))
             {
                 this.uxHistoryOptionsChkList.Items[0].Attributes.Add("style", "display:none");
             }
-            if ((options & Convert.ToInt32(HistoryTypes.CallHistory)) != Convert.ToInt32(HistoryTypes.CallHistory))
+            if ((options & Convert.ToInt32(HistoryTypes.CustomerWorkHistory)) != Convert.ToInt32(HistoryTypes.CustomerWorkHistory))
             {
                 this.uxHistoryOptionsChkList.Items[1].Attributes.Add("style", "display:none");
             }
-            if ((options & Convert.ToInt32(HistoryTypes.NoteHistory)) != Convert.ToInt32(HistoryTypes.NoteHistory))
+            if ((options & Convert.ToInt32(HistoryTypes.RepWorkHistory)) != Convert.ToInt32(HistoryTypes.RepWorkHistory))
             {
                 this.uxHistoryOptionsChkList.Items[2].Attributes.Add("style", "display:none");
             }
 
-            if ((options & Convert.ToInt32(HistoryTypes.Unapproved)) != Convert.ToInt32(HistoryTypes.Unapproved))
+            if ((options & Convert.ToInt32(HistoryTypes.ApprovalHistory)) != Convert.ToInt32(HistoryTypes.ApprovalHistory))
             {
                 this.uxHistoryOptionsChkList.Items[4].Attributes.Add("style", "display:none");
              }
-            if ((options & Convert.ToInt32(HistoryTypes.InterWorks)) != Convert.ToInt32(HistoryTypes.InterWorks))
+            if ((options & Convert.ToInt32(HistoryTypes.SLAHistory)) != Convert.ToInt32(HistoryTypes.SLAHistory))
             {
                 this.uxHistoryOptionsChkList.Items[5].Attributes.Add("style", "display:none");
             }
@@ -202,29 +202,29 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         protected void UnpackHistoryViewSelections(int options)
         {
 
-            if ((options & Convert.ToInt32(HistoryTypes.EmailHistory)) == Convert.ToInt32(HistoryTypes.EmailHistory))
+            if ((options & Convert.ToInt32(HistoryTypes.CorrespondenceHistory)) == Convert.ToInt32(HistoryTypes.CorrespondenceHistory))
             {
                 this.uxHistoryOptionsChkList.Items[0].Selected = true;
             }
-            if ((options & Convert.ToInt32(HistoryTypes.CallHistory)) == Convert.ToInt32(HistoryTypes.CallHistory))
+            if ((options & Convert.ToInt32(HistoryTypes.CustomerWorkHistory)) == Convert.ToInt32(HistoryTypes.CustomerWorkHistory))
             {
                 this.uxHistoryOptionsChkList.Items[1].Selected = true;
             }
-            if ((options & Convert.ToInt32(HistoryTypes.NoteHistory)) == Convert.ToInt32(HistoryTypes.NoteHistory))
+            if ((options & Convert.ToInt32(HistoryTypes.RepWorkHistory)) == Convert.ToInt32(HistoryTypes.RepWorkHistory))
             {
                 this.uxHistoryOptionsChkList.Items[2].Selected = true;
             }
-            if ((options & Convert.ToInt32(HistoryTypes.RecordChanges)) == Convert.ToInt32(HistoryTypes.RecordChanges))
+            if ((options & Convert.ToInt32(HistoryTypes.AuditHistory)) == Convert.ToInt32(HistoryTypes.AuditHistory))
             {
                 this.uxHistoryOptionsChkList.Items[3].Selected = true;
             }
 
-            if ((options & Convert.ToInt32(HistoryTypes.Unapproved)) == Convert.ToInt32(HistoryTypes.Unapproved))
+            if ((options & Convert.ToInt32(HistoryTypes.ApprovalHistory)) == Convert.ToInt32(HistoryTypes.ApprovalHistory))
             {
                 this.uxHistoryOptionsChkList.Items[4].Selected = true;
             }
 
-            if ((options & Convert.ToInt32(HistoryTypes.InterWorks)) == Convert.ToInt32(HistoryTypes.InterWorks))
+            if ((options & Convert.ToInt32(HistoryTypes.SLAHistory)) == Convert.ToInt32(HistoryTypes.SLAHistory))
             {
                 this.uxHistoryOptionsChkList.Items[5].Selected = true;
             }

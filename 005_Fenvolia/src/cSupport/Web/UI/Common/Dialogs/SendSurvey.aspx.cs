@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.dialogs
 						surveyRequestData.Survey.Anonymous = false;
 					else
 						surveyRequestData.Survey.Anonymous = (bool)dr["ANONYMOUS"];
-					surveyRequestData.Method = System.Web.Mail.MailFormat.Html;
+					surveyRequestData.Method = (int)System.Web.Mail.MailFormat.Html;
 					surveyRequestData.Survey.Title = Convert.ToString(dr["TITLE"]);
 					surveyRequestData.Survey.MessageSubject = dr["MESSAGE_SUBJECT"].ToString();
 					surveyRequestData.Survey.MessageBody = dr["MESSAGE_BODY"].ToString();

@@ -174,7 +174,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 using (proxyService = new HistoryProxyService())
                 {
-                    proxyService.SaveEntryToHistory(HistoryTypes.WorkHistory, data);
+                    proxyService.SaveEntryToHistory(HistoryTypes.IncidentRep, data);
                     Page.ClientScript.RegisterStartupScript(this.GetType(), "refreshIncidentHistory", "<script language=\"JavaScript\">refreshIncidentWorkHistory();self.close();</script>");
                 }
             }

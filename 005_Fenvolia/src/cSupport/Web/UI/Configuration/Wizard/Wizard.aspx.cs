@@ -366,7 +366,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
         /// </summary>
         private static void SetShowConfigurationWizard(bool value)
         {
-            SupportRepresentative supportRepresentative = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
+            Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative = new Fenvolia.cSupport.Entities.SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
             supportRepresentative.ShowConfigurationWizard = value;
             SupportRepresentativeService.Save(supportRepresentative);
         }
@@ -438,7 +438,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
                 // another login, or no accounts at all, lets the wizard continue.
                 if (supportRepCollection.Count < 2)
                 {
-                    foreach (SupportRepresentative supportRepresentative in supportRepCollection)
+                    foreach (Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative in supportRepCollection)
                     {
                         if (supportRepresentative.Login == "administrator")
                         {
@@ -1257,7 +1257,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
             SupportRepresentativeLoadSpan loadSpan = new SupportRepresentativeLoadSpan(false);
             // DefaultGroup must be loaded through the span because its Identifier is read below.
             loadSpan.DefaultGroup.Load = true;
-            SupportRepresentative supportRepresentative = Fenvolia.cSupport.Services.SupportRepresentativeService.Get(defaultEUD.Incident.DefaultOwner, loadSpan);
+            Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative = Fenvolia.cSupport.Services.SupportRepresentativeService.Get(defaultEUD.Incident.DefaultOwner, loadSpan);
 
             defaultEUD.Incident.DefaultOwnerGroup = supportRepresentative.DefaultGroup.Identifier;
 
@@ -1395,7 +1395,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
                 allsupportrepresentationCollection = SupportRepresentativeCollectionService.Get(supportrepresentativeLoadSpan, false);
                 SupportRepresentativeCollection validsupportrepresentationCollection = new SupportRepresentativeCollection();
 
-                foreach (SupportRepresentative supportRepresentative in allsupportrepresentationCollection)
+                foreach (Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative in allsupportrepresentationCollection)
                 {
                     if (supportRepresentative.Groups.Count > 0)
                     {

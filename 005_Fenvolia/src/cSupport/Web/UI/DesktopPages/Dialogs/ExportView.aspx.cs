@@ -259,12 +259,12 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 						boundColumn.DataFormatString = "{0:d}";
 						break;
 
-					case QueryColumn.DateColumnFormat.DateAndTime:
+					case QueryColumn.DateColumnFormat.DateTime:
 						boundColumn.DataFormatString = "{0:g}";
 						break;
 
 					// Month values get no format string and are exported as they are.
-					case QueryColumn.DateColumnFormat.Month:
+					case QueryColumn.DateColumnFormat.MonthYear:
 						break;
 
 					case QueryColumn.DateColumnFormat.Time:
@@ -285,7 +285,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 					boundColumn.SortExpression = column.TableName + column.SortExpression;
 
 				// If the column is a check box versus number column
-				if( column.FilterType == QueryFilter.FilterTypes.YesNo )
+				if( column.FilterType == QueryFilter.FilterTypes.Boolean )
 					boundColumn.DataType = typeof(bool);
 			}
 		}

@@ -345,7 +345,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
                     break;
 
                 case QueryFilter.FilterTypes.String:
-                case QueryFilter.FilterTypes.Currency:
+                case QueryFilter.FilterTypes.Number:
                 case QueryFilter.FilterTypes.Category:
                 case QueryFilter.FilterTypes.MultiCategory:
                     ddlSearchOperator.Items.Add(new ListItem("contains", ((int)SearchOperator.Contains).ToString()));
@@ -358,7 +358,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
                     txtSearchString.Visible = true;
                     break;
 
-                case QueryFilter.FilterTypes.Integer:
+                case QueryFilter.FilterTypes.Number:
                     ddlSearchOperator.Items.Add(new ListItem("is less than", ((int)SearchOperator.LessThan).ToString()));
                     ddlSearchOperator.Items.Add(new ListItem("is greater than", ((int)SearchOperator.GreaterThan).ToString()));
                     ddlSearchOperator.Items.Add(new ListItem("is", ((int)SearchOperator.Equals).ToString()));
@@ -375,7 +375,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 
                     break;
 
-                case QueryFilter.FilterTypes.DateTime:
+                case QueryFilter.FilterTypes.Date:
                     ddlSearchOperator.Items.Add(new ListItem("is before", ((int)SearchOperator.Before).ToString()));
                     ddlSearchOperator.Items.Add(new ListItem("is after", ((int)SearchOperator.After).ToString()));
                     ddlSearchOperator.Items.Add(new ListItem("is", ((int)SearchOperator.Equals).ToString()));

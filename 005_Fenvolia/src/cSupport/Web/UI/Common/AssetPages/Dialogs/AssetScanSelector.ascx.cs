@@ -490,7 +490,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
 
                             using (HistoryProxyService SaveHistoryService = new HistoryProxyService())
                             {
-                                SaveHistoryService.SaveEntryToHistory(Fenvolia.cSupport.Data.Proxy.HistoryTypes.Incident, newHistoryEntry);
+                                SaveHistoryService.SaveEntryToHistory(Fenvolia.cSupport.Data.Proxy.HistoryTypes.IncidentAudit, newHistoryEntry);
                             }
                         }
                         else if (uxHidden_WorkItemType.Value == ((int)WorkItemType.Problem).ToString())

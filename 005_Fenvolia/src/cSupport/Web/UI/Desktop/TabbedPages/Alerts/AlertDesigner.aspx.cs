@@ -666,18 +666,18 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 if (qc.DisplayOrder > 0 || qc.CategorizationLevel > 0)
                 {
                     // skip columns formatted as date and time
-                    if (qc.DateFormat != QueryColumn.DateColumnFormat.DateTime && qc.DateFormat != QueryColumn.DateColumnFormat.DateTimeMilitary)
+                    if (qc.DateFormat != QueryColumn.DateColumnFormat.DateTime && qc.DateFormat != QueryColumn.DateColumnFormat.DateTime)
                     {
                         // for group by columns, if the GroupByDatePart is not empty, show that
                         // if it is empty, show the caption rather than the alias
-                        QueryFilter.FilterTypes displayFilterType = qc.FilterType == QueryFilter.FilterTypes.DateRange ? QueryFilter.FilterTypes.DateRange : QueryFilter.FilterTypes.NotSet;
+                        QueryFilter.FilterTypes displayFilterType = qc.FilterType == QueryFilter.FilterTypes.Date ? QueryFilter.FilterTypes.Date : QueryFilter.FilterTypes.None;
                         string orderByString = string.IsNullOrEmpty(qc.SortExpression) ? (qc.ColumnAlias) : (qc.SortExpression);
                         this.uxRadTreeView_AlertConfig.Nodes.Add(new RadTreeNode(qc.Caption, string.Format("{0}:{1}:{2}", qc.ColumnAlias, orderByString, ((int)displayFilterType)))
                         {
                             AllowEdit = false
                         });
 
-                        this.uxRadTreeView_AlertConfig.Nodes[this.uxRadTreeView_AlertConfig.Nodes.Count - 1].Category = qc.FilterType == QueryFilter.FilterTypes.DateRange ? "DateColumn" : "Column";
+                        this.uxRadTreeView_AlertConfig.Nodes[this.uxRadTreeView_AlertConfig.Nodes.Count - 1].Category = qc.FilterType == QueryFilter.FilterTypes.Date ? "DateColumn" : "Column";
                     }
                 }
             }
@@ -1033,7 +1033,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 string[] nodeValue = e.Node.Value.Split(":".ToCharArray());
 
                 QueryFilter.FilterTypes filterType = (QueryFilter.FilterTypes)(Int32.Parse(nodeValue[2]));
-                if (filterType == QueryFilter.FilterTypes.DateRange)
+                if (filterType == QueryFilter.FilterTypes.Date)
                 {
                     e.Node.Nodes.Clear();
                     e.Node.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));

@@ -242,14 +242,14 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             if (uxRadComboBox_GaugeTypes.Items.Count == 0)
             {
-                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal", ((int)GaugeType.GaugeHorizontal).ToString()));
-                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Vertical", ((int)GaugeType.GaugeVertical).ToString()));
+                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal", ((int)GaugeType.Horizontal).ToString()));
+                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Vertical", ((int)GaugeType.Vertical).ToString()));
 
                 if (useSilverlightCharts)
                 {
-                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Full", ((int)GaugeType.FullColorableGauge).ToString()));
-                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Half", ((int)GaugeType.HalfColorableGauge).ToString()));
-                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Quarter", ((int)GaugeType.QuarterColorableGauge).ToString()));
+                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Full", ((int)GaugeType.FullColorable).ToString()));
+                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Half", ((int)GaugeType.HalfColorable).ToString()));
+                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Quarter", ((int)GaugeType.QuarterColorable).ToString()));
                 }
 
                 uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal Thermometer", ((int)GaugeType.HorizontalThermometer).ToString()));
@@ -551,7 +551,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             // Find the chart config node that matches the chart we are editing.
             RadTreeNode groupByNode = uxRadTreeView_ChartConfig.FindNodeByValue(string.Format("{0}:{1}:{2}",
-                                      CurrentQueryChart.CountColumn, CurrentQueryChart.OrderByColumn, (CurrentQueryChart.DatePart == DatePart.Null ? -1 : (int)QueryFilter.FilterTypes.DateList)));
+                                      CurrentQueryChart.CountColumn, CurrentQueryChart.OrderByColumn, (CurrentQueryChart.DatePart == DatePart.Null ? -1 : (int)QueryFilter.FilterTypes.Date)));
 
             // Select the group by node
             if (groupByNode != null)
@@ -675,7 +675,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 }
 
                 // Set the face color
-                if (CurrentQueryChart.GaugeType == GaugeType.FullColorableGauge || CurrentQueryChart.GaugeType == GaugeType.HalfColorableGauge || CurrentQueryChart.GaugeType == GaugeType.QuarterColorableGauge || CurrentQueryChart.GaugeType == GaugeType.HorizontalThermometer || CurrentQueryChart.GaugeType == GaugeType.VerticalThermometer)
+                if (CurrentQueryChart.GaugeType == GaugeType.FullColorable || CurrentQueryChart.GaugeType == GaugeType.HalfColorable || CurrentQueryChart.GaugeType == GaugeType.QuarterColorable || CurrentQueryChart.GaugeType == GaugeType.HorizontalThermometer || CurrentQueryChart.GaugeType == GaugeType.VerticalThermometer)
                 {
                     uxRadColorPicker_FaceColor.SelectedColor = ParseColor(CurrentQueryChart.GaugeColor, Color.DodgerBlue);
                     uxTextBox_FaceColor.Text = ParseColorHex(CurrentQueryChart.GaugeColor, "#1e90ff");
@@ -770,7 +770,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
         protected void uxRadComboBox_GaugeTypes_SelectedIndexChanged(object o, RadComboBoxSelectedIndexChangedEventArgs e)
         {
-            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.FullColorableGauge || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HalfColorableGauge || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.QuarterColorableGauge || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.VerticalThermometer));
+            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.FullColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HalfColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.QuarterColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.VerticalThermometer));
             uxRadColorPicker_FaceColor.Visible = uxTextBox_FaceColor.Visible = (int.Parse(uxRadioButtonList_FaceColor.SelectedValue) == 1);
             DrawSeries();
         }
@@ -1209,7 +1209,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 GetColorByteString((isRainbow ? colorCalculator.GetHexString(colorCalculator.finalColor) : uxRadColorPicker_FaceColor.SelectedColor.Name), ref startString, ref endString);
                 switch ((int)gaugeType)
                 {
-                    case GaugeType.FullColorableGauge :
+                    case GaugeType.FullColorable :
                         sb.Append("<div id=\"silverlightControlHost\" style=\"text-align:center;\">");
                         sb.Append("<object id=\"silverlight\" data=\"data:application/x-silverlight,\" type=\"application/x-silverlight-2\" width=\"400px\" height=\"400px\">");
                         sb.Append("<param name=\"source\" value=\"Gauges/FullGauge3.xap\"/>");
@@ -1233,7 +1233,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         VisifireChartContainer.Controls.Add(chartHTMLTag);
                         break;
 
-                    case GaugeType.HalfColorableGauge:
+                    case GaugeType.HalfColorable:
                         sb.Append("<div id=\"silverlightControlHost\" style=\"text-align:center;\">");
                         sb.Append("<object id=\"silverlight\" data=\"data:application/x-silverlight,\" type=\"application/x-silverlight-2\" width=\"272.667px\" height=\"184.667px\">");
                         sb.Append("<param name=\"source\" value=\"Gauges/HalfGauge3.xap\"/>");
@@ -1305,7 +1305,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         VisifireChartContainer.Controls.Add(chartHTMLTag);
                         break;
 
-                    case GaugeType.QuarterColorableGauge:
+                    case GaugeType.QuarterColorable:
                         sb.Append("<div id=\"silverlightControlHost\" style=\"text-align:center;\">");
                         sb.Append("<object id=\"silverlight\" data=\"data:application/x-silverlight,\" type=\"application/x-silverlight-2\" width=\"160.5px\" height=\"168px\">");
                         sb.Append("<param name=\"source\" value=\"Gauges/QuarterGauge3.xap\"/>");
@@ -1329,7 +1329,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         VisifireChartContainer.Controls.Add(chartHTMLTag);
                         break;
 
-                    case GaugeType.GaugeHorizontal:
+                    case GaugeType.Horizontal:
                         sb.Append("<div id=\"VisifireChart\" style=\"text-align:center;\">");
                         sb2.Append("' <vc:Chart xmlns:vc=\"clr-namespace:Visifire.Charts;assembly=SLVisifire.Charts\" Watermark=\"False\" ");
                         sb2.Append(" Width=\"333.33\" Height=\"190\" BorderThickness=\"1\" View3D=\"True\" Theme=\"Theme1\" Bevel=\"True\" LightingEnabled=\"False\" ShadowEnabled=\"True\">");
@@ -1351,7 +1351,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         VisifireChartContainer.Controls.Add(chartHTMLTag);
                         break;
 
-                    case GaugeType.GaugeVertical:
+                    case GaugeType.Vertical:
                         sb.Append("<div id=\"VisifireChart\" style=\"text-align:center;\">");
                         sb2.Append("' <vc:Chart xmlns:vc=\"clr-namespace:Visifire.Charts;assembly=SLVisifire.Charts\" Watermark=\"False\" ");
                         sb2.Append(" Width=\"200\" Height=\"425\" BorderThickness=\"1\" View3D=\"True\" Theme=\"Theme1\" Bevel=\"True\" LightingEnabled=\"False\" ShadowEnabled=\"True\">");
@@ -1388,9 +1388,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 newRow["COUNT"] = count;
                 tempTable.Rows.Add(newRow);
 
-                SetAspNetChartSeries(colorCalculator, tempTable, (gaugeType == GaugeType.HorizontalThermometer || gaugeType == GaugeType.GaugeHorizontal ? SeriesChartType.Bar : SeriesChartType.Column), false, maxValue);
-                uxChart.Width = (gaugeType == GaugeType.HorizontalThermometer || gaugeType == GaugeType.GaugeHorizontal ? Unit.Pixel(333) : Unit.Pixel(185));
-                uxChart.Height = (gaugeType == GaugeType.HorizontalThermometer || gaugeType == GaugeType.GaugeHorizontal ? Unit.Pixel(185) : Unit.Pixel(400));
+                SetAspNetChartSeries(colorCalculator, tempTable, (gaugeType == GaugeType.HorizontalThermometer || gaugeType == GaugeType.Horizontal ? SeriesChartType.Bar : SeriesChartType.Column), false, maxValue);
+                uxChart.Width = (gaugeType == GaugeType.HorizontalThermometer || gaugeType == GaugeType.Horizontal ? Unit.Pixel(333) : Unit.Pixel(185));
+                uxChart.Height = (gaugeType == GaugeType.HorizontalThermometer || gaugeType == GaugeType.Horizontal ? Unit.Pixel(185) : Unit.Pixel(400));
                 #endregion
             }
         }
@@ -1516,7 +1516,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             uxPlaceHolder_ChartTypes.Visible = IsChart;
             uxPlaceHolder_GaugeTypes.Visible = uxPlaceHolder_MaxGaugeValue.Visible = !IsChart;
             uxPlaceHolder_Top.Visible = uxPlaceHolder_Take.Visible = uxPlaceHolder_SortDirection.Visible = IsChart;
-            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.FullColorableGauge || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HalfColorableGauge || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.QuarterColorableGauge || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.VerticalThermometer));
+            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.FullColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HalfColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.QuarterColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.VerticalThermometer));
             uxRadColorPicker_FaceColor.Visible = uxTextBox_FaceColor.Visible = (int.Parse(uxRadioButtonList_FaceColor.SelectedValue) == 1);
 
             // Set Labels
@@ -1733,15 +1733,15 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             {
                 if (column.DisplayOrder > 0 || column.CategorizationLevel > 0)
                 {
-                    if (column.DateFormat != QueryColumn.DateColumnFormat.Year && column.DateFormat != QueryColumn.DateColumnFormat.Duration)
+                    if (column.DateFormat != QueryColumn.DateColumnFormat.Year && column.DateFormat != QueryColumn.DateColumnFormat.Elapsed)
                     {
-                        QueryFilter.FilterTypes filterType = (column.FilterType == QueryFilter.FilterTypes.DateList ? QueryFilter.FilterTypes.DateList : QueryFilter.FilterTypes.None);
+                        QueryFilter.FilterTypes filterType = (column.FilterType == QueryFilter.FilterTypes.Date ? QueryFilter.FilterTypes.Date : QueryFilter.FilterTypes.None);
                         string sortExpression = (string.IsNullOrEmpty(column.SortExpression) ? column.ColumnAlias : column.SortExpression);
                         uxRadTreeView_ChartConfig.Nodes.Add(new RadTreeNode(column.Caption, string.Format("{0}:{1}:{2}", column.ColumnAlias, sortExpression, ((int)filterType).ToString()))
                         {
                             AllowEdit = false
                         });
-                        uxRadTreeView_ChartConfig.Nodes[uxRadTreeView_ChartConfig.Nodes.Count - 1].Category = (column.FilterType == QueryFilter.FilterTypes.DateList ? "DateColumn" : "Column");
+                        uxRadTreeView_ChartConfig.Nodes[uxRadTreeView_ChartConfig.Nodes.Count - 1].Category = (column.FilterType == QueryFilter.FilterTypes.Date ? "DateColumn" : "Column");
                     }
                 }
             }
@@ -1838,7 +1838,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 chart.GaugeType = (GaugeType)int.Parse(uxRadComboBox_GaugeTypes.SelectedValue);
 
                 // Set face color
-                if (chart.GaugeType == GaugeType.FullColorableGauge || chart.GaugeType == GaugeType.HalfColorableGauge || chart.GaugeType == GaugeType.QuarterColorableGauge || chart.GaugeType == GaugeType.HorizontalThermometer || chart.GaugeType == GaugeType.VerticalThermometer)
+                if (chart.GaugeType == GaugeType.FullColorable || chart.GaugeType == GaugeType.HalfColorable || chart.GaugeType == GaugeType.QuarterColorable || chart.GaugeType == GaugeType.HorizontalThermometer || chart.GaugeType == GaugeType.VerticalThermometer)
                 {
                     chart.GaugeColor = (int.Parse(uxRadioButtonList_FaceColor.SelectedValue) == 0 ? string.Empty : ParseColorHex(uxRadColorPicker_FaceColor.SelectedColor.Name, "#1e90ff"));
                 }
@@ -1947,7 +1947,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 QueryFilter.FilterTypes filterType = (QueryFilter.FilterTypes)int.Parse(values[2]);
 
                 // Date Part is selected
-                if (filterType == QueryFilter.FilterTypes.DateList)
+                if (filterType == QueryFilter.FilterTypes.Date)
                 {
                     e.Node.Nodes.Clear();
                     e.Node.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));

@@ -1023,13 +1023,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				{
 					switch (column.DateFormat)
 					{
-						case QueryColumn.DateColumnFormat.ShortDate:
+						case QueryColumn.DateColumnFormat.Date:
 							{ col.DataFormatString = "{0:d}"; } break;
-						case QueryColumn.DateColumnFormat.FullDate:
+						case QueryColumn.DateColumnFormat.DateTime:
 							{ col.DataFormatString = "{0:g}"; } break;
 						case QueryColumn.DateColumnFormat.Time:
 							{ col.DataFormatString = "{0:T}"; } break;
-						case QueryColumn.DateColumnFormat.Month:
+						case QueryColumn.DateColumnFormat.MonthYear:
 							{ col.DataFormatString = "{0:Y}"; } break;
 						case QueryColumn.DateColumnFormat.Year:
 							{ col.DataFormatString = "{0:yyyy}"; } break;
@@ -1052,7 +1052,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 
 				#region Static Filters
 				// Support modules are handled differently 
-				if (column.Filters.Count > 0 && column.FilterType == QueryFilter.FilterTypes.SupportRepresentative)
+				if (column.Filters.Count > 0 && column.FilterType == QueryFilter.FilterTypes.SupportRepGroup)
 				{
 					QueryJoin join = SelectedQuery.QueryDefinition.Joins.Find(j => j.ChildAlias == column.TableName);
 					string colRef = string.IsNullOrEmpty(column.SortExpression) ? column.ColumnAlias : string.Format("{0}{1}", string.IsNullOrEmpty(column.TableName) ? "t0" : column.TableName, column.SortExpression);
@@ -1064,7 +1064,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 						}
 						switch (filter.FilterCondition)
 						{
-							case QueryFilter.FilterConditions.IsMemberOfRepGroup:
+							case QueryFilter.FilterConditions.MyGroups:
                                 StringBuilder groups = new StringBuilder();
                                 foreach (Group group in CurrentRepProxyService.SupportRepresentative.Groups)
                                 {
@@ -1072,7 +1072,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                                 }
                                 StaticFilter += string.Format("{0}{1} IN ( {2} )", join.ParentAlias, join.ParentRelationalIdentifier, groups.ToString().TrimEnd(','));
 								break;
-							case QueryFilter.FilterConditions.InRepGroup:
+							case QueryFilter.FilterConditions.MyPrimaryGroups:
 								StaticFilter += string.Format("{0}{1} IN ( {2} )", join.ParentAlias, join.ParentRelationalIdentifier, CurrentRepProxyService.SupportRepresentative.DefaultGroup.Identifier);
 								break;
 							case QueryFilter.FilterConditions.Contains:
@@ -1081,10 +1081,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 							case QueryFilter.FilterConditions.DoesNotContain:
 								StaticFilter += string.Format("{0} NOT LIKE N'%{1}%'", colRef, filter.Value1.ToString().Replace("'", "''"));
 								break;
-							case QueryFilter.FilterConditions.IsEqualTo:
+							case QueryFilter.FilterConditions.Is:
 								StaticFilter += string.Format("{0} = N'{1}'", colRef, filter.Value1.ToString().Replace("'", "''"));
 								break;
-							case QueryFilter.FilterConditions.IsNotEqualTo:
+							case QueryFilter.FilterConditions.IsNot:
 								StaticFilter += string.Format("{0} <> N'{1}'", colRef, filter.Value1.ToString().Replace("'", "''"));
 								break;
 							case QueryFilter.FilterConditions.StartsWith:
@@ -1104,7 +1104,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				}
 
 				// Support modules are handled differently 
-				if (column.Filters.Count > 0 && column.FilterType == QueryFilter.FilterTypes.User)
+				if (column.Filters.Count > 0 && column.FilterType == QueryFilter.FilterTypes.SupportRep)
 				{
 					QueryJoin join = SelectedQuery.QueryDefinition.Joins.Find(j => j.ChildAlias == column.TableName);
 					string colRef = string.IsNullOrEmpty(column.SortExpression) ? column.ColumnAlias : string.Format("{0}{1}", string.IsNullOrEmpty(column.TableName) ? "t0" : column.TableName, column.SortExpression);
@@ -1116,13 +1116,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 						}
 						switch (filter.FilterCondition)
 						{
-							case QueryFilter.FilterConditions.UserIsMe:
+							case QueryFilter.FilterConditions.Me:
 								StaticFilter += string.Format("{0}{1} = {2}", join.ParentAlias, join.ParentRelationalIdentifier, CurrentRepProxyService.SupportRepresentative.Identifier);
 								break;
-							case QueryFilter.FilterConditions.InMyLocation:
+							case QueryFilter.FilterConditions.MyLocations:
 								StaticFilter += string.Format("{0}{1} IN ( SELECT ID FROM REPS WHERE ID_LOCATION IN ( {2} ) )", join.ParentAlias, join.ParentRelationalIdentifier, CurrentRepProxyService.SupportRepresentative.Location.Identifier);
 								break;
-							case QueryFilter.FilterConditions.IsMemberOfRepGroup:
+							case QueryFilter.FilterConditions.MyGroups:
 								StringBuilder groups = new StringBuilder();
 								foreach (Group group in CurrentRepProxyService.SupportRepresentative.Groups)
 								{
@@ -1130,7 +1130,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 								}
 								StaticFilter += string.Format("{0}{1} IN ( SELECT ID_MEMBER FROM REP_GROUPS WHERE ID_GROUP IN ( {2} ) )", join.ParentAlias, join.ParentRelationalIdentifier, groups.ToString().TrimEnd(','));
 								break;
-							case QueryFilter.FilterConditions.InRepGroup:
+							case QueryFilter.FilterConditions.MyPrimaryGroups:
 								StaticFilter += string.Format("{0}{1} IN ( SELECT ID FROM REPS WHERE ID_DEFAULT_GROUP IN ( {2} ) )", join.ParentAlias, join.ParentRelationalIdentifier, CurrentRepProxyService.SupportRepresentative.DefaultGroup.Identifier);
 								break;
 							case QueryFilter.FilterConditions.Contains:
@@ -1139,10 +1139,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 							case QueryFilter.FilterConditions.DoesNotContain:
 								StaticFilter += string.Format("{0} NOT LIKE N'%{1}%'", colRef, filter.Value1.ToString().Replace("'", "''"));
 								break;
-							case QueryFilter.FilterConditions.IsEqualTo:
+							case QueryFilter.FilterConditions.Is:
 								StaticFilter += string.Format("{0} = N'{1}'", colRef, filter.Value1.ToString().Replace("'", "''"));
 								break;
-							case QueryFilter.FilterConditions.IsNotEqualTo:
+							case QueryFilter.FilterConditions.IsNot:
 								StaticFilter += string.Format("{0} <> N'{1}'", colRef, filter.Value1.ToString().Replace("'", "''"));
 								break;
 							case QueryFilter.FilterConditions.StartsWith:
@@ -1487,8 +1487,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				{
 					switch (column.DateFormat)
 					{
-						case QueryColumn.DateColumnFormat.ShortDate:
-						case QueryColumn.DateColumnFormat.FullDate:
+						case QueryColumn.DateColumnFormat.Date:
+						case QueryColumn.DateColumnFormat.DateTime:
 							{
 								DateTime tempDate = DateTime.Parse(columnValue);
 								columnValue = tempDate.ToString("d");
@@ -1498,7 +1498,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 								DateTime tempDate = DateTime.Parse(columnValue);
 								columnValue = tempDate.ToString("T");
 							} break;
-						case QueryColumn.DateColumnFormat.Month:
+						case QueryColumn.DateColumnFormat.MonthYear:
 							{
 								DateTime tempDate = DateTime.Parse(columnValue);
 								columnValue = tempDate.ToString("Y");
@@ -1790,11 +1790,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 						}
 						switch (dateFormat)
 						{
-							case QueryColumn.DateColumnFormat.ShortDate:
-							case QueryColumn.DateColumnFormat.FullDate:
+							case QueryColumn.DateColumnFormat.Date:
+							case QueryColumn.DateColumnFormat.DateTime:
 								dateFilter = string.Format("DATEADD(DAY, DATEDIFF(DAY, 0, [{0}]), 0) = CAST('{1}' as datetime)", values[0], formattedValue);
 								break;
-							case QueryColumn.DateColumnFormat.Month:
+							case QueryColumn.DateColumnFormat.MonthYear:
 								dateFilter = string.Format("DATEADD(MONTH, DATEDIFF(MONTH, 0, [{0}]), 0) = CAST('{1}' as datetime)", values[0], formattedValue);
 								break;
 							case QueryColumn.DateColumnFormat.Year:
@@ -1832,11 +1832,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 						}
 						switch (dateFormat)
 						{
-							case QueryColumn.DateColumnFormat.ShortDate:
-							case QueryColumn.DateColumnFormat.FullDate:
+							case QueryColumn.DateColumnFormat.Date:
+							case QueryColumn.DateColumnFormat.DateTime:
 								dateFilter = string.Format("DATEADD(DAY, DATEDIFF(DAY, 0, [{0}]), 0) = CAST('{1}' as datetime)", values[0], formattedValue);
 								break;
-							case QueryColumn.DateColumnFormat.Month:
+							case QueryColumn.DateColumnFormat.MonthYear:
 								dateFilter = string.Format("DATEADD(MONTH, DATEDIFF(MONTH, 0, [{0}]), 0) = CAST('{1}' as datetime)", values[0], formattedValue);
 								break;
 							case QueryColumn.DateColumnFormat.Year:
@@ -1885,7 +1885,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 							filterExpression.Append(" OR ");
 						}
 						firstColumn = false;
-						if (column.FilterType == QueryFilter.FilterTypes.DateTime)
+						if (column.FilterType == QueryFilter.FilterTypes.Date)
 						{
 							DateTime tempDate;
 							if (DateTime.TryParse(searchItem, out tempDate))
