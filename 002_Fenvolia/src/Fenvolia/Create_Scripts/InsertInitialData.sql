@@ -30,10 +30,20 @@ INSERT INTO [dbo].[SERVICE_CONTRACT_STATUSES] ([LABEL], [LABEL_EUD], [POSITION],
 INSERT INTO [dbo].[CMDB_STATUSES] ([LABEL], [LABEL_ON_EUD], [PENDING_DELETION]) VALUES (N'Active', N'Active', 0)
 GO
 UPDATE [dbo].[CONFIG] SET [ID_DEF_INCIDENT_STATUS] = 1, [ID_DEF_OWNER_GROUP] = 2
+-- The web application's address on this machine as 005_Fenvolia/web-start.sh serves it; links in
+-- notifications and incident saves outside the web application are built from it.
+UPDATE [dbo].[CONFIG] SET [TECH_CLIENT_URL] = N'http://127.0.0.1:8080/'
 GO
-INSERT INTO [dbo].[SLA] ([SLA_NAME], [SLA_IS_DEFAULT]) VALUES (N'Default', 1)
+-- The default agreement: every day open (DAYS_ENABLED 127 = all seven weekday flags), 00:00 to 23:59
+-- (times as HHMM), no thresholds, no approval.
+INSERT INTO [dbo].[SLA] ([SLA_NAME], [SLA_IS_DEFAULT], [DAYS_ENABLED], [REQUIRE_APPROVAL], [CHANGE_REQUIRE_APPROVAL], [PENDING_DELETION], [SEND_CLOSE_RES_TO_CUST],
+ [SUN_TIME_START], [SUN_TIME_END], [MON_TIME_START], [MON_TIME_END], [TUE_TIME_START], [TUE_TIME_END], [WED_TIME_START], [WED_TIME_END],
+ [THU_TIME_START], [THU_TIME_END], [FRI_TIME_START], [FRI_TIME_END], [SAT_TIME_START], [SAT_TIME_END])
+VALUES (N'Default', 1, 127, 0, 0, 0, 0, 0, 2359, 0, 2359, 0, 2359, 0, 2359, 0, 2359, 0, 2359, 0, 2359)
 GO
-INSERT INTO [dbo].[CUSTOM_FIELD_COLLECTIONS] ([TYPE], [NAME], [PENDING_DELETION]) VALUES (1, N'Incident', 0)
+-- Collection types as CustomFieldCollectionTypes numbers them: 0 incident, 1 customer.
+INSERT INTO [dbo].[CUSTOM_FIELD_COLLECTIONS] ([TYPE], [NAME], [PENDING_DELETION]) VALUES (0, N'Incident', 0)
+INSERT INTO [dbo].[CUSTOM_FIELD_COLLECTIONS] ([TYPE], [NAME], [PENDING_DELETION]) VALUES (1, N'Customer', 0)
 GO
 INSERT INTO [dbo].[CONFIG_CHANGE] ([ID_DEFAULT_STATUS], [CUSTOM_FIELD_TAB_NAME]) VALUES (1, N'Custom')
 INSERT INTO [dbo].[CONFIG_PROBLEM] ([ID_DEFAULT_STATUS], [CUSTOM_FIELD_TAB_NAME]) VALUES (1, N'Custom')

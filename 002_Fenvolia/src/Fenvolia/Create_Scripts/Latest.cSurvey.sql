@@ -30,17 +30,17 @@ CREATE TABLE [dbo].[SURVEY] (
  [DT_CREATED] datetime NULL,
  [DT_EXPIRE] datetime NULL,
  [DT_MODIFIED] datetime NULL,
- [TITLE] nvarchar(255) NULL,
- [DESCRIPTION] nvarchar(255) NULL,
- [ACTIVE] nvarchar(255) NULL,
- [ANONYMOUS] nvarchar(255) NULL,
- [REP_ACCESSIBLE] nvarchar(255) NULL,
- [MESSAGE_BODY] nvarchar(255) NULL,
- [MESSAGE_SUBJECT] nvarchar(255) NULL,
- [EXPIRATION_TEXT] nvarchar(255) NULL,
+ [TITLE] nvarchar(256) NULL,
+ [DESCRIPTION] nvarchar(1024) NULL,
+ [ACTIVE] bit NULL DEFAULT 0,
+ [ANONYMOUS] bit NULL DEFAULT 0,
+ [REP_ACCESSIBLE] bit NULL DEFAULT 0,
+ [MESSAGE_BODY] nvarchar(max) NULL,
+ [MESSAGE_SUBJECT] nvarchar(2048) NULL,
+ [EXPIRATION_TEXT] nvarchar(1024) NULL,
  [PENDING_DELETION] bit NULL DEFAULT 0,
- [FREQUENCY_INCIDENT] nvarchar(255) NULL,
- [FREQUENCY_DAY] nvarchar(255) NULL,
+ [FREQUENCY_INCIDENT] int NULL,
+ [FREQUENCY_DAY] int NULL,
  [DISPLAY_INC_NUMBER] bit NULL DEFAULT 0,
  [DISPLAY_INC_DT_CREATED] bit NULL DEFAULT 0,
  [DISPLAY_INC_DT_CLOSED] bit NULL DEFAULT 0,
@@ -103,25 +103,30 @@ CREATE PROCEDURE [dbo].[GET_ALL_QUESTIONS]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[QUESTION]
+SELECT [ID], [TYPE], [LABEL], [DESCRIPTION], [REQUIRED], [PENDING_DELETION], [IMAGE_TYPE], [CHOICES] FROM [dbo].[QUESTION] WHERE ISNULL([PENDING_DELETION], 0) = 0 ORDER BY [LABEL]
 GO
 CREATE PROCEDURE [dbo].[GET_ALL_SURVEYS]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[SURVEY]
+SELECT * FROM [dbo].[SURVEY] WHERE ISNULL([PENDING_DELETION], 0) = 0 ORDER BY [TITLE]
 GO
 CREATE PROCEDURE [dbo].[GET_AVAILABLE_SURVEYS_FOR_SENDING]
 
 AS
 SET NOCOUNT ON
+-- The surveys due for sending: active, not being deleted, activated by now and not yet expired.
 SELECT * FROM [dbo].[SURVEY]
+WHERE [ACTIVE] = 1 AND ISNULL([PENDING_DELETION], 0) = 0
+ AND [DT_ACTIVATED] IS NOT NULL AND [DT_ACTIVATED] <= GETDATE()
+ AND ([DT_EXPIRE] IS NULL OR [DT_EXPIRE] > GETDATE())
+ORDER BY [ID]
 GO
 CREATE PROCEDURE [dbo].[GET_IMAGE_FOR_QUESTION]
 @questionID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[QUESTION]
+SELECT [ID], [IMAGE], [IMAGE_TYPE] FROM [dbo].[QUESTION] WHERE [ID] = @questionID
 GO
 CREATE PROCEDURE [dbo].[GET_LAST_SENT_SURVEY_DATE_FOR_CUSTOMER]
 @surveyID int = NULL,
@@ -129,20 +134,39 @@ CREATE PROCEDURE [dbo].[GET_LAST_SENT_SURVEY_DATE_FOR_CUSTOMER]
 @dateSent datetime = NULL OUTPUT
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[SURVEY]
-SET @dateSent = NULL
+-- When this survey was last sent to this customer; NULL when never.
+SELECT @dateSent = MAX([DT_SENT]) FROM [dbo].[REQUEST]
+WHERE [ID_SURVEY] = @surveyID AND [ID_RECIPIENT] = @customerID AND ISNULL([PENDING_DELETION], 0) = 0
 GO
 CREATE PROCEDURE [dbo].[GET_QUESTIONS_FOR_SURVEY]
 @idSurvey int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[QUESTION]
+-- The survey's questions in their order.
+SELECT q.[ID], q.[TYPE], q.[LABEL], q.[DESCRIPTION], q.[REQUIRED], q.[IMAGE_TYPE], q.[CHOICES], sq.[POS]
+FROM [dbo].[SURVEY_QUESTIONS] AS sq
+INNER JOIN [dbo].[QUESTION] AS q ON q.[ID] = sq.[ID_QUESTION]
+WHERE sq.[ID_SURVEY] = @idSurvey
+ORDER BY sq.[POS], sq.[ID]
 GO
 CREATE PROCEDURE [dbo].[GET_QUESTIONS_RESPONSES_FOR_REQUEST]
 @requestUNID uniqueidentifier = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[QUESTION]
+-- The request's survey questions in order, each with the answer given to it (RESPONSE, NULL when
+-- unanswered). REQUEST.UNID holds the GUID as text, with or without braces.
+DECLARE @requestId int
+DECLARE @surveyId int
+SELECT TOP 1 @requestId = [ID], @surveyId = [ID_SURVEY] FROM [dbo].[REQUEST]
+WHERE LOWER(REPLACE(REPLACE([UNID], N'{', N''), N'}', N'')) = LOWER(CAST(@requestUNID AS nvarchar(36)))
+ORDER BY [ID]
+SELECT q.[ID], q.[TYPE], q.[LABEL], q.[DESCRIPTION], q.[REQUIRED], q.[CHOICES], sq.[POS],
+ r.[RESPONSE], r.[DT_SUBMITTED], @requestId AS [ID_REQUEST], @surveyId AS [ID_SURVEY]
+FROM [dbo].[SURVEY_QUESTIONS] AS sq
+INNER JOIN [dbo].[QUESTION] AS q ON q.[ID] = sq.[ID_QUESTION]
+LEFT OUTER JOIN [dbo].[RESPONSE] AS r ON r.[ID_REQUEST] = @requestId AND r.[ID_QUESTION] = q.[ID]
+WHERE sq.[ID_SURVEY] = @surveyId
+ORDER BY sq.[POS], sq.[ID]
 GO
 CREATE PROCEDURE [dbo].[GET_QUESTION_DETAILS]
 @id int = NULL
@@ -158,18 +182,34 @@ SET NOCOUNT ON
 SELECT * FROM [dbo].[SURVEY] WHERE (@id IS NULL OR [ID] = @id)
 GO
 CREATE PROCEDURE [dbo].[GET_SURVEYS_FOR_A_CATEGORY]
-
+@catID1 int = NULL,
+@catID2 int = NULL,
+@catID3 int = NULL,
+@catID4 int = NULL,
+@catID5 int = NULL,
+@catID6 int = NULL,
+@catID7 int = NULL,
+@catID8 int = NULL,
+@catID9 int = NULL,
+@catID10 int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[SURVEY]
+-- The surveys (not being deleted) tied to the category or any of its ancestors (@catID1 the
+-- top of the ancestry, down to the category itself).
+SELECT s.* FROM [dbo].[SURVEY] AS s
+WHERE ISNULL(s.[PENDING_DELETION], 0) = 0
+ AND s.[ID] IN (SELECT sc.[ID_SURVEY] FROM [dbo].[SURVEY_CATEGORIES] AS sc
+  WHERE sc.[ID_CATEGORY] IN (@catID1, @catID2, @catID3, @catID4, @catID5, @catID6, @catID7, @catID8, @catID9, @catID10))
+ORDER BY s.[TITLE]
 GO
 CREATE PROCEDURE [dbo].[GET_SURVEY_RECIPIENT_EMAIL]
 @recipientID int = NULL,
-@emailAddress nvarchar(50) = NULL OUTPUT
+@emailAddress nvarchar(255) = NULL OUTPUT
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[SURVEY]
-SET @emailAddress = NULL
+-- The customer's e-mail address; an empty string (nothing is sent) when there is none.
+SET @emailAddress = N''
+SELECT @emailAddress = ISNULL(LTRIM(RTRIM([EMAIL])), N'') FROM [cSupport].[dbo].[CUSTOMERS] WHERE [ID] = @recipientID
 GO
 CREATE PROCEDURE [dbo].[SAVE_QUESTION]
 @image varbinary(max) = NULL,
@@ -248,13 +288,75 @@ CREATE PROCEDURE [dbo].[SAVE_SURVEY]
 @displayIncFieldsAboveSurvey bit = NULL
 AS
 SET NOCOUNT ON
+-- Another survey with the same title: -10001, which SurveyProxyService turns into a duplicate error.
+IF EXISTS (SELECT 1 FROM [dbo].[SURVEY] WHERE LOWER([TITLE]) = LOWER(@title) AND [ID] <> ISNULL(@id, 0) AND ISNULL([PENDING_DELETION], 0) = 0)
+ RETURN -10001
+DECLARE @surveyId int
+DECLARE @wasActive bit
 IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[SURVEY] WHERE ID = @id)
 BEGIN
- UPDATE [dbo].[SURVEY] SET [TITLE] = @title, [DESCRIPTION] = @description, [ACTIVE] = @active, [ANONYMOUS] = @anonymous, [MESSAGE_BODY] = @messageBody, [MESSAGE_SUBJECT] = @messageSubject, [EXPIRATION_TEXT] = @expirationText, [DISPLAY_INC_NUMBER] = @displayIncNumber, [DISPLAY_INC_CUST_URL] = @displayIncCustUrl, [DISPLAY_INC_REP_URL] = @displayIncRepUrl, [DISPLAY_INC_FIELDS_ABOVE_SURVEY] = @displayIncFieldsAboveSurvey WHERE ID = @id
- RETURN @id
+ SET @surveyId = @id
+ SELECT @wasActive = ISNULL([ACTIVE], 0) FROM [dbo].[SURVEY] WHERE [ID] = @id
+ UPDATE [dbo].[SURVEY] SET [ID_EDITOR] = @editorID, [DT_EXPIRE] = @expiryDate, [DT_MODIFIED] = ISNULL(@modifyDate, GETDATE()),
+  [TITLE] = @title, [DESCRIPTION] = @description, [ACTIVE] = @active, [ANONYMOUS] = @anonymous, [REP_ACCESSIBLE] = @accessibleToRep,
+  [MESSAGE_BODY] = @messageBody, [MESSAGE_SUBJECT] = @messageSubject, [EXPIRATION_TEXT] = @expirationText,
+  [FREQUENCY_INCIDENT] = @incidentFrequency, [FREQUENCY_DAY] = @dayFrequency,
+  [DISPLAY_INC_NUMBER] = @displayIncNumber, [DISPLAY_INC_DT_CREATED] = @displayIncDateCreated, [DISPLAY_INC_DT_CLOSED] = @displayIncDateClosed,
+  [DISPLAY_INC_DESC] = @displayIncDescription, [DISPLAY_INC_RES] = @displayIncReslotion, [DISPLAY_INC_CUST_URL] = @displayIncCustUrl,
+  [DISPLAY_INC_REP_URL] = @displayIncRepUrl, [DISPLAY_INC_FIELDS_ABOVE_SURVEY] = @displayIncFieldsAboveSurvey
+ WHERE [ID] = @id
+ -- Activation starts the sending window: incidents closed from then on are surveyed.
+ IF @active = 1 AND @wasActive = 0
+  UPDATE [dbo].[SURVEY] SET [DT_ACTIVATED] = GETDATE() WHERE [ID] = @id
 END
-INSERT INTO [dbo].[SURVEY] ([TITLE], [DESCRIPTION], [ACTIVE], [ANONYMOUS], [MESSAGE_BODY], [MESSAGE_SUBJECT], [EXPIRATION_TEXT], [DISPLAY_INC_NUMBER], [DISPLAY_INC_CUST_URL], [DISPLAY_INC_REP_URL], [DISPLAY_INC_FIELDS_ABOVE_SURVEY]) VALUES (@title, @description, @active, @anonymous, @messageBody, @messageSubject, @expirationText, @displayIncNumber, @displayIncCustUrl, @displayIncRepUrl, @displayIncFieldsAboveSurvey)
-RETURN SCOPE_IDENTITY()
+ELSE
+BEGIN
+ INSERT INTO [dbo].[SURVEY] ([ID_AUTHOR], [ID_EDITOR], [DT_CREATED], [DT_EXPIRE], [DT_MODIFIED], [DT_ACTIVATED], [TITLE], [DESCRIPTION], [ACTIVE], [ANONYMOUS],
+  [REP_ACCESSIBLE], [MESSAGE_BODY], [MESSAGE_SUBJECT], [EXPIRATION_TEXT], [PENDING_DELETION], [FREQUENCY_INCIDENT], [FREQUENCY_DAY],
+  [DISPLAY_INC_NUMBER], [DISPLAY_INC_DT_CREATED], [DISPLAY_INC_DT_CLOSED], [DISPLAY_INC_DESC], [DISPLAY_INC_RES], [DISPLAY_INC_CUST_URL],
+  [DISPLAY_INC_REP_URL], [DISPLAY_INC_FIELDS_ABOVE_SURVEY])
+ VALUES (@authorID, @editorID, ISNULL(@dateCreated, GETDATE()), @expiryDate, ISNULL(@modifyDate, GETDATE()), CASE WHEN @active = 1 THEN GETDATE() ELSE NULL END,
+  @title, @description, @active, @anonymous, @accessibleToRep, @messageBody, @messageSubject, @expirationText, 0, @incidentFrequency, @dayFrequency,
+  @displayIncNumber, @displayIncDateCreated, @displayIncDateClosed, @displayIncDescription, @displayIncReslotion, @displayIncCustUrl,
+  @displayIncRepUrl, @displayIncFieldsAboveSurvey)
+ SET @surveyId = SCOPE_IDENTITY()
+END
+-- The questions (in the order given) and categories: comma-separated identifiers, a trailing comma allowed.
+DECLARE @list nvarchar(1024)
+DECLARE @pos int
+DECLARE @item nvarchar(32)
+DECLARE @n int
+IF @surveyQuestionIDs IS NOT NULL
+BEGIN
+ DELETE FROM [dbo].[SURVEY_QUESTIONS] WHERE [ID_SURVEY] = @surveyId
+ SET @list = @surveyQuestionIDs + N','
+ SET @n = 0
+ WHILE LEN(@list) > 0
+ BEGIN
+  SET @pos = CHARINDEX(N',', @list)
+  SET @item = LTRIM(RTRIM(SUBSTRING(@list, 1, @pos - 1)))
+  SET @list = SUBSTRING(@list, @pos + 1, LEN(@list))
+  IF LEN(@item) > 0
+  BEGIN
+   SET @n = @n + 1
+   INSERT INTO [dbo].[SURVEY_QUESTIONS] ([ID_SURVEY], [ID_QUESTION], [POS]) VALUES (@surveyId, CAST(@item AS int), @n)
+  END
+ END
+END
+IF @categoryIDs IS NOT NULL
+BEGIN
+ DELETE FROM [dbo].[SURVEY_CATEGORIES] WHERE [ID_SURVEY] = @surveyId
+ SET @list = @categoryIDs + N','
+ WHILE LEN(@list) > 0
+ BEGIN
+  SET @pos = CHARINDEX(N',', @list)
+  SET @item = LTRIM(RTRIM(SUBSTRING(@list, 1, @pos - 1)))
+  SET @list = SUBSTRING(@list, @pos + 1, LEN(@list))
+  IF LEN(@item) > 0
+   INSERT INTO [dbo].[SURVEY_CATEGORIES] ([ID_SURVEY], [ID_CATEGORY]) VALUES (@surveyId, CAST(@item AS int))
+ END
+END
+RETURN @surveyId
 GO
 CREATE PROCEDURE [dbo].[GET_DB_VERSION]
 @DBVersion nvarchar(32) = NULL OUTPUT
