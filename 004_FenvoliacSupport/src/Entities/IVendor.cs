@@ -10,5 +10,20 @@ namespace Fenvolia.cSupport.Entities
 		/// Gets the identifier of the vendor.
 		/// </summary>
 		int Identifier { get; }
+
+		/// <summary>
+		/// Gets the name the vendor is shown by.
+		/// </summary>
+		string DisplayName { get; }
+
+		/// <summary>
+		/// Gets the key of the vendor in lists, "identifier:entity type number".
+		/// </summary>
+		string VendorInfo { get; }
+
+		/// <summary>
+		/// Gets the name followed by the kind of vendor, such as "Main Office (Company)".
+		/// </summary>
+		string DisplayNameAndVendorType { get; }
 	}
 }

@@ -177,7 +177,7 @@ namespace Fenvolia.WebServices
                 if (problem.Category != null)
                 {
                     category = new cSupport.Entities.Category(problem.Category.Identifier, categoryLoadSpan);
-                    if (CategoryService.CanGroupsAccessCategory(category, user.Groups, cSupport.Entities.GroupTypes.External))
+                    if (CategoryService.CanGroupsAccessCategory(category, user.Groups, cSupport.Entities.GroupTypes.Customer))
                     {
                         apiProblems.Add(problem);
                     }

@@ -17,6 +17,13 @@ using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities.Generated;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+using Company = Fenvolia.cSupport.Entities.Company;
+using CostCenter = Fenvolia.cSupport.Entities.CostCenter;
+using JobFunction = Fenvolia.cSupport.Entities.JobFunction;
+using PurchaseStatus = Fenvolia.cSupport.Entities.PurchaseStatus;
+using Asset = Fenvolia.cSupport.Entities.Asset;
+using EntityTypes = Fenvolia.cSupport.Entities.EntityTypes;
+using Product = Fenvolia.cSupport.Entities.Product;
 
 namespace Fenvolia.WebServices
 {
@@ -719,7 +726,7 @@ namespace Fenvolia.WebServices
         public Fenvolia.cSupport.WebServices.Entities.Collections.CustomerCollection GetCustomersWithPurchases(int currentUserIdentifier, int eudIdentifier)
         {
             Fenvolia.cSupport.Entities.Collections.CustomerCollection customers = null;
-                customers = CustomerCollectionService.GetCustomersWithEudWorkItems(eudIdentifier, currentUserIdentifier, EntityTypes.PurchaseRequest);
+                customers = CustomerCollectionService.GetCustomersWithEudWorkItems(eudIdentifier, currentUserIdentifier, EntityTypes.Purchase);
 
             Fenvolia.cSupport.WebServices.Entities.Collections.CustomerCollection webCustomers = new  Fenvolia.cSupport.WebServices.Entities.Collections.CustomerCollection();
             foreach (Fenvolia.cSupport.Entities.Customer customer in customers)

@@ -12,6 +12,10 @@ namespace Fenvolia.WebServices {
     using System.Web.Services.Protocols;
     using System.Xml.Serialization;
     using WorkItemViewerQueryType = Fenvolia.cSupport.WebServices.Entities.WorkItemViewerQueryType;
+    using IncidentStatus = Fenvolia.cSupport.Entities.IncidentStatus;
+    using ProblemStatus = Fenvolia.cSupport.Entities.ProblemStatus;
+    using ChangeStatus = Fenvolia.cSupport.Entities.ChangeStatus;
+    using PurchaseStatus = Fenvolia.cSupport.Entities.PurchaseStatus;
     
     
     /// <summary>

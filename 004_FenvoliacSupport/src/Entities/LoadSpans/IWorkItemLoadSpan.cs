@@ -11,6 +11,10 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 		/// </summary>
 		bool Load { get; set; }
 		/// <summary>
+		/// Gets whether the work item's number is loaded.
+		/// </summary>
+		LoadSpanProperty Number { get; }
+		/// <summary>
 		/// Gets the load span of the customer.
 		/// </summary>
 		CustomerLoadSpan Customer { get; }

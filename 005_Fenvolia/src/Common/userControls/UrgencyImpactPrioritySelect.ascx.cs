@@ -26,7 +26,7 @@ namespace Fenvolia.Common.userControls
             {
                 // The "Select" placeholder has value "0", so this passes 0 when nothing is chosen.
                 return new Urgency(int.Parse(uxDropDownList_Urgency.SelectedValue)
-                    ,new UrgencyLoadSpan(justIdentity: true));
+                    ,new UrgencyLoadSpan(loadAllProperties: false));
             }
             set
             {
@@ -48,7 +48,7 @@ namespace Fenvolia.Common.userControls
             get 
             {
                 return new Impact(int.Parse(uxDropDownList_Impact.SelectedValue)
-                    , new ImpactLoadSpan(justIdentity: true)); 
+                    , new ImpactLoadSpan(loadAllProperties: false)); 
             }
             set
             {

@@ -48,7 +48,7 @@ namespace Fenvolia.Desktop.UserControls
         public bool showConfig;
 
         private System.Guid itemGuid = System.Guid.Empty;
-        private ChartViewerType chartValue = ChartViewerType.Unknown;
+        private ChartViewerType chartValue = ChartViewerType.Null;
         private EntityTypes workItemType = EntityTypes.Unknown;
 
         protected System.Web.UI.UpdatePanel uxupn_ContentContainer;
@@ -92,78 +92,78 @@ namespace Fenvolia.Desktop.UserControls
 
         private void LoadComponent()
         {
-            ContentPageType contentType = (ContentPageType)this.contentNumber;
+            int contentType = this.contentNumber;
 
             switch (contentType)
             {
-                case ContentPageType.BlogViewer:
+                case PortalComponentType.cSupportBlog:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(BlogReaderUrl, this.id_Portal.ToString(), this.param1.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.Afo:
+                case PortalComponentType.URLViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(UrlViewerUrl, HttpUtility.UrlEncode(this.param1.ToString()), this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                     this.uxFrame_Content.Attributes["scrolling"] = "no";
                 }
 
                 break;
-                case ContentPageType.RssReader:
+                case PortalComponentType.RSSViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(RssReaderUrl, HttpUtility.UrlEncode(this.param1.ToString()), HttpUtility.HtmlEncode(this.param2.ToString()), this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.Reports:
+                case PortalComponentType.ReportViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(ReportUrl, HttpUtility.UrlEncode(this.param1.ToString()), this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.refreshInterval.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.KnowledgebaseSearch:
+                case PortalComponentType.KnowledgeSearch:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(KBaseSearchUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.Weather:
+                case PortalComponentType.Weather:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(WeatherUrl, HttpUtility.UrlEncode(this.param1.ToString()), this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.Goals:
+                case PortalComponentType.RepGoals:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(GoalsUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.FavoriteViews:
+                case PortalComponentType.FavoriteQueries:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(FavoriteViewsUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.QueryChartViewer:
+                case PortalComponentType.QueryChartViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(QueryChartViewerUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), this.param1.ToString(), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()), string.IsNullOrEmpty(this.param2.ToString()) ? "0" : this.param2.ToString());
                 }
 
                 break;
-                case ContentPageType.SavedQueryViewer:
+                case PortalComponentType.QueryViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(QueryViewerUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), this.param1.ToString(), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.ConfigurationItemRelationshipViewer:
+                case PortalComponentType.ConfigurationItemRelationshipViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(ConfigurationItemRelationshipViewerUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), this.param1.ToString(), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }
 
                 break;
-                case ContentPageType.TwitterViewer:
+                case PortalComponentType.TwitterViewer:
                 {
                     this.uxFrame_Content.Attributes["src"] = string.Format(TwitterViewerUrl, this.id_Portal.ToString(), HttpUtility.UrlEncode(this.width.ToString()), HttpUtility.UrlEncode(this.header), HttpUtility.UrlEncode(this.height.ToString()), HttpUtility.UrlEncode(this.showConfig.ToString()));
                 }

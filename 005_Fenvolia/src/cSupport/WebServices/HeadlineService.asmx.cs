@@ -62,7 +62,7 @@ namespace Fenvolia.cSupport.WebServices
             HeadlineLoadSpan ls = new HeadlineLoadSpan(true);
             ls.LoadGroupAccessProperties();
 
-            Fenvolia.cSupport.Entities.Collections.HeadlineCollection list = Services.HeadlineCollectionService.Get(ls, HeadlineAudience.CustomersOnly);
+            Fenvolia.cSupport.Entities.Collections.HeadlineCollection list = Services.HeadlineCollectionService.Get(ls, HeadlineAudience.Customers);
             WebServices.Entities.Collections.HeadlineCollection webList = new WebServices.Entities.Collections.HeadlineCollection();
 
             foreach (Fenvolia.cSupport.Entities.Headline value in list)
@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.WebServices
             HeadlineLoadSpan hls = new HeadlineLoadSpan(true);
             hls.LoadGroupAccessProperties();
 
-            Fenvolia.cSupport.Entities.Collections.HeadlineCollection list = Services.HeadlineCollectionService.Get(hls, HeadlineAudience.CustomersOnly, customer.Groups, GroupTypes.None);
+            Fenvolia.cSupport.Entities.Collections.HeadlineCollection list = Services.HeadlineCollectionService.Get(hls, HeadlineAudience.Customers, customer.Groups, GroupTypes.Null);
             WebServices.Entities.Collections.HeadlineCollection webList = new WebServices.Entities.Collections.HeadlineCollection();
 
             foreach (Fenvolia.cSupport.Entities.Headline value in list)

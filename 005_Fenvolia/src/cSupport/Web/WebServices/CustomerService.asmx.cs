@@ -323,7 +323,7 @@ namespace Fenvolia.cSupport.Web.WebServices
         [WebMethod(Description = "Returns True if the customer is authorized to view the workItem.")]
         public bool CustomerIsAuthorized(int customerIdentifier, int workItemIdentifier, Fenvolia.cSupport.WebServices.Entities.EntityTypes entityType)
         {
-            Fenvolia.cSupport.Entities.IWorkItemLoadSpan workItemLs = null;
+            Fenvolia.cSupport.Entities.LoadSpans.IWorkItemLoadSpan workItemLs = null;
             Fenvolia.cSupport.Entities.IWorkItem workItem = null;
 
             switch(entityType)

@@ -659,12 +659,12 @@ public class Agents : LicensedPageBase
         if (SelectConfigurationItemLinkButtonId == "uxLinkButton_CIAutoCreateSelectRepTemplate" ||
             SelectConfigurationItemLinkButtonId == "uxLinkButton_CISyncSelectRepTemplate")
         {
-            uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.SupportRep;
+            uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.SupportRepresentative;
         }
 
         if (SelectConfigurationItemLinkButtonId == "uxLinkButton_CIAutoCreateSelectRepGroupTemplate")
         {
-            uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.SupportGroup;
+            uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.SupportRepresentativeGroup;
         }
 
         // DataBind is called after the filter is set so the list shows only configuration items of
@@ -1676,7 +1676,7 @@ public class Agents : LicensedPageBase
         string message = "Configuration Item Auto Create Agent completed.";
         try
         {
-            AgentServices::CMDB.ConfigurationItemAutoCreateService.Execute(ConfigurationItemAssociatedItemTypes.SupportRep, new ConfigurationItem(int.Parse(uxHiddenField_CIAutoCreateRepIdentifier.Value)));
+            AgentServices::CMDB.ConfigurationItemAutoCreateService.Execute(ConfigurationItemAssociatedItemTypes.SupportRepresentative, new ConfigurationItem(int.Parse(uxHiddenField_CIAutoCreateRepIdentifier.Value)));
 
             LogMessage("Configuration Item Auto Create", message);
             DisplayMessage(message, "CiAutoCreateAgentJS");
@@ -1704,7 +1704,7 @@ public class Agents : LicensedPageBase
             // The rep template identifier is passed as the first template and the rep group
             // template as the second, with the direction taken from the ":1" or ":0" suffix of the
             // selected relationship.
-            AgentServices::CMDB.ConfigurationItemAutoCreateService.Execute(ConfigurationItemAssociatedItemTypes.SupportGroup, new ConfigurationItem(int.Parse(uxHiddenField_CIAutoCreateRepIdentifier.Value)),
+            AgentServices::CMDB.ConfigurationItemAutoCreateService.Execute(ConfigurationItemAssociatedItemTypes.SupportRepresentativeGroup, new ConfigurationItem(int.Parse(uxHiddenField_CIAutoCreateRepIdentifier.Value)),
                 new ConfigurationItem(int.Parse(uxHiddenField_CIAutoCreateRepGroupIdentifier.Value)),
                 relationship,
                 ddlSelected[1] == "1");
@@ -1760,7 +1760,7 @@ public class Agents : LicensedPageBase
             string[] ddlSelected = this.uxDropDownList_CISyncRepGroupsRelationshipType.SelectedValue.Split(new char[] { ':' });
             ConfigurationItemRelationship relationship = new ConfigurationItemRelationship(int.Parse(ddlSelected[0]));
 
-            AgentServices::CMDB.ConfigurationItemGroupSyncService.Execute(ConfigurationItemAssociatedItemTypes.SupportGroup,
+            AgentServices::CMDB.ConfigurationItemGroupSyncService.Execute(ConfigurationItemAssociatedItemTypes.SupportRepresentativeGroup,
                                                              new ConfigurationItem(int.Parse(uxHiddenField_CISyncRepGroupsTemplateIdentifier.Value)),
                                                              relationship,
                                                              ddlSelected[1] == "1");

@@ -1236,7 +1236,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     else if (parentID != null)
                     {
                         intParentID = Int32.Parse(parentID);
-                        creationMethod = TemplateCreationMethod.CreateChild;
+                        creationMethod = TemplateCreationMethod.AddChild;
                     }
                     else
                     {

@@ -149,7 +149,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             try
             {
                 int iSourceTemplateId = -1;
-                TemplateCreationMethod howTargetIsCreated = TemplateCreationMethod.ByAdding;
+                TemplateCreationMethod howTargetIsCreated = TemplateCreationMethod.AddChild;
 
                 int newNodeParentSelectedNode = -1;
 
@@ -165,9 +165,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 iSourceTemplateId = int.Parse(uxHiddenField_PreviouslySelectedNode.Value);
 
                 if (uxHiddenField_AddInsertMode.Value == "add")
-                    howTargetIsCreated = TemplateCreationMethod.ByAdding;
+                    howTargetIsCreated = TemplateCreationMethod.AddChild;
                 else
-                    howTargetIsCreated = TemplateCreationMethod.ByInserting;
+                    howTargetIsCreated = TemplateCreationMethod.Insert;
 
                 var templateProxyService = new WorkflowTemplateProxyService();
                 try

@@ -75,7 +75,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.KnowledgeResources
 				txtCommentsLabel.Text = SysConfig.Knowledge.LabelComments;
 
 				//load check boxes
-				if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswersSearchOption.SearchDescriptions) > 0)
+				if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswersSearchOption.Description) > 0)
 				{
 					uxCheckBox_SearchOptionsDescription.Checked = true;
 				}
@@ -83,7 +83,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.KnowledgeResources
 				// Submit never adds SearchCategories.
 				if (SysConfig.Incident.Categories.Enabled)
 				{
-					if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswersSearchOption.SearchCategories) > 0)
+					if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswersSearchOption.Categories) > 0)
 					{
 						uxCheckBox_SearchOptionsCategories.Checked = true;
 					}
@@ -119,11 +119,11 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.KnowledgeResources
 			// result is SearchDescriptions | SearchCategories.
 			if (uxCheckBox_SearchOptionsDescription.Checked)
 			{
-				knowledgeConfigData.RightAnswersSearchOptions = RightAnswersSearchOption.SearchDescriptions;
+				knowledgeConfigData.RightAnswersSearchOptions = RightAnswersSearchOption.Description;
 			}
 			if (uxCheckBox_SearchOptionsCategories.Checked)
 			{
-				knowledgeConfigData.RightAnswersSearchOptions = knowledgeConfigData.RightAnswersSearchOptions | RightAnswersSearchOption.SearchCategories;
+				knowledgeConfigData.RightAnswersSearchOptions = knowledgeConfigData.RightAnswersSearchOptions | RightAnswersSearchOption.Categories;
 			}
 
 			// SysConfig.Refresh follows the save so the static settings used by other pages show

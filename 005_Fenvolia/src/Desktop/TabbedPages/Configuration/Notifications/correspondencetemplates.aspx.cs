@@ -153,7 +153,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 				// The attachments frame is keyed by the template GUID, so Load_New or
 				// Load_Existing must set it first. A new template gets its GUID up front, so
 				// attachments can be linked before it is saved.
-				ifraAttachments.Attributes["src"] = string.Format("{0}?AttachmentType={1}&Guid={2}", ResolveUrl("~/Common/Pages/Attachments.aspx"), AttachmentType.CorrespondenceTemplate.ToString(), txtTemplateGuid.Value);
+				ifraAttachments.Attributes["src"] = string.Format("{0}?AttachmentType={1}&Guid={2}", ResolveUrl("~/Common/Pages/Attachments.aspx"), ((int)Fenvolia.cSupport.Web.AttachmentTypes.CorrespondenceTemplate).ToString(), txtTemplateGuid.Value);
 			}
 			InitCorrespondencePreviewSelection();
 			// Item 5 is service contracts. If it is the only enabled preview type, the
@@ -252,7 +252,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 			{
 				chkUseWithChanges.Checked = true;
 			}
-			if ((CorrespondenceTemplateContainerType.Purchasing & template.Containers) > 0)
+			if ((CorrespondenceTemplateContainerType.Purchase & template.Containers) > 0)
 			{
 				chkUseWithPurchases.Checked = true;
 			}
@@ -373,7 +373,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 			}
 			if (chkUseWithPurchases.Checked)
 			{
-				template.Containers |= CorrespondenceTemplateContainerType.Purchasing;
+				template.Containers |= CorrespondenceTemplateContainerType.Purchase;
 			}
 			if (chkUseWithServiceContracts.Checked)
 			{

@@ -136,7 +136,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing
 
             // The lists are rebuilt from the refreshed settings. A status pending deletion stays
             // in a list only while it is that list's default.
-            InitStatusDropDownList(uxDropDownList_DefaultStatus, PurchaseStatusTypes.Active, SysConfig.Purchasing.DefaultStatus);
+            InitStatusDropDownList(uxDropDownList_DefaultStatus, PurchaseStatusTypes.Open, SysConfig.Purchasing.DefaultStatus);
             InitStatusDropDownList(uxDropDownList_DefaultClosedStatus, PurchaseStatusTypes.Closed, SysConfig.Purchasing.DefaultClosedStatus);
             uxTextBox_CustomFieldTabName.Text = String.IsNullOrEmpty(SysConfig.Purchasing.CustomFieldsTabName) ? "Custom" : SysConfig.Purchasing.CustomFieldsTabName;
         }
@@ -250,7 +250,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing
             uxRadioButtonList_UseCustFields.SelectedIndex = (SysConfig.Purchasing.UseCustomFields) ? 0 : 1;
             uxRadioButtonList_UseCustFields_SelectedIndexChanged(null, null);
 
-            InitStatusDropDownList(uxDropDownList_DefaultStatus, PurchaseStatusTypes.Active, SysConfig.Purchasing.DefaultStatus);
+            InitStatusDropDownList(uxDropDownList_DefaultStatus, PurchaseStatusTypes.Open, SysConfig.Purchasing.DefaultStatus);
             InitStatusDropDownList(uxDropDownList_DefaultClosedStatus, PurchaseStatusTypes.Closed, SysConfig.Purchasing.DefaultClosedStatus);
 
             uxTextBox_CustomFieldTabName.Text = String.IsNullOrEmpty(SysConfig.Purchasing.CustomFieldsTabName) ? "Custom" : SysConfig.Purchasing.CustomFieldsTabName;

@@ -141,13 +141,13 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 								// Modules switched off in configuration are hidden. An
 								// asset-management-only license also hides Incident, Reporting,
 								// Knowledge, AssetModule, ServiceContracts and Surveys.
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.ChangeManagement &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Changes &&
 									!SysConfig.Global.UseChangeManagement)
 								{
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.ProblemManagement &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Problems &&
 									!SysConfig.Global.UseProblemManagement)
 								{
 									continue; // skip module

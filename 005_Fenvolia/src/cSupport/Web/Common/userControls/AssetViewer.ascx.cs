@@ -209,7 +209,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 					else if (_assetContainer is ServiceContract)
 						return AssetCollectionContainerType.ServiceContract;
 					else
-						return AssetCollectionContainerType.Unknown;
+						return AssetCollectionContainerType.Null;
 				}
 				else if (!string.IsNullOrEmpty(this.uxHiddenField_ContainerType.Value))
 				{
@@ -220,7 +220,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				}
 				else
 				{
-					return AssetCollectionContainerType.Unknown;
+					return AssetCollectionContainerType.Null;
 				}
 			}
 		}
@@ -237,7 +237,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 		// R11.6 Unit of Measure New Labor Unit Functionality
 		private bool ShowUpdateItemCounts
 		{
-			get { return CurrentRepProxyService.IsInRole(PermissionRoleTypes.CanUpdateAssetWorkItemCounts) && ShowItemCounts; }
+			get { return CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit) && ShowItemCounts; }
 		}
 
 		public string WorkItemItemCounts

@@ -162,7 +162,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 if (!Config.SysConfig.License.IsAssetManagementOnly
                     && Config.SysConfig.ServiceContract.UseCustomFields && Config.SysConfig.Global.UseServiceContracts)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ServiceContractCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.SERVICE_CONTRACTS);
                     viwServiceContractCustomFields.DataSource = ds;
                     viwServiceContractCustomFields.DataBind();
                 }
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
         protected void btnPerformServiceContractDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwServiceContractCustomFields, CustomCollectionType.ServiceContractCustomFields);
+            DeleteCustomFields(viwServiceContractCustomFields, CustomCollectionType.SERVICE_CONTRACTS);
         }
 
         protected void btnPerformCustomerDelete_ServerClick(object sender, EventArgs e)

@@ -278,7 +278,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 
             if (portalComponent.Type == PortalComponentType.QueryChartViewer || portalComponent.Type == PortalComponentType.QueryViewer)
             {
-                if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AUTOMATED_HELPDESK_ROLE_ALERTS_QUERY))
+                if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Alert_Author))
                 {
                     DockCommand alertButton = new DockCommand();
                     alertButton.AutoPostBack = false;
@@ -391,7 +391,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 
             if (portalComponent.Type == PortalComponentType.QueryChartViewer || portalComponent.Type == PortalComponentType.QueryViewer)
             {
-                if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AUTOMATED_HELPDESK_ROLE_ALERTS_QUERY))
+                if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Alert_Author))
                 {
                     DockCommand alertButton = new DockCommand();
                     alertButton.AutoPostBack = false;
@@ -659,7 +659,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
             NewDashboardCollection availableDashboards = NewDashboardCollectionService.GetAllAvailableDashboardsForRep(CurrentRepProxyService.SupportRepresentative, new NewDashboardLoadSpan(false));
 
             bool dockFound = availableDashboards.Contains(dashboard);
-            bool canModify = dashboard != null && !dashboard.Author.IsNew && (dashboard.Author == CurrentRepProxyService.SupportRepresentative || (dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AUTOMATED_MODIFY_SHARED_DASHBOARD_ROLE)));
+            bool canModify = dashboard != null && !dashboard.Author.IsNew && (dashboard.Author == CurrentRepProxyService.SupportRepresentative || (dashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)));
 
             if (dockFound && dashboard != null && !dashboard.IsViewTab)
             {
@@ -820,7 +820,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 }
 
                 this.uxRadMenu_NewChart.Items[0].Visible = first;
-                this.uxRadMenu_NewChart.Items[1].Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.USER_DASHBOARD_VIEW_ADD_TO_FAVORITES_ROLE) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.USER_DASHBOARD_VIEW_REMOVE_FROM_FAVORITES_ROLE);
+                this.uxRadMenu_NewChart.Items[1].Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared);
                 uxUpdatePanel_Search.Visible = true;
             }
             else
@@ -905,7 +905,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 
             if (!IsPostBack && IsViewTab)
             {
-                uxImageButton_MinimizeView.Visible = CurrentDashboard != null && !CurrentDashboard.Author.IsNew && (CurrentDashboard.Author == CurrentRepProxyService.SupportRepresentative || (CurrentDashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AUTOMATED_MODIFY_SHARED_DASHBOARD_ROLE)));
+                uxImageButton_MinimizeView.Visible = CurrentDashboard != null && !CurrentDashboard.Author.IsNew && (CurrentDashboard.Author == CurrentRepProxyService.SupportRepresentative || (CurrentDashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)));
             }
 
             bool prevmarker = uxDiv_AlertBar.Visible;
@@ -1005,7 +1005,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 
                     if (e.PortalComponentType == PortalComponentType.QueryChartViewer || e.PortalComponentType == PortalComponentType.QueryViewer)
                     {
-                        if (CurrentRepProxyService.IsInRole(AccessRoleTypes.AUTOMATED_HELPDESK_ROLE_ALERTS_QUERY))
+                        if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Alert_Author))
                         {
                             DockCommand alert = dock.Commands.Find(dc => dc.Name.StartsWith("Alert|"));
                             if (alert != null)
@@ -1123,8 +1123,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 this.uxQueryEngine_Viewer.QueryGrid.Rebind();
                 uxPanel_QueryOptions.Visible = true;
             }
-            uxRadMenu_NewChart.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.USER_DASHBOARD_VIEW_ADD_TO_FAVORITES_ROLE) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.USER_DASHBOARD_VIEW_REMOVE_FROM_FAVORITES_ROLE);
-            uxImageButton_MinimizeView.Visible = CurrentDashboard != null && !CurrentDashboard.Author.IsNew && (CurrentDashboard.Author == CurrentRepProxyService.SupportRepresentative || (CurrentDashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AUTOMATED_MODIFY_SHARED_DASHBOARD_ROLE)));
+            uxRadMenu_NewChart.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared);
+            uxImageButton_MinimizeView.Visible = CurrentDashboard != null && !CurrentDashboard.Author.IsNew && (CurrentDashboard.Author == CurrentRepProxyService.SupportRepresentative || (CurrentDashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)));
         }
 
         protected void uxButton_Finish_Click(object sender, EventArgs e)
@@ -1228,8 +1228,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 this.uxQueryEngine_Viewer.QueryGrid.Rebind();
                 uxPanel_QueryOptions.Visible = true;
             }
-            uxRadMenu_NewChart.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.USER_DASHBOARD_VIEW_ADD_TO_FAVORITES_ROLE) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.USER_DASHBOARD_VIEW_REMOVE_FROM_FAVORITES_ROLE);
-            uxImageButton_MinimizeView.Visible = CurrentDashboard != null && !CurrentDashboard.Author.IsNew && (CurrentDashboard.Author == CurrentRepProxyService.SupportRepresentative || (CurrentDashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.AUTOMATED_MODIFY_SHARED_DASHBOARD_ROLE)));
+            uxRadMenu_NewChart.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Private) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Chart_Create_Shared);
+            uxImageButton_MinimizeView.Visible = CurrentDashboard != null && !CurrentDashboard.Author.IsNew && (CurrentDashboard.Author == CurrentRepProxyService.SupportRepresentative || (CurrentDashboard.IsShared && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tab_Edit_Shared)));
 
             CurrentRepProxyService.ResetSupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
 

@@ -719,7 +719,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             uxTable_Parts.Visible = CurrentAsset.Type.IsInventoryType && !Config.SysConfig.License.IsAssetManagementOnly;
 
-			uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.HARDWARE;
+			uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.Asset;
             
             //If there are no details, hide the tab.
             if (tblDetails.Rows.Count == 0 && !uxTable_Parts.Visible && !tblComments.Visible && !uxTable_AssociatedItem.Visible)
@@ -805,7 +805,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             }
             else
             {
-                if (CurrentAsset.Source == AssetSource.RDBIntegrationModule)
+                if (CurrentAsset.Source == AssetSource.RDBSync)
                 {
                     string defName = null;
                     if (CurrentAsset.RDBIntegrationDefinition == null || CurrentAsset.RDBIntegrationDefinition.IsNew)
@@ -824,7 +824,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                         this.DisableSyncronizedFields();
                     }
                 }
-                else if (CurrentAsset.Source == AssetSource.UNSPECIFIED)
+                else if (CurrentAsset.Source == AssetSource.Null)
                 {
                     uxLabelAssetSource.Text = "Unspecified";
                 }
@@ -986,7 +986,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         private void LoadAuditHistory()
         {
             uxHistoryViewer.EntityIdentifier = CurrentAsset.Identifier;
-            uxHistoryViewer.EntityType = SupportedHistoryEntities.ASSET;
+            uxHistoryViewer.EntityType = SupportedHistoryEntities.Asset;
             uxHistoryViewer.HistoryType = HistoryTypes.AuditHistory;
             uxHistoryViewer.LoadHistory();
         }
@@ -1618,7 +1618,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             if(Config.SysConfig.Global.UsePurchasing)
             {
-                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.SUBMIT_PURCHASE_REQUEST))
+                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
                 {
                     FenvoliaRadMenuItem menuItem =
                         new FenvoliaRadMenuItem("Purchase Request...", string.Format("javascript:window.open('../Purchase/default.aspx?AssetID={0}')", this.CurrentAsset.Identifier.ToString()),

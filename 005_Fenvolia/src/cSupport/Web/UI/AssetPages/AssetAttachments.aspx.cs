@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
             //add javascript to row
             tr.ID = "arow" + attachmentID;
-            tr.Attributes.Add("onclick", "cSupport.openWindow('" + Page.ResolveUrl("~/common/dialogs/FileDownload.aspx") + "?FileDownloadType=" + (int)FileDownloadType.AssetAttachment + "&Identifier=" + attachmentID + "',700,400,'',false,true,true,false,false,false,true);");
+            tr.Attributes.Add("onclick", "cSupport.openWindow('" + Page.ResolveUrl("~/common/dialogs/FileDownload.aspx") + "?FileDownloadType=" + (int)FileDownloadTypes.AssetAttachment + "&Identifier=" + attachmentID + "',700,400,'',false,true,true,false,false,false,true);");
 
             //text cell
             td = new TableCell();

@@ -22,8 +22,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			if( !CurrentRepProxyService.IsInRole(PermissionRoles.Asset_View_Scans)
-				&& !CurrentRepProxyService.IsInRole(PermissionRoles.Asset_Edit_Scans))
+			if( !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_View)
+				&& !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 				DenyPermission();
 
 			if( this.IsPostBack == true )

@@ -39,7 +39,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // unset.
                 originalChange = new Change();
                 // Scheduled changes get no Created event or GeneratedDate at this point.
-                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusType.Schedule)
+                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Schedule)
                 {
                     notifyEvent = ChangeNotificationEvent.Created;
                     CurrentChange.GeneratedDate = CurrentChange.CreatedDate;
@@ -116,8 +116,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
  
                 // This step runs only on the transition into Closed. Saving an already closed
                 // change again writes no second close history and does not re-close related items.
-                if ((((ChangeStatus)CurrentChange.Status).Type   == ChangeStatusType.Closed)
-                    &&(((ChangeStatus)originalChange.Status).Type != ChangeStatusType.Closed))
+                if ((((ChangeStatus)CurrentChange.Status).Type   == ChangeStatusTypes.Closed)
+                    &&(((ChangeStatus)originalChange.Status).Type != ChangeStatusTypes.Closed))
                 {
                     ChangeCustomerWorkHistory cwh = new ChangeCustomerWorkHistory();
                     PopulateCommonHistoryProperties(cwh, DateTime.Now, HISTORY_CHANGE_CLOSED);
@@ -170,8 +170,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // This is the reverse transition, from Closed back to open. Route count, missed
                 // emergency escalations and the exceeded statuses start again from zero or None,
                 // so escalation treats the reopened change as fresh.
-                if ((((ChangeStatus)CurrentChange.Status).Type != ChangeStatusType.Closed) && 
-                    (((ChangeStatus)originalChange.Status).Type == ChangeStatusType.Closed))
+                if ((((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Closed) && 
+                    (((ChangeStatus)originalChange.Status).Type == ChangeStatusTypes.Closed))
                 {
                     //reset the route count back to zero
                     CurrentChange.RouteCount = 0;
@@ -288,7 +288,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // A conversion date is recorded only when the status is Schedule, the schedule's
                 // start date was edited, and the schedule type is Simple.
-                bool convertChangeToSchedule = ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusType.Schedule && uxScheduleSetup1.CurrentSchedule.LoadSpan.StartDate.State == LoadSpanState.Dirty && uxScheduleSetup1.CurrentSchedule.ScheduleType == ChangeScheduleType.Simple;
+                bool convertChangeToSchedule = ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Schedule && uxScheduleSetup1.CurrentSchedule.LoadSpan.StartDate.State == LoadSpanState.Dirty && uxScheduleSetup1.CurrentSchedule.ScheduleType == ChangeScheduleType.Simple;
                 if (convertChangeToSchedule)
                 {
                     CurrentChange.ConversionDate = uxScheduleSetup1.CurrentSchedule.StartDate;
@@ -375,7 +375,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 }
 
                 // save schedule, if need
-                if (((ChangeStatus)CurrentChange.Status).Type == ChangeStatusType.Schedule)
+                if (((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Schedule)
                 {
                     // The schedule is saved only when something in it was edited.
                     if (uxScheduleSetup1.CurrentSchedule.LoadSpan.IsDirty)
@@ -414,10 +414,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // Scheduled changes are left out of workflow handling. For workflow templates,
                 // either a new workflow is built for an open change with none, or the change's
                 // item is completed when the change closes.
-                if (((ChangeTemplate)CurrentChange.Template).IsWorkflowTemplate && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusType.Schedule)
+                if (((ChangeTemplate)CurrentChange.Template).IsWorkflowTemplate && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Schedule)
                 {
                     // if there is no workflow associated with this change, and the change is not closed
-                    if (CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusType.Closed)
+                    if (CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Closed)
                     {
                         // there was no workflow came into creation, however we need to generate a new one
                         ChangeWorkflow wf = new ChangeWorkflow();
@@ -515,7 +515,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                         uxHiddenField_WorkflowHierarchyId.Value = wf.Identifier.ToString();
                     }
                     // if there is a workflow associated with this change but is now closed
-                    else if (!CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusType.Closed)
+                    else if (!CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Closed)
                     {
                         ChangeWorkflowHierarchy wfh = new ChangeWorkflowHierarchy();
                         ChangeWorkflow wf = new ChangeWorkflow(CurrentChange.Workflow.Identifier, CurrentChange.LoadSpan.Workflow);
@@ -545,7 +545,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                  
                 }                
                 // if the status switched
-                else if (!CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusType.Closed )
+                else if (!CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Closed )
                 {
                     ChangeWorkflowHierarchy wfh = new ChangeWorkflowHierarchy();
                     ChangeWorkflow wf = new ChangeWorkflow(CurrentChange.Workflow.Identifier, CurrentChange.LoadSpan.Workflow);
@@ -654,7 +654,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // Contract usage is adjusted only for non-scheduled changes, and only when both
                 // service-contract settings are on.
-                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusType.Schedule)
+                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Schedule)
                 { 
                     // process the service contract association/changes.
                     if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.UseServiceContracts

@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             
             // Update the History Viewer
             uxHistoryViewer.EntityIdentifier = CurrentCompany.Identifier;
-            uxHistoryViewer.HistoryType = HistoryTypes.Regular;
+            uxHistoryViewer.HistoryType = HistoryTypes.AuditHistory;
             uxHistoryViewer.EntityType = SupportedHistoryEntities.Company;
 
             uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.Company;

@@ -206,7 +206,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
           uxTR_Purchasing.Visible = true;
       }
       uxHistoryViewer.EntityIdentifier = CurrentCustomer.Identifier;
-      uxHistoryViewer.HistoryType = HistoryTypes.Reporting;
+      uxHistoryViewer.HistoryType = HistoryTypes.AuditHistory;
       uxHistoryViewer.EntityType = SupportedHistoryEntities.Customer;
       LoadCustomFields();
 
@@ -327,7 +327,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
       LoadAvatar();
 
-      uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.User;
+      uxConfigurationItemSelect.AssosiatedItemTypeFilter = ConfigurationItemAssociatedItemTypes.Customer;
     }
 
     private void LoadAvatar()

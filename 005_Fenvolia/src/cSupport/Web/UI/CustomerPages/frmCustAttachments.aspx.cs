@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
             // register for row-singleclick event, which invokes a function to popup details on an attachment
             tr.Attributes.Add("onclick", "cSupport.openWindow('" +
-                this.Page.ResolveUrl("~/common/dialogs/FileDownload.aspx") + "?FileDownloadType=" + (byte)Fenvolia.cSupport.Data.EntryAttachmentDownloadType.CustomerAttachment +
+                this.Page.ResolveUrl("~/common/dialogs/FileDownload.aspx") + "?FileDownloadType=" + (int)FileDownloadTypes.CustomerAttachment +
                 "&Identifier=" + attachmentID + "',700,400,'',false,true,true,false,false,false,true);");
 
 			td = new TableCell();

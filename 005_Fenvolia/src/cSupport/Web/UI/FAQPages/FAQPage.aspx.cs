@@ -224,12 +224,12 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
             InitializeUI();
 
             //Set Up the History Viewer
-            this.uxHistoryViewer.EntityType = SupportedHistoryEntities.FrequentlyAskedQuestion;
+            this.uxHistoryViewer.EntityType = SupportedHistoryEntities.FAQ;
             // This read of CurrentFAQ is what loads _faq. The permission check below reads _faq
             // directly, so this line must stay above it.
             this.uxHistoryViewer.EntityIdentifier = this.CurrentFAQ.Identifier;
-            this.uxHistoryViewer.HistoryType = HistoryTypes.Edits;	// Only show edit history comments
-            this.uxHistoryViewer.EntityType = SupportedHistoryEntities.FrequentlyAskedQuestion;
+            this.uxHistoryViewer.HistoryType = HistoryTypes.AuditHistory;	// Only show edit history comments
+            this.uxHistoryViewer.EntityType = SupportedHistoryEntities.FAQ;
             
             if (Page.IsPostBack == false)
             {

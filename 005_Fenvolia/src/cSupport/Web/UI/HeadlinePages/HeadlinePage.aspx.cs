@@ -147,20 +147,20 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                         {
                             if ((rdoTech.Checked == true) && (rdoUser.Checked == true))
                             {
-                                _headline.Audience = HeadlineAudience.Global;
+                                _headline.Audience = HeadlineAudience.Everyone;
                             }
                             else if (rdoTech.Checked)
                             {
-                                _headline.Audience = HeadlineAudience.TechnicianOnly;
+                                _headline.Audience = HeadlineAudience.SupportRepresentatives;
                             }
                             else if (rdoUser.Checked)
                             {
-                                _headline.Audience = HeadlineAudience.UserOnly;
+                                _headline.Audience = HeadlineAudience.SupportRepresentatives;
                             }
                         }
                         else
                         {
-                                _headline.Audience = HeadlineAudience.TechnicianOnly;
+                                _headline.Audience = HeadlineAudience.SupportRepresentatives;
                         }
                     }
                     else
@@ -217,7 +217,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
 
             uxHistoryViewer.EntityType = SupportedHistoryEntities.Headline;
             uxHistoryViewer.EntityIdentifier = CurrentHeadline.Identifier;
-            uxHistoryViewer.HistoryType = HistoryTypes.HeadlineProperties;
+            uxHistoryViewer.HistoryType = HistoryTypes.AuditHistory;
 
             uxHistoryViewer.EntityType = SupportedHistoryEntities.Headline;
             if (!this.Page.IsPostBack)
@@ -496,9 +496,9 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                 this.tbMessage.Text = CurrentHeadline.Message;
                 this.txtDetails.Text = CurrentHeadline.Details;
 
-                this.rdoTech.Checked = (CurrentHeadline.Audience == HeadlineAudience.TechnicianOnly) ? true : false;
-                this.rdoUser.Checked = (CurrentHeadline.Audience == HeadlineAudience.UserOnly) ? true : false;
-                if (CurrentHeadline.Audience == HeadlineAudience.Global)
+                this.rdoTech.Checked = (CurrentHeadline.Audience == HeadlineAudience.SupportRepresentatives) ? true : false;
+                this.rdoUser.Checked = (CurrentHeadline.Audience == HeadlineAudience.SupportRepresentatives) ? true : false;
+                if (CurrentHeadline.Audience == HeadlineAudience.Everyone)
                 {
                     this.rdoTech.Checked = true;
                     this.rdoUser.Checked = true;

@@ -23,7 +23,7 @@ namespace Fenvolia.cSupport.Web.UI.HelpPages
             // A SupportDesk licence takes precedence. Otherwise an asset-only licence shows Asset
             // Management, and anything else shows Incident Management. The version is that of the
             // assembly containing this page.
-            this.ltlVersion.Text = String.Format("Version {0}<br/>{1}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(), SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.SupportDesk ? "Service Desk Edition" : SysConfig.License.IsAssetManagementOnly ? "Asset Management Edition" : "Incident Management Edition");
+            this.ltlVersion.Text = String.Format("Version {0}<br/>{1}", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString(), SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.Full ? "Service Desk Edition" : SysConfig.License.IsAssetManagementOnly ? "Asset Management Edition" : "Incident Management Edition");
 		}
 
 		override protected void OnInit(EventArgs e)

@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     // assignee), authored, group, or location. Holding EditClosedIncidents skips
                     // all scope checks. For location, an unsaved location on either side counts as
                     // no match, so two reps without a location never match.
-                    if (PreviousStatus.Type == IncidentStatusType.ClosedLegacy ||
+                    if (PreviousStatus.Type == IncidentStatusTypes.ClosedLegacy ||
                         (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditClosedIncidents) &&
                         (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned)
                         || (CurrentIncident.PreviousAssignee != CurrentRepProxyService.SupportRepresentative))
@@ -155,7 +155,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             UpdateUIFromConfig();
 
-            uxHistoryViewer.EntityType = SupportedHistoryEntities.Incidents;
+            uxHistoryViewer.EntityType = SupportedHistoryEntities.Incident;
 
             if (Page.IsPostBack)
             {
@@ -198,7 +198,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             // ClosedLegacy takes precedence over approval state. A new incident gets neither the
             // open nor the closed UI.
-            if (PreviousStatus.Type == IncidentStatusType.ClosedLegacy)
+            if (PreviousStatus.Type == IncidentStatusTypes.ClosedLegacy)
             {
                 LoadClosedIncidentUI();
             }

@@ -114,7 +114,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 if (SysConfig.Incident.Categories.Enabled)
                 {
                     // if the current category is not accessible by one of the support reps groups
-                    if (!CategoryService.CanGroupsAccessCategory(CurrentIncident.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Dispatch) &&
+                    if (!CategoryService.CanGroupsAccessCategory(CurrentIncident.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative) &&
                         CurrentIncident.Assignee.Identifier != CurrentRepProxyService.SupportRepresentative.Identifier)
                     {
                         // Reached only when none of the rep's groups has Dispatch access to the
@@ -183,7 +183,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 if (SysConfig.Incident.Categories.Enabled)
                 {
                     // if the current category is not accessible by one of the support reps groups
-                    if (!CategoryService.CanGroupsAccessCategory(CurrentIncident.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Dispatch) &&
+                    if (!CategoryService.CanGroupsAccessCategory(CurrentIncident.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative) &&
                         CurrentIncident.Assignee.Identifier != CurrentRepProxyService.SupportRepresentative.Identifier)
                     {
                         DenyCategoryAccess();
@@ -348,7 +348,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             uxHiddenField_LastEscalationDate.Value = uxHiddenField_CreatedDate.Value;  // keep track of last escalation date for incidents in set escalation every request mode
 
             // determine the default owner and set the assignee accordingly
-            if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Assignment.DefaultOwnerType == OwnerType.Current_Support_Representative)
+            if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Assignment.DefaultOwnerType == OwnerType.Other)
             {
                 // This overrides any assignee set earlier, including the one used in the category
                 // checks above.

@@ -177,10 +177,10 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				if (CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New)
 				    || AllowEdit
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Customer)
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditDetails)
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditAssignment)
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All)
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route)
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Status)
-				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentEditCategory)
+				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All)
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Priority)
 				    || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Work_History))
 				{

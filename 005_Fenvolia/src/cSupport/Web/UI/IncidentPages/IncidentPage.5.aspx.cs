@@ -286,7 +286,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 				// A courtesy email still in Generated status shows generation and conversion
 				// details instead of opened and closed dates.
-				if (CurrentIncident.Status.Type == IncidentStatusType.Generated && CurrentIncident.Source == IncidentSource.CourtesyEmail)
+				if (CurrentIncident.Status.Type == IncidentStatusTypes.Generated && CurrentIncident.Source == IncidentSource.CourtesyEmail)
 				{
 					uxDateInfo.DateGenerated = CurrentIncident.GeneratedDate;
 					uxDateInfo.GenerationAuthor = CurrentIncident.Author.DisplayName;
@@ -337,8 +337,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				// Load the next escalation
 				if (CurrentIncident.CurrentSlaMatrix.NextEscalationEvent == NextEscalationEvent.END
 					|| CurrentIncident.CurrentSlaMatrix.NextEscalationEvent == NextEscalationEvent.WPAUSED
-					|| CurrentIncident.Status.Type == IncidentStatusType.Resolved
-					|| CurrentIncident.Status.Type == IncidentStatusType.Closed)
+					|| CurrentIncident.Status.Type == IncidentStatusTypes.Resolved
+					|| CurrentIncident.Status.Type == IncidentStatusTypes.Closed)
 				{
 					// Finished, paused, resolved and closed tickets show no next escalation.
 					// MinValue is this page's "no date" value.
@@ -382,7 +382,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 				// Set the current status in the drop down (calls PopulateDestinationStatuses)
 				uxDropDownList_IncidentStatus.SelectedIncidentStatus = PreviousStatus;
-				if (PreviousStatus.Type == IncidentStatusType.Generated)
+				if (PreviousStatus.Type == IncidentStatusTypes.Generated)
 				{
 					// A status of Generated cannot be changed from this drop-down.
 					uxDropDownList_IncidentStatus.Enabled = false;
@@ -429,7 +429,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				ltlTotalTimeWorkedMin.Text = (CurrentIncident.TotalTimeWorked % 60).ToString();
 
 				// A courtesy email that has been converted reads as opened "from" the email.
-				if (CurrentIncident.Status.Type != IncidentStatusType.Generated && CurrentIncident.Source == IncidentSource.CourtesyEmail)
+				if (CurrentIncident.Status.Type != IncidentStatusTypes.Generated && CurrentIncident.Source == IncidentSource.CourtesyEmail)
 				{
 					uxDateInfo.OpenedVerb = "from";
 				}

@@ -90,13 +90,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 {
                     CurrentIncident.Source = IncidentSource.Issues;
 
-                    if (CurrentIncident.Status.Type != IncidentStatusType.Scheduled)
+                    if (CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled)
                     {
                         notificationEvent = IncidentNotifcationEvent.Opened;
                     }
                 }
 
-                if ((CurrentIncident.Status.Type == IncidentStatusType.Scheduled))
+                if ((CurrentIncident.Status.Type == IncidentStatusTypes.Scheduled))
                 {
                     if (CurrentIncident.IsNew || !CurrentIncident.Schedule.IsNew)
                     {
@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 HandleSaveDialogWorkHistory();
 
                 //set Incident closed infomation
-                if (CurrentIncident.Status.Type == IncidentStatusType.Closed)
+                if (CurrentIncident.Status.Type == IncidentStatusTypes.Closed)
                 {
                     AddEntryToHistoryQueue(ref m_queSystemCustomerWorkHistory, HISTORY_INCIDENT_CLOSED);
 
@@ -312,7 +312,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     preIncident = IncidentService.Get(CurrentIncident.Identifier, incidentLoadSpan);
                 }
 
-                if (CurrentIncident.Status.Type == IncidentStatusType.Scheduled)
+                if (CurrentIncident.Status.Type == IncidentStatusTypes.Scheduled)
                 {
                     IncidentService.SaveScheduledTicket(CurrentIncident);
                 }
@@ -371,7 +371,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 }
 
                 //Set the contract and contract counts
-                if (CurrentIncident.Status.Type != IncidentStatusType.Scheduled && SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents)
+                if (CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled && SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents)
                 {
                     if (isNew && !CurrentIncident.ServiceContract.IsNew ||
                         !isNew && !CurrentIncident.ServiceContract.IsNew && preIncident.ServiceContract.IsNew ||
@@ -504,7 +504,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 UpdateAllHistoryTables(now);
 
                 //Save Incident To Kbase For Closed Incidents
-                if (CurrentIncident.Status.Type == IncidentStatusType.Closed)
+                if (CurrentIncident.Status.Type == IncidentStatusTypes.Closed)
                 {
                     if (uxHiddenField_SaveKbaseEntry.Value == "True")
                     {
@@ -512,7 +512,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         uxHiddenField_SaveKbaseEntry.Value = string.Empty;
                     }
                 }
-                else if (CurrentIncident.Status.Type != IncidentStatusType.Closed)
+                else if (CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
                 {
                     UpdateCallerTicketHistory();
                 }

@@ -112,7 +112,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
 
 			// set table id
 			tr.ID = "arow" + attachmentID;
-			tr.Attributes.Add("onclick", "cSupport.openWindow('" + Page.ResolveUrl("~/common/dialogs/FileDownload.aspx") + "?FileDownloadType=" + (int)FileDownload.DownloadTypes.Attachment + "&Identifier=" + attachmentID + "',700,400,'',false,true,true,false,false,false,true);");
+			tr.Attributes.Add("onclick", "cSupport.openWindow('" + Page.ResolveUrl("~/common/dialogs/FileDownload.aspx") + "?FileDownloadType=" + (int)FileDownloadTypes.KnowledgeAttachment + "&Identifier=" + attachmentID + "',700,400,'',false,true,true,false,false,false,true);");
 
 			// add document name
 			tc = new TableCell();

@@ -291,7 +291,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
         protected void Page_Load(object sender, EventArgs e)
         {
             this.uxHistoryViewer.EntityIdentifier = this.CurrentEntry.Identifier;
-            this.uxHistoryViewer.HistoryType = Fenvolia.cSupport.Enums.HistoryTypes.Detail;
+            this.uxHistoryViewer.HistoryType = Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory;
             this.uxHistoryViewer.EntityType = Fenvolia.cSupport.Enums.SupportedHistoryEntities.KnowledgeEntry;
 
             if (this.Page.IsPostBack)
@@ -613,7 +613,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
             this.uxToolbar_NewKnowledgeEntry.Visible = true;
             this.uxToolbar_Separator.Visible = true;
 
-            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.CanOpenIncident))
+            if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_Create_New))
             {
                 menuItem.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Incident...", string.Format("javascript:if (confirm('Only saved data will transfer to incident. OK to continue?')) window.open('../Incident/Default.aspx?KbaseID={0}');", this.CurrentEntry.Identifier), this.CurrentMenuName, this.MenuClientID));
                 this.uxToolbar_NewIncident.Visible = true;

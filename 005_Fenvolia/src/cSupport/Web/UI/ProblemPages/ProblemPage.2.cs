@@ -402,10 +402,10 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
       #endregion
 
-      if (CurrentProblem.Status.Type == ProblemStatusType.Closed)
+      if (CurrentProblem.Status.Type == ProblemStatusTypes.Closed)
       {
         uxLinkButton_RemoveRelatedIncidents.Visible = false;
-        if (PreviousStatus.Type == ProblemStatusType.Closed)
+        if (PreviousStatus.Type == ProblemStatusTypes.Closed)
         {
           CurrentProblem.ClosedBy = new SupportRepresentative(int.Parse(uxHiddenField_ClosedBy.Value));
           try

@@ -72,7 +72,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 			    uxHiddenField_RequireCustomNumberOnSave.Value = requiredCustomTextBox.ToString().ToLower();
 
 			    // Date Information
-			    if (CurrentProblem.Status.Type == ProblemStatusType.Closed)
+			    if (CurrentProblem.Status.Type == ProblemStatusTypes.Closed)
 			    {
 			        uxDateInfo.DateClosed = CurrentProblem.ClosedDate;
 			    }
@@ -182,8 +182,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 			    // here and never cleared, so it keeps whatever value it held before.
 			    foreach (Incident currentIncident in CurrentProblem.AssociatedIncidents)
 			    {
-			        if (currentIncident.Status.Type == IncidentStatusType.New ||
-			            currentIncident.Status.Type == IncidentStatusType.Open)
+			        if (currentIncident.Status.Type == IncidentStatusTypes.New ||
+			            currentIncident.Status.Type == IncidentStatusTypes.Open)
 			        {
 			            uxHiddenField_OpenRelatedIncidentsExist.Value = bool.TrueString.ToLower();
 			            break;
@@ -468,7 +468,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             #region Associated Incident Functionality
             // Shown only for problems not closed, editable, and with the relate-incident role. A
             // new problem gets the item disabled.
-            if (PreviousStatus.Type != ProblemStatusType.Closed &&
+            if (PreviousStatus.Type != ProblemStatusTypes.Closed &&
                 AllowEdit &&
                 CurrentRepProxyService.IsInRole(PermissionRoleTypes.RelateIncident))
             {
@@ -515,7 +515,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // Gated by the global change-management switch. A new problem gets the item disabled
             // because it has no identifier or number to pass yet.
             if (SysConfig.Global.UseChangeManagement &&
-                PreviousStatus.Type != ProblemStatusType.Closed &&
+                PreviousStatus.Type != ProblemStatusTypes.Closed &&
                 CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageChanges))
             {
                 FenvoliaRadMenuItem associatedChangeMenu = new FenvoliaRadMenuItem(
@@ -544,7 +544,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // Gated by the global purchasing switch. Like the change item, it is disabled for a
             // new problem.
             if (SysConfig.Global.UsePurchasing &&
-                PreviousStatus.Type != ProblemStatusType.Closed &&
+                PreviousStatus.Type != ProblemStatusTypes.Closed &&
                 CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseManagePurchaseRequests))
             {
                 FenvoliaRadMenuItem associatedPurchaseMenu = new FenvoliaRadMenuItem(

@@ -22,7 +22,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
         {
             // This method only ever hides this button and never shows it. It is hidden for new or
             // closed purchases, and again below when associated incidents cannot be added.
-            if (CurrentPurchase.IsNew || CurrentPurchase.Status.Type == PurchaseStatusType.Closed)
+            if (CurrentPurchase.IsNew || CurrentPurchase.Status.Type == PurchaseStatusTypes.Closed)
             {
                 uxLinkButton_RemoveAssociatedWorkItems.Visible = false;
             }
@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             // The toolbar button and menu entry share one condition, so they always appear
             // together.
             if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests) && !CurrentPurchase.IsPendingApproval &&
-                PreviousStatus.Type != PurchaseStatusType.Closed)
+                PreviousStatus.Type != PurchaseStatusTypes.Closed)
             {
                 radItemNew.Items.Add(new FenvoliaRadMenuItem("Purchase Request...", String.Format("javascript:window.open('{0}');",
                                                 ResolveClientUrl("~/Purchase/default.aspx")), valNew, radMenu));
@@ -47,7 +47,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             }
 
             // Unlike the other entries, the incident entry also requires AllowEdit.
-            if (PreviousStatus.Type != PurchaseStatusType.Closed && AllowEdit && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New) && !CurrentPurchase.IsPendingApproval)
+            if (PreviousStatus.Type != PurchaseStatusTypes.Closed && AllowEdit && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New) && !CurrentPurchase.IsPendingApproval)
             {
                 // Incident
                 string assocIncidentClickEvent = string.Format(
@@ -75,7 +75,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 uxLinkButton_RemoveAssociatedWorkItems.Visible = false;
             }
 
-            if (PreviousStatus.Type != PurchaseStatusType.Closed && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseProblemManagement)
+            if (PreviousStatus.Type != PurchaseStatusTypes.Closed && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseProblemManagement)
             {
                 // Problem
                 string disableOptions = "try{$find(radMenu).findItemByValue('newAssociatedProblem').hide();$find(radMenu).findItemByValue('associateProblem').hide();}catch(e){}";
@@ -92,7 +92,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 radItemNew.Items.Add(radItem_NewAssociatedProblem);
             }
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseChangeManagement && PreviousStatus.Type != PurchaseStatusType.Closed)
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) && !CurrentPurchase.IsPendingApproval && Config.SysConfig.Global.UseChangeManagement && PreviousStatus.Type != PurchaseStatusTypes.Closed)
             {
                 FenvoliaRadMenuItem radItem_NewAssociatedChange = new FenvoliaRadMenuItem("Associated Change...",
                     string.Format("javascript:window.open('{0}?PurchaseID={1}');",
@@ -103,7 +103,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 radItemNew.Items.Add(radItem_NewAssociatedChange);
             }
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New) && PreviousStatus.Type != PurchaseStatusType.Closed && !CurrentPurchase.IsPendingApproval)
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New) && PreviousStatus.Type != PurchaseStatusTypes.Closed && !CurrentPurchase.IsPendingApproval)
             {
                 // Asset
                 FenvoliaRadMenuItem radItem_NewAsset = new FenvoliaRadMenuItem("Asset...", string.Format("javascript:cSupport.openWindow('../Asset/dialogs/SelectAssetType.aspx?Action=NewAsset&purchaseId={0}&purchaseNumber={1}', '660', '350', null, false, false, false, false, false, false, false);", CurrentPurchase.Identifier, CurrentPurchase.Number), valNew, radMenu);
@@ -141,7 +141,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             // if the standard approval entry did not already add one.
             bool hasSeperator = false;
 
-            if (AllowEdit && (CurrentPurchase.Status.Type != PurchaseStatusType.Closed))
+            if (AllowEdit && (CurrentPurchase.Status.Type != PurchaseStatusTypes.Closed))
             {
                 if (CurrentPurchase.IsPendingApproval)
                 {
@@ -322,7 +322,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             // && binds tighter than ||, so the fields are read-only when an existing purchase is
             // not editable, or when it is pending approval or closed. A new purchase is editable
             // unless one of the last two holds.
-            customFields.IsReadOnly = !CurrentPurchase.IsNew && (!AllowEdit) || CurrentPurchase.IsPendingApproval || CurrentPurchase.Status.Type == PurchaseStatusType.Closed;
+            customFields.IsReadOnly = !CurrentPurchase.IsNew && (!AllowEdit) || CurrentPurchase.IsPendingApproval || CurrentPurchase.Status.Type == PurchaseStatusTypes.Closed;
             customFields.AddCustomFields(CustomCollectionType.PURCHASES);
 
             ArrayList collectionIds = new ArrayList();

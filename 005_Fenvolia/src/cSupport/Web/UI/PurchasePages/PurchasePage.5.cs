@@ -55,7 +55,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
                 // A closed purchase shows its closed date; any other status shows its modified
                 // date.
-                if (CurrentPurchase.Status.Type == PurchaseStatusType.Closed)
+                if (CurrentPurchase.Status.Type == PurchaseStatusTypes.Closed)
                 {
                     uxDateInfo.DateClosed = CurrentPurchase.ClosedDate;
                 }
@@ -287,7 +287,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                     CurrentPurchase.ModifiedDate = now;
                     // ClosedBy and ClosedDate are stamped again on every save while the status is
                     // closed.
-                    if (CurrentPurchase.Status.Type == PurchaseStatusType.Closed)
+                    if (CurrentPurchase.Status.Type == PurchaseStatusTypes.Closed)
                     {
                         CurrentPurchase.ClosedBy = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                         CurrentPurchase.ClosedDate = now;

@@ -257,8 +257,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 			// and the purchase is not already closed.
 			uxHiddenField_AllReceived.Value =
                 (CurrentPurchase.AllProductsRecieved && 
-                (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ToggleCheckState)
-                || CurrentRepProxyService.IsInRole(PermissionRoleTypes.ToggleClosedState))
+                (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status)
+                || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status))
                 && CurrentPurchase.Status.Type != PurchaseStatus.Types.Closed) ? Boolean.TrueString : Boolean.FalseString;
 		}
 		

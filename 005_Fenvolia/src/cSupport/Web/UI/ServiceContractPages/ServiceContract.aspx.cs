@@ -430,7 +430,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             // below hold on each round trip.
             UpdateUIFromConfig();
 
-            uxHistoryViewer.EntityType = Fenvolia.cSupport.Enums.SupportedHistoryEntities.SvcContract;
+            uxHistoryViewer.EntityType = Fenvolia.cSupport.Enums.SupportedHistoryEntities.ServiceContract;
 
             if (Page.IsPostBack)
             {

@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
                 if (SysConfig.Incident.Approvals.Enabled && CurrentChange.IsPendingApproval && txtPreStatus.Value != ddlStatus.SelectedItem.Text)
                 {
                     //determine what type of close they are trying to perform
-                    if (ddlStatus.SelectedChangeStatus.Type == ChangeStatusType.Closed)
+                    if (ddlStatus.SelectedChangeStatus.Type == ChangeStatusTypes.Closed)
                     {
 
                         Page.ClientScript.RegisterStartupScript(this.GetType(), "pendingApprovalWarning", "<script language=\"JavaScript\"> handleStatusChange(true);</script>");
@@ -466,7 +466,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
             CurrentChange.ModifiedBy = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
 
             // check if the change is being closed.
-            if (CurrentChange.Status.Type == ChangeStatusType.Closed
+            if (CurrentChange.Status.Type == ChangeStatusTypes.Closed
                 && txtPreStatus.Value != ddlStatus.SelectedItem.Text
                 && (!string.IsNullOrEmpty(txtHasChildTickets.Value) && Boolean.Parse(txtHasChildTickets.Value)))
             {
@@ -506,7 +506,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 
             // Check to see if the change is being closed
 
-            if (CurrentChange.Status.Type == ChangeStatusType.Closed && txtPreStatus.Value != ddlStatus.SelectedItem.Text)
+            if (CurrentChange.Status.Type == ChangeStatusTypes.Closed && txtPreStatus.Value != ddlStatus.SelectedItem.Text)
             {
                 // cancel the pending approval of the change
                 ChangeService.CancelApproval(CurrentChange, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier), "Approval process cancelled via data override.", false);

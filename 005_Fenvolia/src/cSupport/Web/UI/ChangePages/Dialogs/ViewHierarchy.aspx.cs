@@ -65,7 +65,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 					node.Text = String.Format("<b>{0} - {1}</b> (Current)", GetNodeText(item, childChange), childChange.Status.Label);
 					node.ContentCssClass = "BlackText";
 				}
-				else if (!SysConfig.Incident.Categories.Enabled || CategoryService.CanGroupsAccessCategory(childChange.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Change))
+				else if (!SysConfig.Incident.Categories.Enabled || CategoryService.CanGroupsAccessCategory(childChange.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative))
 				{
 					node.Text = String.Format("<a href=\"javascript:openChange({0})\">{1} - {2}</a>", item.ChangeId.ToString(), GetNodeText(item, childChange), childChange.Status.Label);
 				}
@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 						{
 							dependencyItemName = String.Format("<b>{0} - {1}</b> (Current)", GetNodeText(dependencyItem, childChange), childChange.Status.Label);
 						}
-						else if (!SysConfig.Incident.Categories.Enabled || CategoryService.CanGroupsAccessCategory(childChange.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Change))
+						else if (!SysConfig.Incident.Categories.Enabled || CategoryService.CanGroupsAccessCategory(childChange.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative))
 						{
 							dependencyItemName = String.Format("<a href=\"javascript:openChange({0})\">{1} - {2}</a>", dependencyItem.ChangeId.ToString(), GetNodeText(dependencyItem, childChange), childChange.Status.Label);
 						}

@@ -46,7 +46,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                     switch (int.Parse(Request.QueryString["workItemType"]))
                     {
-                        case (int)Constants.WorkItemType.Customer:
+                        case Fenvolia.cSupport.Entities.QueryEngineModule.Customers:
                             foreach (var id in this.SelectedIdentifiers)
                             {
                                 var customer = new Customer(int.Parse(id)) { CostCenter = new CostCenter(costCenterId), JobFunction = new JobFunction(jobFunctionId) };
@@ -55,7 +55,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                                 CustomerService.Save(customer);
                             }
                             break;
-                        case (int)Constants.WorkItemType.Company:
+                        case Fenvolia.cSupport.Entities.QueryEngineModule.Companies:
                             foreach (var id in this.SelectedIdentifiers)
                             {
                                 var company = new Company(int.Parse(id)) { CostCenter = new CostCenter(costCenterId), JobFunction = new JobFunction(jobFunctionId) };

@@ -71,12 +71,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 if (uxHiddenField_Source.Value == "change")
                 {
-                    uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeDetailsAllowAddingOtherCustomers);
+                    uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
                 }
             }
             else
             {
-                uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.AccessCustomerSelect_AddOTN);
+                uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
             }
 
             if (uxRadioButtonList_Customer.SelectedValue == "0")

@@ -65,7 +65,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             {
                 // The search/add toggle row needs a role. When source is "change", a separate role
                 // decides instead.
-                uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.SELECT_CUSTOMER_TABLE);
+                uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
 
                 // Any other source value leaves txtSource unset here. "config" is handled below on
                 // every request.
@@ -77,7 +77,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     }
                     else if (Request.QueryString["source"].Equals("change"))
                     {
-                        uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.SELECT_CUSTOMER_TABLE_FROM_CHANGE);
+                        uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
                         txtSource.Value = "change";
                     }
                 }

@@ -29,7 +29,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
         private static readonly Regex ColumnNamePattern = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*(\.[A-Za-z_][A-Za-z0-9_]*)?$");
 
         // Fields
-        private AssetCollectionContainerType _containerType = AssetCollectionContainerType.Unknown;
+        private AssetCollectionContainerType _containerType = AssetCollectionContainerType.Null;
         private IWorkItem _workItem = new Incident();
         private AssetCollection _selectedAssets;
         private AssetCollection _preSelectedAssets;
@@ -520,7 +520,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                 int id = (int)(sender as System.Web.UI.WebControls.GridView).DataKeys[e.Row.RowIndex]["ID"];
                 System.Web.UI.WebControls.HyperLink hyperLink = (System.Web.UI.WebControls.HyperLink)e.Row.Cells[1].Controls[0];
                 hyperLink.NavigateUrl = string.Format("javascript:returnAsset({0}, {1}); window.close();"
-                    , (int)EntityType.Asset, id);
+                    , (int)EntityTypes.Asset, id);
             }
         }
        

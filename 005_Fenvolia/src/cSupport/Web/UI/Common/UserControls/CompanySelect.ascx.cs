@@ -495,7 +495,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     // Exclude companies with associated Configuration Items
                     if (excludeCompaniesWithConfigurationItems)
                     {
-                        SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.DoesNotStartWith, null);
+                        SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.IsDBNull, null);
                         query.SearchFilters.Add(cmofFilter);
                     }
 
@@ -536,7 +536,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         // Exclude companies with associated Configuration Items
                         if (excludeCompaniesWithConfigurationItems)
                         {
-                            SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.DoesNotStartWith, null);
+                            SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.IsDBNull, null);
                             query.SearchFilters.Add(cmofFilter);
                         }
 
@@ -610,7 +610,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         // Exclude companies with associated Configuration Items
                         if (excludeCompaniesWithConfigurationItems)
                         {
-                            SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.DoesNotStartWith, null);
+                            SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.IsDBNull, null);
                             query.SearchFilters.Add(cmofFilter);
                         }
 
@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     // Exclude companies with associated Configuration Items
                     if (excludeCompaniesWithConfigurationItems)
                     {
-                        SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.DoesNotStartWith, null);
+                        SearchFilterCriteria cmofFilter = new SearchFilterCriteria("AssociatedConfigurationItem.Identifier", SearchFilterCondition.IsDBNull, null);
                         query.SearchFilters.Add(cmofFilter);
                     }
 

@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         }
 
                         break;
-                    case CustomFieldType.NetcorePhoneNumber:
+                    case CustomFieldType.TEXT:
                         webControl = new TextBox();
                         ((TextBox)webControl).Text = selectedValue;
                         ((TextBox)webControl).Width = 320;
@@ -544,7 +544,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                                 validatationMessage += "* " + customField.Label + " - Must be a valid date.<br />";
                             }
                         }
-                        if (customField.Type == CustomFieldType.CURRENCY || customField.Type == CustomFieldType.NetcorePhoneNumber)
+                        if (customField.Type == CustomFieldType.CURRENCY || customField.Type == CustomFieldType.TEXT)
                         {
                             try
                             {
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             }
                         }
                     }
-                    if (customField.Type == CustomFieldType.CURRENCY || customField.Type == CustomFieldType.NetcorePhoneNumber)
+                    if (customField.Type == CustomFieldType.CURRENCY || customField.Type == CustomFieldType.TEXT)
                     {
                         if (customField.DataValue != null && customField.DataValue.Trim().Length != 0)
                         {

@@ -73,7 +73,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             // Closed rows appear only once their deadline was reached. Open rows always appear,
             // with a blank actual cell until then. The closed case applies when the matrix itself
             // is closed, or when this is the first matrix and the work item is Closed or Resolved.
-            if (matrixClosed || (isFirstMatrix && (status.Type == IncidentStatusType.Closed || status.Type == IncidentStatusType.Resolved)))
+            if (matrixClosed || (isFirstMatrix && (status.Type == IncidentStatusTypes.Closed || status.Type == IncidentStatusTypes.Resolved)))
             {
                 if (actual != DateTime.MinValue)
                 {
@@ -155,7 +155,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             row.Style.Add(HtmlTextWriterStyle.BorderColor, "#transparent");
 
-            if (matrixClosed || (isFirstMatrix && (status.Type == IncidentStatusType.Closed || status.Type == IncidentStatusType.Resolved)))
+            if (matrixClosed || (isFirstMatrix && (status.Type == IncidentStatusTypes.Closed || status.Type == IncidentStatusTypes.Resolved)))
             {
                 if (actual != DateTime.MinValue)
                 {

@@ -180,7 +180,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
             // For "change", a different role decides whether the view selection row shows.
             if (Source == "change")
             {
-                uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeStoreCustomer);
+                uxtr_ViewSelection.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
             }
 
             // The dialog always starts in search mode with the add-new rows hidden.

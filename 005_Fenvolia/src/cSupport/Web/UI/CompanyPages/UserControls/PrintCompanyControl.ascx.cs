@@ -602,7 +602,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
                     // TYPE must parse as an integer or int.Parse throws. For currency fields the
                     // current culture's symbol is prefixed to the stored text, which is not
                     // otherwise reformatted. For example, "12.50" under en-US gives "$12.50".
-                    if (int.Parse(row["TYPE"].ToString()) == (int)Fenvolia.cSupport.Entities.CustomFieldFormTypes.Currency)
+                    if (int.Parse(row["TYPE"].ToString()) == (int)Fenvolia.cSupport.Entities.CustomFieldTypes.Currency)
                         dataString = NumberFormatInfo.CurrentInfo.CurrencySymbol + row["DATA"].ToString();
                     else
                         dataString = row["DATA"].ToString();

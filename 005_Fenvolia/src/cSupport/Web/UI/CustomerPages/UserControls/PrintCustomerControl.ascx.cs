@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
         private void Page_Load(object sender, EventArgs e)
         {
             // check security
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowPrint))
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View))
             { 
                 // Response.Redirect with endResponse true ends the request, so nothing below runs
                 // for a user without print rights.
@@ -499,7 +499,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
                 }
                 catch
                 {
-                    txtMiscSource.Text = CustomerProxyService.GetDataSourceLabel(CustomerDataSource.None);
+                    txtMiscSource.Text = CustomerProxyService.GetDataSourceLabel(CustomerDataSource.DirectEntry);
                 }
                 txtMiscComments.Text = HttpUtility.HtmlEncode(customerRow["COMMENTS"].ToString());
 
@@ -863,7 +863,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
                     htmlTableCell = new HtmlTableCell("td");
                     htmlTableCell.Width = "99%";
                     // int.Parse throws if TYPE is empty or not a number.
-                    if (int.Parse(row["TYPE"].ToString()) == (int)CustomFieldTypes.Monetary)
+                    if (int.Parse(row["TYPE"].ToString()) == (int)CustomFieldTypes.Currency)
                     {
                         // Monetary values get the current culture's currency symbol prefixed to
                         // the stored text. The number itself is not reformatted. Example under

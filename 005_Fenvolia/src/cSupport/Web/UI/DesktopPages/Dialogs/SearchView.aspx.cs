@@ -345,9 +345,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
                     break;
 
                 case QueryFilter.FilterTypes.String:
-                case QueryFilter.FilterTypes.Number:
-                case QueryFilter.FilterTypes.Category:
-                case QueryFilter.FilterTypes.MultiCategory:
+                case QueryFilter.FilterTypes.Enum:
                     ddlSearchOperator.Items.Add(new ListItem("contains", ((int)SearchOperator.Contains).ToString()));
                     ddlSearchOperator.Items.Add(new ListItem("does not contain", ((int)SearchOperator.NotContains).ToString()));
                     ddlSearchOperator.Items.Add(new ListItem("is", ((int)SearchOperator.Equals).ToString()));

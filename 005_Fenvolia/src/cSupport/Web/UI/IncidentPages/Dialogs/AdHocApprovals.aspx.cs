@@ -242,7 +242,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
             {
                 // Approvals are not started on this pass. The hidden field is empty here, so the
                 // id handed to createNewCycle is the list selection.
-                ScriptManager.RegisterStartupScript(this, GetType(), "createNewCycle", string.Format("createNewCycle('{0}');", cycleIdentifier), true);
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "createNewCycle", string.Format("createNewCycle('{0}');", cycleIdentifier), true);
             }
             else if (IncidentIdentifier > 0)
             {
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
 
                 // The startup script passes the item's id so the client can refresh that item's
                 // UI.
-                ScriptManager.RegisterStartupScript(this, GetType(), "UpdateIncident", String.Format("UpdateIncidentUI({0});", IncidentIdentifier.ToString()), true);
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "UpdateIncident", String.Format("UpdateIncidentUI({0});", IncidentIdentifier.ToString()), true);
 
             }
             else if (ChangeIdentifier > 0)
@@ -272,7 +272,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     true,
                     cycleCreated);
 
-                ScriptManager.RegisterStartupScript(this, GetType(), "UpdateChange", String.Format("UpdateChangeUI({0});", ChangeIdentifier.ToString()), true);
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "UpdateChange", String.Format("UpdateChangeUI({0});", ChangeIdentifier.ToString()), true);
             }
             else if (PurchaseIdentifier > 0)
             {
@@ -283,7 +283,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     true, 
                     cycleCreated);
                 
-                ScriptManager.RegisterStartupScript(this, GetType(), "UpdatePurchase", String.Format("UpdatePurchaseUI({0});", PurchaseIdentifier.ToString()), true);
+                System.Web.UI.ScriptManager.RegisterStartupScript(this, GetType(), "UpdatePurchase", String.Format("UpdatePurchaseUI({0});", PurchaseIdentifier.ToString()), true);
             }
         }
     }

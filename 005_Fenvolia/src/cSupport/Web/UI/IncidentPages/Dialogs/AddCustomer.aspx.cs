@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 				// This call will display/hide the Existing Customer panel depending on 
 				// whether the user can create new customers.  A user who cannot create new
 				// customers must select from the list of existing customers.
-				uxtr_ViewSelection.Visible = (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentSearch));
+				uxtr_ViewSelection.Visible = (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All));
 
 				SetFieldFocusInUI("txtSearchText");
 			}

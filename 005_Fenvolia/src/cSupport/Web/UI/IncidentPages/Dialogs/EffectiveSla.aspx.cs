@@ -123,7 +123,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
             //setup History 
             uxHistoryViewer.EntityType = SupportedHistoryEntities.Incident;
-            uxHistoryViewer.HistoryType = HistoryTypes.EffectiveSLA;
+            uxHistoryViewer.HistoryType = HistoryTypes.SLAHistory;
             // Number is loaded by the span above.
             uxHistoryViewer.EntityNumber = incident.Number;
             uxHistoryViewer.LoadHistory();

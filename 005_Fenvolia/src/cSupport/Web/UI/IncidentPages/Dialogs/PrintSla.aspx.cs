@@ -79,8 +79,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             // holds.
             if (currentIncident.CurrentSlaMatrix.NextEscalationEvent == NotificationEventType.None ||
                 currentIncident.CurrentSlaMatrix.NextEscalationEvent == NotificationEventType.Closure ||
-                currentIncident.Status.Type == IncidentStatusType.Closed ||
-                currentIncident.Status.Type == IncidentStatusType.Cancelled)
+                currentIncident.Status.Type == IncidentStatusTypes.Closed ||
+                currentIncident.Status.Type == IncidentStatusTypes.Cancelled)
             {
                 this.ltlNextEscalationEvent.Text = "None";
                 this.ltlNextEscalationDate.Text = string.Empty;
@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             // appears only if it was actually reached. In every other case the row is always
             // shown, with an empty Actual cell until the level is reached.
             if (matrixClosed ||
-                (isFirstMatrix && (this.status.Type == IncidentStatusType.Closed || this.status.Type == IncidentStatusType.Cancelled)))
+                (isFirstMatrix && (this.status.Type == IncidentStatusTypes.Closed || this.status.Type == IncidentStatusTypes.Cancelled)))
             {
                 if (actual != DateTime.MinValue)
                 {
@@ -471,7 +471,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
             row.Style.Add(HtmlTextWriterStyle.BorderColor, "#transparent");
             if (matrixClosed ||
-                (isFirstMatrix && (this.status.Type == IncidentStatusType.Closed || this.status.Type == IncidentStatusType.Cancelled)))
+                (isFirstMatrix && (this.status.Type == IncidentStatusTypes.Closed || this.status.Type == IncidentStatusTypes.Cancelled)))
             {
                 if (actual != DateTime.MinValue)
                 {

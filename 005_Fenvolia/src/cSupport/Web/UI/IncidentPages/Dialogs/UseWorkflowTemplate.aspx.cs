@@ -232,7 +232,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 		
             // Access is always checked against incident group types, including for change
             // templates that do have a category.
-            if(CategoryService.CanGroupsAccessCategory(category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Incident))
+            if(CategoryService.CanGroupsAccessCategory(category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative))
             {
               result.Tables[0].ImportRow(dataRow);
             }            

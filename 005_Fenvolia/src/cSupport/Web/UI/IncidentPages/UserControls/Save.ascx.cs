@@ -607,7 +607,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 	        }
 
 	        // if work History will not be displayed and and the kbase save feature is on, show the kbase save option wizard
-	        if (!ShowWorkHistory && ShowKbaseSaveOption && !SolutionFromKbase && uxDropDownList_IncidentStatus.SelectedIncidentStatus.Type == IncidentStatusType.Closed && !TemplateIsAutoClose) {
+	        if (!ShowWorkHistory && ShowKbaseSaveOption && !SolutionFromKbase && uxDropDownList_IncidentStatus.SelectedIncidentStatus.Type == IncidentStatusTypes.Closed && !TemplateIsAutoClose) {
 		        uxPanel_KbasePortion.Visible = true;
 		        uxPanel_SavePortion.Visible = false;
 		        uxPanel_IncidentResolution.Visible = false;
@@ -649,8 +649,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 			// A move between two statuses of the Closed type does not count as a change to closed,
 			// and neither does re-selecting the original status. Only a non-closed original going
 			// to a closed status sets this, and it is recomputed on every Continue.
-			StatusChangedToClosed = (incidentSaveDialogEventArgs.Status.Type == IncidentStatusType.Closed
-									&& (OriginalIncidentStatusType != (int)IncidentStatusType.Closed
+			StatusChangedToClosed = (incidentSaveDialogEventArgs.Status.Type == IncidentStatusTypes.Closed
+									&& (OriginalIncidentStatusType != (int)IncidentStatusTypes.Closed
 									&& (incidentSaveDialogEventArgs.Status.Identifier != OriginalIncidentStatusIdentifier)));
 
 			if (ShowEditablePriority) {
@@ -735,7 +735,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 
 			// KbaseOptionShown limits this step to once per dialog. It is already true when
 			// ShowSaveDialog opened straight onto the kbase step.
-			if (ShowKbaseSaveOption && !SolutionFromKbase && !KbaseOptionShown && incidentSaveDialogEventArgs.Status.Type == IncidentStatusType.Closed) {
+			if (ShowKbaseSaveOption && !SolutionFromKbase && !KbaseOptionShown && incidentSaveDialogEventArgs.Status.Type == IncidentStatusTypes.Closed) {
 				uxPanel_KbasePortion.Visible = true;
 				uxPanel_SavePortion.Visible = false;
 				uxPanel_IncidentResolution.Visible = false;

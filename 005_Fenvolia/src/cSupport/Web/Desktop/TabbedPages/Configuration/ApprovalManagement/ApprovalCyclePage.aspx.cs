@@ -384,11 +384,11 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
                 purchaseStatusLoadSpan.Label.Load = purchaseStatusLoadSpan.PendingDeletion.Load = purchaseStatusLoadSpan.Type.Load = true;
 
                 // The initial purchase status list draws from Active statuses.
-                PurchaseStatusCollection changeInitalStatusSource = PurchaseStatusCollectionService.Get(purchaseStatusLoadSpan, PurchaseStatusTypes.Active, false, true);
+                PurchaseStatusCollection changeInitalStatusSource = PurchaseStatusCollectionService.Get(purchaseStatusLoadSpan, PurchaseStatusTypes.Open, false, true);
                 uxDropDownList_PurchasingInitalStatus.DataSource = changeInitalStatusSource;
                 uxDropDownList_PurchasingInitalStatus.DataBind();
 
-                PurchaseStatusCollection changeFinalStatusSource = PurchaseStatusCollectionService.Get(purchaseStatusLoadSpan, PurchaseStatusTypes.Active | PurchaseStatusTypes.Inactive, false, true);
+                PurchaseStatusCollection changeFinalStatusSource = PurchaseStatusCollectionService.Get(purchaseStatusLoadSpan, PurchaseStatusTypes.Open | PurchaseStatusTypes.Inactive, false, true);
                 uxDropDownList_PurchasingFinalApprovalStatus.DataSource = changeFinalStatusSource;
                 uxDropDownList_PurchasingFinalApprovalStatus.DataBind();
 
@@ -612,7 +612,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
             else {
                 // The purchase statuses follow the same rule as the change statuses when
                 // purchasing is off.
-                PurchaseStatusCollection purchaseStatusCollection = PurchaseStatusCollectionService.Get(new PurchaseStatusLoadSpan(false), PurchaseStatusTypes.Active, false, true);
+                PurchaseStatusCollection purchaseStatusCollection = PurchaseStatusCollectionService.Get(new PurchaseStatusLoadSpan(false), PurchaseStatusTypes.Open, false, true);
                 PurchaseStatus activePurchaseStatus = purchaseStatusCollection[0];
 
                 CurrentApprovalCycle.InitialPurchaseStatus = new PurchaseStatus(activePurchaseStatus.Identifier);

@@ -450,13 +450,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SupportReprese
                             ri.Module.DisplayName != "" &&
                             ri.IsFullyDefined)
                         {
-                            if ((ModuleRoleTypes)ri.Module.EnumValue == ModuleRoleTypes.ChangeManagement &&
+                            if ((ModuleRoleTypes)ri.Module.EnumValue == ModuleRoleTypes.Changes &&
                                 !SysConfig.Global.UseChangeManagement)
                             {
                                 continue;
                             }
 
-                            if ((ModuleRoleTypes)ri.Module.EnumValue == ModuleRoleTypes.ProblemManagement &&
+                            if ((ModuleRoleTypes)ri.Module.EnumValue == ModuleRoleTypes.Problems &&
                                 !SysConfig.Global.UseProblemManagement)
                             {
                                 continue;
@@ -468,7 +468,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SupportReprese
                                 continue;
                             }
 
-                            if ((ModuleRoleTypes)ri.Module.EnumValue == ModuleRoleTypes.Asset &&
+                            if ((ModuleRoleTypes)ri.Module.EnumValue == ModuleRoleTypes.Assets &&
                                 !SysConfig.Asset.Enabled)
                             {
                                 continue;

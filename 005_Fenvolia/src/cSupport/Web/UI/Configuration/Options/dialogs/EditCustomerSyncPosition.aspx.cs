@@ -62,22 +62,22 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
 							case CustomerDataSource.DirectEntry:
 								txtSource.Text = "Direct Entry";
 								break;
-							case CustomerDataSource.EULogin:
+							case CustomerDataSource.EUD:
 								txtSource.Text = "End User Registration";
 								break;
 							case CustomerDataSource.EmailIncident:
 								txtSource.Text = "Email Submitted Incident";
 								break;
-                            case CustomerDataSource.ActiveDirectory:
+                            case CustomerDataSource.AD:
                                 txtSource.Text = "Active Directory";
                                 break;
-                            case CustomerDataSource.MicrosoftCRM:
+                            case CustomerDataSource.CRM:
                                 txtSource.Text = "Microsoft CRM";
                                 break;
                             case CustomerDataSource.RDB:
                                 txtSource.Text = "RDB";
                                 break;
-                            case CustomerDataSource.Domino:
+                            case CustomerDataSource.NAB:
                                 txtSource.Text = "Domino Directory";
                                 break;
                             case CustomerDataSource.LDAP:

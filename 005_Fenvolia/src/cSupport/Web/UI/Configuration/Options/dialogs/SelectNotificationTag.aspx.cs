@@ -1218,7 +1218,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ServiceContractCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.SERVICE_CONTRACTS);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {
@@ -1286,7 +1286,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
             try
             {
                 proxySvc = new CustomFieldProxyService();
-                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.ConfigurationItemCustomFields);
+                DataSet tags = proxySvc.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CONFIGURATION_ITEMS);
 
                 foreach (DataRow row in tags.Tables[0].Rows)
                 {

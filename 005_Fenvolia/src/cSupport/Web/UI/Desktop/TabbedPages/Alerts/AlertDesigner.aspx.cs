@@ -265,11 +265,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
 
                 this.uxQueryPicker_Manager.ShowManagerLinks = false;
 
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Equal to", ((int)AlertComparison.EqualTo).ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Equal to", ((int)AlertComparison.Equal).ToString()));
                 uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than", ((int)AlertComparison.LessThan).ToString()));
                 uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than", ((int)AlertComparison.GreaterThan).ToString()));
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than or Equal to", ((int)AlertComparison.LessThanOrEqualTo).ToString()));
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than or Equal to", ((int)AlertComparison.GreaterThanOrEqualTo).ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than or Equal to", ((int)AlertComparison.LessThanOrEqual).ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than or Equal to", ((int)AlertComparison.GreaterThanOrEqual).ToString()));
 
                 if (!string.IsNullOrEmpty(Request.QueryString["QueryChartId"]))
                 {
