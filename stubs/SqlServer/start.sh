@@ -2,7 +2,8 @@
 # Stand-in for SQL Server used only on this Linux machine; not part of the product.
 # Ensures a PostgreSQL cluster runs on loopback, builds the stand-in and starts it in the background.
 # Settings (environment): SQLSTANDIN_PORT (1433), SQLSTANDIN_SA_USER (sa), SQLSTANDIN_SA_PASSWORD (StandIn!2024),
-# SQLSTANDIN_PG (Npgsql connection string; default uses role/database "standin" on 127.0.0.1:5432).
+# SQLSTANDIN_PG (Npgsql connection string; default uses role/database "standin" on 127.0.0.1:5432),
+# SQLSTANDIN_PIDFILE (/tmp/sqlstandin.pid).
 set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 port="${SQLSTANDIN_PORT:-1433}"
@@ -20,12 +21,13 @@ if [ -z "$SQLSTANDIN_PG" ]; then
 fi
 dotnet build -c Release -v q -nologo "$here" >/dev/null
 log="${SQLSTANDIN_LOG:-/tmp/sqlstandin.log}"
-if [ -f /tmp/sqlstandin.pid ] && kill -0 "$(cat /tmp/sqlstandin.pid)" 2>/dev/null; then kill "$(cat /tmp/sqlstandin.pid)"; sleep 1; fi
+pidfile="${SQLSTANDIN_PIDFILE:-/tmp/sqlstandin.pid}"
+if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then kill "$(cat "$pidfile")"; sleep 1; fi
 SQLSTANDIN_PORT="$port" nohup dotnet "$here/bin/Release/net10.0/SqlServerStandIn.dll" >"$log" 2>&1 &
-echo $! > /tmp/sqlstandin.pid
+echo $! > "$pidfile"
 for i in $(seq 1 60); do
-  if grep -q "listening" "$log"; then echo "SQL Server stand-in listening on 127.0.0.1:$port (pid $(cat /tmp/sqlstandin.pid), log $log)"; exit 0; fi
-  if ! kill -0 "$(cat /tmp/sqlstandin.pid)" 2>/dev/null; then cat "$log"; exit 1; fi
+  if grep -q "listening" "$log"; then echo "SQL Server stand-in listening on 127.0.0.1:$port (pid $(cat "$pidfile"), log $log)"; exit 0; fi
+  if ! kill -0 "$(cat "$pidfile")" 2>/dev/null; then cat "$log"; exit 1; fi
   sleep 0.5
 done
 echo "stand-in did not start; see $log"; exit 1
