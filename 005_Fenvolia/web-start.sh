@@ -2,8 +2,11 @@
 # Starts the web application on this machine: builds it, fills web/bin with the built assemblies,
 # starts the SQL Server stand-in, writes the time zones to Mono's registry, creates the databases
 # with the setup's scripts when they are not there, and serves web/ under Mono on a loopback port
-# (in the background, like the stand-in).
-# Settings (environment): WEB_PORT (8080), WEB_ADDRESS (127.0.0.1), WEB_LOG (/tmp/csupportweb.log).
+# (in the background, like the stand-in), under the virtual directory that the setup gives it in IIS
+# (Rep), since the pages write Request.ApplicationPath + "/Common/..." into their links.
+# Settings (environment): WEB_PORT (8080), WEB_ADDRESS (127.0.0.1), WEB_VPATH (/Rep),
+# WEB_LOG (/tmp/csupportweb.log), WEB_SKIP_BUILD (1: serve what is built). Builds wait for
+# /tmp/build.lock, which the other builds on this machine take too.
 # Debian's xsp4 (4.2) does not start on Mono 6.8 (mono/mono#18500); stubs/XspHost/XspHost.cs takes its
 # place with the same command line (--port --address --root).
 set -e
@@ -12,6 +15,7 @@ repo="$(dirname "$here")"
 web="$here/web"
 port="${WEB_PORT:-8080}"
 address="${WEB_ADDRESS:-127.0.0.1}"
+vpath="/$(echo "${WEB_VPATH:-/Rep}" | sed 's|^/*||; s|/*$||')"
 log="${WEB_LOG:-/tmp/csupportweb.log}"
 pidfile=/tmp/csupportweb.pid
 
@@ -20,8 +24,10 @@ if ! command -v mcs >/dev/null || ! command -v mono >/dev/null; then
 fi
 
 # The web application and the setup (whose scripts and SqlServices create the databases).
-dotnet build -v q -nologo "$here/Fenvolia.cSupport.Web.csproj" >/dev/null
-dotnet build -v q -nologo "$repo/002_Fenvolia/cSupportSetup.csproj" >/dev/null
+if [ "${WEB_SKIP_BUILD:-0}" != 1 ]; then
+  flock /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$here/Fenvolia.cSupport.Web.csproj"
+  flock /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$repo/002_Fenvolia/cSupportSetup.csproj"
+fi
 setupbin="$repo/002_Fenvolia/bin/Debug/net48"
 
 mkdir -p "$web/bin"
@@ -34,7 +40,8 @@ if [ ! -f "$web/Common/script/jquery-1.3.2.min.js" ]; then
   cp /usr/share/javascript/jquery/jquery.min.js "$web/Common/script/jquery-1.3.2.min.js"
 fi
 
-"$repo/stubs/SqlServer/start.sh"
+# The stand-in is started when none answers on its port (one may serve this machine or this network namespace already).
+(exec 3<>"/dev/tcp/127.0.0.1/${SQLSTANDIN_PORT:-1433}") 2>/dev/null || "$repo/stubs/SqlServer/start.sh"
 # The time zones that Windows keeps in its registry (the pages' time-zone lists, WorldTimeZone).
 "$repo/stubs/TimeZoneRegistry/register.sh"
 
@@ -45,10 +52,10 @@ MONO_PATH="$setupbin" mono "$tools/CreateDatabases.exe" "Data Source=127.0.0.1,$
 rm -rf "$tools"
 
 if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then kill "$(cat "$pidfile")"; sleep 1; fi
-(cd "$web" && nohup mono bin/Fenvolia.WebHost.exe --port "$port" --address "$address" --root "$web" >"$log" 2>&1 </dev/null & echo $! > "$pidfile")
+(cd "$web" && nohup mono bin/Fenvolia.WebHost.exe --port "$port" --address "$address" --applications "$vpath:$web" >"$log" 2>&1 </dev/null & echo $! > "$pidfile")
 for i in $(seq 1 120); do
-  if curl -s -o /dev/null "http://$address:$port/Login.aspx"; then
-    echo "c.Support web application on http://$address:$port/ (pid $(cat "$pidfile"), log $log)"; exit 0
+  if curl -s -m 60 -o /dev/null "http://$address:$port${vpath%/}/Login.aspx"; then
+    echo "c.Support web application on http://$address:$port${vpath%/}/ (pid $(cat "$pidfile"), log $log)"; exit 0
   fi
   if ! kill -0 "$(cat "$pidfile")" 2>/dev/null; then cat "$log"; exit 1; fi
   sleep 1

@@ -175,6 +175,18 @@ namespace mivaTix.Framework.Web
 		/// The codes run without gaps from 100 to 146, so the next new access role takes 147.
 		/// </summary>
 		ConfigurationItem_Editor = 146,
+
+		/// <summary>
+		/// Access roles for the Articles modules (articles, archive, hot items, attachments)
+		/// </summary>
+		ARTICLE_ANALYST = 147,
+		ARTICLE_ARCH_ANALYST = 148,
+		ARTICLE_HOT_ANALYST = 149,
+		ARTICLE_ADMIN_ANALYST = 150,
+		ARTICLE_ADMIN = 151,
+		ARTICLE_ADMIN_ARCH = 152,
+		ARTICLE_ARCH = 153,
+		ARTICLE_ADMIN_ADMIN = 154,
 	} //End of enum AccessRoleTypes
 
 	/// <summary>
@@ -219,7 +231,14 @@ namespace mivaTix.Framework.Web
         /// The numbers are explicit, so changing one changes what any stored module value means.
         /// The next new module takes 19.
         /// </summary>
-        ConfigurationItems = 18
+        ConfigurationItems = 18,
+		/// <summary>
+		/// Articles modules
+		/// </summary>
+		ARTICLE = 19,
+		ARTICLEARCHIVE = 20,
+		ARTICLEHOT = 21,
+		ARTICLEATTACH = 22
 	} //End of enum ModuleRoleTypes
 
 	/// <summary>
@@ -485,7 +504,40 @@ namespace mivaTix.Framework.Web
         /// This is the highest permission code in use, so the next new permission takes 1151. It
         /// may be declared in any group as long as its number is new.
         /// </summary>
-        Asset_Edit_Used_Count = 1150
+        Asset_Edit_Used_Count = 1150,
+
+		/// <summary>
+		/// Articles Permission Roles
+		/// </summary>
+		ARTICLE_ADD_ITEM = 1151,
+		ARTICLE_HTML_CODE_ADD_ITEM = 1152,
+		ARTICLE_ARCH_ADD_ITEM = 1153,
+		ARTICLE_ARCH_HTML_CODE_ADD_ITEM = 1154,
+		ARTICLE_ADMIN_ARCH_ANALYST = 1155,
+		ARTICLE_ADD_SHAREPOINT = 1156,
+		ARTICLE_ARCH_ADD_SHAREPOINT = 1157,
+		ARTICLE_CHANGE_USER_DATES = 1158,
+		ARTICLE_ARCH_CHANGE_USER_DATES = 1159,
+		ARTICLE_EDIT_ITEM = 1160,
+		ARTICLE_COIC_ITEM = 1161,
+		ARTICLE_HTML_CODE_ITEM = 1162,
+		ARTICLE_ARCH_EDIT_ITEM = 1163,
+		ARTICLE_ARCH_COIC_ITEM = 1164,
+		ARTICLE_ARCH_HTML_CODE_ITEM = 1165,
+		ARTICLE_EDIT_SHAREPOINT = 1166,
+		ARTICLE_COIC_SHAREPOINT = 1167,
+		ARTICLE_ARCH_EDIT_SHAREPOINT = 1168,
+		ARTICLE_EDIT_USER_DATES = 1169,
+		ARTICLE_COIC_USER_DATES = 1170,
+		ARTICLE_ARCH_COIC_SHAREPOINT = 1171,
+
+		/// <summary>
+		/// Customer permissions on incidents, and incident mapping
+		/// </summary>
+		Customer_Incident_Author = 1172,
+		Customer_Incident_Read_Only = 1173,
+		Incident_Map = 1174,
+		Incident_Unmap = 1175
     } //End of PermissionRoleTypes
 
 } //End of namespace cSupport.Framework.Web

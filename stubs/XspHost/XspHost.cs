@@ -1,7 +1,9 @@
 // Stand-in for Mono's xsp4 on this machine, not part of the product: Debian's mono-xsp4 (4.2)
 // does not start on Mono 6.8 (it names Mono.Security TLS types that Mono 6.8 removed,
-// mono/mono#18500). Same command line: --port N --address A --root DIR. It serves the
-// application in DIR through ASP.NET's own hosting (System.Web.Hosting.ApplicationHost), one
+// mono/mono#18500). Same command line: --port N --address A --root DIR, and xsp4's
+// --applications VPATH:DIR to serve the application under a virtual directory, as IIS does
+// (the pages write Request.ApplicationPath + "/Common/..." into their links). It serves the
+// application through ASP.NET's own hosting (System.Web.Hosting.ApplicationHost), one
 // HTTP/1.0 exchange per connection. web-start.sh compiles it with mcs into DIR/bin.
 using System;
 using System.Collections.Generic;
@@ -88,7 +90,10 @@ namespace Fenvolia.WebHost
 		public override string GetFilePathTranslated() { return MapPath(path); }
 		public override string MapPath(string virtualPath)
 		{
-			string rel = (virtualPath ?? "/").TrimStart('/').Replace('/', Path.DirectorySeparatorChar);
+			string app = HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
+			string p = virtualPath ?? "/";
+			if (app.Length > 0 && p.StartsWith(app, StringComparison.OrdinalIgnoreCase)) p = p.Substring(app.Length);
+			string rel = p.TrimStart('/').Replace('/', Path.DirectorySeparatorChar);
 			return Path.Combine(HttpRuntime.AppDomainAppPath, rel);
 		}
 		public override string GetProtocol() { return "http"; }
@@ -163,7 +168,7 @@ namespace Fenvolia.WebHost
 	public static class Program
 	{
 		static Gateway gateway;
-		static string appRoot;
+		static string appRoot, appVPath = "/";
 		static readonly object gate = new object();
 
 		/// <summary>ASP.NET unloads the application's domain when web.config or bin/ changes; a new one is made then.</summary>
@@ -174,7 +179,7 @@ namespace Fenvolia.WebHost
 				Gateway g;
 				lock (gate)
 				{
-					if (gateway == null) gateway = (Gateway)ApplicationHost.CreateApplicationHost(typeof(Gateway), "/", appRoot);
+					if (gateway == null) gateway = (Gateway)ApplicationHost.CreateApplicationHost(typeof(Gateway), appVPath, appRoot);
 					g = gateway;
 				}
 				try { return g.Process(x); }
@@ -196,6 +201,7 @@ namespace Fenvolia.WebHost
 					case "--port": port = int.Parse(v); i++; break;
 					case "--address": address = v; i++; break;
 					case "--root": root = v; i++; break;
+					case "--applications": int c = v.IndexOf(':'); appVPath = "/" + v.Substring(0, c).Trim('/'); root = v.Substring(c + 1); i++; break;
 					case "--nonstop": case "--verbose": break;
 				}
 			}
@@ -203,7 +209,7 @@ namespace Fenvolia.WebHost
 			appRoot = root;
 			var listener = new TcpListener(IPAddress.Parse(address), port);
 			listener.Start(200);
-			Console.WriteLine("Listening on http://{0}:{1}/ serving {2}", address, port, root);
+			Console.WriteLine("Listening on http://{0}:{1}{2} serving {3}", address, port, appVPath, root);
 			while (true)
 			{
 				TcpClient client = listener.AcceptTcpClient();
@@ -253,7 +259,16 @@ namespace Fenvolia.WebHost
 						int got = 0;
 						while (got < length) { int n = s.Read(x.Body, got, length - got); if (n <= 0) break; got += n; }
 					}
-					x = Run(x);
+					string path = x.RawUrl.Split('?')[0];
+					string app = appVPath.TrimEnd('/');
+					if (app.Length > 0 && !path.Equals(app, StringComparison.OrdinalIgnoreCase) && !path.StartsWith(app + "/", StringComparison.OrdinalIgnoreCase))
+					{
+						// Outside the application: the site's root leads to it, anything else is not here.
+						x.Status = path == "/" ? 302 : 404;
+						x.StatusText = path == "/" ? "Found" : "Not Found";
+						if (path == "/") x.ResponseHeaders.Add(new KeyValuePair<string, string>("Location", app + "/"));
+					}
+					else x = Run(x);
 					var head = new StringBuilder();
 					head.AppendFormat("HTTP/1.1 {0} {1}\r\n", x.Status, x.StatusText);
 					foreach (var h in x.ResponseHeaders)

@@ -47,6 +47,10 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		SupportRepresentative Assignee { get; }
 		/// <summary>
+		/// Gets when the work item was created; the printed lists of associated work items show it.
+		/// </summary>
+		DateTime CreatedDate { get; }
+		/// <summary>
 		/// Gets when the work item was last saved; the timeline dates its events with it.
 		/// </summary>
 		DateTime ModifiedDate { get; }

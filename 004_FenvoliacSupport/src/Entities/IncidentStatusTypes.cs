@@ -37,6 +37,10 @@ namespace Fenvolia.cSupport.Entities
 		public const int Total = Scheduled;
 		public const int Removed = Scheduled;
 		public const int Unassigned = Scheduled;
+		/// <summary>
+		/// The empty mask, as in the other flag types; OR-ing it into a filter adds no status.
+		/// </summary>
+		public const int Invalid = None;
 
 		public const string NoneStringValue = "";
 		public const string OpenStringValue = "Open";

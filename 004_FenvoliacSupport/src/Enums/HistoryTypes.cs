@@ -23,6 +23,8 @@ namespace Fenvolia.cSupport.Enums
 		SLAHistory = 8,
 		ApprovalHistory = 16,
 		CorrespondenceHistory = 32,
+		/// <summary>The category changes of an incident, which the timeline offers as a kind of its own.</summary>
+		Categories = 64,
 
 		/// <summary>
 		/// The names the end user desktop's purchase settings use for the histories it shows

@@ -54,8 +54,6 @@ namespace Fenvolia.WebServices
 				case CustomCollectionType.KNOWLEDGE_ENTRY :
 					data = Fenvolia.cSupport.Services.KnowledgeEntryService.GetCustomFieldsForKnowledgeEntry(new KnowledgeEntry(workItemID), eudId);
 					break;
-                case CustomCollectionType.FrequentlyAskedQuestion:
-                    break;
 			}
             Fenvolia.WebServices.CustomFieldCollection cstFlds = new Fenvolia.WebServices.CustomFieldCollection();
             if (data == null || data.Tables == null || data.Tables.Count < 1 || data.Tables[0].Rows == null || data.Tables[0].Rows.Count < 1)

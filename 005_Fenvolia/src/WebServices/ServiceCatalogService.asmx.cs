@@ -196,7 +196,7 @@ namespace Fenvolia.WebServices
 					{
 						if(cSupport.Services.ServiceCatalogEntryService.CanCustomerGroupsAccessServiceCatalogEntry(entry, customerEntity.Groups))
 						{
-							tmpEntry = entry;
+							tmpEntry = (Fenvolia.cSupport.WebServices.Entities.ServiceCatalogEntry)entry;
 							webCollection.Add(tmpEntry);
 						}
 					}
@@ -204,7 +204,7 @@ namespace Fenvolia.WebServices
 
 				if(webCollection.Count > 0)
 				{
-					Fenvolia.cSupport.WebServices.Entities.ServiceCatalog tmpCat = child;
+					Fenvolia.cSupport.WebServices.Entities.ServiceCatalog tmpCat = (Fenvolia.cSupport.WebServices.Entities.ServiceCatalog)child;
 					tmpCat.RootServices = webCollection;
 					collection.Add(tmpCat);
 				}
@@ -295,7 +295,7 @@ namespace Fenvolia.WebServices
 			loadSpan.Children.Position.Load = true;
 
 			EntityQuery queryRootCatalog = new EntityQuery();
-			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull));
+			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null));
 			queryRootCatalog.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "ServiceCatalog.Identifier", EntityQuery.SearchFilterCondition.Is, catalogID));
 			queryRootCatalog.SortExpression = "Position";
 
@@ -307,7 +307,7 @@ namespace Fenvolia.WebServices
 			{
 				if(cSupport.Services.ServiceCatalogEntryService.CanCustomerGroupsAccessServiceCatalogEntry(item, customerEntity.Groups))
 				{
-					tmpEntry = item;
+					tmpEntry = (Fenvolia.cSupport.WebServices.Entities.ServiceCatalogEntry)item;
 					if (!onlyGetRoot)
 					{
 						FillChildren(tmpEntry, item, customerEntity.Groups);
@@ -396,7 +396,7 @@ namespace Fenvolia.WebServices
 			Fenvolia.cSupport.WebServices.Entities.Collections.ServiceCatalogEntryCollection returnCol = new cSupport.WebServices.Entities.Collections.ServiceCatalogEntryCollection();
 			if(cSupport.Services.ServiceCatalogEntryService.CanCustomerGroupsAccessServiceCatalogEntry(entity, customerEntity.Groups))
 			{
-				tmpEntry = entity;
+				tmpEntry = (Fenvolia.cSupport.WebServices.Entities.ServiceCatalogEntry)entity;
 				FillChildren(tmpEntry, entity, customerEntity.Groups);
 				returnCol.Add(tmpEntry);
 			}
@@ -450,7 +450,7 @@ namespace Fenvolia.WebServices
 					entity.LoadSpan.DependencyStrings.Load = true;
 					entity.LoadSpan.DependentIds.Load = true;
 
-					tmpEntry = entity;
+					tmpEntry = (Fenvolia.cSupport.WebServices.Entities.ServiceCatalogEntry)entity;
 
 					webServiceServiceCatalogEntry.Children.Add(tmpEntry);
 
@@ -505,7 +505,7 @@ namespace Fenvolia.WebServices
 				// Create change from template.
 				helper.BuiltEntry.ChangeTemplate = new Fenvolia.cSupport.Entities.ChangeTemplate(entry.TemplateIdentifier);
 				workItem = cSupport.Services.ChangeService.GetChangeFromTemplate(entry.TemplateIdentifier, new Fenvolia.cSupport.Entities.Customer(userId),
-					DateTime.Now.AddMilliseconds(counter++ * 10), cSupport.Entities.IncidentSource.ServiceCatalog);
+					DateTime.Now.AddMilliseconds(counter++ * 10), cSupport.Entities.IncidentSource.EndUserDesktop);
 
 				cSupport.Entities.Collections.PurchaseCollection purchaseWorkItems = new Fenvolia.cSupport.Entities.Collections.PurchaseCollection();
 				cSupport.Entities.Collections.ChangeCollection changeWorkItems = new Fenvolia.cSupport.Entities.Collections.ChangeCollection();
@@ -569,7 +569,7 @@ namespace Fenvolia.WebServices
 						ServiceCatalogCustomField ctf = serviceCatalogCustomFields.Find(sccf => sccf.EntryIdentifier == entry.ServiceCatalogEntryIdentifier);
 						if (ctf != null)
 						{
-							auditHistoryCustomFieldLabel = SaveCustomFieldsForWorkItem(ctf.CustomFields, workItem.Number, workItem.Identifier, CustomCollectionType.cSupportCustomChanges);
+							auditHistoryCustomFieldLabel = SaveCustomFieldsForWorkItem(ctf.CustomFields, workItem.Number, workItem.Identifier, CustomCollectionType.CHANGES);
 						}
 
 						// If the new change was created using a change workflow template, start the workflow for the newly generated change.
@@ -783,7 +783,7 @@ namespace Fenvolia.WebServices
 						ServiceCatalogCustomField ctf = serviceCatalogCustomFields.Find(sccf => sccf.EntryIdentifier == entry.ServiceCatalogEntryIdentifier);
 						if (ctf != null)
 						{
-							auditHistoryCustomFieldLabel = SaveCustomFieldsForWorkItem(ctf.CustomFields, workItem.Number, workItem.Identifier, CustomCollectionType.cSupportCustomPurchases);
+							auditHistoryCustomFieldLabel = SaveCustomFieldsForWorkItem(ctf.CustomFields, workItem.Number, workItem.Identifier, CustomCollectionType.PURCHASES);
 						}
 					}
 
@@ -1345,7 +1345,7 @@ namespace Fenvolia.WebServices
 			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ConfigurationItem.Name", EntityQuery.SearchFilterCondition.StartsWith, searchText));
 			rootOrGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ChangeTemplate.Category.Entry", EntityQuery.SearchFilterCondition.StartsWith, searchText));
 			rootCatalogQuery.SearchFilters.Add(rootOrGroup);
-			rootCatalogQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull));
+			rootCatalogQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "Parent.Identifier", EntityQuery.SearchFilterCondition.IsDBNull, null));
 			ServiceCatalogEntryLoadSpan rCatalogLoadSpan = new ServiceCatalogEntryLoadSpan();
 			rCatalogLoadSpan.Name.Load = true;
 			rCatalogLoadSpan.ServiceCatalog.Load = true;

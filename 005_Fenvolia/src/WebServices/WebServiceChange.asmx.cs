@@ -197,7 +197,7 @@ namespace Fenvolia.WebServices
 
                 if (categories != null && categories.Length > 0)
                 {
-                    change.Category = new Category(categories[categories.Length - 1]);
+                    change.Category = new Fenvolia.cSupport.Entities.Category(categories[categories.Length - 1]);
                 }
             }
             else
@@ -253,7 +253,7 @@ namespace Fenvolia.WebServices
 
                 if (SysConfig.Incident.Categories.Enabled)
                 {
-                    change.Category = new Category(template.Category.Identifier);
+                    change.Category = new Fenvolia.cSupport.Entities.Category(template.Category.Identifier);
                 }
 
                 // Save Template Identifier
@@ -324,14 +324,14 @@ namespace Fenvolia.WebServices
                 {
                     if (change.ServiceContract.ContractType != -1 &&
                         change.ServiceContract.ContractType != 0 &&
-                        ((int)ServiceContractDurationCountType.Tickets & change.ServiceContract.DurationCountType) > 0)
+                        ((int)DurationCountType.Changes & change.ServiceContract.DurationCountType) > 0)
                     {
                         ServiceContractNotification scNotification = new ServiceContractNotification();
                         scNotification.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
                         scNotification.DateCreated = DateTime.Now;
                         scNotification.InitiatingSupportRep = new Fenvolia.cSupport.Entities.SupportRepresentative();
                         scNotification.ServiceContract = new ServiceContract(change.ServiceContract.Identifier);
-                        scNotification.ServiceContractEvent = ServiceContractNotificationEvent.Updated;
+                        scNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
                         scNotification.Message = string.Format("{0}:{1}", ((int)EntityTypes.Change).ToString(), change.Identifier);
 
                         ServiceContract sc = new ServiceContract(change.ServiceContract.Identifier, change.ServiceContract.LoadSpan);
@@ -570,7 +570,7 @@ namespace Fenvolia.WebServices
                         string emailSubject = string.Empty;
                         string emailBody = string.Empty;
 
-                        ChangeCustomNotification custom = ChangeCustomNotificationService.GetForEventTypeAndRecipient(new ChangeCustomNotificationLoadSpan(true), ChangeNotificationEvent.EndUserDesktopUpdateSubmitted, IncidentNotificationRecipient.OriginalCustomer);
+                        ChangeCustomNotification custom = ChangeCustomNotificationService.GetForEventTypeAndRecipient(new ChangeCustomNotificationLoadSpan(true), ChangeNotificationEvent.EndUserDesktopUpdateSubmitted, IncidentNotificationRecipient.Customer);
 
                         if (!custom.IsNew)
                         {
@@ -622,18 +622,18 @@ namespace Fenvolia.WebServices
         /// <param name="idLocation">Identifier of location</param>
         private void SetChangeAssignee(Change change, int[] selectedCategories, EndUserDesktop endUserDesktop, int idCustomer, int idLocation)
         {
-            if (endUserDesktop.Change.RouteMethod != (int)EndUserDesktopRoutingType.NoRouting)
+            if (endUserDesktop.Change.RouteMethod != (int)IncidentRouteMethod.None)
             {
                 IncidentRoutingService facade = new IncidentRoutingService();
                 int routeId = 0;
                 int locationRouteId = 0;
                 int customerLocationId = 0;
 
-                if (endUserDesktop.Change.RouteMethod == (int)EndUserDesktopRoutingType.RouteLocation)
+                if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.ByGroup)
                 {
                     routeId = endUserDesktop.Incident.LoadBalancedRouteGroup;
                 }
-                else if (endUserDesktop.Change.RouteMethod == (int)EndUserDesktopRoutingType.GroupRouting)
+                else if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.ByLocation)
                 {
                     customerLocationId = GetCustomerLocation(idCustomer);
 
@@ -650,14 +650,14 @@ namespace Fenvolia.WebServices
                         routeId = endUserDesktop.Change.LoadBalancedRouteLocation;
                     }
                 }
-                else if (endUserDesktop.Change.RouteMethod == (int)EndUserDesktopRoutingType.CategoryRouting)
+                else if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.BySkill)
                 {
                     if (selectedCategories != null && selectedCategories.Length > 0)
                     {
                         routeId = selectedCategories[selectedCategories.Length - 1];
                     }
                 }
-                else if (endUserDesktop.Change.RouteMethod == (int)EndUserDesktopRoutingType.CategoryRoutingByLocation && selectedCategories != null && selectedCategories.Length > 0)
+                else if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.ByLocationBySkill && selectedCategories != null && selectedCategories.Length > 0)
                 {
                     routeId = selectedCategories[selectedCategories.Length - 1];
                     customerLocationId = GetCustomerLocation(idCustomer);

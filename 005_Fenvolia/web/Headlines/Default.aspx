@@ -40,8 +40,8 @@
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" DataSourceID="uxObjectDataSource_GroupPermissions" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" TypeName="Fenvolia.cSupport.Web.UI.HeadlinePages.HeadlinePage" SelectMethod="Select" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_PermissionGroups_Selecting" />
 <asp:Panel ID="uxPanel_AddGroups" runat="server" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -50,7 +50,7 @@
 <asp:Button ID="uxButton_AddGroup" runat="server" OnClick="uxButton_AddGroup_Click" Text="Add Group" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />

@@ -184,7 +184,7 @@
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Guid" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AssigneeId" runat="server" />

@@ -152,7 +152,7 @@
 <uc:CustomFields ID="customFields" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Guid" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />

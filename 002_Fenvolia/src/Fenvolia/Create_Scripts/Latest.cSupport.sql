@@ -520,7 +520,8 @@ CREATE TABLE [dbo].[DIAGNOSIS_REPORTS] (
  [DT_CREATED] datetime NULL,
  [TITLE] nvarchar(255) NULL,
  [ID_CREATED_BY] int NULL,
- [COMMENTS] nvarchar(255) NULL,
+ [COMMENTS] nvarchar(500) NULL,
+ [DIAGNOSIS_TABLE] nvarchar(max) NULL,
  [FNAME] nvarchar(255) NULL,
  [LNAME] nvarchar(255) NULL,
  [OWNER] nvarchar(255) NULL
@@ -595,7 +596,7 @@ CREATE TABLE [dbo].[INCIDENT_AUDIT_HISTORY] (
  [INCIDENT_NUMBER] varchar(50) NULL,
  [ENTRY] nvarchar(max) NULL,
  [IS_EDITABLE] bit NULL DEFAULT 0,
- [TIME_WORKED] nvarchar(255) NULL
+ [TIME_WORKED] int NULL
 )
 GO
 CREATE TABLE [dbo].[INBOUND_EMAIL_ADDRESS_DEFINITIONS] (
@@ -3756,7 +3757,9 @@ CREATE TABLE [dbo].[INCIDENT_TEMPLATE_TREES] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_TEMPLATE] int NULL,
  [ID_TREE_ROOT] int NULL,
- [NAME] nvarchar(255) NULL
+ [NAME] nvarchar(255) NULL,
+ [TREE_LEFT] int NULL,
+ [TREE_RIGHT] int NULL
 )
 GO
 CREATE TABLE [dbo].[COST_CENTER_JOB_FUNCTIONS] (
@@ -4094,6 +4097,8 @@ CREATE VIEW [dbo].[CONFIG_ASSET] AS SELECT * FROM [dbo].[CONFIG]
 GO
 CREATE VIEW [dbo].[CONFIG_WIZARD] AS SELECT * FROM [dbo].[CONFIG]
 GO
+CREATE VIEW [dbo].[CONFIG_AGENT] AS SELECT * FROM [dbo].[CONFIG]
+GO
 -- Minutes as elapsed time for the query builder's Elapsed columns: "2d 3h 15m".
 CREATE FUNCTION [dbo].[fn_GetFormattedTime] (@minutes int)
 RETURNS nvarchar(50)
@@ -4386,6 +4391,14 @@ CREATE PROCEDURE [dbo].[CLEAN_UP_SYSTEM_DATA]
 
 AS
 SET NOCOUNT ON
+-- The database maintenance agent's first step: the custom views (queries, charts, dashboards,
+-- mobile searches) of representatives that no longer exist, and expired password links.
+DELETE FROM [dbo].[REP_QUERIES] WHERE [ID_REP] NOT IN (SELECT [ID] FROM [dbo].[REPS])
+DELETE FROM [dbo].[REP_FAVORITE_QUERIES] WHERE [ID_REP] NOT IN (SELECT [ID] FROM [dbo].[REPS])
+DELETE FROM [dbo].[REP_QUERY_CHARTS] WHERE [ID_REP] NOT IN (SELECT [ID] FROM [dbo].[REPS])
+DELETE FROM [dbo].[REP_DASHBOARDS] WHERE [ID_REP] NOT IN (SELECT [ID] FROM [dbo].[REPS])
+DELETE FROM [dbo].[MOBILE_SEARCHES] WHERE [ID_OWNER] NOT IN (SELECT [ID] FROM [dbo].[REPS])
+DELETE FROM [dbo].[CUSTOMER_FORGOTTEN_PASSWORD_LINKS] WHERE [EXPIRATION_DATE] < GETDATE()
 RETURN 0
 GO
 CREATE PROCEDURE [dbo].[CLOSE_ALL_OPEN_CHILD_INCIDENTS]
@@ -4396,8 +4409,15 @@ CREATE PROCEDURE [dbo].[CLOSE_ALL_OPEN_CHILD_INCIDENTS]
 @sendNotifications bit = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENTS] DEFAULT VALUES
-RETURN SCOPE_IDENTITY()
+-- The incidents below the incident in its tree that are not closed get the closed status @childStatusID and the
+-- resolution, closed now by @curRepID; returns 1.
+UPDATE [dbo].[INCIDENTS] SET [ID_STATUS] = @childStatusID, [RESOLUTION] = ISNULL(@childIssueResolution, [RESOLUTION]), [DT_CLOSED] = GETDATE(),
+ [ID_CLOSED_BY] = @curRepID, [DT_MODIFIED] = GETDATE(), [ID_MODIFIED_BY] = @curRepID
+WHERE [ID] IN (SELECT c.[ID_INCIDENT] FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+ INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS c ON c.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND c.[TREE_LEFT] > me.[TREE_LEFT] AND c.[TREE_RIGHT] < me.[TREE_RIGHT]
+ WHERE me.[ID_INCIDENT] = @incidentID)
+ AND [ID_STATUS] NOT IN (SELECT [ID] FROM [dbo].[INCIDENT_STATUSES] WHERE [TYPE] = 2)
+RETURN 1
 GO
 CREATE PROCEDURE [dbo].[COPY_CHANGE_DATA]
 @id_parent int = NULL,
@@ -4407,7 +4427,19 @@ CREATE PROCEDURE [dbo].[COPY_CHANGE_DATA]
 @workitem_type int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[CHANGES] DEFAULT VALUES
+-- A change generated from a scheduled one gets the data kept beside the parent change: its custom field values,
+-- attachments, assets, configuration items and the dynamic asset scans related to it (@workitem_type 64, change).
+INSERT INTO [dbo].[CHANGE_CUSTOM_FIELDS] ([ID_FIELD], [CHANGE_NUMBER], [DATA], [ID_CHANGE])
+SELECT [ID_FIELD], @workitem_number_child, [DATA], @id_child FROM [dbo].[CHANGE_CUSTOM_FIELDS] WHERE [ID_CHANGE] = @id_parent OR [CHANGE_NUMBER] = @workitem_number_parent
+INSERT INTO [dbo].[CHANGE_ATTACHMENTS] ([FILE_NAME], [FILE_TYPE], [FILE_SIZE], [CHANGE_NUMBER], [FILE_DATA], [DT_CREATED])
+SELECT [FILE_NAME], [FILE_TYPE], [FILE_SIZE], @workitem_number_child, [FILE_DATA], GETDATE() FROM [dbo].[CHANGE_ATTACHMENTS] WHERE [CHANGE_NUMBER] = @workitem_number_parent
+INSERT INTO [dbo].[CHANGE_ASSETS] ([ID_CHANGE], [ID_ASSET]) SELECT @id_child, [ID_ASSET] FROM [dbo].[CHANGE_ASSETS] WHERE [ID_CHANGE] = @id_parent
+INSERT INTO [dbo].[CHANGE_ASSOCIATED_CONFIGURATION_ITEMS] ([ID_CHANGE], [ID_CONFIGURATION_ITEM])
+SELECT @id_child, [ID_CONFIGURATION_ITEM] FROM [dbo].[CHANGE_ASSOCIATED_CONFIGURATION_ITEMS] WHERE [ID_CHANGE] = @id_parent
+INSERT INTO [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] ([ID_SCAN], [ASSET_GUID], [INCIDENT_NUMBER], [WORK_ITEM_TYPE], [TITLE])
+SELECT [ID_SCAN], [ASSET_GUID], @workitem_number_child, [WORK_ITEM_TYPE], [TITLE] FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS]
+WHERE [INCIDENT_NUMBER] = @workitem_number_parent AND [WORK_ITEM_TYPE] = @workitem_type
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[COPY_INCIDENT_ATTACHMENTS_TO_KBASE]
 @incidentNumber nvarchar(max) = NULL,
@@ -4426,7 +4458,20 @@ CREATE PROCEDURE [dbo].[COPY_INCIDENT_DATA]
 @workitem_type int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENTS] DEFAULT VALUES
+-- An incident generated from a scheduled one gets the data kept beside the parent incident: its custom field
+-- values, attachments, assets, configuration items and the dynamic asset scans related to it (@workitem_type 16,
+-- incident).
+INSERT INTO [dbo].[INCIDENT_CUSTOM_FIELDS] ([ID_FIELD], [INCIDENT_NUMBER], [DATA], [ID_INCIDENT])
+SELECT [ID_FIELD], @incident_number_child, [DATA], @id_child FROM [dbo].[INCIDENT_CUSTOM_FIELDS] WHERE [ID_INCIDENT] = @id_parent OR [INCIDENT_NUMBER] = @incident_number_parent
+INSERT INTO [dbo].[INCIDENT_ATTACHMENTS] ([FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA], [INCIDENT_NUMBER], [DT_CREATED])
+SELECT [FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA], @incident_number_child, GETDATE() FROM [dbo].[INCIDENT_ATTACHMENTS] WHERE [INCIDENT_NUMBER] = @incident_number_parent
+INSERT INTO [dbo].[INCIDENT_ASSETS] ([ID_INCIDENT], [ID_ASSET]) SELECT @id_child, [ID_ASSET] FROM [dbo].[INCIDENT_ASSETS] WHERE [ID_INCIDENT] = @id_parent
+INSERT INTO [dbo].[INCIDENT_ASSOCIATED_CONFIGURATION_ITEMS] ([ID_INCIDENT], [ID_CONFIGURATION_ITEM])
+SELECT @id_child, [ID_CONFIGURATION_ITEM] FROM [dbo].[INCIDENT_ASSOCIATED_CONFIGURATION_ITEMS] WHERE [ID_INCIDENT] = @id_parent
+INSERT INTO [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] ([ID_SCAN], [ASSET_GUID], [INCIDENT_NUMBER], [WORK_ITEM_TYPE], [TITLE])
+SELECT [ID_SCAN], [ASSET_GUID], @incident_number_child, [WORK_ITEM_TYPE], [TITLE] FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS]
+WHERE [INCIDENT_NUMBER] = @incident_number_parent AND [WORK_ITEM_TYPE] = @workitem_type
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[COPY_PROBLEM_ATTACHMENTS_TO_KBASE]
 @problemNumber nvarchar(max) = NULL,
@@ -4590,13 +4635,22 @@ CREATE PROCEDURE [dbo].[GET_ALL_ASSETS]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[ASSET]
+-- Every asset not being deleted with its type and owners (one row per owner), by type and name.
+SELECT asset.[ID], asset.[NAME], assetType.[TYPE], LTRIM(RTRIM(ISNULL(cust.[FNAME], N'') + N' ' + ISNULL(cust.[LNAME], N''))) AS [OWNER],
+ asset.[MODEL], asset.[MFG], asset.[TAG_NUMBER], asset.[SERIAL_NUMBER], asset.[LOCATION], asset.[DT_PURCHASE]
+FROM [dbo].[ASSET] AS asset
+LEFT OUTER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = asset.[ID_TYPE]
+LEFT OUTER JOIN [dbo].[ASSET_OWNERS] AS owners ON owners.[ID_ASSET] = asset.[ID]
+LEFT OUTER JOIN [dbo].[CUSTOMERS] AS cust ON cust.[ID] = owners.[ID_ASSET_OWNERS]
+WHERE ISNULL(asset.[PENDING_DELETION], 0) = 0
+ORDER BY assetType.[TYPE], asset.[NAME]
 GO
 CREATE PROCEDURE [dbo].[GET_ALL_ASSETS_INVENTORY_ASSET_IDS]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[ASSET]
+-- The inventory scans (cAsset) that assets are already made from: column 0 of each row.
+SELECT DISTINCT [ID_INVENTORY_ASSET] FROM [dbo].[ASSET] WHERE [ID_INVENTORY_ASSET] IS NOT NULL
 GO
 CREATE PROCEDURE [dbo].[GET_ALL_ASSET_TYPES]
 @includePendingDeletion bit = NULL,
@@ -4623,7 +4677,8 @@ CREATE PROCEDURE [dbo].[GET_ALL_CUSTOM_NOTIFS_FOR_DISPLAY]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[CUSTOM_NOTIFICATIONS]
+-- Every custom notification, grouped by the event it replaces the standard message of.
+SELECT * FROM [dbo].[CUSTOM_NOTIFICATIONS] ORDER BY [SLA_EVENT_TYPE], [ID]
 GO
 CREATE PROCEDURE [dbo].[GET_ALL_INCIDENT_NOTIFICATIONS]
 
@@ -4649,13 +4704,31 @@ CREATE PROCEDURE [dbo].[GET_ASSETS_FOR_MAINT_EXPIRY_NOTIFS]
 @assetTypeID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[ASSET]
+-- The assets of the type whose maintenance contract ends on the day the type's threshold (days) ahead of
+-- today, as the daily reminder announces it, with each owner's address (one row per owner).
+SELECT asset.*, cust.[EMAIL] AS [OWNER_EMAIL]
+FROM [dbo].[ASSET] AS asset
+INNER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = asset.[ID_TYPE]
+LEFT OUTER JOIN [dbo].[ASSET_OWNERS] AS owners ON owners.[ID_ASSET] = asset.[ID]
+LEFT OUTER JOIN [dbo].[CUSTOMERS] AS cust ON cust.[ID] = owners.[ID_ASSET_OWNERS]
+WHERE asset.[ID_TYPE] = @assetTypeID AND ISNULL(asset.[PENDING_DELETION], 0) = 0
+ AND DATEDIFF(day, GETDATE(), asset.[DT_MAINT_END]) = ISNULL(assetType.[MAINT_EXPIRY_THRESH], 0)
+ORDER BY asset.[NAME]
 GO
 CREATE PROCEDURE [dbo].[GET_ASSETS_FOR_WARR_EXPIRY_NOTIFS]
 @assetTypeID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[ASSET]
+-- The assets of the type whose warranty ends on the day the type's threshold (days) ahead of
+-- today, as the daily reminder announces it, with each owner's address (one row per owner).
+SELECT asset.*, cust.[EMAIL] AS [OWNER_EMAIL]
+FROM [dbo].[ASSET] AS asset
+INNER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = asset.[ID_TYPE]
+LEFT OUTER JOIN [dbo].[ASSET_OWNERS] AS owners ON owners.[ID_ASSET] = asset.[ID]
+LEFT OUTER JOIN [dbo].[CUSTOMERS] AS cust ON cust.[ID] = owners.[ID_ASSET_OWNERS]
+WHERE asset.[ID_TYPE] = @assetTypeID AND ISNULL(asset.[PENDING_DELETION], 0) = 0
+ AND DATEDIFF(day, GETDATE(), asset.[DT_WAR_END]) = ISNULL(assetType.[WARRANTY_EXIPRY_THRESH], 0)
+ORDER BY asset.[NAME]
 GO
 CREATE PROCEDURE [dbo].[GET_ASSET_ATTACHMENT_DETAILS]
 @assetGUID uniqueidentifier = NULL
@@ -4673,7 +4746,13 @@ CREATE PROCEDURE [dbo].[GET_ASSET_DETAILS_ONE_ROW]
 @intAssetID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[ASSET]
+-- The asset with its type's name and each owner's name (OWNER; one row per owner, one row when it has none).
+SELECT asset.*, assetType.[TYPE], LTRIM(RTRIM(ISNULL(cust.[FNAME], N'') + N' ' + ISNULL(cust.[LNAME], N''))) AS [OWNER]
+FROM [dbo].[ASSET] AS asset
+LEFT OUTER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = asset.[ID_TYPE]
+LEFT OUTER JOIN [dbo].[ASSET_OWNERS] AS owners ON owners.[ID_ASSET] = asset.[ID]
+LEFT OUTER JOIN [dbo].[CUSTOMERS] AS cust ON cust.[ID] = owners.[ID_ASSET_OWNERS]
+WHERE asset.[ID] = @intAssetID
 GO
 CREATE PROCEDURE [dbo].[GET_ASSET_TYPE_BY_ID]
 @idin int = NULL
@@ -4942,8 +5021,8 @@ CREATE PROCEDURE [dbo].[GET_CUSTOM_FIELD_COUNT_FOR_COLLECTION_ID]
 @intCollectionID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[CUSTOM_FIELD_DEFS]
-RETURN (SELECT COUNT(*) FROM [dbo].[CUSTOM_FIELD_DEFS])
+-- The number of custom fields, not being deleted, in the collection.
+RETURN (SELECT COUNT(*) FROM [dbo].[CUSTOM_FIELD_DEFS] WHERE [ID_COLLECTION] = @intCollectionID AND ISNULL([PENDING_DELETION], 0) = 0)
 GO
 CREATE PROCEDURE [dbo].[GET_CUSTOM_FIELD_DETAILS]
 @intOwnerID int = NULL,
@@ -5013,15 +5092,29 @@ CREATE PROCEDURE [dbo].[GET_CUSTOM_NOTIF_FOR_EVENT_AND_RECIP]
 @slaRecipient int = NULL
 AS
 SET NOCOUNT ON
+-- The custom notification of the event whose recipients (a set of bits) include the recipient.
 SELECT * FROM [dbo].[CUSTOM_NOTIFICATIONS]
+WHERE [SLA_EVENT_TYPE] = @slaEvent AND ([RECIPIENTS] & @slaRecipient) <> 0
+ORDER BY [ID]
 GO
 CREATE PROCEDURE [dbo].[GET_CUSTOM_NOTIF_RECIPS_FOR_EVENT]
 @eventType bigint = NULL,
 @idToIgnore int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[CUSTOM_NOTIFICATIONS]
-RETURN 0
+-- Returns the recipients (bits ORed together) that the event's custom notifications already
+-- cover, leaving out the one being edited, so that no recipient is given two.
+DECLARE @recipients int
+DECLARE @bit int
+SET @recipients = 0
+SET @bit = 1
+WHILE @bit > 0
+BEGIN
+ IF EXISTS (SELECT 1 FROM [dbo].[CUSTOM_NOTIFICATIONS] WHERE [SLA_EVENT_TYPE] = @eventType AND ([RECIPIENTS] & @bit) <> 0 AND (@idToIgnore IS NULL OR [ID] <> @idToIgnore))
+  SET @recipients = @recipients | @bit
+ SET @bit = CASE WHEN @bit = 1073741824 THEN 0 ELSE @bit * 2 END
+END
+RETURN @recipients
 GO
 CREATE PROCEDURE [dbo].[GET_DATA_TO_ARCHIVE]
 @elapsedDaysForArchiving int = NULL,
@@ -5040,13 +5133,23 @@ CREATE PROCEDURE [dbo].[GET_DIAGNOSIS_REPORTS_CONFIG_VIEW]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[DIAGNOSIS_REPORTS]
+-- The diagnosis reports for the configuration list, newest first, with their author's name.
+SELECT d.[ID], d.[TITLE], d.[DT_CREATED], d.[COMMENTS], d.[ID_CREATED_BY], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER]
+FROM [dbo].[DIAGNOSIS_REPORTS] AS d
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = d.[ID_CREATED_BY]
+ORDER BY d.[DT_CREATED] DESC, d.[ID] DESC
 GO
 CREATE PROCEDURE [dbo].[GET_DIAGNOSIS_REPORT_BY_ID]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[DIAGNOSIS_REPORTS] WHERE (@id IS NULL OR [ID] = @id)
+-- The diagnosis report with its table and its author's name.
+SELECT d.[ID], d.[TITLE], d.[DT_CREATED], d.[COMMENTS], d.[ID_CREATED_BY], d.[DIAGNOSIS_TABLE], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER]
+FROM [dbo].[DIAGNOSIS_REPORTS] AS d
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = d.[ID_CREATED_BY]
+WHERE d.[ID] = @id
 GO
 CREATE PROCEDURE [dbo].[GET_DIR_SYNC_ORDER]
 
@@ -5058,15 +5161,22 @@ CREATE PROCEDURE [dbo].[GET_DO_OPEN_INCIDENTS_EXIST_FOR_ASSET]
 @intAssetID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS]
-RETURN (SELECT COUNT(*) FROM [dbo].[INCIDENTS])
+-- 1 when an incident not closed is linked to the asset, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_ASSETS] AS ia INNER JOIN [dbo].[INCIDENTS] AS i ON i.[ID] = ia.[ID_INCIDENT]
+ LEFT OUTER JOIN [dbo].[INCIDENT_STATUSES] AS s ON s.[ID] = i.[ID_STATUS]
+ WHERE ia.[ID_ASSET] = @intAssetID AND ISNULL(s.[TYPE], 1) <> 2)
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[GET_DO_OPEN_INCIDENTS_EXIST_FOR_CUSTOMER]
 @intCustomerID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS]
-RETURN (SELECT COUNT(*) FROM [dbo].[INCIDENTS])
+-- 1 when the customer has an incident not closed, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENTS] AS i LEFT OUTER JOIN [dbo].[INCIDENT_STATUSES] AS s ON s.[ID] = i.[ID_STATUS]
+ WHERE i.[ID_CUSTOMER] = @intCustomerID AND ISNULL(s.[TYPE], 1) <> 2)
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[GET_DYNAMIC_ASSET_SCAN]
 @identifier int = NULL
@@ -5095,7 +5205,14 @@ CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_NON_PC_ASSETS]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[ASSET]
+-- The scans related to assets whose type is not a PC type, as GET_DYNAMIC_SCANS_FOR_ASSET returns them.
+SELECT s.[ID], s.[DT_SCAN], ISNULL(rel.[TITLE], s.[TITLE]) AS [TITLE], s.[MACHINE_NAME], s.[ID_REP], s.[SCAN], s.[PENDING_DELETION], s.[ASSET_TYPES], rel.[ID] AS [ID_RELATION], rel.[ASSET_GUID], rel.[INCIDENT_NUMBER], rel.[WORK_ITEM_TYPE]
+FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] AS rel
+INNER JOIN [dbo].[DYNAMIC_ASSET_SCANS] AS s ON s.[ID] = rel.[ID_SCAN]
+INNER JOIN [dbo].[ASSET] AS a ON a.[GUID] = rel.[ASSET_GUID]
+LEFT OUTER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = a.[ID_TYPE]
+WHERE ISNULL(assetType.[IS_PC_ASSET], 0) = 0 AND ISNULL(s.[PENDING_DELETION], 0) = 0
+ORDER BY s.[DT_SCAN] DESC, s.[ID] DESC
 GO
 CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_WORK_ITEM]
 @incidentNumber varchar(10) = NULL,
@@ -5123,7 +5240,12 @@ CREATE PROCEDURE [dbo].[GET_GROUPS_WITH_AVAILABLE_REPS]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[GROUPS] WHERE (@id IS NULL OR [ID] = @id)
+-- The groups to route to: those with a member not being deleted who is available (or is the signed-in rep @id), by name.
+SELECT g.[ID], g.[GROUP_NAME], g.[DESCRIPTION]
+FROM [dbo].[GROUPS] AS g
+WHERE ISNULL(g.[PENDING_DELETION], 0) = 0
+ AND EXISTS (SELECT 1 FROM [dbo].[REP_GROUPS] AS rg INNER JOIN [dbo].[REPS] AS r ON r.[ID] = rg.[ID_MEMBER] WHERE rg.[ID_GROUP] = g.[ID] AND ISNULL(r.[PENDING_DELETION], 0) = 0 AND (r.[IS_AVAILABLE] = 1 OR r.[ID] = @id))
+ORDER BY g.[GROUP_NAME]
 GO
 CREATE PROCEDURE [dbo].[GET_HISTORY_ENTRIES]
 @incidentNumber nvarchar(10) = NULL,
@@ -5135,7 +5257,39 @@ CREATE PROCEDURE [dbo].[GET_HISTORY_ENTRIES]
 @includeSlaHistory bit = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[REP_WORK_HISTORY] WHERE (@incidentNumber IS NULL OR [INCIDENT_NUMBER] = @incidentNumber)
+-- The history of the incident (@incidentNumber) or of the asset (@assetIdentifier, with @includeAssetAuditHistory),
+-- newest first, from the tables whose include flag is set; no flag at all gives the incident's whole history. Each row
+-- names its HISTORY_TYPE: A audit, R rep work, C customer work, S SLA, or AA asset audit.
+DECLARE @all bit
+SET @all = CASE WHEN ISNULL(@includeRepHistory, 0) = 0 AND ISNULL(@includeCustHistory, 0) = 0 AND ISNULL(@includeAuditHistory, 0) = 0
+ AND ISNULL(@includeSlaHistory, 0) = 0 AND ISNULL(@includeAssetAuditHistory, 0) = 0 THEN 1 ELSE 0 END
+SELECT * FROM (
+ SELECT h.[ID], h.[DT_CREATED], h.[ENTRY], h.[INCIDENT_NUMBER] AS [INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[TIME_WORKED] AS [TIME_WORKED], N'A' AS [HISTORY_TYPE]
+ FROM [dbo].[INCIDENT_AUDIT_HISTORY] AS h LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+ WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber) AND (@all = 1 OR @includeAuditHistory = 1)
+ UNION ALL
+ SELECT h.[ID], h.[DT_CREATED], h.[ENTRY], h.[INCIDENT_NUMBER] AS [INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[TIME_WORKED] AS [TIME_WORKED], N'R' AS [HISTORY_TYPE]
+ FROM [dbo].[REP_WORK_HISTORY] AS h LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+ WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber) AND (@all = 1 OR @includeRepHistory = 1)
+ UNION ALL
+ SELECT h.[ID], h.[DT_CREATED], h.[ENTRY], h.[INCIDENT_NUMBER] AS [INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], NULL AS [TIME_WORKED], N'C' AS [HISTORY_TYPE]
+ FROM [dbo].[CUSTOMER_WORK_HISTORY] AS h LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+ WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber) AND (@all = 1 OR @includeCustHistory = 1)
+ UNION ALL
+ SELECT h.[ID], h.[DT_CREATED], h.[ENTRY], h.[INCIDENT_NUMBER] AS [INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], NULL AS [TIME_WORKED], N'S' AS [HISTORY_TYPE]
+ FROM [dbo].[INCIDENT_SLA_HISTORY] AS h LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+ WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber) AND (@all = 1 OR @includeSlaHistory = 1)
+ UNION ALL
+ SELECT h.[ID], h.[DT_CREATED], h.[ENTRY], NULL AS [INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], NULL AS [TIME_WORKED], N'AA' AS [HISTORY_TYPE]
+ FROM [dbo].[ASSET_AUDIT_HISTORY] AS h LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+ WHERE h.[ID_ASSET] = @assetIdentifier AND @includeAssetAuditHistory = 1
+) AS entries
+ORDER BY [DT_CREATED] DESC, [ID] DESC
 GO
 CREATE PROCEDURE [dbo].[GET_INCIDENTS_FOR_ASSET]
 @intAssetID int = NULL
@@ -5150,7 +5304,15 @@ CREATE PROCEDURE [dbo].[GET_INCIDENTS_FOR_CORRESPONDENCE_TEMPLATE_PREVIEW]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS]
+-- The incidents to preview a correspondence template with, newest first, with their status, customer and assignee.
+SELECT i.[ID], i.[NUMBER], i.[CUSTOM_NUMBER], i.[SHORT_DESCRIPTION], i.[PROBLEM], i.[DT_CREATED], i.[PRIORITY], s.[LABEL] AS [STATUS],
+ c.[FNAME], c.[LNAME], LTRIM(RTRIM(ISNULL(c.[FNAME], N'') + N' ' + ISNULL(c.[LNAME], N''))) AS [CUSTOMER_NAME],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [ASSIGNEE_NAME]
+FROM [dbo].[INCIDENTS] AS i
+LEFT OUTER JOIN [dbo].[INCIDENT_STATUSES] AS s ON s.[ID] = i.[ID_STATUS]
+LEFT OUTER JOIN [dbo].[CUSTOMERS] AS c ON c.[ID] = i.[ID_CUSTOMER]
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = i.[ID_ASSIGNEE]
+ORDER BY i.[DT_CREATED] DESC, i.[ID] DESC
 GO
 CREATE PROCEDURE [dbo].[GET_INCIDENTS_FOR_CUST_BY_KEY]
 @lookupKey int = NULL,
@@ -5230,8 +5392,14 @@ CREATE PROCEDURE [dbo].[GET_INCIDENT_HAS_OPEN_CHILDREN]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS] WHERE (@id IS NULL OR [ID] = @id)
-RETURN (SELECT COUNT(*) FROM [dbo].[INCIDENTS] WHERE [ID] = @id)
+-- 1 when an incident below the incident in its tree is not closed, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+ INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS c ON c.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND c.[TREE_LEFT] > me.[TREE_LEFT] AND c.[TREE_RIGHT] < me.[TREE_RIGHT]
+ INNER JOIN [dbo].[INCIDENTS] AS i ON i.[ID] = c.[ID_INCIDENT]
+ LEFT OUTER JOIN [dbo].[INCIDENT_STATUSES] AS s ON s.[ID] = i.[ID_STATUS]
+ WHERE me.[ID_INCIDENT] = @id AND ISNULL(s.[TYPE], 1) <> 2)
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[GET_INCIDENT_ID_FOR_TICKET_NUMBER]
 @ticketNumber varchar(10) = NULL
@@ -5276,7 +5444,12 @@ CREATE PROCEDURE [dbo].[GET_LOCATIONS_WITH_AVAILABLE_REPS]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[LOCATIONS] WHERE (@id IS NULL OR [ID] = @id)
+-- The locations to route to: those of a rep not being deleted who is available (or is the signed-in rep @id), by name.
+SELECT l.[ID], l.[LOCATION_NAME], l.[TIME_ZONE_KEY]
+FROM [dbo].[LOCATIONS] AS l
+WHERE ISNULL(l.[PENDING_DELETION], 0) = 0
+ AND EXISTS (SELECT 1 FROM [dbo].[REPS] AS r WHERE r.[ID_LOCATION] = l.[ID] AND ISNULL(r.[PENDING_DELETION], 0) = 0 AND (r.[IS_AVAILABLE] = 1 OR r.[ID] = @id))
+ORDER BY l.[LOCATION_NAME]
 GO
 CREATE PROCEDURE [dbo].[GET_LOCATION_MEMBERS]
 @id_location int = NULL
@@ -5465,19 +5638,28 @@ CREATE PROCEDURE [dbo].[GET_REP_INFO_FOR_CHANGE_EMAIL]
 @email_id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[REPS]
+-- The owners of the work item that the correspondence belongs to, for the rep's edit permissions.
+SELECT w.[ID_ASSIGNEE], w.[ID_AUTHOR], w.[ID_GROUP], NULL AS [ID_LOCATION]
+FROM [dbo].[EMAIL_MESSAGE] e INNER JOIN [dbo].[CHANGES] w ON w.[ID] = e.[ID_CHANGE]
+WHERE e.[ID] = @email_id
 GO
 CREATE PROCEDURE [dbo].[GET_REP_INFO_FOR_INCIDENT_EMAIL]
 @email_id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[REPS]
+-- The owners of the work item that the correspondence belongs to, for the rep's edit permissions.
+SELECT w.[ID_ASSIGNEE], w.[ID_AUTHOR], w.[ID_GROUP], w.[ID_LOCATION] AS [ID_LOCATION]
+FROM [dbo].[EMAIL_MESSAGE] e INNER JOIN [dbo].[INCIDENTS] w ON w.[ID] = e.[ID_INCIDENT]
+WHERE e.[ID] = @email_id
 GO
 CREATE PROCEDURE [dbo].[GET_REP_INFO_FOR_PROBLEM_EMAIL]
 @email_id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[REPS]
+-- The owners of the work item that the correspondence belongs to, for the rep's edit permissions.
+SELECT w.[ID_ASSIGNEE], w.[ID_AUTHOR], w.[ID_GROUP], NULL AS [ID_LOCATION]
+FROM [dbo].[EMAIL_MESSAGE] e INNER JOIN [dbo].[PROBLEMS] w ON w.[ID] = e.[ID_PROBLEM]
+WHERE e.[ID] = @email_id
 GO
 CREATE PROCEDURE [dbo].[GET_REP_WITH_LOWEST_LOAD]
 @intCurAssigneeID int = NULL,
@@ -5490,7 +5672,39 @@ CREATE PROCEDURE [dbo].[GET_REP_WITH_LOWEST_LOAD]
 @workItemType int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[REPS]
+-- Load-balanced routing: the candidates of GET_AVAILABLE_REPS_* for @routingMethod (BY_NAME all, BY_GROUP the
+-- members of group @routingKey, BY_SKILL the reps skilled in category @routingKey, BY_LOCATION the reps at location
+-- @routingKey, BY_LOCATION_BY_SKILL both, location @secondaryRoutingKey), less the current assignee and, unless
+-- @excludeCurAssigneeOnly, the reps this work item (@workItemType 0 incident, 1 change, 2 problem) was already routed
+-- to by load; lowest LOAD first: the CONFIG weights summed over each rep's open incidents, changes and problems,
+-- suspended ones at LB_WEIGHT_SUSPEND, the others by PRIORITY (0 low to 3 emergency). Callers take the first row.
+DECLARE @low int, @medium int, @high int, @emergency int, @suspend int
+SELECT TOP 1 @low = ISNULL([LB_WEIGHT_LOW], 5), @medium = ISNULL([LB_WEIGHT_MED], 10), @high = ISNULL([LB_WEIGHT_HIGH], 15),
+ @emergency = ISNULL([LB_WEIGHT_EMERGENCY], 20), @suspend = ISNULL([LB_WEIGHT_SUSPEND], 1) FROM [dbo].[CONFIG]
+SELECT r.[ID], r.[FNAME], r.[LNAME], LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [FULL_NAME], r.[EMAIL], r.[IS_AVAILABLE], r.[ID_LOCATION],
+ g.[ID] AS [ID_GROUP], g.[GROUP_NAME], sk.[SKILL_LEVEL],
+ ISNULL((SELECT SUM(CASE WHEN w.[STATUS_TYPE] = 4 THEN ISNULL(@suspend, 1) WHEN w.[PRIORITY] = 3 THEN ISNULL(@emergency, 20) WHEN w.[PRIORITY] = 2 THEN ISNULL(@high, 15)
+   WHEN w.[PRIORITY] = 1 THEN ISNULL(@medium, 10) ELSE ISNULL(@low, 5) END)
+  FROM (SELECT i.[ID_ASSIGNEE], i.[PRIORITY], s.[TYPE] AS [STATUS_TYPE] FROM [dbo].[INCIDENTS] AS i LEFT JOIN [dbo].[INCIDENT_STATUSES] AS s ON s.[ID] = i.[ID_STATUS]
+   UNION ALL SELECT c.[ID_ASSIGNEE], c.[PRIORITY], s.[TYPE] FROM [dbo].[CHANGES] AS c LEFT JOIN [dbo].[CHANGE_STATUSES] AS s ON s.[ID] = c.[ID_STATUS]
+   UNION ALL SELECT p.[ID_ASSIGNEE], p.[PRIORITY], s.[TYPE] FROM [dbo].[PROBLEMS] AS p LEFT JOIN [dbo].[PROBLEM_STATUSES] AS s ON s.[ID] = p.[ID_STATUS]) AS w
+  WHERE w.[ID_ASSIGNEE] = r.[ID] AND ISNULL(w.[STATUS_TYPE], 1) <> 2), 0) AS [LOAD]
+FROM [dbo].[REPS] AS r
+INNER JOIN [dbo].[REP_GROUPS] AS rg ON rg.[ID_MEMBER] = r.[ID]
+INNER JOIN [dbo].[GROUPS] AS g ON g.[ID] = rg.[ID_GROUP] AND ISNULL(g.[PENDING_DELETION], 0) = 0
+LEFT JOIN [dbo].[REP_SKILLS] AS sk ON sk.[ID_REP] = r.[ID] AND sk.[ID_CATEGORY] = @routingKey
+WHERE ISNULL(r.[PENDING_DELETION], 0) = 0
+ AND (r.[IS_AVAILABLE] = 1 OR r.[ID] = ISNULL(@intCurLoggedInRepID, 0))
+ AND r.[ID] <> ISNULL(@intCurAssigneeID, 0)
+ AND (@routingMethod <> N'BY_GROUP' OR g.[ID] = @routingKey)
+ AND (@routingMethod NOT IN (N'BY_SKILL', N'BY_LOCATION_BY_SKILL') OR sk.[ID_REP] IS NOT NULL)
+ AND (@routingMethod <> N'BY_LOCATION' OR r.[ID_LOCATION] = @routingKey)
+ AND (@routingMethod <> N'BY_LOCATION_BY_SKILL' OR r.[ID_LOCATION] = @secondaryRoutingKey)
+ AND (ISNULL(@excludeCurAssigneeOnly, 0) = 1 OR NOT EXISTS (
+  SELECT 1 FROM [dbo].[INC_LOAD_BAL_ROUTE_HISTORY] AS h WHERE @workItemType = 0 AND h.[ID_INCIDENT] = @workItemID AND h.[ID_ASSIGNEE] = r.[ID]
+  UNION ALL SELECT 1 FROM [dbo].[CHANGE_LOAD_BALANCE_ROUTE_HISTORY] AS h WHERE @workItemType = 1 AND h.[ID_CHANGE] = @workItemID AND h.[ID_ASSIGNEE] = r.[ID]
+  UNION ALL SELECT 1 FROM [dbo].[PROBLEM_LOAD_BALANCE_ROUTE_HISTORY] AS h WHERE @workItemType = 2 AND h.[ID_PROBLEM] = @workItemID AND h.[ID_ASSIGNEE] = r.[ID]))
+ORDER BY [LOAD], r.[LNAME], r.[FNAME], CASE WHEN g.[ID] = r.[ID_DEFAULT_GROUP] THEN 0 ELSE 1 END, g.[GROUP_NAME]
 GO
 CREATE PROCEDURE [dbo].[GET_ROLES_BY_GROUP_ID]
 @id int = NULL
@@ -5508,10 +5722,63 @@ CREATE PROCEDURE [dbo].[GET_SLA_HISTORY]
 @incidentNumber varchar(10) = NULL
 AS
 SET NOCOUNT ON
--- The incident's SLA history, newest first, with the owner's name.
-SELECT h.[ID], h.[DT_CREATED], h.[ENTRY], h.[INCIDENT_NUMBER], h.[ID_OWNER],
- LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME]
+-- The incident's SLA history, newest first; columns 1 to 3 are the date, the owner's name and the entry, as
+-- correspondence templates read them.
+SELECT h.[ID], h.[DT_CREATED], LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[ENTRY],
+ h.[INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME]
 FROM [dbo].[INCIDENT_SLA_HISTORY] AS h
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber)
+ORDER BY h.[DT_CREATED] DESC, h.[ID] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_REP_HISTORY]
+@incidentNumber nvarchar(50) = NULL
+AS
+SET NOCOUNT ON
+-- The incident's work history, newest first; columns 1 to 3 are the date, the owner's name and the entry, as correspondence
+-- templates read them.
+SELECT h.[ID], h.[DT_CREATED], LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[ENTRY],
+ h.[INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME]
+FROM [dbo].[REP_WORK_HISTORY] AS h
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber)
+ORDER BY h.[DT_CREATED] DESC, h.[ID] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_AUDIT_HISTORY]
+@incidentNumber nvarchar(50) = NULL
+AS
+SET NOCOUNT ON
+-- The incident's audit history, newest first; columns 1 to 3 are the date, the owner's name and the entry, as correspondence
+-- templates read them.
+SELECT h.[ID], h.[DT_CREATED], LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[ENTRY],
+ h.[INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME]
+FROM [dbo].[INCIDENT_AUDIT_HISTORY] AS h
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber)
+ORDER BY h.[DT_CREATED] DESC, h.[ID] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_CUSTOMER_HISTORY]
+@incidentNumber nvarchar(50) = NULL
+AS
+SET NOCOUNT ON
+-- The incident's customer work history, newest first; columns 1 to 3 are the date, the owner's name and the entry, as correspondence
+-- templates read them.
+SELECT h.[ID], h.[DT_CREATED], LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[ENTRY],
+ h.[INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME]
+FROM [dbo].[CUSTOMER_WORK_HISTORY] AS h
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
+WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber)
+ORDER BY h.[DT_CREATED] DESC, h.[ID] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_CUSTOMER_HISTORY_LATEST]
+@incidentNumber nvarchar(50) = NULL
+AS
+SET NOCOUNT ON
+-- The incident's latest customer work history entry, newest first; columns 1 to 3 are the date, the owner's name and the entry, as correspondence
+-- templates read them.
+SELECT TOP 1 h.[ID], h.[DT_CREATED], LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [OWNER_NAME], h.[ENTRY],
+ h.[INCIDENT_NUMBER], h.[ID_OWNER], r.[FNAME], r.[LNAME]
+FROM [dbo].[CUSTOMER_WORK_HISTORY] AS h
 LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = h.[ID_OWNER]
 WHERE h.[INCIDENT_NUMBER] = RTRIM(@incidentNumber)
 ORDER BY h.[DT_CREATED] DESC, h.[ID] DESC
@@ -5537,15 +5804,39 @@ CREATE PROCEDURE [dbo].[GET_TOTAL_TIME_WORKED_FOR_INCIDENT]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS] WHERE (@id IS NULL OR [ID] = @id)
-RETURN 0
+-- The minutes of work recorded in the incident's work history.
+DECLARE @minutes int
+SELECT @minutes = SUM(h.[TIME_WORKED]) FROM [dbo].[REP_WORK_HISTORY] AS h INNER JOIN [dbo].[INCIDENTS] AS i ON i.[NUMBER] = h.[INCIDENT_NUMBER] WHERE i.[ID] = @id
+RETURN ISNULL(@minutes, 0)
 GO
 CREATE PROCEDURE [dbo].[GET_WORKFLOW_AND_RELATED_INCIDENTS]
 @relationship nvarchar(20) = NULL,
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS] WHERE (@id IS NULL OR [ID] = @id)
+-- The incident's tree in order ('parent': the incident and those above it; 'children': the incident and those below
+-- it; otherwise the whole tree), one row per node: ID_INCIDENT (empty for a workflow node whose incident waits for a
+-- closure), summary, STATUS_LABEL, indentation (1 at the top), IS_WORKFLOW, and the node its template depends on.
+SELECT n.[ID_INCIDENT], ISNULL(NULLIF(i.[SHORT_DESCRIPTION], N''), ISNULL(i.[PROBLEM], ISNULL(NULLIF(t.[SHORT_DESCRIPTION], ''), t.[NAME]))) AS [summary],
+ s.[LABEL] AS [STATUS_LABEL],
+ (SELECT COUNT(*) FROM [dbo].[INCIDENT_WORKFLOWS] AS a WHERE a.[ID_TREE_ROOT] = n.[ID_TREE_ROOT] AND a.[TREE_LEFT] <= n.[TREE_LEFT] AND a.[TREE_RIGHT] >= n.[TREE_RIGHT]) AS [indentation],
+ CAST(CASE WHEN n.[ID_TEMPLATE] IS NULL THEN 0 ELSE 1 END AS bit) AS [IS_WORKFLOW],
+ d.[ID_INCIDENT] AS [ID_DEPENDENCY_INCIDENT],
+ CASE WHEN t.[ID_DEPENDENCY] IS NULL THEN NULL ELSE ISNULL(NULLIF(di.[SHORT_DESCRIPTION], N''), ISNULL(di.[PROBLEM], dt.[NAME])) END AS [DEPENDENCY_SUMMARY],
+ ds.[LABEL] AS [DEPENDENCY_STATUS_LABEL]
+FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS n ON n.[ID_TREE_ROOT] = me.[ID_TREE_ROOT]
+LEFT OUTER JOIN [dbo].[INCIDENTS] AS i ON i.[ID] = n.[ID_INCIDENT]
+LEFT OUTER JOIN [dbo].[INCIDENT_STATUSES] AS s ON s.[ID] = i.[ID_STATUS]
+LEFT OUTER JOIN [dbo].[INCIDENT_TEMPLATES] AS t ON t.[ID] = n.[ID_TEMPLATE]
+LEFT OUTER JOIN [dbo].[INCIDENT_TEMPLATES] AS dt ON dt.[ID] = t.[ID_DEPENDENCY]
+LEFT OUTER JOIN [dbo].[INCIDENT_WORKFLOWS] AS d ON d.[ID_TREE_ROOT] = n.[ID_TREE_ROOT] AND d.[ID_TEMPLATE] = t.[ID_DEPENDENCY]
+LEFT OUTER JOIN [dbo].[INCIDENTS] AS di ON di.[ID] = d.[ID_INCIDENT]
+LEFT OUTER JOIN [dbo].[INCIDENT_STATUSES] AS ds ON ds.[ID] = di.[ID_STATUS]
+WHERE me.[ID_INCIDENT] = @id
+ AND (@relationship <> N'parent' OR (n.[TREE_LEFT] <= me.[TREE_LEFT] AND n.[TREE_RIGHT] >= me.[TREE_RIGHT]))
+ AND (@relationship <> N'children' OR (n.[TREE_LEFT] >= me.[TREE_LEFT] AND n.[TREE_RIGHT] <= me.[TREE_RIGHT]))
+ORDER BY n.[TREE_LEFT]
 GO
 CREATE PROCEDURE [dbo].[GET_WORKFLOW_POSITION]
 @incidentIdentifier int = NULL,
@@ -5574,7 +5865,29 @@ CREATE PROCEDURE [dbo].[INCIDENT_ADD_RELATIONSHIP]
 @incidentIdentifier int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENTS] DEFAULT VALUES
+-- Makes @incidentIdentifier (with its own children) a child of @parentIdentifier. INCIDENT_WORKFLOWS holds one
+-- nested-set tree per top incident (ID_TREE_ROOT): a node's subtree lies between its TREE_LEFT and TREE_RIGHT.
+-- Nodes laid out from a workflow template carry its ID_TEMPLATE (and no ID_INCIDENT until their incident is made).
+DECLARE @root int, @right int, @childRoot int, @childLeft int, @childRight int, @width int
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] AS me INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS p ON p.[ID_TREE_ROOT] = me.[ID_TREE_ROOT]
+ AND p.[TREE_LEFT] < me.[TREE_LEFT] AND p.[TREE_RIGHT] > me.[TREE_RIGHT] WHERE me.[ID_INCIDENT] = @incidentIdentifier)
+ EXEC [dbo].[INCIDENT_REMOVE_RELATIONSHIP] @incidentIdentifier, 1
+IF NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @parentIdentifier)
+ INSERT INTO [dbo].[INCIDENT_WORKFLOWS] ([ID_INCIDENT], [ID_TREE_ROOT], [TREE_LEFT], [TREE_RIGHT], [ID_TEMPLATE])
+ SELECT [ID], [ID], 1, 2, NULL FROM [dbo].[INCIDENTS] WHERE [ID] = @parentIdentifier
+SELECT @root = [ID_TREE_ROOT], @right = [TREE_RIGHT] FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @parentIdentifier
+SELECT @childRoot = [ID_TREE_ROOT], @childLeft = [TREE_LEFT], @childRight = [TREE_RIGHT] FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @incidentIdentifier
+IF @root IS NULL OR @childRoot = @root RETURN 0
+SET @width = ISNULL(@childRight - @childLeft + 1, 2)
+UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [TREE_LEFT] = [TREE_LEFT] + @width WHERE [ID_TREE_ROOT] = @root AND [TREE_LEFT] > @right
+UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [TREE_RIGHT] = [TREE_RIGHT] + @width WHERE [ID_TREE_ROOT] = @root AND [TREE_RIGHT] >= @right
+IF @childRoot IS NULL
+ INSERT INTO [dbo].[INCIDENT_WORKFLOWS] ([ID_INCIDENT], [ID_TREE_ROOT], [TREE_LEFT], [TREE_RIGHT], [ID_TEMPLATE])
+ SELECT [ID], @root, @right, @right + 1, NULL FROM [dbo].[INCIDENTS] WHERE [ID] = @incidentIdentifier
+ELSE
+ UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [ID_TREE_ROOT] = @root, [TREE_LEFT] = [TREE_LEFT] - @childLeft + @right, [TREE_RIGHT] = [TREE_RIGHT] - @childLeft + @right
+ WHERE [ID_TREE_ROOT] = @childRoot
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_APPLY_TEMPLATE]
 @templateIdentifier int = NULL,
@@ -5583,32 +5896,92 @@ CREATE PROCEDURE [dbo].[INCIDENT_APPLY_TEMPLATE]
 @templateSource int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENTS] DEFAULT VALUES
+-- The template's attachments are copied to the incident. A workflow template (the top of a template tree) lays its
+-- tree out below the incident in INCIDENT_WORKFLOWS, and the incidents of the nodes whose dependencies are met are
+-- made (INCIDENT_WORKFLOW_UPDATE_DEPENDENCIES); the others wait for the closure they depend on.
+DECLARE @number nvarchar(255), @right int
+SELECT @number = [NUMBER] FROM [dbo].[INCIDENTS] WHERE [ID] = @incidentIdentifier
+INSERT INTO [dbo].[INCIDENT_ATTACHMENTS] ([FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA], [INCIDENT_NUMBER], [DT_CREATED])
+SELECT a.[FILE_NAME], a.[FILE_TYPE], a.[FILE_SIZE], a.[FILE_DATA], @number, GETDATE()
+FROM [dbo].[INCIDENT_TEMPLATES_ATTACHMENTS] AS a INNER JOIN [dbo].[INCIDENT_TEMPLATES] AS t ON t.[GUID] = a.[GUID] WHERE t.[ID] = @templateIdentifier
+SELECT @right = [TREE_RIGHT] FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID_TEMPLATE] = @templateIdentifier AND [ID_TREE_ROOT] IS NULL
+IF @right IS NULL OR EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @incidentIdentifier) RETURN 0
+INSERT INTO [dbo].[INCIDENT_WORKFLOWS] ([ID_INCIDENT], [ID_TREE_ROOT], [TREE_LEFT], [TREE_RIGHT], [ID_TEMPLATE])
+VALUES (@incidentIdentifier, @incidentIdentifier, 1, @right, @templateIdentifier)
+INSERT INTO [dbo].[INCIDENT_WORKFLOWS] ([ID_INCIDENT], [ID_TREE_ROOT], [TREE_LEFT], [TREE_RIGHT], [ID_TEMPLATE])
+SELECT NULL, @incidentIdentifier, [TREE_LEFT], [TREE_RIGHT], [ID_TEMPLATE] FROM [dbo].[INCIDENT_TEMPLATE_TREES]
+WHERE [ID_TREE_ROOT] = @templateIdentifier ORDER BY [TREE_LEFT]
+EXEC [dbo].[INCIDENT_WORKFLOW_UPDATE_DEPENDENCIES] @incidentIdentifier, 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_GET_IMMEDIATE_CHILDREN]
 @incidentIdentifier int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS]
+-- The IDs of the incidents directly below the incident in its tree (no node between them).
+SELECT c.[ID_INCIDENT] AS [ID]
+FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS c ON c.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND c.[TREE_LEFT] > me.[TREE_LEFT] AND c.[TREE_RIGHT] < me.[TREE_RIGHT]
+WHERE me.[ID_INCIDENT] = @incidentIdentifier
+ AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] AS m WHERE m.[ID_TREE_ROOT] = me.[ID_TREE_ROOT]
+  AND m.[TREE_LEFT] > me.[TREE_LEFT] AND m.[TREE_LEFT] < c.[TREE_LEFT] AND m.[TREE_RIGHT] > c.[TREE_RIGHT])
+ORDER BY c.[TREE_LEFT]
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_GET_PARENT]
 @incidentIdentifier int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS]
+-- The ID of the incident directly above the incident in its tree: the nearest enclosing node.
+SELECT TOP 1 p.[ID_INCIDENT] AS [ID]
+FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS p ON p.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND p.[TREE_LEFT] < me.[TREE_LEFT] AND p.[TREE_RIGHT] > me.[TREE_RIGHT]
+WHERE me.[ID_INCIDENT] = @incidentIdentifier
+ORDER BY p.[TREE_LEFT] DESC
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_HAS_CHILDREN]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENTS] WHERE (@id IS NULL OR [ID] = @id)
-RETURN (SELECT COUNT(*) FROM [dbo].[INCIDENTS] WHERE [ID] = @id)
+-- 1 when incidents stand below the incident in its tree, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+ INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS c ON c.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND c.[TREE_LEFT] > me.[TREE_LEFT] AND c.[TREE_RIGHT] < me.[TREE_RIGHT]
+ WHERE me.[ID_INCIDENT] = @id)
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_REMOVE_RELATIONSHIP]
 @incidentIdentifier int = NULL,
 @action int = NULL
 AS
 SET NOCOUNT ON
+-- @action 1 removes the incident from its parent (it keeps its own children, as the top of a tree of its own),
+-- 2 removes its children from it, 3 both. A node left with neither parent nor children is dropped.
+DECLARE @root int, @left int, @right int, @width int, @child int
+IF @action = 2 OR @action = 3
+BEGIN
+ SELECT TOP 1 @child = c.[ID_INCIDENT] FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+ INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS c ON c.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND c.[TREE_LEFT] = me.[TREE_LEFT] + 1 AND c.[TREE_RIGHT] < me.[TREE_RIGHT]
+ WHERE me.[ID_INCIDENT] = @incidentIdentifier
+ WHILE @child IS NOT NULL
+ BEGIN
+  EXEC [dbo].[INCIDENT_REMOVE_RELATIONSHIP] @child, 1
+  SET @child = NULL
+  SELECT TOP 1 @child = c.[ID_INCIDENT] FROM [dbo].[INCIDENT_WORKFLOWS] AS me
+  INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS c ON c.[ID_TREE_ROOT] = me.[ID_TREE_ROOT] AND c.[TREE_LEFT] = me.[TREE_LEFT] + 1 AND c.[TREE_RIGHT] < me.[TREE_RIGHT]
+  WHERE me.[ID_INCIDENT] = @incidentIdentifier
+ END
+END
+IF (@action = 1 OR @action = 3) AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @incidentIdentifier AND [TREE_LEFT] > 1)
+BEGIN
+ SELECT @root = [ID_TREE_ROOT], @left = [TREE_LEFT], @right = [TREE_RIGHT] FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @incidentIdentifier
+ SET @width = @right - @left + 1
+ UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [ID_TREE_ROOT] = @incidentIdentifier, [TREE_LEFT] = [TREE_LEFT] - @left + 1, [TREE_RIGHT] = [TREE_RIGHT] - @left + 1
+ WHERE [ID_TREE_ROOT] = @root AND [TREE_LEFT] >= @left AND [TREE_RIGHT] <= @right
+ UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [TREE_LEFT] = [TREE_LEFT] - @width WHERE [ID_TREE_ROOT] = @root AND [TREE_LEFT] > @right
+ UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [TREE_RIGHT] = [TREE_RIGHT] - @width WHERE [ID_TREE_ROOT] = @root AND [TREE_RIGHT] > @right
+ DELETE FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_TREE_ROOT] = @root AND [TREE_LEFT] = 1 AND [TREE_RIGHT] = 2
+END
+DELETE FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @incidentIdentifier AND [TREE_LEFT] = 1 AND [TREE_RIGHT] = 2
 RETURN 0
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_TEMPLATE_DELETE]
@@ -5628,13 +6001,23 @@ CREATE PROCEDURE [dbo].[INCIDENT_TEMPLATE_GET_DISPLAY_VALS_FOR_EUD]
 @includeAutoClose bit = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_TEMPLATES]
+-- The incident templates (those in no workflow tree) open to customers, by name; those that close the incident
+-- only when @includeAutoClose.
+SELECT t.[ID], t.[NAME], t.[ID_CATEGORY], CASE WHEN t.[AUTO_CLOSE] = 1 THEN N'Yes' ELSE N'No' END AS [AUTO_CLOSE_DISPLAY]
+FROM [dbo].[INCIDENT_TEMPLATES] AS t
+WHERE t.[AVAILABLE_TO_CUSTOMERS] = 1 AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS tree WHERE tree.[ID_TEMPLATE] = t.[ID])
+ AND (ISNULL(@includeAutoClose, 1) = 1 OR ISNULL(t.[AUTO_CLOSE], 0) = 0)
+ORDER BY t.[NAME]
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_TEMPLATE_GET_DISPLAY_VALS_FOR_REP]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_TEMPLATES]
+-- The incident templates (those in no workflow tree) open to reps, by name.
+SELECT t.[ID], t.[NAME], t.[ID_CATEGORY], CASE WHEN t.[AUTO_CLOSE] = 1 THEN N'Yes' ELSE N'No' END AS [AUTO_CLOSE_DISPLAY]
+FROM [dbo].[INCIDENT_TEMPLATES] AS t
+WHERE t.[AVAILABLE_TO_REPS] = 1 AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS tree WHERE tree.[ID_TEMPLATE] = t.[ID])
+ORDER BY t.[NAME]
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_TEMPLATE_SAVE]
 @id int = NULL,
@@ -5666,27 +6049,102 @@ CREATE PROCEDURE [dbo].[INCIDENT_TEMPLATE_SAVE]
 @defaultMappingID int = NULL
 AS
 SET NOCOUNT ON
+-- Saves the incident template (-10001 when another template outside the workflow trees has its name) and returns
+-- its ID. A new one given @hierarchyCreationRelationship '2' or '1' (TemplateCreationMethod) goes into the workflow
+-- tree of @relatedTemplateID as its child or above it.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATES] AS t WHERE t.[NAME] = @templateName AND t.[ID] <> ISNULL(@id, 0)
+ AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS n WHERE n.[ID_TEMPLATE] = t.[ID]))
+ RETURN -10001
 IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATES] WHERE ID = @id)
 BEGIN
- UPDATE [dbo].[INCIDENT_TEMPLATES] SET [SHORT_DESCRIPTION] = @shortDescription, [PRIORITY] = @priority, [DAYS_TO_FOLLOWUP] = @daysToFollowup, [AVAILABLE_TO_CUSTOMERS] = @availableToCustomers, [AVAILABLE_TO_REPS] = @availableToReps, [AUTO_CLOSE] = @autoClose, [AUTO_RECORD_TIME] = @autoRecordTime, [TIME_WORKED_MINUTES] = @timeWorkedMinutes, [DISPLAY_CALL_SCRIPT] = @displayCallScript, [LOAD_BALANCED_ROUTE_METHOD] = @loadBalancedRouteMethod WHERE ID = @id
+ UPDATE [dbo].[INCIDENT_TEMPLATES] SET [NAME] = @templateName, [ID_CATEGORY] = @categoryID, [ID_SLA] = @slaID, [ID_DEPENDENCY] = @dependencyID, [ID_ASSIGNEE] = @assigneeID,
+  [ID_ASSIGNEE_GROUP] = @assigneeGroupID, [PROBLEM] = @issueDescription, [RESOLUTION] = @issueResolution, [SHORT_DESCRIPTION] = @shortDescription,
+  [ID_OPEN_STATUS] = @openStatusID, [ID_CLOSED_STATUS] = @closedStatusID, [PRIORITY] = @priority, [DAYS_TO_FOLLOWUP] = @daysToFollowup,
+  [AVAILABLE_TO_CUSTOMERS] = @availableToCustomers, [AVAILABLE_TO_REPS] = @availableToReps, [AUTO_CLOSE] = @autoClose, [AUTO_RECORD_TIME] = @autoRecordTime,
+  [TIME_WORKED_HOURS] = @timeWorkedHrs, [TIME_WORKED_MINUTES] = @timeWorkedMinutes, [DISPLAY_CALL_SCRIPT] = @displayCallScript,
+  [LOAD_BALANCED_ROUTE_METHOD] = CAST(NULLIF(@loadBalancedRouteMethod, '') AS int), [ID_LOAD_BALANCED_ROUTE_GROUP] = @loadBalancedRouteGroupID,
+  [ID_LOAD_BALANCED_ROUTE_LOCATION] = @loadBalancedRouteLocationID, [ID_DEFAULT_MAPPING] = @defaultMappingID
+ WHERE ID = @id
+ UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [NAME] = @templateName WHERE [ID_TEMPLATE] = @id
  RETURN @id
 END
-INSERT INTO [dbo].[INCIDENT_TEMPLATES] ([SHORT_DESCRIPTION], [PRIORITY], [DAYS_TO_FOLLOWUP], [AVAILABLE_TO_CUSTOMERS], [AVAILABLE_TO_REPS], [AUTO_CLOSE], [AUTO_RECORD_TIME], [TIME_WORKED_MINUTES], [DISPLAY_CALL_SCRIPT], [LOAD_BALANCED_ROUTE_METHOD]) VALUES (@shortDescription, @priority, @daysToFollowup, @availableToCustomers, @availableToReps, @autoClose, @autoRecordTime, @timeWorkedMinutes, @displayCallScript, @loadBalancedRouteMethod)
-RETURN SCOPE_IDENTITY()
+INSERT INTO [dbo].[INCIDENT_TEMPLATES] ([NAME], [ID_CATEGORY], [ID_SLA], [ID_DEPENDENCY], [ID_ASSIGNEE], [ID_ASSIGNEE_GROUP], [PROBLEM], [RESOLUTION], [SHORT_DESCRIPTION],
+ [ID_OPEN_STATUS], [ID_CLOSED_STATUS], [PRIORITY], [DAYS_TO_FOLLOWUP], [AVAILABLE_TO_CUSTOMERS], [AVAILABLE_TO_REPS], [AUTO_CLOSE], [AUTO_RECORD_TIME],
+ [TIME_WORKED_HOURS], [TIME_WORKED_MINUTES], [DISPLAY_CALL_SCRIPT], [LOAD_BALANCED_ROUTE_METHOD], [ID_LOAD_BALANCED_ROUTE_GROUP], [ID_LOAD_BALANCED_ROUTE_LOCATION],
+ [ID_DEFAULT_MAPPING], [GUID])
+VALUES (@templateName, @categoryID, @slaID, @dependencyID, @assigneeID, @assigneeGroupID, @issueDescription, @issueResolution, @shortDescription,
+ @openStatusID, @closedStatusID, @priority, @daysToFollowup, @availableToCustomers, @availableToReps, @autoClose, @autoRecordTime,
+ @timeWorkedHrs, @timeWorkedMinutes, @displayCallScript, CAST(NULLIF(@loadBalancedRouteMethod, '') AS int), @loadBalancedRouteGroupID, @loadBalancedRouteLocationID,
+ @defaultMappingID, NEWID())
+SET @id = SCOPE_IDENTITY()
+IF @hierarchyCreationRelationship = '2' AND @relatedTemplateID > 0
+ EXEC [dbo].[WORKFLOW_TEMPLATE_ADD_EXISTING_CHILD] @id, @relatedTemplateID
+ELSE IF @hierarchyCreationRelationship = '1' AND @relatedTemplateID > 0
+ EXEC [dbo].[WORKFLOW_TEMPLATE_INSERT_EXISTING_ENTRY] @id, @relatedTemplateID
+RETURN @id
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_WORKFLOW_INSERT_CHILD]
 @parentIdentifier int = NULL,
 @incidentIdentifier int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENT_WORKFLOWS] DEFAULT VALUES
+-- The incident saved with a parent goes below it in the parent's tree (see INCIDENT_ADD_RELATIONSHIP).
+EXEC [dbo].[INCIDENT_ADD_RELATIONSHIP] @parentIdentifier, @incidentIdentifier
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[INCIDENT_WORKFLOW_UPDATE_DEPENDENCIES]
 @incidentID int = NULL,
 @validateDependancies int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENT_WORKFLOWS] DEFAULT VALUES
+-- In the incident's workflow tree, each node still without an incident whose parent node has one gets its incident
+-- made from its template, once the node its template depends on (ID_DEPENDENCY) has a closed incident (any time
+-- when @validateDependancies is 0). The new incident takes the customer, author and source of the top incident and,
+-- where its template names none, its assignee and group; its number is made as UniqueNumberGenerator makes them.
+DECLARE @root int, @node int, @parent int, @template int, @id int, @now datetime, @number nvarchar(10), @codes varchar(34)
+SET @codes = '123456789ABCDEFGHIJKLMNPQRSTUVWXYZ'
+SELECT @root = [ID_TREE_ROOT] FROM [dbo].[INCIDENT_WORKFLOWS] WHERE [ID_INCIDENT] = @incidentID
+IF @root IS NULL RETURN 0
+SET @node = 0
+WHILE @node IS NOT NULL
+BEGIN
+ SET @node = NULL
+ SELECT TOP 1 @node = n.[ID], @template = n.[ID_TEMPLATE], @parent = p.[ID_INCIDENT]
+ FROM [dbo].[INCIDENT_WORKFLOWS] AS n
+ INNER JOIN [dbo].[INCIDENT_WORKFLOWS] AS p ON p.[ID_TREE_ROOT] = n.[ID_TREE_ROOT] AND p.[TREE_LEFT] < n.[TREE_LEFT] AND p.[TREE_RIGHT] > n.[TREE_RIGHT]
+ INNER JOIN [dbo].[INCIDENT_TEMPLATES] AS t ON t.[ID] = n.[ID_TEMPLATE]
+ WHERE n.[ID_TREE_ROOT] = @root AND n.[ID_INCIDENT] IS NULL AND p.[ID_INCIDENT] IS NOT NULL
+  AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] AS m WHERE m.[ID_TREE_ROOT] = n.[ID_TREE_ROOT]
+   AND m.[TREE_LEFT] > p.[TREE_LEFT] AND m.[TREE_LEFT] < n.[TREE_LEFT] AND m.[TREE_RIGHT] > n.[TREE_RIGHT])
+  AND (ISNULL(@validateDependancies, 1) = 0 OR t.[ID_DEPENDENCY] IS NULL OR EXISTS (SELECT 1 FROM [dbo].[INCIDENT_WORKFLOWS] AS d
+   INNER JOIN [dbo].[INCIDENTS] AS di ON di.[ID] = d.[ID_INCIDENT] INNER JOIN [dbo].[INCIDENT_STATUSES] AS ds ON ds.[ID] = di.[ID_STATUS]
+   WHERE d.[ID_TREE_ROOT] = n.[ID_TREE_ROOT] AND d.[ID_TEMPLATE] = t.[ID_DEPENDENCY] AND ds.[TYPE] = 2))
+ ORDER BY n.[TREE_LEFT]
+ IF @node IS NOT NULL
+ BEGIN
+  SET @now = GETDATE()
+  SET @number = NULL
+  WHILE @number IS NULL OR EXISTS (SELECT 1 FROM [dbo].[INCIDENTS] WHERE [NUMBER] = @number)
+  BEGIN
+   IF @number IS NOT NULL SET @now = DATEADD(millisecond, 10, @now)
+   SET @number = SUBSTRING(@codes, ABS(DATEPART(year, @now) % 100 - 1) + 1, 1) + SUBSTRING(@codes, DATEPART(month, @now), 1)
+    + SUBSTRING(@codes, DATEPART(day, @now), 1) + SUBSTRING(@codes, DATEPART(hour, @now) + 1, 1)
+    + SUBSTRING(@codes, DATEPART(minute, @now) / 10 + 1, 1) + SUBSTRING(@codes, DATEPART(minute, @now) % 10 + 1, 1)
+    + SUBSTRING(@codes, DATEPART(second, @now) / 10 + 1, 1) + SUBSTRING(@codes, DATEPART(second, @now) % 10 + 1, 1)
+    + SUBSTRING(@codes, DATEPART(millisecond, @now) / 100 + 1, 1) + SUBSTRING(@codes, DATEPART(millisecond, @now) / 10 % 10 + 1, 1)
+  END
+  INSERT INTO [dbo].[INCIDENTS] ([NUMBER], [DT_CREATED], [DT_MODIFIED], [ID_AUTHOR], [SOURCE], [ID_CUSTOMER], [ID_COMPANY], [ID_LOCATION],
+   [ID_ASSIGNEE], [ID_GROUP], [ID_STATUS], [ID_CATEGORY], [ID_SLA], [PRIORITY], [PROBLEM], [RESOLUTION], [SHORT_DESCRIPTION], [ID_TEMPLATE], [ROUTE_COUNT])
+  SELECT @number, @now, @now, r.[ID_AUTHOR], r.[SOURCE], r.[ID_CUSTOMER], r.[ID_COMPANY], r.[ID_LOCATION],
+   ISNULL(t.[ID_ASSIGNEE], r.[ID_ASSIGNEE]), ISNULL(t.[ID_ASSIGNEE_GROUP], r.[ID_GROUP]),
+   ISNULL(t.[ID_OPEN_STATUS], (SELECT TOP 1 [ID_DEF_INCIDENT_STATUS] FROM [dbo].[CONFIG])), t.[ID_CATEGORY], t.[ID_SLA], ISNULL(t.[PRIORITY], r.[PRIORITY]),
+   t.[PROBLEM], t.[RESOLUTION], t.[SHORT_DESCRIPTION], t.[ID], 0
+  FROM [dbo].[INCIDENTS] AS r, [dbo].[INCIDENT_TEMPLATES] AS t WHERE r.[ID] = @root AND t.[ID] = @template
+  SET @id = SCOPE_IDENTITY()
+  UPDATE [dbo].[INCIDENT_WORKFLOWS] SET [ID_INCIDENT] = @id WHERE [ID] = @node
+ END
+END
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[INSERT_CATEGORY]
 @entry nvarchar(50) = NULL,
@@ -5715,16 +6173,20 @@ CREATE PROCEDURE [dbo].[IS_DYNAMIC_ASSET_SCAN_ATTACHED]
 @scanID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[DYNAMIC_ASSET_SCANS]
-RETURN (SELECT COUNT(*) FROM [dbo].[DYNAMIC_ASSET_SCANS])
+-- 1 when the scan is related to an asset or a work item, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] WHERE [ID_SCAN] = @scanID AND ([ASSET_GUID] IS NOT NULL OR [INCIDENT_NUMBER] IS NOT NULL))
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[IS_DYNAMIC_ASSET_SCAN_ATTACHED_TO_ASSET]
 @scanID int = NULL,
 @assetGUID uniqueidentifier = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[DYNAMIC_ASSET_SCANS]
-RETURN (SELECT COUNT(*) FROM [dbo].[DYNAMIC_ASSET_SCANS])
+-- 1 when the scan is related to the asset, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] WHERE [ID_SCAN] = @scanID AND [ASSET_GUID] = @assetGUID)
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[IS_DYNAMIC_ASSET_SCAN_ATTACHED_TO_WORK_ITEM]
 @scanID int = NULL,
@@ -5732,8 +6194,11 @@ CREATE PROCEDURE [dbo].[IS_DYNAMIC_ASSET_SCAN_ATTACHED_TO_WORK_ITEM]
 @workItemType int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[DYNAMIC_ASSET_SCANS]
-RETURN (SELECT COUNT(*) FROM [dbo].[DYNAMIC_ASSET_SCANS])
+-- 1 when the scan is related to the work item (number and type), else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] WHERE [ID_SCAN] = @scanID AND [INCIDENT_NUMBER] = RTRIM(@incidentNumber)
+ AND (@workItemType IS NULL OR [WORK_ITEM_TYPE] IS NULL OR [WORK_ITEM_TYPE] = @workItemType))
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[REMOVE_INCIDENT_ADDITIONAL_CUST]
 @strIncidentNumber varchar(10) = NULL,
@@ -6031,7 +6496,8 @@ CREATE PROCEDURE [dbo].[SAVE_DIAGNOSIS_REPORT]
 @dianosisTable nvarchar(max) = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[DIAGNOSIS_REPORTS] ([TITLE], [COMMENTS]) VALUES (@title, @comments)
+INSERT INTO [dbo].[DIAGNOSIS_REPORTS] ([DT_CREATED], [TITLE], [ID_CREATED_BY], [COMMENTS], [DIAGNOSIS_TABLE])
+VALUES (ISNULL(@dateCreated, GETDATE()), @title, @createdBy, @comments, @dianosisTable)
 RETURN SCOPE_IDENTITY()
 GO
 CREATE PROCEDURE [dbo].[SAVE_DIR_SYNC_CONFIG]
@@ -6325,12 +6791,50 @@ CREATE PROCEDURE [dbo].[SAVE_HISTORY_ENTRY]
 @timeWorked int = NULL
 AS
 SET NOCOUNT ON
-IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[REP_WORK_HISTORY] WHERE ID = @id)
+-- Saves a history entry into the table of its @historyType (HistoryTypes, by name or number): IncidentAudit (1),
+-- IncidentCustomer (2), IncidentRep (4), AssetAudit (8), IncidentSla (32). An existing @id has its entry, editable flag
+-- and time worked updated.
+DECLARE @now datetime
+SET @now = ISNULL(@dateCreated, GETDATE())
+IF @historyType IN (N'IncidentAudit', N'1')
 BEGIN
- UPDATE [dbo].[REP_WORK_HISTORY] SET [INCIDENT_NUMBER] = @incidentNumber, [ENTRY] = @entry, [IS_EDITABLE] = @isEditable, [TIME_WORKED] = @timeWorked WHERE ID = @id
- RETURN 0
+ IF @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_AUDIT_HISTORY] WHERE [ID] = @id)
+  UPDATE [dbo].[INCIDENT_AUDIT_HISTORY] SET [ENTRY] = @entry, [IS_EDITABLE] = @isEditable, [TIME_WORKED] = @timeWorked WHERE [ID] = @id
+ ELSE
+  INSERT INTO [dbo].[INCIDENT_AUDIT_HISTORY] ([ID_OWNER], [ID_OWNER_GROUP], [DT_CREATED], [ID_ASSET], [INCIDENT_NUMBER], [ENTRY], [IS_EDITABLE], [TIME_WORKED])
+  VALUES (@repID, @repGroupID, @now, @assetIdentifier, @incidentNumber, @entry, ISNULL(@isEditable, 0), @timeWorked)
 END
-INSERT INTO [dbo].[REP_WORK_HISTORY] ([INCIDENT_NUMBER], [ENTRY], [IS_EDITABLE], [TIME_WORKED]) VALUES (@incidentNumber, @entry, @isEditable, @timeWorked)
+ELSE IF @historyType IN (N'IncidentCustomer', N'2')
+BEGIN
+ IF @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[CUSTOMER_WORK_HISTORY] WHERE [ID] = @id)
+  UPDATE [dbo].[CUSTOMER_WORK_HISTORY] SET [ENTRY] = @entry WHERE [ID] = @id
+ ELSE
+  INSERT INTO [dbo].[CUSTOMER_WORK_HISTORY] ([DT_CREATED], [ENTRY], [INCIDENT_NUMBER], [SYSTEM_CREATED], [ID_OWNER])
+  VALUES (@now, @entry, @incidentNumber, ISNULL(@isSystemCreated, 0), @repID)
+END
+ELSE IF @historyType IN (N'IncidentRep', N'4')
+BEGIN
+ IF @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[REP_WORK_HISTORY] WHERE [ID] = @id)
+  UPDATE [dbo].[REP_WORK_HISTORY] SET [ENTRY] = @entry, [IS_EDITABLE] = @isEditable, [TIME_WORKED] = @timeWorked WHERE [ID] = @id
+ ELSE
+  INSERT INTO [dbo].[REP_WORK_HISTORY] ([DT_CREATED], [ENTRY], [INCIDENT_NUMBER], [IS_EDITABLE], [TIME_WORKED], [ID_OWNER], [ID_OWNER_GROUP])
+  VALUES (@now, @entry, @incidentNumber, ISNULL(@isEditable, 0), @timeWorked, @repID, @repGroupID)
+END
+ELSE IF @historyType IN (N'AssetAudit', N'8')
+BEGIN
+ IF @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[ASSET_AUDIT_HISTORY] WHERE [ID] = @id)
+  UPDATE [dbo].[ASSET_AUDIT_HISTORY] SET [ENTRY] = @entry WHERE [ID] = @id
+ ELSE
+  INSERT INTO [dbo].[ASSET_AUDIT_HISTORY] ([DT_CREATED], [ENTRY], [ID_OWNER], [ID_ASSET]) VALUES (@now, @entry, @repID, @assetIdentifier)
+END
+ELSE IF @historyType IN (N'IncidentSla', N'32')
+BEGIN
+ IF @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_SLA_HISTORY] WHERE [ID] = @id)
+  UPDATE [dbo].[INCIDENT_SLA_HISTORY] SET [ENTRY] = @entry WHERE [ID] = @id
+ ELSE
+  INSERT INTO [dbo].[INCIDENT_SLA_HISTORY] ([DT_CREATED], [ENTRY], [INCIDENT_NUMBER], [ID_OWNER]) VALUES (@now, @entry, @incidentNumber, @repID)
+END
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[SAVE_INCIDENT_ADDITIONAL_CUST]
 @strIncidentNumber varchar(10) = NULL,
@@ -6924,23 +7428,90 @@ CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATES_GET_ALL_HIERARCHICALLY]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_TEMPLATES]
+-- Every workflow template tree, tree by tree (by the top template's name) in order: the template's ID, NAME, its
+-- level (0 at the top), and the template it depends on (ID_DEPENDENCY and its name). INCIDENT_TEMPLATE_TREES holds
+-- one nested-set tree per top template: the top row has no ID_TREE_ROOT, the rows below name the top template in
+-- it, and a row's subtree lies between its TREE_LEFT and TREE_RIGHT.
+SELECT t.[ID], ISNULL(t.[NAME], '') AS [NAME],
+ (SELECT COUNT(*) FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS a WHERE ISNULL(a.[ID_TREE_ROOT], a.[ID_TEMPLATE]) = ISNULL(n.[ID_TREE_ROOT], n.[ID_TEMPLATE]) AND a.[TREE_LEFT] < n.[TREE_LEFT] AND a.[TREE_RIGHT] > n.[TREE_RIGHT]) AS [LEVEL],
+ t.[ID_DEPENDENCY], dt.[NAME] AS [DEPENDENCY_NAME]
+FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS n
+INNER JOIN [dbo].[INCIDENT_TEMPLATES] AS t ON t.[ID] = n.[ID_TEMPLATE]
+INNER JOIN [dbo].[INCIDENT_TEMPLATES] AS head ON head.[ID] = ISNULL(n.[ID_TREE_ROOT], n.[ID_TEMPLATE])
+LEFT OUTER JOIN [dbo].[INCIDENT_TEMPLATES] AS dt ON dt.[ID] = t.[ID_DEPENDENCY]
+ORDER BY head.[NAME], ISNULL(n.[ID_TREE_ROOT], n.[ID_TEMPLATE]), n.[TREE_LEFT]
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_ADD_EXISTING_CHILD]
 @sourceTemplateID int = NULL,
 @targetTemplateID int = NULL
 AS
 SET NOCOUNT ON
-INSERT INTO [dbo].[INCIDENT_TEMPLATES] DEFAULT VALUES
-RETURN SCOPE_IDENTITY()
+-- The template @sourceTemplateID goes in as the last child of @targetTemplateID in its tree; 1, or -10001 when that
+-- tree holds it already.
+DECLARE @tree int, @right int
+SELECT TOP 1 @tree = ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]), @right = [TREE_RIGHT] FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID_TEMPLATE] = @targetTemplateID ORDER BY [ID]
+IF @tree IS NULL RETURN 0
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [ID_TEMPLATE] = @sourceTemplateID) RETURN -10001
+UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] + 2 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] > @right
+UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_RIGHT] = [TREE_RIGHT] + 2 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_RIGHT] >= @right
+INSERT INTO [dbo].[INCIDENT_TEMPLATE_TREES] ([ID_TEMPLATE], [ID_TREE_ROOT], [NAME], [TREE_LEFT], [TREE_RIGHT])
+SELECT [ID], @tree, [NAME], @right, @right + 1 FROM [dbo].[INCIDENT_TEMPLATES] WHERE [ID] = @sourceTemplateID
+RETURN 1
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_DELETE]
 @id int = NULL,
 @removeChildren bit = NULL
 AS
 SET NOCOUNT ON
-DELETE FROM [dbo].[INCIDENT_TEMPLATES] WHERE [ID] = @id
-RETURN 0
+-- The template leaves every workflow tree and is deleted, with the templates below it when @removeChildren; otherwise
+-- those move up a level (below a deleted top template, each child becomes the top of a tree of its own). Templates
+-- depending on a deleted one depend on nothing. Returns the number of templates deleted.
+DECLARE @deleted TABLE ([ID] int)
+DECLARE @node int, @tree int, @left int, @right int, @parent int, @child int, @childLeft int, @childRight int, @width int
+INSERT INTO @deleted ([ID]) VALUES (@id)
+SET @node = 0
+WHILE @node IS NOT NULL
+BEGIN
+ SET @node = NULL
+ SELECT TOP 1 @node = [ID], @tree = ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]), @left = [TREE_LEFT], @right = [TREE_RIGHT], @parent = [ID_TREE_ROOT] FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID_TEMPLATE] = @id ORDER BY [ID]
+ IF @node IS NOT NULL
+ BEGIN
+  IF @removeChildren = 1
+  BEGIN
+   INSERT INTO @deleted ([ID]) SELECT [ID_TEMPLATE] FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] > @left AND [TREE_RIGHT] < @right
+   DELETE FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] >= @left AND [TREE_RIGHT] <= @right
+   SET @width = @right - @left + 1
+   UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] - @width WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] > @right
+   UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_RIGHT] = [TREE_RIGHT] - @width WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_RIGHT] > @right
+  END
+  ELSE IF @parent IS NULL
+  BEGIN
+   SET @child = 0
+   WHILE @child IS NOT NULL
+   BEGIN
+    SET @child = NULL
+    SELECT TOP 1 @child = c.[ID_TEMPLATE], @childLeft = c.[TREE_LEFT], @childRight = c.[TREE_RIGHT] FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS c
+    WHERE c.[ID_TREE_ROOT] = @tree AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS m WHERE m.[ID_TREE_ROOT] = @tree AND m.[TREE_LEFT] < c.[TREE_LEFT] AND m.[TREE_RIGHT] > c.[TREE_RIGHT])
+    ORDER BY c.[TREE_LEFT]
+    IF @child IS NOT NULL
+     UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [ID_TREE_ROOT] = CASE WHEN [TREE_LEFT] = @childLeft THEN NULL ELSE @child END,
+      [TREE_LEFT] = [TREE_LEFT] - @childLeft + 1, [TREE_RIGHT] = [TREE_RIGHT] - @childLeft + 1
+     WHERE [ID_TREE_ROOT] = @tree AND [TREE_LEFT] >= @childLeft AND [TREE_RIGHT] <= @childRight
+   END
+   DELETE FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID] = @node
+  END
+  ELSE
+  BEGIN
+   DELETE FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID] = @node
+   UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] - 1, [TREE_RIGHT] = [TREE_RIGHT] - 1 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] > @left AND [TREE_RIGHT] < @right
+   UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] - 2 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] > @right
+   UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_RIGHT] = [TREE_RIGHT] - 2 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_RIGHT] > @right
+  END
+ END
+END
+UPDATE [dbo].[INCIDENT_TEMPLATES] SET [ID_DEPENDENCY] = NULL WHERE [ID_DEPENDENCY] IN (SELECT [ID] FROM @deleted)
+DELETE FROM [dbo].[INCIDENT_TEMPLATES] WHERE [ID] IN (SELECT [ID] FROM @deleted)
+RETURN @@ROWCOUNT
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_GET_BY_ID]
 @id int = NULL
@@ -6952,34 +7523,70 @@ CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_GET_DISPLAY_VALS_FOR_EUD]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_TEMPLATES]
+-- The workflow templates (the tops of workflow trees) open to customers, by name.
+SELECT t.[ID], t.[NAME], t.[ID_CATEGORY], CASE WHEN t.[AUTO_CLOSE] = 1 THEN N'Yes' ELSE N'No' END AS [AUTO_CLOSE_DISPLAY]
+FROM [dbo].[INCIDENT_TEMPLATES] AS t
+WHERE t.[AVAILABLE_TO_CUSTOMERS] = 1 AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS tree WHERE tree.[ID_TEMPLATE] = t.[ID] AND tree.[ID_TREE_ROOT] IS NULL)
+ORDER BY t.[NAME]
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_GET_DISPLAY_VALS_FOR_REP]
 
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[REPS]
+-- The workflow templates (the tops of workflow trees) open to reps, by name.
+SELECT t.[ID], t.[NAME], t.[ID_CATEGORY], CASE WHEN t.[AUTO_CLOSE] = 1 THEN N'Yes' ELSE N'No' END AS [AUTO_CLOSE_DISPLAY]
+FROM [dbo].[INCIDENT_TEMPLATES] AS t
+WHERE t.[AVAILABLE_TO_REPS] = 1 AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS tree WHERE tree.[ID_TEMPLATE] = t.[ID] AND tree.[ID_TREE_ROOT] IS NULL)
+ORDER BY t.[NAME]
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_GET_TREE]
 @templateID int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_TEMPLATES]
+-- The workflow tree holding the template, in order: ID, NAME, depth (0 at the top) and IS_CHILD, set for the template
+-- itself and those below it (none of which it may depend on).
+SELECT t.[ID], ISNULL(t.[NAME], '') AS [NAME],
+ (SELECT COUNT(*) FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS a WHERE ISNULL(a.[ID_TREE_ROOT], a.[ID_TEMPLATE]) = ISNULL(n.[ID_TREE_ROOT], n.[ID_TEMPLATE]) AND a.[TREE_LEFT] < n.[TREE_LEFT] AND a.[TREE_RIGHT] > n.[TREE_RIGHT]) AS [DEPTH],
+ CAST(CASE WHEN n.[TREE_LEFT] >= me.[TREE_LEFT] AND n.[TREE_RIGHT] <= me.[TREE_RIGHT] THEN 1 ELSE 0 END AS bit) AS [IS_CHILD]
+FROM [dbo].[INCIDENT_TEMPLATE_TREES] AS me
+INNER JOIN [dbo].[INCIDENT_TEMPLATE_TREES] AS n ON ISNULL(n.[ID_TREE_ROOT], n.[ID_TEMPLATE]) = ISNULL(me.[ID_TREE_ROOT], me.[ID_TEMPLATE])
+INNER JOIN [dbo].[INCIDENT_TEMPLATES] AS t ON t.[ID] = n.[ID_TEMPLATE]
+WHERE me.[ID_TEMPLATE] = @templateID
+ORDER BY ISNULL(n.[ID_TREE_ROOT], n.[ID_TEMPLATE]), n.[TREE_LEFT]
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_HAS_CHILDREN]
 @id int = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_TEMPLATES] WHERE (@id IS NULL OR [ID] = @id)
-RETURN (SELECT COUNT(*) FROM [dbo].[INCIDENT_TEMPLATES] WHERE [ID] = @id)
+-- 1 when templates stand below the template in a workflow tree, else 0.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID_TEMPLATE] = @id AND [TREE_RIGHT] > [TREE_LEFT] + 1)
+ RETURN 1
+RETURN 0
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_INSERT_EXISTING_ENTRY]
 @sourceTemplateID int = NULL,
 @targetTemplateID int = NULL
 AS
 SET NOCOUNT ON
--- the workflow template tree is not modelled by these scripts yet: nothing is inserted
-RETURN 0
+-- The template @sourceTemplateID goes in above @targetTemplateID, in its place, with @targetTemplateID (and what stands
+-- below it) as its child; at the top of the tree it becomes the new top. 1, or -10001 when that tree holds it already.
+DECLARE @tree int, @left int, @right int, @parent int
+SELECT TOP 1 @tree = ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]), @left = [TREE_LEFT], @right = [TREE_RIGHT], @parent = [ID_TREE_ROOT] FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE [ID_TEMPLATE] = @targetTemplateID ORDER BY [ID]
+IF @tree IS NULL RETURN 0
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATE_TREES] WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [ID_TEMPLATE] = @sourceTemplateID) RETURN -10001
+IF @parent IS NULL
+BEGIN
+ UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] + 1, [TREE_RIGHT] = [TREE_RIGHT] + 1, [ID_TREE_ROOT] = @sourceTemplateID WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree
+ INSERT INTO [dbo].[INCIDENT_TEMPLATE_TREES] ([ID_TEMPLATE], [ID_TREE_ROOT], [NAME], [TREE_LEFT], [TREE_RIGHT])
+ SELECT [ID], NULL, [NAME], 1, @right + 2 FROM [dbo].[INCIDENT_TEMPLATES] WHERE [ID] = @sourceTemplateID
+ RETURN 1
+END
+UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] + 2 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] > @right
+UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_RIGHT] = [TREE_RIGHT] + 2 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_RIGHT] > @right
+UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [TREE_LEFT] = [TREE_LEFT] + 1, [TREE_RIGHT] = [TREE_RIGHT] + 1 WHERE ISNULL([ID_TREE_ROOT], [ID_TEMPLATE]) = @tree AND [TREE_LEFT] >= @left AND [TREE_RIGHT] <= @right
+INSERT INTO [dbo].[INCIDENT_TEMPLATE_TREES] ([ID_TEMPLATE], [ID_TREE_ROOT], [NAME], [TREE_LEFT], [TREE_RIGHT])
+SELECT [ID], @tree, [NAME], @left, @right + 2 FROM [dbo].[INCIDENT_TEMPLATES] WHERE [ID] = @sourceTemplateID
+RETURN 1
 GO
 CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_SAVE]
 @id int = NULL,
@@ -7010,11 +7617,35 @@ CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_SAVE]
 @loadBalancedRouteLocationID int = NULL
 AS
 SET NOCOUNT ON
+-- Saves the workflow template (-10001 when another workflow template has its name) and returns its ID. A new one
+-- is placed as @hierarchyCreationRelationship says (TemplateCreationMethod): 2 as a child of @relatedTemplateID, 1
+-- above it (WORKFLOW_TEMPLATE_ADD_EXISTING_CHILD, WORKFLOW_TEMPLATE_INSERT_EXISTING_ENTRY), otherwise as the top of a
+-- tree of its own.
+IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATES] AS t INNER JOIN [dbo].[INCIDENT_TEMPLATE_TREES] AS n ON n.[ID_TEMPLATE] = t.[ID] WHERE t.[NAME] = @templateName AND t.[ID] <> ISNULL(@id, 0))
+ RETURN -10001
 IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[INCIDENT_TEMPLATES] WHERE ID = @id)
 BEGIN
- UPDATE [dbo].[INCIDENT_TEMPLATES] SET [SHORT_DESCRIPTION] = @shortDescription, [GUID] = @guid, [HEADER] = @header, [FOOTER] = @footer, [PRIORITY] = @priority, [DAYS_TO_FOLLOWUP] = @daysToFollowup, [APPEND_TEXT] = @appendText, [AVAILABLE_TO_CUSTOMERS] = @availableToCustomers, [AVAILABLE_TO_REPS] = @availableToReps, [DISPLAY_CALL_SCRIPT] = @displayCallScript, [LOAD_BALANCED_ROUTE_METHOD] = @loadBalancedRouteMethod WHERE ID = @id
+ UPDATE [dbo].[INCIDENT_TEMPLATES] SET [NAME] = @templateName, [ID_CATEGORY] = @categoryID, [ID_SLA] = @slaID, [ID_DEPENDENCY] = @dependencyID, [ID_ASSIGNEE] = @assigneeID,
+  [ID_ASSIGNEE_GROUP] = @assigneeGroupID, [PROBLEM] = @issueDescription, [RESOLUTION] = @issueResolution, [SHORT_DESCRIPTION] = @shortDescription, [GUID] = @guid, [HEADER] = @header,
+  [FOOTER] = @footer, [ID_OPEN_STATUS] = @statusID, [PRIORITY] = @priority, [DAYS_TO_FOLLOWUP] = @daysToFollowup, [APPEND_TEXT] = @appendText,
+  [AVAILABLE_TO_CUSTOMERS] = @availableToCustomers, [AVAILABLE_TO_REPS] = @availableToReps, [DISPLAY_CALL_SCRIPT] = @displayCallScript, [ID_DEFAULT_MAPPING] = @defaultMappingID,
+  [LOAD_BALANCED_ROUTE_METHOD] = @loadBalancedRouteMethod, [ID_LOAD_BALANCED_ROUTE_GROUP] = @loadBalancedRouteGroupID, [ID_LOAD_BALANCED_ROUTE_LOCATION] = @loadBalancedRouteLocationID
+ WHERE ID = @id
+ UPDATE [dbo].[INCIDENT_TEMPLATE_TREES] SET [NAME] = @templateName WHERE [ID_TEMPLATE] = @id
  RETURN @id
 END
-INSERT INTO [dbo].[INCIDENT_TEMPLATES] ([SHORT_DESCRIPTION], [GUID], [HEADER], [FOOTER], [PRIORITY], [DAYS_TO_FOLLOWUP], [APPEND_TEXT], [AVAILABLE_TO_CUSTOMERS], [AVAILABLE_TO_REPS], [DISPLAY_CALL_SCRIPT], [LOAD_BALANCED_ROUTE_METHOD]) VALUES (@shortDescription, @guid, @header, @footer, @priority, @daysToFollowup, @appendText, @availableToCustomers, @availableToReps, @displayCallScript, @loadBalancedRouteMethod)
-RETURN SCOPE_IDENTITY()
+INSERT INTO [dbo].[INCIDENT_TEMPLATES] ([NAME], [ID_CATEGORY], [ID_SLA], [ID_DEPENDENCY], [ID_ASSIGNEE], [ID_ASSIGNEE_GROUP], [PROBLEM], [RESOLUTION], [SHORT_DESCRIPTION],
+ [GUID], [HEADER], [FOOTER], [ID_OPEN_STATUS], [PRIORITY], [DAYS_TO_FOLLOWUP], [APPEND_TEXT], [AVAILABLE_TO_CUSTOMERS], [AVAILABLE_TO_REPS], [DISPLAY_CALL_SCRIPT],
+ [ID_DEFAULT_MAPPING], [LOAD_BALANCED_ROUTE_METHOD], [ID_LOAD_BALANCED_ROUTE_GROUP], [ID_LOAD_BALANCED_ROUTE_LOCATION])
+VALUES (@templateName, @categoryID, @slaID, @dependencyID, @assigneeID, @assigneeGroupID, @issueDescription, @issueResolution, @shortDescription,
+ ISNULL(@guid, NEWID()), @header, @footer, @statusID, @priority, @daysToFollowup, @appendText, @availableToCustomers, @availableToReps, @displayCallScript,
+ @defaultMappingID, @loadBalancedRouteMethod, @loadBalancedRouteGroupID, @loadBalancedRouteLocationID)
+SET @id = SCOPE_IDENTITY()
+IF @hierarchyCreationRelationship = 2 AND @relatedTemplateID > 0
+ EXEC [dbo].[WORKFLOW_TEMPLATE_ADD_EXISTING_CHILD] @id, @relatedTemplateID
+ELSE IF @hierarchyCreationRelationship = 1 AND @relatedTemplateID > 0
+ EXEC [dbo].[WORKFLOW_TEMPLATE_INSERT_EXISTING_ENTRY] @id, @relatedTemplateID
+ELSE
+ INSERT INTO [dbo].[INCIDENT_TEMPLATE_TREES] ([ID_TEMPLATE], [ID_TREE_ROOT], [NAME], [TREE_LEFT], [TREE_RIGHT]) VALUES (@id, NULL, @templateName, 1, 2)
+RETURN @id
 GO

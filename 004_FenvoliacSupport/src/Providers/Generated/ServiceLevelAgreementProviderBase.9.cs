@@ -167,10 +167,9 @@ namespace Fenvolia.cSupport.Providers.Generated
 			/// </summary>
 			public static readonly ColumnInfo NameColumn = new ColumnInfo("SLA_NAME", ParameterType.String, 50);
 			/// <summary>
-			/// Columns declared as AnsiStringFixedLength with length 1 hold a single character, so
-			/// each flag written to them must be exactly one character wide.
+			/// The flags are bit columns: each is written as a bool and read back as one.
 			/// </summary>
-			public static readonly ColumnInfo IsDefaultColumn = new ColumnInfo("SLA_IS_DEFAULT", ParameterType.AnsiStringFixedLength, 1);
+			public static readonly ColumnInfo IsDefaultColumn = new ColumnInfo("SLA_IS_DEFAULT", ParameterType.Bit, 1);
 			/// <summary>
 			/// Each weekday has its own start and end pair, and the seven pairs run Sunday to
 			/// Saturday in SUN to SAT column order. The declared size of 4 matches the four bytes
@@ -192,9 +191,9 @@ namespace Fenvolia.cSupport.Providers.Generated
 			public static readonly ColumnInfo SaturdayEndTimeColumn = new ColumnInfo("SAT_TIME_END", ParameterType.Int32, 4);
 			/// <summary>
 			/// This flag controls whether the resolution goes into the closure message sent to the
-			/// customer; it has the same one-character width as the other flags.
+			/// customer; it is a bit column like the other flags.
 			/// </summary>
-			public static readonly ColumnInfo IncludeResolutionInClosureNotificationColumn = new ColumnInfo("SEND_CLOSE_RES_TO_CUST", ParameterType.AnsiStringFixedLength, 1);
+			public static readonly ColumnInfo IncludeResolutionInClosureNotificationColumn = new ColumnInfo("SEND_CLOSE_RES_TO_CUST", ParameterType.Bit, 1);
 			/// <summary>
 			/// The number in the IPn prefix gives the priority as the field names read it: IP1 is
 			/// Low, IP2 Medium, IP3 High and IP4 Emergency. Each level has one threshold column and
@@ -257,16 +256,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 			public static readonly ColumnInfo AcknowledgmentExceededThresholdColumn = new ColumnInfo("ACKNOWLEDGMENT_EXCEED_THRESH", ParameterType.Int32, 4);
 			public static readonly ColumnInfo AcknowledgmentWarningIntervalColumn = new ColumnInfo("ACKNOWLEDGMENT_WARNING_INTERVAL", ParameterType.Int32, 4);
 			/// <summary>
-			/// Incident and change approval are separate one-character flags, so turning one on
+			/// Incident and change approval are separate bit flags, so turning one on
 			/// does not affect the other.
 			/// </summary>
-			public static readonly ColumnInfo ApprovalRequiredColumn = new ColumnInfo("REQUIRE_APPROVAL", ParameterType.AnsiStringFixedLength, 1);
-			public static readonly ColumnInfo ChangeApprovalRequiredColumn = new ColumnInfo("CHANGE_REQUIRE_APPROVAL", ParameterType.AnsiStringFixedLength, 1);
+			public static readonly ColumnInfo ApprovalRequiredColumn = new ColumnInfo("REQUIRE_APPROVAL", ParameterType.Bit, 1);
+			public static readonly ColumnInfo ChangeApprovalRequiredColumn = new ColumnInfo("CHANGE_REQUIRE_APPROVAL", ParameterType.Bit, 1);
 			/// <summary>
-			/// This one-character flag sits on the row itself, so a row marked for deletion is
+			/// This flag sits on the row itself, so a row marked for deletion is
 			/// still present in the table.
 			/// </summary>
-			public static readonly ColumnInfo PendingDeletionColumn = new ColumnInfo("PENDING_DELETION", ParameterType.AnsiStringFixedLength, 1);
+			public static readonly ColumnInfo PendingDeletionColumn = new ColumnInfo("PENDING_DELETION", ParameterType.Bit, 1);
 			/// <summary>
 			/// The scheduled-implementation, review and due-date warnings each have one interval
 			/// column and no threshold column. Their recipient lists appear further down as a

@@ -316,7 +316,7 @@ namespace Fenvolia.Common.userControls
                     uxRadTreeView_Route.Nodes.Add(ByGroupStandardNode);
                 }
 
-                if (routing.GroupBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalance || routing.GroupBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
+                if (routing.GroupBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalanced || routing.GroupBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
                 {
                     RadTreeNode ByGroupLoadBalancedNode = new RadTreeNode("By Group - Load Balanced", ((int)RoutingOption.BY_GROUP_LOAD_BALANCED).ToString());
                     ByGroupLoadBalancedNode.Category = ByGroupLoadBalancedNode.Value;
@@ -337,7 +337,7 @@ namespace Fenvolia.Common.userControls
                     uxRadTreeView_Route.Nodes.Add(ByLocationStandardNode);
                 }
 
-                if (routing.LocationBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalance || routing.LocationBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
+                if (routing.LocationBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalanced || routing.LocationBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
                 {
                     RadTreeNode ByLocationLoadBalancedNode = new RadTreeNode("By Location - Load Balanced", ((int)RoutingOption.BY_LOCATION_LOAD_BALANCED).ToString());
                     ByLocationLoadBalancedNode.Category = ByLocationLoadBalancedNode.Value;
@@ -358,7 +358,7 @@ namespace Fenvolia.Common.userControls
                     uxRadTreeView_Route.Nodes.Add(ByRepStandardNode);
                 }
 
-                if (routing.NameBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalance || routing.NameBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
+                if (routing.NameBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalanced || routing.NameBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
                 {
                     RadTreeNode ByRepLoadBalancedNode = new RadTreeNode("By Name - Load Balanced", ((int)RoutingOption.BY_NAME_LOAD_BALANCED).ToString());
                     ByRepLoadBalancedNode.Category = ByRepLoadBalancedNode.Value;
@@ -383,7 +383,7 @@ namespace Fenvolia.Common.userControls
                         uxRadTreeView_Route.Nodes.Add(BySkillStandardNode);
                     }
 
-                    if (routing.SkillsBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalance || routing.SkillsBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
+                    if (routing.SkillsBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalanced || routing.SkillsBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
                     {
                         RadTreeNode BySkillLoadBalancedNode = new RadTreeNode("By Skill - Load Balanced", ((int)RoutingOption.BY_SKILL_LOAD_BALANCED).ToString());
                         BySkillLoadBalancedNode.Category = BySkillLoadBalancedNode.Value;
@@ -404,7 +404,7 @@ namespace Fenvolia.Common.userControls
                         uxRadTreeView_Route.Nodes.Add(ByLocationBySkillStandardNode);
                     }
 
-                    if (routing.LocationBySkillBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalance || routing.LocationBySkillBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
+                    if (routing.LocationBySkillBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.LoadBalanced || routing.LocationBySkillBased.Method == Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod.Both)
                     {
                         RadTreeNode ByLocationBySkillLoadEqualNode = new RadTreeNode("By Location By Skill - Load Balanced", ((int)RoutingOption.BY_LOCATION_BY_SKILL_LOAD_BALANCED).ToString());
                         ByLocationBySkillLoadEqualNode.Category = ByLocationBySkillLoadEqualNode.Value;
@@ -463,13 +463,13 @@ namespace Fenvolia.Common.userControls
                     case RoutingOption.BY_NAME_STANDARD:
                         // Name routing has no intermediate level, so reps load straight under the
                         // root. Both keys are empty.
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_NAME_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByRepStandard, string.Empty, string.Empty, false));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_NAME_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByName, string.Empty, string.Empty, false));
                         break;
 
                     case RoutingOption.BY_NAME_LOAD_BALANCED:
                         // Standard and load-balanced share one IncidentRouteMethod. Only the
                         // isLoadBalanced flag passed to LoadReps tells them apart.
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_NAME_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByRepStandard, string.Empty, string.Empty, true));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_NAME_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByName, string.Empty, string.Empty, true));
                         break;
 
                     case RoutingOption.BY_SKILL_STANDARD:
@@ -496,27 +496,27 @@ namespace Fenvolia.Common.userControls
                 switch (routingOption)
                 {
                     case RoutingOption.BY_GROUP_STANDARD:
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_GROUP_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByGroupStandard, categoryArray[1], string.Empty, false));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_GROUP_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByGroup, categoryArray[1], string.Empty, false));
                         break;
 
                     case RoutingOption.BY_GROUP_LOAD_BALANCED:
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_GROUP_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByGroupStandard, categoryArray[1], string.Empty, true));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_GROUP_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByGroup, categoryArray[1], string.Empty, true));
                         break;
 
                     case RoutingOption.BY_LOCATION_STANDARD:
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_LOCATION_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByLocationStandard, categoryArray[1], string.Empty, false));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_LOCATION_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByLocation, categoryArray[1], string.Empty, false));
                         break;
 
                     case RoutingOption.BY_LOCATION_LOAD_BALANCED:
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_LOCATION_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByLocationStandard, categoryArray[1], string.Empty, true));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_LOCATION_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.ByLocation, categoryArray[1], string.Empty, true));
                         break;
 
                     case RoutingOption.BY_SKILL_STANDARD:
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_SKILL_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.BySkillStandard, categoryArray[1], string.Empty, false));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_SKILL_STANDARD, Fenvolia.cSupport.Entities.IncidentRouteMethod.BySkill, categoryArray[1], string.Empty, false));
                         break;
 
                     case RoutingOption.BY_SKILL_LOAD_BALANCED:
-                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_SKILL_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.BySkillStandard, categoryArray[1], string.Empty, true));
+                        e.Node.Nodes.AddRange(LoadReps(RoutingOption.BY_SKILL_LOAD_BALANCED, Fenvolia.cSupport.Entities.IncidentRouteMethod.BySkill, categoryArray[1], string.Empty, true));
                         break;
 
                     case RoutingOption.BY_LOCATION_BY_SKILL_STANDARD:
@@ -811,8 +811,8 @@ namespace Fenvolia.Common.userControls
             if (WorkItem is Fenvolia.cSupport.Entities.Problem == true)
             {
                 //comments are not even an option so return false
-                if(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Problem.NotifyOnReassignment == global::mivaTix.Framework.Web.ReassignmentEnum.None
-                    || Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Problem.NotifyOnReassignment == global::mivaTix.Framework.Web.ReassignmentEnum.RemoveNoticeOnly)
+                if(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Problem.NotifyOnReassignment == Fenvolia.cSupport.Entities.IncidentNotificationRecipient.None
+                    || Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Problem.NotifyOnReassignment == Fenvolia.cSupport.Entities.IncidentNotificationRecipient.Customer)
                 {
                     result = false;
                 }

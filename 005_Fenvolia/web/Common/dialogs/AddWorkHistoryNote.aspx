@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.Dialogs.AddWorkHistoryNote" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<%@ Register Src="~/Common/userControls/AssociatedPurchasesViewer.ascx" TagPrefix="uc" TagName="AssociatedPurchasesViewer" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -21,7 +22,7 @@
 <table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
-<asp:Panel ID="uxPanel_AssociatedPurchases" runat="server" />
+<asp:Panel ID="uxPanel_AssociatedPurchases" runat="server"><uc:AssociatedPurchasesViewer ID="uxAssociatedPurchasesViewer" runat="server" OnSelectionChanged="uxAssociatedPurchasesViewer_SelectionChanged" /></asp:Panel>
 <asp:UpdatePanel ID="uxUpdatePanel_AddLineItem" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_AddLineItem" runat="server" />
 <asp:DropDownList ID="uxDropDownList_Products" runat="server" OnSelectedIndexChanged="uxDropDownList_Products_SelectedIndexChanged" />

@@ -45,4 +45,26 @@
 		if (refreshOpener && window.opener) { try { window.opener.location.reload(); } catch (e) { } }
 		window.close();
 	};
+	// Dialogs and windows that the server code opens by name ("cSupport.openWindow(…)" and the like).
+	// openWindow(url, width, height, name, …): the further flags of the original (modal, scroll bars,
+	// tool bars) are taken as given by the browser's own window features.
+	function openPicker(page, base, field, extra) {
+		return open(base + '/dialogs/' + page + '?TargetField=' + encodeURIComponent(field.id) + '&SelectedDate=' + encodeURIComponent(field.value || '') + (extra || ''), 330, 330);
+	}
+	window.cSupport = {
+		openWindow: function (url, w, h, name) { var win = window.open(url, name || '_blank', 'width=' + (w || 700) + ',height=' + (h || 500) + ',resizable=yes,scrollbars=yes'); if (win) { win.focus(); } return win; },
+		doCloseWindow: function () { window.close(); },
+		openPrintWindow: function () { window.print(); },
+		openDatePicker: function (base, field, futureOnly) { return openPicker('DatePicker.aspx', base, field, futureOnly ? '&EnableFutureDatesOnly=true' : ''); },
+		openDateTimePicker: function (base, field) { return openPicker('DateTimePicker.aspx', base, field); },
+		openChangePassword: function (base, type, numChars, id) { return open(base + '/dialogs/ChangePassword.aspx?type=' + encodeURIComponent(type) + '&numChars=' + (numChars || 0) + '&id=' + encodeURIComponent(id), 400, 250); }
+	};
+	// The date pickers hand the chosen date to the field named by TargetField in the opener.
+	window.returnDate = function (date) {
+		var target = document.getElementById('txtTargetField');
+		var time = document.getElementById('txtStartTimeHr');
+		if (time) { date += ' ' + time.value + ':' + document.getElementById('txtStartTimeMn').value + ' ' + document.getElementById('txtStartTimeDayPart').value; }
+		if (window.opener && target) { var field = window.opener.document.getElementById(target.value); if (field) { field.value = date; } }
+		window.close();
+	};
 })();

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.QueryChartViewer" %>
+<%@ Register Src="~/Desktop/UserControls/PortalComponentConfiguration.ascx" TagPrefix="uc" TagName="PortalComponentConfiguration" %>
 <%@ Register Assembly="System.Web.DataVisualization" Namespace="System.Web.UI.DataVisualization.Charting" TagPrefix="chart" %>
 <!DOCTYPE html>
 <html>
@@ -33,6 +34,7 @@
 <asp:HiddenField ID="uxHiddenField_NeedsSilverlightPostBack" runat="server" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" />
+<uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>
 </html>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.Weather" %>
+<%@ Register Src="~/Desktop/UserControls/PortalComponentConfiguration.ascx" TagPrefix="uc" TagName="PortalComponentConfiguration" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -18,6 +19,7 @@
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" />
+<uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>
 </html>

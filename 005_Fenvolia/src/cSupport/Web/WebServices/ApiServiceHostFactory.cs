@@ -70,10 +70,10 @@ namespace Fenvolia.cSupport.Web.WebServices
 
 				// Check for valid license
 				if (Proxy.Config.SysConfig.License.ExpirationDate < DateTime.Now ||
-				    Proxy.Config.SysConfig.License.LicenseType == Proxy.Config.LicenseProvider.LicenseTypes.Default ||
-				    Proxy.Config.SysConfig.License.LicenseType == Proxy.Config.LicenseProvider.LicenseTypes.Portal)
+				    Proxy.Config.SysConfig.License.LicenseType == Proxy.Config.LicenseProvider.LicenseTypes.Null ||
+				    Proxy.Config.SysConfig.License.LicenseType == Proxy.Config.LicenseProvider.LicenseTypes.AssetManagement)
 				{
-					// Thrown after the host is built, so an expired licence or a Default or Portal
+					// Thrown after the host is built, so an expired licence or a Null or AssetManagement
 					// licence type still blocks the service even when hosting succeeded.
 					FaultException ex = new FaultException("A c.Support Service Desk License is required to access the c.Support API.");
 					throw ex;

@@ -353,8 +353,8 @@ namespace Fenvolia.cSupport.Web.WebServices
 						notify.DateCreated = DateTime.Now;
 						notify.InitiatingSupportRep = new SupportRepresentative();
 						notify.ServiceContract = new ServiceContract(incident.ServiceContract.Identifier);
-						notify.ServiceContractEvent = ServiceContractNotificationEvent.IncidentLock;
-						notify.Message = String.Format("{0}:{1}", IncidentLockActionTypes.Attached.ToString(), incident.Identifier);
+						notify.ServiceContractEvent = ServiceContractNotificationEvent.DecrementContract;
+						notify.Message = String.Format("{0}:{1}", ((int)EntityTypes.Incident).ToString(), incident.Identifier);
 
 						var sc = new ServiceContract(incident.ServiceContract.Identifier, incident.ServiceContract.LoadSpan);
 						sc.UsedCount += 1;
@@ -465,7 +465,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			cmp.Name = company;
 			customer.Company = cmp;
 
-			customerId = CustomerService.GetCustomerByFirstLastEmail(customer, true, true).Identifier;
+			customerId = Fenvolia.cSupport.Services.CustomerService.GetCustomerByFirstLastEmail(customer, true, true).Identifier;
 
 			return SaveIncidentForCustomer(incidentNumber,
 				incidentAltNumber, 
@@ -504,7 +504,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			Fenvolia.cSupport.WebServices.Entities.Collections.CustomerCollection returnVal = new Fenvolia.cSupport.WebServices.Entities.Collections.CustomerCollection();
 			foreach (Customer c in collection)
 			{
-				returnVal.Add(c);
+				returnVal.Add((Fenvolia.cSupport.WebServices.Entities.Customer)c);
 			}
 			return returnVal;
 		}
@@ -532,7 +532,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			Fenvolia.cSupport.WebServices.Entities.Collections.IncidentCollection returnVal = new Fenvolia.cSupport.WebServices.Entities.Collections.IncidentCollection();
 			foreach (Incident item in collection)
 			{
-				webService = item;
+				webService = (Fenvolia.cSupport.WebServices.Entities.Incident)item;
 				// Since issue description can get large for the list view, we'll trim it
 
 				description = HtmlUtility.RemoveHtmlFromText(webService.IssueDescription, Server);
@@ -569,7 +569,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 
 			foreach (Incident item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.Incident)item);
 			}
 			return retVal;
 		}
@@ -1055,7 +1055,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			template.Guid = guid;
 
 			//Get incident template attachentments
-			AttachmentCollection templateAttachments = new AttachmentCollection();
+			Fenvolia.cSupport.Entities.Collections.AttachmentCollection templateAttachments = new Fenvolia.cSupport.Entities.Collections.AttachmentCollection();
 			templateAttachments = AttachmentService.GetAll(template, true);
 
 			//Use this to set the created date for the incident attachments being saved
@@ -1166,18 +1166,18 @@ namespace Fenvolia.cSupport.Web.WebServices
 			        var groupSpan = new GroupLoadSpan(false);
 			        groupSpan.Name.Load = true;
 
-			        if (SysConfig.Incident.Assignment.DefaultOwnerType == Data.Proxy.Config.OwnerType.Group)
+			        if (SysConfig.Incident.Assignment.DefaultOwnerType == Data.Proxy.Config.OwnerType.Other)
 			        {
 			            incident.Assignee = new SupportRepresentative(
 			                SysConfig.Incident.Assignment.DefaultOwnerID, supportRepSpan);
-			            incident.Group = new Group(
+			            incident.Group = new Fenvolia.cSupport.Entities.Group(
 			                SysConfig.Incident.Assignment.DefaultOwnerGroupID, groupSpan);
 			        }
 			        else
 			        {
 			            incident.Assignee = new SupportRepresentative(
 			                CurrentRepProxyService.SupportRepresentative.Identifier, supportRepSpan);
-			            incident.Group = new Group(
+			            incident.Group = new Fenvolia.cSupport.Entities.Group(
 			                CurrentRepProxyService.SupportRepresentative.DefaultGroup.Identifier, groupSpan);
 			        }
 			    }
@@ -1264,14 +1264,14 @@ namespace Fenvolia.cSupport.Web.WebServices
 					DataRow repRow = routingCandidatesDataSet.Tables[0].Rows[0];
 
 					incident.Assignee = new SupportRepresentative((int)repRow["ID"]);
-					incident.Group = new Group((int)repRow["ID_GROUP"]);
+					incident.Group = new Fenvolia.cSupport.Entities.Group((int)repRow["ID_GROUP"]);
 				}
 			}
 
 			//Couldn't route it, so set it to the EUD default assignees
 			if (incident.Assignee.IsNew || incident.Group.IsNew)
 			{
-				incident.Group = new Group(endUserDesktop.Incident.DefaultOwnerGroup);
+				incident.Group = new Fenvolia.cSupport.Entities.Group(endUserDesktop.Incident.DefaultOwnerGroup);
 				incident.Assignee = new SupportRepresentative(endUserDesktop.Incident.DefaultOwner);
 			}
 
@@ -1287,7 +1287,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			span.PrimaryGroup.Location.Load = true;
 			span.Company.PrimaryGroup.Location.Load = true;
 
-			Customer customer = CustomerService.Get(idCustomer, span);
+			Customer customer = Fenvolia.cSupport.Services.CustomerService.Get(idCustomer, span);
 
 			if (customer.PrimaryGroup.Location.IsNew == false)
 			{
@@ -1313,7 +1313,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			IncidentAuditHistoryCollection collection = IncidentAuditHistoryCollectionService.Get(span, incidentNumber);
 			foreach (IncidentAuditHistory item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.IncidentAuditHistory)item);
 			}
 			return retVal;
 		}
@@ -1334,7 +1334,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			CustomerWorkHistoryCollection collection = CustomerWorkHistoryCollectionService.Get(query, span);
 			foreach (CustomerWorkHistory item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.CustomerWorkHistory)item);
 			}
 			return retVal;
 		}
@@ -1356,7 +1356,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			CustomerWorkHistoryCollection collection = CustomerWorkHistoryCollectionService.Get(query, span);
 			foreach (CustomerWorkHistory item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.CustomerWorkHistory)item);
 			}
 			return retVal;
 
@@ -1377,7 +1377,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 
 			foreach (IncidentCorrespondenceHistory item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.IncidentCorrespondenceHistory)item);
 			}
 			return retVal;
 		}
@@ -1394,7 +1394,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			IncidentSLAHistoryCollection collection = IncidentSLAHistoryCollectionService.Get(span, incidentNumber);
 			foreach (IncidentSLAHistory item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.IncidentSLAHistory)item);
 			}
 			return retVal;
 		}
@@ -1412,7 +1412,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			IncidentApprovalHistoryCollection collection = IncidentApprovalHistoryCollectionService.Get(span, incidentNumber);
 			foreach (IncidentApprovalHistory item in collection)
 			{
-				retVal.Add(item);
+				retVal.Add((Fenvolia.cSupport.WebServices.Entities.IncidentApprovalHistory)item);
 			}
 			return retVal;
 		}
@@ -1539,7 +1539,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 				customerEntity.Source = CustomerSource.EndUserDesktop;
 				customerEntity.Guid = Guid.NewGuid();
 
-				CustomerService.Save(customerEntity);
+				Fenvolia.cSupport.Services.CustomerService.Save(customerEntity);
 
 				//Set the Is to the db customer
 				customerId = customerEntity.Identifier;

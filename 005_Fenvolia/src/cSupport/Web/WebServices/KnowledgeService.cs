@@ -93,7 +93,7 @@ namespace Fenvolia.cSupport.Web.WebServices
                     {
                         category = new Fenvolia.cSupport.Entities.Category(k.Category.Identifier, categoryLoadSpan);
 
-                        if (CategoryService.CanGroupsAccessCategory(category, customer.Groups))
+                        if (CategoryService.CanGroupsAccessCategory(category, customer.Groups, GroupTypes.Customer))
                         {
                             accessibleEntries.Add(k);
                         }
@@ -135,7 +135,7 @@ namespace Fenvolia.cSupport.Web.WebServices
                 //get the entries, and filter them by the ones that are approved for EUD
                 entityCollection = KnowledgeEntryCollectionService.GetEntriesForEud(
                     loadSpan, 
-                    KnowledgeApprovalStatusTypes.ApprovedForEndUserDelivery,  
+                    Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes.ApprovedExternal,  
                     searchTarget, 
                     new Fenvolia.cSupport.Entities.Category(categoryId[0]),
                     searchString);
@@ -150,7 +150,7 @@ namespace Fenvolia.cSupport.Web.WebServices
                 {
                     tempCollection = KnowledgeEntryCollectionService.GetEntriesForEud(
                         loadSpan, 
-                        KnowledgeApprovalStatusTypes.ApprovedForEndUserDelivery,  
+                        Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes.ApprovedExternal,  
                         searchTarget, 
                         new Fenvolia.cSupport.Entities.Category(id),
                         searchString);
@@ -170,7 +170,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 
             foreach (Fenvolia.cSupport.Entities.KnowledgeEntry entry in entityCollection)
             {
-                web_entityCollection.Add(entry);
+                web_entityCollection.Add((Fenvolia.cSupport.WebServices.Entities.KnowledgeEntry)entry);
             }
 
             return GetKnowledgeByCategoryAccess(web_entityCollection, userId);
@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 
             foreach (Fenvolia.cSupport.Entities.KnowledgeEntry entry in entityCollection)
             {
-                web_entityCollection.Add(entry);
+                web_entityCollection.Add((Fenvolia.cSupport.WebServices.Entities.KnowledgeEntry)entry);
             }
 
             return GetKnowledgeByCategoryAccess(web_entityCollection, userId);
@@ -241,7 +241,7 @@ namespace Fenvolia.cSupport.Web.WebServices
             using (KnowledgeProxyService service = new KnowledgeProxyService())
             {
                 EUDKnowledgeEntry entry = new EUDKnowledgeEntry(service.GetEntry(id));
-                if (entry.ApprovalStatus == KnowledgeApprovalStatusTypes.ApprovedForEndUserDelivery)
+                if (entry.ApprovalStatus == Fenvolia.cSupport.Data.Proxy.KnowledgeApprovalStatusTypes.ApprovedExternal)
                     return entry;
             }
             return null;
@@ -263,7 +263,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 
             foreach(Fenvolia.cSupport.Entities.KnowledgeEntryFeedback feedback in list)
             {
-                lst.Add(feedback);
+                lst.Add((Fenvolia.cSupport.WebServices.Entities.KnowledgeEntryFeedback)feedback);
             }
 
             return lst;

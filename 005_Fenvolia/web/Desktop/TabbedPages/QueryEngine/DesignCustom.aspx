@@ -1,4 +1,6 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine.DesignCustom" MasterPageFile="~/Desktop/Dock.Master" Title="Design Custom" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/Designer.ascx" TagPrefix="uc" TagName="Designer" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:Panel ID="uxPanel_AccessDenied" runat="server" />
+<uc:Designer ID="uxQueryDesigner" runat="server" />
+<asp:Panel ID="uxPanel_AccessDenied" runat="server" Visible="false">You do not have access to design views.</asp:Panel>
 </asp:Content>

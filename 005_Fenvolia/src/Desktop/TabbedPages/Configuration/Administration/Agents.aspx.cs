@@ -2276,9 +2276,9 @@ public class Agents : LicensedPageBase
 
         IncidentStatusLoadSpan incidentStatusLoadSpan = new IncidentStatusLoadSpan(false);
         incidentStatusLoadSpan.Label.Load = true;
-        // The list is filled with statuses of the AssignedToAnalyst type. Configured statuses that
+        // The list is filled with statuses of the Closed type, the incidents the agent archives. Configured statuses that
         // are not in that list are appended by the loop below so they still show as selected.
-        foreach (IncidentStatus status in IncidentStatusCollectionService.Get(incidentStatusLoadSpan, IncidentStatusTypes.AssignedToAnalyst, true, true))
+        foreach (IncidentStatus status in IncidentStatusCollectionService.Get(incidentStatusLoadSpan, IncidentStatusTypes.Closed, true, true))
         {
             uxListBox_StatusesToArchive.Items.Add(new ListItem(status.Label, status.Identifier.ToString()));
         }

@@ -151,11 +151,11 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
                     uxPlaceHolder_Purchasing.Visible = false;
                     uxPlaceHolder_CMDB.Visible = false;
                 }
-                if (SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.Events)
+                if (SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.Limited)
                 {
                     uxPlaceHolder_MobileDesktop.Visible = false;
                 }
-                else if (SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.Contracts)
+                else if (SysConfig.License.LicenseType == LicenseProvider.LicenseTypes.AssetManagement)
                 {
                     uxPlaceHolder_MobileDesktop.Visible = false;
                     uxPlaceHolder_EndUserDesktop.Visible = false;

@@ -195,23 +195,23 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                 ownerSelected = true;   
             }
 
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.NAME.GetHashCode().ToString()).Enabled = uxDropDownList_RdbName.SelectedIndex != 0;
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.TYPE.GetHashCode().ToString()).Enabled = ((uxDropDownList_RdbType.Visible && uxDropDownList_RdbType.SelectedIndex != 0) ||
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.Name.GetHashCode().ToString()).Enabled = uxDropDownList_RdbName.SelectedIndex != 0;
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.Type.GetHashCode().ToString()).Enabled = ((uxDropDownList_RdbType.Visible && uxDropDownList_RdbType.SelectedIndex != 0) ||
                                                                                                                                         (uxDropDownList_DefaultType.Visible && uxDropDownList_DefaultType.SelectedIndex != 0));
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.OWNER.GetHashCode().ToString()).Enabled = ownerSelected;
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.MFG.GetHashCode().ToString()).Enabled = !this.ContainsListItem("MFG");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.MODEL.GetHashCode().ToString()).Enabled = !this.ContainsListItem("MODEL");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.LOCATION.GetHashCode().ToString()).Enabled = !this.ContainsListItem("LOCATION");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.TAG_NUMBER.GetHashCode().ToString()).Enabled = !this.ContainsListItem("TAG_NUMBER");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.SERIAL_NUMBER.GetHashCode().ToString()).Enabled = !this.ContainsListItem("SERIAL_NUMBER");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.DT_PURCHASE.GetHashCode().ToString()).Enabled = !this.ContainsListItem("DT_PURCHASE");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.DT_WAR_END.GetHashCode().ToString()).Enabled = !this.ContainsListItem("DT_WAR_END");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.DT_MAINT_END.GetHashCode().ToString()).Enabled = !this.ContainsListItem("DT_MAINT_END");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.SYNC_KEY.GetHashCode().ToString()).Enabled = !this.ContainsListItem("SYNC_KEY");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.UNIT_COUNT.GetHashCode().ToString()).Enabled = !this.ContainsListItem("UNIT_COUNT");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.ITEM_COST_PRICE.GetHashCode().ToString()).Enabled = !this.ContainsListItem("ITEM_COST_PRICE");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.UNIT_LABEL.GetHashCode().ToString()).Enabled = !this.ContainsListItem("UNIT_LABEL");
-            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.ITEM_LIST_PRICE.GetHashCode().ToString()).Enabled = !this.ContainsListItem("ITEM_LIST_PRICE");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.Owner.GetHashCode().ToString()).Enabled = ownerSelected;
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.Manufacturer.GetHashCode().ToString()).Enabled = !this.ContainsListItem("MFG");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.Model.GetHashCode().ToString()).Enabled = !this.ContainsListItem("MODEL");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.Location.GetHashCode().ToString()).Enabled = !this.ContainsListItem("LOCATION");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.TagNumber.GetHashCode().ToString()).Enabled = !this.ContainsListItem("TAG_NUMBER");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.SerialNumber.GetHashCode().ToString()).Enabled = !this.ContainsListItem("SERIAL_NUMBER");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.PurchaseDate.GetHashCode().ToString()).Enabled = !this.ContainsListItem("DT_PURCHASE");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.WarrantyEndDate.GetHashCode().ToString()).Enabled = !this.ContainsListItem("DT_WAR_END");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.MaintenanceEndDate.GetHashCode().ToString()).Enabled = !this.ContainsListItem("DT_MAINT_END");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.SynchronizationKey.GetHashCode().ToString()).Enabled = !this.ContainsListItem("SYNC_KEY");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.UnitCount.GetHashCode().ToString()).Enabled = !this.ContainsListItem("UNIT_COUNT");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.ItemCostPrice.GetHashCode().ToString()).Enabled = !this.ContainsListItem("ITEM_COST_PRICE");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.UnitLabel.GetHashCode().ToString()).Enabled = !this.ContainsListItem("UNIT_LABEL");
+            uxCheckBoxList_Synchronization.Items.FindByValue(AssetImportSynchronizationFields.ItemListPrice.GetHashCode().ToString()).Enabled = !this.ContainsListItem("ITEM_LIST_PRICE");
 
             foreach(ListItem syncItem in uxCheckBoxList_Synchronization.Items)
             {
@@ -451,53 +451,53 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                     AssetImportSynchronizationFields tmp = (AssetImportSynchronizationFields)int.Parse(item.Value);
                     switch ((int)tmp)
                     {
-                        case AssetImportSynchronizationFields.NAME:
-                            val += AssetImportSynchronizationFields.NAME.GetHashCode();
+                        case AssetImportSynchronizationFields.Name:
+                            val += AssetImportSynchronizationFields.Name.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.TYPE:
-                            val += AssetImportSynchronizationFields.TYPE.GetHashCode();
+                        case AssetImportSynchronizationFields.Type:
+                            val += AssetImportSynchronizationFields.Type.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.OWNER:
-                            val += AssetImportSynchronizationFields.OWNER.GetHashCode();
+                        case AssetImportSynchronizationFields.Owner:
+                            val += AssetImportSynchronizationFields.Owner.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.MFG:
-                            val += AssetImportSynchronizationFields.MFG.GetHashCode();
+                        case AssetImportSynchronizationFields.Manufacturer:
+                            val += AssetImportSynchronizationFields.Manufacturer.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.MODEL:
-                            val += AssetImportSynchronizationFields.MODEL.GetHashCode();
+                        case AssetImportSynchronizationFields.Model:
+                            val += AssetImportSynchronizationFields.Model.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.LOCATION:
-                            val += AssetImportSynchronizationFields.LOCATION.GetHashCode();
+                        case AssetImportSynchronizationFields.Location:
+                            val += AssetImportSynchronizationFields.Location.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.TAG_NUMBER:
-                            val += AssetImportSynchronizationFields.TAG_NUMBER.GetHashCode();
+                        case AssetImportSynchronizationFields.TagNumber:
+                            val += AssetImportSynchronizationFields.TagNumber.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.SERIAL_NUMBER:
-                            val += AssetImportSynchronizationFields.SERIAL_NUMBER.GetHashCode();
+                        case AssetImportSynchronizationFields.SerialNumber:
+                            val += AssetImportSynchronizationFields.SerialNumber.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.DT_PURCHASE:
-                            val += AssetImportSynchronizationFields.DT_PURCHASE.GetHashCode();
+                        case AssetImportSynchronizationFields.PurchaseDate:
+                            val += AssetImportSynchronizationFields.PurchaseDate.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.DT_WAR_END:
-                            val += AssetImportSynchronizationFields.DT_WAR_END.GetHashCode();
+                        case AssetImportSynchronizationFields.WarrantyEndDate:
+                            val += AssetImportSynchronizationFields.WarrantyEndDate.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.DT_MAINT_END:
-                            val += AssetImportSynchronizationFields.DT_MAINT_END.GetHashCode();
+                        case AssetImportSynchronizationFields.MaintenanceEndDate:
+                            val += AssetImportSynchronizationFields.MaintenanceEndDate.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.SYNC_KEY:
-                            val += AssetImportSynchronizationFields.SYNC_KEY.GetHashCode();
+                        case AssetImportSynchronizationFields.SynchronizationKey:
+                            val += AssetImportSynchronizationFields.SynchronizationKey.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.UNIT_COUNT:
-                            val += AssetImportSynchronizationFields.UNIT_COUNT.GetHashCode();
+                        case AssetImportSynchronizationFields.UnitCount:
+                            val += AssetImportSynchronizationFields.UnitCount.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.ITEM_COST_PRICE:
-                            val += AssetImportSynchronizationFields.ITEM_COST_PRICE.GetHashCode();
+                        case AssetImportSynchronizationFields.ItemCostPrice:
+                            val += AssetImportSynchronizationFields.ItemCostPrice.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.ITEM_LIST_PRICE:
-                            val += AssetImportSynchronizationFields.ITEM_LIST_PRICE.GetHashCode();
+                        case AssetImportSynchronizationFields.ItemListPrice:
+                            val += AssetImportSynchronizationFields.ItemListPrice.GetHashCode();
                             break;
-                        case AssetImportSynchronizationFields.UNIT_LABEL:
-                            val += AssetImportSynchronizationFields.UNIT_LABEL.GetHashCode();
+                        case AssetImportSynchronizationFields.UnitLabel:
+                            val += AssetImportSynchronizationFields.UnitLabel.GetHashCode();
                             break;
                         default:
                             break;
@@ -659,7 +659,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
             AssetTypeCollection assetTypes = AssetTypeCollectionService.Get(assetTypeLoadSpan);
             using (CustomFieldProxyService service = new CustomFieldProxyService())
             {
-                ds = service.GetCustomFieldsInCollection(CustomCollectionType.CUSTOM_FIELD);
+                ds = service.GetCustomFieldsInCollection(CustomCollectionType.ASSETS);
 
                 foreach (AssetType assetType in assetTypes)
                 {
@@ -674,7 +674,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
             {
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
-                    if (int.Parse(row["COLLECTION_TYPE"].ToString()) != CustomCollectionType.CUSTOM_FIELD.GetHashCode())
+                    if (int.Parse(row["COLLECTION_TYPE"].ToString()) != CustomCollectionType.ASSETS.GetHashCode())
                     {
                         itemText = string.Empty;
                         itemValue = string.Empty;

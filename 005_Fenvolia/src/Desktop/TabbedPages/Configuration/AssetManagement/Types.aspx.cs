@@ -292,12 +292,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 				//Maintenance Info
 				InitUIComponent(rbTrackMaintInfo, (bool)row["TRACK_MAINT"]);
 				AssetNotificationRecipient maintWho = (AssetNotificationRecipient)int.Parse(row["MAINT_WHO_TO_NOTIFY"].ToString());
-				if ((maintWho & AssetNotificationRecipient.SupLocAssocAusers) > 0)
+				if ((maintWho & AssetNotificationRecipient.Owner) > 0)
 				{
 					chkMaintWhoToNotify.Items[0].Selected = true;
 				}
 
-				if ((maintWho & AssetNotificationRecipient.OtherUsers) > 0)
+				if ((maintWho & AssetNotificationRecipient.Other) > 0)
 				{
 					chkMaintWhoToNotify.Items[1].Selected = true;
 				}
@@ -309,12 +309,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 				//Warranty Info
 				InitUIComponent(rbTrackWarrantyInfo, (bool)row["TRACK_WARRANTY"]);
 				AssetNotificationRecipient warrantyWho = (AssetNotificationRecipient)int.Parse(row["WARRANTY_WHO_TO_NOTIFY"].ToString());
-				if ((warrantyWho & AssetNotificationRecipient.SupLocAssocAusers) > 0)
+				if ((warrantyWho & AssetNotificationRecipient.Owner) > 0)
 				{
 					chkWarrantyWhoToNotify.Items[0].Selected = true;
 				}
 
-				if ((warrantyWho & AssetNotificationRecipient.OtherUsers) > 0)
+				if ((warrantyWho & AssetNotificationRecipient.Other) > 0)
 				{
 					chkWarrantyWhoToNotify.Items[1].Selected = true;
 				}
@@ -325,12 +325,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 
 				InitUIComponent(uxRadioButtonList_IsInventoryType, (bool)row["IS_INVENTORY_TYPE"]);
 				AssetNotificationRecipient lowAssetWho = (AssetNotificationRecipient)int.Parse(row["LOW_UNIT_WHO_TO_NOTIFY"].ToString());
-				if ((lowAssetWho & AssetNotificationRecipient.SupLocAssocAusers) > 0)
+				if ((lowAssetWho & AssetNotificationRecipient.Owner) > 0)
 				{
 					chkLowItemWhoToNotify.Items[0].Selected = true;
 				}
 
-				if ((lowAssetWho & AssetNotificationRecipient.OtherUsers) > 0)
+				if ((lowAssetWho & AssetNotificationRecipient.Other) > 0)
 				{
 					chkLowItemWhoToNotify.Items[1].Selected = true;
 				}
@@ -418,12 +418,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 
 			if (chkMaintWhoToNotify.Items[0].Selected)
 			{
-				notification = AssetNotificationRecipient.SupLocAssocAusers;
+				notification = AssetNotificationRecipient.Owner;
 			}
 
 			if (chkMaintWhoToNotify.Items[1].Selected)
 			{
-				notification = notification | AssetNotificationRecipient.OtherUsers;
+				notification = notification | AssetNotificationRecipient.Other;
 			}
 
 			dto.MaintenanceWhoToNotify = notification;
@@ -448,12 +448,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 			notification = (AssetNotificationRecipient)0;
 			if (chkWarrantyWhoToNotify.Items[0].Selected)
 			{
-				notification = AssetNotificationRecipient.SupLocAssocAusers;
+				notification = AssetNotificationRecipient.Owner;
 			}
 
 			if (chkWarrantyWhoToNotify.Items[1].Selected)
 			{
-				notification = notification | AssetNotificationRecipient.OtherUsers;
+				notification = notification | AssetNotificationRecipient.Other;
 			}
 
 			dto.WarrantyWhoToNotify = notification;
@@ -477,12 +477,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 			notification = (AssetNotificationRecipient)0;
 			if (chkLowItemWhoToNotify.Items[0].Selected)
 			{
-				notification = AssetNotificationRecipient.SupLocAssocAusers;
+				notification = AssetNotificationRecipient.Owner;
 			}
 
 			if (chkLowItemWhoToNotify.Items[1].Selected)
 			{
-				notification = notification | AssetNotificationRecipient.OtherUsers;
+				notification = notification | AssetNotificationRecipient.Other;
 			}
 
             dto.LowUnitWhoToNotify = notification;
@@ -515,10 +515,10 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 						if (index > -1 && combo.SelectedValue != "0")
 						{
 							CurrentAssetType.CustomNotifications[index].AssetCustomNotification = new AssetCustomNotification(int.Parse(combo.SelectedValue));
-							if (CurrentAssetType.CustomNotifications[index].AssetCustomNotification.LoadSpan.State == LoadSpanState.Created)
+							if (CurrentAssetType.CustomNotifications[index].AssetCustomNotification.LoadSpan.State == LoadSpanState.NotLoaded)
 							{
-								CurrentAssetType.CustomNotifications[index].LoadSpan.SetState(LoadSpanState.Created);
-                                CurrentAssetType.CustomNotifications.LoadSpan.SetState(LoadSpanState.Created);
+								CurrentAssetType.CustomNotifications[index].LoadSpan.SetState(LoadSpanState.Dirty);
+                                CurrentAssetType.CustomNotifications.LoadSpan.SetState(LoadSpanState.Dirty);
 							}
 						}
 						else if (index > -1)

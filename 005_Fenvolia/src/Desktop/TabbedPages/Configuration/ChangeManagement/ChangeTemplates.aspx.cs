@@ -141,8 +141,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 // those positions.
                 if (SysConfig.Incident.Categories.Enabled)
                 {
-                    rbRouteMethod.Items.Add(new ListItem("By Skill", ((int)IncidentRouteMethod.LoadBalanceBySkill).ToString()));
-                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", ((int)IncidentRouteMethod.LoadBalanceByLocationBySkill).ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Skill", ((int)IncidentRouteMethod.BySkill).ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", ((int)IncidentRouteMethod.ByLocationBySkill).ToString()));
                 }
                 else
                 {
@@ -252,7 +252,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
             // integer as written in Page_Load.
             if ("-1" == this.rbRouteMethod.SelectedValue)
             {
-                this.CurrentChangeTemplate.RouteMethod = IncidentRouteMethod.Default;
+                this.CurrentChangeTemplate.RouteMethod = IncidentRouteMethod.Null;
             }
             else
             {
@@ -370,29 +370,29 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
             // This maps the saved route method onto the radio index (0 through 5). The two skill
             // methods fall back to index 0 when categories are disabled, because their items were
             // never added in Page_Load.
-            if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.Default)
+            if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.Null)
             {
                 rbRouteMethod.SelectedIndex = 0;
             }
-            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.UserDefault)
+            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.ByName)
             {
                 rbRouteMethod.SelectedIndex = 1;
             }
-            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.SendToLoadBalancedGroup)
+            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.ByGroup)
             {
                 lblSelectKey.Text = "Group:";
                 rbRouteMethod.SelectedIndex = 2;
                 LoadGroupList();
                 SetSelectedListItem(ddlSelectKey, CurrentChangeTemplate.LoadBalancedRouteGroup.Identifier.ToString());
             }
-            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.LoadBalance)
+            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.ByLocation)
             {
                 lblSelectKey.Text = "Default Location:";
                 rbRouteMethod.SelectedIndex = 3;
                 LoadLocationList();
                 SetSelectedListItem(ddlSelectKey, CurrentChangeTemplate.LoadBalancedRouteLocation.Identifier.ToString());
             }
-            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.LoadBalanceBySkill)
+            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.BySkill)
             {
                 if (!SysConfig.Incident.Categories.Enabled)
                 {
@@ -403,7 +403,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                     rbRouteMethod.SelectedIndex = 4;
                 }
             }
-            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.LoadBalanceByLocationBySkill)
+            else if (CurrentChangeTemplate.RouteMethod == IncidentRouteMethod.ByLocationBySkill)
             {
                 if (!SysConfig.Incident.Categories.Enabled)
                 {
@@ -637,7 +637,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
         {
             IncidentRouteMethod method = (IncidentRouteMethod)int.Parse(rbRouteMethod.SelectedValue);
 
-            if (IncidentRouteMethod.SendToLoadBalancedGroup == method)
+            if (IncidentRouteMethod.ByGroup == method)
             {
                 lblSelectKey.Text = "Group:";
                 LoadGroupList();
@@ -645,8 +645,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 ddlSelectKey.Enabled = true;
             }
             else if (
-                IncidentRouteMethod.LoadBalance == method ||
-                IncidentRouteMethod.LoadBalanceByLocationBySkill == method)
+                IncidentRouteMethod.ByLocation == method ||
+                IncidentRouteMethod.ByLocationBySkill == method)
             {
                 lblSelectKey.Text = "Default Location:";
                 LoadLocationList();

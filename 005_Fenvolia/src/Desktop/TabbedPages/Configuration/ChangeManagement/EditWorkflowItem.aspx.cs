@@ -416,7 +416,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
             // IncidentRouteMethod value, since it is cast directly.
             if (rbRouteMethod.SelectedValue == "-1")
             {
-                CurrentWorkflowItemTemplate.RouteMethod = IncidentRouteMethod.NoRouting;
+                CurrentWorkflowItemTemplate.RouteMethod = IncidentRouteMethod.Null;
             }
             else
             {
@@ -819,11 +819,11 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
             // These indices match the order used in uxButton_Save_Click: 0 no routing, 1 round
             // robin, 2 group, 3 location, 4 skills, 5 location by skills.
-            if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.NoRouting)
+            if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.Null)
             {
                 rbRouteMethod.SelectedIndex = 0;
             }
-            else if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.RoundRobin)
+            else if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.ByName)
             {
                 rbRouteMethod.SelectedIndex = 1;
             }
@@ -844,7 +844,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 SetSelectedListItem(ddlSelectKey, CurrentWorkflowItemTemplate.LoadBalancedRouteLocation.Identifier.ToString());
             }
 
-            else if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.BySkills)
+            else if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.BySkill)
             {
                 // Items 4 and 5 exist only with categories enabled. Without them the step shows as
                 // no routing, since setting a missing index would throw.
@@ -853,7 +853,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 else
                     rbRouteMethod.SelectedIndex = 4;
             }
-            else if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.ByLocationBySkills)
+            else if (CurrentWorkflowItemTemplate.RouteMethod == IncidentRouteMethod.ByLocationBySkill)
             {
                 if (!SysConfig.Incident.Categories.Enabled)
                     rbRouteMethod.SelectedIndex = 0;
@@ -1101,7 +1101,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 lblSelectKey.Enabled = true;
                 ddlSelectKey.Enabled = true;
             }
-            else if (routeMethod == IncidentRouteMethod.ByLocation || routeMethod == IncidentRouteMethod.ByLocationBySkills)
+            else if (routeMethod == IncidentRouteMethod.ByLocation || routeMethod == IncidentRouteMethod.ByLocationBySkill)
             {
                 lblSelectKey.Text = "Default Location:";
 

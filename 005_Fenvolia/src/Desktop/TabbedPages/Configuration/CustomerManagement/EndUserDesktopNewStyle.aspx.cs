@@ -18,7 +18,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
         /// Bound by ID to the control in the page markup. The page adds no logic of its own, so all
         /// behaviour sits in that control.
         /// </summary>
-        protected UserControls.Configuration.CustomerManagement.EndUserDesktopPage uxEndUserDesktopPage;
+        protected UserControls.Configuration.CustomerManagement.EndUserDesktopDesign uxEndUserDesktopPage;
 
         protected void Page_Load(object sender, EventArgs e) { }
     }

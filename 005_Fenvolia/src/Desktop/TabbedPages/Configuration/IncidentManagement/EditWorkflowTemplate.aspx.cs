@@ -341,8 +341,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     // back with Int32.Parse. The two items are appended after the items in the
                     // markup. LoadFieldValues selects them by position 4 and 5, and Save reads
                     // position 5, so the order of these two Add calls must not change.
-                    rbRouteMethod.Items.Add(new ListItem("By Skill", IncidentRouteMethod.ByCategory.GetHashCode().ToString()));
-                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", IncidentRouteMethod.ByLocationByCategory.GetHashCode().ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Skill", IncidentRouteMethod.BySkill.GetHashCode().ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", IncidentRouteMethod.ByLocationBySkill.GetHashCode().ToString()));
                 }
 
 
@@ -619,7 +619,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 // A null route method is treated as LastAssignedFromCallsign, which is position 0.
                 if (DR["LOAD_BALANCED_ROUTE_METHOD"] == DBNull.Value)
                 {
-                    route = IncidentRouteMethod.LastAssignedFromCallsign;
+                    route = IncidentRouteMethod.Null;
                 }
                 else
                 {
@@ -633,11 +633,11 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 // markup and 4 and 5 are the category items added in Page_Load. When categories
                 // are disabled those two items do not exist, so the category-based routes fall
                 // back to position 0.
-                if (route == IncidentRouteMethod.LastAssignedFromCallsign)
+                if (route == IncidentRouteMethod.Null)
                 {
                     rbRouteMethod.SelectedIndex = 0;
                 }
-                else if (route == IncidentRouteMethod.LoadBalance)
+                else if (route == IncidentRouteMethod.ByName)
                 {
                     rbRouteMethod.SelectedIndex = 1;
                 }
@@ -655,7 +655,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     LoadLocationList();
                     SetSelectedListItem(ddlSelectKey, strRouteLocationID);
                 }
-                else if (route == IncidentRouteMethod.ByCategory)
+                else if (route == IncidentRouteMethod.BySkill)
                 {
                     if (SysConfig.Incident.Categories.Enabled)
                     {
@@ -666,7 +666,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                         rbRouteMethod.SelectedIndex = 0;
                     }
                 }
-                else if (route == IncidentRouteMethod.ByLocationByCategory)
+                else if (route == IncidentRouteMethod.ByLocationBySkill)
                 {
                     if (SysConfig.Incident.Categories.Enabled)
                     {
@@ -797,8 +797,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             loadSpan.Label.Load = true;
             loadSpan.Type.Load = true;
 
-            // Only statuses of type OpenAndMoveable are offered as the default open status.
-            ddlDefaultIncidentStatus.DataSource = IncidentStatusCollectionService.Get(loadSpan, IncidentStatusTypes.OpenAndMoveable);
+            // Only statuses of type Open are offered as the default open status.
+            ddlDefaultIncidentStatus.DataSource = IncidentStatusCollectionService.Get(loadSpan, IncidentStatusTypes.Open);
             ddlDefaultIncidentStatus.DataBind();
         }
 
@@ -899,7 +899,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 lblSelectKey.Enabled = true;
                 ddlSelectKey.Enabled = true;
             }
-            else if (route == IncidentRouteMethod.ByLocation || route == IncidentRouteMethod.ByLocationByCategory)
+            else if (route == IncidentRouteMethod.ByLocation || route == IncidentRouteMethod.ByLocationBySkill)
             {
                 lblSelectKey.Text = "Default Location:";
                 LoadLocationList();
@@ -1089,7 +1089,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             // Handle Load-Balancing Routing Options
             if (rbRouteMethod.SelectedValue == "-1")
             {
-                template.LoadBalancedRouteMethod = IncidentRouteMethod.LastAssignedFromCallsign;
+                template.LoadBalancedRouteMethod = IncidentRouteMethod.Null;
             }
             else
             {
@@ -1099,9 +1099,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 // Position 0 is the "Select..." placeholder, so an index of 0 or less means
                 // nothing was chosen. In that case the page alerts and returns before anything is
                 // saved.
-                if (template.LoadBalancedRouteMethod != IncidentRouteMethod.LoadBalance
-                    && template.LoadBalancedRouteMethod != IncidentRouteMethod.LastAssignedFromCallsign
-                    && template.LoadBalancedRouteMethod != IncidentRouteMethod.ByCategory
+                if (template.LoadBalancedRouteMethod != IncidentRouteMethod.ByName
+                    && template.LoadBalancedRouteMethod != IncidentRouteMethod.Null
+                    && template.LoadBalancedRouteMethod != IncidentRouteMethod.BySkill
                     && this.ddlSelectKey.SelectedIndex <= 0)
                 {
                     String connector = "";
@@ -1111,7 +1111,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                         connector = "group";
                     }
                     else if (template.LoadBalancedRouteMethod == IncidentRouteMethod.ByLocation
-                        || template.LoadBalancedRouteMethod == IncidentRouteMethod.ByLocationByCategory)
+                        || template.LoadBalancedRouteMethod == IncidentRouteMethod.ByLocationBySkill)
                     {
                         connector = "location";
                     }
@@ -1231,7 +1231,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     if (childID != null)
                     {
                         intParentID = Int32.Parse(childID);
-                        creationMethod = TemplateCreationMethod.CreateParent;
+                        creationMethod = TemplateCreationMethod.Insert;
                     }
                     else if (parentID != null)
                     {

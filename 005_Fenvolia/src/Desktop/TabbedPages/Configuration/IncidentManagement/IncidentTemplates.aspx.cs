@@ -169,8 +169,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     // These two items are appended after the markup's route options and become
                     // indexes 4 and 5. LoadFieldValues and Submit_OnClick rely on those positions,
                     // and they exist only when categories are enabled.
-                    rbRouteMethod.Items.Add(new ListItem("By Skill", ((int)IncidentRouteMethod.SkillBased).ToString()));
-                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", ((int)IncidentRouteMethod.LocationSkillBased).ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Skill", ((int)IncidentRouteMethod.BySkill).ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", ((int)IncidentRouteMethod.ByLocationBySkill).ToString()));
                 }
 
 
@@ -447,29 +447,29 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             // Radio index mapping: 0 round robin group-wide, 1 round robin location-wide, 2 load
             // balanced group, 3 load balanced location, 4 skill, 5 location+skill. Submit_OnClick
             // and the markup depend on this same order.
-            if (routesBy == IncidentRouteMethod.RoundRobinGroupWide)
+            if (routesBy == IncidentRouteMethod.Null)
             {
                 rbRouteMethod.SelectedIndex = 0;
             }
-            else if (routesBy == IncidentRouteMethod.RoundRobinLocationWide)
+            else if (routesBy == IncidentRouteMethod.ByName)
             {
                 rbRouteMethod.SelectedIndex = 1;
             }
-            else if (routesBy == IncidentRouteMethod.LoadBalancedGroupWide)
+            else if (routesBy == IncidentRouteMethod.ByGroup)
             {
                 lblSelectKey.Text = "Group:";
                 rbRouteMethod.SelectedIndex = 2;
                 LoadGroupList();
                 SetSelectedListItem(ddlSelectKey, grpID);
             }
-            else if (routesBy == IncidentRouteMethod.LoadBalancedLocationWide)
+            else if (routesBy == IncidentRouteMethod.ByLocation)
             {
                 lblSelectKey.Text = "Default Location:";
                 rbRouteMethod.SelectedIndex = 3;
                 LoadLocationList();
                 SetSelectedListItem(ddlSelectKey, locID);
             }
-            else if (routesBy == IncidentRouteMethod.SkillBased)
+            else if (routesBy == IncidentRouteMethod.BySkill)
             {
                 // Items 4 and 5 are not added when categories are disabled, so skill-based
                 // templates fall back to showing the first option.
@@ -482,7 +482,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     rbRouteMethod.SelectedIndex = 4;
                 }
             }
-            else if (routesBy == IncidentRouteMethod.LocationSkillBased)
+            else if (routesBy == IncidentRouteMethod.ByLocationBySkill)
             {
                 if (!SysConfig.Incident.Categories.Enabled)
                 {
@@ -624,7 +624,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 // A value of "-1" falls back to round robin group-wide.
                 if (rbRouteMethod.SelectedValue == "-1")
                 {
-                    CurrentIncidentTemplate.RouteMethod = IncidentRouteMethod.RoundRobinGroupWide;
+                    CurrentIncidentTemplate.RouteMethod = IncidentRouteMethod.Null;
                 }
                 else
                 {
@@ -633,16 +633,16 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     // Load-balanced group, load-balanced location and location+skill need a pick
                     // in ddlSelectKey. Index 0 is the "Select..." placeholder, so an index of 0 or
                     // less means nothing was chosen.
-                    if (CurrentIncidentTemplate.RouteMethod != IncidentRouteMethod.RoundRobinGroupWide &&
-                        CurrentIncidentTemplate.RouteMethod != IncidentRouteMethod.RoundRobinLocationWide &&
-                        CurrentIncidentTemplate.RouteMethod != IncidentRouteMethod.SkillBased &&
+                    if (CurrentIncidentTemplate.RouteMethod != IncidentRouteMethod.Null &&
+                        CurrentIncidentTemplate.RouteMethod != IncidentRouteMethod.ByName &&
+                        CurrentIncidentTemplate.RouteMethod != IncidentRouteMethod.BySkill &&
                         ddlSelectKey.SelectedIndex <= 0)
                     {
                         // A group or location must be selected
                         String selection = "";
-                        if (CurrentIncidentTemplate.RouteMethod == IncidentRouteMethod.LoadBalancedGroupWide)
+                        if (CurrentIncidentTemplate.RouteMethod == IncidentRouteMethod.ByGroup)
                             selection = "group";
-                        else if (CurrentIncidentTemplate.RouteMethod == IncidentRouteMethod.LoadBalancedLocationWide || CurrentIncidentTemplate.RouteMethod == IncidentRouteMethod.LocationSkillBased)
+                        else if (CurrentIncidentTemplate.RouteMethod == IncidentRouteMethod.ByLocation || CurrentIncidentTemplate.RouteMethod == IncidentRouteMethod.ByLocationBySkill)
                             selection = "location";
 
                         ScriptManager.RegisterStartupScript(Page, GetType(), "selectRouteKeyJS", "alert('A " + selection + " must be selected before continuing.');", true);
@@ -825,14 +825,14 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             // SelectedValue must parse as an int here.
             IncidentRouteMethod routesBy = (IncidentRouteMethod)int.Parse(rbRouteMethod.SelectedValue);
 
-            if (routesBy == IncidentRouteMethod.LoadBalancedGroupWide)
+            if (routesBy == IncidentRouteMethod.ByGroup)
             {
                 lblSelectKey.Text = "Group:";
                 LoadGroupList();
                 lblSelectKey.Enabled = true;
                 ddlSelectKey.Enabled = true;
             }
-            else if (routesBy == IncidentRouteMethod.LoadBalancedLocationWide || routesBy == IncidentRouteMethod.LocationSkillBased)
+            else if (routesBy == IncidentRouteMethod.ByLocation || routesBy == IncidentRouteMethod.ByLocationBySkill)
             {
                 lblSelectKey.Text = "Default Location:";
                 LoadLocationList();

@@ -230,7 +230,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ProblemManagement
 		{
 			this.uxDropDownList_DefaultStatus.Items.Clear();
 
-            ProblemStatusCollection problemStatuses = ProblemStatusCollectionService.Get(new ProblemStatusLoadSpan(true), ProblemStatusTypes.Active, isVisible: true, includePendingDeletion: true);
+            ProblemStatusCollection problemStatuses = ProblemStatusCollectionService.Get(new ProblemStatusLoadSpan(true), ProblemStatusTypes.Active, includePendingDeletion: true, orderByPosition: false);
             foreach (ProblemStatus pStatus in problemStatuses)
             {
                 this.uxDropDownList_DefaultStatus.Items.Add(new ListItem(pStatus.Label, pStatus.Identifier.ToString()));
@@ -255,7 +255,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ProblemManagement
 		{
 			this.uxDropDownList_IncidentClosedStatus.Items.Clear();
 
-            IncidentStatusCollection incidentStatuses = IncidentStatusCollectionService.Get(new IncidentStatusLoadSpan(true), IncidentStatusTypes.Closed, isVisible: true, includePendingDeletion: true);
+            IncidentStatusCollection incidentStatuses = IncidentStatusCollectionService.Get(new IncidentStatusLoadSpan(true), IncidentStatusTypes.Closed, includePendingDeletion: true, orderByPosition: false);
             foreach (IncidentStatus incStatus in incidentStatuses)
             {
                 this.uxDropDownList_IncidentClosedStatus.Items.Add(new ListItem(incStatus.Label, incStatus.Identifier.ToString()));

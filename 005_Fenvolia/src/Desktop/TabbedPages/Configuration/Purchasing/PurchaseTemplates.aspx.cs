@@ -294,7 +294,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
                     this.txtTemplateGuid.Value = Guid.NewGuid().ToString();
                 }
 
-                Int32 attachmentType = (int)AttachmentType.PurchaseTemplate;
+                Int32 attachmentType = (int)Fenvolia.cSupport.Web.AttachmentTypes.PurchaseTemplate;
                 // The attachments page links files to the template through this GUID.
                 this.ifraAttachments.Attributes["src"] = "" + this.Request.ApplicationPath + "/" + "Common/Pages/Attachments.aspx?AttachmentType=" + attachmentType + "&Guid=" + this.txtTemplateGuid.Value;
             }
@@ -398,7 +398,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
             }
 
             // setting the job function and cost center from their id's
-            this.CurrentPurchaseTemplate.CostCenter = new CostCenter(int.Parse(this.uxHiddenField_CostCenterId.Value));
+            this.CurrentPurchaseTemplate.CostCenter = new Fenvolia.cSupport.Entities.CostCenter(int.Parse(this.uxHiddenField_CostCenterId.Value));
             this.CurrentPurchaseTemplate.JobFunction = new JobFunction(int.Parse(this.uxHiddenField_JobFunctionId.Value));
             
             // Update CostCenterSelect control with new CostCenter
@@ -438,7 +438,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
         /// Loads the purchase statuses and selects the configured default status
         /// </summary>
         private void LoadCustomStatuses() {
-            PurchaseStatusLoadSpan ps_loadspan = new PurchaseStatusLoadSpan(isBaseLoadSpan: false);
+            PurchaseStatusLoadSpan ps_loadspan = new PurchaseStatusLoadSpan(loadAllProperties: false);
             ps_loadspan.Label.Load = true;
             ps_loadspan.Type.Load = true;
             
@@ -545,7 +545,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
 
             // Autopopulate cost center and job function once customer is changed
             if (costCenterId == 0 && !CurrentPurchaseTemplate.CustomerRecipient.IsNew) {
-                CustomerLoadSpan loadSpan = new CustomerLoadSpan(isBaseLoadSpan: false);
+                CustomerLoadSpan loadSpan = new CustomerLoadSpan(loadAllProperties: false);
                 loadSpan.CostCenter.Name.Load = true;
                 loadSpan.JobFunction.Name.Load = true;
 
@@ -650,7 +650,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
         /// </summary>
         private void LoadApprovalCycles() {
             // loading the approval cycles
-            ApprovalCycleLoadSpan loadSpan = new ApprovalCycleLoadSpan(isBaseLoadSpan: false);
+            ApprovalCycleLoadSpan loadSpan = new ApprovalCycleLoadSpan(loadAllProperties: false);
             loadSpan.Name.Load = true;
             ApprovalCycleCollection approvalCycles = ApprovalCycleCollectionService.Get(
                 loadSpan: loadSpan);

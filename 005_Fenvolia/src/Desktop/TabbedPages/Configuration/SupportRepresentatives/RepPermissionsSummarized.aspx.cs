@@ -139,8 +139,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 								(role.IsFullyDefined))
 							{
 								// Modules switched off in configuration are hidden. An
-								// asset-management-only license also hides Incident, Reporting,
-								// Knowledge, AssetModule, ServiceContracts and Surveys.
+								// asset-management-only license also hides Incidents, Reports,
+								// FAQs, Headlines, ServiceContracts and Survey.
 								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Changes &&
 									!SysConfig.Global.UseChangeManagement)
 								{
@@ -159,37 +159,37 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.AssetData &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Assets &&
 									!SysConfig.Asset.Enabled)
 								{
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.IndividualCmdb &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.ConfigurationItems &&
 									 !SysConfig.Global.UseCMDB)
 								{
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Incident &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Incidents &&
 									SysConfig.License.IsAssetManagementOnly)
 								{
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Reporting &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Reports &&
 									SysConfig.License.IsAssetManagementOnly)
 								{
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Knowledge &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.FAQs &&
 									SysConfig.License.IsAssetManagementOnly)
 								{
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.AssetModule &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Headlines &&
 									SysConfig.License.IsAssetManagementOnly)
 								{
 									continue; // skip module
@@ -201,7 +201,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 									continue; // skip module
 								}
 
-								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Surveys &&
+								if (((ModuleRoleTypes)role.Module.EnumValue) == ModuleRoleTypes.Survey &&
 									(SysConfig.License.IsAssetManagementOnly || !SysConfig.Survey.Enabled))
 								{
 									continue; // skip module

@@ -1175,7 +1175,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewPurchase
                 || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewServiceContracts
                 || LastSelectedNavigatorItem.Type == EudNavigatorItemType.ViewServiceRequests
-                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.KnownIssues)
+                || LastSelectedNavigatorItem.Type == EudNavigatorItemType.Problems)
             {
                 if (NavigatorItemDetailPageTitleTextBox.Text.Trim().Length == 0)
                 {
@@ -1199,7 +1199,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
             // Drop-downs that pick a template or catalog must not be left at index 0. Index 0 is
             // the "Select an Item" placeholder inserted after binding.
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.SubmitIncident && NavigatorItemTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.IncidentTemplate && NavigatorItemTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1218,7 +1218,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 }
             }
 
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeSubmit && NavigatorItemChangeTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.ChangeTemplate && NavigatorItemChangeTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1237,7 +1237,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 }
             }
 
-            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.SubmitPurchase && NavigatorItemPurchaseTemplateDropDownList.SelectedIndex == 0)
+            if (LastSelectedNavigatorItem.Type == EudNavigatorItemType.PurchaseTemplate && NavigatorItemPurchaseTemplateDropDownList.SelectedIndex == 0)
             {
                 errors.AppendFormat("<li>{0} required.</li>", EmphasizeValue("Template"));
                 if (!hasSetFocus)
@@ -1345,7 +1345,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
                         case EudNavigatorItemType.Headlines:
                         case EudNavigatorItemType.IncidentViewApprovals:
-                        case EudNavigatorItemType.KnownIssues:
+                        case EudNavigatorItemType.Problems:
                         case EudNavigatorItemType.ViewIncident:
                         case EudNavigatorItemType.ChangeView:
                         case EudNavigatorItemType.ChangeViewApprovals:
@@ -1357,7 +1357,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                             LastSelectedNavigatorItem.DetailPageTitle = NavigatorItemDetailPageTitleTextBox.Text;
                             break;
 
-                        case EudNavigatorItemType.SubmitIncident:
+                        case EudNavigatorItemType.IncidentTemplate:
                             // Template ids come straight from the drop-down value. The "Select an
                             // Item" placeholder parses to 0, and validation blocks that case
                             // before this runs.
@@ -1366,13 +1366,13 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                         case EudNavigatorItemType.WorkflowTemplate:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemWorkflowDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.ChangeSubmit:
+                        case EudNavigatorItemType.ChangeTemplate:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemChangeTemplateDropDownList.SelectedValue);
                             break;
                         case EudNavigatorItemType.ChangeHierarchyTemplate:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemChangeHierarchyTemplateDropDownList.SelectedValue);
                             break;
-                        case EudNavigatorItemType.SubmitPurchase:
+                        case EudNavigatorItemType.PurchaseTemplate:
                             LastSelectedNavigatorItem.TemplateIdentifier = int.Parse(NavigatorItemPurchaseTemplateDropDownList.SelectedValue);
                             break;
                         case EudNavigatorItemType.ServiceCatalogLanding:
@@ -1492,7 +1492,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                         case EudNavigatorItemType.Headlines:
                         case EudNavigatorItemType.ViewIncident:
                         case EudNavigatorItemType.IncidentViewApprovals:
-                        case EudNavigatorItemType.KnownIssues:
+                        case EudNavigatorItemType.Problems:
                         case EudNavigatorItemType.ChangeView:
                         case EudNavigatorItemType.ChangeViewApprovals:
                         case EudNavigatorItemType.ViewPurchase:
@@ -1501,7 +1501,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                         case EudNavigatorItemType.ViewServiceRequests:
                             uxDivDetailPageTitleDetails.Style.Add("display", "inline");
                             break;
-                        case EudNavigatorItemType.SubmitIncident:
+                        case EudNavigatorItemType.IncidentTemplate:
                             uxDivIncidentTemplate.Style.Add("display", "inline");
                             NavigatorItemTemplateDropDownList.ClearSelection();
                             // FindByValue returns null when the stored template is no longer
@@ -1519,7 +1519,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.ChangeSubmit:
+                        case EudNavigatorItemType.ChangeTemplate:
                             uxDivChangeTemplate.Style.Add("display", "inline");
                             NavigatorItemChangeTemplateDropDownList.ClearSelection();
                             try { NavigatorItemChangeTemplateDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
@@ -1533,7 +1533,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                             catch
                             { }
                             break;
-                        case EudNavigatorItemType.SubmitPurchase:
+                        case EudNavigatorItemType.PurchaseTemplate:
                             uxDivPurchaseTemplate.Style.Add("display", "inline");
                             NavigatorItemPurchaseTemplateDropDownList.ClearSelection();
                             try { NavigatorItemPurchaseTemplateDropDownList.Items.FindByValue(SelectedNavigatorItem.TemplateIdentifier.ToString()).Selected = true; }
@@ -1590,7 +1590,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 case EudNavigatorItemType.IncidentViewApprovals:
                     detailPageTitle = SUBMIT_INCIDENT_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.KnownIssues:
+                case EudNavigatorItemType.Problems:
                     detailPageTitle = PROBLEMS_DEFAULT_DETAIL_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.ChangeView:
@@ -1635,7 +1635,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 case EudNavigatorItemType.Headlines:
                     pageTitle = HEADLINES_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.SubmitIncident:
+                case EudNavigatorItemType.IncidentTemplate:
                 case EudNavigatorItemType.SubmitIncident:
                 case EudNavigatorItemType.WorkflowTemplate:
                     pageTitle = SUBMIT_INCIDENT_DEFAULT_PAGE_TITLE;
@@ -1660,10 +1660,10 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 case EudNavigatorItemType.Help:
                     pageTitle = HELP_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.KnownIssues:
+                case EudNavigatorItemType.Problems:
                     pageTitle = PROBLEMS_DEFAULT_PAGE_TITLE;
                     break;
-                case EudNavigatorItemType.ChangeSubmit:
+                case EudNavigatorItemType.ChangeTemplate:
                 case EudNavigatorItemType.ChangeView:
                 case EudNavigatorItemType.ChangeViewApprovals:
                 case EudNavigatorItemType.ChangeHierarchyTemplate:
@@ -1680,7 +1680,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     pageTitle = VIEW_PURCHASE_DEFAULT_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.SubmitPurchase:
-                case EudNavigatorItemType.SubmitPurchase:
+                case EudNavigatorItemType.PurchaseTemplate:
                     pageTitle = SUBMIT_PURCHASE_DEFAULT_PAGE_TITLE;
                     break;
                 case EudNavigatorItemType.ViewServiceContracts:

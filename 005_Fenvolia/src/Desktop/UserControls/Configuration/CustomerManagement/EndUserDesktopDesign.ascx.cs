@@ -350,7 +350,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 message = message + string.Format("{0} component requires a title.\\r\\n", componentToAdd.Type.ToString());
             }
 
-            if (componentToAdd.Type == EudPortalComponentType.CustomURL)
+            if (componentToAdd.Type == EudPortalComponentType.URLViewer)
             {
                 Uri componentUri;
                 // Only absolute http or https addresses pass; a relative path or an address with
@@ -385,12 +385,12 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
             switch ((int)selectedValue)
             {
-                case EudPortalComponentType.FAQ:
+                case EudPortalComponentType.Faqs:
                     {
                         uxDivFaqTopicLabel.Style.Add("display", "inline");
                         break;
                     }
-                case EudPortalComponentType.KnowledgeBaseSearchBar:
+                case EudPortalComponentType.KnowledgeSearch:
                     {
                         // The knowledge options are shown only when the matching features are
                         // enabled, just as Page_Load hides them on first load.
@@ -411,12 +411,12 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                         uxDivWorkItemType.Style.Add("display", "inline");
                         break;
                     }
-                case EudPortalComponentType.SpacerComponent:
+                case EudPortalComponentType.Spacer:
                     {
                         uxDivNonSpacerFields.Style.Add("display", "none");
                         break;
                     }
-                case EudPortalComponentType.CustomURL:
+                case EudPortalComponentType.URLViewer:
                     {
                         uxDivURLViewer.Style.Add("display", "inline");
                         uxDivDetailPageTitle.Style.Add("display", "none");
@@ -493,7 +493,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
         {
             string cssClass = string.Empty;
 
-            if (layout == EudNavigationLayout.TopNavigation)
+            if (layout == EudNavigationLayout.Top)
             {
                 cssClass = " OneColumnWidthWithTopNavigation";
             }
@@ -539,11 +539,11 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     content.Width = dock.Width.Value;
                     content.ID = dock.ID + "_HomePageComponent";
 
-                    if (content.ComponentType == EudPortalComponentType.FAQ)
+                    if (content.ComponentType == EudPortalComponentType.Faqs)
                     {
                         content.FaqsTopicsLabel = component.Parameter_1;
                     }
-                    else if (content.ComponentType == EudPortalComponentType.CustomURL)
+                    else if (content.ComponentType == EudPortalComponentType.URLViewer)
                     {
                         content.CustomURL = component.Parameter_1;
                     }
@@ -551,7 +551,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     {
                         content.WorkItemType = (WorkItemViewerQueryType)component.WorkItemQueryType;
                     }
-                    else if (content.ComponentType == EudPortalComponentType.KnowledgeBaseSearchBar)
+                    else if (content.ComponentType == EudPortalComponentType.KnowledgeSearch)
                     {
                         // Parameter_1 and Parameter_2 must hold "True" or "False", as written by
                         // CreateEudComponentFromControl. An empty Parameter_3 is read as false.
@@ -565,9 +565,9 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     content.ComponentType = (EudPortalComponentType)int.Parse(uxDropDownListHomePageComponents.SelectedValue);
                     content.ID = dock.ID + "_HomePageComponent";
                     content.ComponentLabel = uxTextBoxComponentTitle.Text.Trim();
-                    if (content.ComponentType == EudPortalComponentType.SpacerComponent)
+                    if (content.ComponentType == EudPortalComponentType.Spacer)
                     {
-                        content.ComponentLabel = ((int)EudPortalComponentType.SpacerComponent).ToString();
+                        content.ComponentLabel = ((int)EudPortalComponentType.Spacer).ToString();
                     }
                     content.ComponentDetailPageTitle = uxTextBoxComponentDetailPageTitle.Text.Trim();
                     // The value comes from BuildWidthList, for example "98.50" becomes 98.5. It is
@@ -592,7 +592,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             }
 
             dock.Skin = "Office2007";
-            if (content.ComponentType == EudPortalComponentType.SpacerComponent)
+            if (content.ComponentType == EudPortalComponentType.Spacer)
             {
                 dock.CssClass = "SpacerDock";
                 // 98.5 is exact in binary, so this equality holds for a width parsed from "98.50".
@@ -623,11 +623,11 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
 
             // Only the fields for the component's own type are copied; other parameters keep their
             // defaults.
-            if (control.ComponentType == EudPortalComponentType.FAQ)
+            if (control.ComponentType == EudPortalComponentType.Faqs)
             {
                 component.Parameter_1 = control.FaqsTopicsLabel;
             }
-            else if (control.ComponentType == EudPortalComponentType.CustomURL)
+            else if (control.ComponentType == EudPortalComponentType.URLViewer)
             {
                 component.Parameter_1 = control.CustomURL;
             }
@@ -635,7 +635,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             {
                 component.WorkItemQueryType = control.WorkItemType;
             }
-            else if (control.ComponentType == EudPortalComponentType.KnowledgeBaseSearchBar)
+            else if (control.ComponentType == EudPortalComponentType.KnowledgeSearch)
             {
                 // bool.ToString writes "True" or "False", which bool.Parse in LoadDockContent
                 // reads back.
@@ -906,13 +906,13 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             if (SysConfig.Global.UseProblemManagement)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Problems", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Problem).ToString()));
+                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Problems).ToString()));
             }
 
             if (SysConfig.Global.UseChangeManagement)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Changes", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Change).ToString()));
+                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Changes).ToString()));
 
                 if (SysConfig.Incident.Approvals.Enabled)
                 {
@@ -924,7 +924,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             if (SysConfig.Global.UsePurchasing)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Purchases", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Purchase).ToString()));
+                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Purchases).ToString()));
 
                 if (SysConfig.Incident.Approvals.Enabled)
                 {
@@ -993,7 +993,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
         {
             // Mirrors the layout of the portal's master page so the preview matches what customers
             // see.
-            if (layout == EudNavigationLayout.LeftNavigation)
+            if (layout == EudNavigationLayout.Left)
             {
                 navigation_left.Style[HtmlTextWriterStyle.Display] = "inline";
                 uxDivTopLinks.Style[HtmlTextWriterStyle.Display] = "none";

@@ -162,23 +162,23 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement {
 		
 		private void LoadWorkItemTypes() {
 			if (SysConfig.Incident.Approvals.Enabled) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Incidents Pending my Approval", ((int)WorkItemViewerQueryType.PendingIncidents).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Incidents Pending my Approval", ((int)WorkItemViewerQueryType.IncidentsPendingMyApproval).ToString()));
 			}
 			if (SysConfig.Global.UseProblemManagement) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Problems", ((int)WorkItemViewerQueryType.Problem).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Problems", ((int)WorkItemViewerQueryType.Problems).ToString()));
 			}
 			if (SysConfig.Global.UseChangeManagement) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Changes", ((int)WorkItemViewerQueryType.Change).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Changes", ((int)WorkItemViewerQueryType.Changes).ToString()));
 				// The pending-approval entries for changes and purchases are also gated by the
 				// incident approvals setting.
 				if (SysConfig.Incident.Approvals.Enabled) {
-					uxDropDownListWorkItemType.Items.Add(new ListItem("Changes Pending my Approval", ((int)WorkItemViewerQueryType.PendingChanges).ToString()));
+					uxDropDownListWorkItemType.Items.Add(new ListItem("Changes Pending my Approval", ((int)WorkItemViewerQueryType.ChangesPendingMyApproval).ToString()));
 				}
 			}
 			if (SysConfig.Global.UsePurchasing) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Purchases", ((int)WorkItemViewerQueryType.Purchase).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Purchases", ((int)WorkItemViewerQueryType.Purchases).ToString()));
 				if (SysConfig.Incident.Approvals.Enabled) {
-					uxDropDownListWorkItemType.Items.Add(new ListItem("Purchase Requests Pending my Approval", ((int)WorkItemViewerQueryType.PendingPurchases).ToString()));
+					uxDropDownListWorkItemType.Items.Add(new ListItem("Purchase Requests Pending my Approval", ((int)WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval).ToString()));
 				}
 			}
 		}
@@ -197,7 +197,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement {
 			uxDivUsefulnessEnable.Style.Add("display", "none");
 
 			switch ((int)ComponentType) {
-				case EudPortalComponentType.Announcements:
+				case EudPortalComponentType.Headlines:
 					break;
 				case EudPortalComponentType.Faqs:
 					uxDivFaqTopicLabel.Style.Add("display", "inline");
@@ -208,7 +208,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement {
 				case EudPortalComponentType.Spacer:
 					uxDivNonSpacerFields.Style.Add("display", "none");
 					break;
-				case EudPortalComponentType.UrlViewer:
+				case EudPortalComponentType.URLViewer:
 					uxDivURLViewer.Style.Add("display", "inline");
 					uxDivDetailPageTitle.Style.Add("display", "none");
 					break;

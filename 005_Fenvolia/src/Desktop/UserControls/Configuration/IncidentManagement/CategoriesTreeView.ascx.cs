@@ -331,9 +331,9 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
                     cfData.Row = cfDef.Position;
                     cfData.RequiredOnSave = cfDef.Requiered;
                     cfData.RequiredOnClose = cfDef.RequieredOnClose;
-                    cfData.Type = (Fenvolia.cSupport.Data.Proxy.CustomFieldType)cfDef.Type;
+                    cfData.Type = (Fenvolia.cSupport.Data.Proxy.CustomFieldType)(int)cfDef.Type;
 
-                    newCollectionId = proxyService.SaveCustomField(cfData, Fenvolia.cSupport.Data.Proxy.CustomCollectionType.Categories);
+                    newCollectionId = proxyService.SaveCustomField(cfData, Fenvolia.cSupport.Data.Proxy.CustomCollectionType.INCIDENTS);
                 }
             }
 
@@ -445,9 +445,9 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
                     cfData.Row = cfDef.Position;
                     cfData.RequiredOnSave = cfDef.Requiered;
                     cfData.RequiredOnClose = cfDef.RequieredOnClose;
-                    cfData.Type = (Fenvolia.cSupport.Data.Proxy.CustomFieldType)cfDef.Type;
+                    cfData.Type = (Fenvolia.cSupport.Data.Proxy.CustomFieldType)(int)cfDef.Type;
 
-                    newCollectionId = proxyService.SaveCustomField(cfData, Fenvolia.cSupport.Data.Proxy.CustomCollectionType.Categories);
+                    newCollectionId = proxyService.SaveCustomField(cfData, Fenvolia.cSupport.Data.Proxy.CustomCollectionType.INCIDENTS);
                 }
             }
 

@@ -647,9 +647,9 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
             IncidentStatusTypes incidentStatusFilter = 0;
             // The combined flags select incidents that are not deleted, whether active or
             // inactive.
-            incidentStatusFilter = incidentStatusFilter | IncidentStatusTypes.NotDeleted;
+            incidentStatusFilter = incidentStatusFilter | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened | IncidentStatusTypes.Scheduled;
             incidentStatusFilter = incidentStatusFilter | IncidentStatusTypes.Active;
-            incidentStatusFilter = incidentStatusFilter | IncidentStatusTypes.Inactive;
+            incidentStatusFilter = incidentStatusFilter | IncidentStatusTypes.Closed;
             var incidents = IncidentCollectionService.Get(ils, incidentStatusFilter, new Category(intID)); //lists all incidents that use the updated category.
             foreach (Incident incident in incidents)
             {
@@ -802,7 +802,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
                     // Throws unless the new level is an integer.
                     int value = int.Parse(e.NewValues["Level"].ToString());
                     skill.Level = value;
-                    CurrentCategory.Skills.LoadSpan.SetState(LoadSpanState.Fixed);
+                    CurrentCategory.Skills.LoadSpan.SetState(LoadSpanState.Dirty);
                     break;
                 }
             }

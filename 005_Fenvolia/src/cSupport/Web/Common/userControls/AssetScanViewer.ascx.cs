@@ -191,21 +191,21 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 {
                     Fenvolia.cSupport.Entities.Incident incident = AssetContainer as Fenvolia.cSupport.Entities.Incident;
 
-                    if(incident.Status.Type == (int)StatusTypes.CLOSED || incident.IsPendingApproval)
+                    if(incident.Status.Type == IncidentStatusTypes.Closed || incident.IsPendingApproval)
                         this.uxHyperLink_NewScan.Visible = false;
                 }
                 else if (AssetContainer is Fenvolia.cSupport.Entities.Problem)
                 {
                     Fenvolia.cSupport.Entities.Problem problem = AssetContainer as Fenvolia.cSupport.Entities.Problem;
 
-                    if(problem.Status.Type == (int)StatusTypes.CLOSED)
+                    if(problem.Status.Type == ProblemStatusTypes.Closed)
                         this.uxHyperLink_NewScan.Visible = false;
                 }
                 else if (AssetContainer is Fenvolia.cSupport.Entities.Change)
                 {
                     Fenvolia.cSupport.Entities.Change change = AssetContainer as Fenvolia.cSupport.Entities.Change;
 
-                    if (change.Status.Type == (int)StatusTypes.CLOSED || change.IsPendingApproval)
+                    if (change.Status.Type == ChangeStatusTypes.Closed || change.IsPendingApproval)
                         this.uxHyperLink_NewScan.Visible = false;
                 }
 

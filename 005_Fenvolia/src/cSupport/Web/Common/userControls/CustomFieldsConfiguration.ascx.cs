@@ -88,7 +88,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 if (!Config.SysConfig.License.IsAssetManagementOnly
                     && Config.SysConfig.Knowledge.UseCustomFields)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.KnowledgeEntryCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.KNOWLEDGE_ENTRY);
                     viwKnowledgeEntryCustomFields.DataSource = ds;
                     viwKnowledgeEntryCustomFields.DataBind();
                 }
@@ -116,7 +116,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 }
 
                 // Companies (Organizations)
-                ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CompanyCustomFields);
+                ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.COMPANIES);
                 viwCompanyCustomFields.DataSource = ds;
                 viwCompanyCustomFields.DataBind();
 
@@ -172,7 +172,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
                 if (Config.SysConfig.Global.UseCMDB)
                 {
-                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CMDBCustomFields);
+                    ds = proxy.GetCustomFieldsInCollectionForDisplay(CustomCollectionType.CONFIGURATION_ITEMS);
                     viwCMDBCustomFields.DataSource = ds;
                     viwCMDBCustomFields.DataBind();
                 }
@@ -270,7 +270,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
         protected void btnPerformCompanyDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwCompanyCustomFields, CustomCollectionType.CompanyCustomFields);
+            DeleteCustomFields(viwCompanyCustomFields, CustomCollectionType.COMPANIES);
         }
 
         protected void btnPerformAssetDelete_ServerClick(object sender, EventArgs e)
@@ -280,12 +280,12 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
         protected void btnPerformCMDBDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwCMDBCustomFields, CustomCollectionType.CMDBCustomFields);
+            DeleteCustomFields(viwCMDBCustomFields, CustomCollectionType.CONFIGURATION_ITEMS);
         }
 
         protected void btnPerformKnowledgeEntryDelete_ServerClick(object sender, EventArgs e)
         {
-            DeleteCustomFields(viwKnowledgeEntryCustomFields, CustomCollectionType.KnowledgeEntryCustomFields);
+            DeleteCustomFields(viwKnowledgeEntryCustomFields, CustomCollectionType.KNOWLEDGE_ENTRY);
         }
 
         /// <summary>

@@ -48,8 +48,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 			}
 
 			uxDropDownList_ToolbarMode.Items.Add(new ListItem("Popup", ((short)ToolbarMode.Popup).ToString()));
-			uxDropDownList_ToolbarMode.Items.Add(new ListItem("Always Show", ((short)ToolbarMode.AlwaysShow).ToString()));
-			uxDropDownList_ToolbarMode.Items.Add(new ListItem("Never Show", ((short)ToolbarMode.NeverShow).ToString()));
+			uxDropDownList_ToolbarMode.Items.Add(new ListItem("Always Show", ((short)ToolbarMode.Always).ToString()));
+			uxDropDownList_ToolbarMode.Items.Add(new ListItem("Never Show", ((short)ToolbarMode.Never).ToString()));
 
 			//Initialize favorite views
 			var loadSpan = new QueryLoadSpan(false);
@@ -145,137 +145,137 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 						desktopToolbarSettings.Add(desktopToolbarItem.Split(new[] { '|' })[0]);
 					}
 
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New), ((int)DesktopCreateToolbarLocations.Incident).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New), ((int)DesktopCreateToolbarLocations.Problem).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New), ((int)DesktopCreateToolbarLocations.Change).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests), ((int)DesktopCreateToolbarLocations.Purchase).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)DesktopCreateToolbarLocations.Customer).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)DesktopCreateToolbarLocations.Company).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New), ((int)DesktopCreateToolbarLocations.Asset).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard), ((int)DesktopCreateToolbarLocations.AssetWizard).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)DesktopCreateToolbarLocations.AssetScan).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)DesktopCreateToolbarLocations.AssetScanComparison).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New), ((int)DesktopCreateToolbarLocations.AssetLicenseProfile).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New), ((int)DesktopCreateToolbarLocations.Headline).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs), ((int)DesktopCreateToolbarLocations.FAQ).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New), ((int)DesktopCreateToolbarLocations.ServiceContract).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create), ((int)DesktopCreateToolbarLocations.ConfigurationItem).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseServiceCatalogs, ((int)DesktopCreateToolbarLocations.ServiceRequest).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products), ((int)DesktopCreateToolbarLocations.Product).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly, ((int)DesktopCreateToolbarLocations.KnowledgeEntry).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New), ((int)EntityTypes.Incident).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New), ((int)EntityTypes.Problem).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New), ((int)EntityTypes.Change).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests), ((int)EntityTypes.Purchase).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)EntityTypes.Customer).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)EntityTypes.Company).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New), ((int)EntityTypes.Asset).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard), ((int)EntityTypes.AssetWizard).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)EntityTypes.DynamicAssetScan).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)EntityTypes.AssetScanComparison).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New), ((int)EntityTypes.LicenseProfile).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New), ((int)EntityTypes.Headline).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs), ((int)EntityTypes.FAQ).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New), ((int)EntityTypes.ServiceContract).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create), ((int)EntityTypes.ConfigurationItem).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseServiceCatalogs, ((int)EntityTypes.ServiceCatalog).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products), ((int)EntityTypes.Product).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly, ((int)EntityTypes.KnowledgeEntry).ToString(), desktopToolbarSettings);
 
 					//Active Toolbar Items and Short Cut Keys
 					foreach (string desktopToolbarItem in currentToolBarItems)
 					{
 						string[] option = desktopToolbarItem.Split(new[] { '|' });
-						switch ((DesktopCreateToolbarLocations)int.Parse(option[0]))
+						switch (int.Parse(option[0]))
 						{
-							case DesktopCreateToolbarLocations.Incident:
+							case EntityTypes.Incident:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Incident", ((int)DesktopCreateToolbarLocations.Incident).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Incident", ((int)EntityTypes.Incident).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Problem:
+							case EntityTypes.Problem:
 								if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Problem", ((int)DesktopCreateToolbarLocations.Problem).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Problem", ((int)EntityTypes.Problem).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Change:
+							case EntityTypes.Change:
 								if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Change", ((int)DesktopCreateToolbarLocations.Change).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Change", ((int)EntityTypes.Change).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Purchase:
+							case EntityTypes.Purchase:
 								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Purchase", ((int)DesktopCreateToolbarLocations.Purchase).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Purchase", ((int)EntityTypes.Purchase).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Customer:
+							case EntityTypes.Customer:
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Customer", ((int)DesktopCreateToolbarLocations.Customer).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Customer", ((int)EntityTypes.Customer).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Company:
+							case EntityTypes.Company:
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Company", ((int)DesktopCreateToolbarLocations.Company).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Company", ((int)EntityTypes.Company).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Asset:
+							case EntityTypes.Asset:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset", ((int)DesktopCreateToolbarLocations.Asset).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset", ((int)EntityTypes.Asset).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Product:
+							case EntityTypes.Product:
 								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Product", ((int)DesktopCreateToolbarLocations.Product).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Product", ((int)EntityTypes.Product).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.KnowledgeEntry:
+							case EntityTypes.KnowledgeEntry:
 								if (!Config.SysConfig.License.IsAssetManagementOnly)
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Knowledge Entry", ((int)DesktopCreateToolbarLocations.KnowledgeEntry).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Knowledge Entry", ((int)EntityTypes.KnowledgeEntry).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.AssetWizard:
+							case EntityTypes.AssetWizard:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Wizard", ((int)DesktopCreateToolbarLocations.AssetWizard).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Wizard", ((int)EntityTypes.AssetWizard).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.AssetScan:
+							case EntityTypes.DynamicAssetScan:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Dynamic Asset Scan", ((int)DesktopCreateToolbarLocations.AssetScan).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Dynamic Asset Scan", ((int)EntityTypes.DynamicAssetScan).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.AssetScanComparison:
+							case EntityTypes.AssetScanComparison:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Scan Comparison", ((int)DesktopCreateToolbarLocations.AssetScanComparison).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Scan Comparison", ((int)EntityTypes.AssetScanComparison).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.AssetLicenseProfile:
+							case EntityTypes.LicenseProfile:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("License Profile", ((int)DesktopCreateToolbarLocations.AssetLicenseProfile).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("License Profile", ((int)EntityTypes.LicenseProfile).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.Headline:
+							case EntityTypes.Headline:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Headline", ((int)DesktopCreateToolbarLocations.Headline).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Headline", ((int)EntityTypes.Headline).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.FAQ:
+							case EntityTypes.FAQ:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("FAQ", ((int)DesktopCreateToolbarLocations.FAQ).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("FAQ", ((int)EntityTypes.FAQ).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.ServiceContract:
+							case EntityTypes.ServiceContract:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Contract", ((int)DesktopCreateToolbarLocations.ServiceContract).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Contract", ((int)EntityTypes.ServiceContract).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.ConfigurationItem:
+							case EntityTypes.ConfigurationItem:
 								if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Configuration Item", ((int)DesktopCreateToolbarLocations.ConfigurationItem).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Configuration Item", ((int)EntityTypes.ConfigurationItem).ToString()));
 								}
 								break;
-							case DesktopCreateToolbarLocations.ServiceRequest:
+							case EntityTypes.ServiceCatalog:
 								if (Config.SysConfig.Global.UseServiceCatalogs)
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Request", ((int)DesktopCreateToolbarLocations.ServiceRequest).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Request", ((int)EntityTypes.ServiceCatalog).ToString()));
 								}
 								break;
 						}
@@ -380,11 +380,11 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 					case (short)ToolbarMode.Popup:
 						prefs.EnabledToolbarMode = ToolbarMode.Popup;
 						break;
-					case (short)ToolbarMode.AlwaysShow:
-						prefs.EnabledToolbarMode = ToolbarMode.AlwaysShow;
+					case (short)ToolbarMode.Always:
+						prefs.EnabledToolbarMode = ToolbarMode.Always;
 						break;
-					case (short)ToolbarMode.NeverShow:
-						prefs.EnabledToolbarMode = ToolbarMode.NeverShow;
+					case (short)ToolbarMode.Never:
+						prefs.EnabledToolbarMode = ToolbarMode.Never;
 						break;
 					default:
 						prefs.EnabledToolbarMode = ToolbarMode.Popup;

@@ -574,7 +574,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             this.BuildAssetCustomFields(this.CurrentProfile.Type, true);
             // Custom field values come from the profile and are loaded after the controls are
             // built, so they have something to fill.
-            this.AssetCustomFields.LoadCustomFields(CurrentProfile.Identifier.ToString(), CustomCollectionType.AssetProfiles);
+            this.AssetCustomFields.LoadCustomFields(CurrentProfile.Identifier.ToString(), CustomCollectionType.ASSET_PROFILES);
         }
 
         protected void uxAssetTypeList_SelectedIndexChanged(object sender, EventArgs e)
@@ -638,7 +638,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 AssetProfileService.Save(this.CurrentProfile);
 
                 // Save the Custom Fields for this profile
-                this.AssetCustomFields.SubmitCustField(this.CurrentProfile.Identifier.ToString(), CustomCollectionType.AssetProfiles);
+                this.AssetCustomFields.SubmitCustField(this.CurrentProfile.Identifier.ToString(), CustomCollectionType.ASSET_PROFILES);
 
                 this.uxPanelSaveProfileAllFields.Visible = false;
                 this.uxLblSaveProfile.Text = "Asset profile has been saved.";
@@ -806,8 +806,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                     AssetTypeLoadSpan assetLoadSpan = new AssetTypeLoadSpan(true);
                     AssetType assetType = AssetTypeService.Get(Convert.ToInt32(this.uxAssetTypeList.SelectedValue), assetLoadSpan);
 
-                    if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & (int)AssetTypeNoticeType.Owner) > 0)) || 
-                        (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & (int)AssetTypeNoticeType.Owner) > 0)))
+                    if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)) || 
+                        (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)))
                     {
                         messageBuilder.AppendFormat("<li>{0} required.</li>", this.EmphasizeValue("Owner"));
                         isValid = false;
@@ -1362,8 +1362,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 AssetTypeLoadSpan assetLoadSpan = new AssetTypeLoadSpan(true);
                 AssetType assetType = AssetTypeService.Get(Convert.ToInt32(this.uxAssetTypeList.SelectedValue), assetLoadSpan);
 
-                if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & (int)AssetTypeNoticeType.Owner) > 0)) ||
-                    (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & (int)AssetTypeNoticeType.Owner) > 0)))
+                if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)) ||
+                    (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)))
                 {
                     this.uxHrefOwnerPrompt.InnerHtml = "*Owner";
                 }
@@ -1453,8 +1453,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
                 // The asterisk marks Owner as required when warranty or maintenance notices go to
                 // the owner. ValidateAssetFields enforces the same condition.
-                if ((chosenType.TrackMaintenance && ((chosenType.MaintenanceWhoToNotify & (int)AssetTypeNoticeType.Owner) > 0)) ||
-                    (chosenType.TrackWarranty && ((chosenType.WarrantyWhoToNotify & (int) AssetTypeNoticeType.Owner) > 0)))
+                if ((chosenType.TrackMaintenance && ((chosenType.MaintenanceWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)) ||
+                    (chosenType.TrackWarranty && ((chosenType.WarrantyWhoToNotify & (int) AssetNotificationRecipient.Owner) > 0)))
                 {
                     this.uxHrefOwner.InnerHtml = "*Owner";
                 }

@@ -27,8 +27,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 		{
 			// Either the view or the edit role is enough. The redirect ends the response, so
 			// nothing below runs for other reps.
-			if( !CurrentRepProxyService.IsInRole(PermissionRoles.Asset_View_Scans)
-			&& !CurrentRepProxyService.IsInRole(PermissionRoles.Asset_Edit_Scans))
+			if( !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_View)
+			&& !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 				DenyPermission();
 
 			if( this.IsPostBack == true )
@@ -53,11 +53,11 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 					Response.Redirect( "~/ErrorPages/customError.aspx?Message=" + HttpUtility.UrlEncode( "Query string parameters were not passed." ), true );
 
 			}
-			lnkNewScan.Visible		= CurrentRepProxyService.IsInRole(PermissionRoles.Asset_Create_New_Scans);
-			lnkDeleteScan.Visible	= CurrentRepProxyService.IsInRole(PermissionRoles.Asset_Remove_Scans);
+			lnkNewScan.Visible		= CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan);
+			lnkDeleteScan.Visible	= CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete);
 
 			// Column 0 is shown only to reps who may remove scans, matching the delete link.
-			dgDynamicScans.Columns[0].Visible			= CurrentRepProxyService.IsInRole(PermissionRoles.Asset_Remove_Scans);
+			dgDynamicScans.Columns[0].Visible			= CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete);
 			this.optionsPanel.Visible	= lnkNewScan.Visible || lnkDeleteScan.Visible;
 
 			DynamicAssetScanProxyService dynamicAssetScanService = new DynamicAssetScanProxyService();

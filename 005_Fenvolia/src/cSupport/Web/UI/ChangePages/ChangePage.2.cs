@@ -50,10 +50,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 int repId = int.Parse(repValues[1]);
                 switch (int.Parse(repValues[0]))
                 {
-                    case (int)WorkflowApproverTypes.Customer:
+                    case (int)EntityTypes.Customer:
                         SelectedOverrider = new Customer(repId, custSpan);
                         break;
-                    case (int)WorkflowApproverTypes.SupportRepresentative:
+                    case (int)EntityTypes.SupportRepresentative:
                         SelectedOverrider = new SupportRepresentative(repId, repSpan);
                         break;
                 }
@@ -196,11 +196,11 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             if (SysConfig.Incident.Approvals.Enabled)
             {
-                uxDropDownList_ApprovalActions.Items[0].Value = ((int)WorkflowApproverTypes.None).ToString();
-                uxDropDownList_ApprovalActions.Items[1].Value = ((int)ChangeApprovalActions.Approved).ToString();
-                uxDropDownList_ApprovalActions.Items[2].Value = ((int)ChangeApprovalActions.Denied).ToString();
-                uxDropDownList_ApprovalActions.Items[3].Value = ((int)ChangeApprovalActions.ReassignedToCustomer).ToString();
-                uxDropDownList_ApprovalActions.Items[4].Value = ((int)ChangeApprovalActions.ReassignedToRep).ToString();
+                uxDropDownList_ApprovalActions.Items[0].Value = ((int)ApprovalRequestAction.Null).ToString();
+                uxDropDownList_ApprovalActions.Items[1].Value = ((int)ApprovalRequestAction.Approved).ToString();
+                uxDropDownList_ApprovalActions.Items[2].Value = ((int)ApprovalRequestAction.Denied).ToString();
+                uxDropDownList_ApprovalActions.Items[3].Value = ((int)ApprovalRequestAction.CommentedOn).ToString();
+                uxDropDownList_ApprovalActions.Items[4].Value = ((int)ApprovalRequestAction.Cancelled).ToString();
             }
             ListItem auditItem = uxHistoryOptionsChkList.Items.FindByText("Audit");
             ListItem workItem = uxHistoryOptionsChkList.Items.FindByText("Work");

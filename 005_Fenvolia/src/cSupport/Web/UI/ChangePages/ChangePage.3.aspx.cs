@@ -444,7 +444,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
 			// Validate category
 			if( Config.SysConfig.Incident.Categories.Enabled
-					&& !CategoryService.CanGroupsAccessCategory( CurrentChange.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.Service )
+					&& !CategoryService.CanGroupsAccessCategory( CurrentChange.Category, CurrentRepProxyService.SupportRepresentative.Groups, GroupTypes.SupportRepresentative )
 					&& CurrentChange.Assignee.Identifier != CurrentRepProxyService.SupportRepresentative.Identifier )
 			{
 				// The category check is skipped when the current rep is the change's assignee.

@@ -428,8 +428,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                   // Each item value is the approver type as an int, a colon, then the identifier.
                   // A customer and a rep with the same identifier therefore get different values.
                   identifier = (approver is Customer ?
-                     ((int)ApproverType.Customer).ToString()
-                     : ((int)ApproverType.Rep).ToString());
+                     ((int)EntityTypes.Customer).ToString()
+                     : ((int)EntityTypes.SupportRepresentative).ToString());
                   identifier += ":" + approver.Identifier.ToString();
 
                   li = new ListItem(approver.DisplayName, identifier);
@@ -461,14 +461,14 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             // the list already holds it.
             ListItem cancelApprovalsListItem
                = this.uxDropDownList_ApprovalActions.Items
-                  .FindByValue(((int)ChangeApprovalActions.CancelApprovals).ToString());
+                  .FindByValue(((int)ApprovalRequestAction.Cancelled).ToString());
             if (AllowEdit)
             {
                if (cancelApprovalsListItem == null)
                {
                   this.uxDropDownList_ApprovalActions.Items.Add(
                      new ListItem("Cancel Approvals",
-                        ((int)ChangeApprovalActions.CancelApprovals).ToString()));
+                        ((int)ApprovalRequestAction.Cancelled).ToString()));
                }
             }
             else
@@ -596,12 +596,12 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             // with AllowEdit or any of the listed roles, whether or not the change is new.
             if ((CurrentChange.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
                        || (AllowEdit ||
-                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_SendEmail) ||
-                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_ViewAssetCost) ||
-                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_ViewAssetContractLabor) ||
-                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_ViewAssetContractOther) ||
-                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_ViewAssetContractPart) ||
-                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_ViewWorkHistoryCost)))
+                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Add_Work_History) ||
+                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Priority) ||
+                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Status) ||
+                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Impact) ||
+                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Urgency) ||
+                           CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Approvers)))
             {
                mnuSelection.Items.Add(
                    new FenvoliaRadMenuItem("Save...", "javascript:WorkItem.HandleSave('false');", tlSelection, menuId));

@@ -42,8 +42,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			var categorizedIncidentMenu = new FenvoliaRadMenuItem("For Category...", string.Format("javascript:" +
 																								"WorkItem.addWorkItems('{0}', {1}, {2}, true, {3}, false, false, true, {4}, {5});",
 																								uxHiddenField_RelatedIncidentIds.ClientID,
-																								(int)RelationshipTypes.AddRelatedIncidentToChange,
-																								(int)WorkItemTypes.Incident, 
+																								(int)EntityTypes.Change,
+																								(int)EntityTypes.Incident, 
 																								(!categorizedIncidentsOnly).ToString().ToLower(), 
 																								categorizedIncidentsOnly ? "0" : status,
 																								CurrentChange.Category.Identifier),
@@ -51,8 +51,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			var allIncidentMenu = new FenvoliaRadMenuItem("All...", string.Format("javascript:" +
 																					"WorkItem.addWorkItems('{0}', {1}, {2});",
 																					uxHiddenField_RelatedIncidentIds.ClientID,
-																					(int)RelationshipTypes.AddRelatedIncidentToChange,
-																					(int) WorkItemTypes.Incident),
+																					(int)EntityTypes.Change,
+																					(int)EntityTypes.Incident),
 																					parentMenuText, menuClientId);
 
 			//Disable the add inc by category option only if the category is new.
@@ -90,8 +90,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			var categorizedIncidentMenu = new FenvoliaRadMenuItem("For Category...", string.Format("javascript:" +
 																								"WorkItem.addWorkItems('{0}', {1}, {2}, true, {3}, false, false, true, {4}, {5});",
 																								uxHiddenField_RelatedChangeIds.ClientID,
-																								(int)RelationshipTypes.AddChangeToParentChange,
-																								(int)WorkItemTypes.Change, 
+																								(int)EntityTypes.Change,
+																								(int)EntityTypes.Change, 
 																								(!categorizedChangesOnly).ToString().ToLower(), 
 																								categorizedChangesOnly ? "0" : status,
 																								CurrentChange.Category.Identifier),
@@ -99,8 +99,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			var allIncidentMenu = new FenvoliaRadMenuItem("All...", string.Format("javascript:" +
 																				"WorkItem.addWorkItems('{0}', {1}, {2});",
 																				uxHiddenField_RelatedChangeIds.ClientID,
-																				(int)RelationshipTypes.AddChangeToParentChange,
-																				(int)WorkItemTypes.Change),
+																				(int)EntityTypes.Change,
+																				(int)EntityTypes.Change),
 																				parentMenuText, menuClientId);
 
 
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
 			// All three conditions must hold: the CMDB is in use, the configuration items tab is
 			// shown for changes, and the current rep has the view role.
-			if(SysConfig.Global.UseCMDB && SysConfig.Change.DisplayConfigurationItemsTab && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CorrespondenceConfigurationItemView))
+			if(SysConfig.Global.UseCMDB && SysConfig.Change.DisplayConfigurationItemsTab && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_View))
 			{
 				var correspondenceForConfigItemsMenu = new FenvoliaRadMenuItem("Correspondence for Configuration Items...",
 											  string.Format("javascript:cSupport.openWindow('../Common/dialogs/ViewRelatedDocuments.aspx?View=CORRESPONDENCE_CONFIGURATION_ITEM&Change={0}', 700, 400, 'winRelatedConfigurationItemCorrespondenceDocuments', false, false, true);", CurrentChange.Identifier),

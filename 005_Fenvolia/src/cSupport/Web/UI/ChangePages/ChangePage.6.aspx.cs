@@ -13,6 +13,8 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using mivaTix.Framework.Web;
+using Fenvolia.Data.Access;
+using Fenvolia.Exceptions;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages
 {
@@ -39,7 +41,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // unset.
                 originalChange = new Change();
                 // Scheduled changes get no Created event or GeneratedDate at this point.
-                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Schedule)
+                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Scheduled)
                 {
                     notifyEvent = ChangeNotificationEvent.Created;
                     CurrentChange.GeneratedDate = CurrentChange.CreatedDate;
@@ -52,10 +54,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // is enough to get past this check.
                 if ((AllowEdit == false) && 
                     (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New) == false) && 
-                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeEdit) == false) && 
-                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeScheduler) == false) && 
+                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) == false) && 
+                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Schedule_Recurring) == false) && 
                     (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route) == false)  &&
-                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeClose) == false)
+                    (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Status) == false)
                    )
                 {
                     DenyPermission(); return;
@@ -201,7 +203,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     {
                         //Double check user has permission to route/close
                         if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route) == false
-                            && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeClose) == false)
+                            && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Change_Status) == false)
                         {
                             // On an existing change whose assignee changed, the user needs either
                             // the route or the close role, even though the looser check at the top
@@ -288,7 +290,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // A conversion date is recorded only when the status is Schedule, the schedule's
                 // start date was edited, and the schedule type is Simple.
-                bool convertChangeToSchedule = ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Schedule && uxScheduleSetup1.CurrentSchedule.LoadSpan.StartDate.State == LoadSpanState.Dirty && uxScheduleSetup1.CurrentSchedule.ScheduleType == ChangeScheduleType.Simple;
+                bool convertChangeToSchedule = ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Scheduled && uxScheduleSetup1.CurrentSchedule.LoadSpan.StartDate.State == LoadSpanState.Dirty && uxScheduleSetup1.CurrentSchedule.ScheduleType == ScheduleType.Single;
                 if (convertChangeToSchedule)
                 {
                     CurrentChange.ConversionDate = uxScheduleSetup1.CurrentSchedule.StartDate;
@@ -309,8 +311,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                         "updateSourceIncident",
                         String.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})",
                         CurrentChange.Identifier,
-                        (Int32)WorkItemType.Change,
-                        (Int32)NoteType.RelatedChange),
+                        (Int32)EntityTypes.Incident,
+                        (Int32)EntityTypes.Change),
                         true);
 
                     // set the audit history for the source incident
@@ -332,8 +334,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                         "updateSourceProblem",
                         String.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})",
                         CurrentChange.Identifier,
-                        (Int32)WorkItemType.Problem,
-                        (Int32)NoteType.RelatedChange),
+                        (Int32)EntityTypes.Problem,
+                        (Int32)EntityTypes.Change),
                         true);
 
                     // we need to associate the problem to this change
@@ -361,8 +363,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                         "updateSourcePurchase",
                         String.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})",
                         CurrentChange.Identifier,
-                        (Int32)WorkItemType.Purchase,
-                        (Int32)NoteType.RelatedChange),
+                        (Int32)EntityTypes.Purchase,
+                        (Int32)EntityTypes.Change),
                         true);
 
                     // set the audit history for the source purchase
@@ -375,7 +377,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 }
 
                 // save schedule, if need
-                if (((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Schedule)
+                if (((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Scheduled)
                 {
                     // The schedule is saved only when something in it was edited.
                     if (uxScheduleSetup1.CurrentSchedule.LoadSpan.IsDirty)
@@ -414,7 +416,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // Scheduled changes are left out of workflow handling. For workflow templates,
                 // either a new workflow is built for an open change with none, or the change's
                 // item is completed when the change closes.
-                if (((ChangeTemplate)CurrentChange.Template).IsWorkflowTemplate && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Schedule)
+                if (((ChangeTemplate)CurrentChange.Template).IsWorkflowTemplate && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Scheduled)
                 {
                     // if there is no workflow associated with this change, and the change is not closed
                     if (CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Closed)
@@ -654,7 +656,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // Contract usage is adjusted only for non-scheduled changes, and only when both
                 // service-contract settings are on.
-                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Schedule)
+                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Scheduled)
                 { 
                     // process the service contract association/changes.
                     if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.UseServiceContracts
@@ -667,9 +669,9 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                           || (!isCreate && CurrentChange.ServiceContract.IsNew == false && originalChange.ServiceContract.IsNew == false && CurrentChange.ServiceContract != originalChange.ServiceContract))
                         {
                             // check for count type
-                            if (CurrentChange.ServiceContract.ContractType != ServiceContractType.Labor
+                            if (CurrentChange.ServiceContract.ContractType != ServiceContractType.Duration
                                 && CurrentChange.ServiceContract.ContractType != ServiceContractType.Null
-                                && ((Int32)CurrentChange.ServiceContract.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
+                                && ((Int32)CurrentChange.ServiceContract.DurationCountType & (Int32)DurationCountType.Changes) > 0)
                             {
                                 // create a notification
                                 Fenvolia.cSupport.Entities.ServiceContractNotification svcN = new ServiceContractNotification();
@@ -677,8 +679,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                                 svcN.DateCreated = DateTime.Now;
                                 svcN.InitiatingSupportRep = new SupportRepresentative(svcN.Author.Identifier);
                                 svcN.ServiceContract = new ServiceContract(CurrentChange.ServiceContract.Identifier);
-                                svcN.ServiceContractEvent = ServiceContractNotificationEvent.Adjust;
-                                svcN.Message = String.Format("{0}:{1}", "64", CurrentChange.Identifier);
+                                svcN.ServiceContractEvent = ServiceContractNotificationEvent.DecrementContract;
+                                svcN.Message = String.Format("{0}:{1}", (int)EntityTypes.Change, CurrentChange.Identifier);
 
                                 // add one to the  count (consumed)
                                 ServiceContract tempSvc = new ServiceContract(CurrentChange.ServiceContract.Identifier, CurrentChange.ServiceContract.LoadSpan);
@@ -721,9 +723,9 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                                 // The previous contract is released with the same count-type test.
                                 // It is read from originalChange, which is why the load span above
                                 // loads the contract type and count type.
-                                if (prevSvc.ContractType != ServiceContractType.Labor
+                                if (prevSvc.ContractType != ServiceContractType.Duration
                                     && prevSvc.ContractType != ServiceContractType.Null
-                                    && ((Int32)prevSvc.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
+                                    && ((Int32)prevSvc.DurationCountType & (Int32)DurationCountType.Changes) > 0)
                                 {
                                     // subtract one from the count (unconsumed)
                                     prevSvc.UsedCount -= 1;
@@ -753,9 +755,9 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                             ServiceContract svc = new ServiceContract(originalChange.ServiceContract.Identifier, CurrentChange.ServiceContract.LoadSpan);
 
                             // check for count type
-                            if (originalChange.ServiceContract.ContractType != ServiceContractType.Labor
+                            if (originalChange.ServiceContract.ContractType != ServiceContractType.Duration
                                 && originalChange.ServiceContract.ContractType != ServiceContractType.Null
-                              && ((Int32)originalChange.ServiceContract.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
+                              && ((Int32)originalChange.ServiceContract.DurationCountType & (Int32)DurationCountType.Changes) > 0)
                             {
                                 svc.UsedCount -= 1;
                                 if (svc.UsedCount < 0)
@@ -795,9 +797,9 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                             ServiceContract svc = new ServiceContract(originalChange.ServiceContract.Identifier, CurrentChange.ServiceContract.LoadSpan);
 
                             // check for count type
-                            if (originalChange.ServiceContract.ContractType != ServiceContractType.Labor
+                            if (originalChange.ServiceContract.ContractType != ServiceContractType.Duration
                                 && originalChange.ServiceContract.ContractType != ServiceContractType.Null
-                                && ((Int32)originalChange.ServiceContract.DurationCountType & (Int32)ServiceContractDurationCountType.Count) > 0)
+                                && ((Int32)originalChange.ServiceContract.DurationCountType & (Int32)DurationCountType.Changes) > 0)
                             {
                                 svc.UsedCount -= 1;
                                 if (svc.UsedCount < 0)

@@ -108,7 +108,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
             // If this change is associated to a service contract, update the used amount of the contract
             if (bool.Parse(uxHiddenField_ApplyTimeWorkedToServiceContract.Value) &&
-                    CurrentChange.ServiceContract.DurationCountType == (long)DurationCountType.TimeWorked)
+                    CurrentChange.ServiceContract.DurationCountType == (long)DurationCountType.Hours)
             {
                 if (hours != 0 || minutes != 0)// TimeWorked was set so we need to update the service contract
                 {
@@ -125,8 +125,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     notifcation.DateCreated = DateTime.Now;
                     notifcation.InitiatingSupportRep = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                     notifcation.ServiceContract = new ServiceContract(CurrentChange.ServiceContract.Identifier);
-                    notifcation.ServiceContractEvent = ServiceContractNotificationEvent.ServiceContractChanged;
-                    notifcation.Message = string.Format("{0}:{1}", ((int)ServiceContactNotificationMessageType.WorkItemMinutesAdded).ToString(),
+                    notifcation.ServiceContractEvent = ServiceContractNotificationEvent.DecrementContract;
+                    notifcation.Message = string.Format("{0}:{1}", ((int)EntityTypes.Change).ToString(),
                     CurrentChange.Identifier);
                     notifcation.Guid = Guid.NewGuid();
                     ServiceContractNotificationService.Save(notifcation);
@@ -297,7 +297,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             {
                 uxLinkButton_RemoveRelatedIncidents.Visible = true;
             }
-            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModify) && !AllowEdit)
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) && !AllowEdit)
             {
                 uxcs_Categories.Disabled = true;
                 uxLinkButton_RemoveRelatedIncidents.Visible = false;
@@ -338,7 +338,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             {
                 uxUIP_Select.UrgencyEnabled = false;
             }
-            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModifyGroup) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeCanModifyAssignee)))
+            if (!(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route_By_Group_Only) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route)))
             {
                 uxAssigneeInfo.Enabled = false;
             }

@@ -118,19 +118,19 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 PlaceNotificationInQueue(ChangeNotificationEvent.Closed, historyData);
             }
 
-            if ((events & ChangeNotificationEvent.Escalated) > 0)
+            if ((events & ChangeNotificationEvent.Reassignment) > 0)
             {
-                PlaceNotificationInQueue(ChangeNotificationEvent.Escalated, historyData);
+                PlaceNotificationInQueue(ChangeNotificationEvent.Reassignment, historyData);
             }
 
-            if ((events & ChangeNotificationEvent.Updated) > 0)
+            if ((events & ChangeNotificationEvent.WorkHistoryAdd) > 0)
             {
-                PlaceNotificationInQueue(ChangeNotificationEvent.Updated, historyData);
+                PlaceNotificationInQueue(ChangeNotificationEvent.WorkHistoryAdd, historyData);
             }
 
-            if ((events & ChangeNotificationEvent.ServerCommunication) > 0)
+            if ((events & ChangeNotificationEvent.ResultsRecorded) > 0)
             {
-                PlaceNotificationInQueue(ChangeNotificationEvent.ServerCommunication, historyData);
+                PlaceNotificationInQueue(ChangeNotificationEvent.ResultsRecorded, historyData);
             }
 
         }
@@ -157,9 +157,9 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 notification.Message = "COMMENT: " + uxHiddenField_RoutingComments.Value;
             }
 
-            // The history entry becomes the message when ChangeNotificationEvent.Updated
+            // The history entry becomes the message when ChangeNotificationEvent.WorkHistoryAdd
             // is chosen and a ChangeWorkHistory object is given.
-            if (ChangeNotificationEvent.Updated == notificationEvent && null != historyData)
+            if (ChangeNotificationEvent.WorkHistoryAdd == notificationEvent && null != historyData)
             {
                 notification.Message = historyData.Entry;
             }
@@ -195,7 +195,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             changeNotification.DateCreated = DateTime.Now;
 
-            changeNotification.ChangeEvent = ChangeNotificationEvent.CustomerCommunication;
+            changeNotification.ChangeEvent = ChangeNotificationEvent.CustomerWorkHistoryAdd;
             changeNotification.Message = notification.Entry;
 
             ChangeNotificationService.Save(changeNotification);

@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             FenvoliaRadMenuItem newRelatedChangeMenu;
 
             // new change
-            if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskChangesCreateNewChange ) )
+            if ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.Change_Create_New ) )
             {
                 newChangeMenu.Items.Add( new FenvoliaRadMenuItem( "Change...", string.Format( "javascript:window.open('{0}');", ResolveClientUrl( "~/Change/default.aspx" ) ), menuText, menuClientId ) );
                 newRelatedChangeMenu = new FenvoliaRadMenuItem( "Related Change...", string.Format( "javascript:window.open('{0}?ParentID={1}');", ResolveClientUrl( string.Format( "~/Change/default.aspx" ) ), CurrentChange.Identifier.ToString() ), menuText, menuClientId );
@@ -63,7 +63,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             // new incident
             // should we show the associated incidents options
-            if ( PreviousStatus.Type != ChangeStatusTypes.Closed && AllowEdit && CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskIncidentsWriteExisting ) && !CurrentChange.IsPendingApproval )
+            if ( PreviousStatus.Type != ChangeStatusTypes.Closed && AllowEdit && CurrentRepProxyService.IsInRole( PermissionRoleTypes.Incident_Create_New ) && !CurrentChange.IsPendingApproval )
             {
                 // $get looks up the literal id, so the hidden field must render on the client with
                 // exactly that id. Setting it to 'true' marks that a related incident window was
@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             // new purchase
             if ( SysConfig.Global.UsePurchasing && AllowEdit && CurrentChange.Status.Type != ChangeStatusTypes.Closed)
             {
-                if ( !CurrentChange.IsNew && CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskPurchasingWriteToChange ))
+                if ( !CurrentChange.IsNew && CurrentRepProxyService.IsInRole( PermissionRoleTypes.Purchasing_Author_Requests ))
                 {
                     uxLinkButton_AssociateNewPurchase.Visible = true;
                     // The trailing return false stops the link button from posting back after
@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 uxLinkButton_AssociateExistingPurchase.Visible = true;
                 // The enum values are written into the script as integers, so renumbering either
                 // enum changes what the client sends back.
-                uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedPurchaseIds.ClientID, (int) CallingContextTypes.Change, (int) WorkItemOnChangeEvents.AssociatePurchaseToChange );
+                uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedPurchaseIds.ClientID, (int) EntityTypes.Change, (int) EntityTypes.Purchase );
             }
             else
             {
@@ -123,7 +123,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             // associated problems and newissue problems
             if ( PreviousStatus.Type != ChangeStatusTypes.Closed &&
-                 CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskProblemsWriteToChange ) && !CurrentChange.IsPendingApproval && SysConfig.Global.UseProblemManagement )
+                 CurrentRepProxyService.IsInRole( PermissionRoleTypes.Problem_Create_New ) && !CurrentChange.IsPendingApproval && SysConfig.Global.UseProblemManagement )
             {
                 // This script hides both problem menu items by their Value strings once a new
                 // problem window is opened. Those values are set on the items below and in the
@@ -145,14 +145,14 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
 
             // associated purchases
-            if ( !CurrentChange.IsNew && SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskPurchasingWriteToChange ) && !CurrentChange.IsPendingApproval && CurrentChange.Status.Type != ChangeStatusTypes.Closed )
+            if ( !CurrentChange.IsNew && SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole( PermissionRoleTypes.Purchasing_Author_Requests ) && !CurrentChange.IsPendingApproval && CurrentChange.Status.Type != ChangeStatusTypes.Closed )
             {
                 var purchaseMenu = new FenvoliaRadMenuItem( "Associated Purchase Request...", string.Format( "javascript:WorkItem.openPurchaseRequest('{0}', {1})", "Change", CurrentChange.Identifier ), menuText, menuClientId );
                 newChangeMenu.Items.Add( purchaseMenu );
             }
 
             // new asset
-            if ( uxRadTabStrip.Tabs[(int) Tab.Assets].Visible && CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskAssetsCreate ) )
+            if ( uxRadTabStrip.Tabs[2].Visible && CurrentRepProxyService.IsInRole( PermissionRoleTypes.Asset_Create_New ) )
             {
                 // The Tab enum value is used as an index into the tab strip, so the enum order
                 // must match the order of the tabs.
@@ -160,7 +160,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
 
             // new scan
-            if ( uxRadTabStrip.Tabs[(int) Tab.AssetScans].Visible && CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskAssetsRunScanWizard ) && !CurrentChange.IsPendingApproval )
+            if ( uxRadTabStrip.Tabs[3].Visible && CurrentRepProxyService.IsInRole( PermissionRoleTypes.Asset_Scan ) && !CurrentChange.IsPendingApproval )
             {
                 newChangeMenu.Items.Add( new FenvoliaRadMenuItem( "Scan...", "javascript:AssetScanViewer.openNewScan()", menuText, menuClientId ) );
                 uxToolbar_NewAssetScan.Visible = true;
@@ -218,15 +218,15 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 FenvoliaRadMenuItem associatedIncidentItem = new FenvoliaRadMenuItem( "Associate Incident" );
                 FenvoliaRadMenuItem associatedProblemItem = new FenvoliaRadMenuItem( "Associate Problem", string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}, false)", 
                                                                                                                uxHiddenField_RelatedProblemId.ClientID, 
-                                                                                                               (int) CallingContextTypes.Change, 
-                                                                                                               (int) WorkItemOnChangeEvents.AssociateProblem ), 
+                                                                                                               (int) EntityTypes.Change, 
+                                                                                                               (int) EntityTypes.Problem ), 
                                                                                                                menuText, menuClientId );
                 associatedProblemItem.Value = "associateProblem";
 
                 FenvoliaRadMenuItem disassociatedProblemItem = new FenvoliaRadMenuItem( "Disassociate Problem", "javascript:associateProblem(false)", menuText, menuClientId );
 
                 FenvoliaRadMenuItem associatedPurchaseItem = new FenvoliaRadMenuItem( "Associate Purchase", string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2})", 
-                    uxHiddenField_AssociatedPurchaseIds.ClientID, (int)CallingContextTypes.Change, (int)WorkItemOnChangeEvents.AssociatePurchaseToChange ), menuText, menuClientId );
+                    uxHiddenField_AssociatedPurchaseIds.ClientID, (int) EntityTypes.Change, (int) EntityTypes.Purchase ), menuText, menuClientId );
 
                 // active
                 associatedIncidentItem.Items.Add( GetAddIncidentRelationshipSubMenu( IncidentStatusTypes.Active, menuText, menuClientId ) );
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 else
                 {
                     uxLinkButton_AssociateExistingIncident.Visible = true;
-                    uxLinkButton_AssociateExistingIncident.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_RelatedIncidentIds.ClientID, (int) CallingContextTypes.Change, (int) WorkItemOnChangeEvents.AssociateIncidentToChange );
+                    uxLinkButton_AssociateExistingIncident.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_RelatedIncidentIds.ClientID, (int) EntityTypes.Change, (int) EntityTypes.Incident );
                 }
                 
 
@@ -289,7 +289,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     changeMenu.Items.Add( new FenvoliaRadMenuItem("Select Service Contract...",
                                                              string.Format(
                                                                  "javascript:WorkItem.selectNewServiceContract({0})",
-                                                                 (int) CallingContextTypes.Change), menuText,
+                                                                 (int) EntityTypes.Change), menuText,
                                                              menuClientId));
                     // The service contract control is enabled only here and is never disabled in
                     // this method.
@@ -326,7 +326,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 {
                     // The first hierarchy item is taken as the root of the workflow, so a workflow
                     // that is not new must hold at least one hierarchy item before this runs.
-                    WorkflowChange hierarchyChange = CurrentChange.Workflow.WorkflowHierarchy.Items[0];
+                    WorkflowItem hierarchyChange = CurrentChange.Workflow.WorkflowHierarchy.Items[0];
                     // Worked example: if the root item has ChangeId 42 and TemplateId 7, change 42
                     // gets template-current true and has-parent false, while change 50 gets
                     // child-of-template true and has-parent true. With TemplateId 0 both template
@@ -411,8 +411,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             // route
             if ( !CurrentChange.IsPendingApproval && 
-                ( CurrentChange.IsNew || ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskChangeReassignTicket ) || 
-                  CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskChangeReassignAssigneeGroup ) ) && 
+                ( CurrentChange.IsNew || ( CurrentRepProxyService.IsInRole( PermissionRoleTypes.Change_Route ) || 
+                  CurrentRepProxyService.IsInRole( PermissionRoleTypes.Change_Route_By_Group_Only ) ) && 
                 ( routConfig.GroupBased.Enabled || routConfig.LocationBased.Enabled || routConfig.NameBased.Enabled || routConfig.SkillsBased.Enabled ) ) )
             {
                 // The two separators and five items added here are addressed by position further
@@ -467,7 +467,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
 
             // select an asset
-            if ( AllowEdit && uxRadTabStrip.Tabs[(int) Tab.Assets].Visible && !CurrentChange.IsPendingApproval )
+            if ( AllowEdit && uxRadTabStrip.Tabs[2].Visible && !CurrentChange.IsPendingApproval )
             {
                 changeMenu.Items.Add( new FenvoliaRadMenuItem( "Select Asset...", "javascript:AssetViewer.selectAsset()", menuText, menuClientId ) );
                 uxToolbar_SelectAsset.Visible = true;
@@ -478,7 +478,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
 
             // add entry to work history
-            if ( CurrentChange.IsNew || AllowEdit || CurrentRepProxyService.IsInRole( PermissionRoleTypes.ViewTimersWorkHistories ) )
+            if ( CurrentChange.IsNew || AllowEdit || CurrentRepProxyService.IsInRole( PermissionRoleTypes.Change_Add_Work_History ) )
             {
                 changeMenu.Items.Add( new FenvoliaRadMenuItem( "Add to Work History...", "javascript:WorkItem.addEntryToWorkHistory('change')", menuText, menuClientId ) );
                 uxToolbar_AddWorkHistory.Visible = true;
@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
 
             // use workflow template
-            if ((CurrentChange.IsNew || AllowEdit) && CurrentRepProxyService.IsInRole( PermissionRoleTypes.HelpdeskChangesHierarchyTemplates ) && !CurrentChange.IsPendingApproval && CurrentChange.Workflow.IsNew)
+            if ((CurrentChange.IsNew || AllowEdit) && CurrentRepProxyService.IsInRole( PermissionRoleTypes.Change_Use_Workflows ) && !CurrentChange.IsPendingApproval && CurrentChange.Workflow.IsNew)
             {
                 // A hierarchy template can be applied only to a change that is not yet part of a
                 // workflow.

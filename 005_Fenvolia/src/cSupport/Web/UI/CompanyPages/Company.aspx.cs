@@ -1446,7 +1446,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             {
                 FenvoliaRadMenuItem findIncidentsMenu = new FenvoliaRadMenuItem("Incidents");
                 findIncidentsMenu.Items.Add(GetFindIncidentsSubMenu(IncidentStatusTypes.Open, name, menuClientId));
-                findIncidentsMenu.Items.Add(GetFindIncidentsSubMenu(IncidentStatusTypes.ComplianceWatch, name, menuClientId));
+                findIncidentsMenu.Items.Add(GetFindIncidentsSubMenu(IncidentStatusTypes.Closed, name, menuClientId));
                 findIncidentsMenu.Items.Add(GetFindAllIncidentsSubMenu(name, menuClientId));
                 findMenu.Items.Add(findIncidentsMenu);
             }

@@ -140,7 +140,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             Init_Menus();
 
             // Duplicating logic for Correspondence.LoadNew().  This method may be run later than the LoadNew() so it disables the Checkbox if there is a ServiceContarct present.
-            bool isServiceContractPresent = (SelectedIdentifiers != null && Module == CorrespondenceModule.ServiceContract) || Request.QueryString["ServiceContractID"] != null;
+            bool isServiceContractPresent = (SelectedIdentifiers != null && Module == QueryEngineModule.ServiceContract) || Request.QueryString["ServiceContractID"] != null;
 
             chkCCOthersToNotify.Visible = SysConfig.Global.OthersToNotifyEnabled && !isServiceContractPresent;
         }
@@ -231,32 +231,32 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             this.menuBar.Items[1].Items.Add(new FenvoliaRadMenuSeparatorItem());
 
             if ((Request.QueryString["IncidentID"] != null && Request.QueryString["IncidentID"] != string.Empty)
-                || (SelectedIdentifiers != null && Module == CorrespondenceModule.Incident))
+                || (SelectedIdentifiers != null && Module == QueryEngineModule.Incident))
             {
                 this.CreateIncludeIncidentMenu(this.menuBar.Items[1] as FenvoliaRadMenuItem);
             }
             else if ((Request.QueryString["ProblemID"] != null && Request.QueryString["ProblemID"] != string.Empty)
-                || (SelectedIdentifiers != null && Module == CorrespondenceModule.Problem))
+                || (SelectedIdentifiers != null && Module == QueryEngineModule.Problem))
             {
                 this.CreateIncludeProblemMenu(this.menuBar.Items[1] as FenvoliaRadMenuItem);
             }
             else if ((Request.QueryString["PurchaseID"] != null && Request.QueryString["PurchaseID"] != string.Empty)
-                || (SelectedIdentifiers != null && Module == CorrespondenceModule.Purchase))
+                || (SelectedIdentifiers != null && Module == QueryEngineModule.Purchase))
             {
                 this.CreateIncludePurchaseMenu(this.menuBar.Items[1] as FenvoliaRadMenuItem);
             }
             else if ((Request.QueryString["ChangeID"] != null && Request.QueryString["ChangeID"] != string.Empty)
-                || (SelectedIdentifiers != null && Module == CorrespondenceModule.Change))
+                || (SelectedIdentifiers != null && Module == QueryEngineModule.Change))
             {
                 this.CreateIncludeChangeMenu(this.menuBar.Items[1] as FenvoliaRadMenuItem);
             }
             else if ((Request.QueryString["ServiceContractID"] != null && Request.QueryString["ServiceContractID"] != string.Empty)
-                || (SelectedIdentifiers != null && Module == CorrespondenceModule.ServiceContract))
+                || (SelectedIdentifiers != null && Module == QueryEngineModule.ServiceContract))
             {
                 this.CreateIncludeServiceContractMenu(this.menuBar.Items[1] as FenvoliaRadMenuItem);
             }
             else if ((Request.QueryString["ConfigurationItemID"] != null && Request.QueryString["ConfigurationItemID"] != string.Empty)
-                || (SelectedIdentifiers != null && Module == CorrespondenceModule.ConfigurationItem))
+                || (SelectedIdentifiers != null && Module == QueryEngineModule.ConfigurationItems))
             {
                 this.CreateIncludeConfigurationItemMenu(this.menuBar.Items[1] as FenvoliaRadMenuItem);
             }
@@ -1197,27 +1197,27 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
             if (SelectedIdentifiers != null)
             {
-                switch (Module)
+                switch ((int)Module)
                 {
-                    case CorrespondenceModule.Incident:
+                    case QueryEngineModule.Incident:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new Incident(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
-                    case CorrespondenceModule.Problem:
+                    case QueryEngineModule.Problem:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new Problem(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
-                    case CorrespondenceModule.Change:
+                    case QueryEngineModule.Change:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new Change(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
-                    case CorrespondenceModule.Purchase:
+                    case QueryEngineModule.Purchase:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new Purchase(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
-                    case CorrespondenceModule.ServiceContract:
+                    case QueryEngineModule.ServiceContract:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new ServiceContract(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
-                    case CorrespondenceModule.ConfigurationItem:
+                    case QueryEngineModule.ConfigurationItems:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new ConfigurationItem(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
-                    case CorrespondenceModule.Customer:
+                    case QueryEngineModule.Customer:
                         correspondence = CorrespondenceService.GetPreview(correspondence, new Customer(int.Parse(SelectedIdentifiers[0])), chkCCOthersToNotify.Checked);
                         break;
                 }
@@ -1305,7 +1305,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
         {
             // Create a new Guid for the email attachments.
             txtEmailGuid.Value = Guid.NewGuid().ToString();
-            ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentType.CorrespondenceSent + @"&Guid=" + txtEmailGuid.Value;
+            ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value;
 
             // Initialize some date and time fields.
             lblDateValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.ShortDate);
@@ -1458,7 +1458,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
             chkCCOthersToNotify.Visible = true;
 
-            bool isServiceContractPresent = (SelectedIdentifiers != null && Module == CorrespondenceModule.ServiceContract) || Request.QueryString["ServiceContractID"] != null;
+            bool isServiceContractPresent = (SelectedIdentifiers != null && Module == QueryEngineModule.ServiceContract) || Request.QueryString["ServiceContractID"] != null;
 
             chkCCOthersToNotify.Checked = template.CcOthersToNotify && !isServiceContractPresent;
 
@@ -1496,7 +1496,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
         protected void LoadBlank()
         {
             this.HandlePopulatingDefaultFromAddresses();
-            drdPriority.SelectedValue = ((byte)CorrespondencePriority.Normal).ToString();
+            drdPriority.SelectedValue = ((byte)EmailPriority.Normal).ToString();
             
             chkCCOthersToNotify.Visible = true;
 
@@ -1602,11 +1602,11 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             
             if (!enabled)
             {
-                ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentType.CorrespondenceSent + @"&Guid=" + txtEmailGuid.Value + @"&ReadOnly=True";
+                ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value + @"&ReadOnly=True";
             }
             else
             {
-                ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentType.CorrespondenceSent + @"&Guid=" + txtEmailGuid.Value;
+                ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value;
             }
 
             lnkPreview.Visible = enabled;
@@ -1643,7 +1643,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             CorrespondenceRecipientCollection RecipientColl = new CorrespondenceRecipientCollection();
             CorrespondenceRecipientLoadSpan RecipientLS = new CorrespondenceRecipientLoadSpan(true);
 
-            RecipientColl = CorrespondenceRecipientCollectionService.Get(new Correspondence(int.Parse(txtID.Value)), RecipientLS);
+            RecipientColl = CorrespondenceRecipientCollectionService.Get(new Entities.Correspondence(int.Parse(txtID.Value)), RecipientLS);
 
             foreach (CorrespondenceRecipient recipient in RecipientColl)
             {
@@ -1670,9 +1670,9 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
         private void PopulatePriority()
         {
-            drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)CorrespondencePriority.Low), ((byte)CorrespondencePriority.Low).ToString()));
-            drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)CorrespondencePriority.Normal), ((byte)CorrespondencePriority.Normal).ToString()));
-            drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)CorrespondencePriority.High), ((byte)CorrespondencePriority.High).ToString()));
+            drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.Low), ((byte)EmailPriority.Low).ToString()));
+            drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.Normal), ((byte)EmailPriority.Normal).ToString()));
+            drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.High), ((byte)EmailPriority.High).ToString()));
 
         }
 
@@ -1695,7 +1695,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                     this.PopulateDefaultFromAddresses();
                 }
             }
-            else if (SelectedIdentifiers != null && Module == CorrespondenceModule.Incident)
+            else if (SelectedIdentifiers != null && Module == QueryEngineModule.Incident)
             {
                 if (SelectedIdentifiers.Length == 1) // Single incident
                 {
@@ -1951,9 +1951,9 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                         txtSendToFromTemplate.Enabled = false;
                     }
 
-                    switch (Module)
+                    switch ((int)Module)
                         {
-                            case CorrespondenceModule.Incident:
+                            case QueryEngineModule.Incident:
 
                                 //choose the Email account
                                 string strFrom = drdFrom.SelectedValue;
@@ -1973,41 +1973,41 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
                                 break;
 
-                            case CorrespondenceModule.Problem:
+                            case QueryEngineModule.Problem:
                                 CorrespondenceService.Send(
                                     correspondence, new Problem(int.Parse(identifier)), chkCCOthersToNotify.Checked, toSendToCoT);
 
                                 break;
 
-                            case CorrespondenceModule.Purchase:
+                            case QueryEngineModule.Purchase:
                                 CorrespondenceService.Send(
                                     correspondence, new Purchase(int.Parse(identifier)), chkCCOthersToNotify.Checked, toSendToCoT);
 
                                 break;
 
-                            case CorrespondenceModule.ServiceContract:
+                            case QueryEngineModule.ServiceContract:
                                 CorrespondenceService.Send(
                                     correspondence, new ServiceContract(int.Parse(identifier)), chkCCOthersToNotify.Checked, toSendToCoT);
 
                                 break;
 
-                            case CorrespondenceModule.ConfigurationItem:
+                            case QueryEngineModule.ConfigurationItems:
                                 CorrespondenceService.Send(
                                     correspondence, new ConfigurationItem(int.Parse(identifier)), chkCCOthersToNotify.Checked, toSendToCoT);
 
                                 break;
 
-                            case CorrespondenceModule.Change:
+                            case QueryEngineModule.Change:
                                 CorrespondenceService.Send(correspondence, new Change(int.Parse(identifier)), chkCCOthersToNotify.Checked, toSendToCoT);
 
                                 break;
 
 
-                            case CorrespondenceModule.Customer:
+                            case QueryEngineModule.Customer:
                                 CorrespondenceService.Send(correspondence, new Customer(int.Parse(identifier)), chkCCOthersToNotify.Checked, toSendToCoT);
 
                                 break;
-                            case CorrespondenceModule.EndUserDashboard:
+                            case QueryEngineModule.DesktopContent:
                                 
                                 break;
                         }
@@ -2112,33 +2112,33 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
                     if (!(isProblem || isChange))
                     {
-                        if (!(fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportIncidecntSendExternalEmailNone) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportIncidecntSendExternalEmailOwner) && assignee == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportIncidentSendExternalEmailLogger) && author == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportIncidentSendExternalEmailSupportGroup) && repGroups.Contains(group)) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportIncidentSendExternalEmailLocation) && incidentLocation != -1 && repLocation != -1 && (incidentLocation == repLocation))))
+                        if (!(fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned) && assignee == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Authored) && author == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Groups) && repGroups.Contains(group)) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Location) && incidentLocation != -1 && repLocation != -1 && (incidentLocation == repLocation))))
                         {
                             DenyPermission();
                         }
                     }
                     else if (isProblem)
                     {
-                        if (!(fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportProblemSendExternalEmailNone) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportProblemSendExternalEmailOwner) && assignee == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportProblemSendExternalEmailLogger) && author == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportProblemSendExternalEmailSupportGroup) && repGroups.Contains(group)) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportProblemSendExternalEmailLocation) && incidentLocation != -1 && repLocation != -1 && (incidentLocation == repLocation))))
+                        if (!(fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_All) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Assigned) && assignee == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Authored) && author == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Groups) && repGroups.Contains(group)) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Location) && incidentLocation != -1 && repLocation != -1 && (incidentLocation == repLocation))))
                         {
                             DenyPermission();
                         }
                     }
                     else if (isChange)
                     {
-                        if (!(fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportChangeSendExternalEmailNone) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportChangeSendExternalEmailOwner) && assignee == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportChangeSendExternalEmailLogger) && author == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportChangeSendExternalEmailSupportGroup) && repGroups.Contains(group)) ||
-                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportChangeSendExternalEmailLocation) && incidentLocation != -1 && repLocation != -1 && (incidentLocation == repLocation))))
+                        if (!(fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Assigned) && assignee == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Authored) && author == fenvolia.CurrentRepProxyService.SupportRepresentative.Identifier) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Groups) && repGroups.Contains(group)) ||
+                            (fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_My_Location) && incidentLocation != -1 && repLocation != -1 && (incidentLocation == repLocation))))
                         {
                             DenyPermission();
                         }
@@ -2146,7 +2146,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                 }
                 else if (isPurchase)
                 {
-                    if ((!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportPurchasesSendExternalApprovedEmail)) || !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportPurchasesSendExternalRequestEmail))
+                    if ((!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Orders)) || !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Requests))
                     {
                         int purchaseId = int.Parse(Request.QueryString["PurchaseID"]);
                         PurchaseLoadSpan loadSpan = new PurchaseLoadSpan(false);
@@ -2155,7 +2155,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
                         Purchase purchase = PurchaseService.Get(purchaseId, loadSpan);
 
-                        if ((!purchase.IsRequest && !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportPurchasesSendExternalApprovedEmail)) || (purchase.IsRequest && !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportPurchasesSendExternalRequestEmail)))
+                        if ((!purchase.IsRequest && !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Orders)) || (purchase.IsRequest && !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Requests)))
                         {
                             DenyPermission();
                         }
@@ -2163,10 +2163,10 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                 }
                 else if (isServiceContract)
                 {
-                    if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportServiceContractSendExternalEmailForAllContractTypes))
+                    if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_All))
                     {
-                        if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportServiceContractSendExternalEmailForAllContractTypes) &&
-                            fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportServiceContractSendExternalEmailForSupportContracts))
+                        if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_All) &&
+                            fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_Active))
                         {
                             int serviceContractId = int.Parse(Request.QueryString["ServiceContractID"]);
                             ServiceContractLoadSpan loadSpan = new ServiceContractLoadSpan(false);
@@ -2174,13 +2174,13 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
                             ServiceContract serviceContract = ServiceContractService.Get(serviceContractId, loadSpan);
 
-                            if (serviceContract.Status.Type != ServiceContractStatusType.Active)
+                            if (serviceContract.Status.Type != ServiceContractStatusTypes.Active)
                             {
                                 DenyPermission();
                             }
                         }
-                        else if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportServiceContractSendExternalEmailForAllContractTypes) &&
-                            !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportServiceContractSendExternalEmailForSupportContracts))
+                        else if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_All) &&
+                            !fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_Active))
                         {
                             DenyPermission();
                         }
@@ -2188,12 +2188,12 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
                 }
                 else if (isConfigurationItem)
                 {
-                    if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportConfigurationItemSendExternalEmail))
+                    if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Edit))
                     {
                         DenyPermission();
                     }
                 }
-                else if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SupportServiceDesktopUse))
+                else if (!fenvolia.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
                 {
                     DenyPermission();
                 }

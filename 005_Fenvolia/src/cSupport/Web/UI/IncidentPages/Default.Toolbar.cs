@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			// initializing hierarchy link
 			if (incidentIsWorkflowParent || incidentIsWorkflowChild || currentIncidentHasParent || currentIncidentHasDependents)
 				uxLinkButton_ViewHierarchy.Visible = true;
-			else if (CurrentIncident.Status.Type == (int)IncidentStatusTypes.Template || CurrentIncident.GeneratedDate == DateTime.MinValue)
+			else if (CurrentIncident.Status.Type == (int)IncidentStatusTypes.Scheduled || CurrentIncident.GeneratedDate == DateTime.MinValue)
 			{
 				// Templates and ungenerated incidents show the hierarchy link only when their
 				// template is a hierarchy template.
@@ -73,23 +73,23 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			{
 				// A DateTime.MinValue GeneratedDate marks an incident not yet generated, and those
 				// are never offered Reopen.
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentReopen) && CurrentIncident.GeneratedDate != DateTime.MinValue)
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Status) && CurrentIncident.GeneratedDate != DateTime.MinValue)
 					workMenu.Items.Add(new FenvoliaRadMenuItem("Reopen", "javascript:reopenIncident()", parent, menuClientId));
 
 				// setting up add to work history opportunity
 				Group group = new Group(GetIntFieldValue(uxHiddenField_GroupId));
 				// Everything is gated by AllowAddWorkHistoryOnClosedIncidents, including
-				// AllowWorkHistoryWhenForbidden. Under that setting any one permission branch is
+				// Incident_Add_Work_History. Under that setting any one permission branch is
 				// enough. The group comes from the hidden field, not from the incident. Both
 				// locations must be saved so that two unset locations never count as a match.
 				if (SysConfig.Incident.WorkHistory.AllowAddWorkHistoryOnClosedIncidents &&
-					(CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentModify)
-					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentModifyIfPrevious) && CurrentIncident.PreviousAssignee == CurrentRepProxyService.SupportRepresentative
-					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentModifyIfAuthor) && CurrentIncident.Author == CurrentRepProxyService.SupportRepresentative
-					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentModifyIfGroupMember) && CurrentRepProxyService.SupportRepresentative.Groups.Contains(group)
-					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentModifyIfLocationMember) && CurrentIncident.PreviousAssignee.Location.IsNew == false
+					(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All)
+					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned) && CurrentIncident.PreviousAssignee == CurrentRepProxyService.SupportRepresentative
+					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Authored) && CurrentIncident.Author == CurrentRepProxyService.SupportRepresentative
+					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Groups) && CurrentRepProxyService.SupportRepresentative.Groups.Contains(group)
+					|| (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Location) && CurrentIncident.PreviousAssignee.Location.IsNew == false
 					&& CurrentRepProxyService.SupportRepresentative.Location.IsNew == false && CurrentIncident.PreviousAssignee.Location == CurrentRepProxyService.SupportRepresentative.Location) ||
-					CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowWorkHistoryWhenForbidden))))))
+					CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Work_History))))))
 					workMenu.Items.Add(addToWorkHistoryMenuItem);
 			}
 			else
@@ -167,7 +167,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 
 				// setting up add to hierarchy opportunity
-				if (!CurrentIncident.IsPendingApproval && AllowEdit && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Template)
+				if (!CurrentIncident.IsPendingApproval && AllowEdit && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
 				{
 					// add to hierarcy menu elements
 					// create hierarchy menu item
@@ -228,7 +228,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 				// setting up route/change group opportunity
 				if (!CurrentIncident.IsPendingApproval && (CurrentIncident.IsNew ||
-					((CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentChangeGroup)) ||
+					((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only)) ||
 					(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route))) &&
 					(routingConfig.GroupBased.Enabled || routingConfig.LocationBased.Enabled || routingConfig.NameBased.Enabled || routingConfig.SkillsBased.Enabled)))
 				{
@@ -257,7 +257,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					// Depends only on configuration, not on approval state or AllowEdit. The
 					// relation type is passed to the client as its integer value.
 					workMenu.Items.Add(new FenvoliaRadMenuItem("Select Service Contract...",
-						string.Format("javascript:WorkItem.selectNewServiceContract({0})", (int)ServiceContractRelationTypes.Incident), parent, menuClientId));
+						string.Format("javascript:WorkItem.selectNewServiceContract({0})", (int)EntityTypes.Incident), parent, menuClientId));
 					uxServiceContractInfo.Enabled = true;
 				}
 
@@ -275,7 +275,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					uxToolbar_SelectAsset.Visible = false;
 				}
 				// setting up add work history opportunity
-				if (CurrentIncident.IsNew || AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowWorkHistoryWhenForbidden))
+				if (CurrentIncident.IsNew || AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Work_History))
 				{
 					// The same addToWorkHistoryMenuItem instance serves both branches. Only one
 					// branch runs, so it is added at most once.
@@ -291,7 +291,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			// setting up use template opportunity
 			if ((CurrentIncident.IsNew || AllowEdit) &&
 				!CurrentIncident.IsPendingApproval &&
-				CurrentIncident.Status.Type != (int)IncidentStatusTypes.Template)
+				CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
 			{
 				// Outside the closed/not-closed split, so an editable closed incident can also use
 				// a template.
@@ -302,8 +302,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			{
 				uxToolbar_UseTemplate.Visible = false;
 			}
-			// Same rule as the incident template, plus the IncidentDependence role.
-			if ((CurrentIncident.IsNew || AllowEdit) && !CurrentIncident.IsPendingApproval && CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentDependence) && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Template)
+			// Same rule as the incident template, plus the Incident_Use_Workflows role.
+			if ((CurrentIncident.IsNew || AllowEdit) && !CurrentIncident.IsPendingApproval && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Use_Workflows) && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
 			{
 				workMenu.Items.Add(new FenvoliaRadMenuItem("Use Hierarchy Template...", "javascript:useWorkflowTemplate()", parent, menuClientId));
 				uxToolbar_UseWorkflowTemplate.Visible = true;
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 			// setting up schedule opportunity
 			if ((CurrentIncident.IsNew && CurrentIncident.Parent.IsNew && !CurrentIncident.IsPendingApproval) ||
-			    (CurrentIncident.Status.Type == (int)IncidentStatusTypes.Template && CurrentIncident.GeneratedDate == DateTime.MinValue))
+			    (CurrentIncident.Status.Type == (int)IncidentStatusTypes.Scheduled && CurrentIncident.GeneratedDate == DateTime.MinValue))
 			{
 				if (workMenu.Items.Count > 2) workMenu.Items.Add(new FenvoliaRadMenuSeparatorItem());
 				
@@ -356,8 +356,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			}
 
 			// setting up close related problem opportunity
-			if (SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentReopen) &&
-				CurrentIncident.Status.Type != (int)IncidentStatusTypes.Closed && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Template)
+			if (SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Status) &&
+				CurrentIncident.Status.Type != (int)IncidentStatusTypes.Closed && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
 			{
 				// The problem query runs only after the configuration, role and status checks
 				// pass.
@@ -387,7 +387,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				{
 					// Needs a saved incident, because its identifier and number are placed in the
 					// new change page's query string.
-					if (!CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeNewFromIncident))
+					if (!CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
 					{
 						uxLinkButton_AssociateNewChange.Visible = true;
 						// Opens the change page in a new window. Returning false keeps the link
@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					// uxHiddenField_AssociatedChangeIds. The two integers are the source and
 					// target work item types.
 					uxLinkButton_AssociateExistingChange.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-					  uxHiddenField_AssociatedChangeIds.ClientID, (int)WorkItemTypes.Incident, (int)WorkItemTypes.Change);
+					  uxHiddenField_AssociatedChangeIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Change);
 				}
 				else
 					uxLinkButton_AssociateNewChange.Visible = uxLinkButton_AssociateExistingChange.Visible = false;
@@ -408,7 +408,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 				if (SysConfig.Global.UsePurchasing)
 				{
-					if (!CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseNewFromIncident))
+					if (!CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
 					{
 						uxLinkButton_AssociateNewPurchase.Visible = true;
 						uxLinkButton_AssociateNewPurchase.OnClientClick = string.Format("javascript:window.open('../Purchase/Default.aspx?IncidentID={0}&IncidentNumber={1}'); return false;",
@@ -421,7 +421,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					// Same pattern as the change link, writing purchase ids into
 					// uxHiddenField_AssociatedPurchaseIds.
 					uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-						uxHiddenField_AssociatedPurchaseIds.ClientID, (int)WorkItemTypes.Incident, (int)WorkItemTypes.Purchase);
+						uxHiddenField_AssociatedPurchaseIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Purchase);
 				}
 				else
 				{

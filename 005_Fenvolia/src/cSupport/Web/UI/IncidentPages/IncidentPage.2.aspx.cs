@@ -92,13 +92,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     // Built from the hidden group id only, for the membership check below.
                     Group group = new Group(GetIntFieldValue(uxHiddenField_GroupId));
 
-                    // Denied when the status is ClosedLegacy. Otherwise denied only when the rep
-                    // lacks EditClosedIncidents and every scoped role fails: assigned (previous
-                    // assignee), authored, group, or location. Holding EditClosedIncidents skips
+                    // Denied when the status is Closed. Otherwise denied only when the rep
+                    // lacks Incident_Edit_All and every scoped role fails: assigned (previous
+                    // assignee), authored, group, or location. Holding Incident_Edit_All skips
                     // all scope checks. For location, an unsaved location on either side counts as
                     // no match, so two reps without a location never match.
-                    if (PreviousStatus.Type == IncidentStatusTypes.ClosedLegacy ||
-                        (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditClosedIncidents) &&
+                    if (PreviousStatus.Type == IncidentStatusTypes.Closed ||
+                        (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All) &&
                         (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Assigned)
                         || (CurrentIncident.PreviousAssignee != CurrentRepProxyService.SupportRepresentative))
                         && (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_My_Authored)
@@ -196,9 +196,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             LoadCustomFields();
             uxWorkItemAttachments.m_ReadOnly = false;
 
-            // ClosedLegacy takes precedence over approval state. A new incident gets neither the
+            // A closed incident takes precedence over approval state. A new incident gets neither the
             // open nor the closed UI.
-            if (PreviousStatus.Type == IncidentStatusTypes.ClosedLegacy)
+            if (PreviousStatus.Type == IncidentStatusTypes.Closed)
             {
                 LoadClosedIncidentUI();
             }
@@ -288,14 +288,14 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             // Colons in the date become '|', e.g. "10:30" becomes "10|30".
             uxLinkButton_ViewTimeline.OnClientClick = string.Format("window.open('../common/pages/Timeline.aspx?WorkItemId={0}&WorkItemNumber={1}&EntityType={2}&HistoryType={3}&InitialDateTime={4}'); return false;",
-               CurrentIncident.Identifier, CurrentIncident.Number, (int)WorkItemType.Incident, (int)GetHistoryTypeSelection(), DateFormatter.FormatDate(CurrentIncident.CreatedDate).Replace(":", "|"));
+               CurrentIncident.Identifier, CurrentIncident.Number, (int)Fenvolia.cSupport.Enums.SupportedHistoryEntities.Incident, (int)GetHistoryTypeSelection(), DateFormatter.FormatDate(CurrentIncident.CreatedDate).Replace(":", "|"));
 
         }
 
         /// <summary>
         /// Load spans keep the lookups to name, email and company name. Add and remove links appear
         /// only in local-members mode, for an incident not pending approval, when the rep may edit
-        /// it or is creating it with CustomizeNotifications.
+        /// it or is creating it with Incident_Create_New.
         /// </summary>
         private void LoadOthersToNotify()
         {
@@ -312,7 +312,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             if (uxOthersToNotify_Incident.ShowLocalMembersOnly && !CurrentIncident.IsPendingApproval)
             {
-                if (AllowEdit || (CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.CustomizeNotifications)))
+                if (AllowEdit || (CurrentIncident.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New)))
                 {
                     uxOthersToNotify_Incident.ShowAddRemoveLinks = true;
                 }

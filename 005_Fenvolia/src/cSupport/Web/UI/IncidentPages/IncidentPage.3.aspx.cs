@@ -18,6 +18,8 @@ using Fenvolia.Common.userControls;
 using Telerik.Web.UI;
 using mivaTix.Framework;
 using mivaTix.Framework.Web;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
+using ApproverType = Fenvolia.cSupport.Workflow.Entities.ApproverType;
 
 namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {
@@ -49,11 +51,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 int identifier = int.Parse(overriderInfo[1]);
                 switch (int.Parse(overriderInfo[0]))
                 {
-                    case (int)ApproverTypes.Customer:
+                    case (int)ApproverType.Customer:
                         SelectedOverrider = new Customer(identifier, customerLoadSpan);
                         break;
 
-                    case (int)ApproverTypes.SupportRepresentative:
+                    case (int)ApproverType.SupportRepresentative:
                         SelectedOverrider = new SupportRepresentative(identifier, repLoadSpan);
                         break;
                 }
@@ -244,18 +246,18 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             if (approvalOption != null) approvalOption.Value = ((int)HistoryTypes.Approval).ToString();
             auditOption.Value = ((int)HistoryTypes.Audit).ToString();
-            if (customerOption != null) customerOption.Value = ((int)HistoryTypes.Customer).ToString();
-            if (slaOption != null) slaOption.Value = ((int)HistoryTypes.Sla).ToString();
-            workOption.Value = ((int)HistoryTypes.Work).ToString();
+            if (customerOption != null) customerOption.Value = ((int)HistoryTypes.CustomerWorkHistory).ToString();
+            if (slaOption != null) slaOption.Value = ((int)HistoryTypes.SLAHistory).ToString();
+            workOption.Value = ((int)HistoryTypes.RepWorkHistory).ToString();
             correspondenceOption.Value = ((int)HistoryTypes.Correspondence).ToString();
 
             if (Request.Cookies["Incident"] != null)
             {
                 int historyselect = int.Parse(Request.Cookies["Incident"].Values["HistoryType"]);
-                if ((historyselect & (int)HistoryTypes.Work) > 0 && workOption != null) workOption.Selected = true;
-                if ((historyselect & (int)HistoryTypes.Customer) > 0 && customerOption != null) customerOption.Selected = true;
+                if ((historyselect & (int)HistoryTypes.RepWorkHistory) > 0 && workOption != null) workOption.Selected = true;
+                if ((historyselect & (int)HistoryTypes.CustomerWorkHistory) > 0 && customerOption != null) customerOption.Selected = true;
                 if ((historyselect & (int)HistoryTypes.Audit) > 0 && auditOption != null) auditOption.Selected = true;
-                if ((historyselect & (int)HistoryTypes.Sla) > 0 && slaOption != null) slaOption.Selected = true;
+                if ((historyselect & (int)HistoryTypes.SLAHistory) > 0 && slaOption != null) slaOption.Selected = true;
                 if ((historyselect & (int)HistoryTypes.Approval) > 0 && SysConfig.Incident.Approvals.Enabled && approvalOption != null) approvalOption.Selected = true;
                 if ((historyselect & (int)HistoryTypes.Correspondence) > 0 && correspondenceOption != null) correspondenceOption.Selected = true;
             }
@@ -271,18 +273,18 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
             if (SysConfig.Incident.Approvals.Enabled)
             {
-                uxDropDownList_ApprovalActions.Items[0].Value = ((int) ApprovalTypes.Standard).ToString();
-                uxDropDownList_ApprovalActions.Items[1].Value = ((int) ApprovalTypes.Approve).ToString();
-                uxDropDownList_ApprovalActions.Items[2].Value = ((int) ApprovalTypes.Decline).ToString();
-                uxDropDownList_ApprovalActions.Items[3].Value = ((int) ApprovalTypes.Deferred).ToString();
-                uxDropDownList_ApprovalActions.Items[4].Value = ((int) ApprovalTypes.Override).ToString();    
+                uxDropDownList_ApprovalActions.Items[0].Value = ((int) ApprovalRequestAction.Null).ToString();
+                uxDropDownList_ApprovalActions.Items[1].Value = ((int) ApprovalRequestAction.Approve).ToString();
+                uxDropDownList_ApprovalActions.Items[2].Value = ((int) ApprovalRequestAction.Decline).ToString();
+                uxDropDownList_ApprovalActions.Items[3].Value = ((int) ApprovalRequestAction.CommentOny).ToString();
+                uxDropDownList_ApprovalActions.Items[4].Value = ((int) ApprovalRequestAction.CancelApproval).ToString();    
             }
             
             RefreshHistory();
 
             uxExpandHistoryLink.HRef = "javascript:WorkItem.expandHistory('" + CurrentIncident.Number + "', " + (int)GetHistoryTypeSelection() + ", " + (int)GetAvailableHistoryOptions() + ")";
             uxExpandApprovalHistoryLink.HRef = String.Format("javascript:WorkItem.expandHistory('{0}', {1}, {2});", CurrentIncident.Number, (int)HistoryTypes.Approval, (int)GetAvailableHistoryOptions());
-            if (!CurrentIncident.IsNew && !AllowEdit && !Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.ApproveIncidents))
+            if (!CurrentIncident.IsNew && !AllowEdit && !Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Work_History))
                 lbAddWorkHistory.Visible = false;
 
             uxWorkItemAttachments.m_strIncidentNumber = CurrentIncident.Number;

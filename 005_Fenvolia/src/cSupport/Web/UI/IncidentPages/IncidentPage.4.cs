@@ -316,14 +316,14 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             using (Data.Proxy.IncidentNotificationProxyService proxyIncidentService = new Data.Proxy.IncidentNotificationProxyService())
             {
                 incidentNotification = new Data.Proxy.IncidentNotification();
-                // A PriorityChanged flag takes over, and the other flags in events are not queued
+                // An Acknowledgment flag takes over, and the other flags in events are not queued
                 // in that call. The incident is fetched again through IncidentService instead of
                 // using CurrentIncident.
-                if ((events & IncidentNotifcationEvent.PriorityChanged) > 0)
+                if ((events & IncidentNotifcationEvent.Acknowledgment) > 0)
                 {
                     IncidentNotificationService incidentNotificationService = new IncidentNotificationService();
                     incidentNotification = incidentNotificationService.GetNotification(IncidentService.Get(CurrentIncident.Identifier, new IncidentLoadSpan(false)), events);
-                    incidentNotification.EventType = IncidentNotifcationEvent.PriorityChanged;
+                    incidentNotification.EventType = IncidentNotifcationEvent.Acknowledgment;
                     proxyIncidentService.AddNotification(incidentNotification);
                 }
                 else
@@ -341,7 +341,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     incidentNotification.IncidentResolution = CurrentIncident.IssueResolution;
                     incidentNotification.PreviousRep = new SupportRepresentative(CurrentIncident.PreviousAssignee.Identifier);
                     incidentNotification.InitiatingSupportRep = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
-                    // This message goes with Create, Route and ClosingRep. NewCustomerHistory
+                    // This message goes with Create, Route and Reopend. NewCustomerHistory
                     // replaces it with the history entry when historyData is given. The
                     // IncidentClosed notification, checked after it, then carries that text too.
                     if (uxHiddenField_RoutingComments.Value.Trim().Length > 0)
@@ -349,7 +349,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         incidentNotification.Message = "COMMENT: " + uxHiddenField_RoutingComments.Value;
                     }
                     // Each set flag adds the same notification object with its EventType changed.
-                    // The order is Create, Route, ClosingRep, NewCustomerHistory, IncidentClosed.
+                    // The order is Create, Route, Reopend, NewCustomerHistory, IncidentClosed.
                     if ((events & IncidentNotifcationEvent.Create) > 0)
                     {
                         incidentNotification.EventType = IncidentNotifcationEvent.Create;
@@ -360,9 +360,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         incidentNotification.EventType = IncidentNotifcationEvent.Route;
                         proxyIncidentService.AddNotification(incidentNotification);
                     }
-                    if ((events & IncidentNotifcationEvent.ClosingRep) > 0)
+                    if ((events & IncidentNotifcationEvent.Reopend) > 0)
                     {
-                        incidentNotification.EventType = IncidentNotifcationEvent.ClosingRep;
+                        incidentNotification.EventType = IncidentNotifcationEvent.Reopend;
                         proxyIncidentService.AddNotification(incidentNotification);
                     }
                     if ((events & IncidentNotifcationEvent.NewCustomerHistory) > 0)
@@ -479,7 +479,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 if (nHours != 0 || nMinutes != 0)
                 {
                     // AUTO posting will post nHours + nMinutes but not SuggestSitePost (configurable and cannot edit)
-                    if (SysConfig.Incident.CustWorkHistory.Enabled && SysConfig.Incident.CustWorkHistory.AutoPost == CustWHPostMethod.AutopostHours)
+                    if (SysConfig.Incident.CustWorkHistory.Enabled && SysConfig.Incident.CustWorkHistory.AutoPost == CustWHPostMethod.Automatically)
                     {
                         AddEntryToHistoryQueue(ref m_queCustomerWorkHistory, String.Format(HISTORY_INCIDENT_TIME_WORKED,
                             nHours.ToString(), nMinutes.ToString()));
@@ -512,7 +512,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     oNotification.DateCreated = DateTime.Now;
                     oNotification.InitiatingSupportRep = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                     oNotification.ServiceContract = new Entities.ServiceContract(CurrentIncident.ServiceContract.Identifier);
-                    oNotification.ServiceContractEvent = ServiceContractNotificationEvent.OverwriteUsedCount;
+                    oNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
                     oNotification.Message = String.Format("{0}:{1}", 16.ToString(), CurrentIncident.Identifier);
                     // Swarm #12666 - also set the guid
                     oNotification.Guid = Guid.NewGuid();

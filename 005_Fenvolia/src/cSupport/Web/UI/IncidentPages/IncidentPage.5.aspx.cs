@@ -9,6 +9,7 @@ using Fenvolia.cSupport.Data.Proxy.Config;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.Generated;
+using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Telerik.Web.UI;
 
@@ -101,12 +102,12 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			if (SysConfig.Knowledge.UseRightAnswers)
 			{
 				// Both option flags together give "CATS,DESC".
-				if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswerOption.AnswerCategory) > 0)
+				if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswersSearchOption.Categories) > 0)
 				{
 					uxHiddenField_RightAnswerOptions.Value = "CATS";
 				}
 
-				if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswerOption.ProblemDescription) > 0)
+				if ((SysConfig.Knowledge.RightAnswersSearchOptions & RightAnswersSearchOption.Description) > 0)
 				{
 					uxHiddenField_RightAnswerOptions.Value += ",DESC";
 				}
@@ -284,9 +285,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				uxLabelAlternateNumberReadOnly.Visible = !customNumberVisible;
 				uxHiddenField_RequireCustomNumberOnSave.Value = requireCustomNumberOnSave.ToString().ToLower();
 
-				// A courtesy email still in Generated status shows generation and conversion
+				// An incident from a schedule still in Scheduled status shows generation and conversion
 				// details instead of opened and closed dates.
-				if (CurrentIncident.Status.Type == IncidentStatusTypes.Generated && CurrentIncident.Source == IncidentSource.CourtesyEmail)
+				if (CurrentIncident.Status.Type == IncidentStatusTypes.Scheduled && CurrentIncident.Source == IncidentSource.Schedule)
 				{
 					uxDateInfo.DateGenerated = CurrentIncident.GeneratedDate;
 					uxDateInfo.GenerationAuthor = CurrentIncident.Author.DisplayName;
@@ -335,8 +336,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 
 				// Load the next escalation
-				if (CurrentIncident.CurrentSlaMatrix.NextEscalationEvent == NextEscalationEvent.END
-					|| CurrentIncident.CurrentSlaMatrix.NextEscalationEvent == NextEscalationEvent.WPAUSED
+				if (CurrentIncident.CurrentSlaMatrix.NextEscalationEvent == EscalationEvents.None
+					|| CurrentIncident.CurrentSlaMatrix.NextEscalationEvent == EscalationEvents.Closure
 					|| CurrentIncident.Status.Type == IncidentStatusTypes.Resolved
 					|| CurrentIncident.Status.Type == IncidentStatusTypes.Closed)
 				{
@@ -382,9 +383,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 				// Set the current status in the drop down (calls PopulateDestinationStatuses)
 				uxDropDownList_IncidentStatus.SelectedIncidentStatus = PreviousStatus;
-				if (PreviousStatus.Type == IncidentStatusTypes.Generated)
+				if (PreviousStatus.Type == IncidentStatusTypes.Scheduled)
 				{
-					// A status of Generated cannot be changed from this drop-down.
+					// A status of Scheduled cannot be changed from this drop-down.
 					uxDropDownList_IncidentStatus.Enabled = false;
 				}
 
@@ -428,8 +429,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				ltlTotalTimeWorkedHr.Text = (CurrentIncident.TotalTimeWorked / 60).ToString();
 				ltlTotalTimeWorkedMin.Text = (CurrentIncident.TotalTimeWorked % 60).ToString();
 
-				// A courtesy email that has been converted reads as opened "from" the email.
-				if (CurrentIncident.Status.Type != IncidentStatusTypes.Generated && CurrentIncident.Source == IncidentSource.CourtesyEmail)
+				// A generated incident reads as opened "from" its schedule.
+				if (CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled && CurrentIncident.Source == IncidentSource.Schedule)
 				{
 					uxDateInfo.OpenedVerb = "from";
 				}
@@ -508,53 +509,53 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			//REASSIGNMENT 3			//128
 			//REASSIGNMENT 4			//256
 			//CLOSURE					//512
-			if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.MP_YELLOW) > 0) //Medium Priority
+			if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Low) > 0) //Medium Priority
 			{
 				// The first matching flag wins, in the order listed above, so a value carrying
 				// several events shows only the earliest one. Acknowledgment is shown only when no
 				// other event flag is set and the feature is enabled.
 				uxDateInfo.NextEscalationEvent = "Medium Priority";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.HP_YELLOW) > 0) //High Priority
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Medium) > 0) //High Priority
 			{
 				uxDateInfo.NextEscalationEvent = "High Priority";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.EP_YELLOW) > 0) //Emergency Priority
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.High) > 0) //Emergency Priority
 			{
 				uxDateInfo.NextEscalationEvent = "Emergency Priority";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.EP_RED) > 0) //Emergency Priority
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Emergency) > 0) //Emergency Priority
 			{
 				uxDateInfo.NextEscalationEvent = "Emergency Priority";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.R1_RED) > 0) //Reassignment 1
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.FirstAutoRoute) > 0) //Reassignment 1
 			{
 				uxDateInfo.NextEscalationEvent = "Reassignment 1";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.R2_RED) > 0) //Reassignment 2
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.SecondAutoRoute) > 0) //Reassignment 2
 			{
 				uxDateInfo.NextEscalationEvent = "Reassignment 2";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.R3_RED) > 0) //Reassignment 3
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.ThirdAutoRoute) > 0) //Reassignment 3
 			{
 				uxDateInfo.NextEscalationEvent = "Reassignment 3";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.R4_RED) > 0) //Reassignment 4
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.FourthAutoRoute) > 0) //Reassignment 4
 			{
 				uxDateInfo.NextEscalationEvent = "Reassignment 4";
 			}
-			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.CL_RED) > 0) //Closure
+			else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Closure) > 0) //Closure
 			{
 				uxDateInfo.NextEscalationEvent = "Closure";
 			}
 			else if (SysConfig.Incident.Features.AcknowledgementEnabled &&
-				(CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.ACK) > 0) //Acknowledgment
+				(CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Acknowledgment) > 0) //Acknowledgment
 			{
 				uxDateInfo.NextEscalationEvent = "Acknowledgment";
 			}
 
 			//Warning
-			if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NextEscalationEvent.WARN) > 0) //Warning
+			if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Warning) > 0) //Warning
 			{
 				// A warning adds a suffix to the chosen event. MP_YELLOW together with WARN gives
 				// "Medium Priority Warning".

@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             bool isNew = CurrentIncident.IsNew;
             if (CurrentIncident.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitIssues))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
                 {
                     DenyPermission();
                     return;
@@ -43,14 +43,14 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             else
             {
                 if (!AllowEdit &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.SubmitIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.UnPublishIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.ScheduleIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.CloseIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.UnCloseIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.PublishCompleteIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssignIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tenants))
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Customer) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Priority) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Schedule_Recurring) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Status) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Urgency) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Impact) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only))
                 {
                     DenyPermission();
                     return;
@@ -88,7 +88,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
                 if (CurrentIncident.IsNew)
                 {
-                    CurrentIncident.Source = IncidentSource.Issues;
+                    CurrentIncident.Source = IncidentSource.DirectEntry;
 
                     if (CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled)
                     {
@@ -233,8 +233,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 {
                     if (!CurrentIncident.IsNew &&
                         CurrentIncident.Template.IsNew &&
-                        !CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssignIssues) &&
-                        !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tenants))
+                        !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route) &&
+                        !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only))
                     {
                         Response.Redirect("~/ErrorPages/CustomError.aspx?Title=" +
                                            HttpUtility.HtmlEncode("Permission Denied") + "&Message=" +
@@ -256,7 +256,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         historyEntry.IncidentNumber = CurrentIncident.Number;
                         historyEntry.TimeWorked = 0;
 
-                        historyProxy.SaveEntryToHistory(HistoryTypes.Issue, historyEntry);
+                        historyProxy.SaveEntryToHistory(HistoryTypes.IncidentRep, historyEntry);
                     }
 
                     if (uxHiddenField_ClearLoadBalRouteHistory.Value == "1" && !CurrentIncident.IsNew)
@@ -272,8 +272,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 if (!uxHiddenField_GroupId.Value.Equals(uxHiddenField_GroupId.Value) &&
                     !CurrentIncident.IsNew &&
                     CurrentIncident.Template.IsNew &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.AssignIssues) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Tenants))
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route) &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only))
                 {
                     Response.Redirect("~/ErrorPages/CustomError.aspx?Title=" +
                                       HttpUtility.HtmlEncode("Permission Denied") + "&Message=" +
@@ -378,15 +378,15 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         !isNew && !CurrentIncident.ServiceContract.IsNew && !preIncident.ServiceContract.IsNew && CurrentIncident.ServiceContract != preIncident.ServiceContract)
                     {
                         if (CurrentIncident.ServiceContract.ContractType != ServiceContractType.Null &&
-                            CurrentIncident.ServiceContract.ContractType != ServiceContractType.Courtesy &&
-                            (CurrentIncident.ServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
+                            CurrentIncident.ServiceContract.ContractType != ServiceContractType.Duration &&
+                            (CurrentIncident.ServiceContract.DurationCountType & DurationCountType.Incidents) > 0)
                         {
                             ServiceContractNotification scNotification = new ServiceContractNotification();
                             scNotification.Author = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                             scNotification.DateCreated = DateTime.Now;
                             scNotification.InitiatingSupportRep = new SupportRepresentative(scNotification.Author.Identifier);
                             scNotification.ServiceContract = new ServiceContract(CurrentIncident.ServiceContract.Identifier);
-                            scNotification.ServiceContractEvent = ServiceContractNotificationEvent.StateChanged;
+                            scNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
                             scNotification.Message = string.Format("{0}:{1}",
                                 16,
                                 CurrentIncident.Identifier);
@@ -415,8 +415,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                             ServiceContract revisedServiceContract = new ServiceContract(preIncident.ServiceContract.Identifier, preIncident.ServiceContract.LoadSpan);
 
                             if (revisedServiceContract.ContractType != ServiceContractType.Null &&
-                                revisedServiceContract.ContractType != ServiceContractType.Courtesy &&
-                                (revisedServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
+                                revisedServiceContract.ContractType != ServiceContractType.Duration &&
+                                (revisedServiceContract.DurationCountType & DurationCountType.Incidents) > 0)
                             {
                                 revisedServiceContract.UsedCount -= 1;
                                 if (revisedServiceContract.UsedCount < 0)
@@ -442,8 +442,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         ServiceContract preServiceContract = new ServiceContract(preIncident.ServiceContract.Identifier, CurrentIncident.ServiceContract.LoadSpan);
 
                         if (preIncident.ServiceContract.ContractType != ServiceContractType.Null &&
-                            preIncident.ServiceContract.ContractType != ServiceContractType.Courtesy &&
-                            (preIncident.ServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
+                            preIncident.ServiceContract.ContractType != ServiceContractType.Duration &&
+                            (preIncident.ServiceContract.DurationCountType & DurationCountType.Incidents) > 0)
                         {
                             preServiceContract.UsedCount -= 1;
                             if (preServiceContract.UsedCount < 0)
@@ -475,8 +475,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                         ServiceContract preServiceContract = new ServiceContract(preIncident.ServiceContract.Identifier, CurrentIncident.ServiceContract.LoadSpan);
 
                         if (preIncident.ServiceContract.ContractType != ServiceContractType.Null &&
-                            preIncident.ServiceContract.ContractType != ServiceContractType.Courtesy &&
-                            (preIncident.ServiceContract.DurationCountType & ServiceContractDurationCountType.Incidents) > 0)
+                            preIncident.ServiceContract.ContractType != ServiceContractType.Duration &&
+                            (preIncident.ServiceContract.DurationCountType & DurationCountType.Incidents) > 0)
                         {
                             preServiceContract.UsedCount -= 1;
                             if (preServiceContract.UsedCount < 0)

@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             Problem currentProblemClone = null;
             bool isNewProblem = false;
             bool closedIncidents = false;
-            ProblemNotificationEvent notificationEventToPublish = ProblemNotificationEvent.NO_NOTIFICATION;
+            ProblemNotificationEvent notificationEventToPublish = ProblemNotificationEvent.None;
 
             // Make sure the user has permission to perform the save.
             if (CurrentProblem.IsNew)
@@ -51,9 +51,9 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 if (!(AllowEdit ||
                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New) ||
                     CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Status) ||
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemPriority) ||
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemAlertNotification) ||
-                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemRoutingNotification)))
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Priority) ||
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route_By_Group_Only) ||
+                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route)))
                 {
                     DenyPermission();
                     return;
@@ -91,7 +91,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 if (CurrentProblem.IsNew)
                 {
                     isNewProblem = true;
-                    notificationEventToPublish = ProblemNotificationEvent.NEW_PROBLEM;
+                    notificationEventToPublish = ProblemNotificationEvent.Create;
                 }
 
                 string unaffectedAllWorkItems = String.Empty;
@@ -99,7 +99,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 if (!String.IsNullOrEmpty(CurrentProblem.WorkAround) && String.IsNullOrEmpty(currentProblemClone.WorkAround))
                 {
                     // state change to 'Yes' for workaround added
-                    notificationEventToPublish |= ProblemNotificationEvent.WORKAROUND_ENTERED;
+                    notificationEventToPublish |= ProblemNotificationEvent.WorkaroundFound;
 
                     // close incidents if workaround was added
                     if (Boolean.Parse(uxHiddenField_CloseRelatedIncidents.Value))
@@ -109,9 +109,9 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                     }
                 }
 
-                if (CurrentProblem.PublishedStatus == Convert.ToInt64(PublishedStatusType.Published) && currentProblemClone.PublishedStatus != Convert.ToInt64(PublishedStatusType.Published))
+                if (CurrentProblem.PublishedStatus == Convert.ToInt64(ProblemPublishedStatus.Published) && currentProblemClone.PublishedStatus != Convert.ToInt64(ProblemPublishedStatus.Published))
                 {
-                    notificationEventToPublish |= ProblemNotificationEvent.PUBLISHED;
+                    notificationEventToPublish |= ProblemNotificationEvent.PublishedToEud;
                 }
 
                 CurrentProblem.ModifiedBy = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 {
                     CurrentProblem.ClosedBy = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                     CurrentProblem.ClosedDate = saveTime;
-                    notificationEventToPublish |= ProblemNotificationEvent.PROBLEM_CLOSED;
+                    notificationEventToPublish |= ProblemNotificationEvent.Closed;
 
                     if (SysConfig.Problem.CloseIncidentOnProblemClose && !closedIncidents && Boolean.Parse(uxHiddenField_CloseRelatedIncidents.Value))
                     {
@@ -144,8 +144,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 // if we're saving the problem with a new routing assignee, let's do it.
                 if ((object)CurrentProblem.PreviousAssignee != CurrentProblem.Assignee)
                 {
-                    if (!CurrentProblem.IsNew && !(CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemAlertNotification) ||
-                        CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemsCanChangeProblemRoutingNotification)))
+                    if (!CurrentProblem.IsNew && !(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route_By_Group_Only) ||
+                        CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route)))
                     {
                         Response.Redirect("~/ErrorPages/CustomError.aspx?Title=" + HttpUtility.HtmlEncode("Permission Denied") + "&Message=" + HttpUtility.HtmlEncode("You do not have permission to route this problem."), true);
                     }
@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                     }
 
                     CurrentProblem.RouteCount++;
-                    notificationEventToPublish |= ProblemNotificationEvent.PROBLEM_ROUTED;
+                    notificationEventToPublish |= ProblemNotificationEvent.Reassignment;
                 }
 
                 ProblemService.Save(CurrentProblem);
@@ -182,8 +182,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                         "updateSourceIncident",
                         String.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})",
                             CurrentProblem.Identifier,
-                            (int)WorkItemType.Problem,
-                            (int)CacheHandleMessage.CacheUpdateRedirect),
+                            (int)EntityTypes.Incident,
+                            (int)EntityTypes.Problem),
                         true);
 
                     IncidentAuditHistory saveAuditEntry = new IncidentAuditHistory();
@@ -202,8 +202,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                         "updateSourceChange",
                         String.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})",
                             CurrentProblem.Identifier,
-                            (int)WorkItemType.Change,
-                            (int)CacheHandleMessage.CacheUpdateRedirect),
+                            (int)EntityTypes.Change,
+                            (int)EntityTypes.Problem),
                         true);
 
                     ChangeAuditHistory saveAuditEntry = new ChangeAuditHistory();
@@ -221,8 +221,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                         "updateSourcePurchase",
                         String.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})",
                             CurrentProblem.Identifier,
-                            (int)WorkItemType.Purchase,
-                            (int)CacheHandleMessage.CacheUpdateRedirect),
+                            (int)EntityTypes.Purchase,
+                            (int)EntityTypes.Problem),
                         true);
 
                     PurchaseAuditHistory saveAuditEntry = new PurchaseAuditHistory();
@@ -250,7 +250,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                     CurrentProblem.Identifier);
 
                 // publish new notifcations if any
-                if (notificationEventToPublish != ProblemNotificationEvent.NO_NOTIFICATION)
+                if (notificationEventToPublish != ProblemNotificationEvent.None)
                 {
                     PlaceNotificationsInQueue(notificationEventToPublish);
                 }
@@ -354,7 +354,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 pw.TimeWorked = timeWorkedMinutes + (timeWorkedHours * 60);
                 pw.ProblemNumber = CurrentProblem.Number;
                 ProblemWorkHistoryService.Save(pw);
-                PlaceNotificationsInQueue(ProblemNotificationEvent.WORK_HISTORY_ADDED, pw);
+                PlaceNotificationsInQueue(ProblemNotificationEvent.WorkHistoryAdd, pw);
                 uxHiddenField_SaveDialogWorkHistory.Value = "";
             }
         }
@@ -408,16 +408,16 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 {
                     // we only do work for incident that are open or in progress
                     if (incident.Status.Type == Convert.ToInt64(IncidentStatusTypes.Open) ||
-                        incident.Status.Type == Convert.ToInt64(IncidentStatusTypes.Progress))
+                        incident.Status.Type == Convert.ToInt64(IncidentStatusTypes.InProgress))
                     {
                         if (incident.IsPendingApproval)
                         {
-                            unaffectedObjectNumbers.AppendFormat("{0}:{1};", incident.Identifier, (int)IncidentCloseFailureTypes.IncidentPendingApproval);
+                            unaffectedObjectNumbers.AppendFormat("{0}:{1};", incident.Identifier, (int)UnaffectedWorkItemReason.PendingApproval);
                             continue;
                         }
                         else if (incidentProxy.DoesIncidentHaveOpenChildren(incident.Identifier) && IncidentRelationshipService.IsWorkflowParent(incident))
                         {
-                            unaffectedObjectNumbers.AppendFormat("{0}:{1};", incident.Identifier, (int)IncidentCloseFailureTypes.IncidentWithOpenChildrenIncident);
+                            unaffectedObjectNumbers.AppendFormat("{0}:{1};", incident.Identifier, (int)UnaffectedWorkItemReason.Hierarchy);
                             continue;
                         }
 

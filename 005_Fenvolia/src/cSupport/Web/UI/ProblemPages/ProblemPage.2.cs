@@ -133,11 +133,11 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
     protected void Page_Load(object sender, EventArgs e)
     {
-      m_ViewMyAssignedProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabMyAssignedCanView);
-      m_ViewMyAuthoredProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabMyAuthoredCanView);
-      m_ViewMyGroupsProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabMyAssignedGroupsCanView);
-      m_ViewMyLocationProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabMyLocationCanView);
-      m_ViewAllProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoliaCsProblemReportTabAllCanView);
+      m_ViewMyAssignedProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Assigned);
+      m_ViewMyAuthoredProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Authored);
+      m_ViewMyGroupsProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Groups);
+      m_ViewMyLocationProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Location);
+      m_ViewAllProblems = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All);
       m_ViewCustomers = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
       m_ViewAssets = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_View);
 
@@ -337,7 +337,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
       CurrentProblem.Assignee = new SupportRepresentative(int.Parse(uxHiddenField_AssigneeId.Value));
       CurrentProblem.PreviousAssignee = new SupportRepresentative(int.Parse(uxHiddenField_PreviousAssigneeId.Value));
 
-      CurrentProblem.PublishedStatus = uxCheckBox_PublishStatus.Checked ? ProblemPublishedStatus.OpenToCustomer : ProblemPublishedStatus.InternalOnly;
+      CurrentProblem.PublishedStatus = uxCheckBox_PublishStatus.Checked ? ProblemPublishedStatus.Published : ProblemPublishedStatus.Unpublished;
 
       CurrentProblem.Author = new SupportRepresentative(int.Parse(uxHiddenField_AuthorId.Value));
 
@@ -444,7 +444,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
       ListItem ltiCorres = uxHistoryOptionsChkList.Items.FindByText("Correspondence");
 
       ltiAudit.Value = ((int)HistoryTypes.Audit).ToString();
-      ltiWork.Value = ((int)HistoryTypes.Work).ToString();
+      ltiWork.Value = ((int)HistoryTypes.RepWorkHistory).ToString();
       ltiCorres.Value = ((int)HistoryTypes.Correspondence).ToString();
 
       // Set up history viewing selections
@@ -452,7 +452,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
       {
         int historyTypeSelection = int.Parse(Request.Cookies["Problem"].Values["HistoryType"]);
 
-        if ((historyTypeSelection & (int)HistoryTypes.Work) > 0 && ltiWork != null)
+        if ((historyTypeSelection & (int)HistoryTypes.RepWorkHistory) > 0 && ltiWork != null)
         {
           ltiWork.Selected = true;
         }
@@ -480,7 +480,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                                + ((int)GetAvailableHistoryOptions()).ToString() + ", 'problem')";            
       
       if (!CurrentProblem.IsNew && !AllowEdit)
-        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.FenvoLiaCsWorkHistoryPanelCanAdministrateCorrespondenceEmails))
+        if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Add_Work_History))
           lbAddWorkHistory.Visible = false;
 
       uxWorkItemAttachments.m_strProblemNumber = CurrentProblem.Number;

@@ -347,30 +347,30 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
         {
             // Each set flag queues its own notification, in this fixed order, so a combined value
             // such as Created | Routing saves two records.
-            if ((events & ProblemNotificationEvent.Created) > 0)
+            if ((events & ProblemNotificationEvent.Create) > 0)
             {
-                PlaceNotificationInQueue(ProblemNotificationEvent.Created, historyData);
+                PlaceNotificationInQueue(ProblemNotificationEvent.Create, historyData);
             }
 
-            if ((events & ProblemNotificationEvent.Routing) > 0)
+            if ((events & ProblemNotificationEvent.Reassignment) > 0)
             {
-                PlaceNotificationInQueue(ProblemNotificationEvent.Routing, historyData);
+                PlaceNotificationInQueue(ProblemNotificationEvent.Reassignment, historyData);
             }
-            if ((events & ProblemNotificationEvent.SetFromWaitingToActive) > 0)
+            if ((events & ProblemNotificationEvent.PublishedToEud) > 0)
             {
-                PlaceNotificationInQueue(ProblemNotificationEvent.SetFromWaitingToActive, historyData);
+                PlaceNotificationInQueue(ProblemNotificationEvent.PublishedToEud, historyData);
             }
-            if ((events & ProblemNotificationEvent.AddedWorkHistory) > 0)
+            if ((events & ProblemNotificationEvent.WorkHistoryAdd) > 0)
             {
-                PlaceNotificationInQueue(ProblemNotificationEvent.AddedWorkHistory, historyData);
+                PlaceNotificationInQueue(ProblemNotificationEvent.WorkHistoryAdd, historyData);
             }
-            if ((events & ProblemNotificationEvent.MajorChangesMade) > 0)
+            if ((events & ProblemNotificationEvent.WorkaroundFound) > 0)
             {
-                PlaceNotificationInQueue(ProblemNotificationEvent.MajorChangesMade, historyData);
+                PlaceNotificationInQueue(ProblemNotificationEvent.WorkaroundFound, historyData);
             }
-            if ((events & ProblemNotificationEvent.ServiceLevelAgreementChanged) > 0)
+            if ((events & ProblemNotificationEvent.Closed) > 0)
             {
-                PlaceNotificationInQueue(ProblemNotificationEvent.ServiceLevelAgreementChanged, historyData);
+                PlaceNotificationInQueue(ProblemNotificationEvent.Closed, historyData);
             }
         }
 
@@ -401,14 +401,14 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 problemNotification.Message = "COMMENT: " + uxHiddenField_RoutingComments.Value;               
             }
 
-            if (ProblemNotificationEvent.AddedWorkHistory == notificationEvent)
+            if (ProblemNotificationEvent.WorkHistoryAdd == notificationEvent)
             {
                 if (historyData != null)
                 {
                     problemNotification.Message = historyData.Entry;
                 }
             } //Added workaround
-            else if(ProblemNotificationEvent.MajorChangesMade == notificationEvent)
+            else if(ProblemNotificationEvent.WorkaroundFound == notificationEvent)
             {
                 // For major changes the workaround text becomes the message, replacing any routing
                 // comment.

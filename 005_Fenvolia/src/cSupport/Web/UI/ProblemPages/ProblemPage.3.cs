@@ -174,7 +174,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
 			    //Problem Info - Categorization
 			    uxCheckBox_PublishStatus.Checked = 
-			        (CurrentProblem.PublishedStatus == PublishedState.Published) ? true : false;
+			        (CurrentProblem.PublishedStatus == ProblemPublishedStatus.Published) ? true : false;
 			    uxcs_Categories.CategoryID = CurrentProblem.Category.Identifier;
 			    uxcs_Categories.SourceEntityID = CurrentProblem.Identifier;
 
@@ -182,7 +182,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 			    // here and never cleared, so it keeps whatever value it held before.
 			    foreach (Incident currentIncident in CurrentProblem.AssociatedIncidents)
 			    {
-			        if (currentIncident.Status.Type == IncidentStatusTypes.New ||
+			        if (currentIncident.Status.Type == IncidentStatusTypes.Reopened ||
 			            currentIncident.Status.Type == IncidentStatusTypes.Open)
 			        {
 			            uxHiddenField_OpenRelatedIncidentsExist.Value = bool.TrueString.ToLower();
@@ -218,7 +218,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 			if (uxOthersToNotify_Problem.ShowLocalMembersOnly)
 			{
 				if (AllowEdit || (CurrentProblem.IsNew && 
-					CurrentRepProxyService.IsInRole(PermissionRoleTypes.RelateIncident)))
+					CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New)))
 				{
 					uxOthersToNotify_Problem.ShowAddRemoveLinks = true;
 				}
@@ -353,12 +353,12 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             //of a permissions check :/
             if ((CurrentProblem.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New)) ||
                 (AllowEdit || 
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCanEditUnworkedProblem) ||
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncorporateSolution) ||
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCanSaveDocumentChanges) ||
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageAlertsAndNotices) ||
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemModifyAsset) ||
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemModifyScan)))
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Status) ||
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Publish) ||
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Impact) ||
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Urgency) ||
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Change_Priority) ||
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route)))
             {
                 // The string argument tells HandleSave whether to close the window after saving.
                 FenvoliaRadMenuItem saveMenuItem = new FenvoliaRadMenuItem(
@@ -470,7 +470,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // new problem gets the item disabled.
             if (PreviousStatus.Type != ProblemStatusTypes.Closed &&
                 AllowEdit &&
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.RelateIncident))
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
             {
                 // Besides opening the incident page, the click sets the hidden open-incidents flag
                 // client-side, treating the new incident as open.
@@ -516,7 +516,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // because it has no identifier or number to pass yet.
             if (SysConfig.Global.UseChangeManagement &&
                 PreviousStatus.Type != ProblemStatusTypes.Closed &&
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemManageChanges))
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
             {
                 FenvoliaRadMenuItem associatedChangeMenu = new FenvoliaRadMenuItem(
                     "Associated Change...",
@@ -545,7 +545,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // new problem.
             if (SysConfig.Global.UsePurchasing &&
                 PreviousStatus.Type != ProblemStatusTypes.Closed &&
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseManagePurchaseRequests))
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
             {
                 FenvoliaRadMenuItem associatedPurchaseMenu = new FenvoliaRadMenuItem(
                     "Associated Purchase Request...",
@@ -574,7 +574,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // Gated by the tab at position 2. Reordering the tab strip changes which tab controls
             // this item.
             if (uxRadTabStrip.Tabs[2].Visible &&
-                CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCreateNewAsset))
+                CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
             {
                 newMenuItem.Items.Add(new FenvoliaRadMenuItem(
                     "Asset...",
@@ -588,7 +588,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 			// Gated by the tab at position 3. The toolbar button follows the same test as the menu
 			// item.
 			if (uxRadTabStrip.Tabs[3].Visible &&
-				CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemCreateNewScan))
+				CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 			{
 				newMenuItem.Items.Add(new FenvoliaRadMenuItem(
 					"Scan...",

@@ -129,7 +129,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
             // role and at least one routing mode enabled.
             if (CurrentProblem.IsNew 
                 || ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route)
-                  || CurrentRepProxyService.IsInRole(PermissionRoleTypes.SelfRouteProblem))
+                  || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route_By_Group_Only))
                      && (routingConfig.GroupBased.Enabled || routingConfig.LocationBased.Enabled
                          || routingConfig.NameBased.Enabled || routingConfig.SkillsBased.Enabled)))
             {
@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
             // Reps without edit rights can still add work history if they hold WorkHistoryEditOwn.
             if (CurrentProblem.IsNew 
-                || AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.WorkHistoryEditOwn))
+                || AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Add_Work_History))
             {
                 problemMenu.Items.Add(new FenvoliaRadMenuItem("Add to Work History...", "javascript:WorkItem.addEntryToWorkHistory('problem')", menuGroup, issueClientIdentifier));
                 uxToolbar_AddWorkHistory.Visible = true;

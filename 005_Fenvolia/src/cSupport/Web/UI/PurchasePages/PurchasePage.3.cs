@@ -34,10 +34,10 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 				switch (int.Parse(identifiersAndTypes[0]))
 				{
-					case (int) WorkItemActionItemTypes.Customer:
+					case (int) EntityTypes.Customer:
 						SelectedOverrider = new Customer(identifier, customerLoadSpan);
 						break;
-					case (int) WorkItemActionItemTypes.SupportRepresentative:
+					case (int) EntityTypes.SupportRepresentative:
 						SelectedOverrider = new SupportRepresentative(identifier, srLoadSpan); 
 						break;
 				}
@@ -149,7 +149,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 			RefreshHistory();
 
-			this.uxHiddenField_AllReceived.Value = (CurrentPurchase.AllProductsRecieved && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseReview) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseEdit)) && CurrentPurchase.Status.Type != PurchaseStatusTypes.Closed)
+			this.uxHiddenField_AllReceived.Value = (CurrentPurchase.AllProductsRecieved && (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status) || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Requests)) && CurrentPurchase.Status.Type != PurchaseStatusTypes.Closed)
 				? bool.TrueString : bool.FalseString;
 			FillImportantPeople();
 		}
@@ -170,11 +170,11 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 			if (Config.SysConfig.Incident.Approvals.Enabled)
 			{
-				this.uxDropDownList_ApprovalActions.Items[0].Value = ((int) ApprovalActionTypes.UnassignOtherActions).ToString();
-				this.uxDropDownList_ApprovalActions.Items[1].Value = ((int) ApprovalActionTypes.OverridePendingApprovers).ToString();
-				this.uxDropDownList_ApprovalActions.Items[2].Value = ((int) ApprovalActionTypes.ForceDeny).ToString();
-				this.uxDropDownList_ApprovalActions.Items[3].Value = ((int) ApprovalActionTypes.ForceApprove).ToString();
-				this.uxDropDownList_ApprovalActions.Items[4].Value = ((int) ApprovalActionTypes.OverrideApprovalSteps).ToString();
+				this.uxDropDownList_ApprovalActions.Items[0].Value = ((int) ApprovalRequestAction.Null).ToString();
+				this.uxDropDownList_ApprovalActions.Items[1].Value = ((int) ApprovalRequestAction.CommentOny).ToString();
+				this.uxDropDownList_ApprovalActions.Items[2].Value = ((int) ApprovalRequestAction.Decline).ToString();
+				this.uxDropDownList_ApprovalActions.Items[3].Value = ((int) ApprovalRequestAction.Approve).ToString();
+				this.uxDropDownList_ApprovalActions.Items[4].Value = ((int) ApprovalRequestAction.CancelApproval).ToString();
 			}
 
 			System.Web.UI.WebControls.ListItem auditHistoryItem = this.uxHistoryOptionsChkList.Items.FindByText("Audit");
@@ -182,36 +182,36 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 			System.Web.UI.WebControls.ListItem correspondeneHistoryItem = this.uxHistoryOptionsChkList.Items.FindByText("Correspondence");
 			System.Web.UI.WebControls.ListItem customerWorkHistoryItem = this.uxHistoryOptionsChkList.Items.FindByText("Customer Work");
 			System.Web.UI.WebControls.ListItem approvalHistoryItem = uxHistoryOptionsChkList.Items.FindByText("Approval");
-			auditHistoryItem.Value = ((int) HistoryEntryTypeFilters.AuditHistory).ToString();
-			serviceHistoryItem.Value = ((int) HistoryEntryTypeFilters.CompanyWorkHistory).ToString();
-			correspondeneHistoryItem.Value = ((int) HistoryEntryTypeFilters.CorrespondenceHistory).ToString();
-			customerWorkHistoryItem.Value = ((int) HistoryEntryTypeFilters.CustomerWorkHistory).ToString();
-			approvalHistoryItem.Value = ((int) HistoryEntryTypeFilters.ApprovalHistory).ToString();
+			auditHistoryItem.Value = ((int) Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory).ToString();
+			serviceHistoryItem.Value = ((int) Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory).ToString();
+			correspondeneHistoryItem.Value = ((int) Fenvolia.cSupport.Enums.HistoryTypes.CorrespondenceHistory).ToString();
+			customerWorkHistoryItem.Value = ((int) Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory).ToString();
+			approvalHistoryItem.Value = ((int) Fenvolia.cSupport.Enums.HistoryTypes.ApprovalHistory).ToString();
 
 			if (this.Request.Cookies["Purchase"] != null)
 			{
 				int historyTypeOption = int.Parse(this.Request.Cookies["Purchase"].Values["HistoryType"]);
-				if ((historyTypeOption & ((int) HistoryEntryTypeFilters.CompanyWorkHistory)) > 0 && serviceHistoryItem != null)
+				if ((historyTypeOption & ((int) Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory)) > 0 && serviceHistoryItem != null)
 				{
 					serviceHistoryItem.Selected = true;
 				}
 
-				if ((historyTypeOption & ((int) HistoryEntryTypeFilters.AuditHistory)) > 0 && auditHistoryItem != null)
+				if ((historyTypeOption & ((int) Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory)) > 0 && auditHistoryItem != null)
 				{
 					auditHistoryItem.Selected = true;
 				}
 
-				if ((historyTypeOption & ((int) HistoryEntryTypeFilters.CorrespondenceHistory)) > 0 && correspondeneHistoryItem != null)
+				if ((historyTypeOption & ((int) Fenvolia.cSupport.Enums.HistoryTypes.CorrespondenceHistory)) > 0 && correspondeneHistoryItem != null)
 				{
 					correspondeneHistoryItem.Selected = true;
 				}
 
-				if ((historyTypeOption & ((int) HistoryEntryTypeFilters.CustomerWorkHistory)) > 0 && customerWorkHistoryItem != null)
+				if ((historyTypeOption & ((int) Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory)) > 0 && customerWorkHistoryItem != null)
 				{
 					customerWorkHistoryItem.Selected = true;
 				}
 
-				if ((historyTypeOption & ((int) HistoryEntryTypeFilters.ApprovalHistory)) > 0 && approvalHistoryItem != null)
+				if ((historyTypeOption & ((int) Fenvolia.cSupport.Enums.HistoryTypes.ApprovalHistory)) > 0 && approvalHistoryItem != null)
 				{
 					approvalHistoryItem.Selected = true;
 				}
@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 			RefreshHistory();
 
 			this.uxExpandHistoryLink.HRef = "javascript:WorkItem.expandHistory('" + CurrentPurchase.Number + "', " + ((int) this.GetHistoryTypeSelection()) + ", " + ((int) this.GetAvailableHistoryOptions()) + ", 'purchase')";
-			this.uxExpandApprovalHistoryLink.HRef = string.Format("javascript:WorkItem.expandHistory('{0}', {1}, {2}, 'purchase');", CurrentPurchase.Number, (int) HistoryEntryTypeFilters.ApprovalHistory, (int) this.GetAvailableHistoryOptions());
+			this.uxExpandApprovalHistoryLink.HRef = string.Format("javascript:WorkItem.expandHistory('{0}', {1}, {2}, 'purchase');", CurrentPurchase.Number, (int) Fenvolia.cSupport.Enums.HistoryTypes.ApprovalHistory, (int) this.GetAvailableHistoryOptions());
 
 			if (CurrentPurchase.IsNew == false && this.AllowEdit == false)
 			{
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 				DisableUI();
 			}
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseReview) == false)
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status) == false)
 			{
 				this.uxDropDownList_PurchaseStatus.Enabled = false;
 			}
@@ -421,8 +421,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 			string strOnclickForClose = string.Empty;
 
 			//save and save & close button visibility
-			if ((CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseSubmit)) ||
-				(this.AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseReview)))
+			if ((CurrentPurchase.IsNew && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests)) ||
+				(this.AllowEdit || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status)))
 			{
 				uxRadMenuItem_Wrapper_Selection.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Save...", "javascript:WorkItem.HandleSave('false');", menuItemText, uxRadMenuClientId));
 				uxRadMenuItem_Wrapper_Selection.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Save and Close Window...", "javascript:WorkItem.HandleSave('true');", menuItemText, uxRadMenuClientId));

@@ -161,7 +161,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                         uxLinkButton_AssociateNewIncident.Visible = false;
                     }
                     uxLinkButton_AssociateExistingIncident.Visible = true;
-                    uxLinkButton_AssociateExistingIncident.OnClientClick = String.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedIncidentIds.ClientID, (int)SelectWorkItemTypes.Purchase, (int)WorkItemObjectTypes.Incident);
+                    uxLinkButton_AssociateExistingIncident.OnClientClick = String.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedIncidentIds.ClientID, (int)EntityTypes.Purchase, (int)EntityTypes.Incident);
                 }
 
                 // Problem links are hidden when problem management is off or the purchase awaits
@@ -183,7 +183,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                         uxLinkButton_AssociateNewProblem.Visible = false;
                     }
                     uxLinkButton_AssociateExistingProblem.Visible = true;
-                    uxLinkButton_AssociateExistingProblem.OnClientClick = String.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedProblemIds.ClientID, (int)SelectWorkItemTypes.Purchase, (int)WorkItemObjectTypes.Problem);
+                    uxLinkButton_AssociateExistingProblem.OnClientClick = String.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedProblemIds.ClientID, (int)EntityTypes.Purchase, (int)EntityTypes.Problem);
                 }
 
                 if (!Config.SysConfig.Global.UseChangeManagement || CurrentPurchase.IsPendingApproval)
@@ -203,7 +203,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                         uxLinkButton_AssociateNewChange.Visible = false;
                     }
                     uxLinkButton_AssociateExistingChange.Visible = true;
-                    uxLinkButton_AssociateExistingChange.OnClientClick = String.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedChangeIds.ClientID, (int)SelectWorkItemTypes.Purchase, (int)WorkItemObjectTypes.Change);
+                    uxLinkButton_AssociateExistingChange.OnClientClick = String.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedChangeIds.ClientID, (int)EntityTypes.Purchase, (int)EntityTypes.Change);
                 }
             }
 
@@ -263,7 +263,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             {
                 // Approvals can be initiated only when none have been sent, or when the state is
                 // EmailAdd.
-                if (CurrentPurchase.ApprovalState == ApprovalState.NotSent || (CurrentPurchase.ApprovalState == ApprovalState.EmailAdd))
+                if (CurrentPurchase.ApprovalState == ApprovalRequestAction.Null || (CurrentPurchase.ApprovalState == ApprovalRequestAction.CancelApproval))
                 {
                     radItemPurchase.Items.Add(new FenvoliaRadMenuSeparatorItem());
                     hasSeperator = true;
@@ -453,8 +453,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 // visible page stay in step.
                 if (SourceAsset.Type.IsInventoryType)
                 {
-                    uxRadTabStrip.SelectedIndex = (int)PurchaseTabs.Inventory;
-                    uxRadMultiPage.SelectedIndex = (int)PurchaseTabs.Inventory;
+                    uxRadTabStrip.SelectedIndex = uxRadMultiPage.PageViews.IndexOf(uxPageView_Assets);
+                    uxRadMultiPage.SelectedIndex = uxRadMultiPage.PageViews.IndexOf(uxPageView_Assets);
                 }
             }
 

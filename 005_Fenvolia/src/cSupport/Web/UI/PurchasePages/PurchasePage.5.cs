@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             
             if (CurrentPurchase.IsNew)
             {
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowSaveNewPurchaseRequests))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
                 {
                     DenyPermission();
                     return;
@@ -236,8 +236,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
             {
                 // An existing purchase is refused only when the rep has none of edit rights,
                 // save-new rights or close rights.
-                if (!AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowSaveNewPurchaseRequests)
-                    && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.AllowClosePurchaseRequests))
+                if (!AllowEdit && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests)
+                    && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status))
                 {
                     DenyPermission();
                     return;
@@ -299,7 +299,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                     // then problem, then change.
                     if (addToSource && !SourceIncident.IsNew)
                     {
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceIncident", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentPurchase.Identifier, (int)FenvoliaWorkItemTypes.Incident, (int)WorkItemType.Purchasing), true);
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceIncident", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentPurchase.Identifier, (int)EntityTypes.Incident, (int)EntityTypes.Purchase), true);
                         
                         // The audit entry is written inside the same transaction, so a later
                         // failure rolls it back together with the purchase.
@@ -313,7 +313,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                     }
                     else if (addToSource && !SourceProblem.IsNew)
                     {
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceProblem", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentPurchase.Identifier, (int)FenvoliaWorkItemTypes.Problem, (int)WorkItemType.Purchasing), true);
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceProblem", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentPurchase.Identifier, (int)EntityTypes.Problem, (int)EntityTypes.Purchase), true);
 
                         ProblemAuditHistory problemAuditHistory = new ProblemAuditHistory();
 
@@ -325,7 +325,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                     }
                     else if (addToSource && !SourceChange.IsNew)
                     {
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceChange", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentPurchase.Identifier, (int)FenvoliaWorkItemTypes.Change, (int)WorkItemType.Purchasing), true);
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceChange", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentPurchase.Identifier, (int)EntityTypes.Change, (int)EntityTypes.Purchase), true);
                         ChangeAuditHistory changeAuditHistory = new ChangeAuditHistory();
 
                         changeAuditHistory.CreatedDate = now;

@@ -259,7 +259,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
                 (CurrentPurchase.AllProductsRecieved && 
                 (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status)
                 || CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Edit_Request_Status))
-                && CurrentPurchase.Status.Type != PurchaseStatus.Types.Closed) ? Boolean.TrueString : Boolean.FalseString;
+                && CurrentPurchase.Status.Type != PurchaseStatusTypes.Closed) ? Boolean.TrueString : Boolean.FalseString;
 		}
 		
 		private void LoadClosedPurchaseUI()

@@ -71,19 +71,14 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages {
                 int workItemType = int.Parse(keyValue[1]);
 
                 switch (workItemType) {
-                    case (int)AssociatedItemType.Incident:
+                    case (int)EntityTypes.Incident:
                         incidentIds.Add(int.Parse(keyValue[0]));
                         break;
-                    case (int)AssociatedItemType.Problem:
+                    case (int)EntityTypes.Problem:
                         problemIds.Add(int.Parse(keyValue[0]));
                         break;
-                    // ProductChange and CorporateChange both go into changeIds because one
-                    // AssociatedChanges collection holds both kinds. Unknown type codes are
-                    // skipped without error.
-                    case (int)AssociatedItemType.ProductChange:
-                        changeIds.Add(int.Parse(keyValue[0]));
-                        break;
-                    case (int)AssociatedItemType.CorporateChange:
+                    // Unknown type codes are skipped without error.
+                    case (int)EntityTypes.Change:
                         changeIds.Add(int.Parse(keyValue[0]));
                         break;
                 }

@@ -33,10 +33,10 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             ListItem correspondences = this.uxHistoryOptionsChkList.Items.FindByText("Correspondence");
 
             // IMPORTANT:
-            // If values in Fenvolia.cSupport.Entities.HistoryTypes are ever changed
+            // If values in Fenvolia.cSupport.Enums.HistoryTypes are ever changed
             // the values of these items will need to be changed as well
-            audit.Value = ((int)Fenvolia.cSupport.Entities.HistoryTypes.Audit).ToString();
-            correspondences.Value = ((int)Fenvolia.cSupport.Entities.HistoryTypes.Correspondence).ToString();
+            audit.Value = ((int)Fenvolia.cSupport.Enums.HistoryTypes.Audit).ToString();
+            correspondences.Value = ((int)Fenvolia.cSupport.Enums.HistoryTypes.Correspondence).ToString();
 
             this.uxWorkItemAttachments.m_strServiceContractGuid = this.CurrentServiceContract.Guid.ToString();
 
@@ -45,12 +45,12 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             {
                 int cookieValue = int.Parse(this.Request.Cookies["ServiceContract"].Values["HistoryType"]);
 
-                if ((cookieValue & (int)Fenvolia.cSupport.Entities.HistoryTypes.Audit) > 0 && audit != null)
+                if ((cookieValue & (int)Fenvolia.cSupport.Enums.HistoryTypes.Audit) > 0 && audit != null)
                 {
                     audit.Selected = true;
                 }
 
-                if ((cookieValue & (int)Fenvolia.cSupport.Entities.HistoryTypes.Correspondence) > 0 && correspondences != null)
+                if ((cookieValue & (int)Fenvolia.cSupport.Enums.HistoryTypes.Correspondence) > 0 && correspondences != null)
                 {
                     correspondences.Selected = true;
                 }
@@ -188,28 +188,28 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                     int.Parse(this.uxHiddenField_PreviousStatusId.Value), previousStatusLoadSpan);
             }
 
-            if (this.CurrentServiceContract.ContractType != ServiceContractType.Open)
+            if (this.CurrentServiceContract.ContractType != ServiceContractType.Duration)
             {
                 if (this.uxRadioButtonList_DurationCountType.SelectedIndex == 0)
                 {
-                    this.CurrentServiceContract.DurationCountType = DurationCountType.Incident;
+                    this.CurrentServiceContract.DurationCountType = DurationCountType.Hours;
                 }
                 else
                 {
                     int durationCountTypeSum = 0;
 
                     // check Call Time
-                    ListItem callTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.CallTime).ToString());
+                    ListItem callTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Incidents).ToString());
                     if (callTimeItem != null && callTimeItem.Selected)
                     {
-                        durationCountTypeSum += (int)DurationCountType.CallTime;
+                        durationCountTypeSum += (int)DurationCountType.Incidents;
                     }
 
                     // check Private Note Time
-                    ListItem workTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.WorkTime).ToString());
+                    ListItem workTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Changes).ToString());
                     if (workTimeItem != null && workTimeItem.Selected)
                     {
-                        durationCountTypeSum += (int)DurationCountType.WorkTime;
+                        durationCountTypeSum += (int)DurationCountType.Changes;
                     }
 
                     this.CurrentServiceContract.DurationCountType = (DurationCountType)durationCountTypeSum;
@@ -220,18 +220,18 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                     : (decimal)this.uxRadNumericTextBox_DurationCount.Value;
                 this.CurrentServiceContract.DurationCount =
                     (int)(durationCount * (this.CurrentServiceContract.DurationCountType == 
-                        DurationCountType.Incident ? 60 : 1));
+                        DurationCountType.Hours ? 60 : 1));
                 this.uxRadNumericTextBox_DurationCount.Value = this.CurrentServiceContract.AdjustedDurationCount;
 
                 // set the used count only if the user in the Elevated Permissions role
-                if(Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.SCModifyElevated))
+                if(Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Override_Used_Count))
                 {
                     decimal usedCount = this.uxRadNumericTextBox_UsedCount.Value == null
                         ? 0
                         : (decimal)this.uxRadNumericTextBox_UsedCount.Value;
                     this.CurrentServiceContract.UsedCount =
                         (int)(usedCount * (this.CurrentServiceContract.DurationCountType == 
-                            DurationCountType.Incident ? 60 : 1));
+                            DurationCountType.Hours ? 60 : 1));
                     this.uxRadNumericTextBox_UsedCount.Value = this.CurrentServiceContract.AdjustedUsedCount;
 
                     this.uxLabel_Used.Text = string.Format(" / {0} {1}", 
@@ -252,11 +252,11 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             }
 
             this.CurrentServiceContract.DurationStart = this.uxRadDateTimePicker_DurationStart.SelectedDate == null
-                || this.CurrentServiceContract.ContractType == ServiceContractType.Block
+                || this.CurrentServiceContract.ContractType == ServiceContractType.Count
                     ? DateTime.MinValue : this.uxRadDateTimePicker_DurationStart.SelectedDate.Value;
 
             this.CurrentServiceContract.DurationEnd = this.uxRadDateTimePicker_DurationEnd.SelectedDate == null
-                || this.CurrentServiceContract.ContractType == ServiceContractType.Block
+                || this.CurrentServiceContract.ContractType == ServiceContractType.Count
                     ? DateTime.MinValue : this.uxRadDateTimePicker_DurationEnd.SelectedDate.Value;
 
             this.CurrentServiceContract.EnableAutomatedReminder = this.uxCheckBox_EnableAutomatedReminder.Checked;
@@ -277,8 +277,8 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             this.CurrentServiceContract.ReminderValueOne 
                 = (int)((this.uxRadNumericTextBox_AutomatedReminderOne.Value != null ?
                             (decimal)this.uxRadNumericTextBox_AutomatedReminderOne.Value : 0) *
-                          (this.CurrentServiceContract.DurationCountType == DurationCountType.Incident && 
-                            this.CurrentServiceContract.ContractType != ServiceContractType.Open ? 60 : 1));
+                          (this.CurrentServiceContract.DurationCountType == DurationCountType.Hours && 
+                            this.CurrentServiceContract.ContractType != ServiceContractType.Duration ? 60 : 1));
 
             this.CurrentServiceContract.ReminderValueTwo = this.uxRadNumericTextBox_AutomatedReminderTwo.Value == null
                 ? 0 : (int)this.uxRadNumericTextBox_AutomatedReminderTwo.Value.Value;

@@ -49,9 +49,9 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                 //Check user Permissions - you need edit service contract permission if editing 
                 if (!AllowEdit &&  !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New) &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_All)  &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditServiceContractFinancialInfo)  &&
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Override_Used_Count)  &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Change_Status)  &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.EditServiceContractOtherInfo))
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Change_Company_Customer))
                 {
                     DenyPermission();
                     return;
@@ -78,7 +78,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                     isNew = true;
 
                     //new Service Contract so use new notification 
-                    notificationEvents = ServiceContractNotificationEvent.NewServiceContract;
+                    notificationEvents = ServiceContractNotificationEvent.InitialSave;
                 }
               
                 CurrentServiceContract.ModifiedBy   = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
@@ -87,13 +87,13 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                 //Change Status Notifications
                 if(!isNew && CurrentServiceContract.Status.Type != dbServiceContract.Status.Type)
                 {
-                    notificationEvents |= ServiceContractNotificationEvent.StatusChanged;
+                    notificationEvents |= ServiceContractNotificationEvent.StatusChange;
                     statusIds = string.Format("{0}:{1}", dbServiceContract.Status.Identifier, CurrentServiceContract.Status.Identifier);
                 }                
 
                 //Leaving Closed Money In so reset reminder sent flags
-                if(!isNew && CurrentServiceContract.Status.Type != ServiceContractStatusType.ClosedMoneyIn 
-                    && dbServiceContract.Status.Type == ServiceContractStatusType.ClosedMoneyIn)
+                if(!isNew && CurrentServiceContract.Status.Type != ServiceContractStatusTypes.Expired 
+                    && dbServiceContract.Status.Type == ServiceContractStatusTypes.Expired)
                 {
                     CurrentServiceContract.ReminderOneSent = false;
                     CurrentServiceContract.ReminderTwoSent = false;
@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                        CurrentServiceContract.DurationStart  != dbServiceContract.DurationStart  ||
                        CurrentServiceContract.DurationEnd    != dbServiceContract.DurationEnd )
                     {
-                        notificationEvents      |= ServiceContractNotificationEvent.DatesChanged;
+                        notificationEvents      |= ServiceContractNotificationEvent.DurationChange;
                         previousDurationLabel   = dbServiceContract.DurationLabel;
                         CurrentServiceContract.ReminderOneSent  = false;
                         CurrentServiceContract.ReminderTwoSent  = false;
@@ -268,21 +268,21 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 
         private void PlaceNotificationsInQueue(ServiceContractNotificationEvent events)
         {            
-            if ((events & ServiceContractNotificationEvent.NewServiceContract) > 0)
+            if ((events & ServiceContractNotificationEvent.InitialSave) > 0)
             {
-                PlaceNotificationInQueue(ServiceContractNotificationEvent.NewServiceContract);
+                PlaceNotificationInQueue(ServiceContractNotificationEvent.InitialSave);
             }
-            if ((events & ServiceContractNotificationEvent.ClosureMoneyIn) > 0)
+            if ((events & ServiceContractNotificationEvent.ContractDecremented) > 0)
             {
-                PlaceNotificationInQueue(ServiceContractNotificationEvent.ClosureMoneyIn);
+                PlaceNotificationInQueue(ServiceContractNotificationEvent.ContractDecremented);
             }
-            if ((events & ServiceContractNotificationEvent.DatesChanged) > 0)
+            if ((events & ServiceContractNotificationEvent.DurationChange) > 0)
             {
-                PlaceNotificationInQueue(ServiceContractNotificationEvent.DatesChanged);
+                PlaceNotificationInQueue(ServiceContractNotificationEvent.DurationChange);
             }
-            if ((events & ServiceContractNotificationEvent.StatusChanged) > 0)
+            if ((events & ServiceContractNotificationEvent.StatusChange) > 0)
             {
-                PlaceNotificationInQueue(ServiceContractNotificationEvent.StatusChanged);
+                PlaceNotificationInQueue(ServiceContractNotificationEvent.StatusChange);
             }
         }
 
@@ -295,12 +295,12 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             notif.Guid                          = CurrentServiceContract.Guid;
             notif.InitiatingSupportRep          = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
             notif.ServiceContractEvent          = notificationEvent;
-            switch (notificationEvent)
+            switch ((int)notificationEvent)
             {
-                case ServiceContractNotificationEvent.DatesChanged:
+                case ServiceContractNotificationEvent.DurationChange:
                     notif.Message = previousDurationLabel;
                     break;
-                case ServiceContractNotificationEvent.StatusChanged:
+                case ServiceContractNotificationEvent.StatusChange:
                     notif.Message = statusIds;
                     break;
             }

@@ -38,6 +38,30 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             return mytime;
         }
 
+        /// <summary>
+        /// The hour part of a time of day kept as an HHMM number: 1730 gives 17.
+        /// </summary>
+        private int GetHours(int time)
+        {
+            return time / 100;
+        }
+
+        /// <summary>
+        /// The minute part of a time of day kept as an HHMM number: 1730 gives 30.
+        /// </summary>
+        private int GetMinutes(int time)
+        {
+            return time % 100;
+        }
+
+        /// <summary>
+        /// A clock time as the HHMM number the contract keeps: 17:30 gives 1730.
+        /// </summary>
+        private int SetHoursMinutes(DateTime time)
+        {
+            return time.Hour * 100 + time.Minute;
+        }
+
         protected void uxButton_DurationCount_Click(object sender, EventArgs e)
         {
         }

@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                     // The edit flag becomes false if the contract was closed and the rep lacks the
                     // close role, or if the rep lacks the edit-expired role. Otherwise the field's
                     // existing value is returned.
-                    if ((PreviousStatus.Type == ServiceContractStatusType.Closed && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.RoleServiceContractClose))
+                    if ((PreviousStatus.Type == ServiceContractStatusTypes.Closed && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Change_Status))
                         || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Expired_Contracts))
                     {
                         _allowEdit = false;
@@ -488,7 +488,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             // contracts are set to be used with changes.
             if (!SysConfig.Global.UseChangeManagement || !SysConfig.ServiceContract.UseWithChanges)
             {
-                ListItem changes = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationEntity.Change).ToString());
+                ListItem changes = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Changes).ToString());
                 if (changes != null)
                 {
                     this.uxCheckBoxList_DurationEntitySelection.Items.Remove(changes);
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 
             if (!SysConfig.ServiceContract.UseWithIncidents)
             {
-                ListItem incidents = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationEntity.Incident).ToString());
+                ListItem incidents = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Incidents).ToString());
                 if (incidents != null)
                 {
                     this.uxCheckBoxList_DurationEntitySelection.Items.Remove(incidents);

@@ -258,7 +258,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
 
                         // Set before the bind at the end of Page_Load so the date columns use this
                         // formatter.
-                        viwConfigDocuments.DateFormatter = new DefaultDateFormatter();
+                        viwConfigDocuments.DateFormatter = new Fenvolia.Web.DefaultDateFormatter();
                         dps = new DiagnosisReportsProxyService();
                         viwConfigDocuments.DataSource = ((DiagnosisReportsProxyService)dps).GetDiagnosisReportsConfigView();
                         title = "Diagnosis Reports";
@@ -281,7 +281,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
                             TemplateActive = { Load = true }
                         };
 
-                        RowSelectorColumn.FindColumn(viwConfigDocuments).IdentifierField = nameof(CorrespondenceTemplate.Identifier);
+                        RowSelectorColumn.FindColumn(viwConfigDocuments).IdentifierField = nameof(Fenvolia.cSupport.Entities.CorrespondenceTemplate.Identifier);
                         viwConfigDocuments.DataSource = CorrespondenceTemplateCollectionService.Get(correspondenceTemplatesLoadSpan);
 
                         title = "Correspondence Templates";
@@ -310,7 +310,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
                         viwConfigDocuments.ViewKey = "APPROVAL_CYCLES";
                         hlCreate.NavigateUrl = $"javascript:document.location.href = 'ApprovalManagement/ApprovalCyclePage.aspx?menuid={menuID}';";
                         hlCreate.Visible = true;
-                        RowSelectorColumn.FindColumn(viwConfigDocuments).IdentifierField = nameof(NamedEntityBase.Identifier);
+                        RowSelectorColumn.FindColumn(viwConfigDocuments).IdentifierField = nameof(EntityBase.Identifier);
                         break;
 
                     case ViewNames.ChangeTemplates:
@@ -546,7 +546,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
                 (String.Equals(menuID, ViewNames.ServiceCatalogs)) ||
                 (String.Equals(menuID, ViewNames.AlertCustomNotifications)))
             {
-                dv.Table.PrimaryKey = new DataColumn[] { dv.Table.Columns[nameof(NamedEntityBase.Identifier)] };
+                dv.Table.PrimaryKey = new DataColumn[] { dv.Table.Columns[nameof(EntityBase.Identifier)] };
             }
             else
             {
@@ -707,7 +707,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
                         break;
 
                     case ViewNames.CorrespondenceTemplates:
-                        CorrespondenceTemplateService.Delete(new CorrespondenceTemplate(id));
+                        CorrespondenceTemplateService.Delete(new Fenvolia.cSupport.Entities.CorrespondenceTemplate(id));
                         break;
 
                     case ViewNames.AssetTypes:
@@ -784,7 +784,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
 
                 return false;
             }
-            catch (FenvoliaConstraintException)
+            catch (Fenvolia.Exceptions.FenvoliaConstraintException)
             {
                 // The specific constraint exceptions must be caught before the general Exception
                 // handler, or they would never reach their own message.

@@ -191,9 +191,9 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 
 			if (dashboardViewer == true)
 			{
-				filters.Add(new EntityQuery.SearchFilterCriteria("Met", EntityQuery.SearchFilterCondition.OpenParenthesis, null));
-				filters.Add(new EntityQuery.SearchFilterCriteria("AlertViaDashboard", EntityQuery.SearchFilterCondition.OpenParenthesis, null));
-				filters.Add(new EntityQuery.SearchFilterCriteria("AlertedViaDashboard", EntityQuery.SearchFilterCondition.CloseParenthesis, null));				
+				filters.Add(new EntityQuery.SearchFilterCriteria("Met", EntityQuery.SearchFilterCondition.IsTrue, null));
+				filters.Add(new EntityQuery.SearchFilterCriteria("AlertViaDashboard", EntityQuery.SearchFilterCondition.IsTrue, null));
+				filters.Add(new EntityQuery.SearchFilterCriteria("AlertedViaDashboard", EntityQuery.SearchFilterCondition.IsFalse, null));				
 			}
 
 			query.SearchFilters = filters;
@@ -210,9 +210,9 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 
 			if (dashboardViewer == true)
 			{
-				filters.Add(new EntityQuery.SearchFilterCriteria("Met", EntityQuery.SearchFilterCondition.OpenParenthesis, null));
-				filters.Add(new EntityQuery.SearchFilterCriteria("AlertViaDashboard", EntityQuery.SearchFilterCondition.OpenParenthesis, null));
-				filters.Add(new EntityQuery.SearchFilterCriteria("AlertedViaDashboard", EntityQuery.SearchFilterCondition.CloseParenthesis, null));
+				filters.Add(new EntityQuery.SearchFilterCriteria("Met", EntityQuery.SearchFilterCondition.IsTrue, null));
+				filters.Add(new EntityQuery.SearchFilterCriteria("AlertViaDashboard", EntityQuery.SearchFilterCondition.IsTrue, null));
+				filters.Add(new EntityQuery.SearchFilterCriteria("AlertedViaDashboard", EntityQuery.SearchFilterCondition.IsFalse, null));
 			}
 
 			query.SearchFilters = filters;

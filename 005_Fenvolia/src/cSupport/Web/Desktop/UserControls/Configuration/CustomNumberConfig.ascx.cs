@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                         // leaves CustomPrefix untouched. The unused field keeps its earlier value.
                         if (uxRBLPrefixType.SelectedIndex == 0) // Static Prefix
                         {
-                            CurrentConfig.PrefixType = CustomNumberFixTypes.Static;
+                            CurrentConfig.PrefixType = CustomNumberFixTypes.Custom;
                             CurrentConfig.CustomPrefix = uxTextBoxCustomPrefix.Text.Trim();
                             numChars += CurrentConfig.CustomPrefix.Length;
                         }
@@ -424,7 +424,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                     {
                         if (uxSuffixType.SelectedIndex == 0) // Static Suffix
                         {
-                            CurrentConfig.SuffixType = CustomNumberFixTypes.Static;
+                            CurrentConfig.SuffixType = CustomNumberFixTypes.Custom;
                             CurrentConfig.CustomSuffix = uxTextBoxCustomSuffix.Text.Trim();
                             numChars += CurrentConfig.CustomSuffix.Length;
                         }
@@ -489,7 +489,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                 return;
             }
 
-            if (prefixType == CustomNumberFixTypes.Static)
+            if (prefixType == CustomNumberFixTypes.Custom)
             {
                 uxRBLPrefixType.SelectedIndex = 0;
                 uxTextBoxCustomPrefix.Text = customPrefix;
@@ -521,7 +521,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                 return;
             }
 
-            if (suffixType == CustomNumberFixTypes.Static)
+            if (suffixType == CustomNumberFixTypes.Custom)
             {
                 uxSuffixType.SelectedIndex = 0;
                 uxTextBoxCustomSuffix.Text = customSuffix;
@@ -565,7 +565,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                     // Add Custom Prefix
                     if (prefixType != (int)CustomNumberFixTypes.None)
                     {
-                        if (prefixType == (int)CustomNumberFixTypes.Static)
+                        if (prefixType == (int)CustomNumberFixTypes.Custom)
                         {
                             sbCustIncNumber.Append(customPrefix);
                         }
@@ -579,7 +579,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                     // Add Custom Suffix
                     if (suffixType != (int)CustomNumberFixTypes.None)
                     {
-                        if (suffixType == (int)CustomNumberFixTypes.Static)
+                        if (suffixType == (int)CustomNumberFixTypes.Custom)
                         {
                             sbCustIncNumber.Append(customSuffix);
                         }

@@ -195,7 +195,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
             if( dsDocuments.Tables[0].Rows.Count.Equals(0)) return; // Nothing to filter...
 
             // View_All returns before the rep's groups and location are fetched.
-            if (CurrentRepProxyService.IsInRole(PermissionRoles.Incident_View_All)) return; // No restriction applies.
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All)) return; // No restriction applies.
 
             // Get the groups and location for this rep.
             using(RepProxyService rps = new RepProxyService())
@@ -216,7 +216,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
                     intLocationID = (Int32)dsGroupsAndLoc.Tables[1].Rows[0]["ID_LOCATION"];
             }
 
-            if (CurrentRepProxyService.IsInRole(PermissionRoles.Incident_View_Assigned_To_Me))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned))
             {
                 // Filter by ID_ASSIGNEE = Current User.
                 sbRowFilter.Append("ID_ASSIGNEE = ");
@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
                 // OR.
                 blnFirst = true;
             }
-            if (CurrentRepProxyService.IsInRole(PermissionRoles.Incident_View_Incidents_I_Created))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored))
             {
                 // Filter by ID_AUTHOR = Current User.
                 if (blnFirst)
@@ -235,7 +235,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
                 blnFirst = true;
             }
             // With My_Group but no groups, this role adds no clause.
-            if (CurrentRepProxyService.IsInRole(PermissionRoles.Incident_View_My_Group))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups))
             {
                 // Filter by each of the rep's group IDs.
                 foreach (Int32 intG in alGroupIDs)
@@ -248,7 +248,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.Dialogs
                     blnFirst = true;
                 }
             }
-            if (CurrentRepProxyService.IsInRole(PermissionRoles.Incident_View_My_Location))
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location))
             {
                 // Filter by ID_LOCATION = (Current User Location).
                 if (blnFirst)

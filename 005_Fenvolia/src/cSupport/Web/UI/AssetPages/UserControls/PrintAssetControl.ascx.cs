@@ -294,7 +294,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
             //add Source
             if (assetEntity.IsNew)
                 this.txtSource.Text = "Direct Entry";
-            else if (assetEntity.Source == Source.RemoteDataBase)
+            else if (assetEntity.Source == AssetSource.RDBSync)
             {
                 // An asset from a remote database shows the integration definition's label. It
                 // shows "Definition Deleted" when the definition is null or reports IsNew. An
@@ -309,7 +309,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
                 // Only the label is HTML-encoded; the Source enum name is written as it is.
                 this.txtSource.Text = string.Format("{0} - {1}", assetEntity.Source.ToString(), HttpUtility.HtmlEncode(id));
             }
-            else if (assetEntity.Source == Source.Unspecified)
+            else if (assetEntity.Source == AssetSource.Null)
                 this.txtSource.Text = "Unspecified";
             else
                 this.txtSource.Text = string.Format("{0}", assetEntity.Source.ToString());
@@ -686,7 +686,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
             else
                 this.tblComments.Visible = false;
 
-            if ((intOptionalFields & AssetTypeOptionalFields.AssociatedUsers) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Owner) > 0)
             {
                 DataSet dsOwners = null;
 
@@ -747,7 +747,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages.UserControls
             TableRow tr = null;
             TableCell tc = null;
 
-            if ((intOptionalFields & AssetTypeOptionalFields.AssociatedUsers) > 0)
+            if ((intOptionalFields & AssetTypeOptionalFields.Owner) > 0)
             {
                 tr = new TableRow();
 

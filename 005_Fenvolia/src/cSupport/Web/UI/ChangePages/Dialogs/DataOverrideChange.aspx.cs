@@ -350,7 +350,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
             initMenu();
 
             //initialize ckeckbox control with sensative enum data
-            uxHistoryOptionsChkList.Items[0].Value = ((int)HistoryTypes.Manual).ToString();
+            uxHistoryOptionsChkList.Items[0].Value = ((int)HistoryTypes.RepWorkHistory).ToString();
             uxHistoryOptionsChkList.Items[1].Value = ((int)HistoryTypes.CustomerWorkHistory).ToString();
 
             if (!SysConfig.Incident.CustWorkHistory.Enabled)
@@ -524,7 +524,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 
         private bool HasChangeViewPermisson(int problemIdentifier)
         {
-            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.MANAGE_DATA_OVERRIDE) ||
+            if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All) ||
                 ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Assigned)) && (CurrentChange.Assignee == CurrentRepProxyService.SupportRepresentative)) ||
                 ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Authored)) && (CurrentChange.Author == CurrentRepProxyService.SupportRepresentative)) ||
                 ((CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Groups)) && (CurrentRepProxyService.SupportRepresentative.Groups.Contains(CurrentChange.Group))) ||

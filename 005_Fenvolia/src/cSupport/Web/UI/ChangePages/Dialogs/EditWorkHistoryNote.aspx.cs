@@ -10,6 +10,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities.LoadSpans.Generated;
+using HistoryTypes = Fenvolia.cSupport.Enums.HistoryTypes;
 
 namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 {
@@ -50,13 +51,12 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 
             switch ((Fenvolia.cSupport.Enums.HistoryTypes)int.Parse(this.txtHistoryType.Value))
             {
-                case Fenvolia.cSupport.Enums.HistoryTypes.Telephone:
+                case Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory:
                     this.m_changeHistoryType = HistoryTypes.CustomerWorkHistory;
                     break;
-                case Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory:
-                    this.m_changeHistoryType = HistoryTypes.WorkHistory;
+                case Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory:
+                    this.m_changeHistoryType = HistoryTypes.RepWorkHistory;
                     break;
-                case Fenvolia.cSupport.Enums.HistoryTypes.WorkHistory:
                 default:
                     this.m_changeHistoryType = HistoryTypes.None;
                     break;
@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
                     this.trEditCustHistory.Visible = true;
                     this.pnlTimeWorked.Visible = false;
 					break;
-				case HistoryTypes.WorkHistory:
+				case HistoryTypes.RepWorkHistory:
                     this.trEditCustHistory.Visible = false;
 					historyTypeTitle = "Edit Work History";
 					break;
@@ -95,7 +95,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 		{
             ChangeWorkHistory historyEntry = new ChangeWorkHistory();
             ChangeWorkHistoryLoadSpan Ls = new ChangeWorkHistoryLoadSpan(true);
-            if (this.m_changeHistoryType == HistoryTypes.WorkHistory)
+            if (this.m_changeHistoryType == HistoryTypes.RepWorkHistory)
             {
                 if (!string.IsNullOrEmpty(this.txtEntryID.Value) && int.Parse(this.txtEntryID.Value) > 0)
                 {
@@ -155,7 +155,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 
 		private void btnUpdate_Click(object Source, System.EventArgs e)
 		{
-            if (this.m_changeHistoryType == HistoryTypes.WorkHistory)
+            if (this.m_changeHistoryType == HistoryTypes.RepWorkHistory)
             {
                 ChangeWorkHistory updHistoryData = new ChangeWorkHistory();
                 ChangeWorkHistory curHistoryData = new ChangeWorkHistory();
@@ -389,7 +389,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 		
 		private void btnDelete_Click(object sender, System.EventArgs e)
 		{
-		    if (this.m_changeHistoryType == HistoryTypes.WorkHistory)
+		    if (this.m_changeHistoryType == HistoryTypes.RepWorkHistory)
             {
                 ChangeAuditHistory delAuditHistory = new ChangeAuditHistory();
                 delAuditHistory.Owner = CurrentRepProxyService.SupportRepresentative;

@@ -254,8 +254,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.UserControls
             // Incident and problem prompts appear only on the save that moves the change into
             // Closed. The child-change prompt appears on any save of a closed change that has open
             // children.
-            bool closed = change.Status.Type == ChangeStatus.ChangeTypeEnum.Closed;
-            bool previouslyClosed = previousChange.Status.Type == ChangeStatus.ChangeTypeEnum.Closed;
+            bool closed = change.Status.Type == ChangeStatusTypes.Closed;
+            bool previouslyClosed = previousChange.Status.Type == ChangeStatusTypes.Closed;
             ShowIncidentClosurePrompt = SysConfig.Change.CloseIncidentOnChangeClose && closed && !previouslyClosed && OpenIncidentsExist;
             ShowProblemClosurePrompt = SysConfig.Change.CloseProblemOnChangeClose && closed && !previouslyClosed && OpenProblemsExist;
             ShowChildChangeActions = closed && OpenChangesExist;
@@ -264,7 +264,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.UserControls
             ShowCustomerWorkHistory = ShowWorkHistory && SysConfig.Change.IncludeCustomerWorkHistory;
 
             // Only offer to apply the time worked when the change has a time-based service contract.
-            if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithChanges && !change.ServiceContract.IsNew && change.ServiceContract.ContractType != ServiceContract.ServiceContractType.INVALID_SERVICE_CONTRACT_TYPE && change.ServiceContract.ContractType != ServiceContract.ServiceContractType.NONE && (change.ServiceContract.DurationCountType & ServiceContract.DurationCountTypeEnum.Time) > 0 )
+            if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithChanges && !change.ServiceContract.IsNew && change.ServiceContract.ContractType != ServiceContractType.Null && change.ServiceContract.ContractType != ServiceContractType.Duration && (change.ServiceContract.DurationCountType & DurationCountType.Hours) > 0 )
             {
                 // DurationCountType is a flag set, so a contract that counts time together with
                 // other units still qualifies.
@@ -365,12 +365,12 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.UserControls
                 // the customer page does not halt the flow by itself. AppendGeneratedMessage
                 // copies the note and waits for edits. Any other setting waits with the box left
                 // as it is.
-                switch (SysConfig.Change.IncludeWorkHistoryNotes)
+                switch ((int)SysConfig.Change.IncludeWorkHistoryNotes)
                 {
-                    case Fenvolia.cSupport.Data.Proxy.Config.ChangeConfiguration.EmailWorkHistoryNotesType.SendNoteAsEntered:
+                    case CustomerWorkHistoryPostMethod.Automatically:
                         uxTextBox_CustomerWorkHistoryEntry.Text = uxTextBox_WorkHistoryEntry.Text;
                         break;
-                    case Fenvolia.cSupport.Data.Proxy.Config.ChangeConfiguration.EmailWorkHistoryNotesType.AppendGeneratedMessage:
+                    case CustomerWorkHistoryPostMethod.WithReview:
                         uxTextBox_CustomerWorkHistoryEntry.Text = uxTextBox_WorkHistoryEntry.Text;
                         return;
                     default:

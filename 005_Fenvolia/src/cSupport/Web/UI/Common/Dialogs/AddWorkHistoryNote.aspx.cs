@@ -164,9 +164,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     loadSpan.DurationCountType.Load = true;
                     var sContract = ServiceContractService.Get(sContractId, loadSpan);
                     // we only want to show this if it is a duration contract
-                    if (sContract.ContractType != ServiceContractIncidentUseTypes.Unlimited &&
-                        sContract.ContractType != ServiceContractIncidentUseTypes.UnlimitedExpiring &&
-                        ((ServiceContractCountTypes.Time & sContract.DurationCountType) > 0))
+                    if (sContract.ContractType != ServiceContractType.Duration &&
+                        sContract.ContractType != ServiceContractType.Null &&
+                        ((DurationCountType.Hours & sContract.DurationCountType) > 0))
                     {
                         // If there is a service contract id and this is a duration contract turn on.
                         this.uxTableRow_ApplyToServiceContract.Visible = true;
@@ -280,8 +280,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         scNotify.DateCreated = System.DateTime.Now;
                         scNotify.InitiatingSupportRep = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                         scNotify.ServiceContract = new ServiceContract(serviceContract.Identifier);
-                        scNotify.ServiceContractEvent = ServiceContractNotificationEvent.TimeUsedChanged;
-                        scNotify.Message = String.Format("{0}:{1}", ((long)ServiceContractNotificationItemType.Change).ToString(), this.m_strChangeID);
+                        scNotify.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
+                        scNotify.Message = String.Format("{0}:{1}", ((long)EntityTypes.Change).ToString(), this.m_strChangeID);
                         scNotify.Guid = Guid.NewGuid();
                         ServiceContractNotificationService.Save(scNotify);
 
@@ -590,7 +590,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     {
                         if (entry.Entry.Trim().Length > 0)
                         {
-                            historyProxy.SaveEntryToHistory(HistoryTypes.IncidentCustomerPublic, entry);
+                            historyProxy.SaveEntryToHistory(HistoryTypes.IncidentCustomer, entry);
                             this.PlaceNotificationsInQueue(IncidentNotifcationEvent.CustomerWorkHistory, entry);
                         }
 
@@ -640,8 +640,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                                 scNotify.DateCreated = System.DateTime.Now;
                                 scNotify.InitiatingSupportRep = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                                 scNotify.ServiceContract = new ServiceContract(serviceContract.Identifier);
-                                scNotify.ServiceContractEvent = ServiceContractNotificationEvent.TimeUsedChanged;
-                                scNotify.Message = String.Format("{0}:{1}", ((long)ServiceContractNotificationItemType.Incident).ToString(), this.m_strIncidentID);
+                                scNotify.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
+                                scNotify.Message = String.Format("{0}:{1}", ((long)EntityTypes.Incident).ToString(), this.m_strIncidentID);
                                 scNotify.Guid = Guid.NewGuid();
                                 ServiceContractNotificationService.Save(scNotify);
 
@@ -660,7 +660,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             
                             this.uxTableRow_ApplyToServiceContract.Visible = false;
                         }
-                        historyProxy.SaveEntryToHistory(HistoryTypes.IncidentRepPrivate, entry);
+                        historyProxy.SaveEntryToHistory(HistoryTypes.IncidentRep, entry);
                         if (incidentAuditHistory.Entry.Trim().Length > 0)
                         {
                             IncidentAuditHistoryService.Save(incidentAuditHistory);
@@ -672,13 +672,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             this.uxPanel_AddLineItem.Visible = this.uxPanel_AddLineItemLink.Visible = this.uxPanel_AssociatedPurchases.Visible = false;
                             switch (custWorkHistoryConfig.AutoPost)
                             {
-                                case CustWHPostMethod.AutoSave:
-                                    historyProxy.SaveEntryToHistory(HistoryTypes.IncidentCustomerPublic, entry);
+                                case CustWHPostMethod.Automatically:
+                                    historyProxy.SaveEntryToHistory(HistoryTypes.IncidentCustomer, entry);
                                     this.PlaceNotificationsInQueue(IncidentNotifcationEvent.CustomerWorkHistory, entry);
                                     bolShouldClose = true;
                                     break;
 
-                                case CustWHPostMethod.RevertButton:
+                                case CustWHPostMethod.WithReview:
                                     this.txtHistoryType.Value = "CUST";
                                     m_strHistoryType = "CUST";
                                     this.UpdateUI();

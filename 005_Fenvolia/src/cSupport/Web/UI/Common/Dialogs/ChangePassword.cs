@@ -233,7 +233,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         {
                             #region Default Outbound Password
                             dataProxyService = new Fenvolia.cSupport.Data.Proxy.ConfigProxyService();
-                            success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.SmtpServerPassword, this.tbPassword.Text);
+                            success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.SMTPServerPassword, this.tbPassword.Text);
                             Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Refresh(); 
                             #endregion
                         }
@@ -321,26 +321,26 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         id = GetId();
                         if (id != 0)
                         {
-                            success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.LdapAdminPassword, password, id);
+                            success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.LdapSyncPassword, password, id);
                         }
                         #endregion
                         break;
                     case "NABSyncPassword":
                         #region NAB Sync Password
                         dataProxyService = new Fenvolia.cSupport.Data.Proxy.ConfigProxyService();
-                        success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.NABConnectionPassword, password);
+                        success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.NABSyncPassword, password);
                         #endregion
                         break;
                     case "CRMSQLPassword":
                         #region CRM SQL Password
                         dataProxyService = new Fenvolia.cSupport.Data.Proxy.ConfigProxyService();
-                        success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.CrmSqlServerConnectionPassword, password);
+                        success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.CRMSqlPassword, password);
                         #endregion
                         break;
                     case "CRMUserPassword":
                         #region CRM User Password
                         dataProxyService = new Fenvolia.cSupport.Data.Proxy.ConfigProxyService();
-                        success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.CrmUserAccountCredential, password);
+                        success = ((ConfigProxyService)dataProxyService).SaveConfigPassword(PasswordType.CRMUserPassword, password);
                         #endregion
                         break;
                     #region Asset Integration Password

@@ -104,23 +104,23 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             // The first flag present wins, so a query string carrying several flags gets the
             // earliest one in this chain; with none, the entry is a work ticket.
             if (Request.QueryString["ForProblem"] != null) {
-                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.IncidentPrb;
+                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.Problem;
             }
             else if (Request.QueryString["ForChange"] != null) {
-                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.IncidentChg;
+                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.Change;
             }
             else if (Request.QueryString["ForPurchase"] != null) {
-                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.IncidentPur;
+                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.Purchase;
             }
             else if (Request.QueryString["ForServiceContract"] != null) {
-                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.IncidentSrc;
+                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.ServiceContract;
             }
             else if (Request.QueryString["ForConfigurationItem"] != null)
             {
-                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.IncidentCis;
+                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.ConfigurationItem;
             }
             else {
-                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.IncidentWorkTicket;   
+                this.uxHistoryViewer.EntityType = SupportedHistoryEntities.Incident;   
             }
 
                 this.uxHistoryViewer.EntityNumber = this.IncidentNumber;

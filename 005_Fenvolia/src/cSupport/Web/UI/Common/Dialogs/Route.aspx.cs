@@ -50,7 +50,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         private const string AUDIT_HISTORY_GROUP_CHANGE = "{2}- Changed Group <b>From:</b> {0} <b>To:</b> {1}.";
         /// <summary>
         /// Problems compare SysConfig.Problem.NotifyOnReassignment against this value, not against
-        /// WhoToNotify.CustomerOnly, when deciding whether routing comments are taken.
+        /// IncidentNotificationRecipient.Customer, when deciding whether routing comments are taken.
         /// </summary>
         private const int PROBLEM_NOTIFY_CUSTOMER_ONLY = 262144;
 
@@ -160,15 +160,15 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 // the last assigned value (or the default) is returned.
                 if (WorkItem is Incident)
                 {
-                    _routeByGroupPermission = PermissionRoleTypes.Incident_Action_Route_By_Group;
+                    _routeByGroupPermission = PermissionRoleTypes.Incident_Route_By_Group_Only;
                 }
                 else if (WorkItem is Problem)
                 {
-                    _routeByGroupPermission = PermissionRoleTypes.Problem_Action_Route_By_Group;
+                    _routeByGroupPermission = PermissionRoleTypes.Problem_Route_By_Group_Only;
                 }
                 else if (WorkItem is Change)
                 {
-                    _routeByGroupPermission = PermissionRoleTypes.Change_Action_Route_By_Group;
+                    _routeByGroupPermission = PermissionRoleTypes.Change_Route_By_Group_Only;
                 }
                 return _routeByGroupPermission;
             }
@@ -266,13 +266,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     // Each enabled routing basis adds its Standard option, its Load Balanced
                     // option, or both, depending on the configured method.
                     if ((routingConfig.GroupBased.Method == RoutingMethod.Standard)
-                        || (routingConfig.GroupBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                        || (routingConfig.GroupBased.Method == RoutingMethod.Both))
 					{
                         lstRouteMethods.Items.Add(new ListItem("By Group - Standard", ((int)RoutingOption.BY_GROUP_STANDARD).ToString()));
 					}
 					
                     if ((routingConfig.GroupBased.Method == RoutingMethod.LoadBalanced)
-                        || (routingConfig.GroupBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                        || (routingConfig.GroupBased.Method == RoutingMethod.Both))
 					{
                         lstRouteMethods.Items.Add(new ListItem("By Group - Load Balanced", ((int)RoutingOption.BY_GROUP_LOAD_BALANCED).ToString()));
 					}
@@ -281,13 +281,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 if (routingConfig.LocationBased.Enabled)
 				{
                     if ((routingConfig.LocationBased.Method == RoutingMethod.Standard) 
-                        || (routingConfig.LocationBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                        || (routingConfig.LocationBased.Method == RoutingMethod.Both))
 					{
                         lstRouteMethods.Items.Add(new ListItem("By Location - Standard", ((int)RoutingOption.BY_LOCATION_STANDARD).ToString()));
 					}
 					
                     if ((routingConfig.LocationBased.Method == RoutingMethod.LoadBalanced)
-                        || (routingConfig.LocationBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                        || (routingConfig.LocationBased.Method == RoutingMethod.Both))
 					{
                         lstRouteMethods.Items.Add(new ListItem("By Location - Load Balanced", ((int)RoutingOption.BY_LOCATION_LOAD_BALANCED).ToString()));
 					}
@@ -297,13 +297,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 if (routingConfig.NameBased.Enabled)
 				{
                     if ((routingConfig.NameBased.Method == RoutingMethod.Standard) 
-                        || (routingConfig.NameBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                        || (routingConfig.NameBased.Method == RoutingMethod.Both))
 					{
                         lstRouteMethods.Items.Add(new ListItem("By Name - Standard", ((int)RoutingOption.BY_NAME_STANDARD).ToString()));
 					}
 
                     if ((routingConfig.NameBased.Method == RoutingMethod.LoadBalanced) 
-                        || (routingConfig.NameBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                        || (routingConfig.NameBased.Method == RoutingMethod.Both))
 					{
                         lstRouteMethods.Items.Add(new ListItem("By Name - Load Balanced", ((int)RoutingOption.BY_NAME_LOAD_BALANCED).ToString()));
 					}
@@ -317,13 +317,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     if (routingConfig.SkillsBased.Enabled)
                     {
                         if ((routingConfig.SkillsBased.Method == RoutingMethod.Standard) 
-                            || (routingConfig.SkillsBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                            || (routingConfig.SkillsBased.Method == RoutingMethod.Both))
                         {
                             lstRouteMethods.Items.Add(new ListItem("By Skill - Standard", ((int)RoutingOption.BY_SKILL_STANDARD).ToString()));
                         }
 
                         if ((routingConfig.SkillsBased.Method == RoutingMethod.LoadBalanced)
-                            || (routingConfig.SkillsBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                            || (routingConfig.SkillsBased.Method == RoutingMethod.Both))
                         {
                             lstRouteMethods.Items.Add(new ListItem("By Skill - Load Balanced", ((int)RoutingOption.BY_SKILL_LOAD_BALANCED).ToString()));
                         }
@@ -332,13 +332,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     if (routingConfig.LocationBySkillBased.Enabled)
                     {
                         if ((routingConfig.LocationBySkillBased.Method == RoutingMethod.Standard)
-                            || (routingConfig.LocationBySkillBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                            || (routingConfig.LocationBySkillBased.Method == RoutingMethod.Both))
                         {
                             lstRouteMethods.Items.Add(new ListItem("By Location By Skill - Standard", ((int)RoutingOption.BY_LOCATION_BY_SKILL_STANDARD).ToString()));
                         }
 
                         if ((routingConfig.LocationBySkillBased.Method == RoutingMethod.LoadBalanced)
-                            || (routingConfig.LocationBySkillBased.Method == RoutingMethod.StandardAndLoadBalanced))
+                            || (routingConfig.LocationBySkillBased.Method == RoutingMethod.Both))
                         {
                             lstRouteMethods.Items.Add(new ListItem("By Location By Skill - Load Balanced", ((int)RoutingOption.BY_LOCATION_BY_SKILL_LOAD_BALANCED).ToString()));
                         }
@@ -914,7 +914,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 
 					default:
-						irm = IncidentRouteMethod.Standard;
+						irm = IncidentRouteMethod.ByName;
 						break;
 				}
                 if (SysConfig.Global.PermissionsEnabled && CurrentRepProxyService.IsInRole(RouteByGroupPermission))
@@ -1040,7 +1040,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			{
 				// txtModule must already hold the module number. Page_Load sets it on the first
 				// request of a multi-route.
-				if(Int32.Parse(txtModule.Value) == (int)ModuleTypes.CSUPPORT)
+				if(Int32.Parse(txtModule.Value) == (int)QueryEngineModule.Incidents)
 				{
                     IncidentLoadSpan incidentLoadSpan = new IncidentLoadSpan(false);
                     incidentLoadSpan.EffectiveSla.IncidentRouteWhoToNotify.Load = true;
@@ -1059,7 +1059,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         if (!incident.IsPendingApproval)
                         {
                             whoToNotify = (int)incident.EffectiveSla.IncidentRouteWhoToNotify; 
-                            if (whoToNotify == (int)WhoToNotify.Nobody || whoToNotify == (int)WhoToNotify.CustomerOnly)
+                            if (whoToNotify == (int)IncidentNotificationRecipient.None || whoToNotify == (int)IncidentNotificationRecipient.Customer)
                             {
                                 txtTakeRoutingComments.Value = "false";
                             }
@@ -1072,7 +1072,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         }
 					}
 				}
-				else if(Int32.Parse(txtModule.Value) == (int)ModuleTypes.CHANGE)
+				else if(Int32.Parse(txtModule.Value) == (int)QueryEngineModule.Changes)
 				{
 					ChangeLoadSpan changeLoadSpan = new ChangeLoadSpan(false);
                     changeLoadSpan.EffectiveSla.ChangeReassignmentWhoToNotify.Load = true;
@@ -1090,7 +1090,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         if (!change.IsPendingApproval)
                         {
                             whoToNotify = (int)change.EffectiveSla.ChangeReassignmentWhoToNotify;
-                            if (whoToNotify == (int)WhoToNotify.Nobody || whoToNotify == (int)WhoToNotify.CustomerOnly)
+                            if (whoToNotify == (int)IncidentNotificationRecipient.None || whoToNotify == (int)IncidentNotificationRecipient.Customer)
                             {
                                 txtTakeRoutingComments.Value = "false";
                             }
@@ -1111,7 +1111,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						txtCurrentRepID.Value		= CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
 					}
 
-	                if ((int)SysConfig.Problem.NotifyOnReassignment == (int)WhoToNotify.Nobody || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
+	                if ((int)SysConfig.Problem.NotifyOnReassignment == (int)IncidentNotificationRecipient.None || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
 					{
 						txtTakeRoutingComments.Value = "false";
 					}
@@ -1129,7 +1129,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					{
 						txtCurrentRepID.Value		= CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
 					}
-	                if ((int)SysConfig.Problem.NotifyOnReassignment == (int)WhoToNotify.Nobody || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
+	                if ((int)SysConfig.Problem.NotifyOnReassignment == (int)IncidentNotificationRecipient.None || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
 					{
 						txtTakeRoutingComments.Value = "false";
 					}
@@ -1160,7 +1160,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						txtCurrentRepID.Value		= CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
 					}
 
-					if(whoToNotify == (int)WhoToNotify.Nobody || whoToNotify == (int)WhoToNotify.CustomerOnly)
+					if(whoToNotify == (int)IncidentNotificationRecipient.None || whoToNotify == (int)IncidentNotificationRecipient.Customer)
 					{
 						txtTakeRoutingComments.Value = "false";
 					}
@@ -1273,13 +1273,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         {
             switch (Int32.Parse(txtModule.Value))
             {
-                case (int) ModuleTypes.CSUPPORT:
+                case (int) QueryEngineModule.Incidents:
                     HandleIncidentMultiRoute();
                     break;
-                case (int) ModuleTypes.PROBLEM:
+                case (int) QueryEngineModule.Problems:
                     HandleProblemMultiRoute();
                     break;
-                case (int) ModuleTypes.CHANGE:
+                case (int) QueryEngineModule.Changes:
                     HandleChangeMultiRoute();
                     break;
             }
@@ -1288,8 +1288,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
         /// <summary>
         /// The load span must name every field read below, because fields not requested are not
-        /// loaded. Items pending approval are skipped, even though GetTypesForRouting includes
-        /// NeedsApproval.
+        /// loaded. Items pending approval are skipped.
         /// </summary>
         private void HandleIncidentMultiRoute()
         {
@@ -1344,7 +1343,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         // emailCustomer only decides whether the routing comment goes into the
                         // notification message. The notification itself depends on whoToNotify
                         // being above Nobody.
-                        if (whoToNotify == (int)WhoToNotify.CustomerOnly || whoToNotify == (int)WhoToNotify.Nobody)
+                        if (whoToNotify == (int)IncidentNotificationRecipient.Customer || whoToNotify == (int)IncidentNotificationRecipient.None)
                         {
                             emailCustomer = false;
                         }
@@ -1376,7 +1375,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             hed.IncidentNumber = incident.Number;
                             hed.RepID = CurrentRepProxyService.SupportRepresentative.Identifier;
                             hed.RepGroupID = incident.Assignee.DefaultGroup.Identifier;
-                            HistoryTypes incidentType = HistoryTypes.RoutingComments;
+                            HistoryTypes incidentType = HistoryTypes.IncidentRep;
 
                             hed.TimeWorked = 0;
 
@@ -1388,7 +1387,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             }
                         }
 
-                        if (whoToNotify > (int)WhoToNotify.Nobody)
+                        if (whoToNotify > (int)IncidentNotificationRecipient.None)
                         {
                             IncidentNotification incidentNotification = null;
 
@@ -1452,7 +1451,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             loadLinkedWorkItems.RouteCount.Load = true;
             loadLinkedWorkItems.AssigneeTimelineEvents.Load = true;
 
-            ProblemCollection problems = ProblemCollectionService.GetByIds(loadLinkedWorkItems, ProblemStatusTypes.Opened, txtSelectedIdentifiers.Value);
+            ProblemCollection problems = ProblemCollectionService.GetByIds(loadLinkedWorkItems, ProblemStatusTypes.Open, txtSelectedIdentifiers.Value);
 
             DateTime modifiedDate = DateTime.Now;
             bool saveCommentsToHistory = SysConfig.Incident.WorkHistory.SaveRouteCommentsToWorkHistory;
@@ -1470,7 +1469,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     string groupName = problem.Group.Name;
 
                     whoToNotify = (int)SysConfig.Problem.NotifyOnReassignment;
-                    if (whoToNotify == (int)WhoToNotify.CustomerOnly || whoToNotify == (int)WhoToNotify.Nobody)
+                    if (whoToNotify == (int)IncidentNotificationRecipient.Customer || whoToNotify == (int)IncidentNotificationRecipient.None)
                     {
                         emailCustomer = false;
                     }
@@ -1502,7 +1501,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         ProblemWorkHistoryService.Save(pwh);
                     }
 
-                    if (whoToNotify > (int)WhoToNotify.Nobody)
+                    if (whoToNotify > (int)IncidentNotificationRecipient.None)
                     {
                         ProblemNotification pn = new ProblemNotification();
                         pn.ProblemEvent = ProblemNotificationEvent.CurrentRep;
@@ -1570,8 +1569,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					string groupName = change.Group.Name;
 
                     whoToNotify = (int)change.EffectiveSla.ChangeReassignmentWhoToNotify;
-					if (whoToNotify == (int)WhoToNotify.CustomerOnly ||
-						whoToNotify == (int)WhoToNotify.Nobody)
+					if (whoToNotify == (int)IncidentNotificationRecipient.Customer ||
+						whoToNotify == (int)IncidentNotificationRecipient.None)
 					{
 						emailCustomer = false;
 					}
@@ -1603,7 +1602,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						ChangeWorkHistoryService.Save(cwh);
 					}
 
-					if(whoToNotify > (int)WhoToNotify.Nobody)
+					if(whoToNotify > (int)IncidentNotificationRecipient.None)
 					{
 						ChangeNotification cn			= new ChangeNotification();
 						cn.ChangeEvent					= ChangeNotificationEvent.CurrentRep;
@@ -1714,7 +1713,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 
 					default:
-					    irm = IncidentRouteMethod.Standard;
+					    irm = IncidentRouteMethod.ByName;
 						break;
 				}
                 if (SysConfig.Global.PermissionsEnabled && CurrentRepProxyService.IsInRole(RouteByGroupPermission))
@@ -1762,7 +1761,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         /// </summary>
         private IncidentStatusTypes GetTypesForRouting()
         {
-            return IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened | IncidentStatusTypes.NeedsApproval;
+            return IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened;
         }
 
         /// <summary>

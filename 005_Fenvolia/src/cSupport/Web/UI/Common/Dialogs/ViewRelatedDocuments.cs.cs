@@ -145,15 +145,15 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						eWorkItemType = int.Parse(strKeys[1]);
 						switch (eWorkItemType)
 						{
-							case (int) WorkItemTypes.Problem:
+							case (int) EntityTypes.Problem:
 								// The identifier is re-parsed rather than copied, so "007" and "7"
 								// both give the key suffix ":7". That suffix is what the lookup in
 								// the UNAFFECTED_WORKITEMS case matches for Identifier 7.
-								strUniqueKey = (String.Format("{0}:{1}",(int)WorkItemTypesToAssociate.Problem, int.Parse(strKeys[0])));
+								strUniqueKey = (String.Format("{0}:{1}",(int)EntityTypes.Problem, int.Parse(strKeys[0])));
 								break;
-							case (int) WorkItemTypes.Incident:
-							case (int) WorkItemTypes.ClosedIncident:
-								strUniqueKey = (String.Format("{0}:{1}",(int)WorkItemTypesToAssociate.Incident, int.Parse(strKeys[0])));
+							case (int) EntityTypes.Incident:
+							case (int) EntityTypes.ArchivedIncident:
+								strUniqueKey = (String.Format("{0}:{1}",(int)EntityTypes.Incident, int.Parse(strKeys[0])));
 								break;
 						}
 						// A type other than Problem, Incident or ClosedIncident leaves
@@ -356,10 +356,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 								int eWorkItemType = int.Parse(items[0]);
 								switch (eWorkItemType)
 								{
-									case (int)WorkItemTypesToAssociate.Incident:
+									case (int)EntityTypes.Incident:
 										lstIntIncidents.Add(int.Parse(items[1]));
 										break;
-									case (int)WorkItemTypesToAssociate.Problem:
+									case (int)EntityTypes.Problem:
 										lstIntProblems.Add(int.Parse(items[1]));
 										break;
 								}								 
@@ -379,7 +379,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 								// The key must be rebuilt exactly as at parse time. An incident
 								// with Identifier 42 looks up "<Incident associate type>:42".
-								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}", (int)WorkItemTypesToAssociate.Incident ,incident.Identifier)];
+								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}", (int)EntityTypes.Incident ,incident.Identifier)];
 								dr["REASON"] = unaffectedReason.ToString();
 								
 								dt.Rows.Add(dr);
@@ -391,7 +391,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 								dr["TYPE"] = problem.EntityName;
 								dr["ID"] = problem.Identifier;
 
-								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}",(int)WorkItemTypesToAssociate.Problem, problem.Identifier)];
+								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}",(int)EntityTypes.Problem, problem.Identifier)];
 								dr["REASON"] = unaffectedReason.ToString();
 								
 								dt.Rows.Add(dr);
@@ -668,7 +668,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 
 					case "ASSET_PROBLEMS":
-						problems = ProblemCollectionService.GetProblemsForAsset(new Asset(intKey), problemSpan, ProblemStatusTypes.All, permissions, current);
+						problems = ProblemCollectionService.GetProblemsForAsset(new Asset(intKey), problemSpan, ProblemStatusTypes.Open | ProblemStatusTypes.Closed, permissions, current);
 						bProblemFiltered = true;
 						strWindowTitle		= "View Problems";
 						_noResultsMessage	= NO_PROBLEMS_MSG;
@@ -771,7 +771,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "CORRESPONDENCE_CONFIGURATION_ITEM":
 						EntityQuery query = new EntityQuery();
 						EntityQuery.SearchFilterCriteria filterCriteria = new EntityQuery.SearchFilterCriteria();
-						filterCriteria.PropertyName = ConfigurationItem.Columns.ConfigurationItem + "." + ConfigurationItem.Columns.Identifier;
+						filterCriteria.PropertyName = "ConfigurationItem.Identifier";
 
 						// A positive Key selects correspondence for that one configuration item.
 						// Key "0" and empty already returned above, so the else branch runs only
@@ -1070,7 +1070,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "RELATED_PROBLEM_OPEN_CATEGORY_INCIDENTS":
 						category = new Category(intKey);
 						GetUnassociatedIncidents(new Problem(intProblem), ref records, ref incidents, incidentSpan, permissions, current, 
-							IncidentStatusTypes.AllOpen, category);
+							IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened, category);
 						RemoveHtmlTagsFromIncidentCollection(ref incidents);
 							strWindowTitle	= "Open Incidents For Category";
 						_noResultsMessage	= NO_INCIDENTS_MSG;
@@ -1109,7 +1109,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "RELATED_PROBLEM_OPEN_ALL_INCIDENTS":
 						incidentSpan.Category.Entry.Load = true;
 						incidentSpan.Category.Parent.Entry.Load = true;
-						GetUnassociatedIncidents(new Problem(intProblem), ref records, ref incidents, incidentSpan, permissions, current, IncidentStatusTypes.AllOpen);
+						GetUnassociatedIncidents(new Problem(intProblem), ref records, ref incidents, incidentSpan, permissions, current, IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened);
 						RemoveHtmlTagsFromIncidentCollection(ref incidents);
 							strWindowTitle	= "Open Incidents";
 						_noResultsMessage	= NO_INCIDENTS_MSG;
@@ -1191,7 +1191,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "RELATED_CHANGE_OPEN_ALL_INCIDENTS":
 						incidentSpan.Category.Entry.Load = true;
 						incidentSpan.Category.Parent.Entry.Load = true;
-						GetUnassociatedIncidents(new Change(intChange), ref records, ref incidents, incidentSpan, permissions, current, IncidentStatusTypes.AllOpen);
+						GetUnassociatedIncidents(new Change(intChange), ref records, ref incidents, incidentSpan, permissions, current, IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened);
 						RemoveHtmlTagsFromIncidentCollection(ref incidents);
 						strWindowTitle	= "Open Incidents";
 						_noResultsMessage	= NO_INCIDENTS_MSG;
@@ -1203,7 +1203,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					case "RELATED_CHANGE_OPEN_CATEGORY_INCIDENTS":
 						category = new Category(intKey);
 						GetUnassociatedIncidents(new Change(intChange), ref records, ref incidents, incidentSpan, permissions, current, 
-							IncidentStatusTypes.AllOpen, category);
+							IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened, category);
 						RemoveHtmlTagsFromIncidentCollection(ref incidents);
 						strWindowTitle	= "Open Incidents For Category";
 						_noResultsMessage	= NO_INCIDENTS_MSG;
@@ -1223,7 +1223,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 					case "CATEGORY_INCIDENTS_OPEN":
 						category = new Category(intKey);
-						incidents = IncidentCollectionService.GetByCategory(category, incidentSpan, IncidentStatusTypes.AllOpen);
+						incidents = IncidentCollectionService.GetByCategory(category, incidentSpan, IncidentStatusTypes.Open | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened);
 						RemoveHtmlTagsFromIncidentCollection(ref incidents);
 						strWindowTitle		= "Open Incidents For Category";
 						_noResultsMessage	= NO_INCIDENTS_MSG;
@@ -1433,7 +1433,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						// so this problem query is filtered by problem rights. Nothing after this
 						// case reads changePermissions.
 						changePermissions	= GetProblemPermissions();
-						problems = ProblemCollectionService.GetUnassociatedProblemsForWorkItemForEntity(new Change(intChange), null as Category, problemSpan, changePermissions, current, ProblemStatusTypes.All);
+						problems = ProblemCollectionService.GetUnassociatedProblemsForWorkItemForEntity(new Change(intChange), null as Category, problemSpan, changePermissions, current, ProblemStatusTypes.Open | ProblemStatusTypes.Closed);
 						bProblemFiltered = true;
 						strWindowTitle = "All Problems";
 						_noResultsMessage = NO_PROBLEMS_MSG;
@@ -1443,7 +1443,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						break;
 					case "PURCHASE_ASSOCIATE_PROBLEM":
 						problemPermissions = GetProblemPermissions();
-						problems				= ProblemCollectionService.GetUnassociatedProblemsForWorkItemForEntity(new Purchase(intPurchase), null as Category, problemSpan, problemPermissions, current, ProblemStatusTypes.All);
+						problems				= ProblemCollectionService.GetUnassociatedProblemsForWorkItemForEntity(new Purchase(intPurchase), null as Category, problemSpan, problemPermissions, current, ProblemStatusTypes.Open | ProblemStatusTypes.Closed);
 						bProblemFiltered		= true;
 						strWindowTitle			= "All Problems";
 						_noResultsMessage		= NO_PROBLEMS_MSG;
@@ -1478,7 +1478,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle = "View Open Changes";
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_CUSTOMER, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Suspended | ChangeStatusTypes.Scheduled, changePermissions, current, CustomerLookupKey.BY_CUSTOMER, strKey);
 						break;
 					case "CLOSED_CUSTOMER_CHANGES":
 						bChangeFiltered = true;
@@ -1528,7 +1528,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						{
 							strWindowTitle += " - " + strDisplayValue;
 						}
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_COMPANY, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Suspended | ChangeStatusTypes.Scheduled, changePermissions, current, CustomerLookupKey.BY_COMPANY, strKey);
 						break;
 					case "OPEN_CUST_CHANGES_BY_DEPT":
 						bChangeFiltered = true;
@@ -1536,7 +1536,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View Open Changes for Department - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_DEPARTMENT, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Suspended | ChangeStatusTypes.Scheduled, changePermissions, current, CustomerLookupKey.BY_DEPARTMENT, strKey);
 						break;
 					case "OPEN_CUST_CHANGES_BY_LOC":
 						bChangeFiltered = true;
@@ -1544,7 +1544,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openChange";
 						strView = "ALL_CHANGES";
 						strWindowTitle			= "View Open Changes for Location - " + strKey;
-						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.AllOpen, changePermissions, current, CustomerLookupKey.BY_LOCATION, strKey);
+						changes = ChangeCollectionService.FindChangesForLookup(changeSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Suspended | ChangeStatusTypes.Scheduled, changePermissions, current, CustomerLookupKey.BY_LOCATION, strKey);
 						break;
 					case "CLOSED_CUST_CHANGES_BY_COMPANY":
 						bChangeFiltered = true;
@@ -1622,7 +1622,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						strWindowTitle = "All Incidents for Configuration Item";
 						viwRelatedDocuments.RowClick = "openIncident";
 						strView = "FIND_INCIDENTS";
-						incidents = IncidentCollectionService.GetIncidentsForConfigurationItems(new ConfigurationItem(intKey), incidentSpan, IncidentStatusTypes.All, permissions, current);
+						incidents = IncidentCollectionService.GetIncidentsForConfigurationItems(new ConfigurationItem(intKey), incidentSpan, IncidentStatusTypes.Open | IncidentStatusTypes.Closed | IncidentStatusTypes.Suspended | IncidentStatusTypes.Reopened | IncidentStatusTypes.Scheduled, permissions, current);
 						RemoveHtmlTagsFromIncidentCollection(ref incidents);
 						break;
 					case "CONFIGURATION_ITEMS_ASSOCIATED_OPEN_PROBLEMS":
@@ -1647,7 +1647,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						viwRelatedDocuments.RowClick = "openProblem";
 						strView = "FIND_PROBLEMS";
 						bProblemFiltered = true;
-						problems = ProblemCollectionService.GetProblemsForConfigurationItems(new ConfigurationItem(intKey), problemSpan, ProblemStatusTypes.All, problemPermissions, current);
+						problems = ProblemCollectionService.GetProblemsForConfigurationItems(new ConfigurationItem(intKey), problemSpan, ProblemStatusTypes.Open | ProblemStatusTypes.Closed, problemPermissions, current);
 						break;
 					
 					case "ALL_CONFIGURATION_ITEMS":
@@ -2033,24 +2033,24 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			}
 			else
 			{
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewFullOwner))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Assigned))
 				{
-					roles.Add(PermissionRoleTypes.IncidentViewFullOwner);
+					roles.Add(PermissionRoleTypes.Incident_View_My_Assigned);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewFullGroup))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Groups))
 				{
-					roles.Add(PermissionRoleTypes.IncidentViewFullGroup);
+					roles.Add(PermissionRoleTypes.Incident_View_My_Groups);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewLimitedOwner))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Authored))
 				{
-					roles.Add(PermissionRoleTypes.IncidentViewLimitedOwner);
+					roles.Add(PermissionRoleTypes.Incident_View_My_Authored);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewLimitedGroup))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location))
 				{
-					roles.Add(PermissionRoleTypes.IncidentViewLimitedGroup);
+					roles.Add(PermissionRoleTypes.Incident_View_My_Location);
 				}
 			}
 			return roles;
@@ -2069,24 +2069,24 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			}
 			else
 			{
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemViewFullOwner))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Assigned))
 				{
-					roles.Add(PermissionRoleTypes.ProblemViewFullOwner);
+					roles.Add(PermissionRoleTypes.Problem_View_My_Assigned);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemViewFullGroup))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Groups))
 				{
-					roles.Add(PermissionRoleTypes.ProblemViewFullGroup);
+					roles.Add(PermissionRoleTypes.Problem_View_My_Groups);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemViewLimitedOwner))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Authored))
 				{
-					roles.Add(PermissionRoleTypes.ProblemViewLimitedOwner);
+					roles.Add(PermissionRoleTypes.Problem_View_My_Authored);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemViewLimitedGroup))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Location))
 				{
-					roles.Add(PermissionRoleTypes.ProblemViewLimitedGroup);
+					roles.Add(PermissionRoleTypes.Problem_View_My_Location);
 				}
 			}
 			return roles;
@@ -2105,24 +2105,24 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			}
 			else
 			{
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeViewFullOwner))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Assigned))
 				{
-					roles.Add(PermissionRoleTypes.ChangeViewFullOwner);
+					roles.Add(PermissionRoleTypes.Change_View_My_Assigned);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeViewFullGroup))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Groups))
 				{
-					roles.Add(PermissionRoleTypes.ChangeViewFullGroup);
+					roles.Add(PermissionRoleTypes.Change_View_My_Groups);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeViewLimitedOwner))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Authored))
 				{
-					roles.Add(PermissionRoleTypes.ChangeViewLimitedOwner);
+					roles.Add(PermissionRoleTypes.Change_View_My_Authored);
 				}
 
-				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ChangeViewLimitedGroup))
+				if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Location))
 				{
-					roles.Add(PermissionRoleTypes.ChangeViewLimitedGroup);
+					roles.Add(PermissionRoleTypes.Change_View_My_Location);
 				}
 			}
 			return roles;
@@ -2136,14 +2136,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 		{
 			AuthorizationRoles roles = new AuthorizationRoles();
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseViewAll))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests))
 			{
-				roles.Add(PermissionRoleTypes.PurchaseViewAll);
+				roles.Add(PermissionRoleTypes.Purchasing_View_Requests);
 			}
 
-			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseViewOwn))
+			if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders))
 			{
-				roles.Add(PermissionRoleTypes.PurchaseViewOwn);
+				roles.Add(PermissionRoleTypes.Purchasing_View_Orders);
 			}
 
 			return roles;
@@ -2226,7 +2226,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 							bFiltered = true;
 						}
 					}
-					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.IncidentViewWorkDayWithinLocation))
+					if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location))
 					{
 						if (bFiltered)
 						{

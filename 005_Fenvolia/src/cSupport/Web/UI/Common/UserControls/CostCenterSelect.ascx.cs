@@ -116,7 +116,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // The "Remove" node with value "0" goes first and exists only when there is at
                 // least one cost center. The Category marks which level a node belongs to.
                 RadTreeNode removeNode = new RadTreeNode("Remove", "0");
-                removeNode.Category = ((int)Categories.CostCenter).ToString();
+                removeNode.Category = ((int)EntityTypes.CostCenter).ToString();
                 uxRadTreeView_CostCenters.Nodes.Add(removeNode);
 
             }
@@ -125,7 +125,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             {
                 //build the node for the costCenter
                 RadTreeNode costCenterNode = new RadTreeNode(costCenter.Name, costCenter.Identifier.ToString());
-                costCenterNode.Category = ((int)Categories.CostCenter).ToString();
+                costCenterNode.Category = ((int)EntityTypes.CostCenter).ToString();
 
                 // A cost center without job functions gets no "Remove" child, so it has no
                 // children at all.
@@ -133,7 +133,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     //create "remove" option first
                     RadTreeNode jobFunctionRemoveNode = new RadTreeNode("Remove", "0");
-                    jobFunctionRemoveNode.Category = ((int)Categories.JobFunction).ToString();
+                    jobFunctionRemoveNode.Category = ((int)EntityTypes.JobFunction).ToString();
                     costCenterNode.Nodes.Add(jobFunctionRemoveNode);
                 }
 
@@ -141,7 +141,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 foreach (JobFunction jobFunction in costCenter.JobFunctions)
                 {
                     RadTreeNode jobFunctionNode = new RadTreeNode(jobFunction.Name, jobFunction.Identifier.ToString());
-                    jobFunctionNode.Category = ((int)Categories.JobFunction).ToString();
+                    jobFunctionNode.Category = ((int)EntityTypes.JobFunction).ToString();
                     costCenterNode.Nodes.Add(jobFunctionNode);
                 }
 

@@ -377,11 +377,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         }
 
                         break;
-                    case CustomFieldType.TEXT:
-                        webControl = new TextBox();
-                        ((TextBox)webControl).Text = selectedValue;
-                        ((TextBox)webControl).Width = 320;
-                        break;
                     case CustomFieldType.CURRENCY:
                         webControl = new TextBox();
                         ((TextBox)webControl).Text = selectedValue;

@@ -78,7 +78,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Changes")) as RadTreeNode).Visible = false;
 
 				// Remove the canAssociate permission from Customer Associate list (only used by Change Management)
-				var item = lbCustAuthor.Items.FindByValue(((int)PermissionRoleTypes.CUST_CAN_ASSOCIATE).ToString());
+				var item = lbCustAuthor.Items.FindByValue(((int)PermissionRoleTypes.Customer_Create_New_From_Change).ToString());
 				// Page_Load runs on every request, including postbacks, so these removals repeat.
 				// The null check makes a repeat removal, or a missing item, harmless.
 				if (item != null) lbCustAuthor.Items.Remove(item);
@@ -101,11 +101,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Assets").Selected = true;
 
 				// Remove the incident permissions from the customer lists
-				var item = lbCustAuthor.Items.FindByValue(((int)PermissionRoleTypes.CUST_CAN_EDIT_INCIDENT).ToString());
+				var item = lbCustAuthor.Items.FindByValue(((int)PermissionRoleTypes.Customer_Create_New_From_Incident).ToString());
 				if (item != null) lbCustAuthor.Items.Remove(item);
-				item = lbCustEditor.Items.FindByValue(((int)PermissionRoleTypes.INCIDENT_AUTHOR).ToString());
+				item = lbCustEditor.Items.FindByValue(((int)PermissionRoleTypes.Customer_Incident_Author).ToString());
 				if (item != null) lbCustEditor.Items.Remove(item);
-				item = lbCustEditor.Items.FindByValue(((int)PermissionRoleTypes.INCIDENT_READ_ONLY).ToString());
+				item = lbCustEditor.Items.FindByValue(((int)PermissionRoleTypes.Customer_Incident_Read_Only).ToString());
 				if (item != null) lbCustEditor.Items.Remove(item);
 
 			}
@@ -115,9 +115,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				// put some permissions in incident mapping/approvals
 				if (!Config.SysConfig.Incident.Features.MappingEnabled)
 				{
-					var item = lbIncEditor.Items.FindByValue(((int)PermissionRoleTypes.INCIDENT_CAN_MAP).ToString());
+					var item = lbIncEditor.Items.FindByValue(((int)PermissionRoleTypes.Incident_Map).ToString());
 					if (item != null) lbIncEditor.Items.Remove(item);
-					item = lbIncEditor.Items.FindByValue(((int)PermissionRoleTypes.INCIDENT_UNMAP).ToString());
+					item = lbIncEditor.Items.FindByValue(((int)PermissionRoleTypes.Incident_Unmap).ToString());
 					if (item != null) lbIncEditor.Items.Remove(item);
 				}
 				if (!Config.SysConfig.Incident.Approvals.Enabled)
@@ -311,41 +311,41 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			/*REPORT / Ad Hoc / Manage*/
 			if ( rbReportViewer.SelectedItem.Value == "1" )
 			{
-				roles.Add(ModuleRoleTypes.REPORT);
+				roles.Add(ModuleRoleTypes.Reports);
 				roles.Add(AccessRoleTypes.Report_Viewer);
 			}
 			// Ad hoc and manage-report access count only when report viewer is "1". Otherwise
-			// their selection is ignored. REPORT is added in each branch so each branch stands on
+			// their selection is ignored. Reports is added in each branch so each branch stands on
 			// its own.
 			if ( uxRadioButtonList_AdHoc.SelectedValue == "1" && rbReportViewer.SelectedItem.Value == "1")
             {
-				roles.Add(ModuleRoleTypes.REPORT);
+				roles.Add(ModuleRoleTypes.Reports);
 				roles.Add(AccessRoleTypes.Ad_Hoc_Reports);
 			}
 			if ( uxRadioButtonList_ManageReports.SelectedValue == "1" && rbReportViewer.SelectedItem.Value == "1")
 			{
-				roles.Add(ModuleRoleTypes.REPORT);
+				roles.Add(ModuleRoleTypes.Reports);
 				roles.Add(AccessRoleTypes.Report_Manager);
 			}
 			/*ARCHIVE*/
 			if (rbArchiveViewer.SelectedItem.Value == "1")
 			{
-				roles.Add(ModuleRoleTypes.ARCHIVE);
+				roles.Add(ModuleRoleTypes.Archive);
 				roles.Add(AccessRoleTypes.Archive_Viewer);
 			}
 			/*SURVEY*/
 			if (rbSurveyViewer.SelectedItem.Value == "1")
 			{
-				roles.Add(ModuleRoleTypes.SURVEY);
+				roles.Add(ModuleRoleTypes.Survey);
 				roles.Add(AccessRoleTypes.Survey_Viewer);
 			}
-			// Survey editor does not require survey viewer. It also adds SURVEY_CAN_EDIT directly,
+			// Survey editor does not require survey viewer. It also adds Survey_Request_And_Response_Delete directly,
 			// because surveys have no permission list.
 			if (rbSurveyEditor.SelectedItem.Value == "1")
 			{
-				roles.Add(ModuleRoleTypes.SURVEY);
+				roles.Add(ModuleRoleTypes.Survey);
 				roles.Add(AccessRoleTypes.Survey_Response_Editor);
-				roles.Add(PermissionRoleTypes.SURVEY_CAN_EDIT);
+				roles.Add(PermissionRoleTypes.Survey_Request_And_Response_Delete);
 			}
 
 			/* Permission Options */
@@ -367,7 +367,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (incTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.INCIDENT);
+				roles.Add(ModuleRoleTypes.Incidents);
 			}
 			/*CUSTOMER*/
 			if (cbCustReader.Checked && AddSelected(roles, lbCustReader))
@@ -387,7 +387,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (custTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.CUST);
+				roles.Add(ModuleRoleTypes.Customers);
 			}
 			/*ASSET*/
 			if (cbAssReader.Checked && AddSelected(roles, lbAssReader))
@@ -407,7 +407,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (assetTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.ASSET);
+				roles.Add(ModuleRoleTypes.Assets);
 			}
 			/*PURCHASING*/
 			if (cbPurchasingReader.Checked && AddSelected(roles, lbPurchasingReader))
@@ -427,7 +427,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (ppTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.PURCHASING);
+				roles.Add(ModuleRoleTypes.Purchasing);
 			}
 			/*SERVICE CONTRACTS*/
 			if (cbServiceContractReader.Checked && AddSelected(roles, lbServiceContractReader))
@@ -447,7 +447,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (scTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.SERVICE_CONTRACT);
+				roles.Add(ModuleRoleTypes.ServiceContracts);
 			}
 			/*LICENSE*/
 			if (cbLicenseReader.Checked && AddSelected(roles, lbLicenseReader))
@@ -467,7 +467,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (licTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.LIC);
+				roles.Add(ModuleRoleTypes.LicenseManagement);
 			}
 			/*PROBLEM*/
 			if (cbProbReader.Checked && AddSelected(roles, lbProbReader))
@@ -487,7 +487,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (probTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.PROBLEM);
+				roles.Add(ModuleRoleTypes.Problems);
 			}
 			/*CHANGE*/
 			if (cbChangeReader.Checked && AddSelected(roles, lbChangeReader))
@@ -507,7 +507,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (changeTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.CHANGE);
+				roles.Add(ModuleRoleTypes.Changes);
 			}
 			/*HEADLINE*/
 			if (cbHeadlineReader.Checked && AddSelected(roles, lbHeadlineReader))
@@ -527,7 +527,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (hlTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.HEADLINE);
+				roles.Add(ModuleRoleTypes.Headlines);
 			}
 			/*FAQ*/
 			if (cbFAQReader.Checked && AddSelected(roles, lbFAQReader))
@@ -547,7 +547,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (faqTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.FAQ);
+				roles.Add(ModuleRoleTypes.FAQs);
 			}
 			/*ARTICLE*/
 			if (cbContentAuthor.Checked && AddSelected(roles, lbContentAuthor))
@@ -640,7 +640,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			}
 			if (ciTreeChecked)
 			{
-				roles.Add(ModuleRoleTypes.CONFIG);
+				roles.Add(ModuleRoleTypes.ConfigurationItems);
 			}
 
 			return roles;

@@ -254,7 +254,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                 // and conversion dates in place of a closed row. It hides uxTableRow_ClosedDate
                 // before the closed-date block further down reads that flag, so this block must
                 // run first.
-                if (incident.Status.Type == StatusType.Closed && incident.Source == IncidentSource.Schedule) {
+                if (incident.Status.Type == IncidentStatusTypes.Closed && incident.Source == IncidentSource.Schedule) {
                     this.uxTableRow_ConversionDate.Visible = true;
                     this.uxTableRow_ClosedDate.Visible = false;
                     this.lblOpenedDate.Text = "Generated";
@@ -268,7 +268,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                     this.ltlIncidentAuthor.Text = incident.Author.IsNew ? "Customer" : incident.Author.DisplayName;
                     this.ltlSource.Text = incident.Source.ToString();
 
-                    if (incident.Status.Type != StatusType.Closed &&
+                    if (incident.Status.Type != IncidentStatusTypes.Closed &&
                         incident.Source == IncidentSource.Schedule) {
                         this.ltlVia.Text = "from";
                     }
@@ -420,7 +420,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             if (this.uxTableRow_FollowupDate.Visible) {
                 // MinValue means no follow-up date is set, which shows as empty. Otherwise only
                 // the date part is shown.
-                this.ltlFollowupDate.Text = incident.FollowupDate != DateTime.MinValue ? DateFormatter.FormatDate(incident.FollowupDate, DateFormat.dateOnly) : String.Empty; // contains only the date (if not MinValue)
+                this.ltlFollowupDate.Text = incident.FollowupDate != DateTime.MinValue ? DateFormatter.FormatDate(incident.FollowupDate, DateFormat.ShortDate) : String.Empty; // contains only the date (if not MinValue)
             }
 
             if (this.uxPlaceHolder_Resolution.Visible) {
@@ -439,9 +439,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             // next escalation
             if (this.uxTableRow_NextEscalationDate.Visible) {
                 // change event shouldnt contribute to the next escalation
-                if (incident.CurrentSlaMatrix.NextEscalationEvent == NextEscalationEvent.None ||
-                    incident.CurrentSlaMatrix.NextEscalationEvent == NextEscalationEvent.SlaChange ||
-                    incident.Status.Type == StatusType.Resolved || incident.Status.Type == StatusType.Unresolved) {
+                if (incident.CurrentSlaMatrix.NextEscalationEvent == EscalationEvents.None ||
+                    incident.CurrentSlaMatrix.NextEscalationEvent == EscalationEvents.SlaWinnerChanged ||
+                    incident.Status.Type == IncidentStatusTypes.Resolved || incident.Status.Type == IncidentStatusTypes.Suspended) {
                     // The escalation reads "None" when no event is pending, when the event is only
                     // an SLA change, or when the status is Resolved or Unresolved. In those cases
                     // the date is left empty.

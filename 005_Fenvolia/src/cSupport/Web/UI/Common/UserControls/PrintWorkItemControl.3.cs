@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       // Any selected bit above None reveals the headline section; the individual rows below stay
       // hidden until their own bit is tested.
-      if (headlineFields > (int)FENVOLIAOptions.Headline.None)
+      if (headlineFields > (int)WorkItemPrintOptions.None)
         uxPlaceHolder_Headline.Visible = true;
 
       // The load span must be set up before Get, since the entity is fetched once and every
@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       // Each field is a separate bit, so a mask holding BasicInformation and Message shows the
       // header, audience and message rows and nothing else.
-      if ((headlineFields & (long)FENVOLIAOptions.Headline.BasicInformation) > 0)
+      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineAudience) > 0)
       {
         // Every table-row section turns the header on, so the header appears if at least one row
         // field is selected.
@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         txtHeadlineAudience.Text = headlineEntity.Audience.ToString();
       }
 
-      if ((headlineFields & (long)FENVOLIAOptions.Headline.ExpirationDate) > 0)
+      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineExpiration) > 0)
       {
         uxTableRow_HeadlineHeader.Visible = true; 
         uxTableRow_HeadlineExpiration.Visible = true;
@@ -49,14 +49,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         txtHeadlineExpiration.Text = headlineEntity.ExpirationDate.ToShortDateString();
       }
 
-      if ((headlineFields & (long)FENVOLIAOptions.Headline.Message) > 0)
+      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineMessage) > 0)
       {
         uxTableRow_HeadlineHeader.Visible = true;
         uxTableRow_HeadlineMessage.Visible = true;
         txtHeadlineMessage.Text = headlineEntity.Message;
       }
 
-      if ((headlineFields & (long)FENVOLIAOptions.Headline.Details) > 0)
+      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineDetails) > 0)
       {
         uxTableRow_HeadlineHeader.Visible = true;
         uxTableRow_HeadlineDetails.Visible = true;
@@ -65,13 +65,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       // Group access and history sit in their own placeholders and do not turn on the headline
       // header.
-      if ((headlineFields & (long)FENVOLIAOptions.Headline.GroupsThatHaveAccess) > 0)
+      if ((headlineFields & (long)WorkItemPrintOptions.GroupAccess) > 0)
       {
         uxPlaceHolder_Group_Access.Visible = true;
         this.FillGroupAccessTable(this.tableGroupAccess, headlineEntity.GroupsWithAccess);
       }
 
-      if ((headlineFields & (long)FENVOLIAOptions.Headline.HistoryLog) > 0)
+      if ((headlineFields & (long)WorkItemPrintOptions.History) > 0)
       {
         uxPlaceHolder_History.Visible = true;
         this.LoadHistoryFieldValues(headlineEntity);
@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
       int faqId = int.Parse(SourceEntryIdentifier);
       long faqFields = SelectedOptions;
 
-      if (faqFields > (int)FENVOLIAOptions.FAQ.None)
+      if (faqFields > (int)WorkItemPrintOptions.None)
         uxPlaceHolder_FAQ.Visible = true;
 
       Fenvolia.cSupport.Entities.LoadSpans.FrequentlyAskedQuestionLoadSpan faqLoadSpan = new Fenvolia.cSupport.Entities.LoadSpans.FrequentlyAskedQuestionLoadSpan(true);
@@ -93,7 +93,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       FrequentlyAskedQuestion faqEntity = FrequentlyAskedQuestionService.Get(faqId, faqLoadSpan);
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.Topic) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.FAQTopic) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQTopic.Visible = true;
@@ -109,41 +109,41 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         }
       }
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.Position) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.FAQPostion) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQPosition.Visible = true;
         txtFAQPosition.Text = faqEntity.Position.ToString();
       }
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.AvailableTo) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.FAQAvailableTo) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQAvailableTo.Visible = true;
         txtFAQAvailableTo.Text = faqEntity.Audience.ToString();
       }
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.Question) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.FAQQuestion) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQQuestion.Visible = true;
         txtFAQQuestion.Text = faqEntity.Question;
       }     
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.Answer) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.FAQAnswer) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQAnswer.Visible = true;
         txtFAQAnswer.Text = faqEntity.Answer;
       }
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.GroupsThatHaveAccess) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.GroupAccess) > 0)
       {
         uxPlaceHolder_Group_Access.Visible = true;
         this.FillGroupAccessTable(this.tableGroupAccess, faqEntity.GroupsWithAccess);
       }
 
-      if ((faqFields & (long)FENVOLIAOptions.FAQ.HistoryLog) > 0)
+      if ((faqFields & (long)WorkItemPrintOptions.History) > 0)
       {
         uxPlaceHolder_History.Visible = true;
         this.LoadHistoryFieldValues(faqEntity);

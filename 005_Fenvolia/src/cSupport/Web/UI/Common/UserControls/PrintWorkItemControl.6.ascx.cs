@@ -88,54 +88,54 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         /// </summary>
         public void PopulateNextEscalation(Incident CurrentIncident)
         {
-            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.MediumPriority) > 0)
+            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.EscalatedFromLowToMedPriority) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Medium Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.HighPriority) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.EscalatedFromMedToHighPriority) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "High Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.EmergencyPriority) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.EscalatedFromHighToEmergency) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Emergency Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.EmergencyMembersUpdate) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.EmergencyEscalation) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Emergency Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.FirstAutomaticRoute) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.FirstAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 1";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.SecondAutomaticRoute) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.SecondAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 2";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.ThirdAutomaticRoute) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.ThirdAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 3";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.FourthAutomaticRoute) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.FourthAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 4";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.Closure) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Closure) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Closure";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
             else if (Config.SysConfig.Incident.Features.AcknowledgementEnabled)
             {
-                if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.Acknowledgement) > 0)
+                if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Acknowledgment) > 0)
                 {
                     this.ltlNextEscalationEvent.Text = "Acknowledgment";
                     this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             // Warning is tested on its own after the chain, so it adds to whatever label was set
             // above, e.g. "High Priority Warning".
-            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEventsFlag.Warning) > 0)
+            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Warning) > 0)
             {
                 this.ltlNextEscalationEvent.Text = string.Format("{0} {1}", this.ltlNextEscalationEvent.Text, "Warning");
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
@@ -186,17 +186,17 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // escalation type gets a block heading and no detail rows.
                 switch (matrix.EscalationType)
                 {
-                    case EscalationPolicyType.Priority:
+                    case EscalationTypes.IncrementPriority:
                         PopulateIncrementSummary(matrix);
                         PopulateAcknowledgmentSummary(matrix);
                         PopulateClosureSummary(matrix);
                         break;
-                    case EscalationPolicyType.Reassignment:
+                    case EscalationTypes.Reassignment:
                         PopulateReassignmentSummary(matrix);
                         PopulateAcknowledgmentSummary(matrix);
                         PopulateClosureSummary(matrix);
                         break;
-                    case EscalationPolicyType.Composite:
+                    case EscalationTypes.None:
                         PopulateAcknowledgmentSummary(matrix);
                         PopulateClosureSummary(matrix);
                         break;

@@ -96,15 +96,15 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 uxLinkButton_ServiceContract.OnClientClick = string.Format("WorkItem.selectNewServiceContract({0}); return false;", (int)_workItem.EntityType);
 
                 // Any other contract type leaves the duration label's text as it was.
-                switch (_workItem.ServiceContract.ContractType)
+                switch ((int)_workItem.ServiceContract.ContractType)
                 {
-                    case ContractType.CountBased:
+                    case ServiceContractType.Count:
                         uxLabel_DurationInfo.Text = string.Format("{0} / {1} {2}", _workItem.ServiceContract.AdjustedUsedCount, _workItem.ServiceContract.AdjustedDurationCount, _workItem.ServiceContract.DurationCountType);
                         break;
-                    case ContractType.DateBased:
+                    case ServiceContractType.Duration:
                         uxLabel_DurationInfo.Text = string.Format("Start: {0}<br />End: {1}", _workItem.ServiceContract.DurationStart, _workItem.ServiceContract.DurationEnd);
                         break;
-                    case ContractType.Mixed:
+                    case ServiceContractType.Both:
                         uxLabel_DurationInfo.Text = string.Format("Count: {0} / {1} {2}<br />Start: {3}<br />End: {4}", _workItem.ServiceContract.AdjustedUsedCount, _workItem.ServiceContract.AdjustedDurationCount, _workItem.ServiceContract.DurationCountType, _workItem.ServiceContract.DurationStart, _workItem.ServiceContract.DurationEnd);
                         break;
                 }

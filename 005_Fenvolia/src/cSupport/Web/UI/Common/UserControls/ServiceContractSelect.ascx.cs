@@ -351,7 +351,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             if (!e.InputParameters.Contains("entityType"))
             {
-                e.InputParameters.Add("entityType", string.IsNullOrEmpty(Request.QueryString["EntityType"]) ? EntityTypes.Unknown : (EntityTypes)int.Parse(Request.QueryString["EntityType"]));
+                e.InputParameters.Add("entityType", string.IsNullOrEmpty(Request.QueryString["EntityType"]) ? (EntityTypes)EntityTypes.Unknown : (EntityTypes)int.Parse(Request.QueryString["EntityType"]));
             }
             if (!e.InputParameters.Contains("multipleSelect"))
             {
@@ -424,8 +424,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     serviceContractQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Type",
                                                                                            EntityQuery.
                                                                                                SearchFilterCondition.
-                                                                                               IsInteger,
-                                                                                           (int)ServiceContractStatus.Active));
+                                                                                               Is,
+                                                                                           ServiceContractStatusTypes.Active));
 
                     //Run search
                     serviceContracts = ServiceContractCollectionService.Get(serviceContractQuery,
@@ -504,8 +504,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         serviceContractQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Type",
                                                                                                EntityQuery.
                                                                                                    SearchFilterCondition.
-                                                                                                   IsInteger,
-                                                                                               (int)ServiceContractStatus.Active));
+                                                                                                   Is,
+                                                                                               ServiceContractStatusTypes.Active));
 
                         count = ServiceContractCollectionService.GetCount(serviceContractQuery);
                     }

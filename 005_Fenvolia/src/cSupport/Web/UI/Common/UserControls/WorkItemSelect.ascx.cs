@@ -906,19 +906,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
 				if (filterStatus && filterStatusKey > 0)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Type", EntityQuery.SearchFilterCondition.SubSet, filterStatusKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Type", EntityQuery.SearchFilterCondition.InFlag, filterStatusKey));
 				}
 				if (filterCustomer && filterKey > 0)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.SubSet, filterKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, filterKey));
 				}
 				if (filterCompany && filterKey > 0)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Company.Identifier", EntityQuery.SearchFilterCondition.SubSet, filterKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Company.Identifier", EntityQuery.SearchFilterCondition.Is, filterKey));
 				}
 				if (filterCategory && filterKey > 0)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Category.Identifier", EntityQuery.SearchFilterCondition.SubSet, filterKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Category.Identifier", EntityQuery.SearchFilterCondition.Is, filterKey));
 				}
 
                 bool isSearchClick = Boolean.Parse(fromSearchClick);
@@ -1094,19 +1094,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
 				if (filterStatus)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Type", EntityQuery.SearchFilterCondition.SubSet, filterStatusKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Status.Type", EntityQuery.SearchFilterCondition.InFlag, filterStatusKey));
 				}
 				if (filterCustomer)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.SubSet, filterKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Customer.Identifier", EntityQuery.SearchFilterCondition.Is, filterKey));
 				}
 				if (filterCompany)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Company.Identifier", EntityQuery.SearchFilterCondition.SubSet, filterKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Company.Identifier", EntityQuery.SearchFilterCondition.Is, filterKey));
 				}
 				if (filterCategory)
 				{
-					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Category.Identifier", EntityQuery.SearchFilterCondition.SubSet, filterKey));
+					query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Category.Identifier", EntityQuery.SearchFilterCondition.Is, filterKey));
 				}
 
 				// A "*" search click on a text column counts with the fixed filters only, in line
@@ -1280,7 +1280,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             else if (dateSearch)
             {
                 uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Before", ((int)EntityQuery.SearchFilterCondition.IsLessThan).ToString()));
-                uxDropDownListWorkItemSearchType.Items.Add(new ListItem("After", ((int)EntityQuery.SearchFilterCondition.Greaterthan).ToString()));
+                uxDropDownListWorkItemSearchType.Items.Add(new ListItem("After", ((int)EntityQuery.SearchFilterCondition.After).ToString()));
                 uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Between", ((int)EntityQuery.SearchFilterCondition.Between).ToString()));
 
                 uxDropDownListWorkItemEnum.Visible = false;
@@ -1315,10 +1315,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 else if (uxDropDownList_WorkItemSearchColumn.SelectedValue == "Priority")
                 {
                     uxDropDownListWorkItemEnum.Items.Clear();
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Low", ((int)WorkPriority.Low).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Medium", ((int)WorkPriority.Medium).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("High", ((int)WorkPriority.High).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Emergency", ((int)WorkPriority.Emergency).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Low", ((int)IncidentPriority.Low).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Medium", ((int)IncidentPriority.Medium).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("High", ((int)IncidentPriority.High).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Emergency", ((int)IncidentPriority.Emergency).ToString()));
                 }
 
                 InitWorkItemSearchType(true, dateSearch);
@@ -1340,25 +1340,25 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             switch ((int)ChildrenEntityType)
             {
                 case EntityTypes.Incident:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)StatusType.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)StatusType.Open).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Reopened", ((int)StatusType.Reopened).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", ((int)StatusType.Scheduled).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", ((int)StatusType.Suspended).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Reopened", ((int)IncidentStatusTypes.Reopened).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", ((int)IncidentStatusTypes.Scheduled).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", ((int)IncidentStatusTypes.Suspended).ToString()));
                     break;
                 case EntityTypes.Problem:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)StatusType.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)StatusType.Open).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
                     break;
                 case EntityTypes.Change:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)StatusType.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)StatusType.Open).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", ((int)StatusType.Reopened).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", ((int)StatusType.Suspended).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", ((int)IncidentStatusTypes.Reopened).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", ((int)IncidentStatusTypes.Suspended).ToString()));
                     break;
                 case EntityTypes.Purchase:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)StatusType.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)StatusType.Open).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
                     break;
             }
         }

@@ -559,7 +559,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
 
             // Times are hour × 100, so 8 and 17 become 800 and 1700, applied to all seven days.
             SetSLAStartAndEndTimes(sla, 8 * 100, 17 * 100);
-            sla.ARRoutingType = SLAAutoReassignRoutingType.CreatorThenParentGroupThenOwner;
+            sla.ARRoutingType = SLAAutoReassignRoutingType.GroupBased;
             // An empty or unknown selected value makes Enum.Parse throw ArgumentException, and
             // nothing here or in the Next handler catches it.
             NotificationOption notificationOption = (NotificationOption)Enum.Parse(typeof(NotificationOption), this.uxRadioButtonListNotificationOptions.SelectedValue);
@@ -601,7 +601,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
 
             switch (sla.Type)
             {
-                case SLAEscalationType.AutoReassign:
+                case SLAEscalationType.AutomaticReassignment:
                     sla.AR1ExceedSLAThreshold = 48 * 60;
                     sla.NotifyOnAR1ExceedSLA = (byte)NotificationRecipients.AssigneeViaEmail;
 
@@ -614,7 +614,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
                     sla.AR4ExceedSLAThreshold = 2 * 60;
                     sla.NotifyOnAR4ExceedSLA = (byte)NotificationRecipients.AssigneeViaEmail;
                     break;
-                case SLAEscalationType.IgnorePooling:
+                case SLAEscalationType.IncrementPriority:
                     sla.IP1ExceedSLAThreshold = 48 * 60;
                     sla.NotifyOnIP1ExceedSLA = (byte)NotificationRecipients.AssigneeViaEmail;
 
@@ -630,7 +630,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
                     sla.MaxIP4Timestamps = 2;
                     break;
                 case SLAEscalationType.None:
-                case SLAEscalationType.Stacked:
+                case SLAEscalationType.SLAIncidentClosure:
                 default:
                     break;
             }

@@ -37,7 +37,7 @@ namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs
 				{
 					switch (objectType)
 					{
-						case (int)ObjectType.Asset:
+						case Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Asset:
 							this.Page.Title = "Dialog - Select Associated Asset Item";
 							// The container type is set by casting -1 into the enum rather than by
 							// a named member.
@@ -45,27 +45,27 @@ namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs
 							this.uxAssociatedItem_Asset.Visible = true;
 							this.uxLabel_Header.Text = "Select Associated Asset Item";
 							break;
-						case (int)ObjectType.Company:
+						case Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Company:
 							this.Page.Title = "Dialog - Select Associated Company Item";
 							this.uxAssociatedItem_Company.Visible = true;
 							this.uxLabel_Header.Text = "Select Associated Company Item";
 							break;
-						case (int)ObjectType.Customer:
+						case Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Customer:
 							this.Page.Title = "Dialog - Select Associated Customer Item";
 							this.uxAssociatedItem_Customer.Visible = true;
 							this.uxLabel_Header.Text = "Select Associated Customer Item";
 							break;
-						case (int)ObjectType.Rep:
+						case Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Rep:
 							this.Page.Title = "Dialog - Select Associated Support Representative Item";
 							this.uxAssociatedItem_Rep.Visible = true;
 							this.uxLabel_Header.Text = "Select Associated Support Representative Item";
 							break;
-						case (int)ObjectType.RepGroup:
+						case Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.RepGroup:
 							this.Page.Title = "Dialog - Select Associated Support Representative Group Item";
 							this.uxAssociatedItem_RepGroup.Visible = true;
 							this.uxLabel_Header.Text = "Select Associated Support Representative Group Item";
 							break;
-						case (int)ObjectType.CustomerGroup:
+						case Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.CustomerGroup:
 							this.Page.Title = "Dialog - Select Associated Company Group Item";
 							this.uxAssociatedItem_CustomerGoup.Visible = true;
 							this.uxLabel_Header.Text = "Select Associated Company Group Item";

@@ -62,8 +62,8 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 		{
 			// Both flags are combined here. The combined value is kept only on the drill-down path
 			// when Module matches none of the branches below; every other path replaces it.
-			Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.SupportContact;
-			containerType |= Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.StandardContact;
+			Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Incident;
+			containerType |= Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Customer;
 			bool fromViewAction = false;
 			string containerID = String.Empty;
 
@@ -79,31 +79,31 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 				txtSelectedIdentifiers.Value = Request.Form["txtSelectedIdentifiers"];
 				txtModule.Value = Request.Form["txtModule"];
 
-				if (this.Module == Fenvolia.cSupport.Entities.SupportContactModule.Incident)
+				if (this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.Incident)
 				{
-					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.SupportContact;
+					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Incident;
 				}
-				else if (this.Module == Fenvolia.cSupport.Entities.SupportContactModule.Customer)
+				else if (this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.Customer)
 				{
-					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.StandardContact;
+					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Customer;
 				}
-				else if (this.Module == Fenvolia.cSupport.Entities.SupportContactModule.Problem)
+				else if (this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.Problem)
 				{
 					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Problem;
 				}
-				else if (this.Module == Fenvolia.cSupport.Entities.SupportContactModule.Purchase)
+				else if (this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.Purchase)
 				{
 					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Purchase;
 				}
-				else if (this.Module == Fenvolia.cSupport.Entities.SupportContactModule.Change)
+				else if (this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.Change)
 				{
 					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Change;
 				}
-				else if (this.Module == Fenvolia.cSupport.Entities.SupportContactModule.ServiceContract)
+				else if (this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.ServiceContract)
 				{
 					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.ServiceContract;
 				}
-				else if(this.Module == Fenvolia.cSupport.Entities.SupportContactModule.ConfigurationItem)
+				else if(this.Module == Fenvolia.cSupport.Entities.QueryEngineModule.ConfigurationItems)
 				{
 					containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.ConfigurationItem;
 				}
@@ -187,7 +187,7 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 					{
 						txtCustomerID.Value = Request.QueryString["CustomerID"].ToString();
 						// This is overwritten below when an IncidentID is also passed.
-						containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.StandardContact;
+						containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Customer;
 					}
 					else 
 					{
@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 							txtRepEmail.Value = Request.QueryString["RepEmail"].ToString();
 						}
 
-						containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.SupportContact;
+						containerType = Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Incident;
 						containerID = Request.QueryString["IncidentID"].ToString();
 					}
 				}
@@ -227,7 +227,7 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 
 				// Only these container types look up a work item's category. For any other type
 				// FilterCategories stays empty and no filtering happens.
-				bool filterByCategory = (containerType == Entities.CorrespondenceTemplateContainerType.SupportContact ||
+				bool filterByCategory = (containerType == Entities.CorrespondenceTemplateContainerType.Incident ||
 										containerType == Entities.CorrespondenceTemplateContainerType.Change ||
 										containerType == Entities.CorrespondenceTemplateContainerType.Problem);
 
@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 		private Fenvolia.cSupport.Entities.Category GetContainerCategory(Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType containerType, int containerID)
 		{
 			int categoryID = 0;
-			if (containerType == Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.SupportContact)
+			if (containerType == Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Incident)
 			{
 				Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan ls = new Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan(false);
 				ls.Category.Load = true;

@@ -48,7 +48,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages.UserControls
 			if(textID != String.Empty)
 			{
 				//This is for viewing/forwarding an existing email.
-				Correspondence correspondence = CorrespondenceService.Get(int.Parse(textID), new CorrespondenceLoadSpan(true));
+				Entities.Correspondence correspondence = CorrespondenceService.Get(int.Parse(textID), new CorrespondenceLoadSpan(true));
 				string emailDisplay = correspondence.From;
 				txtFrom.Text = Server.HtmlEncode(emailDisplay.Insert(emailDisplay.IndexOf("<")+1,Char.ConvertFromUtf32(160)).Insert(emailDisplay.IndexOf(">")+1,Char.ConvertFromUtf32(160)));
 
@@ -78,18 +78,18 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages.UserControls
 		{
 			CorrespondenceRecipientCollection recipients = new CorrespondenceRecipientCollection();
 			CorrespondenceRecipientLoadSpan loadSpan = new CorrespondenceRecipientLoadSpan(true);
-			recipients = CorrespondenceRecipientCollectionService.Get(new Correspondence(int.Parse(textID)),loadSpan);
+			recipients = CorrespondenceRecipientCollectionService.Get(new Entities.Correspondence(int.Parse(textID)),loadSpan);
 			foreach(CorrespondenceRecipient recipient in recipients)
 			{
 				switch((byte)recipient.Type)
 				{
-					case (byte)RecipientType.To:
+					case EmailRecipientType.To:
 						txtTo.Text += Server.HtmlEncode(recipient.Recipient) + ", ";
 						break;
-					case (byte)RecipientType.CC:
+					case EmailRecipientType.Cc:
 						txtCC.Text += Server.HtmlEncode(recipient.Recipient) + ", ";
 						break;
-					case (byte)RecipientType.BCC:
+					case EmailRecipientType.Bcc:
 						txtBCC.Text += Server.HtmlEncode(recipient.Recipient) + ", ";
 						break;
 				}

@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Can_Edit_Users_UserGroups))
+			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
 			{
 				DenyPermission();
 			}
@@ -77,16 +77,16 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 					Customer customer = (Customer)CustomerService.Get(int.Parse(identifier), clsNewCustomer);
 
 					// The main company must not be changed when directory synchronisation owns it:
-					// always for the Outlook and old directory sources, for Active Directory when
+					// always for the Active Directory and Domino directory sources, for LDAP when
 					// a mapped column targets COMPANY, and for a relational database when the
 					// system-wide mapping targets COMPANY.
 					bool isChangable = true;
-					if (customer.Source == CustomerSources.MicrosoftPropertyDirectoryServer_OUTLOOK ||
-						customer.Source == CustomerSources.OLD_InfopopPropertyDirectoryServer)
+					if (customer.Source == CustomerSource.ActiveDirectory ||
+						customer.Source == CustomerSource.DominoDirectory)
 					{
 						isChangable = false;
 					}
-					else if (customer.Source == CustomerSources.MicrosoftPropertyDirectoryServer_ACTIVEDIRECTORY)
+					else if (customer.Source == CustomerSource.LDAP)
 					{
 						// Entries are separated by ';', and the destination column is the second
 						// comma-separated part of each entry.
@@ -101,7 +101,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 							}
 						}
 					}
-					else if (customer.Source == CustomerSources.RelationalDatabase)
+					else if (customer.Source == CustomerSource.RelationalDB)
 					{
 						foreach (RdbMappedColumn rmc in SysConfig.Directory.Syncronization.RDBColumData.ColumnList.MappedColumns.MappedCols)
 						{

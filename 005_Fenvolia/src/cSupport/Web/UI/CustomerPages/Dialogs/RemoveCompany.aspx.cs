@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
-			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Can_Edit_Users_UserGroups))
+			if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
 			{
 				DenyPermission();
 			}
@@ -80,12 +80,12 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 						Customer customer = (Customer)CustomerService.Get(int.Parse(identifier), clsNewCustomer);
 
 						bool isChangable = true;
-						if (customer.Source == CustomerSources.MicrosoftPropertyDirectoryServer_OUTLOOK ||
-							customer.Source == CustomerSources.OLD_InfopopPropertyDirectoryServer)
+						if (customer.Source == CustomerSource.ActiveDirectory ||
+							customer.Source == CustomerSource.DominoDirectory)
 						{
 							isChangable = false;
 						}
-						else if (customer.Source == CustomerSources.MicrosoftPropertyDirectoryServer_ACTIVEDIRECTORY)
+						else if (customer.Source == CustomerSource.LDAP)
 						{
 							string[] rawMappedColumns = customer.LdapSyncSource.MappedColumns.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
 							foreach (string rawMappedColumn in rawMappedColumns)
@@ -98,7 +98,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 								}
 							}
 						}
-						else if (customer.Source == CustomerSources.RelationalDatabase)
+						else if (customer.Source == CustomerSource.RelationalDB)
 						{
 							foreach (RdbMappedColumn rmc in SysConfig.Directory.Syncronization.RDBColumData.ColumnList.MappedColumns.MappedCols)
 							{

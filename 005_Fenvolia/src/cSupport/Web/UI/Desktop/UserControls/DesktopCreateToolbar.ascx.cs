@@ -81,10 +81,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                         switch (typeVal)
                         {
                             // INCIDENT
-                            case (int)Common.HistoryType.Incident:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Incident:
                                 // An asset-management-only licence hides Incident whatever the
                                 // staff member's roles are.
-                                if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.HistoryAdd))
+                                if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_Create_New))
                                 {
                                     name = "Incident";
                                     imagePath = "~/Desktop/UserControls/Configuration/Images/Icons/Incident_16.png";
@@ -94,7 +94,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // PROBLEM
-                            case (int)Common.HistoryType.Problem:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Problem:
                                 if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Problem_Create_New))
                                 {
                                     name = "Problem";
@@ -105,7 +105,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // CHANGE
-                            case (int)Common.HistoryType.Change:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Change:
                                 if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Change_Create_New))
                                 {
                                     name = "Change";
@@ -116,7 +116,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // ORDER
-                            case (int)Common.HistoryType.Purchase:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Purchase:
                                 // Purchase needs both the asset module and purchasing to be on, in
                                 // addition to the role.
                                 if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_Author_Requests))
@@ -129,7 +129,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // CUSTOMER
-                            case (int)Common.HistoryType.Customer:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Customer:
                                 if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New))
                                 {
                                     name = "Customer";
@@ -140,7 +140,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // COMPANY
-                            case (int)Common.HistoryType.Company:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Company:
                                 // Company buttons use the same CustomerAdd role as Customer
                                 // buttons.
                                 if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Customer_Create_New))
@@ -153,7 +153,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // ASSET
-                            case (int)Common.HistoryType.Asset:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Asset:
                                 if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Create_New))
                                 {
                                     name = "Asset";
@@ -164,7 +164,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // PRODUCT
-                            case (int)Common.HistoryType.Product:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Product:
                                 // Product has the same module requirements as Purchase but checks
                                 // the ProductAdd role.
                                 if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Purchasing_Author_Products))
@@ -177,7 +177,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // KNOWLEDGE
-                            case (int)Common.HistoryType.Knowledge:
+                            case Fenvolia.cSupport.Entities.EntityTypes.KnowledgeEntry:
                                 // no sense in doing a permission check for knowledge as auth logins will always have access
                                 if (!Config.SysConfig.License.IsAssetManagementOnly)
                                 {
@@ -189,7 +189,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // ASSET SCAN
-                            case (int)Common.HistoryType.AssetScan:
+                            case Fenvolia.cSupport.Entities.EntityTypes.DynamicAssetScan:
                                 if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan))
                                 {
                                     name = "Dynamic Asset Scan";
@@ -200,7 +200,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // ASSET SCAN COMAPRISON
-                            case (int)Common.HistoryType.AssetScanComparison:
+                            case Fenvolia.cSupport.Entities.EntityTypes.AssetScanComparison:
                                 // The comparison shares the AssetScanAdd role with Dynamic Asset
                                 // Scan, so either both are offered or neither is.
                                 if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Asset_Scan))
@@ -213,7 +213,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // ASSET WIZARD
-                            case (int)Common.HistoryType.AssetWizard:
+                            case Fenvolia.cSupport.Entities.EntityTypes.AssetWizard:
                                 if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Use_Multiple_Asset_Wizard))
                                 {
                                     name = "Asset Wizard";
@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // HEADLINE
-                            case (int)Common.HistoryType.Headline:
+                            case Fenvolia.cSupport.Entities.EntityTypes.Headline:
                                 if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Headline_Create_New))
                                 {
                                     name = "Headline";
@@ -235,7 +235,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // SERVICE CONTRACT
-                            case (int)Common.HistoryType.ServiceContract:
+                            case Fenvolia.cSupport.Entities.EntityTypes.ServiceContract:
                                 // Service Contract needs a full licence, the service contract
                                 // feature and the role all at once.
                                 if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Service_Contract_Author_Create_New))
@@ -248,7 +248,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // FREQUENTLY ASKED QUESTIONS
-                            case (int)Common.HistoryType.Faq:
+                            case Fenvolia.cSupport.Entities.EntityTypes.FAQ:
                                 if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.FAQ_Create_New_FAQs))
                                 {
                                     name = "FAQ";
@@ -259,7 +259,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // SERVICE REQUEST
-                            case (int)Common.HistoryType.ServiceRequest:
+                            case Fenvolia.cSupport.Entities.EntityTypes.ServiceCatalog:
                                 // Only the service catalog setting is checked here, and no licence
                                 // or role condition applies.
                                 if (Config.SysConfig.Global.UseServiceCatalogs)
@@ -272,7 +272,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // LICENSE PROFILE
-                            case (int)Common.HistoryType.LicenseProfile:
+                            case Fenvolia.cSupport.Entities.EntityTypes.LicenseProfile:
                                 if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.License_Management_Create_New))
                                 {
                                     name = "License Profile";
@@ -283,7 +283,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls
                                 break;
 
                             // CONFIG ITEM
-                            case (int)Common.HistoryType.ConfigurationItem:
+                            case Fenvolia.cSupport.Entities.EntityTypes.ConfigurationItem:
                                 // Configuration Item requires the CMDB feature to be on in
                                 // addition to the role.
                                 if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ConfigurationItem_Create))

@@ -274,10 +274,6 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 					case QueryColumn.DateColumnFormat.Year:
 						boundColumn.DataFormatString = "{0:Y}";
 						break;
-
-					case QueryColumn.DateColumnFormat.Hybrid:
-						boundColumn.DataFormatString = "{0:yyyy}";
-						break;
 				}
 
 				// Set the field in the view this column is sorting by.

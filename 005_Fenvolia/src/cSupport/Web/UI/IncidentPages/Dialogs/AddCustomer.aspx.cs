@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 			customer.Department = txtCustomerDepartment.Text.Trim();
 			customer.ApprovedToAccessEUD = true;
 			customer.Guid = Guid.NewGuid();
-			customer.Source = CustomerSource.IncidentManager;
+			customer.Source = CustomerSource.DirectEntry;
 			
 			if (txtCompanyID.Value.Length > 0)
 			{

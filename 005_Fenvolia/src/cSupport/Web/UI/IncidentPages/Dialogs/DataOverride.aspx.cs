@@ -175,7 +175,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                 IncidentStatusLoadSpan isLS = new IncidentStatusLoadSpan(false);
                 isLS.Label.Load = true;
                 isLS.Type.Load = true;
-                ddlStatus.DataSource = IncidentStatusCollectionService.Get(isLS, Entities.IncidentStatusTypes.Open | Entities.IncidentStatusTypes.PendingClosed | Entities.IncidentStatusTypes.Closed, false, true);
+                ddlStatus.DataSource = IncidentStatusCollectionService.Get(isLS, Entities.IncidentStatusTypes.Open | Entities.IncidentStatusTypes.Suspended | Entities.IncidentStatusTypes.Closed, false, true);
                 ddlStatus.DataBind();
 
                 uxCategorySelect.Visible = Data.Proxy.Config.SysConfig.Incident.Categories.Enabled;
@@ -198,8 +198,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                     uxRadTabStripTop.Tabs[1].Visible = false;
                 }
 
-                uxHistoryOptionsChkList.Items[0].Value = ((int)Enums.HistoryTypes.Internal).ToString();
-                uxHistoryOptionsChkList.Items[1].Value = ((int)Enums.HistoryTypes.CustomerWorkNotes).ToString();
+                uxHistoryOptionsChkList.Items[0].Value = ((int)Enums.HistoryTypes.RepWorkHistory).ToString();
+                uxHistoryOptionsChkList.Items[1].Value = ((int)Enums.HistoryTypes.CustomerWorkHistory).ToString();
             }
             else
             {
@@ -323,10 +323,10 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
         private void initMenu()
         {
             uxRadMenu.Items.Clear();
-            uxRadMenu.Items.Add(new Framework.UI.WebControls.FenvoliaRadMenuItem("Save", "javascript:doSave(false);", true));
-            uxRadMenu.Items.Add(new Framework.UI.WebControls.FenvoliaRadMenuItem("Save and Close", "javascript:doSave(true);", true));
-            uxRadMenu.Items.Add(new Framework.UI.WebControls.FenvoliaRadMenuItem("Go To Incident", "javascript:ReturnToIncident();", true));
-            uxRadMenu.Items.Add(new Framework.UI.WebControls.FenvoliaRadMenuItem("Close Window", "javascript:cSupport.doCloseWindow();", true));
+            uxRadMenu.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Save", "javascript:doSave(false);", true));
+            uxRadMenu.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Save and Close", "javascript:doSave(true);", true));
+            uxRadMenu.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Go To Incident", "javascript:ReturnToIncident();", true));
+            uxRadMenu.Items.Add(new Fenvolia.Framework.UI.WebControls.FenvoliaRadMenuItem("Close Window", "javascript:cSupport.doCloseWindow();", true));
         }
 
         protected void btnSubmit_Click(object sender, EventArgs e)
@@ -405,11 +405,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
 
         private bool HasIncidentViewPermisson(int incidentIdentifier)
         {
-            if (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.CallCenter) ||
-                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Assigned) && CurrentIncident.Assignee == Data.Proxy.CurrentRepProxyService.SupportRepresentative) ||
-                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Personal) && CurrentIncident.Author == Data.Proxy.CurrentRepProxyService.SupportRepresentative) ||
-                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.WorkGroupLevel) && Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(CurrentIncident.Group)) ||
-                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.LocationOnly) && !CurrentIncident.Assignee.Location.IsNew && !Data.Proxy.CurrentRepProxyService.SupportRepresentative.Location.IsNew && CurrentIncident.Assignee.Location == Data.Proxy.CurrentRepProxyService.SupportRepresentative.Location))
+            if (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_All) ||
+                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_My_Assigned) && CurrentIncident.Assignee == Data.Proxy.CurrentRepProxyService.SupportRepresentative) ||
+                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_My_Authored) && CurrentIncident.Author == Data.Proxy.CurrentRepProxyService.SupportRepresentative) ||
+                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_My_Groups) && Data.Proxy.CurrentRepProxyService.SupportRepresentative.Groups.Contains(CurrentIncident.Group)) ||
+                (Data.Proxy.CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.Incident_View_My_Location) && !CurrentIncident.Assignee.Location.IsNew && !Data.Proxy.CurrentRepProxyService.SupportRepresentative.Location.IsNew && CurrentIncident.Assignee.Location == Data.Proxy.CurrentRepProxyService.SupportRepresentative.Location))
             {
                 return true;
             }

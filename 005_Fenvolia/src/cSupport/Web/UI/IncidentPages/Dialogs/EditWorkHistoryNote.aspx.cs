@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 		protected HtmlInputHidden txtEntryID;
 		protected HtmlInputHidden txtIncidentNumber;
 
-HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
+HistoryTypes m_incidentHistoryType = HistoryTypes.None;
 
 		#region Constructor
 		
@@ -68,17 +68,17 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 			
 			switch( (Fenvolia.cSupport.Enums.HistoryTypes)int.Parse( txtHistoryType.Value ) )
 			{
-				case Fenvolia.cSupport.Enums.HistoryTypes.WorkHist :
-					m_incidentHistoryType = HistoryTypes.CustMail;
+				case Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory :
+					m_incidentHistoryType = HistoryTypes.IncidentCustomer;
 					break;
 
-				case Fenvolia.cSupport.Enums.HistoryTypes.CustMail :
-					m_incidentHistoryType = HistoryTypes.TimeWork;
+				case Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory :
+					m_incidentHistoryType = HistoryTypes.IncidentRep;
 					break;
 
-				case Fenvolia.cSupport.Enums.HistoryTypes.TechNote : 
+				case Fenvolia.cSupport.Enums.HistoryTypes.None : 
 				default:
-					m_incidentHistoryType = HistoryTypes.TechNote;
+					m_incidentHistoryType = HistoryTypes.None;
 					break;
 			}
 
@@ -120,9 +120,9 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 				if( 
 						serviceContract.ContractType != ServiceContractType.Null
 						&& 
-						serviceContract.ContractType != ServiceContractType.KBArticlePermissions
+						serviceContract.ContractType != ServiceContractType.Duration
 						&&
-						(serviceContract.DurationCountType & CountType.TimeUsed) > 0
+						(serviceContract.DurationCountType & DurationCountType.Hours) > 0
 					)
 				{
 					uxTableRow_ApplyToServiceContract.Visible = true;
@@ -150,13 +150,13 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 			
 			switch( m_incidentHistoryType )
 			{
-				case HistoryTypes.CustMail :
+				case HistoryTypes.IncidentCustomer :
 					strUIHistoryText = "Edit Customer Work History";
 					trEditCustHistory.Visible = true;
 					pnlTimeWorked.Visible = false;
 					break;
 
-				case HistoryTypes.TimeWork :
+				case HistoryTypes.IncidentRep :
 					trEditCustHistory.Visible = false;
 					strUIHistoryText = "Edit Work History";
 					break;
@@ -265,24 +265,24 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 			{
 				switch( m_incidentHistoryType )
 				{
-					case HistoryTypes.CustMail :
+					case HistoryTypes.IncidentCustomer :
 						// Only override if there is a change...
 						if( hedEditEntry.Entry != hedOldEntry.Entry )
 						{
-							history.SaveEntryToHistory( HistoryTypes.CustMail, hedEditEntry );
+							history.SaveEntryToHistory( HistoryTypes.IncidentCustomer, hedEditEntry );
 							// Audit 
 							CreateEditAuditHistory( hedEditEntry, hedOldEntry , false);
 						}
 						break;
 
-					case HistoryTypes.TimeWork :
+					case HistoryTypes.IncidentRep :
 						hedEditEntry.TimeWorked = GetTimeWorkedInMinutes();
 						if( hedEditEntry.Entry != hedOldEntry.Entry 
 							|| hedEditEntry.TimeWorked != hedOldEntry.TimeWorked)
 						{
 							bool bolApplyToServiceContract = (uxTableRow_ApplyToServiceContract.Visible && uxCheckBox_ApplyToServiceContract.Checked);
 
-							history.SaveEntryToHistory( HistoryTypes.TimeWork, hedEditEntry);
+							history.SaveEntryToHistory( HistoryTypes.IncidentRep, hedEditEntry);
 							// Audit 
 							CreateEditAuditHistory( hedEditEntry, hedOldEntry, bolApplyToServiceContract);
 						}
@@ -367,7 +367,7 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 					System.Text.StringBuilder sbEntry = new System.Text.StringBuilder();
 
 					sbEntry.Append("Incident Data Override - " );
-					if( m_incidentHistoryType == HistoryTypes.CustMail ) sbEntry.Append("Customer ");
+					if( m_incidentHistoryType == HistoryTypes.IncidentCustomer ) sbEntry.Append("Customer ");
 					sbEntry.Append("Work History Deleted.\r\n \r\n--- Deleted History entry ---\r\n") ;
 					sbEntry.Append( dteEntryCreated.ToString("dd-MMM-yyyy "));
 					sbEntry.Append( dteEntryCreated.ToLongTimeString());
@@ -376,7 +376,7 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 					if( iRepID != 0 ) sbEntry.Append( GetRepName(iRepID) );
 					else sbEntry.Append( "System");
 
-					if( m_incidentHistoryType == HistoryTypes.TimeWork )
+					if( m_incidentHistoryType == HistoryTypes.IncidentRep )
 					{
 						sbEntry.Append(" - ");
 						sbEntry.Append( (iEditTimeWorked / 60).ToString() );
@@ -415,11 +415,11 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 
 			switch( m_incidentHistoryType )
 			{
-				case HistoryTypes.CustMail :
+				case HistoryTypes.IncidentCustomer :
 					sbEntry.Append(" - History note changed for Customer");
 					break;
 
-				case HistoryTypes.TimeWork :
+				case HistoryTypes.IncidentRep :
 					if( curHistoryData.Entry != newHistoryData.Entry
 						&& curHistoryData.TimeWorked != newHistoryData.TimeWorked )
 					{
@@ -534,7 +534,7 @@ HistoryTypes m_incidentHistoryType = HistoryTypes.TechNote;
 		{
 			using( HistoryProxyService history = new HistoryProxyService() )
 			{
-				history.SaveEntryToHistory( HistoryTypes.AuditTrail, auditHistoryData);
+				history.SaveEntryToHistory( HistoryTypes.IncidentAudit, auditHistoryData);
 			}
 		}
 

@@ -75,12 +75,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             this.PopulateSummary(currentIncident.AllSlaMatrices);
 
             // No next escalation is shown when there is no pending event, when the pending event
-            // is closure, or when the incident is closed or cancelled, whatever the matrix still
+            // is closure, or when the incident is closed, whatever the matrix still
             // holds.
-            if (currentIncident.CurrentSlaMatrix.NextEscalationEvent == NotificationEventType.None ||
-                currentIncident.CurrentSlaMatrix.NextEscalationEvent == NotificationEventType.Closure ||
-                currentIncident.Status.Type == IncidentStatusTypes.Closed ||
-                currentIncident.Status.Type == IncidentStatusTypes.Cancelled)
+            if (currentIncident.CurrentSlaMatrix.NextEscalationEvent == EscalationEvents.None ||
+                currentIncident.CurrentSlaMatrix.NextEscalationEvent == EscalationEvents.Closure ||
+                currentIncident.Status.Type == IncidentStatusTypes.Closed)
             {
                 this.ltlNextEscalationEvent.Text = "None";
                 this.ltlNextEscalationDate.Text = string.Empty;
@@ -104,7 +103,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 // isFirstMatrix is a field that CreateSummaryRow and CreateEmergencySummaryRow
                 // read, so it must be set before the Populate calls below. It is true only for the
                 // highest index, which is drawn first. Only that matrix has its pending rows
-                // hidden when the incident is closed or cancelled.
+                // hidden when the incident is closed.
                 this.isFirstMatrix = (i == (matrices.Count - 1));
                 TableRow row = new TableRow();
                 TableCell cell = new TableCell();
@@ -118,18 +117,18 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
                 // Hybrid matrices show only acknowledgment and closure. Any other escalation type
                 // gets the version heading with no level rows beneath it.
-                switch (matrix.EscalationType)
+                switch ((int)matrix.EscalationType)
                 {
-                    case SlaEscalationType.Hybrid:
+                    case EscalationTypes.None:
                         this.PopulateAcknowledgmentSummary(matrix);
                         this.PopulateClosureSummary(matrix);
                         break;
-                    case SlaEscalationType.Incremental:
+                    case EscalationTypes.IncrementPriority:
                         this.PopulateIncrementSummary(matrix);
                         this.PopulateAcknowledgmentSummary(matrix);
                         this.PopulateClosureSummary(matrix);
                         break;
-                    case SlaEscalationType.Reassignment:
+                    case EscalationTypes.Reassignment:
                         this.PopulateReassignmentSummary(matrix);
                         this.PopulateAcknowledgmentSummary(matrix);
                         this.PopulateClosureSummary(matrix);
@@ -396,11 +395,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             // Durations come in as minutes and are shown in hours rounded to two places, e.g. 100
             // minutes shows as "1.67 hrs".
             escalationCell.Text = string.Format("&nbsp;&nbsp;&nbsp;{0}: {1} hrs", escalation, Math.Round(((double)escalationDuration / 60.0), 2));
-            // For a closed matrix, or the top matrix of a closed or cancelled incident, a level
+            // For a closed matrix, or the top matrix of a closed incident, a level
             // appears only if it was actually reached. In every other case the row is always
             // shown, with an empty Actual cell until the level is reached.
             if (matrixClosed ||
-                (isFirstMatrix && (this.status.Type == IncidentStatusTypes.Closed || this.status.Type == IncidentStatusTypes.Cancelled)))
+                (isFirstMatrix && this.status.Type == IncidentStatusTypes.Closed))
             {
                 if (actual != DateTime.MinValue)
                 {
@@ -471,7 +470,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 
             row.Style.Add(HtmlTextWriterStyle.BorderColor, "#transparent");
             if (matrixClosed ||
-                (isFirstMatrix && (this.status.Type == IncidentStatusTypes.Closed || this.status.Type == IncidentStatusTypes.Cancelled)))
+                (isFirstMatrix && this.status.Type == IncidentStatusTypes.Closed))
             {
                 if (actual != DateTime.MinValue)
                 {
@@ -575,53 +574,53 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             // NextEscalationEvent is a bit set, and the first flag in this order picks the label.
             // If several flags are set, the earlier branch wins. Both emergency flags give the
             // same label, and the medium warning flag reads "Medium Priority".
-            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.MediumEscalationWarning) > 0)
+            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Low) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Medium Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.HighEscalationWarning) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Medium) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "High Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.EmergencyEscalationWarning) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.High) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Emergency Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.EmergencyEscalation) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Emergency) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Emergency Priority";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.FirstAutoReassign) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.FirstAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 1";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.SecondAutoReassign) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.SecondAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 2";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.ThirdAutoReassign) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.ThirdAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 3";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.FourthAutoReassign) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.FourthAutoRoute) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Reassignment 4";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
             else if (SysConfig.Incident.Features.AcknowledgementEnabled &&
-                    ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.ClosureEscalation) > 0))
+                    ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Closure) > 0))
             {
                 this.ltlNextEscalationEvent.Text = "Closure";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
             }
-            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.AcknowledgementEscalation) > 0)
+            else if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Acknowledgment) > 0)
             {
                 this.ltlNextEscalationEvent.Text = "Acknowledgment";
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);
@@ -630,7 +629,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             // The WarningOnly flag adds to whatever label was picked above, so a high warning
             // shows as "High Priority Warning". If no branch matched, the suffix is added to the
             // literal's existing text.
-            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & NotificationEventType.WarningOnly) > 0)
+            if ((CurrentIncident.CurrentSlaMatrix.NextEscalationEvent & EscalationEvents.Warning) > 0)
             {
                 this.ltlNextEscalationEvent.Text = string.Format("{0} {1}", this.ltlNextEscalationEvent.Text, "Warning");
                 this.ltlNextEscalationDate.Text = DateFormatter.FormatDate(CurrentIncident.CurrentSlaMatrix.NextEscalationDate);

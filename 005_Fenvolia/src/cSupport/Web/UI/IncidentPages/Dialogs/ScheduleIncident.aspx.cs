@@ -43,13 +43,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 labelOnlyLoadSpan.Label.Load = true;
                 labelOnlyLoadSpan.Type.Load = true;
 
-                uxDropDownList_Status.DataSource = IncidentStatusCollectionService.Get(labelOnlyLoadSpan, IncidentStatusTypes.Starting, false, true);
+                uxDropDownList_Status.DataSource = IncidentStatusCollectionService.Get(labelOnlyLoadSpan, IncidentStatusTypes.Open, false, true);
                 uxDropDownList_Status.DataBind();
 
                 uxDropDownList_ScheduledCloseStatus.DataSource = IncidentStatusCollectionService.Get(labelOnlyLoadSpan, IncidentStatusTypes.Closed, false, true);
                 uxDropDownList_ScheduledCloseStatus.DataBind();
 
-                if (schedule.ScheduleType != ScheduleType.NoneSet)
+                if (schedule.ScheduleType != ScheduleType.Null)
                     LoadValues();
 
                 // Called directly so the pattern panels match the selection LoadValues just made.
@@ -72,7 +72,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     }
                 }
 
-                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.UseAdvancedScheduling))
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Schedule_Recurring))
                 {
                     // Without the role only the loaded occurrence type is usable, and an existing
                     // recurring schedule opens read-only.
@@ -96,7 +96,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             // null and this line throws.
             uxRadioButtonList_Occurrence.Items.FindByValue(((int)schedule.ScheduleType).ToString()).Selected = true;
             uxPanel_Recurring.Visible = (schedule.ScheduleType == ScheduleType.Recurring);
-            uxPanel_Single.Visible = (schedule.ScheduleType == ScheduleType.OneTime);
+            uxPanel_Single.Visible = (schedule.ScheduleType == ScheduleType.Single);
             uxDropDownList_Status.Items.FindByText(schedule.StartStatus.Label).Selected = true;
             // Stored intervals are 60 times the text box value: 90 shows as 1.5. FormIsValid
             // multiplies by 60 on the way back.
@@ -289,7 +289,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             int chkVal;
             if (uxRadioButtonList_Occurrence.SelectedValue == "1") //Single non-recurring Op
             {
-                schedule.ScheduleType = ScheduleType.OneTime;
+                schedule.ScheduleType = ScheduleType.Single;
                 // One-time schedules still carry a defined recurrence type back to the caller.
                 schedule.RecurrenceType = RecurrenceType.Daily;
 
@@ -521,7 +521,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 //Now check to see if dates were the problem and the schedule changed:
                 if ((ScheduleChanged() && !reloadDate) && schedule.StartDate.Date < DateTime.Now.Date)
                 {
-                    if (schedule.ScheduleType == ScheduleType.OneTime)
+                    if (schedule.ScheduleType == ScheduleType.Single)
                         error += "- A valid open date. It must be on or after today’s date.";
                     else
                         error += "- A valid start date. It must be on or after today’s date.";
@@ -539,7 +539,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     Page,
                     GetType(),
                     "returnError",
-                    schedule.ScheduleType == ScheduleType.OneTime
+                    schedule.ScheduleType == ScheduleType.Single
                         ? "alert(\"The open date must be on or after today's date.\")"
                         : "alert(\"The start date must be on or after today's date.\")",
                     true);
@@ -593,8 +593,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 var closeStatusLoadSpan = new IncidentStatusLoadSpan(false);
                 closeStatusLoadSpan.Label.Load = true;
 
-                // Takes the first status of type Incident, so at least one must exist.
-                IncidentStatus inc = IncidentStatusCollectionService.Get(closeStatusLoadSpan, IncidentStatusTypes.Incident, false, false)[0];
+                // Takes the first status of type Scheduled, so at least one must exist.
+                IncidentStatus inc = IncidentStatusCollectionService.Get(closeStatusLoadSpan, IncidentStatusTypes.Scheduled, false, false)[0];
 
                 // Argument order must match the parameters of returnSchedule on the calling page.
                 // Only the label is script-encoded because it is the one free-text value; the rest

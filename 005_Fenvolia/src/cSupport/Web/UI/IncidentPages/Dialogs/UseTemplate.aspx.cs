@@ -330,8 +330,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             templateSpan.DefaultChangeType.Type.Load = true;
 
             //Determine change type
-            ChangeType changeType = ChangeType.Unknown;
-            // Any other value, including a missing one, stays ChangeType.Unknown.
+            ChangeType changeType = ChangeType.None;
+            // Any other value, including a missing one, stays ChangeType.None.
             switch (Request.QueryString["ChangeType"])
             {
                 case "Emergency": changeType = ChangeType.Emergency; break;
@@ -374,9 +374,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             templateSpan.Name.Load = true;
             templateSpan.ContractType.Load = true;
 
-            Fenvolia.cSupport.Entities.EntityQuery templateQuery = new EntityQuery();
+            EntityQuery templateQuery = new EntityQuery();
             // Only templates flagged available to reps are listed, already sorted by name.
-            templateQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("AvailableToReps", EntityQuery.SearchFilterCondition.Equal_To, 1));
+            templateQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("AvailableToReps", EntityQuery.SearchFilterCondition.Is, 1));
             templateQuery.SortExpression = "Name";
             ServiceContractTemplateCollection collection = ServiceContractTemplateCollectionService.Get(templateQuery, templateSpan);
             foreach (ServiceContractTemplate template in collection)

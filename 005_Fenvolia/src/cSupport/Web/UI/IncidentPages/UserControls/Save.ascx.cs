@@ -657,7 +657,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 				incidentSaveDialogEventArgs.Priority = (IncidentPriority)int.Parse(ddlPriority.Items[ddlPriority.SelectedIndex].Value);
 			}
 			else {
-				incidentSaveDialogEventArgs.Priority = IncidentPriority.NotSet; // no change by user
+				incidentSaveDialogEventArgs.Priority = IncidentPriority.Null; // no change by user
 			}
 
 			incidentSaveDialogEventArgs.Hours = string.IsNullOrEmpty(txtTimeWorkedHr.Text) ? 0 : int.Parse(txtTimeWorkedHr.Text);
@@ -679,10 +679,10 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 			// presses Continue again, and because CustomerWorkHistoryShown is then true, that pass
 			// takes the customer note as typed.
 			if (CustStatusEnabled && !CustomerWorkHistoryShown) {
-				if (SysConfig.Incident.CustWorkHistory.AutoPost == CustWHPostMethod.Always) {
+				if (SysConfig.Incident.CustWorkHistory.AutoPost == CustWHPostMethod.Automatically) {
 					incidentSaveDialogEventArgs.CustomerHistory = txtWorkHistoryComment.Value;
 				}
-				else if (SysConfig.Incident.CustWorkHistory.AutoPost == CustWHPostMethod.WhenFilledIn) {
+				else if (SysConfig.Incident.CustWorkHistory.AutoPost == CustWHPostMethod.WithReview) {
 					// Only automatically post if the WH comment has been replaced.
 					// This is likely an indication that the tech spoke to customer about it.
 					if (!string.IsNullOrEmpty(txtWorkHistoryComment.Value)) {
@@ -772,14 +772,14 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 		{
 			// The checkbox row appears only under these conditions: contracts are on globally and
 			// for incidents, and the incident has a contract (identifier above 0). The contract
-			// must also be neither None nor CallCounted and must count duration in incidents.
+			// must also have a type, count usage (not a duration-only contract) and count incidents.
 			if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents && ServiceContractIdentifier > 0)
 			{
 				var serviceContractLoadSpan = new ServiceContractLoadSpan { ContractType = { Load = true }, DurationCountType = { Load = true } };
 				ServiceContract serviceContract = ServiceContractService.Get(ServiceContractIdentifier, serviceContractLoadSpan);
 				// DurationCountType is tested as flags. The row shows when the Incidents bit is
 				// set, whatever other bits are present.
-				if (serviceContract.ContractType != ContractType.None && serviceContract.ContractType != ContractType.CallCounted && DurationType.Incidents == (serviceContract.DurationCountType & DurationType.Incidents))
+				if (serviceContract.ContractType != ServiceContractType.Null && serviceContract.ContractType != ServiceContractType.Duration && DurationCountType.Incidents == (serviceContract.DurationCountType & DurationCountType.Incidents))
 				{
 					uxTableRow_ApplyToServiceContract.Visible = true;
 				}

@@ -443,7 +443,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs
 
         protected void RefreshHistory()
         {
-            this.uxHistoryViewer.HistoryType = HistoryTypes.Assignee;
+            this.uxHistoryViewer.HistoryType = HistoryTypes.RepWorkHistory;
             this.uxHistoryViewer.EntityNumber = this.CurrentProblem.Number;
             this.uxHistoryViewer.LoadHistory();
         }

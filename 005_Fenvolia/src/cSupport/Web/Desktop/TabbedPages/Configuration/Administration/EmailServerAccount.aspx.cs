@@ -105,7 +105,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 
                 SetSelectedRadioButton(rbEmailAccountsActive, emailServerAccount.Active ? "1" : "0");
 
-                if (emailServerAccount.AccessProtocol == EmailAccessProtocol.Pop3)
+                if (emailServerAccount.AccessProtocol == EmailAccessProtocol.POP3)
                 {
                     SetSelectedRadioButton(rbMailServerAccessProtocol, "1");
                 }
@@ -201,7 +201,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
                     SetSelectedRadioButton(rbRouteMethod, ((int)emailServerAccount.RouteMethod).ToString());
                 }
 
-                if (emailServerAccount.RouteMethod == IncidentRouteMethod.GroupOwnership)
+                if (emailServerAccount.RouteMethod == IncidentRouteMethod.ByGroup)
                 {
                     uxPlaceHolder_RouteMethodDetails.Visible = true;
 
@@ -220,7 +220,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
                     }
                 }
 
-                if (emailServerAccount.RouteMethod == IncidentRouteMethod.LocationOwnership)
+                if (emailServerAccount.RouteMethod == IncidentRouteMethod.ByLocation)
                 {
                     uxPlaceHolder_RouteMethodDetails.Visible = true;
 
@@ -400,22 +400,22 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 
 			if (rbRouteMethod.SelectedValue == "0")
 			{
-				emailServerAccount.RouteMethod = IncidentRouteMethod.RoundRobinEntireInbox;
+				emailServerAccount.RouteMethod = IncidentRouteMethod.None;
 			}
 			else
 			{
 				emailServerAccount.RouteMethod = (IncidentRouteMethod)int.Parse(rbRouteMethod.SelectedValue);
 
-                if (emailServerAccount.RouteMethod != IncidentRouteMethod.RoundRobinEntireInbox &&
-                    emailServerAccount.RouteMethod != IncidentRouteMethod.AssignToAccountOwner &&
+                if (emailServerAccount.RouteMethod != IncidentRouteMethod.None &&
+                    emailServerAccount.RouteMethod != IncidentRouteMethod.ByName &&
                     ddlSelectKey.SelectedIndex <= 0)
                 {
                     string out_type = "";
-                    if (emailServerAccount.RouteMethod == IncidentRouteMethod.GroupOwnership )
+                    if (emailServerAccount.RouteMethod == IncidentRouteMethod.ByGroup )
                     {
                         out_type = "group";
                     }
-                    else if (emailServerAccount.RouteMethod == IncidentRouteMethod.LocationOwnership || emailServerAccount.RouteMethod == IncidentRouteMethod.LocationGroupOwnership )    
+                    else if (emailServerAccount.RouteMethod == IncidentRouteMethod.ByLocation || emailServerAccount.RouteMethod == IncidentRouteMethod.ByLocationBySkill )    
                     {
                         out_type = "location";
                     }
@@ -530,7 +530,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 		{
             IncidentRouteMethod out_Method = (IncidentRouteMethod)int.Parse(rbRouteMethod.SelectedValue);
 
-            if (out_Method == IncidentRouteMethod.GroupOwnership || out_Method == IncidentRouteMethod.LocationOwnership)
+            if (out_Method == IncidentRouteMethod.ByGroup || out_Method == IncidentRouteMethod.ByLocation)
 			{
                 uxPlaceHolder_RouteMethodDetails.Visible = true;
 			}
@@ -539,7 +539,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 				uxPlaceHolder_RouteMethodDetails.Visible = false;
 			}
 
-            if (out_Method == IncidentRouteMethod.GroupOwnership)
+            if (out_Method == IncidentRouteMethod.ByGroup)
 			{
 				lblSelectKey.Text = "Default Group:";
 				LoadGroupList();
@@ -547,7 +547,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 				lblSelectKey.Enabled = true;
 				ddlSelectKey.Enabled = true;
 			}
-			else if (out_Method == IncidentRouteMethod.LocationOwnership || out_Method == IncidentRouteMethod.LocationGroupOwnership)
+			else if (out_Method == IncidentRouteMethod.ByLocation || out_Method == IncidentRouteMethod.ByLocationBySkill)
 			{
 				lblSelectKey.Text = "Default Location:";
 				LoadLocationList();
@@ -620,7 +620,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 		    lsa.Label.Load = true;
 		    lsa.Type.Load = true;
 
-            incidentStatusList.DataSource = IncidentStatusCollectionService.Get(lsa, IncidentStatusTypes.MainStatusOnly);
+            incidentStatusList.DataSource = IncidentStatusCollectionService.Get(lsa, IncidentStatusTypes.Open);
 		    incidentStatusList.DataBind();
 		}
     }

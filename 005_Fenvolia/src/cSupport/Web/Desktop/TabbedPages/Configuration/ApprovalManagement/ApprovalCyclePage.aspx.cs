@@ -339,12 +339,12 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
             var statusLoadSpan = new IncidentStatusLoadSpan(false);
             statusLoadSpan.Label.Load = statusLoadSpan.PendingDeletion.Load = statusLoadSpan.Type.Load = true;
 
-            IncidentStatusCollection initalStatusSource = IncidentStatusCollectionService.Get(statusLoadSpan, IncidentStatusTypes.Initial, false, true);
+            IncidentStatusCollection initalStatusSource = IncidentStatusCollectionService.Get(statusLoadSpan, IncidentStatusTypes.Open, false, true);
             uxDropDownList_InitalStatus.DataSource = initalStatusSource;
             uxDropDownList_InitalStatus.DataBind();
 
             // One collection of active and inactive statuses feeds all three final dropdowns.
-            IncidentStatusCollection finalStatusSource = IncidentStatusCollectionService.Get(statusLoadSpan, IncidentStatusTypes.Active | IncidentStatusTypes.Inactive, false, true);
+            IncidentStatusCollection finalStatusSource = IncidentStatusCollectionService.Get(statusLoadSpan, IncidentStatusTypes.Active | IncidentStatusTypes.Closed, false, true);
             uxDropDownList_FinalApprovalStatus.DataSource = finalStatusSource;
             uxDropDownList_FinalApprovalStatus.DataBind();
 
@@ -359,11 +359,11 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
                 var changeStatusLoadSpan = new ChangeStatusLoadSpan(false);
                 changeStatusLoadSpan.Label.Load = changeStatusLoadSpan.PendingDeletion.Load = changeStatusLoadSpan.Type.Load = true;
 
-                ChangeStatusCollection changeInitalStatusSource = ChangeStatusCollectionService.Get(changeStatusLoadSpan, ChangeStatusTypes.Initial, false, true);
+                ChangeStatusCollection changeInitalStatusSource = ChangeStatusCollectionService.Get(changeStatusLoadSpan, ChangeStatusTypes.Open, false, true);
                 uxDropDownList_ChangeInitalStatus.DataSource = changeInitalStatusSource;
                 uxDropDownList_ChangeInitalStatus.DataBind();
 
-                ChangeStatusCollection changeFinalStatusSource = ChangeStatusCollectionService.Get(changeStatusLoadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Inactive, false, true);
+                ChangeStatusCollection changeFinalStatusSource = ChangeStatusCollectionService.Get(changeStatusLoadSpan, ChangeStatusTypes.Open | ChangeStatusTypes.Closed, false, true);
                 uxDropDownList_ChangeFinalApprovalStatus.DataSource = changeFinalStatusSource;
                 uxDropDownList_ChangeFinalApprovalStatus.DataBind();
 
@@ -388,7 +388,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
                 uxDropDownList_PurchasingInitalStatus.DataSource = changeInitalStatusSource;
                 uxDropDownList_PurchasingInitalStatus.DataBind();
 
-                PurchaseStatusCollection changeFinalStatusSource = PurchaseStatusCollectionService.Get(purchaseStatusLoadSpan, PurchaseStatusTypes.Open | PurchaseStatusTypes.Inactive, false, true);
+                PurchaseStatusCollection changeFinalStatusSource = PurchaseStatusCollectionService.Get(purchaseStatusLoadSpan, PurchaseStatusTypes.Open | PurchaseStatusTypes.Closed, false, true);
                 uxDropDownList_PurchasingFinalApprovalStatus.DataSource = changeFinalStatusSource;
                 uxDropDownList_PurchasingFinalApprovalStatus.DataBind();
 
@@ -496,17 +496,17 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
 
             // Remove incident notification recipients if necessary.
             if (!SysConfig.Global.OthersToNotifyEnabled) {
-                RemoveRecipient(IncidentNotificationRecipient.FriendlyCC);
-                RemoveRecipient(IncidentNotificationRecipient.OriginalRep);
-                RemoveRecipient(IncidentNotificationRecipient.UpdatedReps);
+                RemoveRecipient(IncidentNotificationRecipient.OthersToNotify);
+                RemoveRecipient(IncidentNotificationRecipient.CustomerAndCcOthersToNotify);
+                RemoveRecipient(IncidentNotificationRecipient.AssigneeAndCcOthersToNotify);
             }
 
             // Remove purchasing notification recipients if necessary.
             if (!SysConfig.Global.UsePurchasing) {
-                RemoveRecipient(IncidentNotificationRecipient.AccountingContacts);
-                RemoveRecipient(IncidentNotificationRecipient.SupportRepsAccountingContacts);
-                RemoveRecipient(IncidentNotificationRecipient.PointPeopleAccountingContacts);
-                RemoveRecipient(IncidentNotificationRecipient.ApprovalCycleAccountingContacts);
+                RemoveRecipient(IncidentNotificationRecipient.RequestedBy);
+                RemoveRecipient(IncidentNotificationRecipient.Recipient);
+                RemoveRecipient(IncidentNotificationRecipient.BillTo);
+                RemoveRecipient(IncidentNotificationRecipient.Vendor);
             }
         }
 

@@ -275,9 +275,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
 
       this.InitNotificationTab();
 
-      this.uxToggleButton_TrackMaintInfo.On = (this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.MaintenanceInfo) > 0;
-      this.uxToggleButton_TrackWarrantyInfo.On = (this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.WarrantyInfo) > 0;
-      this.uxToggleButton_TrackLeaseInfo.On = (this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.LeaseInfo) > 0;
+      this.uxToggleButton_TrackMaintInfo.On = (this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.Maintenance) > 0;
+      this.uxToggleButton_TrackWarrantyInfo.On = (this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.Warranty) > 0;
+      this.uxToggleButton_TrackLeaseInfo.On = (this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.Lease) > 0;
       foreach (ListItem item in this.uxCheckBoxList_MaintWhoToNotify.Items)
       {
         var value = int.Parse(item.Value);
@@ -514,7 +514,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
       #endregion
 
       // Interval and threshold text that fails to parse is saved as 0.
-      if ((this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.MaintenanceInfo) > 0)
+      if ((this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.Maintenance) > 0)
       {
         int defaultInterval = 0;
         int.TryParse(this.uxTextBox_DefaultMaintInterval.Text, out defaultInterval);
@@ -534,7 +534,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
         this.CurrentConfigurationItemType.MaintenanceWhoToNotify = 0;
       }
 
-      if ((this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.WarrantyInfo) > 0)
+      if ((this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.Warranty) > 0)
       {
         int defaultInterval = 0;
         int.TryParse(this.uxTextBox_DefaultWarrantyInterval.Text, out defaultInterval);
@@ -553,7 +553,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
         this.CurrentConfigurationItemType.WarrantyWhoToNotify = 0;
       }
 
-      if ((this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.LeaseInfo) > 0)
+      if ((this.CurrentConfigurationItemType.OptionalFields & ConfigurationItemTypeOptionalFields.Lease) > 0)
       {
         int defaultInterval = 0;
         int.TryParse(this.uxTextBox_DefaultLeaseInterval.Text, out defaultInterval);

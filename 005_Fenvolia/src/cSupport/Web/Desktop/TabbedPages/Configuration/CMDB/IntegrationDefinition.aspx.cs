@@ -208,17 +208,17 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                 ownerEnabled = true;
             }
 
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.ConfigurationItemName).ToString()).Enabled = (uxDropDownList_RdbName.SelectedIndex != 0);
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.ConfigurationItemType).ToString()).Enabled = uxToggleButtonMapType.On &&
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Name).ToString()).Enabled = (uxDropDownList_RdbName.SelectedIndex != 0);
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Type).ToString()).Enabled = uxToggleButtonMapType.On &&
                 (uxDropDownList_RdbType.SelectedIndex != 0);
             this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Owner).ToString()).Enabled = ownerEnabled;
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.ConfigurationItemStatus).ToString()).Enabled = uxToggleButtonMapStatus.On
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Status).ToString()).Enabled = uxToggleButtonMapStatus.On
                 && (uxDropDownList_RdbStatus.SelectedIndex != 0);
             this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Location).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.Location).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.ConfigurationItemWarrantyEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.ConfigurationItemWarrantyEndDate).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.ConfigurationItemMaintenanceEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.ConfigurationItemMaintenanceEndDate).ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString());
             this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.ConfigurationItemLeaseEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.ConfigurationItemLeaseEndDate).ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.LeaseEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.LeaseEndDate).ToString());
 
             // clear checkbox selection for disabled items
             foreach (ListItem li in this.uxCheckBoxList_Synchronization.Items)
@@ -493,11 +493,11 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
 
                     switch ((int)col)
                     {
-                        case ConfigurationItemIntegrationFields.ConfigurationItemName:
-                            returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemName;
+                        case ConfigurationItemIntegrationFields.Name:
+                            returnValue += (int)ConfigurationItemIntegrationFields.Name;
                             break;
-                        case ConfigurationItemIntegrationFields.ConfigurationItemType:
-                            returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemType;
+                        case ConfigurationItemIntegrationFields.Type:
+                            returnValue += (int)ConfigurationItemIntegrationFields.Type;
                             break;
                         case ConfigurationItemIntegrationFields.Owner:
                             returnValue += (int)ConfigurationItemIntegrationFields.Owner;
@@ -505,20 +505,20 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                         case ConfigurationItemIntegrationFields.Location:
                             returnValue += (int)ConfigurationItemIntegrationFields.Location;
                             break;
-                        case ConfigurationItemIntegrationFields.ConfigurationItemStatus:
-                            returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemStatus;
+                        case ConfigurationItemIntegrationFields.Status:
+                            returnValue += (int)ConfigurationItemIntegrationFields.Status;
                             break;
-                        case ConfigurationItemIntegrationFields.ConfigurationItemWarrantyEndDate:
-                            returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemWarrantyEndDate;
+                        case ConfigurationItemIntegrationFields.WarrantyEndDate:
+                            returnValue += (int)ConfigurationItemIntegrationFields.WarrantyEndDate;
                             break;
-                        case ConfigurationItemIntegrationFields.ConfigurationItemMaintenanceEndDate:
-                            returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemMaintenanceEndDate;
+                        case ConfigurationItemIntegrationFields.MaintenanceEndDate:
+                            returnValue += (int)ConfigurationItemIntegrationFields.MaintenanceEndDate;
                             break;
                         case ConfigurationItemIntegrationFields.SynchronizationKey:
                             returnValue += (int)ConfigurationItemIntegrationFields.SynchronizationKey;
                             break;
-                        case ConfigurationItemIntegrationFields.ConfigurationItemLeaseEndDate:
-                            returnValue += (int)ConfigurationItemIntegrationFields.ConfigurationItemLeaseEndDate;
+                        case ConfigurationItemIntegrationFields.LeaseEndDate:
+                            returnValue += (int)ConfigurationItemIntegrationFields.LeaseEndDate;
                             break;
                         default:
                             break;
@@ -672,10 +672,10 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
         {
             uxListBox_cSupportColumns.Items.Clear();
             uxListBox_cSupportColumns.Items.Add(new ListItem(ConfigurationItemIntegrationFields.Location.ToString(), ((int)ConfigurationItemIntegrationFields.Location).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Warranty End Date", ((int)ConfigurationItemIntegrationFields.ConfigurationItemWarrantyEndDate).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Maintenance End Date", ((int)ConfigurationItemIntegrationFields.ConfigurationItemMaintenanceEndDate).ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Warranty End Date", ((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Maintenance End Date", ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString()));
             uxListBox_cSupportColumns.Items.Add(new ListItem("Synchronization Key", ((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Lease End Date", ((int)ConfigurationItemIntegrationFields.ConfigurationItemLeaseEndDate).ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Lease End Date", ((int)ConfigurationItemIntegrationFields.LeaseEndDate).ToString()));
         }
 
         private void PopulateCustomFields()
@@ -690,7 +690,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             using (var proxy = new CustomFieldProxyService())
             {
 
-                ds = proxy.GetCustomFieldsInCollection(CustomCollectionType.Extended);
+                ds = proxy.GetCustomFieldsInCollection(CustomCollectionType.CONFIGURATION_ITEMS);
 
                 foreach (ConfigurationItemType configurationItemType in configurationItemTypes)
                 {
@@ -703,7 +703,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             {
                 foreach (DataRow row in ds.Tables[0].Rows)
                 {
-                    if (int.Parse(row["COLLECTION_TYPE"].ToString()) != (int)CustomCollectionType.Extended)
+                    if (int.Parse(row["COLLECTION_TYPE"].ToString()) != (int)CustomCollectionType.CONFIGURATION_ITEMS)
                     {
                         string text = string.Empty;
                         string value = string.Empty;

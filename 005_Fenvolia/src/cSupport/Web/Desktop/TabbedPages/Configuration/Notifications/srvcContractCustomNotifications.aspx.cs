@@ -22,7 +22,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Notifications
         protected void Page_Load(object sender, EventArgs e)
         {
             // The entity type is set on every load, postbacks included.
-            CustomNotificationTreePage.EntityType = EntityTypes.ContractStatus;
+            CustomNotificationTreePage.EntityType = EntityTypes.ServiceContract;
         }
     }
 }

@@ -260,9 +260,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
       // lists.
       if (SysConfigProxy.Incident.Categories.Enabled)
       {
-        this.uxDropDownList_FirstConfiguredApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.IncidentCategory).ToString()));
+        this.uxDropDownList_FirstConfiguredApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
 
-        this.uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.IncidentCategory).ToString()));
+        this.uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
       }
       else
       {
@@ -418,34 +418,34 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
             break;
           }
 
-        case (int)EntityTypes.IncidentCustomer:
+        case (int)EntityTypes.Customer:
           {
-            secondList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.IncidentCompany).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
             // this is not an oversite, when a customer is selected only the company and category lists should be available to select
             if (SysConfigProxy.Incident.Categories.Enabled)
             {
-              secondList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.IncidentCategory).ToString()));
+              secondList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
             }
 
             break;
           }
 
-        case (int)EntityTypes.IncidentCompany:
+        case (int)EntityTypes.Company:
           {
-            secondList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.IncidentCustomer).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
             // this is not an oversite, when a company is selected only the customer and category lists should be available to select
             if (SysConfigProxy.Incident.Categories.Enabled)
             {
-              secondList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.IncidentCategory).ToString()));
+              secondList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
             }
 
             break;
           }
 
-        case (int)EntityTypes.IncidentCategory:
+        case (int)EntityTypes.Category:
           {
-            secondList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.IncidentCustomer).ToString()));
-            secondList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.IncidentCompany).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
 
             break;
           }
@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
               break;
             }
 
-          case EntityTypes.IncidentCustomer:
+          case EntityTypes.Customer:
             {
               switch ((int)(EntityTypes)int.Parse(secondList.SelectedValue))
               {
@@ -520,15 +520,15 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                     break;
                   }
 
-                case EntityTypes.IncidentCompany:
+                case EntityTypes.Company:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.IncidentCategory).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
                     break;
                   }
 
-                case EntityTypes.IncidentCategory:
+                case EntityTypes.Category:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.IncidentCompany).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
                     break;
                   }
               }
@@ -536,7 +536,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
               break;
             }
 
-          case EntityTypes.IncidentCompany:
+          case EntityTypes.Company:
             {
               switch ((int)(EntityTypes)int.Parse(secondList.SelectedValue))
               {
@@ -546,16 +546,16 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                     break;
                   }
 
-                case EntityTypes.IncidentCustomer:
+                case EntityTypes.Customer:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.IncidentCategory).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
 
                     break;
                   }
 
-                case EntityTypes.IncidentCategory:
+                case EntityTypes.Category:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.IncidentCustomer).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
                     break;
                   }
               }
@@ -563,7 +563,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
               break;
             }
 
-          case EntityTypes.IncidentCategory:
+          case EntityTypes.Category:
             {
               switch ((int)(EntityTypes)int.Parse(secondList.SelectedValue))
               {
@@ -572,15 +572,15 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                     thirdList.Enabled = false;
                     break;
                   }
-                case EntityTypes.IncidentCustomer:
+                case EntityTypes.Customer:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.IncidentCompany).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
                     break;
                   }
 
-               case EntityTypes.IncidentCompany:
+               case EntityTypes.Company:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.IncidentCustomer).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
                     break;
                   }
               }
@@ -608,12 +608,12 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
     // once, in ServiceLevelAgreementPage.aspx.cs.
 
     /// <summary>
-    /// These are built with the same CreateEntityLineItemValue call as the recipient list items, so
+    /// These are the recipients' numbers as text, the values the recipient list items hold, so
     /// FindByValue in DisableOtn can match them exactly.
     /// </summary>
-    private readonly string CUSTOMER_CC_OTN = WebNotificationRecipient.CreateEntityLineItemValue(((int)IncidentNotificationRecipient.IncidentCustomerOthers).ToString());
-    private readonly string ASSIGNEE_CC_OTN = WebNotificationRecipient.CreateEntityLineItemValue(((int)IncidentNotificationRecipient.IncidentAssigneeOthers).ToString());
-    private readonly string OTN = WebNotificationRecipient.CreateEntityLineItemValue(((int)IncidentNotificationRecipient.Customer).ToString());
+    private readonly string CUSTOMER_CC_OTN = ((int)IncidentNotificationRecipient.IncidentCustomerOthers).ToString();
+    private readonly string ASSIGNEE_CC_OTN = ((int)IncidentNotificationRecipient.IncidentAssigneeOthers).ToString();
+    private readonly string OTN = ((int)IncidentNotificationRecipient.Customer).ToString();
     private static object _lock = new object();
     #endregion
 

@@ -124,10 +124,27 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
         }
 
         /// <summary>
+        /// The agreement keeps each day's times as hours × 100 + minutes, e.g. 1730 for 5:30 PM.
+        /// This gives that time on today's date for the time pickers.
+        /// </summary>
+        private DateTime GetTime(int hoursMinutes)
+        {
+            return DateTime.Today.AddHours(hoursMinutes / 100).AddMinutes(hoursMinutes % 100);
+        }
+
+        /// <summary>
+        /// The reverse of GetTime: the picker's time as hours × 100 + minutes.
+        /// </summary>
+        private int SetHoursMinutes(DateTime time)
+        {
+            return time.Hour * 100 + time.Minute;
+        }
+
+        /// <summary>
         /// ORs the numeric values of the selected items into one mask, e.g. selected values 1 and 4
         /// give 5. Every item value must be an integer, or int.Parse throws. No selection gives 0.
         /// </summary>
-        private int GetSelectedNotifRecipients(ListBox recipientList)
+        private int GetSelectedNotifRecipients(ListControl recipientList)
         {
             int returnVal = 0;
 
@@ -388,6 +405,78 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
             // Ticket Results Recorded
             SetSelectedNotifRecipients(uxCheckBoxList_ResultsRecorded1, (int)CurrentSLA.ResultsRecordedWhoToNotify);
+        }
+
+        /// <summary>
+        /// Each stored incident setting is loaded into both the plain list and its copy ending in
+        /// "1", as InitChangeNotificationTab does for changes.
+        /// </summary>
+        private void InitIncidentNotificationTab()
+        {
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentCreation, (int)CurrentSLA.DesktopIncidentCreateWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentCreation1, (int)CurrentSLA.DesktopIncidentCreateWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentCustomerCreation, (int)CurrentSLA.EudIncidentCreateWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentCustomerCreation1, (int)CurrentSLA.EudIncidentCreateWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentEmailCreation, (int)CurrentSLA.EmailIncidentCreateWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentEmailCreation1, (int)CurrentSLA.EmailIncidentCreateWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentReopen, (int)CurrentSLA.IncidentReopenWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentReopen1, (int)CurrentSLA.IncidentReopenWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentRoute, (int)CurrentSLA.IncidentRouteWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentRoute1, (int)CurrentSLA.IncidentRouteWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentWorkHistorySave, (int)CurrentSLA.CustomerHistoryAddWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_IncidentWorkHistorySave1, (int)CurrentSLA.CustomerHistoryAddWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_ScheduledTicketOpening, (int)CurrentSLA.ConvertedWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_ScheduledTicketOpening1, (int)CurrentSLA.ConvertedWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_ScheduledTicketOpeningWarning, (int)CurrentSLA.ConvertedWarningWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_ScheduledTicketOpeningWarning1, (int)CurrentSLA.ConvertedWarningWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_ScheduledTicketGenerated, (int)CurrentSLA.PendingAssignmentWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_ScheduledTicketGenerated1, (int)CurrentSLA.PendingAssignmentWhoToNotify);
+        }
+
+        /// <summary>
+        /// Copies the change selections and warning intervals between the single-view lists and
+        /// their view-all copies ending in "1": into the single view when toSingle is true,
+        /// otherwise into the view-all copies, so the panel being shown holds what was entered.
+        /// </summary>
+        private void SyncCheckBoxes(bool toSingle)
+        {
+            SyncCheckBoxList(uxCheckBoxList_AddWorkHistory, uxCheckBoxList_AddWorkHistory1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_AddCustomerWorkHistory, uxCheckBoxList_AddCustomerWorkHistory1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_Creation, uxCheckBoxList_Creation1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_CustomerCreation, uxCheckBoxList_CustomerCreation1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_Reassignment, uxCheckBoxList_Reassignment1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_Resolve, uxCheckBoxList_Resolve1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ScheduledChangeOpening, uxCheckBoxList_ScheduledChangeOpening1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ScheduledChangeOpeningWarning, uxCheckBoxList_ScheduledChangeOpeningWarning1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ScheduledChangeGenerated, uxCheckBoxList_ScheduledChangeGenerated1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ScheduledImpDateWarning, uxCheckBoxList_ScheduledImpDateWarning1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ScheduledImpDate, uxCheckBoxList_ScheduledImpDate1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ReviewDateWarning, uxCheckBoxList_ReviewDateWarning1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ReviewDate, uxCheckBoxList_ReviewDate1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_DueDateWarning, uxCheckBoxList_DueDateWarning1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_DueDate, uxCheckBoxList_DueDate1, toSingle);
+            SyncCheckBoxList(uxCheckBoxList_ResultsRecorded, uxCheckBoxList_ResultsRecorded1, toSingle);
+
+            if (toSingle)
+            {
+                uxTextBox_ScheduledImpDateWarningInterval.Text = uxTextBox_ScheduledImpDateWarningInterval1.Text;
+                uxTextBox_ReviewDateWarningInterval.Text = uxTextBox_ReviewDateWarningInterval1.Text;
+                uxTextBox_DueDateWarningInterval.Text = uxTextBox_DueDateWarningInterval1.Text;
+            }
+            else
+            {
+                uxTextBox_ScheduledImpDateWarningInterval1.Text = uxTextBox_ScheduledImpDateWarningInterval.Text;
+                uxTextBox_ReviewDateWarningInterval1.Text = uxTextBox_ReviewDateWarningInterval.Text;
+                uxTextBox_DueDateWarningInterval1.Text = uxTextBox_DueDateWarningInterval.Text;
+            }
+        }
+
+        private void SyncCheckBoxList(CheckBoxList single, CheckBoxList all, bool toSingle)
+        {
+            if (toSingle)
+                SetSelectedNotifRecipients(single, GetSelectedNotifRecipients(all));
+            else
+                SetSelectedNotifRecipients(all, GetSelectedNotifRecipients(single));
         }
 
         /// <summary>

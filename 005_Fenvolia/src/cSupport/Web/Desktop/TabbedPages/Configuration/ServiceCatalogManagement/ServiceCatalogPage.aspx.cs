@@ -1977,9 +1977,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalog
         {
             if (!string.IsNullOrEmpty(sortExpression))
             {
-                GenericComparer<ServiceCatalogEntry>.SortDirection sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.ASC;
+                GenericComparer<ServiceCatalogEntry>.SortDirection sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.Ascending;
                 if (sortExpression.Contains(" DESC"))
-                    sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.DESC;
+                    sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.Descending;
 
                 string[] split = sortExpression.Split(' ');
                 string sortColumn = split[0];
@@ -2074,9 +2074,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalog
         {
             if (!string.IsNullOrEmpty(sortExpression))
             {
-                GenericComparer<ServiceCatalogEntry>.SortDirection sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.ASC;
+                GenericComparer<ServiceCatalogEntry>.SortDirection sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.Ascending;
                 if (sortExpression.Contains(" DESC"))
-                    sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.DESC;
+                    sortDir = GenericComparer<ServiceCatalogEntry>.SortDirection.Descending;
 
                 string[] split = sortExpression.Split(' ');
                 string sortColumn = split[0];

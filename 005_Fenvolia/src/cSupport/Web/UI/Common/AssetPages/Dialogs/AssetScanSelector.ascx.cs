@@ -475,12 +475,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             {
                 try
                 {
-                    _dynamicAssetScanID = proxy.SaveScan(e.ScanResults, e.Timestamp, CurrentRepProxyService.SupportRepresentative.Identifier);
+                    Fenvolia.cAsset.Facade.Schema.Asset scanResults = (Fenvolia.cAsset.Facade.Schema.Asset)e.ScanResults;
+                    _dynamicAssetScanID = proxy.SaveScan(scanResults, e.Timestamp, CurrentRepProxyService.SupportRepresentative.Identifier);
 
                     if (!(txtIncidentNumber.Value == string.Empty) && (!string.IsNullOrEmpty(uxHidden_WorkItemType.Value)))
                     {
-                        string historyEvent = "Scan performed on " + e.ScanResults.ComputerSystem.Name.Text;
-                        if (uxHidden_WorkItemType.Value == ((int)WorkItemType.Incident).ToString())
+                        string historyEvent = "Scan performed on " + scanResults.ComputerSystem.Name.Text;
+                        if (uxHidden_WorkItemType.Value == ((int)EntityTypes.Incident).ToString())
                         {
                             HistoryEntryData newHistoryEntry = new HistoryEntryData();
                             newHistoryEntry.DateCreated = e.Timestamp;
@@ -493,7 +494,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                                 SaveHistoryService.SaveEntryToHistory(Fenvolia.cSupport.Data.Proxy.HistoryTypes.IncidentAudit, newHistoryEntry);
                             }
                         }
-                        else if (uxHidden_WorkItemType.Value == ((int)WorkItemType.Problem).ToString())
+                        else if (uxHidden_WorkItemType.Value == ((int)EntityTypes.Problem).ToString())
                         {
                             ProblemAuditHistory problemHistory = new ProblemAuditHistory();
                             problemHistory.CreatedDate = e.Timestamp;
@@ -502,7 +503,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                             problemHistory.Entry = historyEvent;
                             ProblemAuditHistoryService.Save(problemHistory);
                         }
-                        else if (uxHidden_WorkItemType.Value == ((int)WorkItemType.Change).ToString())
+                        else if (uxHidden_WorkItemType.Value == ((int)EntityTypes.Change).ToString())
                         {
                             ChangeAuditHistory changeAudit = new ChangeAuditHistory();
                             changeAudit.CreatedDate = e.Timestamp;
@@ -621,142 +622,142 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
 
                 assetTypes = (AssetType)0; //clear out the bitwise working value
                 //ComputerSystem is the only mandatory asset type, the others are optional
-                assetTypes = AssetType.ComputerSystem;
+                assetTypes = AssetType.COMPUTER_SYSTEM;
 
                 //COMPUTER SYSTEMS
                 if (cbInfraredDevices.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.InfraredDevice;
+                    assetTypes = assetTypes | AssetType.INFRARED_DEVICES;
                 }
 
                 if (cbIdeControllers.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.IdeController;
+                    assetTypes = assetTypes | AssetType.IDE_CONTROLLERS;
                 }
 
                 if (cbFloppyDrives.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.FloppyDrive;
+                    assetTypes = assetTypes | AssetType.FLOPPY_DRIVES;
                 }
 
                 if (cbFloppyControllers.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.FloppyController;
+                    assetTypes = assetTypes | AssetType.FLOPPY_CONTROLLERS;
                 }
 
                 if (cbPortConnectors.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.PortConnector;
+                    assetTypes = assetTypes | AssetType.PORT_CONNECTORS;
                 }
 
                 if (cbParallelPorts.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.ParallelPort;
+                    assetTypes = assetTypes | AssetType.PARALLEL_PORTS;
                 }
 
                 if (cbSerialPorts.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.SerialPort;
+                    assetTypes = assetTypes | AssetType.SERIAL_PORTS;
                 }
 
                 if (cbModems.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.Modem;
+                    assetTypes = assetTypes | AssetType.MODEMS;
                 }
 
                 if (cbSystemSlots.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.SystemSlot;
+                    assetTypes = assetTypes | AssetType.SYSTEM_SLOTS;
                 }
 
                 if (cbDesktopMonitors.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.DesktopMonitor;
+                    assetTypes = assetTypes | AssetType.DESKTOP_MONITORS;
                 }
 
                 if (cbVideoControllers.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.VideoController;
+                    assetTypes = assetTypes | AssetType.VIDEO_CONTROLLERS;
                 }
 
                 if (cbCdRomDrives.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.CdRomDrive;
+                    assetTypes = assetTypes | AssetType.CDROM_DRIVES;
                 }
 
                 if (cbBios.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.Bios;
+                    assetTypes = assetTypes | AssetType.BIOS;
                 }
 
                 if (cbServices.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.Service;
+                    assetTypes = assetTypes | AssetType.BASE_SERVICES;
                 }
 
                 if (cbPcmciaControllers.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.PcmciaController;
+                    assetTypes = assetTypes | AssetType.PCMCIA_CONTROLLERS;
                 }
 
                 if (cbPointingDevices.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.PointingDevice;
+                    assetTypes = assetTypes | AssetType.POINTING_DEVICES;
                 }
 
                 if (cbKeyboards.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.Keyboard;
+                    assetTypes = assetTypes | AssetType.KEYBOARDS;
                 }
 
                 if (cbPhysicalMemory.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.PhysicalMemory;
+                    assetTypes = assetTypes | AssetType.PHYSICAL_MEMORY_DEVICES;
                 }
 
                 if (cbComputerSystem.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.ComputerSystemProduct;
+                    assetTypes = assetTypes | AssetType.COMPUTER_SYSTEM;
                 }
 
                 if (cbNetworkAdapters.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.NetworkAdapter;
+                    assetTypes = assetTypes | AssetType.NETWORK_ADAPTERS;
                 }
 
                 if (cbProcessors.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.Processor;
+                    assetTypes = assetTypes | AssetType.PROCESSORS;
                 }
 
                 if (cbDiskDrives.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.DiskDrive;
+                    assetTypes = assetTypes | AssetType.DISK_DRIVES;
                 }
 
                 if (cbLogicalDrives.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.LogicalDrive;
+                    assetTypes = assetTypes | AssetType.LOGICAL_DRIVES;
                 }
 
                 if (cbSoftwareTitles.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.SoftwareTitle;
+                    assetTypes = assetTypes | AssetType.SOFTWARE_TITLES;
                 }
 
                 if (cbProcesses.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.Process;
+                    assetTypes = assetTypes | AssetType.PROCESSES;
                 }
 
                 if (cbHotFixes.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.HotFix;
+                    assetTypes = assetTypes | AssetType.HOT_FIXES;
                 }
 
                 if (cbOperatingSystem.Checked)
                 {
-                    assetTypes = assetTypes | AssetType.OperatingSystem;
+                    assetTypes = assetTypes | AssetType.OPERATING_SYSTEM;
                 }
             }
             catch (ThreadAbortException)

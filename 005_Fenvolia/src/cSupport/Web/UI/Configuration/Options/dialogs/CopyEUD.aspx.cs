@@ -55,12 +55,12 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
                 try
                 {
                     //fist duplicate the EUD config
-                    int newEUDId = EndUserDesktopService.DuplicateEUD
+                    Fenvolia.cSupport.DomainObjects.EndUserDesktop newEud = EndUserDesktopService.DuplicateEUD
                                     (
                                         Convert.ToInt32(dllExistingEudList.SelectedValue), strNewURL
                                     );
 
-                    int newEudIdentifier = EndUserDesktopService.Save(newEUDId);
+                    int newEudIdentifier = EndUserDesktopService.Save(newEud);
 
                     using (CustomFieldProxyService proxy = new CustomFieldProxyService())
                     {
@@ -96,7 +96,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
         {
             try
             {
-                EndUserDesktop eud = EndUserDesktopService.FindByURL(args.Value.Trim());
+                Fenvolia.cSupport.DomainObjects.EndUserDesktop eud = EndUserDesktopService.FindByURL(args.Value.Trim());
 
                 if (eud != null)
                 {

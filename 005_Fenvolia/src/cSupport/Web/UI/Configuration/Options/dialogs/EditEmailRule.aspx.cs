@@ -70,7 +70,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 				}
 				else
 				{
-					loadTemplateList(TemplateTypes.Notification);
+					loadTemplateList(TemplateTypes.Incident);
 					actionGuid.Value = ddlTemplates.SelectedValue.ToString();
 					loadRuleOrderList(0);
 				}
@@ -109,7 +109,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 		/// <summary>
 		/// Load the ddlTemplates drop down list.
 		/// </summary>
-		/// <param name="templateType">TemplateTypes.Notification is used for an Incident Template.
+		/// <param name="templateType">TemplateTypes.Incident is used for an Incident Template.
 		/// TemplateTypes.Workflow is used for a Workflow Template.</param>
 		private void loadTemplateList(TemplateTypes templateType)
 		{
@@ -161,13 +161,13 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 
 				actionID.Value = ((EmailMessageAction)emailRule.Actions[0]).Identifier.ToString(); 
 
-				if (((EmailMessageAction)actions[0]).Type == ActionType.Workflow)
+				if (((EmailMessageAction)actions[0]).Type == ActionType.CreateWorkflowTemplate)
 				{
 					loadTemplateList(TemplateTypes.Workflow);
 				}
 				else
 				{
-					loadTemplateList(TemplateTypes.Notification);
+					loadTemplateList(TemplateTypes.Incident);
 				}
 
 				if (emailRule.Active)
@@ -205,8 +205,8 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 				RuleCondition ruleCondition = new RuleCondition();
 				ruleCondition.Identifier = condition.Identifier;
 				ruleCondition.RuleID = condition.RuleID;
-				ruleCondition.Field = (Fenvolia.cSupport.Web.UI.WebControls.FieldType)condition.Field;
-				ruleCondition.Matching = (Fenvolia.cSupport.Web.UI.WebControls.MatchingType)condition.Matching;
+				ruleCondition.Field = (Fenvolia.cSupport.Web.UI.WebControls.FieldType)(int)condition.Field;
+				ruleCondition.Matching = (Fenvolia.cSupport.Web.UI.WebControls.MatchingType)(int)condition.Matching;
 				ruleCondition.Search = (int)condition.Search;
 				ruleCondition.Value = condition.Value;
 				ruleCondition.LogicalOperator = (LogicalOperatorType)condition.Position;
@@ -225,8 +225,8 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 			{
 				EmailMessageCondition emailCondition = new EmailMessageCondition(selectorCondition.Identifier);
 				if (selectorCondition.RuleID > 0) emailCondition.RuleID = selectorCondition.RuleID;
-				emailCondition.Field = (Fenvolia.cSupport.Entities.FieldType)selectorCondition.Field;
-				emailCondition.Matching = (Fenvolia.cSupport.Entities.MatchingType)selectorCondition.Matching;
+				emailCondition.Field = (Fenvolia.cSupport.Entities.FieldType)(int)selectorCondition.Field;
+				emailCondition.Matching = (Fenvolia.cSupport.Entities.MatchingType)(int)selectorCondition.Matching;
 				emailCondition.Search = (Fenvolia.cSupport.Entities.SearchType)selectorCondition.Search;
 				emailCondition.Value = selectorCondition.Value;
 				emailCondition.Position = (int)selectorCondition.LogicalOperator;
@@ -292,7 +292,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 			switch (templateChoices.SelectedValue)
 			{
 				case "0":
-					loadTemplateList(TemplateTypes.Notification);
+					loadTemplateList(TemplateTypes.Incident);
 					break;
 				case "1":
 					loadTemplateList(TemplateTypes.Workflow);

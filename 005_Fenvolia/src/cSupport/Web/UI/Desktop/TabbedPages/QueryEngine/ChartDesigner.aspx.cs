@@ -321,8 +321,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 }
             }
 
-            CurrentQueryChart.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Delete);
-            CurrentQueryChart.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Delete);
+            CurrentQueryChart.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Dirty);
+            CurrentQueryChart.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Dirty);
 
             uxGridView_Restrictions.RowSelector.SelectedValues.Clear();
             uxGridView_Restrictions.RowSelector.ClearSelectedRows(uxGridView_Restrictions);
@@ -339,14 +339,14 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 CurrentQueryChart.GroupsWithAccess.Add(group);
             }
 
-            CurrentQueryChart.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Delete);
+            CurrentQueryChart.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Dirty);
 
             foreach (SupportRepresentative group in uxRepSelect.SelectedReps)
             {
                 CurrentQueryChart.SupportRepresentativesWithAccess.Add(group);
             }
 
-            CurrentQueryChart.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Delete);
+            CurrentQueryChart.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Dirty);
             uxGroupSelect.SelectedGroups.Clear();
             uxRepSelect.SelectedReps.Clear();
 
@@ -1871,8 +1871,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             {
                 chart.GroupsWithAccess.Clear();
                 chart.SupportRepresentativesWithAccess.Clear();
-                chart.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Delete);
-                chart.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Delete);
+                chart.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Dirty);
+                chart.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Dirty);
                 chart.TeamChart = false;
             }
             else if (uxDropDownList_Availability.SelectedValue == "1")

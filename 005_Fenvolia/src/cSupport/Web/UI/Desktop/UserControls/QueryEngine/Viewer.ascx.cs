@@ -751,22 +751,21 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 
 					string formName = string.Empty;
 
-					switch (SelectedQuery.Module)
+					switch ((int)SelectedQuery.Module)
 					{
 						case QueryEngineModule.SurveyResponses:
 							formName = "SurveyRequests";
 							break;
-						case QueryEngineModule.NotificationStats:
-						case QueryEngineModule.QDABatch:
+						case QueryEngineModule.None:
 							formName = "None";
 							break;
-                        case QueryEngineModule.AssetScan_ProductionReview:
+                        case QueryEngineModule.AssetScanComparison:
                             formName = "AssetScanComparison";
                             break;
-                        case QueryEngineModule.DynamicAssetScan_ProductionReview:
+                        case QueryEngineModule.DynamicAssetScan:
                             formName = "DynamicAssetScan";
                             break;
-						case QueryEngineModule.InventoryScan_ProductionReview:
+						case QueryEngineModule.InventoryAssetScan:
 							formName = "InventoryScan";
 							break;
 						default:
@@ -909,12 +908,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                         case QueryEngineModule.Asset:
                             if (SysConfig.Global.PermissionsEnabled)
                             {
-                                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManageAssetDatabase) 
+                                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit) 
                                     || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All) || !SysConfig.Global.UseChangeManagement 
                                     || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_All) || !SysConfig.Global.UseProblemManagement 
                                     || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_All) || !SysConfig.Asset.Enabled 
-                                    || !SysConfig.Global.UsePurchasing || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseWorkQueue)  
-                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.RequestWorkQueue))
+                                    || !SysConfig.Global.UsePurchasing || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders)  
+                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests))
                                 {
                                     if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_All))
                                     {
@@ -929,11 +928,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                                         permissionFilter.AppendFormat("{0}ProblemIdentifier IS NOT NULL", permissionFilter.Length > 0 ? " OR " : string.Empty);
                                     }
                                     if (SysConfig.Asset.Enabled && SysConfig.Global.UsePurchasing
-                                        && CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseWorkQueue) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.RequestWorkQueue))
+                                        && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders) && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests))
                                     {
                                         permissionFilter.AppendFormat("{0}PurchaseIdentifier IS NOT NULL", permissionFilter.Length > 0 ? " OR " : string.Empty);
                                     }
-                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ManageAssetDatabase))
+                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit))
                                     {
                                         permissionFilter.AppendFormat("{0}CustomerIdentifier IS NOT NULL", permissionFilter.Length > 0 ? " OR " : string.Empty);
                                     }
@@ -944,29 +943,23 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                                 }
                             }
                             break;
-                        case QueryEngineModule.Incidents:
+                        case QueryEngineModule.Purchases:
                             if (SysConfig.Global.PermissionsEnabled)
                             {
-                                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseWorkQueue)
-                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.RequestWorkQueue))
+                                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders)
+                                    || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests))
                                 {
-                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PurchaseWorkQueue))
+                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Orders))
                                     {
                                         filterExpression.Append("IsRequest = 0");
                                     }
-                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.RequestWorkQueue))
+                                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_View_Requests))
                                     {
                                         filterExpression.Append("IsRequest = 1");
                                     }
                                 }
                             }
                             break;
-						case QueryEngineModule.Assets:
-							//nothing to do here.. no restrictions
-							break;
-						case QueryEngineModule.Customers:
-							//nothing to do here.. no restrictions
-							break;
 						case QueryEngineModule.Customers:
 							//nothing to do here.. no restrictions
 							break;
@@ -1156,9 +1149,6 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 								break;
 							case QueryFilter.FilterConditions.IsNotNull:
 								StaticFilter += string.Format("{0} IS NOT NULL", colRef);
-								break;
-							case QueryFilter.FilterConditions.UserIMReceipient:
-								// No action required
 								break;
 						}
 					}

@@ -59,22 +59,22 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
             this._cancelSearchImageButton.Visible = false;
             // There is no default branch. A module not listed here gets no record actions, only
             // the optional refresh, the hidden cancel-search button and export.
-            switch (this._query.Module)
+            switch ((int)this._query.Module)
             {
-                case ModuleType.Event:
+                case QueryEngineModule.Incidents:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.EventCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Incident_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.EventDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
 	                // Either routing role is enough to show the route action.
-	                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.EventRouteAsGroupAdmin) ||
-	                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.EventRouteAsGroupTech))
+	                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route) ||
+	                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only))
 	                {
 		                this._container.Controls.Add(new RouteDocumentAction(container, this._query.Module).ActionControl);
 	                }
@@ -89,19 +89,19 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     }
                     break;
 
-                case ModuleType.Task:
+                case QueryEngineModule.Changes:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.TaskCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Change_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.TaskDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
-	                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.TaskRouteAsGroupAdmin) ||
-	                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.TaskRouteAsGroupTech))
+	                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route) ||
+	                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Route_By_Group_Only))
 	                {
 		                this._container.Controls.Add(new RouteDocumentAction(container, this._query.Module).ActionControl);
 	                }
@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     }
                     break;
 
-                case ModuleType.Problem:
+                case QueryEngineModule.Problems:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Problem_Author))
                     {
@@ -122,8 +122,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
-	                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemRouteAsGroupAdmin) ||
-	                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.ProblemRouteAsGroupTech))
+	                if(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route) ||
+	                    CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Route_By_Group_Only))
 	                {
 		                this._container.Controls.Add(new RouteDocumentAction(container, this._query.Module).ActionControl);
 	                }
@@ -133,36 +133,36 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     }
                     break;
 
-                case ModuleType.Timesheet:
+                case QueryEngineModule.Purchases:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.TimesheetCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Purchasing_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
                     // Add and remove are granted together by the one grouping role, and both come
                     // before delete.
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.TimesheetGroupingEdit))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Purchasing_Editor))
                     {
                         this._container.Controls.Add(new AddToGroupAction(container, this._query.Module).ActionControl);
                         this._container.Controls.Add(new RemoveFromGroupAction(container, this._query.Module).ActionControl);
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.TimesheetDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Requests))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.Opportunity:
+                case QueryEngineModule.Customers:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.OpportunityCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Customer_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
                     // Cost center, approval cycle and company actions are nested here. They need
                     // the group-edit role as well as their own system setting.
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.OpportunityGroupEdit))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Customer_Editor))
                     {
                         this._container.Controls.Add(new AddToGroupAction(container, this._query.Module).ActionControl);
                         this._container.Controls.Add(new RemoveFromGroupAction(container, this._query.Module).ActionControl);
@@ -184,12 +184,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     }
                     // Independent of group edit: needs the service catalog setting and the
                     // grant-service permission together.
-                    if (SysConfig.Global.UseServiceCatalogs && CurrentRepProxyService.IsInRole(PermissionRoleTypes.OpportunityGrantServicePermission))
+                    if (SysConfig.Global.UseServiceCatalogs && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Edit))
                     {
                         this._container.Controls.Add(new AddServiceCostViewPermissionAction(container, this._query.Module).ActionControl);
                         this._container.Controls.Add(new RemoveServiceCostViewPermissionAction(container, this._query.Module).ActionControl);
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.OpportunityDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
@@ -197,16 +197,16 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     this._container.Controls.Add(new SendCorrespondenceAction(container, this._query.Module).ActionControl);
                     break;
 
-                case ModuleType.Expense:
+                case QueryEngineModule.Companies:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    // Expense records are gated by the Opportunity create, group-edit and delete
+                    // Company records are gated by the Customer create, group-edit and delete
                     // roles, so changing those roles also changes this toolbar.
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.OpportunityCreate))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Customer_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.OpportunityGroupEdit))
+                    if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Customer_Editor))
                     {
                         this._container.Controls.Add(new AddToGroupAction(container, this._query.Module).ActionControl);
                         this._container.Controls.Add(new RemoveFromGroupAction(container, this._query.Module).ActionControl);
@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                             this._container.Controls.Add(new AddParentCompanyAction(container, this._query.Module).ActionControl);
                         }
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.OpportunityDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
@@ -233,22 +233,22 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
 
                 // No open, new or print action. Without the delete role, the toolbar holds only
                 // the common buttons.
-                case ModuleType.TimesheetApproval:
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.TimesheetApprovalDelete))
+                case QueryEngineModule.SurveyResponses:
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Survey_Request_And_Response_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.ExpenseApproval:
+                case QueryEngineModule.SurveyRequests:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.TimesheetApprovalDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Survey_Request_And_Response_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.Faq:
+                case QueryEngineModule.KnowledgeEntries:
                     // Open, new and print are shown to every user. Only delete is restricted.
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
@@ -262,59 +262,59 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     break;
 
                 // Bookmarks are open-only.
-                case ModuleType.Bookmark:
+                case QueryEngineModule.Correspondence:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     break;
 
-                case ModuleType.KBase:
+                case QueryEngineModule.FAQs:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.KBaseCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.KBaseDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Delete_FAQs))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.Notice:
+                case QueryEngineModule.Headlines:
                     // Even opening a notice needs its own read role. Print is always added.
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NoticesRead))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_View))
                     {
                         this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NoticesCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NoticesDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.NoticeGroup:
+                case QueryEngineModule.ServiceContracts:
                     // Opening a notice group needs the view-info role. "New" is gated by the edit
                     // role, as there is no separate create role for notice groups.
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NoticeGroupsViewInfo))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_View_All))
                     {
                         this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NoticeGroupsEdit))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.NoticeGroupsDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.ConfigurationItem:
+                case QueryEngineModule.ConfigurationItems:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
                     {
@@ -328,7 +328,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     }
                     break;
 
-                case ModuleType.CIApprovalRequest:
+                case QueryEngineModule.WorkItems:
                     // Unlike most other cases, this one and IncidentApprovalRequest pass the item
                     // container rather than the grid to the actions. Swapping in the local
                     // variable changes what those actions resolve against.
@@ -336,80 +336,80 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                     this._container.Controls.Add(new PrintDocumentAction(this._container, this._query.Module).ActionControl);
                     break;
 
-                case ModuleType.CITermOfUse:
+                case QueryEngineModule.SoftwareLicenseProfile:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CITermOfUseCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CITermOfUseDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.CICondition:
+                case QueryEngineModule.AssetScanComparison:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CITermOfUseDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.CIInformation:
+                case QueryEngineModule.DynamicAssetScan:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.CITermOfUseCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.TimesheetDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.SservConfigurationTypeDefinition:
+                case QueryEngineModule.InventoryAssetScan:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.SservConfigurationTypeDefinitionCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.SservConfigurationTypeDefinitionDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
                 // Open only, with the item container as context, the same as CIApprovalRequest.
-                case ModuleType.IncidentApprovalRequest:
+                case QueryEngineModule.ArchivedIncidents:
                     this._container.Controls.Add(new OpenDocumentAction(this._container, this._query.Module).ActionControl);
                     break;
 
                 // Properties get no print action.
-                case ModuleType.Property:
+                case QueryEngineModule.Products:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PropertyCreate))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
-                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.PropertyDelete))
+                    if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Delete_Products))
                     {
                         this._container.Controls.Add(new DeleteDocumentAction(container, this._query.Module).ActionControl);
                     }
                     break;
 
-                case ModuleType.Asset:
+                case QueryEngineModule.Assets:
                     this._container.Controls.Add(new OpenDocumentAction(container, this._query.Module).ActionControl);
                     if (CurrentRepProxyService.IsInRole(AccessRoleTypes.Asset_Author))
                     {
                         this._container.Controls.Add(new NewDocumentAction(container, this._query.Module).ActionControl);
                     }
                     this._container.Controls.Add(new PrintDocumentAction(container, this._query.Module).ActionControl);
-                    // Group add and remove share one role, as in Timesheet and Opportunity.
+                    // Group add and remove share one role, as in Purchases and Customers.
                     if(CurrentRepProxyService.IsInRole(AccessRoleTypes.Asset_Editor))
                     {
                         this._container.Controls.Add(new AddToGroupAction(container, this._query.Module).ActionControl);
