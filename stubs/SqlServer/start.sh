@@ -23,7 +23,9 @@ dotnet build -c Release -v q -nologo "$here" >/dev/null
 log="${SQLSTANDIN_LOG:-/tmp/sqlstandin.log}"
 pidfile="${SQLSTANDIN_PIDFILE:-/tmp/sqlstandin.pid}"
 if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then kill "$(cat "$pidfile")"; sleep 1; fi
-SQLSTANDIN_PORT="$port" nohup dotnet "$here/bin/Release/net10.0/SqlServerStandIn.dll" >"$log" 2>&1 &
+# The stand-in outlives this script, so it keeps none of the caller's open files (such as a held flock).
+(for fd in /proc/$BASHPID/fd/*; do n="${fd##*/}"; [ "$n" -gt 2 ] && eval "exec $n>&-"; done
+ SQLSTANDIN_PORT="$port" exec nohup dotnet "$here/bin/Release/net10.0/SqlServerStandIn.dll" >"$log" 2>&1) &
 echo $! > "$pidfile"
 for i in $(seq 1 60); do
   if grep -q "listening" "$log"; then echo "SQL Server stand-in listening on 127.0.0.1:$port (pid $(cat "$pidfile"), log $log)"; exit 0; fi
