@@ -117,17 +117,17 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications
                     {
                         // Each event value must exist as a node value in the tree, or the lookup
                         // returns null and setting Visible throws.
-                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.RelationshipAcknowledged).ToString()).Visible = false;
-                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.SiteAcknowledged).ToString()).Visible = false;
-                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.OrganizationAcknowledged).ToString()).Visible = false;
+                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.Acknowledgment).ToString()).Visible = false;
+                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.AcknowledgmentWarning).ToString()).Visible = false;
+                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.AcknowledgmentExceeded).ToString()).Visible = false;
                     }
                     if (!SysConfig.Incident.CustWorkHistory.Enabled)
                     {
-                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.CustomerReplied).ToString()).Visible = false;
+                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.CustomerWorkHistoryAdded).ToString()).Visible = false;
                     }
                     if (!SysConfig.Global.EUDEnabled)
                     {
-                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.EndUserDepartmentReopened).ToString()).Visible = false;
+                        uxTreeView_IncidentCustomNotifications.FindNodeByValue(((long)IncidentNotifcationEvent.EudUpdate).ToString()).Visible = false;
                     }
                     break;
                 case (int)(EntityTypes.Change):
@@ -137,7 +137,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications
                     }
                     if (!SysConfig.Global.EUDEnabled)
                     {
-                        uxTreeView_ChangeCustomNotifications.FindNodeByValue(((long)ChangeNotificationEvent.EndUserDepartmentAssigned).ToString()).Visible = false;
+                        uxTreeView_ChangeCustomNotifications.FindNodeByValue(((long)ChangeNotificationEvent.EudUpdate).ToString()).Visible = false;
                     }
                     break;
                 case (int)(EntityTypes.Purchase):
@@ -395,26 +395,26 @@ namespace Fenvolia.Desktop.UserControls.Configuration.Notifications
         /// <summary>
         /// Removes the three others-to-notify flags from the mask and keeps every other bit. Each
         /// flag is subtracted only when it is present, so a flag that is absent never borrows from
-        /// other bits. A mask of OthersToNotify2 plus other recipients comes back with just those
+        /// other bits. A mask of CustomerAndCcOthersToNotify plus other recipients comes back with just those
         /// other recipients.
         /// </summary>
         private static IncidentNotificationRecipient DisableOthersToNotifyRecipients(IncidentNotificationRecipient recipients)
         {
             int newRecipients = (int)recipients;
 
-            if ((recipients & IncidentNotificationRecipient.OthersToNotify1) > 0)
+            if ((recipients & IncidentNotificationRecipient.OthersToNotify) > 0)
             {
-                newRecipients -= (int)IncidentNotificationRecipient.OthersToNotify1;
+                newRecipients -= (int)IncidentNotificationRecipient.OthersToNotify;
             }
 
-            if ((recipients & IncidentNotificationRecipient.OthersToNotify2) > 0)
+            if ((recipients & IncidentNotificationRecipient.CustomerAndCcOthersToNotify) > 0)
             {
-                newRecipients -= (int)IncidentNotificationRecipient.OthersToNotify2;
+                newRecipients -= (int)IncidentNotificationRecipient.CustomerAndCcOthersToNotify;
             }
 
-            if ((recipients & IncidentNotificationRecipient.OthersToNotify3) > 0)
+            if ((recipients & IncidentNotificationRecipient.AssigneeAndCcOthersToNotify) > 0)
             {
-                newRecipients -= (int)IncidentNotificationRecipient.OthersToNotify3;
+                newRecipients -= (int)IncidentNotificationRecipient.AssigneeAndCcOthersToNotify;
             }
             return (IncidentNotificationRecipient)newRecipients;
         }

@@ -420,7 +420,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             if (this.uxTableRow_FollowupDate.Visible) {
                 // MinValue means no follow-up date is set, which shows as empty. Otherwise only
                 // the date part is shown.
-                this.ltlFollowupDate.Text = incident.FollowupDate != DateTime.MinValue ? DateFormatter.FormatDate(incident.FollowupDate, DateFormat.ShortDate) : String.Empty; // contains only the date (if not MinValue)
+                this.ltlFollowupDate.Text = incident.FollowupDate != DateTime.MinValue ? DateFormatter.FormatDate(incident.FollowupDate, Fenvolia.Web.DateFormat.ShortDate) : String.Empty; // contains only the date (if not MinValue)
             }
 
             if (this.uxPlaceHolder_Resolution.Visible) {

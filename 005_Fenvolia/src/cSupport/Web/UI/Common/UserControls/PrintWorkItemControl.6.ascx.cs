@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                 // Composite matrices show only acknowledgement and closure rows. Any other
                 // escalation type gets a block heading and no detail rows.
-                switch (matrix.EscalationType)
+                switch ((int)matrix.EscalationType)
                 {
                     case EscalationTypes.IncrementPriority:
                         PopulateIncrementSummary(matrix);

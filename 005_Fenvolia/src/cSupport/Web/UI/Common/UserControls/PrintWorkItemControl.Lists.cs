@@ -2,8 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
+using Fenvolia.Web;
 
 namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 {
