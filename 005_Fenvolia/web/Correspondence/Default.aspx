@@ -10,14 +10,14 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<input type="hidden" id="txtIsPreview" runat="server" />
-<input type="hidden" id="txtIsInitialLoad" runat="server" />
+<input type="hidden" id="txtIsPreview" runat="server" value="False" />
+<input type="hidden" id="txtIsInitialLoad" runat="server" value="True" />
 <input type="hidden" id="txtSelectedIdentifiers" runat="server" />
 <input type="hidden" id="txtModule" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />
 <input type="button" id="btnSend" runat="server" value="Send" />
-<input type="hidden" id="txtIsResend" runat="server" />
+<input type="hidden" id="txtIsResend" runat="server" value="False" />
 <input type="hidden" id="txtIncidentId" runat="server" />
 <input type="hidden" id="txtProblemId" runat="server" />
 <input type="hidden" id="txtPurchaseId" runat="server" />

@@ -9,9 +9,10 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<asp:Label ID="lblError" runat="server" />
-<asp:Button ID="okButton" runat="server" Text="ok Button" />
-<asp:Label ID="lblContactAdmin" runat="server" />
+<h3>License Error</h3>
+<p><asp:Label ID="lblError" runat="server" Text="The license for this system could not be validated." /></p>
+<asp:Button ID="okButton" runat="server" Text="OK" Visible="false" />
+<p><asp:Label ID="lblContactAdmin" runat="server" Text="Please contact your c.Support administrator." /></p>
 <cs:Section ID="errorSection" runat="server" />
 </form>
 </body>

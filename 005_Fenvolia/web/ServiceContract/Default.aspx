@@ -127,7 +127,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Audit" Selected="True" /><asp:ListItem Text="Correspondence" Selected="True" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Contacts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_InternalContactsAdd" runat="server" />
@@ -183,8 +183,8 @@
 <asp:HiddenField ID="uxHiddenField_CanEditUsedCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
 <asp:Button ID="uxButton_DurationCount" runat="server" OnClick="uxButton_DurationCount_Click" Text="Duration Count" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" OnClick="uxButton_SaveAndClose_Click" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 </form>
 </body>

@@ -4731,8 +4731,9 @@ CREATE PROCEDURE [dbo].[DELETE_INCIDENT_NOTIFICATION]
 @id int = NULL
 AS
 SET NOCOUNT ON
-DELETE FROM [dbo].[INCIDENTS] WHERE [ID] = @id
-RETURN 0
+-- A notification the agent has sent (or given up on) leaves the queue; returns the rows removed.
+DELETE FROM [dbo].[INCIDENT_NOTIFY_QUEUE] WHERE [ID] = @id
+RETURN @@ROWCOUNT
 GO
 CREATE PROCEDURE [dbo].[DELETE_KBASE_ATTACHMENT]
 @id int = NULL

@@ -151,7 +151,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                         // DATEADD truncates the fraction, so a threshold of 5 gives a window of
                         // 7.5 that is applied as 7 minutes.
                         this.das.AddParameter("@window", ParameterDirection.Input, ParameterType.Float, window);
-                        this.das.AddParameter("@i", ParameterDirection.Input, ParameterType.Int32, i);
+                        this.das.AddParameter("@i", ParameterDirection.Input, ParameterType.Int32, 4, i);
 
                         this.das.Execute(CommandType.Text, builder.ToString(), out queryResult);
 
@@ -233,7 +233,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                         this.das.AddParameter("@senderEmail", ParameterDirection.Input, ParameterType.NText, 125, senderEmail);
                         this.das.AddParameter("@agent", ParameterDirection.Input, ParameterType.Int32, threshold);
                         this.das.AddParameter("@window", ParameterDirection.Input, ParameterType.Float, window);
-                        this.das.AddParameter("@i", ParameterDirection.Input, ParameterType.Int32, i);
+                        this.das.AddParameter("@i", ParameterDirection.Input, ParameterType.Int32, 4, i);
 
                         this.das.Execute(CommandType.Text, builder.ToString(), out queryResult);
 

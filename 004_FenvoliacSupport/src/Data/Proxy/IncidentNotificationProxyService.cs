@@ -73,7 +73,7 @@ namespace Fenvolia.cSupport.Data.Proxy
             if (notification != null)
             {
                 // Incident Values
-                das.AddParameter("@incidentID", ParameterDirection.Input, ParameterType.Int32, notification.Incident.Identifier);
+                das.AddParameter("@incidentID", ParameterDirection.Input, ParameterType.Int32, 4, notification.Incident.Identifier);
 
                 // The event value is sent as a 64-bit integer.
                 das.AddParameter("@eventType", ParameterDirection.Input, ParameterType.Int64, (long)notification.EventType);
@@ -82,22 +82,22 @@ namespace Fenvolia.cSupport.Data.Proxy
                 // and category IDs are always sent.
                 if (!notification.Author.IsNew)
                 {
-                    das.AddParameter("@authorID", ParameterDirection.Input, ParameterType.Int32, notification.Author.Identifier);
+                    das.AddParameter("@authorID", ParameterDirection.Input, ParameterType.Int32, 4, notification.Author.Identifier);
                 }
-                das.AddParameter("@customerID", ParameterDirection.Input, ParameterType.Int32, notification.Customer.Identifier);
+                das.AddParameter("@customerID", ParameterDirection.Input, ParameterType.Int32, 4, notification.Customer.Identifier);
 
                 if (!notification.CurrentRep.IsNew)
                 {
-                    das.AddParameter("@currentRepID", ParameterDirection.Input, ParameterType.Int32, notification.CurrentRep.Identifier);
+                    das.AddParameter("@currentRepID", ParameterDirection.Input, ParameterType.Int32, 4, notification.CurrentRep.Identifier);
                 }
 
                 if (!notification.PreviousRep.IsNew)
                 {
-                    das.AddParameter("@previousRepID", ParameterDirection.Input, ParameterType.Int32, notification.PreviousRep.Identifier);
+                    das.AddParameter("@previousRepID", ParameterDirection.Input, ParameterType.Int32, 4, notification.PreviousRep.Identifier);
                 }
 
                 das.AddParameter("@message", ParameterDirection.Input, ParameterType.Memo, notification.Message.Trim());
-                das.AddParameter("@incidentPriority", ParameterDirection.Input, ParameterType.Int32, (int)notification.IncidentPriority);
+                das.AddParameter("@incidentPriority", ParameterDirection.Input, ParameterType.Int32, 4, (int)notification.IncidentPriority);
                 das.AddParameter("@dateIncidentOpened", ParameterDirection.Input, ParameterType.DateTime, notification.IncidentOpenedDate);
                 // These two take their type and size from the incident column definitions, so the
                 // queued text fits the incident columns.
@@ -106,11 +106,11 @@ namespace Fenvolia.cSupport.Data.Proxy
                 // The incident number is declared with a size of 10 characters.
                 das.AddParameter("@incidentNumber", ParameterDirection.Input, ParameterType.String, 10, notification.IncidentNumber);
 
-                das.AddParameter("@categoryID", ParameterDirection.Input, ParameterType.Int32, notification.Category.Identifier);
+                das.AddParameter("@categoryID", ParameterDirection.Input, ParameterType.Int32, 4, notification.Category.Identifier);
 
                 if (!notification.InitiatingSupportRep.IsNew)
                 {
-                    das.AddParameter("@currentUserID", ParameterDirection.Input, ParameterType.Int32, notification.InitiatingSupportRep.Identifier);
+                    das.AddParameter("@currentUserID", ParameterDirection.Input, ParameterType.Int32, 4, notification.InitiatingSupportRep.Identifier);
                 }
 
                 das.Execute(CommandType.StoredProcedure, "SAVE_INCIDENT_NOTIFICATION");
@@ -128,7 +128,7 @@ namespace Fenvolia.cSupport.Data.Proxy
         {
             int returnVal = int.MinValue;
 
-            das.AddParameter("@id", ParameterDirection.Input, ParameterType.Int32, intID);
+            das.AddParameter("@id", ParameterDirection.Input, ParameterType.Int32, 4, intID);
             das.AddParameter("@return", ParameterDirection.ReturnValue, ParameterType.Int32);
 
             das.Execute(CommandType.StoredProcedure, "DELETE_INCIDENT_NOTIFICATION");

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.TwitterViewer" %>
+<%@ Register Src="~/Desktop/UserControls/PortalComponentConfiguration.ascx" TagPrefix="uc" TagName="PortalComponentConfiguration" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <!DOCTYPE html>
 <html>
@@ -18,6 +19,7 @@
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+<uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>
 </html>

@@ -12,5 +12,5 @@
 <asp:LinkButton ID="uxLinkButtonLogout" runat="server" Text="Logout" />
 <asp:Literal ID="uxLiteral_LogoutSeparator" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Availability" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadMenu ID="uxrm_AvailabilityMenu" runat="server" OnItemClick="uxrm_AvailabilityMenu_ItemClick" />
+<telerik:RadMenu ID="uxrm_AvailabilityMenu" runat="server" OnItemClick="uxrm_AvailabilityMenu_ItemClick"><Items><telerik:RadMenuItem Text="Availability"><Items><telerik:RadMenuItem Text="In" Value="1" /><telerik:RadMenuItem Text="Out" Value="0" /></Items></telerik:RadMenuItem></Items></telerik:RadMenu>
 <telerik:RadComboBox ID="uxRadComboBox" runat="server" OnItemsRequested="uxRadComboBox_ItemsRequested" />

@@ -2276,8 +2276,9 @@ public class Agents : LicensedPageBase
 
         IncidentStatusLoadSpan incidentStatusLoadSpan = new IncidentStatusLoadSpan(false);
         incidentStatusLoadSpan.Label.Load = true;
-        // The list is filled with statuses of the Closed type, the incidents the agent archives. Configured statuses that
-        // are not in that list are appended by the loop below so they still show as selected.
+        // The list is filled with statuses of the Closed type, those of the incidents the agent
+        // archives. Configured statuses that are not in that list are appended by the loop below
+        // so they still show as selected.
         foreach (IncidentStatus status in IncidentStatusCollectionService.Get(incidentStatusLoadSpan, IncidentStatusTypes.Closed, true, true))
         {
             uxListBox_StatusesToArchive.Items.Add(new ListItem(status.Label, status.Identifier.ToString()));

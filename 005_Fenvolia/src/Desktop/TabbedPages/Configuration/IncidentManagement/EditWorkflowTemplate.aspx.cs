@@ -616,7 +616,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 originalSlaId.Value = ddlSLAType.SelectedValue;
 
                 IncidentRouteMethod route;
-                // A null route method is treated as LastAssignedFromCallsign, which is position 0.
+                // A null route method is treated as Null (no load-balanced route), which is position 0.
                 if (DR["LOAD_BALANCED_ROUTE_METHOD"] == DBNull.Value)
                 {
                     route = IncidentRouteMethod.Null;
