@@ -25,8 +25,8 @@ fi
 
 # The web application and the setup (whose scripts and SqlServices create the databases).
 if [ "${WEB_SKIP_BUILD:-0}" != 1 ]; then
-  flock /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$here/Fenvolia.cSupport.Web.csproj"
-  flock /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$repo/002_Fenvolia/cSupportSetup.csproj"
+  flock -o /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$here/Fenvolia.cSupport.Web.csproj"
+  flock -o /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$repo/002_Fenvolia/cSupportSetup.csproj"
 fi
 setupbin="$repo/002_Fenvolia/bin/Debug/net48"
 
@@ -52,7 +52,11 @@ MONO_PATH="$setupbin" mono "$tools/CreateDatabases.exe" "Data Source=127.0.0.1,$
 rm -rf "$tools"
 
 if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then kill "$(cat "$pidfile")"; sleep 1; fi
-(cd "$web" && nohup mono bin/Fenvolia.WebHost.exe --port "$port" --address "$address" --applications "$vpath:$web" >"$log" 2>&1 </dev/null & echo $! > "$pidfile")
+# Started directly (not in a subshell), so that the pid file names the host itself and no shell keeps
+# this script's output open.
+cd "$web"
+nohup mono bin/Fenvolia.WebHost.exe --port "$port" --address "$address" --applications "$vpath:$web" >"$log" 2>&1 </dev/null &
+echo $! > "$pidfile"
 for i in $(seq 1 120); do
   if curl -s -m 60 -o /dev/null "http://$address:$port${vpath%/}/Login.aspx"; then
     echo "c.Support web application on http://$address:$port${vpath%/}/ (pid $(cat "$pidfile"), log $log)"; exit 0

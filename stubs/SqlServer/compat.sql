@@ -40,6 +40,7 @@ CREATE OR REPLACE FUNCTION _tsql.dateadd(p text, n numeric, d timestamp) RETURNS
     WHEN 'hour' THEN d + trunc(n)::int * interval '1 hour' WHEN 'minute' THEN d + trunc(n)::int * interval '1 minute'
     WHEN 'second' THEN d + trunc(n)::int * interval '1 second' WHEN 'millisecond' THEN d + trunc(n)::int * interval '1 millisecond'
     ELSE d + trunc(n)::int * interval '1 day' END $$;
+CREATE OR REPLACE FUNCTION _tsql.dateadd(p text, n double precision, d timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT _tsql.dateadd(p, n::numeric, d)';
 CREATE OR REPLACE FUNCTION _tsql.datediff(p text, a timestamp, b timestamp) RETURNS int LANGUAGE sql IMMUTABLE AS $$
   SELECT CASE _tsql.datepart_name(p)
     WHEN 'year' THEN extract(year FROM b)::int - extract(year FROM a)::int

@@ -32,7 +32,7 @@ GO
 UPDATE [dbo].[CONFIG] SET [ID_DEF_INCIDENT_STATUS] = 1, [ID_DEF_OWNER_GROUP] = 2
 -- The web application's address on this machine as 005_Fenvolia/web-start.sh serves it; links in
 -- notifications and incident saves outside the web application are built from it.
-UPDATE [dbo].[CONFIG] SET [TECH_CLIENT_URL] = N'http://127.0.0.1:8080/'
+UPDATE [dbo].[CONFIG] SET [TECH_CLIENT_URL] = N'http://127.0.0.1:8080/Rep/'
 GO
 -- The default agreement: every day open (DAYS_ENABLED 127 = all seven weekday flags), 00:00 to 23:59
 -- (times as HHMM), no thresholds, no approval.

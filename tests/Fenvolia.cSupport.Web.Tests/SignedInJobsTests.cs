@@ -1,0 +1,177 @@
+using System;
+using System.ComponentModel;
+using System.Configuration;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using System.Web;
+using System.Web.Hosting;
+using System.Web.Security;
+using Fenvolia.cSupport.Data.Proxy;
+using Fenvolia.cSupport.Setup;
+using Fenvolia.cSupport.Web.Handlers;
+using Fenvolia.cSupport.WebServices;
+using mivaTix.Framework.Web;
+using Xunit;
+
+namespace Fenvolia.cSupport.Web.Tests
+{
+	/// <summary>
+	/// The databases that the setup's scripts create, made once for these tests, and the first
+	/// administrator's identifier as the login page finds it.
+	/// </summary>
+	public class WebDatabase
+	{
+		private static readonly string[] Scripts =
+		{
+			"Fenvolia.DeleteScripts.cSupportDelete.sql",
+			"Fenvolia.Create_Scripts.Latest.cSupport_Archive.sql",
+			"Fenvolia.Create_Scripts.Latest.cAsset.sql",
+			"Fenvolia.Create_Scripts.Latest.cSurvey.sql",
+			"Fenvolia.Create_Scripts.Latest.cSupport.sql",
+			"Fenvolia.Create_Scripts.Latest.cSupport_Workflow.sql",
+			"Fenvolia.Create_Scripts.InsertInitialData.sql",
+		};
+
+		private readonly string connectionString;
+
+		public WebDatabase()
+		{
+			// Read from the file itself: once System.Web has started in this domain, ConfigurationManager reads web configuration instead.
+			string file = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+			System.Configuration.Configuration config = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = file }, ConfigurationUserLevel.None);
+			this.connectionString = config.ConnectionStrings.ConnectionStrings["Connection.String"].ConnectionString;
+			ConnectionString server = ConnectionString.Parse(config.AppSettings.Settings["SetupServer"].Value, false);
+			foreach (string script in Scripts)
+			{
+				SqlServices.ExecuteSQL(SqlServices.ReadScriptResource(script), server);
+			}
+			WebConfigProxyService.Load(file);
+
+			// As Login.btnLogin_Click looks the rep up: the login and the MD5 hash of the password.
+			string hash;
+			using (MD5 md5 = MD5.Create())
+			{
+				hash = BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes("admin"))).Replace("-", "");
+			}
+			using (RepProxyService reps = new RepProxyService())
+			{
+				this.AdministratorId = reps.GetRepID("admin", hash);
+			}
+		}
+
+		public int AdministratorId { get; private set; }
+
+		public object Scalar(string sql, params object[] args)
+		{
+			using (SqlConnection connection = new SqlConnection(this.connectionString))
+			using (SqlCommand command = connection.CreateCommand())
+			{
+				connection.Open();
+				command.CommandText = sql;
+				for (int i = 0; i < args.Length; i++)
+				{
+					command.Parameters.AddWithValue("@p" + i, args[i]);
+				}
+				return command.ExecuteScalar();
+			}
+		}
+	}
+
+	/// <summary>A request outside a web server that keeps the response's bytes and content type.</summary>
+	public class CapturedRequest : SimpleWorkerRequest
+	{
+		public readonly MemoryStream Body = new MemoryStream();
+		public string ContentType;
+
+		public CapturedRequest(string page, string query) : base(page, query, TextWriter.Null) { }
+
+		public override void SendResponseFromMemory(byte[] data, int length) { this.Body.Write(data, 0, length); }
+
+		public override void SendKnownResponseHeader(int index, string value)
+		{
+			if (index == HeaderContentType)
+			{
+				this.ContentType = value;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Jobs that the host reaches once a rep has signed in, tried behind the licence check through
+	/// the application's own classes: the sign-in ticket with the rep's roles, a licensed page, a web
+	/// service and an image handler.
+	/// </summary>
+	public class SignedInJobsTests : IClassFixture<WebDatabase>
+	{
+		private readonly WebDatabase database;
+
+		public SignedInJobsTests(WebDatabase database)
+		{
+			this.database = database;
+		}
+
+		[Fact]
+		public void SignInGivesTheRepTheModuleRolesOfHisPermissions()
+		{
+			AuthorizationRoles roles = new AuthorizationRoles();
+			roles.Add(ModuleRoleTypes.Incidents);
+			roles.Add(AccessRoleTypes.Incident_Reader);
+			roles.Add(ModuleRoleTypes.Problems);
+			this.database.Scalar("EXEC [SAVE_REP_ROLES] @p0, @p1", this.database.AdministratorId, roles.SerializeRoles());
+			HttpResponse response = new HttpResponse(TextWriter.Null);
+			// The application's virtual path, which the host gives ASP.NET and forms authentication maps its pages against.
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+
+			FormsAuthenticationTicket ticket = Utilities.UpdateAuthenticationCookie(this.database.AdministratorId, response, FormsAuthentication.FormsCookieName);
+
+			Assert.Equal(this.database.AdministratorId.ToString(), ticket.Name);
+			Assert.Equal(new[] { ((int)ModuleRoleTypes.Incidents).ToString(), ((int)ModuleRoleTypes.Problems).ToString() }, ticket.UserData.Split(','));
+			// The cookie that the browser carries back holds the same ticket, which Global reads on each request.
+			FormsAuthenticationTicket carried = FormsAuthentication.Decrypt(response.Cookies[FormsAuthentication.FormsCookieName].Value);
+			Assert.Equal(ticket.Name, carried.Name);
+			Assert.Equal(ticket.UserData, carried.UserData);
+		}
+
+		[Fact]
+		public void LicensedPageIsRefusedWithoutALicence()
+		{
+			HttpContext context = new HttpContext(new CapturedRequest("Common/dialogs/FileDownload.aspx", "FileDownloadType=7&Identifier=1"));
+			IHttpHandler page = new Fenvolia.cSupport.Web.UI.Common.Dialogs.FileDownload();
+
+			Exception ex = Record.Exception(() => page.ProcessRequest(context));
+
+			// Global.Application_Error sends either form to the licence error page.
+			Assert.True(ex is LicenseException || ex.InnerException is LicenseException, ex.ToString());
+		}
+
+		[Fact]
+		public void FaqServiceAnswersWithTheQuestionsForCustomers()
+		{
+			int topic = Convert.ToInt32(this.database.Scalar("INSERT INTO [FAQ_TOPICS] ([POS], [LABEL]) VALUES (1, 'Printing'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("INSERT INTO [FAQS] ([ID_FAQ_TOPIC], [QUESTION], [ANSWER], [DT_CREATED], [AVAILABLE_TO_REPS], [AVAILABLE_TO_CUSTOMERS], [POS]) VALUES (@p0, 'How do I add a printer?', 'Open Devices and Printers.', GETDATE(), 1, 1, 1), (@p0, 'Where is the reps'' printer?', 'Room 2.', GETDATE(), 1, 0, 2)", topic);
+
+			var faqs = new FaqService().GetFaqs().Cast<Fenvolia.cSupport.WebServices.Entities.FrequentlyAskedQuestion>().ToList();
+
+			Assert.Equal(new[] { "How do I add a printer?" }, faqs.Select(f => f.Question));
+			Assert.Equal("Open Devices and Printers.", faqs[0].Answer);
+		}
+
+		[Fact]
+		public void ConfigurationItemTypeImageHandlerReturnsTheStoredImage()
+		{
+			byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+			int id = Convert.ToInt32(this.database.Scalar("INSERT INTO [CONFIGURATION_ITEM_TYPE_IMAGES] ([NAME], [IMAGE_DATA], [IS_DEFAULT]) VALUES ('dot', @p0, 0); SELECT CAST(SCOPE_IDENTITY() AS int)", png));
+			CapturedRequest request = new CapturedRequest("Handlers/ConfigurationItemTypeImageHandler.ashx", "ID=" + id);
+			HttpContext context = new HttpContext(request);
+
+			new ConfigurationItemTypeImageHandler().ProcessRequest(context);
+			context.Response.Flush();
+
+			Assert.Equal("image/png", request.ContentType);
+			Assert.Equal(png, request.Body.ToArray());
+		}
+	}
+}
