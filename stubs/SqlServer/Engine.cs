@@ -385,8 +385,11 @@ sealed partial class Engine : IDisposable
 	void BrowseInfo(Res res)
 	{
 		var tables = res.Fields.Where(f => f.TableOID is > 0).Select(f => f.TableOID).Distinct().ToList();
-		var names = tables.Select(o => Scalar<string>("SELECT relname::text FROM pg_class WHERE oid = $1", (long)o)).ToList();
-		Out.Sized(0xA4, t => { foreach (var n in names) { t.B(1); t.UsVarChar(n); } });
+		// Each table as database.dbo.table (the database that holds it, not the session's), so that the
+		// command builder's statements reach it from any database.
+		var names = tables.Select(o => (Db: Scalar<string>("SELECT d.display_name FROM pg_class c JOIN pg_namespace n ON n.oid = c.relnamespace JOIN _tsql.databases d ON d.name = n.nspname WHERE c.oid = $1", (long)o),
+			Name: Scalar<string>("SELECT relname::text FROM pg_class WHERE oid = $1", (long)o))).ToList();
+		Out.Sized(0xA4, t => { foreach (var n in names) { if (n.Db == null) { t.B(1); } else { t.B(3); t.UsVarChar(n.Db); t.UsVarChar("dbo"); } t.UsVarChar(n.Name); } });
 		Out.Sized(0xA5, t =>
 		{
 			for (int i = 0; i < res.Fields.Count; i++)

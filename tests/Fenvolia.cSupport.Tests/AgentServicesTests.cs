@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
@@ -10,6 +11,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using Fenvolia.cSupport.AgentManager;
+using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.SurveyAgentManager;
 using Fenvolia.LoggingManagement;
 using Microsoft.SqlServer.Management.Common;
@@ -411,6 +413,25 @@ namespace Fenvolia.cSupport.Tests
 			Assert.Equal(1, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [CUSTOMER_FORGOTTEN_PASSWORD_LINKS]")));
 			Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [REP_QUERIES] WHERE [ID_REP] = -5")));
 			Assert.Equal(1, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [REP_QUERIES]")));
+		}
+
+		[Fact]
+		public void A_closed_incident_untouched_for_the_days_set_goes_to_the_archive()
+		{
+			// Closed incidents untouched for 30 days are archived; one closed yesterday stays.
+			this.db.Scalar("UPDATE [CONFIG] SET [AGENT_ARCHIVE_INCIDENT_ELAPSED_DAYS] = 30; DELETE FROM [CONFIG_ARCHIVE_INCIDENT_STATUSES]; " +
+				"INSERT INTO [CONFIG_ARCHIVE_INCIDENT_STATUSES] ([ID_STATUS], [ID_CONFIG]) SELECT 2, [ID] FROM [CONFIG]");
+			this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_STATUS], [PRIORITY], [DT_CREATED], [DT_MODIFIED], [DT_CLOSED], [PROBLEM]) " +
+				"VALUES ('7401', 2, 0, @p0, @p0, @p0, 'The monitor flickers.'), ('7402', 2, 0, @p1, @p1, @p1, 'The mouse is lost.')", DateTime.Now.AddDays(-40), DateTime.Now.AddDays(-1));
+
+			this.db.Run("Archive");
+
+			Assert.Equal("7402", this.db.Scalar("SELECT [NUMBER] FROM [INCIDENTS] WHERE [NUMBER] IN ('7401', '7402')"));
+			using (ArchiveProxyService archive = new ArchiveProxyService())
+			{
+				DataSet incident = archive.GetArchivedIncidentDetails(archive.GetArchivedIncidentID("7401"), "7401");
+				Assert.Equal("The monitor flickers.", incident.Tables["ARCH_INCIDENT"].Rows[0]["ARCH_ISSUE"]);
+			}
 		}
 	}
 
