@@ -24,11 +24,11 @@
 <asp:Panel ID="uxPanelAssetsFieldsStepFeedback" runat="server" />
 <asp:Label ID="uxLabelAssetsFieldsStepFeedback" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:DropDownList ID="uxAssetTypeList" runat="server" OnSelectedIndexChanged="uxAssetTypeList_SelectedIndexChanged" />
+<asp:DropDownList ID="uxAssetTypeList" runat="server" DataSourceID="uxObjectDataSourceAssetTypes" DataTextField="Type" DataValueField="Identifier" OnSelectedIndexChanged="uxAssetTypeList_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_Asset" runat="server" />
 <asp:TextBox ID="uxAssetQuantity" runat="server" />
 <ajax:FilteredTextBoxExtender ID="FilteredTextBoxExtender1" runat="server" TargetControlID="form1" />
-<asp:ObjectDataSource ID="uxObjectDataSourceAssetTypes" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSourceAssetTypes" runat="server" TypeName="Fenvolia.cSupport.Web.UI.ProductPages.ProductPage" SelectMethod="uxObjectDataSource_SelectAssetTypes" />
 <asp:Panel ID="uxFieldsPanel" runat="server" />
 <asp:Label ID="uxLblAssetName" runat="server" />
 <asp:TextBox ID="uxTxtAssetName" runat="server" />

@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="dgDynamicScans" runat="server" />
+<fw:FenvoliaDataGrid ID="dgDynamicScans" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <input type="button" id="btnPerformDelete" runat="server" value="Perform Delete" />
 <input type="hidden" id="txtAssetGUID" runat="server" />
 <asp:Panel ID="optionsPanel" runat="server" />

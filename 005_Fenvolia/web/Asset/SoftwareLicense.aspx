@@ -54,8 +54,8 @@
 <asp:Panel ID="uxPanel_SoftwareTitleButtons" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowSoftwareTitles" runat="server" OnClick="uxLinkButton_ShowSoftwareTitles_Click" Text="Show Software Titles" />
 <asp:LinkButton ID="uxLinkButton_RemoveSoftwareTitles" runat="server" OnClick="uxLinkButton_RemoveSoftwareTitles_Click" Text="Remove Software Titles" />
-<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" />
-<asp:ObjectDataSource ID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelecting="uxObjectDataSource_SoftwareTitles_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" DataSourceID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" />
+<asp:ObjectDataSource ID="uxObjectDataSource_SoftwareTitles" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" SelectMethod="SelectSoftwareTitles" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_SoftwareTitles_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddSoftwareTitles" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AddTitleSelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AddTitleSelectionType_SelectedIndexChanged" />
 <asp:Panel ID="uxPanel_EditSoftwareTitle" runat="server" />
@@ -67,8 +67,14 @@
 <asp:Button ID="uxButton_SoftwareTitleSearch" runat="server" OnClick="uxButton_SoftwareTitleSearch_Click" Text="Software Title Search" />
 <asp:Button ID="uxButton_SoftwareTitleShowAll" runat="server" OnClick="uxButton_SoftwareTitleShowAll_Click" Text="Software Title Show All" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ScanedSoftwareTitles" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ScanedSoftwareTitle" runat="server" OnSelecting="uxObjectDataSource_ScanedSoftwareTitle_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_ScanedSoftwareTitles" DataSourceID="uxObjectDataSource_ScanedSoftwareTitle" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ScanedSoftwareTitle" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" SelectMethod="SelectScanedSoftwareTitles" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ScanedSoftwareTitle_Selecting">
+<SelectParameters>
+<asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_SoftwareTitleSearchColumn" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchType" ControlID="uxDropDownList_SoftwareTitleSearchType" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchText" ControlID="uxTextBox_SoftwareTitleSearch" PropertyName="Text" />
+</SelectParameters>
+</asp:ObjectDataSource>
 <asp:PlaceHolder ID="uxPlaceHolder_NewSoftwareTitle" runat="server" />
 <asp:Label ID="uxLabel_SoftwareTitle" runat="server" />
 <asp:TextBox ID="uxTextBox_SoftwareTitle" runat="server" />

@@ -93,9 +93,9 @@
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_FeedBack" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" />
 <fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.KnowledgeEntryPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
 <asp:Button ID="uxButton_RefreshRating" runat="server" OnClick="uxButton_RefreshRating_Click" Text="Refresh Rating" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -121,8 +121,8 @@
 <asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
 <div id="uxDiv_RelatedIncidentsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ProblemPages.ProblemPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

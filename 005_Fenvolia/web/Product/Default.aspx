@@ -23,8 +23,8 @@
 <asp:Label ID="uxLabel_AvailableToEud" runat="server" />
 <asp:CheckBox ID="uxCheckBox_AvailableToEud" runat="server" Text="Available To Eud" />
 <asp:Label ID="uxLabel_AssetType" runat="server" />
-<asp:DropDownList ID="uxDropDownList_AssetType" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AssetTypes" runat="server" />
+<asp:DropDownList ID="uxDropDownList_AssetType" runat="server" DataSourceID="uxObjectDataSource_AssetTypes" DataTextField="Type" DataValueField="Identifier" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AssetTypes" runat="server" TypeName="Fenvolia.cSupport.Web.UI.ProductPages.ProductPage" SelectMethod="uxObjectDataSource_SelectAssetTypes" />
 <asp:Label ID="uxLabel_AllowPartialQuantities" runat="server" />
 <asp:CheckBox ID="uxCheckBox_AllowPartialQuantities" runat="server" Text="Allow Partial Quantities" />
 <asp:Label ID="uxLabel_Description" runat="server" />

@@ -123,8 +123,8 @@
 <asp:PlaceHolder ID="uxPlaceHolder_ChangeClose" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
 <div id="uxDiv_AssociatedWorkItemsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" runat="server" OnDataBound="uxGridView_AssociatedWorkItems_DataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" DataSourceID="uxObjectDataSource_AssociatedWorkItems" runat="server" OnDataBound="uxGridView_AssociatedWorkItems_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
 <asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" />

@@ -84,18 +84,18 @@
 <asp:Literal ID="uxLiteral_Customers" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomer" runat="server" Text="Add Customer" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomer" runat="server" Text="Delete Customer" />
-<fw:FenvoliaGridView ID="uxGridView_Customers" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Customers" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Customers" DataSourceID="uxObjectDataSource_Customers" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Customers" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Customers_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting" />
 <asp:Literal ID="uxLiteral_Companies" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" Text="Add Company" />
 <asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" Text="Delete Company" />
-<fw:FenvoliaGridView ID="uxGridView_Companies" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Companies" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Companies" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Companies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
 <asp:Literal ID="uxLiteral_Assets" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAsset" runat="server" Text="Add Asset" />
 <asp:LinkButton ID="uxLinkButton_DeleteAsset" runat="server" Text="Delete Asset" />
-<fw:FenvoliaGridView ID="uxGridView_Assets" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Assets" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Assets_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
 <asp:UpdatePanel ID="uxUpdatePanel_HoursOfOperation" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_Set24Hours" runat="server" Text="Set24Hours" />
 <asp:CheckBox ID="uxCheckBox_SundayEnabled" runat="server" Text="Sunday Enabled" />
@@ -137,8 +137,8 @@
 <asp:Literal ID="uxLiteral_InternalContactsDelete" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomerInternalContact" runat="server" Text="Delete Customer Internal Contact" />
 <div id="uxDiv_InternalContacts" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_InternalContacts" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_InternalContacts" runat="server" OnSelecting="uxObjectDataSource_InternalContacts_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_InternalContacts" DataSourceID="uxObjectDataSource_InternalContacts" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_InternalContacts" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_InternalContacts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_InternalContacts_Selecting" />
 <asp:Literal ID="uxLiteral_ExternalContactsAdd" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomerExternalContact" runat="server" Text="Add Customer External Contact" />
 <asp:LinkButton ID="uxLinkButton_AddCompanyExternalContact" runat="server" Text="Add Company External Contact" />
@@ -146,8 +146,8 @@
 <asp:Literal ID="uxLiteral_ExternalContactsDelete" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomerExternalContact" runat="server" Text="Delete Customer External Contact" />
 <div id="uxDiv_ExternalContacts" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ExternalContacts" runat="server" OnSelecting="uxObjectDataSource_ExternalContacts_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" DataSourceID="uxObjectDataSource_ExternalContacts" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ExternalContacts" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_ExternalContacts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ExternalContacts_Selecting" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

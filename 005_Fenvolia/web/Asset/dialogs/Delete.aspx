@@ -10,7 +10,7 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:CheckBox ID="chkApplyToAll" runat="server" Text="Apply To All" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
-<input type="hidden" id="txtIsInitialLoad" runat="server" />
+<input type="hidden" id="txtIsInitialLoad" runat="server" value="True" />
 <asp:Label ID="lblConfirmDelete" runat="server" />
 <asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" />
 <table><tr id="trConfirmDelete" runat="server"><td></td></tr></table>

@@ -15,7 +15,7 @@
 <asp:Panel ID="uxRestrictedAssetsPanel" runat="server" />
 <table><tr id="uxRowRestrictedAssetsLabel" runat="server"><td></td></tr></table>
 <table><tr id="uxRowRestrictedAssetsList" runat="server"><td></td></tr></table>
-<fw:FenvoliaDataGrid ID="dg_RestrictedAssets" runat="server" />
+<fw:FenvoliaDataGrid ID="dg_RestrictedAssets" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="RESTRICTED_ASSETS" runat="server" />
 </form>
 </body>
 </html>

@@ -12,7 +12,7 @@
 <asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" />
 <table><tr id="trConfirmDelete" runat="server"><td></td></tr></table>
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
-<input type="hidden" id="txtIsInitialLoad" runat="server" />
+<input type="hidden" id="txtIsInitialLoad" runat="server" value="True" />
 </form>
 </body>
 </html>

@@ -34,7 +34,7 @@
 <textarea id="txtRoutingComment" runat="server"></textarea>
 <asp:Panel ID="pnlUnroutableIncidents" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<fw:FenvoliaDataGrid ID="dg_UnroutableIncidents" runat="server" />
+<fw:FenvoliaDataGrid ID="dg_UnroutableIncidents" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <input type="button" id="btnBack" runat="server" value="Back" />
 <input type="button" id="btnNext" runat="server" value="Next" />
 <input type="button" id="btnOK" runat="server" value="OK" />

@@ -17,8 +17,8 @@
 <table><tr id="uxtr_OpenAssetIncidentFound1" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_OpenItemsFound" runat="server" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Assets" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.UI.Common.Dialogs.SelectAsset" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
 <table><tr id="uxtr_OpenAssetIncidentFound2" runat="server"><td></td></tr></table>
 <table><tr id="trDialogButtons" runat="server"><td></td></tr></table>
 <asp:Button ID="uxButton_Ok" runat="server" Text="Ok" />

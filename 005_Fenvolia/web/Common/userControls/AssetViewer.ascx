@@ -11,8 +11,8 @@
 <asp:LinkButton ID="uxLinkButton_UpdateItemCountsCancel" runat="server" OnClick="uxLinkButton_UpdateItemCountsCancel_Click" Text="Update Item Counts Cancel" />
 <asp:Panel ID="uxPanel_MultiView" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AssetDisplay" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AssetDisplay_SelectedIndexChanged" />
-<fw:FenvoliaGridView ID="uxGridView_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Assets" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.Common.userControls.AssetViewer" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
 <fw:FenvoliaGridView ID="uxFenvoliaGridView_UpdateItemCounts" runat="server" />
 <asp:Panel ID="uxPanel_SingleView" runat="server" />
 <asp:Table ID="tlbAssetDetails" runat="server" />

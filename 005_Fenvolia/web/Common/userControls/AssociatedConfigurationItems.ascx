@@ -5,8 +5,8 @@
 <asp:Panel ID="uxPanel_AssociatedItemsViewer" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAssociatedItems" runat="server" OnClick="uxLinkButton_AddAssociatedItems_Click" Text="Add Associated Items" />
 <asp:LinkButton ID="uxLinkButton_RemoveAssociatedItems" runat="server" OnClick="uxLinkButton_RemoveAssociatedItems_Click" Text="Remove Associated Items" />
-<fw:FenvoliaGridView ID="uxGridView_AssociatedConfigurationItems" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedConfigurationItems" runat="server" OnSelecting="uxObjectDataSource_AssociatedConfigurationItems_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_AssociatedConfigurationItems" DataSourceID="uxObjectDataSource_AssociatedConfigurationItems" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedConfigurationItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.AssociatedConfigurationItems" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedConfigurationItems_Selecting" />
 <asp:Panel ID="uxPanel_AddAssociatedItems" runat="server" />
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" />
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />

@@ -14,5 +14,12 @@
 <div id="uxDiv_Label" runat="server"></div>
 <asp:Label ID="uxLabel_ConfigurationItem" runat="server" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_CIContacts" runat="server" OnDataBound="uxGridView_CIContacts_DataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_CIContacts" runat="server" OnSelecting="uxObjectDataSource_CIContacts_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_CIContacts" DataSourceID="uxObjectDataSource_CIContacts" runat="server" OnDataBound="uxGridView_CIContacts_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CIContacts" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ConfigurationItemContactSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_CIContacts_Selecting">
+<SelectParameters>
+<asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_CIContactSearchColumn" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchType" ControlID="uxDropDownListCIContactSearchType" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchText" ControlID="uxTextBox_CIContactSearch" PropertyName="Text" />
+<asp:ControlParameter Name="appendSearch" ControlID="uxCheckBox_SearchWithinResults" PropertyName="Checked" Type="Boolean" />
+</SelectParameters>
+</asp:ObjectDataSource>

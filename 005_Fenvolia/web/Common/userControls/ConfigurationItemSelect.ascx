@@ -8,5 +8,12 @@
 <asp:Button ID="uxButton_ConfigurationItemShowAll" runat="server" OnClick="uxButton_ConfigurationItemShowAll_Click" Text="Configuration Item Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ConfigurationItems" runat="server" OnDataBound="uxGridView_ConfigurationItems_DataBound" OnSelectedIndexChanged="uxGridView_ConfigurationItems_SelectedIndexChanged" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ConfigurationItems" runat="server" OnSelecting="uxObjectDataSource_ConfigurationItems_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_ConfigurationItems" DataSourceID="uxObjectDataSource_ConfigurationItems" runat="server" OnDataBound="uxGridView_ConfigurationItems_DataBound" OnSelectedIndexChanged="uxGridView_ConfigurationItems_SelectedIndexChanged" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ConfigurationItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ConfigurationItemSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ConfigurationItems_Selecting">
+<SelectParameters>
+<asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_ConfigurationItemSearchColumn" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchType" ControlID="uxDropDownListConfigurationItemSearchType" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchText" ControlID="uxTextBox_ConfigurationItemSearch" PropertyName="Text" />
+<asp:ControlParameter Name="appendSearch" ControlID="uxCheckBox_SearchWithinResults" PropertyName="Checked" Type="Boolean" />
+</SelectParameters>
+</asp:ObjectDataSource>

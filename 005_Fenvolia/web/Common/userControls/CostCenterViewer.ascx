@@ -3,5 +3,5 @@
 <asp:UpdatePanel ID="uxUpdatePanel_CostCenters" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HyperLink ID="uxHyperLink_AddCistCenter" runat="server" Text="Add Cist Center" />
 <asp:LinkButton ID="uxLinkButton_DeleteCostCenter" runat="server" OnClick="uxLinkButton_DeleteCostCenter_Click" Text="Delete Cost Center" />
-<fw:FenvoliaGridView ID="uxGridView_CostCenters" runat="server" OnDataBound="uxGridView_CostCenters_DataBound" OnRowDataBound="uxGridView_CostCenters_RowDataBound" OnRowUpdating="uxGridView_CostCenters_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_CostCenters" runat="server" OnSelected="uxObjectDataSource_CostCenters_Selected" OnSelecting="uxObjectDataSource_CostCenters_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_CostCenters" DataSourceID="uxObjectDataSource_CostCenters" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_CostCenters_DataBound" OnRowDataBound="uxGridView_CostCenters_RowDataBound" OnRowUpdating="uxGridView_CostCenters_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CostCenters" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.CostCenterViewer" SelectMethod="uxObjectDataSource_CostCenters_Select" EnablePaging="true" SelectCountMethod="uxObjectDataSource_CostCenters_SelectCount" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_CostCenters_Update" runat="server" OnSelected="uxObjectDataSource_CostCenters_Selected" OnSelecting="uxObjectDataSource_CostCenters_Selecting" />

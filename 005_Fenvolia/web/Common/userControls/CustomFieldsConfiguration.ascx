@@ -5,34 +5,34 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewIncident" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewProblem" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChange" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomer" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCompany" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAsset" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPurchase" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewServiceContract" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCMDB" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewKnowledgeEntry" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblAddIncidentField" runat="server" />
 <a id="delIncidentCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwIncidentCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwIncidentCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="Label1" runat="server" />
 <a id="delProblemCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwProblemCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwProblemCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="Label2" runat="server" />
 <a id="A1" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwChangeCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwChangeCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="lblAddCustomerField" runat="server" />
 <a id="delCustomerCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwCustomerCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCustomerCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="lblAddCompanyField" runat="server" />
 <a id="delCompanyCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwCompanyCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCompanyCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="lblAddAssetField" runat="server" />
 <a id="delAssetCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwAssetCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAssetCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_PurchaseCustomFields" runat="server" />
 <a id="delPurchaseCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwPurchaseCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwPurchaseCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_ServiceContractCustomFields" runat="server" />
 <a id="delServiceContractCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwServiceContractCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwServiceContractCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_CMDBCustomFields" runat="server" />
 <a id="delCMDBCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwCMDBCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCMDBCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_KnowledgeEntryCustomFields" runat="server" />
 <a id="delKnowledgeEntryCustomFields" runat="server"></a>
-<fw:FenvoliaDataGrid ID="viwKnowledgeEntryCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwKnowledgeEntryCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:RadioButtonList ID="rbForceDatePicker" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:Button ID="btnSubmit" runat="server" OnClick="btnSubmit_Click" Text="Submit" />
 <asp:Button ID="btnPerformIncidentDelete" runat="server" Text="Perform Incident Delete" />

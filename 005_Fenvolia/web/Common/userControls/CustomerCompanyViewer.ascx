@@ -3,8 +3,8 @@
 <asp:LinkButton ID="uxLinkButton_AddNewCompany" runat="server" Text="Add New Company" />
 <asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" Text="Add Company" />
 <asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" OnClick="uxLinkButton_DeleteCompany_Click" Text="Delete Company" />
-<fw:FenvoliaGridView ID="uxGridView_Companies" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Companies" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Companies" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.CustomerCompanyViewer" SelectMethod="uxObjectDataSource_Companies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
 <asp:HiddenField ID="uxHiddenField_PreInsertIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentCompanies" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" />

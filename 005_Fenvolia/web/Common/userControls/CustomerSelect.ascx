@@ -8,5 +8,22 @@
 <asp:Button ID="uxButton_CustomerShowAll" runat="server" OnClick="uxButton_CustomerShowAll_Click" Text="Customer Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_Customers" runat="server" OnDataBound="uxGridView_Customers_DataBound" OnRowDataBound="uxGridView_Customers_RowDataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Customers" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Customers" DataSourceID="uxObjectDataSource_Customers" runat="server" OnDataBound="uxGridView_Customers_DataBound" OnRowDataBound="uxGridView_Customers_RowDataBound" DataKeyNames="Identifier,CompanyIdentifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">
+<Columns>
+<asp:BoundField DataField="DisplayName" HeaderText="Name" SortExpression="DisplayName" />
+<asp:HyperLinkField DataTextField="DisplayName" HeaderText="Name" SortExpression="DisplayName" Visible="false" />
+<asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
+<asp:TemplateField HeaderText="Company" Visible="false"><ItemTemplate><asp:DropDownList ID="uxDropDownList_CompaniesItemTemplate" runat="server" DataTextField="Name" DataValueField="Identifier" /><asp:Label ID="uxLabel_CompaniesItemTemplate" runat="server" Text='<%# Eval("CompanyName") %>' /><asp:HiddenField ID="uxHiddenField_CompaniesId" runat="server" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="Phone" HeaderText="Phone" SortExpression="Phone" />
+<asp:BoundField DataField="CustomerID" HeaderText="Customer ID" SortExpression="CustomerID" />
+<asp:TemplateField HeaderText="Company" SortExpression="CompanyName"><ItemTemplate><%# Eval("CompanyName") %><asp:HiddenField ID="uxHiddenField_CompanyId" runat="server" /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_Customers" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.CustomerSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting">
+<SelectParameters>
+<asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_CustomerSearchColumn" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchType" ControlID="uxDropDownListCustomerSearchType" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchText" ControlID="uxTextBox_CustomerSearch" PropertyName="Text" />
+<asp:ControlParameter Name="appendSearch" ControlID="uxCheckBox_SearchWithinResults" PropertyName="Checked" Type="Boolean" />
+</SelectParameters>
+</asp:ObjectDataSource>

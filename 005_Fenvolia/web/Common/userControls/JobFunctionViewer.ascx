@@ -3,5 +3,5 @@
 <asp:UpdatePanel ID="uxUpdatePanel_JobFunctions" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddJobFunction" runat="server" OnClick="uxLinkButton_AddJobFunction_Click" Text="Add Job Function" />
 <asp:LinkButton ID="uxLinkButton_DeleteJobFunction" runat="server" OnClick="uxLinkButton_DeleteJobFunction_Click" Text="Delete Job Function" />
-<fw:FenvoliaGridView ID="uxGridView_JobFunctions" runat="server" OnDataBound="uxGridView_JobFunctions_DataBound" OnRowUpdating="uxGridView_JobFunctions_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_JobFunctions" runat="server" OnSelected="uxObjectDataSource_JobFunctions_Selected" OnSelecting="uxObjectDataSource_JobFunctions_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_JobFunctions" DataSourceID="uxObjectDataSource_JobFunctions" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_JobFunctions_DataBound" OnRowUpdating="uxGridView_JobFunctions_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_JobFunctions" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.JobFunctionViewer" SelectMethod="uxObjectDataSource_JobFunctions_Select" EnablePaging="true" SelectCountMethod="uxObjectDataSource_JobFunctions_SelectCount" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_JobFunctions_Update" runat="server" OnSelected="uxObjectDataSource_JobFunctions_Selected" OnSelecting="uxObjectDataSource_JobFunctions_Selecting" />

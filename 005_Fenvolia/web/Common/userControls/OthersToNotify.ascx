@@ -13,8 +13,8 @@
 <asp:LinkButton ID="uxLinkButton_SelectCompany" runat="server" Text="Select Company" />
 <asp:Label ID="uxLabel_Company" runat="server" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_OthersToNotify" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_OthersToNotify" runat="server" OnSelecting="uxObjectDataSource_OthersToNotify_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_OthersToNotify" DataSourceID="uxObjectDataSource_OthersToNotify" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_OthersToNotify" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_OthersToNotify_Selecting" />
 <input type="hidden" id="txtNewOtnCustomers" runat="server" />
 <input type="hidden" id="txtNewOtnSupportRepresentatives" runat="server" />
 <input type="hidden" id="txtCurrentCustomers" runat="server" />

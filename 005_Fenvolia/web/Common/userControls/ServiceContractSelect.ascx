@@ -8,5 +8,12 @@
 <asp:Button ID="uxButton_ServiceContractShowAll" runat="server" OnClick="uxButton_ServiceContractShowAll_Click" Text="Service Contract Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" runat="server" OnDataBound="uxGridView_ServiceContracts_DataBound" OnRowDataBound="uxGridView_ServiceContracts_RowDataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" DataSourceID="uxObjectDataSource_ServiceContracts" runat="server" OnDataBound="uxGridView_ServiceContracts_DataBound" OnRowDataBound="uxGridView_ServiceContracts_RowDataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting">
+<SelectParameters>
+<asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_ServiceContractSearchColumn" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchType" ControlID="uxDropDownListServiceContractSearchType" PropertyName="SelectedValue" />
+<asp:ControlParameter Name="searchText" ControlID="uxTextBox_ServiceContractSearch" PropertyName="Text" />
+<asp:ControlParameter Name="appendSearch" ControlID="uxCheckBox_SearchWithinResults" PropertyName="Checked" Type="Boolean" />
+</SelectParameters>
+</asp:ObjectDataSource>

@@ -3,8 +3,8 @@
 <asp:LinkButton ID="uxLinkButton_AddNewServiceContract" runat="server" Text="Add New Service Contract" />
 <asp:LinkButton ID="uxLinkButton_AddServiceContract" runat="server" Text="Add Service Contract" />
 <asp:LinkButton ID="uxLinkButton_DeleteServiceContract" runat="server" OnClick="uxLinkButton_DeleteServiceContract_Click" Text="Delete Service Contract" />
-<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" DataSourceID="uxObjectDataSource_ServiceContracts" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractViewer" SelectMethod="uxObjectDataSource_ServiceContracts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting" />
 <asp:HiddenField ID="uxHiddenField_PreInsertIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentServiceContracts" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewServiceContracts" runat="server" />

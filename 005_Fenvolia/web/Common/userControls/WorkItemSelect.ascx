@@ -13,6 +13,6 @@
 <telerik:RadCalendar ID="uxCalendar_SharedCalendar" runat="server" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_WorkItems" runat="server" OnDataBound="uxGridView_WorkItems_DataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_WorkItems" runat="server" OnSelecting="uxObjectDataSource_WorkItems_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_WorkItems" DataSourceID="uxObjectDataSource_WorkItems" runat="server" OnDataBound="uxGridView_WorkItems_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_WorkItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.WorkItemSelect" SelectMethod="uxObjectDataSource_WorkItems_Select" EnablePaging="true" SelectCountMethod="uxObjectDataSource_WorkItems_SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_WorkItems_Selecting" />
 <asp:HiddenField ID="uxHiddenField_FromSearchClick" runat="server" />

@@ -15,8 +15,8 @@
 <asp:Label ID="uxLabel_ItemSelector" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ItemSelector" runat="server" OnSelectedIndexChanged="uxDropDownList_ItemSelector_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_Relationships" runat="server" />
-<fw:FenvoliaGridView ID="uxGridView_Relationships" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Relationships" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Relationships" DataSourceID="uxObjectDataSource_Relationships" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Relationships" TypeName="Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs.Delete" SelectMethod="uxObjectDataSource_Relationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:HiddenField ID="txtSelectedIdentifiers" runat="server" />

@@ -13,8 +13,8 @@
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanelMessage" runat="server" />
 <asp:Label ID="uxLabel_Error" runat="server" />
-<fw:FenvoliaGridView ID="uxgv_cSupportBlogFeed" runat="server" OnDataBound="uxgv_cSupportBlogFeed_DataBound" />
-<asp:ObjectDataSource ID="uxods_cSupportBlogFeed" runat="server" OnSelected="uxods_cSupportBlogFeed_Selected" OnSelecting="uxods_cSupportBlogFeed_Selecting" />
+<fw:FenvoliaGridView ID="uxgv_cSupportBlogFeed" DataSourceID="uxods_cSupportBlogFeed" AllowPaging="true" runat="server" OnDataBound="uxgv_cSupportBlogFeed_DataBound" />
+<asp:ObjectDataSource ID="uxods_cSupportBlogFeed" TypeName="Fenvolia.Desktop.ComponentPages.BlogReader" SelectMethod="uxods_cSupportBlogFeed_SelectMethod" SelectCountMethod="uxods_cSupportBlogFeed_SelectCount" EnablePaging="true" runat="server" OnSelected="uxods_cSupportBlogFeed_Selected" OnSelecting="uxods_cSupportBlogFeed_Selecting" />
 <asp:HiddenField ID="uxHiddenField_ItemGuid" runat="server" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />

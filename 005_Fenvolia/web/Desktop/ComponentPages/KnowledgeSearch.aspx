@@ -19,7 +19,7 @@
 <asp:Button ID="uxbtn_SearchButton" runat="server" OnClick="uxbtn_SearchButton_Click" Text="Search Button" />
 <asp:Label ID="uxlbl_NoResults" runat="server" />
 <fw:FenvoliaGridView ID="uxggv_Knowledge" runat="server" OnDataBound="uxggv_Knowledge_DataBound" OnRowDataBound="uxggv_Knowledge_RowDataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Knowledge" runat="server" OnSelecting="uxObjectDataSource_Knowledge_Selecting" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Knowledge" TypeName="Fenvolia.Desktop.ComponentPages.KnowledgeSearch" SelectMethod="Select" runat="server" OnSelecting="uxObjectDataSource_Knowledge_Selecting" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />

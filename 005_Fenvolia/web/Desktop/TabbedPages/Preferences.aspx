@@ -74,8 +74,8 @@
 <asp:TextBox ID="uxTextBox_ShortCutKey_8446208" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DesktopCreateToolbarSettings" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Tabs" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<fw:FenvoliaGridView ID="uxGridView_Tabs" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Tabs" runat="server" OnSelecting="uxObjectDataSource_Tabs_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Tabs" DataSourceID="uxObjectDataSource_Tabs" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Tabs" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Preferences" SelectMethod="uxObjectDataSource_Tabs_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Tabs_Selecting" />
 <asp:Label ID="uxLabel_FavoriteViews" runat="server" />
 <asp:ListBox ID="uxListBox_FavoriteViews" runat="server" />
 <asp:Label ID="uxLabel_KeyboardTip" runat="server" />

@@ -19,7 +19,7 @@
 <asp:Button ID="btnSearch" runat="server" Text="Search" />
 <asp:Button ID="btnShowAll" runat="server" Text="Show All" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
-<fw:FenvoliaDataGrid ID="viwAddExistingCustomer" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAddExistingCustomer" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />

@@ -25,7 +25,7 @@
 <asp:Literal ID="ltlSourceIncidents" runat="server" />
 <asp:Button ID="btnDeleteSourceIncidents" runat="server" Text="Delete Source Incidents" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
-<input type="hidden" id="txtIsInitialLoad" runat="server" />
+<input type="hidden" id="txtIsInitialLoad" runat="server" value="True" />
 </form>
 </body>
 </html>

@@ -33,9 +33,9 @@
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_FeedBack" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" />
 <fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.Dialogs.Feedback" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
 <input type="button" id="btnClose" runat="server" value="Close" />
 </form>
 </body>

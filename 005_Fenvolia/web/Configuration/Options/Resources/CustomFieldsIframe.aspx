@@ -12,7 +12,7 @@
 <asp:Label ID="lblAdd" runat="server" />
 <a id="DeleteCustomFields" runat="server"></a>
 <iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaDataGrid ID="viwCustomFields" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCustomFields" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <input type="hidden" id="txtCustFieldCollID" runat="server" />
 <input type="button" id="btnPerformDelete" runat="server" OnServerClick="btnPerformDelete_ServerClick" value="Perform Delete" />
 </form>

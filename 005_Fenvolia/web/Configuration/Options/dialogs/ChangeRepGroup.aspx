@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="viwGroups" runat="server" />
+<fw:FenvoliaDataGrid ID="viwGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="REP_GROUPS" runat="server" />
 <input type="hidden" id="txtSelectedRepIDs" runat="server" />
 <input type="hidden" id="txtSelectedGroupID" runat="server" />
 <input type="checkbox" id="chkCopyPermissions" runat="server" />

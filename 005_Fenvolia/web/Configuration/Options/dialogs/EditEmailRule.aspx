@@ -24,7 +24,7 @@
 <asp:Label ID="lblTemplate" runat="server" />
 <asp:ListBox ID="ddlTemplates" runat="server" />
 <input type="button" id="Submit" runat="server" value="Submit" />
-<fw:FenvoliaDataGrid ID="conditionList" runat="server" />
+<fw:FenvoliaDataGrid ID="conditionList" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <cs:RuleConditionSelector ID="selector" runat="server" />
 <asp:Button ID="btnAdd" runat="server" />
 <asp:Button ID="btnClear" runat="server" />

@@ -9,7 +9,7 @@
 <body>
 <form id="frmSelectAsset" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="viwAssets" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAssets" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <span id="uxSpanOkButton" runat="server"></span>
 <asp:Button ID="uxButtonOk" runat="server" OnClick="uxButtonOk_Click" Text="Ok" />
 <input type="hidden" id="hidRunAutoAssetCreate" runat="server" />

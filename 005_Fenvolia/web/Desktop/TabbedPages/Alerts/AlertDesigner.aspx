@@ -55,8 +55,8 @@
 <asp:LinkButton ID="uxLinkButton_AddRestriction" runat="server" OnClick="uxLinkButton_AddRestriction_Click" Text="Add Restriction" />
 <asp:LinkButton ID="uxLinkButton_RemoveRestriction" runat="server" OnClick="uxLinkButton_RemoveRestriction_Click" Text="Remove Restriction" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_Restrictions" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Restrictions" runat="server" OnSelecting="uxObjectDataSource_Restrictions_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Restrictions" DataSourceID="uxObjectDataSource_Restrictions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Restrictions" TypeName="Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts.AlertDesigner" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Restrictions_Selecting" />
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 <asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged" />

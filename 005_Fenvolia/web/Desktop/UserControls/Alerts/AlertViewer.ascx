@@ -9,6 +9,6 @@
 <asp:LinkButton ID="uxLinkButton_ReinstateAlert" runat="server" OnClick="uxLinkButton_ReinstateAlert_Click" Text="Reinstate Alert" />
 <asp:LinkButton ID="uxLinkButton_DeleteAlert" runat="server" OnClick="uxLinkButton_DeleteAlert_Click" Text="Delete Alert" />
 <asp:ImageButton ID="uxImageButtonHelp" runat="server" />
-<fw:FenvoliaGridView ID="uxGridView_Alerts" runat="server" OnDataBound="uxGridView_Alerts_DataBound" OnRowDataBound="uxGridView_Alerts_RowDataBound" OnRowUpdating="uxGridView_Alerts_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Alerts" runat="server" OnSelected="uxObjectDataSource_Alerts_Selected" OnSelecting="uxObjectDataSource_Alerts_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Alerts" DataSourceID="uxObjectDataSource_Alerts" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_Alerts_DataBound" OnRowDataBound="uxGridView_Alerts_RowDataBound" OnRowUpdating="uxGridView_Alerts_RowUpdating" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Alerts" TypeName="Fenvolia.cSupport.Web.Desktop.UserControls.Alerts.AlertViewer" SelectMethod="uxObjectDataSource_Alerts_Select" EnablePaging="true" SelectCountMethod="uxObjectDataSource_Alerts_SelectCount" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_Alerts_Update" runat="server" OnSelected="uxObjectDataSource_Alerts_Selected" OnSelecting="uxObjectDataSource_Alerts_Selecting" />
 <asp:Panel ID="uxPanel_ColorKey" runat="server" />

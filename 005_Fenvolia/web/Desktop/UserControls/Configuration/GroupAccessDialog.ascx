@@ -9,8 +9,8 @@
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" DataSourceID="uxObjectDataSource_GroupPermissions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" TypeName="Fenvolia.Desktop.UserControls.Configuration.GroupAccessDialog" SelectMethod="uxObjectDataSource_PermissionGroups_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_PermissionGroups_Selecting" />
 <asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" />
 <asp:Panel ID="uxPanel_AddGroups" runat="server" />
 <asp:Button ID="uxButton_Add" runat="server" OnClick="uxButton_Add_Click" Text="Add" />

@@ -8,10 +8,10 @@
 <fw:FenvoliaDialog ID="uxDialog_AssetTypeMapping" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AssetTypeMapping" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AssetTypeCITemplateMapping" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AssetTypeCITemplateMapping" DataSourceID="uxObjectDataSource_AssetTypeCITemplateMapping" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentAssetType" runat="server" />
 <asp:Button ID="uxButton_CloseAssetTypeMappingDialog" runat="server" Text="Close Asset Type Mapping Dialog" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AssetTypeCITemplateMapping" runat="server" OnSelecting="uxObjectDataSource_AssetTypeCITemplateMapping_Selecting" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AssetTypeCITemplateMapping" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.Agents" SelectMethod="uxObjectDataSource_AssetTypeCITemplateMapping_Select" runat="server" OnSelecting="uxObjectDataSource_AssetTypeCITemplateMapping_Selecting" />
 <fw:FenvoliaDialog ID="uxDialog_ConfigurationItemTemplateSelect" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_ConfigurationItemTemplateSelect" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect_AssetTypeMappingSelection" runat="server" OnItemSelected="uxConfigurationItemSelect_AssetTypeMappingSelection_ItemSelected" />

@@ -7,10 +7,10 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Accounts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_addAccount" runat="server" Text="add Account" />
 <asp:LinkButton ID="uxLinkButton_deleteAccount" runat="server" OnClick="uxLinkButton_deleteAccount_Click" Text="delete Account" />
-<fw:FenvoliaDataGrid ID="emailAccounts" runat="server" />
+<fw:FenvoliaDataGrid ID="emailAccounts" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Rules" runat="server" OnLoad="uxUpdatePanel_Rules_Load"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_addRule" runat="server" Text="add Rule" />
 <asp:LinkButton ID="uxLinkButton_deleteRule" runat="server" OnClick="uxLinkButton_deleteRule_Click" Text="delete Rule" />
-<fw:FenvoliaDataGrid ID="templatedRuleList" runat="server" />
+<fw:FenvoliaDataGrid ID="templatedRuleList" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:Button ID="uxHiddenField_RuleUpdated" runat="server" OnClick="uxHiddenField_RuleUpdated_Click" Text="Hidden Field Rule Updated" />
 </asp:Content>

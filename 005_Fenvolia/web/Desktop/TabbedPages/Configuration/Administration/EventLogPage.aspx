@@ -8,6 +8,6 @@
 <div id="uxEventLoggingError" runat="server"></div>
 <div id="uxEventLoggingContainer" runat="server"></div>
 <fw:FenvoliaGridView ID="uxGridView_EventLoggingReport" runat="server" />
-<asp:ObjectDataSource ID="DatabaseEventObject" runat="server" />
-<asp:ObjectDataSource ID="WindowsEventObject" runat="server" OnSelecting="WindowsEventObject_Selecting" />
+<asp:ObjectDataSource ID="DatabaseEventObject" runat="server" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" SelectMethod="DBSelect" SelectCountMethod="DBSelectCount" EnablePaging="true" SortParameterName="sortOrder" />
+<asp:ObjectDataSource ID="WindowsEventObject" runat="server" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" SelectMethod="WindowsSelect" SortParameterName="sortOrder" OnSelecting="WindowsEventObject_Selecting" />
 </asp:Content>

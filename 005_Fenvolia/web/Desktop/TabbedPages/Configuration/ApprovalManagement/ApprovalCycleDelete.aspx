@@ -3,13 +3,13 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="Div1" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ReferencedApprovalCycles" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ReferencedApprovalCycles" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_ReferencedApprovalCycles" DataSourceID="uxObjectDataSource_ReferencedApprovalCycles" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ReferencedApprovalCycles" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManagement.ApprovalCycleDelete" SelectMethod="SelectReferenced" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Selecting" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:CheckBox ID="uxCheckBox_None" runat="server" OnCheckedChanged="uxCheckBox_None_CheckedChanged" Text="None" />
 <div id="Div2" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AllApprovalCycles" runat="server" OnSelectedIndexChanged="uxGridView_AllApprovalCycles_SelectedIndexChanged" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AllApprovalCycles" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AllApprovalCycles" DataSourceID="uxObjectDataSource_AllApprovalCycles" runat="server" OnSelectedIndexChanged="uxGridView_AllApprovalCycles_SelectedIndexChanged" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllApprovalCycles" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManagement.ApprovalCycleDelete" SelectMethod="SelectAll" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Selecting" />
 <asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="uxButton_Ok" runat="server" Text="Ok" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />

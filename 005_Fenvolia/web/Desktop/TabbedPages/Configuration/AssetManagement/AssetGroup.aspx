@@ -11,13 +11,13 @@
 <asp:TextBox ID="tbDesc" runat="server" />
 <asp:LinkButton ID="uxLinkButtonAddAssets" runat="server" Text="Add Assets" />
 <asp:LinkButton ID="uxLinkButtonRemoveAssets" runat="server" Text="Remove Assets" />
-<fw:FenvoliaDataGrid ID="viwAssetGroups" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAssetGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_GROUP_ASSETS" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_GroupAccess" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagement.AssetGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" />
 <div id="idDeleteGroupButton" runat="server"></div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />

@@ -6,6 +6,6 @@
 <asp:LinkButton ID="uxLinkButton_Copy" runat="server" OnClick="uxLinkButton_Copy_Click" Text="Copy" />
 <asp:LinkButton ID="uxLinkButton_Sync" runat="server" OnClick="uxLinkButton_Sync_Click" Text="Sync" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<fw:FenvoliaGridView ID="uxGridView_IntegrationDefinitions" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_IntegrationDefinitions" runat="server" OnSelecting="uxObjectDataSource_IntegrationDefinitions_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_IntegrationDefinitions" DataSourceID="uxObjectDataSource_IntegrationDefinitions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_IntegrationDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement.AssetIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_IntegrationDefinitions_Selecting" />
 </asp:Content>

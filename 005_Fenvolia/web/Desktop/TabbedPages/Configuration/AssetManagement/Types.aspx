@@ -57,7 +57,7 @@
 <asp:Label ID="lblWarrantyExpirationThreshold" runat="server" />
 <asp:TextBox ID="txtWarrantyExpirationThreshold" runat="server" />
 <telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement.Types" SelectMethod="uxObjectDataSource_CustomNotifications_Select" runat="server" />
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />

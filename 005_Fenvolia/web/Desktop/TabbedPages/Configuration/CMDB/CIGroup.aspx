@@ -12,13 +12,13 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Membership" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButtonAddConfigurationItems" runat="server" OnClick="uxLinkButtonAddConfigurationItems_Click" Text="Add Configuration Items" />
 <asp:LinkButton ID="uxLinkButtonRemoveConfigurationItems" runat="server" OnClick="uxLinkButtonRemoveConfigurationItems_Click" Text="Remove Configuration Items" />
-<fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" runat="server" />
+<fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_GroupAccess" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" />
 <div id="idDeleteGroupButton" runat="server"></div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />

@@ -5,14 +5,14 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AddRelationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<fw:FenvoliaGridView ID="uxGridView_AllRelationships" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AllRelationships" runat="server" OnSelecting="uxObjectDataSource_AllRelationships_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_AllRelationships" DataSourceID="uxObjectDataSource_AllRelationships" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllRelationships" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_AllRelationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllRelationships_Selecting" />
 <asp:Button ID="uxButton_AddRelationship" runat="server" OnClick="uxButton_AddRelationship_Click" Text="Add Relationship" />
 <asp:Button ID="uxButton_CancelAddRelationship" runat="server" OnClick="uxButton_CancelAddRelationship_Click" Text="Cancel Add Relationship" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AddStatuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<fw:FenvoliaGridView ID="uxGridView_AllStatuses" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_AllStatuses" DataSourceID="uxObjectDataSource_AllStatuses" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_AllStatuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
 <asp:Button ID="uxButton_AddStatus" runat="server" OnClick="uxButton_AddStatus_Click" Text="Add Status" />
 <asp:Button ID="uxButton_CancelAddStatus" runat="server" OnClick="uxButton_CancelAddStatus_Click" Text="Cancel Add Status" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
@@ -97,15 +97,15 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Relationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddRelationship" runat="server" Text="Add Relationship" />
 <asp:LinkButton ID="uxLinkButton_RemoveRelationship" runat="server" OnClick="uxLinkButton_RemoveRelationship_Click" Text="Remove Relationship" />
-<fw:FenvoliaGridView ID="uxGridView_Relationships" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Relationships" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Relationships" DataSourceID="uxObjectDataSource_Relationships" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Relationships" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_Relationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
 <asp:UpdatePanel ID="uxUpdatePanel_Statuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddStatus" runat="server" Text="Add Status" />
 <asp:LinkButton ID="uxLinkButton_RemoveStatus" runat="server" OnClick="uxLinkButton_RemoveStatus_Click" Text="Remove Status" />
-<fw:FenvoliaGridView ID="uxGridView_Statuses" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Statuses" runat="server" OnSelecting="uxObjectDataSource_Statuses_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Statuses" DataSourceID="uxObjectDataSource_Statuses" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Statuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_Statuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Statuses_Selecting" />
 <telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_CustomNotifications_Select" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomFieldCollectionId" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

@@ -6,8 +6,8 @@
 <asp:PlaceHolder ID="uxPlaceHolder_AllStatuses" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddStatus" runat="server" OnClick="uxLinkButton_AddStatus_Click" Text="Add Status" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<fw:FenvoliaGridView ID="uxGridView_AllStatuses" runat="server" OnRowEditing="uxGridView_AllStatuses_RowEditing" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_AllStatuses" DataSourceID="uxObjectDataSource_AllStatuses" runat="server" OnRowEditing="uxGridView_AllStatuses_RowEditing" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CustomStatuses" SelectMethod="uxObjectDataSource_AllStatuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_Status" runat="server" />
 <asp:Label ID="uxLabel_Label" runat="server" />
 <asp:TextBox ID="uxTextBox_Label" runat="server" />

@@ -71,8 +71,8 @@
 <asp:UpdatePanel ID="UpdatePanel_ChangeTypes" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddChangeType" runat="server" Text="Add Change Type" />
 <asp:LinkButton ID="uxLinkButton_DeleteChangeType" runat="server" Text="Delete Change Type" />
-<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_ChangeTypes" runat="server" OnSelected="uxObjectDataSource_ChangeTypes_Selected" OnSelecting="uxObjectDataSource_ChangeTypes_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" DataSourceID="uxObjectDataSource_ChangeTypes" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_ChangeTypes" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeManagement" SelectMethod="uxObjectDataSource_ChangeTypes_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_ChangeTypes_Update" runat="server" OnSelected="uxObjectDataSource_ChangeTypes_Selected" OnSelecting="uxObjectDataSource_ChangeTypes_Selecting" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" Text="Save" />

@@ -71,8 +71,8 @@
 <asp:Label ID="uxLabel_ReviewDate" runat="server" />
 <asp:TextBox ID="uxTextBox_ReviewDate" runat="server" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_Mappings" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Mappings" runat="server" OnSelecting="uxObjectDataSource_Mappings_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Mappings" DataSourceID="uxObjectDataSource_Mappings" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Mappings" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeTemplates" SelectMethod="uxObjectDataSource_Mappings_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Mappings_Selecting" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -4,6 +4,6 @@
 <asp:UpdatePanel ID="uxUpdatePanel_relationshipLabels" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddLabel" runat="server" OnClick="uxLinkButton_AddLabel_Click" Text="Add Label" />
 <asp:LinkButton ID="uxLinkButton_DeleteLabel" runat="server" Text="Delete Label" />
-<fw:FenvoliaGridView ID="uxGridView_Labels" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_RelationshipLabels" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_Labels" DataSourceID="uxObjectDataSource_RelationshipLabels" DataKeyNames="Identifier" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_RelationshipLabels" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.CompanyRelationshipLabels" SelectMethod="uxObjectDataSource_Labels_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_RelationshipLabels_Update" runat="server" OnSelecting="uxObjectDataSource_Labels_Selecting" />
 </asp:Content>

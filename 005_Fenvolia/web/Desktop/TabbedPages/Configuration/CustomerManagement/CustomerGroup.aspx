@@ -13,7 +13,7 @@
 <a id="lblDeleteCustomerGroup" runat="server"></a>
 <asp:RadioButton ID="chgToCustomer" runat="server" Text="chg To Customer" />
 <asp:RadioButton ID="chgToCompany" runat="server" Text="chg To Company" />
-<fw:FenvoliaDataGrid ID="viwCustomerGroups" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCustomerGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <input type="submit" id="btnSubmit" runat="server" OnServerClick="btnSubmit_ServerClick" value="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <input type="hidden" id="txtID" runat="server" />

@@ -12,8 +12,8 @@
 <asp:LinkButton ID="uxLinkButton_Create" runat="server" OnClick="uxLinkButton_Create_Click" Text="Create" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
 <table><tr id="uxtr_AdDefinitions2" runat="server"><td></td></tr></table>
-<fw:FenvoliaGridView ID="uxGridView_AdDefinitions" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_AdDefinitions" DataSourceID="uxObjectDataSource_AdDefinitions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
 <table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td></td></tr></table>
 <asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" />
@@ -48,8 +48,8 @@
 <asp:LinkButton ID="uxLinkButton_LdapCreate" runat="server" OnClick="uxLinkButton_LdapCreate_Click" Text="Ldap Create" />
 <asp:LinkButton ID="uxLinkButton_LdapDelete" runat="server" OnClick="uxLinkButton_LdapDelete_Click" Text="Ldap Delete" />
 <table><tr id="uxtr_LdapDefinitions2" runat="server"><td></td></tr></table>
-<fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" DataSourceID="uxObjectDataSource_LdapDefinitions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="LdapSelect" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
 <table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td></td></tr></table>
 <asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" />
@@ -156,7 +156,7 @@
 <asp:ListBox ID="lstRDBCustomFieldMappedColumns" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveAD" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveLDAP" runat="server" />
-<fw:FenvoliaDataGrid ID="viwSyncOrder" runat="server" />
+<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:UpdatePanel ID="updatePanels_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <input type="hidden" id="txtSqlColumnList" runat="server" />

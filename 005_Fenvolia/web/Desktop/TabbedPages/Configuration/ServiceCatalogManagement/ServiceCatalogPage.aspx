@@ -17,10 +17,10 @@
 <div id="uxDiv_AddRemoveDependencies" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_AddDependency" runat="server" Text="Add Dependency" />
 <asp:LinkButton ID="uxLinkButton_DeleteDependency" runat="server" OnClick="uxLinkButton_DeleteDependency_Click" Text="Delete Dependency" />
-<fw:FenvoliaGridView ID="uxGridView_Dependencies" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Dependencies" runat="server" OnSelecting="uxObjectDataSource_Dependencies_Selecting" />
-<fw:FenvoliaGridView ID="uxGridView_Dependees" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Dependees" runat="server" OnSelecting="uxObjectDataSource_Dependees_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Dependencies" DataSourceID="uxObjectDataSource_Dependencies" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Dependencies" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" SelectMethod="uxObjectDataSource_Dependencies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Dependencies_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Dependees" DataSourceID="uxObjectDataSource_Dependees" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Dependees" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" SelectMethod="uxObjectDataSource_Dependees_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Dependees_Selecting" />
 <asp:Button ID="uxButton_ApplyDependencies" runat="server" OnClick="uxButton_ApplyDependencies_Click" Text="Apply Dependencies" />
 <asp:Button ID="uxButton_CancelDependencies" runat="server" OnClick="uxButton_CancelDependencies_Click" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />

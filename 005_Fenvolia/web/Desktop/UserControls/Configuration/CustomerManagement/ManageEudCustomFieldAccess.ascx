@@ -4,7 +4,7 @@
 <asp:Label ID="uxLabel_EudSelection" runat="server" />
 <asp:DropDownList ID="uxDropDownList_Eud" runat="server" OnSelectedIndexChanged="uxDropDownList_Eud_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_CustomFieldDisclaimer" runat="server" />
-<fw:FenvoliaGridView ID="uxGridView_CustomFields" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_CustomFields" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_CustomFields" DataSourceID="uxObjectDataSource_CustomFields" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CustomFields" TypeName="Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.ManageEudCustomFieldAccess" SelectMethod="uxObjectDataSource_CustomFields_Select" SortParameterName="sortExpression" runat="server" />
 <asp:Button ID="uxButton_ApplyChanges" runat="server" OnClick="uxButton_ApplyChanges_Click" Text="Apply Changes" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

@@ -5,8 +5,8 @@
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
-<fw:FenvoliaGridView ID="uxGridView_SkilledReps" runat="server" OnRowUpdating="uxGridView_SkilledReps_RowUpdating" />
-<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_SkilledReps" DataSourceID="uxObjectDataSource_SkilledReps" DataKeyNames="Identifier" runat="server" OnRowUpdating="uxGridView_SkilledReps_RowUpdating" />
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" DataSourceID="uxObjectDataSource_GroupPermissions" runat="server" />
 <uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" />
 <uc:RepSelect ID="uxRepSelect_Skills" runat="server" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" />
@@ -28,8 +28,8 @@
 <asp:Panel ID="uxPanel_SkilledRepsGrid" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowAddReps" runat="server" OnClick="uxLinkButton_ShowAddReps_Click" Text="Show Add Reps" />
 <asp:LinkButton ID="uxLinkButton_RemoveReps" runat="server" OnClick="uxLinkButton_RemoveReps_Click" Text="Remove Reps" />
-<asp:ObjectDataSource ID="uxObjectDataSource_SkilledReps" runat="server" OnSelecting="uxObjectDataSource_SkilledReps_Selecting" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Skills" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_SkilledReps" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="Select" SortParameterName="sortExpression" UpdateMethod="Update" runat="server" OnSelecting="uxObjectDataSource_SkilledReps_Selecting" />
+<asp:ObjectDataSource ID="uxObjectDataSource_Skills" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="SelectSkills" runat="server" />
 <asp:Panel ID="uxPanel_AddSkills" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server" />
@@ -37,7 +37,7 @@
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" />
+<asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_PermissionGroups_Selecting" />
 <asp:Panel ID="uxPanel_AddGroups" runat="server" />
 <telerik:RadTreeView ID="uxRadTreeViewCorrTemplates" runat="server" />
 <asp:Panel ID="uxCancelPromptingPanel" runat="server" />

@@ -11,7 +11,7 @@
 <asp:LinkButton ID="uxLinkButton_All" runat="server" OnClick="uxLinkButton_All_Click" Text="All" />
 <asp:LinkButton ID="uxLinkButton_New" runat="server" Text="New" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<fw:FenvoliaGridView ID="uxGridView_CustomNotifications" runat="server" OnDataBound="uxGridView_CustomNotifications_DataBound" />
-<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" runat="server" OnSelecting="uxObjectDataSource_CustomNotifications_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_CustomNotifications" DataSourceID="uxObjectDataSource_CustomNotifications" runat="server" OnDataBound="uxGridView_CustomNotifications_DataBound" />
+<asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" TypeName="Fenvolia.Desktop.UserControls.Configuration.Notifications.CustomNotifications" SelectMethod="uxObjectDataSource_CustomNotifications_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_CustomNotifications_Selecting" />
 <asp:HiddenField ID="uxHiddenField_CustomNotification" runat="server" OnValueChanged="uxHiddenField_CustomNotification_ValueChanged" />
 <asp:Button ID="uxButton_ClearGrid" runat="server" OnClick="uxButton_ClearGrid_Click" Text="Clear Grid" />
