@@ -33,14 +33,14 @@ namespace Fenvolia.Desktop.UserControls.Configuration
         /// for this reason.
         /// </summary>
         private const string menuDataKeyConstant = "menuDataV2";
-        private const string menuXmlFilePathConstant = @"~\Resources\Data\Configuration\Menu.xml";
+        private const string menuXmlFilePathConstant = @"~/Resources/Data/Configuration/Menu.xml";
 
         /// <summary>
         /// Cache key for the navigator icon document, which is loaded and expired the same way as
         /// the menu.
         /// </summary>
         private const string eudNavigatorIconDataKeyConstant = "eudNavigatorIconData";
-        private const string eudNavigatorIconXmlFilePathConstant = @"~\Resources\Data\Configuration\Eud\NavigationIcons.xml";
+        private const string eudNavigatorIconXmlFilePathConstant = @"~/Resources/Data/Configuration/Eud/NavigationIcons.xml";
 
         #region Properties
 
