@@ -313,6 +313,7 @@ sealed class TdsReader
 		return ms.ToArray();
 	}
 	decimal Money8() { long hi = (uint)I32(); long lo = (uint)I32(); return ((hi << 32) | lo) / 10000m; }
-	DateTime DateTime8() { int d = I32(); uint t = (uint)I32(); return new DateTime(1900, 1, 1).AddDays(d).AddTicks((long)Math.Round(t * (TimeSpan.TicksPerSecond / 300.0))); }
+	// To the millisecond, as a datetime column (timestamp(3)) stores it, so that a value compares equal to itself stored.
+	DateTime DateTime8() { int d = I32(); uint t = (uint)I32(); return new DateTime(1900, 1, 1).AddDays(d).AddMilliseconds(Math.Round(t * 10 / 3.0, MidpointRounding.AwayFromZero)); }
 	DateTime DateTime4() { int d = U16(); int m = U16(); return new DateTime(1900, 1, 1).AddDays(d).AddMinutes(m); }
 }

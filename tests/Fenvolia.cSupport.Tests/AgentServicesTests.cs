@@ -39,12 +39,22 @@ namespace Fenvolia.cSupport.Tests
 		};
 
 		// Read before SysConfig loads the configuration file, which takes the connection strings over.
-		private readonly string connectionString = ConfigurationManager.ConnectionStrings["Connection.String"].ConnectionString;
+		private static readonly string connectionString = ConfigurationManager.ConnectionStrings["Connection.String"].ConnectionString;
+		private static readonly string setupServer = ConfigurationManager.AppSettings["SetupServer"];
+		// The agent manager's logging module, read then too, once for every test class.
+		private static readonly DefaultConfigurationProvider logging = ReadLogging();
+
+		private static DefaultConfigurationProvider ReadLogging()
+		{
+			DefaultConfigurationProvider provider = new DefaultConfigurationProvider(AgentManagerService.Name);
+			provider.GetConfig();
+			return provider;
+		}
 
 		public AgentDatabase()
 		{
 			// As the setup's SqlServices.ExecuteSQL runs each script resource: through SMO, in master.
-			Server server = new Server(new ServerConnection(new SqlConnection(ConfigurationManager.AppSettings["SetupServer"])));
+			Server server = new Server(new ServerConnection(new SqlConnection(setupServer)));
 			foreach (string script in Scripts)
 			{
 				using (StreamReader reader = new StreamReader(Assembly.Load("Fenvolia.Database.Scripts").GetManifestResourceStream(script)))
@@ -52,8 +62,8 @@ namespace Fenvolia.cSupport.Tests
 					server.Databases["master"].ExecuteNonQuery(reader.ReadToEnd());
 				}
 			}
+			LoggingManager.ConfigurationProvider = logging;
 			this.Manager = new AgentManagerService();
-			LoggingManager.ConfigurationProvider = new DefaultConfigurationProvider(AgentManagerService.Name);
 		}
 
 		public AgentManagerService Manager { get; private set; }
@@ -81,7 +91,7 @@ namespace Fenvolia.cSupport.Tests
 
 		public object Scalar(string sql, params object[] args)
 		{
-			using (SqlConnection connection = new SqlConnection(this.connectionString))
+			using (SqlConnection connection = new SqlConnection(connectionString))
 			using (SqlCommand command = connection.CreateCommand())
 			{
 				connection.Open();

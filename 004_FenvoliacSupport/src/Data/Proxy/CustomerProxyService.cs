@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		private struct TableNames
 		{
 			public const string Customers = CustomerDataDefinitions.TABLE;
-			public const string RdbTable = "RDB_TABLE";
+			public const string RdbTable = "RDBTABLE";
 		}
 
 		/// <summary>
