@@ -385,6 +385,8 @@ namespace Fenvolia.cSupport.Tests
 			AgentJob failing = new AgentJob("Failing", () => true, () => 10, () => null, () => { throw new InvalidOperationException("The mailbox is gone."); });
 			AgentJob next = new AgentJob("Next", () => true, () => 10, () => null, () => nextRan = true);
 
+			// As the poll does: the configuration (with the log's database) loaded, then the due jobs.
+			Assert.True(this.db.Manager.LoadConfiguration());
 			Assert.True(failing.RunIfDue(DateTime.Now));
 			Assert.True(next.RunIfDue(DateTime.Now));
 

@@ -895,8 +895,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.ChangeEvent.Load
 					&& changeNotification.LoadSpan.ChangeEvent.State != LoadSpanState.Dirty)
 				{
-					// A NULL TYPE value reads back as the enum value 0.
-					changeNotification.ChangeEvent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeEvent, (Fenvolia.cSupport.Entities.ChangeNotificationEvent)0);
+					// A NULL TYPE value reads back as the event value 0; the smallint is widened to long, which the struct converts from.
+					changeNotification.ChangeEvent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeEvent, 0L);
 				}
 
 				// One variable is reused to hold each reference's key in turn.

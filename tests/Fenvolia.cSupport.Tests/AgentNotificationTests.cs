@@ -1,0 +1,117 @@
+using System;
+using Xunit;
+
+namespace Fenvolia.cSupport.Tests
+{
+	/// <summary>
+	/// The notification agents of the problem, change, purchase, service contract and configuration
+	/// item modules, each run as the c.Support Agent Manager runs it, on a notification queued in the
+	/// databases that the setup's scripts create and an SMTP server on loopback.
+	/// </summary>
+	public class AgentNotificationTests : IClassFixture<AgentDatabase>
+	{
+		private readonly AgentDatabase db;
+
+		public AgentNotificationTests(AgentDatabase db)
+		{
+			this.db = db;
+			this.db.Scalar("UPDATE [REPS] SET [EMAIL] = 'tech@fenvolia.example' WHERE [LOGIN] = 'admin'");
+		}
+
+		private int Admin
+		{
+			get { return Convert.ToInt32(this.db.Scalar("SELECT [ID] FROM [REPS] WHERE [LOGIN] = 'admin'")); }
+		}
+
+		[Fact]
+		public void A_queued_problem_creation_is_mailed_to_its_author_and_leaves_the_queue()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// On creation, problems notify their author.
+				this.db.Scalar("UPDATE [CONFIG_PROBLEM] SET [NOTIFY_ON_CREATE] = 1");
+				int problem = Convert.ToInt32(this.db.Scalar("INSERT INTO [PROBLEMS] ([NUMBER], [ID_AUTHOR], [ID_ASSIGNEE], [DT_CREATED], [SHORT_DESCRIPTION], [PRIORITY]) " +
+					"VALUES ('P8001', @p0, @p0, @p1, 'Printers drop off the network.', 0); SELECT SCOPE_IDENTITY()", this.Admin, DateTime.Now));
+				this.db.Scalar("INSERT INTO [PROBLEM_NOTIFY_QUEUE] ([DT_CREATED], [PROBLEM_NUMBER], [TYPE], [ID_PROBLEM], [ID_AUTHOR]) VALUES (@p0, 'P8001', 1, @p1, @p2)", DateTime.Now, problem, this.Admin);
+
+				this.db.Run("Problem Notification");
+
+				Assert.Contains(smtp.Messages, m => m.Contains("tech@fenvolia.example") && m.Contains("P8001"));
+				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [PROBLEM_NOTIFY_QUEUE] WHERE [ID_PROBLEM] = @p0", problem)));
+			}
+		}
+
+		[Fact]
+		public void A_queued_change_creation_is_mailed_to_its_author_and_leaves_the_queue()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// On creation by a representative, the changes' default SLA notifies the author.
+				this.db.Scalar("UPDATE [SLA] SET [CHANGE_CREATION_NOTIFY] = 1 WHERE [SLA_IS_DEFAULT] = 1; UPDATE [CONFIG_CHANGE] SET [ID_DEFAULT_SLA] = (SELECT [ID] FROM [SLA] WHERE [SLA_IS_DEFAULT] = 1)");
+				int change = Convert.ToInt32(this.db.Scalar("INSERT INTO [CHANGES] ([NUMBER], [ID_AUTHOR], [ID_ASSIGNEE], [DT_CREATED], [DESCRIPTION], [PRIORITY]) " +
+					"VALUES ('C8101', @p0, @p0, @p1, 'Replace the core switch.', 0); SELECT SCOPE_IDENTITY()", this.Admin, DateTime.Now));
+				this.db.Scalar("INSERT INTO [CHANGE_NOTIFY_QUEUE] ([DT_CREATED], [CHANGE_NUMBER], [TYPE], [ID_CHANGE], [ID_AUTHOR]) VALUES (@p0, 'C8101', 1, @p1, @p2)", DateTime.Now, change, this.Admin);
+
+				this.db.Run("Change Notification");
+
+				Assert.Contains(smtp.Messages, m => m.Contains("tech@fenvolia.example") && m.Contains("C8101"));
+				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [CHANGE_NOTIFY_QUEUE] WHERE [ID_CHANGE] = @p0", change)));
+			}
+		}
+
+		[Fact]
+		public void A_queued_purchase_request_is_mailed_to_its_author_and_leaves_the_queue()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// On submission, purchase requests notify their author.
+				this.db.Scalar("UPDATE [CONFIG_PURCHASING] SET [NOTIFY_ON_SUBMIT] = 1");
+				int purchase = Convert.ToInt32(this.db.Scalar("INSERT INTO [PURCHASES] ([NUMBER], [ID_AUTHOR], [DT_CREATED], [SHORT_DESCRIPTION]) VALUES ('PO8201', @p0, @p1, 'Ten toner cartridges.'); SELECT SCOPE_IDENTITY()", this.Admin, DateTime.Now));
+				this.db.Scalar("INSERT INTO [PURCHASE_NOTIFY_QUEUE] ([DT_CREATED], [PURCHASE_NUMBER], [TYPE], [ID_PURCHASE], [ID_AUTHOR]) VALUES (@p0, 'PO8201', 256, @p1, @p2)", DateTime.Now, purchase, this.Admin);
+
+				this.db.Run("Purchase Notification");
+
+				Assert.Contains(smtp.Messages, m => m.Contains("tech@fenvolia.example") && m.Contains("PO8201"));
+				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [PURCHASE_NOTIFY_QUEUE] WHERE [ID_PURCHASE] = @p0", purchase)));
+			}
+		}
+
+		[Fact]
+		public void A_queued_service_contract_creation_is_mailed_to_its_author_and_leaves_the_queue()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// The contract notifies its author when it is first saved.
+				int contract = Convert.ToInt32(this.db.Scalar("INSERT INTO [SERVICE_CONTRACTS] ([NUMBER], [NAME], [ID_AUTHOR], [DT_CREATED], [NOTIFY_ON_INITIAL_SAVE]) VALUES ('SC8301', 'Printer care', @p0, @p1, 1); SELECT SCOPE_IDENTITY()", this.Admin, DateTime.Now));
+				this.db.Scalar("INSERT INTO [SERVICE_CONTRACT_NOTIFY_QUEUE] ([DT_CREATED], [TYPE], [ID_SERVICE_CONTRACT], [ID_AUTHOR]) VALUES (@p0, 1, @p1, @p2)", DateTime.Now, contract, this.Admin);
+
+				this.db.Run("Service Contract Notification");
+
+				Assert.Contains(smtp.Messages, m => m.Contains("tech@fenvolia.example") && m.Contains("SC8301"));
+				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [SERVICE_CONTRACT_NOTIFY_QUEUE] WHERE [ID_SERVICE_CONTRACT] = @p0", contract)));
+			}
+		}
+
+		[Fact]
+		public void A_queued_configuration_item_creation_is_mailed_to_its_owner_and_leaves_the_queue()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// Items of the type notify their owner when they are first saved.
+				int type = Convert.ToInt32(this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_TYPES] ([NAME], [NOTIFY_ON_INITIAL_SAVE]) VALUES ('Switch', 1); SELECT SCOPE_IDENTITY()"));
+				int item = Convert.ToInt32(this.db.Scalar("INSERT INTO [CONFIGURATION_ITEMS] ([NAME], [ID_CONFIGURATION_ITEM_TYPE], [ID_REP_OWNER]) VALUES ('CI8401', @p0, @p1); SELECT SCOPE_IDENTITY()", type, this.Admin));
+				this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_NOTIFY_QUEUE] ([DT_CREATED], [TYPE], [ID_CONFIGURATION_ITEM]) VALUES (@p0, 1, @p1)", DateTime.Now, item);
+
+				this.db.Run("Configuration Item Notification");
+
+				Assert.Contains(smtp.Messages, m => m.Contains("tech@fenvolia.example") && m.Contains("CI8401"));
+				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [CONFIGURATION_ITEM_NOTIFY_QUEUE] WHERE [ID_CONFIGURATION_ITEM] = @p0", item)));
+			}
+		}
+	}
+}
