@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ServiceModel;
+using System.Threading;
 
 using Fenvolia.cSupport.AgentServices.ApprovalReminders;
 using Fenvolia.cSupport.AgentServices.ChangeNotifications;
@@ -19,6 +21,9 @@ using Fenvolia.cSupport.Facade.AgentServices.ProblemNotifications;
 using Fenvolia.cSupport.Facade.AgentServices.ServiceContractNotifications;
 using Fenvolia.cSupport.Services;
 using Fenvolia.cSupport.Services.AgentServices;
+using Fenvolia.cSupport.Workflow.ServiceModel;
+using Fenvolia.Exceptions;
+using Fenvolia.LoggingManagement;
 
 namespace Fenvolia.cSupport.AgentManager
 {
@@ -28,7 +33,8 @@ namespace Fenvolia.cSupport.AgentManager
 	/// gives it. The agents whose work is scheduled per definition in the database (directory
 	/// definitions, asset and configuration item imports) and those the configuration names no
 	/// interval for take their interval from the program's appSettings. The survey agent runs in
-	/// the c.Survey Agent Manager.
+	/// the c.Survey Agent Manager. The manager also hosts the approval workflow service and its
+	/// workflow runtime.
 	/// </summary>
 	public class AgentManagerService : AgentServiceBase
 	{
@@ -44,6 +50,9 @@ namespace Fenvolia.cSupport.AgentManager
 		public const string AutoAssetCreateIntervalSetting = "AgentManager.AutoAssetCreateMinutes";
 		/// <summary>Minutes between sweeps of the incidents' SLA minute counters.</summary>
 		public const string SlaStatisticsIntervalSetting = "AgentManager.SlaStatisticsMinutes";
+
+		private ServiceHost workflowHost;
+		private Thread workflowRuntime;
 
 		public AgentManagerService()
 			: base(Name)
@@ -109,6 +118,67 @@ namespace Fenvolia.cSupport.AgentManager
 				new AgentJob("SLA Statistics", () => true, () => slaStatistics, NoStartTime, RunSlaStatistics),
 			};
 		}
+
+		#region Approval workflow
+
+		/// <summary>
+		/// Opens the approval workflow service (IWorkflowService, which c.Support reaches through the
+		/// endpoint "NetNamedPipeBinding_IWorkflowService") at the address that the program's
+		/// configuration gives it, and starts the workflow runtime behind it on its own thread, where
+		/// ApprovalWorkflowHostService.Execute runs it until the manager stops. A failure of either is
+		/// published, and the agents run on.
+		/// </summary>
+		protected override void OnConfigurationLoaded()
+		{
+			try
+			{
+				this.workflowHost = new ServiceHost(typeof(WorkflowService));
+				this.workflowHost.Open();
+				LoggingManager.Publish(String.Format("{0} hosts the approval workflow service at {1}; the workflow runtime starts.", Name, this.workflowHost.Description.Endpoints[0].Address), LogEntryLevel.Informational);
+			}
+			catch (Exception ex)
+			{
+				this.workflowHost = null;
+				ExceptionManager.Publish(new FenvoliaException(String.Format("{0} could not open the approval workflow service; the agents run on.", Name), ex));
+			}
+			this.workflowRuntime = new Thread(RunWorkflowRuntime);
+			this.workflowRuntime.Name = "Approval workflow runtime";
+			this.workflowRuntime.IsBackground = true;
+			this.workflowRuntime.Start();
+		}
+
+		private static void RunWorkflowRuntime()
+		{
+			try
+			{
+				ApprovalWorkflowHostService.Execute();
+			}
+			catch (Exception ex)
+			{
+				ExceptionManager.Publish(new FenvoliaException(String.Format("{0} could not run the workflow runtime, so approvals can't start or be answered; the agents run on.", Name), ex));
+			}
+		}
+
+		/// <summary>
+		/// Once the agents have stopped, the approval workflow service closes and the workflow runtime stops.
+		/// </summary>
+		protected override void OnStop()
+		{
+			base.OnStop();
+			if (this.workflowHost != null)
+			{
+				this.workflowHost.Close();
+				this.workflowHost = null;
+			}
+			if (this.workflowRuntime != null && this.workflowRuntime.IsAlive)
+			{
+				ApprovalWorkflowHostService.Stop();
+				this.workflowRuntime.Join();
+			}
+			this.workflowRuntime = null;
+		}
+
+		#endregion
 
 		private static string NoStartTime()
 		{

@@ -51,6 +51,14 @@ namespace Fenvolia.cSupport.AgentManager
 		protected abstract IList<AgentJob> CreateJobs();
 
 		/// <summary>
+		/// Runs once on the worker, when the configuration has first loaded and before the agents'
+		/// first pass: what a manager hosts besides its agents starts here. The agents alone, by default.
+		/// </summary>
+		protected virtual void OnConfigurationLoaded()
+		{
+		}
+
+		/// <summary>
 		/// Logging first, under the service's name, so that a failed SysConfig load is published.
 		/// </summary>
 		protected override void OnStart(string[] args)
@@ -99,7 +107,7 @@ namespace Fenvolia.cSupport.AgentManager
 			});
 			input.IsBackground = true;
 			WatchUnixSignals(quit);
-			// What the logging manager can't publish (the database unreachable) goes to the trace.
+			// What the logging manager publishes goes to the trace, and so does what it can't publish (the database unreachable).
 			System.Diagnostics.Trace.Listeners.Add(new System.Diagnostics.ConsoleTraceListener(true));
 
 			this.OnStart(args);
@@ -161,6 +169,7 @@ namespace Fenvolia.cSupport.AgentManager
 					{
 						started = true;
 						LoggingManager.Publish(String.Format("{0} started with {1} agents.", this.ServiceName, this.Jobs.Count), LogEntryLevel.Informational);
+						this.OnConfigurationLoaded();
 					}
 					foreach (AgentJob job in this.Jobs)
 					{

@@ -43,6 +43,15 @@ namespace Fenvolia.cSupport.Services {
 			workflowService.InitializeWorkflowHost();
 		}
 
+		/// <summary>
+		/// Signals the wait that Execute blocks on, so that the runtime is disposed and Execute returns.
+		/// </summary>
+		public static void Stop() {
+			if (waitHandle != null) {
+				waitHandle.Set();
+			}
+		}
+
 		#endregion Public Static Methods
 
 		#region Private Instance Methods

@@ -6,8 +6,8 @@ namespace Fenvolia.LoggingManagement
 {
 	/// <summary>
 	/// Publishes log messages to every publisher of the module that the configuration provider
-	/// gives. A publisher that fails does not stop the others; its failure and the message go to
-	/// the trace, as does a message when no module is configured.
+	/// gives, and to the trace. A publisher that fails does not stop the others; its failure and the
+	/// message go to the trace, as does a message when no module is configured.
 	/// </summary>
 	public sealed class LoggingManager
 	{
@@ -69,6 +69,8 @@ namespace Fenvolia.LoggingManagement
 			{
 				return;
 			}
+			// What is published goes to the trace too, which a program in the foreground shows (the agent managers' --console).
+			Trace.WriteLine(string.Format("{0} {1}: {2}", logEntryLevel, eventIdentifier, message), module.Name);
 			foreach (ConfigurationSettingsPublisher entry in module.Publishers)
 			{
 				try
