@@ -1,1 +1,0 @@
-customnotification.aspx
