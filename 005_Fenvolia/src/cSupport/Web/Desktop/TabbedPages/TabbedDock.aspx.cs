@@ -544,7 +544,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
         {
             Control control = new Control();
 
-            control = LoadControl("../UserControls/Portal Components/TableDesktopContainer.ascx");
+            control = LoadControl("../UserControls/TableDesktopContainer.ascx");
 
             ((TableDesktopContainer)control).header = portalComponent.Name;
             ((TableDesktopContainer)control).refreshInterval = portalComponent.RefreshInterval;

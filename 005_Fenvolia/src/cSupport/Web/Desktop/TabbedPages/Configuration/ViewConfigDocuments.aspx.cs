@@ -308,7 +308,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration
                         title = "Approval Cycles";
                         viwConfigDocuments.RowClick = "openApprovalCycle";
                         viwConfigDocuments.ViewKey = "APPROVAL_CYCLES";
-                        hlCreate.NavigateUrl = $"javascript:document.location.href = 'ApprovalManagement/ApprovalCyclePage.aspx?menuid={menuID}';";
+                        hlCreate.NavigateUrl = $"javascript:document.location.href = 'ApprovalManagement/ApprovalCycle.aspx?menuid={menuID}';";
                         hlCreate.Visible = true;
                         RowSelectorColumn.FindColumn(viwConfigDocuments).IdentifierField = nameof(EntityBase.Identifier);
                         break;

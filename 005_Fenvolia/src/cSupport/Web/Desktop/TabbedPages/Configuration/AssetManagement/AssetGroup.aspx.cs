@@ -173,7 +173,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagemen
 				GroupService.Delete(CurrentGroup);
 			}
 
-			Response.Redirect("Group.aspx?tabID=2", true);
+			Response.Redirect("Groups.aspx?menuid=assetGroups", true);
 		}
 
 		protected void btnSubmit_OnServerClick(object sender, EventArgs e)

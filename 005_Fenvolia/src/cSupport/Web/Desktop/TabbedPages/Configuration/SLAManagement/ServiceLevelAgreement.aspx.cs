@@ -681,7 +681,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
             ExceptionManager.Publish(fenvoliaEx);
             // Passing true ends the response here, so the getter never returns a null agreement to
             // its caller.
-            Response.Redirect("../../ErrorPages/CustomError.aspx?Error=EntryNotFound", true);
+            Response.Redirect("~/ErrorPages/CustomError.aspx?Error=EntryNotFound", true);
           }
         }
 

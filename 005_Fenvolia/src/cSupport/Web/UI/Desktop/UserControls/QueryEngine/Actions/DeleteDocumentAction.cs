@@ -75,10 +75,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                         break;
                     case QueryEngineModule.DynamicAssetScan:
                     case QueryEngineModule.InventoryAssetScan:
-                        Path = "~/Common/AssetPages/dialogs/DeleteAssetScan.aspx";
+                        Path = "~/Common/Asset/dialogs/DeleteAssetScan.aspx";
                         break;
                     case QueryEngineModule.AssetScanComparison:
-                        Path = "~/Common/AssetPages/dialogs/DeleteScanComparison.aspx";
+                        Path = "~/Common/Asset/dialogs/DeleteScanComparison.aspx";
                         break;
                     case QueryEngineModule.Headlines:
                         Path = "~/Headlines/dialogs/Delete.aspx";

@@ -68,10 +68,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                         Path = "~/Product/Default.aspx";
                         break;
                     case QueryEngineModule.Assets:
-                        Path = "~/Asset/Default.aspx";
+                        Path = "~/Asset/Asset.aspx";
                         break;
                     case QueryEngineModule.KnowledgeEntries:
-                        Path = "~/KBase/Default.aspx";
+                        Path = "~/KBase/KnowledgeEntry.aspx";
                         break;
                     case QueryEngineModule.Headlines:
                         Path = "~/Headlines/Default.aspx";

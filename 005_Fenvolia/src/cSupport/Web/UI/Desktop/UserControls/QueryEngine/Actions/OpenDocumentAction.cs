@@ -68,10 +68,10 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Actions
                         Path = "~/Product/Default.aspx?ID=";
                         break;
                     case QueryEngineModule.Assets:
-                        Path = "~/Asset/Default.aspx?ID=";
+                        Path = "~/Asset/Asset.aspx?ID=";
                         break;
                     case QueryEngineModule.KnowledgeEntries:
-                        Path = "~/KBase/Default.aspx?ID=";
+                        Path = "~/KBase/KnowledgeEntry.aspx?ID=";
                         break;
                     case QueryEngineModule.Headlines:
                         Path = "~/Headlines/Default.aspx?ID=";

@@ -1,0 +1,1 @@
+KnowledgeEntry.aspx
