@@ -379,7 +379,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
             CurrentRepProxyService.ConfigurationWizardScreenExited = true;
             // Redirect(url) ends the response by aborting the thread, so the exit flag has to be
             // set before it. Nothing placed after this call runs.
-            Response.Redirect("~/Desktop/TabbedPages/TabbedDesktop.aspx");
+            Response.Redirect("~/Desktop/TabbedPages/TabbedDock.aspx");
         }
 
 

@@ -1,0 +1,1 @@
+<%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.PrintControl" %>

@@ -1,0 +1,3 @@
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.LicensedPageBase" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Scan Definitions" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+</asp:Content>
