@@ -54,7 +54,7 @@
 <input type="hidden" id="txtSelectedIdentifiers" runat="server" />
 <input type="hidden" id="txtModule" runat="server" />
 <asp:Button ID="uxButton_MultiRoute" runat="server" OnClick="uxButton_MultiRoute_Click" Text="Multi Route" />
-<input type="hidden" id="txtUnroutableIncidentsExist" runat="server" />
+<input type="hidden" id="txtUnroutableIncidentsExist" runat="server" value="False" />
 </form>
 </body>
 </html>

@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Fenvolia.cSupport.Web.Tests
+{
+	/// <summary>
+	/// The web application served as 005_Fenvolia/web-start.sh serves it: the built assemblies in
+	/// web/bin, the host of stubs/XspHost under Mono serving web/ under /Rep, on a free loopback
+	/// port, over the databases that <see cref="WebDatabase"/> makes.
+	/// </summary>
+	public class WebHostFixture : IDisposable
+	{
+		private readonly Process host;
+
+		public WebHostFixture()
+		{
+			new WebDatabase();
+			string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
+			string web = Path.Combine(repo, "005_Fenvolia", "web");
+			string bin = Path.Combine(web, "bin");
+			Directory.CreateDirectory(bin);
+			foreach (string dll in Directory.GetFiles(Path.Combine(repo, "005_Fenvolia", "bin", "Debug", "net48"), "*.dll"))
+			{
+				File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
+			}
+			Run("mcs", "-nologo -warn:0 -out:\"" + Path.Combine(bin, "Fenvolia.WebHost.exe") + "\" -r:System.Web.dll \"" + Path.Combine(repo, "stubs", "XspHost", "XspHost.cs") + "\"", repo);
+
+			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+			free.Start();
+			int port = ((IPEndPoint)free.LocalEndpoint).Port;
+			free.Stop();
+			this.BaseUrl = "http://127.0.0.1:" + port + "/Rep/";
+			this.host = Process.Start(new ProcessStartInfo("mono", "bin/Fenvolia.WebHost.exe --port " + port + " --address 127.0.0.1 --applications \"/Rep:" + web + "\"")
+			{
+				WorkingDirectory = web,
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+			});
+			this.host.OutputDataReceived += delegate { };
+			this.host.ErrorDataReceived += delegate { };
+			this.host.BeginOutputReadLine();
+			this.host.BeginErrorReadLine();
+
+			// As web-start.sh waits: until the login page answers.
+			for (DateTime end = DateTime.Now.AddMinutes(3); this.Get("Login.aspx", null, null).Status == 0; )
+			{
+				Assert.True(DateTime.Now < end && !this.host.HasExited, "the web host did not answer");
+				System.Threading.Thread.Sleep(1000);
+			}
+		}
+
+		public string BaseUrl { get; private set; }
+
+		private static void Run(string file, string arguments, string directory)
+		{
+			using (Process process = Process.Start(new ProcessStartInfo(file, arguments) { WorkingDirectory = directory, UseShellExecute = false }))
+			{
+				process.WaitForExit();
+				Assert.Equal(0, process.ExitCode);
+			}
+		}
+
+		/// <summary>
+		/// One request without following redirects: a GET, or a POST of the form fields given; the
+		/// status is 0 when nothing answers.
+		/// </summary>
+		public Answer Get(string path, CookieContainer cookies, string form)
+		{
+			HttpWebRequest request = (HttpWebRequest)WebRequest.Create(this.BaseUrl + path);
+			request.AllowAutoRedirect = false;
+			request.CookieContainer = cookies;
+			request.Timeout = 300000;
+			try
+			{
+				if (form != null)
+				{
+					byte[] body = Encoding.UTF8.GetBytes(form);
+					request.Method = "POST";
+					request.ContentType = "application/x-www-form-urlencoded";
+					using (Stream stream = request.GetRequestStream())
+					{
+						stream.Write(body, 0, body.Length);
+					}
+				}
+				using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+				{
+					return new Answer(response);
+				}
+			}
+			catch (WebException ex)
+			{
+				if (ex.Response == null)
+				{
+					return new Answer();
+				}
+				using (HttpWebResponse response = (HttpWebResponse)ex.Response)
+				{
+					return new Answer(response);
+				}
+			}
+		}
+
+		public void Dispose()
+		{
+			if (!this.host.HasExited)
+			{
+				this.host.Kill();
+			}
+			this.host.Dispose();
+		}
+
+		public class Answer
+		{
+			public Answer() { }
+
+			public Answer(HttpWebResponse response)
+			{
+				this.Status = (int)response.StatusCode;
+				this.Location = response.Headers["Location"] ?? string.Empty;
+				using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+				{
+					this.Body = reader.ReadToEnd();
+				}
+			}
+
+			public int Status;
+			public string Location = string.Empty;
+			public string Body = string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// The pages that the code links to, requested through the web host as their callers request
+	/// them, by the administrator signed in on the login page.
+	/// </summary>
+	public class LinkedPagesTests : IClassFixture<WebHostFixture>
+	{
+		private readonly WebHostFixture web;
+
+		public LinkedPagesTests(WebHostFixture web)
+		{
+			this.web = web;
+		}
+
+		/// <summary>Posts the login form (admin / admin) as the browser does.</summary>
+		private CookieContainer SignIn()
+		{
+			CookieContainer cookies = new CookieContainer();
+			string page = this.web.Get("Login.aspx", cookies, null).Body;
+			StringBuilder form = new StringBuilder("Username=admin&Password=admin&btnLogin=Login");
+			foreach (Match field in Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
+			{
+				form.Append("&" + field.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(field.Groups[2].Value)));
+			}
+			WebHostFixture.Answer signedIn = this.web.Get("Login.aspx", cookies, form.ToString());
+			Assert.True(signedIn.Status == 302 && signedIn.Location.EndsWith("/Default.aspx"), signedIn.Status + " " + signedIn.Location);
+			return cookies;
+		}
+
+		[Fact]
+		public void LinkedTargetsThatHadNoPageAnswer()
+		{
+			CookieContainer cookies = this.SignIn();
+			// Each target as its caller requests it; the query engine's action dialogs get the
+			// selected identifiers and the module posted, as ActionPageBase reads them.
+			var targets = new List<KeyValuePair<string, string>>
+			{
+				new KeyValuePair<string, string>("ErrorPages/PermissionDenied.aspx", null),
+				new KeyValuePair<string, string>("Common/Asset/dialogs/DeleteAssetScan.aspx", "txtSelectedIdentifiers=1&txtModule=19"),
+				new KeyValuePair<string, string>("Common/Asset/dialogs/DeleteScanComparison.aspx", "txtSelectedIdentifiers=1&txtModule=18"),
+				new KeyValuePair<string, string>("Desktop/UserControls/Configuration/Images/GenerateImage.aspx?id=1&type=header", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx?menuid=incidentServiceLevelAgreements", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycle.aspx?menuid=incidentApprovals", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx?menuid=serviceCatalogs", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/Notifications/ConfigurationItemCustomNotification.aspx?menuid=cmdbCustomNotifications", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/Notifications/AssetCustomNotification.aspx?menuid=assetCustomNotifications", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/Notifications/AlertCustomNotification.aspx?menuid=alertCustomNotifications", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx?menuid=correspondenceTemplates", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/AssetManagement/ScanDefinitions.aspx?menuid=inventoryScanDefinitions", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Configuration/ServiceContractManagement/ServiceContractTemplate.aspx?menuid=serviceContractTemplates", null),
+				new KeyValuePair<string, string>("Configuration/options/dialogs/SelectConfigurationItems.aspx?PreSelectedItemIds=", null),
+				new KeyValuePair<string, string>("Asset/Attachments.aspx?GUID=" + Guid.NewGuid(), null),
+				new KeyValuePair<string, string>("Customer/Attachments.aspx?GUID=" + Guid.NewGuid(), null),
+				new KeyValuePair<string, string>("KBase/knowledgeentry.aspx", null),
+				new KeyValuePair<string, string>("ConfigurationItem/Default.aspx?ID=1", null),
+				new KeyValuePair<string, string>("View/view.aspx?Key=1", null),
+				new KeyValuePair<string, string>("Desktop/TabbedPages/Reports/Report.aspx?ItemPath=/Reports/Open", null),
+				new KeyValuePair<string, string>("ServiceRequest/Default.aspx?CustomerID=1&ServiceID=1&ServiceRequestID=1", null),
+			};
+
+			foreach (var target in targets)
+			{
+				WebHostFixture.Answer answer = this.web.Get(target.Key, cookies, target.Value);
+				// A page answers, or its licence check sends the rep to the licence error page.
+				Assert.True(answer.Status == 200 || (answer.Status == 302 && answer.Location.Contains("/ErrorPages/LicenseError.aspx")), target.Key + ": " + answer.Status + " " + answer.Location);
+			}
+			Assert.Contains("You do not have permission", this.web.Get("ErrorPages/PermissionDenied.aspx", cookies, null).Body);
+		}
+	}
+}
