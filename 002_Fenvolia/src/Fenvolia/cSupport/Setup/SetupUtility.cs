@@ -242,7 +242,8 @@ namespace Fenvolia.cSupport.Setup
 		/// <summary>
 		/// The TCP port of the web site's first http binding ("*:80:" gives "80"), read from the
 		/// IIS configuration, or from the IIS 6 metabase's ServerBindings where that is not
-		/// there.
+		/// there. The site is named as Context.WebSiteID holds it: by its name on IIS 7, by its
+		/// numeric id (the metabase's W3SVC/{id}) on IIS 6.
 		/// </summary>
 		public static string GetDefaultWebSiteTCPPort(string webSiteID)
 		{
@@ -252,7 +253,7 @@ namespace Fenvolia.cSupport.Setup
 				{
 					foreach (Site site in serverManager.Sites)
 					{
-						if (site.Id.ToString() == webSiteID)
+						if (site.Name == webSiteID)
 						{
 							foreach (Binding binding in site.Bindings)
 							{

@@ -98,7 +98,6 @@ namespace Fenvolia.cSupport.Setup
 			screen.Back += new EventHandler(Screen_Back);
 			screen.Cancel += new EventHandler(Screen_Cancel);
 			_screens.Add(screen);
-			this.Controls.Add(screen);
 		}
 
 		private int NextToDisplay(int after)
@@ -114,7 +113,9 @@ namespace Fenvolia.cSupport.Setup
 		}
 
 		/// <summary>
-		/// Shows the screen (its Load runs the first time it becomes visible) and activates it.
+		/// Shows the screen (its Load runs the first time it becomes visible) and activates it. A
+		/// screen joins the window when it is first shown, so that the checks of screens not yet
+		/// reached (the licence request's boxes) don't hold the window open on Close.
 		/// </summary>
 		private void ShowScreen(int index)
 		{
@@ -131,6 +132,10 @@ namespace Fenvolia.cSupport.Setup
 
 			_current = index;
 			WizardScreen screen = _screens[index];
+			if (!this.Controls.Contains(screen))
+			{
+				this.Controls.Add(screen);
+			}
 			screen.Visible = true;
 			screen.BringToFront();
 			screen.Activate();

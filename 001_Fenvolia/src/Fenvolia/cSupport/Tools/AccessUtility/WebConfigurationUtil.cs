@@ -71,8 +71,9 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
             }
             set
             {
-                // Forms mode writes a cookie name and login page. Other modes write empty strings,
-                // so no Forms settings remain from an earlier choice.
+                // Forms mode writes a cookie name and login page. Other modes put back the forms
+                // element's defaults (an empty name or login page is refused by its validators), so
+                // no Forms settings remain from an earlier choice.
                 Authentication.Mode = value;
 
                 if (value == AuthenticationMode.Forms)
@@ -82,8 +83,8 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
                 }
                 else
                 {
-                    Authentication.Forms.Name = "";
-                    Authentication.Forms.LoginUrl = "";
+                    Authentication.Forms.Name = (string)Authentication.Forms.ElementInformation.Properties["name"].DefaultValue;
+                    Authentication.Forms.LoginUrl = (string)Authentication.Forms.ElementInformation.Properties["loginUrl"].DefaultValue;
                 }
             }
         }

@@ -463,6 +463,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.txtEUDFilePath.Name = "txtEUDFilePath";
 			this.txtEUDFilePath.Size = new System.Drawing.Size(148, 20);
 			this.txtEUDFilePath.TabIndex = 0;
+			this.txtEUDFilePath.Leave += new System.EventHandler(this.txtEUDFilePath_Leave);
 			// 
 			// lblEUDPath
 			// 
@@ -554,6 +555,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.txtRepClientPath.Name = "txtRepClientPath";
 			this.txtRepClientPath.Size = new System.Drawing.Size(148, 20);
 			this.txtRepClientPath.TabIndex = 1;
+			this.txtRepClientPath.Leave += new System.EventHandler(this.txtRepClientPath_Leave);
 			// 
 			// tabPage2
 			// 
