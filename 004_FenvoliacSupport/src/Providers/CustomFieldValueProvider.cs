@@ -281,7 +281,7 @@ namespace Fenvolia.cSupport.Providers
 
 					#region Container's Number
 
-					DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.Decimal, 10, customFieldValue.Container.Number);
+					DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.NVarChar, 10, customFieldValue.Container.Number);
 
 					insertStatement.AppendFormat("[{0}],", DataDefinitions.ResolveContainerNumberColumnName(customFieldValue.Container));
 					valuesStatement.Append("@ContainerNumber,");
@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Providers
 
 				#region Container's Number
 
-				DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.Decimal, 10, customFieldValue.Container.Number);
+				DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.NVarChar, 10, customFieldValue.Container.Number);
 
 				updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.ResolveContainerNumberColumnName(customFieldValue.Container), " = @ContainerNumber,");
 

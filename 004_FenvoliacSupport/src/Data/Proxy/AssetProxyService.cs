@@ -267,7 +267,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		{
 			// guid
 			das.AddParameter( "@assetGUID", ParameterDirection.Input, ParameterType.UUID, 16, assetGUID );
-			das.AddParameter( "@fileData", ParameterDirection.Input, ParameterType.VarChar, int.MaxValue, attachment.FileData );
+			das.AddParameter( "@fileData", ParameterDirection.Input, ParameterType.Image, int.MaxValue, attachment.FileData );
 			das.AddParameter( "@fileName", ParameterDirection.Input, ParameterType.NVarChar, 255, attachment.FileName );
 			das.AddParameter( "@fileSize", ParameterDirection.Input, ParameterType.Int, 4, attachment.FileSize );
 			das.AddParameter( "@fileType", ParameterDirection.Input, ParameterType.NVarChar, 255, attachment.FileType );

@@ -227,8 +227,8 @@ namespace Fenvolia.cSupport.Data.Proxy
 			// The machine name is limited to 15 NVarChar characters.
 			das.AddParameter("@machineName", ParameterDirection.Input, ParameterType.NVarChar, 15, name);
 			das.AddParameter("@repID", ParameterDirection.Input, ParameterType.Int, 4, repID);
-			// The whole asset is serialized into one NText value.
-			das.AddParameter("@scan", ParameterDirection.Input, ParameterType.NText, 0, asset.Serialize());
+			// The whole asset is serialized into one binary value.
+			das.AddParameter("@scan", ParameterDirection.Input, ParameterType.Binary, 0, asset.Serialize());
 			das.AddParameter("@return", ParameterDirection.ReturnValue, ParameterType.Int, 4);
 
 			das.Execute(CommandType.StoredProcedure, "SAVE_DYNAMIC_ASSET_SCAN");

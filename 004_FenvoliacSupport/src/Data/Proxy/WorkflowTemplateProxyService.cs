@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			// ID. Both are passed to the procedure unchanged.
 			das.AddParameter("@hierarchyCreationRelationship", ParameterDirection.Input, ParameterType.Byte, 1, (int)createMethod);
 			das.AddParameter("@relatedTemplateID", ParameterDirection.Input, ParameterType.Int, 4, relatedTemplateID);
-			das.AddParameter("@loadBalancedRouteMethod", ParameterDirection.Input, ParameterType.Byte, 4, (int)templateData.LoadBalancedRouteMethod);
+			das.AddParameter("@loadBalancedRouteMethod", ParameterDirection.Input, ParameterType.Int, 4, (int)templateData.LoadBalancedRouteMethod);
 
 			// The group ID is sent only when it is positive, but the location ID is always sent,
 			// even when it is zero.

@@ -637,7 +637,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			public const String IncidentIdentifier = "ID_INCIDENT";
 
 			public static readonly ColumnInfo IdentifierColumn = new ColumnInfo("ID", ParameterType.Int32);
-			public static readonly ColumnInfo WorkflowGroupGuidColumn = new ColumnInfo("WORKFLOW_GROUP_GUID", ParameterType.AnsiStringFixedLength, 16);
+			public static readonly ColumnInfo WorkflowGroupGuidColumn = new ColumnInfo("WORKFLOW_GROUP_GUID", ParameterType.Guid, 16);
 			public static readonly ColumnInfo IncidentIdentifierColumn = new ColumnInfo("ID_INCIDENT", ParameterType.Int32);
 
 			/// <summary>

@@ -89,7 +89,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			/// <summary>
 			/// The column metadata for the Number column in the database table.
 			/// </summary>
-			public static readonly ColumnInfo NumberColumn = new ColumnInfo(Number, ParameterType.Double, 10);
+			public static readonly ColumnInfo NumberColumn = new ColumnInfo(Number, ParameterType.AnsiStringFixedLength, 10);
 			/// <summary>
 			/// The column metadata for the FileData column in the database table.
 			/// </summary>

@@ -77,7 +77,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			public static readonly ColumnInfo FileDataColumn = new ColumnInfo(
 					"FILE_DATA",
-					ParameterType.Byte);           
+					ParameterType.Binary);           
 #endregion			
 
 #region GUID

@@ -750,7 +750,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             #region Column Info
 
             public static readonly ColumnInfo IdentifierColumn = new ColumnInfo(Identifier, ParameterType.Int32);
-            public static readonly ColumnInfo SqlReportGuidColumn = new ColumnInfo(SqlReportGuid, ParameterType.NVarChar, 16);
+            public static readonly ColumnInfo SqlReportGuidColumn = new ColumnInfo(SqlReportGuid, ParameterType.Guid, 16);
             public static readonly ColumnInfo RepGroupIdentifierColumn = new ColumnInfo(RepGroupIdentifier, ParameterType.Int32);
 
             #endregion Column Info

@@ -312,6 +312,9 @@ namespace Fenvolia.Data.Access
 			SqlParameter param = _command.Parameters.Add(name, GetSqlParameterType(ptType), size);
 			param.Direction = pdDirection;
 			param.Value = paramValue;
+			// An Object parameter takes the type of its value (a string as NVarChar, a byte[] as
+			// VarBinary, a Guid as UniqueIdentifier); a null one stays VarBinary.
+			if (ptType == ParameterType.Object && paramValue != null && paramValue != DBNull.Value) param.ResetSqlDbType();
 		}
 
 		/// <summary>
@@ -326,6 +329,7 @@ namespace Fenvolia.Data.Access
 			SqlParameter param = _command.Parameters.Add(name, GetSqlParameterType(ptType));
 			param.Direction = pdDirection;
 			param.Value = paramValue;
+			if (ptType == ParameterType.Object && paramValue != null && paramValue != DBNull.Value) param.ResetSqlDbType();
 		}
 
 		/// <summary>
@@ -617,6 +621,8 @@ namespace Fenvolia.Data.Access
 					sqlType = SqlDbType.TinyInt;
 					break;
 				case ParameterType.VarBinary:
+				case ParameterType.Object:
+					// A null Object: SQL Server converts a binary null to any column type.
 					sqlType = SqlDbType.VarBinary;
 					break;
 				case ParameterType.VarChar:

@@ -5,7 +5,8 @@ namespace Fenvolia.Data.Access
 	/// <summary>
 	/// The data type of a command parameter or column. DataAccessService maps each value to its
 	/// SqlDbType; a value it does not list is sent as Int.
-	/// Several names stand for one type: each alias has the value of the type it names.
+	/// Several names stand for one type: each alias has the value of the type it names. Object
+	/// names no type of its own: the value is sent as the type of what it holds (a variant).
 	/// </summary>
 	public enum ParameterType
 	{
@@ -31,6 +32,7 @@ namespace Fenvolia.Data.Access
 		Image,
 		GUID,
 		Xml,
+		Object,
 
 		// The same types under the names that the providers and proxies use.
 		Int32 = Int,
@@ -77,7 +79,6 @@ namespace Fenvolia.Data.Access
 		DBGuid = GUID,
 		StringXml = Xml,
 		ByteArray = VarBinary,
-		Blob = VarBinary,
-		Object = VarBinary
+		Blob = VarBinary
 	}
 }

@@ -32,7 +32,7 @@ namespace Fenvolia.cAsset.Data.Proxy.Generated
 			{
 				das.AddParameter("@KEY_STRING", ParameterDirection.Input, ParameterType.String, 4000, item.Key);
 				das.AddParameter("@HOST_STRING", ParameterDirection.Input, ParameterType.String, 4000, item.Host);
-				das.AddParameter("@GUID", ParameterDirection.Input, ParameterType.Byte, 16, item.Guid);
+				das.AddParameter("@GUID", ParameterDirection.Input, ParameterType.Guid, 16, item.Guid);
 				// Null and empty strings are both stored as DBNull, here and in the next two
 				// parameters and the description.
 				das.AddParameter("@NAME", ParameterDirection.Input, ParameterType.String, 255, string.IsNullOrEmpty(item.Name) ? (object)DBNull.Value : (object)item.Name);
