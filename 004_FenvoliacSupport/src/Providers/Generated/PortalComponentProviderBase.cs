@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			public static readonly ColumnInfo DisplayColumn = new ColumnInfo(Display, ParameterType.Boolean);
 			public static readonly ColumnInfo NameColumn = new ColumnInfo(Name, ParameterType.String, 50);
 			public static readonly ColumnInfo Parameter_1Column = new ColumnInfo(Parameter_1, ParameterType.String, 250);
-			public static readonly ColumnInfo Parameter_2Column = new ColumnInfo(Parameter_2, ParameterType.NText);
+			public static readonly ColumnInfo Parameter_2Column = new ColumnInfo(Parameter_2, ParameterType.String);
 			public static readonly ColumnInfo TypeColumn = new ColumnInfo(Type, ParameterType.Int32);
 			public static readonly ColumnInfo SupportRepresentativeIdentifierColumn = new ColumnInfo(SupportRepresentativeIdentifier, ParameterType.Int32);
 			

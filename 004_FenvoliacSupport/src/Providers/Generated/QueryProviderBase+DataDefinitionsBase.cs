@@ -59,7 +59,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			#region Query
 
-			public static readonly ColumnInfo QueryColumn = new ColumnInfo("SERIALIZED_QUERY", ParameterType.NText);
+			public static readonly ColumnInfo QueryColumn = new ColumnInfo("SERIALIZED_QUERY", ParameterType.String);
 			public const string Query = "SERIALIZED_QUERY";
 
 			#endregion

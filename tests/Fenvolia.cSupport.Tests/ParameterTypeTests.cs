@@ -1,0 +1,87 @@
+using System;
+using System.Data;
+using System.Linq;
+using Fenvolia.cSupport.Data.Proxy;
+using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Services;
+using Xunit;
+
+namespace Fenvolia.cSupport.Tests
+{
+	/// <summary>
+	/// Values that the providers and proxies send as the type of their columns, each saved and read
+	/// back through the calls that the program makes, on the databases that the setup's scripts create.
+	/// </summary>
+	public class ParameterTypeTests : IClassFixture<AgentDatabase>
+	{
+		private readonly AgentDatabase db;
+
+		public ParameterTypeTests(AgentDatabase db)
+		{
+			this.db = db;
+			// The connection strings of both databases, as the agent manager loads them.
+			Assert.True(db.Manager.LoadConfiguration());
+		}
+
+		private int Id(string sql, params object[] args)
+		{
+			return Convert.ToInt32(this.db.Scalar(sql + "; SELECT SCOPE_IDENTITY()", args));
+		}
+
+		[Fact]
+		public void A_problem_opens_with_its_attachments_by_number()
+		{
+			int problem = this.Id("INSERT INTO [PROBLEMS] ([NUMBER], [SHORT_DESCRIPTION]) VALUES ('PRB0000042', 'Printer queue stalls')");
+			this.db.Scalar("INSERT INTO [PROBLEM_ATTACHMENTS] ([FILE_NAME], [FILE_TYPE], [FILE_SIZE], [PROBLEM_NUMBER], [FILE_DATA]) VALUES ('queue.log', 'text/plain', 3, 'PRB0000042', @p0)", new byte[] { 1, 2, 3 });
+
+			// As ProblemPage opens it.
+			Problem opened = ProblemService.Get(problem, new ProblemLoadSpan(true));
+
+			Assert.Equal("PRB0000042", opened.Number);
+			Assert.Equal("queue.log", opened.Attachments.Single().FileName);
+		}
+
+		[Fact]
+		public void A_workflow_template_with_no_route_method_saves_and_reads_back()
+		{
+			WorkflowTemplateData template = new WorkflowTemplateData();
+			template.Name = "Laptop request";
+			template.ShortDescription = "New laptop";
+			template.Status = new IncidentStatus(1);
+			template.DefaultMapping = new UrgencyImpactMapping(0);
+			template.AvailableToReps = true;
+			// The page's only route choice, -1 (IncidentRouteMethod.Null).
+			template.LoadBalancedRouteMethod = IncidentRouteMethod.Null;
+
+			int id;
+			DataSet saved;
+			using (WorkflowTemplateProxyService proxy = new WorkflowTemplateProxyService())
+			{
+				id = proxy.SaveWorkflowTemplate(template, TemplateCreationMethod.None, -1);
+				saved = proxy.GetTemplateByID(id);
+			}
+
+			Assert.True(id > 0);
+			Assert.Equal(-1, Convert.ToInt32(saved.Tables[0].Rows[0]["LOAD_BALANCED_ROUTE_METHOD"]));
+		}
+
+		[Fact]
+		public void An_end_user_desktop_home_page_layout_saved_for_a_customer_reads_back()
+		{
+			int customer = this.Id("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Ada', 'Lind')");
+			EudHomePageLayoutPreference layout = new EudHomePageLayoutPreference();
+			layout.CustomerID = customer;
+			layout.EudID = 1;
+			layout.HomePageLayout = "news:0,0;myIncidents:1,0;knowledgeBase:1,1";
+
+			// As CustomerService.SaveEudHomePageLayoutForCustomer saves a first layout, and
+			// GetEudHomePageLayout reads it.
+			EudHomePageLayoutPreferenceService.Save(layout);
+			EudHomePageLayoutPreference read = CustomerService.GetEudHomePageLayout(CustomerService.Get(customer, new CustomerLoadSpan(false)), 1);
+
+			Assert.False(read.IsNew);
+			Assert.Equal("news:0,0;myIncidents:1,0;knowledgeBase:1,1", read.HomePageLayout);
+		}
+	}
+}
