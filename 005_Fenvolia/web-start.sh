@@ -32,7 +32,7 @@ setupbin="$repo/002_Fenvolia/bin/Debug/net48"
 
 mkdir -p "$web/bin"
 cp "$here"/bin/Debug/net48/*.dll "$web/bin/"
-mcs -nologo -warn:0 -out:"$web/bin/Fenvolia.WebHost.exe" -r:System.Web.dll "$repo/stubs/XspHost/XspHost.cs"
+mcs -nologo -warn:0 -out:"$web/bin/Fenvolia.WebHost.exe" -r:System.Web.dll -r:System.ServiceModel.dll "$repo/stubs/XspHost/XspHost.cs"
 
 # jQuery, which PageBase puts in every page's head as Common/script/jquery-1.3.2.min.js.
 if [ ! -f "$web/Common/script/jquery-1.3.2.min.js" ]; then

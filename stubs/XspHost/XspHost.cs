@@ -5,14 +5,24 @@
 // (the pages write Request.ApplicationPath + "/Common/..." into their links). It serves the
 // application through ASP.NET's own hosting (System.Web.Hosting.ApplicationHost), one
 // HTTP/1.0 exchange per connection. web-start.sh compiles it with mcs into DIR/bin.
+// It also does IIS's part for a WCF service's .svc file, which Mono's ASP.NET leaves undone (see
+// ServiceActivation below).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Web;
+using System.Web.Compilation;
 using System.Web.Hosting;
 
 namespace Fenvolia.WebHost
@@ -38,10 +48,115 @@ namespace Fenvolia.WebHost
 		public Exchange Process(Exchange x)
 		{
 			var wr = new WorkerRequest(x);
+			if (wr.GetFilePath().EndsWith(".svc", StringComparison.OrdinalIgnoreCase) && File.Exists(wr.GetFilePathTranslated()))
+			{
+				try { ServiceActivation.Activate(wr.GetFilePath(), wr.GetFilePathTranslated(), x); }
+				catch (Exception ex)
+				{
+					// As IIS answers a service that fails to activate.
+					Exception e = ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex;
+					x.Status = 500; x.StatusText = "Internal Server Error";
+					x.ResponseHeaders.Add(new KeyValuePair<string, string>("Content-Type", "text/plain; charset=utf-8"));
+					x.ResponseBody = Encoding.UTF8.GetBytes("The service " + wr.GetFilePath() + " cannot be activated: " + e);
+					return x;
+				}
+			}
 			HttpRuntime.ProcessRequest(wr);
 			wr.Done.WaitOne(TimeSpan.FromMinutes(10));
 			x.ResponseBody = wr.Output.ToArray();
 			return x;
+		}
+	}
+
+	/// <summary>
+	/// IIS's part for a .svc file. Mono's ASP.NET hands .svc requests to its SvcHttpHandler, which
+	/// builds the service host through ServiceHostFactory.CreateServiceHost(string, Uri[]), and
+	/// Mono's ServiceHostFactory throws NotImplementedException there. So, on the first request for a
+	/// .svc, the host is opened here as IIS opens it: the file's directive names the service and its
+	/// factory; the factory's CreateServiceHost(Type, Uri[]) (the overload that .NET's public one
+	/// calls) builds the host for the .svc's own address; with no endpoint configured, each service
+	/// contract gets one BasicHttpBinding endpoint there (WCF 4's default endpoints); the operations
+	/// run in the request's HttpContext (ASP.NET compatibility, which Mono's dispatcher does not
+	/// give); and Mono's handler for that path is given the opened host, so the request goes on
+	/// through ASP.NET (authentication, authorization) into the service.
+	/// </summary>
+	public static class ServiceActivation
+	{
+		static readonly Dictionary<string, ServiceHostBase> hosts = new Dictionary<string, ServiceHostBase>(StringComparer.OrdinalIgnoreCase);
+		const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+
+		public static void Activate(string virtualPath, string file, Exchange x)
+		{
+			lock (hosts)
+			{
+				if (hosts.ContainsKey(virtualPath)) return;
+				string directive = Regex.Match(File.ReadAllText(file), "<%@\\s*ServiceHost(.*?)%>", RegexOptions.Singleline).Groups[1].Value;
+				Type serviceType = BuildManager.GetType(Attribute(directive, "Service"), true, false);
+				string factoryName = Attribute(directive, "Factory");
+				string host = null;
+				foreach (var h in x.Headers) if (h.Key.Equals("Host", StringComparison.OrdinalIgnoreCase)) host = h.Value;
+				Uri address = new Uri("http://" + (host ?? x.LocalAddress + ":" + x.LocalPort) + virtualPath);
+
+				// Mono's handler factory for .svc files: making it marks the domain as hosted by ASP.NET,
+				// so the host's HTTP channels take their requests from its handler rather than listen.
+				Assembly serviceModel = typeof(ServiceHost).Assembly;
+				Type handlerFactory = serviceModel.GetType("System.ServiceModel.Channels.SvcHttpHandlerFactory", true);
+				Activator.CreateInstance(handlerFactory);
+
+				Type factoryType = null;
+				ServiceHostBase serviceHost;
+				if (factoryName == null) serviceHost = new ServiceHost(serviceType, address);
+				else
+				{
+					factoryType = BuildManager.GetType(factoryName, true, false);
+					object factory = Activator.CreateInstance(factoryType);
+					MethodInfo create = factoryType.GetMethod("CreateServiceHost", Any, null, new[] { typeof(Type), typeof(Uri[]) }, null);
+					serviceHost = (ServiceHostBase)create.Invoke(factory, new object[] { serviceType, new[] { address } });
+				}
+				if (serviceHost.Description.Endpoints.Count == 0)
+					foreach (Type contract in serviceType.GetInterfaces())
+						if (contract.IsDefined(typeof(ServiceContractAttribute), false))
+							((ServiceHost)serviceHost).AddServiceEndpoint(contract, new BasicHttpBinding(), "");
+				foreach (ServiceEndpoint endpoint in serviceHost.Description.Endpoints) endpoint.Behaviors.Add(new AspNetContext());
+				serviceHost.Open();
+
+				object handler = Activator.CreateInstance(serviceModel.GetType("System.ServiceModel.Channels.SvcHttpHandler", true), serviceType, factoryType, virtualPath);
+				handler.GetType().GetField("host", Any).SetValue(handler, serviceHost);
+				IDictionary handlers = (IDictionary)handlerFactory.GetField("handlers", Any).GetValue(null);
+				lock (handlers) handlers[virtualPath] = handler;
+				hosts[virtualPath] = serviceHost;
+				Console.WriteLine("Service {0} opened at {1} by {2}", serviceType, address, factoryType == null ? "ServiceHost" : factoryType.ToString());
+			}
+		}
+
+		static string Attribute(string directive, string name)
+		{
+			Match m = Regex.Match(directive, "\\b" + name + "\\s*=\\s*\"([^\"]*)\"", RegexOptions.IgnoreCase);
+			return m.Success ? m.Groups[1].Value : null;
+		}
+
+		/// <summary>Runs each operation with HttpContext.Current set to the request that carries it.</summary>
+		class AspNetContext : IEndpointBehavior, ICallContextInitializer
+		{
+			public void AddBindingParameters(ServiceEndpoint endpoint, BindingParameterCollection parameters) { }
+			public void ApplyClientBehavior(ServiceEndpoint endpoint, ClientRuntime runtime) { }
+			public void Validate(ServiceEndpoint endpoint) { }
+			public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher dispatcher)
+			{
+				foreach (DispatchOperation operation in dispatcher.DispatchRuntime.Operations) operation.CallContextInitializers.Add(this);
+			}
+
+			public object BeforeInvoke(InstanceContext instanceContext, IClientChannel channel, Message message)
+			{
+				HttpContext previous = HttpContext.Current;
+				// Mono's request context (HttpRequestContext) holds the request's HttpContextInfo, whose Source is the HttpContext.
+				object request = OperationContext.Current.RequestContext;
+				object info = request.GetType().GetProperty("Context", Any).GetValue(request, null);
+				HttpContext.Current = (HttpContext)info.GetType().GetProperty("Source", Any).GetValue(info, null);
+				return previous;
+			}
+
+			public void AfterInvoke(object correlationState) { HttpContext.Current = (HttpContext)correlationState; }
 		}
 	}
 

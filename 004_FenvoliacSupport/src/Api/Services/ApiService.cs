@@ -20,7 +20,7 @@ using Incident = Fenvolia.cSupport.Entities.Incident;
 
 namespace Fenvolia.cSupport.Api.Services
 {
-    public partial class ApiService
+    public partial class ApiService : Fenvolia.cSupport.Api.Contracts.IApiService
     {
         public List<Entities.Change> GetChangeCollection(EntityQuery query, List<string> propertiesToLoad)
         {

@@ -78,6 +78,10 @@ namespace Fenvolia.cSupport.Web.WebServices
 					FaultException ex = new FaultException("A c.Support Service Desk License is required to access the c.Support API.");
 					throw ex;
 				}
+
+                // The API's logins take and free the licensed sessions of this application.
+                Fenvolia.cSupport.Api.Services.ApiService.ValidateSessionGuid = Licensing.SessionsLimit.ValidateSessionGuid;
+                Fenvolia.cSupport.Api.Services.ApiService.RemoveSession = Licensing.SessionsLimit.RemoveSession;
             }
             catch (Exception exception)
             {
