@@ -118,7 +118,14 @@ namespace Fenvolia.WebHost
 						if (contract.IsDefined(typeof(ServiceContractAttribute), false))
 							((ServiceHost)serviceHost).AddServiceEndpoint(contract, new BasicHttpBinding(), "");
 				foreach (ServiceEndpoint endpoint in serviceHost.Description.Endpoints) endpoint.Behaviors.Add(new AspNetContext());
-				serviceHost.Open();
+				// Mono's host leaves a TransactionScope of its own (TransactionChannelListener) as the
+				// ambient transaction of the thread that opens it, which would take in that thread's
+				// later database work: it is opened on a thread of its own.
+				Exception failure = null;
+				Thread opener = new Thread(() => { try { serviceHost.Open(); } catch (Exception e) { failure = e; } });
+				opener.Start();
+				opener.Join();
+				if (failure != null) throw failure;
 
 				object handler = Activator.CreateInstance(serviceModel.GetType("System.ServiceModel.Channels.SvcHttpHandler", true), serviceType, factoryType, virtualPath);
 				handler.GetType().GetField("host", Any).SetValue(handler, serviceHost);
