@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
+using System.Web;
+using System.Web.Security;
 using Fenvolia.cSupport.Api.Contracts;
 using Fenvolia.cSupport.Api.Entities;
 using Fenvolia.cSupport.Api.Services;
@@ -87,6 +90,26 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			api.Logout(session);
 			((IClientChannel)api).Close();
+		}
+
+		[Fact]
+		public void LoginInARequestSignsTheRepInByTheIdentifierThatTheCurrentRepIsReadFrom()
+		{
+			HttpResponse response = new HttpResponse(TextWriter.Null);
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			HttpContext.Current = new HttpContext(new HttpRequest("ApiService.svc", "http://localhost/WebServices/ApiService.svc", string.Empty), response);
+			try
+			{
+				new ApiService().Login(Guid.NewGuid(), "admin", "admin");
+			}
+			finally
+			{
+				HttpContext.Current = null;
+			}
+
+			// The forms ticket that the caller carries back; its name becomes the request's user, which CurrentRepProxyService reads.
+			FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(response.Cookies[FormsAuthentication.FormsCookieName].Value);
+			Assert.Equal(this.database.AdministratorId.ToString(), ticket.Name);
 		}
 
 		[Fact]
