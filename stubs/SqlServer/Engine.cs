@@ -82,7 +82,9 @@ sealed partial class Engine : IDisposable
 	byte Done => (byte)(_depth > 0 ? 0xFF : 0xFD);
 
 	// ---------------------------------------------------------------- entry points
-	static TSqlScript Parse(string sql, out IList<ParseError> errs) => (TSqlScript)new TSql170Parser(false).Parse(new StringReader(sql), out errs);
+	// QUOTED_IDENTIFIER ON, as SQL Server sets it for SqlClient's sessions (its login asks for ODBC behaviour): "x" names
+	// a column or table, a string is in single quotes. Nothing that the product runs sets it OFF.
+	static TSqlScript Parse(string sql, out IList<ParseError> errs) => (TSqlScript)new TSql170Parser(true).Parse(new StringReader(sql), out errs);
 
 	public void Batch(string sql)
 	{

@@ -25,6 +25,24 @@ DO $$ BEGIN
   CREATE OPERATOR _tsql.- (LEFTARG = timestamp, RIGHTARG = numeric, FUNCTION = _tsql.tssub);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
 
+-- a number compared with a string: the string converts to the number's type, as SQL Server's data type precedence has it
+-- (an empty string is 0, but for decimal); a string that is no number fails to convert
+DO $$ DECLARE n text; f text; s text; o text[]; BEGIN
+  FOREACH n IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric', 'double precision'] LOOP
+    f := '_tsql.str_to_' || replace(n, ' ', '_');
+    EXECUTE format('CREATE OR REPLACE FUNCTION %s(s text) RETURNS %s LANGUAGE sql IMMUTABLE AS %L', f, n,
+      CASE n WHEN 'numeric' THEN 'SELECT s::numeric' ELSE format('SELECT CASE WHEN btrim(s) = '''' THEN 0 ELSE s::%s END', n) END);
+    FOREACH s IN ARRAY ARRAY['_tsql.citext', 'text'] LOOP
+      FOREACH o SLICE 1 IN ARRAY ARRAY[['=', 'eq'], ['<>', 'ne'], ['<', 'lt'], ['>', 'gt'], ['<=', 'le'], ['>=', 'ge']] LOOP
+        EXECUTE format('CREATE OR REPLACE FUNCTION _tsql.num_%s(a %s, b %s) RETURNS boolean LANGUAGE sql IMMUTABLE AS %L', o[2], n, s, format('SELECT a %s %s(b)', o[1], f));
+        EXECUTE format('CREATE OR REPLACE FUNCTION _tsql.num_%s(a %s, b %s) RETURNS boolean LANGUAGE sql IMMUTABLE AS %L', o[2], s, n, format('SELECT %s(a) %s b', f, o[1]));
+        BEGIN EXECUTE format('CREATE OPERATOR _tsql.%s (LEFTARG = %s, RIGHTARG = %s, FUNCTION = _tsql.num_%s)', o[1], n, s, o[2]); EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
+        BEGIN EXECUTE format('CREATE OPERATOR _tsql.%s (LEFTARG = %s, RIGHTARG = %s, FUNCTION = _tsql.num_%s)', o[1], s, n, o[2]); EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
+      END LOOP;
+    END LOOP;
+  END LOOP;
+END $$;
+
 -- date and time
 CREATE OR REPLACE FUNCTION _tsql.getdate() RETURNS timestamp LANGUAGE sql VOLATILE AS 'SELECT date_trunc(''milliseconds'', clock_timestamp()::timestamp)';
 CREATE OR REPLACE FUNCTION _tsql.getutcdate() RETURNS timestamp LANGUAGE sql VOLATILE AS 'SELECT date_trunc(''milliseconds'', clock_timestamp() AT TIME ZONE ''utc'')';
@@ -119,8 +137,9 @@ CREATE OR REPLACE FUNCTION _tsql.db_id(n text DEFAULT NULL) RETURNS int LANGUAGE
 CREATE OR REPLACE FUNCTION _tsql.serverproperty(p text) RETURNS text LANGUAGE sql STABLE AS $$
   SELECT CASE lower(p) WHEN 'productversion' THEN '10.50.1600.1' WHEN 'edition' THEN 'Stand-in (PostgreSQL ' || current_setting('server_version') || ')'
     WHEN 'servername' THEN 'STANDIN' WHEN 'machinename' THEN 'STANDIN' WHEN 'isintegratedsecurityonly' THEN '0' WHEN 'productlevel' THEN 'RTM'
-    WHEN 'collation' THEN 'SQL_Latin1_General_CP1_CI_AS' WHEN 'isfulltextinstalled' THEN '0' ELSE NULL END $$;
-CREATE OR REPLACE FUNCTION _tsql.fulltextserviceproperty(p text) RETURNS int LANGUAGE sql STABLE AS 'SELECT 0';
+    WHEN 'collation' THEN 'SQL_Latin1_General_CP1_CI_AS' WHEN 'isfulltextinstalled' THEN '1' ELSE NULL END $$;
+-- a server with full-text search installed (tables have no active full-text index: CREATE FULLTEXT INDEX has no effect here)
+CREATE OR REPLACE FUNCTION _tsql.fulltextserviceproperty(p text) RETURNS int LANGUAGE sql STABLE AS $$ SELECT CASE lower(p) WHEN 'isfulltextinstalled' THEN 1 END $$;
 -- a name as the T-SQL text gives it ('[db].[dbo].[name]'): its schema (database) and object name
 CREATE OR REPLACE FUNCTION _tsql.split_name(n text, OUT sch text, OUT obj text) LANGUAGE plpgsql STABLE AS $$
 DECLARE parts text[]; BEGIN
