@@ -935,7 +935,7 @@ namespace Fenvolia.cSupport.Services
         ///       Checks whether the SMTP server is alive or not! Returns true on success and 
         ///       false on failure, also throws an exception which contains the details of why the connection failed.  
         ///
-        ///       When the host is "localhost" or no authentication is required, then a simple HELO exchange on port 25 is used.
+        ///       When the host is "localhost" or no authentication is required, then a simple HELO exchange is used, on the port the mail is sent to.
         ///
         ///       When authentication is required, then the library's smtp client is used and the account specified by the email account settings class 
         ///       variables is used to authenticate.  This also allows the server to be pinged across a network either securely or not as required. 
@@ -1017,9 +1017,9 @@ namespace Fenvolia.cSupport.Services
         }
 
         /// <summary>
-        /// Local and unauthenticated checks go through IsSimpleSmtpServerAlive, which probes the
-        /// default account's server on port 25 whatever emailAccount holds. Only the authenticated
-        /// check uses emailAccount's server, port and encryption.
+        /// Local and unauthenticated checks go through IsSimpleSmtpServerAlive, which probes
+        /// emailAccount's server on the port its mail is sent to. The authenticated check also uses
+        /// emailAccount's encryption and credentials.
         /// </summary>
         public static bool IsSmtpServerAlive(EmailServerAccount emailAccount)
         {
@@ -1029,7 +1029,7 @@ namespace Fenvolia.cSupport.Services
                 String errorResponse = String.Empty;
                 try
                 {
-                    return IsSimpleSmtpServerAlive(out errorResponse);
+                    return IsSimpleSmtpServerAlive(emailAccount, out errorResponse);
                 }
                 catch (Exception ex)
                 {
@@ -1085,7 +1085,7 @@ namespace Fenvolia.cSupport.Services
                     String errorResponse = String.Empty;
                     try
                     {
-                        return IsSimpleSmtpServerAlive(out errorResponse);
+                        return IsSimpleSmtpServerAlive(emailAccount, out errorResponse);
                     }
                     catch (Exception ex)
                     {
@@ -1101,26 +1101,31 @@ namespace Fenvolia.cSupport.Services
                 return IsSimpleSmtpServerAlive(out smtpServerResponse);
         }
 
-        /// <summary>
-        /// Opens a TCP connection to the default account's server, sends HELO with the local host
-        /// name and reads one reply. A failed connect returns false with the exception message in
-        /// response; other failures return false with whatever was read.
-        /// </summary>
         public static bool IsSimpleSmtpServerAlive(out String response)
+        {
+            return IsSimpleSmtpServerAlive(SysConfig.Global.DefaultOutboundEmailAccount, out response);
+        }
+
+        /// <summary>
+        /// Opens a TCP connection to the account's server on the port that SendEmail sends to (the
+        /// well-known SMTP port when the default server is the local one, else the account's
+        /// OutboundPortNumber), sends HELO with the local host name and reads one reply. A failed
+        /// connect returns false with the exception message in response; other failures return
+        /// false with whatever was read.
+        /// </summary>
+        public static bool IsSimpleSmtpServerAlive(EmailServerAccount emailAccount, out String response)
         {           
             TcpClient tcpclient = null;
             NetworkStream networkStream = null;
-            string smtpServerAddress = GetSmtpServerAddress();
+            string smtpServerAddress = GetSmtpServerAddress(emailAccount);
             response = string.Empty;
             try
             {
                 try
                 {
-                    //First let make a connection with the the mail server at port 25
+                    //First let make a connection with the the mail server
                     tcpclient = new TcpClient();
-                    // Port 25 is fixed here; OutboundPortNumber and the encryption settings are
-                    // not used.
-                    tcpclient.Connect(smtpServerAddress, 25);
+                    tcpclient.Connect(smtpServerAddress, GetSmtpServerAddress() == "localhost" ? (int)Net.WellKnownPorts.SMTP : emailAccount.OutboundPortNumber);
                 }
                 catch (Exception ex)
                 {   

@@ -249,6 +249,7 @@ namespace Fenvolia.cSupport.Services
             notification.PreviousRep.LoadSpan.SecondRepToNotify.EmailAddress.Load = true;
 
             notification.InitiatingSupportRep.LoadSpan.EmailAddress.Load = true;
+            notification.InitiatingSupportRep.LoadSpan.PagerAddress.Load = true;
 
             switch ((long)notification.EventType)
             {
