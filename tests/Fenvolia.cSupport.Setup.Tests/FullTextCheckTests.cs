@@ -18,7 +18,11 @@ namespace Fenvolia.cSupport.Setup.Tests
 
 		public VirtualDisplay()
 		{
-			int number = 100 + Process.GetCurrentProcess().Id % 800;
+			int number = 100;
+			while (File.Exists("/tmp/.X" + number + "-lock"))
+			{
+				number++;
+			}
 			this.server = Process.Start(new ProcessStartInfo("Xvfb", ":" + number + " -nolisten tcp") { UseShellExecute = false, RedirectStandardError = true });
 			for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + number); i++)
 			{
@@ -29,7 +33,8 @@ namespace Fenvolia.cSupport.Setup.Tests
 
 		public void Dispose()
 		{
-			this.server.Kill();
+			// Stopped with SIGTERM, so that it takes its lock file and socket away.
+			Process.Start("kill", this.server.Id.ToString()).WaitForExit();
 			this.server.WaitForExit();
 		}
 	}
