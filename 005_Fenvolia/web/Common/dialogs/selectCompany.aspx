@@ -14,7 +14,7 @@
 <asp:RadioButton ID="addNewCompany" runat="server" Text="add New Company" />
 <asp:RadioButton ID="noCompany" runat="server" Text="no Company" />
 <table><tr id="uxtr_SearchExistingCompanies1" runat="server"><td></td></tr></table>
-<uc:CompanySelect ID="uxCompanySelect" runat="server" />
+<uc:CompanySelect ID="uxCompanySelect" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 <table><tr id="uxtr_AddNewCompany" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtCompanyName" runat="server" />

@@ -16,7 +16,7 @@
 <asp:Label ID="uxLabel_Header" runat="server" />
 <uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" />
 <uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />
-<uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" />
+<uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 <uc:AssetSelect ID="uxAssociatedItem_Asset" runat="server" />
 <uc:GroupSelect ID="uxAssociatedItem_RepGroup" runat="server" />
 <uc:GroupSelect ID="uxAssociatedItem_CustomerGoup" runat="server" />

@@ -15,7 +15,7 @@
 <asp:DropDownList ID="uxDropDownList_Type" runat="server" />
 <uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" />
 <uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />
-<uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" />
+<uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
-<uc:CompanySelect ID="uxCompanySelect" runat="server" />
+<uc:CompanySelect ID="uxCompanySelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="CompanySearchSettings" IsAddCompanyDialog="true" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblSelectCompany" runat="server" />
 <asp:Label ID="lblConfirmAdd" runat="server" />

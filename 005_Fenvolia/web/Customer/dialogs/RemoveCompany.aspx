@@ -9,7 +9,7 @@
 <body>
 <form id="frmRemove" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:CompanySelect ID="uxCompanySelect" runat="server" />
+<uc:CompanySelect ID="uxCompanySelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="CompanySearchSettings" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblSelectCompany" runat="server" />
 <asp:Label ID="lblConfirmRemove" runat="server" />
