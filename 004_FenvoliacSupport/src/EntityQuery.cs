@@ -322,6 +322,13 @@ namespace Fenvolia.cSupport
 
                     break;
                 case EntityQuery.SearchFilterCondition.Is:
+                    // A null value asks for a column that holds no value.
+                    if (filter.Value == null)
+                    {
+                        whereClause.AppendLine(" IS NULL");
+                        break;
+                    }
+
                     if (!(filter.Value is string || filter.Value is int || filter.Value is DateTime))
                     {
                         throw new Exception("Value can only be set to an int or a string or a datetime instance when condition is Is. Value Type: " + filter.Value.GetType().ToString());
@@ -347,6 +354,12 @@ namespace Fenvolia.cSupport
 
                     break;
                 case EntityQuery.SearchFilterCondition.IsNot:
+                    if (filter.Value == null)
+                    {
+                        whereClause.AppendLine(" IS NOT NULL");
+                        break;
+                    }
+
                     if (!(filter.Value is string || filter.Value is int))
                     {
                         throw new Exception("Value can only be set to an int or a string instance when condition is Is. Value Type: " + filter.Value.GetType().ToString());
