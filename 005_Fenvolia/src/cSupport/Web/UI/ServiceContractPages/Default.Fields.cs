@@ -17,13 +17,13 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
     public partial class Default
     {
         /// <summary>
-        /// A new contract: the hidden fields HandlePostBack reads on the next request (a new Guid,
-        /// the current rep as author, now as created date, no template), every day open and the
-        /// duration starting today.
+        /// A new contract: the hidden fields HandlePostBack reads on the next request (a new unique
+        /// number as the other work items get theirs, a new Guid, the current rep as author, now as
+        /// created date, no template), every day open and the duration starting today.
         /// </summary>
         private void InitNewServiceContract()
         {
-            uxHiddenField_Number.Value = string.Empty;
+            uxHiddenField_Number.Value = Fenvolia.Util.UniqueNumberGenerator.GetUniqueNumber();
             uxHiddenField_Guid.Value = Guid.NewGuid().ToString();
             uxHiddenField_AuthorId.Value = CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
             uxHiddenField_CreatedDate.Value = DateTime.Now.ToString();
