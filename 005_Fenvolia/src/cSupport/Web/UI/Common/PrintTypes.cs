@@ -1,3 +1,5 @@
+using Fenvolia.cSupport.Entities;
+
 namespace Fenvolia.cSupport.Web.UI.Common
 {
     /// <summary>
@@ -72,125 +74,125 @@ namespace Fenvolia.cSupport.Web.UI.Common
             public const long AssociatedConfigurationItems = 2305843009213693952L;
         }
 
-        /// <summary>Print options of a change, and the fields that a problem shares with a change (a problem's print options take these values, with the problem-only ones in Problem).</summary>
+        /// <summary>Print options of a change, and the fields that a problem shares with a change (a problem's print options take these values, with the problem-only ones in Problem); the bits are those that the change and problem print controls test.</summary>
         public static class Change
         {
-            public const long Number = 1L;
-            public const long StatusName = 2L;
-            public const long ImpactName = 4L;
-            public const long UrgencyName = 8L;
-            public const long PriorityName = 16L;
-            public const long Type = 32L;
-            public const long AssigneeName = 64L;
-            public const long AssigneeGroupName = 128L;
-            public const long OpenedDate = 256L;
-            public const long LastDate = 512L;
-            public const long ClosedDate = 1024L;
-            public const long CategoryFullname = 2048L;
-            public const long Description = 4096L;
-            public const long Reason = 8192L;
-            public const long Results = 16384L;
-            public const long OthersToNotifyIDs = 32768L;
-            public const long CustomFields = 65536L;
-            public const long Assets = 131072L;
-            public const long Attachments = 262144L;
-            public const long Diary = 524288L;
-            public const long Customer = 1048576L;
-            public const long ImpScheduledDate = 2097152L;
-            public const long ImpActualDate = 4194304L;
-            public const long AuthorizationDate = 8388608L;
-            public const long DueDate = 16777216L;
-            public const long ReviewDate = 33554432L;
-            public const long AssociatedWorkItems = 67108864L;
-            public const long ServiceContract = 134217728L;
-            public const long AltNumber = 268435456L;
-            public const long AssociatedConfigurationItems = 536870912L;
+            public const long Number = WorkItemPrintOptions.Number;
+            public const long StatusName = WorkItemPrintOptions.Status;
+            public const long ImpactName = WorkItemPrintOptions.Impact;
+            public const long UrgencyName = WorkItemPrintOptions.Urgency;
+            public const long PriorityName = WorkItemPrintOptions.Priority;
+            public const long Type = WorkItemPrintOptions.ChangeType;
+            public const long AssigneeName = WorkItemPrintOptions.Assignee;
+            public const long AssigneeGroupName = WorkItemPrintOptions.Group;
+            public const long OpenedDate = WorkItemPrintOptions.OpenedDate;
+            public const long LastDate = WorkItemPrintOptions.ModifiedDate;
+            public const long ClosedDate = WorkItemPrintOptions.ClosedDate;
+            public const long CategoryFullname = WorkItemPrintOptions.Category;
+            public const long Description = WorkItemPrintOptions.Description;
+            public const long Reason = WorkItemPrintOptions.Reason;
+            public const long Results = WorkItemPrintOptions.Results;
+            public const long OthersToNotifyIDs = WorkItemPrintOptions.OthersToNotify;
+            public const long CustomFields = WorkItemPrintOptions.CustomFields;
+            public const long Assets = WorkItemPrintOptions.Assets;
+            public const long Attachments = WorkItemPrintOptions.Attachments;
+            public const long Diary = WorkItemPrintOptions.History;
+            public const long Customer = WorkItemPrintOptions.Customer;
+            public const long ImpScheduledDate = WorkItemPrintOptions.ScheduledImplementationDate;
+            public const long ImpActualDate = WorkItemPrintOptions.ActualImplementationDate;
+            public const long AuthorizationDate = WorkItemPrintOptions.AuthorizationDate;
+            public const long DueDate = WorkItemPrintOptions.DueDate;
+            public const long ReviewDate = WorkItemPrintOptions.ReviewDate;
+            public const long AssociatedWorkItems = WorkItemPrintOptions.AssociatedWorkItems;
+            public const long ServiceContract = WorkItemPrintOptions.ServiceContract;
+            public const long AltNumber = WorkItemPrintOptions.AltNumber;
+            public const long AssociatedConfigurationItems = WorkItemPrintOptions.AssociatedConfigurationItems;
         }
 
-        /// <summary>Print options of a problem that a change has not (the bits follow those of Change, as both go in one mask).</summary>
+        /// <summary>Print options of a problem that a change has not (distinct from those of Change, as both go in one mask).</summary>
         public static class Problem
         {
-            public const long PublishedStatusName = 1073741824L;
-            public const long ShortDescription = 2147483648L;
-            public const long Workaround = 4294967296L;
-            public const long RootCause = 8589934592L;
-            public const long Resolution = 17179869184L;
+            public const long PublishedStatusName = WorkItemPrintOptions.PublishedStatus;
+            public const long ShortDescription = WorkItemPrintOptions.ShortDescription;
+            public const long Workaround = WorkItemPrintOptions.Workaround;
+            public const long RootCause = WorkItemPrintOptions.RootCause;
+            public const long Resolution = WorkItemPrintOptions.Resolution;
         }
 
-        /// <summary>Print options of a purchase.</summary>
+        /// <summary>Print options of a purchase; the bits are those that the purchase print control tests.</summary>
         public static class Purchase
         {
-            public const long Number = 1L;
-            public const long AltNumber = 2L;
-            public const long RequestNumber = 4L;
-            public const long StatusName = 8L;
-            public const long Opened = 16L;
-            public const long Modified = 32L;
-            public const long Closed = 64L;
-            public const long Recipient = 128L;
-            public const long RequestedBy = 256L;
-            public const long BillTo = 512L;
-            public const long CostCenter = 1024L;
-            public const long JobFunction = 2048L;
-            public const long ShortDescription = 4096L;
-            public const long Comments = 8192L;
-            public const long LineItems = 16384L;
-            public const long History = 32768L;
-            public const long CustomFields = 65536L;
-            public const long Attachments = 131072L;
-            public const long AssociatedWorkItems = 262144L;
-            public const long Assets = 524288L;
+            public const long Number = WorkItemPrintOptions.Number;
+            public const long AltNumber = WorkItemPrintOptions.AltNumber;
+            public const long RequestNumber = WorkItemPrintOptions.RequestNumber;
+            public const long StatusName = WorkItemPrintOptions.Status;
+            public const long Opened = WorkItemPrintOptions.OpenedDate;
+            public const long Modified = WorkItemPrintOptions.ModifiedDate;
+            public const long Closed = WorkItemPrintOptions.ClosedDate;
+            public const long Recipient = WorkItemPrintOptions.Recipient;
+            public const long RequestedBy = WorkItemPrintOptions.RequestedBy;
+            public const long BillTo = WorkItemPrintOptions.BillTo;
+            public const long CostCenter = WorkItemPrintOptions.CostCenter;
+            public const long JobFunction = WorkItemPrintOptions.JobFunction;
+            public const long ShortDescription = WorkItemPrintOptions.ShortDescription;
+            public const long Comments = WorkItemPrintOptions.Comments;
+            public const long LineItems = WorkItemPrintOptions.LineItems;
+            public const long History = WorkItemPrintOptions.History;
+            public const long CustomFields = WorkItemPrintOptions.CustomFields;
+            public const long Attachments = WorkItemPrintOptions.Attachments;
+            public const long AssociatedWorkItems = WorkItemPrintOptions.AssociatedWorkItems;
+            public const long Assets = WorkItemPrintOptions.Assets;
         }
 
-        /// <summary>Print options of a headline.</summary>
+        /// <summary>Print options of a headline; the bits are those that the headline print control tests.</summary>
         public static class Headline
         {
-            public const long Audience = 1L;
-            public const long ExpirationDate = 2L;
-            public const long Message = 4L;
-            public const long Details = 8L;
-            public const long GroupAccess = 16L;
-            public const long History = 32L;
+            public const long Audience = WorkItemPrintOptions.HeadlineAudience;
+            public const long ExpirationDate = WorkItemPrintOptions.HeadlineExpiration;
+            public const long Message = WorkItemPrintOptions.HeadlineMessage;
+            public const long Details = WorkItemPrintOptions.HeadlineDetails;
+            public const long GroupAccess = WorkItemPrintOptions.GroupAccess;
+            public const long History = WorkItemPrintOptions.History;
         }
 
-        /// <summary>Print options of a FAQ.</summary>
+        /// <summary>Print options of a FAQ; the bits are those that the FAQ print control tests.</summary>
         public static class FAQ
         {
-            public const long Topics = 1L;
-            public const long Position = 2L;
-            public const long Audience = 4L;
-            public const long Question = 8L;
-            public const long Answer = 16L;
-            public const long GroupAccess = 32L;
-            public const long History = 64L;
+            public const long Topics = WorkItemPrintOptions.FAQTopic;
+            public const long Position = WorkItemPrintOptions.FAQPostion;
+            public const long Audience = WorkItemPrintOptions.FAQAvailableTo;
+            public const long Question = WorkItemPrintOptions.FAQQuestion;
+            public const long Answer = WorkItemPrintOptions.FAQAnswer;
+            public const long GroupAccess = WorkItemPrintOptions.GroupAccess;
+            public const long History = WorkItemPrintOptions.History;
         }
 
-        /// <summary>Print options of a service contract.</summary>
+        /// <summary>Print options of a service contract; the bits are those that the service contract print control tests.</summary>
         public static class ServiceContract
         {
-            public const long Number = 1L;
-            public const long AltNumber = 2L;
-            public const long Status = 4L;
-            public const long OpenedDate = 8L;
-            public const long ModifiedDate = 16L;
-            public const long ExpirationDate = 32L;
-            public const long ContractName = 64L;
-            public const long ContractType = 128L;
-            public const long DurationStart = 256L;
-            public const long DurationEnd = 512L;
-            public const long DurationCount = 1024L;
-            public const long ExpirationReminderEnabled = 2048L;
-            public const long ContractID = 4096L;
-            public const long History = 8192L;
-            public const long CustomFields = 16384L;
-            public const long Attachments = 32768L;
-            public const long Assets = 65536L;
-            public const long InternalContacts = 131072L;
-            public const long ExternalContacts = 262144L;
-            public const long Companies = 524288L;
-            public const long Customers = 1048576L;
-            public const long HoursOfOperation = 2097152L;
-            public const long BlockedDates = 4194304L;
+            public const long Number = ServiceContractPrintOptions.Number;
+            public const long AltNumber = ServiceContractPrintOptions.AltNumber;
+            public const long Status = ServiceContractPrintOptions.Status;
+            public const long OpenedDate = ServiceContractPrintOptions.OpenedDate;
+            public const long ModifiedDate = ServiceContractPrintOptions.ModifiedDate;
+            public const long ExpirationDate = ServiceContractPrintOptions.ExpirationDate;
+            public const long ContractName = ServiceContractPrintOptions.ContractName;
+            public const long ContractType = ServiceContractPrintOptions.ContractType;
+            public const long DurationStart = ServiceContractPrintOptions.DurationStart;
+            public const long DurationEnd = ServiceContractPrintOptions.DurationEnd;
+            public const long DurationCount = ServiceContractPrintOptions.DurationCount;
+            public const long ExpirationReminderEnabled = ServiceContractPrintOptions.EnableAutomatedReminder;
+            public const long ContractID = ServiceContractPrintOptions.ContractID;
+            public const long History = ServiceContractPrintOptions.History;
+            public const long CustomFields = ServiceContractPrintOptions.CustomFields;
+            public const long Attachments = ServiceContractPrintOptions.Attachments;
+            public const long Assets = ServiceContractPrintOptions.Assets;
+            public const long InternalContacts = ServiceContractPrintOptions.InternalContacts;
+            public const long ExternalContacts = ServiceContractPrintOptions.ExternalContacts;
+            public const long Companies = ServiceContractPrintOptions.Companies;
+            public const long Customers = ServiceContractPrintOptions.Customers;
+            public const long HoursOfOperation = ServiceContractPrintOptions.HoursOfOperation;
+            public const long BlockedDates = ServiceContractPrintOptions.BlockedDates;
         }
 
         /// <summary>Print options of a configuration item.</summary>
