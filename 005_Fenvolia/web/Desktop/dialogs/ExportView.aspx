@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
-<telerik:RadGrid ID="uxRadGrid_Results" runat="server" />
+<telerik:RadGrid ID="uxRadGrid_Results" runat="server" AllowPaging="true" AllowCustomPaging="true" OnNeedDataSource="radGrid_NeedDataSource" OnItemDataBound="radGrid_ItemDataBound" />
 </form>
 </body>
 </html>

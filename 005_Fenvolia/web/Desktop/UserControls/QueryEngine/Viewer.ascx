@@ -8,7 +8,21 @@
 <asp:PlaceHolder ID="uxPlaceHolder_CategoryCommands" runat="server" />
 <asp:ImageButton ID="uxImageButton_Refresh" runat="server" />
 <asp:ImageButton ID="uxImageButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" />
-<asp:ImageButton ID="uxImageButton_Export" runat="server" />
+<asp:ImageButton ID="uxImageButton_Export" runat="server" OnClientClick="return openExportOptions();" />
+<script type="text/javascript">
+// The export options dialog gets the view's page size, record count and current page; its Submit
+// fills the ExportOption fields below and clicks Export, whose handler leaves the settings in the
+// session and calls exportResults, which opens the export of the view.
+function openExportOptions() {
+	var pageSize = document.getElementById("<%= uxHiddenField_PageSize.ClientID %>").value;
+	var recordCount = document.getElementById("<%= uxHiddenField_TotalRecordCount.ClientID %>").value;
+	window.open("<%= ResolveUrl("~/Desktop/dialogs/ExportOptions.aspx") %>?PageSize=" + pageSize + "&RecordCount=" + recordCount + "&CurrentPageIndex=0", "ExportOptions", "width=400,height=300");
+	return false;
+}
+function exportResults() {
+	window.open("<%= ResolveUrl("~/Desktop/dialogs/ExportView.aspx") %>", "ExportView");
+}
+</script>
 <telerik:RadTreeView ID="uxRadTreeView_Categories" runat="server" OnNodeClick="uxRadTreeView_Categories_NodeClick" OnNodeExpand="uxRadTreeView_Categories_NodeExpand" />
 <telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />
 <telerik:RadPane ID="uxRadPane_Grid" runat="server" />
