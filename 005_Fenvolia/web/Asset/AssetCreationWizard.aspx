@@ -17,7 +17,7 @@
 <asp:Wizard ID="uxCreationWizard" runat="server" OnFinishButtonClick="uxCreationWizard_FinishButtonClick" OnNextButtonClick="uxCreationWizard_NextButtonClick"><WizardSteps><asp:WizardStep ID="uxProfileManagementStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetFieldsStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetSavePromptStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxFinishStep" runat="server"></asp:WizardStep></WizardSteps></asp:Wizard>
 <asp:Panel ID="uxPanelProfiles" runat="server" />
 <asp:LinkButton ID="uxLnkNewProfile" runat="server" Text="Lnk New Profile" />
-<asp:LinkButton ID="uxLnkDeleteProfile" runat="server" Text="Lnk Delete Profile" />
+<asp:LinkButton ID="uxLnkDeleteProfile" runat="server" Text="Lnk Delete Profile" OnClick="uxLnkDeleteProfile_onClick" />
 <fw:FenvoliaGridView ID="uxGridViewProfiles" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSourceProfiles" runat="server" />
 <ajax:RoundedCornersExtender ID="uxRoundedCornersExtenderAssetsFieldsStepFeedback" runat="server" TargetControlID="uxPanelAssetsFieldsStepFeedback" />
@@ -170,7 +170,7 @@
 <asp:TextBox ID="uxTxtProfileName" runat="server" />
 <asp:Label ID="uxLabelProfileDescription" runat="server" />
 <asp:TextBox ID="uxTxtProfileDescription" runat="server" />
-<asp:Button ID="uxBtnSaveProfile" runat="server" Text="Btn Save Profile" />
+<asp:Button ID="uxBtnSaveProfile" runat="server" Text="Btn Save Profile" OnClick="uxBtnSaveProfile_onClick" />
 <asp:Panel ID="uxPanelHelp" runat="server" />
 <ajax:DragPanelExtender ID="uxDragPanelExtender" runat="server" TargetControlID="form1" />
 <asp:Panel ID="uxPanelHelpTitle" runat="server" />

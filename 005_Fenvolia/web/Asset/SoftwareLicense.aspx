@@ -54,7 +54,7 @@
 <asp:Panel ID="uxPanel_SoftwareTitleButtons" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowSoftwareTitles" runat="server" OnClick="uxLinkButton_ShowSoftwareTitles_Click" Text="Show Software Titles" />
 <asp:LinkButton ID="uxLinkButton_RemoveSoftwareTitles" runat="server" OnClick="uxLinkButton_RemoveSoftwareTitles_Click" Text="Remove Software Titles" />
-<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" DataSourceID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" />
+<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" DataSourceID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" OnRowCreated="uxGridView_SoftwareTitles_RowCreated" />
 <asp:ObjectDataSource ID="uxObjectDataSource_SoftwareTitles" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" SelectMethod="SelectSoftwareTitles" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_SoftwareTitles_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddSoftwareTitles" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AddTitleSelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AddTitleSelectionType_SelectedIndexChanged" />

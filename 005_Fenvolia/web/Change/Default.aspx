@@ -80,7 +80,7 @@
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
-<asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" />
+<asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:ImageButton ID="uxImageButton_Customer" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CustomerName" runat="server" />
@@ -250,7 +250,7 @@
 <asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" />
 <asp:Button ID="uxButton_RemoveCustomer" runat="server" OnClick="uxButton_RemoveCustomer_Click" Text="Remove Customer" />
 <asp:Button ID="uxButton_CloseAssociatedIncidents" runat="server" Text="Close Associated Incidents" />
-<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" />
+<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
 </form>
 </body>
 </html>

@@ -161,8 +161,8 @@
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
 <asp:TextBox ID="txtComments" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
-<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 <input type="hidden" id="txtIsCompanyDirty" runat="server" />

@@ -161,19 +161,19 @@
 <asp:HiddenField ID="uxHiddenField_CurrentCompanies" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentAssets" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewAssets" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewAssets" runat="server" OnValueChanged="uxHiddenField_NewAssets_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentCustomerInternalContacts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCustomerInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCustomerInternalContacts" runat="server" OnValueChanged="uxHiddenField_NewCustomerInternalContacts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentCustomerExternalContacts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCustomerExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCustomerExternalContacts" runat="server" OnValueChanged="uxHiddenField_NewCustomerExternalContacts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentCompanyInternalContacts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCompanyInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanyInternalContacts" runat="server" OnValueChanged="uxHiddenField_NewCompanyInternalContacts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentCompanyExternalContacts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCompanyExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanyExternalContacts" runat="server" OnValueChanged="uxHiddenField_NewCompanyExternalContacts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentRepInternalContacts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewRepInternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewRepInternalContacts" runat="server" OnValueChanged="uxHiddenField_NewRepInternalContacts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentRepExternalContacts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewRepExternalContacts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewRepExternalContacts" runat="server" OnValueChanged="uxHiddenField_NewRepExternalContacts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ModifiedById" runat="server" />
 <asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" />

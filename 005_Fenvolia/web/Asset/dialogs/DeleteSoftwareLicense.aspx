@@ -9,7 +9,7 @@
 <form id="frmDelete" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:Label ID="lblConfirmDelete" runat="server" />
-<asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" />
+<asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" OnClick="btnConfirmDelete_Click" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
 </form>
 </body>

@@ -33,7 +33,7 @@
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 <table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
-<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
 <input type="hidden" id="txtCustomerID" runat="server" />
 <asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
 <input type="hidden" id="txtSource" runat="server" />

@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:TextBox ID="txtCallScript" runat="server" />
-<asp:Button ID="btnOK" runat="server" Text="OK" />
+<asp:Button ID="btnOK" runat="server" Text="OK" OnClick="btnOK_onClick" />
 </form>
 </body>
 </html>

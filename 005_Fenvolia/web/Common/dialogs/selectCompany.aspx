@@ -26,7 +26,7 @@
 <asp:TextBox ID="txtCompanyLocation" runat="server" />
 <table><tr id="uxtr_NoCompany" runat="server"><td></td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
-<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 </form>
 </body>

@@ -35,13 +35,13 @@
 <fw:FenvoliaDataGrid ID="viwKnowledgeEntryCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:RadioButtonList ID="rbForceDatePicker" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:Button ID="btnSubmit" runat="server" OnClick="btnSubmit_Click" Text="Submit" />
-<asp:Button ID="btnPerformIncidentDelete" runat="server" Text="Perform Incident Delete" />
-<asp:Button ID="btnPerformCustomerDelete" runat="server" Text="Perform Customer Delete" />
-<asp:Button ID="btnPerformCompanyDelete" runat="server" Text="Perform Company Delete" />
-<asp:Button ID="btnPerformAssetDelete" runat="server" Text="Perform Asset Delete" />
-<asp:Button ID="btnPerformProblemDelete" runat="server" Text="Perform Problem Delete" />
-<asp:Button ID="btnPerformChangeDelete" runat="server" Text="Perform Change Delete" />
-<asp:Button ID="btnPerformPurchaseDelete" runat="server" Text="Perform Purchase Delete" />
-<asp:Button ID="btnPerformServiceContractDelete" runat="server" Text="Perform Service Contract Delete" />
-<asp:Button ID="btnPerformCMDBDelete" runat="server" Text="Perform CMDBDelete" />
-<asp:Button ID="btnPerformKnowledgeEntryDelete" runat="server" Text="Perform Knowledge Entry Delete" />
+<asp:Button ID="btnPerformIncidentDelete" runat="server" Text="Perform Incident Delete" OnClick="btnPerformIncidentDelete_ServerClick" />
+<asp:Button ID="btnPerformCustomerDelete" runat="server" Text="Perform Customer Delete" OnClick="btnPerformCustomerDelete_ServerClick" />
+<asp:Button ID="btnPerformCompanyDelete" runat="server" Text="Perform Company Delete" OnClick="btnPerformCompanyDelete_ServerClick" />
+<asp:Button ID="btnPerformAssetDelete" runat="server" Text="Perform Asset Delete" OnClick="btnPerformAssetDelete_ServerClick" />
+<asp:Button ID="btnPerformProblemDelete" runat="server" Text="Perform Problem Delete" OnClick="btnPerformProblemDelete_ServerClick" />
+<asp:Button ID="btnPerformChangeDelete" runat="server" Text="Perform Change Delete" OnClick="btnPerformChangeDelete_ServerClick" />
+<asp:Button ID="btnPerformPurchaseDelete" runat="server" Text="Perform Purchase Delete" OnClick="btnPerformPurchaseDelete_ServerClick" />
+<asp:Button ID="btnPerformServiceContractDelete" runat="server" Text="Perform Service Contract Delete" OnClick="btnPerformServiceContractDelete_ServerClick" />
+<asp:Button ID="btnPerformCMDBDelete" runat="server" Text="Perform CMDBDelete" OnClick="btnPerformCMDBDelete_ServerClick" />
+<asp:Button ID="btnPerformKnowledgeEntryDelete" runat="server" Text="Perform Knowledge Entry Delete" OnClick="btnPerformKnowledgeEntryDelete_ServerClick" />

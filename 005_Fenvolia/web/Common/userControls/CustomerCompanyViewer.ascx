@@ -7,7 +7,7 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_Companies" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.CustomerCompanyViewer" SelectMethod="uxObjectDataSource_Companies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
 <asp:HiddenField ID="uxHiddenField_PreInsertIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentCompanies" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" OnValueChanged="uxHiddenField_NewCompanies_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_EntityId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewPrimaryCompany" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Enabled" runat="server" />

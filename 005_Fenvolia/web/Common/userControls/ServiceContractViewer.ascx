@@ -7,6 +7,6 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractViewer" SelectMethod="uxObjectDataSource_ServiceContracts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting" />
 <asp:HiddenField ID="uxHiddenField_PreInsertIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentServiceContracts" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewServiceContracts" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewServiceContracts" runat="server" OnValueChanged="uxHiddenField_NewServiceContracts_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_EntityId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Enabled" runat="server" />

@@ -7,7 +7,7 @@
 <table><tr><td id="thDelete" runat="server"></td></tr></table>
 <div id="tbodyAttachments" runat="server"></div>
 <input type="hidden" id="txtEntryToDelete" runat="server" />
-<input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" />
+<input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" OnServerClick="btnDeleteAttachment_Click" />
 <asp:HiddenField ID="uxHiddenField_IncidentNumber" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ProblemNumber" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ChangeNumber" runat="server" />

@@ -25,13 +25,13 @@
 <asp:LinkButton ID="uxLinkButton_ShowAddApprovers" runat="server" OnClick="uxLinkButton_ShowAddApprovers_Click" Text="Show Add Approvers" />
 <asp:LinkButton ID="uxLinkButton_RemoveApprovers" runat="server" OnClick="uxLinkButton_RemoveApprovers_Click" Text="Remove Approvers" />
 <div id="approversDiv" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" OnRowUpdating="uxGridView_Approvers_RowUpdating" />
+<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" OnRowUpdating="uxGridView_Approvers_RowUpdating" OnRowCreated="uxGridView_Approvers_RowCreated" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
 <uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_StandardButtons" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_OnClick" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:Panel ID="uxPanel_AddApproverButtons" runat="server" />
 <asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Apporvers" />

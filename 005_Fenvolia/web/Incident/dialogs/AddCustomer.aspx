@@ -16,8 +16,8 @@
 <asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="EMAIL">EMAIL</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlSearchParams" runat="server" />
 <asp:TextBox ID="txtSearchText" runat="server" />
-<asp:Button ID="btnSearch" runat="server" Text="Search" />
-<asp:Button ID="btnShowAll" runat="server" Text="Show All" />
+<asp:Button ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_Click" />
+<asp:Button ID="btnShowAll" runat="server" Text="Show All" OnClick="btnShowAll_Click" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
 <fw:FenvoliaDataGrid ID="viwAddExistingCustomer" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
@@ -41,8 +41,8 @@
 <table><tr id="uxtr_OpenCustomerIncidentsFound" runat="server"><td></td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
 <input type="button" id="btnOK" runat="server" value="OK" />
-<input type="button" id="btnAddAdditionalCustomer" runat="server" value="Add Additional Customer" />
-<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<input type="button" id="btnAddAdditionalCustomer" runat="server" value="Add Additional Customer" OnServerClick="btnAddAdditionalCustomer_OnClick" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_ServerClick" />
 <input type="hidden" id="txtCustomerID" runat="server" />
 <asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
 <asp:Label ID="lblSearchFor" runat="server" />

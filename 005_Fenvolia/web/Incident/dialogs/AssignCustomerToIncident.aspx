@@ -11,7 +11,7 @@
 <asp:RadioButton ID="rbNo" runat="server" Text="No" />
 <asp:RadioButton ID="rbReplace" runat="server" Text="Replace" />
 <asp:RadioButton ID="rbAddAdditional" runat="server" Text="Add Additional" />
-<input type="button" id="btnAddAdditionalCustomer" runat="server" value="Add Additional Customer" />
+<input type="button" id="btnAddAdditionalCustomer" runat="server" value="Add Additional Customer" OnServerClick="btnAddAdditionalCustomer_OnClick" />
 <input type="hidden" id="txtTicketNumber" runat="server" />
 <input type="hidden" id="txtCustomerID" runat="server" />
 </form>

@@ -20,8 +20,8 @@
 <table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
-<input type="button" id="btnUpdate" runat="server" value="Update" />
-<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="button" id="btnUpdate" runat="server" value="Update" OnServerClick="btnUpdate_Click" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />
 <input type="hidden" id="txtHistoryType" runat="server" />
 <input type="hidden" id="txtEntryID" runat="server" />

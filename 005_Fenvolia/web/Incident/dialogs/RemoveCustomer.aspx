@@ -10,7 +10,7 @@
 <form id="frmRemoveCustomer" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <fw:FenvoliaDataGrid ID="viwCustomersToRemove" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
-<input type="button" id="btnRemoveCustomer" runat="server" value="Remove Customer" />
+<input type="button" id="btnRemoveCustomer" runat="server" value="Remove Customer" OnServerClick="btnRemoveCustomer_OnClick" />
 <input type="hidden" id="txtCustomerID" runat="server" />
 <input type="hidden" id="txtNumberOfAdditionalCustomers" runat="server" />
 </form>

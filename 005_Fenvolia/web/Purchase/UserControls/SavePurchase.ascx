@@ -28,8 +28,8 @@
 <asp:Label ID="Label1" runat="server" />
 <textarea id="txtCustomerHistoryComment" runat="server"></textarea>
 <input type="button" id="btnOK" runat="server" value="OK" />
-<input type="button" id="btnCustomerHistoryOK" runat="server" value="Customer History OK" />
-<input type="button" id="btnCancel" runat="server" value="Cancel" />
+<input type="button" id="btnCustomerHistoryOK" runat="server" value="Customer History OK" OnServerClick="btnCustomerHistoryOK_Click" />
+<input type="button" id="btnCancel" runat="server" value="Cancel" OnServerClick="btnCancel_Click" />
 <input type="hidden" id="txtCustStatusEnabled" runat="server" />
 <input type="hidden" id="txtCustStatusWHUpdateEnabled" runat="server" />
 <input type="hidden" id="txtCustStatusUpdateMethod" runat="server" />

@@ -64,5 +64,5 @@
 <asp:Panel ID="uxPanel_Reps" runat="server" />
 <asp:Button ID="uxButton_AddRestriction" runat="server" OnClick="uxButton_AddRestriction_Click" Text="Add Restriction" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
-<asp:Button ID="uxButton_ReturnFromEdit" runat="server" Text="Return From Edit" />
+<asp:Button ID="uxButton_ReturnFromEdit" runat="server" Text="Return From Edit" OnClick="uxButton_ReturnFromEdit_OnClick" />
 </asp:Content>

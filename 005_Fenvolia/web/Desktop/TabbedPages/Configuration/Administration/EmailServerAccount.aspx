@@ -29,7 +29,7 @@
 <asp:Label ID="lblMailTimeout" runat="server" />
 <asp:TextBox ID="txtMailTimeout" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:LinkButton ID="uxLinkButton_ShowInboxMessages" runat="server" Text="Show Inbox Messages" />
+<asp:LinkButton ID="uxLinkButton_ShowInboxMessages" runat="server" Text="Show Inbox Messages" OnClick="uxLinkButton_ShowInboxMessages_Click" />
 <asp:Label ID="uxLabel_AttachAlternateVersion" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AttachAlternateVersion" runat="server" />
 <asp:Label ID="lblIncludeSubjectFromEmail" runat="server" />
@@ -69,7 +69,7 @@
 <table><tr id="uxTableRow_DefaultEmailPriorty" runat="server"><td></td></tr></table>
 <asp:Label ID="lblDefaultEmailPriority" runat="server" />
 <asp:DropDownList ID="ddlEmailPriority" runat="server" />
-<uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" />
+<uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" OnCloseClicked="uxInboxViewer_IncidentEmailProcessing_CloseClicked" />
 <uc:DefaultMappingSelect ID="uxMappingSelect_DefaultEmailMapping" runat="server" />
 <input type="hidden" id="txtDefaultEmailOwnerDisplay" runat="server" />
 <input type="hidden" id="txtDefaultEmailOwnerID" runat="server" />

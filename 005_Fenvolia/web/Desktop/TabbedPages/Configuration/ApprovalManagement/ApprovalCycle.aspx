@@ -101,7 +101,7 @@
 <asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_StandardButtons" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_OnClick" />
 <asp:PlaceHolder ID="uxPlaceHolder_DeleteButton" runat="server" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <ajax:ConfirmButtonExtender ID="uxConfirmButtonExtender_Delete" runat="server" TargetControlID="uxButton_Delete" />

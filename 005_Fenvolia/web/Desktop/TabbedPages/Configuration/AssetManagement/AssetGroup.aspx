@@ -10,7 +10,7 @@
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
 <asp:LinkButton ID="uxLinkButtonAddAssets" runat="server" Text="Add Assets" />
-<asp:LinkButton ID="uxLinkButtonRemoveAssets" runat="server" Text="Remove Assets" />
+<asp:LinkButton ID="uxLinkButtonRemoveAssets" runat="server" Text="Remove Assets" OnClick="uxLinkButtonRemoveAssets_Click" />
 <fw:FenvoliaDataGrid ID="viwAssetGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_GROUP_ASSETS" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
@@ -18,7 +18,7 @@
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagement.AssetGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
 <div id="idDeleteGroupButton" runat="server"></div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -26,6 +26,6 @@
 <asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <input type="hidden" id="txtNewAssets" runat="server" />
-<input type="button" id="btnNewAssets" runat="server" value="New Assets" />
-<input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" />
+<input type="button" id="btnNewAssets" runat="server" value="New Assets" OnServerClick="btnNewAssets_OnServerClick" />
+<input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" />
 </asp:Content>

@@ -60,7 +60,7 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement.Types" SelectMethod="uxObjectDataSource_CustomNotifications_Select" runat="server" />
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
-<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" OnClick="uxButton_Delete_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCustFieldCollID" runat="server" />
 </asp:Content>

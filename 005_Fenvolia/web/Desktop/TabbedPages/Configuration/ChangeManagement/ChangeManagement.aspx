@@ -35,7 +35,7 @@
 <asp:Label ID="uxLabel_CustomerCategorySlaWinner" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_CustomerCategorySlaWinner" runat="server" />
 <asp:Label ID="uxLabel_DefaultAssigneeOption" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged" />
 <asp:PlaceHolder ID="uxPlaceHolder_DefaultAssignee" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DefaultAssignee" runat="server" Text="Default Assignee" />
 <asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
@@ -49,7 +49,7 @@
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_DefaultChangeType" runat="server" />
 <asp:DropDownList ID="uxDropDownList_DefaultChangeType" runat="server" />
-<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" Text="Default Mapping" />
+<asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" Text="Default Mapping" OnClick="uxLinkButton_DefaultMapping_Click" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
@@ -69,13 +69,13 @@
 <asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel_ChangeTypes" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:LinkButton ID="uxLinkButton_AddChangeType" runat="server" Text="Add Change Type" />
-<asp:LinkButton ID="uxLinkButton_DeleteChangeType" runat="server" Text="Delete Change Type" />
-<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" DataSourceID="uxObjectDataSource_ChangeTypes" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" />
+<asp:LinkButton ID="uxLinkButton_AddChangeType" runat="server" Text="Add Change Type" OnClick="uxLinkButton_AddChangeType_Click" />
+<asp:LinkButton ID="uxLinkButton_DeleteChangeType" runat="server" Text="Delete Change Type" OnClick="uxLinkButton_DeleteChangeType_Click" />
+<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" DataSourceID="uxObjectDataSource_ChangeTypes" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" OnRowUpdating="uxGridView_ChangeTypes_RowUpdating" />
 <asp:ObjectDataSource ID="uxObjectDataSource_ChangeTypes" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeManagement" SelectMethod="uxObjectDataSource_ChangeTypes_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_ChangeTypes_Update" runat="server" OnSelected="uxObjectDataSource_ChangeTypes_Selected" OnSelecting="uxObjectDataSource_ChangeTypes_Selecting" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" />
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
-<asp:Button ID="uxButton_MappingCancel" runat="server" Text="Mapping Cancel" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" Text="Mapping Cancel" OnClick="uxButton_MappingCancel_Click" />
 </asp:Content>

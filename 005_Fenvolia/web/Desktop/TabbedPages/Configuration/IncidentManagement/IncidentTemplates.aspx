@@ -94,7 +94,7 @@
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 <input type="hidden" id="txtID" runat="server" />
-<input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" />
+<input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" OnServerClick="btnDeleteEntry_OnClick" />
 <input type="hidden" id="originalSlaId" runat="server" />
 <input type="hidden" id="txtCategoryHasCallScript" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShortDescriptionRequired" runat="server" />

@@ -15,7 +15,7 @@
 <asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <asp:PlaceHolder ID="uxPlaceHolder_Delete" runat="server" />
-<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" OnClick="uxButton_Delete_Click" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:ListBox ID="uxListBox_Members" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />

@@ -53,12 +53,12 @@
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" />
 <div id="idDeleteButton" runat="server"></div>
-<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" />
+<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" OnServerClick="btnApplyPermissions_OnClick" />
 <input type="hidden" id="temp" runat="server" />
 <asp:ListBox ID="lbGroupIn" runat="server" />
 <asp:TextBox ID="tbGroupPrimaryId" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
-<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
 <input type="hidden" id="txtGuid" runat="server" />
 <asp:TextBox ID="tbSkillsText" runat="server" />
 <asp:TextBox ID="tbSkillValues" runat="server" />

@@ -21,7 +21,7 @@
 <div id="idDeleteButton" runat="server"></div>
 <asp:ListBox ID="lbMembers" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
-<input type="button" id="btnDelete" runat="server" value="Delete" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
 <asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
 <cs:Section ID="permissionsSection" runat="server" />
 <iframe id="idPermissionsFrame" runat="server" frameborder="0"></iframe>

@@ -51,7 +51,7 @@
 <asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="uxDropDownListComponentWidth" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:DropDownList>
-<asp:Button ID="uxButtonAddComponent" runat="server" Text="Add Component" />
+<asp:Button ID="uxButtonAddComponent" runat="server" Text="Add Component" OnClick="uxButtonAddComponent_OnClick" />
 <div id="header" runat="server"></div>
 <div id="uxDivTopLinks" runat="server"></div>
 <div id="navigation_left" runat="server"></div>
