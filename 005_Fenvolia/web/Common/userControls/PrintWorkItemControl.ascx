@@ -1,11 +1,5 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.PrintWorkItemControl" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
-<cs:HistoryGrid ID="idAuditHistory" runat="server" />
-<cs:HistoryGrid ID="idWorkHistory" runat="server" />
-<cs:HistoryGrid ID="idCustomerWorkHistory" runat="server" />
-<cs:HistoryGrid ID="idCorrespondenceHistory" runat="server" />
-<cs:HistoryGrid ID="idSLAHistory" runat="server" />
-<cs:HistoryGrid ID="idApprovalHistory" runat="server" />
 <asp:Label ID="lblAssetName" runat="server" />
 <asp:Literal ID="txtAssetName" runat="server" />
 <asp:Label ID="lblAssetType" runat="server" />
@@ -343,14 +337,27 @@
 <asp:Table ID="tblAttachments" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Group_Access" runat="server" />
 <asp:Table ID="tableGroupAccess" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_History" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_WorkHistory" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_History" runat="server" Visible="false">
+<cs:HistoryGrid ID="idAuditHistory" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_WorkHistory" runat="server">
+<cs:HistoryGrid ID="idWorkHistory" runat="server" />
 <asp:Label ID="lblTotalTimeWorked" runat="server" />
 <asp:Literal ID="txtTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="txtTotalTimeWorkedMin" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_CustomerWorkHistory" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_SlaHistory" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_SLAMatrix" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_CustomerWorkHistory" runat="server">
+<cs:HistoryGrid ID="idCustomerWorkHistory" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_SlaHistory" runat="server">
+<cs:HistoryGrid ID="idSLAHistory" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ApprovalHistory" runat="server">
+<cs:HistoryGrid ID="idApprovalHistory" runat="server" />
+</asp:PlaceHolder>
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_SLAMatrix" runat="server" Visible="false">
 <asp:Table ID="tblSummary" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_AdditionalHistory" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ApprovalHistory" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_AdditionalHistory" runat="server" Visible="false">
+<cs:HistoryGrid ID="idCorrespondenceHistory" runat="server" />
+</asp:PlaceHolder>
