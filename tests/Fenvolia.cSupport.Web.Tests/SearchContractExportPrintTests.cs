@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Security.Principal;
+using System.Web;
+using System.Web.UI;
+using Fenvolia.cSupport.Data.Proxy;
+using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Entities.LoadSpans;
+using Fenvolia.cSupport.Services;
+using Fenvolia.cSupport.Web.UI.Common;
+using Fenvolia.cSupport.Web.UI.Common.UserControls;
+using Xunit;
+
+namespace Fenvolia.cSupport.Web.Tests
+{
+	/// <summary>
+	/// Jobs of the signed-in pages tried behind the licence check through the code they call: the
+	/// vendor searches of the company and customer pickers, a theme asked for by no name, the
+	/// number a new service contract is saved with, and the print options of a headline.
+	/// </summary>
+	public class SearchContractExportPrintTests : IClassFixture<WebDatabase>
+	{
+		private readonly WebDatabase database;
+
+		public SearchContractExportPrintTests(WebDatabase database)
+		{
+			this.database = database;
+		}
+
+		/// <summary>A request of the signed-in administrator, as Global leaves it for a page.</summary>
+		private void SignIn(string page)
+		{
+			// The application's virtual and physical paths, which the host gives ASP.NET.
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext context = new HttpContext(new CapturedRequest(page, string.Empty));
+			context.User = new GenericPrincipal(new GenericIdentity(this.database.AdministratorId.ToString(), "Forms"), new string[0]);
+			HttpContext.Current = context;
+		}
+
+		/// <summary>The controls of a page or user control, made as its markup makes them.</summary>
+		private static T WithControls<T>(T owner)
+		{
+			for (Type type = typeof(T); type != typeof(Control); type = type.BaseType)
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (typeof(Control).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract && field.FieldType.GetConstructor(Type.EmptyTypes) != null && field.GetValue(owner) == null)
+					{
+						field.SetValue(owner, Activator.CreateInstance(field.FieldType));
+					}
+				}
+			}
+			return owner;
+		}
+
+		private static object Call(object owner, string method)
+		{
+			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, null);
+		}
+
+		private static T Field<T>(object owner, string name)
+		{
+			for (Type type = owner.GetType(); type != null; type = type.BaseType)
+			{
+				FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+				if (field != null)
+				{
+					return (T)field.GetValue(owner);
+				}
+			}
+			throw new MissingFieldException(owner.GetType().Name, name);
+		}
+
+		[Fact]
+		public void VendorSearchesOfTheCompanyAndCustomerPickersRun()
+		{
+			this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME], [IS_VENDOR]) VALUES ('Vendor Search Ltd', 1), ('Vendor Search Customers', NULL)");
+			this.database.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME], [IS_VENDOR]) VALUES ('Vera', 'Vendor', 1), ('Nora', 'Vendor', NULL)");
+
+			// As the pickers' data sources call them when only vendors are offered.
+			var companies = CompanySelect.Select("Name", ((int)EntityQuery.SearchFilterCondition.StartsWith).ToString(), "Vendor Search", "Name", 10, 0, false, new List<EntityQuery.SearchFilter>(), true, false, 0);
+			var customers = CustomerSelect.Select("LastName", ((int)EntityQuery.SearchFilterCondition.Is).ToString(), "Vendor", "LastName", 10, 0, false, new List<EntityQuery.SearchFilter>(), true, false);
+
+			// The company picker asks for an IS_VENDOR that is set, the customer picker for one that is not.
+			Assert.Equal(new[] { "Vendor Search Ltd" }, companies.Cast<Company>().Select(c => c.Name));
+			Assert.Equal(new[] { "Nora" }, customers.Cast<Customer>().Select(c => c.FirstName));
+		}
+
+		[Fact]
+		public void ThemeAskedForWithoutANameIsANewTheme()
+		{
+			var theme = new Fenvolia.cSupport.WebServices.EudThemeService().GetTheme(null);
+
+			Assert.Equal(0, theme.Identifier);
+			Assert.True(string.IsNullOrEmpty(theme.Name));
+		}
+
+		[Fact]
+		public void NewServiceContractIsSavedWithTheNumberThePageGivesIt()
+		{
+			// Made before the request, as the host makes a page before it hands it the request.
+			var page = WithControls(new Fenvolia.cSupport.Web.UI.ServiceContractPages.Default());
+			this.SignIn("ServiceContract/Default.aspx");
+
+			Call(page, "InitNewServiceContract");
+			string number = Field<System.Web.UI.WebControls.HiddenField>(page, "uxHiddenField_Number").Value;
+
+			// As HandlePostBack copies the page's fields onto the new contract.
+			ServiceContract contract = new ServiceContract();
+			contract.Number = number;
+			contract.Guid = new Guid(Field<System.Web.UI.WebControls.HiddenField>(page, "uxHiddenField_Guid").Value);
+			contract.Name = "Printer maintenance";
+			contract.ContractType = (ServiceContractType)int.Parse(Field<System.Web.UI.WebControls.DropDownList>(page, "uxDropDownList_Type").SelectedValue);
+			contract.Author = new SupportRepresentative(int.Parse(Field<System.Web.UI.WebControls.HiddenField>(page, "uxHiddenField_AuthorId").Value));
+			contract.CreatedDate = DateTime.Parse(Field<System.Web.UI.WebControls.HiddenField>(page, "uxHiddenField_CreatedDate").Value);
+			contract.DaysOpen = (WeekDays)(int)Call(page, "GetDaysEnabled");
+			// And as SaveServiceContract stamps it.
+			contract.ModifiedBy = contract.Author;
+			contract.ModifiedDate = DateTime.Now;
+			ServiceContractService.Save(contract, new List<DateTime>());
+
+			Assert.False(string.IsNullOrEmpty(number));
+			Assert.Equal(number, ServiceContractService.Get(contract.Identifier, new ServiceContractLoadSpan(true)).Number);
+		}
+
+		[Fact]
+		public void HeadlinePrintedWithTheMessageOptionShowsItsMessage()
+		{
+			int headline = Convert.ToInt32(this.database.Scalar("INSERT INTO [HEADLINES] ([HEADLINE], [DETAILS], [DT_EXPIRE], [AUDIENCE]) VALUES ('Mail is down', 'Since 9:00', '2030-01-01', 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.SignIn("Common/dialogs/Print.aspx");
+			var control = WithControls(new PrintWorkItemControl());
+			control.SourceEntryIdentifier = headline.ToString();
+			// The value of the print dialog's "Headline Message" check box.
+			control.SelectedOptions = PrintTypes.Headline.Message;
+
+			Call(control, "LoadHeadlineFieldValues");
+
+			Assert.Equal("Mail is down", Field<System.Web.UI.WebControls.Literal>(control, "txtHeadlineMessage").Text);
+			Assert.True(string.IsNullOrEmpty(Field<System.Web.UI.WebControls.Literal>(control, "txtHeadlineDetails").Text));
+		}
+	}
+}
