@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Principal;
+using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.SessionState;
 using System.Web.UI;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
@@ -18,7 +21,8 @@ namespace Fenvolia.cSupport.Web.Tests
 	/// <summary>
 	/// Jobs of the signed-in pages tried behind the licence check through the code they call: the
 	/// vendor searches of the company and customer pickers, a theme asked for by no name, the
-	/// number a new service contract is saved with, and the print options of a headline.
+	/// number a new service contract is saved with, the export of a view and the print options of
+	/// a headline.
 	/// </summary>
 	public class SearchContractExportPrintTests : IClassFixture<WebDatabase>
 	{
@@ -29,15 +33,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			this.database = database;
 		}
 
-		/// <summary>A request of the signed-in administrator, as Global leaves it for a page.</summary>
-		private void SignIn(string page)
+		/// <summary>A request of the signed-in administrator, as the host and Global leave it for a page.</summary>
+		private HttpContext SignIn(CapturedRequest request)
 		{
 			// The application's virtual and physical paths, which the host gives ASP.NET.
 			AppDomain.CurrentDomain.SetData(".appVPath", "/");
 			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
-			HttpContext context = new HttpContext(new CapturedRequest(page, string.Empty));
+			HttpContext context = new HttpContext(request);
 			context.User = new GenericPrincipal(new GenericIdentity(this.database.AdministratorId.ToString(), "Forms"), new string[0]);
 			HttpContext.Current = context;
+			return context;
+		}
+
+		private HttpContext SignIn(string page)
+		{
+			return this.SignIn(new CapturedRequest(page, string.Empty));
 		}
 
 		/// <summary>The controls of a page or user control, made as its markup makes them.</summary>
@@ -124,6 +134,46 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.False(string.IsNullOrEmpty(number));
 			Assert.Equal(number, ServiceContractService.Get(contract.Identifier, new ServiceContractLoadSpan(true)).Number);
+		}
+
+		[Fact]
+		public void ViewExportedToCsvHoldsItsRows()
+		{
+			this.database.Scalar("INSERT INTO [HEADLINES] ([HEADLINE], [AUDIENCE]) VALUES ('Export one', 1), ('Export two', 1)");
+			var page = WithControls(new Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportView());
+			CapturedRequest request = new CapturedRequest("Desktop/dialogs/ExportView.aspx", string.Empty);
+			HttpContext context = this.SignIn(request);
+			HttpSessionStateContainer session = new HttpSessionStateContainer("export", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+			SessionStateUtility.AddHttpSessionStateToContext(context, session);
+
+			// A view of the headlines, as QueryPicker saves one, and the settings the viewer's Export button leaves in the session.
+			Query view = new Query(1);
+			view.ViewName = "HEADLINES";
+			view.DisplayName = "Headlines";
+			view.RepGroupAccessTable = null;
+			view.QueryDefinition = new QueryDefinition();
+			view.QueryDefinition.Columns.Add(new QueryColumn { ColumnName = "HEADLINE", ColumnAlias = "HEADLINE", Caption = "Headline", DisplayOrder = 1, Width = "200px" });
+			typeof(Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportView).GetField("_selectedQuery", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, view);
+			var settings = new Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportSettings(view.Identifier);
+			settings.Format = Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportSettings.FormatTypes.CSV;
+			settings.RecordCount = 25;
+			settings.PageSize = 25;
+			settings.FilterExpression = "[HEADLINE] LIKE 'Export%'";
+			context.Session["CurrentExportSettings"] = settings;
+			// The grid's events wired to the handlers that the dialog's markup names.
+			string markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/Desktop/dialogs/ExportView.aspx"));
+			Func<string, string> handler = e => Regex.Match(markup, "On" + e + "=\"(\\w+)\"").Groups[1].Value;
+			var grid = Field<Telerik.Web.UI.RadGrid>(page, "uxRadGrid_Results");
+			page.Controls.Add(grid);
+			grid.NeedDataSource += (Telerik.Web.UI.GridNeedDataSourceEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridNeedDataSourceEventHandler), page, handler("NeedDataSource"));
+			grid.ItemDataBound += (Telerik.Web.UI.GridItemEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridItemEventHandler), page, handler("ItemDataBound"));
+
+			// The export ends the response as it sends the file.
+			Exception ended = Record.Exception(() => page.GetType().GetMethod("Page_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty }));
+			context.Response.Flush();
+
+			Assert.True("text/csv" == request.ContentType, ended?.ToString());
+			Assert.Equal(new[] { "\"Headline\"", "\"Export one\"", "\"Export two\"" }, System.Text.Encoding.UTF8.GetString(request.Body.ToArray()).Split(new[] { "\r\n" }, StringSplitOptions.None));
 		}
 
 		[Fact]
