@@ -71,7 +71,7 @@
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
-<asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" />
+<asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:ImageButton ID="uxImageButton_Customer" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CustomerName" runat="server" Text="Customer Name" />
@@ -262,7 +262,7 @@
 <asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" />
 <asp:Button ID="uxButton_RouteToSelf" runat="server" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />
-<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" />
+<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
 <uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />

@@ -320,5 +320,127 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             }
         }
         #endregion
+        #region Approvals
+
+        /// <summary>
+        /// Takes the action chosen in the approval bar (approve, decline, comment or cancel) for
+        /// the current rep, or, for the assigned approver who has no action list, cancels, as the
+        /// change page does.
+        /// </summary>
+        protected void uxButton_SubmitApprovals_Click(Object sender, EventArgs e)
+        {
+            IApprover overrider = null;
+            SupportRepresentative approver = new SupportRepresentative(Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier);
+            approver.LoadSpan.DisplayName.Load = true;
+
+            // The approval service flags the fields it reads on the incident it is handed.
+            Incident incident = new Incident(CurrentIncident.Identifier, new IncidentLoadSpan(false));
+
+            string comment = uxTextBox_ApprovalComment.Text;
+
+            if (uxDropDownList_ApprovalActions.Visible)
+            {
+                ApprovalRequestAction action = (ApprovalRequestAction)int.Parse(uxDropDownList_ApprovalActions.SelectedValue);
+
+                // A current approver acts in their own right; anyone else acts for the approver
+                // chosen in the list, or for the only one.
+                if (action == ApprovalRequestAction.Approve || action == ApprovalRequestAction.Decline)
+                {
+                    var loadSpan = new SupportRepresentativeLoadSpan(false);
+                    loadSpan.DisplayName.Load = true;
+
+                    List<IApprover> approvers = ApproverCollectionService.GetCurrentApprovers(CurrentIncident);
+                    if (approvers.Contains(Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative))
+                    {
+                        approver = null;
+                        overrider = new SupportRepresentative(Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier, loadSpan);
+                    }
+                    else if (approvers.Count > 1)
+                    {
+                        overrider = SelectedOverrider;
+                    }
+                    else if (approvers.Count == 1)
+                    {
+                        overrider = approvers[0];
+                    }
+                }
+
+                switch ((int)action)
+                {
+                    case ApprovalRequestAction.Approve:
+                        IncidentService.ApproveApproval(incident, overrider, approver, comment);
+                        break;
+                    case ApprovalRequestAction.Decline:
+                        IncidentService.DeclineApproval(incident, overrider, approver, comment);
+                        break;
+                    case ApprovalRequestAction.CommentOny:
+                        IncidentService.CommentOnApproval(incident, Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative, comment);
+                        break;
+                    case ApprovalRequestAction.CancelApproval:
+                        CancelApproval(incident, comment);
+                        break;
+                }
+
+                // A comment leaves the approval open; an approval or a decline closes the bar.
+                if (action == ApprovalRequestAction.CommentOny)
+                {
+                    uxDropDownList_ApprovalActions.ClearSelection();
+                    uxTextBox_ApprovalComment.Text = string.Empty;
+                    RefreshHistory();
+                }
+                else if (action == ApprovalRequestAction.Approve || action == ApprovalRequestAction.Decline)
+                {
+                    uxDropDownList_ApprovalActions.Visible = false;
+                    uxDropDownList_CurrentApprovers.Visible = false;
+                    uxSpan_ApporverOverride.Visible = false;
+                    uxLabel_CurrentApprover.Visible = false;
+                    uxLabel_ApprovalBarText.Text = "Action Submitted.";
+                    uxButton_CloseWindow.Visible = true;
+                    uxButton_CloseWindow.Enabled = true;
+                }
+            }
+            else if (uxButton_CancelApprovals.Visible)
+            {
+                CancelApproval(incident, comment);
+            }
+        }
+
+        /// <summary>
+        /// Cancels the approvals and reloads the incident (the redirect ends the response).
+        /// </summary>
+        private void CancelApproval(Incident incident, string comment)
+        {
+            IncidentService.CancelApproval(incident, Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative, comment);
+            Response.Redirect(string.Format("{0}?ID={1}", Request.Url.AbsolutePath, CurrentIncident.Identifier), true);
+        }
+
+        /// <summary>
+        /// Starts the approvals that the incident's SLA asks for, then shows the incident as they
+        /// left it.
+        /// </summary>
+        protected void uxButton_InitiateApprovals_Click(Object sender, EventArgs e)
+        {
+            // The fields copied back onto the page's incident below.
+            IncidentLoadSpan ls = new IncidentLoadSpan(false);
+            ls.Status.Label.Load = true;
+            ls.Status.Type.Load = true;
+            ls.IsPendingApproval.Load = true;
+            ls.CurrentApprovalWorkflowGuid.Load = true;
+            ls.CurrentApprovalCycle.Name.Load = true;
+
+            Incident incident = new Incident(CurrentIncident.Identifier, ls);
+
+            IncidentService.InitiateApprovals(incident, new SupportRepresentative(Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.Identifier));
+
+            CurrentIncident.Status = incident.Status;
+            CurrentIncident.CurrentApprovalWorkflowGuid = incident.CurrentApprovalWorkflowGuid;
+            CurrentIncident.CurrentApprovalCycle = incident.CurrentApprovalCycle;
+
+            LoadFieldValues();
+            allowEditLoaded = false;
+            InitializeUI();
+            RefreshHistory();
+        }
+        #endregion
     }
 }
