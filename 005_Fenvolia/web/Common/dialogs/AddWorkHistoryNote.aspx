@@ -31,7 +31,7 @@
 <asp:DropDownList ID="uxDropDownList_LineItems" runat="server" OnSelectedIndexChanged="uxDropDownList_LineItems_SelectedIndexChanged" />
 <asp:Panel ID="uxPanel_AddLineItemLink" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddLineItem" runat="server" OnClick="uxLinkButton_AddLineItem_Click" />
-<input type="button" id="btnOk" runat="server" value="Ok" />
+<input type="button" id="btnOk" runat="server" value="Ok" OnServerClick="btnOK_Click" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />
 <input type="hidden" id="txtHistoryType" runat="server" />
 <input type="hidden" id="txtEntryID" runat="server" />
