@@ -14,7 +14,7 @@
 <asp:RadioButton ID="addNewCompany" runat="server" Text="add New Company" />
 <asp:RadioButton ID="noCompany" runat="server" Text="no Company" />
 <table><tr id="uxtr_SearchExistingCompanies1" runat="server"><td></td></tr></table>
-<uc:CompanySelect ID="uxCompanySelect" runat="server" />
+<uc:CompanySelect ID="uxCompanySelect" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 <table><tr id="uxtr_AddNewCompany" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtCompanyName" runat="server" />
@@ -26,7 +26,7 @@
 <asp:TextBox ID="txtCompanyLocation" runat="server" />
 <table><tr id="uxtr_NoCompany" runat="server"><td></td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
-<input type="button" id="btnOK" runat="server" value="OK" />
+<input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 </form>
 </body>
