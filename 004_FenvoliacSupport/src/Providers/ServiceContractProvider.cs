@@ -39,8 +39,7 @@ namespace Fenvolia.cSupport.Providers
 			internal const String ID_SERVICE_CONTRACT = "ID_SERVICE_CONTRACT";
 			private const String ID_SERVICE_CONTRACT_TEMPLATE = "ID_SERVICE_CONTRACT_TEMPLATE";
 			private const String CONTACT_TYPE = "CONTACT_TYPE";
-			// The date column of SERVICE_CONTRACT_BLOCK_DATES (the templates' table names it DATE).
-			internal const String DATE = "BLOCK_DATE";
+			internal const String DATE = "DATE";
 
 			/// <summary>
 			/// The SERVICE_CONTRACTS table, the key of SERVICE_CONTRACTS and of SERVICE_CONTRACT_STATUSES, the status column of
