@@ -1366,6 +1366,7 @@ CREATE TABLE [dbo].[WH_LABELS] (
 )
 GO
 CREATE TABLE [dbo].[CHANGE_CUSTOM_FIELDS] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
  [CHANGE_NUMBER] nvarchar(255) NULL,
  [DATA] nvarchar(255) NULL,
@@ -1642,7 +1643,34 @@ CREATE TABLE [dbo].[PURCHASE_CURRENT_CUSTOMER_APPROVERS] (
 GO
 CREATE TABLE [dbo].[XXQUERYARCHIVEDINCIDENTS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
- [SLA] varchar(50) NULL
+ [Company] varchar(50) NULL,
+ [Customer] varchar(102) NULL,
+ [Location] varchar(50) NULL,
+ [Email] varchar(125) NULL,
+ [Department] varchar(50) NULL,
+ [Phone] varchar(50) NULL,
+ [Address] varchar(360) NULL,
+ [CustomerNumber] nchar(10) NULL,
+ [IncidentNumber] nchar(10) NULL,
+ [Priority] varchar(10) NULL,
+ [Assignee] varchar(101) NULL,
+ [Group] varchar(255) NULL,
+ [SLA] varchar(50) NULL,
+ [DateFollowup] datetime NULL,
+ [Source] varchar(50) NULL,
+ [DateOpened] datetime2 NULL,
+ [DateClosed] datetime2 NULL,
+ [Author] varchar(101) NULL,
+ [ClosedBy] varchar(101) NULL,
+ [Category1] varchar(50) NULL,
+ [Category2] varchar(50) NULL,
+ [Category3] varchar(50) NULL,
+ [Category4] varchar(50) NULL,
+ [Category5] varchar(50) NULL,
+ [Description] nvarchar(max) NULL,
+ [Resolution] nvarchar(max) NULL,
+ [RouteCount] int NULL,
+ [EscalationCount] int NULL
 )
 GO
 CREATE TABLE [dbo].[ASSET_AUDIT_HISTORY] (
@@ -2400,7 +2428,7 @@ CREATE TABLE [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_CONFIGURATION_ITEM] int NULL,
  [ID_FIELD] int NULL,
- [VALUE] nvarchar(max) NULL
+ [DATA] nvarchar(max) NULL
 )
 GO
 CREATE TABLE [dbo].[CUSTOMER_AUDIT_HISTORY] (
@@ -3175,6 +3203,7 @@ CREATE TABLE [dbo].[PURCHASES] (
  [ID_REP_RECIPIENT] int NULL,
  [ID_REP_BILL_TO] int NULL,
  [ID_COST_CENTER] int NULL,
+ [ID_JOB_FUNCTION] int NULL,
  [ID_CURRENT_APPROVAL_CYCLE] int NULL,
  [ID_SOURCE_INCIDENT] int NULL,
  [ID_SOURCE_PROBLEM] int NULL,
@@ -3846,6 +3875,7 @@ CREATE TABLE [dbo].[CONFIGURATION_ITEM_GROUPS_WITH_ACCESS] (
 )
 GO
 CREATE TABLE [dbo].[INC_LOAD_BAL_ROUTE_HISTORY] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_INCIDENT] int NULL,
  [ID_ASSIGNEE] int NULL
 )
@@ -3870,6 +3900,7 @@ CREATE TABLE [dbo].[INCIDENT_WORKFLOWS] (
 )
 GO
 CREATE TABLE [dbo].[EUD_INCIDENT_STATUSES_TO_DISPLAY] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_STATUS] int NULL,
  [ID_CONFIG_EUD] int NULL
 )
@@ -3896,11 +3927,13 @@ CREATE TABLE [dbo].[KBASE_CUSTOM_FIELDS] (
 )
 GO
 CREATE TABLE [dbo].[EUD_REP_LOCATIONS_TO_DISPLAY] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_LOCATION] int NULL,
  [ID_CONFIG_EUD] int NULL
 )
 GO
 CREATE TABLE [dbo].[EUD_CHANGE_REP_LOCATIONS_TO_DISPLAY] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_LOCATION] int NULL,
  [ID_CONFIG_EUD] int NULL
 )
@@ -3908,7 +3941,8 @@ GO
 CREATE TABLE [dbo].[REP_DASHBOARDS] (
  [ID_REP] int NULL,
  [ID_DASHBOARD] int NULL,
- [POSITION] int NULL
+ [POSITION] int NULL,
+ [ID_QUERY] int NULL
 )
 GO
 CREATE TABLE [dbo].[GROUP_DASHBOARDS] (
@@ -3939,6 +3973,7 @@ CREATE TABLE [dbo].[PROBLEM_LOAD_BALANCE_ROUTE_HISTORY] (
 )
 GO
 CREATE TABLE [dbo].[EUD_PROBLEM_STATUSES_TO_DISPLAY] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_STATUS] int NULL,
  [ID_CONFIG_EUD] int NULL
 )
@@ -4093,10 +4128,11 @@ GO
 CREATE TABLE [dbo].[SERVICE_CONTRACT_BLOCK_DATES] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_SERVICE_CONTRACT] int NULL,
- [BLOCK_DATE] datetime NULL
+ [DATE] datetime NULL
 )
 GO
 CREATE TABLE [dbo].[EUD_SERVICE_CONTRACT_STATUSES_TO_DISPLAY] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_STATUS] int NULL,
  [ID_CONFIG_EUD] int NULL
 )
@@ -5046,6 +5082,23 @@ SET NOCOUNT ON
 -- the category and its ancestors, root first
 SELECT c.* FROM [dbo].[CATEGORIES] c WHERE c.[ID] IN (SELECT [ID] FROM [dbo].[fn_GetCategoryAncestry](@id)) ORDER BY c.[CAT_LEVEL]
 GO
+CREATE PROCEDURE [dbo].[GET_CATEGORY_CHILDREN_HIERARCHY]
+@id int = NULL
+AS
+SET NOCOUNT ON
+-- every category below the category (not the category itself), level by level
+SELECT c.* FROM [dbo].[CATEGORIES] c WHERE c.[ID] IN (SELECT [ID] FROM [dbo].[fn_GetCategoryChildHeirarchy](@id)) AND c.[ID] <> @id ORDER BY c.[CAT_LEVEL], c.[ID]
+GO
+CREATE PROCEDURE [dbo].[GET_CATEGORY_STRUCTURE_STRING]
+@incidentID int = NULL
+AS
+SET NOCOUNT ON
+-- The incident's category as the <category> tag shows it: its path from the root, joined with " - " as Category.ToString
+-- joins it. One row, or none when the incident has no category.
+SELECT f.[LEVEL1] + ISNULL(N' - ' + f.[LEVEL2], N'') + ISNULL(N' - ' + f.[LEVEL3], N'') + ISNULL(N' - ' + f.[LEVEL4], N'') + ISNULL(N' - ' + f.[LEVEL5], N'') AS [CATEGORY]
+FROM [dbo].[INCIDENTS] i INNER JOIN [dbo].[fn_GetCategories]() f ON f.[ID] = i.[ID_CATEGORY]
+WHERE i.[ID] = @incidentID
+GO
 CREATE PROCEDURE [dbo].[GET_CHANGE_CUSTOM_FIELDS]
 @changeID int = NULL,
 @eudID int = NULL
@@ -5061,6 +5114,44 @@ WHERE ISNULL(d.[PENDING_DELETION], 0) = 0
  AND (d.[ID_COLLECTION] IN (SELECT c.[ID] FROM [dbo].[CUSTOM_FIELD_COLLECTIONS] AS c WHERE c.[TYPE] IN (7)) OR v.[ID_FIELD] IS NOT NULL)
  AND (@eudID IS NULL OR @eudID <= 0 OR d.[ID] IN (SELECT a.[ID_CUSTOM_FIELD_DEF] FROM [dbo].[EUD_CUSTOM_FIELD_ACCESS] AS a WHERE a.[ID_CONFIG_EUD] = @eudID))
 ORDER BY d.[POS], d.[ID]
+GO
+CREATE PROCEDURE [dbo].[GET_CORRESPONDENCE_CUSTOMER]
+@id int = NULL
+AS
+SET NOCOUNT ON
+-- The messages sent to or from the customer, newest first.
+SELECT m.* FROM [dbo].[EMAIL_MESSAGE] m
+WHERE m.[ID_CUSTOMER] = @id OR m.[ID] IN (SELECT r.[ID_EMAIL_MESSAGE] FROM [dbo].[EMAIL_RECIPIENTS] r WHERE r.[ID_CUSTOMER] = @id)
+ORDER BY m.[DT_MESSAGE] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_CORRESPONDENCE_EMAIL_ATTACHMENT_FOR_DOWNLOAD]
+@attachmentID int = NULL
+AS
+SET NOCOUNT ON
+SELECT * FROM [dbo].[EMAIL_ATTACHMENTS] WHERE [ID] = @attachmentID
+GO
+CREATE PROCEDURE [dbo].[GET_CORRESPONDENCE_FOR_COMPANY]
+@id int = NULL
+AS
+SET NOCOUNT ON
+-- The messages sent to or from the company's customers, newest first.
+SELECT m.* FROM [dbo].[EMAIL_MESSAGE] m
+WHERE m.[ID_CUSTOMER] IN (SELECT c.[ID] FROM [dbo].[CUSTOMERS] c WHERE c.[ID_COMPANY] = @id)
+ OR m.[ID] IN (SELECT r.[ID_EMAIL_MESSAGE] FROM [dbo].[EMAIL_RECIPIENTS] r INNER JOIN [dbo].[CUSTOMERS] c ON c.[ID] = r.[ID_CUSTOMER] WHERE c.[ID_COMPANY] = @id)
+ORDER BY m.[DT_MESSAGE] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_CORRESPONDENCE_INCIDENT]
+@id int = NULL
+AS
+SET NOCOUNT ON
+-- The incident's messages, newest first.
+SELECT m.* FROM [dbo].[EMAIL_MESSAGE] m WHERE m.[ID_INCIDENT] = @id ORDER BY m.[DT_MESSAGE] DESC
+GO
+CREATE PROCEDURE [dbo].[GET_CORRESPONDENCE_TEMPLATE_ATTACHMENT_FOR_DOWNLOAD]
+@attachmentID int = NULL
+AS
+SET NOCOUNT ON
+SELECT * FROM [dbo].[EMAIL_ATTACHMENT_TEMPLATE] WHERE [ID] = @attachmentID
 GO
 CREATE PROCEDURE [dbo].[GET_CURRENT_SLA_STAT_FOR_INCIDENT]
 @incidentIdentifier int = NULL
@@ -5216,7 +5307,7 @@ SELECT f.[ID], f.[ID] AS [ID_FIELD], f.[ID_COLLECTION], f.[TYPE], f.[LABEL], f.[
   WHEN 7 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[CHANGE_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[CHANGE_NUMBER] = @strOwnerNumber)
   WHEN 8 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[PURCHASE_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[PURCHASE_NUMBER] = @strOwnerNumber)
   WHEN 9 THEN (SELECT TOP 1 v.[VALUE] FROM [dbo].[SERVICE_CONTRACT_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_SERVICE_CONTRACT] = @intOwnerID)
-  WHEN 10 THEN (SELECT TOP 1 v.[VALUE] FROM [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_CONFIGURATION_ITEM] = @intOwnerID)
+  WHEN 10 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_CONFIGURATION_ITEM] = @intOwnerID)
   WHEN 11 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[KBASE_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_KBASE] = @intOwnerID) END AS [DATA]
 FROM [dbo].[CUSTOM_FIELD_DEFS] AS f
 WHERE f.[ID_COLLECTION] = @intCollectionID AND ISNULL(f.[PENDING_DELETION], 0) = 0
@@ -5260,7 +5351,7 @@ IF @tinyintCollectionType = 9
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
  WHERE v.[ID_SERVICE_CONTRACT] = @intOwnerID ORDER BY d.[POS], v.[ID_FIELD]
 IF @tinyintCollectionType = 10
- SELECT v.[ID_FIELD], v.[VALUE] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] AS v
+ SELECT v.[ID_FIELD], v.[DATA], d.[LABEL], d.[TYPE] FROM [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] AS v
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
  WHERE v.[ID_CONFIGURATION_ITEM] = @intOwnerID ORDER BY d.[POS], v.[ID_FIELD]
 IF @tinyintCollectionType = 11
@@ -5754,6 +5845,16 @@ AS
 SET NOCOUNT ON
 SELECT * FROM [dbo].[LOCATIONS] WHERE (@id_location IS NULL OR [ID] = @id_location)
 GO
+CREATE PROCEDURE [dbo].[GET_NEXT_ESCALATION]
+@incidentID int = NULL
+AS
+SET NOCOUNT ON
+-- The <next escalation> tag: the date and, after it, the time at which the incident's current SLA matrix escalates next
+-- (style 101, mm/dd/yyyy, and 108, hh:mi:ss). No row when the incident has no current matrix or no next escalation.
+SELECT CONVERT(nvarchar(10), m.[NEXT_ESCALATION_DATE], 101) AS [NEXT_ESCALATION_DATE], N' ' + CONVERT(nvarchar(8), m.[NEXT_ESCALATION_DATE], 108) AS [NEXT_ESCALATION_TIME]
+FROM [dbo].[INCIDENTS] i INNER JOIN [dbo].[SLA_MATRIX] m ON m.[ID] = i.[ID_CURRENT_SLA_MATRIX]
+WHERE i.[ID] = @incidentID AND m.[NEXT_ESCALATION_DATE] IS NOT NULL
+GO
 CREATE PROCEDURE [dbo].[GET_NEXT_CUSTOM_NUMBER]
 @customNumber nvarchar(15) = NULL OUTPUT,
 @intSourceType int = NULL
@@ -6008,6 +6109,22 @@ CREATE PROCEDURE [dbo].[GET_ROLES_BY_REP_ID]
 AS
 SET NOCOUNT ON
 SELECT [ROLES] FROM [dbo].[AUTHORIZATION_ROLES] WHERE [ID_REP] = @id AND [ROLES] IS NOT NULL
+GO
+CREATE PROCEDURE [dbo].[GET_SERVICE_CONTRACT_CUSTOM_FIELDS]
+@serviceContractID int = NULL,
+@eudID int = NULL
+AS
+SET NOCOUNT ON
+-- The work item's custom fields: every field of its custom field collection (collection
+-- type 9) and any other field holding a value for it, with the value in DATA ('' when
+-- none), in display order. With an end-user desktop (@eudID > 0) only the fields that desktop may see.
+SELECT d.[ID], d.[ID] AS [ID_FIELD], d.[ID_COLLECTION], d.[TYPE], d.[LABEL], d.[REQUIRED], d.[REQUIRED_ON_CLOSE], d.[POS], ISNULL(d.[OPTIONS], N'') AS [OPTIONS], d.[DEFAULT_VALUE], d.[AVAILABLE_TO_CUSTOMERS], ISNULL(v.[VALUE], N'') AS [DATA]
+FROM [dbo].[CUSTOM_FIELD_DEFS] AS d
+LEFT OUTER JOIN [dbo].[SERVICE_CONTRACT_CUSTOM_FIELDS] AS v ON v.[ID_FIELD] = d.[ID] AND v.[ID_SERVICE_CONTRACT] = @serviceContractID
+WHERE ISNULL(d.[PENDING_DELETION], 0) = 0
+ AND (d.[ID_COLLECTION] IN (SELECT c.[ID] FROM [dbo].[CUSTOM_FIELD_COLLECTIONS] AS c WHERE c.[TYPE] IN (9)) OR v.[ID_FIELD] IS NOT NULL)
+ AND (@eudID IS NULL OR @eudID <= 0 OR d.[ID] IN (SELECT a.[ID_CUSTOM_FIELD_DEF] FROM [dbo].[EUD_CUSTOM_FIELD_ACCESS] AS a WHERE a.[ID_CONFIG_EUD] = @eudID))
+ORDER BY d.[POS], d.[ID]
 GO
 CREATE PROCEDURE [dbo].[GET_SLA_HISTORY]
 @incidentNumber varchar(10) = NULL
@@ -7706,9 +7823,9 @@ END
 IF @tinyintCollectionType = 10
 BEGIN
  IF EXISTS (SELECT 1 FROM [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] WHERE [ID_FIELD] = @intFieldID AND [ID_CONFIGURATION_ITEM] = @intOwnerID)
-  UPDATE [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] SET [VALUE] = @strValue WHERE [ID_FIELD] = @intFieldID AND [ID_CONFIGURATION_ITEM] = @intOwnerID
+  UPDATE [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] SET [DATA] = @strValue WHERE [ID_FIELD] = @intFieldID AND [ID_CONFIGURATION_ITEM] = @intOwnerID
  ELSE
-  INSERT INTO [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] ([ID_FIELD], [ID_CONFIGURATION_ITEM], [VALUE]) VALUES (@intFieldID, @intOwnerID, @strValue)
+  INSERT INTO [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] ([ID_FIELD], [ID_CONFIGURATION_ITEM], [DATA]) VALUES (@intFieldID, @intOwnerID, @strValue)
 END
 IF @tinyintCollectionType = 11
 BEGIN
