@@ -11,36 +11,8 @@ using Xunit;
 
 namespace Fenvolia.cSupport.Setup.Tests
 {
-	/// <summary>A display for the wizard's screens: an X server of its own (Xvfb), named by DISPLAY for this process.</summary>
-	public sealed class VirtualDisplay : IDisposable
-	{
-		private readonly Process server;
-
-		public VirtualDisplay()
-		{
-			int number = 100;
-			while (File.Exists("/tmp/.X" + number + "-lock"))
-			{
-				number++;
-			}
-			this.server = Process.Start(new ProcessStartInfo("Xvfb", ":" + number + " -nolisten tcp") { UseShellExecute = false, RedirectStandardError = true });
-			for (int i = 0; i < 100 && !File.Exists("/tmp/.X11-unix/X" + number); i++)
-			{
-				Thread.Sleep(100);
-			}
-			Environment.SetEnvironmentVariable("DISPLAY", ":" + number);
-		}
-
-		public void Dispose()
-		{
-			// Stopped with SIGTERM, so that it takes its lock file and socket away.
-			Process.Start("kill", this.server.Id.ToString()).WaitForExit();
-			this.server.WaitForExit();
-		}
-	}
-
 	/// <summary>The database login screen's checks of the SQL Server it is given.</summary>
-	public class FullTextCheckTests : IClassFixture<VirtualDisplay>
+	public class FullTextCheckTests
 	{
 		[Fact]
 		public void DatabaseLoginScreenFindsFullTextSearchInstalled()

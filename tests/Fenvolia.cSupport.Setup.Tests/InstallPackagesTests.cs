@@ -16,55 +16,17 @@ namespace Fenvolia.cSupport.Setup.Tests
 	/// <summary>
 	/// The rep client and the application root that cSupportSetup.exe carries, installed by the
 	/// install screen's own steps in HandleInstall's order on an IIS 7 host (the IIS stand-in, in a
-	/// store of this test) and removed by its uninstall steps. The screens are WinForms controls: a
-	/// display from Xvfb is started when there is none.
+	/// store of this test) and removed by its uninstall steps. The screens are WinForms controls, shown
+	/// on the display that tests/run gives the tests.
 	/// </summary>
-	public class InstallPackagesTests : IClassFixture<InstallPackagesTests.Display>, IDisposable
+	public class InstallPackagesTests : IDisposable
 	{
-		public class Display : IDisposable
-		{
-			private readonly Process _xvfb;
-
-			public Display()
-			{
-				if (!string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")))
-				{
-					return;
-				}
-				for (int number = 90; number < 190 && _xvfb == null; number++)
-				{
-					if (File.Exists("/tmp/.X" + number + "-lock"))
-					{
-						continue;
-					}
-					Process xvfb = Process.Start(new ProcessStartInfo("Xvfb", ":" + number + " -nolisten tcp -screen 0 1024x768x24") { UseShellExecute = false, RedirectStandardError = true });
-					for (int i = 0; i < 100 && !xvfb.HasExited && !File.Exists("/tmp/.X11-unix/X" + number); i++)
-					{
-						Thread.Sleep(100);
-					}
-					if (!xvfb.HasExited)
-					{
-						_xvfb = xvfb;
-						Environment.SetEnvironmentVariable("DISPLAY", ":" + number);
-					}
-				}
-			}
-
-			public void Dispose()
-			{
-				if (_xvfb != null && !_xvfb.HasExited)
-				{
-					_xvfb.Kill();
-				}
-			}
-		}
-
 		private const string WebSite = "Default Web Site";
 		private readonly string _root = Path.Combine(Path.GetTempPath(), "setup-install-" + Guid.NewGuid().ToString("N"));
 		private readonly string _store;
 		private readonly string _storeBefore;
 
-		public InstallPackagesTests(Display display)
+		public InstallPackagesTests()
 		{
 			Directory.CreateDirectory(_root);
 			_store = Path.Combine(_root, "applicationHost.xml");

@@ -19,7 +19,7 @@ CREATE TABLE [dbo].[ASSET] (
  [KEY] nvarchar(255) NULL,
  [CONTACT] nvarchar(255) NULL,
  [NAME] nvarchar(255) NULL,
- [GUID] tinyint NULL,
+ [GUID] uniqueidentifier NULL,
  [ID_KEY_STRING] int NULL,
  [ID_HOST_STRING] int NULL,
  [LOCATION] nvarchar(255) NULL,
@@ -975,7 +975,7 @@ GO
 CREATE PROCEDURE [dbo].[INSERT_ASSET]
 @KEY_STRING nvarchar(4000) = NULL,
 @HOST_STRING nvarchar(4000) = NULL,
-@GUID tinyint = NULL,
+@GUID uniqueidentifier = NULL,
 @NAME nvarchar(255) = NULL,
 @CONTACT nvarchar(255) = NULL,
 @LOCATION nvarchar(255) = NULL,

@@ -663,7 +663,7 @@ CREATE TABLE [dbo].[DYNAMIC_ASSET_SCANS] (
  [TITLE] nvarchar(50) NULL,
  [MACHINE_NAME] nvarchar(50) NULL,
  [ID_REP] int NULL,
- [SCAN] nvarchar(max) NULL,
+ [SCAN] varbinary(max) NULL,
  [PENDING_DELETION] bit NULL DEFAULT 0,
  [ASSET_TYPES] int NULL
 )
@@ -2748,7 +2748,7 @@ CREATE TABLE [dbo].[INCIDENT_TEMPLATES_ATTACHMENTS] (
 GO
 CREATE TABLE [dbo].[INCIDENT_WORKFLOW_GROUP_RELATIONSHIP] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
- [WORKFLOW_GROUP_GUID] varchar(16) NULL,
+ [WORKFLOW_GROUP_GUID] uniqueidentifier NULL,
  [ID_INCIDENT] int NULL,
  [ID_INCIDENT_WORKFLOW] int NULL,
  [ID_GROUP] int NULL
@@ -2779,7 +2779,7 @@ CREATE TABLE [dbo].[INVENTORY_SCAN_DEFINITIONS] (
  [LAST_RUN] datetime NULL,
  [ENABLE_AUTO_ASSET_CREATE] bit NULL DEFAULT 0,
  [POPULATE_ASSET_SERIAL_NUMBER] bit NULL DEFAULT 0,
- [GUID] nvarchar(max) NULL,
+ [GUID] uniqueidentifier NULL,
  [IP_ADDRESSES_INCLUDED] nvarchar(max) NULL,
  [IP_ADDRESSES_EXCLUDED] nvarchar(max) NULL,
  [IP_HOSTS] nvarchar(max) NULL,
@@ -2899,7 +2899,7 @@ CREATE TABLE [dbo].[PORTAL_COMPONENTS] (
  [DISPLAY] bit NULL DEFAULT 0,
  [NAME] nvarchar(50) NULL,
  [PARAM_1] nvarchar(250) NULL,
- [PARAM_2] varbinary(max) NULL,
+ [PARAM_2] nvarchar(max) NULL,
  [TYPE] int NULL,
  [ID_REP] int NULL
 )
@@ -3344,7 +3344,7 @@ CREATE TABLE [dbo].[QUERIES] (
  [SUBFOLDER] nvarchar(50) NULL,
  [MODULE] int NULL,
  [ID_AUTHOR] int NULL,
- [SERIALIZED_QUERY] varbinary(max) NULL,
+ [SERIALIZED_QUERY] nvarchar(max) NULL,
  [TEAM_QUERY] bit NULL DEFAULT 0,
  [REP_GROUP_ACCESS_TABLE] nvarchar(255) NULL
 )
@@ -3728,7 +3728,7 @@ CREATE TABLE [dbo].[SOFTWARE_TITLES] (
 GO
 CREATE TABLE [dbo].[SQL_REPORT_PERMISSIONS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
- [ID_SQL_REPORT] nvarchar(16) NULL,
+ [ID_SQL_REPORT] uniqueidentifier NULL,
  [ID_REP_GROUP] int NULL
 )
 GO
@@ -3774,7 +3774,7 @@ CREATE TABLE [dbo].[URGENCY] (
 GO
 CREATE TABLE [dbo].[USER_AVATAR_IMAGES] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
- [IMAGE_DATA] nvarchar(max) NULL
+ [IMAGE_DATA] varbinary(max) NULL
 )
 GO
 CREATE TABLE [dbo].[VENDOR_PRODUCTS] (
@@ -6958,7 +6958,7 @@ CREATE PROCEDURE [dbo].[SAVE_DYNAMIC_ASSET_SCAN]
 @timeStamp datetime = NULL,
 @machineName nvarchar(15) = NULL,
 @repID int = NULL,
-@scan nvarchar(max) = NULL
+@scan varbinary(max) = NULL
 AS
 SET NOCOUNT ON
 -- A new scan; RETURN gives its ID.
@@ -8047,7 +8047,7 @@ CREATE PROCEDURE [dbo].[WORKFLOW_TEMPLATE_SAVE]
 @defaultMappingID int = NULL,
 @hierarchyCreationRelationship tinyint = NULL,
 @relatedTemplateID int = NULL,
-@loadBalancedRouteMethod tinyint = NULL,
+@loadBalancedRouteMethod int = NULL,
 @loadBalancedRouteGroupID int = NULL,
 @loadBalancedRouteLocationID int = NULL
 AS
