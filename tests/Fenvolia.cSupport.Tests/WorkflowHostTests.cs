@@ -27,6 +27,9 @@ namespace Fenvolia.cSupport.Tests
 		/// <summary>The agent manager started and stopped as the service's host does, with logging at Information.</summary>
 		private sealed class StartedManager : AgentManagerService
 		{
+			// The module that the fixture read before SysConfig loaded (a second read of the section returns nothing then).
+			private readonly ILoggingManagementConfigurationProvider logging = LoggingManager.ConfigurationProvider;
+
 			public void Start()
 			{
 				this.OnStart(new string[0]);
@@ -39,7 +42,8 @@ namespace Fenvolia.cSupport.Tests
 
 			protected override void OnConfigurationLoaded()
 			{
-				LoggingManager.ConfigurationProvider.GetConfig().Level = LogEntryLevel.Informational;
+				LoggingManager.ConfigurationProvider = this.logging;
+				this.logging.GetConfig().Level = LogEntryLevel.Informational;
 				base.OnConfigurationLoaded();
 			}
 		}

@@ -31,7 +31,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				File.Copy(dll, Path.Combine(bin, Path.GetFileName(dll)), true);
 			}
-			Run("mcs", "-nologo -warn:0 -out:\"" + Path.Combine(bin, "Fenvolia.WebHost.exe") + "\" -r:System.Web.dll \"" + Path.Combine(repo, "stubs", "XspHost", "XspHost.cs") + "\"", repo);
+			Run("mcs", "-nologo -warn:0 -out:\"" + Path.Combine(bin, "Fenvolia.WebHost.exe") + "\" -r:System.Web.dll -r:System.ServiceModel.dll \"" + Path.Combine(repo, "stubs", "XspHost", "XspHost.cs") + "\"", repo);
 
 			TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 			free.Start();
