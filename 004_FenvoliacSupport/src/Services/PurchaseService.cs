@@ -1429,6 +1429,7 @@ namespace Fenvolia.cSupport.Services
             purchase.LoadSpan.Status.Label.Load = true;
             purchase.LoadSpan.CustomerRecipient.PurchasingApprovalCycle.Load = true;
             purchase.LoadSpan.CustomerRecipientCompany.PurchasingApprovalCycle.Load = true;
+            purchase.LoadSpan.Template.ApprovalCycle.Load = true;
             purchase.LoadSpan.CreatedDate.Load = true;
             
             // Determine if one of the approval cycles is applicable to this purchase.
