@@ -145,10 +145,10 @@ namespace Fenvolia.cSupport.Providers.Generated
 						values.Append("@ChangeNumber,");
 					}
 
-					// The enum is sent as an Int16 parameter, matching the TYPE column.
+					// The event is sent as its long value (the struct itself does not convert) in an Int16 parameter, matching the TYPE column.
 					if (changeNotification.LoadSpan.ChangeEvent.State == LoadSpanState.Dirty)
 					{
-						DataAccessService.AddParameter("@ChangeEvent", DataDefinitionsBase.ChangeEventColumn, changeNotification.ChangeEvent);
+						DataAccessService.AddParameter("@ChangeEvent", DataDefinitionsBase.ChangeEventColumn, (long)changeNotification.ChangeEvent);
 
 						sql.AppendFormat("[{0}],", DataDefinitionsBase.ChangeEvent);
 						values.Append("@ChangeEvent,");
@@ -361,7 +361,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeNotification.LoadSpan.ChangeEvent.State == LoadSpanState.Dirty)
 				{
-					DataAccessService.AddParameter("@ChangeEvent", DataDefinitionsBase.ChangeEventColumn, changeNotification.ChangeEvent);
+					DataAccessService.AddParameter("@ChangeEvent", DataDefinitionsBase.ChangeEventColumn, (long)changeNotification.ChangeEvent);
 
 					sql.AppendFormat("[{0}]{1}", DataDefinitionsBase.ChangeEvent, " = @ChangeEvent,");
 				}
