@@ -13,6 +13,7 @@ namespace Fenvolia.cSupport.Tests
 	/// The approval workflow service that the c.Support Agent Manager hosts when it starts. Mono's
 	/// System.Workflow assemblies are empty, so here the workflow runtime behind it can't run.
 	/// </summary>
+	[Trait("Process", "Own")]
 	public class WorkflowHostTests : IClassFixture<AgentDatabase>
 	{
 		private const string Address = "net.pipe://localhost/Fenvolia.cSupport/WorkflowService";
