@@ -134,6 +134,27 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void An_agreement_saved_as_the_wizard_saves_it_opens_with_its_settings()
+		{
+			// Its booleans go as NChar(1) 'T'/'F' into bit columns; its times and thresholds as numbers.
+			Fenvolia.cSupport.Data.Proxy.SLAData sla = new Fenvolia.cSupport.Data.Proxy.SLAData();
+			sla.Name = "Wizard " + Tag();
+			sla.RequireApproval = true;
+			sla.SendResolutionToCustOnClose = true;
+			sla.MonStartTime = 800;
+			sla.IP1ExceedSLAThreshold = 48 * 60;
+			int id;
+			using (Fenvolia.cSupport.Data.Proxy.SLAProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SLAProxyService())
+			{
+				id = proxy.SaveSLA(sla);
+			}
+
+			ServiceLevelAgreement saved = ServiceLevelAgreementService.Get(id, new ServiceLevelAgreementLoadSpan(true));
+			Assert.Equal(new object[] { sla.Name, false, true, true, 800, 2880 },
+				new object[] { saved.Name, saved.IsDefault, saved.ApprovalRequired, saved.IncludeResolutionInClosureNotification, saved.MondayStartTime, saved.LowPriorityThreshold });
+		}
+
+		[Fact]
 		public void Every_procedure_the_code_calls_is_in_the_scripts()
 		{
 			string scripts = string.Join("\n", new[] { "Latest.cSupport_Archive", "Latest.cAsset", "Latest.cSurvey", "Latest.cSupport", "Latest.cSupport_Workflow" }
@@ -166,6 +187,142 @@ namespace Fenvolia.cSupport.Setup.Tests
 				}
 			}
 			Assert.Empty(missing);
+		}
+
+		[Fact]
+		public void Every_parameter_the_code_passes_to_a_procedure_is_declared_by_it_with_a_type_that_carries_it()
+		{
+			// Each procedure's parameters (of any database that defines it) and the kind of value each declared type takes.
+			Dictionary<string, Dictionary<string, string>> declared = new Dictionary<string, Dictionary<string, string>>(StringComparer.OrdinalIgnoreCase);
+			foreach (string name in new[] { "Latest.cSupport_Archive", "Latest.cAsset", "Latest.cSurvey", "Latest.cSupport", "Latest.cSupport_Workflow" })
+			{
+				foreach (Match procedure in Regex.Matches(SqlServices.ReadScriptResource("Fenvolia.Create_Scripts." + name + ".sql"), @"CREATE\s+PROCEDURE\s+(?:\[?dbo\]?\.)?\[?(\w+)\]?(.*?)\n\s*AS\b", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+				{
+					if (!declared.ContainsKey(procedure.Groups[1].Value))
+					{
+						declared[procedure.Groups[1].Value] = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+					}
+					foreach (Match parameter in Regex.Matches(procedure.Groups[2].Value, @"@(\w+)\s+\[?(\w+)"))
+					{
+						declared[procedure.Groups[1].Value][parameter.Groups[1].Value] = Kind(parameter.Groups[2].Value);
+					}
+				}
+			}
+
+			// The parameters added (AddParameter, AddInputParameter, a file's own Add...ParameterForProc) since the last
+			// ClearParameters, method or run, handed to the next CommandType.StoredProcedure run; a run with none added
+			// (a retry, another case of a switch) sends those of the run before.
+			List<string> faults = new List<string>();
+			foreach (string part in new[] { "004_FenvoliacSupport", "005_Fenvolia", "006_FenvoliacAsset" })
+			{
+				foreach (string file in Directory.GetFiles(Path.Combine(Root(), part), "*.cs", SearchOption.AllDirectories).Where(f => !f.Contains("/bin/") && !f.Contains("/obj/")))
+				{
+					string code = File.ReadAllText(file);
+					if (!code.Contains("CommandType.StoredProcedure"))
+					{
+						continue;
+					}
+					Dictionary<string, string> constants = Regex.Matches(code, @"(\w+)\s*=\s*@?""(\w+)""\s*;").Cast<Match>().GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => g.Last().Groups[2].Value);
+					Dictionary<string, Match> helpers = Regex.Matches(code, @"void (\w+ParameterForProc)\s*\(\s*string (\w+)[^{]*\{[^}]*?AddParameter\(\s*\2\s*,([^;]*);").Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => m);
+					List<string[]> added = new List<string[]>(), last = new List<string[]>();
+					foreach (Match m in Regex.Matches(code, @"(?:\.AddParameter|\bAddInputParameter|\b(?<helper>\w+ParameterForProc))\s*\(\s*@?""@(?<name>\w+)""\s*,(?<args>[^;]*);|(?<clear>ClearParameters\s*\()|Execute\w*\s*\(\s*(?:System\.Data\.)?CommandType\.(?<type>\w+)\s*,\s*(?:@?""(?:\w+\.)*(?<procedure>\w+)""|(?:\w+\.)*(?<constant>\w+))|(?<method>\n\s*(?:public|private|protected|internal)\s[^\n;=]*\([^\n;]*\)\s*\{)"))
+					{
+						if (m.Groups["name"].Success)
+						{
+							string args = m.Groups["helper"].Success && helpers.ContainsKey(m.Groups["helper"].Value) ? helpers[m.Groups["helper"].Value].Groups[3].Value : m.Groups["args"].Value;
+							Match type = Regex.Match(args, @"ParameterType\.(\w+)\s*(?:,\s*(-?\d+))?");
+							if (!args.Contains("ParameterDirection.ReturnValue"))
+							{
+								added.Add(new[] { m.Groups["name"].Value, type.Success ? type.Groups[1].Value : (m.Value.StartsWith("AddInputParameter") ? "DateTime" : null), type.Groups[2].Value,
+									file.Substring(Root().Length) + ":" + (code.Substring(0, m.Index).Count(c => c == '\n') + 1) });
+							}
+							continue;
+						}
+						if (m.Groups["type"].Value == "StoredProcedure")
+						{
+							string procedure = m.Groups["procedure"].Success ? m.Groups["procedure"].Value : (constants.ContainsKey(m.Groups["constant"].Value) ? constants[m.Groups["constant"].Value] : null);
+							List<string[]> sent = added.Count > 0 ? added : last;
+							foreach (string[] parameter in procedure != null && declared.ContainsKey(procedure) ? sent : new List<string[]>())
+							{
+								if (!declared[procedure].ContainsKey(parameter[0]))
+								{
+									faults.Add(procedure + " has no @" + parameter[0] + " (" + parameter[3] + ")");
+								}
+								else if (!Carries(declared[procedure][parameter[0]], parameter[1], parameter[2]))
+								{
+									faults.Add(procedure + " @" + parameter[0] + " is " + declared[procedure][parameter[0]] + ", sent as " + parameter[1] + " (" + parameter[3] + ")");
+								}
+							}
+							last = sent;
+						}
+						else
+						{
+							last = new List<string[]>();
+						}
+						added = new List<string[]>();
+					}
+				}
+			}
+			Assert.Empty(faults);
+		}
+
+		/// <summary>The kind of value a SQL type takes: text, number, bit, date, guid or binary.</summary>
+		private static string Kind(string sqlType)
+		{
+			switch (sqlType.ToLowerInvariant())
+			{
+				case "nvarchar": case "varchar": case "nchar": case "char": case "ntext": case "text": case "xml": case "sysname":
+					return "text";
+				case "datetime": case "smalldatetime": case "date": case "datetime2":
+					return "date";
+				case "uniqueidentifier":
+					return "guid";
+				case "varbinary": case "binary": case "image":
+					return "binary";
+				case "bit":
+					return "bit";
+				default:
+					return "number";
+			}
+		}
+
+		/// <summary>
+		/// Whether a parameter of the declared kind takes a value sent as the ParameterType (null: a column's type, any):
+		/// the same kind, or any but binary into text; a number (a bool) into a bit; text into a bit only whole ('True'/'False',
+		/// 5 characters or more: a bool cut to NChar(1) 'T'/'F' doesn't convert).
+		/// </summary>
+		private static bool Carries(string kind, string parameterType, string size)
+		{
+			if (parameterType == null)
+			{
+				return true;
+			}
+			string sent;
+			switch ((Fenvolia.Data.Access.ParameterType)Enum.Parse(typeof(Fenvolia.Data.Access.ParameterType), parameterType))
+			{
+				case Fenvolia.Data.Access.ParameterType.NVarChar: case Fenvolia.Data.Access.ParameterType.VarChar: case Fenvolia.Data.Access.ParameterType.NChar:
+				case Fenvolia.Data.Access.ParameterType.Char: case Fenvolia.Data.Access.ParameterType.NText: case Fenvolia.Data.Access.ParameterType.Text:
+				case Fenvolia.Data.Access.ParameterType.Xml:
+					sent = "text";
+					break;
+				case Fenvolia.Data.Access.ParameterType.DateTime: case Fenvolia.Data.Access.ParameterType.SmallDateTime:
+					sent = "date";
+					break;
+				case Fenvolia.Data.Access.ParameterType.GUID:
+					sent = "guid";
+					break;
+				case Fenvolia.Data.Access.ParameterType.Binary: case Fenvolia.Data.Access.ParameterType.VarBinary: case Fenvolia.Data.Access.ParameterType.Image:
+					sent = "binary";
+					break;
+				case Fenvolia.Data.Access.ParameterType.Object:
+					return true;
+				default:
+					sent = "number";
+					break;
+			}
+			int length;
+			return sent == kind || (kind == "text" && sent != "binary") || (kind == "bit" && sent == "number")
+				|| (kind == "bit" && sent == "text" && (!int.TryParse(size, out length) || length <= 0 || length >= 5));
 		}
 
 		[Fact]

@@ -54,12 +54,15 @@ namespace Fenvolia.cSupport.Tests
 		public void A_scan_written_by_the_scanners_writer_is_in_cAsset_with_its_guid()
 		{
 			Asset asset = Workstation("WS-SCAN-01");
+			Set(asset.OperatingSystem, "_serialNumber", "OS-SERIAL-01", "_lastBootUpTime", DateTime.Today);
 
 			ScanWriter.Write(asset);
 
 			using (InventoryScanProxyService proxy = new InventoryScanProxyService())
 			{
+				// The scan in the list as the asset pages show it: its key, machine name and operating system's serial.
 				InventoryScanStub stub = proxy.GetFilteredScans(new string[0]).Cast<InventoryScanStub>().Single(s => s.Guid == asset.Guid);
+				Assert.Equal(new[] { "WS-SCAN-01", "WS-SCAN-01", "OS-SERIAL-01" }, new[] { stub.ScanKey, stub.ComputerName, stub.SerialNumber });
 				// The stored scan, as the asset scan results page reads it.
 				InventoryScanHistory stored = proxy.GetHistoricalScan(proxy.GetHistoryForScan(stub.Identifier).Single().Identifier);
 				Assert.Equal(asset.Guid, stored.Asset.Guid);
