@@ -11,9 +11,9 @@ CREATE TABLE [dbo].[QUESTION] (
  [DESCRIPTION] nvarchar(255) NULL,
  [REQUIRED] nvarchar(255) NULL,
  [PENDING_DELETION] bit NULL DEFAULT 0,
- [IMAGE] nvarchar(255) NULL,
+ [IMAGE] varbinary(max) NULL,
  [IMAGE_TYPE] nvarchar(255) NULL,
- [CHOICES] nvarchar(255) NULL
+ [CHOICES] nvarchar(2048) NULL
 )
 GO
 CREATE TABLE [dbo].[SURVEY_CATEGORIES] (
@@ -76,7 +76,7 @@ CREATE TABLE [dbo].[RESPONSE] (
  [ID_REQUEST] int NULL,
  [ID_SURVEY] int NULL,
  [ID_QUESTION] int NULL,
- [RESPONSE] nvarchar(255) NULL,
+ [RESPONSE] nvarchar(2048) NULL,
  [DT_SUBMITTED] datetime NULL
 )
 GO
