@@ -331,7 +331,7 @@ CREATE TABLE [dbo].[CONFIG_EUD] (
  [OWNER_EMAIL_ENABLED] bit NULL DEFAULT 0,
  [CHANGE_UPDATE_ENABLED] bit NULL DEFAULT 0,
  [HOME_PAGE_TITLE] nvarchar(255) NULL,
- [HOME_PAGE_CONTENT] nvarchar(255) NULL,
+ [HOME_PAGE_CONTENT] nvarchar(max) NULL,
  [SHOW_HOME_PAGE_HEADLINES] bit NULL DEFAULT 0,
  [SHOW_HOME_PAGE_FAQS] bit NULL DEFAULT 0,
  [ROUTE_METHOD] int NULL,
@@ -530,20 +530,20 @@ GO
 CREATE TABLE [dbo].[CUSTOM_FIELD_VALUES] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
- [DATA] nvarchar(255) NULL
+ [DATA] nvarchar(4000) NULL
 )
 GO
 CREATE TABLE [dbo].[CUSTOMER_CUSTOM_FIELDS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_CUSTOMER] int NULL
 )
 GO
 CREATE TABLE [dbo].[COMPANY_CUSTOM_FIELDS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_COMPANY] int NULL
 )
 GO
@@ -551,7 +551,7 @@ CREATE TABLE [dbo].[INCIDENT_CUSTOM_FIELDS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
  [INCIDENT_NUMBER] nvarchar(255) NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_INCIDENT] int NULL
 )
 GO
@@ -910,7 +910,7 @@ GO
 CREATE TABLE [dbo].[ASSET_CUSTOM_FIELDS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_ASSET] int NULL
 )
 GO
@@ -1023,7 +1023,7 @@ CREATE TABLE [dbo].[REPS] (
  [VIEW_PAGE_SIZE] smallint NULL,
  [PENDING_DELETION] bit NULL DEFAULT 0,
  [TIME_ZONE_KEY] nvarchar(300) NULL,
- [SIGNATURE_BLOCK] nvarchar(255) NULL,
+ [SIGNATURE_BLOCK] nvarchar(1000) NULL,
  [AVATAR_IMAGE] nvarchar(255) NULL,
  [ID_USER_AVATAR_IMAGE] int NULL,
  [GUID] uniqueidentifier NULL DEFAULT NEWID(),
@@ -1369,7 +1369,7 @@ CREATE TABLE [dbo].[CHANGE_CUSTOM_FIELDS] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [ID_FIELD] int NULL,
  [CHANGE_NUMBER] nvarchar(255) NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_CHANGE] int NULL
 )
 GO
@@ -3378,7 +3378,7 @@ CREATE TABLE [dbo].[SCAN_COMPARISON] (
  [ASSET_B_TITLE] nvarchar(50) NULL,
  [ASSET_B_SCAN_DATE] datetime NULL,
  [ID_REP] int NULL,
- [DATA] nvarchar(255) NULL
+ [DATA] varbinary(max) NULL
 )
 GO
 CREATE TABLE [dbo].[SCHEDULE] (
@@ -3923,7 +3923,7 @@ GO
 CREATE TABLE [dbo].[KBASE_CUSTOM_FIELDS] (
  [ID_FIELD] int NULL,
  [KBASE_NUMBER] nvarchar(255) NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_KBASE] int NULL
 )
 GO
@@ -3964,7 +3964,7 @@ GO
 CREATE TABLE [dbo].[PROBLEM_CUSTOM_FIELDS] (
  [ID_FIELD] int NULL,
  [PROBLEM_NUMBER] nvarchar(255) NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_PROBLEM] int NULL
 )
 GO
@@ -3989,7 +3989,7 @@ GO
 CREATE TABLE [dbo].[PURCHASE_CUSTOM_FIELDS] (
  [ID_FIELD] int NULL,
  [PURCHASE_NUMBER] nvarchar(255) NULL,
- [DATA] nvarchar(255) NULL,
+ [DATA] nvarchar(4000) NULL,
  [ID_PURCHASE] int NULL
 )
 GO
@@ -7487,15 +7487,148 @@ GO
 CREATE PROCEDURE [dbo].[SAVE_SLA]
 @id int = NULL,
 @slaName nvarchar(50) = NULL,
-@slaIsDefault nvarchar(1) = NULL
+@slaIsDefault nvarchar(1) = NULL,
+@requireApproval nvarchar(1) = NULL,
+@type int = NULL,
+@daysEnabled int = NULL,
+@notifyOnRepCreate int = NULL,
+@notifyOnCustCreate int = NULL,
+@notifyOnEmailReceive int = NULL,
+@notifyOnReopen int = NULL,
+@notifyOnRoute int = NULL,
+@notifyOnCustWorkHistoryAdd int = NULL,
+@ARRoutingType int = NULL,
+@AR1ExceedSLAThreshold int = NULL,
+@notifyOnAR1ExceedSLA int = NULL,
+@AR1WarningInterval int = NULL,
+@notifyOnAR1Warning int = NULL,
+@AR2ExceedSLAThreshold int = NULL,
+@notifyOnAR2ExceedSLA int = NULL,
+@AR2WarningInterval int = NULL,
+@notifyOnAR2Warning int = NULL,
+@AR3ExceedSLAThreshold int = NULL,
+@notifyOnAR3ExceedSLA int = NULL,
+@AR3WarningInterval int = NULL,
+@notifyOnAR3Warning int = NULL,
+@AR4ExceedSLAThreshold int = NULL,
+@notifyOnAR4ExceedSLA int = NULL,
+@AR4WarningInterval int = NULL,
+@notifyOnAR4Warning int = NULL,
+@IP1ExceedSLAThreshold int = NULL,
+@notifyOnIP1ExceedSLA int = NULL,
+@IP1WarningInterval int = NULL,
+@notifyOnIP1Warning int = NULL,
+@IP2ExceedSLAThreshold int = NULL,
+@notifyOnIP2ExceedSLA int = NULL,
+@IP2WarningInterval int = NULL,
+@notifyOnIP2Warning int = NULL,
+@IP3ExceedSLAThreshold int = NULL,
+@notifyOnIP3ExceedSLA int = NULL,
+@IP3WarningInterval int = NULL,
+@notifyOnIP3Warning int = NULL,
+@IP4ExceedSLAThreshold int = NULL,
+@notifyOnIP4ExceedSLA int = NULL,
+@IP4WarningInterval int = NULL,
+@notifyOnIP4Warning int = NULL,
+@maxIP4Timestamps int = NULL,
+@notifyOnClose int = NULL,
+@closeExceedSLAThreshold int = NULL,
+@notifyOnCloseExceedSLA int = NULL,
+@closeWarningInterval int = NULL,
+@notifyOnCloseWarning int = NULL,
+@sendResolutionToCustOnClose nvarchar(1) = NULL,
+@sunStartTime int = NULL,
+@sunEndTime int = NULL,
+@monStartTime int = NULL,
+@monEndTime int = NULL,
+@tueStartTime int = NULL,
+@tueEndTime int = NULL,
+@wedStartTime int = NULL,
+@wedEndTime int = NULL,
+@thuStartTime int = NULL,
+@thuEndTime int = NULL,
+@friStartTime int = NULL,
+@friEndTime int = NULL,
+@satStartTime int = NULL,
+@satEndTime int = NULL
 AS
 SET NOCOUNT ON
+-- The booleans come as NChar(1) ('T'/'F' from a bool) and go into bit columns as 1/0. Another agreement of the same
+-- name: -10001 and nothing saved.
+IF EXISTS (SELECT 1 FROM [dbo].[SLA] WHERE [SLA_NAME] = @slaName AND [ID] <> ISNULL(@id, 0)) RETURN -10001
 IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[SLA] WHERE ID = @id)
 BEGIN
- UPDATE [dbo].[SLA] SET [SLA_NAME] = @slaName, [SLA_IS_DEFAULT] = @slaIsDefault WHERE ID = @id
+ UPDATE [dbo].[SLA] SET
+  [SLA_NAME] = @slaName,
+  [SLA_IS_DEFAULT] = CASE WHEN @slaIsDefault IN (N'1', N'T', N't', N'Y', N'y') THEN 1 ELSE 0 END,
+  [REQUIRE_APPROVAL] = CASE WHEN @requireApproval IN (N'1', N'T', N't', N'Y', N'y') THEN 1 ELSE 0 END,
+  [TYPE] = @type,
+  [DAYS_ENABLED] = @daysEnabled,
+  [NOTIFY_ON_REP_CREATE] = @notifyOnRepCreate,
+  [NOTIFY_ON_CUST_CREATE] = @notifyOnCustCreate,
+  [NOTIFY_ON_EMAIL_RECEIVE] = @notifyOnEmailReceive,
+  [NOTIFY_ON_REOPEN] = @notifyOnReopen,
+  [NOTIFY_ON_ROUTE] = @notifyOnRoute,
+  [NOTIFY_ON_CUST_HISTORY_ADD] = @notifyOnCustWorkHistoryAdd,
+  [AR_ROUTING_TYPE] = @ARRoutingType,
+  [AR1_EXCEED_THRESH] = @AR1ExceedSLAThreshold,
+  [AR1_EXCEED_NOTIFY_LIST] = @notifyOnAR1ExceedSLA,
+  [AR1_WARNING_INTERVAL] = @AR1WarningInterval,
+  [AR1_WARNING_NOTIFY_LIST] = @notifyOnAR1Warning,
+  [AR2_EXCEED_THRESH] = @AR2ExceedSLAThreshold,
+  [AR2_EXCEED_NOTIFY_LIST] = @notifyOnAR2ExceedSLA,
+  [AR2_WARNING_INTERVAL] = @AR2WarningInterval,
+  [AR2_WARNING_NOTIFY_LIST] = @notifyOnAR2Warning,
+  [AR3_EXCEED_THRESH] = @AR3ExceedSLAThreshold,
+  [AR3_EXCEED_NOTIFY_LIST] = @notifyOnAR3ExceedSLA,
+  [AR3_WARNING_INTERVAL] = @AR3WarningInterval,
+  [AR3_WARNING_NOTIFY_LIST] = @notifyOnAR3Warning,
+  [AR4_EXCEED_THRESH] = @AR4ExceedSLAThreshold,
+  [AR4_EXCEED_NOTIFY_LIST] = @notifyOnAR4ExceedSLA,
+  [AR4_WARNING_INTERVAL] = @AR4WarningInterval,
+  [AR4_WARNING_NOTIFY_LIST] = @notifyOnAR4Warning,
+  [IP1_EXCEED_THRESH] = @IP1ExceedSLAThreshold,
+  [IP1_EXCEED_NOTIFY_LIST] = @notifyOnIP1ExceedSLA,
+  [IP1_WARNING_INTERVAL] = @IP1WarningInterval,
+  [IP1_WARNING_NOTIFY_LIST] = @notifyOnIP1Warning,
+  [IP2_EXCEED_THRESH] = @IP2ExceedSLAThreshold,
+  [IP2_EXCEED_NOTIFY_LIST] = @notifyOnIP2ExceedSLA,
+  [IP2_WARNING_INTERVAL] = @IP2WarningInterval,
+  [IP2_WARNING_NOTIFY_LIST] = @notifyOnIP2Warning,
+  [IP3_EXCEED_THRESH] = @IP3ExceedSLAThreshold,
+  [IP3_EXCEED_NOTIFY_LIST] = @notifyOnIP3ExceedSLA,
+  [IP3_WARNING_INTERVAL] = @IP3WarningInterval,
+  [IP3_WARNING_NOTIFY_LIST] = @notifyOnIP3Warning,
+  [IP4_EXCEED_THRESH] = @IP4ExceedSLAThreshold,
+  [IP4_EXCEED_NOTIFY_LIST] = @notifyOnIP4ExceedSLA,
+  [IP4_WARNING_INTERVAL] = @IP4WarningInterval,
+  [IP4_WARNING_NOTIFY_LIST] = @notifyOnIP4Warning,
+  [IP4_MAX_TIMESTAMP] = @maxIP4Timestamps,
+  [NOTIFY_ON_CLOSE] = @notifyOnClose,
+  [CLOSE_EXCEED_THRESH] = @closeExceedSLAThreshold,
+  [CLOSE_EXCEED_NOTIFY_LIST] = @notifyOnCloseExceedSLA,
+  [CLOSE_WARNING_INTERVAL] = @closeWarningInterval,
+  [CLOSE_WARNING_NOTIFY_LIST] = @notifyOnCloseWarning,
+  [SEND_CLOSE_RES_TO_CUST] = CASE WHEN @sendResolutionToCustOnClose IN (N'1', N'T', N't', N'Y', N'y') THEN 1 ELSE 0 END,
+  [SUN_TIME_START] = @sunStartTime,
+  [SUN_TIME_END] = @sunEndTime,
+  [MON_TIME_START] = @monStartTime,
+  [MON_TIME_END] = @monEndTime,
+  [TUE_TIME_START] = @tueStartTime,
+  [TUE_TIME_END] = @tueEndTime,
+  [WED_TIME_START] = @wedStartTime,
+  [WED_TIME_END] = @wedEndTime,
+  [THU_TIME_START] = @thuStartTime,
+  [THU_TIME_END] = @thuEndTime,
+  [FRI_TIME_START] = @friStartTime,
+  [FRI_TIME_END] = @friEndTime,
+  [SAT_TIME_START] = @satStartTime,
+  [SAT_TIME_END] = @satEndTime
+ WHERE ID = @id
  RETURN @id
 END
-INSERT INTO [dbo].[SLA] ([SLA_NAME], [SLA_IS_DEFAULT]) VALUES (@slaName, @slaIsDefault)
+INSERT INTO [dbo].[SLA] ([SLA_NAME], [SLA_IS_DEFAULT], [REQUIRE_APPROVAL], [TYPE], [DAYS_ENABLED], [NOTIFY_ON_REP_CREATE], [NOTIFY_ON_CUST_CREATE], [NOTIFY_ON_EMAIL_RECEIVE], [NOTIFY_ON_REOPEN], [NOTIFY_ON_ROUTE], [NOTIFY_ON_CUST_HISTORY_ADD], [AR_ROUTING_TYPE], [AR1_EXCEED_THRESH], [AR1_EXCEED_NOTIFY_LIST], [AR1_WARNING_INTERVAL], [AR1_WARNING_NOTIFY_LIST], [AR2_EXCEED_THRESH], [AR2_EXCEED_NOTIFY_LIST], [AR2_WARNING_INTERVAL], [AR2_WARNING_NOTIFY_LIST], [AR3_EXCEED_THRESH], [AR3_EXCEED_NOTIFY_LIST], [AR3_WARNING_INTERVAL], [AR3_WARNING_NOTIFY_LIST], [AR4_EXCEED_THRESH], [AR4_EXCEED_NOTIFY_LIST], [AR4_WARNING_INTERVAL], [AR4_WARNING_NOTIFY_LIST], [IP1_EXCEED_THRESH], [IP1_EXCEED_NOTIFY_LIST], [IP1_WARNING_INTERVAL], [IP1_WARNING_NOTIFY_LIST], [IP2_EXCEED_THRESH], [IP2_EXCEED_NOTIFY_LIST], [IP2_WARNING_INTERVAL], [IP2_WARNING_NOTIFY_LIST], [IP3_EXCEED_THRESH], [IP3_EXCEED_NOTIFY_LIST], [IP3_WARNING_INTERVAL], [IP3_WARNING_NOTIFY_LIST], [IP4_EXCEED_THRESH], [IP4_EXCEED_NOTIFY_LIST], [IP4_WARNING_INTERVAL], [IP4_WARNING_NOTIFY_LIST], [IP4_MAX_TIMESTAMP], [NOTIFY_ON_CLOSE], [CLOSE_EXCEED_THRESH], [CLOSE_EXCEED_NOTIFY_LIST], [CLOSE_WARNING_INTERVAL], [CLOSE_WARNING_NOTIFY_LIST], [SEND_CLOSE_RES_TO_CUST], [SUN_TIME_START], [SUN_TIME_END], [MON_TIME_START], [MON_TIME_END], [TUE_TIME_START], [TUE_TIME_END], [WED_TIME_START], [WED_TIME_END], [THU_TIME_START], [THU_TIME_END], [FRI_TIME_START], [FRI_TIME_END], [SAT_TIME_START], [SAT_TIME_END])
+VALUES (@slaName, CASE WHEN @slaIsDefault IN (N'1', N'T', N't', N'Y', N'y') THEN 1 ELSE 0 END, CASE WHEN @requireApproval IN (N'1', N'T', N't', N'Y', N'y') THEN 1 ELSE 0 END, @type, @daysEnabled, @notifyOnRepCreate, @notifyOnCustCreate, @notifyOnEmailReceive, @notifyOnReopen, @notifyOnRoute, @notifyOnCustWorkHistoryAdd, @ARRoutingType, @AR1ExceedSLAThreshold, @notifyOnAR1ExceedSLA, @AR1WarningInterval, @notifyOnAR1Warning, @AR2ExceedSLAThreshold, @notifyOnAR2ExceedSLA, @AR2WarningInterval, @notifyOnAR2Warning, @AR3ExceedSLAThreshold, @notifyOnAR3ExceedSLA, @AR3WarningInterval, @notifyOnAR3Warning, @AR4ExceedSLAThreshold, @notifyOnAR4ExceedSLA, @AR4WarningInterval, @notifyOnAR4Warning, @IP1ExceedSLAThreshold, @notifyOnIP1ExceedSLA, @IP1WarningInterval, @notifyOnIP1Warning, @IP2ExceedSLAThreshold, @notifyOnIP2ExceedSLA, @IP2WarningInterval, @notifyOnIP2Warning, @IP3ExceedSLAThreshold, @notifyOnIP3ExceedSLA, @IP3WarningInterval, @notifyOnIP3Warning, @IP4ExceedSLAThreshold, @notifyOnIP4ExceedSLA, @IP4WarningInterval, @notifyOnIP4Warning, @maxIP4Timestamps, @notifyOnClose, @closeExceedSLAThreshold, @notifyOnCloseExceedSLA, @closeWarningInterval, @notifyOnCloseWarning, CASE WHEN @sendResolutionToCustOnClose IN (N'1', N'T', N't', N'Y', N'y') THEN 1 ELSE 0 END, @sunStartTime, @sunEndTime, @monStartTime, @monEndTime, @tueStartTime, @tueEndTime, @wedStartTime, @wedEndTime, @thuStartTime, @thuEndTime, @friStartTime, @friEndTime, @satStartTime, @satEndTime)
 RETURN SCOPE_IDENTITY()
 GO
 CREATE PROCEDURE [dbo].[SAVE_SLA_STATS_FOR_INCIDENT]
