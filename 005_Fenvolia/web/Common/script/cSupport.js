@@ -17,6 +17,11 @@
 	function refresh() { window.location.href = window.location.href; }
 	var idParam = { incident: 'IncidentID', problem: 'ProblemID', change: 'ChangeID', purchase: 'PurchaseID' };
 	window.cSupportRoot = root;
+	// The Common folder's URL, with its slash: the server code opens dialogs as COMMON_FILES_PATH + 'dialogs/…'.
+	window.COMMON_FILES_PATH = root + 'Common/';
+	// The value of a field written by the server whose id ends in the control's ID.
+	function field(id) { var el = document.querySelector('[id$="' + id + '"]'); return el ? el.value : ''; }
+	var numberParam = { incident: 'IncidentNumber', problem: 'ProblemNumber', change: 'ChangeNumber' };
 	window.WorkItem = {
 		id: function () { return query('ID') || query('IncidentID') || query('ProblemID') || query('ChangeID') || query('PurchaseID'); },
 		addEntryToWorkHistory: function (type) {
@@ -32,6 +37,12 @@
 		doClose: function () { if (window.opener) { window.close(); } else { window.location.href = root + 'Default.aspx'; } },
 		openWorkItem: function (type, id) { window.location.href = root + (type || 'Incident') + '/Default.aspx?ID=' + encodeURIComponent(id); },
 		returnNewWorkItem: function () { if (window.opener) { try { window.opener.location.reload(); } catch (e) { } } window.close(); },
+		// The category's call script; its OK writes the script into the work history of the open
+		// work item (the page at Incident/, Problem/ or Change/), named by its number.
+		viewCallScript: function (base, categoryId) {
+			var type = (/\/(Incident|Problem|Change)\//i.exec(window.location.pathname) || [, 'incident'])[1].toLowerCase();
+			return open(base + 'dialogs/ViewCallScript.aspx?CategoryID=' + encodeURIComponent(categoryId) + '&' + numberParam[type] + '=' + encodeURIComponent(field('uxHiddenField_Number')), 600, 450);
+		},
 		showToolTip: function () { },
 		resizeForm: function () { }
 	};
@@ -39,6 +50,10 @@
 	window.reopenIncident = function () {
 		var url = window.location.href.replace(/([?&])Reopen=[^&]*&?/i, '$1');
 		window.location.href = url + (url.indexOf('?') < 0 ? '?' : (/[?&]$/.test(url) ? '' : '&')) + 'Reopen=True';
+	};
+	// The call-script dialog, having saved the script into the history, refreshes its opener's.
+	window.refreshIncidentWorkHistory = function () {
+		if (window.opener && window.opener.WorkItem) { try { window.opener.WorkItem.refreshHistory(); } catch (e) { } }
 	};
 	// Dialogs opened with window.open hand their result back and close.
 	window.closeDialog = function (refreshOpener) {
@@ -57,6 +72,15 @@
 		openPrintWindow: function () { window.print(); },
 		openDatePicker: function (base, field, futureOnly) { return openPicker('DatePicker.aspx', base, field, futureOnly ? '&EnableFutureDatesOnly=true' : ''); },
 		openDateTimePicker: function (base, field) { return openPicker('DateTimePicker.aspx', base, field); },
+		// A link in a history entry: (page under the site's root, with its first parameter after '&'
+		// rather than '?', then search, action, menus and window set) opens the page in the window
+		// the last argument names, 'FireRadWindow/NAME:name|height:600px|width:960px'.
+		navigateToContextMenuModal: function (page, search, action, menu, menus, target) {
+			var url = root + (page.indexOf('?') < 0 ? page.replace('&', '?') : page), spec = {};
+			var parts = (target || '').replace(/^[^\/]*\//, '').split('|');
+			for (var i = 0; i < parts.length; i++) { var kv = parts[i].split(':'); spec[kv[0].toLowerCase()] = kv[1]; }
+			return cSupport.openWindow(url, parseInt(spec.width, 10) || 700, parseInt(spec.height, 10) || 500, spec.name);
+		},
 		openChangePassword: function (base, type, numChars, id) { return open(base + '/dialogs/ChangePassword.aspx?type=' + encodeURIComponent(type) + '&numChars=' + (numChars || 0) + '&id=' + encodeURIComponent(id), 400, 250); }
 	};
 	// The date pickers hand the chosen date to the field named by TargetField in the opener.

@@ -6,7 +6,7 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectSurveyCategories" runat="server" />
 <uc:CategorySelect ID="uxcs_Categories" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelFenvoliaDialogS" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButtonSubmitCategorySelection" runat="server" Text="Submit Category Selection" />
+<asp:Button ID="uxButtonSubmitCategorySelection" runat="server" OnClick="uxLinkButtonSubmitSelection_Click" Text="Submit Category Selection" />
 <asp:Button ID="uxButtonCancelCategorySelection" runat="server" Text="Cancel Category Selection" />
 <input type="hidden" id="txtCategoryIDs" runat="server" />
 <asp:Label ID="uxLabel_Category" runat="server" />
