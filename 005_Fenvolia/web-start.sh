@@ -23,6 +23,9 @@ if ! command -v mcs >/dev/null || ! command -v mono >/dev/null; then
   apt-get update -qq && apt-get install -y -qq mono-complete >/dev/null
 fi
 
+# jQuery UI, which Fenvolia.dll embeds for FenvoliaDialog (the build takes it when it is there).
+[ -f /usr/share/javascript/jquery-ui/jquery-ui.min.js ] || { apt-get update -qq && apt-get install -y -qq libjs-jquery-ui >/dev/null; }
+
 # The web application and the setup (whose scripts and SqlServices create the databases).
 if [ "${WEB_SKIP_BUILD:-0}" != 1 ]; then
   flock -o /tmp/build.lock dotnet build -v q -nologo -clp:ErrorsOnly "$here/Fenvolia.cSupport.Web.csproj"
