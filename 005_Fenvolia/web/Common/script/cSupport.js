@@ -83,6 +83,19 @@
 		},
 		openChangePassword: function (base, type, numChars, id) { return open(base + '/dialogs/ChangePassword.aspx?type=' + encodeURIComponent(type) + '&numChars=' + (numChars || 0) + '&id=' + encodeURIComponent(id), 400, 250); }
 	};
+	// Menu items written with a menu to close after their action ("…; HideMenu('Help', 'ctl00_menu')",
+	// FenvoliaRadMenuItem): the item of that text in that menu closes its list until the pointer
+	// leaves it.
+	window.HideMenu = function (itemName, menu) {
+		var m = document.getElementById(menu), links = m ? m.querySelectorAll('li > a, li > span') : [];
+		for (var i = 0; i < links.length; i++) {
+			var li = links[i].parentNode, list = li.getElementsByTagName('ul')[0];
+			if (list && links[i].textContent.replace(/^\s+|\s+$/g, '') == itemName) {
+				list.style.display = 'none';
+				li.addEventListener('mouseleave', function show() { this.getElementsByTagName('ul')[0].style.display = ''; this.removeEventListener('mouseleave', show); });
+			}
+		}
+	};
 	// The date pickers hand the chosen date to the field named by TargetField in the opener.
 	window.returnDate = function (date) {
 		var target = document.getElementById('txtTargetField');
