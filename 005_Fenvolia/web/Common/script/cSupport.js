@@ -83,6 +83,20 @@
 		},
 		openChangePassword: function (base, type, numChars, id) { return open(base + '/dialogs/ChangePassword.aspx?type=' + encodeURIComponent(type) + '&numChars=' + (numChars || 0) + '&id=' + encodeURIComponent(id), 400, 250); }
 	};
+	// The query viewer's action dialogs (doViewAction) end with ViewAction.complete, or after an
+	// error or a deletion finishDeletion: the view that opened them shows the result, and they close.
+	function completeAction() {
+		if (window.opener) { try { if (window.opener.handleRefresh) { window.opener.handleRefresh(); } else { window.opener.location.reload(); } } catch (e) { } }
+		window.close();
+	}
+	cSupport.ViewAction = { complete: completeAction, finishDeletion: completeAction };
+	window.finishDeletion = completeAction;
+	// A group's name in the group lists and the group dialogs opens the group in its editor.
+	function openGroup(page, id) { return cSupport.openWindow(root + 'Desktop/TabbedPages/Configuration/' + page + '?ID=' + encodeURIComponent(id), 1050, 558, null); }
+	window.openCustomerGroups = function (id) { return openGroup('CustomerManagement/CustomerGroup.aspx', id); };
+	window.openRepGroups = function (id) { return openGroup('SupportRepresentatives/repGroup.aspx', id); };
+	window.openAssetGroups = function (id) { return openGroup('AssetManagement/AssetGroup.aspx', id); };
+	window.openConfigurationItemGroups = function (id) { return openGroup('CMDB/CIGroup.aspx', id); };
 	// Menu items written with a menu to close after their action ("…; HideMenu('Help', 'ctl00_menu')",
 	// FenvoliaRadMenuItem): the item of that text in that menu closes its list until the pointer
 	// leaves it.
