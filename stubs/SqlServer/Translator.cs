@@ -49,7 +49,8 @@ sealed class Tr
 	{
 		string b = n.BaseIdentifier.Value.ToLowerInvariant(), sch = n.SchemaIdentifier?.Value.ToLowerInvariant(), db = n.DatabaseIdentifier?.Value;
 		if (sch == "sys") return "_tsql." + Q("sys_" + b);
-		if (sch == "information_schema") return "information_schema." + Q(b);
+		// Tables of the current database, named without regard to case as SQL Server's default collation compares them.
+		if (sch == "information_schema") return b == "tables" ? "_tsql.information_schema_tables" : "information_schema." + Q(b);
 		if (SysViews.Contains(b) && (sch == null || sch == "dbo")) return "_tsql." + Q(b);
 		if (b.StartsWith('#')) return Q(b);
 		return db != null ? Q(db) + "." + Q(b) : Q(b);

@@ -207,6 +207,8 @@ CREATE OR REPLACE VIEW _tsql.syscolumns AS SELECT object_id AS id, name, column_
 CREATE OR REPLACE VIEW _tsql.sys_indexes AS SELECT i.indrelid::int AS object_id, c.relname::citext AS name, i.indisunique AS is_unique, i.indisprimary AS is_primary_key
   FROM pg_index i JOIN pg_class c ON c.oid = i.indexrelid WHERE c.relnamespace = current_schema()::regnamespace;
 CREATE OR REPLACE VIEW _tsql.sysindexes AS SELECT object_id AS id, name FROM _tsql.sys_indexes;
+CREATE OR REPLACE VIEW _tsql.information_schema_tables AS SELECT table_catalog::citext AS table_catalog, 'dbo'::citext AS table_schema, table_name::citext AS table_name,
+  (CASE table_type WHEN 'VIEW' THEN 'VIEW' ELSE 'BASE TABLE' END)::citext AS table_type FROM information_schema.tables WHERE table_schema = current_schema();
 CREATE OR REPLACE VIEW _tsql.sys_server_principals AS SELECT name, id AS principal_id, 'S'::citext AS type, 'SQL_LOGIN'::citext AS type_desc, default_db::citext AS default_database_name, created AS create_date FROM _tsql.logins;
 CREATE OR REPLACE VIEW _tsql.sys_sql_logins AS SELECT * FROM _tsql.sys_server_principals;
 CREATE OR REPLACE VIEW _tsql.syslogins AS SELECT name, name AS loginname, default_db::citext AS dbname, created AS createdate FROM _tsql.logins;
