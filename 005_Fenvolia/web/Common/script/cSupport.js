@@ -118,4 +118,165 @@
 		if (window.opener && target) { var field = window.opener.document.getElementById(target.value); if (field) { field.value = date; } }
 		window.close();
 	};
+	// The work-item pages (Incident/, Problem/, Change/, Purchase/ Default.aspx): their menus and
+	// toolbars ("javascript:WorkItem.addWorkItems(…)", "javascript:useTemplate()", …) open the
+	// dialogs below with the values the page keeps in its hidden fields, and the dialogs hand their
+	// choice back through the page's hidden fields and a postback.
+	function kind() { return ((/\/(Incident|Problem|Change|Purchase)\//i.exec(window.location.pathname) || [, 'Incident'])[1]).toLowerCase(); }
+	var kindName = { incident: 'Incident', problem: 'Problem', change: 'Change', purchase: 'Purchase' };
+	function element(id) { return document.getElementById(id) || document.querySelector('[id$="' + id + '"]'); }
+	function setField(id, value) { var el = element(id); if (el) { el.value = value; } return el; }
+	function itemId() { return field('uxHiddenField_Identifier') || WorkItem.id(); }
+	function number() { return field('uxHiddenField_Number'); }
+	// Posts the page back so the server reads the hidden field just set (its ValueChanged handler).
+	function postBack(el) {
+		if (window.__doPostBack) { __doPostBack(el && el.name ? el.name : '', ''); } else { document.forms[0].submit(); }
+	}
+	function click(id) { var b = element(id); if (b) { b.click(); } return b; }
+	// A dialog whose choice comes back through doReturn (its opener's handler, kept until then).
+	function pick(url, w, h, handler) { window.cSupportReturn = handler; return open(url, w, h); }
+	window.doReturn = function () {
+		var o = window.opener;
+		if (o && o.cSupportReturn) { try { o.cSupportReturn.apply(o, arguments); } catch (e) { } }
+		window.close();
+	};
+	// The related-documents list (Common/dialogs/ViewRelatedDocuments.aspx) of a view and its key.
+	function related(view, params) {
+		var url = root + 'Common/dialogs/ViewRelatedDocuments.aspx?View=' + encodeURIComponent(view);
+		for (var k in params) { if (params[k] !== undefined && params[k] !== null) { url += '&' + k + '=' + encodeURIComponent(params[k]); } }
+		return cSupport.openWindow(url, 700, 400, null);
+	}
+	var statusName = { '1': 'OPEN', '2': 'CLOSED', '4': 'SUSPENDED', '8': 'REOPENED', 'ALL': 'ALL' };
+	// The entry the page shows: the customer's and company's pages carry it as ID.
+	function customerId() { return field('uxHiddenField_CustomerId') || (/\/Customer\//i.test(window.location.pathname) ? query('ID') : ''); }
+	function companyId() { return field('uxHiddenField_CompanyId') || (/\/Company\//i.test(window.location.pathname) ? query('ID') : ''); }
+	function categoryId() { return field('uxHiddenField_PreviousCategoryId'); }
+	// Save and Save and Close Window: the page's own buttons.
+	WorkItem.HandleSave = function (close) { click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save'); };
+	// Associate existing work items: the work-item picker, given the types, the identifiers the
+	// field already holds and the filters (status, customer, company, category, status key, key);
+	// its OK puts the chosen identifiers into the page's "New" field beside the given one
+	// (uxHiddenField_RelatedIncidentIds → uxHiddenField_NewRelatedIncidentIds), or the field itself.
+	WorkItem.addWorkItems = function (fieldId, parentType, childType, multi, filterStatus, filterCustomer, filterCompany, filterCategory, filterStatusKey, filterKey) {
+		var url = root + 'Common/dialogs/SelectWorkItem.aspx?ParentEntityType=' + parentType + '&ChildrenEntityType=' + childType +
+			'&IsMultiSelect=' + (multi !== false) + '&PreSelectedIDs=' + encodeURIComponent((element(fieldId) || {}).value || '');
+		var filters = { FilterStatus: filterStatus, FilterCustomer: filterCustomer, FilterCompany: filterCompany, FilterCategory: filterCategory, FilterStatusKey: filterStatusKey, FilterKey: filterKey };
+		for (var f in filters) { if (filters[f] !== undefined) { url += '&' + f + '=' + encodeURIComponent(filters[f]); } }
+		return pick(url, 800, 550, function (ids) {
+			var target = element(fieldId.replace(/_(Related|Associated)/, '_New$1')) || element(fieldId);
+			target.value = ids;
+			postBack(target);
+		});
+	};
+	// New correspondence for the work item (the template choice, then the editor).
+	WorkItem.sendEmail = function (type, customer) {
+		var t = kindName[(type || kind()).toLowerCase()];
+		var url = root + 'Correspondence/dialogs/CreateCorrespondence.aspx?' + t + 'ID=' + encodeURIComponent(itemId());
+		if (t == 'Incident' || customer) { url += '&CustomerID=' + encodeURIComponent(customer || customerId()); }
+		return open(url, 500, 400);
+	};
+	WorkItem.initiateApproval = function () { click('uxButton_InitiateApprovals'); };
+	WorkItem.initiateAdHocApproval = function () {
+		var p = { incident: 'ID', change: 'ChangeID', purchase: 'PurchaseID' }[kind()];
+		return open(root + 'Incident/dialogs/AdHocApprovals.aspx?' + p + '=' + encodeURIComponent(itemId()), 750, 550);
+	};
+	WorkItem.changeGroup = function () { return open(root + 'Incident/dialogs/SelectGroup.aspx?RepIdentifier=' + encodeURIComponent(field('uxHiddenField_AssigneeId')), 400, 350); };
+	// The service contracts of the work item's customer and company.
+	WorkItem.selectNewServiceContract = function (entityType) {
+		return open(root + 'Common/dialogs/SelectServiceContract.aspx?EntityType=' + entityType + '&CustomerId=' + encodeURIComponent(field('uxHiddenField_CustomerId')) + '&CompanyId=' + encodeURIComponent(field('uxHiddenField_CompanyId')), 750, 450);
+	};
+	WorkItem.openPurchaseRequest = function (type, id) { return window.open(root + 'Purchase/Default.aspx?' + type + 'ID=' + encodeURIComponent(id) + '&' + type + 'Number=' + encodeURIComponent(number())); };
+	WorkItem.selectCustomer = function (source, prompt) { return open(root + 'Common/dialogs/SelectCustomer.aspx?source=' + encodeURIComponent(source || kind()) + (prompt ? '&prompt=' + prompt : ''), 750, 550); };
+	WorkItem.checkKnowledge = function () { return related('RELATED_KNOWLEDGE_ENTRIES', { Key: categoryId() }); };
+	// Open, closed or all incidents, problems or changes of the work item's category ('OPEN', 'INCIDENTS_').
+	WorkItem.findWorkItemsForCategory = function (status, prefix) { return related('CATEGORY_' + prefix + status, { Key: categoryId() }); };
+	WorkItem.viewCorrespondence = function (type, id) { return related('CORRESPONDENCE_' + type.toUpperCase(), { Key: id }); };
+	// The work items a change of the problem or change left alone, "id:type;…", and why.
+	WorkItem.showUnaffectedWorkItems = function (items, name) { return related('UNAFFECTED_WORKITEMS', { UnaffectedWorkItems: items, DisplayValue: name }); };
+	// The routing dialog for a problem or change; with commentsOnly it asks for the route's comments.
+	WorkItem.routeWorkItem = function (type, commentsOnly, slaId, id) {
+		var url = root + 'Common/dialogs/Route.aspx?' + (type == 'problem' ? 'ProblemRoute' : 'ChangeRoute') + '=true&WorkItemID=' + encodeURIComponent(id) +
+			'&CurrentAssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId') || 0) + (slaId != null ? '&EffectiveSLAID=' + slaId : '') + (commentsOnly ? '&RouteCommentsOnly=true' : '');
+		return open(url, 600, 500);
+	};
+	// The Route toolbar button and menu item: the routing dialog for the work item and its category.
+	window.ToggleRouteTreeView = function () {
+		var k = kind(), url = root + 'Common/dialogs/Route.aspx?WorkItemID=' + encodeURIComponent(itemId()) + '&CurrentAssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId') || 0);
+		if (k != 'incident') { url += '&' + kindName[k] + 'Route=true'; }
+		if (categoryId()) { url += '&CategoryID=' + encodeURIComponent(categoryId()); }
+		if (field('uxHiddenField_EffectiveSLAId')) { url += '&EffectiveSLAID=' + encodeURIComponent(field('uxHiddenField_EffectiveSLAId')); }
+		return open(url, 600, 500);
+	};
+	// Templates: incident, change (of a type, or all), purchase; hierarchy (workflow) templates.
+	window.useTemplate = function (changeType) {
+		var k = kind(), url = root + 'Incident/dialogs/UseTemplate.aspx?' + kindName[k] + 'Number=' + encodeURIComponent(number());
+		if (changeType) { url += '&ChangeType=' + encodeURIComponent(changeType); }
+		return open(url, 600, 450);
+	};
+	window.useWorkflowTemplate = function () { return open(root + 'Incident/dialogs/UseWorkflowTemplate.aspx?' + kindName[kind()] + 'Number=' + encodeURIComponent(number()), 600, 450); };
+	window.overrideData = function () {
+		var page = { incident: 'Incident/dialogs/DataOverride.aspx', change: 'Change/dialogs/DataOverrideChange.aspx', problem: 'Problem/dialogs/DataOverrideProblem.aspx' }[kind()];
+		return open(root + page + '?ID=' + encodeURIComponent(itemId()), 650, 550);
+	};
+	// The incident's schedule: a scheduled incident's dialog starts from the schedule it has.
+	var scheduleFields = ['ScheduleType', 'StartDate', 'WarningInterval', 'GenerationInterval', 'EndAfter', 'EndDate', 'RecurrenceType', 'StatusIdentifier', 'CloseStatusIdentifier'];
+	window.scheduleTicket = function (id, scheduled) {
+		var url = root + 'Incident/dialogs/ScheduleIncident.aspx?IncidentId=' + encodeURIComponent(id);
+		if (scheduled) { for (var i = 0; i < scheduleFields.length; i++) { url += '&' + scheduleFields[i] + '=' + encodeURIComponent(field('uxHiddenField_' + scheduleFields[i])); } }
+		return open(url, 600, 500);
+	};
+	window.addAdditionalCustomer = function () { return open(root + 'Incident/dialogs/AddCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()) + '&CustomerIDToExclude=' + encodeURIComponent(field('uxHiddenField_CustomerId')), 750, 550); };
+	window.removeAdditionalCustomer = function () { return open(root + 'Incident/dialogs/RemoveCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()), 500, 400); };
+	window.viewAdditionalCustomers = function () { return related('RELATED_CUSTOMER_ENTRIES', { Key: number() }); };
+	window.hideAdditionalCustomersMenu = function () { var m = element('uxRadContextMenu_AdditionalCustomers'); if (m) { m.style.display = 'none'; } };
+	// A change's place in its hierarchy: 'parent' (with its dependants), 'children', 'self'.
+	window.removeFromHierarchy = function (what) { postBack(setField('uxHiddenField_RemoveFromHierarchy', { parent: '1', children: '2', self: '3' }[what])); };
+	// Disassociate Problem: "-1" removes the change's problem.
+	window.associateProblem = function (associate) { if (!associate) { postBack(setField('uxHiddenField_RelatedProblemId', '-1')); } };
+	// Close From Associated Problem: the problem's closing status, and the problem's workaround
+	// goes into the resolution when the incident is saved.
+	window.closeFromRelatedProblem = function () {
+		var list = element('uxDropDownList_IncidentStatus');
+		if (list) { list.selectedIndex = parseInt(field('uxHiddenField_IndexProblemCloseStatus'), 10); }
+		setField('uxHiddenField_ClosedFromProblem', 'true');
+		WorkItem.HandleSave('false');
+	};
+	window.closeRelatedIncidents = function () { click('uxButton_PromptCloseRelatedIncidents'); };
+	window.openRelatedProblem = function (id) { return window.open(root + 'Problem/Default.aspx?IncidentID=' + encodeURIComponent(id) + '&IncidentNumber=' + encodeURIComponent(number())); };
+	window.openChangeRequest = function (id) { return window.open(root + 'Change/Default.aspx?IncidentID=' + encodeURIComponent(id) + '&IncidentNumber=' + encodeURIComponent(number())); };
+	window.openEffectiveSLA = function (id) { return open(root + 'Incident/dialogs/EffectiveSla.aspx?ID=' + encodeURIComponent(id), 600, 500); };
+	window.showSLAStatsWindow = function () {
+		return open(root + 'Incident/dialogs/ViewSLAStats.aspx?IncidentID=' + encodeURIComponent(itemId()) + '&RouteCount=' + encodeURIComponent(field('uxHiddenField_RouteCount')) + '&EscalationCount=' + encodeURIComponent(field('uxHiddenField_EscalationsCount')), 600, 450);
+	};
+	window.showSurveySelectionDialog = function () {
+		var url = root + 'Common/dialogs/SendSurvey.aspx?CustomerID=' + encodeURIComponent(customerId());
+		if (/\/Incident\//i.test(window.location.pathname)) { url += '&IncidentID=' + encodeURIComponent(itemId()) + '&categoryID=' + encodeURIComponent(categoryId()); }
+		return open(url, 500, 400);
+	};
+	// A new customer like this one (the customer's page) or like the incident's customer.
+	window.CreateNewSimilarProfile = function () { return window.open(root + 'Customer/Default.aspx?SimilarProfile=True&ID=' + encodeURIComponent(query('ID'))); };
+	window.CreateSimilarCustomerProfile = function () { return window.open(root + 'Customer/Default.aspx?SimilarProfile=True&ID=' + encodeURIComponent(field('uxHiddenField_CustomerId'))); };
+	// The Find and View menus of the incident, customer, company and asset pages.
+	function byCustomer(noun, by, status, key, name) {
+		var s = statusName[status] || status, view = {
+			BY_CUSTOMER: s + '_CUSTOMER_' + noun, BY_COMPANY: s + '_CUST_' + noun + '_BY_COMPANY',
+			BY_LOCATION: s + '_CUST_' + noun + '_BY_LOC', BY_DEPARTMENT: s + '_CUST_' + noun + '_BY_DEPT'
+		}[by];
+		if (key === undefined) { key = by == 'BY_CUSTOMER' ? customerId() : field({ BY_COMPANY: 'txtCompany', BY_LOCATION: 'txtLocation', BY_DEPARTMENT: 'txtDepartment' }[by]); }
+		return related(view, { Key: key, DisplayValue: name !== undefined ? name : (by == 'BY_CUSTOMER' ? null : key) });
+	}
+	window.viewIncidentsForCustomer = function (by, status, key, name) { return byCustomer('INCIDENTS', by, status, key, name); };
+	window.viewChangesForCustomer = function (by, status, key, name) { return byCustomer('CHANGES', by, status, key, name); };
+	window.viewIncidentsForCompany = function (status) { return related((statusName[status] || status) + '_CUST_INCIDENTS_BY_COMPANY', { Key: companyId(), DisplayValue: field('txtName') }); };
+	window.viewIncidentsForAsset = function (status, assetId) { return related((statusName[status] || status) + '_ASSET_INCIDENTS', { Key: assetId }); };
+	window.viewOpenIncidentsForAsset = function () { return related('OPEN_ASSET_INCIDENTS', { Key: query('ID') }); };
+	window.viewCorrespondence = function (view, key) { return related(view, { Key: key }); };
+	window.viewCorrespondenceForCustomer = function () { return related('CORRESPONDENCE_CUSTOMER', { Key: customerId() }); };
+	window.viewCorrespondenceForCompany = function () { return related('COMPANY_CORRESPONDENCE', { Key: companyId() }); };
+	window.viewCustomersForCompany = function () { return related('CUSTOMERS_FOR_COMPANY', { Key: companyId() }); };
+	window.viewAssetsForCustomer = function () { return related('CUSTOMER_ASSETS', { Key: customerId() }); };
+	window.viewAssetsForCompany = function () { return related('COMPANY_ASSETS', { Key: companyId() }); };
+	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId() }); };
+	window.viewCustomerRecord = function () { return cSupport.openWindow(root + 'Customer/Default.aspx?ID=' + encodeURIComponent(customerId()), 795, 558, null); };
+	window.viewCompanyRecord = function () { return cSupport.openWindow(root + 'Company/Default.aspx?ID=' + encodeURIComponent(companyId()), 795, 558, null); };
 })();

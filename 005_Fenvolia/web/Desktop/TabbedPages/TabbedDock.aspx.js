@@ -1,0 +1,34 @@
+// The dashboard tab's script (TabbedDock.aspx.cs adds it): the docks' title-bar commands. Each
+// command's name is its action and what it acts on, "Action|target".
+function commandHandler(sender, args) {
+	var name = args.Command.get_name(), i = name.indexOf('|');
+	var action = name.substring(0, i), target = name.substring(i + 1);
+	switch (action) {
+		// New Window: the component's own page (query, chart, report, URL).
+		case 'FullScreen':
+			window.open(target);
+			break;
+		// Refresh Screen: the component's frame, iFrame_<component>, loads again.
+		case 'Refresh':
+			var frame = document.getElementById(target) || document.getElementsByName(target)[0];
+			if (frame) { frame.src = frame.src; }
+			break;
+		// Alert: a new alert on the query or chart ("QueryId=12", "QueryChartId=3").
+		case 'Alert':
+			window.open(cSupportRoot + 'Desktop/TabbedPages/Alerts/AlertDesigner.aspx?' + target);
+			break;
+		// Maximize in Tab: the tab shows this query alone (the page's MaximizeView handler).
+		case 'Maximize':
+			var field = document.querySelector('[id$="uxHiddenField_MaximizeView"]');
+			field.value = target;
+			if (window.__doPostBack) { __doPostBack(field.name, ''); } else { document.forms[0].submit(); }
+			break;
+	}
+}
+
+// The tab menu's Show Availability opens the tab with ShowAvailability=true: the page's own
+// button shows the availability options.
+function showAvailability() {
+	var button = document.querySelector('[id$="uxButton_ShowAvailability"]');
+	if (button) { button.click(); }
+}
