@@ -279,4 +279,87 @@
 	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId() }); };
 	window.viewCustomerRecord = function () { return cSupport.openWindow(root + 'Customer/Default.aspx?ID=' + encodeURIComponent(customerId()), 795, 558, null); };
 	window.viewCompanyRecord = function () { return cSupport.openWindow(root + 'Company/Default.aspx?ID=' + encodeURIComponent(companyId()), 795, 558, null); };
+	// Rows of the related-documents lists (ViewRelatedDocuments.aspx's RowClick) and links in the
+	// delete and hierarchy dialogs: each opens its entry, by its identifier, in a window of its own.
+	function entry(page) { return function (id) { return cSupport.openWindow(root + page + encodeURIComponent(id), 1050, 558, null); }; }
+	window.openIncident = entry('Incident/Default.aspx?ID=');
+	window.openProblem = entry('Problem/Default.aspx?ID=');
+	window.openChange = entry('Change/Default.aspx?ID=');
+	window.openCorrespondenceEntry = entry('Correspondence/Default.aspx?ID=');
+	window.openCustomerEntry = entry('Customer/Default.aspx?ID=');
+	window.openKBEntry = entry('KBase/KnowledgeEntry.aspx?ID=');
+	window.openAssetEntry = window.openAsset_Customer = entry('Asset/Asset.aspx?ID=');
+	// The work items a change left alone (NUMBER, TYPE, ID, REASON): TYPE is the entity's name.
+	window.openWorkItem = function (number, type, id) { return entry(type + '/Default.aspx?ID=')(id); };
+	// Lists that pick for their opener: the problem goes into the incident's problem field
+	// (associate problem for the category) or the change's; a related incident joins the
+	// opener's related incidents.
+	function toOpenerField(id, value, append) {
+		var o = window.opener, el = o ? o.document.querySelector('[id$="' + id + '"]') : null;
+		if (!el) { return; }
+		el.value = append && el.value ? el.value + ',' + value : value;
+		if (o.__doPostBack) { o.__doPostBack(el.name, ''); } else { o.document.forms[0].submit(); }
+	}
+	window.ReturnProblemToCategory = function (id) { toOpenerField('txtProblemIdFromCategory', id); window.close(); };
+	window.ReturnProblemToChange = function (id) { toOpenerField('uxHiddenField_NewRelatedProblemId', id); window.close(); };
+	window.relateIncident = function (id) { toOpenerField('uxHiddenField_RelatedIncidentIds', id, true); window.close(); };
+	// A correspondence template tried on a work item: the preview page replaces the template's
+	// tags in the opener's (the template's page) subject and body with the chosen item's values.
+	function preview(flag) {
+		return function (id, number, customerId) {
+			var o = window.opener ? window.opener.document : document;
+			var body = o.querySelector('[id$="txtBody"], [id$="txtMailBody"], textarea');
+			var fields = { txtIncidentID: id, txtIncidentNumber: number || '', txtCustomerID: customerId || 0, txtSubject: (o.querySelector('[id$="txtSubject"]') || {}).value || '', txtMailBody: body ? body.value : '' };
+			var flags = ['Problem', 'Change', 'Purchase', 'ServiceContract', 'ConfigurationItem'];
+			for (var i = 0; i < flags.length; i++) { fields['txtIs' + flags[i] + 'Preview'] = flags[i] == flag ? 'true' : 'false'; }
+			var name = 'preview' + new Date().getTime(), form = document.createElement('form');
+			window.open('', name, 'width=700,height=550,resizable=yes,scrollbars=yes');
+			form.method = 'post';
+			form.action = root + 'Configuration/Options/CorrespondenceTemplatePreview.aspx';
+			form.target = name;
+			for (var f in fields) { var input = document.createElement('input'); input.type = 'hidden'; input.name = f; input.value = fields[f]; form.appendChild(input); }
+			document.body.appendChild(form);
+			form.submit();
+			document.body.removeChild(form);
+		};
+	}
+	window.openCorrespondenceTemplatePreview = preview(null);
+	window.openCorrespondenceTemplatePreviewForProblem = preview('Problem');
+	window.openCorrespondenceTemplatePreviewForChange = preview('Change');
+	window.openCorrespondenceTemplatePreviewForPurchase = preview('Purchase');
+	window.openCorrespondenceTemplatePreviewForServiceContract = preview('ServiceContract');
+	window.openCorrespondenceTemplatePreviewForConfigurationItem = preview('ConfigurationItem');
+	// The pickers' choices (customer, company or rep; asset; service contract or catalog; approval
+	// cycle; configuration items; schedule) go to the handler their opener gave (pick); the work-item
+	// pages' own pickers set the page's fields and post it back.
+	function toOpener(args, fallback) {
+		var o = window.opener, handler = window.cSupportReturn || (o && o.cSupportReturn);
+		if (handler) { handler.apply(null, args); } else if (o && fallback) { fallback(); }
+	}
+	// type: 1 customer, 2 company, 8 rep (EntityTypes); a customer's company is in companyField.
+	window.returnCustomerOrRep = function (type, id, companyField) {
+		toOpener(arguments, function () { toOpenerField({ 1: 'uxHiddenField_CustomerId', 2: 'uxHiddenField_CompanyId' }[type] || 'uxHiddenField_AssigneeId', id); });
+		window.close();
+	};
+	// A customer entered by hand in the customer picker, saved: its identifier is in txtCustomerID.
+	window.finishNewCustomerEntry = function () { returnCustomerOrRep(1, field('txtCustomerID')); };
+	window.returnAsset = function (type, id) { toOpener(arguments); };
+	window.handleAssetSelection = function (ids, type, counts) { toOpener(arguments); };
+	window.returnServiceContract = function (id) {
+		toOpener(arguments, function () { toOpenerField('uxHiddenField_IsCourtesyTicket', 'false'); toOpenerField('uxHiddenField_ServiceContractId', id); });
+	};
+	// No contract to choose and no courtesy ticket allowed: the work item keeps none.
+	window.returnNoServiceContractOrCourtesy = function () { returnServiceContract(0); window.close(); };
+	// "catalog:entry" (entry 0 for the catalog itself).
+	window.returnServiceCatalog = function (value) { toOpener(arguments); window.close(); };
+	window.returnConfigurationItems = function (ids) { toOpener(arguments); window.close(); };
+	window.handleAssociatedItemReturn = function (type, id) { toOpener(arguments); };
+	window.returnNewAdHocApprovalCycle = function (id) { toOpener(arguments, function () { window.opener.location.reload(); }); window.close(); };
+	// The incident's schedule (ScheduleIncident.aspx's OK) goes into the incident page's fields.
+	window.returnSchedule = function (type, start, warning, generation, endAfter, endDate, recurrence, count, data1, data2, data3, status, closeStatus) {
+		var values = { ScheduleType: type, StartDate: start, WarningInterval: warning, GenerationInterval: generation, EndAfter: endAfter, EndDate: endDate, RecurrenceType: recurrence, OccuranceCount: count, StatusIdentifier: status, CloseStatusIdentifier: closeStatus };
+		var o = window.opener;
+		if (o) { for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } } }
+		window.close();
+	};
 })();
