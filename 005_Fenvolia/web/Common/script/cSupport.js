@@ -333,7 +333,7 @@
 	// cycle; configuration items; schedule) go to the handler their opener gave (pick); the work-item
 	// pages' own pickers set the page's fields and post it back.
 	function toOpener(args, fallback) {
-		var o = window.opener, handler = window.cSupportReturn || (o && o.cSupportReturn);
+		var o = window.opener, handler = (o && o.cSupportReturn) || window.cSupportReturn;
 		if (handler) { handler.apply(null, args); } else if (o && fallback) { fallback(); }
 	}
 	// type: 1 customer, 2 company, 8 rep (EntityTypes); a customer's company is in companyField.
