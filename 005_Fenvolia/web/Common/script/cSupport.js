@@ -362,4 +362,24 @@
 		if (o) { for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } } }
 		window.close();
 	};
+	// The customer, company and asset pages: Save submits the page, Save and Close Window marks the
+	// save to close the window after it (the company page compares with "True", the others "true").
+	window.handleSubmit = function () { click('btnSubmit'); };
+	window.saveAndClose = function () { setField('txtSaveAndClose', /\/Company\//i.test(window.location.pathname) ? 'True' : 'true'); handleSubmit(); };
+	// The asset page: a new asset (of a type chosen first; with the same owners), the asset's open
+	// problems or changes, the owners' assets.
+	window.openNewAsset = function (sameOwners) { return open(root + 'Asset/dialogs/SelectAssetType.aspx?Action=NewAsset' + (sameOwners ? '&CustomerID=' + encodeURIComponent(field('txtCustomerID')) : ''), 400, 450); };
+	window.showOpenWorkItems = function (assetId, what) { return related('OPEN_ASSET_' + what, { Key: assetId }); };
+	window.viewAssetsForOwner = function () { return related('CUSTOMER_ASSETS', { Key: field('txtCustomerID') }); };
+	// A template chosen in the template dialogs (txtID): the work item page applies it when its
+	// template field changes.
+	window.finishTemplateSelection = function () {
+		toOpenerField('uxHiddenField_TemplateId', field('txtID'));
+		window.close();
+	};
+	// Ad hoc approvals started: the work item that opened the dialog shows them.
+	window.UpdateIncidentUI = window.UpdateChangeUI = window.UpdatePurchaseUI = function (id) {
+		if (window.opener) { try { window.opener.location.reload(); } catch (e) { } }
+		window.close();
+	};
 })();
