@@ -1,7 +1,8 @@
 // The assets of a work item, customer or company (AssetViewer.ascx.cs adds this file): the menus'
 // Select Asset... picks them in Common/dialogs/SelectAsset.aspx, an asset's name opens it.
 var AssetViewer = {
-	field: function (id) { return document.querySelector('[id$="' + id + '"]'); },
+	// Its fields (the asset scan viewer beside it has fields of the same names).
+	field: function (id) { return document.querySelector('[id$="' + id + '"]:not([id*="ScanViewer"])'); },
 	// The picker gets the work item (its kind's ID), the assets it has with their item counts, the
 	// customer and the container type; its choice comes back through handleAssetSelection, and the
 	// viewer shows the assets after its Refresh.
