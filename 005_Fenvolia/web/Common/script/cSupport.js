@@ -382,4 +382,10 @@
 		if (window.opener) { try { window.opener.location.reload(); } catch (e) { } }
 		window.close();
 	};
+	// Reset Password on the customer's page (its end-user desktop password) and the rep's.
+	window.ShowPasswordDialog = function (id) {
+		return cSupport.openChangePassword(root + 'Common', /\/Customer\//i.test(window.location.pathname) ? 'CustEUDPassword' : 'RepLoginPassword', 0, id);
+	};
+	// New correspondence to the customer of the customer's page.
+	window.sendEmail = function () { return open(root + 'Correspondence/dialogs/CreateCorrespondence.aspx?CustomerID=' + encodeURIComponent(customerId()), 500, 400); };
 })();
