@@ -91,6 +91,12 @@
 	}
 	cSupport.ViewAction = { complete: completeAction, finishDeletion: completeAction };
 	window.finishDeletion = completeAction;
+	// The configuration dialogs end the same way once saved: reps' group or permissions changed
+	// (finishSelection), a custom field saved or deleted, an e-mail rule or sync position saved
+	// (UpdateParent), a survey saved, a service contract saved.
+	window.finishSelection = window.finishOK = window.finishDelete = window.UpdateParent = window.reloadParentForm = window.refreshParentServiceContracts = completeAction;
+	// An alert or chart saved from a chart's window: that window shows it, the designer stays open.
+	window.refreshParent = function () { if (window.opener) { try { window.opener.location.reload(); } catch (e) { } } };
 	// A group's name in the group lists and the group dialogs opens the group in its editor.
 	function openGroup(page, id) { return cSupport.openWindow(root + 'Desktop/TabbedPages/Configuration/' + page + '?ID=' + encodeURIComponent(id), 1050, 558, null); }
 	window.openCustomerGroups = function (id) { return openGroup('CustomerManagement/CustomerGroup.aspx', id); };
