@@ -155,7 +155,7 @@
 	var statusName = { '1': 'OPEN', '2': 'CLOSED', '4': 'SUSPENDED', '8': 'REOPENED', 'ALL': 'ALL' };
 	// The entry the page shows: the customer's and company's pages carry it as ID.
 	function customerId() { return field('uxHiddenField_CustomerId') || (/\/Customer\//i.test(window.location.pathname) ? query('ID') : ''); }
-	function companyId() { return field('uxHiddenField_CompanyId') || (/\/Company\//i.test(window.location.pathname) ? query('ID') : ''); }
+	function companyId() { return field('uxHiddenField_CompanyId') || field('txtCompanyID') || (/\/Company\//i.test(window.location.pathname) ? query('ID') : ''); }
 	function categoryId() { return field('uxHiddenField_PreviousCategoryId'); }
 	// Save and Save and Close Window: the page's own buttons.
 	WorkItem.HandleSave = function (close) { click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save'); };
@@ -268,8 +268,10 @@
 			BY_CUSTOMER: s + '_CUSTOMER_' + noun, BY_COMPANY: s + '_CUST_' + noun + '_BY_COMPANY',
 			BY_LOCATION: s + '_CUST_' + noun + '_BY_LOC', BY_DEPARTMENT: s + '_CUST_' + noun + '_BY_DEPT'
 		}[by];
-		if (key === undefined) { key = by == 'BY_CUSTOMER' ? customerId() : field({ BY_COMPANY: 'txtCompany', BY_LOCATION: 'txtLocation', BY_DEPARTMENT: 'txtDepartment' }[by]); }
-		return related(view, { Key: key, DisplayValue: name !== undefined ? name : (by == 'BY_CUSTOMER' ? null : key) });
+		// The customer's page gives no values: its customer, company (by identifier), location, department.
+		var text = field({ BY_COMPANY: 'txtCompany', BY_LOCATION: 'txtLocation', BY_DEPARTMENT: 'txtDepartment' }[by]);
+		if (key === undefined) { key = by == 'BY_CUSTOMER' ? customerId() : (by == 'BY_COMPANY' ? companyId() : text); }
+		return related(view, { Key: key, DisplayValue: name !== undefined ? name : (by == 'BY_CUSTOMER' ? null : (by == 'BY_COMPANY' ? text : key)) });
 	}
 	window.viewIncidentsForCustomer = function (by, status, key, name) { return byCustomer('INCIDENTS', by, status, key, name); };
 	window.viewChangesForCustomer = function (by, status, key, name) { return byCustomer('CHANGES', by, status, key, name); };
