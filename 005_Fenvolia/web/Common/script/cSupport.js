@@ -141,11 +141,7 @@
 	function click(id) { var b = element(id); if (b) { b.click(); } return b; }
 	// A dialog whose choice comes back through doReturn (its opener's handler, kept until then).
 	function pick(url, w, h, handler) { window.cSupportReturn = handler; return open(url, w, h); }
-	window.doReturn = function () {
-		var o = window.opener;
-		if (o && o.cSupportReturn) { try { o.cSupportReturn.apply(o, arguments); } catch (e) { } }
-		window.close();
-	};
+	window.doReturn = function () { toOpener(arguments); window.close(); };
 	// The related-documents list (Common/dialogs/ViewRelatedDocuments.aspx) of a view and its key.
 	function related(view, params) {
 		var url = root + 'Common/dialogs/ViewRelatedDocuments.aspx?View=' + encodeURIComponent(view);
