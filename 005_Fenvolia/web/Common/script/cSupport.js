@@ -392,4 +392,14 @@
 	};
 	// New correspondence to the customer of the customer's page.
 	window.sendEmail = function () { return open(root + 'Correspondence/dialogs/CreateCorrespondence.aspx?CustomerID=' + encodeURIComponent(customerId()), 500, 400); };
+	// The event log page: an entry's message, and the days after which the database log purges
+	// itself (its dialog hands the days back to the page's box).
+	window.openDatabaseLogEvent = function (id) { return open(root + 'Configuration/Options/dialogs/DatabaseEventLogMessage.aspx?index=' + encodeURIComponent(id), 600, 450); };
+	window.openWindowsLogEvent = function (id) { return open(root + 'Configuration/Options/dialogs/WindowsEventLogMessage.aspx?index=' + encodeURIComponent(id), 600, 450); };
+	window.setDatabaseAutoPurge = function () { return open(root + 'Configuration/Options/dialogs/DatabaseEventPurge.aspx', 400, 250); };
+	window.finishSave = function (days) {
+		var o = window.opener, box = o ? o.document.querySelector('[id$="uxTextBox_AutoPurge"]') : null;
+		if (box) { box.value = days; }
+		window.close();
+	};
 })();
