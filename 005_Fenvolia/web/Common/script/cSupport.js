@@ -233,8 +233,11 @@
 	window.hideAdditionalCustomersMenu = function () { var m = element('uxRadContextMenu_AdditionalCustomers'); if (m) { m.style.display = 'none'; } };
 	// A change's place in its hierarchy: 'parent' (with its dependants), 'children', 'self'.
 	window.removeFromHierarchy = function (what) { postBack(setField('uxHiddenField_RemoveFromHierarchy', { parent: '1', children: '2', self: '3' }[what])); };
-	// Disassociate Problem: "-1" removes the change's problem.
-	window.associateProblem = function (associate) { if (!associate) { postBack(setField('uxHiddenField_RelatedProblemId', '-1')); } };
+	// Disassociate Problem on the change (associateProblem(false)): "-1" removes the change's
+	// problem. From the related-documents list (a purchase's problems) the ticked problems.
+	window.associateProblem = function (ids) {
+		if (ids === false) { postBack(setField('uxHiddenField_RelatedProblemId', '-1')); } else { relateTo(['uxHiddenField_NewAssociatedProblemIds'], ids); }
+	};
 	// Close From Associated Problem: the problem's closing status, and the problem's workaround
 	// goes into the resolution when the incident is saved.
 	window.closeFromRelatedProblem = function () {
@@ -306,7 +309,19 @@
 	}
 	window.ReturnProblemToCategory = function (id) { toOpenerField('txtProblemIdFromCategory', id); window.close(); };
 	window.ReturnProblemToChange = function (id) { toOpenerField('uxHiddenField_NewRelatedProblemId', id); window.close(); };
-	window.relateIncident = function (id) { toOpenerField('uxHiddenField_RelatedIncidentIds', id, true); window.close(); };
+	// The related-documents list's OK with the ticked rows ("12,15,40"), or a row of the incidents
+	// to relate one at a time: the opener's field of new related or associated items of that kind
+	// (the incident page's related incidents take them in its list).
+	function relateTo(names, ids) {
+		var o = window.opener;
+		for (var i = 0; o && i < names.length; i++) {
+			if (o.document.querySelector('[id$="' + names[i] + '"]')) { toOpenerField(names[i], ids, names[i] == 'uxHiddenField_RelatedIncidentIds'); break; }
+		}
+		window.close();
+	}
+	window.relateIncident = function (ids) { relateTo(['uxHiddenField_NewRelatedIncidentIds', 'uxHiddenField_NewAssociatedIncidentIds', 'uxHiddenField_RelatedIncidentIds'], ids); };
+	window.relateChange = function (ids) { relateTo(['uxHiddenField_NewRelatedChangeIds', 'uxHiddenField_NewAssociatedChangeIds'], ids); };
+	window.associatePurchase = function (ids) { relateTo(['uxHiddenField_NewAssociatedPurchaseIds'], ids); };
 	// A correspondence template tried on a work item: the preview page replaces the template's
 	// tags in the opener's (the template's page) subject and body with the chosen item's values.
 	function preview(flag) {
