@@ -417,4 +417,11 @@
 		if (box) { box.value = days; }
 		window.close();
 	};
+	// A customer group's members: its customers or its companies.
+	window.openGroupCustomers = entry('Customer/Default.aspx?ID=');
+	window.openGroupCompanies = entry('Company/Default.aspx?ID=');
+	// The attachment pages (asset, customer, knowledge entry, work item): an attachment's Delete
+	// names it in txtEntryToDelete for the page's Delete Attachment.
+	function deleteAttachment(id) { setField('txtEntryToDelete', id); click('btnDeleteAttachment'); }
+	window.Attachments = { deleteAttachmentEntry: deleteAttachment };
 })();
