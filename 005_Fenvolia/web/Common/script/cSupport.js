@@ -331,16 +331,20 @@
 			var fields = { txtIncidentID: id, txtIncidentNumber: number || '', txtCustomerID: customerId || 0, txtSubject: (o.querySelector('[id$="txtSubject"]') || {}).value || '', txtMailBody: body ? body.value : '' };
 			var flags = ['Problem', 'Change', 'Purchase', 'ServiceContract', 'ConfigurationItem'];
 			for (var i = 0; i < flags.length; i++) { fields['txtIs' + flags[i] + 'Preview'] = flags[i] == flag ? 'true' : 'false'; }
-			var name = 'preview' + new Date().getTime(), form = document.createElement('form');
-			window.open('', name, 'width=700,height=550,resizable=yes,scrollbars=yes');
-			form.method = 'post';
-			form.action = root + 'Configuration/Options/CorrespondenceTemplatePreview.aspx';
-			form.target = name;
-			for (var f in fields) { var input = document.createElement('input'); input.type = 'hidden'; input.name = f; input.value = fields[f]; form.appendChild(input); }
-			document.body.appendChild(form);
-			form.submit();
-			document.body.removeChild(form);
+			postTo(root + 'Configuration/Options/CorrespondenceTemplatePreview.aspx', fields, 700, 550);
 		};
+	}
+	// Posts the fields to a page in a window of its own.
+	function postTo(url, fields, w, h) {
+		var name = 'post' + new Date().getTime(), form = document.createElement('form');
+		window.open('', name, 'width=' + w + ',height=' + h + ',resizable=yes,scrollbars=yes');
+		form.method = 'post';
+		form.action = url;
+		form.target = name;
+		for (var f in fields) { var input = document.createElement('input'); input.type = 'hidden'; input.name = f; input.value = fields[f]; form.appendChild(input); }
+		document.body.appendChild(form);
+		form.submit();
+		document.body.removeChild(form);
 	}
 	window.openCorrespondenceTemplatePreview = preview(null);
 	window.openCorrespondenceTemplatePreviewForProblem = preview('Problem');
@@ -424,4 +428,8 @@
 	// names it in txtEntryToDelete for the page's Delete Attachment.
 	function deleteAttachment(id) { setField('txtEntryToDelete', id); click('btnDeleteAttachment'); }
 	window.Attachments = { deleteAttachmentEntry: deleteAttachment };
+	// The software license profile page: a new profile, and Delete, which posts the profile to the
+	// delete dialog as the views' Delete action does (its identifier and the module, 17).
+	window.openNewSoftwareLicense = function () { return cSupport.openWindow(root + 'Asset/SoftwareLicense.aspx', 1050, 558, null); };
+	window.handleDelete = function () { postTo(root + 'Asset/dialogs/DeleteSoftwareLicense.aspx', { txtSelectedIdentifiers: query('ID'), txtModule: 17 }, 450, 250); };
 })();
