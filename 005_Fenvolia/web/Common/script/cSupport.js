@@ -361,9 +361,20 @@
 	}
 	// type: 1 customer, 2 company, 8 rep (EntityTypes); a customer's company is in companyField.
 	window.returnCustomerOrRep = function (type, id, companyField) {
-		toOpener(arguments, function () { toOpenerField({ 1: 'uxHiddenField_CustomerId', 2: 'uxHiddenField_CompanyId' }[type] || 'uxHiddenField_AssigneeId', id); });
+		toOpener(arguments, function () { if (type == 2) { companyTo(id); } else { toOpenerField(type == 1 ? 'uxHiddenField_CustomerId' : 'uxHiddenField_AssigneeId', id); } });
 		window.close();
 	};
+	// A company for the opener: the customer's page keeps it in txtCompanyID and shows its name in
+	// txtCompany; a work item in its company field.
+	function companyTo(id, name) {
+		var d = window.opener.document, text = d.querySelector('[id$="txtCompany"]');
+		if (d.querySelector('[id$="txtCompanyID"]')) {
+			d.querySelector('[id$="txtCompanyID"]').value = id;
+			if (text && name !== undefined) { text.value = name; }
+		} else { toOpenerField('uxHiddenField_CompanyId', id); }
+	}
+	// The company dialog's OK: the chosen or new company, or none ('', '').
+	window.selectCompany = function (id, name) { toOpener(arguments, function () { companyTo(id, name); }); window.close(); };
 	// A customer entered by hand in the customer picker, saved: its identifier is in txtCustomerID.
 	window.finishNewCustomerEntry = function () { returnCustomerOrRep(1, field('txtCustomerID')); };
 	window.returnAsset = function (type, id) { toOpener(arguments); };
