@@ -91,6 +91,12 @@
 	}
 	cSupport.ViewAction = { complete: completeAction, finishDeletion: completeAction };
 	window.finishDeletion = completeAction;
+	// The configuration dialogs end the same way once saved: reps' group or permissions changed
+	// (finishSelection), a custom field saved or deleted, an e-mail rule or sync position saved
+	// (UpdateParent), a survey saved, a service contract saved.
+	window.finishSelection = window.finishOK = window.finishDelete = window.UpdateParent = window.reloadParentForm = window.refreshParentServiceContracts = completeAction;
+	// An alert or chart saved from a chart's window: that window shows it, the designer stays open.
+	window.refreshParent = function () { if (window.opener) { try { window.opener.location.reload(); } catch (e) { } } };
 	// A group's name in the group lists and the group dialogs opens the group in its editor.
 	function openGroup(page, id) { return cSupport.openWindow(root + 'Desktop/TabbedPages/Configuration/' + page + '?ID=' + encodeURIComponent(id), 1050, 558, null); }
 	window.openCustomerGroups = function (id) { return openGroup('CustomerManagement/CustomerGroup.aspx', id); };
@@ -118,4 +124,323 @@
 		if (window.opener && target) { var field = window.opener.document.getElementById(target.value); if (field) { field.value = date; } }
 		window.close();
 	};
+	// The work-item pages (Incident/, Problem/, Change/, Purchase/ Default.aspx): their menus and
+	// toolbars ("javascript:WorkItem.addWorkItems(…)", "javascript:useTemplate()", …) open the
+	// dialogs below with the values the page keeps in its hidden fields, and the dialogs hand their
+	// choice back through the page's hidden fields and a postback.
+	function kind() { return ((/\/(Incident|Problem|Change|Purchase)\//i.exec(window.location.pathname) || [, 'Incident'])[1]).toLowerCase(); }
+	var kindName = { incident: 'Incident', problem: 'Problem', change: 'Change', purchase: 'Purchase' };
+	function element(id) { return document.getElementById(id) || document.querySelector('[id$="' + id + '"]'); }
+	function setField(id, value) { var el = element(id); if (el) { el.value = value; } return el; }
+	function itemId() { return field('uxHiddenField_Identifier') || WorkItem.id(); }
+	function number() { return field('uxHiddenField_Number'); }
+	// Posts the page back so the server reads the hidden field just set (its ValueChanged handler).
+	function postBack(el) {
+		if (window.__doPostBack) { __doPostBack(el && el.name ? el.name : '', ''); } else { document.forms[0].submit(); }
+	}
+	function click(id) { var b = element(id); if (b) { b.click(); } return b; }
+	// A dialog whose choice comes back through doReturn (its opener's handler, kept until then).
+	function pick(url, w, h, handler) { window.cSupportReturn = handler; return open(url, w, h); }
+	window.doReturn = function () { toOpener(arguments); window.close(); };
+	// The related-documents list (Common/dialogs/ViewRelatedDocuments.aspx) of a view and its key.
+	function related(view, params) {
+		var url = root + 'Common/dialogs/ViewRelatedDocuments.aspx?View=' + encodeURIComponent(view);
+		for (var k in params) { if (params[k] !== undefined && params[k] !== null) { url += '&' + k + '=' + encodeURIComponent(params[k]); } }
+		return cSupport.openWindow(url, 700, 400, null);
+	}
+	var statusName = { '1': 'OPEN', '2': 'CLOSED', '4': 'SUSPENDED', '8': 'REOPENED', 'ALL': 'ALL' };
+	// The entry the page shows: the customer's and company's pages carry it as ID.
+	function customerId() { return field('uxHiddenField_CustomerId') || (/\/Customer\//i.test(window.location.pathname) ? query('ID') : ''); }
+	function companyId() { return field('uxHiddenField_CompanyId') || field('txtCompanyID') || (/\/Company\//i.test(window.location.pathname) ? query('ID') : ''); }
+	function categoryId() { return field('uxHiddenField_PreviousCategoryId'); }
+	// Save and Save and Close Window: the page's own buttons.
+	WorkItem.HandleSave = function (close) { click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save'); };
+	// Associate existing work items: the work-item picker, given the types, the identifiers the
+	// field already holds and the filters (status, customer, company, category, status key, key);
+	// its OK puts the chosen identifiers into the page's "New" field beside the given one
+	// (uxHiddenField_RelatedIncidentIds → uxHiddenField_NewRelatedIncidentIds), or the field itself.
+	WorkItem.addWorkItems = function (fieldId, parentType, childType, multi, filterStatus, filterCustomer, filterCompany, filterCategory, filterStatusKey, filterKey) {
+		var url = root + 'Common/dialogs/SelectWorkItem.aspx?ParentEntityType=' + parentType + '&ChildrenEntityType=' + childType +
+			'&IsMultiSelect=' + (multi !== false) + '&PreSelectedIDs=' + encodeURIComponent((element(fieldId) || {}).value || '');
+		var filters = { FilterStatus: filterStatus, FilterCustomer: filterCustomer, FilterCompany: filterCompany, FilterCategory: filterCategory, FilterStatusKey: filterStatusKey, FilterKey: filterKey };
+		for (var f in filters) { if (filters[f] !== undefined) { url += '&' + f + '=' + encodeURIComponent(filters[f]); } }
+		return pick(url, 800, 550, function (ids) {
+			var target = element(fieldId.replace(/_(Related|Associated)/, '_New$1')) || element(fieldId);
+			target.value = ids;
+			postBack(target);
+		});
+	};
+	// New correspondence for the work item (the template choice, then the editor).
+	WorkItem.sendEmail = function (type, customer) {
+		var t = kindName[(type || kind()).toLowerCase()];
+		var url = root + 'Correspondence/dialogs/CreateCorrespondence.aspx?' + t + 'ID=' + encodeURIComponent(itemId());
+		if (t == 'Incident' || customer) { url += '&CustomerID=' + encodeURIComponent(customer || customerId()); }
+		return open(url, 500, 400);
+	};
+	WorkItem.initiateApproval = function () { click('uxButton_InitiateApprovals'); };
+	WorkItem.initiateAdHocApproval = function () {
+		var p = { incident: 'ID', change: 'ChangeID', purchase: 'PurchaseID' }[kind()];
+		return open(root + 'Incident/dialogs/AdHocApprovals.aspx?' + p + '=' + encodeURIComponent(itemId()), 750, 550);
+	};
+	WorkItem.changeGroup = function () { return open(root + 'Incident/dialogs/SelectGroup.aspx?RepIdentifier=' + encodeURIComponent(field('uxHiddenField_AssigneeId')), 400, 350); };
+	// The service contracts of the work item's customer and company.
+	WorkItem.selectNewServiceContract = function (entityType) {
+		return open(root + 'Common/dialogs/SelectServiceContract.aspx?EntityType=' + entityType + '&CustomerId=' + encodeURIComponent(field('uxHiddenField_CustomerId')) + '&CompanyId=' + encodeURIComponent(field('uxHiddenField_CompanyId')), 750, 450);
+	};
+	WorkItem.openPurchaseRequest = function (type, id) { return window.open(root + 'Purchase/Default.aspx?' + type + 'ID=' + encodeURIComponent(id) + '&' + type + 'Number=' + encodeURIComponent(number())); };
+	WorkItem.selectCustomer = function (source, prompt) { return open(root + 'Common/dialogs/SelectCustomer.aspx?source=' + encodeURIComponent(source || kind()) + (prompt ? '&prompt=' + prompt : ''), 750, 550); };
+	WorkItem.checkKnowledge = function () { return related('RELATED_KNOWLEDGE_ENTRIES', { Key: categoryId() }); };
+	// Open, closed or all incidents, problems or changes of the work item's category ('OPEN', 'INCIDENTS_').
+	WorkItem.findWorkItemsForCategory = function (status, prefix) { return related('CATEGORY_' + prefix + status, { Key: categoryId() }); };
+	WorkItem.viewCorrespondence = function (type, id) { return related('CORRESPONDENCE_' + type.toUpperCase(), { Key: id }); };
+	// The work items a change of the problem or change left alone, "id:type;…", and why.
+	WorkItem.showUnaffectedWorkItems = function (items, name) { return related('UNAFFECTED_WORKITEMS', { UnaffectedWorkItems: items, DisplayValue: name }); };
+	// The routing dialog for a problem or change; with commentsOnly it asks for the route's comments.
+	WorkItem.routeWorkItem = function (type, commentsOnly, slaId, id) {
+		var url = root + 'Common/dialogs/Route.aspx?' + (type == 'problem' ? 'ProblemRoute' : 'ChangeRoute') + '=true&WorkItemID=' + encodeURIComponent(id) +
+			'&CurrentAssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId') || 0) + (slaId != null ? '&EffectiveSLAID=' + slaId : '') + (commentsOnly ? '&RouteCommentsOnly=true' : '');
+		return open(url, 600, 500);
+	};
+	// The Route toolbar button and menu item: the routing dialog for the work item and its category.
+	window.ToggleRouteTreeView = function () {
+		var k = kind(), url = root + 'Common/dialogs/Route.aspx?WorkItemID=' + encodeURIComponent(itemId()) + '&CurrentAssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId') || 0);
+		if (k != 'incident') { url += '&' + kindName[k] + 'Route=true'; }
+		if (categoryId()) { url += '&CategoryID=' + encodeURIComponent(categoryId()); }
+		if (field('uxHiddenField_EffectiveSLAId')) { url += '&EffectiveSLAID=' + encodeURIComponent(field('uxHiddenField_EffectiveSLAId')); }
+		return open(url, 600, 500);
+	};
+	// Templates: incident, change (of a type, or all), purchase; hierarchy (workflow) templates.
+	window.useTemplate = function (changeType) {
+		var k = kind(), url = root + 'Incident/dialogs/UseTemplate.aspx?' + kindName[k] + 'Number=' + encodeURIComponent(number());
+		if (changeType) { url += '&ChangeType=' + encodeURIComponent(changeType); }
+		return open(url, 600, 450);
+	};
+	window.useWorkflowTemplate = function () { return open(root + 'Incident/dialogs/UseWorkflowTemplate.aspx?' + kindName[kind()] + 'Number=' + encodeURIComponent(number()), 600, 450); };
+	window.overrideData = function () {
+		var page = { incident: 'Incident/dialogs/DataOverride.aspx', change: 'Change/dialogs/DataOverrideChange.aspx', problem: 'Problem/dialogs/DataOverrideProblem.aspx' }[kind()];
+		return open(root + page + '?ID=' + encodeURIComponent(itemId()), 650, 550);
+	};
+	// The incident's schedule: a scheduled incident's dialog starts from the schedule it has.
+	var scheduleFields = ['ScheduleType', 'StartDate', 'WarningInterval', 'GenerationInterval', 'EndAfter', 'EndDate', 'RecurrenceType', 'StatusIdentifier', 'CloseStatusIdentifier'];
+	window.scheduleTicket = function (id, scheduled) {
+		var url = root + 'Incident/dialogs/ScheduleIncident.aspx?IncidentId=' + encodeURIComponent(id);
+		if (scheduled) { for (var i = 0; i < scheduleFields.length; i++) { url += '&' + scheduleFields[i] + '=' + encodeURIComponent(field('uxHiddenField_' + scheduleFields[i])); } }
+		return open(url, 600, 500);
+	};
+	window.addAdditionalCustomer = function () { return open(root + 'Incident/dialogs/AddCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()) + '&CustomerIDToExclude=' + encodeURIComponent(field('uxHiddenField_CustomerId')), 750, 550); };
+	window.removeAdditionalCustomer = function () { return open(root + 'Incident/dialogs/RemoveCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()), 500, 400); };
+	window.viewAdditionalCustomers = function () { return related('RELATED_CUSTOMER_ENTRIES', { Key: number() }); };
+	window.hideAdditionalCustomersMenu = function () { var m = element('uxRadContextMenu_AdditionalCustomers'); if (m) { m.style.display = 'none'; } };
+	// A change's place in its hierarchy: 'parent' (with its dependants), 'children', 'self'.
+	window.removeFromHierarchy = function (what) { postBack(setField('uxHiddenField_RemoveFromHierarchy', { parent: '1', children: '2', self: '3' }[what])); };
+	// Disassociate Problem on the change (associateProblem(false)): "-1" removes the change's
+	// problem. From the related-documents list (a purchase's problems) the ticked problems.
+	window.associateProblem = function (ids) {
+		if (ids === false) { postBack(setField('uxHiddenField_RelatedProblemId', '-1')); } else { relateTo(['uxHiddenField_NewAssociatedProblemIds'], ids); }
+	};
+	// Close From Associated Problem: the problem's closing status, and the problem's workaround
+	// goes into the resolution when the incident is saved.
+	window.closeFromRelatedProblem = function () {
+		var list = element('uxDropDownList_IncidentStatus');
+		if (list) { list.selectedIndex = parseInt(field('uxHiddenField_IndexProblemCloseStatus'), 10); }
+		setField('uxHiddenField_ClosedFromProblem', 'true');
+		WorkItem.HandleSave('false');
+	};
+	window.closeRelatedIncidents = function () { click('uxButton_PromptCloseRelatedIncidents'); };
+	window.openRelatedProblem = function (id) { return window.open(root + 'Problem/Default.aspx?IncidentID=' + encodeURIComponent(id) + '&IncidentNumber=' + encodeURIComponent(number())); };
+	window.openChangeRequest = function (id) { return window.open(root + 'Change/Default.aspx?IncidentID=' + encodeURIComponent(id) + '&IncidentNumber=' + encodeURIComponent(number())); };
+	window.openEffectiveSLA = function (id) { return open(root + 'Incident/dialogs/EffectiveSla.aspx?ID=' + encodeURIComponent(id), 600, 500); };
+	window.showSLAStatsWindow = function () {
+		return open(root + 'Incident/dialogs/ViewSLAStats.aspx?IncidentID=' + encodeURIComponent(itemId()) + '&RouteCount=' + encodeURIComponent(field('uxHiddenField_RouteCount')) + '&EscalationCount=' + encodeURIComponent(field('uxHiddenField_EscalationsCount')), 600, 450);
+	};
+	window.showSurveySelectionDialog = function () {
+		var url = root + 'Common/dialogs/SendSurvey.aspx?CustomerID=' + encodeURIComponent(customerId());
+		if (/\/Incident\//i.test(window.location.pathname)) { url += '&IncidentID=' + encodeURIComponent(itemId()) + '&categoryID=' + encodeURIComponent(categoryId()); }
+		return open(url, 500, 400);
+	};
+	// A new customer like this one (the customer's page) or like the incident's customer.
+	window.CreateNewSimilarProfile = function () { return window.open(root + 'Customer/Default.aspx?SimilarProfile=True&ID=' + encodeURIComponent(query('ID'))); };
+	window.CreateSimilarCustomerProfile = function () { return window.open(root + 'Customer/Default.aspx?SimilarProfile=True&ID=' + encodeURIComponent(field('uxHiddenField_CustomerId'))); };
+	// The Find and View menus of the incident, customer, company and asset pages.
+	function byCustomer(noun, by, status, key, name) {
+		var s = statusName[status] || status, view = {
+			BY_CUSTOMER: s + '_CUSTOMER_' + noun, BY_COMPANY: s + '_CUST_' + noun + '_BY_COMPANY',
+			BY_LOCATION: s + '_CUST_' + noun + '_BY_LOC', BY_DEPARTMENT: s + '_CUST_' + noun + '_BY_DEPT'
+		}[by];
+		// The customer's page gives no values: its customer, company (by identifier), location, department.
+		var text = field({ BY_COMPANY: 'txtCompany', BY_LOCATION: 'txtLocation', BY_DEPARTMENT: 'txtDepartment' }[by]);
+		if (key === undefined) { key = by == 'BY_CUSTOMER' ? customerId() : (by == 'BY_COMPANY' ? companyId() : text); }
+		return related(view, { Key: key, DisplayValue: name !== undefined ? name : (by == 'BY_CUSTOMER' ? null : (by == 'BY_COMPANY' ? text : key)) });
+	}
+	window.viewIncidentsForCustomer = function (by, status, key, name) { return byCustomer('INCIDENTS', by, status, key, name); };
+	window.viewChangesForCustomer = function (by, status, key, name) { return byCustomer('CHANGES', by, status, key, name); };
+	window.viewIncidentsForCompany = function (status) { return related((statusName[status] || status) + '_CUST_INCIDENTS_BY_COMPANY', { Key: companyId(), DisplayValue: field('txtName') }); };
+	window.viewIncidentsForAsset = function (status, assetId) { return related((statusName[status] || status) + '_ASSET_INCIDENTS', { Key: assetId }); };
+	window.viewOpenIncidentsForAsset = function () { return related('OPEN_ASSET_INCIDENTS', { Key: query('ID') }); };
+	window.viewCorrespondence = function (view, key) { return related(view, { Key: key }); };
+	window.viewCorrespondenceForCustomer = function () { return related('CORRESPONDENCE_CUSTOMER', { Key: customerId() }); };
+	window.viewCorrespondenceForCompany = function () { return related('COMPANY_CORRESPONDENCE', { Key: companyId() }); };
+	window.viewCustomersForCompany = function () { return related('CUSTOMERS_FOR_COMPANY', { Key: companyId() }); };
+	window.viewAssetsForCustomer = function () { return related('CUSTOMER_ASSETS', { Key: customerId() }); };
+	window.viewAssetsForCompany = function () { return related('COMPANY_ASSETS', { Key: companyId() }); };
+	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId() }); };
+	window.viewCustomerRecord = function () { return cSupport.openWindow(root + 'Customer/Default.aspx?ID=' + encodeURIComponent(customerId()), 795, 558, null); };
+	window.viewCompanyRecord = function () { return cSupport.openWindow(root + 'Company/Default.aspx?ID=' + encodeURIComponent(companyId()), 795, 558, null); };
+	// Rows of the related-documents lists (ViewRelatedDocuments.aspx's RowClick) and links in the
+	// delete and hierarchy dialogs: each opens its entry, by its identifier, in a window of its own.
+	function entry(page) { return function (id) { return cSupport.openWindow(root + page + encodeURIComponent(id), 1050, 558, null); }; }
+	window.openIncident = entry('Incident/Default.aspx?ID=');
+	window.openProblem = entry('Problem/Default.aspx?ID=');
+	window.openChange = entry('Change/Default.aspx?ID=');
+	window.openCorrespondenceEntry = entry('Correspondence/Default.aspx?ID=');
+	window.openCustomerEntry = entry('Customer/Default.aspx?ID=');
+	window.openKBEntry = entry('KBase/KnowledgeEntry.aspx?ID=');
+	window.openAssetEntry = window.openAsset_Customer = entry('Asset/Asset.aspx?ID=');
+	// The work items a change left alone (NUMBER, TYPE, ID, REASON): TYPE is the entity's name.
+	window.openWorkItem = function (number, type, id) { return entry(type + '/Default.aspx?ID=')(id); };
+	// Lists that pick for their opener: the problem goes into the incident's problem field
+	// (associate problem for the category) or the change's; a related incident joins the
+	// opener's related incidents.
+	function toOpenerField(id, value, append) {
+		var o = window.opener, el = o ? o.document.querySelector('[id$="' + id + '"]') : null;
+		if (!el) { return; }
+		el.value = append && el.value ? el.value + ',' + value : value;
+		if (o.__doPostBack) { o.__doPostBack(el.name, ''); } else { o.document.forms[0].submit(); }
+	}
+	window.ReturnProblemToCategory = function (id) { toOpenerField('txtProblemIdFromCategory', id); window.close(); };
+	window.ReturnProblemToChange = function (id) { toOpenerField('uxHiddenField_NewRelatedProblemId', id); window.close(); };
+	// The related-documents list's OK with the ticked rows ("12,15,40"), or a row of the incidents
+	// to relate one at a time: the opener's field of new related or associated items of that kind
+	// (the incident page's related incidents take them in its list).
+	function relateTo(names, ids) {
+		var o = window.opener;
+		for (var i = 0; o && i < names.length; i++) {
+			if (o.document.querySelector('[id$="' + names[i] + '"]')) { toOpenerField(names[i], ids, names[i] == 'uxHiddenField_RelatedIncidentIds'); break; }
+		}
+		window.close();
+	}
+	window.relateIncident = function (ids) { relateTo(['uxHiddenField_NewRelatedIncidentIds', 'uxHiddenField_NewAssociatedIncidentIds', 'uxHiddenField_RelatedIncidentIds'], ids); };
+	window.relateChange = function (ids) { relateTo(['uxHiddenField_NewRelatedChangeIds', 'uxHiddenField_NewAssociatedChangeIds'], ids); };
+	window.associatePurchase = function (ids) { relateTo(['uxHiddenField_NewAssociatedPurchaseIds'], ids); };
+	// A correspondence template tried on a work item: the preview page replaces the template's
+	// tags in the opener's (the template's page) subject and body with the chosen item's values.
+	function preview(flag) {
+		return function (id, number, customerId) {
+			var o = window.opener ? window.opener.document : document;
+			var body = o.querySelector('[id$="txtBody"], [id$="txtMailBody"], textarea');
+			var fields = { txtIncidentID: id, txtIncidentNumber: number || '', txtCustomerID: customerId || 0, txtSubject: (o.querySelector('[id$="txtSubject"]') || {}).value || '', txtMailBody: body ? body.value : '' };
+			var flags = ['Problem', 'Change', 'Purchase', 'ServiceContract', 'ConfigurationItem'];
+			for (var i = 0; i < flags.length; i++) { fields['txtIs' + flags[i] + 'Preview'] = flags[i] == flag ? 'true' : 'false'; }
+			postTo(root + 'Configuration/Options/CorrespondenceTemplatePreview.aspx', fields, 700, 550);
+		};
+	}
+	// Posts the fields to a page in a window of its own.
+	function postTo(url, fields, w, h) {
+		var name = 'post' + new Date().getTime(), form = document.createElement('form');
+		window.open('', name, 'width=' + w + ',height=' + h + ',resizable=yes,scrollbars=yes');
+		form.method = 'post';
+		form.action = url;
+		form.target = name;
+		for (var f in fields) { var input = document.createElement('input'); input.type = 'hidden'; input.name = f; input.value = fields[f]; form.appendChild(input); }
+		document.body.appendChild(form);
+		form.submit();
+		document.body.removeChild(form);
+	}
+	window.openCorrespondenceTemplatePreview = preview(null);
+	window.openCorrespondenceTemplatePreviewForProblem = preview('Problem');
+	window.openCorrespondenceTemplatePreviewForChange = preview('Change');
+	window.openCorrespondenceTemplatePreviewForPurchase = preview('Purchase');
+	window.openCorrespondenceTemplatePreviewForServiceContract = preview('ServiceContract');
+	window.openCorrespondenceTemplatePreviewForConfigurationItem = preview('ConfigurationItem');
+	// The pickers' choices (customer, company or rep; asset; service contract or catalog; approval
+	// cycle; configuration items; schedule) go to the handler their opener gave (pick); the work-item
+	// pages' own pickers set the page's fields and post it back.
+	function toOpener(args, fallback) {
+		var o = window.opener, handler = (o && o.cSupportReturn) || window.cSupportReturn;
+		if (handler) { handler.apply(null, args); } else if (o && fallback) { fallback(); }
+	}
+	// type: 1 customer, 2 company, 8 rep (EntityTypes); a customer's company is in companyField.
+	window.returnCustomerOrRep = function (type, id, companyField) {
+		toOpener(arguments, function () { if (type == 2) { companyTo(id); } else { toOpenerField(type == 1 ? 'uxHiddenField_CustomerId' : 'uxHiddenField_AssigneeId', id); } });
+		window.close();
+	};
+	// A company for the opener: the customer's page keeps it in txtCompanyID and shows its name in
+	// txtCompany; a work item in its company field.
+	function companyTo(id, name) {
+		var d = window.opener.document, text = d.querySelector('[id$="txtCompany"]');
+		if (d.querySelector('[id$="txtCompanyID"]')) {
+			d.querySelector('[id$="txtCompanyID"]').value = id;
+			if (text && name !== undefined) { text.value = name; }
+		} else { toOpenerField('uxHiddenField_CompanyId', id); }
+	}
+	// The company dialog's OK: the chosen or new company, or none ('', '').
+	window.selectCompany = function (id, name) { toOpener(arguments, function () { companyTo(id, name); }); window.close(); };
+	// A customer entered by hand in the customer picker, saved: its identifier is in txtCustomerID.
+	window.finishNewCustomerEntry = function () { returnCustomerOrRep(1, field('txtCustomerID')); };
+	window.returnAsset = function (type, id) { toOpener(arguments); };
+	window.handleAssetSelection = function (ids, type, counts) { toOpener(arguments); };
+	window.returnServiceContract = function (id) {
+		toOpener(arguments, function () { toOpenerField('uxHiddenField_IsCourtesyTicket', 'false'); toOpenerField('uxHiddenField_ServiceContractId', id); });
+	};
+	// No contract to choose and no courtesy ticket allowed: the work item keeps none.
+	window.returnNoServiceContractOrCourtesy = function () { returnServiceContract(0); window.close(); };
+	// "catalog:entry" (entry 0 for the catalog itself).
+	window.returnServiceCatalog = function (value) { toOpener(arguments); window.close(); };
+	window.returnConfigurationItems = function (ids) { toOpener(arguments); window.close(); };
+	window.handleAssociatedItemReturn = function (type, id) { toOpener(arguments); };
+	window.returnNewAdHocApprovalCycle = function (id) { toOpener(arguments, function () { window.opener.location.reload(); }); window.close(); };
+	// The incident's schedule (ScheduleIncident.aspx's OK) goes into the incident page's fields.
+	window.returnSchedule = function (type, start, warning, generation, endAfter, endDate, recurrence, count, data1, data2, data3, status, closeStatus) {
+		var values = { ScheduleType: type, StartDate: start, WarningInterval: warning, GenerationInterval: generation, EndAfter: endAfter, EndDate: endDate, RecurrenceType: recurrence, OccuranceCount: count, StatusIdentifier: status, CloseStatusIdentifier: closeStatus };
+		var o = window.opener;
+		if (o) { for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } } }
+		window.close();
+	};
+	// The customer, company and asset pages: Save submits the page, Save and Close Window marks the
+	// save to close the window after it (the company page compares with "True", the others "true").
+	window.handleSubmit = function () { click('btnSubmit'); };
+	window.saveAndClose = function () { setField('txtSaveAndClose', /\/Company\//i.test(window.location.pathname) ? 'True' : 'true'); handleSubmit(); };
+	// The asset page: a new asset (of a type chosen first; with the same owners), the asset's open
+	// problems or changes, the owners' assets.
+	window.openNewAsset = function (sameOwners) { return open(root + 'Asset/dialogs/SelectAssetType.aspx?Action=NewAsset' + (sameOwners ? '&CustomerID=' + encodeURIComponent(field('txtCustomerID')) : ''), 400, 450); };
+	window.showOpenWorkItems = function (assetId, what) { return related('OPEN_ASSET_' + what, { Key: assetId }); };
+	window.viewAssetsForOwner = function () { return related('CUSTOMER_ASSETS', { Key: field('txtCustomerID') }); };
+	// A template chosen in the template dialogs (txtID): the work item page applies it when its
+	// template field changes.
+	window.finishTemplateSelection = function () {
+		toOpenerField('uxHiddenField_TemplateId', field('txtID'));
+		window.close();
+	};
+	// Ad hoc approvals started: the work item that opened the dialog shows them.
+	window.UpdateIncidentUI = window.UpdateChangeUI = window.UpdatePurchaseUI = function (id) {
+		if (window.opener) { try { window.opener.location.reload(); } catch (e) { } }
+		window.close();
+	};
+	// Reset Password on the customer's page (its end-user desktop password) and the rep's.
+	window.ShowPasswordDialog = function (id) {
+		return cSupport.openChangePassword(root + 'Common', /\/Customer\//i.test(window.location.pathname) ? 'CustEUDPassword' : 'RepLoginPassword', 0, id);
+	};
+	// New correspondence to the customer of the customer's page.
+	window.sendEmail = function () { return open(root + 'Correspondence/dialogs/CreateCorrespondence.aspx?CustomerID=' + encodeURIComponent(customerId()), 500, 400); };
+	// The event log page: an entry's message, and the days after which the database log purges
+	// itself (its dialog hands the days back to the page's box).
+	window.openDatabaseLogEvent = function (id) { return open(root + 'Configuration/Options/dialogs/DatabaseEventLogMessage.aspx?index=' + encodeURIComponent(id), 600, 450); };
+	window.openWindowsLogEvent = function (id) { return open(root + 'Configuration/Options/dialogs/WindowsEventLogMessage.aspx?index=' + encodeURIComponent(id), 600, 450); };
+	window.setDatabaseAutoPurge = function () { return open(root + 'Configuration/Options/dialogs/DatabaseEventPurge.aspx', 400, 250); };
+	window.finishSave = function (days) {
+		var o = window.opener, box = o ? o.document.querySelector('[id$="uxTextBox_AutoPurge"]') : null;
+		if (box) { box.value = days; }
+		window.close();
+	};
+	// A customer group's members: its customers or its companies.
+	window.openGroupCustomers = entry('Customer/Default.aspx?ID=');
+	window.openGroupCompanies = entry('Company/Default.aspx?ID=');
+	// The attachment pages (asset, customer, knowledge entry, work item): an attachment's Delete
+	// names it in txtEntryToDelete for the page's Delete Attachment.
+	function deleteAttachment(id) { setField('txtEntryToDelete', id); click('btnDeleteAttachment'); }
+	window.Attachments = { deleteAttachmentEntry: deleteAttachment };
+	// The software license profile page: a new profile, and Delete, which posts the profile to the
+	// delete dialog as the views' Delete action does (its identifier and the module, 17).
+	window.openNewSoftwareLicense = function () { return cSupport.openWindow(root + 'Asset/SoftwareLicense.aspx', 1050, 558, null); };
+	window.handleDelete = function () { postTo(root + 'Asset/dialogs/DeleteSoftwareLicense.aspx', { txtSelectedIdentifiers: query('ID'), txtModule: 17 }, 450, 250); };
 })();
