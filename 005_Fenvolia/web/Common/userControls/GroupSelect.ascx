@@ -7,7 +7,7 @@
 	<asp:ListItem Value="1" Text="Customer Groups" />
 </asp:RadioButtonList>
 <div id="uxDiv_GridFrame" runat="server" style="overflow:auto">
-<fw:FenvoliaGridView ID="uxGridView_Groups" runat="server" OnRowDataBound="uxGridView_Groups_RowDataBound" DataSourceID="uxObjectDataSource_RepGroups" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
+<fw:FenvoliaGridView ID="uxGridView_Groups" runat="server" OnRowDataBound="uxGridView_Groups_RowDataBound" DataSourceID="uxObjectDataSource_RepGroups" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 	<Columns>
 		<asp:BoundField DataField="Identifier" Visible="false" />
 		<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />

@@ -18,8 +18,8 @@
 <uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />
 <uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 <uc:AssetSelect ID="uxAssociatedItem_Asset" runat="server" />
-<uc:GroupSelect ID="uxAssociatedItem_RepGroup" runat="server" />
-<uc:GroupSelect ID="uxAssociatedItem_CustomerGoup" runat="server" />
+<uc:GroupSelect ID="uxAssociatedItem_RepGroup" runat="server" ShowRepGroupsOnly="true" />
+<uc:GroupSelect ID="uxAssociatedItem_CustomerGoup" runat="server" ShowCustomerGroupsOnly="true" />
 </form>
 </body>
 </html>

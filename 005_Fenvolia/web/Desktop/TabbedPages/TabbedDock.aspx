@@ -9,7 +9,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:QueryPicker ID="uxQueryPicker" runat="server" OnSelectedValueChanged="uxQueryPicker_SelectedValueChanged" />
 <uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
-<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <uc:RepSelect ID="uxRepSelect" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_QueryOptions" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_QueryOptions" runat="server" />

@@ -8,7 +8,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:QueryPicker ID="uxQueryPicker_Manager" runat="server" OnSelectedValueChanged="uxQueryPicker_Manager_SelectedValueChanged" />
 <uc:ChartPicker ID="uxChartPicker" runat="server" OnSelectedValueChanged="uxChartPicker_SelectedValueChanged" />
-<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <uc:RepSelect ID="uxRepSelect" runat="server" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Body" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -28,7 +28,7 @@
 <fw:FenvoliaGridView ID="uxGridView_Restrictions" runat="server" />
 <uc:RepSelect ID="uxRepSelect" runat="server" />
 <asp:Panel ID="uxPanel_Availability" runat="server" />
-<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged" />
 <div id="uxDiv_Query" runat="server"></div>
 <asp:Label ID="uxLabel_TopTextbox" runat="server" />

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.GroupAccessDialog" %>
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
-<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server" />

@@ -9,7 +9,7 @@
 <fw:FenvoliaGridView ID="uxGridView_PermissionGroups" DataSourceID="uxObjectDataSource_GroupPermissions" runat="server" />
 <uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" />
 <uc:RepSelect ID="uxRepSelect_Skills" runat="server" />
-<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <asp:Panel ID="uxPanel_DetailsView" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewOthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRepSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroupAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCorrespondenceTemplates" runat="server"></telerik:RadPageView></telerik:RadMultiPage>

@@ -2,7 +2,7 @@
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <%@ Register Src="~/Common/userControls/RepSelect.ascx" TagPrefix="uc" TagName="RepSelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
-<uc:GroupSelect ID="uxGroupSelect" runat="server" />
+<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <uc:RepSelect ID="uxRepSelect" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_PurchaseProducts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Dashboards" runat="server" />
