@@ -195,6 +195,9 @@ namespace Fenvolia.cSupport.Web.Tests
 				new KeyValuePair<string, string>("View/view.aspx?Key=1", null),
 				new KeyValuePair<string, string>("Desktop/TabbedPages/Reports/Report.aspx?ItemPath=/Reports/Open", null),
 				new KeyValuePair<string, string>("ServiceRequest/Default.aspx?CustomerID=1&ServiceID=1&ServiceRequestID=1", null),
+				// The FAQ and headline pages, whose group picker lists the seeded support-rep groups.
+				new KeyValuePair<string, string>("FAQ/Default.aspx", null),
+				new KeyValuePair<string, string>("Headlines/Default.aspx", null),
 			};
 
 			foreach (var target in targets)
