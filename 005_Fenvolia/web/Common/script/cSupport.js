@@ -170,12 +170,21 @@
 			postBack(target);
 		});
 	};
-	// New correspondence for the work item (the template choice, then the editor).
-	WorkItem.sendEmail = function (type, customer) {
+	// New correspondence for the work item (the template choice, then the editor), to a rep's
+	// address when given.
+	WorkItem.sendEmail = function (type, customer, repEmail) {
 		var t = kindName[(type || kind()).toLowerCase()];
 		var url = root + 'Correspondence/dialogs/CreateCorrespondence.aspx?' + t + 'ID=' + encodeURIComponent(itemId());
 		if (t == 'Incident' || customer) { url += '&CustomerID=' + encodeURIComponent(customer || customerId()); }
+		if (repEmail) { url += '&RepEmail=' + encodeURIComponent(repEmail); }
 		return open(url, 500, 400);
+	};
+	// The View links of the customer, company and rep details (CustomerOrCompanyOrRepInfo): the
+	// customer's or company's page, the rep's details (its e-mail links off while the work item is new).
+	WorkItem.openViewCustomerDetails = function (id) { return cSupport.openWindow(root + 'Customer/Default.aspx?ID=' + encodeURIComponent(id), 795, 558, null); };
+	WorkItem.openViewCompanyDetails = function (id) { return cSupport.openWindow(root + 'Company/Default.aspx?ID=' + encodeURIComponent(id), 795, 558, null); };
+	WorkItem.openViewRepDetails = function (id) {
+		return open(root + 'Incident/dialogs/ViewRepDetails.aspx?RepID=' + encodeURIComponent(id) + (parseInt(itemId(), 10) > 0 ? '' : '&IsNewIncident=true'), 450, 400);
 	};
 	WorkItem.initiateApproval = function () { click('uxButton_InitiateApprovals'); };
 	WorkItem.initiateAdHocApproval = function () {
@@ -444,3 +453,37 @@
 	window.openNewSoftwareLicense = function () { return cSupport.openWindow(root + 'Asset/SoftwareLicense.aspx', 1050, 558, null); };
 	window.handleDelete = function () { postTo(root + 'Asset/dialogs/DeleteSoftwareLicense.aspx', { txtSelectedIdentifiers: query('ID'), txtModule: 17 }, 450, 250); };
 })();
+// The controls without a script of their own: CustomFields (its hyperlink fields), Permissions
+// (its report choices).
+// A hyperlink custom field: Edit shows its text and URL boxes in place of the link, and again the
+// link; the field's value (its hidden box) is "<a href=\"URL\">text</a>", or the one of them given
+// when they are the same or the other is empty, as the server reads it back.
+var CustomFields = {
+	editHyperLink: function (editId, linkId, fieldsId, urlId, textId, valueId, shownId) {
+		var fields = document.getElementById(fieldsId), shown = document.getElementById(shownId);
+		var url = document.getElementById(urlId), text = document.getElementById(textId);
+		url.onchange = text.onchange = function () {
+			document.getElementById(valueId).value = url.value && text.value && url.value != text.value ?
+				'<a href="' + url.value + '">' + text.value + '</a>' : url.value || text.value;
+			updateHyperLink(linkId, textId, urlId);
+		};
+		var editing = fields.style.display == 'none';
+		fields.style.display = editing ? '' : 'none';
+		shown.style.display = editing ? 'none' : '';
+	}
+};
+// The link shows the field's text (or its URL) and goes to its URL, unless that is a script.
+function updateHyperLink(linkId, textId, urlId) {
+	var link = document.getElementById(linkId), url = document.getElementById(urlId).value;
+	link.textContent = document.getElementById(textId).value || url;
+	link.href = /^\s*(javascript|vbscript|data)\s*:/i.test(url) ? '' : url;
+}
+// A rep's permissions: the ad hoc and report manager choices count only for a report viewer, so
+// they are open only while Report Viewer is Yes (its "1").
+var Permissions = {
+	reportCheckChanged: function () {
+		var viewer = document.querySelector('[id$="rbReportViewer"] input[value="1"]');
+		var choices = document.querySelectorAll('[id$="uxRadioButtonList_AdHoc"] input, [id$="uxRadioButtonList_ManageReports"] input');
+		for (var i = 0; i < choices.length; i++) { choices[i].disabled = !viewer.checked; }
+	}
+};

@@ -21,5 +21,13 @@ var AssetViewer = {
 		};
 		return cSupport.openWindow(url, 800, 550, 'SelectAsset');
 	},
-	openAsset: function (id) { return cSupport.openWindow(cSupportRoot + 'Asset/Asset.aspx?ID=' + encodeURIComponent(id), 1050, 558, null); }
+	openAsset: function (id) { return cSupport.openWindow(cSupportRoot + 'Asset/Asset.aspx?ID=' + encodeURIComponent(id), 1050, 558, null); },
+	// Update Item Counts with several assets shows the counts of the ticked ones: it goes on only
+	// when an asset's row is ticked.
+	doContinue: function () {
+		var boxes = document.querySelectorAll('[id*="uxGridView_Assets"][id$="uxCheckBox_FenvoliaRowSelector"]');
+		for (var i = 0; i < boxes.length; i++) { if (boxes[i].checked) { return true; } }
+		alert('Select the assets whose item counts to update.');
+		return false;
+	}
 };

@@ -4,4 +4,4 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_CompanyStructure" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTreeView ID="uxRadTreeView_CompanyStructure" runat="server" OnNodeDataBound="uxRadTreeView_CompanyStructure_NodeDataBound" />
-<asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" />
+<asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" OnClientClick="CompanyStructureDialog.close(); return false;" />

@@ -4,44 +4,44 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewIncident" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewProblem" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChange" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomer" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCompany" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAsset" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPurchase" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewServiceContract" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCMDB" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewKnowledgeEntry" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblAddIncidentField" runat="server" />
-<a id="delIncidentCustomFields" runat="server"></a>
+<a id="delIncidentCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Incident');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwIncidentCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="Label1" runat="server" />
-<a id="delProblemCustomFields" runat="server"></a>
+<a id="delProblemCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Problem');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwProblemCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="Label2" runat="server" />
-<a id="A1" runat="server"></a>
+<a id="A1" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Change');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwChangeCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="lblAddCustomerField" runat="server" />
-<a id="delCustomerCustomFields" runat="server"></a>
+<a id="delCustomerCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Customer');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwCustomerCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="lblAddCompanyField" runat="server" />
-<a id="delCompanyCustomFields" runat="server"></a>
+<a id="delCompanyCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Company');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwCompanyCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="lblAddAssetField" runat="server" />
-<a id="delAssetCustomFields" runat="server"></a>
+<a id="delAssetCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Asset');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwAssetCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_PurchaseCustomFields" runat="server" />
-<a id="delPurchaseCustomFields" runat="server"></a>
+<a id="delPurchaseCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('Purchase');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwPurchaseCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_ServiceContractCustomFields" runat="server" />
-<a id="delServiceContractCustomFields" runat="server"></a>
+<a id="delServiceContractCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('ServiceContract');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwServiceContractCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_CMDBCustomFields" runat="server" />
-<a id="delCMDBCustomFields" runat="server"></a>
+<a id="delCMDBCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('CMDB');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwCMDBCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:Label ID="uxLabel_KnowledgeEntryCustomFields" runat="server" />
-<a id="delKnowledgeEntryCustomFields" runat="server"></a>
+<a id="delKnowledgeEntryCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('KnowledgeEntry');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwKnowledgeEntryCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" />
 <asp:RadioButtonList ID="rbForceDatePicker" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:Button ID="btnSubmit" runat="server" OnClick="btnSubmit_Click" Text="Submit" />
-<asp:Button ID="btnPerformIncidentDelete" runat="server" Text="Perform Incident Delete" OnClick="btnPerformIncidentDelete_ServerClick" />
-<asp:Button ID="btnPerformCustomerDelete" runat="server" Text="Perform Customer Delete" OnClick="btnPerformCustomerDelete_ServerClick" />
-<asp:Button ID="btnPerformCompanyDelete" runat="server" Text="Perform Company Delete" OnClick="btnPerformCompanyDelete_ServerClick" />
-<asp:Button ID="btnPerformAssetDelete" runat="server" Text="Perform Asset Delete" OnClick="btnPerformAssetDelete_ServerClick" />
-<asp:Button ID="btnPerformProblemDelete" runat="server" Text="Perform Problem Delete" OnClick="btnPerformProblemDelete_ServerClick" />
-<asp:Button ID="btnPerformChangeDelete" runat="server" Text="Perform Change Delete" OnClick="btnPerformChangeDelete_ServerClick" />
-<asp:Button ID="btnPerformPurchaseDelete" runat="server" Text="Perform Purchase Delete" OnClick="btnPerformPurchaseDelete_ServerClick" />
-<asp:Button ID="btnPerformServiceContractDelete" runat="server" Text="Perform Service Contract Delete" OnClick="btnPerformServiceContractDelete_ServerClick" />
-<asp:Button ID="btnPerformCMDBDelete" runat="server" Text="Perform CMDBDelete" OnClick="btnPerformCMDBDelete_ServerClick" />
-<asp:Button ID="btnPerformKnowledgeEntryDelete" runat="server" Text="Perform Knowledge Entry Delete" OnClick="btnPerformKnowledgeEntryDelete_ServerClick" />
+<asp:Button ID="btnPerformIncidentDelete" runat="server" style="display:none" Text="Perform Incident Delete" OnClick="btnPerformIncidentDelete_ServerClick" />
+<asp:Button ID="btnPerformCustomerDelete" runat="server" style="display:none" Text="Perform Customer Delete" OnClick="btnPerformCustomerDelete_ServerClick" />
+<asp:Button ID="btnPerformCompanyDelete" runat="server" style="display:none" Text="Perform Company Delete" OnClick="btnPerformCompanyDelete_ServerClick" />
+<asp:Button ID="btnPerformAssetDelete" runat="server" style="display:none" Text="Perform Asset Delete" OnClick="btnPerformAssetDelete_ServerClick" />
+<asp:Button ID="btnPerformProblemDelete" runat="server" style="display:none" Text="Perform Problem Delete" OnClick="btnPerformProblemDelete_ServerClick" />
+<asp:Button ID="btnPerformChangeDelete" runat="server" style="display:none" Text="Perform Change Delete" OnClick="btnPerformChangeDelete_ServerClick" />
+<asp:Button ID="btnPerformPurchaseDelete" runat="server" style="display:none" Text="Perform Purchase Delete" OnClick="btnPerformPurchaseDelete_ServerClick" />
+<asp:Button ID="btnPerformServiceContractDelete" runat="server" style="display:none" Text="Perform Service Contract Delete" OnClick="btnPerformServiceContractDelete_ServerClick" />
+<asp:Button ID="btnPerformCMDBDelete" runat="server" style="display:none" Text="Perform CMDBDelete" OnClick="btnPerformCMDBDelete_ServerClick" />
+<asp:Button ID="btnPerformKnowledgeEntryDelete" runat="server" style="display:none" Text="Perform Knowledge Entry Delete" OnClick="btnPerformKnowledgeEntryDelete_ServerClick" />

@@ -3,4 +3,4 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_ExpandDisplay" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Content" runat="server" />
-<asp:Button ID="uxButton_Close" runat="server" Text="Close" />
+<asp:Button ID="uxButton_Close" runat="server" Text="Close" OnClientClick="ExpandDisplay.close(); return false;" />

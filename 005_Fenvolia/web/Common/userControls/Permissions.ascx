@@ -66,7 +66,7 @@
 <asp:ListBox ID="lbFAQAuthor" runat="server" />
 <input type="checkbox" id="cbFAQEditor" runat="server" />
 <asp:ListBox ID="lbFAQEditor" runat="server" />
-<asp:RadioButtonList ID="rbReportViewer" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbReportViewer" runat="server" onclick="Permissions.reportCheckChanged();"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AdHoc" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ManageReports" runat="server" />

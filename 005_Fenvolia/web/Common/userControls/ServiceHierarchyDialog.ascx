@@ -12,4 +12,4 @@
 <asp:Label ID="uxLabel_PurchaseBox" runat="server" />
 <asp:Label ID="uxLabel_Purchase" runat="server" />
 <telerik:RadTreeView ID="uxRadTreeView_Hierarchy" runat="server" OnNodeDataBound="uxRadTreeView_Hierarchy_NodeDataBound" />
-<asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" />
+<asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" OnClientClick="ServiceHierarchyDialog.close(); return false;" />

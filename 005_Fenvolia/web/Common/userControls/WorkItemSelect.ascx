@@ -8,11 +8,11 @@
 <asp:TextBox ID="uxTextBox_WorkItemSearch" runat="server" />
 <telerik:RadDatePicker ID="uxDatePicker_StartDate" runat="server" />
 <telerik:RadDatePicker ID="uxDatePicker_EndDate" runat="server" />
-<asp:Button ID="uxButton_WorkItemSearch" runat="server" OnClick="uxButton_WorkItemSearch_Click" Text="Work Item Search" />
-<asp:Button ID="uxButton_WorkItemShowAll" runat="server" OnClick="uxButton_WorkItemShowAll_Click" Text="Work Item Show All" />
+<asp:Button ID="uxButton_WorkItemSearch" runat="server" OnClick="uxButton_WorkItemSearch_Click" Text="Work Item Search" OnClientClick="setFromSearchClick('true');" />
+<asp:Button ID="uxButton_WorkItemShowAll" runat="server" OnClick="uxButton_WorkItemShowAll_Click" Text="Work Item Show All" OnClientClick="setFromSearchClick('true');" />
 <telerik:RadCalendar ID="uxCalendar_SharedCalendar" runat="server" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
 <fw:FenvoliaGridView ID="uxGridView_WorkItems" DataSourceID="uxObjectDataSource_WorkItems" runat="server" OnDataBound="uxGridView_WorkItems_DataBound" />
 <asp:ObjectDataSource ID="uxObjectDataSource_WorkItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.WorkItemSelect" SelectMethod="uxObjectDataSource_WorkItems_Select" EnablePaging="true" SelectCountMethod="uxObjectDataSource_WorkItems_SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_WorkItems_Selecting" />
-<asp:HiddenField ID="uxHiddenField_FromSearchClick" runat="server" />
+<asp:HiddenField ID="uxHiddenField_FromSearchClick" runat="server" Value="false" />
