@@ -167,7 +167,8 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
             output.RenderBeginTag(HtmlTextWriterTag.Div);
             output.Write("&nbsp;"); output.RenderEndTag(); output.WriteLine();
             output.AddAttribute(HtmlTextWriterAttribute.Class, "l2");
-            output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url('{0}')", Page.ClientScript.GetWebResourceUrl(this.GetType(), "Fenvolia.cSupport.Web.Framework.UI.WebControls.Resources.SectionGradient.png")));
+            // The writer puts a background image's URL in url(...) itself.
+            output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, Page.ClientScript.GetWebResourceUrl(this.GetType(), "Fenvolia.cSupport.Web.Framework.UI.WebControls.Resources.SectionGradient.png"));
             output.RenderBeginTag(HtmlTextWriterTag.Div);
             output.Write("&nbsp;"); output.RenderEndTag(); output.WriteLine();
             output.RenderEndTag(); output.WriteLine();
@@ -175,7 +176,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
             output.AddAttribute(HtmlTextWriterAttribute.Class, "SectionArea");
             output.RenderBeginTag(HtmlTextWriterTag.Div); output.WriteLine();
             output.AddAttribute(HtmlTextWriterAttribute.Class, (AllowCollapse ? "SectionHeader AllowCollapse" : "SectionHeader"));
-            output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, string.Format("url('{0}')", Page.ClientScript.GetWebResourceUrl(this.GetType(), "Fenvolia.cSupport.Web.Framework.UI.WebControls.Resources.SectionGradient.png")));
+            output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, Page.ClientScript.GetWebResourceUrl(this.GetType(), "Fenvolia.cSupport.Web.Framework.UI.WebControls.Resources.SectionGradient.png"));
             output.RenderBeginTag(HtmlTextWriterTag.H2); output.WriteLine();
             output.AddAttribute(HtmlTextWriterAttribute.Class, string.Format("SectionHeaderTitle {0}", (AllowCollapse ? "AllowCollapse" : string.Empty)));
             output.RenderBeginTag(HtmlTextWriterTag.Span);
