@@ -140,7 +140,7 @@ namespace Fenvolia.cSupport.Web.Tests
 
 	/// <summary>
 	/// The pages that the code links to, requested through the web host as their callers request
-	/// them, by the administrator signed in on the login page.
+	/// them, by the administrator signed in on the login page, and the web resources that they link.
 	/// </summary>
 	public class LinkedPagesTests : IClassFixture<WebHostFixture>
 	{
@@ -207,6 +207,26 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.True(answer.Status == 200 || (answer.Status == 302 && answer.Location.Contains("/ErrorPages/LicenseError.aspx")), target.Key + ": " + answer.Status + " " + answer.Location);
 			}
 			Assert.Contains("You do not have permission", this.web.Get("ErrorPages/PermissionDenied.aspx", cookies, null).Body);
+		}
+
+		/// <summary>
+		/// The licence error page as a new user gets it: its section's script, style and images answer
+		/// through WebResource.axd, the section's gradient in one url(...).
+		/// </summary>
+		[Fact]
+		public void LicenceErrorPageSectionResourcesAnswer()
+		{
+			WebHostFixture.Answer page = this.web.Get("ErrorPages/LicenseError.aspx", null, null);
+			Assert.Equal(200, page.Status);
+			Assert.Contains("background-image:url(/Rep/WebResource.axd?", page.Body);
+			WebHostFixture.Answer[] resources = Regex.Matches(page.Body, "/Rep/(WebResource\\.axd\\?[^\"')]+)").Cast<Match>()
+				.Select(m => WebUtility.HtmlDecode(m.Groups[1].Value)).Distinct()
+				.Select(url => this.web.Get(url, null, null)).ToArray();
+			Assert.All(resources, answer => Assert.Equal(200, answer.Status));
+			Assert.Contains(resources, answer => answer.Body.Contains("var Section = {"));
+			Assert.Contains(resources, answer => answer.Body.Contains(".SectionHeader {"));
+			Assert.Contains(resources, answer => answer.Body.StartsWith("GIF89a"));
+			Assert.Contains(resources, answer => answer.Body.StartsWith("\uFFFDPNG"));
 		}
 	}
 }
