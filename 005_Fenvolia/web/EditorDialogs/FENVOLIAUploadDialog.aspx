@@ -4,6 +4,7 @@
 <html>
 <head runat="server">
 <title>FENVOLIAUpload Dialog</title>
+<script type="text/javascript" src="../Common/script/cSupport.js"></script>
 
 </head>
 <body>

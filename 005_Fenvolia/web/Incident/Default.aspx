@@ -254,7 +254,7 @@
 <asp:HiddenField ID="uxHiddenField_NewAssociatedPurchaseIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedPurchaseIds_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_AllowImages" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DisplayEscWarningAlert" runat="server" />
-<asp:HiddenField ID="uxHiddenField_DeleteRelationshipAction" runat="server" />
+<asp:HiddenField ID="uxHiddenField_DeleteRelationshipAction" runat="server" OnValueChanged="uxHiddenField_DeleteRelationshipAction_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_RelatedIncidentIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />

@@ -69,7 +69,7 @@
 	window.cSupport = {
 		openWindow: function (url, w, h, name) { var win = window.open(url, name || '_blank', 'width=' + (w || 700) + ',height=' + (h || 500) + ',resizable=yes,scrollbars=yes'); if (win) { win.focus(); } return win; },
 		doCloseWindow: function () { window.close(); },
-		openPrintWindow: function () { window.print(); },
+		openPrintWindow: function () { return doPrint(); },
 		openDatePicker: function (base, field, futureOnly) { return openPicker('DatePicker.aspx', base, field, futureOnly ? '&EnableFutureDatesOnly=true' : ''); },
 		openDateTimePicker: function (base, field) { return openPicker('DateTimePicker.aspx', base, field); },
 		// A link in a history entry: (page under the site's root, with its first parameter after '&'
@@ -443,4 +443,322 @@
 	// delete dialog as the views' Delete action does (its identifier and the module, 17).
 	window.openNewSoftwareLicense = function () { return cSupport.openWindow(root + 'Asset/SoftwareLicense.aspx', 1050, 558, null); };
 	window.handleDelete = function () { postTo(root + 'Asset/dialogs/DeleteSoftwareLicense.aspx', { txtSelectedIdentifiers: query('ID'), txtModule: 17 }, 450, 250); };
+	// The entry pages of customers, companies and assets: Delete posts the entry (txtID) to the
+	// folder's delete dialog as the views' Delete action does (its identifier and the module).
+	// The dialog ends with ViewAction.complete, which calls its opener's handleRefresh: the
+	// deleted entry's window then refreshes the window that opened it and closes.
+	var deleteDialog = { customer: ['Customer/dialogs/Delete.aspx', 2], company: ['Company/dialogs/Delete.aspx', 3], asset: ['Asset/dialogs/Delete.aspx', 9] };
+	function pageName() { return window.location.pathname.replace(/^.*\/([^\/]+\/[^\/]+)$/, '$1').toLowerCase(); }
+	cSupport.doDelete = function () {
+		var dialog = deleteDialog[pageName().split('/')[0]];
+		window.handleRefresh = WorkItem.returnNewWorkItem;
+		postTo(root + dialog[0], { txtSelectedIdentifiers: field('txtID'), txtModule: dialog[1] }, 450, 250);
+	};
+	// Print on the entry pages: the print dialog of the page's folder for the entry (its id, which
+	// PrintPage reads): the customer, company and knowledge entry (openPrintWindow), the asset, the
+	// software license profile, the correspondence, a scan comparison (given) and a scan (dynamic or
+	// inventory).
+	var printDialog = {
+		'customer/default.aspx': 'Customer/dialogs/Print.aspx', 'company/default.aspx': 'Company/dialogs/Print.aspx',
+		'kbase/knowledgeentry.aspx': 'KBase/dialogs/Print.aspx', 'asset/asset.aspx': 'Asset/dialogs/Print.aspx',
+		'asset/softwarelicense.aspx': 'Asset/dialogs/PrintSoftwareLicense.aspx', 'correspondence/default.aspx': 'Correspondence/dialogs/Print.aspx',
+		'dialogs/assetscancomparison.aspx': 'Common/Asset/dialogs/PrintAssetScanComparison.aspx', 'dialogs/assetscanresults.aspx': 'Common/Asset/dialogs/PrintAssetScan.aspx'
+	};
+	window.doPrint = function (id) {
+		var url = root + printDialog[pageName()] + '?id=' + encodeURIComponent(id !== undefined ? id : (field('txtID') || field('txtDynamicScanIdentifier') || field('txtInventoryScanIdentifier') || query('ID')));
+		if (field('txtInventoryScanIdentifier')) { url += '&isInventoryScan=true'; }
+		return open(url, 800, 600);
+	};
+	// The asset page's Scan...: the scan selector for this asset (its GUID and type).
+	window.openNewScan = function () {
+		return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanSelector.aspx?assetGUID=' + encodeURIComponent(field('txtGUID')) + '&assetTypeID=' + encodeURIComponent(field('txtTypeID')), 800, 600, null);
+	};
+	// The asset type dialog (Action=UpdateAsset): the asset page takes the chosen type and posts
+	// back, so the page shows that type's fields.
+	window.updateAssetType = function (id) { postBack(setField('txtTypeID', id)); };
+	window.closewindow = function () { window.close(); };
+	// The asset creation wizard: Next on the asset fields asks for the custom fields required on
+	// save (CustomFields marks them requiredOnSave); each asset created from a purchase joins the
+	// assets of the purchase page that opened the wizard.
+	window.checkCustomFields = function () {
+		var fields = document.querySelectorAll('.requiredOnSave, [requiredOnSave="True"]');
+		for (var i = 0; i < fields.length; i++) {
+			if (!fields[i].value.replace(/^\s+|\s+$/g, '')) {
+				alert('Please complete the required custom fields.');
+				fields[i].focus();
+				return false;
+			}
+		}
+		return true;
+	};
+	window.handleAssetCreation = function (id) {
+		var viewer = window.opener && window.opener.AssetViewer;
+		if (!viewer) { return; }
+		var ids = viewer.field('uxHiddenField_AssetIds');
+		ids.value = ids.value ? ids.value + ',' + id : id;
+		viewer.field('uxButton_Refresh').click();
+	};
+	// A dependent change saved with a new workflow: the parent change that opened it keeps the
+	// workflow's identifier for its own next save.
+	window.updateParentWorkflow = function (id) {
+		var o = window.opener, el = o ? o.document.querySelector('[id$="uxHiddenField_WorkflowHierarchyId"]') : null;
+		if (el) { el.value = id; }
+	};
+	// The data override dialogs of incidents, changes and problems. Save: closing an item that has
+	// open children asks for the resolution they close with (Cancel leaves them open,
+	// "<<FENVOLIA:NULL>>"). Status lists hold "type:id" values (STATUS_TYPE_CLOSED, written by the list).
+	window.doSave = function (close) {
+		setField('txtSaveAndClose', close ? 'true' : 'false');
+		var status = element('ddlStatus'), resolutions = null;
+		var closing = status && status.selectedIndex >= 0 && status.value.split(':')[0] == window.STATUS_TYPE_CLOSED && status.options[status.selectedIndex].text != field('txtPreStatus');
+		if (closing && field('txtHasChildTickets') == 'true') {
+			resolutions = prompt('The open child items will be closed as well. Enter their resolution, or Cancel to leave them open:', '');
+		}
+		setField('txtChildTicketResolutions', resolutions === null ? '<<FENVOLIA:NULL>>' : resolutions);
+		click('btnSubmit');
+	};
+	// The item is pending approval and its status changed: OK cancels the approval (closing it) or
+	// keeps it, and saves; Cancel puts the status back.
+	window.handleStatusChange = function (closing) {
+		if (confirm(closing ? 'This item is pending approval. Closing it cancels its approval. Continue?' : 'This item is pending approval. Change its status?')) {
+			click('uxButton_StatusChange');
+			return;
+		}
+		var status = element('ddlStatus');
+		for (var i = 0; status && i < status.options.length; i++) { if (status.options[i].text == field('txtPreStatus')) { status.selectedIndex = i; } }
+	};
+	// Go To Incident / Problem: the item's own page shows the overridden data; the dialog closes.
+	function returnTo(folder, openIt) {
+		var o = window.opener;
+		if (o && !o.closed && new RegExp('\\/' + folder + '\\/', 'i').test(o.location.pathname)) { o.location.reload(); o.focus(); } else { openIt(field('uxHiddenField_Identifier')); }
+		window.close();
+	}
+	window.ReturnToIncident = function () { returnTo('Incident', openIncident); };
+	window.ReturnToProblem = function () { returnTo('Problem', openProblem); };
+	// The change schedule's date search: the end date counts only for Between (3).
+	window.HandleDateSearchTypeChange = function () {
+		var type = element('uxDropDownList_DateSearchType'), end = element('uxDatePicker_EndDate');
+		if (type && end) { end.style.display = type.value == '3' ? '' : 'none'; }
+	};
+	// The scan comparison: Save asks for its title; Delete (the button confirms it); a new
+	// comparison in this window.
+	window.saveComparison = function (close) {
+		var title = prompt('Title of the scan comparison:', field('uxHiddenField_ComparisonName'));
+		if (title === null) { return; }
+		setField('uxHiddenField_ComparisonName', title);
+		setField('uxHiddenField_SaveAndClose', close ? 'true' : 'false');
+		click('uxButton_Save');
+	};
+	window.deleteComparison = function () { click('uxButton_Delete'); };
+	window.openNewComparison = function () { window.location.href = root + 'Common/Asset/dialogs/AssetScanComparison.aspx'; };
+	// The scan results: Save asks for the scan's title; Attach and Detach name the asset (flag,
+	// GUID) and the work item (flag) for the page's buttons; Attach to Asset... picks an asset of
+	// a PC type; Delete; a comparison with this scan.
+	function scanTitle() { return prompt('Title of the scan:', field('txtTitle')); }
+	window.saveDynamicScan = function (close) {
+		var title = scanTitle();
+		if (title === null) { return; }
+		setField('txtTitle', title);
+		setField('txtSaveAndClose', close ? 'true' : 'false');
+		click('btnSaveDynamicScan');
+	};
+	window.attachScan = function (toAsset, toWorkItem, guid) {
+		var title = scanTitle();
+		if (title === null) { return; }
+		setField('txtTitle', title);
+		setField('txtAttachToAsset', String(toAsset));
+		setField('txtAttachToIncident', String(toWorkItem));
+		setField('txtAssetGuidToAttach', guid);
+		click('btnAttach');
+	};
+	window.detachScan = function (fromAsset, fromWorkItem) {
+		setField('txtDetachFromAsset', String(fromAsset));
+		setField('txtDetachFromIncident', String(fromWorkItem));
+		click('btnDetach');
+	};
+	window.deleteScan = function () { if (confirm('OK to delete this scan?')) { click('btnDelete'); } };
+	window.findAssetToAttach = function () {
+		return pick(root + 'Common/dialogs/SelectAsset.aspx?Type=-1&MultiSelect=false&PCTypesOnly=true', 800, 550, function (ids) { postBack(setField('uxHiddenField_AssetIdentifierToAttach', ids)); });
+	};
+	window.compareScan = function () {
+		var url = root + 'Common/Asset/dialogs/AssetScanComparison.aspx?' + (field('txtInventoryScanIdentifier') ? 'inventoryScanID=' + field('txtInventoryScanIdentifier') : 'dynamicScanID=' + field('txtDynamicScanIdentifier'));
+		return cSupport.openWindow(url + '&incidentNumber=' + encodeURIComponent(field('txtWorkItemNumber')) + '&assetGUIDs=' + encodeURIComponent(field('txtAssetGUID')), 800, 600, null);
+	};
+	// The scan selector: a section's Check All / Uncheck All; the asset type's default credentials
+	// (the rep's own user and password are not asked for then).
+	window.onSectionClick = function (table, checked) {
+		var boxes = document.querySelectorAll('[id$="' + table + '"] input[type="checkbox"]');
+		for (var i = 0; i < boxes.length; i++) { boxes[i].checked = checked; }
+	};
+	window.UseDefaultCredentials = function (use) {
+		var yes = element('rbUseDefaultYes'), no = element('rbUseDefaultNo');
+		if (yes) { yes.checked = use; }
+		if (no) { no.checked = !use; }
+		var boxes = [element('tbUser'), element('tbPass')];
+		for (var i = 0; i < boxes.length; i++) { if (boxes[i]) { boxes[i].disabled = use; } }
+	};
+	// A work history note that added a product line to a purchase not saved yet: the purchase page
+	// keeps the line among the products it inserts when saved (":12:40:") and shows it.
+	window.updatePurchaseProductsFromWorkHistory = function (id) {
+		var ids = element('uxHiddenField_PreInsertIds');
+		if (!ids) { return; }
+		ids.value = (ids.value || ':') + id + ':';
+		postBack(ids);
+	};
+	// The work item deleted, the incidents related to it are deleted in the incident delete dialog,
+	// in this window.
+	window.deleteRelatedIncidents = function (ids) { window.location.href = root + 'Incident/dialogs/Delete.aspx?RelatedIds=' + encodeURIComponent(ids); };
+	// The routing dialog's chosen rep and group (none: the load-balanced routing chooses one for each
+	// item). Routing several items (txtSelectedIdentifiers) routes them at once.
+	window.setNewAssignee = function (id, groupId) {
+		if (id) {
+			setField('txtSelectedAssigneeID', id);
+			setField('txtSelectedAssigneeGroupID', groupId);
+		}
+		if (field('txtSelectedIdentifiers')) { click('uxButton_MultiRoute'); }
+	};
+	// Pages and dialogs whose content takes the height of the window below it: the work item's
+	// tabs, the pickers' lists.
+	function fitToWindow(id) {
+		var el = element(id);
+		if (el) { el.style.height = Math.max(window.innerHeight - el.getBoundingClientRect().top - 10, 0) + 'px'; el.style.overflow = 'auto'; }
+	}
+	window.resizeIncident = window.resizeServiceContract = window.ResizeFaq = window.ResizeHeadline = function () { fitToWindow('uxRadMultiPage'); };
+	window.ResizeSelectCustomers = function () { fitToWindow('uxPanel_ExistingCustomer'); };
+	window.ResizeAssetGridWrapper = function () { fitToWindow('uxDiv_GridViewWrapper'); };
+	// The company dialog's new company exists already (its identifier is in txtCompanyID): OK takes
+	// that company.
+	window.handleDuplicateCompany = function () {
+		if (confirm('A company of this name exists already. Select that company?')) { selectCompany(field('txtCompanyID'), field('txtCompanyName')); }
+	};
+	// The customer dialog opens with the cursor in its search box, or in the new customer's name.
+	window.handleLoad = function () {
+		var box = element('uxTextBox_CustomerSearch') || element('txtCustomerFirstName');
+		if (box) { box.focus(); }
+	};
+	// The company's groups were applied to its customers: a customer's page that opened this
+	// company shows its groups again.
+	window.updateCustomerGroups = function () {
+		var o = window.opener;
+		if (o && !o.closed && /\/Customer\//i.test(o.location.pathname)) { o.location.reload(); }
+	};
+	// The customer's end-user desktop access was taken away while the customer approves in
+	// approval cycles: OK saves anyway.
+	window.ConfirmRevokeEudAccess = function () {
+		if (confirm('This customer is an approver in approval cycles and will no longer be able to approve from the end user desktop. Save anyway?')) {
+			setField('uxHiddenField_IsEudAccesRevokeOk', 'true');
+			handleSubmit();
+		}
+	};
+	// A customer created from an incident (source=incident) becomes the incident's customer.
+	window.ImportCustomerProfile = function () { toOpenerField('uxHiddenField_CustomerId', field('txtID')); };
+	// The ad hoc approvers of an incident and the approval cycles: customers as approvers while the
+	// end user desktop is off, or customers not approved to use it (their names), are confirmed
+	// and the cycle saved again.
+	window.IsDisabledEudOk = function () {
+		if (confirm('The end user desktop is disabled, so customers cannot approve from it. Save anyway?')) {
+			setField('uxHiddenField_IsDisabledEudOk', 'true');
+			click('uxButton_Save');
+		}
+	};
+	window.ConfirmEudAccessGrant = function (names) {
+		if (confirm('These customers are not allowed to use the end user desktop and will be given access to approve:\r\n' + names + 'Continue?')) {
+			setField('uxHiddenField_IsEudAccesGrantOk', 'true');
+			click('uxButton_Save');
+		}
+	};
+	// A new ad hoc cycle from the chosen one: its approvers dialog saves a copy, and the approval
+	// starts with that copy.
+	window.createNewCycle = function (id) {
+		return pick(root + 'Incident/dialogs/AdHocApprovalCustomApprovers.aspx?ID=' + encodeURIComponent(id), 750, 550, function (newId) {
+			setField('uxHiddenField_NewCycleIdentifier', newId);
+			click('uxButton_InitiateApproval');
+		});
+	};
+	// The incident's additional customers: a customer added in the dialog is counted on the
+	// incident page; the dialog keeps the search field last used (a cookie).
+	window.handleCustomerSelection = function () {
+		var o = window.opener, button = o ? o.document.querySelector('[id$="uxButton_AdditionalCustomers"]') : null;
+		if (button) { button.click(); }
+	};
+	window.saveSearchField = function () {
+		var list = element('ddlSearchFields');
+		if (list) { document.cookie = 'AddCustomerSearchField=' + encodeURIComponent(list.value) + '; path=/; max-age=2592000'; }
+	};
+	window.selectPreferredSearchField = function () {
+		var list = element('ddlSearchFields'), m = /(?:^|;\s*)AddCustomerSearchField=([^;]*)/.exec(document.cookie);
+		if (list && m) { list.value = decodeURIComponent(m[1]); }
+	};
+	// The correspondence page: a tag ("<Current Date>") goes into the mail at the cursor; Preview
+	// posts the mail to this page in a window of its own (txtIsPreview); Resend makes a new mail of
+	// this one; a correspondence link of a history opens it.
+	window.handleTagSelection = function (tag) {
+		var body = document.querySelector('[id$="gwieMailBody_RadEditor2"]'), text = '&lt;' + tag + '&gt;';
+		if (!body) { return; }
+		var at = typeof body.selectionStart == 'number' ? body.selectionStart : body.value.length;
+		body.value = body.value.slice(0, at) + text + body.value.slice(body.selectionEnd || at);
+		body.focus();
+	};
+	function resubmit(fields, target) {
+		var form = document.forms[0], saved = {};
+		for (var f in fields) { saved[f] = field(f); setField(f, fields[f]); }
+		form.target = target || '';
+		form.submit();
+		form.target = '';
+		for (f in saved) { setField(f, saved[f]); }
+	}
+	window.OpenPreview = function () {
+		var body = document.querySelector('[id$="gwieMailBody_RadEditor2"]');
+		window.open('', 'CorrespondencePreview', 'width=795,height=558,resizable=yes,scrollbars=yes');
+		resubmit({ txtIsPreview: 'True', txtIsInitialLoad: 'True', txtgwieMailBody: body ? body.value : '' }, 'CorrespondencePreview');
+	};
+	window.resend = function () { resubmit({ txtIsResend: 'True', txtIsInitialLoad: 'True' }); };
+	cSupport.openCorrespondence = openCorrespondenceEntry;
+	// The incident page. Delete: the incident's delete dialog; once deleted, the incident's window
+	// refreshes the window that opened it and closes (handleRefresh, as on the entry pages).
+	window.doDelete = function () {
+		window.handleRefresh = WorkItem.returnNewWorkItem;
+		return open(root + 'Incident/dialogs/DeleteIncident.aspx?ID=' + encodeURIComponent(itemId()), 500, 295);
+	};
+	// Closing an incident with open child incidents: their resolution is asked for (required for a
+	// workflow's children; otherwise Cancel leaves them open, "<<FENVOLIA:NULL>>"), and the save runs
+	// again.
+	function closeChildren(required) {
+		var resolution = prompt('The open child incidents will be closed as well. Enter their resolution' + (required ? ':' : ', or Cancel to leave them open:'), '');
+		if (required && !resolution) { return; }
+		setField('uxHiddenField_ChildTicketResolutions', resolution === null ? '<<FENVOLIA:NULL>>' : resolution);
+		WorkItem.HandleSave('false');
+	}
+	window.promptToCloseAllChildren = function () { closeChildren(false); };
+	window.promptToCloseAllWorkflowChildren = function () { closeChildren(true); };
+	// Remove From Hierarchy: the incident leaves its parent with its dependents (1), its dependents
+	// leave it (2), or both (3).
+	window.removeIncidentRelationship = function (what) { postBack(setField('uxHiddenField_DeleteRelationshipAction', { parent: '1', children: '2', self: '3' }[what])); };
+	// The customer's and company's comments, when the incident's customer is chosen.
+	window.showCustomerComments = function (comments) { if (comments) { alert(comments); } };
+	// The asset prompt after the customer is chosen: the asset picker of the incident's assets.
+	window.autoAssetPrompt = function () { return AssetViewer.selectAsset(); };
+	// The template's call script, for the incident's category.
+	window.displayTemplateCallScript = function () { return WorkItem.viewCallScript(COMMON_FILES_PATH, categoryId()); };
+	// Search RightAnswers: the RightAnswers pages under the site (RightAnswers/declarations.inc),
+	// given the search options of the configuration (CATS, DESC) and the incident's category and
+	// short description.
+	window.searchRightAnswers = function () {
+		return open(root + 'RightAnswers/?Options=' + encodeURIComponent(field('uxHiddenField_RightAnswerOptions')) + '&Category=' + encodeURIComponent(field('uxHiddenField_CategoryText')) +
+			'&Description=' + encodeURIComponent(field('uxTextBox_ShortDescription')), 800, 600);
+	};
+	// The knowledge entry's solution steps become the resolution of the work item that opened it.
+	window.captureSolution = function () {
+		var o = window.opener, steps = document.querySelector('[id$="uxTextBoxSteps_RadEditor2"]');
+		var resolution = o ? o.document.querySelector('[id*="Resolution"][id$="RadEditor2"]') : null;
+		if (!resolution || !steps) { return; }
+		resolution.value = steps.value;
+		var fromKbase = o.document.querySelector('[id$="txtSolutionFromKBASE"]');
+		if (fromKbase) { fromKbase.value = 'true'; }
+		window.close();
+	};
+	// The image upload dialog of the editors: its window (the window that opened it, and close);
+	// the uploaded image's address goes to the editor that opened it.
+	window.getRadWindow = function () { return { BrowserWindow: window.opener || window.parent, close: function () { window.close(); } }; };
+	window.finishInsert = function (url) { toOpener(arguments); window.close(); };
 })();

@@ -41,8 +41,8 @@
 <asp:TextBox ID="tbPass" runat="server" />
 <asp:TextBox ID="tbComm" runat="server" />
 <asp:PlaceHolder ID="phUseDefaultCredentials" runat="server" />
-<input type="radio" id="rbUseDefaultYes" runat="server" />
-<input type="radio" id="rbUseDefaultNo" runat="server" />
+<input type="radio" id="rbUseDefaultYes" runat="server" name="UseDefaultCredentials" onclick="UseDefaultCredentials(true)" />
+<input type="radio" id="rbUseDefaultNo" runat="server" name="UseDefaultCredentials" onclick="UseDefaultCredentials(false)" />
 <cs:Section ID="computerSystemsSection" runat="server" />
 <cs:Section ID="systemPortsSection" runat="server" />
 <cs:Section ID="peripheralsSection" runat="server" />

@@ -73,6 +73,23 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
         }
 
         /// <summary>
+        /// Called when the uxHiddenField_DeleteRelationshipAction value is changed (Remove From
+        /// Hierarchy): 1 takes the incident, with its dependents, from its parent, 2 takes its
+        /// dependents from it, 3 does both. The history entries name the current rep.
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void uxHiddenField_DeleteRelationshipAction_ValueChanged(object sender, EventArgs e)
+        {
+            CurrentIncident.ModifiedBy = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
+            IncidentRelationshipService.Delete(CurrentIncident, int.Parse(uxHiddenField_DeleteRelationshipAction.Value));
+
+            // Cleared so that the same choice made again is a change of value.
+            uxHiddenField_DeleteRelationshipAction.Value = string.Empty;
+            InitMenus();
+        }
+
+        /// <summary>
         /// Called when the uxHiddenField_NewAssociatedChangeIds value is changed.
         /// </summary>
         /// <param name="sender"></param>

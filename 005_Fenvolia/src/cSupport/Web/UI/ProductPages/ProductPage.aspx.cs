@@ -241,10 +241,10 @@ namespace Fenvolia.cSupport.Web.UI.ProductPages
 				|| this.AllowEdit)
 			{
 				parentMenuItem.Items.Add(
-					new FenvoliaRadMenuItem("Save...", "javascript:HandleProductSave('false');", groupName, groupId));
+					new FenvoliaRadMenuItem("Save...", "javascript:WorkItem.HandleSave('false');", groupName, groupId));
 
 				parentMenuItem.Items.Add(
-					new FenvoliaRadMenuItem("Save and Close Window...", "javascript:HandleProductSave('true');", groupName, groupId));
+					new FenvoliaRadMenuItem("Save and Close Window...", "javascript:WorkItem.HandleSave('true');", groupName, groupId));
 
 				this.uxToolbar_Save.Visible = true;
 				this.uxToolbar_SaveAndClose.Visible = true;

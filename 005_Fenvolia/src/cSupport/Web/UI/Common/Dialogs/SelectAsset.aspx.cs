@@ -452,7 +452,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 // The data key is written unquoted into the script, so it must be the numeric
                 // asset identifier.
-                linkButton.OnClientClick = string.Format("showOpenIncidents({0}, '{1}');return false;", (sender as GridView).DataKeys[e.Row.RowIndex].Value.ToString(), targetButton);
+                linkButton.OnClientClick = string.Format("showOpenWorkItems({0}, '{1}');return false;", (sender as GridView).DataKeys[e.Row.RowIndex].Value.ToString(), targetButton);
 
                 // A purchase date equal to DateTime.MinValue is treated as unset and shown blank.
                 // DateTime.Parse reads the label's text using the current culture.
