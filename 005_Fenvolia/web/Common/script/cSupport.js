@@ -32,7 +32,7 @@
 		expandHistory: function (type) { return open(root + 'Common/dialogs/ExpandHistory.aspx?HistoryType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
 		refreshHistory: function () { refresh(); },
 		handleHistoryViewChange: function () { refresh(); },
-		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?Type=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
+		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?workItemType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
 		doDelete: function (type) { return open(root + 'Common/dialogs/DeleteWorkItem.aspx?Type=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id()), 450, 250); },
 		doClose: function () { if (window.opener) { window.close(); } else { window.location.href = root + 'Default.aspx'; } },
 		openWorkItem: function (type, id) { window.location.href = root + (type || 'Incident') + '/Default.aspx?ID=' + encodeURIComponent(id); },

@@ -1,0 +1,181 @@
+using Jint;
+using Xunit;
+
+namespace Fenvolia.cSupport.Web.Tests
+{
+	/// <summary>
+	/// The client functions of the work-item and entry pages and their dialogs (cSupport.js and the
+	/// save dialogs' scripts), run in a page of the given path with the page's fields.
+	/// </summary>
+	public class WorkItemPageScriptTests
+	{
+		/// <summary>
+		/// The browser's objects the functions touch: elements by id (add), the windows opened, the
+		/// forms posted, the buttons clicked, the postbacks, and confirm and prompt answering as told.
+		/// </summary>
+		private const string Host = @"
+			var opened = [], posted = [], clicked = [], postbacks = [], els = [], focused = null, answer = null;
+			function El(id, props) { this.id = id; this.name = id; this.value = ''; this.style = {}; for (var k in props) { this[k] = props[k]; } }
+			El.prototype.click = function () { clicked.push(this.id); };
+			El.prototype.focus = function () { focused = this.id; };
+			El.prototype.appendChild = function (c) { this.fields[c.name] = c.value; };
+			El.prototype.submit = function () { posted.push(this); };
+			function add(id, props) { var el = new El(id, props); els.push(el); return el; }
+			function matches(el, part) {
+				var re = /\[id([$*])=""([^""]*)""\]/g, m, any = false;
+				while ((m = re.exec(part))) { any = true; if (m[1] == '$' ? el.id.slice(-m[2].length) != m[2] : el.id.indexOf(m[2]) < 0) { return false; } }
+				return any;
+			}
+			var document = {
+				cookie: '', forms: [],
+				body: { appendChild: function () { }, removeChild: function () { } },
+				getElementsByTagName: function () { return []; },
+				getElementById: function (id) { for (var i = 0; i < els.length; i++) { if (els[i].id == id) { return els[i]; } } return null; },
+				querySelectorAll: function (sel) { var parts = sel.split(','); return els.filter(function (el) { return parts.some(function (p) { return matches(el, p); }); }); },
+				querySelector: function (sel) { return this.querySelectorAll(sel)[0] || null; },
+				createElement: function (tag) { return new El('', { fields: {} }); }
+			};
+			window.location = { pathname: '/Incident/Default.aspx', search: '', href: '' };
+			window.open = function (url) { opened.push(url); return { focus: function () { } }; };
+			window.__doPostBack = function (target) { postbacks.push(target); };
+			window.confirm = function () { return answer; };
+			window.prompt = function () { return answer; };
+			window.alert = function () { };
+			function at(path, search) { window.location.pathname = path; window.location.search = search || ''; }";
+
+		private const string Script = "005_Fenvolia/web/Common/script/cSupport.js";
+
+		private static ClientScript Page(string setup)
+		{
+			ClientScript page = new ClientScript(Host, Script);
+			page.Run(setup);
+			return page;
+		}
+
+		/// <summary>Delete on the incident page: the incident's delete dialog, and a window to close once it is deleted.</summary>
+		[Fact]
+		public void IncidentDeleteOpensTheIncidentDeleteDialog()
+		{
+			ClientScript page = Page("add('uxHiddenField_Identifier', { value: '7' });");
+			page.Run("doDelete()");
+			Assert.Equal("/Incident/dialogs/DeleteIncident.aspx?ID=7", page.Run("opened[0]").AsString());
+			Assert.True(page.Run("window.handleRefresh === WorkItem.returnNewWorkItem").AsBoolean());
+		}
+
+		/// <summary>Delete on a customer's page posts the customer and the module to the customer delete dialog.</summary>
+		[Fact]
+		public void EntryDeletePostsTheEntryToItsDeleteDialog()
+		{
+			ClientScript page = Page("at('/Rep/Customer/Default.aspx', '?ID=12'); add('txtID', { value: '12' });");
+			page.Run("cSupport.doDelete()");
+			Assert.Equal("/Customer/dialogs/Delete.aspx", page.Run("posted[0].action").AsString());
+			Assert.Equal("12|2", page.Run("posted[0].fields.txtSelectedIdentifiers + '|' + posted[0].fields.txtModule").AsString());
+		}
+
+		/// <summary>Print on a customer's page: the customer print dialog for the customer.</summary>
+		[Fact]
+		public void EntryPrintOpensThePrintDialogOfItsFolder()
+		{
+			ClientScript page = Page("at('/Rep/Customer/Default.aspx'); add('txtID', { value: '12' });");
+			page.Run("cSupport.openPrintWindow()");
+			Assert.Equal("/Customer/dialogs/Print.aspx?id=12", page.Run("opened[0]").AsString());
+		}
+
+		/// <summary>Print on a work item: the print dialog told the kind by workItemType, the query value it reads.</summary>
+		[Fact]
+		public void WorkItemPrintNamesTheKindThePrintDialogReads()
+		{
+			ClientScript page = Page("at('/Rep/Incident/Default.aspx', '?ID=7');");
+			page.Run("WorkItem.doPrint('incident')");
+			Assert.Equal("/Common/dialogs/Print.aspx?workItemType=incident&ID=7", page.Run("opened[0]").AsString());
+		}
+
+		/// <summary>
+		/// Save in the data override dialog, closing an item with open children: their resolution as
+		/// answered, or none (Cancel) to leave them open; then the dialog's Submit.
+		/// </summary>
+		[Theory]
+		[InlineData("'Fixed'", "Fixed")]
+		[InlineData("null", "<<FENVOLIA:NULL>>")]
+		public void DataOverrideSaveAsksTheResolutionOfOpenChildren(string answer, string resolutions)
+		{
+			ClientScript page = Page(@"STATUS_TYPE_CLOSED = '2'; add('ddlStatus', { value: '2:5', selectedIndex: 0, options: [{ text: 'Closed' }] });
+				add('txtPreStatus', { value: 'Open' }); add('txtHasChildTickets', { value: 'true' }); add('txtChildTicketResolutions'); add('txtSaveAndClose'); add('btnSubmit');
+				answer = " + answer + ";");
+			page.Run("doSave(true)");
+			Assert.Equal(resolutions, page.Run("document.getElementById('txtChildTicketResolutions').value").AsString());
+			Assert.Equal("true|btnSubmit", page.Run("document.getElementById('txtSaveAndClose').value + '|' + clicked.join()").AsString());
+		}
+
+		/// <summary>A status changed on an item pending approval: OK saves through Status Change; Cancel puts the status back.</summary>
+		[Theory]
+		[InlineData(true, "uxButton_StatusChange", 1)]
+		[InlineData(false, "", 0)]
+		public void PendingApprovalStatusChangeIsConfirmed(bool confirmed, string clickedButton, int statusIndex)
+		{
+			ClientScript page = Page(@"add('ddlStatus', { selectedIndex: 1, options: [{ text: 'Open' }, { text: 'Closed' }] }); add('txtPreStatus', { value: 'Open' }); add('uxButton_StatusChange');
+				answer = " + (confirmed ? "true" : "false") + ";");
+			page.Run("handleStatusChange(true)");
+			Assert.Equal(clickedButton, page.Run("clicked.join()").AsString());
+			Assert.Equal(statusIndex, (int)page.Run("document.getElementById('ddlStatus').selectedIndex").AsNumber());
+		}
+
+		/// <summary>Customers named as approvers without end-user desktop access: OK grants it and saves the cycle again.</summary>
+		[Fact]
+		public void EudAccessGrantConfirmedSavesTheCycleAgain()
+		{
+			ClientScript page = Page("add('uxHiddenField_IsEudAccesGrantOk'); add('uxButton_Save'); answer = true;");
+			page.Run("ConfirmEudAccessGrant('Ann Lee\\r\\n')");
+			Assert.Equal("true|uxButton_Save", page.Run("document.getElementById('uxHiddenField_IsEudAccesGrantOk').value + '|' + clicked.join()").AsString());
+		}
+
+		/// <summary>Attach on a scan: the title asked for, the asset and work item flags and the asset's GUID, then Attach.</summary>
+		[Fact]
+		public void ScanAttachNamesTheAssetForTheAttachButton()
+		{
+			ClientScript page = Page("add('txtTitle'); add('txtAttachToAsset'); add('txtAttachToIncident'); add('txtAssetGuidToAttach'); add('btnAttach'); answer = 'Before repair';");
+			page.Run("attachScan(true, false, 'a1b2')");
+			Assert.Equal("Before repair|true|false|a1b2|btnAttach", page.Run("['txtTitle', 'txtAttachToAsset', 'txtAttachToIncident', 'txtAssetGuidToAttach'].map(function (id) { return document.getElementById(id).value; }).join('|') + '|' + clicked.join()").AsString());
+		}
+
+		/// <summary>A new ad hoc cycle: the approvers dialog of the chosen cycle; the copy it saves starts the approval.</summary>
+		[Fact]
+		public void NewAdHocCycleStartsTheApprovalWithTheSavedCopy()
+		{
+			ClientScript page = Page("add('uxHiddenField_NewCycleIdentifier'); add('uxButton_InitiateApproval');");
+			page.Run("createNewCycle('4')");
+			Assert.Equal("/Incident/dialogs/AdHocApprovalCustomApprovers.aspx?ID=4", page.Run("opened[0]").AsString());
+			page.Run("cSupportReturn('31')");
+			Assert.Equal("31|uxButton_InitiateApproval", page.Run("document.getElementById('uxHiddenField_NewCycleIdentifier').value + '|' + clicked.join()").AsString());
+		}
+
+		/// <summary>Remove From Hierarchy, the dependents only: the action (2) posted back in the page's field.</summary>
+		[Fact]
+		public void RemoveFromHierarchyPostsTheAction()
+		{
+			ClientScript page = Page("add('uxHiddenField_DeleteRelationshipAction', { name: 'ctl00$uxHiddenField_DeleteRelationshipAction' });");
+			page.Run("removeIncidentRelationship('children')");
+			Assert.Equal("2|ctl00$uxHiddenField_DeleteRelationshipAction", page.Run("document.getElementById('uxHiddenField_DeleteRelationshipAction').value + '|' + postbacks[0]").AsString());
+		}
+
+		/// <summary>A tag of the correspondence page's Include menu goes into the mail at the cursor, encoded as the mail's HTML.</summary>
+		[Fact]
+		public void CorrespondenceTagGoesIntoTheMailAtTheCursor()
+		{
+			ClientScript page = Page("at('/Rep/Correspondence/Default.aspx'); add('gwieMailBody_RadEditor2', { value: 'Dear ,', selectionStart: 5, selectionEnd: 5 });");
+			page.Run("handleTagSelection('First Name')");
+			Assert.Equal("Dear &lt;First Name&gt;,", page.Run("document.getElementById('gwieMailBody_RadEditor2').value").AsString());
+		}
+
+		/// <summary>The change's save dialog moved on to the customer's note: the dialog shows again with that note focused.</summary>
+		[Fact]
+		public void ChangeSaveDialogShowsAgainAtTheCustomersNote()
+		{
+			ClientScript page = new ClientScript(Host + @"
+				var shown = [], FenvoliaDialog = { open: function (id) { shown.push(id); }, ctl00_uxSaveDialog_uxFenvoliaDialog_SaveChange: {} };
+				add('ctl00_uxSaveDialog_uxTextBox_CustomerWorkHistoryEntry');", "005_Fenvolia/web/Change/UserControls/Save.ascx.js");
+			page.Run("setSaveDialogFocus()");
+			Assert.Equal("ctl00_uxSaveDialog_uxFenvoliaDialog_SaveChange|ctl00_uxSaveDialog_uxTextBox_CustomerWorkHistoryEntry", page.Run("shown.join() + '|' + focused").AsString());
+		}
+	}
+}
