@@ -258,8 +258,8 @@
 <asp:HiddenField ID="uxHiddenField_RelatedIncidentIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
 <asp:Button ID="uxButton_RouteToSelf" runat="server" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />

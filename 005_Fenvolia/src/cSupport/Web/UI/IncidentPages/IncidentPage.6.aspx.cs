@@ -27,6 +27,16 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {
     public partial class IncidentPage : LicensedPageBase
     {
+        protected void uxButton_Save_Click(object sender, EventArgs e)
+        {
+            SaveIncident(false);
+        }
+
+        protected void uxButton_SaveAndClose_Click(object sender, EventArgs e)
+        {
+            SaveIncident(true);
+        }
+
         private void SaveIncident(bool closeWindow)
         {
             DateTime now = DateTime.Now;
