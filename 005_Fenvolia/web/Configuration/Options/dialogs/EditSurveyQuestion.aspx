@@ -3,6 +3,18 @@
 <html>
 <head runat="server">
 <title>Edit Survey Question</title>
+<script type="text/javascript">
+// Remove Image (EditSurveyQuestion.aspx.cs writes it under the question's picture): the picture
+// goes, the save deletes it (boolPictureRemoved, "True") and another one can be chosen.
+function enableImageBrowse() {
+	document.getElementById('imgQuestionPicture').style.display = 'none';
+	document.getElementById('boolPictureRemoved').value = 'True';
+	document.getElementById('enableImageBrowseDiv').innerHTML = '';
+	var file = document.getElementById('txtFile');
+	file.disabled = false;
+	file.style.display = '';
+}
+</script>
 
 </head>
 <body>

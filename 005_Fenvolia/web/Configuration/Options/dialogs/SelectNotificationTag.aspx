@@ -3,6 +3,23 @@
 <html>
 <head runat="server">
 <title>Select Notification Tag</title>
+<script type="text/javascript">
+// A tag chosen in the list (SelectNotificationTag.aspx.cs writes handleTagSelection('Tag Name')):
+// "<Tag Name>" goes into the notification's body in the window that opened the list, at the
+// cursor of its editor (the page's radEditor names it), and the list stays open for more tags.
+function handleTagSelection(tag) {
+	var opener = window.opener, text = '&lt;' + tag + '&gt;';
+	var editor = opener && opener.radEditor ? (opener.$find ? opener.$find(opener.radEditor) : null) : null;
+	if (editor && editor.pasteHtml) { editor.pasteHtml(text); return; }
+	var box = opener && opener.radEditor ? opener.document.getElementById(opener.radEditor) : null;
+	if (!box) { alert('The notification that opened this list is no longer open.'); return; }
+	var start = typeof box.selectionStart == 'number' ? box.selectionStart : box.value.length;
+	var end = typeof box.selectionEnd == 'number' ? box.selectionEnd : start;
+	box.value = box.value.substring(0, start) + text + box.value.substring(end);
+	box.selectionStart = box.selectionEnd = start + text.length;
+	box.focus();
+}
+</script>
 
 </head>
 <body>

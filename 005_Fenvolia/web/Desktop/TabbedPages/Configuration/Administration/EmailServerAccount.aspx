@@ -42,11 +42,11 @@
 <asp:Label ID="uxLabel_AppendAddressesToOTN" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendAddressesToOTN" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblEmailIncidentUpdateEnabled" runat="server" />
-<asp:RadioButtonList ID="rbEmailIncidentUpdateEnabled" runat="server" />
+<asp:RadioButtonList ID="rbEmailIncidentUpdateEnabled" runat="server" RepeatDirection="Horizontal" onclick="emailIncidentUpdateEnabled_onClick()"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblEmailSendIncidentUpdateNotifToSender" runat="server" />
-<asp:RadioButtonList ID="rbEmailSendIncidentUpdateNotifToSender" runat="server" />
+<asp:RadioButtonList ID="rbEmailSendIncidentUpdateNotifToSender" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblEmailSendIncidentUpdateNotifToAssignee" runat="server" />
-<asp:RadioButtonList ID="rbEmailSendIncidentUpdateNotifToAssignee" runat="server" />
+<asp:RadioButtonList ID="rbEmailSendIncidentUpdateNotifToAssignee" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblTemplateNote" runat="server" />
 <asp:Label ID="lblDefaultEmailOwner" runat="server" />
 <asp:Label ID="lblDefaultEmailOwnerValue" runat="server" />
@@ -78,13 +78,13 @@
 <asp:Label ID="lblEmailNotifyAddress" runat="server" />
 <asp:TextBox ID="txtEmailNotifyAddress" runat="server" />
 <asp:Label ID="lblUseLocalIISSMTP" runat="server" />
-<asp:RadioButtonList ID="rbUseLocalIISSMTP" runat="server" />
+<asp:RadioButtonList ID="rbUseLocalIISSMTP" runat="server" RepeatDirection="Horizontal" onclick="useLocalIISSMTP_onClick()"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblOutboundMailServer" runat="server" />
 <asp:TextBox ID="txtOutboundMailServer" runat="server" />
 <asp:Label ID="lblOutboundMailPortNumber" runat="server" />
 <asp:TextBox ID="txtOutboundMailPortNumber" runat="server" />
 <asp:Label ID="lblOutboundMailUseSMTPAuthentication" runat="server" />
-<asp:RadioButtonList ID="rbOutboundMailUseSMTPAuthentication" runat="server" />
+<asp:RadioButtonList ID="rbOutboundMailUseSMTPAuthentication" runat="server" RepeatDirection="Horizontal" onclick="useSMTPAuthentication_onClick()"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblOutboundMailUserName" runat="server" />
 <asp:TextBox ID="txtOutboundMailUserName" runat="server" />
 <asp:Label ID="lblOutboundMailPassword" runat="server" />
@@ -92,11 +92,46 @@
 <asp:HyperLink ID="hlOutboundMailPassword" runat="server" Text="Outbound Mail Password" />
 <asp:HiddenField ID="txtOutboundPasswordHidden" runat="server" />
 <asp:Label ID="lblOutboundMailConnectionEncryptionType" runat="server" />
-<asp:RadioButtonList ID="rbOutboundMailConnectionEncryptionType" runat="server" />
+<asp:RadioButtonList ID="rbOutboundMailConnectionEncryptionType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<script type="text/javascript">
+// The Yes/No choices that switch other fields on and off (EmailServerAccount.aspx.cs runs them when
+// the page loads): updates to existing incidents by e-mail and whom they notify, the local IIS SMTP
+// service instead of an outbound server, and SMTP authentication with its user name and password.
+// A field switched off can't be edited: a text box becomes read-only (it is still posted, as the
+// save reads it), a Yes/No choice is disabled and keeps its value.
+function emailAccountField(id) { return document.querySelector('[id$="_' + id + '"]') || document.getElementById(id); }
+function emailAccountChoice(id) {
+	var checked = document.querySelector('[id*="_' + id + '_"]:checked');
+	return checked ? checked.value : '';
+}
+function enableEmailAccountFields(ids, on) {
+	for (var i = 0; i < ids.length; i++) {
+		var el = emailAccountField(ids[i]);
+		if (!el) { continue; }
+		if (el.tagName == 'INPUT' || el.tagName == 'TEXTAREA') {
+			el.readOnly = !on;
+			el.style.backgroundColor = on ? '' : '#EEEEEE';
+		} else {
+			var choices = el.getElementsByTagName('input');
+			for (var j = 0; j < choices.length; j++) { choices[j].disabled = !on; }
+		}
+	}
+}
+function emailIncidentUpdateEnabled_onClick() {
+	enableEmailAccountFields(['rbEmailSendIncidentUpdateNotifToSender', 'rbEmailSendIncidentUpdateNotifToAssignee'], emailAccountChoice('rbEmailIncidentUpdateEnabled') == '1');
+}
+function useLocalIISSMTP_onClick() {
+	enableEmailAccountFields(['txtOutboundMailServer', 'txtOutboundMailPortNumber', 'rbOutboundMailUseSMTPAuthentication', 'rbOutboundMailConnectionEncryptionType'], emailAccountChoice('rbUseLocalIISSMTP') != '1');
+	useSMTPAuthentication_onClick();
+}
+function useSMTPAuthentication_onClick() {
+	enableEmailAccountFields(['txtOutboundMailUserName', 'txtOutboundMailPassword'], emailAccountChoice('rbUseLocalIISSMTP') != '1' && emailAccountChoice('rbOutboundMailUseSMTPAuthentication') == '1');
+}
+</script>
 </asp:Content>

@@ -10,4 +10,12 @@
 <fw:FenvoliaGridView ID="uxGridView_EventLoggingReport" runat="server" />
 <asp:ObjectDataSource ID="DatabaseEventObject" runat="server" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" SelectMethod="DBSelect" SelectCountMethod="DBSelectCount" EnablePaging="true" SortParameterName="sortOrder" />
 <asp:ObjectDataSource ID="WindowsEventObject" runat="server" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" SelectMethod="WindowsSelect" SortParameterName="sortOrder" OnSelecting="WindowsEventObject_Selecting" />
+<script type="text/javascript">
+// The Windows log's Set Auto Purge (EventLogPage.aspx.cs links it when the Windows log is shown):
+// that log is the "cSupport" log of Windows, which Windows keeps and purges; its size and what
+// happens when it is full are set in the log's properties in the Windows Event Viewer, not here.
+function setWindowsAutoPurge() {
+	alert('The Windows event log (cSupport) is kept and purged by Windows.\nSet its maximum size and what happens when it is full in the Event Viewer: right-click the cSupport log and choose Properties.');
+}
+</script>
 </asp:Content>

@@ -1,6 +1,25 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.Administration.GlobalConfiguration" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Global Configuration" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolderPageStyle" runat="server">
+<script type="text/javascript">
+// Approvals turned off while work items wait for approval: the submit stops and writes
+// handleApprovalChange('True'|'False', ...) for pending incidents, changes and purchases at the top
+// of the form, before the page's controls, so this stands in the head. OK cancels those approvals
+// and saves the settings (Cancel Approvals); Cancel leaves everything unsaved.
+function handleApprovalChange(incidentPending, changePending, purchasePending) {
+	var kinds = [], pending = { incidents: incidentPending, changes: changePending, purchases: purchasePending };
+	for (var k in pending) { if (pending[k] == 'True') { kinds.push(k); } }
+	var list = kinds.length > 1 ? kinds.slice(0, -1).join(', ') + ' and ' + kinds[kinds.length - 1] : kinds.join('');
+	function ask() {
+		if (confirm('There are ' + list + ' pending approval.\nTurning approvals off cancels their approvals.\n\nClick OK to cancel the pending approvals and save the settings, or Cancel to save nothing.')) {
+			document.querySelector('[id$="_uxButton_CancelApprovals"]').click();
+		}
+	}
+	if (document.readyState == 'loading') { document.addEventListener('DOMContentLoaded', ask); } else { ask(); }
+}
+</script>
+</asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewFunctionality" runat="server"></telerik:RadPageView></telerik:RadMultiPage>

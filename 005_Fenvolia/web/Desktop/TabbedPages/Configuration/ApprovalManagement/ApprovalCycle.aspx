@@ -108,8 +108,20 @@
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:Panel ID="uxPanel_AddApproverButtons" runat="server" />
 <asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Apporvers" />
-<asp:Button ID="uxButton_CancelAddApprovers" runat="server" Text="Cancel Add Approvers" />
+<asp:Button ID="uxButton_CancelAddApprovers" runat="server" OnClick="uxButton_CancelAddApporvers_Click" Text="Cancel Add Approvers" />
 <asp:HiddenField ID="uxHiddenField_IsDisabledEudOk" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsEudAccesGrantOk" runat="server" />
 <asp:Button ID="uxButton_TabAction" runat="server" OnClick="uxButton_TabAction_Click" Text="Tab Action" />
+<script type="text/javascript">
+// The approvers' grid (Panel1) fills the window down to the page's buttons and scrolls its rows;
+// ApprovalCyclePage.aspx.cs runs this when the grid is shown again or rebound (approvers added or
+// removed, the add view closed).
+function adjustApproversSize() {
+	var grid = document.querySelector('[id$="_Panel1"]'), buttons = document.querySelector('[id$="_uxPanel_StandardButtons"]');
+	if (!grid) { return; }
+	var height = window.innerHeight - grid.getBoundingClientRect().top - (buttons ? buttons.offsetHeight : 0) - 20;
+	grid.style.height = Math.max(height, 100) + 'px';
+	grid.style.overflow = 'auto';
+}
+</script>
 </asp:Content>

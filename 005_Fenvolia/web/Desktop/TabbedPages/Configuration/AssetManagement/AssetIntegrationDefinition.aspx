@@ -13,15 +13,16 @@
 <asp:Label ID="uxLabelSqlQuery" runat="server" />
 <asp:TextBox ID="uxTextBoxSqlQuery" runat="server" />
 <asp:Label ID="uxLabelAuthentication" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">Windows Authentication</asp:ListItem><asp:ListItem Value="1">User Name and Password</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelButtonRefresh" runat="server" />
 <asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" />
-<div id="uxDivCredentials" runat="server"></div>
+<div id="uxDivCredentials" runat="server">
 <asp:Label ID="uxLabelUserName" runat="server" />
 <asp:TextBox ID="uxTextBoxUserName" runat="server" />
 <asp:Label ID="uxLabelPassword" runat="server" />
 <asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" />
 <asp:HyperLink ID="uxHLAssetIntegrationPassword" runat="server" Text="HLAsset Integration Password" />
+</div>
 <asp:Label ID="uxLabelActive" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonIsActive" runat="server" />
 <asp:Label ID="uxLabelSyncInterval" runat="server" />
@@ -80,4 +81,20 @@
 <div id="uxDiv_Scan" runat="server"></div>
 <asp:Button ID="uxButton_RunSync" runat="server" OnClick="uxButton_RunSync_Click" Text="Run Sync" />
 <asp:Button ID="uxButton_CancelDefinition" runat="server" OnClick="uxButton_CancelDefinition_Click" Text="Cancel Definition" />
+<script type="text/javascript">
+// The user name and password (uxDivCredentials) are hidden while Windows authentication is chosen;
+// AssetIntegrationDefinition.aspx.cs runs hideCredentials(true|false) when the choice changes, and the page starts
+// from the stored choice.
+function hideCredentials(hide) {
+	var credentials = document.querySelector('[id$="_uxDivCredentials"]');
+	if (credentials) { credentials.style.display = hide ? 'none' : ''; }
+}
+(function () {
+	function init() {
+		var windows = document.querySelector('[id$="_uxRadioButtonListWindowsAuthentication_0"]');
+		if (windows) { hideCredentials(windows.checked); }
+	}
+	if (document.readyState == 'loading') { document.addEventListener('DOMContentLoaded', init); } else { init(); }
+})();
+</script>
 </asp:Content>

@@ -19,8 +19,8 @@
 <cs:Section ID="uxSection_NoMembership" runat="server" />
 <asp:ListBox ID="uxListBox_NonMembers" runat="server" />
 <cs:Section ID="uxSection_Membership" runat="server" />
-<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
-<asp:ListBox ID="uxListBox_Members" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" OnDataBound="uxListBox_MembersDisplay_DataBound" />
+<asp:ListBox ID="uxListBox_Members" runat="server" SelectionMode="Multiple" style="display:none" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButtonSave_Click" Text="Save" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 </asp:Content>

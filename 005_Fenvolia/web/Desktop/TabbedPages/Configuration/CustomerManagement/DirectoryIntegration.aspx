@@ -17,8 +17,8 @@
 <table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td></td></tr></table>
 <asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" />
-<input type="radio" id="rblADNewCustomerEudAccessEnabledYes" runat="server" />
-<input type="radio" id="rblADNewCustomerEudAccessEnabledNo" runat="server" />
+<input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />
+<input type="radio" id="rblADNewCustomerEudAccessEnabledNo" name="ADNewCustomerEudAccess" runat="server" />
 <asp:Label ID="uxLabel_SyncGroups" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_SyncGroups" runat="server" />
 <asp:Label ID="uxLabel_AdLabel" runat="server" />
@@ -53,8 +53,8 @@
 <table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td></td></tr></table>
 <asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" />
-<input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" runat="server" />
-<input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" runat="server" />
+<input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />
+<input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" name="LdapNewCustomerEudAccess" runat="server" />
 <asp:Label ID="uxLabel_LdapLabel" runat="server" />
 <asp:TextBox ID="uxTextBox_LdapLabel" runat="server" />
 <asp:Label ID="lblLdapServer" runat="server" />
@@ -101,9 +101,9 @@
 <asp:Button ID="uxButton_LdapCancelDefinition" runat="server" OnClick="uxButton_LdapCancelDefinition_Click" Text="Ldap Cancel Definition" />
 <asp:HiddenField ID="uxHiddenField_LdapIdentifier" runat="server" />
 <asp:Label ID="lblNabEnable" runat="server" />
-<input type="radio" id="rblNabEnableYes" runat="server" />
+<input type="radio" id="rblNabEnableYes" name="NABEnable" runat="server" onclick="doRadioClicked('NAB', true)" />
 <asp:Label ID="uxLabel_NabEnabledYes" runat="server" />
-<input type="radio" id="rblNabEnableNo" runat="server" />
+<input type="radio" id="rblNabEnableNo" name="NABEnable" runat="server" onclick="doRadioClicked('NAB', false)" />
 <asp:Label ID="uxLabel_NabEnabledNo" runat="server" />
 <asp:Label ID="lblNabSearchRoot" runat="server" />
 <asp:TextBox ID="tbNabSearchRoot" runat="server" />
@@ -113,9 +113,9 @@
 <asp:Label ID="lblNabPassword" runat="server" />
 <asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="Nab Sync Password" />
 <asp:Label ID="Label1" runat="server" />
-<input type="radio" id="rblCRMenableYes" runat="server" />
+<input type="radio" id="rblCRMenableYes" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', true)" />
 <asp:Label ID="uxLabel_CRMEnabledYes" runat="server" />
-<input type="radio" id="rblCRMenableNo" runat="server" />
+<input type="radio" id="rblCRMenableNo" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', false)" />
 <asp:Label ID="uxLabel_CRMEnabledNo" runat="server" />
 <asp:Label ID="lblCRMServer" runat="server" />
 <asp:TextBox ID="txtCRMServer" runat="server" />
@@ -127,19 +127,19 @@
 <asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRMSQLPassword" />
 <asp:UpdatePanel ID="uxUpdatePanel_RDB" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="Label2" runat="server" />
-<input type="radio" id="rblRdbEnableYes" runat="server" />
+<input type="radio" id="rblRdbEnableYes" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', true)" />
 <asp:Label ID="uxLabel_RDBEnabledYes" runat="server" />
-<input type="radio" id="rblRdbEnableNo" runat="server" />
+<input type="radio" id="rblRdbEnableNo" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', false)" />
 <asp:Label ID="uxLabel_RDBEnabledNo" runat="server" />
 <table><tr id="uxTableRow_RdbEudAccess" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabelOtherRDBEnableEUD" runat="server" />
-<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" runat="server" />
-<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" runat="server" />
+<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" name="OtherRDBEudAccess" runat="server" />
+<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" name="OtherRDBEudAccess" runat="server" />
 <asp:Label ID="lblRdbConnectionString" runat="server" />
 <asp:TextBox ID="txtRdbConnectionString" runat="server" />
 <asp:Label ID="lblRdbSqlQuery" runat="server" />
 <asp:TextBox ID="txtRdbSqlQuery" runat="server" />
-<asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" Text="RDBRefresh Columns" />
+<asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" OnClick="btnRefreshColumns_ServerClick" Text="RDBRefresh Columns" />
 <telerik:RadTabStrip ID="uxRadTabStrip_RDBMappings" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPageRDBMappings" runat="server"><telerik:RadPageView ID="uxRadPageView_RDBStdFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxRadPageView_RDBCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Advanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblSqlColumns" runat="server" />
@@ -165,4 +165,67 @@
 <input type="hidden" id="txtSqlColumns_CustomTabColumnList" runat="server" />
 <input type="hidden" id="txtRDBCustomFieldMappedColumnList" runat="server" />
 <input type="hidden" id="txtRBDCustomFieldsColumnList" runat="server" />
+<script type="text/javascript">
+// Directory integration (DirectoryIntegration.aspx.cs names these). Each of the Domino directory
+// (NAB), Microsoft CRM and other database (RDB) synchronizations is turned on or off by its Yes/No
+// pair, and its fields follow: a text box of a synchronization that is off can't be edited (it is
+// still posted), its lists are disabled and its links hidden.
+var directorySyncFields = {
+	NAB: ['tbNabSearchRoot', 'tbNabUsername', 'hlNabSyncPassword'],
+	CRM: ['txtCRMServer', 'txtCRMDatabase', 'txtCRMSQLUsername', 'hlCRMSQLPassword'],
+	RDB: ['uxRadioButton_OtherRDBEudAccessEnabledYes', 'uxRadioButton_OtherRDBEudAccessEnabledNo', 'txtRdbConnectionString', 'txtRdbSqlQuery',
+		'uxLinkButton_RDBRefreshColumns', 'lstSqlColumns', 'lstcSupportColumns', 'lstMappedColumns', 'lstSqlColumns_CustomTab', 'lstRBDCustomFields', 'lstRDBCustomFieldMappedColumns']
+};
+var directorySyncRadios = { NAB: 'rblNabEnable', CRM: 'rblCRMenable', RDB: 'rblRdbEnable' };
+function directoryField(id) { return document.querySelector('[id$="_' + id + '"]'); }
+function doRadioClicked(sync, enabled) {
+	var radio = directoryField(directorySyncRadios[sync] + (enabled ? 'Yes' : 'No')), ids = directorySyncFields[sync];
+	if (radio) { radio.checked = true; }
+	for (var i = 0; i < ids.length; i++) {
+		var el = directoryField(ids[i]);
+		if (!el) { continue; }
+		if (el.tagName == 'A') { el.style.display = enabled ? '' : 'none'; }
+		else if (el.tagName == 'INPUT' && el.type == 'text') { el.readOnly = !enabled; el.style.backgroundColor = enabled ? '' : '#EEEEEE'; }
+		else { el.disabled = !enabled; }
+	}
+}
+// The main Save button is hidden while a definition of the Active Directory ('tab1') or LDAP
+// ('tab2') tab is being created or edited, which has its own Save, and shown again after.
+function Hide_Main_Save_Button(tab) {
+	var save = directoryField('btnSave');
+	if (save) { save.style.display = 'none'; }
+}
+function Show_Main_Save_Button() {
+	var save = directoryField('btnSave');
+	if (save) { save.style.display = ''; }
+}
+// Refresh Columns reads the columns of the other database's query: it needs the connection string
+// and the query.
+function IsValidDatasource() {
+	var msg = '';
+	if (directoryField('txtRdbConnectionString').value.replace(/^\s+|\s+$/g, '') == '') { msg += 'Connection String.\n'; }
+	if (directoryField('txtRdbSqlQuery').value.replace(/^\s+|\s+$/g, '') == '') { msg += 'SQL Query.\n'; }
+	if (msg) { alert('Complete the following fields:\n\n' + msg); }
+	return msg == '';
+}
+// Before a save the column lists of the other database's mapping go to the hidden fields that the
+// server reads ("a,b,c"): its unmapped source and c.Support columns, and the mapped pairs
+// ("SOURCE -> DEST"), standard and custom-field ones together; the custom-field lists too.
+function SaveColumnLists() {
+	var lists = {
+		txtSqlColumnList: ['lstSqlColumns'], txtcSupportColumnList: ['lstcSupportColumns'], txtMappedColumnList: ['lstMappedColumns', 'lstRDBCustomFieldMappedColumns'],
+		txtSqlColumns_CustomTabColumnList: ['lstSqlColumns_CustomTab'], txtRDBCustomFieldMappedColumnList: ['lstRDBCustomFieldMappedColumns'], txtRBDCustomFieldsColumnList: ['lstRBDCustomFields']
+	};
+	for (var field in lists) {
+		var values = [];
+		for (var i = 0; i < lists[field].length; i++) {
+			var list = directoryField(lists[field][i]);
+			for (var j = 0; list && j < list.options.length; j++) { values.push(list.options[j].value); }
+		}
+		var hidden = directoryField(field);
+		if (hidden) { hidden.value = values.join(','); }
+	}
+	return true;
+}
+</script>
 </asp:Content>

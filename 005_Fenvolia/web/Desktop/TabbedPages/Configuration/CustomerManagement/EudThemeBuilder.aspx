@@ -5,6 +5,49 @@
 <html>
 <head runat="server">
 <title>Eud Theme Builder</title>
+<script type="text/javascript">
+// The theme builder's File menu (EudThemeBuilder.aspx.cs): each action posts the page back through
+// its own button. The builder runs in the end-user desktop designer's Theme Builder window (or a
+// window the designer opened); after a save or a delete that designer lists the themes again.
+function themeBuilderField(id) { return document.getElementById(id) || document.querySelector('[id$="_' + id + '"]'); }
+// Save... and Save and Close Window... ('false' or 'true').
+function HandleSave(close) { themeBuilderField(close == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save').click(); }
+// Save as New Theme...: the new theme's name (the server refuses an empty or reserved name and
+// anything but letters, digits, '-' and '_').
+function HandleSaveAs(close) {
+	var name = prompt('Name of the new theme:', '');
+	if (name === null) { return; }
+	themeBuilderField('uxHiddenField_NewThemeName').value = name;
+	themeBuilderField(close == 'true' ? 'uxButton_SaveAsAndClose' : 'uxButton_SaveAs').click();
+}
+// Discard Changes...: the chosen theme is loaded again as it is stored.
+function HandleDiscardChanges() {
+	if (confirm('Discard the changes made to this theme?')) { themeBuilderField('uxButton_LoadTheme').click(); }
+}
+function HandleDelete() {
+	if (confirm('Delete the selected theme?')) { themeBuilderField('uxButton_DeleteTheme').click(); }
+}
+// Close Window: the designer's window that holds the builder, or this window.
+function CloseThemeBuilder() {
+	var frame = window.frameElement;
+	if (frame && frame.radWindow) { frame.radWindow.close(); }
+	else if (frame) { frame.parentNode.style.display = 'none'; }
+	else { window.close(); }
+}
+// After a save (the theme's name, and 'True' when the window is to close) or a delete (no
+// arguments): the designer takes the theme and the closing in its hidden fields and lists the themes
+// again (Update Themes), which shows the builder again unless it is to close.
+function updateParentThemes(themeName, closeWindow) {
+	var host = window.frameElement ? window.parent : window.opener, update = null;
+	try { update = host && host.document.querySelector('[id$="_uxButton_UpdateThemes"]'); } catch (e) { }
+	if (update) {
+		host.document.querySelector('[id$="_uxHiddenField_SelectedThemeName"]').value = themeName || '';
+		host.document.querySelector('[id$="_uxHiddenField_CloseWindow"]').value = closeWindow || '';
+		update.click();
+	}
+	if (closeWindow == 'True' && !(update && window.frameElement)) { CloseThemeBuilder(); }
+}
+</script>
 
 </head>
 <body id="uxEndUserDesktopTheme_body_left" runat="server">

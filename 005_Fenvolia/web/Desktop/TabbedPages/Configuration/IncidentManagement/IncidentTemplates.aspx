@@ -89,7 +89,7 @@
 <asp:ImageButton ID="ImageButton3" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
-<asp:Button ID="Submit1" runat="server" Text="Submit1" />
+<asp:Button ID="Submit1" runat="server" OnClick="Submit_OnClick" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />

@@ -77,7 +77,7 @@
 <asp:Label ID="uxLabel_EditLinkView" runat="server" />
 <div id="uxDiv_TemplateType" runat="server"></div>
 <asp:Label ID="uxLabel_EditTemplate" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EditTemplate" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_EditTemplate" runat="server" onclick="uxRadioButtonList_EditTemplate_Changed()"><asp:ListItem Value="0">Change Template</asp:ListItem><asp:ListItem Value="1">Purchase Template</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditTemplateView" runat="server" />
 <div id="uxDiv_Templates" runat="server"></div>
 <asp:Label ID="uxLabel_EditSelectedTemplate" runat="server" />
@@ -148,4 +148,35 @@
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<script type="text/javascript">
+// The service catalog page's entry editor (ServiceCatalogPage.aspx.cs runs these after its
+// postbacks).
+function serviceCatalogField(id) { return document.querySelector('[id$="_' + id + '"]'); }
+// The template an entry starts: change templates (value "0") or purchase templates ("1"), each with
+// its own list.
+function uxRadioButtonList_EditTemplate_Changed() {
+	var checked = document.querySelector('[id*="_uxRadioButtonList_EditTemplate_"]:checked'), type = checked ? checked.value : '';
+	var lists = { '0': serviceCatalogField('uxDropDownList_ChangeTemplates'), '1': serviceCatalogField('uxDropDownList_PurchaseTemplates') };
+	for (var value in lists) {
+		if (lists[value]) { lists[value].style.display = value == type ? '' : 'none'; }
+	}
+}
+// An entry is being edited (display 'none') or not (''): the catalog's own Save, Delete and Cancel
+// are hidden while an entry is edited, and with changeMenu the selected node's Add, Edit and Delete
+// as well; they come back when the edit ends.
+function toggleEditDiv(changeMenu, display) {
+	var ids = ['uxPanel_Buttons', 'uxButton_Save', 'uxButton_Delete', 'uxButton_Cancel'];
+	if (changeMenu) { ids = ids.concat(['uxLinkButton_Add', 'uxLabel_Separator3', 'uxLinkButton_Edit', 'uxLabel_Separator4', 'uxLinkButton_Delete']); }
+	for (var i = 0; i < ids.length; i++) {
+		var el = serviceCatalogField(ids[i]);
+		if (el) { el.style.display = display; }
+	}
+}
+// The entry shown read-only: its values (the labels uxLabel_Edit...View, its group access and its
+// dependencies, which the group and dependency dialogs write again) stand out in bold.
+function setTextBold(bold) {
+	var labels = document.querySelectorAll('[id*="_uxLabel_Edit"][id$="View"], [id$="_uxLabel_EditGroupAccess"], [id$="_uxLabel_Dependencies"]');
+	for (var i = 0; i < labels.length; i++) { labels[i].style.fontWeight = bold ? 'bold' : 'normal'; }
+}
+</script>
 </asp:Content>

@@ -3,7 +3,7 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
 <asp:UpdatePanel ID="uxUpdatePanelNavigationTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadContextMenu ID="uxAddItemMenu" runat="server" />
+<telerik:RadContextMenu ID="uxAddItemMenu" runat="server" OnClientItemClicked="addNavigatorItem"><Items><telerik:RadMenuItem Text="Section" Value="Section" PostBack="false" /><telerik:RadMenuItem Text="Link" Value="Link" PostBack="false" /><telerik:RadMenuItem Text="Submenu" Value="SubMenu" PostBack="false" /><telerik:RadMenuItem Text="Separator" Value="Separator" PostBack="false" /></Items></telerik:RadContextMenu>
 <asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
 <telerik:RadTreeView ID="uxTreeView_Navigation" runat="server" OnNodeClick="uxTreeView_Navigation_NodeClick" />

@@ -24,6 +24,6 @@
 <asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
 <asp:Button ID="uxButton_Populate" runat="server" OnClick="uxButton_Populate_Click" Text="Populate" />
 <asp:Button ID="uxButton_Import" runat="server" OnClick="uxButton_Import_Click" Text="Import" />
-<div id="uxDiv_ProcessingMessage" runat="server"></div>
+<div id="uxDiv_ProcessingMessage" runat="server" style="display:none">Importing the products...</div>
 <fw:FenvoliaGridView ID="uxFenvoliaGridView_Import" runat="server" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
