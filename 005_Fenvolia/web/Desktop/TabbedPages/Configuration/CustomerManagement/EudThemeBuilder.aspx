@@ -169,7 +169,7 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_BodyFontSize" runat="server" />
 <asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server" />
 <asp:Label ID="uxLabel_NavigationLayout" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="Panel3" runat="server" />
 <div id="uxEndUserDesktopTheme_left" runat="server"></div>
 <div id="uxEndUserDesktopTheme_header_left" runat="server"></div>

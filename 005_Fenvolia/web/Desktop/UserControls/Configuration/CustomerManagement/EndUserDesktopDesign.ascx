@@ -17,7 +17,7 @@
 <asp:Label ID="lblHomePageContent" runat="server" />
 <asp:TextBox ID="txtHomePageContent" runat="server" />
 <asp:Label ID="uxLabelNavigationLayout" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonListNavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonListNavigationLayout_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonListNavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonListNavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelEnableComponentReposition" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonEnableComponentReposition" runat="server" />
 <asp:LinkButton ID="uxLinkButtonAddComponent" runat="server" Text="Add Component" />
@@ -56,8 +56,7 @@
 <div id="uxDivTopLinks" runat="server"></div>
 <div id="navigation_left" runat="server"></div>
 <div id="main" runat="server"></div>
-<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout" />
-<telerik:RadDockZone ID="RadDockZone1" runat="server" />
+<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout"><telerik:RadDockZone ID="RadDockZone1" runat="server" /></telerik:RadDockLayout>
 <asp:UpdatePanel ID="RadDockHiddenUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_ReloadSettings" runat="server" />
 <uc:EUDNavigatorTreeView ID="uxEUDNavigatorNewStyle" runat="server" />
