@@ -219,6 +219,14 @@ namespace Telerik.Web.UI
 					"function radComboFill(r,id){var p=r.split('\\n'),s=document.getElementById(id+'_list');s.options.length=0;" +
 					"for(var i=2;i<p.length;i++){var f=p[i].split('\\t');s.options.add(new Option(f[0],f[1]));}" +
 					"document.getElementById(id+'_msg').innerHTML=p[1];s.style.display=p.length>2?'':'none';}", true);
+			// $find(ClientID) answers a combo with templated items as the handlers use it: its text,
+			// and its drop-down (ClientID_DropDown), which a click in the text box shows again. Set at
+			// the end of the form, after the AJAX library's own $find, to which other ids go.
+			if (Templated)
+				Page.ClientScript.RegisterStartupScript(typeof(RadComboBox), "find",
+					"(function(){var f=window.$find;window.$find=function(id){var t=document.getElementById(id+'_Input'),d=document.getElementById(id+'_DropDown');" +
+					"if(!t)return f?f.apply(this,arguments):null;return {get_id:function(){return id},get_text:function(){return t.value},set_text:function(v){t.value=v}," +
+					"showDropDown:function(){if(d)d.style.display=''},hideDropDown:function(){if(d)d.style.display='none'}};};})();", true);
 		}
 
 		protected override HtmlTextWriterTag TagKey { get { return PlainList ? HtmlTextWriterTag.Select : HtmlTextWriterTag.Span; } }
@@ -251,7 +259,9 @@ namespace Telerik.Web.UI
 			}
 			string id = ClientID;
 			w.AddAttribute(HtmlTextWriterAttribute.Type, "text");
+			w.AddAttribute(HtmlTextWriterAttribute.Id, id + "_Input");
 			w.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID + "$text");
+			if (Templated) w.AddAttribute(HtmlTextWriterAttribute.Onclick, "$find('" + id + "').showDropDown()");
 			w.AddAttribute(HtmlTextWriterAttribute.Value, Text);
 			if (EmptyMessage.Length > 0) w.AddAttribute("placeholder", EmptyMessage);
 			if (EnableLoadOnDemand)
@@ -267,6 +277,7 @@ namespace Telerik.Web.UI
 			if (EnableLoadOnDemand)
 			{
 				string pick = "var o=this.options[this.selectedIndex];document.getElementById('" + id + "_value').value=o.value;this.parentNode.getElementsByTagName('input')[0].value=o.text;this.style.display='none';"
+					+ (string.IsNullOrEmpty(OnClientSelectedIndexChanged) ? "" : OnClientSelectedIndexChanged + "(null,{get_item:function(){return {get_value:function(){return o.value},get_text:function(){return o.text}}}});")
 					+ (AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : "");
 				w.AddAttribute(HtmlTextWriterAttribute.Id, id + "_list");
 				w.AddAttribute(HtmlTextWriterAttribute.Size, "8");
@@ -281,6 +292,7 @@ namespace Telerik.Web.UI
 			}
 			else
 			{
+				w.AddAttribute(HtmlTextWriterAttribute.Id, id + "_DropDown");
 				w.RenderBeginTag(HtmlTextWriterTag.Div);
 				foreach (RadComboBoxItem i in Items.Where(x => x.Visible)) { if (i.HasContent) i.RenderContent(w); else ItemList.RenderLink(w, i, null); }
 				w.RenderEndTag();

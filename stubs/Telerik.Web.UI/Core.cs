@@ -35,8 +35,11 @@ namespace Telerik.Web.UI
 		public override Unit Width { get { return Get("Width", Unit.Empty); } set { Set("Width", value); } }
 		public object DataItem { get; set; }
 
-		/// <summary>Content from the markup shown inside the entry.</summary>
-		[PersistenceMode(PersistenceMode.InnerProperty), TemplateInstance(TemplateInstance.Single)]
+		/// <summary>
+		/// Content from the markup shown inside the entry. As in Telerik, an instance per entry: its
+		/// controls are found with the entry's FindControl, and may share IDs with controls outside it.
+		/// </summary>
+		[PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(ControlItem))]
 		public ITemplate ItemTemplate { get; set; }
 
 		/// <summary>The control or parent entry that holds this entry.</summary>

@@ -190,7 +190,10 @@ namespace Telerik.Web.UI
 				"function radDockSync(){var zs=document.querySelectorAll('[data-dockzone]');for(var z=0;z<zs.length;z++){var ds=zs[z].querySelectorAll('[data-dockstate]');" +
 				"for(var i=0;i<ds.length;i++){var f=document.getElementById(ds[i].getAttribute('data-dockstate')),s=JSON.parse(f.value);s.DockZoneID=zs[z].id;s.Index=i;" +
 				"s.Closed=ds[i].style.display=='none';f.value=JSON.stringify(s);}}}" +
-				"function radDockDrop(e,zone){e.preventDefault();var d=document.getElementById(e.dataTransfer.getData('text'));if(d){zone.appendChild(d);radDockSync();}}", true);
+				"function radDockDrop(e,zone){e.preventDefault();var d=document.getElementById(e.dataTransfer.getData('text'));if(d){zone.appendChild(d);radDockSync();}}" +
+				// The dock as the command handlers see it (sender): its id and whether its content is collapsed.
+				"function radDock(id,content){var b=document.getElementById(content);return {get_id:function(){return id},get_collapsed:function(){return b.style.display=='none'}," +
+				"set_collapsed:function(c){b.style.display=c?'none':''}};}", true);
 		}
 
 		protected override void AddAttributesToRender(HtmlTextWriter w)
@@ -216,7 +219,10 @@ namespace Telerik.Web.UI
 			foreach (DockCommand c in commands)
 			{
 				string js = "";
-				if (!string.IsNullOrEmpty(c.OnClientCommand)) js += c.OnClientCommand + "(null,{Command:{get_name:function(){return '" + ClientScript.Js(c.Name) + "'}}});";
+				// A handler that cancels the command (eventArgs.set_cancel(true)) stops its own action and postback.
+				if (!string.IsNullOrEmpty(c.OnClientCommand))
+					js += "var a={_c:false,Command:{get_name:function(){return '" + ClientScript.Js(c.Name) + "'}},set_cancel:function(c){this._c=c},get_cancel:function(){return this._c}};"
+						+ c.OnClientCommand + "(radDock('" + ClientID + "','" + ContentContainer.ClientID + "'),a);if(a._c)return false;";
 				if (c is DockCloseCommand) js += "var d=document.getElementById('" + ClientID + "');d.style.display='none';radDockSync();";
 				if (c is DockExpandCollapseCommand) js += "var b=document.getElementById('" + ContentContainer.ClientID + "');b.style.display=b.style.display=='none'?'':'none';";
 				if (c.AutoPostBack || CommandsAutoPostBack || AutoPostBack) js += Page.ClientScript.GetPostBackEventReference(this, c.Name) + ";";

@@ -251,6 +251,9 @@ namespace Telerik.Web.UI
 
 		public event RadToolBarEventHandler ButtonClick;
 
+		/// <summary>A client function called with the clicked button (its value and text), before its link.</summary>
+		public string OnClientButtonClicked { get { return (string)ViewState["OnClientButtonClicked"] ?? ""; } set { ViewState["OnClientButtonClicked"] = value; } }
+
 		protected override object SaveViewState() { return new Pair(base.SaveViewState(), Items.SaveItems()); }
 
 		protected override void LoadViewState(object savedState)
@@ -272,7 +275,11 @@ namespace Telerik.Web.UI
 			foreach (RadToolBarItem item in Items.Where(i => i.Visible))
 			{
 				if (item.IsSeparator) { w.Write(" | "); continue; }
+				if (!string.IsNullOrEmpty(OnClientButtonClicked))
+					item.Attributes["onclick"] = OnClientButtonClicked + "(null,{get_item:function(){return {get_value:function(){return '"
+						+ ClientScript.Js(item.Value) + "'},get_text:function(){return '" + ClientScript.Js(item.Text) + "'}}}});";
 				ItemList.RenderLink(w, item, item.PostBack ? Page.ClientScript.GetPostBackClientHyperlink(this, item.Path) : null);
+				item.Attributes.Remove("onclick");
 				w.Write(" ");
 			}
 		}

@@ -240,6 +240,17 @@ namespace Telerik.Web.UI
 			Page.RegisterRequiresPostBack(this);
 			Page.ClientScript.GetPostBackEventReference(this, "");
 			foreach (RadTreeViewContextMenu menu in contextMenus) if (menu.Parent == null) Controls.Add(menu);
+			// The arguments of OnClientNodeClicking: the clicked node (text, value, category, expanded)
+			// and its tree, as the handlers use them; a cancelled click does not post back.
+			if (!string.IsNullOrEmpty(OnClientNodeClicking))
+				Page.ClientScript.RegisterClientScriptBlock(typeof(RadTreeView), "nodeArgs",
+					"function radTreeNodeArgs(span){var li=span.parentNode,t=li;while(t&&t.tagName!='DIV')t=t.parentNode;" +
+					"var view={get_element:function(){return t},get_id:function(){return t.id}};" +
+					"var node={get_element:function(){return li},get_treeView:function(){return view},get_text:function(){return span.textContent}," +
+					"get_value:function(){return span.getAttribute('data-value')},get_category:function(){return span.getAttribute('data-category')}," +
+					"get_expanded:function(){var u=li.getElementsByTagName('ul')[0];return !!u&&u.style.display!='none'}," +
+					"set_expanded:function(e){var u=li.getElementsByTagName('ul')[0],a=li.firstChild;if(!u)return;u.style.display=e?'':'none';if(a&&a.tagName=='A')a.innerHTML=e?'-':'+';}};" +
+					"return {_c:false,get_node:function(){return node},get_domEvent:function(){return window.event},set_cancel:function(c){this._c=c},get_cancel:function(){return this._c}};}", true);
 		}
 
 		bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
@@ -358,7 +369,12 @@ namespace Telerik.Web.UI
 				}
 				if (AllowNodeEditing && n.AllowEdit)
 					w.AddAttribute("ondblclick", "var t=prompt('','" + ClientScript.Js(n.Text) + "');if(t!==null)" + ClientScript.PostBack(this, "'Edit:" + js + ":'+t") + ";");
-				if (!string.IsNullOrEmpty(OnClientNodeClicking)) w.AddAttribute(HtmlTextWriterAttribute.Onclick, "var a={_c:false,set_cancel:function(c){this._c=c},get_cancel:function(){return this._c}};" + OnClientNodeClicking + "(null,a);if(a._c)return false;");
+				if (!string.IsNullOrEmpty(OnClientNodeClicking))
+				{
+					w.AddAttribute(HtmlTextWriterAttribute.Onclick, "var a=radTreeNodeArgs(this);" + OnClientNodeClicking + "(a.get_node().get_treeView(),a);if(a.get_cancel())return false;");
+					w.AddAttribute("data-value", n.Value);
+					if (n.Category.Length > 0) w.AddAttribute("data-category", n.Category);
+				}
 				string image = n.ImageUrl;
 				if (n.Selected && n.SelectedImageUrl.Length > 0) image = n.SelectedImageUrl;
 				else if (n.Expanded && n.ExpandedImageUrl.Length > 0) image = n.ExpandedImageUrl;

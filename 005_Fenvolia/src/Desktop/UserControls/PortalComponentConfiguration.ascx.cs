@@ -4,6 +4,7 @@ namespace Fenvolia.Desktop.UserControls
     using System.Globalization;
     using System.Web.UI;
     using System.Web.UI.WebControls;
+    using Fenvolia.cSupport.Data.Proxy;
     using Fenvolia.cSupport.Entities;
     using Fenvolia.cSupport.Entities.LoadSpans;
     using Fenvolia.cSupport.Services;
@@ -12,7 +13,7 @@ namespace Fenvolia.Desktop.UserControls
     /// <summary>
     /// The settings panel of a desktop component, shown in the component's own page (in the
     /// dock's frame) in place of its content: the title, the size, the refresh interval and the
-    /// component's parameter (an address, a feed, a postal code, a report or a view). Saving
+    /// component's parameter (an address, a feed, a postal code, a report, a view or a chart). Saving
     /// writes the component and calls fireConfigurationChanged_{PortalId} in the desktop page,
     /// which TableDesktopContainer registers, so the dock takes the new settings.
     /// </summary>
@@ -42,7 +43,8 @@ namespace Fenvolia.Desktop.UserControls
             SelectValue(uxDropDownList_Height, component.Height.ToString(CultureInfo.InvariantCulture));
             uxTextBox_RefreshInterval.Text = component.RefreshInterval.ToString(CultureInfo.InvariantCulture);
 
-            bool usesView = component.Type == PortalComponentType.QueryViewer || component.Type == PortalComponentType.QueryChartViewer;
+            bool usesView = component.Type == PortalComponentType.QueryViewer;
+            bool usesChart = component.Type == PortalComponentType.QueryChartViewer;
             bool usesParameter = component.Type == PortalComponentType.URLViewer || component.Type == PortalComponentType.RSSViewer
                 || component.Type == PortalComponentType.Weather || component.Type == PortalComponentType.ReportViewer;
 
@@ -55,6 +57,14 @@ namespace Fenvolia.Desktop.UserControls
                 uxQueryPicker.QueryPickerType = QueryPicker.PickerType.ComponentPicker;
                 ResetQueryPicker();
                 uxQueryPicker.SetSelectedQuery(component.Parameter_1);
+            }
+            uxPanel_Chart.Visible = usesChart;
+            if (usesChart)
+            {
+                uxChartPicker.PortalId = PortalId;
+                uxChartPicker.ChartPickerType = ChartPicker.PickerType.ComponentPicker;
+                uxChartPicker.SelectedChart = component.Parameter_1;
+                uxChartPicker.SetSelectedQueryChart();
             }
         }
 
@@ -88,8 +98,15 @@ namespace Fenvolia.Desktop.UserControls
             {
                 component.Parameter_1 = uxQueryPicker.SelectedQuery;
             }
+            else if (uxPanel_Chart.Visible && uxChartPicker.SelectedChart != "0")
+            {
+                component.Parameter_1 = uxChartPicker.SelectedChart;
+            }
 
             PortalComponentService.Save(component);
+            // The desktop page builds its docks from the rep's cached dashboards: they are read
+            // again, so the dock shows the new settings.
+            CurrentRepProxyService.ResetSupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
 
             this.Visible = false;
             ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "configurationChanged",

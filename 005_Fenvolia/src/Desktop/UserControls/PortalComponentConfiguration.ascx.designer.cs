@@ -11,6 +11,8 @@ namespace Fenvolia.Desktop.UserControls
         protected global::System.Web.UI.WebControls.TextBox uxTextBox_Parameter1;
         protected global::System.Web.UI.WebControls.Panel uxPanel_Query;
         protected global::Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.QueryPicker uxQueryPicker;
+        protected global::System.Web.UI.WebControls.Panel uxPanel_Chart;
+        protected global::Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.ChartPicker uxChartPicker;
         protected global::System.Web.UI.WebControls.Button uxButton_Save;
         protected global::System.Web.UI.WebControls.Button uxButton_Cancel;
     }

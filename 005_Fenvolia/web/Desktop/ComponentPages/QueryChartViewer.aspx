@@ -25,15 +25,15 @@
 <asp:HiddenField ID="uxHiddenField_IsCloudChart" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsSilverlightChart" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsVisifireChart" runat="server" />
-<asp:HiddenField ID="uxHiddenField_AspNetChartHeight" runat="server" />
-<asp:HiddenField ID="uxHiddenField_AspNetChartWidth" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AspNetChartHeight" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_AspNetChartWidth" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_ClickedResizeButton" runat="server" />
 <asp:Button ID="uxButton_ResizeAspNetChart" runat="server" OnClick="uxButton_ResizeAspNetChart_Click" Text="Resize Asp Net Chart" />
 <asp:UpdatePanel ID="uxUpdatePanel_Configuration" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:HiddenField ID="uxHiddenField_NeedsSilverlightPostBack" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NeedsSilverlightPostBack" runat="server" Value="false" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
-<asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" />
+<asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>

@@ -10,7 +10,7 @@
 <uc:QueryPicker ID="uxQueryPicker" runat="server" OnSelectedValueChanged="uxQueryPicker_SelectedValueChanged" />
 <uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
-<uc:RepSelect ID="uxRepSelect" runat="server" />
+<uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" />
 <asp:UpdatePanel ID="uxUpdatePanel_QueryOptions" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_QueryOptions" runat="server" />
 <div id="uxDiv_MakeDefault" runat="server"></div>
@@ -29,14 +29,17 @@
 <asp:HiddenField ID="uxHiddenField_SearchWithinResults" runat="server" />
 <asp:HiddenField ID="uxHiddenField_EnableSearchWithinResults" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AdvancedSearchFilter" runat="server" OnValueChanged="uxHiddenField_AdvancedSearchFilter_ValueChanged" />
-<asp:UpdatePanel ID="uxup_Components" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+
 <asp:HiddenField ID="uxHiddenField_AddDock" runat="server" OnValueChanged="uxHiddenField_AddDock_ValueChanged" />
 <div id="centercontents" runat="server"></div>
 <div id="uxDiv_NotificationBar" runat="server"></div>
 <div id="uxDiv_AlertBar" runat="server"></div>
 <uc:AlertViewer ID="uxAlertViewer" runat="server" OnAlertsCountChanged="uxAlertViewer_AlertsCountChanged" />
-<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout" />
+<asp:UpdatePanel ID="uxup_Components" runat="server" UpdateMode="Conditional"><ContentTemplate>
+<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout">
 <telerik:RadDockZone ID="RadDockZone1" runat="server" />
+</telerik:RadDockLayout>
+</ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_AvailabilityOptions" runat="server" />
 <asp:Label ID="uxLabel_Name" runat="server" />
@@ -61,6 +64,6 @@
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 <asp:Button ID="uxButton_ShowAvailability" runat="server" Text="Show Availability" OnClick="uxButton_ShowAvailability_OnClick" />
 <asp:HiddenField ID="uxHiddenField_MaximizeView" runat="server" OnValueChanged="uxHiddenField_MaximizeView_ValueChanged" />
-<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_View" runat="server" />
 </asp:Content>

@@ -32,3 +32,22 @@ function showAvailability() {
 	var button = document.querySelector('[id$="uxButton_ShowAvailability"]');
 	if (button) { button.click(); }
 }
+
+// A dock's component reloads in its frame (iFrame_<component>) every refresh interval of the
+// component (ms), as its Refresh Screen command does; the first call (start) only sets the timer.
+// The dock sets it again after each partial postback, so a frame keeps one timer.
+var refreshTimers = {};
+function refreshTimer(frameName, interval, start) {
+	if (!start) {
+		var frame = document.getElementsByName(frameName)[0];
+		if (frame) { frame.src = frame.src; }
+	}
+	clearTimeout(refreshTimers[frameName]);
+	if (interval > 0) { refreshTimers[frameName] = setTimeout(function () { refreshTimer(frameName, interval, false); }, interval); }
+}
+
+// A component page in a dock (chart or report viewer) whose settings changed shows the tab
+// anew: the tab's page loads again from its own address.
+function redirectTabbedDockToSelf() {
+	window.location.href = window.location.href.replace(/#.*$/, '');
+}

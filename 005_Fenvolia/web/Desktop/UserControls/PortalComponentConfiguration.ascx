@@ -1,5 +1,6 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.PortalComponentConfiguration" %>
 <%@ Register Src="~/Desktop/UserControls/QueryEngine/QueryPicker.ascx" TagPrefix="uc" TagName="QueryPicker" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/ChartPicker.ascx" TagPrefix="uc" TagName="ChartPicker" %>
 <asp:Panel ID="uxPanel_Configuration" runat="server">
 <table>
 <tr><td>Title</td><td><asp:TextBox ID="uxTextBox_Title" runat="server" MaxLength="100" /></td></tr>
@@ -19,6 +20,7 @@
 </table>
 <asp:Panel ID="uxPanel_Parameter" runat="server">Address, feed, postal code or report: <asp:TextBox ID="uxTextBox_Parameter1" runat="server" Columns="60" /></asp:Panel>
 <asp:Panel ID="uxPanel_Query" runat="server">View: <uc:QueryPicker ID="uxQueryPicker" runat="server" /></asp:Panel>
+<asp:Panel ID="uxPanel_Chart" runat="server">Chart: <uc:ChartPicker ID="uxChartPicker" runat="server" /></asp:Panel>
 <asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClick="uxButton_Cancel_Click" CausesValidation="false" />
 </asp:Panel>

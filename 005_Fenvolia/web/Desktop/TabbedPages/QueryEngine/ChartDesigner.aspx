@@ -41,6 +41,7 @@
 <asp:Label ID="uxLabel_Take" runat="server" />
 <asp:HiddenField ID="uxHiddenField_QueryId" runat="server" />
 <asp:Button ID="uxButton_Alert" runat="server" Text="Alert" />
+<asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" style="display:none" />
 <asp:PlaceHolder ID="uxPlaceHolder_FaceColor" runat="server" />
 <asp:Panel ID="uxPanel_Groups" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ManageAvailability" runat="server" OnClick="uxLinkButton_ManageAvailability_Click" Text="Manage Availability" />

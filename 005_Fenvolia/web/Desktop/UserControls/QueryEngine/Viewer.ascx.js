@@ -73,5 +73,16 @@ function handleExport() { return openExportOptions(); }
 	}
 })();
 
-// A view of no module has no entry page: its rows open nothing.
+// A view of no module has no entry page: its rows open nothing. Nor do the views whose rows have
+// no page in the rep's site: the survey responses ("SurveyRequests") and requests ("Surveys"),
+// which customers answer in the survey client, the configuration and the desktop content.
 function handleOpenNone(sender, args) { return false; }
+var handleOpenSurveyRequests = handleOpenNone, handleOpenSurveys = handleOpenNone, handleOpenConfiguration = handleOpenNone, handleOpenDesktopContent = handleOpenNone;
+
+// The work items view holds incidents, problems, changes and purchases: a row's key names the
+// item and its kind (EntityTypes) as "id:type", as the change's list of work items keys them.
+function handleOpenWorkItems(sender, args) {
+	var key = String(args.getDataKeyValue('ID')).split(':');
+	var page = { 16: 'Incident', 32: 'Problem', 64: 'Change', 128: 'Purchase' }[key[1]];
+	if (page) { cSupport.openWindow(cSupportRoot + page + '/Default.aspx?ID=' + encodeURIComponent(key[0]), 1050, 558, null); }
+}
