@@ -1,10 +1,18 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.Licensing.Sessions" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <asp:Label ID="lblSessions" runat="server" />
 <asp:ImageButton ID="imgRefresh" runat="server" />
-<a id="idDelete" runat="server"></a>
+<a id="idDelete" runat="server" href="javascript:deleteSessions();">Delete</a>
 <asp:PlaceHolder ID="uxPlaceHolder_CurrentUtcDateTime" runat="server" />
 <asp:Label ID="uxLabel_CurrentUtcDateTime" runat="server" />
-<iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
-<cs:cSupportDataGrid ID="viwActiveSessions" runat="server" />
-<input type="button" id="btnPerformDelete" runat="server" OnServerClick="btnPerformDelete_ServerClick" value="Perform Delete" />
+<div id="idViewFrame" runat="server" style="overflow:auto">
+<cs:cSupportDataGrid ID="viwActiveSessions" runat="server" AutoGenerateColumns="false">
+<Columns>
+	<fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" />
+	<asp:BoundColumn DataField="REP_NAME" HeaderText="Support Rep" />
+	<asp:BoundColumn DataField="LAST_ACCESSED" HeaderText="Last Accessed (UTC)" />
+</Columns>
+</cs:cSupportDataGrid>
+</div>
+<input type="button" id="btnPerformDelete" runat="server" OnServerClick="btnPerformDelete_ServerClick" value="Perform Delete" style="display:none" />

@@ -1,8 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.UserControls.Alerts.AlertViewer" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:UpdatePanel ID="uxUpdatePanel_Dashboards" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Add" runat="server" />
-<asp:HyperLink ID="uxHyperLink_AddAlert" runat="server" Text="Add Alert" />
+<asp:Panel ID="uxPanel_Add" runat="server"><asp:HyperLink ID="uxHyperLink_AddAlert" runat="server" Text="Add Alert" NavigateUrl="javascript:AlertViewer.openAlert();" /></asp:Panel>
 <asp:Panel ID="uxPanel_Acknowledge" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AcknowledgeAlert" runat="server" OnClick="uxLinkButton_AcknowledgeAlert_Click" Text="Acknowledge Alert" />
 <asp:Panel ID="uxPanel_Reinstate" runat="server" />
