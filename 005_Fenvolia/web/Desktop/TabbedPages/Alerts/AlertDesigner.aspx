@@ -9,7 +9,7 @@
 <uc:QueryPicker ID="uxQueryPicker_Manager" runat="server" OnSelectedValueChanged="uxQueryPicker_Manager_SelectedValueChanged" />
 <uc:ChartPicker ID="uxChartPicker" runat="server" OnSelectedValueChanged="uxChartPicker_SelectedValueChanged" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
-<uc:RepSelect ID="uxRepSelect" runat="server" />
+<uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Body" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_NotificationBar" runat="server"></div>

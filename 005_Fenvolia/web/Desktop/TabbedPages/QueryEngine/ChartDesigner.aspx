@@ -26,7 +26,7 @@
 <div id="uxDiv_NotificationBar" runat="server"></div>
 <asp:TextBox ID="uxTextBox_FaceColor" runat="server" />
 <fw:FenvoliaGridView ID="uxGridView_Restrictions" runat="server" />
-<uc:RepSelect ID="uxRepSelect" runat="server" />
+<uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" />
 <asp:Panel ID="uxPanel_Availability" runat="server" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged" />
