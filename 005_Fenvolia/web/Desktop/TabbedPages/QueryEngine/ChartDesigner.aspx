@@ -26,7 +26,7 @@
 <div id="uxDiv_NotificationBar" runat="server"></div>
 <asp:TextBox ID="uxTextBox_FaceColor" runat="server" />
 <fw:FenvoliaGridView ID="uxGridView_Restrictions" runat="server" />
-<uc:RepSelect ID="uxRepSelect" runat="server" />
+<uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" />
 <asp:Panel ID="uxPanel_Availability" runat="server" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged" />
@@ -41,6 +41,7 @@
 <asp:Label ID="uxLabel_Take" runat="server" />
 <asp:HiddenField ID="uxHiddenField_QueryId" runat="server" />
 <asp:Button ID="uxButton_Alert" runat="server" Text="Alert" />
+<asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" style="display:none" />
 <asp:PlaceHolder ID="uxPlaceHolder_FaceColor" runat="server" />
 <asp:Panel ID="uxPanel_Groups" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ManageAvailability" runat="server" OnClick="uxLinkButton_ManageAvailability_Click" Text="Manage Availability" />
