@@ -243,5 +243,13 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 			Assert.Equal("1", Run("el('input', 'f_btnPerformChangeDelete');",
 				"CustomFieldsConfiguration.deleteFields('Change'); document.getElementById('f_btnPerformChangeDelete').clicked;", "CustomFieldsConfiguration"));
 		}
+
+		/// <summary>An entry chosen in the service catalog picker's search box posts its "catalog:entry" value back.</summary>
+		[Fact]
+		public void ServiceCatalogSearchPostsTheChosenEntry()
+		{
+			Assert.Equal("3:8 s$uxHiddenField_SelectedValue", Run("el('input', 's_uxHiddenField_SelectedValue', { name: 's$uxHiddenField_SelectedValue' });",
+				"ServiceCatalogSelect.SearchItemSelected(null, { get_item: function () { return { get_value: function () { return '3:8'; } }; } }); document.getElementById('s_uxHiddenField_SelectedValue').value + ' ' + posted[0];", "ServiceCatalogSelect"));
+		}
 	}
 }
