@@ -156,17 +156,17 @@
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:Label ID="lblComments" runat="server" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
 <asp:TextBox ID="txtComments" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" CausesValidation="false" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 <input type="hidden" id="txtIsCompanyDirty" runat="server" />
-<input type="hidden" id="txtApplyGroups" runat="server" />
+<input type="hidden" id="txtApplyGroups" runat="server" value="false" />
 <input type="hidden" id="txtPreviousCompanyID" runat="server" />
 <input type="hidden" id="txtGUID" runat="server" />
 <input type="hidden" id="txtDataSource" runat="server" />
@@ -176,9 +176,9 @@
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnRefreshGroups" runat="server" OnServerClick="btnRefreshGroups_ServerClick" value="Refresh Groups" />
 <asp:HiddenField ID="uxHiddenField_IsEudAccesRevokeOk" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_AvatarImageId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_AvatarImageId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_CompaniesCountChanged" runat="server" />
 <asp:ListBox ID="lbMembership" runat="server" />
 <asp:TextBox ID="tbGroupPrimaryId" runat="server" />
