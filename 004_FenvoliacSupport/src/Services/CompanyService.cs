@@ -412,7 +412,7 @@ namespace Fenvolia.cSupport.Services
                         }
                         else
                         {
-                            DuplicateEntryException dupEx = new DuplicateEntryException("Duplicate entry found.");
+                            DuplicateEntryException dupEx = new DuplicateEntryException("Duplicate entry found.", duplicate.Identifier);
                             dupEx.Parameters.Add("Name", company.Name.ToString());
                             throw dupEx;
                         }
