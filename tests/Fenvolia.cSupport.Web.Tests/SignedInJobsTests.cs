@@ -159,6 +159,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("Open Devices and Printers.", faqs[0].Answer);
 		}
 
+		/// <summary>
+		/// The company picker's new company, typed with the name of a company that exists already: the
+		/// duplicate names the existing company, whose identifier the picker hands back (txtCompanyID).
+		/// </summary>
+		[Fact]
+		public void NewCompanyOfAnExistingNameNamesTheExistingCompany()
+		{
+			int existing = Convert.ToInt32(this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME], [GUID], [PENDING_DELETION]) VALUES ('Northwind', NEWID(), 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			Fenvolia.cSupport.Entities.Company company = new Fenvolia.cSupport.Entities.Company { Guid = Guid.NewGuid(), Name = "Northwind" };
+
+			Fenvolia.Exceptions.DuplicateEntryException ex = Assert.Throws<Fenvolia.Exceptions.DuplicateEntryException>(() => Fenvolia.cSupport.Services.CompanyService.Save(company));
+
+			Assert.Equal(existing, ex.DuplicateIdentifier);
+		}
+
 		[Fact]
 		public void ConfigurationItemTypeImageHandlerReturnsTheStoredImage()
 		{

@@ -62,6 +62,46 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.True(page.Run("window.handleRefresh === WorkItem.returnNewWorkItem").AsBoolean());
 		}
 
+		/// <summary>
+		/// Delete on a problem, change or purchase: the work-item delete dialog, told the kind (given, or
+		/// the page's folder) as workItemType in lowercase as it reads it, and the item; a window to close once it is deleted.
+		/// </summary>
+		[Theory]
+		[InlineData("/Rep/Problem/Default.aspx", "", "problem")]
+		[InlineData("/Rep/Purchase/Default.aspx", "'Purchase'", "purchase")]
+		public void WorkItemDeleteOpensTheWorkItemDeleteDialogOfItsKind(string path, string type, string kind)
+		{
+			ClientScript page = Page("at('" + path + "'); add('uxHiddenField_Identifier', { value: '5' });");
+			page.Run("WorkItem.doDelete(" + type + ")");
+			Assert.Equal("/Common/dialogs/DeleteWorkItem.aspx?workItemType=" + kind + "&ID=5", page.Run("opened[0]").AsString());
+			Assert.True(page.Run("window.handleRefresh === WorkItem.returnNewWorkItem").AsBoolean());
+		}
+
+		/// <summary>Delete on a knowledge entry, headline or product posts the entry and its module to its folder's delete dialog.</summary>
+		[Theory]
+		[InlineData("/Rep/KBase/KnowledgeEntry.aspx", "txtID", "/KBase/dialogs/Delete.aspx", "13")]
+		[InlineData("/Rep/Headlines/Default.aspx", "uxHiddenField_Identifier", "/Headlines/dialogs/Delete.aspx", "12")]
+		[InlineData("/Rep/Product/Default.aspx", "uxHiddenField_Identifier", "/Product/dialogs/Delete.aspx", "7")]
+		public void EntryPageDeletePostsTheEntryToItsFolderDialog(string path, string idField, string dialog, string module)
+		{
+			ClientScript page = Page("at('" + path + "'); add('" + idField + "', { value: '8' });");
+			page.Run("WorkItem.doDelete()");
+			Assert.Equal(dialog, page.Run("posted[0].action").AsString());
+			Assert.Equal("8|" + module, page.Run("posted[0].fields.txtSelectedIdentifiers + '|' + posted[0].fields.txtModule").AsString());
+			Assert.True(page.Run("window.handleRefresh === WorkItem.returnNewWorkItem").AsBoolean());
+		}
+
+		/// <summary>Delete on an FAQ, confirmed: the page's own Delete, which deletes it; not confirmed: nothing.</summary>
+		[Theory]
+		[InlineData(true, "uxButton_Delete")]
+		[InlineData(false, "")]
+		public void FaqDeleteConfirmedUsesThePagesDelete(bool confirmed, string clickedButton)
+		{
+			ClientScript page = Page("at('/Rep/FAQ/Default.aspx', '?ID=3'); add('uxButton_Delete'); answer = " + (confirmed ? "true" : "false") + ";");
+			page.Run("WorkItem.doDelete()");
+			Assert.Equal(clickedButton + "|0", page.Run("clicked.join() + '|' + opened.length").AsString());
+		}
+
 		/// <summary>Delete on a customer's page posts the customer and the module to the customer delete dialog.</summary>
 		[Fact]
 		public void EntryDeletePostsTheEntryToItsDeleteDialog()

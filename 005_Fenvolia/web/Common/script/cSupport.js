@@ -33,7 +33,17 @@
 		refreshHistory: function () { refresh(); },
 		handleHistoryViewChange: function () { refresh(); },
 		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?workItemType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
-		doDelete: function (type) { return open(root + 'Common/dialogs/DeleteWorkItem.aspx?Type=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id()), 450, 250); },
+		// Delete: a problem, change or purchase in the work-item delete dialog, told its kind (the
+		// page's folder unless given) as workItemType; a knowledge entry, headline or product is
+		// posted to its folder's delete dialog (cSupport.doDelete); an FAQ is deleted by its page's
+		// Delete. Once deleted, the window refreshes the window that opened it and closes.
+		doDelete: function (type) {
+			var folder = pageName().split('/')[0];
+			if (deleteDialog[folder]) { return cSupport.doDelete(); }
+			if (folder == 'faq') { if (confirm('OK to delete this FAQ?')) { click('uxButton_Delete'); } return; }
+			window.handleRefresh = WorkItem.returnNewWorkItem;
+			return open(root + 'Common/dialogs/DeleteWorkItem.aspx?workItemType=' + encodeURIComponent((type || kind()).toLowerCase()) + '&ID=' + encodeURIComponent(itemId()), 450, 250);
+		},
 		doClose: function () { if (window.opener) { window.close(); } else { window.location.href = root + 'Default.aspx'; } },
 		openWorkItem: function (type, id) { window.location.href = root + (type || 'Incident') + '/Default.aspx?ID=' + encodeURIComponent(id); },
 		returnNewWorkItem: function () { if (window.opener) { try { window.opener.location.reload(); } catch (e) { } } window.close(); },
@@ -452,16 +462,20 @@
 	// delete dialog as the views' Delete action does (its identifier and the module, 17).
 	window.openNewSoftwareLicense = function () { return cSupport.openWindow(root + 'Asset/SoftwareLicense.aspx', 1050, 558, null); };
 	window.handleDelete = function () { postTo(root + 'Asset/dialogs/DeleteSoftwareLicense.aspx', { txtSelectedIdentifiers: query('ID'), txtModule: 17 }, 450, 250); };
-	// The entry pages of customers, companies and assets: Delete posts the entry (txtID) to the
+	// The entry pages of customers, companies and assets, and of knowledge entries, headlines and
+	// products (WorkItem.doDelete): Delete posts the entry (txtID, or the page's identifier) to the
 	// folder's delete dialog as the views' Delete action does (its identifier and the module).
 	// The dialog ends with ViewAction.complete, which calls its opener's handleRefresh: the
 	// deleted entry's window then refreshes the window that opened it and closes.
-	var deleteDialog = { customer: ['Customer/dialogs/Delete.aspx', 2], company: ['Company/dialogs/Delete.aspx', 3], asset: ['Asset/dialogs/Delete.aspx', 9] };
+	var deleteDialog = {
+		customer: ['Customer/dialogs/Delete.aspx', 2], company: ['Company/dialogs/Delete.aspx', 3], asset: ['Asset/dialogs/Delete.aspx', 9],
+		kbase: ['KBase/dialogs/Delete.aspx', 13], headlines: ['Headlines/dialogs/Delete.aspx', 12], product: ['Product/dialogs/Delete.aspx', 7]
+	};
 	function pageName() { return window.location.pathname.replace(/^.*\/([^\/]+\/[^\/]+)$/, '$1').toLowerCase(); }
 	cSupport.doDelete = function () {
 		var dialog = deleteDialog[pageName().split('/')[0]];
 		window.handleRefresh = WorkItem.returnNewWorkItem;
-		postTo(root + dialog[0], { txtSelectedIdentifiers: field('txtID'), txtModule: dialog[1] }, 450, 250);
+		postTo(root + dialog[0], { txtSelectedIdentifiers: field('txtID') || itemId(), txtModule: dialog[1] }, 450, 250);
 	};
 	// Print on the entry pages: the print dialog of the page's folder for the entry (its id, which
 	// PrintPage reads): the customer, company and knowledge entry (openPrintWindow), the asset, the

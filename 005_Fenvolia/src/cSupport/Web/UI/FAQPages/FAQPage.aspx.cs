@@ -623,7 +623,8 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
 
             FrequentlyAskedQuestionService.Delete( this.CurrentFAQ );
 
-            ScriptManager.RegisterClientScriptBlock( this, this.GetType(), "closeWindow", "self.close();", true );
+            // The window that opened the FAQ shows it gone, and this one closes (as the delete dialogs end).
+            ScriptManager.RegisterClientScriptBlock( this, this.GetType(), "closeWindow", "finishDeletion();", true );
         }
 
         protected void uxButton_SaveAndClose_Click(object sender, EventArgs e)
