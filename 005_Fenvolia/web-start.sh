@@ -37,11 +37,10 @@ mkdir -p "$web/bin"
 cp "$here"/bin/Debug/net48/*.dll "$web/bin/"
 mcs -nologo -warn:0 -out:"$web/bin/Fenvolia.WebHost.exe" -r:System.Web.dll -r:System.ServiceModel.dll "$repo/stubs/XspHost/XspHost.cs"
 
-# jQuery, which PageBase puts in every page's head as Common/script/jquery-1.3.2.min.js.
-if [ ! -f "$web/Common/script/jquery-1.3.2.min.js" ]; then
-  [ -f /usr/share/javascript/jquery/jquery.min.js ] || { apt-get update -qq && apt-get install -y -qq libjs-jquery >/dev/null; }
-  cp /usr/share/javascript/jquery/jquery.min.js "$web/Common/script/jquery-1.3.2.min.js"
-fi
+# jQuery, which PageBase puts in every page's head as Common/script/jquery-1.3.2.min.js: Debian's,
+# with the members of 1.3.2 that the pages call and later versions dropped (stubs/jQuery).
+[ -f /usr/share/javascript/jquery/jquery.min.js ] || { apt-get update -qq && apt-get install -y -qq libjs-jquery >/dev/null; }
+cat /usr/share/javascript/jquery/jquery.min.js "$repo/stubs/jQuery/jquery-1.3.2-members.js" > "$web/Common/script/jquery-1.3.2.min.js"
 
 # The stand-in is started when none answers on its port (one may serve this machine or this network namespace already).
 (exec 3<>"/dev/tcp/127.0.0.1/${SQLSTANDIN_PORT:-1433}") 2>/dev/null || "$repo/stubs/SqlServer/start.sh"

@@ -251,5 +251,16 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 			Assert.Equal("3:8 s$uxHiddenField_SelectedValue", Run("el('input', 's_uxHiddenField_SelectedValue', { name: 's$uxHiddenField_SelectedValue' });",
 				"ServiceCatalogSelect.SearchItemSelected(null, { get_item: function () { return { get_value: function () { return '3:8'; } }; } }); document.getElementById('s_uxHiddenField_SelectedValue').value + ' ' + posted[0];", "ServiceCatalogSelect"));
 		}
+
+		/// <summary>The custom fields' number and amount boxes take only the keys of their kind of value (Input.js, bound by CustomFields).</summary>
+		[Fact]
+		public void CustomFieldNumberBoxesTakeOnlyTheirKeys()
+		{
+			ClientScript client = new ClientScript(Page, "005_Fenvolia/web/Common/script/Input.js");
+			Assert.Equal("true,false,false,true,false,true", client.Run(
+				"function press(handler, value, c) { return Input[handler].call({ value: value, selectionStart: value.length }, { which: c.charCodeAt(0) }); }" +
+				"[press('decimalNumberFieldKeyPressHandler', '12', '.'), press('decimalNumberFieldKeyPressHandler', '1.2', '.'), press('decimalNumberFieldKeyPressHandler', '12', '-')," +
+				" press('currencyFieldKeyPressHandler', '1', ','), press('currencyFieldKeyPressHandler', '1', 'x'), press('dateFieldKeyPressHandler', '12', '/')].join(',');").ToString());
+		}
 	}
 }
