@@ -117,6 +117,16 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void The_seeded_end_user_desktop_is_saved_by_its_designer_at_the_url_the_first_run_wizard_gives_it()
+		{
+			Fenvolia.cSupport.DomainObjects.EndUserDesktop desktop = EndUserDesktopService.Get(Convert.ToInt32(Scalar("SELECT TOP 1 ID FROM CONFIG_EUD ORDER BY ID")));
+
+			EndUserDesktopService.Save(desktop);
+
+			Assert.Equal(string.Format("http://{0}/User", Environment.MachineName.ToLower()), desktop.Features.URL);
+		}
+
+		[Fact]
 		public void A_view_made_the_default_of_a_reps_dashboard_is_kept_there()
 		{
 			int dashboard = NewId("INSERT INTO DASHBOARDS (NAME, TEAM_DASHBOARD, IS_VIEW_TAB, IS_DEFAULT, ID_AUTHOR) VALUES (@p0, 0, 1, 0, 1)", "View " + Tag());
@@ -152,6 +162,22 @@ namespace Fenvolia.cSupport.Setup.Tests
 			ServiceLevelAgreement saved = ServiceLevelAgreementService.Get(id, new ServiceLevelAgreementLoadSpan(true));
 			Assert.Equal(new object[] { sla.Name, false, true, true, 800, 2880 },
 				new object[] { saved.Name, saved.IsDefault, saved.ApprovalRequired, saved.IncludeResolutionInClosureNotification, saved.MondayStartTime, saved.LowPriorityThreshold });
+		}
+
+		[Fact]
+		public void An_agreement_saved_as_the_default_as_the_wizard_saves_it_is_the_only_default()
+		{
+			Fenvolia.cSupport.Data.Proxy.SLAData sla = new Fenvolia.cSupport.Data.Proxy.SLAData();
+			sla.Name = "Default " + Tag();
+			sla.IsDefault = true;
+			int id;
+			using (Fenvolia.cSupport.Data.Proxy.SLAProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SLAProxyService())
+			{
+				id = proxy.SaveSLA(sla);
+			}
+
+			Assert.Equal(id, Convert.ToInt32(Scalar("SELECT MAX(ID) FROM SLA WHERE SLA_IS_DEFAULT = 1")));
+			Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SLA WHERE SLA_IS_DEFAULT = 1")));
 		}
 
 		[Fact]

@@ -1,4 +1,6 @@
 using System;
+using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Services;
 using Xunit;
 
 namespace Fenvolia.cSupport.Tests
@@ -6,7 +8,8 @@ namespace Fenvolia.cSupport.Tests
 	/// <summary>
 	/// The notification agents of the problem, change, purchase, service contract and configuration
 	/// item modules, each run as the c.Support Agent Manager runs it, on a notification queued in the
-	/// databases that the setup's scripts create and an SMTP server on loopback.
+	/// databases that the setup's scripts create and an SMTP server on loopback; and the queue of the
+	/// change notifications, which holds every event that the code queues.
 	/// </summary>
 	public class AgentNotificationTests : IClassFixture<AgentDatabase>
 	{
@@ -59,6 +62,25 @@ namespace Fenvolia.cSupport.Tests
 				Assert.Contains(smtp.Messages, m => m.Contains("tech@fenvolia.example") && m.Contains("C8101"));
 				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [CHANGE_NOTIFY_QUEUE] WHERE [ID_CHANGE] = @p0", change)));
 			}
+		}
+
+		[Fact]
+		public void A_customers_work_history_added_to_a_change_is_queued_with_its_event()
+		{
+			int change = Convert.ToInt32(this.db.Scalar("INSERT INTO [CHANGES] ([NUMBER], [DT_CREATED]) VALUES ('C8102', @p0); SELECT SCOPE_IDENTITY()", DateTime.Now));
+			// As the change page queues it for the agent (2^42), with the agent manager's configuration.
+			Assert.True(this.db.Manager.LoadConfiguration());
+			ChangeNotification notification = new ChangeNotification();
+			notification.DateCreated = DateTime.Now;
+			notification.Change = new Change(change);
+			notification.ChangeNumber = "C8102";
+			notification.ChangeEvent = ChangeNotificationEvent.CustomerWorkHistoryAdd;
+
+			ChangeNotificationService.Save(notification);
+
+			Assert.Equal(ChangeNotificationEvent.CustomerWorkHistoryAdd, Convert.ToInt64(this.db.Scalar("SELECT [TYPE] FROM [CHANGE_NOTIFY_QUEUE] WHERE [ID_CHANGE] = @p0", change)));
+			// Off the queue again, as the agent takes it once it is sent.
+			ChangeNotificationService.Delete(notification);
 		}
 
 		[Fact]

@@ -22,7 +22,7 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		public WebHostFixture()
 		{
-			new WebDatabase();
+			this.Database = new WebDatabase();
 			string repo = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
 			string web = Path.Combine(repo, "005_Fenvolia", "web");
 			string bin = Path.Combine(web, "bin");
@@ -59,6 +59,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		public string BaseUrl { get; private set; }
+
+		public WebDatabase Database { get; private set; }
 
 		private static void Run(string file, string arguments, string directory)
 		{
@@ -151,17 +153,26 @@ namespace Fenvolia.cSupport.Web.Tests
 			this.web = web;
 		}
 
+		/// <summary>
+		/// A page's form as the browser posts it back: the fields given, the page's hidden fields and
+		/// the first option of each of its lists.
+		/// </summary>
+		private static string PostBack(string page, string fields)
+		{
+			StringBuilder form = new StringBuilder(fields);
+			foreach (Match field in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"\\w+\" value=\"([^\"]*)\"|<select name=\"([^\"]+)\"[^>]*>\\s*<option[^>]*value=\"([^\"]*)\""))
+			{
+				form.Append("&" + Uri.EscapeDataString(field.Groups[1].Value + field.Groups[3].Value) + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(field.Groups[2].Value + field.Groups[4].Value)));
+			}
+			return form.ToString();
+		}
+
 		/// <summary>Posts the login form (admin / admin) as the browser does.</summary>
 		private CookieContainer SignIn()
 		{
 			CookieContainer cookies = new CookieContainer();
 			string page = this.web.Get("Login.aspx", cookies, null).Body;
-			StringBuilder form = new StringBuilder("Username=admin&Password=admin&btnLogin=Login");
-			foreach (Match field in Regex.Matches(page, "<input type=\"hidden\" name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
-			{
-				form.Append("&" + field.Groups[1].Value + "=" + Uri.EscapeDataString(WebUtility.HtmlDecode(field.Groups[2].Value)));
-			}
-			WebHostFixture.Answer signedIn = this.web.Get("Login.aspx", cookies, form.ToString());
+			WebHostFixture.Answer signedIn = this.web.Get("Login.aspx", cookies, PostBack(page, "Username=admin&Password=admin&btnLogin=Login"));
 			Assert.True(signedIn.Status == 302 && signedIn.Location.EndsWith("/Default.aspx"), signedIn.Status + " " + signedIn.Location);
 			return cookies;
 		}
@@ -207,6 +218,19 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.True(answer.Status == 200 || (answer.Status == 302 && answer.Location.Contains("/ErrorPages/LicenseError.aspx")), target.Key + ": " + answer.Status + " " + answer.Location);
 			}
 			Assert.Contains("You do not have permission", this.web.Get("ErrorPages/PermissionDenied.aspx", cookies, null).Body);
+		}
+
+		[Fact]
+		public void FaqWithoutATopicIsSaved()
+		{
+			CookieContainer cookies = this.SignIn();
+			string page = this.web.Get("FAQ/Default.aspx", cookies, null).Body;
+
+			// With no topics, the topic list offers only the FAQ without one.
+			WebHostFixture.Answer saved = this.web.Get("FAQ/Default.aspx", cookies, PostBack(page, "txtQuestion=Where+is+the+printer%3F&txtAnswer=Room+2.&uxButton_Save=Save"));
+
+			Assert.Equal(200, saved.Status);
+			Assert.Equal(1, Convert.ToInt32(this.web.Database.Scalar("SELECT COUNT(*) FROM [FAQS] WHERE [QUESTION] = 'Where is the printer?' AND [ID_FAQ_TOPIC] IS NULL")));
 		}
 	}
 }

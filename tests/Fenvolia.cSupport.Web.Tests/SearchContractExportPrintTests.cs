@@ -21,8 +21,8 @@ namespace Fenvolia.cSupport.Web.Tests
 	/// <summary>
 	/// Jobs of the signed-in pages tried behind the licence check through the code they call: the
 	/// vendor searches of the company and customer pickers, a theme asked for by no name, the
-	/// number a new service contract is saved with, the export of a view and the print options of
-	/// a headline.
+	/// number a new service contract is saved with, the export of a view, the global settings saved
+	/// and the print options of a headline.
 	/// </summary>
 	public class SearchContractExportPrintTests : IClassFixture<WebDatabase>
 	{
@@ -31,14 +31,14 @@ namespace Fenvolia.cSupport.Web.Tests
 		public SearchContractExportPrintTests(WebDatabase database)
 		{
 			this.database = database;
+			// The application's virtual and physical paths, which the host gives ASP.NET before its requests.
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
 		}
 
 		/// <summary>A request of the signed-in administrator, as the host and Global leave it for a page.</summary>
 		private HttpContext SignIn(CapturedRequest request)
 		{
-			// The application's virtual and physical paths, which the host gives ASP.NET.
-			AppDomain.CurrentDomain.SetData(".appVPath", "/");
-			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
 			HttpContext context = new HttpContext(request);
 			context.User = new GenericPrincipal(new GenericIdentity(this.database.AdministratorId.ToString(), "Forms"), new string[0]);
 			HttpContext.Current = context;
@@ -87,14 +87,15 @@ namespace Fenvolia.cSupport.Web.Tests
 		[Fact]
 		public void VendorSearchesOfTheCompanyAndCustomerPickersRun()
 		{
-			this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME], [IS_VENDOR]) VALUES ('Vendor Search Ltd', 1), ('Vendor Search Customers', NULL)");
-			this.database.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME], [IS_VENDOR]) VALUES ('Vera', 'Vendor', 1), ('Nora', 'Vendor', NULL)");
+			// IS_VENDOR is 0 or 1, as the company and customer pages save it.
+			this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME], [IS_VENDOR]) VALUES ('Vendor Search Ltd', 1), ('Vendor Search Customers', 0)");
+			this.database.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME], [IS_VENDOR]) VALUES ('Vera', 'Vendor', 1), ('Nora', 'Vendor', 0)");
 
 			// As the pickers' data sources call them when only vendors are offered.
 			var companies = CompanySelect.Select("Name", ((int)EntityQuery.SearchFilterCondition.StartsWith).ToString(), "Vendor Search", "Name", 10, 0, false, new List<EntityQuery.SearchFilter>(), true, false, 0);
 			var customers = CustomerSelect.Select("LastName", ((int)EntityQuery.SearchFilterCondition.Is).ToString(), "Vendor", "LastName", 10, 0, false, new List<EntityQuery.SearchFilter>(), true, false);
 
-			// The company picker asks for an IS_VENDOR that is set, the customer picker for one that is not.
+			// The company picker asks for vendors, the customer picker for those that are not.
 			Assert.Equal(new[] { "Vendor Search Ltd" }, companies.Cast<Company>().Select(c => c.Name));
 			Assert.Equal(new[] { "Nora" }, customers.Cast<Customer>().Select(c => c.FirstName));
 		}
@@ -136,15 +137,32 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(number, ServiceContractService.Get(contract.Identifier, new ServiceContractLoadSpan(true)).Number);
 		}
 
+		/// <summary>
+		/// The export dialog for a request with a session, as the host makes it: its grid's events
+		/// wired to the handlers that the dialog's markup names.
+		/// </summary>
+		private Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportView ExportView(CapturedRequest request)
+		{
+			var page = WithControls(new Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportView());
+			HttpContext context = this.SignIn(request);
+			HttpSessionStateContainer session = new HttpSessionStateContainer("export", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
+			SessionStateUtility.AddHttpSessionStateToContext(context, session);
+			string markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/Desktop/dialogs/ExportView.aspx"));
+			Func<string, string> handler = e => Regex.Match(markup, "On" + e + "=\"(\\w+)\"").Groups[1].Value;
+			var grid = Field<Telerik.Web.UI.RadGrid>(page, "uxRadGrid_Results");
+			page.Controls.Add(grid);
+			grid.NeedDataSource += (Telerik.Web.UI.GridNeedDataSourceEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridNeedDataSourceEventHandler), page, handler("NeedDataSource"));
+			grid.ItemDataBound += (Telerik.Web.UI.GridItemEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridItemEventHandler), page, handler("ItemDataBound"));
+			return page;
+		}
+
 		[Fact]
 		public void ViewExportedToCsvHoldsItsRows()
 		{
 			this.database.Scalar("INSERT INTO [HEADLINES] ([HEADLINE], [AUDIENCE]) VALUES ('Export one', 1), ('Export two', 1)");
-			var page = WithControls(new Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs.ExportView());
 			CapturedRequest request = new CapturedRequest("Desktop/dialogs/ExportView.aspx", string.Empty);
-			HttpContext context = this.SignIn(request);
-			HttpSessionStateContainer session = new HttpSessionStateContainer("export", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false);
-			SessionStateUtility.AddHttpSessionStateToContext(context, session);
+			var page = this.ExportView(request);
+			HttpContext context = HttpContext.Current;
 
 			// A view of the headlines, as QueryPicker saves one, and the settings the viewer's Export button leaves in the session.
 			Query view = new Query(1);
@@ -160,13 +178,6 @@ namespace Fenvolia.cSupport.Web.Tests
 			settings.PageSize = 25;
 			settings.FilterExpression = "[HEADLINE] LIKE 'Export%'";
 			context.Session["CurrentExportSettings"] = settings;
-			// The grid's events wired to the handlers that the dialog's markup names.
-			string markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/Desktop/dialogs/ExportView.aspx"));
-			Func<string, string> handler = e => Regex.Match(markup, "On" + e + "=\"(\\w+)\"").Groups[1].Value;
-			var grid = Field<Telerik.Web.UI.RadGrid>(page, "uxRadGrid_Results");
-			page.Controls.Add(grid);
-			grid.NeedDataSource += (Telerik.Web.UI.GridNeedDataSourceEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridNeedDataSourceEventHandler), page, handler("NeedDataSource"));
-			grid.ItemDataBound += (Telerik.Web.UI.GridItemEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridItemEventHandler), page, handler("ItemDataBound"));
 
 			// The export ends the response as it sends the file.
 			Exception ended = Record.Exception(() => page.GetType().GetMethod("Page_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty }));
@@ -174,6 +185,39 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.True("text/csv" == request.ContentType, ended?.ToString());
 			Assert.Equal(new[] { "\"Headline\"", "\"Export one\"", "\"Export two\"" }, System.Text.Encoding.UTF8.GetString(request.Body.ToArray()).Split(new[] { "\r\n" }, StringSplitOptions.None));
+		}
+
+		[Fact]
+		public void ExportOpenedWithNothingToExportShowsAnEmptyGrid()
+		{
+			var page = this.ExportView(new CapturedRequest("Desktop/dialogs/ExportView.aspx", string.Empty));
+			var grid = Field<Telerik.Web.UI.RadGrid>(page, "uxRadGrid_Results");
+
+			// No export settings in the session: the grid binds itself as it does at PreRender.
+			grid.Rebind();
+
+			Assert.Empty(grid.Items);
+		}
+
+		[Fact]
+		public void GlobalSettingsSavedKeepTheImageUploadsThatThePageDoesNotShow()
+		{
+			this.database.Scalar("UPDATE [CONFIG] SET [ALLOW_IMAGE_UPLOADS] = 1");
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			var page = WithControls(new Fenvolia.Desktop.TabbedPages.Configuration.Administration.GlobalConfiguration());
+			foreach (FieldInfo toggle in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(Fenvolia.Desktop.UserControls.Configuration.ToggleButton)))
+			{
+				WithControls((Fenvolia.Desktop.UserControls.Configuration.ToggleButton)toggle.GetValue(page));
+			}
+			this.SignIn("Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx");
+			// The settings as the page posts them: a category depth, the time-out, mail through the local server.
+			Field<System.Web.UI.WebControls.DropDownList>(page, "uxDropDownList_CategoryDepth").Items.Add("3");
+			Field<System.Web.UI.WebControls.TextBox>(page, "uxTextBox_LoginTimeOut").Text = "20";
+			Field<Fenvolia.Desktop.UserControls.Configuration.ToggleButton>(page, "uxToggleButton_UseLocalIISSMTP").On = true;
+
+			page.GetType().GetMethod("uxButton_Submit_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
+
+			Assert.True(Convert.ToBoolean(this.database.Scalar("SELECT [ALLOW_IMAGE_UPLOADS] FROM [CONFIG]")));
 		}
 
 		[Fact]

@@ -80,13 +80,20 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 	}
 
-	/// <summary>A request outside a web server that keeps the response's bytes and content type.</summary>
+	/// <summary>
+	/// A request outside a web server that keeps the response's bytes and content type, with the
+	/// page's whole path as its file path, as the host gives it (Mono's own stops at the first folder).
+	/// </summary>
 	public class CapturedRequest : SimpleWorkerRequest
 	{
 		public readonly MemoryStream Body = new MemoryStream();
 		public string ContentType;
 
 		public CapturedRequest(string page, string query) : base(page, query, TextWriter.Null) { }
+
+		public override string GetFilePath() { return this.GetUriPath(); }
+
+		public override string GetPathInfo() { return string.Empty; }
 
 		public override void SendResponseFromMemory(byte[] data, int length) { this.Body.Write(data, 0, length); }
 

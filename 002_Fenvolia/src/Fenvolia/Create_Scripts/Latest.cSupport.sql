@@ -1962,7 +1962,7 @@ CREATE TABLE [dbo].[CHANGE_NOTIFY_QUEUE] (
  [DT_CREATED] datetime NULL,
  [MESSAGE] nvarchar(max) NULL,
  [CHANGE_NUMBER] varchar(10) NULL,
- [TYPE] smallint NULL,
+ [TYPE] bigint NULL,
  [ID_CHANGE] int NULL,
  [ID_REP] int NULL,
  [ID_OLD_REP] int NULL,
@@ -7556,6 +7556,8 @@ SET NOCOUNT ON
 -- The booleans come as NChar(1) ('T'/'F' from a bool) and go into bit columns as 1/0. Another agreement of the same
 -- name: -10001 and nothing saved.
 IF EXISTS (SELECT 1 FROM [dbo].[SLA] WHERE [SLA_NAME] = @slaName AND [ID] <> ISNULL(@id, 0)) RETURN -10001
+-- The agreement saved as the default is the only one, as SET_DEFAULT_SLA leaves it.
+IF @slaIsDefault IN (N'1', N'T', N't', N'Y', N'y') UPDATE [dbo].[SLA] SET SLA_IS_DEFAULT = 0
 IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[SLA] WHERE ID = @id)
 BEGIN
  UPDATE [dbo].[SLA] SET

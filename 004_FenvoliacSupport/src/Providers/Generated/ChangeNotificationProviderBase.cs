@@ -145,7 +145,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						values.Append("@ChangeNumber,");
 					}
 
-					// The event is sent as its long value (the struct itself does not convert) in an Int16 parameter, matching the TYPE column.
+					// The event is sent as its long value (the struct itself does not convert) in an Int64 parameter, matching the TYPE column.
 					if (changeNotification.LoadSpan.ChangeEvent.State == LoadSpanState.Dirty)
 					{
 						DataAccessService.AddParameter("@ChangeEvent", DataDefinitionsBase.ChangeEventColumn, (long)changeNotification.ChangeEvent);
@@ -895,7 +895,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.ChangeEvent.Load
 					&& changeNotification.LoadSpan.ChangeEvent.State != LoadSpanState.Dirty)
 				{
-					// A NULL TYPE value reads back as the event value 0; the smallint is widened to long, which the struct converts from.
+					// A NULL TYPE value reads back as the event value 0; the bigint is read as a long, which the struct converts from.
 					changeNotification.ChangeEvent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeEvent, 0L);
 				}
 
@@ -1219,7 +1219,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			/// <summary>
 			/// The <see cref="ColumnInfo"/> object that contains information about the [TYPE] column.
 			/// </summary>
-			public static readonly ColumnInfo ChangeEventColumn = new ColumnInfo(ChangeEvent, ParameterType.Int16);
+			public static readonly ColumnInfo ChangeEventColumn = new ColumnInfo(ChangeEvent, ParameterType.Int64);
 
 			/// <summary>
 			/// The name of the [ID_CHANGE] column.

@@ -111,6 +111,8 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 		/// </summary>
 		public SetupData()
 		{
+			// The version this setup installs, as the review screen names it.
+			_targetVersionNumber = SetupUtility.GetProductVersion() + ".0";
 		}
 
 		#endregion

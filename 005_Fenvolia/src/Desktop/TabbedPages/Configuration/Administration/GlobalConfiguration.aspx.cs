@@ -275,6 +275,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
             configToSubmit.EUDEnabled.Value = ValidateEUDUsage();
             configToSubmit.SurveyEnabled = uxToggleButton_UseSurvey.On;
             configToSubmit.OthersToNotifyEnabled = uxToggleButton_OthersToNotifyQuestion.On;
+            // Not shown on this page: the stored setting is saved again as it is.
+            configToSubmit.AllowImageUploads = SysConfig.Global.AllowImageUploads;
             configToSubmit.ApprovalsEnabled.Value = uxToggleButton_IncidentApprovals.On;
             configToSubmit.UseProblemManagement.Value = uxToggleButton_ProblemManagement.On;
             configToSubmit.UseChangeManagement.Value = uxToggleButton_ChangeManagement.On;

@@ -488,7 +488,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     if (vendorsOnly)
                     {
-                        SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsNot, null);
+                        SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsTrue, null);
                         query.SearchFilters.Add(vendorFilter);
                     }
 
@@ -529,7 +529,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     {
                         if (vendorsOnly)
                         {
-                            SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsNot, null);
+                            SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsTrue, null);
                             query.SearchFilters.Add(vendorFilter);
                         }
 
@@ -603,7 +603,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                         EntityQuery query = new EntityQuery();
                         if (vendorsOnly)
                         {
-                            SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsNot, null);
+                            SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsTrue, null);
                             query.SearchFilters.Add(vendorFilter);
                         }
 
@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     EntityQuery query = new EntityQuery();
                     if (vendorsOnly)
                     {
-                        SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsNot, null);
+                        SearchFilterCriteria vendorFilter = new SearchFilterCriteria("IsVendor", SearchFilterCondition.IsTrue, null);
                         query.SearchFilters.Add(vendorFilter);
                     }
 

@@ -503,7 +503,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     if (vendorsOnly)
                     {
-                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.Is, null);
+                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.IsFalse, null);
                         query.SearchFilters.Add(vendorCriteria);
                     }
 
@@ -529,7 +529,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     if ( vendorsOnly )
                     {
-                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.Is, null );
+                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.IsFalse, null );
                         query.SearchFilters.Add( vendorCriteria );
                     }
 
@@ -596,7 +596,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                         if ( vendorsOnly )
                         {
-                            EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.Is, null );
+                            EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria( "IsVendor", EntityQuery.SearchFilterCondition.IsFalse, null );
                             query.SearchFilters.Add( vendorCriteria );
                         }
 
@@ -619,7 +619,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                     if (vendorsOnly)
                     {
-                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.Is, null);
+                        EntityQuery.SearchFilterCriteria vendorCriteria = new EntityQuery.SearchFilterCriteria("IsVendor", EntityQuery.SearchFilterCondition.IsFalse, null);
                         query.SearchFilters.Add(vendorCriteria);
                     }
 

@@ -338,8 +338,9 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 		{
 			RadGrid grid = (RadGrid) source;
 
-			// Detail tables get no data source.
-			if (!e.IsFromDetailTable)
+			// Detail tables get no data source, nor does a dialog with nothing to export: its grid
+			// shows no rows.
+			if (!e.IsFromDetailTable && !SelectedQuery.IsNew)
 			{
 				// For example, StartPageIndex 2, PageSize 25 and RecordCount 50 fetch rows 50
 				// through 99.
