@@ -210,10 +210,9 @@ namespace Fenvolia.cSupport.Web.Tests
 				WithControls((Fenvolia.Desktop.UserControls.Configuration.ToggleButton)toggle.GetValue(page));
 			}
 			this.SignIn("Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx");
-			// The settings as the page posts them: a category depth, the time-out, mail through the local server.
-			Field<System.Web.UI.WebControls.DropDownList>(page, "uxDropDownList_CategoryDepth").Items.Add("3");
-			Field<System.Web.UI.WebControls.TextBox>(page, "uxTextBox_LoginTimeOut").Text = "20";
-			Field<Fenvolia.Desktop.UserControls.Configuration.ToggleButton>(page, "uxToggleButton_UseLocalIISSMTP").On = true;
+			// The depths offered, then the stored settings shown as the page first shows them.
+			Field<System.Web.UI.WebControls.DropDownList>(page, "uxDropDownList_CategoryDepth").Items.AddRange(new[] { new System.Web.UI.WebControls.ListItem("1"), new System.Web.UI.WebControls.ListItem("2"), new System.Web.UI.WebControls.ListItem("3") });
+			page.GetType().GetMethod("Page_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
 
 			page.GetType().GetMethod("uxButton_Submit_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
 
