@@ -167,6 +167,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 		[Fact]
 		public void An_agreement_saved_as_the_default_as_the_wizard_saves_it_is_the_only_default()
 		{
+			object seeded = Scalar("SELECT MIN(ID) FROM SLA WHERE SLA_IS_DEFAULT = 1");
 			Fenvolia.cSupport.Data.Proxy.SLAData sla = new Fenvolia.cSupport.Data.Proxy.SLAData();
 			sla.Name = "Default " + Tag();
 			sla.IsDefault = true;
@@ -178,6 +179,8 @@ namespace Fenvolia.cSupport.Setup.Tests
 
 			Assert.Equal(id, Convert.ToInt32(Scalar("SELECT MAX(ID) FROM SLA WHERE SLA_IS_DEFAULT = 1")));
 			Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SLA WHERE SLA_IS_DEFAULT = 1")));
+			// The seeded agreement (every day open) the default again for the incidents of the tests that follow.
+			Scalar("EXEC SET_DEFAULT_SLA @p0", seeded);
 		}
 
 		[Fact]
