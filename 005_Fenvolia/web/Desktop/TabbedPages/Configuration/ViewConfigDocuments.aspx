@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ViewConfigDocuments" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="View Config Documents" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <asp:HyperLink ID="hlCreate" runat="server" Text="Create" />
 <telerik:RadToolTip ID="uxRadToolTip_NoTemplates" runat="server" />
@@ -16,7 +17,7 @@
 <a id="uxChangePermissionsLink" runat="server"></a>
 <a id="uxExportToExcelLink" runat="server"></a>
 <a id="idDelete" runat="server"></a>
-<cs:cSupportDataGrid ID="viwConfigDocuments" runat="server" />
+<cs:cSupportDataGrid ID="viwConfigDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <script type="text/javascript">
 // A row opens its record in the editor that the view's Create link opens (Page_Load sets RowClick),

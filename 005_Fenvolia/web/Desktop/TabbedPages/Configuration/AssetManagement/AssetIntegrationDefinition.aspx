@@ -15,45 +15,45 @@
 <asp:Label ID="uxLabelAuthentication" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">Windows Authentication</asp:ListItem><asp:ListItem Value="1">User Name and Password</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelButtonRefresh" runat="server" />
-<asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" />
+<asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" OnClick="uxButton_Refresh_Click" />
 <div id="uxDivCredentials" runat="server">
 <asp:Label ID="uxLabelUserName" runat="server" />
 <asp:TextBox ID="uxTextBoxUserName" runat="server" />
 <asp:Label ID="uxLabelPassword" runat="server" />
-<asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" />
+<asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" OnPreRender="uxTextBoxPasswordPreRender" />
 <asp:HyperLink ID="uxHLAssetIntegrationPassword" runat="server" Text="HLAsset Integration Password" />
 </div>
 <asp:Label ID="uxLabelActive" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonIsActive" runat="server" />
 <asp:Label ID="uxLabelSyncInterval" runat="server" />
-<asp:DropDownList ID="uxDropDownListAssetSyncInterval" runat="server" />
+<asp:DropDownList ID="uxDropDownListAssetSyncInterval" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="uxPanel_RequiredFields" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshColumns" runat="server" OnClick="uxLinkButton_RefreshColumns_Click" Text="Refresh Columns" />
 <asp:Label ID="uxLabelAssetNameColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbName" runat="server"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_RdbName" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabelAssetTypeMapping" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonMapType" runat="server" />
 <div id="uxDivTypeMapping" runat="server"></div>
 <asp:Label ID="uxLabelAssetTypeColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbType" runat="server"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_RdbType" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
 <div id="uxDivDefaultType" runat="server"></div>
 <asp:Label ID="uxLabel_DefaultType" runat="server" />
-<asp:DropDownList ID="uxDropDownList_DefaultType" runat="server"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_DefaultType" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_MapOwnerSelection" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonMapOwner" runat="server" />
 <asp:Panel ID="uxPanel_MapOwner" runat="server" />
 <asp:Label ID="uxLabel_FirstNameMap" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbFirstName" runat="server"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_RdbFirstName" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_LastNameMap" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbLastName" runat="server"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_RdbLastName" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_EmailMap" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbEmail" runat="server"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_RdbEmail" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">-1</asp:ListItem></asp:DropDownList>
 <div id="uxDivCreateNewCustomer" runat="server"></div>
 <asp:Label ID="uxLabel_CreateNewCustomer" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonCreateNewCustomer" runat="server" />
 <div id="uxDivDefaultOwner" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" />
-<input type="hidden" id="uxHiddenField_OwnerId" runat="server" />
+<input type="hidden" id="uxHiddenField_OwnerId" runat="server" value="0" />
 <asp:Button ID="uxButton_OwnerChange" runat="server" OnClick="uxButton_OwnerChange_Click" Text="Owner Change" />
 <asp:Label ID="uxLabel_DefaultOwner" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ClearOwner" runat="server" OnClick="uxLinkButton_ClearOwner_Click" Text="Clear Owner" />
@@ -76,8 +76,8 @@
 <asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />
 <asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
 <asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Synchronization" runat="server" />
-<asp:Button ID="uxButton_SaveDefinition" runat="server" Text="Save Definition" />
+<asp:CheckBoxList ID="uxCheckBoxList_Synchronization" runat="server"><asp:ListItem Value="1">Name</asp:ListItem><asp:ListItem Value="2">Type</asp:ListItem><asp:ListItem Value="4">Owner</asp:ListItem><asp:ListItem Value="8">Manufacturer</asp:ListItem><asp:ListItem Value="16">Model</asp:ListItem><asp:ListItem Value="32">Location</asp:ListItem><asp:ListItem Value="64">Tag Number</asp:ListItem><asp:ListItem Value="128">Serial Number</asp:ListItem><asp:ListItem Value="256">Purchase Date</asp:ListItem><asp:ListItem Value="512">Warranty End Date</asp:ListItem><asp:ListItem Value="1024">Maintenance End Date</asp:ListItem><asp:ListItem Value="2048">Synchronization Key</asp:ListItem><asp:ListItem Value="4096">Unit Count</asp:ListItem><asp:ListItem Value="8192">Item Cost Price</asp:ListItem><asp:ListItem Value="16384">Unit Label</asp:ListItem><asp:ListItem Value="32768">Item List Price</asp:ListItem></asp:CheckBoxList>
+<asp:Button ID="uxButton_SaveDefinition" runat="server" Text="Save Definition" OnClick="uxButton_Save_Click" />
 <div id="uxDiv_Scan" runat="server"></div>
 <asp:Button ID="uxButton_RunSync" runat="server" OnClick="uxButton_RunSync_Click" Text="Run Sync" />
 <asp:Button ID="uxButton_CancelDefinition" runat="server" OnClick="uxButton_CancelDefinition_Click" Text="Cancel Definition" />

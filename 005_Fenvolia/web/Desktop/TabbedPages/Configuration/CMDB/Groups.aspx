@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.CMDB.Groups" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Groups" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/Groups.ascx" TagPrefix="uc" TagName="Groups" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:Groups ID="uxGroup" runat="server" />
+<uc:Groups ID="uxGroup" runat="server" GroupType="ConfigurationItem" />
 </asp:Content>

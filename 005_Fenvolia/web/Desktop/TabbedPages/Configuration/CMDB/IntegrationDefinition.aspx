@@ -15,27 +15,27 @@
 <asp:Label ID="uxLabelAuthentication" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">Windows Authentication</asp:ListItem><asp:ListItem Value="1">User Name and Password</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelButtonRefresh" runat="server" />
-<asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" />
+<asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" OnClick="uxButton_Refresh_Click" />
 <div id="uxDivCredentials" runat="server">
 <asp:Label ID="uxLabelUserName" runat="server" />
 <asp:TextBox ID="uxTextBoxUserName" runat="server" />
 <asp:Label ID="uxLabelPassword" runat="server" />
-<asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" />
+<asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" OnPreRender="uxTextBoxPasswordPreRender" />
 <asp:HyperLink ID="uxHyperLinkIntegrationPassword" runat="server" Text="Integration Password" />
 </div>
 <asp:Label ID="uxLabelActive" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonIsActive" runat="server" />
 <asp:Label ID="uxLabelSyncInterval" runat="server" />
-<asp:DropDownList ID="uxDropDownListSyncInterval" runat="server" />
+<asp:DropDownList ID="uxDropDownListSyncInterval" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="uxPanel_RequiredFields" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshColumns" runat="server" OnClick="uxLinkButton_RefreshColumns_Click" Text="Refresh Columns" />
 <asp:Label ID="uxLabelNameColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbName" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbName" runat="server" AutoPostBack="true" />
 <asp:Label ID="uxLabelTypeMapping" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonMapType" runat="server" />
 <div id="uxDivTypeMapping" runat="server"></div>
 <asp:Label ID="uxLabelTypeColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbType" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbType" runat="server" AutoPostBack="true" />
 <asp:Label ID="uxLabel_TypeCreate" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_CreateType" runat="server" />
 <asp:Label ID="uxLabel_DefaultType" runat="server" />
@@ -44,7 +44,7 @@
 <uc:ToggleButton ID="uxToggleButtonMapStatus" runat="server" />
 <div id="uxDivStatusMapping" runat="server"></div>
 <asp:Label ID="uxLabelStatusColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbStatus" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbStatus" runat="server" AutoPostBack="true" />
 <asp:Label ID="uxLabel_StatusCreate" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_CreateStatus" runat="server" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" />
@@ -55,18 +55,18 @@
 <asp:RadioButtonList ID="uxRadioButtonList_OwnerMapType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_MapOwner" runat="server" />
 <asp:Label ID="uxLabel_FirstNameMap" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbFirstName" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbFirstName" runat="server" AutoPostBack="true" />
 <asp:Label ID="uxLabel_LastNameMap" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbLastName" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbLastName" runat="server" AutoPostBack="true" />
 <asp:Label ID="uxLabel_EmailMap" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RdbEmail" runat="server" />
+<asp:DropDownList ID="uxDropDownList_RdbEmail" runat="server" AutoPostBack="true" />
 <div id="uxDivCreateNewCustomer" runat="server"></div>
 <asp:Label ID="uxLabel_CreateNewCustomer" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonCreateNewCustomer" runat="server" />
 <div id="uxDivDefaultOwner" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" />
-<input type="hidden" id="uxHiddenField_RepOwnerId" runat="server" />
-<input type="hidden" id="uxHiddenField_CustomerOwnerId" runat="server" />
+<input type="hidden" id="uxHiddenField_RepOwnerId" runat="server" value="0" />
+<input type="hidden" id="uxHiddenField_CustomerOwnerId" runat="server" value="0" />
 <asp:Button ID="uxButton_OwnerChange" runat="server" OnClick="uxButton_OwnerChange_Click" Text="Owner Change" />
 <asp:Label ID="uxLabel_DefaultCustomerOwner" runat="server" />
 <asp:Label ID="uxLabel_DefaultRepOwner" runat="server" />
@@ -90,8 +90,8 @@
 <asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />
 <asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
 <asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Synchronization" runat="server" />
-<asp:Button ID="uxButton_SaveDefinition" runat="server" Text="Save Definition" />
+<asp:CheckBoxList ID="uxCheckBoxList_Synchronization" runat="server"><asp:ListItem Value="1">Name</asp:ListItem><asp:ListItem Value="2">Type</asp:ListItem><asp:ListItem Value="4">Owner</asp:ListItem><asp:ListItem Value="8">Location</asp:ListItem><asp:ListItem Value="16">Status</asp:ListItem><asp:ListItem Value="32">Warranty End Date</asp:ListItem><asp:ListItem Value="64">Maintenance End Date</asp:ListItem><asp:ListItem Value="128">Synchronization Key</asp:ListItem><asp:ListItem Value="256">Lease End Date</asp:ListItem></asp:CheckBoxList>
+<asp:Button ID="uxButton_SaveDefinition" runat="server" Text="Save Definition" OnClick="uxButton_Save_Click" />
 <div id="uxDiv_Scan" runat="server"></div>
 <asp:Button ID="uxButton_RunSync" runat="server" OnClick="uxButton_RunSync_Click" Text="Run Sync" />
 <asp:Button ID="uxButton_CancelDefinition" runat="server" OnClick="uxButton_CancelDefinition_Click" Text="Cancel Definition" />

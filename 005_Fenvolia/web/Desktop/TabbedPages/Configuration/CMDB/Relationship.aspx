@@ -7,13 +7,13 @@
 <asp:Label ID="uxLabel_LabelA" runat="server" />
 <asp:TextBox ID="uxTextBox_LabelA" runat="server" />
 <asp:Label ID="uxLabel_LineStyleA" runat="server" />
-<asp:DropDownList ID="uxDropDownList_LineStyleA" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LineStyleA" runat="server"><asp:ListItem>Solid</asp:ListItem><asp:ListItem>Dashed</asp:ListItem><asp:ListItem>Dotted</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_LineColorA" runat="server" />
 <telerik:RadColorPicker ID="uxColorPicker_LineColorA" runat="server" />
 <asp:Label ID="uxLabel_LabelB" runat="server" />
 <asp:TextBox ID="uxTextBox_LabelB" runat="server" />
 <asp:Label ID="uxLabel_LineStyleB" runat="server" />
-<asp:DropDownList ID="uxDropDownList_LineStyleB" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LineStyleB" runat="server"><asp:ListItem>Solid</asp:ListItem><asp:ListItem>Dashed</asp:ListItem><asp:ListItem>Dotted</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_LineColorB" runat="server" />
 <telerik:RadColorPicker ID="uxColorPicker_LineColorB" runat="server" />
 <cs:Section ID="uxSection_NoMembership" runat="server" />
