@@ -40,6 +40,16 @@ namespace Telerik.Web.UI
 		public bool PostBack { get { return Get("PostBack", true); } set { Set("PostBack", value); } }
 		public TreeNodeExpandMode ExpandMode { get { return Get("ExpandMode", TreeNodeExpandMode.ClientSide); } set { Set("ExpandMode", value); } }
 
+		/// <summary>Content from the markup shown in the node, as Telerik's NodeTemplate: each node makes its own controls, which it finds by their IDs.</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty)]
+		public ITemplate NodeTemplate { get; set; }
+
+		protected override void CreateChildControls()
+		{
+			base.CreateChildControls();
+			if (NodeTemplate != null) NodeTemplate.InstantiateIn(this);
+		}
+
 		public RadTreeNode ParentNode { get { return Owner as RadTreeNode; } }
 		public RadTreeView TreeView { get { return RootControl as RadTreeView; } }
 		public int Level { get { return ParentNode == null ? 0 : ParentNode.Level + 1; } }
@@ -73,8 +83,22 @@ namespace Telerik.Web.UI
 	public class RadTreeNodeCollection : ItemList<RadTreeNode>
 	{
 		public RadTreeNodeCollection(Control owner) : base(owner) { }
-		public RadTreeNode FindNodeByValue(string value) { return Find(n => n.Value == value); }
-		public RadTreeNode FindNodeByText(string text) { return Find(n => n.Text == text); }
+		public RadTreeNode FindNodeByValue(string value) { return FindNearest(n => n.Value == value); }
+		public RadTreeNode FindNodeByText(string text) { return FindNearest(n => n.Text == text); }
+
+		/// <summary>
+		/// The first node of this collection that passes the test, else the first one below, the nearer levels first:
+		/// a node's own children are found before their namesakes deeper down (an event's recipients repeat the events' values).
+		/// </summary>
+		private RadTreeNode FindNearest(Func<RadTreeNode, bool> test)
+		{
+			for (IEnumerable<RadTreeNode> level = this; level.Any(); level = level.SelectMany(n => n.Nodes).ToList())
+			{
+				RadTreeNode found = level.FirstOrDefault(test);
+				if (found != null) return found;
+			}
+			return null;
+		}
 	}
 
 	public class RadTreeNodeEventArgs : EventArgs

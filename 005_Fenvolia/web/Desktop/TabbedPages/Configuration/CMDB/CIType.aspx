@@ -5,13 +5,22 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AddRelationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<fw:FenvoliaGridView ID="uxGridView_AllRelationships" DataSourceID="uxObjectDataSource_AllRelationships" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AllRelationships" DataSourceID="uxObjectDataSource_AllRelationships" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Label" HeaderText="Relationship" SortExpression="Label" />
+<asp:BoundField DataField="OppositeLabel" HeaderText="Opposite Relationship" SortExpression="OppositeLabel" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AllRelationships" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_AllRelationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllRelationships_Selecting" />
 <asp:Button ID="uxButton_AddRelationship" runat="server" OnClick="uxButton_AddRelationship_Click" Text="Add Relationship" />
 <asp:Button ID="uxButton_CancelAddRelationship" runat="server" OnClick="uxButton_CancelAddRelationship_Click" Text="Cancel Add Relationship" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AddStatuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<fw:FenvoliaGridView ID="uxGridView_AllStatuses" DataSourceID="uxObjectDataSource_AllStatuses" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AllStatuses" DataSourceID="uxObjectDataSource_AllStatuses" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Label" HeaderText="Status" SortExpression="Label" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_AllStatuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
 <asp:Button ID="uxButton_AddStatus" runat="server" OnClick="uxButton_AddStatus_Click" Text="Add Status" />
 <asp:Button ID="uxButton_CancelAddStatus" runat="server" OnClick="uxButton_CancelAddStatus_Click" Text="Cancel Add Status" />
@@ -27,7 +36,7 @@
 <telerik:RadComboBox ID="uxRadComboBox_Icon" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddIcon" runat="server" Text="Add Icon" />
 <asp:Panel ID="uxPanel_OptionalFields" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_OptionalFields" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_OptionalFields" runat="server"><asp:ListItem Value="1" Text="Critical Hours of Operation" /><asp:ListItem Value="2" Text="Primary Owner" /><asp:ListItem Value="4" Text="Location" /><asp:ListItem Value="8" Text="Warranty" /><asp:ListItem Value="16" Text="Maintenance" /><asp:ListItem Value="32" Text="Vendor" /><asp:ListItem Value="64" Text="Status" /><asp:ListItem Value="128" Text="Comments" /><asp:ListItem Value="256" Text="Lease" /></asp:CheckBoxList>
 <asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" />
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
@@ -37,7 +46,7 @@
 <asp:Label ID="uxLabel_RequireAssociatedItem" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_RequireAssociatedItem" runat="server" />
 <asp:Label ID="uxLabel_AssociatedItemTypes" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AssociatedItemOptions" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AssociatedItemOptions" runat="server"><asp:ListItem Value="1" Text="Asset" /><asp:ListItem Value="2" Text="Company" /><asp:ListItem Value="4" Text="Customer" /><asp:ListItem Value="8" Text="Support Representative" /><asp:ListItem Value="16" Text="Customer Group" /><asp:ListItem Value="32" Text="Support Representative Group" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_CustomFields" runat="server" />
 <iframe id="uxIFrame_CustomFields" runat="server" frameborder="0"></iframe>
 <asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -46,17 +55,17 @@
 <asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
 <asp:Panel ID="uxPanel_ViewSingle" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
-<asp:CheckBoxList ID="uxCheckBoxList_Creation" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_StatusChanged" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged"><asp:ListItem Text="Creation" /><asp:ListItem Text="Status Changed" /><asp:ListItem Text="Work History Added" /></asp:DropDownList>
+<asp:CheckBoxList ID="uxCheckBoxList_Creation" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChanged" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_ViewAll" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Creation1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Creation1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="Label10" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_StatusChanged1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChanged1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="Label9" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_CreationSummary" runat="server" />
 <asp:Label ID="uxLabel_CreationSelectionSummary" runat="server" />
@@ -67,7 +76,7 @@
 <asp:Label ID="uxLabel_TrackMaintInfo" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_TrackMaintInfo" runat="server" />
 <asp:Label ID="uxLabel_MaintWhoToNotify" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_MaintWhoToNotify" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_MaintWhoToNotify" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Other" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_OtherMaintEmailRecips" runat="server" />
 <asp:TextBox ID="uxTextBox_OtherMaintEmailRecips" runat="server" />
 <asp:Label ID="uxLabel_DefaultMaintInterval" runat="server" />
@@ -77,7 +86,7 @@
 <asp:Label ID="uxLabel_TrackWarrantyInfo" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_TrackWarrantyInfo" runat="server" />
 <asp:Label ID="uxLabel_WarrantyWhoToNotify" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_WarrantyWhoToNotify" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_WarrantyWhoToNotify" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Other" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_OtherWarrantyEmailRecips" runat="server" />
 <asp:TextBox ID="uxTextBox_OtherWarrantyEmailRecips" runat="server" />
 <asp:Label ID="uxLabel_DefaultWarrantyInterval" runat="server" />
@@ -87,7 +96,7 @@
 <asp:Label ID="Label1" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_TrackLeaseInfo" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_LeaseWhoToNotify" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_LeaseWhoToNotify" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Other" /></asp:CheckBoxList>
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="uxTextBox_OtherLeaseEmailRecips" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -97,14 +106,32 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Relationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddRelationship" runat="server" Text="Add Relationship" />
 <asp:LinkButton ID="uxLinkButton_RemoveRelationship" runat="server" OnClick="uxLinkButton_RemoveRelationship_Click" Text="Remove Relationship" />
-<fw:FenvoliaGridView ID="uxGridView_Relationships" DataSourceID="uxObjectDataSource_Relationships" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_Relationships" DataSourceID="uxObjectDataSource_Relationships" runat="server" DataKeyNames="Identifier,Position" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Label" HeaderText="Relationship" SortExpression="Label" />
+<asp:BoundField DataField="OppositeLabel" HeaderText="Opposite Relationship" SortExpression="OppositeLabel" />
+<asp:BoundField DataField="Position" HeaderText="Position" SortExpression="Position" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Relationships" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_Relationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
 <asp:UpdatePanel ID="uxUpdatePanel_Statuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddStatus" runat="server" Text="Add Status" />
 <asp:LinkButton ID="uxLinkButton_RemoveStatus" runat="server" OnClick="uxLinkButton_RemoveStatus_Click" Text="Remove Status" />
-<fw:FenvoliaGridView ID="uxGridView_Statuses" DataSourceID="uxObjectDataSource_Statuses" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_Statuses" DataSourceID="uxObjectDataSource_Statuses" runat="server" DataKeyNames="Identifier,Position" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Label" HeaderText="Status" SortExpression="Label" />
+<asp:BoundField DataField="Position" HeaderText="Position" SortExpression="Position" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Statuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_Statuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Statuses_Selecting" />
-<telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server" />
+<telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server"><Nodes><telerik:RadTreeNode Text="Events" Expanded="true"><Nodes>
+<telerik:RadTreeNode Text="Initial Save" Value="1"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Others to Notify" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Vendor" Value="4"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Status Change" Value="4"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Others to Notify" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Vendor" Value="4"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Work History Added" Value="2"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Others to Notify" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Vendor" Value="4"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Maintenance Expiration Reminder" Value="8"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Other" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Warranty Expiration Reminder" Value="16"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Other" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Lease Expiration Reminder" Value="32"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Other" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+</Nodes></telerik:RadTreeNode></Nodes></telerik:RadTreeView>
 <asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_CustomNotifications_Select" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomFieldCollectionId" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />

@@ -12,7 +12,15 @@
 <asp:LinkButton ID="uxLinkButton_Create" runat="server" OnClick="uxLinkButton_Create_Click" Text="Create" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
 <table><tr id="uxtr_AdDefinitions2" runat="server"><td></td></tr></table>
-<fw:FenvoliaGridView ID="uxGridView_AdDefinitions" DataSourceID="uxObjectDataSource_AdDefinitions" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AdDefinitions" DataSourceID="uxObjectDataSource_AdDefinitions" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Name" SortExpression="Label"><ItemTemplate><asp:LinkButton ID="uxLinkButton_LabelItemTemplate" runat="server" Text='<%# Eval("Label") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxLinkButton_LabelItemTemplate_Command" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="SearchRoot" HeaderText="Search Root" SortExpression="SearchRoot" />
+<asp:CheckBoxField DataField="EudEnabled" HeaderText="Customer Desktop Access" SortExpression="EudEnabled" />
+<asp:CheckBoxField DataField="Active" HeaderText="Active" SortExpression="Active" />
+<asp:CheckBoxField DataField="SynchronizeGroups" HeaderText="Synchronize Groups" SortExpression="SynchronizeGroups" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
 <table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td></td></tr></table>
@@ -28,9 +36,9 @@
 <asp:Label ID="lblSearchFilter" runat="server" />
 <asp:TextBox ID="tbSearchFilter" runat="server" />
 <asp:Label ID="uxLabel_Active" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_Active" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Active_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_Active" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_Active_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_Threshold" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Threshold" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Threshold" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblAuth" runat="server" />
 <asp:Label ID="lblUsername" runat="server" />
 <asp:TextBox ID="tbUsername" runat="server" />
@@ -48,7 +56,16 @@
 <asp:LinkButton ID="uxLinkButton_LdapCreate" runat="server" OnClick="uxLinkButton_LdapCreate_Click" Text="Ldap Create" />
 <asp:LinkButton ID="uxLinkButton_LdapDelete" runat="server" OnClick="uxLinkButton_LdapDelete_Click" Text="Ldap Delete" />
 <table><tr id="uxtr_LdapDefinitions2" runat="server"><td></td></tr></table>
-<fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" DataSourceID="uxObjectDataSource_LdapDefinitions" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" DataSourceID="uxObjectDataSource_LdapDefinitions" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Name" SortExpression="Label"><ItemTemplate><asp:LinkButton ID="uxLinkButton_LdapLabelItemTemplate" runat="server" Text='<%# Eval("Label") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxLinkButton_LdapLabelItemTemplate_Command" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="Server" HeaderText="Server" SortExpression="Server" />
+<asp:BoundField DataField="SearchRoot" HeaderText="Search Root" SortExpression="SearchRoot" />
+<asp:CheckBoxField DataField="EudEnabled" HeaderText="Customer Desktop Access" SortExpression="EudEnabled" />
+<asp:CheckBoxField DataField="Active" HeaderText="Active" SortExpression="Active" />
+<asp:CheckBoxField DataField="UseSsl" HeaderText="Use SSL" SortExpression="UseSsl" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="LdapSelect" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
 <table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td></td></tr></table>
@@ -85,9 +102,9 @@
 <asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
 <asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
 <asp:Label ID="uxLabel_LdapActive" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_LdapActive" runat="server" OnSelectedIndexChanged="uxRadioButtonList_LdapActive_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_LdapActive" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_LdapActive_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_LdapThreshold" runat="server" />
-<asp:DropDownList ID="uxDropDownList_LdapThreshold" runat="server" />
+<asp:DropDownList ID="uxDropDownList_LdapThreshold" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblLdapAuth" runat="server" />
 <asp:Label ID="lblLdapUsername" runat="server" />
 <asp:TextBox ID="tbLdapUsername" runat="server" />
@@ -156,7 +173,7 @@
 <asp:ListBox ID="lstRDBCustomFieldMappedColumns" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveAD" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveLDAP" runat="server" />
-<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SYNC_ORDER" runat="server" />
 <asp:UpdatePanel ID="updatePanels_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <input type="hidden" id="txtSqlColumnList" runat="server" />

@@ -120,9 +120,9 @@ function updateParentThemes(themeName, closeWindow) {
 <telerik:RadColorPicker ID="uxRadColorPicker_TitleBackgroundFont" runat="server" />
 <asp:TextBox ID="uxTextBox_TitleBackgroundFont" runat="server" />
 <asp:Label ID="uxLabel_TitleFontStyle" runat="server" />
-<asp:DropDownList ID="uxDropDownList_TitleFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TitleFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_TitleFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_TitleFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TitleFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
 <asp:PlaceHolder ID="uxPlaceHolder_Breadcrumb" runat="server" />
 <asp:Label ID="uxLabel_BreadcumbBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbBG" runat="server" />
@@ -131,9 +131,9 @@ function updateParentThemes(themeName, closeWindow) {
 <telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbFont" runat="server" />
 <asp:TextBox ID="uxTextBox_BreadcrumbFont" runat="server" />
 <asp:Label ID="uxLabel_BreadcrumbFontStyle" runat="server" />
-<asp:DropDownList ID="uxDropDownList_BreadcrumbFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BreadcrumbFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_BreadcrumbFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_BreadcrumbFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BreadcrumbFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
 <asp:PlaceHolder ID="uxPlaceHolder_BreadcrumbBreaks" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_NavigationSection" runat="server" />
 <asp:Label ID="uxLabel_NavBG" runat="server" />
@@ -147,16 +147,16 @@ function updateParentThemes(themeName, closeWindow) {
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentHeaderFont" runat="server" />
 <asp:TextBox ID="uxTextBox_NavContentHeaderFont" runat="server" />
 <asp:Label ID="uxLabel_NavContentHeaderFontStyle" runat="server" />
-<asp:DropDownList ID="uxDropDownList_NavContentHeaderFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentHeaderFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_NavContentHeaderFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_NavContentHeaderFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentHeaderFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_NavContentFont" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentFont" runat="server" />
 <asp:TextBox ID="uxTextBox_NavContentFont" runat="server" />
 <asp:Label ID="uxLabel_NavContentFontStyle" runat="server" />
-<asp:DropDownList ID="uxDropDownList_NavContentFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_NavContentFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_NavContentFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
 <asp:PlaceHolder ID="uxPlaceHolder_Body" runat="server" />
 <asp:Label ID="uxLabel_BodyBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BodyBG" runat="server" />
@@ -165,9 +165,9 @@ function updateParentThemes(themeName, closeWindow) {
 <telerik:RadColorPicker ID="uxRadColorPicker_BodyFont" runat="server" />
 <asp:TextBox ID="uxTextBox_BodyFont" runat="server" />
 <asp:Label ID="uxLabel_BodyFontStyle" runat="server" />
-<asp:DropDownList ID="uxDropDownList_BodyFontStyle" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BodyFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_BodyFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server" />
+<asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_NavigationLayout" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="Panel3" runat="server" />
