@@ -4,7 +4,7 @@
 <%@ Register Src="~/Common/userControls/ConfigurationItemContactSelect.ascx" TagPrefix="uc" TagName="ConfigurationItemContactSelect" %>
 <asp:HiddenField ID="uxHiddenField_Height" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Width" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_SelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_SelectionType_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_SelectionType" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_SelectionType_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Select Support Representatives</asp:ListItem><asp:ListItem Value="1">Select Customers</asp:ListItem></asp:RadioButtonList>
 <uc:RepSelect ID="uxRepSelect" runat="server" />
-<uc:CustomerSelect ID="uxCustomerSelect" runat="server" />
-<uc:ConfigurationItemContactSelect ID="uxCIContactSelect" runat="server" />
+<uc:CustomerSelect ID="uxCustomerSelect" runat="server" Visible="false" />
+<uc:ConfigurationItemContactSelect ID="uxCIContactSelect" runat="server" Visible="false" />

@@ -6,7 +6,7 @@
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" />
+<uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" MultipleSelect="true" SearchSettingsCookieName="ApproverSearchSettings" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_InitalStatus" runat="server" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_FinalApprovalStatus" runat="server" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_FinalDeclineStatus" runat="server" />
@@ -28,10 +28,10 @@
 <asp:Label ID="uxLabel_Description" runat="server" />
 <asp:TextBox ID="uxTextBox_Description" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ApprovalType" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:RadioButtonList ID="uxRadioButtonList_ApprovalType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_ApprovalType_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_ApprovalType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_ApprovalType_SelectedIndexChanged"><asp:ListItem Value="1" Selected="True">One approver at a time, in order</asp:ListItem><asp:ListItem Value="0">All approvers at once</asp:ListItem></asp:RadioButtonList>
 <asp:UpdatePanel ID="uxUpdatePanel_ConcurrentCounts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_ConcurrentCounts" runat="server" />
 <asp:Literal ID="Literal1" runat="server" />
@@ -65,10 +65,10 @@
 <asp:Label ID="uxLabel_EventSelection" runat="server" />
 <asp:DropDownList ID="uxDropDownList_Events" runat="server" />
 <asp:Label ID="uxLabel_InitiatedNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Initiated" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Initiated" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <div id="uxDivRequestedNotifications" runat="server"></div>
 <asp:Label ID="uxLabel_RequestNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Requested" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Requested" runat="server"><asp:ListItem Value="16384" Text="Support Representative Approver (via Email)" /><asp:ListItem Value="32768" Text="Support Representative Approver (via Page)" /><asp:ListItem Value="65536" Text="Customer Approver" /><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanelReminderOptions" runat="server" />
 <asp:Label ID="uxLabelEnableReminders" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonEnableReminders" runat="server" />
@@ -79,25 +79,30 @@
 <asp:TextBox ID="uxTextBoxReminderTimeInterval" runat="server" />
 <asp:Label ID="uxLabelReminderTimeIntervalAfter" runat="server" />
 <asp:Label ID="uxLabel_RequestApprovedNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Approved" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Approved" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_RequestDeclinedNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Declined" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Declined" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_FinalApprovalNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_FinalApproval" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_FinalApproval" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_FinalDeclineNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_FinalDecline" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_FinalDecline" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_CommentsAddedNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_CommentsAdded" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_CommentsAdded" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_CanceledNotification" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Cancelled" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Cancelled" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Approvers" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_ApproversGrid" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowAddApprovers" runat="server" OnClick="uxLinkButton_ShowAddApprovers_Click" Text="Show Add Approvers" />
 <asp:LinkButton ID="uxLinkButton_RemoveApprovers" runat="server" OnClick="uxLinkButton_RemoveApprovers_Click" Text="Remove Approvers" />
-<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" OnRowCreated="uxGridView_Approvers_RowCreated" OnRowUpdating="uxGridView_Approvers_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" DataSourceID="uxObjectDataSource_Approvers" DataKeyNames="EntityGuid" RowSelectorDataKeyName="EntityGuid" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowCreated="uxGridView_Approvers_RowCreated" OnRowUpdating="uxGridView_Approvers_RowUpdating">
+<Columns>
+<asp:BoundField DataField="Sequence" HeaderText="Order" SortExpression="Sequence" />
+<asp:TemplateField HeaderText="Approver" SortExpression="EntityDisplayName"><ItemTemplate><asp:Label ID="uxLabel_NameItemTemplate" runat="server" Text='<%# Eval("EntityDisplayName") %>' /><asp:LinkButton ID="uxLinkButton_NameItemTemplate_SelectCommand" runat="server" CommandName="Select" Text='<%# Eval("EntityDisplayName") %>' /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManagement.ApprovalCyclePage" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_StandardButtons" runat="server" />
