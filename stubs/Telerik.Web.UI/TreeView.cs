@@ -40,14 +40,15 @@ namespace Telerik.Web.UI
 		public bool PostBack { get { return Get("PostBack", true); } set { Set("PostBack", value); } }
 		public TreeNodeExpandMode ExpandMode { get { return Get("ExpandMode", TreeNodeExpandMode.ClientSide); } set { Set("ExpandMode", value); } }
 
-		/// <summary>Content from the markup shown in the node, as Telerik's NodeTemplate: each node makes its own controls, which it finds by their IDs.</summary>
+		/// <summary>Content from the markup shown in the node, as Telerik's NodeTemplate (else the tree's): each node makes its own controls, which it finds by their IDs.</summary>
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public ITemplate NodeTemplate { get; set; }
 
 		protected override void CreateChildControls()
 		{
 			base.CreateChildControls();
-			if (NodeTemplate != null) NodeTemplate.InstantiateIn(this);
+			ITemplate template = NodeTemplate ?? (TreeView == null ? null : TreeView.NodeTemplate);
+			if (template != null) template.InstantiateIn(this);
 		}
 
 		public RadTreeNode ParentNode { get { return Owner as RadTreeNode; } }
@@ -153,6 +154,10 @@ namespace Telerik.Web.UI
 
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public RadTreeNodeCollection Nodes { get { return nodes ?? (nodes = new RadTreeNodeCollection(this)); } }
+
+		/// <summary>Content from the markup shown in each node that has no NodeTemplate of its own, nodes made in code included (Telerik's NodeTemplate).</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty)]
+		public ITemplate NodeTemplate { get; set; }
 
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public List<RadTreeViewContextMenu> ContextMenus { get { return contextMenus; } }

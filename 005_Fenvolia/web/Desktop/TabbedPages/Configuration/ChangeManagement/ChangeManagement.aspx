@@ -11,31 +11,31 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
 <asp:Label ID="uxLabel_CloseIncidents" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_CloseIncidents" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CloseIncidents" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_IncidentStatus" runat="server" />
 <asp:DropDownList ID="uxDropDownList_IncidentClosedStatus" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ProblemClosure" runat="server" />
 <asp:Label ID="uxLabel_CloseProblems" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_CloseProblems" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CloseProblems" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ProblemStatus" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ProblemClosedStatus" runat="server" />
 <asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
 <asp:RadioButtonList ID="uxRBLEnableCustomChangeNumber" runat="server" />
 <asp:Label ID="uxLabel_UseCustFields" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
 <asp:Label ID="uxLabelInheritCustomFields" runat="server" />
-<asp:RadioButtonList ID="uxDropDownListInheritCustomFields" runat="server" />
+<asp:RadioButtonList ID="uxDropDownListInheritCustomFields" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_IncludeCustWorkHistory" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_IncludeCustWorkHistory" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeCustWorkHistory" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_IncludeCustWorkHistory_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_IncludeWorkHistoryNotes" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_IncludeWorkHistoryNotes" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeWorkHistoryNotes" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">Disabled</asp:ListItem><asp:ListItem Value="1">Automatically</asp:ListItem><asp:ListItem Value="2">With Review</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_SlaWinner" runat="server" />
 <asp:Label ID="uxLabel_CustomerCategorySlaWinner" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_CustomerCategorySlaWinner" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_CustomerCategorySlaWinner" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Customer</asp:ListItem><asp:ListItem Value="0">Category</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_DefaultAssigneeOption" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Author</asp:ListItem><asp:ListItem Value="2">Support Representative</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_DefaultAssignee" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DefaultAssignee" runat="server" Text="Default Assignee" />
 <asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
@@ -58,20 +58,28 @@
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 <div id="uxdiv_DisplayAssetsTab" runat="server"></div>
 <asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <div id="uxdiv_DisplayScansTab" runat="server"></div>
 <asp:Label ID="uxLabel_DisplayScansTab" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <div id="uxdiv_DisplayConfigurationItemsTab" runat="server"></div>
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel_ChangeTypes" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddChangeType" runat="server" Text="Add Change Type" OnClick="uxLinkButton_AddChangeType_Click" />
 <asp:LinkButton ID="uxLinkButton_DeleteChangeType" runat="server" Text="Delete Change Type" OnClick="uxLinkButton_DeleteChangeType_Click" />
-<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" DataSourceID="uxObjectDataSource_ChangeTypes" DataKeyNames="Identifier" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" OnRowUpdating="uxGridView_ChangeTypes_RowUpdating" />
+<fw:FenvoliaGridView ID="uxGridView_ChangeTypes" DataSourceID="uxObjectDataSource_ChangeTypes" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" runat="server" OnDataBound="uxGridView_ChangeTypes_DataBound" OnRowUpdating="uxGridView_ChangeTypes_RowUpdating">
+<Columns>
+<asp:BoundField DataField="Position" HeaderText="Position" />
+<asp:BoundField DataField="Label" HeaderText="Label" />
+<asp:BoundField DataField="EudLabel" HeaderText="End User Desktop Label" />
+<asp:TemplateField HeaderText="Type"><ItemTemplate><%# Eval("Type") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="uxDropDownList_ChangeTypeType" runat="server" SelectedValue='<%# Bind("Type") %>'><asp:ListItem>Standard</asp:ListItem><asp:ListItem>Normal</asp:ListItem><asp:ListItem>Emergency</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateField>
+<asp:CommandField ShowEditButton="true" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ChangeTypes" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeManagement" SelectMethod="uxObjectDataSource_ChangeTypes_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_ChangeTypes_Update" runat="server" OnSelected="uxObjectDataSource_ChangeTypes_Selected" OnSelecting="uxObjectDataSource_ChangeTypes_Selecting" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />

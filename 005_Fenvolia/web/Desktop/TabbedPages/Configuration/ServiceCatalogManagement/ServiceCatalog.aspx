@@ -43,7 +43,7 @@
 <asp:DropDownList ID="uxDropDownList_Position" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CatalogGroupAccess" runat="server" OnClick="uxLinkButton_CatalogGroupAccess_Click" Text="Catalog Group Access" />
 <asp:Label ID="uxLabel_RootServiceCatalogEntries" runat="server" />
-<asp:DropDownList ID="uxDropDownList_RootServiceCatalogEntries" runat="server" OnSelectedIndexChanged="uxDropDownList_RootServiceCatalogEntries_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_RootServiceCatalogEntries" runat="server" DataTextField="Name" DataValueField="Identifier" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_RootServiceCatalogEntries_SelectedIndexChanged" />
 <asp:LinkButton ID="uxLinkButton_New" runat="server" OnClick="uxLinkButton_New_Click" Text="New" />
 <asp:Label ID="uxLabel_Separator1" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ExpandAll" runat="server" OnClick="uxLinkButton_ExpandAll_Click" Text="Expand All" />
@@ -55,7 +55,7 @@
 <asp:LinkButton ID="uxLinkButton_Edit" runat="server" OnClick="uxLinkButton_Edit_Click" Text="Edit" />
 <asp:Label ID="uxLabel_Separator4" runat="server" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<telerik:RadTreeView ID="uxRadTreeView_Configure" runat="server" OnContextMenuItemClick="uxRadTreeView_Configure_ContextMenuItemClick" OnNodeClick="uxRadTreeView_Configure_NodeClick" OnNodeDataBound="uxRadTreeView_Configure_NodeDataBound" />
+<telerik:RadTreeView ID="uxRadTreeView_Configure" runat="server" DataTextField="Name" DataValueField="Identifier" DataFieldID="Identifier" DataFieldParentID="ParentID" OnContextMenuItemClick="uxRadTreeView_Configure_ContextMenuItemClick" OnNodeClick="uxRadTreeView_Configure_NodeClick" OnNodeDataBound="uxRadTreeView_Configure_NodeDataBound"><NodeTemplate><asp:Label ID="uxLabel_uxRadTreeView_Configure_NodeTemplate" runat="server" /><asp:Image ID="uxImage_uxRadTreeView_Configure_NodeTemplate" runat="server" /><asp:Image ID="uxImage_uxRadTreeView_GroupAccess_NodeTemplate" runat="server" /></NodeTemplate></telerik:RadTreeView>
 <telerik:RadTreeViewContextMenu ID="uxRadTreeViewContextMenu_MainContextMenu" runat="server" />
 <div id="uxDiv_EditEntry" runat="server"></div>
 <asp:Label ID="uxLabel_EditName" runat="server" />
@@ -65,11 +65,11 @@
 <asp:Label ID="uxLabel_EditNameView" runat="server" />
 <div id="uxDiv_IsPlaceHolder" runat="server"></div>
 <asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EditIsPlaceHolder" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditIsPlaceHolder" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsPlaceHolderView" runat="server" />
 <div id="uxDiv_IsLink" runat="server"></div>
 <asp:Label ID="uxLabel_EditIsLink" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EditIsLink" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditIsLink" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsLinkView" runat="server" />
 <div id="uxDiv_Link" runat="server"></div>
 <asp:Label ID="uxLabel_EditLink" runat="server" />
@@ -81,16 +81,16 @@
 <asp:Label ID="uxLabel_EditTemplateView" runat="server" />
 <div id="uxDiv_Templates" runat="server"></div>
 <asp:Label ID="uxLabel_EditSelectedTemplate" runat="server" />
-<asp:DropDownList ID="uxDropDownList_ChangeTemplates" runat="server" />
-<asp:DropDownList ID="uxDropDownList_PurchaseTemplates" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ChangeTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
+<asp:DropDownList ID="uxDropDownList_PurchaseTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:Label ID="uxLabel_EditSelectedTemplateView" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequiredRadio" runat="server" />
 <asp:Label ID="uxLabel_EditRequired" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EditRequired" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditRequiredView" runat="server" />
 <div id="uxDiv_IsRadioButton" runat="server"></div>
 <asp:Label ID="uxLabel_EditIsRadioButton" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EditIsRadioButton" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EditIsRadioButton" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsRadioButtonView" runat="server" />
 <asp:Label ID="uxLabel_EditEntryImage" runat="server" />
 <asp:Image ID="uxImage_EntryImage" runat="server" />
@@ -140,10 +140,10 @@
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:Button ID="uxButton_UpdateEntry" runat="server" OnClick="uxButton_UpdateEntry_Click" Text="Update Entry" />
 <asp:Button ID="uxButton_CancelUpdateEntry" runat="server" OnClick="uxButton_CancelUpdateEntry_Click" Text="Cancel Update Entry" />
-<asp:HiddenField ID="uxHiddenField_MadeUpId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_EditId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_MadeUpId" runat="server" Value="-1" />
+<asp:HiddenField ID="uxHiddenField_EditId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_DeleteIds" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ChildrenCount" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ChildrenCount" runat="server" Value="0" />
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />

@@ -3,7 +3,7 @@
 <asp:Label ID="uxLabel_Name" runat="server" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:Label ID="uxLabel_JobFunctions" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_JobFunctions" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_JobFunctions" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:PlaceHolder ID="uxPlaceHolder_CustomFields" runat="server" />
 <asp:Label ID="uxLabel_CustomFields" runat="server" />
 <iframe id="ifrCustomFields" runat="server" frameborder="0"></iframe>

@@ -1,8 +1,8 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.Purchasing.VendorProductImport" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:UpdatePanel ID="uxUpdatePanel_Vendors" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:DropDownList ID="uxDropDownList_VendorType" runat="server" OnSelectedIndexChanged="uxDropDownList_VendorType_SelectedIndexChanged" />
-<asp:DropDownList ID="uxDropDownList_Vendors" runat="server" />
+<asp:DropDownList ID="uxDropDownList_VendorType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_VendorType_SelectedIndexChanged"><asp:ListItem Value="2">Company</asp:ListItem><asp:ListItem Value="1">Customer</asp:ListItem><asp:ListItem Value="8">Support Representative</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_Vendors" runat="server" DataTextField="DisplayName" DataValueField="Identifier" AppendDataBoundItems="true" />
 <asp:Label ID="uxLabel_VendorMessage" runat="server" />
 <asp:Label ID="uxLabel_FileUpload" runat="server" />
 <input type="file" id="uxInput_FileUpload" runat="server" />
@@ -11,7 +11,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Products" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_FileName" runat="server" />
 <asp:Label ID="uxLabel_Worksheet" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Worksheets" runat="server" OnSelectedIndexChanged="uxDropDownList_Worksheets_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_Worksheets" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Worksheets_SelectedIndexChanged" />
 <asp:PlaceHolder ID="uxPlaceHolder_MappingMessage" runat="server" />
 <asp:Label ID="uxLabel_MappingMessage" runat="server" />
 <asp:Label ID="uxLabel_ExcelColumns" runat="server" />
@@ -25,5 +25,14 @@
 <asp:Button ID="uxButton_Populate" runat="server" OnClick="uxButton_Populate_Click" Text="Populate" />
 <asp:Button ID="uxButton_Import" runat="server" OnClick="uxButton_Import_Click" Text="Import" />
 <div id="uxDiv_ProcessingMessage" runat="server" style="display:none">Importing the products...</div>
-<fw:FenvoliaGridView ID="uxFenvoliaGridView_Import" runat="server" />
+<fw:FenvoliaGridView ID="uxFenvoliaGridView_Import" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundField DataField="ProductName" HeaderText="Name" />
+<asp:BoundField DataField="ProductDescription" HeaderText="Description" />
+<asp:BoundField DataField="FormattedRate" HeaderText="Rate" />
+<asp:BoundField DataField="AssetTypeName" HeaderText="Asset Type" />
+<asp:CheckBoxField DataField="AvailableToEud" HeaderText="Available to EUD" />
+<asp:CheckBoxField DataField="AllowPartialQuantities" HeaderText="Allow Decimals in Quantities" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
