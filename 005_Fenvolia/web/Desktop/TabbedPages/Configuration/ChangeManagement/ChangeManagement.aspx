@@ -66,7 +66,7 @@
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel_ChangeTypes" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddChangeType" runat="server" Text="Add Change Type" OnClick="uxLinkButton_AddChangeType_Click" />
