@@ -127,6 +127,26 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void The_theme_builder_finds_the_theme_of_the_seeded_end_user_desktop()
+		{
+			Fenvolia.cSupport.DomainObjects.EndUserDesktop desktop = EndUserDesktopService.Get(Convert.ToInt32(Scalar("SELECT TOP 1 ID FROM CONFIG_EUD ORDER BY ID")));
+			EntityQuery query = new EntityQuery();
+			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Name", EntityQuery.SearchFilterCondition.Is, desktop.Features.Theme));
+
+			Assert.Equal("TEMPLATE", desktop.Features.Theme);
+			Assert.Equal(1, EudThemeCollectionService.Get(query, new EudThemeLoadSpan(true)).Count);
+		}
+
+		[Fact]
+		public void The_approver_picker_lists_the_reps()
+		{
+			using (Fenvolia.cSupport.Data.Proxy.RepProxyService reps = new Fenvolia.cSupport.Data.Proxy.RepProxyService())
+			{
+				Assert.Contains(reps.GetAllRepsForDisplay().Tables["REPS"].Rows.Cast<System.Data.DataRow>(), row => Convert.ToInt32(row["ID"]) == 1);
+			}
+		}
+
+		[Fact]
 		public void A_view_made_the_default_of_a_reps_dashboard_is_kept_there()
 		{
 			int dashboard = NewId("INSERT INTO DASHBOARDS (NAME, TEAM_DASHBOARD, IS_VIEW_TAB, IS_DEFAULT, ID_AUTHOR) VALUES (@p0, 0, 1, 0, 1)", "View " + Tag());
@@ -192,7 +212,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 				.Cast<Match>().Select(m => m.Groups[1].Value), StringComparer.OrdinalIgnoreCase);
 
 			// The names the code hands to CommandType.StoredProcedure (a literal, or a constant of the same file), runs with
-			// EXEC in its SQL, or passes to the methods that run one of several procedures.
+			// EXEC in its SQL or names alone as its text, or passes to the methods that run one of several procedures.
 			List<string> missing = new List<string>();
 			foreach (string part in new[] { "001_Fenvolia", "002_Fenvolia", "003_mivaTixFrameworkWeb", "004_FenvoliacSupport", "005_Fenvolia", "006_FenvoliacAsset", "007_Fenvolia" })
 			{
@@ -208,7 +228,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 						.Select(m => m.Groups[1].Success ? m.Groups[1].Value : (constants.ContainsKey(m.Groups[2].Value) ? constants[m.Groups[2].Value] : null))
 						.Concat(Regex.Matches(code, @"""[^""\n]*\bEXEC(?:UTE)?\s+(?:\[?dbo\]?\.)?\[?([A-Z][A-Z0-9_]+)\b").Cast<Match>().Select(m => m.Groups[1].Value))
 						.Concat(Regex.Matches(code, @"(?:GetCorrespondence|GetAttachment|base\.Insert)\([^;]*?""((?:GET|INSERT)_[A-Z0-9_]+)""").Cast<Match>().Select(m => m.Groups[1].Value))
-						.Concat(Regex.Matches(code, @"new SqlCommand\(""([A-Z][A-Z0-9_]+)""").Cast<Match>().Select(m => m.Groups[1].Value));
+						.Concat(Regex.Matches(code, @"(?:new SqlCommand\(|CommandType\.Text\s*,\s*)""([A-Z][A-Z0-9_]+)""").Cast<Match>().Select(m => m.Groups[1].Value));
 					foreach (string name in names.Where(n => n != null && !n.StartsWith("sp_", StringComparison.OrdinalIgnoreCase) && !defined.Contains(n)))
 					{
 						missing.Add(name + " (" + file.Substring(Root().Length) + ")");
