@@ -2505,6 +2505,13 @@ namespace Fenvolia.cSupport.Services
 		/// </summary>
 		public static void UpdateTotalTimeWorked(Fenvolia.cSupport.Entities.Incident currentIncident)
 		{
+			// A new incident has no stored work history to total (the page refreshes its history
+			// before the first save).
+			if (currentIncident.IsNew)
+			{
+				return;
+			}
+
 			Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan loadSpan = new Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan(false);
 			loadSpan.TotalTimeWorked.Load = true;
 			Fenvolia.cSupport.Entities.Incident incident = IncidentService.Get(currentIncident.Identifier, loadSpan);

@@ -198,7 +198,7 @@
 <div id="divSendSurveyButton" runat="server"></div>
 <div id="divSendCorrespondenceButton" runat="server"></div>
 <div id="divViewCompanyRecordButton" runat="server"></div>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_StreetAddress" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="EUD Access" PageViewID="uxPageView_EUDAccess" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_VendorProducts" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_Groups" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
 <div id="divIsVendor" runat="server"></div>
 <telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddEmailAddress" runat="server" Text="Add Email Address" />

@@ -8,7 +8,13 @@
 <asp:Button ID="uxButton_ConfigurationItemShowAll" runat="server" OnClick="uxButton_ConfigurationItemShowAll_Click" Text="Configuration Item Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ConfigurationItems" DataSourceID="uxObjectDataSource_ConfigurationItems" runat="server" OnDataBound="uxGridView_ConfigurationItems_DataBound" OnSelectedIndexChanged="uxGridView_ConfigurationItems_SelectedIndexChanged" />
+<fw:FenvoliaGridView ID="uxGridView_ConfigurationItems" DataSourceID="uxObjectDataSource_ConfigurationItems" runat="server" OnDataBound="uxGridView_ConfigurationItems_DataBound" OnSelectedIndexChanged="uxGridView_ConfigurationItems_SelectedIndexChanged" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">
+<Columns>
+<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
+<asp:ButtonField DataTextField="Name" HeaderText="Name" SortExpression="Name" CommandName="Select" Visible="false" />
+<asp:TemplateField HeaderText="Type"><ItemTemplate><%# Eval("Type.Name") %></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ConfigurationItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ConfigurationItemSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ConfigurationItems_Selecting">
 <SelectParameters>
 <asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_ConfigurationItemSearchColumn" PropertyName="SelectedValue" />
