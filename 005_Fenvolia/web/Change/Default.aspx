@@ -128,7 +128,7 @@
 <asp:Label ID="uxLabel_Authorizer" runat="server" />
 <asp:Label ID="uxLabel_AuthorizedValue" runat="server" />
 <asp:Label ID="uxLabel_AuthorizerValue" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Reason" runat="server" />
@@ -152,7 +152,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />

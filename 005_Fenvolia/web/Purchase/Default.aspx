@@ -82,7 +82,7 @@
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Approval Graph" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="uxLabel_Comments" runat="server" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
@@ -98,7 +98,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />

@@ -50,9 +50,9 @@
 <asp:Label ID="uxLabel_DurationCount" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_DurationCount" runat="server" />
 <asp:Label ID="uxLabel_DurationCountType" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DurationCountType" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_DurationCountType" runat="server"><asp:ListItem Value="0" Text="Hours" /><asp:ListItem Value="1" Text="Work Items" /></asp:RadioButtonList>
 <asp:Label ID="uxLabel_DurationEntitySelection" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_DurationEntitySelection" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_DurationEntitySelection" runat="server"><asp:ListItem Value="2" Text="Incidents" /><asp:ListItem Value="4" Text="Changes" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_DurationStart" runat="server" />
 <telerik:RadDatePicker ID="uxRadDateTimePicker_DurationStart" runat="server" />
 <asp:Label ID="uxLabel_DurationEnd" runat="server" />
@@ -74,7 +74,7 @@
 <asp:CheckBoxList ID="uxCheckBoxList_StatusChange" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Hours Of Operation" /><telerik:RadTab Text="Blocked Dates" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Contacts" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

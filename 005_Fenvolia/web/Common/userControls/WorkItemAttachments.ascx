@@ -14,4 +14,4 @@
 <asp:HiddenField ID="uxHiddenField_PurchaseNumber" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ServiceContractGuid" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemGuid" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ReadOnly" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ReadOnly" runat="server" Value="false" />
