@@ -166,7 +166,7 @@
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 <input type="hidden" id="txtIsCompanyDirty" runat="server" />
-<input type="hidden" id="txtApplyGroups" runat="server" />
+<input type="hidden" id="txtApplyGroups" runat="server" value="false" />
 <input type="hidden" id="txtPreviousCompanyID" runat="server" />
 <input type="hidden" id="txtGUID" runat="server" />
 <input type="hidden" id="txtDataSource" runat="server" />

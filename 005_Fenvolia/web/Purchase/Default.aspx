@@ -44,14 +44,13 @@
 <div id="uxToolbar_UseTemplate" runat="server"></div>
 <div id="uxToolbar_SelectAsset" runat="server"></div>
 <div id="uxToolbar_NewCorrespondence" runat="server"></div>
-<table id="uxTable_ApprovalActions" runat="server"></table>
+<table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
-<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -169,8 +168,8 @@
 <asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_AllReceived" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ClosePurchase" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AllReceived" runat="server" Value="false" />
+<asp:HiddenField ID="uxHiddenField_ClosePurchase" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" OnValueChanged="uxHiddenField_TemplateId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_LineItemCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
