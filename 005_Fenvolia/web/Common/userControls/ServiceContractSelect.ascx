@@ -8,7 +8,15 @@
 <asp:Button ID="uxButton_ServiceContractShowAll" runat="server" OnClick="uxButton_ServiceContractShowAll_Click" Text="Service Contract Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" DataSourceID="uxObjectDataSource_ServiceContracts" runat="server" OnDataBound="uxGridView_ServiceContracts_DataBound" OnRowDataBound="uxGridView_ServiceContracts_RowDataBound" />
+<fw:FenvoliaGridView ID="uxGridView_ServiceContracts" DataSourceID="uxObjectDataSource_ServiceContracts" runat="server" OnDataBound="uxGridView_ServiceContracts_DataBound" OnRowDataBound="uxGridView_ServiceContracts_RowDataBound" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">
+<Columns>
+<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
+<asp:HyperLinkField DataTextField="Name" HeaderText="Name" Visible="false" />
+<asp:BoundField DataField="DurationLabel" HeaderText="Duration" />
+<asp:BoundField DataField="WithinHoursOfOperation" HeaderText="Within Hours of Operation" />
+<asp:BoundField DataField="Number" HeaderText="Number" Visible="false" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ServiceContracts" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ServiceContracts_Selecting">
 <SelectParameters>
 <asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_ServiceContractSearchColumn" PropertyName="SelectedValue" />
