@@ -41,7 +41,7 @@
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" MultiPageID="uxRadMultiPageTop" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Assets" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblNumber" runat="server" />
@@ -53,7 +53,7 @@
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 <uc:AssetViewer ID="uxAssetViewer" runat="server" />
-<telerik:RadTabStrip ID="RadTabStripBottom" runat="server" />
+<telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <div id="uxDiv_Reason" runat="server"></div>
 <asp:Label ID="uxLabel_Reason" runat="server" />
@@ -69,8 +69,8 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <asp:Label ID="Label1" runat="server" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
-<input type="hidden" id="txtSaveAndClose" runat="server" />
-<input type="button" id="btnSubmit" runat="server" value="Submit" />
+<input type="hidden" id="txtSaveAndClose" runat="server" value="false" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" onserverclick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomerId" runat="server" OnValueChanged="uxHiddenField_CustomerId_ValueChanged" />
