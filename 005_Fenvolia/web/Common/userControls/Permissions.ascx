@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.Permissions" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:HiddenField ID="uxHiddenField_IsAssetManagementLicense" runat="server" />
-<telerik:RadTreeView ID="PermissionsTree" runat="server" />
+<telerik:RadTreeView ID="PermissionsTree" runat="server"><Nodes><telerik:RadTreeNode Text="Permissions" Expanded="true"><Nodes><telerik:RadTreeNode Text="Incidents" Selected="true" /><telerik:RadTreeNode Text="Problems" /><telerik:RadTreeNode Text="Changes" /><telerik:RadTreeNode Text="Customers" /><telerik:RadTreeNode Text="Assets" /><telerik:RadTreeNode Text="Purchasing" /><telerik:RadTreeNode Text="Service Contracts" /><telerik:RadTreeNode Text="Configuration Items" /><telerik:RadTreeNode Text="Knowledge" /><telerik:RadTreeNode Text="Licensing" /><telerik:RadTreeNode Text="Reports" /><telerik:RadTreeNode Text="Archives" /><telerik:RadTreeNode Text="FAQs" /><telerik:RadTreeNode Text="Headlines" /><telerik:RadTreeNode Text="Surveys" /></Nodes></telerik:RadTreeNode></Nodes></telerik:RadTreeView>
 <input type="checkbox" id="cbIncReader" runat="server" />
 <asp:ListBox ID="lbIncReader" runat="server" />
 <input type="checkbox" id="cbIncAuthor" runat="server" />

@@ -14,7 +14,7 @@
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
 <asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Groups" /><telerik:RadTab Text="Permissions" /><telerik:RadTab Text="Skills" /><telerik:RadTab Text="Vendor Products" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewVendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:TextBox ID="tbFName" runat="server" />
 <asp:TextBox ID="tbPhone" runat="server" />
@@ -55,7 +55,7 @@
 <div id="idDeleteButton" runat="server"></div>
 <input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" OnServerClick="btnApplyPermissions_OnClick" />
 <input type="hidden" id="temp" runat="server" />
-<asp:ListBox ID="lbGroupIn" runat="server" />
+<asp:ListBox ID="lbGroupIn" runat="server" SelectionMode="Multiple" />
 <asp:TextBox ID="tbGroupPrimaryId" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
