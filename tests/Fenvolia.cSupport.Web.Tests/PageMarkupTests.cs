@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Fenvolia.cSupport.Web.Tests
+{
+	/// <summary>
+	/// The markup of the licensed work-item pages, their dialogs and controls against what their code
+	/// reads from it: a licensed page ends at the licence check before it renders, so these hold the
+	/// rules that made the pages answer with an error behind it (tabs read by position, list items and
+	/// tree nodes found by text or value, grid columns, keys and template controls, data source
+	/// parameters, server handlers named in markup, and the defaults and nesting the code relies on).
+	/// </summary>
+	public class PageMarkupTests
+	{
+		private static readonly Assembly WebAssembly = typeof(Fenvolia.cSupport.Web.UI.LicensedPageBase).Assembly;
+
+		private static string Markup(string path)
+		{
+			return File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", path));
+		}
+
+		/// <summary>A code-behind file, or every class file of a folder, under 005_Fenvolia/src.</summary>
+		private static string Code(string path)
+		{
+			string full = Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", path);
+			return Directory.Exists(full) ? string.Concat(Directory.GetFiles(full, "*.cs").Select(File.ReadAllText)) : File.ReadAllText(full);
+		}
+
+		/// <summary>The element whose ID is given, from its opening tag to its closing tag.</summary>
+		private static string Element(string markup, string id)
+		{
+			Match open = Regex.Match(markup, "<([\\w:]+)[^>]*\\b[iI][dD]=\"" + id + "\"[^>]*?(/?)>");
+			Assert.True(open.Success, id + " is not in the markup");
+			if (open.Groups[2].Value == "/")
+			{
+				return open.Value;
+			}
+			string close = "</" + open.Groups[1].Value + ">";
+			int end = markup.IndexOf(close, open.Index, StringComparison.OrdinalIgnoreCase);
+			return markup.Substring(open.Index, end + close.Length - open.Index);
+		}
+
+		private static string Attribute(string tag, string name)
+		{
+			Match value = Regex.Match(tag.Substring(0, tag.IndexOf('>') + 1), "\\b" + name + "=\"([^\"]*)\"", RegexOptions.IgnoreCase);
+			return value.Success ? value.Groups[1].Value : null;
+		}
+
+		[Theory]
+		[InlineData("Incident/Default.aspx", "cSupport/Web/UI/IncidentPages")]
+		[InlineData("Customer/Default.aspx", "cSupport/Web/UI/CustomerPages")]
+		[InlineData("Company/Default.aspx", "cSupport/Web/UI/CompanyPages")]
+		[InlineData("Change/Default.aspx", "cSupport/Web/UI/ChangePages")]
+		[InlineData("Problem/Default.aspx", "cSupport/Web/UI/ProblemPages")]
+		[InlineData("Purchase/Default.aspx", "cSupport/Web/UI/PurchasePages")]
+		[InlineData("ServiceContract/Default.aspx", "cSupport/Web/UI/ServiceContractPages")]
+		[InlineData("Incident/dialogs/DataOverride.aspx", "cSupport/Web/UI/IncidentPages/Dialogs/DataOverride.aspx.cs")]
+		[InlineData("Change/dialogs/DataOverrideChange.aspx", "cSupport/Web/UI/ChangePages/Dialogs/DataOverrideChange.aspx.cs")]
+		[InlineData("Problem/dialogs/DataOverrideProblem.aspx", "cSupport/Web/UI/ProblemPages/Dialogs/DataOverrideProblem.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "cSupport/Web/Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx.cs")]
+		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
+		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
+		{
+			string markup = Markup(page), source = Code(code);
+
+			// Each tab strip shows one tab per view of its multi-page, and holds every tab its code reads by position or text.
+			foreach (Match strip in Regex.Matches(markup, "<telerik:RadTabStrip ID=\"(\\w+)\""))
+			{
+				string tabs = Element(markup, strip.Groups[1].Value);
+				Assert.Equal(Regex.Matches(Element(markup, Attribute(tabs, "MultiPageID")), "<telerik:RadPageView ").Count, Regex.Matches(tabs, "<telerik:RadTab ").Count);
+			}
+			foreach (var read in Regex.Matches(source, "(\\w+)\\.Tabs\\[(\\d+)\\]").Cast<Match>().GroupBy(m => m.Groups[1].Value, m => int.Parse(m.Groups[2].Value)))
+			{
+				Assert.True(Regex.Matches(Element(markup, read.Key), "<telerik:RadTab ").Count > read.Max(), page + ": " + read.Key + ".Tabs[" + read.Max() + "]");
+			}
+			foreach (Match found in Regex.Matches(source, "(\\w+)\\.Tabs\\.FindTabByText\\(\"([^\"]+)\"\\)"))
+			{
+				Assert.Contains("<telerik:RadTab Text=\"" + found.Groups[2].Value + "\"", Element(markup, found.Groups[1].Value));
+			}
+
+			// List items and tree nodes that the code finds by a written text or value.
+			foreach (Match found in Regex.Matches(source, "(\\w+)\\.Items\\.FindBy(Text|Value)\\(\"([^\"]+)\"\\)"))
+			{
+				Assert.Matches("<asp:ListItem[^>]*\\b" + found.Groups[2].Value + "=\"" + Regex.Escape(found.Groups[3].Value) + "\"", Element(markup, found.Groups[1].Value));
+			}
+			foreach (Match found in Regex.Matches(source, "(\\w+)\\.Nodes\\[0\\]\\.Nodes\\.FindNodeByText\\(\"([^\"]+)\"\\)"))
+			{
+				Assert.Contains("<telerik:RadTreeNode Text=\"" + found.Groups[2].Value + "\"", Element(markup, found.Groups[1].Value));
+			}
+
+			// The server handlers that the markup names are methods of the class it inherits.
+			Type type = WebAssembly.GetType(Regex.Match(markup, "Inherits=\"([\\w.]+)\"").Groups[1].Value, true);
+			foreach (Match handler in Regex.Matches(markup, "\\b(?:On\\w+|onserverclick)=\"(\\w+)\"", RegexOptions.IgnoreCase).Cast<Match>().Where(m => !m.Value.StartsWith("OnClient")))
+			{
+				Assert.NotNull(type.GetMethod(handler.Groups[1].Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic));
+			}
+		}
+
+		[Theory]
+		[InlineData("Common/userControls/AssetViewer.ascx", "cSupport/Web/Common/userControls/AssetViewer.ascx.cs")]
+		[InlineData("Common/userControls/ConfigurationItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/ConfigurationItemSelect.ascx.cs")]
+		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/PurchaseProductViewer.ascx.cs")]
+		[InlineData("Common/userControls/WorkItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/WorkItemSelect.ascx.cs")]
+		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
+		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
+		{
+			string markup = Markup(control), source = Code(code);
+
+			// FenvoliaGridView puts its row selector before the declared columns; a RemoveAt shifts the later ones down.
+			foreach (var read in Regex.Matches(source, "(\\w+)\\.Columns\\[(\\d+)\\]").Cast<Match>().GroupBy(m => m.Groups[1].Value, m => int.Parse(m.Groups[2].Value)))
+			{
+				string grid = Element(markup, read.Key);
+				int columns = 1 + Regex.Matches(grid, "<asp:\\w+Field ").Count - (source.Contains(read.Key + ".Columns.RemoveAt(") ? 1 : 0);
+				Assert.True(columns > read.Max(), control + ": " + read.Key + ".Columns[" + read.Max() + "]");
+			}
+			foreach (Match key in Regex.Matches(source, "\\.DataKeys\\[[^\\]]+\\]\\[\"(\\w+)\"\\]"))
+			{
+				Assert.Matches("DataKeyNames=\"[^\"]*\\b" + key.Groups[1].Value + "\\b", markup);
+			}
+			foreach (Match found in Regex.Matches(source, "FindControl\\(\"(\\w+)\"\\)"))
+			{
+				Assert.Matches("\\b[iI][dD]=\"" + found.Groups[1].Value + "\"", markup);
+			}
+
+			// Each parameter of the data source's methods comes from the markup, the Selecting handler or the paging and sorting.
+			foreach (Match source2 in Regex.Matches(markup, "<asp:ObjectDataSource ID=\"(\\w+)\""))
+			{
+				string dataSource = Element(markup, source2.Groups[1].Value);
+				var supplied = new HashSet<string>(Regex.Matches(dataSource, "Parameter Name=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value)) { "sortExpression", "maximumRows", "startRowIndex" };
+				supplied.UnionWith(Regex.Matches(source, "InputParameters\\.Add\\(\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+				Type type = WebAssembly.GetType(Attribute(dataSource, "TypeName"), true);
+				foreach (string method in new[] { Attribute(dataSource, "SelectMethod"), Attribute(dataSource, "SelectCountMethod") }.Where(m => m != null))
+				{
+					Assert.Empty(type.GetMethod(method).GetParameters().Select(p => p.Name).Except(supplied));
+				}
+			}
+		}
+
+		[Theory]
+		// Parsed with bool.Parse before any code sets them.
+		[InlineData("Purchase/Default.aspx", "uxHiddenField_AllReceived", "Value", "false")]
+		[InlineData("Purchase/Default.aspx", "uxHiddenField_ClosePurchase", "Value", "false")]
+		[InlineData("Customer/Default.aspx", "txtApplyGroups", "value", "false")]
+		[InlineData("Common/userControls/WorkItemAttachments.ascx", "uxHiddenField_ReadOnly", "Value", "false")]
+		[InlineData("Incident/dialogs/DataOverride.aspx", "txtSaveAndClose", "value", "false")]
+		// Shown by the code only while the item waits for approval.
+		[InlineData("Change/Default.aspx", "uxTableRow_ApprovalActions", "visible", "false")]
+		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions", "visible", "false")]
+		// The code selects several of its items; the picker of several contracts selects several rows.
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "lbGroupIn", "SelectionMode", "Multiple")]
+		[InlineData("Common/dialogs/MultipleServiceContractSelect.aspx", "uxServiceContractSelect", "MultipleSelect", "true")]
+		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
+		{
+			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
+		}
+
+		[Theory]
+		[InlineData("Incident/Default.aspx", "uxTableRow_ApprovalNotificationBar")]
+		[InlineData("Change/Default.aspx", "uxTableRow_ApprovalActions")]
+		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions")]
+		public void ApproverPickerStandsInTheApprovalBarThatHidesIt(string page, string bar)
+		{
+			// A postback reads the picker's choice whenever the picker is visible.
+			Assert.Contains("ID=\"uxDropDownList_CurrentApprovers\"", Element(Markup(page), bar));
+		}
+	}
+}
