@@ -53,7 +53,7 @@
 <asp:Label ID="Label1" runat="server" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" value="false" />
-<input type="button" id="btnSubmit" runat="server" value="Submit" onserverclick="btnSubmit_Click" />
+<input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <input type="hidden" id="txtPreStatus" runat="server" />
