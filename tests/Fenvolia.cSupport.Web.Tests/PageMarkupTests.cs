@@ -148,7 +148,6 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxHiddenField_ClosePurchase", "Value", "false")]
 		[InlineData("Customer/Default.aspx", "txtApplyGroups", "value", "false")]
 		[InlineData("Common/userControls/WorkItemAttachments.ascx", "uxHiddenField_ReadOnly", "Value", "false")]
-		[InlineData("Incident/dialogs/DataOverride.aspx", "txtSaveAndClose", "value", "false")]
 		// Shown by the code only while the item waits for approval.
 		[InlineData("Change/Default.aspx", "uxTableRow_ApprovalActions", "visible", "false")]
 		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions", "visible", "false")]

@@ -52,7 +52,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <asp:Label ID="Label1" runat="server" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<input type="hidden" id="txtSaveAndClose" runat="server" value="false" />
+<input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
