@@ -68,14 +68,13 @@
 <div id="uxToolbar_NewAssetScan" runat="server"></div>
 <div id="uxToolbar_NewCorrespondence" runat="server"></div>
 <table><tr id="uxTableRow_ServiceContractNotification" runat="server"><td></td></tr></table>
-<table><tr id="uxTableRow_ApprovalActions" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_ApprovalActions" runat="server" visible="false"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
-<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -128,7 +127,7 @@
 <asp:Label ID="uxLabel_Authorizer" runat="server" />
 <asp:Label ID="uxLabel_AuthorizedValue" runat="server" />
 <asp:Label ID="uxLabel_AuthorizerValue" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Reason" runat="server" />
@@ -152,7 +151,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />

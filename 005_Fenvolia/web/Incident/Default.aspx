@@ -59,14 +59,13 @@
 <table><tr id="uxTableRow_ServiceContractNotification" runat="server"><td></td></tr></table>
 <table><tr id="acknowledgmentBar" runat="server"><td></td></tr></table>
 <asp:Button ID="uxButton_AcknowledgeIncident" runat="server" OnClick="uxButton_AcknowledgeIncident_Click" Text="Acknowledge Incident" />
-<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
-<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -123,7 +122,7 @@
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Description" runat="server" />
@@ -143,7 +142,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="Head1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />

@@ -44,14 +44,13 @@
 <div id="uxToolbar_UseTemplate" runat="server"></div>
 <div id="uxToolbar_SelectAsset" runat="server"></div>
 <div id="uxToolbar_NewCorrespondence" runat="server"></div>
-<table id="uxTable_ApprovalActions" runat="server"></table>
+<table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
-<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -82,7 +81,7 @@
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Approval Graph" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="uxLabel_Comments" runat="server" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
@@ -98,7 +97,7 @@
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
@@ -169,8 +168,8 @@
 <asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_AllReceived" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ClosePurchase" runat="server" />
+<asp:HiddenField ID="uxHiddenField_AllReceived" runat="server" Value="false" />
+<asp:HiddenField ID="uxHiddenField_ClosePurchase" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" OnValueChanged="uxHiddenField_TemplateId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_LineItemCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
