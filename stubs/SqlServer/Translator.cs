@@ -246,6 +246,8 @@ sealed class Tr
 		string args = string.Join(", ", a), over = fc.OverClause != null ? " " + Generic(fc.OverClause) : "";
 		if (fc.CallTarget is MultiPartIdentifierCallTarget udt && E.Function(udt.MultiPartIdentifier.Count >= 2 ? udt.MultiPartIdentifier.Identifiers[0].Value : null, name) is { ReturnType: ScalarFunctionReturnType } sf)
 			return ScalarUdf(sf, ps);
+		if (fc.CallTarget != null && name is "value" or "exist" && ps.Count == (name == "value" ? 2 : 1) && ps.All(p => p is StringLiteral))
+			return XmlMethod(name, fc.CallTarget, ps);
 		if (fc.CallTarget != null)
 		{
 			if (fc.CallTarget is MultiPartIdentifierCallTarget mt && mt.MultiPartIdentifier.Count >= 2)
@@ -280,10 +282,21 @@ sealed class Tr
 		return name == "count" ? "CAST(" + r + over + " AS integer)" : r + over;
 	}
 
-	string Cast(DataTypeReference dt, string e)
+	string Cast(DataTypeReference dt, string e) => Cast(TType.Of(dt), e);
+
+	static string Cast(TType t, string e) => t.N == "bit" ? $"_tsql.tobit({e})" : $"CAST({e} AS {t.PgCast})";
+
+	/// <summary>
+	/// The xml type's methods on a column or expression, whose text is kept as a string here: value(XPath, type) gives the
+	/// first node the XPath selects as that type, NULL when it selects none; exist(XPath) gives 1 when it selects a node, else 0.
+	/// An empty string is an empty document, as SQL Server's xml holds it.
+	/// </summary>
+	string XmlMethod(string name, CallTarget target, IList<ScalarExpression> ps)
 	{
-		var t = TType.Of(dt);
-		return t.N == "bit" ? $"_tsql.tobit({e})" : $"CAST({e} AS {t.PgCast})";
+		var x = target is MultiPartIdentifierCallTarget m ? Parts(m.MultiPartIdentifier) : R(((ExpressionCallTarget)target).Expression);
+		string doc = $"CAST(nullif(CAST({x} AS text), '') AS xml)", path = R(ps[0]);
+		if (name == "exist") return $"_tsql.tobit(xpath_exists({path}, {doc}))";
+		return Cast(TType.Of(((StringLiteral)ps[1]).Value), $"(xpath({path}, {doc}))[1]::text");
 	}
 
 	string Convert(DataTypeReference dt, ScalarExpression p, ScalarExpression style)

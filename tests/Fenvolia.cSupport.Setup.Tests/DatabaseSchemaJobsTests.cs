@@ -147,6 +147,26 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void The_service_catalog_lists_the_workflow_template_that_a_definition_names_first()
+		{
+			string tag = Tag();
+			int first = NewId("INSERT INTO CHANGE_TEMPLATES (NAME, IS_WORKFLOW_TEMPLATE) VALUES (@p0, 1)", "First " + tag);
+			int later = NewId("INSERT INTO CHANGE_TEMPLATES (NAME, IS_WORKFLOW_TEMPLATE) VALUES (@p0, 1)", "Later " + tag);
+			ChangeWorkflowHierarchy workflow = new ChangeWorkflowHierarchy();
+			workflow.Items.Add(new WorkflowItem { Name = "Order", TemplateId = first });
+			workflow.Items.Add(new WorkflowItem { Name = "Install", TemplateId = later });
+			Scalar("INSERT INTO CHANGE_WORKFLOW_DEFINITIONS (WORKFLOW) VALUES (@p0); INSERT INTO CHANGE_WORKFLOW_DEFINITIONS (WORKFLOW) VALUES (N'<ChangeWorkflowHierarchy />')", workflow.Serialize());
+
+			// As ServiceCatalogPage loads its change template list when change management is on.
+			ChangeTemplateLoadSpan loadSpan = new ChangeTemplateLoadSpan();
+			loadSpan.Name.Load = true;
+			List<string> names = ChangeTemplateCollectionService.GetWorkflowTemplates(loadSpan).Cast<ChangeTemplate>().Select(t => t.Name).ToList();
+
+			Assert.Contains("First " + tag, names);
+			Assert.DoesNotContain("Later " + tag, names);
+		}
+
+		[Fact]
 		public void A_view_made_the_default_of_a_reps_dashboard_is_kept_there()
 		{
 			int dashboard = NewId("INSERT INTO DASHBOARDS (NAME, TEAM_DASHBOARD, IS_VIEW_TAB, IS_DEFAULT, ID_AUTHOR) VALUES (@p0, 0, 1, 0, 1)", "View " + Tag());
