@@ -71,6 +71,21 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void An_incidents_assets_are_listed_with_the_units_it_uses()
+		{
+			string tag = Tag();
+			int incident = NewId("INSERT INTO INCIDENTS (NUMBER, DT_CREATED) VALUES (@p0, GETDATE())", "I" + tag);
+			int asset = NewId("INSERT INTO ASSET (NAME) VALUES (@p0)", "Toner " + tag);
+			Scalar("INSERT INTO INCIDENT_ASSETS (ID_INCIDENT, ID_ASSET, UNIT_COUNT) VALUES (@p0, @p1, 2.5)", incident, asset);
+			AssetLoadSpan span = new AssetLoadSpan();
+			span.Name.Load = true;
+
+			Asset used = AssetCollectionService.GetAssetsForWorkItem(new Incident(incident, new IncidentLoadSpan(false)), span).Cast<Asset>().Single();
+
+			Assert.Equal(2.5m, used.WorkItemItemCount);
+		}
+
+		[Fact]
 		public void The_images_page_opens_the_root_folder()
 		{
 			ImageDataLoadSpan span = new ImageDataLoadSpan(true);
