@@ -192,6 +192,10 @@ namespace Telerik.Web.UI
 				"function radShowMenu(e,id,target){var m=document.getElementById(id);if(!m)return true;m.setAttribute('data-target',target||'');" +
 				"m.style.position='absolute';m.style.left=e.pageX+'px';m.style.top=e.pageY+'px';m.style.display='block';" +
 				"setTimeout(function(){document.addEventListener('click',function h(){m.style.display='none';document.removeEventListener('click',h);});},0);return false;}", true);
+			// $find(ClientID) answers the context menu's client object: show(e) opens it where the user clicked.
+			Page.ClientScript.RegisterStartupScript(typeof(RadContextMenu), "find",
+				"(function(){var f=window.$find;window.$find=function(id){var m=document.getElementById(id);" +
+				"if(!m||!m.hasAttribute('data-target'))return f?f.apply(this,arguments):null;return {get_id:function(){return id},show:function(e){return radShowMenu(e,id,'')}};};})();", true);
 			var script = new System.Text.StringBuilder();
 			foreach (ContextMenuTargetBase t in targets)
 			{
@@ -209,6 +213,7 @@ namespace Telerik.Web.UI
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
 		{
 			writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
+			writer.AddAttribute("data-target", "");
 			base.AddAttributesToRender(writer);
 		}
 	}

@@ -6,7 +6,8 @@
 // Shows a context menu (its client ID) where the user clicked, instead of posting back.
 function showMenu(e, menuId) {
 	if (e.preventDefault) { e.preventDefault(); }
-	return radShowMenu(e, menuId, '');
+	$find(menuId).show(e);
+	return false;
 }
 
 (function () {
