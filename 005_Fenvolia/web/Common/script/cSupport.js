@@ -784,6 +784,41 @@
 	// the uploaded image's address goes to the editor that opened it.
 	window.getRadWindow = function () { return { BrowserWindow: window.opener || window.parent, close: function () { window.close(); } }; };
 	window.finishInsert = function (url) { toOpener(arguments); window.close(); };
+	// The rep desktop's pages that have no script of their own: the dock's component pages (the
+	// knowledge search, the chart viewer), the chart designer, the view's search dialog.
+	// A dock's Configure command (TableDesktopContainer's toggleConfig_<component>) calls configure
+	// on its component's page: the page's Configuration button shows or hides its settings panel.
+	document.configure = function () { element('uxButton_Configuration').click(); };
+	// A knowledge entry found by the knowledge search component opens in its own window.
+	window.openKnowledge = window.openKBEntry;
+	// A column or point of the chart (its index in aspNetChartClickThruValues, the chart's labels)
+	// opens the chart's view filtered to it: the counted column, the label (commas as ":|:", and
+	// encoded twice, as QueryViewer decodes it once more) and the date part.
+	window.onAspNetChartClick = function (index) {
+		return window.open(cSupportRoot + 'Desktop/ComponentPages/QueryViewer.aspx?FullScreen=true&QueryId=' + encodeURIComponent(field('uxHiddenField_QueryId')) +
+			'&ChartFilterColumn=' + encodeURIComponent(field('uxHiddenField_ChartFilterColumn')) +
+			'&ChartFilterValue=' + encodeURIComponent(encodeURIComponent(String(aspNetChartClickThruValues[index]).replace(/,/g, ':|:'))) +
+			'&DatePart=' + encodeURIComponent(field('uxHiddenField_DatePart')));
+	};
+	// A chart's or gauge's Silverlight plug-in has loaded: the chart viewer needs no postback to show
+	// it (uxHiddenField_NeedsSilverlightPostBack). Without the plug-in the browser shows the
+	// page's SilverlightNotInstalledTemplate, whose link calls disableSilverlightCharts: the
+	// page's own button turns the rep's Silverlight charts off and shows the charts again.
+	window.onVisifireLoad = window.onGaugeLoad = function () {
+		var needed = element('uxHiddenField_NeedsSilverlightPostBack');
+		if (needed) { needed.value = 'false'; }
+	};
+	window.disableSilverlightCharts = function () { element('uxButton_DisableSilverlightCharts').click(); };
+	// The view's search dialog (SearchView.aspx) hands its search (txtSQLQuery) and whether it
+	// searches within the results to the dashboard's fields, whose change runs the search.
+	window.returnSearch = function () {
+		var o = window.opener, within = element('chkSearchWithinResults');
+		var d = o.document, filter = d.querySelector('[id$="uxHiddenField_AdvancedSearchFilter"]');
+		d.querySelector('[id$="uxHiddenField_SearchWithinResults"]').value = within && within.checked ? 'true' : 'false';
+		filter.value = field('txtSQLQuery');
+		if (o.__doPostBack) { o.__doPostBack(filter.name, ''); } else { d.forms[0].submit(); }
+		window.close();
+	};
 })();
 // The controls without a script of their own: CustomFields (its hyperlink fields), Permissions
 // (its report choices).
@@ -819,44 +854,3 @@ var Permissions = {
 		for (var i = 0; i < choices.length; i++) { choices[i].disabled = !viewer.checked; }
 	}
 };
-
-
-// The rep desktop's pages that have no script of their own: the dock's component pages (the
-// knowledge search, the chart viewer), the chart designer, the view's search dialog.
-(function () {
-	function element(id) { return document.getElementById(id) || document.querySelector('[id$="' + id + '"]'); }
-	function value(id) { var el = element(id); return el ? el.value : ''; }
-	// A dock's Configure command (TableDesktopContainer's toggleConfig_<component>) calls configure
-	// on its component's page: the page's Configuration button shows or hides its settings panel.
-	document.configure = function () { element('uxButton_Configuration').click(); };
-	// A knowledge entry found by the knowledge search component opens in its own window.
-	window.openKnowledge = window.openKBEntry;
-	// A column or point of the chart (its index in aspNetChartClickThruValues, the chart's labels)
-	// opens the chart's view filtered to it: the counted column, the label (commas as ":|:", and
-	// encoded twice, as QueryViewer decodes it once more) and the date part.
-	window.onAspNetChartClick = function (index) {
-		return window.open(cSupportRoot + 'Desktop/ComponentPages/QueryViewer.aspx?FullScreen=true&QueryId=' + encodeURIComponent(value('uxHiddenField_QueryId')) +
-			'&ChartFilterColumn=' + encodeURIComponent(value('uxHiddenField_ChartFilterColumn')) +
-			'&ChartFilterValue=' + encodeURIComponent(encodeURIComponent(String(aspNetChartClickThruValues[index]).replace(/,/g, ':|:'))) +
-			'&DatePart=' + encodeURIComponent(value('uxHiddenField_DatePart')));
-	};
-	// A chart's or gauge's Silverlight plug-in has loaded: the chart viewer needs no postback to show
-	// it (uxHiddenField_NeedsSilverlightPostBack). Without the plug-in the browser shows the
-	// page's SilverlightNotInstalledTemplate, whose link calls disableSilverlightCharts: the
-	// page's own button turns the rep's Silverlight charts off and shows the charts again.
-	window.onVisifireLoad = window.onGaugeLoad = function () {
-		var field = element('uxHiddenField_NeedsSilverlightPostBack');
-		if (field) { field.value = 'false'; }
-	};
-	window.disableSilverlightCharts = function () { element('uxButton_DisableSilverlightCharts').click(); };
-	// The view's search dialog (SearchView.aspx) hands its search (txtSQLQuery) and whether it
-	// searches within the results to the dashboard's fields, whose change runs the search.
-	window.returnSearch = function () {
-		var o = window.opener, within = element('chkSearchWithinResults');
-		var d = o.document, filter = d.querySelector('[id$="uxHiddenField_AdvancedSearchFilter"]');
-		d.querySelector('[id$="uxHiddenField_SearchWithinResults"]').value = within && within.checked ? 'true' : 'false';
-		filter.value = value('txtSQLQuery');
-		if (o.__doPostBack) { o.__doPostBack(filter.name, ''); } else { d.forms[0].submit(); }
-		window.close();
-	};
-})();
