@@ -121,7 +121,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		[Fact]
-		public void SignInGivesTheRepTheModuleRolesOfHisPermissions()
+		public void SignInGivesTheRepTheModuleRolesOfHisPermissionsAndTheAdministratorHisRole()
 		{
 			AuthorizationRoles roles = new AuthorizationRoles();
 			roles.Add(ModuleRoleTypes.Incidents);
@@ -135,7 +135,8 @@ namespace Fenvolia.cSupport.Web.Tests
 			FormsAuthenticationTicket ticket = Utilities.UpdateAuthenticationCookie(this.database.AdministratorId, response, FormsAuthentication.FormsCookieName);
 
 			Assert.Equal(this.database.AdministratorId.ToString(), ticket.Name);
-			Assert.Equal(new[] { ((int)ModuleRoleTypes.Incidents).ToString(), ((int)ModuleRoleTypes.Problems).ToString() }, ticket.UserData.Split(','));
+			// The seeded admin (IS_ADMIN) also carries the role that CurrentRepProxyService.IsAdmin asks for.
+			Assert.Equal(new[] { ((int)ModuleRoleTypes.Incidents).ToString(), ((int)ModuleRoleTypes.Problems).ToString(), "cSupport_Admin" }, ticket.UserData.Split(','));
 			// The cookie that the browser carries back holds the same ticket, which Global reads on each request.
 			FormsAuthenticationTicket carried = FormsAuthentication.Decrypt(response.Cookies[FormsAuthentication.FormsCookieName].Value);
 			Assert.Equal(ticket.Name, carried.Name);

@@ -57,17 +57,24 @@ namespace Fenvolia.cSupport.Web
         /// <summary>
         /// Issues the authentication ticket of a representative: its name is the rep's identifier
         /// and its user data the rep's roles, comma-separated, which Application_AuthenticateRequest
-        /// turns into the request's principal. The ticket is written to the named cookie.
+        /// turns into the request's principal, and for an administrator (IS_ADMIN) the role
+        /// cSupport_Admin that CurrentRepProxyService.IsAdmin asks for. The ticket is written to the named cookie.
         /// </summary>
         public static FormsAuthenticationTicket UpdateAuthenticationCookie(int repId, HttpResponse response, string cookieName)
         {
             SupportRepresentativeLoadSpan loadSpan = new SupportRepresentativeLoadSpan(false);
             loadSpan.Roles.Load = true;
+            loadSpan.IsAdministrator.Load = true;
             SupportRepresentative rep = SupportRepresentativeService.Get(repId, loadSpan);
+            string roles = rep.Roles.GetRolesString(',');
+            if (rep.IsAdministrator)
+            {
+                roles = roles.Length == 0 ? "cSupport_Admin" : roles + ",cSupport_Admin";
+            }
 
             DateTime issued = DateTime.Now;
             FormsAuthenticationTicket ticket = new FormsAuthenticationTicket(1, repId.ToString(), issued,
-                issued.Add(FormsAuthentication.Timeout), false, rep.Roles.GetRolesString(','), FormsAuthentication.FormsCookiePath);
+                issued.Add(FormsAuthentication.Timeout), false, roles, FormsAuthentication.FormsCookiePath);
 
             HttpCookie cookie = new HttpCookie(cookieName, FormsAuthentication.Encrypt(ticket));
             cookie.Path = FormsAuthentication.FormsCookiePath;
