@@ -71,7 +71,7 @@ sealed class Tr
 			case VariableReference v: return Bind(v.Name);
 			case GlobalVariableExpression g: return Bind(g.Name);
 			case StringLiteral s: return Lit(s.Value);
-			case NullLiteral: return "NULL";
+			case NullLiteral n: return _nullTypes != null && _nullTypes.TryGetValue(n, out var nt) ? "CAST(NULL AS " + nt + ")" : "NULL";
 			case DefaultLiteral: return "DEFAULT";
 			case BinaryLiteral b: return "'\\x" + b.Value[2..] + "'::bytea";
 			case MoneyLiteral m: return m.Value.TrimStart('$');
@@ -89,6 +89,7 @@ sealed class Tr
 			case ExpressionWithSortOrder o: return R(o.Expression) + (o.SortOrder == SortOrder.Descending ? " DESC NULLS LAST" : " NULLS FIRST");
 			case BinaryExpression be when be.BinaryExpressionType == BinaryExpressionType.BitwiseXor: return $"({R(be.FirstExpression)} # {R(be.SecondExpression)})";
 			case QuerySpecification q: return Query(q);
+			case BinaryQueryExpression bq: TypeNulls(bq); return Generic(bq);
 			case SelectStatement s: return Select(s);
 			case SelectScalarExpression se: return SelectElem(se);
 			case SelectStarExpression ss: return ss.Qualifier == null ? "*" : Q(ss.Qualifier.Identifiers.Last().Value) + ".*";
@@ -365,14 +366,47 @@ sealed class Tr
 	/// <summary>ISNULL has the type of its first argument: bit or tinyint when that is a column of one (of a table of the FROM).</summary>
 	string IsNullDomain(FunctionCall fc)
 	{
-		if (_from == null || fc.Parameters.Count == 0 || fc.Parameters[0] is not ColumnReferenceExpression { ColumnType: ColumnType.Regular } c) return null;
+		if (fc.Parameters.Count == 0 || fc.Parameters[0] is not ColumnReferenceExpression c) return null;
+		return ColType(c, _from) is var t && t is "tbit" or "ttinyint" ? t : null;
+	}
+
+	/// <summary>The type of a column that a query names, from the tables of its FROM; null when it names none of theirs.</summary>
+	string ColType(ColumnReferenceExpression c, FromClause from)
+	{
+		if (from == null || c.ColumnType != ColumnType.Regular) return null;
 		var ids = c.MultiPartIdentifier.Identifiers;
 		string qual = ids.Count > 1 ? ids[^2].Value : null;
-		foreach (var r in Flatten(_from.TableReferences).OfType<NamedTableReference>())
+		foreach (var r in Flatten(from.TableReferences).OfType<NamedTableReference>())
 			if (qual == null || qual.Equals(r.Alias?.Value ?? r.SchemaObject.BaseIdentifier.Value, StringComparison.OrdinalIgnoreCase))
-				if (E.ColumnType(Obj(r.SchemaObject), Pg(ids[^1].Value)) is var t && t is "tbit" or "ttinyint") return t;
+				if (E.ColumnType(Obj(r.SchemaObject), Pg(ids[^1].Value)) is { } t) return t;
 		return null;
 	}
+
+	/// <summary>
+	/// SQL Server types a bare NULL of a UNION's branch from the other branches; PostgreSQL types the branches pair by
+	/// pair and makes two NULLs text. Each bare NULL is cast to the type of a column that another branch names there.
+	/// </summary>
+	void TypeNulls(BinaryQueryExpression bq)
+	{
+		var specs = new List<QuerySpecification>();
+		void Walk(QueryExpression q)
+		{
+			if (q is BinaryQueryExpression b) { Walk(b.FirstQueryExpression); Walk(b.SecondQueryExpression); }
+			else if (q is QueryParenthesisExpression p) Walk(p.QueryExpression);
+			else if (q is QuerySpecification qs) specs.Add(qs);
+		}
+		Walk(bq);
+		if (specs.Any(q => q.SelectElements.Any(e => e is not SelectScalarExpression))) return;
+		for (int i = 0; i < specs.Min(q => q.SelectElements.Count); i++)
+		{
+			var exprs = specs.Select(q => (((SelectScalarExpression)q.SelectElements[i]).Expression, q.FromClause)).ToList();
+			var type = exprs.Select(x => x.Expression is ColumnReferenceExpression c ? ColType(c, x.FromClause) : null).FirstOrDefault(t => t != null);
+			if (type == null) continue;
+			foreach (var (e, _) in exprs)
+				if (e is NullLiteral n) (_nullTypes ??= new())[n] = Q(type);
+		}
+	}
+	Dictionary<NullLiteral, string> _nullTypes;
 
 	// ---- data changes
 	public string Target(TableReference t) => t switch

@@ -192,6 +192,140 @@ namespace Fenvolia.cSupport.Setup.Tests
 			Assert.Equal(42, Convert.ToInt32(Scalar("SELECT ID_QUERY FROM REP_DASHBOARDS WHERE ID_REP = 1 AND ID_DASHBOARD = @p0", dashboard)));
 		}
 
+		[Fact]
+		public void A_new_change_or_problem_takes_the_seeded_default_mapping_change_type_and_agreement()
+		{
+			// As UrgencyImpactPrioritySelect reads the default mappings, the change page its default type, and the change notifications the agreement.
+			UrgencyImpactMapping mapping = UrgencyImpactMappingService.Get(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Change.DefaultMapping.Identifier, new UrgencyImpactMappingLoadSpan(true));
+
+			Assert.Equal(IncidentPriority.Medium, (int)mapping.Priority);
+			Assert.Equal(mapping.Identifier, Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Problem.DefaultMapping.Identifier);
+			Assert.Equal(mapping.Identifier, Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Features.DefaultMapping.Identifier);
+			Assert.Equal("Normal", CustomChangeTypeService.Get(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Change.DefaultChangeType.Identifier, new CustomChangeTypeLoadSpan(true)).Label);
+			Assert.Equal("Default", ServiceLevelAgreementService.Get(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Change.DefaultSla.Identifier, new ServiceLevelAgreementLoadSpan(true)).Name);
+		}
+
+		[Fact]
+		public void A_location_opens_with_its_members_and_the_other_reps_by_name()
+		{
+			int location = NewId("INSERT INTO LOCATIONS (LOCATION_NAME, PENDING_DELETION) VALUES (@p0, 0)", "Branch " + Tag());
+			Scalar("INSERT INTO LOCATION_MEMBERS (ID_LOCATION, ID_REP) VALUES (@p0, 1)", location);
+
+			using (Fenvolia.cSupport.Data.Proxy.LocationProxyService locations = new Fenvolia.cSupport.Data.Proxy.LocationProxyService())
+			{
+				Assert.Equal("c.Support Administrator", locations.GetLocationMembers(location).Tables[0].Rows.Cast<System.Data.DataRow>().Single(r => Convert.ToInt32(r["ID"]) == 1)["FULL_NAME"]);
+				Assert.DoesNotContain(locations.GetLocationNonMembers(location).Tables[0].Rows.Cast<System.Data.DataRow>(), r => Convert.ToInt32(r["ID"]) == 1);
+			}
+		}
+
+		[Fact]
+		public void The_default_support_center_stays_and_another_is_deleted()
+		{
+			int center = NewId("INSERT INTO SUPPORT_CENTERS (SUPPORT_CENTER_NAME, IS_DEFAULT) VALUES (@p0, 0)", "Night " + Tag());
+
+			using (Fenvolia.cSupport.Data.Proxy.SupportCenterProxyService centers = new Fenvolia.cSupport.Data.Proxy.SupportCenterProxyService())
+			{
+				Assert.Throws<Fenvolia.cSupport.Data.Proxy.ConfigConstraintException>(() => centers.Delete(Convert.ToInt32(Scalar("SELECT ID FROM SUPPORT_CENTERS WHERE IS_DEFAULT = 1"))));
+				centers.Delete(center);
+			}
+
+			Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SUPPORT_CENTERS WHERE ID = @p0", center)));
+		}
+
+		[Fact]
+		public void The_rep_details_dialog_reads_the_rep_the_reps_to_notify_and_the_reps_groups_and_skills()
+		{
+			int category = NewId("INSERT INTO CATEGORIES (ID_PARENT, CAT_LEVEL, CHILDREN, ENTRY, PENDING_DELETION) VALUES (0, 1, 0, @p0, 0)", "Printers " + Tag());
+			int rep = NewId("INSERT INTO REPS (FNAME, LNAME, ID_MGR1, PENDING_DELETION) VALUES ('Dana', @p0, 1, 0)", Tag());
+			Scalar("INSERT INTO REP_GROUPS (ID_MEMBER, ID_GROUP) VALUES (@p0, 2); INSERT INTO REP_SKILLS (ID_REP, ID_CATEGORY, SKILL_LEVEL) VALUES (@p0, @p1, 2)", rep, category);
+
+			using (Fenvolia.cSupport.Data.Proxy.RepProxyService reps = new Fenvolia.cSupport.Data.Proxy.RepProxyService())
+			{
+				System.Data.DataSet details = reps.GetLimitedRepDetails(rep);
+
+				Assert.Equal(new object[] { "Dana", "c.Support", 0, "Support", category + ":2" },
+					new object[] { details.Tables[0].Rows[0]["FNAME"], details.Tables[1].Rows[0]["FNAME"], details.Tables[2].Rows.Count, details.Tables[3].Rows[0]["GROUP_NAME"], details.Tables[4].Rows[0]["ID_CATEGORY_ID_SKILL"] });
+			}
+		}
+
+		[Fact]
+		public void A_companys_and_an_assets_incidents_are_listed_by_status()
+		{
+			string tag = Tag();
+			int company = NewId("INSERT INTO COMPANIES (COMPANY_NAME, PENDING_DELETION) VALUES (@p0, 0)", "Acme " + tag);
+			int customer = NewId("INSERT INTO CUSTOMERS (FNAME, LNAME, ID_COMPANY, PENDING_DELETION) VALUES ('Lee', @p0, @p1, 0)", tag, company);
+			int open = NewId("INSERT INTO INCIDENTS (NUMBER, ID_CUSTOMER, ID_STATUS, DT_CREATED) VALUES (@p0, @p1, 1, GETDATE())", "O" + tag, customer);
+			int closed = NewId("INSERT INTO INCIDENTS (NUMBER, ID_CUSTOMER, ID_STATUS, DT_CREATED) VALUES (@p0, @p1, 2, GETDATE())", "C" + tag, customer);
+			int asset = NewId("INSERT INTO ASSET (NAME) VALUES (@p0)", "Laptop " + tag);
+			Scalar("INSERT INTO INCIDENT_ASSETS (ID_INCIDENT, ID_ASSET) VALUES (@p0, @p2); INSERT INTO INCIDENT_ASSETS (ID_INCIDENT, ID_ASSET) VALUES (@p1, @p2)", open, closed, asset);
+
+			// As ViewRelatedDocuments asks: a company by its identifier, in the key's text form.
+			using (Fenvolia.cSupport.Data.Proxy.IncidentProxyService incidents = new Fenvolia.cSupport.Data.Proxy.IncidentProxyService())
+			{
+				Assert.Equal(open, Convert.ToInt32(incidents.GetIncidentsForCustomer(Fenvolia.cSupport.Data.Proxy.CustomerLookupKey.BY_COMPANY, company.ToString(), IncidentStatusTypes.Open).Tables[0].Rows.Cast<System.Data.DataRow>().Single()["ID"]));
+				Assert.Equal(closed, Convert.ToInt32(incidents.GetIncidentsForAsset(asset, IncidentStatusTypes.Closed).Tables[0].Rows.Cast<System.Data.DataRow>().Single()["ID"]));
+			}
+		}
+
+		[Fact]
+		public void An_assets_scans_list_the_rep_who_scanned()
+		{
+			Guid asset = Guid.NewGuid();
+			int scan = NewId("INSERT INTO DYNAMIC_ASSET_SCANS (DT_SCAN, TITLE, MACHINE_NAME, ID_REP, PENDING_DELETION) VALUES (GETDATE(), 'Scan', 'PC1', 1, 0)");
+			Scalar("INSERT INTO DYNAMIC_ASSET_SCAN_RELATIONS (ID_SCAN, ASSET_GUID) VALUES (@p0, @p1)", scan, asset);
+
+			using (Fenvolia.cSupport.Data.Proxy.DynamicAssetScanProxyService scans = new Fenvolia.cSupport.Data.Proxy.DynamicAssetScanProxyService())
+			{
+				Assert.Equal("c.Support Administrator", scans.GetScansForAsset(asset).Tables[0].Rows[0]["REP_NAME"]);
+			}
+		}
+
+		[Fact]
+		public void The_asset_details_tag_of_a_correspondence_names_the_incidents_asset()
+		{
+			string tag = Tag();
+			int incident = NewId("INSERT INTO INCIDENTS (NUMBER, DT_CREATED) VALUES (@p0, GETDATE())", "A" + tag);
+			int type = NewId("INSERT INTO ASSET_TYPES (TYPE) VALUES (N'Printer')");
+			int asset = NewId("INSERT INTO ASSET (NAME, ID_TYPE) VALUES (@p0, @p1)", "Laser " + tag, type);
+			Scalar("INSERT INTO INCIDENT_ASSETS (ID_INCIDENT, ID_ASSET) VALUES (@p0, @p1)", incident, asset);
+
+			using (Fenvolia.cSupport.Data.Proxy.CorrespondenceProxyService correspondence = new Fenvolia.cSupport.Data.Proxy.CorrespondenceProxyService())
+			{
+				Assert.Contains("Laser " + tag, correspondence.ReplaceTagsWithValues("Asset: <Asset Details>", "A" + tag, -1, incident));
+			}
+		}
+
+		[Fact]
+		public void A_saved_change_template_reopens_with_its_choices_and_long_texts()
+		{
+			ChangeTemplate template = new ChangeTemplate();
+			template.Name = "Template " + Tag();
+			template.Description = "<p>" + new string('x', 400) + "</p>";
+			template.AvailableToReps = true;
+			template.AppendText = true;
+			template.DefaultDueInterval = 3;
+			ChangeTemplateService.Save(template, false);
+
+			ChangeTemplate saved = ChangeTemplateService.Get(template.Identifier, new ChangeTemplateLoadSpan(true));
+
+			Assert.Equal(new object[] { template.Description, true, false, true, 3 }, new object[] { saved.Description, saved.AvailableToReps, saved.AvailableToCustomers, saved.AppendText, saved.DefaultDueInterval });
+		}
+
+		[Fact]
+		public void A_saved_survey_question_reopens_with_its_required_flag()
+		{
+			Fenvolia.cSupport.Data.Proxy.QuestionData question = new Fenvolia.cSupport.Data.Proxy.QuestionData();
+			question.Label = "Helpful " + Tag();
+			question.Required = true;
+			using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService surveys = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService())
+			{
+				int id = surveys.SaveQuestion(question, false);
+
+				// As EditSurveyQuestion reads it back.
+				Assert.True((bool)surveys.GetQuestionDetails(id).Tables[0].Rows[0]["REQUIRED"]);
+			}
+		}
+
 		/// <summary>The folder of the sources: the test assembly is built to tests/X/bin/Debug/net48 (and run from a shadow copy).</summary>
 		private static string Root()
 		{

@@ -169,6 +169,23 @@ namespace Fenvolia.cSupport.Setup.Tests
 			}
 		}
 
+		[Fact]
+		public void An_incidents_history_filter_shows_audit_customer_work_and_work_together()
+		{
+			// The audit and customer work branches give NULL AS TIME_WORKED, typed by the work branch as SQL Server types it.
+			string number = "H" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+			int incident = Scalar("INSERT INTO INCIDENTS (NUMBER) VALUES (N'" + number + "'); SELECT SCOPE_IDENTITY()");
+			Scalar("INSERT INTO INCIDENT_AUDIT_HISTORY (INCIDENT_NUMBER, ENTRY, DT_CREATED) VALUES (N'" + number + "', N'Opened', GETDATE()); " +
+				"INSERT INTO CUSTOMER_WORK_HISTORY (INCIDENT_NUMBER, ENTRY, DT_CREATED) VALUES (N'" + number + "', N'Called', GETDATE()); " +
+				"INSERT INTO REP_WORK_HISTORY (INCIDENT_NUMBER, ENTRY, DT_CREATED, TIME_WORKED, ID_OWNER) VALUES (N'" + number + "', N'Fixed', GETDATE(), 15, 1)");
+
+			List<IHistoryContainer> entries = HistoryCollectionService.Get(incident, number, Fenvolia.cSupport.Enums.SupportedHistoryEntities.Incident,
+				Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory | Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory | Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory, 0, 10);
+
+			Assert.Equal(3, entries.Count);
+			Assert.Contains(entries, e => e.Entry == "Fixed" && e.TimeWorked == 15);
+		}
+
 		private static int SaveStep(WorkflowTemplateProxyService proxy, string name, int dependency, TemplateCreationMethod method, int related)
 		{
 			WorkflowTemplateData template = new WorkflowTemplateData();

@@ -51,8 +51,8 @@ namespace Fenvolia.cSupport.Tests
 			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
 			{
 				this.db.SendMailThrough(smtp.Port);
-				// On creation by a representative, the changes' default SLA notifies the author.
-				this.db.Scalar("UPDATE [SLA] SET [CHANGE_CREATION_NOTIFY] = 1 WHERE [SLA_IS_DEFAULT] = 1; UPDATE [CONFIG_CHANGE] SET [ID_DEFAULT_SLA] = (SELECT [ID] FROM [SLA] WHERE [SLA_IS_DEFAULT] = 1)");
+				// On creation by a representative, the changes' default SLA (the seeded default agreement) notifies the author.
+				this.db.Scalar("UPDATE [SLA] SET [CHANGE_CREATION_NOTIFY] = 1 WHERE [SLA_IS_DEFAULT] = 1");
 				int change = Convert.ToInt32(this.db.Scalar("INSERT INTO [CHANGES] ([NUMBER], [ID_AUTHOR], [ID_ASSIGNEE], [DT_CREATED], [DESCRIPTION], [PRIORITY]) " +
 					"VALUES ('C8101', @p0, @p0, @p1, 'Replace the core switch.', 0); SELECT SCOPE_IDENTITY()", this.Admin, DateTime.Now));
 				this.db.Scalar("INSERT INTO [CHANGE_NOTIFY_QUEUE] ([DT_CREATED], [CHANGE_NUMBER], [TYPE], [ID_CHANGE], [ID_AUTHOR]) VALUES (@p0, 'C8101', 1, @p1, @p2)", DateTime.Now, change, this.Admin);

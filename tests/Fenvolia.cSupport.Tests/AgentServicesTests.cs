@@ -435,6 +435,7 @@ namespace Fenvolia.cSupport.Tests
 				"INSERT INTO [CONFIG_ARCHIVE_INCIDENT_STATUSES] ([ID_STATUS], [ID_CONFIG]) SELECT 2, [ID] FROM [CONFIG]");
 			this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_STATUS], [PRIORITY], [DT_CREATED], [DT_MODIFIED], [DT_CLOSED], [PROBLEM]) " +
 				"VALUES ('7401', 2, 0, @p0, @p0, @p0, 'The monitor flickers.'), ('7402', 2, 0, @p1, @p1, @p1, 'The mouse is lost.')", DateTime.Now.AddDays(-40), DateTime.Now.AddDays(-1));
+			this.db.Scalar("INSERT INTO [REP_WORK_HISTORY] ([INCIDENT_NUMBER], [ENTRY], [DT_CREATED], [ID_OWNER]) VALUES ('7401', 'Cable replaced.', @p0, 1)", DateTime.Now.AddDays(-40));
 
 			this.db.Run("Archive");
 
@@ -443,6 +444,8 @@ namespace Fenvolia.cSupport.Tests
 			{
 				DataSet incident = archive.GetArchivedIncidentDetails(archive.GetArchivedIncidentID("7401"), "7401");
 				Assert.Equal("The monitor flickers.", incident.Tables["ARCH_INCIDENT"].Rows[0]["ARCH_ISSUE"]);
+				// The archived work history names its author.
+				Assert.Contains("c.Support Administrator", incident.Tables["ARCH_INCIDENT"].Rows[0]["ARCH_WK_HISTORY"].ToString());
 			}
 		}
 	}

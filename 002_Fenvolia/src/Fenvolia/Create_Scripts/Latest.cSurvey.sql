@@ -9,7 +9,7 @@ CREATE TABLE [dbo].[QUESTION] (
  [TYPE] nvarchar(255) NULL,
  [LABEL] nvarchar(255) NULL,
  [DESCRIPTION] nvarchar(255) NULL,
- [REQUIRED] nvarchar(255) NULL,
+ [REQUIRED] bit NULL DEFAULT 0,
  [PENDING_DELETION] bit NULL DEFAULT 0,
  [IMAGE] varbinary(max) NULL,
  [IMAGE_TYPE] nvarchar(255) NULL,

@@ -66,14 +66,14 @@
 <asp:ListBox ID="lbFAQAuthor" runat="server" SelectionMode="Multiple"><asp:ListItem Value="1109">Create New Topics</asp:ListItem><asp:ListItem Value="1110">Create New FAQ</asp:ListItem></asp:ListBox>
 <input type="checkbox" id="cbFAQEditor" runat="server" />
 <asp:ListBox ID="lbFAQEditor" runat="server" SelectionMode="Multiple"><asp:ListItem Value="1111">Edit FAQ Topics</asp:ListItem><asp:ListItem Value="1112">Edit FAQs</asp:ListItem><asp:ListItem Value="1113">Delete Topics</asp:ListItem><asp:ListItem Value="1114">Delete FAQs</asp:ListItem></asp:ListBox>
-<asp:RadioButtonList ID="rbReportViewer" runat="server" onclick="Permissions.reportCheckChanged();"><asp:ListItem Value="0" Selected="True">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbReportViewer" runat="server" onclick="Permissions.reportCheckChanged();"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AdHoc" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ManageReports" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_ManageReports" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="rbArchiveViewer" runat="server"><asp:ListItem Value="0" Selected="True">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="rbSurveyViewer" runat="server"><asp:ListItem Value="0" Selected="True">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="rbSurveyEditor" runat="server"><asp:ListItem Value="0" Selected="True">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_ManageReports" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbArchiveViewer" runat="server"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbSurveyViewer" runat="server"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbSurveyEditor" runat="server"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <input type="checkbox" id="cbCIReader" runat="server" />
 <asp:ListBox ID="lbCIReader" runat="server" SelectionMode="Multiple"><asp:ListItem Value="1143">View</asp:ListItem></asp:ListBox>
 <input type="checkbox" id="cbCIAuthor" runat="server" />
