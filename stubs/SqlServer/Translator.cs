@@ -270,6 +270,7 @@ sealed class Tr
 			"newid" or "newsequentialid" => "gen_random_uuid()",
 			"replicate" => $"repeat({args})",
 			"count_big" => "count(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + args + ")",
+			"sum" => "_tsql.sum(" + (fc.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + args + ")",
 			"char" or "nchar" => $"chr({args})",
 			"unicode" => $"ascii({args})",
 			"log" when a.Count == 1 => $"ln({args})",

@@ -25,6 +25,16 @@ DO $$ BEGIN
   CREATE OPERATOR _tsql.- (LEFTARG = timestamp, RIGHTARG = numeric, FUNCTION = _tsql.tssub);
 EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END $$;
 
+-- SUM typed as SQL Server types it: int for int, smallint and tinyint (PostgreSQL's sum gives bigint for them), bigint
+-- for bigint, and the argument's type for the others
+CREATE OR REPLACE FUNCTION _tsql.sum_int2(integer, smallint) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE coalesce($1, 0) + $2 END';
+CREATE OR REPLACE AGGREGATE _tsql.sum(smallint) (SFUNC = _tsql.sum_int2, STYPE = integer);
+CREATE OR REPLACE AGGREGATE _tsql.sum(integer) (SFUNC = int4pl, STYPE = integer);
+CREATE OR REPLACE AGGREGATE _tsql.sum(bigint) (SFUNC = int8pl, STYPE = bigint);
+CREATE OR REPLACE AGGREGATE _tsql.sum(numeric) (SFUNC = numeric_add, STYPE = numeric);
+CREATE OR REPLACE AGGREGATE _tsql.sum(real) (SFUNC = float4pl, STYPE = real);
+CREATE OR REPLACE AGGREGATE _tsql.sum(double precision) (SFUNC = float8pl, STYPE = double precision);
+
 -- a number compared with a string: the string converts to the number's type, as SQL Server's data type precedence has it
 -- (an empty string is 0, but for decimal); a string that is no number fails to convert
 DO $$ DECLARE n text; f text; s text; o text[]; BEGIN

@@ -170,9 +170,10 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
-		public void An_incidents_history_filter_shows_audit_customer_work_and_work_together()
+		public void An_incidents_history_filter_shows_audit_customer_work_and_work_together_and_counts_them()
 		{
-			// The audit and customer work branches give NULL AS TIME_WORKED, typed by the work branch as SQL Server types it.
+			// The audit and customer work branches give NULL AS TIME_WORKED, typed by the work branch as SQL Server types it;
+			// the count is the SUM of the branches' counts, an int as SQL Server gives it.
 			string number = "H" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
 			int incident = Scalar("INSERT INTO INCIDENTS (NUMBER) VALUES (N'" + number + "'); SELECT SCOPE_IDENTITY()");
 			Scalar("INSERT INTO INCIDENT_AUDIT_HISTORY (INCIDENT_NUMBER, ENTRY, DT_CREATED) VALUES (N'" + number + "', N'Opened', GETDATE()); " +
@@ -183,6 +184,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 				Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory | Fenvolia.cSupport.Enums.HistoryTypes.CustomerWorkHistory | Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory, 0, 10);
 
 			Assert.Equal(3, entries.Count);
+			Assert.Equal(2, HistoryCollectionService.GetCount(incident, number, Fenvolia.cSupport.Enums.SupportedHistoryEntities.Incident, Fenvolia.cSupport.Enums.HistoryTypes.AuditHistory | Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory));
 			Assert.Contains(entries, e => e.Entry == "Fixed" && e.TimeWorked == 15);
 		}
 
