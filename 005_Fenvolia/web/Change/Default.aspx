@@ -193,7 +193,7 @@
 <asp:HiddenField ID="uxHiddenField_NewRelatedProblemId" runat="server" OnValueChanged="uxHiddenField_NewRelatedProblemId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_AssigneeId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ServiceContractId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_PreviousAssigneeId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousStatusId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
@@ -202,8 +202,8 @@
 <asp:HiddenField ID="uxHiddenField_ModifiedById" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ClosedDate" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ClosedBy" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerId" runat="server" OnValueChanged="uxHiddenField_CustomerId_ValueChanged" />
-<asp:HiddenField ID="uxHiddenField_CompanyId" runat="server" OnValueChanged="uxHiddenField_CompanyId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_CustomerId" runat="server" Value="0" OnValueChanged="uxHiddenField_CustomerId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_CompanyId" runat="server" Value="0" OnValueChanged="uxHiddenField_CompanyId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousCategoryId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_GroupId" runat="server" />
@@ -225,8 +225,8 @@
 <asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomerSource" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CustomerSyncKey" runat="server" />
-<asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_WorkflowHierarchyId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_WorkflowHierarchyId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_LastEscDate" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DisplayEscWarningDialog" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ClearLoadBalRouteHistory" runat="server" />
@@ -239,7 +239,7 @@
 <asp:HiddenField ID="uxHiddenField_AssociatedPurchaseIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewAssociatedPurchaseIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedPurchaseIds_ValueChanged" />
 <asp:HiddenField ID="txtSolutionFromKBASE" runat="server" />
-<asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" />
+<asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />

@@ -191,8 +191,8 @@
 <asp:HiddenField ID="uxHiddenField_PreviousAssigneeId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousStatusId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousPriority" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ServiceContractId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ServiceContractId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
 <asp:HiddenField ID="uxHiddenField_TimeWorkedMin" runat="server" />
 <asp:HiddenField ID="uxHiddenField_TimeWorkedHr" runat="server" />
@@ -255,7 +255,7 @@
 <asp:HiddenField ID="uxHiddenField_DisplayEscWarningAlert" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DeleteRelationshipAction" runat="server" OnValueChanged="uxHiddenField_DeleteRelationshipAction_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_RelatedIncidentIds" runat="server" />
-<asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" />
+<asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />

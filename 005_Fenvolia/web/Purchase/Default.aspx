@@ -144,12 +144,12 @@
 <asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SaveDialogWorkHistory" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SaveDialogCustomerWorkHistory" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SourceProblemId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceAssetId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceAssetId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_VendorProductId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_VendorRate" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PurchaseProductId" runat="server" />
@@ -159,18 +159,18 @@
 <asp:HiddenField ID="uxHiddenField_NewAssociatedProblemIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedProblemIds_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_AssociatedChangeIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewAssociatedChangeIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedChangeIds_ValueChanged" />
-<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_AllReceived" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_ClosePurchase" runat="server" Value="false" />
-<asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" OnValueChanged="uxHiddenField_TemplateId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_TemplateId" runat="server" Value="0" OnValueChanged="uxHiddenField_TemplateId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_LineItemCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PurchaseProductIdFromWorkHistory" runat="server" />

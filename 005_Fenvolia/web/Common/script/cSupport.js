@@ -163,8 +163,32 @@
 	function customerId() { return field('uxHiddenField_CustomerId') || (/\/Customer\//i.test(window.location.pathname) ? query('ID') : ''); }
 	function companyId() { return field('uxHiddenField_CompanyId') || field('txtCompanyID') || (/\/Company\//i.test(window.location.pathname) ? query('ID') : ''); }
 	function categoryId() { return field('uxHiddenField_PreviousCategoryId'); }
-	// Save and Save and Close Window: the page's own buttons.
-	WorkItem.HandleSave = function (close) { click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save'); };
+	// Save and Save and Close Window: the page's own buttons, once the fields that the save needs
+	// are filled: the incident's customer and description, the problem's and purchase's short
+	// description, the change's reason, the short description where the incident settings require
+	// it (uxHiddenField_ShortDescriptionRequired) and the custom number where its settings do
+	// (uxHiddenField_RequireCustomNumberOnSave). A field switched off or not shown is not asked for.
+	var requiredFields = {
+		incident: [['uxFenvoliaEditor_Description_RadEditor2', 'a description']],
+		problem: [['uxTextBox_ShortDescription', 'a short description']],
+		change: [['uxTextBox_Reason', 'a reason']],
+		purchase: [['uxTextBox_ShortDescription', 'a short description']]
+	};
+	WorkItem.HandleSave = function (close) {
+		var k = kind(), need = (requiredFields[k] || []).slice(0);
+		if (field('uxHiddenField_ShortDescriptionRequired') == 'true') { need.push(['uxTextBox_ShortDescription', 'a short description']); }
+		if (field('uxHiddenField_RequireCustomNumberOnSave') == 'true') { need.push(['uxTextBoxCustomNumber', 'a number']); }
+		if (k == 'incident' && !(parseInt(field('uxHiddenField_CustomerId'), 10) > 0)) { alert('Please select a customer before saving.'); return; }
+		for (var i = 0; i < need.length; i++) {
+			var el = element(need[i][0]);
+			if (el && !el.disabled && !/\S/.test(el.value.replace(/<[^>]*>|&nbsp;/g, ''))) {
+				alert('Please enter ' + need[i][1] + ' before saving.');
+				try { el.focus(); } catch (e) { }
+				return;
+			}
+		}
+		click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save');
+	};
 	// Associate existing work items: the work-item picker, given the types, the identifiers the
 	// field already holds and the filters (status, customer, company, category, status key, key);
 	// its OK puts the chosen identifiers into the page's "New" field beside the given one

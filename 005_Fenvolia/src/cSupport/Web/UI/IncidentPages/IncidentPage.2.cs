@@ -348,7 +348,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             uxHiddenField_LastEscalationDate.Value = uxHiddenField_CreatedDate.Value;  // keep track of last escalation date for incidents in set escalation every request mode
 
             // determine the default owner and set the assignee accordingly
-            if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Assignment.DefaultOwnerType == OwnerType.Other)
+            if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Assignment.DefaultOwnerType == OwnerType.Author)
             {
                 // This overrides any assignee set earlier, including the one used in the category
                 // checks above.
