@@ -106,7 +106,7 @@
 <asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" />
 <asp:Label ID="uxLabel_AssociatedCost" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CategorySelect ID="uxcs_Categories" runat="server" />
+<uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_EffectiveSla" runat="server" />
 <asp:Label ID="uxLabel_EffectiveSlaValue" runat="server" />
 <asp:Label ID="uxLabel_SourceProblem" runat="server" />

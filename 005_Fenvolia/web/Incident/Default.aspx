@@ -105,7 +105,7 @@
 <telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_CategoryText" runat="server" />
-<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_EffectiveSlaLabel" runat="server" />
 <asp:HyperLink ID="uxHyperLink_EffectiveSla" runat="server" Text="Effective Sla" />
 <asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server" />
@@ -137,7 +137,7 @@
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
 <a id="uxExpandHistoryLink" runat="server"></a>
-<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
+<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" OnClientClick="WorkItem.addEntryToWorkHistory('incident'); return false;" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>

@@ -61,7 +61,7 @@
 <asp:Label ID="uxLabel_ProblemStatus" runat="server" />
 <asp:Label ID="uxLabel_PublishStatus" runat="server" />
 <asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Publish Status" />
-<uc:CategorySelect ID="uxcs_Categories" runat="server" />
+<uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />

@@ -15,19 +15,27 @@
 		return window.open(url, '_blank', 'width=' + (w || 700) + ',height=' + (h || 500) + ',resizable=yes,scrollbars=yes');
 	}
 	function refresh() { window.location.href = window.location.href; }
-	var idParam = { incident: 'IncidentID', problem: 'ProblemID', change: 'ChangeID', purchase: 'PurchaseID' };
 	window.cSupportRoot = root;
 	// The Common folder's URL, with its slash: the server code opens dialogs as COMMON_FILES_PATH + 'dialogs/…'.
 	window.COMMON_FILES_PATH = root + 'Common/';
 	// The value of a field written by the server whose id ends in the control's ID.
 	function field(id) { var el = document.querySelector('[id$="' + id + '"]'); return el ? el.value : ''; }
 	var numberParam = { incident: 'IncidentNumber', problem: 'ProblemNumber', change: 'ChangeNumber' };
+	var historyType = { incident: 'REP', problem: 'PROBLEM', change: 'CHANGE', purchase: 'PURCHASE', configurationitem: 'CONFIGURATION_ITEM' };
 	window.WorkItem = {
 		id: function () { return query('ID') || query('IncidentID') || query('ProblemID') || query('ChangeID') || query('PurchaseID'); },
+		// The work-history note dialog, told the history's type as it reads it (an incident's rep
+		// history is REP), the item's identifier, number, author, customer, previous and current
+		// assignee (empty where the item has none), and an incident's or change's service contract.
 		addEntryToWorkHistory: function (type) {
 			type = (type || 'incident').toLowerCase();
-			var p = idParam[type] || 'ID';
-			return open(root + 'Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=' + encodeURIComponent(type) + '&' + p + '=' + encodeURIComponent(WorkItem.id()), 700, 550);
+			var name = kindName[type], url = root + 'Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=' + (historyType[type] || type.toUpperCase());
+			if (!name) { url += '&ConfigurationItemID=' + encodeURIComponent(itemId()); }
+			else { url += '&' + name + 'ID=' + encodeURIComponent(itemId()) + '&' + name + 'Number=' + encodeURIComponent(number()); }
+			url += '&AuthorID=' + encodeURIComponent(field('uxHiddenField_AuthorId')) + '&CustomerID=' + encodeURIComponent(field('uxHiddenField_CustomerId')) +
+				'&PreviousRepID=' + encodeURIComponent(field('uxHiddenField_PreviousAssigneeId')) + '&AssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId'));
+			if (type == 'incident' || type == 'change') { url += '&ServiceContractIdentifier=' + encodeURIComponent(field('uxHiddenField_ServiceContractId')); }
+			return open(url, 700, 550);
 		},
 		expandHistory: function (type) { return open(root + 'Common/dialogs/ExpandHistory.aspx?HistoryType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
 		refreshHistory: function () { refresh(); },
