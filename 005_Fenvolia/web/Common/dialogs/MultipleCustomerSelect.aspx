@@ -12,7 +12,7 @@
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:RadioButtonList ID="uxRadioButtonList_Customer" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_ExistingCustomer" runat="server" />
-<uc:CustomerSelect ID="uxCustomerSelect_AddOTN" runat="server" />
+<uc:CustomerSelect ID="uxCustomerSelect_AddOTN" runat="server" MultipleSelect="true" SearchSettingsCookieName="CustomerSearchSettings" />
 <asp:Panel ID="uxPanel_NewCustomer" runat="server" />
 <asp:Label ID="uxLabel_CustomerFirstName" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomerFirstName" runat="server" />

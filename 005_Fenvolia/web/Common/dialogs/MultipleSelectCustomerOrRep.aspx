@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:CustomerAndRepSelect ID="uxAddresseeSelect" runat="server" />
+<uc:CustomerAndRepSelect ID="uxAddresseeSelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="AddresseeSearchSettings" />
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:Label ID="uxLabel_Header" runat="server" />

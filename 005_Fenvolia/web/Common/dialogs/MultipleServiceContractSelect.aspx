@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:ServiceContractSelect ID="uxServiceContractSelect" runat="server" MultipleSelect="true" />
+<uc:ServiceContractSelect ID="uxServiceContractSelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="ServiceContractSearchSettings" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_ExistingServiceContract" runat="server" />
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />

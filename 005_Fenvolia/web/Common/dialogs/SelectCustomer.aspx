@@ -13,7 +13,7 @@
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
 <asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
-<uc:CustomerSelect ID="uxCustomerSelect" runat="server" />
+<uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />

@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:ServiceContractSelect ID="uxServiceContractSelect" runat="server" />
+<uc:ServiceContractSelect ID="uxServiceContractSelect" runat="server" SearchSettingsCookieName="ServiceContractSearchSettings" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_ExistingServiceContract" runat="server" />
 <asp:CheckBox ID="uxCheckBox_CourtesyTicket" runat="server" Text="Courtesy Ticket" />

@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:WorkItemSelect ID="uxWorkItemSelect" runat="server" />
+<uc:WorkItemSelect ID="uxWorkItemSelect" runat="server" SearchSettingsCookieName="WorkItemSearchSettings" />
 <div id="uxDiv_Header" runat="server"></div>
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_ExistingServiceContract" runat="server" />

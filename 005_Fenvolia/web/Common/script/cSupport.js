@@ -415,6 +415,12 @@
 		toOpener(arguments, function () { if (type == 2) { companyTo(id); } else { toOpenerField(type == 1 ? 'uxHiddenField_CustomerId' : 'uxHiddenField_AssigneeId', id); } });
 		window.close();
 	};
+	// Change Assignee's Group: the group chosen among the assignee's groups becomes the work item's,
+	// which the page reads from its group field when it is posted back.
+	window.returnGroup = function (id) {
+		toOpener(arguments, function () { toOpenerField('uxHiddenField_GroupId', id); });
+		window.close();
+	};
 	// A company for the opener: the customer's page keeps it in txtCompanyID and shows its name in
 	// txtCompany; a work item in its company field.
 	function companyTo(id, name) {

@@ -1,8 +1,8 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractSelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Panel ID="uxPanel_ServiceContractSearch" runat="server" />
-<asp:DropDownList ID="uxDropDownList_ServiceContractSearchColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownListServiceContractSearchType" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ServiceContractSearchColumn" runat="server"><asp:ListItem Value="Name" Text="Name" /><asp:ListItem Value="Number" Text="Number" /></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownListServiceContractSearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_ServiceContractSearch" runat="server" />
 <asp:Button ID="uxButton_ServiceContractSearch" runat="server" OnClick="uxButton_ServiceContractSearch_Click" Text="Service Contract Search" />
 <asp:Button ID="uxButton_ServiceContractShowAll" runat="server" OnClick="uxButton_ServiceContractShowAll_Click" Text="Service Contract Show All" />

@@ -10,7 +10,7 @@
 <form id="frmSelectGroup" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <table><tr id="trDialogButtons" runat="server"><td></td></tr></table>
-<cs:cSupportDataGrid ID="viwGroups" runat="server" />
+<cs:cSupportDataGrid ID="viwGroups" runat="server" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="REP_GROUPS" RowClick="returnGroup" />
 </form>
 </body>
 </html>
