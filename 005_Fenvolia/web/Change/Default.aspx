@@ -207,9 +207,9 @@
 <asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousCategoryId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_GroupId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceProblemId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourcePurchaseId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_SourceProblemId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_SourcePurchaseId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_PromptOnClose" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PromptProblemOnClose" runat="server" />
 <asp:HiddenField ID="uxHiddenField_OpenRelatedIncidentsExist" runat="server" />

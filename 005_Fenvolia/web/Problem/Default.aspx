@@ -121,7 +121,14 @@
 <asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
 <div id="uxDiv_RelatedIncidentsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" />
+<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' /><asp:Label ID="uxLabel_IsSource" runat="server" Text="*" Visible="false" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />
+<asp:TemplateField HeaderText="Created" SortExpression="CreatedDate"><ItemTemplate><asp:Label ID="uxLabel_CreatedDateItemTemplate" runat="server" Text='<%# Eval("CreatedDate") %>' /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="Assignee"><ItemTemplate><%# Eval("Assignee.DisplayName") %></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ProblemPages.ProblemPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
@@ -142,9 +149,9 @@
 <asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousCategoryId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_GroupId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourcePurchaseId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_SourcePurchaseId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_PromptOnClose" runat="server" />
 <asp:HiddenField ID="uxHiddenField_OpenRelatedIncidentsExist" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousWorkAround" runat="server" />

@@ -122,7 +122,14 @@
 <asp:PlaceHolder ID="uxPlaceHolder_ChangeClose" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
 <div id="uxDiv_AssociatedWorkItemsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" DataSourceID="uxObjectDataSource_AssociatedWorkItems" runat="server" OnDataBound="uxGridView_AssociatedWorkItems_DataBound" />
+<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" DataSourceID="uxObjectDataSource_AssociatedWorkItems" runat="server" OnDataBound="uxGridView_AssociatedWorkItems_DataBound" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' /><asp:Label ID="uxLabel_IsSource" runat="server" Text="*" Visible="false" /><asp:Label ID="uxLabel_PurchaseIsSource" runat="server" Text="**" Visible="false" /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />
+<asp:TemplateField HeaderText="Created" SortExpression="CreatedDate"><ItemTemplate><asp:Label ID="uxLabel_CreatedDateItemTemplate" runat="server" Text='<%# Eval("CreatedDate") %>' /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="Assignee"><ItemTemplate><%# Eval("Assignee.DisplayName") %></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
 <asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -146,9 +153,9 @@
 <asp:HiddenField ID="uxHiddenField_SaveDialogCustomerWorkHistory" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />
-<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceProblemId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SourceIncidentId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_SourceProblemId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_SourceChangeId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_SourceAssetId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_VendorProductId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_VendorRate" runat="server" />
