@@ -105,7 +105,7 @@
 <telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_CategoryText" runat="server" />
-<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_EffectiveSlaLabel" runat="server" />
 <asp:HyperLink ID="uxHyperLink_EffectiveSla" runat="server" Text="Effective Sla" />
 <asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server" />
@@ -137,7 +137,7 @@
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
 <a id="uxExpandHistoryLink" runat="server"></a>
-<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
+<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" OnClientClick="WorkItem.addEntryToWorkHistory('incident'); return false;" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
@@ -191,8 +191,8 @@
 <asp:HiddenField ID="uxHiddenField_PreviousAssigneeId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousStatusId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousPriority" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ServiceContractId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ServiceContractId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_CreatedDate" runat="server" />
 <asp:HiddenField ID="uxHiddenField_TimeWorkedMin" runat="server" />
 <asp:HiddenField ID="uxHiddenField_TimeWorkedHr" runat="server" />
@@ -255,7 +255,7 @@
 <asp:HiddenField ID="uxHiddenField_DisplayEscWarningAlert" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DeleteRelationshipAction" runat="server" OnValueChanged="uxHiddenField_DeleteRelationshipAction_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_RelatedIncidentIds" runat="server" />
-<asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" />
+<asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
