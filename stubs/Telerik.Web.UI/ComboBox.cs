@@ -350,6 +350,9 @@ namespace Telerik.Web.UI
 		{
 			var chosen = new HashSet<string>(post.GetValues(UniqueID) ?? new string[0]);
 			foreach (RadListBoxItem i in Items) i.Selected = chosen.Contains(i.Value);
+			// Entries added in the browser (Telerik's items.add with commitChanges) come back as chosen
+			// values that no item holds: they join the list.
+			foreach (string added in chosen.Where(v => Items.FindItemByValue(v) == null).ToList()) Items.Add(new RadListBoxItem(added, added) { Selected = true });
 			return false;
 		}
 

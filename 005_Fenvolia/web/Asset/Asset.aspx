@@ -4,6 +4,7 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <%@ Register Src="~/Common/userControls/ServiceContractViewer.ascx" TagPrefix="uc" TagName="ServiceContractViewer" %>
 <%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
+<%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Src="~/Common/userControls/ConfigurationItemSelect.ascx" TagPrefix="uc" TagName="ConfigurationItemSelect" %>
@@ -16,27 +17,9 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
+<uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:TextBox ID="txtManufacturer" runat="server" />
-<asp:TextBox ID="txtModel" runat="server" />
-<asp:TextBox ID="txtTag" runat="server" />
-<asp:TextBox ID="txtSerial" runat="server" />
-<asp:TextBox ID="txtLocation" runat="server" />
-<asp:TextBox ID="txtPDate" runat="server" />
-<asp:TextBox ID="txtWarExp" runat="server" />
-<asp:TextBox ID="txtMainExp" runat="server" />
 <asp:Label ID="lblcust" runat="server" />
-<asp:Label ID="lblModel" runat="server" />
-<asp:Label ID="lblManufacturer" runat="server" />
-<asp:Label ID="lblLocation" runat="server" />
-<asp:Label ID="lblPDate" runat="server" />
-<asp:Label ID="lblTag" runat="server" />
-<asp:Label ID="lblMainExp" runat="server" />
-<asp:Label ID="lblSerial" runat="server" />
-<asp:Label ID="lblWarExp" runat="server" />
-<img id="imgPDate" runat="server" alt="" />
-<img id="imgMainExp" runat="server" alt="" />
-<img id="imgWarExp" runat="server" alt="" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <uc:OthersToNotify ID="uxOwners" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
@@ -84,12 +67,15 @@
 <asp:Table ID="tblDetails" runat="server" />
 <table id="uxTable_Parts" runat="server"></table>
 <asp:Label ID="uxLabelAssetSource" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DynamicAssetScans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_InventoryAssetScans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Owners" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Owners" /><telerik:RadTab Text="Service Contracts" /><telerik:RadTab Text="Custom Fields" /><telerik:RadTab Text="Groups" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Dynamic Scans" /><telerik:RadTab Text="Inventory Scans" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Owners" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DynamicAssetScans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_InventoryAssetScans" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
-<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
+<asp:LinkButton ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_UnitCount" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemsCostPrice" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemsListPrice" runat="server" />

@@ -32,68 +32,68 @@
 <asp:Panel ID="uxFieldsPanel" runat="server" />
 <asp:Label ID="uxLblAssetName" runat="server" />
 <asp:TextBox ID="uxTxtAssetName" runat="server" />
-<asp:RadioButtonList ID="uxRadAssetName" runat="server" />
+<asp:RadioButtonList ID="uxRadAssetName" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxOwnerRow" runat="server"><td></td></tr></table>
 <a id="uxHrefOwner" runat="server"></a>
 <asp:UpdatePanel ID="uxUpdatePanel_Owner" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:TextBox ID="uxTxtOwnerName" runat="server" />
 <asp:HiddenField ID="uxTxtOwnerID" runat="server" OnValueChanged="uxTxtOwnerID_ValueChanged" />
-<asp:RadioButtonList ID="uxRadOwner" runat="server" />
+<asp:RadioButtonList ID="uxRadOwner" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxModelRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblModel" runat="server" />
 <asp:TextBox ID="uxTxtModel" runat="server" />
-<asp:RadioButtonList ID="uxRadModel" runat="server" />
+<asp:RadioButtonList ID="uxRadModel" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxManufacturerRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblManufacturer" runat="server" />
 <asp:TextBox ID="uxTxtManufacturer" runat="server" />
-<asp:RadioButtonList ID="uxRadManufacturer" runat="server" />
+<asp:RadioButtonList ID="uxRadManufacturer" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxTagNumberRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblTagNumber" runat="server" />
 <asp:TextBox ID="uxTxtTagNumber" runat="server" />
-<asp:RadioButtonList ID="uxRadTagNumber" runat="server" />
+<asp:RadioButtonList ID="uxRadTagNumber" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxSerialNumberRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblSerialNumber" runat="server" />
 <asp:TextBox ID="uxTxtSerialNumber" runat="server" />
-<asp:RadioButtonList ID="uxRadSerialNumber" runat="server" />
+<asp:RadioButtonList ID="uxRadSerialNumber" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxLocationRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblLocation" runat="server" />
 <asp:TextBox ID="uxTxtLocation" runat="server" />
-<asp:RadioButtonList ID="uxRadLocation" runat="server" />
+<asp:RadioButtonList ID="uxRadLocation" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxPurchaseDateRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblPurchaseDate" runat="server" />
 <asp:TextBox ID="uxTxtPurchaseDate" runat="server" />
 <img id="imgPurchaseDatePicker" runat="server" alt="" />
-<asp:RadioButtonList ID="uxRadPurchaseDate" runat="server" />
+<asp:RadioButtonList ID="uxRadPurchaseDate" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxCommentsRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblComments" runat="server" />
 <asp:TextBox ID="uxTxtComments" runat="server" />
-<asp:RadioButtonList ID="uxRadComments" runat="server" />
+<asp:RadioButtonList ID="uxRadComments" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxWarrantyExpDateRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblWarrantyExpDate" runat="server" />
 <asp:TextBox ID="uxTxtWarrantyExpDate" runat="server" />
 <img id="imgWarrExpDatePicker" runat="server" alt="" />
-<asp:RadioButtonList ID="uxRadWarrantyExpDate" runat="server" />
+<asp:RadioButtonList ID="uxRadWarrantyExpDate" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxMaintenanceExpDateRow" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLblMaintenanceExpDate" runat="server" />
 <asp:TextBox ID="uxTxtMaintenanceExpDate" runat="server" />
 <img id="imgMaintExpDatePicker" runat="server" alt="" />
-<asp:RadioButtonList ID="uxRadMaintenanceExpDate" runat="server" />
+<asp:RadioButtonList ID="uxRadMaintenanceExpDate" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxtr_UnitCount" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_UnitCount" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_UnitCount" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UnitCount" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UnitCount" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxtr_UnitLabel" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_UnitLabel" runat="server" />
 <asp:TextBox ID="uxTextBox_UnitLabel" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UnitLabel" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UnitLabel" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxtr_ItemCostPrice" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ItemCostPrice" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemCostPrice" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_ItemCostPrice" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_ItemCostPrice" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <table><tr id="uxtr_ItemListPrice" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ItemListPrice" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemListPrice" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_ItemListPrice" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_ItemListPrice" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 <asp:Panel ID="uxCustomFieldPanel" runat="server" />
 <uc:CustomFields ID="AssetCustomFields" runat="server" />
 <ajax:RoundedCornersExtender ID="RoundedCornersExtenderAssetSavePromptStepFeedback" runat="server" TargetControlID="uxPanelAssetSavePromptStepFeedback" />
@@ -152,8 +152,8 @@
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemListPricePrompt" runat="server" />
 <asp:Panel ID="uxCancelPromptingPanel" runat="server" />
 <asp:Label ID="uxLblAssetsRemaining" runat="server" />
-<asp:RadioButtonList ID="uxRadCancelChoices" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
-<asp:Button ID="OkButton" runat="server" Text="Ok Button" />
+<asp:RadioButtonList ID="uxRadCancelChoices" runat="server"><asp:ListItem Value="0" Text="Create the remaining assets with these values" Selected="True" /><asp:ListItem Value="1" Text="Create no more assets" /></asp:RadioButtonList>
+<asp:Button ID="OkButton" runat="server" OnClick="ModalOkButtonClick" Text="Ok Button" />
 <asp:Button ID="CancelButton" runat="server" Text="Cancel Button" />
 <asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Lnk Open Cancel Dialog" />
 <input type="button" id="uxBtnModalOk" runat="server" value="Btn Modal Ok" />

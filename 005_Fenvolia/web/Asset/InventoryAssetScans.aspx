@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="dgInventoryScans" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="dgInventoryScans" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="INVENTORY_ASSET_SCANS" RowClick="openInventoryScan" runat="server" />
 <input type="hidden" id="txtInventoryAssetID" runat="server" />
 </form>
 </body>

@@ -39,7 +39,7 @@
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="uxTextBox_Description" runat="server" />
 <asp:Label ID="uxLabel_Condition" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Condition" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Condition" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
 <asp:Label ID="uxLabel_Quantity" runat="server" />
 <asp:TextBox ID="uxTextBox_Quantity" runat="server" />
 <ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_Quantity" runat="server" TargetControlID="uxDiv_ActualQuantity" />
@@ -47,8 +47,8 @@
 <asp:Label ID="uxLabel_ActualQuantity" runat="server" />
 <asp:Literal ID="uxLiteral_ActualQuantity" runat="server" />
 <asp:Literal ID="uxLiteral_LastEvalDate" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_SoftwareTitles" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ProfileNotification" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Software Titles" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Notification" /><telerik:RadTab Text="Comments" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_SoftwareTitles" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ProfileNotification" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_SoftwareTitles" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHodlder_SoftwareTitles" runat="server" />
 <asp:Panel ID="uxPanel_SoftwareTitleButtons" runat="server" />
@@ -57,12 +57,12 @@
 <fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" DataSourceID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" OnRowCreated="uxGridView_SoftwareTitles_RowCreated" />
 <asp:ObjectDataSource ID="uxObjectDataSource_SoftwareTitles" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" SelectMethod="SelectSoftwareTitles" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_SoftwareTitles_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddSoftwareTitles" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AddTitleSelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AddTitleSelectionType_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_AddTitleSelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AddTitleSelectionType_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0" Text="Inventory Scans" Selected="True" /><asp:ListItem Value="1" Text="New Title" /></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_EditSoftwareTitle" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_InventoryScanSoftwareTitles" runat="server" />
 <asp:Panel ID="uxPanel_SoftwareTitleSearch" runat="server" />
-<asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchColumn" runat="server" />
-<asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchType" runat="server" />
+<asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchColumn" runat="server"><asp:ListItem Value="title" Text="Title" /><asp:ListItem Value="publisher" Text="Publisher" /><asp:ListItem Value="version" Text="Version" /></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchType" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_SoftwareTitleSearch" runat="server" />
 <asp:Button ID="uxButton_SoftwareTitleSearch" runat="server" OnClick="uxButton_SoftwareTitleSearch_Click" Text="Software Title Search" />
 <asp:Button ID="uxButton_SoftwareTitleShowAll" runat="server" OnClick="uxButton_SoftwareTitleShowAll_Click" Text="Software Title Show All" />
@@ -90,7 +90,7 @@
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="sdf" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_NotificationEnabled" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_NotificationEnabled" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NotificationEnabled_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_NotificationEnabled" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NotificationEnabled_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0" Text="Yes" /><asp:ListItem Value="1" Text="No" Selected="True" /></asp:RadioButtonList>
 <asp:LinkButton ID="uxLinkButton_NotificationTo" runat="server" Text="Notification To" />
 <asp:TextBox ID="uxTextBox_NotificationTo" runat="server" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NofificationTo" runat="server" ControlToValidate="uxTextBox_NotificationTo" Display="Dynamic" ErrorMessage="*" />
@@ -99,7 +99,7 @@
 <asp:LinkButton ID="uxLinkButton_NotificationBcc" runat="server" Text="Notification Bcc" />
 <asp:TextBox ID="uxTextBox_NotificationBcc" runat="server" />
 <asp:Label ID="uxLabel_NotificationPriority" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_NotificationPriority" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_NotificationPriority" runat="server"><asp:ListItem Value="1" Text="Low" /><asp:ListItem Value="2" Text="Normal" Selected="True" /><asp:ListItem Value="3" Text="High" /></asp:RadioButtonList>
 <asp:Label ID="uxLabel_NotificationSubject" runat="server" />
 <asp:TextBox ID="uxTextBox_NotificationSubject" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" />

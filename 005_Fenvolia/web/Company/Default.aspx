@@ -36,7 +36,7 @@
 <asp:Label ID="lblPrimaryContact" runat="server" />
 <asp:TextBox ID="txtPrimaryContactName" runat="server" />
 <div id="rightGroup" runat="server"></div>
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtParentCompanyID')" />
 <asp:TextBox ID="txtParentCompany" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewCompanyStructure" runat="server" OnClick="uxLinkButton_ViewCompanyStructure_Click" Text="View Company Structure" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_Address" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_Purchasing" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_CompanyGroups" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
@@ -116,7 +116,7 @@
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:Label ID="lblComments" runat="server" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
@@ -126,13 +126,13 @@
 <input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
 <asp:HiddenField ID="txtPrimaryContactID" runat="server" OnValueChanged="txtPrimaryContactID_ValueChanged" />
 <input type="hidden" id="txtIsGroupListDirty" runat="server" />
-<input type="hidden" id="txtApplyGroups" runat="server" />
+<input type="hidden" id="txtApplyGroups" runat="server" value="false" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtGUID" runat="server" />
 <input type="hidden" id="txtDataSource" runat="server" />
 <input type="hidden" id="txtSyncKey" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />
 <asp:TextBox ID="tbGroupPrimaryId" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <asp:ListBox ID="lbMembership" runat="server" />

@@ -43,7 +43,7 @@
 <asp:Label ID="lblPhone" runat="server" />
 <asp:TextBox ID="txtPhone" runat="server" />
 <div id="uxDiv_SingleCompany" runat="server"></div>
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany()" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtCompany" runat="server" />
 <asp:Label ID="uxLabel_IsVendor" runat="server" />
@@ -71,11 +71,11 @@
 <asp:Label ID="lblAdditionalEmailAddresses" runat="server" />
 <asp:Label ID="lblNewEmailAddress" runat="server" />
 <asp:TextBox ID="uxTextBox_NewEmailAddress" runat="server" />
-<asp:LinkButton ID="uxButton_AddNewEmailAddress" runat="server" Text="Add New Email Address" />
-<asp:LinkButton ID="uxButton_CancelAddNewEmailAddress" runat="server" Text="Cancel Add New Email Address" />
-<asp:RequiredFieldValidator ID="emailRequiredValidator" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
-<asp:RegularExpressionValidator ID="emailFormatValidator" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
-<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:LinkButton ID="uxButton_AddNewEmailAddress" runat="server" Text="Add New Email Address" ValidationGroup="NewEmailAddress" OnClientClick="addAdditionalEmailAddress(); return false;" />
+<asp:LinkButton ID="uxButton_CancelAddNewEmailAddress" runat="server" Text="Cancel Add New Email Address" CausesValidation="false" OnClientClick="cancelAdditionalEmailAddress(); return false;" />
+<asp:RequiredFieldValidator ID="emailRequiredValidator" runat="server" ControlToValidate="uxTextBox_NewEmailAddress" ValidationGroup="NewEmailAddress" Display="Dynamic" ErrorMessage="Enter the e-mail address." />
+<asp:RegularExpressionValidator ID="emailFormatValidator" runat="server" ControlToValidate="uxTextBox_NewEmailAddress" ValidationGroup="NewEmailAddress" ValidationExpression="^[^@\s]+@[^@\s]+\.[^@\s]+$" Display="Dynamic" ErrorMessage="The e-mail address is not valid." />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" ValidationGroup="NewEmailAddress" />
 <asp:Label ID="lblAddress1" runat="server" />
 <asp:TextBox ID="txtAddress1" runat="server" />
 <asp:Label ID="lblAddress2" runat="server" />
@@ -200,7 +200,7 @@
 <div id="divViewCompanyRecordButton" runat="server"></div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_StreetAddress" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="EUD Access" PageViewID="uxPageView_EUDAccess" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_VendorProducts" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_Groups" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
 <div id="divIsVendor" runat="server"></div>
-<telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" />
+<telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" SelectionMode="Multiple" />
 <asp:LinkButton ID="uxLinkButton_AddEmailAddress" runat="server" Text="Add Email Address" />
 <asp:LinkButton ID="uxLinkButton_RemoveEmailAddress" runat="server" Text="Remove Email Address" />
 </form>

@@ -51,9 +51,9 @@
 <asp:Label ID="lblStatus" runat="server" />
 <asp:DropDownList ID="ddlStatus" runat="server" />
 <asp:Label ID="lblReason" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="Information" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Feedback" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Custom" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblDescription" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:Label ID="lblResolution" runat="server" />
@@ -93,9 +93,22 @@
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" />
-<fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.KnowledgeEntryPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="CreatedDate" HeaderText="Date" SortExpression="CreatedDate" />
+<asp:BoundField DataField="Author" HeaderText="Author" />
+<asp:BoundField DataField="Entry" HeaderText="Feedback" SortExpression="Entry" />
+</Columns>
+</fw:FenvoliaGridView>
+<fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" Visible="false">
+<Columns>
+<asp:BoundField DataField="CreatedDate" HeaderText="Date" SortExpression="CreatedDate" ReadOnly="true" />
+<asp:BoundField DataField="Author" HeaderText="Author" ReadOnly="true" />
+<asp:BoundField DataField="Entry" HeaderText="Feedback" SortExpression="Entry" />
+<asp:CommandField ShowEditButton="true" />
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.KnowledgeEntryPage" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
 <asp:Button ID="uxButton_RefreshRating" runat="server" OnClick="uxButton_RefreshRating_Click" Text="Refresh Rating" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

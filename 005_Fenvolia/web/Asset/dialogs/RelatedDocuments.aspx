@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<cs:cSupportDataGrid ID="viwRelatedDocuments" runat="server" />
+<cs:cSupportDataGrid ID="viwRelatedDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:Literal ID="ltlWindowTitle" runat="server" />
 <asp:Literal ID="ltlDialogTitle" runat="server" />
 <asp:Label ID="lblFiltered" runat="server" />

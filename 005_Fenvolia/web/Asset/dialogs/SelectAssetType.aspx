@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="viwAssetTypes" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAssetTypes" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_TYPES" RowClick="handleAssetSelection" RowClickParamsEnabled="true" runat="server" />
 </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<cs:cSupportDataGrid ID="dgInventoryAssets" runat="server" />
+<cs:cSupportDataGrid ID="dgInventoryAssets" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SELECT_INVENTORY_SCAN" RowClick="openInventoryScan" runat="server" />
 </form>
 </body>
 </html>

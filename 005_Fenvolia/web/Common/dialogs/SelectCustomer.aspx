@@ -25,7 +25,7 @@
 <asp:TextBox ID="txtCustomerLocation" runat="server" />
 <asp:Label ID="lblCustomerDepartment" runat="server" />
 <asp:TextBox ID="txtCustomerDepartment" runat="server" />
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
 <asp:Label ID="lblCustomerCompany" runat="server" />
 <asp:TextBox ID="txtCustomerCompany" runat="server" />
 <asp:Label ID="lblCustomerPhone" runat="server" />

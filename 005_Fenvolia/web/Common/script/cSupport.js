@@ -394,6 +394,24 @@
 	}
 	// The company dialog's OK: the chosen or new company, or none ('', '').
 	window.selectCompany = function (id, name) { toOpener(arguments, function () { companyTo(id, name); }); window.close(); };
+	// The "select Company" links open the company picker: its choice goes to the customer page's
+	// company fields (companyTo), or into the field named, posted back for its ValueChanged (the
+	// company page's parent, the customer dialogs' company, the parent of the companies picked).
+	window.pickCompany = function (fieldId) {
+		return pick(root + 'Common/dialogs/selectCompany.aspx', 660, 350, fieldId ? function (id) { postBack(setField(fieldId, id)); } : null);
+	};
+	// The customer page's additional e-mail addresses: Add puts the address, once its validators
+	// pass, into the list as a chosen entry, which the list keeps when the page is posted; Cancel
+	// clears it.
+	window.addAdditionalEmailAddress = function () {
+		if (window.Page_ClientValidate && !Page_ClientValidate('NewEmailAddress')) { return; }
+		var box = element('uxTextBox_NewEmailAddress'), list = element('uxRadListBox_AdditionalEmailAddresses'), address = box.value.replace(/^\s+|\s+$/g, '');
+		if (!address) { return; }
+		var option = document.createElement('option');
+		option.value = option.text = address; option.selected = true;
+		list.appendChild(option); box.value = '';
+	};
+	window.cancelAdditionalEmailAddress = function () { setField('uxTextBox_NewEmailAddress', ''); };
 	// A customer entered by hand in the customer picker, saved: its identifier is in txtCustomerID.
 	window.finishNewCustomerEntry = function () { returnCustomerOrRep(1, field('txtCustomerID')); };
 	window.returnAsset = function (type, id) { toOpener(arguments); };
@@ -494,8 +512,11 @@
 	};
 	// The asset page's Scan...: the scan selector for this asset (its GUID and type).
 	window.openNewScan = function () {
-		return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanSelector.aspx?assetGUID=' + encodeURIComponent(field('txtGUID')) + '&assetTypeID=' + encodeURIComponent(field('txtTypeID')), 800, 600, null);
+		return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanSelector.aspx?assetGUID=' + encodeURIComponent(field('txtGUID') || field('txtAssetGUID')) + '&assetTypeID=' + encodeURIComponent(field('txtTypeID') || field('txtAssetTypeID')), 800, 600, null);
 	};
+	// The asset's scan lists (DynamicAssetScans.aspx, InventoryAssetScans.aspx): a scan opens in its results window.
+	window.openDynamicScan = function (id) { return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanResults.aspx?dynamicScanID=' + encodeURIComponent(id), 800, 600, null); };
+	window.openInventoryScan = function (id) { return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanResults.aspx?inventoryScanID=' + encodeURIComponent(id), 800, 600, null); };
 	// The asset type dialog (Action=UpdateAsset): the asset page takes the chosen type and posts
 	// back, so the page shows that type's fields.
 	window.updateAssetType = function (id) { postBack(setField('txtTypeID', id)); };
@@ -735,7 +756,24 @@
 		window.open('', 'CorrespondencePreview', 'width=795,height=558,resizable=yes,scrollbars=yes');
 		resubmit({ txtIsPreview: 'True', txtIsInitialLoad: 'True', txtgwieMailBody: body ? body.value : '' }, 'CorrespondencePreview');
 	};
-	window.resend = function () { resubmit({ txtIsResend: 'True', txtIsInitialLoad: 'True' }); };
+	// Resend posts to the page with the item the mail was sent for, which Send sends it for again.
+	window.resend = function () {
+		var form = document.forms[0], items = ['Incident', 'Problem', 'Purchase', 'Change', 'ServiceContract', 'ConfigurationItem', 'Customer'];
+		for (var i = 0; i < items.length; i++) {
+			var id = field('txt' + items[i] + 'Id');
+			if (id && id != '0') { form.action = root + 'Correspondence/Default.aspx?ID=' + encodeURIComponent(field('txtID')) + '&' + items[i] + 'ID=' + encodeURIComponent(id); break; }
+		}
+		resubmit({ txtIsResend: 'True', txtIsInitialLoad: 'True' });
+	};
+	// The template list of Send correspondence (CreateCorrespondence.aspx): the correspondence page
+	// with the template chosen and the items the dialog was opened for; the dialog closes.
+	window.createCorrespondenceFromTemplate = function (id) {
+		var url = root + 'Correspondence/Default.aspx?TemplateID=' + encodeURIComponent(id);
+		var items = ['CustomerID', 'IncidentID', 'ProblemID', 'PurchaseID', 'ChangeID', 'ServiceContractID', 'ConfigurationItemID', 'RepEmail'];
+		for (var i = 0; i < items.length; i++) { var v = field('txt' + items[i]); if (v) { url += '&' + items[i] + '=' + encodeURIComponent(v); } }
+		cSupport.openWindow(url, 795, 558, 'CorrespondenceWindow');
+		window.setTimeout(function () { self.close(); }, 100);
+	};
 	cSupport.openCorrespondence = openCorrespondenceEntry;
 	// The incident page. Delete: the incident's delete dialog; once deleted, the incident's window
 	// refreshes the window that opened it and closes (handleRefresh, as on the entry pages).

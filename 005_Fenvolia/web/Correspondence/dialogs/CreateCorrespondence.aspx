@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="viwCorrespondenceTemplates" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCorrespondenceTemplates" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="CORRESPONDENCE_TEMPLATE_SELECT" RowClick="createCorrespondenceFromTemplate" runat="server" />
 <input type="hidden" id="txtSelectedIdentifiers" runat="server" />
 <input type="hidden" id="txtModule" runat="server" />
 <input type="hidden" id="txtCustomerID" runat="server" />

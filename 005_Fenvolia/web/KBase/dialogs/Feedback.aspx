@@ -33,9 +33,22 @@
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" />
-<fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" />
-<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.Dialogs.Feedback" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="CreatedDate" HeaderText="Date" SortExpression="CreatedDate" />
+<asp:BoundField DataField="Author" HeaderText="Author" />
+<asp:BoundField DataField="Entry" HeaderText="Feedback" SortExpression="Entry" />
+</Columns>
+</fw:FenvoliaGridView>
+<fw:FenvoliaGridView ID="uxGridView_ManageFeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" OnRowUpdating="uxGridView_ManageFeedBack_RowUpdating" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" Visible="false">
+<Columns>
+<asp:BoundField DataField="CreatedDate" HeaderText="Date" SortExpression="CreatedDate" ReadOnly="true" />
+<asp:BoundField DataField="Author" HeaderText="Author" ReadOnly="true" />
+<asp:BoundField DataField="Entry" HeaderText="Feedback" SortExpression="Entry" />
+<asp:CommandField ShowEditButton="true" />
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.Dialogs.Feedback" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
 <input type="button" id="btnClose" runat="server" value="Close" />
 </form>
 </body>

@@ -155,7 +155,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                             }
                             else if (rdoUser.Checked)
                             {
-                                _headline.Audience = HeadlineAudience.SupportRepresentatives;
+                                _headline.Audience = HeadlineAudience.Customers;
                             }
                         }
                         else
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                 this.txtDetails.Text = CurrentHeadline.Details;
 
                 this.rdoTech.Checked = (CurrentHeadline.Audience == HeadlineAudience.SupportRepresentatives) ? true : false;
-                this.rdoUser.Checked = (CurrentHeadline.Audience == HeadlineAudience.SupportRepresentatives) ? true : false;
+                this.rdoUser.Checked = (CurrentHeadline.Audience == HeadlineAudience.Customers) ? true : false;
                 if (CurrentHeadline.Audience == HeadlineAudience.Everyone)
                 {
                     this.rdoTech.Checked = true;

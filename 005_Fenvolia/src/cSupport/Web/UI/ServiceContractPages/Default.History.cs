@@ -68,7 +68,6 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
         protected void RefreshHistory()
         {
             uxHistoryViewer.HistoryType = GetHistoryTypeSelection();
-            uxHistoryViewer.EntityNumber = CurrentServiceContract.Number;
             uxHistoryViewer.EntityIdentifier = CurrentServiceContract.Identifier;
             uxHistoryViewer.LoadHistory();
         }
