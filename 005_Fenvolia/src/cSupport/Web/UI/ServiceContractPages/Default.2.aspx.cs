@@ -161,6 +161,8 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 
         private void HandlePostBack()
         {
+            // The custom fields' controls are made again, so the save reads what was posted into them.
+            customFields.AddCustomFields(Fenvolia.cSupport.Data.Proxy.CustomCollectionType.SERVICE_CONTRACTS);
             this.CurrentServiceContract.Number = this.uxHiddenField_Number.Value;
             this.CurrentServiceContract.Guid = new Guid(this.uxHiddenField_Guid.Value);
 
