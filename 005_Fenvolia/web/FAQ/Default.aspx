@@ -23,8 +23,8 @@
 <div id="uxToolbar_SaveAndClose" runat="server"></div>
 <div id="uxToolbar_Print" runat="server"></div>
 <div id="uxToolbar_NewFAQ" runat="server"></div>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Group Access" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTopic" runat="server" />
 <asp:LinkButton ID="lblTopicManageTopics" runat="server" Text="l Topic Manage Topics" />

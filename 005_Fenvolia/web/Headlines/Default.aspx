@@ -19,8 +19,8 @@
 <div id="uxToolbar_SaveAndClose" runat="server"></div>
 <div id="uxToolbar_Print" runat="server"></div>
 <div id="uxToolbar_NewHeadline" runat="server"></div>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Group Access" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:CheckBox ID="rdoTech" runat="server" Text="rdo Tech" />
 <asp:CheckBox ID="rdoUser" runat="server" Text="rdo User" />
 <asp:Label ID="uxLabel_Expiration" runat="server" />
