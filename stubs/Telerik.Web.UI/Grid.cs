@@ -272,6 +272,8 @@ namespace Telerik.Web.UI
 		public event GridItemEventHandler ItemCreated;
 		public event GridItemEventHandler ItemDataBound;
 		public event EventHandler PageIndexChanged;
+		/// <summary>Raised once the rows are built from the data source.</summary>
+		public event EventHandler DataBound;
 		public event EventHandler SortCommand;
 
 		internal IList<GridDataItem> DataItems { get { return dataItems; } }
@@ -393,6 +395,7 @@ namespace Telerik.Web.UI
 				pager.Cells.Add(cell);
 				table.Rows.Add(pager);
 			}
+			if (DataBound != null) DataBound(this, EventArgs.Empty);
 		}
 
 		private void AddCommandItem(string id)

@@ -27,7 +27,7 @@ function exportResults() {
 <telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />
 <telerik:RadPane ID="uxRadPane_Grid" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadGrid ID="uxRadGrid_Results" runat="server" />
+<telerik:RadGrid ID="uxRadGrid_Results" runat="server" AllowPaging="true" AllowCustomPaging="true" OnNeedDataSource="radGrid_NeedDataSource" OnItemDataBound="radGrid_ItemDataBound" OnDataBound="radGrid_DataBound" />
 <asp:HiddenField ID="uxHiddenField_QueryPickerId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SID" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -1343,6 +1343,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				string filterExpression = GetFilterExpression(uxRadTreeView_Categories.SelectedNode);
 
 				radGrid.VirtualItemCount = QueryResultsService.GetQueryRowCount(SelectedQuery, filterExpression);
+
+				// A flat view's export of all records takes its count from the grid; a categorized
+				// view's count was kept when its category tree was rendered.
+				if (!SelectedQuery.Categorized || ForceFlatView)
+				{
+					uxHiddenField_TotalRecordCount.Value = radGrid.VirtualItemCount.ToString();
+				}
 				radGrid.DataSource = QueryResultsService.GetQueryResults(SelectedQuery, startRowIndex, radGrid.PageSize, GetSortExpression(), filterExpression);
 			}
 		}
