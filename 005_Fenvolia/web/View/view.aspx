@@ -1,4 +1,6 @@
-<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.LicensedPageBase" %>
+<%@ Page Language="C#" Inherits="Fenvolia.Desktop.ComponentPages.QueryViewer" %>
+<%@ Register Src="~/Desktop/UserControls/PortalComponentConfiguration.ascx" TagPrefix="uc" TagName="PortalComponentConfiguration" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/Viewer.ascx" TagPrefix="uc" TagName="Viewer" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -7,6 +9,15 @@
 </head>
 <body>
 <form id="form1" runat="server">
+<asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
+<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Panel ID="uxPanel_Content" runat="server" />
+<div id="uxDiv_NotificationBar" runat="server"></div>
+<input type="hidden" id="uxHidden_PortalId" runat="server" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>
 </html>

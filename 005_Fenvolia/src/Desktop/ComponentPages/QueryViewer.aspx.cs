@@ -38,6 +38,15 @@ namespace Fenvolia.Desktop.ComponentPages
         protected Button uxButton_Configuration;
 
         /// <summary>
+        /// The identifier of the view to show: QueryId, or Key on View/view.aspx, to which a link
+        /// to a view sends the rep once signed in.
+        /// </summary>
+        private string QueryId
+        {
+            get { return Request.QueryString["QueryId"] ?? Request.QueryString["Key"]; }
+        }
+
+        /// <summary>
         /// Only load the view if it is not a new empty view. 
         /// Do not show results if a user does not have access to view the view either.
         /// </summary>
@@ -65,7 +74,7 @@ namespace Fenvolia.Desktop.ComponentPages
 
             if (!showConfiguration)
             {
-                if (string.IsNullOrEmpty(Request.QueryString["QueryId"]))
+                if (string.IsNullOrEmpty(QueryId))
                 {
                     uxDiv_NotificationBar.Visible = true;
                     uxQueryEngine_Viewer.Visible = false;
@@ -92,7 +101,7 @@ namespace Fenvolia.Desktop.ComponentPages
                 try
                 {
                     // A non-numeric QueryId throws FormatException, which is not caught here.
-                    query = Utilities.GetQueryFromCache(int.Parse(Request.QueryString["QueryId"]), new QueryLoadSpan(true));
+                    query = Utilities.GetQueryFromCache(int.Parse(QueryId), new QueryLoadSpan(true));
                 }
                 catch (EntryNotFoundException)
                 {
