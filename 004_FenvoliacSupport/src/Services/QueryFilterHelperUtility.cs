@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Fenvolia.cSupport.Entities;
 
 namespace Fenvolia.cSupport.Services {
@@ -93,16 +94,16 @@ namespace Fenvolia.cSupport.Services {
 					sql.Append(formattedColumn).AppendFormat(" <> {0}", formattedValue1);
 					break;
 				case QueryFilter.FilterConditions.Contains:
-					sql.Append(formattedColumn).AppendFormat(" LIKE N'%{0}%'", formattedValue1.Replace("N'", "").Replace("'", ""));
+					sql.Append(formattedColumn).AppendFormat(" LIKE N'%{0}%'", LikeText(formattedValue1));
 					break;
 				case QueryFilter.FilterConditions.DoesNotContain:
-					sql.Append(formattedColumn).AppendFormat(" NOT LIKE N'%{0}%'", formattedValue1.Replace("N'", "").Replace("'", ""));
+					sql.Append(formattedColumn).AppendFormat(" NOT LIKE N'%{0}%'", LikeText(formattedValue1));
 					break;
 				case QueryFilter.FilterConditions.StartsWith:
-					sql.Append(formattedColumn).AppendFormat(" LIKE N'{0}%'", formattedValue1.Replace("N'", "").Replace("'", ""));
+					sql.Append(formattedColumn).AppendFormat(" LIKE N'{0}%'", LikeText(formattedValue1));
 					break;
 				case QueryFilter.FilterConditions.EndsWith:
-					sql.Append(formattedColumn).AppendFormat(" LIKE N'%{0}'", formattedValue1.Replace("N'", "").Replace("'", ""));
+					sql.Append(formattedColumn).AppendFormat(" LIKE N'%{0}'", LikeText(formattedValue1));
 					break;
 				case QueryFilter.FilterConditions.IsNull:
 					sql.Append(formattedColumn).Append(" IS NULL");
@@ -183,6 +184,14 @@ namespace Fenvolia.cSupport.Services {
 			}
 
 			return sql.ToString();
+		}
+
+		/// <summary>
+		/// The text of a formatted value (N'...', '...' or a number) for a LIKE pattern: only the
+		/// enclosing quotes go, so a value ending in N keeps it and doubled quotes stay doubled.
+		/// </summary>
+		private static string LikeText (string formattedValue) {
+			return Regex.Replace(formattedValue, "^N?'|'$", string.Empty);
 		}
 
 		public static string ConditionToStringWithValuePlaceholders (QueryFilter.FilterConditions condition) {
