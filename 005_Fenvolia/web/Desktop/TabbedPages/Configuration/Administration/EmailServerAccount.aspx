@@ -11,18 +11,18 @@
 <asp:Label ID="lblName" runat="server" />
 <asp:TextBox ID="txtAccountName" runat="server" />
 <asp:Label ID="lblAccountActive" runat="server" />
-<asp:RadioButtonList ID="rbEmailAccountsActive" runat="server" />
+<asp:RadioButtonList ID="rbEmailAccountsActive" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblMailServerAccessProtocol" runat="server" />
-<asp:RadioButtonList ID="rbMailServerAccessProtocol" runat="server" />
+<asp:RadioButtonList ID="rbMailServerAccessProtocol" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">POP3</asp:ListItem><asp:ListItem Value="1">IMAP4</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblUseSSL" runat="server" />
-<asp:RadioButtonList ID="rbUseSSL" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbUseSSL" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblMailServerName" runat="server" />
 <asp:TextBox ID="txtMailServerName" runat="server" />
 <asp:Label ID="lblMailUserName" runat="server" />
 <asp:TextBox ID="txtMailUserName" runat="server" />
 <asp:Label ID="lblMailPassword" runat="server" />
-<asp:TextBox ID="txtPasswordDisplay" runat="server" TextMode="Password" />
-<asp:HyperLink ID="hlMailPassword" runat="server" Text="Mail Password" />
+<asp:TextBox ID="txtPasswordDisplay" runat="server" TextMode="Password" OnPreRender="uxTextBox_txtPasswordDisplay_PreRender" />
+<asp:HyperLink ID="hlMailPassword" runat="server" Text="Mail Password" Visible="false" />
 <asp:HiddenField ID="txtPasswordDisplayHidden" runat="server" />
 <asp:Label ID="lblMailServerPortNumber" runat="server" />
 <asp:TextBox ID="txtMailServerPortNumber" runat="server" />
@@ -31,16 +31,16 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowInboxMessages" runat="server" Text="Show Inbox Messages" OnClick="uxLinkButton_ShowInboxMessages_Click" />
 <asp:Label ID="uxLabel_AttachAlternateVersion" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AttachAlternateVersion" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AttachAlternateVersion" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblIncludeSubjectFromEmail" runat="server" />
-<asp:RadioButtonList ID="rbIncludeSubject" runat="server" />
+<asp:RadioButtonList ID="rbIncludeSubject" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblIncludeBodyFromEmail" runat="server" />
-<asp:RadioButtonList ID="rbIncludeBody" runat="server" />
+<asp:RadioButtonList ID="rbIncludeBody" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblApproveNewCustomerEudAccess" runat="server" />
-<asp:RadioButtonList ID="rbApproveNewCustomerEudAccess" runat="server" />
+<asp:RadioButtonList ID="rbApproveNewCustomerEudAccess" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_OTNOptions" runat="server" />
 <asp:Label ID="uxLabel_AppendAddressesToOTN" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AppendAddressesToOTN" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_AppendAddressesToOTN" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblEmailIncidentUpdateEnabled" runat="server" />
 <asp:RadioButtonList ID="rbEmailIncidentUpdateEnabled" runat="server" RepeatDirection="Horizontal" onclick="emailIncidentUpdateEnabled_onClick()"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblEmailSendIncidentUpdateNotifToSender" runat="server" />
@@ -51,10 +51,11 @@
 <asp:Label ID="lblDefaultEmailOwner" runat="server" />
 <asp:Label ID="lblDefaultEmailOwnerValue" runat="server" />
 <asp:Label ID="lblRouteMethod" runat="server" />
-<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
-<asp:PlaceHolder ID="uxPlaceHolder_RouteMethodDetails" runat="server" />
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
+<asp:PlaceHolder ID="uxPlaceHolder_RouteMethodDetails" runat="server" Visible="false">
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="lblDefaultEmailIncidentStatus" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:IncidentStatusDropDownList ID="ddlDefaultEmailIncidentStatus" runat="server" />
@@ -68,13 +69,13 @@
 <asp:Label ID="uxLabel_DefaultEmailMappingPriorityName" runat="server" />
 <table><tr id="uxTableRow_DefaultEmailPriorty" runat="server"><td></td></tr></table>
 <asp:Label ID="lblDefaultEmailPriority" runat="server" />
-<asp:DropDownList ID="ddlEmailPriority" runat="server" />
-<uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" OnCloseClicked="uxInboxViewer_IncidentEmailProcessing_CloseClicked" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultEmailMapping" runat="server" />
+<asp:DropDownList ID="ddlEmailPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
+<uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" OnCloseClicked="uxInboxViewer_IncidentEmailProcessing_CloseClicked" Visible="false" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultEmailMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultEmailMapping_SelectedMappingChanged" />
 <input type="hidden" id="txtDefaultEmailOwnerDisplay" runat="server" />
 <input type="hidden" id="txtDefaultEmailOwnerID" runat="server" />
 <input type="hidden" id="txtDefaultEmailOwnerGroupID" runat="server" />
-<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:Label ID="lblEmailNotifyAddress" runat="server" />
 <asp:TextBox ID="txtEmailNotifyAddress" runat="server" />
 <asp:Label ID="lblUseLocalIISSMTP" runat="server" />
@@ -89,15 +90,15 @@
 <asp:TextBox ID="txtOutboundMailUserName" runat="server" />
 <asp:Label ID="lblOutboundMailPassword" runat="server" />
 <asp:TextBox ID="txtOutboundMailPassword" runat="server" TextMode="Password" />
-<asp:HyperLink ID="hlOutboundMailPassword" runat="server" Text="Outbound Mail Password" />
+<asp:HyperLink ID="hlOutboundMailPassword" runat="server" Text="Outbound Mail Password" Visible="false" />
 <asp:HiddenField ID="txtOutboundPasswordHidden" runat="server" />
 <asp:Label ID="lblOutboundMailConnectionEncryptionType" runat="server" />
 <asp:RadioButtonList ID="rbOutboundMailConnectionEncryptionType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" onserverclick="Submit_OnClick" />
 <div id="idDeleteButton" runat="server"></div>
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 <script type="text/javascript">
 // The Yes/No choices that switch other fields on and off (EmailServerAccount.aspx.cs runs them when

@@ -45,7 +45,7 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <asp:Label ID="uxLabel_OutboundMailPassword" runat="server" />
 <asp:HyperLink ID="uxHyperLink_OutboundMailPassword" runat="server" Text="Outbound Mail Password" />
 <asp:Label ID="uxLabel_OutboundMailConnectionEncryptionType" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_OutboundMailConnectionEncryptionType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_OutboundMailConnectionEncryptionType" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_MobileDesktop" runat="server" />
 <asp:Label ID="uxLabel_UseMobileDesktop" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseMobileDesktop" runat="server" />
@@ -65,7 +65,7 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <uc:ToggleButton ID="uxToggleButton_UseCategories" runat="server" />
 <div id="uxDiv_CategoryOptions" runat="server"></div>
 <asp:Label ID="uxLabel_CategoryDepth" runat="server" />
-<asp:DropDownList ID="uxDropDownList_CategoryDepth" runat="server" />
+<asp:DropDownList ID="uxDropDownList_CategoryDepth" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:DropDownList>
 <asp:PlaceHolder ID="uxPlaceHolder_CMDB" runat="server" />
 <asp:Label ID="uxLabel_UseCMDB" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseCMDB" runat="server" />

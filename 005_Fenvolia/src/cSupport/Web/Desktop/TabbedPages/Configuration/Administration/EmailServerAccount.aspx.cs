@@ -107,11 +107,11 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 
                 if (emailServerAccount.AccessProtocol == EmailAccessProtocol.POP3)
                 {
-                    SetSelectedRadioButton(rbMailServerAccessProtocol, "1");
+                    SetSelectedRadioButton(rbMailServerAccessProtocol, "0");
                 }
                 else
                 {
-                    SetSelectedRadioButton(rbMailServerAccessProtocol, "0");
+                    SetSelectedRadioButton(rbMailServerAccessProtocol, "1");
                 }
 
                 SetSelectedRadioButton(rbUseSSL, emailServerAccount.UseSSL ? "1" : "0");
