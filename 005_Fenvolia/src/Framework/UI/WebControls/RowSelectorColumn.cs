@@ -91,7 +91,10 @@ namespace Fenvolia.Web.UI.WebControls
 
                     TableCell cell = item.Cells[columnIndex];
                     CheckBox checkBox = cell.FindControl(CheckBoxId) as CheckBox;
-                    if (checkBox == null || !checkBox.Checked)
+                    // A grid bound again before the postback's events (FenvoliaDataGrid renames itself
+                    // as it binds, and Mono's naming containers keep the old name, so the new check
+                    // box misses its posted value) still has the user's ticks in the posted form.
+                    if (checkBox == null || !(checkBox.Checked || (grid.Page != null && grid.Page.IsPostBack && grid.Page.Request.Form[checkBox.UniqueID] != null)))
                     {
                         continue;
                     }
