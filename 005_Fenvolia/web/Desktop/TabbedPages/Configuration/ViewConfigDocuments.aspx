@@ -17,7 +17,7 @@
 <a id="uxChangePermissionsLink" runat="server"></a>
 <a id="uxExportToExcelLink" runat="server"></a>
 <a id="idDelete" runat="server"></a>
-<cs:cSupportDataGrid ID="viwConfigDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>
+<cs:cSupportDataGrid ID="viwConfigDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn AllowSelectAll="true" IdentifierField="ID" /><asp:TemplateColumn Visible="false"><ItemTemplate><asp:LinkButton ID="uxLinkButton_EditBasics" runat="server" Text="Basics" /> <asp:LinkButton ID="uxLinkButton_EditUI" runat="server" Text="Design" /></ItemTemplate></asp:TemplateColumn></Columns></cs:cSupportDataGrid>
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <script type="text/javascript">
 // A row opens its record in the editor that the view's Create link opens (Page_Load sets RowClick),

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagement.AssetGroup" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Asset Group" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
@@ -9,9 +10,9 @@
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
-<asp:LinkButton ID="uxLinkButtonAddAssets" runat="server" Text="Add Assets" />
+<asp:LinkButton ID="uxLinkButtonAddAssets" runat="server" Text="Add Assets" OnClick="uxLinkButtonAddAssets_Click" />
 <asp:LinkButton ID="uxLinkButtonRemoveAssets" runat="server" Text="Remove Assets" OnClick="uxLinkButtonRemoveAssets_Click" />
-<fw:FenvoliaDataGrid ID="viwAssetGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_GROUP_ASSETS" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAssetGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_GROUP_ASSETS" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="CIGroup" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
@@ -12,7 +13,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Membership" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButtonAddConfigurationItems" runat="server" OnClick="uxLinkButtonAddConfigurationItems_Click" Text="Add Configuration Items" />
 <asp:LinkButton ID="uxLinkButtonRemoveConfigurationItems" runat="server" OnClick="uxLinkButtonRemoveConfigurationItems_Click" Text="Remove Configuration Items" />
-<fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="CI_GROUP_MEMBERS" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CustomerManagement.CustomerGroup" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Customer Group" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
@@ -13,7 +14,7 @@
 <a id="lblDeleteCustomerGroup" runat="server"></a>
 <asp:RadioButton ID="chgToCustomer" runat="server" Text="chg To Customer" />
 <asp:RadioButton ID="chgToCompany" runat="server" Text="chg To Company" />
-<fw:FenvoliaDataGrid ID="viwCustomerGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCustomerGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
 <input type="submit" id="btnSubmit" runat="server" OnServerClick="btnSubmit_ServerClick" value="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <input type="hidden" id="txtID" runat="server" />
