@@ -113,6 +113,29 @@
 	window.openRepGroups = function (id) { return openGroup('SupportRepresentatives/repGroup.aspx', id); };
 	window.openAssetGroups = function (id) { return openGroup('AssetManagement/AssetGroup.aspx', id); };
 	window.openConfigurationItemGroups = function (id) { return openGroup('CMDB/CIGroup.aspx', id); };
+	// The membership lists (support centers, locations, rep groups, a rep's groups): Add and Remove move the
+	// chosen names between the non-members and the members shown; before the form posts, the page's hidden
+	// list of everyone selects the members shown, which is what the server saves.
+	window.moveMembers = function (from, to) {
+		var source = element(from), target = element(to), moved = [];
+		for (var i = 0; i < source.options.length; i++) { if (source.options[i].selected) { moved.push(source.options[i]); } }
+		for (var j = 0; j < moved.length; j++) { moved[j].selected = false; target.appendChild(moved[j]); }
+	};
+	window.selectMembers = function (shown, all) {
+		var names = {}, options = element(shown).options, everyone = element(all).options;
+		for (var i = 0; i < options.length; i++) { names[options[i].value] = true; options[i].selected = false; }
+		for (var j = 0; j < everyone.length; j++) { everyone[j].selected = names[everyone[j].value] === true; }
+	};
+	// A rep's primary group: the group chosen among those shown takes the primary's boxes (its name and
+	// identifier), and the former primary, if there was one, goes back among the groups shown.
+	window.setPrimaryMember = function (shown, name, id) {
+		var list = element(shown), chosen = list.options[list.selectedIndex], nameBox = element(name), idBox = element(id);
+		if (!chosen) { return; }
+		if (idBox.value && idBox.value != '0') { list.appendChild(new Option(nameBox.value, idBox.value)); }
+		nameBox.value = chosen.text;
+		idBox.value = chosen.value;
+		list.removeChild(chosen);
+	};
 	// Menu items written with a menu to close after their action ("…; HideMenu('Help', 'ctl00_menu')",
 	// FenvoliaRadMenuItem): the item of that text in that menu closes its list until the pointer
 	// leaves it.

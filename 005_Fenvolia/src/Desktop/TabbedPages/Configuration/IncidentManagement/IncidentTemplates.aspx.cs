@@ -346,6 +346,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 
         private void LoadFieldValues()
         {
+            txtID.Value = CurrentIncidentTemplate.Identifier.ToString();
             txtTemplateName.Text = CurrentIncidentTemplate.Name;
 
             gwieIssueDescription.Html = CurrentIncidentTemplate.IssueDescription;
@@ -668,6 +669,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 // Save comes first so that the recalculation below reads incidents against the
                 // template's new agreement.
                 IncidentTemplateService.Save(CurrentIncidentTemplate);
+                txtID.Value = CurrentIncidentTemplate.Identifier.ToString();
 
                 // originalSlaId holds the agreement as loaded. A mismatch means the user changed
                 // it on this edit.

@@ -21,7 +21,7 @@
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
 <cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_Default" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_Default" runat="server" OnSelectedMappingChanged="uxMappingSelect_Default_SelectedMappingChanged" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
@@ -31,7 +31,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -58,13 +58,13 @@
 <asp:Label ID="lblDefaultAssignee" runat="server" />
 <asp:Label ID="lblDefaultAssigneeValue" runat="server" />
 <asp:Label ID="lblRouteMethod" runat="server" />
-<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1">-1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="lblDefaultIncidnetStatus" runat="server" />
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
 <asp:Label ID="lblDefaultPriority" runat="server" />
-<asp:DropDownList ID="ddlPriority" runat="server" />
+<asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
 <table><tr id="uxTableRow_DefaultMapping" runat="server"><td></td></tr></table>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
@@ -78,12 +78,12 @@
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
 <asp:PlaceHolder ID="phAvailabilityOptions" runat="server" />
 <asp:Label ID="uxLabel_AppendText" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trAvailableToEndUsers" runat="server"><td></td></tr></table>
 <asp:Label ID="lblAvailableToEndUsers" runat="server" />
-<asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblAvailableToSupportReps" runat="server" />
-<asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" />
+<asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSLAType" runat="server" />
 <asp:DropDownList ID="ddlSLAType" runat="server" />
 <asp:PlaceHolder ID="phDependency" runat="server" />

@@ -5,7 +5,7 @@
 <%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewTicketFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="PageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRouting" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
@@ -14,7 +14,7 @@
 <asp:Label ID="lblLookupCustOnCreate" runat="server" />
 <asp:RadioButtonList ID="rbLookupCustOnCreate" runat="server" />
 <asp:Label ID="lblDisplayOpenTicketCustPrompt" runat="server" />
-<asp:RadioButtonList ID="rbDisplayOpenTicketCustPrompt" runat="server" />
+<asp:RadioButtonList ID="rbDisplayOpenTicketCustPrompt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="uxTr_AutoAssetPrompt" runat="server"><td></td></tr></table>
 <asp:Label ID="lblAutoAssetPrompt" runat="server" />
 <asp:RadioButtonList ID="rbAutoAssetPrompt" runat="server" />
@@ -26,7 +26,7 @@
 <asp:Label ID="lblDefaultIncidentStatus" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_EnableMapping" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EnableMapping" runat="server" OnSelectedIndexChanged="uxRadioButtonList_EnableMapping_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_EnableMapping" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_EnableMapping_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <table><tr id="uxTableRow_DefaultMapping" runat="server"><td></td></tr></table>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
@@ -37,12 +37,12 @@
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
 <asp:Label ID="lblDefaultPriority" runat="server" />
-<asp:DropDownList ID="ddlDefaultPriority" runat="server" />
+<asp:DropDownList ID="ddlDefaultPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
 <table><tr id="trSLAWinner" runat="server"><td></td></tr></table>
 <asp:Label ID="lblSLAWinner" runat="server" />
-<asp:RadioButtonList ID="rbSLAWinner" runat="server" />
+<asp:RadioButtonList ID="rbSLAWinner" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Customer</asp:ListItem><asp:ListItem Value="0">Category</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblDisplayTicketCloseKBPrompt" runat="server" />
-<asp:RadioButtonList ID="rbDisplayTicketCloseKBPrompt" runat="server" />
+<asp:RadioButtonList ID="rbDisplayTicketCloseKBPrompt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="Label1" runat="server" />
 <asp:RadioButtonList ID="rbDisplayWorkHistoryPrompt" runat="server" />
 <asp:Label ID="uxLabel_EnableAcknowledgement" runat="server" />
@@ -63,7 +63,7 @@
 <asp:Label ID="lblIncludeCustWorkHistory" runat="server" />
 <asp:RadioButtonList ID="rbIncludeCustWorkHistory" runat="server" />
 <asp:Label ID="lblCustomerStatusWH" runat="server" />
-<asp:RadioButtonList ID="rbCustomerStatusWH" runat="server" />
+<asp:RadioButtonList ID="rbCustomerStatusWH" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">Disabled</asp:ListItem><asp:ListItem Value="1">Automatically</asp:ListItem><asp:ListItem Value="2">With Review</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trAddCallScriptsToHist" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCallScriptsWH" runat="server" />
 <asp:RadioButton ID="rdoCallScriptsWHYes" runat="server" Text="rdo Call Scripts WHYes" />
@@ -91,29 +91,29 @@
 <table><tr id="uxtr_DisplayConfigurationItemsTab" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:Label ID="lblUseGroupBasedRouting" runat="server" />
 <asp:RadioButtonList ID="rbUseGroupBasedRouting" runat="server" />
 <asp:Label ID="lblGroupBasedRoutingMethod" runat="server" />
-<asp:RadioButtonList ID="rbGroupBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbGroupBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblUseLocBasedRouting" runat="server" />
 <asp:RadioButtonList ID="rbUseLocBasedRouting" runat="server" />
 <asp:Label ID="lblLocBasedRoutingMethod" runat="server" />
-<asp:RadioButtonList ID="rbLocBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbLocBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblUseNameBasedRouting" runat="server" />
 <asp:RadioButtonList ID="rbUseNameBasedRouting" runat="server" />
 <asp:Label ID="lblNameBasedRoutingMethod" runat="server" />
-<asp:RadioButtonList ID="rbNameBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbNameBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="pnlSBRSettings" runat="server" />
 <asp:Label ID="lblUseSkillBasedRouting" runat="server" />
 <asp:RadioButtonList ID="rbUseSkillBasedRouting" runat="server" />
 <asp:Label ID="lblSkillBasedRoutingMethod" runat="server" />
-<asp:RadioButtonList ID="rbSkillBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbSkillBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblUseLocationBySkillBasedRouting" runat="server" />
 <asp:RadioButtonList ID="rbUseLocationBySkillBasedRouting" runat="server" />
 <asp:Label ID="lblLocationBySkillBasedRoutingMethod" runat="server" />
-<asp:RadioButtonList ID="rbLocationBySkillBasedRoutingMethod" runat="server" />
+<asp:RadioButtonList ID="rbLocationBySkillBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
 <cs:Section ID="idSkillBasedRoutingLevels" runat="server" />
 <asp:Label ID="lblSBRLevel1" runat="server" />
 <asp:TextBox ID="txtSBRLevel1" runat="server" />
@@ -140,7 +140,7 @@
 <asp:RadioButtonList ID="rbRouteCommentsToTheSameAssignee" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
-<input type="submit" id="Submit1" runat="server" value="Submit1" />
+<input type="submit" id="Submit1" runat="server" value="Submit" OnServerClick="Submit_OnClick" />
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 <input type="hidden" id="txtDefaultOwnerDisplay" runat="server" />

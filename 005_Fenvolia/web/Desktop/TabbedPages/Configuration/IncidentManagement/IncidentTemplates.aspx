@@ -8,7 +8,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <cs:IncidentStatusDropDownList ID="ddlDefaultOpenIncidentStatus" runat="server" />
 <cs:IncidentStatusDropDownList ID="ddlDefaultClosedIncidentStatus" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
@@ -16,7 +16,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -39,12 +39,12 @@
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server" />
 <asp:Label ID="lblDefaultAssignee" runat="server" />
-<input type="hidden" id="txtAssigneeID" runat="server" />
+<input type="hidden" id="txtAssigneeID" runat="server" value="0" />
 <input type="hidden" id="txtDefaultAssigneeDisplay" runat="server" />
-<input type="hidden" id="txtAssigneeGroupID" runat="server" />
+<input type="hidden" id="txtAssigneeGroupID" runat="server" value="0" />
 <asp:Label ID="lblDefaultAssigneeValue" runat="server" />
 <asp:Label ID="lblRouteMethod" runat="server" />
-<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1">-1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="lblDefaultOpenIncidnetStatus" runat="server" />
@@ -58,27 +58,27 @@
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
 <asp:Label ID="lblDefaultPriority" runat="server" />
-<asp:DropDownList ID="ddlPriority" runat="server" />
+<asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
 <table><tr id="trEnableFollowup" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_EnableFollowup" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_EnableFollowup" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_EnableFollowup" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trDaysToFollowup" runat="server"><td></td></tr></table>
 <asp:Label ID="lblDaysToFollowup" runat="server" />
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
 <asp:Label ID="uxLabel_AppendText" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trAvailableToEndUsers" runat="server"><td></td></tr></table>
 <asp:Label ID="lblAvailableToEndUsers" runat="server" />
-<asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblAvailableToSupportReps" runat="server" />
-<asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" />
+<asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblAutoClose" runat="server" />
 <div id="idAutoClose" runat="server"></div>
-<asp:RadioButtonList ID="rbAutoClose" runat="server" />
+<asp:RadioButtonList ID="rbAutoClose" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblDefaultClosedIncidnetStatus" runat="server" />
 <asp:Label ID="lblAutoRecordTime" runat="server" />
 <div id="idAutoRecordTime" runat="server"></div>
-<asp:RadioButtonList ID="rbAutoRecordTime" runat="server" />
+<asp:RadioButtonList ID="rbAutoRecordTime" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblTimeWorked" runat="server" />
 <div id="idTimeWorked" runat="server"></div>
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
@@ -93,7 +93,7 @@
 <div id="idDeleteButton" runat="server"></div>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
-<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtID" runat="server" value="0" />
 <input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" OnServerClick="btnDeleteEntry_OnClick" />
 <input type="hidden" id="originalSlaId" runat="server" />
 <input type="hidden" id="txtCategoryHasCallScript" runat="server" />

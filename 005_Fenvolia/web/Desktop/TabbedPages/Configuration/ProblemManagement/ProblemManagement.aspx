@@ -43,7 +43,7 @@
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />

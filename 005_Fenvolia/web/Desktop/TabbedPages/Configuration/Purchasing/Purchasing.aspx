@@ -10,13 +10,13 @@
 <asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
 <asp:RadioButtonList ID="uxRBLEnableCustomPurchaseNumber" runat="server" />
 <asp:Label ID="uxLabel_UseCustFields" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
 <asp:Label ID="uxLabel_IncludeCustWorkHistory" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_IncludeCustWorkHistory" runat="server" OnSelectedIndexChanged="uxRadioButtonList_IncludeCustWorkHistory_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeCustWorkHistory" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_IncludeCustWorkHistory_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_IncludeWorkHistoryNotes" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_IncludeWorkHistoryNotes" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeWorkHistoryNotes" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">Disabled</asp:ListItem><asp:ListItem Value="1">Automatically</asp:ListItem><asp:ListItem Value="2">With Review</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" />
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_DefaultClosedStatus" runat="server" />
@@ -25,7 +25,7 @@
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
@@ -33,23 +33,23 @@
 <asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
 <asp:Panel ID="uxPanel_ViewSingle" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
-<asp:CheckBoxList ID="uxCheckBoxList_Submit" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_ItemsMarkedReceived" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_PurchaseStatusChange" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AllItemsMarkedReceived" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_WorkHistoryAdded" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged"><asp:ListItem Value="0">Submit</asp:ListItem><asp:ListItem Value="1">Items Marked Received</asp:ListItem><asp:ListItem Value="2">Purchase Status Change</asp:ListItem><asp:ListItem Value="3">All Items Marked Received</asp:ListItem><asp:ListItem Value="4">Work History Added</asp:ListItem></asp:DropDownList>
+<asp:CheckBoxList ID="uxCheckBoxList_Submit" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_ItemsMarkedReceived" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_PurchaseStatusChange" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_AllItemsMarkedReceived" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_WorkHistoryAdded" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_ViewAll" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_Submit1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_Submit1" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
 <asp:Label ID="Label11" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_PurchaseStatusChange1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_PurchaseStatusChange1" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
 <asp:Label ID="Label13" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AllItemsMarkedReceived1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AllItemsMarkedReceived1" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
 <asp:Label ID="Label10" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_ItemsMarkedReceived1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ItemsMarkedReceived1" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_WorkHistoryAdded" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_WorkHistoryAdded1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_WorkHistoryAdded1" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /><asp:ListItem Value="4096" Text="Others To Notify" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_SubmitSummary" runat="server" />
 <asp:Label ID="uxLabel_SubmitSelectionSummary" runat="server" />

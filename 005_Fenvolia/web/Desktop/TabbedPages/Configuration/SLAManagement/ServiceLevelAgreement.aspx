@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement.ServiceLevelAgreementPage" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Service Level Agreement Page" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<telerik:RadTabStrip ID="uxRadTabStrip_Main" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip_Main" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Incident Notifications" PageViewID="uxPageViewIncidentNotifications" /><telerik:RadTab Text="Incident Auto-Reassignment" PageViewID="uxPageViewIncidentAutoReassignment" style="display:none" /><telerik:RadTab Text="Incident Increment Priority" PageViewID="uxPageViewIncidentIncrementPriority" style="display:none" /><telerik:RadTab Text="Incident Closure" PageViewID="uxPageViewIncidentClosure" /><telerik:RadTab Text="Incident Acknowledgment" PageViewID="uxPageViewIncidentAcknowledgment" /><telerik:RadTab Text="Incident Approvals" PageViewID="uxPageViewIncidentApprovals" style="display:none" /><telerik:RadTab Text="Change Notifications" PageViewID="uxPageViewChangeNotifications" /><telerik:RadTab Text="Change Auto-Reassignment" PageViewID="uxPageViewChangeAutoReassignment" style="display:none" /><telerik:RadTab Text="Change Increment Priority" PageViewID="uxPageViewChangeIncrementPriority" style="display:none" /><telerik:RadTab Text="Change Approvals" PageViewID="uxPageViewChangeApprovals" style="display:none" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChangeNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChangeAutoReassignment" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblName" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
@@ -145,7 +145,7 @@
 <asp:Label ID="uxLabel_ScheduledChangeOpeningWarningSelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_ScheduledChangeGeneratedSummary" runat="server" />
 <asp:Label ID="uxLabel_ScheduledChangeGeneratedSelectionSummary" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip_ChangeAutoReassignment" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip_ChangeAutoReassignment" runat="server" MultiPageID="uxRadMultiPage_ChangeAutoReassignment" SelectedIndex="0"><Tabs><telerik:RadTab Text="Level 1" PageViewID="uxPageView_ChangeAutoReassign1" /><telerik:RadTab Text="Level 2" PageViewID="uxPageView_ChangeAutoReassign2" /><telerik:RadTab Text="Level 3" PageViewID="uxPageView_ChangeAutoReassign3" /><telerik:RadTab Text="Level 4" PageViewID="uxPageView_ChangeAutoReassign4" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage_ChangeAutoReassignment" runat="server"><telerik:RadPageView ID="uxPageView_ChangeAutoReassign1" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangeAutoReassign2" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangeAutoReassign3" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangeAutoReassign4" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChangeIncrementPriority" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblImplementChangeReassign1SLA" runat="server" />
 <asp:RadioButtonList ID="rbImplementChangeReassign1SLA" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
@@ -195,7 +195,7 @@
 <telerik:RadNumericTextBox ID="txtChangeReassign4WarningInterval" runat="server" />
 <asp:Label ID="lblChangeReassign4WarningNotify" runat="server" />
 <asp:ListBox ID="lbChangeReassign4WarningNotify" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip_ChangeIncrementPriority" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip_ChangeIncrementPriority" runat="server" MultiPageID="uxRadMultiPage_ChangeIncrementPriority" SelectedIndex="0"><Tabs><telerik:RadTab Text="Low" PageViewID="uxPageView_ChangePriorityLow" /><telerik:RadTab Text="Medium" PageViewID="uxPageView_ChangePriorityMedium" /><telerik:RadTab Text="High" PageViewID="uxPageView_ChangePriorityHigh" /><telerik:RadTab Text="Emergency" PageViewID="uxPageView_ChangePriorityEmergency" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage_ChangeIncrementPriority" runat="server"><telerik:RadPageView ID="uxPageView_ChangePriorityLow" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangePriorityMedium" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangePriorityHigh" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangePriorityEmergency" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentAutoReassignment" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblImplementChangePriority1SLA" runat="server" />
 <asp:RadioButtonList ID="rbImplementChangePriority1SLA" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
@@ -302,7 +302,7 @@
 <asp:Label ID="uxLabel_ScheduledTicketOpeningWarningSelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_ScheduledTicketGeneratedSummary" runat="server" />
 <asp:Label ID="uxLabel_ScheduledTicketGeneratedSelectionSummary" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip_AutoReassignment" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip_AutoReassignment" runat="server" MultiPageID="uxRadMultiPage_AutoReassignment" SelectedIndex="0"><Tabs><telerik:RadTab Text="Level 1" PageViewID="uxPageView_AutoReassign1" /><telerik:RadTab Text="Level 2" PageViewID="uxPageView_AutoReassign2" /><telerik:RadTab Text="Level 3" PageViewID="uxPageView_AutoReassign3" /><telerik:RadTab Text="Level 4" PageViewID="uxPageView_AutoReassign4" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage_AutoReassignment" runat="server"><telerik:RadPageView ID="uxPageView_AutoReassign1" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AutoReassign2" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AutoReassign3" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AutoReassign4" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentIncrementPriority" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblImplementReassign1SLA" runat="server" />
 <asp:RadioButtonList ID="rbImplementReassign1SLA" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
@@ -352,7 +352,7 @@
 <telerik:RadNumericTextBox ID="txtReassign4WarningInterval" runat="server" />
 <asp:Label ID="lblReassign4WarningNotify" runat="server" />
 <asp:ListBox ID="lbReassign4WarningNotify" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip_IncrementPriority" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip_IncrementPriority" runat="server" MultiPageID="uxRadMultiPage_IncrementPriority" SelectedIndex="0"><Tabs><telerik:RadTab Text="Low" PageViewID="uxPageView_PriorityLow" /><telerik:RadTab Text="Medium" PageViewID="uxPageView_PriorityMedium" /><telerik:RadTab Text="High" PageViewID="uxPageView_PriorityHigh" /><telerik:RadTab Text="Emergency" PageViewID="uxPageView_PriorityEmergency" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage_IncrementPriority" runat="server"><telerik:RadPageView ID="uxPageView_PriorityLow" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_PriorityMedium" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_PriorityHigh" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_PriorityEmergency" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentClosure" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentAcknowledgment" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChangeApprovals" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentApprovals" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblImplementPriority1SLA" runat="server" />
 <asp:RadioButtonList ID="rbImplementPriority1SLA" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>

@@ -57,7 +57,7 @@
 <asp:Label ID="uxLabel_StatusChangeSelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_AutomatedReminderSummary" runat="server" />
 <asp:Label ID="uxLabel_AutomatedReminderSelectionSummary" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />

@@ -8,18 +8,18 @@
 <asp:Label ID="uxLabel_TimeZone" runat="server" />
 <asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
 <cs:Section ID="uxSection_NonMembersSection" runat="server" />
-<asp:ListBox ID="uxListBox_NonMembers" runat="server" />
-<asp:Image ID="uxImage_AddMember" runat="server" />
-<asp:Image ID="uxImage_RemoveMember" runat="server" />
+<asp:ListBox ID="uxListBox_NonMembers" runat="server" SelectionMode="Multiple" />
+<asp:Image ID="uxImage_AddMember" runat="server" AlternateText="Add &gt;" onclick="moveMembers('uxListBox_NonMembers', 'uxListBox_MembersDisplay')" />
+<asp:Image ID="uxImage_RemoveMember" runat="server" AlternateText="&lt; Remove" onclick="moveMembers('uxListBox_MembersDisplay', 'uxListBox_NonMembers')" />
 <cs:Section ID="uxSection_MembersSection" runat="server" />
-<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" SelectionMode="Multiple" />
 <div id="timeZoneNote" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_ApplyTimeZoneToAll" runat="server" Text="Apply Time Zone To All" />
 <asp:Label ID="uxLabel_ApplyTimeZoneToAll" runat="server" />
-<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" OnClientClick="selectMembers('uxListBox_MembersDisplay', 'uxListBox_Members')" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
-<asp:ListBox ID="uxListBox_Members" runat="server" />
+<asp:ListBox ID="uxListBox_Members" runat="server" SelectionMode="Multiple" style="display:none" />
 <asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
 <asp:Label ID="uxLabel_ApplyPermissions_TimeZone" runat="server" />
 <cs:Section ID="locationMembersSection" runat="server" />

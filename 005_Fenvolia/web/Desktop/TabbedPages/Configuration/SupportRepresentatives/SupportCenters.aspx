@@ -8,15 +8,15 @@
 <asp:Label ID="uxLabel_TimeZone" runat="server" />
 <asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
 <cs:Section ID="uxSection_NonMembersSection" runat="server" />
-<asp:ListBox ID="uxListBox_NonMembers" runat="server" />
-<asp:Image ID="uxImage_AddMember" runat="server" />
-<asp:Image ID="uxImage_RemoveMember" runat="server" />
+<asp:ListBox ID="uxListBox_NonMembers" runat="server" SelectionMode="Multiple" />
+<asp:Image ID="uxImage_AddMember" runat="server" AlternateText="Add &gt;" onclick="moveMembers('uxListBox_NonMembers', 'uxListBox_MembersDisplay')" />
+<asp:Image ID="uxImage_RemoveMember" runat="server" AlternateText="&lt; Remove" onclick="moveMembers('uxListBox_MembersDisplay', 'uxListBox_NonMembers')" />
 <cs:Section ID="uxSection_MembersSection" runat="server" />
-<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" />
-<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
+<asp:ListBox ID="uxListBox_MembersDisplay" runat="server" SelectionMode="Multiple" />
+<asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" OnClientClick="selectMembers('uxListBox_MembersDisplay', 'uxListBox_Members')" Text="Submit" />
 <asp:PlaceHolder ID="uxPlaceHolder_Delete" runat="server" />
 <asp:Button ID="uxButton_Delete" runat="server" Text="Delete" OnClick="uxButton_Delete_Click" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<asp:ListBox ID="uxListBox_Members" runat="server" />
+<asp:ListBox ID="uxListBox_Members" runat="server" SelectionMode="Multiple" style="display:none" />
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 </asp:Content>

@@ -44,19 +44,22 @@
 <asp:RadioButtonList ID="rbVendor" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <table><tr id="timeZoneNote" runat="server"><td></td></tr></table>
 <cs:Section ID="groupNonMembersSection" runat="server" />
-<asp:ListBox ID="lbGroupOut" runat="server" />
+<asp:ListBox ID="lbGroupOut" runat="server" SelectionMode="Multiple" />
+<input type="button" value="Add &gt;" onclick="moveMembers('lbGroupOut', 'lbGroupInDisplay')" />
+<input type="button" value="&lt; Remove" onclick="moveMembers('lbGroupInDisplay', 'lbGroupOut')" />
 <cs:Section ID="membershipSection" runat="server" />
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
-<asp:ListBox ID="lbGroupInDisplay" runat="server" />
+<asp:ListBox ID="lbGroupInDisplay" runat="server" SelectionMode="Multiple" />
+<input type="button" value="Set Primary" onclick="setPrimaryMember('lbGroupInDisplay', 'tbGroupPrimary', 'tbGroupPrimaryId')" />
 <cs:Section ID="skillsSection" runat="server" />
 <asp:ListBox ID="lbSkills" runat="server" />
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="SaveData" />
 <div id="idDeleteButton" runat="server"></div>
-<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" OnServerClick="btnApplyPermissions_OnClick" />
+<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="btnApplyPermissions_OnClick" />
 <input type="hidden" id="temp" runat="server" />
-<asp:ListBox ID="lbGroupIn" runat="server" SelectionMode="Multiple" />
-<asp:TextBox ID="tbGroupPrimaryId" runat="server" />
+<asp:ListBox ID="lbGroupIn" runat="server" SelectionMode="Multiple" style="display:none" />
+<asp:TextBox ID="tbGroupPrimaryId" runat="server" style="display:none" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
 <input type="hidden" id="txtGuid" runat="server" />

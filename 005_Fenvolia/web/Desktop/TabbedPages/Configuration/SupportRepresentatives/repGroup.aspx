@@ -14,12 +14,14 @@
 <asp:Panel ID="pnlApplyPermissions" runat="server" />
 <asp:CheckBox ID="cbApplyPermissions" runat="server" Text="Apply Permissions" />
 <cs:Section ID="nonMembersSection" runat="server" />
-<asp:ListBox ID="lbNonMembers" runat="server" />
+<asp:ListBox ID="lbNonMembers" runat="server" SelectionMode="Multiple" />
+<input type="button" value="Add &gt;" onclick="moveMembers('lbNonMembers', 'lbMembersDisplay')" />
+<input type="button" value="&lt; Remove" onclick="moveMembers('lbMembersDisplay', 'lbNonMembers')" />
 <cs:Section ID="membersSection" runat="server" />
-<asp:ListBox ID="lbMembersDisplay" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<asp:ListBox ID="lbMembersDisplay" runat="server" SelectionMode="Multiple" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbMembersDisplay', 'lbMembers')" OnServerClick="SaveGroup" />
 <div id="idDeleteButton" runat="server"></div>
-<asp:ListBox ID="lbMembers" runat="server" />
+<asp:ListBox ID="lbMembers" runat="server" SelectionMode="Multiple" style="display:none" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
 <asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
