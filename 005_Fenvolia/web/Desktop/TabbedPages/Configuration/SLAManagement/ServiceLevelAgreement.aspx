@@ -11,30 +11,30 @@
 <asp:CheckBox ID="uxCheckBox_IncidentRequireApprovals" runat="server" Text="Incident Require Approvals" />
 <asp:CheckBox ID="uxCheckBox_ChangeRequireApprovals" runat="server" Text="Change Require Approvals" />
 <asp:Label ID="lblEscalationType" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Reassignment</asp:ListItem><asp:ListItem Value="2">Increment Priority</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblAutoReassignRoutingType" runat="server" />
-<asp:RadioButtonList ID="rbAutoReassignRoutingType" runat="server" />
+<asp:RadioButtonList ID="rbAutoReassignRoutingType" runat="server"><asp:ListItem Value="1">Skills Based</asp:ListItem><asp:ListItem Value="2">Group Based</asp:ListItem><asp:ListItem Value="3" Selected="True">Location By Skill Based</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblDaysEnabled" runat="server" />
-<input type="checkbox" id="chkSunEnabled" runat="server" />
+<input type="checkbox" id="chkSunEnabled" runat="server" value="1" />
 <telerik:RadTimePicker ID="uxdp_SundayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_SundayEndTime" runat="server" />
 <telerik:RadTimeView ID="uxrc_SharedTimeView" runat="server" />
-<input type="checkbox" id="chkMonEnabled" runat="server" />
+<input type="checkbox" id="chkMonEnabled" runat="server" value="2" />
 <telerik:RadTimePicker ID="uxdp_MondayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_MondayEndTime" runat="server" />
-<input type="checkbox" id="chkTueEnabled" runat="server" />
+<input type="checkbox" id="chkTueEnabled" runat="server" value="4" />
 <telerik:RadTimePicker ID="uxdp_TuesdayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_TuesdayEndTime" runat="server" />
-<input type="checkbox" id="chkWedEnabled" runat="server" />
+<input type="checkbox" id="chkWedEnabled" runat="server" value="8" />
 <telerik:RadTimePicker ID="uxdp_WednesdayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_WednesdayEndTime" runat="server" />
-<input type="checkbox" id="chkThuEnabled" runat="server" />
+<input type="checkbox" id="chkThuEnabled" runat="server" value="16" />
 <telerik:RadTimePicker ID="uxdp_ThursdayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_ThursdayEndTime" runat="server" />
-<input type="checkbox" id="chkFriEnabled" runat="server" />
+<input type="checkbox" id="chkFriEnabled" runat="server" value="32" />
 <telerik:RadTimePicker ID="uxdp_FridayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_FridayEndTime" runat="server" />
-<input type="checkbox" id="chkSatEnabled" runat="server" />
+<input type="checkbox" id="chkSatEnabled" runat="server" value="64" />
 <telerik:RadTimePicker ID="uxdp_SaturdayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_SaturdayEndTime" runat="server" />
 <asp:Label ID="lblBlockedDates" runat="server" />
@@ -407,7 +407,7 @@
 <asp:Label ID="lblIncidentCloseNotify" runat="server" />
 <asp:ListBox ID="lbIncidentClosedNotify" runat="server" />
 <asp:Label ID="lblIncludeResInCustCloseEmail" runat="server" />
-<asp:RadioButtonList ID="rbIncludeResInCustCloseEmail" runat="server" />
+<asp:RadioButtonList ID="rbIncludeResInCustCloseEmail" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblImplementCloseSLA" runat="server" />
 <asp:RadioButtonList ID="rbImplementCloseSLA" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblCloseTimeLimit" runat="server" />
@@ -465,7 +465,7 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:DropDownList ID="uxDropDownList_LastApprovalCycleToRun" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSource_ApprovalCycles" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="Submit_OnClick" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtBlockedDates" runat="server" />
 <input type="hidden" id="txtOrigBlockedDates" runat="server" />
