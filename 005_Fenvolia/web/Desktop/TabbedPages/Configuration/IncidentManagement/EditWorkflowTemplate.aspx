@@ -100,7 +100,7 @@
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
 <asp:Panel ID="uxPanel_MappingButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
-<input type="hidden" id="txtID" runat="server" />
+<input type="hidden" id="txtID" runat="server" value="0" />
 <input type="hidden" id="txtDependencyID" runat="server" />
 <input type="hidden" id="txtDependencyDisplay" runat="server" />
 <input type="hidden" id="originalSlaId" runat="server" />
