@@ -12,7 +12,7 @@
 <input type="hidden" id="txtTemplateGuid" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="updatePanel_MainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -22,11 +22,11 @@
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_AvailableToReps" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AppendText" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
@@ -49,17 +49,17 @@
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" OnValueChanged="uxHiddenField_CustomerRecipientId_ValueChanged" />
-<asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" />
-<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" Value="0" OnValueChanged="uxHiddenField_CustomerRecipientId_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" Value="0" />
 <asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" />
 <asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" />
 <asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" />
