@@ -5,13 +5,21 @@
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
-<fw:FenvoliaGridView ID="uxGridView_SkilledReps" DataSourceID="uxObjectDataSource_SkilledReps" DataKeyNames="Identifier" runat="server" OnRowUpdating="uxGridView_SkilledReps_RowUpdating" />
-<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" DataSourceID="uxObjectDataSource_GroupPermissions" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_SkilledReps" DataSourceID="uxObjectDataSource_SkilledReps" DataKeyNames="RepId,RepDisplayName" RowSelectorDataKeyName="RepId" AutoGenerateRowSelector="true" AutoGenerateColumns="false" runat="server" OnRowUpdating="uxGridView_SkilledReps_RowUpdating">
+<Columns>
+<asp:BoundField DataField="RepDisplayName" HeaderText="Support Representative" ReadOnly="true" />
+<asp:TemplateField HeaderText="Skill Level"><ItemTemplate><asp:DropDownList ID="uxDropDownList_SkillLevel" runat="server" DataSourceID="uxObjectDataSource_SkillLevels" DataTextField="LevelLabel" DataValueField="Level" SelectedValue='<%# Bind("Level") %>' AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SkillLevel_SelectedIndexChanged" /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_SkillLevels" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="SelectSkills" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_PermissionGroups" DataSourceID="uxObjectDataSource_GroupPermissions" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" runat="server">
+<Columns><asp:BoundField DataField="Name" HeaderText="Group" /></Columns>
+</fw:FenvoliaGridView>
 <uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" />
-<uc:RepSelect ID="uxRepSelect_Skills" runat="server" />
+<uc:RepSelect ID="uxRepSelect_Skills" runat="server" MultipleSelect="true" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <asp:Panel ID="uxPanel_DetailsView" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageViewCustomFields" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageViewOthersToNotify" /><telerik:RadTab Text="Rep Skills" PageViewID="uxPageViewRepSkills" /><telerik:RadTab Text="Group Access" PageViewID="uxPageViewGroupAccess" /><telerik:RadTab Text="Correspondence Templates" PageViewID="uxPageViewAssociatedCorrespondenceTemplates" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewOthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRepSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroupAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCorrespondenceTemplates" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblEntry" runat="server" />
 <asp:TextBox ID="txtEntry" runat="server" />
