@@ -49,15 +49,15 @@
 <asp:Label ID="uxlbl_UseWithServiceContracts" runat="server" />
 <input type="checkbox" id="chkUseWithConfigurationItems" runat="server" />
 <asp:Label ID="uxlbl_UseWithConfigurationItems" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /><telerik:RadTab Text="Associated Categories" PageViewID="uxPageViewAssociatedCategories" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCategories" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />
-<input type="submit" id="btnSave" runat="server" value="Save" />
+<input type="submit" id="btnSave" runat="server" value="Save" OnServerClick="btnSave_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="uxHiddenField_Identifier" runat="server" />
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<input type="button" id="uxButton_Delete" runat="server" value="Delete" />
+<input type="button" id="uxButton_Delete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
 </asp:Content>
