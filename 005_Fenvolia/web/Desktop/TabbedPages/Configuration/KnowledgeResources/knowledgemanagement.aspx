@@ -9,7 +9,7 @@
 <asp:CheckBox ID="uxCheckBox_SearchOptionsDescription" runat="server" Text="Search Options Description" />
 <asp:CheckBox ID="uxCheckBox_SearchOptionsCategories" runat="server" Text="Search Options Categories" />
 <asp:Label ID="uxLabel_UseCustFields" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
 <asp:Label ID="uxLabel_EnableFeedback" runat="server" />
