@@ -26,8 +26,8 @@ namespace Fenvolia.cSupport.Web.Tests
 				getElementById: function (id) { return els.filter(function (el) { return el.id == id; })[0] || null; },
 				getElementsByName: function (name) { return els.filter(function (el) { return el.name == name; }); },
 				querySelectorAll: function (sel) {
-					var end = /id\$=""([^""]*)""/.exec(sel)[1];
-					return els.filter(function (el) { return el.id.slice(-end.length) == end; });
+					var m = /id([$*])=""([^""]*)""/.exec(sel), end = m[2];
+					return els.filter(function (el) { return m[1] == '*' ? el.id.indexOf(end) >= 0 : el.id.slice(-end.length) == end; });
 				},
 				querySelector: function (sel) { return this.querySelectorAll(sel)[0] || null; }
 			};
@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[Fact]
 		public void SessionsDeletePostsTheTickedSessions()
 		{
-			ClientScript page = Page("var box = add('g_ctl02_uxCheckBox_RowSelector', { checked: false }); add('s_btnPerformDelete');", "005_Fenvolia/web/Licensing/Sessions.ascx.js");
+			ClientScript page = Page("var box = add('g_ctl02_uxCheckBox_RowSelector0', { checked: false }); add('s_btnPerformDelete');", "005_Fenvolia/web/Licensing/Sessions.ascx.js");
 			page.Run("deleteSessions()");
 			Assert.Equal("", page.Run("clicked.join()").AsString());
 			page.Run("box.checked = true; deleteSessions()");
