@@ -191,7 +191,28 @@ namespace Fenvolia.WebHost
 				int i = p.IndexOf(ext + "/", StringComparison.OrdinalIgnoreCase);
 				if (i > 0) { pathInfo = p.Substring(i + ext.Length); p = p.Substring(0, i + ext.Length); break; }
 			}
-			path = p;
+			path = ActualCase(p);
+		}
+
+		/// <summary>
+		/// The path with each folder and file spelled as on disk where the request spells it in another letter case:
+		/// IIS finds a page whatever the case of its path (Common/dialogs/SelectCompany.aspx is selectCompany.aspx).
+		/// </summary>
+		static string ActualCase(string p)
+		{
+			string app = HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
+			if (!p.StartsWith(app + "/", StringComparison.OrdinalIgnoreCase)) return p;
+			string dir = HttpRuntime.AppDomainAppPath, actual = app;
+			foreach (string part in p.Substring(app.Length).Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string next = Path.Combine(dir, part);
+				if (!File.Exists(next) && !Directory.Exists(next) && Directory.Exists(dir))
+					foreach (string entry in Directory.GetFileSystemEntries(dir))
+						if (string.Equals(Path.GetFileName(entry), part, StringComparison.OrdinalIgnoreCase)) { next = entry; break; }
+				actual += "/" + Path.GetFileName(next);
+				dir = next;
+			}
+			return p.EndsWith("/") ? actual + "/" : actual;
 		}
 
 		public override string GetUriPath() { return path + pathInfo; }
@@ -351,6 +372,23 @@ namespace Fenvolia.WebHost
 			return b < 0 && sb.Length == 0 ? null : sb.ToString();
 		}
 
+		/// <summary>The data of a chunked body: each chunk's size line (hexadecimal) and data; Mono's ASP.NET ends a chunk with a blank line more after a flush.</summary>
+		static byte[] Unchunk(byte[] body)
+		{
+			var data = new MemoryStream();
+			var s = new MemoryStream(body);
+			string line;
+			while ((line = ReadLine(s)) != null)
+			{
+				if (line.Trim().Length == 0) continue;
+				int size = Convert.ToInt32(line.Split(';')[0].Trim(), 16);
+				if (size == 0) break;
+				data.Write(body, (int)s.Position, size);
+				s.Position += size;
+			}
+			return data.ToArray();
+		}
+
 		static void Serve(TcpClient client)
 		{
 			using (client)
@@ -391,6 +429,9 @@ namespace Fenvolia.WebHost
 						if (path == "/") x.ResponseHeaders.Add(new KeyValuePair<string, string>("Location", app + "/"));
 					}
 					else x = Run(x);
+					// A response that ASP.NET flushed before its end comes in chunks (Transfer-Encoding: chunked); the whole of it
+					// is here, so it is sent as one body of its length, as the browser reads it from IIS.
+					if (x.ResponseHeaders.Exists(h => h.Key.Equals("Transfer-Encoding", StringComparison.OrdinalIgnoreCase))) x.ResponseBody = Unchunk(x.ResponseBody);
 					var head = new StringBuilder();
 					head.AppendFormat("HTTP/1.1 {0} {1}\r\n", x.Status, x.StatusText);
 					foreach (var h in x.ResponseHeaders)

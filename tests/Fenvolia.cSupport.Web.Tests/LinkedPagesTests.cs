@@ -241,6 +241,19 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		[Fact]
+		public void LibraryImageDownloadsWholeThroughItsHandlerSpelledInAnyCase()
+		{
+			CookieContainer cookies = this.SignIn();
+			int image = Convert.ToInt32(this.web.Database.Scalar("INSERT INTO [IMAGE_DATA] ([NAME], [MIME_TYPE], [IS_DIRECTORY], [SIZE], [CONTENT], [PARENT_ID]) VALUES ('Logo.png', 'image/png', 0, 4, 0x89504E47, 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+
+			// The handler flushes the file before it ends, so it comes chunked; IIS finds Handlers/ImageHandler.ashx by any case.
+			WebHostFixture.Answer file = this.web.Get("handlers/imagehandler.ashx?id=" + image, cookies, null);
+
+			Assert.Equal(200, file.Status);
+			Assert.Equal("\uFFFDPNG", file.Body);
+		}
+
+		[Fact]
 		public void FaqWithoutATopicIsSaved()
 		{
 			CookieContainer cookies = this.SignIn();

@@ -168,5 +168,33 @@ namespace Fenvolia.cSupport.Web.Tests
 			// A postback reads the picker's choice whenever the picker is visible.
 			Assert.Contains("ID=\"uxDropDownList_CurrentApprovers\"", Element(Markup(page), bar));
 		}
+
+		[Fact]
+		public void PermissionListsHoldEachPermissionOfTheirLevelAndTheChoicesStartAnswered()
+		{
+			// Permissions.ascx.cs grants what is selected in lb<Module><Level>, read by number, and reads each choice's SelectedItem.
+			string markup = Markup("Common/userControls/Permissions.ascx");
+			var modules = new Dictionary<string, string> { { "Incident", "Inc" }, { "Problem", "Prob" }, { "Change", "Change" }, { "Customer", "Cust" }, { "Asset", "Ass" },
+				{ "Purchasing", "Purchasing" }, { "ServiceContract", "ServiceContract" }, { "License_Management", "License" }, { "Headline", "Headline" }, { "FAQ", "FAQ" }, { "ConfigurationItem", "CI" } };
+			var every = new mivaTix.Framework.Web.AuthorizationRoles();
+			foreach (mivaTix.Framework.Web.PermissionRoleTypes permission in Enum.GetValues(typeof(mivaTix.Framework.Web.PermissionRoleTypes)))
+			{
+				every.Add(permission);
+			}
+			foreach (mivaTix.Framework.Web.AuthorizationRoleInfo info in every)
+			{
+				string level = Convert.ToString(info.AccessLevel.EnumValue), module = level.Contains('_') ? level.Substring(0, level.LastIndexOf('_')) : null;
+				if (module != null && modules.ContainsKey(module))
+				{
+					string list = Element(markup, "lb" + modules[module] + level.Substring(module.Length + 1));
+					Assert.Equal("Multiple", Attribute(list, "SelectionMode"));
+					Assert.Contains("Value=\"" + Convert.ToInt32(info.Permission.EnumValue) + "\"", list);
+				}
+			}
+			foreach (string choice in new[] { "rbReportViewer", "rbArchiveViewer", "rbSurveyViewer", "rbSurveyEditor" })
+			{
+				Assert.Contains("Selected=\"True\"", Element(markup, choice));
+			}
+		}
 	}
 }
