@@ -268,6 +268,25 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void An_incidents_add_customer_dialog_offers_the_customers_not_on_it_and_the_remove_dialog_the_added_ones()
+		{
+			string tag = Tag();
+			int own = NewId("INSERT INTO CUSTOMERS (LNAME, LOGIN, PENDING_DELETION) VALUES ('Own', @p0, 0)", "o" + tag);
+			int added = NewId("INSERT INTO CUSTOMERS (LNAME, LOGIN, PENDING_DELETION) VALUES ('Added', @p0, 0)", "a" + tag);
+			int other = NewId("INSERT INTO CUSTOMERS (LNAME, LOGIN, PENDING_DELETION) VALUES ('Other', @p0, 0)", "x" + tag);
+			int incident = NewId("INSERT INTO INCIDENTS (NUMBER, ID_CUSTOMER, DT_CREATED) VALUES (@p0, @p1, GETDATE())", tag, own);
+			Scalar("INSERT INTO INCIDENT_CUSTOMERS (ID_INCIDENT, ID_CUSTOMER, INCIDENT_NUMBER) VALUES (@p0, @p1, @p2)", incident, added, tag);
+
+			using (Fenvolia.cSupport.Data.Proxy.CustomerProxyService customers = new Fenvolia.cSupport.Data.Proxy.CustomerProxyService())
+			{
+				List<int> eligible = customers.GetEligibleCustomersForIncident(tag, own).Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r["ID"])).ToList();
+				Assert.Contains(other, eligible);
+				Assert.DoesNotContain(added, eligible);
+				Assert.Equal(added, Convert.ToInt32(customers.GetAdditionalIncidentCustomers(tag).Tables[0].Rows.Cast<System.Data.DataRow>().Single()["ID"]));
+			}
+		}
+
+		[Fact]
 		public void An_assets_scans_list_the_rep_who_scanned()
 		{
 			Guid asset = Guid.NewGuid();

@@ -4857,7 +4857,10 @@ CREATE PROCEDURE [dbo].[GET_ADDITIONAL_INCIDENT_CUSTOMERS]
 @strIncidentNumber varchar(10) = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[INCIDENT_CUSTOMERS] WHERE (@strIncidentNumber IS NULL OR [INCIDENT_NUMBER] = @strIncidentNumber)
+-- The customers that INCIDENT_CUSTOMERS adds to the incident.
+SELECT c.* FROM [dbo].[CUSTOMERS] AS c INNER JOIN [dbo].[INCIDENT_CUSTOMERS] AS ic ON ic.[ID_CUSTOMER] = c.[ID]
+WHERE ic.[INCIDENT_NUMBER] = RTRIM(@strIncidentNumber)
+ORDER BY c.[LNAME], c.[FNAME]
 GO
 CREATE PROCEDURE [dbo].[GET_ADDITIONAL_INC_CUST_COUNT]
 @incidentNumber varchar(10) = NULL
@@ -5196,11 +5199,11 @@ CREATE PROCEDURE [dbo].[GET_CUSTOMERS_FOR_INCIDENT]
 @intCustIDToExclude int = NULL
 AS
 SET NOCOUNT ON
--- The incident's customers (its own and the additional ones) who can sign in to the portal
--- (a login) and are not being deleted, less @intCustIDToExclude.
+-- The customers who can be added to the incident: not yet on it (its own and the additional ones), who can
+-- sign in to the portal (a login) and are not being deleted, less @intCustIDToExclude.
 SELECT c.* FROM [dbo].[CUSTOMERS] AS c
-WHERE (c.[ID] IN (SELECT i.[ID_CUSTOMER] FROM [dbo].[INCIDENTS] AS i WHERE i.[NUMBER] = RTRIM(@strIncidentNumber))
-  OR c.[ID] IN (SELECT ic.[ID_CUSTOMER] FROM [dbo].[INCIDENT_CUSTOMERS] AS ic WHERE ic.[INCIDENT_NUMBER] = RTRIM(@strIncidentNumber)))
+WHERE NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENTS] AS i WHERE i.[NUMBER] = RTRIM(@strIncidentNumber) AND i.[ID_CUSTOMER] = c.[ID])
+ AND NOT EXISTS (SELECT 1 FROM [dbo].[INCIDENT_CUSTOMERS] AS ic WHERE ic.[INCIDENT_NUMBER] = RTRIM(@strIncidentNumber) AND ic.[ID_CUSTOMER] = c.[ID])
  AND c.[ID] <> ISNULL(@intCustIDToExclude, 0)
  AND ISNULL(c.[PENDING_DELETION], 0) = 0 AND ISNULL(c.[LOGIN], N'') <> N''
 ORDER BY c.[LNAME], c.[FNAME]
