@@ -334,7 +334,7 @@
 	window.viewCustomersForCompany = function () { return related('CUSTOMERS_FOR_COMPANY', { Key: companyId() }); };
 	window.viewAssetsForCustomer = function () { return related('CUSTOMER_ASSETS', { Key: customerId() }); };
 	window.viewAssetsForCompany = function () { return related('COMPANY_ASSETS', { Key: companyId() }); };
-	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId() }); };
+	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId(), Incident: itemId() }); };
 	window.viewCustomerRecord = function () { return cSupport.openWindow(root + 'Customer/Default.aspx?ID=' + encodeURIComponent(customerId()), 795, 558, null); };
 	window.viewCompanyRecord = function () { return cSupport.openWindow(root + 'Company/Default.aspx?ID=' + encodeURIComponent(companyId()), 795, 558, null); };
 	// Rows of the related-documents lists (ViewRelatedDocuments.aspx's RowClick) and links in the
@@ -446,11 +446,15 @@
 	window.returnConfigurationItems = function (ids) { toOpener(arguments); window.close(); };
 	window.handleAssociatedItemReturn = function (type, id) { toOpener(arguments); };
 	window.returnNewAdHocApprovalCycle = function (id) { toOpener(arguments, function () { window.opener.location.reload(); }); window.close(); };
-	// The incident's schedule (ScheduleIncident.aspx's OK) goes into the incident page's fields.
-	window.returnSchedule = function (type, start, warning, generation, endAfter, endDate, recurrence, count, data1, data2, data3, status, closeStatus) {
-		var values = { ScheduleType: type, StartDate: start, WarningInterval: warning, GenerationInterval: generation, EndAfter: endAfter, EndDate: endDate, RecurrenceType: recurrence, OccuranceCount: count, StatusIdentifier: status, CloseStatusIdentifier: closeStatus };
+	// The incident's schedule (ScheduleIncident.aspx's OK) goes into the incident page's fields, and
+	// the scheduled status becomes its status (the status list's setStatus adds it when missing).
+	window.returnSchedule = function (type, start, warning, generation, endAfter, endDate, recurrence, count, data1, data2, data3, status, closeStatus, scheduledStatus, scheduledLabel) {
+		var values = { ScheduleType: type, StartDate: start, WarningInterval: warning, GenerationInterval: generation, EndAfter: endAfter, EndDate: endDate, RecurrenceType: recurrence, OccuranceCount: count, ScheduleData1: data1, ScheduleData2: data2, ScheduleData3: data3, StatusIdentifier: status, CloseStatusIdentifier: closeStatus, LastStatus: scheduledStatus };
 		var o = window.opener;
-		if (o) { for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } } }
+		if (o) {
+			for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el && values[k] !== undefined) { el.value = values[k]; } }
+			if (o.setStatus) { o.setStatus(scheduledLabel, o.STATUS_TYPE_SCHEDULED, scheduledStatus); }
+		}
 		window.close();
 	};
 	// The customer, company and asset pages: Save submits the page, Save and Close Window marks the

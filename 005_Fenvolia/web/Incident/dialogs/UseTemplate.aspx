@@ -9,7 +9,13 @@
 <form id="frmUseTemplate" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:Label ID="uxLabel_Title" runat="server" />
-<asp:DataGrid ID="dgTemplates" runat="server" />
+<asp:DataGrid ID="dgTemplates" runat="server" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateColumn HeaderText="Name" SortExpression="NAME ASC"><ItemTemplate><asp:LinkButton ID="uxLinkButton_SelectTemplate" runat="server" CommandName="SelectTemplate" CommandArgument='<%# Eval("ID") %>' Text='<%# Eval("NAME") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="AUTO_CLOSE_DISPLAY" HeaderText="Auto Close" SortExpression="AUTO_CLOSE_DISPLAY ASC" />
+<asp:BoundColumn DataField="TYPE" HeaderText="Type" SortExpression="TYPE ASC" />
+</Columns>
+</asp:DataGrid>
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCategoryID" runat="server" />
 <input type="hidden" id="txtAssigneeID" runat="server" />
