@@ -64,9 +64,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             if (!String.IsNullOrEmpty(uxHiddenField_ScheduleType.Value))
             {
                 IncidentStatus onHoldStatus =
-                    IncidentStatusCollectionService.Get(incidentStatusLoadSpan, IncidentStatusTypes.OnHold)[0];
+                    IncidentStatusCollectionService.Get(incidentStatusLoadSpan, IncidentStatusTypes.Scheduled)[0];
                 ListItem onHoldItem =
-                    uxDropDownList_IncidentStatus.Items.FindByValue(string.Format("{0}:{1}", ((int)IncidentStatusTypes.OnHold).ToString(),
+                    uxDropDownList_IncidentStatus.Items.FindByValue(string.Format("{0}:{1}", ((int)IncidentStatusTypes.Scheduled).ToString(),
                                                                                   onHoldStatus.Identifier));
                 if (onHoldItem == null)
                 {

@@ -286,7 +286,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
         {
             bool timeWorkedChanged = oldHistory.TimeWorked != newHistory.TimeWorked;
 
-            if (timeWorkedChanged)
+            // As on the incident's dialog, the time is applied only to a change with a contract.
+            if (timeWorkedChanged && int.Parse(Request.QueryString["ServiceContractIdentifier"]) > 0)
             {
                 ServiceContractLoadSpan scLs = new ServiceContractLoadSpan();
                 scLs.UsedCount.Load = true;
