@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<fw:FenvoliaDataGrid ID="viewSelectRep" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viewSelectRep" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" RowClick="parent.setNewAssignee" RowClickParamsEnabled="true" />
 </form>
 </body>
 </html>

@@ -674,13 +674,32 @@
 	// in this window.
 	window.deleteRelatedIncidents = function (ids) { window.location.href = root + 'Incident/dialogs/Delete.aspx?RelatedIds=' + encodeURIComponent(ids); };
 	// The routing dialog's chosen rep and group (none: the load-balanced routing chooses one for each
-	// item). Routing several items (txtSelectedIdentifiers) routes them at once.
+	// item), from its list of reps. Routing several items (txtSelectedIdentifiers) routes them at
+	// once; one work item is routed as the dialog's Finish routes it.
 	window.setNewAssignee = function (id, groupId) {
 		if (id) {
 			setField('txtSelectedAssigneeID', id);
 			setField('txtSelectedAssigneeGroupID', groupId);
 		}
-		if (field('txtSelectedIdentifiers')) { click('uxButton_MultiRoute'); }
+		if (field('txtSelectedIdentifiers')) { click('uxButton_MultiRoute'); } else if (id) { routeWorkItem(); }
+	};
+	// Finish or OK in the routing dialog: the route's comments are asked first where the work item's
+	// agreement wants them (txtTakeRoutingComments; not when routing back to oneself, txtCurrentRepID),
+	// then the chosen rep and group, the comments and the load-balancing reset go into the fields of
+	// the work item that opened the dialog, which is posted back with its new assignee.
+	window.routeWorkItem = function () {
+		var comment = element('txtRoutingComment');
+		if (field('txtTakeRoutingComments') == 'true' && !element('btnCommentCancel') && field('txtCurrentRepID') != field('txtSelectedAssigneeID')) {
+			click('btnShowRoutingComments');
+			return;
+		}
+		var o = window.opener;
+		if (o) {
+			var values = { AssigneeId: field('txtSelectedAssigneeID'), GroupId: field('txtSelectedAssigneeGroupID'), RoutingComments: comment ? comment.value : '', ClearLoadBalRouteHistory: field('txtClearLoadBalRouteHistory') };
+			for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } }
+			if (o.__doPostBack) { o.__doPostBack('', ''); }
+		}
+		window.close();
 	};
 	// Pages and dialogs whose content takes the height of the window below it: the work item's
 	// tabs, the pickers' lists.
