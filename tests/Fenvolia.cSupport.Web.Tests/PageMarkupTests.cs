@@ -65,6 +65,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "cSupport/Web/Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx.cs")]
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
+		[InlineData("Incident/dialogs/ScheduleIncident.aspx", "cSupport/Web/UI/IncidentPages/Dialogs/ScheduleIncident.aspx.cs")]
+		[InlineData("Common/userControls/CategorySelect.ascx", "Common/userControls/CategorySelect.ascx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -108,6 +110,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/PurchaseProductViewer.ascx.cs")]
 		[InlineData("Common/userControls/WorkItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/WorkItemSelect.ascx.cs")]
 		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
+		[InlineData("Purchase/Default.aspx", "cSupport/Web/UI/PurchasePages/PurchasePage.2.aspx.cs")]
+		[InlineData("Problem/Default.aspx", "cSupport/Web/UI/ProblemPages/ProblemPage.4.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -148,12 +152,21 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxHiddenField_ClosePurchase", "Value", "false")]
 		[InlineData("Customer/Default.aspx", "txtApplyGroups", "value", "false")]
 		[InlineData("Common/userControls/WorkItemAttachments.ascx", "uxHiddenField_ReadOnly", "Value", "false")]
+		[InlineData("Incident/Default.aspx", "uxHiddenField_ServiceContractId", "Value", "0")]
+		[InlineData("Incident/Default.aspx", "uxHiddenField_IsCourtesyTicket", "Value", "false")]
+		[InlineData("Change/Default.aspx", "uxHiddenField_ApplyTimeWorkedToServiceContract", "Value", "false")]
+		[InlineData("Change/Default.aspx", "uxHiddenField_WorkflowHierarchyId", "Value", "0")]
+		[InlineData("Purchase/Default.aspx", "uxHiddenField_CostCenterId", "Value", "0")]
 		// Shown by the code only while the item waits for approval.
 		[InlineData("Change/Default.aspx", "uxTableRow_ApprovalActions", "visible", "false")]
 		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions", "visible", "false")]
 		// The code selects several of its items; the picker of several contracts selects several rows.
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "lbGroupIn", "SelectionMode", "Multiple")]
 		[InlineData("Common/dialogs/MultipleServiceContractSelect.aspx", "uxServiceContractSelect", "MultipleSelect", "true")]
+		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxCustomerSelect_AddOTN", "MultipleSelect", "true")]
+		// The searches keep their settings in the cookie named here.
+		[InlineData("Common/dialogs/SelectCustomer.aspx", "uxCustomerSelect", "SearchSettingsCookieName", "CustomerSearchSettings")]
+		[InlineData("Common/dialogs/SelectWorkItem.aspx", "uxWorkItemSelect", "SearchSettingsCookieName", "WorkItemSearchSettings")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

@@ -217,5 +217,58 @@ namespace Fenvolia.cSupport.Web.Tests
 			page.Run("setSaveDialogFocus()");
 			Assert.Equal("ctl00_uxSaveDialog_uxFenvoliaDialog_SaveChange|ctl00_uxSaveDialog_uxTextBox_CustomerWorkHistoryEntry", page.Run("shown.join() + '|' + focused").AsString());
 		}
+
+		// Work items' own jobs: saving with the fields the save needs, a work-history note, the
+		// assignee's group, the schedule.
+
+		/// <summary>Save on a new incident with no description asks for it and saves nothing; with one it saves.</summary>
+		[Theory]
+		[InlineData("", "")]
+		[InlineData("Printer jams", "uxButton_Save")]
+		public void IncidentSaveNeedsADescription(string description, string clickedButton)
+		{
+			ClientScript page = Page("add('uxHiddenField_CustomerId', { value: '1' }); add('uxFenvoliaEditor_Description_RadEditor2', { value: '" + description + "' }); add('uxButton_Save');");
+			page.Run("WorkItem.HandleSave('false')");
+			Assert.Equal(clickedButton, page.Run("clicked.join()").AsString());
+		}
+
+		/// <summary>Add to Work History on an incident: the note dialog told the rep history and the incident's number and people.</summary>
+		[Fact]
+		public void IncidentWorkHistoryNoteNamesTheIncidentAndItsPeople()
+		{
+			ClientScript page = Page(@"add('uxHiddenField_Identifier', { value: '7' }); add('uxHiddenField_Number', { value: 'RC7' }); add('uxHiddenField_AuthorId', { value: '1' });
+				add('uxHiddenField_CustomerId', { value: '4' }); add('uxHiddenField_PreviousAssigneeId', { value: '2' }); add('uxHiddenField_AssigneeId', { value: '3' }); add('uxHiddenField_ServiceContractId', { value: '0' });");
+			page.Run("WorkItem.addEntryToWorkHistory('incident')");
+			Assert.Equal("/Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=REP&IncidentID=7&IncidentNumber=RC7&AuthorID=1&CustomerID=4&PreviousRepID=2&AssigneeID=3&ServiceContractIdentifier=0", page.Run("opened[0]").AsString());
+		}
+
+		/// <summary>A group chosen in Change Assignee's Group goes into the work item's group field, which is posted back.</summary>
+		[Fact]
+		public void ChosenGroupGoesToTheWorkItem()
+		{
+			ClientScript page = Page("add('uxHiddenField_GroupId', { value: '1' }); window.opener = { document: document, __doPostBack: window.__doPostBack }; window.close = function () { };");
+			page.Run("returnGroup(2)");
+			Assert.Equal("2|uxHiddenField_GroupId", page.Run("document.getElementById('uxHiddenField_GroupId').value + '|' + postbacks.join()").AsString());
+		}
+
+		/// <summary>A rep chosen in the routing dialog becomes the assignee of the work item that opened it, which is posted back.</summary>
+		[Fact]
+		public void RoutingHandsTheChosenRepToTheWorkItem()
+		{
+			ClientScript page = Page(@"add('txtSelectedAssigneeID'); add('txtSelectedAssigneeGroupID'); add('txtSelectedIdentifiers'); add('uxHiddenField_AssigneeId'); add('uxHiddenField_GroupId');
+				window.opener = { document: document, __doPostBack: window.__doPostBack }; window.close = function () { };");
+			page.Run("setNewAssignee('3', '2', 'Pat', 'Lee', 'Support')");
+			Assert.Equal("3|2|1", page.Run("document.getElementById('uxHiddenField_AssigneeId').value + '|' + document.getElementById('uxHiddenField_GroupId').value + '|' + postbacks.length").AsString());
+		}
+
+		/// <summary>The schedule dialog's OK: the incident keeps the schedule's pattern and takes the scheduled status.</summary>
+		[Fact]
+		public void ScheduleGoesToTheIncidentWithTheScheduledStatus()
+		{
+			ClientScript page = Page(@"add('uxHiddenField_ScheduleType'); add('uxHiddenField_ScheduleData1'); add('uxHiddenField_LastStatus'); var status = null;
+				window.opener = { document: document, STATUS_TYPE_SCHEDULED: '16', setStatus: function (label, type, id) { status = label + ':' + type + ':' + id; } }; window.close = function () { };");
+			page.Run("returnSchedule('2', '01/05/2027 09:00:00', '60', '60', '3', '', '3', '0', '2', '1', '1', '1', '2', '5', 'Scheduled')");
+			Assert.Equal("2|2|5|Scheduled:16:5", page.Run("['ScheduleType', 'ScheduleData1', 'LastStatus'].map(function (k) { return document.getElementById('uxHiddenField_' + k).value; }).join('|') + '|' + status").AsString());
+		}
 	}
 }
