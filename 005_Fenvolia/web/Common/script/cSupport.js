@@ -278,6 +278,9 @@
 		if (scheduled) { for (var i = 0; i < scheduleFields.length; i++) { url += '&' + scheduleFields[i] + '=' + encodeURIComponent(field('uxHiddenField_' + scheduleFields[i])); } }
 		return open(url, 600, 500);
 	};
+	// A customer chosen in the incident's add-customer or remove-customer list is added to or taken
+	// off the incident by the dialog's own button.
+	window.selectIncidentCustomer = function (id) { setField('txtCustomerID', id); click(element('btnAddAdditionalCustomer') ? 'btnAddAdditionalCustomer' : 'btnRemoveCustomer'); };
 	window.addAdditionalCustomer = function () { return open(root + 'Incident/dialogs/AddCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()) + '&CustomerIDToExclude=' + encodeURIComponent(field('uxHiddenField_CustomerId')), 750, 550); };
 	window.removeAdditionalCustomer = function () { return open(root + 'Incident/dialogs/RemoveCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()), 500, 400); };
 	window.viewAdditionalCustomers = function () { return related('RELATED_CUSTOMER_ENTRIES', { Key: number() }); };

@@ -13,13 +13,13 @@
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
 <asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
 <table><tr id="uxtr_SearchExistingCustomer" runat="server"><td></td></tr></table>
-<asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="EMAIL">EMAIL</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlSearchParams" runat="server" />
+<asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="LNAME">Last Name</asp:ListItem><asp:ListItem Value="FNAME">First Name</asp:ListItem><asp:ListItem Value="EMAIL">E-mail</asp:ListItem><asp:ListItem Value="CUSTOMER_NUMBER">Customer ID</asp:ListItem><asp:ListItem Value="PHONE">Phone</asp:ListItem><asp:ListItem Value="LOCATION">Location</asp:ListItem><asp:ListItem Value="DEPT">Department</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlSearchParams" runat="server"><asp:ListItem Value="0">Contains</asp:ListItem><asp:ListItem Value="1">Starts With</asp:ListItem><asp:ListItem Value="2">Ends With</asp:ListItem><asp:ListItem Value="3">Is</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSearchText" runat="server" />
 <asp:Button ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_Click" />
 <asp:Button ID="btnShowAll" runat="server" Text="Show All" OnClick="btnShowAll_Click" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
-<fw:FenvoliaDataGrid ID="viwAddExistingCustomer" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwAddExistingCustomer" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="INCIDENT_ELIGIBLE_CUSTOMERS" RowClick="selectIncidentCustomer" runat="server" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />

@@ -9,7 +9,7 @@
 <body>
 <form id="frmRemoveCustomer" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
-<fw:FenvoliaDataGrid ID="viwCustomersToRemove" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCustomersToRemove" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="INCIDENT_ADDITIONAL_CUSTOMERS" RowClick="selectIncidentCustomer" runat="server" />
 <input type="button" id="btnRemoveCustomer" runat="server" value="Remove Customer" OnServerClick="btnRemoveCustomer_OnClick" />
 <input type="hidden" id="txtCustomerID" runat="server" />
 <input type="hidden" id="txtNumberOfAdditionalCustomers" runat="server" />
