@@ -251,14 +251,14 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("2|uxHiddenField_GroupId", page.Run("document.getElementById('uxHiddenField_GroupId').value + '|' + postbacks.join()").AsString());
 		}
 
-		/// <summary>A rep chosen in the routing dialog becomes the assignee of the work item that opened it, which is posted back.</summary>
+		/// <summary>A rep chosen in the routing dialog becomes the assignee of the work item that opened it, whose Route button shows it.</summary>
 		[Fact]
 		public void RoutingHandsTheChosenRepToTheWorkItem()
 		{
-			ClientScript page = Page(@"add('txtSelectedAssigneeID'); add('txtSelectedAssigneeGroupID'); add('txtSelectedIdentifiers'); add('uxHiddenField_AssigneeId'); add('uxHiddenField_GroupId');
+			ClientScript page = Page(@"add('txtSelectedAssigneeID'); add('txtSelectedAssigneeGroupID'); add('txtSelectedIdentifiers'); add('uxHiddenField_AssigneeId'); add('uxHiddenField_GroupId'); add('uxButton_Route');
 				window.opener = { document: document, __doPostBack: window.__doPostBack }; window.close = function () { };");
 			page.Run("setNewAssignee('3', '2', 'Pat', 'Lee', 'Support')");
-			Assert.Equal("3|2|1", page.Run("document.getElementById('uxHiddenField_AssigneeId').value + '|' + document.getElementById('uxHiddenField_GroupId').value + '|' + postbacks.length").AsString());
+			Assert.Equal("3|2|uxButton_Route", page.Run("document.getElementById('uxHiddenField_AssigneeId').value + '|' + document.getElementById('uxHiddenField_GroupId').value + '|' + clicked.join()").AsString());
 		}
 
 		/// <summary>The schedule dialog's OK: the incident keeps the schedule's pattern and takes the scheduled status.</summary>

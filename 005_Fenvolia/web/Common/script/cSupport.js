@@ -689,7 +689,7 @@
 	// Finish or OK in the routing dialog: the route's comments are asked first where the work item's
 	// agreement wants them (txtTakeRoutingComments; not when routing back to oneself, txtCurrentRepID),
 	// then the chosen rep and group, the comments and the load-balancing reset go into the fields of
-	// the work item that opened the dialog, which is posted back with its new assignee.
+	// the work item that opened the dialog, whose Route button posts it back to show its new assignee.
 	window.routeWorkItem = function () {
 		var comment = element('txtRoutingComment');
 		if (field('txtTakeRoutingComments') == 'true' && !element('btnCommentCancel') && field('txtCurrentRepID') != field('txtSelectedAssigneeID')) {
@@ -700,7 +700,8 @@
 		if (o) {
 			var values = { AssigneeId: field('txtSelectedAssigneeID'), GroupId: field('txtSelectedAssigneeGroupID'), RoutingComments: comment ? comment.value : '', ClearLoadBalRouteHistory: field('txtClearLoadBalRouteHistory') };
 			for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } }
-			if (o.__doPostBack) { o.__doPostBack('', ''); }
+			var route = o.document.querySelector('[id$="uxButton_Route"]');
+			if (route) { route.click(); } else if (o.__doPostBack) { o.__doPostBack('', ''); }
 		}
 		window.close();
 	};
