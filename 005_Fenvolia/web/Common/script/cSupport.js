@@ -301,6 +301,9 @@
 		if (scheduled) { for (var i = 0; i < scheduleFields.length; i++) { url += '&' + scheduleFields[i] + '=' + encodeURIComponent(field('uxHiddenField_' + scheduleFields[i])); } }
 		return open(url, 600, 500);
 	};
+	// A customer chosen in the incident's add-customer or remove-customer list is added to or taken
+	// off the incident by the dialog's own button.
+	window.selectIncidentCustomer = function (id) { setField('txtCustomerID', id); click(element('btnAddAdditionalCustomer') ? 'btnAddAdditionalCustomer' : 'btnRemoveCustomer'); };
 	window.addAdditionalCustomer = function () { return open(root + 'Incident/dialogs/AddCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()) + '&CustomerIDToExclude=' + encodeURIComponent(field('uxHiddenField_CustomerId')), 750, 550); };
 	window.removeAdditionalCustomer = function () { return open(root + 'Incident/dialogs/RemoveCustomer.aspx?IncidentNumber=' + encodeURIComponent(number()), 500, 400); };
 	window.viewAdditionalCustomers = function () { return related('RELATED_CUSTOMER_ENTRIES', { Key: number() }); };
@@ -357,7 +360,7 @@
 	window.viewCustomersForCompany = function () { return related('CUSTOMERS_FOR_COMPANY', { Key: companyId() }); };
 	window.viewAssetsForCustomer = function () { return related('CUSTOMER_ASSETS', { Key: customerId() }); };
 	window.viewAssetsForCompany = function () { return related('COMPANY_ASSETS', { Key: companyId() }); };
-	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId() }); };
+	window.viewAssetRecord = function () { return related('INCIDENT_ASSETS', { Key: itemId(), Incident: itemId() }); };
 	window.viewCustomerRecord = function () { return cSupport.openWindow(root + 'Customer/Default.aspx?ID=' + encodeURIComponent(customerId()), 795, 558, null); };
 	window.viewCompanyRecord = function () { return cSupport.openWindow(root + 'Company/Default.aspx?ID=' + encodeURIComponent(companyId()), 795, 558, null); };
 	// Rows of the related-documents lists (ViewRelatedDocuments.aspx's RowClick) and links in the
@@ -487,11 +490,15 @@
 	window.returnConfigurationItems = function (ids) { toOpener(arguments); window.close(); };
 	window.handleAssociatedItemReturn = function (type, id) { toOpener(arguments); };
 	window.returnNewAdHocApprovalCycle = function (id) { toOpener(arguments, function () { window.opener.location.reload(); }); window.close(); };
-	// The incident's schedule (ScheduleIncident.aspx's OK) goes into the incident page's fields.
-	window.returnSchedule = function (type, start, warning, generation, endAfter, endDate, recurrence, count, data1, data2, data3, status, closeStatus) {
-		var values = { ScheduleType: type, StartDate: start, WarningInterval: warning, GenerationInterval: generation, EndAfter: endAfter, EndDate: endDate, RecurrenceType: recurrence, OccuranceCount: count, StatusIdentifier: status, CloseStatusIdentifier: closeStatus };
+	// The incident's schedule (ScheduleIncident.aspx's OK) goes into the incident page's fields, and
+	// the scheduled status becomes its status (the status list's setStatus adds it when missing).
+	window.returnSchedule = function (type, start, warning, generation, endAfter, endDate, recurrence, count, data1, data2, data3, status, closeStatus, scheduledStatus, scheduledLabel) {
+		var values = { ScheduleType: type, StartDate: start, WarningInterval: warning, GenerationInterval: generation, EndAfter: endAfter, EndDate: endDate, RecurrenceType: recurrence, OccuranceCount: count, ScheduleData1: data1, ScheduleData2: data2, ScheduleData3: data3, StatusIdentifier: status, CloseStatusIdentifier: closeStatus, LastStatus: scheduledStatus };
 		var o = window.opener;
-		if (o) { for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } } }
+		if (o) {
+			for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el && values[k] !== undefined) { el.value = values[k]; } }
+			if (o.setStatus) { o.setStatus(scheduledLabel, o.STATUS_TYPE_SCHEDULED, scheduledStatus); }
+		}
 		window.close();
 	};
 	// The customer, company and asset pages: Save submits the page, Save and Close Window marks the
@@ -714,13 +721,33 @@
 	// in this window.
 	window.deleteRelatedIncidents = function (ids) { window.location.href = root + 'Incident/dialogs/Delete.aspx?RelatedIds=' + encodeURIComponent(ids); };
 	// The routing dialog's chosen rep and group (none: the load-balanced routing chooses one for each
-	// item). Routing several items (txtSelectedIdentifiers) routes them at once.
+	// item), from its list of reps. Routing several items (txtSelectedIdentifiers) routes them at
+	// once; one work item is routed as the dialog's Finish routes it.
 	window.setNewAssignee = function (id, groupId) {
 		if (id) {
 			setField('txtSelectedAssigneeID', id);
 			setField('txtSelectedAssigneeGroupID', groupId);
 		}
-		if (field('txtSelectedIdentifiers')) { click('uxButton_MultiRoute'); }
+		if (field('txtSelectedIdentifiers')) { click('uxButton_MultiRoute'); } else if (id) { routeWorkItem(); }
+	};
+	// Finish or OK in the routing dialog: the route's comments are asked first where the work item's
+	// agreement wants them (txtTakeRoutingComments; not when routing back to oneself, txtCurrentRepID),
+	// then the chosen rep and group, the comments and the load-balancing reset go into the fields of
+	// the work item that opened the dialog, whose Route button posts it back to show its new assignee.
+	window.routeWorkItem = function () {
+		var comment = element('txtRoutingComment');
+		if (field('txtTakeRoutingComments') == 'true' && !element('btnCommentCancel') && field('txtCurrentRepID') != field('txtSelectedAssigneeID')) {
+			click('btnShowRoutingComments');
+			return;
+		}
+		var o = window.opener;
+		if (o) {
+			var values = { AssigneeId: field('txtSelectedAssigneeID'), GroupId: field('txtSelectedAssigneeGroupID'), RoutingComments: comment ? comment.value : '', ClearLoadBalRouteHistory: field('txtClearLoadBalRouteHistory') };
+			for (var k in values) { var el = o.document.querySelector('[id$="uxHiddenField_' + k + '"]'); if (el) { el.value = values[k]; } }
+			var route = o.document.querySelector('[id$="uxButton_Route"]');
+			if (route) { route.click(); } else if (o.__doPostBack) { o.__doPostBack('', ''); }
+		}
+		window.close();
 	};
 	// Pages and dialogs whose content takes the height of the window below it: the work item's
 	// tabs, the pickers' lists.
