@@ -65,6 +65,11 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "cSupport/Web/Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx.cs")]
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
+		[InlineData("Asset/Asset.aspx", "cSupport/Web/UI/AssetPages/Asset.aspx.cs")]
+		[InlineData("Asset/SoftwareLicense.aspx", "cSupport/Web/UI/AssetPages/SoftwareLicensePage.cs")]
+		[InlineData("Asset/AssetCreationWizard.aspx", "cSupport/Web/UI/AssetPages/AssetCreationWizard.aspx.cs")]
+		[InlineData("KBase/KnowledgeEntry.aspx", "cSupport/Web/UI/KBasePages/KnowledgeEntryPage.cs")]
+		[InlineData("Headlines/Default.aspx", "cSupport/Web/UI/HeadlinePages/HeadlinePage.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -108,6 +113,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/PurchaseProductViewer.ascx.cs")]
 		[InlineData("Common/userControls/WorkItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/WorkItemSelect.ascx.cs")]
 		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
+		[InlineData("Common/userControls/AssetSelect.ascx", "cSupport/Web/UI/Common/UserControls/AssetSelect.ascx.cs")]
+		[InlineData("KBase/dialogs/Feedback.aspx", "cSupport/Web/UI/KBasePages/Dialogs/Feedback.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -148,6 +155,14 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxHiddenField_ClosePurchase", "Value", "false")]
 		[InlineData("Customer/Default.aspx", "txtApplyGroups", "value", "false")]
 		[InlineData("Common/userControls/WorkItemAttachments.ascx", "uxHiddenField_ReadOnly", "Value", "false")]
+		[InlineData("Company/Default.aspx", "txtApplyGroups", "value", "false")]
+		[InlineData("Common/userControls/AssetSelect.ascx", "uxHiddenField_CustomerSearch", "Value", "False")]
+		// Parsed with int.Parse before any code sets them.
+		[InlineData("Company/Default.aspx", "uxHiddenField_CostCenterId", "Value", "0")]
+		[InlineData("Company/Default.aspx", "uxHiddenField_JobFunctionId", "Value", "0")]
+		[InlineData("Company/Default.aspx", "uxHiddenField_ConfigurationItemIdentifier", "Value", "0")]
+		[InlineData("Asset/Asset.aspx", "uxHiddenField_ConfigurationItemIdentifier", "Value", "0")]
+		[InlineData("Common/userControls/AssetSelect.ascx", "uxHiddenField_CustomerId", "Value", "0")]
 		// Shown by the code only while the item waits for approval.
 		[InlineData("Change/Default.aspx", "uxTableRow_ApprovalActions", "visible", "false")]
 		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions", "visible", "false")]
@@ -167,6 +182,71 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			// A postback reads the picker's choice whenever the picker is visible.
 			Assert.Contains("ID=\"uxDropDownList_CurrentApprovers\"", Element(Markup(page), bar));
+		}
+
+		// The asset, knowledge, customer and correspondence pages (issue 34).
+
+		/// <summary>A control that the code makes itself with a fixed ID is not declared in the markup too (two controls of one ID answer 500).</summary>
+		[Theory]
+		[InlineData("Asset/Asset.aspx", "cSupport/Web/UI/AssetPages/Asset.aspx.cs")]
+		[InlineData("Common/userControls/AssetViewer.ascx", "cSupport/Web/Common/userControls/AssetViewer.ascx.cs")]
+		public void MarkupDeclaresNoControlItsCodeMakes(string page, string code)
+		{
+			string markup = Markup(page);
+			foreach (Match made in Regex.Matches(Code(code), "\\.ID = \"(\\w+)\";"))
+			{
+				Assert.DoesNotMatch("\\b[iI][dD]=\"" + made.Groups[1].Value + "\"", markup);
+			}
+		}
+
+		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>
+		[Fact]
+		public void WizardRadioListsHoldTheTextsTheirCodeCompares()
+		{
+			string markup = Markup("Asset/AssetCreationWizard.aspx");
+			foreach (Match compared in Regex.Matches(Code("cSupport/Web/UI/AssetPages/AssetCreationWizard.aspx.cs"), "(\\w+)\\.SelectedItem\\.Text == \"(\\w+)\""))
+			{
+				Assert.Contains("<asp:ListItem Text=\"" + compared.Groups[2].Value + "\"", Element(markup, compared.Groups[1].Value));
+			}
+		}
+
+		/// <summary>Each grid's view, named in the markup or by the related-documents code for a correspondence list, is in the views file.</summary>
+		[Theory]
+		[InlineData("Asset/dialogs/SelectAssetType.aspx")]
+		[InlineData("Asset/DynamicAssetScans.aspx")]
+		[InlineData("Asset/InventoryAssetScans.aspx")]
+		[InlineData("Asset/dialogs/SelectInventoryScan.aspx")]
+		[InlineData("Correspondence/dialogs/CreateCorrespondence.aspx")]
+		public void GridViewsAreInTheViewsFile(string page)
+		{
+			string views = Markup("Common/data/FenvoliaDataGridViews.xml");
+			var keys = Regex.Matches(Markup(page), "ViewKey=\"(\\w+)\"").Cast<Match>()
+				.Concat(Regex.Matches(Code("cSupport/Web/UI/Common/Dialogs/ViewRelatedDocuments.cs.cs"), "strView\\s*= \"(\\w*CORRESPONDENCE)\"").Cast<Match>())
+				.Select(m => m.Groups[1].Value).ToList();
+			Assert.NotEmpty(keys);
+			foreach (string key in keys)
+			{
+				Assert.Contains("<view key=\"" + key + "\"", views);
+			}
+		}
+
+		/// <summary>Two selector columns of one grid (Add, Primary) give their rows' boxes their own IDs and each reads its own ticks.</summary>
+		[Fact]
+		public void TwoRowSelectorColumnsEachReadTheirOwnTicks()
+		{
+			var grid = new System.Web.UI.WebControls.DataGrid { AutoGenerateColumns = false };
+			var add = new Fenvolia.Web.UI.WebControls.RowSelectorColumn { IdentifierField = "Key" };
+			var primary = new Fenvolia.Web.UI.WebControls.RowSelectorColumn();
+			grid.Columns.Add(add);
+			grid.Columns.Add(primary);
+			grid.DataSource = new[] { new { Key = 7 }, new { Key = 9 } };
+			grid.DataBind();
+			var boxes = grid.Items.Cast<System.Web.UI.WebControls.DataGridItem>().SelectMany(i => i.Cells.Cast<System.Web.UI.WebControls.TableCell>())
+				.SelectMany(c => c.Controls.OfType<System.Web.UI.WebControls.CheckBox>()).ToList();
+			Assert.Equal(boxes.Count, boxes.Select(b => b.UniqueID).Distinct().Count());
+			boxes[0].Checked = boxes[1].Checked = boxes[3].Checked = true;
+			Assert.Equal(new[] { "7" }, add.SelectedIdentifiers);
+			Assert.Equal(new[] { "0", "1" }, primary.SelectedIdentifiers);
 		}
 	}
 }

@@ -217,5 +217,43 @@ namespace Fenvolia.cSupport.Web.Tests
 			page.Run("setSaveDialogFocus()");
 			Assert.Equal("ctl00_uxSaveDialog_uxFenvoliaDialog_SaveChange|ctl00_uxSaveDialog_uxTextBox_CustomerWorkHistoryEntry", page.Run("shown.join() + '|' + focused").AsString());
 		}
+
+		// The customer, company and correspondence pages (issue 34).
+
+		/// <summary>The company page's "select Company": the company picker, whose choice goes into the parent's field, posted back.</summary>
+		[Fact]
+		public void CompanyPickerChoiceGoesIntoTheFieldNamedAndPostsBack()
+		{
+			ClientScript page = Page("at('/Rep/Company/Default.aspx'); add('txtParentCompanyID');");
+			page.Run("pickCompany('txtParentCompanyID'); cSupportReturn(5, 'Acme')");
+			Assert.Equal("/Common/dialogs/selectCompany.aspx|5|txtParentCompanyID", page.Run("opened[0] + '|' + document.getElementById('txtParentCompanyID').value + '|' + postbacks[0]").AsString());
+		}
+
+		/// <summary>The customer page's Add puts the new address into the list of additional addresses as a chosen entry, which the post carries.</summary>
+		[Fact]
+		public void AdditionalEmailAddressJoinsTheListChosen()
+		{
+			ClientScript page = Page("at('/Rep/Customer/Default.aspx'); add('uxTextBox_NewEmailAddress', { value: ' ann@example.com ' }); add('uxRadListBox_AdditionalEmailAddresses', { options: [], appendChild: function (o) { this.options.push(o); } });");
+			page.Run("addAdditionalEmailAddress()");
+			Assert.Equal("ann@example.com|true|", page.Run("var o = document.getElementById('uxRadListBox_AdditionalEmailAddresses').options[0]; o.value + '|' + o.selected + '|' + document.getElementById('uxTextBox_NewEmailAddress').value").AsString());
+		}
+
+		/// <summary>A template chosen in Send correspondence opens the correspondence page with it and the item the dialog was opened for.</summary>
+		[Fact]
+		public void CorrespondenceTemplateOpensTheEditorForTheItem()
+		{
+			ClientScript page = Page("at('/Rep/Correspondence/dialogs/CreateCorrespondence.aspx'); add('txtCustomerID', { value: '4' }); add('txtIncidentID', { value: '12' }); window.setTimeout = function () { };");
+			page.Run("createCorrespondenceFromTemplate(3)");
+			Assert.Equal("/Correspondence/Default.aspx?TemplateID=3&CustomerID=4&IncidentID=12", page.Run("opened[0]").AsString());
+		}
+
+		/// <summary>Resend posts the mail to the page with the item it was sent for, which Send reads from the address.</summary>
+		[Fact]
+		public void ResendPostsToThePageWithTheMailsItem()
+		{
+			ClientScript page = Page("at('/Rep/Correspondence/Default.aspx', '?ID=9'); add('txtID', { value: '9' }); add('txtIncidentId', { value: '0' }); add('txtCustomerId', { value: '4' }); add('txtIsResend', { value: 'False' }); add('txtIsInitialLoad'); document.forms.push(new El('form1'));");
+			page.Run("resend()");
+			Assert.Equal("/Correspondence/Default.aspx?ID=9&CustomerID=4|1", page.Run("posted[0].action + '|' + posted.length").AsString());
+		}
 	}
 }

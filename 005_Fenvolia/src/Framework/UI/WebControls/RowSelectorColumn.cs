@@ -18,8 +18,8 @@ namespace Fenvolia.Web.UI.WebControls
     {
         #region Constants
 
-        /// <summary>ID prefixes, followed by the column's index: unique per row because each DataGridItem
-        /// is a naming container, and per column for a grid with two selector columns.</summary>
+        /// <summary>IDs of a row's boxes, after "Column" and the column's index: unique per row because each
+        /// DataGridItem is a naming container, and per column for a grid with two selector columns.</summary>
         private const string CheckBoxId = "uxCheckBox_RowSelector";
         private const string HiddenFieldId = "uxHiddenField_RowSelector";
 
@@ -91,7 +91,7 @@ namespace Fenvolia.Web.UI.WebControls
                     }
 
                     TableCell cell = item.Cells[columnIndex];
-                    CheckBox checkBox = cell.FindControl(CheckBoxId + columnIndex) as CheckBox;
+                    CheckBox checkBox = cell.FindControl(ColumnId(CheckBoxId, columnIndex)) as CheckBox;
                     // A grid bound again on the postback holds new check boxes: the posted form
                     // still carries the user's choice under the same name.
                     if (checkBox == null || !(checkBox.Checked || (grid.Page != null && grid.Page.IsPostBack
@@ -100,7 +100,7 @@ namespace Fenvolia.Web.UI.WebControls
                         continue;
                     }
 
-                    HiddenField hiddenField = cell.FindControl(HiddenFieldId + columnIndex) as HiddenField;
+                    HiddenField hiddenField = cell.FindControl(ColumnId(HiddenFieldId, columnIndex)) as HiddenField;
                     identifiers.Add(hiddenField != null && hiddenField.Value.Length > 0
                         ? hiddenField.Value
                         : item.ItemIndex.ToString());
@@ -167,7 +167,7 @@ namespace Fenvolia.Web.UI.WebControls
                         // grid's table; the row boxes' client IDs end with their fixed ID.
                         selectAll.InputAttributes.Add("onclick", string.Format(
                             "var t = this; while (t && t.tagName != 'TABLE') {{ t = t.parentNode; }} if (t) {{ var boxes = t.getElementsByTagName('input'); for (var i = 0; i < boxes.length; i++) {{ var b = boxes[i]; if (b.type == 'checkbox' && !b.disabled && b.id.indexOf('{0}', b.id.length - {1}) >= 0) {{ b.checked = this.checked; }} }} }}",
-                            CheckBoxId + columnIndex, (CheckBoxId + columnIndex).Length));
+                            ColumnId(CheckBoxId, columnIndex), ColumnId(CheckBoxId, columnIndex).Length));
                         cell.Controls.Add(selectAll);
                     }
                     break;
@@ -177,17 +177,23 @@ namespace Fenvolia.Web.UI.WebControls
                 case ListItemType.SelectedItem:
                 case ListItemType.EditItem:
                     CheckBox checkBox = new CheckBox();
-                    checkBox.ID = CheckBoxId + columnIndex;
+                    checkBox.ID = ColumnId(CheckBoxId, columnIndex);
                     checkBox.CssClass = "sysCheckBox";
                     checkBox.InputAttributes.Add("alt", "Toggle selected item");
                     cell.Controls.Add(checkBox);
 
                     HiddenField hiddenField = new HiddenField();
-                    hiddenField.ID = HiddenFieldId + columnIndex;
+                    hiddenField.ID = ColumnId(HiddenFieldId, columnIndex);
                     hiddenField.DataBinding += new EventHandler(HiddenField_DataBinding);
                     cell.Controls.Add(hiddenField);
                     break;
             }
+        }
+
+        /// <summary>The ID of a row's box of the column at the index given.</summary>
+        private static string ColumnId(string id, int columnIndex)
+        {
+            return "Column" + columnIndex + "_" + id;
         }
 
         /// <summary>
