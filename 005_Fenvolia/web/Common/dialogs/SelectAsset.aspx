@@ -10,7 +10,7 @@
 <body>
 <form id="frmSelectAsset" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
-<uc:AssetSelect ID="uxAssetSelect" runat="server" />
+<uc:AssetSelect ID="uxAssetSelect" runat="server" SearchSettingsCookieName="AssetSearchSettings" />
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
 <asp:RadioButtonList ID="uxRadioButtonList_CustomerSearch" runat="server" OnSelectedIndexChanged="uxRadioButtonList_CustomerSearch_SelectedIndexChanged"><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>

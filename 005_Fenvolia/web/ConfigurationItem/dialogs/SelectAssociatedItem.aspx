@@ -14,10 +14,10 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:Label ID="uxLabel_Header" runat="server" />
-<uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" />
-<uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />
+<uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
+<uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" SearchSettingsCookieName="RepSearchSettings" />
 <uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
-<uc:AssetSelect ID="uxAssociatedItem_Asset" runat="server" />
+<uc:AssetSelect ID="uxAssociatedItem_Asset" runat="server" SearchSettingsCookieName="AssetSearchSettings" />
 <uc:GroupSelect ID="uxAssociatedItem_RepGroup" runat="server" ShowRepGroupsOnly="true" />
 <uc:GroupSelect ID="uxAssociatedItem_CustomerGoup" runat="server" ShowCustomerGroupsOnly="true" />
 </form>
