@@ -9,10 +9,10 @@
 <div id="uxDiv_GridFrame" runat="server" style="overflow:auto">
 <fw:FenvoliaGridView ID="uxGridView_Groups" runat="server" OnRowDataBound="uxGridView_Groups_RowDataBound" DataSourceID="uxObjectDataSource_RepGroups" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 	<Columns>
-		<asp:BoundField DataField="Identifier" Visible="false" />
 		<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
 		<asp:HyperLinkField DataTextField="Name" HeaderText="Name" SortExpression="Name" Visible="false" />
 		<asp:TemplateField HeaderText="Description" SortExpression="Description"><ItemTemplate><%# GetShortDescription((string)Eval("Description") ?? string.Empty) %></ItemTemplate></asp:TemplateField>
+		<asp:BoundField DataField="Identifier" Visible="false" />
 	</Columns>
 </fw:FenvoliaGridView>
 </div>
