@@ -115,6 +115,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
 		[InlineData("Common/userControls/AssetSelect.ascx", "cSupport/Web/UI/Common/UserControls/AssetSelect.ascx.cs")]
 		[InlineData("KBase/dialogs/Feedback.aspx", "cSupport/Web/UI/KBasePages/Dialogs/Feedback.aspx.cs")]
+		[InlineData("Asset/SoftwareLicense.aspx", "cSupport/Web/UI/AssetPages/SoftwareLicensePage.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);

@@ -54,7 +54,13 @@
 <asp:Panel ID="uxPanel_SoftwareTitleButtons" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowSoftwareTitles" runat="server" OnClick="uxLinkButton_ShowSoftwareTitles_Click" Text="Show Software Titles" />
 <asp:LinkButton ID="uxLinkButton_RemoveSoftwareTitles" runat="server" OnClick="uxLinkButton_RemoveSoftwareTitles_Click" Text="Remove Software Titles" />
-<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" DataSourceID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" OnRowCreated="uxGridView_SoftwareTitles_RowCreated" />
+<fw:FenvoliaGridView ID="uxGridView_SoftwareTitles" DataSourceID="uxObjectDataSource_SoftwareTitles" runat="server" OnSelectedIndexChanged="uxGridView_SoftwareTitles_SelectedIndexChanged" OnRowCreated="uxGridView_SoftwareTitles_RowCreated" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Title" SortExpression="Title"><ItemTemplate><asp:Label ID="uxLabel_TitleItemTemplate" runat="server" Text='<%# Eval("Title") %>' /><asp:LinkButton ID="uxLinkButton_TitleItemTemplate_SelectCommand" runat="server" CommandName="Select" Text='<%# Eval("Title") %>' /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="Publisher" HeaderText="Publisher" SortExpression="Publisher" />
+<asp:BoundField DataField="Version" HeaderText="Version" SortExpression="Version" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_SoftwareTitles" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" SelectMethod="SelectSoftwareTitles" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_SoftwareTitles_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddSoftwareTitles" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AddTitleSelectionType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AddTitleSelectionType_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0" Text="Inventory Scans" Selected="True" /><asp:ListItem Value="1" Text="New Title" /></asp:RadioButtonList>
@@ -67,7 +73,13 @@
 <asp:Button ID="uxButton_SoftwareTitleSearch" runat="server" OnClick="uxButton_SoftwareTitleSearch_Click" Text="Software Title Search" />
 <asp:Button ID="uxButton_SoftwareTitleShowAll" runat="server" OnClick="uxButton_SoftwareTitleShowAll_Click" Text="Software Title Show All" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ScanedSoftwareTitles" DataSourceID="uxObjectDataSource_ScanedSoftwareTitle" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_ScanedSoftwareTitles" DataSourceID="uxObjectDataSource_ScanedSoftwareTitle" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Title" HeaderText="Title" SortExpression="Title" />
+<asp:BoundField DataField="Publisher" HeaderText="Publisher" SortExpression="Publisher" />
+<asp:BoundField DataField="Version" HeaderText="Version" SortExpression="Version" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ScanedSoftwareTitle" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.SoftwareLicensePage" SelectMethod="SelectScanedSoftwareTitles" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ScanedSoftwareTitle_Selecting">
 <SelectParameters>
 <asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_SoftwareTitleSearchColumn" PropertyName="SelectedValue" />
@@ -78,22 +90,22 @@
 <asp:PlaceHolder ID="uxPlaceHolder_NewSoftwareTitle" runat="server" />
 <asp:Label ID="uxLabel_SoftwareTitle" runat="server" />
 <asp:TextBox ID="uxTextBox_SoftwareTitle" runat="server" />
-<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_SoftwareTitle" runat="server" ControlToValidate="uxTextBox_SoftwareTitle" Display="Dynamic" ErrorMessage="*" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_SoftwareTitle" runat="server" ControlToValidate="uxTextBox_SoftwareTitle" ValidationGroup="SoftwareTitle" Display="Dynamic" ErrorMessage="*" />
 <asp:Label ID="uxLabel_SoftwarePublisher" runat="server" />
 <asp:TextBox ID="uxTextBox_SoftwarePublisher" runat="server" />
 <asp:Label ID="uxLabel_SoftwareVersion" runat="server" />
 <asp:TextBox ID="uxTextBox_SoftwareVersion" runat="server" />
 <asp:Panel ID="uxPanel_AddSoftwareTitlesButtons" runat="server" />
-<asp:Button ID="uxButton_AddSoftwareTitle" runat="server" OnClick="uxButton_AddSoftwareTitle_Click" Text="Add Software Title" />
-<asp:Button ID="uxButton_UpdateSoftwareTitle" runat="server" OnClick="uxButton_UpdateSoftwareTitle_Click" Text="Update Software Title" />
-<asp:Button ID="uxButton_CancelAddSoftwareTitle" runat="server" OnClick="uxButton_CancelAddSoftwareTitle_Click" Text="Cancel Add Software Title" />
+<asp:Button ID="uxButton_AddSoftwareTitle" runat="server" ValidationGroup="SoftwareTitle" OnClick="uxButton_AddSoftwareTitle_Click" Text="Add Software Title" />
+<asp:Button ID="uxButton_UpdateSoftwareTitle" runat="server" ValidationGroup="SoftwareTitle" OnClick="uxButton_UpdateSoftwareTitle_Click" Text="Update Software Title" />
+<asp:Button ID="uxButton_CancelAddSoftwareTitle" runat="server" CausesValidation="false" OnClick="uxButton_CancelAddSoftwareTitle_Click" Text="Cancel Add Software Title" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="sdf" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_NotificationEnabled" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_NotificationEnabled" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NotificationEnabled_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0" Text="Yes" /><asp:ListItem Value="1" Text="No" Selected="True" /></asp:RadioButtonList>
 <asp:LinkButton ID="uxLinkButton_NotificationTo" runat="server" Text="Notification To" />
 <asp:TextBox ID="uxTextBox_NotificationTo" runat="server" />
-<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NofificationTo" runat="server" ControlToValidate="uxTextBox_NotificationTo" Display="Dynamic" ErrorMessage="*" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NofificationTo" runat="server" Enabled="false" ControlToValidate="uxTextBox_NotificationTo" Display="Dynamic" ErrorMessage="*" />
 <asp:LinkButton ID="uxLinkButton_NotificationCc" runat="server" Text="Notification Cc" />
 <asp:TextBox ID="uxTextBox_NotificationCc" runat="server" />
 <asp:LinkButton ID="uxLinkButton_NotificationBcc" runat="server" Text="Notification Bcc" />
@@ -103,7 +115,7 @@
 <asp:Label ID="uxLabel_NotificationSubject" runat="server" />
 <asp:TextBox ID="uxTextBox_NotificationSubject" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" />
-<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NotificationSubject" runat="server" ControlToValidate="uxTextBox_NotificationSubject" Display="Dynamic" ErrorMessage="*" />
+<asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NotificationSubject" runat="server" Enabled="false" ControlToValidate="uxTextBox_NotificationSubject" Display="Dynamic" ErrorMessage="*" />
 <asp:Label ID="uxLabel_NotificationBody" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" />
 <asp:TextBox ID="uxTextBox_NotificationBody" runat="server" />
