@@ -249,5 +249,14 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new[] { "7" }, add.SelectedIdentifiers);
 			Assert.Equal(new[] { "0", "1" }, primary.SelectedIdentifiers);
 		}
+
+		/// <summary>The page that the views' Delete opens for assets is the dialog that deletes assets (not the inventory scans' one).</summary>
+		[Fact]
+		public void AssetDeleteActionOpensTheAssetDeletingDialog()
+		{
+			string path = Regex.Match(Code("cSupport/Web/UI/Desktop/UserControls/QueryEngine/Actions/DeleteDocumentAction.cs"), "case QueryEngineModule\\.Assets:\\s*Path = \"~/([^\"]+)\"").Groups[1].Value;
+			Type type = WebAssembly.GetType(Regex.Match(Markup(path), "Inherits=\"([\\w.]+)\"").Groups[1].Value, true);
+			Assert.Contains("AssetService.Delete(", Code("cSupport/Web/UI/AssetPages/Dialogs/" + type.Name + ".aspx.cs"));
+		}
 	}
 }

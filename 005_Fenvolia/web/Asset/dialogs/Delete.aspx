@@ -1,23 +1,21 @@
-<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.AssetPages.Dialogs.Delete" AutoEventWireup="false" %>
+<%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.AssetPages.Dialogs.DeleteAsset" AutoEventWireup="false" %>
+<%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
-<title>Delete</title>
+<title>Delete Asset</title>
 
 </head>
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<asp:CheckBox ID="chkApplyToAll" runat="server" Text="Apply To All" />
-<input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
-<input type="hidden" id="txtIsInitialLoad" runat="server" value="True" />
 <asp:Label ID="lblConfirmDelete" runat="server" />
 <asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" />
-<table><tr id="trConfirmDelete" runat="server"><td></td></tr></table>
-<asp:Literal ID="ltlRemoveFromAsset" runat="server" />
-<asp:Button ID="btnRemoveFromAsset" runat="server" Text="Remove From Asset" />
-<asp:Button ID="btnSkipEntry" runat="server" Text="Skip Entry" />
-<table><tr id="trRemoveFromAsset" runat="server"><td></td></tr></table>
+<input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
+<asp:Panel ID="uxRestrictedAssetsPanel" runat="server" />
+<table><tr id="uxRowRestrictedAssetsLabel" runat="server"><td></td></tr></table>
+<table><tr id="uxRowRestrictedAssetsList" runat="server"><td></td></tr></table>
+<fw:FenvoliaDataGrid ID="dg_RestrictedAssets" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="RESTRICTED_ASSETS" runat="server" />
 </form>
 </body>
 </html>
