@@ -258,5 +258,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			Type type = WebAssembly.GetType(Regex.Match(Markup(path), "Inherits=\"([\\w.]+)\"").Groups[1].Value, true);
 			Assert.Contains("AssetService.Delete(", Code("cSupport/Web/UI/AssetPages/Dialogs/" + type.Name + ".aspx.cs"));
 		}
+
+		/// <summary>A picker's name link bound twice in one request (a search) shows the names of the second binding's rows.</summary>
+		[Fact]
+		public void NameLinkShowsTheRowsOfASecondBinding()
+		{
+			var grid = new System.Web.UI.WebControls.GridView { AutoGenerateColumns = false };
+			grid.Columns.Add(new Fenvolia.Web.UI.WebControls.DataHyperLinkField { DataTextField = "NAME" });
+			foreach (string name in new[] { "first", "second" })
+			{
+				var table = new System.Data.DataTable();
+				table.Columns.Add("NAME");
+				table.Rows.Add(name);
+				grid.DataSource = table.DefaultView;
+				grid.DataBind();
+			}
+			Assert.Equal("second", ((System.Web.UI.WebControls.HyperLink)grid.Rows[0].Cells[0].Controls[0]).Text);
+		}
 	}
 }

@@ -1,4 +1,5 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.AssetSelect" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Panel ID="uxPanel_AssetSearch" runat="server" />
 <asp:DropDownList ID="uxDropDownList_AssetSearchColumn" runat="server"><asp:ListItem Value="asset.NAME" Text="Name" /><asp:ListItem Value="type.TYPE" Text="Type" /><asp:ListItem Value="asset.TAG_NUMBER" Text="Tag Number" /><asp:ListItem Value="asset.SERIAL_NUMBER" Text="Serial Number" /><asp:ListItem Value="asset.MODEL" Text="Model" /><asp:ListItem Value="asset.MFG" Text="Manufacturer" /><asp:ListItem Value="asset.LOCATION" Text="Location" /></asp:DropDownList>
@@ -11,7 +12,7 @@
 <fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnDataBound="uxGridView_Assets_DataBound" OnRowDataBound="uxGridView_Assets_RowDataBound" DataKeyNames="ID" RowSelectorDataKeyName="ID" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:BoundField DataField="NAME" HeaderText="Name" SortExpression="NAME" />
-<asp:HyperLinkField DataTextField="NAME" HeaderText="Name" SortExpression="NAME" Visible="false" />
+<fwc:DataHyperLinkField DataTextField="NAME" HeaderText="Name" SortExpression="NAME" Visible="false" />
 <asp:BoundField DataField="TYPE" HeaderText="Type" SortExpression="TYPE" />
 <asp:BoundField DataField="IS_INVENTORY_TYPE" HeaderText="Inventory" SortExpression="IS_INVENTORY_TYPE" />
 <asp:BoundField DataField="UNIT_COUNT" HeaderText="Count" SortExpression="UNIT_COUNT" DataFormatString="{0:0.00}" />

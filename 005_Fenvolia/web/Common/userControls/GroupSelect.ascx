@@ -1,4 +1,5 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.GroupSelect" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Panel ID="uxCustomersOnlyPanel" runat="server" Visible="false"><asp:Label ID="uxCustomersOnlyLabel" runat="server" Text="Select Customer Groups:" /></asp:Panel>
 <asp:Panel ID="uxPanel_RepsOnly" runat="server" Visible="false"><asp:Label ID="uxLabel_RepsOnly" runat="server" Text="Select Support Rep Groups:" /></asp:Panel>
@@ -10,7 +11,7 @@
 <fw:FenvoliaGridView ID="uxGridView_Groups" runat="server" OnRowDataBound="uxGridView_Groups_RowDataBound" DataSourceID="uxObjectDataSource_RepGroups" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 	<Columns>
 		<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
-		<asp:HyperLinkField DataTextField="Name" HeaderText="Name" SortExpression="Name" Visible="false" />
+		<fwc:DataHyperLinkField DataTextField="Name" HeaderText="Name" SortExpression="Name" Visible="false" />
 		<asp:TemplateField HeaderText="Description" SortExpression="Description"><ItemTemplate><%# GetShortDescription((string)Eval("Description") ?? string.Empty) %></ItemTemplate></asp:TemplateField>
 		<asp:BoundField DataField="Identifier" Visible="false" />
 	</Columns>
