@@ -255,5 +255,14 @@ namespace Fenvolia.cSupport.Web.Tests
 			page.Run("resend()");
 			Assert.Equal("/Correspondence/Default.aspx?ID=9&CustomerID=4|1", page.Run("posted[0].action + '|' + posted.length").AsString());
 		}
+
+		/// <summary>The asset page's "View Associated Assets For Owners": the asset folder's list for all the owners the page keeps.</summary>
+		[Fact]
+		public void OwnersAssetsListTakesEveryOwner()
+		{
+			ClientScript page = Page("at('/Rep/Asset/Asset.aspx', '?ID=5'); add('txtCustomerID', { value: '3,7' });");
+			page.Run("viewAssetsForOwner()");
+			Assert.Equal("/Asset/dialogs/RelatedDocuments.aspx?View=OPEN_ASSET_CUSTOMERS&Key=3%2C7", page.Run("opened[0]").AsString());
+		}
 	}
 }

@@ -441,7 +441,8 @@
 	// problems or changes, the owners' assets.
 	window.openNewAsset = function (sameOwners) { return open(root + 'Asset/dialogs/SelectAssetType.aspx?Action=NewAsset' + (sameOwners ? '&CustomerID=' + encodeURIComponent(field('txtCustomerID')) : ''), 400, 450); };
 	window.showOpenWorkItems = function (assetId, what) { return related('OPEN_ASSET_' + what, { Key: assetId }); };
-	window.viewAssetsForOwner = function () { return related('CUSTOMER_ASSETS', { Key: field('txtCustomerID') }); };
+	// The owners' assets: the asset folder's list, which takes the owners' identifiers as the page keeps them (comma-separated).
+	window.viewAssetsForOwner = function () { return cSupport.openWindow(root + 'Asset/dialogs/RelatedDocuments.aspx?View=OPEN_ASSET_CUSTOMERS&Key=' + encodeURIComponent(field('txtCustomerID')), 700, 400, null); };
 	// A template chosen in the template dialogs (txtID): the work item page applies it when its
 	// template field changes.
 	window.finishTemplateSelection = function () {
