@@ -242,6 +242,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=REP&IncidentID=7&IncidentNumber=RC7&AuthorID=1&CustomerID=4&PreviousRepID=2&AssigneeID=3&ServiceContractIdentifier=0", page.Run("opened[0]").AsString());
 		}
 
+		/// <summary>The expanded history of a change: the history window told its number, the kinds shown and offered, and that it is a change's.</summary>
+		[Fact]
+		public void ExpandedHistoryNamesTheItemAndItsKinds()
+		{
+			ClientScript page = Page("");
+			page.Run("WorkItem.expandHistory('RC5', 3, 63, 'change')");
+			Assert.Equal("/Common/dialogs/ExpandHistory.aspx?Number=RC5&HistoryType=3&HistoryOptions=63&ForChange=true", page.Run("opened[0]").AsString());
+		}
+
 		/// <summary>A group chosen in Change Assignee's Group goes into the work item's group field, which is posted back.</summary>
 		[Fact]
 		public void ChosenGroupGoesToTheWorkItem()

@@ -37,7 +37,12 @@
 			if (type == 'incident' || type == 'change') { url += '&ServiceContractIdentifier=' + encodeURIComponent(field('uxHiddenField_ServiceContractId')); }
 			return open(url, 700, 550);
 		},
-		expandHistory: function (type) { return open(root + 'Common/dialogs/ExpandHistory.aspx?HistoryType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
+		// The history in a window of its own: the item's number, the kinds shown and offered, and its
+		// kind as the dialog reads it (ForProblem, ForChange, ...; none for an incident).
+		expandHistory: function (number, types, options, type) {
+			var forKind = { problem: 'ForProblem', change: 'ForChange', purchase: 'ForPurchase', servicecontract: 'ForServiceContract', configurationitem: 'ForConfigurationItem' }[(type || '').toLowerCase()];
+			return open(root + 'Common/dialogs/ExpandHistory.aspx?Number=' + encodeURIComponent(number) + '&HistoryType=' + encodeURIComponent(types) + '&HistoryOptions=' + encodeURIComponent(options) + (forKind ? '&' + forKind + '=true' : ''));
+		},
 		refreshHistory: function () { refresh(); },
 		handleHistoryViewChange: function () { refresh(); },
 		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?workItemType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
