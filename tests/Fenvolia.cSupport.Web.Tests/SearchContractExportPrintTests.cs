@@ -234,5 +234,71 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("Mail is down", Field<System.Web.UI.WebControls.Literal>(control, "txtHeadlineMessage").Text);
 			Assert.True(string.IsNullOrEmpty(Field<System.Web.UI.WebControls.Literal>(control, "txtHeadlineDetails").Text));
 		}
+	
+
+		#region The view designer, the view link, the query viewer and the service request
+
+		/// <summary>A queryable entity over the headlines, described as QueryBuilderProvider reads it.</summary>
+		private void HeadlinesEntity()
+		{
+			this.database.Scalar("IF OBJECT_ID(N'[dbo].[QBT_Headlines]') IS NULL EXEC('CREATE VIEW [dbo].[QBT_Headlines] AS SELECT [ID], [HEADLINE] FROM [dbo].[HEADLINES]')");
+			foreach (string[] property in new[] { new[] { "EntityName", "Test Headlines", null }, new[] { "Module", "12", null }, new[] { "RequiredFields", "ID", null }, new[] { "Caption", "Headline", "HEADLINE" }, new[] { "FilterType", "0", "HEADLINE" } })
+			{
+				this.database.Scalar("EXEC sp_addextendedproperty @name = @p0, @value = @p1, @level0type = N'SCHEMA', @level0name = N'dbo', @level1type = N'VIEW', @level1name = N'QBT_Headlines', @level2type = @p2, @level2name = @p3",
+					property[0], property[1], property[2] == null ? (object)DBNull.Value : "COLUMN", (object)property[2] ?? DBNull.Value);
+			}
+		}
+
+		/// <summary>A list's items as the markup of a page or control lists them.</summary>
+		private static void MarkupItems(string markupPath, System.Web.UI.WebControls.ListControl list, string id)
+		{
+			string markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/", markupPath));
+			foreach (Match item in Regex.Matches(Regex.Match(markup, "ID=\"" + id + "\".*?</asp:", RegexOptions.Singleline).Value, "<asp:ListItem Value=\"(\\w*)\" Text=\"(\\w*)\""))
+			{
+				list.Items.Add(new System.Web.UI.WebControls.ListItem(item.Groups[2].Value, item.Groups[1].Value));
+			}
+		}
+
+		/// <summary>A page holding the request of the context, as the host's ProcessRequest gives it.</summary>
+		private static T PageOf<T>(T page, HttpContext context) where T : Page
+		{
+			typeof(Page).GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, context);
+			typeof(Page).GetField("_request", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, context.Request);
+			return page;
+		}
+
+		[Fact]
+		public void ViewDesignedWithAFilterAndSavedGivesItsRows()
+		{
+			this.HeadlinesEntity();
+			this.database.Scalar("INSERT INTO [HEADLINES] ([HEADLINE], [AUDIENCE]) VALUES ('Designer RCDN', 1), ('Other', 1)");
+			HttpContext context = this.SignIn("Desktop/TabbedPages/QueryEngine/Design.aspx");
+			var designer = WithControls(new Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Designer());
+			designer.AppRelativeTemplateSourceDirectory = "~/Desktop/UserControls/QueryEngine/";
+			PageOf(new Page(), context).Controls.Add(designer);
+			MarkupItems("Desktop/UserControls/QueryEngine/Designer.ascx", Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_FilterCombination"), "uxDropDownList_FilterCombination");
+			MarkupItems("Desktop/UserControls/QueryEngine/Designer.ascx", Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_SortDirection"), "uxDropDownList_SortDirection");
+			Action<string> handle = name => designer.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(designer, new object[] { designer, EventArgs.Empty });
+			handle("Page_Load");
+
+			// The rep picks the entity, its column, a filter "contains RCDN", the sort and a name, and saves.
+			var entities = Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_Entity");
+			entities.SelectedValue = entities.Items.Cast<System.Web.UI.WebControls.ListItem>().Single(i => i.Text == "Test Headlines").Value;
+			handle("uxDropDownList_Entity_SelectedIndexChanged");
+			Field<System.Web.UI.WebControls.CheckBoxList>(designer, "uxCheckBoxList_Columns").Items.FindByText("Headline").Selected = true;
+			Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_FilterCondition").SelectedValue = ((int)QueryFilter.FilterConditions.Contains).ToString();
+			Field<System.Web.UI.WebControls.TextBox>(designer, "uxTextBox_FilterValue1").Text = "RCDN";
+			handle("uxLinkButton_AddFilter_Click");
+			Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_SortColumn").SelectedValue = "t0HEADLINE";
+			Field<System.Web.UI.WebControls.TextBox>(designer, "uxTextBox_Name").Text = "Designed headlines";
+			handle("uxButton_Save_Click");
+
+			Query view = QueryService.Get(int.Parse(Field<System.Web.UI.WebControls.HiddenField>(designer, "uxHiddenField_QueryId").Value), new QueryLoadSpan(true));
+			System.Data.DataTable rows = QueryResultsService.GetQueryResults(view, 0, 10, "[t0HEADLINE]", string.Empty);
+			Assert.Equal(new[] { "Designed headlines", "QBT_Headlines" }, new[] { view.DisplayName, view.BaseViewName });
+			Assert.Equal(new[] { "Designer RCDN" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => r["t0HEADLINE"].ToString()));
+		}
+
+		#endregion
 	}
 }

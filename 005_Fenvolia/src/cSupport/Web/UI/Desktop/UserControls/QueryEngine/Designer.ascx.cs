@@ -162,6 +162,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				query.Enabled = true;
 				query.IsCustom = this.IsCustom;
 			}
+			else
+			{
+				// The viewer's cached copy of an edited view goes, as the query picker drops it.
+				this.Cache.Remove(query.CacheKey);
+			}
 			this.BuildQuery(query);
 			query.Query = query.QueryDefinition.Serialize();
 			query.ModifiedDate = DateTime.Now;
@@ -180,7 +185,6 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				this.uxLabel_Message.Text = "A view with this name already exists.";
 				return;
 			}
-			this.Cache.Remove(query.CacheKey);
 			this.uxHiddenField_QueryId.Value = query.Identifier.ToString();
 
 			// The saved view opens in the query viewer.
