@@ -299,6 +299,45 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new[] { "Designer RCDN" }, rows.Rows.Cast<System.Data.DataRow>().Select(r => r["t0HEADLINE"].ToString()));
 		}
 
+		[Fact]
+		public void ViewLinkShowsTheViewsRowsAndKeepsItsRecordCount()
+		{
+			this.HeadlinesEntity();
+			this.database.Scalar("INSERT INTO [HEADLINES] ([HEADLINE], [AUDIENCE]) VALUES ('Linked one', 1), ('Linked two', 1)");
+			HttpContext context = this.SignIn(new CapturedRequest("View/view.aspx", string.Empty));
+
+			// A flat view of the headlines, saved as the designer saves one.
+			Query view = new Query { ViewName = "QBT_LinkedHeadlines", BaseViewName = "QBT_Headlines", DisplayName = "Linked headlines", Module = QueryEngineModule.Headlines, Enabled = true, ModifiedDate = DateTime.Now };
+			view.Author = CurrentRepProxyService.SupportRepresentative;
+			view.QueryDefinition.Columns.Add(new QueryColumn { ColumnName = "HEADLINE", Caption = "Headline", DisplayOrder = 1, SortOrder = 1, SortDirection = QueryColumn.ColumnSortDirection.Ascending, Filters = { new StringQueryFilter(QueryFilter.FilterConditions.StartsWith, QueryFilter.FilterCombinationTypes.And) { Value1 = "Linked" } } });
+			view.QueryDefinition.Columns.Add(new QueryColumn { ColumnName = "ID", ColumnAlias = "ID", Required = true });
+			view.Query = view.QueryDefinition.Serialize();
+			QueryBuilderService.SaveView(view);
+			QueryService.Save(view);
+
+			// The page that View/view.aspx's markup names, opened by the link with the view's key; its viewer's grid wired as Viewer.ascx wires it.
+			string markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/View/view.aspx"));
+			context = this.SignIn(new CapturedRequest("View/view.aspx", "Key=" + view.Identifier));
+			Assert.Equal(typeof(Fenvolia.Desktop.ComponentPages.QueryViewer).FullName, Regex.Match(markup, "Inherits=\"([\\w.]+)\"").Groups[1].Value);
+			var page = PageOf(WithControls(new Fenvolia.Desktop.ComponentPages.QueryViewer()), context);
+			var viewer = WithControls(Field<Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Viewer>(page, "uxQueryEngine_Viewer"));
+			viewer.AppRelativeTemplateSourceDirectory = "~/Desktop/UserControls/QueryEngine/";
+			page.Controls.Add(viewer);
+			var grid = Field<Telerik.Web.UI.RadGrid>(viewer, "uxRadGrid_Results");
+			grid.AppRelativeTemplateSourceDirectory = viewer.AppRelativeTemplateSourceDirectory;
+			viewer.Controls.Add(grid);
+			string viewerMarkup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/Desktop/UserControls/QueryEngine/Viewer.ascx"));
+			Func<string, string> handler = e => Regex.Match(viewerMarkup, "uxRadGrid_Results[^>]* On" + e + "=\"(\\w+)\"").Groups[1].Value;
+			grid.NeedDataSource += (Telerik.Web.UI.GridNeedDataSourceEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridNeedDataSourceEventHandler), viewer, handler("NeedDataSource"));
+			grid.ItemDataBound += (Telerik.Web.UI.GridItemEventHandler)Delegate.CreateDelegate(typeof(Telerik.Web.UI.GridItemEventHandler), viewer, handler("ItemDataBound"));
+			page.GetType().GetMethod("Page_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
+
+			grid.Rebind();
+
+			Assert.Equal(new[] { "Linked one", "Linked two" }, grid.Items.Cast<Telerik.Web.UI.GridDataItem>().Select(i => Regex.Replace(i.Cells[i.Cells.Count - 1].Text, "<[^>]+>", string.Empty)));
+			Assert.Equal("2", Field<System.Web.UI.WebControls.HiddenField>(viewer, "uxHiddenField_TotalRecordCount").Value);
+		}
+
 		#endregion
 	}
 }
