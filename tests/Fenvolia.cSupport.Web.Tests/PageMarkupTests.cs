@@ -65,6 +65,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "cSupport/Web/Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx.cs")]
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
+		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -108,6 +109,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/PurchaseProductViewer.ascx.cs")]
 		[InlineData("Common/userControls/WorkItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/WorkItemSelect.ascx.cs")]
 		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
+		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -167,6 +169,28 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			// A postback reads the picker's choice whenever the picker is visible.
 			Assert.Contains("ID=\"uxDropDownList_CurrentApprovers\"", Element(Markup(page), bar));
+		}
+
+		// The rep desktop's and configuration pages' jobs (issue 35).
+
+		/// <summary>
+		/// The configuration wizard's Next validates and saves the step it leaves: the controls each
+		/// step's save reads stand in that step, the SMTP choice's "0" asks for a server, and the
+		/// notification choices are the names the SLA's save parses.
+		/// </summary>
+		[Fact]
+		public void WizardStepsHoldTheControlsTheirSaveReads()
+		{
+			string markup = Markup("Configuration/Wizard.aspx");
+			Assert.Contains("ID=\"uxTextBoxEmailNotificationAddress\"", Element(markup, "uxWizardStep_GlobalConfigurationOptions"));
+			Assert.Contains("ID=\"uxGridViewGroups\"", Element(markup, "uxWizardStep_Groups"));
+			Assert.Contains("ID=\"uxTextBoxSLAName\"", Element(markup, "uxWizardStep_ServiceLevelAgreements"));
+			Assert.Equal("1,0", string.Join(",", Regex.Matches(Element(markup, "uxRadioButtonListUseLocalSMTPServer"), "Value=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+			Type option = WebAssembly.GetType("Fenvolia.cSupport.Web.UI.Configuration.Wizard.WizardPage+NotificationOption", true);
+			foreach (Match item in Regex.Matches(Element(markup, "uxRadioButtonListNotificationOptions"), "Value=\"(\\w+)\""))
+			{
+				Assert.True(Enum.IsDefined(option, item.Groups[1].Value), item.Value);
+			}
 		}
 	}
 }

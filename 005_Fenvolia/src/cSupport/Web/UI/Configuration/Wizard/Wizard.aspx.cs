@@ -1675,14 +1675,96 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
             {
                 // The insert button is generated only outside ReadOnly mode, that is in Edit or
                 // Insert.
-                if (detailsView.CurrentMode == DetailsViewMode.ReadOnly)
+                // Set only when it changes: Mono's DetailsView binds again on every set, which
+                // raises DataBound again.
+                if (detailsView.AutoGenerateInsertButton != (detailsView.CurrentMode != DetailsViewMode.ReadOnly))
                 {
-                    detailsView.AutoGenerateInsertButton = false;
+                    detailsView.AutoGenerateInsertButton = (detailsView.CurrentMode != DetailsViewMode.ReadOnly);
                 }
-                else
-                {
-                    detailsView.AutoGenerateInsertButton = true;
-                }
+            }
+        }
+        #endregion
+
+
+        #region Data Source Methods
+        /// <summary>
+        /// The group and support representative details views' data sources: the names of the
+        /// parameters are the views' field names and the keys the Inserting and Updating handlers add.
+        /// </summary>
+        public static Fenvolia.cSupport.Entities.Group SelectGroup(int identifier)
+        {
+            return GroupService.Get(identifier, new GroupLoadSpan(true));
+        }
+
+        public static void InsertGroup(string name, string description)
+        {
+            Fenvolia.cSupport.Entities.Group group = new Fenvolia.cSupport.Entities.Group();
+            group.Name = name.Trim();
+            group.Description = description;
+            group.GroupType = GroupTypes.SupportRepresentative;
+            GroupService.Save(group);
+        }
+
+        public static void UpdateGroup(int identifier, string name, string description)
+        {
+            Fenvolia.cSupport.Entities.Group group = new Fenvolia.cSupport.Entities.Group(identifier);
+            group.Name = name.Trim();
+            group.Description = description;
+            GroupService.Save(group);
+        }
+
+        public static void DeleteGroup(int identifier)
+        {
+            GroupService.Delete(GroupService.Get(identifier, new GroupLoadSpan(true)));
+        }
+
+        public static SupportRepresentativeCollection SelectSupportRepresentatives()
+        {
+            return SupportRepresentativeCollectionService.Get(new SupportRepresentativeLoadSpan(true));
+        }
+
+        public static Fenvolia.cSupport.Entities.SupportRepresentative SelectSupportRepresentative(int identifier)
+        {
+            SupportRepresentativeLoadSpan loadSpan = new SupportRepresentativeLoadSpan(true);
+            loadSpan.DefaultGroup.Load = true;
+            return SupportRepresentativeService.Get(identifier, loadSpan);
+        }
+
+        public static void InsertSupportRepresentative(string firstName, string lastName, string emailAddress, string login, string password, int defaultGroupIdentifier)
+        {
+            Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative = new Fenvolia.cSupport.Entities.SupportRepresentative();
+            supportRepresentative.Guid = Guid.NewGuid();
+            supportRepresentative.Password = password;
+            SaveSupportRepresentative(supportRepresentative, firstName, lastName, emailAddress, login, defaultGroupIdentifier);
+        }
+
+        public static void UpdateSupportRepresentative(int identifier, string firstName, string lastName, string emailAddress, string login, int defaultGroupIdentifier)
+        {
+            SaveSupportRepresentative(new Fenvolia.cSupport.Entities.SupportRepresentative(identifier), firstName, lastName, emailAddress, login, defaultGroupIdentifier);
+        }
+
+        public static void UpdateSupportRepresentative(int identifier, string firstName, string lastName, string emailAddress, string login, string password, int defaultGroupIdentifier)
+        {
+            Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative = new Fenvolia.cSupport.Entities.SupportRepresentative(identifier);
+            supportRepresentative.Password = password;
+            SaveSupportRepresentative(supportRepresentative, firstName, lastName, emailAddress, login, defaultGroupIdentifier);
+        }
+
+        private static void SaveSupportRepresentative(Fenvolia.cSupport.Entities.SupportRepresentative supportRepresentative, string firstName, string lastName, string emailAddress, string login, int defaultGroupIdentifier)
+        {
+            supportRepresentative.FirstName = firstName.Trim();
+            supportRepresentative.LastName = lastName.Trim();
+            supportRepresentative.EmailAddress = emailAddress.Trim();
+            supportRepresentative.Login = login.Trim();
+            supportRepresentative.DefaultGroup = new Fenvolia.cSupport.Entities.Group(defaultGroupIdentifier);
+            SupportRepresentativeService.Save(supportRepresentative);
+        }
+
+        public static void DeleteSupportRepresentative(int identifier)
+        {
+            using (RepProxyService repProxyService = new RepProxyService())
+            {
+                repProxyService.Delete(identifier);
             }
         }
         #endregion
