@@ -66,6 +66,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "cSupport/Web/Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx.cs")]
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
 		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
+		[InlineData("Desktop/dialogs/SearchView.aspx", "cSupport/Web/UI/DesktopPages/Dialogs/SearchView.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -190,6 +191,25 @@ namespace Fenvolia.cSupport.Web.Tests
 			foreach (Match item in Regex.Matches(Element(markup, "uxRadioButtonListNotificationOptions"), "Value=\"(\\w+)\""))
 			{
 				Assert.True(Enum.IsDefined(option, item.Groups[1].Value), item.Value);
+			}
+		}
+
+		/// <summary>
+		/// The view search's conditions 2 and 3 are read only while their rows show, so the rows start
+		/// hidden and hold their condition's controls, which Add and Remove show and hide; each
+		/// combination is a SearchConditionCombination.
+		/// </summary>
+		[Fact]
+		public void SearchViewConditionRowsHoldTheirControls()
+		{
+			string markup = Markup("Desktop/dialogs/SearchView.aspx");
+			foreach (string n in new[] { "2", "3" })
+			{
+				string row = Element(markup, "uxtr_AdvancedSearch" + n);
+				Assert.Equal("false", Attribute(row, "visible"));
+				Assert.Contains("ID=\"ddlSearchOperator" + n + "\"", row);
+				Assert.Equal(new[] { "0", "1" }, Regex.Matches(Element(row, "ddlSearchCombination" + n), "Value=\"(\\d)\"").Cast<Match>().Select(m => m.Groups[1].Value)
+					.Where(v => Enum.IsDefined(typeof(Fenvolia.cSupport.Facade.Search.SearchConditionCombination), int.Parse(v))));
 			}
 		}
 	}
