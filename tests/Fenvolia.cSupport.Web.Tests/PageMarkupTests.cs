@@ -67,6 +67,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
 		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
 		[InlineData("Desktop/dialogs/SearchView.aspx", "cSupport/Web/UI/DesktopPages/Dialogs/SearchView.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -111,6 +112,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/WorkItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/WorkItemSelect.ascx.cs")]
 		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
 		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
+		[InlineData("Desktop/UserControls/Alerts/AlertViewer.ascx", "cSupport/Web/Desktop/UserControls/Alerts/AlertViewer.ascx.cs")]
+		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -210,6 +213,27 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.Contains("ID=\"ddlSearchOperator" + n + "\"", row);
 				Assert.Equal(new[] { "0", "1" }, Regex.Matches(Element(row, "ddlSearchCombination" + n), "Value=\"(\\d)\"").Cast<Match>().Select(m => m.Groups[1].Value)
 					.Where(v => Enum.IsDefined(typeof(Fenvolia.cSupport.Facade.Search.SearchConditionCombination), int.Parse(v))));
+			}
+		}
+
+		/// <summary>
+		/// The alert designer's save parses each "alert via" choice as 0 yes, 1 no, and each custom
+		/// notification combo's value as a notification's identifier, with 0 for none.
+		/// </summary>
+		[Fact]
+		public void AlertDesignerChoicesAreTheValuesItsSaveParses()
+		{
+			string markup = Markup("Desktop/TabbedPages/Alerts/AlertDesigner.aspx");
+			foreach (string via in new[] { "Dashboard", "Email", "Pager" })
+			{
+				Assert.Matches("Value=\"0\"[^>]*>Yes<.*Value=\"1\"[^>]*>No<", Element(markup, "uxRadioButtonList_AlertVia" + via));
+			}
+			foreach (string combo in new[] { "uxRadComboBox_EmailCustomNotifications", "uxRadComboBox_PagerCustomNotifications" })
+			{
+				string tag = Element(markup, combo);
+				Assert.Equal("Identifier", Attribute(tag, "DataValueField"));
+				Assert.Equal("true", Attribute(tag, "AppendDataBoundItems"));
+				Assert.Contains("Value=\"0\"", tag);
 			}
 		}
 	}
