@@ -168,6 +168,7 @@ namespace Telerik.Web.UI
 		}
 	}
 
+	[ParseChildren(false), PersistChildren(true)]
 	public class RadPageView : RadWebControl
 	{
 		public RadPageView() : base(HtmlTextWriterTag.Div) { }

@@ -68,6 +68,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
 		[InlineData("Desktop/dialogs/SearchView.aspx", "cSupport/Web/UI/DesktopPages/Dialogs/SearchView.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "cSupport/Web/Desktop/TabbedPages/Preferences.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -235,6 +236,22 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.Equal("true", Attribute(tag, "AppendDataBoundItems"));
 				Assert.Contains("Value=\"0\"", tag);
 			}
+		}
+
+		/// <summary>
+		/// Lists that the code reads by position hold their values in that order: a tab's sharing (0
+		/// only me, 1 team, so Finish keeps a private tab private), the view manager's content (0 views,
+		/// 1 charts, which ?ChartID selects by index), the create toolbar's places and the entries that
+		/// the preferences find by entity type.
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "uxDropDownList_Availability", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/Manage.aspx", "uxRadioButtonList_ContentType", "0,1")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxDropDownList_CreateToolbarLocation", "0,1,2")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
+		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
+		{
+			Assert.Equal(values, string.Join(",", Regex.Matches(Element(Markup(page), list), "<asp:ListItem Value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
 		}
 	}
 }

@@ -45,7 +45,7 @@
 <asp:Label ID="uxLabel_Name" runat="server" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:Label ID="uxLabel_Availability" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Availability" runat="server" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_Availability" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="0">Only me</asp:ListItem><asp:ListItem Value="1">My team</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="uxPanel_Availability" runat="server" />
 <asp:Panel ID="uxPanel_Options" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddRestriction" runat="server" OnClick="uxLinkButton_AddRestriction_Click" Text="Add Restriction" />
