@@ -115,10 +115,18 @@ namespace Telerik.Web.UI
 			set { ClearSelection(); if (value >= 0 && value < Items.Count) Items[value].Selected = true; }
 		}
 
-		/// <summary>The value of the selected item, or the value posted for an item only the client had.</summary>
+		/// <summary>
+		/// The value of the selected item, or the value posted for an item only the client had; with
+		/// neither, a list without custom text answers its first item, which it shows as chosen.
+		/// </summary>
 		public string SelectedValue
 		{
-			get { RadComboBoxItem i = SelectedItem; return i != null ? i.Value : Prop("Value", ""); }
+			get
+			{
+				RadComboBoxItem i = SelectedItem;
+				string posted = Prop("Value", "");
+				return i != null ? i.Value : (posted.Length == 0 && !AllowCustomText && Items.Count > 0 ? Items[0].Value : posted);
+			}
 			set
 			{
 				ClearSelection();

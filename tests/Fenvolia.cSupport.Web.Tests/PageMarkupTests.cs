@@ -69,6 +69,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/dialogs/SearchView.aspx", "cSupport/Web/UI/DesktopPages/Dialogs/SearchView.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "cSupport/Web/Desktop/TabbedPages/Preferences.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -242,12 +243,19 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// Lists that the code reads by position hold their values in that order: a tab's sharing (0
 		/// only me, 1 team, so Finish keeps a private tab private), the view manager's content (0 views,
 		/// 1 charts, which ?ChartID selects by index), the create toolbar's places and the entries that
-		/// the preferences find by entity type.
+		/// the preferences find by entity type, and the chart designer's choices (chart 0, gauge 1;
+		/// rainbow 0, colour 1; a limit 0 before all 1, which the other limit's choice selects by index;
+		/// ascending 1, descending 2).
 		/// </summary>
 		[Theory]
 		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "uxDropDownList_Availability", "0,1")]
 		[InlineData("Desktop/TabbedPages/QueryEngine/Manage.aspx", "uxRadioButtonList_ContentType", "0,1")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxDropDownList_CreateToolbarLocation", "0,1,2")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxDropDownList_Availability", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_GaugeOrChart", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_FaceColor", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_Top", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxDropDownList_SortDirection", "1,2")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
 		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
 		{

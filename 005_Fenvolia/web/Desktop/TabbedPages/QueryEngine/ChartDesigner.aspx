@@ -9,17 +9,17 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadTreeView ID="uxRadTreeView_ChartConfig" runat="server" OnNodeClick="uxRadTreeView_ChartConfig_NodeClick" OnNodeEdit="uxRadTreeView_ChartConfig_NodeEdit" />
 <chart:Chart ID="uxChart" runat="server" OnCustomizeMapAreas="uxChart_CustomizeMapAreas" />
-<telerik:RadComboBox ID="uxRadComboBox_GaugeTypes" runat="server" OnSelectedIndexChanged="uxRadComboBox_GaugeTypes_SelectedIndexChanged" />
+<telerik:RadComboBox ID="uxRadComboBox_GaugeTypes" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadComboBox_GaugeTypes_SelectedIndexChanged" />
 <div id="VisifireChartContainer" runat="server"></div>
 <asp:TextBox ID="uxTextBox_Top" runat="server" />
 <asp:TextBox ID="uxTextBox_Take" runat="server" />
 <uc:QueryPicker ID="uxQueryPicker_Manager" runat="server" OnSelectedValueChanged="uxQueryPicker_Manager_SelectedValueChanged" />
 <asp:TextBox ID="uxTextBox_ChartTitle" runat="server" />
-<telerik:RadComboBox ID="uxRadComboBox_ChartTypes" runat="server" OnSelectedIndexChanged="uxRadComboBox_ChartTypes_SelectedIndexChanged" />
-<asp:DropDownList ID="uxDropDownList_Availability" runat="server" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
-<asp:RadioButtonList ID="uxRadioButtonList_Top" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Top_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="uxRadioButtonList_Take" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Take_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="uxRadioButtonList_FaceColor" runat="server" OnSelectedIndexChanged="uxRadioButtonList_FaceColor_SelectedIndexChanged" />
+<telerik:RadComboBox ID="uxRadComboBox_ChartTypes" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadComboBox_ChartTypes_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_Availability" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="0">Only me</asp:ListItem><asp:ListItem Value="1">Teams</asp:ListItem></asp:DropDownList>
+<asp:RadioButtonList ID="uxRadioButtonList_Top" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_Top_SelectedIndexChanged"><asp:ListItem Value="0">Top</asp:ListItem><asp:ListItem Value="1" Selected="True">All</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_Take" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_Take_SelectedIndexChanged"><asp:ListItem Value="0">Take</asp:ListItem><asp:ListItem Value="1" Selected="True">All</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_FaceColor" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_FaceColor_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Rainbow</asp:ListItem><asp:ListItem Value="1">Color</asp:ListItem></asp:RadioButtonList>
 <telerik:RadColorPicker ID="uxRadColorPicker_FaceColor" runat="server" />
 <uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
 <div id="uxDiv_Wrapper" runat="server"></div>
@@ -29,12 +29,12 @@
 <uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" />
 <asp:Panel ID="uxPanel_Availability" runat="server" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
-<asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged"><asp:ListItem Value="1">Ascending</asp:ListItem><asp:ListItem Value="2">Descending</asp:ListItem></asp:DropDownList>
 <div id="uxDiv_Query" runat="server"></div>
 <asp:Label ID="uxLabel_TopTextbox" runat="server" />
 <asp:Label ID="uxLabel_TakeTextbox" runat="server" />
 <asp:TextBox ID="uxTextBox_MaxGaugeValue" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_GaugeOrChart" runat="server" OnSelectedIndexChanged="uxRadioButtonList_GaugeOrChart_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_GaugeOrChart" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_GaugeOrChart_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Chart</asp:ListItem><asp:ListItem Value="1">Gauge</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_AvailabilityOptions" runat="server" />
 <asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" />
 <asp:Label ID="uxLabel_Top" runat="server" />
@@ -47,7 +47,7 @@
 <asp:LinkButton ID="uxLinkButton_ManageAvailability" runat="server" OnClick="uxLinkButton_ManageAvailability_Click" Text="Manage Availability" />
 <div id="uxDiv_ChartNotFound" runat="server"></div>
 <div id="uxDiv_ChartArea" runat="server"></div>
-<asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Groups</asp:ListItem><asp:ListItem Value="1">Support Representatives</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_Top" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Take" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_SortDirection" runat="server" />
