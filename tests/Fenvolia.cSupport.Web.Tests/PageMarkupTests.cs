@@ -72,6 +72,11 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Asset/AssetCreationWizard.aspx", "cSupport/Web/UI/AssetPages/AssetCreationWizard.aspx.cs")]
 		[InlineData("KBase/KnowledgeEntry.aspx", "cSupport/Web/UI/KBasePages/KnowledgeEntryPage.cs")]
 		[InlineData("Headlines/Default.aspx", "cSupport/Web/UI/HeadlinePages/HeadlinePage.aspx.cs")]
+		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
+		[InlineData("Desktop/dialogs/SearchView.aspx", "cSupport/Web/UI/DesktopPages/Dialogs/SearchView.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "cSupport/Web/Desktop/TabbedPages/Preferences.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -120,6 +125,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/AssetSelect.ascx", "cSupport/Web/UI/Common/UserControls/AssetSelect.ascx.cs")]
 		[InlineData("KBase/dialogs/Feedback.aspx", "cSupport/Web/UI/KBasePages/Dialogs/Feedback.aspx.cs")]
 		[InlineData("Asset/SoftwareLicense.aspx", "cSupport/Web/UI/AssetPages/SoftwareLicensePage.cs")]
+		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
+		[InlineData("Desktop/UserControls/Alerts/AlertViewer.ascx", "cSupport/Web/Desktop/UserControls/Alerts/AlertViewer.ascx.cs")]
+		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -314,6 +322,89 @@ namespace Fenvolia.cSupport.Web.Tests
 				grid.DataBind();
 			}
 			Assert.Equal("second", ((System.Web.UI.WebControls.HyperLink)grid.Rows[0].Cells[0].Controls[0]).Text);
+		// The rep desktop's and configuration pages' jobs (issue 35).
+
+		/// <summary>
+		/// The configuration wizard's Next validates and saves the step it leaves: the controls each
+		/// step's save reads stand in that step, the SMTP choice's "0" asks for a server, and the
+		/// notification choices are the names the SLA's save parses.
+		/// </summary>
+		[Fact]
+		public void WizardStepsHoldTheControlsTheirSaveReads()
+		{
+			string markup = Markup("Configuration/Wizard.aspx");
+			Assert.Contains("ID=\"uxTextBoxEmailNotificationAddress\"", Element(markup, "uxWizardStep_GlobalConfigurationOptions"));
+			Assert.Contains("ID=\"uxGridViewGroups\"", Element(markup, "uxWizardStep_Groups"));
+			Assert.Contains("ID=\"uxTextBoxSLAName\"", Element(markup, "uxWizardStep_ServiceLevelAgreements"));
+			Assert.Equal("1,0", string.Join(",", Regex.Matches(Element(markup, "uxRadioButtonListUseLocalSMTPServer"), "Value=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+			Type option = WebAssembly.GetType("Fenvolia.cSupport.Web.UI.Configuration.Wizard.WizardPage+NotificationOption", true);
+			foreach (Match item in Regex.Matches(Element(markup, "uxRadioButtonListNotificationOptions"), "Value=\"(\\w+)\""))
+			{
+				Assert.True(Enum.IsDefined(option, item.Groups[1].Value), item.Value);
+			}
+		}
+
+		/// <summary>
+		/// The view search's conditions 2 and 3 are read only while their rows show, so the rows start
+		/// hidden and hold their condition's controls, which Add and Remove show and hide; each
+		/// combination is a SearchConditionCombination.
+		/// </summary>
+		[Fact]
+		public void SearchViewConditionRowsHoldTheirControls()
+		{
+			string markup = Markup("Desktop/dialogs/SearchView.aspx");
+			foreach (string n in new[] { "2", "3" })
+			{
+				string row = Element(markup, "uxtr_AdvancedSearch" + n);
+				Assert.Equal("false", Attribute(row, "visible"));
+				Assert.Contains("ID=\"ddlSearchOperator" + n + "\"", row);
+				Assert.Equal(new[] { "0", "1" }, Regex.Matches(Element(row, "ddlSearchCombination" + n), "Value=\"(\\d)\"").Cast<Match>().Select(m => m.Groups[1].Value)
+					.Where(v => Enum.IsDefined(typeof(Fenvolia.cSupport.Facade.Search.SearchConditionCombination), int.Parse(v))));
+			}
+		}
+
+		/// <summary>
+		/// The alert designer's save parses each "alert via" choice as 0 yes, 1 no, and each custom
+		/// notification combo's value as a notification's identifier, with 0 for none.
+		/// </summary>
+		[Fact]
+		public void AlertDesignerChoicesAreTheValuesItsSaveParses()
+		{
+			string markup = Markup("Desktop/TabbedPages/Alerts/AlertDesigner.aspx");
+			foreach (string via in new[] { "Dashboard", "Email", "Pager" })
+			{
+				Assert.Matches("Value=\"0\"[^>]*>Yes<.*Value=\"1\"[^>]*>No<", Element(markup, "uxRadioButtonList_AlertVia" + via));
+			}
+			foreach (string combo in new[] { "uxRadComboBox_EmailCustomNotifications", "uxRadComboBox_PagerCustomNotifications" })
+			{
+				string tag = Element(markup, combo);
+				Assert.Equal("Identifier", Attribute(tag, "DataValueField"));
+				Assert.Equal("true", Attribute(tag, "AppendDataBoundItems"));
+				Assert.Contains("Value=\"0\"", tag);
+			}
+		}
+
+		/// <summary>
+		/// Lists that the code reads by position hold their values in that order: a tab's sharing (0
+		/// only me, 1 team, so Finish keeps a private tab private), the view manager's content (0 views,
+		/// 1 charts, which ?ChartID selects by index), the create toolbar's places and the entries that
+		/// the preferences find by entity type, and the chart designer's choices (chart 0, gauge 1;
+		/// rainbow 0, colour 1; a limit 0 before all 1, which the other limit's choice selects by index;
+		/// ascending 1, descending 2).
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "uxDropDownList_Availability", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/Manage.aspx", "uxRadioButtonList_ContentType", "0,1")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxDropDownList_CreateToolbarLocation", "0,1,2")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxDropDownList_Availability", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_GaugeOrChart", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_FaceColor", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_Top", "0,1")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxDropDownList_SortDirection", "1,2")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
+		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
+		{
+			Assert.Equal(values, string.Join(",", Regex.Matches(Element(Markup(page), list), "<asp:ListItem Value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
 		}
 	}
 }
