@@ -68,6 +68,9 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/UserControls/Configuration/Purchasing/VendorProductImport.ascx",
 				"Common/userControls/CostCenterViewer.ascx",
 				"Common/userControls/RepSelect.ascx",
+				"Desktop/TabbedPages/Configuration/Administration/Agents.aspx",
+				"Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx",
+				"Desktop/UserControls/Configuration/ImpactUrgency.ascx",
 			}.Select(p => new object[] { p });
 		}
 
@@ -221,6 +224,78 @@ namespace Fenvolia.cSupport.Web.Tests
 			foreach (var list in new[] { Tuple.Create("CustomerManagement/DirectoryIntegration.aspx", "uxDropDownList_Threshold"), Tuple.Create("AssetManagement/AssetIntegrationDefinition.aspx", "uxDropDownListAssetSyncInterval"), Tuple.Create("CMDB/IntegrationDefinition.aspx", "uxDropDownListSyncInterval") })
 			{
 				Assert.NotEmpty(ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/" + list.Item1), list.Item2)).Select(int.Parse));
+			}
+		}
+
+		// Configuration pages, part 1 (administration, approvals, assets, CMDB, changes, customers).
+
+		/// <summary>
+		/// The lists whose items the code takes by position stand in the order of their values: the
+		/// category depth (index Depth - 1), the e-mail account's route method (index 2 group, 3
+		/// location) and priority, and the mapping row's priority (index cast to the priority).
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", "uxDropDownList_CategoryDepth", 1)]
+		[InlineData("Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx", "rbRouteMethod", IncidentRouteMethod.None)]
+		[InlineData("Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx", "ddlEmailPriority", IncidentPriority.Low)]
+		[InlineData("Desktop/UserControls/Configuration/ImpactUrgency.ascx", "uxDropDownList_MappingPriority", IncidentPriority.Low)]
+		public void PositionalListsHoldTheirValuesInOrder(string page, string list, int first)
+		{
+			var values = ItemValues(Element(Markup(page), list)).Select(int.Parse).ToList();
+			Assert.True(values.Count > 1);
+			Assert.Equal(Enumerable.Range(first, values.Count), values);
+		}
+
+		/// <summary>
+		/// The agents page: the six tabs that the code hides and renames by position, and every Run
+		/// Now button wired to a handler.
+		/// </summary>
+		[Fact]
+		public void AgentsHaveTheirTabsAndRunButtons()
+		{
+			string agents = Markup("Desktop/TabbedPages/Configuration/Administration/Agents.aspx");
+			Assert.Equal(6, Regex.Matches(Element(agents, "uxRadTabStrip"), "<telerik:RadTab ").Count);
+			Assert.All(Regex.Matches(agents, "<cs:FenvoliaButton [^>]*>").Cast<Match>(), b => Assert.Contains(" OnClick=\"", b.Value));
+		}
+
+		/// <summary>
+		/// The impact/urgency mapping grid: after the row selector, the columns that the code hides by
+		/// index (5 incident, 6 problem, 7 change default) hold those defaults' boxes, and the edit row
+		/// the lists and boxes that the update reads.
+		/// </summary>
+		[Fact]
+		public void MappingGridHoldsTheColumnsAndEditRowItsCodeReads()
+		{
+			string grid = Element(Markup("Desktop/UserControls/Configuration/ImpactUrgency.ascx"), "uxGridView_Mapping");
+			var columns = Regex.Matches(grid, "<asp:TemplateField[\\s\\S]*?</asp:TemplateField>|<asp:(?:BoundField|CommandField)[^>]*/>").Cast<Match>().Select(m => m.Value).ToList();
+			columns.Insert(0, "row selector");
+			Assert.Contains("uxCheckBox_MappingIsIncidentDefault_Edit", columns[5]);
+			Assert.Contains("uxCheckBox_MappingIsProblemDefault_Edit", columns[6]);
+			Assert.Contains("uxCheckBox_MappingIsChangeDefault_Edit", columns[7]);
+			foreach (string control in new[] { "uxDropDownList_MappingGridImpact", "uxDropDownList_MappingGridUrgency", "uxDropDownList_MappingPriority" })
+			{
+				Assert.Contains("<EditItemTemplate><asp:DropDownList ID=\"" + control + "\"", grid);
+			}
+		}
+
+		/// <summary>
+		/// Each view that a configuration list names, in its markup or in ViewConfigDocuments' code,
+		/// is in FenvoliaDataGridViews.xml and leads with the hidden identifier that its row selector
+		/// posts back for the delete (ID for data sets, Identifier for entity lists).
+		/// </summary>
+		[Fact]
+		public void ConfigurationListsNameViewsLedByTheirIdentifier()
+		{
+			XElement views = XElement.Load(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "data", "FenvoliaDataGridViews.xml"));
+			Func<string, XElement> first = key => views.Elements("view").Single(v => (string)v.Attribute("key") == key).Elements("column").First();
+			string code = File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", "cSupport", "Web", "Desktop", "TabbedPages", "Configuration", "ViewConfigDocuments.aspx.cs"));
+			var keys = Regex.Matches(code, "ViewKey = (?:SysConfig[^?]*\\? )?\"(\\w+)\"(?: : \"(\\w+)\")?").Cast<Match>().SelectMany(m => new[] { m.Groups[1].Value, m.Groups[2].Value }).Where(k => k.Length > 0).ToList();
+			keys.AddRange(new[] { "SLAS", "SLAS_CHANGE", "SLAS_APPROVALS", "SLAS_CHANGE_APPROVALS" });
+			Assert.All(keys, key => Assert.Equal("false", (string)first(key).Attribute("visible")));
+			foreach (var list in new[] { Tuple.Create("Administration/EmailServerAccounts.aspx", "emailAccounts"), Tuple.Create("CMDB/CIGroup.aspx", "viwConfigurationItemGroups"), Tuple.Create("AssetManagement/AssetGroup.aspx", "viwAssetGroups"), Tuple.Create("AssetManagement/ScanMaintenance.aspx", "viwOrphanScans"), Tuple.Create("CustomerManagement/Surveys.aspx", "viwQuestions") })
+			{
+				string grid = Element(Markup("Desktop/TabbedPages/Configuration/" + list.Item1), list.Item2);
+				Assert.Equal((string)first(Attribute(grid, "ViewKey")).Element("value"), Regex.Match(grid, "RowSelectorColumn IdentifierField=\"(\\w+)\"").Groups[1].Value);
 			}
 		}
 	}
