@@ -9,7 +9,7 @@
 <cs:ChangeStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
 <cs:CustomChangeTypeDropDownList ID="uxChangeList_DefaultChangeType" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_SelectAssignee" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged"><asp:ListItem Value="0">Unassigned</asp:ListItem><asp:ListItem Value="1">Author</asp:ListItem><asp:ListItem Value="2">Other</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_SelectAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
@@ -27,7 +27,7 @@
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
 <div id="uxDiv_Category" runat="server"></div>
-<uc:CategorySelect ID="uxCategorySelect" runat="server" />
+<uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="CategorySelection_ValueChanged" />
 <div id="uxDiv_CallScriptOption" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
@@ -49,7 +49,7 @@
 <asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
 <asp:LinkButton ID="uxLinkButton_SelectAssignee" runat="server" Text="Select Assignee" />
 <asp:Label ID="uxLabel_RouteMethod" runat="server" />
-<asp:RadioButtonList ID="rbRouteMethod" runat="server" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1">-1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1">Default</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" />
@@ -64,11 +64,11 @@
 <asp:HiddenField ID="uxHiddenField_DefaultMapping" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Availability" runat="server" />
 <asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AvailableToReps" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AppendText" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_CustomSLA" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CustomSLA" runat="server" />
 <asp:Label ID="uxLabel_DueDate" runat="server" />
@@ -77,8 +77,14 @@
 <asp:TextBox ID="uxTextBox_ScheduleDate" runat="server" />
 <asp:Label ID="uxLabel_ReviewDate" runat="server" />
 <asp:TextBox ID="uxTextBox_ReviewDate" runat="server" />
-<div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_Mappings" DataSourceID="uxObjectDataSource_Mappings" runat="server" />
+<div id="uxDiv_GridViewWrapper" runat="server" visible="false"></div>
+<fw:FenvoliaGridView ID="uxGridView_Mappings" DataSourceID="uxObjectDataSource_Mappings" runat="server" Visible="false" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Impact" SortExpression="Impact.Name"><ItemTemplate><asp:LinkButton ID="uxLinkButton_SelectMapping" runat="server" Text='<%# Eval("Impact.Name") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxGridView_Mapping_Command" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="Urgency" SortExpression="Urgency.Name"><ItemTemplate><%# Eval("Urgency.Name") %></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="PriorityLabel" HeaderText="Priority" SortExpression="Priority" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Mappings" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.EditWorkflowItem" SelectMethod="uxObjectDataSource_Mappings_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Mappings_Selecting" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
@@ -91,6 +97,6 @@
 <asp:Button ID="uxButton_DeleteSingleNode" runat="server" OnClick="uxButton_DeleteSingleNode_Click" Text="Delete Single Node" />
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
 <asp:HiddenField ID="uxHiddenField_HasChildren" runat="server" />
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 </asp:Content>
