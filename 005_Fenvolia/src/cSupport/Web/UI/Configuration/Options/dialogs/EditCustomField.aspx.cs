@@ -22,7 +22,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 		/// This stays Unsupported when no TYPE is given. Then none of the default-collection
 		/// lookups apply, and COLLECTION_ID is used as passed.
 		/// </summary>
-		private CustomCollectionType m_collectionType = CustomCollectionType.Unsupported;
+		private CustomCollectionType m_collectionType = CustomCollectionType.NONE;
 
 		protected void Page_Load(object sender, EventArgs e)
 		{
@@ -46,10 +46,6 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 				// This is set on postbacks too. Submit_OnClick reads this visibility to decide
 				// whether the close flag is saved.
 				phRequiredOnClose.Visible = true;
-				if (m_collectionType == CustomCollectionType.NetOpsEndUserAccount)
-				{
-					lblRequiredOnClose.Text = "Required on Expiration:";
-				}
 			}
 
 			if (this.Page.IsPostBack)
@@ -65,16 +61,16 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 				{
 					// These types take their collection from the type, overriding any
 					// COLLECTION_ID. Submit_OnClick repeats this same list, so keep both in step.
-					if ((m_collectionType == CustomCollectionType.Service ||
+					if ((m_collectionType == CustomCollectionType.INCIDENTS ||
 						m_collectionType == CustomCollectionType.CUSTOMERS ||
-						m_collectionType == CustomCollectionType.Queue ||
 						m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
 						m_collectionType == CustomCollectionType.ASSETS ||
-						m_collectionType == CustomCollectionType.Product ||
-						m_collectionType == CustomCollectionType.Vendor ||
-						m_collectionType == CustomCollectionType.CustomerAdditional ||
-						m_collectionType == CustomCollectionType.NetOpsEndUserAccount ||
-						m_collectionType == CustomCollectionType.CustReportSchedFilter))
+						m_collectionType == CustomCollectionType.COMPANIES ||
+						m_collectionType == CustomCollectionType.PROBLEMS ||
+						m_collectionType == CustomCollectionType.CHANGES ||
+						m_collectionType == CustomCollectionType.PURCHASES ||
+						m_collectionType == CustomCollectionType.SERVICE_CONTRACTS ||
+						m_collectionType == CustomCollectionType.CONFIGURATION_ITEMS))
 					{
 						m_CollectionID = dataProxy.GetDefaultCustomFieldCollectionID(m_collectionType);
 					}
@@ -132,12 +128,8 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 					//
 					if (SysConfig.Global.EUDEnabled)
 					{
-						if ((m_collectionType == CustomCollectionType.Service ||
-							 m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
-							 m_collectionType == CustomCollectionType.ASSETS ||
-							 m_collectionType == CustomCollectionType.Product ||
-							 m_collectionType == CustomCollectionType.NetOpsEndUserAccount ||
-							 m_collectionType == CustomCollectionType.Vendor) ||
+						if ((m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
+							 m_collectionType == CustomCollectionType.ASSETS) ||
 							(m_collectionType == CustomCollectionType.INCIDENTS && Request.QueryString["IsForIncident"] != null))
 						{
 							uxPlaceHolder_AvailableToCustomers.Visible = true;
@@ -448,13 +440,14 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                 //
                 // Set our Options for this data object if we're using them.
                 //
+                // The types whose default is chosen from the options (FillDefaultFieldControl).
                 if
                 (
                     data.Type == CustomFieldType.LISTBOX ||
-                    data.Type == CustomFieldType.StateSelect ||
-                    data.Type == CustomFieldType.MultiState
+                    data.Type == CustomFieldType.DROPDOWN ||
+                    data.Type == CustomFieldType.CHECKBOX
                     ||
-                    data.Type == CustomFieldType.Selection
+                    data.Type == CustomFieldType.RADIO
                 )
                 {
                     string optionsValues;
@@ -513,16 +506,16 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
                     // This is resolved again because m_CollectionID is not kept across postbacks.
                     // Other types reuse COLLECTION_ID, because the postback URL keeps the query
                     // string.
-                    if (m_collectionType == CustomCollectionType.Service ||
+                    if (m_collectionType == CustomCollectionType.INCIDENTS ||
                         m_collectionType == CustomCollectionType.CUSTOMERS ||
-                        m_collectionType == CustomCollectionType.Queue ||
                         m_collectionType == CustomCollectionType.KNOWLEDGE_ENTRY ||
                         m_collectionType == CustomCollectionType.ASSETS ||
-                        m_collectionType == CustomCollectionType.Product ||
-                        m_collectionType == CustomCollectionType.Vendor ||
-                        m_collectionType == CustomCollectionType.CustomerAdditional || 
-                        m_collectionType == CustomCollectionType.NetOpsEndUserAccount ||
-                        m_collectionType == CustomCollectionType.CustReportSchedFilter)
+                        m_collectionType == CustomCollectionType.COMPANIES ||
+                        m_collectionType == CustomCollectionType.PROBLEMS ||
+                        m_collectionType == CustomCollectionType.CHANGES ||
+                        m_collectionType == CustomCollectionType.PURCHASES ||
+                        m_collectionType == CustomCollectionType.SERVICE_CONTRACTS ||
+                        m_collectionType == CustomCollectionType.CONFIGURATION_ITEMS)
                     {
                         m_CollectionID = dataProxy.GetDefaultCustomFieldCollectionID(m_collectionType);
                     }
