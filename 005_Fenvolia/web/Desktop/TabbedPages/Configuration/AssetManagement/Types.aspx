@@ -7,7 +7,7 @@
 <asp:TextBox ID="txtAssetName" runat="server" />
 <table><tr id="uxtr_Inventory" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_IsInventoryType" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_IsInventoryType" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_IsInventoryType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <table id="tableLowItemInfo" runat="server"></table>
 <asp:Label ID="lblLowItemWhoToNotify" runat="server" />
 <asp:CheckBoxList ID="chkLowItemWhoToNotify" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
@@ -16,7 +16,7 @@
 <asp:Label ID="lblLowItemThreshold" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_LowItemThreshold" runat="server" />
 <asp:Label ID="lblPCAsset" runat="server" />
-<asp:RadioButtonList ID="rblPCAsset" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rblPCAsset" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblUserName" runat="server" />
 <asp:TextBox ID="txtUserName" runat="server" />
 <asp:Label ID="lblPassword" runat="server" />
@@ -37,7 +37,7 @@
 <asp:Label ID="Label2" runat="server" />
 <iframe id="ifraAssetTypes" runat="server" frameborder="0"></iframe>
 <asp:Label ID="lblTrackMaintInfo" runat="server" />
-<asp:RadioButtonList ID="rbTrackMaintInfo" runat="server" />
+<asp:RadioButtonList ID="rbTrackMaintInfo" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblMaintWhoToNotify" runat="server" />
 <asp:CheckBoxList ID="chkMaintWhoToNotify" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
 <asp:Label ID="lblOtherMaintEmailRecips" runat="server" />
@@ -47,7 +47,7 @@
 <asp:Label ID="lblMaintExpirationThreshold" runat="server" />
 <asp:TextBox ID="txtMaintExpirationThreshold" runat="server" />
 <asp:Label ID="lblTrackWarrantyInfo" runat="server" />
-<asp:RadioButtonList ID="rbTrackWarrantyInfo" runat="server" />
+<asp:RadioButtonList ID="rbTrackWarrantyInfo" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblWarrantyWhoToNotify" runat="server" />
 <asp:CheckBoxList ID="chkWarrantyWhoToNotify" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
 <asp:Label ID="lblOtherWarrantyEmailRecips" runat="server" />
@@ -56,11 +56,15 @@
 <asp:TextBox ID="txtDefaultWarrantyInterval" runat="server" />
 <asp:Label ID="lblWarrantyExpirationThreshold" runat="server" />
 <asp:TextBox ID="txtWarrantyExpirationThreshold" runat="server" />
-<telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server" />
+<telerik:RadTreeView ID="uxTreeView_CustomNotifications" runat="server"><Nodes><telerik:RadTreeNode Text="Events" Expanded="true"><Nodes>
+<telerik:RadTreeNode Text="Maintenance Expiration Reminder" Value="1"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Other" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Warranty Expiration Reminder" Value="2"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Other" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+<telerik:RadTreeNode Text="Low Unit Count Notification" Value="4"><Nodes><telerik:RadTreeNode Text="Owner" Value="1"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode><telerik:RadTreeNode Text="Other" Value="2"><NodeTemplate><telerik:RadComboBox ID="uxDropDownList_CustomNotifications" runat="server" DataSourceID="uxObjectDataSource_CustomNotifications" DataTextField="Subject" DataValueField="Identifier" AppendDataBoundItems="true"><Items><telerik:RadComboBoxItem Text="None" Value="0" Selected="true" /></Items></telerik:RadComboBox></NodeTemplate></telerik:RadTreeNode></Nodes></telerik:RadTreeNode>
+</Nodes></telerik:RadTreeNode></Nodes></telerik:RadTreeView>
 <asp:ObjectDataSource ID="uxObjectDataSource_CustomNotifications" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement.Types" SelectMethod="uxObjectDataSource_CustomNotifications_Select" runat="server" />
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:Button ID="uxButton_Delete" runat="server" Text="Delete" OnClick="uxButton_Delete_Click" />
 <input type="hidden" id="txtID" runat="server" />
-<input type="hidden" id="txtCustFieldCollID" runat="server" />
+<input type="hidden" id="txtCustFieldCollID" runat="server" value="0" />
 </asp:Content>
