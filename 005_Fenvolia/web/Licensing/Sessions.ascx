@@ -7,11 +7,9 @@
 <asp:PlaceHolder ID="uxPlaceHolder_CurrentUtcDateTime" runat="server" />
 <asp:Label ID="uxLabel_CurrentUtcDateTime" runat="server" />
 <div id="idViewFrame" runat="server" style="overflow:auto">
-<cs:cSupportDataGrid ID="viwActiveSessions" runat="server" AutoGenerateColumns="false">
+<cs:cSupportDataGrid ID="viwActiveSessions" runat="server" AutoGenerateColumns="false" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SESSIONS">
 <Columns>
 	<fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" />
-	<asp:BoundColumn DataField="REP_NAME" HeaderText="Support Rep" />
-	<asp:BoundColumn DataField="LAST_ACCESSED" HeaderText="Last Accessed (UTC)" />
 </Columns>
 </cs:cSupportDataGrid>
 </div>
