@@ -61,7 +61,7 @@
 <asp:HiddenField ID="uxHiddenField_ReloadSettings" runat="server" />
 <uc:EUDNavigatorTreeView ID="uxEUDNavigatorNewStyle" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButtonSubmit" runat="server" Text="Submit" />
+<asp:Button ID="uxButtonSubmit" runat="server" Text="Submit" OnClick="Submit_OnClick" />
 <input type="reset" id="uxButton_Cancel" runat="server" value="Cancel" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtMainContentType" runat="server" />
