@@ -68,6 +68,19 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/UserControls/Configuration/Purchasing/VendorProductImport.ascx",
 				"Common/userControls/CostCenterViewer.ascx",
 				"Common/userControls/RepSelect.ascx",
+				"Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx",
+				"Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx",
+				"Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx",
+				"Desktop/TabbedPages/Configuration/Purchasing/Purchasing.aspx",
+				"Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx",
+				"Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx",
+				"Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx",
+				"Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportCenters.aspx",
+				"Desktop/TabbedPages/Configuration/SupportRepresentatives/Locations.aspx",
+				"Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx",
+				"Desktop/UserControls/Configuration/SupportRepresentatives/DashboardsPage.ascx",
+				"Common/userControls/CustomStatuses.ascx",
+				"Common/userControls/JobFunctionViewer.ascx",
 			}.Select(p => new object[] { p });
 		}
 
@@ -113,7 +126,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("<fwc:RowSelectorColumn", list);
 			XElement views = XElement.Load(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "data", "FenvoliaDataGridViews.xml"));
 			Assert.Equal("~/Common/data/FenvoliaDataGridViews.xml", Attribute(list, "SourceXML"));
-			foreach (string key in new[] { "APPROVAL_CYCLES", "SERVICE_CATALOGS", "CI_RELATIONSHIPS", "CI_TYPES", "SYNC_ORDER" })
+			foreach (string key in new[] { "APPROVAL_CYCLES", "SERVICE_CATALOGS", "CI_RELATIONSHIPS", "CI_TYPES", "SYNC_ORDER", "REPS_FLAT_WITH_ROLES" })
 			{
 				XElement view = views.Elements("view").Single(v => (string)v.Attribute("key") == key);
 				Assert.Equal("false", (string)view.Elements("column").First().Attribute("visible"));
@@ -199,6 +212,12 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxHiddenField_MadeUpId", "-1")]
 		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxHiddenField_EditId", "0")]
 		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxHiddenField_ChildrenCount", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "txtAssigneeID", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "txtAssigneeGroupID", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "txtID", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "txtID", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "uxHiddenField_CostCenterId", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "uxHiddenField_RepBillToId", "0")]
 		public void ParsedFieldsStartAsNumbers(string page, string field, string value)
 		{
 			string tag = Element(Markup(page), field);
@@ -222,6 +241,162 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.NotEmpty(ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/" + list.Item1), list.Item2)).Select(int.Parse));
 			}
+		}
+
+		// Configuration pages, part 2: incidents, problems, purchasing, agreements, notifications, reps and
+		// groups, knowledge.
+
+		/// <summary>The saves and deletes that the pages' buttons run.</summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "btnSubmit", "SaveData")]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "btnSubmit", "SaveGroup")]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx", "Submit1", "Submit_OnClick")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "btnSubmit", "Submit_OnClick")]
+		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "btnSave", "btnSave_Click")]
+		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "uxButton_Delete", "btnDelete_Click")]
+		[InlineData("Common/userControls/CustomStatuses.ascx", "uxLinkButton_IncidentDelete", "uxLinkButton_IncidentDeleteStatus_Click")]
+		public void ButtonsRunTheirSaveOrDelete(string page, string button, string handler)
+		{
+			string tag = Element(Markup(page), button);
+			Assert.Equal(handler, Attribute(tag, "OnServerClick") ?? Attribute(tag, "OnClick"));
+		}
+
+		/// <summary>The settings saves call Update() on the custom number panel, which only a conditional panel allows.</summary>
+		[Theory]
+		[InlineData("IncidentManagement/IncidentManagement.aspx")]
+		[InlineData("ProblemManagement/ProblemManagement.aspx")]
+		[InlineData("Purchasing/Purchasing.aspx")]
+		[InlineData("ServiceContractManagement/ServiceContractManagement.aspx")]
+		public void CustomNumberPanelUpdatesConditionally(string page)
+		{
+			Assert.Equal("Conditional", Attribute(Element(Markup("Desktop/TabbedPages/Configuration/" + page), "uxUpdatePanelCustomNumber"), "UpdateMode"));
+		}
+
+		/// <summary>
+		/// Members of a support center, location or rep group and a rep's groups: the page saves the selected
+		/// items of its hidden list of everyone, which selects the members shown before the form posts.
+		/// </summary>
+		[Theory]
+		[InlineData("SupportCenters.aspx", "uxListBox_MembersDisplay", "uxListBox_Members", "uxButton_Submit")]
+		[InlineData("Locations.aspx", "uxListBox_MembersDisplay", "uxListBox_Members", "uxButton_Submit")]
+		[InlineData("repGroup.aspx", "lbMembersDisplay", "lbMembers", "btnSubmit")]
+		[InlineData("SupportRepresentatives.aspx", "lbGroupInDisplay", "lbGroupIn", "btnSubmit")]
+		public void MembersShownAreTheMembersSaved(string page, string shown, string all, string submit)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/SupportRepresentatives/" + page);
+			Assert.Equal("Multiple", Attribute(Element(markup, all), "SelectionMode"));
+			string submitTag = Element(markup, submit);
+			Assert.StartsWith("selectMembers('" + shown + "', '" + all + "')", Attribute(submitTag, "OnClientClick") ?? Attribute(submitTag, "onclick"));
+
+			var script = new ClientScript(@"var lists = {};
+				function select(id, values, chosen) { var l = lists[id] = { options: [], appendChild: function (o) { if (o.list) { o.list.options.splice(o.list.options.indexOf(o), 1); } o.list = this; this.options.push(o); } };
+					values.forEach(function (v) { l.appendChild({ value: v, text: v, selected: chosen.indexOf(v) >= 0 }); }); }
+				var document = { getElementsByTagName: function () { return []; }, getElementById: function () { return null; }, querySelector: function (s) { return lists[/""(\w+)""/.exec(s)[1]] || null; } };",
+				"005_Fenvolia/web/Common/script/cSupport.js");
+			script.Run("select('out', ['3', '4'], ['4']); select('" + shown + "', ['1'], []); select('" + all + "', ['1', '2', '3', '4'], ['2']);" +
+				"moveMembers('out', '" + shown + "'); selectMembers('" + shown + "', '" + all + "');");
+			Assert.Equal("3|1,4|1,4", script.Run("[lists.out, lists['" + shown + "']].map(function (l) { return l.options.map(function (o) { return o.value; }).join(); }).join('|') + '|' + " +
+				"lists['" + all + "'].options.filter(function (o) { return o.selected; }).map(function (o) { return o.value; }).join()").ToString());
+		}
+
+		/// <summary>The tabs the code hides or shows by position or finds by text, over their page views.</summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "Format", 2, "uxPageViewFormat")]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "Format", 2, "uxPageViewFormat")]
+		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "Format", 2, "uxPageViewFormat")]
+		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "Associated Categories", 2, "uxPageViewAssociatedCategories")]
+		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", "Custom Fields", 1, "uxPageViewCustomFields")]
+		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", "Others To Notify", 2, "uxPageViewOthersToNotify")]
+		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", "Rep Skills", 3, "uxPageViewRepSkills")]
+		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", "Group Access", 4, "uxPageViewGroupAccess")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Incident Acknowledgment", -1, "uxPageViewIncidentAcknowledgment")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Incident Approvals", -1, "uxPageViewIncidentApprovals")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Change Approvals", -1, "uxPageViewChangeApprovals")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Incident Auto-Reassignment", -1, "uxPageViewIncidentAutoReassignment")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Change Auto-Reassignment", -1, "uxPageViewChangeAutoReassignment")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Incident Increment Priority", -1, "uxPageViewIncidentIncrementPriority")]
+		[InlineData("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", "Change Increment Priority", -1, "uxPageViewChangeIncrementPriority")]
+		public void TabsTheCodeFindsShowTheirPages(string page, string text, int index, string pageView)
+		{
+			string markup = Markup(page);
+			var tabs = Regex.Matches(Element(markup, Regex.Match(markup, "<telerik:RadTabStrip ID=\"(\\w+)\"").Groups[1].Value), "<telerik:RadTab Text=\"([^\"]*)\" PageViewID=\"(\\w+)\"").Cast<Match>().ToList();
+			Match tab = index < 0 ? tabs.Single(t => t.Groups[1].Value == text) : tabs[index];
+			Assert.Equal(text + " " + pageView, tab.Groups[1].Value + " " + tab.Groups[2].Value);
+			Assert.Contains("<telerik:RadPageView ID=\"" + pageView + "\"", markup);
+		}
+
+		/// <summary>
+		/// The lists whose values the code parses, or selects by position as the value: priorities (Low 0 to
+		/// Emergency 3), routing methods, customer work-history posting, e-mail delivery priorities, the SLA's
+		/// escalation types.
+		/// </summary>
+		[Fact]
+		public void ListsHoldTheValuesTheirCodeParses()
+		{
+			string incident = Markup("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx");
+			var priorities = new[] { IncidentPriority.Low, IncidentPriority.Medium, IncidentPriority.High, IncidentPriority.Emergency }.Select(p => p.ToString());
+			Assert.Equal(priorities, ItemValues(Element(incident, "ddlDefaultPriority")));
+			Assert.Equal(priorities, ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx"), "ddlPriority")));
+			Assert.Equal(priorities, ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx"), "ddlPriority")));
+			foreach (string list in new[] { "rbGroupBasedRoutingMethod", "rbLocBasedRoutingMethod", "rbNameBasedRoutingMethod", "rbSkillBasedRoutingMethod", "rbLocationBySkillBasedRoutingMethod" })
+			{
+				Assert.All(ItemValues(Element(incident, list)), v => Assert.True(Enum.IsDefined(typeof(Fenvolia.cSupport.Data.Proxy.Config.RoutingMethod), int.Parse(v))));
+				Assert.Contains("Selected=\"True\"", Element(incident, list));
+			}
+			var postMethods = new[] { CustomerWorkHistoryPostMethod.Disabled, CustomerWorkHistoryPostMethod.Automatically, CustomerWorkHistoryPostMethod.WithReview }.Select(v => v.ToString());
+			Assert.Equal(postMethods, ItemValues(Element(incident, "rbCustomerStatusWH")));
+			Assert.Equal(postMethods, ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/Purchasing/Purchasing.aspx"), "uxRadioButtonList_IncludeWorkHistoryNotes")));
+			foreach (string page in new[] { "AlertCustomNotification", "AssetCustomNotification", "ConfigurationItemCustomNotification" })
+			{
+				Assert.Equal(new[] { EmailPriority.High, EmailPriority.Normal, EmailPriority.Low }.Select(v => v.ToString()), ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/Notifications/" + page + ".aspx"), "uxRadioButtonList_DeliveryPriority")));
+			}
+			Assert.Equal(new[] { EscalationTypes.None, EscalationTypes.Reassignment, EscalationTypes.IncrementPriority }.Select(v => v.ToString()), ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx"), "ddlType")));
+		}
+
+		/// <summary>The agreement's open days are the WeekDays flags of the boxes checked, read as the save reads them.</summary>
+		[Fact]
+		public void AgreementDaysAreTheWeekDaysChecked()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx");
+			var page = new Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement.ServiceLevelAgreementPage();
+			foreach (string day in new[] { "Sun", "Mon", "Tue", "Wed", "Thu", "Fri", "Sat" })
+			{
+				var box = new System.Web.UI.HtmlControls.HtmlInputCheckBox { Value = Attribute(Element(markup, "chk" + day + "Enabled"), "value"), Checked = day == "Mon" || day == "Fri" };
+				page.GetType().GetField("chk" + day + "Enabled", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, box);
+			}
+			int days = (int)page.GetType().GetMethod("GetDaysEnabled", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null);
+			Assert.Equal(WeekDays.Monday | WeekDays.Friday, days);
+		}
+
+		/// <summary>
+		/// Custom statuses: each page shows its own kind, and the grids hold the columns the code hides and
+		/// widens by position (the end-user label third after the row selector and position) and the type list it reads.
+		/// </summary>
+		[Theory]
+		[InlineData("IncidentManagement", "Incident", "LabelOnEud")]
+		[InlineData("ProblemManagement", "Problem", "EudLabel")]
+		[InlineData("ChangeManagement", "Change", "EudLabel")]
+		[InlineData("Purchasing", "Purchase", "EudLabel")]
+		[InlineData("ServiceContractManagement", "ServiceContract", "EudLabel")]
+		public void CustomStatusesShowThePagesKind(string folder, string kind, string eudLabel)
+		{
+			string control = Regex.Match(Markup("Desktop/TabbedPages/Configuration/" + folder + "/CustomStatuses.aspx"), "<uc:CustomStatuses [^>]*>").Value;
+			Assert.Equal(kind, Attribute(control, "StatusType"));
+			Assert.True(Enum.IsDefined(typeof(Fenvolia.cSupport.Web.UI.Common.UserControls.CustomStatuses.CustomStatusType), kind));
+			string grid = Element(Element(Markup("Common/userControls/CustomStatuses.ascx"), "uxPanel_" + kind + "Statuses"), "uxGridView_" + kind + "Statuses");
+			Assert.Equal(new[] { "Position", "Label", eudLabel }, Regex.Matches(grid, "DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Contains("ID=\"uxDropDownList_StatusType\"", grid);
+		}
+
+		/// <summary>The dashboards grid's data keys and edit templates, which its row and update handlers read.</summary>
+		[Fact]
+		public void DashboardsGridHoldsWhatItsHandlersRead()
+		{
+			string grid = Element(Markup("Desktop/UserControls/Configuration/SupportRepresentatives/DashboardsPage.ascx"), "uxGridView_Dashboards");
+			Assert.Equal(new[] { "Identifier", "IsShared", "IsDefault", "AuthorIdentifier" }, Attribute(grid, "DataKeyNames").Split(','));
+			Assert.Equal(new[] { "1", "-1" }, ItemValues(Element(grid, "uxDropDownList_Availability")));
+			Assert.Contains("ID=\"uxLinkButton_Access\"", grid);
+			Assert.Contains("ID=\"uxCheckBox_IsDefault_EditItemTemplate\"", grid);
 		}
 	}
 }
