@@ -13,7 +13,7 @@
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
 <asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
-<uc:CustomerSelect ID="uxCustomerSelect" runat="server" />
+<uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
@@ -25,7 +25,7 @@
 <asp:TextBox ID="txtCustomerLocation" runat="server" />
 <asp:Label ID="lblCustomerDepartment" runat="server" />
 <asp:TextBox ID="txtCustomerDepartment" runat="server" />
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
 <asp:Label ID="lblCustomerCompany" runat="server" />
 <asp:TextBox ID="txtCustomerCompany" runat="server" />
 <asp:Label ID="lblCustomerPhone" runat="server" />

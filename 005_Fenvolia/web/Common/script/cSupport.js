@@ -15,19 +15,27 @@
 		return window.open(url, '_blank', 'width=' + (w || 700) + ',height=' + (h || 500) + ',resizable=yes,scrollbars=yes');
 	}
 	function refresh() { window.location.href = window.location.href; }
-	var idParam = { incident: 'IncidentID', problem: 'ProblemID', change: 'ChangeID', purchase: 'PurchaseID' };
 	window.cSupportRoot = root;
 	// The Common folder's URL, with its slash: the server code opens dialogs as COMMON_FILES_PATH + 'dialogs/…'.
 	window.COMMON_FILES_PATH = root + 'Common/';
 	// The value of a field written by the server whose id ends in the control's ID.
 	function field(id) { var el = document.querySelector('[id$="' + id + '"]'); return el ? el.value : ''; }
 	var numberParam = { incident: 'IncidentNumber', problem: 'ProblemNumber', change: 'ChangeNumber' };
+	var historyType = { incident: 'REP', problem: 'PROBLEM', change: 'CHANGE', purchase: 'PURCHASE', configurationitem: 'CONFIGURATION_ITEM' };
 	window.WorkItem = {
 		id: function () { return query('ID') || query('IncidentID') || query('ProblemID') || query('ChangeID') || query('PurchaseID'); },
+		// The work-history note dialog, told the history's type as it reads it (an incident's rep
+		// history is REP), the item's identifier, number, author, customer, previous and current
+		// assignee (empty where the item has none), and an incident's or change's service contract.
 		addEntryToWorkHistory: function (type) {
 			type = (type || 'incident').toLowerCase();
-			var p = idParam[type] || 'ID';
-			return open(root + 'Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=' + encodeURIComponent(type) + '&' + p + '=' + encodeURIComponent(WorkItem.id()), 700, 550);
+			var name = kindName[type], url = root + 'Common/dialogs/AddWorkHistoryNote.aspx?HistoryType=' + (historyType[type] || type.toUpperCase());
+			if (!name) { url += '&ConfigurationItemID=' + encodeURIComponent(itemId()); }
+			else { url += '&' + name + 'ID=' + encodeURIComponent(itemId()) + '&' + name + 'Number=' + encodeURIComponent(number()); }
+			url += '&AuthorID=' + encodeURIComponent(field('uxHiddenField_AuthorId')) + '&CustomerID=' + encodeURIComponent(field('uxHiddenField_CustomerId')) +
+				'&PreviousRepID=' + encodeURIComponent(field('uxHiddenField_PreviousAssigneeId')) + '&AssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId'));
+			if (type == 'incident' || type == 'change') { url += '&ServiceContractIdentifier=' + encodeURIComponent(field('uxHiddenField_ServiceContractId')); }
+			return open(url, 700, 550);
 		},
 		expandHistory: function (type) { return open(root + 'Common/dialogs/ExpandHistory.aspx?HistoryType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
 		refreshHistory: function () { refresh(); },
@@ -186,8 +194,32 @@
 	function customerId() { return field('uxHiddenField_CustomerId') || (/\/Customer\//i.test(window.location.pathname) ? query('ID') : ''); }
 	function companyId() { return field('uxHiddenField_CompanyId') || field('txtCompanyID') || (/\/Company\//i.test(window.location.pathname) ? query('ID') : ''); }
 	function categoryId() { return field('uxHiddenField_PreviousCategoryId'); }
-	// Save and Save and Close Window: the page's own buttons.
-	WorkItem.HandleSave = function (close) { click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save'); };
+	// Save and Save and Close Window: the page's own buttons, once the fields that the save needs
+	// are filled: the incident's customer and description, the problem's and purchase's short
+	// description, the change's reason, the short description where the incident settings require
+	// it (uxHiddenField_ShortDescriptionRequired) and the custom number where its settings do
+	// (uxHiddenField_RequireCustomNumberOnSave). A field switched off or not shown is not asked for.
+	var requiredFields = {
+		incident: [['uxFenvoliaEditor_Description_RadEditor2', 'a description']],
+		problem: [['uxTextBox_ShortDescription', 'a short description']],
+		change: [['uxTextBox_Reason', 'a reason']],
+		purchase: [['uxTextBox_ShortDescription', 'a short description']]
+	};
+	WorkItem.HandleSave = function (close) {
+		var k = kind(), need = (requiredFields[k] || []).slice(0);
+		if (field('uxHiddenField_ShortDescriptionRequired') == 'true') { need.push(['uxTextBox_ShortDescription', 'a short description']); }
+		if (field('uxHiddenField_RequireCustomNumberOnSave') == 'true') { need.push(['uxTextBoxCustomNumber', 'a number']); }
+		if (k == 'incident' && !(parseInt(field('uxHiddenField_CustomerId'), 10) > 0)) { alert('Please select a customer before saving.'); return; }
+		for (var i = 0; i < need.length; i++) {
+			var el = element(need[i][0]);
+			if (el && !el.disabled && !/\S/.test(el.value.replace(/<[^>]*>|&nbsp;/g, ''))) {
+				alert('Please enter ' + need[i][1] + ' before saving.');
+				try { el.focus(); } catch (e) { }
+				return;
+			}
+		}
+		click(String(close) == 'true' ? 'uxButton_SaveAndClose' : 'uxButton_Save');
+	};
 	// Associate existing work items: the work-item picker, given the types, the identifiers the
 	// field already holds and the filters (status, customer, company, category, status key, key);
 	// its OK puts the chosen identifiers into the page's "New" field beside the given one
@@ -406,6 +438,12 @@
 		toOpener(arguments, function () { if (type == 2) { companyTo(id); } else { toOpenerField(type == 1 ? 'uxHiddenField_CustomerId' : 'uxHiddenField_AssigneeId', id); } });
 		window.close();
 	};
+	// Change Assignee's Group: the group chosen among the assignee's groups becomes the work item's,
+	// which the page reads from its group field when it is posted back.
+	window.returnGroup = function (id) {
+		toOpener(arguments, function () { toOpenerField('uxHiddenField_GroupId', id); });
+		window.close();
+	};
 	// A company for the opener: the customer's page keeps it in txtCompanyID and shows its name in
 	// txtCompany; a work item in its company field.
 	function companyTo(id, name) {
@@ -417,6 +455,24 @@
 	}
 	// The company dialog's OK: the chosen or new company, or none ('', '').
 	window.selectCompany = function (id, name) { toOpener(arguments, function () { companyTo(id, name); }); window.close(); };
+	// The "select Company" links open the company picker: its choice goes to the customer page's
+	// company fields (companyTo), or into the field named, posted back for its ValueChanged (the
+	// company page's parent, the customer dialogs' company, the parent of the companies picked).
+	window.pickCompany = function (fieldId) {
+		return pick(root + 'Common/dialogs/selectCompany.aspx', 660, 350, fieldId ? function (id) { postBack(setField(fieldId, id)); } : null);
+	};
+	// The customer page's additional e-mail addresses: Add puts the address, once its validators
+	// pass, into the list as a chosen entry, which the list keeps when the page is posted; Cancel
+	// clears it.
+	window.addAdditionalEmailAddress = function () {
+		if (window.Page_ClientValidate && !Page_ClientValidate('NewEmailAddress')) { return; }
+		var box = element('uxTextBox_NewEmailAddress'), list = element('uxRadListBox_AdditionalEmailAddresses'), address = box.value.replace(/^\s+|\s+$/g, '');
+		if (!address) { return; }
+		var option = document.createElement('option');
+		option.value = option.text = address; option.selected = true;
+		list.appendChild(option); box.value = '';
+	};
+	window.cancelAdditionalEmailAddress = function () { setField('uxTextBox_NewEmailAddress', ''); };
 	// A customer entered by hand in the customer picker, saved: its identifier is in txtCustomerID.
 	window.finishNewCustomerEntry = function () { returnCustomerOrRep(1, field('txtCustomerID')); };
 	window.returnAsset = function (type, id) { toOpener(arguments); };
@@ -517,8 +573,11 @@
 	};
 	// The asset page's Scan...: the scan selector for this asset (its GUID and type).
 	window.openNewScan = function () {
-		return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanSelector.aspx?assetGUID=' + encodeURIComponent(field('txtGUID')) + '&assetTypeID=' + encodeURIComponent(field('txtTypeID')), 800, 600, null);
+		return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanSelector.aspx?assetGUID=' + encodeURIComponent(field('txtGUID') || field('txtAssetGUID')) + '&assetTypeID=' + encodeURIComponent(field('txtTypeID') || field('txtAssetTypeID')), 800, 600, null);
 	};
+	// The asset's scan lists (DynamicAssetScans.aspx, InventoryAssetScans.aspx): a scan opens in its results window.
+	window.openDynamicScan = function (id) { return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanResults.aspx?dynamicScanID=' + encodeURIComponent(id), 800, 600, null); };
+	window.openInventoryScan = function (id) { return cSupport.openWindow(root + 'Common/Asset/dialogs/AssetScanResults.aspx?inventoryScanID=' + encodeURIComponent(id), 800, 600, null); };
 	// The asset type dialog (Action=UpdateAsset): the asset page takes the chosen type and posts
 	// back, so the page shows that type's fields.
 	window.updateAssetType = function (id) { postBack(setField('txtTypeID', id)); };
@@ -758,7 +817,24 @@
 		window.open('', 'CorrespondencePreview', 'width=795,height=558,resizable=yes,scrollbars=yes');
 		resubmit({ txtIsPreview: 'True', txtIsInitialLoad: 'True', txtgwieMailBody: body ? body.value : '' }, 'CorrespondencePreview');
 	};
-	window.resend = function () { resubmit({ txtIsResend: 'True', txtIsInitialLoad: 'True' }); };
+	// Resend posts to the page with the item the mail was sent for, which Send sends it for again.
+	window.resend = function () {
+		var form = document.forms[0], items = ['Incident', 'Problem', 'Purchase', 'Change', 'ServiceContract', 'ConfigurationItem', 'Customer'];
+		for (var i = 0; i < items.length; i++) {
+			var id = field('txt' + items[i] + 'Id');
+			if (id && id != '0') { form.action = root + 'Correspondence/Default.aspx?ID=' + encodeURIComponent(field('txtID')) + '&' + items[i] + 'ID=' + encodeURIComponent(id); break; }
+		}
+		resubmit({ txtIsResend: 'True', txtIsInitialLoad: 'True' });
+	};
+	// The template list of Send correspondence (CreateCorrespondence.aspx): the correspondence page
+	// with the template chosen and the items the dialog was opened for; the dialog closes.
+	window.createCorrespondenceFromTemplate = function (id) {
+		var url = root + 'Correspondence/Default.aspx?TemplateID=' + encodeURIComponent(id);
+		var items = ['CustomerID', 'IncidentID', 'ProblemID', 'PurchaseID', 'ChangeID', 'ServiceContractID', 'ConfigurationItemID', 'RepEmail'];
+		for (var i = 0; i < items.length; i++) { var v = field('txt' + items[i]); if (v) { url += '&' + items[i] + '=' + encodeURIComponent(v); } }
+		cSupport.openWindow(url, 795, 558, 'CorrespondenceWindow');
+		window.setTimeout(function () { self.close(); }, 100);
+	};
 	cSupport.openCorrespondence = openCorrespondenceEntry;
 	// The incident page. Delete: the incident's delete dialog; once deleted, the incident's window
 	// refreshes the window that opened it and closes (handleRefresh, as on the entry pages).
