@@ -81,6 +81,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/UserControls/Configuration/SupportRepresentatives/DashboardsPage.ascx",
 				"Common/userControls/CustomStatuses.ascx",
 				"Common/userControls/JobFunctionViewer.ascx",
+				"Desktop/TabbedPages/Configuration/ServiceContractManagement/ServiceContractTemplate.aspx",
 			}.Select(p => new object[] { p });
 		}
 
@@ -386,6 +387,17 @@ namespace Fenvolia.cSupport.Web.Tests
 			string grid = Element(Element(Markup("Common/userControls/CustomStatuses.ascx"), "uxPanel_" + kind + "Statuses"), "uxGridView_" + kind + "Statuses");
 			Assert.Equal(new[] { "Position", "Label", eudLabel }, Regex.Matches(grid, "DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
 			Assert.Contains("ID=\"uxDropDownList_StatusType\"", grid);
+		}
+
+		/// <summary>The service contract template page has a control for each one its class reads.</summary>
+		[Fact]
+		public void ServiceContractTemplatePageHoldsItsFields()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/ServiceContractManagement/ServiceContractTemplate.aspx");
+			Type page = WebAssembly.GetType(Regex.Match(markup, "Inherits=\"([\\w.]+)\"").Groups[1].Value, true);
+			var fields = page.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => typeof(System.Web.UI.Control).IsAssignableFrom(f.FieldType)).ToList();
+			Assert.NotEmpty(fields);
+			Assert.All(fields, f => Assert.Contains("ID=\"" + f.Name + "\"", markup));
 		}
 
 		/// <summary>The dashboards grid's data keys and edit templates, which its row and update handlers read.</summary>
