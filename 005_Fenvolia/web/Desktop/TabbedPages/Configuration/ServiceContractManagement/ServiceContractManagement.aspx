@@ -8,15 +8,15 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
 <asp:Label ID="uxLabel_UseWithIncidents" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UseWithIncidents" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseWithIncidents" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_UseWithChanges" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UseWithChanges" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseWithChanges" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AllowCourtesyTickets" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AllowCourtesyTickets" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_AllowCourtesyTickets" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelEnableCustomNumber" runat="server" />
 <asp:RadioButtonList ID="uxRBLEnableCustomServiceContractNumber" runat="server" />
 <asp:Label ID="uxLabel_UseCustFields" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged" />
+<asp:RadioButtonList ID="uxRadioButtonList_UseCustFields" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_UseCustFields_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_CustomFieldTabName" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomFieldTabName" runat="server" />
 <asp:Label ID="uxLabel_DefaultCreateStatus" runat="server" />
@@ -29,23 +29,23 @@
 <asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
 <asp:Panel ID="uxPanel_ViewSingle" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Events" runat="server" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged" />
-<asp:CheckBoxList ID="uxCheckBoxList_InitialSave" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_DurationChange" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_StatusChange" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Events" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged"><asp:ListItem Value="0">Initial Save</asp:ListItem><asp:ListItem Value="1">Duration Change</asp:ListItem><asp:ListItem Value="2">Contract Decremented</asp:ListItem><asp:ListItem Value="3">Status Change</asp:ListItem><asp:ListItem Value="4">Automated Reminder</asp:ListItem></asp:DropDownList>
+<asp:CheckBoxList ID="uxCheckBoxList_InitialSave" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_DurationChange" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChange" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_ViewAll" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_InitialSave1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_InitialSave1" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
 <asp:Label ID="Label11" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_DurationChange1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_DurationChange1" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
 <asp:Label ID="Label13" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented1" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
 <asp:Label ID="Label10" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_StatusChange1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_StatusChange1" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_AutomatedReminder" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder1" runat="server" />
+<asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder1" runat="server"><asp:ListItem Value="67108864" Text="Internal Contacts" /><asp:ListItem Value="134217728" Text="External Contacts" /><asp:ListItem Value="33554432" Text="Customer or Company's Primary Contact" /><asp:ListItem Value="1" Text="Incident Author" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_InitialSaveSummary" runat="server" />
 <asp:Label ID="uxLabel_InitialSaveSelectionSummary" runat="server" />
