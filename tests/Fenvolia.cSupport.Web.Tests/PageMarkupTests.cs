@@ -245,7 +245,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// 1 charts, which ?ChartID selects by index), the create toolbar's places and the entries that
 		/// the preferences find by entity type, and the chart designer's choices (chart 0, gauge 1;
 		/// rainbow 0, colour 1; a limit 0 before all 1, which the other limit's choice selects by index;
-		/// ascending 1, descending 2).
+		/// ascending 1, descending 2), and a survey question's required (yes first) and types (QuestionType).
 		/// </summary>
 		[Theory]
 		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "uxDropDownList_Availability", "0,1")]
@@ -256,6 +256,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_FaceColor", "0,1")]
 		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxRadioButtonList_Top", "0,1")]
 		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxDropDownList_SortDirection", "1,2")]
+		[InlineData("Configuration/Options/dialogs/EditSurveyQuestion.aspx", "rbRequired", "1,0")]
+		[InlineData("Configuration/Options/dialogs/EditSurveyQuestion.aspx", "ddlType", "0,1,2,3,4,5,6,7")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
 		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
 		{

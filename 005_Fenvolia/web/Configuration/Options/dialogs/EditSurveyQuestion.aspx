@@ -25,9 +25,9 @@ function enableImageBrowse() {
 <asp:Label ID="lblQuestion" runat="server" />
 <asp:Label ID="lblDetailedDescription" runat="server" />
 <asp:Label ID="lblRequired" runat="server" />
-<asp:RadioButtonList ID="rbRequired" runat="server" />
+<asp:RadioButtonList ID="rbRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblType" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="0">Text</asp:ListItem><asp:ListItem Value="1">Text Area</asp:ListItem><asp:ListItem Value="2">Radio Buttons</asp:ListItem><asp:ListItem Value="3">Check Boxes</asp:ListItem><asp:ListItem Value="4">List Box</asp:ListItem><asp:ListItem Value="5">Drop-Down List</asp:ListItem><asp:ListItem Value="6">Date</asp:ListItem><asp:ListItem Value="7">Section Header</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblOptions" runat="server" />
 <asp:TextBox ID="txtOptions" runat="server" />
 <input type="button" id="btnSave" runat="server" value="Save" />
