@@ -71,6 +71,16 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/TabbedPages/Configuration/Administration/Agents.aspx",
 				"Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx",
 				"Desktop/UserControls/Configuration/ImpactUrgency.ascx",
+				"Desktop/TabbedPages/Configuration/Administration/EmailServerAccounts.aspx",
+				"Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx",
+				"Desktop/TabbedPages/Configuration/AssetManagement/Types.aspx",
+				"Desktop/TabbedPages/Configuration/ChangeManagement/ChangeTemplates.aspx",
+				"Desktop/TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx",
+				"Desktop/TabbedPages/Configuration/CMDB/CustomStatuses.aspx",
+				"Desktop/TabbedPages/Configuration/CustomerManagement/CompanyRelationshipLabels.aspx",
+				"Desktop/UserControls/Configuration/CustomerManagement/ManageEudCustomFieldAccess.ascx",
+				"Desktop/UserControls/Configuration/CustomerManagement/EndUserDesktopDesign.ascx",
+				"Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx",
 			}.Select(p => new object[] { p });
 		}
 
@@ -239,6 +249,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx", "rbRouteMethod", IncidentRouteMethod.None)]
 		[InlineData("Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx", "ddlEmailPriority", IncidentPriority.Low)]
 		[InlineData("Desktop/UserControls/Configuration/ImpactUrgency.ascx", "uxDropDownList_MappingPriority", IncidentPriority.Low)]
+		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/ChangeTemplates.aspx", "uxRadioButtonList_DefaultAssignee", DefaultAssignee.Unassigned)]
+		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx", "uxRadioButtonList_DefaultAssignee", DefaultAssignee.Unassigned)]
 		public void PositionalListsHoldTheirValuesInOrder(string page, string list, int first)
 		{
 			var values = ItemValues(Element(Markup(page), list)).Select(int.Parse).ToList();
@@ -296,6 +308,51 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				string grid = Element(Markup("Desktop/TabbedPages/Configuration/" + list.Item1), list.Item2);
 				Assert.Equal((string)first(Attribute(grid, "ViewKey")).Element("value"), Regex.Match(grid, "RowSelectorColumn IdentifierField=\"(\\w+)\"").Groups[1].Value);
+			}
+		}
+
+		/// <summary>
+		/// The Yes/No lists that the code reads as "first item means yes" or by the value "1" lead
+		/// with Yes ("1") before No ("0").
+		/// </summary>
+		[Theory]
+		[InlineData("Administration/EmailServerAccount.aspx", "rbUseSSL")]
+		[InlineData("AssetManagement/Types.aspx", "rblPCAsset")]
+		[InlineData("AssetManagement/Types.aspx", "rbTrackMaintInfo")]
+		[InlineData("ChangeManagement/ChangeTemplates.aspx", "uxRadioButtonList_AvailableToReps")]
+		[InlineData("ChangeManagement/EditWorkflowItem.aspx", "uxRadioButtonList_AppendText")]
+		public void YesNoListsLeadWithYes(string page, string list)
+		{
+			Assert.Equal(new[] { "1", "0" }, ItemValues(Element(Markup("Desktop/TabbedPages/Configuration/" + page), list)));
+		}
+
+		/// <summary>
+		/// The custom field dialog offers each field type of this version, whose value the save casts
+		/// to CustomFieldType, and its Submit and Delete reach their handlers.
+		/// </summary>
+		[Fact]
+		public void CustomFieldDialogOffersThisVersionsTypes()
+		{
+			string dialog = Markup("Configuration/Options/dialogs/EditCustomField.aspx");
+			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.Data.Proxy.CustomFieldType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(dialog, "ddlType")));
+			Type page = WebAssembly.GetType("Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs.EditCustomField", true);
+			foreach (Match handler in Regex.Matches(dialog, "onserverclick=\"(\\w+)\""))
+			{
+				Assert.NotNull(page.GetMethod(handler.Groups[1].Value, BindingFlags.Instance | BindingFlags.NonPublic));
+			}
+		}
+
+		/// <summary>
+		/// The asset type's notification tree: a custom notification choice for the owner and the
+		/// others of each event that the code reads from the parent node's value.
+		/// </summary>
+		[Fact]
+		public void AssetTypeTreeHoldsEachEventsRecipients()
+		{
+			string tree = Element(Markup("Desktop/TabbedPages/Configuration/AssetManagement/Types.aspx"), "uxTreeView_CustomNotifications");
+			foreach (int notificationEvent in new[] { AssetNotificationEvent.MaintenanceExpirationReminder, AssetNotificationEvent.WarrantyExpirationReminder, AssetNotificationEvent.LowUnitCount })
+			{
+				Assert.Matches("Value=\"" + notificationEvent + "\"><Nodes><telerik:RadTreeNode Text=\"\\w+\" Value=\"" + AssetNotificationRecipient.Owner + "\"><NodeTemplate><telerik:RadComboBox ID=\"uxDropDownList_CustomNotifications\"[^\\n]*Value=\"" + AssetNotificationRecipient.Other + "\"><NodeTemplate>", tree);
 			}
 		}
 	}
