@@ -263,5 +263,16 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			Assert.Equal(values, string.Join(",", Regex.Matches(Element(Markup(page), list), "<asp:ListItem Value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
 		}
+
+		/// <summary>
+		/// The report explorer's menu adds New Report and Documentation under the root item it finds
+		/// at Items[0]; the explorer's message shows only while reporting is off.
+		/// </summary>
+		[Fact]
+		public void ReportMenuHoldsTheRootItemItsCodeExtends()
+		{
+			Assert.Contains("<telerik:RadMenuItem ", Element(Markup("Desktop/UserControls/Reports/SQLReportMenu.ascx"), "uxRadMenu"));
+			Assert.Equal("false", Attribute(Element(Markup("Desktop/TabbedPages/Reports/Explorer.aspx"), "uxPanelMessage"), "Visible"));
+		}
 	}
 }

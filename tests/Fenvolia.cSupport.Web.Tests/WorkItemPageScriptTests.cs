@@ -217,5 +217,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			page.Run("setSaveDialogFocus()");
 			Assert.Equal("ctl00_uxSaveDialog_uxFenvoliaDialog_SaveChange|ctl00_uxSaveDialog_uxTextBox_CustomerWorkHistoryEntry", page.Run("shown.join() + '|' + focused").AsString());
 		}
+
+		/// <summary>
+		/// A correspondence template tried on a change posts the template page's subject, body, from,
+		/// copies, title, priority, guid and last change to the preview, flagged as a change preview.
+		/// </summary>
+		[Fact]
+		public void CorrespondencePreviewPostsTheTemplatesFields()
+		{
+			ClientScript page = Page(@"
+				add('c_txtSubject', { value: 'Re: [Number]' }); add('c_txtMailBody', { value: 'Body' }); add('c_txtFrom', { value: 'desk@example.com' });
+				add('c_txtCC', { value: 'cc@example.com' }); add('c_txtBCC'); add('c_txtTitle', { value: 'Closed' }); add('c_drdPriority', { value: '2' });
+				add('txtTemplateGuid', { value: 'g-1' }); add('c_lblModifiedByValue', { innerText: 'Admin' }); add('c_lblModifyDateValue', { innerText: '12/13/2026' });");
+			page.Run("openCorrespondenceTemplatePreviewForChange(9, 'C-9', 0)");
+			Assert.Equal("9|Re: [Number]|Body|desk@example.com|cc@example.com||Closed|2|g-1|Admin|12/13/2026|true|false",
+				page.Run("var f = posted[0].fields; [f.txtIncidentID, f.txtSubject, f.txtMailBody, f.txtFrom, f.txtCC, f.txtBCC, f.txtTitle, f.txtPriority, f.templateGuid, f.txtModifiedBy, f.txtModifiedDate, f.txtIsChangePreview, f.txtIsProblemPreview].join('|')").AsString());
+		}
 	}
 }

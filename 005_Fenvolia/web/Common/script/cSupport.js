@@ -348,6 +348,12 @@
 			var o = window.opener ? window.opener.document : document;
 			var body = o.querySelector('[id$="txtBody"], [id$="txtMailBody"], textarea');
 			var fields = { txtIncidentID: id, txtIncidentNumber: number || '', txtCustomerID: customerId || 0, txtSubject: (o.querySelector('[id$="txtSubject"]') || {}).value || '', txtMailBody: body ? body.value : '' };
+			// The template's own fields as the preview shows them: from, copies, title, priority, its
+			// attachments (by the template's guid) and who changed it when.
+			var own = { txtFrom: 'txtFrom', txtCC: 'txtCC', txtBCC: 'txtBCC', txtTitle: 'txtTitle', txtPriority: 'drdPriority', templateGuid: 'txtTemplateGuid' };
+			for (var f in own) { fields[f] = (o.querySelector('[id$="' + own[f] + '"]') || {}).value || ''; }
+			fields.txtModifiedBy = (o.querySelector('[id$="lblModifiedByValue"]') || {}).innerText || '';
+			fields.txtModifiedDate = (o.querySelector('[id$="lblModifyDateValue"]') || {}).innerText || '';
 			var flags = ['Problem', 'Change', 'Purchase', 'ServiceContract', 'ConfigurationItem'];
 			for (var i = 0; i < flags.length; i++) { fields['txtIs' + flags[i] + 'Preview'] = flags[i] == flag ? 'true' : 'false'; }
 			postTo(root + 'Configuration/Options/CorrespondenceTemplatePreview.aspx', fields, 700, 550);

@@ -4,5 +4,5 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:SQLReportMenu ID="SQLReportMenu" runat="server" />
 <uc:SQLReportList ID="SQLReportList" runat="server" />
-<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server" Visible="false">SQL Server Reporting Services is not turned on. An administrator turns it on in the global settings of the Configuration module.</asp:Panel>
 </asp:Content>
