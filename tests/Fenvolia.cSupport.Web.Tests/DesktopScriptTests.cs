@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[Fact]
 		public void SessionsDeletePostsTheTickedSessions()
 		{
-			ClientScript page = Page("var box = add('g_ctl02_uxCheckBox_RowSelector0', { checked: false }); add('s_btnPerformDelete');", "005_Fenvolia/web/Licensing/Sessions.ascx.js");
+			ClientScript page = Page("var box = add('g_ctl02_Column0_uxCheckBox_RowSelector', { checked: false }); add('s_btnPerformDelete');", "005_Fenvolia/web/Licensing/Sessions.ascx.js");
 			page.Run("deleteSessions()");
 			Assert.Equal("", page.Run("clicked.join()").AsString());
 			page.Run("box.checked = true; deleteSessions()");
