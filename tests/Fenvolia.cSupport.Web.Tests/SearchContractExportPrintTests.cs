@@ -66,9 +66,9 @@ namespace Fenvolia.cSupport.Web.Tests
 			return owner;
 		}
 
-		private static object Call(object owner, string method)
+		private static object Call(object owner, string method, params object[] args)
 		{
-			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, null);
+			return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(owner, args.Length == 0 ? null : args);
 		}
 
 		private static T Field<T>(object owner, string name)
@@ -336,6 +336,29 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.Equal(new[] { "Linked one", "Linked two" }, grid.Items.Cast<Telerik.Web.UI.GridDataItem>().Select(i => Regex.Replace(i.Cells[i.Cells.Count - 1].Text, "<[^>]+>", string.Empty)));
 			Assert.Equal("2", Field<System.Web.UI.WebControls.HiddenField>(viewer, "uxHiddenField_TotalRecordCount").Value);
+		}
+
+		[Fact]
+		public void ServiceRequestOrderedForTheCustomerMakesTheEntrysChange()
+		{
+			object customer = this.database.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Request', 'Customer'); SELECT CAST(SCOPE_IDENTITY() AS int)");
+			object mapping = this.database.Scalar("INSERT INTO [URGENCY_IMPACT_MAPPING] ([PRIORITY]) VALUES (1); SELECT CAST(SCOPE_IDENTITY() AS int)");
+			object template = this.database.Scalar("INSERT INTO [CHANGE_TEMPLATES] ([NAME], [DESCRIPTION], [ID_DEFAULT_MAPPING], [ID_STATUS]) VALUES ('Laptop', 'Set up a laptop', @p0, 1); SELECT CAST(SCOPE_IDENTITY() AS int)", mapping);
+			object catalog = this.database.Scalar("INSERT INTO [SERVICE_CATALOGS] ([NAME], [POSITION]) VALUES ('Hardware', 1); SELECT CAST(SCOPE_IDENTITY() AS int)");
+			object entry = this.database.Scalar("INSERT INTO [SERVICE_CATALOG_ENTRIES] ([NAME], [REQUIRED], [ASSOCIATED_COST], [POSITION], [ID_CHANGE_TEMPLATE], [ID_SERVICE_CATALOG]) VALUES ('New laptop', 0, 25, 1, @p0, @p1); SELECT CAST(SCOPE_IDENTITY() AS int)", template, catalog);
+			this.database.Scalar("INSERT INTO [SERVICE_CATALOG_ENTRIES] ([NAME], [REQUIRED], [ASSOCIATED_COST], [POSITION], [ID_SERVICE_CATALOG], [ID_PARENT]) VALUES ('Docking station', 0, 0, 1, @p0, @p1)", catalog, entry);
+
+			// As the tab menu opens it once a customer and an entry are chosen; the rep ticks the sub-service too and orders.
+			HttpContext context = this.SignIn(new CapturedRequest("ServiceRequest/Default.aspx", string.Format("CustomerID={0}&ServiceID={1}&ServiceRequestID={2}", customer, catalog, entry)));
+			var page = PageOf(WithControls(new Fenvolia.cSupport.Web.UI.ServiceRequestPages.Default()), context);
+			Call(page, "Page_Load", page, EventArgs.Empty);
+			var services = Field<System.Web.UI.WebControls.CheckBoxList>(page, "uxCheckBoxList_Services");
+			services.Items[1].Selected = true;
+			Call(page, "uxButton_Order_Click", page, EventArgs.Empty);
+
+			Assert.Equal(new[] { true, true }, services.Items.Cast<System.Web.UI.WebControls.ListItem>().Select(i => i.Selected));
+			Assert.Equal("Set up a laptop", this.database.Scalar("SELECT [DESCRIPTION] FROM [CHANGES] WHERE [ID_CUSTOMER] = @p0", customer));
+			Assert.StartsWith("Change ", Field<System.Web.UI.WebControls.BulletedList>(page, "uxBulletedList_Results").Items[0].Text);
 		}
 
 		#endregion
