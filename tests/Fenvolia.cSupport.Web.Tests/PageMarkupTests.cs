@@ -116,6 +116,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Configuration/Wizard.aspx", "cSupport/Web/UI/Configuration/Wizard/Wizard.aspx.cs")]
 		[InlineData("Desktop/UserControls/Alerts/AlertViewer.ascx", "cSupport/Web/Desktop/UserControls/Alerts/AlertViewer.ascx.cs")]
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
+		[InlineData("Desktop/ComponentPages/KnowledgeSearch.aspx", "Desktop/ComponentPages/KnowledgeSearch.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -273,6 +274,26 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			Assert.Contains("<telerik:RadMenuItem ", Element(Markup("Desktop/UserControls/Reports/SQLReportMenu.ascx"), "uxRadMenu"));
 			Assert.Equal("false", Attribute(Element(Markup("Desktop/TabbedPages/Reports/Explorer.aspx"), "uxPanelMessage"), "Visible"));
+		}
+
+		/// <summary>
+		/// The To Do dock's goals grid binds through its data source, whose Selecting handler gives
+		/// the rep, keys its rows by identifier and finish date as Update and Delete take them, and
+		/// Add Goal opens a new row for editing.
+		/// </summary>
+		[Fact]
+		public void GoalsGridIsBoundAndKeyedAsItsCodeReads()
+		{
+			string markup = Markup("Desktop/ComponentPages/Goals.aspx");
+			string grid = Element(markup, "uxggv_Goals"), source = Element(markup, "uxObjectDataSource_Goals");
+			Assert.Equal("uxObjectDataSource_Goals", Attribute(grid, "DataSourceID"));
+			Assert.Equal("Identifier,ActualFinishDate", Attribute(grid, "DataKeyNames"));
+			Assert.Equal("uxObjectDataSource_RepGoals_Selecting", Attribute(source, "OnSelecting"));
+			Assert.Equal("uxLinkButton_AddGoal_Click", Attribute(Element(markup, "uxLinkButton_AddProduct"), "OnClick"));
+			foreach (string id in new[] { "uxtb_EditItemTemplateGoal", "uxRadDatePicker_EditItemCompletionDate", "uxcb_EditCompleted", "uxLabel_DeadlineDateItemTemplate", "uxLabel_CompletedDateItemTemplate" })
+			{
+				Assert.Contains("ID=\"" + id + "\"", grid);
+			}
 		}
 	}
 }
