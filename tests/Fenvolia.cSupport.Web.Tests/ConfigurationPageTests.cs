@@ -317,6 +317,8 @@ namespace Fenvolia.cSupport.Web.Tests
 				string grid = Element(Markup("Desktop/TabbedPages/Configuration/" + list.Item1), list.Item2);
 				Assert.Equal((string)first(Attribute(grid, "ViewKey")).Element("value"), Regex.Match(grid, "RowSelectorColumn IdentifierField=\"(\\w+)\"").Groups[1].Value);
 			}
+		}
+
 		// Configuration pages, part 2: incidents, problems, purchasing, agreements, notifications, reps and
 		// groups, knowledge.
 

@@ -322,6 +322,8 @@ namespace Fenvolia.cSupport.Web.Tests
 				grid.DataBind();
 			}
 			Assert.Equal("second", ((System.Web.UI.WebControls.HyperLink)grid.Rows[0].Cells[0].Controls[0]).Text);
+		}
+
 		// The rep desktop's and configuration pages' jobs (issue 35).
 
 		/// <summary>
