@@ -65,6 +65,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", "cSupport/Web/Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx.cs")]
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
+		[InlineData("Desktop/UserControls/QueryEngine/Designer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Designer.ascx.cs")]
+		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Viewer.ascx.cs")]
+		[InlineData("ServiceRequest/Default.aspx", "cSupport/Web/UI/ServiceRequestPages/Default.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
