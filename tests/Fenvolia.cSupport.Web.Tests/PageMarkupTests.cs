@@ -77,6 +77,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "cSupport/Web/Desktop/TabbedPages/Preferences.aspx.cs")]
 		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx.cs")]
+		[InlineData("Desktop/UserControls/QueryEngine/Designer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Designer.ascx.cs")]
+		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Viewer.ascx.cs")]
+		[InlineData("ServiceRequest/Default.aspx", "cSupport/Web/UI/ServiceRequestPages/Default.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
