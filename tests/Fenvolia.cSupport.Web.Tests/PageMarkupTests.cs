@@ -67,6 +67,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/Permissions.ascx", "cSupport/Web/UI/Common/UserControls/Permissions.ascx.cs")]
 		[InlineData("Incident/dialogs/ScheduleIncident.aspx", "cSupport/Web/UI/IncidentPages/Dialogs/ScheduleIncident.aspx.cs")]
 		[InlineData("Common/userControls/CategorySelect.ascx", "Common/userControls/CategorySelect.ascx.cs")]
+		[InlineData("Common/dialogs/Route.aspx", "cSupport/Web/UI/Common/Dialogs/Route.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
