@@ -80,6 +80,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/UserControls/QueryEngine/Designer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Designer.ascx.cs")]
 		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Viewer.ascx.cs")]
 		[InlineData("ServiceRequest/Default.aspx", "cSupport/Web/UI/ServiceRequestPages/Default.aspx.cs")]
+		[InlineData("Common/dialogs/Route.aspx", "cSupport/Web/UI/Common/Dialogs/Route.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
