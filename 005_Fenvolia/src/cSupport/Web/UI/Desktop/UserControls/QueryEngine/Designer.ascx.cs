@@ -141,6 +141,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 
 		protected void uxButton_Preview_Click(object sender, EventArgs e)
 		{
+			if (this.uxCheckBoxList_Columns.SelectedItem == null)
+			{
+				this.uxLabel_Message.Text = "Pick at least one column.";
+				return;
+			}
 			this.uxTextBox_PreviewSql.Text = QueryBuilderService.GetPreviewSqlStatement(this.BuildQuery(new Query()));
 			this.uxTextBox_PreviewSql.Visible = true;
 		}
