@@ -1,7 +1,9 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Designer" %>
+<%@ Register Src="~/Desktop/UserControls/QueryEngine/QueryPicker.ascx" TagPrefix="uc" TagName="QueryPicker" %>
 <div id="uxDiv_QueryDesigner">
 <asp:Label ID="uxLabel_Message" runat="server" EnableViewState="false" />
 <table>
+<tr><td>Edit a view:</td><td><uc:QueryPicker ID="uxQueryPicker" runat="server" QueryPickerType="Designer" /></td></tr>
 <tr><td>Entity:</td><td><asp:DropDownList ID="uxDropDownList_Entity" runat="server" AutoPostBack="true" DataTextField="EntityName" DataValueField="ViewName" OnSelectedIndexChanged="uxDropDownList_Entity_SelectedIndexChanged" /></td></tr>
 <tr><td>Name:</td><td><asp:TextBox ID="uxTextBox_Name" runat="server" MaxLength="200" /></td></tr>
 <tr><td>Subfolder:</td><td><asp:TextBox ID="uxTextBox_Subfolder" runat="server" MaxLength="50" /></td></tr>
