@@ -4,7 +4,7 @@
 <asp:Label ID="uxLabel_Message" runat="server" EnableViewState="false" />
 <table>
 <tr><td>Edit a view:</td><td><uc:QueryPicker ID="uxQueryPicker" runat="server" QueryPickerType="Designer" /></td></tr>
-<tr><td>Entity:</td><td><asp:DropDownList ID="uxDropDownList_Entity" runat="server" AutoPostBack="true" DataTextField="EntityName" DataValueField="ViewName" OnSelectedIndexChanged="uxDropDownList_Entity_SelectedIndexChanged" /></td></tr>
+<tr><td>Entity:</td><td><asp:DropDownList ID="uxDropDownList_Entity" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Entity_SelectedIndexChanged" /></td></tr>
 <tr><td>Name:</td><td><asp:TextBox ID="uxTextBox_Name" runat="server" MaxLength="200" /></td></tr>
 <tr><td>Subfolder:</td><td><asp:TextBox ID="uxTextBox_Subfolder" runat="server" MaxLength="50" /></td></tr>
 <tr><td>Columns:</td><td><asp:CheckBoxList ID="uxCheckBoxList_Columns" runat="server" RepeatColumns="3" /></td></tr>

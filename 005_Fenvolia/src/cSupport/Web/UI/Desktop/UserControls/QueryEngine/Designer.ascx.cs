@@ -124,10 +124,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				return;
 			}
 
-			// The filter is kept as column|condition|combination|value 2|value 1.
-			this.uxListBox_Filters.Items.Add(new ListItem(
-				string.Format("{0} {1}", column.Caption, filter.FilterToString(this.uxListBox_Filters.Items.Count > 0, column)),
-				string.Join("|", column.ColumnAlias, (int)filter.FilterCondition, (int)filter.FilterCombination, this.uxTextBox_FilterValue2.Text, this.uxTextBox_FilterValue1.Text)));
+			this.ListFilter(column, filter, this.uxTextBox_FilterValue1.Text, this.uxTextBox_FilterValue2.Text);
 			this.uxTextBox_FilterValue1.Text = this.uxTextBox_FilterValue2.Text = string.Empty;
 		}
 
@@ -299,6 +296,16 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 		}
 
 		/// <summary>
+		/// Lists a filter under its column's caption, kept as column|condition|combination|value 2|value 1.
+		/// </summary>
+		private void ListFilter(QueryColumn column, QueryFilter filter, string value1, string value2)
+		{
+			this.uxListBox_Filters.Items.Add(new ListItem(
+				string.Format("{0} {1}", column.Caption, filter.FilterToString(this.uxListBox_Filters.Items.Count > 0, column)),
+				string.Join("|", column.ColumnAlias, (int)filter.FilterCondition, (int)filter.FilterCombination, value2, value1)));
+		}
+
+		/// <summary>
 		/// Gives a filter its values in the type its column holds.
 		/// </summary>
 		private void SetFilterValues(QueryFilter filter, string value1, string value2)
@@ -436,9 +443,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				}
 				foreach (QueryFilter filter in column.Filters)
 				{
-					this.uxListBox_Filters.Items.Add(new ListItem(
-						string.Format("{0} {1}", column.Caption, filter.FilterToString(this.uxListBox_Filters.Items.Count > 0, column)),
-						string.Join("|", column.ColumnAlias, (int)filter.FilterCondition, (int)filter.FilterCombination, FilterValueText(filter.Value2), FilterValueText(filter.Value1))));
+					this.ListFilter(column, filter, FilterValueText(filter.Value1), FilterValueText(filter.Value2));
 				}
 			}
 		}
