@@ -246,7 +246,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// 1 charts, which ?ChartID selects by index), the create toolbar's places and the entries that
 		/// the preferences find by entity type, and the chart designer's choices (chart 0, gauge 1;
 		/// rainbow 0, colour 1; a limit 0 before all 1, which the other limit's choice selects by index;
-		/// ascending 1, descending 2), and a survey question's required (yes first) and types (QuestionType).
+		/// ascending 1, descending 2), a survey question's required (yes first) and types (QuestionType),
+		/// and an e-mail rule's fields and matchings (FieldType, MatchingType), template kinds (ActionType)
+		/// and active first.
 		/// </summary>
 		[Theory]
 		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "uxDropDownList_Availability", "0,1")]
@@ -259,6 +261,10 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "uxDropDownList_SortDirection", "1,2")]
 		[InlineData("Configuration/Options/dialogs/EditSurveyQuestion.aspx", "rbRequired", "1,0")]
 		[InlineData("Configuration/Options/dialogs/EditSurveyQuestion.aspx", "ddlType", "0,1,2,3,4,5,6,7")]
+		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "ddlFieldType", "0,1,2,3")]
+		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "ddlMatchingType", "0,1,2,3,4,5")]
+		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "templateChoices", "0,1")]
+		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "ruleActive", "1,0")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
 		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
 		{
@@ -294,6 +300,18 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.Contains("ID=\"" + id + "\"", grid);
 			}
+		}
+
+		/// <summary>The e-mail rule's condition list closes each tag it opens, so the dialog renders around it.</summary>
+		[Fact]
+		public void RuleConditionSelectorClosesWhatItOpens()
+		{
+			var page = new System.Web.UI.Page();
+			var selector = new Fenvolia.cSupport.Web.UI.WebControls.RuleConditionSelector { ID = "selector" };
+			page.Controls.Add(selector);
+			var text = new StringWriter();
+			selector.RenderControl(new System.Web.UI.HtmlTextWriter(text));
+			Assert.Equal(Regex.Matches(text.ToString(), "<(table|tr|td|div|a)\\b").Count, Regex.Matches(text.ToString(), "</(table|tr|td|div|a)>").Count);
 		}
 	}
 }

@@ -479,7 +479,6 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
 						output.RenderEndTag();
 					output.RenderEndTag();
 				output.RenderEndTag();
-            output.RenderEndTag();
 		}
 
         #region IPostBackEventHandler Members
