@@ -74,6 +74,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/TabbedPages/Configuration/Administration/EmailServerAccounts.aspx",
 				"Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx",
 				"Desktop/TabbedPages/Configuration/AssetManagement/Types.aspx",
+				"Desktop/TabbedPages/Configuration/AssetManagement/ScanDefinitions.aspx",
 				"Desktop/TabbedPages/Configuration/ChangeManagement/ChangeTemplates.aspx",
 				"Desktop/TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx",
 				"Desktop/TabbedPages/Configuration/CMDB/CustomStatuses.aspx",
