@@ -50,6 +50,7 @@
 <asp:Label ID="lblTemplateNote" runat="server" />
 <asp:Label ID="lblDefaultEmailOwner" runat="server" />
 <asp:Label ID="lblDefaultEmailOwnerValue" runat="server" />
+<a href="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/SelectSupportRep.aspx', 500, 450, null);">Select</a>
 <asp:Label ID="lblRouteMethod" runat="server" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:PlaceHolder ID="uxPlaceHolder_RouteMethodDetails" runat="server" Visible="false">
@@ -130,6 +131,15 @@ function emailIncidentUpdateEnabled_onClick() {
 function useLocalIISSMTP_onClick() {
 	enableEmailAccountFields(['txtOutboundMailServer', 'txtOutboundMailPortNumber', 'rbOutboundMailUseSMTPAuthentication', 'rbOutboundMailConnectionEncryptionType'], emailAccountChoice('rbUseLocalIISSMTP') != '1');
 	useSMTPAuthentication_onClick();
+}
+// The default owner picked in the rep dialog (SelectSupportRep.aspx): the rep and his group, shown as the
+// code shows a saved owner ("First Last - Group").
+function setDefaultOwner(id, name, groupId, groupName) {
+	var display = groupName ? name + ' - ' + groupName : name;
+	emailAccountField('txtDefaultEmailOwnerID').value = id;
+	emailAccountField('txtDefaultEmailOwnerGroupID').value = groupId || '0';
+	emailAccountField('txtDefaultEmailOwnerDisplay').value = display;
+	emailAccountField('lblDefaultEmailOwnerValue').innerHTML = display.replace(/&/g, '&amp;').replace(/</g, '&lt;');
 }
 function useSMTPAuthentication_onClick() {
 	enableEmailAccountFields(['txtOutboundMailUserName', 'txtOutboundMailPassword'], emailAccountChoice('rbUseLocalIISSMTP') != '1' && emailAccountChoice('rbOutboundMailUseSMTPAuthentication') == '1');
