@@ -4,7 +4,7 @@
 <%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomChangeType" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
@@ -84,6 +84,6 @@
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" />
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" Text="Mapping Cancel" OnClick="uxButton_MappingCancel_Click" />
 </asp:Content>
