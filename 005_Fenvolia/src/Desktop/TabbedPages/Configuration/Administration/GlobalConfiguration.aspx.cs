@@ -513,7 +513,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
             // The dictionary file lies four folders above this page, in Configuration/data. Save
             // uses the same path.
             var path = Server.MapPath(@"../../../../Configuration/data");
-            path += @"\en-US-CustomDictionary.txt";
+            path = Path.Combine(path, "en-US-CustomDictionary.txt");
 
             try {
                 // A missing file leaves the hidden field and list box untouched, with no error
@@ -550,7 +550,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
         {
             ArrayList newDictArray = new ArrayList();
             var path = Server.MapPath(@"../../../../Configuration/data");
-            path += @"\en-US-CustomDictionary.txt";
+            path = Path.Combine(path, "en-US-CustomDictionary.txt");
             StreamWriter sw;
 
             // Splitting on commas means a word containing a comma is saved as two words. An empty
