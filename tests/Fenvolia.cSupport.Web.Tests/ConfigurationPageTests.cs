@@ -84,6 +84,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/UserControls/Configuration/SupportRepresentatives/DashboardsPage.ascx",
 				"Common/userControls/CustomStatuses.ascx",
 				"Common/userControls/JobFunctionViewer.ascx",
+				"Common/userControls/TemplateProductViewer.ascx",
 				"Desktop/TabbedPages/Configuration/ServiceContractManagement/ServiceContractTemplate.aspx",
 				"Desktop/TabbedPages/Configuration/Administration/EmailServerAccounts.aspx",
 				"Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx",
