@@ -158,7 +158,7 @@ sealed partial class Engine
 					if (DbDisplay(schema) == null) { if (dd.IsIfExists) continue; throw new TsqlError(3701, $"Cannot drop the database '{n.Value}', because it does not exist or you do not have permission."); }
 					if (Catalog.Schema(Db) == schema) throw new TsqlError(3702, $"Cannot drop database \"{n.Value}\" because it is currently in use.");
 					Simple($"DROP SCHEMA IF EXISTS {Tr.Q(schema)} CASCADE");
-					Simple($"DELETE FROM _tsql.databases WHERE name = {Tr.Lit(schema)}; DELETE FROM _tsql.procs WHERE db = {Tr.Lit(schema)}; DELETE FROM _tsql.defaults WHERE db = {Tr.Lit(schema)}");
+					Simple($"DELETE FROM _tsql.databases WHERE name = {Tr.Lit(schema)}; DELETE FROM _tsql.procs WHERE db = {Tr.Lit(schema)}; DELETE FROM _tsql.defaults WHERE db = {Tr.Lit(schema)}; DELETE FROM _tsql.extprops WHERE db = {Tr.Lit(schema)}");
 					ProcCache.Clear(); FuncCache.Clear(); SchemaChanged();
 				}
 				return Flow.Next;
@@ -267,6 +267,8 @@ sealed partial class Engine
 					var n = tr.Obj(o);
 					Ddl($"DROP {kind} {(dr.IsIfExists ? "IF EXISTS " : "")}{n}", null, sc);
 					sc.Temps.Remove(n);
+					// the object's extended properties go with it, as SQL Server drops them
+					Pgx("DELETE FROM _tsql.extprops WHERE db = $1 AND l1t = $2::citext AND l1n = $3::citext", Catalog.Schema(o.DatabaseIdentifier?.Value ?? Db), kind, o.BaseIdentifier.Value);
 				}
 				return Flow.Next;
 			}

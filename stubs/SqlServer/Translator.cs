@@ -50,7 +50,7 @@ sealed class Tr
 		string b = n.BaseIdentifier.Value.ToLowerInvariant(), sch = n.SchemaIdentifier?.Value.ToLowerInvariant(), db = n.DatabaseIdentifier?.Value;
 		if (sch == "sys") return "_tsql." + Q("sys_" + b);
 		// Tables of the current database, named without regard to case as SQL Server's default collation compares them.
-		if (sch == "information_schema") return b == "tables" ? "_tsql.information_schema_tables" : "information_schema." + Q(b);
+		if (sch == "information_schema") return b is "tables" or "columns" ? "_tsql.information_schema_" + b : "information_schema." + Q(b);
 		if (SysViews.Contains(b) && (sch == null || sch == "dbo")) return "_tsql." + Q(b);
 		if (b.StartsWith('#')) return Q(b);
 		return db != null ? Q(db) + "." + Q(b) : Q(b);
@@ -257,7 +257,7 @@ sealed class Tr
 		}
 		string r = name switch
 		{
-			"isnull" => IsNullDomain(fc) is { } dom ? $"CAST(coalesce({args}) AS _tsql.{dom})" : $"coalesce({args})",
+			"isnull" => IsNullDomain(fc) is { } dom ? $"CAST(coalesce({args}) AS _tsql.{dom})" : IsVariant(fc) ? $"coalesce({Arg(ps[0])}, CAST({Arg(ps[1])} AS _tsql.citext))" : $"coalesce({args})",
 			"getdate" or "sysdatetime" or "current_timestamp" => "_tsql.getdate()",
 			"getutcdate" or "sysutcdatetime" => "_tsql.getutcdate()",
 			"dateadd" or "datediff" or "datepart" or "datename" or "len" or "charindex" or "datalength" or "object_id" or "db_name" or "db_id"
@@ -327,7 +327,7 @@ sealed class Tr
 		try { sb.Append(string.Join(", ", q.SelectElements.Select(R))); } finally { _from = from; }
 		if (_into != null) { sb.Append(" INTO ").Append(_into); _into = null; }
 		if (q.FromClause != null) sb.Append(" FROM ").Append(string.Join(", ", q.FromClause.TableReferences.Select(R)));
-		if (q.WhereClause != null) sb.Append(" WHERE ").Append(R(q.WhereClause.SearchCondition));
+		if (q.WhereClause != null) { _from = q.FromClause; try { sb.Append(" WHERE ").Append(R(q.WhereClause.SearchCondition)); } finally { _from = from; } }
 		if (q.GroupByClause != null) sb.Append(' ').Append(Generic(q.GroupByClause));
 		if (q.HavingClause != null) sb.Append(" HAVING ").Append(R(q.HavingClause.SearchCondition));
 		if (q.OrderByClause != null) sb.Append(' ').Append(Generic(q.OrderByClause));
@@ -369,6 +369,24 @@ sealed class Tr
 	{
 		if (fc.Parameters.Count == 0 || fc.Parameters[0] is not ColumnReferenceExpression c) return null;
 		return ColType(c, _from) is var t && t is "tbit" or "ttinyint" ? t : null;
+	}
+
+	/// <summary>
+	/// A property's value from fn_listextendedproperty, a sql_variant on SQL Server: ISNULL of it takes its replacement as a string,
+	/// which a comparison with a number then converts.
+	/// </summary>
+	bool IsVariant(FunctionCall fc)
+	{
+		if (_from == null || fc.Parameters.Count < 2 || fc.Parameters[0] is not ColumnReferenceExpression { ColumnType: ColumnType.Regular } c) return false;
+		var ids = c.MultiPartIdentifier.Identifiers;
+		string qual = ids.Count > 1 ? ids[^2].Value : null;
+		bool Named(string name, Identifier alias) => name.Equals("fn_listextendedproperty", StringComparison.OrdinalIgnoreCase) && (qual == null || qual.Equals(alias?.Value, StringComparison.OrdinalIgnoreCase));
+		return ids[^1].Value.Equals("value", StringComparison.OrdinalIgnoreCase) && Flatten(_from.TableReferences).Any(r => r switch
+		{
+			SchemaObjectFunctionTableReference f => Named(f.SchemaObject.BaseIdentifier.Value, f.Alias),
+			BuiltInFunctionTableReference b => Named(b.Name.Value, b.Alias),
+			_ => false
+		});
 	}
 
 	/// <summary>The type of a column that a query names, from the tables of its FROM; null when it names none of theirs.</summary>

@@ -219,6 +219,13 @@ CREATE OR REPLACE VIEW _tsql.sys_indexes AS SELECT i.indrelid::int AS object_id,
 CREATE OR REPLACE VIEW _tsql.sysindexes AS SELECT object_id AS id, name FROM _tsql.sys_indexes;
 CREATE OR REPLACE VIEW _tsql.information_schema_tables AS SELECT table_catalog::citext AS table_catalog, 'dbo'::citext AS table_schema, table_name::citext AS table_name,
   (CASE table_type WHEN 'VIEW' THEN 'VIEW' ELSE 'BASE TABLE' END)::citext AS table_type FROM information_schema.tables WHERE table_schema = current_schema();
+-- the columns of the current database's tables and views, with SQL Server's type names (strings are kept as citext)
+CREATE OR REPLACE VIEW _tsql.information_schema_columns AS SELECT table_catalog::citext AS table_catalog, 'dbo'::citext AS table_schema, table_name::citext AS table_name,
+  coalesce(col_description(to_regclass(quote_ident(table_schema) || '.' || quote_ident(table_name)), ordinal_position::int), column_name)::citext AS column_name, ordinal_position, is_nullable::citext AS is_nullable,
+  (CASE WHEN domain_name = 'tbit' THEN 'bit' WHEN domain_name = 'ttinyint' THEN 'tinyint' WHEN udt_name = 'citext' OR data_type IN ('text', 'character varying') THEN 'nvarchar'
+    ELSE CASE data_type WHEN 'integer' THEN 'int' WHEN 'timestamp without time zone' THEN 'datetime' WHEN 'timestamp with time zone' THEN 'datetimeoffset' WHEN 'numeric' THEN 'decimal'
+      WHEN 'double precision' THEN 'float' WHEN 'bytea' THEN 'varbinary' WHEN 'uuid' THEN 'uniqueidentifier' WHEN 'boolean' THEN 'bit' WHEN 'character' THEN 'nchar' ELSE data_type END END)::citext AS data_type,
+  character_maximum_length, numeric_precision, numeric_scale FROM information_schema.columns WHERE table_schema = current_schema();
 CREATE OR REPLACE VIEW _tsql.sys_server_principals AS SELECT name, id AS principal_id, 'S'::citext AS type, 'SQL_LOGIN'::citext AS type_desc, default_db::citext AS default_database_name, created AS create_date FROM _tsql.logins;
 CREATE OR REPLACE VIEW _tsql.sys_sql_logins AS SELECT * FROM _tsql.sys_server_principals;
 CREATE OR REPLACE VIEW _tsql.syslogins AS SELECT name, name AS loginname, default_db::citext AS dbname, created AS createdate FROM _tsql.logins;

@@ -182,6 +182,18 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void The_view_designer_offers_an_entity_per_module_with_its_columns_also_to_reps_who_are_not_administrators()
+		{
+			// As Designer.ascx reads them: "view:Module:PendingDeletionColumn:RepGroupAccessTable:RequiredFeature", the captions and the custom view's columns.
+			List<string> entities = QueryBuilderService.GetQueryableEntities(false).Rows.Cast<System.Data.DataRow>().Select(r => (string)r["ViewName"]).ToList();
+
+			Assert.Contains("QE_INCIDENTS:1:::", entities);
+			Assert.Contains("QE_CUSTOMERS:2:PendingDeletion::", entities);
+			Assert.Contains(QueryBuilderService.GetCaptionsForView("QE_INCIDENTS").Rows.Cast<System.Data.DataRow>(), r => (string)r["Column"] == "CreatedDate" && r["FilterType"].ToString() == "2");
+			Assert.Contains(QueryBuilderService.GetColumnsForCustomViewBuilder("QE_INCIDENTS").Rows.Cast<System.Data.DataRow>(), r => (string)r["Column"] == "CreatedDate" && (string)r["DataType"] == "datetime");
+		}
+
+		[Fact]
 		public void A_view_made_the_default_of_a_reps_dashboard_is_kept_there()
 		{
 			int dashboard = NewId("INSERT INTO DASHBOARDS (NAME, TEAM_DASHBOARD, IS_VIEW_TAB, IS_DEFAULT, ID_AUTHOR) VALUES (@p0, 0, 1, 0, 1)", "View " + Tag());

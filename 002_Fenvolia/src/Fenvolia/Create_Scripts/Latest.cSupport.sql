@@ -4266,6 +4266,120 @@ CREATE VIEW [dbo].[CONFIG_WIZARD] AS SELECT * FROM [dbo].[CONFIG]
 GO
 CREATE VIEW [dbo].[CONFIG_AGENT] AS SELECT * FROM [dbo].[CONFIG]
 GO
+-- The query engine's views, one per module (QueryEngineModule), as QueryBuilderProvider lists them: view properties EntityName,
+-- Module, RequiredFields (ID first, which the viewer keys its rows by), StaticQuickSearchFields, PendingDeletionColumn; each
+-- column a rep may pick has its Caption and FilterType (QueryFilter.FilterTypes: 0 String, 2 Date, 3 Number).
+CREATE VIEW [dbo].[QE_INCIDENTS] AS SELECT I.[ID], I.[NUMBER] AS [Number], I.[PROBLEM] AS [Problem], I.[PRIORITY] AS [Priority], I.[DT_CREATED] AS [CreatedDate], I.[ID_ASSIGNEE] AS [AssigneeID], I.[ID_AUTHOR] AS [AuthorID], I.[ID_GROUP] AS [GroupID], I.[ID_LOCATION] AS [LocationID] FROM [dbo].[INCIDENTS] AS I
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Incidents', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS'
+EXEC sp_addextendedproperty N'Module', N'1', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID,AssigneeID,AuthorID,GroupID,LocationID', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS'
+EXEC sp_addextendedproperty N'Caption', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'Caption', N'Problem', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'Problem'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'Problem'
+EXEC sp_addextendedproperty N'Caption', N'Priority', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'Priority'
+EXEC sp_addextendedproperty N'FilterType', N'3', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'Priority'
+EXEC sp_addextendedproperty N'Caption', N'Created Date', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'CreatedDate'
+EXEC sp_addextendedproperty N'FilterType', N'2', N'SCHEMA', N'dbo', N'VIEW', N'QE_INCIDENTS', N'COLUMN', N'CreatedDate'
+GO
+CREATE VIEW [dbo].[QE_PROBLEMS] AS SELECT P.[ID], P.[NUMBER] AS [Number], P.[SHORT_DESCRIPTION] AS [ShortDescription], P.[PRIORITY] AS [Priority], P.[DT_CREATED] AS [CreatedDate], P.[ID_ASSIGNEE] AS [AssigneeID], P.[ID_AUTHOR] AS [AuthorID], P.[ID_GROUP] AS [GroupID] FROM [dbo].[PROBLEMS] AS P
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Problems', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS'
+EXEC sp_addextendedproperty N'Module', N'4', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID,AssigneeID,AuthorID,GroupID', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS'
+EXEC sp_addextendedproperty N'Caption', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'Caption', N'Short Description', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'ShortDescription'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'ShortDescription'
+EXEC sp_addextendedproperty N'Caption', N'Priority', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'Priority'
+EXEC sp_addextendedproperty N'FilterType', N'3', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'Priority'
+EXEC sp_addextendedproperty N'Caption', N'Created Date', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'CreatedDate'
+EXEC sp_addextendedproperty N'FilterType', N'2', N'SCHEMA', N'dbo', N'VIEW', N'QE_PROBLEMS', N'COLUMN', N'CreatedDate'
+GO
+CREATE VIEW [dbo].[QE_CHANGES] AS SELECT C.[ID], C.[NUMBER] AS [Number], C.[DESCRIPTION] AS [Description], C.[PRIORITY] AS [Priority], C.[DT_CREATED] AS [CreatedDate], C.[ID_ASSIGNEE] AS [AssigneeID], C.[ID_AUTHOR] AS [AuthorID], C.[ID_GROUP] AS [GroupID] FROM [dbo].[CHANGES] AS C
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Changes', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES'
+EXEC sp_addextendedproperty N'Module', N'5', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID,AssigneeID,AuthorID,GroupID', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES'
+EXEC sp_addextendedproperty N'Caption', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'Caption', N'Description', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'Description'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'Description'
+EXEC sp_addextendedproperty N'Caption', N'Priority', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'Priority'
+EXEC sp_addextendedproperty N'FilterType', N'3', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'Priority'
+EXEC sp_addextendedproperty N'Caption', N'Created Date', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'CreatedDate'
+EXEC sp_addextendedproperty N'FilterType', N'2', N'SCHEMA', N'dbo', N'VIEW', N'QE_CHANGES', N'COLUMN', N'CreatedDate'
+GO
+CREATE VIEW [dbo].[QE_PURCHASES] AS SELECT P.[ID], P.[NUMBER] AS [Number], P.[SHORT_DESCRIPTION] AS [ShortDescription], P.[DT_CREATED] AS [CreatedDate], P.[ID_AUTHOR] AS [AuthorID] FROM [dbo].[PURCHASES] AS P
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Purchases', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES'
+EXEC sp_addextendedproperty N'Module', N'6', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID,AuthorID', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES'
+EXEC sp_addextendedproperty N'Caption', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'Caption', N'Short Description', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES', N'COLUMN', N'ShortDescription'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES', N'COLUMN', N'ShortDescription'
+EXEC sp_addextendedproperty N'Caption', N'Created Date', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES', N'COLUMN', N'CreatedDate'
+EXEC sp_addextendedproperty N'FilterType', N'2', N'SCHEMA', N'dbo', N'VIEW', N'QE_PURCHASES', N'COLUMN', N'CreatedDate'
+GO
+CREATE VIEW [dbo].[QE_CUSTOMERS] AS SELECT C.[ID], C.[FNAME] AS [FirstName], C.[LNAME] AS [LastName], C.[EMAIL] AS [Email], C.[PHONE] AS [Phone], C.[PENDING_DELETION] AS [PendingDeletion] FROM [dbo].[CUSTOMERS] AS C
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Customers', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS'
+EXEC sp_addextendedproperty N'Module', N'2', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'LastName', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS'
+EXEC sp_addextendedproperty N'PendingDeletionColumn', N'PendingDeletion', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS'
+EXEC sp_addextendedproperty N'Caption', N'First Name', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'FirstName'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'FirstName'
+EXEC sp_addextendedproperty N'Caption', N'Last Name', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'LastName'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'LastName'
+EXEC sp_addextendedproperty N'Caption', N'Email', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'Email'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'Email'
+EXEC sp_addextendedproperty N'Caption', N'Phone', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'Phone'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_CUSTOMERS', N'COLUMN', N'Phone'
+GO
+CREATE VIEW [dbo].[QE_COMPANIES] AS SELECT C.[ID], C.[COMPANY_NAME] AS [CompanyName], C.[PENDING_DELETION] AS [PendingDeletion] FROM [dbo].[COMPANIES] AS C
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Companies', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES'
+EXEC sp_addextendedproperty N'Module', N'3', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'CompanyName', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES'
+EXEC sp_addextendedproperty N'PendingDeletionColumn', N'PendingDeletion', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES'
+EXEC sp_addextendedproperty N'Caption', N'Company Name', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES', N'COLUMN', N'CompanyName'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_COMPANIES', N'COLUMN', N'CompanyName'
+GO
+CREATE VIEW [dbo].[QE_ASSETS] AS SELECT A.[ID], A.[NAME] AS [Name], A.[TAG_NUMBER] AS [TagNumber], A.[LOCATION] AS [Location], A.[PENDING_DELETION] AS [PendingDeletion] FROM [dbo].[ASSET] AS A
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Assets', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS'
+EXEC sp_addextendedproperty N'Module', N'9', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Name', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS'
+EXEC sp_addextendedproperty N'PendingDeletionColumn', N'PendingDeletion', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS'
+EXEC sp_addextendedproperty N'Caption', N'Name', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'Name'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'Name'
+EXEC sp_addextendedproperty N'Caption', N'Tag Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'TagNumber'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'TagNumber'
+EXEC sp_addextendedproperty N'Caption', N'Location', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'Location'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'Location'
+GO
+CREATE VIEW [dbo].[QE_KNOWLEDGE_ENTRIES] AS SELECT K.[ID], K.[NUMBER] AS [Number], K.[PROBLEM] AS [Problem], K.[DT_CREATED] AS [CreatedDate], K.[ID_AUTHOR] AS [AuthorID] FROM [dbo].[KBASE] AS K
+GO
+EXEC sp_addextendedproperty N'EntityName', N'Knowledge Entries', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
+EXEC sp_addextendedproperty N'Module', N'13', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
+EXEC sp_addextendedproperty N'RequiredFields', N'ID,AuthorID', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
+EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
+EXEC sp_addextendedproperty N'Caption', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'Number'
+EXEC sp_addextendedproperty N'Caption', N'Problem', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'Problem'
+EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'Problem'
+EXEC sp_addextendedproperty N'Caption', N'Created Date', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'CreatedDate'
+EXEC sp_addextendedproperty N'FilterType', N'2', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'CreatedDate'
+GO
 -- Minutes as elapsed time for the query builder's Elapsed columns: "2d 3h 15m".
 CREATE FUNCTION [dbo].[fn_GetFormattedTime] (@minutes int)
 RETURNS nvarchar(50)
