@@ -182,5 +182,33 @@ namespace Fenvolia.cSupport.Web.Tests
 			// A postback reads the picker's choice whenever the picker is visible.
 			Assert.Contains("ID=\"uxDropDownList_CurrentApprovers\"", Element(Markup(page), bar));
 		}
+
+		// Work items' own jobs that run in the page's code.
+
+		/// <summary>
+		/// A new incident saved with the schedule that the schedule dialog handed back: once inserted (it then has
+		/// an identifier), it still holds that schedule for the save to write, rather than reading one from the database.
+		/// </summary>
+		[Fact]
+		public void NewIncidentKeepsTheScheduleFromTheDialogOnceInserted()
+		{
+			Type type = typeof(Fenvolia.cSupport.Web.UI.IncidentPages.IncidentPage);
+			object page = Activator.CreateInstance(type);
+			var incident = new Fenvolia.cSupport.Entities.Incident(0, new Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan(false));
+			type.GetField("_currentIncident", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, incident);
+			string[] fields = { "ScheduleType:2", "StartDate:01/05/2027 09:00:00", "WarningInterval:60", "GenerationInterval:60", "EndAfter:3", "EndDate:01/01/0001 00:00:00",
+				"RecurrenceType:1", "OccuranceCount:0", "ScheduleData1:2", "ScheduleData2:0", "ScheduleData3:0", "StatusIdentifier:1", "CloseStatusIdentifier:2" };
+			foreach (string field in fields)
+			{
+				int colon = field.IndexOf(':');
+				type.GetField("uxHiddenField_" + field.Substring(0, colon), BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, new System.Web.UI.WebControls.HiddenField { Value = field.Substring(colon + 1) });
+			}
+			type.GetMethod("PopulateSchedule", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null);
+
+			// As IncidentProvider.Insert gives the new incident its identifier.
+			typeof(Fenvolia.cSupport.Entities.EntityBase).GetMethod("SetIdentifier", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(incident, new object[] { 5 });
+			Assert.Equal(new DateTime(2027, 1, 5, 9, 0, 0), incident.Schedule.StartDate);
+			Assert.True(incident.LoadSpan.Schedule.IsDirty);
+		}
 	}
 }

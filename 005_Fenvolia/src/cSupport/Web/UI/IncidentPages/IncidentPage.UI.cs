@@ -234,6 +234,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             schedule.ScheduleData3 = int.Parse(uxHiddenField_ScheduleData3.Value);
             schedule.StartStatus = new IncidentStatus(GetIntFieldValue(uxHiddenField_StatusIdentifier));
             schedule.CloseStatus = new IncidentStatus(GetIntFieldValue(uxHiddenField_CloseStatusIdentifier));
+            // Assigned back so the incident holds the schedule as set: once the new incident is
+            // inserted, an unset Schedule would be read again from the database, which has none.
+            CurrentIncident.Schedule = schedule;
         }
 
         /// <summary>
