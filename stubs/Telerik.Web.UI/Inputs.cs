@@ -336,7 +336,7 @@ namespace Telerik.Web.UI
 		/// <summary>The value as text in the current culture; setting it parses it (empty clears it).</summary>
 		public string Text
 		{
-			get { return Value.HasValue ? Value.Value.ToString("N" + numberFormat.DecimalDigits, CultureInfo.CurrentCulture) : ""; }
+			get { return Value.HasValue ? Value.Value.ToString(CultureInfo.CurrentCulture) : ""; }
 			set { double d; Value = double.TryParse(value, NumberStyles.Any, CultureInfo.CurrentCulture, out d) ? d : (double?)null; }
 		}
 

@@ -210,5 +210,23 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new DateTime(2027, 1, 5, 9, 0, 0), incident.Schedule.StartDate);
 			Assert.True(incident.LoadSpan.Schedule.IsDirty);
 		}
+
+		/// <summary>
+		/// Update on a purchase's product line: each value the data source's update method takes as a number, date or
+		/// flag reaches it as one, since an edit box or date picker left empty posts none: a data key, a check box, or
+		/// set by the updating handler.
+		/// </summary>
+		[Fact]
+		public void PurchaseProductUpdateHandsTheDataSourceAValueForEachParameter()
+		{
+			string markup = Markup("Common/userControls/PurchaseProductViewer.ascx"), source = Code("cSupport/Web/UI/Common/UserControls/PurchaseProductViewer.ascx.cs");
+			string keys = Attribute(Element(markup, "uxGridView_Products"), "DataKeyNames");
+			MethodInfo update = typeof(Fenvolia.cSupport.Web.UI.Common.UserControls.PurchaseProductViewer).GetMethod(Attribute(Element(markup, "uxObjectDataSource_Products"), "UpdateMethod"));
+			foreach (ParameterInfo parameter in update.GetParameters().Where(p => p.ParameterType.IsValueType))
+			{
+				string name = parameter.Name;
+				Assert.True(keys.Split(',').Contains(name) || Regex.IsMatch(markup, "<asp:CheckBox [^>]*Checked='<%# Bind\\(\"" + name + "\"\\) %>'") || source.Contains("e.NewValues[\"" + name + "\"] = "), name);
+			}
+		}
 	}
 }

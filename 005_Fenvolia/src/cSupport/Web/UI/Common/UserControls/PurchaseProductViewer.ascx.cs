@@ -401,6 +401,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             purchaseProduct.Comments = (e.NewValues["Comments"] != null) ? e.NewValues["Comments"].ToString() : string.Empty;
             purchaseProduct.DeliveryDate = (!((sender as GridView).Rows[e.RowIndex].FindControl("uxDatePicker_DeliveryDateEditItemTemplate") as RadDatePicker).SelectedDate.HasValue) ? DateTime.MinValue : ((sender as GridView).Rows[e.RowIndex].FindControl("uxDatePicker_DeliveryDateEditItemTemplate") as RadDatePicker).SelectedDate.Value;
             purchaseProduct.ExpectedDate = (!((sender as GridView).Rows[e.RowIndex].FindControl("uxDatePicker_ExpectedDateEditItemTemplate") as RadDatePicker).SelectedDate.HasValue) ? DateTime.MinValue : ((sender as GridView).Rows[e.RowIndex].FindControl("uxDatePicker_ExpectedDateEditItemTemplate") as RadDatePicker).SelectedDate.Value;
+            e.NewValues["DeliveryDate"] = purchaseProduct.DeliveryDate;
+            e.NewValues["ExpectedDate"] = purchaseProduct.ExpectedDate;
 
             try
             {
