@@ -117,6 +117,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/UserControls/Alerts/AlertViewer.ascx", "cSupport/Web/Desktop/UserControls/Alerts/AlertViewer.ascx.cs")]
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/KnowledgeSearch.aspx", "Desktop/ComponentPages/KnowledgeSearch.aspx.cs")]
+		[InlineData("Desktop/ComponentPages/Weather.aspx", "Desktop/ComponentPages/Weather.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -312,6 +313,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			var text = new StringWriter();
 			selector.RenderControl(new System.Web.UI.HtmlTextWriter(text));
 			Assert.Equal(Regex.Matches(text.ToString(), "<(table|tr|td|div|a)\\b").Count, Regex.Matches(text.ToString(), "</(table|tr|td|div|a)>").Count);
+		}
+
+		/// <summary>
+		/// The dashboard's component pages hold what their code finds: the URL viewer's frame takes
+		/// the page's address, the report viewer's combo holds the report tree in its item and lists
+		/// the heights it selects, and a feed that cannot be read counts no rows, so the RSS dock shows
+		/// its error instead of failing.
+		/// </summary>
+		[Fact]
+		public void ComponentPagesHoldWhatTheirCodeFinds()
+		{
+			Assert.StartsWith("<iframe ", Element(Markup("Desktop/ComponentPages/UrlViewer.aspx"), "uxif_UrlViewer"));
+			string report = Markup("Desktop/ComponentPages/ReportViewer.aspx");
+			Assert.Matches("<ItemTemplate><telerik:RadTreeView ID=\"uxRadTreeView_Reports\"", Element(report, "uxRadComboBox_Queries"));
+			Assert.Contains("<asp:ListItem Value=\"2\"", Element(report, "uxddl_NewComponentHeight"));
+			Assert.Equal(0, Fenvolia.Desktop.ComponentPages.RssViewer.uxgv_RssFeed_SelectCount("http://127.0.0.1:9/feed.xml"));
 		}
 	}
 }

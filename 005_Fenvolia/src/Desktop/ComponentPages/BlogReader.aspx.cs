@@ -186,7 +186,16 @@ namespace Fenvolia.Desktop.ComponentPages
         {
             // The count loads the feed a second time, separately from the select.
             XmlDataDocument testDoc = new XmlDataDocument();
-            LoadFeed( testDoc, ItemGuid );
+            // A feed that cannot be read counts no rows: the select's own failure shows the error,
+            // and Mono's ObjectDataSource takes no count from a failed count call.
+            try
+            {
+                LoadFeed( testDoc, ItemGuid );
+            }
+            catch ( Exception )
+            {
+                return 0;
+            }
             XmlNodeList nodelist = testDoc.GetElementsByTagName( "item" );
             return nodelist.Count;
         }

@@ -106,9 +106,18 @@ namespace Fenvolia.Desktop.ComponentPages
         public static int uxgv_RssFeed_SelectCount(string RssUrl)
         {
             XmlDataDocument myDoc = new XmlDataDocument();
-            using (XmlReader reader = XmlReader.Create(RssUrl, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }))
+            // A feed that cannot be read counts no rows: the select's own failure shows the error,
+            // and Mono's ObjectDataSource takes no count from a failed count call.
+            try
             {
-                myDoc.Load(reader);
+                using (XmlReader reader = XmlReader.Create(RssUrl, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore }))
+                {
+                    myDoc.Load(reader);
+                }
+            }
+            catch (Exception)
+            {
+                return 0;
             }
             XmlNodeList myNodeList = myDoc.GetElementsByTagName("item");
             return myNodeList.Count;

@@ -10,7 +10,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
-<asp:Button ID="uxButton_Configuration" runat="server" Text="Configuration" />
+<asp:Button ID="uxButton_Configuration" runat="server" Text="Configuration" OnClick="uxImage_Configuration_Click" style="display:none" />
 <asp:Panel ID="uxPanel_MainContent" runat="server" />
 <asp:LinkButton ID="uxlbtn_Parameters" runat="server" OnClick="uxlbtn_Parameters_Click" Text="tn Parameters" />
 <asp:Panel ID="uxpn_ReportViewer" runat="server" />
@@ -24,9 +24,9 @@
 <asp:Button ID="uxbtn_ParametersCancel" runat="server" OnClick="uxbtn_ParametersCancel_Click" Text="Parameters Cancel" />
 <asp:Panel ID="uxpn_Reports" runat="server" />
 <asp:Label ID="uxLabel_Report" runat="server" />
-<telerik:RadComboBox ID="uxRadComboBox_Queries" runat="server" />
+<telerik:RadComboBox ID="uxRadComboBox_Queries" runat="server" Width="250px"><Items><telerik:RadComboBoxItem Text="" Selected="true"><ItemTemplate><telerik:RadTreeView ID="uxRadTreeView_Reports" runat="server" /></ItemTemplate></telerik:RadComboBoxItem></Items></telerik:RadComboBox>
 <asp:Label ID="uxLabel_Height" runat="server" />
-<asp:DropDownList ID="uxddl_NewComponentHeight" runat="server" />
+<asp:DropDownList ID="uxddl_NewComponentHeight" runat="server"><asp:ListItem Value="1" Selected="True">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabelWidth" runat="server" />
 <asp:DropDownList ID="uxDropDownList_Width" runat="server" />
 <asp:Label ID="uxLabelName" runat="server" />

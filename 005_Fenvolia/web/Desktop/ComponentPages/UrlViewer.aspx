@@ -14,7 +14,7 @@
 <asp:Panel ID="uxPanel_Content" runat="server" />
 <asp:Panel ID="uxPanelMessage" runat="server" />
 <asp:Label ID="uxLabel_Error" runat="server" />
-<div id="uxif_UrlViewer" runat="server"></div>
+<iframe id="uxif_UrlViewer" runat="server" frameborder="0" width="100%"></iframe>
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" />
