@@ -211,5 +211,16 @@ namespace Fenvolia.cSupport.Web.Tests
 			page.Run("box.checked = true; deleteSessions()");
 			Assert.Equal("s_btnPerformDelete", page.Run("clicked.join()").AsString());
 		}
+
+		/// <summary>The support rep picker's row makes that rep the change or problem settings' default assignee, shown by name, and closes.</summary>
+		[Fact]
+		public void SupportRepPickerSetsTheDefaultAssignee()
+		{
+			ClientScript page = Page(@"
+				var field = new El('b_uxHiddenField_DefaultAssignee'), label = new El('b_uxLabel_DefaultAssignee');
+				window.opener = { document: { querySelector: function (sel) { return sel.indexOf('Hidden') > 0 ? field : label; } } };");
+			page.Run("selectSupportRep('7', 'Pat Lee', 'Support', 'pat@example.com')");
+			Assert.Equal("7|Pat Lee|true", page.Run("field.value + '|' + label.innerText + '|' + closed").AsString());
+		}
 	}
 }

@@ -330,5 +330,25 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("<asp:ListItem Value=\"2\"", Element(report, "uxddl_NewComponentHeight"));
 			Assert.Equal(0, Fenvolia.Desktop.ComponentPages.RssViewer.uxgv_RssFeed_SelectCount("http://127.0.0.1:9/feed.xml"));
 		}
+
+		/// <summary>
+		/// An event log entry's Send Email asks for the addressee first: the entry's button opens the
+		/// prompt, whose OK fills the entry's To, From and Subject and posts its Send Email; the
+		/// message shows on several lines.
+		/// </summary>
+		[Fact]
+		public void EventLogEntrySendEmailAsksForTheAddressee()
+		{
+			string entry = Markup("Configuration/Options/dialogs/DatabaseEventLogMessage.aspx"), prompt = Markup("Configuration/Options/dialogs/SendEmailPrompt.aspx");
+			Assert.Equal("MultiLine", Attribute(Element(entry, "txtMessageBox"), "TextMode"));
+			Assert.Contains("openSendEmailPrompt()", Attribute(Element(entry, "btnSendEmail"), "onclick"));
+			Assert.Contains("SendEmailPrompt.aspx", entry);
+			Assert.Contains("id=\"txtTo\"", prompt);
+			foreach (string field in new[] { "txtEmailTo", "txtEmailFrom", "txtEmailSubject" })
+			{
+				Assert.Contains("getElementById('" + field + "')", prompt);
+			}
+			Assert.Contains("__doPostBack('btnSendEmail'", prompt);
+		}
 	}
 }

@@ -328,6 +328,14 @@
 	}
 	window.ReturnProblemToCategory = function (id) { toOpenerField('txtProblemIdFromCategory', id); window.close(); };
 	window.ReturnProblemToChange = function (id) { toOpenerField('uxHiddenField_NewRelatedProblemId', id); window.close(); };
+	// The support rep picker (SelectSupportRep.aspx) of the change and problem settings: the row's
+	// rep becomes the default assignee that the settings' save reads, and its name shows beside it.
+	window.selectSupportRep = function (id, name) {
+		var o = window.opener ? window.opener.document : null, field = o && o.querySelector('[id$="uxHiddenField_DefaultAssignee"]'), label = o && o.querySelector('[id$="uxLabel_DefaultAssignee"]');
+		if (field) { field.value = id; }
+		if (label) { label.innerText = name; }
+		window.close();
+	};
 	// The related-documents list's OK with the ticked rows ("12,15,40"), or a row of the incidents
 	// to relate one at a time: the opener's field of new related or associated items of that kind
 	// (the incident page's related incidents take them in its list).
