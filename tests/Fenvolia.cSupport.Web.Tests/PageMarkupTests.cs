@@ -350,5 +350,26 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 			Assert.Contains("__doPostBack('btnSendEmail'", prompt);
 		}
+
+		/// <summary>
+		/// The configuration dialogs' lists name a view of FenvoliaDataGridViews.xml (the support rep
+		/// picker, an asset type's custom fields, the assets to add to a group), which FenvoliaDataGrid
+		/// needs before it binds.
+		/// </summary>
+		[Fact]
+		public void ConfigurationDialogListsNameTheirViews()
+		{
+			string views = Markup("Common/data/FenvoliaDataGridViews.xml");
+			var keys = new[]
+			{
+				Attribute(Element(Markup("Configuration/Options/dialogs/SelectSupportRep.aspx"), "viwSupportReps"), "ViewKey"),
+				Attribute(Element(Markup("Configuration/Options/Resources/CustomFieldsIframe.aspx"), "viwCustomFields"), "ViewKey"),
+				Regex.Match(Code("cSupport/Web/UI/Configuration/Options/dialogs/SelectAsset.cs.cs"), "ViewKey = \"(\\w+)\"").Groups[1].Value,
+			};
+			foreach (string key in keys)
+			{
+				Assert.Contains("<view key=\"" + key + "\"", views);
+			}
+		}
 	}
 }

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Configuration.Options.Resources.CustomFieldsIframe" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -12,7 +13,9 @@
 <asp:Label ID="lblAdd" runat="server" />
 <a id="DeleteCustomFields" runat="server"></a>
 <iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaDataGrid ID="viwCustomFields" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
+<fw:FenvoliaDataGrid ID="viwCustomFields" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="CUSTOM_FIELDS" runat="server">
+<Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns>
+</fw:FenvoliaDataGrid>
 <input type="hidden" id="txtCustFieldCollID" runat="server" />
 <input type="button" id="btnPerformDelete" runat="server" OnServerClick="btnPerformDelete_ServerClick" value="Perform Delete" />
 </form>
