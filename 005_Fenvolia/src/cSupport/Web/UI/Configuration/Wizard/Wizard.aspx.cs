@@ -1691,9 +1691,13 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
         /// The group and support representative details views' data sources: the names of the
         /// parameters are the views' field names and the keys the Inserting and Updating handlers add.
         /// </summary>
+        /// <remarks>
+        /// With no row chosen (0) a blank group stands in, so the view, opened for an insert, has a
+        /// row to build its insert fields again from on the postback that posts them.
+        /// </remarks>
         public static Fenvolia.cSupport.Entities.Group SelectGroup(int identifier)
         {
-            return GroupService.Get(identifier, new GroupLoadSpan(true));
+            return identifier == 0 ? new Fenvolia.cSupport.Entities.Group() : GroupService.Get(identifier, new GroupLoadSpan(true));
         }
 
         public static void InsertGroup(string name, string description)
@@ -1725,6 +1729,10 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
 
         public static Fenvolia.cSupport.Entities.SupportRepresentative SelectSupportRepresentative(int identifier)
         {
+            if (identifier == 0)
+            {
+                return new Fenvolia.cSupport.Entities.SupportRepresentative();
+            }
             SupportRepresentativeLoadSpan loadSpan = new SupportRepresentativeLoadSpan(true);
             loadSpan.DefaultGroup.Load = true;
             return SupportRepresentativeService.Get(identifier, loadSpan);
