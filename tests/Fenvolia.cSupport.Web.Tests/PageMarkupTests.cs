@@ -133,6 +133,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/UserControls/Alerts/AlertViewer.ascx", "cSupport/Web/Desktop/UserControls/Alerts/AlertViewer.ascx.cs")]
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/KnowledgeSearch.aspx", "Desktop/ComponentPages/KnowledgeSearch.aspx.cs")]
+		[InlineData("Desktop/ComponentPages/Weather.aspx", "Desktop/ComponentPages/Weather.aspx.cs")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -508,6 +509,63 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				string name = parameter.Name;
 				Assert.True(keys.Split(',').Contains(name) || Regex.IsMatch(markup, "<asp:CheckBox [^>]*Checked='<%# Bind\\(\"" + name + "\"\\) %>'") || source.Contains("e.NewValues[\"" + name + "\"] = "), name);
+			}
+		}
+
+		/// <summary>
+		/// The dashboard's component pages hold what their code finds: the URL viewer's frame takes
+		/// the page's address, the report viewer's combo holds the report tree in its item and lists
+		/// the heights it selects, and a feed that cannot be read counts no rows, so the RSS dock shows
+		/// its error instead of failing.
+		/// </summary>
+		[Fact]
+		public void ComponentPagesHoldWhatTheirCodeFinds()
+		{
+			Assert.StartsWith("<iframe ", Element(Markup("Desktop/ComponentPages/UrlViewer.aspx"), "uxif_UrlViewer"));
+			string report = Markup("Desktop/ComponentPages/ReportViewer.aspx");
+			Assert.Matches("<ItemTemplate><telerik:RadTreeView ID=\"uxRadTreeView_Reports\"", Element(report, "uxRadComboBox_Queries"));
+			Assert.Contains("<asp:ListItem Value=\"2\"", Element(report, "uxddl_NewComponentHeight"));
+			Assert.Equal(0, Fenvolia.Desktop.ComponentPages.RssViewer.uxgv_RssFeed_SelectCount("http://127.0.0.1:9/feed.xml"));
+		}
+
+		/// <summary>
+		/// An event log entry's Send Email asks for the addressee first: the entry's button opens the
+		/// prompt, whose OK fills the entry's To, From and Subject and posts its Send Email; the
+		/// message shows on several lines.
+		/// </summary>
+		[Fact]
+		public void EventLogEntrySendEmailAsksForTheAddressee()
+		{
+			string entry = Markup("Configuration/Options/dialogs/DatabaseEventLogMessage.aspx"), prompt = Markup("Configuration/Options/dialogs/SendEmailPrompt.aspx");
+			Assert.Equal("MultiLine", Attribute(Element(entry, "txtMessageBox"), "TextMode"));
+			Assert.Contains("openSendEmailPrompt()", Attribute(Element(entry, "btnSendEmail"), "onclick"));
+			Assert.Contains("SendEmailPrompt.aspx", entry);
+			Assert.Contains("id=\"txtTo\"", prompt);
+			foreach (string field in new[] { "txtEmailTo", "txtEmailFrom", "txtEmailSubject" })
+			{
+				Assert.Contains("getElementById('" + field + "')", prompt);
+			}
+			Assert.Contains("__doPostBack('btnSendEmail'", prompt);
+		}
+
+		/// <summary>
+		/// The configuration dialogs' lists name a view of FenvoliaDataGridViews.xml (the support rep
+		/// picker, an asset type's custom fields, the assets to add to a group), which FenvoliaDataGrid
+		/// needs before it binds.
+		/// </summary>
+		[Fact]
+		public void ConfigurationDialogListsNameTheirViews()
+		{
+			string views = Markup("Common/data/FenvoliaDataGridViews.xml");
+			var keys = new[]
+			{
+				Attribute(Element(Markup("Configuration/Options/dialogs/SelectSupportRep.aspx"), "viwSupportReps"), "ViewKey"),
+				Attribute(Element(Markup("Configuration/Options/Resources/CustomFieldsIframe.aspx"), "viwCustomFields"), "ViewKey"),
+				Regex.Match(Code("cSupport/Web/UI/Configuration/Options/dialogs/SelectAsset.cs.cs"), "ViewKey = \"(\\w+)\"").Groups[1].Value,
+			};
+			foreach (string key in keys)
+			{
+				Assert.Contains("<view key=\"" + key + "\"", views);
 			}
 		}
 	}

@@ -4,13 +4,6 @@
 <html>
 <head runat="server">
 <title>Select Support Rep</title>
-<script type="text/javascript">
-// A rep (with the group he is in first) goes to the opener's setDefaultOwner, which fills its owner fields.
-function selectSupportRep(id, name, groupId, groupName) {
-	if (window.opener && window.opener.setDefaultOwner) { window.opener.setDefaultOwner(id, name, groupId, groupName); }
-	window.close();
-}
-</script>
 
 </head>
 <body>
