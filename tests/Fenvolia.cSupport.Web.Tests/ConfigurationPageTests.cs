@@ -213,6 +213,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxHiddenField_MadeUpId", "-1")]
 		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxHiddenField_EditId", "0")]
 		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxHiddenField_ChildrenCount", "0")]
+		[InlineData("Desktop/UserControls/Configuration/ToggleButton.ascx", "uxTextStyle", "0")]
 		public void ParsedFieldsStartAsNumbers(string page, string field, string value)
 		{
 			string tag = Element(Markup(page), field);
@@ -355,6 +356,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.Matches("Value=\"" + notificationEvent + "\"><Nodes><telerik:RadTreeNode Text=\"\\w+\" Value=\"" + AssetNotificationRecipient.Owner + "\"><NodeTemplate><telerik:RadComboBox ID=\"uxDropDownList_CustomNotifications\"[^\\n]*Value=\"" + AssetNotificationRecipient.Other + "\"><NodeTemplate>", tree);
 			}
+		}
+
+		/// <summary>
+		/// The end-user desktop designer: the component list offers each component type, whose value
+		/// Add Component parses to EudPortalComponentType, the work item list the incidents that the
+		/// code does not add, and the hidden panel a new dock starts in lies within the dock layout
+		/// whose registered docks the add and Submit save.
+		/// </summary>
+		[Fact]
+		public void DesktopDesignerAddsDocksTheLayoutRegisters()
+		{
+			string design = Markup("Desktop/UserControls/Configuration/CustomerManagement/EndUserDesktopDesign.ascx");
+			Assert.Equal(new[] { EudPortalComponentType.Headlines, EudPortalComponentType.Faqs, EudPortalComponentType.KnowledgeSearch, EudPortalComponentType.WorkItemViewer, EudPortalComponentType.URLViewer, EudPortalComponentType.Spacer }.Select(v => v.ToString()),
+				ItemValues(Element(design, "uxDropDownListHomePageComponents")));
+			Assert.Equal(new[] { WorkItemViewerQueryType.Incidents.ToString() }, ItemValues(Element(design, "uxDropDownListWorkItemType")));
+			Assert.Contains("ID=\"RadDockHiddenUpdatePanel\"", Element(design, "RadDockLayout1"));
 		}
 	}
 }

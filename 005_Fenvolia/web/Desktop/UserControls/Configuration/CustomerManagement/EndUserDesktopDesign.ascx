@@ -25,7 +25,7 @@
 <asp:Panel ID="uxPanelComponentDetails" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="uxDropDownListHomePageComponents" runat="server" OnSelectedIndexChanged="uxDropDownListHomePageComponents_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownListHomePageComponents" runat="server" OnSelectedIndexChanged="uxDropDownListHomePageComponents_SelectedIndexChanged"><asp:ListItem Value="1">Headlines</asp:ListItem><asp:ListItem Value="2">Faqs</asp:ListItem><asp:ListItem Value="4">Knowledge Search</asp:ListItem><asp:ListItem Value="8">Work Item Viewer</asp:ListItem><asp:ListItem Value="16">URL Viewer</asp:ListItem><asp:ListItem Value="32">Spacer</asp:ListItem></asp:DropDownList>
 <div id="uxDivNonSpacerFields" runat="server"></div>
 <asp:Label ID="uxLabelComponentTitle" runat="server" />
 <asp:TextBox ID="uxTextBoxComponentTitle" runat="server" />
@@ -48,7 +48,7 @@
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemUsefulnessVisible" runat="server" />
 <div id="uxDivWorkItemType" runat="server"></div>
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="3">Incidents</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="uxDropDownListComponentWidth" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:DropDownList>
 <asp:Button ID="uxButtonAddComponent" runat="server" Text="Add Component" OnClick="uxButtonAddComponent_OnClick" />
@@ -56,8 +56,7 @@
 <div id="uxDivTopLinks" runat="server"></div>
 <div id="navigation_left" runat="server"></div>
 <div id="main" runat="server"></div>
-<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout"><telerik:RadDockZone ID="RadDockZone1" runat="server" /></telerik:RadDockLayout>
-<asp:UpdatePanel ID="RadDockHiddenUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout"><telerik:RadDockZone ID="RadDockZone1" runat="server" /><asp:UpdatePanel ID="RadDockHiddenUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel></telerik:RadDockLayout>
 <asp:HiddenField ID="uxHiddenField_ReloadSettings" runat="server" />
 <uc:EUDNavigatorTreeView ID="uxEUDNavigatorNewStyle" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
