@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -362,7 +362,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// The end-user desktop designer: the component list offers each component type, whose value
 		/// Add Component parses to EudPortalComponentType, the work item list the incidents that the
 		/// code does not add, and the hidden panel a new dock starts in lies within the dock layout
-		/// whose registered docks the add and Submit save.
+		/// whose registered docks the add and Submit save; the navigator's tree panel, which the
+		/// navigator's code updates itself, updates on demand, and a new link finds its type (Custom)
+		/// and each target among their lists' values.
 		/// </summary>
 		[Fact]
 		public void DesktopDesignerAddsDocksTheLayoutRegisters()
@@ -372,6 +374,10 @@ namespace Fenvolia.cSupport.Web.Tests
 				ItemValues(Element(design, "uxDropDownListHomePageComponents")));
 			Assert.Equal(new[] { WorkItemViewerQueryType.Incidents.ToString() }, ItemValues(Element(design, "uxDropDownListWorkItemType")));
 			Assert.Contains("ID=\"RadDockHiddenUpdatePanel\"", Element(design, "RadDockLayout1"));
+			string navigator = Markup("Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx");
+			Assert.Equal("Conditional", Attribute(Element(navigator, "uxUpdatePanelNavigationTree"), "UpdateMode"));
+			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
+			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
 		}
 	}
 }

@@ -2,7 +2,7 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
-<asp:UpdatePanel ID="uxUpdatePanelNavigationTree" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelNavigationTree" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadContextMenu ID="uxAddItemMenu" runat="server" OnClientItemClicked="addNavigatorItem"><Items><telerik:RadMenuItem Text="Section" Value="Section" PostBack="false" /><telerik:RadMenuItem Text="Link" Value="Link" PostBack="false" /><telerik:RadMenuItem Text="Submenu" Value="SubMenu" PostBack="false" /><telerik:RadMenuItem Text="Separator" Value="Separator" PostBack="false" /></Items></telerik:RadContextMenu>
 <asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
@@ -23,7 +23,7 @@
 <asp:TextBox ID="NavigatorItemLabelTextBox" runat="server" />
 <div id="uxDivNavigatorItemType" runat="server"></div>
 <asp:Label ID="uxLabelType" runat="server" />
-<asp:DropDownList ID="NavigatorItemTypeDropDownList" runat="server" OnSelectedIndexChanged="NavigatorItemTypeDropDownList_SelectedIndexChanged" />
+<asp:DropDownList ID="NavigatorItemTypeDropDownList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="NavigatorItemTypeDropDownList_SelectedIndexChanged"><asp:ListItem Value="2">Custom</asp:ListItem><asp:ListItem Value="0">FAQs</asp:ListItem><asp:ListItem Value="1">Knowledge Base</asp:ListItem><asp:ListItem Value="3">Headlines</asp:ListItem><asp:ListItem Value="4">Submit Incident</asp:ListItem><asp:ListItem Value="5">View Incidents</asp:ListItem><asp:ListItem Value="11">Incident Template</asp:ListItem><asp:ListItem Value="12">Incident Hierarchy Template</asp:ListItem><asp:ListItem Value="27">Known Issues</asp:ListItem><asp:ListItem Value="6">Change Password</asp:ListItem><asp:ListItem Value="7">Find an Expert</asp:ListItem><asp:ListItem Value="8">Register</asp:ListItem><asp:ListItem Value="9">Login</asp:ListItem><asp:ListItem Value="10">Help</asp:ListItem><asp:ListItem Value="15">Sub Menu</asp:ListItem><asp:ListItem Value="13">Separator</asp:ListItem></asp:DropDownList>
 <div id="uxDivNavigatorItemIcon" runat="server"></div>
 <asp:Label ID="uxLabelIcon" runat="server" />
 <asp:Image ID="uxImageIcon" runat="server" />
@@ -60,7 +60,7 @@
 <asp:DropDownList ID="NavigatorItemServiceCatalogDropDownList" runat="server" />
 <div id="uxDivTarget" runat="server"></div>
 <asp:Label ID="uxLabelTarget" runat="server" />
-<asp:DropDownList ID="NavigatorItemTargetDropDownList" runat="server" />
+<asp:DropDownList ID="NavigatorItemTargetDropDownList" runat="server"><asp:ListItem Value="0">Content Section</asp:ListItem><asp:ListItem Value="1">New Window</asp:ListItem><asp:ListItem Value="2">Current Window</asp:ListItem></asp:DropDownList>
 <div id="uxDivFeedbackEnabled" runat="server"></div>
 <asp:Label ID="uxLabelFeedbackEnabled" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackEnabled" runat="server" />
