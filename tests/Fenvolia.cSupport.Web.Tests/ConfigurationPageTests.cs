@@ -364,7 +364,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// code does not add, and the hidden panel a new dock starts in lies within the dock layout
 		/// whose registered docks the add and Submit save; the navigator's tree panel, which the
 		/// navigator's code updates itself, updates on demand, and a new link finds its type (Custom)
-		/// and each target among their lists' values.
+		/// and each target among their lists' values; the navigation layout choice posts back for its
+		/// preview.
 		/// </summary>
 		[Fact]
 		public void DesktopDesignerAddsDocksTheLayoutRegisters()
@@ -374,6 +375,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				ItemValues(Element(design, "uxDropDownListHomePageComponents")));
 			Assert.Equal(new[] { WorkItemViewerQueryType.Incidents.ToString() }, ItemValues(Element(design, "uxDropDownListWorkItemType")));
 			Assert.Contains("ID=\"RadDockHiddenUpdatePanel\"", Element(design, "RadDockLayout1"));
+			Assert.Equal("true", Attribute(Element(design, "uxRadioButtonListNavigationLayout"), "AutoPostBack"));
 			string navigator = Markup("Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx");
 			Assert.Equal("Conditional", Attribute(Element(navigator, "uxUpdatePanelNavigationTree"), "UpdateMode"));
 			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));

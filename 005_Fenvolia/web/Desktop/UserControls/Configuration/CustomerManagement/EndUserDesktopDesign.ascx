@@ -17,7 +17,7 @@
 <asp:Label ID="lblHomePageContent" runat="server" />
 <asp:TextBox ID="txtHomePageContent" runat="server" />
 <asp:Label ID="uxLabelNavigationLayout" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonListNavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonListNavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonListNavigationLayout" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListNavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelEnableComponentReposition" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonEnableComponentReposition" runat="server" />
 <asp:LinkButton ID="uxLinkButtonAddComponent" runat="server" Text="Add Component" />
