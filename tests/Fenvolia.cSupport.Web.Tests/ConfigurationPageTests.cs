@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -234,6 +234,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "txtID", "0")]
 		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "uxHiddenField_CostCenterId", "0")]
 		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "uxHiddenField_RepBillToId", "0")]
+		[InlineData("Desktop/UserControls/Configuration/ToggleButton.ascx", "uxTextStyle", "0")]
 		public void ParsedFieldsStartAsNumbers(string page, string field, string value)
 		{
 			string tag = Element(Markup(page), field);
@@ -543,6 +544,30 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.Matches("Value=\"" + notificationEvent + "\"><Nodes><telerik:RadTreeNode Text=\"\\w+\" Value=\"" + AssetNotificationRecipient.Owner + "\"><NodeTemplate><telerik:RadComboBox ID=\"uxDropDownList_CustomNotifications\"[^\\n]*Value=\"" + AssetNotificationRecipient.Other + "\"><NodeTemplate>", tree);
 			}
+		}
+
+		/// <summary>
+		/// The end-user desktop designer: the component list offers each component type, whose value
+		/// Add Component parses to EudPortalComponentType, the work item list the incidents that the
+		/// code does not add, and the hidden panel a new dock starts in lies within the dock layout
+		/// whose registered docks the add and Submit save; the navigator's tree panel, which the
+		/// navigator's code updates itself, updates on demand, and a new link finds its type (Custom)
+		/// and each target among their lists' values; the navigation layout choice posts back for its
+		/// preview.
+		/// </summary>
+		[Fact]
+		public void DesktopDesignerAddsDocksTheLayoutRegisters()
+		{
+			string design = Markup("Desktop/UserControls/Configuration/CustomerManagement/EndUserDesktopDesign.ascx");
+			Assert.Equal(new[] { EudPortalComponentType.Headlines, EudPortalComponentType.Faqs, EudPortalComponentType.KnowledgeSearch, EudPortalComponentType.WorkItemViewer, EudPortalComponentType.URLViewer, EudPortalComponentType.Spacer }.Select(v => v.ToString()),
+				ItemValues(Element(design, "uxDropDownListHomePageComponents")));
+			Assert.Equal(new[] { WorkItemViewerQueryType.Incidents.ToString() }, ItemValues(Element(design, "uxDropDownListWorkItemType")));
+			Assert.Contains("ID=\"RadDockHiddenUpdatePanel\"", Element(design, "RadDockLayout1"));
+			Assert.Equal("true", Attribute(Element(design, "uxRadioButtonListNavigationLayout"), "AutoPostBack"));
+			string navigator = Markup("Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx");
+			Assert.Equal("Conditional", Attribute(Element(navigator, "uxUpdatePanelNavigationTree"), "UpdateMode"));
+			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
+			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
 		}
 	}
 }
