@@ -279,5 +279,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			page.Run("returnSchedule('2', '01/05/2027 09:00:00', '60', '60', '3', '', '3', '0', '2', '1', '1', '1', '2', '5', 'Scheduled')");
 			Assert.Equal("2|2|5|Scheduled:16:5", page.Run("['ScheduleType', 'ScheduleData1', 'LastStatus'].map(function (k) { return document.getElementById('uxHiddenField_' + k).value; }).join('|') + '|' + status").AsString());
 		}
+
+		/// <summary>The schedule of a scheduled incident opens in its dialog with every value the dialog reads back (its pattern's data too).</summary>
+		[Fact]
+		public void ScheduledIncidentOpensItsScheduleWithThePatternData()
+		{
+			ClientScript page = Page("['ScheduleType', 'ScheduleData1', 'ScheduleData2', 'ScheduleData3'].forEach(function (k, i) { add('uxHiddenField_' + k, { value: String(i + 1) }); });");
+			page.Run("scheduleTicket(7, true)");
+			Assert.Contains("IncidentId=7&ScheduleType=1&", page.Run("opened[0]").AsString());
+			Assert.Contains("&ScheduleData1=2&ScheduleData2=3&ScheduleData3=4&", page.Run("opened[0]").AsString());
+		}
 	}
 }

@@ -277,7 +277,7 @@
 		return open(root + page + '?ID=' + encodeURIComponent(itemId()), 650, 550);
 	};
 	// The incident's schedule: a scheduled incident's dialog starts from the schedule it has.
-	var scheduleFields = ['ScheduleType', 'StartDate', 'WarningInterval', 'GenerationInterval', 'EndAfter', 'EndDate', 'RecurrenceType', 'StatusIdentifier', 'CloseStatusIdentifier'];
+	var scheduleFields = ['ScheduleType', 'StartDate', 'WarningInterval', 'GenerationInterval', 'EndAfter', 'EndDate', 'RecurrenceType', 'ScheduleData1', 'ScheduleData2', 'ScheduleData3', 'StatusIdentifier', 'CloseStatusIdentifier'];
 	window.scheduleTicket = function (id, scheduled) {
 		var url = root + 'Incident/dialogs/ScheduleIncident.aspx?IncidentId=' + encodeURIComponent(id);
 		if (scheduled) { for (var i = 0; i < scheduleFields.length; i++) { url += '&' + scheduleFields[i] + '=' + encodeURIComponent(field('uxHiddenField_' + scheduleFields[i])); } }
