@@ -342,5 +342,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("9|Re: [Number]|Body|desk@example.com|cc@example.com||Closed|2|g-1|Admin|12/13/2026|true|false",
 				page.Run("var f = posted[0].fields; [f.txtIncidentID, f.txtSubject, f.txtMailBody, f.txtFrom, f.txtCC, f.txtBCC, f.txtTitle, f.txtPriority, f.templateGuid, f.txtModifiedBy, f.txtModifiedDate, f.txtIsChangePreview, f.txtIsProblemPreview].join('|')").AsString());
 		}
+
+		/// <summary>The schedule of a scheduled incident opens in its dialog with every value the dialog reads back (its pattern's data too).</summary>
+		[Fact]
+		public void ScheduledIncidentOpensItsScheduleWithThePatternData()
+		{
+			ClientScript page = Page("['ScheduleType', 'ScheduleData1', 'ScheduleData2', 'ScheduleData3'].forEach(function (k, i) { add('uxHiddenField_' + k, { value: String(i + 1) }); });");
+			page.Run("scheduleTicket(7, true)");
+			Assert.Contains("IncidentId=7&ScheduleType=1&", page.Run("opened[0]").AsString());
+			Assert.Contains("&ScheduleData1=2&ScheduleData2=3&ScheduleData3=4&", page.Run("opened[0]").AsString());
+		}
 	}
 }
