@@ -165,6 +165,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "lbGroupIn", "SelectionMode", "Multiple")]
 		[InlineData("Common/dialogs/MultipleServiceContractSelect.aspx", "uxServiceContractSelect", "MultipleSelect", "true")]
 		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxCustomerSelect_AddOTN", "MultipleSelect", "true")]
+		// Delete Product takes the lines ticked in the row selector.
+		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "uxGridView_Products", "AutoGenerateRowSelector", "true")]
 		// The searches keep their settings in the cookie named here.
 		[InlineData("Common/dialogs/SelectCustomer.aspx", "uxCustomerSelect", "SearchSettingsCookieName", "CustomerSearchSettings")]
 		[InlineData("Common/dialogs/SelectWorkItem.aspx", "uxWorkItemSelect", "SearchSettingsCookieName", "WorkItemSearchSettings")]

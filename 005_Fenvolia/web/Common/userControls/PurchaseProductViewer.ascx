@@ -5,7 +5,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_PurchaseProducts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddProduct" runat="server" OnClick="uxLinkButton_AddProduct_Click" Text="Add Product" />
 <asp:LinkButton ID="uxLinkButton_DeleteProduct" runat="server" OnClick="uxLinkButton_DeleteProduct_Click" Text="Delete Product" />
-<fw:FenvoliaGridView ID="uxGridView_Products" DataSourceID="uxObjectDataSource_Products" DataKeyNames="Identifier,VendorTypeAndIdentifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" runat="server" OnDataBound="uxGridView_Products_DataBound" OnRowDataBound="uxGridView_Products_RowDataBound" OnRowUpdating="uxGridView_Products_RowUpdating">
+<fw:FenvoliaGridView ID="uxGridView_Products" DataSourceID="uxObjectDataSource_Products" DataKeyNames="Identifier,VendorTypeAndIdentifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" runat="server" OnDataBound="uxGridView_Products_DataBound" OnRowDataBound="uxGridView_Products_RowDataBound" OnRowUpdating="uxGridView_Products_RowUpdating">
 <Columns>
 <asp:CommandField ShowEditButton="true" />
 <asp:TemplateField HeaderText="Create Asset"><ItemTemplate><%# Eval("CreateAssetRecordUponReceipt") %></ItemTemplate><EditItemTemplate><asp:CheckBox ID="uxCheckBox_CreateAssetEditItemTemplate" runat="server" Checked='<%# Bind("CreateAssetRecordUponReceipt") %>' /></EditItemTemplate></asp:TemplateField>
