@@ -360,7 +360,8 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// The end-user desktop designer: the component list offers each component type, whose value
-		/// Add Component parses to EudPortalComponentType, the work item list the incidents that the
+		/// Add Component parses to EudPortalComponentType, the work item lists (the designer's and
+		/// each component's, which loads the rest while it holds one item) the incidents that the
 		/// code does not add, and the hidden panel a new dock starts in lies within the dock layout
 		/// whose registered docks the add and Submit save; the navigator's tree panel, which the
 		/// navigator's code updates itself, updates on demand, and a new link finds its type (Custom)
@@ -374,6 +375,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new[] { EudPortalComponentType.Headlines, EudPortalComponentType.Faqs, EudPortalComponentType.KnowledgeSearch, EudPortalComponentType.WorkItemViewer, EudPortalComponentType.URLViewer, EudPortalComponentType.Spacer }.Select(v => v.ToString()),
 				ItemValues(Element(design, "uxDropDownListHomePageComponents")));
 			Assert.Equal(new[] { WorkItemViewerQueryType.Incidents.ToString() }, ItemValues(Element(design, "uxDropDownListWorkItemType")));
+			Assert.Equal(new[] { WorkItemViewerQueryType.Incidents.ToString() }, ItemValues(Element(Markup("Desktop/UserControls/Configuration/CustomerManagement/EudPortalComponentControl.ascx"), "uxDropDownListWorkItemType")));
 			Assert.Contains("ID=\"RadDockHiddenUpdatePanel\"", Element(design, "RadDockLayout1"));
 			Assert.Equal("true", Attribute(Element(design, "uxRadioButtonListNavigationLayout"), "AutoPostBack"));
 			string navigator = Markup("Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx");

@@ -22,6 +22,6 @@
 <asp:TextBox ID="uxTextBoxHomePageFaqsTopicsLabel" runat="server" />
 <div id="uxDivWorkItemType" runat="server"></div>
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="uxDropDownListWorkItemType" runat="server" />
+<asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="3">Incidents</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="uxDropDownListComponentWidth" runat="server" OnSelectedIndexChanged="uxDropDownListComponentWidth_SelectedIndexChanged" />
