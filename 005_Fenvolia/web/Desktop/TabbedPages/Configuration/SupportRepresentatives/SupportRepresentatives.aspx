@@ -54,14 +54,14 @@
 <cs:Section ID="skillsSection" runat="server" />
 <asp:ListBox ID="lbSkills" runat="server" />
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="SaveData" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="SaveData" />
 <div id="idDeleteButton" runat="server"></div>
-<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="btnApplyPermissions_OnClick" />
+<input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="btnApplyPermissions_OnClick" />
 <input type="hidden" id="temp" runat="server" />
 <asp:ListBox ID="lbGroupIn" runat="server" SelectionMode="Multiple" style="display:none" />
 <asp:TextBox ID="tbGroupPrimaryId" runat="server" style="display:none" />
 <input type="hidden" id="txtID" runat="server" />
-<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
+<input type="button" id="btnDelete" runat="server" value="Delete" CausesValidation="false" OnServerClick="btnDelete_OnClick" />
 <input type="hidden" id="txtGuid" runat="server" />
 <asp:TextBox ID="tbSkillsText" runat="server" />
 <asp:TextBox ID="tbSkillValues" runat="server" />
