@@ -388,6 +388,21 @@ namespace Fenvolia.cSupport.Web.Tests
 				"lists['" + all + "'].options.filter(function (o) { return o.selected; }).map(function (o) { return o.value; }).join()").ToString());
 		}
 
+		/// <summary>
+		/// On a page that holds a validator, Mono writes an input button's server click unencoded as a validating
+		/// postback whose double quotes end the onclick attribute: the buttons that validate nothing cause no validation.
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx")]
+		public void InputButtonsBesideAValidatorCauseNoValidation(string page)
+		{
+			string markup = Markup(page);
+			Assert.Matches("<asp:\\w+Validator ", markup);
+			List<string> buttons = Regex.Matches(markup, "<input [^>]*\\bOnServerClick=[^>]*>").Cast<Match>().Select(m => m.Value).ToList();
+			Assert.NotEmpty(buttons);
+			Assert.All(buttons, b => Assert.Equal("false", Attribute(b, "CausesValidation")));
+		}
+
 		/// <summary>The tabs the code hides or shows by position or finds by text, over their page views.</summary>
 		[Theory]
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "Format", 2, "uxPageViewFormat")]
