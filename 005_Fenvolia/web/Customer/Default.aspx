@@ -162,7 +162,7 @@
 <telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
 <asp:TextBox ID="txtComments" runat="server" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" CausesValidation="false" />
-<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" CausesValidation="false" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 <input type="hidden" id="txtIsCompanyDirty" runat="server" />
@@ -174,7 +174,7 @@
 <input type="hidden" id="originalSlaId" runat="server" />
 <input type="hidden" id="originalCompanyId" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" />
-<input type="button" id="btnRefreshGroups" runat="server" OnServerClick="btnRefreshGroups_ServerClick" value="Refresh Groups" />
+<input type="button" id="btnRefreshGroups" runat="server" OnServerClick="btnRefreshGroups_ServerClick" value="Refresh Groups" CausesValidation="false" />
 <asp:HiddenField ID="uxHiddenField_IsEudAccesRevokeOk" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />

@@ -29,7 +29,7 @@
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 <table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
-<input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
+<input type="button" id="btnOK" runat="server" value="OK" CausesValidation="false" OnServerClick="btnOK_Click" />
 <asp:PlaceHolder ID="uxPlaceHolder_SelectServiceCatalog" runat="server" />
 <uc:ServiceCatalogSelect ID="uxServiceCatalogSelect" runat="server" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
