@@ -390,15 +390,18 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// On a page that holds a validator, Mono writes an input button's server click unencoded as a validating
-		/// postback whose double quotes end the onclick attribute: the buttons that validate nothing cause no validation.
+		/// postback whose double quotes end the onclick attribute: the buttons that validate nothing cause no validation,
+		/// the page's own or those of a control that the page hosts (through its master page).
 		/// </summary>
 		[Theory]
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx")]
-		public void InputButtonsBesideAValidatorCauseNoValidation(string page)
+		[InlineData("Customer/Default.aspx")]
+		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx", "Common/userControls/SelectCustomerDialog.ascx")]
+		public void InputButtonsBesideAValidatorCauseNoValidation(string page, string hostedControl = null)
 		{
 			string markup = Markup(page);
 			Assert.Matches("<asp:\\w+Validator ", markup);
-			List<string> buttons = Regex.Matches(markup, "<input [^>]*\\bOnServerClick=[^>]*>").Cast<Match>().Select(m => m.Value).ToList();
+			List<string> buttons = Regex.Matches(hostedControl == null ? markup : Markup(hostedControl), "<input [^>]*\\bOnServerClick=[^>]*>").Cast<Match>().Select(m => m.Value).ToList();
 			Assert.NotEmpty(buttons);
 			Assert.All(buttons, b => Assert.Equal("false", Attribute(b, "CausesValidation")));
 		}
