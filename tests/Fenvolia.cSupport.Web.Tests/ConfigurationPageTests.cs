@@ -390,6 +390,24 @@ namespace Fenvolia.cSupport.Web.Tests
 				"lists['" + all + "'].options.filter(function (o) { return o.selected; }).map(function (o) { return o.value; }).join()").ToString());
 		}
 
+		/// <summary>
+		/// On a page that holds a validator, Mono writes an input button's server click unencoded as a validating
+		/// postback whose double quotes end the onclick attribute: the buttons that validate nothing cause no validation,
+		/// the page's own or those of a control that the page hosts (through its master page).
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx")]
+		[InlineData("Customer/Default.aspx")]
+		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx", "Common/userControls/SelectCustomerDialog.ascx")]
+		public void InputButtonsBesideAValidatorCauseNoValidation(string page, string hostedControl = null)
+		{
+			string markup = Markup(page);
+			Assert.Matches("<asp:\\w+Validator ", markup);
+			List<string> buttons = Regex.Matches(hostedControl == null ? markup : Markup(hostedControl), "<input [^>]*\\bOnServerClick=[^>]*>").Cast<Match>().Select(m => m.Value).ToList();
+			Assert.NotEmpty(buttons);
+			Assert.All(buttons, b => Assert.Equal("false", Attribute(b, "CausesValidation")));
+		}
+
 		/// <summary>The tabs the code hides or shows by position or finds by text, over their page views.</summary>
 		[Theory]
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "Format", 2, "uxPageViewFormat")]
