@@ -284,6 +284,9 @@ namespace Telerik.Web.UI
 
 		bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection postCollection)
 		{
+			// A clicked node is selected before the page loads, as Telerik's posted client state selects it.
+			RadTreeNode clicked = postCollection["__EVENTTARGET"] == UniqueID && (postCollection["__EVENTARGUMENT"] ?? "").StartsWith("Click:") ? (RadTreeNode)ItemList.ByPath(Nodes, postCollection["__EVENTARGUMENT"].Substring(6)) : null;
+			if (clicked != null) { if (!MultipleSelect) ClearSelectedNodes(); clicked.Selected = true; }
 			if (!CheckBoxes) return false;
 			var posted = new HashSet<string>((postCollection.GetValues(UniqueID + "$check") ?? new string[0]));
 			foreach (RadTreeNode n in GetAllNodes()) if (n.Checkable) n.Checked = posted.Contains(n.Path);
