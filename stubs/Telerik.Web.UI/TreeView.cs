@@ -38,6 +38,8 @@ namespace Telerik.Web.UI
 		public bool Checked { get { return Get("Checked", false); } set { Set("Checked", value); } }
 		public bool Expanded { get { return Get("Expanded", false); } set { Set("Expanded", value); } }
 		public bool PostBack { get { return Get("PostBack", true); } set { Set("PostBack", value); } }
+		/// <summary>Selecting a node of a tree without MultipleSelect unselects the tree's other nodes, as the control does.</summary>
+		public override bool Selected { get { return base.Selected; } set { if (value && TreeView != null && !TreeView.MultipleSelect) TreeView.ClearSelectedNodes(); base.Selected = value; } }
 		public TreeNodeExpandMode ExpandMode { get { return Get("ExpandMode", TreeNodeExpandMode.ClientSide); } set { Set("ExpandMode", value); } }
 
 		/// <summary>Content from the markup shown in the node, as Telerik's NodeTemplate (else the tree's): each node makes its own controls, which it finds by their IDs.</summary>
