@@ -192,6 +192,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions", "visible", "false")]
 		// The code selects several of its items; the picker of several contracts selects several rows.
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "lbGroupIn", "SelectionMode", "Multiple")]
+		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_FavoriteViews", "SelectionMode", "Multiple")]
 		[InlineData("Common/dialogs/MultipleServiceContractSelect.aspx", "uxServiceContractSelect", "MultipleSelect", "true")]
 		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxCustomerSelect_AddOTN", "MultipleSelect", "true")]
 		// Delete Product takes the lines ticked in the row selector.

@@ -81,7 +81,7 @@
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageView_Views" runat="server">
 <asp:Label ID="uxLabel_FavoriteViews" runat="server" />
-<asp:ListBox ID="uxListBox_FavoriteViews" runat="server" />
+<asp:ListBox ID="uxListBox_FavoriteViews" runat="server" SelectionMode="Multiple" />
 <asp:Label ID="uxLabel_KeyboardTip" runat="server" />
 <asp:Label ID="uxLabel_PageViewSize" runat="server" />
 <asp:TextBox ID="uxTextBox_PageViewSize" runat="server" />
