@@ -189,6 +189,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 
 			Assert.Contains("QE_INCIDENTS:1:::", entities);
 			Assert.Contains("QE_CUSTOMERS:2:PendingDeletion::", entities);
+			Assert.Contains("QE_KNOWLEDGE_ENTRIES:13::QE_KNOWLEDGE_ENTRY_GROUPS:", entities);
 			Assert.Contains(QueryBuilderService.GetCaptionsForView("QE_INCIDENTS").Rows.Cast<System.Data.DataRow>(), r => (string)r["Column"] == "CreatedDate" && r["FilterType"].ToString() == "2");
 			Assert.Contains(QueryBuilderService.GetColumnsForCustomViewBuilder("QE_INCIDENTS").Rows.Cast<System.Data.DataRow>(), r => (string)r["Column"] == "CreatedDate" && (string)r["DataType"] == "datetime");
 		}

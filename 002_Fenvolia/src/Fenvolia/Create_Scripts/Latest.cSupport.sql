@@ -4367,10 +4367,16 @@ EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'Q
 EXEC sp_addextendedproperty N'Caption', N'Location', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'Location'
 EXEC sp_addextendedproperty N'FilterType', N'0', N'SCHEMA', N'dbo', N'VIEW', N'QE_ASSETS', N'COLUMN', N'Location'
 GO
+-- The groups with access to each knowledge entry, through its category (one row with NULL when the category names none):
+-- the knowledge entries' RepGroupAccessTable, which the viewer joins on EntityId and filters by RepAccessGroupId.
+CREATE VIEW [dbo].[QE_KNOWLEDGE_ENTRY_GROUPS] AS SELECT K.[ID] AS [EntityId], G.[ID_GROUP_WITH_ACCESS] AS [RepAccessGroupId]
+ FROM [dbo].[KBASE] AS K LEFT OUTER JOIN [dbo].[CATEGORY_GROUPS_WITH_ACCESS] AS G ON G.[ID_CATEGORY] = K.[ID_CATEGORY]
+GO
 CREATE VIEW [dbo].[QE_KNOWLEDGE_ENTRIES] AS SELECT K.[ID], K.[NUMBER] AS [Number], K.[PROBLEM] AS [Problem], K.[DT_CREATED] AS [CreatedDate], K.[ID_AUTHOR] AS [AuthorID] FROM [dbo].[KBASE] AS K
 GO
 EXEC sp_addextendedproperty N'EntityName', N'Knowledge Entries', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
 EXEC sp_addextendedproperty N'Module', N'13', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
+EXEC sp_addextendedproperty N'RepGroupAccessTable', N'QE_KNOWLEDGE_ENTRY_GROUPS', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
 EXEC sp_addextendedproperty N'RequiredFields', N'ID,AuthorID', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
 EXEC sp_addextendedproperty N'StaticQuickSearchFields', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES'
 EXEC sp_addextendedproperty N'Caption', N'Number', N'SCHEMA', N'dbo', N'VIEW', N'QE_KNOWLEDGE_ENTRIES', N'COLUMN', N'Number'
