@@ -571,5 +571,21 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.Contains("<view key=\"" + key + "\"", views);
 			}
 		}
+
+		/// <summary>
+		/// The chart designer shares a chart with teams: Manage Availability shows the restrictions (the
+		/// grid bound to the data source that its Selecting handler fills) with Add Restriction and Finish,
+		/// and Add Restriction the group or rep picker in the panel its choice shows.
+		/// </summary>
+		[Fact]
+		public void ChartDesignerAvailabilityHoldsTheRestrictionsAndPickers()
+		{
+			string markup = Markup("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx"), restrictions = Element(markup, "uxPanel_Availability");
+			Assert.Equal("uxObjectDataSource_Restrictions", Attribute(Element(restrictions, "uxGridView_Restrictions"), "DataSourceID"));
+			Assert.Contains("ID=\"uxLinkButton_AddRestriction\"", restrictions);
+			Assert.Contains("ID=\"uxButton_Finish\"", restrictions);
+			Assert.Contains("ID=\"uxGroupSelect\"", Element(markup, "uxPanel_Groups"));
+			Assert.Contains("ID=\"uxRepSelect\"", Element(markup, "uxPanel_Reps"));
+		}
 	}
 }
