@@ -18,6 +18,19 @@ namespace Telerik.Web.UI
 		public RadComboBoxItem(string text) { Text = text; }
 		public RadComboBoxItem(string text, string value) { Text = text; Value = value; }
 		public RadComboBox ComboBoxParent { get { return Owner as RadComboBox; } }
+
+		protected override void CreateChildControls()
+		{
+			base.CreateChildControls();
+			if (ItemTemplate == null && ComboBoxParent != null && ComboBoxParent.ItemTemplate != null) ComboBoxParent.ItemTemplate.InstantiateIn(this);
+		}
+
+		/// <summary>The template's controls are made before the item binds, so that its DataBind binds them.</summary>
+		protected override void OnDataBinding(EventArgs e)
+		{
+			EnsureChildControls();
+			base.OnDataBinding(e);
+		}
 	}
 
 	public class RadComboBoxItemCollection : ItemList<RadComboBoxItem>
@@ -90,6 +103,10 @@ namespace Telerik.Web.UI
 
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public RadComboBoxItemCollection Items { get { return items ?? (items = new RadComboBoxItemCollection(this)); } }
+
+		/// <summary>Content from the markup shown in each item that has no ItemTemplate of its own, items made in code included (Telerik's ItemTemplate); a click on it chooses the item.</summary>
+		[PersistenceMode(PersistenceMode.InnerProperty), TemplateContainer(typeof(RadComboBoxItem))]
+		public ITemplate ItemTemplate { get; set; }
 
 		private T Prop<T>(string key, T fallback) { object v = ViewState[key]; return v == null ? fallback : (T)v; }
 		public bool AutoPostBack { get { return Prop("AutoPostBack", false); } set { ViewState["AutoPostBack"] = value; } }
@@ -302,7 +319,20 @@ namespace Telerik.Web.UI
 			{
 				w.AddAttribute(HtmlTextWriterAttribute.Id, id + "_DropDown");
 				w.RenderBeginTag(HtmlTextWriterTag.Div);
-				foreach (RadComboBoxItem i in Items.Where(x => x.Visible)) { if (i.HasContent) i.RenderContent(w); else ItemList.RenderLink(w, i, null); }
+				foreach (RadComboBoxItem i in Items.Where(x => x.Visible))
+				{
+					if (!i.HasContent) ItemList.RenderLink(w, i, null);
+					else if (ItemTemplate == null || i.ItemTemplate != null) i.RenderContent(w);
+					else
+					{
+						// An item made from the combo box's template: a click on it chooses it.
+						w.AddAttribute(HtmlTextWriterAttribute.Onclick, "document.getElementById('" + id + "_value').value='" + ClientScript.Js(i.Value) + "';document.getElementById('" + id + "_Input').value='" + ClientScript.Js(i.Text) + "';"
+							+ (AutoPostBack ? Page.ClientScript.GetPostBackEventReference(this, "") : ""));
+						w.RenderBeginTag(HtmlTextWriterTag.Div);
+						i.RenderContent(w);
+						w.RenderEndTag();
+					}
+				}
 				w.RenderEndTag();
 			}
 		}

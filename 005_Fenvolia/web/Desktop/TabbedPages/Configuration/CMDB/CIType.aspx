@@ -33,7 +33,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Image" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_DefaultImage" runat="server" />
 <asp:Image ID="uxImageIcon" runat="server" />
-<telerik:RadComboBox ID="uxRadComboBox_Icon" runat="server" />
+<telerik:RadComboBox ID="uxRadComboBox_Icon" runat="server"><ItemTemplate><%# HttpUtility.HtmlEncode(Container.Text) %> <asp:ImageButton ID="uxImageButton_DeleteImage" runat="server" AlternateText="Delete" CommandArgument='<%# Container.Value %>' OnCommand="uxImageButton_DeleteImage_OnCommand" style='<%# "display:" + Container.Attributes["DisplayValue"] %>' /></ItemTemplate></telerik:RadComboBox>
 <asp:LinkButton ID="uxLinkButton_AddIcon" runat="server" Text="Add Icon" />
 <asp:Panel ID="uxPanel_OptionalFields" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_OptionalFields" runat="server"><asp:ListItem Value="1" Text="Critical Hours of Operation" /><asp:ListItem Value="2" Text="Primary Owner" /><asp:ListItem Value="4" Text="Location" /><asp:ListItem Value="8" Text="Warranty" /><asp:ListItem Value="16" Text="Maintenance" /><asp:ListItem Value="32" Text="Vendor" /><asp:ListItem Value="64" Text="Status" /><asp:ListItem Value="128" Text="Comments" /><asp:ListItem Value="256" Text="Lease" /></asp:CheckBoxList>
@@ -110,7 +110,7 @@
 <Columns>
 <asp:BoundField DataField="Label" HeaderText="Relationship" SortExpression="Label" />
 <asp:BoundField DataField="OppositeLabel" HeaderText="Opposite Relationship" SortExpression="OppositeLabel" />
-<asp:BoundField DataField="Position" HeaderText="Position" SortExpression="Position" />
+<asp:TemplateField HeaderText="Position" SortExpression="Position"><ItemTemplate><asp:DropDownList ID="uxDropDownList_Position" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Position_SelectedIndexChanged" DataSource='<%# System.Linq.Enumerable.Range(1, ((ICollection)uxObjectDataSource_Relationships.Select()).Count) %>' SelectedValue='<%# Eval("Position") %>' /></ItemTemplate></asp:TemplateField>
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Relationships" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_Relationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
@@ -120,7 +120,7 @@
 <fw:FenvoliaGridView ID="uxGridView_Statuses" DataSourceID="uxObjectDataSource_Statuses" runat="server" DataKeyNames="Identifier,Position" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:BoundField DataField="Label" HeaderText="Status" SortExpression="Label" />
-<asp:BoundField DataField="Position" HeaderText="Position" SortExpression="Position" />
+<asp:TemplateField HeaderText="Position" SortExpression="Position"><ItemTemplate><asp:DropDownList ID="uxDropDownList_StatusPosition" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_StatusPosition_SelectedIndexChanged" DataSource='<%# System.Linq.Enumerable.Range(1, ((ICollection)uxObjectDataSource_Statuses.Select()).Count) %>' SelectedValue='<%# Eval("Position") %>' /></ItemTemplate></asp:TemplateField>
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Statuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_Statuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Statuses_Selecting" />
