@@ -169,6 +169,11 @@ namespace Telerik.Web.UI
 		public RadComboBoxItem FindItemByValue(string value) { return Items.FindItemByValue(value); }
 		public RadComboBoxItem FindItemByText(string text) { return Items.FindItemByText(text); }
 
+		/// <summary>Items are named by their place, "i0", "i1", as Telerik names them, so that a control of an item's template is found again on postback.</summary>
+		protected override void AddedControl(Control control, int index) { base.AddedControl(control, index); NameItems(); }
+		protected override void RemovedControl(Control control) { base.RemovedControl(control); NameItems(); }
+		private void NameItems() { for (int i = 0; i < Items.Count; i++) Items[i].ID = "i" + i; }
+
 		protected override void PerformDataBinding(IEnumerable data)
 		{
 			base.PerformDataBinding(data);

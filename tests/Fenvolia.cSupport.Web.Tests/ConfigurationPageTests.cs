@@ -589,5 +589,41 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
 			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
 		}
+
+		/// <summary>
+		/// The configuration-item type's relationship and status grids: the Position column is a drop-down
+		/// of the positions 1 to the grid's row count (its own data source's), the row's position chosen, that
+		/// posts back to the handler moving the row from the position it keeps as a data key.
+		/// </summary>
+		[Theory]
+		[InlineData("uxGridView_Relationships", "uxDropDownList_Position")]
+		[InlineData("uxGridView_Statuses", "uxDropDownList_StatusPosition")]
+		public void ConfigurationItemTypePositionListsMoveTheirRow(string grid, string list)
+		{
+			string markup = Element(Markup("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx"), grid);
+			Assert.Contains("Position", Attribute(markup, "DataKeyNames").Split(','));
+			string position = Regex.Match(markup, "<asp:TemplateField HeaderText=\"Position\"[\\s\\S]*?</asp:TemplateField>").Value;
+			string tag = Regex.Match(position, "<asp:DropDownList ID=\"" + list + "\"[^\\n]*?/>").Value;
+			Assert.Equal("true", Attribute(tag, "AutoPostBack"));
+			Assert.Equal(list + "_SelectedIndexChanged", Attribute(tag, "OnSelectedIndexChanged"));
+			Assert.Contains("Enumerable.Range(1, ((ICollection)" + Attribute(markup, "DataSourceID") + ".Select()).Count)", tag);
+			Assert.Contains("SelectedValue='<%# Eval(\"Position\") %>'", tag);
+		}
+
+		/// <summary>
+		/// The configuration-item type's icon picker: each image item made in code carries, from the picker's
+		/// item template, a delete button whose command argument is the item's value (the image's identifier)
+		/// and that shows as the item's DisplayValue says (hidden for the default images).
+		/// </summary>
+		[Fact]
+		public void ConfigurationItemTypeIconsCarryTheirDeleteButton()
+		{
+			string picker = Element(Markup("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx"), "uxRadComboBox_Icon");
+			string button = Regex.Match(picker, "<ItemTemplate>.*(<asp:ImageButton ID=\"uxImageButton_DeleteImage\".*?/>).*</ItemTemplate>").Groups[1].Value;
+			Assert.NotNull(typeof(RadComboBox).GetProperty("ItemTemplate"));
+			Assert.Contains("OnCommand=\"uxImageButton_DeleteImage_OnCommand\"", button);
+			Assert.Contains("CommandArgument='<%# Container.Value %>'", button);
+			Assert.Contains("Container.Attributes[\"DisplayValue\"]", button);
+		}
 	}
 }
