@@ -97,6 +97,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/UserControls/Configuration/CustomerManagement/ManageEudCustomFieldAccess.ascx",
 				"Desktop/UserControls/Configuration/CustomerManagement/EndUserDesktopDesign.ascx",
 				"Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx",
+				"Desktop/TabbedPages/Configuration/Administration/EventLogPage.aspx",
 			}.Select(p => new object[] { p });
 		}
 
@@ -118,6 +119,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				string dataSource = Element(markup, found.Groups[1].Value);
 				var supplied = new HashSet<string>(Regex.Matches(dataSource, "Parameter Name=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value)) { "sortExpression", "maximumRows", "startRowIndex" };
+				supplied.Add(Attribute(dataSource, "SortParameterName"));
 				string selecting = Attribute(dataSource, "OnSelecting");
 				if (selecting != null)
 				{
@@ -346,6 +348,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "btnSave", "btnSave_Click")]
 		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "uxButton_Delete", "btnDelete_Click")]
 		[InlineData("Common/userControls/CustomStatuses.ascx", "uxLinkButton_IncidentDelete", "uxLinkButton_IncidentDeleteStatus_Click")]
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CompanyRelationshipLabels.aspx", "uxLinkButton_DeleteLabel", "uxLinkButton_Delete_Click")]
 		public void ButtonsRunTheirSaveOrDelete(string page, string button, string handler)
 		{
 			string tag = Element(Markup(page), button);
@@ -588,6 +591,67 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("Conditional", Attribute(Element(navigator, "uxUpdatePanelNavigationTree"), "UpdateMode"));
 			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
 			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
+		}
+
+		/// <summary>
+		/// A change template's or workflow step's mapping list and category picker post back from a new
+		/// one too: the route method that every postback parses starts at Default (-1), a mapping's link
+		/// hands its row's Identifier to uxGridView_Mapping_Command and the picker's choice reaches
+		/// CategorySelection_ValueChanged.
+		/// </summary>
+		[Theory]
+		[InlineData("ChangeTemplates.aspx")]
+		[InlineData("EditWorkflowItem.aspx")]
+		public void ChangeTemplateMappingAndCategoryPostBackFromANewOne(string page)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/ChangeManagement/" + page);
+			Assert.Contains("<asp:ListItem Value=\"-1\" Selected=\"True\">", Element(markup, "rbRouteMethod"));
+			string select = Regex.Match(Element(markup, "uxGridView_Mappings"), "<asp:LinkButton ID=\"uxLinkButton_SelectMapping\".*?/>").Value;
+			Assert.Contains(" OnCommand=\"uxGridView_Mapping_Command\"", select);
+			Assert.Contains(" CommandArgument='<%# Eval(\"Identifier\") %>'", select);
+			Assert.Equal("CategorySelection_ValueChanged", Attribute(Element(markup, "uxCategorySelect"), "OnCategorySelectionChanged"));
+		}
+
+		/// <summary>
+		/// The relationship labels are edited in their row: its Edit link opens the Label and Position
+		/// boxes whose new values the RowUpdating handler saves under the row's Identifier, and the data
+		/// source's Selected handler adds the new label's row.
+		/// </summary>
+		[Fact]
+		public void RelationshipLabelsAreEditedInTheirRow()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/CustomerManagement/CompanyRelationshipLabels.aspx");
+			string grid = Element(markup, "uxGridView_Labels");
+			Assert.Equal("uxGridView_RelationshipLabels_RowUpdating", Attribute(grid, "OnRowUpdating"));
+			Assert.Equal("Identifier", Attribute(grid, "DataKeyNames"));
+			Assert.Equal(new[] { "Label", "Position" }, Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Contains("<asp:CommandField ShowEditButton=\"true\"", grid);
+			Assert.Equal("uxObjectDataSource_Labels_Selected", Attribute(Element(markup, "uxObjectDataSource_RelationshipLabels"), "OnSelected"));
+		}
+
+		/// <summary>
+		/// The theme builder's preview follows each edit: every colour picker the page holds and the box
+		/// beside it post their change to ColorChanged, the header height and navigation width to ValueChanged.
+		/// </summary>
+		[Fact]
+		public void ThemeBuilderEditsPostBackToThePreview()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/CustomerManagement/EudThemeBuilder.aspx");
+			var pickers = typeof(Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.EudThemeBuilder).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.FieldType == typeof(RadColorPicker)).ToList();
+			Assert.Equal(12, pickers.Count);
+			foreach (string colour in pickers.Select(f => f.Name.Substring("uxRadColorPicker_".Length)))
+			{
+				foreach (string tag in new[] { Element(markup, "uxRadColorPicker_" + colour), Element(markup, "uxTextBox_" + colour) })
+				{
+					Assert.Equal("true", Attribute(tag, "AutoPostBack"));
+					Assert.Equal("ColorChanged", Attribute(tag, "OnColorChanged") ?? Attribute(tag, "OnTextChanged"));
+				}
+			}
+			foreach (string box in new[] { "uxTextBox_HeaderHeight", "uxTextBox_NavigationWidth" })
+			{
+				Assert.Equal("true", Attribute(Element(markup, box), "AutoPostBack"));
+				Assert.Equal("ValueChanged", Attribute(Element(markup, box), "OnTextChanged"));
+			}
 		}
 	}
 }
