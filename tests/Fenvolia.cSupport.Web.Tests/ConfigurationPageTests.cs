@@ -689,5 +689,20 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.Equal("ValueChanged", Attribute(Element(markup, box), "OnTextChanged"));
 			}
 		}
+
+		/// <summary>
+		/// The theme builder publishes a saved theme through the client endpoint FileUploadServiceEndPoint:
+		/// web.config holds it for the upload contract, named so that Type.GetType finds the contract (Mono's
+		/// WCF otherwise scans every loaded assembly and fails on the business layer's workflow types).
+		/// </summary>
+		[Fact]
+		public void ThemeBuilderFindsTheUploadServiceEndpoint()
+		{
+			XElement config = XElement.Load(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "web.config"));
+			XElement endpoint = config.Elements("system.serviceModel").Elements("client").Elements("endpoint").Single(e => (string)e.Attribute("name") == "FileUploadServiceEndPoint");
+			var contract = typeof(Fenvolia.cSupport.Web.FileUploadService.IFileUploadService).GetCustomAttribute<System.ServiceModel.ServiceContractAttribute>();
+			Assert.Equal(contract.ConfigurationName, (string)endpoint.Attribute("contract"));
+			Assert.Equal(typeof(Fenvolia.cSupport.Web.FileUploadService.IFileUploadService), Type.GetType(contract.ConfigurationName));
+		}
 	}
 }

@@ -4,7 +4,9 @@ namespace Fenvolia.cSupport.Web.FileUploadService {
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://vendor.example/", ConfigurationName="FileUploadService.IFileUploadService")]
+    // The configuration name is the contract's assembly-qualified type name, which web.config's client endpoint
+    // names: Mono's WCF finds the contract from it with Type.GetType instead of scanning every loaded assembly.
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://vendor.example/", ConfigurationName="Fenvolia.cSupport.Web.FileUploadService.IFileUploadService, Fenvolia.cSupport.Web")]
     public partial interface IFileUploadService {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://vendor.example/IFileUploadService/UploadFile", ReplyAction="http://vendor.example/IFileUploadService/UploadFileResponse")]
