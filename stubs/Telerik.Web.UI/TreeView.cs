@@ -53,6 +53,8 @@ namespace Telerik.Web.UI
 			if (template != null) template.InstantiateIn(this);
 		}
 
+		internal void BindTemplate() { EnsureChildControls(); foreach (Control c in Controls) if (!(c is ControlItem)) c.DataBind(); }
+
 		public RadTreeNode ParentNode { get { return Owner as RadTreeNode; } }
 		public RadTreeView TreeView { get { return RootControl as RadTreeView; } }
 		public int Level { get { return ParentNode == null ? 0 : ParentNode.Level + 1; } }
@@ -205,7 +207,8 @@ namespace Telerik.Web.UI
 		protected override void PerformDataBinding(IEnumerable data)
 		{
 			base.PerformDataBinding(data);
-			if (data == null) return;
+			// With no data the tree's own nodes stay, and DataBind binds what their templates hold (as Telerik binds static nodes' templates).
+			if (data == null) { foreach (RadTreeNode n in GetAllNodes()) n.BindTemplate(); return; }
 			Nodes.Clear();
 			var byId = new Dictionary<string, RadTreeNode>();
 			var pending = new List<KeyValuePair<RadTreeNode, string>>();
