@@ -12,6 +12,13 @@ function openCustomField(id) {
 	var incident = /[?&]IsForIncident=/i.test(window.location.search);
 	cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/EditCustomField.aspx?COLLECTION_ID=' + encodeURIComponent(document.getElementById('txtCustFieldCollID').value) + (incident ? '&IsForIncident=true' : '') + (id ? '&ID=' + encodeURIComponent(id) : ''), 600, 550, null);
 }
+// The dialog saved a field in the collection given (made for the first field of a list that had none): the list
+// shows it, and the page around the list keeps it for its save (its txtCustFieldCollID).
+function showCustomFieldCollection(id) {
+	var fields = parent != window ? parent.document.getElementsByTagName('input') : [];
+	for (var i = 0; i < fields.length; i++) { if (/txtCustFieldCollID$/.test(fields[i].id)) { fields[i].value = id; } }
+	window.location.href = window.location.pathname + window.location.search.replace(/([?&]ID=)\d*/i, '$1' + id);
+}
 </script>
 
 </head>

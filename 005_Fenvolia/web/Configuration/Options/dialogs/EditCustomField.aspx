@@ -51,6 +51,10 @@ function customFieldOptionsChanged() {
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCustFieldCollID" runat="server" />
 <script type="text/javascript">if (document.getElementById('ddlDefaultValue').options.length == 0) { customFieldOptionsChanged(); }</script>
+<script type="text/javascript">
+// A collection's list (CustomFieldsIframe) that opened the dialog shows the collection the field was saved in.
+function finishOK() { if (window.opener && window.opener.showCustomFieldCollection) { window.opener.showCustomFieldCollection(document.getElementById('txtCustFieldCollID').value); window.close(); } else { cSupport.ViewAction.complete(); } }
+</script>
 </form>
 </body>
 </html>

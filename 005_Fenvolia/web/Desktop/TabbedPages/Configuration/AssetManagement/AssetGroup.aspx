@@ -26,6 +26,10 @@
 <uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" MultipleSelect="true" />
 <asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<script type="text/javascript">
+// The assets chosen in Add Assets' dialog (their identifiers, comma-separated) join the group's list: New Assets posts them.
+function handleAssetSelection(ids) { document.querySelector('[id$="txtNewAssets"]').value = ids; document.querySelector('[id$="btnNewAssets"]').click(); }
+</script>
 <input type="hidden" id="txtNewAssets" runat="server" />
 <input type="button" id="btnNewAssets" runat="server" value="New Assets" OnServerClick="btnNewAssets_OnServerClick" />
 <input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" />

@@ -35,7 +35,7 @@
 <asp:CheckBox ID="cbPurchaseDate" runat="server" Text="Purchase Date" />
 <asp:CheckBox ID="cbComments" runat="server" Text="Comments" />
 <asp:Label ID="Label2" runat="server" />
-<iframe id="ifraAssetTypes" runat="server" frameborder="0"></iframe>
+<iframe id="ifraAssetTypes" runat="server" frameborder="0" src="../../../../Configuration/options/resources/CustomFieldsIframe.aspx?ID=0"></iframe>
 <asp:Label ID="lblTrackMaintInfo" runat="server" />
 <asp:RadioButtonList ID="rbTrackMaintInfo" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblMaintWhoToNotify" runat="server" />
