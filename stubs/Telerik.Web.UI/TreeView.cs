@@ -181,6 +181,10 @@ namespace Telerik.Web.UI
 		public string DataFieldParentID { get { return Prop("DataFieldParentID", ""); } set { ViewState["DataFieldParentID"] = value; } }
 		public string OnClientNodeClicking { get { return Prop("OnClientNodeClicking", ""); } set { ViewState["OnClientNodeClicking"] = value; } }
 		public string OnClientNodeClicked { get { return Prop("OnClientNodeClicked", ""); } set { ViewState["OnClientNodeClicked"] = value; } }
+		/// <summary>Client handler of a drop before it posts (args: source and destination nodes, drop position, cancel); the nodes it moves between trackChanges and commitChanges are moved here before the page loads, as Telerik's client state moves them.</summary>
+		public string OnClientNodeDropping { get { return Prop("OnClientNodeDropping", ""); } set { ViewState["OnClientNodeDropping"] = value; } }
+		private readonly Dictionary<string, RadTreeNode> moved = new Dictionary<string, RadTreeNode>();
+		private RadTreeNode ByPath(string path) { RadTreeNode n; return moved.TryGetValue(path, out n) ? n : (RadTreeNode)ItemList.ByPath(Nodes, path); }
 
 		public event RadTreeViewEventHandler NodeClick;
 		public event RadTreeViewEventHandler NodeExpand;
@@ -292,6 +296,16 @@ namespace Telerik.Web.UI
 			// A clicked node is selected before the page loads, as Telerik's posted client state selects it.
 			RadTreeNode clicked = postCollection["__EVENTTARGET"] == UniqueID && (postCollection["__EVENTARGUMENT"] ?? "").StartsWith("Click:") ? (RadTreeNode)ItemList.ByPath(Nodes, postCollection["__EVENTARGUMENT"].Substring(6)) : null;
 			if (clicked != null) { if (!MultipleSelect) ClearSelectedNodes(); clicked.Selected = true; }
+			// Moves made by the client ("source>destination", added last under it), found by the paths they had when posted.
+			foreach (string move in (postCollection[UniqueID + "$moves"] ?? "").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] m = move.Split('>');
+				RadTreeNode source = ByPath(m[0]), dest = ByPath(m[1]);
+				if (source == null || dest == null || source == dest || source.IsAncestorOf(dest)) continue;
+				moved[m[0]] = source; moved[m[1]] = dest;
+				source.Remove();
+				dest.Nodes.Add(source);
+			}
 			if (!CheckBoxes) return false;
 			var posted = new HashSet<string>((postCollection.GetValues(UniqueID + "$check") ?? new string[0]));
 			foreach (RadTreeNode n in GetAllNodes()) if (n.Checkable) n.Checked = posted.Contains(n.Path);
@@ -304,7 +318,7 @@ namespace Telerik.Web.UI
 		void IPostBackEventHandler.RaisePostBackEvent(string eventArgument)
 		{
 			string[] a = eventArgument.Split(new[] { ':' }, 3);
-			RadTreeNode node = (RadTreeNode)ItemList.ByPath(Nodes, a[1]);
+			RadTreeNode node = ByPath(a[1]);
 			if (node == null) return;
 			switch (a[0])
 			{
@@ -329,7 +343,7 @@ namespace Telerik.Web.UI
 					var args = new RadTreeNodeDragDropEventArgs
 					{
 						SourceDragNode = node,
-						DestDragNode = (RadTreeNode)ItemList.ByPath(Nodes, d[0]),
+						DestDragNode = ByPath(d[0]),
 						DropPosition = (RadTreeViewDropPosition)Enum.Parse(typeof(RadTreeViewDropPosition), d.Length > 1 ? d[1] : "Over"),
 					};
 					args.DraggedNodes = node.Selected ? SelectedNodes : new List<RadTreeNode> { node };
@@ -350,6 +364,18 @@ namespace Telerik.Web.UI
 		protected override void RenderContents(HtmlTextWriter w)
 		{
 			RenderNodes(w, Nodes, true);
+			if (EnableDragAndDrop && OnClientNodeDropping.Length > 0)
+			{
+				w.Write("<input type=\"hidden\" name=\"" + UniqueID + "$moves\" />");
+				Page.ClientScript.RegisterClientScriptBlock(typeof(RadTreeView), "nodeDropping",
+					"function radTreeDropping(tree,handler,source,dest){var moves=[];" +
+					"var view={get_value:function(){},trackChanges:function(){moves=[]},commitChanges:function(){tree.querySelector('input[name$=\"$moves\"]').value=moves.join('|')}};" +
+					"function node(p){var li=tree.querySelector('li[data-path=\"'+p+'\"]');return {get_value:function(){return li.getAttribute('data-value')}," +
+					"get_parent:function(){var i=p.lastIndexOf('_');return i<0?view:node(p.substring(0,i))},get_treeView:function(){return view}," +
+					"get_nodes:function(){return {add:function(n){moves.push(n._p+'>'+p)}}},_p:p}}" +
+					"var a={_c:false,get_sourceNode:function(){return node(source)},get_destNode:function(){return node(dest)},get_dropPosition:function(){return 'over'},set_cancel:function(c){this._c=c},get_cancel:function(){return this._c}};" +
+					"window[handler](view,a);return !a.get_cancel();}", true);
+			}
 			foreach (RadTreeViewContextMenu menu in contextMenus)
 			{
 				menu.PostBackOwner = this;
@@ -372,7 +398,8 @@ namespace Telerik.Web.UI
 					if (n.AllowDrop)
 					{
 						w.AddAttribute("ondragover", "event.preventDefault()");
-						w.AddAttribute("ondrop", "event.preventDefault();event.stopPropagation();" + ClientScript.PostBack(this, "'Drop:'+event.dataTransfer.getData('text')+':" + js + ":Over'"));
+						string dropping = OnClientNodeDropping.Length == 0 ? "" : "if(radTreeDropping(document.getElementById('" + ClientID + "'),'" + ClientScript.Js(OnClientNodeDropping) + "',event.dataTransfer.getData('text'),'" + js + "'))";
+						w.AddAttribute("ondrop", "event.preventDefault();event.stopPropagation();" + dropping + ClientScript.PostBack(this, "'Drop:'+event.dataTransfer.getData('text')+':" + js + ":Over'"));
 					}
 				}
 				if (!string.IsNullOrEmpty(n.ContextMenuID))
@@ -380,6 +407,7 @@ namespace Telerik.Web.UI
 					var menu = contextMenus.FirstOrDefault(m => m.ID == n.ContextMenuID);
 					if (menu != null) w.AddAttribute("oncontextmenu", "event.stopPropagation();return radShowMenu(event,'" + menu.ClientID + "','" + js + "')");
 				}
+				if (EnableDragAndDrop && OnClientNodeDropping.Length > 0) { w.AddAttribute("data-path", path); w.AddAttribute("data-value", n.Value); }
 				w.RenderBeginTag(HtmlTextWriterTag.Li);
 				bool hasChildren = n.Nodes.Count > 0;
 				bool serverExpand = !hasChildren && n.ExpandMode != TreeNodeExpandMode.ClientSide;

@@ -6,7 +6,7 @@
 <telerik:RadContextMenu ID="uxAddItemMenu" runat="server" OnClientItemClicked="addNavigatorItem"><Items><telerik:RadMenuItem Text="Section" Value="Section" PostBack="false" /><telerik:RadMenuItem Text="Link" Value="Link" PostBack="false" /><telerik:RadMenuItem Text="Submenu" Value="SubMenu" PostBack="false" /><telerik:RadMenuItem Text="Separator" Value="Separator" PostBack="false" /></Items></telerik:RadContextMenu>
 <asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<telerik:RadTreeView ID="uxTreeView_Navigation" runat="server" EnableDragAndDrop="true" OnNodeClick="uxTreeView_Navigation_NodeClick" OnNodeDrop="RadTreeView1_NodeDrop" />
+<telerik:RadTreeView ID="uxTreeView_Navigation" runat="server" EnableDragAndDrop="true" OnClientNodeDropping="navigatorNodeDropping" OnNodeClick="uxTreeView_Navigation_NodeClick" OnNodeDrop="RadTreeView1_NodeDrop" />
 <fw:MessageBox ID="uxNavigationTreeError" runat="server" />
 <asp:HiddenField ID="uxNavigationTreeErrorChangedTrigger" runat="server" />
 <input type="hidden" id="uxAddedNodeType" runat="server" />

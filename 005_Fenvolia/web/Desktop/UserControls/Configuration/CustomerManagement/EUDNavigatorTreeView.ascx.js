@@ -9,6 +9,19 @@ function addNavigatorItem(sender, args) {
 	el('uxAddedNodeType').value = args.get_item().get_value();
 	if (target) { __doPostBack(target[1], ''); }
 }
+// A node dropped on another (the tree's OnClientNodeDropping): NodeDrop on the server reads how it was dropped
+// (uxActualDropPosition) and the item it left (uxDraggedNodeOriginalParentNodeValue, -1 the root's), and finds the
+// node already under the one it was dropped on; a node is not dropped on itself or on a node below it.
+function navigatorNodeDropping(sender, args) {
+	function el(id) { return document.querySelector('[id$="_' + id + '"]'); }
+	var source = args.get_sourceNode(), dest = args.get_destNode();
+	for (var n = dest; n !== sender; n = n.get_parent()) { if (n.get_value() == source.get_value()) { args.set_cancel(true); return; } }
+	el('uxActualDropPosition').value = args.get_dropPosition();
+	el('uxDraggedNodeOriginalParentNodeValue').value = source.get_parent() === sender ? '-1' : source.get_parent().get_value();
+	sender.trackChanges();
+	dest.get_nodes().add(source);
+	sender.commitChanges();
+}
 (function () {
 	function el(id) { return document.querySelector('[id$="_' + id + '"]'); }
 	function init() {

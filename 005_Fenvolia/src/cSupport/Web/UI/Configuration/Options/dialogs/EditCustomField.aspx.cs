@@ -279,7 +279,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 				{
 					// TrimStart is needed because items after the first carry a leading space from
 					// the display format. Every matching item is selected.
-					if(ddlDefaultValue.Items[index].Text.TrimStart().Equals(defaultValue))
+					if(ddlDefaultValue.Items[index].Text.TrimStart().Equals(defaultValue.TrimStart()))
 						ddlDefaultValue.Items[index].Selected = true;
 				}
 			}
