@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Fenvolia.cSupport.Entities;
+using Jint;
 using Telerik.Web.UI;
 using Xunit;
 
@@ -235,6 +236,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "uxHiddenField_CostCenterId", "0")]
 		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "uxHiddenField_RepBillToId", "0")]
 		[InlineData("Desktop/UserControls/Configuration/ToggleButton.ascx", "uxTextStyle", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/Types.aspx", "txtCustFieldCollID", "0")]
+		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/ScanDefinitions.aspx", "uxHiddenField_Identifier", "0")]
 		public void ParsedFieldsStartAsNumbers(string page, string field, string value)
 		{
 			string tag = Element(Markup(page), field);
@@ -588,6 +591,74 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("Conditional", Attribute(Element(navigator, "uxUpdatePanelNavigationTree"), "UpdateMode"));
 			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
 			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
+		}
+
+		/// <summary>The client scripts written in a page's markup.</summary>
+		private static string Scripts(string path)
+		{
+			return string.Join("\n", Regex.Matches(Markup(path), "<script type=\"text/javascript\">(.*?)</script>", RegexOptions.Singleline).Cast<Match>().Select(m => m.Groups[1].Value));
+		}
+
+		/// <summary>
+		/// A custom field saved in a collection made for it (an asset type's first field): the dialog hands
+		/// that collection to the list that opened it, which shows it and gives it to its page's txtCustFieldCollID.
+		/// </summary>
+		[Fact]
+		public void CustomFieldCollectionMadeForAListReachesTheListAndItsPage()
+		{
+			var dialog = new ClientScript("var handed = null, closed = false; window.opener = { showCustomFieldCollection: function (id) { handed = id; } }; window.close = function () { closed = true; };" +
+				"var document = { getElementById: function () { return { value: '7', options: [1] }; } };");
+			dialog.Run(Scripts("Configuration/Options/dialogs/EditCustomField.aspx"));
+			Assert.Equal("7 true", dialog.Run("finishOK(); handed + ' ' + closed").AsString());
+			var list = new ClientScript("var page = { id: 'ctl00_P_txtCustFieldCollID', value: '0' }; parent = { document: { getElementsByTagName: function () { return [page]; } } };" +
+				"var location = { pathname: '/Rep/Configuration/Options/Resources/CustomFieldsIframe.aspx', search: '?ID=0&height=330', href: '' };");
+			list.Run(Scripts("Configuration/Options/Resources/CustomFieldsIframe.aspx"));
+			Assert.Equal("7 /Rep/Configuration/Options/Resources/CustomFieldsIframe.aspx?ID=7&height=330", list.Run("showCustomFieldCollection('7'); page.value + ' ' + location.href").AsString());
+		}
+
+		/// <summary>The assets chosen in an asset group's Add Assets dialog go to New Assets, which posts them.</summary>
+		[Fact]
+		public void AssetsChosenForAGroupArePostedByNewAssets()
+		{
+			var group = new ClientScript("var field = { value: '' }, button = { clicks: 0, click: function () { this.clicks++; } };" +
+				"var document = { querySelector: function (s) { return s.indexOf('txtNewAssets') > 0 ? field : s.indexOf('btnNewAssets') > 0 ? button : null; } };");
+			group.Run(Scripts("Desktop/TabbedPages/Configuration/AssetManagement/AssetGroup.aspx"));
+			Assert.Equal("4,9 1", group.Run("handleAssetSelection('4,9'); field.value + ' ' + button.clicks").AsString());
+		}
+
+		/// <summary>
+		/// The configuration-item statuses' grid: its rows keyed by identifier for the row selector that
+		/// Delete reads and the Edit command whose row key the editing handler reads.
+		/// </summary>
+		[Fact]
+		public void ConfigurationItemStatusesAreKeyedForEditAndDelete()
+		{
+			string grid = Element(Markup("Desktop/TabbedPages/Configuration/CMDB/CustomStatuses.aspx"), "uxGridView_AllStatuses");
+			Assert.Equal("Identifier", Attribute(grid, "DataKeyNames"));
+			Assert.Equal("Identifier", Attribute(grid, "RowSelectorDataKeyName"));
+			Assert.Equal("true", Attribute(grid, "AutoGenerateRowSelector"));
+			Assert.Contains("CommandName=\"Edit\"", grid);
+			Assert.Equal("uxGridView_AllStatuses_RowEditing", Attribute(grid, "OnRowEditing"));
+		}
+
+		/// <summary>
+		/// A navigator node dropped on another: NodeDrop is told how it was dropped and the item it left
+		/// (-1 for the root), and the node moves under the one it was dropped on, but not under itself.
+		/// </summary>
+		[Fact]
+		public void NavigatorNodeDroppedMovesUnderItsTarget()
+		{
+			var navigator = new ClientScript(@"
+var fields = { uxActualDropPosition: { value: '' }, uxDraggedNodeOriginalParentNodeValue: { value: '' } }, moves = [], committed = 0;
+var document = { readyState: 'complete', querySelector: function (s) { var m = /_(\w+)""\]$/.exec(s); return m ? fields[m[1]] || null : null; } };
+var tree = { trackChanges: function () { moves = []; }, commitChanges: function () { committed = moves.length; } };
+function node(value, parent) { var n = { get_value: function () { return value; }, get_parent: function () { return parent; } }; n.get_nodes = function () { return { add: function (c) { moves.push(c.get_value() + '>' + value); } }; }; return n; }
+var root = node('-1', tree), a = node('A', root), b = node('B', root), link = node('L', a);
+function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { get_sourceNode: function () { return source; }, get_destNode: function () { return dest; }, get_dropPosition: function () { return 'over'; }, set_cancel: function (c) { cancel = c; } }); return cancel; }",
+				"005_Fenvolia/web/Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx.js");
+			Assert.Equal("false over A L>B 1", navigator.Run("var c = drop(link, b); c + ' ' + fields.uxActualDropPosition.value + ' ' + fields.uxDraggedNodeOriginalParentNodeValue.value + ' ' + moves.join() + ' ' + committed").AsString());
+			Assert.Equal("-1", navigator.Run("drop(a, b); fields.uxDraggedNodeOriginalParentNodeValue.value").AsString());
+			Assert.True(navigator.Run("moves = []; drop(a, link) && moves.length == 0").AsBoolean());
 		}
 	}
 }
