@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Specialized;
 using System.ComponentModel;
+using System.Reflection;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -284,6 +286,9 @@ namespace Fenvolia.Web.UI.WebControls
 
         protected override int CreateChildControls(IEnumerable dataSource, bool dataBinding)
         {
+            // A binding starts the rows' bound values again; OnRowDataBound adds each row's.
+            if (dataBinding)
+                ViewState["BoundRowValues"] = new ArrayList();
             int count = base.CreateChildControls(dataSource, dataBinding);
 
             // With zero data rows the base builds no header. A table holding one header row, built
@@ -300,6 +305,55 @@ namespace Fenvolia.Web.UI.WebControls
                 Controls.Add(t);
             }
             return count;
+        }
+
+        /// <summary>
+        /// Keeps the values each data row was bound with, by row index, before the page's handlers
+        /// see the row: UpdateRow hands them on as the old values of a row that isn't in edit mode.
+        /// </summary>
+        protected override void OnRowDataBound(GridViewRowEventArgs e)
+        {
+            if (e.Row.RowType == DataControlRowType.DataRow)
+            {
+                var values = new OrderedDictionary();
+                ExtractRowValues(values, e.Row, true, false);
+                ((ArrayList)ViewState["BoundRowValues"]).Add(values);
+            }
+            base.OnRowDataBound(e);
+        }
+
+        /// <summary>
+        /// Mono updates only the row in edit mode and throws NotSupportedException for any other. A
+        /// control in a row's item template that posts back (an order or skill level drop-down)
+        /// updates its own row here: RowUpdating gets the row's keys, the values it was bound with as
+        /// old values and its posted values as new values, and a grid bound to a data source control
+        /// hands them on to the data source's update.
+        /// </summary>
+        public override void UpdateRow(int rowIndex, bool causesValidation)
+        {
+            if (rowIndex == EditIndex)
+            {
+                base.UpdateRow(rowIndex, causesValidation);
+                return;
+            }
+            if (causesValidation && Page != null && !Page.IsValid)
+                return;
+
+            var newValues = new OrderedDictionary();
+            ExtractRowValues(newValues, Rows[rowIndex], false, false);
+            // Mono's public constructor leaves Keys, OldValues and NewValues null; its internal one
+            // takes them.
+            var e = (GridViewUpdateEventArgs)Activator.CreateInstance(typeof(GridViewUpdateEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { rowIndex, DataKeys[rowIndex].Values, ((ArrayList)ViewState["BoundRowValues"])[rowIndex], newValues }, null);
+            OnRowUpdating(e);
+            if (!e.Cancel && IsBoundUsingDataSourceID)
+            {
+                GetData().Update(e.Keys, e.NewValues, e.OldValues, delegate(int affectedRows, Exception exception)
+                {
+                    var updated = new GridViewUpdatedEventArgs(affectedRows, exception);
+                    OnRowUpdated(updated);
+                    return updated.ExceptionHandled;
+                });
+            }
         }
     }
 }

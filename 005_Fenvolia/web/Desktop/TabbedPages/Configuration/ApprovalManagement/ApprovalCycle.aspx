@@ -96,9 +96,9 @@
 <asp:Panel ID="Panel1" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ShowAddApprovers" runat="server" OnClick="uxLinkButton_ShowAddApprovers_Click" Text="Show Add Approvers" />
 <asp:LinkButton ID="uxLinkButton_RemoveApprovers" runat="server" OnClick="uxLinkButton_RemoveApprovers_Click" Text="Remove Approvers" />
-<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" DataSourceID="uxObjectDataSource_Approvers" DataKeyNames="EntityGuid" RowSelectorDataKeyName="EntityGuid" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowCreated="uxGridView_Approvers_RowCreated" OnRowUpdating="uxGridView_Approvers_RowUpdating">
+<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" DataSourceID="uxObjectDataSource_Approvers" RowSelectorDataKeyName="EntityGuid" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowCreated="uxGridView_Approvers_RowCreated" OnRowUpdating="uxGridView_Approvers_RowUpdating">
 <Columns>
-<asp:BoundField DataField="Sequence" HeaderText="Order" SortExpression="Sequence" />
+<asp:TemplateField HeaderText="Order" SortExpression="Sequence"><ItemTemplate><asp:DropDownList ID="uxDropDownList_Order" runat="server" DataSource='<%# System.Linq.Enumerable.Range(1, ((System.Collections.ICollection)uxObjectDataSource_Approvers.Select()).Count) %>' SelectedValue='<%# Bind("Sequence") %>' AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Order_SelectedIndexChanged" /></ItemTemplate></asp:TemplateField>
 <asp:TemplateField HeaderText="Approver" SortExpression="EntityDisplayName"><ItemTemplate><asp:Label ID="uxLabel_NameItemTemplate" runat="server" Text='<%# Eval("EntityDisplayName") %>' /><asp:LinkButton ID="uxLinkButton_NameItemTemplate_SelectCommand" runat="server" CommandName="Select" Text='<%# Eval("EntityDisplayName") %>' /></ItemTemplate></asp:TemplateField>
 </Columns>
 </fw:FenvoliaGridView>

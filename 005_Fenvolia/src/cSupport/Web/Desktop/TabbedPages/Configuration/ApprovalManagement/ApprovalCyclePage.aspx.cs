@@ -730,7 +730,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
 
             // This check runs only when the approver list is in the FullyLoaded state.
             // UpdateApproverSequence sets that state.
-            if (CurrentApprovalCycle.Approvers.LoadSpan.State == LoadSpanState.Loaded) {
+            if (CurrentApprovalCycle.Approvers.LoadSpan.State == LoadSpanState.Dirty) {
                 bool isEudAccessGrantOk;
                 bool.TryParse(uxHiddenField_IsEudAccesGrantOk.Value, out isEudAccessGrantOk);
                 if (!isEudAccessGrantOk) {
@@ -919,7 +919,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManage
             if (newSequence != oldSequence) {
                 // Marking the list FullyLoaded also turns on the customer access check in
                 // PageIsValid.
-                approvers.LoadSpan.SetState(LoadSpanState.Loaded);
+                approvers.LoadSpan.SetState(LoadSpanState.Dirty);
 
                 foreach (Approver approver in approvers) {
                     if (approver.Sequence == oldSequence)
