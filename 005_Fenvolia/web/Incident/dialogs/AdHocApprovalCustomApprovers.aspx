@@ -25,8 +25,13 @@
 <asp:LinkButton ID="uxLinkButton_ShowAddApprovers" runat="server" OnClick="uxLinkButton_ShowAddApprovers_Click" Text="Show Add Approvers" />
 <asp:LinkButton ID="uxLinkButton_RemoveApprovers" runat="server" OnClick="uxLinkButton_RemoveApprovers_Click" Text="Remove Approvers" />
 <div id="approversDiv" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" OnRowUpdating="uxGridView_Approvers_RowUpdating" OnRowCreated="uxGridView_Approvers_RowCreated" />
-<asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
+<fw:FenvoliaGridView ID="uxGridView_Approvers" runat="server" DataSourceID="uxObjectDataSource_Approvers" RowSelectorDataKeyName="EntityGuid" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowUpdating="uxGridView_Approvers_RowUpdating" OnRowCreated="uxGridView_Approvers_RowCreated">
+<Columns>
+<asp:TemplateField HeaderText="Order" SortExpression="Sequence"><ItemTemplate><asp:DropDownList ID="uxDropDownList_Order" runat="server" DataSource='<%# System.Linq.Enumerable.Range(1, ((System.Collections.ICollection)uxObjectDataSource_Approvers.Select()).Count) %>' SelectedValue='<%# Bind("Sequence") %>' AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Order_SelectedIndexChanged" /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="Approver" SortExpression="EntityDisplayName"><ItemTemplate><asp:Label ID="uxLabel_NameItemTemplate" runat="server" Text='<%# Eval("EntityDisplayName") %>' /><asp:LinkButton ID="uxLinkButton_NameItemTemplate_SelectCommand" runat="server" CommandName="Select" Text='<%# Eval("EntityDisplayName") %>' /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" TypeName="Fenvolia.cSupport.Web.UI.IncidentPages.dialogs.AdHocApprovalCustomApprovers" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
 <uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
