@@ -589,5 +589,34 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
 			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
 		}
+
+		/// <summary>
+		/// A serial approval cycle's approvers take their order from a drop-down in the column the code
+		/// hides for concurrent cycles (Columns[1]): it posts back to the handler that updates its row and
+		/// binds the Sequence whose old and new values the updating handler reads, and the grid has no data
+		/// key that the data source's Update(sequence) would not take. FenvoliaGridView updates that row
+		/// though it isn't in edit mode, with the order bound to it as old value and the one chosen as new.
+		/// </summary>
+		[Fact]
+		public void ApproverOrderListUpdatesItsRow()
+		{
+			string grid = Element(Markup("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycle.aspx"), "uxGridView_Approvers");
+			Assert.Matches("<Columns>\\s*<asp:TemplateField [^\\n]*ID=\"uxDropDownList_Order\"[^\\n]*SelectedValue='<%# Bind\\(\"Sequence\"\\) %>' AutoPostBack=\"true\" OnSelectedIndexChanged=\"uxDropDownList_Order_SelectedIndexChanged\"", grid);
+			Assert.Null(Attribute(grid, "DataKeyNames"));
+
+			var gridView = new Fenvolia.Web.UI.WebControls.FenvoliaGridView { AutoGenerateColumns = false, DataSource = new[] { new { Sequence = 1 }, new { Sequence = 2 }, new { Sequence = 3 } } };
+			gridView.Columns.Add(new System.Web.UI.WebControls.TemplateField { ItemTemplate = new System.Web.UI.CompiledBindableTemplateBuilder(cell =>
+			{
+				var order = new System.Web.UI.WebControls.DropDownList { ID = "order", DataSource = new[] { 1, 2, 3 } };
+				order.DataBinding += (sender, e) => order.SelectedValue = System.Web.UI.DataBinder.Eval(((System.Web.UI.WebControls.GridViewRow)order.NamingContainer).DataItem, "Sequence").ToString();
+				cell.Controls.Add(order);
+			}, cell => new System.Collections.Specialized.OrderedDictionary { { "Sequence", ((System.Web.UI.WebControls.DropDownList)cell.FindControl("order")).SelectedValue } }) });
+			gridView.DataBind();
+			((System.Web.UI.WebControls.DropDownList)gridView.Rows[2].FindControl("order")).SelectedValue = "1";
+			System.Web.UI.WebControls.GridViewUpdateEventArgs updating = null;
+			gridView.RowUpdating += (sender, e) => updating = e;
+			gridView.UpdateRow(2, false);
+			Assert.Equal(new object[] { "3", "1" }, new[] { updating.OldValues["Sequence"], updating.NewValues["Sequence"] });
+		}
 	}
 }
