@@ -308,16 +308,18 @@ namespace Fenvolia.Web.UI.WebControls
         }
 
         /// <summary>
-        /// Keeps the values each data row was bound with, by row index, before the page's handlers
-        /// see the row: UpdateRow hands them on as the old values of a row that isn't in edit mode.
+        /// Keeps the values each data row was bound with (its two-way bound fields, the ones UpdateRow
+        /// reads as new values), by row index, before the page's handlers see the row: UpdateRow hands
+        /// them on as the old values of a row that isn't in edit mode. ViewState keeps a Hashtable
+        /// compactly, where an OrderedDictionary would be serialized whole.
         /// </summary>
         protected override void OnRowDataBound(GridViewRowEventArgs e)
         {
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 var values = new OrderedDictionary();
-                ExtractRowValues(values, e.Row, true, false);
-                ((ArrayList)ViewState["BoundRowValues"]).Add(values);
+                ExtractRowValues(values, e.Row, false, false);
+                ((ArrayList)ViewState["BoundRowValues"]).Add(new Hashtable(values));
             }
             base.OnRowDataBound(e);
         }
@@ -339,11 +341,14 @@ namespace Fenvolia.Web.UI.WebControls
             if (causesValidation && Page != null && !Page.IsValid)
                 return;
 
+            var oldValues = new OrderedDictionary();
+            foreach (DictionaryEntry entry in (Hashtable)((ArrayList)ViewState["BoundRowValues"])[rowIndex])
+                oldValues.Add(entry.Key, entry.Value);
             var newValues = new OrderedDictionary();
             ExtractRowValues(newValues, Rows[rowIndex], false, false);
             // Mono's public constructor leaves Keys, OldValues and NewValues null; its internal one
             // takes them.
-            var e = (GridViewUpdateEventArgs)Activator.CreateInstance(typeof(GridViewUpdateEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { rowIndex, DataKeys[rowIndex].Values, ((ArrayList)ViewState["BoundRowValues"])[rowIndex], newValues }, null);
+            var e = (GridViewUpdateEventArgs)Activator.CreateInstance(typeof(GridViewUpdateEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { rowIndex, DataKeys[rowIndex].Values, oldValues, newValues }, null);
             OnRowUpdating(e);
             if (!e.Cancel && IsBoundUsingDataSourceID)
             {
