@@ -300,7 +300,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
             // The old name is captured before it is overwritten, so that the node text can be
             // restored if the save is rejected.
             String oldName = imageData.Name;
-            imageData.Name = e.Node.Text;
+            imageData.Name = e.Node.Text = e.Text;
 
             //Wrap in a try catch because we must make sure the user know's they can't replace folders and if 
             //the replace fails the text box will still hold the new name.
