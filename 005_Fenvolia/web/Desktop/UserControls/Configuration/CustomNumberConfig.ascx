@@ -4,7 +4,7 @@
 <asp:Label ID="uxLabelCustomNumberLabel" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumberLabel" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:RadioButtonList ID="uxRBLCustomNumberGenMethod" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRBLCustomNumberGenMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Generate automatically</asp:ListItem><asp:ListItem Value="0">Enter manually</asp:ListItem></asp:RadioButtonList>
 <div id="uxDivManualNumberDetails" runat="server"></div>
 <asp:Label ID="uxLabelCustomNumberRequiredOnIncidentSave" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonRequiredOnIncidentSave" runat="server" />
@@ -24,17 +24,17 @@
 <asp:Label ID="uxLabelSeqNumberCountValue" runat="server" />
 <asp:Label ID="uxLabelCustomNumberExample1" runat="server" />
 <asp:Label ID="uxLabelCustomNumberExample2" runat="server" />
-<asp:CheckBoxList ID="uxCheckBoxListFixOptions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxCheckBoxListFixOptions" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">Prefix</asp:ListItem><asp:ListItem Value="1">Suffix</asp:ListItem></asp:CheckBoxList>
 <div id="uxDivPrefixOptions" runat="server"></div>
 <asp:Label ID="uxLabelPrefixType" runat="server" />
-<asp:RadioButtonList ID="uxRBLPrefixType" runat="server" />
+<asp:RadioButtonList ID="uxRBLPrefixType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Static</asp:ListItem><asp:ListItem Value="0">Date</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelStaticPrefixType" runat="server" />
 <div id="uxDivStaticPrefix" runat="server"></div>
 <asp:Label ID="uxLabelCustomPrefix" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomPrefix" runat="server" />
 <div id="uxDivDynamicPrefix" runat="server"></div>
 <asp:Label ID="uxLabelDynamicPrefix" runat="server" />
-<asp:RadioButtonList ID="uxRBLPrefix" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRBLPrefix" runat="server"><asp:ListItem Value="6" Selected="True">ddmmmyy</asp:ListItem><asp:ListItem Value="5">mmmyy</asp:ListItem><asp:ListItem Value="4">yyyy</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelPrefixSeparator" runat="server" />
 <asp:TextBox ID="uxTextBoxPrefixSeparator" runat="server" />
 <asp:Label ID="uxLabelSeqStartNumber" runat="server" />
@@ -50,14 +50,14 @@
 <asp:Label ID="uxLabelStaticEndMaxAllowed" runat="server" />
 <div id="uxDivSuffixOptions" runat="server"></div>
 <asp:Label ID="uxLabelSuffixType" runat="server" />
-<asp:RadioButtonList ID="uxSuffixType" runat="server" />
+<asp:RadioButtonList ID="uxSuffixType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Static</asp:ListItem><asp:ListItem Value="0">Date</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelStaticSuffixType" runat="server" />
 <div id="uxDivStaticSuffix" runat="server"></div>
 <asp:Label ID="uxLabelCustomSuffix" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomSuffix" runat="server" />
 <div id="uxDivDynamicSuffix" runat="server"></div>
 <asp:Label ID="uxLabelDynamicSuffix" runat="server" />
-<asp:RadioButtonList ID="uxRBLSuffix" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRBLSuffix" runat="server"><asp:ListItem Value="6" Selected="True">ddmmmyy</asp:ListItem><asp:ListItem Value="5">mmmyy</asp:ListItem><asp:ListItem Value="4">yyyy</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabelSuffixSeparator" runat="server" />
 <asp:TextBox ID="uxTexBoxSuffixSeparator" runat="server" />
 <asp:HiddenField ID="uxHiddenFieldCustomNumberEnabled" runat="server" />
