@@ -99,6 +99,10 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/UserControls/Configuration/CustomerManagement/EndUserDesktopDesign.ascx",
 				"Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx",
 				"Desktop/TabbedPages/Configuration/Administration/EventLogPage.aspx",
+				"Desktop/TabbedPages/Configuration/Administration/Diagnostics.aspx",
+				"Desktop/TabbedPages/Configuration/Administration/ImageManagement.aspx",
+				"Desktop/TabbedPages/Configuration/Administration/ImageManagementDetails.aspx",
+				"Desktop/TabbedPages/Configuration/ChangeManagement/WorkflowTemplates.aspx",
 			}.Select(p => new object[] { p });
 		}
 
@@ -418,6 +422,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[Theory]
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "Format", 2, "uxPageViewFormat")]
+		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "Associated Categories", 2, "uxPageViewAssociatedCategories")]
 		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", "Custom Fields", 1, "uxPageViewCustomFields")]
@@ -774,6 +779,81 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal("false over A L>B 1", navigator.Run("var c = drop(link, b); c + ' ' + fields.uxActualDropPosition.value + ' ' + fields.uxDraggedNodeOriginalParentNodeValue.value + ' ' + moves.join() + ' ' + committed").AsString());
 			Assert.Equal("-1", navigator.Run("drop(a, b); fields.uxDraggedNodeOriginalParentNodeValue.value").AsString());
 			Assert.True(navigator.Run("moves = []; drop(a, link) && moves.length == 0").AsBoolean());
+		}
+
+		/// <summary>
+		/// A diagnosis report: the title and comments of a new one in the create placeholder, a report made or
+		/// opened with its print, e-mail and delete in the view placeholder, hidden until the page shows it.
+		/// </summary>
+		[Fact]
+		public void DiagnosticsShowsTheNewReportFormOrTheReport()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/Administration/Diagnostics.aspx");
+			string create = Element(markup, "uxPlaceHolder_Create"), view = Element(markup, "uxPlaceHolder_View");
+			Assert.All(new[] { "uxTextBox_Title", "uxTextBox_Comments", "uxButton_Create" }, id => Assert.Contains("ID=\"" + id + "\"", create));
+			Assert.All(new[] { "uxLinkButton_Delete", "tdDiagnosisReport", "tdDiagnosisTable", "uxHiddenField_EmailTo", "uxButton_SendEmail" }, id => Assert.Matches("(?i)\\bid=\"" + id + "\"", view));
+			Assert.Equal("false", Attribute(view, "Visible"));
+		}
+
+		/// <summary>
+		/// Custom numbers: the generation method leads with automatic ("1"), as the save reads item 0; the
+		/// date prefixes and suffixes are the fix types' values; each list the load selects in starts with a selection.
+		/// </summary>
+		[Fact]
+		public void CustomNumberListsHoldTheValuesTheCodeReads()
+		{
+			string control = Markup("Desktop/UserControls/Configuration/CustomNumberConfig.ascx");
+			Assert.Equal(new[] { "1", "0" }, ItemValues(Element(control, "uxRBLCustomNumberGenMethod")));
+			foreach (string list in new[] { "uxRBLPrefix", "uxRBLSuffix" })
+			{
+				Assert.Equal(new[] { CustomNumberFixTypes.DayMonthYear, CustomNumberFixTypes.MonthYear, CustomNumberFixTypes.Year }.Select(v => v.ToString()), ItemValues(Element(control, list)));
+			}
+			foreach (string list in new[] { "uxRBLCustomNumberGenMethod", "uxRBLPrefixType", "uxSuffixType", "uxRBLPrefix", "uxRBLSuffix" })
+			{
+				Assert.Contains("Selected=\"True\"", Element(control, list));
+			}
+		}
+
+		/// <summary>
+		/// Images: Add Folder and Insert Image open the upload dialog on the tree's selected folder, which shows
+		/// the folder or the image panel and takes that folder; the tree edits, drags and drops.
+		/// </summary>
+		[Fact]
+		public void ImageDialogOpensOnTheSelectedFolder()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/Administration/ImageManagement.aspx");
+			string tree = Element(markup, "uxTreeView_ImageDirectories");
+			Assert.Equal("true true", Attribute(tree, "EnableDragAndDrop") + " " + Attribute(tree, "AllowNodeEditing"));
+			Assert.Equal("return openImageDialog('folder');", Attribute(Element(markup, "uxLinkButton_AddFolder"), "OnClientClick"));
+			var page = new ClientScript("var opened, cSupportRoot = '/Rep/', document = { querySelector: function () { return { getAttribute: function () { return '7'; } }; } };" +
+				"window.open = function (url) { opened = url; };" + Scripts("Desktop/TabbedPages/Configuration/Administration/ImageManagement.aspx"));
+			string url = page.Run("openImageDialog('folder'); opened").AsString();
+			Assert.Equal("/Rep/EditorDialogs/FENVOLIAUploadDialog.aspx?mode=folder&folder=7", url);
+			string dialog = Markup("EditorDialogs/FENVOLIAUploadDialog.aspx");
+			var shown = new ClientScript("var fields = {}, loaded; window.location = { search: '" + url.Substring(url.IndexOf('?')) + "' }; window.addEventListener = function (e, f) { loaded = f; };" +
+				"var document = { querySelector: function (s) { var id = /\\$=\"(\\w+)\"/.exec(s)[1]; return fields[id] || (fields[id] = { value: '', style: {} }); } };" +
+				Scripts("EditorDialogs/FENVOLIAUploadDialog.aspx"));
+			Assert.Equal("7 none", shown.Run("loaded(); fields.uxHiddenField_SelectedFolder.value + ' ' + fields.uxPanel_Image.style.display").AsString());
+			Assert.Contains("ID=\"uxTextBox_FolderName\"", Element(dialog, "uxPanel_Folder"));
+			Assert.Contains("ID=\"RadUpload1\"", Element(dialog, "uxPanel_Image"));
+		}
+
+		/// <summary>
+		/// Workflow templates: after Add Existing (or Insert Existing) on the selected item, the next item
+		/// clicked is not opened but posted with the selected one and the mode by Add Insert.
+		/// </summary>
+		[Fact]
+		public void WorkflowItemClickedAfterAddExistingIsPostedWithTheSelectedOne()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/ChangeManagement/WorkflowTemplates.aspx");
+			Assert.Equal("workflowNodeClicking", Attribute(Element(markup, "uxTreeView_Hierarchy"), "OnClientNodeClicking"));
+			Assert.Equal("uxButton_AddInsert_Click", Attribute(Element(markup, "uxButton_AddInsert"), "OnClick"));
+			var page = new ClientScript("var fields = {}, clicked = [], selected = { getAttribute: function () { return 'g1'; }, textContent: 'Build' };" +
+				"function field(id) { return fields[id] || (fields[id] = { value: '', style: {}, click: function () { clicked.push(id); } }); }" +
+				"var document = { querySelector: function (s) { return s.indexOf('rtSelected') > 0 ? selected : field(/\\$=\"(\\w+)\"/.exec(s)[1]); } }; window.addEventListener = function () { };" +
+				Scripts("Desktop/TabbedPages/Configuration/ChangeManagement/WorkflowTemplates.aspx"));
+			page.Run("var cancelled; workflowAddInsertExisting('add'); workflowNodeClicking(null, { get_node: function () { return { get_value: function () { return 'g2'; } }; }, set_cancel: function (c) { cancelled = c; } });");
+			Assert.Equal("add g1 g2 true uxButton_AddInsert", page.Run("[fields.uxHiddenField_AddInsertMode.value, fields.uxHiddenField_PreviouslySelectedNode.value, fields.uxHiddenField_SelectedNode.value, cancelled, clicked.join()].join(' ')").AsString());
 		}
 	}
 }
