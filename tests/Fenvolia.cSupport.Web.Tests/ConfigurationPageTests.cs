@@ -423,6 +423,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx", "Format", 2, "uxPageViewFormat")]
+		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/ChangeTemplates.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", "Format", 2, "uxPageViewFormat")]
 		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "Associated Categories", 2, "uxPageViewAssociatedCategories")]
 		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", "Custom Fields", 1, "uxPageViewCustomFields")]

@@ -19,7 +19,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
