@@ -10,8 +10,8 @@
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
-<a id="lblCreateCustomerGroup" runat="server"></a>
-<a id="lblDeleteCustomerGroup" runat="server"></a>
+<a id="lblCreateCustomerGroup" runat="server" href="javascript:addGroupMembers();">Add</a>
+<a id="lblDeleteCustomerGroup" runat="server" href="javascript:document.querySelector('[id$=&quot;btnDelete&quot;]').click();">Remove</a>
 <asp:RadioButton ID="chgToCustomer" runat="server" Text="Customers" GroupName="MemberType" Checked="true" AutoPostBack="true" />
 <asp:RadioButton ID="chgToCompany" runat="server" Text="Companies" GroupName="MemberType" AutoPostBack="true" />
 <fw:FenvoliaDataGrid ID="viwCustomerGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
@@ -25,4 +25,18 @@
 <input type="button" id="btnAdd" runat="server" OnServerClick="btnAdd_ServerClick" value="Add" />
 <input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
 <input type="button" id="btnDeleteEntry" runat="server" OnServerClick="btnDeleteEntry_ServerClick" value="Delete Entry" />
+<script type="text/javascript">
+// Add: the customers (or, with Companies chosen, the companies) picked in the selection dialog join the members
+// the page keeps in txtCustomers / txtCompanies, and the page posts back to show them; Submit saves them.
+function addGroupMembers() {
+	var companies = document.querySelector('[id$="chgToCompany"]').checked;
+	window.cSupportReturn = function (ids) {
+		if (!ids) { return; }
+		var field = document.querySelector('[id$="' + (companies ? 'txtCompanies' : 'txtCustomers') + '"]');
+		field.value = field.value ? field.value + ',' + ids : ids;
+		__doPostBack(field.name, '');
+	};
+	cSupport.openWindow(cSupportRoot + 'Common/dialogs/' + (companies ? 'multipleComapnySelect.aspx' : 'MultipleCustomerSelect.aspx'), 800, 550, null);
+}
+</script>
 </asp:Content>
