@@ -44,6 +44,10 @@ function enableImageBrowse() {
 <img id="imgQuestionPicture" runat="server" alt="" />
 <div id="enableImageBrowseDiv" runat="server"></div>
 <input type="file" id="txtFile" runat="server" />
+<script type="text/javascript">
+// A saved or deleted question (boolCloseWindow) closes the dialog, and the surveys list that opened it shows the change.
+if (document.getElementById('boolCloseWindow').value == 'True') { cSupport.ViewAction.complete(); }
+</script>
 </form>
 </body>
 </html>

@@ -48,9 +48,11 @@
 <asp:TextBox ID="txtSurveyMessageSubject" runat="server" />
 <asp:Label ID="lblBody" runat="server" />
 <cs:Section ID="questionsSection" runat="server" />
-<asp:ListBox ID="lbAllQuestions" runat="server" />
+<asp:ListBox ID="lbAllQuestions" runat="server" SelectionMode="Multiple" />
+<input type="button" value="Add" onclick="moveQuestions('lbAllQuestions', 'lbSelectedQuestions');" />
+<input type="button" value="Remove" onclick="moveQuestions('lbSelectedQuestions', 'lbAllQuestions');" />
 <cs:Section ID="selectedQuestionsSection" runat="server" />
-<asp:ListBox ID="lbSelectedQuestions" runat="server" />
+<asp:ListBox ID="lbSelectedQuestions" runat="server" SelectionMode="Multiple" />
 <asp:Label ID="uxLabel_IncludeFields" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_IncludeFields" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_Position" runat="server" />
@@ -68,6 +70,17 @@
 <uc:FENVOLIAEditor ID="gwieDescription" runat="server" />
 <uc:FENVOLIAEditor ID="gwieExpiration" runat="server" />
 <uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+<script type="text/javascript">
+// Add and Remove move the chosen questions between all the questions and the survey's; the survey's questions,
+// in their order, are what Save sends (txtSelectedQuestionIDs), from the page's opening on.
+function selectedQuestionsChanged() {
+	var ids = [], options = document.getElementById('lbSelectedQuestions').options;
+	for (var i = 0; i < options.length; i++) { ids.push(options[i].value); }
+	document.getElementById('txtSelectedQuestionIDs').value = ids.join(',');
+}
+function moveQuestions(from, to) { moveMembers(from, to); selectedQuestionsChanged(); }
+selectedQuestionsChanged();
+</script>
 </form>
 </body>
 </html>

@@ -22,8 +22,8 @@
 <asp:Label ID="lblAddSurvey" runat="server"><a href="javascript:openSurvey(0)">add Survey</a></asp:Label>
 <a id="DeleteSurveys" runat="server"></a>
 <script type="text/javascript">
-// A question or survey opens in its dialog (0: a new one, which the question dialog takes as no ID), which reloads this page once saved.
+// A question or survey opens in its dialog (0: a new one, which the dialogs take as no ID), which reloads this page once saved.
 function openSurveyQuestion(id) { cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/EditSurveyQuestion.aspx' + (id ? '?ID=' + encodeURIComponent(id) : ''), 600, 500, null); }
-function openSurvey(id) { cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/editsurvey.aspx?ID=' + encodeURIComponent(id), 800, 600, null); }
+function openSurvey(id) { cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/editsurvey.aspx' + (id ? '?ID=' + encodeURIComponent(id) : ''), 800, 600, null); }
 </script>
 </asp:Content>
