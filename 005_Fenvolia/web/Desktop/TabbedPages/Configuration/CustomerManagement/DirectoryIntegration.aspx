@@ -173,7 +173,7 @@
 <asp:ListBox ID="lstRDBCustomFieldMappedColumns" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveAD" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveLDAP" runat="server" />
-<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SYNC_ORDER" runat="server" />
+<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SYNC_ORDER" RowClick="openSyncPosition" runat="server" />
 <asp:UpdatePanel ID="updatePanels_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <input type="hidden" id="txtSqlColumnList" runat="server" />
@@ -194,6 +194,8 @@ var directorySyncFields = {
 		'uxLinkButton_RDBRefreshColumns', 'lstSqlColumns', 'lstcSupportColumns', 'lstMappedColumns', 'lstSqlColumns_CustomTab', 'lstRBDCustomFields', 'lstRDBCustomFieldMappedColumns']
 };
 var directorySyncRadios = { NAB: 'rblNabEnable', CRM: 'rblCRMenable', RDB: 'rblRdbEnable' };
+// A source of the synchronization order opens in its position dialog, which reloads this page once saved.
+function openSyncPosition(id) { cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/EditCustomerSyncPosition.aspx?ID=' + encodeURIComponent(id), 400, 200, null); }
 function directoryField(id) { return document.querySelector('[id$="_' + id + '"]'); }
 function doRadioClicked(sync, enabled) {
 	var radio = directoryField(directorySyncRadios[sync] + (enabled ? 'Yes' : 'No')), ids = directorySyncFields[sync];
