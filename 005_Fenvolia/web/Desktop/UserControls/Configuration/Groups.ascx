@@ -38,5 +38,6 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_ConfigurationItemGroups" TypeName="Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.Groups" SelectMethod="LoadConfigurationItemGroups" SortParameterName="sortExpression" runat="server" />
 <asp:Button ID="uxButton_DeleteRepGroup" runat="server" OnClick="uxButton_DeleteRepGroup_Click" Text="Delete Rep Group" />
 <asp:Button ID="uxButton_DeleteCustomerGroup" runat="server" OnClick="uxButton_DeleteCustomerGroup_Click" Text="Delete Customer Group" />
+<a href="javascript:openCustomerGroups(0);">New Customer Group</a>
 <asp:Button ID="uxButton_DeleteAssetGroup" runat="server" OnClick="uxButton_DeleteAssetGroup_Click" Text="Delete Asset Group" />
 <asp:Button ID="uxButton_DeleteConfigurationItemGroup" runat="server" OnClick="uxButton_DeleteConfigurationItemGroup_Click" Text="Delete Configuration Item Group" />
