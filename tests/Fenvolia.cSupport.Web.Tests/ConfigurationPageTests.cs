@@ -775,5 +775,77 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal("-1", navigator.Run("drop(a, b); fields.uxDraggedNodeOriginalParentNodeValue.value").AsString());
 			Assert.True(navigator.Run("moves = []; drop(a, link) && moves.length == 0").AsBoolean());
 		}
+
+		/// <summary>
+		/// Customer groups: New Customer Group opens a new group, whose Add opens the customer (or, with Companies
+		/// chosen, the company) dialog; the members picked there join those the page keeps, and it posts back.
+		/// </summary>
+		[Fact]
+		public void CustomerGroupMembersPickedJoinTheKeptMembers()
+		{
+			Assert.Contains("<a href=\"javascript:openCustomerGroups(0);\">", Markup("Desktop/UserControls/Configuration/Groups.ascx"));
+			var group = new ClientScript("var cSupportRoot = '/Rep/', opened = '', posted = '', companies = { checked: false }, customers = { name: 'P$txtCustomers', value: '1' };" +
+				"var cSupport = { openWindow: function (url) { opened = url; } }; function __doPostBack(target) { posted = target; }" +
+				"var document = { querySelector: function (s) { return s.indexOf('chgToCompany') > 0 ? companies : s.indexOf('txtCustomers') > 0 ? customers : null; } };");
+			group.Run(Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx"));
+			Assert.Equal("/Rep/Common/dialogs/MultipleCustomerSelect.aspx 1,4,9 P$txtCustomers", group.Run("addGroupMembers(); cSupportReturn('4,9'); opened + ' ' + customers.value + ' ' + posted").AsString());
+			Assert.Contains("btnDelete", Attribute(Element(Markup("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx"), "lblDeleteCustomerGroup"), "href"));
+		}
+
+		/// <summary>
+		/// Surveys: a new survey opens its dialog without an ID (ID 0 is read as a saved one), and the survey
+		/// dialog sends the IDs of the survey's questions in their order from its opening on and as they move.
+		/// </summary>
+		[Fact]
+		public void SurveyDialogSendsItsQuestionsAndANewSurveyHasNoID()
+		{
+			var list = new ClientScript("var cSupportRoot = '/Rep/', opened = ''; var cSupport = { openWindow: function (url) { opened = url; } };");
+			list.Run(Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx"));
+			Assert.Equal("/Rep/Configuration/Options/dialogs/editsurvey.aspx", list.Run("openSurvey(0); opened").AsString());
+			var dialog = new ClientScript("var lists = { lbAllQuestions: { options: [{ value: '7' }] }, lbSelectedQuestions: { options: [{ value: '3' }, { value: '5' }] }, txtSelectedQuestionIDs: { value: '' } };" +
+				"var document = { getElementById: function (id) { return lists[id]; } };" +
+				"function moveMembers(from, to) { lists[to].options.push(lists[from].options.pop()); }");
+			dialog.Run(Scripts("Configuration/Options/dialogs/editsurvey.aspx"));
+			Assert.Equal("3,5", dialog.Run("lists.txtSelectedQuestionIDs.value").AsString());
+			Assert.Equal("3,5,7", dialog.Run("moveQuestions('lbAllQuestions', 'lbSelectedQuestions'); lists.txtSelectedQuestionIDs.value").AsString());
+		}
+
+		/// <summary>
+		/// Directory integration: a source of the synchronization order opens in its position dialog, whose
+		/// list holds one position for each customer source.
+		/// </summary>
+		[Fact]
+		public void SyncOrderSourcesOpenInTheirPositionDialog()
+		{
+			string page = Markup("Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx");
+			Assert.Equal("openSyncPosition", Attribute(Element(page, "viwSyncOrder"), "RowClick"));
+			Assert.Contains("EditCustomerSyncPosition.aspx?ID=", Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx"));
+			int sources = Enum.GetValues(typeof(Fenvolia.cSupport.Data.Proxy.CustomerDataSource)).Length;
+			Assert.Equal(Enumerable.Range(1, sources).Select(p => p.ToString()), ItemValues(Element(Markup("Configuration/Options/dialogs/EditCustomerSyncPosition.aspx"), "ddlPos")));
+		}
+
+		/// <summary>The customer and company custom fields pages open their control on their own kind's tab.</summary>
+		[Theory]
+		[InlineData("CustomerCustomFields.aspx", "Customers")]
+		[InlineData("CompanyCustomFields.aspx", "Companies")]
+		public void CustomFieldsPagesOpenOnTheirKindsTab(string page, string text)
+		{
+			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/CustomerManagement/" + page), "uxCustomFields"), "StartTab");
+			Assert.Contains("<telerik:RadTab Text=\"" + text + "\" Value=\"" + start + "\" />", Markup("Common/userControls/CustomFieldsConfiguration.ascx"));
+		}
+
+		/// <summary>
+		/// The end-user desktops' list: the copy link (where a new desktop's URL is asked) and the custom-field
+		/// access link start hidden, for the code shows them on that list only.
+		/// </summary>
+		[Theory]
+		[InlineData("divCopyDefinition", "idCopyDefinition", "Configuration/Options/dialogs/CopyEUD.aspx")]
+		[InlineData("divManageCustomFields", "idManageCustomFields", "CustomerManagement/ManageEudCustomFieldAccess.aspx")]
+		public void DesktopListLinksShowWithTheirList(string div, string link, string page)
+		{
+			string block = Element(Markup("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx"), div);
+			Assert.Equal("false", Attribute(block, "visible"));
+			Assert.Contains(page, Attribute(Element(block, link), "href"));
+		}
 	}
 }

@@ -191,7 +191,7 @@ function setTimeout(f) { f(); }
 		[Fact]
 		public void SurveyQuestionsRemovedImageIsDeletedBySaveAndAnotherCanBeChosen()
 		{
-			var page = Page("add('imgQuestionPicture', 'IMG'); add('boolPictureRemoved'); add('enableImageBrowseDiv', 'DIV', { innerHTML: 'Remove Image' }); add('txtFile', 'INPUT', { disabled: true });", "Configuration/Options/dialogs/EditSurveyQuestion.aspx");
+			var page = Page("add('imgQuestionPicture', 'IMG'); add('boolPictureRemoved'); add('enableImageBrowseDiv', 'DIV', { innerHTML: 'Remove Image' }); add('txtFile', 'INPUT', { disabled: true }); add('boolCloseWindow');", "Configuration/Options/dialogs/EditSurveyQuestion.aspx");
 			page.Run("enableImageBrowse()");
 			Assert.Equal("none True false", page.Run("document.getElementById('imgQuestionPicture').style.display + ' ' + document.getElementById('boolPictureRemoved').value + ' ' + document.getElementById('txtFile').disabled").AsString());
 		}
