@@ -38,5 +38,8 @@ function addGroupMembers() {
 	};
 	cSupport.openWindow(cSupportRoot + 'Common/dialogs/' + (companies ? 'multipleComapnySelect.aspx' : 'MultipleCustomerSelect.aspx'), 800, 550, null);
 }
+// A member's row (the grid's RowClick, set by the page for the members shown) opens the customer or the company.
+function openGroupCustomers(id) { openCustomerEntry(id); }
+function openGroupCompanies(id) { cSupport.openWindow(cSupportRoot + 'Company/Default.aspx?ID=' + encodeURIComponent(id), 795, 558, null); }
 </script>
 </asp:Content>
