@@ -812,12 +812,15 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 
 		/// <summary>
 		/// Directory integration: a source of the synchronization order opens in its position dialog, whose
-		/// list holds one position for each customer source.
+		/// list holds one position for each customer source; the directory and CRM passwords open the
+		/// password dialog on their kind.
 		/// </summary>
 		[Fact]
-		public void SyncOrderSourcesOpenInTheirPositionDialog()
+		public void DirectoryIntegrationOpensItsPositionAndPasswordDialogs()
 		{
 			string page = Markup("Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx");
+			Assert.Contains("'NABSyncPassword', 0, 0);", Attribute(Element(page, "hlNabSyncPassword"), "NavigateUrl"));
+			Assert.Contains("'CRMSQLPassword', 0, 0);", Attribute(Element(page, "hlCRMSQLPassword"), "NavigateUrl"));
 			Assert.Equal("openSyncPosition", Attribute(Element(page, "viwSyncOrder"), "RowClick"));
 			Assert.Contains("EditCustomerSyncPosition.aspx?ID=", Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx"));
 			int sources = Enum.GetValues(typeof(Fenvolia.cSupport.Data.Proxy.CustomerDataSource)).Length;

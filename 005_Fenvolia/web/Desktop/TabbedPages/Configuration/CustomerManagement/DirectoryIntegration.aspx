@@ -128,7 +128,7 @@
 <asp:Label ID="lblNabUsername" runat="server" />
 <asp:TextBox ID="tbNabUsername" runat="server" />
 <asp:Label ID="lblNabPassword" runat="server" />
-<asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="Nab Sync Password" />
+<asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="Nab Sync Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'NABSyncPassword', 0, 0);" />
 <asp:Label ID="Label1" runat="server" />
 <input type="radio" id="rblCRMenableYes" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', true)" />
 <asp:Label ID="uxLabel_CRMEnabledYes" runat="server" />
@@ -141,7 +141,7 @@
 <asp:Label ID="lblCRMSQLUsername" runat="server" />
 <asp:TextBox ID="txtCRMSQLUsername" runat="server" />
 <asp:Label ID="lblCRMSQLPassword" runat="server" />
-<asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRMSQLPassword" />
+<asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRMSQLPassword" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'CRMSQLPassword', 0, 0);" />
 <asp:UpdatePanel ID="uxUpdatePanel_RDB" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="Label2" runat="server" />
 <input type="radio" id="rblRdbEnableYes" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', true)" />
