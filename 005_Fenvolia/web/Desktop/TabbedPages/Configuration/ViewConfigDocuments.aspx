@@ -7,8 +7,8 @@
 <telerik:RadToolTip ID="uxRadToolTip_NoTemplates" runat="server" />
 <asp:Label ID="uxLabel_NoTemplates" runat="server" />
 <asp:HyperLink ID="hlCopySLA" runat="server" Text="Copy SLA" />
-<div id="divCopyDefinition" runat="server" visible="false"><a id="idCopyDefinition" runat="server" href="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);">Copy a desktop to a new URL</a></div>
-<div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Custom fields on the desktops</a></div>
+<div id="divCopyDefinition" runat="server" visible="false"><a id="idCopyDefinition" runat="server" href="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);">Copy Definition</a></div>
+<div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Manage Custom Field Access</a></div>
 <asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" />
 <a id="uxChangePrimaryGroupLink" runat="server"></a>
 <asp:PlaceHolder ID="uxPlaceHolder_RepPermissions" runat="server" />
