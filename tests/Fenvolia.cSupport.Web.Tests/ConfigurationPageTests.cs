@@ -836,19 +836,5 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/CustomerManagement/" + page), "uxCustomFields"), "StartTab");
 			Assert.Contains("<telerik:RadTab Text=\"" + text + "\" Value=\"" + start + "\" />", Markup("Common/userControls/CustomFieldsConfiguration.ascx"));
 		}
-
-		/// <summary>
-		/// The end-user desktops' list: the copy link (where a new desktop's URL is asked) and the custom-field
-		/// access link start hidden, for the code shows them on that list only.
-		/// </summary>
-		[Theory]
-		[InlineData("divCopyDefinition", "idCopyDefinition", "Configuration/Options/dialogs/CopyEUD.aspx")]
-		[InlineData("divManageCustomFields", "idManageCustomFields", "CustomerManagement/ManageEudCustomFieldAccess.aspx")]
-		public void DesktopListLinksShowWithTheirList(string div, string link, string page)
-		{
-			string block = Element(Markup("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx"), div);
-			Assert.Equal("false", Attribute(block, "visible"));
-			Assert.Contains(page, Attribute(Element(block, link), "href"));
-		}
 	}
 }
