@@ -885,5 +885,66 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			page.Run("var cancelled; workflowAddInsertExisting('add'); workflowNodeClicking(null, { get_node: function () { return { get_value: function () { return 'g2'; } }; }, set_cancel: function (c) { cancelled = c; } });");
 			Assert.Equal("add g1 g2 true uxButton_AddInsert", page.Run("[fields.uxHiddenField_AddInsertMode.value, fields.uxHiddenField_PreviouslySelectedNode.value, fields.uxHiddenField_SelectedNode.value, cancelled, clicked.join()].join(' ')").AsString());
 		}
+
+		/// <summary>
+		/// Customer groups: New Customer Group opens a new group, whose Add opens the customer (or, with Companies
+		/// chosen, the company) dialog; the members picked there join those the page keeps, and it posts back.
+		/// </summary>
+		[Fact]
+		public void CustomerGroupMembersPickedJoinTheKeptMembers()
+		{
+			Assert.Contains("<a href=\"javascript:openCustomerGroups(0);\">", Markup("Desktop/UserControls/Configuration/Groups.ascx"));
+			var group = new ClientScript("var cSupportRoot = '/Rep/', opened = '', posted = '', companies = { checked: false }, customers = { name: 'P$txtCustomers', value: '1' };" +
+				"var cSupport = { openWindow: function (url) { opened = url; } }; function __doPostBack(target) { posted = target; }" +
+				"var document = { querySelector: function (s) { return s.indexOf('chgToCompany') > 0 ? companies : s.indexOf('txtCustomers') > 0 ? customers : null; } };");
+			group.Run(Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx"));
+			Assert.Equal("/Rep/Common/dialogs/MultipleCustomerSelect.aspx 1,4,9 P$txtCustomers", group.Run("addGroupMembers(); cSupportReturn('4,9'); opened + ' ' + customers.value + ' ' + posted").AsString());
+			Assert.Contains("btnDelete", Attribute(Element(Markup("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx"), "lblDeleteCustomerGroup"), "href"));
+		}
+
+		/// <summary>
+		/// Surveys: a new survey opens its dialog without an ID (ID 0 is read as a saved one), and the survey
+		/// dialog sends the IDs of the survey's questions in their order from its opening on and as they move.
+		/// </summary>
+		[Fact]
+		public void SurveyDialogSendsItsQuestionsAndANewSurveyHasNoID()
+		{
+			var list = new ClientScript("var cSupportRoot = '/Rep/', opened = ''; var cSupport = { openWindow: function (url) { opened = url; } };");
+			list.Run(Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx"));
+			Assert.Equal("/Rep/Configuration/Options/dialogs/editsurvey.aspx", list.Run("openSurvey(0); opened").AsString());
+			var dialog = new ClientScript("var lists = { lbAllQuestions: { options: [{ value: '7' }] }, lbSelectedQuestions: { options: [{ value: '3' }, { value: '5' }] }, txtSelectedQuestionIDs: { value: '' } };" +
+				"var document = { getElementById: function (id) { return lists[id]; } };" +
+				"function moveMembers(from, to) { lists[to].options.push(lists[from].options.pop()); }");
+			dialog.Run(Scripts("Configuration/Options/dialogs/editsurvey.aspx"));
+			Assert.Equal("3,5", dialog.Run("lists.txtSelectedQuestionIDs.value").AsString());
+			Assert.Equal("3,5,7", dialog.Run("moveQuestions('lbAllQuestions', 'lbSelectedQuestions'); lists.txtSelectedQuestionIDs.value").AsString());
+		}
+
+		/// <summary>
+		/// Directory integration: a source of the synchronization order opens in its position dialog, whose
+		/// list holds one position for each customer source; the directory and CRM passwords open the
+		/// password dialog on their kind.
+		/// </summary>
+		[Fact]
+		public void DirectoryIntegrationOpensItsPositionAndPasswordDialogs()
+		{
+			string page = Markup("Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx");
+			Assert.Contains("'NABSyncPassword', 0, 0);", Attribute(Element(page, "hlNabSyncPassword"), "NavigateUrl"));
+			Assert.Contains("'CRMSQLPassword', 0, 0);", Attribute(Element(page, "hlCRMSQLPassword"), "NavigateUrl"));
+			Assert.Equal("openSyncPosition", Attribute(Element(page, "viwSyncOrder"), "RowClick"));
+			Assert.Contains("EditCustomerSyncPosition.aspx?ID=", Scripts("Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx"));
+			int sources = Enum.GetValues(typeof(Fenvolia.cSupport.Data.Proxy.CustomerDataSource)).Length;
+			Assert.Equal(Enumerable.Range(1, sources).Select(p => p.ToString()), ItemValues(Element(Markup("Configuration/Options/dialogs/EditCustomerSyncPosition.aspx"), "ddlPos")));
+		}
+
+		/// <summary>The customer and company custom fields pages open their control on their own kind's tab.</summary>
+		[Theory]
+		[InlineData("CustomerCustomFields.aspx", "Customers")]
+		[InlineData("CompanyCustomFields.aspx", "Companies")]
+		public void CustomFieldsPagesOpenOnTheirKindsTab(string page, string text)
+		{
+			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/CustomerManagement/" + page), "uxCustomFields"), "StartTab");
+			Assert.Contains("<telerik:RadTab Text=\"" + text + "\" Value=\"" + start + "\" />", Markup("Common/userControls/CustomFieldsConfiguration.ascx"));
+		}
 	}
 }

@@ -181,6 +181,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxHiddenField_CostCenterId", "Value", "0")]
 		[InlineData("Company/Default.aspx", "txtApplyGroups", "value", "false")]
 		[InlineData("Common/userControls/AssetSelect.ascx", "uxHiddenField_CustomerSearch", "Value", "False")]
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx", "txtRelatedCompCust", "value", "false")]
+		// The customer group's members grid shows its customers until Companies is chosen.
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx", "chgToCustomer", "Checked", "true")]
 		// Parsed with int.Parse before any code sets them.
 		[InlineData("Company/Default.aspx", "uxHiddenField_CostCenterId", "Value", "0")]
 		[InlineData("Company/Default.aspx", "uxHiddenField_JobFunctionId", "Value", "0")]
@@ -200,6 +203,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		// The searches keep their settings in the cookie named here.
 		[InlineData("Common/dialogs/SelectCustomer.aspx", "uxCustomerSelect", "SearchSettingsCookieName", "CustomerSearchSettings")]
 		[InlineData("Common/dialogs/SelectWorkItem.aspx", "uxWorkItemSelect", "SearchSettingsCookieName", "WorkItemSearchSettings")]
+		// A survey's row opens it in the survey dialog.
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx", "viwSurveys", "RowClick", "openSurvey")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
