@@ -27,6 +27,11 @@
 <uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" MultipleSelect="true" />
 <asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<script type="text/javascript">
+// The configuration items chosen in Add Configuration Items' dialog (their identifiers, comma-separated, which the
+// dialog's returnConfigurationItems hands back) join the group's list: New Configuration Items posts them.
+window.cSupportReturn = function (ids) { document.querySelector('[id$="txtNewConfigurationItems"]').value = ids; document.querySelector('[id$="btnNewConfigurationItems"]').click(); };
+</script>
 <input type="hidden" id="txtNewConfigurationItems" runat="server" />
 <input type="button" id="btnNewConfigurationItems" runat="server" value="New Configuration Items" OnServerClick="btnNewConfigurationItems_OnServerClick" />
 <input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" />
