@@ -1,5 +1,5 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CustomFields" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Custom Fields" %>
 <%@ Register Src="~/Common/userControls/CustomFieldsConfiguration.ascx" TagPrefix="uc" TagName="CustomFieldsConfiguration" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:CustomFieldsConfiguration ID="uxCustomFields" runat="server" />
+<uc:CustomFieldsConfiguration ID="uxCustomFields" runat="server" StartTab="CMDB" />
 </asp:Content>
