@@ -775,5 +775,38 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal("-1", navigator.Run("drop(a, b); fields.uxDraggedNodeOriginalParentNodeValue.value").AsString());
 			Assert.True(navigator.Run("moves = []; drop(a, link) && moves.length == 0").AsBoolean());
 		}
+
+		/// <summary>
+		/// The configuration items ticked in a configuration-item group's Add Configuration Items dialog (its
+		/// list multiple-select, as its OK reads the ticked rows) come back to New Configuration Items, which posts them.
+		/// </summary>
+		[Fact]
+		public void ConfigurationItemsChosenForAGroupArePostedByNewConfigurationItems()
+		{
+			Assert.Equal("true", Attribute(Element(Markup("Configuration/Options/dialogs/SelectConfigurationItems.aspx"), "uxConfigurationItemSelect"), "MultipleSelect"));
+			var group = new ClientScript("var field = { value: '' }, button = { clicks: 0, click: function () { this.clicks++; } };" +
+				"var document = { querySelector: function (s) { return s.indexOf('txtNewConfigurationItems') > 0 ? field : s.indexOf('btnNewConfigurationItems') > 0 ? button : null; } };");
+			group.Run(Scripts("Desktop/TabbedPages/Configuration/CMDB/CIGroup.aspx"));
+			Assert.Equal("1,2 1", group.Run("cSupportReturn('1,2'); field.value + ' ' + button.clicks").AsString());
+		}
+
+		/// <summary>Scan maintenance's Set Auto Purge opens the inventory scan log's auto-purge dialog, and stays on the page.</summary>
+		[Fact]
+		public void ScanLogAutoPurgeOpensItsDialog()
+		{
+			string click = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx"), "uxLinkButton_SetAutoPurge"), "OnClientClick");
+			var page = new ClientScript("var opened = null, cSupportRoot = '/Rep/', cSupport = { openWindow: function (url) { opened = url; } };");
+			Assert.Equal("false /Rep/Configuration/Options/dialogs/SetAutoPurge.aspx", page.Run("(function () { " + click + " })() + ' ' + opened").AsString());
+		}
+
+		/// <summary>A module's custom fields page opens on its own kind's tab of the custom fields control (StartTab, a tab's Value).</summary>
+		[Theory]
+		[InlineData("AssetManagement", "Assets")]
+		[InlineData("CMDB", "CMDB")]
+		public void CustomFieldsPagesOpenOnTheirKindsTab(string folder, string text)
+		{
+			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/" + folder + "/CustomFields.aspx"), "uxCustomFields"), "StartTab");
+			Assert.Contains("<telerik:RadTab Text=\"" + text + "\" Value=\"" + start + "\" />", Markup("Common/userControls/CustomFieldsConfiguration.ascx"));
+		}
 	}
 }
