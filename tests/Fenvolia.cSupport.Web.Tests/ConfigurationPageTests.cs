@@ -808,5 +808,19 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/" + folder + "/CustomFields.aspx"), "uxCustomFields"), "StartTab");
 			Assert.Contains("<telerik:RadTab Text=\"" + text + "\" Value=\"" + start + "\" />", Markup("Common/userControls/CustomFieldsConfiguration.ascx"));
 		}
+
+		/// <summary>
+		/// A group's list of the groups with access to it: rows keyed by identifier for the row selector that
+		/// Remove Group Access Group reads, each showing the group's name and description.
+		/// </summary>
+		[Theory]
+		[InlineData("CMDB/CIGroup.aspx")]
+		[InlineData("AssetManagement/AssetGroup.aspx")]
+		public void GroupAccessListsAreKeyedForRemove(string page)
+		{
+			string grid = Element(Markup("Desktop/TabbedPages/Configuration/" + page), "uxGridView_GroupAccess");
+			Assert.Matches("DataKeyNames=\"Identifier\" RowSelectorDataKeyName=\"Identifier\" AutoGenerateRowSelector=\"true\" AutoGenerateColumns=\"false\"", grid);
+			Assert.Equal(new[] { "Name", "Description" }, Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+		}
 	}
 }

@@ -18,7 +18,12 @@
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
+<asp:BoundField DataField="Description" HeaderText="Description" SortExpression="Description" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
 <div id="idDeleteGroupButton" runat="server"></div>
