@@ -822,5 +822,24 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Matches("DataKeyNames=\"Identifier\" RowSelectorDataKeyName=\"Identifier\" AutoGenerateRowSelector=\"true\" AutoGenerateColumns=\"false\"", grid);
 			Assert.Equal(new[] { "Name", "Description" }, Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
 		}
+
+		/// <summary>
+		/// An integration definition's Default Owner opens the customer picker (or, for a rep owner, the rep
+		/// picker), whose choice goes to the owner's hidden field and to Owner Change, which shows its name.
+		/// </summary>
+		[Theory]
+		[InlineData("AssetManagement/AssetIntegrationDefinition.aspx", false, "cSupportReturn(1, 7)", "uxHiddenField_OwnerId", "Common/dialogs/SelectCustomer.aspx?source=config")]
+		[InlineData("CMDB/IntegrationDefinition.aspx", false, "cSupportReturn(1, 7)", "uxHiddenField_CustomerOwnerId", "Common/dialogs/SelectCustomer.aspx?source=config")]
+		[InlineData("CMDB/IntegrationDefinition.aspx", true, "setDefaultOwner(7, 'Ann')", "uxHiddenField_RepOwnerId", "Configuration/Options/dialogs/SelectSupportRep.aspx")]
+		public void IntegrationDefaultOwnerIsPickedIntoItsField(string page, bool rep, string choice, string field, string picker)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/" + page);
+			Assert.Equal("return pickDefaultOwner();", Attribute(Element(markup, "uxLinkButton_DefaultOwner"), "OnClientClick"));
+			var definition = new ClientScript("var fields = {}, clicks = 0, opened = null, rep = { checked: " + rep.ToString().ToLower() + " }, cSupportRoot = '/Rep/', cSupport = { openWindow: function (url) { opened = url; } };" +
+				"var document = { readyState: 'complete', querySelector: function (s) { var id = /_(\\w+)\"\\]$/.exec(s)[1]; return id == 'uxRadioButtonList_OwnerMapType_1' ? rep : id == 'uxButton_OwnerChange' ? { click: function () { clicks++; } } : /^uxHiddenField_/.test(id) ? (fields[id] = fields[id] || { value: '0' }) : null; } };");
+			definition.Run(Scripts("Desktop/TabbedPages/Configuration/" + page));
+			Assert.Equal("false /Rep/" + picker, definition.Run("pickDefaultOwner() + ' ' + opened").AsString());
+			Assert.Equal("7 1", definition.Run(choice + "; fields['" + field + "'].value + ' ' + clicks").AsString());
+		}
 	}
 }

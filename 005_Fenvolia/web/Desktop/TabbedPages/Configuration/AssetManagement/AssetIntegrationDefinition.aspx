@@ -52,7 +52,7 @@
 <asp:Label ID="uxLabel_CreateNewCustomer" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonCreateNewCustomer" runat="server" />
 <div id="uxDivDefaultOwner" runat="server"></div>
-<asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" />
+<asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" OnClientClick="return pickDefaultOwner();" />
 <input type="hidden" id="uxHiddenField_OwnerId" runat="server" value="0" />
 <asp:Button ID="uxButton_OwnerChange" runat="server" OnClick="uxButton_OwnerChange_Click" Text="Owner Change" />
 <asp:Label ID="uxLabel_DefaultOwner" runat="server" />
@@ -88,6 +88,13 @@
 function hideCredentials(hide) {
 	var credentials = document.querySelector('[id$="_uxDivCredentials"]');
 	if (credentials) { credentials.style.display = hide ? 'none' : ''; }
+}
+// Default Owner: the customer chosen in the customer picker (its returnCustomerOrRep) goes to uxHiddenField_OwnerId,
+// and Owner Change shows the customer's name.
+function pickDefaultOwner() {
+	window.cSupportReturn = function (type, id) { document.querySelector('[id$="_uxHiddenField_OwnerId"]').value = id; document.querySelector('[id$="_uxButton_OwnerChange"]').click(); };
+	cSupport.openWindow(cSupportRoot + 'Common/dialogs/SelectCustomer.aspx?source=config', 750, 550, null);
+	return false;
 }
 (function () {
 	function init() {

@@ -64,7 +64,7 @@
 <asp:Label ID="uxLabel_CreateNewCustomer" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonCreateNewCustomer" runat="server" />
 <div id="uxDivDefaultOwner" runat="server"></div>
-<asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" />
+<asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" OnClientClick="return pickDefaultOwner();" />
 <input type="hidden" id="uxHiddenField_RepOwnerId" runat="server" value="0" />
 <input type="hidden" id="uxHiddenField_CustomerOwnerId" runat="server" value="0" />
 <asp:Button ID="uxButton_OwnerChange" runat="server" OnClick="uxButton_OwnerChange_Click" Text="Owner Change" />
@@ -102,6 +102,17 @@
 function hideCredentials(hide) {
 	var credentials = document.querySelector('[id$="_uxDivCredentials"]');
 	if (credentials) { credentials.style.display = hide ? 'none' : ''; }
+}
+// Default Owner: as the owner type chosen, the customer chosen in the customer picker (its returnCustomerOrRep) goes
+// to uxHiddenField_CustomerOwnerId, or the rep chosen in the rep picker (its selectSupportRep) to uxHiddenField_RepOwnerId,
+// and Owner Change shows the owner's name.
+function pickDefaultOwner() {
+	var rep = document.querySelector('[id$="_uxRadioButtonList_OwnerMapType_1"]').checked;
+	function owner(id) { document.querySelector(rep ? '[id$="_uxHiddenField_RepOwnerId"]' : '[id$="_uxHiddenField_CustomerOwnerId"]').value = id; document.querySelector('[id$="_uxButton_OwnerChange"]').click(); }
+	window.cSupportReturn = function (type, id) { owner(id); };
+	window.setDefaultOwner = function (id) { owner(id); };
+	cSupport.openWindow(cSupportRoot + (rep ? 'Configuration/Options/dialogs/SelectSupportRep.aspx' : 'Common/dialogs/SelectCustomer.aspx?source=config'), rep ? 500 : 750, rep ? 450 : 550, null);
+	return false;
 }
 (function () {
 	function init() {
