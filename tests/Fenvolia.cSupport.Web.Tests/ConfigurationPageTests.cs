@@ -815,14 +815,17 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 
 		/// <summary>
 		/// A group's list of the groups with access to it: rows keyed by identifier for the row selector that
-		/// Remove Group Access Group reads, each showing the group's name and description.
+		/// Remove Group Access Group reads, each showing the group's name and description; Delete Group stands in the
+		/// block that the page shows only for a saved group.
 		/// </summary>
 		[Theory]
 		[InlineData("CMDB/CIGroup.aspx")]
 		[InlineData("AssetManagement/AssetGroup.aspx")]
-		public void GroupAccessListsAreKeyedForRemove(string page)
+		public void GroupAccessIsKeyedForRemoveAndDeleteShowsForSavedGroups(string page)
 		{
-			string grid = Element(Markup("Desktop/TabbedPages/Configuration/" + page), "uxGridView_GroupAccess");
+			string markup = Markup("Desktop/TabbedPages/Configuration/" + page), grid = Element(markup, "uxGridView_GroupAccess");
+			Assert.Contains("<input type=\"button\" id=\"btnDeleteGroup\"", Element(markup, "idDeleteGroupButton"));
+			Assert.Equal("false", Attribute(Element(markup, "idDeleteGroupButton"), "visible"));
 			Assert.Matches("DataKeyNames=\"Identifier\" RowSelectorDataKeyName=\"Identifier\" AutoGenerateRowSelector=\"true\" AutoGenerateColumns=\"false\"", grid);
 			Assert.Equal(new[] { "Name", "Description" }, Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
 		}

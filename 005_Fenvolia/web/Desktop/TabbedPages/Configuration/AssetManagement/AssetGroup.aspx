@@ -25,7 +25,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagement.AssetGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
-<div id="idDeleteGroupButton" runat="server"></div>
+<div id="idDeleteGroupButton" runat="server" visible="false"><input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" /></div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" MultipleSelect="true" />
@@ -37,5 +37,4 @@ function handleAssetSelection(ids) { document.querySelector('[id$="txtNewAssets"
 </script>
 <input type="hidden" id="txtNewAssets" runat="server" />
 <input type="button" id="btnNewAssets" runat="server" value="New Assets" OnServerClick="btnNewAssets_OnServerClick" />
-<input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" />
 </asp:Content>
