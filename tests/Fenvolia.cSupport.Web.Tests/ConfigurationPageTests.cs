@@ -61,6 +61,10 @@ namespace Fenvolia.cSupport.Web.Tests
 				"Desktop/TabbedPages/Configuration/CMDB/Relationship.aspx",
 				"Desktop/TabbedPages/Configuration/CMDB/IntegrationDefinition.aspx",
 				"Desktop/TabbedPages/Configuration/AssetManagement/AssetIntegrationDefinition.aspx",
+				"Desktop/TabbedPages/Configuration/AssetManagement/AssetIntegration.aspx",
+				"Desktop/TabbedPages/Configuration/CMDB/Integration.aspx",
+				"Desktop/TabbedPages/Configuration/CMDB/CIGroup.aspx",
+				"Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx",
 				"Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx",
 				"Desktop/TabbedPages/Configuration/CustomerManagement/EudThemeBuilder.aspx",
 				"Desktop/TabbedPages/Configuration/ChangeManagement/ChangeManagement.aspx",
@@ -937,14 +941,76 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal(Enumerable.Range(1, sources).Select(p => p.ToString()), ItemValues(Element(Markup("Configuration/Options/dialogs/EditCustomerSyncPosition.aspx"), "ddlPos")));
 		}
 
-		/// <summary>The customer and company custom fields pages open their control on their own kind's tab.</summary>
+		/// <summary>
+		/// The configuration items ticked in a configuration-item group's Add Configuration Items dialog (its
+		/// list multiple-select, as its OK reads the ticked rows) come back to New Configuration Items, which posts them.
+		/// </summary>
+		[Fact]
+		public void ConfigurationItemsChosenForAGroupArePostedByNewConfigurationItems()
+		{
+			Assert.Equal("true", Attribute(Element(Markup("Configuration/Options/dialogs/SelectConfigurationItems.aspx"), "uxConfigurationItemSelect"), "MultipleSelect"));
+			var group = new ClientScript("var field = { value: '' }, button = { clicks: 0, click: function () { this.clicks++; } };" +
+				"var document = { querySelector: function (s) { return s.indexOf('txtNewConfigurationItems') > 0 ? field : s.indexOf('btnNewConfigurationItems') > 0 ? button : null; } };");
+			group.Run(Scripts("Desktop/TabbedPages/Configuration/CMDB/CIGroup.aspx"));
+			Assert.Equal("1,2 1", group.Run("cSupportReturn('1,2'); field.value + ' ' + button.clicks").AsString());
+		}
+
+		/// <summary>Scan maintenance's Set Auto Purge opens the inventory scan log's auto-purge dialog, and stays on the page.</summary>
+		[Fact]
+		public void ScanLogAutoPurgeOpensItsDialog()
+		{
+			string click = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx"), "uxLinkButton_SetAutoPurge"), "OnClientClick");
+			var page = new ClientScript("var opened = null, cSupportRoot = '/Rep/', cSupport = { openWindow: function (url) { opened = url; } };");
+			Assert.Equal("false /Rep/Configuration/Options/dialogs/SetAutoPurge.aspx", page.Run("(function () { " + click + " })() + ' ' + opened").AsString());
+		}
+
+		/// <summary>A module's custom fields page opens on its own kind's tab of the custom fields control (StartTab, a tab's Value).</summary>
 		[Theory]
-		[InlineData("CustomerCustomFields.aspx", "Customers")]
-		[InlineData("CompanyCustomFields.aspx", "Companies")]
+		[InlineData("AssetManagement/CustomFields.aspx", "Assets")]
+		[InlineData("CMDB/CustomFields.aspx", "CMDB")]
+		[InlineData("ChangeManagement/CustomFields.aspx", "Changes")]
+		[InlineData("CustomerManagement/CustomerCustomFields.aspx", "Customers")]
+		[InlineData("CustomerManagement/CompanyCustomFields.aspx", "Companies")]
 		public void CustomFieldsPagesOpenOnTheirKindsTab(string page, string text)
 		{
-			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/CustomerManagement/" + page), "uxCustomFields"), "StartTab");
+			string start = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/" + page), "uxCustomFields"), "StartTab");
 			Assert.Contains("<telerik:RadTab Text=\"" + text + "\" Value=\"" + start + "\" />", Markup("Common/userControls/CustomFieldsConfiguration.ascx"));
+		}
+
+		/// <summary>
+		/// A group's list of the groups with access to it: rows keyed by identifier for the row selector that
+		/// Remove Group Access Group reads, each showing the group's name and description; Delete Group stands in the
+		/// block that the page shows only for a saved group.
+		/// </summary>
+		[Theory]
+		[InlineData("CMDB/CIGroup.aspx")]
+		[InlineData("AssetManagement/AssetGroup.aspx")]
+		public void GroupAccessIsKeyedForRemoveAndDeleteShowsForSavedGroups(string page)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/" + page), grid = Element(markup, "uxGridView_GroupAccess");
+			Assert.Contains("<input type=\"button\" id=\"btnDeleteGroup\"", Element(markup, "idDeleteGroupButton"));
+			Assert.Equal("false", Attribute(Element(markup, "idDeleteGroupButton"), "visible"));
+			Assert.Matches("DataKeyNames=\"Identifier\" RowSelectorDataKeyName=\"Identifier\" AutoGenerateRowSelector=\"true\" AutoGenerateColumns=\"false\"", grid);
+			Assert.Equal(new[] { "Name", "Description" }, Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+		}
+
+		/// <summary>
+		/// An integration definition's Default Owner opens the customer picker (or, for a rep owner, the rep
+		/// picker), whose choice goes to the owner's hidden field and to Owner Change, which shows its name.
+		/// </summary>
+		[Theory]
+		[InlineData("AssetManagement/AssetIntegrationDefinition.aspx", false, "cSupportReturn(1, 7)", "uxHiddenField_OwnerId", "Common/dialogs/SelectCustomer.aspx?source=config")]
+		[InlineData("CMDB/IntegrationDefinition.aspx", false, "cSupportReturn(1, 7)", "uxHiddenField_CustomerOwnerId", "Common/dialogs/SelectCustomer.aspx?source=config")]
+		[InlineData("CMDB/IntegrationDefinition.aspx", true, "setDefaultOwner(7, 'Ann')", "uxHiddenField_RepOwnerId", "Configuration/Options/dialogs/SelectSupportRep.aspx")]
+		public void IntegrationDefaultOwnerIsPickedIntoItsField(string page, bool rep, string choice, string field, string picker)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/" + page);
+			Assert.Equal("return pickDefaultOwner();", Attribute(Element(markup, "uxLinkButton_DefaultOwner"), "OnClientClick"));
+			var definition = new ClientScript("var fields = {}, clicks = 0, opened = null, rep = { checked: " + rep.ToString().ToLower() + " }, cSupportRoot = '/Rep/', cSupport = { openWindow: function (url) { opened = url; } };" +
+				"var document = { readyState: 'complete', querySelector: function (s) { var id = /_(\\w+)\"\\]$/.exec(s)[1]; return id == 'uxRadioButtonList_OwnerMapType_1' ? rep : id == 'uxButton_OwnerChange' ? { click: function () { clicks++; } } : /^uxHiddenField_/.test(id) ? (fields[id] = fields[id] || { value: '0' }) : null; } };");
+			definition.Run(Scripts("Desktop/TabbedPages/Configuration/" + page));
+			Assert.Equal("false /Rep/" + picker, definition.Run("pickDefaultOwner() + ' ' + opened").AsString());
+			Assert.Equal("7 1", definition.Run(choice + "; fields['" + field + "'].value + ' ' + clicks").AsString());
 		}
 	}
 }

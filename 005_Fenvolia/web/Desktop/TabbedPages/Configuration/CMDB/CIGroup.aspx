@@ -18,16 +18,25 @@
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
+<asp:BoundField DataField="Description" HeaderText="Description" SortExpression="Description" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
-<div id="idDeleteGroupButton" runat="server"></div>
+<div id="idDeleteGroupButton" runat="server" visible="false"><input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" /></div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" MultipleSelect="true" />
 <asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<script type="text/javascript">
+// The configuration items chosen in Add Configuration Items' dialog (their identifiers, comma-separated, which the
+// dialog's returnConfigurationItems hands back) join the group's list: New Configuration Items posts them.
+window.cSupportReturn = function (ids) { document.querySelector('[id$="txtNewConfigurationItems"]').value = ids; document.querySelector('[id$="btnNewConfigurationItems"]').click(); };
+</script>
 <input type="hidden" id="txtNewConfigurationItems" runat="server" />
 <input type="button" id="btnNewConfigurationItems" runat="server" value="New Configuration Items" OnServerClick="btnNewConfigurationItems_OnServerClick" />
-<input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" />
 </asp:Content>
