@@ -320,6 +320,12 @@ namespace Fenvolia.Web.UI.WebControls
                 var values = new OrderedDictionary();
                 ExtractRowValues(values, e.Row, false, false);
                 ((ArrayList)ViewState["BoundRowValues"]).Add(new Hashtable(values));
+                // Mono reads every row's data keys through the properties of the first row's type
+                // (.NET reads them from each row): a list of several types, such as the groups and
+                // reps of an access list, has them found again from this row.
+                FieldInfo keyProperties = typeof(GridView).GetField("cachedKeyProperties", BindingFlags.Instance | BindingFlags.NonPublic);
+                if (keyProperties != null)
+                    keyProperties.SetValue(this, null);
             }
             base.OnRowDataBound(e);
         }

@@ -263,8 +263,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepres
 					dashboard.LoadSpan.SupportRepresentativesWithAccess.Load = true;
 					dashboard.GroupsWithAccess = new GroupCollection();
 					dashboard.SupportRepresentativesWithAccess = new SupportRepresentativeCollection();
-					dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Loaded);
-					dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Loaded);
+					dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Dirty);
+					dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Dirty);
 				}
 				else if (uxDropDownList_Availability.SelectedValue == "-1")
 				{
@@ -497,8 +497,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepres
 				}
 			}
 
-			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Loaded);
-			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Loaded);
+			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Dirty);
+			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Dirty);
 			uxGridView_Restrictions.RowSelector.SelectedValues.Clear();
 			uxGridView_Restrictions.RowSelector.ClearSelectedRows(uxGridView_Restrictions);
 			uxGridView_Restrictions.DataBind();
@@ -511,13 +511,13 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepres
 				CurrentConfigDashboard.GroupsWithAccess.Add(group);
 			}
 
-			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Loaded);
+			CurrentConfigDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Dirty);
 
 			foreach (SupportRepresentative rep in uxRepSelect.SelectedReps)
 			{
 				CurrentConfigDashboard.SupportRepresentativesWithAccess.Add(rep);
 			}
-			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Loaded);
+			CurrentConfigDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Dirty);
 
 			uxGroupSelect.SelectedGroups.Clear();
 			uxRepSelect.SelectedReps.Clear();
