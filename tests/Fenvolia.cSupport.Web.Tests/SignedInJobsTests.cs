@@ -4,6 +4,7 @@ using System.Configuration;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
 using System.Web;
@@ -195,6 +196,37 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.Equal("image/png", request.ContentType);
 			Assert.Equal(png, request.Body.ToArray());
+		}
+
+		/// <summary>
+		/// A shared dashboard made private in the dashboards settings: the updating handler empties its
+		/// groups and reps with access, and the save writes both lists, which it does only for a list
+		/// marked Dirty.
+		/// </summary>
+		[Fact]
+		public void DashboardMadePrivateIsSavedWithoutItsGroupsAndRepsWithAccess()
+		{
+			int dashboard = Convert.ToInt32(this.database.Scalar("INSERT INTO [DASHBOARDS] ([NAME], [TEAM_DASHBOARD], [IS_VIEW_TAB], [IS_DEFAULT], [ID_AUTHOR]) VALUES ('Team', 0, 0, 0, @p0); SELECT CAST(SCOPE_IDENTITY() AS int)", this.database.AdministratorId));
+			this.database.Scalar("INSERT INTO [GROUP_DASHBOARDS] ([ID_GROUP], [ID_DASHBOARD]) VALUES (2, @p0); INSERT INTO [REP_ACCESS_DASHBOARDS] ([ID_REP], [ID_DASHBOARD]) VALUES (@p1, @p0)", dashboard, this.database.AdministratorId);
+			var grid = new Fenvolia.Web.UI.WebControls.FenvoliaGridView { AutoGenerateColumns = false, DataSource = new[] { dashboard } };
+			grid.Columns.Add(new System.Web.UI.WebControls.TemplateField { ItemTemplate = new System.Web.UI.CompiledTemplateBuilder(cell =>
+			{
+				var availability = new System.Web.UI.WebControls.DropDownList { ID = "uxDropDownList_Availability" };
+				availability.Items.Add("1");
+				cell.Controls.Add(availability);
+				cell.Controls.Add(new System.Web.UI.WebControls.CheckBox { ID = "uxCheckBox_IsDefault_EditItemTemplate" });
+			}) });
+			grid.DataBind();
+			Type type = typeof(Fenvolia.cSupport.Web.Desktop.UserControls.Configuration.SupportRepresentatives.DashboardsPage);
+			object page = Activator.CreateInstance(type);
+			type.GetField("uxGridView_Dashboards", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, grid);
+			var updating = (System.Web.UI.WebControls.GridViewUpdateEventArgs)Activator.CreateInstance(typeof(System.Web.UI.WebControls.GridViewUpdateEventArgs), BindingFlags.Instance | BindingFlags.NonPublic, null,
+				new object[] { 0, new System.Collections.Specialized.OrderedDictionary { { "Identifier", dashboard } }, new System.Collections.Specialized.OrderedDictionary(), new System.Collections.Specialized.OrderedDictionary { { "Name", "Team" } } }, null);
+
+			type.GetMethod("uxGridView_Dashboards_RowUpdating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { grid, updating });
+
+			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [GROUP_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
+			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [REP_ACCESS_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
 		}
 	}
 }
