@@ -228,5 +228,40 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [GROUP_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
 			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [REP_ACCESS_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
 		}
+
+		/// <summary>
+		/// A shared tab made "only me" on the tabbed dock: its finish handler empties the tab's groups
+		/// and reps with access, and the save writes both lists, which it does only for a list marked Dirty.
+		/// </summary>
+		[Fact]
+		public void TabMadeOnlyMineIsSavedWithoutItsGroupsAndRepsWithAccess()
+		{
+			int dashboard = Convert.ToInt32(this.database.Scalar("INSERT INTO [DASHBOARDS] ([NAME], [TEAM_DASHBOARD], [IS_VIEW_TAB], [IS_DEFAULT], [ID_AUTHOR]) VALUES ('Shared tab', 0, 0, 0, @p0); SELECT CAST(SCOPE_IDENTITY() AS int)", this.database.AdministratorId));
+			this.database.Scalar("INSERT INTO [GROUP_DASHBOARDS] ([ID_GROUP], [ID_DASHBOARD]) VALUES (2, @p0); INSERT INTO [REP_ACCESS_DASHBOARDS] ([ID_REP], [ID_DASHBOARD]) VALUES (@p1, @p0)", dashboard, this.database.AdministratorId);
+			// The application's virtual and physical paths, which the host gives ASP.NET before its requests; the page is made outside a request, the handler runs in the rep's.
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext context = new HttpContext(new CapturedRequest("Desktop/TabbedPages/TabbedDock.aspx", string.Empty));
+			context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(this.database.AdministratorId.ToString()), new string[0]);
+			System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(context, new System.Web.SessionState.HttpSessionStateContainer("tab", new System.Web.SessionState.SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+			Type type = typeof(Fenvolia.cSupport.Web.Desktop.TabbedPages.TabbedDock);
+			object page = Activator.CreateInstance(type);
+			foreach (string control in new[] { "uxTextBox_Name", "uxDropDownList_Availability", "uxPanel_Availability", "uxPanel_AvailabilityOptions", "uxPanel_Buttons", "uxPanel_View", "RadDockZone1", "uxRadMenu_NewChart", "uxImageButton_MinimizeView" })
+			{
+				FieldInfo field = type.GetField(control, BindingFlags.Instance | BindingFlags.NonPublic);
+				field.SetValue(page, Activator.CreateInstance(field.FieldType));
+			}
+			type.GetField("dashboardId", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, dashboard);
+			((System.Web.UI.WebControls.DropDownList)type.GetField("uxDropDownList_Availability", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page)).Items.Add("0");
+			// As Global.Application_Start: the settings, whose global default tab the save reads.
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			HttpContext.Current = context;
+
+			type.GetMethod("uxButton_Finish_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, EventArgs.Empty });
+			HttpContext.Current = null;
+
+			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [GROUP_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
+			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [REP_ACCESS_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
+		}
 	}
 }

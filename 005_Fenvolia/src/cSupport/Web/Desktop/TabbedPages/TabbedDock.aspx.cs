@@ -1152,8 +1152,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 dashboard.GroupsWithAccess = new GroupCollection();
                 dashboard.SupportRepresentativesWithAccess = new SupportRepresentativeCollection();
 
-                dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.NotLoaded);
-                dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.NotLoaded);
+                dashboard.GroupsWithAccess.LoadSpan.SetState(LoadSpanState.Dirty);
+                dashboard.SupportRepresentativesWithAccess.LoadSpan.SetState(LoadSpanState.Dirty);
             }
             else if (uxDropDownList_Availability.SelectedValue == "1")//Team
             {
@@ -1256,8 +1256,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 }
             }
 
-            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.NotLoaded);
-            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.NotLoaded);
+            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Dirty);
+            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Dirty);
 
             uxGridView_Restrictions.RowSelector.SelectedValues.Clear();
             uxGridView_Restrictions.RowSelector.ClearSelectedRows(uxGridView_Restrictions);
@@ -1270,13 +1270,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
             {
                 CurrentDashboard.GroupsWithAccess.Add(group);
             }
-            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.NotLoaded);
+            CurrentDashboard.LoadSpan.GroupsWithAccess.SetState(LoadSpanState.Dirty);
 
             foreach (SupportRepresentative rep in uxRepSelect.SelectedReps)
             {
                 CurrentDashboard.SupportRepresentativesWithAccess.Add(rep);
             }
-            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.NotLoaded);
+            CurrentDashboard.LoadSpan.SupportRepresentativesWithAccess.SetState(LoadSpanState.Dirty);
 
             //Clear the repselectors collections
             uxGroupSelect.SelectedGroups.Clear();
