@@ -181,6 +181,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxHiddenField_CostCenterId", "Value", "0")]
 		[InlineData("Company/Default.aspx", "txtApplyGroups", "value", "false")]
 		[InlineData("Common/userControls/AssetSelect.ascx", "uxHiddenField_CustomerSearch", "Value", "False")]
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx", "txtRelatedCompCust", "value", "false")]
+		// The customer group's members grid shows its customers until Companies is chosen.
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CustomerGroup.aspx", "chgToCustomer", "Checked", "true")]
 		// Parsed with int.Parse before any code sets them.
 		[InlineData("Company/Default.aspx", "uxHiddenField_CostCenterId", "Value", "0")]
 		[InlineData("Company/Default.aspx", "uxHiddenField_JobFunctionId", "Value", "0")]

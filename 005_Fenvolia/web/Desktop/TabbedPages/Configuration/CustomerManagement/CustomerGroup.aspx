@@ -12,15 +12,15 @@
 <asp:TextBox ID="tbDesc" runat="server" />
 <a id="lblCreateCustomerGroup" runat="server"></a>
 <a id="lblDeleteCustomerGroup" runat="server"></a>
-<asp:RadioButton ID="chgToCustomer" runat="server" Text="chg To Customer" />
-<asp:RadioButton ID="chgToCompany" runat="server" Text="chg To Company" />
+<asp:RadioButton ID="chgToCustomer" runat="server" Text="Customers" GroupName="MemberType" Checked="true" AutoPostBack="true" />
+<asp:RadioButton ID="chgToCompany" runat="server" Text="Companies" GroupName="MemberType" AutoPostBack="true" />
 <fw:FenvoliaDataGrid ID="viwCustomerGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
 <input type="submit" id="btnSubmit" runat="server" OnServerClick="btnSubmit_ServerClick" value="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCustomers" runat="server" />
 <input type="hidden" id="txtCompanies" runat="server" />
-<input type="hidden" id="txtRelatedCompCust" runat="server" />
+<input type="hidden" id="txtRelatedCompCust" runat="server" value="false" />
 <input type="hidden" id="txtAddComp" runat="server" />
 <input type="button" id="btnAdd" runat="server" OnServerClick="btnAdd_ServerClick" value="Add" />
 <input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
