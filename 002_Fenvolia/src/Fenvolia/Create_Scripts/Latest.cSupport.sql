@@ -7026,6 +7026,12 @@ SET NOCOUNT ON
 -- when another field of the collection not being deleted has the label.
 IF @id IS NOT NULL AND @id > 0 AND EXISTS (SELECT 1 FROM [dbo].[CUSTOM_FIELD_DEFS] WHERE ID = @id)
  SELECT @collectionID = ISNULL(NULLIF(@collectionID, 0), [ID_COLLECTION]) FROM [dbo].[CUSTOM_FIELD_DEFS] WHERE ID = @id
+-- A new field that comes without a collection (0) is the first of its owner's: it gets a collection of its own.
+IF ISNULL(@collectionID, 0) = 0 AND NOT EXISTS (SELECT 1 FROM [dbo].[CUSTOM_FIELD_DEFS] WHERE ID = ISNULL(@id, 0))
+BEGIN
+ INSERT INTO [dbo].[CUSTOM_FIELD_COLLECTIONS] ([TYPE], [NAME], [PENDING_DELETION]) VALUES (@collectionType, N'Custom', 0)
+ SET @collectionID = SCOPE_IDENTITY()
+END
 SET @returnCollectionID = @collectionID
 IF EXISTS (SELECT 1 FROM [dbo].[CUSTOM_FIELD_DEFS] WHERE [LABEL] = @label AND [ID_COLLECTION] = @collectionID AND [ID] <> ISNULL(@id, 0) AND ISNULL([PENDING_DELETION], 0) = 0)
  RETURN -10001
