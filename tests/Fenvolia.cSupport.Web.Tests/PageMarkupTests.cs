@@ -203,6 +203,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		// The searches keep their settings in the cookie named here.
 		[InlineData("Common/dialogs/SelectCustomer.aspx", "uxCustomerSelect", "SearchSettingsCookieName", "CustomerSearchSettings")]
 		[InlineData("Common/dialogs/SelectWorkItem.aspx", "uxWorkItemSelect", "SearchSettingsCookieName", "WorkItemSearchSettings")]
+		// A survey's row opens it in the survey dialog.
+		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx", "viwSurveys", "RowClick", "openSurvey")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

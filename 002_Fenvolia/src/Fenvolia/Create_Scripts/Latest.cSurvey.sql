@@ -172,14 +172,25 @@ CREATE PROCEDURE [dbo].[GET_QUESTION_DETAILS]
 @id int = NULL
 AS
 SET NOCOUNT ON
+-- The question, then whether answers (1) and surveys (1) use it, as the question dialog reads them.
 SELECT * FROM [dbo].[QUESTION] WHERE (@id IS NULL OR [ID] = @id)
+SELECT CASE WHEN EXISTS (SELECT 1 FROM [dbo].[RESPONSE] WHERE [ID_QUESTION] = @id) THEN 1 ELSE 0 END AS [USED_IN_RESPONSE]
+SELECT CASE WHEN EXISTS (SELECT 1 FROM [dbo].[SURVEY_QUESTIONS] WHERE [ID_QUESTION] = @id) THEN 1 ELSE 0 END AS [USED_IN_SURVEY]
 GO
 CREATE PROCEDURE [dbo].[GET_SURVEY]
 @id int = NULL,
 @UNID uniqueidentifier = NULL
 AS
 SET NOCOUNT ON
-SELECT * FROM [dbo].[SURVEY] WHERE (@id IS NULL OR [ID] = @id)
+-- The survey with the names of the reps who made it and last changed it, then its questions in their order and its
+-- categories, as the survey dialog shows them.
+SELECT s.*, LTRIM(ISNULL(author.[FNAME], N'') + N' ' + ISNULL(author.[LNAME], N'')) AS [AUTHOR_NAME], LTRIM(ISNULL(editor.[FNAME], N'') + N' ' + ISNULL(editor.[LNAME], N'')) AS [EDITOR_NAME]
+FROM [dbo].[SURVEY] AS s
+LEFT OUTER JOIN [cSupport].[dbo].[REPS] AS author ON author.[ID] = s.[ID_AUTHOR]
+LEFT OUTER JOIN [cSupport].[dbo].[REPS] AS editor ON editor.[ID] = s.[ID_EDITOR]
+WHERE (@id IS NULL OR s.[ID] = @id)
+SELECT q.[ID], q.[LABEL] FROM [dbo].[SURVEY_QUESTIONS] AS sq INNER JOIN [dbo].[QUESTION] AS q ON q.[ID] = sq.[ID_QUESTION] WHERE sq.[ID_SURVEY] = @id ORDER BY sq.[POS]
+SELECT [ID_CATEGORY] FROM [dbo].[SURVEY_CATEGORIES] WHERE [ID_SURVEY] = @id
 GO
 CREATE PROCEDURE [dbo].[GET_SURVEYS_FOR_A_CATEGORY]
 @catID1 int = NULL,
