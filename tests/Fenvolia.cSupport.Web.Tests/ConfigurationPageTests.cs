@@ -589,5 +589,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains(((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.Custom).ToString(), ItemValues(Element(navigator, "NavigatorItemTypeDropDownList")));
 			Assert.Equal(Enum.GetValues(typeof(Fenvolia.cSupport.DomainObjects.EudNavigatorItemTargetType)).Cast<int>().Select(v => v.ToString()), ItemValues(Element(navigator, "NavigatorItemTargetDropDownList")));
 		}
+
+		/// <summary>
+		/// The impact/urgency mapping grid hides the default columns that are not in use: their cells are
+		/// hidden too, so their AutoPostBack check boxes, never posted, are not read as unchecked on
+		/// every postback (which reset the default and rebound the grid under an added or edited row).
+		/// </summary>
+		[Fact]
+		public void HiddenGridColumnsHideTheirCells()
+		{
+			var grid = new Fenvolia.Web.UI.WebControls.FenvoliaGridView { AutoGenerateColumns = false };
+			grid.Columns.Add(new System.Web.UI.WebControls.BoundField { DataField = "Length" });
+			grid.Columns.Add(new System.Web.UI.WebControls.CheckBoxField { Visible = false });
+			grid.DataSource = new[] { "mapping" };
+			grid.DataBind();
+			Assert.True(grid.Rows[0].Cells[0].Visible);
+			Assert.False(grid.Rows[0].Cells[1].Visible);
+		}
 	}
 }

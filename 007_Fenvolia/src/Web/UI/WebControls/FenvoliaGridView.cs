@@ -237,6 +237,20 @@ namespace Fenvolia.Web.UI.WebControls
             }
         }
 
+        /// <summary>
+        /// A hidden column's cells are hidden as well, as on .NET. Mono only leaves them out of the
+        /// output, so a check box in them would take the post that lacks it for an unchecking.
+        /// </summary>
+        protected override void InitializeRow(GridViewRow row, DataControlField[] fields)
+        {
+            base.InitializeRow(row, fields);
+            for (int i = 0; i < fields.Length && i < row.Cells.Count; i++)
+            {
+                if (!fields[i].Visible)
+                    row.Cells[i].Visible = false;
+            }
+        }
+
         protected override void OnRowCreated(GridViewRowEventArgs e)
         {
             //add sort direction images and tweak column styling
