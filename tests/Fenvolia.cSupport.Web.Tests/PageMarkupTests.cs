@@ -205,6 +205,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/dialogs/SelectWorkItem.aspx", "uxWorkItemSelect", "SearchSettingsCookieName", "WorkItemSearchSettings")]
 		// A survey's row opens it in the survey dialog.
 		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx", "viwSurveys", "RowClick", "openSurvey")]
+		// The end-user desktops' list opens the custom field access page (shown when custom fields are in use).
+		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "idManageCustomFields", "href", "CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

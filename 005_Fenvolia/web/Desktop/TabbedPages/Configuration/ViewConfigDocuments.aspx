@@ -9,8 +9,7 @@
 <asp:HyperLink ID="hlCopySLA" runat="server" Text="Copy SLA" />
 <div id="divCopyDefinition" runat="server"></div>
 <a id="idCopyDefinition" runat="server"></a>
-<div id="divManageCustomFields" runat="server"></div>
-<a id="idManageCustomFields" runat="server"></a>
+<div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Manage Custom Field Access</a></div>
 <asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" />
 <a id="uxChangePrimaryGroupLink" runat="server"></a>
 <asp:PlaceHolder ID="uxPlaceHolder_RepPermissions" runat="server" />

@@ -251,6 +251,17 @@ namespace Fenvolia.Web.UI.WebControls
             }
         }
 
+        /// <summary>
+        /// As on .NET, the grid no longer requires binding once its data has come. Under Mono a data
+        /// source parameter read by the select would otherwise have the child controls bind the grid
+        /// again from within this bind, and its rows then read their keys from the other select's table.
+        /// </summary>
+        protected override void PerformDataBinding(IEnumerable data)
+        {
+            RequiresDataBinding = false;
+            base.PerformDataBinding(data);
+        }
+
         protected override void OnRowCreated(GridViewRowEventArgs e)
         {
             //add sort direction images and tweak column styling
