@@ -207,6 +207,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx", "viwSurveys", "RowClick", "openSurvey")]
 		// The end-user desktops' list opens the custom field access page (shown when custom fields are in use).
 		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "idManageCustomFields", "href", "CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop")]
+		// Add Approvers takes the customers ticked by their identifier; a deleted cycle's replacement is the row's key.
+		[InlineData("Common/userControls/CustomerSelect.ascx", "uxGridView_Customers", "RowSelectorDataKeyName", "Identifier")]
+		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
