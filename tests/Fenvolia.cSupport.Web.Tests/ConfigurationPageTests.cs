@@ -133,7 +133,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// <summary>
 		/// The configuration lists (ViewConfigDocuments) name their row selector before they bind, and the
 		/// views of the approval cycles, services and configuration-item types and relationships lead with
-		/// the row's identifier, as do the directory integration's synchronization order.
+		/// the row's identifier, as do the directory integration's synchronization order, the sessions and the e-mail rules.
 		/// </summary>
 		[Fact]
 		public void ConfigurationListsHaveTheirRowSelectorAndViews()
@@ -142,7 +142,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("<fwc:RowSelectorColumn", list);
 			XElement views = XElement.Load(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "data", "FenvoliaDataGridViews.xml"));
 			Assert.Equal("~/Common/data/FenvoliaDataGridViews.xml", Attribute(list, "SourceXML"));
-			foreach (string key in new[] { "APPROVAL_CYCLES", "SERVICE_CATALOGS", "CI_RELATIONSHIPS", "CI_TYPES", "SYNC_ORDER", "REPS_FLAT_WITH_ROLES" })
+			foreach (string key in new[] { "APPROVAL_CYCLES", "SERVICE_CATALOGS", "CI_RELATIONSHIPS", "CI_TYPES", "SYNC_ORDER", "REPS_FLAT_WITH_ROLES", "SESSIONS", "EMAIL_RULES" })
 			{
 				XElement view = views.Elements("view").Single(v => (string)v.Attribute("key") == key);
 				Assert.Equal("false", (string)view.Elements("column").First().Attribute("visible"));

@@ -210,6 +210,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		// Add Approvers takes the customers ticked by their identifier; a deleted cycle's replacement is the row's key.
 		[InlineData("Common/userControls/CustomerSelect.ascx", "uxGridView_Customers", "RowSelectorDataKeyName", "Identifier")]
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]
+		// Remove takes the groups with access ticked in the configuration item group's access grid.
+		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIGroup.aspx", "uxGridView_GroupAccess", "RowSelectorDataKeyName", "Identifier")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

@@ -18,7 +18,7 @@
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" runat="server"><Columns><asp:BoundField DataField="Name" HeaderText="Group" SortExpression="Name" /><asp:BoundField DataField="Description" HeaderText="Description" /></Columns></fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
 <div id="idDeleteGroupButton" runat="server"></div>
