@@ -29,6 +29,10 @@ INSERT INTO [dbo].[SERVICE_CONTRACT_STATUSES] ([LABEL], [LABEL_EUD], [POSITION],
 INSERT INTO [dbo].[SERVICE_CONTRACT_STATUSES] ([LABEL], [LABEL_EUD], [POSITION], [TYPE], [PENDING_DELETION]) VALUES ('Ended', 'Ended', 2, 2, 0)
 INSERT INTO [dbo].[CMDB_STATUSES] ([LABEL], [LABEL_ON_EUD], [PENDING_DELETION]) VALUES (N'Active', N'Active', 0)
 GO
+-- The customer synchronization order: each customer source (CustomerDataSource: direct entry 0, end-user desktop 1,
+-- e-mail 2, AD 1000, LDAP 1001, NAB 1002, CRM 1004, RDB 1006) at its position, which the directory integration moves.
+INSERT INTO [dbo].[CUSTOMER_SYNC_ORDER] ([SOURCE], [POS]) VALUES (0, 1), (1, 2), (2, 3), (1000, 4), (1001, 5), (1002, 6), (1004, 7), (1006, 8)
+GO
 UPDATE [dbo].[CONFIG] SET [ID_DEF_INCIDENT_STATUS] = 1, [ID_DEF_OWNER_GROUP] = 2
 -- The web application's address on this machine as 005_Fenvolia/web-start.sh serves it; links in
 -- notifications and incident saves outside the web application are built from it.
