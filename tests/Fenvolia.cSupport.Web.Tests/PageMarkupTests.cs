@@ -212,6 +212,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]
 		// Remove takes the groups with access ticked in the configuration item group's access grid.
 		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIGroup.aspx", "uxGridView_GroupAccess", "RowSelectorDataKeyName", "Identifier")]
+		// Scan maintenance's Set Auto Purge opens the dialog that saves the days and hands them back to the page.
+		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx", "uxLinkButton_SetAutoPurge", "OnClientClick", "cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/SetAutoPurge.aspx', 400, 250, null); return false;")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

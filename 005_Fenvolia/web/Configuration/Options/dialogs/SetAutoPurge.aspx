@@ -9,6 +9,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:TextBox ID="txtAutoPurge" runat="server" />
+<input type="submit" value="Save" />
 </form>
 </body>
 </html>
