@@ -205,8 +205,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/dialogs/SelectWorkItem.aspx", "uxWorkItemSelect", "SearchSettingsCookieName", "WorkItemSearchSettings")]
 		// A survey's row opens it in the survey dialog.
 		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/Surveys.aspx", "viwSurveys", "RowClick", "openSurvey")]
-		// The end-user desktops' list opens the custom field access page (shown when custom fields are in use).
+		// The end-user desktops' list opens the custom field access page (shown when custom fields are in use) and the copy dialog.
 		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "idManageCustomFields", "href", "CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop")]
+		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "idCopyDefinition", "href", "javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);")]
 		// Add Approvers takes the customers ticked by their identifier; a deleted cycle's replacement is the row's key.
 		[InlineData("Common/userControls/CustomerSelect.ascx", "uxGridView_Customers", "RowSelectorDataKeyName", "Identifier")]
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]

@@ -7,8 +7,7 @@
 <telerik:RadToolTip ID="uxRadToolTip_NoTemplates" runat="server" />
 <asp:Label ID="uxLabel_NoTemplates" runat="server" />
 <asp:HyperLink ID="hlCopySLA" runat="server" Text="Copy SLA" />
-<div id="divCopyDefinition" runat="server"></div>
-<a id="idCopyDefinition" runat="server"></a>
+<div id="divCopyDefinition" runat="server" visible="false"><a id="idCopyDefinition" runat="server" href="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);">Copy Definition</a></div>
 <div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Manage Custom Field Access</a></div>
 <asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" />
 <a id="uxChangePrimaryGroupLink" runat="server"></a>
