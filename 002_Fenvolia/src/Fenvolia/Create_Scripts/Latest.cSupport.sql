@@ -5770,13 +5770,15 @@ CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_NON_PC_ASSETS]
 
 AS
 SET NOCOUNT ON
--- The scans related to assets whose type is not a PC type, as GET_DYNAMIC_SCANS_FOR_ASSET returns them.
+-- The scans related to assets whose type is not a PC type, as GET_DYNAMIC_SCANS_FOR_ASSET returns them: one row per scan
+-- (the scan maintenance list keys its rows by the scan), with its first such relation.
 SELECT s.[ID], s.[DT_SCAN], ISNULL(rel.[TITLE], s.[TITLE]) AS [TITLE], s.[MACHINE_NAME], s.[ID_REP], s.[SCAN], s.[PENDING_DELETION], s.[ASSET_TYPES], rel.[ID] AS [ID_RELATION], rel.[ASSET_GUID], rel.[INCIDENT_NUMBER], rel.[WORK_ITEM_TYPE]
-FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] AS rel
-INNER JOIN [dbo].[DYNAMIC_ASSET_SCANS] AS s ON s.[ID] = rel.[ID_SCAN]
-INNER JOIN [dbo].[ASSET] AS a ON a.[GUID] = rel.[ASSET_GUID]
-LEFT OUTER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = a.[ID_TYPE]
-WHERE ISNULL(assetType.[IS_PC_ASSET], 0) = 0 AND ISNULL(s.[PENDING_DELETION], 0) = 0
+FROM [dbo].[DYNAMIC_ASSET_SCANS] AS s
+CROSS APPLY (SELECT TOP 1 r.* FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] AS r
+ INNER JOIN [dbo].[ASSET] AS a ON a.[GUID] = r.[ASSET_GUID]
+ LEFT OUTER JOIN [dbo].[ASSET_TYPES] AS assetType ON assetType.[ID] = a.[ID_TYPE]
+ WHERE r.[ID_SCAN] = s.[ID] AND ISNULL(assetType.[IS_PC_ASSET], 0) = 0 ORDER BY r.[ID]) AS rel
+WHERE ISNULL(s.[PENDING_DELETION], 0) = 0
 ORDER BY s.[DT_SCAN] DESC, s.[ID] DESC
 GO
 CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_WORK_ITEM]
