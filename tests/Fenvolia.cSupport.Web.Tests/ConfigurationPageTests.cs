@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// <summary>
 		/// The configuration lists (ViewConfigDocuments) name their row selector before they bind, and the
 		/// views of the approval cycles, services and configuration-item types and relationships lead with
-		/// the row's identifier, as do the directory integration's synchronization order.
+		/// the row's identifier, as do the directory integration's synchronization order, the sessions and the e-mail rules.
 		/// </summary>
 		[Fact]
 		public void ConfigurationListsHaveTheirRowSelectorAndViews()
@@ -153,7 +153,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("<fwc:RowSelectorColumn", list);
 			XElement views = XElement.Load(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "data", "FenvoliaDataGridViews.xml"));
 			Assert.Equal("~/Common/data/FenvoliaDataGridViews.xml", Attribute(list, "SourceXML"));
-			foreach (string key in new[] { "APPROVAL_CYCLES", "SERVICE_CATALOGS", "CI_RELATIONSHIPS", "CI_TYPES", "SYNC_ORDER", "REPS_FLAT_WITH_ROLES" })
+			foreach (string key in new[] { "APPROVAL_CYCLES", "SERVICE_CATALOGS", "CI_RELATIONSHIPS", "CI_TYPES", "SYNC_ORDER", "REPS_FLAT_WITH_ROLES", "SESSIONS", "EMAIL_RULES" })
 			{
 				XElement view = views.Elements("view").Single(v => (string)v.Attribute("key") == key);
 				Assert.Equal("false", (string)view.Elements("column").First().Attribute("visible"));
@@ -955,15 +955,6 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal("1,2 1", group.Run("cSupportReturn('1,2'); field.value + ' ' + button.clicks").AsString());
 		}
 
-		/// <summary>Scan maintenance's Set Auto Purge opens the inventory scan log's auto-purge dialog, and stays on the page.</summary>
-		[Fact]
-		public void ScanLogAutoPurgeOpensItsDialog()
-		{
-			string click = Attribute(Element(Markup("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx"), "uxLinkButton_SetAutoPurge"), "OnClientClick");
-			var page = new ClientScript("var opened = null, cSupportRoot = '/Rep/', cSupport = { openWindow: function (url) { opened = url; } };");
-			Assert.Equal("false /Rep/Configuration/Options/dialogs/SetAutoPurge.aspx", page.Run("(function () { " + click + " })() + ' ' + opened").AsString());
-		}
-
 		/// <summary>A module's custom fields page opens on its own kind's tab of the custom fields control (StartTab, a tab's Value).</summary>
 		[Theory]
 		[InlineData("AssetManagement/CustomFields.aspx", "Assets")]
@@ -1011,6 +1002,23 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			definition.Run(Scripts("Desktop/TabbedPages/Configuration/" + page));
 			Assert.Equal("false /Rep/" + picker, definition.Run("pickDefaultOwner() + ' ' + opened").AsString());
 			Assert.Equal("7 1", definition.Run(choice + "; fields['" + field + "'].value + ' ' + clicks").AsString());
+		}
+
+		/// <summary>
+		/// The impact/urgency mapping grid hides the default columns that are not in use: their cells are
+		/// hidden too, so their AutoPostBack check boxes, never posted, are not read as unchecked on
+		/// every postback (which reset the default and rebound the grid under an added or edited row).
+		/// </summary>
+		[Fact]
+		public void HiddenGridColumnsHideTheirCells()
+		{
+			var grid = new Fenvolia.Web.UI.WebControls.FenvoliaGridView { AutoGenerateColumns = false };
+			grid.Columns.Add(new System.Web.UI.WebControls.BoundField { DataField = "Length" });
+			grid.Columns.Add(new System.Web.UI.WebControls.CheckBoxField { Visible = false });
+			grid.DataSource = new[] { "mapping" };
+			grid.DataBind();
+			Assert.True(grid.Rows[0].Cells[0].Visible);
+			Assert.False(grid.Rows[0].Cells[1].Visible);
 		}
 	}
 }

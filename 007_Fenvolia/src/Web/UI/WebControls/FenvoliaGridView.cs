@@ -239,6 +239,31 @@ namespace Fenvolia.Web.UI.WebControls
             }
         }
 
+        /// <summary>
+        /// A hidden column's cells are hidden as well, as on .NET. Mono only leaves them out of the
+        /// output, so a check box in them would take the post that lacks it for an unchecking.
+        /// </summary>
+        protected override void InitializeRow(GridViewRow row, DataControlField[] fields)
+        {
+            base.InitializeRow(row, fields);
+            for (int i = 0; i < fields.Length && i < row.Cells.Count; i++)
+            {
+                if (!fields[i].Visible)
+                    row.Cells[i].Visible = false;
+            }
+        }
+
+        /// <summary>
+        /// As on .NET, the grid no longer requires binding once its data has come. Under Mono a data
+        /// source parameter read by the select would otherwise have the child controls bind the grid
+        /// again from within this bind, and its rows then read their keys from the other select's table.
+        /// </summary>
+        protected override void PerformDataBinding(IEnumerable data)
+        {
+            RequiresDataBinding = false;
+            base.PerformDataBinding(data);
+        }
+
         protected override void OnRowCreated(GridViewRowEventArgs e)
         {
             //add sort direction images and tweak column styling
