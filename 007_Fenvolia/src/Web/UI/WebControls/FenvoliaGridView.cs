@@ -332,6 +332,9 @@ namespace Fenvolia.Web.UI.WebControls
             return count;
         }
 
+        /// <summary>Mono's cache of the data key properties, read from the first row (none on .NET).</summary>
+        private static readonly FieldInfo _monoCachedKeyProperties = typeof(GridView).GetField("cachedKeyProperties", BindingFlags.Instance | BindingFlags.NonPublic);
+
         /// <summary>
         /// Keeps the values each data row was bound with (its two-way bound fields, the ones UpdateRow
         /// reads as new values), by row index, before the page's handlers see the row: UpdateRow hands
@@ -348,9 +351,8 @@ namespace Fenvolia.Web.UI.WebControls
                 // Mono reads every row's data keys through the properties of the first row's type
                 // (.NET reads them from each row): a list of several types, such as the groups and
                 // reps of an access list, has them found again from this row.
-                FieldInfo keyProperties = typeof(GridView).GetField("cachedKeyProperties", BindingFlags.Instance | BindingFlags.NonPublic);
-                if (keyProperties != null)
-                    keyProperties.SetValue(this, null);
+                if (_monoCachedKeyProperties != null)
+                    _monoCachedKeyProperties.SetValue(this, null);
             }
             base.OnRowDataBound(e);
         }
