@@ -95,7 +95,7 @@ namespace Telerik.Web.UI
 	}
 
 	[ParseChildren(true), PersistChildren(false)]
-	public class RadComboBox : DataBoundControl, IPostBackDataHandler, ICallbackEventHandler
+	public class RadComboBox : DataBoundControl, IPostBackDataHandler, ICallbackEventHandler, INamingContainer
 	{
 		private RadComboBoxItemCollection items;
 		private RadComboBoxItemsRequestedEventArgs callbackArgs;
@@ -169,7 +169,7 @@ namespace Telerik.Web.UI
 		public RadComboBoxItem FindItemByValue(string value) { return Items.FindItemByValue(value); }
 		public RadComboBoxItem FindItemByText(string text) { return Items.FindItemByText(text); }
 
-		/// <summary>Items are named by their place, "i0", "i1", as Telerik names them, so that a control of an item's template is found again on postback.</summary>
+		/// <summary>Items are named by their place, "i0", "i1", as Telerik names them, so that a control of an item's template is found again on postback; the combo box is their naming container, so two combo boxes of a page name theirs apart.</summary>
 		protected override void AddedControl(Control control, int index) { base.AddedControl(control, index); NameItems(); }
 		protected override void RemovedControl(Control control) { base.RemovedControl(control); NameItems(); }
 		private void NameItems() { for (int i = 0; i < Items.Count; i++) Items[i].ID = "i" + i; }

@@ -600,5 +600,27 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("ID=\"uxGroupSelect\"", Element(markup, "uxPanel_Groups"));
 			Assert.Contains("ID=\"uxRepSelect\"", Element(markup, "uxPanel_Reps"));
 		}
+
+		/// <summary>
+		/// The chart designer's chart and gauge type lists, which its code fills, stand in one page: the page
+		/// finds its controls, each list's items named apart from the other's.
+		/// </summary>
+		[Fact]
+		public void ChartDesignerTypeListsNameTheirItemsApart()
+		{
+			Type type = WebAssembly.GetType("Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine.ChartDesigner", true);
+			object page = Activator.CreateInstance(type);
+			var body = new System.Web.UI.UserControl();
+			foreach (string list in new[] { "uxRadComboBox_GaugeTypes", "uxRadComboBox_ChartTypes" })
+			{
+				var combo = new Telerik.Web.UI.RadComboBox { ID = list };
+				type.GetField(list, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, combo);
+				body.Controls.Add(combo);
+			}
+
+			type.GetMethod("PopulateChartAndGaugeTypes", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null);
+
+			Assert.NotNull(body.FindControl("uxRadComboBox_ChartTypes"));
+		}
 	}
 }
