@@ -81,6 +81,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "cSupport/Web/UI/Desktop/UserControls/QueryEngine/Viewer.ascx.cs")]
 		[InlineData("ServiceRequest/Default.aspx", "cSupport/Web/UI/ServiceRequestPages/Default.aspx.cs")]
 		[InlineData("Common/dialogs/Route.aspx", "cSupport/Web/UI/Common/Dialogs/Route.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "cSupport/Web/Desktop/TabbedPages/TabbedDock.aspx.cs")]
 		public void MarkupHoldsTheTabsItemsAndHandlersItsCodeReads(string page, string code)
 		{
 			string markup = Markup(page), source = Code(code);
@@ -98,6 +99,12 @@ namespace Fenvolia.cSupport.Web.Tests
 			foreach (Match found in Regex.Matches(source, "(\\w+)\\.Tabs\\.FindTabByText\\(\"([^\"]+)\"\\)"))
 			{
 				Assert.Contains("<telerik:RadTab Text=\"" + found.Groups[2].Value + "\"", Element(markup, found.Groups[1].Value));
+			}
+
+			// Menus hold each item that their code reads by position.
+			foreach (var read in Regex.Matches(source, "(\\w+)\\.Items\\[(\\d+)\\]").Cast<Match>().Where(m => markup.Contains("<telerik:RadMenu ID=\"" + m.Groups[1].Value + "\"")).GroupBy(m => m.Groups[1].Value, m => int.Parse(m.Groups[2].Value)))
+			{
+				Assert.True(Regex.Matches(Element(markup, read.Key), "<telerik:RadMenuItem ").Count > read.Max(), page + ": " + read.Key + ".Items[" + read.Max() + "]");
 			}
 
 			// List items and tree nodes that the code finds by a written text or value.

@@ -19,7 +19,7 @@
 <asp:ImageButton ID="uxImageButton_AddToFavorites" runat="server" OnClick="uxImageButton_AddToFavorites_Click" />
 <div id="uxDiv_RemoveFromFavorites" runat="server"></div>
 <asp:ImageButton ID="uxImageButton_RemoveFromFavorites" runat="server" OnClick="uxImageButton_RemoveFromFavorites_Click" />
-<telerik:RadMenu ID="uxRadMenu_NewChart" runat="server" />
+<telerik:RadMenu ID="uxRadMenu_NewChart" runat="server"><Items><telerik:RadMenuItem Text="Charts" PostBack="false" /><telerik:RadMenuItem Text="New Chart" NavigateUrl="javascript:void(window.open(cSupportRoot + 'Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx?QueryId=' + document.querySelector('[id$=uxHiddenField_SelectedViewId]').value));" /></Items></telerik:RadMenu>
 <asp:ImageButton ID="uxImageButton_MinimizeView" runat="server" OnClick="uxImageButton_MinimizeView_Click" />
 <asp:UpdatePanel ID="uxUpdatePanel_Search" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:TextBox ID="uxTextBox_Search" runat="server" />
