@@ -215,6 +215,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		// The end-user desktops' list opens the custom field access page (shown when custom fields are in use) and the copy dialog.
 		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "idManageCustomFields", "href", "CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop")]
 		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "idCopyDefinition", "href", "javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);")]
+		// The SLAs' list opens the Copy SLA dialog as the desktops' list opens its copy dialog.
+		[InlineData("Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", "hlCopySLA", "NavigateUrl", "javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopySLA.aspx', 500, 250, null);")]
 		// Add Approvers takes the customers ticked by their identifier; a deleted cycle's replacement is the row's key.
 		[InlineData("Common/userControls/CustomerSelect.ascx", "uxGridView_Customers", "RowSelectorDataKeyName", "Identifier")]
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]

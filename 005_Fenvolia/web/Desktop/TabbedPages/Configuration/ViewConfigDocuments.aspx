@@ -6,7 +6,7 @@
 <asp:HyperLink ID="hlCreate" runat="server" Text="Create" />
 <telerik:RadToolTip ID="uxRadToolTip_NoTemplates" runat="server" />
 <asp:Label ID="uxLabel_NoTemplates" runat="server" />
-<asp:HyperLink ID="hlCopySLA" runat="server" Text="Copy SLA" />
+<asp:HyperLink ID="hlCopySLA" runat="server" Visible="false" Text="Copy SLA" NavigateUrl="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopySLA.aspx', 500, 250, null);" />
 <div id="divCopyDefinition" runat="server" visible="false"><a id="idCopyDefinition" runat="server" href="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);">Copy Definition</a></div>
 <div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Manage Custom Field Access</a></div>
 <asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" />
