@@ -506,6 +506,13 @@ namespace Fenvolia.cSupport.Services
                         }
                     }
 
+                    // A rep is a member of his default group, as the reps page saves him
+                    // (RepProxyService.Save with the primary group among his groups).
+                    if (supportRepresentative.LoadSpan.DefaultGroup.State == LoadSpanState.Dirty && !supportRepresentative.Groups.Contains(supportRepresentative.DefaultGroup))
+                    {
+                        supportRepresentative.Groups.Add(new Group(supportRepresentative.DefaultGroup.Identifier));
+                    }
+
                     // Groups and roles are written after Insert or Update, inside the same
                     // transaction, so they work on the stored rep.
                     if (supportRepresentative.LoadSpan.Groups.State == LoadSpanState.Dirty)
