@@ -21,6 +21,6 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AllApprovalCycles" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ApprovalManagement.ApprovalCycleDelete" SelectMethod="SelectAll" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Selecting" />
 <asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButton_Ok" runat="server" Text="Ok" OnClick="uxButton_Ok_OnClick" />
+<asp:Button ID="uxButton_Ok" runat="server" Text="Ok" OnClick="uxButton_Ok_OnClick" Enabled="false" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 </asp:Content>
