@@ -14,7 +14,7 @@
 <asp:LinkButton ID="uxLinkButtonRemoveAssets" runat="server" Text="Remove Assets" OnClick="uxLinkButtonRemoveAssets_Click" />
 <fw:FenvoliaDataGrid ID="viwAssetGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_GROUP_ASSETS" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
+<asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" OnClientClick="return openGroupAccess();" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
@@ -26,12 +26,16 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagement.AssetGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
 <div id="idDeleteGroupButton" runat="server" visible="false"><input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" /></div>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" MultipleSelect="true" />
 <asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+</fw:FenvoliaDialog>
 <script type="text/javascript">
+// Add Group Access Group opens the group access dialog with its group picker; jQuery UI has moved the dialog out of the
+// form, so it is put back there for its picker and Add Groups With Access to post.
+function openGroupAccess() { for (var id in FenvoliaDialog) { if (/uxFenvoliaDialog_GroupAccess$/.test(id)) { FenvoliaDialog.open(id); FenvoliaDialog[id].parent().appendTo($('form:first')); } } return false; }
 // The assets chosen in Add Assets' dialog (their identifiers, comma-separated) join the group's list: New Assets posts them.
 function handleAssetSelection(ids) { document.querySelector('[id$="txtNewAssets"]').value = ids; document.querySelector('[id$="btnNewAssets"]').click(); }
 </script>

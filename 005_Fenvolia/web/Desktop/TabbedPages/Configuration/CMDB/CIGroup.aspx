@@ -15,7 +15,7 @@
 <asp:LinkButton ID="uxLinkButtonRemoveConfigurationItems" runat="server" OnClick="uxLinkButtonRemoveConfigurationItems_Click" Text="Remove Configuration Items" />
 <fw:FenvoliaDataGrid ID="viwConfigurationItemGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="CI_GROUP_MEMBERS" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" />
+<asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" OnClientClick="return openGroupAccess();" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_GroupAccess" DataSourceID="uxObjectDataSource_GroupAccess" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
@@ -27,12 +27,16 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
 <div id="idDeleteGroupButton" runat="server" visible="false"><input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" /></div>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:GroupSelect ID="uxGroupSelect_GroupsWithAccess" runat="server" MultipleSelect="true" />
 <asp:Button ID="uxButton_AddGroupsWithAccess" runat="server" OnClick="uxButton_AddGroupsWithAccess_Click" Text="Add Groups With Access" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+</fw:FenvoliaDialog>
 <script type="text/javascript">
+// Add Group Access Group opens the group access dialog with its group picker; jQuery UI has moved the dialog out of the
+// form, so it is put back there for its picker and Add Groups With Access to post.
+function openGroupAccess() { for (var id in FenvoliaDialog) { if (/uxFenvoliaDialog_GroupAccess$/.test(id)) { FenvoliaDialog.open(id); FenvoliaDialog[id].parent().appendTo($('form:first')); } } return false; }
 // The configuration items chosen in Add Configuration Items' dialog (their identifiers, comma-separated, which the
 // dialog's returnConfigurationItems hands back) join the group's list: New Configuration Items posts them.
 window.cSupportReturn = function (ids) { document.querySelector('[id$="txtNewConfigurationItems"]').value = ids; document.querySelector('[id$="btnNewConfigurationItems"]').click(); };
