@@ -955,6 +955,16 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal("1,2 1", group.Run("cSupportReturn('1,2'); field.value + ' ' + button.clicks").AsString());
 		}
 
+		/// <summary>
+		/// An approval cycle's delete: OK stands disabled until a replacement cycle or None is chosen, which its
+		/// handlers enable it for (OK with neither finds no chosen replacement).
+		/// </summary>
+		[Fact]
+		public void ApprovalCycleDeleteOkWaitsForAChoice()
+		{
+			Assert.Equal("false", Attribute(Element(Markup("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx"), "uxButton_Ok"), "Enabled"));
+		}
+
 		/// <summary>A module's custom fields page opens on its own kind's tab of the custom fields control (StartTab, a tab's Value).</summary>
 		[Theory]
 		[InlineData("AssetManagement/CustomFields.aspx", "Assets")]
@@ -983,6 +993,25 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal("false", Attribute(Element(markup, "idDeleteGroupButton"), "visible"));
 			Assert.Matches("DataKeyNames=\"Identifier\" RowSelectorDataKeyName=\"Identifier\" AutoGenerateRowSelector=\"true\" AutoGenerateColumns=\"false\"", grid);
 			Assert.Equal(new[] { "Name", "Description" }, Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+		}
+
+		/// <summary>
+		/// A group's Add Group Access Group opens the page's group access dialog, which holds the group picker and
+		/// Add Groups With Access, and puts the dialog back into the form (jQuery UI moves it out) so that they post.
+		/// </summary>
+		[Theory]
+		[InlineData("CMDB/CIGroup.aspx")]
+		[InlineData("AssetManagement/AssetGroup.aspx")]
+		public void AddGroupAccessGroupOpensTheDialogWithThePickerInTheForm(string page)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/" + page), dialog = Element(markup, "uxFenvoliaDialog_GroupAccess");
+			Assert.Contains("<uc:GroupSelect ID=\"uxGroupSelect_GroupsWithAccess\"", dialog);
+			Assert.Contains("<asp:Button ID=\"uxButton_AddGroupsWithAccess\"", dialog);
+			var group = new ClientScript("var opened = [], moved = []; function $(x) { return x; }" +
+				"var FenvoliaDialog = { open: function (id) { opened.push(id); }, P_uxFenvoliaDialog_Other: {}, P_uxFenvoliaDialog_GroupAccess: { parent: function () { return { appendTo: function (to) { moved.push(to); } }; } } };");
+			group.Run(Scripts("Desktop/TabbedPages/Configuration/" + page));
+			string click = Attribute(Element(markup, "uxLinkButton_AddGroupAccessGroup"), "OnClientClick");
+			Assert.Equal("false P_uxFenvoliaDialog_GroupAccess form:first", group.Run("(function () { " + click + " })() + ' ' + opened + ' ' + moved").AsString());
 		}
 
 		/// <summary>

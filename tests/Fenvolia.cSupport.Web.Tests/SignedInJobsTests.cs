@@ -183,6 +183,20 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(existing, ex.DuplicateIdentifier);
 		}
 
+		/// <summary>
+		/// A rep added on the first-run wizard's reps step, with his default group only, is a member of it, as
+		/// the reps page saves him: the desktop lists his dashboards by his groups.
+		/// </summary>
+		[Fact]
+		public void RepAddedByTheWizardIsAMemberOfHisDefaultGroup()
+		{
+			// As Global.Application_Start: the settings, whose default dashboard a new rep is given.
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			Fenvolia.cSupport.Web.UI.Configuration.Wizard.WizardPage.InsertSupportRepresentative("Ann", "Lee", "ann@example.com", "ann", "secret1", 2);
+
+			Assert.Equal(2, Convert.ToInt32(this.database.Scalar("SELECT g.[ID_GROUP] FROM [REP_GROUPS] AS g INNER JOIN [REPS] AS r ON r.[ID] = g.[ID_MEMBER] WHERE r.[LOGIN] = 'ann'")));
+		}
+
 		[Fact]
 		public void ConfigurationItemTypeImageHandlerReturnsTheStoredImage()
 		{
