@@ -69,9 +69,10 @@
 <asp:Label ID="uxLabelAssetSource" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Owners" /><telerik:RadTab Text="Service Contracts" /><telerik:RadTab Text="Custom Fields" /><telerik:RadTab Text="Groups" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Dynamic Scans" /><telerik:RadTab Text="Inventory Scans" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Owners" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DynamicAssetScans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_InventoryAssetScans" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
-<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
+</fw:FenvoliaDialog>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:LinkButton ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />

@@ -108,14 +108,16 @@
 <asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate>
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
+</ContentTemplate><Triggers><asp:PostBackTrigger ControlID="uxConfigurationItemSelect$uxGridView_ConfigurationItems" /></Triggers></asp:UpdatePanel>
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
-<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+<asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
+</fw:FenvoliaDialog>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:Label ID="lblComments" runat="server" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
