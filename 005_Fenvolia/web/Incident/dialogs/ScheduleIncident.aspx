@@ -35,7 +35,7 @@
 <asp:Label ID="uxLabel_ScheduledCloseStatus" runat="server" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_ScheduledCloseStatus" runat="server" />
 <asp:Panel ID="uxPanel_RecurrencePattern" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_DailyPattern" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Daily_0" runat="server" Text="Daily 0" />
 <asp:TextBox ID="uxTextBox_Daily" runat="server" />
