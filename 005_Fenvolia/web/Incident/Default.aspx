@@ -259,7 +259,7 @@
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
-<asp:Button ID="uxButton_RouteToSelf" runat="server" Text="Route To Self" />
+<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
 <uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" />

@@ -274,9 +274,9 @@
 	WorkItem.viewCorrespondence = function (type, id) { return related('CORRESPONDENCE_' + type.toUpperCase(), { Key: id }); };
 	// The work items a change of the problem or change left alone, "id:type;…", and why.
 	WorkItem.showUnaffectedWorkItems = function (items, name) { return related('UNAFFECTED_WORKITEMS', { UnaffectedWorkItems: items, DisplayValue: name }); };
-	// The routing dialog for a problem or change; with commentsOnly it asks for the route's comments.
+	// The routing dialog for an incident, problem or change; with commentsOnly it asks for the route's comments.
 	WorkItem.routeWorkItem = function (type, commentsOnly, slaId, id) {
-		var url = root + 'Common/dialogs/Route.aspx?' + (type == 'problem' ? 'ProblemRoute' : 'ChangeRoute') + '=true&WorkItemID=' + encodeURIComponent(id) +
+		var url = root + 'Common/dialogs/Route.aspx?' + (type == 'incident' ? '' : (type == 'problem' ? 'ProblemRoute' : 'ChangeRoute') + '=true&') + 'WorkItemID=' + encodeURIComponent(id) +
 			'&CurrentAssigneeID=' + encodeURIComponent(field('uxHiddenField_AssigneeId') || 0) + (slaId != null ? '&EffectiveSLAID=' + slaId : '') + (commentsOnly ? '&RouteCommentsOnly=true' : '');
 		return open(url, 600, 500);
 	};

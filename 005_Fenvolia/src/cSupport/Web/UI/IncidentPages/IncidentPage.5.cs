@@ -304,5 +304,29 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			this.RefreshHistory();
 			this.PopulateNextEscaltion();
 		}
+
+		protected void uxButton_RouteToSelf_Click(object sender, EventArgs e)
+		{
+			// As the routing dialog's finish does: the hidden fields that HandlePostBack reads take
+			// the signed-in rep and the rep's default group, and the save routes the incident from the
+			// previous assignee.
+			if (CurrentIncident.Assignee != CurrentRepProxyService.SupportRepresentative)
+			{
+				uxHiddenField_PreviousAssigneeId.Value = uxHiddenField_AssigneeId.Value;
+				uxHiddenField_AssigneeId.Value = CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
+				uxHiddenField_GroupId.Value = CurrentRepProxyService.SupportRepresentative.DefaultGroup.Identifier.ToString();
+				CurrentIncident.Assignee = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
+				CurrentIncident.Group = new Group(CurrentRepProxyService.SupportRepresentative.DefaultGroup.Identifier);
+				uxAssigneeInfo.Assignee = CurrentRepProxyService.SupportRepresentative;
+				uxAssigneeInfo.GroupName = CurrentRepProxyService.SupportRepresentative.DefaultGroup.Name;
+				if (SysConfig.Incident.Routing.CommentsForSameAssigneeEnabled)
+				{
+					ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "getComments",
+						string.Format("WorkItem.routeWorkItem('incident', true, {0}, '{1}')", CurrentIncident.EffectiveSla.Identifier, CurrentIncident.Identifier), true);
+				}
+				InitMenus();
+				uxAssigneeInfo.ClearRouteTree();
+			}
+		}
 	}
 }
