@@ -171,8 +171,15 @@
 <asp:LinkButton ID="uxLinkButton_AssociateExistingPurchase" runat="server" Text="Associate Existing Purchase" />
 <asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
 <div id="uxDiv_AssociatedWorkItemsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" DataSourceID="uxObjectDataSource_AssociatedWorkItems" runat="server" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' OnClientClick='<%# String.Format("WorkItem.openWorkItem(\"{0}\", {1});return false;", Eval("EntityType"), Eval("Identifier")) %>' /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />
+<asp:BoundField DataField="CreatedDate" HeaderText="Created" SortExpression="CreatedDate" />
+<asp:TemplateField HeaderText="Assignee"><ItemTemplate><%# Eval("Assignee.DisplayName") %></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
 <asp:HiddenField ID="txtProblemIdFromCategory" runat="server" />
 <input type="hidden" id="txtCreatedFromProblemNumber" runat="server" />

@@ -160,6 +160,37 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             uxGridView_AssociatedWorkItems.DataBind();
             InitMenus();
         }
+
+        /// <summary>
+        /// Gives the associated items grid the incident's problems, changes and purchases, as the
+        /// purchase page gives its own (PurchasePage.Select sorts them).
+        /// </summary>
+        protected void uxObjectDataSource_AssociatedWorkItems_Selecting(object sender, ObjectDataSourceSelectingEventArgs e)
+        {
+            var associatedWorkItems = new List<IWorkItem>();
+            if (SysConfig.Global.UseProblemManagement)
+            {
+                foreach (Problem data in CurrentIncident.RelatedProblem)
+                {
+                    associatedWorkItems.Add(data);
+                }
+            }
+            if (SysConfig.Global.UseChangeManagement)
+            {
+                foreach (Change data in CurrentIncident.AssociatedChanges)
+                {
+                    associatedWorkItems.Add(data);
+                }
+            }
+            if (SysConfig.Global.UsePurchasing)
+            {
+                foreach (Purchase data in CurrentIncident.AssociatedPurchases)
+                {
+                    associatedWorkItems.Add(data);
+                }
+            }
+            e.InputParameters.Add("associatedWorkItems", associatedWorkItems);
+        }
         #endregion
 
 		#region Methods to handle adding HistoryEntries to the appropriate queue to be saved
