@@ -433,6 +433,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "ddlMatchingType", "0,1,2,3,4,5")]
 		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "templateChoices", "0,1")]
 		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "ruleActive", "1,0")]
+		[InlineData("Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Pattern", "1,2,3,4")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
 		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
 		{
@@ -480,6 +481,43 @@ namespace Fenvolia.cSupport.Web.Tests
 			var text = new StringWriter();
 			selector.RenderControl(new System.Web.UI.HtmlTextWriter(text));
 			Assert.Equal(Regex.Matches(text.ToString(), "<(table|tr|td|div|a)\\b").Count, Regex.Matches(text.ToString(), "</(table|tr|td|div|a)>").Count);
+		}
+
+		/// <summary>
+		/// Associated Configuration Item Select opens the picker dialog that the item-selected handler closes by its ID;
+		/// the dialog holds the configuration item search, whose Search keeps its settings in the cookie named.
+		/// </summary>
+		[Theory]
+		[InlineData("Customer/Default.aspx")]
+		[InlineData("Company/Default.aspx")]
+		[InlineData("Asset/Asset.aspx")]
+		public void ConfigurationItemSelectOpensThePickerDialogHoldingTheSearch(string page)
+		{
+			string markup = Markup(page);
+			Assert.StartsWith("FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem');", Attribute(Element(markup, "uxLinkButton_AssociatedConfigurationItemSelect"), "OnClientClick"));
+			Assert.NotNull(Attribute(Element(Element(markup, "uxFenvoliaDialog_SelectAssociatedConfigurationItem"), "uxConfigurationItemSelect"), "SearchSettingsCookieName"));
+		}
+
+		/// <summary>The incident's work menu posts uxButton_RouteToSelf back (Default.Toolbar.cs), whose click the page handles.</summary>
+		[Fact]
+		public void IncidentRouteToSelfPostBackIsHandled()
+		{
+			string button = Element(Markup("Incident/Default.aspx"), "uxButton_RouteToSelf");
+			Assert.NotNull(typeof(Fenvolia.cSupport.Web.UI.IncidentPages.IncidentPage).GetMethod(Attribute(button, "OnClick"), BindingFlags.Instance | BindingFlags.NonPublic));
+		}
+
+		/// <summary>
+		/// The incident's associated items grid binds through its data source, whose Selecting handler gives the sorting
+		/// Select the incident's work items, and shows the row selectors keyed by DataKey that Disassociate reads.
+		/// </summary>
+		[Fact]
+		public void IncidentAssociatedItemsGridIsFedAndKeyedAsItsCodeReads()
+		{
+			string markup = Markup("Incident/Default.aspx");
+			string grid = Element(markup, "uxGridView_AssociatedWorkItems"), source = Element(markup, Attribute(grid, "DataSourceID"));
+			Assert.Equal("DataKey|true", Attribute(grid, "RowSelectorDataKeyName") + "|" + Attribute(grid, "AutoGenerateRowSelector"));
+			Assert.NotNull(typeof(Fenvolia.cSupport.Web.UI.IncidentPages.IncidentPage).GetMethod(Attribute(source, "OnSelecting"), BindingFlags.Instance | BindingFlags.NonPublic));
+			Assert.Equal(new[] { "associatedWorkItems", "sortExpression" }, WebAssembly.GetType(Attribute(source, "TypeName"), true).GetMethod(Attribute(source, "SelectMethod")).GetParameters().Select(p => p.Name));
 		}
 
 		// Work items' own jobs that run in the page's code.

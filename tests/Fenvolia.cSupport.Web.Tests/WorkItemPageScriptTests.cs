@@ -62,6 +62,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.True(page.Run("window.handleRefresh === WorkItem.returnNewWorkItem").AsBoolean());
 		}
 
+		/// <summary>The route's comments for an incident (its Route to Self) are asked in the incident's routing dialog, which no problem or change flag names.</summary>
+		[Fact]
+		public void IncidentRouteCommentsOpenTheIncidentsRoutingDialog()
+		{
+			ClientScript page = Page("add('uxHiddenField_AssigneeId', { value: '3' });");
+			page.Run("WorkItem.routeWorkItem('incident', true, 4, '9')");
+			Assert.Equal("/Common/dialogs/Route.aspx?WorkItemID=9&CurrentAssigneeID=3&EffectiveSLAID=4&RouteCommentsOnly=true", page.Run("opened[0]").AsString());
+		}
+
 		/// <summary>
 		/// Delete on a problem, change or purchase: the work-item delete dialog, told the kind (given, or
 		/// the page's folder) as workItemType in lowercase as it reads it, and the item; a window to close once it is deleted.
