@@ -171,8 +171,15 @@
 <asp:LinkButton ID="uxLinkButton_AssociateExistingPurchase" runat="server" Text="Associate Existing Purchase" />
 <asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
 <div id="uxDiv_AssociatedWorkItemsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" DataSourceID="uxObjectDataSource_AssociatedWorkItems" runat="server" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' OnClientClick='<%# String.Format("WorkItem.openWorkItem(\"{0}\", {1});return false;", Eval("EntityType"), Eval("Identifier")) %>' /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />
+<asp:BoundField DataField="CreatedDate" HeaderText="Created" SortExpression="CreatedDate" />
+<asp:TemplateField HeaderText="Assignee"><ItemTemplate><%# Eval("Assignee.DisplayName") %></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
 <asp:HiddenField ID="txtProblemIdFromCategory" runat="server" />
 <input type="hidden" id="txtCreatedFromProblemNumber" runat="server" />
@@ -259,7 +266,7 @@
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
-<asp:Button ID="uxButton_RouteToSelf" runat="server" Text="Route To Self" />
+<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
 <uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" />
