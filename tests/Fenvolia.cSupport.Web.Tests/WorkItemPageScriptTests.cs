@@ -71,6 +71,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Common/dialogs/Route.aspx?WorkItemID=9&CurrentAssigneeID=3&EffectiveSLAID=4&RouteCommentsOnly=true", page.Run("opened[0]").AsString());
 		}
 
+		/// <summary>A work item's number in the associated items grids (as PurchasePage writes its link: id, then type) opens that item.</summary>
+		[Fact]
+		public void WorkItemNumberOpensTheItem()
+		{
+			ClientScript page = Page("");
+			page.Run(string.Format("WorkItem.openWorkItem({0}, '{1}');", 7, "problem"));
+			Assert.EndsWith("problem/Default.aspx?ID=7", page.Run("window.location.href").AsString());
+		}
+
 		/// <summary>
 		/// Delete on a problem, change or purchase: the work-item delete dialog, told the kind (given, or
 		/// the page's folder) as workItemType in lowercase as it reads it, and the item; a window to close once it is deleted.

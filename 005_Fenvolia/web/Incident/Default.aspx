@@ -173,7 +173,7 @@
 <div id="uxDiv_AssociatedWorkItemsGrid" runat="server"></div>
 <fw:FenvoliaGridView ID="uxGridView_AssociatedWorkItems" DataSourceID="uxObjectDataSource_AssociatedWorkItems" runat="server" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
-<asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' OnClientClick='<%# String.Format("WorkItem.openWorkItem(\"{0}\", {1});return false;", Eval("EntityType"), Eval("Identifier")) %>' /></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' OnClientClick='<%# String.Format("WorkItem.openWorkItem({0}, \"{1}\");return false;", Eval("Identifier"), Eval("EntityType")) %>' /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />
 <asp:BoundField DataField="CreatedDate" HeaderText="Created" SortExpression="CreatedDate" />
 <asp:TemplateField HeaderText="Assignee"><ItemTemplate><%# Eval("Assignee.DisplayName") %></ItemTemplate></asp:TemplateField>

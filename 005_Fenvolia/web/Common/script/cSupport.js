@@ -58,7 +58,7 @@
 			return open(root + 'Common/dialogs/DeleteWorkItem.aspx?workItemType=' + encodeURIComponent((type || kind()).toLowerCase()) + '&ID=' + encodeURIComponent(itemId()), 450, 250);
 		},
 		doClose: function () { if (window.opener) { window.close(); } else { window.location.href = root + 'Default.aspx'; } },
-		openWorkItem: function (type, id) { window.location.href = root + (type || 'Incident') + '/Default.aspx?ID=' + encodeURIComponent(id); },
+		openWorkItem: function (id, type) { window.location.href = root + (type || 'Incident') + '/Default.aspx?ID=' + encodeURIComponent(id); },
 		returnNewWorkItem: function () { if (window.opener) { try { window.opener.location.reload(); } catch (e) { } } window.close(); },
 		// The category's call script; its OK writes the script into the work history of the open
 		// work item (the page at Incident/, Problem/ or Change/), named by its number.
