@@ -358,6 +358,31 @@ namespace Fenvolia.cSupport.Setup.Tests
 			}
 		}
 
+		[Fact]
+		public void A_new_incident_reads_and_saves_only_its_own_custom_field_values_and_they_go_with_their_field()
+		{
+			string tag = Tag();
+			int field = NewId("INSERT INTO CUSTOM_FIELD_DEFS (TYPE, LABEL) VALUES (0, @p0)", "Serial " + tag);
+			System.Data.DataSet values = new System.Data.DataSet();
+			values.Tables.Add().Columns.Add("ID_FIELD", typeof(int));
+			values.Tables[0].Columns.Add("DATA");
+			values.Tables[0].Rows.Add(field, "recurring");
+			Fenvolia.cSupport.Data.Proxy.CustomCollectionType incidents = Fenvolia.cSupport.Data.Proxy.CustomCollectionType.INCIDENTS;
+			using (Fenvolia.cSupport.Data.Proxy.CustomFieldProxyService proxy = new Fenvolia.cSupport.Data.Proxy.CustomFieldProxyService())
+			{
+				// As the incident page saves them before the incident exists (ID 0); a recurring incident's stay so.
+				proxy.UpdateCustomFieldValues("R" + tag, incidents, values, 0);
+				Assert.Empty(proxy.GetCustomFieldValues("N" + tag, incidents, 0).Tables[0].Rows);
+				values.Tables[0].Rows[0]["DATA"] = "new";
+				proxy.UpdateCustomFieldValues("N" + tag, incidents, values, 0);
+				Assert.Equal("recurring", proxy.GetCustomFieldValues("R" + tag, incidents, 0).Tables[0].Rows[0]["DATA"]);
+
+				proxy.DeleteCustomField(field);
+
+				Assert.Empty(proxy.GetCustomFieldValues("R" + tag, incidents, 0).Tables[0].Rows);
+			}
+		}
+
 		/// <summary>The folder of the sources: the test assembly is built to tests/X/bin/Debug/net48 (and run from a shadow copy).</summary>
 		private static string Root()
 		{

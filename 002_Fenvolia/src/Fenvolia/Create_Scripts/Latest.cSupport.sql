@@ -4866,6 +4866,19 @@ CREATE PROCEDURE [dbo].[DELETE_CUSTOM_FIELD]
 @id int = NULL
 AS
 SET NOCOUNT ON
+-- The field goes with its values on every kind of record and its end-user desktop access.
+DELETE FROM [dbo].[INCIDENT_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[CUSTOMER_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[COMPANY_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[ASSET_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[PROBLEM_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[CHANGE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[PURCHASE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[SERVICE_CONTRACT_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[CONFIGURATION_ITEM_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[KBASE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[CUSTOM_FIELD_VALUES] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[EUD_CUSTOM_FIELD_ACCESS] WHERE [ID_CUSTOM_FIELD_DEF] = @id
 DELETE FROM [dbo].[CUSTOM_FIELD_DEFS] WHERE [ID] = @id
 RETURN 0
 GO
@@ -5504,11 +5517,12 @@ AS
 SET NOCOUNT ON
 -- The values an owner holds (ID_FIELD, DATA) with their field's LABEL and TYPE; the owner table
 -- follows @tinyintCollectionType (0 incident, 1 customer, 2 asset, 6 problem, 7 change, 8 purchase,
--- 9 service contract, 10 configuration item, 11 knowledge entry). An incident is found by ID or number.
+-- 9 service contract, 10 configuration item, 11 knowledge entry). An incident is found by ID or number;
+-- a new one (ID 0) by its number alone, under which its values wait until its save links them to its ID.
 IF @tinyintCollectionType = 0
  SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[INCIDENT_CUSTOM_FIELDS] AS v
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
- WHERE (v.[ID_INCIDENT] = @intOwnerID OR (@ownerNumber IS NOT NULL AND v.[INCIDENT_NUMBER] = RTRIM(@ownerNumber))) ORDER BY d.[POS], v.[ID_FIELD]
+ WHERE (v.[ID_INCIDENT] = NULLIF(@intOwnerID, 0) OR (@ownerNumber IS NOT NULL AND v.[INCIDENT_NUMBER] = RTRIM(@ownerNumber))) ORDER BY d.[POS], v.[ID_FIELD]
 IF @tinyintCollectionType = 1
  SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[CUSTOMER_CUSTOM_FIELDS] AS v
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
@@ -8106,11 +8120,11 @@ CREATE PROCEDURE [dbo].[UPDATE_CUSTOM_FIELD_VALUES]
 AS
 SET NOCOUNT ON
 -- Sets one field's value for its owner (kinds as GET_CUSTOM_FIELD_VALUES): the row is updated,
--- or added when the owner has no value for the field yet.
+-- or added when the owner has no value for the field yet. An incident's row is found as GET_CUSTOM_FIELD_VALUES finds it.
 IF @tinyintCollectionType = 0
 BEGIN
- IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_CUSTOM_FIELDS] WHERE [ID_FIELD] = @intFieldID AND [ID_INCIDENT] = @intOwnerID)
-  UPDATE [dbo].[INCIDENT_CUSTOM_FIELDS] SET [DATA] = @strValue, [INCIDENT_NUMBER] = ISNULL(RTRIM(@strOwnerNumber), [INCIDENT_NUMBER]) WHERE [ID_FIELD] = @intFieldID AND [ID_INCIDENT] = @intOwnerID
+ IF EXISTS (SELECT 1 FROM [dbo].[INCIDENT_CUSTOM_FIELDS] WHERE [ID_FIELD] = @intFieldID AND ([ID_INCIDENT] = NULLIF(@intOwnerID, 0) OR [INCIDENT_NUMBER] = RTRIM(@strOwnerNumber)))
+  UPDATE [dbo].[INCIDENT_CUSTOM_FIELDS] SET [DATA] = @strValue, [INCIDENT_NUMBER] = ISNULL(RTRIM(@strOwnerNumber), [INCIDENT_NUMBER]) WHERE [ID_FIELD] = @intFieldID AND ([ID_INCIDENT] = NULLIF(@intOwnerID, 0) OR [INCIDENT_NUMBER] = RTRIM(@strOwnerNumber))
  ELSE
   INSERT INTO [dbo].[INCIDENT_CUSTOM_FIELDS] ([ID_FIELD], [ID_INCIDENT], [DATA], [INCIDENT_NUMBER]) VALUES (@intFieldID, @intOwnerID, @strValue, RTRIM(@strOwnerNumber))
 END
