@@ -13,6 +13,14 @@ namespace Fenvolia.Desktop.ComponentPages
         private object _value;
 
         /// <summary>
+        /// Creates an empty setting, as the XML serializer of a report dock's saved parameters
+        /// (ReportViewer.SerializeParameters) reads one back.
+        /// </summary>
+        public NameValuePair()
+        {
+        }
+
+        /// <summary>
         /// Creates a setting with the given name and value.
         /// </summary>
         public NameValuePair(string name, object value)
