@@ -6,7 +6,8 @@
 # SQL_REPORT_SERVER_URL = http://127.0.0.1:8300/ReportServer). The SQL Server stand-in must be running.
 # "start.sh off" stops it and switches reporting off again (SQL_SERVER_REPORTING_ENABLED = 0).
 # Settings (environment): RSSTANDIN_PORT, RSSTANDIN_REPORTS, RSSTANDIN_EDITION (Express), RSSTANDIN_SQL
-# (connection string of the SQL Server stand-in), RSSTANDIN_PIDFILE (/tmp/rsstandin.pid), RSSTANDIN_LOG.
+# (connection string of the SQL Server stand-in), RSSTANDIN_PIDFILE (/tmp/rsstandin.pid), RSSTANDIN_LOG
+# (/tmp/rsstandin.log); in a named network namespace the files carry its name (/tmp/rsstandin-NAME.pid).
 set -e
 here="$(cd "$(dirname "$0")" && pwd)"
 repo="$(dirname "$(dirname "$here")")"
@@ -14,10 +15,11 @@ port="${RSSTANDIN_PORT:-8300}"
 export RSSTANDIN_PORT="$port" RSSTANDIN_REPORTS="${RSSTANDIN_REPORTS:-$repo/tests/Reports}"
 export RSSTANDIN_SQL="${RSSTANDIN_SQL:-Data Source=127.0.0.1,${SQLSTANDIN_PORT:-1433};User ID=${SQLSTANDIN_SA_USER:-sa};Password=${SQLSTANDIN_SA_PASSWORD:-StandIn!2024}}"
 if ! command -v mcs >/dev/null || ! command -v mono >/dev/null; then apt-get update -qq && apt-get install -y -qq mono-complete >/dev/null; fi
-bin="${TMPDIR:-/tmp}/rsstandin-$(id -u)"; mkdir -p "$bin"
+ns="$(ip netns identify 2>/dev/null || true)"; ns="${ns:+-$ns}"
+bin="/tmp/rsstandin$ns"; mkdir -p "$bin"
 mcs -nologo -warn:0 -out:"$bin/ReportServerStandIn.exe" -r:System.Data.dll -r:System.Web.dll -r:System.Xml.Linq.dll "$here/ReportServer.cs"
-log="${RSSTANDIN_LOG:-/tmp/rsstandin.log}"
-pidfile="${RSSTANDIN_PIDFILE:-/tmp/rsstandin.pid}"
+log="${RSSTANDIN_LOG:-/tmp/rsstandin$ns.log}"
+pidfile="${RSSTANDIN_PIDFILE:-/tmp/rsstandin$ns.pid}"
 if [ -f "$pidfile" ] && kill -0 "$(cat "$pidfile")" 2>/dev/null; then kill "$(cat "$pidfile")"; sleep 1; fi
 if [ "$1" = off ]; then mono "$bin/ReportServerStandIn.exe" off; exit; fi
 # The stand-in outlives this script, so it keeps none of the caller's open files (such as a held flock).
