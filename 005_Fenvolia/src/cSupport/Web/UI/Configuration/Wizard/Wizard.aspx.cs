@@ -1021,7 +1021,9 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
             TextBox uxTextBoxEditDefaultGroupOriginalValue = ((TextBox)((DetailsView)sender).FindControl("uxTextBoxEditDefaultGroupOriginalValue"));
             // Adding the key to both OldValues and NewValues gives the data source the group
             // before and after the edit. As with insert, Add throws if a bound field already uses
-            // this key.
+            // this key. Mono hands the old values as the read-only Values of the DetailsView's own key of
+            // them, which the data source gets too, so they are made writable, as .NET hands them.
+            typeof(System.Collections.Specialized.OrderedDictionary).GetField("_readOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(e.OldValues, false);
             e.OldValues.Add(DefaultGroupKeyConstant, (string)uxTextBoxEditDefaultGroupOriginalValue.Text);
 
             DropDownList uxDropDownListEditDefaultGroup = ((DropDownList)((DetailsView)sender).FindControl("uxDropDownListEditDefaultGroup"));
