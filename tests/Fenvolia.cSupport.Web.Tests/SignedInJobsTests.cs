@@ -197,6 +197,34 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(2, Convert.ToInt32(this.database.Scalar("SELECT g.[ID_GROUP] FROM [REP_GROUPS] AS g INNER JOIN [REPS] AS r ON r.[ID] = g.[ID_MEMBER] WHERE r.[LOGIN] = 'ann'")));
 		}
 
+		/// <summary>
+		/// The first-run wizard's reps step, Edit then Update: the updating handler gives the data source the rep's
+		/// default group before and after the edit, in the old values that the DetailsView hands it (Mono's read-only).
+		/// </summary>
+		[Fact]
+		public void RepEditedByTheWizardGoesToTheDataSourceWithHisOldAndNewDefaultGroup()
+		{
+			var view = new System.Web.UI.WebControls.DetailsView { AutoGenerateRows = false, DataSource = new[] { 1 } };
+			view.Fields.Add(new System.Web.UI.WebControls.TemplateField { EditItemTemplate = new System.Web.UI.CompiledTemplateBuilder(cell =>
+			{
+				var group = new System.Web.UI.WebControls.DropDownList { ID = "uxDropDownListEditDefaultGroup" };
+				group.Items.Add("1");
+				cell.Controls.Add(group);
+				cell.Controls.Add(new System.Web.UI.WebControls.TextBox { ID = "uxTextBoxEditDefaultGroupOriginalValue", Text = "2" });
+			}) });
+			view.ChangeMode(System.Web.UI.WebControls.DetailsViewMode.Edit);
+			view.DataBind();
+			Type type = typeof(Fenvolia.cSupport.Web.UI.Configuration.Wizard.WizardPage);
+			object page = Activator.CreateInstance(type);
+			System.Web.UI.WebControls.DetailsViewUpdateEventArgs updating = null;
+			view.ItemUpdating += (sender, e) => type.GetMethod("DetailsViewSupportRepresentative_ItemUpdating", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { sender, updating = e });
+
+			view.UpdateItem(false);
+
+			Assert.Equal("2", updating.OldValues["defaultGroupIdentifier"]);
+			Assert.Equal("1", updating.NewValues["defaultGroupIdentifier"]);
+		}
+
 		[Fact]
 		public void ConfigurationItemTypeImageHandlerReturnsTheStoredImage()
 		{
