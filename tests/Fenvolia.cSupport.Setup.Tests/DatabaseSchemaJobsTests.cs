@@ -383,6 +383,33 @@ namespace Fenvolia.cSupport.Setup.Tests
 			}
 		}
 
+		[Theory]
+		[InlineData(Fenvolia.cSupport.Data.Proxy.CustomCollectionType.COMPANIES)]
+		[InlineData(Fenvolia.cSupport.Data.Proxy.CustomCollectionType.ASSET_PROFILES)]
+		public void A_company_or_asset_profile_keeps_its_own_custom_field_values_and_they_go_with_their_field(Fenvolia.cSupport.Data.Proxy.CustomCollectionType owners)
+		{
+			int field = NewId("INSERT INTO CUSTOM_FIELD_DEFS (TYPE, LABEL) VALUES (0, @p0)", "Region " + Tag());
+			System.Data.DataSet values = new System.Data.DataSet();
+			values.Tables.Add().Columns.Add("ID_FIELD", typeof(int));
+			values.Tables[0].Columns.Add("DATA");
+			values.Tables[0].Rows.Add(field, "north");
+			using (Fenvolia.cSupport.Data.Proxy.CustomFieldProxyService proxy = new Fenvolia.cSupport.Data.Proxy.CustomFieldProxyService())
+			{
+				// As the company page and the asset creation wizard's profile save them, by the owner's ID.
+				proxy.UpdateCustomFieldValues(field.ToString(), owners, values);
+				values.Tables[0].Rows[0]["DATA"] = "south";
+				proxy.UpdateCustomFieldValues((field + 1).ToString(), owners, values);
+				proxy.UpdateCustomFieldValues((field + 1).ToString(), owners, values);
+
+				Assert.Equal("north", proxy.GetCustomFieldValues(field.ToString(), owners).Tables[0].Rows[0]["DATA"]);
+				Assert.Equal("south", Assert.Single(proxy.GetCustomFieldValues((field + 1).ToString(), owners).Tables[0].Rows.Cast<System.Data.DataRow>())["DATA"]);
+
+				proxy.DeleteCustomField(field);
+
+				Assert.Empty(proxy.GetCustomFieldValues(field.ToString(), owners).Tables[0].Rows);
+			}
+		}
+
 		/// <summary>The folder of the sources: the test assembly is built to tests/X/bin/Debug/net48 (and run from a shadow copy).</summary>
 		private static string Root()
 		{

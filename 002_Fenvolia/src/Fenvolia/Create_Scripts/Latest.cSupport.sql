@@ -915,6 +915,13 @@ CREATE TABLE [dbo].[ASSET_CUSTOM_FIELDS] (
  [ID_ASSET] int NULL
 )
 GO
+CREATE TABLE [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] (
+ [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+ [ID_FIELD] int NULL,
+ [DATA] nvarchar(4000) NULL,
+ [ID_ASSET_PROFILE] int NULL
+)
+GO
 CREATE TABLE [dbo].[ASSET] (
  [ID] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
  [GUID] uniqueidentifier NULL DEFAULT NEWID(),
@@ -4871,6 +4878,7 @@ DELETE FROM [dbo].[INCIDENT_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
 DELETE FROM [dbo].[CUSTOMER_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
 DELETE FROM [dbo].[COMPANY_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
 DELETE FROM [dbo].[ASSET_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
+DELETE FROM [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
 DELETE FROM [dbo].[PROBLEM_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
 DELETE FROM [dbo].[CHANGE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
 DELETE FROM [dbo].[PURCHASE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @id
@@ -5516,7 +5524,7 @@ CREATE PROCEDURE [dbo].[GET_CUSTOM_FIELD_VALUES]
 AS
 SET NOCOUNT ON
 -- The values an owner holds (ID_FIELD, DATA) with their field's LABEL and TYPE; the owner table
--- follows @tinyintCollectionType (0 incident, 1 customer, 2 asset, 6 problem, 7 change, 8 purchase,
+-- follows @tinyintCollectionType (0 incident, 1 customer, 2 asset, 4 company, 5 asset profile, 6 problem, 7 change, 8 purchase,
 -- 9 service contract, 10 configuration item, 11 knowledge entry). An incident is found by ID or number;
 -- a new one (ID 0) by its number alone, under which its values wait until its save links them to its ID.
 IF @tinyintCollectionType = 0
@@ -5531,6 +5539,14 @@ IF @tinyintCollectionType = 2
  SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[ASSET_CUSTOM_FIELDS] AS v
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
  WHERE v.[ID_ASSET] = @intOwnerID ORDER BY d.[POS], v.[ID_FIELD]
+IF @tinyintCollectionType = 4
+ SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[COMPANY_CUSTOM_FIELDS] AS v
+ LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
+ WHERE v.[ID_COMPANY] = @intOwnerID ORDER BY d.[POS], v.[ID_FIELD]
+IF @tinyintCollectionType = 5
+ SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] AS v
+ LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
+ WHERE v.[ID_ASSET_PROFILE] = @intOwnerID ORDER BY d.[POS], v.[ID_FIELD]
 IF @tinyintCollectionType = 6
  SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[PROBLEM_CUSTOM_FIELDS] AS v
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
@@ -5555,7 +5571,7 @@ IF @tinyintCollectionType = 11
  SELECT v.[ID_FIELD], v.[DATA] AS [DATA], d.[LABEL], d.[TYPE] FROM [dbo].[KBASE_CUSTOM_FIELDS] AS v
  LEFT OUTER JOIN [dbo].[CUSTOM_FIELD_DEFS] AS d ON d.[ID] = v.[ID_FIELD]
  WHERE v.[ID_KBASE] = @intOwnerID ORDER BY d.[POS], v.[ID_FIELD]
-IF @tinyintCollectionType NOT IN (0, 1, 2, 6, 7, 8, 9, 10, 11)
+IF @tinyintCollectionType NOT IN (0, 1, 2, 4, 5, 6, 7, 8, 9, 10, 11)
  SELECT [ID_FIELD], [DATA] FROM [dbo].[CUSTOM_FIELD_VALUES] WHERE 1 = 0
 GO
 CREATE PROCEDURE [dbo].[GET_CUSTOM_NOTIF_BY_ID]
@@ -8141,6 +8157,20 @@ BEGIN
   UPDATE [dbo].[ASSET_CUSTOM_FIELDS] SET [DATA] = @strValue WHERE [ID_FIELD] = @intFieldID AND [ID_ASSET] = @intOwnerID
  ELSE
   INSERT INTO [dbo].[ASSET_CUSTOM_FIELDS] ([ID_FIELD], [ID_ASSET], [DATA]) VALUES (@intFieldID, @intOwnerID, @strValue)
+END
+IF @tinyintCollectionType = 4
+BEGIN
+ IF EXISTS (SELECT 1 FROM [dbo].[COMPANY_CUSTOM_FIELDS] WHERE [ID_FIELD] = @intFieldID AND [ID_COMPANY] = @intOwnerID)
+  UPDATE [dbo].[COMPANY_CUSTOM_FIELDS] SET [DATA] = @strValue WHERE [ID_FIELD] = @intFieldID AND [ID_COMPANY] = @intOwnerID
+ ELSE
+  INSERT INTO [dbo].[COMPANY_CUSTOM_FIELDS] ([ID_FIELD], [ID_COMPANY], [DATA]) VALUES (@intFieldID, @intOwnerID, @strValue)
+END
+IF @tinyintCollectionType = 5
+BEGIN
+ IF EXISTS (SELECT 1 FROM [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] WHERE [ID_FIELD] = @intFieldID AND [ID_ASSET_PROFILE] = @intOwnerID)
+  UPDATE [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] SET [DATA] = @strValue WHERE [ID_FIELD] = @intFieldID AND [ID_ASSET_PROFILE] = @intOwnerID
+ ELSE
+  INSERT INTO [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] ([ID_FIELD], [ID_ASSET_PROFILE], [DATA]) VALUES (@intFieldID, @intOwnerID, @strValue)
 END
 IF @tinyintCollectionType = 6
 BEGIN
