@@ -25,10 +25,10 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" />
 <asp:Label ID="uxLabel_ImageFile" runat="server" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
-<asp:Button ID="uxButton_SaveImage" runat="server" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
+<asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
-<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" Display="Dynamic" ErrorMessage="*" />
+<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" ValidationGroup="Image" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <div id="uxDiv_Help" runat="server"></div>

@@ -12,7 +12,7 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtNewURL" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtNewURL" Display="Dynamic" ErrorMessage="*" />
-<asp:CustomValidator ID="eudURLValidator" runat="server" OnServerValidate="eudURLValidator_ServerValidate" />
+<asp:CustomValidator ID="eudURLValidator" runat="server" ControlToValidate="txtNewURL" OnServerValidate="eudURLValidator_ServerValidate" />
 <asp:DropDownList ID="dllExistingEudList" runat="server" />
 <input type="submit" id="btnSave" runat="server" OnServerClick="btnSave_ServerClick" value="Save" />
 </form>

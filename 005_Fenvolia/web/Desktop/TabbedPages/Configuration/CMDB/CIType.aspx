@@ -141,9 +141,9 @@
 <asp:TextBox ID="uxTextBox_IconName" runat="server" />
 <asp:Label ID="uxLabel_IconFile" runat="server" />
 <asp:FileUpload ID="uxFileUpload_Icon" runat="server" />
-<asp:Button ID="uxButton_SaveIcon" runat="server" OnClick="uxButton_SaveIcon_Click" Text="Save Icon" />
+<asp:Button ID="uxButton_SaveIcon" runat="server" ValidationGroup="Icon" OnClick="uxButton_SaveIcon_Click" Text="Save Icon" />
 <asp:Button ID="uxButton_CancelIcon" runat="server" Text="Cancel Icon" />
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
-<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
-<asp:RequiredFieldValidator ID="uxValidator_ImageName" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
+<asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Icon" ValidationGroup="Icon" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
+<asp:RequiredFieldValidator ID="uxValidator_ImageName" runat="server" ControlToValidate="uxTextBox_IconName" ValidationGroup="Icon" Display="Dynamic" ErrorMessage="*" />
 </asp:Content>
