@@ -1020,5 +1020,67 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.True(grid.Rows[0].Cells[0].Visible);
 			Assert.False(grid.Rows[0].Cells[1].Visible);
 		}
+
+		/// <summary>
+		/// The CI type's Save and its icon's Save Icon posted as a browser posts them (the button, the
+		/// boxes and the file chosen) to a page of the markup's validators, the controls they validate and
+		/// the button: Save passes with a name while the icon's box holds any file, Save Icon with a name
+		/// and an image, and a .txt chosen as the icon is refused.
+		/// </summary>
+		[Theory]
+		[InlineData("uxButton_Save", "uxTextBox_Name", "notes.txt", true)]
+		[InlineData("uxButton_SaveIcon", "uxTextBox_IconName", "router.PNG", true)]
+		[InlineData("uxButton_SaveIcon", "uxTextBox_IconName", "notes.txt", false)]
+		public void ConfigurationItemTypeSaveAndIconUploadPassTheirValidators(string button, string name, string file, bool valid)
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx");
+			List<string> validators = Regex.Matches(markup, "<asp:\\w+Validator [^>]*>").Cast<Match>().Select(m => m.Value).ToList();
+			var page = new System.Web.UI.Page { EnableEventValidation = false };
+			foreach (string id in validators.Select(v => Attribute(v, "ControlToValidate")).Concat(validators.Select(v => Attribute(v, "ID"))).Concat(new[] { button }).Distinct())
+			{
+				// The control of the tag, with the properties its attributes set (events and runat aside).
+				string tag = Element(markup, id);
+				var control = (System.Web.UI.Control)Activator.CreateInstance(typeof(System.Web.UI.WebControls.Button).Assembly.GetType("System.Web.UI.WebControls." + Regex.Match(tag, "^<asp:(\\w+)").Groups[1].Value, true));
+				foreach (Match attribute in Regex.Matches(tag.Substring(0, tag.IndexOf('>')), "(\\w+)=\"([^\"]*)\"").Cast<Match>().Where(m => m.Groups[1].Value != "runat" && !m.Groups[1].Value.StartsWith("On")))
+				{
+					PropertyInfo property = control.GetType().GetProperty(attribute.Groups[1].Value);
+					property.SetValue(control, System.ComponentModel.TypeDescriptor.GetConverter(property.PropertyType).ConvertFromInvariantString(attribute.Groups[2].Value));
+				}
+				page.Controls.Add(control);
+			}
+			bool? passed = null;
+			// The click is raised after the button's group is validated; the page is not rendered after it.
+			((System.Web.UI.WebControls.Button)page.FindControl(button)).Click += delegate { passed = page.IsValid; page.Visible = false; };
+			string boundary = "----h45", body = string.Concat(new[] { "__EVENTTARGET", button, name }.Select(f => "--" + boundary + "\r\nContent-Disposition: form-data; name=\"" + f + "\"\r\n\r\n" + (f == name ? "Router" : string.Empty) + "\r\n"))
+				+ "--" + boundary + "\r\nContent-Disposition: form-data; name=\"uxFileUpload_Icon\"; filename=\"" + file + "\"\r\nContent-Type: application/octet-stream\r\n\r\nfile\r\n--" + boundary + "--\r\n";
+
+			((System.Web.IHttpHandler)page).ProcessRequest(new System.Web.HttpContext(new PostedForm("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx", "multipart/form-data; boundary=" + boundary, body)));
+
+			Assert.Equal(valid, passed);
+		}
+
+		/// <summary>A browser's POST of a form to the page.</summary>
+		private class PostedForm : CapturedRequest
+		{
+			private readonly string contentType;
+			private readonly byte[] body;
+
+			public PostedForm(string page, string contentType, string body) : base(page, string.Empty)
+			{
+				this.contentType = contentType;
+				this.body = System.Text.Encoding.UTF8.GetBytes(body);
+			}
+
+			public override string GetHttpVerbName() { return "POST"; }
+
+			public override string GetKnownRequestHeader(int index)
+			{
+				return index == HeaderContentType ? this.contentType : index == HeaderContentLength ? this.body.Length.ToString() : base.GetKnownRequestHeader(index);
+			}
+
+			public override byte[] GetPreloadedEntityBody() { return this.body; }
+
+			public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+		}
 	}
 }
