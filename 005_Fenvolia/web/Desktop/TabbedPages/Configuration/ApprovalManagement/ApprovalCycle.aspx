@@ -110,7 +110,7 @@
 <asp:PlaceHolder ID="uxPlaceHolder_DeleteButton" runat="server" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <ajax:ConfirmButtonExtender ID="uxConfirmButtonExtender_Delete" runat="server" TargetControlID="uxButton_Delete" />
-<asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+<asp:Button ID="uxButton_Cancel" runat="server" CausesValidation="false" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:Panel ID="uxPanel_AddApproverButtons" runat="server" />
 <asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Apporvers" />
 <asp:Button ID="uxButton_CancelAddApprovers" runat="server" OnClick="uxButton_CancelAddApporvers_Click" Text="Cancel Add Approvers" />
