@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         }
 
         //Contains Current list of OTN added by the user
-        public CustomerCollection _currentOTN = new CustomerCollection();
+        public CustomerCollection _currentOTN = null;
         public List<int> _currentOTNList = new List<int>();
         /// <summary>
         /// Contains Current list of OTN customers.
@@ -158,7 +158,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         }
 
         //Conatsin currentReps to notify - Problem, Change, CI, Cust, Comp, Cat
-        public SupportRepresentativeCollection _currentRepsOTN = new SupportRepresentativeCollection();
+        public SupportRepresentativeCollection _currentRepsOTN = null;
         public List<int> _currentRepsOTNList = new List<int>();
         /// <summary>
         /// Contains Current list of OTN representatives.
