@@ -83,18 +83,39 @@
 <asp:UpdatePanel ID="uxUpdatePanel_CustomersAndCompanies" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_Customers" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomer" runat="server" Text="Add Customer" />
-<asp:LinkButton ID="uxLinkButton_DeleteCustomer" runat="server" Text="Delete Customer" />
-<fw:FenvoliaGridView ID="uxGridView_Customers" DataSourceID="uxObjectDataSource_Customers" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DeleteCustomer" runat="server" OnClick="uxLinkButton_DeleteCustomers_Click" Text="Delete Customer" />
+<fw:FenvoliaGridView ID="uxGridView_Customers" DataSourceID="uxObjectDataSource_Customers" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="DisplayName" HeaderText="Name" SortExpression="DisplayName" />
+<asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
+<asp:BoundField DataField="Phone" HeaderText="Phone" SortExpression="Phone" />
+<asp:BoundField DataField="CompanyName" HeaderText="Company" SortExpression="CompanyName" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Customers" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Customers_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting" />
 <asp:Literal ID="uxLiteral_Companies" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" Text="Add Company" />
-<asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" Text="Delete Company" />
-<fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" OnClick="uxLinkButton_DeleteCompanies_Click" Text="Delete Company" />
+<fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
+<asp:BoundField DataField="Phone" HeaderText="Phone" SortExpression="Phone" />
+<asp:BoundField DataField="PrimaryContactName" HeaderText="Primary Contact" SortExpression="PrimaryContactName" />
+<asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Companies" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Companies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
 <asp:Literal ID="uxLiteral_Assets" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAsset" runat="server" Text="Add Asset" />
-<asp:LinkButton ID="uxLinkButton_DeleteAsset" runat="server" Text="Delete Asset" />
-<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" />
+<asp:LinkButton ID="uxLinkButton_DeleteAsset" runat="server" OnClick="uxLinkButton_DeleteAssets_Click" Text="Delete Asset" />
+<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
+<asp:BoundField DataField="TypeDisplayName" HeaderText="Type" SortExpression="TypeDisplayName" />
+<asp:BoundField DataField="TagNumber" HeaderText="Tag" SortExpression="TagNumber" />
+<asp:BoundField DataField="SerialNumber" HeaderText="Serial" SortExpression="SerialNumber" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Assets_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
 <asp:UpdatePanel ID="uxUpdatePanel_HoursOfOperation" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_Set24Hours" runat="server" Text="Set24Hours" />
