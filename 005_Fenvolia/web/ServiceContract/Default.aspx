@@ -178,9 +178,9 @@
 <asp:HiddenField ID="uxHiddenField_Guid" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AuthorId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CurrentCustomers" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCustomers" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCustomers" runat="server" OnValueChanged="uxHiddenField_NewCustomers_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentCompanies" runat="server" />
-<asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" />
+<asp:HiddenField ID="uxHiddenField_NewCompanies" runat="server" OnValueChanged="uxHiddenField_NewCompanies_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentAssets" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewAssets" runat="server" OnValueChanged="uxHiddenField_NewAssets_OnValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CurrentCustomerInternalContacts" runat="server" />
