@@ -32,7 +32,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblCompanyName" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:HyperLink ID="selectPrimaryContact" runat="server" Text="select Primary Contact" />
+<asp:HyperLink ID="selectPrimaryContact" runat="server" Text="select Primary Contact" NavigateUrl="javascript:pickCustomer('txtPrimaryContactID')" />
 <asp:Label ID="lblPrimaryContact" runat="server" />
 <asp:TextBox ID="txtPrimaryContactName" runat="server" />
 <div id="rightGroup" runat="server"></div>

@@ -485,6 +485,11 @@
 	window.pickCompany = function (fieldId) {
 		return pick(root + 'Common/dialogs/selectCompany.aspx', 660, 350, fieldId ? function (id) { postBack(setField(fieldId, id)); } : null);
 	};
+	// The company page's "select Primary Contact" opens the customer picker: the customer chosen goes into
+	// the field named, posted back for its ValueChanged.
+	window.pickCustomer = function (fieldId) {
+		return pick(root + 'Common/dialogs/SelectCustomer.aspx', 750, 550, function (type, id) { postBack(setField(fieldId, id)); });
+	};
 	// The customer page's additional e-mail addresses: Add puts the address, once its validators
 	// pass, into the list as a chosen entry, which the list keeps when the page is posted; Cancel
 	// clears it.
