@@ -211,6 +211,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		// Add Approvers takes the customers ticked by their identifier; a deleted cycle's replacement is the row's key.
 		[InlineData("Common/userControls/CustomerSelect.ascx", "uxGridView_Customers", "RowSelectorDataKeyName", "Identifier")]
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]
+		// The customers and companies chosen for a service contract are posted back in these fields, whose handlers add them.
+		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCustomers", "OnValueChanged", "uxHiddenField_NewCustomers_OnValueChanged")]
+		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCompanies", "OnValueChanged", "uxHiddenField_NewCompanies_OnValueChanged")]
 		// Scan maintenance's Set Auto Purge opens the dialog that saves the days and hands them back to the page.
 		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx", "uxLinkButton_SetAutoPurge", "OnClientClick", "cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/SetAutoPurge.aspx', 400, 250, null); return false;")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
@@ -268,6 +271,27 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.DoesNotMatch("\\b[iI][dD]=\"" + made.Groups[1].Value + "\"", markup);
 			}
+		}
+
+		/// <summary>
+		/// The service contract's customers, companies and assets grids bind only their own columns (an
+		/// asset's every property answers 500), of their entities' properties, and key the row selectors
+		/// by the identifier that their Delete links' handlers read.
+		/// </summary>
+		[Theory]
+		[InlineData("Customers", "uxLinkButton_DeleteCustomer", typeof(Fenvolia.cSupport.Entities.Customer))]
+		[InlineData("Companies", "uxLinkButton_DeleteCompany", typeof(Fenvolia.cSupport.Entities.Company))]
+		[InlineData("Assets", "uxLinkButton_DeleteAsset", typeof(Fenvolia.cSupport.Entities.Asset))]
+		public void ServiceContractGridsBindTheirColumnsAndKeyTheRowsTheirDeleteReads(string kind, string delete, Type entity)
+		{
+			string markup = Markup("ServiceContract/Default.aspx"), grid = Element(markup, "uxGridView_" + kind);
+
+			Assert.Equal("false", Attribute(grid, "AutoGenerateColumns"));
+			var fields = Regex.Matches(grid, "DataField=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+			Assert.NotEmpty(fields);
+			Assert.All(fields, field => Assert.NotNull(entity.GetProperty(field)));
+			Assert.Equal("Identifier|true", Attribute(grid, "RowSelectorDataKeyName") + "|" + Attribute(grid, "AutoGenerateRowSelector"));
+			Assert.Equal("uxLinkButton_Delete" + kind + "_Click", Attribute(Element(markup, delete), "OnClick"));
 		}
 
 		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>

@@ -199,6 +199,32 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// Owners and others to notify given on one request are still the control's on the postback
+		/// that saves them (an asset's, a company's, a work item's): it keeps their identifiers in its
+		/// view state and reads them back from there.
+		/// </summary>
+		[Fact]
+		public void OthersToNotifyAreReadBackFromViewStateOnThePostback()
+		{
+			int customer = Convert.ToInt32(this.database.Scalar("INSERT INTO [CUSTOMERS] ([GUID], [FNAME], [LNAME], [EMAIL], [PENDING_DELETION]) VALUES (NEWID(), 'Olga', 'Owner', 'olga@example.com', 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			MethodInfo track = typeof(System.Web.UI.Control).GetMethod("TrackViewState", BindingFlags.Instance | BindingFlags.NonPublic);
+			var first = new Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify();
+			track.Invoke(first, null);
+			first.CurrentOTN = new Fenvolia.cSupport.Entities.Collections.CustomerCollection { new Fenvolia.cSupport.Entities.Customer(customer) };
+			first.CurrentRepsOTN = new Fenvolia.cSupport.Entities.Collections.SupportRepresentativeCollection { new Fenvolia.cSupport.Entities.SupportRepresentative(this.database.AdministratorId) };
+			object state = typeof(System.Web.UI.Control).GetMethod("SaveViewState", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(first, null);
+			var postBack = new System.Web.UI.Page();
+			typeof(System.Web.UI.Page).GetField("isPostBack", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(postBack, true);
+			var second = new Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify { Page = postBack };
+			track.Invoke(second, null);
+
+			typeof(System.Web.UI.Control).GetMethod("LoadViewState", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(second, new[] { state });
+
+			Assert.Equal(new[] { customer }, second.CurrentOTN.Select(c => c.Identifier));
+			Assert.Equal(new[] { this.database.AdministratorId }, second.CurrentRepsOTN.Select(r => r.Identifier));
+		}
+
+		/// <summary>
 		/// A shared dashboard made private in the dashboards settings: the updating handler empties its
 		/// groups and reps with access, and the save writes both lists, which it does only for a list
 		/// marked Dirty.

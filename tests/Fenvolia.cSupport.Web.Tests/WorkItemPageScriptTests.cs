@@ -291,6 +291,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Common/dialogs/selectCompany.aspx|5|txtParentCompanyID", page.Run("opened[0] + '|' + document.getElementById('txtParentCompanyID').value + '|' + postbacks[0]").AsString());
 		}
 
+		/// <summary>
+		/// The company page's "select Primary Contact" (its link as the markup gives it): the customer
+		/// picker, whose choice (returnCustomerOrRep's type and identifier) goes into the primary
+		/// contact's field, posted back for its ValueChanged.
+		/// </summary>
+		[Fact]
+		public void PrimaryContactLinkPutsTheCustomerChosenInItsFieldAndPostsBack()
+		{
+			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Company", "Default.aspx"));
+			string link = System.Text.RegularExpressions.Regex.Match(markup, "ID=\"selectPrimaryContact\"[^>]*NavigateUrl=\"javascript:([^\"]+)\"").Groups[1].Value;
+			ClientScript page = Page("at('/Rep/Company/Default.aspx'); add('txtPrimaryContactID');");
+			page.Run(link + "; cSupportReturn(1, 12, 'null')");
+			Assert.Equal("/Common/dialogs/SelectCustomer.aspx|12|txtPrimaryContactID", page.Run("opened[0] + '|' + document.getElementById('txtPrimaryContactID').value + '|' + postbacks[0]").AsString());
+		}
+
 		/// <summary>The customer page's Add puts the new address into the list of additional addresses as a chosen entry, which the post carries.</summary>
 		[Fact]
 		public void AdditionalEmailAddressJoinsTheListChosen()
