@@ -14,12 +14,17 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:Wizard ID="uxCreationWizard" runat="server" OnFinishButtonClick="uxCreationWizard_FinishButtonClick" OnNextButtonClick="uxCreationWizard_NextButtonClick"><WizardSteps><asp:WizardStep ID="uxProfileManagementStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetFieldsStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetSavePromptStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxFinishStep" runat="server"></asp:WizardStep></WizardSteps></asp:Wizard>
+<asp:Wizard ID="uxCreationWizard" runat="server" OnFinishButtonClick="uxCreationWizard_FinishButtonClick" OnNextButtonClick="uxCreationWizard_NextButtonClick" OnActiveStepChanged="WizardControl_ActiveStepChanged" OnCancelButtonClick="WizardControl_CancelButtonClick" DisplayCancelButton="true"><WizardSteps><asp:WizardStep ID="uxProfileManagementStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetFieldsStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxAssetSavePromptStep" runat="server"></asp:WizardStep><asp:WizardStep ID="uxFinishStep" runat="server"></asp:WizardStep></WizardSteps></asp:Wizard>
 <asp:Panel ID="uxPanelProfiles" runat="server" />
-<asp:LinkButton ID="uxLnkNewProfile" runat="server" Text="Lnk New Profile" />
+<asp:LinkButton ID="uxLnkNewProfile" runat="server" Text="Lnk New Profile" OnClick="uxLnkNewProfile_onClick" />
 <asp:LinkButton ID="uxLnkDeleteProfile" runat="server" Text="Lnk Delete Profile" OnClick="uxLnkDeleteProfile_onClick" />
-<fw:FenvoliaGridView ID="uxGridViewProfiles" runat="server" />
-<asp:ObjectDataSource ID="uxObjectDataSourceProfiles" runat="server" />
+<fw:FenvoliaGridView ID="uxGridViewProfiles" DataSourceID="uxObjectDataSourceProfiles" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateField HeaderText="Profile Name" SortExpression="ProfileName"><ItemTemplate><asp:LinkButton ID="uxLinkButton_GridViewProfiles_SelectCommand" runat="server" OnCommand="uxLinkButton_GridViewProfiles_SelectCommand_onCommand" CommandArgument='<%# Eval("Identifier") %>' Text='<%# Eval("ProfileName") %>' /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="ProfileDescription" HeaderText="Description" SortExpression="ProfileDescription" />
+</Columns>
+</fw:FenvoliaGridView>
+<asp:ObjectDataSource ID="uxObjectDataSourceProfiles" runat="server" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.AssetProfileObjectDataSource" SelectMethod="GetAssetProfiles" SortParameterName="sortExpression" />
 <ajax:RoundedCornersExtender ID="uxRoundedCornersExtenderAssetsFieldsStepFeedback" runat="server" TargetControlID="uxPanelAssetsFieldsStepFeedback" />
 <asp:Panel ID="uxPanelAssetsFieldsStepFeedback" runat="server" />
 <asp:Label ID="uxLabelAssetsFieldsStepFeedback" runat="server" />
