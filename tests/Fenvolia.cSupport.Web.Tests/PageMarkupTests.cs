@@ -290,6 +290,25 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
+		/// <summary>
+		/// The asset creation wizard's profiles step: New Profile, and each saved profile's name, which hands the handler
+		/// the profile's identifier, reach their handlers; the grid lists the profiles from a select method that its type
+		/// has; the step change and Cancel reach theirs (the finish step's profile save, the prompts' cancel dialog).
+		/// </summary>
+		[Fact]
+		public void AssetWizardProfilesStepReachesItsHandlersAndListsTheProfiles()
+		{
+			string markup = Markup("Asset/AssetCreationWizard.aspx");
+			Assert.Equal("uxLnkNewProfile_onClick", Attribute(Element(markup, "uxLnkNewProfile"), "OnClick"));
+			string grid = Element(markup, "uxGridViewProfiles");
+			Assert.Contains("OnCommand=\"uxLinkButton_GridViewProfiles_SelectCommand_onCommand\" CommandArgument='<%# Eval(\"Identifier\") %>'", grid);
+			string source = Element(markup, Attribute(grid, "DataSourceID"));
+			Assert.NotNull(WebAssembly.GetType(Attribute(source, "TypeName"), true).GetMethod(Attribute(source, "SelectMethod"), new Type[0]));
+			string wizard = Element(markup, "uxCreationWizard");
+			Assert.Equal("WizardControl_ActiveStepChanged", Attribute(wizard, "OnActiveStepChanged"));
+			Assert.Equal("WizardControl_CancelButtonClick", Attribute(wizard, "OnCancelButtonClick"));
+		}
+
 		/// <summary>Each grid's view, named in the markup or by the related-documents code for a correspondence list, is in the views file.</summary>
 		[Theory]
 		[InlineData("Asset/dialogs/SelectAssetType.aspx")]

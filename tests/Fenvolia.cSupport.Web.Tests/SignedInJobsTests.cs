@@ -225,6 +225,48 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("1", updating.NewValues["defaultGroupIdentifier"]);
 		}
 
+		/// <summary>
+		/// The asset creation wizard's assets, made as its Next and the prompts' OK fill them (a new Guid, the type
+		/// chosen from its list, the shared name and values, the owners given): each is saved of its type.
+		/// </summary>
+		[Fact]
+		public void AssetMadeByTheWizardIsSavedOfTheChosenType()
+		{
+			int type = Convert.ToInt32(this.database.Scalar("INSERT INTO [ASSET_TYPES] ([TYPE], [OPTIONAL_FIELDS], [CUSTOM_FIELD_COLLECTION_ID]) VALUES ('Laptop', 255, 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			Fenvolia.cSupport.Entities.Asset asset = new Fenvolia.cSupport.Entities.Asset { Guid = Guid.NewGuid(), Name = "Laptop A", Model = "T14", SerialNumber = "SN-21" };
+			asset.Type = Fenvolia.cSupport.Services.AssetTypeService.Get(type, new Fenvolia.cSupport.Entities.LoadSpans.AssetTypeLoadSpan(true));
+			asset.Owners = new Fenvolia.cSupport.Entities.Collections.CustomerCollection();
+
+			Fenvolia.cSupport.Services.AssetService.Save(asset);
+
+			Assert.Equal("Laptop A|T14|SN-21|" + type, this.database.Scalar("SELECT [NAME] + '|' + [MODEL] + '|' + [SERIAL_NUMBER] + '|' + CAST([ID_TYPE] AS varchar(10)) FROM [ASSET] WHERE [ID] = @p0", asset.Identifier));
+		}
+
+		/// <summary>
+		/// A profile saved on the wizard's finish step is listed by the profiles grid's data source, by name, and its
+		/// name's link reopens it (CurrentProfile's load) with its type and values.
+		/// </summary>
+		[Fact]
+		public void ProfileSavedByTheWizardIsListedByNameAndReopensWithItsType()
+		{
+			int type = Convert.ToInt32(this.database.Scalar("INSERT INTO [ASSET_TYPES] ([TYPE], [OPTIONAL_FIELDS], [CUSTOM_FIELD_COLLECTION_ID]) VALUES ('Desk', 255, 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			foreach (string name in new[] { "Std laptop", "Desk set" })
+			{
+				Fenvolia.cSupport.Services.AssetProfileService.Save(new Fenvolia.cSupport.Entities.AssetProfile { ProfileName = name, ProfileDescription = "For staff", AssetName = name, SerialNumberPrompt = true, Type = new Fenvolia.cSupport.Entities.AssetType(type) });
+			}
+
+			var listed = Fenvolia.cSupport.Web.UI.AssetPages.AssetProfileObjectDataSource.GetAssetProfiles();
+			var loadSpan = new Fenvolia.cSupport.Entities.LoadSpans.AssetProfileLoadSpan(true);
+			loadSpan.Type.LoadAllProperties();
+			loadSpan.Owner.DisplayName.Load = true;
+			Fenvolia.cSupport.Entities.AssetProfile reopened = Fenvolia.cSupport.Services.AssetProfileService.Get(listed[1].Identifier, loadSpan);
+
+			Assert.Equal(new[] { "Desk set", "Std laptop" }, listed.Select(p => p.ProfileName));
+			Assert.Equal("Std laptop", reopened.AssetName);
+			Assert.True(reopened.SerialNumberPrompt);
+			Assert.Equal("Desk", reopened.Type.Type);
+		}
+
 		[Fact]
 		public void ConfigurationItemTypeImageHandlerReturnsTheStoredImage()
 		{
