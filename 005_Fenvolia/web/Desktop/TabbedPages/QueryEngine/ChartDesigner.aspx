@@ -37,7 +37,7 @@
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 </asp:Panel>
 <asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged"><asp:ListItem Value="1">Ascending</asp:ListItem><asp:ListItem Value="2">Descending</asp:ListItem></asp:DropDownList>
-<div id="uxDiv_Query" runat="server"></div>
+<div id="uxDiv_Query" runat="server"><asp:Button ID="uxButton_Back" runat="server" OnClick="uxButton_Back_Click" Text="Back" /></div>
 <asp:Label ID="uxLabel_TopTextbox" runat="server" />
 <asp:Label ID="uxLabel_TakeTextbox" runat="server" />
 <asp:TextBox ID="uxTextBox_MaxGaugeValue" runat="server" />
@@ -55,7 +55,7 @@
 <asp:Button ID="uxButton_Alert" runat="server" Text="Alert" />
 <asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" style="display:none" />
 <asp:PlaceHolder ID="uxPlaceHolder_FaceColor" runat="server" />
-<div id="uxDiv_ChartNotFound" runat="server"></div>
+<div id="uxDiv_ChartNotFound" runat="server" visible="false">The chart was not found. <asp:LinkButton ID="uxLinkButton_ChartNotFound" runat="server" OnClick="uxLinkButton_ChartNotFound_Click" Text="Design a new chart" /></div>
 <div id="uxDiv_ChartArea" runat="server"></div>
 <asp:PlaceHolder ID="uxPlaceHolder_Top" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Take" runat="server" />

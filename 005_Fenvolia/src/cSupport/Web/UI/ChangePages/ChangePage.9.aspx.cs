@@ -50,6 +50,34 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             return relatedWorkItems;
         }
 
+        /// <summary>
+        /// Gives the related items grid the change's incidents, problems and purchases (each where its
+        /// module is on), as the purchase page gives its own; Select sorts them.
+        /// </summary>
+        protected void uxObjectDataSource_RelatedIncidents_Selecting(object sender, ObjectDataSourceSelectingEventArgs e)
+        {
+            var relatedWorkItems = new List<IWorkItem>();
+            foreach (Incident data in CurrentChange.AssociatedIncidents)
+            {
+                relatedWorkItems.Add(data);
+            }
+            if (Proxy.Config.SysConfig.Global.UseProblemManagement)
+            {
+                foreach (Problem data in CurrentChange.AssociatedProblems)
+                {
+                    relatedWorkItems.Add(data);
+                }
+            }
+            if (Proxy.Config.SysConfig.Global.UsePurchasing)
+            {
+                foreach (Purchase data in CurrentChange.AssociatedPurchases)
+                {
+                    relatedWorkItems.Add(data);
+                }
+            }
+            e.InputParameters.Add("relatedWorkItems", relatedWorkItems);
+        }
+
         protected void uxGridView_RelatedIncidents_DataBound(object sender, EventArgs e)
         {
             int changeIncidentId = CurrentChange.SourceIncident.Identifier;
