@@ -529,6 +529,37 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new[] { "associatedWorkItems", "sortExpression" }, WebAssembly.GetType(Attribute(source, "TypeName"), true).GetMethod(Attribute(source, "SelectMethod")).GetParameters().Select(p => p.Name));
 		}
 
+		/// <summary>
+		/// The change's Related Incidents grid is fed by its data source's Selecting, keyed by DataKey ("id:type", which
+		/// its DataBound splits) and holds the number link, source mark and created date that DataBound finds.
+		/// </summary>
+		[Fact]
+		public void ChangeRelatedItemsGridIsFedAndKeyedAsItsCodeReads()
+		{
+			string markup = Markup("Change/Default.aspx");
+			string grid = Element(markup, "uxGridView_RelatedIncidents"), source = Element(markup, Attribute(grid, "DataSourceID"));
+			Assert.Equal("DataKey", Attribute(grid, "DataKeyNames"));
+			Assert.All(new[] { "uxLinkButton_Number", "uxLabel_IsSource", "uxLabel_CreatedDateItemTemplate" }, id => Assert.Contains("ID=\"" + id + "\"", grid));
+			Assert.NotNull(typeof(Fenvolia.cSupport.Web.UI.ChangePages.ChangePage).GetMethod(Attribute(source, "OnSelecting"), BindingFlags.Instance | BindingFlags.NonPublic));
+			Assert.Equal(new[] { "sortExpression", "relatedWorkItems" }, WebAssembly.GetType(Attribute(source, "TypeName"), true).GetMethod(Attribute(source, "SelectMethod")).GetParameters().Select(p => p.Name));
+		}
+
+		/// <summary>
+		/// Chart designer: the chart-not-found notice, which SetSelectedChart shows, starts hidden and holds the link
+		/// that puts the designer back; the query area, shown with the viewer, holds Back, which leaves the viewer; the
+		/// viewer's panels, which it updates on loading a view, update conditionally.
+		/// </summary>
+		[Fact]
+		public void ChartDesignerNotFoundLinkAndBackSitInTheAreasTheCodeShows()
+		{
+			string markup = Markup("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx"), notFound = Element(markup, "uxDiv_ChartNotFound");
+			Assert.Equal("false", Attribute(notFound, "visible"));
+			Assert.Contains("OnClick=\"uxLinkButton_ChartNotFound_Click\"", notFound);
+			Assert.Contains("OnClick=\"uxButton_Back_Click\"", Element(markup, "uxDiv_Query"));
+			string viewer = Markup("Desktop/UserControls/QueryEngine/Viewer.ascx");
+			Assert.All(new[] { "UpdatePanel1", "UpdatePanel2" }, id => Assert.Equal("Conditional", Attribute(Element(viewer, id), "UpdateMode")));
+		}
+
 		// Work items' own jobs that run in the page's code.
 
 		/// <summary>

@@ -4,7 +4,7 @@
 <telerik:RadSplitter ID="uxRadSplitter" runat="server" />
 <telerik:RadPane ID="uxRadPane_Categories" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_CategoriesPaneContent" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_CategoryCommands" runat="server" />
 <asp:ImageButton ID="uxImageButton_Refresh" runat="server" />
 <asp:ImageButton ID="uxImageButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" />
@@ -26,7 +26,7 @@ function exportResults() {
 <telerik:RadTreeView ID="uxRadTreeView_Categories" runat="server" OnNodeClick="uxRadTreeView_Categories_NodeClick" OnNodeExpand="uxRadTreeView_Categories_NodeExpand" />
 <telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />
 <telerik:RadPane ID="uxRadPane_Grid" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="UpdatePanel2" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadGrid ID="uxRadGrid_Results" runat="server" AllowPaging="true" AllowCustomPaging="true" OnNeedDataSource="radGrid_NeedDataSource" OnItemDataBound="radGrid_ItemDataBound" OnDataBound="radGrid_DataBound" />
 <asp:HiddenField ID="uxHiddenField_QueryPickerId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SID" runat="server" />
