@@ -222,6 +222,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]
 		// Scan maintenance's Set Auto Purge opens the dialog that saves the days and hands them back to the page.
 		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx", "uxLinkButton_SetAutoPurge", "OnClientClick", "cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/SetAutoPurge.aspx', 400, 250, null); return false;")]
+		// The configuration's Sessions page shows the session list in its configuration view (the frame sized to the page).
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/Sessions.aspx", "uxSessionView", "ViewType", "Config")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

@@ -6,7 +6,7 @@
 <a id="idDelete" runat="server" href="javascript:deleteSessions();">Delete</a>
 <asp:PlaceHolder ID="uxPlaceHolder_CurrentUtcDateTime" runat="server" />
 <asp:Label ID="uxLabel_CurrentUtcDateTime" runat="server" />
-<div id="idViewFrame" runat="server" style="overflow:auto">
+<div id="idViewFrame" runat="server" style="overflow:auto;">
 <cs:cSupportDataGrid ID="viwActiveSessions" runat="server" AutoGenerateColumns="false" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SESSIONS">
 <Columns>
 	<fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" />
