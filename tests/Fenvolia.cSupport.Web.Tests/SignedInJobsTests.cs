@@ -241,6 +241,27 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// On a fresh database a new configuration item type is saved with the shipped default icon,
+		/// the one the type page's icon picker answers, and its icon is served as a PNG.
+		/// </summary>
+		[Fact]
+		public void NewConfigurationItemTypeIsSavedWithTheDefaultIcon()
+		{
+			var span = new Fenvolia.cSupport.Entities.LoadSpans.ConfigurationItemTypeImageLoadSpan(false);
+			span.IsDefault.Load = true;
+			var icon = Fenvolia.cSupport.Services.ConfigurationItemTypeImageCollectionService.Get(new EntityQuery(), span).First(i => i.IsDefault);
+			var type = new Fenvolia.cSupport.Entities.ConfigurationItemType { Name = "Router", DefaultRelationshipImage = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage(icon.Identifier) };
+			Fenvolia.cSupport.Services.ConfigurationItemTypeService.Save(type);
+			CapturedRequest request = new CapturedRequest("Handlers/ConfigurationItemTypeImageHandler.ashx", "ID=" + this.database.Scalar("SELECT [ID_IMAGE] FROM [CONFIGURATION_ITEM_TYPES] WHERE [ID] = @p0", type.Identifier));
+			HttpContext context = new HttpContext(request);
+
+			new ConfigurationItemTypeImageHandler().ProcessRequest(context);
+			context.Response.Flush();
+
+			Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, System.Drawing.Image.FromStream(new MemoryStream(request.Body.ToArray())).RawFormat.Guid);
+		}
+
+		/// <summary>
 		/// Owners and others to notify given on one request are still the control's on the postback
 		/// that saves them (an asset's, a company's, a work item's): it keeps their identifiers in its
 		/// view state and reads them back from there.

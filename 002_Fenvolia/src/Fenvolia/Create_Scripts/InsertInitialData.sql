@@ -78,6 +78,9 @@ GO
 -- The root folder of the images (identifier 1), which Configuration > Images and the editor's upload dialog open;
 -- folders at the top have it as their parent.
 INSERT INTO [dbo].[IMAGE_DATA] ([NAME], [IS_DIRECTORY], [PARENT_ID]) VALUES (N'Images', 1, 0)
+-- The default configuration item type icon (a grey PNG dot), which a new type must have and the import gives the types it
+-- creates; the relationship viewer shows it, and the icon picker offers no delete for it.
+INSERT INTO [dbo].[CONFIGURATION_ITEM_TYPE_IMAGES] ([NAME], [IMAGE_DATA], [IS_DEFAULT]) VALUES (N'Default', 0x89504E470D0A1A0A0000000D49484452000000010000000108000000003A7E9B550000000A4944415478DA6368000000820081DA45083B0000000049454E44AE426082, 1)
 GO
 INSERT INTO [dbo].[REPS] ([FNAME], [LNAME], [EMAIL], [LOGIN], [PASSWORD], [IS_ADMIN], [IS_AVAILABLE], [IS_KB_ADMIN], [ALLOW_INC_DATA_OVERRIDE], [ALLOW_APPROVER_OVERRIDE],
  [ALLOW_MOBILE_ACCESS], [IS_VENDOR], [SHOW_CONFIG_TAB], [SHOW_REPORTS_TAB], [ENABLE_TAB], [USE_SILVERLIGHT_CHARTS], [ID_DEFAULT_GROUP], [ID_SUPPORT_CENTER], [ID_DEFAULT_DASHBOARD],
