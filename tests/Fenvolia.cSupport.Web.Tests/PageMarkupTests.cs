@@ -141,6 +141,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/KnowledgeSearch.aspx", "Desktop/ComponentPages/KnowledgeSearch.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/Weather.aspx", "Desktop/ComponentPages/Weather.aspx.cs")]
+		[InlineData("ServiceContract/Default.aspx", "cSupport/Web/UI/ServiceContractPages")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
 			string markup = Markup(control), source = Code(code);
@@ -301,6 +302,26 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.All(fields, field => Assert.NotNull(entity.GetProperty(field)));
 			Assert.Equal("Identifier|true", Attribute(grid, "RowSelectorDataKeyName") + "|" + Attribute(grid, "AutoGenerateRowSelector"));
 			Assert.Equal("uxLinkButton_Delete" + kind + "_Click", Attribute(Element(markup, delete), "OnClick"));
+		}
+
+		/// <summary>
+		/// Others to notify: Add Otn and Select Company open the control's own pickers (its script's
+		/// functions) with its return handlers for the pickers' answer; the grid binds the recipients'
+		/// properties and keys its row selector by the "id:type" that Remove Otn splits.
+		/// </summary>
+		[Fact]
+		public void OthersToNotifyLinksOpenTheControlsPickersAndItsRowsCarryWhatRemoveSplits()
+		{
+			string markup = Markup("Common/userControls/OthersToNotify.ascx"), script = Code("cSupport/Web/UI/Common/UserControls/OthersToNotify.ascx.cs");
+			foreach (string[] link in new[] { new[] { "AddOtn", "addOtn", "handleOtnReturn" }, new[] { "SelectCompany", "selectCompany", "handleCompanyReturn" } })
+			{
+				Assert.Equal("window.cSupportReturn = " + link[2] + "; " + link[1] + "(); return false;", Attribute(Element(markup, "uxLinkButton_" + link[0]), "OnClientClick"));
+				Assert.Contains("function " + link[1] + "()", script);
+				Assert.Contains("function " + link[2] + "(", script);
+			}
+			string grid = Element(markup, "uxGridView_OthersToNotify");
+			Assert.All(Regex.Matches(grid, "DataField=\"(\\w+)\"").Cast<Match>(), field => Assert.NotNull(typeof(Fenvolia.cSupport.Entities.IOthersToNotify).GetProperty(field.Groups[1].Value)));
+			Assert.Equal("false|OthersToNotifyTypeAndId|true", Attribute(grid, "AutoGenerateColumns") + "|" + Attribute(grid, "RowSelectorDataKeyName") + "|" + Attribute(grid, "AutoGenerateRowSelector"));
 		}
 
 		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>

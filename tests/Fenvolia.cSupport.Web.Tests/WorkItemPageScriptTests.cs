@@ -324,6 +324,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Common/dialogs/SelectCustomer.aspx|12|txtPrimaryContactID", page.Run("opened[0] + '|' + document.getElementById('txtPrimaryContactID').value + '|' + postbacks[0]").AsString());
 		}
 
+		/// <summary>
+		/// The service contract's Add Asset (its link as the markup gives it): the asset picker for
+		/// several, of the contract's container type, given the assets it has; the assets chosen go into
+		/// its New field, posted back for its ValueChanged.
+		/// </summary>
+		[Fact]
+		public void ServiceContractAddAssetPutsTheAssetsChosenInTheNewFieldAndPostsBack()
+		{
+			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "ServiceContract", "Default.aspx"));
+			string link = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(markup, "ID=\"uxLinkButton_AddAsset\"[^>]*OnClientClick=\"([^\"]+)\"").Groups[1].Value);
+			ClientScript page = Page("at('/Rep/ServiceContract/Default.aspx'); add('uxHiddenField_CurrentAssets', { value: '3,' }); add('uxHiddenField_NewAssets');");
+			page.Run("(function () { " + link + " })(); cSupportReturn('4,5', '', '')");
+			Assert.Equal("/Common/dialogs/SelectAsset.aspx?Type=7&AssetIds=3%2C|4,5|uxHiddenField_NewAssets", page.Run("opened[0] + '|' + document.getElementById('uxHiddenField_NewAssets').value + '|' + postbacks[0]").AsString());
+		}
+
 		/// <summary>The customer page's Add puts the new address into the list of additional addresses as a chosen entry, which the post carries.</summary>
 		[Fact]
 		public void AdditionalEmailAddressJoinsTheListChosen()

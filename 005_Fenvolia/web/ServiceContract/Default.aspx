@@ -82,7 +82,7 @@
 <asp:ImageButton ID="imgSpellComments" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_CustomersAndCompanies" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_Customers" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddCustomer" runat="server" Text="Add Customer" />
+<asp:LinkButton ID="uxLinkButton_AddCustomer" runat="server" OnClientClick="addToServiceContract('MultipleCustomerSelect.aspx?PreSelectedIDs=', 'uxHiddenField_CurrentCustomers', 'uxHiddenField_NewCustomers'); return false;" Text="Add Customer" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomer" runat="server" OnClick="uxLinkButton_DeleteCustomers_Click" Text="Delete Customer" />
 <fw:FenvoliaGridView ID="uxGridView_Customers" DataSourceID="uxObjectDataSource_Customers" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -94,7 +94,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Customers" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Customers_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Customers_Selecting" />
 <asp:Literal ID="uxLiteral_Companies" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" Text="Add Company" />
+<asp:LinkButton ID="uxLinkButton_AddCompany" runat="server" OnClientClick="addToServiceContract('multipleComapnySelect.aspx?PreSelectedIDs=', 'uxHiddenField_CurrentCompanies', 'uxHiddenField_NewCompanies'); return false;" Text="Add Company" />
 <asp:LinkButton ID="uxLinkButton_DeleteCompany" runat="server" OnClick="uxLinkButton_DeleteCompanies_Click" Text="Delete Company" />
 <fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -106,7 +106,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Companies" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Companies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting" />
 <asp:Literal ID="uxLiteral_Assets" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddAsset" runat="server" Text="Add Asset" />
+<asp:LinkButton ID="uxLinkButton_AddAsset" runat="server" OnClientClick="addToServiceContract('SelectAsset.aspx?Type=7&amp;AssetIds=', 'uxHiddenField_CurrentAssets', 'uxHiddenField_NewAssets'); return false;" Text="Add Asset" />
 <asp:LinkButton ID="uxLinkButton_DeleteAsset" runat="server" OnClick="uxLinkButton_DeleteAssets_Click" Text="Delete Asset" />
 <fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -156,18 +156,30 @@
 <asp:LinkButton ID="uxLinkButton_AddCompanyInternalContact" runat="server" Text="Add Company Internal Contact" />
 <asp:LinkButton ID="uxLinkButton_AddRepInternalContact" runat="server" Text="Add Rep Internal Contact" />
 <asp:Literal ID="uxLiteral_InternalContactsDelete" runat="server" />
-<asp:LinkButton ID="uxLinkButton_DeleteCustomerInternalContact" runat="server" Text="Delete Customer Internal Contact" />
+<asp:LinkButton ID="uxLinkButton_DeleteCustomerInternalContact" runat="server" OnClick="uxLinkButton_DeleteInternalContacts_Click" Text="Delete Customer Internal Contact" />
 <div id="uxDiv_InternalContacts" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_InternalContacts" DataSourceID="uxObjectDataSource_InternalContacts" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_InternalContacts" DataSourceID="uxObjectDataSource_InternalContacts" runat="server" DataKeyNames="ContactInfo,CompanyIdentifier" RowSelectorDataKeyName="ContactInfo" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="uxGridView_Contacts_RowDataBound">
+<Columns>
+<asp:TemplateField HeaderText="Name" SortExpression="ContactDisplayName"><ItemTemplate><asp:Label ID="uxLabel_Name" runat="server" Text='<%# Eval("ContactDisplayName") %>' /><asp:HyperLink ID="uxHyperLink_Name" runat="server" Visible="false" Target="_blank" Text='<%# Eval("ContactDisplayName") %>' /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
+<asp:TemplateField HeaderText="Company" SortExpression="CompanyName"><ItemTemplate><asp:Label ID="uxLabel_CompanyName" runat="server" Text='<%# Eval("CompanyName") %>' /><asp:HyperLink ID="uxHyperLink_CompanyName" runat="server" Visible="false" Target="_blank" Text='<%# Eval("CompanyName") %>' /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_InternalContacts" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_InternalContacts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_InternalContacts_Selecting" />
 <asp:Literal ID="uxLiteral_ExternalContactsAdd" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomerExternalContact" runat="server" Text="Add Customer External Contact" />
 <asp:LinkButton ID="uxLinkButton_AddCompanyExternalContact" runat="server" Text="Add Company External Contact" />
 <asp:LinkButton ID="uxLinkButton_AddRepExternalContact" runat="server" Text="Add Rep External Contact" />
 <asp:Literal ID="uxLiteral_ExternalContactsDelete" runat="server" />
-<asp:LinkButton ID="uxLinkButton_DeleteCustomerExternalContact" runat="server" Text="Delete Customer External Contact" />
+<asp:LinkButton ID="uxLinkButton_DeleteCustomerExternalContact" runat="server" OnClick="uxLinkButton_DeleteExternalContacts_Click" Text="Delete Customer External Contact" />
 <div id="uxDiv_ExternalContacts" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" DataSourceID="uxObjectDataSource_ExternalContacts" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" DataSourceID="uxObjectDataSource_ExternalContacts" runat="server" DataKeyNames="ContactInfo,CompanyIdentifier" RowSelectorDataKeyName="ContactInfo" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="uxGridView_Contacts_RowDataBound">
+<Columns>
+<asp:TemplateField HeaderText="Name" SortExpression="ContactDisplayName"><ItemTemplate><asp:Label ID="uxLabel_Name" runat="server" Text='<%# Eval("ContactDisplayName") %>' /><asp:HyperLink ID="uxHyperLink_Name" runat="server" Visible="false" Target="_blank" Text='<%# Eval("ContactDisplayName") %>' /></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
+<asp:TemplateField HeaderText="Company" SortExpression="CompanyName"><ItemTemplate><asp:Label ID="uxLabel_CompanyName" runat="server" Text='<%# Eval("CompanyName") %>' /><asp:HyperLink ID="uxHyperLink_CompanyName" runat="server" Visible="false" Target="_blank" Text='<%# Eval("CompanyName") %>' /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ExternalContacts" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_ExternalContacts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ExternalContacts_Selecting" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />

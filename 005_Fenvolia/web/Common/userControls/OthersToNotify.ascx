@@ -3,17 +3,24 @@
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_OTN" runat="server" />
 <asp:Panel ID="optionsPanel" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" Text="Add Otn" />
+<asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" OnClientClick="window.cSupportReturn = handleOtnReturn; addOtn(); return false;" Text="Add Otn" />
 <table><tr><td id="uxTd_Remove" runat="server"></td></tr></table>
 <asp:LinkButton ID="uxLinkButton_RemoveOtn" runat="server" OnClick="uxLinkButton_RemoveOtn_Click" Text="Remove Otn" />
 <table><tr><td id="uxTd_AllowShowAll" runat="server"></td></tr></table>
 <asp:RadioButton ID="uxRadioButton_Local" runat="server" OnCheckedChanged="uxRadioButton_Local_CheckedChanged" />
 <asp:RadioButton ID="uxRadioButton_All" runat="server" OnCheckedChanged="uxRadioButton_All_CheckedChanged" Text="All" />
 <table><tr><td id="uxTd_Company" runat="server"></td></tr></table>
-<asp:LinkButton ID="uxLinkButton_SelectCompany" runat="server" Text="Select Company" />
+<asp:LinkButton ID="uxLinkButton_SelectCompany" runat="server" OnClientClick="window.cSupportReturn = handleCompanyReturn; selectCompany(); return false;" Text="Select Company" />
 <asp:Label ID="uxLabel_Company" runat="server" />
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
-<fw:FenvoliaGridView ID="uxGridView_OthersToNotify" DataSourceID="uxObjectDataSource_OthersToNotify" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_OthersToNotify" DataSourceID="uxObjectDataSource_OthersToNotify" runat="server" DataKeyNames="OthersToNotifyTypeAndId" RowSelectorDataKeyName="OthersToNotifyTypeAndId" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundField DataField="FirstName" HeaderText="First Name" SortExpression="FirstName" />
+<asp:BoundField DataField="LastName" HeaderText="Last Name" SortExpression="LastName" />
+<asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
+<asp:BoundField DataField="CompanyName" HeaderText="Company" SortExpression="CompanyName" />
+</Columns>
+</fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_OthersToNotify" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_OthersToNotify_Selecting" />
 <input type="hidden" id="txtNewOtnCustomers" runat="server" />
 <input type="hidden" id="txtNewOtnSupportRepresentatives" runat="server" />
