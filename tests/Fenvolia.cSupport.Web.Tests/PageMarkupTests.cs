@@ -307,7 +307,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// <summary>
 		/// Others to notify: Add Otn and Select Company open the control's own pickers (its script's
 		/// functions) with its return handlers for the pickers' answer; the grid binds the recipients'
-		/// properties and keys its row selector by the "id:type" that Remove Otn splits.
+		/// properties and keys its row selector by the "id:type" that Remove Otn splits; each page
+		/// holding the control names its kind.
 		/// </summary>
 		[Fact]
 		public void OthersToNotifyLinksOpenTheControlsPickersAndItsRowsCarryWhatRemoveSplits()
@@ -322,6 +323,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			string grid = Element(markup, "uxGridView_OthersToNotify");
 			Assert.All(Regex.Matches(grid, "DataField=\"(\\w+)\"").Cast<Match>(), field => Assert.NotNull(typeof(Fenvolia.cSupport.Entities.IOthersToNotify).GetProperty(field.Groups[1].Value)));
 			Assert.Equal("false|OthersToNotifyTypeAndId|true", Attribute(grid, "AutoGenerateColumns") + "|" + Attribute(grid, "RowSelectorDataKeyName") + "|" + Attribute(grid, "AutoGenerateRowSelector"));
+
+			// Each page that holds the control names the kind it is, which picks the script and the dialogs.
+			foreach (string file in Directory.GetFiles(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web"), "*.as?x", SearchOption.AllDirectories))
+			{
+				foreach (Match use in Regex.Matches(File.ReadAllText(file), "<uc:OthersToNotify [^>]*>"))
+				{
+					Assert.True(Enum.IsDefined(typeof(Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify.TypeOfOTNValues), Attribute(use.Value, "TypeOfOTN") ?? ""), file);
+				}
+			}
 		}
 
 		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>

@@ -21,7 +21,7 @@
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblcust" runat="server" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<uc:OthersToNotify ID="uxOwners" runat="server" />
+<uc:OthersToNotify ID="uxOwners" runat="server" TypeOfOTN="Asset" DisplayCompany="true" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
 <input type="hidden" id="txtID" runat="server" />

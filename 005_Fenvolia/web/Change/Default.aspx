@@ -30,7 +30,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" TypeOfOTN="Change" />
 <cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeStatus" runat="server" />
 <cs:CustomChangeTypeDropDownList ID="uxDropDownList_ChangeType" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />

@@ -141,7 +141,7 @@
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:CustomFields ID="CustomFields" runat="server" />
-<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" TypeOfOTN="Company" ShowAddRemoveLinks="true" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
 <div id="divIsVendor" runat="server"></div>
 <div id="divApprovals" runat="server"></div>

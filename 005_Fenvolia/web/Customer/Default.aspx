@@ -189,7 +189,7 @@
 <asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <uc:CustomFields ID="CustomerCustomFields" runat="server" />
-<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" TypeOfOTN="Customer" />
 <uc:CustomerCompanyViewer ID="uxCustomerCompanyViewer" runat="server" OnCompaniesCountChanged="uxCustomerCompanyViewer_CompaniesCountChanged" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
 <table><tr id="uxtr_ServiceContractSection" runat="server"><td></td></tr></table>

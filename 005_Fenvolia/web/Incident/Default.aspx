@@ -269,7 +269,7 @@
 <asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
-<uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" TypeOfOTN="Incident" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />

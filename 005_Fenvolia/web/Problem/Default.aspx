@@ -26,7 +26,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" TypeOfOTN="Problem" />
 <cs:ProblemStatusDropDownList ID="uxDropDownList_ProblemStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />

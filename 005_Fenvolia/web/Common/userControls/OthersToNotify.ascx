@@ -4,14 +4,17 @@
 <asp:Panel ID="uxPanel_OTN" runat="server" />
 <asp:Panel ID="optionsPanel" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" OnClientClick="window.cSupportReturn = handleOtnReturn; addOtn(); return false;" Text="Add Otn" />
-<table><tr><td id="uxTd_Remove" runat="server"></td></tr></table>
+<table><tr><td id="uxTd_Remove" runat="server">
 <asp:LinkButton ID="uxLinkButton_RemoveOtn" runat="server" OnClick="uxLinkButton_RemoveOtn_Click" Text="Remove Otn" />
-<table><tr><td id="uxTd_AllowShowAll" runat="server"></td></tr></table>
-<asp:RadioButton ID="uxRadioButton_Local" runat="server" OnCheckedChanged="uxRadioButton_Local_CheckedChanged" />
-<asp:RadioButton ID="uxRadioButton_All" runat="server" OnCheckedChanged="uxRadioButton_All_CheckedChanged" Text="All" />
-<table><tr><td id="uxTd_Company" runat="server"></td></tr></table>
+</td></tr></table>
+<table><tr><td id="uxTd_AllowShowAll" runat="server">
+<asp:RadioButton ID="uxRadioButton_Local" runat="server" GroupName="OtnView" AutoPostBack="true" Checked="true" OnCheckedChanged="uxRadioButton_Local_CheckedChanged" />
+<asp:RadioButton ID="uxRadioButton_All" runat="server" GroupName="OtnView" AutoPostBack="true" OnCheckedChanged="uxRadioButton_All_CheckedChanged" Text="All" />
+</td></tr></table>
+<table><tr><td id="uxTd_Company" runat="server">
 <asp:LinkButton ID="uxLinkButton_SelectCompany" runat="server" OnClientClick="window.cSupportReturn = handleCompanyReturn; selectCompany(); return false;" Text="Select Company" />
 <asp:Label ID="uxLabel_Company" runat="server" />
+</td></tr></table>
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_OthersToNotify" DataSourceID="uxObjectDataSource_OthersToNotify" runat="server" DataKeyNames="OthersToNotifyTypeAndId" RowSelectorDataKeyName="OthersToNotifyTypeAndId" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>

@@ -15,7 +15,7 @@
 <fw:FenvoliaGridView ID="uxGridView_PermissionGroups" DataSourceID="uxObjectDataSource_GroupPermissions" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" runat="server">
 <Columns><asp:BoundField DataField="Name" HeaderText="Group" /></Columns>
 </fw:FenvoliaGridView>
-<uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" />
+<uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" TypeOfOTN="Category" ShowAddRemoveLinks="true" />
 <uc:RepSelect ID="uxRepSelect_Skills" runat="server" MultipleSelect="true" />
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 <asp:Panel ID="uxPanel_DetailsView" runat="server" />
