@@ -325,18 +325,20 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// The service contract's Add Asset (its link as the markup gives it): the asset picker for
-		/// several, of the contract's container type, given the assets it has; the assets chosen go into
-		/// its New field, posted back for its ValueChanged.
+		/// The service contract's Add Asset and Add Rep Contact (their links as the markup gives them):
+		/// the picker for several, given those the contract has; the ones chosen (the asset picker's first
+		/// answer, the customer-or-rep picker's reps) go into its New field, posted back for its ValueChanged.
 		/// </summary>
-		[Fact]
-		public void ServiceContractAddAssetPutsTheAssetsChosenInTheNewFieldAndPostsBack()
+		[Theory]
+		[InlineData("Asset", "Assets", "'4,5', '', ''", "/Common/dialogs/SelectAsset.aspx?Type=7&AssetIds=3%2C")]
+		[InlineData("RepExternalContact", "RepExternalContacts", "'6', '4,5'", "/Common/dialogs/MultipleSelectCustomerOrRep.aspx?ServiceContractContactType=External&PreSelectedRepIDs=3%2C")]
+		public void ServiceContractAddPutsThoseChosenInTheNewFieldAndPostsBack(string link, string field, string answer, string opened)
 		{
 			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "ServiceContract", "Default.aspx"));
-			string link = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(markup, "ID=\"uxLinkButton_AddAsset\"[^>]*OnClientClick=\"([^\"]+)\"").Groups[1].Value);
-			ClientScript page = Page("at('/Rep/ServiceContract/Default.aspx'); add('uxHiddenField_CurrentAssets', { value: '3,' }); add('uxHiddenField_NewAssets');");
-			page.Run("(function () { " + link + " })(); cSupportReturn('4,5', '', '')");
-			Assert.Equal("/Common/dialogs/SelectAsset.aspx?Type=7&AssetIds=3%2C|4,5|uxHiddenField_NewAssets", page.Run("opened[0] + '|' + document.getElementById('uxHiddenField_NewAssets').value + '|' + postbacks[0]").AsString());
+			string click = System.Net.WebUtility.HtmlDecode(System.Text.RegularExpressions.Regex.Match(markup, "ID=\"uxLinkButton_Add" + link + "\"[^>]*OnClientClick=\"([^\"]+)\"").Groups[1].Value);
+			ClientScript page = Page("at('/Rep/ServiceContract/Default.aspx'); add('uxHiddenField_Current" + field + "', { value: '3,' }); add('uxHiddenField_New" + field + "');");
+			page.Run("(function () { " + click + " })(); cSupportReturn(" + answer + ")");
+			Assert.Equal(opened + "|4,5|uxHiddenField_New" + field, page.Run("opened[0] + '|' + document.getElementById('uxHiddenField_New" + field + "').value + '|' + postbacks[0]").AsString());
 		}
 
 		/// <summary>The customer page's Add puts the new address into the list of additional addresses as a chosen entry, which the post carries.</summary>

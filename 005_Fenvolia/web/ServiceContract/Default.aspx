@@ -152,9 +152,9 @@
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Contacts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_InternalContactsAdd" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddCustomerInternalContact" runat="server" Text="Add Customer Internal Contact" />
-<asp:LinkButton ID="uxLinkButton_AddCompanyInternalContact" runat="server" Text="Add Company Internal Contact" />
-<asp:LinkButton ID="uxLinkButton_AddRepInternalContact" runat="server" Text="Add Rep Internal Contact" />
+<asp:LinkButton ID="uxLinkButton_AddCustomerInternalContact" runat="server" OnClientClick="addToServiceContract('MultipleCustomerSelect.aspx?ServiceContractContactType=Internal&amp;PreSelectedIDs=', 'uxHiddenField_CurrentCustomerInternalContacts', 'uxHiddenField_NewCustomerInternalContacts'); return false;" Text="Add Customer Internal Contact" />
+<asp:LinkButton ID="uxLinkButton_AddCompanyInternalContact" runat="server" OnClientClick="addToServiceContract('multipleComapnySelect.aspx?ServiceContractContactType=Internal&amp;PreSelectedIDs=', 'uxHiddenField_CurrentCompanyInternalContacts', 'uxHiddenField_NewCompanyInternalContacts'); return false;" Text="Add Company Internal Contact" />
+<asp:LinkButton ID="uxLinkButton_AddRepInternalContact" runat="server" OnClientClick="addToServiceContract('MultipleSelectCustomerOrRep.aspx?ServiceContractContactType=Internal&amp;PreSelectedRepIDs=', 'uxHiddenField_CurrentRepInternalContacts', 'uxHiddenField_NewRepInternalContacts', 1); return false;" Text="Add Rep Internal Contact" />
 <asp:Literal ID="uxLiteral_InternalContactsDelete" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomerInternalContact" runat="server" OnClick="uxLinkButton_DeleteInternalContacts_Click" Text="Delete Customer Internal Contact" />
 <div id="uxDiv_InternalContacts" runat="server"></div>
@@ -167,9 +167,9 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_InternalContacts" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_InternalContacts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_InternalContacts_Selecting" />
 <asp:Literal ID="uxLiteral_ExternalContactsAdd" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddCustomerExternalContact" runat="server" Text="Add Customer External Contact" />
-<asp:LinkButton ID="uxLinkButton_AddCompanyExternalContact" runat="server" Text="Add Company External Contact" />
-<asp:LinkButton ID="uxLinkButton_AddRepExternalContact" runat="server" Text="Add Rep External Contact" />
+<asp:LinkButton ID="uxLinkButton_AddCustomerExternalContact" runat="server" OnClientClick="addToServiceContract('MultipleCustomerSelect.aspx?ServiceContractContactType=External&amp;PreSelectedIDs=', 'uxHiddenField_CurrentCustomerExternalContacts', 'uxHiddenField_NewCustomerExternalContacts'); return false;" Text="Add Customer External Contact" />
+<asp:LinkButton ID="uxLinkButton_AddCompanyExternalContact" runat="server" OnClientClick="addToServiceContract('multipleComapnySelect.aspx?ServiceContractContactType=External&amp;PreSelectedIDs=', 'uxHiddenField_CurrentCompanyExternalContacts', 'uxHiddenField_NewCompanyExternalContacts'); return false;" Text="Add Company External Contact" />
+<asp:LinkButton ID="uxLinkButton_AddRepExternalContact" runat="server" OnClientClick="addToServiceContract('MultipleSelectCustomerOrRep.aspx?ServiceContractContactType=External&amp;PreSelectedRepIDs=', 'uxHiddenField_CurrentRepExternalContacts', 'uxHiddenField_NewRepExternalContacts', 1); return false;" Text="Add Rep External Contact" />
 <asp:Literal ID="uxLiteral_ExternalContactsDelete" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomerExternalContact" runat="server" OnClick="uxLinkButton_DeleteExternalContacts_Click" Text="Delete Customer External Contact" />
 <div id="uxDiv_ExternalContacts" runat="server"></div>

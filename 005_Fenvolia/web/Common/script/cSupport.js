@@ -490,11 +490,12 @@
 	window.pickCustomer = function (fieldId) {
 		return pick(root + 'Common/dialogs/SelectCustomer.aspx', 750, 550, function (type, id) { postBack(setField(fieldId, id)); });
 	};
-	// The service contract's Add Customer, Add Company and Add Asset open the picker for several, given
-	// those the contract has (its Current field); the ones chosen go into its New field, posted back
-	// for its ValueChanged.
-	window.addToServiceContract = function (dialog, currentId, newId) {
-		return pick(root + 'Common/dialogs/' + dialog + encodeURIComponent(field(currentId)), 800, 550, function (ids) { if (ids) { postBack(setField(newId, ids)); } });
+	// The service contract's Add Customer, Add Company, Add Asset and Add ... Contact open the picker for
+	// several, given those the contract has (its Current field); the ones chosen (the answer at index,
+	// the reps being the customer-or-rep picker's second) go into its New field, posted back for its
+	// ValueChanged.
+	window.addToServiceContract = function (dialog, currentId, newId, index) {
+		return pick(root + 'Common/dialogs/' + dialog + encodeURIComponent(field(currentId)), 800, 550, function () { var ids = arguments[index || 0]; if (ids) { postBack(setField(newId, ids)); } });
 	};
 	// The customer page's additional e-mail addresses: Add puts the address, once its validators
 	// pass, into the list as a chosen entry, which the list keeps when the page is posted; Cancel
