@@ -206,6 +206,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_FavoriteViews", "SelectionMode", "Multiple")]
 		[InlineData("Common/dialogs/MultipleServiceContractSelect.aspx", "uxServiceContractSelect", "MultipleSelect", "true")]
 		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxCustomerSelect_AddOTN", "MultipleSelect", "true")]
+		// The customer dialog's choice of existing or new customers shows its panel by postback.
+		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxRadioButtonList_Customer", "AutoPostBack", "true")]
 		// Delete Product takes the lines ticked in the row selector.
 		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "uxGridView_Products", "AutoGenerateRowSelector", "true")]
 		// The searches keep their settings in the cookie named here.

@@ -10,10 +10,10 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:RadioButtonList ID="uxRadioButtonList_Customer" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
-<asp:Panel ID="uxPanel_ExistingCustomer" runat="server" />
-<uc:CustomerSelect ID="uxCustomerSelect_AddOTN" runat="server" MultipleSelect="true" SearchSettingsCookieName="CustomerSearchSettings" />
-<asp:Panel ID="uxPanel_NewCustomer" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_Customer" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">Existing Customers</asp:ListItem><asp:ListItem Value="1">New Customer</asp:ListItem></asp:RadioButtonList>
+<asp:Panel ID="uxPanel_ExistingCustomer" runat="server">
+<uc:CustomerSelect ID="uxCustomerSelect_AddOTN" runat="server" MultipleSelect="true" SearchSettingsCookieName="CustomerSearchSettings" /></asp:Panel>
+<asp:Panel ID="uxPanel_NewCustomer" runat="server">
 <asp:Label ID="uxLabel_CustomerFirstName" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomerFirstName" runat="server" />
 <asp:Label ID="uxLabel_CustomerLastName" runat="server" />
@@ -30,7 +30,7 @@
 <asp:Label ID="uxLabel_CustomerPhone" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomerPhone" runat="server" />
 <asp:Label ID="uxLabel_CustomerEmail" runat="server" />
-<asp:TextBox ID="uxTextBox_CustomerEmail" runat="server" />
+<asp:TextBox ID="uxTextBox_CustomerEmail" runat="server" /></asp:Panel>
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <input type="hidden" id="uxHiddenField_Source" runat="server" />
