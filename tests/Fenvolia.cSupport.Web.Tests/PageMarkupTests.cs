@@ -208,6 +208,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxCustomerSelect_AddOTN", "MultipleSelect", "true")]
 		// The customer dialog's choice of existing or new customers shows its panel by postback.
 		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxRadioButtonList_Customer", "AutoPostBack", "true")]
+		// The new customer's company: chosen in the company picker into the hidden field whose ValueChanged shows its name.
+		[InlineData("Common/dialogs/MultipleCustomerSelect.aspx", "uxHyperLink_SelectCompany", "NavigateUrl", "javascript:pickCompany('uxHiddenField_CompanyId')")]
 		// Delete Product takes the lines ticked in the row selector.
 		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "uxGridView_Products", "AutoGenerateRowSelector", "true")]
 		// The searches keep their settings in the cookie named here.

@@ -24,7 +24,7 @@
 <asp:TextBox ID="uxTextBox_CustomerLocation" runat="server" />
 <asp:Label ID="uxLabel_CustomerDepartment" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomerDepartment" runat="server" />
-<asp:HyperLink ID="uxHyperLink_SelectCompany" runat="server" Text="Select Company" />
+<asp:HyperLink ID="uxHyperLink_SelectCompany" runat="server" Text="Select Company" NavigateUrl="javascript:pickCompany('uxHiddenField_CompanyId')" />
 <asp:Label ID="uxLabel_CustomerCompany" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomerCompany" runat="server" />
 <asp:Label ID="uxLabel_CustomerPhone" runat="server" />
