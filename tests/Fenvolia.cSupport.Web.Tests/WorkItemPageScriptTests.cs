@@ -278,6 +278,17 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("2|uxHiddenField_GroupId", page.Run("document.getElementById('uxHiddenField_GroupId').value + '|' + postbacks.join()").AsString());
 		}
 
+		/// <summary>A template chosen in Use Template: its id goes to the work item's template field, posted back; a change's template also gives the change's category picker its category, which the same postback reads.</summary>
+		[Theory]
+		[InlineData("txtChangeNumber", "5|3|uxHiddenField_TemplateId")]
+		[InlineData("txtIncidentNumber", "1|3|uxHiddenField_TemplateId")]
+		public void ChosenTemplateGoesToTheWorkItemAndAChangesCategoryToTheChange(string number, string expected)
+		{
+			ClientScript page = Page("add('" + number + "', { value: 'RC1' }); add('txtID', { value: '3' }); add('txtCategoryID', { value: '5' }); add('uxHiddenField_TemplateId', { value: '0' }); add('uxcs_Categories_CategorySelect_uxHiddenFieldCategoryID', { value: '1' }); window.opener = { document: document, __doPostBack: window.__doPostBack }; window.close = function () { };");
+			page.Run("finishTemplateSelection()");
+			Assert.Equal(expected, page.Run("document.getElementById('uxcs_Categories_CategorySelect_uxHiddenFieldCategoryID').value + '|' + document.getElementById('uxHiddenField_TemplateId').value + '|' + postbacks.join()").AsString());
+		}
+
 		/// <summary>A rep chosen in the routing dialog becomes the assignee of the work item that opened it, whose Route button shows it.</summary>
 		[Fact]
 		public void RoutingHandsTheChosenRepToTheWorkItem()

@@ -162,7 +162,7 @@
 <asp:UpdatePanel ID="updatePanel_OTN" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" Text="Remove Related Incidents" />
+<asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentOpen" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociateNewIncident" runat="server" Text="Associate New Incident" />
@@ -176,7 +176,7 @@
 <asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" Text="Refresh Associated" />
 <div id="uxDiv_RelatedIncidentsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" DataKeyNames="DataKey" AutoGenerateColumns="false" AllowSorting="true">
+<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' /><asp:Label ID="uxLabel_IsSource" runat="server" Text="*" Visible="false" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />

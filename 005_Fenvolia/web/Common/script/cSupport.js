@@ -545,8 +545,11 @@
 	// The owners' assets: the asset folder's list, which takes the owners' identifiers as the page keeps them (comma-separated).
 	window.viewAssetsForOwner = function () { return cSupport.openWindow(root + 'Asset/dialogs/RelatedDocuments.aspx?View=OPEN_ASSET_CUSTOMERS&Key=' + encodeURIComponent(field('txtCustomerID')), 700, 400, null); };
 	// A template chosen in the template dialogs (txtID): the work item page applies it when its
-	// template field changes.
+	// template field changes. A change's template also gives the change its category (txtCategoryID),
+	// whose picker's field the same postback reads.
 	window.finishTemplateSelection = function () {
+		var o = window.opener, category = field('txtChangeNumber') && o ? o.document.querySelector('[id$="CategorySelect_uxHiddenFieldCategoryID"]') : null;
+		if (category) { category.value = field('txtCategoryID'); }
 		toOpenerField('uxHiddenField_TemplateId', field('txtID'));
 		window.close();
 	};

@@ -90,6 +90,36 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			InitMenus();
 		}
 
+		protected void uxLinkButton_RemoveRelatedIncidents_Click(object sender, EventArgs e)
+		{
+			IncidentCollection relatedIncidents = new IncidentCollection();
+			relatedIncidents.Merge(CurrentChange.AssociatedIncidents);
+
+			// Each ticked row's key is its DataKey, "id:entityId:0:0"; the incidents ticked (16) leave
+			// the change, whose save reads them from uxHiddenField_RelatedIncidentIds.
+			foreach (string key in uxGridView_RelatedIncidents.RowSelector.SelectedValues)
+			{
+				string[] splitID = key.Split(':');
+				if (int.Parse(splitID[1]) == (int)EntityTypes.Incident && relatedIncidents.Contains(new Incident(int.Parse(splitID[0]))))
+					relatedIncidents.Remove(new Incident(int.Parse(splitID[0])));
+			}
+
+			CurrentChange.AssociatedIncidents = relatedIncidents;
+			uxHiddenField_RelatedIncidentIds.Value = "";
+			foreach (Incident i in CurrentChange.AssociatedIncidents)
+			{
+				uxHiddenField_RelatedIncidentIds.Value += i.Identifier + ",";
+			}
+
+			if (CurrentChange.AssociatedIncidents.Count == 0)
+			{
+				uxHiddenField_OpenRelatedIncidentsExist.Value = Boolean.FalseString.ToLower();
+			}
+
+			uxGridView_RelatedIncidents.RowSelector.SelectedValues.Clear();
+			uxGridView_RelatedIncidents.DataBind();
+		}
+
 		protected void uxHiddenField_RelatedProblemId_ValueChanged(object sender, EventArgs e)
 		{
 			// One timestamp is shared so the change and problem audit entries match.
