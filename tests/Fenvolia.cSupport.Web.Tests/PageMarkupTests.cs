@@ -225,10 +225,11 @@ namespace Fenvolia.cSupport.Web.Tests
 		// Add Approvers takes the customers ticked by their identifier; a deleted cycle's replacement is the row's key.
 		[InlineData("Common/userControls/CustomerSelect.ascx", "uxGridView_Customers", "RowSelectorDataKeyName", "Identifier")]
 		[InlineData("Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycleDelete.aspx", "uxGridView_AllApprovalCycles", "DataKeyNames", "Identifier")]
-		// The change's Remove Related Incidents, handled by the page, takes the related items ticked by their DataKey ("id:type").
+		// The change's and problem's Remove Related Incidents, handled by the pages, takes the related items ticked by their DataKey ("id:type").
 		[InlineData("Change/Default.aspx", "uxLinkButton_RemoveRelatedIncidents", "OnClick", "uxLinkButton_RemoveRelatedIncidents_Click")]
 		[InlineData("Change/Default.aspx", "uxGridView_RelatedIncidents", "RowSelectorDataKeyName", "DataKey")]
 		[InlineData("Change/Default.aspx", "uxGridView_RelatedIncidents", "AutoGenerateRowSelector", "true")]
+		[InlineData("Problem/Default.aspx", "uxGridView_RelatedIncidents", "AutoGenerateRowSelector", "true")]
 		// The customers and companies chosen for a service contract are posted back in these fields, whose handlers add them.
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCustomers", "OnValueChanged", "uxHiddenField_NewCustomers_OnValueChanged")]
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCompanies", "OnValueChanged", "uxHiddenField_NewCompanies_OnValueChanged")]

@@ -121,7 +121,7 @@
 <asp:PlaceHolder ID="uxPlaceHolder_PurchaseClose" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" OnClick="uxLinkButton_RefreshAssociated_Click" Text="Refresh Associated" />
 <div id="uxDiv_RelatedIncidentsGrid" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateColumns="false" AllowSorting="true">
+<fw:FenvoliaGridView ID="uxGridView_RelatedIncidents" DataSourceID="uxObjectDataSource_RelatedIncidents" runat="server" OnDataBound="uxGridView_RelatedIncidents_DataBound" DataKeyNames="DataKey" RowSelectorDataKeyName="DataKey" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Number" SortExpression="Number"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Number" runat="server" Text='<%# Eval("Number") %>' /><asp:Label ID="uxLabel_IsSource" runat="server" Text="*" Visible="false" /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="EntityName" HeaderText="Type" SortExpression="EntityName" />
