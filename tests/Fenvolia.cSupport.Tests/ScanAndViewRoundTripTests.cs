@@ -119,5 +119,22 @@ namespace Fenvolia.cSupport.Tests
 			PortalComponentService.Save(component);
 			Assert.Equal(serialized, PortalComponentService.Get(component.Identifier, new PortalComponentLoadSpan(true)).Parameter_2);
 		}
+
+		/// <summary>
+		/// A dock saved with its width list's value (the configuration's "{0:N2}" of 48, parsed as
+		/// ReportViewer saves it) reads back as that value, which the dock's address hands to the list.
+		/// </summary>
+		[Fact]
+		public void A_docks_width_reads_back_as_its_width_lists_value()
+		{
+			int rep = Convert.ToInt32(this.db.Scalar("SELECT [ID] FROM [REPS] WHERE [LOGIN] = 'admin'"));
+			PortalComponent component = new PortalComponent();
+			component.SupportRepresentative = new SupportRepresentative(rep);
+			component.Type = PortalComponentType.ReportViewer;
+			component.Name = "Report Viewer";
+			component.Width = decimal.Parse(String.Format("{0:N2}", new decimal(48.0)), System.Globalization.NumberStyles.AllowDecimalPoint);
+			PortalComponentService.Save(component);
+			Assert.Equal("48.00", PortalComponentService.Get(component.Identifier, new PortalComponentLoadSpan(true)).Width.ToString());
+		}
 	}
 }

@@ -138,6 +138,43 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A company added as a contract's internal or external contact, its row in the contacts grid
+		/// (keyed as the markup keys the row selector) ticked: Delete takes it off the contacts.
+		/// </summary>
+		[Theory]
+		[InlineData("Internal")]
+		[InlineData("External")]
+		public void CompanyContactTickedAndDeletedLeavesTheContractsContacts(string kind)
+		{
+			// The company's primary contact, whose number the name's link opens, of another number than the company's.
+			int company = Convert.ToInt32(this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME]) VALUES ('Contact Co'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			int customer = Convert.ToInt32(this.database.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Pia', 'Primary'), ('Pia', 'Primary'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("UPDATE [COMPANIES] SET [ID_CUSTOMER] = @p0 WHERE [ID] = @p1", customer == company ? customer - 1 : customer, company);
+			var page = WithControls(new Fenvolia.cSupport.Web.UI.ServiceContractPages.Default());
+			this.SignIn("ServiceContract/Default.aspx");
+			string markup = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../005_Fenvolia/web/ServiceContract/Default.aspx"));
+			var grid = Field<Fenvolia.Web.UI.WebControls.FenvoliaGridView>(page, "uxGridView_" + kind + "Contacts");
+			grid.RowSelectorDataKeyName = Regex.Match(markup, "ID=\"uxGridView_" + kind + "Contacts\"[^>]*RowSelectorDataKeyName=\"(\\w+)\"").Groups[1].Value;
+			grid.AutoGenerateRowSelector = true;
+			page.Controls.Add(grid);
+			typeof(Control).GetMethod("OnInit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(grid, new object[] { EventArgs.Empty });
+
+			// Added as the company picker's answer adds it, and the grid bound from the page's data source.
+			Field<System.Web.UI.WebControls.HiddenField>(page, "uxHiddenField_NewCompany" + kind + "Contacts").Value = company.ToString();
+			Call(page, "uxHiddenField_NewCompany" + kind + "Contacts_OnValueChanged", null, EventArgs.Empty);
+			var selecting = new System.Web.UI.WebControls.ObjectDataSourceSelectingEventArgs(new System.Collections.Specialized.OrderedDictionary(), new DataSourceSelectArguments(), false);
+			Call(page, "uxObjectDataSource_" + kind + "Contacts_Selecting", null, selecting);
+			grid.DataSource = selecting.InputParameters[0];
+			grid.DataBind();
+			// Ticked, as the row selector reads a ticked box's key on the postback.
+			grid.RowSelector.SelectedValues.Add(grid.Rows[0].Cells[0].Controls.OfType<System.Web.UI.WebControls.HiddenField>().Single().Value);
+
+			Call(page, "uxLinkButton_Delete" + kind + "Contacts_Click", null, EventArgs.Empty);
+
+			Assert.Equal(string.Empty, Field<System.Web.UI.WebControls.HiddenField>(page, "uxHiddenField_CurrentCompany" + kind + "Contacts").Value);
+		}
+
+		/// <summary>
 		/// The export dialog for a request with a session, as the host makes it: its grid's events
 		/// wired to the handlers that the dialog's markup names.
 		/// </summary>

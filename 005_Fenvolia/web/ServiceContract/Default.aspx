@@ -158,7 +158,7 @@
 <asp:Literal ID="uxLiteral_InternalContactsDelete" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomerInternalContact" runat="server" OnClick="uxLinkButton_DeleteInternalContacts_Click" Text="Delete Customer Internal Contact" />
 <div id="uxDiv_InternalContacts" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_InternalContacts" DataSourceID="uxObjectDataSource_InternalContacts" runat="server" DataKeyNames="ContactInfo,CompanyIdentifier" RowSelectorDataKeyName="ContactInfo" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="uxGridView_Contacts_RowDataBound">
+<fw:FenvoliaGridView ID="uxGridView_InternalContacts" DataSourceID="uxObjectDataSource_InternalContacts" runat="server" DataKeyNames="ContactInfo,CompanyIdentifier" RowSelectorDataKeyName="VendorInfo" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="uxGridView_Contacts_RowDataBound">
 <Columns>
 <asp:TemplateField HeaderText="Name" SortExpression="ContactDisplayName"><ItemTemplate><asp:Label ID="uxLabel_Name" runat="server" Text='<%# Eval("ContactDisplayName") %>' /><asp:HyperLink ID="uxHyperLink_Name" runat="server" Visible="false" Target="_blank" Text='<%# Eval("ContactDisplayName") %>' /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
@@ -173,7 +173,7 @@
 <asp:Literal ID="uxLiteral_ExternalContactsDelete" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DeleteCustomerExternalContact" runat="server" OnClick="uxLinkButton_DeleteExternalContacts_Click" Text="Delete Customer External Contact" />
 <div id="uxDiv_ExternalContacts" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" DataSourceID="uxObjectDataSource_ExternalContacts" runat="server" DataKeyNames="ContactInfo,CompanyIdentifier" RowSelectorDataKeyName="ContactInfo" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="uxGridView_Contacts_RowDataBound">
+<fw:FenvoliaGridView ID="uxGridView_ExternalContacts" DataSourceID="uxObjectDataSource_ExternalContacts" runat="server" DataKeyNames="ContactInfo,CompanyIdentifier" RowSelectorDataKeyName="VendorInfo" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" OnRowDataBound="uxGridView_Contacts_RowDataBound">
 <Columns>
 <asp:TemplateField HeaderText="Name" SortExpression="ContactDisplayName"><ItemTemplate><asp:Label ID="uxLabel_Name" runat="server" Text='<%# Eval("ContactDisplayName") %>' /><asp:HyperLink ID="uxHyperLink_Name" runat="server" Visible="false" Target="_blank" Text='<%# Eval("ContactDisplayName") %>' /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
