@@ -1015,6 +1015,33 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 		}
 
 		/// <summary>
+		/// The dialogs that the pages' code or script opens hold, nested in them, the controls that are their part (jQuery
+		/// UI makes the dialog of the panel's contents). Opened by the page's startup script before the document is ready,
+		/// a dialog opens once it has been made, and one whose controls post puts itself back into the form.
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx", "uxFenvoliaDialog_AddConfigurationItemTypeImage", "uxTextBox_IconName uxFileUpload_Icon uxButton_SaveIcon uxButton_CancelIcon uxValidator_ImageName", "open,form:first")]
+		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx", "uxFenvoliaDialog_AddRelationships", "uxGridView_AllRelationships uxButton_AddRelationship uxButton_CancelAddRelationship", "open,form:first")]
+		[InlineData("Desktop/TabbedPages/Configuration/CMDB/CIType.aspx", "uxFenvoliaDialog_AddStatuses", "uxGridView_AllStatuses uxButton_AddStatus uxButton_CancelAddStatus", "open,form:first")]
+		[InlineData("Desktop/TabbedPages/Configuration/Administration/Agents.aspx", "uxDialog_ConfigurationItemTemplateSelect", "uxConfigurationItemSelect_AssetTypeMappingSelection uxButton_CancelConfigurationItemTemplateSelection", "open,form:first")]
+		[InlineData("Incident/UserControls/Save.ascx", "uxFenvoliaDialog_SaveIncident", "uxDropDownList_IncidentStatus uxEditor_IncidentResolution txtWorkHistoryComment uxButton_Cancel uxHiddenField_SaveToKbaseDecision", "open,form:first")]
+		[InlineData("Change/UserControls/Save.ascx", "uxFenvoliaDialog_SaveChange", "uxTextBox_WorkHistoryEntry uxRadioButtonList_UpdateChildChanges uxButton_Continue uxButton_Cancel", "open,form:first")]
+		[InlineData("Problem/UserControls/Save.ascx", "uxFenvoliaDialog_SaveProblem", "uxEditor_IncidentResolution txtWorkHistoryComment uxButton_Continue uxButton_Cancel", "open,form:first")]
+		[InlineData("Purchase/UserControls/SavePurchase.ascx", "dialogSavePurchase", "ddlStatus txtWorkHistoryComment btnCustomerHistoryOK btnCancel", "open,form:first")]
+		[InlineData("ConfigurationItem/UserControls/Save.ascx", "uxFenvoliaDialog_SaveConfigurationItem", "uxTextBox_StatusChangedReason uxTextBox_WorkHistoryEntry uxButton_Continue", "open,form:first")]
+		[InlineData("Incident/Default.aspx", "uxFenvoliaDialog_OpenIncidentsPrompt", "uxButton_ShowOpenIncidents uxButton_HideOpenIncidentsPrompt", "open")]
+		public void DialogsHoldTheirControls(string page, string dialog, string controls, string opened)
+		{
+			string held = Element(Markup(page), dialog);
+			Assert.All(controls.Split(' '), c => Assert.Matches("<[\\w:]+ [^>]*\\b(ID|id)=\"" + c + "\"", held));
+			// The block FenvoliaDialog.cs writes (the control declared, made on ready), then the startup script's open.
+			var client = new ClientScript("var ready = [], calls = []; function $(x) { if (typeof x == 'function') { ready.push(x); } return typeof x == 'string' ? x : { parent: function () { return { appendTo: function (to) { calls.push(to); } }; } }; }",
+				"007_Fenvolia/src/Web/UI/WebControls/Resources/FenvoliaDialog.js");
+			client.Run("FenvoliaDialog.D = null; $(function () { FenvoliaDialog.D = { dialog: function (a) { calls.push(a); (" + (Attribute(held, "OnDialogOpen") ?? "null") + " || function () { }).call({}); } }; });");
+			Assert.Equal(opened, client.Run("FenvoliaDialog.open('D'); ready.forEach(function (f) { f(); }); calls.join()").AsString());
+		}
+
+		/// <summary>
 		/// An integration definition's Default Owner opens the customer picker (or, for a rep owner, the rep
 		/// picker), whose choice goes to the owner's hidden field and to Owner Change, which shows its name.
 		/// </summary>

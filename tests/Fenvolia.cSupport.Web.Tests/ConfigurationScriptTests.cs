@@ -258,13 +258,18 @@ function setTimeout(f) { f(); }
 			Assert.Equal("SupportRepresentatives.aspx?menuid=cfg&source=3&id=42", page.Run("location.href").AsString());
 		}
 
+		/// <summary>
+		/// A CI type's Add links open their dialogs; the page's own Cancel goes back to the types, while the tab menu's
+		/// customer picker's Cancel (before it on the page, its ID ending the same) is left to the picker.
+		/// </summary>
 		[Fact]
 		public void ConfigurationItemTypesAddLinksOpenTheirDialogs()
 		{
 			var page = Script(@"var dialogs = []; var FenvoliaDialog = { open: function (id) { dialogs.push(id); }, close: function (id) { dialogs.push('-' + id); } };
-				add('P_uxLinkButton_AddStatus', 'A'); add('P_uxFenvoliaDialog_AddStatuses', 'DIV'); add('P_uxButton_Cancel');", "Desktop/TabbedPages/Configuration/CMDB/CIType.aspx.js");
+				add('P_uxLinkButton_AddStatus', 'A'); add('P_uxFenvoliaDialog_AddStatuses', 'DIV'); add('ctl00_ctl00_TabMenu_uxSelectCustomerDialog_uxButton_Cancel'); add('ctl00_ctl00_ContentPlaceHolderPageBody_ContentPlaceHolderPageBody_uxButton_Cancel');", "Desktop/TabbedPages/Configuration/CMDB/CIType.aspx.js");
 			Assert.False(page.Run("document.getElementById('P_uxLinkButton_AddStatus').click()").AsBoolean());
-			page.Run("document.getElementById('P_uxButton_Cancel').click()");
+			Assert.True(page.Run("document.getElementById('ctl00_ctl00_TabMenu_uxSelectCustomerDialog_uxButton_Cancel').click() && location.href == ''").AsBoolean());
+			page.Run("document.getElementById('ctl00_ctl00_ContentPlaceHolderPageBody_ContentPlaceHolderPageBody_uxButton_Cancel').click()");
 			Assert.Equal("P_uxFenvoliaDialog_AddStatuses ../ViewConfigDocuments.aspx?menuid=cmdbTypes", page.Run("dialogs.join() + ' ' + location.href").AsString());
 		}
 

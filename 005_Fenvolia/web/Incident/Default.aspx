@@ -28,9 +28,10 @@
 <body>
 <form id="frmIncident" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_OpenIncidentsPrompt" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_OpenIncidentsPrompt" runat="server">
 <asp:Button ID="uxButton_ShowOpenIncidents" runat="server" Text="Show Open Incidents" />
 <asp:Button ID="uxButton_HideOpenIncidentsPrompt" runat="server" Text="Hide Open Incidents Prompt" />
+</fw:FenvoliaDialog>
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbarContainer" runat="server"></div>
 <div id="uxToolbar_Save" runat="server"></div>

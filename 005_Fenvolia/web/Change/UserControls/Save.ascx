@@ -2,8 +2,8 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveChange" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveChange" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_SpellCheck" runat="server"></div>
 <telerik:RadSpell ID="uxRadSpell" runat="server" />
 <asp:Panel ID="uxPanel_WorkHistory" runat="server" />
@@ -37,3 +37,4 @@
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:HiddenField ID="uxHiddenField_TimeWorkedRequired" runat="server" />
+</fw:FenvoliaDialog>

@@ -1,8 +1,8 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.ConfigurationItemPages.UserControls.Save" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveConfigurationItem" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveConfigurationItem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_StatusChangedReason" runat="server"></div>
 <asp:Label ID="Label1" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_StatusChangedReason" runat="server" />
@@ -13,3 +13,4 @@
 <asp:TextBox ID="uxTextBox_WorkHistoryEntry" runat="server" />
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+</fw:FenvoliaDialog>

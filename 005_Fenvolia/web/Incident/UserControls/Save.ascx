@@ -3,10 +3,10 @@
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveIncident" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveIncident" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_SavePortion" runat="server" />
 <div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
@@ -43,3 +43,4 @@
 <asp:Button ID="uxButton_SaveKbaseYes" runat="server" Text="Save Kbase Yes" />
 <asp:Button ID="uxButton_SaveKbaseNo" runat="server" Text="Save Kbase No" />
 <asp:HiddenField ID="uxHiddenField_SaveToKbaseDecision" runat="server" />
+</fw:FenvoliaDialog>

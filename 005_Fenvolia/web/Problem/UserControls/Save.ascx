@@ -2,9 +2,9 @@
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveProblem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveProblem" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <div id="uxDiv_IncidentResolutionSpellCheck" runat="server"></div>
@@ -29,3 +29,4 @@
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:HiddenField ID="uxHiddenField_TimeRequired" runat="server" />
+</fw:FenvoliaDialog>

@@ -2,10 +2,10 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
+<fw:FenvoliaDialog ID="dialogSavePurchase" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <cs:IncidentStatusDropDownList ID="ddlStatus" runat="server" />
-<fw:FenvoliaDialog ID="dialogSavePurchase" runat="server" />
 <div id="divEditorBorder" runat="server"></div>
-<asp:UpdatePanel ID="uxUpdatePanel_Save" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Save" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server"></div>
@@ -34,3 +34,4 @@
 <input type="hidden" id="txtCustStatusWHUpdateEnabled" runat="server" />
 <input type="hidden" id="txtCustStatusUpdateMethod" runat="server" />
 <input type="hidden" id="txtWorkHistoryTimeRequired" runat="server" />
+</fw:FenvoliaDialog>

@@ -12,10 +12,11 @@
 <asp:HiddenField ID="uxHiddenField_CurrentAssetType" runat="server" />
 <asp:Button ID="uxButton_CloseAssetTypeMappingDialog" runat="server" Text="Close Asset Type Mapping Dialog" />
 <asp:ObjectDataSource ID="uxObjectDataSource_AssetTypeCITemplateMapping" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.Agents" SelectMethod="uxObjectDataSource_AssetTypeCITemplateMapping_Select" runat="server" OnSelecting="uxObjectDataSource_AssetTypeCITemplateMapping_Selecting" />
-<fw:FenvoliaDialog ID="uxDialog_ConfigurationItemTemplateSelect" runat="server" />
+<fw:FenvoliaDialog ID="uxDialog_ConfigurationItemTemplateSelect" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_ConfigurationItemTemplateSelect" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect_AssetTypeMappingSelection" runat="server" OnItemSelected="uxConfigurationItemSelect_AssetTypeMappingSelection_ItemSelected" />
 <asp:Button ID="uxButton_CancelConfigurationItemTemplateSelection" runat="server" Text="Cancel Configuration Item Template Selection" />
+</fw:FenvoliaDialog>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="General" /><telerik:RadTab Text="Incident/Change" /><telerik:RadTab Text="Asset" /><telerik:RadTab Text="Configuration Item" /><telerik:RadTab Text="Archive" /><telerik:RadTab Text="Directory Integration" /></Tabs></telerik:RadTabStrip>
 <asp:UpdateProgress ID="UpdateProgress2" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uxUpdatePanel_Multipage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

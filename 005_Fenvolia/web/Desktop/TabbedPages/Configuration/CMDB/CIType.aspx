@@ -3,7 +3,7 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AddRelationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <fw:FenvoliaGridView ID="uxGridView_AllRelationships" DataSourceID="uxObjectDataSource_AllRelationships" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -14,7 +14,8 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_AllRelationships" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_AllRelationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllRelationships_Selecting" />
 <asp:Button ID="uxButton_AddRelationship" runat="server" OnClick="uxButton_AddRelationship_Click" Text="Add Relationship" />
 <asp:Button ID="uxButton_CancelAddRelationship" runat="server" OnClick="uxButton_CancelAddRelationship_Click" Text="Cancel Add Relationship" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" />
+</fw:FenvoliaDialog>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AddStatuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <fw:FenvoliaGridView ID="uxGridView_AllStatuses" DataSourceID="uxObjectDataSource_AllStatuses" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -24,6 +25,7 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CIType" SelectMethod="uxObjectDataSource_AllStatuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
 <asp:Button ID="uxButton_AddStatus" runat="server" OnClick="uxButton_AddStatus_Click" Text="Add Status" />
 <asp:Button ID="uxButton_CancelAddStatus" runat="server" OnClick="uxButton_CancelAddStatus_Click" Text="Cancel Add Status" />
+</fw:FenvoliaDialog>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMaintenance" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRelationships" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewStatuses" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="uxLabel_Name" runat="server" />
@@ -136,7 +138,7 @@
 <asp:HiddenField ID="uxHiddenField_CustomFieldCollectionId" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddConfigurationItemTypeImage" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddConfigurationItemTypeImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:Label ID="uxLabel_IconName" runat="server" />
 <asp:TextBox ID="uxTextBox_IconName" runat="server" />
 <asp:Label ID="uxLabel_IconFile" runat="server" />
@@ -146,4 +148,5 @@
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
 <asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Icon" ValidationGroup="Icon" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
 <asp:RequiredFieldValidator ID="uxValidator_ImageName" runat="server" ControlToValidate="uxTextBox_IconName" ValidationGroup="Icon" Display="Dynamic" ErrorMessage="*" />
+</fw:FenvoliaDialog>
 </asp:Content>
