@@ -22,13 +22,14 @@
 <form id="frmCustomer" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:Label ID="uxLabel_ImageFile" runat="server" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
 <asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
 <asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" ValidationGroup="Image" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
+</fw:FenvoliaDialog>
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <div id="uxDiv_Help" runat="server"></div>
@@ -51,7 +52,7 @@
 <div id="centerGroup" runat="server"></div>
 <asp:Label ID="uxLabel_Avatar" runat="server" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" />
+<asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_AddAvatarImage'); return false;" />
 <asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblCustomerNumber" runat="server" />

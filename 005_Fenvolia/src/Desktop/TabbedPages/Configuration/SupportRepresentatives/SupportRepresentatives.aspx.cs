@@ -404,28 +404,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 			//ViewState is not available upon processing a click event related to a page's state management
 			temp.Value = tbPassword.Text;
 
-			//clear the boxes.  make the "IN" list the display values, and the "OUT" list the template
-			lbGroupOut.Items.Clear();
-			lbGroupInDisplay.Items.Clear();
-
-			// switch around the Groups, the displayed ones take precedence when adding
-			foreach (ListItem item in lbGroupIn.Items)
-			{
-				if (item.Selected)
-				{
-					lbGroupInDisplay.Items.Add(item);
-				}
-				else
-				{
-					lbGroupOut.Items.Add(item);
-				}
-			}
-			//deselect all items in the list box of those who are in the group to provide the appearance of removal
-			//because of how lbGroupIn is filled (from session data)
-			lbGroupIn.ClearSelection();
-
-			//remove the primary rep from the GroupOut list
-			lbGroupOut.Items.Remove(lbGroupOut.Items.FindByValue(this.tbGroupPrimaryId.Text));
+			ShowPostedGroups();
 
 			//skills
 			//the tbSkillsValues textbox contains serialized skill identifiers and category identifiers.
@@ -456,6 +435,36 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 			
 			// Retrieve the necessary group and load up its default roles
 			permissions.Roles = GroupService.Get(int.Parse(this.tbGroupPrimaryId.Text), loadSpan).Roles;
+		}
+
+		/// <summary>
+		/// Shows the groups selected in lbGroupIn (which selectMembers selects from the groups shown before the form
+		/// posts) as the rep's, and the others but the primary group as the groups to add.
+		/// </summary>
+		private void ShowPostedGroups()
+		{
+			//clear the boxes.  make the "IN" list the display values, and the "OUT" list the template
+			lbGroupOut.Items.Clear();
+			lbGroupInDisplay.Items.Clear();
+
+			// switch around the Groups, the displayed ones take precedence when adding
+			foreach (ListItem item in lbGroupIn.Items)
+			{
+				if (item.Selected)
+				{
+					lbGroupInDisplay.Items.Add(item);
+				}
+				else
+				{
+					lbGroupOut.Items.Add(item);
+				}
+			}
+			//deselect all items in the list box of those who are in the group to provide the appearance of removal
+			//because of how lbGroupIn is filled (from session data)
+			lbGroupIn.ClearSelection();
+
+			//remove the primary rep from the GroupOut list
+			lbGroupOut.Items.Remove(lbGroupOut.Items.FindByValue(this.tbGroupPrimaryId.Text));
 		}
 
 		#region Methods for retrieving and parsing input 
@@ -811,6 +820,11 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 
         protected void uxButton_SaveImage_Click(object sender, EventArgs e)
         {
+            // The upload posts the whole page: the groups moved on the client (which Save Image selects in
+            // lbGroupIn, as Submit does) and the password typed are shown again for the rep's save.
+            ShowPostedGroups();
+            tbPassword.Attributes["value"] = tbPassword.Text;
+
             // A missing or empty upload does nothing, not even a refresh of the avatar.
             if (uxFileUpload_Image.PostedFile != null && uxFileUpload_Image.PostedFile.ContentLength > 0)
             {

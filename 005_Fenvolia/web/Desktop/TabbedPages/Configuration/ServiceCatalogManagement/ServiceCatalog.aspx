@@ -11,7 +11,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_Dependencies" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_Dependencies" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Dependencis" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_UpdateDependencies" runat="server" OnClick="uxLinkButton_UpdateDependencies_Click" Text="Update Dependencies" />
 <div id="uxDiv_AddRemoveDependencies" runat="server"></div>
@@ -23,18 +23,21 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_Dependees" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" SelectMethod="uxObjectDataSource_Dependees_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Dependees_Selecting" />
 <asp:Button ID="uxButton_ApplyDependencies" runat="server" OnClick="uxButton_ApplyDependencies_Click" Text="Apply Dependencies" />
 <asp:Button ID="uxButton_CancelDependencies" runat="server" OnClick="uxButton_CancelDependencies_Click" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" />
+</fw:FenvoliaDialog>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_CancelConfigurationItemSelection" runat="server" Text="Cancel Configuration Item Selection" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddServiceCatalogEntryImage" runat="server" />
+</fw:FenvoliaDialog>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddServiceCatalogEntryImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:Label ID="uxLabel_ImageFile" runat="server" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
 <asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
 <asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" ValidationGroup="Image" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
+</fw:FenvoliaDialog>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_ServiceCatalogEntries" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" />
@@ -94,11 +97,11 @@
 <asp:Label ID="uxLabel_EditIsRadioButtonView" runat="server" />
 <asp:Label ID="uxLabel_EditEntryImage" runat="server" />
 <asp:Image ID="uxImage_EntryImage" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddEntryImage" runat="server" Text="Add Entry Image" />
+<asp:LinkButton ID="uxLinkButton_AddEntryImage" runat="server" Text="Add Entry Image" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_AddServiceCatalogEntryImage');" />
 <asp:Label ID="uxLabel_ImageActionsSeparator" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RemoveEntryImage" runat="server" OnClick="uxLinkButton_RemoveEntryImage_Click" Text="Remove Entry Image" />
 <div id="uxDiv_ConfigurationItem" runat="server"></div>
-<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" />
+<asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_SelectAssociatedConfigurationItem');" />
 <asp:Label ID="uxLabel_EditAssociatedConfigurationItem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 <asp:Label ID="uxLabel_EditConfigurationItemView" runat="server" />
@@ -152,6 +155,9 @@
 // The service catalog page's entry editor (ServiceCatalogPage.aspx.cs runs these after its
 // postbacks).
 function serviceCatalogField(id) { return document.querySelector('[id$="_' + id + '"]'); }
+// Add Entry Image and Associated Configuration Item Select open their dialog (named by its ID, which ends its
+// client ID) without posting back.
+function openServiceCatalogDialog(name) { for (var id in FenvoliaDialog) { if (new RegExp('_' + name + '$').test(id)) { FenvoliaDialog.open(id); } } return false; }
 // The template an entry starts: change templates (value "0") or purchase templates ("1"), each with
 // its own list.
 function uxRadioButtonList_EditTemplate_Changed() {
