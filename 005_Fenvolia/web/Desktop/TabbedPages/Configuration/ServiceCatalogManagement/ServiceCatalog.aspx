@@ -12,21 +12,23 @@
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_Dependencies" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:UpdatePanel ID="uxUpdatePanel_Dependencis" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Dependencis" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:LinkButton ID="uxLinkButton_UpdateDependencies" runat="server" OnClick="uxLinkButton_UpdateDependencies_Click" Text="Update Dependencies" />
 <div id="uxDiv_AddRemoveDependencies" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_AddDependency" runat="server" Text="Add Dependency" />
 <asp:LinkButton ID="uxLinkButton_DeleteDependency" runat="server" OnClick="uxLinkButton_DeleteDependency_Click" Text="Delete Dependency" />
-<fw:FenvoliaGridView ID="uxGridView_Dependencies" DataSourceID="uxObjectDataSource_Dependencies" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_Dependencies" DataSourceID="uxObjectDataSource_Dependencies" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Dependencies" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" SelectMethod="uxObjectDataSource_Dependencies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Dependencies_Selecting" />
-<fw:FenvoliaGridView ID="uxGridView_Dependees" DataSourceID="uxObjectDataSource_Dependees" runat="server" />
+<fw:FenvoliaGridView ID="uxGridView_Dependees" DataSourceID="uxObjectDataSource_Dependees" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Dependees" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" SelectMethod="uxObjectDataSource_Dependees_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Dependees_Selecting" />
+</ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="uxButton_ApplyDependencies" runat="server" OnClick="uxButton_ApplyDependencies_Click" Text="Apply Dependencies" />
 <asp:Button ID="uxButton_CancelDependencies" runat="server" OnClick="uxButton_CancelDependencies_Click" />
 </fw:FenvoliaDialog>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate>
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
+</ContentTemplate><Triggers><asp:PostBackTrigger ControlID="uxConfigurationItemSelect$uxGridView_ConfigurationItems" /></Triggers></asp:UpdatePanel>
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_CancelConfigurationItemSelection" runat="server" Text="Cancel Configuration Item Selection" />
 </fw:FenvoliaDialog>

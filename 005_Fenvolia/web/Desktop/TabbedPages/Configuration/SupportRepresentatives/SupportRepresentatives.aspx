@@ -11,7 +11,7 @@
 <asp:Label ID="uxLabel_ImageFile" runat="server" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
 <asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClientClick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
-<asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
+<asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" OnClientClick="return avatarImageDialog('close');" />
 <asp:ValidationSummary ID="uxValidation_Summary" runat="server" />
 <asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" ValidationGroup="Image" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
 </fw:FenvoliaDialog>
@@ -20,7 +20,7 @@
 <asp:TextBox ID="tbFName" runat="server" />
 <asp:TextBox ID="tbPhone" runat="server" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
-<asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="return openAvatarImage();" />
+<asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="return avatarImageDialog('open');" />
 <asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
 <asp:TextBox ID="tbLName" runat="server" />
 <asp:TextBox ID="tbFax" runat="server" />
@@ -68,8 +68,8 @@
 <asp:TextBox ID="tbSkillValues" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AvatarImageId" runat="server" />
 <script type="text/javascript">
-// Add Avatar Image opens the image dialog (its client ID ends with its ID) without posting back, which would drop the
-// groups moved on the client and the password typed.
-function openAvatarImage() { for (var id in FenvoliaDialog) { if (/_uxFenvoliaDialog_AddAvatarImage$/.test(id)) { FenvoliaDialog.open(id); } } return false; }
+// Add Avatar Image opens the image dialog (its client ID ends with its ID) and Cancel Image closes it, without posting
+// back, which would drop the groups moved on the client and the password typed.
+function avatarImageDialog(action) { for (var id in FenvoliaDialog) { if (/_uxFenvoliaDialog_AddAvatarImage$/.test(id)) { FenvoliaDialog[action](id); } } return false; }
 </script>
 </asp:Content>
