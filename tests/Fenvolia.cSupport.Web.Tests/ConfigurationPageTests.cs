@@ -386,6 +386,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Locations.aspx", "uxListBox_MembersDisplay", "uxListBox_Members", "uxButton_Submit")]
 		[InlineData("repGroup.aspx", "lbMembersDisplay", "lbMembers", "btnSubmit")]
 		[InlineData("SupportRepresentatives.aspx", "lbGroupInDisplay", "lbGroupIn", "btnSubmit")]
+		[InlineData("SupportRepresentatives.aspx", "lbGroupInDisplay", "lbGroupIn", "uxButton_SaveImage")]
 		public void MembersShownAreTheMembersSaved(string page, string shown, string all, string submit)
 		{
 			string markup = Markup("Desktop/TabbedPages/Configuration/SupportRepresentatives/" + page);
@@ -1012,6 +1013,24 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			group.Run(Scripts("Desktop/TabbedPages/Configuration/" + page));
 			string click = Attribute(Element(markup, "uxLinkButton_AddGroupAccessGroup"), "OnClientClick");
 			Assert.Equal("false P_uxFenvoliaDialog_GroupAccess form:first", group.Run("(function () { " + click + " })() + ' ' + opened + ' ' + moved").AsString());
+		}
+
+		/// <summary>
+		/// The customer's and rep's Add Avatar Image and a catalog entry's Add Entry Image open, without posting back, the
+		/// page's image dialog (under a master page, the one whose client ID ends with its ID), which holds the upload.
+		/// </summary>
+		[Theory]
+		[InlineData("Customer/Default.aspx", "uxLinkButton_AddAvatarImage", "uxFenvoliaDialog_AddAvatarImage", "")]
+		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "uxLinkButton_AddAvatarImage", "uxFenvoliaDialog_AddAvatarImage", "P_")]
+		[InlineData("Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", "uxLinkButton_AddEntryImage", "uxFenvoliaDialog_AddServiceCatalogEntryImage", "P_")]
+		public void ImageLinkOpensTheImageDialogHoldingTheUpload(string page, string link, string dialog, string prefix)
+		{
+			string markup = Markup(page);
+			Assert.Contains("<asp:FileUpload ID=\"uxFileUpload_Image\"", Element(markup, dialog));
+			var script = new ClientScript("var opened = []; var FenvoliaDialog = { open: function (id) { opened.push(id); }, P_uxFenvoliaDialog_Other: {}, " + prefix + dialog + ": {} };");
+			script.Run(Scripts(page));
+			string click = Attribute(Element(markup, link), "OnClientClick");
+			Assert.Equal("false " + prefix + dialog, script.Run("(function () { " + click + " })() + ' ' + opened").AsString());
 		}
 
 		/// <summary>
