@@ -237,6 +237,13 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx", "uxLinkButton_SetAutoPurge", "OnClientClick", "cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/SetAutoPurge.aspx', 400, 250, null); return false;")]
 		// The configuration's Sessions page shows the session list in its configuration view (the frame sized to the page).
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/Sessions.aspx", "uxSessionView", "ViewType", "Config")]
+		// The work items' save dialogs: Continue (the incident's and purchase's OK) posts to its handler, and the page saves on the dialog's event.
+		[InlineData("Change/Default.aspx", "uxChangeSaveDialog", "OnSaveCompleted", "uxConfigurationItemSaveDialog_SaveCompleted")]
+		[InlineData("Incident/UserControls/Save.ascx", "btnOK", "OnServerClick", "uxButton_Continue_Click")]
+		[InlineData("Purchase/UserControls/SavePurchase.ascx", "btnOK", "OnServerClick", "btnOK_Click")]
+		[InlineData("Purchase/Default.aspx", "uxSaveDialog", "OnSaveDialogCompleted", "dialogSavePurchase_SaveDialogCompleted")]
+		// The open incidents prompt shows the customer's open incidents (status 1) and closes.
+		[InlineData("Incident/Default.aspx", "uxButton_ShowOpenIncidents", "OnClientClick", "viewIncidentsForCustomer('BY_CUSTOMER', '1'); FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

@@ -44,7 +44,7 @@
 <telerik:RadTimeView ID="uxrc_SharedTimeView" runat="server" />
 <uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <uc:ScheduleSetup ID="uxScheduleSetup1" runat="server" />
-<uc:Save ID="uxChangeSaveDialog" runat="server" />
+<uc:Save ID="uxChangeSaveDialog" runat="server" OnSaveCompleted="uxConfigurationItemSaveDialog_SaveCompleted" />
 <uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

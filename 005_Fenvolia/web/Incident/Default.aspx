@@ -29,8 +29,8 @@
 <form id="frmIncident" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_OpenIncidentsPrompt" runat="server">
-<asp:Button ID="uxButton_ShowOpenIncidents" runat="server" Text="Show Open Incidents" />
-<asp:Button ID="uxButton_HideOpenIncidentsPrompt" runat="server" Text="Hide Open Incidents Prompt" />
+<asp:Button ID="uxButton_ShowOpenIncidents" runat="server" Text="Show Open Incidents" OnClientClick="viewIncidentsForCustomer('BY_CUSTOMER', '1'); FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;" />
+<asp:Button ID="uxButton_HideOpenIncidentsPrompt" runat="server" Text="Hide Open Incidents Prompt" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;" />
 </fw:FenvoliaDialog>
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbarContainer" runat="server"></div>

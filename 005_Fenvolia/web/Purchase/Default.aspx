@@ -31,7 +31,7 @@
 <uc:CustomerOrCompanyOrRepInfo ID="uxRecipientInfo" runat="server" />
 <uc:CustomerOrCompanyOrRepInfo ID="uxRequestedByInfo" runat="server" />
 <uc:CustomerOrCompanyOrRepInfo ID="uxBillToInfo" runat="server" />
-<uc:SavePurchase ID="uxSaveDialog" runat="server" />
+<uc:SavePurchase ID="uxSaveDialog" runat="server" OnSaveDialogCompleted="dialogSavePurchase_SaveDialogCompleted" />
 <uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <telerik:RadStyleSheetManager ID="uxRadStyleSheetManager" runat="server" />
 <uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />

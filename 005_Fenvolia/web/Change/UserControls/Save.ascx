@@ -4,9 +4,10 @@
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveChange" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDiv_SpellCheck" runat="server"></div>
+<div id="uxDiv_SpellCheck" runat="server">
 <telerik:RadSpell ID="uxRadSpell" runat="server" />
-<asp:Panel ID="uxPanel_WorkHistory" runat="server" />
+</div>
+<asp:Panel ID="uxPanel_WorkHistory" runat="server">
 <asp:Label ID="uxLabel_WorkHisory" runat="server" />
 <asp:Label ID="uxLabel_TimeWorked" runat="server" />
 <asp:TextBox ID="uxTextBox_TimeWorkedHours" runat="server" />
@@ -15,25 +16,31 @@
 <asp:Label ID="uxLabel_TimeWorkedMins" runat="server" />
 <asp:TextBox ID="uxTextBox_WorkHistoryEntry" runat="server" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
-<asp:Panel ID="uxPanel_CustomerWorkHistory" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_CustomerWorkHistory" runat="server">
 <asp:Label ID="uxLabel_CustomerWorkHisory" runat="server" />
 <asp:TextBox ID="uxTextBox_CustomerWorkHistoryEntry" runat="server" />
-<asp:Panel ID="uxPanel_ChildActions" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_ChildActions" runat="server">
 <asp:Label ID="uxLabel_UpdateChildChanges" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_UpdateChildChanges" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_ChildResults" runat="server" />
-<asp:Panel ID="uxPanel_OtherActions" runat="server" />
-<asp:Panel ID="uxPanel_UpdateIncidents" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_OtherActions" runat="server">
+<asp:Panel ID="uxPanel_UpdateIncidents" runat="server">
 <asp:Label ID="uxLabel_UpdateRelatedIncidents" runat="server" />
 <asp:ImageButton ID="uxImageButton_IncidentSpellCheck" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
-<asp:Panel ID="uxPanel_UpdateProblems" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_UpdateProblems" runat="server">
 <asp:Label ID="uxLabel_UpdateRelatedProblems" runat="server" />
 <asp:ImageButton ID="uxImageButton_ProblemSpellCheck" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedProblems" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_ProblemResolution" runat="server" />
+</asp:Panel>
+</asp:Panel>
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:HiddenField ID="uxHiddenField_TimeWorkedRequired" runat="server" />

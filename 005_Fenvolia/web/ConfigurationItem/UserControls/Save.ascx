@@ -3,14 +3,16 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveConfigurationItem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDiv_StatusChangedReason" runat="server"></div>
+<div id="uxDiv_StatusChangedReason" runat="server">
 <asp:Label ID="Label1" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_StatusChangedReason" runat="server" />
 <asp:TextBox ID="uxTextBox_StatusChangedReason" runat="server" />
-<div id="uxDiv_WorkHistory" runat="server"></div>
+</div>
+<div id="uxDiv_WorkHistory" runat="server">
 <asp:Label ID="uxLabel_WorkHisory" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_WorkHistoryEntry" runat="server" />
 <asp:TextBox ID="uxTextBox_WorkHistoryEntry" runat="server" />
+</div>
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 </fw:FenvoliaDialog>

@@ -4,21 +4,23 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveIncident" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_SavePortion" runat="server" />
-<div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
+<asp:Panel ID="uxPanel_SavePortion" runat="server">
+<div id="uxDiv_HistoryNoteSpellCheck" runat="server">
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
-<div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server"></div>
+</div>
+<div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server">
 <telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
-<div id="idMainDialogContent" runat="server"></div>
+</div>
+<div id="idMainDialogContent" runat="server">
 <asp:Label ID="lblStatus" runat="server" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <asp:Label ID="lblPriority" runat="server" />
-<select id="ddlPriority" runat="server"></select>
+<select id="ddlPriority" runat="server"><option value="0">Low</option><option value="1">Medium</option><option value="2">High</option><option value="3">Emergency</option></select>
 <asp:Label ID="lblFollowUp" runat="server" />
-<div id="idFollowUp" runat="server"></div>
+<div id="idFollowUp" runat="server">
 <telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
+</div>
 <asp:Label ID="lblWorkHistory" runat="server" />
 <asp:Label ID="lblTimeWorked" runat="server" />
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
@@ -27,20 +29,27 @@
 <asp:Label ID="uxLabel_Minutes" runat="server" />
 <table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
 <textarea id="txtWorkHistoryComment" runat="server"></textarea>
-<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td>
 <asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
-<div id="idCustomerWorkHistory" runat="server"></div>
+</td></tr></table>
+</div>
+<div id="idCustomerWorkHistory" runat="server">
 <asp:Label ID="Label1" runat="server" />
 <textarea id="txtCustomerHistoryComment" runat="server"></textarea>
-<input type="button" id="btnOK" runat="server" value="OK" />
+</div>
+<input type="button" id="btnOK" runat="server" value="OK" OnServerClick="uxButton_Continue_Click" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
-<asp:Panel ID="uxPanel_IncidentResolution" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_IncidentResolution" runat="server">
 <asp:LinkButton ID="uxLinkButton_IncidentResolution" runat="server" Text="Incident Resolution" />
-<asp:Button ID="uxButton_IncidentResolutionOk" runat="server" Text="Incident Resolution Ok" />
-<asp:Button ID="uxButton_IncidentResolutionCancel" runat="server" Text="Incident Resolution Cancel" />
-<asp:Panel ID="uxPanel_KbasePortion" runat="server" />
-<asp:Button ID="uxButton_SaveKbaseYes" runat="server" Text="Save Kbase Yes" />
-<asp:Button ID="uxButton_SaveKbaseNo" runat="server" Text="Save Kbase No" />
+<uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
+<asp:Button ID="uxButton_IncidentResolutionOk" runat="server" OnClick="uxButton_Continue_Click" Text="Incident Resolution Ok" />
+<asp:Button ID="uxButton_IncidentResolutionCancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Incident Resolution Cancel" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_KbasePortion" runat="server">
+<asp:Button ID="uxButton_SaveKbaseYes" runat="server" OnClientClick="document.querySelector('[id$=uxHiddenField_SaveToKbaseDecision]').value = 'True';" OnClick="uxButton_Continue_Click" Text="Save Kbase Yes" />
+<asp:Button ID="uxButton_SaveKbaseNo" runat="server" OnClick="uxButton_Continue_Click" Text="Save Kbase No" />
+</asp:Panel>
 <asp:HiddenField ID="uxHiddenField_SaveToKbaseDecision" runat="server" />
 </fw:FenvoliaDialog>

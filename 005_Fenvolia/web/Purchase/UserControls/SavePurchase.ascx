@@ -6,11 +6,13 @@
 <cs:IncidentStatusDropDownList ID="ddlStatus" runat="server" />
 <div id="divEditorBorder" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Save" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDiv_HistoryNoteSpellCheck" runat="server"></div>
+<div id="uxDiv_HistoryNoteSpellCheck" runat="server">
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
-<div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server"></div>
+</div>
+<div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server">
 <telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
-<div id="idMainDialogContent" runat="server"></div>
+</div>
+<div id="idMainDialogContent" runat="server">
 <asp:Label ID="lblWorkHistory" runat="server" />
 <asp:Label ID="lblTimeWorked" runat="server" />
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
@@ -19,15 +21,18 @@
 <asp:Label ID="uxLabel_TimeWorkedMin" runat="server" />
 <table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
 <asp:TextBox ID="txtWorkHistoryComment" runat="server" />
-<table><tr id="idLineItemAdd" runat="server"><td></td></tr></table>
+<table><tr id="idLineItemAdd" runat="server"><td>
 <asp:DropDownList ID="uxDropDownList_Products" runat="server" OnSelectedIndexChanged="uxDropDownList_Products_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_CurrencySymbol" runat="server" />
 <asp:TextBox ID="uxTextBox_Rate" runat="server" />
 <asp:DropDownList ID="uxDropDownList_LineItems" runat="server" OnSelectedIndexChanged="uxDropDownList_LineItems_SelectedIndexChanged" />
-<div id="idCustomerWorkHistory" runat="server"></div>
+</td></tr></table>
+</div>
+<div id="idCustomerWorkHistory" runat="server">
 <asp:Label ID="Label1" runat="server" />
 <textarea id="txtCustomerHistoryComment" runat="server"></textarea>
-<input type="button" id="btnOK" runat="server" value="OK" />
+</div>
+<input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
 <input type="button" id="btnCustomerHistoryOK" runat="server" value="Customer History OK" OnServerClick="btnCustomerHistoryOK_Click" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" OnServerClick="btnCancel_Click" />
 <input type="hidden" id="txtCustStatusEnabled" runat="server" />
@@ -35,3 +40,4 @@
 <input type="hidden" id="txtCustStatusUpdateMethod" runat="server" />
 <input type="hidden" id="txtWorkHistoryTimeRequired" runat="server" />
 </fw:FenvoliaDialog>
+<script type="text/javascript">var dialogSave_ClientID = '<%= dialogSavePurchase.ClientID %>';</script>

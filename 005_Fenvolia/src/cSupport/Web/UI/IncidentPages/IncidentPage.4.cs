@@ -723,7 +723,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 // The prompt is skipped when the label shows "0" or the service contract dialog
                 // was queued above.
                 sbScript.Append(Environment.NewLine);
-                sbScript.Append("FenvoliaDialog.open('uxFenvoliaDialog_OpenIncidentsPrompt');FenvoliaDialog.uxFenvoliaDialog_OpenIncidentsPrompt.css('min-height', '0px');");
+                sbScript.Append("$(function () { FenvoliaDialog.open('uxFenvoliaDialog_OpenIncidentsPrompt');FenvoliaDialog.uxFenvoliaDialog_OpenIncidentsPrompt.css('min-height', '0px'); });");
             }
 
             // GetCustomerCommentsScript always returns at least the showCustomerComments call, so

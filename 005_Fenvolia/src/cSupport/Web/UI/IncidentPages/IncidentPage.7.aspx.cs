@@ -161,8 +161,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 // one request open the dialog once.
                 ScriptManager.RegisterStartupScript(
                     this.Page, this.GetType(), "handleCustomerSelectionJS",
-                    "FenvoliaDialog.open('uxFenvoliaDialog_OpenIncidentsPrompt');" +  
-                    "FenvoliaDialog.uxFenvoliaDialog_OpenIncidentsPrompt.css('min-height', '0px');",
+                    "$(function () { FenvoliaDialog.open('uxFenvoliaDialog_OpenIncidentsPrompt');" +  
+                    "FenvoliaDialog.uxFenvoliaDialog_OpenIncidentsPrompt.css('min-height', '0px'); });",
                      true );
             }
         }
