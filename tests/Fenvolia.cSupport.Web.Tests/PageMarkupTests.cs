@@ -681,6 +681,22 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The customer's comments script, registered when a customer is chosen on an incident, ends its statement, so the
+		/// startup script rendered after it in the same block still runs.
+		/// </summary>
+		[Fact]
+		public void CustomerCommentsScriptLetsTheNextStartupScriptRun()
+		{
+			Type type = typeof(Fenvolia.cSupport.Web.UI.IncidentPages.IncidentPage);
+			object page = Activator.CreateInstance(type);
+			var incident = new Fenvolia.cSupport.Entities.Incident(0, new Fenvolia.cSupport.Entities.LoadSpans.IncidentLoadSpan(false)) { Customer = new Fenvolia.cSupport.Entities.Customer() };
+			type.GetField("_currentIncident", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, incident);
+			string script = type.GetMethod("GetCustomerCommentsScript", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, null).ToString();
+			var client = new ClientScript("var calls = []; function showCustomerComments(c) { calls.push('comments' + c); }");
+			Assert.Equal("comments,next", client.Run(script + "calls.push('next'); calls.join()").ToString());
+		}
+
+		/// <summary>
 		/// Update on a purchase's product line: each value the data source's update method takes as a number, date or
 		/// flag reaches it as one, since an edit box or date picker left empty posts none: a data key, a check box, or
 		/// set by the updating handler.

@@ -669,9 +669,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             sbScript.Replace("</", @"<\/");
 
             // The wrapper is added after all escaping so its own quotes stay unescaped. It is
-            // added even when no comment was appended, giving showCustomerComments('').
+            // added even when no comment was appended, giving showCustomerComments('');
             sbScript.Insert(0, "showCustomerComments('");
-            sbScript.Append("')");
+            sbScript.Append("');");
             return sbScript;
         }
 
@@ -699,8 +699,6 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents)
             {
                 sbScript.Append(Environment.NewLine);
-                // The comments call has no trailing semicolon; the newline is what separates it
-                // from this statement.
                 sbScript.Append(String.Format("WorkItem.selectNewServiceContract({0});", 16));
                 // the service contract dialog is displayed instead of the open ticket dialog
                 // since there can only be one of these dialogs at a time
