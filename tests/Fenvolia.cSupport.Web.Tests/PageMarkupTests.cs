@@ -523,6 +523,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "templateChoices", "0,1")]
 		[InlineData("Configuration/Options/dialogs/EditEmailRule.aspx", "ruleActive", "1,0")]
 		[InlineData("Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Pattern", "1,2,3,4")]
+		[InlineData("Common/userControls/ScheduleSetup.ascx", "uxRadioButtonList_Pattern", "1,2,3,4")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_InactiveToolbarItems", "16,32,64,128,1,2,1024,8192,4096,16384,32768,65536,131972,263944,527888,2111552,4223104,8446208")]
 		public void PositionalListsHoldTheirValuesInOrder(string page, string list, string values)
 		{

@@ -80,7 +80,7 @@
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:ImageButton ID="uxImageButton_Customer" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CustomerName" runat="server" />
 <asp:Label ID="uxLabel_CustomerId" runat="server" />

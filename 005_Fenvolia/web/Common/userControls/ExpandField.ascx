@@ -2,9 +2,10 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
-<fw:FenvoliaDialog ID="dialog" runat="server" />
+<fw:FenvoliaDialog ID="dialog" runat="server">
 <div id="divEditorBorder" runat="server"></div>
 <asp:ImageButton ID="uxImageButton_TxtFieldSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_TxtField" runat="server" />
 <asp:TextBox ID="txtTextField" runat="server" />
 <uc:FENVOLIAEditor ID="fenvoliaTxtField" runat="server" />
+</fw:FenvoliaDialog>

@@ -2,12 +2,12 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_ScheduleChange" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_ScheduleChange" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <telerik:RadToolTip ID="uxRadToolTip_GenerationTimeMoreInfo" runat="server" />
 <telerik:RadToolTip ID="uxRadToolTip_WarningTimeMoreInfo" runat="server" />
 <telerik:RadToolTip ID="uxRadToolTip_ClosedStatusMoreInfo" runat="server" />
 <asp:Panel ID="uxPanel_Common" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_Occurrence" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_Occurrence" runat="server"><asp:ListItem Value="1">One Time</asp:ListItem><asp:ListItem Value="2">Recurring</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_Single" runat="server" />
 <asp:Label ID="uxLabelOpenDate" runat="server" />
 <telerik:RadDateTimePicker ID="uxRadDatePicker_OpenDate" runat="server" />
@@ -44,7 +44,7 @@
 <asp:TextBox ID="uxTextBox_RangeWarning" runat="server" />
 <asp:Image ID="uxImage_ReccurenceWarningIntervalMoreInfo" runat="server" />
 <asp:Panel ID="uxPanel_RecurrencePattern" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_DailyPattern" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Daily_0" runat="server" Text="Daily 0" />
 <asp:TextBox ID="uxTextBox_Daily" runat="server" />
@@ -63,17 +63,17 @@
 <asp:TextBox ID="uxTextBox_MonthlyDay" runat="server" />
 <asp:TextBox ID="uxTextBox_MonthlyMonth_0" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Monthly_1" runat="server" Text="Monthly 1" />
-<asp:DropDownList ID="uxDropDownList_MonthlyWhen" runat="server" />
-<asp:DropDownList ID="uxDropDownList_MonthlyDay" runat="server" />
+<asp:DropDownList ID="uxDropDownList_MonthlyWhen" runat="server"><asp:ListItem Value="1">First</asp:ListItem><asp:ListItem Value="2">Second</asp:ListItem><asp:ListItem Value="3">Third</asp:ListItem><asp:ListItem Value="4">Fourth</asp:ListItem><asp:ListItem Value="5">Last</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_MonthlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_MonthlyMonth_1" runat="server" />
 <asp:Panel ID="uxPanel_YearlyPattern" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Yearly_0" runat="server" Text="Yearly 0" />
-<asp:DropDownList ID="uxDropDownList_YearlyMonthEvery" runat="server" />
+<asp:DropDownList ID="uxDropDownList_YearlyMonthEvery" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_YearlyEveryMonthDay" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Yearly_1" runat="server" Text="Yearly 1" />
-<asp:DropDownList ID="uxDropDownList_YearlyWhen" runat="server" />
-<asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server" />
-<asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server" />
+<asp:DropDownList ID="uxDropDownList_YearlyWhen" runat="server"><asp:ListItem Value="1">First</asp:ListItem><asp:ListItem Value="2">Second</asp:ListItem><asp:ListItem Value="3">Third</asp:ListItem><asp:ListItem Value="4">Fourth</asp:ListItem><asp:ListItem Value="5">Last</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server" />
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
@@ -82,3 +82,4 @@
 <asp:Button ID="uxButton_Close" runat="server" Text="Close" />
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <telerik:RadTimeView ID="uxrc_SharedTimeView" runat="server" />
+</fw:FenvoliaDialog>

@@ -2,8 +2,8 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Src="~/Common/userControls/CustomerSelect.ascx" TagPrefix="uc" TagName="CustomerSelect" %>
 <%@ Register Src="~/Common/userControls/ServiceCatalogSelect.ascx" TagPrefix="uc" TagName="ServiceCatalogSelect" %>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectCustomer" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectCustomer" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
@@ -44,3 +44,4 @@
 <asp:Button ID="uxButton_ShowDialog" runat="server" OnClick="uxButton_ShowDialog_Click" Text="Show Dialog" />
 <asp:Button ID="uxButton_AdvanceToServiceCatalogSelection" runat="server" OnClick="uxButton_AdvanceToServiceCatalogSelection_Click" Text="Advance To Service Catalog Selection" />
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
+</fw:FenvoliaDialog>

@@ -1,9 +1,9 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.GroupAccessDialog" %>
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server">
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server" />
 <asp:Panel ID="optionsPanel" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
@@ -15,3 +15,4 @@
 <asp:Panel ID="uxPanel_AddGroups" runat="server" />
 <asp:Button ID="uxButton_Add" runat="server" OnClick="uxButton_Add_Click" Text="Add" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+</fw:FenvoliaDialog>
