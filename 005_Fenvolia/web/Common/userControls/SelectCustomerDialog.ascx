@@ -3,13 +3,13 @@
 <%@ Register Src="~/Common/userControls/CustomerSelect.ascx" TagPrefix="uc" TagName="CustomerSelect" %>
 <%@ Register Src="~/Common/userControls/ServiceCatalogSelect.ascx" TagPrefix="uc" TagName="ServiceCatalogSelect" %>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectCustomer" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
 <asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
-<uc:CustomerSelect ID="uxCustomerSelect" runat="server" />
+<uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
@@ -44,4 +44,5 @@
 <asp:Button ID="uxButton_ShowDialog" runat="server" OnClick="uxButton_ShowDialog_Click" Text="Show Dialog" />
 <asp:Button ID="uxButton_AdvanceToServiceCatalogSelection" runat="server" OnClick="uxButton_AdvanceToServiceCatalogSelection_Click" Text="Advance To Service Catalog Selection" />
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
+</ContentTemplate><Triggers><asp:PostBackTrigger ControlID="uxButton_Cancel" /></Triggers></asp:UpdatePanel>
 </fw:FenvoliaDialog>

@@ -2,8 +2,8 @@
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server" />
 <asp:Panel ID="optionsPanel" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
@@ -15,4 +15,5 @@
 <asp:Panel ID="uxPanel_AddGroups" runat="server" />
 <asp:Button ID="uxButton_Add" runat="server" OnClick="uxButton_Add_Click" Text="Add" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+</ContentTemplate><Triggers><asp:PostBackTrigger ControlID="uxButton_Close" /></Triggers></asp:UpdatePanel>
 </fw:FenvoliaDialog>
