@@ -11,6 +11,6 @@
 <asp:PlaceHolder ID="uxPlaceHolder_Purchase" runat="server" />
 <asp:Label ID="uxLabel_PurchaseBox" runat="server" />
 <asp:Label ID="uxLabel_Purchase" runat="server" />
-<telerik:RadTreeView ID="uxRadTreeView_Hierarchy" runat="server" OnNodeDataBound="uxRadTreeView_Hierarchy_NodeDataBound" />
+<telerik:RadTreeView ID="uxRadTreeView_Hierarchy" runat="server" DataTextField="Name" DataValueField="TreeValue" DataFieldID="Identifier" DataFieldParentID="ParentID" OnNodeDataBound="uxRadTreeView_Hierarchy_NodeDataBound" />
 <asp:Button ID="uxButton_Close" runat="server" OnClick="uxButton_Close_Click" Text="Close" OnClientClick="ServiceHierarchyDialog.close(); return false;" />
 </fw:FenvoliaDialog>
