@@ -228,6 +228,13 @@ namespace Fenvolia.cSupport.Web.Tests
 		// The customers and companies chosen for a service contract are posted back in these fields, whose handlers add them.
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCustomers", "OnValueChanged", "uxHiddenField_NewCustomers_OnValueChanged")]
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCompanies", "OnValueChanged", "uxHiddenField_NewCompanies_OnValueChanged")]
+		// The company structure and service hierarchy dialogs bind each record under its parent with the value their NodeDataBound reads, and update
+		// their panels (as the change page does for its schedule's Ok) conditionally; the customer picker's search in the tab menu's dialog keeps its settings.
+		[InlineData("Common/userControls/CompanyStructureDialog.ascx", "uxRadTreeView_CompanyStructure", "DataFieldParentID", "ParentID")]
+		[InlineData("Common/userControls/CompanyStructureDialog.ascx", "uxUpdatePanel_Details", "UpdateMode", "Conditional")]
+		[InlineData("Common/userControls/ServiceHierarchyDialog.ascx", "uxRadTreeView_Hierarchy", "DataValueField", "TreeValue")]
+		[InlineData("Change/Default.aspx", "uxUpdatePanel_Details", "UpdateMode", "Conditional")]
+		[InlineData("Common/userControls/SelectCustomerDialog.ascx", "uxCustomerSelect", "SearchSettingsCookieName", "CustomerSearchSettings")]
 		// Scan maintenance's Set Auto Purge opens the dialog that saves the days and hands them back to the page.
 		[InlineData("Desktop/TabbedPages/Configuration/AssetManagement/ScanMaintenance.aspx", "uxLinkButton_SetAutoPurge", "OnClientClick", "cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/SetAutoPurge.aspx', 400, 250, null); return false;")]
 		// The configuration's Sessions page shows the session list in its configuration view (the frame sized to the page).
