@@ -219,6 +219,14 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 				"handleLoad(); '' + document.getElementById('d_uxCustomerSelect_uxTextBox_CustomerSearch').focused;", "SelectCustomerDialog"));
 		}
 
+		/// <summary>Select Services: the customer chosen in the dialog advances to the service catalog step, the entry chosen there is the dialog's Ok.</summary>
+		[Fact]
+		public void CustomerDialogForServicesAdvancesToTheCatalogAndItsOk()
+		{
+			Assert.Equal("42 1 3:8 1", Run("el('input', 'd_uxHiddenField_Finish', { value: 'returnCustomerForServiceCatalog' }); el('input', 'd_txtCustomerID'); el('input', 'd_uxButton_AdvanceToServiceCatalogSelection'); el('input', 'd_uxHiddenField_ServiceCatalogID'); el('input', 'd_uxButton_Ok');",
+				"returnCustomerOrRep(1, 42, 'c'); var first = document.getElementById('d_txtCustomerID').value + ' ' + document.getElementById('d_uxButton_AdvanceToServiceCatalogSelection').clicked; returnServiceCatalog('3:8'); first + ' ' + document.getElementById('d_uxHiddenField_ServiceCatalogID').value + ' ' + document.getElementById('d_uxButton_Ok').clicked;", "SelectCustomerDialog"));
+		}
+
 		/// <summary>The Close of the expand display, company structure and service hierarchy dialogs closes them on the client.</summary>
 		[Fact]
 		public void DisplayDialogsCloseOnTheClient()

@@ -83,3 +83,4 @@
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <telerik:RadTimeView ID="uxrc_SharedTimeView" runat="server" />
 </fw:FenvoliaDialog>
+<script type="text/javascript">var dialog_ScheduleChange_ClientID = '<%= uxFenvoliaDialog_ScheduleChange.ClientID %>';</script>
