@@ -302,7 +302,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				return;
 			}
 			// Close the popup of ScheduleChangeDialog control.
-			ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "closeScheduleDialog", "FenvoliaDialog.close(dialog_ScheduleChange_ClientID);", true);
+			ScriptManager.RegisterStartupScript(this.Page, this.GetType(), "closeScheduleDialog", "FenvoliaDialog.close(dialog_ScheduleChange_ClientID);", true);
 			// Raised only after the close script is queued and no message was collected.
 			if (ScheduleSet != null)
 			{
