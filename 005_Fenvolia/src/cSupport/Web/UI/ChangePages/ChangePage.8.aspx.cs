@@ -100,7 +100,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 			foreach (string key in uxGridView_RelatedIncidents.RowSelector.SelectedValues)
 			{
 				string[] splitID = key.Split(':');
-				if (int.Parse(splitID[1]) == (int)EntityTypes.Incident && relatedIncidents.Contains(new Incident(int.Parse(splitID[0]))))
+				if (int.Parse(splitID[1]) == (int)EntityTypes.Incident)
 					relatedIncidents.Remove(new Incident(int.Parse(splitID[0])));
 			}
 

@@ -1938,8 +1938,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalog
             uxGridView_Dependencies.DataBind();
             uxGridView_Dependees.DataBind();
 
-            // The dialog is made once the document is ready, after the startup scripts of a full postback run.
-            ScriptManager.RegisterStartupScript(Page, GetType(), "showDependenciesDialog", string.Format("$(function () {{ FenvoliaDialog.open('{0}'); }});", uxFenvoliaDialog_Dependencies.ClientID), true);
+            ScriptManager.RegisterStartupScript(Page, GetType(), "showDependenciesDialog", string.Format("FenvoliaDialog.open('{0}');", uxFenvoliaDialog_Dependencies.ClientID), true);
 
             // The dialog lives in its own UpdatePanel, so that panel must be refreshed for the
             // rebound grids to reach the browser.
