@@ -1,6 +1,8 @@
 // Stand-in for the outside library Telerik.Web.UI, written for this build on Linux.
 // RadTreeView: a tree of nodes rendered as nested lists; clicks, expands, edits, drops and
-// context-menu choices come back as postbacks and are raised as events.
+// context-menu choices come back as postbacks and are raised as events. A node of the WebService
+// expand mode loads its children through the same server expansion (NodeExpand) as the
+// ServerSide and ServerSideCallBack modes, not through WebServiceSettings' web method.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -145,6 +147,12 @@ namespace Telerik.Web.UI
 		public string Method { get; set; }
 	}
 
+	/// <summary>Binds a node's property to a field of its data item (of the properties, the expand mode).</summary>
+	public class RadTreeNodeBinding
+	{
+		public string ExpandModeField { get; set; }
+	}
+
 	/// <summary>A context menu of a tree; nodes name it by ID in ContextMenuID.</summary>
 	public class RadTreeViewContextMenu : RadContextMenu { }
 
@@ -168,6 +176,10 @@ namespace Telerik.Web.UI
 
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public TreeViewWebServiceSettings WebServiceSettings { get; private set; }
+
+		private readonly List<RadTreeNodeBinding> dataBindings = new List<RadTreeNodeBinding>();
+		[PersistenceMode(PersistenceMode.InnerProperty)]
+		public List<RadTreeNodeBinding> DataBindings { get { return dataBindings; } }
 
 		private T Prop<T>(string key, T fallback) { object v = ViewState[key]; return v == null ? fallback : (T)v; }
 		public bool CheckBoxes { get { return Prop("CheckBoxes", false); } set { ViewState["CheckBoxes"] = value; } }
@@ -225,6 +237,11 @@ namespace Telerik.Web.UI
 					NavigateUrl = ItemList.Field(record, DataNavigateUrlField) ?? "",
 					DataItem = record
 				};
+				foreach (RadTreeNodeBinding binding in dataBindings)
+				{
+					string mode = ItemList.Field(record, binding.ExpandModeField);
+					if (mode != null) node.ExpandMode = (TreeNodeExpandMode)Enum.Parse(typeof(TreeNodeExpandMode), mode);
+				}
 				string id = ItemList.Field(record, DataFieldID);
 				if (id != null) byId[id] = node;
 				pending.Add(new KeyValuePair<RadTreeNode, string>(node, ItemList.Field(record, DataFieldParentID)));

@@ -663,6 +663,18 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A category picker's root with children opens (its node takes the ExpandMode of its CategoryNode), and
+		/// so does a child with children: an opened node's children come from its NodeExpand handler.
+		/// </summary>
+		[Fact]
+		public void CategoryPickerRootsAndChildrenWithChildrenOpen()
+		{
+			string tree = Element(Markup("Common/userControls/CategorySelect.ascx"), "uxTreeView_Categories");
+			Assert.Contains("<telerik:RadTreeNodeBinding ExpandModeField=\"ExpandMode\" />", tree);
+			Assert.Equal("uxTreeView_Categories_NodeExpand", Attribute(tree, "OnNodeExpand"));
+		}
+
+		/// <summary>
 		/// The relationship labels are edited in their row: its Edit link opens the Label and Position
 		/// boxes whose new values the RowUpdating handler saves under the row's Identifier, and the data
 		/// source's Selected handler adds the new label's row.

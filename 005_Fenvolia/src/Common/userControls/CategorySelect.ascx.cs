@@ -563,6 +563,19 @@ namespace Fenvolia.Common.userControls
             }
         }
 
+        /// <summary>
+        /// A root of the WebService expand mode, or a child of the ServerSideCallBack mode, is opened: its
+        /// category is loaded with its children, and the children the representative may access are added.
+        /// </summary>
+        protected void uxTreeView_Categories_NodeExpand(object o, RadTreeNodeEventArgs e)
+        {
+            CategoryLoadSpan loadSpan = new CategoryLoadSpan(false);
+            loadSpan.Children.Load = true;
+            loadSpan.Children.LoadGroupAccessProperties();
+
+            AddCategoryToTree(CategoryService.Get(int.Parse(e.Node.Value), loadSpan), e.Node);
+        }
+
         protected void CategorySelect_uxHiddenFieldCategoryID_ValueChanged(object sender, EventArgs e)
         {
             CategoryLoadSpan catLS = new CategoryLoadSpan(false);
