@@ -675,6 +675,23 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The category list picker chooses several categories: its CategorySelect is multi-selecting, and each
+		/// click adds the category to the list that Submit reads (a second click takes it off) without posting.
+		/// </summary>
+		[Fact]
+		public void MultiCategoryPickerKeepsEachCategoryClicked()
+		{
+			string picker = Element(Markup("Desktop/UserControls/Configuration/CustomerManagement/uxMultiCategorySelector.ascx"), "uxcs_Categories");
+			Assert.Equal("true", Attribute(picker, "AllowMultiSelection"));
+			var page = new ClientScript("var fields = { c_CategorySelect_HiddenFieldAllowMultipleSelection: { value: 'true' } }, cancelled = [];" +
+				"var document = { getElementById: function (id) { return fields[id] || (fields[id] = { value: '' }); } };" +
+				"function click(id) { CategorySelect.NodeClicking({ get_id: function () { return 'c_uxTreeView_Categories'; } }, { set_cancel: function (c) { cancelled.push(c); }, get_node: function () {" +
+				" return { get_value: function () { return id; }, get_text: function () { return id; }, get_element: function () { return { querySelector: function () { return null; } }; } }; } }); }",
+				"005_Fenvolia/web/Common/userControls/CategorySelect.ascx.js");
+			Assert.Equal("9,12 true,true,true,true", page.Run("click('4'); click('9'); click('12'); click('4'); fields.c_CategorySelect_uxHiddenFieldMultCategoryIDs.value + ' ' + cancelled.join()").AsString());
+		}
+
+		/// <summary>
 		/// The relationship labels are edited in their row: its Edit link opens the Label and Position
 		/// boxes whose new values the RowUpdating handler saves under the row's Identifier, and the data
 		/// source's Selected handler adds the new label's row.

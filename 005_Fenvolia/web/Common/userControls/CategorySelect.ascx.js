@@ -7,7 +7,8 @@ var CategorySelect = {
 	},
 	// A click on a category: its identifier and name go into the picker's fields (those beside the
 	// clicked tree) before the click posts back, where NodeClick reads the chosen CategoryID; a picker
-	// of several categories adds the category to its list of identifiers, or takes it off again.
+	// of several categories adds the category to its list of identifiers, or takes it off again, ticks
+	// or unticks its box and stays open (no postback) for the next choice.
 	NodeClicking: function (tree, args) {
 		var node = args.get_node(), id = node.get_value(), prefix = tree.get_id().replace(/uxTreeView_Categories$/, '');
 		function field(name) { return document.getElementById(prefix + name); }
@@ -17,6 +18,9 @@ var CategorySelect = {
 			var list = field('CategorySelect_uxHiddenFieldMultCategoryIDs'), ids = list.value ? list.value.split(',') : [], at = ids.indexOf(id);
 			if (at < 0) { ids.push(id); } else { ids.splice(at, 1); }
 			list.value = ids.join(',');
+			var box = node.get_element().querySelector('input[type="checkbox"]');
+			if (box) { box.checked = at < 0; }
+			args.set_cancel(true);
 		}
 	}
 };
