@@ -580,6 +580,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
+		/// <summary>
+		/// The effective SLA dialog switches by postback between its summary (first, chosen) and the
+		/// incident's SLA history, whose viewer stands in the area that SelectionChanged shows.
+		/// </summary>
+		[Fact]
+		public void EffectiveSlaSwitchesBetweenItsSummaryAndHistory()
+		{
+			string markup = Markup("Incident/dialogs/EffectiveSla.aspx"), list = Element(markup, "rblSelection"), history = Element(markup, "divHistoryViewer");
+			Assert.Equal("SelectionChanged", Attribute(list, "OnSelectedIndexChanged"));
+			Assert.Equal("true", Attribute(list, "AutoPostBack"));
+			Assert.Equal("Summary,History", string.Join(",", Regex.Matches(list, "<asp:ListItem Value=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+			Assert.Contains("<asp:ListItem Value=\"Summary\" Selected=\"True\"", list);
+			Assert.Equal("false", Attribute(history, "visible"));
+			Assert.Contains("ID=\"uxHistoryViewer\"", history);
+		}
+
 		/// <summary>The e-mail rule's condition list closes each tag it opens, so the dialog renders around it.</summary>
 		[Fact]
 		public void RuleConditionSelectorClosesWhatItOpens()

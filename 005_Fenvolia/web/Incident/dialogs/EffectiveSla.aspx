@@ -14,18 +14,17 @@
 <asp:Label ID="lblFiltered" runat="server" />
 <asp:Label ID="numberLbl" runat="server" />
 <asp:Table ID="hoursOfOpTable" runat="server" />
-<div id="divHistoryViewer" runat="server"></div>
+<div id="divHistoryViewer" runat="server" visible="false"><uc:HistoryViewer ID="uxHistoryViewer" runat="server" /></div>
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="slaName" runat="server" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
-<asp:RadioButtonList ID="rblSelection" runat="server" />
+<asp:RadioButtonList ID="rblSelection" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="SelectionChanged"><asp:ListItem Value="Summary" Selected="True">Summary</asp:ListItem><asp:ListItem Value="History">History</asp:ListItem></asp:RadioButtonList>
 <asp:HyperLink ID="linkHoursOfOp" runat="server" Text="link Hours Of Op" />
 <asp:HyperLink ID="linkPrint" runat="server" Text="link Print" />
 <asp:Table ID="tblSummaryHeader" runat="server" />
 <iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
 <asp:Table ID="tblSummary" runat="server" />
 <div id="div1" runat="server"></div>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 </form>
 </body>
 </html>
