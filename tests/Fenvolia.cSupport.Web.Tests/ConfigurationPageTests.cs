@@ -705,6 +705,24 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The theme builder's Manage Single lists the sections in the order its handler reads them (header,
+		/// title, breadcrumb, body, navigation section, navigation link), posts a choice back, and each
+		/// section's place holder holds that section's settings.
+		/// </summary>
+		[Fact]
+		public void ThemeBuilderManageSingleShowsTheChosenSection()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/CustomerManagement/EudThemeBuilder.aspx"), list = Element(markup, "uxDropDownList_ManageStyles");
+			Assert.Equal("Header,Title,Breadcrumb,Body,NavigationSection,NavigationLink", string.Join(",", ItemValues(list)));
+			Assert.Equal("true", Attribute(list, "AutoPostBack"));
+			Assert.Contains(list, Element(markup, "uxPlaceHolder_ManageStyle"));
+			foreach (string[] section in new[] { new[] { "Header", "uxTextBox_HeaderHeight" }, new[] { "Title", "uxTextBox_TitleFont" }, new[] { "Breadcrumb", "uxTextBox_BreadcrumbBG" }, new[] { "Body", "uxTextBox_BodyBG" }, new[] { "NavigationSection", "uxTextBox_NavBG" }, new[] { "NavigationLink", "uxTextBox_NavContentFont" } })
+			{
+				Assert.Contains("ID=\"" + section[1] + "\"", Element(markup, "uxPlaceHolder_" + section[0]));
+			}
+		}
+
+		/// <summary>
 		/// The theme builder publishes a saved theme through the client endpoint FileUploadServiceEndPoint:
 		/// web.config holds it for the upload contract, named so that Type.GetType finds the contract (Mono's
 		/// WCF otherwise scans every loaded assembly and fails on the business layer's workflow types).

@@ -98,10 +98,10 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Panel ID="Panel2" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ManageSingle" runat="server" OnClick="uxLinkButton_ManageSingle_Click" Text="Manage Single" />
 <asp:LinkButton ID="uxLinkButton_ManageAll" runat="server" OnClick="uxLinkButton_ManageAll_Click" Text="Manage All" />
-<asp:PlaceHolder ID="uxPlaceHolder_ManageStyle" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ManageStyle" runat="server">
 <asp:Label ID="uxLabel_ManageStyles" runat="server" />
-<asp:DropDownList ID="uxDropDownList_ManageStyles" runat="server" OnSelectedIndexChanged="uxDropDownList_ManageStyles_SelectedIndexChanged" />
-<asp:PlaceHolder ID="uxPlaceHolder_Header" runat="server" />
+<asp:DropDownList ID="uxDropDownList_ManageStyles" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_ManageStyles_SelectedIndexChanged"><asp:ListItem Value="Header">Header</asp:ListItem><asp:ListItem Value="Title">Title</asp:ListItem><asp:ListItem Value="Breadcrumb">Breadcrumb</asp:ListItem><asp:ListItem Value="Body">Body</asp:ListItem><asp:ListItem Value="NavigationSection">Navigation Section</asp:ListItem><asp:ListItem Value="NavigationLink">Navigation Link</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Header" runat="server">
 <asp:Label ID="uxLabel_HeaderHeight" runat="server" />
 <asp:TextBox ID="uxTextBox_HeaderHeight" runat="server" AutoPostBack="true" OnTextChanged="ValueChanged" />
 <asp:Label ID="uxLabel_NavContentWidth" runat="server" />
@@ -111,8 +111,8 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:TextBox ID="uxTextBox_HeaderBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
 <asp:Label ID="uxLabel_HeaderLogoBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_HeaderLogoBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
-<asp:TextBox ID="uxTextBox_HeaderLogoBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:PlaceHolder ID="uxPlaceHolder_Title" runat="server" />
+<asp:TextBox ID="uxTextBox_HeaderLogoBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" /></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Title" runat="server">
 <asp:Label ID="uxLabel_TitleFont" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_TitleFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_TitleFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
@@ -122,8 +122,8 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_TitleFontStyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_TitleFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_TitleFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_TitleFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
-<asp:PlaceHolder ID="uxPlaceHolder_Breadcrumb" runat="server" />
+<asp:DropDownList ID="uxDropDownList_TitleFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Breadcrumb" runat="server">
 <asp:Label ID="uxLabel_BreadcumbBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_BreadcrumbBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
@@ -133,16 +133,16 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_BreadcrumbFontStyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_BreadcrumbFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_BreadcrumbFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_BreadcrumbFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_BreadcrumbFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_BreadcrumbBreaks" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_NavigationSection" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_NavigationSection" runat="server">
 <asp:Label ID="uxLabel_NavBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_NavBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
 <asp:Label ID="uxLabel_NavContentBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
-<asp:TextBox ID="uxTextBox_NavContentBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:PlaceHolder ID="uxPlaceHolder_NavigationLink" runat="server" />
+<asp:TextBox ID="uxTextBox_NavContentBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" /></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_NavigationLink" runat="server">
 <asp:Label ID="uxLabel_NavContentHeaderFont" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentHeaderFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_NavContentHeaderFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
@@ -156,8 +156,8 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_NavContentFontStyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_NavContentFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_NavContentFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_NavContentFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
-<asp:PlaceHolder ID="uxPlaceHolder_Body" runat="server" />
+<asp:DropDownList ID="uxDropDownList_NavContentFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Body" runat="server">
 <asp:Label ID="uxLabel_BodyBG" runat="server" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BodyBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_BodyBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
@@ -167,7 +167,7 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_BodyFontStyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_BodyFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_BodyFontSize" runat="server" />
-<asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:Label ID="uxLabel_NavigationLayout" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="Panel3" runat="server" />
