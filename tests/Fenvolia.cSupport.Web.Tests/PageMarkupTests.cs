@@ -141,6 +141,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/KnowledgeSearch.aspx", "Desktop/ComponentPages/KnowledgeSearch.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/Weather.aspx", "Desktop/ComponentPages/Weather.aspx.cs")]
+		[InlineData("Desktop/ComponentPages/Goals.aspx", "Desktop/ComponentPages/Goals.aspx.cs")]
 		[InlineData("ServiceContract/Default.aspx", "cSupport/Web/UI/ServiceContractPages")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{

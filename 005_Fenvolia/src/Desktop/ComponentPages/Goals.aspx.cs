@@ -193,7 +193,7 @@ namespace Fenvolia.Desktop.ComponentPages
                     }
                     catch { }
 
-                    Telerik.Web.UI.RadDatePicker datePick = (sender as GridView).Rows[row.RowIndex].FindControl("uxRadDatePicker_CompletionDate") as Telerik.Web.UI.RadDatePicker;
+                    Telerik.Web.UI.RadDatePicker datePick = (sender as GridView).Rows[row.RowIndex].FindControl("uxRadDatePicker_EditItemCompletionDate") as Telerik.Web.UI.RadDatePicker;
                     bool finished = DateTime.Parse((sender as GridView).DataKeys[row.RowIndex].Values["ActualFinishDate"].ToString()) != DateTime.MinValue;
                     try
                     {
