@@ -252,6 +252,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxSaveDialog", "OnSaveDialogCompleted", "dialogSavePurchase_SaveDialogCompleted")]
 		// The open incidents prompt shows the customer's open incidents (status 1) and closes.
 		[InlineData("Incident/Default.aspx", "uxButton_ShowOpenIncidents", "OnClientClick", "viewIncidentsForCustomer('BY_CUSTOMER', '1'); FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;")]
+		// The HTML editor's Load tells the editor's script that the rep has turned Tab off.
+		[InlineData("Common/userControls/FENVOLIAEditor.ascx", "RadEditor2", "OnLoad", "OnEditorLoad")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
