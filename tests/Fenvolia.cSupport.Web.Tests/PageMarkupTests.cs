@@ -141,6 +141,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/KnowledgeSearch.aspx", "Desktop/ComponentPages/KnowledgeSearch.aspx.cs")]
 		[InlineData("Desktop/ComponentPages/Weather.aspx", "Desktop/ComponentPages/Weather.aspx.cs")]
+		[InlineData("Desktop/ComponentPages/Goals.aspx", "Desktop/ComponentPages/Goals.aspx.cs")]
 		[InlineData("ServiceContract/Default.aspx", "cSupport/Web/UI/ServiceContractPages")]
 		public void GridsHoldTheColumnsKeysAndControlsTheirCodeReads(string control, string code)
 		{
@@ -251,6 +252,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxSaveDialog", "OnSaveDialogCompleted", "dialogSavePurchase_SaveDialogCompleted")]
 		// The open incidents prompt shows the customer's open incidents (status 1) and closes.
 		[InlineData("Incident/Default.aspx", "uxButton_ShowOpenIncidents", "OnClientClick", "viewIncidentsForCustomer('BY_CUSTOMER', '1'); FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;")]
+		// The HTML editor's Load tells the editor's script that the rep has turned Tab off.
+		[InlineData("Common/userControls/FENVOLIAEditor.ascx", "RadEditor2", "OnLoad", "OnEditorLoad")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
@@ -578,6 +581,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.Contains("ID=\"" + id + "\"", grid);
 			}
+		}
+
+		/// <summary>
+		/// The effective SLA dialog switches by postback between its summary (first, chosen) and the
+		/// incident's SLA history, whose viewer stands in the area that SelectionChanged shows.
+		/// </summary>
+		[Fact]
+		public void EffectiveSlaSwitchesBetweenItsSummaryAndHistory()
+		{
+			string markup = Markup("Incident/dialogs/EffectiveSla.aspx"), list = Element(markup, "rblSelection"), history = Element(markup, "divHistoryViewer");
+			Assert.Equal("SelectionChanged", Attribute(list, "OnSelectedIndexChanged"));
+			Assert.Equal("true", Attribute(list, "AutoPostBack"));
+			Assert.Equal("Summary,History", string.Join(",", Regex.Matches(list, "<asp:ListItem Value=\"(\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value)));
+			Assert.Contains("<asp:ListItem Value=\"Summary\" Selected=\"True\"", list);
+			Assert.Equal("false", Attribute(history, "visible"));
+			Assert.Contains("ID=\"uxHistoryViewer\"", history);
 		}
 
 		/// <summary>The e-mail rule's condition list closes each tag it opens, so the dialog renders around it.</summary>
