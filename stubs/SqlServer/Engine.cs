@@ -77,7 +77,7 @@ sealed partial class Engine : IDisposable
 		Db = disp;
 	}
 
-	void SetPath(string schema) => Simple($"SET search_path TO {Tr.Q(schema)}, _tsql, public");
+	void SetPath(string schema) => Simple($"SET search_path TO {Tr.Q(schema)}, _tsqlstr, _tsql, public");
 
 	byte Done => (byte)(_depth > 0 ? 0xFF : 0xFD);
 

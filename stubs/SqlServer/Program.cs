@@ -41,7 +41,7 @@ static class Program
 				Catalog.CreateDatabase(boot, d, true);
 			using (var c = new NpgsqlCommand("SELECT pg_advisory_unlock(7311)", boot)) c.ExecuteNonQuery();
 		}
-		var b = new NpgsqlDataSourceBuilder(pg + ";Search Path=master,_tsql,public");
+		var b = new NpgsqlDataSourceBuilder(pg + ";Search Path=master,_tsqlstr,_tsql,public");
 		Pg = b.Build();
 
 		var listener = new TcpListener(IPAddress.Loopback, Port);

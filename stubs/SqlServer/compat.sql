@@ -53,6 +53,23 @@ DO $$ DECLARE n text; f text; s text; o text[]; BEGIN
   END LOOP;
 END $$;
 
+-- strings compare as SQL Server compares them: trailing blanks are not counted (= 'a' finds a char(n) value 'a   ');
+-- these operators on citext, in the schema _tsqlstr, stand before the citext extension's in the search path (LIKE keeps its
+-- own); their btree operator class lets rows of strings compare
+CREATE SCHEMA IF NOT EXISTS _tsqlstr;
+CREATE OR REPLACE FUNCTION _tsqlstr.str_cmp(a _tsql.citext, b _tsql.citext) RETURNS int LANGUAGE sql IMMUTABLE AS 'SELECT _tsql.citext_cmp(rtrim(a)::_tsql.citext, rtrim(b)::_tsql.citext)';
+DO $$ DECLARE o text[]; BEGIN
+  FOREACH o SLICE 1 IN ARRAY ARRAY[['=', 'eq', 'eqsel', 'eqjoinsel', '=', '<>'], ['<>', 'ne', 'neqsel', 'neqjoinsel', '<>', '='], ['<', 'lt', 'scalarltsel', 'scalarltjoinsel', '>', '>='],
+      ['>', 'gt', 'scalargtsel', 'scalargtjoinsel', '<', '<='], ['<=', 'le', 'scalarlesel', 'scalarlejoinsel', '>=', '>'], ['>=', 'ge', 'scalargesel', 'scalargejoinsel', '<=', '<']] LOOP
+    EXECUTE format('CREATE OR REPLACE FUNCTION _tsqlstr.str_%s(a _tsql.citext, b _tsql.citext) RETURNS boolean LANGUAGE sql IMMUTABLE AS %L', o[2],
+      format('SELECT rtrim(a)::_tsql.citext OPERATOR(_tsql.%s) rtrim(b)::_tsql.citext', o[1]));
+    BEGIN EXECUTE format('CREATE OPERATOR _tsqlstr.%s (LEFTARG = _tsql.citext, RIGHTARG = _tsql.citext, FUNCTION = _tsqlstr.str_%s, RESTRICT = %s, JOIN = %s, COMMUTATOR = OPERATOR(_tsqlstr.%s), NEGATOR = OPERATOR(_tsqlstr.%s))', o[1], o[2], o[3], o[4], o[5], o[6]);
+    EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
+  END LOOP;
+  CREATE OPERATOR CLASS _tsqlstr.citext_ops FOR TYPE _tsql.citext USING btree AS OPERATOR 1 _tsqlstr.<, OPERATOR 2 _tsqlstr.<=, OPERATOR 3 _tsqlstr.=,
+    OPERATOR 4 _tsqlstr.>=, OPERATOR 5 _tsqlstr.>, FUNCTION 1 _tsqlstr.str_cmp(_tsql.citext, _tsql.citext);
+EXCEPTION WHEN duplicate_object THEN NULL; END $$;
+
 -- date and time
 CREATE OR REPLACE FUNCTION _tsql.getdate() RETURNS timestamp LANGUAGE sql VOLATILE AS 'SELECT date_trunc(''milliseconds'', clock_timestamp()::timestamp)';
 CREATE OR REPLACE FUNCTION _tsql.getutcdate() RETURNS timestamp LANGUAGE sql VOLATILE AS 'SELECT date_trunc(''milliseconds'', clock_timestamp() AT TIME ZONE ''utc'')';

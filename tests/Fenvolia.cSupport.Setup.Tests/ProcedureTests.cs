@@ -188,6 +188,33 @@ namespace Fenvolia.cSupport.Setup.Tests
 			Assert.Contains(entries, e => e.Entry == "Fixed" && e.TimeWorked == 15);
 		}
 
+		[Fact]
+		public void Work_saved_to_a_purchases_rep_history_is_listed_in_its_history()
+		{
+			// The purchase number is saved as a char(50) parameter, blank-padded; the history finds it with = 'number', which ignores the blanks.
+			string number = "P" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+			PurchaseWorkHistory work = new PurchaseWorkHistory();
+			work.PurchaseNumber = number;
+			work.CreatedDate = DateTime.Now;
+			work.Entry = "Ordered the toner.";
+			work.TimeWorked = 10;
+			work.Owner = new SupportRepresentative(1);
+			PurchaseWorkHistoryService.Save(work);
+
+			List<IHistoryContainer> entries = HistoryCollectionService.Get(0, number, Fenvolia.cSupport.Enums.SupportedHistoryEntities.Purchase, Fenvolia.cSupport.Enums.HistoryTypes.RepWorkHistory, 0, 10);
+
+			Assert.Contains(entries, e => e.Entry == "Ordered the toner." && e.TimeWorked == 10);
+		}
+
+		[Fact]
+		public void A_new_database_has_the_scheduled_change_status_that_a_change_schedule_takes()
+		{
+			ChangeStatusLoadSpan span = new ChangeStatusLoadSpan(false);
+			span.Type.Load = true;
+
+			Assert.NotEmpty(ChangeStatusCollectionService.Get(span, ChangeStatusTypes.Scheduled));
+		}
+
 		private static int SaveStep(WorkflowTemplateProxyService proxy, string name, int dependency, TemplateCreationMethod method, int related)
 		{
 			WorkflowTemplateData template = new WorkflowTemplateData();
