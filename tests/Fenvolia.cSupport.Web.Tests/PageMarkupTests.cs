@@ -251,6 +251,11 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Purchase/Default.aspx", "uxSaveDialog", "OnSaveDialogCompleted", "dialogSavePurchase_SaveDialogCompleted")]
 		// The open incidents prompt shows the customer's open incidents (status 1) and closes.
 		[InlineData("Incident/Default.aspx", "uxButton_ShowOpenIncidents", "OnClientClick", "viewIncidentsForCustomer('BY_CUSTOMER', '1'); FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;")]
+		// The delete dialog's Delete Parent Entry And Children deletes the change with the changes under it; the database event log's
+		// clear link posts to its purge.
+		[InlineData("Common/dialogs/DeleteWorkItem.aspx", "uxButton_DeleteParentEntryAndChildren", "OnClick", "uxButton_DeleteEntryAndChildren_Click")]
+		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "clearAllMessages", "NavigateUrl", "javascript:__doPostBack('purge','')")]
+		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "purge", "OnClick", "purge_Click")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

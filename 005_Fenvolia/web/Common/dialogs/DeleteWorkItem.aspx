@@ -16,7 +16,7 @@
 <asp:Button ID="uxButton_DenyDelete" runat="server" Text="Deny Delete" />
 <table><tr id="uxTableRow_DeleteChildChanges" runat="server"><td></td></tr></table>
 <asp:Literal ID="uxLiteral_ChildChanges" runat="server" />
-<asp:Button ID="uxButton_DeleteParentEntryAndChildren" runat="server" Text="Delete Parent Entry And Children" />
+<asp:Button ID="uxButton_DeleteParentEntryAndChildren" runat="server" OnClick="uxButton_DeleteEntryAndChildren_Click" Text="Delete Parent Entry And Children" />
 <asp:Button ID="uxButton_DeleteParentEntryOnly" runat="server" OnClick="uxButton_DeleteParentEntryOnly_Click" />
 <table><tr id="trDeleteScheduledChanges" runat="server"><td></td></tr></table>
 <asp:Literal ID="ltlScheduledChanges" runat="server" />
