@@ -254,6 +254,11 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Incident/Default.aspx", "uxButton_ShowOpenIncidents", "OnClientClick", "viewIncidentsForCustomer('BY_CUSTOMER', '1'); FenvoliaDialog.close('uxFenvoliaDialog_OpenIncidentsPrompt'); return false;")]
 		// The HTML editor's Load tells the editor's script that the rep has turned Tab off.
 		[InlineData("Common/userControls/FENVOLIAEditor.ascx", "RadEditor2", "OnLoad", "OnEditorLoad")]
+		// The delete dialog's Delete Parent Entry And Children deletes the change with the changes under it; the database event log's
+		// clear link posts to its purge.
+		[InlineData("Common/dialogs/DeleteWorkItem.aspx", "uxButton_DeleteParentEntryAndChildren", "OnClick", "uxButton_DeleteEntryAndChildren_Click")]
+		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "clearAllMessages", "NavigateUrl", "javascript:__doPostBack('purge','')")]
+		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "purge", "OnClick", "purge_Click")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
