@@ -161,6 +161,24 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The configuration home's tiles (each section with its links) and icons (a section's entries): each
+		/// list's ItemDataBound handler is wired and its template holds the link that the handler fills, the
+		/// tiles' also the repeater of the section's links, each bound to its entry's text and page.
+		/// </summary>
+		[Fact]
+		public void ConfigurationHomeListsHoldTheLinksTheirItemDataBoundFills()
+		{
+			string tiles = Element(Markup("Desktop/UserControls/Configuration/ConfigurationTiles.ascx"), "uxDataListConfiguration");
+			Assert.Equal("DataListConfiguration_ItemDataBound", Attribute(tiles, "OnItemDataBound"));
+			Assert.Contains("ID=\"uxHyperLinkSimpleImageButton\"", tiles);
+			string links = Element(tiles, "uxRepeaterHyperlinks");
+			Assert.Contains("NavigateUrl='<%# Eval(\"Value.Url\") %>' Text='<%# Eval(\"Key\") %>'", links);
+			string icons = Element(Markup("Desktop/UserControls/Configuration/ConfigurationIcons.ascx"), "uxRepeaterMenu");
+			Assert.Equal("RepeaterMenu_ItemDataBound", Attribute(icons, "OnItemDataBound"));
+			Assert.Contains("ID=\"uxHyperlinkSimpleImageButton\"", icons);
+		}
+
+		/// <summary>
 		/// The integration definitions enable, read and save one synchronization item per field of their
 		/// kind, looked up by the field's value.
 		/// </summary>
