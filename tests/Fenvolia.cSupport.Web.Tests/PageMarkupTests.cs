@@ -580,6 +580,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
+		/// <summary>
+		/// The asset picker's Ok checks the assets chosen for open items (btnCheckForOpenAssetIncidents_onClick);
+		/// the grid that lists those found is keyed by the asset's identifier and holds the name link and the
+		/// purchase date that its RowDataBound finds, and the rows that show it start hidden.
+		/// </summary>
+		[Fact]
+		public void AssetPickerOkChecksTheChoiceAndListsTheAssetsWithOpenItems()
+		{
+			string markup = Markup("Common/dialogs/SelectAsset.aspx"), grid = Element(markup, "uxGridView_Assets");
+			Assert.Equal("btnCheckForOpenAssetIncidents_onClick", Attribute(Element(markup, "uxButton_Ok"), "OnClick"));
+			Assert.Equal("Identifier", Attribute(grid, "DataKeyNames"));
+			Assert.Contains("ID=\"uxLinkButton_NameItemTemplate\"", grid);
+			Assert.Contains("ID=\"uxLabel_PurchaseDateItemTemplate\"", grid);
+			Assert.Equal("false", Attribute(Element(markup, "uxtr_OpenAssetIncidentFound1"), "visible"));
+		}
+
 		/// <summary>The e-mail rule's condition list closes each tag it opens, so the dialog renders around it.</summary>
 		[Fact]
 		public void RuleConditionSelectorClosesWhatItOpens()
