@@ -550,6 +550,24 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The search lists whose values the code parses: the columns are the properties each search reads, and the
+		/// conditions the members of the enum the code casts to (the scan search's inventory where clause reads them less
+		/// one as SelectCustomerSearchOption: Contains 0 to Is 3; the change schedule's end date shows for Between).
+		/// </summary>
+		[Theory]
+		[InlineData("Common/userControls/ConfigurationItemSelect.ascx", "uxDropDownList_ConfigurationItemSearchColumn", "Name,Type.Name", "uxDropDownListConfigurationItemSearchType", typeof(EntityQuery.SearchFilterCondition), "StartsWith,Contains,EndsWith,Is")]
+		[InlineData("Common/userControls/ConfigurationItemContactSelect.ascx", "uxDropDownList_CIContactSearchColumn", "LastName,FirstName,EmailAddress,EntityType,ContactType", "uxDropDownListCIContactSearchType", typeof(EntityQuery.SearchFilterCondition), "StartsWith,Contains,EndsWith,Is")]
+		[InlineData("Common/userControls/AssetScanSelect.ascx", "uxDropDownList_ScanSearchColumn", "Title,MachineName", "uxDropDownListScanSearchType", typeof(EntityQuery.SearchFilterCondition), "StartsWith,Contains,EndsWith,Is")]
+		[InlineData("Change/dialogs/ViewSchedule.aspx", "uxDropDownList_SearchField", "ScheduledImplementationDate,Assignee", "uxDropDownList_DateSearchType", typeof(Fenvolia.cSupport.Entities.ScheduledChangeCondition), "Before,After,Between")]
+		public void SearchListsHoldTheColumnsAndConditionsTheirCodeParses(string page, string columns, string properties, string conditions, Type condition, string members)
+		{
+			string markup = Markup(page);
+			Func<string, IEnumerable<string>> values = list => Regex.Matches(Element(markup, list), "<asp:ListItem Value=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value);
+			Assert.Equal(properties, string.Join(",", values(columns)));
+			Assert.Equal(members, string.Join(",", values(conditions).Select(v => Enum.ToObject(condition, int.Parse(v)).ToString())));
+		}
+
+		/// <summary>
 		/// The report explorer's menu adds New Report and Documentation under the root item it finds
 		/// at Items[0]; the explorer's message shows only while reporting is off.
 		/// </summary>

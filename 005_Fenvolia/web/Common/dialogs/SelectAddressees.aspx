@@ -13,7 +13,7 @@
 <asp:Button ID="btnAddFromField" runat="server" OnClick="btnAddFromField_Click" Text="Add From Field" />
 <table><tr id="trFrom" runat="server"><td></td></tr></table>
 <asp:UpdatePanel ID="updatePanel_Addresses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CustomerAndRepSelect ID="uxAddresseeSelect" runat="server" />
+<uc:CustomerAndRepSelect ID="uxAddresseeSelect" runat="server" SearchSettingsCookieName="AddresseeSearchSettings" />
 <asp:Button ID="btnAddToField" runat="server" OnClick="btnAddToField_Click" Text="Add To Field" />
 <asp:TextBox ID="txtAddToField" runat="server" />
 <asp:Button ID="btnAddCcField" runat="server" OnClick="btnAddCcField_Click" Text="Add Cc Field" />

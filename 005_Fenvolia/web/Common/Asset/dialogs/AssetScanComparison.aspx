@@ -29,7 +29,7 @@
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_Help1" runat="server"></div>
 <asp:Label ID="uxLabel_SelectScanText" runat="server" />
-<uc:AssetScanSelect ID="uxScanSelect" runat="server" />
+<uc:AssetScanSelect ID="uxScanSelect" runat="server" SearchSettingsCookieName="ScanSearchSettings" />
 </form>
 </body>
 </html>
