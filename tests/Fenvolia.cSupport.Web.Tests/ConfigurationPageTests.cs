@@ -307,6 +307,31 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The agents' asset type mapping: its link opens the dialog, which holds Close and the update panel that a template's
+		/// choice refreshes (so conditional) around the grid and the current asset type. A row names its asset type and
+		/// template, its template link puts the asset type in that field and opens the template picker (whose choice posts
+		/// inside its own update panel), and its Clear passes the asset type to the clear command.
+		/// </summary>
+		[Fact]
+		public void AgentsAssetTypeMappingChoosesAndClearsEachTypesTemplate()
+		{
+			string agents = Markup("Desktop/TabbedPages/Configuration/Administration/Agents.aspx");
+			string dialog = Element(agents, "uxDialog_AssetTypeMapping"), panel = Element(dialog, "uxUpdatePanel_AssetTypeMapping"), grid = Element(panel, "uxGridView_AssetTypeCITemplateMapping");
+			Assert.Equal("Conditional", Attribute(panel, "UpdateMode"));
+			Assert.Contains("ID=\"uxHiddenField_CurrentAssetType\"", panel);
+			Assert.Contains("ID=\"uxButton_CloseAssetTypeMappingDialog\"", dialog);
+			Assert.Contains("ID=\"uxConfigurationItemSelect_AssetTypeMappingSelection\"", Element(Element(agents, "uxDialog_ConfigurationItemTemplateSelect"), "uxUpdatePanel_ConfigurationItemTemplateSelect"));
+			Assert.Contains("<%# Eval(\"Key.Type\") %>", grid);
+			Assert.Contains("onclick=\"document.getElementById('<%# uxHiddenField_CurrentAssetType.ClientID %>').value = '<%# Eval(\"Key.Identifier\") %>'; FenvoliaDialog.open('<%# uxDialog_ConfigurationItemTemplateSelect.ClientID %>');", grid);
+			Assert.Contains("Eval(\"Value.Name\")", grid);
+			Assert.Contains("<asp:LinkButton ID=\"uxLinkButton_ClearCITemplate\" runat=\"server\" CommandArgument='<%# Eval(\"Key.Identifier\") %>' OnCommand=\"uxLinkButton_ClearCITemplate_Command\"", grid);
+			var page = new ClientScript("var opened = []; var FenvoliaDialog = { P_uxDialog_AssetTypeMapping: {}, open: function (id) { opened.push(id); } };");
+			page.Run(Regex.Match(agents, "<script type=\"text/javascript\">([\\s\\S]*?)</script>").Groups[1].Value);
+			Assert.False(page.Run("(function () { " + Attribute(Element(agents, "uxLinkButton_CIAutoCreateAssetTypeMapping"), "OnClientClick") + " })()").AsBoolean());
+			Assert.Equal("P_uxDialog_AssetTypeMapping", page.Run("opened.join()").AsString());
+		}
+
+		/// <summary>
 		/// The impact/urgency mapping grid: after the row selector, the columns that the code hides by
 		/// index (5 incident, 6 problem, 7 change default) hold those defaults' boxes, and the edit row
 		/// the lists and boxes that the update reads.

@@ -5,18 +5,32 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<fw:FenvoliaDialog ID="uxDialog_AssetTypeMapping" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_AssetTypeMapping" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDiv_GridViewWrapper" runat="server"></div>
-<fw:FenvoliaGridView ID="uxGridView_AssetTypeCITemplateMapping" DataSourceID="uxObjectDataSource_AssetTypeCITemplateMapping" runat="server" />
+<fw:FenvoliaDialog ID="uxDialog_AssetTypeMapping" runat="server" TitleText="Asset Type Mapping" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:UpdatePanel ID="uxUpdatePanel_AssetTypeMapping" runat="server" UpdateMode="Conditional"><ContentTemplate>
+<div id="uxDiv_GridViewWrapper" runat="server">
+<fw:FenvoliaGridView ID="uxGridView_AssetTypeCITemplateMapping" DataSourceID="uxObjectDataSource_AssetTypeCITemplateMapping" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:TemplateField HeaderText="Asset Type"><ItemTemplate><%# Eval("Key.Type") %></ItemTemplate></asp:TemplateField>
+<asp:TemplateField HeaderText="Configuration Item Template"><ItemTemplate><a href="#" onclick="document.getElementById('<%# uxHiddenField_CurrentAssetType.ClientID %>').value = '<%# Eval("Key.Identifier") %>'; FenvoliaDialog.open('<%# uxDialog_ConfigurationItemTemplateSelect.ClientID %>'); return false;"><%# String.IsNullOrEmpty((string)Eval("Value.Name")) ? "Select Template" : Eval("Value.Name") %></a></ItemTemplate></asp:TemplateField>
+<asp:TemplateField><ItemTemplate><asp:LinkButton ID="uxLinkButton_ClearCITemplate" runat="server" CommandArgument='<%# Eval("Key.Identifier") %>' OnCommand="uxLinkButton_ClearCITemplate_Command" Text="Clear" /></ItemTemplate></asp:TemplateField>
+</Columns>
+</fw:FenvoliaGridView>
+</div>
 <asp:HiddenField ID="uxHiddenField_CurrentAssetType" runat="server" />
-<asp:Button ID="uxButton_CloseAssetTypeMappingDialog" runat="server" Text="Close Asset Type Mapping Dialog" />
+</ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="uxButton_CloseAssetTypeMappingDialog" runat="server" Text="Close" OnClientClick="return agentsDialog('uxDialog_AssetTypeMapping', 'close');" />
 <asp:ObjectDataSource ID="uxObjectDataSource_AssetTypeCITemplateMapping" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.Agents" SelectMethod="uxObjectDataSource_AssetTypeCITemplateMapping_Select" runat="server" OnSelecting="uxObjectDataSource_AssetTypeCITemplateMapping_Selecting" />
-<fw:FenvoliaDialog ID="uxDialog_ConfigurationItemTemplateSelect" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:UpdatePanel ID="uxUpdatePanel_ConfigurationItemTemplateSelect" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect_AssetTypeMappingSelection" runat="server" OnItemSelected="uxConfigurationItemSelect_AssetTypeMappingSelection_ItemSelected" />
-<asp:Button ID="uxButton_CancelConfigurationItemTemplateSelection" runat="server" Text="Cancel Configuration Item Template Selection" />
 </fw:FenvoliaDialog>
+<fw:FenvoliaDialog ID="uxDialog_ConfigurationItemTemplateSelect" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:UpdatePanel ID="uxUpdatePanel_ConfigurationItemTemplateSelect" runat="server"><ContentTemplate>
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect_AssetTypeMappingSelection" runat="server" OnItemSelected="uxConfigurationItemSelect_AssetTypeMappingSelection_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
+</ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="uxButton_CancelConfigurationItemTemplateSelection" runat="server" Text="Cancel Configuration Item Template Selection" OnClientClick="return agentsDialog('uxDialog_ConfigurationItemTemplateSelect', 'close');" />
+</fw:FenvoliaDialog>
+<script type="text/javascript">
+// The asset type mapping and its template picker open and close by their IDs, which end their client IDs, without posting back.
+function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new RegExp('_' + name + '$').test(id)) { FenvoliaDialog[action](id); } } return false; }
+</script>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="General" /><telerik:RadTab Text="Incident/Change" /><telerik:RadTab Text="Asset" /><telerik:RadTab Text="Configuration Item" /><telerik:RadTab Text="Archive" /><telerik:RadTab Text="Directory Integration" /></Tabs></telerik:RadTabStrip>
 <asp:UpdateProgress ID="UpdateProgress2" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uxUpdatePanel_Multipage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -121,7 +135,7 @@
 <asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectAssetTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Asset Template" />
 <asp:Label ID="uxLabel_CIAutoCreateAsset" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateAssetIdentifier" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateAssetTypeMapping" runat="server" Text="CIAuto Create Asset Type Mapping" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateAssetTypeMapping" runat="server" Text="CIAuto Create Asset Type Mapping" OnClientClick="return agentsDialog('uxDialog_AssetTypeMapping', 'open');" />
 <cs:FenvoliaButton ID="uxFenvoliaButton_RunCIAutoCreateFromAssets" runat="server" OnClick="uxLinkButton_RunConfigurationItemAutoCreateFromAssets_Click" Text="Fenvolia Button Run CIAuto Create From Assets" />
 <asp:Panel ID="uxPanel_CIAutoCreateCustomers" runat="server" />
 <asp:Label ID="Label18" runat="server" />
@@ -187,7 +201,7 @@
 <asp:HiddenField ID="uxHiddenField_CISyncRepGroupsTemplateIdentifier" runat="server" />
 <cs:FenvoliaButton ID="uxFenvoliaButton_RunCISyncRepGroups" runat="server" OnClick="uxFenvoliaButton_RunCISyncRepGroups_Click" Text="Fenvolia Button Run CISync Rep Groups" />
 <asp:PlaceHolder ID="uxPlaceHolder_SelectConfigurationItem" runat="server" Visible="false">
-<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" />
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
 <asp:Button ID="uxButton_CancelCISelection" runat="server" OnClick="uxButton_CancelCISelection_Click" Text="Cancel CISelection" />
 </asp:PlaceHolder>
 <uc:ToggleButton ID="uxToggleButton_ArchiveAgent" runat="server" />
