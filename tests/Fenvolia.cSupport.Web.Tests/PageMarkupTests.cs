@@ -723,6 +723,27 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A product's vendors, a vendor's products and the cost centers are edited in their grids'
+		/// rows: each grid holds the template controls its code finds, and the vendor type list, Delete
+		/// Vendor and the pages' history refresh on a vendor's product added or removed reach their handlers.
+		/// </summary>
+		[Fact]
+		public void VendorAndCostCenterGridsHoldTheirEditRowsAndReachTheirHandlers()
+		{
+			GridsHoldTheColumnsKeysAndControlsTheirCodeReads("Common/userControls/ProductVendorViewer.ascx", "cSupport/Web/UI/Common/UserControls/ProductVendorViewer.ascx.cs");
+			GridsHoldTheColumnsKeysAndControlsTheirCodeReads("Common/userControls/VendorProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/VendorProductViewer.ascx.cs");
+			GridsHoldTheColumnsKeysAndControlsTheirCodeReads("Common/userControls/CostCenterViewer.ascx", "cSupport/Web/UI/Common/UserControls/CostCenterViewer.ascx.cs");
+			string vendors = Markup("Common/userControls/ProductVendorViewer.ascx");
+			Assert.Equal("uxDropDownList_TypeEditItemTemplate_SelectedIndexChanged", Attribute(Element(vendors, "uxDropDownList_TypeEditItemTemplate"), "OnSelectedIndexChanged"));
+			Assert.Equal("uxLinkButton_DeleteVendor_Click", Attribute(Element(vendors, "uxLinkButton_DeleteProduct"), "OnClick"));
+			foreach (string page in new[] { "Customer/Default.aspx", "Company/Default.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx" })
+			{
+				string viewer = Element(Markup(page), "uxVendorProductViewer");
+				Assert.Equal("uxVendorProductViewer_Update_History|uxVendorProductViewer_Update_History", Attribute(viewer, "OnLineItemAdded") + "|" + Attribute(viewer, "OnLineItemRemoved"));
+			}
+		}
+
+		/// <summary>
 		/// The dashboard's component pages hold what their code finds: the URL viewer's frame takes
 		/// the page's address, the report viewer's combo holds the report tree in its item and lists
 		/// the heights it selects, and a feed that cannot be read counts no rows, so the RSS dock shows

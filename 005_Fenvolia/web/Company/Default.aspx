@@ -89,7 +89,7 @@
 <asp:TextBox ID="txtMailingCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenMailingAddressMap" runat="server" Text="Open Mailing Address Map" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 <asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:Section ID="nonMembersSection" runat="server" />
 <asp:ListBox ID="lbNoMembership" runat="server" />

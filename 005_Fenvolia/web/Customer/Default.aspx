@@ -122,7 +122,7 @@
 <div id="lblCanViewLocIncidents" runat="server"></div>
 <input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
 <div id="lblCanViewGroupIncidents" runat="server"></div>
-<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 <asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_Groups" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:Section ID="noMembershipSection" runat="server" />

@@ -54,7 +54,7 @@
 <input type="button" value="Set Primary" onclick="setPrimaryMember('lbGroupInDisplay', 'tbGroupPrimary', 'tbGroupPrimaryId')" />
 <cs:Section ID="skillsSection" runat="server" />
 <asp:ListBox ID="lbSkills" runat="server" />
-<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" />
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="SaveData" />
 <div id="idDeleteButton" runat="server"></div>
 <input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="btnApplyPermissions_OnClick" />
