@@ -360,6 +360,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "uxButton_Delete", "btnDelete_Click")]
 		[InlineData("Common/userControls/CustomStatuses.ascx", "uxLinkButton_IncidentDelete", "uxLinkButton_IncidentDeleteStatus_Click")]
 		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CompanyRelationshipLabels.aspx", "uxLinkButton_DeleteLabel", "uxLinkButton_Delete_Click")]
+		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoriesTreeView.ascx", "uxLinkButton_AddEudAccessSingle", "uxLinkButton_AddEUDAccess_Click")]
 		public void ButtonsRunTheirSaveOrDelete(string page, string button, string handler)
 		{
 			string tag = Element(Markup(page), button);
