@@ -359,6 +359,20 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
+		/// <summary>
+		/// Others to notify: a customer's row opens that customer through its name's link, whose command
+		/// hands the handler the customer's identifier; a rep's row is no link.
+		/// </summary>
+		[Fact]
+		public void OthersToNotifyRowsOpenTheirCustomer()
+		{
+			string grid = Element(Markup("Common/userControls/OthersToNotify.ascx"), "uxGridView_OthersToNotify");
+			string link = Regex.Match(grid, "<asp:LinkButton ID=\"uxLinkButton_Select\"[^\n]*? />").Value;
+			Assert.Contains("CommandArgument='<%# Eval(\"Identifier\") %>'", link);
+			Assert.Contains("OnCommand=\"uxLinkButton_Select_Command\"", link);
+			Assert.Contains("Enabled='<%# (int)Eval(\"TypeToNotify\") == Fenvolia.cSupport.Entities.EntityTypes.Customer %>'", link);
+		}
+
 		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>
 		[Fact]
 		public void WizardRadioListsHoldTheTextsTheirCodeCompares()

@@ -18,7 +18,7 @@
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_OthersToNotify" DataSourceID="uxObjectDataSource_OthersToNotify" runat="server" DataKeyNames="OthersToNotifyTypeAndId" RowSelectorDataKeyName="OthersToNotifyTypeAndId" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
-<asp:BoundField DataField="FirstName" HeaderText="First Name" SortExpression="FirstName" />
+<asp:TemplateField HeaderText="First Name" SortExpression="FirstName"><ItemTemplate><asp:LinkButton ID="uxLinkButton_Select" runat="server" Text='<%# Eval("FirstName") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxLinkButton_Select_Command" Enabled='<%# (int)Eval("TypeToNotify") == Fenvolia.cSupport.Entities.EntityTypes.Customer %>' /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="LastName" HeaderText="Last Name" SortExpression="LastName" />
 <asp:BoundField DataField="EmailAddress" HeaderText="E-mail" SortExpression="EmailAddress" />
 <asp:BoundField DataField="CompanyName" HeaderText="Company" SortExpression="CompanyName" />
