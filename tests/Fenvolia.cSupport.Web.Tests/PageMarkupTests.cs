@@ -233,6 +233,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		// The customers and companies chosen for a service contract are posted back in these fields, whose handlers add them.
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCustomers", "OnValueChanged", "uxHiddenField_NewCustomers_OnValueChanged")]
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCompanies", "OnValueChanged", "uxHiddenField_NewCompanies_OnValueChanged")]
+		// The incident's existing problem chosen through Associate Existing Problem comes back in this field, whose handler lists it at once.
+		[InlineData("Incident/Default.aspx", "txtProblemIdFromCategory", "OnValueChanged", "uxHiddenField_txtProblemIdFromCategory_ValueChanged")]
 		// The company structure and service hierarchy dialogs bind each record under its parent with the value their NodeDataBound reads, and update
 		// their panels (as the change page does for its schedule's Ok) conditionally; the customer picker's search in the tab menu's dialog keeps its settings.
 		[InlineData("Common/userControls/CompanyStructureDialog.ascx", "uxRadTreeView_CompanyStructure", "DataFieldParentID", "ParentID")]

@@ -182,7 +182,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
-<asp:HiddenField ID="txtProblemIdFromCategory" runat="server" />
+<asp:HiddenField ID="txtProblemIdFromCategory" runat="server" OnValueChanged="uxHiddenField_txtProblemIdFromCategory_ValueChanged" />
 <input type="hidden" id="txtCreatedFromProblemNumber" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" Text="Refresh Associated" />
 <asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
