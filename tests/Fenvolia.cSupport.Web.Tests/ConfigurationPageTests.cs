@@ -255,6 +255,20 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A purchase template's requested by, recipient and bill to, chosen into their customer's or rep's
+		/// field, show their names at once (the recipient's customer through its own handler, which fills them too).
+		/// </summary>
+		[Fact]
+		public void PurchaseTemplatePeopleShowTheirNamesWhenChosen()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx");
+			foreach (string field in new[] { "CustomerRequestedById", "RepRequestedById", "RepRecipientId", "CustomerBillToId", "RepBillToId" })
+			{
+				Assert.Equal("uxHiddenField_ImportantPerson_ValueChanged", Attribute(Element(markup, "uxHiddenField_" + field), "OnValueChanged"));
+			}
+		}
+
+		/// <summary>
 		/// The lists that the code selects by position or parses on every save hold their choices: the
 		/// approval cycle's ad hoc ("1", "0") and order (the order types' values) choices, the change
 		/// settings' work-history notes in the order of their values, each interval list's minutes.

@@ -51,15 +51,15 @@
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />
-<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_CustomerRequestedById" runat="server" Value="0" OnValueChanged="uxHiddenField_ImportantPerson_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CustomerRequestedByCompanyId" runat="server" Value="0" />
-<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepRequestedById" runat="server" Value="0" OnValueChanged="uxHiddenField_ImportantPerson_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CustomerRecipientId" runat="server" Value="0" OnValueChanged="uxHiddenField_CustomerRecipientId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CustomerRecipientCompanyId" runat="server" Value="0" />
-<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" Value="0" />
-<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepRecipientId" runat="server" Value="0" OnValueChanged="uxHiddenField_ImportantPerson_ValueChanged" />
+<asp:HiddenField ID="uxHiddenField_CustomerBillToId" runat="server" Value="0" OnValueChanged="uxHiddenField_ImportantPerson_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_CustomerBillToCompanyId" runat="server" Value="0" />
-<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" Value="0" />
+<asp:HiddenField ID="uxHiddenField_RepBillToId" runat="server" Value="0" OnValueChanged="uxHiddenField_ImportantPerson_ValueChanged" />
 <asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" />
 <asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" />
 <asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" />
