@@ -273,6 +273,20 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A purchase template's requested by, recipient and bill to, chosen into their customer's or rep's
+		/// field, show their names at once (the recipient's customer through its own handler, which fills them too).
+		/// </summary>
+		[Fact]
+		public void PurchaseTemplatePeopleShowTheirNamesWhenChosen()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx");
+			foreach (string field in new[] { "CustomerRequestedById", "RepRequestedById", "RepRecipientId", "CustomerBillToId", "RepBillToId" })
+			{
+				Assert.Equal("uxHiddenField_ImportantPerson_ValueChanged", Attribute(Element(markup, "uxHiddenField_" + field), "OnValueChanged"));
+			}
+		}
+
+		/// <summary>
 		/// The lists that the code selects by position or parses on every save hold their choices: the
 		/// approval cycle's ad hoc ("1", "0") and order (the order types' values) choices, the change
 		/// settings' work-history notes in the order of their values, each interval list's minutes.
@@ -403,6 +417,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/TabbedPages/Configuration/Notifications/CorrespondenceTemplates.aspx", "uxButton_Delete", "btnDelete_Click")]
 		[InlineData("Common/userControls/CustomStatuses.ascx", "uxLinkButton_IncidentDelete", "uxLinkButton_IncidentDeleteStatus_Click")]
 		[InlineData("Desktop/TabbedPages/Configuration/CustomerManagement/CompanyRelationshipLabels.aspx", "uxLinkButton_DeleteLabel", "uxLinkButton_Delete_Click")]
+		[InlineData("Desktop/UserControls/Configuration/IncidentManagement/CategoriesTreeView.ascx", "uxLinkButton_AddEudAccessSingle", "uxLinkButton_AddEUDAccess_Click")]
 		public void ButtonsRunTheirSaveOrDelete(string page, string button, string handler)
 		{
 			string tag = Element(Markup(page), button);

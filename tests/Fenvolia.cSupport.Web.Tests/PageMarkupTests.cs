@@ -234,6 +234,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		// The customers and companies chosen for a service contract are posted back in these fields, whose handlers add them.
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCustomers", "OnValueChanged", "uxHiddenField_NewCustomers_OnValueChanged")]
 		[InlineData("ServiceContract/Default.aspx", "uxHiddenField_NewCompanies", "OnValueChanged", "uxHiddenField_NewCompanies_OnValueChanged")]
+		// The incident's existing problem chosen through Associate Existing Problem comes back in this field, whose handler lists it at once.
+		[InlineData("Incident/Default.aspx", "txtProblemIdFromCategory", "OnValueChanged", "uxHiddenField_txtProblemIdFromCategory_ValueChanged")]
 		// The company structure and service hierarchy dialogs bind each record under its parent with the value their NodeDataBound reads, and update
 		// their panels (as the change page does for its schedule's Ok) conditionally; the customer picker's search in the tab menu's dialog keeps its settings.
 		[InlineData("Common/userControls/CompanyStructureDialog.ascx", "uxRadTreeView_CompanyStructure", "DataFieldParentID", "ParentID")]
@@ -365,6 +367,20 @@ namespace Fenvolia.cSupport.Web.Tests
 					Assert.True(Enum.IsDefined(typeof(Fenvolia.cSupport.Web.UI.Common.UserControls.OthersToNotify.TypeOfOTNValues), Attribute(use.Value, "TypeOfOTN") ?? ""), file);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Others to notify: a customer's row opens that customer through its name's link, whose command
+		/// hands the handler the customer's identifier; a rep's row is no link.
+		/// </summary>
+		[Fact]
+		public void OthersToNotifyRowsOpenTheirCustomer()
+		{
+			string grid = Element(Markup("Common/userControls/OthersToNotify.ascx"), "uxGridView_OthersToNotify");
+			string link = Regex.Match(grid, "<asp:LinkButton ID=\"uxLinkButton_Select\"[^\n]*? />").Value;
+			Assert.Contains("CommandArgument='<%# Eval(\"Identifier\") %>'", link);
+			Assert.Contains("OnCommand=\"uxLinkButton_Select_Command\"", link);
+			Assert.Contains("Enabled='<%# (int)Eval(\"TypeToNotify\") == Fenvolia.cSupport.Entities.EntityTypes.Customer %>'", link);
 		}
 
 		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>
@@ -777,6 +793,27 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				string name = parameter.Name;
 				Assert.True(keys.Split(',').Contains(name) || Regex.IsMatch(markup, "<asp:CheckBox [^>]*Checked='<%# Bind\\(\"" + name + "\"\\) %>'") || source.Contains("e.NewValues[\"" + name + "\"] = "), name);
+			}
+		}
+
+		/// <summary>
+		/// A product's vendors, a vendor's products and the cost centers are edited in their grids'
+		/// rows: each grid holds the template controls its code finds, and the vendor type list, Delete
+		/// Vendor and the pages' history refresh on a vendor's product added or removed reach their handlers.
+		/// </summary>
+		[Fact]
+		public void VendorAndCostCenterGridsHoldTheirEditRowsAndReachTheirHandlers()
+		{
+			GridsHoldTheColumnsKeysAndControlsTheirCodeReads("Common/userControls/ProductVendorViewer.ascx", "cSupport/Web/UI/Common/UserControls/ProductVendorViewer.ascx.cs");
+			GridsHoldTheColumnsKeysAndControlsTheirCodeReads("Common/userControls/VendorProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/VendorProductViewer.ascx.cs");
+			GridsHoldTheColumnsKeysAndControlsTheirCodeReads("Common/userControls/CostCenterViewer.ascx", "cSupport/Web/UI/Common/UserControls/CostCenterViewer.ascx.cs");
+			string vendors = Markup("Common/userControls/ProductVendorViewer.ascx");
+			Assert.Equal("uxDropDownList_TypeEditItemTemplate_SelectedIndexChanged", Attribute(Element(vendors, "uxDropDownList_TypeEditItemTemplate"), "OnSelectedIndexChanged"));
+			Assert.Equal("uxLinkButton_DeleteVendor_Click", Attribute(Element(vendors, "uxLinkButton_DeleteProduct"), "OnClick"));
+			foreach (string page in new[] { "Customer/Default.aspx", "Company/Default.aspx", "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx" })
+			{
+				string viewer = Element(Markup(page), "uxVendorProductViewer");
+				Assert.Equal("uxVendorProductViewer_Update_History|uxVendorProductViewer_Update_History", Attribute(viewer, "OnLineItemAdded") + "|" + Attribute(viewer, "OnLineItemRemoved"));
 			}
 		}
 
