@@ -654,6 +654,36 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("false", Attribute(Element(markup, "uxtr_OpenAssetIncidentFound1"), "visible"));
 		}
 
+		/// <summary>
+		/// The asset picker's view choice (inventory, the customer's or the company's assets, as Page_Load reads the
+		/// values 3, 0 and 2) shows each by name and posts back on a change, which its SelectedIndexChanged searches on.
+		/// </summary>
+		[Fact]
+		public void AssetPickerViewChoiceIsNamedAndSearchesOnChange()
+		{
+			string list = Element(Markup("Common/dialogs/SelectAsset.aspx"), "uxRadioButtonList_CustomerSearch");
+			Assert.Equal("true", Attribute(list, "AutoPostBack"));
+			Assert.Contains("<asp:ListItem Value=\"3\" Text=\"Inventory\" /><asp:ListItem Value=\"0\" Text=\"Customer\" /><asp:ListItem Value=\"2\" Text=\"Company\" />", list);
+		}
+
+		/// <summary>
+		/// A work item's scan list (AssetScanViewer's dgScans, bound by LoadScans, also after the picker hands assets
+		/// back) names the views file and a view whose columns are those that LoadScans fills.
+		/// </summary>
+		[Fact]
+		public void ScanViewerGridNamesAViewOfTheColumnsItsCodeFills()
+		{
+			string grid = Element(Markup("Common/userControls/AssetScanViewer.ascx"), "dgScans");
+			Assert.Equal("~/Common/data/FenvoliaDataGridViews.xml", Attribute(grid, "SourceXML"));
+			string view = Regex.Match(Markup("Common/data/FenvoliaDataGridViews.xml"), "<view key=\"" + Attribute(grid, "ViewKey") + "\"[\\s\\S]*?</view>").Value;
+			string code = Code("cSupport/Web/Common/userControls/AssetScanViewer.ascx.cs");
+			Assert.Contains("<value>DT_SCAN</value>", view);
+			foreach (Match column in Regex.Matches(view, "<value>(\\w+)</value>"))
+			{
+				Assert.Contains("new DataColumn(\"" + column.Groups[1].Value + "\"", code);
+			}
+		}
+
 		/// <summary>The e-mail rule's condition list closes each tag it opens, so the dialog renders around it.</summary>
 		[Fact]
 		public void RuleConditionSelectorClosesWhatItOpens()
@@ -735,6 +765,26 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		// Work items' own jobs that run in the page's code.
+
+		/// <summary>
+		/// The asset viewer's Refresh sets the assets that the picker wrote into the id field (posted back as "4,7"):
+		/// the field then holds those ids once, not appended to what it held.
+		/// </summary>
+		[Fact]
+		public void AssetViewerHoldsTheIdsOfItsAssetsOnce()
+		{
+			Type type = typeof(Fenvolia.cSupport.Web.Common.userControls.AssetViewer);
+			object viewer = Activator.CreateInstance(type);
+			var ids = new System.Web.UI.WebControls.HiddenField { Value = "4,7" };
+			type.GetField("uxHiddenField_AssetIds", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, ids);
+			type.GetField("uxHiddenField_NewAssetIds", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, new System.Web.UI.WebControls.HiddenField());
+			type.GetField("uxHiddenField_WorkItemItemCounts", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, new System.Web.UI.WebControls.HiddenField());
+			var assets = new Fenvolia.cSupport.Entities.Collections.AssetCollection();
+			assets.Add(new Fenvolia.cSupport.Entities.Asset(4));
+			assets.Add(new Fenvolia.cSupport.Entities.Asset(7));
+			type.GetProperty("CurrentAssets").SetValue(viewer, assets);
+			Assert.Equal("4,7", ids.Value);
+		}
 
 		/// <summary>
 		/// A new incident saved with the schedule that the schedule dialog handed back: once inserted (it then has

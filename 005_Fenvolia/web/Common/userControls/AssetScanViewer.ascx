@@ -3,7 +3,7 @@
 <asp:HyperLink ID="uxHyperLink_NewScan" runat="server" Text="New Scan" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayType" runat="server" OnSelectedIndexChanged="uxRadioButtonList_DisplayType_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
 <iframe id="idViewFrame" runat="server" frameborder="0"></iframe>
-<cs:cSupportDataGrid ID="dgScans" runat="server" />
+<cs:cSupportDataGrid ID="dgScans" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="DYNAMIC_ASSET_SCANS" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ContainerType" runat="server" />
 <asp:HiddenField ID="uxHiddenField_WorkItemNumber" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AssetGuids" runat="server" />

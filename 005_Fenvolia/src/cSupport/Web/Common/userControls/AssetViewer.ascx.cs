@@ -127,6 +127,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				// The id list, the hidden fields and ViewState are rebuilt from the new
 				// collection, so all of them always describe the same set of assets.
 				this._currentAssetsList = new List<int>();
+				this.uxHiddenField_AssetIds.Value = string.Empty;
 				this.uxHiddenField_NewAssetIds.Value = string.Empty;
 				this.uxHiddenField_WorkItemItemCounts.Value = string.Empty;
 				foreach (Asset a in this._currentAssets)
