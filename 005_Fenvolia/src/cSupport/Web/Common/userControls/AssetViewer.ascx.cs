@@ -976,8 +976,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 
 		protected void uxLinkButton_Remove_Click(object sender, EventArgs e)
 		{
-			// The CurrentAssets setter appends to this field and does not reset it, so it is
-			// cleared here before the assignment below rebuilds it.
+			// The field is cleared here before the assignment below rebuilds it.
 			this.uxHiddenField_AssetIds.Value = "";
 			var newAssets = new AssetCollection();
 			// In the multi view the selected rows are removed from a copy of the current assets.
