@@ -10,7 +10,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:Label ID="uxLabel_Header" runat="server" />
-<uc:CustomerAndRepSelect ID="uxAddresseeSelect" runat="server" SearchSettingsCookieName="AddresseeSearchSettings" />
+<uc:CustomerAndRepSelect ID="uxAddresseeSelect" runat="server" MultipleSelect="false" SearchSettingsCookieName="AddresseeSearchSettings" />
 </form>
 </body>
 </html>

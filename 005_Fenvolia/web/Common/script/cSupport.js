@@ -490,6 +490,18 @@
 	window.pickCustomer = function (fieldId) {
 		return pick(root + 'Common/dialogs/SelectCustomer.aspx', 750, 550, function (type, id) { postBack(setField(fieldId, id)); });
 	};
+	// A purchase template's Recipient, Requested By and Bill To (role) open the customer-or-rep picker for a
+	// purchase, which gives a customer (1) with the picker's element holding his company, or a rep (8): it goes
+	// into the role's customer, company and rep fields (the others cleared), posted back for their ValueChanged.
+	window.pickImportantPerson = function (role) {
+		var picker = pick(root + 'Common/dialogs/SelectCustomerOrRep.aspx?source=purchase', 750, 550, function (type, id, companyField) {
+			var company = type == 1 && picker ? picker.document.getElementById(companyField) : null;
+			setField('uxHiddenField_Rep' + role + 'Id', type == 8 ? id : 0);
+			setField('uxHiddenField_Customer' + role + 'CompanyId', company && company.value ? company.value : 0);
+			postBack(setField('uxHiddenField_Customer' + role + 'Id', type == 1 ? id : 0));
+		});
+		return false;
+	};
 	// The service contract's Add Customer, Add Company, Add Asset and Add ... Contact open the picker for
 	// several, given those the contract has (its Current field); the ones chosen (the answer at index,
 	// the reps being the customer-or-rep picker's second) go into its New field, posted back for its

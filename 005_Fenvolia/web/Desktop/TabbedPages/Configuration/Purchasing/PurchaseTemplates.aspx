@@ -34,11 +34,11 @@
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
-<asp:LinkButton ID="uxLinkButton_Recipient" runat="server" Text="Recipient" />
+<asp:LinkButton ID="uxLinkButton_Recipient" runat="server" OnClientClick="return pickImportantPerson('Recipient');" Text="Recipient" />
 <asp:Label ID="uxLabel_Recipient" runat="server" />
-<asp:LinkButton ID="uxLinkButton_RequestedBy" runat="server" Text="Requested By" />
+<asp:LinkButton ID="uxLinkButton_RequestedBy" runat="server" OnClientClick="return pickImportantPerson('RequestedBy');" Text="Requested By" />
 <asp:Label ID="uxLabel_ReqeustedBy" runat="server" />
-<asp:LinkButton ID="uxLinkButton_BillTo" runat="server" Text="Bill To" />
+<asp:LinkButton ID="uxLinkButton_BillTo" runat="server" OnClientClick="return pickImportantPerson('BillTo');" Text="Bill To" />
 <asp:Label ID="uxLabel_BillTo" runat="server" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
 <uc:TemplateProductViewer ID="uxTemplateProductViewer" runat="server" />
