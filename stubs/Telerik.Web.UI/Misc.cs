@@ -327,7 +327,7 @@ namespace Telerik.Web.UI
 
 	public delegate void SchedulerNavigationCompleteEventHandler(object sender, SchedulerNavigationCompleteEventArgs e);
 
-	/// <summary>A day, week or month of appointments read from the data source, with links to move between periods and views.</summary>
+	/// <summary>A day, week or month of appointments read from the data source (kept across postbacks), with links to move between periods and views.</summary>
 	public class RadScheduler : DataBoundControl, IPostBackEventHandler
 	{
 		private readonly AppointmentCollection appointments = new AppointmentCollection();
@@ -374,6 +374,15 @@ namespace Telerik.Web.UI
 					DataItem = record
 				});
 			}
+			ViewState["Appointments"] = appointments.Select(a => new object[] { a.ID, a.Subject, a.Start, a.End }).ToArray();
+		}
+
+		/// <summary>The appointments bound on an earlier request are kept across postbacks (without their data items).</summary>
+		protected override void LoadViewState(object savedState)
+		{
+			base.LoadViewState(savedState);
+			if (!bound && ViewState["Appointments"] is object[][] kept)
+				appointments.AddRange(kept.Select(a => new Appointment { ID = a[0], Subject = (string)a[1], Start = (DateTime)a[2], End = (DateTime)a[3] }));
 		}
 
 		protected override void OnPreRender(EventArgs e)

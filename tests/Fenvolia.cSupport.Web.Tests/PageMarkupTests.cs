@@ -592,6 +592,35 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The CI picker shows each item's type in a field that its grid keeps in view state: a single-choice picker removes
+		/// a column on first load, after which the grid's columns come back from view state, which keeps no template.
+		/// </summary>
+		[Fact]
+		public void ConfigurationItemPickerShowsTheTypeAfterItsColumnsComeBackFromViewState()
+		{
+			string grid = Element(Markup("Common/userControls/ConfigurationItemSelect.ascx"), "uxGridView_ConfigurationItems");
+			Assert.DoesNotContain("<asp:TemplateField", grid);
+			Assert.Contains("<asp:BoundField DataField=\"Type\" HeaderText=\"Type\" />", grid);
+		}
+
+		/// <summary>
+		/// The change schedule's search field posts its choice, which shows the date search or the rep search: the dates
+		/// panel holds the date search, the rep panel (hidden at first, as a search reads it to search by rep) the reps to
+		/// choose, several, and its OK, which searches by them.
+		/// </summary>
+		[Fact]
+		public void ChangeScheduleSearchFieldShowsTheDateOrTheRepSearch()
+		{
+			string markup = Markup("Change/dialogs/ViewSchedule.aspx"), dates = Element(markup, "uxPanel_SearchDates"), reps = Element(markup, "uxPanel_SearchReps");
+			Assert.Equal("true", Attribute(Element(markup, "uxDropDownList_SearchField"), "AutoPostBack"));
+			Assert.All(new[] { "uxDropDownList_DateSearchType", "uxDatePicker_StartDate", "uxDatePicker_EndDate", "uxButton_Search", "uxButton_ShowAll" }, id => Assert.Contains("ID=\"" + id + "\"", dates));
+			Assert.Equal("false", Attribute(reps, "Visible"));
+			Assert.Contains("<uc:RepSelect ID=\"uxRepSelect\" runat=\"server\" MultipleSelect=\"true\" SearchSettingsCookieName=", reps);
+			Assert.Equal("uxButton_Search_Click", Attribute(Element(reps, "uxButton_SearchRepsOK"), "OnClick"));
+			Assert.Contains("ID=\"uxButton_SearchRepsCancel\"", reps);
+		}
+
+		/// <summary>
 		/// The report explorer's menu adds New Report and Documentation under the root item it finds
 		/// at Items[0]; the explorer's message shows only while reporting is off.
 		/// </summary>

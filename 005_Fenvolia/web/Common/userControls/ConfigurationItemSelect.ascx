@@ -12,7 +12,7 @@
 <Columns>
 <asp:BoundField DataField="Name" HeaderText="Name" SortExpression="Name" />
 <asp:ButtonField DataTextField="Name" HeaderText="Name" SortExpression="Name" CommandName="Select" Visible="false" />
-<asp:TemplateField HeaderText="Type"><ItemTemplate><%# Eval("Type.Name") %></ItemTemplate></asp:TemplateField>
+<asp:BoundField DataField="Type" HeaderText="Type" />
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ConfigurationItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.ConfigurationItemSelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ConfigurationItems_Selecting">
