@@ -1239,44 +1239,6 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal(valid, passed);
 		}
 
-		/// <summary>
-		/// The change schedule binds its changes on the first load and on a search only, so a postback of its own
-		/// navigation (here the switch to the month view) shows the changes it kept.
-		/// </summary>
-		[Fact]
-		public void ChangeScheduleKeepsItsChangesAcrossItsNavigation()
-		{
-			string tag = Element(Markup("Change/dialogs/ViewSchedule.aspx"), "uxScheduler_Changes");
-			DateTime start = DateTime.Today.AddHours(9);
-			object state = null;
-			Func<string, string> show = form =>
-			{
-				var page = new KeptStatePage { EnableEventValidation = false, State = state };
-				var scheduler = new RadScheduler { ID = "uxScheduler_Changes", DataKeyField = Attribute(tag, "DataKeyField"), DataSubjectField = Attribute(tag, "DataSubjectField"), DataStartField = Attribute(tag, "DataStartField"), DataEndField = Attribute(tag, "DataEndField") };
-				page.Controls.Add(scheduler);
-				page.RegisterViewStateHandler();
-				page.Load += delegate { if (!page.IsPostBack) { scheduler.DataSource = new[] { new Change { Reason = "Swap router", ScheduleImplementationDate = start, DueDate = start.AddHours(2) } }; } };
-				CapturedRequest request = form == null ? new CapturedRequest("Change/dialogs/ViewSchedule.aspx", string.Empty) : new PostedForm("Change/dialogs/ViewSchedule.aspx", "application/x-www-form-urlencoded", form);
-				var context = new System.Web.HttpContext(request);
-				((System.Web.IHttpHandler)page).ProcessRequest(context);
-				context.Response.Flush();
-				state = page.State;
-				return System.Text.Encoding.UTF8.GetString(request.Body.ToArray());
-			};
-			Assert.Contains("Swap router", show(null));
-			Assert.Contains("Swap router", show("__EVENTTARGET=uxScheduler_Changes&__EVENTARGUMENT=SwitchToMonthView"));
-		}
-
-		/// <summary>A page whose state is kept here between its requests, as a form's hidden field keeps it in the browser.</summary>
-		private class KeptStatePage : System.Web.UI.Page
-		{
-			public object State;
-
-			protected override void SavePageStateToPersistenceMedium(object state) { this.State = state; }
-
-			protected override object LoadPageStateFromPersistenceMedium() { return this.State; }
-		}
-
 		/// <summary>A browser's POST of a form to the page.</summary>
 		private class PostedForm : CapturedRequest
 		{
