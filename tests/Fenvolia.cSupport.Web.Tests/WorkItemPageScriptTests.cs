@@ -353,27 +353,32 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// A purchase template's Recipient, Requested By and Bill To (their links as the markup gives them):
-		/// the customer-or-rep picker for one, a purchase's, whose rows give a customer with the element of
-		/// his company, or a rep; the choice goes into the role's customer, company and rep fields (the others
-		/// cleared), posted back for their ValueChanged.
+		/// A purchase template's and a purchase's Recipient, Requested By and Bill To (the template's links and
+		/// the purchase's person links as the markup gives them): the customer-or-rep picker for one, a
+		/// purchase's, whose rows give a customer with the element of his company, or a rep; the choice goes
+		/// into the role's customer, company and rep fields (the others cleared), posted back (the template's
+		/// ValueChanged, the purchase page's postback reading them).
 		/// </summary>
 		[Fact]
-		public void PurchaseTemplatePeopleArePickedIntoTheirFieldsAndPostBack()
+		public void PurchaseAndTemplatePeopleArePickedIntoTheirFieldsAndPostBack()
 		{
 			string web = System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web");
 			Assert.Contains("MultipleSelect=\"false\"", System.IO.File.ReadAllText(System.IO.Path.Combine(web, "Common", "dialogs", "SelectCustomerOrRep.aspx")));
 			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(web, "Desktop", "TabbedPages", "Configuration", "Purchasing", "PurchaseTemplates.aspx"));
+			string purchase = System.IO.File.ReadAllText(System.IO.Path.Combine(web, "Purchase", "Default.aspx"));
 			ClientScript page = Page("add('row_CompanyId', { value: '4' }); window.open = function (url) { opened.push(url); return { document: document }; }; function field(id) { return document.getElementById('P_uxHiddenField_' + id).value; }");
 			foreach (string role in new[] { "Recipient", "RequestedBy", "BillTo" })
 			{
 				page.Run("add('P_uxHiddenField_Customer" + role + "Id'); add('P_uxHiddenField_Customer" + role + "CompanyId'); add('P_uxHiddenField_Rep" + role + "Id');");
-				string click = System.Text.RegularExpressions.Regex.Match(markup, "ID=\"uxLinkButton_" + role + "\"[^>]*OnClientClick=\"([^\"]+)\"").Groups[1].Value;
 				string chosen = "[field('Customer" + role + "Id'), field('Customer" + role + "CompanyId'), field('Rep" + role + "Id'), postbacks.pop(), opened.pop()].join('|')";
-				Assert.Equal("false", page.Run("(function () { " + click + " })()").ToString());
-				Assert.Equal("12|4|0|P_uxHiddenField_Customer" + role + "Id|/Common/dialogs/SelectCustomerOrRep.aspx?source=purchase", page.Run("cSupportReturn(1, 12, 'row_CompanyId'); " + chosen).AsString());
-				page.Run("(function () { " + click + " })(); cSupportReturn(8, 3)");
-				Assert.Equal("0|0|3|P_uxHiddenField_Customer" + role + "Id|/Common/dialogs/SelectCustomerOrRep.aspx?source=purchase", page.Run(chosen).AsString());
+				foreach (string click in new[] { System.Text.RegularExpressions.Regex.Match(markup, "ID=\"uxLinkButton_" + role + "\"[^>]*OnClientClick=\"([^\"]+)\"").Groups[1].Value,
+					System.Text.RegularExpressions.Regex.Match(purchase, "ID=\"ux" + role + "Info\"[^>]*PersonClientClick=\"([^\"]+)\"").Groups[1].Value })
+				{
+					Assert.Equal("false", page.Run("(function () { " + click + " })()").ToString());
+					Assert.Equal("12|4|0|P_uxHiddenField_Customer" + role + "Id|/Common/dialogs/SelectCustomerOrRep.aspx?source=purchase", page.Run("cSupportReturn(1, 12, 'row_CompanyId'); " + chosen).AsString());
+					page.Run("(function () { " + click + " })(); cSupportReturn(8, 3)");
+					Assert.Equal("0|0|3|P_uxHiddenField_Customer" + role + "Id|/Common/dialogs/SelectCustomerOrRep.aspx?source=purchase", page.Run(chosen).AsString());
+				}
 			}
 		}
 

@@ -28,9 +28,9 @@
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchaseStatus" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
-<uc:CustomerOrCompanyOrRepInfo ID="uxRecipientInfo" runat="server" />
-<uc:CustomerOrCompanyOrRepInfo ID="uxRequestedByInfo" runat="server" />
-<uc:CustomerOrCompanyOrRepInfo ID="uxBillToInfo" runat="server" />
+<uc:CustomerOrCompanyOrRepInfo ID="uxRecipientInfo" runat="server" PersonTitle="Recipient" PersonClientClick="return pickImportantPerson('Recipient');" />
+<uc:CustomerOrCompanyOrRepInfo ID="uxRequestedByInfo" runat="server" PersonTitle="Requested By" PersonClientClick="return pickImportantPerson('RequestedBy');" />
+<uc:CustomerOrCompanyOrRepInfo ID="uxBillToInfo" runat="server" PersonTitle="Bill To" PersonClientClick="return pickImportantPerson('BillTo');" />
 <uc:SavePurchase ID="uxSaveDialog" runat="server" OnSaveDialogCompleted="dialogSavePurchase_SaveDialogCompleted" />
 <uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <telerik:RadStyleSheetManager ID="uxRadStyleSheetManager" runat="server" />

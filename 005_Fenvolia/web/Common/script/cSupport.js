@@ -490,9 +490,10 @@
 	window.pickCustomer = function (fieldId) {
 		return pick(root + 'Common/dialogs/SelectCustomer.aspx', 750, 550, function (type, id) { postBack(setField(fieldId, id)); });
 	};
-	// A purchase template's Recipient, Requested By and Bill To (role) open the customer-or-rep picker for a
-	// purchase, which gives a customer (1) with the picker's element holding his company, or a rep (8): it goes
-	// into the role's customer, company and rep fields (the others cleared), posted back for their ValueChanged.
+	// A purchase's and a purchase template's Recipient, Requested By and Bill To (role) open the customer-or-rep
+	// picker for a purchase, which gives a customer (1) with the picker's element holding his company, or a rep
+	// (8): it goes into the role's customer, company and rep fields (the others cleared), posted back (for the
+	// template's ValueChanged; the purchase page reads them on every postback and shows the person).
 	window.pickImportantPerson = function (role) {
 		var picker = pick(root + 'Common/dialogs/SelectCustomerOrRep.aspx?source=purchase', 750, 550, function (type, id, companyField) {
 			var company = type == 1 && picker ? picker.document.getElementById(companyField) : null;
