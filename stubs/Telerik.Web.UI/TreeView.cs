@@ -193,6 +193,8 @@ namespace Telerik.Web.UI
 		public string DataFieldParentID { get { return Prop("DataFieldParentID", ""); } set { ViewState["DataFieldParentID"] = value; } }
 		public string OnClientNodeClicking { get { return Prop("OnClientNodeClicking", ""); } set { ViewState["OnClientNodeClicking"] = value; } }
 		public string OnClientNodeClicked { get { return Prop("OnClientNodeClicked", ""); } set { ViewState["OnClientNodeClicked"] = value; } }
+		/// <summary>Client handler of a node's checkbox once ticked or unticked (args: the node, as OnClientNodeClicking's).</summary>
+		public string OnClientNodeChecked { get { return Prop("OnClientNodeChecked", ""); } set { ViewState["OnClientNodeChecked"] = value; } }
 		/// <summary>Client handler of a drop before it posts (args: source and destination nodes, drop position, cancel); the nodes it moves between trackChanges and commitChanges are moved here before the page loads, as Telerik's client state moves them.</summary>
 		public string OnClientNodeDropping { get { return Prop("OnClientNodeDropping", ""); } set { ViewState["OnClientNodeDropping"] = value; } }
 		private readonly Dictionary<string, RadTreeNode> moved = new Dictionary<string, RadTreeNode>();
@@ -295,9 +297,9 @@ namespace Telerik.Web.UI
 			Page.RegisterRequiresPostBack(this);
 			Page.ClientScript.GetPostBackEventReference(this, "");
 			foreach (RadTreeViewContextMenu menu in contextMenus) if (menu.Parent == null) Controls.Add(menu);
-			// The arguments of OnClientNodeClicking: the clicked node (text, value, category, expanded)
+			// The arguments of OnClientNodeClicking and OnClientNodeChecked: the clicked or ticked node (text, value, category, expanded)
 			// and its tree, as the handlers use them; a cancelled click does not post back.
-			if (!string.IsNullOrEmpty(OnClientNodeClicking))
+			if (!string.IsNullOrEmpty(OnClientNodeClicking) || !string.IsNullOrEmpty(OnClientNodeChecked))
 				Page.ClientScript.RegisterClientScriptBlock(typeof(RadTreeView), "nodeArgs",
 					"function radTreeNodeArgs(span){var li=span.parentNode,t=li;while(t&&t.tagName!='DIV')t=t.parentNode;" +
 					"var view={get_element:function(){return t},get_id:function(){return t.id}};" +
@@ -446,14 +448,17 @@ namespace Telerik.Web.UI
 					w.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID + "$check");
 					w.AddAttribute(HtmlTextWriterAttribute.Value, path);
 					if (n.Checked) w.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
+					if (!string.IsNullOrEmpty(OnClientNodeChecked))
+						w.AddAttribute(HtmlTextWriterAttribute.Onclick, "var a=radTreeNodeArgs(this.nextElementSibling);" + OnClientNodeChecked + "(a.get_node().get_treeView(),a);");
 					w.RenderBeginTag(HtmlTextWriterTag.Input);
 					w.RenderEndTag();
 				}
 				if (AllowNodeEditing && n.AllowEdit)
 					w.AddAttribute("ondblclick", "var t=prompt('','" + ClientScript.Js(n.Text) + "');if(t!==null)" + ClientScript.PostBack(this, "'Edit:" + js + ":'+t") + ";");
 				if (!string.IsNullOrEmpty(OnClientNodeClicking))
-				{
 					w.AddAttribute(HtmlTextWriterAttribute.Onclick, "var a=radTreeNodeArgs(this);" + OnClientNodeClicking + "(a.get_node().get_treeView(),a);if(a.get_cancel())return false;");
+				if (!string.IsNullOrEmpty(OnClientNodeClicking) || !string.IsNullOrEmpty(OnClientNodeChecked))
+				{
 					w.AddAttribute("data-value", n.Value);
 					if (n.Category.Length > 0) w.AddAttribute("data-category", n.Category);
 				}

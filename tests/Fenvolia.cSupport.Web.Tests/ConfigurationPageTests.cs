@@ -734,13 +734,15 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// The category list picker chooses several categories: its CategorySelect is multi-selecting, and each
-		/// click adds the category to the list that Submit reads (a second click takes it off) without posting.
+		/// click (or tick of its box) adds the category to the list that Submit reads (a second click takes it
+		/// off) without posting; the picker sits in the dialog's update panel, so opening a node keeps it open.
 		/// </summary>
 		[Fact]
 		public void MultiCategoryPickerKeepsEachCategoryClicked()
 		{
-			string picker = Element(Markup("Desktop/UserControls/Configuration/CustomerManagement/uxMultiCategorySelector.ascx"), "uxcs_Categories");
+			string picker = Element(Element(Markup("Desktop/UserControls/Configuration/CustomerManagement/uxMultiCategorySelector.ascx"), "uxUpdatePanelFenvoliaDialogS"), "uxcs_Categories");
 			Assert.Equal("true", Attribute(picker, "AllowMultiSelection"));
+			Assert.Equal("CategorySelect.NodeClicking", Attribute(Element(Markup("Common/userControls/CategorySelect.ascx"), "uxTreeView_Categories"), "OnClientNodeChecked"));
 			var page = new ClientScript("var fields = { c_CategorySelect_HiddenFieldAllowMultipleSelection: { value: 'true' } }, cancelled = [];" +
 				"var document = { getElementById: function (id) { return fields[id] || (fields[id] = { value: '' }); } };" +
 				"function click(id) { CategorySelect.NodeClicking({ get_id: function () { return 'c_uxTreeView_Categories'; } }, { set_cancel: function (c) { cancelled.push(c); }, get_node: function () {" +

@@ -5,7 +5,7 @@
 <asp:LinkButton ID="uxLinkButton_Category" runat="server" Text="Category" />
 <asp:Label ID="uxLabel_CategoryDisabled" runat="server" />
 <div id="treeDiv" runat="server"></div>
-<telerik:RadTreeView ID="uxTreeView_Categories" runat="server" OnNodeClick="uxTreeView_Categories_NodeClick" DataTextField="Text" DataValueField="Value" DataFieldID="ID" DataFieldParentID="ParentID" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnClientNodeClicking="CategorySelect.NodeClicking"><DataBindings><telerik:RadTreeNodeBinding ExpandModeField="ExpandMode" /></DataBindings></telerik:RadTreeView>
+<telerik:RadTreeView ID="uxTreeView_Categories" runat="server" OnNodeClick="uxTreeView_Categories_NodeClick" DataTextField="Text" DataValueField="Value" DataFieldID="ID" DataFieldParentID="ParentID" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnClientNodeClicking="CategorySelect.NodeClicking" OnClientNodeChecked="CategorySelect.NodeClicking"><DataBindings><telerik:RadTreeNodeBinding ExpandModeField="ExpandMode" /></DataBindings></telerik:RadTreeView>
 <div id="uxDiv_Label" runat="server"></div>
 <asp:Label ID="uxLabel_Category" runat="server" />
 <asp:Image ID="uxImage_DateMoreInfo" runat="server" />

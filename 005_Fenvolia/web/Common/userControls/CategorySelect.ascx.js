@@ -8,7 +8,8 @@ var CategorySelect = {
 	// A click on a category: its identifier and name go into the picker's fields (those beside the
 	// clicked tree) before the click posts back, where NodeClick reads the chosen CategoryID; a picker
 	// of several categories adds the category to its list of identifiers, or takes it off again, ticks
-	// or unticks its box and stays open (no postback) for the next choice.
+	// or unticks its box and stays open (no postback) for the next choice. A tick on the box (the
+	// tree's OnClientNodeChecked) chooses the category as a click does.
 	NodeClicking: function (tree, args) {
 		var node = args.get_node(), id = node.get_value(), prefix = tree.get_id().replace(/uxTreeView_Categories$/, '');
 		function field(name) { return document.getElementById(prefix + name); }

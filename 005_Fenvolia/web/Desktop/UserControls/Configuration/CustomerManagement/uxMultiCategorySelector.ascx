@@ -4,8 +4,7 @@
 <asp:LinkButton ID="uxLinkButtonAddCategories" runat="server" Text="Add Categories" />
 <asp:LinkButton ID="uxLinkButtonRemoveCategories" runat="server" Text="Remove Categories" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectSurveyCategories" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<uc:CategorySelect ID="uxcs_Categories" runat="server" AllowMultiSelection="true" />
-<asp:UpdatePanel ID="uxUpdatePanelFenvoliaDialogS" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelFenvoliaDialogS" runat="server"><ContentTemplate><uc:CategorySelect ID="uxcs_Categories" runat="server" AllowMultiSelection="true" /></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="uxButtonSubmitCategorySelection" runat="server" OnClick="uxLinkButtonSubmitSelection_Click" Text="Submit Category Selection" />
 <asp:Button ID="uxButtonCancelCategorySelection" runat="server" Text="Cancel Category Selection" />
 </fw:FenvoliaDialog>
