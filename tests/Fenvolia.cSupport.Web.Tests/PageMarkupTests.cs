@@ -696,6 +696,18 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A work item's scan list shows the most recent scans (the value 1 that LoadScans compares with) or all of them
+		/// (any other value, as on the first load) by name, and posts back on a change, which its SelectedIndexChanged reloads on.
+		/// </summary>
+		[Fact]
+		public void ScanViewerDisplayChoiceIsNamedAndReloadsOnChange()
+		{
+			string list = Element(Markup("Common/userControls/AssetScanViewer.ascx"), "uxRadioButtonList_DisplayType");
+			Assert.Equal("true", Attribute(list, "AutoPostBack"));
+			Assert.Contains("<asp:ListItem Value=\"1\" Text=\"Most Recent\" /><asp:ListItem Value=\"0\" Text=\"All\" Selected=\"True\" />", list);
+		}
+
+		/// <summary>
 		/// A work item's scan list (AssetScanViewer's dgScans, bound by LoadScans, also after the picker hands assets
 		/// back) names the views file and a view whose columns are those that LoadScans fills.
 		/// </summary>
