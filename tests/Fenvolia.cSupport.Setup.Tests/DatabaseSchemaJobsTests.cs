@@ -299,16 +299,27 @@ namespace Fenvolia.cSupport.Setup.Tests
 			}
 		}
 
+		/// <summary>The scan viewer shows each list's last row as its most recent scan, with the rep's name.</summary>
 		[Fact]
-		public void An_assets_scans_list_the_rep_who_scanned()
+		public void A_work_items_and_an_assets_scans_list_the_rep_who_scanned_the_most_recent_last()
 		{
 			Guid asset = Guid.NewGuid();
-			int scan = NewId("INSERT INTO DYNAMIC_ASSET_SCANS (DT_SCAN, TITLE, MACHINE_NAME, ID_REP, PENDING_DELETION) VALUES (GETDATE(), 'Scan', 'PC1', 1, 0)");
-			Scalar("INSERT INTO DYNAMIC_ASSET_SCAN_RELATIONS (ID_SCAN, ASSET_GUID) VALUES (@p0, @p1)", scan, asset);
+			string number = "S" + Tag();
+			int newer = NewId("INSERT INTO DYNAMIC_ASSET_SCANS (DT_SCAN, TITLE, MACHINE_NAME, ID_REP, PENDING_DELETION) VALUES (GETDATE(), 'Scan', 'PC1', 1, 0)");
+			int older = NewId("INSERT INTO DYNAMIC_ASSET_SCANS (DT_SCAN, TITLE, MACHINE_NAME, ID_REP, PENDING_DELETION) VALUES (DATEADD(day, -1, GETDATE()), 'Scan', 'PC1', 1, 0)");
+			foreach (int scan in new[] { newer, older })
+			{
+				Scalar("INSERT INTO DYNAMIC_ASSET_SCAN_RELATIONS (ID_SCAN, ASSET_GUID) VALUES (@p0, @p1)", scan, asset);
+				Scalar("INSERT INTO DYNAMIC_ASSET_SCAN_RELATIONS (ID_SCAN, INCIDENT_NUMBER, WORK_ITEM_TYPE) VALUES (@p0, @p1, @p2)", scan, number, (int)EntityTypes.Incident);
+			}
 
 			using (Fenvolia.cSupport.Data.Proxy.DynamicAssetScanProxyService scans = new Fenvolia.cSupport.Data.Proxy.DynamicAssetScanProxyService())
 			{
-				Assert.Equal("c.Support Administrator", scans.GetScansForAsset(asset).Tables[0].Rows[0]["REP_NAME"]);
+				foreach (System.Data.DataTable list in new[] { scans.GetScansForAsset(asset).Tables[0], scans.GetScansForWorkItem(number, EntityTypes.Incident).Tables[0] })
+				{
+					Assert.Equal(newer, Convert.ToInt32(list.Rows[list.Rows.Count - 1]["ID"]));
+					Assert.Equal("c.Support Administrator", list.Rows[list.Rows.Count - 1]["REP_NAME"]);
+				}
 			}
 		}
 

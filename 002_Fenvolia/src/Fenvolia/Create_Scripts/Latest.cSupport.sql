@@ -5787,14 +5787,14 @@ CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_ASSET]
 @assetGUID uniqueidentifier = NULL
 AS
 SET NOCOUNT ON
--- The scans related to the asset, newest first.
+-- The scans related to the asset, oldest first (the scan viewer takes the last row as the most recent).
 SELECT s.[ID], s.[DT_SCAN], ISNULL(rel.[TITLE], s.[TITLE]) AS [TITLE], s.[MACHINE_NAME], s.[ID_REP], s.[SCAN], s.[PENDING_DELETION], s.[ASSET_TYPES], rel.[ID] AS [ID_RELATION], rel.[ASSET_GUID], rel.[INCIDENT_NUMBER], rel.[WORK_ITEM_TYPE],
  LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [REP_NAME]
 FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] AS rel
 INNER JOIN [dbo].[DYNAMIC_ASSET_SCANS] AS s ON s.[ID] = rel.[ID_SCAN]
 LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = s.[ID_REP]
 WHERE rel.[ASSET_GUID] = @assetGUID AND ISNULL(s.[PENDING_DELETION], 0) = 0
-ORDER BY s.[DT_SCAN] DESC, s.[ID] DESC
+ORDER BY s.[DT_SCAN], s.[ID]
 GO
 CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_NON_PC_ASSETS]
 
@@ -5816,14 +5816,16 @@ CREATE PROCEDURE [dbo].[GET_DYNAMIC_SCANS_FOR_WORK_ITEM]
 @workItemType int = NULL
 AS
 SET NOCOUNT ON
--- The scans related to the work item (number and type), newest first.
-SELECT s.[ID], s.[DT_SCAN], ISNULL(rel.[TITLE], s.[TITLE]) AS [TITLE], s.[MACHINE_NAME], s.[ID_REP], s.[SCAN], s.[PENDING_DELETION], s.[ASSET_TYPES], rel.[ID] AS [ID_RELATION], rel.[ASSET_GUID], rel.[INCIDENT_NUMBER], rel.[WORK_ITEM_TYPE]
+-- The scans related to the work item (number and type) with the rep who scanned, oldest first (the scan viewer takes the last row as the most recent).
+SELECT s.[ID], s.[DT_SCAN], ISNULL(rel.[TITLE], s.[TITLE]) AS [TITLE], s.[MACHINE_NAME], s.[ID_REP], s.[SCAN], s.[PENDING_DELETION], s.[ASSET_TYPES], rel.[ID] AS [ID_RELATION], rel.[ASSET_GUID], rel.[INCIDENT_NUMBER], rel.[WORK_ITEM_TYPE],
+ LTRIM(RTRIM(ISNULL(r.[FNAME], N'') + N' ' + ISNULL(r.[LNAME], N''))) AS [REP_NAME]
 FROM [dbo].[DYNAMIC_ASSET_SCAN_RELATIONS] AS rel
 INNER JOIN [dbo].[DYNAMIC_ASSET_SCANS] AS s ON s.[ID] = rel.[ID_SCAN]
+LEFT OUTER JOIN [dbo].[REPS] AS r ON r.[ID] = s.[ID_REP]
 WHERE rel.[INCIDENT_NUMBER] = RTRIM(@incidentNumber)
  AND (@workItemType IS NULL OR rel.[WORK_ITEM_TYPE] IS NULL OR rel.[WORK_ITEM_TYPE] = @workItemType)
  AND ISNULL(s.[PENDING_DELETION], 0) = 0
-ORDER BY s.[DT_SCAN] DESC, s.[ID] DESC
+ORDER BY s.[DT_SCAN], s.[ID]
 GO
 CREATE PROCEDURE [dbo].[GET_END_USER_TEMPLATE_NAMES]
 
