@@ -153,6 +153,22 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 				"WorkItem.openViewCustomerDetails(3); WorkItem.openViewCompanyDetails(4); WorkItem.openViewRepDetails(5); opened.join();"));
 		}
 
+		/// <summary>
+		/// The customer's, company's and rep's details: the name stands in the div that Unassigned hides and
+		/// whose click (WorkItem.showToolTip) opens the More Info tooltip, which holds the details and View link.
+		/// </summary>
+		[Theory]
+		[InlineData("CustomerInfo", "Customer", "ViewCustomerDetails")]
+		[InlineData("CompanyInfo", "Company", "ViewCompanyDetails")]
+		[InlineData("AssigneeInfo", "Assignee", "ViewRepDetails")]
+		public void InfoNameStandsInItsDivAndMoreInfoOpensTheDetails(string control, string name, string view)
+		{
+			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "userControls", control + ".ascx"));
+			Assert.Matches("<div id=\"uxDiv_" + name + "WithDetails\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_" + name + "\"", markup);
+			Assert.Matches("<telerik:RadToolTip ID=\"uxRadToolTip_MoreInfo\" runat=\"server\">[\\s\\S]*ID=\"uxLinkButton_" + view + "\"[^\\n]*</telerik:RadToolTip>", markup);
+			Assert.Equal("block", Run("el('div', 'tip', { style: { display: 'none' } });", "WorkItem.showToolTip('tip'); document.getElementById('tip').style.display;"));
+		}
+
 		/// <summary>Edit shows the text and URL boxes; a change writes the value as the server reads it and the link, never to a script.</summary>
 		[Fact]
 		public void HyperLinkFieldEditWritesTheLinkAndItsValue()

@@ -66,7 +66,8 @@
 			var type = (/\/(Incident|Problem|Change)\//i.exec(window.location.pathname) || [, 'incident'])[1].toLowerCase();
 			return open(base + 'dialogs/ViewCallScript.aspx?CategoryID=' + encodeURIComponent(categoryId) + '&' + numberParam[type] + '=' + encodeURIComponent(field('uxHiddenField_Number')), 600, 450);
 		},
-		showToolTip: function () { },
+		// A details tooltip (its client id) shown where it stands, beneath the name clicked, until the mouse leaves it.
+		showToolTip: function (id) { var t = document.getElementById(id); if (t) { t.style.display = 'block'; t.onmouseleave = function () { t.style.display = 'none'; }; } },
 		resizeForm: function () { }
 	};
 	// Reopen a closed incident: the incident page reopens it when asked with Reopen=True.

@@ -2,24 +2,24 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:LinkButton ID="uxLinkButton_Company" runat="server" />
 <asp:Label ID="uxLabel_CompanyDisabled" runat="server" />
-<div id="uxDiv_CompanyWithDetails" runat="server"></div>
+<div id="uxDiv_CompanyWithDetails" runat="server">
 <asp:Label ID="uxLabel_Company" runat="server" />
-<asp:Image ID="uxImage_CompanyMoreInfo" runat="server" />
+<asp:Image ID="uxImage_CompanyMoreInfo" runat="server" /></div>
 <div id="uxDiv_Unassigned" runat="server"></div>
-<telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server" />
+<telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:Label ID="uxLabel_MoreCompanyInfo_PhoneLabel" runat="server" />
 <asp:Label ID="uxLabel_MoreCompanyInfo_Phone" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Address" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Address1" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Address" runat="server">
+<asp:PlaceHolder ID="uxPlaceHolder_Address1" runat="server">
 <asp:Label ID="uxLabel_MoreCompanyInfo_AddressLabel1" runat="server" />
-<asp:Label ID="uxLabel_MoreCompanyInfo_Address1" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Address23" runat="server" />
+<asp:Label ID="uxLabel_MoreCompanyInfo_Address1" runat="server" /></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Address23" runat="server">
 <asp:Label ID="uxLabel_MoreCompanyInfo_AddressLabel23" runat="server" />
-<asp:Label ID="uxLabel_MoreCompanyInfo_Address23" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_CityStateZip" runat="server" />
+<asp:Label ID="uxLabel_MoreCompanyInfo_Address23" runat="server" /></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_CityStateZip" runat="server">
 <asp:Label ID="uxLabel_MoreCompanyInfo_CityStateZipLabel" runat="server" />
-<asp:Label ID="uxLabel_MoreCompanyInfo_CityStateZip" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Country" runat="server" />
+<asp:Label ID="uxLabel_MoreCompanyInfo_CityStateZip" runat="server" /></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Country" runat="server">
 <asp:Label ID="uxLabel_MoreCompanyInfo_CountryLabel" runat="server" />
-<asp:Label ID="uxLabel_MoreCompanyInfo_Country" runat="server" />
-<asp:LinkButton ID="uxLinkButton_ViewCompanyDetails" runat="server" Text="View Company Details" />
+<asp:Label ID="uxLabel_MoreCompanyInfo_Country" runat="server" /></asp:PlaceHolder></asp:PlaceHolder>
+<asp:LinkButton ID="uxLinkButton_ViewCompanyDetails" runat="server" Text="View Company Details" /></telerik:RadToolTip>
