@@ -161,12 +161,27 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 		[InlineData("CustomerInfo", "Customer", "ViewCustomerDetails")]
 		[InlineData("CompanyInfo", "Company", "ViewCompanyDetails")]
 		[InlineData("AssigneeInfo", "Assignee", "ViewRepDetails")]
+		[InlineData("ServiceContractInfo", "ServiceContract", "ViewServiceContractDetails")]
 		public void InfoNameStandsInItsDivAndMoreInfoOpensTheDetails(string control, string name, string view)
 		{
 			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "userControls", control + ".ascx"));
 			Assert.Matches("<div id=\"uxDiv_" + name + "WithDetails\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_" + name + "\"", markup);
 			Assert.Matches("<telerik:RadToolTip ID=\"uxRadToolTip_MoreInfo\" runat=\"server\">[\\s\\S]*ID=\"uxLinkButton_" + view + "\"[^\\n]*</telerik:RadToolTip>", markup);
 			Assert.Equal("block", Run("el('div', 'tip', { style: { display: 'none' } });", "WorkItem.showToolTip('tip'); document.getElementById('tip').style.display;"));
+		}
+
+		/// <summary>
+		/// The dates: the main date stands in its div, and each row of the More Info tooltip in the place holder
+		/// that hides it while its date is unset.
+		/// </summary>
+		[Fact]
+		public void DateInfoMainDateStandsInItsDivAndEachDetailInItsPlaceHolder()
+		{
+			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "userControls", "DateInfo.ascx"));
+			Assert.Matches("<div id=\"uxDiv_DateInfo\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_DateTimeLabel\"", markup);
+			foreach (string[] row in new[] { "OpenDate Opened", "ScheduledOpenDate ScheduledOpen", "ModifiedDate Modified", "ClosedDate Closed", "ExpiredDate Expired" }.Select(r => r.Split(' ')))
+				Assert.Matches("<asp:PlaceHolder ID=\"uxPlaceHolder_" + row[0] + "\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_MoreDateInfo_" + row[1] + "Label\" runat=\"server\" />\\s*<asp:Label ID=\"uxLabel_MoreDateInfo_" + row[1] + "\" runat=\"server\" /></asp:PlaceHolder>", markup);
+			Assert.Matches("<telerik:RadToolTip ID=\"uxRadToolTip_MoreInfo\" runat=\"server\">\\s*<asp:PlaceHolder ID=\"uxPlaceHolder_OpenDate\"[\\s\\S]*NextEscalation\" runat=\"server\" /></asp:PlaceHolder></telerik:RadToolTip>", markup);
 		}
 
 		/// <summary>Edit shows the text and URL boxes; a change writes the value as the server reads it and the link, never to a script.</summary>

@@ -4,12 +4,12 @@
 <asp:Label ID="uxLabel_ServiceContractDisabled" runat="server" />
 <div id="uxDiv_None" runat="server"></div>
 <div id="uxDiv_Courtesy" runat="server"></div>
-<div id="uxDiv_ServiceContractWithDetails" runat="server"></div>
+<div id="uxDiv_ServiceContractWithDetails" runat="server">
 <asp:Label ID="uxLabel_ServiceContract" runat="server" />
-<asp:Image ID="uxImage_ServiceContractMoreInfo" runat="server" />
-<telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server" />
+<asp:Image ID="uxImage_ServiceContractMoreInfo" runat="server" /></div>
+<telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:Label ID="uxLabel_ContractIDLabel" runat="server" />
 <asp:Label ID="uxLabel_ContractID" runat="server" />
 <asp:Label ID="uxLabel_DurationInfoLabel" runat="server" />
 <asp:Label ID="uxLabel_DurationInfo" runat="server" />
-<asp:LinkButton ID="uxLinkButton_ViewServiceContractDetails" runat="server" Text="View Service Contract Details" />
+<asp:LinkButton ID="uxLinkButton_ViewServiceContractDetails" runat="server" Text="View Service Contract Details" /></telerik:RadToolTip>
