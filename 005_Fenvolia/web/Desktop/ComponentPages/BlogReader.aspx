@@ -11,8 +11,9 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server">
 <asp:Label ID="uxLabel_Error" runat="server" />
+</asp:Panel>
 <fw:FenvoliaGridView ID="uxgv_cSupportBlogFeed" DataSourceID="uxods_cSupportBlogFeed" AllowPaging="true" runat="server" OnDataBound="uxgv_cSupportBlogFeed_DataBound" />
 <asp:ObjectDataSource ID="uxods_cSupportBlogFeed" TypeName="Fenvolia.Desktop.ComponentPages.BlogReader" SelectMethod="uxods_cSupportBlogFeed_SelectMethod" SelectCountMethod="uxods_cSupportBlogFeed_SelectCount" EnablePaging="true" runat="server" OnSelected="uxods_cSupportBlogFeed_Selected" OnSelecting="uxods_cSupportBlogFeed_Selecting" />
 <asp:HiddenField ID="uxHiddenField_ItemGuid" runat="server" />

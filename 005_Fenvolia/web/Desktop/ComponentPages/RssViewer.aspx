@@ -12,8 +12,9 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
 <asp:UpdatePanel ID="uxpn_RssFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Content" runat="server" />
-<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server">
 <asp:Label ID="uxLabel_Error" runat="server" />
+</asp:Panel>
 <fw:FenvoliaGridView ID="uxgv_RssFeed" DataSourceID="uxods_RssFeed" AllowPaging="true" runat="server" OnDataBound="uxgv_RssFeed_DataBound" />
 <asp:ObjectDataSource ID="uxods_RssFeed" TypeName="Fenvolia.Desktop.ComponentPages.RssViewer" SelectMethod="uxgv_RssFeed_SelectMethod" SelectCountMethod="uxgv_RssFeed_SelectCount" EnablePaging="true" runat="server" OnSelected="uxods_RssFeed_Selected" OnSelecting="uxods_RssFeed_Selecting" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />

@@ -12,8 +12,9 @@
 <asp:UpdatePanel ID="uxpn_Url" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Image ID="uxImage_Configuration" runat="server" />
 <asp:Panel ID="uxPanel_Content" runat="server" />
-<asp:Panel ID="uxPanelMessage" runat="server" />
+<asp:Panel ID="uxPanelMessage" runat="server">
 <asp:Label ID="uxLabel_Error" runat="server" />
+</asp:Panel>
 <iframe id="uxif_UrlViewer" runat="server" frameborder="0" width="100%"></iframe>
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />

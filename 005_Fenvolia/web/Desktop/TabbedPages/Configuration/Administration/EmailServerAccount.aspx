@@ -38,9 +38,10 @@
 <asp:RadioButtonList ID="rbIncludeBody" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblApproveNewCustomerEudAccess" runat="server" />
 <asp:RadioButtonList ID="rbApproveNewCustomerEudAccess" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:PlaceHolder ID="uxPlaceHolder_OTNOptions" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_OTNOptions" runat="server">
 <asp:Label ID="uxLabel_AppendAddressesToOTN" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendAddressesToOTN" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
+</asp:PlaceHolder>
 <asp:Label ID="lblEmailIncidentUpdateEnabled" runat="server" />
 <asp:RadioButtonList ID="rbEmailIncidentUpdateEnabled" runat="server" RepeatDirection="Horizontal" onclick="emailIncidentUpdateEnabled_onClick()"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblEmailSendIncidentUpdateNotifToSender" runat="server" />
@@ -60,7 +61,7 @@
 <asp:Label ID="lblDefaultEmailIncidentStatus" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:IncidentStatusDropDownList ID="ddlDefaultEmailIncidentStatus" runat="server" />
-<table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultEmailMapping" runat="server" OnClick="uxLinkButton_DefaultEmailMapping_Click" Text="Default Email Mapping" />
 <asp:Label ID="uxLabel_DefaultEmailMappingImpact" runat="server" />
 <asp:Label ID="uxLabel_DefaultEmailMappingImpactName" runat="server" />
@@ -68,9 +69,11 @@
 <asp:Label ID="uxLabel_DefaultEmailMappingUrgencyName" runat="server" />
 <asp:Label ID="uxLabel_DefaultEmailMappingPriority" runat="server" />
 <asp:Label ID="uxLabel_DefaultEmailMappingPriorityName" runat="server" />
-<table><tr id="uxTableRow_DefaultEmailPriorty" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_DefaultEmailPriorty" runat="server"><td>
 <asp:Label ID="lblDefaultEmailPriority" runat="server" />
 <asp:DropDownList ID="ddlEmailPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
+</td></tr></table>
 <uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" OnCloseClicked="uxInboxViewer_IncidentEmailProcessing_CloseClicked" Visible="false" />
 <uc:DefaultMappingSelect ID="uxMappingSelect_DefaultEmailMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultEmailMapping_SelectedMappingChanged" />
 <input type="hidden" id="txtDefaultEmailOwnerDisplay" runat="server" />
@@ -96,11 +99,13 @@
 <asp:Label ID="lblOutboundMailConnectionEncryptionType" runat="server" />
 <asp:RadioButtonList ID="rbOutboundMailConnectionEncryptionType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <input type="submit" id="btnSubmit" runat="server" value="Submit" onserverclick="Submit_OnClick" />
 <div id="idDeleteButton" runat="server"></div>
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 <script type="text/javascript">
 // The Yes/No choices that switch other fields on and off (EmailServerAccount.aspx.cs runs them when
 // the page loads): updates to existing incidents by e-mail and whom they notify, the local IIS SMTP

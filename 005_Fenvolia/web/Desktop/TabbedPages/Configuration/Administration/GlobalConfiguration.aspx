@@ -46,39 +46,46 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <asp:HyperLink ID="uxHyperLink_OutboundMailPassword" runat="server" Text="Outbound Mail Password" />
 <asp:Label ID="uxLabel_OutboundMailConnectionEncryptionType" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_OutboundMailConnectionEncryptionType" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
-<asp:PlaceHolder ID="uxPlaceHolder_MobileDesktop" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_MobileDesktop" runat="server">
 <asp:Label ID="uxLabel_UseMobileDesktop" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseMobileDesktop" runat="server" />
 <div id="uxDiv_MobileOptions" runat="server"></div>
 <asp:Label ID="uxLabel_MobileDesktopUrl" runat="server" />
 <asp:TextBox ID="uxTextBox_MobileDesktopUrl" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_EndUserDesktop" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_EndUserDesktop" runat="server">
 <asp:Label ID="uxLabel_UseEUD" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseEUD" runat="server" />
 <div id="uxDiv_EUDOptions" runat="server"></div>
 <asp:Label ID="uxLabel_EUDURL" runat="server" />
 <asp:TextBox ID="uxTextBox_EUDURL" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_UsePermissions" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UsePermissions" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Categories" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Categories" runat="server">
 <asp:Label ID="uxLabel_UseCategories" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseCategories" runat="server" />
 <div id="uxDiv_CategoryOptions" runat="server"></div>
 <asp:Label ID="uxLabel_CategoryDepth" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CategoryDepth" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:DropDownList>
-<asp:PlaceHolder ID="uxPlaceHolder_CMDB" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_CMDB" runat="server">
 <asp:Label ID="uxLabel_UseCMDB" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseCMDB" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceCatalogs" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceCatalogs" runat="server">
 <asp:Label ID="uxLabel_UseServiceCatalogs" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseServiceCatalogs" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Asset" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Asset" runat="server">
 <asp:Label ID="uxLabel_UseAsset" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseAsset" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server">
 <asp:Label ID="uxLabel_UsePurchasing" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UsePurchasing" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Survey" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Survey" runat="server">
 <asp:Label ID="uxLabel_UseSurvey" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseSurvey" runat="server" />
 <div id="uxDiv_SurveyOptions" runat="server"></div>
@@ -88,22 +95,27 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <uc:ToggleButton ID="uxToggleButton_SurveyExistingQuestionsEdit" runat="server" />
 <asp:Label ID="uxLabel_OthersToNotifyQuestion" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_OthersToNotifyQuestion" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Approvals" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Approvals" runat="server">
 <asp:Label ID="uxLabel_IncidentApprovals" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_IncidentApprovals" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceDeskFeatures" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceDeskFeatures" runat="server">
 <asp:Label ID="uxLabel_ProblemManagement" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_ProblemManagement" runat="server" />
 <asp:Label ID="uxLabel_ChangeManagement" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_ChangeManagement" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_UseSilverlightCharts" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseSilverlightCharts" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server">
 <asp:Label ID="uxLabel_UseServiceContracts" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseServiceContracts" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_MultiLevelCompanies" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_MultiLevelCompanies" runat="server">
 <asp:Label ID="uxLabel_UseMultiLevelCompanies" runat="server" />
 <uc:ToggleButton ID="uxToggleButton_UseMultiLevelCompanies" runat="server" />
+</asp:PlaceHolder>
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <asp:HiddenField ID="uxHiddenField_DictionaryWords" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SCEWithChangeTemplateCount" runat="server" />

@@ -5,9 +5,10 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMaintWarranty" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblAssetName" runat="server" />
 <asp:TextBox ID="txtAssetName" runat="server" />
-<table><tr id="uxtr_Inventory" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_Inventory" runat="server"><td>
 <asp:Label ID="uxLabel_IsInventoryType" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_IsInventoryType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
+</td></tr></table>
 <table id="tableLowItemInfo" runat="server"></table>
 <asp:Label ID="lblLowItemWhoToNotify" runat="server" />
 <asp:CheckBoxList ID="chkLowItemWhoToNotify" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>

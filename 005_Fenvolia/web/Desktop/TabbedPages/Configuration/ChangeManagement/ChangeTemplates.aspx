@@ -15,20 +15,22 @@
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Results" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
-<div id="uxDiv_Category" runat="server"></div>
+<div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="CategorySelection_ValueChanged" />
+</div>
 <div id="uxDiv_CallScriptOption" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
@@ -82,10 +84,12 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 </asp:Content>

@@ -16,18 +16,20 @@
 <div id="uxDiv_Assignee" runat="server"></div>
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
-<div id="uxDiv_Category" runat="server"></div>
+<div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="CategorySelection_ValueChanged" />
+</div>
 <div id="uxDiv_CallScriptOption" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
@@ -89,14 +91,16 @@
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:Button ID="uxButton_DeleteNodeAndChildren" runat="server" OnClick="uxButton_DeleteNodeAndChildren_Click" Text="Delete Node And Children" />
 <asp:Button ID="uxButton_DeleteSingleNode" runat="server" OnClick="uxButton_DeleteSingleNode_Click" Text="Delete Single Node" />
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
+</asp:Panel>
 <asp:HiddenField ID="uxHiddenField_HasChildren" runat="server" />
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 </asp:Content>

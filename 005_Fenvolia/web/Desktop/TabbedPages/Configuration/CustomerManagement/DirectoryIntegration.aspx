@@ -23,10 +23,11 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
 <table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
-<table><tr id="uxTableRow_AdEudAccess" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_AdEudAccess" runat="server"><td>
 <asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" />
 <input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />
 <input type="radio" id="rblADNewCustomerEudAccessEnabledNo" name="ADNewCustomerEudAccess" runat="server" />
+</td></tr></table>
 <asp:Label ID="uxLabel_SyncGroups" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_SyncGroups" runat="server" />
 <asp:Label ID="uxLabel_AdLabel" runat="server" />
@@ -68,10 +69,11 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="LdapSelect" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
 <table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
-<table><tr id="uxTableRow_LdapEudAccess" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_LdapEudAccess" runat="server"><td>
 <asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" />
 <input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />
 <input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" name="LdapNewCustomerEudAccess" runat="server" />
+</td></tr></table>
 <asp:Label ID="uxLabel_LdapLabel" runat="server" />
 <asp:TextBox ID="uxTextBox_LdapLabel" runat="server" />
 <asp:Label ID="lblLdapServer" runat="server" />
@@ -148,10 +150,11 @@
 <asp:Label ID="uxLabel_RDBEnabledYes" runat="server" />
 <input type="radio" id="rblRdbEnableNo" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', false)" />
 <asp:Label ID="uxLabel_RDBEnabledNo" runat="server" />
-<table><tr id="uxTableRow_RdbEudAccess" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_RdbEudAccess" runat="server"><td>
 <asp:Label ID="uxLabelOtherRDBEnableEUD" runat="server" />
 <input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" name="OtherRDBEudAccess" runat="server" />
 <input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" name="OtherRDBEudAccess" runat="server" />
+</td></tr></table>
 <asp:Label ID="lblRdbConnectionString" runat="server" />
 <asp:TextBox ID="txtRdbConnectionString" runat="server" />
 <asp:Label ID="lblRdbSqlQuery" runat="server" />

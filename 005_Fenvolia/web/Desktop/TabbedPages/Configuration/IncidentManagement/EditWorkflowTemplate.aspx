@@ -28,26 +28,29 @@
 <asp:HiddenField ID="uxHiddenField_HasChildren" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTemplateName" runat="server" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
-<div id="uxDiv_Category" runat="server"></div>
+<div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
+</div>
 <div id="uxDiv_CallScriptOption" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
-<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+</asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -62,10 +65,11 @@
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="lblDefaultIncidnetStatus" runat="server" />
-<table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
 <asp:Label ID="lblDefaultPriority" runat="server" />
 <asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
-<table><tr id="uxTableRow_DefaultMapping" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_DefaultMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
@@ -73,15 +77,18 @@
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
-<table><tr id="trDaysToFollowup" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trDaysToFollowup" runat="server"><td>
 <asp:Label ID="lblDaysToFollowup" runat="server" />
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
+</td></tr></table>
 <asp:PlaceHolder ID="phAvailabilityOptions" runat="server" />
 <asp:Label ID="uxLabel_AppendText" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<table><tr id="trAvailableToEndUsers" runat="server"><td></td></tr></table>
+<table><tr id="trAvailableToEndUsers" runat="server"><td>
 <asp:Label ID="lblAvailableToEndUsers" runat="server" />
 <asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
+</td></tr></table>
 <asp:Label ID="lblAvailableToSupportReps" runat="server" />
 <asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSLAType" runat="server" />
@@ -92,14 +99,16 @@
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:Button ID="uxButton_DeleteNodeAndChildren" runat="server" OnClick="uxButton_DeleteNodeAndChildren_Click" Text="Delete Node And Children" />
 <asp:Button ID="uxButton_DeleteSingleNode" runat="server" OnClick="uxButton_DeleteSingleNode_Click" Text="Delete Single Node" />
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
-<asp:Panel ID="uxPanel_MappingButtons" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_MappingButtons" runat="server">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />
 <input type="hidden" id="txtDependencyID" runat="server" />
 <input type="hidden" id="txtDependencyDisplay" runat="server" />

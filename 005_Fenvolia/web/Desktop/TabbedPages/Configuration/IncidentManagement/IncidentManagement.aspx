@@ -15,9 +15,10 @@
 <asp:RadioButtonList ID="rbLookupCustOnCreate" runat="server" />
 <asp:Label ID="lblDisplayOpenTicketCustPrompt" runat="server" />
 <asp:RadioButtonList ID="rbDisplayOpenTicketCustPrompt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<table><tr id="uxTr_AutoAssetPrompt" runat="server"><td></td></tr></table>
+<table><tr id="uxTr_AutoAssetPrompt" runat="server"><td>
 <asp:Label ID="lblAutoAssetPrompt" runat="server" />
 <asp:RadioButtonList ID="rbAutoAssetPrompt" runat="server" />
+</td></tr></table>
 <asp:Label ID="lblDefaultOwner" runat="server" />
 <asp:RadioButton ID="rdoOwnerAuthor" runat="server" Text="rdo Owner Author" />
 <asp:RadioButton ID="rdoOwnerOther" runat="server" Text="rdo Owner Other" />
@@ -27,7 +28,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_EnableMapping" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_EnableMapping" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_EnableMapping_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<table><tr id="uxTableRow_DefaultMapping" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_DefaultMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
@@ -35,12 +36,15 @@
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
-<table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
 <asp:Label ID="lblDefaultPriority" runat="server" />
 <asp:DropDownList ID="ddlDefaultPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
-<table><tr id="trSLAWinner" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trSLAWinner" runat="server"><td>
 <asp:Label ID="lblSLAWinner" runat="server" />
 <asp:RadioButtonList ID="rbSLAWinner" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Customer</asp:ListItem><asp:ListItem Value="0">Category</asp:ListItem></asp:RadioButtonList>
+</td></tr></table>
 <asp:Label ID="lblDisplayTicketCloseKBPrompt" runat="server" />
 <asp:RadioButtonList ID="rbDisplayTicketCloseKBPrompt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="Label1" runat="server" />
@@ -64,10 +68,11 @@
 <asp:RadioButtonList ID="rbIncludeCustWorkHistory" runat="server" />
 <asp:Label ID="lblCustomerStatusWH" runat="server" />
 <asp:RadioButtonList ID="rbCustomerStatusWH" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">Disabled</asp:ListItem><asp:ListItem Value="1">Automatically</asp:ListItem><asp:ListItem Value="2">With Review</asp:ListItem></asp:RadioButtonList>
-<table><tr id="trAddCallScriptsToHist" runat="server"><td></td></tr></table>
+<table><tr id="trAddCallScriptsToHist" runat="server"><td>
 <asp:Label ID="lblCallScriptsWH" runat="server" />
 <asp:RadioButton ID="rdoCallScriptsWHYes" runat="server" Text="rdo Call Scripts WHYes" />
 <asp:RadioButton ID="rdoCallScriptsWHNo" runat="server" Text="rdo Call Scripts WHNo" />
+</td></tr></table>
 <asp:Label ID="lblFollowup" runat="server" />
 <asp:RadioButton ID="rdoFollowupYes" runat="server" Text="rdo Followup Yes" />
 <asp:RadioButton ID="rdoFollowupNo" runat="server" Text="rdo Followup No" />
@@ -82,15 +87,18 @@
 <table><tr id="uxTableRow_ShortDescriptionRequired" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ShortDescriptionRequired" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionRequired" runat="server"><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<table><tr id="uxtr_DisplayAssetsTab" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_DisplayAssetsTab" runat="server"><td>
 <asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" />
-<table><tr id="uxtr_DisplayScansTab" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_DisplayScansTab" runat="server"><td>
 <asp:Label ID="uxLabel_DisplayScansTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" />
-<table><tr id="uxtr_DisplayConfigurationItemsTab" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_DisplayConfigurationItemsTab" runat="server"><td>
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
+</td></tr></table>
 <asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
 <asp:Label ID="lblUseGroupBasedRouting" runat="server" />
@@ -105,7 +113,7 @@
 <asp:RadioButtonList ID="rbUseNameBasedRouting" runat="server" />
 <asp:Label ID="lblNameBasedRoutingMethod" runat="server" />
 <asp:RadioButtonList ID="rbNameBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
-<asp:Panel ID="pnlSBRSettings" runat="server" />
+<asp:Panel ID="pnlSBRSettings" runat="server">
 <asp:Label ID="lblUseSkillBasedRouting" runat="server" />
 <asp:RadioButtonList ID="rbUseSkillBasedRouting" runat="server" />
 <asp:Label ID="lblSkillBasedRoutingMethod" runat="server" />
@@ -114,6 +122,7 @@
 <asp:RadioButtonList ID="rbUseLocationBySkillBasedRouting" runat="server" />
 <asp:Label ID="lblLocationBySkillBasedRoutingMethod" runat="server" />
 <asp:RadioButtonList ID="rbLocationBySkillBasedRoutingMethod" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Standard</asp:ListItem><asp:ListItem Value="2">Load Balanced</asp:ListItem></asp:RadioButtonList>
+</asp:Panel>
 <cs:Section ID="idSkillBasedRoutingLevels" runat="server" />
 <asp:Label ID="lblSBRLevel1" runat="server" />
 <asp:TextBox ID="txtSBRLevel1" runat="server" />
@@ -139,10 +148,12 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:RadioButtonList ID="rbRouteCommentsToTheSameAssignee" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <input type="submit" id="Submit1" runat="server" value="Submit" OnServerClick="Submit_OnClick" />
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 <input type="hidden" id="txtDefaultOwnerDisplay" runat="server" />
 <input type="hidden" id="txtDefaultOwnerID" runat="server" />
 <input type="hidden" id="originalSlaWinner" runat="server" />

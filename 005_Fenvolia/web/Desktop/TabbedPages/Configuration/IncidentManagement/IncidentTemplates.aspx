@@ -13,27 +13,31 @@
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTemplateName" runat="server" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
-<table><tr id="trCategorization" runat="server"><td></td></tr></table>
+<table><tr id="trCategorization" runat="server"><td>
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
-<table><tr id="trCategoryCallScript" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trCategoryCallScript" runat="server"><td>
 <div id="uxDiv_CallScriptOption" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
-<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+</td></tr></table>
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+</asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -48,7 +52,7 @@
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="lblDefaultOpenIncidnetStatus" runat="server" />
-<table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
@@ -56,20 +60,25 @@
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
-<table><tr id="uxTableRow_DefaultPriority" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
 <asp:Label ID="lblDefaultPriority" runat="server" />
 <asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
-<table><tr id="trEnableFollowup" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trEnableFollowup" runat="server"><td>
 <asp:Label ID="uxLabel_EnableFollowup" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_EnableFollowup" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<table><tr id="trDaysToFollowup" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trDaysToFollowup" runat="server"><td>
 <asp:Label ID="lblDaysToFollowup" runat="server" />
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
+</td></tr></table>
 <asp:Label ID="uxLabel_AppendText" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<table><tr id="trAvailableToEndUsers" runat="server"><td></td></tr></table>
+<table><tr id="trAvailableToEndUsers" runat="server"><td>
 <asp:Label ID="lblAvailableToEndUsers" runat="server" />
 <asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
+</td></tr></table>
 <asp:Label ID="lblAvailableToSupportReps" runat="server" />
 <asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblAutoClose" runat="server" />
@@ -88,11 +97,13 @@
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="Submit1" runat="server" OnClick="Submit_OnClick" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />
 <input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" OnServerClick="btnDeleteEntry_OnClick" />
 <input type="hidden" id="originalSlaId" runat="server" />
