@@ -37,7 +37,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <telerik:RadToolTip ID="uxRadToolTip_DefaultAssetTemplateMoreInfo" runat="server" />
 <telerik:RadToolTip ID="uxRadToolTip_CICustomerGroupSyncMoreInfo" runat="server" />
 <telerik:RadToolTip ID="uxRadToolTip_CIRepGroupSyncMoreInfo" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server">
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0">
 <telerik:RadPageView ID="PageViewGlobal" runat="server">
 <asp:Panel ID="uxPanel_NotificationAgent" runat="server">
 <asp:Label ID="Label2" runat="server" />
