@@ -53,9 +53,10 @@
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_Restrictions" DataSourceID="uxObjectDataSource_Restrictions" DataKeyNames="IdentifierAndType" RowSelectorDataKeyName="IdentifierAndType" AutoGenerateRowSelector="true" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Restrictions" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.TabbedDock" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Restrictions_Selecting" />
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
+</asp:Panel>
 <asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged" />
 <asp:Panel ID="uxPanel_Groups" runat="server" />

@@ -11,8 +11,9 @@
 <div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Manage Custom Field Access</a></div>
 <asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" />
 <a id="uxChangePrimaryGroupLink" runat="server"></a>
-<asp:PlaceHolder ID="uxPlaceHolder_RepPermissions" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RepPermissions" runat="server">
 <a id="uxChangePermissionsLink" runat="server"></a>
+</asp:PlaceHolder>
 <a id="uxExportToExcelLink" runat="server"></a>
 <a id="idDelete" runat="server"></a>
 <cs:cSupportDataGrid ID="viwConfigDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn AllowSelectAll="true" IdentifierField="ID" /><asp:TemplateColumn Visible="false"><ItemTemplate><asp:LinkButton ID="uxLinkButton_EditBasics" runat="server" Text="Basics" /> <asp:LinkButton ID="uxLinkButton_EditUI" runat="server" Text="Design" /></ItemTemplate></asp:TemplateColumn></Columns></cs:cSupportDataGrid>

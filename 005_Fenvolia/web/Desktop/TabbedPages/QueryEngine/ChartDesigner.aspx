@@ -7,6 +7,9 @@
 <%@ Register Src="~/Common/userControls/RepSelect.ascx" TagPrefix="uc" TagName="RepSelect" %>
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
+<div id="uxDiv_NotificationBar" runat="server"></div>
+<div id="uxDiv_Wrapper" runat="server">
 <telerik:RadTreeView ID="uxRadTreeView_ChartConfig" runat="server" OnNodeClick="uxRadTreeView_ChartConfig_NodeClick" OnNodeEdit="uxRadTreeView_ChartConfig_NodeEdit" />
 <chart:Chart ID="uxChart" runat="server" OnCustomizeMapAreas="uxChart_CustomizeMapAreas" />
 <telerik:RadComboBox ID="uxRadComboBox_GaugeTypes" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadComboBox_GaugeTypes_SelectedIndexChanged" />
@@ -20,9 +23,6 @@
 <asp:RadioButtonList ID="uxRadioButtonList_Take" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_Take_SelectedIndexChanged"><asp:ListItem Value="0">Take</asp:ListItem><asp:ListItem Value="1" Selected="True">All</asp:ListItem></asp:RadioButtonList>
 <asp:RadioButtonList ID="uxRadioButtonList_FaceColor" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_FaceColor_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Rainbow</asp:ListItem><asp:ListItem Value="1">Color</asp:ListItem></asp:RadioButtonList>
 <telerik:RadColorPicker ID="uxRadColorPicker_FaceColor" runat="server" />
-<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
-<div id="uxDiv_Wrapper" runat="server"></div>
-<div id="uxDiv_NotificationBar" runat="server"></div>
 <asp:TextBox ID="uxTextBox_FaceColor" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_AvailabilityOptions" runat="server"><asp:DropDownList ID="uxDropDownList_Availability" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="0">Only me</asp:ListItem><asp:ListItem Value="1">Teams</asp:ListItem></asp:DropDownList> <asp:LinkButton ID="uxLinkButton_ManageAvailability" runat="server" OnClick="uxLinkButton_ManageAvailability_Click" Text="Manage Availability" Visible="false" /></asp:PlaceHolder>
 <asp:Panel ID="uxPanel_Availability" runat="server" Visible="false">
@@ -37,7 +37,6 @@
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 </asp:Panel>
 <asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged"><asp:ListItem Value="1">Ascending</asp:ListItem><asp:ListItem Value="2">Descending</asp:ListItem></asp:DropDownList>
-<div id="uxDiv_Query" runat="server"><asp:Button ID="uxButton_Back" runat="server" OnClick="uxButton_Back_Click" Text="Back" /></div>
 <asp:Label ID="uxLabel_TopTextbox" runat="server" />
 <asp:Label ID="uxLabel_TakeTextbox" runat="server" />
 <asp:TextBox ID="uxTextBox_MaxGaugeValue" runat="server" />
@@ -55,7 +54,6 @@
 <asp:Button ID="uxButton_Alert" runat="server" Text="Alert" />
 <asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" style="display:none" />
 <asp:PlaceHolder ID="uxPlaceHolder_FaceColor" runat="server" />
-<div id="uxDiv_ChartNotFound" runat="server" visible="false">The chart was not found. <asp:LinkButton ID="uxLinkButton_ChartNotFound" runat="server" OnClick="uxLinkButton_ChartNotFound_Click" Text="Design a new chart" /></div>
 <div id="uxDiv_ChartArea" runat="server"></div>
 <asp:PlaceHolder ID="uxPlaceHolder_Top" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Take" runat="server" />
@@ -71,4 +69,7 @@
 <asp:HiddenField ID="uxHiddenField_ChartColumn" runat="server" OnValueChanged="uxHiddenField_ChartColumn_ValueChanged" />
 <div id="uxDiv_Help" runat="server"></div>
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+</div>
+<div id="uxDiv_Query" runat="server"><asp:Button ID="uxButton_Back" runat="server" OnClick="uxButton_Back_Click" Text="Back" /></div>
+<div id="uxDiv_ChartNotFound" runat="server" visible="false">The chart was not found. <asp:LinkButton ID="uxLinkButton_ChartNotFound" runat="server" OnClick="uxLinkButton_ChartNotFound_Click" Text="Design a new chart" /></div>
 </asp:Content>

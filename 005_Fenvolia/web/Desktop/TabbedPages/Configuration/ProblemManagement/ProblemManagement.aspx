@@ -33,15 +33,18 @@
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
-<div id="uxdiv_DisplayAssetsTab" runat="server"></div>
+<div id="uxdiv_DisplayAssetsTab" runat="server">
 <asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<div id="uxdiv_DisplayScansTab" runat="server"></div>
+</div>
+<div id="uxdiv_DisplayScansTab" runat="server">
 <asp:Label ID="uxLabel_DisplayScansTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayScansTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<div id="uxdiv_DisplayConfigurationItemsTab" runat="server"></div>
+</div>
+<div id="uxdiv_DisplayConfigurationItemsTab" runat="server">
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
+</div>
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
@@ -85,8 +88,9 @@
 <asp:Label ID="uxLabel_ClosedSummary" runat="server" />
 <asp:Label ID="uxLabel_ClosedSelectionSummary" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+</asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 </asp:Content>

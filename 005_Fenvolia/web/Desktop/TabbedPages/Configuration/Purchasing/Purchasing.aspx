@@ -21,9 +21,10 @@
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_DefaultClosedStatus" runat="server" />
 <asp:DropDownList ID="uxDropDownList_DefaultClosedStatus" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ApprovalCycle" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ApprovalCycle" runat="server" Visible="false">
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
+</asp:PlaceHolder>
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
@@ -62,6 +63,7 @@
 <asp:Label ID="uxLabel_WorkHistoryAddedSummary" runat="server" />
 <asp:Label ID="uxLabel_WorkHistoryAddedSelectionSummary" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+</asp:Panel>
 </asp:Content>

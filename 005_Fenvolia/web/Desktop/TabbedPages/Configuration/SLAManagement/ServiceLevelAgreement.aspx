@@ -293,9 +293,10 @@
 <asp:Label ID="uxLabel_IncidentReopenSelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_IncidentRouteSummary" runat="server" />
 <asp:Label ID="uxLabel_IncidentRouteSelectionSummary" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_CustomerWorkHistorySummary" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CustomerWorkHistorySummary" runat="server">
 <asp:Label ID="uxLabel_IncidentWorkHistorySaveSummary" runat="server" />
 <asp:Label ID="uxLabel_IncidentWorkHistorySaveSelectionSummary" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_ScheduledTicketOpeningSummary" runat="server" />
 <asp:Label ID="uxLabel_ScheduledTicketOpeningSelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_ScheduledTicketOpeningWarningSummary" runat="server" />

@@ -80,15 +80,17 @@
 <asp:Label ID="uxLabel_EditLink" runat="server" />
 <asp:TextBox ID="uxTextBox_EditLink" runat="server" />
 <asp:Label ID="uxLabel_EditLinkView" runat="server" />
-<div id="uxDiv_TemplateType" runat="server"></div>
+<div id="uxDiv_TemplateType" runat="server">
 <asp:Label ID="uxLabel_EditTemplate" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditTemplate" runat="server" onclick="uxRadioButtonList_EditTemplate_Changed()"><asp:ListItem Value="0">Change Template</asp:ListItem><asp:ListItem Value="1">Purchase Template</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditTemplateView" runat="server" />
-<div id="uxDiv_Templates" runat="server"></div>
+</div>
+<div id="uxDiv_Templates" runat="server">
 <asp:Label ID="uxLabel_EditSelectedTemplate" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ChangeTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:DropDownList ID="uxDropDownList_PurchaseTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:Label ID="uxLabel_EditSelectedTemplateView" runat="server" />
+</div>
 <asp:PlaceHolder ID="uxPlaceHolder_RequiredRadio" runat="server" />
 <asp:Label ID="uxLabel_EditRequired" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
@@ -102,16 +104,18 @@
 <asp:LinkButton ID="uxLinkButton_AddEntryImage" runat="server" Text="Add Entry Image" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_AddServiceCatalogEntryImage');" />
 <asp:Label ID="uxLabel_ImageActionsSeparator" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RemoveEntryImage" runat="server" OnClick="uxLinkButton_RemoveEntryImage_Click" Text="Remove Entry Image" />
-<div id="uxDiv_ConfigurationItem" runat="server"></div>
+<div id="uxDiv_ConfigurationItem" runat="server">
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_SelectAssociatedConfigurationItem');" />
 <asp:Label ID="uxLabel_EditAssociatedConfigurationItem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 <asp:Label ID="uxLabel_EditConfigurationItemView" runat="server" />
+</div>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
-<div id="uxDiv_AssociatedCost" runat="server"></div>
+<div id="uxDiv_AssociatedCost" runat="server">
 <asp:Label ID="uxLabel_EditAssociatedCost" runat="server" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_EditAssociatedCost" runat="server" />
 <asp:Label ID="uxLabel_EditAssociatedCostView" runat="server" />
+</div>
 <asp:LinkButton ID="uxLinkButton_GroupAccess" runat="server" OnClick="uxLinkButton_GroupAccess_Click" Text="Group Access" />
 <asp:Label ID="uxLabel_EditGroupAccessLabel" runat="server" />
 <asp:Label ID="uxLabel_EditGroupAccess" runat="server" />
@@ -149,10 +153,11 @@
 <asp:HiddenField ID="uxHiddenField_EditId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_DeleteIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ChildrenCount" runat="server" Value="0" />
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
+</asp:Panel>
 <script type="text/javascript">
 // The service catalog page's entry editor (ServiceCatalogPage.aspx.cs runs these after its
 // postbacks).

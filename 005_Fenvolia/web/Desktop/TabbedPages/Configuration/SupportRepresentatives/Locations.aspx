@@ -1,7 +1,7 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives.Locations" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Locations" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server">
 <asp:Label ID="uxLabel_Name" runat="server" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimeZone" runat="server" />
@@ -20,10 +20,12 @@
 <div id="idDeleteButton" runat="server"></div>
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:ListBox ID="uxListBox_Members" runat="server" SelectionMode="Multiple" style="display:none" />
-<asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" Visible="false">
 <asp:Label ID="uxLabel_ApplyPermissions_TimeZone" runat="server" />
 <cs:Section ID="locationMembersSection" runat="server" />
 <iframe id="idLocationMembersFrame" runat="server" frameborder="0"></iframe>
 <asp:Button ID="uxButton_ApplyPermissions" runat="server" OnClick="uxButton_ApplyPermissions_Click" Text="Apply Permissions" />
+</asp:PlaceHolder>
 <input type="hidden" id="txtID" runat="server" />
 </asp:Content>

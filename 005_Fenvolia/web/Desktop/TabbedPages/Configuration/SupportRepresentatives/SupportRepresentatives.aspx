@@ -5,7 +5,6 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <%@ Register Src="~/Common/userControls/VendorProductViewer.ascx" TagPrefix="uc" TagName="VendorProductViewer" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:Permissions ID="permissions" runat="server" />
 <telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:Label ID="uxLabel_ImageFile" runat="server" />
@@ -16,7 +15,14 @@
 <asp:RegularExpressionValidator ID="uxValidator_FileTypes" runat="server" ControlToValidate="uxFileUpload_Image" ValidationGroup="Image" ValidationExpression=".+\.([Gg][Ii][Ff]|[Xx][Bb][Mm]|[Xx][Pp][Mm]|[Pp][Nn][Gg]|[Ii][Ee][Ff]|[Jj][Pp][Ee]?[Gg]|[Jj][Pp][Ee]|[Tt][Ii][Ff][Ff]?|[Rr][Gg][Bb]|[Gg]3[Ff]|[Xx][Ww][Dd]|[Pp][Ii][Cc][Tt]|[Pp][PpGgBbNn][Mm]|[Bb][Mm][Pp]|[Rr][Aa][Ss]|[Pp][Cc][Dd]|[Cc][Gg][Mm]|[Mm][Ii][Ll]|[Cc][Aa][Ll]|[Ff][Ii][Ff]|[Dd][Ss][Ff]|[Cc][Mm][Xx]|[Ww][Ii]|[Dd][Ww][Gg]|[Dd][Xx][Ff]|[Ss][Vv][Ff])" Display="Dynamic" ErrorMessage="*" />
 </fw:FenvoliaDialog>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Groups" /><telerik:RadTab Text="Permissions" /><telerik:RadTab Text="Skills" /><telerik:RadTab Text="Vendor Products" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewVendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
+<uc:Permissions ID="permissions" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewSkills" runat="server">
+<cs:Section ID="skillsSection" runat="server" />
+<asp:ListBox ID="lbSkills" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewVendorProducts" runat="server">
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:TextBox ID="tbFName" runat="server" />
 <asp:TextBox ID="tbPhone" runat="server" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
@@ -52,9 +58,6 @@
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbGroupInDisplay" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Set Primary" onclick="setPrimaryMember('lbGroupInDisplay', 'tbGroupPrimary', 'tbGroupPrimaryId')" />
-<cs:Section ID="skillsSection" runat="server" />
-<asp:ListBox ID="lbSkills" runat="server" />
-<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="SaveData" />
 <div id="idDeleteButton" runat="server"></div>
 <input type="button" id="btnApplyPermissions" runat="server" value="Apply Permissions" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="btnApplyPermissions_OnClick" />

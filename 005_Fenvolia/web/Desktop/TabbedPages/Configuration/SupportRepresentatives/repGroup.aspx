@@ -3,16 +3,18 @@
 <%@ Register Src="~/Common/userControls/Permissions.ascx" TagPrefix="uc" TagName="Permissions" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Permissions" /><telerik:RadTab Text="Membership" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
+<uc:Permissions ID="permissions" runat="server" />
+<asp:Panel ID="pnlApplyPermissions" runat="server" Visible="false">
+<asp:CheckBox ID="cbApplyPermissions" runat="server" Text="Apply Permissions" />
+</asp:Panel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
-<uc:Permissions ID="permissions" runat="server" />
-<asp:Panel ID="pnlApplyPermissions" runat="server" />
-<asp:CheckBox ID="cbApplyPermissions" runat="server" Text="Apply Permissions" />
 <cs:Section ID="nonMembersSection" runat="server" />
 <asp:ListBox ID="lbNonMembers" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Add &gt;" onclick="moveMembers('lbNonMembers', 'lbMembersDisplay')" />
@@ -22,12 +24,14 @@
 <input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbMembersDisplay', 'lbMembers')" OnServerClick="SaveGroup" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:ListBox ID="lbMembers" runat="server" SelectionMode="Multiple" style="display:none" />
-<input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
-<asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" />
+</asp:PlaceHolder>
+<input type="hidden" id="txtID" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" Visible="false">
 <cs:Section ID="permissionsSection" runat="server" />
 <iframe id="idPermissionsFrame" runat="server" frameborder="0"></iframe>
 <cs:Section ID="groupMembersSection" runat="server" />
 <iframe id="idGroupMembersFrame" runat="server" frameborder="0"></iframe>
 <asp:Button ID="uxButton_ApplyPermissions" runat="server" OnClick="uxButton_ApplyPermissions_Click" Text="Apply Permissions" />
+</asp:PlaceHolder>
 </asp:Content>

@@ -4,9 +4,10 @@
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:Label ID="uxLabel_JobFunctions" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_JobFunctions" runat="server" DataTextField="Name" DataValueField="Identifier" />
-<asp:PlaceHolder ID="uxPlaceHolder_CustomFields" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CustomFields" runat="server">
 <asp:Label ID="uxLabel_CustomFields" runat="server" />
 <iframe id="ifrCustomFields" runat="server" frameborder="0"></iframe>
+</asp:PlaceHolder>
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
