@@ -982,6 +982,45 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A container or tab page that the code shows or hides by a setting or a right (or swaps for another part)
+		/// holds the controls it hides with it, so that turning the setting off, or lacking the right, hides them:
+		/// each container against a control it must hold, by page.
+		/// </summary>
+		[Fact]
+		public void ContainersHiddenBySettingOrRightHoldTheirControls()
+		{
+			const string config = "Desktop/TabbedPages/Configuration/", controls = "Desktop/UserControls/";
+			var held = new Dictionary<string, string[]>
+			{
+				{ config + "ProblemManagement/ProblemManagement.aspx", new[] { "uxdiv_DisplayAssetsTab uxRadioButtonList_DisplayAssetsTab", "uxdiv_DisplayScansTab uxRadioButtonList_DisplayScansTab", "uxdiv_DisplayConfigurationItemsTab uxRadioButtonList_DisplayConfigurationItemsTab", "uxPanel_Buttons uxButton_Save" } },
+				{ config + "Purchasing/PurchaseTemplates.aspx", new[] { "uxPageViewFormat uxEditor_Header", "uxPageViewFormat uxEditor_Footer", "uxPanel_Buttons uxButton_Delete" } },
+				{ config + "Purchasing/Purchasing.aspx", new[] { "uxPlaceHolder_ApprovalCycle uxDropDownList_ApprovalCycle", "uxPanel_Buttons uxButton_Save" } },
+				{ config + "SLAManagement/ServiceLevelAgreement.aspx", new[] { "uxPlaceHolder_CustomerWorkHistorySummary uxLabel_IncidentWorkHistorySaveSelectionSummary" } },
+				{ config + "ServiceCatalogManagement/ServiceCatalog.aspx", new[] { "uxDiv_TemplateType uxRadioButtonList_EditTemplate", "uxDiv_Templates uxDropDownList_PurchaseTemplates", "uxDiv_ConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "uxDiv_AssociatedCost uxRadNumericTextBox_EditAssociatedCost", "uxPanel_Buttons uxButton_Save" } },
+				{ config + "ServiceContractManagement/ServiceContractManagement.aspx", new[] { "uxPanel_Buttons uxButton_Save" } },
+				{ config + "SupportRepresentatives/Locations.aspx", new[] { "uxPlaceHolder_Main uxButton_Submit", "uxPlaceHolder_ApplyGroupPermissions uxButton_ApplyPermissions" } },
+				{ config + "SupportRepresentatives/SupportRepresentatives.aspx", new[] { "uxPageViewPermissions permissions", "uxPageViewSkills lbSkills", "uxPageViewVendorProducts uxVendorProductViewer" } },
+				{ config + "SupportRepresentatives/repGroup.aspx", new[] { "uxPlaceHolder_Main btnSubmit", "uxPageViewPermissions pnlApplyPermissions", "pnlApplyPermissions cbApplyPermissions", "uxPlaceHolder_ApplyGroupPermissions uxButton_ApplyPermissions" } },
+				{ config + "ViewConfigDocuments.aspx", new[] { "uxPlaceHolder_RepPermissions uxChangePermissionsLink" } },
+				{ "Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", new[] { "uxDiv_Wrapper uxRadTreeView_ChartConfig" } },
+				{ "Desktop/TabbedPages/TabbedDock.aspx", new[] { "uxPanel_Buttons uxButton_Finish" } },
+				{ "Desktop/TabbedPages/Alerts/AlertDesigner.aspx", new[] { "uxPlaceHolder_AvailabilityOptions uxLinkButton_ManageAvailability" } },
+				{ controls + "Configuration/GroupAccessDialog.ascx", new[] { "optionsPanel uxLinkButton_RemoveGroup", "uxPanel_AddGroups uxGroupSelect" } },
+				{ controls + "Configuration/Groups.ascx", new[] { "uxPageViewAsset uxggv_AssetGroups", "uxPageViewConfigurationItem uxggv_ConfigurationItemGroups" } },
+				{ controls + "Configuration/IncidentManagement/CategoryDetail.ascx", new[] { "uxPanel_SkilledRepsGrid uxGridView_SkilledReps", "uxPanel_AddSkills uxRepSelect_Skills", "optionsPanel uxLinkButton_AddGroup", "uxPanel_AddGroups uxGroupSelect", "uxPanel_Buttons uxButton_OK", "uxPanel_Add uxButton_AddRep" } },
+				{ controls + "Configuration/Purchasing/CostCenter.ascx", new[] { "uxPlaceHolder_CustomFields ifrCustomFields" } },
+			};
+			foreach (var page in held)
+			{
+				string markup = Markup(page.Key);
+				foreach (string[] pair in page.Value.Select(p => p.Split(' ')))
+				{
+					Assert.True(Regex.IsMatch(Element(markup, pair[0]), "\\b[iI][dD]=\"" + pair[1] + "\""), page.Key + ": " + pair[0] + " does not hold " + pair[1]);
+				}
+			}
+		}
+
+		/// <summary>
 		/// The chart designer's chart and gauge type lists, which its code fills, stand in one page: the page
 		/// finds its controls, each list's items named apart from the other's.
 		/// </summary>
