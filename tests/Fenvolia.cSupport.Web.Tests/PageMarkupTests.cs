@@ -668,6 +668,36 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A container or tab page that the code shows or hides by a setting or a right holds the
+		/// controls it hides (a tab page its tab's controls): left beside it, they stay on the page when
+		/// the feature is off, and what the code then leaves unset fails when used (the incident's asset
+		/// viewer, shown with its tab off, opens Select Asset without a container). Page, then container
+		/// and a control it must hold, in pairs.
+		/// </summary>
+		[Theory]
+		[InlineData("Incident/Default.aspx", "uxPlaceHolder_FollowupDate", "uxRadDatePicker_FollowupDate", "uxPlaceHolder_ViewApprovals", "uxLinkButton_ViewApprovals", "uxDiv_ShortDescription", "uxTextBox_ShortDescription", "uxPageView_History", "uxHistoryViewer", "uxPageView_Assets", "uxAssetViewer", "uxPageView_Scans", "uxAssetScanViewer", "uxPageView_OthersToNotify", "uxOthersToNotify_Incident", "uxPageView_AssociatedWorkItems", "uxGridView_AssociatedWorkItems", "uxPageView_ApprovalGraph", "uxSilverlight_ApprovalGraph", "uxPageView_ConfigurationItems", "uxAssociatedConfigurationItems")]
+		[InlineData("Incident/dialogs/AdHocApprovals.aspx", "uxPlaceHolder_CreateNewCycle", "uxCheckBox_CreateNewCycle")]
+		[InlineData("Incident/dialogs/AddCustomer.aspx", "uxtr_ViewSelection", "rdoAddNewCustomer")]
+		[InlineData("Incident/dialogs/DataOverride.aspx", "uxPageView_Assets", "uxAssetViewer", "uxPageView_History", "uxHistoryViewer", "uxtr_ShortDescription", "uxTextBox_ShortDescription")]
+		[InlineData("Incident/dialogs/EffectiveSla.aspx", "uxtr_ViewSelection", "rblSelection")]
+		[InlineData("Incident/dialogs/ScheduleIncident.aspx", "uxPanel_Buttons", "uxButton_Ok", "uxPanel_Close", "uxButton_Close")]
+		[InlineData("Problem/Default.aspx", "uxPageView_History", "uxHistoryViewer", "uxPageView_Assets", "uxAssetViewer", "uxPageView_Scans", "uxAssetScanViewer", "uxPageView_OthersToNotify", "uxOthersToNotify_Problem", "uxPageView_ConfigurationItems", "uxAssociatedConfigurationItems")]
+		[InlineData("Problem/dialogs/DataOverrideProblem.aspx", "uxPageView_Assets", "uxAssetViewer", "uxPageView_History", "uxHistoryViewer", "uxDiv_ShortDescription", "uxTextBox_ShortDescription")]
+		[InlineData("Purchase/Default.aspx", "uxPlaceHolder_AssociatedCost", "uxLabel_AssociatedCost", "uxPlaceHolder_ViewApprovals", "uxLinkButton_ViewApprovals", "uxPlaceHolder_ViewServiceHierarchy", "uxLinkButton_ViewServiceHierarchy", "uxPageView_History", "uxHistoryViewer", "uxPageView_AssociatedWorkItems", "uxGridView_AssociatedWorkItems", "uxPageView_Assets", "uxAssetViewer", "uxPageView_ApprovalGraph", "uxSilverlight_ApprovalGraph")]
+		[InlineData("FAQ/Default.aspx", "uxPageView_History", "uxHistoryViewer", "optionsPanel", "uxLinkButton_AddGroup", "uxPanel_AddGroups", "uxGroupSelect", "uxPanel_Buttons", "uxLinkButton_RemoveGroup", "uxPanel_Add", "uxButton_CancelAdd")]
+		[InlineData("Headlines/Default.aspx", "uxPageView_History", "uxHistoryViewer", "optionsPanel", "uxLinkButton_AddGroup", "uxPanel_AddGroups", "uxGroupSelect", "uxPanel_Buttons", "uxLinkButton_RemoveGroup", "uxPanel_Add", "uxButton_CancelAdd")]
+		[InlineData("KBase/KnowledgeEntry.aspx", "uxDiv_Usefulness", "uxLiteral_UsefulnessRawPercentage", "uxPageView_History", "uxHistoryViewer")]
+		[InlineData("ServiceContract/Default.aspx", "uxPageView_History", "uxHistoryViewer")]
+		public void ContainersThatASettingOrRightHidesHoldTheirControls(string page, params string[] pairs)
+		{
+			string markup = Markup(page);
+			for (int i = 0; i < pairs.Length; i += 2)
+			{
+				Assert.True(Regex.IsMatch(Element(markup, pairs[i]), "\\b[iI][dD]=\"" + pairs[i + 1] + "\""), page + ": " + pairs[i] + " does not hold " + pairs[i + 1]);
+			}
+		}
+
+		/// <summary>
 		/// The asset picker's Ok checks the assets chosen for open items (btnCheckForOpenAssetIncidents_onClick);
 		/// the grid that lists those found is keyed by the asset's identifier and holds the name link and the
 		/// purchase date that its RowDataBound finds, and the rows that show it start hidden.

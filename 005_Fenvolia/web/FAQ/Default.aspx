@@ -24,7 +24,10 @@
 <div id="uxToolbar_Print" runat="server"></div>
 <div id="uxToolbar_NewFAQ" runat="server"></div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Group Access" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTopic" runat="server" />
 <asp:LinkButton ID="lblTopicManageTopics" runat="server" Text="l Topic Manage Topics" />
@@ -40,23 +43,25 @@
 <telerik:RadSpell ID="uxRadSpell_Answer" runat="server" />
 <asp:TextBox ID="txtAnswer" runat="server" />
 <asp:Button ID="uxButtonUpdateTopics" runat="server" OnClick="uxButtonUpdateTopics_Click" Text="Update Topics" />
-<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server" />
-<asp:Panel ID="optionsPanel" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server">
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_Add" runat="server">
+<asp:Button ID="uxButton_AddGroup" runat="server" OnClick="uxButton_AddGroup_Click" Text="Add Group" />
+<asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
+</asp:Panel>
+</asp:Panel>
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" DataSourceID="uxObjectDataSource_GroupPermissions" />
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" TypeName="Fenvolia.cSupport.Web.UI.FAQPages.FAQPage" SelectMethod="Select" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_PermissionGroups_Selecting" />
-<asp:Panel ID="uxPanel_AddGroups" runat="server" />
+<asp:Panel ID="uxPanel_AddGroups" runat="server">
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
+</asp:Panel>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
-<asp:Panel ID="uxPanel_Add" runat="server" />
-<asp:Button ID="uxButton_AddGroup" runat="server" OnClick="uxButton_AddGroup_Click" Text="Add Group" />
-<asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <input type="hidden" id="txtDateCreated" runat="server" />

@@ -101,38 +101,33 @@
 <asp:Label ID="uxLabel_Status" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AssigneeInfo" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:DateInfo ID="uxDateInfo" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_FollowupDate" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_FollowupDate" runat="server">
 <asp:Label ID="uxLabel_FollowupDate" runat="server" />
 <telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
+</asp:PlaceHolder>
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_CategoryText" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_EffectiveSlaLabel" runat="server" />
 <asp:HyperLink ID="uxHyperLink_EffectiveSla" runat="server" Text="Effective Sla" />
-<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewApprovals" runat="server" Text="View Approvals" />
+</asp:PlaceHolder>
 <div id="uxDiv_AdditionalCustomersAndHierarchy" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_AdditionalCustomers" runat="server" Text="Additional Customers" />
 <asp:Label ID="uxLabel_AdditionalCustomerCount" runat="server" />
 <telerik:RadContextMenu ID="uxRadContextMenu_AdditionalCustomers" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewHierarchy" runat="server" Text="View Hierarchy" />
 <asp:Button ID="uxButton_AdditionalCustomers" runat="server" OnClick="uxButton_AdditionalCustomers_Click" Text="Additional Customers" />
-<div id="uxDiv_ShortDescription" runat="server"></div>
+<div id="uxDiv_ShortDescription" runat="server">
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+</div>
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_Resolution" runat="server" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
-<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
@@ -145,14 +140,16 @@
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="Head1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_OthersToNotify" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:UpdatePanel ID="uxUpdatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" TypeOfOTN="Incident" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_DisassociateWorkItems" runat="server" OnClick="uxLinkButton_DisassociateWorkItems_Click" Text="Disassociate Work Items" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
@@ -182,14 +179,28 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
-<asp:HiddenField ID="txtProblemIdFromCategory" runat="server" OnValueChanged="uxHiddenField_txtProblemIdFromCategory_ValueChanged" />
-<input type="hidden" id="txtCreatedFromProblemNumber" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" Text="Refresh Associated" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <a id="uxExpandApprovalHistoryLink" runat="server"></a>
 <div id="uxDiv_Silverlight" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
+<asp:Label ID="uxLabel_Resolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:HiddenField ID="txtProblemIdFromCategory" runat="server" OnValueChanged="uxHiddenField_txtProblemIdFromCategory_ValueChanged" />
+<input type="hidden" id="txtCreatedFromProblemNumber" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
@@ -270,7 +281,6 @@
 <asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
-<uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" TypeOfOTN="Incident" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />

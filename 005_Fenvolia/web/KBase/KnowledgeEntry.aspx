@@ -23,13 +23,13 @@
 <asp:Table ID="tblEntryDetail" runat="server" />
 <input type="hidden" id="txtDateCreated" runat="server" />
 <cs:FenvoliaRadMenu ID="menuBar" runat="server" />
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <div id="divDecline" runat="server"></div>
 <asp:TextBox ID="txtReason" runat="server" />
 <input type="hidden" id="txtAlreadyOpened" runat="server" />
-<div id="uxDiv_Usefulness" runat="server"></div>
+<div id="uxDiv_Usefulness" runat="server">
 <asp:Label ID="uxLabel_UsefulnessUnrated" runat="server" />
 <asp:Literal ID="uxLiteral_UsefulnessRawPercentage" runat="server" />
+</div>
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbar_Save" runat="server"></div>
 <div id="uxToolbar_SaveAndClose" runat="server"></div>
@@ -53,7 +53,10 @@
 <asp:Label ID="lblReason" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="Information" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Feedback" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Custom" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="updateHistory" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblDescription" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:Label ID="lblResolution" runat="server" />
@@ -70,7 +73,6 @@
 <asp:Label ID="lblURLs" runat="server" />
 <img id="Img1" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxURLs" runat="server" />
-<asp:UpdatePanel ID="updateHistory" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_UsefulnessTracking" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />

@@ -26,7 +26,6 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" TypeOfOTN="Problem" />
 <cs:ProblemStatusDropDownList ID="uxDropDownList_ProblemStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
@@ -67,7 +66,30 @@
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
+<a id="uxExpandHistoryLink" runat="server"></a>
+<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
+<asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<div id="idAttachPopup" runat="server"></div>
+<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" TypeOfOTN="Problem" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
+<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Description" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
@@ -82,22 +104,6 @@
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTotalTimeWorked" runat="server" />
-<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
-<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
-<a id="uxExpandHistoryLink" runat="server"></a>
-<asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
-<asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<div id="idAttachPopup" runat="server"></div>
-<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />
-<asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -131,7 +137,6 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ProblemPages.ProblemPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
-<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />

@@ -69,25 +69,23 @@
 <asp:TextBox ID="uxTextBox_RequestNumber" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server">
 <asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" />
 <asp:Label ID="uxLabel_AssociatedCost" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewApprovals" runat="server" Text="View Approvals" />
-<asp:PlaceHolder ID="uxPlaceHolder_ViewServiceHierarchy" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ViewServiceHierarchy" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewServiceHierarchy" runat="server" OnClick="uxLinkButton_ViewServiceHierarchy_Click" Text="View Service Hierarchy" />
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Approval Graph" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_Comments" runat="server" />
-<asp:ImageButton ID="imgSpellComments" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
-<uc:PurchaseProductViewer ID="uxPurchaseProductViewer" runat="server" />
-<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
@@ -99,9 +97,7 @@
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CustomFields ID="customFields" runat="server" />
-<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
 <asp:UpdatePanel ID="updatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveAssociatedWorkItems" runat="server" OnClick="uxLinkButton_RemoveAssociatedWorkItems_Click" Text="Remove Associated Work Items" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
@@ -132,12 +128,23 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
 <asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <a id="uxExpandApprovalHistoryLink" runat="server"></a>
 <div id="uxDiv_Silverlight" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:Label ID="uxLabel_Comments" runat="server" />
+<asp:ImageButton ID="imgSpellComments" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
+<uc:PurchaseProductViewer ID="uxPurchaseProductViewer" runat="server" />
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />

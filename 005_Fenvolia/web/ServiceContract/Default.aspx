@@ -75,7 +75,15 @@
 <asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Hours Of Operation" /><telerik:RadTab Text="Blocked Dates" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Contacts" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<a id="uxExpandHistoryLink" runat="server"></a>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<div id="idAttachPopup" runat="server"></div>
+<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Audit" Selected="True" /><asp:ListItem Text="Correspondence" Selected="True" /></asp:CheckBoxList>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Comments" runat="server" />
@@ -143,13 +151,6 @@
 <telerik:RadTimeView ID="uxrc_SharedHoursOfOperationTimeView" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_BlockedDates" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadCalendar ID="BlockedDatesCalendar" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandHistoryLink" runat="server"></a>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<div id="idAttachPopup" runat="server"></div>
-<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Audit" Selected="True" /><asp:ListItem Text="Correspondence" Selected="True" /></asp:CheckBoxList>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Contacts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_InternalContactsAdd" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomerInternalContact" runat="server" OnClientClick="addToServiceContract('MultipleCustomerSelect.aspx?ServiceContractContactType=Internal&amp;PreSelectedIDs=', 'uxHiddenField_CurrentCustomerInternalContacts', 'uxHiddenField_NewCustomerInternalContacts'); return false;" Text="Add Customer Internal Contact" />

@@ -9,8 +9,9 @@
 <form id="AdHocApprovalsForm" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:ListBox ID="uxListBox_AdHocApprovalCycles" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_CreateNewCycle" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CreateNewCycle" runat="server">
 <asp:CheckBox ID="uxCheckBox_CreateNewCycle" runat="server" Text="Create New Cycle" />
+</asp:PlaceHolder>
 <asp:Button ID="uxButton_InitiateApproval" runat="server" OnClick="uxButton_InitiateApproval_Click" Text="Initiate Approval" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:Label ID="uxLabel_WorkItemType" runat="server" />

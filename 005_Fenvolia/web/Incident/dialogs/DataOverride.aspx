@@ -32,7 +32,9 @@
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" MultiPageID="uxRadMultiPageTop" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Assets" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblNumber" runat="server" />
 <asp:TextBox ID="txtTicketNumber" runat="server" />
@@ -40,14 +42,20 @@
 <cs:IncidentStatusDropDownList ID="ddlStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
 <telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<table><tr id="uxtr_ShortDescription" runat="server"><td></td></tr></table>
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Label ID="Label1" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<table><tr id="uxtr_ShortDescription" runat="server"><td>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
+</td></tr></table>
 <asp:Label ID="lblDescription" runat="server" />
 <asp:ImageButton ID="imgSpellBody" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
@@ -55,11 +63,6 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<asp:Label ID="Label1" runat="server" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />

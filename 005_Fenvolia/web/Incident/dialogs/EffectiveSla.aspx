@@ -17,8 +17,9 @@
 <div id="divHistoryViewer" runat="server" visible="false"><uc:HistoryViewer ID="uxHistoryViewer" runat="server" /></div>
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="slaName" runat="server" />
-<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_ViewSelection" runat="server"><td>
 <asp:RadioButtonList ID="rblSelection" runat="server" RepeatDirection="Horizontal" AutoPostBack="true" OnSelectedIndexChanged="SelectionChanged"><asp:ListItem Value="Summary" Selected="True">Summary</asp:ListItem><asp:ListItem Value="History">History</asp:ListItem></asp:RadioButtonList>
+</td></tr></table>
 <asp:HyperLink ID="linkHoursOfOp" runat="server" Text="link Hours Of Op" />
 <asp:HyperLink ID="linkPrint" runat="server" Text="link Print" />
 <asp:Table ID="tblSummaryHeader" runat="server" />
