@@ -43,13 +43,6 @@
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 <telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<asp:Label ID="Label1" runat="server" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView></telerik:RadMultiPage>
 <table><tr id="uxtr_ShortDescription" runat="server"><td>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
@@ -63,6 +56,13 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Label ID="Label1" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />
