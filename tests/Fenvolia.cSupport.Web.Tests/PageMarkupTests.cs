@@ -1002,5 +1002,56 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.NotNull(body.FindControl("uxRadComboBox_ChartTypes"));
 		}
+
+		/// <summary>
+		/// The containers and tab pages that the code shows or hides by a setting or a rep's right hold
+		/// the controls it shows or hides with them (a rep without Customer_View gets no view choice in
+		/// the customer pickers); one that the code only ever shows ("!") starts hidden.
+		/// </summary>
+		[Fact]
+		public void ContainersShownBySettingOrRightHoldTheirControls()
+		{
+			var pages = new Dictionary<string, string[]>
+			{
+				{ "Archive/dialogs/ArchivedIncident.aspx", new[] { "uxPlaceHolder_ShortDescription txtShortDescription" } },
+				{ "Asset/Asset.aspx", new[] { "uxPageView_History uxHistoryViewer" } },
+				{ "Asset/DynamicAssetScans.aspx", new[] { "optionsPanel lnkNewScan lnkDeleteScan" } },
+				{ "Asset/SoftwareLicense.aspx", new[] { "uxPageView_History uxHistoryViewer" } },
+				{ "Asset/UserControls/PrintAssetControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts" } },
+				{ "Change/Default.aspx", new[] { "uxPlaceHolder_AssociatedCost uxLabel_AssociatedCost", "uxPlaceHolder_ViewApprovals uxLinkButton_ViewApprovals", "uxDiv_ViewHierarchies uxLinkButton_ViewHierarchy uxLinkButton_ViewServiceHierarchy", "uxPageView_History uxHistoryViewer", "uxPageView_Assets uxAssetViewer", "uxPageView_Scans uxAssetScanViewer", "uxPageView_OthersToNotify uxOthersToNotify_Change", "uxPageView_ApprovalGraph uxSilverlight_ApprovalGraph", "uxPageView_ConfigurationItems uxAssociatedConfigurationItems" } },
+				{ "Change/dialogs/DataOverrideChange.aspx", new[] { "uxPageView_Assets uxAssetViewer", "uxPageView_History uxHistoryViewer" } },
+				{ "Common/Pages/ApprovalsGraph.aspx", new[] { "uxDiv_Wrapper uxSilverlight_ApprovalGraph" } },
+				{ "Common/UserControls/OthersToNotify.ascx", new[] { "optionsPanel uxLinkButton_AddOtn uxTd_Company" } },
+				{ "Common/UserControls/PrintWorkItemControl.ascx", new[] { "uxPlaceHolder_CustomFields phCustomFields", "uxPlaceHolder_Companies tblCompanies", "uxPlaceHolder_Assets tblAsset", "uxPlaceHolder_ServiceContracts txtContractName", "uxPlaceHolder_ShortDescription txtShortDescription" } },
+				{ "Common/UserControls/ScheduleSetup.ascx", new[] { "uxPanel_Buttons uxButton_Ok", "!uxPanel_Close uxButton_Close" } },
+				{ "Common/UserControls/SelectCustomerDialog.ascx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer" } },
+				{ "Common/UserControls/ServiceHierarchyDialog.ascx", new[] { "uxPlaceHolder_Change uxLabel_Change", "uxPlaceHolder_Purchase uxLabel_Purchase" } },
+				{ "Common/dialogs/AddWorkHistoryNote.aspx", new[] { "uxPanel_MainEntry txtHistoryNote", "uxPanel_AddLineItem uxDropDownList_LineItems", "uxPanel_AddLineItemLink uxLinkButton_AddLineItem" } },
+				{ "Common/dialogs/SelectCustomer.aspx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer" } },
+				{ "Common/dialogs/ViewRelatedDocuments.aspx", new[] { "!uxPanel_OkCancel uxButton_Ok" } },
+				{ "Common/dialogs/associateApprovalCycle.aspx", new[] { "uxPanelPurchasingApprovalCycleDetails uxDropDownList_PurchasingApprovalCycle" } },
+				{ "Common/dialogs/selectCompany.aspx", new[] { "uxtr_ViewSelection addNewCompany" } },
+				{ "Company/Default.aspx", new[] { "uxDiv_SLA lstSLAType", "!divApprovals uxDropDownList_ApprovalCycle", "!divPurchasing uxDropDownList_PurchasingApprovalCycle", "divIsVendor uxCheckBox_IsVendor", "divCostCenterSelect uxCostCenterSelect", "divAssociatedConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "uxDiv_RelationshipLabel uxDropDownList_CompanyRelationshipLabels", "uxPageView_History uxHistoryViewer", "uxPageView_OTN uxOthersToNotify_Company", "uxPageView_Assets uxAssetViewer" } },
+				{ "Company/UserControls/PrintCompanyControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts", "!uxTableRow_Vendor txtVendor", "!uxPlaceHolder_Assets tblAsset" } },
+				{ "Configuration/Options/dialogs/ChangeRepGroup.aspx", new[] { "trCopyPermissions chkCopyPermissions" } },
+				{ "Customer/Default.aspx", new[] { "uxTableRow_ShowServiceCost uxCheckBox_ShowServiceCost", "!uxTR_Approvals uxDropDownList_ApprovalCycle", "!uxTR_Purchasing uxDropDownList_PurchasingApprovalCycle", "uxTableRow_CostCenterSelect uxCostCenterSelect", "uxTableRow_AssociatedConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "divIsVendor uxCheckBox_IsVendor", "uxPageView_EUDAccess txtUserName", "uxPageView_History uxHistoryViewer", "uxPageView_OTN uxOthersToNotify_Customer", "uxPageView_Assets uxAssetViewer" } },
+				{ "Customer/UserControls/PrintCustomerControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts", "!uxPlaceHolder_Companies uxTable_Companies", "!uxTableRow_Vendor txtVendor", "!uxTableRow_EudCanViewServiceCost txtCanViewServiceCost", "!uxPlaceHolder_Assets tblAsset" } },
+			};
+			var missing = new List<string>();
+			foreach (var page in pages)
+			{
+				string markup = Markup(page.Key);
+				foreach (string[] row in page.Value.Select(r => r.Split(' ')))
+				{
+					string container = Element(markup, row[0].TrimStart('!'));
+					missing.AddRange(row.Skip(1).Where(id => !Regex.IsMatch(container, "\\b[iI][dD]=\"" + id + "\"")).Select(id => page.Key + ": " + row[0] + " lacks " + id));
+					if (row[0].StartsWith("!") && !Regex.IsMatch(container.Substring(0, container.IndexOf('>')), "\\b[vV]isible=\"false\""))
+					{
+						missing.Add(page.Key + ": " + row[0] + " starts shown");
+					}
+				}
+			}
+			Assert.Empty(missing);
+		}
 	}
 }

@@ -20,7 +20,6 @@
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblcust" runat="server" />
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <uc:OthersToNotify ID="uxOwners" runat="server" TypeOfOTN="Asset" DisplayCompany="true" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
@@ -68,7 +67,9 @@
 <table id="uxTable_Parts" runat="server"></table>
 <asp:Label ID="uxLabelAssetSource" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Owners" /><telerik:RadTab Text="Service Contracts" /><telerik:RadTab Text="Custom Fields" /><telerik:RadTab Text="Groups" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Dynamic Scans" /><telerik:RadTab Text="Inventory Scans" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Owners" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DynamicAssetScans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_InventoryAssetScans" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Owners" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DynamicAssetScans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_InventoryAssetScans" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />

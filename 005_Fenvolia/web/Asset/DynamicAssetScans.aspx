@@ -15,9 +15,10 @@
 </fw:FenvoliaDataGrid>
 <input type="button" id="btnPerformDelete" runat="server" value="Perform Delete" />
 <input type="hidden" id="txtAssetGUID" runat="server" />
-<asp:Panel ID="optionsPanel" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server">
 <asp:HyperLink ID="lnkNewScan" runat="server" Text="New Scan" NavigateUrl="javascript:openNewScan()" />
 <asp:HyperLink ID="lnkDeleteScan" runat="server" Text="Delete Scan" NavigateUrl="javascript:if (confirm('Remove the selected scans from this asset?')) { document.getElementById('btnPerformDelete').click(); }" />
+</asp:Panel>
 <input type="hidden" id="txtAssetTypeID" runat="server" />
 </form>
 </body>

@@ -48,7 +48,9 @@
 <asp:Literal ID="uxLiteral_ActualQuantity" runat="server" />
 <asp:Literal ID="uxLiteral_LastEvalDate" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Software Titles" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Notification" /><telerik:RadTab Text="Comments" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_SoftwareTitles" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ProfileNotification" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_SoftwareTitles" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ProfileNotification" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_SoftwareTitles" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHodlder_SoftwareTitles" runat="server" />
 <asp:Panel ID="uxPanel_SoftwareTitleButtons" runat="server" />
@@ -99,7 +101,6 @@
 <asp:Button ID="uxButton_AddSoftwareTitle" runat="server" ValidationGroup="SoftwareTitle" OnClick="uxButton_AddSoftwareTitle_Click" Text="Add Software Title" />
 <asp:Button ID="uxButton_UpdateSoftwareTitle" runat="server" ValidationGroup="SoftwareTitle" OnClick="uxButton_UpdateSoftwareTitle_Click" Text="Update Software Title" />
 <asp:Button ID="uxButton_CancelAddSoftwareTitle" runat="server" CausesValidation="false" OnClick="uxButton_CancelAddSoftwareTitle_Click" Text="Cancel Add Software Title" />
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="sdf" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_NotificationEnabled" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_NotificationEnabled" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NotificationEnabled_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0" Text="Yes" /><asp:ListItem Value="1" Text="No" Selected="True" /></asp:RadioButtonList>

@@ -30,7 +30,6 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" TypeOfOTN="Change" />
 <cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeStatus" runat="server" />
 <cs:CustomChangeTypeDropDownList ID="uxDropDownList_ChangeType" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
@@ -102,21 +101,24 @@
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:Label ID="uxLabel_ChangeType" runat="server" />
 <asp:Label ID="uxLabel_ChangeTypeValue" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server">
 <asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" />
 <asp:Label ID="uxLabel_AssociatedCost" runat="server" />
+</asp:PlaceHolder>
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_EffectiveSla" runat="server" />
 <asp:Label ID="uxLabel_EffectiveSlaValue" runat="server" />
 <asp:Label ID="uxLabel_SourceProblem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_SourceProblem" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewApprovals" runat="server" Text="View Approvals" />
-<div id="uxDiv_ViewHierarchies" runat="server"></div>
+</asp:PlaceHolder>
+<div id="uxDiv_ViewHierarchies" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewHierarchy" runat="server" Text="View Hierarchy" />
 <asp:Literal ID="uxLiteral_ViewSplitter" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewServiceHierarchy" runat="server" OnClick="uxLinkButton_ViewServiceHierarchy_Click" Text="View Service Hierarchy" />
+</div>
 <asp:Label ID="uxLabel_ScheduledImplementation" runat="server" />
 <asp:Label ID="uxLabel_ActualImplementation" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewSchedules" runat="server" Text="View Schedules" />
@@ -128,19 +130,7 @@
 <asp:Label ID="uxLabel_AuthorizedValue" runat="server" />
 <asp:Label ID="uxLabel_AuthorizerValue" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Reason" runat="server" />
-<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
-<asp:TextBox ID="uxTextBox_Reason" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_Results" runat="server" />
-<asp:ImageButton ID="imgSpellResults" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Results" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
@@ -153,13 +143,37 @@
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
 <asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
+<asp:UpdatePanel ID="updatePanel_OTN" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" TypeOfOTN="Change" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<a id="uxExpandApprovalHistoryLink" runat="server"></a>
+<div id="uxDiv_Silverlight" runat="server"></div>
+<sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
+<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Reason" runat="server" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<asp:TextBox ID="uxTextBox_Reason" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
+<asp:Label ID="uxLabel_Results" runat="server" />
+<asp:ImageButton ID="imgSpellResults" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Results" runat="server" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
-<asp:UpdatePanel ID="updatePanel_OTN" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
@@ -186,11 +200,6 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ChangePages.ChangePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandApprovalHistoryLink" runat="server"></a>
-<div id="uxDiv_Silverlight" runat="server"></div>
-<sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
-<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />

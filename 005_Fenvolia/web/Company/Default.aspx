@@ -41,7 +41,14 @@
 <asp:LinkButton ID="uxLinkButton_ViewCompanyStructure" runat="server" OnClick="uxLinkButton_ViewCompanyStructure_Click" Text="View Company Structure" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_Address" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_Purchasing" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_CompanyGroups" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Address" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Purchasing" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CompanyGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Address" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Purchasing" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CompanyGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" TypeOfOTN="Company" ShowAddRemoveLinks="true" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblCompanyNumber" runat="server" />
 <asp:TextBox ID="txtCompanyNumber" runat="server" />
@@ -53,11 +60,14 @@
 <asp:TextBox ID="txtIndustry" runat="server" />
 <asp:Label ID="lblLocation" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
+<div id="divIsVendor" runat="server">
 <asp:Label ID="uxLabel_IsVendor" runat="server" />
 <asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
-<div id="uxDiv_RelationshipLabel" runat="server"></div>
+</div>
+<div id="uxDiv_RelationshipLabel" runat="server">
 <asp:Label ID="uxLabel_RelationshipLabel" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CompanyRelationshipLabels" runat="server" />
+</div>
 <asp:Label ID="lblStreetAddress1" runat="server" />
 <asp:TextBox ID="txtStreetAddress1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
@@ -88,7 +98,6 @@
 <asp:Label ID="lblMailingCountry" runat="server" />
 <asp:TextBox ID="txtMailingCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenMailingAddressMap" runat="server" Text="Open Mailing Address Map" />
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 <asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:Section ID="nonMembersSection" runat="server" />
@@ -96,21 +105,27 @@
 <cs:Section ID="membersSection" runat="server" />
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
-<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
-<div id="uxDiv_SLA" runat="server"></div>
+<div id="uxDiv_SLA" runat="server">
 <asp:Label ID="lblSLAType" runat="server" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
+</div>
+<div id="divApprovals" runat="server" visible="false">
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
-<div id="divPurchasing" runat="server"></div>
+</div>
+<div id="divPurchasing" runat="server" visible="false">
 <asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
+</div>
+<div id="divCostCenterSelect" runat="server">
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
+</div>
+<div id="divAssociatedConfigurationItem" runat="server">
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
+</div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
@@ -141,12 +156,7 @@
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:CustomFields ID="CustomFields" runat="server" />
-<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" TypeOfOTN="Company" ShowAddRemoveLinks="true" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
-<div id="divIsVendor" runat="server"></div>
-<div id="divApprovals" runat="server"></div>
-<div id="divCostCenterSelect" runat="server"></div>
-<div id="divAssociatedConfigurationItem" runat="server"></div>
 </form>
 </body>
 </html>

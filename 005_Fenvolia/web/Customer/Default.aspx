@@ -47,14 +47,55 @@
 <asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany()" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtCompany" runat="server" />
+<div id="divIsVendor" runat="server">
 <asp:Label ID="uxLabel_IsVendor" runat="server" />
 <asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
+</div>
 <div id="centerGroup" runat="server"></div>
 <asp:Label ID="uxLabel_Avatar" runat="server" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_AddAvatarImage'); return false;" />
 <asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server">
+<asp:Label ID="lblUserName" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:Label ID="lblUserName2" runat="server" />
+<asp:TextBox ID="txtUserName2" runat="server" />
+<asp:Label ID="lblPassword" runat="server" />
+<asp:TextBox ID="txtPasswordDisplay" runat="server" />
+<asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
+<div id="lblIsApproved" runat="server"></div>
+<input type="checkbox" id="cbIsApproved" runat="server" />
+<table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" />
+<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
+<table><tr id="uxTableRow_VendorSelect" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_VendorSelect" runat="server" />
+<asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" Text="Vendor Select" />
+<table><tr id="uxTableRow_RateEdit" runat="server"><td></td></tr></table>
+<asp:Label ID="uxLabel_RateEdit" runat="server" />
+<asp:CheckBox ID="uxCheckBox_RateEdit" runat="server" Text="Rate Edit" />
+<table><tr id="uxTableRow_ShowServiceCost" runat="server"><td>
+<asp:Label ID="uxLabel_ShowServiceCost" runat="server" />
+<asp:CheckBox ID="uxCheckBox_ShowServiceCost" runat="server" Text="Show Service Cost" />
+</td></tr></table>
+<asp:Label ID="uxLabel_ViewHeader" runat="server" />
+<input type="checkbox" id="cbCanViewCompanyIncidents" runat="server" />
+<div id="lblCanViewCompanyIncidents" runat="server"></div>
+<input type="checkbox" id="cbCanViewDeptIncidents" runat="server" />
+<div id="lblCanViewDeptIncidents" runat="server"></div>
+<input type="checkbox" id="cbCanViewLocIncidents" runat="server" />
+<div id="lblCanViewLocIncidents" runat="server"></div>
+<input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
+<div id="lblCanViewGroupIncidents" runat="server"></div>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" TypeOfOTN="Customer" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblCustomerNumber" runat="server" />
 <asp:TextBox ID="txtCustomerNumber" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
@@ -92,36 +133,6 @@
 <asp:Label ID="lblCountry" runat="server" />
 <asp:TextBox ID="txtCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenStreetAddressMap" runat="server" Text="Open Street Address Map" />
-<asp:Label ID="lblUserName" runat="server" />
-<asp:TextBox ID="txtUserName" runat="server" />
-<asp:Label ID="lblUserName2" runat="server" />
-<asp:TextBox ID="txtUserName2" runat="server" />
-<asp:Label ID="lblPassword" runat="server" />
-<asp:TextBox ID="txtPasswordDisplay" runat="server" />
-<asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
-<div id="lblIsApproved" runat="server"></div>
-<input type="checkbox" id="cbIsApproved" runat="server" />
-<table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" />
-<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
-<table><tr id="uxTableRow_VendorSelect" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_VendorSelect" runat="server" />
-<asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" Text="Vendor Select" />
-<table><tr id="uxTableRow_RateEdit" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_RateEdit" runat="server" />
-<asp:CheckBox ID="uxCheckBox_RateEdit" runat="server" Text="Rate Edit" />
-<table><tr id="uxTableRow_ShowServiceCost" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_ShowServiceCost" runat="server" />
-<asp:CheckBox ID="uxCheckBox_ShowServiceCost" runat="server" Text="Show Service Cost" />
-<asp:Label ID="uxLabel_ViewHeader" runat="server" />
-<input type="checkbox" id="cbCanViewCompanyIncidents" runat="server" />
-<div id="lblCanViewCompanyIncidents" runat="server"></div>
-<input type="checkbox" id="cbCanViewDeptIncidents" runat="server" />
-<div id="lblCanViewDeptIncidents" runat="server"></div>
-<input type="checkbox" id="cbCanViewLocIncidents" runat="server" />
-<div id="lblCanViewLocIncidents" runat="server"></div>
-<input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
-<div id="lblCanViewGroupIncidents" runat="server"></div>
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 <asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_Groups" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -132,26 +143,28 @@
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
 <asp:Label ID="uxLabel_GroupAssociation" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <asp:Label ID="lblDataSource" runat="server" />
 <asp:TextBox ID="txtDataSourceDisplay" runat="server" />
 <table><tr id="uxTR_SLA" runat="server"><td></td></tr></table>
 <asp:Label ID="lblSLAType" runat="server" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
-<table><tr id="uxTR_Approvals" runat="server"><td></td></tr></table>
+<table><tr id="uxTR_Approvals" runat="server" visible="false"><td>
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
-<table><tr id="uxTR_Purchasing" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTR_Purchasing" runat="server" visible="false"><td>
 <asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
-<table><tr id="uxTableRow_CostCenterSelect" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_CostCenterSelect" runat="server"><td>
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
-<table><tr id="uxTableRow_AssociatedConfigurationItem" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_AssociatedConfigurationItem" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
+</td></tr></table>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
@@ -188,9 +201,7 @@
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
 <input type="button" id="btnRemoveOtn" runat="server" value="Remove Otn" />
 <asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <uc:CustomFields ID="CustomerCustomFields" runat="server" />
-<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" TypeOfOTN="Customer" />
 <uc:CustomerCompanyViewer ID="uxCustomerCompanyViewer" runat="server" OnCompaniesCountChanged="uxCustomerCompanyViewer_CompaniesCountChanged" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
 <table><tr id="uxtr_ServiceContractSection" runat="server"><td></td></tr></table>
@@ -202,7 +213,6 @@
 <div id="divSendCorrespondenceButton" runat="server"></div>
 <div id="divViewCompanyRecordButton" runat="server"></div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_StreetAddress" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="EUD Access" PageViewID="uxPageView_EUDAccess" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_VendorProducts" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_Groups" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
-<div id="divIsVendor" runat="server"></div>
 <telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" SelectionMode="Multiple" />
 <asp:LinkButton ID="uxLinkButton_AddEmailAddress" runat="server" Text="Add Email Address" />
 <asp:LinkButton ID="uxLinkButton_RemoveEmailAddress" runat="server" Text="Remove Email Address" />

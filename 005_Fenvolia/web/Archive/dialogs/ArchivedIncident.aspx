@@ -94,8 +94,9 @@
 <asp:Label ID="trOTNSectionLabel" runat="server" />
 <div id="uxOTNSection" runat="server"></div>
 <table id="uxTable_Assets" runat="server"></table>
-<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:Literal ID="txtShortDescription" runat="server" />
+</asp:PlaceHolder>
 </form>
 </body>
 </html>

@@ -24,8 +24,9 @@
 <asp:Table ID="tblAssociatedConfigurationItem" runat="server" />
 <asp:Label ID="lblAssociatedConfigurationItem" runat="server" />
 <asp:Literal ID="txtAssociatedConfigurationItem" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
 <asp:Table ID="uxTable_ServiceContracts" runat="server" />
+</asp:PlaceHolder>
 <table id="tblCustomFields" runat="server"></table>
 <asp:PlaceHolder ID="phCustomFields" runat="server" />
 <asp:Literal ID="literalGroupMembership" runat="server" />

@@ -22,8 +22,6 @@
 <table><tr id="trCategory" runat="server"><td></td></tr></table>
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueResults" runat="server" />
-<asp:Label ID="lblHistoryView" runat="server" />
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <input type="hidden" id="txtChildTicketResolutions" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <table><tr><td id="txtHead" runat="server"></td></tr></table>
@@ -42,7 +40,9 @@
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" MultiPageID="uxRadMultiPageTop" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Assets" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblNumber" runat="server" />
 <asp:TextBox ID="txtTicketNumber" runat="server" />
@@ -52,9 +52,15 @@
 <cs:ChangeStatusDropDownList ID="ddlStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
 <telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:Label ID="lblHistoryView" runat="server" />
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Label ID="Label1" runat="server" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+</telerik:RadPageView></telerik:RadMultiPage>
 <div id="uxDiv_Reason" runat="server"></div>
 <asp:Label ID="uxLabel_Reason" runat="server" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
@@ -65,10 +71,6 @@
 <asp:Label ID="lblResults" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<asp:Label ID="Label1" runat="server" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />

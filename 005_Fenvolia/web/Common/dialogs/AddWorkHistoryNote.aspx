@@ -11,7 +11,7 @@
 <form id="frmAddHistoryNote" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:TextBox ID="txtDateCreated" runat="server" />
-<asp:Panel ID="uxPanel_MainEntry" runat="server" />
+<asp:Panel ID="uxPanel_MainEntry" runat="server">
 <asp:Label ID="lblHistoryType" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
@@ -22,15 +22,18 @@
 <table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
+</asp:Panel>
 <asp:Panel ID="uxPanel_AssociatedPurchases" runat="server"><uc:AssociatedPurchasesViewer ID="uxAssociatedPurchasesViewer" runat="server" OnSelectionChanged="uxAssociatedPurchasesViewer_SelectionChanged" /></asp:Panel>
 <asp:UpdatePanel ID="uxUpdatePanel_AddLineItem" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_AddLineItem" runat="server" />
+<asp:Panel ID="uxPanel_AddLineItem" runat="server">
 <asp:DropDownList ID="uxDropDownList_Products" runat="server" OnSelectedIndexChanged="uxDropDownList_Products_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_CurrencySymbol" runat="server" />
 <asp:TextBox ID="uxTextBox_Rate" runat="server" />
 <asp:DropDownList ID="uxDropDownList_LineItems" runat="server" OnSelectedIndexChanged="uxDropDownList_LineItems_SelectedIndexChanged" />
-<asp:Panel ID="uxPanel_AddLineItemLink" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_AddLineItemLink" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddLineItem" runat="server" OnClick="uxLinkButton_AddLineItem_Click" />
+</asp:Panel>
 <input type="button" id="btnOk" runat="server" value="Ok" OnServerClick="btnOK_Click" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />
 <input type="hidden" id="txtHistoryType" runat="server" />

@@ -9,9 +9,10 @@
 <body>
 <form id="frmSelectCustomer" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_ViewSelection" runat="server"><td>
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
 <asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+</td></tr></table>
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>

@@ -14,8 +14,9 @@
 <asp:Literal ID="ltlDialogTitle" runat="server" />
 <asp:Label ID="lblFiltered" runat="server" />
 <asp:Panel ID="uxPanel_Close" runat="server" />
-<asp:Panel ID="uxPanel_OkCancel" runat="server" />
+<asp:Panel ID="uxPanel_OkCancel" runat="server" Visible="false">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
+</asp:Panel>
 <table><tr id="uxTableRow_Message" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_Message" runat="server" />
 </form>

@@ -12,10 +12,11 @@
 <asp:Label ID="uxLabelAssociateApprovalCycle" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonAssociateApprovalCyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
-<asp:Panel ID="uxPanelPurchasingApprovalCycleDetails" runat="server" />
+<asp:Panel ID="uxPanelPurchasingApprovalCycleDetails" runat="server">
 <asp:Label ID="uxLabelAssociatePurchasingApprovalCycle" runat="server" />
 <uc:ToggleButton ID="uxToggleButtonAssociatePurchasingApprovalCyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
+</asp:Panel>
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:HiddenField ID="uxHiddenField_SelectedIdentifiers" runat="server" />

@@ -9,8 +9,9 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
-<div id="uxDiv_Wrapper" runat="server"></div>
+<div id="uxDiv_Wrapper" runat="server">
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
+</div>
 </form>
 </body>
 </html>

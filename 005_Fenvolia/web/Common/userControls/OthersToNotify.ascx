@@ -2,7 +2,7 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_OTN" runat="server" />
-<asp:Panel ID="optionsPanel" runat="server" />
+<asp:Panel ID="optionsPanel" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" OnClientClick="window.cSupportReturn = handleOtnReturn; addOtn(); return false;" Text="Add Otn" />
 <table><tr><td id="uxTd_Remove" runat="server">
 <asp:LinkButton ID="uxLinkButton_RemoveOtn" runat="server" OnClick="uxLinkButton_RemoveOtn_Click" Text="Remove Otn" />
@@ -15,6 +15,7 @@
 <asp:LinkButton ID="uxLinkButton_SelectCompany" runat="server" OnClientClick="window.cSupportReturn = handleCompanyReturn; selectCompany(); return false;" Text="Select Company" />
 <asp:Label ID="uxLabel_Company" runat="server" />
 </td></tr></table>
+</asp:Panel>
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_OthersToNotify" DataSourceID="uxObjectDataSource_OthersToNotify" runat="server" DataKeyNames="OthersToNotifyTypeAndId" RowSelectorDataKeyName="OthersToNotifyTypeAndId" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>

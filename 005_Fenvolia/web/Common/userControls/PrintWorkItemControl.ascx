@@ -271,16 +271,19 @@
 <table><tr id="trRelatedIncidentsSection" runat="server"><td></td></tr></table>
 <asp:Literal ID="ltlRelatedIncidentsLabel" runat="server" />
 <table id="tblHierarchy" runat="server"></table>
-<asp:PlaceHolder ID="uxPlaceHolder_CustomFields" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CustomFields" runat="server">
 <table><tr id="trCustomSectionLabel" runat="server"><td></td></tr></table>
 <asp:Literal ID="ltlCustomSectionLabel" runat="server" />
 <asp:PlaceHolder ID="phCustomFields" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Customers" runat="server" />
 <asp:Table ID="tblCustomers" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Companies" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Companies" runat="server">
 <asp:Table ID="tblCompanies" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server">
 <asp:Table ID="tblAsset" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Scans" runat="server" />
 <asp:Table ID="tblIncidentScans" runat="server" />
 <asp:Label ID="uxLabel_ScanType" runat="server" />
@@ -293,13 +296,15 @@
 <asp:Table ID="tblInternalContacts" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ExternalContacts" runat="server" />
 <asp:Table ID="tblExternalContacts" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server">
 <asp:Label ID="lblContractName" runat="server" />
 <asp:Literal ID="txtContractName" runat="server" />
 <asp:Label ID="lblContractLineName" runat="server" />
 <asp:Literal ID="txtContractLineName" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:Literal ID="txtShortDescription" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Reason" runat="server" />
 <asp:Literal ID="txtReason" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Description" runat="server" />

@@ -75,11 +75,13 @@
 <asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Buttons" runat="server" />
+<asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<asp:Panel ID="uxPanel_Close" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_Close" runat="server" Visible="false">
 <asp:Button ID="uxButton_Close" runat="server" Text="Close" />
+</asp:Panel>
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <telerik:RadTimeView ID="uxrc_SharedTimeView" runat="server" />
 </fw:FenvoliaDialog>

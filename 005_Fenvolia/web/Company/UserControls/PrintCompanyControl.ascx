@@ -44,20 +44,23 @@
 <table id="tblCustomFields" runat="server"></table>
 <asp:Literal ID="ltlMembers" runat="server" />
 <asp:PlaceHolder ID="OTN" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
-<asp:Table ID="tblCompanyOTN" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
 <asp:Table ID="uxTable_ServiceContracts" runat="server" />
+</asp:PlaceHolder>
+<asp:Table ID="tblCompanyOTN" runat="server" />
 <asp:PlaceHolder ID="phCustomFields" runat="server" />
 <asp:Literal ID="txtAuditHistory" runat="server" />
 <asp:Label ID="uxLabel_ApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItemName" runat="server" />
+<table><tr id="uxTableRow_Vendor" runat="server" visible="false"><td>
 <asp:Label ID="lblVendor" runat="server" />
 <asp:Literal ID="txtVendor" runat="server" />
-<table><tr id="uxTableRow_Vendor" runat="server"><td></td></tr></table>
+</td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" />
 <asp:Table ID="uxTable_VendorProducts" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" Visible="false">
 <asp:Table ID="tblAsset" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="lblAssetName" runat="server" />
 <asp:Literal ID="txtAssetName" runat="server" />
 <asp:Label ID="lblAssetType" runat="server" />

@@ -60,26 +60,29 @@
 <asp:Literal ID="ltlCanViewDeptIncidents" runat="server" />
 <asp:Label ID="lblCanViewLocIncidents" runat="server" />
 <asp:Label ID="lblCanViewGroupIncidents" runat="server" />
-<asp:Label ID="lblVendor" runat="server" />
 <asp:Literal ID="ltlCanViewLocIncidents" runat="server" />
 <asp:Literal ID="ltlCanViewGroupIncidents" runat="server" />
-<asp:Literal ID="txtVendor" runat="server" />
 <asp:Literal ID="ltlMembers" runat="server" />
 <asp:PlaceHolder ID="OTN" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Companies" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
+<asp:Table ID="uxTable_ServiceContracts" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_Companies" runat="server" Visible="false">
+<asp:Table ID="uxTable_Companies" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" />
 <asp:Table ID="tblCustomerOTN" runat="server" />
 <asp:Table ID="tblCompanyOTN" runat="server" />
-<asp:Table ID="uxTable_ServiceContracts" runat="server" />
-<asp:Table ID="uxTable_Companies" runat="server" />
 <asp:Table ID="uxTable_VendorProducts" runat="server" />
 <asp:PlaceHolder ID="phCustomFields" runat="server" />
 <asp:Literal ID="txtAuditHistory" runat="server" />
 <asp:Label ID="uxLabel_ApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_PurchasingApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItemName" runat="server" />
-<table><tr id="uxTableRow_Vendor" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_Vendor" runat="server" visible="false"><td>
+<asp:Label ID="lblVendor" runat="server" />
+<asp:Literal ID="txtVendor" runat="server" />
+</td></tr></table>
 <table><tr id="uxTableRow_EudPurchase" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCanSubmitPR" runat="server" />
 <asp:Literal ID="txtCanSubmitPR" runat="server" />
@@ -87,12 +90,14 @@
 <asp:Literal ID="txtAllowVendorSelection" runat="server" />
 <asp:Label ID="uxLabel_AllowRateEdit" runat="server" />
 <asp:Literal ID="uxLiteral_AllowRateEdit" runat="server" />
-<table><tr id="uxTableRow_EudCanViewServiceCost" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_EudCanViewServiceCost" runat="server" visible="false"><td>
 <asp:Label ID="lblCanViewServiceCost" runat="server" />
 <asp:Literal ID="txtCanViewServiceCost" runat="server" />
+</td></tr></table>
 <asp:Label ID="lblViewingHeader" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" Visible="false">
 <asp:Table ID="tblAsset" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="lblAssetName" runat="server" />
 <asp:Literal ID="txtAssetName" runat="server" />
 <asp:Label ID="lblAssetType" runat="server" />

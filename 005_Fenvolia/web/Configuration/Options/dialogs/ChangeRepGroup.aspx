@@ -12,8 +12,9 @@
 <fw:FenvoliaDataGrid ID="viwGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="REP_GROUPS" runat="server" />
 <input type="hidden" id="txtSelectedRepIDs" runat="server" />
 <input type="hidden" id="txtSelectedGroupID" runat="server" />
+<table><tr id="trCopyPermissions" runat="server"><td>
 <input type="checkbox" id="chkCopyPermissions" runat="server" />
-<table><tr id="trCopyPermissions" runat="server"><td></td></tr></table>
+</td></tr></table>
 <input type="button" id="btnChangeGroup" runat="server" value="Change Group" />
 </form>
 </body>
