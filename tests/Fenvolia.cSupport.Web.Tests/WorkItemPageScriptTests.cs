@@ -269,6 +269,16 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Common/dialogs/ExpandHistory.aspx?Number=RC5&HistoryType=3&HistoryOptions=63&ForChange=true", page.Run("opened[0]").AsString());
 		}
 
+		/// <summary>A tick in a purchase's history kinds: the sum of the ticked kinds (by their text, as the inputs carry no value) goes into the cookie the purchase page reads.</summary>
+		[Fact]
+		public void TickedHistoryKindsGoIntoThePagesCookie()
+		{
+			ClientScript page = Page(@"at('/Purchase/Default.aspx'); add('uxHistoryOptionsChkList_0', { checked: false, value: 'on', labels: [{ textContent: 'Work' }] });
+				add('uxHistoryOptionsChkList_1', { checked: true, value: 'on', labels: [{ textContent: 'Customer Work' }] }); add('uxHistoryOptionsChkList_2', { checked: true, value: 'on', labels: [{ textContent: 'Audit' }] });");
+			page.Run("WorkItem.handleHistoryViewChange(els[2])");
+			Assert.StartsWith("Purchase=HistoryType=5;", page.Run("document.cookie").AsString());
+		}
+
 		/// <summary>A group chosen in Change Assignee's Group goes into the work item's group field, which is posted back.</summary>
 		[Fact]
 		public void ChosenGroupGoesToTheWorkItem()

@@ -21,6 +21,8 @@
 	// The value of a field written by the server whose id ends in the control's ID.
 	function field(id) { var el = document.querySelector('[id$="' + id + '"]'); return el ? el.value : ''; }
 	var numberParam = { incident: 'IncidentNumber', problem: 'ProblemNumber', change: 'ChangeNumber' };
+	// The history's kinds offered on the work-item pages, by their text, and their values (HistoryTypes).
+	var historyKinds = { 'Audit': 1, 'Work': 2, 'Customer': 4, 'Customer Work': 4, 'SLA': 8, 'Approval': 16, 'Correspondence': 32 };
 	var historyType = { incident: 'REP', problem: 'PROBLEM', change: 'CHANGE', purchase: 'PURCHASE', configurationitem: 'CONFIGURATION_ITEM' };
 	window.WorkItem = {
 		id: function () { return query('ID') || query('IncidentID') || query('ProblemID') || query('ChangeID') || query('PurchaseID'); },
@@ -44,7 +46,22 @@
 			return open(root + 'Common/dialogs/ExpandHistory.aspx?Number=' + encodeURIComponent(number) + '&HistoryType=' + encodeURIComponent(types) + '&HistoryOptions=' + encodeURIComponent(options) + (forKind ? '&' + forKind + '=true' : ''));
 		},
 		refreshHistory: function () { refresh(); },
-		handleHistoryViewChange: function () { refresh(); },
+		// A tick in the history's kinds (uxHistoryOptionsChkList): the page reads the kinds to show,
+		// when it loads, from the cookie named for its folder (Incident, Change, Problem, Purchase,
+		// ServiceContract), HistoryType = the sum of the ticked items' values (HistoryTypes), so the
+		// sum goes there and the page reloads. An item's value is its input's, or that of its text.
+		handleHistoryViewChange: function () {
+			var name = (/\/(Incident|Change|Problem|Purchase|ServiceContract)\//i.exec(window.location.pathname) || [, 'Incident'])[1];
+			name = { incident: 'Incident', change: 'Change', problem: 'Problem', purchase: 'Purchase', servicecontract: 'ServiceContract' }[name.toLowerCase()];
+			var boxes = document.querySelectorAll('input[id*="uxHistoryOptionsChkList_"]'), sum = 0;
+			for (var i = 0; i < boxes.length; i++) {
+				if (!boxes[i].checked) { continue; }
+				var label = boxes[i].labels && boxes[i].labels[0] ? boxes[i].labels[0].textContent : '';
+				sum += parseInt(boxes[i].value, 10) || historyKinds[label.replace(/^\s+|\s+$/g, '')] || 0;
+			}
+			document.cookie = name + '=HistoryType=' + sum + '; path=' + root + '; max-age=2592000';
+			refresh();
+		},
 		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?workItemType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
 		// Delete: a problem, change or purchase in the work-item delete dialog, told its kind (the
 		// page's folder unless given) as workItemType; a knowledge entry, headline or product is
