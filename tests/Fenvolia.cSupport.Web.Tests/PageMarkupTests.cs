@@ -261,9 +261,31 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/dialogs/DeleteWorkItem.aspx", "uxButton_DeleteParentEntryAndChildren", "OnClick", "uxButton_DeleteEntryAndChildren_Click")]
 		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "clearAllMessages", "NavigateUrl", "javascript:__doPostBack('purge','')")]
 		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "purge", "OnClick", "purge_Click")]
+		// The change schedule spans each change's calendar dates, so a change with no due date is listed; the CI contact tree binds
+		// its nodes' text and the value its click parses; the associated CIs' picker ticks several; the incident's Save, which
+		// WorkItem.HandleSave clicks after its checks, is hidden.
+		[InlineData("Change/dialogs/ViewSchedule.aspx", "uxScheduler_Changes", "DataEndField", "CalendarEndDate")]
+		[InlineData("Common/userControls/ConfigurationItemContactSelect.ascx", "uxTreeView_ConfigurationItems", "DataValueField", "Value")]
+		[InlineData("Common/userControls/AssociatedConfigurationItems.ascx", "uxConfigurationItemSelect", "MultipleSelect", "true")]
+		[InlineData("Incident/Default.aspx", "uxButton_Save", "style", "display:none")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
+		}
+
+		/// <summary>The work items' toolbar items show their menu entry's text and, where the code sets no onclick of its own, run its script.</summary>
+		[Theory]
+		[InlineData("Incident/Default.aspx", "uxToolbar_Route", "Route...", null)]
+		[InlineData("Incident/Default.aspx", "uxToolbar_Save", "Save...", "WorkItem.HandleSave('false');")]
+		[InlineData("Change/Default.aspx", "uxToolbar_Route", "Route...", null)]
+		[InlineData("Change/Default.aspx", "uxToolbar_Save", "Save...", "WorkItem.HandleSave('false');")]
+		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "Save", "handleSubmit('false');")]
+		public void ToolbarItemsShowTheirMenuEntryAndRunIt(string page, string id, string text, string onclick)
+		{
+			string item = Element(Markup(page), id);
+			int start = item.IndexOf('>') + 1;
+			Assert.Equal(text, item.Substring(start, item.LastIndexOf('<') - start));
+			Assert.Equal(onclick, Attribute(item, "onclick"));
 		}
 
 		[Theory]

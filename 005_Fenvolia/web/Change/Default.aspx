@@ -48,25 +48,25 @@
 <uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
-<div id="uxToolbar_NewChange" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" onclick="WorkItem.HandleSave('false');">Save...</div>
+<div id="uxToolbar_SaveAndClose" runat="server" onclick="WorkItem.HandleSave('true');">Save and Close Window...</div>
+<div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('change');">Print...</div>
+<div id="uxToolbar_NewChange" runat="server" onclick="window.open('default.aspx');">Change...</div>
 <div id="uxToolbar_Separator" runat="server"></div>
-<div id="uxToolbar_Categorize" runat="server"></div>
-<div id="uxToolbar_Knowledge" runat="server"></div>
+<div id="uxToolbar_Categorize" runat="server" onclick="CategorySelect.ShowTreeView(); $find(tabs).findTabByText('Details').select();">Categorize...</div>
+<div id="uxToolbar_Knowledge" runat="server" onclick="WorkItem.checkKnowledge();">Knowledge for Categorization...</div>
 <div id="uxToolbar_CategoryEndSeparator" runat="server"></div>
-<div id="uxToolbar_Route" runat="server"></div>
-<div id="uxToolbar_RouteToSelf" runat="server"></div>
-<div id="uxToolbar_RemoveAssignement" runat="server"></div>
+<div id="uxToolbar_Route" runat="server">Route...</div>
+<div id="uxToolbar_RouteToSelf" runat="server" onclick="__doPostBack('uxButton_RouteToSelf','');">Route to Self</div>
+<div id="uxToolbar_RemoveAssignement" runat="server" onclick="__doPostBack('uxButton_RemoveAssignment','');">Remove Assignment</div>
 <div id="uxToolbar_RouteEndSeparator" runat="server"></div>
-<div id="uxToolbar_AddWorkHistory" runat="server"></div>
-<div id="uxToolbar_UseTemplate" runat="server"></div>
-<div id="uxToolbar_UseWorkflowTemplate" runat="server"></div>
-<div id="uxToolbar_Schedule" runat="server"></div>
-<div id="uxToolbar_SelectAsset" runat="server"></div>
-<div id="uxToolbar_NewAssetScan" runat="server"></div>
-<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<div id="uxToolbar_AddWorkHistory" runat="server" onclick="WorkItem.addEntryToWorkHistory('change');">Add to Work History...</div>
+<div id="uxToolbar_UseTemplate" runat="server" onclick="useTemplate();">Use Change Template</div>
+<div id="uxToolbar_UseWorkflowTemplate" runat="server" onclick="useWorkflowTemplate();">Use Hierarchy Template...</div>
+<div id="uxToolbar_Schedule" runat="server">Schedule Change...</div>
+<div id="uxToolbar_SelectAsset" runat="server" onclick="AssetViewer.selectAsset();">Select Asset...</div>
+<div id="uxToolbar_NewAssetScan" runat="server" onclick="AssetScanViewer.openNewScan();">Scan...</div>
+<div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Change', null);">Correspondence...</div>
 <table><tr id="uxTableRow_ServiceContractNotification" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_ApprovalActions" runat="server" visible="false"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />

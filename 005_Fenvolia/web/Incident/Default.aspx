@@ -34,29 +34,29 @@
 </fw:FenvoliaDialog>
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbarContainer" runat="server"></div>
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
-<div id="uxToolbar_NewIncident" runat="server"></div>
-<div id="uxToolbar_NewIncidentSameCustomer" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" onclick="WorkItem.HandleSave('false');">Save...</div>
+<div id="uxToolbar_SaveAndClose" runat="server" onclick="WorkItem.HandleSave('true');">Save and Close Window...</div>
+<div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('incident');">Print...</div>
+<div id="uxToolbar_NewIncident" runat="server" onclick="window.open('default.aspx');">Incident...</div>
+<div id="uxToolbar_NewIncidentSameCustomer" runat="server">Incident Same Customer...</div>
 <div id="uxToolbar_Separator" runat="server"></div>
-<div id="uxToolbar_SelectCustomer" runat="server"></div>
-<div id="uxToolbar_ViewCustomer" runat="server"></div>
-<div id="uxToolbar_ViewCompany" runat="server"></div>
+<div id="uxToolbar_SelectCustomer" runat="server" onclick="WorkItem.selectCustomer('incident');">Select Customer...</div>
+<div id="uxToolbar_ViewCustomer" runat="server" onclick="viewCustomerRecord();">View Customer...</div>
+<div id="uxToolbar_ViewCompany" runat="server" onclick="viewCompanyRecord();">View Company...</div>
 <div id="uxToolbar_CustomerEndSeparator" runat="server"></div>
-<div id="uxToolbar_Categorize" runat="server"></div>
-<div id="uxToolbar_Knowledge" runat="server"></div>
+<div id="uxToolbar_Categorize" runat="server" onclick="CategorySelect.ShowTreeView();">Categorize...</div>
+<div id="uxToolbar_Knowledge" runat="server" onclick="WorkItem.checkKnowledge();">Knowledge for Categorization...</div>
 <div id="uxToolbar_CategoryEndSeparator" runat="server"></div>
-<div id="uxToolbar_Route" runat="server"></div>
-<div id="uxToolbar_RouteToSelf" runat="server"></div>
-<div id="uxToolbar_AddWorkHistory" runat="server"></div>
-<div id="uxToolbar_UseTemplate" runat="server"></div>
-<div id="uxToolbar_UseWorkflowTemplate" runat="server"></div>
-<div id="uxToolbar_Schedule" runat="server"></div>
-<div id="uxToolbar_SelectAsset" runat="server"></div>
-<div id="uxToolbar_NewAssetScan" runat="server"></div>
-<div id="uxToolbar_NewSurvey" runat="server"></div>
-<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<div id="uxToolbar_Route" runat="server">Route...</div>
+<div id="uxToolbar_RouteToSelf" runat="server" onclick="__doPostBack('uxButton_RouteToSelf','');">Route to Self</div>
+<div id="uxToolbar_AddWorkHistory" runat="server" onclick="WorkItem.addEntryToWorkHistory('incident');">Add to Work History...</div>
+<div id="uxToolbar_UseTemplate" runat="server" onclick="useTemplate();">Use Incident Template...</div>
+<div id="uxToolbar_UseWorkflowTemplate" runat="server" onclick="useWorkflowTemplate();">Use Hierarchy Template...</div>
+<div id="uxToolbar_Schedule" runat="server">Ticket Scheduling...</div>
+<div id="uxToolbar_SelectAsset" runat="server" onclick="AssetViewer.selectAsset();">Select Asset...</div>
+<div id="uxToolbar_NewAssetScan" runat="server" onclick="AssetScanViewer.openNewScan();">Scan...</div>
+<div id="uxToolbar_NewSurvey" runat="server" onclick="showSurveySelectionDialog();">Survey...</div>
+<div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Incident', null);">Correspondence...</div>
 <table><tr id="uxTableRow_ServiceContractNotification" runat="server"><td></td></tr></table>
 <table><tr id="acknowledgmentBar" runat="server"><td></td></tr></table>
 <asp:Button ID="uxButton_AcknowledgeIncident" runat="server" OnClick="uxButton_AcknowledgeIncident_Click" Text="Acknowledge Incident" />
@@ -265,7 +265,7 @@
 <asp:HiddenField ID="uxHiddenField_RelatedIncidentIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
 <asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" />

@@ -33,22 +33,22 @@
 <uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <uc:Save ID="uxProblemSaveDialog" runat="server" OnCloseIncidentsCompleted="uxProblemSaveDialog_CloseIncidentsCompleted" OnSaveCompleted="uxProblemSaveDialog_SaveCompleted" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
-<div id="uxToolbar_NewProblem" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" onclick="WorkItem.HandleSave('false');">Save...</div>
+<div id="uxToolbar_SaveAndClose" runat="server" onclick="WorkItem.HandleSave('true');">Save and Close Window...</div>
+<div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('problem');">Print...</div>
+<div id="uxToolbar_NewProblem" runat="server" onclick="window.open('Default.aspx');">Problem</div>
 <div id="uxToolbar_Separator" runat="server"></div>
-<div id="uxToolbar_Categorize" runat="server"></div>
-<div id="uxToolbar_Knowledge" runat="server"></div>
+<div id="uxToolbar_Categorize" runat="server" onclick="CategorySelect.ShowTreeView(); $find(tabs).findTabByText('Details').select();">Categorize...</div>
+<div id="uxToolbar_Knowledge" runat="server" onclick="WorkItem.checkKnowledge();">Knowledge for Categorization...</div>
 <div id="uxToolbar_CategoryEndSeparator" runat="server"></div>
-<div id="uxToolbar_Route" runat="server"></div>
-<div id="uxToolbar_RouteToSelf" runat="server"></div>
-<div id="uxToolbar_RemoveAssignement" runat="server"></div>
+<div id="uxToolbar_Route" runat="server">Route...</div>
+<div id="uxToolbar_RouteToSelf" runat="server" onclick="__doPostBack('uxButton_RouteToSelf','');">Route to Self</div>
+<div id="uxToolbar_RemoveAssignement" runat="server" onclick="__doPostBack('uxButton_RemoveAssignment','');">Remove Assignment</div>
 <div id="uxToolbar_RouteEndSeparator" runat="server"></div>
-<div id="uxToolbar_AddWorkHistory" runat="server"></div>
-<div id="uxToolbar_SelectAsset" runat="server"></div>
-<div id="uxToolbar_NewAssetScan" runat="server"></div>
-<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<div id="uxToolbar_AddWorkHistory" runat="server" onclick="WorkItem.addEntryToWorkHistory('problem');">Add to Work History...</div>
+<div id="uxToolbar_SelectAsset" runat="server" onclick="AssetViewer.selectAsset();">Select Asset...</div>
+<div id="uxToolbar_NewAssetScan" runat="server" onclick="AssetScanViewer.openNewScan();">Scan...</div>
+<div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Problem', null);">Correspondence...</div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDivAlternateNumber" runat="server"></div>
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />

@@ -36,14 +36,14 @@
 <telerik:RadStyleSheetManager ID="uxRadStyleSheetManager" runat="server" />
 <uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
-<div id="uxToolbar_NewPurchase" runat="server"></div>
-<div id="uxToolbar_AddWorkHistory" runat="server"></div>
-<div id="uxToolbar_UseTemplate" runat="server"></div>
-<div id="uxToolbar_SelectAsset" runat="server"></div>
-<div id="uxToolbar_NewCorrespondence" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" onclick="WorkItem.HandleSave('false');">Save...</div>
+<div id="uxToolbar_SaveAndClose" runat="server" onclick="WorkItem.HandleSave('true');">Save and Close Window...</div>
+<div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('purchase');">Print...</div>
+<div id="uxToolbar_NewPurchase" runat="server" onclick="window.open('default.aspx');">Purchase Request...</div>
+<div id="uxToolbar_AddWorkHistory" runat="server" onclick="WorkItem.addEntryToWorkHistory('purchase');">Add to Work History...</div>
+<div id="uxToolbar_UseTemplate" runat="server" onclick="useTemplate();">Use Purchase Request Template...</div>
+<div id="uxToolbar_SelectAsset" runat="server" onclick="AssetViewer.selectAsset();">Select Asset...</div>
+<div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Purchase', null);">Correspondence...</div>
 <table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />

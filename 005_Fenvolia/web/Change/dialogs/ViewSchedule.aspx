@@ -27,7 +27,7 @@
 <asp:Button ID="uxButton_SearchRepsOK" runat="server" OnClick="uxButton_Search_Click" Text="Search Reps OK" />
 <asp:Button ID="uxButton_SearchRepsCancel" runat="server" OnClick="uxButton_SearchRepsCancel_Click" Text="Search Reps Cancel" />
 </asp:Panel>
-<telerik:RadScheduler ID="uxScheduler_Changes" runat="server" DataKeyField="Identifier" DataSubjectField="Reason" DataStartField="ScheduleImplementationDate" DataEndField="DueDate" OnNavigationComplete="uxScheduler_Changes_NavigationComplete" />
+<telerik:RadScheduler ID="uxScheduler_Changes" runat="server" DataKeyField="Identifier" DataSubjectField="Reason" DataStartField="CalendarStartDate" DataEndField="CalendarEndDate" OnNavigationComplete="uxScheduler_Changes_NavigationComplete" />
 <telerik:RadCalendar ID="uxCalendar_SharedCalendar" runat="server" />
 </form>
 </body>

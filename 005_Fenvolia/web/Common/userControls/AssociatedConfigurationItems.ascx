@@ -8,7 +8,7 @@
 <fw:FenvoliaGridView ID="uxGridView_AssociatedConfigurationItems" DataSourceID="uxObjectDataSource_AssociatedConfigurationItems" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSource_AssociatedConfigurationItems" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.AssociatedConfigurationItems" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedConfigurationItems_Selecting" />
 <asp:Panel ID="uxPanel_AddAssociatedItems" runat="server" />
-<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
+<uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 <asp:HiddenField ID="uxHiddenField_CurrentConfigurationItems" runat="server" />

@@ -10,7 +10,7 @@
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_Link" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_ConfigurationItem" runat="server" Text="Configuration Item" OnClientClick="ConfigurationItemContactSelect.ShowTreeView(); return false;" />
-<telerik:RadTreeView ID="uxTreeView_ConfigurationItems" runat="server" OnNodeClick="uxTreeView_ConfigurationItems_NodeClick" style="display:none" />
+<telerik:RadTreeView ID="uxTreeView_ConfigurationItems" runat="server" OnNodeClick="uxTreeView_ConfigurationItems_NodeClick" DataTextField="Text" DataValueField="Value" DataFieldID="ID" DataFieldParentID="ParentID" style="display:none" />
 <div id="uxDiv_Label" runat="server"></div>
 <asp:Label ID="uxLabel_ConfigurationItem" runat="server" />
 <div id="uxDiv_GridViewWrapper" runat="server"></div>
