@@ -407,19 +407,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             // The tree, the cookie settings and the first selection are set up only on the first
             // request and only when there are items to show. Later postbacks rely on ViewState and
             // the session.
+            // The script of the Configuration Item link goes on every request that has items (the
+            // control is often shown by a postback, after the first request).
+            if (ConfigurationItems.Count > 0 && !Page.ClientScript.IsClientScriptIncludeRegistered("ConfigurationItemContactSelectJavascript"))
+            {
+                Page.ClientScript.RegisterClientScriptInclude(
+                    "ConfigurationItemContactSelectJavascript",
+                    ResolveClientUrl("~/Common/userControls/ConfigurationItemContactSelect.ascx.js"));
+            }
             if (!IsPostBack)
             {
                 // If we have any configuration items, then do an initial search
                 if (ConfigurationItems.Count > 0)
                 {
-                    // register javascript if not already done
-                    if (!Page.ClientScript.IsClientScriptIncludeRegistered("ConfigurationItemContactSelectJavascript"))
-                    {
-                        // make sure the javascript controller is loaded?
-                        Page.ClientScript.RegisterClientScriptInclude(
-                            "ConfigurationItemContactSelectJavascript",
-                            ResolveClientUrl("~/Common/userControls/ConfigurationItemContactSelect.ascx.js"));
-                    }
                     // Page load, restore search settings from cookie if one is specifed
                     if (SearchSettingsCookieName != null)
                     {
