@@ -280,12 +280,22 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Change/Default.aspx", "uxToolbar_Route", "Route...", null)]
 		[InlineData("Change/Default.aspx", "uxToolbar_Save", "Save...", "WorkItem.HandleSave('false');")]
 		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "Save", "handleSubmit('false');")]
+		[InlineData("Asset/Asset.aspx", "divSaveButton", "Save", "handleSubmit();")]
+		[InlineData("Asset/Asset.aspx", "divNewAssetSameOwnerButton", "Asset Same Owners...", "openNewAsset(true);")]
 		public void ToolbarItemsShowTheirMenuEntryAndRunIt(string page, string id, string text, string onclick)
 		{
 			string item = Element(Markup(page), id);
 			int start = item.IndexOf('>') + 1;
 			Assert.Equal(text, item.Substring(start, item.LastIndexOf('<') - start));
 			Assert.Equal(onclick, Attribute(item, "onclick"));
+		}
+
+		/// <summary>The change's Route (ToggleRouteTreeView) gives the routing dialog the change's effective SLA, as the incident's does.</summary>
+		[Fact]
+		public void ChangeRouteGivesTheRoutingDialogTheEffectiveSla()
+		{
+			Element(Markup("Change/Default.aspx"), "uxHiddenField_EffectiveSLAId");
+			Assert.Contains("uxHiddenField_EffectiveSLAId.Value = CurrentChange.EffectiveSla.Identifier.ToString();", Code("cSupport/Web/UI/ChangePages"));
 		}
 
 		[Theory]

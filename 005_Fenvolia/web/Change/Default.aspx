@@ -199,6 +199,7 @@
 <asp:HiddenField ID="uxHiddenField_RelatedProblemId" runat="server" OnValueChanged="uxHiddenField_RelatedProblemId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_NewRelatedProblemId" runat="server" OnValueChanged="uxHiddenField_NewRelatedProblemId_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_AssigneeId" runat="server" />
+<asp:HiddenField ID="uxHiddenField_EffectiveSLAId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ServiceContractId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ApplyTimeWorkedToServiceContract" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_PreviousAssigneeId" runat="server" />

@@ -292,9 +292,11 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             if (CurrentChange.EffectiveSla.IsNew)
             {
                 uxLabel_EffectiveSlaValue.Text = string.Empty;
+                uxHiddenField_EffectiveSLAId.Value = string.Empty;
                 return;
             }
             uxLabel_EffectiveSlaValue.Text = CurrentChange.EffectiveSla.Name;
+            uxHiddenField_EffectiveSLAId.Value = CurrentChange.EffectiveSla.Identifier.ToString();
         }
 
         protected void uxButton_SubmitApprovals_Click(Object sender, EventArgs e)

@@ -269,6 +269,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
         protected System.Web.UI.WebControls.HiddenField uxHiddenField_RelatedProblemId;
         protected System.Web.UI.WebControls.HiddenField uxHiddenField_NewRelatedProblemId;
         protected System.Web.UI.WebControls.HiddenField uxHiddenField_AssigneeId;
+        protected System.Web.UI.WebControls.HiddenField uxHiddenField_EffectiveSLAId;
         protected System.Web.UI.WebControls.HiddenField uxHiddenField_ServiceContractId;
         protected System.Web.UI.WebControls.HiddenField uxHiddenField_ApplyTimeWorkedToServiceContract;
         protected System.Web.UI.WebControls.HiddenField uxHiddenField_PreviousAssigneeId;
