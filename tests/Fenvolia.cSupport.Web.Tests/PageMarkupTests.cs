@@ -268,6 +268,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/ConfigurationItemContactSelect.ascx", "uxTreeView_ConfigurationItems", "DataValueField", "Value")]
 		[InlineData("Common/userControls/AssociatedConfigurationItems.ascx", "uxConfigurationItemSelect", "MultipleSelect", "true")]
 		[InlineData("Incident/Default.aspx", "uxButton_Save", "style", "display:none")]
+		// The asset page's toolbar items show only where its menus set them visible (rights, a saved asset, a PC asset, owners).
+		[InlineData("Asset/Asset.aspx", "divPrintButton", "visible", "false")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

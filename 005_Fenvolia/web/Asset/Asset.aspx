@@ -28,17 +28,17 @@
 <textarea id="txtComments" runat="server"></textarea>
 <asp:Table ID="uxTable_AssociatedItem" runat="server" />
 <asp:Label ID="lblScanSourceLink" runat="server" />
-<div id="divSaveButton" runat="server" onclick="handleSubmit();">Save</div>
-<div id="divSaveAndCloseButton" runat="server" onclick="saveAndClose();">Save and Close Window</div>
-<div id="divPrintButton" runat="server" onclick="doPrint();">Print...</div>
-<div id="divNewScanButton" runat="server" onclick="openNewScan();">Scan...</div>
-<div id="divNewAssetButton" runat="server" onclick="openNewAsset();">Asset...</div>
+<div id="divSaveButton" runat="server" visible="false" onclick="handleSubmit();">Save</div>
+<div id="divSaveAndCloseButton" runat="server" visible="false" onclick="saveAndClose();">Save and Close Window</div>
+<div id="divPrintButton" runat="server" visible="false" onclick="doPrint();">Print...</div>
+<div id="divNewScanButton" runat="server" visible="false" onclick="openNewScan();">Scan...</div>
+<div id="divNewAssetButton" runat="server" visible="false" onclick="openNewAsset();">Asset...</div>
 <div id="divCustomerIDButton" runat="server"></div>
 <div id="uxDiv_Help" runat="server"></div>
 <input type="hidden" id="txtCustomerID" runat="server" />
 <input type="hidden" id="txtInventoryAssetID" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" />
-<div id="divNewAssetSameOwnerButton" runat="server" onclick="openNewAsset(true);">Asset Same Owners...</div>
+<div id="divNewAssetSameOwnerButton" runat="server" visible="false" onclick="openNewAsset(true);">Asset Same Owners...</div>
 <div id="divNewScanSeparator" runat="server"></div>
 <asp:HyperLink ID="lnkScanSource" runat="server" Text="Scan Source" />
 <input type="text" id="txtAssetName" runat="server" />
