@@ -270,6 +270,12 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Incident/Default.aspx", "uxButton_Save", "style", "display:none")]
 		// The asset page's toolbar items show only where its menus set them visible (rights, a saved asset, a PC asset, owners).
 		[InlineData("Asset/Asset.aspx", "divPrintButton", "visible", "false")]
+		// So do the software licence page's (Save with rights, Print on a saved licence), and the change's and problem's
+		// Knowledge (a categorized item) and separator, which their code only ever shows.
+		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Print", "visible", "false")]
+		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "visible", "false")]
+		[InlineData("Change/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
+		[InlineData("Problem/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

@@ -13,10 +13,10 @@
 <body>
 <form id="uxForm_SoftwareLicense" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
-<div id="uxToolbar_Save" runat="server" onclick="handleSubmit('false');">Save</div>
-<div id="uxToolbar_SaveAndClose" runat="server" onclick="handleSubmit('true');">Save and Close Window</div>
-<div id="uxToolbar_Print" runat="server" onclick="doPrint();">Print...</div>
-<div id="uxToolbar_NewLicense" runat="server" onclick="openNewSoftwareLicense();">Software License Profile</div>
+<div id="uxToolbar_Save" runat="server" visible="false" onclick="handleSubmit('false');">Save</div>
+<div id="uxToolbar_SaveAndClose" runat="server" visible="false" onclick="handleSubmit('true');">Save and Close Window</div>
+<div id="uxToolbar_Print" runat="server" visible="false" onclick="doPrint();">Print...</div>
+<div id="uxToolbar_NewLicense" runat="server" visible="false" onclick="openNewSoftwareLicense();">Software License Profile</div>
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <asp:ImageButton ID="uxImageButton_NotifBodySpellCheck" runat="server" />
 <asp:ImageButton ID="uxImageButton_NotifSubjectSpellCheck" runat="server" />

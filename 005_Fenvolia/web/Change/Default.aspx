@@ -52,9 +52,9 @@
 <div id="uxToolbar_SaveAndClose" runat="server" onclick="WorkItem.HandleSave('true');">Save and Close Window...</div>
 <div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('change');">Print...</div>
 <div id="uxToolbar_NewChange" runat="server" onclick="window.open('default.aspx');">Change...</div>
-<div id="uxToolbar_Separator" runat="server"></div>
+<div id="uxToolbar_Separator" runat="server" visible="false"></div>
 <div id="uxToolbar_Categorize" runat="server" onclick="CategorySelect.ShowTreeView(); $find(tabs).findTabByText('Details').select();">Categorize...</div>
-<div id="uxToolbar_Knowledge" runat="server" onclick="WorkItem.checkKnowledge();">Knowledge for Categorization...</div>
+<div id="uxToolbar_Knowledge" runat="server" visible="false" onclick="WorkItem.checkKnowledge();">Knowledge for Categorization...</div>
 <div id="uxToolbar_CategoryEndSeparator" runat="server"></div>
 <div id="uxToolbar_Route" runat="server">Route...</div>
 <div id="uxToolbar_RouteToSelf" runat="server" onclick="__doPostBack('uxButton_RouteToSelf','');">Route to Self</div>
