@@ -165,6 +165,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("true|btnSubmit", page.Run("document.getElementById('txtSaveAndClose').value + '|' + clicked.join()").AsString());
 		}
 
+		/// <summary>Save and Close Window on the software license profile's toolbar: the close marked for the page's save, then its Save.</summary>
+		[Fact]
+		public void SoftwareLicenseSaveAndCloseMarksTheCloseForItsSave()
+		{
+			ClientScript page = Page("at('/Rep/Asset/SoftwareLicense.aspx'); add('uxHiddenField_SaveAndClose'); add('uxButton_Save');");
+			page.Run("handleSubmit('true')");
+			Assert.Equal("true|uxButton_Save", page.Run("document.getElementById('uxHiddenField_SaveAndClose').value + '|' + clicked.join()").AsString());
+		}
+
 		/// <summary>A status changed on an item pending approval: OK saves through Status Change; Cancel puts the status back.</summary>
 		[Theory]
 		[InlineData(true, "uxButton_StatusChange", 1)]

@@ -567,7 +567,12 @@
 	};
 	// The customer, company and asset pages: Save submits the page, Save and Close Window marks the
 	// save to close the window after it (the company page compares with "True", the others "true").
-	window.handleSubmit = function () { click('btnSubmit'); };
+	// The software license profile page names its choice ('true' closes the window after the save) for
+	// its uxHiddenField_SaveAndClose, and its save is uxButton_Save.
+	window.handleSubmit = function (close) {
+		if (close !== undefined) { setField('uxHiddenField_SaveAndClose', close); }
+		if (!click('btnSubmit')) { click('uxButton_Save'); }
+	};
 	window.saveAndClose = function () { setField('txtSaveAndClose', /\/Company\//i.test(window.location.pathname) ? 'True' : 'true'); handleSubmit(); };
 	// The asset page: a new asset (of a type chosen first; with the same owners), the asset's open
 	// problems or changes, the owners' assets.
