@@ -261,9 +261,49 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/dialogs/DeleteWorkItem.aspx", "uxButton_DeleteParentEntryAndChildren", "OnClick", "uxButton_DeleteEntryAndChildren_Click")]
 		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "clearAllMessages", "NavigateUrl", "javascript:__doPostBack('purge','')")]
 		[InlineData("Configuration/Options/dialogs/DatabaseEventPurge.aspx", "purge", "OnClick", "purge_Click")]
+		// The change schedule spans each change's calendar dates, so a change with no due date is listed; the CI contact tree binds
+		// its nodes' text and the value its click parses; the associated CIs' picker ticks several; the incident's Save, which
+		// WorkItem.HandleSave clicks after its checks, is hidden.
+		[InlineData("Change/dialogs/ViewSchedule.aspx", "uxScheduler_Changes", "DataEndField", "CalendarEndDate")]
+		[InlineData("Common/userControls/ConfigurationItemContactSelect.ascx", "uxTreeView_ConfigurationItems", "DataValueField", "Value")]
+		[InlineData("Common/userControls/AssociatedConfigurationItems.ascx", "uxConfigurationItemSelect", "MultipleSelect", "true")]
+		[InlineData("Incident/Default.aspx", "uxButton_Save", "style", "display:none")]
+		// The asset page's toolbar items show only where its menus set them visible (rights, a saved asset, a PC asset, owners).
+		[InlineData("Asset/Asset.aspx", "divPrintButton", "visible", "false")]
+		// So do the software licence page's (Save with rights, Print on a saved licence), and the change's and problem's
+		// Knowledge (a categorized item) and separator, which their code only ever shows.
+		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Print", "visible", "false")]
+		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "visible", "false")]
+		[InlineData("Change/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
+		[InlineData("Problem/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
+		}
+
+		/// <summary>The work items' toolbar items show their menu entry's text and, where the code sets no onclick of its own, run its script.</summary>
+		[Theory]
+		[InlineData("Incident/Default.aspx", "uxToolbar_Route", "Route...", null)]
+		[InlineData("Incident/Default.aspx", "uxToolbar_Save", "Save...", "WorkItem.HandleSave('false');")]
+		[InlineData("Change/Default.aspx", "uxToolbar_Route", "Route...", null)]
+		[InlineData("Change/Default.aspx", "uxToolbar_Save", "Save...", "WorkItem.HandleSave('false');")]
+		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "Save", "handleSubmit('false');")]
+		[InlineData("Asset/Asset.aspx", "divSaveButton", "Save", "handleSubmit();")]
+		[InlineData("Asset/Asset.aspx", "divNewAssetSameOwnerButton", "Asset Same Owners...", "openNewAsset(true);")]
+		public void ToolbarItemsShowTheirMenuEntryAndRunIt(string page, string id, string text, string onclick)
+		{
+			string item = Element(Markup(page), id);
+			int start = item.IndexOf('>') + 1;
+			Assert.Equal(text, item.Substring(start, item.LastIndexOf('<') - start));
+			Assert.Equal(onclick, Attribute(item, "onclick"));
+		}
+
+		/// <summary>The change's Route (ToggleRouteTreeView) gives the routing dialog the change's effective SLA, as the incident's does.</summary>
+		[Fact]
+		public void ChangeRouteGivesTheRoutingDialogTheEffectiveSla()
+		{
+			Element(Markup("Change/Default.aspx"), "uxHiddenField_EffectiveSLAId");
+			Assert.Contains("uxHiddenField_EffectiveSLAId.Value = CurrentChange.EffectiveSla.Identifier.ToString();", Code("cSupport/Web/UI/ChangePages"));
 		}
 
 		[Theory]

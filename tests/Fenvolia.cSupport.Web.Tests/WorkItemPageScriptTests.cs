@@ -165,6 +165,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("true|btnSubmit", page.Run("document.getElementById('txtSaveAndClose').value + '|' + clicked.join()").AsString());
 		}
 
+		/// <summary>Save and Close Window on the software license profile's toolbar: the close marked for the page's save, then its Save.</summary>
+		[Fact]
+		public void SoftwareLicenseSaveAndCloseMarksTheCloseForItsSave()
+		{
+			ClientScript page = Page("at('/Rep/Asset/SoftwareLicense.aspx'); add('uxHiddenField_SaveAndClose'); add('uxButton_Save');");
+			page.Run("handleSubmit('true')");
+			Assert.Equal("true|uxButton_Save", page.Run("document.getElementById('uxHiddenField_SaveAndClose').value + '|' + clicked.join()").AsString());
+		}
+
 		/// <summary>A status changed on an item pending approval: OK saves through Status Change; Cancel puts the status back.</summary>
 		[Theory]
 		[InlineData(true, "uxButton_StatusChange", 1)]
@@ -267,6 +276,16 @@ namespace Fenvolia.cSupport.Web.Tests
 			ClientScript page = Page("");
 			page.Run("WorkItem.expandHistory('RC5', 3, 63, 'change')");
 			Assert.Equal("/Common/dialogs/ExpandHistory.aspx?Number=RC5&HistoryType=3&HistoryOptions=63&ForChange=true", page.Run("opened[0]").AsString());
+		}
+
+		/// <summary>A tick in a purchase's history kinds: the sum of the ticked kinds (by their text, as the inputs carry no value) goes into the cookie the purchase page reads.</summary>
+		[Fact]
+		public void TickedHistoryKindsGoIntoThePagesCookie()
+		{
+			ClientScript page = Page(@"at('/Purchase/Default.aspx'); add('uxHistoryOptionsChkList_0', { checked: false, value: 'on', labels: [{ textContent: 'Work' }] });
+				add('uxHistoryOptionsChkList_1', { checked: true, value: 'on', labels: [{ textContent: 'Customer Work' }] }); add('uxHistoryOptionsChkList_2', { checked: true, value: 'on', labels: [{ textContent: 'Audit' }] });");
+			page.Run("WorkItem.handleHistoryViewChange(els[2])");
+			Assert.StartsWith("Purchase=HistoryType=5;", page.Run("document.cookie").AsString());
 		}
 
 		/// <summary>A group chosen in Change Assignee's Group goes into the work item's group field, which is posted back.</summary>
