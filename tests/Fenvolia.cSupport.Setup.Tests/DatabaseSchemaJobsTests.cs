@@ -246,6 +246,48 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void A_deleted_tab_goes_with_its_reps_groups_and_components_and_the_reps_tabs_still_load()
+		{
+			// As the tab menu's Delete: a tab that rep 1 added and a group had, with a rep with access and a component.
+			int dashboard = NewId("INSERT INTO DASHBOARDS (NAME, TEAM_DASHBOARD, IS_VIEW_TAB, IS_DEFAULT, ID_AUTHOR) VALUES (@p0, 1, 0, 0, 1)", "Tab " + Tag());
+			int component = NewId("INSERT INTO PORTAL_COMPONENTS (ID_REP, TYPE) VALUES (1, 1)");
+			SupportRepresentativeService.SaveAssociatedDashboard(new SupportRepresentative(1), new NewDashboard(dashboard));
+			Scalar("INSERT INTO GROUP_DASHBOARDS (ID_GROUP, ID_DASHBOARD) SELECT MIN(ID), @p0 FROM GROUPS", dashboard);
+			Scalar("INSERT INTO REP_ACCESS_DASHBOARDS (ID_REP, ID_DASHBOARD) VALUES (1, @p0)", dashboard);
+			Scalar("INSERT INTO DASHBOARD_COMPONENTS (ID_DASHBOARD, ID_COMPONENT) VALUES (@p0, @p1)", dashboard, component);
+
+			NewDashboardService.Delete(new NewDashboard(dashboard));
+
+			Assert.Equal(0, Convert.ToInt32(Scalar("SELECT (SELECT COUNT(*) FROM REP_DASHBOARDS WHERE ID_DASHBOARD = @p0) + (SELECT COUNT(*) FROM GROUP_DASHBOARDS WHERE ID_DASHBOARD = @p0)"
+				+ " + (SELECT COUNT(*) FROM REP_ACCESS_DASHBOARDS WHERE ID_DASHBOARD = @p0) + (SELECT COUNT(*) FROM DASHBOARD_COMPONENTS WHERE ID_DASHBOARD = @p0)", dashboard)));
+			// As TabMenu.BuildTabs reads the rep's tabs.
+			SupportRepresentativeLoadSpan span = new SupportRepresentativeLoadSpan(false);
+			span.Dashboards.Load = true;
+			foreach (NewDashboard tab in SupportRepresentativeService.Get(1, span).Dashboards)
+			{
+				Assert.NotNull(tab.SupportRepresentativesWithAccess);
+			}
+		}
+
+		[Fact]
+		public void An_agreement_that_an_incident_used_is_refused_and_kept_and_an_unused_one_is_deleted()
+		{
+			int used = NewId("INSERT INTO SLA (SLA_NAME, SLA_IS_DEFAULT, PENDING_DELETION) VALUES (@p0, 0, 0)", "Used " + Tag());
+			int unused = NewId("INSERT INTO SLA (SLA_NAME, SLA_IS_DEFAULT, PENDING_DELETION) VALUES (@p0, 0, 0)", "Unused " + Tag());
+			// The incident's SLA history, as the effective SLA dialog reads it.
+			Scalar("INSERT INTO SLA_MATRIX (ID_INCIDENT, SLA_ID) VALUES (0, @p0)", used);
+
+			using (Fenvolia.cSupport.Data.Proxy.SLAProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SLAProxyService())
+			{
+				Assert.Throws<Fenvolia.Exceptions.FenvoliaConstraintException>(() => proxy.DeleteSLA(used));
+				proxy.DeleteSLA(unused);
+			}
+
+			Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM SLA WHERE ID IN (@p0, @p1)", used, unused)));
+			Assert.Equal(used, Convert.ToInt32(Scalar("SELECT ID FROM SLA WHERE ID IN (@p0, @p1)", used, unused)));
+		}
+
+		[Fact]
 		public void The_rep_details_dialog_reads_the_rep_the_reps_to_notify_and_the_reps_groups_and_skills()
 		{
 			int category = NewId("INSERT INTO CATEGORIES (ID_PARENT, CAT_LEVEL, CHILDREN, ENTRY, PENDING_DELETION) VALUES (0, 1, 0, @p0, 0)", "Printers " + Tag());
