@@ -288,6 +288,41 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void Each_guarded_delete_keeps_a_record_in_use_and_deletes_an_unused_one()
+		{
+			// The record, what uses it, and the delete that its page or service calls (a refusal, or its service's PENDING_DELETION mark, keeps it).
+			Guarded("JOB_FUNCTIONS", "INSERT INTO JOB_FUNCTIONS (NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO CUSTOMERS (LNAME, ID_JOB_FUNCTION) VALUES ('Job', @p0)", id => JobFunctionService.Delete(new JobFunction(id)));
+			Guarded("URGENCY", "INSERT INTO URGENCY (NAME, POSITION, PENDING_DELETION) VALUES (@p0, 99, 0)", "INSERT INTO INCIDENTS (ID_URGENCY) VALUES (@p0)", id => UrgencyService.Delete(new Urgency(id)));
+			Guarded("PRODUCTS", "INSERT INTO PRODUCTS (NAME) VALUES (@p0)", "INSERT INTO TEMPLATE_PRODUCTS (ID_PRODUCT, QUANTITY) VALUES (@p0, 1)", id => ProductService.Delete(new Product(id)));
+			Guarded("PURCHASE_TEMPLATES", "INSERT INTO PURCHASE_TEMPLATES (NAME) VALUES (@p0)", "INSERT INTO PURCHASES (ID_TEMPLATE) VALUES (@p0)", id => PurchaseTemplateService.Delete(new PurchaseTemplate(id)));
+			Guarded("CHANGE_TEMPLATES", "INSERT INTO CHANGE_TEMPLATES (NAME) VALUES (@p0)", "INSERT INTO CHANGES (ID_TEMPLATE) VALUES (@p0)", id => ChangeTemplateService.Delete(new ChangeTemplate(id)));
+			Guarded("INCIDENT_TEMPLATES", "INSERT INTO INCIDENT_TEMPLATES (NAME) VALUES (@p0)", "INSERT INTO INCIDENTS (ID_TEMPLATE) VALUES (@p0)", id =>
+			{
+				using (Fenvolia.cSupport.Data.Proxy.IncidentTemplateProxyService proxy = new Fenvolia.cSupport.Data.Proxy.IncidentTemplateProxyService()) proxy.DeleteIncidentTemplate(id);
+			});
+			Guarded("LOCATIONS", "INSERT INTO LOCATIONS (LOCATION_NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO REPS (LOGIN, ID_LOCATION, PENDING_DELETION) VALUES ('located', @p0, 1)", id =>
+			{
+				using (Fenvolia.cSupport.Data.Proxy.LocationProxyService proxy = new Fenvolia.cSupport.Data.Proxy.LocationProxyService()) proxy.Delete(id);
+			});
+		}
+
+		private static void Guarded(string table, string insert, string use, Action<int> delete)
+		{
+			int used = NewId(insert, "Used " + Tag()), unused = NewId(insert, "Unused " + Tag());
+			Scalar(use, used);
+			try
+			{
+				delete(used);
+			}
+			catch (Fenvolia.Exceptions.FenvoliaConstraintException)
+			{
+			}
+			delete(unused);
+
+			Assert.Equal(table + " " + used, table + " " + Scalar("SELECT MIN(ID) FROM " + table + " WHERE ID IN (@p0, @p1)", used, unused));
+		}
+
+		[Fact]
 		public void The_rep_details_dialog_reads_the_rep_the_reps_to_notify_and_the_reps_groups_and_skills()
 		{
 			int category = NewId("INSERT INTO CATEGORIES (ID_PARENT, CAT_LEVEL, CHILDREN, ENTRY, PENDING_DELETION) VALUES (0, 1, 0, @p0, 0)", "Printers " + Tag());
