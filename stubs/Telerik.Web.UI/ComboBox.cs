@@ -254,7 +254,7 @@ namespace Telerik.Web.UI
 			// the end of the form, after the AJAX library's own $find, to which other ids go.
 			if (Templated)
 				Page.ClientScript.RegisterStartupScript(typeof(RadComboBox), "find",
-					"(function(){var f=window.$find;window.$find=function(id){var t=document.getElementById(id+'_Input'),d=document.getElementById(id+'_DropDown');" +
+					";(function(){var f=window.$find;window.$find=function(id){var t=document.getElementById(id+'_Input'),d=document.getElementById(id+'_DropDown');" +
 					"if(!t)return f?f.apply(this,arguments):null;return {get_id:function(){return id},get_text:function(){return t.value},set_text:function(v){t.value=v}," +
 					"showDropDown:function(){if(d)d.style.display=''},hideDropDown:function(){if(d)d.style.display='none'}};};})();", true);
 		}

@@ -262,9 +262,56 @@ namespace Telerik.Web.UI
 			return c.Page.ClientScript.GetPostBackEventReference(c, "__ARG__").Replace("'__ARG__'", argumentExpression);
 		}
 
+		/// <summary>A script run at the end of the form. It starts with ";", so that it may follow a page's startup line that lacks its semicolon.</summary>
 		public static void Startup(Control c, string key, string script)
 		{
-			if (c.Page != null) c.Page.ClientScript.RegisterStartupScript(c.GetType(), key + c.ClientID, script, true);
+			if (c.Page != null) c.Page.ClientScript.RegisterStartupScript(c.GetType(), key + c.ClientID, ";" + script, true);
+		}
+
+		/// <summary>
+		/// Gives the page the client objects that $find answers for the controls: an element marked
+		/// data-radclient="kind" gets radClient[kind](element), with the members the pages call; other
+		/// ids go on to the AJAX library's own $find. The elements are read when $find is called, so
+		/// the objects hold after partial postbacks.
+		/// </summary>
+		public static void ClientObjects(Control c)
+		{
+			if (c.Page == null) return;
+			c.Page.ClientScript.RegisterClientScriptBlock(typeof(ClientScript), "objects", ";window.radClient={cuts:{}," +
+				"text:function(e){return e?e.textContent.replace(/^\\s+|\\s+$/g,''):''}," +
+				// The tree: its selected node; a node's text, value, and startEdit, which edits it as a double click does.
+				"tree:function(t){return {get_id:function(){return t.id},get_element:function(){return t}," +
+				"get_selectedNode:function(){var s=t.querySelector('span.rtSelected');return s?radClient.node(s):null}}}," +
+				"node:function(s){return {get_element:function(){return s.parentNode},get_text:function(){return radClient.text(s)}," +
+				"get_value:function(){return s.getAttribute('data-value')},startEdit:function(){if(s.ondblclick)s.ondblclick.call(s)}}}," +
+				// The editor: its HTML, and its shortcuts, of which InsertTab (Tab inserts a tab) can be removed.
+				"editor:function(e){return {get_id:function(){return e.id},get_element:function(){return e},get_html:function(){return e.value}," +
+				"set_html:function(h){e.value=h},removeShortCut:function(n){(radClient.cuts[e.id]=radClient.cuts[e.id]||{})[n]=true}}}," +
+				"insertTab:function(e,ev){if(ev.keyCode!=9||ev.shiftKey||ev.ctrlKey||ev.altKey||(radClient.cuts[e.id]||{}).InsertTab)return true;" +
+				"e.setRangeText('\\t',e.selectionStart,e.selectionEnd,'end');return false}," +
+				// The tab strip: its tabs by text; select() does what a click on the tab does.
+				"tabs:function(e){return {get_id:function(){return e.id},findTabByText:function(x){var a=e.querySelectorAll('li>a,li>span');" +
+				"for(var i=0;i<a.length;i++)if(radClient.text(a[i])==x)return radClient.tab(a[i]);return null}}}," +
+				"tab:function(a){return {get_text:function(){return radClient.text(a)},select:function(){a.click()}}}," +
+				// The menu: its items by value or text, which can be hidden and shown; a context menu also opens where the user clicked.
+				"menu:function(m){var o={get_id:function(){return m.id},get_element:function(){return m}," +
+				"findItemByValue:function(v){var l=m.querySelectorAll('li');for(var i=0;i<l.length;i++)if(l[i].getAttribute('data-value')===v)return radClient.item(l[i]);return null}," +
+				"findItemByText:function(x){var l=m.querySelectorAll('li');for(var i=0;i<l.length;i++)if(radClient.text(l[i].firstElementChild)==x)return radClient.item(l[i]);return null}};" +
+				"if(m.hasAttribute('data-target'))o.show=function(e){return radShowMenu(e,m.id,'')};return o}," +
+				"item:function(li){return {get_text:function(){return radClient.text(li.firstElementChild)},get_value:function(){return li.getAttribute('data-value')}," +
+				"hide:function(){li.style.display='none'},show:function(){li.style.display=''}}}," +
+				// A dock: undock takes it out of its zone (into the form), dock puts it in a zone; doPostBack posts the dock with its state.
+				"dock:function(d){var f=document.getElementById(d.getAttribute('data-dockstate'));return {get_id:function(){return d.id},get_element:function(){return d}," +
+				"get_collapsed:function(){var b=document.getElementById(d.id+'_C');return !!b&&b.style.display=='none'}," +
+				"set_collapsed:function(c){var b=document.getElementById(d.id+'_C');if(b)b.style.display=c?'none':''}," +
+				"undock:function(){if(d.parentNode.hasAttribute('data-dockzone')){d.parentNode.removeChild(d);document.forms[0].appendChild(d)}" +
+				"var s=JSON.parse(f.value);s.DockZoneID='';f.value=JSON.stringify(s)}," +
+				"doPostBack:function(n){radDockSync();__doPostBack(d.getAttribute('data-uniqueid'),n)}}}," +
+				"zone:function(z){return {get_id:function(){return z.id},get_element:function(){return z}," +
+				"dock:function(o){var d=document.getElementById(o.get_id());if(d){z.appendChild(d);radDockSync()}}}}};", true);
+			c.Page.ClientScript.RegisterStartupScript(typeof(ClientScript), "find",
+				";(function(){var f=window.$find;window.$find=function(id){var e=typeof id=='string'?document.getElementById(id):null,k=e&&e.getAttribute('data-radclient');" +
+				"return k&&radClient[k]?radClient[k](e):f?f.apply(this,arguments):null;};})();", true);
 		}
 	}
 }

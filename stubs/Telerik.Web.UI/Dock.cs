@@ -169,11 +169,22 @@ namespace Telerik.Web.UI
 			return moved;
 		}
 
-		public void RaisePostDataChangedEvent() { if (DockPositionChanged != null) DockPositionChanged(this, EventArgs.Empty); }
+		private bool positionChangedRaised;
 
-		/// <summary>Argument: the name of the command.</summary>
+		public void RaisePostDataChangedEvent()
+		{
+			positionChangedRaised = true;
+			if (DockPositionChanged != null) DockPositionChanged(this, EventArgs.Empty);
+		}
+
+		/// <summary>Argument: the name of the command, or DockPositionChanged (the client's doPostBack after a move), raised once a request.</summary>
 		public void RaisePostBackEvent(string eventArgument)
 		{
+			if (eventArgument == "DockPositionChanged")
+			{
+				if (!positionChangedRaised) RaisePostDataChangedEvent();
+				return;
+			}
 			DockCommand command = commands.FirstOrDefault(c => c.Name == eventArgument) ?? new DockCommand { Name = eventArgument };
 			if (command is DockCloseCommand) Closed = true;
 			if (command is DockExpandCollapseCommand) Collapsed = !Collapsed;
@@ -186,7 +197,14 @@ namespace Telerik.Web.UI
 			if (Page == null) return;
 			Page.RegisterRequiresPostBack(this);
 			Page.ClientScript.GetPostBackEventReference(this, "");
-			Page.ClientScript.RegisterClientScriptBlock(typeof(RadDock), "dock",
+			RegisterScript(this);
+		}
+
+		/// <summary>The scripts of the docks and zones: keeping the docks' states, dropping, and their client objects ($find).</summary>
+		internal static void RegisterScript(Control c)
+		{
+			ClientScript.ClientObjects(c);
+			c.Page.ClientScript.RegisterClientScriptBlock(typeof(RadDock), "dock",
 				"function radDockSync(){var zs=document.querySelectorAll('[data-dockzone]');for(var z=0;z<zs.length;z++){var ds=zs[z].querySelectorAll('[data-dockstate]');" +
 				"for(var i=0;i<ds.length;i++){var f=document.getElementById(ds[i].getAttribute('data-dockstate')),s=JSON.parse(f.value);s.DockZoneID=zs[z].id;s.Index=i;" +
 				"s.Closed=ds[i].style.display=='none';f.value=JSON.stringify(s);}}}" +
@@ -198,6 +216,8 @@ namespace Telerik.Web.UI
 
 		protected override void AddAttributesToRender(HtmlTextWriter w)
 		{
+			w.AddAttribute("data-radclient", "dock");
+			w.AddAttribute("data-uniqueid", UniqueID);
 			w.AddAttribute("data-dockstate", ClientID + "_state");
 			if (EnableDrag && DockMode != DockMode.Floating) { w.AddAttribute("draggable", "true"); w.AddAttribute("ondragstart", "event.dataTransfer.setData('text',this.id)"); }
 			if (Closed) w.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
@@ -248,8 +268,15 @@ namespace Telerik.Web.UI
 		public Orientation Orientation { get { return (Orientation?)ViewState["Orientation"] ?? Orientation.Vertical; } set { ViewState["Orientation"] = value; } }
 		public IList<RadDock> Docks { get { return Controls.OfType<RadDock>().ToList(); } }
 
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (Page != null) RadDock.RegisterScript(this);
+		}
+
 		protected override void AddAttributesToRender(HtmlTextWriter w)
 		{
+			w.AddAttribute("data-radclient", "zone");
 			w.AddAttribute("data-dockzone", "1");
 			w.AddAttribute("ondragover", "event.preventDefault()");
 			w.AddAttribute("ondrop", "radDockDrop(event,this)");

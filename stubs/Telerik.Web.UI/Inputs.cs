@@ -1,5 +1,7 @@
 // Stand-in for the outside library Telerik.Web.UI, written for this build on Linux.
-// Date, time, number and colour inputs as the browser's own input fields, and a month calendar.
+// Date, time, number and colour inputs as the browser's own input fields, and a month calendar. The
+// date, time and number fields are text fields (with the format they take shown in them), which the
+// AJAX library's partial postbacks send, as they send no date, time or number fields.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -96,7 +98,7 @@ namespace Telerik.Web.UI
 			previous = SelectedDate;
 			DateTime parsed;
 			DateTime? value = null;
-			if (DateTime.TryParseExact(text, new[] { Format, "yyyy-MM-dd'T'HH:mm:ss", "HH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed)
+			if (DateTime.TryParseExact(text.Trim(), new[] { Format, "yyyy-MM-dd'T'HH:mm", "yyyy-MM-dd'T'HH:mm:ss", "HH:mm:ss" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out parsed)
 				&& parsed >= MinDate && parsed <= MaxDate)
 				value = parsed;
 			SelectedDate = value;
@@ -108,13 +110,11 @@ namespace Telerik.Web.UI
 			if (SelectedDateChanged != null) SelectedDateChanged(this, new SelectedDateChangedEventArgs(previous, SelectedDate));
 		}
 
+		protected override string FieldType { get { return "text"; } }
+
 		protected override void AddAttributesToRender(HtmlTextWriter w)
 		{
-			if (FieldType != "time")
-			{
-				w.AddAttribute("min", MinDate.ToString(Format, CultureInfo.InvariantCulture));
-				w.AddAttribute("max", MaxDate.ToString(Format, CultureInfo.InvariantCulture));
-			}
+			w.AddAttribute("placeholder", Format.ToLowerInvariant());
 			if (SharedTimeViewID.Length > 0 && NamingContainer != null)
 			{
 				Control view = NamingContainer.FindControl(SharedTimeViewID);
@@ -127,20 +127,17 @@ namespace Telerik.Web.UI
 	public class RadDatePicker : DatePickerBase
 	{
 		protected override string Format { get { return "yyyy-MM-dd"; } }
-		protected override string FieldType { get { return "date"; } }
 	}
 
 	public class RadDateTimePicker : DatePickerBase
 	{
-		protected override string Format { get { return "yyyy-MM-dd'T'HH:mm"; } }
-		protected override string FieldType { get { return "datetime-local"; } }
+		protected override string Format { get { return "yyyy-MM-dd HH:mm"; } }
 	}
 
 	/// <summary>Holds a time; the date part of SelectedDate is the date it was set with, else today.</summary>
 	public class RadTimePicker : DatePickerBase
 	{
 		protected override string Format { get { return "HH:mm"; } }
-		protected override string FieldType { get { return "time"; } }
 
 		protected override bool TakePosted(string text)
 		{
@@ -342,7 +339,7 @@ namespace Telerik.Web.UI
 
 		public event EventHandler TextChanged;
 
-		protected override string FieldType { get { return "number"; } }
+		protected override string FieldType { get { return "text"; } }
 		protected override string FieldValue { get { return Value.HasValue ? Math.Round(Value.Value, numberFormat.DecimalDigits).ToString(CultureInfo.InvariantCulture) : ""; } }
 
 		protected override bool TakePosted(string text)
@@ -357,9 +354,7 @@ namespace Telerik.Web.UI
 
 		protected override void AddAttributesToRender(HtmlTextWriter w)
 		{
-			w.AddAttribute("step", numberFormat.DecimalDigits <= 0 ? "1" : "0." + new string('0', numberFormat.DecimalDigits - 1) + "1");
-			if (MinValue > double.MinValue) w.AddAttribute("min", MinValue.ToString(CultureInfo.InvariantCulture));
-			if (MaxValue < double.MaxValue) w.AddAttribute("max", MaxValue.ToString(CultureInfo.InvariantCulture));
+			w.AddAttribute("inputmode", numberFormat.DecimalDigits <= 0 ? "numeric" : "decimal");
 			if (!string.IsNullOrEmpty(clientEvents.OnKeyPress)) w.AddAttribute("onkeypress", clientEvents.OnKeyPress + "(this,event)");
 			if (!string.IsNullOrEmpty(clientEvents.OnBlur)) w.AddAttribute("onblur", clientEvents.OnBlur + "(this,event)");
 			base.AddAttributesToRender(w);

@@ -122,6 +122,18 @@ namespace Telerik.Web.UI
 
 		protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; } }
 
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			ClientScript.ClientObjects(this);
+		}
+
+		protected override void AddAttributesToRender(HtmlTextWriter writer)
+		{
+			writer.AddAttribute("data-radclient", "menu");
+			base.AddAttributesToRender(writer);
+		}
+
 		/// <summary>The link of one item: a postback with its path, unless it navigates.</summary>
 		internal virtual string ItemHref(RadMenuItem item)
 		{
@@ -136,6 +148,7 @@ namespace Telerik.Web.UI
 			w.RenderBeginTag(HtmlTextWriterTag.Ul);
 			foreach (RadMenuItem item in list.Where(i => i.Visible))
 			{
+				if (item.Value.Length > 0) w.AddAttribute("data-value", item.Value);
 				w.RenderBeginTag(HtmlTextWriterTag.Li);
 				if (item.IsSeparator) { w.RenderBeginTag(HtmlTextWriterTag.Hr); w.RenderEndTag(); }
 				else if (item.HasContent) item.RenderContent(w);
@@ -192,10 +205,7 @@ namespace Telerik.Web.UI
 				"function radShowMenu(e,id,target){var m=document.getElementById(id);if(!m)return true;m.setAttribute('data-target',target||'');" +
 				"m.style.position='absolute';m.style.left=e.pageX+'px';m.style.top=e.pageY+'px';m.style.display='block';" +
 				"setTimeout(function(){document.addEventListener('click',function h(){m.style.display='none';document.removeEventListener('click',h);});},0);return false;}", true);
-			// $find(ClientID) answers the context menu's client object: show(e) opens it where the user clicked.
-			Page.ClientScript.RegisterStartupScript(typeof(RadContextMenu), "find",
-				"(function(){var f=window.$find;window.$find=function(id){var m=document.getElementById(id);" +
-				"if(!m||!m.hasAttribute('data-target'))return f?f.apply(this,arguments):null;return {get_id:function(){return id},show:function(e){return radShowMenu(e,id,'')}};};})();", true);
+			// $find(ClientID) answers the context menu's client object (ClientScript.ClientObjects): show(e) opens it where the user clicked.
 			var script = new System.Text.StringBuilder();
 			foreach (ContextMenuTargetBase t in targets)
 			{

@@ -261,6 +261,8 @@ namespace Telerik.Web.UI
 		public EditorToolbarMode ToolbarMode { get { return (EditorToolbarMode?)ViewState["ToolbarMode"] ?? EditorToolbarMode.Default; } set { ViewState["ToolbarMode"] = value; } }
 		public string ToolsFile { get { return (string)ViewState["ToolsFile"] ?? ""; } set { ViewState["ToolsFile"] = value; tools = null; } }
 		public string OnClientCommandExecuting { get { return (string)ViewState["OnClientCommandExecuting"] ?? ""; } set { ViewState["OnClientCommandExecuting"] = value; } }
+		/// <summary>A client function called with the editor's client object once it is on the page (after each partial postback that writes it).</summary>
+		public string OnClientLoad { get { return (string)ViewState["OnClientLoad"] ?? ""; } set { ViewState["OnClientLoad"] = value; } }
 		[PersistenceMode(PersistenceMode.InnerProperty)]
 		public ImageManagerDialogConfiguration ImageManager { get; private set; }
 
@@ -293,10 +295,24 @@ namespace Telerik.Web.UI
 
 		public void RaisePostDataChangedEvent() { if (TextChanged != null) TextChanged(this, EventArgs.Empty); }
 
+		protected override void OnPreRender(EventArgs e)
+		{
+			base.OnPreRender(e);
+			if (Page == null) return;
+			ClientScript.ClientObjects(this);
+			if (OnClientLoad.Length == 0) return;
+			string script = ";(function(){var e=document.getElementById('" + ClientID + "');if(e)" + OnClientLoad + "(radClient.editor(e),null);})();";
+			if (ScriptManager.GetCurrent(Page) != null) ScriptManager.RegisterStartupScript(this, typeof(RadEditor), "load" + ClientID, script, true);
+			else Page.ClientScript.RegisterStartupScript(typeof(RadEditor), "load" + ClientID, script, true);
+		}
+
+		/// <summary>Tab inserts a tab, as the editor's InsertTab shortcut does, unless removeShortCut('InsertTab') took it away.</summary>
 		protected override void AddAttributesToRender(HtmlTextWriter w)
 		{
 			w.AddAttribute(HtmlTextWriterAttribute.Name, UniqueID);
 			w.AddAttribute(HtmlTextWriterAttribute.Rows, "10");
+			w.AddAttribute("data-radclient", "editor");
+			w.AddAttribute("onkeydown", "return radClient.insertTab(this,event)");
 			base.AddAttributesToRender(w);
 		}
 

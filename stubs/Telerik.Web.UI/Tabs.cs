@@ -96,6 +96,13 @@ namespace Telerik.Web.UI
 			Page.RegisterRequiresPostBack(this);
 			Page.ClientScript.RegisterHiddenField(UniqueID, SelectedIndex.ToString());
 			if (AutoPostBack) Page.ClientScript.GetPostBackEventReference(this, "");
+			ClientScript.ClientObjects(this);
+		}
+
+		protected override void AddAttributesToRender(HtmlTextWriter writer)
+		{
+			writer.AddAttribute("data-radclient", "tabs");
+			base.AddAttributesToRender(writer);
 		}
 
 		public bool LoadPostData(string postDataKey, NameValueCollection postCollection)

@@ -297,6 +297,7 @@ namespace Telerik.Web.UI
 			Page.RegisterRequiresPostBack(this);
 			Page.ClientScript.GetPostBackEventReference(this, "");
 			foreach (RadTreeViewContextMenu menu in contextMenus) if (menu.Parent == null) Controls.Add(menu);
+			ClientScript.ClientObjects(this);
 			// The arguments of OnClientNodeClicking and OnClientNodeChecked: the clicked or ticked node (text, value, category, expanded)
 			// and its tree, as the handlers use them; a cancelled click does not post back.
 			if (!string.IsNullOrEmpty(OnClientNodeClicking) || !string.IsNullOrEmpty(OnClientNodeChecked))
@@ -380,6 +381,12 @@ namespace Telerik.Web.UI
 
 		protected override HtmlTextWriterTag TagKey { get { return HtmlTextWriterTag.Div; } }
 
+		protected override void AddAttributesToRender(HtmlTextWriter writer)
+		{
+			writer.AddAttribute("data-radclient", "tree");
+			base.AddAttributesToRender(writer);
+		}
+
 		protected override void RenderContents(HtmlTextWriter w)
 		{
 			RenderNodes(w, Nodes, true);
@@ -457,11 +464,8 @@ namespace Telerik.Web.UI
 					w.AddAttribute("ondblclick", "var t=prompt('','" + ClientScript.Js(n.Text) + "');if(t!==null)" + ClientScript.PostBack(this, "'Edit:" + js + ":'+t") + ";");
 				if (!string.IsNullOrEmpty(OnClientNodeClicking))
 					w.AddAttribute(HtmlTextWriterAttribute.Onclick, "var a=radTreeNodeArgs(this);" + OnClientNodeClicking + "(a.get_node().get_treeView(),a);if(a.get_cancel())return false;");
-				if (!string.IsNullOrEmpty(OnClientNodeClicking) || !string.IsNullOrEmpty(OnClientNodeChecked))
-				{
-					w.AddAttribute("data-value", n.Value);
-					if (n.Category.Length > 0) w.AddAttribute("data-category", n.Category);
-				}
+				w.AddAttribute("data-value", n.Value);
+				if (n.Category.Length > 0) w.AddAttribute("data-category", n.Category);
 				string image = n.ImageUrl;
 				if (n.Selected && n.SelectedImageUrl.Length > 0) image = n.SelectedImageUrl;
 				else if (n.Expanded && n.ExpandedImageUrl.Length > 0) image = n.ExpandedImageUrl;

@@ -258,5 +258,6 @@
 <asp:Button ID="uxButton_CloseAssociatedIncidents" runat="server" Text="Close Associated Incidents" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
 </form>
+<script type="text/javascript">var tabs = '<%= uxRadTabStrip.ClientID %>', radMenu = '<%= uxRadMenu.ClientID %>';</script>
 </body>
 </html>

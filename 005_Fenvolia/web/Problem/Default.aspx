@@ -177,5 +177,6 @@
 <asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" />
 <asp:Button ID="uxButton_PromptCloseRelatedIncidents" runat="server" OnClick="uxButton_PromptCloseRelatedIncidents_Click" Text="Prompt Close Related Incidents" />
 </form>
+<script type="text/javascript">var tabs = '<%= uxRadTabStrip.ClientID %>';</script>
 </body>
 </html>

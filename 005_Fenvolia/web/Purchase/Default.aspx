@@ -191,5 +191,6 @@
 <asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" />
 <asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" />
 </form>
+<script type="text/javascript">var radMenu = '<%= uxRadMenu.ClientID %>';</script>
 </body>
 </html>

@@ -3,4 +3,4 @@
 <div id="divEditorBorder" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_RadEditor" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <iframe id="RadEditor2_contentIframe" runat="server" frameborder="0"></iframe>
-<telerik:RadEditor ID="RadEditor2" runat="server" OnLoad="OnEditorLoad" />
+<telerik:RadEditor ID="RadEditor2" runat="server" OnLoad="OnEditorLoad" OnClientLoad="FenvoliaEditorLoad" />

@@ -75,7 +75,8 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
         {
             uxHidden_MenuID.Value = Request.QueryString["menuid"];
 
-            if (!Page.IsPostBack)
+            // Every full load (the first and each postback) gets the script; a partial postback keeps the one loaded.
+            if (!ScriptManager.GetCurrent(Page).IsInAsyncPostBack)
             {
                 ScriptManager.GetCurrent(Page).Scripts.Add(new ScriptReference(ResolveUrl("CategoriesTreeView.ascx.js")));
             }

@@ -9,7 +9,7 @@
 <asp:LinkButton ID="uxLinkButton_RemoveEudAccess" runat="server" Text="Remove Eud Access" OnClick="uxLinkButton_RemoveEUDAccess_Click" />
 <asp:LinkButton ID="uxLinkButton_AddEudAccessSingle" runat="server" Text="Add Eud Access Single" OnClick="uxLinkButton_AddEUDAccess_Click" />
 <asp:LinkButton ID="uxLinkButton_AddEudAccessrecursive" runat="server" Text="Add Eud Accessrecursive" OnClick="uxLinkButton_AddEUDAccessRecursive_Click" />
-<telerik:RadTreeView ID="uxTreeView_Categories" runat="server" OnNodeClick="uxTreeView_Categories_NodeClick" OnNodeEdit="uxTreeView_Categories_NodeEdit" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnNodeDrop="uxTreeView_Categories_HandleDrop" />
+<telerik:RadTreeView ID="uxTreeView_Categories" runat="server" AllowNodeEditing="true" OnNodeClick="uxTreeView_Categories_NodeClick" OnNodeEdit="uxTreeView_Categories_NodeEdit" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnNodeDrop="uxTreeView_Categories_HandleDrop" />
 <div id="uxDiv_CategoryDetails" runat="server"></div>
 <asp:UpdatePanel ID="uxPanel_CategoryDetails" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblEntry" runat="server" />
