@@ -79,6 +79,17 @@ namespace Telerik.Web.UI
 			return view != null ? m.PageViews.IndexOf(view) : tabIndex;
 		}
 
+		/// <summary>The hidden field of the chosen tab (named apart from the strip, whose ID $find looks up).</summary>
+		private string StateField { get { return UniqueID + "_ClientState"; } }
+
+		/// <summary>The page view of the tab chosen in the markup is shown from the first load.</summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			RadMultiPage m = MultiPage;
+			if (m != null && m.SelectedIndex < 0 && SelectedIndex >= 0) m.SelectedIndex = PageIndexOf(SelectedIndex);
+		}
+
 		protected override object SaveViewState() { return new Pair(base.SaveViewState(), Tabs.SaveItems()); }
 
 		protected override void LoadViewState(object savedState)
@@ -94,7 +105,7 @@ namespace Telerik.Web.UI
 			base.OnPreRender(e);
 			if (Page == null) return;
 			Page.RegisterRequiresPostBack(this);
-			Page.ClientScript.RegisterHiddenField(UniqueID, SelectedIndex.ToString());
+			Page.ClientScript.RegisterHiddenField(StateField, SelectedIndex.ToString());
 			if (AutoPostBack) Page.ClientScript.GetPostBackEventReference(this, "");
 			ClientScript.ClientObjects(this);
 		}
@@ -108,7 +119,7 @@ namespace Telerik.Web.UI
 		public bool LoadPostData(string postDataKey, NameValueCollection postCollection)
 		{
 			int index;
-			if (!int.TryParse(postCollection[UniqueID], out index) || index == SelectedIndex) return false;
+			if (!int.TryParse(postCollection[StateField], out index) || index == SelectedIndex) return false;
 			SelectedIndex = index;
 			return false;
 		}
@@ -130,7 +141,7 @@ namespace Telerik.Web.UI
 			foreach (RadTab tab in Tabs.Where(t => t.Visible))
 			{
 				int i = tab.Index;
-				string show = "var f=document.getElementsByName('" + UniqueID + "')[0];if(f)f.value='" + i + "';";
+				string show = "var f=document.getElementsByName('" + StateField + "')[0];if(f)f.value='" + i + "';";
 				int pi = PageIndexOf(i);
 				if (m != null && pi < m.PageViews.Count)
 					show += "var vs=document.getElementById('" + m.ClientID + "').children;for(var k=0;k<vs.length;k++)vs[k].style.display=vs[k].id=='" + m.PageViews[pi].ClientID + "'?'':'none';";
