@@ -306,6 +306,31 @@ function setTimeout(f) { f(); }
 			Assert.Equal("SubMenu ctl00$Nav$uxLinkButton_Add none", page.Run("document.getElementById('P_uxAddedNodeType').value + ' ' + posted[0] + ' ' + document.getElementById('P_uxAddItemMenu').style.display").AsString());
 		}
 
+		/// <summary>
+		/// The end-user desktop designer's save message (a startup line without its semicolon) shows, and the
+		/// scripts of the page's context menus, which follow it at the end of the form, still run: a right click opens them.
+		/// </summary>
+		[Fact]
+		public void DesignerSaveMessageLeavesTheContextMenusWorking()
+		{
+			string code = File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia/src/Desktop/UserControls/Configuration/CustomerManagement/EndUserDesktopDesign.ascx.cs"));
+			var form = new System.Web.UI.Page();
+			form.ClientScript.RegisterStartupScript(typeof(System.Web.UI.Page), "confirmSubmitJS", Regex.Match(code, "\"confirmSubmitJS\", \"(.*?)\", true").Groups[1].Value, true);
+			var menu = new Telerik.Web.UI.RadContextMenu { ID = "P_uxMenu" };
+			menu.Targets.Add(new Telerik.Web.UI.ContextMenuElementTarget { ElementID = "P_uxNode" });
+			form.Controls.Add(menu);
+			typeof(System.Web.UI.Control).GetMethod("OnPreRender", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(menu, new object[] { System.EventArgs.Empty });
+			var end = new StringWriter();
+			typeof(System.Web.UI.ClientScriptManager).GetMethod("WriteStartupScriptBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form.ClientScript, new object[] { new System.Web.UI.HtmlTextWriter(end) });
+			var page = new ClientScript(Host + "add('P_uxNode', 'LI'); add('P_uxMenu', 'DIV').style.display = 'none'; function radShowMenu(e, id) { document.getElementById(id).style.display = 'block'; return false; }");
+			foreach (Match block in Regex.Matches(end.ToString(), "<script[^>]*>(.*?)</script>", RegexOptions.Singleline))
+			{
+				page.Run(block.Groups[1].Value);
+			}
+			page.Run("document.getElementById('P_uxNode').oncontextmenu({})");
+			Assert.Equal("Your configuration changes have been saved and will take effect immediately. block", page.Run("log.join() + ' ' + document.getElementById('P_uxMenu').style.display").AsString());
+		}
+
 		[Fact]
 		public void CategoryCopiedIsKeptForPaste()
 		{

@@ -301,5 +301,17 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 				"[press('decimalNumberFieldKeyPressHandler', '12', '.'), press('decimalNumberFieldKeyPressHandler', '1.2', '.'), press('decimalNumberFieldKeyPressHandler', '12', '-')," +
 				" press('currencyFieldKeyPressHandler', '1', ','), press('currencyFieldKeyPressHandler', '1', 'x'), press('dateFieldKeyPressHandler', '12', '/')].join(',');").ToString());
 		}
-	}
+	
+		/// <summary>
+		/// The editor keeps Tab (its InsertTab shortcut) for a rep with Enable Tab on; for a rep with it off, the
+		/// server's disableTab = true takes the shortcut away when the editor loads, so Tab moves on.
+		/// </summary>
+		[Fact]
+		public void EditorTabMovesOnOnlyForARepWithEnableTabOff()
+		{
+			Assert.Contains("OnClientLoad=\"FenvoliaEditorLoad\"", System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia/web/Common/userControls/FENVOLIAEditor.ascx")));
+			Assert.Equal("|InsertTab", Run("var removed = [], editor = { removeShortCut: function (n) { removed.push(n); } };",
+				"FenvoliaEditorLoad(editor, null); var on = removed.join(); disableTab = true; FenvoliaEditorLoad(editor, null); on + '|' + removed.join();", "FENVOLIAEditor"));
+		}
+}
 }

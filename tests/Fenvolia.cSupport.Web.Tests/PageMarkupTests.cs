@@ -725,6 +725,43 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
+		/// <summary>
+		/// The goals dock's deadline, inside its update panel, is a field that the AJAX library's partial postback
+		/// sends (text, password, hidden, checkbox, radio), and the value it shows is read back as the date.
+		/// </summary>
+		[Fact]
+		public void GoalsDeadlineIsAFieldThePartialPostbackSends()
+		{
+			Assert.Contains("<telerik:RadDatePicker ID=\"uxRadDatePicker_EditItemCompletionDate\"", Markup("Desktop/ComponentPages/Goals.aspx"));
+			var page = new System.Web.UI.Page();
+			var deadline = new Telerik.Web.UI.RadDatePicker { ID = "deadline", SelectedDate = new DateTime(2027, 3, 15) };
+			page.Controls.Add(deadline);
+			var text = new StringWriter();
+			deadline.RenderControl(new System.Web.UI.HtmlTextWriter(text));
+			Match field = Regex.Match(text.ToString(), "type=\"(\\w+)\"[^>]*value=\"([^\"]*)\"");
+			Assert.Contains(field.Groups[1].Value, new[] { "text", "password", "hidden" });
+			deadline.SelectedDate = null;
+			((System.Web.UI.IPostBackDataHandler)deadline).LoadPostData("deadline", new System.Collections.Specialized.NameValueCollection { { "deadline", field.Groups[2].Value } });
+			Assert.Equal(new DateTime(2027, 3, 15), deadline.SelectedDate);
+		}
+
+		/// <summary>
+		/// The work-item pages' menu items call $find(tabs) (Categorize..., Route...) and $find(radMenu) (the
+		/// associate-problem items): each page names its tab strip and menu so.
+		/// </summary>
+		[Theory]
+		[InlineData("Problem/Default.aspx", "cSupport/Web/UI/ProblemPages", "tabs", "uxRadTabStrip")]
+		[InlineData("Change/Default.aspx", "cSupport/Web/UI/ChangePages", "tabs", "uxRadTabStrip")]
+		[InlineData("Change/Default.aspx", "cSupport/Web/UI/ChangePages", "radMenu", "uxRadMenu")]
+		[InlineData("Purchase/Default.aspx", "cSupport/Web/UI/PurchasePages", "radMenu", "uxRadMenu")]
+		public void WorkItemMenusFindTheTabStripAndMenuTheyName(string page, string code, string name, string control)
+		{
+			Assert.Contains("$find(" + name + ")", Code(code));
+			string markup = Markup(page);
+			Element(markup, control);
+			Assert.Matches("<script type=\"text/javascript\">var [^;]*\\b" + name + " = '<%= " + control + "\\.ClientID %>'", markup);
+		}
+
 		/// <summary>The e-mail rule's condition list closes each tag it opens, so the dialog renders around it.</summary>
 		[Fact]
 		public void RuleConditionSelectorClosesWhatItOpens()
