@@ -1,5 +1,5 @@
 // Stand-in for the outside library Telerik.Web.UI, written for this build on Linux.
-// Shared pieces: list entries (nodes, items, tabs) and their lists, kept in the owner's ViewState.
+// Shared pieces: list entries (nodes, items, tabs) and their lists, kept in the owner's ViewState; the client objects that $find answers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
