@@ -29,7 +29,7 @@
 <asp:Panel ID="uxPanelAssetsFieldsStepFeedback" runat="server" />
 <asp:Label ID="uxLabelAssetsFieldsStepFeedback" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:DropDownList ID="uxAssetTypeList" runat="server" DataSourceID="uxObjectDataSourceAssetTypes" DataTextField="Type" DataValueField="Identifier" OnSelectedIndexChanged="uxAssetTypeList_SelectedIndexChanged" />
+<asp:DropDownList ID="uxAssetTypeList" runat="server" DataSourceID="uxObjectDataSourceAssetTypes" DataTextField="Type" DataValueField="Identifier" AutoPostBack="true" OnSelectedIndexChanged="uxAssetTypeList_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_Asset" runat="server" />
 <asp:TextBox ID="uxAssetQuantity" runat="server" />
 <ajax:FilteredTextBoxExtender ID="FilteredTextBoxExtender1" runat="server" TargetControlID="form1" />

@@ -103,7 +103,7 @@
 <input type="checkbox" id="cbIsApproved" runat="server" />
 <table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_PurchaseSubmit" runat="server" />
-<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
+<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" AutoPostBack="true" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
 <table><tr id="uxTableRow_VendorSelect" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_VendorSelect" runat="server" />
 <asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" Text="Vendor Select" />

@@ -28,7 +28,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTopic" runat="server" />
 <asp:LinkButton ID="lblTopicManageTopics" runat="server" Text="l Topic Manage Topics" />
-<asp:DropDownList ID="ddlTopic" runat="server" OnSelectedIndexChanged="ddlTopic_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlTopic" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlTopic_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblPosition" runat="server" />
 <asp:DropDownList ID="ddlPosition" runat="server" />
 <asp:Label ID="lblAvailableTo" runat="server" />

@@ -66,9 +66,9 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<asp:Label ID="Label1" runat="server" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
+<asp:Label ID="Label1" runat="server" style="display:none" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />
 <input type="hidden" id="txtID" runat="server" />

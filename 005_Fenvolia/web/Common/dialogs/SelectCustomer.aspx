@@ -10,8 +10,8 @@
 <form id="frmSelectCustomer" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" Text="rdo Add New Customer" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>

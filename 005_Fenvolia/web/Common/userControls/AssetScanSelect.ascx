@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.AssetScanSelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:UpdatePanel ID="uxUpdatePanel_AssetScanSelect" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:DropDownList ID="uxDropDownList_ScanFilterType" runat="server" OnSelectedIndexChanged="uxDropDownList_ScanFilterType_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_ScanFilterType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_ScanFilterType_SelectedIndexChanged" />
 <asp:Panel ID="uxPanel_ScanSearch" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ScanSearchColumn" runat="server"><asp:ListItem Value="Title">Title</asp:ListItem><asp:ListItem Value="MachineName">Machine Name</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListScanSearchType" runat="server"><asp:ListItem Value="2">Starts With</asp:ListItem><asp:ListItem Value="1">Contains</asp:ListItem><asp:ListItem Value="3">Ends With</asp:ListItem><asp:ListItem Value="4">Is</asp:ListItem></asp:DropDownList>

@@ -6,8 +6,8 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" Text="rdo Add New Customer" />
 <table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>

@@ -10,8 +10,8 @@
 <form id="frmAddCustomer" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td></td></tr></table>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" Text="rdo Add New Customer" />
 <table><tr id="uxtr_SearchExistingCustomer" runat="server"><td></td></tr></table>
 <asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="LNAME">Last Name</asp:ListItem><asp:ListItem Value="FNAME">First Name</asp:ListItem><asp:ListItem Value="EMAIL">E-mail</asp:ListItem><asp:ListItem Value="CUSTOMER_NUMBER">Customer ID</asp:ListItem><asp:ListItem Value="PHONE">Phone</asp:ListItem><asp:ListItem Value="LOCATION">Location</asp:ListItem><asp:ListItem Value="DEPT">Department</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlSearchParams" runat="server"><asp:ListItem Value="0">Contains</asp:ListItem><asp:ListItem Value="1">Starts With</asp:ListItem><asp:ListItem Value="2">Ends With</asp:ListItem><asp:ListItem Value="3">Is</asp:ListItem></asp:DropDownList>

@@ -169,7 +169,7 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_BodyFontSize" runat="server" />
 <asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:Label ID="uxLabel_NavigationLayout" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="Panel3" runat="server" />
 <div id="uxEndUserDesktopTheme_left" runat="server"></div>
 <div id="uxEndUserDesktopTheme_header_left" runat="server"></div>

@@ -19,8 +19,8 @@
 <asp:Label ID="lblAutoAssetPrompt" runat="server" />
 <asp:RadioButtonList ID="rbAutoAssetPrompt" runat="server" />
 <asp:Label ID="lblDefaultOwner" runat="server" />
-<asp:RadioButton ID="rdoOwnerAuthor" runat="server" Text="rdo Owner Author" />
-<asp:RadioButton ID="rdoOwnerOther" runat="server" Text="rdo Owner Other" />
+<asp:RadioButton ID="rdoOwnerAuthor" runat="server" GroupName="Owner" Text="rdo Owner Author" />
+<asp:RadioButton ID="rdoOwnerOther" runat="server" GroupName="Owner" Text="rdo Owner Other" />
 <asp:Label ID="lblOwner" runat="server" />
 <asp:Label ID="lblDefaultOwnerValue" runat="server" />
 <asp:Label ID="lblDefaultIncidentStatus" runat="server" />
@@ -66,11 +66,11 @@
 <asp:RadioButtonList ID="rbCustomerStatusWH" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">Disabled</asp:ListItem><asp:ListItem Value="1">Automatically</asp:ListItem><asp:ListItem Value="2">With Review</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trAddCallScriptsToHist" runat="server"><td></td></tr></table>
 <asp:Label ID="lblCallScriptsWH" runat="server" />
-<asp:RadioButton ID="rdoCallScriptsWHYes" runat="server" Text="rdo Call Scripts WHYes" />
-<asp:RadioButton ID="rdoCallScriptsWHNo" runat="server" Text="rdo Call Scripts WHNo" />
+<asp:RadioButton ID="rdoCallScriptsWHYes" runat="server" GroupName="CallScriptsWH" Text="rdo Call Scripts WHYes" />
+<asp:RadioButton ID="rdoCallScriptsWHNo" runat="server" GroupName="CallScriptsWH" Text="rdo Call Scripts WHNo" />
 <asp:Label ID="lblFollowup" runat="server" />
-<asp:RadioButton ID="rdoFollowupYes" runat="server" Text="rdo Followup Yes" />
-<asp:RadioButton ID="rdoFollowupNo" runat="server" Text="rdo Followup No" />
+<asp:RadioButton ID="rdoFollowupYes" runat="server" GroupName="Followup" Text="rdo Followup Yes" />
+<asp:RadioButton ID="rdoFollowupNo" runat="server" GroupName="Followup" Text="rdo Followup No" />
 <asp:Label ID="lblFollowupDays" runat="server" />
 <asp:TextBox ID="txtFollowupDays" runat="server" />
 <asp:Label ID="lblFollowupMsg" runat="server" />

@@ -439,9 +439,9 @@
 <asp:DropDownList ID="uxDropDownList_FirstChangeApprovalCycleToRun" runat="server" />
 <asp:Panel ID="uxPanel_AssociatedChangeApprovalCycles" runat="server" />
 <asp:Label ID="uxLabel_FirstChangeAssociatedApprovalCycle" runat="server" />
-<asp:DropDownList ID="uxDropDownList_FirstConfiguredChangeApprovalCycleToRun" runat="server" OnSelectedIndexChanged="uxDropDownList_FirstConfiguredChangeApprovalCycleToRun_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_FirstConfiguredChangeApprovalCycleToRun" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_FirstConfiguredChangeApprovalCycleToRun_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Cycle associated with customer</asp:ListItem><asp:ListItem Value="2">Cycle associated with company</asp:ListItem></asp:DropDownList>
 <asp:Label ID="uxLabel_SecondChangeAssociatedApprovalCylce" runat="server" />
-<asp:DropDownList ID="uxDropDownList_SecondConfiguredChangeApprovalCycleToRun" runat="server" OnSelectedIndexChanged="uxDropDownList_SecondConfiguredChangeApprovalCycleToRun_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_SecondConfiguredChangeApprovalCycleToRun" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SecondConfiguredChangeApprovalCycleToRun_SelectedIndexChanged" />
 <table><tr id="uxTableRow_ThirdConfiguredChangeApprovalCycleToRun" runat="server"><td></td></tr></table>
 <asp:Label ID="uxLabel_ThirdChangeAssociatedApprovalCylce" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ThirdConfiguredChangeApprovalCycleToRun" runat="server" />
@@ -454,9 +454,9 @@
 <asp:DropDownList ID="uxDropDownList_FirstApprovalCycleToRun" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="uxDropDownList_FirstConfiguredApprovalCycleToRun" runat="server" OnSelectedIndexChanged="uxDropDownList_FirstConfiguredApprovalCycleToRun_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_FirstConfiguredApprovalCycleToRun" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_FirstConfiguredApprovalCycleToRun_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Cycle associated with customer</asp:ListItem><asp:ListItem Value="2">Cycle associated with company</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="uxDropDownList_SecondConfiguredApprovalCycleToRun" runat="server" OnSelectedIndexChanged="uxDropDownList_SecondConfiguredApprovalCycleToRun_SelectedIndexChanged" />
+<asp:DropDownList ID="uxDropDownList_SecondConfiguredApprovalCycleToRun" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SecondConfiguredApprovalCycleToRun_SelectedIndexChanged" />
 <table><tr id="uxTableRow_ThirdConfiguredApprovalCycleToRun" runat="server"><td></td></tr></table>
 <asp:Label ID="Label5" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ThirdConfiguredApprovalCycleToRun" runat="server" />
