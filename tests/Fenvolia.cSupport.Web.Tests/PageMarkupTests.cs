@@ -708,6 +708,116 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// Choices whose handler the user needs before OK (the search column's inputs, the asset type's fields, the
+		/// item's relationships, Purchase Submit's enabling, the topic's positions, the scan kind's list, the layout
+		/// preview, the approval-cycle lists that fill the next, the history's ticks) post back at once; the two
+		/// data-override dialogs' refresh button and its label stay hidden.
+		/// </summary>
+		[Fact]
+		public void ChoicesWhoseHandlerTheUserNeedsPostBackAtOnce()
+		{
+			string sla = "Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx";
+			foreach (string[] choice in new[] {
+				new[] { "Common/userControls/WorkItemSelect.ascx", "uxDropDownList_WorkItemSearchColumn" },
+				new[] { "Asset/AssetCreationWizard.aspx", "uxAssetTypeList" },
+				new[] { "ConfigurationItem/dialogs/Delete.aspx", "uxDropDownList_ItemSelector" },
+				new[] { "Customer/Default.aspx", "uxCheckBox_PurchaseSubmit" },
+				new[] { "FAQ/Default.aspx", "ddlTopic" },
+				new[] { "Common/userControls/AssetScanSelect.ascx", "uxDropDownList_ScanFilterType" },
+				new[] { "Desktop/TabbedPages/Configuration/CustomerManagement/EudThemeBuilder.aspx", "uxRadioButtonList_NavigationLayout" },
+				new[] { sla, "uxDropDownList_FirstConfiguredChangeApprovalCycleToRun" },
+				new[] { sla, "uxDropDownList_SecondConfiguredChangeApprovalCycleToRun" },
+				new[] { sla, "uxDropDownList_FirstConfiguredApprovalCycleToRun" },
+				new[] { sla, "uxDropDownList_SecondConfiguredApprovalCycleToRun" },
+				new[] { "Common/dialogs/ExpandHistory.aspx", "uxHistoryOptionsChkList" },
+				new[] { "Incident/dialogs/DataOverride.aspx", "uxHistoryOptionsChkList" },
+				new[] { "Change/dialogs/DataOverrideChange.aspx", "uxHistoryOptionsChkList" } })
+			{
+				Assert.True("true" == Attribute(Element(Markup(choice[0]), choice[1]), "AutoPostBack"), choice[0] + " " + choice[1]);
+			}
+			foreach (string page in new[] { "Incident/dialogs/DataOverride.aspx", "Change/dialogs/DataOverrideChange.aspx" })
+			{
+				Assert.Equal("display:none", Attribute(Element(Markup(page), "hiddenHistoryRefreshButton"), "style"));
+				Assert.Equal("display:none", Attribute(Element(Markup(page), "Label1"), "style"));
+			}
+		}
+
+		/// <summary>
+		/// The SLA's first approval-cycle lists hold None, customer and company (the values the second list's switch
+		/// reads; the code adds category), and the access restrictions' choice its groups (index 0) and reps.
+		/// </summary>
+		[Fact]
+		public void ApprovalCycleAndAccessChoicesHoldTheItemsTheirCodeReads()
+		{
+			string sla = Markup("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx");
+			foreach (string list in new[] { "uxDropDownList_FirstConfiguredApprovalCycleToRun", "uxDropDownList_FirstConfiguredChangeApprovalCycleToRun" })
+			{
+				Assert.Contains("<asp:ListItem Value=\"0\">None</asp:ListItem><asp:ListItem Value=\"1\">Cycle associated with customer</asp:ListItem><asp:ListItem Value=\"2\">Cycle associated with company</asp:ListItem></asp:DropDownList>", Element(sla, list));
+			}
+			string access = Element(Markup("Desktop/TabbedPages/TabbedDock.aspx"), "uxRadioButtonList_RepOrGroup");
+			Assert.Equal("true", Attribute(access, "AutoPostBack"));
+			Assert.Contains("<asp:ListItem Value=\"0\" Selected=\"True\">Groups</asp:ListItem><asp:ListItem Value=\"1\">Support Representatives</asp:ListItem></asp:RadioButtonList>", access);
+		}
+
+		/// <summary>
+		/// Radio buttons that the code reads as one choice share a group of their own, so a click on one unticks the others.
+		/// </summary>
+		[Fact]
+		public void RadioButtonsReadAsOneChoiceShareAGroup()
+		{
+			string incidents = "Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx";
+			var choices = new List<string[]>();
+			foreach (string schedule in new[] { "Common/userControls/ScheduleSetup.ascx", "Incident/dialogs/ScheduleIncident.aspx" })
+			{
+				foreach (string kind in new[] { "Range", "Daily", "Monthly", "Yearly" })
+				{
+					choices.Add(new[] { schedule, "uxRadioButton_" + kind + "_0", "uxRadioButton_" + kind + "_1" });
+				}
+			}
+			choices.Add(new[] { incidents, "rdoOwnerAuthor", "rdoOwnerOther" });
+			choices.Add(new[] { incidents, "rdoCallScriptsWHYes", "rdoCallScriptsWHNo" });
+			choices.Add(new[] { incidents, "rdoFollowupYes", "rdoFollowupNo" });
+			choices.Add(new[] { "Incident/dialogs/AssignCustomerToIncident.aspx", "rbNo", "rbReplace", "rbAddAdditional" });
+			foreach (string page in new[] { "Incident/dialogs/AddCustomer.aspx", "Common/dialogs/SelectCustomer.aspx", "Common/userControls/SelectCustomerDialog.ascx" })
+			{
+				choices.Add(new[] { page, "rdoSearchExistingCustomers", "rdoAddNewCustomer" });
+			}
+			var groups = new HashSet<string>();
+			foreach (string[] choice in choices)
+			{
+				string markup = Markup(choice[0]);
+				string[] names = choice.Skip(1).Select(id => Attribute(Element(markup, id), "GroupName")).Distinct().ToArray();
+				Assert.True(names.Length == 1 && !string.IsNullOrEmpty(names[0]) && groups.Add(choice[0] + "/" + names[0]), choice[0] + " " + choice[1]);
+			}
+		}
+
+		/// <summary>
+		/// The delete dialog's prompt rows start hidden and each holds its text and buttons, so the row the code shows
+		/// (one at a time) shows only its own prompt; the entry-only buttons have their text.
+		/// </summary>
+		[Fact]
+		public void DeleteDialogPromptRowsHoldTheirTextAndButtons()
+		{
+			string markup = Markup("Common/dialogs/DeleteWorkItem.aspx");
+			foreach (string[] row in new[] {
+				new[] { "uxTableRow_DeleteConfirmation", "uxlbl_MultipleDelete", "uxButton_ConfirmDelete", "uxButton_DenyDelete" },
+				new[] { "uxTableRow_DeleteChildChanges", "uxLiteral_ChildChanges", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
+				new[] { "trDeleteScheduledChanges", "ltlScheduledChanges", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly" },
+				new[] { "uxTableRow_DeleteRelatedIncidents", "uxLiteral_DeleteRelatedIncidents", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
+				new[] { "trDeleteSourceIncidents", "ltlSourceIncidents", "btnDeleteSourceIncidents" } })
+			{
+				string tr = Element(markup, row[0]);
+				Assert.Equal("false", Attribute(tr, "visible"));
+				foreach (string id in row.Skip(1))
+				{
+					Assert.Contains("ID=\"" + id + "\"", tr);
+				}
+			}
+			Assert.Equal("Delete Parent Entry Only", Attribute(Element(markup, "uxButton_DeleteParentEntryOnly"), "Text"));
+			Assert.Equal("Delete Entry Only", Attribute(Element(markup, "uxButton_DeleteEntryOnly"), "Text"));
+		}
+
+		/// <summary>
 		/// A work item's scan list (AssetScanViewer's dgScans, bound by LoadScans, also after the picker hands assets
 		/// back) names the views file and a view whose columns are those that LoadScans fills.
 		/// </summary>
