@@ -462,5 +462,26 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("IncidentId=7&ScheduleType=1&", page.Run("opened[0]").AsString());
 			Assert.Contains("&ScheduleData1=2&ScheduleData2=3&ScheduleData3=4&", page.Run("opened[0]").AsString());
 		}
+
+		/// <summary>
+		/// The FAQ page's resize after a postback (a startup line) and the AJAX library's start, which follows
+		/// it at the end of the form, both run: the FAQ's page fits the window and Sys.Application starts.
+		/// </summary>
+		[Fact]
+		public void FaqResizedAfterASaveLetsTheAjaxLibraryStart()
+		{
+			string code = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia/src/cSupport/Web/UI/FAQPages/FAQPage.aspx.cs"));
+			var form = new System.Web.UI.Page();
+			form.ClientScript.RegisterStartupScript(typeof(System.Web.UI.Page), "resize", System.Text.RegularExpressions.Regex.Match(code, "\"resize\", \"(.*?)\", true").Groups[1].Value, true);
+			form.ClientScript.RegisterStartupScript(typeof(object), "AppInitialize", "Sys.Application.initialize();", true);
+			var end = new System.IO.StringWriter();
+			typeof(System.Web.UI.ClientScriptManager).GetMethod("WriteStartupScriptBlocks", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(form.ClientScript, new object[] { new System.Web.UI.HtmlTextWriter(end) });
+			ClientScript page = Page("add('uxRadMultiPage', { getBoundingClientRect: function () { return { top: 100 }; } }); window.innerHeight = 600; var Sys = { Application: { initialize: function () { clicked.push('Sys'); } } };");
+			foreach (System.Text.RegularExpressions.Match block in System.Text.RegularExpressions.Regex.Matches(end.ToString(), "<script[^>]*>(.*?)</script>", System.Text.RegularExpressions.RegexOptions.Singleline))
+			{
+				page.Run(block.Groups[1].Value);
+			}
+			Assert.Equal("490px Sys", page.Run("document.getElementById('uxRadMultiPage').style.height + ' ' + clicked.join()").AsString());
+		}
 	}
 }

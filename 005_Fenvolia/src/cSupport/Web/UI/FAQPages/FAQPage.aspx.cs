@@ -317,7 +317,7 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
                 this.uxHistoryViewer.LoadHistory();
 
                 // Runs after every postback so the client layout is resized after partial updates.
-                ScriptManager.RegisterStartupScript( this.Page, this.Page.GetType(), "resize", "ResizeFaq()", true );
+                ScriptManager.RegisterStartupScript( this.Page, this.Page.GetType(), "resize", "ResizeFaq();", true );
             }
         }
 
