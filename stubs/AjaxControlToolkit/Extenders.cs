@@ -36,8 +36,9 @@ namespace AjaxControlToolkit
 		{
 			base.OnPreRender(e);
 			if (!Enabled || Page == null) return;
+			// Starts with ";": a page's startup line before it may lack its own.
 			Page.ClientScript.RegisterStartupScript(GetType(), ClientID,
-				"(function(){var t=document.getElementById('" + Js(ClientIdOf(TargetControlID)) + "');if(!t)return;" + Behaviour() + "})();", true);
+				";(function(){var t=document.getElementById('" + Js(ClientIdOf(TargetControlID)) + "');if(!t)return;" + Behaviour() + "})();", true);
 		}
 	}
 
