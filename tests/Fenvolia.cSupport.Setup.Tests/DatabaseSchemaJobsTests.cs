@@ -304,6 +304,20 @@ namespace Fenvolia.cSupport.Setup.Tests
 			{
 				using (Fenvolia.cSupport.Data.Proxy.LocationProxyService proxy = new Fenvolia.cSupport.Data.Proxy.LocationProxyService()) proxy.Delete(id);
 			});
+			Guarded("CONFIGURATION_ITEM_TYPE_IMAGES", "INSERT INTO CONFIGURATION_ITEM_TYPE_IMAGES (NAME, IS_DEFAULT) VALUES (@p0, 0)", "INSERT INTO CONFIGURATION_ITEM_TYPES (NAME, ID_IMAGE, PENDING_DELETION) VALUES ('Pictured', @p0, 1)", id => ConfigurationItemTypeImageService.Delete(new ConfigurationItemTypeImage(id)));
+			Guarded("cSurvey.dbo.SURVEY", "INSERT INTO cSurvey.dbo.SURVEY (TITLE, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO cSurvey.dbo.REQUEST (ID_SURVEY, PENDING_DELETION) VALUES (@p0, 0)", id =>
+			{
+				using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService()) proxy.DeleteSurvey(id);
+			});
+			Guarded("cSurvey.dbo.QUESTION", "INSERT INTO cSurvey.dbo.QUESTION (LABEL, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO cSurvey.dbo.RESPONSE (ID_QUESTION, RESPONSE) VALUES (@p0, 'Yes')", id =>
+			{
+				using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService()) proxy.DeleteQuestion(id);
+			});
+			Guarded("ASSET_TYPES", "INSERT INTO ASSET_TYPES (TYPE, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO ASSET (NAME, ID_TYPE) VALUES ('Typed', @p0)", id => AssetTypeService.Delete(new AssetType(id)));
+			Guarded("ASSET", "INSERT INTO ASSET (NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENT_ASSETS (ID_ASSET) VALUES (@p0)", id => AssetService.Delete(new Asset(id)));
+			Guarded("CUSTOMERS", "INSERT INTO CUSTOMERS (LNAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENTS (ID_CUSTOMER) VALUES (@p0)", id => CustomerService.Delete(new Customer(id)));
+			Guarded("COMPANIES", "INSERT INTO COMPANIES (COMPANY_NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO CUSTOMERS (LNAME, ID_COMPANY, PENDING_DELETION) VALUES ('Employed', @p0, 1)", id => CompanyService.Delete(new Company(id)));
+			Guarded("CATEGORIES", "INSERT INTO CATEGORIES (ID_PARENT, CAT_LEVEL, CHILDREN, ENTRY, PENDING_DELETION) VALUES (0, 1, 0, @p0, 0)", "INSERT INTO INCIDENTS (ID_CATEGORY) VALUES (@p0)", id => CategoryService.Delete(new Category(id)));
 		}
 
 		private static void Guarded(string table, string insert, string use, Action<int> delete)
@@ -481,20 +495,22 @@ namespace Fenvolia.cSupport.Setup.Tests
 			values.Tables.Add().Columns.Add("ID_FIELD", typeof(int));
 			values.Tables[0].Columns.Add("DATA");
 			values.Tables[0].Rows.Add(field, "north");
+			string owner = owners == Fenvolia.cSupport.Data.Proxy.CustomCollectionType.COMPANIES ? "INSERT INTO COMPANIES (COMPANY_NAME) VALUES (@p0)" : "INSERT INTO ASSET_PROFILES (PROFILE_NAME) VALUES (@p0)";
+			int first = NewId(owner, "First " + Tag()), second = NewId(owner, "Second " + Tag());
 			using (Fenvolia.cSupport.Data.Proxy.CustomFieldProxyService proxy = new Fenvolia.cSupport.Data.Proxy.CustomFieldProxyService())
 			{
 				// As the company page and the asset creation wizard's profile save them, by the owner's ID.
-				proxy.UpdateCustomFieldValues(field.ToString(), owners, values);
+				proxy.UpdateCustomFieldValues(first.ToString(), owners, values);
 				values.Tables[0].Rows[0]["DATA"] = "south";
-				proxy.UpdateCustomFieldValues((field + 1).ToString(), owners, values);
-				proxy.UpdateCustomFieldValues((field + 1).ToString(), owners, values);
+				proxy.UpdateCustomFieldValues(second.ToString(), owners, values);
+				proxy.UpdateCustomFieldValues(second.ToString(), owners, values);
 
-				Assert.Equal("north", proxy.GetCustomFieldValues(field.ToString(), owners).Tables[0].Rows[0]["DATA"]);
-				Assert.Equal("south", Assert.Single(proxy.GetCustomFieldValues((field + 1).ToString(), owners).Tables[0].Rows.Cast<System.Data.DataRow>())["DATA"]);
+				Assert.Equal("north", proxy.GetCustomFieldValues(first.ToString(), owners).Tables[0].Rows[0]["DATA"]);
+				Assert.Equal("south", Assert.Single(proxy.GetCustomFieldValues(second.ToString(), owners).Tables[0].Rows.Cast<System.Data.DataRow>())["DATA"]);
 
 				proxy.DeleteCustomField(field);
 
-				Assert.Empty(proxy.GetCustomFieldValues(field.ToString(), owners).Tables[0].Rows);
+				Assert.Empty(proxy.GetCustomFieldValues(first.ToString(), owners).Tables[0].Rows);
 			}
 		}
 
