@@ -318,6 +318,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 			Guarded("CUSTOMERS", "INSERT INTO CUSTOMERS (LNAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENTS (ID_CUSTOMER) VALUES (@p0)", id => CustomerService.Delete(new Customer(id)));
 			Guarded("COMPANIES", "INSERT INTO COMPANIES (COMPANY_NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO CUSTOMERS (LNAME, ID_COMPANY, PENDING_DELETION) VALUES ('Employed', @p0, 1)", id => CompanyService.Delete(new Company(id)));
 			Guarded("CATEGORIES", "INSERT INTO CATEGORIES (ID_PARENT, CAT_LEVEL, CHILDREN, ENTRY, PENDING_DELETION) VALUES (0, 1, 0, @p0, 0)", "INSERT INTO INCIDENTS (ID_CATEGORY) VALUES (@p0)", id => CategoryService.Delete(new Category(id)));
+			Guarded("CONFIGURATION_ITEMS", "INSERT INTO CONFIGURATION_ITEMS (NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENT_ASSOCIATED_CONFIGURATION_ITEMS (ID_CONFIGURATION_ITEM) VALUES (@p0)", id => ConfigurationItemService.Delete(new ConfigurationItem(id)));
 		}
 
 		private static void Guarded(string table, string insert, string use, Action<int> delete)
