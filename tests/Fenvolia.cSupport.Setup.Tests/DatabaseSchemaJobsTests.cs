@@ -305,14 +305,13 @@ namespace Fenvolia.cSupport.Setup.Tests
 				using (Fenvolia.cSupport.Data.Proxy.LocationProxyService proxy = new Fenvolia.cSupport.Data.Proxy.LocationProxyService()) proxy.Delete(id);
 			});
 			Guarded("CONFIGURATION_ITEM_TYPE_IMAGES", "INSERT INTO CONFIGURATION_ITEM_TYPE_IMAGES (NAME, IS_DEFAULT) VALUES (@p0, 0)", "INSERT INTO CONFIGURATION_ITEM_TYPES (NAME, ID_IMAGE, PENDING_DELETION) VALUES ('Pictured', @p0, 1)", id => ConfigurationItemTypeImageService.Delete(new ConfigurationItemTypeImage(id)));
-			Guarded("cSurvey.dbo.SURVEY", "INSERT INTO cSurvey.dbo.SURVEY (TITLE, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO cSurvey.dbo.REQUEST (ID_SURVEY, PENDING_DELETION) VALUES (@p0, 0)", id =>
+			// The surveys page deletes its ticked surveys and questions through one service: an unused one after one in use goes too.
+			using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService surveys = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService())
 			{
-				using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService()) proxy.DeleteSurvey(id);
-			});
-			Guarded("cSurvey.dbo.QUESTION", "INSERT INTO cSurvey.dbo.QUESTION (LABEL, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO cSurvey.dbo.RESPONSE (ID_QUESTION, RESPONSE) VALUES (@p0, 'Yes')", id =>
-			{
-				using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService proxy = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService()) proxy.DeleteQuestion(id);
-			});
+				int survey = Guarded("cSurvey.dbo.SURVEY", "INSERT INTO cSurvey.dbo.SURVEY (TITLE, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO cSurvey.dbo.REQUEST (ID_SURVEY, PENDING_DELETION) VALUES (@p0, 0)", id => surveys.DeleteSurvey(id));
+				int question = Guarded("cSurvey.dbo.QUESTION", "INSERT INTO cSurvey.dbo.QUESTION (LABEL, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO cSurvey.dbo.RESPONSE (ID_QUESTION, RESPONSE) VALUES (@p0, 'Yes')", id => surveys.DeleteQuestion(id));
+				Assert.Equal(0, Convert.ToInt32(Scalar("SELECT (SELECT COUNT(*) FROM cSurvey.dbo.SURVEY WHERE ID = @p0) + (SELECT COUNT(*) FROM cSurvey.dbo.QUESTION WHERE ID = @p1)", survey, question)));
+			}
 			Guarded("ASSET_TYPES", "INSERT INTO ASSET_TYPES (TYPE, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO ASSET (NAME, ID_TYPE) VALUES ('Typed', @p0)", id => AssetTypeService.Delete(new AssetType(id)));
 			Guarded("ASSET", "INSERT INTO ASSET (NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENT_ASSETS (ID_ASSET) VALUES (@p0)", id => AssetService.Delete(new Asset(id)));
 			Guarded("CUSTOMERS", "INSERT INTO CUSTOMERS (LNAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENTS (ID_CUSTOMER) VALUES (@p0)", id => CustomerService.Delete(new Customer(id)));
@@ -321,7 +320,8 @@ namespace Fenvolia.cSupport.Setup.Tests
 			Guarded("CONFIGURATION_ITEMS", "INSERT INTO CONFIGURATION_ITEMS (NAME, PENDING_DELETION) VALUES (@p0, 0)", "INSERT INTO INCIDENT_ASSOCIATED_CONFIGURATION_ITEMS (ID_CONFIGURATION_ITEM) VALUES (@p0)", id => ConfigurationItemService.Delete(new ConfigurationItem(id)));
 		}
 
-		private static void Guarded(string table, string insert, string use, Action<int> delete)
+		/// <returns>The unused record's ID.</returns>
+		private static int Guarded(string table, string insert, string use, Action<int> delete)
 		{
 			int used = NewId(insert, "Used " + Tag()), unused = NewId(insert, "Unused " + Tag());
 			Scalar(use, used);
@@ -335,6 +335,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 			delete(unused);
 
 			Assert.Equal(table + " " + used, table + " " + Scalar("SELECT MIN(ID) FROM " + table + " WHERE ID IN (@p0, @p1)", used, unused));
+			return unused;
 		}
 
 		[Fact]

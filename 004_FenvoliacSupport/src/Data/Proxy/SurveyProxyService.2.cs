@@ -478,9 +478,14 @@ namespace Fenvolia.cSupport.Data.Proxy
 			{
 				das.AddParameter("@id", ParameterDirection.Input, ParameterType.Int, 4, id);
 				das.Execute(CommandType.StoredProcedure, "cSurvey.dbo.DELETE_QUESTION");
-				das.ClearParameters();
 			}
 			catch {}
+			// A delete that fails (a record still in use) leaves its @id behind otherwise, and the next
+			// call on this service would send two.
+			finally
+			{
+				das.ClearParameters();
+			}
 		}
 
 		/// <summary>
@@ -493,9 +498,14 @@ namespace Fenvolia.cSupport.Data.Proxy
 			{
 				das.AddParameter("@id", ParameterDirection.Input, ParameterType.Int, 4, id);
 				das.Execute(CommandType.StoredProcedure, "cSurvey.dbo.DELETE_SURVEY");
-				das.ClearParameters();
 			}
 			catch	{}
+			// A delete that fails (a record still in use) leaves its @id behind otherwise, and the next
+			// call on this service would send two.
+			finally
+			{
+				das.ClearParameters();
+			}
 		}
 
 		/// <summary>
