@@ -342,8 +342,13 @@ namespace Fenvolia.cSupport
                     }
                     else if (filter.Value is DateTime)
                     {
-                        whereClause.Append(" = '");
+                        // A date is the whole day ("d"), as the column also holds the time of day.
+                        whereClause.Append(" >= '");
                         whereClause.Append(((DateTime)filter.Value).ToString("d", CultureInfo.InvariantCulture).Replace("%", "").Replace("*", "").Replace("'", "''"));
+                        whereClause.Append("' AND ");
+                        whereClause.Append(resolvePropertyName(filter.PropertyName, tableAlias));
+                        whereClause.Append(" < '");
+                        whereClause.Append(((DateTime)filter.Value).Date.AddDays(1).ToString("d", CultureInfo.InvariantCulture));
                         whereClause.AppendLine("'");
                     }
                     else if (filter.Value is int)

@@ -9,8 +9,6 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:QueryPicker ID="uxQueryPicker" runat="server" OnSelectedValueChanged="uxQueryPicker_SelectedValueChanged" />
 <uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
-<uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
-<uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" />
 <asp:UpdatePanel ID="uxUpdatePanel_QueryOptions" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_QueryOptions" runat="server" />
 <div id="uxDiv_MakeDefault" runat="server"></div>
@@ -41,28 +39,32 @@
 </telerik:RadDockLayout>
 </ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_AvailabilityOptions" runat="server" />
+<asp:Panel ID="uxPanel_AvailabilityOptions" runat="server" Visible="false">
 <asp:Label ID="uxLabel_Name" runat="server" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:Label ID="uxLabel_Availability" runat="server" />
 <asp:DropDownList ID="uxDropDownList_Availability" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="0">Only me</asp:ListItem><asp:ListItem Value="1">My team</asp:ListItem></asp:DropDownList>
-<asp:Panel ID="uxPanel_Availability" runat="server" />
-<asp:Panel ID="uxPanel_Options" runat="server" />
+<asp:Panel ID="uxPanel_Availability" runat="server" Visible="false">
+<asp:Panel ID="uxPanel_Options" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddRestriction" runat="server" OnClick="uxLinkButton_AddRestriction_Click" Text="Add Restriction" />
 <asp:LinkButton ID="uxLinkButton_RemoveRestriction" runat="server" OnClick="uxLinkButton_RemoveRestriction_Click" Text="Remove Restriction" />
+</asp:Panel>
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_Restrictions" DataSourceID="uxObjectDataSource_Restrictions" DataKeyNames="IdentifierAndType" RowSelectorDataKeyName="IdentifierAndType" AutoGenerateRowSelector="true" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Restrictions" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.TabbedDock" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Restrictions_Selecting" />
+</asp:Panel>
+</asp:Panel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" />
+<asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" Visible="false">
 <asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Groups</asp:ListItem><asp:ListItem Value="1">Support Representatives</asp:ListItem></asp:RadioButtonList>
-<asp:Panel ID="uxPanel_Groups" runat="server" />
-<asp:Panel ID="uxPanel_Reps" runat="server" />
+<asp:Panel ID="uxPanel_Groups" runat="server"><uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" /></asp:Panel>
+<asp:Panel ID="uxPanel_Reps" runat="server" Visible="false"><uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" /></asp:Panel>
 <asp:Button ID="uxButton_AddRestriction" runat="server" OnClick="uxButton_AddRestriction_Click" Text="Add Restriction" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
+</asp:Panel>
 <asp:Button ID="uxButton_ShowAvailability" runat="server" Text="Show Availability" OnClick="uxButton_ShowAvailability_OnClick" />
 <asp:HiddenField ID="uxHiddenField_MaximizeView" runat="server" OnValueChanged="uxHiddenField_MaximizeView_ValueChanged" />
 <asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -1279,7 +1279,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             else if (dateSearch)
             {
-                uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Before", ((int)EntityQuery.SearchFilterCondition.IsLessThan).ToString()));
+                uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Before", ((int)EntityQuery.SearchFilterCondition.Before).ToString()));
                 uxDropDownListWorkItemSearchType.Items.Add(new ListItem("After", ((int)EntityQuery.SearchFilterCondition.After).ToString()));
                 uxDropDownListWorkItemSearchType.Items.Add(new ListItem("Between", ((int)EntityQuery.SearchFilterCondition.Between).ToString()));
 
