@@ -814,7 +814,7 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// The SLA's first approval-cycle lists hold None, customer and company (the values the second list's switch
-		/// reads; the code adds category), and the access restrictions' choice its groups (index 0) and reps.
+		/// reads; the code adds category), and the access restrictions' choice its groups (index 0) and reps, whose panels hold their lists.
 		/// </summary>
 		[Fact]
 		public void ApprovalCycleAndAccessChoicesHoldTheItemsTheirCodeReads()
@@ -824,9 +824,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.Contains("<asp:ListItem Value=\"0\">None</asp:ListItem><asp:ListItem Value=\"1\">Cycle associated with customer</asp:ListItem><asp:ListItem Value=\"2\">Cycle associated with company</asp:ListItem></asp:DropDownList>", Element(sla, list));
 			}
-			string access = Element(Markup("Desktop/TabbedPages/TabbedDock.aspx"), "uxRadioButtonList_RepOrGroup");
+			string dock = Markup("Desktop/TabbedPages/TabbedDock.aspx");
+			string access = Element(dock, "uxRadioButtonList_RepOrGroup");
 			Assert.Equal("true", Attribute(access, "AutoPostBack"));
 			Assert.Contains("<asp:ListItem Value=\"0\" Selected=\"True\">Groups</asp:ListItem><asp:ListItem Value=\"1\">Support Representatives</asp:ListItem></asp:RadioButtonList>", access);
+			// The panels that the choice, Add Restriction and Show Availability switch hold what they show; those that
+			// the code shows start hidden.
+			Assert.Contains("<uc:GroupSelect ID=\"uxGroupSelect\"", Element(dock, "uxPanel_Groups"));
+			Assert.Contains("<uc:RepSelect ID=\"uxRepSelect\"", Element(dock, "uxPanel_Reps"));
+			Assert.Contains(access, Element(dock, "uxPanel_AddRepsOrGroups"));
+			Assert.Contains("uxLinkButton_RemoveRestriction", Element(dock, "uxPanel_Options"));
+			Assert.Contains("<asp:Panel ID=\"uxPanel_Availability\"", Element(dock, "uxPanel_AvailabilityOptions"));
+			foreach (string panel in new[] { "uxPanel_Reps", "uxPanel_AddRepsOrGroups", "uxPanel_AvailabilityOptions", "uxPanel_Availability" })
+			{
+				Assert.True("false" == Attribute(Element(dock, panel), "Visible"), panel);
+			}
 		}
 
 		/// <summary>

@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Web.Tests
 {
 	/// <summary>
 	/// Jobs of the signed-in pages tried behind the licence check through the code they call: the
-	/// vendor searches of the company and customer pickers, a theme asked for by no name, the
+	/// vendor searches of the company and customer pickers, the work-item picker's date searches, a theme asked for by no name, the
 	/// number a new service contract is saved with, the export of a view, the global settings saved
 	/// and the print options of a headline.
 	/// </summary>
@@ -98,6 +98,28 @@ namespace Fenvolia.cSupport.Web.Tests
 			// The company picker asks for vendors, the customer picker for those that are not.
 			Assert.Equal(new[] { "Vendor Search Ltd" }, companies.Cast<Company>().Select(c => c.Name));
 			Assert.Equal(new[] { "Nora" }, customers.Cast<Customer>().Select(c => c.FirstName));
+		}
+
+		[Fact]
+		public void WorkItemPickersDateSearchesAskForBeforeAfterAndTheChosenDay()
+		{
+			var picker = WithControls(new WorkItemSelect());
+			picker.Page = new Page();
+			// The search types that the picker offers for its CreatedDate column.
+			Call(picker, "InitWorkItemSearchType", false, true);
+			var types = Field<System.Web.UI.WebControls.DropDownList>(picker, "uxDropDownListWorkItemSearchType").Items;
+
+			// As the picker's Select builds the filter from the chosen type and date.
+			Func<string, string> where = text =>
+			{
+				EntityQuery query = new EntityQuery();
+				query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("CreatedDate", (EntityQuery.SearchFilterCondition)int.Parse(types.FindByText(text).Value), new DateTime(2026, 12, 10)));
+				return string.Join(" ", query.GetResolvedWhereClause((name, alias) => "[DT]").Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+			};
+
+			Assert.Equal("WHERE [DT] < '12/10/2026 00:00:00'", where("Before"));
+			Assert.Equal("WHERE [DT] > '12/10/2026 00:00:00'", where("After"));
+			Assert.Equal("WHERE [DT] >= '12/10/2026' AND [DT] < '12/11/2026'", where("Is"));
 		}
 
 		[Fact]
