@@ -801,9 +801,15 @@ namespace Fenvolia.cSupport.Web.Tests
 				new[] { sla, "uxDropDownList_SecondConfiguredApprovalCycleToRun" },
 				new[] { "Common/dialogs/ExpandHistory.aspx", "uxHistoryOptionsChkList" },
 				new[] { "Incident/dialogs/DataOverride.aspx", "uxHistoryOptionsChkList" },
-				new[] { "Change/dialogs/DataOverrideChange.aspx", "uxHistoryOptionsChkList" } })
+				new[] { "Change/dialogs/DataOverrideChange.aspx", "uxHistoryOptionsChkList" },
+				new[] { "Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Pattern" } })
 			{
 				Assert.True("true" == Attribute(Element(Markup(choice[0]), choice[1]), "AutoPostBack"), choice[0] + " " + choice[1]);
+			}
+			// The incident schedule's pattern shows the form of the kind chosen.
+			foreach (string[] form in new[] { new[] { "Daily", "uxTextBox_Daily" }, new[] { "Weekly", "uxCheckBox_Saturday" }, new[] { "Monthly", "uxDropDownList_MonthlyDay" }, new[] { "Yearly", "uxDropDownList_YearlyMonthThe" } })
+			{
+				Assert.Contains("ID=\"" + form[1] + "\"", Element(Markup("Incident/dialogs/ScheduleIncident.aspx"), "uxPanel_" + form[0] + "Pattern"));
 			}
 			foreach (string page in new[] { "Incident/dialogs/DataOverride.aspx", "Change/dialogs/DataOverrideChange.aspx" })
 			{
