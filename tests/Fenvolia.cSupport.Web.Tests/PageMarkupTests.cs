@@ -841,7 +841,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains(access, Element(dock, "uxPanel_AddRepsOrGroups"));
 			Assert.Contains("uxLinkButton_RemoveRestriction", Element(dock, "uxPanel_Options"));
 			Assert.Contains("<asp:Panel ID=\"uxPanel_Availability\"", Element(dock, "uxPanel_AvailabilityOptions"));
-			foreach (string panel in new[] { "uxPanel_Reps", "uxPanel_AddRepsOrGroups", "uxPanel_AvailabilityOptions", "uxPanel_Availability" })
+			foreach (string panel in new[] { "uxPanel_Reps", "uxPanel_AddRepsOrGroups", "uxPanel_AvailabilityOptions", "uxPanel_Availability", "uxPanel_Buttons" })
 			{
 				Assert.True("false" == Attribute(Element(dock, panel), "Visible"), panel);
 			}

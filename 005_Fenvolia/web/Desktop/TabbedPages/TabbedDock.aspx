@@ -54,7 +54,7 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_Restrictions" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.TabbedDock" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Restrictions_Selecting" />
 </asp:Panel>
 </asp:Panel>
-<asp:Panel ID="uxPanel_Buttons" runat="server">
+<asp:Panel ID="uxPanel_Buttons" runat="server" Visible="false">
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 <asp:Button ID="uxButton_Cancel" runat="server" OnClick="uxButton_Cancel_Click" Text="Cancel" />
 </asp:Panel>
