@@ -802,7 +802,13 @@ namespace Fenvolia.cSupport.Web.Tests
 				new[] { "Common/dialogs/ExpandHistory.aspx", "uxHistoryOptionsChkList" },
 				new[] { "Incident/dialogs/DataOverride.aspx", "uxHistoryOptionsChkList" },
 				new[] { "Change/dialogs/DataOverrideChange.aspx", "uxHistoryOptionsChkList" },
-				new[] { "Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Pattern" } })
+				new[] { "Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Pattern" },
+				new[] { "Common/dialogs/SelectCustomer.aspx", "rdoSearchExistingCustomers" },
+				new[] { "Common/dialogs/SelectCustomer.aspx", "rdoAddNewCustomer" },
+				new[] { "Common/userControls/SelectCustomerDialog.ascx", "rdoSearchExistingCustomers" },
+				new[] { "Common/userControls/SelectCustomerDialog.ascx", "rdoAddNewCustomer" },
+				new[] { "Incident/dialogs/AddCustomer.aspx", "rdoSearchExistingCustomers" },
+				new[] { "Incident/dialogs/AddCustomer.aspx", "rdoAddNewCustomer" } })
 			{
 				Assert.True("true" == Attribute(Element(Markup(choice[0]), choice[1]), "AutoPostBack"), choice[0] + " " + choice[1]);
 			}
@@ -1298,10 +1304,10 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Common/UserControls/OthersToNotify.ascx", new[] { "optionsPanel uxLinkButton_AddOtn uxTd_Company" } },
 				{ "Common/UserControls/PrintWorkItemControl.ascx", new[] { "uxPlaceHolder_CustomFields phCustomFields", "uxPlaceHolder_Companies tblCompanies", "uxPlaceHolder_Assets tblAsset", "uxPlaceHolder_ServiceContracts txtContractName", "uxPlaceHolder_ShortDescription txtShortDescription" } },
 				{ "Common/UserControls/ScheduleSetup.ascx", new[] { "uxPanel_Buttons uxButton_Ok", "!uxPanel_Close uxButton_Close" } },
-				{ "Common/UserControls/SelectCustomerDialog.ascx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer" } },
+				{ "Common/UserControls/SelectCustomerDialog.ascx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer", "uxtr_CustomerList uxCustomerSelect", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK" } },
 				{ "Common/UserControls/ServiceHierarchyDialog.ascx", new[] { "uxPlaceHolder_Change uxLabel_Change", "uxPlaceHolder_Purchase uxLabel_Purchase" } },
 				{ "Common/dialogs/AddWorkHistoryNote.aspx", new[] { "uxPanel_MainEntry txtHistoryNote", "uxPanel_AddLineItem uxDropDownList_LineItems", "uxPanel_AddLineItemLink uxLinkButton_AddLineItem" } },
-				{ "Common/dialogs/SelectCustomer.aspx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer" } },
+				{ "Common/dialogs/SelectCustomer.aspx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer", "uxtr_CustomerList uxCustomerSelect", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK" } },
 				{ "Common/dialogs/ViewRelatedDocuments.aspx", new[] { "!uxPanel_OkCancel uxButton_Ok" } },
 				{ "Common/dialogs/associateApprovalCycle.aspx", new[] { "uxPanelPurchasingApprovalCycleDetails uxDropDownList_PurchasingApprovalCycle" } },
 				{ "Common/dialogs/selectCompany.aspx", new[] { "uxtr_ViewSelection addNewCompany" } },
@@ -1310,6 +1316,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Configuration/Options/dialogs/ChangeRepGroup.aspx", new[] { "trCopyPermissions chkCopyPermissions" } },
 				{ "Customer/Default.aspx", new[] { "uxTableRow_ShowServiceCost uxCheckBox_ShowServiceCost", "!uxTR_Approvals uxDropDownList_ApprovalCycle", "!uxTR_Purchasing uxDropDownList_PurchasingApprovalCycle", "uxTableRow_CostCenterSelect uxCostCenterSelect", "uxTableRow_AssociatedConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "divIsVendor uxCheckBox_IsVendor", "uxPageView_EUDAccess txtUserName", "uxPageView_History uxHistoryViewer", "uxPageView_OTN uxOthersToNotify_Customer", "uxPageView_Assets uxAssetViewer" } },
 				{ "Customer/UserControls/PrintCustomerControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts", "!uxPlaceHolder_Companies uxTable_Companies", "!uxTableRow_Vendor txtVendor", "!uxTableRow_EudCanViewServiceCost txtCanViewServiceCost", "!uxPlaceHolder_Assets tblAsset" } },
+				{ "Incident/dialogs/AddCustomer.aspx", new[] { "uxtr_SearchExistingCustomer txtSearchText btnSearch", "uxtr_CustomerList viwAddExistingCustomer", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK btnSubmit", "!uxtr_OpenCustomerIncidentsFound" } },
 			};
 			var missing = new List<string>();
 			foreach (var page in pages)

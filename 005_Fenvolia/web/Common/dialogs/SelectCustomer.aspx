@@ -10,12 +10,13 @@
 <form id="frmSelectCustomer" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Add New Customer" />
 </td></tr></table>
-<table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_CustomerList" runat="server"><td>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
-<table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_AddNewCustomer" runat="server"><td>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
 <asp:Label ID="lblCustomerLastName" runat="server" />
@@ -33,8 +34,10 @@
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
-<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trOKCancelButtons" runat="server"><td>
 <input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
+</td></tr></table>
 <input type="hidden" id="txtCustomerID" runat="server" />
 <asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
 <input type="hidden" id="txtSource" runat="server" />

@@ -6,12 +6,13 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Add New Customer" />
 </td></tr></table>
-<table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_CustomerList" runat="server"><td>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
-<table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_AddNewCustomer" runat="server"><td>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
 <asp:Label ID="lblCustomerLastName" runat="server" />
@@ -29,8 +30,10 @@
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
-<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="trOKCancelButtons" runat="server"><td>
 <input type="button" id="btnOK" runat="server" value="OK" CausesValidation="false" OnServerClick="btnOK_Click" />
+</td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_SelectServiceCatalog" runat="server" />
 <uc:ServiceCatalogSelect ID="uxServiceCatalogSelect" runat="server" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

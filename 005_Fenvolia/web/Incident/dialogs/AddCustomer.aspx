@@ -10,18 +10,20 @@
 <form id="frmAddCustomer" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Add New Customer" />
 </td></tr></table>
-<table><tr id="uxtr_SearchExistingCustomer" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_SearchExistingCustomer" runat="server"><td>
 <asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="LNAME">Last Name</asp:ListItem><asp:ListItem Value="FNAME">First Name</asp:ListItem><asp:ListItem Value="EMAIL">E-mail</asp:ListItem><asp:ListItem Value="CUSTOMER_NUMBER">Customer ID</asp:ListItem><asp:ListItem Value="PHONE">Phone</asp:ListItem><asp:ListItem Value="LOCATION">Location</asp:ListItem><asp:ListItem Value="DEPT">Department</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlSearchParams" runat="server"><asp:ListItem Value="0">Contains</asp:ListItem><asp:ListItem Value="1">Starts With</asp:ListItem><asp:ListItem Value="2">Ends With</asp:ListItem><asp:ListItem Value="3">Is</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSearchText" runat="server" />
 <asp:Button ID="btnSearch" runat="server" Text="Search" OnClick="btnSearch_Click" />
 <asp:Button ID="btnShowAll" runat="server" Text="Show All" OnClick="btnShowAll_Click" />
-<table><tr id="uxtr_CustomerList" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_CustomerList" runat="server"><td>
 <fw:FenvoliaDataGrid ID="viwAddExistingCustomer" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="INCIDENT_ELIGIBLE_CUSTOMERS" RowClick="selectIncidentCustomer" runat="server" />
-<table><tr id="uxtr_AddNewCustomer" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_AddNewCustomer" runat="server"><td>
 <asp:Label ID="lblCustomerFirstName" runat="server" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
 <asp:Label ID="lblCustomerLastName" runat="server" />
@@ -39,11 +41,13 @@
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
 <asp:Label ID="lblCustomerEmail" runat="server" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
-<table><tr id="uxtr_OpenCustomerIncidentsFound" runat="server"><td></td></tr></table>
-<table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_OpenCustomerIncidentsFound" runat="server" Visible="false"><td></td></tr></table>
+<table><tr id="trOKCancelButtons" runat="server"><td>
 <input type="button" id="btnOK" runat="server" value="OK" />
 <input type="button" id="btnAddAdditionalCustomer" runat="server" value="Add Additional Customer" OnServerClick="btnAddAdditionalCustomer_OnClick" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_ServerClick" />
+</td></tr></table>
 <input type="hidden" id="txtCustomerID" runat="server" />
 <asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
 <asp:Label ID="lblSearchFor" runat="server" />
