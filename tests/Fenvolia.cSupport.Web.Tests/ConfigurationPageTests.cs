@@ -1241,42 +1241,6 @@ function drop(source, dest) { var cancel = false; navigatorNodeDropping(tree, { 
 			Assert.Equal(valid, passed);
 		}
 
-		/// <summary>
-		/// The desktop's component pages and the configuration pages hold in each container or tab page that
-		/// their code hides by a setting or a right (and in the button panels it swaps) the controls it hides:
-		/// per page, container&gt;control. The notification bars of the chart, query and configuration item
-		/// viewers stay empty: their code writes the notice into them.
-		/// </summary>
-		[Fact]
-		public void ContainersTheCodeHidesHoldTheirControls()
-		{
-			var pages = new Dictionary<string, string>
-			{
-				{ "ComponentPages/BlogReader.aspx", "uxPanelMessage>uxLabel_Error" },
-				{ "ComponentPages/RssViewer.aspx", "uxPanelMessage>uxLabel_Error" },
-				{ "ComponentPages/TwitterViewer.aspx", "uxPanelMessage>uxLabel_Error" },
-				{ "ComponentPages/UrlViewer.aspx", "uxPanelMessage>uxLabel_Error" },
-				{ "TabbedPages/Configuration/Administration/Agents.aspx", "PageViewAsset>uxToggleButton_AssetRemidersAgent RadPageViewConfigurationItem>uxPlaceHolder_SelectConfigurationItem PageViewDirectoryIntegration>uxPanel_DirectoryIntegrationRDB uxPanel_NotificationAgent>uxDropDownList_NotifyInterval uxPanel_SurveyAgent>uxDropDownList_SurveyAgentInterval uxPanel_FollowupReminderAgent>uxToggleButton_FollowupReminderEnabled uxPanel_ServiceContractAgent>uxDropDownList_ServiceContractAgentInterval uxPanel_DirectoryIntegrationNAB>uxDropDownList_NabSyncInterval uxPanel_DirectoryIntegrationCRM>uxDropDownList_CRMSyncInterval uxPanel_DirectoryIntegrationRDB>uxDropDownList_RDBSyncInterval" },
-				{ "TabbedPages/Configuration/Administration/EmailServerAccount.aspx", "uxPlaceHolder_OTNOptions>uxRadioButtonList_AppendAddressesToOTN uxTableRow_DefaultEmailMapping>uxLinkButton_DefaultEmailMapping uxTableRow_DefaultEmailPriorty>ddlEmailPriority uxPanel_Buttons>btnSubmit" },
-				{ "TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", "uxPlaceHolder_MobileDesktop>uxToggleButton_UseMobileDesktop uxPlaceHolder_EndUserDesktop>uxToggleButton_UseEUD uxPlaceHolder_Purchasing>uxToggleButton_UsePurchasing uxPlaceHolder_ServiceDeskFeatures>uxToggleButton_ChangeManagement uxPlaceHolder_ServiceContracts>uxToggleButton_UseServiceContracts" },
-				{ "TabbedPages/Configuration/AssetManagement/Types.aspx", "uxtr_Inventory>uxRadioButtonList_IsInventoryType" },
-				{ "TabbedPages/Configuration/ChangeManagement/ChangeTemplates.aspx", "uxPageViewFormat>uxEditor_Footer uxDiv_Category>uxCategorySelect uxPanel_Buttons>uxButton_Save" },
-				{ "TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx", "uxPageViewFormat>uxEditor_Footer uxDiv_Category>uxCategorySelect uxPanel_Buttons>uxButton_Save" },
-				{ "TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx", "uxTableRow_AdEudAccess>rblADNewCustomerEudAccessEnabledYes uxTableRow_LdapEudAccess>rblLdapNewCustomerEudAccessEnabledYes uxTableRow_RdbEudAccess>uxRadioButton_OtherRDBEudAccessEnabledYes" },
-				{ "TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", "uxPageViewFormat>uxEditor_Footer uxDiv_Category>uxCategorySelect uxPlaceHolder_ShortDescription>uxTextBox_ShortDescription uxTableRow_DefaultPriority>ddlPriority uxTableRow_DefaultMapping>uxLinkButton_DefaultMapping trDaysToFollowup>txtDaysToFollowup trAvailableToEndUsers>rbAvailableToEndUsers uxPanel_Buttons>uxButton_Save" },
-				{ "TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx", "uxPanel_Buttons>Submit1 uxTr_AutoAssetPrompt>rbAutoAssetPrompt uxTableRow_DefaultMapping>uxLinkButton_DefaultMapping uxTableRow_DefaultPriority>ddlDefaultPriority trSLAWinner>rbSLAWinner trAddCallScriptsToHist>rdoCallScriptsWHYes uxtr_DisplayAssetsTab>uxRadioButtonList_DisplayAssetsTab uxtr_DisplayConfigurationItemsTab>uxRadioButtonList_DisplayConfigurationItemsTab" },
-				{ "TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", "uxPageViewFormat>uxEditor_Footer trCategorization>uxCategorySelect trCategoryCallScript>uxCheckBox_DisplayCallScript uxPlaceHolder_ShortDescription>uxTextBox_ShortDescription uxTableRow_DefaultEmailMapping>uxLinkButton_DefaultMapping uxTableRow_DefaultPriority>ddlPriority trEnableFollowup>uxRadioButtonList_EnableFollowup trDaysToFollowup>txtDaysToFollowup trAvailableToEndUsers>rbAvailableToEndUsers uxPanel_Buttons>Submit1" },
-			};
-			foreach (var page in pages)
-			{
-				string markup = Markup("Desktop/" + page.Key);
-				foreach (string[] pair in page.Value.Split(' ').Select(p => p.Split('>')))
-				{
-					Assert.True(Regex.IsMatch(Element(markup, pair[0]), "\\b[iI][dD]=\"" + pair[1] + "\""), page.Key + ": " + pair[0] + " holds " + pair[1]);
-				}
-			}
-		}
-
 		/// <summary>A browser's POST of a form to the page.</summary>
 		private class PostedForm : CapturedRequest
 		{

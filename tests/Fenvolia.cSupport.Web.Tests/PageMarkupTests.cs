@@ -708,36 +708,6 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// A container or tab page that the code shows or hides by a setting or a right holds the
-		/// controls it hides (a tab page its tab's controls): left beside it, they stay on the page when
-		/// the feature is off, and what the code then leaves unset fails when used (the incident's asset
-		/// viewer, shown with its tab off, opens Select Asset without a container). Page, then container
-		/// and a control it must hold, in pairs.
-		/// </summary>
-		[Theory]
-		[InlineData("Incident/Default.aspx", "uxPlaceHolder_FollowupDate", "uxRadDatePicker_FollowupDate", "uxPlaceHolder_ViewApprovals", "uxLinkButton_ViewApprovals", "uxDiv_ShortDescription", "uxTextBox_ShortDescription", "uxPageView_History", "uxHistoryViewer", "uxPageView_Assets", "uxAssetViewer", "uxPageView_Scans", "uxAssetScanViewer", "uxPageView_OthersToNotify", "uxOthersToNotify_Incident", "uxPageView_AssociatedWorkItems", "uxGridView_AssociatedWorkItems", "uxPageView_ApprovalGraph", "uxSilverlight_ApprovalGraph", "uxPageView_ConfigurationItems", "uxAssociatedConfigurationItems")]
-		[InlineData("Incident/dialogs/AdHocApprovals.aspx", "uxPlaceHolder_CreateNewCycle", "uxCheckBox_CreateNewCycle")]
-		[InlineData("Incident/dialogs/AddCustomer.aspx", "uxtr_ViewSelection", "rdoAddNewCustomer")]
-		[InlineData("Incident/dialogs/DataOverride.aspx", "uxPageView_Assets", "uxAssetViewer", "uxPageView_History", "uxHistoryViewer", "uxtr_ShortDescription", "uxTextBox_ShortDescription")]
-		[InlineData("Incident/dialogs/EffectiveSla.aspx", "uxtr_ViewSelection", "rblSelection")]
-		[InlineData("Incident/dialogs/ScheduleIncident.aspx", "uxPanel_Buttons", "uxButton_Ok", "uxPanel_Close", "uxButton_Close")]
-		[InlineData("Problem/Default.aspx", "uxPageView_History", "uxHistoryViewer", "uxPageView_Assets", "uxAssetViewer", "uxPageView_Scans", "uxAssetScanViewer", "uxPageView_OthersToNotify", "uxOthersToNotify_Problem", "uxPageView_ConfigurationItems", "uxAssociatedConfigurationItems")]
-		[InlineData("Problem/dialogs/DataOverrideProblem.aspx", "uxPageView_Assets", "uxAssetViewer", "uxPageView_History", "uxHistoryViewer", "uxDiv_ShortDescription", "uxTextBox_ShortDescription")]
-		[InlineData("Purchase/Default.aspx", "uxPlaceHolder_AssociatedCost", "uxLabel_AssociatedCost", "uxPlaceHolder_ViewApprovals", "uxLinkButton_ViewApprovals", "uxPlaceHolder_ViewServiceHierarchy", "uxLinkButton_ViewServiceHierarchy", "uxPageView_History", "uxHistoryViewer", "uxPageView_AssociatedWorkItems", "uxGridView_AssociatedWorkItems", "uxPageView_Assets", "uxAssetViewer", "uxPageView_ApprovalGraph", "uxSilverlight_ApprovalGraph")]
-		[InlineData("FAQ/Default.aspx", "uxPageView_History", "uxHistoryViewer", "optionsPanel", "uxLinkButton_AddGroup", "uxPanel_AddGroups", "uxGroupSelect", "uxPanel_Buttons", "uxLinkButton_RemoveGroup", "uxPanel_Add", "uxButton_CancelAdd")]
-		[InlineData("Headlines/Default.aspx", "uxPageView_History", "uxHistoryViewer", "optionsPanel", "uxLinkButton_AddGroup", "uxPanel_AddGroups", "uxGroupSelect", "uxPanel_Buttons", "uxLinkButton_RemoveGroup", "uxPanel_Add", "uxButton_CancelAdd")]
-		[InlineData("KBase/KnowledgeEntry.aspx", "uxDiv_Usefulness", "uxLiteral_UsefulnessRawPercentage", "uxPageView_History", "uxHistoryViewer")]
-		[InlineData("ServiceContract/Default.aspx", "uxPageView_History", "uxHistoryViewer")]
-		public void ContainersThatASettingOrRightHidesHoldTheirControls(string page, params string[] pairs)
-		{
-			string markup = Markup(page);
-			for (int i = 0; i < pairs.Length; i += 2)
-			{
-				Assert.True(Regex.IsMatch(Element(markup, pairs[i]), "\\b[iI][dD]=\"" + pairs[i + 1] + "\""), page + ": " + pairs[i] + " does not hold " + pairs[i + 1]);
-			}
-		}
-
-		/// <summary>
 		/// The asset picker's Ok checks the assets chosen for open items (btnCheckForOpenAssetIncidents_onClick);
 		/// the grid that lists those found is keyed by the asset's identifier and holds the name link and the
 		/// purchase date that its RowDataBound finds, and the rows that show it start hidden.
@@ -1223,45 +1193,6 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// A container or tab page that the code shows or hides by a setting or a right (or swaps for another part)
-		/// holds the controls it hides with it, so that turning the setting off, or lacking the right, hides them:
-		/// each container against a control it must hold, by page.
-		/// </summary>
-		[Fact]
-		public void ContainersHiddenBySettingOrRightHoldTheirControls()
-		{
-			const string config = "Desktop/TabbedPages/Configuration/", controls = "Desktop/UserControls/";
-			var held = new Dictionary<string, string[]>
-			{
-				{ config + "ProblemManagement/ProblemManagement.aspx", new[] { "uxdiv_DisplayAssetsTab uxRadioButtonList_DisplayAssetsTab", "uxdiv_DisplayScansTab uxRadioButtonList_DisplayScansTab", "uxdiv_DisplayConfigurationItemsTab uxRadioButtonList_DisplayConfigurationItemsTab", "uxPanel_Buttons uxButton_Save" } },
-				{ config + "Purchasing/PurchaseTemplates.aspx", new[] { "uxPageViewFormat uxEditor_Header", "uxPageViewFormat uxEditor_Footer", "uxPanel_Buttons uxButton_Delete" } },
-				{ config + "Purchasing/Purchasing.aspx", new[] { "uxPlaceHolder_ApprovalCycle uxDropDownList_ApprovalCycle", "uxPanel_Buttons uxButton_Save" } },
-				{ config + "SLAManagement/ServiceLevelAgreement.aspx", new[] { "uxPlaceHolder_CustomerWorkHistorySummary uxLabel_IncidentWorkHistorySaveSelectionSummary" } },
-				{ config + "ServiceCatalogManagement/ServiceCatalog.aspx", new[] { "uxDiv_TemplateType uxRadioButtonList_EditTemplate", "uxDiv_Templates uxDropDownList_PurchaseTemplates", "uxDiv_ConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "uxDiv_AssociatedCost uxRadNumericTextBox_EditAssociatedCost", "uxPanel_Buttons uxButton_Save" } },
-				{ config + "ServiceContractManagement/ServiceContractManagement.aspx", new[] { "uxPanel_Buttons uxButton_Save" } },
-				{ config + "SupportRepresentatives/Locations.aspx", new[] { "uxPlaceHolder_Main uxButton_Submit", "uxPlaceHolder_ApplyGroupPermissions uxButton_ApplyPermissions" } },
-				{ config + "SupportRepresentatives/SupportRepresentatives.aspx", new[] { "uxPageViewPermissions permissions", "uxPageViewSkills lbSkills", "uxPageViewVendorProducts uxVendorProductViewer" } },
-				{ config + "SupportRepresentatives/repGroup.aspx", new[] { "uxPlaceHolder_Main btnSubmit", "uxPageViewPermissions pnlApplyPermissions", "pnlApplyPermissions cbApplyPermissions", "uxPlaceHolder_ApplyGroupPermissions uxButton_ApplyPermissions" } },
-				{ config + "ViewConfigDocuments.aspx", new[] { "uxPlaceHolder_RepPermissions uxChangePermissionsLink" } },
-				{ "Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", new[] { "uxDiv_Wrapper uxRadTreeView_ChartConfig" } },
-				{ "Desktop/TabbedPages/TabbedDock.aspx", new[] { "uxPanel_Buttons uxButton_Finish" } },
-				{ "Desktop/TabbedPages/Alerts/AlertDesigner.aspx", new[] { "uxPlaceHolder_AvailabilityOptions uxLinkButton_ManageAvailability" } },
-				{ controls + "Configuration/GroupAccessDialog.ascx", new[] { "optionsPanel uxLinkButton_RemoveGroup", "uxPanel_AddGroups uxGroupSelect" } },
-				{ controls + "Configuration/Groups.ascx", new[] { "uxPageViewAsset uxggv_AssetGroups", "uxPageViewConfigurationItem uxggv_ConfigurationItemGroups" } },
-				{ controls + "Configuration/IncidentManagement/CategoryDetail.ascx", new[] { "uxPanel_SkilledRepsGrid uxGridView_SkilledReps", "uxPanel_AddSkills uxRepSelect_Skills", "optionsPanel uxLinkButton_AddGroup", "uxPanel_AddGroups uxGroupSelect", "uxPanel_Buttons uxButton_OK", "uxPanel_Add uxButton_AddRep" } },
-				{ controls + "Configuration/Purchasing/CostCenter.ascx", new[] { "uxPlaceHolder_CustomFields ifrCustomFields" } },
-			};
-			foreach (var page in held)
-			{
-				string markup = Markup(page.Key);
-				foreach (string[] pair in page.Value.Select(p => p.Split(' ')))
-				{
-					Assert.True(Regex.IsMatch(Element(markup, pair[0]), "\\b[iI][dD]=\"" + pair[1] + "\""), page.Key + ": " + pair[0] + " does not hold " + pair[1]);
-				}
-			}
-		}
-
-		/// <summary>
 		/// The chart designer's chart and gauge type lists, which its code fills, stand in one page: the page
 		/// finds its controls, each list's items named apart from the other's.
 		/// </summary>
@@ -1284,12 +1215,15 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// The containers and tab pages that the code shows or hides by a setting or a rep's right hold
-		/// the controls it shows or hides with them (a rep without Customer_View gets no view choice in
-		/// the customer pickers); one that the code only ever shows ("!") starts hidden.
+		/// The containers and tab pages that the code shows or hides by a setting or a rep's right (or swaps for
+		/// another part) hold the controls it shows or hides with them, a tab page its tab's controls: left beside
+		/// it, they stay on the page when the feature is off (the incident's asset viewer, shown with its tab off,
+		/// opens Select Asset without a container; a rep without Customer_View gets the customer pickers' view
+		/// choice). Per page, a container and the controls it must hold; one that the code only ever shows ("!")
+		/// starts hidden.
 		/// </summary>
 		[Fact]
-		public void ContainersShownBySettingOrRightHoldTheirControls()
+		public void ContainersThatASettingOrRightHidesHoldTheirControls()
 		{
 			var pages = new Dictionary<string, string[]>
 			{
@@ -1300,23 +1234,66 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Asset/UserControls/PrintAssetControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts" } },
 				{ "Change/Default.aspx", new[] { "uxPlaceHolder_AssociatedCost uxLabel_AssociatedCost", "uxPlaceHolder_ViewApprovals uxLinkButton_ViewApprovals", "uxDiv_ViewHierarchies uxLinkButton_ViewHierarchy uxLinkButton_ViewServiceHierarchy", "uxPageView_History uxHistoryViewer", "uxPageView_Assets uxAssetViewer", "uxPageView_Scans uxAssetScanViewer", "uxPageView_OthersToNotify uxOthersToNotify_Change", "uxPageView_ApprovalGraph uxSilverlight_ApprovalGraph", "uxPageView_ConfigurationItems uxAssociatedConfigurationItems" } },
 				{ "Change/dialogs/DataOverrideChange.aspx", new[] { "uxPageView_Assets uxAssetViewer", "uxPageView_History uxHistoryViewer" } },
+				{ "Common/dialogs/AddWorkHistoryNote.aspx", new[] { "uxPanel_MainEntry txtHistoryNote", "uxPanel_AddLineItem uxDropDownList_LineItems", "uxPanel_AddLineItemLink uxLinkButton_AddLineItem" } },
+				{ "Common/dialogs/associateApprovalCycle.aspx", new[] { "uxPanelPurchasingApprovalCycleDetails uxDropDownList_PurchasingApprovalCycle" } },
+				{ "Common/dialogs/selectCompany.aspx", new[] { "uxtr_ViewSelection addNewCompany" } },
+				{ "Common/dialogs/SelectCustomer.aspx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer", "uxtr_CustomerList uxCustomerSelect", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK" } },
+				{ "Common/dialogs/ViewRelatedDocuments.aspx", new[] { "!uxPanel_OkCancel uxButton_Ok" } },
 				{ "Common/Pages/ApprovalsGraph.aspx", new[] { "uxDiv_Wrapper uxSilverlight_ApprovalGraph" } },
 				{ "Common/UserControls/OthersToNotify.ascx", new[] { "optionsPanel uxLinkButton_AddOtn uxTd_Company" } },
 				{ "Common/UserControls/PrintWorkItemControl.ascx", new[] { "uxPlaceHolder_CustomFields phCustomFields", "uxPlaceHolder_Companies tblCompanies", "uxPlaceHolder_Assets tblAsset", "uxPlaceHolder_ServiceContracts txtContractName", "uxPlaceHolder_ShortDescription txtShortDescription" } },
 				{ "Common/UserControls/ScheduleSetup.ascx", new[] { "uxPanel_Buttons uxButton_Ok", "!uxPanel_Close uxButton_Close" } },
 				{ "Common/UserControls/SelectCustomerDialog.ascx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer", "uxtr_CustomerList uxCustomerSelect", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK" } },
 				{ "Common/UserControls/ServiceHierarchyDialog.ascx", new[] { "uxPlaceHolder_Change uxLabel_Change", "uxPlaceHolder_Purchase uxLabel_Purchase" } },
-				{ "Common/dialogs/AddWorkHistoryNote.aspx", new[] { "uxPanel_MainEntry txtHistoryNote", "uxPanel_AddLineItem uxDropDownList_LineItems", "uxPanel_AddLineItemLink uxLinkButton_AddLineItem" } },
-				{ "Common/dialogs/SelectCustomer.aspx", new[] { "uxtr_ViewSelection rdoSearchExistingCustomers rdoAddNewCustomer", "uxtr_CustomerList uxCustomerSelect", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK" } },
-				{ "Common/dialogs/ViewRelatedDocuments.aspx", new[] { "!uxPanel_OkCancel uxButton_Ok" } },
-				{ "Common/dialogs/associateApprovalCycle.aspx", new[] { "uxPanelPurchasingApprovalCycleDetails uxDropDownList_PurchasingApprovalCycle" } },
-				{ "Common/dialogs/selectCompany.aspx", new[] { "uxtr_ViewSelection addNewCompany" } },
 				{ "Company/Default.aspx", new[] { "uxDiv_SLA lstSLAType", "!divApprovals uxDropDownList_ApprovalCycle", "!divPurchasing uxDropDownList_PurchasingApprovalCycle", "divIsVendor uxCheckBox_IsVendor", "divCostCenterSelect uxCostCenterSelect", "divAssociatedConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "uxDiv_RelationshipLabel uxDropDownList_CompanyRelationshipLabels", "uxPageView_History uxHistoryViewer", "uxPageView_OTN uxOthersToNotify_Company", "uxPageView_Assets uxAssetViewer" } },
 				{ "Company/UserControls/PrintCompanyControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts", "!uxTableRow_Vendor txtVendor", "!uxPlaceHolder_Assets tblAsset" } },
 				{ "Configuration/Options/dialogs/ChangeRepGroup.aspx", new[] { "trCopyPermissions chkCopyPermissions" } },
 				{ "Customer/Default.aspx", new[] { "uxTableRow_ShowServiceCost uxCheckBox_ShowServiceCost", "!uxTR_Approvals uxDropDownList_ApprovalCycle", "!uxTR_Purchasing uxDropDownList_PurchasingApprovalCycle", "uxTableRow_CostCenterSelect uxCostCenterSelect", "uxTableRow_AssociatedConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "divIsVendor uxCheckBox_IsVendor", "uxPageView_EUDAccess txtUserName", "uxPageView_History uxHistoryViewer", "uxPageView_OTN uxOthersToNotify_Customer", "uxPageView_Assets uxAssetViewer" } },
 				{ "Customer/UserControls/PrintCustomerControl.ascx", new[] { "!uxPlaceHolder_ServiceContracts uxTable_ServiceContracts", "!uxPlaceHolder_Companies uxTable_Companies", "!uxTableRow_Vendor txtVendor", "!uxTableRow_EudCanViewServiceCost txtCanViewServiceCost", "!uxPlaceHolder_Assets tblAsset" } },
-				{ "Incident/dialogs/AddCustomer.aspx", new[] { "uxtr_SearchExistingCustomer txtSearchText btnSearch", "uxtr_CustomerList viwAddExistingCustomer", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK btnSubmit", "!uxtr_OpenCustomerIncidentsFound" } },
+				{ "Desktop/ComponentPages/BlogReader.aspx", new[] { "uxPanelMessage uxLabel_Error" } },
+				{ "Desktop/ComponentPages/RssViewer.aspx", new[] { "uxPanelMessage uxLabel_Error" } },
+				{ "Desktop/ComponentPages/TwitterViewer.aspx", new[] { "uxPanelMessage uxLabel_Error" } },
+				{ "Desktop/ComponentPages/UrlViewer.aspx", new[] { "uxPanelMessage uxLabel_Error" } },
+				{ "Desktop/TabbedPages/Alerts/AlertDesigner.aspx", new[] { "uxPlaceHolder_AvailabilityOptions uxLinkButton_ManageAvailability" } },
+				{ "Desktop/TabbedPages/Configuration/Administration/Agents.aspx", new[] { "PageViewAsset uxToggleButton_AssetRemidersAgent", "RadPageViewConfigurationItem uxPlaceHolder_SelectConfigurationItem", "PageViewDirectoryIntegration uxPanel_DirectoryIntegrationRDB", "uxPanel_NotificationAgent uxDropDownList_NotifyInterval", "uxPanel_SurveyAgent uxDropDownList_SurveyAgentInterval", "uxPanel_FollowupReminderAgent uxToggleButton_FollowupReminderEnabled", "uxPanel_ServiceContractAgent uxDropDownList_ServiceContractAgentInterval", "uxPanel_DirectoryIntegrationNAB uxDropDownList_NabSyncInterval", "uxPanel_DirectoryIntegrationCRM uxDropDownList_CRMSyncInterval", "uxPanel_DirectoryIntegrationRDB uxDropDownList_RDBSyncInterval" } },
+				{ "Desktop/TabbedPages/Configuration/Administration/EmailServerAccount.aspx", new[] { "uxPlaceHolder_OTNOptions uxRadioButtonList_AppendAddressesToOTN", "uxTableRow_DefaultEmailMapping uxLinkButton_DefaultEmailMapping", "uxTableRow_DefaultEmailPriorty ddlEmailPriority", "uxPanel_Buttons btnSubmit" } },
+				{ "Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", new[] { "uxPlaceHolder_MobileDesktop uxToggleButton_UseMobileDesktop", "uxPlaceHolder_EndUserDesktop uxToggleButton_UseEUD", "uxPlaceHolder_Purchasing uxToggleButton_UsePurchasing", "uxPlaceHolder_ServiceDeskFeatures uxToggleButton_ChangeManagement", "uxPlaceHolder_ServiceContracts uxToggleButton_UseServiceContracts" } },
+				{ "Desktop/TabbedPages/Configuration/AssetManagement/Types.aspx", new[] { "uxtr_Inventory uxRadioButtonList_IsInventoryType" } },
+				{ "Desktop/TabbedPages/Configuration/ChangeManagement/ChangeTemplates.aspx", new[] { "uxPageViewFormat uxEditor_Footer", "uxDiv_Category uxCategorySelect", "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/ChangeManagement/EditWorkflowItem.aspx", new[] { "uxPageViewFormat uxEditor_Footer", "uxDiv_Category uxCategorySelect", "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/CustomerManagement/DirectoryIntegration.aspx", new[] { "uxTableRow_AdEudAccess rblADNewCustomerEudAccessEnabledYes", "uxTableRow_LdapEudAccess rblLdapNewCustomerEudAccessEnabledYes", "uxTableRow_RdbEudAccess uxRadioButton_OtherRDBEudAccessEnabledYes" } },
+				{ "Desktop/TabbedPages/Configuration/IncidentManagement/EditWorkflowTemplate.aspx", new[] { "uxPageViewFormat uxEditor_Footer", "uxDiv_Category uxCategorySelect", "uxPlaceHolder_ShortDescription uxTextBox_ShortDescription", "uxTableRow_DefaultPriority ddlPriority", "uxTableRow_DefaultMapping uxLinkButton_DefaultMapping", "trDaysToFollowup txtDaysToFollowup", "trAvailableToEndUsers rbAvailableToEndUsers", "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx", new[] { "uxPanel_Buttons Submit1", "uxTr_AutoAssetPrompt rbAutoAssetPrompt", "uxTableRow_DefaultMapping uxLinkButton_DefaultMapping", "uxTableRow_DefaultPriority ddlDefaultPriority", "trSLAWinner rbSLAWinner", "trAddCallScriptsToHist rdoCallScriptsWHYes", "uxtr_DisplayAssetsTab uxRadioButtonList_DisplayAssetsTab", "uxtr_DisplayConfigurationItemsTab uxRadioButtonList_DisplayConfigurationItemsTab" } },
+				{ "Desktop/TabbedPages/Configuration/IncidentManagement/IncidentTemplates.aspx", new[] { "uxPageViewFormat uxEditor_Footer", "trCategorization uxCategorySelect", "trCategoryCallScript uxCheckBox_DisplayCallScript", "uxPlaceHolder_ShortDescription uxTextBox_ShortDescription", "uxTableRow_DefaultEmailMapping uxLinkButton_DefaultMapping", "uxTableRow_DefaultPriority ddlPriority", "trEnableFollowup uxRadioButtonList_EnableFollowup", "trDaysToFollowup txtDaysToFollowup", "trAvailableToEndUsers rbAvailableToEndUsers", "uxPanel_Buttons Submit1" } },
+				{ "Desktop/TabbedPages/Configuration/ProblemManagement/ProblemManagement.aspx", new[] { "uxdiv_DisplayAssetsTab uxRadioButtonList_DisplayAssetsTab", "uxdiv_DisplayScansTab uxRadioButtonList_DisplayScansTab", "uxdiv_DisplayConfigurationItemsTab uxRadioButtonList_DisplayConfigurationItemsTab", "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/Purchasing/PurchaseTemplates.aspx", new[] { "uxPageViewFormat uxEditor_Header", "uxPageViewFormat uxEditor_Footer", "uxPanel_Buttons uxButton_Delete" } },
+				{ "Desktop/TabbedPages/Configuration/Purchasing/Purchasing.aspx", new[] { "uxPlaceHolder_ApprovalCycle uxDropDownList_ApprovalCycle", "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/ServiceCatalogManagement/ServiceCatalog.aspx", new[] { "uxDiv_TemplateType uxRadioButtonList_EditTemplate", "uxDiv_Templates uxDropDownList_PurchaseTemplates", "uxDiv_ConfigurationItem uxLinkButton_AssociatedConfigurationItemSelect", "uxDiv_AssociatedCost uxRadNumericTextBox_EditAssociatedCost", "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/ServiceContractManagement/ServiceContractManagement.aspx", new[] { "uxPanel_Buttons uxButton_Save" } },
+				{ "Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx", new[] { "uxPlaceHolder_CustomerWorkHistorySummary uxLabel_IncidentWorkHistorySaveSelectionSummary" } },
+				{ "Desktop/TabbedPages/Configuration/SupportRepresentatives/Locations.aspx", new[] { "uxPlaceHolder_Main uxButton_Submit", "uxPlaceHolder_ApplyGroupPermissions uxButton_ApplyPermissions" } },
+				{ "Desktop/TabbedPages/Configuration/SupportRepresentatives/repGroup.aspx", new[] { "uxPlaceHolder_Main btnSubmit", "uxPageViewPermissions pnlApplyPermissions", "pnlApplyPermissions cbApplyPermissions", "uxPlaceHolder_ApplyGroupPermissions uxButton_ApplyPermissions" } },
+				{ "Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", new[] { "uxPageViewPermissions permissions", "uxPageViewSkills lbSkills", "uxPageViewVendorProducts uxVendorProductViewer" } },
+				{ "Desktop/TabbedPages/Configuration/ViewConfigDocuments.aspx", new[] { "uxPlaceHolder_RepPermissions uxChangePermissionsLink" } },
+				{ "Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", new[] { "uxDiv_Wrapper uxRadTreeView_ChartConfig" } },
+				{ "Desktop/TabbedPages/TabbedDock.aspx", new[] { "uxPanel_Buttons uxButton_Finish" } },
+				{ "Desktop/UserControls/Configuration/GroupAccessDialog.ascx", new[] { "optionsPanel uxLinkButton_RemoveGroup", "uxPanel_AddGroups uxGroupSelect" } },
+				{ "Desktop/UserControls/Configuration/Groups.ascx", new[] { "uxPageViewAsset uxggv_AssetGroups", "uxPageViewConfigurationItem uxggv_ConfigurationItemGroups" } },
+				{ "Desktop/UserControls/Configuration/IncidentManagement/CategoryDetail.ascx", new[] { "uxPanel_SkilledRepsGrid uxGridView_SkilledReps", "uxPanel_AddSkills uxRepSelect_Skills", "optionsPanel uxLinkButton_AddGroup", "uxPanel_AddGroups uxGroupSelect", "uxPanel_Buttons uxButton_OK", "uxPanel_Add uxButton_AddRep" } },
+				{ "Desktop/UserControls/Configuration/Purchasing/CostCenter.ascx", new[] { "uxPlaceHolder_CustomFields ifrCustomFields" } },
+				{ "FAQ/Default.aspx", new[] { "uxPageView_History uxHistoryViewer", "optionsPanel uxLinkButton_AddGroup", "uxPanel_AddGroups uxGroupSelect", "uxPanel_Buttons uxLinkButton_RemoveGroup", "uxPanel_Add uxButton_CancelAdd" } },
+				{ "Headlines/Default.aspx", new[] { "uxPageView_History uxHistoryViewer", "optionsPanel uxLinkButton_AddGroup", "uxPanel_AddGroups uxGroupSelect", "uxPanel_Buttons uxLinkButton_RemoveGroup", "uxPanel_Add uxButton_CancelAdd" } },
+				{ "Incident/Default.aspx", new[] { "uxPlaceHolder_FollowupDate uxRadDatePicker_FollowupDate", "uxPlaceHolder_ViewApprovals uxLinkButton_ViewApprovals", "uxDiv_ShortDescription uxTextBox_ShortDescription", "uxPageView_History uxHistoryViewer", "uxPageView_Assets uxAssetViewer", "uxPageView_Scans uxAssetScanViewer", "uxPageView_OthersToNotify uxOthersToNotify_Incident", "uxPageView_AssociatedWorkItems uxGridView_AssociatedWorkItems", "uxPageView_ApprovalGraph uxSilverlight_ApprovalGraph", "uxPageView_ConfigurationItems uxAssociatedConfigurationItems" } },
+				{ "Incident/dialogs/AddCustomer.aspx", new[] { "uxtr_SearchExistingCustomer txtSearchText btnSearch", "uxtr_CustomerList viwAddExistingCustomer", "uxtr_AddNewCustomer txtCustomerFirstName txtCustomerEmail", "trOKCancelButtons btnOK btnSubmit", "!uxtr_OpenCustomerIncidentsFound", "uxtr_ViewSelection rdoAddNewCustomer" } },
+				{ "Incident/dialogs/AdHocApprovals.aspx", new[] { "uxPlaceHolder_CreateNewCycle uxCheckBox_CreateNewCycle" } },
+				{ "Incident/dialogs/DataOverride.aspx", new[] { "uxPageView_Assets uxAssetViewer", "uxPageView_History uxHistoryViewer", "uxtr_ShortDescription uxTextBox_ShortDescription" } },
+				{ "Incident/dialogs/EffectiveSla.aspx", new[] { "uxtr_ViewSelection rblSelection" } },
+				{ "Incident/dialogs/ScheduleIncident.aspx", new[] { "uxPanel_Buttons uxButton_Ok", "uxPanel_Close uxButton_Close" } },
+				{ "KBase/KnowledgeEntry.aspx", new[] { "uxDiv_Usefulness uxLiteral_UsefulnessRawPercentage", "uxPageView_History uxHistoryViewer" } },
+				{ "Problem/Default.aspx", new[] { "uxPageView_History uxHistoryViewer", "uxPageView_Assets uxAssetViewer", "uxPageView_Scans uxAssetScanViewer", "uxPageView_OthersToNotify uxOthersToNotify_Problem", "uxPageView_ConfigurationItems uxAssociatedConfigurationItems" } },
+				{ "Problem/dialogs/DataOverrideProblem.aspx", new[] { "uxPageView_Assets uxAssetViewer", "uxPageView_History uxHistoryViewer", "uxDiv_ShortDescription uxTextBox_ShortDescription" } },
+				{ "Purchase/Default.aspx", new[] { "uxPlaceHolder_AssociatedCost uxLabel_AssociatedCost", "uxPlaceHolder_ViewApprovals uxLinkButton_ViewApprovals", "uxPlaceHolder_ViewServiceHierarchy uxLinkButton_ViewServiceHierarchy", "uxPageView_History uxHistoryViewer", "uxPageView_AssociatedWorkItems uxGridView_AssociatedWorkItems", "uxPageView_Assets uxAssetViewer", "uxPageView_ApprovalGraph uxSilverlight_ApprovalGraph" } },
+				{ "ServiceContract/Default.aspx", new[] { "uxPageView_History uxHistoryViewer" } },
 			};
 			var missing = new List<string>();
 			foreach (var page in pages)
