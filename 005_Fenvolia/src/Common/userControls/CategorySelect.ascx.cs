@@ -578,11 +578,16 @@ namespace Fenvolia.Common.userControls
 
         protected void CategorySelect_uxHiddenFieldCategoryID_ValueChanged(object sender, EventArgs e)
         {
-            CategoryLoadSpan catLS = new CategoryLoadSpan(false);
-            catLS.Entry.Load = true;
+            /// No category (0, or the empty field that a page holding none writes back as 0 in a partial postback,
+            /// which the browser's field outside the update panel never gets) has no name to load, as in ApplyHiddenFieldValues.
+            if (this.CategoryID != 0)
+            {
+                CategoryLoadSpan catLS = new CategoryLoadSpan(false);
+                catLS.Entry.Load = true;
 
-            Category currentCategory = CategoryService.Get(this.CategoryID, catLS);
-            this.CategoryText = this.GetCategoryText(currentCategory);
+                Category currentCategory = CategoryService.Get(this.CategoryID, catLS);
+                this.CategoryText = this.GetCategoryText(currentCategory);
+            }
         }
 
         #endregion

@@ -43,13 +43,15 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="uxTextBox_RangeWarning" runat="server" />
 <asp:Image ID="uxImage_ReccurenceWarningIntervalMoreInfo" runat="server" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
 <asp:Panel ID="uxPanel_RecurrencePattern" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:RadioButtonList>
-<asp:Panel ID="uxPanel_DailyPattern" runat="server" />
+<asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:RadioButtonList>
+<asp:Panel ID="uxPanel_DailyPattern" runat="server">
 <asp:RadioButton ID="uxRadioButton_Daily_0" runat="server" GroupName="Daily" Text="Daily 0" />
 <asp:TextBox ID="uxTextBox_Daily" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Daily_1" runat="server" GroupName="Daily" Text="Daily 1" />
-<asp:Panel ID="uxPanel_WeeklyPattern" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_WeeklyPattern" runat="server">
 <asp:TextBox ID="uxTextBox_Weekly" runat="server" />
 <asp:CheckBox ID="uxCheckBox_Sunday" runat="server" Text="Sunday" />
 <asp:CheckBox ID="uxCheckBox_Monday" runat="server" Text="Monday" />
@@ -58,7 +60,8 @@
 <asp:CheckBox ID="uxCheckBox_Thursday" runat="server" Text="Thursday" />
 <asp:CheckBox ID="uxCheckBox_Friday" runat="server" Text="Friday" />
 <asp:CheckBox ID="uxCheckBox_Saturday" runat="server" Text="Saturday" />
-<asp:Panel ID="uxPanel_MonthlyPattern" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_MonthlyPattern" runat="server">
 <asp:RadioButton ID="uxRadioButton_Monthly_0" runat="server" GroupName="Monthly" Text="Monthly 0" />
 <asp:TextBox ID="uxTextBox_MonthlyDay" runat="server" />
 <asp:TextBox ID="uxTextBox_MonthlyMonth_0" runat="server" />
@@ -66,7 +69,8 @@
 <asp:DropDownList ID="uxDropDownList_MonthlyWhen" runat="server"><asp:ListItem Value="1">First</asp:ListItem><asp:ListItem Value="2">Second</asp:ListItem><asp:ListItem Value="3">Third</asp:ListItem><asp:ListItem Value="4">Fourth</asp:ListItem><asp:ListItem Value="5">Last</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_MonthlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_MonthlyMonth_1" runat="server" />
-<asp:Panel ID="uxPanel_YearlyPattern" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_YearlyPattern" runat="server">
 <asp:RadioButton ID="uxRadioButton_Yearly_0" runat="server" GroupName="Yearly" Text="Yearly 0" />
 <asp:DropDownList ID="uxDropDownList_YearlyMonthEvery" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_YearlyEveryMonthDay" runat="server" />
@@ -74,7 +78,8 @@
 <asp:DropDownList ID="uxDropDownList_YearlyWhen" runat="server"><asp:ListItem Value="1">First</asp:ListItem><asp:ListItem Value="2">Second</asp:ListItem><asp:ListItem Value="3">Third</asp:ListItem><asp:ListItem Value="4">Fourth</asp:ListItem><asp:ListItem Value="5">Last</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</asp:Panel>
+</ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

@@ -12,16 +12,17 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Common" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_Occurrence" runat="server" OnSelectedIndexChanged="uxRadioButtonList_Occurrence_SelectedIndexChanged"><asp:ListItem Value="1">One Time</asp:ListItem><asp:ListItem Value="2">Recurring</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_Occurrence" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_Occurrence_SelectedIndexChanged"><asp:ListItem Value="1">One Time</asp:ListItem><asp:ListItem Value="2">Recurring</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ScheduledStatus" runat="server" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_Status" runat="server" />
-<asp:Panel ID="uxPanel_Single" runat="server" />
+<asp:Panel ID="uxPanel_Single" runat="server">
 <telerik:RadDateTimePicker ID="uxRadDatePicker_OpenDate" runat="server" />
 <asp:Label ID="uxLabel_SingleGenerateInterval" runat="server" />
 <asp:TextBox ID="uxTextBox_SingleGenerateInterval" runat="server" />
 <asp:Label ID="uxLabel_SingleWarningInterval" runat="server" />
 <asp:TextBox ID="uxTextBox_SingleWarningInterval" runat="server" />
-<asp:Panel ID="uxPanel_Recurring" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanel_Recurring" runat="server">
 <asp:Panel ID="uxPanel_RangeRecurrence" runat="server" />
 <telerik:RadDateTimePicker ID="uxRadDatePicker_StartDateRecurring" runat="server" />
 <asp:Label ID="uxLabel_RangeGenerate" runat="server" />
@@ -68,6 +69,7 @@
 <asp:DropDownList ID="uxDropDownList_YearlyWhen" runat="server"><asp:ListItem Value="1">First</asp:ListItem><asp:ListItem Value="2">Second</asp:ListItem><asp:ListItem Value="3">Third</asp:ListItem><asp:ListItem Value="4">Fourth</asp:ListItem><asp:ListItem Value="5">Last</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
+</asp:Panel>
 </asp:Panel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
