@@ -733,6 +733,20 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A work item without a category writes its picker's field back as 0 on a partial postback, while the browser
+		/// keeps it empty: the next postback's change of the field to none names no category (and the save goes on).
+		/// </summary>
+		[Fact]
+		public void CategoryPickerFieldChangedToNoneNamesNoCategory()
+		{
+			var picker = new Fenvolia.Common.userControls.CategorySelect();
+			var field = new System.Web.UI.WebControls.HiddenField { Value = "" };
+			picker.GetType().GetField("CategorySelect_uxHiddenFieldCategoryID", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(picker, field);
+
+			Assert.Null(Record.Exception(() => picker.GetType().GetMethod("CategorySelect_uxHiddenFieldCategoryID_ValueChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(picker, new object[] { field, EventArgs.Empty })));
+		}
+
+		/// <summary>
 		/// The category list picker chooses several categories: its CategorySelect is multi-selecting, and each
 		/// click (or tick of its box) adds the category to the list that Submit reads (a second click takes it
 		/// off) without posting; the picker sits in the dialog's update panel, so opening a node keeps it open.

@@ -773,6 +773,8 @@ namespace Fenvolia.cSupport.Web.Tests
 				new[] { "Incident/dialogs/DataOverride.aspx", "uxHistoryOptionsChkList" },
 				new[] { "Change/dialogs/DataOverrideChange.aspx", "uxHistoryOptionsChkList" },
 				new[] { "Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Pattern" },
+				new[] { "Incident/dialogs/ScheduleIncident.aspx", "uxRadioButtonList_Occurrence" },
+				new[] { "Common/userControls/ScheduleSetup.ascx", "uxRadioButtonList_Pattern" },
 				new[] { "Common/dialogs/SelectCustomer.aspx", "rdoSearchExistingCustomers" },
 				new[] { "Common/dialogs/SelectCustomer.aspx", "rdoAddNewCustomer" },
 				new[] { "Common/userControls/SelectCustomerDialog.ascx", "rdoSearchExistingCustomers" },
@@ -782,11 +784,14 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Assert.True("true" == Attribute(Element(Markup(choice[0]), choice[1]), "AutoPostBack"), choice[0] + " " + choice[1]);
 			}
-			// The incident schedule's pattern shows the form of the kind chosen.
+			// The incident and change schedules' pattern shows the form of the kind chosen; the change's, in a dialog that a
+			// full postback closes, in its update panel.
 			foreach (string[] form in new[] { new[] { "Daily", "uxTextBox_Daily" }, new[] { "Weekly", "uxCheckBox_Saturday" }, new[] { "Monthly", "uxDropDownList_MonthlyDay" }, new[] { "Yearly", "uxDropDownList_YearlyMonthThe" } })
 			{
 				Assert.Contains("ID=\"" + form[1] + "\"", Element(Markup("Incident/dialogs/ScheduleIncident.aspx"), "uxPanel_" + form[0] + "Pattern"));
+				Assert.Contains("ID=\"" + form[1] + "\"", Element(Markup("Common/userControls/ScheduleSetup.ascx"), "uxPanel_" + form[0] + "Pattern"));
 			}
+			Assert.Contains("ID=\"uxRadioButtonList_Pattern\"", Element(Markup("Common/userControls/ScheduleSetup.ascx"), "UpdatePanel1"));
 			foreach (string page in new[] { "Incident/dialogs/DataOverride.aspx", "Change/dialogs/DataOverrideChange.aspx" })
 			{
 				Assert.Equal("display:none", Attribute(Element(Markup(page), "hiddenHistoryRefreshButton"), "style"));
@@ -1288,7 +1293,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Incident/dialogs/AdHocApprovals.aspx", new[] { "uxPlaceHolder_CreateNewCycle uxCheckBox_CreateNewCycle" } },
 				{ "Incident/dialogs/DataOverride.aspx", new[] { "uxPageView_Assets uxAssetViewer", "uxPageView_History uxHistoryViewer", "uxtr_ShortDescription uxTextBox_ShortDescription" } },
 				{ "Incident/dialogs/EffectiveSla.aspx", new[] { "uxtr_ViewSelection rblSelection" } },
-				{ "Incident/dialogs/ScheduleIncident.aspx", new[] { "uxPanel_Buttons uxButton_Ok", "uxPanel_Close uxButton_Close" } },
+				{ "Incident/dialogs/ScheduleIncident.aspx", new[] { "uxPanel_Buttons uxButton_Ok", "uxPanel_Close uxButton_Close", "uxPanel_Single uxRadDatePicker_OpenDate uxTextBox_SingleGenerateInterval uxTextBox_SingleWarningInterval", "uxPanel_Recurring uxRadDatePicker_StartDateRecurring uxRadioButton_Range_1 uxRadDatePicker_EndByDateRecurring uxRadioButtonList_Pattern" } },
 				{ "KBase/KnowledgeEntry.aspx", new[] { "uxDiv_Usefulness uxLiteral_UsefulnessRawPercentage", "uxPageView_History uxHistoryViewer" } },
 				{ "Problem/Default.aspx", new[] { "uxPageView_History uxHistoryViewer", "uxPageView_Assets uxAssetViewer", "uxPageView_Scans uxAssetScanViewer", "uxPageView_OthersToNotify uxOthersToNotify_Problem", "uxPageView_ConfigurationItems uxAssociatedConfigurationItems" } },
 				{ "Problem/dialogs/DataOverrideProblem.aspx", new[] { "uxPageView_Assets uxAssetViewer", "uxPageView_History uxHistoryViewer", "uxDiv_ShortDescription uxTextBox_ShortDescription" } },
