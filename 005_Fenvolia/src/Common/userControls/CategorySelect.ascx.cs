@@ -578,8 +578,8 @@ namespace Fenvolia.Common.userControls
 
         protected void CategorySelect_uxHiddenFieldCategoryID_ValueChanged(object sender, EventArgs e)
         {
-            /// No category (0, or the empty field that a page holding none writes back as 0 in a partial postback,
-            /// which the browser's field outside the update panel never gets) has no name to load, as in ApplyHiddenFieldValues.
+            // No category (0, or the empty field that a page holding none writes back as 0 in a partial postback,
+            // which the browser's field outside the update panel never gets) has no name to load, as in ApplyHiddenFieldValues.
             if (this.CategoryID != 0)
             {
                 CategoryLoadSpan catLS = new CategoryLoadSpan(false);
