@@ -24,26 +24,26 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
 <table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td>
-<asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" />
+<asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" Text="AD New Customer EUD Access Enabled:" />
 <input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />
 <input type="radio" id="rblADNewCustomerEudAccessEnabledNo" name="ADNewCustomerEudAccess" runat="server" />
 </td></tr></table>
-<asp:Label ID="uxLabel_SyncGroups" runat="server" />
+<asp:Label ID="uxLabel_SyncGroups" runat="server" Text="Sync Groups:" />
 <asp:RadioButtonList ID="uxRadioButtonList_SyncGroups" runat="server" />
-<asp:Label ID="uxLabel_AdLabel" runat="server" />
+<asp:Label ID="uxLabel_AdLabel" runat="server" Text="AD Label:" />
 <asp:TextBox ID="uxTextBox_AdLabel" runat="server" />
-<asp:Label ID="lblSearchRoot" runat="server" />
+<asp:Label ID="lblSearchRoot" runat="server" Text="Search Root:" />
 <asp:TextBox ID="tbSearchRoot" runat="server" />
-<asp:Label ID="lblSearchFilter" runat="server" />
+<asp:Label ID="lblSearchFilter" runat="server" Text="Search Filter:" />
 <asp:TextBox ID="tbSearchFilter" runat="server" />
-<asp:Label ID="uxLabel_Active" runat="server" />
+<asp:Label ID="uxLabel_Active" runat="server" Text="Active:" />
 <asp:RadioButtonList ID="uxRadioButtonList_Active" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_Active_SelectedIndexChanged" />
-<asp:Label ID="uxLabel_Threshold" runat="server" />
+<asp:Label ID="uxLabel_Threshold" runat="server" Text="Threshold:" />
 <asp:DropDownList ID="uxDropDownList_Threshold" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblAuth" runat="server" />
-<asp:Label ID="lblUsername" runat="server" />
+<asp:Label ID="lblAuth" runat="server" Text="Authentication" />
+<asp:Label ID="lblUsername" runat="server" Text="Username:" />
 <asp:TextBox ID="tbUsername" runat="server" />
-<asp:Label ID="lblPassword" runat="server" />
+<asp:Label ID="lblPassword" runat="server" Text="Password:" />
 <asp:TextBox ID="uxTextBox_Password" runat="server" TextMode="Password" />
 <asp:HyperLink ID="hlADSyncPassword" runat="server" Text="ADSync Password" />
 <table><tr id="uxTr_DetailsButtons" runat="server"><td></td></tr></table>
@@ -70,47 +70,47 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="LdapSelect" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
 <table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td>
-<asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" />
+<asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" Text="LDAP New Customer EUD Access Enabled:" />
 <input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />
 <input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" name="LdapNewCustomerEudAccess" runat="server" />
 </td></tr></table>
-<asp:Label ID="uxLabel_LdapLabel" runat="server" />
+<asp:Label ID="uxLabel_LdapLabel" runat="server" Text="LDAP Label:" />
 <asp:TextBox ID="uxTextBox_LdapLabel" runat="server" />
-<asp:Label ID="lblLdapServer" runat="server" />
+<asp:Label ID="lblLdapServer" runat="server" Text="LDAP Server:" />
 <asp:TextBox ID="tbLdapServer" runat="server" />
-<asp:Label ID="lblLdapSearchRoot" runat="server" />
+<asp:Label ID="lblLdapSearchRoot" runat="server" Text="LDAP Search Root:" />
 <asp:TextBox ID="tbLdapSearchRoot" runat="server" />
-<asp:Label ID="lblLdapSearchFilter" runat="server" />
+<asp:Label ID="lblLdapSearchFilter" runat="server" Text="LDAP Search Filter:" />
 <asp:TextBox ID="tbLdapSearchFilter" runat="server" />
-<asp:Label ID="lblUseSsl" runat="server" />
+<asp:Label ID="lblUseSsl" runat="server" Text="Use SSL:" />
 <asp:RadioButtonList ID="uxRadioButtonList_UseSsl" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshFields" runat="server" OnClick="uxLinkButton_RefreshFields_Click" Text="Refresh Fields" />
 <telerik:RadTabStrip ID="uxRadTabStrip_Mappings" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPageMappings" runat="server"><telerik:RadPageView ID="uxPageView_StandardFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DominoDirectory" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_MicrosoftCRM" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OtherRDB" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_LdapColumns" runat="server" />
-<asp:Label ID="uxLabel_cSupportColumns" runat="server" />
-<asp:Label ID="uxLabel_Mapping" runat="server" />
+<asp:Label ID="uxLabel_LdapColumns" runat="server" Text="LDAP Columns" />
+<asp:Label ID="uxLabel_cSupportColumns" runat="server" Text="c.Support Columns" />
+<asp:Label ID="uxLabel_Mapping" runat="server" Text="Mapping" />
 <asp:ListBox ID="uxListBox_LdapColumns" runat="server" />
 <asp:ListBox ID="uxListBox_cSupportColumns" runat="server"><asp:ListItem Value="LNAME">LNAME</asp:ListItem><asp:ListItem Value="FNAME">FNAME</asp:ListItem><asp:ListItem Value="EMAIL">EMAIL</asp:ListItem><asp:ListItem Value="SYNC_KEY">SYNC_KEY</asp:ListItem></asp:ListBox>
 <asp:Button ID="uxButton_MoveRight" runat="server" OnClick="uxButton_MoveRight_Click" Text="Move Right" />
 <asp:Button ID="uxButton_MoveLeft" runat="server" OnClick="uxButton_MoveLeft_Click" Text="Move Left" />
 <asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
-<asp:Label ID="uxLabel_CustomSqlColumns" runat="server" />
-<asp:Label ID="uxLabel_CustomFieldColumns" runat="server" />
-<asp:Label ID="uxLabel_CustomMapping" runat="server" />
+<asp:Label ID="uxLabel_CustomSqlColumns" runat="server" Text="LDAP Columns" />
+<asp:Label ID="uxLabel_CustomFieldColumns" runat="server" Text="Custom Field Columns" />
+<asp:Label ID="uxLabel_CustomMapping" runat="server" Text="Custom Mapping" />
 <asp:ListBox ID="uxListBox_CustomFieldLdapColumns" runat="server" />
 <asp:ListBox ID="uxListBox_CustomFieldColumns" runat="server" />
 <asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />
 <asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
 <asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
-<asp:Label ID="uxLabel_LdapActive" runat="server" />
+<asp:Label ID="uxLabel_LdapActive" runat="server" Text="LDAP Active:" />
 <asp:RadioButtonList ID="uxRadioButtonList_LdapActive" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_LdapActive_SelectedIndexChanged" />
-<asp:Label ID="uxLabel_LdapThreshold" runat="server" />
+<asp:Label ID="uxLabel_LdapThreshold" runat="server" Text="LDAP Threshold:" />
 <asp:DropDownList ID="uxDropDownList_LdapThreshold" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblLdapAuth" runat="server" />
-<asp:Label ID="lblLdapUsername" runat="server" />
+<asp:Label ID="lblLdapAuth" runat="server" Text="LDAP Authentication" />
+<asp:Label ID="lblLdapUsername" runat="server" Text="LDAP Username:" />
 <asp:TextBox ID="tbLdapUsername" runat="server" />
-<asp:Label ID="lblLdapPassword" runat="server" />
+<asp:Label ID="lblLdapPassword" runat="server" Text="LDAP Password:" />
 <asp:TextBox ID="uxTextBox_LdapPassword" runat="server" OnPreRender="uxTextBox_LdapPassword_PreRender" TextMode="Password" />
 <asp:HyperLink ID="hlLdapSyncPassword" runat="server" Text="Ldap Sync Password" />
 <table><tr id="uxTr_LdapDetailsButtons" runat="server"><td></td></tr></table>
@@ -119,58 +119,58 @@
 <asp:Button ID="uxButton_LdapRunScan" runat="server" OnClick="uxButton_LdapRunScan_Click" Text="Ldap Run Scan" />
 <asp:Button ID="uxButton_LdapCancelDefinition" runat="server" OnClick="uxButton_LdapCancelDefinition_Click" Text="Ldap Cancel Definition" />
 <asp:HiddenField ID="uxHiddenField_LdapIdentifier" runat="server" />
-<asp:Label ID="lblNabEnable" runat="server" />
+<asp:Label ID="lblNabEnable" runat="server" Text="NAB Enable:" />
 <input type="radio" id="rblNabEnableYes" name="NABEnable" runat="server" onclick="doRadioClicked('NAB', true)" />
-<asp:Label ID="uxLabel_NabEnabledYes" runat="server" />
+<asp:Label ID="uxLabel_NabEnabledYes" runat="server" Text="Yes" />
 <input type="radio" id="rblNabEnableNo" name="NABEnable" runat="server" onclick="doRadioClicked('NAB', false)" />
-<asp:Label ID="uxLabel_NabEnabledNo" runat="server" />
-<asp:Label ID="lblNabSearchRoot" runat="server" />
+<asp:Label ID="uxLabel_NabEnabledNo" runat="server" Text="No" />
+<asp:Label ID="lblNabSearchRoot" runat="server" Text="NAB Search Root:" />
 <asp:TextBox ID="tbNabSearchRoot" runat="server" />
-<asp:Label ID="lblNabAuth" runat="server" />
-<asp:Label ID="lblNabUsername" runat="server" />
+<asp:Label ID="lblNabAuth" runat="server" Text="NAB Authentication" />
+<asp:Label ID="lblNabUsername" runat="server" Text="NAB Username:" />
 <asp:TextBox ID="tbNabUsername" runat="server" />
-<asp:Label ID="lblNabPassword" runat="server" />
+<asp:Label ID="lblNabPassword" runat="server" Text="NAB Password:" />
 <asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="Nab Sync Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'NABSyncPassword', 0, 0);" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="CRM Enable:" />
 <input type="radio" id="rblCRMenableYes" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', true)" />
-<asp:Label ID="uxLabel_CRMEnabledYes" runat="server" />
+<asp:Label ID="uxLabel_CRMEnabledYes" runat="server" Text="Yes" />
 <input type="radio" id="rblCRMenableNo" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', false)" />
-<asp:Label ID="uxLabel_CRMEnabledNo" runat="server" />
-<asp:Label ID="lblCRMServer" runat="server" />
+<asp:Label ID="uxLabel_CRMEnabledNo" runat="server" Text="No" />
+<asp:Label ID="lblCRMServer" runat="server" Text="CRM Server:" />
 <asp:TextBox ID="txtCRMServer" runat="server" />
-<asp:Label ID="lblCRMDatabase" runat="server" />
+<asp:Label ID="lblCRMDatabase" runat="server" Text="CRM Database:" />
 <asp:TextBox ID="txtCRMDatabase" runat="server" />
-<asp:Label ID="lblCRMSQLUsername" runat="server" />
+<asp:Label ID="lblCRMSQLUsername" runat="server" Text="CRM SQL Username:" />
 <asp:TextBox ID="txtCRMSQLUsername" runat="server" />
-<asp:Label ID="lblCRMSQLPassword" runat="server" />
+<asp:Label ID="lblCRMSQLPassword" runat="server" Text="CRM SQL Password:" />
 <asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRMSQLPassword" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'CRMSQLPassword', 0, 0);" />
 <asp:UpdatePanel ID="uxUpdatePanel_RDB" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label2" runat="server" Text="RDB Enable:" />
 <input type="radio" id="rblRdbEnableYes" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', true)" />
-<asp:Label ID="uxLabel_RDBEnabledYes" runat="server" />
+<asp:Label ID="uxLabel_RDBEnabledYes" runat="server" Text="Yes" />
 <input type="radio" id="rblRdbEnableNo" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', false)" />
-<asp:Label ID="uxLabel_RDBEnabledNo" runat="server" />
+<asp:Label ID="uxLabel_RDBEnabledNo" runat="server" Text="No" />
 <table><tr id="uxTableRow_RdbEudAccess" runat="server"><td>
-<asp:Label ID="uxLabelOtherRDBEnableEUD" runat="server" />
+<asp:Label ID="uxLabelOtherRDBEnableEUD" runat="server" Text="Other RDB Enable EUD:" />
 <input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" name="OtherRDBEudAccess" runat="server" />
 <input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" name="OtherRDBEudAccess" runat="server" />
 </td></tr></table>
-<asp:Label ID="lblRdbConnectionString" runat="server" />
+<asp:Label ID="lblRdbConnectionString" runat="server" Text="RDB Connection String:" />
 <asp:TextBox ID="txtRdbConnectionString" runat="server" />
-<asp:Label ID="lblRdbSqlQuery" runat="server" />
+<asp:Label ID="lblRdbSqlQuery" runat="server" Text="RDB SQL Query:" />
 <asp:TextBox ID="txtRdbSqlQuery" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" OnClick="btnRefreshColumns_ServerClick" Text="RDBRefresh Columns" />
 <telerik:RadTabStrip ID="uxRadTabStrip_RDBMappings" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPageRDBMappings" runat="server"><telerik:RadPageView ID="uxRadPageView_RDBStdFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxRadPageView_RDBCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Advanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="lblSqlColumns" runat="server" />
-<asp:Label ID="lblcSupportColumns" runat="server" />
-<asp:Label ID="lblMapping" runat="server" />
+<asp:Label ID="lblSqlColumns" runat="server" Text="SQL Columns" />
+<asp:Label ID="lblcSupportColumns" runat="server" Text="c.Support Columns" />
+<asp:Label ID="lblMapping" runat="server" Text="Mapping" />
 <asp:ListBox ID="lstSqlColumns" runat="server" />
 <asp:ListBox ID="lstcSupportColumns" runat="server" />
 <asp:ListBox ID="lstMappedColumns" runat="server" />
-<asp:Label ID="Label3" runat="server" />
-<asp:Label ID="Label6" runat="server" />
-<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label3" runat="server" Text="SQL Columns" />
+<asp:Label ID="Label6" runat="server" Text="Custom Fields" />
+<asp:Label ID="Label7" runat="server" Text="Mapping" />
 <asp:ListBox ID="lstSqlColumns_CustomTab" runat="server" />
 <asp:ListBox ID="lstRBDCustomFields" runat="server" />
 <asp:ListBox ID="lstRDBCustomFieldMappedColumns" runat="server" />

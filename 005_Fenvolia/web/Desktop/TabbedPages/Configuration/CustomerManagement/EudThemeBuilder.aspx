@@ -69,7 +69,7 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:UpdatePanel ID="uxUpdatePanel_Top" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_SaveThemeError" runat="server" />
 <asp:Label ID="uxLabel_SaveThemeError" runat="server" />
-<asp:Label ID="uxLabel_ExistingThemeName" runat="server" />
+<asp:Label ID="uxLabel_ExistingThemeName" runat="server" Text="Existing Theme Name:" />
 <asp:DropDownList ID="uxDropDownList_ThemeName" runat="server" OnSelectedIndexChanged="uxDropDownList_ThemeName_SelectedIndexChanged" />
 <asp:Button ID="uxButton_LoadTheme" runat="server" OnClick="uxButton_LoadTheme_Click" Text="Load Theme" />
 <asp:UpdateProgress ID="uxUpdateProgress_ThemeBuilder" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
@@ -80,16 +80,16 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Button ID="uxButton_SaveAsAndClose" runat="server" OnClick="uxButton_SaveAsAndClose_Click" Text="Save As And Close" />
 <asp:HiddenField ID="uxHiddenField_NewThemeName" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
-<asp:Label ID="uxLabel_BackgroundLabel" runat="server" />
+<asp:Label ID="uxLabel_BackgroundLabel" runat="server" Text="Background" />
 <asp:UpdatePanel ID="uxUpdatePanel_BackgroundImage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_IncludeBackground" runat="server" />
+<asp:Label ID="uxLabel_IncludeBackground" runat="server" Text="Include Background:" />
 <asp:CheckBox ID="uxCheckBox_IncludeBackground" runat="server" Text="Include Background" />
 <asp:UpdatePanel ID="UpdatePanel_BackgroundName" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_BackgroundName" runat="server" />
 <input type="file" id="uxFileInput_Background" runat="server" />
-<asp:Label ID="uxLabel_LogoLabel" runat="server" />
+<asp:Label ID="uxLabel_LogoLabel" runat="server" Text="Logo" />
 <asp:UpdatePanel ID="UpdatePanel_LogoImage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_IncludeLogo" runat="server" />
+<asp:Label ID="uxLabel_IncludeLogo" runat="server" Text="Include Logo:" />
 <asp:CheckBox ID="uxCheckBox_IncludeLogo" runat="server" Text="Include Logo" />
 <asp:UpdatePanel ID="UpdatePanel_LogoName" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_LogoName" runat="server" />
@@ -99,76 +99,76 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:LinkButton ID="uxLinkButton_ManageSingle" runat="server" OnClick="uxLinkButton_ManageSingle_Click" Text="Manage Single" />
 <asp:LinkButton ID="uxLinkButton_ManageAll" runat="server" OnClick="uxLinkButton_ManageAll_Click" Text="Manage All" />
 <asp:PlaceHolder ID="uxPlaceHolder_ManageStyle" runat="server">
-<asp:Label ID="uxLabel_ManageStyles" runat="server" />
+<asp:Label ID="uxLabel_ManageStyles" runat="server" Text="Manage Styles:" />
 <asp:DropDownList ID="uxDropDownList_ManageStyles" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_ManageStyles_SelectedIndexChanged"><asp:ListItem Value="Header">Header</asp:ListItem><asp:ListItem Value="Title">Title</asp:ListItem><asp:ListItem Value="Breadcrumb">Breadcrumb</asp:ListItem><asp:ListItem Value="Body">Body</asp:ListItem><asp:ListItem Value="NavigationSection">Navigation Section</asp:ListItem><asp:ListItem Value="NavigationLink">Navigation Link</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Header" runat="server">
-<asp:Label ID="uxLabel_HeaderHeight" runat="server" />
+<asp:Label ID="uxLabel_HeaderHeight" runat="server" Text="Header Height:" />
 <asp:TextBox ID="uxTextBox_HeaderHeight" runat="server" AutoPostBack="true" OnTextChanged="ValueChanged" />
-<asp:Label ID="uxLabel_NavContentWidth" runat="server" />
+<asp:Label ID="uxLabel_NavContentWidth" runat="server" Text="Navigation Content Width:" />
 <asp:TextBox ID="uxTextBox_NavigationWidth" runat="server" AutoPostBack="true" OnTextChanged="ValueChanged" />
-<asp:Label ID="uxLabel_HeaderBG" runat="server" />
+<asp:Label ID="uxLabel_HeaderBG" runat="server" Text="Header Background:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_HeaderBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_HeaderBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_HeaderLogoBG" runat="server" />
+<asp:Label ID="uxLabel_HeaderLogoBG" runat="server" Text="Header Logo Background:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_HeaderLogoBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_HeaderLogoBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Title" runat="server">
-<asp:Label ID="uxLabel_TitleFont" runat="server" />
+<asp:Label ID="uxLabel_TitleFont" runat="server" Text="Title Font:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_TitleFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_TitleFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_TitleBackgroundFont" runat="server" />
+<asp:Label ID="uxLabel_TitleBackgroundFont" runat="server" Text="Title Background Font:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_TitleBackgroundFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_TitleBackgroundFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_TitleFontStyle" runat="server" />
+<asp:Label ID="uxLabel_TitleFontStyle" runat="server" Text="Title Font Style:" />
 <asp:DropDownList ID="uxDropDownList_TitleFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_TitleFontSize" runat="server" />
+<asp:Label ID="uxLabel_TitleFontSize" runat="server" Text="Title Font Size:" />
 <asp:DropDownList ID="uxDropDownList_TitleFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Breadcrumb" runat="server">
-<asp:Label ID="uxLabel_BreadcumbBG" runat="server" />
+<asp:Label ID="uxLabel_BreadcumbBG" runat="server" Text="Breadcrumb Background:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_BreadcrumbBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_BreadcrumbFont" runat="server" />
+<asp:Label ID="uxLabel_BreadcrumbFont" runat="server" Text="Breadcrumb Font:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BreadcrumbFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_BreadcrumbFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_BreadcrumbFontStyle" runat="server" />
+<asp:Label ID="uxLabel_BreadcrumbFontStyle" runat="server" Text="Breadcrumb Font Style:" />
 <asp:DropDownList ID="uxDropDownList_BreadcrumbFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_BreadcrumbFontSize" runat="server" />
+<asp:Label ID="uxLabel_BreadcrumbFontSize" runat="server" Text="Breadcrumb Font Size:" />
 <asp:DropDownList ID="uxDropDownList_BreadcrumbFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_BreadcrumbBreaks" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_NavigationSection" runat="server">
-<asp:Label ID="uxLabel_NavBG" runat="server" />
+<asp:Label ID="uxLabel_NavBG" runat="server" Text="Navigation Background:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_NavBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_NavContentBG" runat="server" />
+<asp:Label ID="uxLabel_NavContentBG" runat="server" Text="Navigation Content Background:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_NavContentBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_NavigationLink" runat="server">
-<asp:Label ID="uxLabel_NavContentHeaderFont" runat="server" />
+<asp:Label ID="uxLabel_NavContentHeaderFont" runat="server" Text="Navigation Content Header Font:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentHeaderFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_NavContentHeaderFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_NavContentHeaderFontStyle" runat="server" />
+<asp:Label ID="uxLabel_NavContentHeaderFontStyle" runat="server" Text="Navigation Content Header Font Style:" />
 <asp:DropDownList ID="uxDropDownList_NavContentHeaderFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_NavContentHeaderFontSize" runat="server" />
+<asp:Label ID="uxLabel_NavContentHeaderFontSize" runat="server" Text="Navigation Content Header Font Size:" />
 <asp:DropDownList ID="uxDropDownList_NavContentHeaderFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_NavContentFont" runat="server" />
+<asp:Label ID="uxLabel_NavContentFont" runat="server" Text="Navigation Content Font:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_NavContentFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_NavContentFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_NavContentFontStyle" runat="server" />
+<asp:Label ID="uxLabel_NavContentFontStyle" runat="server" Text="Navigation Content Font Style:" />
 <asp:DropDownList ID="uxDropDownList_NavContentFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_NavContentFontSize" runat="server" />
+<asp:Label ID="uxLabel_NavContentFontSize" runat="server" Text="Navigation Content Font Size:" />
 <asp:DropDownList ID="uxDropDownList_NavContentFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Body" runat="server">
-<asp:Label ID="uxLabel_BodyBG" runat="server" />
+<asp:Label ID="uxLabel_BodyBG" runat="server" Text="Body Background:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BodyBG" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_BodyBG" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_BodyFont" runat="server" />
+<asp:Label ID="uxLabel_BodyFont" runat="server" Text="Body Font:" />
 <telerik:RadColorPicker ID="uxRadColorPicker_BodyFont" runat="server" AutoPostBack="true" OnColorChanged="ColorChanged" />
 <asp:TextBox ID="uxTextBox_BodyFont" runat="server" AutoPostBack="true" OnTextChanged="ColorChanged" />
-<asp:Label ID="uxLabel_BodyFontStyle" runat="server" />
+<asp:Label ID="uxLabel_BodyFontStyle" runat="server" Text="Body Font Style:" />
 <asp:DropDownList ID="uxDropDownList_BodyFontStyle" runat="server"><asp:ListItem Value="Arial, Helvetica, sans-serif">Arial</asp:ListItem><asp:ListItem Value="Tahoma, Arial, Helvetica, sans-serif">Tahoma</asp:ListItem><asp:ListItem Value="Verdana, Arial, Helvetica, sans-serif">Verdana</asp:ListItem><asp:ListItem Value="Trebuchet MS, Arial, Helvetica, sans-serif">Trebuchet MS</asp:ListItem><asp:ListItem Value="Georgia, Times New Roman, serif">Georgia</asp:ListItem><asp:ListItem Value="Times New Roman, Times, serif">Times New Roman</asp:ListItem><asp:ListItem Value="Courier New, Courier, monospace">Courier New</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_BodyFontSize" runat="server" />
+<asp:Label ID="uxLabel_BodyFontSize" runat="server" Text="Body Font Size:" />
 <asp:DropDownList ID="uxDropDownList_BodyFontSize" runat="server"><asp:ListItem>8pt</asp:ListItem><asp:ListItem>9pt</asp:ListItem><asp:ListItem>10pt</asp:ListItem><asp:ListItem>11pt</asp:ListItem><asp:ListItem>12pt</asp:ListItem><asp:ListItem>14pt</asp:ListItem><asp:ListItem>16pt</asp:ListItem><asp:ListItem>18pt</asp:ListItem></asp:DropDownList></asp:PlaceHolder>
-<asp:Label ID="uxLabel_NavigationLayout" runat="server" />
+<asp:Label ID="uxLabel_NavigationLayout" runat="server" Text="Navigation Layout:" />
 <asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="Panel3" runat="server" />
 <div id="uxEndUserDesktopTheme_left" runat="server"></div>
