@@ -23,7 +23,7 @@
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:Label ID="uxLabel_ImageFile" runat="server" />
+<asp:Label ID="uxLabel_ImageFile" runat="server" Text="Image File:" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
 <asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
@@ -35,59 +35,59 @@
 <div id="uxDiv_Help" runat="server"></div>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblFirstName" runat="server" />
+<asp:Label ID="lblFirstName" runat="server" Text="First Name:" />
 <asp:TextBox ID="txtFirstName" runat="server" />
-<asp:Label ID="lblLastName" runat="server" />
+<asp:Label ID="lblLastName" runat="server" Text="Last Name:" />
 <asp:TextBox ID="txtLastName" runat="server" />
-<asp:Label ID="lblEmail" runat="server" />
+<asp:Label ID="lblEmail" runat="server" Text="Email:" />
 <asp:TextBox ID="txtEmail" runat="server" />
-<asp:Label ID="lblPhone" runat="server" />
+<asp:Label ID="lblPhone" runat="server" Text="Phone:" />
 <asp:TextBox ID="txtPhone" runat="server" />
 <div id="uxDiv_SingleCompany" runat="server"></div>
 <asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany()" />
-<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="lblCompany" runat="server" Text="Company:" />
 <asp:TextBox ID="txtCompany" runat="server" />
 <div id="divIsVendor" runat="server">
-<asp:Label ID="uxLabel_IsVendor" runat="server" />
+<asp:Label ID="uxLabel_IsVendor" runat="server" Text="Is Vendor:" />
 <asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
 </div>
 <div id="centerGroup" runat="server"></div>
-<asp:Label ID="uxLabel_Avatar" runat="server" />
+<asp:Label ID="uxLabel_Avatar" runat="server" Text="Avatar:" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_AddAvatarImage'); return false;" />
 <asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server">
-<asp:Label ID="lblUserName" runat="server" />
+<asp:Label ID="lblUserName" runat="server" Text="User Name:" />
 <asp:TextBox ID="txtUserName" runat="server" />
-<asp:Label ID="lblUserName2" runat="server" />
+<asp:Label ID="lblUserName2" runat="server" Text="Secondary User Name:" />
 <asp:TextBox ID="txtUserName2" runat="server" />
-<asp:Label ID="lblPassword" runat="server" />
+<asp:Label ID="lblPassword" runat="server" Text="Password:" />
 <asp:TextBox ID="txtPasswordDisplay" runat="server" />
 <asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
-<div id="lblIsApproved" runat="server"></div>
+<div id="lblIsApproved" runat="server">Approved:</div>
 <input type="checkbox" id="cbIsApproved" runat="server" />
 <table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" />
+<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" Text="Purchase Submit:" />
 <asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" AutoPostBack="true" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
 <table><tr id="uxTableRow_VendorSelect" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_VendorSelect" runat="server" />
+<asp:Label ID="uxLabel_VendorSelect" runat="server" Text="Vendor Select:" />
 <asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" Text="Vendor Select" />
 <table><tr id="uxTableRow_RateEdit" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_RateEdit" runat="server" />
+<asp:Label ID="uxLabel_RateEdit" runat="server" Text="Rate Edit:" />
 <asp:CheckBox ID="uxCheckBox_RateEdit" runat="server" Text="Rate Edit" />
 <table><tr id="uxTableRow_ShowServiceCost" runat="server"><td>
-<asp:Label ID="uxLabel_ShowServiceCost" runat="server" />
+<asp:Label ID="uxLabel_ShowServiceCost" runat="server" Text="Show Service Cost:" />
 <asp:CheckBox ID="uxCheckBox_ShowServiceCost" runat="server" Text="Show Service Cost" />
 </td></tr></table>
 <asp:Label ID="uxLabel_ViewHeader" runat="server" />
 <input type="checkbox" id="cbCanViewCompanyIncidents" runat="server" />
-<div id="lblCanViewCompanyIncidents" runat="server"></div>
+<div id="lblCanViewCompanyIncidents" runat="server">Company</div>
 <input type="checkbox" id="cbCanViewDeptIncidents" runat="server" />
-<div id="lblCanViewDeptIncidents" runat="server"></div>
+<div id="lblCanViewDeptIncidents" runat="server">Department</div>
 <input type="checkbox" id="cbCanViewLocIncidents" runat="server" />
-<div id="lblCanViewLocIncidents" runat="server"></div>
+<div id="lblCanViewLocIncidents" runat="server">Location</div>
 <input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
-<div id="lblCanViewGroupIncidents" runat="server"></div>
+<div id="lblCanViewGroupIncidents" runat="server">Associated Groups</div>
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
 <uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" TypeOfOTN="Customer" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
@@ -96,41 +96,41 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" Text="Customer Number:" />
 <asp:TextBox ID="txtCustomerNumber" runat="server" />
-<asp:Label ID="lblTitle" runat="server" />
+<asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
-<asp:Label ID="lblFax" runat="server" />
+<asp:Label ID="lblFax" runat="server" Text="Fax:" />
 <asp:TextBox ID="txtFax" runat="server" />
-<asp:Label ID="lblCellular" runat="server" />
+<asp:Label ID="lblCellular" runat="server" Text="Cellular:" />
 <asp:TextBox ID="txtCellular" runat="server" />
-<asp:Label ID="lblLocation" runat="server" />
+<asp:Label ID="lblLocation" runat="server" Text="Location:" />
 <asp:TextBox ID="txtLocation" runat="server" />
-<asp:Label ID="lblManager" runat="server" />
+<asp:Label ID="lblManager" runat="server" Text="Manager:" />
 <asp:TextBox ID="txtManager" runat="server" />
-<asp:Label ID="lblDepartment" runat="server" />
+<asp:Label ID="lblDepartment" runat="server" Text="Department:" />
 <asp:TextBox ID="txtDepartment" runat="server" />
-<asp:Label ID="lblAdditionalEmailAddresses" runat="server" />
-<asp:Label ID="lblNewEmailAddress" runat="server" />
+<asp:Label ID="lblAdditionalEmailAddresses" runat="server" Text="Additional Email Addresses:" />
+<asp:Label ID="lblNewEmailAddress" runat="server" Text="New Email Address:" />
 <asp:TextBox ID="uxTextBox_NewEmailAddress" runat="server" />
 <asp:LinkButton ID="uxButton_AddNewEmailAddress" runat="server" Text="Add New Email Address" ValidationGroup="NewEmailAddress" OnClientClick="addAdditionalEmailAddress(); return false;" />
 <asp:LinkButton ID="uxButton_CancelAddNewEmailAddress" runat="server" Text="Cancel Add New Email Address" CausesValidation="false" OnClientClick="cancelAdditionalEmailAddress(); return false;" />
 <asp:RequiredFieldValidator ID="emailRequiredValidator" runat="server" ControlToValidate="uxTextBox_NewEmailAddress" ValidationGroup="NewEmailAddress" Display="Dynamic" ErrorMessage="Enter the e-mail address." />
 <asp:RegularExpressionValidator ID="emailFormatValidator" runat="server" ControlToValidate="uxTextBox_NewEmailAddress" ValidationGroup="NewEmailAddress" ValidationExpression="^[^@\s]+@[^@\s]+\.[^@\s]+$" Display="Dynamic" ErrorMessage="The e-mail address is not valid." />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" ValidationGroup="NewEmailAddress" />
-<asp:Label ID="lblAddress1" runat="server" />
+<asp:Label ID="lblAddress1" runat="server" Text="Address 1:" />
 <asp:TextBox ID="txtAddress1" runat="server" />
-<asp:Label ID="lblAddress2" runat="server" />
+<asp:Label ID="lblAddress2" runat="server" Text="Address 2:" />
 <asp:TextBox ID="txtAddress2" runat="server" />
-<asp:Label ID="lblAddress3" runat="server" />
+<asp:Label ID="lblAddress3" runat="server" Text="Address 3:" />
 <asp:TextBox ID="txtAddress3" runat="server" />
-<asp:Label ID="lblCity" runat="server" />
+<asp:Label ID="lblCity" runat="server" Text="City:" />
 <asp:TextBox ID="txtCity" runat="server" />
-<asp:Label ID="lblState" runat="server" />
+<asp:Label ID="lblState" runat="server" Text="State:" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:Label ID="lblZIP" runat="server" />
+<asp:Label ID="lblZIP" runat="server" Text="ZIP:" />
 <asp:TextBox ID="txtZIPCode" runat="server" />
-<asp:Label ID="lblCountry" runat="server" />
+<asp:Label ID="lblCountry" runat="server" Text="Country:" />
 <asp:TextBox ID="txtCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenStreetAddressMap" runat="server" Text="Open Street Address Map" />
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
@@ -139,22 +139,22 @@
 <cs:Section ID="noMembershipSection" runat="server" />
 <asp:ListBox ID="lbNoMembership" runat="server" />
 <cs:Section ID="membershipSection" runat="server" />
-<asp:Label ID="uxLabelGroupPrimary" runat="server" />
+<asp:Label ID="uxLabelGroupPrimary" runat="server" Text="Primary Group:" />
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
 <asp:Label ID="uxLabel_GroupAssociation" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
-<asp:Label ID="lblDataSource" runat="server" />
+<asp:Label ID="lblDataSource" runat="server" Text="Data Source:" />
 <asp:TextBox ID="txtDataSourceDisplay" runat="server" />
 <table><tr id="uxTR_SLA" runat="server"><td></td></tr></table>
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
 <table><tr id="uxTR_Approvals" runat="server" visible="false"><td>
-<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 </td></tr></table>
 <table><tr id="uxTR_Purchasing" runat="server" visible="false"><td>
-<asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" Text="Purchasing Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
 </td></tr></table>
 <table><tr id="uxTableRow_CostCenterSelect" runat="server"><td>
@@ -162,7 +162,7 @@
 </td></tr></table>
 <table><tr id="uxTableRow_AssociatedConfigurationItem" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
-<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
+<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 </td></tr></table>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
@@ -173,7 +173,7 @@
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 </fw:FenvoliaDialog>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
-<asp:Label ID="lblComments" runat="server" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
 <asp:TextBox ID="txtComments" runat="server" />

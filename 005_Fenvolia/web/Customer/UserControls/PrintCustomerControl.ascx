@@ -1,65 +1,65 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.CustomerPages.UserControls.PrintCustomerControl" AutoEventWireup="false" %>
-<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" Text="Email:" />
 <asp:Literal ID="txtCustomerEmail" runat="server" />
-<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" Text="Phone:" />
 <asp:Literal ID="txtCustomerPhone" runat="server" />
-<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerFirstName" runat="server" Text="First Name:" />
 <asp:Literal ID="txtCustomerFirstName" runat="server" />
-<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" Text="Last Name:" />
 <asp:Literal ID="txtCustomerLastName" runat="server" />
-<asp:Label ID="lblCustomerID" runat="server" />
+<asp:Label ID="lblCustomerID" runat="server" Text="Customer Number:" />
 <asp:Literal ID="txtCustomerID" runat="server" />
-<asp:Label ID="lblCustomerTitle" runat="server" />
+<asp:Label ID="lblCustomerTitle" runat="server" Text="Title:" />
 <asp:Literal ID="txtCustomerTitle" runat="server" />
 <asp:Literal ID="txtCustomerEUDuserName" runat="server" />
-<asp:Label ID="lblCustomerEUDpassword" runat="server" />
+<asp:Label ID="lblCustomerEUDpassword" runat="server" Text="EUD Password:" />
 <asp:Literal ID="txtCustomerEUDpassword" runat="server" />
-<asp:Label ID="lblCustomerEUDuserName" runat="server" />
-<asp:Label ID="lblCustomerFax" runat="server" />
+<asp:Label ID="lblCustomerEUDuserName" runat="server" Text="EUD User Name:" />
+<asp:Label ID="lblCustomerFax" runat="server" Text="Fax:" />
 <asp:Literal ID="txtCustomerFax" runat="server" />
-<asp:Label ID="lblCustomerCellular" runat="server" />
+<asp:Label ID="lblCustomerCellular" runat="server" Text="Cellular:" />
 <asp:Literal ID="txtCustomerCellular" runat="server" />
-<asp:Label ID="lblAddressCity" runat="server" />
+<asp:Label ID="lblAddressCity" runat="server" Text="City:" />
 <asp:Literal ID="txtAddressCity" runat="server" />
-<asp:Label ID="lblAddressState" runat="server" />
+<asp:Label ID="lblAddressState" runat="server" Text="State:" />
 <asp:Literal ID="txtAddressState" runat="server" />
-<asp:Label ID="lblAddressZipPostal" runat="server" />
+<asp:Label ID="lblAddressZipPostal" runat="server" Text="ZIP/Postal Code:" />
 <asp:Literal ID="txtAddressZipPostal" runat="server" />
-<asp:Label ID="lblAddressCountry" runat="server" />
+<asp:Label ID="lblAddressCountry" runat="server" Text="Country:" />
 <asp:Literal ID="txtAddressCountry" runat="server" />
-<asp:Label ID="lblAddress" runat="server" />
+<asp:Label ID="lblAddress" runat="server" Text="Address:" />
 <asp:Literal ID="txtAddress1" runat="server" />
 <asp:Literal ID="txtAddress2" runat="server" />
 <asp:Literal ID="txtAddress3" runat="server" />
-<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="lblCompany" runat="server" Text="Company:" />
 <asp:Literal ID="txtCompany" runat="server" />
-<asp:Label ID="lblCompanyLocation" runat="server" />
+<asp:Label ID="lblCompanyLocation" runat="server" Text="Location:" />
 <asp:Literal ID="txtCompanyLocation" runat="server" />
-<asp:Label ID="lblCompanyManager" runat="server" />
+<asp:Label ID="lblCompanyManager" runat="server" Text="Manager:" />
 <asp:Literal ID="txtComapnyManager" runat="server" />
-<asp:Label ID="lblCompanyDepartment" runat="server" />
+<asp:Label ID="lblCompanyDepartment" runat="server" Text="Department:" />
 <asp:Literal ID="txtCompanyDepartment" runat="server" />
-<asp:Label ID="lblMiscSLAtype" runat="server" />
+<asp:Label ID="lblMiscSLAtype" runat="server" Text="SLA Type:" />
 <asp:Literal ID="txtMiscSLAtype" runat="server" />
-<asp:Label ID="lblMiscSource" runat="server" />
+<asp:Label ID="lblMiscSource" runat="server" Text="Source:" />
 <asp:Literal ID="txtMiscSource" runat="server" />
-<asp:Label ID="lblMiscComments" runat="server" />
+<asp:Label ID="lblMiscComments" runat="server" Text="Comments:" />
 <asp:Literal ID="txtMiscComments" runat="server" />
 <table id="tblCustomFields" runat="server"></table>
-<asp:Label ID="lblCustomerApproved" runat="server" />
+<asp:Label ID="lblCustomerApproved" runat="server" Text="Approved:" />
 <asp:Literal ID="txtCustomerApproved" runat="server" />
-<asp:Label ID="lblUserName" runat="server" />
+<asp:Label ID="lblUserName" runat="server" Text="User Name:" />
 <asp:Literal ID="txtUserName" runat="server" />
-<asp:Label ID="lblUserName2" runat="server" />
+<asp:Label ID="lblUserName2" runat="server" Text="Secondary User Name:" />
 <asp:Literal ID="txtUserName2" runat="server" />
-<asp:Label ID="lblPassword" runat="server" />
+<asp:Label ID="lblPassword" runat="server" Text="Password:" />
 <asp:Literal ID="ltlCustomerApproved" runat="server" />
-<asp:Label ID="lblCanViewCompanyIncidents" runat="server" />
+<asp:Label ID="lblCanViewCompanyIncidents" runat="server" Text="Can View Company Incidents:" />
 <asp:Literal ID="ltlCanViewCompanyIncidents" runat="server" />
-<asp:Label ID="lblCanViewDeptIncidents" runat="server" />
+<asp:Label ID="lblCanViewDeptIncidents" runat="server" Text="Can View Department Incidents:" />
 <asp:Literal ID="ltlCanViewDeptIncidents" runat="server" />
-<asp:Label ID="lblCanViewLocIncidents" runat="server" />
-<asp:Label ID="lblCanViewGroupIncidents" runat="server" />
+<asp:Label ID="lblCanViewLocIncidents" runat="server" Text="Can View Location Incidents:" />
+<asp:Label ID="lblCanViewGroupIncidents" runat="server" Text="Can View Group Incidents:" />
 <asp:Literal ID="ltlCanViewLocIncidents" runat="server" />
 <asp:Literal ID="ltlCanViewGroupIncidents" runat="server" />
 <asp:Literal ID="ltlMembers" runat="server" />
@@ -80,18 +80,18 @@
 <asp:Label ID="uxLabel_PurchasingApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItemName" runat="server" />
 <table><tr id="uxTableRow_Vendor" runat="server" visible="false"><td>
-<asp:Label ID="lblVendor" runat="server" />
+<asp:Label ID="lblVendor" runat="server" Text="Vendor:" />
 <asp:Literal ID="txtVendor" runat="server" />
 </td></tr></table>
 <table><tr id="uxTableRow_EudPurchase" runat="server"><td></td></tr></table>
-<asp:Label ID="lblCanSubmitPR" runat="server" />
+<asp:Label ID="lblCanSubmitPR" runat="server" Text="Can Submit Purchase Requests:" />
 <asp:Literal ID="txtCanSubmitPR" runat="server" />
-<asp:Label ID="lblAllowVendorSelection" runat="server" />
+<asp:Label ID="lblAllowVendorSelection" runat="server" Text="Allow Vendor Selection:" />
 <asp:Literal ID="txtAllowVendorSelection" runat="server" />
-<asp:Label ID="uxLabel_AllowRateEdit" runat="server" />
+<asp:Label ID="uxLabel_AllowRateEdit" runat="server" Text="Allow Rate Edit:" />
 <asp:Literal ID="uxLiteral_AllowRateEdit" runat="server" />
 <table><tr id="uxTableRow_EudCanViewServiceCost" runat="server" visible="false"><td>
-<asp:Label ID="lblCanViewServiceCost" runat="server" />
+<asp:Label ID="lblCanViewServiceCost" runat="server" Text="Can View Service Cost:" />
 <asp:Literal ID="txtCanViewServiceCost" runat="server" />
 </td></tr></table>
 <asp:Label ID="lblViewingHeader" runat="server" />

@@ -9,7 +9,7 @@
 <form id="frmAddCanViewServiceCostPermission" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="Tr1" runat="server"><td></td></tr></table>
-<asp:Label ID="lblConfirmAddPermission" runat="server" />
+<asp:Label ID="lblConfirmAddPermission" runat="server" Text="OK to let the selected customers view service cost?" />
 <asp:Button ID="btnConfirmAddPermission" runat="server" OnClick="btnConfirmAddPermission_Click" Text="Confirm Add Permission" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
 </form>

@@ -12,8 +12,8 @@
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
 <uc:CompanySelect ID="uxCompanySelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="CompanySearchSettings" IsAddCompanyDialog="true" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblSelectCompany" runat="server" />
-<asp:Label ID="lblConfirmAdd" runat="server" />
+<asp:Label ID="lblSelectCompany" runat="server" Text="Select Company" />
+<asp:Label ID="lblConfirmAdd" runat="server" Text="OK to add the selected companies to the selected customers?" />
 <asp:Button ID="btnConfirmAdd" runat="server" OnClick="btnConfirmAdd_Click" Text="Confirm Add" />
 </form>
 </body>

@@ -11,8 +11,8 @@
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <uc:CompanySelect ID="uxCompanySelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="CompanySearchSettings" />
 <asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblSelectCompany" runat="server" />
-<asp:Label ID="lblConfirmRemove" runat="server" />
+<asp:Label ID="lblSelectCompany" runat="server" Text="Select Company" />
+<asp:Label ID="lblConfirmRemove" runat="server" Text="OK to remove the selected companies from the selected customers?" />
 <asp:Button ID="btnConfirmRemove" runat="server" OnClick="btnConfirmRemove_Click" Text="Confirm Remove" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
 </form>
