@@ -25,8 +25,8 @@
 <table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td>
 <asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" Text="AD New Customer EUD Access Enabled:" />
-<input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />
-<input type="radio" id="rblADNewCustomerEudAccessEnabledNo" name="ADNewCustomerEudAccess" runat="server" />
+<input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />Yes
+<input type="radio" id="rblADNewCustomerEudAccessEnabledNo" name="ADNewCustomerEudAccess" runat="server" />No
 </td></tr></table>
 <asp:Label ID="uxLabel_SyncGroups" runat="server" Text="Sync Groups:" />
 <asp:RadioButtonList ID="uxRadioButtonList_SyncGroups" runat="server" />
@@ -71,8 +71,8 @@
 <table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td>
 <asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" Text="LDAP New Customer EUD Access Enabled:" />
-<input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />
-<input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" name="LdapNewCustomerEudAccess" runat="server" />
+<input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />Yes
+<input type="radio" id="rblLdapNewCustomerEudAccessEnabledNo" name="LdapNewCustomerEudAccess" runat="server" />No
 </td></tr></table>
 <asp:Label ID="uxLabel_LdapLabel" runat="server" Text="LDAP Label:" />
 <asp:TextBox ID="uxTextBox_LdapLabel" runat="server" />
@@ -152,8 +152,8 @@
 <asp:Label ID="uxLabel_RDBEnabledNo" runat="server" Text="No" />
 <table><tr id="uxTableRow_RdbEudAccess" runat="server"><td>
 <asp:Label ID="uxLabelOtherRDBEnableEUD" runat="server" Text="Other RDB Enable EUD:" />
-<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" name="OtherRDBEudAccess" runat="server" />
-<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" name="OtherRDBEudAccess" runat="server" />
+<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledYes" name="OtherRDBEudAccess" runat="server" />Yes
+<input type="radio" id="uxRadioButton_OtherRDBEudAccessEnabledNo" name="OtherRDBEudAccess" runat="server" />No
 </td></tr></table>
 <asp:Label ID="lblRdbConnectionString" runat="server" Text="RDB Connection String:" />
 <asp:TextBox ID="txtRdbConnectionString" runat="server" />
