@@ -152,16 +152,16 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CIAutoCreateAsset" runat="server">
 <asp:Label ID="Label17" runat="server" Text="CI Auto Create Assets:" />
 <uc:ToggleButton ID="uxToggleButton_CIAutoCreateAssets" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectAssetTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Asset Template" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectAssetTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Asset Template" />
 <asp:Label ID="uxLabel_CIAutoCreateAsset" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateAssetIdentifier" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateAssetTypeMapping" runat="server" Text="CIAuto Create Asset Type Mapping" OnClientClick="return agentsDialog('uxDialog_AssetTypeMapping', 'open');" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateAssetTypeMapping" runat="server" Text="Asset Type Mapping" OnClientClick="return agentsDialog('uxDialog_AssetTypeMapping', 'open');" />
 <cs:FenvoliaButton ID="uxFenvoliaButton_RunCIAutoCreateFromAssets" runat="server" OnClick="uxLinkButton_RunConfigurationItemAutoCreateFromAssets_Click" Text="Fenvolia Button Run CIAuto Create From Assets" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_CIAutoCreateCustomers" runat="server">
 <asp:Label ID="Label18" runat="server" Text="CI Auto Create Customers:" />
 <uc:ToggleButton ID="uxToggleButton_CIAutoCreateCustomers" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectCustomerTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Customer Template" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectCustomerTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Customer Template" />
 <asp:Label ID="uxLabel_CIAutoCreateCustomer" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateCustomerIdentifier" runat="server" />
 <cs:FenvoliaButton ID="uxFenvoliaButton_RunCIAutoCreateFromCustomers" runat="server" OnClick="uxLinkButton_RunConfigurationItemAutoCreateFromCustomers_Click" Text="Fenvolia Button Run CIAuto Create From Customers" />
@@ -169,7 +169,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CIAutoCreateCustomerGroups" runat="server">
 <asp:Label ID="Label5" runat="server" Text="CI Auto Create Customer Groups:" />
 <uc:ToggleButton ID="uxToggleButton_CIAutoCreateCustomerGroups" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectCustomerGroupTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Customer Group Template" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectCustomerGroupTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Customer Group Template" />
 <asp:Label ID="uxLabel_CIAutoCreateCustomerGroup" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CIAutoCreateCustomerGroupRelationshipType" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateCustomerGroupIdentifier" runat="server" />
@@ -178,7 +178,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CIAutoCreateCompanies" runat="server">
 <asp:Label ID="Label19" runat="server" Text="CI Auto Create Companies:" />
 <uc:ToggleButton ID="uxToggleButton_CIAutoCreateCompanies" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectCompanyTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Company Template" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectCompanyTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Company Template" />
 <asp:Label ID="uxLabel_CIAutoCreateCompany" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateCompanyIdentifier" runat="server" />
 <cs:FenvoliaButton ID="uxFenvoliaButton_RunCIAutoCreateFromCompanies" runat="server" OnClick="uxLinkButton_RunConfigurationItemAutoCreateFromCompanies_Click" Text="Fenvolia Button Run CIAuto Create From Companies" />
@@ -186,7 +186,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CIAutoCreateReps" runat="server">
 <asp:Label ID="Label20" runat="server" Text="CI Auto Create Reps:" />
 <uc:ToggleButton ID="uxToggleButton_CIAutoCreateReps" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectRepTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Rep Template" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectRepTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Rep Template" />
 <asp:Label ID="uxLabel_CIAutoCreateRep" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateRepIdentifier" runat="server" />
 <cs:FenvoliaButton ID="uxFenvoliaButton_RunCIAutoCreateFromReps" runat="server" OnClick="uxLinkButton_RunConfigurationItemAutoCreateFromReps_Click" Text="Fenvolia Button Run CIAuto Create From Reps" />
@@ -194,7 +194,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CIAutoCreateRepGroups" runat="server">
 <asp:Label ID="Label7" runat="server" Text="CI Auto Create Rep Groups:" />
 <uc:ToggleButton ID="uxToggleButton_CIAutoCreateRepGroups" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectRepGroupTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CIAuto Create Select Rep Group Template" />
+<asp:LinkButton ID="uxLinkButton_CIAutoCreateSelectRepGroupTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Rep Group Template" />
 <asp:Label ID="uxLabel_CIAutoCreateRepGroup" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CIAutoCreateRepGroupRelationshipType" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CIAutoCreateRepGroupIdentifier" runat="server" />
@@ -210,7 +210,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CISyncCustomerGroups" runat="server">
 <asp:Label ID="Label9" runat="server" Text="CI Sync Customer Groups:" />
 <uc:ToggleButton ID="uxToggleButton_CISyncCustomerGroups" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CISyncSelectCustomerTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CISync Select Customer Template" />
+<asp:LinkButton ID="uxLinkButton_CISyncSelectCustomerTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Customer Template" />
 <asp:Label ID="uxLabel_CiSyncCustomerTemplate" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CISyncCustomerGroupsRelationshipType" runat="server" />
 <div id="uxDiv_CICustomerSyncMoreInfo" runat="server"></div>
@@ -221,7 +221,7 @@ function agentsDialog(name, action) { for (var id in FenvoliaDialog) { if (new R
 <asp:Panel ID="uxPanel_CISyncRepGroups" runat="server">
 <asp:Label ID="Label12" runat="server" Text="CI Sync Rep Groups:" />
 <uc:ToggleButton ID="uxToggleButton_CISyncRepGroups" runat="server" />
-<asp:LinkButton ID="uxLinkButton_CISyncSelectRepTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="CISync Select Rep Template" />
+<asp:LinkButton ID="uxLinkButton_CISyncSelectRepTemplate" runat="server" OnClick="uxLinkButton_CiSelectTemplate_Click" Text="Select Rep Template" />
 <asp:Label ID="uxLabel_CiSyncRepTemplate" runat="server" />
 <asp:DropDownList ID="uxDropDownList_CISyncRepGroupsRelationshipType" runat="server" />
 <div id="uxDiv_CIRepSyncMoreInfo" runat="server"></div>

@@ -45,7 +45,7 @@
 <asp:TextBox ID="tbUsername" runat="server" />
 <asp:Label ID="lblPassword" runat="server" Text="Password:" />
 <asp:TextBox ID="uxTextBox_Password" runat="server" TextMode="Password" />
-<asp:HyperLink ID="hlADSyncPassword" runat="server" Text="ADSync Password" />
+<asp:HyperLink ID="hlADSyncPassword" runat="server" Text="AD Sync Password" />
 <table><tr id="uxTr_DetailsButtons" runat="server"><td></td></tr></table>
 <asp:Button ID="uxButton_SaveDefinition" runat="server" OnClick="uxButton_SaveDefinition_Click" Text="Save Definition" />
 <div id="uxDiv_Scan" runat="server"></div>
@@ -54,8 +54,8 @@
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Ldap" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <table><tr id="uxtr_LdapDefinitions1" runat="server"><td></td></tr></table>
-<asp:LinkButton ID="uxLinkButton_LdapCreate" runat="server" OnClick="uxLinkButton_LdapCreate_Click" Text="Ldap Create" />
-<asp:LinkButton ID="uxLinkButton_LdapDelete" runat="server" OnClick="uxLinkButton_LdapDelete_Click" Text="Ldap Delete" />
+<asp:LinkButton ID="uxLinkButton_LdapCreate" runat="server" OnClick="uxLinkButton_LdapCreate_Click" Text="Create" />
+<asp:LinkButton ID="uxLinkButton_LdapDelete" runat="server" OnClick="uxLinkButton_LdapDelete_Click" Text="Delete" />
 <table><tr id="uxtr_LdapDefinitions2" runat="server"><td></td></tr></table>
 <fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" DataSourceID="uxObjectDataSource_LdapDefinitions" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -112,7 +112,7 @@
 <asp:TextBox ID="tbLdapUsername" runat="server" />
 <asp:Label ID="lblLdapPassword" runat="server" Text="LDAP Password:" />
 <asp:TextBox ID="uxTextBox_LdapPassword" runat="server" OnPreRender="uxTextBox_LdapPassword_PreRender" TextMode="Password" />
-<asp:HyperLink ID="hlLdapSyncPassword" runat="server" Text="Ldap Sync Password" />
+<asp:HyperLink ID="hlLdapSyncPassword" runat="server" Text="LDAP Sync Password" />
 <table><tr id="uxTr_LdapDetailsButtons" runat="server"><td></td></tr></table>
 <asp:Button ID="uxButton_LdapSaveDefinition" runat="server" OnClick="uxButton_LdapSaveDefinition_Click" Text="Ldap Save Definition" />
 <div id="uxDiv_LdapScan" runat="server"></div>
@@ -130,7 +130,7 @@
 <asp:Label ID="lblNabUsername" runat="server" Text="NAB Username:" />
 <asp:TextBox ID="tbNabUsername" runat="server" />
 <asp:Label ID="lblNabPassword" runat="server" Text="NAB Password:" />
-<asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="Nab Sync Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'NABSyncPassword', 0, 0);" />
+<asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="NAB Sync Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'NABSyncPassword', 0, 0);" />
 <asp:Label ID="Label1" runat="server" Text="CRM Enable:" />
 <input type="radio" id="rblCRMenableYes" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', true)" />
 <asp:Label ID="uxLabel_CRMEnabledYes" runat="server" Text="Yes" />
@@ -143,7 +143,7 @@
 <asp:Label ID="lblCRMSQLUsername" runat="server" Text="CRM SQL Username:" />
 <asp:TextBox ID="txtCRMSQLUsername" runat="server" />
 <asp:Label ID="lblCRMSQLPassword" runat="server" Text="CRM SQL Password:" />
-<asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRMSQLPassword" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'CRMSQLPassword', 0, 0);" />
+<asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRM SQL Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'CRMSQLPassword', 0, 0);" />
 <asp:UpdatePanel ID="uxUpdatePanel_RDB" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="Label2" runat="server" Text="RDB Enable:" />
 <input type="radio" id="rblRdbEnableYes" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', true)" />
@@ -159,7 +159,7 @@
 <asp:TextBox ID="txtRdbConnectionString" runat="server" />
 <asp:Label ID="lblRdbSqlQuery" runat="server" Text="RDB SQL Query:" />
 <asp:TextBox ID="txtRdbSqlQuery" runat="server" />
-<asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" OnClick="btnRefreshColumns_ServerClick" Text="RDBRefresh Columns" />
+<asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" OnClick="btnRefreshColumns_ServerClick" Text="Refresh Columns" />
 <telerik:RadTabStrip ID="uxRadTabStrip_RDBMappings" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPageRDBMappings" runat="server"><telerik:RadPageView ID="uxRadPageView_RDBStdFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxRadPageView_RDBCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Advanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="lblSqlColumns" runat="server" Text="SQL Columns" />
