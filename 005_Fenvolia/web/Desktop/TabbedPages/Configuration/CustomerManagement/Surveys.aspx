@@ -3,12 +3,12 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:Label ID="lblAddIncidentField" runat="server" />
-<asp:Label ID="lblAddCustomerField" runat="server" />
-<asp:Label ID="lblAddAssetField" runat="server" />
+<asp:Label ID="lblAddIncidentField" runat="server" Text="Add Incident Field" />
+<asp:Label ID="lblAddCustomerField" runat="server" Text="Add Customer Field" />
+<asp:Label ID="lblAddAssetField" runat="server" Text="Add Asset Field" />
 <a id="DeleteIncidents" runat="server"></a>
 <a id="DeleteCustomers" runat="server"></a>
-<asp:Label ID="lblTitle" runat="server" />
+<asp:Label ID="lblTitle" runat="server" Text="Surveys" />
 <asp:Button ID="btnSubmit" runat="server" Text="Submit" />
 <a id="DeleteAssets" runat="server"></a>
 <cs:cSupportDataGrid ID="viwQuestions" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SURVEY_QUESTIONS" RowClick="openSurveyQuestion" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>

@@ -197,55 +197,55 @@
 <asp:ListBox ID="lbChangeReassign4WarningNotify" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip_ChangeIncrementPriority" runat="server" MultiPageID="uxRadMultiPage_ChangeIncrementPriority" SelectedIndex="0"><Tabs><telerik:RadTab Text="Low" PageViewID="uxPageView_ChangePriorityLow" /><telerik:RadTab Text="Medium" PageViewID="uxPageView_ChangePriorityMedium" /><telerik:RadTab Text="High" PageViewID="uxPageView_ChangePriorityHigh" /><telerik:RadTab Text="Emergency" PageViewID="uxPageView_ChangePriorityEmergency" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage_ChangeIncrementPriority" runat="server"><telerik:RadPageView ID="uxPageView_ChangePriorityLow" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangePriorityMedium" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangePriorityHigh" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ChangePriorityEmergency" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentAutoReassignment" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="lblImplementChangePriority1SLA" runat="server" Text="Implement Change Priority 1 SLA:" />
+<asp:Label ID="lblImplementChangePriority1SLA" runat="server" Text="Implement Change Low Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementChangePriority1SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority1TimeLimit" runat="server" Text="Change Priority 1 Time Limit:" />
+<asp:Label ID="lblChangePriority1TimeLimit" runat="server" Text="Change Low Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtChangePriority1TimeLimit" runat="server" />
-<asp:Label ID="lblChangePriority1Notify" runat="server" Text="Change Priority 1 Notify:" />
+<asp:Label ID="lblChangePriority1Notify" runat="server" Text="Change Low Priority Notify:" />
 <asp:ListBox ID="lbChangePriority1Notify" runat="server" />
-<asp:Label ID="lblEnableChangePriority1Warning" runat="server" Text="Enable Change Priority 1 Warning:" />
+<asp:Label ID="lblEnableChangePriority1Warning" runat="server" Text="Enable Change Low Priority Warning:" />
 <asp:RadioButtonList ID="rbEnableChangePriority1Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority1WarningInterval" runat="server" Text="Change Priority 1 Warning Interval:" />
+<asp:Label ID="lblChangePriority1WarningInterval" runat="server" Text="Change Low Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtChangePriority1WarningInterval" runat="server" />
-<asp:Label ID="lblChangePriority1WarningNotify" runat="server" Text="Change Priority 1 Warning Notify:" />
+<asp:Label ID="lblChangePriority1WarningNotify" runat="server" Text="Change Low Priority Warning Notify:" />
 <asp:ListBox ID="lbChangePriority1WarningNotify" runat="server" />
-<asp:Label ID="lblImplementChangePriority2SLA" runat="server" Text="Implement Change Priority 2 SLA:" />
+<asp:Label ID="lblImplementChangePriority2SLA" runat="server" Text="Implement Change Medium Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementChangePriority2SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority2TimeLimit" runat="server" Text="Change Priority 2 Time Limit:" />
+<asp:Label ID="lblChangePriority2TimeLimit" runat="server" Text="Change Medium Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtChangePriority2TimeLimit" runat="server" />
-<asp:Label ID="lblChangePriority2Notify" runat="server" Text="Change Priority 2 Notify:" />
+<asp:Label ID="lblChangePriority2Notify" runat="server" Text="Change Medium Priority Notify:" />
 <asp:ListBox ID="lbChangePriority2Notify" runat="server" />
-<asp:Label ID="lblEnableChangePriority2Warning" runat="server" Text="Enable Change Priority 2 Warning:" />
+<asp:Label ID="lblEnableChangePriority2Warning" runat="server" Text="Enable Change Medium Priority Warning:" />
 <asp:RadioButtonList ID="rbEnableChangePriority2Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority2WarningInterval" runat="server" Text="Change Priority 2 Warning Interval:" />
+<asp:Label ID="lblChangePriority2WarningInterval" runat="server" Text="Change Medium Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtChangePriority2WarningInterval" runat="server" />
-<asp:Label ID="lblChangePriority2WarningNotify" runat="server" Text="Change Priority 2 Warning Notify:" />
+<asp:Label ID="lblChangePriority2WarningNotify" runat="server" Text="Change Medium Priority Warning Notify:" />
 <asp:ListBox ID="lbChangePriority2WarningNotify" runat="server" />
-<asp:Label ID="lblImplementChangePriority3SLA" runat="server" Text="Implement Change Priority 3 SLA:" />
+<asp:Label ID="lblImplementChangePriority3SLA" runat="server" Text="Implement Change High Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementChangePriority3SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority3TimeLimit" runat="server" Text="Change Priority 3 Time Limit:" />
+<asp:Label ID="lblChangePriority3TimeLimit" runat="server" Text="Change High Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtChangePriority3TimeLimit" runat="server" />
-<asp:Label ID="lblChangePriority3Notify" runat="server" Text="Change Priority 3 Notify:" />
+<asp:Label ID="lblChangePriority3Notify" runat="server" Text="Change High Priority Notify:" />
 <asp:ListBox ID="lbChangePriority3Notify" runat="server" />
-<asp:Label ID="lblEnableChangePriority3Warning" runat="server" Text="Enable Change Priority 3 Warning:" />
+<asp:Label ID="lblEnableChangePriority3Warning" runat="server" Text="Enable Change High Priority Warning:" />
 <asp:RadioButtonList ID="rbEnableChangePriority3Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority3WarningInterval" runat="server" Text="Change Priority 3 Warning Interval:" />
+<asp:Label ID="lblChangePriority3WarningInterval" runat="server" Text="Change High Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtChangePriority3WarningInterval" runat="server" />
-<asp:Label ID="lblChangePriority3WarningNotify" runat="server" Text="Change Priority 3 Warning Notify:" />
+<asp:Label ID="lblChangePriority3WarningNotify" runat="server" Text="Change High Priority Warning Notify:" />
 <asp:ListBox ID="lbChangePriority3WarningNotify" runat="server" />
 <asp:Label ID="lblChangeMaxStamps" runat="server" Text="Change Max Stamps:" />
 <asp:TextBox ID="txtChangeMaxStamps" runat="server" />
-<asp:Label ID="lblImplementChangePriority4SLA" runat="server" Text="Implement Change Priority 4 SLA:" />
+<asp:Label ID="lblImplementChangePriority4SLA" runat="server" Text="Implement Change Emergency Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementChangePriority4SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority4TimeLimit" runat="server" Text="Change Priority 4 Time Limit:" />
+<asp:Label ID="lblChangePriority4TimeLimit" runat="server" Text="Change Emergency Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtChangePriority4TimeLimit" runat="server" />
-<asp:Label ID="lblChangePriority4Notify" runat="server" Text="Change Priority 4 Notify:" />
+<asp:Label ID="lblChangePriority4Notify" runat="server" Text="Change Emergency Priority Notify:" />
 <asp:ListBox ID="lbChangePriority4Notify" runat="server" />
-<asp:Label ID="lblEnableChangePriority4Warning" runat="server" Text="Enable Change Priority 4 Warning:" />
+<asp:Label ID="lblEnableChangePriority4Warning" runat="server" Text="Enable Change Emergency Priority Warning:" />
 <asp:RadioButtonList ID="rbEnableChangePriority4Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblChangePriority4WarningInterval" runat="server" Text="Change Priority 4 Warning Interval:" />
+<asp:Label ID="lblChangePriority4WarningInterval" runat="server" Text="Change Emergency Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtChangePriority4WarningInterval" runat="server" />
-<asp:Label ID="lblChangePriority4WarningNotify" runat="server" Text="Change Priority 4 Warning Notify:" />
+<asp:Label ID="lblChangePriority4WarningNotify" runat="server" Text="Change Emergency Priority Warning Notify:" />
 <asp:ListBox ID="lbChangePriority4WarningNotify" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel_IncidentNotifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_IncidentViewSingle" runat="server" Text="Incident View Single" />
@@ -355,55 +355,55 @@
 <asp:ListBox ID="lbReassign4WarningNotify" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip_IncrementPriority" runat="server" MultiPageID="uxRadMultiPage_IncrementPriority" SelectedIndex="0"><Tabs><telerik:RadTab Text="Low" PageViewID="uxPageView_PriorityLow" /><telerik:RadTab Text="Medium" PageViewID="uxPageView_PriorityMedium" /><telerik:RadTab Text="High" PageViewID="uxPageView_PriorityHigh" /><telerik:RadTab Text="Emergency" PageViewID="uxPageView_PriorityEmergency" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage_IncrementPriority" runat="server"><telerik:RadPageView ID="uxPageView_PriorityLow" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_PriorityMedium" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_PriorityHigh" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_PriorityEmergency" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentClosure" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentAcknowledgment" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewChangeApprovals" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentApprovals" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="lblImplementPriority1SLA" runat="server" Text="Implement Priority 1 SLA:" />
+<asp:Label ID="lblImplementPriority1SLA" runat="server" Text="Implement Low Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementPriority1SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority1TimeLimit" runat="server" Text="Priority 1 Time Limit:" />
+<asp:Label ID="lblPriority1TimeLimit" runat="server" Text="Low Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtPriority1TimeLimit" runat="server" />
-<asp:Label ID="lblPriority1Notify" runat="server" Text="Priority 1 Notify:" />
+<asp:Label ID="lblPriority1Notify" runat="server" Text="Low Priority Notify:" />
 <asp:ListBox ID="lbPriority1Notify" runat="server" />
-<asp:Label ID="lblEnablePriority1Warning" runat="server" Text="Enable Priority 1 Warning:" />
+<asp:Label ID="lblEnablePriority1Warning" runat="server" Text="Enable Low Priority Warning:" />
 <asp:RadioButtonList ID="rbEnablePriority1Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority1WarningInterval" runat="server" Text="Priority 1 Warning Interval:" />
+<asp:Label ID="lblPriority1WarningInterval" runat="server" Text="Low Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtPriority1WarningInterval" runat="server" />
-<asp:Label ID="lblPriority1WarningNotify" runat="server" Text="Priority 1 Warning Notify:" />
+<asp:Label ID="lblPriority1WarningNotify" runat="server" Text="Low Priority Warning Notify:" />
 <asp:ListBox ID="lbPriority1WarningNotify" runat="server" />
-<asp:Label ID="lblImplementPriority2SLA" runat="server" Text="Implement Priority 2 SLA:" />
+<asp:Label ID="lblImplementPriority2SLA" runat="server" Text="Implement Medium Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementPriority2SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority2TimeLimit" runat="server" Text="Priority 2 Time Limit:" />
+<asp:Label ID="lblPriority2TimeLimit" runat="server" Text="Medium Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtPriority2TimeLimit" runat="server" />
-<asp:Label ID="lblPriority2Notify" runat="server" Text="Priority 2 Notify:" />
+<asp:Label ID="lblPriority2Notify" runat="server" Text="Medium Priority Notify:" />
 <asp:ListBox ID="lbPriority2Notify" runat="server" />
-<asp:Label ID="lblEnablePriority2Warning" runat="server" Text="Enable Priority 2 Warning:" />
+<asp:Label ID="lblEnablePriority2Warning" runat="server" Text="Enable Medium Priority Warning:" />
 <asp:RadioButtonList ID="rbEnablePriority2Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority2WarningInterval" runat="server" Text="Priority 2 Warning Interval:" />
+<asp:Label ID="lblPriority2WarningInterval" runat="server" Text="Medium Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtPriority2WarningInterval" runat="server" />
-<asp:Label ID="lblPriority2WarningNotify" runat="server" Text="Priority 2 Warning Notify:" />
+<asp:Label ID="lblPriority2WarningNotify" runat="server" Text="Medium Priority Warning Notify:" />
 <asp:ListBox ID="lbPriority2WarningNotify" runat="server" />
-<asp:Label ID="lblImplementPriority3SLA" runat="server" Text="Implement Priority 3 SLA:" />
+<asp:Label ID="lblImplementPriority3SLA" runat="server" Text="Implement High Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementPriority3SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority3TimeLimit" runat="server" Text="Priority 3 Time Limit:" />
+<asp:Label ID="lblPriority3TimeLimit" runat="server" Text="High Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtPriority3TimeLimit" runat="server" />
-<asp:Label ID="lblPriority3Notify" runat="server" Text="Priority 3 Notify:" />
+<asp:Label ID="lblPriority3Notify" runat="server" Text="High Priority Notify:" />
 <asp:ListBox ID="lbPriority3Notify" runat="server" />
-<asp:Label ID="lblEnablePriority3Warning" runat="server" Text="Enable Priority 3 Warning:" />
+<asp:Label ID="lblEnablePriority3Warning" runat="server" Text="Enable High Priority Warning:" />
 <asp:RadioButtonList ID="rbEnablePriority3Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority3WarningInterval" runat="server" Text="Priority 3 Warning Interval:" />
+<asp:Label ID="lblPriority3WarningInterval" runat="server" Text="High Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtPriority3WarningInterval" runat="server" />
-<asp:Label ID="lblPriority3WarningNotify" runat="server" Text="Priority 3 Warning Notify:" />
+<asp:Label ID="lblPriority3WarningNotify" runat="server" Text="High Priority Warning Notify:" />
 <asp:ListBox ID="lbPriority3WarningNotify" runat="server" />
 <asp:Label ID="lblMaxStamps" runat="server" Text="Max Stamps:" />
 <asp:TextBox ID="txtMaxStamps" runat="server" />
-<asp:Label ID="lblImplementPriority4SLA" runat="server" Text="Implement Priority 4 SLA:" />
+<asp:Label ID="lblImplementPriority4SLA" runat="server" Text="Implement Emergency Priority SLA:" />
 <asp:RadioButtonList ID="rbImplementPriority4SLA" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority4TimeLimit" runat="server" Text="Priority 4 Time Limit:" />
+<asp:Label ID="lblPriority4TimeLimit" runat="server" Text="Emergency Priority Time Limit:" />
 <telerik:RadNumericTextBox ID="txtPriority4TimeLimit" runat="server" />
-<asp:Label ID="lblPriority4Notify" runat="server" Text="Priority 4 Notify:" />
+<asp:Label ID="lblPriority4Notify" runat="server" Text="Emergency Priority Notify:" />
 <asp:ListBox ID="lbPriority4Notify" runat="server" />
-<asp:Label ID="lblEnablePriority4Warning" runat="server" Text="Enable Priority 4 Warning:" />
+<asp:Label ID="lblEnablePriority4Warning" runat="server" Text="Enable Emergency Priority Warning:" />
 <asp:RadioButtonList ID="rbEnablePriority4Warning" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblPriority4WarningInterval" runat="server" Text="Priority 4 Warning Interval:" />
+<asp:Label ID="lblPriority4WarningInterval" runat="server" Text="Emergency Priority Warning Interval:" />
 <telerik:RadNumericTextBox ID="txtPriority4WarningInterval" runat="server" />
-<asp:Label ID="lblPriority4WarningNotify" runat="server" Text="Priority 4 Warning Notify:" />
+<asp:Label ID="lblPriority4WarningNotify" runat="server" Text="Emergency Priority Warning Notify:" />
 <asp:ListBox ID="lbPriority4WarningNotify" runat="server" />
 <asp:Label ID="lblIncidentCloseNotify" runat="server" Text="Incident Close Notify:" />
 <asp:ListBox ID="lbIncidentClosedNotify" runat="server" />
