@@ -11,7 +11,7 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
 <asp:PlaceHolder ID="idShowCustHistory" runat="server" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:CheckBoxList>
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">Correspondence History</asp:ListItem><asp:ListItem Value="1">Customer Work History</asp:ListItem><asp:ListItem Value="2">Rep Work History</asp:ListItem><asp:ListItem Value="3">Audit History</asp:ListItem><asp:ListItem Value="4">Approval History</asp:ListItem><asp:ListItem Value="5">SLA History</asp:ListItem></asp:CheckBoxList>
 <input type="hidden" id="txtTicketNumber" runat="server" />
 <input type="hidden" id="intHistoryOptions" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

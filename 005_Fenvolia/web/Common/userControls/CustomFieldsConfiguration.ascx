@@ -34,7 +34,7 @@
 <asp:Label ID="uxLabel_KnowledgeEntryCustomFields" runat="server"><a href="javascript:CustomFieldsConfiguration.knowledgeEntry();">Add</a></asp:Label>
 <a id="delKnowledgeEntryCustomFields" runat="server" href="javascript:CustomFieldsConfiguration.deleteFields('KnowledgeEntry');">Delete</a>
 <fw:FenvoliaDataGrid ID="viwKnowledgeEntryCustomFields" runat="server" ViewKey="CUSTOM_FIELDS" RowClick="CustomFieldsConfiguration.knowledgeEntry"><Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
-<asp:RadioButtonList ID="rbForceDatePicker" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbForceDatePicker" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 <asp:Button ID="btnSubmit" runat="server" OnClick="btnSubmit_Click" Text="Submit" />
 <asp:Button ID="btnPerformIncidentDelete" runat="server" style="display:none" Text="Perform Incident Delete" OnClick="btnPerformIncidentDelete_ServerClick" />
 <asp:Button ID="btnPerformCustomerDelete" runat="server" style="display:none" Text="Perform Customer Delete" OnClick="btnPerformCustomerDelete_ServerClick" />
