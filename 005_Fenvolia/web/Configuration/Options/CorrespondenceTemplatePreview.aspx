@@ -12,21 +12,21 @@
 <form id="CorrespondenceTemplatePreview" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <cs:Section ID="basicsSection" runat="server" />
-<asp:Label ID="lblTitle" runat="server" />
+<asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="From:" />
 <asp:TextBox ID="txtFrom" runat="server" />
-<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label2" runat="server" Text="Modified By:" />
 <asp:Label ID="lblModifiedByValue" runat="server" />
-<asp:Label ID="lblCC" runat="server" />
+<asp:Label ID="lblCC" runat="server" Text="CC:" />
 <asp:TextBox ID="txtCC" runat="server" />
-<asp:Label ID="lblModifyDate" runat="server" />
+<asp:Label ID="lblModifyDate" runat="server" Text="Modify Date:" />
 <asp:Label ID="lblModifyDateValue" runat="server" />
-<asp:Label ID="lblBCC" runat="server" />
+<asp:Label ID="lblBCC" runat="server" Text="BCC:" />
 <asp:TextBox ID="txtBCC" runat="server" />
-<asp:Label ID="lblPriority" runat="server" />
+<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
 <asp:Literal ID="txtPriority" runat="server" />
-<asp:Label ID="lblSubject" runat="server" />
+<asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:TextBox ID="txtSubject" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>

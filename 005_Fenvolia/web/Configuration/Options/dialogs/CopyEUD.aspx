@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
 <asp:ValidationSummary ID="uxValidationSummary" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="New URL:" />
 <asp:TextBox ID="txtNewURL" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtNewURL" Display="Dynamic" ErrorMessage="*" />
 <asp:CustomValidator ID="eudURLValidator" runat="server" ControlToValidate="txtNewURL" OnServerValidate="eudURLValidator_ServerValidate" />

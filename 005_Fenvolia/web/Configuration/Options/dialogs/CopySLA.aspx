@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
 <asp:ValidationSummary ID="uxValidationSummary" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="New SLA:" />
 <asp:TextBox ID="txtNewSLA" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtNewSLA" Display="Dynamic" ErrorMessage="*" />
 <asp:CustomValidator ID="slaValidator" runat="server" OnServerValidate="slaValidator_ServerValidate" />

@@ -15,13 +15,13 @@
 <input type="hidden" id="ruleID" runat="server" />
 <input type="hidden" id="actionID" runat="server" value="0" />
 <input type="hidden" id="actionGuid" runat="server" />
-<asp:Label ID="lblEmailAddress" runat="server" />
+<asp:Label ID="lblEmailAddress" runat="server" Text="Email Address:" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:RadioButtonList ID="templateChoices" runat="server" AutoPostBack="true" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">Incident template</asp:ListItem><asp:ListItem Value="1">Workflow template</asp:ListItem></asp:RadioButtonList>
 <asp:RadioButtonList ID="ruleActive" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Active</asp:ListItem><asp:ListItem Value="0">Inactive</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ruleOrderList" runat="server" />
-<asp:Label ID="lblTemplate" runat="server" />
+<asp:Label ID="lblTemplate" runat="server" Text="Template:" />
 <asp:ListBox ID="ddlTemplates" runat="server" AutoPostBack="true" Rows="6" />
 <input type="button" id="Submit" runat="server" value="Submit" />
 <fw:FenvoliaDataGrid ID="conditionList" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />

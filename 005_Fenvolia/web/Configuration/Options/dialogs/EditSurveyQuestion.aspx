@@ -22,25 +22,25 @@ function enableImageBrowse() {
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <div id="idDeleteButton" runat="server"></div>
 <input type="button" id="btnSubmit" runat="server" value="Submit" />
-<asp:Label ID="lblQuestion" runat="server" />
-<asp:Label ID="lblDetailedDescription" runat="server" />
-<asp:Label ID="lblRequired" runat="server" />
+<asp:Label ID="lblQuestion" runat="server" Text="Question:" />
+<asp:Label ID="lblDetailedDescription" runat="server" Text="Detailed Description:" />
+<asp:Label ID="lblRequired" runat="server" Text="Required:" />
 <asp:RadioButtonList ID="rbRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblType" runat="server" />
+<asp:Label ID="lblType" runat="server" Text="Type:" />
 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="0">Text</asp:ListItem><asp:ListItem Value="1">Text Area</asp:ListItem><asp:ListItem Value="2">Radio Buttons</asp:ListItem><asp:ListItem Value="3">Check Boxes</asp:ListItem><asp:ListItem Value="4">List Box</asp:ListItem><asp:ListItem Value="5">Drop-Down List</asp:ListItem><asp:ListItem Value="6">Date</asp:ListItem><asp:ListItem Value="7">Section Header</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblOptions" runat="server" />
+<asp:Label ID="lblOptions" runat="server" Text="Options:" />
 <asp:TextBox ID="txtOptions" runat="server" />
 <input type="button" id="btnSave" runat="server" value="Save" />
 <asp:TextBox ID="txtQuestion" runat="server" />
 <asp:TextBox ID="tbDetailedDescription" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" />
-<input type="button" id="btnCancel" runat="server" />
+<input type="button" id="btnCancel" runat="server" value="Cancel" />
 <input type="hidden" id="boolShowWarning" runat="server" />
 <input type="button" id="btnDelete" runat="server" value="Delete" />
 <input type="hidden" id="boolCloseWindow" runat="server" />
 <input type="hidden" id="boolPictureRemoved" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Question Picture:" />
 <img id="imgQuestionPicture" runat="server" alt="" />
 <div id="enableImageBrowseDiv" runat="server"></div>
 <input type="file" id="txtFile" runat="server" />

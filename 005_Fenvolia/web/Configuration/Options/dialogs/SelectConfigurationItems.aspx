@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<asp:Label ID="uxLabel_Header" runat="server" />
+<asp:Label ID="uxLabel_Header" runat="server" Text="Select Configuration Items" />
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

@@ -16,48 +16,48 @@
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewDistribution" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMessage" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewQuestions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewIncidentFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="lblTitle" runat="server" />
+<asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_txtTitle" runat="server" />
-<asp:Label ID="lblDescription" runat="server" />
+<asp:Label ID="lblDescription" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellBody" runat="server" />
-<asp:Label ID="lblCreatedBy" runat="server" />
+<asp:Label ID="lblCreatedBy" runat="server" Text="Created By:" />
 <asp:Literal ID="ltlCreatedBy" runat="server" />
-<asp:Label ID="lblDateCreated" runat="server" />
+<asp:Label ID="lblDateCreated" runat="server" Text="Date Created:" />
 <asp:Literal ID="ltlDateCreated" runat="server" />
-<asp:Label ID="lblModifiedBy" runat="server" />
+<asp:Label ID="lblModifiedBy" runat="server" Text="Modified By:" />
 <asp:Literal ID="ltlModifiedBy" runat="server" />
-<asp:Label ID="lblDateModified" runat="server" />
+<asp:Label ID="lblDateModified" runat="server" Text="Date Modified:" />
 <asp:Literal ID="ltlDateModified" runat="server" />
-<asp:Label ID="lblActive" runat="server" />
+<asp:Label ID="lblActive" runat="server" Text="Active:" />
 <input type="checkbox" id="chkActive" runat="server" />
-<asp:Label ID="lblAvailableToRep" runat="server" />
+<asp:Label ID="lblAvailableToRep" runat="server" Text="Available To Rep:" />
 <input type="checkbox" id="chkAvailableToRep" runat="server" />
-<asp:Label ID="lblExpireDate" runat="server" />
+<asp:Label ID="lblExpireDate" runat="server" Text="Expire Date:" />
 <asp:TextBox ID="txtExpireDate" runat="server" />
 <img id="DatePicker" runat="server" alt="" />
-<asp:Label ID="lblAnonymous" runat="server" />
+<asp:Label ID="lblAnonymous" runat="server" Text="Anonymous:" />
 <input type="checkbox" id="chkAnonymous" runat="server" />
-<asp:Label ID="lblExpireMessage" runat="server" />
+<asp:Label ID="lblExpireMessage" runat="server" Text="Expire Message:" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <table id="uxTable_Categories" runat="server"></table>
 <uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />
 <asp:TextBox ID="txtIncidentSurveyInterval" runat="server" />
 <asp:TextBox ID="txtCustomerSurveyInterval" runat="server" />
-<asp:Label ID="lblSubject" runat="server" />
+<asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:TextBox ID="txtSurveyMessageSubject" runat="server" />
-<asp:Label ID="lblBody" runat="server" />
+<asp:Label ID="lblBody" runat="server" Text="Body:" />
 <cs:Section ID="questionsSection" runat="server" />
 <asp:ListBox ID="lbAllQuestions" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Add" onclick="moveQuestions('lbAllQuestions', 'lbSelectedQuestions');" />
 <input type="button" value="Remove" onclick="moveQuestions('lbSelectedQuestions', 'lbAllQuestions');" />
 <cs:Section ID="selectedQuestionsSection" runat="server" />
 <asp:ListBox ID="lbSelectedQuestions" runat="server" SelectionMode="Multiple" />
-<asp:Label ID="uxLabel_IncludeFields" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_IncludeFields" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_Position" runat="server" />
-<asp:DropDownList ID="uxDropDownList_Position" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:DropDownList>
-<asp:CheckBoxList ID="uxCheckBoxList_FieldsToInclude" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem><asp:ListItem Value="6">6</asp:ListItem></asp:CheckBoxList>
+<asp:Label ID="uxLabel_IncludeFields" runat="server" Text="Include Fields:" />
+<asp:RadioButtonList ID="uxRadioButtonList_IncludeFields" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_Position" runat="server" Text="Position:" />
+<asp:DropDownList ID="uxDropDownList_Position" runat="server"><asp:ListItem Value="0">Above Survey</asp:ListItem><asp:ListItem Value="1">Below Survey</asp:ListItem></asp:DropDownList>
+<asp:CheckBoxList ID="uxCheckBoxList_FieldsToInclude" runat="server"><asp:ListItem Value="0">Incident Number</asp:ListItem><asp:ListItem Value="1">Incident Date Created</asp:ListItem><asp:ListItem Value="2">Incident Date Closed</asp:ListItem><asp:ListItem Value="3">Incident Description</asp:ListItem><asp:ListItem Value="4">Incident Resolution</asp:ListItem><asp:ListItem Value="5">Incident Rep Web Site</asp:ListItem><asp:ListItem Value="6">Incident Customer Portal</asp:ListItem></asp:CheckBoxList>
 <input type="button" id="btnSave" runat="server" OnServerClick="btnSave_ServerClick" value="Save" />
 <div id="idDeleteButton" runat="server"></div>
 <input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
