@@ -27,34 +27,34 @@
 <input type="hidden" id="txtCustomerId" runat="server" />
 <input type="hidden" id="txtgwieMailBody" runat="server" />
 <input type="hidden" id="txtHiddenSubject" runat="server" />
-<asp:Label ID="lblFrom" runat="server" />
-<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblFrom" runat="server" Text="From:" />
+<asp:Label ID="lblDate" runat="server" Text="Date:" />
 <asp:Button ID="btnTo" runat="server" Text="To" />
 <asp:TextBox ID="txtTo" runat="server" />
-<asp:Label ID="lblTime" runat="server" />
+<asp:Label ID="lblTime" runat="server" Text="Time:" />
 <asp:Button ID="btnCC" runat="server" Text="CC" />
 <asp:TextBox ID="txtCC" runat="server" />
 <asp:TextBox ID="txtCCPreview" runat="server" />
-<asp:Label ID="lblPriority" runat="server" />
+<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
 <asp:Button ID="btnBCC" runat="server" Text="BCC" />
 <asp:TextBox ID="txtBCC" runat="server" />
-<a id="lnkPreview" runat="server"></a>
+<a id="lnkPreview" runat="server" href="javascript:OpenPreview();">Preview</a>
 <asp:TextBox ID="txtSubject" runat="server" />
-<asp:Label ID="lblSubject" runat="server" />
+<asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:DropDownList ID="drdFrom" runat="server" />
 <asp:Label ID="lblDateValue" runat="server" />
 <asp:Label ID="lblTimeValue" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <asp:TextBox ID="txtMailBody" runat="server" />
 <asp:DropDownList ID="drdPriority" runat="server" />
-<asp:CheckBox ID="chkCCOthersToNotify" runat="server" Text="CCOthers To Notify" />
+<asp:CheckBox ID="chkCCOthersToNotify" runat="server" Text="CC Others To Notify" />
 <input type="hidden" id="txtDataSource" runat="server" />
 <input type="hidden" id="txtEmailGuid" runat="server" />
 <cs:FenvoliaRadMenu ID="menuBar" runat="server" />
 <uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
 <asp:CheckBox ID="chkSendToFromTemplate" runat="server" Text="Send To From Template" />
 <asp:TextBox ID="txtSendToFromTemplate" runat="server" />
-<asp:Label ID="lblAlsoSendTo" runat="server" />
+<asp:Label ID="lblAlsoSendTo" runat="server" Text="Also Send To:" />
 <asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
 <asp:HiddenField ID="uxHiddenField_gwieMailBody" runat="server" />
 </form>
