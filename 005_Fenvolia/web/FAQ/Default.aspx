@@ -29,17 +29,17 @@
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTopic" runat="server" />
-<asp:LinkButton ID="lblTopicManageTopics" runat="server" Text="l Topic Manage Topics" />
+<asp:Label ID="lblTopic" runat="server" Text="Topic:" />
+<asp:LinkButton ID="lblTopicManageTopics" runat="server" Text="Topic:" />
 <asp:DropDownList ID="ddlTopic" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlTopic_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblPosition" runat="server" />
+<asp:Label ID="lblPosition" runat="server" Text="Position:" />
 <asp:DropDownList ID="ddlPosition" runat="server" />
-<asp:Label ID="lblAvailableTo" runat="server" />
-<asp:CheckBoxList ID="cbAvailableTo" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:CheckBoxList>
-<a id="linkQuestion" runat="server"></a>
+<asp:Label ID="lblAvailableTo" runat="server" Text="Available To:" />
+<asp:CheckBoxList ID="cbAvailableTo" runat="server"><asp:ListItem Value="0">Reps</asp:ListItem><asp:ListItem Value="1">Customers</asp:ListItem></asp:CheckBoxList>
+<a id="linkQuestion" runat="server">Question:</a>
 <telerik:RadSpell ID="uxRadSpell_Question" runat="server" />
 <asp:TextBox ID="txtQuestion" runat="server" />
-<a id="linkAnswer" runat="server"></a>
+<a id="linkAnswer" runat="server">Answer:</a>
 <telerik:RadSpell ID="uxRadSpell_Answer" runat="server" />
 <asp:TextBox ID="txtAnswer" runat="server" />
 <asp:Button ID="uxButtonUpdateTopics" runat="server" OnClick="uxButtonUpdateTopics_Click" Text="Update Topics" />

@@ -24,15 +24,15 @@
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:CheckBox ID="rdoTech" runat="server" Text="rdo Tech" />
-<asp:CheckBox ID="rdoUser" runat="server" Text="rdo User" />
-<asp:Label ID="uxLabel_Expiration" runat="server" />
+<asp:CheckBox ID="rdoTech" runat="server" Text="Support Representatives" />
+<asp:CheckBox ID="rdoUser" runat="server" Text="Customers" />
+<asp:Label ID="uxLabel_Expiration" runat="server" Text="Expiration:" />
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadDatePicker ID="uxdp_Expiration" runat="server" />
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <asp:TextBox ID="tbMessage" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Message" runat="server" />
-<asp:Label ID="lblDetails" runat="server" />
+<asp:Label ID="lblDetails" runat="server" Text="Details:" />
 <asp:TextBox ID="txtDetails" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Details" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

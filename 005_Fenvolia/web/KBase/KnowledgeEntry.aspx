@@ -27,7 +27,7 @@
 <asp:TextBox ID="txtReason" runat="server" />
 <input type="hidden" id="txtAlreadyOpened" runat="server" />
 <div id="uxDiv_Usefulness" runat="server">
-<asp:Label ID="uxLabel_UsefulnessUnrated" runat="server" />
+<asp:Label ID="uxLabel_UsefulnessUnrated" runat="server" Text="Usefulness Unrated" />
 <asp:Literal ID="uxLiteral_UsefulnessRawPercentage" runat="server" />
 </div>
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -39,18 +39,18 @@
 <div id="uxToolbar_NewKnowledgeEntry" runat="server"></div>
 <div id="uxToolbar_NewIncident" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblEntryNumber" runat="server" />
+<asp:Label ID="lblEntryNumber" runat="server" Text="Entry Number:" />
 <asp:TextBox ID="txtEntryNumber" runat="server" />
-<asp:Label ID="lblSource" runat="server" />
+<asp:Label ID="lblSource" runat="server" Text="Source:" />
 <asp:TextBox ID="txtSource" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
-<asp:Label ID="lblAuthor" runat="server" />
+<asp:Label ID="lblAuthor" runat="server" Text="Author:" />
 <asp:TextBox ID="txtAuthor" runat="server" />
-<asp:Label ID="lblCreated" runat="server" />
+<asp:Label ID="lblCreated" runat="server" Text="Created:" />
 <asp:TextBox ID="txtCreated" runat="server" />
-<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <asp:DropDownList ID="ddlStatus" runat="server" />
-<asp:Label ID="lblReason" runat="server" />
+<asp:Label ID="lblReason" runat="server" Text="Reason:" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="Information" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Feedback" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Custom" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
@@ -70,10 +70,10 @@
 <asp:Label ID="lblErrorMessage" runat="server" />
 <img id="imgErrSpell" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxErrorMessage" runat="server" />
-<asp:Label ID="lblURLs" runat="server" />
+<asp:Label ID="lblURLs" runat="server" Text="URLs:" />
 <img id="Img1" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxURLs" runat="server" />
-<asp:Label ID="uxLabel_UsefulnessTracking" runat="server" />
+<asp:Label ID="uxLabel_UsefulnessTracking" runat="server" Text="Usefulness Tracking" />
 <asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />
 <asp:LinkButton ID="uxLinkButton_AddFeedback" runat="server" OnClick="uxLinkButton_AddFeedback_Click" Text="Add Feedback" />
@@ -86,11 +86,11 @@
 <asp:Label ID="uxLabel_Votes" runat="server" />
 <div id="uxDiv_Unrated" runat="server"></div>
 <asp:PlaceHolder ID="uxPanel_Feedback" runat="server" />
-<asp:Label ID="uxLabel_Feedback" runat="server" />
+<asp:Label ID="uxLabel_Feedback" runat="server" Text="Feedback:" />
 <asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" />
 <ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />
-<asp:Label ID="uxLabel_Rating" runat="server" />
+<asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
 <asp:TextBox ID="uxTextBox_Feedback" runat="server" />
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />

@@ -18,16 +18,16 @@
 <div id="uxToolbar_NewProduct" runat="server"></div>
 <asp:UpdatePanel ID="updatePanel_MainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_MainContent" runat="server"></div>
-<asp:Label ID="uxLabel_ProductName" runat="server" />
+<asp:Label ID="uxLabel_ProductName" runat="server" Text="Product Name:" />
 <asp:TextBox ID="uxTextBox_ProductName" runat="server" />
-<asp:Label ID="uxLabel_AvailableToEud" runat="server" />
+<asp:Label ID="uxLabel_AvailableToEud" runat="server" Text="Available To EUD:" />
 <asp:CheckBox ID="uxCheckBox_AvailableToEud" runat="server" Text="Available To Eud" />
-<asp:Label ID="uxLabel_AssetType" runat="server" />
+<asp:Label ID="uxLabel_AssetType" runat="server" Text="Asset Type:" />
 <asp:DropDownList ID="uxDropDownList_AssetType" runat="server" DataSourceID="uxObjectDataSource_AssetTypes" DataTextField="Type" DataValueField="Identifier" />
 <asp:ObjectDataSource ID="uxObjectDataSource_AssetTypes" runat="server" TypeName="Fenvolia.cSupport.Web.UI.ProductPages.ProductPage" SelectMethod="uxObjectDataSource_SelectAssetTypes" />
-<asp:Label ID="uxLabel_AllowPartialQuantities" runat="server" />
+<asp:Label ID="uxLabel_AllowPartialQuantities" runat="server" Text="Allow Partial Quantities:" />
 <asp:CheckBox ID="uxCheckBox_AllowPartialQuantities" runat="server" Text="Allow Partial Quantities" />
-<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
 <uc:ProductVendorViewer ID="uxProductVendorViewer" runat="server" />

@@ -3,7 +3,7 @@
 <table><tr id="trAddAttachment" runat="server"><td></td></tr></table>
 <telerik:RadAsyncUpload ID="AsyncUpload1" runat="server" />
 <input type="button" id="btnAdd" runat="server" value="Add" />
-<asp:Label ID="lblAttachment" runat="server" />
+<asp:Label ID="lblAttachment" runat="server" Text="Attachment:" />
 <table><tr><td id="thDelete" runat="server"></td></tr></table>
 <div id="tbodyAttachments" runat="server"></div>
 <input type="hidden" id="txtEntryToDelete" runat="server" />

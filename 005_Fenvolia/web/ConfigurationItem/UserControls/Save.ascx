@@ -4,12 +4,12 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveConfigurationItem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_StatusChangedReason" runat="server">
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Status Changed Reason:" />
 <telerik:RadSpell ID="uxRadSpell_StatusChangedReason" runat="server" />
 <asp:TextBox ID="uxTextBox_StatusChangedReason" runat="server" />
 </div>
 <div id="uxDiv_WorkHistory" runat="server">
-<asp:Label ID="uxLabel_WorkHisory" runat="server" />
+<asp:Label ID="uxLabel_WorkHisory" runat="server" Text="Work History:" />
 <telerik:RadSpell ID="uxRadSpell_WorkHistoryEntry" runat="server" />
 <asp:TextBox ID="uxTextBox_WorkHistoryEntry" runat="server" />
 </div>

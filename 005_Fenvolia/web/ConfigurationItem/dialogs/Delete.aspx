@@ -12,9 +12,9 @@
 <asp:Label ID="uxLabel_Confirmation" runat="server" />
 <asp:Panel ID="uxPanel_Relationships" runat="server" />
 <table><tr id="uxTableRow_ItemSelectorRow" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_ItemSelector" runat="server" />
+<asp:Label ID="uxLabel_ItemSelector" runat="server" Text="Item:" />
 <asp:DropDownList ID="uxDropDownList_ItemSelector" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_ItemSelector_SelectedIndexChanged" />
-<asp:Label ID="uxLabel_Relationships" runat="server" />
+<asp:Label ID="uxLabel_Relationships" runat="server" Text="Relationships:" />
 <fw:FenvoliaGridView ID="uxGridView_Relationships" DataSourceID="uxObjectDataSource_Relationships" runat="server" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Relationships" TypeName="Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs.Delete" SelectMethod="uxObjectDataSource_Relationships_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Relationships_Selecting" />
 <asp:Button ID="uxButton_Continue" runat="server" OnClick="uxButton_Continue_Click" Text="Continue" />

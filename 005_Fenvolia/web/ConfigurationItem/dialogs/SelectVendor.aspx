@@ -11,7 +11,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<asp:Label ID="uxLabel_Header" runat="server" />
+<asp:Label ID="uxLabel_Header" runat="server" Text="Select Vendor" />
 <asp:DropDownList ID="uxDropDownList_Type" runat="server" />
 <uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" />
 <uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />

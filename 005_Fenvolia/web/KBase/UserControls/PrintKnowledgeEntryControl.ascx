@@ -1,25 +1,25 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.KBasePages.UserControls.PrintKnowledgeEntryControl" AutoEventWireup="false" %>
-<asp:Label ID="lblCategorization" runat="server" />
+<asp:Label ID="lblCategorization" runat="server" Text="Categorization:" />
 <asp:Literal ID="lstCategories" runat="server" />
-<asp:Label ID="lblNumber" runat="server" />
+<asp:Label ID="lblNumber" runat="server" Text="Number:" />
 <asp:Literal ID="txtNumber" runat="server" />
-<asp:Label ID="lblAuthor" runat="server" />
+<asp:Label ID="lblAuthor" runat="server" Text="Author:" />
 <asp:Literal ID="txtAuthor" runat="server" />
-<asp:Label ID="lblCreated" runat="server" />
+<asp:Label ID="lblCreated" runat="server" Text="Created:" />
 <asp:Literal ID="txtCreated" runat="server" />
-<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <asp:Literal ID="ddlStatus" runat="server" />
-<asp:Label ID="lblSource" runat="server" />
+<asp:Label ID="lblSource" runat="server" Text="Source:" />
 <asp:Literal ID="txtSource" runat="server" />
 <asp:Literal ID="txtIssueDescription" runat="server" />
 <asp:Literal ID="txtIssueResolution" runat="server" />
-<asp:Label ID="lblCause" runat="server" />
+<asp:Label ID="lblCause" runat="server" Text="Cause:" />
 <asp:Literal ID="txtCause" runat="server" />
-<asp:Label ID="lblSteps" runat="server" />
+<asp:Label ID="lblSteps" runat="server" Text="Steps:" />
 <asp:Literal ID="txtSteps" runat="server" />
-<asp:Label ID="lblErrorMessages" runat="server" />
+<asp:Label ID="lblErrorMessages" runat="server" Text="Error Messages:" />
 <asp:Literal ID="txtErrorMessages" runat="server" />
-<asp:Label ID="lblURLs" runat="server" />
+<asp:Label ID="lblURLs" runat="server" Text="URLs:" />
 <asp:Literal ID="txtReasonForDecline" runat="server" />
 <table id="tblDeclineReason" runat="server"></table>
 <asp:Literal ID="txtURLs" runat="server" />
