@@ -10,8 +10,8 @@
 <form id="frmSelectCustomer" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Add New Customer" />
 </td></tr></table>
 <table><tr id="uxtr_CustomerList" runat="server"><td>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
@@ -27,7 +27,7 @@
 <asp:TextBox ID="txtCustomerLocation" runat="server" />
 <asp:Label ID="lblCustomerDepartment" runat="server" />
 <asp:TextBox ID="txtCustomerDepartment" runat="server" />
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="Select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
 <asp:Label ID="lblCustomerCompany" runat="server" />
 <asp:TextBox ID="txtCustomerCompany" runat="server" />
 <asp:Label ID="lblCustomerPhone" runat="server" />

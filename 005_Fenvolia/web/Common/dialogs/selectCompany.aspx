@@ -10,9 +10,9 @@
 <form id="selectCompany" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="searchExistingCompanies" runat="server" GroupName="ViewSelection" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="search Existing Companies" />
-<asp:RadioButton ID="addNewCompany" runat="server" GroupName="ViewSelection" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="add New Company" />
-<asp:RadioButton ID="noCompany" runat="server" GroupName="ViewSelection" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="no Company" />
+<asp:RadioButton ID="searchExistingCompanies" runat="server" GroupName="ViewSelection" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Search Existing Companies" />
+<asp:RadioButton ID="addNewCompany" runat="server" GroupName="ViewSelection" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Add New Company" />
+<asp:RadioButton ID="noCompany" runat="server" GroupName="ViewSelection" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="No Company" />
 </td></tr></table>
 <table><tr id="uxtr_SearchExistingCompanies1" runat="server"><td></td></tr></table>
 <uc:CompanySelect ID="uxCompanySelect" runat="server" SearchSettingsCookieName="CompanySearchSettings" />

@@ -5,8 +5,8 @@
 <asp:DropDownList ID="uxDropDownList_CIContactSearchColumn" runat="server"><asp:ListItem Value="LastName" Text="Last Name" /><asp:ListItem Value="FirstName" Text="First Name" /><asp:ListItem Value="EmailAddress" Text="E-mail" /><asp:ListItem Value="EntityType" Text="Entity Type" /><asp:ListItem Value="ContactType" Text="Contact Type" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListCIContactSearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_CIContactSearch" runat="server" />
-<asp:Button ID="uxButton_CIContactSearch" runat="server" OnClick="uxButton_CIContactSearch_Click" Text="CIContact Search" />
-<asp:Button ID="uxButton_CIContactShowAll" runat="server" OnClick="uxButton_CIContactShowAll_Click" Text="CIContact Show All" />
+<asp:Button ID="uxButton_CIContactSearch" runat="server" OnClick="uxButton_CIContactSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_CIContactShowAll" runat="server" OnClick="uxButton_CIContactShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 <div id="uxDiv_Link" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_ConfigurationItem" runat="server" Text="Configuration Item" OnClientClick="ConfigurationItemContactSelect.ShowTreeView(); return false;" />

@@ -8,18 +8,18 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" Selected="true" /><telerik:RadTab Text="Create Toolbar" /><telerik:RadTab Text="Tabs" /><telerik:RadTab Text="Views" /><telerik:RadTab Text="Signature" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0">
 <telerik:RadPageView ID="uxPageView_Details" runat="server">
-<asp:PlaceHolder ID="uxPlaceHolder_TimeZoneSettings" runat="server"><asp:Label ID="uxLabel_DisplayTimeZone" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_TimeZoneSettings" runat="server"><asp:Label ID="uxLabel_DisplayTimeZone" runat="server" Text="Display Time Zone:" />
 <asp:DropDownList ID="uxDropDownList_DisplayTimeZone" runat="server" /></asp:PlaceHolder>
 <div id="uxDiv_Help" runat="server"></div>
-<asp:Label ID="uxLabel_CurrentPassword" runat="server" />
+<asp:Label ID="uxLabel_CurrentPassword" runat="server" Text="Current Password:" />
 <asp:TextBox ID="uxTextBox_CurrentPassword" runat="server" TextMode="Password" />
-<asp:Label ID="uxLabel_NewPassword" runat="server" />
+<asp:Label ID="uxLabel_NewPassword" runat="server" Text="New Password:" />
 <asp:TextBox ID="uxTextBox_NewPassword" runat="server" TextMode="Password" />
-<asp:Label ID="uxLabel_ConfirmPassword" runat="server" />
+<asp:Label ID="uxLabel_ConfirmPassword" runat="server" Text="Confirm Password:" />
 <asp:TextBox ID="uxTextBox_ConfirmPassword" runat="server" TextMode="Password" />
-<asp:Label ID="uxLabel_DefaultDesktopTab" runat="server" />
+<asp:Label ID="uxLabel_DefaultDesktopTab" runat="server" Text="Default Desktop Tab:" />
 <asp:DropDownList ID="uxDropDownList_DefaultDesktopTab" runat="server" />
-<asp:Label ID="uxLabel_ToolbarMode" runat="server" />
+<asp:Label ID="uxLabel_ToolbarMode" runat="server" Text="Toolbar Mode:" />
 <asp:DropDownList ID="uxDropDownList_ToolbarMode" runat="server" />
 <asp:CheckBox ID="uxCheckBox_EnableTab" runat="server" Text="Enable Tab" />
 <asp:PlaceHolder ID="uxPlaceHolder_ShowReportsTab" runat="server"><asp:CheckBox ID="uxCheckBox_ShowReportsTab" runat="server" Text="Show Reports Tab" /></asp:PlaceHolder>
@@ -28,47 +28,47 @@
 <asp:PlaceHolder ID="uxPlaceHolder_TimeZoneNote" runat="server" />
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageView_CreateToolbar" runat="server">
-<asp:Label ID="uxLabel_CreateToolbarLocation" runat="server" />
+<asp:Label ID="uxLabel_CreateToolbarLocation" runat="server" Text="Create Toolbar Location:" />
 <asp:DropDownList ID="uxDropDownList_CreateToolbarLocation" runat="server"><asp:ListItem Value="0">Left</asp:ListItem><asp:ListItem Value="1" Selected="True">Above</asp:ListItem><asp:ListItem Value="2">Right</asp:ListItem></asp:DropDownList>
 <cs:Section ID="uxSection_InactiveToolbarItems" runat="server"><asp:ListBox ID="uxListBox_InactiveToolbarItems" runat="server" SelectionMode="Multiple" Rows="10"><asp:ListItem Value="16">Incident</asp:ListItem><asp:ListItem Value="32">Problem</asp:ListItem><asp:ListItem Value="64">Change</asp:ListItem><asp:ListItem Value="128">Purchase</asp:ListItem><asp:ListItem Value="1">Customer</asp:ListItem><asp:ListItem Value="2">Company</asp:ListItem><asp:ListItem Value="1024">Asset</asp:ListItem><asp:ListItem Value="8192">Product</asp:ListItem><asp:ListItem Value="4096">Knowledge Entry</asp:ListItem><asp:ListItem Value="16384">Asset Wizard</asp:ListItem><asp:ListItem Value="32768">Dynamic Asset Scan</asp:ListItem><asp:ListItem Value="65536">Asset Scan Comparison</asp:ListItem><asp:ListItem Value="131972">License Profile</asp:ListItem><asp:ListItem Value="263944">Headline</asp:ListItem><asp:ListItem Value="527888">FAQ</asp:ListItem><asp:ListItem Value="2111552">Service Contract</asp:ListItem><asp:ListItem Value="4223104">Configuration Item</asp:ListItem><asp:ListItem Value="8446208">Service Request</asp:ListItem></asp:ListBox></cs:Section>
 <input type="button" value="Add &gt;" onclick="Preferences.addToolbarItems();" /> <input type="button" value="&lt; Remove" onclick="Preferences.removeToolbarItems();" />
 <cs:Section ID="uxSection_ActiveToolbarItems" runat="server"><asp:ListBox ID="uxListBox_ActiveToolbarItems" runat="server" SelectionMode="Multiple" Rows="10" /></cs:Section>
 <cs:Section ID="uxSection_ShortCutKeys" runat="server">
-<asp:Label ID="uxLabel_ShortCutKey_1024" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_1024" runat="server" Text="Asset:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_1024" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_65536" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_65536" runat="server" Text="Asset Scan Comparison:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_65536" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_16384" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_16384" runat="server" Text="Asset Wizard:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_16384" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_64" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_64" runat="server" Text="Change:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_64" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_2" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_2" runat="server" Text="Company:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_2" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_4223104" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_4223104" runat="server" Text="Configuration Item:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_4223104" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_1" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_1" runat="server" Text="Customer:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_1" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_32768" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_32768" runat="server" Text="Dynamic Asset Scan:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_32768" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_527888" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_527888" runat="server" Text="FAQ:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_527888" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_263944" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_263944" runat="server" Text="Headline:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_263944" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_16" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_16" runat="server" Text="Incident:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_16" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_4096" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_4096" runat="server" Text="Knowledge Entry:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_4096" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_131972" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_131972" runat="server" Text="License Profile:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_131972" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_32" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_32" runat="server" Text="Problem:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_32" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_8192" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_8192" runat="server" Text="Product:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_8192" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_128" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_128" runat="server" Text="Purchase:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_128" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_2111552" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_2111552" runat="server" Text="Service Contract:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_2111552" runat="server" />
-<asp:Label ID="uxLabel_ShortCutKey_8446208" runat="server" />
+<asp:Label ID="uxLabel_ShortCutKey_8446208" runat="server" Text="Service Request:" />
 <asp:TextBox ID="uxTextBox_ShortCutKey_8446208" runat="server" />
 </cs:Section>
 <asp:HiddenField ID="uxHiddenField_DesktopCreateToolbarSettings" runat="server" />
@@ -80,10 +80,10 @@
 </ContentTemplate></asp:UpdatePanel>
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageView_Views" runat="server">
-<asp:Label ID="uxLabel_FavoriteViews" runat="server" />
+<asp:Label ID="uxLabel_FavoriteViews" runat="server" Text="Favorite Views:" />
 <asp:ListBox ID="uxListBox_FavoriteViews" runat="server" SelectionMode="Multiple" />
-<asp:Label ID="uxLabel_KeyboardTip" runat="server" />
-<asp:Label ID="uxLabel_PageViewSize" runat="server" />
+<asp:Label ID="uxLabel_KeyboardTip" runat="server" Text="Tip: hold down Ctrl to select more than one view." />
+<asp:Label ID="uxLabel_PageViewSize" runat="server" Text="Page View Size:" />
 <asp:TextBox ID="uxTextBox_PageViewSize" runat="server" />
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageView_Signature" runat="server">

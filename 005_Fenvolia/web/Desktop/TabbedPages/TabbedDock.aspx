@@ -40,9 +40,9 @@
 </ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_AvailabilityOptions" runat="server" Visible="false">
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
-<asp:Label ID="uxLabel_Availability" runat="server" />
+<asp:Label ID="uxLabel_Availability" runat="server" Text="Availability:" />
 <asp:DropDownList ID="uxDropDownList_Availability" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Availability_SelectedIndexChanged"><asp:ListItem Value="0">Only me</asp:ListItem><asp:ListItem Value="1">My team</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="uxPanel_Availability" runat="server" Visible="false">
 <asp:Panel ID="uxPanel_Options" runat="server">

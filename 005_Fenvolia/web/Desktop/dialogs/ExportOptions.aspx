@@ -30,7 +30,7 @@ function submitExportOptions() {
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:RadioButtonList ID="uxRadioButtonList_ExportOptions" runat="server" OnSelectedIndexChanged="uxRadioButtonList_ExportOptions_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">All records in view</asp:ListItem><asp:ListItem Value="1">Current page</asp:ListItem><asp:ListItem Value="2">Pages</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="uxDropDownList_From" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_From_SelectedIndexChanged" />
-<asp:Label ID="uxLabel_To" runat="server" />
+<asp:Label ID="uxLabel_To" runat="server" Text="To:" />
 <asp:DropDownList ID="uxDropDownList_To" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ExportFormat" runat="server"><asp:ListItem Value="0" Text="Excel" /><asp:ListItem Value="1" Text="Word" /><asp:ListItem Value="2" Text="PDF" /><asp:ListItem Value="3" Text="CSV" /></asp:DropDownList>
 <asp:Button ID="uxButton_Submit" runat="server" Text="Submit" OnClientClick="return submitExportOptions();" />

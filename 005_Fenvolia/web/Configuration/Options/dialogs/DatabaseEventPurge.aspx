@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:TextBox ID="txtAutoPurge" runat="server" />
-<asp:HyperLink ID="clearAllMessages" runat="server" Text="clear All Messages" NavigateUrl="javascript:__doPostBack('purge','')" />
+<asp:HyperLink ID="clearAllMessages" runat="server" Text="Clear All Messages" NavigateUrl="javascript:__doPostBack('purge','')" />
 <asp:LinkButton ID="purge" runat="server" OnClick="purge_Click" Text="Purge" />
 </form>
 </body>

@@ -37,8 +37,8 @@
 <asp:Button ID="uxButton_Finish" runat="server" OnClick="uxButton_Finish_Click" Text="Finish" />
 </asp:Panel>
 <asp:DropDownList ID="uxDropDownList_SortDirection" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SortDirection_SelectedIndexChanged"><asp:ListItem Value="1">Ascending</asp:ListItem><asp:ListItem Value="2">Descending</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_TopTextbox" runat="server" />
-<asp:Label ID="uxLabel_TakeTextbox" runat="server" />
+<asp:Label ID="uxLabel_TopTextbox" runat="server" Text="Top:" />
+<asp:Label ID="uxLabel_TakeTextbox" runat="server" Text="Take:" />
 <asp:TextBox ID="uxTextBox_MaxGaugeValue" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_GaugeOrChart" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_GaugeOrChart_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Chart</asp:ListItem><asp:ListItem Value="1">Gauge</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" Visible="false">
