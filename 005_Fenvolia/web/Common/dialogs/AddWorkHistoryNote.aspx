@@ -20,7 +20,7 @@
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
 <table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
+<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" Text="Apply To Service Contract:" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_AssociatedPurchases" runat="server"><uc:AssociatedPurchasesViewer ID="uxAssociatedPurchasesViewer" runat="server" OnSelectionChanged="uxAssociatedPurchasesViewer_SelectionChanged" /></asp:Panel>

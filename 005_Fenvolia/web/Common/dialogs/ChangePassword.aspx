@@ -11,8 +11,8 @@
 <input type="button" id="btnOK" runat="server" value="OK" />
 <asp:TextBox ID="tbPassword" runat="server" TextMode="Password" />
 <asp:TextBox ID="tbPasswordValidate" runat="server" TextMode="Password" />
-<asp:Label ID="lblPassword" runat="server" />
-<asp:Label ID="lblPasswordValidate" runat="server" />
+<asp:Label ID="lblPassword" runat="server" Text="Password:" />
+<asp:Label ID="lblPasswordValidate" runat="server" Text="Validate Password:" />
 </form>
 </body>
 </html>

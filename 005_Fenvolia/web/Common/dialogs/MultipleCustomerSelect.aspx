@@ -14,22 +14,22 @@
 <asp:Panel ID="uxPanel_ExistingCustomer" runat="server">
 <uc:CustomerSelect ID="uxCustomerSelect_AddOTN" runat="server" MultipleSelect="true" SearchSettingsCookieName="CustomerSearchSettings" /></asp:Panel>
 <asp:Panel ID="uxPanel_NewCustomer" runat="server">
-<asp:Label ID="uxLabel_CustomerFirstName" runat="server" />
+<asp:Label ID="uxLabel_CustomerFirstName" runat="server" Text="Customer First Name:" />
 <asp:TextBox ID="uxTextBox_CustomerFirstName" runat="server" />
-<asp:Label ID="uxLabel_CustomerLastName" runat="server" />
+<asp:Label ID="uxLabel_CustomerLastName" runat="server" Text="Customer Last Name:" />
 <asp:TextBox ID="uxTextBox_CustomerLastName" runat="server" />
-<asp:Label ID="uxLabel_CustomerNumber" runat="server" />
+<asp:Label ID="uxLabel_CustomerNumber" runat="server" Text="Customer Number:" />
 <asp:TextBox ID="uxTextBox_CustomerNumber" runat="server" />
-<asp:Label ID="uxLabel_CustomerLocation" runat="server" />
+<asp:Label ID="uxLabel_CustomerLocation" runat="server" Text="Customer Location:" />
 <asp:TextBox ID="uxTextBox_CustomerLocation" runat="server" />
-<asp:Label ID="uxLabel_CustomerDepartment" runat="server" />
+<asp:Label ID="uxLabel_CustomerDepartment" runat="server" Text="Customer Department:" />
 <asp:TextBox ID="uxTextBox_CustomerDepartment" runat="server" />
 <asp:HyperLink ID="uxHyperLink_SelectCompany" runat="server" Text="Select Company" NavigateUrl="javascript:pickCompany('uxHiddenField_CompanyId')" />
-<asp:Label ID="uxLabel_CustomerCompany" runat="server" />
+<asp:Label ID="uxLabel_CustomerCompany" runat="server" Text="Customer Company:" />
 <asp:TextBox ID="uxTextBox_CustomerCompany" runat="server" />
-<asp:Label ID="uxLabel_CustomerPhone" runat="server" />
+<asp:Label ID="uxLabel_CustomerPhone" runat="server" Text="Customer Phone:" />
 <asp:TextBox ID="uxTextBox_CustomerPhone" runat="server" />
-<asp:Label ID="uxLabel_CustomerEmail" runat="server" />
+<asp:Label ID="uxLabel_CustomerEmail" runat="server" Text="Customer Email:" />
 <asp:TextBox ID="uxTextBox_CustomerEmail" runat="server" /></asp:Panel>
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

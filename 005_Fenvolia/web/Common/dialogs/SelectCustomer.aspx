@@ -17,22 +17,22 @@
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 </td></tr></table>
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td>
-<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerFirstName" runat="server" Text="Customer First Name:" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
-<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" Text="Customer Last Name:" />
 <asp:TextBox ID="txtCustomerLastName" runat="server" />
-<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" Text="Customer Number:" />
 <asp:TextBox ID="txtCustomerNumber" runat="server" />
-<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" Text="Customer Location:" />
 <asp:TextBox ID="txtCustomerLocation" runat="server" />
-<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" Text="Customer Department:" />
 <asp:TextBox ID="txtCustomerDepartment" runat="server" />
 <asp:HyperLink ID="selectCompany" runat="server" Text="Select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
-<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerCompany" runat="server" Text="Customer Company:" />
 <asp:TextBox ID="txtCustomerCompany" runat="server" />
-<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" Text="Customer Phone:" />
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
-<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" Text="Customer Email:" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 </td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td>

@@ -13,7 +13,7 @@
 <uc:ToggleButton ID="uxToggleButtonAssociateApprovalCyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <asp:Panel ID="uxPanelPurchasingApprovalCycleDetails" runat="server">
-<asp:Label ID="uxLabelAssociatePurchasingApprovalCycle" runat="server" />
+<asp:Label ID="uxLabelAssociatePurchasingApprovalCycle" runat="server" Text="Associate Purchasing Approval Cycle:" />
 <uc:ToggleButton ID="uxToggleButtonAssociatePurchasingApprovalCyle" runat="server" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
 </asp:Panel>

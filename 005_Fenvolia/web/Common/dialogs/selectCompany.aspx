@@ -17,13 +17,13 @@
 <table><tr id="uxtr_SearchExistingCompanies1" runat="server"><td></td></tr></table>
 <uc:CompanySelect ID="uxCompanySelect" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 <table><tr id="uxtr_AddNewCompany" runat="server"><td></td></tr></table>
-<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="lblCompany" runat="server" Text="Company:" />
 <asp:TextBox ID="txtCompanyName" runat="server" />
-<asp:Label ID="lblCompanyNumber" runat="server" />
+<asp:Label ID="lblCompanyNumber" runat="server" Text="Company Number:" />
 <asp:TextBox ID="txtCompanyNumber" runat="server" />
-<asp:Label ID="lblCompanyPhone" runat="server" />
+<asp:Label ID="lblCompanyPhone" runat="server" Text="Company Phone:" />
 <asp:TextBox ID="txtCompanyPhone" runat="server" />
-<asp:Label ID="lblCompanyLocation" runat="server" />
+<asp:Label ID="lblCompanyLocation" runat="server" Text="Company Location:" />
 <asp:TextBox ID="txtCompanyLocation" runat="server" />
 <table><tr id="uxtr_NoCompany" runat="server"><td></td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td></td></tr></table>

@@ -44,4 +44,4 @@
 <asp:HiddenField ID="uxHiddenField_NewAssetIds" runat="server" />
 <asp:Button ID="uxButton_Refresh" runat="server" OnClick="uxButton_Refresh_Click" Text="Refresh" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:Label ID="lblcust" runat="server" />
+<asp:Label ID="lblcust" runat="server" Text="Customer:" />

@@ -9,16 +9,16 @@
 <div id="uxDiv_Unassigned" runat="server"></div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_Group" runat="server">
-<asp:Label ID="uxLabel_MoreRepInfoGroupLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreRepInfoGroupLabel" runat="server" Text="Group:" />
 <asp:Label ID="uxLabel_MoreRepInfo_Group" runat="server" /></asp:PlaceHolder>
 <asp:LinkButton ID="uxLinkButton_Email" runat="server" Text="Email" />
-<asp:Label ID="uxLabel_EmailLabel" runat="server" />
+<asp:Label ID="uxLabel_EmailLabel" runat="server" Text="Email:" />
 <asp:Label ID="uxLabel_Email" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Pager" runat="server">
 <asp:LinkButton ID="uxLinkButton_Pager" runat="server" Text="Pager" />
-<asp:Label ID="uxLabel_PagerLabel" runat="server" />
+<asp:Label ID="uxLabel_PagerLabel" runat="server" Text="Pager:" />
 <asp:Label ID="uxLabel_Pager" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Phone" runat="server">
-<asp:Label ID="uxLabel_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_Phone" runat="server" /></asp:PlaceHolder>
 <asp:LinkButton ID="uxLinkButton_ViewRepDetails" runat="server" Text="View Rep Details" /></telerik:RadToolTip>

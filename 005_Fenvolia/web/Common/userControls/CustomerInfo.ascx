@@ -8,25 +8,25 @@
 <div id="uxDiv_Unassigned" runat="server"></div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:LinkButton ID="uxLinkButton_Email" runat="server" Text="Email" />
-<asp:Label ID="uxLabel_EmailDisabled" runat="server" />
+<asp:Label ID="uxLabel_EmailDisabled" runat="server" Text="Email:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Email" runat="server" />
-<asp:Label ID="uxLabel_MoreCustomerInfo_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreCustomerInfo_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Phone" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Address" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_Address1" runat="server">
-<asp:Label ID="uxLabel_MoreCustomerInfo_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_MoreCustomerInfo_AddressLabel1" runat="server" Text="Address 1:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Address1" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Address23" runat="server">
-<asp:Label ID="uxLabel_MoreCustomerInfo_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_MoreCustomerInfo_AddressLabel23" runat="server" Text="Address 2-3:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Address23" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_CityStateZip" runat="server">
-<asp:Label ID="uxLabel_MoreCustomerInfo_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreCustomerInfo_CityStateZipLabel" runat="server" Text="City, State, Zip:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_CityStateZip" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Country" runat="server">
-<asp:Label ID="uxLabel_MoreCustomerInfo_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreCustomerInfo_CountryLabel" runat="server" Text="Country:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Country" runat="server" /></asp:PlaceHolder></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Company" runat="server">
-<asp:Label ID="uxLabel_MoreCustomerInfo_CompanyLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreCustomerInfo_CompanyLabel" runat="server" Text="Company:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Company" runat="server" /></asp:PlaceHolder>
 <asp:Panel ID="uxPanel_CustomerHistory" runat="server">
 <asp:LinkButton ID="uxLinkButton_OpenTickets" runat="server" Text="Open Tickets" />

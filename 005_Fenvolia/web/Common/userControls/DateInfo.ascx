@@ -13,17 +13,17 @@
 <asp:Label ID="uxLabel_MoreDateInfo_OpenedLabel" runat="server" />
 <asp:Label ID="uxLabel_MoreDateInfo_Opened" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ScheduledOpenDate" runat="server">
-<asp:Label ID="uxLabel_MoreDateInfo_ScheduledOpenLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreDateInfo_ScheduledOpenLabel" runat="server" Text="Scheduled Open:" />
 <asp:Label ID="uxLabel_MoreDateInfo_ScheduledOpen" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ModifiedDate" runat="server">
-<asp:Label ID="uxLabel_MoreDateInfo_ModifiedLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreDateInfo_ModifiedLabel" runat="server" Text="Modified:" />
 <asp:Label ID="uxLabel_MoreDateInfo_Modified" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ClosedDate" runat="server">
-<asp:Label ID="uxLabel_MoreDateInfo_ClosedLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreDateInfo_ClosedLabel" runat="server" Text="Closed:" />
 <asp:Label ID="uxLabel_MoreDateInfo_Closed" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ExpiredDate" runat="server">
-<asp:Label ID="uxLabel_MoreDateInfo_ExpiredLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreDateInfo_ExpiredLabel" runat="server" Text="Expired:" />
 <asp:Label ID="uxLabel_MoreDateInfo_Expired" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_NextEscalation" runat="server">
-<asp:Label ID="uxLabel_MoreDateInfo_NextEscalationLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreDateInfo_NextEscalationLabel" runat="server" Text="Next Escalation:" />
 <asp:Label ID="uxLabel_MoreDateInfo_NextEscalation" runat="server" /></asp:PlaceHolder></telerik:RadToolTip>

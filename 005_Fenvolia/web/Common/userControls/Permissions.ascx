@@ -67,9 +67,9 @@
 <input type="checkbox" id="cbFAQEditor" runat="server" />
 <asp:ListBox ID="lbFAQEditor" runat="server" SelectionMode="Multiple"><asp:ListItem Value="1111">Edit FAQ Topics</asp:ListItem><asp:ListItem Value="1112">Edit FAQs</asp:ListItem><asp:ListItem Value="1113">Delete Topics</asp:ListItem><asp:ListItem Value="1114">Delete FAQs</asp:ListItem></asp:ListBox>
 <asp:RadioButtonList ID="rbReportViewer" runat="server" onclick="Permissions.reportCheckChanged();"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_AdHoc" runat="server" />
+<asp:Label ID="uxLabel_AdHoc" runat="server" Text="Ad Hoc Reports:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_ManageReports" runat="server" />
+<asp:Label ID="uxLabel_ManageReports" runat="server" Text="Manage Reports:" />
 <asp:RadioButtonList ID="uxRadioButtonList_ManageReports" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:RadioButtonList ID="rbArchiveViewer" runat="server"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:RadioButtonList ID="rbSurveyViewer" runat="server"><asp:ListItem Value="0" Selected="True">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>

@@ -25,19 +25,19 @@
 <asp:PlaceHolder ID="uxPlaceHolder_FAQ" runat="server" />
 <table><tr id="uxTableRow_FAQHeader" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_FAQTopic" runat="server"><td></td></tr></table>
-<asp:Label ID="lblFAQTopic" runat="server" />
+<asp:Label ID="lblFAQTopic" runat="server" Text="FAQ Topic:" />
 <asp:Literal ID="txtFAQTopic" runat="server" />
 <table><tr id="uxTableRow_FAQPosition" runat="server"><td></td></tr></table>
-<asp:Label ID="lblFAQPosition" runat="server" />
+<asp:Label ID="lblFAQPosition" runat="server" Text="FAQ Position:" />
 <asp:Literal ID="txtFAQPosition" runat="server" />
 <table><tr id="uxTableRow_FAQAvailableTo" runat="server"><td></td></tr></table>
-<asp:Label ID="lblFAQAvailableTo" runat="server" />
+<asp:Label ID="lblFAQAvailableTo" runat="server" Text="FAQ Available To:" />
 <asp:Literal ID="txtFAQAvailableTo" runat="server" />
 <table><tr id="uxTableRow_FAQQuestion" runat="server"><td></td></tr></table>
-<asp:Label ID="lblFAQQuestion" runat="server" />
+<asp:Label ID="lblFAQQuestion" runat="server" Text="FAQ Question:" />
 <asp:Literal ID="txtFAQQuestion" runat="server" />
 <table><tr id="uxTableRow_FAQAnswer" runat="server"><td></td></tr></table>
-<asp:Label ID="lblFAQAnswer" runat="server" />
+<asp:Label ID="lblFAQAnswer" runat="server" Text="FAQ Answer:" />
 <asp:Literal ID="txtFAQAnswer" runat="server" />
 <asp:Label ID="lblAssetWorkItemItemCount" runat="server" />
 <asp:Literal ID="txtAssetWorkItemItemCount" runat="server" />
@@ -46,166 +46,166 @@
 <asp:Label ID="lblAssetItemListPrice" runat="server" />
 <asp:Literal ID="txtAssetItemListPrice" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Customer" runat="server" />
-<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" Text="Customer Name:" />
 <asp:Literal ID="txtCustomerName" runat="server" />
-<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" Text="Customer Number:" />
 <asp:Literal ID="txtCustomerNumber" runat="server" />
-<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" Text="Customer Location:" />
 <asp:Literal ID="txtCustomerLocation" runat="server" />
-<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" Text="Customer Department:" />
 <asp:Literal ID="txtCustomerDepartment" runat="server" />
-<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:Label ID="lblCustomerCompany" runat="server" Text="Customer Company:" />
 <asp:Literal ID="txtCustomerCompany" runat="server" />
-<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" Text="Customer Phone:" />
 <asp:Literal ID="txtCustomerPhone" runat="server" />
-<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" Text="Customer Email:" />
 <asp:Literal ID="txtCustomerEmail" runat="server" />
 <table><tr id="uxTableRow_DetailsHeader" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_ServiceContractName" runat="server"><td></td></tr></table>
-<asp:Label ID="lblServiceContractName" runat="server" />
+<asp:Label ID="lblServiceContractName" runat="server" Text="Service Contract Name:" />
 <asp:Literal ID="lblServiceContractValue" runat="server" />
 <table><tr id="uxTableRow_ContractID" runat="server"><td></td></tr></table>
-<asp:Label ID="lblContractID" runat="server" />
+<asp:Label ID="lblContractID" runat="server" Text="Contract ID:" />
 <asp:Literal ID="lblContractIDValue" runat="server" />
 <table><tr id="uxTableRow_Number" runat="server"><td></td></tr></table>
-<asp:Label ID="lblNumber" runat="server" />
+<asp:Label ID="lblNumber" runat="server" Text="Number:" />
 <asp:Literal ID="lblNumberValue" runat="server" />
 <table><tr id="uxTableRow_AltNumber" runat="server"><td></td></tr></table>
-<asp:Label ID="lblAltNumber" runat="server" />
+<asp:Label ID="lblAltNumber" runat="server" Text="Alt Number:" />
 <asp:Literal ID="lblAltNumberValue" runat="server" />
 <table><tr id="uxTableRow_RequestNumber" runat="server"><td></td></tr></table>
-<asp:Label ID="lblRequestNumber" runat="server" />
+<asp:Label ID="lblRequestNumber" runat="server" Text="Request Number:" />
 <asp:Literal ID="lblRequestNumberValue" runat="server" />
 <table><tr id="uxTableRow_Status" runat="server"><td></td></tr></table>
-<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <asp:Literal ID="lblStatusValue" runat="server" />
 <table><tr id="uxTableRow_Priority" runat="server"><td></td></tr></table>
-<asp:Label ID="lblPriority" runat="server" />
+<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
 <asp:Literal ID="lblPriorityValue" runat="server" />
 <table><tr id="uxTableRow_Imact" runat="server"><td></td></tr></table>
-<asp:Label ID="lblImpact" runat="server" />
+<asp:Label ID="lblImpact" runat="server" Text="Impact:" />
 <asp:Literal ID="lblImpactValue" runat="server" />
 <table><tr id="uxTableRow_Urgency" runat="server"><td></td></tr></table>
-<asp:Label ID="lblUrgency" runat="server" />
+<asp:Label ID="lblUrgency" runat="server" Text="Urgency:" />
 <asp:Literal ID="lblUrgencyValue" runat="server" />
 <table><tr id="uxTableRow_PublishedStatus" runat="server"><td></td></tr></table>
-<asp:Label ID="lblPublishedStatus" runat="server" />
+<asp:Label ID="lblPublishedStatus" runat="server" Text="Published Status:" />
 <asp:Literal ID="lblPublishedStatusValue" runat="server" />
 <table><tr id="uxTableRow_ChangeType" runat="server"><td></td></tr></table>
-<asp:Label ID="lblChangeType" runat="server" />
+<asp:Label ID="lblChangeType" runat="server" Text="Change Type:" />
 <asp:Literal ID="lblChangeTypeValue" runat="server" />
 <table><tr id="uxTableRow_CostCenter" runat="server"><td></td></tr></table>
-<asp:Label ID="lblCostCenter" runat="server" />
+<asp:Label ID="lblCostCenter" runat="server" Text="Cost Center:" />
 <asp:Literal ID="lblCostCenterValue" runat="server" />
 <table><tr id="uxTableRow_JobFunction" runat="server"><td></td></tr></table>
-<asp:Label ID="lblJobFunction" runat="server" />
+<asp:Label ID="lblJobFunction" runat="server" Text="Job Function:" />
 <asp:Literal ID="lblJobFunctionValue" runat="server" />
 <table><tr id="uxTableRow_ContractType" runat="server"><td></td></tr></table>
-<asp:Label ID="lblContractType" runat="server" />
+<asp:Label ID="lblContractType" runat="server" Text="Contract Type:" />
 <asp:Literal ID="lblContractTypeValue" runat="server" />
 <table><tr id="uxTableRow_DurationStart" runat="server"><td></td></tr></table>
-<asp:Label ID="lblDurationStart" runat="server" />
+<asp:Label ID="lblDurationStart" runat="server" Text="Duration Start:" />
 <asp:Literal ID="lblDurationStartValue" runat="server" />
 <table><tr id="uxTableRow_DurationEnd" runat="server"><td></td></tr></table>
-<asp:Label ID="lblDurationEnd" runat="server" />
+<asp:Label ID="lblDurationEnd" runat="server" Text="Duration End:" />
 <asp:Literal ID="lblDurationEndValue" runat="server" />
 <table><tr id="uxTableRow_DurationCount" runat="server"><td></td></tr></table>
-<asp:Label ID="lblDurationCount" runat="server" />
+<asp:Label ID="lblDurationCount" runat="server" Text="Duration Count:" />
 <asp:Literal ID="lblDurationCountValue" runat="server" />
 <table><tr id="uxTableRow_UsedCount" runat="server"><td></td></tr></table>
-<asp:Label ID="lblUsedCount" runat="server" />
+<asp:Label ID="lblUsedCount" runat="server" Text="Used Count:" />
 <asp:Literal ID="lblUsedCountValue" runat="server" />
 <table><tr id="uxTableRow_EnableAutomatedReminder" runat="server"><td></td></tr></table>
-<asp:Label ID="lblEnableAutomatedReminder" runat="server" />
+<asp:Label ID="lblEnableAutomatedReminder" runat="server" Text="Enable Automated Reminder:" />
 <asp:Literal ID="lblEnableAutomatedReminderValue" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Category" runat="server" />
-<asp:Label ID="lblCategorization" runat="server" />
+<asp:Label ID="lblCategorization" runat="server" Text="Categorization:" />
 <asp:Literal ID="lblCategorizationValue" runat="server" />
 <table><tr id="uxTableRow_DetailFieldsSplitter" runat="server"><td></td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_Assignee" runat="server" />
-<asp:Label ID="lblAssignee" runat="server" />
+<asp:Label ID="lblAssignee" runat="server" Text="Assignee:" />
 <asp:Literal ID="txtAssignee" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Group" runat="server" />
-<asp:Label ID="lblGroup" runat="server" />
+<asp:Label ID="lblGroup" runat="server" Text="Group:" />
 <asp:Literal ID="txtGroup" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_EffectiveSla" runat="server" />
-<asp:Label ID="lblEffectiveSla" runat="server" />
+<asp:Label ID="lblEffectiveSla" runat="server" Text="Effective SLA:" />
 <asp:Literal ID="txtEffectiveSla" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_For" runat="server" />
-<asp:Label ID="lblRecipient" runat="server" />
+<asp:Label ID="lblRecipient" runat="server" Text="Recipient:" />
 <asp:Literal ID="txtRecipient" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientEmail" runat="server" />
-<asp:Label ID="uxLabel_EmailRecipient" runat="server" />
+<asp:Label ID="uxLabel_EmailRecipient" runat="server" Text="Email:" />
 <asp:Label ID="uxLabel_Recipient_Email" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientPhone" runat="server" />
-<asp:Label ID="uxLabel_Recipient_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_Recipient_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_Recipient_Phone" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientAddress" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientAddress1" runat="server" />
-<asp:Label ID="uxLabel_Recipient_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_Recipient_AddressLabel1" runat="server" Text="Address 1:" />
 <asp:Label ID="uxLabel_Recipient_Address1" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientAddress23" runat="server" />
-<asp:Label ID="uxLabel_Recipient_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_Recipient_AddressLabel23" runat="server" Text="Address 2-3:" />
 <asp:Label ID="uxLabel_Recipient_Address23" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientCityStateZip" runat="server" />
-<asp:Label ID="uxLabel_Recipient_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_Recipient_CityStateZipLabel" runat="server" Text="City, State, Zip:" />
 <asp:Label ID="uxLabel_Recipient_CityStateZip" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RecipientCountry" runat="server" />
-<asp:Label ID="uxLabel_Recipient_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_Recipient_CountryLabel" runat="server" Text="Country:" />
 <asp:Label ID="uxLabel_Recipient_Country" runat="server" />
 <table><tr id="uxTableRow_RecipientSplitter" runat="server"><td></td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedBy" runat="server" />
-<asp:Label ID="lblRequestedBy" runat="server" />
+<asp:Label ID="lblRequestedBy" runat="server" Text="Requested By:" />
 <asp:Literal ID="txtRequestedBy" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByEmail" runat="server" />
-<asp:Label ID="uxLabel_EmailRequestedBy" runat="server" />
+<asp:Label ID="uxLabel_EmailRequestedBy" runat="server" Text="Email:" />
 <asp:Label ID="uxLabel_RequestedBy_Email" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByPhone" runat="server" />
-<asp:Label ID="uxLabel_RequestedBy_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_RequestedBy_Phone" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByAddress" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByAddress1" runat="server" />
-<asp:Label ID="uxLabel_RequestedBy_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_AddressLabel1" runat="server" Text="Address 1:" />
 <asp:Label ID="uxLabel_RequestedBy_Address1" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByAddress23" runat="server" />
-<asp:Label ID="uxLabel_RequestedBy_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_AddressLabel23" runat="server" Text="Address 2-3:" />
 <asp:Label ID="uxLabel_RequestedBy_Address23" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByCityStateZip" runat="server" />
-<asp:Label ID="uxLabel_RequestedBy_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_CityStateZipLabel" runat="server" Text="City, State, Zip:" />
 <asp:Label ID="uxLabel_RequestedBy_CityStateZip" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_RequestedByCountry" runat="server" />
-<asp:Label ID="uxLabel_RequestedBy_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_RequestedBy_CountryLabel" runat="server" Text="Country:" />
 <asp:Label ID="uxLabel_RequestedBy_Country" runat="server" />
 <table><tr id="uxTableRow_RequestedBySplitter" runat="server"><td></td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_BillTo" runat="server" />
-<asp:Label ID="lblBillTo" runat="server" />
+<asp:Label ID="lblBillTo" runat="server" Text="Bill To:" />
 <asp:Literal ID="txtBillTo" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToEmail" runat="server" />
-<asp:Label ID="uxLabel_EmailBillTo" runat="server" />
+<asp:Label ID="uxLabel_EmailBillTo" runat="server" Text="Email:" />
 <asp:Label ID="uxLabel_BillTo_Email" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToPhone" runat="server" />
-<asp:Label ID="uxLabel_BillTo_PhoneLabel" runat="server" />
+<asp:Label ID="uxLabel_BillTo_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_BillTo_Phone" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToAddress" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToAddress1" runat="server" />
-<asp:Label ID="uxLabel_BillTo_AddressLabel1" runat="server" />
+<asp:Label ID="uxLabel_BillTo_AddressLabel1" runat="server" Text="Address 1:" />
 <asp:Label ID="uxLabel_BillTo_Address1" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToAddress23" runat="server" />
-<asp:Label ID="uxLabel_BillTo_AddressLabel23" runat="server" />
+<asp:Label ID="uxLabel_BillTo_AddressLabel23" runat="server" Text="Address 2-3:" />
 <asp:Label ID="uxLabel_BillTo_Address23" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToCityStateZip" runat="server" />
-<asp:Label ID="uxLabel_BillTo_CityStateZipLabel" runat="server" />
+<asp:Label ID="uxLabel_BillTo_CityStateZipLabel" runat="server" Text="City, State, Zip:" />
 <asp:Label ID="uxLabel_BillTo_CityStateZip" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_BillToCountry" runat="server" />
-<asp:Label ID="uxLabel_BillTo_CountryLabel" runat="server" />
+<asp:Label ID="uxLabel_BillTo_CountryLabel" runat="server" Text="Country:" />
 <asp:Label ID="uxLabel_BillTo_Country" runat="server" />
 <table><tr id="uxTableRow_AssigneeSplitter" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_FollowupDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblFollowupDate" runat="server" />
+<asp:Label ID="lblFollowupDate" runat="server" Text="Followup Date:" />
 <table><tr><td id="tdFollowup" runat="server"></td></tr></table>
 <asp:Literal ID="ltlFollowupDate" runat="server" />
 <table><tr id="uxTableRow_NextEscalationDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblNextEscalationDate" runat="server" />
+<asp:Label ID="lblNextEscalationDate" runat="server" Text="Next Escalation Date:" />
 <table><tr><td id="tdNexEscalatin" runat="server"></td></tr></table>
 <asp:Literal ID="ltlNextEscalationDate" runat="server" />
 <asp:Literal ID="ltlNextEscalationEvent" runat="server" />
@@ -216,40 +216,40 @@
 <asp:Literal ID="ltlVia" runat="server" />
 <asp:Literal ID="ltlSource" runat="server" />
 <table><tr id="uxTableRow_ConversionDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblConversionDate" runat="server" />
+<asp:Label ID="lblConversionDate" runat="server" Text="Conversion Date:" />
 <asp:Literal ID="ltlConversionDate" runat="server" />
 <table><tr id="uxTableRow_ModifiedDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblModifiedDate" runat="server" />
+<asp:Label ID="lblModifiedDate" runat="server" Text="Modified Date:" />
 <table><tr><td id="tdModifiedDate" runat="server"></td></tr></table>
 <asp:Literal ID="ltlModifiedDate" runat="server" />
 <asp:Literal ID="ltlModifiedBy" runat="server" />
 <table><tr id="uxTableRow_AuthorizedDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblAuthorizedDate" runat="server" />
+<asp:Label ID="lblAuthorizedDate" runat="server" Text="Authorized Date:" />
 <table><tr><td id="tdAuthorizedDate" runat="server"></td></tr></table>
 <asp:Literal ID="ltlAuthorizedDate" runat="server" />
 <asp:Literal ID="ltlAuthorizedBy" runat="server" />
 <table><tr id="uxTableRow_ScheduledImplementationDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblScheduledImplementationDate" runat="server" />
+<asp:Label ID="lblScheduledImplementationDate" runat="server" Text="Scheduled Implementation Date:" />
 <asp:Literal ID="lblScheduledImplementationDateValue" runat="server" />
 <table><tr id="uxTableRow_ActualImplementationDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblActualImplementationDate" runat="server" />
+<asp:Label ID="lblActualImplementationDate" runat="server" Text="Actual Implementation Date:" />
 <asp:Literal ID="lblActualImplementationDateValue" runat="server" />
 <table><tr id="uxTableRow_ReviewDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblReviewDate" runat="server" />
+<asp:Label ID="lblReviewDate" runat="server" Text="Review Date:" />
 <asp:Literal ID="lblReviewDateValue" runat="server" />
 <table><tr id="uxTableRow_DueDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblDueDate" runat="server" />
+<asp:Label ID="lblDueDate" runat="server" Text="Due Date:" />
 <asp:Literal ID="lblDueDateValue" runat="server" />
 <table><tr id="uxTableRow_ClosedDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblClosedDate" runat="server" />
+<asp:Label ID="lblClosedDate" runat="server" Text="Closed Date:" />
 <table><tr><td id="tdClosedDate" runat="server"></td></tr></table>
 <asp:Literal ID="ltlClosedDate" runat="server" />
 <asp:Literal ID="ltlClosedBy" runat="server" />
 <table><tr id="uxTableRow_ExpirationDate" runat="server"><td></td></tr></table>
-<asp:Label ID="lblExpirationDate" runat="server" />
+<asp:Label ID="lblExpirationDate" runat="server" Text="Expiration Date:" />
 <asp:Literal ID="lblExpirationDateValue" runat="server" />
 <table><tr id="uxTableRow_ServiceContract" runat="server"><td></td></tr></table>
-<asp:Label ID="lblNewServiceContract" runat="server" />
+<asp:Label ID="lblNewServiceContract" runat="server" Text="New Service Contract:" />
 <asp:Literal ID="txtServiceContract" runat="server" />
 <table><tr id="uxTableRow_DetailsTableSplitter" runat="server"><td></td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_LineItems" runat="server" />
@@ -297,9 +297,9 @@
 <asp:PlaceHolder ID="uxPlaceHolder_ExternalContacts" runat="server" />
 <asp:Table ID="tblExternalContacts" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server">
-<asp:Label ID="lblContractName" runat="server" />
+<asp:Label ID="lblContractName" runat="server" Text="Contract Name:" />
 <asp:Literal ID="txtContractName" runat="server" />
-<asp:Label ID="lblContractLineName" runat="server" />
+<asp:Label ID="lblContractLineName" runat="server" Text="Contract Line Name:" />
 <asp:Literal ID="txtContractLineName" runat="server" />
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
@@ -322,16 +322,16 @@
 <asp:PlaceHolder ID="uxPlaceHolder_Headline" runat="server" />
 <table><tr id="uxTableRow_HeadlineHeader" runat="server"><td></td></tr></table>
 <table><tr id="uxTableRow_HeadlineAudience" runat="server"><td></td></tr></table>
-<asp:Label ID="lblHeadlineAudience" runat="server" />
+<asp:Label ID="lblHeadlineAudience" runat="server" Text="Headline Audience:" />
 <asp:Literal ID="txtHeadlineAudience" runat="server" />
 <table><tr id="uxTableRow_HeadlineExpiration" runat="server"><td></td></tr></table>
-<asp:Label ID="lblHeadlineExpiration" runat="server" />
+<asp:Label ID="lblHeadlineExpiration" runat="server" Text="Headline Expiration:" />
 <asp:Literal ID="txtHeadlineExpiration" runat="server" />
 <table><tr id="uxTableRow_HeadlineMessage" runat="server"><td></td></tr></table>
-<asp:Label ID="lblHeadlineMessage" runat="server" />
+<asp:Label ID="lblHeadlineMessage" runat="server" Text="Headline Message:" />
 <asp:Literal ID="txtHeadlineMessage" runat="server" />
 <table><tr id="uxTableRow_HeadlineDetails" runat="server"><td></td></tr></table>
-<asp:Label ID="lblHeadlineDetails" runat="server" />
+<asp:Label ID="lblHeadlineDetails" runat="server" Text="Headline Details:" />
 <asp:Literal ID="txtHeadlineDetails" runat="server" />
 <table><tr><td id="Td1" runat="server"></td></tr></table>
 <table><tr><td id="Td2" runat="server"></td></tr></table>
@@ -346,7 +346,7 @@
 <cs:HistoryGrid ID="idAuditHistory" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_WorkHistory" runat="server">
 <cs:HistoryGrid ID="idWorkHistory" runat="server" />
-<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="txtTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="txtTotalTimeWorkedMin" runat="server" />
 </asp:PlaceHolder>

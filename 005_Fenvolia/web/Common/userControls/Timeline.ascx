@@ -5,25 +5,25 @@
 <asp:DropDownList ID="uxDropDownList_TimeSpan" runat="server" />
 <span id="uxSpan_HistoryBoxes" runat="server"></span>
 <asp:PlaceHolder ID="uxPlaceHolder_TimelineAuditHisory" runat="server" />
-<asp:Label ID="uxLabel_AuditHistory" runat="server" />
+<asp:Label ID="uxLabel_AuditHistory" runat="server" Text="Audit History" />
 <asp:Label ID="uxLabel_AuditHistoryBox" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimelineCorrespondenceHisory" runat="server" />
-<asp:Label ID="uxLabel_CorrespondenceHistory" runat="server" />
+<asp:Label ID="uxLabel_CorrespondenceHistory" runat="server" Text="Correspondence History" />
 <asp:Label ID="uxLabel_CorrespondenceHistoryBox" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimelineWorkHisory" runat="server" />
-<asp:Label ID="uxLabel_WorkHistory" runat="server" />
+<asp:Label ID="uxLabel_WorkHistory" runat="server" Text="Work History" />
 <asp:Label ID="uxLabel_WorkHistoryBox" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimelineCustomerWorkHisory" runat="server" />
-<asp:Label ID="uxLabel_CustomerWorkHistory" runat="server" />
+<asp:Label ID="uxLabel_CustomerWorkHistory" runat="server" Text="Customer Work History" />
 <asp:Label ID="uxLabel_CustomerWorkHistoryBox" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimelineSlaHisory" runat="server" />
-<asp:Label ID="uxLabel_SlaHistory" runat="server" />
+<asp:Label ID="uxLabel_SlaHistory" runat="server" Text="SLA History" />
 <asp:Label ID="uxLabel_SlaHistoryBox" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimelineApprovalHisory" runat="server" />
-<asp:Label ID="uxLabel_ApprovaltHistory" runat="server" />
+<asp:Label ID="uxLabel_ApprovaltHistory" runat="server" Text="Approval History" />
 <asp:Label ID="uxLabel_ApprovalHistoryBox" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ExpandTime" runat="server" Text="Expand Time" />
-<asp:Label ID="uxLabel_TimelineSeparator" runat="server" />
+<asp:Label ID="uxLabel_TimelineSeparator" runat="server" Text=" | " />
 <asp:LinkButton ID="uxLinkButton_RefreshTimeline" runat="server" Text="Refresh Timeline" />
 <div id="uxDiv_SilverlightTimeline" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_Timeline" runat="server" />
