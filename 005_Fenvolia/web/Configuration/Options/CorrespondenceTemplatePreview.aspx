@@ -11,7 +11,7 @@
 <body>
 <form id="CorrespondenceTemplatePreview" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<cs:Section ID="basicsSection" runat="server" />
+<cs:Section ID="basicsSection" runat="server" TitleText="Basics" />
 <asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
 <asp:Label ID="Label1" runat="server" Text="From:" />

@@ -43,12 +43,12 @@
 <asp:PlaceHolder ID="phUseDefaultCredentials" runat="server" />
 <input type="radio" id="rbUseDefaultYes" runat="server" name="UseDefaultCredentials" onclick="UseDefaultCredentials(true)" />
 <input type="radio" id="rbUseDefaultNo" runat="server" name="UseDefaultCredentials" onclick="UseDefaultCredentials(false)" />
-<cs:Section ID="computerSystemsSection" runat="server" />
-<cs:Section ID="systemPortsSection" runat="server" />
-<cs:Section ID="peripheralsSection" runat="server" />
-<cs:Section ID="hardwareControllersSection" runat="server" />
-<cs:Section ID="systemHardwareSection" runat="server" />
-<cs:Section ID="drivesSection" runat="server" />
+<cs:Section ID="computerSystemsSection" runat="server" TitleText="Computer Systems" />
+<cs:Section ID="systemPortsSection" runat="server" TitleText="System Ports" />
+<cs:Section ID="peripheralsSection" runat="server" TitleText="Peripherals" />
+<cs:Section ID="hardwareControllersSection" runat="server" TitleText="Hardware Controllers" />
+<cs:Section ID="systemHardwareSection" runat="server" TitleText="System Hardware" />
+<cs:Section ID="drivesSection" runat="server" TitleText="Drives" />
 <input type="button" id="btnScan" runat="server" value="Scan" />
 <input type="hidden" id="txtIncidentNumber" runat="server" />
 <input type="hidden" id="uxHidden_WorkItemType" runat="server" />

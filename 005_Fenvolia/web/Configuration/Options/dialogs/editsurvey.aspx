@@ -47,11 +47,11 @@
 <asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:TextBox ID="txtSurveyMessageSubject" runat="server" />
 <asp:Label ID="lblBody" runat="server" Text="Body:" />
-<cs:Section ID="questionsSection" runat="server" />
+<cs:Section ID="questionsSection" runat="server" TitleText="Questions" />
 <asp:ListBox ID="lbAllQuestions" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Add" onclick="moveQuestions('lbAllQuestions', 'lbSelectedQuestions');" />
 <input type="button" value="Remove" onclick="moveQuestions('lbSelectedQuestions', 'lbAllQuestions');" />
-<cs:Section ID="selectedQuestionsSection" runat="server" />
+<cs:Section ID="selectedQuestionsSection" runat="server" TitleText="Selected Questions" />
 <asp:ListBox ID="lbSelectedQuestions" runat="server" SelectionMode="Multiple" />
 <asp:Label ID="uxLabel_IncludeFields" runat="server" Text="Include Fields:" />
 <asp:RadioButtonList ID="uxRadioButtonList_IncludeFields" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
