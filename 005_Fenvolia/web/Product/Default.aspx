@@ -21,7 +21,7 @@
 <asp:Label ID="uxLabel_ProductName" runat="server" Text="Product Name:" />
 <asp:TextBox ID="uxTextBox_ProductName" runat="server" />
 <asp:Label ID="uxLabel_AvailableToEud" runat="server" Text="Available To EUD:" />
-<asp:CheckBox ID="uxCheckBox_AvailableToEud" runat="server" Text="Available To Eud" />
+<asp:CheckBox ID="uxCheckBox_AvailableToEud" runat="server" Text="Available To EUD" />
 <asp:Label ID="uxLabel_AssetType" runat="server" Text="Asset Type:" />
 <asp:DropDownList ID="uxDropDownList_AssetType" runat="server" DataSourceID="uxObjectDataSource_AssetTypes" DataTextField="Type" DataValueField="Identifier" />
 <asp:ObjectDataSource ID="uxObjectDataSource_AssetTypes" runat="server" TypeName="Fenvolia.cSupport.Web.UI.ProductPages.ProductPage" SelectMethod="uxObjectDataSource_SelectAssetTypes" />

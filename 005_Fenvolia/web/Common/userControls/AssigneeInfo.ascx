@@ -12,11 +12,11 @@
 <asp:Label ID="uxLabel_MoreRepInfoGroupLabel" runat="server" Text="Group:" />
 <asp:Label ID="uxLabel_MoreRepInfo_Group" runat="server" /></asp:PlaceHolder>
 <asp:LinkButton ID="uxLinkButton_Email" runat="server" Text="Email" />
-<asp:Label ID="uxLabel_EmailLabel" runat="server" Text="Email:" />
+<asp:Label ID="uxLabel_EmailLabel" runat="server" Visible="false" Text="Email" />
 <asp:Label ID="uxLabel_Email" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Pager" runat="server">
 <asp:LinkButton ID="uxLinkButton_Pager" runat="server" Text="Pager" />
-<asp:Label ID="uxLabel_PagerLabel" runat="server" Text="Pager:" />
+<asp:Label ID="uxLabel_PagerLabel" runat="server" Visible="false" Text="Pager" />
 <asp:Label ID="uxLabel_Pager" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Phone" runat="server">
 <asp:Label ID="uxLabel_PhoneLabel" runat="server" Text="Phone:" />

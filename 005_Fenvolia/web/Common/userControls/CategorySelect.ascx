@@ -3,7 +3,7 @@
 <div id="uxDiv_Categories" runat="server"></div>
 <div id="uxDiv_Link" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_Category" runat="server" Text="Category" />
-<asp:Label ID="uxLabel_CategoryDisabled" runat="server" Text="Category:" />
+<asp:Label ID="uxLabel_CategoryDisabled" runat="server" Visible="false" Text="Category" />
 <div id="treeDiv" runat="server"></div>
 <telerik:RadTreeView ID="uxTreeView_Categories" runat="server" OnNodeClick="uxTreeView_Categories_NodeClick" DataTextField="Text" DataValueField="Value" DataFieldID="ID" DataFieldParentID="ParentID" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnClientNodeClicking="CategorySelect.NodeClicking" OnClientNodeChecked="CategorySelect.NodeClicking"><DataBindings><telerik:RadTreeNodeBinding ExpandModeField="ExpandMode" /></DataBindings></telerik:RadTreeView>
 <div id="uxDiv_Label" runat="server"></div>

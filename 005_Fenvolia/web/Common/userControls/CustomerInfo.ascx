@@ -8,7 +8,7 @@
 <div id="uxDiv_Unassigned" runat="server"></div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:LinkButton ID="uxLinkButton_Email" runat="server" Text="Email" />
-<asp:Label ID="uxLabel_EmailDisabled" runat="server" Text="Email:" />
+<asp:Label ID="uxLabel_EmailDisabled" runat="server" Visible="false" Text="Email" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Email" runat="server" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_MoreCustomerInfo_Phone" runat="server" />

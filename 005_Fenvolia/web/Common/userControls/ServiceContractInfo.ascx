@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.ServiceContractInfo" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:LinkButton ID="uxLinkButton_ServiceContract" runat="server" Text="Service Contract" />
-<asp:Label ID="uxLabel_ServiceContractDisabled" runat="server" Text="Service Contract:" />
+<asp:Label ID="uxLabel_ServiceContractDisabled" runat="server" Visible="false" Text="Service Contract" />
 <div id="uxDiv_None" runat="server"></div>
 <div id="uxDiv_Courtesy" runat="server"></div>
 <div id="uxDiv_ServiceContractWithDetails" runat="server">
