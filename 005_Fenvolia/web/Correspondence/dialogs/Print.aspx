@@ -9,7 +9,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:Literal ID="ltlTimeZone" runat="server" />
-<a id="idPrintButton" runat="server"></a>
+<a id="idPrintButton" runat="server" href="javascript:window.print();">Print</a>
 </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<a id="idPrintButton" runat="server"></a>
+<a id="idPrintButton" runat="server" href="javascript:window.print();">Print</a>
 </form>
 </body>
 </html>
