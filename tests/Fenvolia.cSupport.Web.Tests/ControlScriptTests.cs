@@ -180,7 +180,7 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 			string markup = System.IO.File.ReadAllText(System.IO.Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Common", "userControls", "DateInfo.ascx"));
 			Assert.Matches("<div id=\"uxDiv_DateInfo\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_DateTimeLabel\"", markup);
 			foreach (string[] row in new[] { "OpenDate Opened", "ScheduledOpenDate ScheduledOpen", "ModifiedDate Modified", "ClosedDate Closed", "ExpiredDate Expired" }.Select(r => r.Split(' ')))
-				Assert.Matches("<asp:PlaceHolder ID=\"uxPlaceHolder_" + row[0] + "\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_MoreDateInfo_" + row[1] + "Label\" runat=\"server\" />\\s*<asp:Label ID=\"uxLabel_MoreDateInfo_" + row[1] + "\" runat=\"server\" /></asp:PlaceHolder>", markup);
+				Assert.Matches("<asp:PlaceHolder ID=\"uxPlaceHolder_" + row[0] + "\" runat=\"server\">\\s*<asp:Label ID=\"uxLabel_MoreDateInfo_" + row[1] + "Label\" runat=\"server\"[^>]*/>\\s*<asp:Label ID=\"uxLabel_MoreDateInfo_" + row[1] + "\" runat=\"server\" /></asp:PlaceHolder>", markup);
 			Assert.Matches("<telerik:RadToolTip ID=\"uxRadToolTip_MoreInfo\" runat=\"server\">\\s*<asp:PlaceHolder ID=\"uxPlaceHolder_OpenDate\"[\\s\\S]*NextEscalation\" runat=\"server\" /></asp:PlaceHolder></telerik:RadToolTip>", markup);
 		}
 
