@@ -10,7 +10,7 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:TextBox ID="txtAutoPurge" runat="server" />
 <asp:HyperLink ID="clearAllMessages" runat="server" Text="Clear All Messages" NavigateUrl="javascript:__doPostBack('purge','')" />
-<asp:LinkButton ID="purge" runat="server" OnClick="purge_Click" Text="Purge" />
+<asp:LinkButton ID="purge" runat="server" OnClick="purge_Click" Text="Purge" style="display:none" />
 </form>
 </body>
 </html>
