@@ -10,29 +10,29 @@
 <form id="frmSelectCustomer" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Add New Customer" />
 </td></tr></table>
 <table><tr id="uxtr_CustomerList" runat="server"><td>
 <uc:CustomerSelect ID="uxCustomerSelect" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 </td></tr></table>
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td>
-<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerFirstName" runat="server" Text="Customer First Name:" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
-<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" Text="Customer Last Name:" />
 <asp:TextBox ID="txtCustomerLastName" runat="server" />
-<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" Text="Customer Number:" />
 <asp:TextBox ID="txtCustomerNumber" runat="server" />
-<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" Text="Customer Location:" />
 <asp:TextBox ID="txtCustomerLocation" runat="server" />
-<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" Text="Customer Department:" />
 <asp:TextBox ID="txtCustomerDepartment" runat="server" />
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
-<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="Select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
+<asp:Label ID="lblCustomerCompany" runat="server" Text="Customer Company:" />
 <asp:TextBox ID="txtCustomerCompany" runat="server" />
-<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" Text="Customer Phone:" />
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
-<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" Text="Customer Email:" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 </td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td>
