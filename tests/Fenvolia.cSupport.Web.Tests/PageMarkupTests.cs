@@ -1316,5 +1316,35 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 			Assert.Empty(missing);
 		}
+
+		/// <summary>
+		/// The hidden fields that a work item's save reads with Boolean.Parse, and that only its save dialog fills, start
+		/// with the value the code reads when nothing was chosen, so a save that shows no dialog (no related items, the
+		/// work-history prompt off) saves: a problem with a new workaround, a change closed with its related items left.
+		/// </summary>
+		[Theory]
+		[InlineData("Problem/Default.aspx", "uxHiddenField_CloseRelatedIncidents")]
+		[InlineData("Problem/Default.aspx", "uxHiddenField_SaveKbaseEntry")]
+		[InlineData("Change/Default.aspx", "uxHiddenField_CloseRelatedIncidents")]
+		[InlineData("Change/Default.aspx", "uxHiddenField_CloseRelatedProblems")]
+		[InlineData("Change/Default.aspx", "uxHiddenField_CloseChildChanges")]
+		public void HiddenFieldsTheSaveParsesStartFalse(string page, string id)
+		{
+			Assert.Equal("false", Attribute(Element(Markup(page), id), "Value"));
+		}
+
+		/// <summary>The work items' server buttons that only the toolbar, its menus or a script click are not shown.</summary>
+		[Fact]
+		public void ServerButtonsThatOnlyTheToolbarClicksAreHidden()
+		{
+			var pages = new Dictionary<string, string[]>
+			{
+				{ "Incident/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_InitiateApprovals", "uxButton_AdditionalCustomers" } },
+				{ "Change/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_RemoveCustomer", "uxButton_InitiateApprovals" } },
+				{ "Problem/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_PromptCloseRelatedIncidents" } },
+				{ "Purchase/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_InitiateApprovals", "uxButton_RemoveRecipient", "uxButton_RemoveRequestedBy", "uxButton_RemoveBillTo" } },
+			};
+			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
+		}
 	}
 }

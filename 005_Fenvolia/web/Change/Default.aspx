@@ -232,9 +232,9 @@
 <asp:HiddenField ID="uxHiddenField_OpenRelatedIncidentsExist" runat="server" />
 <asp:HiddenField ID="uxHiddenField_OpenRelatedProblemsExist" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousWorkAround" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CloseRelatedIncidents" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseRelatedIncidents" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_ResolutionForIncidents" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CloseRelatedProblems" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseRelatedProblems" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_ResolutionForProblems" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RoutingComments" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SaveDialogWorkHistory" runat="server" />
@@ -250,7 +250,7 @@
 <asp:HiddenField ID="uxHiddenField_RelatedChangeIds" runat="server" OnValueChanged="uxHiddenField_RelatedChangeIds_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_RemoveFromHierarchy" runat="server" OnValueChanged="uxHiddenField_RemoveFromHierarchy_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_OpenChildChangesExist" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CloseChildChanges" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseChildChanges" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_ResultsForChildChanges" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsWorkflowParent" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AssociatedPurchaseIds" runat="server" />
@@ -258,15 +258,15 @@
 <asp:HiddenField ID="txtSolutionFromKBASE" runat="server" />
 <asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
 <asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
-<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
-<asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" />
-<asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" />
-<asp:Button ID="uxButton_RemoveCustomer" runat="server" OnClick="uxButton_RemoveCustomer_Click" Text="Remove Customer" />
+<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" style="display:none" />
+<asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" style="display:none" />
+<asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" style="display:none" />
+<asp:Button ID="uxButton_RemoveCustomer" runat="server" OnClick="uxButton_RemoveCustomer_Click" Text="Remove Customer" style="display:none" />
 <asp:Button ID="uxButton_CloseAssociatedIncidents" runat="server" Text="Close Associated Incidents" />
-<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
+<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" style="display:none" />
 </form>
 <script type="text/javascript">var tabs = '<%= uxRadTabStrip.ClientID %>', radMenu = '<%= uxRadMenu.ClientID %>';</script>
 </body>

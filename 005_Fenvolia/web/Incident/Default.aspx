@@ -118,7 +118,7 @@
 <asp:Label ID="uxLabel_AdditionalCustomerCount" runat="server" />
 <telerik:RadContextMenu ID="uxRadContextMenu_AdditionalCustomers" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewHierarchy" runat="server" Text="View Hierarchy" />
-<asp:Button ID="uxButton_AdditionalCustomers" runat="server" OnClick="uxButton_AdditionalCustomers_Click" Text="Additional Customers" />
+<asp:Button ID="uxButton_AdditionalCustomers" runat="server" OnClick="uxButton_AdditionalCustomers_Click" Text="Additional Customers" style="display:none" />
 <div id="uxDiv_ShortDescription" runat="server">
 <asp:Label ID="uxLabel_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
@@ -277,10 +277,10 @@
 <asp:HiddenField ID="uxHiddenField_IsCourtesyTicket" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_AltNumberLabel" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
-<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
-<asp:Button ID="uxButton_Route" runat="server" Text="Route" />
-<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
+<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" style="display:none" />
+<asp:Button ID="uxButton_Route" runat="server" Text="Route" style="display:none" />
+<asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" style="display:none" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />

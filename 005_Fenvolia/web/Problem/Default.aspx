@@ -160,13 +160,13 @@
 <asp:HiddenField ID="uxHiddenField_PromptOnClose" runat="server" />
 <asp:HiddenField ID="uxHiddenField_OpenRelatedIncidentsExist" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviousWorkAround" runat="server" />
-<asp:HiddenField ID="uxHiddenField_CloseRelatedIncidents" runat="server" />
+<asp:HiddenField ID="uxHiddenField_CloseRelatedIncidents" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_ResolutionForIncidents" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RoutingComments" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShowSaveDialog" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShowSaveToKbaseOption" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SaveDialogWorkHistory" runat="server" />
-<asp:HiddenField ID="uxHiddenField_SaveKbaseEntry" runat="server" />
+<asp:HiddenField ID="uxHiddenField_SaveKbaseEntry" runat="server" Value="false" />
 <asp:HiddenField ID="uxHiddenField_ClearLoadBalRouteHistory" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RelatedChangeIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewRelatedChangeIds" runat="server" OnValueChanged="uxHiddenField_NewRelatedChangeIds_ValueChanged" />
@@ -174,13 +174,13 @@
 <asp:HiddenField ID="uxHiddenField_NewAssociatedPurchaseIds" runat="server" OnValueChanged="uxHiddenField_NewAssociatedPurchaseIds_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
 <asp:HiddenField ID="txtSolutionFromKBASE" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
-<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" />
-<asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" />
-<asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" />
-<asp:Button ID="uxButton_PromptCloseRelatedIncidents" runat="server" OnClick="uxButton_PromptCloseRelatedIncidents_Click" Text="Prompt Close Related Incidents" />
+<asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" style="display:none" />
+<asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" style="display:none" />
+<asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" style="display:none" />
+<asp:Button ID="uxButton_PromptCloseRelatedIncidents" runat="server" OnClick="uxButton_PromptCloseRelatedIncidents_Click" Text="Prompt Close Related Incidents" style="display:none" />
 </form>
 <script type="text/javascript">var tabs = '<%= uxRadTabStrip.ClientID %>';</script>
 </body>

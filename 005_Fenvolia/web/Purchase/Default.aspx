@@ -190,13 +190,13 @@
 <asp:HiddenField ID="uxHiddenField_PurchaseProductIdFromWorkHistory" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CloseWindow" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
 <asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
-<asp:Button ID="uxButton_InitiateApprovals" runat="server" OnClick="uxButton_InitiateApprovals_Click" Text="Initiate Approvals" />
-<asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" />
-<asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" />
-<asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" />
+<asp:Button ID="uxButton_InitiateApprovals" runat="server" OnClick="uxButton_InitiateApprovals_Click" Text="Initiate Approvals" style="display:none" />
+<asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" style="display:none" />
+<asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" style="display:none" />
+<asp:Button ID="uxButton_RemoveBillTo" runat="server" OnClick="uxButton_RemoveBillTo_Click" Text="Remove Bill To" style="display:none" />
 </form>
 <script type="text/javascript">var radMenu = '<%= uxRadMenu.ClientID %>';</script>
 </body>
