@@ -64,7 +64,7 @@
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
-<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Approve</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Comment Only</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
@@ -83,7 +83,7 @@
 <asp:LinkButton ID="uxLinkButton_CustomerEmail" runat="server" Text="Customer Email" />
 <asp:Label ID="uxLabel_CustomerEmail" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_CustomerHistory" runat="server" />
-<asp:Label ID="uxLabel_CustomerHistory" runat="server" />
+<asp:Label ID="uxLabel_CustomerHistory" runat="server" Text="Customer History:" />
 <asp:LinkButton ID="uxLinkButton_OpenTickets" runat="server" Text="Open Tickets" />
 <asp:LinkButton ID="uxLinkButton_SuspendedTickets" runat="server" Text="Suspended Tickets" />
 <asp:LinkButton ID="uxLinkButton_ClosedTickets" runat="server" Text="Closed Tickets" />
@@ -96,19 +96,19 @@
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
-<asp:Label ID="uxLabel_NumberLabel" runat="server" />
+<asp:Label ID="uxLabel_NumberLabel" runat="server" Text="Number:" />
 <asp:Label ID="uxLabel_Number" runat="server" />
-<asp:Label ID="uxLabel_Status" runat="server" />
+<asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
 <asp:UpdatePanel ID="uxUpdatePanel_AssigneeInfo" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_FollowupDate" runat="server">
-<asp:Label ID="uxLabel_FollowupDate" runat="server" />
+<asp:Label ID="uxLabel_FollowupDate" runat="server" Text="Followup Date:" />
 <telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
 </asp:PlaceHolder>
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_CategoryText" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
-<asp:Label ID="uxLabel_EffectiveSlaLabel" runat="server" />
+<asp:Label ID="uxLabel_EffectiveSlaLabel" runat="server" Text="Effective SLA:" />
 <asp:HyperLink ID="uxHyperLink_EffectiveSla" runat="server" Text="Effective Sla" />
 <asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewApprovals" runat="server" Text="View Approvals" />
@@ -120,7 +120,7 @@
 <asp:LinkButton ID="uxLinkButton_ViewHierarchy" runat="server" Text="View Hierarchy" />
 <asp:Button ID="uxButton_AdditionalCustomers" runat="server" OnClick="uxButton_AdditionalCustomers_Click" Text="Additional Customers" style="display:none" />
 <div id="uxDiv_ShortDescription" runat="server">
-<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
@@ -129,10 +129,10 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
-<a id="uxExpandHistoryLink" runat="server"></a>
+<a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" OnClientClick="WorkItem.addEntryToWorkHistory('incident'); return false;" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
@@ -152,7 +152,7 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_DisassociateWorkItems" runat="server" OnClick="uxLinkButton_DisassociateWorkItems_Click" Text="Disassociate Work Items" />
-<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
+<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
 <asp:PlaceHolder ID="uxPlaceHolder_ProblemOpen" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociateNewProblem" runat="server" Text="Associate New Problem" />
 <asp:PlaceHolder ID="uxPlaceHolder_ProblemSeparator" runat="server" />
@@ -178,21 +178,21 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AssociatedWorkItems" TypeName="Fenvolia.cSupport.Web.UI.PurchasePages.PurchasePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AssociatedWorkItems_Selecting" />
-<asp:Label ID="uxLabel_DenotesSource" runat="server" />
+<asp:Label ID="uxLabel_DenotesSource" runat="server" Text="* Denotes Source Work Item" />
 <asp:LinkButton ID="uxLinkButton_RefreshAssociated" runat="server" Text="Refresh Associated" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandApprovalHistoryLink" runat="server"></a>
+<a id="uxExpandApprovalHistoryLink" runat="server">Expand Approval History</a>
 <div id="uxDiv_Silverlight" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_Resolution" runat="server" />
+<asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />

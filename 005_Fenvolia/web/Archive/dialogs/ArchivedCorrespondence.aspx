@@ -8,20 +8,20 @@
 <body id="tbodyAttachments" runat="server">
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<asp:Label ID="lblFrom" runat="server" />
+<asp:Label ID="lblFrom" runat="server" Text="From:" />
 <asp:Literal ID="txtFrom" runat="server" />
-<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblDate" runat="server" Text="Date:" />
 <asp:Literal ID="txtDate" runat="server" />
-<asp:Label ID="lblTo" runat="server" />
+<asp:Label ID="lblTo" runat="server" Text="To:" />
 <asp:Literal ID="txtTo" runat="server" />
-<asp:Label ID="lblTime" runat="server" />
+<asp:Label ID="lblTime" runat="server" Text="Time:" />
 <asp:Literal ID="txtTime" runat="server" />
-<asp:Label ID="lblCC" runat="server" />
+<asp:Label ID="lblCC" runat="server" Text="CC:" />
 <asp:Literal ID="txtCC" runat="server" />
-<asp:Label ID="lblPriority" runat="server" />
-<asp:Label ID="lblBCC" runat="server" />
+<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
+<asp:Label ID="lblBCC" runat="server" Text="BCC:" />
 <asp:Literal ID="txtBCC" runat="server" />
-<asp:Label ID="lblSubject" runat="server" />
+<asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:Literal ID="txtPriority" runat="server" />
 <asp:Literal ID="txtSubject" runat="server" />
 <asp:Literal ID="txtMailBody" runat="server" />

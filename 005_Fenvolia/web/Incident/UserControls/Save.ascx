@@ -13,29 +13,29 @@
 <telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
 </div>
 <div id="idMainDialogContent" runat="server">
-<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
-<asp:Label ID="lblPriority" runat="server" />
+<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
 <select id="ddlPriority" runat="server"><option value="0">Low</option><option value="1">Medium</option><option value="2">High</option><option value="3">Emergency</option></select>
-<asp:Label ID="lblFollowUp" runat="server" />
+<asp:Label ID="lblFollowUp" runat="server" Text="Follow Up:" />
 <div id="idFollowUp" runat="server">
 <telerik:RadDatePicker ID="uxRadDatePicker_FollowupDate" runat="server" />
 </div>
-<asp:Label ID="lblWorkHistory" runat="server" />
-<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:Label ID="lblWorkHistory" runat="server" Text="Work History" />
+<asp:Label ID="lblTimeWorked" runat="server" Text="Time Worked:" />
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
-<asp:Label ID="uxLabel_Hours" runat="server" />
+<asp:Label ID="uxLabel_Hours" runat="server" Text="Hours" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
-<asp:Label ID="uxLabel_Minutes" runat="server" />
+<asp:Label ID="uxLabel_Minutes" runat="server" Text="Minutes" />
 <table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
 <textarea id="txtWorkHistoryComment" runat="server"></textarea>
 <table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td>
-<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
+<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" Text="Apply To Service Contract:" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
 </td></tr></table>
 </div>
 <div id="idCustomerWorkHistory" runat="server">
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Customer History Comment:" />
 <textarea id="txtCustomerHistoryComment" runat="server"></textarea>
 </div>
 <input type="button" id="btnOK" runat="server" value="OK" OnServerClick="uxButton_Continue_Click" />

@@ -11,13 +11,13 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:ValidationSummary ID="uxValidationSummary" runat="server" />
-<asp:Label ID="uxLabel_ApprovalType" runat="server" />
+<asp:Label ID="uxLabel_ApprovalType" runat="server" Text="Approval Type:" />
 <asp:Label ID="uxLabel_ApprovalTypeValue" runat="server" />
 <table><tr id="uxTableRow_ConcurrentCounts" runat="server"><td></td></tr></table>
 <asp:Literal ID="Literal1" runat="server" />
-<asp:Label ID="uxLabel_FinalApprovalCount" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalCount" runat="server" Text="Final Approval Count:" />
 <asp:Label ID="uxLabel_FinalApprovalCountValue" runat="server" />
-<asp:Label ID="uxLabel_FinalDeclineCount" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineCount" runat="server" Text="Final Decline Count:" />
 <asp:Label ID="uxLabel_FinalDeclineCountValue" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Approvers" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_ApproversGrid" runat="server" />

@@ -10,10 +10,11 @@
 <form id="frmAddCustomer" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Search Existing Customers" />
-<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="rdo Add New Customer" />
+<asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Search Existing Customers" />
+<asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Add New Customer" />
 </td></tr></table>
 <table><tr id="uxtr_SearchExistingCustomer" runat="server"><td>
+<asp:Label ID="lblSearchFor" runat="server" Text="Search For:" />
 <asp:DropDownList ID="ddlSearchFields" runat="server"><asp:ListItem Value="LNAME">Last Name</asp:ListItem><asp:ListItem Value="FNAME">First Name</asp:ListItem><asp:ListItem Value="EMAIL">E-mail</asp:ListItem><asp:ListItem Value="CUSTOMER_NUMBER">Customer ID</asp:ListItem><asp:ListItem Value="PHONE">Phone</asp:ListItem><asp:ListItem Value="LOCATION">Location</asp:ListItem><asp:ListItem Value="DEPT">Department</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlSearchParams" runat="server"><asp:ListItem Value="0">Contains</asp:ListItem><asp:ListItem Value="1">Starts With</asp:ListItem><asp:ListItem Value="2">Ends With</asp:ListItem><asp:ListItem Value="3">Is</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSearchText" runat="server" />
@@ -24,22 +25,22 @@
 <fw:FenvoliaDataGrid ID="viwAddExistingCustomer" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="INCIDENT_ELIGIBLE_CUSTOMERS" RowClick="selectIncidentCustomer" runat="server" />
 </td></tr></table>
 <table><tr id="uxtr_AddNewCustomer" runat="server"><td>
-<asp:Label ID="lblCustomerFirstName" runat="server" />
+<asp:Label ID="lblCustomerFirstName" runat="server" Text="Customer First Name:" />
 <asp:TextBox ID="txtCustomerFirstName" runat="server" />
-<asp:Label ID="lblCustomerLastName" runat="server" />
+<asp:Label ID="lblCustomerLastName" runat="server" Text="Customer Last Name:" />
 <asp:TextBox ID="txtCustomerLastName" runat="server" />
-<asp:Label ID="lblCustomerNumber" runat="server" />
+<asp:Label ID="lblCustomerNumber" runat="server" Text="Customer Number:" />
 <asp:TextBox ID="txtCustomerNumber" runat="server" />
-<asp:Label ID="lblCustomerLocation" runat="server" />
+<asp:Label ID="lblCustomerLocation" runat="server" Text="Customer Location:" />
 <asp:TextBox ID="txtCustomerLocation" runat="server" />
-<asp:Label ID="lblCustomerDepartment" runat="server" />
+<asp:Label ID="lblCustomerDepartment" runat="server" Text="Customer Department:" />
 <asp:TextBox ID="txtCustomerDepartment" runat="server" />
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
-<asp:Label ID="lblCustomerCompany" runat="server" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="Select Company" NavigateUrl="javascript:pickCompany('txtCompanyID')" />
+<asp:Label ID="lblCustomerCompany" runat="server" Text="Customer Company:" />
 <asp:TextBox ID="txtCustomerCompany" runat="server" />
-<asp:Label ID="lblCustomerPhone" runat="server" />
+<asp:Label ID="lblCustomerPhone" runat="server" Text="Customer Phone:" />
 <asp:TextBox ID="txtCustomerPhone" runat="server" />
-<asp:Label ID="lblCustomerEmail" runat="server" />
+<asp:Label ID="lblCustomerEmail" runat="server" Text="Customer Email:" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 </td></tr></table>
 <table><tr id="uxtr_OpenCustomerIncidentsFound" runat="server" Visible="false"><td></td></tr></table>
@@ -50,7 +51,6 @@
 </td></tr></table>
 <input type="hidden" id="txtCustomerID" runat="server" />
 <asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />
-<asp:Label ID="lblSearchFor" runat="server" />
 </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <form id="frmDelete" runat="server">
 <asp:ScriptManager ID="uxScript_Manager" runat="server" EnablePartialRendering="true" />
 <table><tr id="trConfirmDelete" runat="server"><td></td></tr></table>
-<asp:Label ID="lblConfirmDelete" runat="server" />
+<asp:Label ID="lblConfirmDelete" runat="server" Text="OK to delete the selected incidents?" />
 <asp:Button ID="btnConfirmDelete" runat="server" OnClick="btnConfirmDelete_Click" Text="Confirm Delete" />
 <table><tr id="trDeleteChildren" runat="server"><td></td></tr></table>
 <asp:Literal ID="ltlDeleteChildren" runat="server" />

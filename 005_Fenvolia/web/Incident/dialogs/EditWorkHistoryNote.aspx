@@ -18,7 +18,7 @@
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
 <table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" />
+<asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" Text="Apply To Service Contract:" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
 <input type="button" id="btnUpdate" runat="server" value="Update" OnServerClick="btnUpdate_Click" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />

@@ -12,7 +12,7 @@
 <asp:Literal ID="ltlTimeZone" runat="server" />
 <asp:Literal ID="txtEffectiveSLA" runat="server" />
 <table><tr><td id="tdNexEscalatin" runat="server"></td></tr></table>
-<asp:Label ID="lblNextEscalation" runat="server" />
+<asp:Label ID="lblNextEscalation" runat="server" Text="Next Escalation:" />
 <asp:Literal ID="ltlNextEscalationDate" runat="server" />
 <asp:Literal ID="ltlNextEscalationEvent" runat="server" />
 <cs:HistoryGrid ID="idSlaHistory" runat="server" />
