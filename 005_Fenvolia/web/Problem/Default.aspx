@@ -53,25 +53,25 @@
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
-<asp:Label ID="uxLabel_ProblemNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_ProblemNumberLabel" runat="server" Text="Problem Number:" />
 <asp:Label ID="uxLabel_ProblemNumber" runat="server" />
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
-<asp:Label ID="uxLabel_ProblemStatus" runat="server" />
-<asp:Label ID="uxLabel_PublishStatus" runat="server" />
+<asp:Label ID="uxLabel_ProblemStatus" runat="server" Text="Problem Status:" />
+<asp:Label ID="uxLabel_PublishStatus" runat="server" Text="Publish Status:" />
 <asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Publish Status" />
 <uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
-<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
-<a id="uxExpandHistoryLink" runat="server"></a>
+<a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
@@ -91,16 +91,16 @@
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_WorkAround" runat="server" />
+<asp:Label ID="uxLabel_WorkAround" runat="server" Text="Workaround:" />
 <asp:ImageButton ID="imgSpellWorkAround" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_WorkAround" runat="server" />
-<asp:Label ID="uxLabel_RootCause" runat="server" />
+<asp:Label ID="uxLabel_RootCause" runat="server" Text="Root Cause:" />
 <asp:ImageButton ID="imgSpellRootCause" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_RootCause" runat="server" />
-<asp:Label ID="uxLabel_Resolution" runat="server" />
+<asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
@@ -109,7 +109,7 @@
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
-<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
+<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentOpen" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociateNewIncident" runat="server" Text="Associate New Incident" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentSeparator" runat="server" />
@@ -136,7 +136,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ProblemPages.ProblemPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
-<asp:Label ID="uxLabel_DenotesSource" runat="server" />
+<asp:Label ID="uxLabel_DenotesSource" runat="server" Text="* Denotes Source Work Item" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />

@@ -11,8 +11,8 @@
 <asp:LinkButton ID="uxLinkButton_IncidentResolution" runat="server" Text="Incident Resolution" />
 </div>
 <div id="uxDiv_AddWorkHistory" runat="server">
-<asp:Label ID="Label1" runat="server" />
-<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Work History" />
+<asp:Label ID="lblTimeWorked" runat="server" Text="Time Worked:" />
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
 <table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
@@ -20,15 +20,15 @@
 </div>
 <div id="uxDiv_OtherActions" runat="server">
 <table><tr id="uxTableRow_CreateKbase" runat="server"><td>
-<asp:Label ID="Label2" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_CreateKbase" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="Label2" runat="server" Text="Create Kbase:" />
+<asp:RadioButtonList ID="uxRadioButtonList_CreateKbase" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="uxTableRow_UpdateIncidents" runat="server"><td>
-<asp:Label ID="Label4" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="Label4" runat="server" Text="Update Related Incidents:" />
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="uxTableRow_IncidentResolution" runat="server"><td>
-<asp:Label ID="uxLabel_IncidentResolution" runat="server" />
+<asp:Label ID="uxLabel_IncidentResolution" runat="server" Text="Incident Resolution:" />
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
 </td></tr></table>
 </div>

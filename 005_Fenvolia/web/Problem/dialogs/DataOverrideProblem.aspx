@@ -23,35 +23,35 @@
 <uc:AssetViewer ID="uxAssetViewer" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblNumber" runat="server" />
+<asp:Label ID="lblNumber" runat="server" Text="Number:" />
 <asp:TextBox ID="txtTicketNumber" runat="server" />
-<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <cs:ProblemStatusDropDownList ID="ddlStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 <telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
+<asp:Label ID="Label1" runat="server" style="display:none" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <div id="uxDiv_ShortDescription" runat="server">
-<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </div>
-<asp:Label ID="lblDescription" runat="server" />
+<asp:Label ID="lblDescription" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellBody" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
-<asp:Label ID="lblWorkaround" runat="server" />
+<asp:Label ID="lblWorkaround" runat="server" Text="Workaround:" />
 <asp:ImageButton ID="imgSpellWorkAround" runat="server" />
 <uc:FENVOLIAEditor ID="radWorkAround" runat="server" />
-<asp:Label ID="lblRootCause" runat="server" />
+<asp:Label ID="lblRootCause" runat="server" Text="Root Cause:" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
 <uc:FENVOLIAEditor ID="radRootCause" runat="server" />
-<asp:Label ID="lblResolution" runat="server" />
+<asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
