@@ -71,7 +71,7 @@
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
-<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Approve</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Comment Only</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
@@ -93,21 +93,21 @@
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
-<asp:Label ID="uxLabel_ChangeNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_ChangeNumberLabel" runat="server" Text="Change Number:" />
 <asp:Label ID="uxLabel_ChangeNumber" runat="server" />
-<asp:Label ID="uxLabel_Status" runat="server" />
+<asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
 <asp:UpdatePanel ID="uxUpdatePanel_AssigneeInfo" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
-<asp:Label ID="uxLabel_ChangeType" runat="server" />
+<asp:Label ID="uxLabel_ChangeType" runat="server" Text="Change Type:" />
 <asp:Label ID="uxLabel_ChangeTypeValue" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server">
-<asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" />
+<asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" Text="Associated Cost:" />
 <asp:Label ID="uxLabel_AssociatedCost" runat="server" />
 </asp:PlaceHolder>
 <asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
-<asp:Label ID="uxLabel_EffectiveSla" runat="server" />
+<asp:Label ID="uxLabel_EffectiveSla" runat="server" Text="Effective SLA:" />
 <asp:Label ID="uxLabel_EffectiveSlaValue" runat="server" />
 <asp:Label ID="uxLabel_SourceProblem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_SourceProblem" runat="server" />
@@ -119,23 +119,23 @@
 <asp:Literal ID="uxLiteral_ViewSplitter" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewServiceHierarchy" runat="server" OnClick="uxLinkButton_ViewServiceHierarchy_Click" Text="View Service Hierarchy" />
 </div>
-<asp:Label ID="uxLabel_ScheduledImplementation" runat="server" />
-<asp:Label ID="uxLabel_ActualImplementation" runat="server" />
+<asp:Label ID="uxLabel_ScheduledImplementation" runat="server" Text="Scheduled Implementation:" />
+<asp:Label ID="uxLabel_ActualImplementation" runat="server" Text="Actual Implementation:" />
 <asp:LinkButton ID="uxLinkButton_ViewSchedules" runat="server" Text="View Schedules" />
-<asp:Label ID="uxLabel_Due" runat="server" />
-<asp:Label ID="uxLabel_Review" runat="server" />
+<asp:Label ID="uxLabel_Due" runat="server" Text="Due:" />
+<asp:Label ID="uxLabel_Review" runat="server" Text="Review:" />
 <div id="uxDiv_AuthorizationInfo" runat="server"></div>
-<asp:Label ID="uxLabel_Authorized" runat="server" />
-<asp:Label ID="uxLabel_Authorizer" runat="server" />
+<asp:Label ID="uxLabel_Authorized" runat="server" Text="Authorized:" />
+<asp:Label ID="uxLabel_Authorizer" runat="server" Text="Authorizer:" />
 <asp:Label ID="uxLabel_AuthorizedValue" runat="server" />
 <asp:Label ID="uxLabel_AuthorizerValue" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
-<a id="uxExpandHistoryLink" runat="server"></a>
+<a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
@@ -154,22 +154,22 @@
 <uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" TypeOfOTN="Change" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandApprovalHistoryLink" runat="server"></a>
+<a id="uxExpandApprovalHistoryLink" runat="server">Expand Approval History</a>
 <div id="uxDiv_Silverlight" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Reason" runat="server" />
+<asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_Results" runat="server" />
+<asp:Label ID="uxLabel_Results" runat="server" Text="Results:" />
 <asp:ImageButton ID="imgSpellResults" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Results" runat="server" />
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -177,7 +177,7 @@
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
-<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
+<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentOpen" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociateNewIncident" runat="server" Text="Associate New Incident" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentSeparator" runat="server" />
@@ -199,7 +199,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ChangePages.ChangePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
-<asp:Label ID="uxLabel_DenotesSource" runat="server" />
+<asp:Label ID="uxLabel_DenotesSource" runat="server" Text="* Denotes Source Work Item" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />

@@ -8,36 +8,36 @@
 <telerik:RadSpell ID="uxRadSpell" runat="server" />
 </div>
 <asp:Panel ID="uxPanel_WorkHistory" runat="server">
-<asp:Label ID="uxLabel_WorkHisory" runat="server" />
-<asp:Label ID="uxLabel_TimeWorked" runat="server" />
+<asp:Label ID="uxLabel_WorkHisory" runat="server" Text="Work History" />
+<asp:Label ID="uxLabel_TimeWorked" runat="server" Text="Time Worked:" />
 <asp:TextBox ID="uxTextBox_TimeWorkedHours" runat="server" />
-<asp:Label ID="uxLabel_TimeWorkedHours" runat="server" />
+<asp:Label ID="uxLabel_TimeWorkedHours" runat="server" Text="Hours" />
 <asp:TextBox ID="uxTextBox_TimeWorkedMins" runat="server" />
-<asp:Label ID="uxLabel_TimeWorkedMins" runat="server" />
+<asp:Label ID="uxLabel_TimeWorkedMins" runat="server" Text="Minutes" />
 <asp:TextBox ID="uxTextBox_WorkHistoryEntry" runat="server" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_CustomerWorkHistory" runat="server">
-<asp:Label ID="uxLabel_CustomerWorkHisory" runat="server" />
+<asp:Label ID="uxLabel_CustomerWorkHisory" runat="server" Text="Customer Work History:" />
 <asp:TextBox ID="uxTextBox_CustomerWorkHistoryEntry" runat="server" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_ChildActions" runat="server">
-<asp:Label ID="uxLabel_UpdateChildChanges" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateChildChanges" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_UpdateChildChanges" runat="server" Text="Update Child Changes:" />
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateChildChanges" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_ChildResults" runat="server" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_OtherActions" runat="server">
 <asp:Panel ID="uxPanel_UpdateIncidents" runat="server">
-<asp:Label ID="uxLabel_UpdateRelatedIncidents" runat="server" />
+<asp:Label ID="uxLabel_UpdateRelatedIncidents" runat="server" Text="Update Related Incidents:" />
 <asp:ImageButton ID="uxImageButton_IncidentSpellCheck" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_UpdateProblems" runat="server">
-<asp:Label ID="uxLabel_UpdateRelatedProblems" runat="server" />
+<asp:Label ID="uxLabel_UpdateRelatedProblems" runat="server" Text="Update Related Problems:" />
 <asp:ImageButton ID="uxImageButton_ProblemSpellCheck" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedProblems" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedProblems" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_ProblemResolution" runat="server" />
 </asp:Panel>
 </asp:Panel>

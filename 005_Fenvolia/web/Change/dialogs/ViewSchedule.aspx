@@ -14,7 +14,7 @@
 <asp:LinkButton ID="uxLinkButton_PreviousAppointment" runat="server" OnClick="uxLinkButton_PreviousAppointment_Click" Text="Previous Appointment" />
 <asp:LinkButton ID="uxLinkButton_NextAppointment" runat="server" OnClick="uxLinkButton_NextAppointment_Click" Text="Next Appointment" />
 <asp:LinkButton ID="uxLinkButton_Print" runat="server" Text="Print" />
-<asp:DropDownList ID="uxDropDownList_SearchField" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SearchField_SelectedIndexChanged"><asp:ListItem Value="ScheduledImplementationDate">ScheduledImplementationDate</asp:ListItem><asp:ListItem Value="Assignee">Assignee</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_SearchField" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_SearchField_SelectedIndexChanged"><asp:ListItem Value="ScheduledImplementationDate">Scheduled Implementation Date</asp:ListItem><asp:ListItem Value="Assignee">Assignee</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="uxPanel_SearchDates" runat="server">
 <asp:DropDownList ID="uxDropDownList_DateSearchType" runat="server" onchange="HandleDateSearchTypeChange();"><asp:ListItem Value="1">Before</asp:ListItem><asp:ListItem Value="2">After</asp:ListItem><asp:ListItem Value="3">Between</asp:ListItem></asp:DropDownList>
 <telerik:RadDatePicker ID="uxDatePicker_StartDate" runat="server" />
