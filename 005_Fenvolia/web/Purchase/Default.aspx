@@ -48,7 +48,7 @@
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
-<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Comment Only</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Approve</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>
 <span id="uxSpan_ApporverOverride" runat="server"></span>
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
@@ -62,15 +62,15 @@
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
-<asp:Label ID="uxLabel_PurchaseNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_PurchaseNumberLabel" runat="server" Text="Purchase Number:" />
 <asp:Label ID="uxLabel_PurchaseNumber" runat="server" />
-<asp:Label ID="uxLabel_ChangeStatus" runat="server" />
-<asp:Label ID="uxLabel_RequestNumber" runat="server" />
+<asp:Label ID="uxLabel_ChangeStatus" runat="server" Text="Status:" />
+<asp:Label ID="uxLabel_RequestNumber" runat="server" Text="Request Number:" />
 <asp:TextBox ID="uxTextBox_RequestNumber" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server">
-<asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" />
+<asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" Text="Associated Cost:" />
 <asp:Label ID="uxLabel_AssociatedCost" runat="server" />
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
@@ -79,7 +79,7 @@
 <asp:PlaceHolder ID="uxPlaceHolder_ViewServiceHierarchy" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewServiceHierarchy" runat="server" OnClick="uxLinkButton_ViewServiceHierarchy_Click" Text="View Service Hierarchy" />
 </asp:PlaceHolder>
-<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
@@ -87,10 +87,10 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Approval Graph" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTotalTimeWorked" runat="server" />
+<asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
-<a id="uxExpandHistoryLink" runat="server"></a>
+<a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
@@ -100,7 +100,7 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
 <asp:UpdatePanel ID="updatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveAssociatedWorkItems" runat="server" OnClick="uxLinkButton_RemoveAssociatedWorkItems_Click" Text="Remove Associated Work Items" />
-<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" />
+<asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentOpen" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AssociateNewIncident" runat="server" Text="Associate New Incident" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncidentSeparator" runat="server" />
@@ -133,11 +133,11 @@
 <uc:AssetViewer ID="uxAssetViewer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandApprovalHistoryLink" runat="server"></a>
+<a id="uxExpandApprovalHistoryLink" runat="server">Expand Approval History</a>
 <div id="uxDiv_Silverlight" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_Comments" runat="server" />
+<asp:Label ID="uxLabel_Comments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
 <uc:PurchaseProductViewer ID="uxPurchaseProductViewer" runat="server" />

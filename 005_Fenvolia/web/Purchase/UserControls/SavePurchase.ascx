@@ -13,12 +13,12 @@
 <telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
 </div>
 <div id="idMainDialogContent" runat="server">
-<asp:Label ID="lblWorkHistory" runat="server" />
-<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:Label ID="lblWorkHistory" runat="server" Text="Work History" />
+<asp:Label ID="lblTimeWorked" runat="server" Text="Time Worked:" />
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
-<asp:Label ID="uxLabel_TimeWorkedHr" runat="server" />
+<asp:Label ID="uxLabel_TimeWorkedHr" runat="server" Text="Hours" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
-<asp:Label ID="uxLabel_TimeWorkedMin" runat="server" />
+<asp:Label ID="uxLabel_TimeWorkedMin" runat="server" Text="Minutes" />
 <table><tr id="idWorkHistoryComment" runat="server"><td></td></tr></table>
 <asp:TextBox ID="txtWorkHistoryComment" runat="server" />
 <table><tr id="idLineItemAdd" runat="server"><td>
@@ -29,7 +29,7 @@
 </td></tr></table>
 </div>
 <div id="idCustomerWorkHistory" runat="server">
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Customer History Comment:" />
 <textarea id="txtCustomerHistoryComment" runat="server"></textarea>
 </div>
 <input type="button" id="btnOK" runat="server" value="OK" OnServerClick="btnOK_Click" />
