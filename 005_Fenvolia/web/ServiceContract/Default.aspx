@@ -34,38 +34,38 @@
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
-<asp:Label ID="uxLabel_ServiceContractNumberLabel" runat="server" />
+<asp:Label ID="uxLabel_ServiceContractNumberLabel" runat="server" Text="Service Contract Number:" />
 <asp:Label ID="uxLabel_ServiceContractNumber" runat="server" />
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextbox_Name" runat="server" />
-<asp:Label ID="uxLabel_ContractID" runat="server" />
+<asp:Label ID="uxLabel_ContractID" runat="server" Text="Contract ID:" />
 <asp:TextBox ID="uxTextBox_ContractID" runat="server" />
-<asp:Label ID="uxLabel_Status" runat="server" />
-<asp:Label ID="uxLabel_Type" runat="server" />
+<asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
+<asp:Label ID="uxLabel_Type" runat="server" Text="Type:" />
 <asp:DropDownList ID="uxDropDownList_Type" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
-<asp:Label ID="uxLabel_UsedLabel" runat="server" />
+<asp:Label ID="uxLabel_UsedLabel" runat="server" Text="Used:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_UsedCount" runat="server" />
 <asp:Label ID="uxLabel_Used" runat="server" />
-<asp:Label ID="uxLabel_DurationCount" runat="server" />
+<asp:Label ID="uxLabel_DurationCount" runat="server" Text="Duration Count:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_DurationCount" runat="server" />
-<asp:Label ID="uxLabel_DurationCountType" runat="server" />
+<asp:Label ID="uxLabel_DurationCountType" runat="server" Text="Duration Count Type:" />
 <asp:RadioButtonList ID="uxRadioButtonList_DurationCountType" runat="server"><asp:ListItem Value="0" Text="Hours" /><asp:ListItem Value="1" Text="Work Items" /></asp:RadioButtonList>
-<asp:Label ID="uxLabel_DurationEntitySelection" runat="server" />
+<asp:Label ID="uxLabel_DurationEntitySelection" runat="server" Text="Duration Entity Selection:" />
 <asp:CheckBoxList ID="uxCheckBoxList_DurationEntitySelection" runat="server"><asp:ListItem Value="2" Text="Incidents" /><asp:ListItem Value="4" Text="Changes" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_DurationStart" runat="server" />
+<asp:Label ID="uxLabel_DurationStart" runat="server" Text="Duration Start:" />
 <telerik:RadDatePicker ID="uxRadDateTimePicker_DurationStart" runat="server" />
-<asp:Label ID="uxLabel_DurationEnd" runat="server" />
+<asp:Label ID="uxLabel_DurationEnd" runat="server" Text="Duration End:" />
 <telerik:RadDatePicker ID="uxRadDateTimePicker_DurationEnd" runat="server" />
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
-<asp:Label ID="uxLabel_EnableAutomatedReminder" runat="server" />
+<asp:Label ID="uxLabel_EnableAutomatedReminder" runat="server" Text="Enable Automated Reminder:" />
 <asp:CheckBox ID="uxCheckBox_EnableAutomatedReminder" runat="server" Text="Enable Automated Reminder" />
-<asp:Label ID="uxLabel_AutomatedReminderOne" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminderOne" runat="server" Text="Automated Reminder One:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_AutomatedReminderOne" runat="server" />
 <asp:Label ID="uxLabel_AutomatedReminderOneSuffix" runat="server" />
-<asp:Label ID="uxLabel_AutomatedReminderTwo" runat="server" />
+<asp:Label ID="uxLabel_AutomatedReminderTwo" runat="server" Text="Automated Reminder Two:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_AutomatedReminderTwo" runat="server" />
-<asp:Label ID="uxLabel_Events" runat="server" />
+<asp:Label ID="uxLabel_Events" runat="server" Text="Events:" />
 <asp:DropDownList ID="uxDropDownList_Events" runat="server" />
 <asp:Label ID="uxLabel_Blank" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_InitialSave" runat="server" />
@@ -77,7 +77,7 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Hours Of Operation" /><telerik:RadTab Text="Blocked Dates" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Contacts" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandHistoryLink" runat="server"></a>
+<a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
@@ -86,7 +86,7 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Comments" runat="server" />
+<asp:Label ID="uxLabel_Comments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_CustomersAndCompanies" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_Customers" runat="server" />
