@@ -58,9 +58,10 @@
 <div id="uxToolbar_NewSurvey" runat="server" onclick="showSurveySelectionDialog();">Survey...</div>
 <div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Incident', null);">Correspondence...</div>
 <table><tr id="uxTableRow_ServiceContractNotification" runat="server"><td></td></tr></table>
-<table><tr id="acknowledgmentBar" runat="server"><td></td></tr></table>
+<table><tr id="acknowledgmentBar" runat="server" visible="false"><td>
 <asp:Button ID="uxButton_AcknowledgeIncident" runat="server" OnClick="uxButton_AcknowledgeIncident_Click" Text="Acknowledge Incident" />
-<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
@@ -72,6 +73,7 @@
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
+</td></tr></table>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:ImageButton ID="uxImageButton_Customer" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CustomerName" runat="server" Text="Customer Name" />
@@ -130,12 +132,12 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
-<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
-<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" /> hours
+<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" /> minutes
 <a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" OnClientClick="WorkItem.addEntryToWorkHistory('incident'); return false;" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="Head1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>

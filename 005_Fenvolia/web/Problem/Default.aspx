@@ -59,7 +59,7 @@
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:Label ID="uxLabel_ProblemStatus" runat="server" Text="Problem Status:" />
 <asp:Label ID="uxLabel_PublishStatus" runat="server" Text="Publish Status:" />
-<asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Publish Status" />
+<asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Published" />
 <uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
@@ -69,12 +69,12 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
-<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
-<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
+<asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" /> hours
+<asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" /> minutes
 <a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
 <asp:LinkButton ID="uxLinkButton_ViewTimeline" runat="server" Text="View Timeline" />
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>

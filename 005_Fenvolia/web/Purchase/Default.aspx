@@ -44,7 +44,7 @@
 <div id="uxToolbar_UseTemplate" runat="server" onclick="useTemplate();">Use Purchase Request Template...</div>
 <div id="uxToolbar_SelectAsset" runat="server" onclick="AssetViewer.selectAsset();">Select Asset...</div>
 <div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Purchase', null);">Correspondence...</div>
-<table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" /></td></tr></table>
+<table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
@@ -56,6 +56,7 @@
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" OnClick="uxButton_SubmitApprovals_Click" Text="Submit Approvals" />
+</td></tr></table>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
 <div id="uxDivAlternateNumber" runat="server"></div>
@@ -92,7 +93,7 @@
 <asp:Literal ID="ltlTotalTimeWorkedMin" runat="server" />
 <a id="uxExpandHistoryLink" runat="server">Expand History</a>
 <asp:LinkButton ID="lbAddWorkHistory" runat="server" Text="Add Work History" />
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" />
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
 <div id="idAttachPopup" runat="server"></div>
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>

@@ -53,8 +53,8 @@
 <asp:Literal ID="txtIssueDescription" runat="server" />
 <asp:Literal ID="txtIssueResolution" runat="server" />
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
-<asp:Literal ID="txtTotalTimeWorkedHr" runat="server" />
-<asp:Literal ID="txtTotalTimeWorkedMin" runat="server" />
+<asp:Literal ID="txtTotalTimeWorkedHr" runat="server" /> hours
+<asp:Literal ID="txtTotalTimeWorkedMin" runat="server" /> minutes
 <asp:Label ID="lblRouteCount" runat="server" Text="Route Count:" />
 <asp:Literal ID="txtRouteCount" runat="server" />
 <asp:Label ID="lblEscalationCount" runat="server" Text="Escalation Count:" />

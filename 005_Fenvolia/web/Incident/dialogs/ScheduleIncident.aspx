@@ -16,7 +16,7 @@
 <asp:Label ID="uxLabel_ScheduledStatus" runat="server" Text="Scheduled Status:" />
 <cs:IncidentStatusDropDownList ID="uxDropDownList_Status" runat="server" />
 <asp:Panel ID="uxPanel_Single" runat="server">
-<telerik:RadDateTimePicker ID="uxRadDatePicker_OpenDate" runat="server" />
+Open Date: <telerik:RadDateTimePicker ID="uxRadDatePicker_OpenDate" runat="server" />
 <asp:Label ID="uxLabel_SingleGenerateInterval" runat="server" Text="Generate Interval:" />
 <asp:TextBox ID="uxTextBox_SingleGenerateInterval" runat="server" /> hours
 <asp:Label ID="uxLabel_SingleWarningInterval" runat="server" Text="Warning Interval:" />
@@ -24,7 +24,7 @@
 </asp:Panel>
 <asp:Panel ID="uxPanel_Recurring" runat="server">
 <asp:Panel ID="uxPanel_RangeRecurrence" runat="server" />
-<telerik:RadDateTimePicker ID="uxRadDatePicker_StartDateRecurring" runat="server" />
+Start Date: <telerik:RadDateTimePicker ID="uxRadDatePicker_StartDateRecurring" runat="server" />
 <asp:Label ID="uxLabel_RangeGenerate" runat="server" Text="Generate Interval:" />
 <asp:TextBox ID="uxTextBox_RangeGenerate" runat="server" /> hours
 <asp:Label ID="uxLabel_RangeWarning" runat="server" Text="Warning Interval:" />
@@ -75,7 +75,7 @@ Every <asp:TextBox ID="uxTextBox_Weekly" runat="server" /> week(s) on:
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_Close" runat="server">
+<asp:Panel ID="uxPanel_Close" runat="server" Visible="false">
 <asp:Button ID="uxButton_Close" runat="server" Text="Close" />
 </asp:Panel>
 <telerik:RadCalendar ID="uxRadCalendarShared" runat="server" />
