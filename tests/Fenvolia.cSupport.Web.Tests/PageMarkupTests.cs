@@ -453,6 +453,32 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("WizardControl_CancelButtonClick", Attribute(wizard, "OnCancelButtonClick"));
 		}
 
+		/// <summary>
+		/// The asset creation wizard's rows that the code shows and hides by the asset type and the prompts hold their fields
+		/// (one caption each), the owner links open the customer picker into their owner fields, the quantity's filter and the help's
+		/// drag keep to their own controls (not the form, which they would stop typing and clicking in), and the steps have titles.
+		/// </summary>
+		[Fact]
+		public void AssetWizardRowsHoldTheirFields()
+		{
+			string markup = Markup("Asset/AssetCreationWizard.aspx");
+			var rows = Regex.Matches(Code("cSupport/Web/UI/AssetPages/AssetCreationWizard.aspx.cs"), "this\\.(\\w+Row|uxtr_\\w+)\\.Style\\.Add\\(\"display\", \"none\"\\)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
+			Assert.Equal(29, rows.Count);
+			foreach (string row in rows)
+			{
+				Assert.Matches("<(asp|telerik):(TextBox|RadNumericTextBox|HiddenField) ID=", Element(markup, row));
+				Assert.Matches("<asp:Label ID=\"\\w+\" runat=\"server\" Text=\"[^\"]+\" />|>\\w+</a>", Element(markup, row));
+			}
+			foreach (string[] owner in new[] { "uxOwnerRow uxHrefOwner uxTxtOwnerID", "uxOwnerPromptRow uxHrefOwnerPrompt uxTxtOwnerPromptID" }.Select(o => o.Split(' ')))
+			{
+				Assert.Equal("javascript:pickCustomer('" + owner[2] + "')", Attribute(Element(Element(markup, owner[0]), owner[1]), "href"));
+				Assert.Contains("ID=\"" + owner[2] + "\"", Element(markup, owner[0]));
+			}
+			Assert.Equal("uxAssetQuantity", Attribute(Element(markup, "FilteredTextBoxExtender1"), "TargetControlID"));
+			Assert.Equal("uxPanelHelp", Attribute(Element(markup, "uxDragPanelExtender"), "TargetControlID"));
+			Assert.Equal(4, Regex.Matches(Element(markup, "uxCreationWizard"), "<asp:WizardStep ID=\"\\w+\" runat=\"server\" Title=\"[^\"]+\">").Count);
+		}
+
 		/// <summary>Each grid's view, named in the markup or by the related-documents code for a correspondence list, is in the views file.</summary>
 		[Theory]
 		[InlineData("Asset/dialogs/SelectAssetType.aspx")]
