@@ -19,7 +19,7 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:Label ID="lblcust" runat="server" />
+<asp:Label ID="lblcust" runat="server" Text="Customer:" />
 <uc:OthersToNotify ID="uxOwners" runat="server" TypeOfOTN="Asset" DisplayCompany="true" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
@@ -44,11 +44,11 @@
 <input type="hidden" id="txtTypeID" runat="server" />
 <input type="hidden" id="txtGUID" runat="server" />
 <asp:Table ID="tblComments" runat="server" />
-<asp:Label ID="lblComments" runat="server" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:ListBox ID="lbNoMembership" runat="server" />
 <cs:Section ID="membershipSection" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
-<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
+<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 <asp:ListBox ID="lbMembership" runat="server" />
 <input type="hidden" id="txtPreviousName" runat="server" />
@@ -60,8 +60,8 @@
 <asp:Label ID="lblIDType" runat="server" />
 <iframe id="ifraInventoryAssetScans" runat="server" frameborder="0"></iframe>
 <div id="lblScanSource" runat="server"></div>
-<asp:Label ID="uxLabelAssetSourceLabel" runat="server" />
-<asp:Label ID="lblAssetName" runat="server" />
+<asp:Label ID="uxLabelAssetSourceLabel" runat="server" Text="Asset Source:" />
+<asp:Label ID="lblAssetName" runat="server" Text="Asset Name:" />
 <uc:CustomFields ID="AssetCustomFields" runat="server" />
 <asp:Table ID="tblDetails" runat="server" />
 <table id="uxTable_Parts" runat="server"></table>

@@ -10,7 +10,7 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <table><tr id="trAddAttachment" runat="server"><td></td></tr></table>
 <table><tr><td id="thDelete" runat="server"></td></tr></table>
-<asp:Label ID="lblAttachment" runat="server" />
+<asp:Label ID="lblAttachment" runat="server" Text="Attachment:" />
 <input type="file" id="txtFile" runat="server" />
 <input type="hidden" id="txtEntryToDelete" runat="server" />
 <input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" />

@@ -31,20 +31,20 @@
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbar_Help" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Name" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
-<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="uxTextBox_Description" runat="server" />
-<asp:Label ID="uxLabel_Condition" runat="server" />
+<asp:Label ID="uxLabel_Condition" runat="server" Text="Condition:" />
 <asp:DropDownList ID="uxDropDownList_Condition" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
-<asp:Label ID="uxLabel_Quantity" runat="server" />
+<asp:Label ID="uxLabel_Quantity" runat="server" Text="Quantity:" />
 <asp:TextBox ID="uxTextBox_Quantity" runat="server" />
 <ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_Quantity" runat="server" TargetControlID="uxDiv_ActualQuantity" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Quantity" runat="server" ControlToValidate="uxTextBox_Quantity" Display="Dynamic" ErrorMessage="*" />
-<asp:Label ID="uxLabel_ActualQuantity" runat="server" />
+<asp:Label ID="uxLabel_ActualQuantity" runat="server" Text="Actual Quantity:" />
 <asp:Literal ID="uxLiteral_ActualQuantity" runat="server" />
 <asp:Literal ID="uxLiteral_LastEvalDate" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Software Titles" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Notification" /><telerik:RadTab Text="Comments" /></Tabs></telerik:RadTabStrip>
@@ -90,19 +90,19 @@
 </SelectParameters>
 </asp:ObjectDataSource>
 <asp:PlaceHolder ID="uxPlaceHolder_NewSoftwareTitle" runat="server" />
-<asp:Label ID="uxLabel_SoftwareTitle" runat="server" />
+<asp:Label ID="uxLabel_SoftwareTitle" runat="server" Text="Software Title:" />
 <asp:TextBox ID="uxTextBox_SoftwareTitle" runat="server" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_SoftwareTitle" runat="server" ControlToValidate="uxTextBox_SoftwareTitle" ValidationGroup="SoftwareTitle" Display="Dynamic" ErrorMessage="*" />
-<asp:Label ID="uxLabel_SoftwarePublisher" runat="server" />
+<asp:Label ID="uxLabel_SoftwarePublisher" runat="server" Text="Software Publisher:" />
 <asp:TextBox ID="uxTextBox_SoftwarePublisher" runat="server" />
-<asp:Label ID="uxLabel_SoftwareVersion" runat="server" />
+<asp:Label ID="uxLabel_SoftwareVersion" runat="server" Text="Software Version:" />
 <asp:TextBox ID="uxTextBox_SoftwareVersion" runat="server" />
 <asp:Panel ID="uxPanel_AddSoftwareTitlesButtons" runat="server" />
 <asp:Button ID="uxButton_AddSoftwareTitle" runat="server" ValidationGroup="SoftwareTitle" OnClick="uxButton_AddSoftwareTitle_Click" Text="Add Software Title" />
 <asp:Button ID="uxButton_UpdateSoftwareTitle" runat="server" ValidationGroup="SoftwareTitle" OnClick="uxButton_UpdateSoftwareTitle_Click" Text="Update Software Title" />
 <asp:Button ID="uxButton_CancelAddSoftwareTitle" runat="server" CausesValidation="false" OnClick="uxButton_CancelAddSoftwareTitle_Click" Text="Cancel Add Software Title" />
 <asp:UpdatePanel ID="sdf" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_NotificationEnabled" runat="server" />
+<asp:Label ID="uxLabel_NotificationEnabled" runat="server" Text="Notification Enabled:" />
 <asp:RadioButtonList ID="uxRadioButtonList_NotificationEnabled" runat="server" OnSelectedIndexChanged="uxRadioButtonList_NotificationEnabled_SelectedIndexChanged" AutoPostBack="true"><asp:ListItem Value="0" Text="Yes" /><asp:ListItem Value="1" Text="No" Selected="True" /></asp:RadioButtonList>
 <asp:LinkButton ID="uxLinkButton_NotificationTo" runat="server" Text="Notification To" />
 <asp:TextBox ID="uxTextBox_NotificationTo" runat="server" />
@@ -111,13 +111,13 @@
 <asp:TextBox ID="uxTextBox_NotificationCc" runat="server" />
 <asp:LinkButton ID="uxLinkButton_NotificationBcc" runat="server" Text="Notification Bcc" />
 <asp:TextBox ID="uxTextBox_NotificationBcc" runat="server" />
-<asp:Label ID="uxLabel_NotificationPriority" runat="server" />
+<asp:Label ID="uxLabel_NotificationPriority" runat="server" Text="Notification Priority:" />
 <asp:RadioButtonList ID="uxRadioButtonList_NotificationPriority" runat="server"><asp:ListItem Value="1" Text="Low" /><asp:ListItem Value="2" Text="Normal" Selected="True" /><asp:ListItem Value="3" Text="High" /></asp:RadioButtonList>
-<asp:Label ID="uxLabel_NotificationSubject" runat="server" />
+<asp:Label ID="uxLabel_NotificationSubject" runat="server" Text="Notification Subject:" />
 <asp:TextBox ID="uxTextBox_NotificationSubject" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NotificationSubject" runat="server" Enabled="false" ControlToValidate="uxTextBox_NotificationSubject" Display="Dynamic" ErrorMessage="*" />
-<asp:Label ID="uxLabel_NotificationBody" runat="server" />
+<asp:Label ID="uxLabel_NotificationBody" runat="server" Text="Notification Body:" />
 <telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" />
 <asp:TextBox ID="uxTextBox_NotificationBody" runat="server" />
 <asp:TextBox ID="uxTextBox_Comments" runat="server" />

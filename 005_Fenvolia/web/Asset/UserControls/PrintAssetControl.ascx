@@ -1,28 +1,28 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.AssetPages.UserControls.PrintAssetControl" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <asp:Table ID="tblDetails" runat="server" />
-<asp:Label ID="lblDetailsName" runat="server" />
+<asp:Label ID="lblDetailsName" runat="server" Text="Name:" />
 <asp:Literal ID="txtDetailsName" runat="server" />
-<asp:Label ID="lblDetailsType" runat="server" />
+<asp:Label ID="lblDetailsType" runat="server" Text="Type:" />
 <asp:Literal ID="txtDetailsType" runat="server" />
 <asp:Table ID="uxTable_Items" runat="server" />
-<asp:Label ID="uxLabel_UnitCount" runat="server" />
+<asp:Label ID="uxLabel_UnitCount" runat="server" Text="Unit Count:" />
 <asp:Label ID="uxLabel_UnitCountValue" runat="server" />
-<asp:Label ID="uxLabel_UnitLabel" runat="server" />
+<asp:Label ID="uxLabel_UnitLabel" runat="server" Text="Unit Label:" />
 <asp:Label ID="uxLabel_UnitLabelValue" runat="server" />
-<asp:Label ID="uxLabel_ItemCostPrice" runat="server" />
+<asp:Label ID="uxLabel_ItemCostPrice" runat="server" Text="Item Cost Price:" />
 <asp:Label ID="uxLabel_ItemCostPriceValue" runat="server" />
-<asp:Label ID="uxLabel_ItemListPrice" runat="server" />
+<asp:Label ID="uxLabel_ItemListPrice" runat="server" Text="Item List Price:" />
 <asp:Label ID="uxLabel_ItemListPriceValue" runat="server" />
 <asp:Table ID="tblComments" runat="server" />
-<asp:Label ID="lblDetailsComments" runat="server" />
+<asp:Label ID="lblDetailsComments" runat="server" Text="Comments:" />
 <asp:Literal ID="txtDetailsComments" runat="server" />
 <asp:Table ID="tblSource" runat="server" />
-<asp:Label ID="lblSource" runat="server" />
+<asp:Label ID="lblSource" runat="server" Text="Source:" />
 <asp:Literal ID="txtSource" runat="server" />
 <asp:TableRow ID="uxTableRow_SourceSpacer" runat="server" />
 <asp:Table ID="tblAssociatedConfigurationItem" runat="server" />
-<asp:Label ID="lblAssociatedConfigurationItem" runat="server" />
+<asp:Label ID="lblAssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:Literal ID="txtAssociatedConfigurationItem" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
 <asp:Table ID="uxTable_ServiceContracts" runat="server" />
@@ -33,7 +33,7 @@
 <table id="Table1" runat="server"></table>
 <cs:HistoryGrid ID="historyGrid" runat="server" />
 <asp:Table ID="tblInventoryScans" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Inventory Scan Source:" />
 <asp:Literal ID="txtInventoryScanSource" runat="server" />
 <asp:Table ID="tblDynamicScans" runat="server" />
 <asp:Label ID="lblDetailsOwner" runat="server" />

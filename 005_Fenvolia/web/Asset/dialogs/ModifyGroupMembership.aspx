@@ -11,7 +11,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:Panel ID="uxRestrictedAccessDialog" runat="server" />
-<asp:Label ID="uxLabelRestrictedAssets" runat="server" />
+<asp:Label ID="uxLabelRestrictedAssets" runat="server" Text="Restricted Assets" />
 <fw:FenvoliaDataGrid ID="dg_RestrictedAssets" runat="server" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="RESTRICTED_ASSETS" />
 <asp:Label ID="uxLabelRestrictedAssetsContinue" runat="server" />
 <asp:Button ID="uxButtonRestrictedAssetContinue" runat="server" OnClick="uxButtonRestrictedAssetContinue_Click" Text="Restricted Asset Continue" />

@@ -12,7 +12,7 @@
 <cs:cSupportDataGrid ID="viwRelatedDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:Literal ID="ltlWindowTitle" runat="server" />
 <asp:Literal ID="ltlDialogTitle" runat="server" />
-<asp:Label ID="lblFiltered" runat="server" />
+<asp:Label ID="lblFiltered" runat="server" Text="Filtered" />
 </form>
 </body>
 </html>
