@@ -30,10 +30,10 @@
 <div id="divNewCompanyButton" runat="server"></div>
 <div id="uxToolbar_Help" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblCompanyName" runat="server" />
+<asp:Label ID="lblCompanyName" runat="server" Text="Company Name:" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:HyperLink ID="selectPrimaryContact" runat="server" Text="select Primary Contact" NavigateUrl="javascript:pickCustomer('txtPrimaryContactID')" />
-<asp:Label ID="lblPrimaryContact" runat="server" />
+<asp:Label ID="lblPrimaryContact" runat="server" Text="Primary Contact:" />
 <asp:TextBox ID="txtPrimaryContactName" runat="server" />
 <div id="rightGroup" runat="server"></div>
 <asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtParentCompanyID')" />
@@ -50,52 +50,52 @@
 <uc:AssetViewer ID="uxAssetViewer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblCompanyNumber" runat="server" />
+<asp:Label ID="lblCompanyNumber" runat="server" Text="Company Number:" />
 <asp:TextBox ID="txtCompanyNumber" runat="server" />
-<asp:Label ID="lblRegion" runat="server" />
+<asp:Label ID="lblRegion" runat="server" Text="Region:" />
 <asp:TextBox ID="txtRegion" runat="server" />
-<asp:Label ID="lblPhone" runat="server" />
+<asp:Label ID="lblPhone" runat="server" Text="Phone:" />
 <asp:TextBox ID="txtPhone" runat="server" />
-<asp:Label ID="lblIndustry" runat="server" />
+<asp:Label ID="lblIndustry" runat="server" Text="Industry:" />
 <asp:TextBox ID="txtIndustry" runat="server" />
-<asp:Label ID="lblLocation" runat="server" />
+<asp:Label ID="lblLocation" runat="server" Text="Location:" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <div id="divIsVendor" runat="server">
-<asp:Label ID="uxLabel_IsVendor" runat="server" />
+<asp:Label ID="uxLabel_IsVendor" runat="server" Text="Is Vendor:" />
 <asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
 </div>
 <div id="uxDiv_RelationshipLabel" runat="server">
-<asp:Label ID="uxLabel_RelationshipLabel" runat="server" />
+<asp:Label ID="uxLabel_RelationshipLabel" runat="server" Text="Relationship Label:" />
 <asp:DropDownList ID="uxDropDownList_CompanyRelationshipLabels" runat="server" />
 </div>
-<asp:Label ID="lblStreetAddress1" runat="server" />
+<asp:Label ID="lblStreetAddress1" runat="server" Text="Street Address 1:" />
 <asp:TextBox ID="txtStreetAddress1" runat="server" />
-<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label2" runat="server" Text="Street Address 2:" />
 <asp:TextBox ID="txtStreetAddress2" runat="server" />
-<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label3" runat="server" Text="Street Address 3:" />
 <asp:TextBox ID="txtStreetAddress3" runat="server" />
-<asp:Label ID="lblStreetCity" runat="server" />
+<asp:Label ID="lblStreetCity" runat="server" Text="Street City:" />
 <asp:TextBox ID="txtStreetCity" runat="server" />
-<asp:Label ID="lblStreetState" runat="server" />
+<asp:Label ID="lblStreetState" runat="server" Text="Street State:" />
 <asp:TextBox ID="txtStreetState" runat="server" />
-<asp:Label ID="lblStreetPostalCode" runat="server" />
+<asp:Label ID="lblStreetPostalCode" runat="server" Text="Street Postal Code:" />
 <asp:TextBox ID="txtStreetPostalCode" runat="server" />
-<asp:Label ID="lblStreetCountry" runat="server" />
+<asp:Label ID="lblStreetCountry" runat="server" Text="Street Country:" />
 <asp:TextBox ID="txtStreetCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenStreetAddressMap" runat="server" Text="Open Street Address Map" />
-<asp:Label ID="lblMailingAddress1" runat="server" />
+<asp:Label ID="lblMailingAddress1" runat="server" Text="Mailing Address 1:" />
 <asp:TextBox ID="txtMailingAddress1" runat="server" />
-<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label4" runat="server" Text="Mailing Address 2:" />
 <asp:TextBox ID="txtMailingAddress2" runat="server" />
-<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label5" runat="server" Text="Mailing Address 3:" />
 <asp:TextBox ID="txtMailingAddress3" runat="server" />
-<asp:Label ID="lblMailingCity" runat="server" />
+<asp:Label ID="lblMailingCity" runat="server" Text="Mailing City:" />
 <asp:TextBox ID="txtMailingCity" runat="server" />
-<asp:Label ID="lblMailingState" runat="server" />
+<asp:Label ID="lblMailingState" runat="server" Text="Mailing State:" />
 <asp:TextBox ID="txtMailingState" runat="server" />
-<asp:Label ID="lblMailingPostalCode" runat="server" />
+<asp:Label ID="lblMailingPostalCode" runat="server" Text="Mailing Postal Code:" />
 <asp:TextBox ID="txtMailingPostalCode" runat="server" />
-<asp:Label ID="lblMailingCountry" runat="server" />
+<asp:Label ID="lblMailingCountry" runat="server" Text="Mailing Country:" />
 <asp:TextBox ID="txtMailingCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenMailingAddressMap" runat="server" Text="Open Mailing Address Map" />
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
@@ -107,15 +107,15 @@
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <div id="uxDiv_SLA" runat="server">
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
 </div>
 <div id="divApprovals" runat="server" visible="false">
-<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 </div>
 <div id="divPurchasing" runat="server" visible="false">
-<asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_PurchasingApprovalCycle" runat="server" Text="Purchasing Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_PurchasingApprovalCycle" runat="server" />
 </div>
 <div id="divCostCenterSelect" runat="server">
@@ -123,7 +123,7 @@
 </div>
 <div id="divAssociatedConfigurationItem" runat="server">
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
-<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" />
+<asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 </div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
@@ -134,7 +134,7 @@
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 </fw:FenvoliaDialog>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
-<asp:Label ID="lblComments" runat="server" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
 <asp:TextBox ID="txtComments" runat="server" />

@@ -1,45 +1,45 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.CompanyPages.UserControls.PrintCompanyControl" AutoEventWireup="false" %>
-<asp:Label ID="lblCompanyName" runat="server" />
+<asp:Label ID="lblCompanyName" runat="server" Text="Company Name:" />
 <asp:Label ID="txtName" runat="server" />
-<asp:Label ID="lblPrimaryContact" runat="server" />
+<asp:Label ID="lblPrimaryContact" runat="server" Text="Primary Contact:" />
 <asp:Label ID="txtPrimaryContactName" runat="server" />
-<asp:Label ID="lblCompanyNumber" runat="server" />
+<asp:Label ID="lblCompanyNumber" runat="server" Text="Company Number:" />
 <asp:Label ID="txtCompanyNumber" runat="server" />
-<asp:Label ID="lblRegion" runat="server" />
+<asp:Label ID="lblRegion" runat="server" Text="Region:" />
 <asp:Label ID="txtRegion" runat="server" />
-<asp:Label ID="lblPhone" runat="server" />
+<asp:Label ID="lblPhone" runat="server" Text="Phone:" />
 <asp:Label ID="txtPhone" runat="server" />
-<asp:Label ID="lblIndustry" runat="server" />
+<asp:Label ID="lblIndustry" runat="server" Text="Industry:" />
 <asp:Label ID="txtIndustry" runat="server" />
-<asp:Label ID="lblLocation" runat="server" />
+<asp:Label ID="lblLocation" runat="server" Text="Location:" />
 <asp:Label ID="txtLocation" runat="server" />
-<asp:Label ID="lblStreetAddress1" runat="server" />
+<asp:Label ID="lblStreetAddress1" runat="server" Text="Street Address:" />
 <asp:Label ID="txtStreetAddress1" runat="server" />
 <asp:Label ID="txtStreetAddress2" runat="server" />
 <asp:Label ID="txtStreetAddress3" runat="server" />
-<asp:Label ID="lblStreetCity" runat="server" />
+<asp:Label ID="lblStreetCity" runat="server" Text="Street City:" />
 <asp:Label ID="txtStreetCity" runat="server" />
-<asp:Label ID="lblStreetState" runat="server" />
+<asp:Label ID="lblStreetState" runat="server" Text="Street State:" />
 <asp:Label ID="txtStreetState" runat="server" />
-<asp:Label ID="lblStreetPostalCode" runat="server" />
+<asp:Label ID="lblStreetPostalCode" runat="server" Text="Street Postal Code:" />
 <asp:Label ID="txtStreetPostalCode" runat="server" />
-<asp:Label ID="lblStreetCountry" runat="server" />
+<asp:Label ID="lblStreetCountry" runat="server" Text="Street Country:" />
 <asp:Label ID="txtStreetCountry" runat="server" />
-<asp:Label ID="lblMailingAddress1" runat="server" />
+<asp:Label ID="lblMailingAddress1" runat="server" Text="Mailing Address:" />
 <asp:Label ID="txtMailingAddress1" runat="server" />
 <asp:Label ID="txtMailingAddress2" runat="server" />
 <asp:Label ID="txtMailingAddress3" runat="server" />
-<asp:Label ID="lblMailingCity" runat="server" />
+<asp:Label ID="lblMailingCity" runat="server" Text="Mailing City:" />
 <asp:Label ID="txtMailingCity" runat="server" />
-<asp:Label ID="lblMailingState" runat="server" />
+<asp:Label ID="lblMailingState" runat="server" Text="Mailing State:" />
 <asp:Label ID="txtMailingState" runat="server" />
-<asp:Label ID="lblMailingPostalCode" runat="server" />
+<asp:Label ID="lblMailingPostalCode" runat="server" Text="Mailing Postal Code:" />
 <asp:Label ID="txtMailingPostalCode" runat="server" />
-<asp:Label ID="lblMailingCountry" runat="server" />
+<asp:Label ID="lblMailingCountry" runat="server" Text="Mailing Country:" />
 <asp:Label ID="txtMailingCountry" runat="server" />
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:Label ID="lstSLAType" runat="server" />
-<asp:Label ID="lblComments" runat="server" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:Label ID="txtComments" runat="server" />
 <table id="tblCustomFields" runat="server"></table>
 <asp:Literal ID="ltlMembers" runat="server" />
@@ -53,7 +53,7 @@
 <asp:Label ID="uxLabel_ApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItemName" runat="server" />
 <table><tr id="uxTableRow_Vendor" runat="server" visible="false"><td>
-<asp:Label ID="lblVendor" runat="server" />
+<asp:Label ID="lblVendor" runat="server" Text="Vendor:" />
 <asp:Literal ID="txtVendor" runat="server" />
 </td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" />
