@@ -18,12 +18,13 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblcust" runat="server" Text="Customer:" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
 <uc:OthersToNotify ID="uxOwners" runat="server" TypeOfOTN="Asset" DisplayCompany="true" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <textarea id="txtComments" runat="server"></textarea>
 <asp:Table ID="uxTable_AssociatedItem" runat="server" />
 <asp:Label ID="lblScanSourceLink" runat="server" />
@@ -40,11 +41,11 @@
 <div id="divNewAssetSameOwnerButton" runat="server" visible="false" onclick="openNewAsset(true);">Asset Same Owners...</div>
 <div id="divNewScanSeparator" runat="server"></div>
 <asp:HyperLink ID="lnkScanSource" runat="server" Text="Scan Source" />
+<asp:Label ID="lblAssetName" runat="server" Text="Asset Name:" />
 <input type="text" id="txtAssetName" runat="server" />
 <input type="hidden" id="txtTypeID" runat="server" />
 <input type="hidden" id="txtGUID" runat="server" />
 <asp:Table ID="tblComments" runat="server" />
-<asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:ListBox ID="lbNoMembership" runat="server" />
 <cs:Section ID="membershipSection" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
@@ -60,11 +61,10 @@
 <asp:Label ID="lblIDType" runat="server" />
 <iframe id="ifraInventoryAssetScans" runat="server" frameborder="0"></iframe>
 <div id="lblScanSource" runat="server"></div>
-<asp:Label ID="uxLabelAssetSourceLabel" runat="server" Text="Asset Source:" />
-<asp:Label ID="lblAssetName" runat="server" Text="Asset Name:" />
 <uc:CustomFields ID="AssetCustomFields" runat="server" />
 <asp:Table ID="tblDetails" runat="server" />
 <table id="uxTable_Parts" runat="server"></table>
+<asp:Label ID="uxLabelAssetSourceLabel" runat="server" Text="Asset Source:" />
 <asp:Label ID="uxLabelAssetSource" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Owners" /><telerik:RadTab Text="Service Contracts" /><telerik:RadTab Text="Custom Fields" /><telerik:RadTab Text="Groups" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Dynamic Scans" /><telerik:RadTab Text="Inventory Scans" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
