@@ -31,13 +31,13 @@
 <asp:Panel ID="uxPanel_UpdateIncidents" runat="server">
 <asp:Label ID="uxLabel_UpdateRelatedIncidents" runat="server" Text="Update Related Incidents:" />
 <asp:ImageButton ID="uxImageButton_IncidentSpellCheck" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_UpdateProblems" runat="server">
 <asp:Label ID="uxLabel_UpdateRelatedProblems" runat="server" Text="Update Related Problems:" />
 <asp:ImageButton ID="uxImageButton_ProblemSpellCheck" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedProblems" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedProblems" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_ProblemResolution" runat="server" />
 </asp:Panel>
 </asp:Panel>

@@ -21,11 +21,11 @@
 <div id="uxDiv_OtherActions" runat="server">
 <table><tr id="uxTableRow_CreateKbase" runat="server"><td>
 <asp:Label ID="Label2" runat="server" Text="Create Kbase:" />
-<asp:RadioButtonList ID="uxRadioButtonList_CreateKbase" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_CreateKbase" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="uxTableRow_UpdateIncidents" runat="server"><td>
 <asp:Label ID="Label4" runat="server" Text="Update Related Incidents:" />
-<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="uxTableRow_IncidentResolution" runat="server"><td>
 <asp:Label ID="uxLabel_IncidentResolution" runat="server" Text="Incident Resolution:" />
