@@ -22,73 +22,73 @@
 <asp:ValidationSummary ID="uxValidationSummary" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewApprovers" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Name" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
-<asp:Label ID="uxLabel_Description" runat="server" />
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:TextBox ID="uxTextBox_Description" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Ad Hoc:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AdHoc" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_ApprovalType" runat="server" />
+<asp:Label ID="uxLabel_ApprovalType" runat="server" Text="Approval Type:" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:RadioButtonList ID="uxRadioButtonList_ApprovalType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_ApprovalType_SelectedIndexChanged"><asp:ListItem Value="1" Selected="True">One approver at a time, in order</asp:ListItem><asp:ListItem Value="0">All approvers at once</asp:ListItem></asp:RadioButtonList>
 <asp:UpdatePanel ID="uxUpdatePanel_ConcurrentCounts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_ConcurrentCounts" runat="server" />
 <asp:Literal ID="Literal1" runat="server" />
-<asp:Label ID="uxLabel_FinalApprovalCount" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalCount" runat="server" Text="Final Approval Count:" />
 <asp:TextBox ID="uxTextBox_FinalApprovalCount" runat="server" />
 <ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_FinalApprovalCount" runat="server" TargetControlID="uxLabel_FinalApprovalCount" />
-<asp:Label ID="uxLabel_FinalDeclineCount" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineCount" runat="server" Text="Final Decline Count:" />
 <asp:TextBox ID="uxTextBox_FinalDeclineCount" runat="server" />
 <ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_FinalDeclineCount" runat="server" TargetControlID="uxLabel_FinalDeclineCount" />
 <asp:Literal ID="Literal2" runat="server" />
 <asp:Literal ID="uxLiteral_ChangeApprovalText" runat="server" />
 <asp:Literal ID="uxLiteral_PurchasingApprovalText" runat="server" />
-<asp:Label ID="uxLabel_InitalStatus" runat="server" />
-<asp:Label ID="uxLabel_FinalApprovalStatus" runat="server" />
-<asp:Label ID="uxLabel_FinalDeclineStatus" runat="server" />
-<asp:Label ID="uxLabel_CanceledStatus" runat="server" />
+<asp:Label ID="uxLabel_InitalStatus" runat="server" Text="Initial Status:" />
+<asp:Label ID="uxLabel_FinalApprovalStatus" runat="server" Text="Final Approval Status:" />
+<asp:Label ID="uxLabel_FinalDeclineStatus" runat="server" Text="Final Decline Status:" />
+<asp:Label ID="uxLabel_CanceledStatus" runat="server" Text="Canceled Status:" />
 <asp:PlaceHolder ID="uxPlaceHolder_ChangeApprovalOptions" runat="server" />
-<asp:Label ID="Label2" runat="server" />
-<asp:Label ID="Label3" runat="server" />
-<asp:Label ID="Label4" runat="server" />
-<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label2" runat="server" Text="Change Initial Status:" />
+<asp:Label ID="Label3" runat="server" Text="Change Final Approval Status:" />
+<asp:Label ID="Label4" runat="server" Text="Change Final Decline Status:" />
+<asp:Label ID="Label5" runat="server" Text="Change Canceled Status:" />
 <asp:PlaceHolder ID="uxPlaceHolder_PurchasingApprovalOptions" runat="server" />
-<asp:Label ID="uxLabel_PurchasingInitialStatus" runat="server" />
-<asp:Label ID="uxLabel_PurchasingFinalApprovalStatus" runat="server" />
-<asp:Label ID="uxLabel_PurchasingFinalDeclineStatus" runat="server" />
-<asp:Label ID="uxLabel_PurchasingCancellationStatus" runat="server" />
+<asp:Label ID="uxLabel_PurchasingInitialStatus" runat="server" Text="Purchasing Initial Status:" />
+<asp:Label ID="uxLabel_PurchasingFinalApprovalStatus" runat="server" Text="Purchasing Final Approval Status:" />
+<asp:Label ID="uxLabel_PurchasingFinalDeclineStatus" runat="server" Text="Purchasing Final Decline Status:" />
+<asp:Label ID="uxLabel_PurchasingCancellationStatus" runat="server" Text="Purchasing Cancellation Status:" />
 <asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" Text="View Single" />
 <asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" Text="View All" />
 <asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" Text="View Summary" />
 <asp:Panel ID="uxPanel_ViewSingle" runat="server" />
-<asp:Label ID="uxLabel_EventSelection" runat="server" />
+<asp:Label ID="uxLabel_EventSelection" runat="server" Text="Event Selection:" />
 <asp:DropDownList ID="uxDropDownList_Events" runat="server" />
-<asp:Label ID="uxLabel_InitiatedNotification" runat="server" />
+<asp:Label ID="uxLabel_InitiatedNotification" runat="server" Text="Initiated Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Initiated" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <div id="uxDivRequestedNotifications" runat="server"></div>
-<asp:Label ID="uxLabel_RequestNotification" runat="server" />
+<asp:Label ID="uxLabel_RequestNotification" runat="server" Text="Request Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Requested" runat="server"><asp:ListItem Value="16384" Text="Support Representative Approver (via Email)" /><asp:ListItem Value="32768" Text="Support Representative Approver (via Page)" /><asp:ListItem Value="65536" Text="Customer Approver" /><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanelReminderOptions" runat="server" />
-<asp:Label ID="uxLabelEnableReminders" runat="server" />
+<asp:Label ID="uxLabelEnableReminders" runat="server" Text="Enable Reminders:" />
 <uc:ToggleButton ID="uxToggleButtonEnableReminders" runat="server" />
 <div id="uxDivReminderSettings" runat="server"></div>
-<asp:Label ID="uxLabelMaxRemindersAllowed" runat="server" />
+<asp:Label ID="uxLabelMaxRemindersAllowed" runat="server" Text="Max Reminders Allowed:" />
 <asp:TextBox ID="uxTextBoxMaxRemindersAllowed" runat="server" />
-<asp:Label ID="uxLabelReminderTimeIntervalBefore" runat="server" />
+<asp:Label ID="uxLabelReminderTimeIntervalBefore" runat="server" Text="Reminder Time Interval:" />
 <asp:TextBox ID="uxTextBoxReminderTimeInterval" runat="server" />
-<asp:Label ID="uxLabelReminderTimeIntervalAfter" runat="server" />
-<asp:Label ID="uxLabel_RequestApprovedNotification" runat="server" />
+<asp:Label ID="uxLabelReminderTimeIntervalAfter" runat="server" Text="Hours" />
+<asp:Label ID="uxLabel_RequestApprovedNotification" runat="server" Text="Request Approved Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Approved" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_RequestDeclinedNotification" runat="server" />
+<asp:Label ID="uxLabel_RequestDeclinedNotification" runat="server" Text="Request Declined Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Declined" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_FinalApprovalNotification" runat="server" />
+<asp:Label ID="uxLabel_FinalApprovalNotification" runat="server" Text="Final Approval Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_FinalApproval" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_FinalDeclineNotification" runat="server" />
+<asp:Label ID="uxLabel_FinalDeclineNotification" runat="server" Text="Final Decline Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_FinalDecline" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_CommentsAddedNotification" runat="server" />
+<asp:Label ID="uxLabel_CommentsAddedNotification" runat="server" Text="Comments Added Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_CommentsAdded" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_CanceledNotification" runat="server" />
+<asp:Label ID="uxLabel_CanceledNotification" runat="server" Text="Canceled Notification:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Cancelled" runat="server"><asp:ListItem Value="2" Text="Customer" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="2048" Text="Customer &amp; CC Others To Notify" /><asp:ListItem Value="1024" Text="Assignee &amp; CC Others To Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="2097152" Text="Requested By" /><asp:ListItem Value="4194304" Text="Recipient" /><asp:ListItem Value="8388608" Text="Bill To" /><asp:ListItem Value="16777216" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Approvers" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
