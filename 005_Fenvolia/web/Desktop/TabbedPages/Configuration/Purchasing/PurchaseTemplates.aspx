@@ -17,22 +17,22 @@
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="updatePanel_MainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
-<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
-<asp:Label ID="uxLabel_AvailableToReps" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
+<asp:Label ID="uxLabel_AvailableToReps" runat="server" Text="Available To Reps:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" />
+<asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" Text="Available To End Users:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_AppendText" runat="server" />
+<asp:Label ID="uxLabel_AppendText" runat="server" Text="Append Text:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_ShortDescription" runat="server" />
+<asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
-<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
 <asp:LinkButton ID="uxLinkButton_Recipient" runat="server" OnClientClick="return pickImportantPerson('Recipient');" Text="Recipient" />
