@@ -33,7 +33,7 @@
 <asp:Button ID="uxButton_CancelConfigurationItemSelection" runat="server" Text="Cancel Configuration Item Selection" />
 </fw:FenvoliaDialog>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddServiceCatalogEntryImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:Label ID="uxLabel_ImageFile" runat="server" />
+<asp:Label ID="uxLabel_ImageFile" runat="server" Text="Image File:" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
 <asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" />
@@ -42,110 +42,110 @@
 </fw:FenvoliaDialog>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_ServiceCatalogEntries" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
-<asp:Label ID="uxLabel_Position" runat="server" />
+<asp:Label ID="uxLabel_Position" runat="server" Text="Position:" />
 <asp:DropDownList ID="uxDropDownList_Position" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CatalogGroupAccess" runat="server" OnClick="uxLinkButton_CatalogGroupAccess_Click" Text="Catalog Group Access" />
-<asp:Label ID="uxLabel_RootServiceCatalogEntries" runat="server" />
+<asp:Label ID="uxLabel_RootServiceCatalogEntries" runat="server" Text="Root Service Catalog Entries:" />
 <asp:DropDownList ID="uxDropDownList_RootServiceCatalogEntries" runat="server" DataTextField="Name" DataValueField="Identifier" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_RootServiceCatalogEntries_SelectedIndexChanged" />
 <asp:LinkButton ID="uxLinkButton_New" runat="server" OnClick="uxLinkButton_New_Click" Text="New" />
-<asp:Label ID="uxLabel_Separator1" runat="server" />
+<asp:Label ID="uxLabel_Separator1" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_ExpandAll" runat="server" OnClick="uxLinkButton_ExpandAll_Click" Text="Expand All" />
-<asp:Label ID="uxLabel_Separator2" runat="server" />
+<asp:Label ID="uxLabel_Separator2" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_CollapseAll" runat="server" OnClick="uxLinkButton_CollapseAll_Click" Text="Collapse All" />
 <asp:PlaceHolder ID="uxPlaceHolder_NodeActions" runat="server" />
 <asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
-<asp:Label ID="uxLabel_Separator3" runat="server" />
+<asp:Label ID="uxLabel_Separator3" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_Edit" runat="server" OnClick="uxLinkButton_Edit_Click" Text="Edit" />
-<asp:Label ID="uxLabel_Separator4" runat="server" />
+<asp:Label ID="uxLabel_Separator4" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
 <telerik:RadTreeView ID="uxRadTreeView_Configure" runat="server" DataTextField="Name" DataValueField="Identifier" DataFieldID="Identifier" DataFieldParentID="ParentID" OnContextMenuItemClick="uxRadTreeView_Configure_ContextMenuItemClick" OnNodeClick="uxRadTreeView_Configure_NodeClick" OnNodeDataBound="uxRadTreeView_Configure_NodeDataBound"><NodeTemplate><asp:Label ID="uxLabel_uxRadTreeView_Configure_NodeTemplate" runat="server" /><asp:Image ID="uxImage_uxRadTreeView_Configure_NodeTemplate" runat="server" /><asp:Image ID="uxImage_uxRadTreeView_GroupAccess_NodeTemplate" runat="server" /></NodeTemplate></telerik:RadTreeView>
 <telerik:RadTreeViewContextMenu ID="uxRadTreeViewContextMenu_MainContextMenu" runat="server" />
 <div id="uxDiv_EditEntry" runat="server"></div>
-<asp:Label ID="uxLabel_EditName" runat="server" />
+<asp:Label ID="uxLabel_EditName" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_EditName" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
 <asp:Label ID="uxLabel_EditNameView" runat="server" />
 <div id="uxDiv_IsPlaceHolder" runat="server"></div>
-<asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" />
+<asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" Text="Is Place Holder:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditIsPlaceHolder" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsPlaceHolderView" runat="server" />
 <div id="uxDiv_IsLink" runat="server"></div>
-<asp:Label ID="uxLabel_EditIsLink" runat="server" />
+<asp:Label ID="uxLabel_EditIsLink" runat="server" Text="Is Link:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditIsLink" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsLinkView" runat="server" />
 <div id="uxDiv_Link" runat="server"></div>
-<asp:Label ID="uxLabel_EditLink" runat="server" />
+<asp:Label ID="uxLabel_EditLink" runat="server" Text="Link:" />
 <asp:TextBox ID="uxTextBox_EditLink" runat="server" />
 <asp:Label ID="uxLabel_EditLinkView" runat="server" />
 <div id="uxDiv_TemplateType" runat="server">
-<asp:Label ID="uxLabel_EditTemplate" runat="server" />
+<asp:Label ID="uxLabel_EditTemplate" runat="server" Text="Template:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditTemplate" runat="server" onclick="uxRadioButtonList_EditTemplate_Changed()"><asp:ListItem Value="0">Change Template</asp:ListItem><asp:ListItem Value="1">Purchase Template</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditTemplateView" runat="server" />
 </div>
 <div id="uxDiv_Templates" runat="server">
-<asp:Label ID="uxLabel_EditSelectedTemplate" runat="server" />
+<asp:Label ID="uxLabel_EditSelectedTemplate" runat="server" Text="Selected Template:" />
 <asp:DropDownList ID="uxDropDownList_ChangeTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:DropDownList ID="uxDropDownList_PurchaseTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:Label ID="uxLabel_EditSelectedTemplateView" runat="server" />
 </div>
 <asp:PlaceHolder ID="uxPlaceHolder_RequiredRadio" runat="server" />
-<asp:Label ID="uxLabel_EditRequired" runat="server" />
+<asp:Label ID="uxLabel_EditRequired" runat="server" Text="Required:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditRequiredView" runat="server" />
 <div id="uxDiv_IsRadioButton" runat="server"></div>
-<asp:Label ID="uxLabel_EditIsRadioButton" runat="server" />
+<asp:Label ID="uxLabel_EditIsRadioButton" runat="server" Text="Is Radio Button:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditIsRadioButton" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsRadioButtonView" runat="server" />
-<asp:Label ID="uxLabel_EditEntryImage" runat="server" />
+<asp:Label ID="uxLabel_EditEntryImage" runat="server" Text="Entry Image:" />
 <asp:Image ID="uxImage_EntryImage" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddEntryImage" runat="server" Text="Add Entry Image" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_AddServiceCatalogEntryImage');" />
-<asp:Label ID="uxLabel_ImageActionsSeparator" runat="server" />
+<asp:Label ID="uxLabel_ImageActionsSeparator" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_RemoveEntryImage" runat="server" OnClick="uxLinkButton_RemoveEntryImage_Click" Text="Remove Entry Image" />
 <div id="uxDiv_ConfigurationItem" runat="server">
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItemSelect" runat="server" Text="Associated Configuration Item Select" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_SelectAssociatedConfigurationItem');" />
-<asp:Label ID="uxLabel_EditAssociatedConfigurationItem" runat="server" />
+<asp:Label ID="uxLabel_EditAssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 <asp:Label ID="uxLabel_EditConfigurationItemView" runat="server" />
 </div>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" />
 <div id="uxDiv_AssociatedCost" runat="server">
-<asp:Label ID="uxLabel_EditAssociatedCost" runat="server" />
+<asp:Label ID="uxLabel_EditAssociatedCost" runat="server" Text="Associated Cost:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_EditAssociatedCost" runat="server" />
 <asp:Label ID="uxLabel_EditAssociatedCostView" runat="server" />
 </div>
 <asp:LinkButton ID="uxLinkButton_GroupAccess" runat="server" OnClick="uxLinkButton_GroupAccess_Click" Text="Group Access" />
-<asp:Label ID="uxLabel_EditGroupAccessLabel" runat="server" />
+<asp:Label ID="uxLabel_EditGroupAccessLabel" runat="server" Text="Group Access:" />
 <asp:Label ID="uxLabel_EditGroupAccess" runat="server" />
 <div id="uxDiv_Dependencies" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_Dependencies" runat="server" OnClick="uxLinkButton_Dependencies_Click" Text="Dependencies" />
-<asp:Label ID="uxLabel_EditDependenciesLabel" runat="server" />
+<asp:Label ID="uxLabel_EditDependenciesLabel" runat="server" Text="Dependencies:" />
 <asp:Label ID="uxLabel_Dependencies" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Position" runat="server" />
-<asp:Label ID="uxLabel_EditPosition" runat="server" />
+<asp:Label ID="uxLabel_EditPosition" runat="server" Text="Position:" />
 <asp:DropDownList ID="uxDropDownList_EditPosition" runat="server" />
 <asp:Label ID="uxLabel_EditPositionView" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_HeaderFooter" runat="server" />
-<asp:Label ID="uxLabel_EditHeaderTitle" runat="server" />
+<asp:Label ID="uxLabel_EditHeaderTitle" runat="server" Text="Header Title:" />
 <asp:TextBox ID="uxTextBox_EditHeaderTitle" runat="server" />
 <asp:ImageButton ID="uxImageButton_HeaderTitleSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_HeaderTitle" runat="server" />
 <asp:Label ID="uxLabel_EditHeaderTitleView" runat="server" />
-<a id="uxA_Header" runat="server"></a>
-<asp:Label ID="uxLabel_Header" runat="server" />
+<a id="uxA_Header" runat="server">Header</a>
+<asp:Label ID="uxLabel_Header" runat="server" Text="Header:" />
 <asp:ImageButton ID="imgSpellHeader" runat="server" />
-<asp:Label ID="uxLabel_EditFooterTitle" runat="server" />
+<asp:Label ID="uxLabel_EditFooterTitle" runat="server" Text="Footer Title:" />
 <asp:TextBox ID="uxTextBox_EditFooterTitle" runat="server" />
 <asp:ImageButton ID="uxImageButton_FooterTitleSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_FooterTitle" runat="server" />
 <asp:Label ID="uxLabel_EditFooterTitleView" runat="server" />
-<a id="uxA_Footer" runat="server"></a>
-<asp:Label ID="uxLabel_Footer" runat="server" />
+<a id="uxA_Footer" runat="server">Footer</a>
+<asp:Label ID="uxLabel_Footer" runat="server" Text="Footer:" />
 <asp:ImageButton ID="imgSpellFooter" runat="server" />
-<a id="uxA_Description" runat="server"></a>
-<asp:Label ID="uxLabel_Description" runat="server" />
+<a id="uxA_Description" runat="server">Description</a>
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:Button ID="uxButton_UpdateEntry" runat="server" OnClick="uxButton_UpdateEntry_Click" Text="Update Entry" />
 <asp:Button ID="uxButton_CancelUpdateEntry" runat="server" OnClick="uxButton_CancelUpdateEntry_Click" Text="Cancel Update Entry" />
