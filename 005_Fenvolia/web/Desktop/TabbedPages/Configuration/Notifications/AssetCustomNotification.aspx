@@ -4,12 +4,12 @@
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:Label ID="uxLabel_DeliveryPriority" runat="server" />
-<asp:Label ID="uxLabel_Subject" runat="server" />
+<asp:Label ID="uxLabel_DeliveryPriority" runat="server" Text="Delivery Priority:" />
+<asp:Label ID="uxLabel_Subject" runat="server" Text="Subject:" />
 <asp:RadioButtonList ID="uxRadioButtonList_DeliveryPriority" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="3">High</asp:ListItem><asp:ListItem Value="2" Selected="True">Normal</asp:ListItem><asp:ListItem Value="1">Low</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="uxTextBox_Subject" runat="server" />
 <asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
-<asp:CheckBox ID="checkAttach" runat="server" Text="check Attach" />
+<asp:CheckBox ID="checkAttach" runat="server" Text="Include Attachments" />
 <telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage1" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
