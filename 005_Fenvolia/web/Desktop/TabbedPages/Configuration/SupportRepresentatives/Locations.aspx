@@ -2,10 +2,10 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server">
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimeZone" runat="server" />
-<asp:Label ID="uxLabel_TimeZone" runat="server" />
+<asp:Label ID="uxLabel_TimeZone" runat="server" Text="Time Zone:" />
 <asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
 <cs:Section ID="uxSection_NonMembersSection" runat="server" />
 <asp:ListBox ID="uxListBox_NonMembers" runat="server" SelectionMode="Multiple" />
@@ -15,7 +15,7 @@
 <asp:ListBox ID="uxListBox_MembersDisplay" runat="server" SelectionMode="Multiple" />
 <div id="timeZoneNote" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_ApplyTimeZoneToAll" runat="server" Text="Apply Time Zone To All" />
-<asp:Label ID="uxLabel_ApplyTimeZoneToAll" runat="server" />
+<asp:Label ID="uxLabel_ApplyTimeZoneToAll" runat="server" Text="Apply this time zone to all members of the location." />
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" OnClientClick="selectMembers('uxListBox_MembersDisplay', 'uxListBox_Members')" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />

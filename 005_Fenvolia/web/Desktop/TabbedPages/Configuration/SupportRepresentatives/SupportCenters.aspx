@@ -1,11 +1,11 @@
 <%@ Page Language="C#" Inherits="Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives.SupportCenters" MasterPageFile="~/Desktop/MasterPages/Configuration.Master" Title="Support Centers" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:CheckBox ID="uxCheckBox_IsDefault" runat="server" Text="Is Default" />
 <asp:PlaceHolder ID="uxPlaceHolder_TimeZone" runat="server" />
-<asp:Label ID="uxLabel_TimeZone" runat="server" />
+<asp:Label ID="uxLabel_TimeZone" runat="server" Text="Time Zone:" />
 <asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
 <cs:Section ID="uxSection_NonMembersSection" runat="server" />
 <asp:ListBox ID="uxListBox_NonMembers" runat="server" SelectionMode="Multiple" />

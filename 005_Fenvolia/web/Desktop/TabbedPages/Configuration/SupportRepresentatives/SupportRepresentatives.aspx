@@ -7,7 +7,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_AddAvatarImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:Label ID="uxLabel_ImageFile" runat="server" />
+<asp:Label ID="uxLabel_ImageFile" runat="server" Text="Image File:" />
 <asp:FileUpload ID="uxFileUpload_Image" runat="server" />
 <asp:Button ID="uxButton_SaveImage" runat="server" ValidationGroup="Image" OnClientClick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnClick="uxButton_SaveImage_Click" Text="Save Image" />
 <asp:Button ID="uxButton_CancelImage" runat="server" Text="Cancel Image" OnClientClick="return avatarImageDialog('close');" />
@@ -37,18 +37,18 @@
 <asp:DropDownList ID="ddlSupportCenter" runat="server" />
 <table><tr id="timeZoneRow" runat="server"><td></td></tr></table>
 <asp:DropDownList ID="ddlTimeZone" runat="server" />
-<asp:RadioButtonList ID="rbAvailability" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbAvailability" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="tbLogin" runat="server" />
-<asp:RadioButtonList ID="rbKBApprover" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbKBApprover" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="tbPassword" runat="server" TextMode="Password" />
 <asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
-<asp:RadioButtonList ID="rbAdmin" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbAdmin" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlMgr1" runat="server" />
-<asp:RadioButtonList ID="rbAllowIncDataOverride" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbAllowIncDataOverride" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlMgr2" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AllowApproverOverride" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="uxRadioButtonList_AllowMobileAccess" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="rbVendor" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_AllowApproverOverride" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_AllowMobileAccess" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rbVendor" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <table><tr id="timeZoneNote" runat="server"><td></td></tr></table>
 <cs:Section ID="groupNonMembersSection" runat="server" />
 <asp:ListBox ID="lbGroupOut" runat="server" SelectionMode="Multiple" />
