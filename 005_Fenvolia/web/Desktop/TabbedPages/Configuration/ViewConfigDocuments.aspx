@@ -9,13 +9,14 @@
 <asp:HyperLink ID="hlCopySLA" runat="server" Visible="false" Text="Copy SLA" NavigateUrl="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopySLA.aspx', 500, 250, null);" />
 <div id="divCopyDefinition" runat="server" visible="false"><a id="idCopyDefinition" runat="server" href="javascript:cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/CopyEUD.aspx', 500, 250, null);">Copy Definition</a></div>
 <div id="divManageCustomFields" runat="server" visible="false"><a id="idManageCustomFields" runat="server" href="CustomerManagement/ManageEudCustomFieldAccess.aspx?menuid=endUserDesktop">Manage Custom Field Access</a></div>
-<asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SupportReps" runat="server" Visible="false">
 <a id="uxChangePrimaryGroupLink" runat="server"></a>
 <asp:PlaceHolder ID="uxPlaceHolder_RepPermissions" runat="server">
 <a id="uxChangePermissionsLink" runat="server"></a>
 </asp:PlaceHolder>
 <a id="uxExportToExcelLink" runat="server"></a>
-<a id="idDelete" runat="server"></a>
+<a id="idDelete" runat="server">Delete</a>
+</asp:PlaceHolder>
 <cs:cSupportDataGrid ID="viwConfigDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn AllowSelectAll="true" IdentifierField="ID" /><asp:TemplateColumn Visible="false"><ItemTemplate><asp:LinkButton ID="uxLinkButton_EditBasics" runat="server" Text="Basics" /> <asp:LinkButton ID="uxLinkButton_EditUI" runat="server" Text="Design" /></ItemTemplate></asp:TemplateColumn></Columns></cs:cSupportDataGrid>
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <script type="text/javascript">
