@@ -3,7 +3,7 @@
 <%@ Register Src="~/Desktop/UserControls/DesktopCreateToolbar.ascx" TagPrefix="uc" TagName="DesktopCreateToolbar" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <uc:SelectCustomerDialog ID="uxSelectCustomerDialog" runat="server" OnCustomerSelectionCompleted="uxSelectCustomerDialog_CustomerSelectionCompleted" />
-<a id="uxLink_Action" runat="server"></a>
+<a id="uxLink_Action" runat="server">Create</a>
 <asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar_Left" runat="server" />
 <uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar_Left" runat="server" />
 <div id="uxUl_Tabs" runat="server"></div>

@@ -7,50 +7,50 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewHomePage" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNavigation" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdateProgress ID="UpdateProgress1" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uxUpdatePanelHomePage" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblHomePageTitle" runat="server" />
+<asp:Label ID="lblHomePageTitle" runat="server" Text="Home Page Title:" />
 <asp:TextBox ID="txtHomePageTitle" runat="server" />
-<asp:Label ID="uxLabelThemeName" runat="server" />
+<asp:Label ID="uxLabelThemeName" runat="server" Text="Theme Name:" />
 <asp:DropDownList ID="uxDropDownListThemeName" runat="server"><asp:ListItem Value="Classic">Classic</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="uxLinkButton_ThemeBuilder" runat="server" Text="Theme Builder" />
 <asp:Button ID="uxButton_UpdateThemes" runat="server" OnClick="uxButton_UpdateThemes_Click" Text="Update Themes" />
 <telerik:RadWindow ID="uxRadWindow_ThemeBuilder" runat="server" />
-<asp:Label ID="lblHomePageContent" runat="server" />
+<asp:Label ID="lblHomePageContent" runat="server" Text="Home Page Content:" />
 <asp:TextBox ID="txtHomePageContent" runat="server" />
-<asp:Label ID="uxLabelNavigationLayout" runat="server" />
+<asp:Label ID="uxLabelNavigationLayout" runat="server" Text="Navigation Layout:" />
 <asp:RadioButtonList ID="uxRadioButtonListNavigationLayout" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListNavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabelEnableComponentReposition" runat="server" />
+<asp:Label ID="uxLabelEnableComponentReposition" runat="server" Text="Enable Component Reposition:" />
 <uc:ToggleButton ID="uxToggleButtonEnableComponentReposition" runat="server" />
 <asp:LinkButton ID="uxLinkButtonAddComponent" runat="server" Text="Add Component" />
 <telerik:RadToolTip ID="uxRadToolTipAddComponent" runat="server" />
 <asp:Panel ID="uxPanelComponentDetails" runat="server" />
-<asp:Label ID="Label1" runat="server" />
-<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Component Details" />
+<asp:Label ID="Label4" runat="server" Text="Home Page Components:" />
 <asp:DropDownList ID="uxDropDownListHomePageComponents" runat="server" OnSelectedIndexChanged="uxDropDownListHomePageComponents_SelectedIndexChanged"><asp:ListItem Value="1">Headlines</asp:ListItem><asp:ListItem Value="2">Faqs</asp:ListItem><asp:ListItem Value="4">Knowledge Search</asp:ListItem><asp:ListItem Value="8">Work Item Viewer</asp:ListItem><asp:ListItem Value="16">URL Viewer</asp:ListItem><asp:ListItem Value="32">Spacer</asp:ListItem></asp:DropDownList>
 <div id="uxDivNonSpacerFields" runat="server"></div>
-<asp:Label ID="uxLabelComponentTitle" runat="server" />
+<asp:Label ID="uxLabelComponentTitle" runat="server" Text="Component Title:" />
 <asp:TextBox ID="uxTextBoxComponentTitle" runat="server" />
 <div id="uxDivDetailPageTitle" runat="server"></div>
-<asp:Label ID="uxLabelComponentDetailPageTitle" runat="server" />
+<asp:Label ID="uxLabelComponentDetailPageTitle" runat="server" Text="Component Detail Page Title:" />
 <asp:TextBox ID="uxTextBoxComponentDetailPageTitle" runat="server" />
 <div id="uxDivFaqTopicLabel" runat="server"></div>
-<asp:Label ID="uxLabelFaqTopicsLabel" runat="server" />
+<asp:Label ID="uxLabelFaqTopicsLabel" runat="server" Text="FAQ Topics Label:" />
 <asp:TextBox ID="uxTextBoxHomePageFaqsTopicsLabel" runat="server" />
 <div id="uxDivURLViewer" runat="server"></div>
-<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label6" runat="server" Text="URL:" />
 <asp:TextBox ID="uxTextBoxURL" runat="server" />
 <div id="uxDivKnowledgeSearchBar" runat="server"></div>
-<asp:Label ID="uxLabelFeedbackEnabled" runat="server" />
+<asp:Label ID="uxLabelFeedbackEnabled" runat="server" Text="Feedback Enabled:" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackEnabled" runat="server" />
-<asp:Label ID="uxLabelFeedbackCommentsVisible" runat="server" />
+<asp:Label ID="uxLabelFeedbackCommentsVisible" runat="server" Text="Feedback Comments Visible:" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackCommentsVisible" runat="server" />
 <div id="uxDivUsefulnessEnable" runat="server"></div>
-<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label3" runat="server" Text="Usefulness Visible:" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemUsefulnessVisible" runat="server" />
 <div id="uxDivWorkItemType" runat="server"></div>
-<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label5" runat="server" Text="Work Item Type:" />
 <asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="3">Incidents</asp:ListItem></asp:DropDownList>
-<asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="uxDropDownListComponentWidth" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:DropDownList>
+<asp:Label ID="Label2" runat="server" Text="Component Width:" />
+<asp:DropDownList ID="uxDropDownListComponentWidth" runat="server"><asp:ListItem Value="0">50%</asp:ListItem><asp:ListItem Value="1">100%</asp:ListItem></asp:DropDownList>
 <asp:Button ID="uxButtonAddComponent" runat="server" Text="Add Component" OnClick="uxButtonAddComponent_OnClick" />
 <div id="header" runat="server"></div>
 <div id="uxDivTopLinks" runat="server"></div>

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.ManageEudCustomFieldAccess" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:UpdatePanel ID="uxUpdatePanel_ManageCustomFieldAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_EudSelection" runat="server" />
+<asp:Label ID="uxLabel_EudSelection" runat="server" Text="End User Desktop:" />
 <asp:DropDownList ID="uxDropDownList_Eud" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Eud_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_CustomFieldDisclaimer" runat="server" />
 <fw:FenvoliaGridView ID="uxGridView_CustomFields" DataSourceID="uxObjectDataSource_CustomFields" DataKeyNames="ID,ENABLED" RowSelectorDataKeyName="ID" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true" runat="server">
