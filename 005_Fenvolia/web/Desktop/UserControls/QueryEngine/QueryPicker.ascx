@@ -17,7 +17,7 @@
 		</telerik:RadTreeView>
 	</ItemTemplate></telerik:RadComboBoxItem></Items>
 </telerik:RadComboBox>
-<asp:Label ID="uxLabel_Asterisk" runat="server" />
+<asp:Label ID="uxLabel_Asterisk" runat="server" Text="*" />
 <div id="uxDiv_DesignerEditQuery" runat="server" style="display:none"><asp:LinkButton ID="uxLinkButton_DesignerEditQuery" runat="server" OnClick="uxLinkButton_DesignerEditQuery_Click" Text="Edit View" /></div>
 </asp:Panel>
 <asp:Panel ID="uxPanel_QueryManager" runat="server">

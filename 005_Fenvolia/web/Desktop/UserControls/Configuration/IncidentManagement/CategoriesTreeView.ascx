@@ -12,15 +12,15 @@
 <telerik:RadTreeView ID="uxTreeView_Categories" runat="server" AllowNodeEditing="true" OnNodeClick="uxTreeView_Categories_NodeClick" OnNodeEdit="uxTreeView_Categories_NodeEdit" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnNodeDrop="uxTreeView_Categories_HandleDrop" />
 <div id="uxDiv_CategoryDetails" runat="server"></div>
 <asp:UpdatePanel ID="uxPanel_CategoryDetails" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblEntry" runat="server" />
+<asp:Label ID="lblEntry" runat="server" Text="Entry:" />
 <asp:Label ID="uxLabel_Entry" runat="server" />
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:Label ID="uxLabel_SLAType" runat="server" />
-<asp:Label ID="lblApprovalCycle" runat="server" />
+<asp:Label ID="lblApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
-<asp:Label ID="lblCallScript" runat="server" />
+<asp:Label ID="lblCallScript" runat="server" Text="Call Script:" />
 <asp:Label ID="uxLabel_CallScript" runat="server" />
-<asp:Label ID="lblAvailableToEUD" runat="server" />
+<asp:Label ID="lblAvailableToEUD" runat="server" Text="Available To EUD:" />
 <asp:Label ID="uxLabel_AvailableToEUD" runat="server" />
 <asp:PlaceHolder ID="uxPlaceholder_CustomFields" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_OthersToNotify" runat="server" />

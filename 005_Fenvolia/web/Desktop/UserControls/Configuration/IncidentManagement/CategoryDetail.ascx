@@ -10,16 +10,16 @@
 <asp:Panel ID="uxPanel_DetailsView" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageViewCustomFields" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageViewOthersToNotify" /><telerik:RadTab Text="Rep Skills" PageViewID="uxPageViewRepSkills" /><telerik:RadTab Text="Group Access" PageViewID="uxPageViewGroupAccess" /><telerik:RadTab Text="Correspondence Templates" PageViewID="uxPageViewAssociatedCorrespondenceTemplates" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewOthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRepSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroupAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCorrespondenceTemplates" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="lblEntry" runat="server" />
+<asp:Label ID="lblEntry" runat="server" Text="Entry:" />
 <asp:TextBox ID="txtEntry" runat="server" />
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
-<asp:Label ID="uxLabel_ApprovalCycle" runat="server" />
+<asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
-<asp:Label ID="lblCallScript" runat="server" />
+<asp:Label ID="lblCallScript" runat="server" Text="Call Script:" />
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <asp:TextBox ID="txtCallScript" runat="server" />
-<asp:CheckBox ID="cboAvailableToEUD" runat="server" Text="o Available To EUD" />
+<asp:CheckBox ID="cboAvailableToEUD" runat="server" Text="Available To EUD" />
 <iframe id="ifrCustomFields" runat="server" frameborder="0"></iframe>
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_SkilledRepsGrid" runat="server">
@@ -54,7 +54,7 @@
 </asp:Panel>
 <telerik:RadTreeView ID="uxRadTreeViewCorrTemplates" runat="server" />
 <asp:Panel ID="uxCancelPromptingPanel" runat="server" />
-<asp:RadioButtonList ID="uxRadGroupSaveChoices" runat="server"><asp:ListItem Value="0">0</asp:ListItem><asp:ListItem Value="1">1</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadGroupSaveChoices" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Add Only</asp:ListItem></asp:RadioButtonList>
 <asp:Button ID="OkButton" runat="server" Text="Ok Button" />
 <asp:Button ID="CancelButton" runat="server" Text="Cancel Button" />
 <asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Lnk Open Cancel Dialog" />
