@@ -5,7 +5,7 @@
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/CustomerManagement/uxMultiCategorySelector.ascx" TagPrefix="uc" TagName="MultiCategorySelector" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<cs:Section ID="basicsSection" runat="server" />
+<cs:Section ID="basicsSection" runat="server" TitleText="Basics" />
 <asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Title" runat="server" />

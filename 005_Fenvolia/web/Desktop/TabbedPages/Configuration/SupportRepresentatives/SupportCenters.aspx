@@ -7,11 +7,11 @@
 <asp:PlaceHolder ID="uxPlaceHolder_TimeZone" runat="server" />
 <asp:Label ID="uxLabel_TimeZone" runat="server" Text="Time Zone:" />
 <asp:DropDownList ID="uxDropDownList_TimeZone" runat="server" />
-<cs:Section ID="uxSection_NonMembersSection" runat="server" />
+<cs:Section ID="uxSection_NonMembersSection" runat="server" TitleText="Non Members" />
 <asp:ListBox ID="uxListBox_NonMembers" runat="server" SelectionMode="Multiple" />
 <asp:Image ID="uxImage_AddMember" runat="server" AlternateText="Add &gt;" onclick="moveMembers('uxListBox_NonMembers', 'uxListBox_MembersDisplay')" />
 <asp:Image ID="uxImage_RemoveMember" runat="server" AlternateText="&lt; Remove" onclick="moveMembers('uxListBox_MembersDisplay', 'uxListBox_NonMembers')" />
-<cs:Section ID="uxSection_MembersSection" runat="server" />
+<cs:Section ID="uxSection_MembersSection" runat="server" TitleText="Members" />
 <asp:ListBox ID="uxListBox_MembersDisplay" runat="server" SelectionMode="Multiple" />
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" OnClientClick="selectMembers('uxListBox_MembersDisplay', 'uxListBox_Members')" Text="Submit" />
 <asp:PlaceHolder ID="uxPlaceHolder_Delete" runat="server" />

@@ -18,44 +18,44 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
 <uc:Permissions ID="permissions" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewSkills" runat="server">
-<cs:Section ID="skillsSection" runat="server" />
+<cs:Section ID="skillsSection" runat="server" TitleText="Skills" />
 <asp:ListBox ID="lbSkills" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewVendorProducts" runat="server">
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
 </telerik:RadPageView></telerik:RadMultiPage>
-<asp:TextBox ID="tbFName" runat="server" />
-<asp:TextBox ID="tbPhone" runat="server" />
+First Name: <asp:TextBox ID="tbFName" runat="server" />
+Phone: <asp:TextBox ID="tbPhone" runat="server" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="return avatarImageDialog('open');" />
 <asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
-<asp:TextBox ID="tbLName" runat="server" />
-<asp:TextBox ID="tbFax" runat="server" />
-<asp:TextBox ID="tbEmail" runat="server" />
-<asp:TextBox ID="tbCellular" runat="server" />
-<asp:TextBox ID="tbPager" runat="server" />
-<asp:DropDownList ID="ddlLocation" runat="server" />
-<asp:DropDownList ID="ddlSupportCenter" runat="server" />
+Last Name: <asp:TextBox ID="tbLName" runat="server" />
+Fax: <asp:TextBox ID="tbFax" runat="server" />
+Email: <asp:TextBox ID="tbEmail" runat="server" />
+Cellular: <asp:TextBox ID="tbCellular" runat="server" />
+Pager: <asp:TextBox ID="tbPager" runat="server" />
+Location: <asp:DropDownList ID="ddlLocation" runat="server" />
+Support Center: <asp:DropDownList ID="ddlSupportCenter" runat="server" />
 <table><tr id="timeZoneRow" runat="server"><td></td></tr></table>
-<asp:DropDownList ID="ddlTimeZone" runat="server" />
-<asp:RadioButtonList ID="rbAvailability" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:TextBox ID="tbLogin" runat="server" />
-<asp:RadioButtonList ID="rbKBApprover" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:TextBox ID="tbPassword" runat="server" TextMode="Password" />
+Time Zone: <asp:DropDownList ID="ddlTimeZone" runat="server" />
+Available: <asp:RadioButtonList ID="rbAvailability" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+Login: <asp:TextBox ID="tbLogin" runat="server" />
+Knowledge Base Approver: <asp:RadioButtonList ID="rbKBApprover" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+Password: <asp:TextBox ID="tbPassword" runat="server" TextMode="Password" />
 <asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
-<asp:RadioButtonList ID="rbAdmin" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:DropDownList ID="ddlMgr1" runat="server" />
-<asp:RadioButtonList ID="rbAllowIncDataOverride" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:DropDownList ID="ddlMgr2" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_AllowApproverOverride" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="uxRadioButtonList_AllowMobileAccess" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
-<asp:RadioButtonList ID="rbVendor" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+Admin: <asp:RadioButtonList ID="rbAdmin" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+First Person To Notify: <asp:DropDownList ID="ddlMgr1" runat="server" />
+Allow Incident Data Override: <asp:RadioButtonList ID="rbAllowIncDataOverride" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+Second Person To Notify: <asp:DropDownList ID="ddlMgr2" runat="server" />
+Allow Approver Override: <asp:RadioButtonList ID="uxRadioButtonList_AllowApproverOverride" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+Allow Mobile Access: <asp:RadioButtonList ID="uxRadioButtonList_AllowMobileAccess" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+Vendor: <asp:RadioButtonList ID="rbVendor" runat="server"><asp:ListItem Value="0">No</asp:ListItem><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <table><tr id="timeZoneNote" runat="server"><td></td></tr></table>
-<cs:Section ID="groupNonMembersSection" runat="server" />
+<cs:Section ID="groupNonMembersSection" runat="server" TitleText="Non Member Groups" />
 <asp:ListBox ID="lbGroupOut" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Add &gt;" onclick="moveMembers('lbGroupOut', 'lbGroupInDisplay')" />
 <input type="button" value="&lt; Remove" onclick="moveMembers('lbGroupInDisplay', 'lbGroupOut')" />
-<cs:Section ID="membershipSection" runat="server" />
-<asp:TextBox ID="tbGroupPrimary" runat="server" />
+<cs:Section ID="membershipSection" runat="server" TitleText="Membership" />
+Primary Group: <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbGroupInDisplay" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Set Primary" onclick="setPrimaryMember('lbGroupInDisplay', 'tbGroupPrimary', 'tbGroupPrimaryId')" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" CausesValidation="false" onclick="selectMembers('lbGroupInDisplay', 'lbGroupIn')" OnServerClick="SaveData" />

@@ -15,11 +15,11 @@
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
-<cs:Section ID="nonMembersSection" runat="server" />
+<cs:Section ID="nonMembersSection" runat="server" TitleText="Non Members" />
 <asp:ListBox ID="lbNonMembers" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Add &gt;" onclick="moveMembers('lbNonMembers', 'lbMembersDisplay')" />
 <input type="button" value="&lt; Remove" onclick="moveMembers('lbMembersDisplay', 'lbNonMembers')" />
-<cs:Section ID="membersSection" runat="server" />
+<cs:Section ID="membersSection" runat="server" TitleText="Members" />
 <asp:ListBox ID="lbMembersDisplay" runat="server" SelectionMode="Multiple" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbMembersDisplay', 'lbMembers')" OnServerClick="SaveGroup" />
 <div id="idDeleteButton" runat="server"></div>
@@ -28,9 +28,9 @@
 </asp:PlaceHolder>
 <input type="hidden" id="txtID" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" Visible="false">
-<cs:Section ID="permissionsSection" runat="server" />
+<cs:Section ID="permissionsSection" runat="server" TitleText="Permissions" />
 <iframe id="idPermissionsFrame" runat="server" frameborder="0"></iframe>
-<cs:Section ID="groupMembersSection" runat="server" />
+<cs:Section ID="groupMembersSection" runat="server" TitleText="Group Members" />
 <iframe id="idGroupMembersFrame" runat="server" frameborder="0"></iframe>
 <asp:Button ID="uxButton_ApplyPermissions" runat="server" OnClick="uxButton_ApplyPermissions_Click" Text="Apply Permissions" />
 </asp:PlaceHolder>
