@@ -7,18 +7,6 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" MultipleSelect="true" SearchSettingsCookieName="ApproverSearchSettings" />
-<cs:IncidentStatusDropDownList ID="uxDropDownList_InitalStatus" runat="server" />
-<cs:IncidentStatusDropDownList ID="uxDropDownList_FinalApprovalStatus" runat="server" />
-<cs:IncidentStatusDropDownList ID="uxDropDownList_FinalDeclineStatus" runat="server" />
-<cs:IncidentStatusDropDownList ID="uxDropDownList_CanceledStatus" runat="server" />
-<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeInitalStatus" runat="server" />
-<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeFinalApprovalStatus" runat="server" />
-<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeFinalDeclineStatus" runat="server" />
-<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeCanceledStatus" runat="server" />
-<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingInitalStatus" runat="server" />
-<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingFinalApprovalStatus" runat="server" />
-<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingFinalDeclineStatus" runat="server" />
-<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingCanceledStatus" runat="server" />
 <asp:ValidationSummary ID="uxValidationSummary" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewApprovers" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
@@ -45,19 +33,31 @@
 <asp:Literal ID="uxLiteral_ChangeApprovalText" runat="server" />
 <asp:Literal ID="uxLiteral_PurchasingApprovalText" runat="server" />
 <asp:Label ID="uxLabel_InitalStatus" runat="server" Text="Initial Status:" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_InitalStatus" runat="server" />
 <asp:Label ID="uxLabel_FinalApprovalStatus" runat="server" Text="Final Approval Status:" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_FinalApprovalStatus" runat="server" />
 <asp:Label ID="uxLabel_FinalDeclineStatus" runat="server" Text="Final Decline Status:" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_FinalDeclineStatus" runat="server" />
 <asp:Label ID="uxLabel_CanceledStatus" runat="server" Text="Canceled Status:" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_CanceledStatus" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ChangeApprovalOptions" runat="server" />
 <asp:Label ID="Label2" runat="server" Text="Change Initial Status:" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeInitalStatus" runat="server" />
 <asp:Label ID="Label3" runat="server" Text="Change Final Approval Status:" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeFinalApprovalStatus" runat="server" />
 <asp:Label ID="Label4" runat="server" Text="Change Final Decline Status:" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeFinalDeclineStatus" runat="server" />
 <asp:Label ID="Label5" runat="server" Text="Change Canceled Status:" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeCanceledStatus" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_PurchasingApprovalOptions" runat="server" />
 <asp:Label ID="uxLabel_PurchasingInitialStatus" runat="server" Text="Purchasing Initial Status:" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingInitalStatus" runat="server" />
 <asp:Label ID="uxLabel_PurchasingFinalApprovalStatus" runat="server" Text="Purchasing Final Approval Status:" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingFinalApprovalStatus" runat="server" />
 <asp:Label ID="uxLabel_PurchasingFinalDeclineStatus" runat="server" Text="Purchasing Final Decline Status:" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingFinalDeclineStatus" runat="server" />
 <asp:Label ID="uxLabel_PurchasingCancellationStatus" runat="server" Text="Purchasing Cancellation Status:" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchasingCanceledStatus" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" Text="View Single" />
 <asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" Text="View All" />
 <asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" Text="View Summary" />

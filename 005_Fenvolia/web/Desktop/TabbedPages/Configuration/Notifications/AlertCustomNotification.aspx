@@ -5,8 +5,8 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:Label ID="uxLabel_DeliveryPriority" runat="server" Text="Delivery Priority:" />
-<asp:Label ID="uxLabel_Subject" runat="server" Text="Subject:" />
 <asp:RadioButtonList ID="uxRadioButtonList_DeliveryPriority" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="3">High</asp:ListItem><asp:ListItem Value="2" Selected="True">Normal</asp:ListItem><asp:ListItem Value="1">Low</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_Subject" runat="server" Text="Subject:" />
 <asp:TextBox ID="uxTextBox_Subject" runat="server" />
 <asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
