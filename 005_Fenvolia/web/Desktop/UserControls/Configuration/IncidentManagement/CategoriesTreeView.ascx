@@ -6,9 +6,9 @@
 <asp:LinkButton ID="uxLinkButton_Copy" runat="server" Text="Copy" />
 <asp:LinkButton ID="uxLinkButton_Paste" runat="server" OnClick="uxLinkButton_Paste_Click" Text="Paste" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<asp:LinkButton ID="uxLinkButton_RemoveEudAccess" runat="server" Text="Remove Eud Access" OnClick="uxLinkButton_RemoveEUDAccess_Click" />
-<asp:LinkButton ID="uxLinkButton_AddEudAccessSingle" runat="server" Text="Add Eud Access Single" OnClick="uxLinkButton_AddEUDAccess_Click" />
-<asp:LinkButton ID="uxLinkButton_AddEudAccessrecursive" runat="server" Text="Add Eud Accessrecursive" OnClick="uxLinkButton_AddEUDAccessRecursive_Click" />
+<asp:LinkButton ID="uxLinkButton_RemoveEudAccess" runat="server" Text="Remove EUD Access" OnClick="uxLinkButton_RemoveEUDAccess_Click" />
+<asp:LinkButton ID="uxLinkButton_AddEudAccessSingle" runat="server" Text="Add EUD Access Single" OnClick="uxLinkButton_AddEUDAccess_Click" />
+<asp:LinkButton ID="uxLinkButton_AddEudAccessrecursive" runat="server" Text="Add EUD Access Recursive" OnClick="uxLinkButton_AddEUDAccessRecursive_Click" />
 <telerik:RadTreeView ID="uxTreeView_Categories" runat="server" AllowNodeEditing="true" OnNodeClick="uxTreeView_Categories_NodeClick" OnNodeEdit="uxTreeView_Categories_NodeEdit" OnNodeExpand="uxTreeView_Categories_NodeExpand" OnNodeDrop="uxTreeView_Categories_HandleDrop" />
 <div id="uxDiv_CategoryDetails" runat="server"></div>
 <asp:UpdatePanel ID="uxPanel_CategoryDetails" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
