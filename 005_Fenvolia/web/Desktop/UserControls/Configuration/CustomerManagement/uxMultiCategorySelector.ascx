@@ -9,6 +9,6 @@
 <asp:Button ID="uxButtonCancelCategorySelection" runat="server" Text="Cancel Category Selection" />
 </fw:FenvoliaDialog>
 <input type="hidden" id="txtCategoryIDs" runat="server" />
-<asp:Label ID="uxLabel_Category" runat="server" />
+<asp:Label ID="uxLabel_Category" runat="server" Text="Category:" />
 <asp:UpdatePanel ID="uxUpPanelCategoriesList" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:ListBox ID="lstCategories" runat="server" />
