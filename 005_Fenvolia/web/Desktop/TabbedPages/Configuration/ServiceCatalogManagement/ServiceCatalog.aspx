@@ -7,9 +7,6 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:GroupAccessDialog ID="uxGroupAccessDialog" runat="server" OnAddRemoveCompleted="uxGroupAccessDialog_AddRemoveCompleted" />
-<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_Dependencies" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Dependencis" runat="server" UpdateMode="Conditional"><ContentTemplate>
@@ -135,6 +132,7 @@
 <asp:Label ID="uxLabel_EditHeaderTitleView" runat="server" />
 <a id="uxA_Header" runat="server">Header</a>
 <asp:Label ID="uxLabel_Header" runat="server" Text="Header:" />
+<uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <asp:ImageButton ID="imgSpellHeader" runat="server" />
 <asp:Label ID="uxLabel_EditFooterTitle" runat="server" Text="Footer Title:" />
 <asp:TextBox ID="uxTextBox_EditFooterTitle" runat="server" />
@@ -143,9 +141,11 @@
 <asp:Label ID="uxLabel_EditFooterTitleView" runat="server" />
 <a id="uxA_Footer" runat="server">Footer</a>
 <asp:Label ID="uxLabel_Footer" runat="server" Text="Footer:" />
+<uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <asp:ImageButton ID="imgSpellFooter" runat="server" />
 <a id="uxA_Description" runat="server">Description</a>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
+<uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:Button ID="uxButton_UpdateEntry" runat="server" OnClick="uxButton_UpdateEntry_Click" Text="Update Entry" />
 <asp:Button ID="uxButton_CancelUpdateEntry" runat="server" OnClick="uxButton_CancelUpdateEntry_Click" Text="Cancel Update Entry" />
