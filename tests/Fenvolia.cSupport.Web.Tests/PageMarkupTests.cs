@@ -1372,5 +1372,54 @@ namespace Fenvolia.cSupport.Web.Tests
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
 		}
+
+		/// <summary>
+		/// What the user reads to choose is on the screen: a label that no code fills (by its name, FindControl or
+		/// the page's script) holds its caption; a list item shows a name, not a bare number, except where the number
+		/// is what it chooses; a radio button no placeholder ("Range 0"); a wizard step its title; a link that the
+		/// code reaches by its ID, and whose words no code writes, its words.
+		/// </summary>
+		[Fact]
+		public void WhatTheUserReadsToChooseIsOnTheScreen()
+		{
+			string root = Path.Combine(ClientScript.Repo, "005_Fenvolia"), web = Path.Combine(root, "web");
+			string code = string.Concat(new[] { "*.cs", "*.js" }.SelectMany(kind => Directory.GetFiles(root, kind, SearchOption.AllDirectories)).Where(file => !Regex.IsMatch(file, "[\\\\/](bin|obj)[\\\\/]")).Select(File.ReadAllText));
+			var written = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\s*\\.\\s*(?:Text|InnerHtml|InnerText|ImageUrl)\\b").Cast<Match>().Select(name => name.Groups[1].Value));
+			var named = new HashSet<string>(Regex.Matches(code, "[\"'](\\w+)").Cast<Match>().Select(name => name.Groups[1].Value));
+			var reached = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\.(?:Visible|HRef|NavigateUrl|Attributes|OnClientClick)\\b").Cast<Match>().Select(name => name.Groups[1].Value));
+			var numbers = new[] { "uxDropDownList_CategoryDepth", "ddlPos", "uxddl_NewComponentHeight" };
+			var pages = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			var missing = new List<string>();
+			foreach (string file in Directory.GetFiles(web, "*.as?x", SearchOption.AllDirectories).Where(file => pages.Add(file.Substring(web.Length))))
+			{
+				string markup = File.ReadAllText(file);
+				string scripts = string.Concat(Regex.Matches(markup, "<script.*?</script>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Cast<Match>().Select(script => script.Value));
+				foreach (Match tag in Regex.Matches(markup, "<(asp:Label|asp:ListItem|asp:RadioButton|asp:WizardStep|asp:HyperLink|asp:LinkButton|a)\\b[^>]*?(/?)>", RegexOptions.IgnoreCase))
+				{
+					string kind = tag.Groups[1].Value.ToLowerInvariant(), id = Attribute(tag.Value, "ID") ?? "", where = file.Substring(web.Length) + " " + id;
+					int close = tag.Groups[2].Value == "/" ? -1 : markup.IndexOf("</" + tag.Groups[1].Value + ">", tag.Index, StringComparison.OrdinalIgnoreCase);
+					string words = Attribute(tag.Value, "Text") ?? (Regex.IsMatch(tag.Value, "\\bText='", RegexOptions.IgnoreCase) ? "'" : close < 0 ? "" : markup.Substring(tag.Index + tag.Length, close - tag.Index - tag.Length).Trim());
+					if (kind == "asp:label" && words == "" && id != "" && !written.Contains(id) && !named.Contains(id) && !scripts.Contains(id))
+					{
+						missing.Add(where + ": no caption");
+					}
+					else if (kind == "asp:listitem" && Regex.IsMatch(words == "" ? Attribute(tag.Value, "Value") ?? "" : words, "^-?\\d+$")
+						&& !numbers.Contains(Regex.Match(markup.Substring(0, tag.Index), "<asp:(?:DropDownList|RadioButtonList|CheckBoxList|ListBox)\\b[^>]*\\bID=\"(\\w+)\"", RegexOptions.RightToLeft).Groups[1].Value))
+					{
+						missing.Add(where + ": an item shows its value " + Attribute(tag.Value, "Value"));
+					}
+					else if ((kind == "asp:radiobutton" && Regex.IsMatch(words, "^\\w+ \\d+$")) || (kind == "asp:wizardstep" && string.IsNullOrEmpty(Attribute(tag.Value, "Title"))))
+					{
+						missing.Add(where + ": placeholder or no title");
+					}
+					else if ((kind == "a" || kind == "asp:hyperlink" || kind == "asp:linkbutton") && words == "" && Attribute(tag.Value, "ImageUrl") == null && !written.Contains(id)
+						&& (reached.Contains(id) || Regex.IsMatch(scripts, "(getElementById|\\$get|\\$find)\\(\\s*['\"]" + id + "\\b")))
+					{
+						missing.Add(where + ": a link without words");
+					}
+				}
+			}
+			Assert.True(missing.Count == 0, string.Join(Environment.NewLine, missing));
+		}
 	}
 }
