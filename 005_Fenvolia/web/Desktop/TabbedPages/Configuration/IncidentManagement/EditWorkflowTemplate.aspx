@@ -6,12 +6,12 @@
 <%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
 <%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:Label ID="lblTitle" runat="server" />
-<asp:Label ID="lblAutoClose" runat="server" />
+<asp:Label ID="lblTitle" runat="server" Text="New Workflow Template" />
+<asp:Label ID="lblAutoClose" runat="server" Text="Auto Close:" />
 <asp:RadioButtonList ID="rbAutoClose" runat="server" />
-<asp:Label ID="lblAutoRecordTime" runat="server" />
+<asp:Label ID="lblAutoRecordTime" runat="server" Text="Auto Record Time:" />
 <asp:RadioButtonList ID="rbAutoRecordTime" runat="server" />
-<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:Label ID="lblTimeWorked" runat="server" Text="Time Worked:" />
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMinutes" runat="server" />
 <div id="idAutoClose" runat="server"></div>
@@ -36,7 +36,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTemplateName" runat="server" />
+<asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
@@ -58,43 +58,43 @@
 <input type="hidden" id="txtDefaultAssigneeDisplay" runat="server" />
 <input type="hidden" id="txtAssigneeID" runat="server" />
 <input type="hidden" id="txtAssigneeGroupID" runat="server" />
-<asp:Label ID="lblDefaultAssignee" runat="server" />
+<asp:Label ID="lblDefaultAssignee" runat="server" Text="Default Assignee:" />
 <asp:Label ID="lblDefaultAssigneeValue" runat="server" />
-<asp:Label ID="lblRouteMethod" runat="server" />
+<asp:Label ID="lblRouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
-<asp:Label ID="lblDefaultIncidnetStatus" runat="server" />
+<asp:Label ID="lblDefaultIncidnetStatus" runat="server" Text="Default Incident Status:" />
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
-<asp:Label ID="lblDefaultPriority" runat="server" />
+<asp:Label ID="lblDefaultPriority" runat="server" Text="Default Priority:" />
 <asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
 </td></tr></table>
 <table><tr id="uxTableRow_DefaultMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
-<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Default Mapping Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Default Mapping Urgency:" />
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Default Mapping Priority:" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 </td></tr></table>
 <table><tr id="trDaysToFollowup" runat="server"><td>
-<asp:Label ID="lblDaysToFollowup" runat="server" />
+<asp:Label ID="lblDaysToFollowup" runat="server" Text="Days To Followup:" />
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
 </td></tr></table>
 <asp:PlaceHolder ID="phAvailabilityOptions" runat="server" />
 <asp:Label ID="uxLabel_AppendText" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trAvailableToEndUsers" runat="server"><td>
-<asp:Label ID="lblAvailableToEndUsers" runat="server" />
+<asp:Label ID="lblAvailableToEndUsers" runat="server" Text="Available To End Users:" />
 <asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
-<asp:Label ID="lblAvailableToSupportReps" runat="server" />
+<asp:Label ID="lblAvailableToSupportReps" runat="server" Text="Available To Support Reps:" />
 <asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="ddlSLAType" runat="server" />
 <asp:PlaceHolder ID="phDependency" runat="server" />
-<asp:Label ID="lblDependency" runat="server" />
+<asp:Label ID="lblDependency" runat="server" Text="Dependency:" />
 <asp:Label ID="lblDependencyValue" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />

@@ -21,7 +21,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="lblTemplateName" runat="server" />
+<asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
@@ -42,57 +42,57 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server" />
-<asp:Label ID="lblDefaultAssignee" runat="server" />
+<asp:Label ID="lblDefaultAssignee" runat="server" Text="Default Assignee:" />
 <input type="hidden" id="txtAssigneeID" runat="server" value="0" />
 <input type="hidden" id="txtDefaultAssigneeDisplay" runat="server" />
 <input type="hidden" id="txtAssigneeGroupID" runat="server" value="0" />
 <asp:Label ID="lblDefaultAssigneeValue" runat="server" />
-<asp:Label ID="lblRouteMethod" runat="server" />
+<asp:Label ID="lblRouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
-<asp:Label ID="lblDefaultOpenIncidnetStatus" runat="server" />
+<asp:Label ID="lblDefaultOpenIncidnetStatus" runat="server" Text="Default Open Incident Status:" />
 <table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
-<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Default Mapping Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Default Mapping Urgency:" />
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Default Mapping Priority:" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 </td></tr></table>
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
-<asp:Label ID="lblDefaultPriority" runat="server" />
+<asp:Label ID="lblDefaultPriority" runat="server" Text="Default Priority:" />
 <asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
 </td></tr></table>
 <table><tr id="trEnableFollowup" runat="server"><td>
-<asp:Label ID="uxLabel_EnableFollowup" runat="server" />
+<asp:Label ID="uxLabel_EnableFollowup" runat="server" Text="Enable Followup:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EnableFollowup" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="trDaysToFollowup" runat="server"><td>
-<asp:Label ID="lblDaysToFollowup" runat="server" />
+<asp:Label ID="lblDaysToFollowup" runat="server" Text="Days To Followup:" />
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
 </td></tr></table>
 <asp:Label ID="uxLabel_AppendText" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="trAvailableToEndUsers" runat="server"><td>
-<asp:Label ID="lblAvailableToEndUsers" runat="server" />
+<asp:Label ID="lblAvailableToEndUsers" runat="server" Text="Available To End Users:" />
 <asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
-<asp:Label ID="lblAvailableToSupportReps" runat="server" />
+<asp:Label ID="lblAvailableToSupportReps" runat="server" Text="Available To Support Reps:" />
 <asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblAutoClose" runat="server" />
+<asp:Label ID="lblAutoClose" runat="server" Text="Auto Close:" />
 <div id="idAutoClose" runat="server"></div>
 <asp:RadioButtonList ID="rbAutoClose" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblDefaultClosedIncidnetStatus" runat="server" />
-<asp:Label ID="lblAutoRecordTime" runat="server" />
+<asp:Label ID="lblDefaultClosedIncidnetStatus" runat="server" Text="Default Closed Incident Status:" />
+<asp:Label ID="lblAutoRecordTime" runat="server" Text="Auto Record Time:" />
 <div id="idAutoRecordTime" runat="server"></div>
 <asp:RadioButtonList ID="rbAutoRecordTime" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="lblTimeWorked" runat="server" />
+<asp:Label ID="lblTimeWorked" runat="server" Text="Time Worked:" />
 <div id="idTimeWorked" runat="server"></div>
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMinutes" runat="server" />
-<asp:Label ID="lblSLAType" runat="server" />
+<asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="ddlSLAType" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />

@@ -12,7 +12,7 @@
 <asp:Button ID="uxButton_DeleteNodeAndChildren" runat="server" OnClick="uxButton_DeleteNodeAndChildren_Click" Text="Delete Node And Children" />
 <asp:Button ID="uxButton_DeleteSingleNode" runat="server" OnClick="uxButton_DeleteSingleNode_Click" Text="Delete Single Node" />
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
-<asp:Label ID="uxLabel_AddOrInsert" runat="server" />
+<asp:Label ID="uxLabel_AddOrInsert" runat="server" Text="Add Or Insert" />
 <asp:LinkButton ID="uxLinkButton_CancelAddInsert" runat="server" Text="Cancel Add Insert" />
 <asp:HiddenField ID="uxHiddenField_AddInsertMode" runat="server" />
 <asp:HiddenField ID="uxHiddenField_PreviouslySelectedNode" runat="server" />
