@@ -3,7 +3,7 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/ToggleButton.ascx" TagPrefix="uc" TagName="ToggleButton" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddRelationships" runat="server" TitleText="Add Relationships" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AddRelationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <fw:FenvoliaGridView ID="uxGridView_AllRelationships" DataSourceID="uxObjectDataSource_AllRelationships" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -15,7 +15,7 @@
 <asp:Button ID="uxButton_AddRelationship" runat="server" OnClick="uxButton_AddRelationship_Click" Text="Add Relationship" />
 <asp:Button ID="uxButton_CancelAddRelationship" runat="server" OnClick="uxButton_CancelAddRelationship_Click" Text="Cancel Add Relationship" />
 </fw:FenvoliaDialog>
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddStatuses" runat="server" TitleText="Add Statuses" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AddStatuses" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <fw:FenvoliaGridView ID="uxGridView_AllStatuses" DataSourceID="uxObjectDataSource_AllStatuses" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -28,82 +28,82 @@
 </fw:FenvoliaDialog>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMaintenance" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRelationships" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewStatuses" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
-<asp:Label ID="uxLabel_RequireWorkHistory" runat="server" />
+<asp:Label ID="uxLabel_RequireWorkHistory" runat="server" Text="Require Work History:" />
 <uc:ToggleButton ID="uxToggleButton_RequireWorkHistory" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Image" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_DefaultImage" runat="server" />
+<asp:Label ID="uxLabel_DefaultImage" runat="server" Text="Default Image:" />
 <asp:Image ID="uxImageIcon" runat="server" />
 <telerik:RadComboBox ID="uxRadComboBox_Icon" runat="server"><ItemTemplate><%# HttpUtility.HtmlEncode(Container.Text) %> <asp:ImageButton ID="uxImageButton_DeleteImage" runat="server" AlternateText="Delete" CommandArgument='<%# Container.Value %>' OnCommand="uxImageButton_DeleteImage_OnCommand" style='<%# "display:" + Container.Attributes["DisplayValue"] %>' /></ItemTemplate></telerik:RadComboBox>
 <asp:LinkButton ID="uxLinkButton_AddIcon" runat="server" Text="Add Icon" />
 <asp:Panel ID="uxPanel_OptionalFields" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_OptionalFields" runat="server"><asp:ListItem Value="1" Text="Critical Hours of Operation" /><asp:ListItem Value="2" Text="Primary Owner" /><asp:ListItem Value="4" Text="Location" /><asp:ListItem Value="8" Text="Warranty" /><asp:ListItem Value="16" Text="Maintenance" /><asp:ListItem Value="32" Text="Vendor" /><asp:ListItem Value="64" Text="Status" /><asp:ListItem Value="128" Text="Comments" /><asp:ListItem Value="256" Text="Lease" /></asp:CheckBoxList>
 <asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
 <asp:Panel ID="uxPanel_AssociatedItemOptions" runat="server" />
-<asp:Label ID="uxLabel_UseAssociatedItem" runat="server" />
+<asp:Label ID="uxLabel_UseAssociatedItem" runat="server" Text="Use Associated Item:" />
 <uc:ToggleButton ID="uxToggleButton_UseAssociatedItem" runat="server" />
-<asp:Label ID="uxLabel_RequireAssociatedItem" runat="server" />
+<asp:Label ID="uxLabel_RequireAssociatedItem" runat="server" Text="Require Associated Item:" />
 <uc:ToggleButton ID="uxToggleButton_RequireAssociatedItem" runat="server" />
-<asp:Label ID="uxLabel_AssociatedItemTypes" runat="server" />
+<asp:Label ID="uxLabel_AssociatedItemTypes" runat="server" Text="Associated Item Types:" />
 <asp:CheckBoxList ID="uxCheckBoxList_AssociatedItemOptions" runat="server"><asp:ListItem Value="1" Text="Asset" /><asp:ListItem Value="2" Text="Company" /><asp:ListItem Value="4" Text="Customer" /><asp:ListItem Value="8" Text="Support Representative" /><asp:ListItem Value="16" Text="Customer Group" /><asp:ListItem Value="32" Text="Support Representative Group" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_CustomFields" runat="server" />
+<asp:Label ID="uxLabel_CustomFields" runat="server" Text="Custom Fields:" />
 <iframe id="uxIFrame_CustomFields" runat="server" frameborder="0"></iframe>
 <asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
 <asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" OnClick="uxLinkButton_ViewAll_Click" Text="View All" />
 <asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
 <asp:Panel ID="uxPanel_ViewSingle" runat="server" />
-<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label7" runat="server" Text="Events:" />
 <asp:DropDownList ID="uxDropDownList_Events" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Events_SelectedIndexChanged"><asp:ListItem Text="Creation" /><asp:ListItem Text="Status Changed" /><asp:ListItem Text="Work History Added" /></asp:DropDownList>
 <asp:CheckBoxList ID="uxCheckBoxList_Creation" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:CheckBoxList ID="uxCheckBoxList_StatusChanged" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_ViewAll" runat="server" />
-<asp:Label ID="Label8" runat="server" />
+<asp:Label ID="Label8" runat="server" Text="Creation:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Creation1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="Label10" runat="server" />
+<asp:Label ID="Label10" runat="server" Text="Status Changed:" />
 <asp:CheckBoxList ID="uxCheckBoxList_StatusChanged1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
-<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="Label9" runat="server" Text="Work History Added:" />
 <asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_CreationSummary" runat="server" />
+<asp:Label ID="uxLabel_CreationSummary" runat="server" Text="Creation Summary:" />
 <asp:Label ID="uxLabel_CreationSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_StatusChangedSummary" runat="server" />
+<asp:Label ID="uxLabel_StatusChangedSummary" runat="server" Text="Status Changed Summary:" />
 <asp:Label ID="uxLabel_StatusChangedSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" />
+<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" Text="Add Work History Summary:" />
 <asp:Label ID="uxLabel_AddWorkHistorySelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_TrackMaintInfo" runat="server" />
+<asp:Label ID="uxLabel_TrackMaintInfo" runat="server" Text="Track Maintenance Info:" />
 <uc:ToggleButton ID="uxToggleButton_TrackMaintInfo" runat="server" />
-<asp:Label ID="uxLabel_MaintWhoToNotify" runat="server" />
+<asp:Label ID="uxLabel_MaintWhoToNotify" runat="server" Text="Maintenance Who To Notify:" />
 <asp:CheckBoxList ID="uxCheckBoxList_MaintWhoToNotify" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Other" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_OtherMaintEmailRecips" runat="server" />
+<asp:Label ID="uxLabel_OtherMaintEmailRecips" runat="server" Text="Other Maintenance Email Recipients:" />
 <asp:TextBox ID="uxTextBox_OtherMaintEmailRecips" runat="server" />
-<asp:Label ID="uxLabel_DefaultMaintInterval" runat="server" />
+<asp:Label ID="uxLabel_DefaultMaintInterval" runat="server" Text="Default Maintenance Interval:" />
 <asp:TextBox ID="uxTextBox_DefaultMaintInterval" runat="server" />
-<asp:Label ID="uxLabel_MaintExpirationThreshold" runat="server" />
+<asp:Label ID="uxLabel_MaintExpirationThreshold" runat="server" Text="Maintenance Expiration Threshold:" />
 <asp:TextBox ID="uxTextBox_MaintExpirationThreshold" runat="server" />
-<asp:Label ID="uxLabel_TrackWarrantyInfo" runat="server" />
+<asp:Label ID="uxLabel_TrackWarrantyInfo" runat="server" Text="Track Warranty Info:" />
 <uc:ToggleButton ID="uxToggleButton_TrackWarrantyInfo" runat="server" />
-<asp:Label ID="uxLabel_WarrantyWhoToNotify" runat="server" />
+<asp:Label ID="uxLabel_WarrantyWhoToNotify" runat="server" Text="Warranty Who To Notify:" />
 <asp:CheckBoxList ID="uxCheckBoxList_WarrantyWhoToNotify" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Other" /></asp:CheckBoxList>
-<asp:Label ID="uxLabel_OtherWarrantyEmailRecips" runat="server" />
+<asp:Label ID="uxLabel_OtherWarrantyEmailRecips" runat="server" Text="Other Warranty Email Recipients:" />
 <asp:TextBox ID="uxTextBox_OtherWarrantyEmailRecips" runat="server" />
-<asp:Label ID="uxLabel_DefaultWarrantyInterval" runat="server" />
+<asp:Label ID="uxLabel_DefaultWarrantyInterval" runat="server" Text="Default Warranty Interval:" />
 <asp:TextBox ID="uxTextBox_DefaultWarrantyInterval" runat="server" />
-<asp:Label ID="uxLabel_WarrantyExpirationThreshold" runat="server" />
+<asp:Label ID="uxLabel_WarrantyExpirationThreshold" runat="server" Text="Warranty Expiration Threshold:" />
 <asp:TextBox ID="uxTextBox_WarrantyExpirationThreshold" runat="server" />
-<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label1" runat="server" Text="Track Lease Info:" />
 <uc:ToggleButton ID="uxToggleButton_TrackLeaseInfo" runat="server" />
-<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label2" runat="server" Text="Lease Who To Notify:" />
 <asp:CheckBoxList ID="uxCheckBoxList_LeaseWhoToNotify" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Other" /></asp:CheckBoxList>
-<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label3" runat="server" Text="Other Lease Email Recipients:" />
 <asp:TextBox ID="uxTextBox_OtherLeaseEmailRecips" runat="server" />
-<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label4" runat="server" Text="Default Lease Interval:" />
 <asp:TextBox ID="uxTextBox_DefaultLeaseInterval" runat="server" />
-<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label5" runat="server" Text="Lease Expiration Threshold:" />
 <asp:TextBox ID="uxTextBox_LeaseExpirationThreshold" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_Relationships" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddRelationship" runat="server" Text="Add Relationship" />
@@ -138,10 +138,10 @@
 <asp:HiddenField ID="uxHiddenField_CustomFieldCollectionId" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddConfigurationItemTypeImage" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
-<asp:Label ID="uxLabel_IconName" runat="server" />
+<fw:FenvoliaDialog ID="uxFenvoliaDialog_AddConfigurationItemTypeImage" runat="server" TitleText="Add Configuration Item Type Image" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
+<asp:Label ID="uxLabel_IconName" runat="server" Text="Icon Name:" />
 <asp:TextBox ID="uxTextBox_IconName" runat="server" />
-<asp:Label ID="uxLabel_IconFile" runat="server" />
+<asp:Label ID="uxLabel_IconFile" runat="server" Text="Icon File:" />
 <asp:FileUpload ID="uxFileUpload_Icon" runat="server" />
 <asp:Button ID="uxButton_SaveIcon" runat="server" ValidationGroup="Icon" OnClick="uxButton_SaveIcon_Click" Text="Save Icon" />
 <asp:Button ID="uxButton_CancelIcon" runat="server" Text="Cancel Icon" />

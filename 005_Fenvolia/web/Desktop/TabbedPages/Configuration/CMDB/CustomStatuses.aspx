@@ -15,14 +15,14 @@
 </asp:PlaceHolder>
 <asp:ObjectDataSource ID="uxObjectDataSource_AllStatuses" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB.CustomStatuses" SelectMethod="uxObjectDataSource_AllStatuses_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AllStatuses_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_Status" runat="server" Visible="false">
-<asp:Label ID="uxLabel_Label" runat="server" />
+<asp:Label ID="uxLabel_Label" runat="server" Text="Label:" />
 <asp:TextBox ID="uxTextBox_Label" runat="server" />
-<asp:Label ID="uxLabel_LabelOnEud" runat="server" />
+<asp:Label ID="uxLabel_LabelOnEud" runat="server" Text="Label On End User Desktop:" />
 <asp:TextBox ID="uxTextBox_LabelOnEud" runat="server" />
 <asp:Panel ID="uxPanel_Membership" runat="server" />
-<cs:Section ID="uxSection_NoMembership" runat="server" />
+<cs:Section ID="uxSection_NoMembership" runat="server" TitleText="No Membership" />
 <asp:ListBox ID="uxListBox_NonMembers" runat="server" />
-<cs:Section ID="uxSection_Membership" runat="server" />
+<cs:Section ID="uxSection_Membership" runat="server" TitleText="Membership" />
 <asp:ListBox ID="uxListBox_MembersDisplay" runat="server" OnDataBound="uxListBox_MembersDisplay_DataBound" />
 <asp:ListBox ID="uxListBox_Members" runat="server" SelectionMode="Multiple" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />

@@ -6,62 +6,62 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewFieldMappings" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabelDefinitionName" runat="server" />
+<asp:Label ID="uxLabelDefinitionName" runat="server" Text="Definition Name:" />
 <asp:TextBox ID="uxTextBoxDefinitionName" runat="server" />
-<asp:Label ID="uxLabelConnectionString" runat="server" />
+<asp:Label ID="uxLabelConnectionString" runat="server" Text="Connection String:" />
 <asp:TextBox ID="uxTextBoxConnectionString" runat="server" />
-<asp:Label ID="uxLabelSqlQuery" runat="server" />
+<asp:Label ID="uxLabelSqlQuery" runat="server" Text="SQL Query:" />
 <asp:TextBox ID="uxTextBoxSqlQuery" runat="server" />
-<asp:Label ID="uxLabelAuthentication" runat="server" />
+<asp:Label ID="uxLabelAuthentication" runat="server" Text="Authentication:" />
 <asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">Windows Authentication</asp:ListItem><asp:ListItem Value="1">User Name and Password</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabelButtonRefresh" runat="server" />
+<asp:Label ID="uxLabelButtonRefresh" runat="server" Text="Refresh Columns:" />
 <asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" OnClick="uxButton_Refresh_Click" />
 <div id="uxDivCredentials" runat="server">
-<asp:Label ID="uxLabelUserName" runat="server" />
+<asp:Label ID="uxLabelUserName" runat="server" Text="User Name:" />
 <asp:TextBox ID="uxTextBoxUserName" runat="server" />
-<asp:Label ID="uxLabelPassword" runat="server" />
+<asp:Label ID="uxLabelPassword" runat="server" Text="Password:" />
 <asp:TextBox ID="uxTextBoxPassword" runat="server" TextMode="Password" OnPreRender="uxTextBoxPasswordPreRender" />
 <asp:HyperLink ID="uxHyperLinkIntegrationPassword" runat="server" Text="Integration Password" />
 </div>
-<asp:Label ID="uxLabelActive" runat="server" />
+<asp:Label ID="uxLabelActive" runat="server" Text="Active:" />
 <uc:ToggleButton ID="uxToggleButtonIsActive" runat="server" />
-<asp:Label ID="uxLabelSyncInterval" runat="server" />
+<asp:Label ID="uxLabelSyncInterval" runat="server" Text="Sync Interval:" />
 <asp:DropDownList ID="uxDropDownListSyncInterval" runat="server"><asp:ListItem Value="60">Every hour</asp:ListItem><asp:ListItem Value="240">Every 4 hours</asp:ListItem><asp:ListItem Value="720">Every 12 hours</asp:ListItem><asp:ListItem Value="1440">Every day</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="uxPanel_RequiredFields" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshColumns" runat="server" OnClick="uxLinkButton_RefreshColumns_Click" Text="Refresh Columns" />
-<asp:Label ID="uxLabelNameColumn" runat="server" />
+<asp:Label ID="uxLabelNameColumn" runat="server" Text="Name Column:" />
 <asp:DropDownList ID="uxDropDownList_RdbName" runat="server" AutoPostBack="true" />
-<asp:Label ID="uxLabelTypeMapping" runat="server" />
+<asp:Label ID="uxLabelTypeMapping" runat="server" Text="Type Mapping:" />
 <uc:ToggleButton ID="uxToggleButtonMapType" runat="server" />
 <div id="uxDivTypeMapping" runat="server"></div>
-<asp:Label ID="uxLabelTypeColumn" runat="server" />
+<asp:Label ID="uxLabelTypeColumn" runat="server" Text="Type Column:" />
 <asp:DropDownList ID="uxDropDownList_RdbType" runat="server" AutoPostBack="true" />
-<asp:Label ID="uxLabel_TypeCreate" runat="server" />
+<asp:Label ID="uxLabel_TypeCreate" runat="server" Text="Create Type:" />
 <uc:ToggleButton ID="uxToggleButton_CreateType" runat="server" />
-<asp:Label ID="uxLabel_DefaultType" runat="server" />
+<asp:Label ID="uxLabel_DefaultType" runat="server" Text="Default Type:" />
 <asp:DropDownList ID="uxDropDownList_DefaultType" runat="server" />
-<asp:Label ID="uxLabelStatusMapping" runat="server" />
+<asp:Label ID="uxLabelStatusMapping" runat="server" Text="Status Mapping:" />
 <uc:ToggleButton ID="uxToggleButtonMapStatus" runat="server" />
 <div id="uxDivStatusMapping" runat="server"></div>
-<asp:Label ID="uxLabelStatusColumn" runat="server" />
+<asp:Label ID="uxLabelStatusColumn" runat="server" Text="Status Column:" />
 <asp:DropDownList ID="uxDropDownList_RdbStatus" runat="server" AutoPostBack="true" />
-<asp:Label ID="uxLabel_StatusCreate" runat="server" />
+<asp:Label ID="uxLabel_StatusCreate" runat="server" Text="Create Status:" />
 <uc:ToggleButton ID="uxToggleButton_CreateStatus" runat="server" />
-<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
-<asp:Label ID="uxLabel_MapOwnerSelection" runat="server" />
+<asp:Label ID="uxLabel_MapOwnerSelection" runat="server" Text="Map Owner:" />
 <uc:ToggleButton ID="uxToggleButtonMapOwner" runat="server" />
-<asp:Label ID="uxLabel_OwnerMapType" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_OwnerMapType" runat="server"><asp:ListItem Value="0">0</asp:ListItem></asp:RadioButtonList>
+<asp:Label ID="uxLabel_OwnerMapType" runat="server" Text="Owner Map Type:" />
+<asp:RadioButtonList ID="uxRadioButtonList_OwnerMapType" runat="server"><asp:ListItem Value="0">None</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_MapOwner" runat="server" />
-<asp:Label ID="uxLabel_FirstNameMap" runat="server" />
+<asp:Label ID="uxLabel_FirstNameMap" runat="server" Text="First Name Map:" />
 <asp:DropDownList ID="uxDropDownList_RdbFirstName" runat="server" AutoPostBack="true" />
-<asp:Label ID="uxLabel_LastNameMap" runat="server" />
+<asp:Label ID="uxLabel_LastNameMap" runat="server" Text="Last Name Map:" />
 <asp:DropDownList ID="uxDropDownList_RdbLastName" runat="server" AutoPostBack="true" />
-<asp:Label ID="uxLabel_EmailMap" runat="server" />
+<asp:Label ID="uxLabel_EmailMap" runat="server" Text="Email Map:" />
 <asp:DropDownList ID="uxDropDownList_RdbEmail" runat="server" AutoPostBack="true" />
 <div id="uxDivCreateNewCustomer" runat="server"></div>
-<asp:Label ID="uxLabel_CreateNewCustomer" runat="server" />
+<asp:Label ID="uxLabel_CreateNewCustomer" runat="server" Text="Create New Customer:" />
 <uc:ToggleButton ID="uxToggleButtonCreateNewCustomer" runat="server" />
 <div id="uxDivDefaultOwner" runat="server"></div>
 <asp:LinkButton ID="uxLinkButton_DefaultOwner" runat="server" Text="Default Owner" OnClientClick="return pickDefaultOwner();" />
@@ -74,17 +74,17 @@
 <asp:Panel ID="uxPanel_OptionalFields" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip_Mappings1" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage_Mappings1" runat="server"><telerik:RadPageView ID="uxPageViewStandardFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSynchronization" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_SqlColumns" runat="server" />
-<asp:Label ID="uxLabel_cSupportColumns" runat="server" />
-<asp:Label ID="uxLabel_Mapping" runat="server" />
+<asp:Label ID="uxLabel_SqlColumns" runat="server" Text="SQL Columns" />
+<asp:Label ID="uxLabel_cSupportColumns" runat="server" Text="c.Support Columns" />
+<asp:Label ID="uxLabel_Mapping" runat="server" Text="Mapping" />
 <asp:ListBox ID="uxListBox_RdbColumns" runat="server" />
 <asp:ListBox ID="uxListBox_cSupportColumns" runat="server" />
 <asp:Button ID="uxButton_MoveRight" runat="server" OnClick="uxButton_MoveRight_Click" Text="Move Right" />
 <asp:Button ID="uxButton_MoveLeft" runat="server" OnClick="uxButton_MoveLeft_Click" Text="Move Left" />
 <asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
-<asp:Label ID="uxLabel_CustomSqlColumns" runat="server" />
-<asp:Label ID="uxLabel_CustomFieldColumns" runat="server" />
-<asp:Label ID="uxLabel_CustomMapping" runat="server" />
+<asp:Label ID="uxLabel_CustomSqlColumns" runat="server" Text="Custom SQL Columns" />
+<asp:Label ID="uxLabel_CustomFieldColumns" runat="server" Text="Custom Field Columns" />
+<asp:Label ID="uxLabel_CustomMapping" runat="server" Text="Custom Mapping" />
 <asp:ListBox ID="uxListBox_CustomFieldRdbColumns" runat="server" />
 <asp:ListBox ID="uxListBox_CustomFieldColumns" runat="server" />
 <asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />

@@ -4,21 +4,21 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRelationships" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_LabelA" runat="server" />
+<asp:Label ID="uxLabel_LabelA" runat="server" Text="Label A:" />
 <asp:TextBox ID="uxTextBox_LabelA" runat="server" />
-<asp:Label ID="uxLabel_LineStyleA" runat="server" />
+<asp:Label ID="uxLabel_LineStyleA" runat="server" Text="Line Style A:" />
 <asp:DropDownList ID="uxDropDownList_LineStyleA" runat="server"><asp:ListItem>Solid</asp:ListItem><asp:ListItem>Dashed</asp:ListItem><asp:ListItem>Dotted</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_LineColorA" runat="server" />
+<asp:Label ID="uxLabel_LineColorA" runat="server" Text="Line Color A:" />
 <telerik:RadColorPicker ID="uxColorPicker_LineColorA" runat="server" />
-<asp:Label ID="uxLabel_LabelB" runat="server" />
+<asp:Label ID="uxLabel_LabelB" runat="server" Text="Label B:" />
 <asp:TextBox ID="uxTextBox_LabelB" runat="server" />
-<asp:Label ID="uxLabel_LineStyleB" runat="server" />
+<asp:Label ID="uxLabel_LineStyleB" runat="server" Text="Line Style B:" />
 <asp:DropDownList ID="uxDropDownList_LineStyleB" runat="server"><asp:ListItem>Solid</asp:ListItem><asp:ListItem>Dashed</asp:ListItem><asp:ListItem>Dotted</asp:ListItem></asp:DropDownList>
-<asp:Label ID="uxLabel_LineColorB" runat="server" />
+<asp:Label ID="uxLabel_LineColorB" runat="server" Text="Line Color B:" />
 <telerik:RadColorPicker ID="uxColorPicker_LineColorB" runat="server" />
-<cs:Section ID="uxSection_NoMembership" runat="server" />
+<cs:Section ID="uxSection_NoMembership" runat="server" TitleText="No Membership" />
 <asp:ListBox ID="uxListBox_NonMembers" runat="server" />
-<cs:Section ID="uxSection_Membership" runat="server" />
+<cs:Section ID="uxSection_Membership" runat="server" TitleText="Membership" />
 <asp:ListBox ID="uxListBox_MembersDisplay" runat="server" OnDataBound="uxListBox_MembersDisplay_DataBound" />
 <asp:ListBox ID="uxListBox_Members" runat="server" SelectionMode="Multiple" style="display:none" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButtonSave_Click" Text="Save" />
