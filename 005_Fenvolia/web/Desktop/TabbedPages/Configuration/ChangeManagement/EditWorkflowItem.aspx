@@ -23,7 +23,7 @@
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Name" runat="server" />
+<asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
@@ -33,7 +33,7 @@
 <div id="uxDiv_CallScriptOption" runat="server"></div>
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
-<asp:Label ID="uxLabel_Reason" runat="server" />
+<asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
@@ -48,36 +48,36 @@
 <telerik:RadTreeView ID="uxTreeView_DependsOn" runat="server" />
 <asp:Label ID="uxLabel_DependsOn" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DependsOnGuid" runat="server" />
-<asp:Label ID="uxLabel_DefaultAssignee" runat="server" />
+<asp:Label ID="uxLabel_DefaultAssignee" runat="server" Text="Default Assignee:" />
 <asp:LinkButton ID="uxLinkButton_SelectAssignee" runat="server" Text="Select Assignee" />
-<asp:Label ID="uxLabel_RouteMethod" runat="server" />
+<asp:Label ID="uxLabel_RouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">Default</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
-<asp:Label ID="uxLabel_DefaultStatus" runat="server" />
-<asp:Label ID="uxLabel_DefaultType" runat="server" />
+<asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
+<asp:Label ID="uxLabel_DefaultType" runat="server" Text="Default Type:" />
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
-<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Default Mapping Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Default Mapping Urgency:" />
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Default Mapping Priority:" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultMapping" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Availability" runat="server" />
-<asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" />
+<asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" Text="Available To End Users:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_AvailableToReps" runat="server" />
+<asp:Label ID="uxLabel_AvailableToReps" runat="server" Text="Available To Reps:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_AppendText" runat="server" />
+<asp:Label ID="uxLabel_AppendText" runat="server" Text="Append Text:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabel_CustomSLA" runat="server" />
+<asp:Label ID="uxLabel_CustomSLA" runat="server" Text="Custom SLA:" />
 <asp:DropDownList ID="uxDropDownList_CustomSLA" runat="server" />
-<asp:Label ID="uxLabel_DueDate" runat="server" />
+<asp:Label ID="uxLabel_DueDate" runat="server" Text="Due Date (days):" />
 <asp:TextBox ID="uxTextBox_DueDate" runat="server" />
-<asp:Label ID="uxLabel_ScheduleDate" runat="server" />
+<asp:Label ID="uxLabel_ScheduleDate" runat="server" Text="Schedule Date (days):" />
 <asp:TextBox ID="uxTextBox_ScheduleDate" runat="server" />
-<asp:Label ID="uxLabel_ReviewDate" runat="server" />
+<asp:Label ID="uxLabel_ReviewDate" runat="server" Text="Review Date (days):" />
 <asp:TextBox ID="uxTextBox_ReviewDate" runat="server" />
 <div id="uxDiv_GridViewWrapper" runat="server" visible="false"></div>
 <fw:FenvoliaGridView ID="uxGridView_Mappings" DataSourceID="uxObjectDataSource_Mappings" runat="server" Visible="false" AutoGenerateColumns="false" AllowSorting="true">
