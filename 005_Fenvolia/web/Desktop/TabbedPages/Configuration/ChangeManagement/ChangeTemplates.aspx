@@ -51,11 +51,11 @@
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
 <asp:Label ID="uxLabel_DefaultType" runat="server" Text="Default Type:" />
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
-<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Default Mapping Impact:" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Default Mapping Urgency:" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Urgency:" />
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Default Mapping Priority:" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Priority:" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultMapping" runat="server" />
 <asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" Text="Available To End Users:" />

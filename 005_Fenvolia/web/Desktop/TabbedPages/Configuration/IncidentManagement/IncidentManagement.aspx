@@ -4,8 +4,7 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewTicketFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="PageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRouting" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
@@ -25,16 +24,18 @@
 <asp:Label ID="lblOwner" runat="server" Text="Owner:" />
 <asp:Label ID="lblDefaultOwnerValue" runat="server" />
 <asp:Label ID="lblDefaultIncidentStatus" runat="server" Text="Default Incident Status:" />
-<asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_DefaultStatus" runat="server"><ContentTemplate>
+<cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
+</ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_EnableMapping" runat="server" Text="Enable Mapping:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EnableMapping" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_EnableMapping_SelectedIndexChanged"><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
 <table><tr id="uxTableRow_DefaultMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
-<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Default Mapping Impact:" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Default Mapping Urgency:" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Urgency:" />
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Default Mapping Priority:" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Priority:" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 </td></tr></table>
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
@@ -151,7 +152,7 @@
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <input type="submit" id="Submit1" runat="server" value="Submit" OnServerClick="Submit_OnClick" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server">
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtDefaultOwnerDisplay" runat="server" />

@@ -3,7 +3,7 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/CustomNumberConfig.ascx" TagPrefix="uc" TagName="CustomNumberConfig" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewNotifications" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
@@ -27,11 +27,11 @@
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
 <asp:DropDownList ID="uxDropDownList_DefaultStatus" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
-<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Default Mapping Impact:" />
+<asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Default Mapping Urgency:" />
+<asp:Label ID="uxLabel_DefaultMappingUrgency" runat="server" Text="Urgency:" />
 <asp:Label ID="uxLabel_DefaultMappingUrgencyName" runat="server" />
-<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Default Mapping Priority:" />
+<asp:Label ID="uxLabel_DefaultMappingPriority" runat="server" Text="Priority:" />
 <asp:Label ID="uxLabel_DefaultMappingPriorityName" runat="server" />
 <div id="uxdiv_DisplayAssetsTab" runat="server">
 <asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" Text="Display Assets Tab:" />
@@ -91,6 +91,7 @@
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server" />
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+</asp:Panel>
 </asp:Content>
