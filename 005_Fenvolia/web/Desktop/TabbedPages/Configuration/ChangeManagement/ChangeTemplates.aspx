@@ -6,10 +6,7 @@
 <%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<cs:ChangeStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
-<cs:CustomChangeTypeDropDownList ID="uxChangeList_DefaultChangeType" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_SelectAssignee" runat="server" />
-<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Unassigned</asp:ListItem><asp:ListItem Value="1">Author</asp:ListItem><asp:ListItem Value="2">Other</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_SelectAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
@@ -43,13 +40,16 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_AdvancedOptions" runat="server" />
 <asp:Label ID="uxLabel_DefaultAssignee" runat="server" Text="Default Assignee:" />
+<asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Unassigned</asp:ListItem><asp:ListItem Value="1">Author</asp:ListItem><asp:ListItem Value="2">Other</asp:ListItem></asp:RadioButtonList>
 <asp:LinkButton ID="uxLinkButton_SelectAssignee" runat="server" Text="Select Assignee" />
 <asp:Label ID="uxLabel_RouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">Default</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
+<cs:ChangeStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_DefaultType" runat="server" Text="Default Type:" />
+<cs:CustomChangeTypeDropDownList ID="uxChangeList_DefaultChangeType" runat="server" />
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Impact:" />
 <asp:Label ID="uxLabel_DefaultMappingImpactName" runat="server" />

@@ -20,8 +20,7 @@
 <asp:PlaceHolder ID="phAutoCloseOptions" runat="server" />
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
-<cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_Default" runat="server" OnSelectedMappingChanged="uxMappingSelect_Default_SelectedMappingChanged" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_Default" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_Default_SelectedMappingChanged" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
@@ -65,6 +64,7 @@
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="lblDefaultIncidnetStatus" runat="server" Text="Default Incident Status:" />
+<cs:IncidentStatusDropDownList ID="ddlDefaultIncidentStatus" runat="server" />
 <table><tr id="uxTableRow_DefaultPriority" runat="server"><td>
 <asp:Label ID="lblDefaultPriority" runat="server" Text="Default Priority:" />
 <asp:DropDownList ID="ddlPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
@@ -106,7 +106,7 @@
 <asp:Button ID="uxButton_DeleteSingleNode" runat="server" OnClick="uxButton_DeleteSingleNode_Click" Text="Delete Single Node" />
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_MappingButtons" runat="server">
+<asp:Panel ID="uxPanel_MappingButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />

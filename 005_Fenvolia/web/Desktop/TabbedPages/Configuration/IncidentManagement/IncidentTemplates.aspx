@@ -6,9 +6,7 @@
 <%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
 <%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<cs:IncidentStatusDropDownList ID="ddlDefaultOpenIncidentStatus" runat="server" />
-<cs:IncidentStatusDropDownList ID="ddlDefaultClosedIncidentStatus" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
@@ -52,6 +50,7 @@
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 <asp:Label ID="lblDefaultOpenIncidnetStatus" runat="server" Text="Default Open Incident Status:" />
+<cs:IncidentStatusDropDownList ID="ddlDefaultOpenIncidentStatus" runat="server" />
 <table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultMapping" runat="server" OnClick="uxLinkButton_DefaultMapping_Click" Text="Default Mapping" />
 <asp:Label ID="uxLabel_DefaultMappingImpact" runat="server" Text="Impact:" />
@@ -85,6 +84,7 @@
 <div id="idAutoClose" runat="server"></div>
 <asp:RadioButtonList ID="rbAutoClose" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblDefaultClosedIncidnetStatus" runat="server" Text="Default Closed Incident Status:" />
+<cs:IncidentStatusDropDownList ID="ddlDefaultClosedIncidentStatus" runat="server" />
 <asp:Label ID="lblAutoRecordTime" runat="server" Text="Auto Record Time:" />
 <div id="idAutoRecordTime" runat="server"></div>
 <asp:RadioButtonList ID="rbAutoRecordTime" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
@@ -101,7 +101,7 @@
 <asp:Button ID="Submit1" runat="server" OnClick="Submit_OnClick" Text="Submit" />
 <div id="idDeleteButton" runat="server"></div>
 </asp:Panel>
-<asp:Panel ID="uxPanel_MappingsButtons" runat="server">
+<asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />
