@@ -14,7 +14,7 @@
 <asp:TextBox ID="uxTextBoxSqlQuery" runat="server" />
 <asp:Label ID="uxLabelAuthentication" runat="server" Text="Authentication:" />
 <asp:RadioButtonList ID="uxRadioButtonListWindowsAuthentication" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonListWindowsAuthentication_SelectedIndexChanged"><asp:ListItem Value="0">Windows Authentication</asp:ListItem><asp:ListItem Value="1">User Name and Password</asp:ListItem></asp:RadioButtonList>
-<asp:Label ID="uxLabelButtonRefresh" runat="server" Text="Refresh Columns:" />
+<asp:Label ID="uxLabelButtonRefresh" runat="server" Text="Refresh:" />
 <asp:Button ID="uxButtonRefresh" runat="server" Text="Refresh" OnClick="uxButton_Refresh_Click" />
 <div id="uxDivCredentials" runat="server">
 <asp:Label ID="uxLabelUserName" runat="server" Text="User Name:" />

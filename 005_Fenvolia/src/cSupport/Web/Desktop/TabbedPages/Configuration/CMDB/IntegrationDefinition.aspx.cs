@@ -663,7 +663,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             uxDropDownList_DefaultStatus.Items.Insert(0, new ListItem("Select Status", "-1"));
 
             uxRadioButtonList_OwnerMapType.Items.Clear();
-            uxRadioButtonList_OwnerMapType.Items.Add(new ListItem(EntityTypes.Customer.ToString(), ((int)EntityTypes.Customer).ToString()));
+            uxRadioButtonList_OwnerMapType.Items.Add(new ListItem(EntityTypes.CustomerStringValue, ((int)EntityTypes.Customer).ToString()));
             uxRadioButtonList_OwnerMapType.Items.Add(new ListItem("Support Representative", ((int)EntityTypes.SupportRepresentative).ToString()));
             uxRadioButtonList_OwnerMapType.Items[0].Selected = true;
         }
@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
         private void PopulatecSupportColumns()
         {
             uxListBox_cSupportColumns.Items.Clear();
-            uxListBox_cSupportColumns.Items.Add(new ListItem(ConfigurationItemIntegrationFields.Location.ToString(), ((int)ConfigurationItemIntegrationFields.Location).ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem(ConfigurationItemIntegrationFields.LocationStringValue, ((int)ConfigurationItemIntegrationFields.Location).ToString()));
             uxListBox_cSupportColumns.Items.Add(new ListItem("Warranty End Date", ((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString()));
             uxListBox_cSupportColumns.Items.Add(new ListItem("Maintenance End Date", ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString()));
             uxListBox_cSupportColumns.Items.Add(new ListItem("Synchronization Key", ((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString()));
