@@ -6,7 +6,7 @@
 <%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
 <%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:Label ID="lblTitle" runat="server" Text="New Workflow Template" />
+<asp:Label ID="lblTitle" runat="server" Text="Workflow Template" />
 <asp:Label ID="lblAutoClose" runat="server" Text="Auto Close:" />
 <asp:RadioButtonList ID="rbAutoClose" runat="server" />
 <asp:Label ID="lblAutoRecordTime" runat="server" Text="Auto Record Time:" />
