@@ -69,11 +69,11 @@
 <asp:Label ID="Label9" runat="server" Text="Work History Added:" />
 <asp:CheckBoxList ID="uxCheckBoxList_AddWorkHistory1" runat="server"><asp:ListItem Value="1" Text="Owner" /><asp:ListItem Value="2" Text="Others to Notify" /><asp:ListItem Value="4" Text="Vendor" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_CreationSummary" runat="server" Text="Creation Summary:" />
+<asp:Label ID="uxLabel_CreationSummary" runat="server" Text="Creation:" />
 <asp:Label ID="uxLabel_CreationSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_StatusChangedSummary" runat="server" Text="Status Changed Summary:" />
+<asp:Label ID="uxLabel_StatusChangedSummary" runat="server" Text="Status Changed:" />
 <asp:Label ID="uxLabel_StatusChangedSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" Text="Add Work History Summary:" />
+<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" Text="Work History Added:" />
 <asp:Label ID="uxLabel_AddWorkHistorySelectionSummary" runat="server" />
 <asp:Label ID="uxLabel_TrackMaintInfo" runat="server" Text="Track Maintenance Info:" />
 <uc:ToggleButton ID="uxToggleButton_TrackMaintInfo" runat="server" />

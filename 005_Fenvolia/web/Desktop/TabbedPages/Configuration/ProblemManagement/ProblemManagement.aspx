@@ -75,17 +75,17 @@
 <asp:Label ID="Label13" runat="server" Text="Resolve:" />
 <asp:CheckBoxList ID="uxCheckBoxList_Resolve1" runat="server"><asp:ListItem Value="1" Text="Author" /><asp:ListItem Value="4" Text="Assignee (via email)" /><asp:ListItem Value="8" Text="Assignee (via pager)" /><asp:ListItem Value="16" Text="Assignee's First Rep to Notify" /><asp:ListItem Value="32" Text="Assignee's Second Rep to Notify" /><asp:ListItem Value="64" Text="Previous Assignee (via email)" /><asp:ListItem Value="128" Text="Previous Assignee (via pager)" /><asp:ListItem Value="256" Text="Previous Assignee's First Rep to Notify" /><asp:ListItem Value="512" Text="Previous Assignee's Second Rep to Notify" /><asp:ListItem Value="4096" Text="Others To Notify" /><asp:ListItem Value="262144" Text="Associated Incidents' Customers" /><asp:ListItem Value="524288" Text="Associated Assets' Owners" /></asp:CheckBoxList>
 <asp:Panel ID="uxPanel_SelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_CreationSummary" runat="server" Text="Creation Summary:" />
+<asp:Label ID="uxLabel_CreationSummary" runat="server" Text="Creation:" />
 <asp:Label ID="uxLabel_CreationSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" Text="Add Work History Summary:" />
+<asp:Label ID="uxLabel_AddWorkHistorySummary" runat="server" Text="Work History Added:" />
 <asp:Label ID="uxLabel_AddWorkHistorySelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_ReassignmentSummary" runat="server" Text="Reassignment Summary:" />
+<asp:Label ID="uxLabel_ReassignmentSummary" runat="server" Text="Reassignment:" />
 <asp:Label ID="uxLabel_ReassignmentSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_WorkaroundSummary" runat="server" Text="Workaround Summary:" />
+<asp:Label ID="uxLabel_WorkaroundSummary" runat="server" Text="Workaround:" />
 <asp:Label ID="uxLabel_WorkaroundSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_PublishedToEudSummary" runat="server" Text="Published To End User Desktop Summary:" />
+<asp:Label ID="uxLabel_PublishedToEudSummary" runat="server" Text="Published To End User Desktop:" />
 <asp:Label ID="uxLabel_KnownIssueSelectionSummary" runat="server" />
-<asp:Label ID="uxLabel_ClosedSummary" runat="server" Text="Closed Summary:" />
+<asp:Label ID="uxLabel_ClosedSummary" runat="server" Text="Closed:" />
 <asp:Label ID="uxLabel_ClosedSelectionSummary" runat="server" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
