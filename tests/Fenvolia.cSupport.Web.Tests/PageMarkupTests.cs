@@ -1374,8 +1374,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// What the user reads to choose is on the screen: a label that no code fills (by its name, FindControl or
-		/// the page's script) holds its caption; a list item shows a name, not a bare number, except where the number
+		/// What the user reads to choose is on the screen: a label that no code fills (by its name, FindControl, a
+		/// method it is handed to or the page's script) holds its caption; a list item shows a name, not a bare number, except where the number
 		/// is what it chooses; a radio button no placeholder ("Range 0"); a wizard step its title; a link that the
 		/// code reaches by its ID, and whose words no code writes, its words.
 		/// </summary>
@@ -1384,10 +1384,10 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			string root = Path.Combine(ClientScript.Repo, "005_Fenvolia"), web = Path.Combine(root, "web");
 			string code = string.Concat(new[] { "*.cs", "*.js" }.SelectMany(kind => Directory.GetFiles(root, kind, SearchOption.AllDirectories)).Where(file => !Regex.IsMatch(file, "[\\\\/](bin|obj)[\\\\/]")).Select(File.ReadAllText));
-			var written = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\s*\\.\\s*(?:Text|InnerHtml|InnerText|ImageUrl)\\b").Cast<Match>().Select(name => name.Groups[1].Value));
+			var written = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\s*\\.\\s*(?:Text|InnerHtml|InnerText|ImageUrl)\\b|[(,]\\s*(?:this\\.)?(\\w+)(?=\\s*[,)])").Cast<Match>().Select(name => name.Groups[1].Value + name.Groups[2].Value));
 			var named = new HashSet<string>(Regex.Matches(code, "[\"'](\\w+)").Cast<Match>().Select(name => name.Groups[1].Value));
 			var reached = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\.(?:Visible|HRef|NavigateUrl|Attributes|OnClientClick)\\b").Cast<Match>().Select(name => name.Groups[1].Value));
-			var numbers = new[] { "uxDropDownList_CategoryDepth", "ddlPos", "uxddl_NewComponentHeight" };
+			var numbers = new[] { "uxDropDownList_CategoryDepth", "ddlPos", "uxddl_NewComponentHeight", "uxDropDownList_Height" };
 			var pages = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 			var missing = new List<string>();
 			foreach (string file in Directory.GetFiles(web, "*.as?x", SearchOption.AllDirectories).Where(file => pages.Add(file.Substring(web.Length))))
