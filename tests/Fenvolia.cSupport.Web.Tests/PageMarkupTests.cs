@@ -281,6 +281,27 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
 		}
 
+		/// <summary>
+		/// A picker whose Search keeps its settings in a cookie (and answers with an error when none is named) names that cookie
+		/// wherever a page or control holds it; CustomerAndRepSelect hands its own name down to the pickers it holds.
+		/// </summary>
+		[Fact]
+		public void SearchPickersNameTheCookieOfTheirSearchSettings()
+		{
+			string web = Path.Combine(ClientScript.Repo, "005_Fenvolia", "web");
+			var pickers = Directory.GetFiles(Path.Combine(web, "Common", "userControls"), "*Select.ascx")
+				.Where(f => WebAssembly.GetType(Regex.Match(File.ReadAllText(f), "Inherits=\"([\\w.]+)\"").Groups[1].Value, true).GetProperty("SearchSettingsCookieName") != null)
+				.Select(Path.GetFileNameWithoutExtension).ToList();
+			Assert.Contains("RepSelect", pickers);
+			foreach (string file in Directory.GetFiles(web, "*.as?x", SearchOption.AllDirectories).Where(f => Path.GetFileName(f) != "CustomerAndRepSelect.ascx"))
+			{
+				foreach (Match tag in Regex.Matches(File.ReadAllText(file), "<uc:(\\w+) [^>]*>").Cast<Match>().Where(m => pickers.Contains(m.Groups[1].Value)))
+				{
+					Assert.True(Attribute(tag.Value, "SearchSettingsCookieName") != null, file.Substring(web.Length) + ": " + tag.Value);
+				}
+			}
+		}
+
 		/// <summary>The work items' toolbar items show their menu entry's text and, where the code sets no onclick of its own, run its script.</summary>
 		[Theory]
 		[InlineData("Incident/Default.aspx", "uxToolbar_Route", "Route...", null)]

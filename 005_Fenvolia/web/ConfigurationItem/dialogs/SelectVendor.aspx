@@ -13,8 +13,8 @@
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:Label ID="uxLabel_Header" runat="server" />
 <asp:DropDownList ID="uxDropDownList_Type" runat="server" />
-<uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" />
-<uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" />
+<uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
+<uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" SearchSettingsCookieName="RepSearchSettings" />
 <uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
 </form>
 </body>

@@ -33,7 +33,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Approvers" runat="server" TypeName="Fenvolia.cSupport.Web.UI.IncidentPages.dialogs.AdHocApprovalCustomApprovers" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_Approvers_Selecting" />
 <asp:PlaceHolder ID="uxPlaceHolder_AddApprovers" runat="server" />
-<uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" />
+<uc:CustomerAndRepSelect ID="uxSelectApprovers" runat="server" SearchSettingsCookieName="ApproverSearchSettings" />
 <asp:UpdatePanel ID="UpdatePanel2" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_StandardButtons" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_OnClick" />

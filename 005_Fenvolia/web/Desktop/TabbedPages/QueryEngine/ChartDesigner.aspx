@@ -44,7 +44,7 @@
 <asp:Panel ID="uxPanel_AddRepsOrGroups" runat="server" Visible="false">
 <asp:RadioButtonList ID="uxRadioButtonList_RepOrGroup" runat="server" AutoPostBack="true" RepeatDirection="Horizontal" OnSelectedIndexChanged="uxRadioButtonList_RepOrGroup_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Groups</asp:ListItem><asp:ListItem Value="1">Support Representatives</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_Groups" runat="server"><uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" /></asp:Panel>
-<asp:Panel ID="uxPanel_Reps" runat="server" Visible="false"><uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" /></asp:Panel>
+<asp:Panel ID="uxPanel_Reps" runat="server" Visible="false"><uc:RepSelect ID="uxRepSelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="RepSearchSettings" /></asp:Panel>
 <asp:Button ID="uxButton_AddRestriction" runat="server" OnClick="uxButton_AddRestriction_Click" Text="Add Restriction" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 </asp:Panel>

@@ -35,7 +35,7 @@
 <asp:ObjectDataSource ID="uxObjectDataSource_SkilledReps" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="Select" SortParameterName="sortExpression" UpdateMethod="Update" runat="server" OnSelecting="uxObjectDataSource_SkilledReps_Selecting" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Skills" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="SelectSkills" runat="server" />
 <asp:Panel ID="uxPanel_AddSkills" runat="server" Visible="false">
-<uc:RepSelect ID="uxRepSelect_Skills" runat="server" MultipleSelect="true" />
+<uc:RepSelect ID="uxRepSelect_Skills" runat="server" MultipleSelect="true" SearchSettingsCookieName="RepSearchSettings" />
 </asp:Panel>
 <asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server">
