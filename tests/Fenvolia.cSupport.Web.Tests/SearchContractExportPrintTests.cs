@@ -122,6 +122,26 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("WHERE [DT] >= '12/10/2026' AND [DT] < '12/11/2026'", where("Is"));
 		}
 
+		/// <summary>A priority search from a new picker, whose text box the priority column hides, lists the items of that priority.</summary>
+		[Fact]
+		public void WorkItemPickersPrioritySearchFromANewPickerListsItsItems()
+		{
+			string number = "P" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			this.database.Scalar("INSERT INTO INCIDENTS (ID_ASSIGNEE, ID_STATUS, PRIORITY, NUMBER, DT_CREATED, GUID) VALUES (@p0, 1, 3, @p1, GETDATE(), NEWID())", this.database.AdministratorId, number);
+			var picker = WithControls(new WorkItemSelect());
+			picker.Page = PageOf(new Page(), this.SignIn("Common/dialogs/SelectWorkItem.aspx"));
+			picker.SearchSettingsCookieName = "WorkItemSearchSettings";
+
+			// Priority chosen in the column list, then Search, as a user does in a new picker.
+			Call(picker, "InitWorkItemSearchType", true, false);
+			Call(picker, "uxButton_WorkItemSearch_Click", null, EventArgs.Empty);
+
+			// As the grid's data source calls Select with the controls' values.
+			var items = WorkItemSelect.uxObjectDataSource_WorkItems_Select("Priority", "4", Field<System.Web.UI.WebControls.TextBox>(picker, "uxTextBox_WorkItemSearch").Text, "3", "Number", 100, 0, false, "true", null, null,
+				new List<EntityQuery.SearchFilter>(), EntityTypes.Incident, EntityTypes.Incident, false, false, false, false, false, 0, 0);
+			Assert.Contains(number, items.Select(i => i.Number));
+		}
+
 		[Fact]
 		public void ThemeAskedForWithoutANameIsANewTheme()
 		{
@@ -318,11 +338,12 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
-		/// <summary>A page holding the request of the context, as the host's ProcessRequest gives it.</summary>
+		/// <summary>A page holding the request and response of the context, as the host's ProcessRequest gives them.</summary>
 		private static T PageOf<T>(T page, HttpContext context) where T : Page
 		{
 			typeof(Page).GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, context);
 			typeof(Page).GetField("_request", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, context.Request);
+			typeof(Page).GetField("_response", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, context.Response);
 			return page;
 		}
 

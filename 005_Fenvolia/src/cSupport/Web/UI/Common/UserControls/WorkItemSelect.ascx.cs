@@ -741,6 +741,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         /// </summary>
         protected void uxButton_WorkItemSearch_Click(object sender, EventArgs e)
         {
+            // Status, priority and created-date searches take no text (InitWorkItemSearchType hides
+            // the box), but Select and SelectCount query only with one: "*" stands for it, as after
+            // Show All, so these searches list their items from a new picker too.
+            if (!uxTextBox_WorkItemSearch.Visible && uxTextBox_WorkItemSearch.Text == String.Empty)
+            {
+                uxTextBox_WorkItemSearch.Text = "*";
+            }
 
             if (this.SearchSettingsCookieName != null)
             {
