@@ -204,6 +204,18 @@ function setTimeout(f) { f(); }
 			Assert.Equal("Dear &lt;Customer First Name&gt;,", page.Run("notification.getElementById('P_gwieMailBody_RadEditor2').value").AsString());
 		}
 
+		/// <summary>A tag chosen while the notification's Expand dialog is open goes into the dialog's editor, whose OK writes the body.</summary>
+		[Fact]
+		public void NotificationTagGoesIntoTheOpenExpandDialog()
+		{
+			var page = Page(@"var notification = fakeDocument(); notification.add('P_gwieMailBody_RadEditor2', 'TEXTAREA', { value: 'Dear ,' });
+				notification.add('P_uxExpandField_fenvoliaTxtField_RadEditor2', 'TEXTAREA', { value: 'Dear ,', selectionStart: 5, selectionEnd: 5, focus: function () { } });
+				window.opener = { document: notification, radEditor: 'P_gwieMailBody_RadEditor2', FenvoliaDialog: { P_uxExpandField_dialog: { dialog: function (m) { return m == 'isOpen'; } } },
+					expandField: { dialogId: function () { return 'P_uxExpandField_dialog'; }, element: function (id) { return notification.getElementById('P_uxExpandField_' + id); } } };", "Configuration/Options/dialogs/SelectNotificationTag.aspx");
+			page.Run("handleTagSelection('Customer First Name')");
+			Assert.Equal("Dear &lt;Customer First Name&gt;,|Dear ,", page.Run("notification.getElementById('P_uxExpandField_fenvoliaTxtField_RadEditor2').value + '|' + notification.getElementById('P_gwieMailBody_RadEditor2').value").AsString());
+		}
+
 		[Fact]
 		public void CustomNotificationNamesItsBodyEditor()
 		{
