@@ -188,7 +188,8 @@ sealed partial class Engine : IDisposable
 		string obj = e.TableName != null ? "dbo." + e.TableName : "", cons = e.ConstraintName ?? "";
 		TsqlError r = e.SqlState switch
 		{
-			"23503" => new TsqlError(547, $"The {(e.MessageText.Contains("still referenced") ? "DELETE" : "INSERT")} statement conflicted with the FOREIGN KEY constraint \"{cons}\". The conflict occurred in database \"{Db}\", table \"{obj}\". ({e.MessageText})"),
+			// A refused delete of a row still referenced reads "update or delete on table ..." (its Detail, "is still referenced", is redacted by Npgsql).
+			"23503" => new TsqlError(547, $"The {(e.MessageText.StartsWith("update or delete") ? "DELETE statement conflicted with the REFERENCE" : "INSERT statement conflicted with the FOREIGN KEY")} constraint \"{cons}\". The conflict occurred in database \"{Db}\", table \"{obj}\". ({e.MessageText})"),
 			"23514" => new TsqlError(547, $"The statement conflicted with the CHECK constraint \"{cons}\". The conflict occurred in database \"{Db}\", table \"{obj}\"."),
 			"23505" => IsConstraint(cons)
 				? new TsqlError(2627, $"Violation of PRIMARY KEY or UNIQUE KEY constraint '{cons}'. Cannot insert duplicate key in object '{obj}'. {e.Detail}") { Severity = 14 }

@@ -460,7 +460,7 @@ namespace Telerik.Web.UI
 				w.RenderEndTag();
 				w.RenderBeginTag(HtmlTextWriterTag.Td);
 				DateTime d = day;
-				foreach (Appointment a in Appointments.Where(a => UtcToDisplay(a.Start) < d.AddDays(1) && UtcToDisplay(a.End) >= d).OrderBy(a => a.Start))
+				foreach (Appointment a in Appointments.Where(a => UtcToDisplay(a.Start) < d.AddDays(1) && (UtcToDisplay(a.End) > d || UtcToDisplay(a.Start) >= d)).OrderBy(a => a.Start))
 				{
 					if (!string.IsNullOrEmpty(a.ToolTip)) w.AddAttribute(HtmlTextWriterAttribute.Title, a.ToolTip);
 					w.RenderBeginTag(HtmlTextWriterTag.Div);
