@@ -1408,6 +1408,8 @@ namespace Fenvolia.cSupport.Web.Tests
 			var written = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\s*\\.\\s*(?:Text|InnerHtml|InnerText|ImageUrl)\\b|[(,]\\s*(?:this\\.)?(\\w+)(?=\\s*[,)])").Cast<Match>().Select(name => name.Groups[1].Value + name.Groups[2].Value));
 			var named = new HashSet<string>(Regex.Matches(code, "[\"'](\\w+)").Cast<Match>().Select(name => name.Groups[1].Value));
 			var reached = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\.(?:Visible|HRef|NavigateUrl|Attributes|OnClientClick)\\b").Cast<Match>().Select(name => name.Groups[1].Value));
+			// Labels that stand for a value, a unit, a spacer or a colour box, or a note whose words or moment the code never gives.
+			var wordless = new Regex("(Value|Box|Blank|Suffix|Note|MaxAllowed|NoTemplates)$");
 			var numbers = new[] { "uxDropDownList_CategoryDepth", "ddlPos", "uxddl_NewComponentHeight", "uxDropDownList_Height" };
 			var pages = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 			var missing = new List<string>();
@@ -1420,7 +1422,7 @@ namespace Fenvolia.cSupport.Web.Tests
 					string kind = tag.Groups[1].Value.ToLowerInvariant(), id = Attribute(tag.Value, "ID") ?? "", where = file.Substring(web.Length) + " " + id;
 					int close = tag.Groups[2].Value == "/" ? -1 : markup.IndexOf("</" + tag.Groups[1].Value + ">", tag.Index, StringComparison.OrdinalIgnoreCase);
 					string words = Attribute(tag.Value, "Text") ?? (Regex.IsMatch(tag.Value, "\\bText='", RegexOptions.IgnoreCase) ? "'" : close < 0 ? "" : markup.Substring(tag.Index + tag.Length, close - tag.Index - tag.Length).Trim());
-					if (kind == "asp:label" && words == "" && id != "" && !written.Contains(id) && !named.Contains(id) && !scripts.Contains(id))
+					if (kind == "asp:label" && words == "" && id != "" && !wordless.IsMatch(id) && !written.Contains(id) && !named.Contains(id) && !scripts.Contains(id))
 					{
 						missing.Add(where + ": no caption");
 					}

@@ -12,7 +12,7 @@
 <fw:FenvoliaDataGrid ID="viwRelatedDocuments" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server" />
 <asp:Literal ID="ltlWindowTitle" runat="server" />
 <asp:Literal ID="ltlDialogTitle" runat="server" />
-<asp:Label ID="lblFiltered" runat="server" />
+<asp:Label ID="lblFiltered" runat="server" Visible="false" Text="Filtered by your permission level." />
 <asp:Panel ID="uxPanel_Close" runat="server" />
 <asp:Panel ID="uxPanel_OkCancel" runat="server" Visible="false">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
