@@ -126,7 +126,8 @@ namespace Fenvolia.cSupport.Providers {
             );
 
             // Group identifiers are written into the condition as a list, e.g. groups 3 and 7 give
-            // "3,7" once the trailing comma is trimmed.
+            // "3,7" once the trailing comma is trimmed. With no groups the list becomes IN (NULL),
+            // which matches no row, so only the other three tests apply.
             string grpIdents = string.Empty;
             foreach (var grp in rep.Groups)
                 grpIdents += string.Format("{0},", grp.Identifier);
@@ -135,7 +136,7 @@ namespace Fenvolia.cSupport.Providers {
                                                         NewDashboardProvider.DataDefinitions.AuthorIdentifier, NewDashboardProvider.DataDefinitions.TeamDashboard,
                                                         NewDashboardProvider.DataDefinitions.RepAccessDashboardsTable,
                                                         NewDashboardProvider.DataDefinitions.RepAccessDashboardsRepAccessIdentifier, NewDashboardProvider.DataDefinitions.GroupDashboardsTable,
-                                                        NewDashboardProvider.DataDefinitions.GroupDashboardsGroupIdentifier, grpIdents.TrimEnd(','));
+                                                        NewDashboardProvider.DataDefinitions.GroupDashboardsGroupIdentifier, string.IsNullOrEmpty(grpIdents) ? "NULL" : grpIdents.TrimEnd(','));
 
             // Dashboards the rep already has are excluded the same way. With none, the NOT IN
             // clause is left out altogether.
@@ -193,7 +194,7 @@ namespace Fenvolia.cSupport.Providers {
                                                         NewDashboardProvider.DataDefinitions.AuthorIdentifier, NewDashboardProvider.DataDefinitions.TeamDashboard,
                                                         NewDashboardProvider.DataDefinitions.RepAccessDashboardsTable,
                                                         NewDashboardProvider.DataDefinitions.RepAccessDashboardsRepAccessIdentifier, NewDashboardProvider.DataDefinitions.GroupDashboardsTable,
-                                                        NewDashboardProvider.DataDefinitions.GroupDashboardsGroupIdentifier, grpIdents.TrimEnd(','));
+                                                        NewDashboardProvider.DataDefinitions.GroupDashboardsGroupIdentifier, string.IsNullOrEmpty(grpIdents) ? "NULL" : grpIdents.TrimEnd(','));
             
             var coll = new NewDashboardCollection();
 
@@ -238,7 +239,7 @@ namespace Fenvolia.cSupport.Providers {
                                                         NewDashboardProvider.DataDefinitions.AuthorIdentifier, NewDashboardProvider.DataDefinitions.TeamDashboard,
                                                         NewDashboardProvider.DataDefinitions.RepAccessDashboardsTable,
                                                         NewDashboardProvider.DataDefinitions.RepAccessDashboardsRepAccessIdentifier, NewDashboardProvider.DataDefinitions.GroupDashboardsTable,
-                                                        NewDashboardProvider.DataDefinitions.GroupDashboardsGroupIdentifier, grpIdents.TrimEnd(','));
+                                                        NewDashboardProvider.DataDefinitions.GroupDashboardsGroupIdentifier, string.IsNullOrEmpty(grpIdents) ? "NULL" : grpIdents.TrimEnd(','));
 
             NewDashboardCollection coll = new NewDashboardCollection();
 
