@@ -83,5 +83,36 @@ namespace Fenvolia.cSupport.Tests
 			Assert.False(read.IsNew);
 			Assert.Equal("news:0,0;myIncidents:1,0;knowledgeBase:1,1", read.HomePageLayout);
 		}
+
+		[Fact]
+		public void A_purchase_saved_with_all_its_items_received_opens_again()
+		{
+			int admin = Convert.ToInt32(this.db.Scalar("SELECT [ID] FROM [REPS] WHERE [LOGIN] = 'admin'"));
+			int purchase = this.Id("INSERT INTO [PURCHASES] ([NUMBER], [DT_CREATED], [SHORT_DESCRIPTION], [ID_STATUS], [ID_AUTHOR]) VALUES ('4103', @p0, 'Toner', 1, @p1)", DateTime.Now, admin);
+
+			// As PurchasePage saves it once the last item is received, with a service catalog
+			// order's cost and a cancelled approval.
+			Purchase saved = PurchaseService.Get(purchase, new PurchaseLoadSpan(false));
+			saved.AllItemsReceivedNotificationSent = true;
+			saved.FromServiceCatalog = true;
+			saved.AssociatedCost = 12.5m;
+			saved.ApprovalState = ApprovalRequestAction.Cancel;
+			saved.ModifiedDate = DateTime.Now;
+			saved.ModifiedBy = new SupportRepresentative(admin);
+			PurchaseService.Save(saved);
+
+			// As PurchasePage opens it again (Purchase/Default.aspx?ID=).
+			PurchaseLoadSpan span = new PurchaseLoadSpan(false);
+			span.AllItemsReceivedNotificationSent.Load = true;
+			span.FromServiceCatalog.Load = true;
+			span.AssociatedCost.Load = true;
+			span.ApprovalState.Load = true;
+			Purchase opened = PurchaseService.Get(purchase, span);
+
+			Assert.True(opened.AllItemsReceivedNotificationSent);
+			Assert.True(opened.FromServiceCatalog);
+			Assert.Equal(12.5m, opened.AssociatedCost);
+			Assert.Equal(ApprovalRequestAction.Cancel, (int)opened.ApprovalState);
+		}
 	}
 }
