@@ -706,7 +706,7 @@ namespace Fenvolia.cSupport.Providers
                                                         string.IsNullOrEmpty(statementBuilder.ToString()) ? string.Empty : "OR",
                                                         myGroups.ParentAlias,
                                                         myGroups.ParentRelationalIdentifier, 
-                                                        groupsList.TrimEnd(','));
+                                                        string.IsNullOrEmpty(groupsList) ? "NULL" : groupsList.TrimEnd(','));
                     }
 
                     if (filter.FilterCondition == QueryFilter.FilterConditions.MyPrimaryGroups)
@@ -757,7 +757,7 @@ namespace Fenvolia.cSupport.Providers
                                                         string.IsNullOrEmpty(statementBuilder.ToString()) ? string.Empty : "OR",
                                                         myGroups.ParentAlias,
                                                         myGroups.ParentRelationalIdentifier,
-                                                        groupsList.TrimEnd(','));
+                                                        string.IsNullOrEmpty(groupsList) ? "NULL" : groupsList.TrimEnd(','));
                     }
 
                     if (filter.FilterCondition == QueryFilter.FilterConditions.MyPrimaryGroups)
