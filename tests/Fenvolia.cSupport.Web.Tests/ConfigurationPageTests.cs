@@ -553,6 +553,29 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// Every recipient list the agreement's save reads holds recipients: each value one IncidentNotificationRecipient
+		/// bit, among them the customer and CC bits that the code strips while others to notify is off, and a list box
+		/// takes several, as the code selects each bit of the mask.
+		/// </summary>
+		[Fact]
+		public void AgreementRecipientListsHoldTheRecipientsTheCodeReads()
+		{
+			string markup = Markup("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx");
+			string code = string.Concat(Directory.GetFiles(Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", "cSupport", "Web", "Desktop", "TabbedPages", "Configuration", "SLAManagement"), "*.cs").Select(File.ReadAllText));
+			var bits = typeof(IncidentNotificationRecipient).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.IsLiteral && f.FieldType == typeof(int)).Select(f => (int)f.GetValue(null)).Where(v => v != 0).ToList();
+			var lists = Regex.Matches(code, "GetSelectedNotifRecipients\\(\\s*((?:ux|lb)\\w+)\\)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
+			Assert.Equal(88, lists.Count);
+			foreach (string list in lists)
+			{
+				string element = Element(markup, list);
+				var values = ItemValues(element).Select(int.Parse).ToList();
+				Assert.All(values, v => Assert.Contains(v, bits));
+				Assert.Subset(new HashSet<int>(values), new HashSet<int> { IncidentNotificationRecipient.Customer, IncidentNotificationRecipient.IncidentCustomerOthers, IncidentNotificationRecipient.IncidentAssigneeOthers });
+				Assert.True(!element.StartsWith("<asp:ListBox") || Attribute(element, "SelectionMode") == "Multiple", list);
+			}
+		}
+
+		/// <summary>
 		/// Custom statuses: each page shows its own kind, and the grids hold the columns the code hides and
 		/// widens by position (the end-user label third after the row selector and position) and the type list it reads.
 		/// </summary>
