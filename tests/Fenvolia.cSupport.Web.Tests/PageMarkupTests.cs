@@ -1387,9 +1387,9 @@ namespace Fenvolia.cSupport.Web.Tests
 			var pages = new Dictionary<string, string[]>
 			{
 				{ "Incident/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_InitiateApprovals", "uxButton_AdditionalCustomers" } },
-				{ "Change/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_RemoveCustomer", "uxButton_InitiateApprovals" } },
-				{ "Problem/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_PromptCloseRelatedIncidents" } },
-				{ "Purchase/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_InitiateApprovals", "uxButton_RemoveRecipient", "uxButton_RemoveRequestedBy", "uxButton_RemoveBillTo" } },
+				{ "Change/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_RemoveCustomer", "uxButton_InitiateApprovals", "uxButton_Delete", "uxButton_CloseAssociatedIncidents" } },
+				{ "Problem/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_PromptCloseRelatedIncidents", "uxButton_Delete" } },
+				{ "Purchase/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_InitiateApprovals", "uxButton_RemoveRecipient", "uxButton_RemoveRequestedBy", "uxButton_RemoveBillTo", "uxButton_Delete" } },
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
 		}

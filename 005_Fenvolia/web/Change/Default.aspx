@@ -30,18 +30,11 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeStatus" runat="server" />
-<cs:CustomChangeTypeDropDownList ID="uxDropDownList_ChangeType" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:ServiceContractInfo ID="uxServiceContractInfo" runat="server" />
-<telerik:RadDateTimePicker ID="uxdp_ScheduledImplementation" runat="server" />
-<telerik:RadDateTimePicker ID="uxdp_ActualImplementation" runat="server" />
-<telerik:RadDateTimePicker ID="uxdp_Review" runat="server" />
-<telerik:RadDateTimePicker ID="uxdp_Due" runat="server" />
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <telerik:RadTimeView ID="uxrc_SharedTimeView" runat="server" />
-<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <uc:ScheduleSetup ID="uxScheduleSetup1" runat="server" />
 <uc:Save ID="uxChangeSaveDialog" runat="server" OnSaveCompleted="uxConfigurationItemSaveDialog_SaveCompleted" />
 <uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />
@@ -67,13 +60,14 @@
 <div id="uxToolbar_NewAssetScan" runat="server" onclick="AssetScanViewer.openNewScan();">Scan...</div>
 <div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Change', null);">Correspondence...</div>
 <table><tr id="uxTableRow_ServiceContractNotification" runat="server"><td></td></tr></table>
-<table><tr id="uxTableRow_ApprovalActions" runat="server" visible="false"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
-<asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
+<table><tr id="uxTableRow_ApprovalActions" runat="server" visible="false"><td><asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Approve</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Comment Only</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>
-<span id="uxSpan_ApporverOverride" runat="server"></span>
+<span id="uxSpan_ApporverOverride" runat="server">
+<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
+</span>
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -90,26 +84,25 @@
 <asp:Label ID="uxLabel_CustomerPhone" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CustomerEmail" runat="server" />
 <asp:Label ID="uxLabel_CustomerEmail" runat="server" />
-<div id="uxDivAlternateNumber" runat="server"></div>
+<div id="uxDivAlternateNumber" runat="server">
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+</div>
 <asp:Label ID="uxLabel_ChangeNumberLabel" runat="server" Text="Change Number:" />
 <asp:Label ID="uxLabel_ChangeNumber" runat="server" />
 <asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ChangeStatus" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AssigneeInfo" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:Label ID="uxLabel_ChangeType" runat="server" Text="Change Type:" />
+<cs:CustomChangeTypeDropDownList ID="uxDropDownList_ChangeType" runat="server" />
 <asp:Label ID="uxLabel_ChangeTypeValue" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_AssociatedCost" runat="server">
 <asp:Label ID="uxLabel_AssociatedCostLabel" runat="server" Text="Associated Cost:" />
 <asp:Label ID="uxLabel_AssociatedCost" runat="server" />
 </asp:PlaceHolder>
-<asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
-<asp:Label ID="uxLabel_EffectiveSla" runat="server" Text="Effective SLA:" />
-<asp:Label ID="uxLabel_EffectiveSlaValue" runat="server" />
 <asp:Label ID="uxLabel_SourceProblem" runat="server" />
 <asp:LinkButton ID="uxLinkButton_SourceProblem" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
@@ -120,18 +113,40 @@
 <asp:Literal ID="uxLiteral_ViewSplitter" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewServiceHierarchy" runat="server" OnClick="uxLinkButton_ViewServiceHierarchy_Click" Text="View Service Hierarchy" />
 </div>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_EffectiveSla" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
+<asp:Label ID="uxLabel_EffectiveSla" runat="server" Text="Effective SLA:" />
+<asp:Label ID="uxLabel_EffectiveSlaValue" runat="server" />
 <asp:Label ID="uxLabel_ScheduledImplementation" runat="server" Text="Scheduled Implementation:" />
+<telerik:RadDateTimePicker ID="uxdp_ScheduledImplementation" runat="server" />
 <asp:Label ID="uxLabel_ActualImplementation" runat="server" Text="Actual Implementation:" />
+<telerik:RadDateTimePicker ID="uxdp_ActualImplementation" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewSchedules" runat="server" Text="View Schedules" />
 <asp:Label ID="uxLabel_Due" runat="server" Text="Due:" />
+<telerik:RadDateTimePicker ID="uxdp_Due" runat="server" />
 <asp:Label ID="uxLabel_Review" runat="server" Text="Review:" />
-<div id="uxDiv_AuthorizationInfo" runat="server"></div>
+<telerik:RadDateTimePicker ID="uxdp_Review" runat="server" />
+<div id="uxDiv_AuthorizationInfo" runat="server">
 <asp:Label ID="uxLabel_Authorized" runat="server" Text="Authorized:" />
-<asp:Label ID="uxLabel_Authorizer" runat="server" Text="Authorizer:" />
 <asp:Label ID="uxLabel_AuthorizedValue" runat="server" />
+<asp:Label ID="uxLabel_Authorizer" runat="server" Text="Authorizer:" />
 <asp:Label ID="uxLabel_AuthorizerValue" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+</div>
+<asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<asp:TextBox ID="uxTextBox_Reason" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
+<asp:Label ID="uxLabel_Results" runat="server" Text="Results:" />
+<asp:ImageButton ID="imgSpellResults" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Results" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" /> hours
@@ -150,32 +165,16 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
-<asp:UpdatePanel ID="updatePanel_OTN" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" TypeOfOTN="Change" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
-<asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandApprovalHistoryLink" runat="server">Expand Approval History</a>
-<div id="uxDiv_Silverlight" runat="server"></div>
-<sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
-<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
-</telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
-<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
-<asp:TextBox ID="uxTextBox_Reason" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_Results" runat="server" Text="Results:" />
-<asp:ImageButton ID="imgSpellResults" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Results" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
+<asp:UpdatePanel ID="updatePanel_OTN" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:OthersToNotify ID="uxOthersToNotify_Change" runat="server" TypeOfOTN="Change" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server">
 <asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
@@ -201,6 +200,14 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ChangePages.ChangePage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" Text="* Denotes Source Work Item" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ApprovalGraph" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_ApprovalGraph" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<a id="uxExpandApprovalHistoryLink" runat="server">Expand Approval History</a>
+<div id="uxDiv_Silverlight" runat="server"></div>
+<sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
+<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
@@ -261,12 +268,12 @@
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
-<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" style="display:none" />
 <asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" style="display:none" />
 <asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" style="display:none" />
 <asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" style="display:none" />
 <asp:Button ID="uxButton_RemoveCustomer" runat="server" OnClick="uxButton_RemoveCustomer_Click" Text="Remove Customer" style="display:none" />
-<asp:Button ID="uxButton_CloseAssociatedIncidents" runat="server" Text="Close Associated Incidents" />
+<asp:Button ID="uxButton_CloseAssociatedIncidents" runat="server" Text="Close Associated Incidents" style="display:none" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" style="display:none" />
 </form>
 <script type="text/javascript">var tabs = '<%= uxRadTabStrip.ClientID %>', radMenu = '<%= uxRadMenu.ClientID %>';</script>

@@ -61,13 +61,14 @@
 <table><tr id="acknowledgmentBar" runat="server" visible="false"><td>
 <asp:Button ID="uxButton_AcknowledgeIncident" runat="server" OnClick="uxButton_AcknowledgeIncident_Click" Text="Acknowledge Incident" />
 </td></tr></table>
-<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
-<asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
+<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td><asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Approve</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Comment Only</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>
-<span id="uxSpan_ApporverOverride" runat="server"></span>
+<span id="uxSpan_ApporverOverride" runat="server">
+<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
+</span>
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -84,7 +85,7 @@
 <asp:Label ID="uxLabel_CustomerPhone" runat="server" />
 <asp:LinkButton ID="uxLinkButton_CustomerEmail" runat="server" Text="Customer Email" />
 <asp:Label ID="uxLabel_CustomerEmail" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_CustomerHistory" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CustomerHistory" runat="server">
 <asp:Label ID="uxLabel_CustomerHistory" runat="server" Text="Customer History:" />
 <asp:LinkButton ID="uxLinkButton_OpenTickets" runat="server" Text="Open Tickets" />
 <asp:LinkButton ID="uxLinkButton_SuspendedTickets" runat="server" Text="Suspended Tickets" />
@@ -94,13 +95,16 @@
 <asp:Label ID="uxLabel_SuspendedTicketCount" runat="server" />
 <asp:Label ID="uxLabel_ClosedTicketCount" runat="server" />
 <asp:Label ID="uxLabel_ReopenedTicketCount" runat="server" />
-<div id="uxDivAlternateNumber" runat="server"></div>
+</asp:PlaceHolder>
+<div id="uxDivAlternateNumber" runat="server">
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+</div>
 <asp:Label ID="uxLabel_NumberLabel" runat="server" Text="Number:" />
 <asp:Label ID="uxLabel_Number" runat="server" />
 <asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
+<cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_AssigneeInfo" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_FollowupDate" runat="server">
@@ -115,11 +119,12 @@
 <asp:PlaceHolder ID="uxPlaceHolder_ViewApprovals" runat="server">
 <asp:LinkButton ID="uxLinkButton_ViewApprovals" runat="server" Text="View Approvals" />
 </asp:PlaceHolder>
-<div id="uxDiv_AdditionalCustomersAndHierarchy" runat="server"></div>
+<div id="uxDiv_AdditionalCustomersAndHierarchy" runat="server">
 <asp:LinkButton ID="uxLinkButton_AdditionalCustomers" runat="server" Text="Additional Customers" />
 <asp:Label ID="uxLabel_AdditionalCustomerCount" runat="server" />
 <telerik:RadContextMenu ID="uxRadContextMenu_AdditionalCustomers" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewHierarchy" runat="server" Text="View Hierarchy" />
+</div>
 <asp:Button ID="uxButton_AdditionalCustomers" runat="server" OnClick="uxButton_AdditionalCustomers_Click" Text="Additional Customers" style="display:none" />
 <div id="uxDiv_ShortDescription" runat="server">
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
@@ -129,7 +134,15 @@
 </div>
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Approval Graph" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
+<asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" /> hours
@@ -142,7 +155,10 @@
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="Head1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer" /><asp:ListItem Text="Audit" /><asp:ListItem Text="SLA" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetViewer ID="uxAssetViewer" runat="server" OnAssetsChanged="uxAssetViewer_AssetsChanged" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server">
@@ -151,7 +167,10 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_OthersToNotify" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:OthersToNotify ID="uxOthersToNotify_Incident" runat="server" TypeOfOTN="Incident" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_DisassociateWorkItems" runat="server" OnClick="uxLinkButton_DisassociateWorkItems_Click" Text="Disassociate Work Items" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
@@ -190,17 +209,7 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
 <uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CustomFields ID="customFields" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="txtProblemIdFromCategory" runat="server" OnValueChanged="uxHiddenField_txtProblemIdFromCategory_ValueChanged" />
 <input type="hidden" id="txtCreatedFromProblemNumber" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -283,11 +292,9 @@
 <asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" style="display:none" />
 <asp:Button ID="uxButton_Route" runat="server" Text="Route" style="display:none" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" Text="Initiate Approvals" OnClick="uxButton_InitiateApprovals_Click" style="display:none" />
-<cs:IncidentStatusDropDownList ID="uxDropDownList_IncidentStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
-<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <uc:ServiceContractInfo ID="uxServiceContractInfo" runat="server" />
 <uc:Save ID="uxIncidentSaveDialog" runat="server" OnSaveCompleted="uxIncidentSaveDialog_SaveCompleted" />
 <asp:HiddenField ID="uxHiddenField_TemplateIsAutoClose" runat="server" />

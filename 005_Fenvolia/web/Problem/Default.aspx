@@ -26,10 +26,8 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<cs:ProblemStatusDropDownList ID="uxDropDownList_ProblemStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
-<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <uc:Save ID="uxProblemSaveDialog" runat="server" OnCloseIncidentsCompleted="uxProblemSaveDialog_CloseIncidentsCompleted" OnSaveCompleted="uxProblemSaveDialog_SaveCompleted" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbar_Save" runat="server" onclick="WorkItem.HandleSave('false');">Save...</div>
@@ -49,24 +47,40 @@
 <div id="uxToolbar_NewAssetScan" runat="server" onclick="AssetScanViewer.openNewScan();">Scan...</div>
 <div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Problem', null);">Correspondence...</div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDivAlternateNumber" runat="server"></div>
+<div id="uxDivAlternateNumber" runat="server">
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+</div>
 <asp:Label ID="uxLabel_ProblemNumberLabel" runat="server" Text="Problem Number:" />
 <asp:Label ID="uxLabel_ProblemNumber" runat="server" />
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:Label ID="uxLabel_ProblemStatus" runat="server" Text="Problem Status:" />
+<cs:ProblemStatusDropDownList ID="uxDropDownList_ProblemStatus" runat="server" />
 <asp:Label ID="uxLabel_PublishStatus" runat="server" Text="Publish Status:" />
 <asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Published" />
-<uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
+<uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
+<asp:Label ID="uxLabel_WorkAround" runat="server" Text="Workaround:" />
+<asp:ImageButton ID="imgSpellWorkAround" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_WorkAround" runat="server" />
+<asp:Label ID="uxLabel_RootCause" runat="server" Text="Root Cause:" />
+<asp:ImageButton ID="imgSpellRootCause" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_RootCause" runat="server" />
+<asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" /> hours
@@ -85,28 +99,15 @@
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Scans" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Scans" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssetScanViewer ID="uxAssetScanViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
-<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" TypeOfOTN="Problem" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
-<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
-</telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
-<asp:Label ID="uxLabel_WorkAround" runat="server" Text="Workaround:" />
-<asp:ImageButton ID="imgSpellWorkAround" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_WorkAround" runat="server" />
-<asp:Label ID="uxLabel_RootCause" runat="server" Text="Root Cause:" />
-<asp:ImageButton ID="imgSpellRootCause" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_RootCause" runat="server" />
-<asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
-<uc:ExpandField ID="uxExpandField" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_OthersToNotify" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Problem" runat="server" TypeOfOTN="Problem" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_RelatedIncidents" runat="server">
 <asp:UpdatePanel ID="updatePanel_RelatedIncidents" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveRelatedIncidents" runat="server" OnClick="uxLinkButton_RemoveRelatedIncidents_Click" Text="Remove Related Incidents" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
@@ -137,6 +138,10 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_RelatedIncidents" TypeName="Fenvolia.cSupport.Web.UI.ProblemPages.ProblemPage" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_RelatedIncidents_Selecting" />
 <asp:Label ID="uxLabel_DenotesSource" runat="server" Text="* Denotes Source Work Item" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ConfigurationItems" runat="server">
+<uc:AssociatedConfigurationItems ID="uxAssociatedConfigurationItems" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
@@ -176,7 +181,7 @@
 <asp:HiddenField ID="txtSolutionFromKBASE" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
-<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" style="display:none" />
 <asp:Button ID="uxButton_RouteToSelf" runat="server" OnClick="uxButton_RouteToSelf_Click" Text="Route To Self" style="display:none" />
 <asp:Button ID="uxButton_Route" runat="server" OnClick="uxButton_Route_Click" Text="Route" style="display:none" />
 <asp:Button ID="uxButton_RemoveAssignment" runat="server" OnClick="uxButton_RemoveAssignment_Click" Text="Remove Assignment" style="display:none" />

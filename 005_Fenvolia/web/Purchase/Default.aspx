@@ -26,13 +26,11 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchaseStatus" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <uc:CustomerOrCompanyOrRepInfo ID="uxRecipientInfo" runat="server" PersonTitle="Recipient" PersonClientClick="return pickImportantPerson('Recipient');" />
 <uc:CustomerOrCompanyOrRepInfo ID="uxRequestedByInfo" runat="server" PersonTitle="Requested By" PersonClientClick="return pickImportantPerson('RequestedBy');" />
 <uc:CustomerOrCompanyOrRepInfo ID="uxBillToInfo" runat="server" PersonTitle="Bill To" PersonClientClick="return pickImportantPerson('BillTo');" />
 <uc:SavePurchase ID="uxSaveDialog" runat="server" OnSaveDialogCompleted="dialogSavePurchase_SaveDialogCompleted" />
-<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <telerik:RadStyleSheetManager ID="uxRadStyleSheetManager" runat="server" />
 <uc:ServiceHierarchyDialog ID="uxServiceHierarchyDialog" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -44,13 +42,14 @@
 <div id="uxToolbar_UseTemplate" runat="server" onclick="useTemplate();">Use Purchase Request Template...</div>
 <div id="uxToolbar_SelectAsset" runat="server" onclick="AssetViewer.selectAsset();">Select Asset...</div>
 <div id="uxToolbar_NewCorrespondence" runat="server" onclick="WorkItem.sendEmail('Purchase', null);">Correspondence...</div>
-<table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
-<asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
+<table id="uxTable_ApprovalActions" runat="server" visible="false"><tr><td><asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Comment Only</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Approve</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>
-<span id="uxSpan_ApporverOverride" runat="server"></span>
+<span id="uxSpan_ApporverOverride" runat="server">
+<asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
+</span>
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
@@ -59,13 +58,15 @@
 </td></tr></table>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:AssigneeInfo ID="uxAssigneeInfo" runat="server" />
-<div id="uxDivAlternateNumber" runat="server"></div>
+<div id="uxDivAlternateNumber" runat="server">
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+</div>
 <asp:Label ID="uxLabel_PurchaseNumberLabel" runat="server" Text="Purchase Number:" />
 <asp:Label ID="uxLabel_PurchaseNumber" runat="server" />
 <asp:Label ID="uxLabel_ChangeStatus" runat="server" Text="Status:" />
+<cs:PurchaseStatusDropDownList ID="uxDropDownList_PurchaseStatus" runat="server" />
 <asp:Label ID="uxLabel_RequestNumber" runat="server" Text="Request Number:" />
 <asp:TextBox ID="uxTextBox_RequestNumber" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
@@ -86,7 +87,12 @@
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Associated Items" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Approval Graph" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
+<asp:Label ID="uxLabel_Comments" runat="server" Text="Comments:" />
+<asp:ImageButton ID="imgSpellComments" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
+<uc:PurchaseProductViewer ID="uxPurchaseProductViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTotalTimeWorked" runat="server" Text="Total Time Worked:" />
 <asp:Literal ID="ltlTotalTimeWorkedHr" runat="server" />
@@ -98,7 +104,13 @@
 <ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Work" /><asp:ListItem Text="Customer Work" /><asp:ListItem Text="Audit" /><asp:ListItem Text="Approval" /><asp:ListItem Text="Correspondence" /></asp:CheckBoxList>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
+<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
+<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_AssociatedWorkItems" runat="server">
 <asp:UpdatePanel ID="updatePanel_AssociatedWorkItems" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_RemoveAssociatedWorkItems" runat="server" OnClick="uxLinkButton_RemoveAssociatedWorkItems_Click" Text="Remove Associated Work Items" />
 <asp:Label ID="uxLabel_AssociateWorkItems" runat="server" Text="Associate Work Items:" />
@@ -138,14 +150,7 @@
 <div id="uxDiv_Silverlight" runat="server"></div>
 <sl:Silverlight ID="uxSilverlight_ApprovalGraph" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
-<asp:Label ID="uxLabel_Comments" runat="server" Text="Comments:" />
-<asp:ImageButton ID="imgSpellComments" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
-<uc:PurchaseProductViewer ID="uxPurchaseProductViewer" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:CustomFields ID="customFields" runat="server" />
-<asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
@@ -193,7 +198,7 @@
 <asp:HiddenField ID="uxHiddenField_CloseWindow" runat="server" />
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
 <asp:Button ID="uxButton_SaveAndClose" runat="server" OnClick="uxButton_SaveAndClose_Click" Text="Save And Close" style="display:none" />
-<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" Text="Delete" style="display:none" />
 <asp:Button ID="uxButton_InitiateApprovals" runat="server" OnClick="uxButton_InitiateApprovals_Click" Text="Initiate Approvals" style="display:none" />
 <asp:Button ID="uxButton_RemoveRecipient" runat="server" OnClick="uxButton_RemoveRecipient_Click" Text="Remove Recipient" style="display:none" />
 <asp:Button ID="uxButton_RemoveRequestedBy" runat="server" OnClick="uxButton_RemoveRequestedBy_Click" Text="Remove Requested By" style="display:none" />

@@ -19,9 +19,6 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
-<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
-<cs:ServiceContractStatusDropDownList ID="uxDropDownList_Status" runat="server" />
-<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbarContainer" runat="server"></div>
 <div id="uxToolbar_Save" runat="server"></div>
@@ -30,10 +27,11 @@
 <div id="uxToolbar_NewCorrespondence" runat="server"></div>
 <div id="uxToolbar_UseTemplate" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDivAlternateNumber" runat="server"></div>
+<div id="uxDivAlternateNumber" runat="server">
 <asp:Label ID="uxLabelAlternateNumber" runat="server" />
 <asp:Label ID="uxLabelAlternateNumberReadOnly" runat="server" />
 <asp:TextBox ID="uxTextBoxCustomNumber" runat="server" />
+</div>
 <asp:Label ID="uxLabel_ServiceContractNumberLabel" runat="server" Text="Service Contract Number:" />
 <asp:Label ID="uxLabel_ServiceContractNumber" runat="server" />
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
@@ -41,9 +39,13 @@
 <asp:Label ID="uxLabel_ContractID" runat="server" Text="Contract ID:" />
 <asp:TextBox ID="uxTextBox_ContractID" runat="server" />
 <asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
+<cs:ServiceContractStatusDropDownList ID="uxDropDownList_Status" runat="server" />
 <asp:Label ID="uxLabel_Type" runat="server" Text="Type:" />
 <asp:DropDownList ID="uxDropDownList_Type" runat="server" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
+<asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Hours Of Operation" /><telerik:RadTab Text="Blocked Dates" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Contacts" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:Label ID="uxLabel_UsedLabel" runat="server" Text="Used:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_UsedCount" runat="server" />
 <asp:Label ID="uxLabel_Used" runat="server" />
@@ -73,21 +75,10 @@
 <asp:CheckBoxList ID="uxCheckBoxList_ContractDecremented" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_StatusChange" runat="server" />
 <asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Hours Of Operation" /><telerik:RadTab Text="Blocked Dates" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Contacts" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<a id="uxExpandHistoryLink" runat="server">Expand History</a>
-<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
-<div id="idAttachPopup" runat="server"></div>
-<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
-<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Audit" Selected="True" /><asp:ListItem Text="Correspondence" Selected="True" /></asp:CheckBoxList>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Comments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
+<uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_CustomersAndCompanies" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_Customers" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomer" runat="server" OnClientClick="addToServiceContract('MultipleCustomerSelect.aspx?PreSelectedIDs=', 'uxHiddenField_CurrentCustomers', 'uxHiddenField_NewCustomers'); return false;" Text="Add Customer" />
@@ -125,8 +116,9 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_Assets_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_HoursOfOperation" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_HoursOfOperation" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:LinkButton ID="uxLinkButton_Set24Hours" runat="server" Text="Set24Hours" />
+<asp:LinkButton ID="uxLinkButton_Set24Hours" runat="server" Text="Set 24 Hours" />
 <asp:CheckBox ID="uxCheckBox_SundayEnabled" runat="server" Text="Sunday Enabled" />
 <telerik:RadTimePicker ID="uxdp_SundayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_SundayEndTime" runat="server" />
@@ -149,8 +141,18 @@
 <telerik:RadTimePicker ID="uxdp_FridayStartTime" runat="server" />
 <telerik:RadTimePicker ID="uxdp_FridayEndTime" runat="server" />
 <telerik:RadTimeView ID="uxrc_SharedHoursOfOperationTimeView" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_BlockedDates" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_BlockedDates" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadCalendar ID="BlockedDatesCalendar" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<a id="uxExpandHistoryLink" runat="server">Expand History</a>
+<asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
+<div id="idAttachPopup" runat="server"></div>
+<ajax:PopupControlExtender ID="historyExtender" runat="server" TargetControlID="form1" />
+<asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server"><asp:ListItem Text="Audit" Selected="True" /><asp:ListItem Text="Correspondence" Selected="True" /></asp:CheckBoxList>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Contacts" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Contacts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_InternalContactsAdd" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddCustomerInternalContact" runat="server" OnClientClick="addToServiceContract('MultipleCustomerSelect.aspx?ServiceContractContactType=Internal&amp;PreSelectedIDs=', 'uxHiddenField_CurrentCustomerInternalContacts', 'uxHiddenField_NewCustomerInternalContacts'); return false;" Text="Add Customer Internal Contact" />
@@ -182,9 +184,14 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_ExternalContacts" TypeName="Fenvolia.cSupport.Web.UI.ServiceContractPages.Default" SelectMethod="uxObjectDataSource_ExternalContacts_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_ExternalContacts_Selecting" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <asp:UpdatePanel ID="updatePanel_Attachments" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:WorkItemAttachments ID="uxWorkItemAttachments" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />

@@ -5,7 +5,7 @@
 <title>Archived Correspondence</title>
 
 </head>
-<body id="tbodyAttachments" runat="server">
+<body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:Label ID="lblFrom" runat="server" Text="From:" />
@@ -26,7 +26,9 @@
 <asp:Literal ID="txtSubject" runat="server" />
 <asp:Literal ID="txtMailBody" runat="server" />
 <a id="idPrintButton" runat="server"></a>
-<asp:PlaceHolder ID="phAttachments" runat="server" />
+<asp:PlaceHolder ID="phAttachments" runat="server">
+<table><tbody id="tbodyAttachments" runat="server"></tbody></table>
+</asp:PlaceHolder>
 </form>
 </body>
 </html>

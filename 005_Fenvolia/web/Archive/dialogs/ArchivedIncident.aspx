@@ -6,7 +6,7 @@
 <title>Archived Incident</title>
 
 </head>
-<body id="tbodyAttachments" runat="server">
+<body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:Label ID="lblCustomerName" runat="server" Text="Customer Name:" />
@@ -89,7 +89,9 @@
 <asp:Literal ID="txtApprovalHistory" runat="server" />
 <asp:Literal ID="ltlClosedDate" runat="server" />
 <asp:Literal ID="txtCustomerWorkHistory" runat="server" />
-<asp:PlaceHolder ID="phAttachments" runat="server" />
+<asp:PlaceHolder ID="phAttachments" runat="server">
+<table><tbody id="tbodyAttachments" runat="server"></tbody></table>
+</asp:PlaceHolder>
 <uc:SlaStatistics ID="slaStats" runat="server" />
 <asp:Label ID="trOTNSectionLabel" runat="server" Text="Others To Notify" />
 <div id="uxOTNSection" runat="server"></div>

@@ -17,11 +17,7 @@
 <form id="frmDataOverride" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:TextBox ID="txtAssetName" runat="server" />
-<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
-<asp:Label ID="lblCategorization" runat="server" Text="Categorization:" />
 <table><tr id="trCategory" runat="server"><td></td></tr></table>
-<uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
-<uc:FENVOLIAEditor ID="radIssueResults" runat="server" />
 <input type="hidden" id="txtChildTicketResolutions" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <table><tr><td id="txtHead" runat="server"></td></tr></table>
@@ -40,9 +36,7 @@
 <asp:Label ID="lblCustomerEmail" runat="server" Text="Customer Email:" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" MultiPageID="uxRadMultiPageTop" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Assets" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
-</telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblNumber" runat="server" Text="Number:" />
 <asp:TextBox ID="txtTicketNumber" runat="server" />
@@ -50,10 +44,28 @@
 <cs:CustomChangeTypeDropDownList ID="uxDropDownList_ChangeType" runat="server" />
 <asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <cs:ChangeStatusDropDownList ID="ddlStatus" runat="server" />
+<asp:Label ID="lblPriority" runat="server" Text="Priority:" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
+<asp:Label ID="lblCategorization" runat="server" Text="Categorization:" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
+<div id="uxDiv_Reason" runat="server">
+<asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<asp:TextBox ID="txtReason" runat="server" />
+</div>
+<asp:Label ID="lblDescription" runat="server" Text="Description:" />
+<asp:ImageButton ID="imgSpellBody" runat="server" />
+<uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
+<asp:Label ID="lblResults" runat="server" Text="Results:" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<uc:FENVOLIAEditor ID="radIssueResults" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:Label ID="lblHistoryView" runat="server" Text="History View" />
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -61,15 +73,6 @@
 <asp:Label ID="Label1" runat="server" style="display:none" />
 <asp:CheckBoxList ID="uxHistoryOptionsChkList" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxHistoryOptionsChkList_SelectedIndexChanged"><asp:ListItem Value="0">Rep Work History</asp:ListItem><asp:ListItem Value="1">Customer Work History</asp:ListItem></asp:CheckBoxList>
 </telerik:RadPageView></telerik:RadMultiPage>
-<div id="uxDiv_Reason" runat="server"></div>
-<asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
-<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
-<asp:Label ID="lblDescription" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
-<asp:Label ID="lblResults" runat="server" Text="Results:" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" />
 <input type="button" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" />

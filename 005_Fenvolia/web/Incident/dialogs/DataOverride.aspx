@@ -32,9 +32,7 @@
 <asp:Label ID="lblCustomerEmail" runat="server" Text="Customer Email:" />
 <asp:TextBox ID="txtCustomerEmail" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStripTop" runat="server" MultiPageID="uxRadMultiPageTop" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Assets" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
-</telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPageTop" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblNumber" runat="server" Text="Number:" />
 <asp:TextBox ID="txtTicketNumber" runat="server" />
@@ -42,7 +40,12 @@
 <cs:IncidentStatusDropDownList ID="ddlStatus" runat="server" />
 <uc:UrgencyImpactPrioritySelect ID="uxUIP_Select" runat="server" />
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <telerik:RadTabStrip ID="RadTabStripBottom" runat="server" MultiPageID="uxRadMultiPageBottom" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="History" /></Tabs></telerik:RadTabStrip>
+<uc:ExpandField ID="uxExpandField" runat="server" />
+<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
 <table><tr id="uxtr_ShortDescription" runat="server"><td>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
@@ -55,8 +58,7 @@
 <asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
-<uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="hiddenHistoryRefreshButton" runat="server" Text="hidden History Refresh Button" style="display:none" />
 <asp:Label ID="Label1" runat="server" style="display:none" />

@@ -14,12 +14,14 @@
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
 <asp:TextBox ID="txtHistoryNote" runat="server" />
-<asp:Panel ID="pnlTimeWorked" runat="server" />
+<asp:Panel ID="pnlTimeWorked" runat="server">
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
-<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
+</asp:Panel>
+<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td>
 <asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" Text="Apply To Service Contract:" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
+</td></tr></table>
 <input type="button" id="btnUpdate" runat="server" value="Update" OnServerClick="btnUpdate_Click" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />

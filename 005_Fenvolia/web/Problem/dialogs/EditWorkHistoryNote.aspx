@@ -18,9 +18,10 @@
 <input type="hidden" id="txtProblemIdentifier" runat="server" />
 <asp:TextBox ID="txtHistoryNote" runat="server" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />
+<asp:Panel ID="pnlTimeWorked" runat="server">
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
 <asp:TextBox ID="txtTimeWorkedMin" runat="server" />
-<asp:Panel ID="pnlTimeWorked" runat="server" />
+</asp:Panel>
 <table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
 </form>
 </body>
