@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.CompanyInfo" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:LinkButton ID="uxLinkButton_Company" runat="server" />
-<asp:Label ID="uxLabel_CompanyDisabled" runat="server" />
+<asp:Label ID="uxLabel_CompanyDisabled" runat="server" Visible="false" />
 <div id="uxDiv_CompanyWithDetails" runat="server">
 <asp:Label ID="uxLabel_Company" runat="server" />
 <asp:Image ID="uxImage_CompanyMoreInfo" runat="server" /></div>

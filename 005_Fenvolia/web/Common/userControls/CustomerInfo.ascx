@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.CustomerInfo" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:LinkButton ID="uxLinkButton_Customer" runat="server" />
-<asp:Label ID="uxLabel_CustomerDisabled" runat="server" />
+<asp:Label ID="uxLabel_CustomerDisabled" runat="server" Visible="false" />
 <div id="uxDiv_CustomerWithDetails" runat="server">
 <asp:Label ID="uxLabel_Customer" runat="server" />
 <asp:Image ID="uxImage_CustomerMoreInfo" runat="server" /></div>
