@@ -13,7 +13,7 @@
 <asp:Label ID="lblConfirmDelete" runat="server" Text="OK to delete the selected service contracts?" />
 <asp:Button ID="btnConfirmDelete" runat="server" OnClick="btnConfirmDelete_Click" Text="Confirm Delete" />
 </asp:PlaceHolder>
-<asp:PlaceHolder ID="uxPlaceHolder_Message" runat="server">
+<asp:PlaceHolder ID="uxPlaceHolder_Message" runat="server" Visible="false">
 <asp:Literal ID="uxLiteral_HeaderMessage" runat="server" />
 <asp:Literal ID="uxLiteral_Message" runat="server" />
 </asp:PlaceHolder>
