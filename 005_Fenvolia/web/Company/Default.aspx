@@ -32,24 +32,17 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblCompanyName" runat="server" Text="Company Name:" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:HyperLink ID="selectPrimaryContact" runat="server" Text="select Primary Contact" NavigateUrl="javascript:pickCustomer('txtPrimaryContactID')" />
 <asp:Label ID="lblPrimaryContact" runat="server" Text="Primary Contact:" />
 <asp:TextBox ID="txtPrimaryContactName" runat="server" />
-<div id="rightGroup" runat="server"></div>
+<asp:HyperLink ID="selectPrimaryContact" runat="server" Text="select Primary Contact" NavigateUrl="javascript:pickCustomer('txtPrimaryContactID')" />
+<div id="rightGroup" runat="server">
 <asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany('txtParentCompanyID')" />
 <asp:TextBox ID="txtParentCompany" runat="server" />
 <asp:LinkButton ID="uxLinkButton_ViewCompanyStructure" runat="server" OnClick="uxLinkButton_ViewCompanyStructure_Click" Text="View Company Structure" />
+</div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_Address" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_Purchasing" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_CompanyGroups" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Address" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Purchasing" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CompanyGroups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
-<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" TypeOfOTN="Company" ShowAddRemoveLinks="true" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
-<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:Label ID="lblCompanyNumber" runat="server" Text="Company Number:" />
 <asp:TextBox ID="txtCompanyNumber" runat="server" />
 <asp:Label ID="lblRegion" runat="server" Text="Region:" />
@@ -62,12 +55,13 @@
 <asp:TextBox ID="txtLocation" runat="server" />
 <div id="divIsVendor" runat="server">
 <asp:Label ID="uxLabel_IsVendor" runat="server" Text="Is Vendor:" />
-<asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
+<asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" />
 </div>
 <div id="uxDiv_RelationshipLabel" runat="server">
 <asp:Label ID="uxLabel_RelationshipLabel" runat="server" Text="Relationship Label:" />
 <asp:DropDownList ID="uxDropDownList_CompanyRelationshipLabels" runat="server" />
 </div>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Address" runat="server">
 <asp:Label ID="lblStreetAddress1" runat="server" Text="Street Address 1:" />
 <asp:TextBox ID="txtStreetAddress1" runat="server" />
 <asp:Label ID="Label2" runat="server" Text="Street Address 2:" />
@@ -98,14 +92,28 @@
 <asp:Label ID="lblMailingCountry" runat="server" Text="Mailing Country:" />
 <asp:TextBox ID="txtMailingCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenMailingAddressMap" runat="server" Text="Open Mailing Address Map" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Purchasing" runat="server">
 <uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
-<asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server">
+<uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CompanyGroups" runat="server">
 <cs:Section ID="nonMembersSection" runat="server" />
 <asp:ListBox ID="lbNoMembership" runat="server" />
 <cs:Section ID="membersSection" runat="server" />
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Company" runat="server" TypeOfOTN="Company" ShowAddRemoveLinks="true" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<asp:UpdatePanel ID="updatePanel_AssetFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
+<uc:CustomFields ID="CustomFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server">
 <div id="uxDiv_SLA" runat="server">
 <asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
@@ -126,6 +134,14 @@
 <asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 </div>
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
+<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
+<asp:TextBox ID="txtComments" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
@@ -133,11 +149,6 @@
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 </fw:FenvoliaDialog>
-<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
-<asp:Label ID="lblComments" runat="server" Text="Comments:" />
-<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
-<asp:TextBox ID="txtComments" runat="server" />
 <asp:HiddenField ID="txtParentCompanyID" runat="server" OnValueChanged="txtParentCompanyID_ValueChanged" />
 <input type="submit" id="btnSubmit" runat="server" OnServerClick="btnSubmit_ServerClick" value="Submit" />
 <input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
@@ -155,8 +166,6 @@
 <asp:ListBox ID="lbMembership" runat="server" />
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
-<uc:CustomFields ID="CustomFields" runat="server" />
-<uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
 </form>
 </body>
 </html>

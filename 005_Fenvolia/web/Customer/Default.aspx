@@ -43,59 +43,24 @@
 <asp:TextBox ID="txtEmail" runat="server" />
 <asp:Label ID="lblPhone" runat="server" Text="Phone:" />
 <asp:TextBox ID="txtPhone" runat="server" />
-<div id="uxDiv_SingleCompany" runat="server"></div>
-<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany()" />
+<div id="uxDiv_SingleCompany" runat="server">
 <asp:Label ID="lblCompany" runat="server" Text="Company:" />
 <asp:TextBox ID="txtCompany" runat="server" />
+<asp:HyperLink ID="selectCompany" runat="server" Text="select Company" NavigateUrl="javascript:pickCompany()" />
+</div>
 <div id="divIsVendor" runat="server">
 <asp:Label ID="uxLabel_IsVendor" runat="server" Text="Is Vendor:" />
-<asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" Text="Is Vendor" />
+<asp:CheckBox ID="uxCheckBox_IsVendor" runat="server" />
 </div>
-<div id="centerGroup" runat="server"></div>
+<div id="centerGroup" runat="server">
+<uc:CustomerCompanyViewer ID="uxCustomerCompanyViewer" runat="server" OnCompaniesCountChanged="uxCustomerCompanyViewer_CompaniesCountChanged" />
+</div>
 <asp:Label ID="uxLabel_Avatar" runat="server" Text="Avatar:" />
 <asp:Image ID="uxImage_Avatar" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddAvatarImage" runat="server" Text="Add Avatar Image" OnClientClick="FenvoliaDialog.open('uxFenvoliaDialog_AddAvatarImage'); return false;" />
 <asp:LinkButton ID="uxLinkButton_RemoveAvatar" runat="server" OnClick="uxLinkButton_RemoveAvatar_Click" Text="Remove Avatar" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server">
-<asp:Label ID="lblUserName" runat="server" Text="User Name:" />
-<asp:TextBox ID="txtUserName" runat="server" />
-<asp:Label ID="lblUserName2" runat="server" Text="Secondary User Name:" />
-<asp:TextBox ID="txtUserName2" runat="server" />
-<asp:Label ID="lblPassword" runat="server" Text="Password:" />
-<asp:TextBox ID="txtPasswordDisplay" runat="server" />
-<asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
-<div id="lblIsApproved" runat="server">Approved:</div>
-<input type="checkbox" id="cbIsApproved" runat="server" />
-<table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" Text="Purchase Submit:" />
-<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" AutoPostBack="true" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" Text="Purchase Submit" />
-<table><tr id="uxTableRow_VendorSelect" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_VendorSelect" runat="server" Text="Vendor Select:" />
-<asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" Text="Vendor Select" />
-<table><tr id="uxTableRow_RateEdit" runat="server"><td></td></tr></table>
-<asp:Label ID="uxLabel_RateEdit" runat="server" Text="Rate Edit:" />
-<asp:CheckBox ID="uxCheckBox_RateEdit" runat="server" Text="Rate Edit" />
-<table><tr id="uxTableRow_ShowServiceCost" runat="server"><td>
-<asp:Label ID="uxLabel_ShowServiceCost" runat="server" Text="Show Service Cost:" />
-<asp:CheckBox ID="uxCheckBox_ShowServiceCost" runat="server" Text="Show Service Cost" />
-</td></tr></table>
-<asp:Label ID="uxLabel_ViewHeader" runat="server" />
-<input type="checkbox" id="cbCanViewCompanyIncidents" runat="server" />
-<div id="lblCanViewCompanyIncidents" runat="server">Company</div>
-<input type="checkbox" id="cbCanViewDeptIncidents" runat="server" />
-<div id="lblCanViewDeptIncidents" runat="server">Department</div>
-<input type="checkbox" id="cbCanViewLocIncidents" runat="server" />
-<div id="lblCanViewLocIncidents" runat="server">Location</div>
-<input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
-<div id="lblCanViewGroupIncidents" runat="server">Associated Groups</div>
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
-<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" TypeOfOTN="Customer" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
-<asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:AssetViewer ID="uxAssetViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_StreetAddress" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="EUD Access" PageViewID="uxPageView_EUDAccess" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_VendorProducts" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_Groups" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:Label ID="lblCustomerNumber" runat="server" Text="Customer Number:" />
 <asp:TextBox ID="txtCustomerNumber" runat="server" />
 <asp:Label ID="lblTitle" runat="server" Text="Title:" />
@@ -111,6 +76,9 @@
 <asp:Label ID="lblDepartment" runat="server" Text="Department:" />
 <asp:TextBox ID="txtDepartment" runat="server" />
 <asp:Label ID="lblAdditionalEmailAddresses" runat="server" Text="Additional Email Addresses:" />
+<telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" SelectionMode="Multiple" />
+<asp:LinkButton ID="uxLinkButton_AddEmailAddress" runat="server" Text="Add Email Address" />
+<asp:LinkButton ID="uxLinkButton_RemoveEmailAddress" runat="server" Text="Remove Email Address" />
 <asp:Label ID="lblNewEmailAddress" runat="server" Text="New Email Address:" />
 <asp:TextBox ID="uxTextBox_NewEmailAddress" runat="server" />
 <asp:LinkButton ID="uxButton_AddNewEmailAddress" runat="server" Text="Add New Email Address" ValidationGroup="NewEmailAddress" OnClientClick="addAdditionalEmailAddress(); return false;" />
@@ -118,6 +86,7 @@
 <asp:RequiredFieldValidator ID="emailRequiredValidator" runat="server" ControlToValidate="uxTextBox_NewEmailAddress" ValidationGroup="NewEmailAddress" Display="Dynamic" ErrorMessage="Enter the e-mail address." />
 <asp:RegularExpressionValidator ID="emailFormatValidator" runat="server" ControlToValidate="uxTextBox_NewEmailAddress" ValidationGroup="NewEmailAddress" ValidationExpression="^[^@\s]+@[^@\s]+\.[^@\s]+$" Display="Dynamic" ErrorMessage="The e-mail address is not valid." />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" ValidationGroup="NewEmailAddress" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_StreetAddress" runat="server">
 <asp:Label ID="lblAddress1" runat="server" Text="Address 1:" />
 <asp:TextBox ID="txtAddress1" runat="server" />
 <asp:Label ID="lblAddress2" runat="server" Text="Address 2:" />
@@ -133,9 +102,42 @@
 <asp:Label ID="lblCountry" runat="server" Text="Country:" />
 <asp:TextBox ID="txtCountry" runat="server" />
 <asp:LinkButton ID="uxLinkButton_OpenStreetAddressMap" runat="server" Text="Open Street Address Map" />
-<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
-<asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:UpdatePanel ID="uxUpdatePanel_Groups" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_EUDAccess" runat="server">
+<asp:Label ID="lblUserName" runat="server" Text="User Name:" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:Label ID="lblUserName2" runat="server" Text="Secondary User Name:" />
+<asp:TextBox ID="txtUserName2" runat="server" />
+<asp:Label ID="lblPassword" runat="server" Text="Password:" />
+<asp:TextBox ID="txtPasswordDisplay" runat="server" />
+<asp:HyperLink ID="hlResetPassword" runat="server" Text="Reset Password" />
+<div id="lblIsApproved" runat="server">Approved:</div>
+<input type="checkbox" id="cbIsApproved" runat="server" />
+<table><tr id="uxTableRow_PurchaseSubmit" runat="server"><td>
+<asp:Label ID="uxLabel_PurchaseSubmit" runat="server" Text="Purchase Submit:" />
+<asp:CheckBox ID="uxCheckBox_PurchaseSubmit" runat="server" AutoPostBack="true" OnCheckedChanged="uxCheckBox_PurchaseSubmit_CheckedChanged" />
+</td></tr></table>
+<table><tr id="uxTableRow_VendorSelect" runat="server"><td>
+<asp:Label ID="uxLabel_VendorSelect" runat="server" Text="Vendor Select:" />
+<asp:CheckBox ID="uxCheckBox_VendorSelect" runat="server" />
+</td></tr></table>
+<table><tr id="uxTableRow_RateEdit" runat="server"><td>
+<asp:Label ID="uxLabel_RateEdit" runat="server" Text="Rate Edit:" />
+<asp:CheckBox ID="uxCheckBox_RateEdit" runat="server" />
+</td></tr></table>
+<table><tr id="uxTableRow_ShowServiceCost" runat="server"><td>
+<asp:Label ID="uxLabel_ShowServiceCost" runat="server" Text="Show Service Cost:" />
+<asp:CheckBox ID="uxCheckBox_ShowServiceCost" runat="server" />
+</td></tr></table>
+<asp:Label ID="uxLabel_ViewHeader" runat="server" />
+<input type="checkbox" id="cbCanViewCompanyIncidents" runat="server" />
+<div id="lblCanViewCompanyIncidents" runat="server">Company</div>
+<input type="checkbox" id="cbCanViewDeptIncidents" runat="server" />
+<div id="lblCanViewDeptIncidents" runat="server">Department</div>
+<input type="checkbox" id="cbCanViewLocIncidents" runat="server" />
+<div id="lblCanViewLocIncidents" runat="server">Location</div>
+<input type="checkbox" id="cbCanViewGroupIncidents" runat="server" />
+<div id="lblCanViewGroupIncidents" runat="server">Associated Groups</div>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Groups" runat="server">
 <cs:Section ID="noMembershipSection" runat="server" />
 <asp:ListBox ID="lbNoMembership" runat="server" />
 <cs:Section ID="membershipSection" runat="server" />
@@ -143,12 +145,20 @@
 <asp:TextBox ID="tbGroupPrimary" runat="server" />
 <asp:ListBox ID="lbMembershipDisplay" runat="server" />
 <asp:Label ID="uxLabel_GroupAssociation" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_OTN" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Customer" runat="server" TypeOfOTN="Customer" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Assets" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Assets" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:AssetViewer ID="uxAssetViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Misc" runat="server">
 <asp:Label ID="lblDataSource" runat="server" Text="Data Source:" />
 <asp:TextBox ID="txtDataSourceDisplay" runat="server" />
-<table><tr id="uxTR_SLA" runat="server"><td></td></tr></table>
+<table><tr id="uxTR_SLA" runat="server"><td>
 <asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="lstSLAType" runat="server" />
+</td></tr></table>
 <table><tr id="uxTR_Approvals" runat="server" visible="false"><td>
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
@@ -165,6 +175,24 @@
 <asp:Label ID="uxLabel_AssociatedConfigurationItem" runat="server" Text="Associated Configuration Item:" />
 <asp:LinkButton ID="uxLinkButton_AssociatedConfigurationItem" runat="server" />
 </td></tr></table>
+<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
+<asp:Label ID="lblComments" runat="server" Text="Comments:" />
+<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
+<asp:TextBox ID="txtComments" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
+<uc:CustomFields ID="CustomerCustomFields" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_ServiceContracts" runat="server">
+<table><tr id="uxtr_ServiceContractSection" runat="server"><td>
+<uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
+</td></tr></table>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_VendorProducts" runat="server">
+<uc:VendorProductViewer ID="uxVendorProductViewer" runat="server" OnLineItemAdded="uxVendorProductViewer_Update_History" OnLineItemRemoved="uxVendorProductViewer_Update_History" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_ServiceContracts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Groups" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectAssociatedConfigurationItem" runat="server" TitleText="Select Configuration Item" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_AssociatedConfigurationItemDialog" runat="server"><ContentTemplate>
 <uc:ConfigurationItemSelect ID="uxConfigurationItemSelect" runat="server" OnItemSelected="uxConfigurationItemSelect_ItemSelected" SearchSettingsCookieName="ConfigurationItemSearchSettings" />
@@ -172,11 +200,6 @@
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 </fw:FenvoliaDialog>
-<asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
-<asp:Label ID="lblComments" runat="server" Text="Comments:" />
-<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
-<asp:TextBox ID="txtComments" runat="server" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" CausesValidation="false" />
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" CausesValidation="false" />
 <input type="hidden" id="txtID" runat="server" />
@@ -201,10 +224,6 @@
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
 <input type="button" id="btnRemoveOtn" runat="server" value="Remove Otn" />
 <asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
-<uc:CustomFields ID="CustomerCustomFields" runat="server" />
-<uc:CustomerCompanyViewer ID="uxCustomerCompanyViewer" runat="server" OnCompaniesCountChanged="uxCustomerCompanyViewer_CompaniesCountChanged" />
-<uc:ServiceContractViewer ID="uxServiceContractViewer" runat="server" />
-<table><tr id="uxtr_ServiceContractSection" runat="server"><td></td></tr></table>
 <div id="divSaveButton" runat="server"></div>
 <div id="divSaveAndCloseButton" runat="server"></div>
 <div id="divPrintButton" runat="server"></div>
@@ -212,10 +231,6 @@
 <div id="divSendSurveyButton" runat="server"></div>
 <div id="divSendCorrespondenceButton" runat="server"></div>
 <div id="divViewCompanyRecordButton" runat="server"></div>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageView_Details" /><telerik:RadTab Text="Address" PageViewID="uxPageView_StreetAddress" /><telerik:RadTab Text="History" PageViewID="uxPageView_History" /><telerik:RadTab Text="EUD Access" PageViewID="uxPageView_EUDAccess" /><telerik:RadTab Text="Vendor Products" PageViewID="uxPageView_VendorProducts" /><telerik:RadTab Text="Service Contracts" PageViewID="uxPageView_ServiceContracts" /><telerik:RadTab Text="Groups" PageViewID="uxPageView_Groups" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageView_OTN" /><telerik:RadTab Text="Assets" PageViewID="uxPageView_Assets" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /><telerik:RadTab Text="Attachments" PageViewID="uxPageView_Attachments" /><telerik:RadTab Text="Misc" PageViewID="uxPageView_Misc" /></Tabs></telerik:RadTabStrip>
-<telerik:RadListBox ID="uxRadListBox_AdditionalEmailAddresses" runat="server" SelectionMode="Multiple" />
-<asp:LinkButton ID="uxLinkButton_AddEmailAddress" runat="server" Text="Add Email Address" />
-<asp:LinkButton ID="uxLinkButton_RemoveEmailAddress" runat="server" Text="Remove Email Address" />
 </form>
 </body>
 </html>
