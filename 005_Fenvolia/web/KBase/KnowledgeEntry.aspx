@@ -17,19 +17,11 @@
 <body>
 <form id="knowledgeentry" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
-<uc:FENVOLIAEditor ID="txtDescription" runat="server" />
-<uc:FENVOLIAEditor ID="txtResolution" runat="server" />
 <asp:DropDownList ID="ddlKeyword" runat="server" />
 <asp:Table ID="tblEntryDetail" runat="server" />
 <input type="hidden" id="txtDateCreated" runat="server" />
 <cs:FenvoliaRadMenu ID="menuBar" runat="server" />
-<div id="divDecline" runat="server"></div>
-<asp:TextBox ID="txtReason" runat="server" />
 <input type="hidden" id="txtAlreadyOpened" runat="server" />
-<div id="uxDiv_Usefulness" runat="server">
-<asp:Label ID="uxLabel_UsefulnessUnrated" runat="server" Text="Usefulness Unrated" />
-<asp:Literal ID="uxLiteral_UsefulnessRawPercentage" runat="server" />
-</div>
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbar_Save" runat="server"></div>
 <div id="uxToolbar_SaveAndClose" runat="server"></div>
@@ -50,17 +42,20 @@
 <asp:TextBox ID="txtCreated" runat="server" />
 <asp:Label ID="lblStatus" runat="server" Text="Status:" />
 <asp:DropDownList ID="ddlStatus" runat="server" />
+<div id="divDecline" runat="server" style="display:none">
 <asp:Label ID="lblReason" runat="server" Text="Reason:" />
+<asp:TextBox ID="txtReason" runat="server" />
+</div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="Information" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Feedback" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Custom" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<asp:UpdatePanel ID="updateHistory" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
 <asp:Label ID="lblDescription" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="txtDescription" runat="server" />
 <asp:Label ID="lblResolution" runat="server" />
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
+<uc:FENVOLIAEditor ID="txtResolution" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server">
 <asp:Label ID="lblCause" runat="server" />
 <img id="imgCauseSpell" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxCause" runat="server" />
@@ -73,27 +68,37 @@
 <asp:Label ID="lblURLs" runat="server" Text="URLs:" />
 <img id="Img1" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxURLs" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="updateHistory" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Feedback" runat="server">
 <asp:Label ID="uxLabel_UsefulnessTracking" runat="server" Text="Usefulness Tracking" />
-<asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<div id="uxDiv_Usefulness" runat="server">
+<asp:Label ID="uxLabel_UsefulnessUnrated" runat="server" Text="Usefulness Unrated" />
+<asp:Literal ID="uxLiteral_UsefulnessRawPercentage" runat="server" />
+</div>
+<asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate>
 <asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />
 <asp:LinkButton ID="uxLinkButton_AddFeedback" runat="server" OnClick="uxLinkButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:LinkButton ID="uxLinkButton_ManageFeedback" runat="server" OnClick="uxLinkButton_ManageFeedback_Click" Text="Manage Feedback" />
-<asp:LinkButton ID="uxLinkButton_DeleteFeedback" runat="server" OnClick="uxLinkButton_DeleteFeedback_Click" Text="Delete Feedback" />
-<asp:LinkButton ID="uxLinkButton_Finish" runat="server" OnClick="uxLinkButton_Finish_Click" Text="Finish" />
-<div id="uxDiv_Rated" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_DeleteFeedback" runat="server" OnClick="uxLinkButton_DeleteFeedback_Click" Text="Delete Feedback" Visible="false" />
+<asp:LinkButton ID="uxLinkButton_Finish" runat="server" OnClick="uxLinkButton_Finish_Click" Text="Finish" Visible="false" />
+<div id="uxDiv_Rated" runat="server">
 <asp:Label ID="uxLabel_Average" runat="server" />
 <asp:Label ID="uxLabel_Total" runat="server" />
 <asp:Label ID="uxLabel_Votes" runat="server" />
+</div>
 <div id="uxDiv_Unrated" runat="server"></div>
-<asp:PlaceHolder ID="uxPanel_Feedback" runat="server" />
+<asp:PlaceHolder ID="uxPanel_Feedback" runat="server" Visible="false">
+<asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
+<ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />
 <asp:Label ID="uxLabel_Feedback" runat="server" Text="Feedback:" />
 <asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" />
-<ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />
-<asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
 <asp:TextBox ID="uxTextBox_Feedback" runat="server" />
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
+</asp:PlaceHolder>
 <iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
 <fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -111,10 +116,14 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.KnowledgeEntryPage" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
-<asp:Button ID="uxButton_RefreshRating" runat="server" OnClick="uxButton_RefreshRating_Click" Text="Refresh Rating" />
+</ContentTemplate></asp:UpdatePanel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
 <asp:UpdatePanel ID="updatePanel_CustomFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomFields ID="customFields" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:Button ID="uxButton_RefreshRating" runat="server" OnClick="uxButton_RefreshRating_Click" Text="Refresh Rating" />
 <input type="submit" id="btnSubmit" runat="server" value="Submit" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <input type="hidden" id="txtHiddenDescription" runat="server" />
