@@ -99,7 +99,7 @@
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
 </asp:PlaceHolder>
-<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<div id="uxDiv_GridFrame" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:BoundField DataField="CreatedDate" HeaderText="Date" SortExpression="CreatedDate" />
@@ -116,6 +116,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.KnowledgeEntryPage" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+</div>
 </ContentTemplate></asp:UpdatePanel>
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Attachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>

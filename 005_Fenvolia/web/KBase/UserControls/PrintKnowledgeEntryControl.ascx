@@ -20,14 +20,17 @@
 <asp:Label ID="lblErrorMessages" runat="server" Text="Error Messages:" />
 <asp:Literal ID="txtErrorMessages" runat="server" />
 <asp:Label ID="lblURLs" runat="server" Text="URLs:" />
-<asp:Literal ID="txtReasonForDecline" runat="server" />
-<table id="tblDeclineReason" runat="server"></table>
 <asp:Literal ID="txtURLs" runat="server" />
+<table id="tblDeclineReason" runat="server" visible="false"><tr><td>
+<asp:Literal ID="txtReasonForDecline" runat="server" />
+</td></tr></table>
 <asp:Literal ID="txtAuditHistory" runat="server" />
-<table id="tblFeedback" runat="server"></table>
+<table id="tblFeedback" runat="server"><tr><td>
+<div id="uxDiv_Rated" runat="server">
 <asp:Label ID="uxLabel_Average" runat="server" />
 <asp:Label ID="uxLabel_Total" runat="server" />
 <asp:Label ID="uxLabel_Votes" runat="server" />
-<div id="uxDiv_Rated" runat="server"></div>
+</div>
 <div id="uxDiv_Unrated" runat="server"></div>
 <table id="tblComments" runat="server"></table>
+</td></tr></table>

@@ -13,26 +13,28 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="updatePanel_Feedback" runat="server"><ContentTemplate>
 <asp:LinkButton ID="uxLinkButton_AddFeedback" runat="server" OnClick="uxLinkButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:LinkButton ID="uxLinkButton_ManageFeedback" runat="server" OnClick="uxLinkButton_ManageFeedback_Click" Text="Manage Feedback" />
-<asp:LinkButton ID="uxLinkButton_DeleteFeedback" runat="server" OnClick="uxLinkButton_DeleteFeedback_Click" Text="Delete Feedback" />
-<asp:LinkButton ID="uxLinkButton_Finish" runat="server" OnClick="uxLinkButton_Finish_Click" Text="Finish" />
-<div id="uxDiv_Rated" runat="server"></div>
+<asp:LinkButton ID="uxLinkButton_DeleteFeedback" runat="server" OnClick="uxLinkButton_DeleteFeedback_Click" Text="Delete Feedback" Visible="false" />
+<asp:LinkButton ID="uxLinkButton_Finish" runat="server" OnClick="uxLinkButton_Finish_Click" Text="Finish" Visible="false" />
+<div id="uxDiv_Rated" runat="server">
 <asp:Label ID="uxLabel_Average" runat="server" />
 <asp:Label ID="uxLabel_Total" runat="server" />
 <asp:Label ID="uxLabel_Votes" runat="server" />
+</div>
 <div id="uxDiv_Unrated" runat="server"></div>
-<asp:Panel ID="uxPanel_Feedback" runat="server" />
+<asp:Panel ID="uxPanel_Feedback" runat="server" Visible="false">
+<asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
+<ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="form1" />
 <asp:Label ID="uxLabel_Feedback" runat="server" Text="Feedback:" />
 <asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" />
-<ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="form1" />
-<asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
 <asp:TextBox ID="uxTextBox_Feedback" runat="server" />
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />
-<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+</asp:Panel>
+<div id="uxDiv_GridFrame" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_FeedBack" DataSourceID="uxObjectDataSource_FeedBack" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:BoundField DataField="CreatedDate" HeaderText="Date" SortExpression="CreatedDate" />
@@ -49,6 +51,8 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_FeedBack" TypeName="Fenvolia.cSupport.Web.UI.KBasePages.Dialogs.Feedback" SelectMethod="Select" UpdateMethod="Update" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_FeedBack_Selecting" />
+</div>
+</ContentTemplate></asp:UpdatePanel>
 <input type="button" id="btnClose" runat="server" value="Close" />
 </form>
 </body>
