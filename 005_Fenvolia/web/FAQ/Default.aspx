@@ -14,8 +14,6 @@
 <body>
 <form id="frmFAQ" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<img id="imgSpellCheck" runat="server" alt="" />
-<img id="imgSpellCheck2" runat="server" alt="" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
@@ -24,11 +22,7 @@
 <div id="uxToolbar_Print" runat="server"></div>
 <div id="uxToolbar_NewFAQ" runat="server"></div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Group Access" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
-<asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:Label ID="lblTopic" runat="server" Text="Topic:" />
 <asp:LinkButton ID="lblTopicManageTopics" runat="server" Text="Topic:" />
 <asp:DropDownList ID="ddlTopic" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlTopic_SelectedIndexChanged"><asp:ListItem Value="0">None</asp:ListItem></asp:DropDownList>
@@ -37,30 +31,40 @@
 <asp:Label ID="lblAvailableTo" runat="server" Text="Available To:" />
 <asp:CheckBoxList ID="cbAvailableTo" runat="server"><asp:ListItem Value="0">Reps</asp:ListItem><asp:ListItem Value="1">Customers</asp:ListItem></asp:CheckBoxList>
 <a id="linkQuestion" runat="server">Question:</a>
+<img id="imgSpellCheck" runat="server" alt="" />
 <telerik:RadSpell ID="uxRadSpell_Question" runat="server" />
 <asp:TextBox ID="txtQuestion" runat="server" />
 <a id="linkAnswer" runat="server">Answer:</a>
+<img id="imgSpellCheck2" runat="server" alt="" />
 <telerik:RadSpell ID="uxRadSpell_Answer" runat="server" />
 <asp:TextBox ID="txtAnswer" runat="server" />
-<asp:Button ID="uxButtonUpdateTopics" runat="server" OnClick="uxButtonUpdateTopics_Click" Text="Update Topics" />
-<asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxAccessGroupsGrid" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server">
 <asp:Panel ID="optionsPanel" runat="server">
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_Add" runat="server">
+<asp:Panel ID="uxPanel_Add" runat="server" Visible="false">
 <asp:Button ID="uxButton_AddGroup" runat="server" OnClick="uxButton_AddGroup_Click" Text="Add Group" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 </asp:Panel>
 </asp:Panel>
-<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<asp:Panel ID="uxAccessGroupsGrid" runat="server">
+<div id="uxDiv_GridFrame" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" DataSourceID="uxObjectDataSource_GroupPermissions" />
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" TypeName="Fenvolia.cSupport.Web.UI.FAQPages.FAQPage" SelectMethod="Select" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_PermissionGroups_Selecting" />
-<asp:Panel ID="uxPanel_AddGroups" runat="server">
+</div>
+</asp:Panel>
+<asp:Panel ID="uxPanel_AddGroups" runat="server" Visible="false">
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 </asp:Panel>
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Button ID="uxButtonUpdateTopics" runat="server" OnClick="uxButtonUpdateTopics_Click" Text="Update Topics" />
+<asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />

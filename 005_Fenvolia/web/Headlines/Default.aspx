@@ -20,14 +20,10 @@
 <div id="uxToolbar_Print" runat="server"></div>
 <div id="uxToolbar_NewHeadline" runat="server"></div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Group Access" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
-<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:CheckBox ID="rdoTech" runat="server" Text="Support Representatives" />
 <asp:CheckBox ID="rdoUser" runat="server" Text="Customers" />
 <asp:Label ID="uxLabel_Expiration" runat="server" Text="Expiration:" />
-<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadDatePicker ID="uxdp_Expiration" runat="server" />
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <asp:TextBox ID="tbMessage" runat="server" />
@@ -35,24 +31,32 @@
 <asp:Label ID="lblDetails" runat="server" Text="Details:" />
 <asp:TextBox ID="txtDetails" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Details" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxAccessGroupsGrid" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
+<asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<uc:HistoryViewer ID="uxHistoryViewer" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_GroupAccess" runat="server">
 <asp:Panel ID="optionsPanel" runat="server">
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddGroup" runat="server" OnClick="uxLinkButton_AddGroup_Click" Text="Add Group" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroup" runat="server" OnClick="uxLinkButton_RemoveGroup_Click" Text="Remove Group" />
 </asp:Panel>
-<asp:Panel ID="uxPanel_Add" runat="server">
+<asp:Panel ID="uxPanel_Add" runat="server" Visible="false">
 <asp:Button ID="uxButton_AddGroup" runat="server" OnClick="uxButton_AddGroup_Click" Text="Add Group" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 </asp:Panel>
 </asp:Panel>
-<iframe id="uxDiv_GridFrame" runat="server" frameborder="0"></iframe>
+<asp:Panel ID="uxAccessGroupsGrid" runat="server">
+<div id="uxDiv_GridFrame" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_PermissionGroups" runat="server" DataSourceID="uxObjectDataSource_GroupPermissions" />
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupPermissions" runat="server" TypeName="Fenvolia.cSupport.Web.UI.HeadlinePages.HeadlinePage" SelectMethod="Select" SortParameterName="sortExpression" OnSelecting="uxObjectDataSource_PermissionGroups_Selecting" />
-<asp:Panel ID="uxPanel_AddGroups" runat="server">
+</div>
+</asp:Panel>
+<asp:Panel ID="uxPanel_AddGroups" runat="server" Visible="false">
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 </asp:Panel>
+</telerik:RadPageView></telerik:RadMultiPage>
+<asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
