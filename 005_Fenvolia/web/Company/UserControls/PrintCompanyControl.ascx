@@ -41,14 +41,16 @@
 <asp:Label ID="lstSLAType" runat="server" />
 <asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:Label ID="txtComments" runat="server" />
-<table id="tblCustomFields" runat="server"></table>
+<table id="tblCustomFields" runat="server"><tr><td><table>
+<asp:PlaceHolder ID="phCustomFields" runat="server" />
+</table></td></tr></table>
 <asp:Literal ID="ltlMembers" runat="server" />
-<asp:PlaceHolder ID="OTN" runat="server" />
+<asp:PlaceHolder ID="OTN" runat="server" Visible="false">
+<asp:Table ID="tblCompanyOTN" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
 <asp:Table ID="uxTable_ServiceContracts" runat="server" />
 </asp:PlaceHolder>
-<asp:Table ID="tblCompanyOTN" runat="server" />
-<asp:PlaceHolder ID="phCustomFields" runat="server" />
 <asp:Literal ID="txtAuditHistory" runat="server" />
 <asp:Label ID="uxLabel_ApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_AssociatedConfigurationItemName" runat="server" />
@@ -56,8 +58,9 @@
 <asp:Label ID="lblVendor" runat="server" Text="Vendor:" />
 <asp:Literal ID="txtVendor" runat="server" />
 </td></tr></table>
-<asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" Visible="false">
 <asp:Table ID="uxTable_VendorProducts" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Assets" runat="server" Visible="false">
 <asp:Table ID="tblAsset" runat="server" />
 </asp:PlaceHolder>

@@ -11,10 +11,10 @@
 <asp:Literal ID="txtCustomerID" runat="server" />
 <asp:Label ID="lblCustomerTitle" runat="server" Text="Title:" />
 <asp:Literal ID="txtCustomerTitle" runat="server" />
+<asp:Label ID="lblCustomerEUDuserName" runat="server" Text="EUD User Name:" />
 <asp:Literal ID="txtCustomerEUDuserName" runat="server" />
 <asp:Label ID="lblCustomerEUDpassword" runat="server" Text="EUD Password:" />
 <asp:Literal ID="txtCustomerEUDpassword" runat="server" />
-<asp:Label ID="lblCustomerEUDuserName" runat="server" Text="EUD User Name:" />
 <asp:Label ID="lblCustomerFax" runat="server" Text="Fax:" />
 <asp:Literal ID="txtCustomerFax" runat="server" />
 <asp:Label ID="lblCustomerCellular" runat="server" Text="Cellular:" />
@@ -45,7 +45,9 @@
 <asp:Literal ID="txtMiscSource" runat="server" />
 <asp:Label ID="lblMiscComments" runat="server" Text="Comments:" />
 <asp:Literal ID="txtMiscComments" runat="server" />
-<table id="tblCustomFields" runat="server"></table>
+<table id="tblCustomFields" runat="server"><tr><td><table>
+<asp:PlaceHolder ID="phCustomFields" runat="server" />
+</table></td></tr></table>
 <asp:Label ID="lblCustomerApproved" runat="server" Text="Approved:" />
 <asp:Literal ID="txtCustomerApproved" runat="server" />
 <asp:Label ID="lblUserName" runat="server" Text="User Name:" />
@@ -59,22 +61,23 @@
 <asp:Label ID="lblCanViewDeptIncidents" runat="server" Text="Can View Department Incidents:" />
 <asp:Literal ID="ltlCanViewDeptIncidents" runat="server" />
 <asp:Label ID="lblCanViewLocIncidents" runat="server" Text="Can View Location Incidents:" />
-<asp:Label ID="lblCanViewGroupIncidents" runat="server" Text="Can View Group Incidents:" />
 <asp:Literal ID="ltlCanViewLocIncidents" runat="server" />
+<asp:Label ID="lblCanViewGroupIncidents" runat="server" Text="Can View Group Incidents:" />
 <asp:Literal ID="ltlCanViewGroupIncidents" runat="server" />
 <asp:Literal ID="ltlMembers" runat="server" />
-<asp:PlaceHolder ID="OTN" runat="server" />
+<asp:PlaceHolder ID="OTN" runat="server" Visible="false">
+<asp:Table ID="tblCustomerOTN" runat="server" />
+<asp:Table ID="tblCompanyOTN" runat="server" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
 <asp:Table ID="uxTable_ServiceContracts" runat="server" />
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Companies" runat="server" Visible="false">
 <asp:Table ID="uxTable_Companies" runat="server" />
 </asp:PlaceHolder>
-<asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" />
-<asp:Table ID="tblCustomerOTN" runat="server" />
-<asp:Table ID="tblCompanyOTN" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_VendorProducts" runat="server" Visible="false">
 <asp:Table ID="uxTable_VendorProducts" runat="server" />
-<asp:PlaceHolder ID="phCustomFields" runat="server" />
+</asp:PlaceHolder>
 <asp:Literal ID="txtAuditHistory" runat="server" />
 <asp:Label ID="uxLabel_ApprovalCycleName" runat="server" />
 <asp:Label ID="uxLabel_PurchasingApprovalCycleName" runat="server" />
@@ -83,13 +86,14 @@
 <asp:Label ID="lblVendor" runat="server" Text="Vendor:" />
 <asp:Literal ID="txtVendor" runat="server" />
 </td></tr></table>
-<table><tr id="uxTableRow_EudPurchase" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_EudPurchase" runat="server" visible="false"><td>
 <asp:Label ID="lblCanSubmitPR" runat="server" Text="Can Submit Purchase Requests:" />
 <asp:Literal ID="txtCanSubmitPR" runat="server" />
 <asp:Label ID="lblAllowVendorSelection" runat="server" Text="Allow Vendor Selection:" />
 <asp:Literal ID="txtAllowVendorSelection" runat="server" />
 <asp:Label ID="uxLabel_AllowRateEdit" runat="server" Text="Allow Rate Edit:" />
 <asp:Literal ID="uxLiteral_AllowRateEdit" runat="server" />
+</td></tr></table>
 <table><tr id="uxTableRow_EudCanViewServiceCost" runat="server" visible="false"><td>
 <asp:Label ID="lblCanViewServiceCost" runat="server" Text="Can View Service Cost:" />
 <asp:Literal ID="txtCanViewServiceCost" runat="server" />
