@@ -16,12 +16,13 @@
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
 <asp:TextBox ID="txtHistoryNote" runat="server" />
-<asp:Panel ID="pnlTimeWorked" runat="server" />
+<asp:Panel ID="pnlTimeWorked" runat="server">
 <asp:TextBox ID="txtTimeWorkedHr" runat="server" />
-<asp:TextBox ID="txtTimeWorkedMin" runat="server" />
-<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td></td></tr></table>
+<asp:TextBox ID="txtTimeWorkedMin" runat="server" /></asp:Panel>
+<table><tr id="uxTableRow_ApplyToServiceContract" runat="server"><td>
 <asp:Label ID="uxLabel_ApplyToServiceContract" runat="server" Text="Apply To Service Contract:" />
 <asp:CheckBox ID="uxCheckBox_ApplyToServiceContract" runat="server" Text="Apply To Service Contract" />
+</td></tr></table>
 </asp:Panel>
 <asp:Panel ID="uxPanel_AssociatedPurchases" runat="server"><uc:AssociatedPurchasesViewer ID="uxAssociatedPurchasesViewer" runat="server" OnSelectionChanged="uxAssociatedPurchasesViewer_SelectionChanged" /></asp:Panel>
 <asp:UpdatePanel ID="uxUpdatePanel_AddLineItem" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

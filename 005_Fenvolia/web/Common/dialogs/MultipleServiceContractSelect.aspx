@@ -9,9 +9,10 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:Panel ID="uxPanel_ExistingServiceContract" runat="server">
+<asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate>
 <uc:ServiceContractSelect ID="uxServiceContractSelect" runat="server" MultipleSelect="true" SearchSettingsCookieName="ServiceContractSearchSettings" />
-<asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_ExistingServiceContract" runat="server" />
+</ContentTemplate></asp:UpdatePanel></asp:Panel>
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 </form>

@@ -16,7 +16,7 @@
 <asp:RadioButtonList ID="uxRadioButtonList_CustomerSearch" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_CustomerSearch_SelectedIndexChanged"><asp:ListItem Value="3" Text="Inventory" /><asp:ListItem Value="0" Text="Customer" /><asp:ListItem Value="2" Text="Company" /></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="uxtr_OpenAssetIncidentFound1" runat="server" visible="false"><td><asp:Label ID="uxLabel_OpenItemsFound" runat="server" /></td></tr></table>
-<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" DataKeyNames="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Name" SortExpression="Name"><ItemTemplate><asp:LinkButton ID="uxLinkButton_NameItemTemplate" runat="server" Text='<%# Eval("Name") %>' /></ItemTemplate></asp:TemplateField>
@@ -27,7 +27,7 @@
 <asp:BoundField DataField="Location" HeaderText="Location" SortExpression="Location" />
 <asp:TemplateField HeaderText="Purchase Date" SortExpression="PurchaseDate"><ItemTemplate><asp:Label ID="uxLabel_PurchaseDateItemTemplate" runat="server" Text='<%# Eval("PurchaseDate", "{0:d}") %>' /></ItemTemplate></asp:TemplateField>
 </Columns>
-</fw:FenvoliaGridView>
+</fw:FenvoliaGridView></div>
 <asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.UI.Common.Dialogs.SelectAsset" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
 <table><tr id="uxtr_OpenAssetIncidentFound2" runat="server" visible="false"><td></td></tr></table>
 <table><tr id="trDialogButtons" runat="server"><td><asp:Button ID="uxButton_Ok" runat="server" OnClick="btnCheckForOpenAssetIncidents_onClick" Text="Ok" /></td></tr></table>

@@ -9,14 +9,15 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
+<asp:Panel ID="uxPanel_ExistingServiceContract" runat="server">
+<asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate>
 <uc:ServiceContractSelect ID="uxServiceContractSelect" runat="server" SearchSettingsCookieName="ServiceContractSearchSettings" />
-<asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_ExistingServiceContract" runat="server" />
-<asp:CheckBox ID="uxCheckBox_CourtesyTicket" runat="server" Text="Courtesy Ticket" />
+</ContentTemplate></asp:UpdatePanel>
+<asp:CheckBox ID="uxCheckBox_CourtesyTicket" runat="server" Text="Courtesy Ticket" /></asp:Panel>
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
-<asp:Panel ID="uxPanel_NoServiceContracts" runat="server" />
+<asp:Panel ID="uxPanel_NoServiceContracts" runat="server" Visible="false">
 <asp:Button ID="uxButton_MakeCourtesy" runat="server" Text="Make Courtesy" />
-<asp:Button ID="uxButton_None" runat="server" Text="None" />
+<asp:Button ID="uxButton_None" runat="server" Text="None" /></asp:Panel>
 </form>
 </body>
 </html>

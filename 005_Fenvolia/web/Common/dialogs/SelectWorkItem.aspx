@@ -9,10 +9,11 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
-<uc:WorkItemSelect ID="uxWorkItemSelect" runat="server" SearchSettingsCookieName="WorkItemSearchSettings" />
 <div id="uxDiv_Header" runat="server"></div>
-<asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_ExistingServiceContract" runat="server" />
+<asp:Panel ID="uxPanel_ExistingServiceContract" runat="server">
+<asp:UpdatePanel ID="UpdatePanel" runat="server"><ContentTemplate>
+<uc:WorkItemSelect ID="uxWorkItemSelect" runat="server" SearchSettingsCookieName="WorkItemSearchSettings" />
+</ContentTemplate></asp:UpdatePanel></asp:Panel>
 <asp:Button ID="uxButton_OK" runat="server" OnClick="uxButton_OK_Click" Text="OK" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 </form>

@@ -13,9 +13,9 @@
 <asp:Literal ID="ltlDateCreated" runat="server" />
 <asp:Literal ID="ltlAuthor" runat="server" />
 <div id="divHistoryNote" runat="server"></div>
-<asp:Panel ID="uxPanel_TimeWorked" runat="server" />
+<asp:Panel ID="uxPanel_TimeWorked" runat="server">
 <asp:Literal ID="ltlTimeWorkedHr" runat="server" />
-<asp:Literal ID="ltlTimeWorkedMin" runat="server" />
+<asp:Literal ID="ltlTimeWorkedMin" runat="server" /></asp:Panel>
 </form>
 </body>
 </html>

@@ -17,8 +17,9 @@
 <asp:Panel ID="uxPanel_OkCancel" runat="server" Visible="false">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
 </asp:Panel>
-<table><tr id="uxTableRow_Message" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_Message" runat="server"><td>
 <asp:Label ID="uxLabel_Message" runat="server" />
+</td></tr></table>
 </form>
 </body>
 </html>

@@ -9,9 +9,11 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
+<div id="uxDiv_Wrapper" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Timeline" runat="server"><ContentTemplate>
 <uc:Timeline ID="uxTimeline" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Timeline" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxDiv_Wrapper" runat="server"></div>
+</ContentTemplate></asp:UpdatePanel>
+</div>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Number" runat="server" />
 <asp:HiddenField ID="uxHiddenField_EntityType" runat="server" />

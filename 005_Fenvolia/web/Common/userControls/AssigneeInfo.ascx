@@ -6,7 +6,7 @@
 <div id="uxDiv_AssigneeWithDetails" runat="server">
 <asp:Label ID="uxLabel_Assignee" runat="server" />
 <asp:Image ID="uxImage_AssigneeMoreInfo" runat="server" /></div>
-<div id="uxDiv_Unassigned" runat="server"></div>
+<div id="uxDiv_Unassigned" runat="server">Unassigned</div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_Group" runat="server">
 <asp:Label ID="uxLabel_MoreRepInfoGroupLabel" runat="server" Text="Group:" />

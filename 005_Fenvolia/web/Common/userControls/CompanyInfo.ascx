@@ -5,7 +5,7 @@
 <div id="uxDiv_CompanyWithDetails" runat="server">
 <asp:Label ID="uxLabel_Company" runat="server" />
 <asp:Image ID="uxImage_CompanyMoreInfo" runat="server" /></div>
-<div id="uxDiv_Unassigned" runat="server"></div>
+<div id="uxDiv_Unassigned" runat="server">Unassigned</div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:Label ID="uxLabel_MoreCompanyInfo_PhoneLabel" runat="server" Text="Phone:" />
 <asp:Label ID="uxLabel_MoreCompanyInfo_Phone" runat="server" />

@@ -1,13 +1,13 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.CompanySelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
-<asp:Panel ID="uxPanel_CompanySearch" runat="server" />
+<asp:Panel ID="uxPanel_CompanySearch" runat="server">
 <asp:DropDownList ID="uxDropDownList_CompanySearchColumn" runat="server"><asp:ListItem Value="Name" Text="Name" /><asp:ListItem Value="Phone" Text="Phone" /><asp:ListItem Value="Location" Text="Location" /><asp:ListItem Value="Region" Text="Region" /><asp:ListItem Value="Industry" Text="Industry" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListCompanySearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_CompanySearch" runat="server" />
 <asp:Button ID="uxButton_CompanySearch" runat="server" OnClick="uxButton_CompanySearch_Click" Text="Company Search" />
 <asp:Button ID="uxButton_CompanyShowAll" runat="server" OnClick="uxButton_CompanyShowAll_Click" Text="Company Show All" />
-<asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
-<div id="uxDiv_GridViewWrapper" runat="server"></div>
+<asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" /></asp:Panel>
+<div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" OnDataBound="uxGridView_Companies_DataBound" OnRowDataBound="uxGridView_Companies_RowDataBound" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">
 <Columns>
 <asp:TemplateField HeaderText="Main Company"><ItemTemplate><input type="radio" name="uxRadio_PrimaryCompany" value='<%# Eval("Identifier") %>' onclick="document.getElementById('<%# uxHiddenField_PrimaryCompany.ClientID %>').value = this.value;" /></ItemTemplate></asp:TemplateField>
@@ -19,7 +19,7 @@
 <asp:BoundField DataField="Industry" HeaderText="Industry" SortExpression="Industry" />
 <asp:TemplateField HeaderText="Relationship"><ItemTemplate><%# Eval("CompanyRelationshipLabel.Label") %></ItemTemplate></asp:TemplateField>
 </Columns>
-</fw:FenvoliaGridView>
+</fw:FenvoliaGridView></div>
 <asp:ObjectDataSource ID="uxObjectDataSource_Companies" TypeName="Fenvolia.cSupport.Web.UI.Common.UserControls.CompanySelect" SelectMethod="Select" EnablePaging="true" SelectCountMethod="SelectCount" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Companies_Selecting">
 <SelectParameters>
 <asp:ControlParameter Name="searchColumn" ControlID="uxDropDownList_CompanySearchColumn" PropertyName="SelectedValue" />

@@ -5,7 +5,7 @@
 <div id="uxDiv_CustomerWithDetails" runat="server">
 <asp:Label ID="uxLabel_Customer" runat="server" />
 <asp:Image ID="uxImage_CustomerMoreInfo" runat="server" /></div>
-<div id="uxDiv_Unassigned" runat="server"></div>
+<div id="uxDiv_Unassigned" runat="server">Unassigned</div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:LinkButton ID="uxLinkButton_Email" runat="server" Text="Email" />
 <asp:Label ID="uxLabel_EmailDisabled" runat="server" Visible="false" Text="Email" />

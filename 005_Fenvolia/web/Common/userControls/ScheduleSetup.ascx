@@ -6,23 +6,27 @@
 <telerik:RadToolTip ID="uxRadToolTip_GenerationTimeMoreInfo" runat="server" />
 <telerik:RadToolTip ID="uxRadToolTip_WarningTimeMoreInfo" runat="server" />
 <telerik:RadToolTip ID="uxRadToolTip_ClosedStatusMoreInfo" runat="server" />
-<asp:Panel ID="uxPanel_Common" runat="server" />
+<asp:Panel ID="uxPanel_Common" runat="server">
+<div id="Div3" runat="server">
+<asp:Label ID="uxLabel_ScheduledCloseStatus" runat="server" Text="Scheduled Close Status:" />
+<cs:ChangeStatusDropDownList ID="uxDropDownList_ScheduledCloseStatus" runat="server" />
+<asp:Image ID="uxImage_ClosedStatusMoreInfo" runat="server" /></div></asp:Panel>
 <asp:RadioButtonList ID="uxRadioButtonList_Occurrence" runat="server"><asp:ListItem Value="1">One Time</asp:ListItem><asp:ListItem Value="2">Recurring</asp:ListItem></asp:RadioButtonList>
-<asp:Panel ID="uxPanel_Single" runat="server" />
+<asp:Panel ID="uxPanel_Single" runat="server">
 <asp:Label ID="uxLabelOpenDate" runat="server" Text="Open Date:" />
 <telerik:RadDateTimePicker ID="uxRadDatePicker_OpenDate" runat="server" />
 <asp:Label ID="uxLabel_ScheduledStatus" runat="server" Text="Scheduled Status:" />
 <cs:ChangeStatusDropDownList ID="uxDropDownList_SingleOpenStatus" runat="server" />
-<div id="uxDiv_SingleGenerateInterval" runat="server"></div>
+<div id="uxDiv_SingleGenerateInterval" runat="server">
 <asp:Label ID="uxLabel_SingleGenerateInterval" runat="server" Text="Generate Interval:" />
 <asp:TextBox ID="uxTextBox_SingleGenerateInterval" runat="server" /> hours
-<asp:Image ID="uxImage_SingleGenerateIntervalMoreInfo" runat="server" />
-<div id="uxDiv_SingleWarningInterval" runat="server"></div>
+<asp:Image ID="uxImage_SingleGenerateIntervalMoreInfo" runat="server" /></div>
+<div id="uxDiv_SingleWarningInterval" runat="server">
 <asp:Label ID="uxLabel_SingleWarningInterval" runat="server" Text="Warning Interval:" />
 <asp:TextBox ID="uxTextBox_SingleWarningInterval" runat="server" /> hours
-<asp:Image ID="uxImage_SingleWarningIntervalMoreInfo" runat="server" />
-<asp:Panel ID="uxPanel_Recurring" runat="server" />
-<asp:Panel ID="uxPanel_RangeRecurrence" runat="server" />
+<asp:Image ID="uxImage_SingleWarningIntervalMoreInfo" runat="server" /></div></asp:Panel>
+<asp:Panel ID="uxPanel_Recurring" runat="server">
+<asp:Panel ID="uxPanel_RangeRecurrence" runat="server">
 <asp:Label ID="Label4" runat="server" Text="Start Date:" />
 <telerik:RadDateTimePicker ID="uxRadDatePicker_StartDateRecurring" runat="server" />
 <asp:Label ID="Label1" runat="server" Text="Scheduled Status:" />
@@ -31,20 +35,16 @@
 <telerik:RadDateTimePicker ID="uxRadDatePicker_EndByDateRecurring" runat="server" />
 <asp:RadioButton ID="uxRadioButton_Range_0" runat="server" GroupName="Range" Text="End after" />
 <asp:TextBox ID="uxTextBox_RangeOccurrences" runat="server" /> occurrences
-<div id="Div3" runat="server"></div>
-<asp:Label ID="uxLabel_ScheduledCloseStatus" runat="server" Text="Scheduled Close Status:" />
-<cs:ChangeStatusDropDownList ID="uxDropDownList_ScheduledCloseStatus" runat="server" />
-<asp:Image ID="uxImage_ClosedStatusMoreInfo" runat="server" />
-<div id="Div1" runat="server"></div>
+<div id="Div1" runat="server">
 <asp:Label ID="Label2" runat="server" Text="Generate Interval:" />
 <asp:TextBox ID="uxTextBox_RangeGenerate" runat="server" /> hours
-<asp:Image ID="uxImage_ReccurenceGenerateIntervalMoreInfo" runat="server" />
-<div id="Div2" runat="server"></div>
+<asp:Image ID="uxImage_ReccurenceGenerateIntervalMoreInfo" runat="server" /></div>
+<div id="Div2" runat="server">
 <asp:Label ID="Label3" runat="server" Text="Warning Interval:" />
 <asp:TextBox ID="uxTextBox_RangeWarning" runat="server" /> hours
-<asp:Image ID="uxImage_ReccurenceWarningIntervalMoreInfo" runat="server" />
+<asp:Image ID="uxImage_ReccurenceWarningIntervalMoreInfo" runat="server" /></div></asp:Panel>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate>
-<asp:Panel ID="uxPanel_RecurrencePattern" runat="server" />
+<asp:Panel ID="uxPanel_RecurrencePattern" runat="server">
 <asp:RadioButtonList ID="uxRadioButtonList_Pattern" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_Pattern_SelectedIndexChanged"><asp:ListItem Value="1">Daily</asp:ListItem><asp:ListItem Value="2">Weekly</asp:ListItem><asp:ListItem Value="3">Monthly</asp:ListItem><asp:ListItem Value="4">Yearly</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="uxPanel_DailyPattern" runat="server">
 <asp:RadioButton ID="uxRadioButton_Daily_0" runat="server" GroupName="Daily" Text="Every" />
@@ -78,8 +78,8 @@ Every <asp:TextBox ID="uxTextBox_Weekly" runat="server" /> week(s) on:
 <asp:DropDownList ID="uxDropDownList_YearlyWhen" runat="server"><asp:ListItem Value="1">First</asp:ListItem><asp:ListItem Value="2">Second</asp:ListItem><asp:ListItem Value="3">Third</asp:ListItem><asp:ListItem Value="4">Fourth</asp:ListItem><asp:ListItem Value="5">Last</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_YearlyDay" runat="server"><asp:ListItem Value="0">Sunday</asp:ListItem><asp:ListItem Value="1">Monday</asp:ListItem><asp:ListItem Value="2">Tuesday</asp:ListItem><asp:ListItem Value="3">Wednesday</asp:ListItem><asp:ListItem Value="4">Thursday</asp:ListItem><asp:ListItem Value="5">Friday</asp:ListItem><asp:ListItem Value="6">Saturday</asp:ListItem></asp:DropDownList> of
 <asp:DropDownList ID="uxDropDownList_YearlyMonthThe" runat="server"><asp:ListItem Value="1">January</asp:ListItem><asp:ListItem Value="2">February</asp:ListItem><asp:ListItem Value="3">March</asp:ListItem><asp:ListItem Value="4">April</asp:ListItem><asp:ListItem Value="5">May</asp:ListItem><asp:ListItem Value="6">June</asp:ListItem><asp:ListItem Value="7">July</asp:ListItem><asp:ListItem Value="8">August</asp:ListItem><asp:ListItem Value="9">September</asp:ListItem><asp:ListItem Value="10">October</asp:ListItem><asp:ListItem Value="11">November</asp:ListItem><asp:ListItem Value="12">December</asp:ListItem></asp:DropDownList>
-</asp:Panel>
-</ContentTemplate></asp:UpdatePanel>
+</asp:Panel></asp:Panel>
+</ContentTemplate></asp:UpdatePanel></asp:Panel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

@@ -4,7 +4,7 @@
 <%@ Register Src="~/Common/userControls/ServiceCatalogSelect.ascx" TagPrefix="uc" TagName="ServiceCatalogSelect" %>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SelectCustomer" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate>
-<asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_SelectCustomer" runat="server">
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
 <asp:RadioButton ID="rdoSearchExistingCustomers" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Search Existing Customers" />
 <asp:RadioButton ID="rdoAddNewCustomer" runat="server" GroupName="CustomerSource" AutoPostBack="true" OnCheckedChanged="ViewSelection_CheckedChanged" Text="Add New Customer" />
@@ -33,9 +33,9 @@
 </td></tr></table>
 <table><tr id="trOKCancelButtons" runat="server"><td>
 <input type="button" id="btnOK" runat="server" value="OK" CausesValidation="false" OnServerClick="btnOK_Click" />
-</td></tr></table>
-<asp:PlaceHolder ID="uxPlaceHolder_SelectServiceCatalog" runat="server" />
-<uc:ServiceCatalogSelect ID="uxServiceCatalogSelect" runat="server" />
+</td></tr></table></asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_SelectServiceCatalog" runat="server">
+<uc:ServiceCatalogSelect ID="uxServiceCatalogSelect" runat="server" /></asp:PlaceHolder>
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 <asp:HiddenField ID="txtCustomerID" runat="server" />
 <asp:HiddenField ID="txtCompanyID" runat="server" OnValueChanged="txtCompanyID_ValueChanged" />

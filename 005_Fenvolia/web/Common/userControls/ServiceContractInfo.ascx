@@ -2,8 +2,8 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:LinkButton ID="uxLinkButton_ServiceContract" runat="server" Text="Service Contract" />
 <asp:Label ID="uxLabel_ServiceContractDisabled" runat="server" Visible="false" Text="Service Contract" />
-<div id="uxDiv_None" runat="server"></div>
-<div id="uxDiv_Courtesy" runat="server"></div>
+<div id="uxDiv_None" runat="server">None</div>
+<div id="uxDiv_Courtesy" runat="server">Courtesy Ticket</div>
 <div id="uxDiv_ServiceContractWithDetails" runat="server">
 <asp:Label ID="uxLabel_ServiceContract" runat="server" />
 <asp:Image ID="uxImage_ServiceContractMoreInfo" runat="server" /></div>

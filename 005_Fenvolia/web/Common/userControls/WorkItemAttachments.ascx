@@ -1,13 +1,15 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.WorkItemAttachments" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
-<table><tr id="trAddAttachment" runat="server"><td></td></tr></table>
+<table><tr id="trAddAttachment" runat="server"><td>
+<asp:Label ID="lblAttachment" runat="server" Text="Attachment:" />
 <telerik:RadAsyncUpload ID="AsyncUpload1" runat="server" />
 <input type="button" id="btnAdd" runat="server" value="Add" />
-<asp:Label ID="lblAttachment" runat="server" Text="Attachment:" />
-<table><tr><td id="thDelete" runat="server"></td></tr></table>
-<div id="tbodyAttachments" runat="server"></div>
+</td></tr></table>
+<table><tr><td id="thDelete" runat="server">
 <input type="hidden" id="txtEntryToDelete" runat="server" />
 <input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" OnServerClick="btnDeleteAttachment_Click" />
+</td></tr></table>
+<div id="tbodyAttachments" runat="server"></div>
 <asp:HiddenField ID="uxHiddenField_IncidentNumber" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ProblemNumber" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ChangeNumber" runat="server" />

@@ -7,22 +7,23 @@
 <%@ Register Src="~/Desktop/UserControls/Alerts/AlertViewer.ascx" TagPrefix="uc" TagName="AlertViewer" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_QueryOptions" runat="server"><ContentTemplate>
+<asp:Panel ID="uxPanel_QueryOptions" runat="server">
 <uc:QueryPicker ID="uxQueryPicker" runat="server" OnSelectedValueChanged="uxQueryPicker_SelectedValueChanged" />
-<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_QueryOptions" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_QueryOptions" runat="server" />
-<div id="uxDiv_MakeDefault" runat="server"></div>
-<asp:ImageButton ID="uxImageButton_MakeDefault" runat="server" OnClick="uxImageButton_MakeDefault_Click" />
-<div id="uxDiv_AddToFavorites" runat="server"></div>
-<asp:ImageButton ID="uxImageButton_AddToFavorites" runat="server" OnClick="uxImageButton_AddToFavorites_Click" />
-<div id="uxDiv_RemoveFromFavorites" runat="server"></div>
-<asp:ImageButton ID="uxImageButton_RemoveFromFavorites" runat="server" OnClick="uxImageButton_RemoveFromFavorites_Click" />
+<div id="uxDiv_MakeDefault" runat="server">
+<asp:ImageButton ID="uxImageButton_MakeDefault" runat="server" OnClick="uxImageButton_MakeDefault_Click" /></div>
+<div id="uxDiv_AddToFavorites" runat="server">
+<asp:ImageButton ID="uxImageButton_AddToFavorites" runat="server" OnClick="uxImageButton_AddToFavorites_Click" /></div>
+<div id="uxDiv_RemoveFromFavorites" runat="server">
+<asp:ImageButton ID="uxImageButton_RemoveFromFavorites" runat="server" OnClick="uxImageButton_RemoveFromFavorites_Click" /></div>
 <telerik:RadMenu ID="uxRadMenu_NewChart" runat="server"><Items><telerik:RadMenuItem Text="Charts" PostBack="false" /><telerik:RadMenuItem Text="New Chart" NavigateUrl="javascript:void(window.open(cSupportRoot + 'Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx?QueryId=' + document.querySelector('[id$=uxHiddenField_SelectedViewId]').value));" /></Items></telerik:RadMenu>
 <asp:ImageButton ID="uxImageButton_MinimizeView" runat="server" OnClick="uxImageButton_MinimizeView_Click" />
-<asp:UpdatePanel ID="uxUpdatePanel_Search" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_Search" runat="server"><ContentTemplate>
 <asp:TextBox ID="uxTextBox_Search" runat="server" />
 <asp:HiddenField ID="uxHiddenField_Search" runat="server" OnValueChanged="uxHiddenField_Search_ValueChanged" />
 <telerik:RadMenu ID="uxrm_SearchMenu" runat="server" />
+</ContentTemplate></asp:UpdatePanel></asp:Panel>
+</ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_SelectedViewId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SearchWithinResults" runat="server" />
 <asp:HiddenField ID="uxHiddenField_EnableSearchWithinResults" runat="server" />
@@ -31,8 +32,8 @@
 <asp:HiddenField ID="uxHiddenField_AddDock" runat="server" OnValueChanged="uxHiddenField_AddDock_ValueChanged" />
 <div id="centercontents" runat="server"></div>
 <div id="uxDiv_NotificationBar" runat="server"></div>
-<div id="uxDiv_AlertBar" runat="server"></div>
-<uc:AlertViewer ID="uxAlertViewer" runat="server" OnAlertsCountChanged="uxAlertViewer_AlertsCountChanged" />
+<div id="uxDiv_AlertBar" runat="server">
+<uc:AlertViewer ID="uxAlertViewer" runat="server" OnAlertsCountChanged="uxAlertViewer_AlertsCountChanged" /></div>
 <asp:UpdatePanel ID="uxup_Components" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <telerik:RadDockLayout ID="RadDockLayout1" runat="server" OnLoadDockLayout="RadDockLayout1_LoadDockLayout" OnSaveDockLayout="RadDockLayout1_SaveDockLayout">
 <telerik:RadDockZone ID="RadDockZone1" runat="server" />
@@ -67,6 +68,8 @@
 </asp:Panel>
 <asp:Button ID="uxButton_ShowAvailability" runat="server" Text="Show Availability" OnClick="uxButton_ShowAvailability_OnClick" />
 <asp:HiddenField ID="uxHiddenField_MaximizeView" runat="server" OnValueChanged="uxHiddenField_MaximizeView_ValueChanged" />
-<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_View" runat="server" />
+<asp:Panel ID="uxPanel_View" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server" UpdateMode="Conditional"><ContentTemplate>
+<uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
+</ContentTemplate></asp:UpdatePanel></asp:Panel>
 </asp:Content>
