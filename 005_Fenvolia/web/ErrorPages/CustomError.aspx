@@ -10,8 +10,8 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
 <asp:Label ID="lblError" runat="server" />
 <asp:Literal ID="uxLiteral_Header" runat="server" />
-<asp:Panel ID="uxPanel_BackButton" runat="server" />
-<asp:Button ID="uxButton_Back" runat="server" Text="Back" />
+<asp:Panel ID="uxPanel_BackButton" runat="server" Visible="false">
+<asp:Button ID="uxButton_Back" runat="server" Text="Back" /></asp:Panel>
 </form>
 </body>
 </html>

@@ -4,8 +4,8 @@
 <asp:Label ID="lblSessions" runat="server" />
 <asp:ImageButton ID="imgRefresh" runat="server" />
 <a id="idDelete" runat="server" href="javascript:deleteSessions();">Delete</a>
-<asp:PlaceHolder ID="uxPlaceHolder_CurrentUtcDateTime" runat="server" />
-<asp:Label ID="uxLabel_CurrentUtcDateTime" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_CurrentUtcDateTime" runat="server" Visible="false">
+<asp:Label ID="uxLabel_CurrentUtcDateTime" runat="server" /></asp:PlaceHolder>
 <div id="idViewFrame" runat="server" style="overflow:auto;">
 <cs:cSupportDataGrid ID="viwActiveSessions" runat="server" AutoGenerateColumns="false" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SESSIONS">
 <Columns>

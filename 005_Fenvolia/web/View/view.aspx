@@ -10,10 +10,11 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
+<asp:Panel ID="uxPanel_Content" runat="server">
+<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server"><ContentTemplate>
 <uc:Viewer ID="uxQueryEngine_Viewer" runat="server" />
-<asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Content" runat="server" />
-<div id="uxDiv_NotificationBar" runat="server"></div>
+</ContentTemplate></asp:UpdatePanel>
+<div id="uxDiv_NotificationBar" runat="server"></div></asp:Panel>
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />

@@ -10,11 +10,12 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
-<asp:Panel ID="uxPanel_Content" runat="server" />
+<asp:Panel ID="uxPanel_Content" runat="server">
 <div id="uxDiv_NotificationBar" runat="server"></div>
 <div id="VisifireChartContainer" runat="server"></div>
-<asp:UpdatePanel ID="uxUpdatePanel_AspNetChart" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:UpdatePanel ID="uxUpdatePanel_AspNetChart" runat="server"><ContentTemplate>
 <chart:Chart ID="uxChart" runat="server" />
+</ContentTemplate></asp:UpdatePanel></asp:Panel>
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" />
 <asp:HiddenField ID="uxHiddenField_ChartColumn" runat="server" OnValueChanged="uxHiddenField_ChartColumn_ValueChanged" />

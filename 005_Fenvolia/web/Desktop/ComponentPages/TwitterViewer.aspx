@@ -10,13 +10,14 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true" />
-<asp:UpdatePanel ID="uxpn_TwitterFrame" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Content" runat="server" />
+<asp:UpdatePanel ID="uxpn_TwitterFrame" runat="server"><ContentTemplate>
+<asp:Panel ID="uxPanel_Content" runat="server">
 <asp:Panel ID="uxPanelMessage" runat="server">
 <asp:Label ID="uxLabel_Error" runat="server" />
 </asp:Panel>
 <fw:FenvoliaGridView ID="uxgv_Twitter" DataSourceID="uxods_Twitter" DataKeyNames="Created" AllowPaging="true" runat="server" OnDataBound="uxgv_Twitter_DataBound" OnRowDataBound="uxgv_Twitter_RowDataBound" />
-<asp:ObjectDataSource ID="uxods_Twitter" TypeName="Fenvolia.Desktop.ComponentPages.TwitterViewer" SelectMethod="uxgv_Twitter_SelectMethod" SelectCountMethod="uxgv_Twitter_SelectCount" EnablePaging="true" runat="server" OnSelected="uxods_Twitter_Selected" OnSelecting="uxods_Twitter_Selecting" />
+<asp:ObjectDataSource ID="uxods_Twitter" TypeName="Fenvolia.Desktop.ComponentPages.TwitterViewer" SelectMethod="uxgv_Twitter_SelectMethod" SelectCountMethod="uxgv_Twitter_SelectCount" EnablePaging="true" runat="server" OnSelected="uxods_Twitter_Selected" OnSelecting="uxods_Twitter_Selecting" /></asp:Panel>
+</ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />

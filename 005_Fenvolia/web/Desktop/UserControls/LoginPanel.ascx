@@ -1,8 +1,8 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.LoginPanel" %>
 <%@ Register Src="~/Desktop/UserControls/DesktopCreateToolbar.ascx" TagPrefix="uc" TagName="DesktopCreateToolbar" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
-<asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar" runat="server" />
-<uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar" runat="server">
+<uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar" runat="server" /></asp:PlaceHolder>
 <asp:Image ID="loginMenuRight" runat="server" />
 <telerik:RadMenu ID="uxrm_HeaderMenu" runat="server" />
 <asp:HyperLink ID="uxLinkButton_Preferences" runat="server" Text="Preferences" />

@@ -4,12 +4,12 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <uc:SelectCustomerDialog ID="uxSelectCustomerDialog" runat="server" OnCustomerSelectionCompleted="uxSelectCustomerDialog_CustomerSelectionCompleted" />
 <a id="uxLink_Action" runat="server">Create</a>
-<asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar_Left" runat="server" />
-<uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar_Left" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar_Left" runat="server">
+<uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar_Left" runat="server" /></asp:PlaceHolder>
 <div id="uxUl_Tabs" runat="server"></div>
 <div id="uxDiv_ContextMenus" runat="server"></div>
-<asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar_Right" runat="server" />
-<uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar_Right" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_DesktopCreateToolbar_Right" runat="server">
+<uc:DesktopCreateToolbar ID="uxDesktopCreateToolbar_Right" runat="server" /></asp:PlaceHolder>
 <%-- The create menu that uxLink_Action opens; TabMenu shows each entry by the rep's roles and the modules in use. --%>
 <telerik:RadContextMenu ID="uxRadContextMenu_BigMenu" runat="server"><Items><telerik:RadMenuItem><ItemTemplate>
 <ul>

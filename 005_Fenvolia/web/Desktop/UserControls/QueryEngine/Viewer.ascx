@@ -1,14 +1,22 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Viewer" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <div id="uxDiv_AccessDenied" runat="server"></div>
-<telerik:RadSplitter ID="uxRadSplitter" runat="server" />
-<telerik:RadPane ID="uxRadPane_Categories" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_CategoriesPaneContent" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_CategoryCommands" runat="server" />
+<telerik:RadSplitter ID="uxRadSplitter" runat="server">
+<telerik:RadPane ID="uxRadPane_Categories" runat="server">
+<asp:PlaceHolder ID="uxPlaceHolder_CategoriesPaneContent" runat="server">
+<asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate>
+<asp:PlaceHolder ID="uxPlaceHolder_CategoryCommands" runat="server">
 <asp:ImageButton ID="uxImageButton_Refresh" runat="server" />
 <asp:ImageButton ID="uxImageButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" />
-<asp:ImageButton ID="uxImageButton_Export" runat="server" OnClientClick="return openExportOptions();" />
+<asp:ImageButton ID="uxImageButton_Export" runat="server" OnClientClick="return openExportOptions();" /></asp:PlaceHolder>
+<telerik:RadTreeView ID="uxRadTreeView_Categories" runat="server" OnNodeClick="uxRadTreeView_Categories_NodeClick" OnNodeExpand="uxRadTreeView_Categories_NodeExpand" />
+</ContentTemplate></asp:UpdatePanel></asp:PlaceHolder></telerik:RadPane>
+<telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />
+<telerik:RadPane ID="uxRadPane_Grid" runat="server">
+<asp:UpdatePanel ID="UpdatePanel2" runat="server" UpdateMode="Conditional"><ContentTemplate>
+<telerik:RadGrid ID="uxRadGrid_Results" runat="server" AllowPaging="true" AllowCustomPaging="true" OnNeedDataSource="radGrid_NeedDataSource" OnItemDataBound="radGrid_ItemDataBound" OnDataBound="radGrid_DataBound" />
+</ContentTemplate></asp:UpdatePanel></telerik:RadPane>
+</telerik:RadSplitter>
 <script type="text/javascript">
 // The export options dialog gets the view's page size, record count and current page; its Submit
 // fills the ExportOption fields below and clicks Export, whose handler leaves the settings in the
@@ -23,11 +31,6 @@ function exportResults() {
 	window.open("<%= ResolveUrl("~/Desktop/dialogs/ExportView.aspx") %>", "ExportView");
 }
 </script>
-<telerik:RadTreeView ID="uxRadTreeView_Categories" runat="server" OnNodeClick="uxRadTreeView_Categories_NodeClick" OnNodeExpand="uxRadTreeView_Categories_NodeExpand" />
-<telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />
-<telerik:RadPane ID="uxRadPane_Grid" runat="server" />
-<asp:UpdatePanel ID="UpdatePanel2" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<telerik:RadGrid ID="uxRadGrid_Results" runat="server" AllowPaging="true" AllowCustomPaging="true" OnNeedDataSource="radGrid_NeedDataSource" OnItemDataBound="radGrid_ItemDataBound" OnDataBound="radGrid_DataBound" />
 <asp:HiddenField ID="uxHiddenField_QueryPickerId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SID" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
