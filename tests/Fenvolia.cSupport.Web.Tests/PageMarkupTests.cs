@@ -1390,8 +1390,31 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Change/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_RemoveCustomer", "uxButton_InitiateApprovals" } },
 				{ "Problem/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_PromptCloseRelatedIncidents" } },
 				{ "Purchase/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_InitiateApprovals", "uxButton_RemoveRecipient", "uxButton_RemoveRequestedBy", "uxButton_RemoveBillTo" } },
+				{ "Common/userControls/CategorySelect.ascx", new[] { "uxHiddenButtonSimulatePostback" } },
+				{ "Common/userControls/CustomFields.ascx", new[] { "btnTest" } },
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
+		}
+
+		/// <summary>
+		/// Words that the scan below passes because they are not empty, or because some code writes them at times: the
+		/// work-item picker's search columns show names, not their property paths; the category and others-to-notify
+		/// links show words, not their IDs; an opened date, whose caption the code writes only for a generated item,
+		/// reads "Opened:"; a new chart, on which the code sets no caption, shows its steps and its title's caption.
+		/// </summary>
+		[Fact]
+		public void PickerLinksAndCaptionsShowWordsNotTheirNames()
+		{
+			Assert.DoesNotMatch(">[\\w]+\\.[\\w.]+</asp:ListItem>", Element(Markup("Common/userControls/WorkItemSelect.ascx"), "uxDropDownList_WorkItemSearchColumn"));
+			foreach (string[] link in new[] { new[] { "Common/userControls/CategorySelect.ascx", "uxLinkButton_ViewCategoryIncidentsIncidentInfoBubble" }, new[] { "Common/userControls/OthersToNotify.ascx", "uxLinkButton_AddOtn" }, new[] { "Common/userControls/OthersToNotify.ascx", "uxLinkButton_RemoveOtn" } })
+			{
+				string words = Attribute(Element(Markup(link[0]), link[1]), "Text");
+				Assert.False(string.IsNullOrEmpty(words) || Regex.Replace(words, "\\W", "") == link[1].Substring("uxLinkButton_".Length), link[1] + ": " + words);
+			}
+			string date = Markup("Common/userControls/DateInfo.ascx");
+			Assert.All(new[] { "uxLabel_StaticOpenedLabel", "uxLabel_MoreDateInfo_OpenedLabel" }, id => Assert.Equal("Opened:", Attribute(Element(date, id), "Text")));
+			string chart = Markup("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx");
+			Assert.All(new[] { "uxLabel_StepOne", "uxLabel_StepTwo", "uxLabel_StepThree", "uxLabel_ChartTitle" }, id => Assert.StartsWith(id == "uxLabel_ChartTitle" ? "Chart Title" : "Step", Attribute(Element(chart, id), "Text") ?? ""));
 		}
 
 		/// <summary>

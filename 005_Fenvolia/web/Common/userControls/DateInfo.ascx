@@ -1,7 +1,7 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.DateInfo" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:PlaceHolder ID="uxPlaceHolder_StaticOpenedDate" runat="server">
-<asp:Label ID="uxLabel_StaticOpenedLabel" runat="server" />
+<asp:Label ID="uxLabel_StaticOpenedLabel" runat="server" Text="Opened:" />
 <asp:Label ID="uxLabel_StaticOpened" runat="server" />
 <asp:Label ID="uxLabel_StaticOpenedBy" runat="server" /></asp:PlaceHolder>
 <asp:Label ID="uxLabel_DateTypeLabel" runat="server" />
@@ -10,7 +10,7 @@
 <asp:Image ID="uxImage_DateMoreInfo" runat="server" /></div>
 <telerik:RadToolTip ID="uxRadToolTip_MoreInfo" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_OpenDate" runat="server">
-<asp:Label ID="uxLabel_MoreDateInfo_OpenedLabel" runat="server" />
+<asp:Label ID="uxLabel_MoreDateInfo_OpenedLabel" runat="server" Text="Opened:" />
 <asp:Label ID="uxLabel_MoreDateInfo_Opened" runat="server" /></asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_ScheduledOpenDate" runat="server">
 <asp:Label ID="uxLabel_MoreDateInfo_ScheduledOpenLabel" runat="server" Text="Scheduled Open:" />

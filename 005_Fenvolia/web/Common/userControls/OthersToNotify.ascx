@@ -3,9 +3,9 @@
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_OTN" runat="server" />
 <asp:Panel ID="optionsPanel" runat="server">
-<asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" OnClientClick="window.cSupportReturn = handleOtnReturn; addOtn(); return false;" Text="Add Otn" />
+<asp:LinkButton ID="uxLinkButton_AddOtn" runat="server" OnClientClick="window.cSupportReturn = handleOtnReturn; addOtn(); return false;" Text="Add Others to Notify" />
 <table><tr><td id="uxTd_Remove" runat="server">
-<asp:LinkButton ID="uxLinkButton_RemoveOtn" runat="server" OnClick="uxLinkButton_RemoveOtn_Click" Text="Remove Otn" />
+<asp:LinkButton ID="uxLinkButton_RemoveOtn" runat="server" OnClick="uxLinkButton_RemoveOtn_Click" Text="Remove Others to Notify" />
 </td></tr></table>
 <table><tr><td id="uxTd_AllowShowAll" runat="server">
 <asp:RadioButton ID="uxRadioButton_Local" runat="server" GroupName="OtnView" AutoPostBack="true" Checked="true" OnCheckedChanged="uxRadioButton_Local_CheckedChanged" />
