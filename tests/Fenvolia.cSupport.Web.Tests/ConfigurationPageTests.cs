@@ -689,6 +689,32 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The designer's service catalog, change template and purchase template lists, which its code binds to the
+		/// entities themselves, show each one's name and hold its identifier, which a link's save parses as its template.
+		/// </summary>
+		[Fact]
+		public void DesktopDesignerCatalogAndTemplateListsShowNamesAndHoldIdentifiers()
+		{
+			string navigator = Markup("Desktop/UserControls/Configuration/CustomerManagement/EUDNavigatorTreeView.ascx");
+			var lists = new Dictionary<string, EntityBase>
+			{
+				{ "NavigatorItemServiceCatalogDropDownList", new ServiceCatalog { Name = "Hardware" } },
+				{ "NavigatorItemChangeTemplateDropDownList", new ChangeTemplate { Name = "Hardware" } },
+				{ "NavigatorItemChangeHierarchyTemplateDropDownList", new ChangeTemplate { Name = "Hardware" } },
+				{ "NavigatorItemPurchaseTemplateDropDownList", new PurchaseTemplate { Name = "Hardware" } },
+			};
+			foreach (var list in lists)
+			{
+				string tag = Element(navigator, list.Key);
+				var dropDown = new System.Web.UI.WebControls.DropDownList { DataTextField = Attribute(tag, "DataTextField"), DataValueField = Attribute(tag, "DataValueField") };
+				dropDown.DataSource = new[] { list.Value };
+				dropDown.DataBind();
+				Assert.Equal("Hardware", dropDown.Items[0].Text);
+				Assert.Equal(list.Value.Identifier, int.Parse(dropDown.Items[0].Value));
+			}
+		}
+
+		/// <summary>
 		/// The configuration-item type's relationship and status grids: the Position column is a drop-down
 		/// of the positions 1 to the grid's row count (its own data source's), the row's position chosen, that
 		/// posts back to the handler moving the row from the position it keeps as a data key.
