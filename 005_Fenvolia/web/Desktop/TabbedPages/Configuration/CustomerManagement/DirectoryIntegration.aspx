@@ -3,15 +3,16 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <fw:FenvoliaDialog ID="uxDialog_RetrievingAttributes" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_ActiveDirectory" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Ldap" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Active Directory" PageViewID="uxPageView_ActiveDirectory" /><telerik:RadTab Text="LDAP" PageViewID="uxPageView_Ldap" /><telerik:RadTab Text="Domino Directory" PageViewID="uxPageView_DominoDirectory" /><telerik:RadTab Text="Microsoft CRM" PageViewID="uxPageView_MicrosoftCRM" /><telerik:RadTab Text="Other RDB" PageViewID="uxPageView_OtherRDB" /><telerik:RadTab Text="Advanced" PageViewID="uxPageView_Advanced" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_ActiveDirectory" runat="server">
 <asp:UpdatePanel ID="updatePanel_AD" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HyperLink ID="uxHyperLinkHelp" runat="server" Text="Help" />
 <telerik:RadToolTip ID="uxRadToolTipHelp" runat="server" />
-<table><tr id="uxtr_AdDefinitions1" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_AdDefinitions1" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_Create" runat="server" OnClick="uxLinkButton_Create_Click" Text="Create" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
-<table><tr id="uxtr_AdDefinitions2" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_AdDefinitions2" runat="server"><td>
 <fw:FenvoliaGridView ID="uxGridView_AdDefinitions" DataSourceID="uxObjectDataSource_AdDefinitions" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Name" SortExpression="Label"><ItemTemplate><asp:LinkButton ID="uxLinkButton_LabelItemTemplate" runat="server" Text='<%# Eval("Label") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxLinkButton_LabelItemTemplate_Command" /></ItemTemplate></asp:TemplateField>
@@ -22,7 +23,8 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
-<table><tr id="uxTr_AdDetails" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTr_AdDetails" runat="server"><td>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td>
 <asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" Text="AD New Customer EUD Access Enabled:" />
 <input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />Yes
@@ -46,17 +48,22 @@
 <asp:Label ID="lblPassword" runat="server" Text="Password:" />
 <asp:TextBox ID="uxTextBox_Password" runat="server" TextMode="Password" />
 <asp:HyperLink ID="hlADSyncPassword" runat="server" Text="AD Sync Password" />
-<table><tr id="uxTr_DetailsButtons" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTr_DetailsButtons" runat="server"><td>
 <asp:Button ID="uxButton_SaveDefinition" runat="server" OnClick="uxButton_SaveDefinition_Click" Text="Save Definition" />
-<div id="uxDiv_Scan" runat="server"></div>
+<div id="uxDiv_Scan" runat="server">
 <asp:Button ID="uxButton_RunScan" runat="server" OnClick="uxButton_RunScan_Click" Text="Run Scan" />
+</div>
 <asp:Button ID="uxButton_CancelDefinition" runat="server" OnClick="uxButton_CancelDefinition_Click" Text="Cancel Definition" />
+</td></tr></table>
 <asp:HiddenField ID="uxHiddenField_Identifier" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Ldap" runat="server">
 <asp:UpdatePanel ID="updatePanel_Ldap" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<table><tr id="uxtr_LdapDefinitions1" runat="server"><td></td></tr></table>
+<table><tr id="uxtr_LdapDefinitions1" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_LdapCreate" runat="server" OnClick="uxLinkButton_LdapCreate_Click" Text="Create" />
 <asp:LinkButton ID="uxLinkButton_LdapDelete" runat="server" OnClick="uxLinkButton_LdapDelete_Click" Text="Delete" />
-<table><tr id="uxtr_LdapDefinitions2" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxtr_LdapDefinitions2" runat="server"><td>
 <fw:FenvoliaGridView ID="uxGridView_LdapDefinitions" DataSourceID="uxObjectDataSource_LdapDefinitions" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Name" SortExpression="Label"><ItemTemplate><asp:LinkButton ID="uxLinkButton_LdapLabelItemTemplate" runat="server" Text='<%# Eval("Label") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxLinkButton_LdapLabelItemTemplate_Command" /></ItemTemplate></asp:TemplateField>
@@ -68,7 +75,8 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="LdapSelect" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
-<table><tr id="uxTr_LdapDetails" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTr_LdapDetails" runat="server"><td>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td>
 <asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" Text="LDAP New Customer EUD Access Enabled:" />
 <input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />Yes
@@ -85,8 +93,8 @@
 <asp:Label ID="lblUseSsl" runat="server" Text="Use SSL:" />
 <asp:RadioButtonList ID="uxRadioButtonList_UseSsl" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RefreshFields" runat="server" OnClick="uxLinkButton_RefreshFields_Click" Text="Refresh Fields" />
-<telerik:RadTabStrip ID="uxRadTabStrip_Mappings" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPageMappings" runat="server"><telerik:RadPageView ID="uxPageView_StandardFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_DominoDirectory" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_MicrosoftCRM" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_OtherRDB" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip_Mappings" runat="server" MultiPageID="uxRadMultiPageMappings" SelectedIndex="0"><Tabs><telerik:RadTab Text="Standard Fields" PageViewID="uxPageView_StandardFields" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageView_CustomFields" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPageMappings" runat="server"><telerik:RadPageView ID="uxPageView_StandardFields" runat="server">
 <asp:Label ID="uxLabel_LdapColumns" runat="server" Text="LDAP Columns" />
 <asp:Label ID="uxLabel_cSupportColumns" runat="server" Text="c.Support Columns" />
 <asp:Label ID="uxLabel_Mapping" runat="server" Text="Mapping" />
@@ -95,6 +103,7 @@
 <asp:Button ID="uxButton_MoveRight" runat="server" OnClick="uxButton_MoveRight_Click" Text="Move Right" />
 <asp:Button ID="uxButton_MoveLeft" runat="server" OnClick="uxButton_MoveLeft_Click" Text="Move Left" />
 <asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_CustomFields" runat="server">
 <asp:Label ID="uxLabel_CustomSqlColumns" runat="server" Text="LDAP Columns" />
 <asp:Label ID="uxLabel_CustomFieldColumns" runat="server" Text="Custom Field Columns" />
 <asp:Label ID="uxLabel_CustomMapping" runat="server" Text="Custom Mapping" />
@@ -103,6 +112,7 @@
 <asp:Button ID="uxButton_CustomFieldMoveRight" runat="server" OnClick="uxButton_CustomFieldMoveRight_Click" Text="Custom Field Move Right" />
 <asp:Button ID="uxButton_CustomFieldMoveLeft" runat="server" OnClick="uxButton_CustomFieldMoveLeft_Click" Text="Custom Field Move Left" />
 <asp:ListBox ID="uxListBox_CustomFieldMappedColumns" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:Label ID="uxLabel_LdapActive" runat="server" Text="LDAP Active:" />
 <asp:RadioButtonList ID="uxRadioButtonList_LdapActive" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_LdapActive_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_LdapThreshold" runat="server" Text="LDAP Threshold:" />
@@ -113,12 +123,16 @@
 <asp:Label ID="lblLdapPassword" runat="server" Text="LDAP Password:" />
 <asp:TextBox ID="uxTextBox_LdapPassword" runat="server" OnPreRender="uxTextBox_LdapPassword_PreRender" TextMode="Password" />
 <asp:HyperLink ID="hlLdapSyncPassword" runat="server" Text="LDAP Sync Password" />
-<table><tr id="uxTr_LdapDetailsButtons" runat="server"><td></td></tr></table>
+</td></tr></table>
+<table><tr id="uxTr_LdapDetailsButtons" runat="server"><td>
 <asp:Button ID="uxButton_LdapSaveDefinition" runat="server" OnClick="uxButton_LdapSaveDefinition_Click" Text="Ldap Save Definition" />
-<div id="uxDiv_LdapScan" runat="server"></div>
+<div id="uxDiv_LdapScan" runat="server">
 <asp:Button ID="uxButton_LdapRunScan" runat="server" OnClick="uxButton_LdapRunScan_Click" Text="Ldap Run Scan" />
+</div>
 <asp:Button ID="uxButton_LdapCancelDefinition" runat="server" OnClick="uxButton_LdapCancelDefinition_Click" Text="Ldap Cancel Definition" />
+</td></tr></table>
 <asp:HiddenField ID="uxHiddenField_LdapIdentifier" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_DominoDirectory" runat="server">
 <asp:Label ID="lblNabEnable" runat="server" Text="NAB Enable:" />
 <input type="radio" id="rblNabEnableYes" name="NABEnable" runat="server" onclick="doRadioClicked('NAB', true)" />
 <asp:Label ID="uxLabel_NabEnabledYes" runat="server" Text="Yes" />
@@ -131,6 +145,7 @@
 <asp:TextBox ID="tbNabUsername" runat="server" />
 <asp:Label ID="lblNabPassword" runat="server" Text="NAB Password:" />
 <asp:HyperLink ID="hlNabSyncPassword" runat="server" Text="NAB Sync Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'NABSyncPassword', 0, 0);" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_MicrosoftCRM" runat="server">
 <asp:Label ID="Label1" runat="server" Text="CRM Enable:" />
 <input type="radio" id="rblCRMenableYes" name="CRMEnable" runat="server" onclick="doRadioClicked('CRM', true)" />
 <asp:Label ID="uxLabel_CRMEnabledYes" runat="server" Text="Yes" />
@@ -144,6 +159,7 @@
 <asp:TextBox ID="txtCRMSQLUsername" runat="server" />
 <asp:Label ID="lblCRMSQLPassword" runat="server" Text="CRM SQL Password:" />
 <asp:HyperLink ID="hlCRMSQLPassword" runat="server" Text="CRM SQL Password" NavigateUrl="javascript:cSupport.openChangePassword('../../../../Common', 'CRMSQLPassword', 0, 0);" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_OtherRDB" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_RDB" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="Label2" runat="server" Text="RDB Enable:" />
 <input type="radio" id="rblRdbEnableYes" name="RDBEnable" runat="server" onclick="doRadioClicked('RDB', true)" />
@@ -160,23 +176,27 @@
 <asp:Label ID="lblRdbSqlQuery" runat="server" Text="RDB SQL Query:" />
 <asp:TextBox ID="txtRdbSqlQuery" runat="server" />
 <asp:LinkButton ID="uxLinkButton_RDBRefreshColumns" runat="server" OnClick="btnRefreshColumns_ServerClick" Text="Refresh Columns" />
-<telerik:RadTabStrip ID="uxRadTabStrip_RDBMappings" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPageRDBMappings" runat="server"><telerik:RadPageView ID="uxRadPageView_RDBStdFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxRadPageView_RDBCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageView_Advanced" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip_RDBMappings" runat="server" MultiPageID="uxRadMultiPageRDBMappings" SelectedIndex="0"><Tabs><telerik:RadTab Text="Standard Fields" PageViewID="uxRadPageView_RDBStdFields" /><telerik:RadTab Text="Custom Fields" PageViewID="uxRadPageView_RDBCustomFields" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPageRDBMappings" runat="server"><telerik:RadPageView ID="uxRadPageView_RDBStdFields" runat="server">
 <asp:Label ID="lblSqlColumns" runat="server" Text="SQL Columns" />
 <asp:Label ID="lblcSupportColumns" runat="server" Text="c.Support Columns" />
 <asp:Label ID="lblMapping" runat="server" Text="Mapping" />
 <asp:ListBox ID="lstSqlColumns" runat="server" />
 <asp:ListBox ID="lstcSupportColumns" runat="server" />
 <asp:ListBox ID="lstMappedColumns" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxRadPageView_RDBCustomFields" runat="server">
 <asp:Label ID="Label3" runat="server" Text="SQL Columns" />
 <asp:Label ID="Label6" runat="server" Text="Custom Fields" />
 <asp:Label ID="Label7" runat="server" Text="Mapping" />
 <asp:ListBox ID="lstSqlColumns_CustomTab" runat="server" />
 <asp:ListBox ID="lstRBDCustomFields" runat="server" />
 <asp:ListBox ID="lstRDBCustomFieldMappedColumns" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageView_Advanced" runat="server">
+<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SYNC_ORDER" RowClick="openSyncPosition" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:HiddenField ID="uxHiddenField_HideMainSaveAD" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HideMainSaveLDAP" runat="server" />
-<fw:FenvoliaDataGrid ID="viwSyncOrder" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SYNC_ORDER" RowClick="openSyncPosition" runat="server" />
 <asp:UpdatePanel ID="updatePanels_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" Text="Save" />
 <input type="hidden" id="txtSqlColumnList" runat="server" />
