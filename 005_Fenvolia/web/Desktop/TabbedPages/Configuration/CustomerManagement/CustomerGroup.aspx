@@ -3,20 +3,24 @@
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageViewDetails" /><telerik:RadTab Text="Membership" PageViewID="uxPageViewMembership" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:DropDownList ID="ddlLocation" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <a id="lblCreateCustomerGroup" runat="server" href="javascript:addGroupMembers();">Add</a>
 <a id="lblDeleteCustomerGroup" runat="server" href="javascript:document.querySelector('[id$=&quot;btnDelete&quot;]').click();">Remove</a>
 <asp:RadioButton ID="chgToCustomer" runat="server" Text="Customers" GroupName="MemberType" Checked="true" AutoPostBack="true" />
 <asp:RadioButton ID="chgToCompany" runat="server" Text="Companies" GroupName="MemberType" AutoPostBack="true" />
 <fw:FenvoliaDataGrid ID="viwCustomerGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
+</telerik:RadPageView></telerik:RadMultiPage>
 <input type="submit" id="btnSubmit" runat="server" OnServerClick="btnSubmit_ServerClick" value="Submit" />
-<div id="idDeleteButton" runat="server"></div>
+<div id="idDeleteButton" runat="server">
+<input type="button" id="btnDeleteEntry" runat="server" OnServerClick="btnDeleteEntry_ServerClick" value="Delete Entry" />
+</div>
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCustomers" runat="server" />
 <input type="hidden" id="txtCompanies" runat="server" />
@@ -24,7 +28,6 @@
 <input type="hidden" id="txtAddComp" runat="server" />
 <input type="button" id="btnAdd" runat="server" OnServerClick="btnAdd_ServerClick" value="Add" />
 <input type="button" id="btnDelete" runat="server" OnServerClick="btnDelete_ServerClick" value="Delete" />
-<input type="button" id="btnDeleteEntry" runat="server" OnServerClick="btnDeleteEntry_ServerClick" value="Delete Entry" />
 <script type="text/javascript">
 // Add: the customers (or, with Companies chosen, the companies) picked in the selection dialog join the members
 // the page keeps in txtCustomers / txtCompanies, and the page posts back to show them; Submit saves them.
