@@ -11,16 +11,18 @@
 <asp:Label ID="lblTitle" runat="server" Text="Surveys" />
 <asp:Button ID="btnSubmit" runat="server" Text="Submit" />
 <a id="DeleteAssets" runat="server"></a>
-<cs:cSupportDataGrid ID="viwQuestions" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SURVEY_QUESTIONS" RowClick="openSurveyQuestion" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>
-<input type="button" id="btnDeleteQuestion" runat="server" value="Delete Question" />
-<input type="button" id="btnDeleteSurvey" runat="server" value="Delete Survey" />
-<cs:cSupportDataGrid ID="viwSurveys" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SURVEYS" RowClick="openSurvey" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewQuestions" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSurveys" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Questions" PageViewID="uxPageViewQuestions" /><telerik:RadTab Text="Surveys" PageViewID="uxPageViewSurveys" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewQuestions" runat="server">
 <asp:Label ID="lblAddQuestions" runat="server"><a href="javascript:openSurveyQuestion(0)">add Question</a></asp:Label>
 <a id="DeleteQuestions" runat="server"></a>
+<cs:cSupportDataGrid ID="viwQuestions" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SURVEY_QUESTIONS" RowClick="openSurveyQuestion" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>
+<input type="button" id="btnDeleteQuestion" runat="server" value="Delete Question" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewSurveys" runat="server">
 <asp:Label ID="lblAddSurvey" runat="server"><a href="javascript:openSurvey(0)">add Survey</a></asp:Label>
 <a id="DeleteSurveys" runat="server"></a>
+<cs:cSupportDataGrid ID="viwSurveys" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="SURVEYS" RowClick="openSurvey" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="ID" AllowSelectAll="true" /></Columns></cs:cSupportDataGrid>
+<input type="button" id="btnDeleteSurvey" runat="server" value="Delete Survey" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <script type="text/javascript">
 // A question or survey opens in its dialog (0: a new one, which the dialogs take as no ID), which reloads this page once saved.
 function openSurveyQuestion(id) { cSupport.openWindow(cSupportRoot + 'Configuration/Options/dialogs/EditSurveyQuestion.aspx' + (id ? '?ID=' + encodeURIComponent(id) : ''), 600, 500, null); }
