@@ -28,10 +28,12 @@
 <asp:Literal ID="txtPriority" runat="server" />
 <asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:TextBox ID="txtSubject" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server">
 <uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView></telerik:RadMultiPage>
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtTemplateGuid" runat="server" />
 </form>
