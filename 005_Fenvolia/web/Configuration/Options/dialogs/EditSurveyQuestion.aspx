@@ -20,10 +20,14 @@ function enableImageBrowse() {
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<div id="idDeleteButton" runat="server"></div>
+<div id="idDeleteButton" runat="server">
+<input type="button" id="btnDelete" runat="server" value="Delete" />
+</div>
 <input type="button" id="btnSubmit" runat="server" value="Submit" />
 <asp:Label ID="lblQuestion" runat="server" Text="Question:" />
+<asp:TextBox ID="txtQuestion" runat="server" />
 <asp:Label ID="lblDetailedDescription" runat="server" Text="Detailed Description:" />
+<asp:TextBox ID="tbDetailedDescription" runat="server" />
 <asp:Label ID="lblRequired" runat="server" Text="Required:" />
 <asp:RadioButtonList ID="rbRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblType" runat="server" Text="Type:" />
@@ -31,13 +35,10 @@ function enableImageBrowse() {
 <asp:Label ID="lblOptions" runat="server" Text="Options:" />
 <asp:TextBox ID="txtOptions" runat="server" />
 <input type="button" id="btnSave" runat="server" value="Save" />
-<asp:TextBox ID="txtQuestion" runat="server" />
-<asp:TextBox ID="tbDetailedDescription" runat="server" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" />
 <input type="button" id="btnCancel" runat="server" value="Cancel" />
 <input type="hidden" id="boolShowWarning" runat="server" />
-<input type="button" id="btnDelete" runat="server" value="Delete" />
 <input type="hidden" id="boolCloseWindow" runat="server" />
 <input type="hidden" id="boolPictureRemoved" runat="server" />
 <asp:Label ID="Label1" runat="server" Text="Question Picture:" />
