@@ -50,7 +50,7 @@ function updateParentThemes(themeName, closeWindow) {
 </script>
 
 </head>
-<body id="uxEndUserDesktopTheme_body_left" runat="server">
+<body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -67,8 +67,9 @@ function updateParentThemes(themeName, closeWindow) {
 <div id="uxToolbar_Delete" runat="server"></div>
 <asp:UpdateProgress ID="UpdateProgress2" runat="server"><ProgressTemplate>Working...</ProgressTemplate></asp:UpdateProgress>
 <asp:UpdatePanel ID="uxUpdatePanel_Top" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_SaveThemeError" runat="server" />
+<asp:Panel ID="uxPanel_SaveThemeError" runat="server">
 <asp:Label ID="uxLabel_SaveThemeError" runat="server" />
+</asp:Panel>
 <asp:Label ID="uxLabel_ExistingThemeName" runat="server" Text="Existing Theme Name:" />
 <asp:DropDownList ID="uxDropDownList_ThemeName" runat="server" OnSelectedIndexChanged="uxDropDownList_ThemeName_SelectedIndexChanged" />
 <asp:Button ID="uxButton_LoadTheme" runat="server" OnClick="uxButton_LoadTheme_Click" Text="Load Theme" />
@@ -171,33 +172,49 @@ function updateParentThemes(themeName, closeWindow) {
 <asp:Label ID="uxLabel_NavigationLayout" runat="server" Text="Navigation Layout:" />
 <asp:RadioButtonList ID="uxRadioButtonList_NavigationLayout" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_NavigationLayout_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Left</asp:ListItem><asp:ListItem Value="1">Top</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="Panel3" runat="server" />
-<div id="uxEndUserDesktopTheme_left" runat="server"></div>
-<div id="uxEndUserDesktopTheme_header_left" runat="server"></div>
-<div id="uxEndUserDesktopTheme_header_container_left" runat="server"></div>
+<div id="uxEndUserDesktopTheme_left" runat="server">
+<div id="uxEndUserDesktopTheme_header_left" runat="server">
+<div id="uxEndUserDesktopTheme_header_container_left" runat="server">
 <asp:Image ID="uxEndUserDesktopTheme_header_background_left" runat="server" />
-<a id="uxEndUserDesktopTheme_header_logo_background_left" runat="server"></a>
+<a id="uxEndUserDesktopTheme_header_logo_background_left" runat="server">
 <asp:Image ID="uxEndUserDesktopTheme_company_logo_left" runat="server" />
-<div id="uxEndUserDesktopTheme_title_background_left" runat="server"></div>
+</a>
+</div>
+</div>
+<div id="uxEndUserDesktopTheme_title_background_left" runat="server">
 <div id="uxEndUserDesktopTheme_title_left" runat="server"></div>
+</div>
 <div id="uxEudUserDesktopTheme_breadcrumb_left" runat="server"></div>
-<div id="uxEndUserDesktopTheme_navigation_left" runat="server"></div>
-<div id="uxEndUserDesktopTheme_navigation_content1" runat="server"></div>
+<div id="uxEndUserDesktopTheme_navigation_left" runat="server">
+<div id="uxEndUserDesktopTheme_navigation_content1" runat="server">
 <div id="uxEudUserDesktopTheme_navigation_content_header1" runat="server"></div>
-<div id="uxEndUserDesktopTheme_navigation_content2" runat="server"></div>
+</div>
+<div id="uxEndUserDesktopTheme_navigation_content2" runat="server">
 <div id="uxEudUserDesktopTheme_navigation_content_header2" runat="server"></div>
-<div id="uxEndUserDesktopTheme_top" runat="server"></div>
-<div id="uxEndUserDesktopTheme_header_top" runat="server"></div>
-<div id="uxEndUserDesktopTheme_header_container_top" runat="server"></div>
+</div>
+</div>
+<div id="uxEndUserDesktopTheme_body_left" runat="server"></div>
+</div>
+<div id="uxEndUserDesktopTheme_top" runat="server">
+<div id="uxEndUserDesktopTheme_header_top" runat="server">
+<div id="uxEndUserDesktopTheme_header_container_top" runat="server">
 <asp:Image ID="uxEndUserDesktopTheme_header_background_top" runat="server" />
-<div id="uxEndUserDesktopTheme_navigation_container_top" runat="server"></div>
-<a id="uxEndUserDesktopTheme_header_logo_background_top" runat="server"></a>
+</div>
+</div>
+<div id="uxEndUserDesktopTheme_navigation_container_top" runat="server">
+<a id="uxEndUserDesktopTheme_header_logo_background_top" runat="server">
 <asp:Image ID="uxEndUserDesktopTheme_company_logo_top" runat="server" />
-<div id="uxEndUserDesktopTheme_navigation_top" runat="server"></div>
+</a>
+<div id="uxEndUserDesktopTheme_navigation_top" runat="server">
 <div id="uxEndUserDesktopTheme_navigation_dropdown_top" runat="server"></div>
-<div id="uxEndUserDesktopTheme_title_background_top" runat="server"></div>
+</div>
+</div>
+<div id="uxEndUserDesktopTheme_title_background_top" runat="server">
 <div id="uxEndUserDesktopTheme_title_top" runat="server"></div>
+</div>
 <div id="uxEudUserDesktopTheme_breadcrumb_top" runat="server"></div>
 <div id="uxEndUserDesktopTheme_body_top" runat="server"></div>
+</div>
 <asp:TextBox ID="EudUrl" runat="server" />
 </form>
 </body>
