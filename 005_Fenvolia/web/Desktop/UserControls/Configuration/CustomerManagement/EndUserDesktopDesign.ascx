@@ -33,25 +33,25 @@
 <asp:Label ID="uxLabelComponentDetailPageTitle" runat="server" Text="Component Detail Page Title:" />
 <asp:TextBox ID="uxTextBoxComponentDetailPageTitle" runat="server" />
 </div>
-<div id="uxDivFaqTopicLabel" runat="server">
+<div id="uxDivFaqTopicLabel" runat="server" style="display:none">
 <asp:Label ID="uxLabelFaqTopicsLabel" runat="server" Text="FAQ Topics Label:" />
 <asp:TextBox ID="uxTextBoxHomePageFaqsTopicsLabel" runat="server" />
 </div>
-<div id="uxDivURLViewer" runat="server">
+<div id="uxDivURLViewer" runat="server" style="display:none">
 <asp:Label ID="Label6" runat="server" Text="URL:" />
 <asp:TextBox ID="uxTextBoxURL" runat="server" />
 </div>
-<div id="uxDivKnowledgeSearchBar" runat="server">
+<div id="uxDivKnowledgeSearchBar" runat="server" style="display:none">
 <asp:Label ID="uxLabelFeedbackEnabled" runat="server" Text="Feedback Enabled:" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackEnabled" runat="server" />
 <asp:Label ID="uxLabelFeedbackCommentsVisible" runat="server" Text="Feedback Comments Visible:" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemFeedbackCommentsVisible" runat="server" />
 </div>
-<div id="uxDivUsefulnessEnable" runat="server">
+<div id="uxDivUsefulnessEnable" runat="server" style="display:none">
 <asp:Label ID="Label3" runat="server" Text="Usefulness Visible:" />
 <uc:ToggleButton ID="uxToggleButtonNavigatorItemUsefulnessVisible" runat="server" />
 </div>
-<div id="uxDivWorkItemType" runat="server">
+<div id="uxDivWorkItemType" runat="server" style="display:none">
 <asp:Label ID="Label5" runat="server" Text="Work Item Type:" />
 <asp:DropDownList ID="uxDropDownListWorkItemType" runat="server"><asp:ListItem Value="3">Incidents</asp:ListItem></asp:DropDownList>
 </div>
