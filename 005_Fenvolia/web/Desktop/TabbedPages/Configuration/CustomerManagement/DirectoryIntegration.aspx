@@ -24,7 +24,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_AdDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_AdDefinitions_Selecting" />
 </td></tr></table>
-<table><tr id="uxTr_AdDetails" runat="server"><td>
+<table><tr id="uxTr_AdDetails" runat="server" visible="false"><td>
 <table><tr id="uxTableRow_AdEudAccess" runat="server"><td>
 <asp:Label ID="lblADNewCustomerEudAccessEnabled" runat="server" Text="AD New Customer EUD Access Enabled:" />
 <input type="radio" id="rblADNewCustomerEudAccessEnabledYes" name="ADNewCustomerEudAccess" runat="server" />Yes
@@ -49,7 +49,7 @@
 <asp:TextBox ID="uxTextBox_Password" runat="server" TextMode="Password" />
 <asp:HyperLink ID="hlADSyncPassword" runat="server" Text="AD Sync Password" />
 </td></tr></table>
-<table><tr id="uxTr_DetailsButtons" runat="server"><td>
+<table><tr id="uxTr_DetailsButtons" runat="server" visible="false"><td>
 <asp:Button ID="uxButton_SaveDefinition" runat="server" OnClick="uxButton_SaveDefinition_Click" Text="Save Definition" />
 <div id="uxDiv_Scan" runat="server">
 <asp:Button ID="uxButton_RunScan" runat="server" OnClick="uxButton_RunScan_Click" Text="Run Scan" />
@@ -76,7 +76,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_LdapDefinitions" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement.DirectoryIntegration" SelectMethod="LdapSelect" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_LdapDefinitions_Selecting" />
 </td></tr></table>
-<table><tr id="uxTr_LdapDetails" runat="server"><td>
+<table><tr id="uxTr_LdapDetails" runat="server" visible="false"><td>
 <table><tr id="uxTableRow_LdapEudAccess" runat="server"><td>
 <asp:Label ID="lblLdapNewCustomerEudAccessEnabled" runat="server" Text="LDAP New Customer EUD Access Enabled:" />
 <input type="radio" id="rblLdapNewCustomerEudAccessEnabledYes" name="LdapNewCustomerEudAccess" runat="server" />Yes
@@ -124,7 +124,7 @@
 <asp:TextBox ID="uxTextBox_LdapPassword" runat="server" OnPreRender="uxTextBox_LdapPassword_PreRender" TextMode="Password" />
 <asp:HyperLink ID="hlLdapSyncPassword" runat="server" Text="LDAP Sync Password" />
 </td></tr></table>
-<table><tr id="uxTr_LdapDetailsButtons" runat="server"><td>
+<table><tr id="uxTr_LdapDetailsButtons" runat="server" visible="false"><td>
 <asp:Button ID="uxButton_LdapSaveDefinition" runat="server" OnClick="uxButton_LdapSaveDefinition_Click" Text="Ldap Save Definition" />
 <div id="uxDiv_LdapScan" runat="server">
 <asp:Button ID="uxButton_LdapRunScan" runat="server" OnClick="uxButton_LdapRunScan_Click" Text="Ldap Run Scan" />
