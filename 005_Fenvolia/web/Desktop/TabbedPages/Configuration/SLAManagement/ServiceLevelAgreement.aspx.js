@@ -2,7 +2,9 @@
 // the tabs of the chosen options when it loads; this keeps them in step as the options change:
 // the approval tabs with their "require approvals" boxes, the auto-reassignment tabs with the
 // second escalation type and the increment-priority tabs with the third. The change tabs show only
-// while change management is on (changeEnabled, written by the page).
+// while change management is on (changeEnabled, written by the page). In each single view the
+// events list shows the recipient list (and a warning's interval) of the chosen event only, in
+// the order of the list's items; the hidden lists still post, so the save reads them all.
 (function () {
 	function el(id) { return document.querySelector('[id$="' + id + '"]'); }
 	function showTab(text, show) {
@@ -22,9 +24,35 @@
 		showTab('Incident Increment Priority', index == 2);
 		showTab('Change Increment Priority', index == 2 && changes);
 	}
+	function warning(name) { return ['uxLabel_' + name + 'Interval', 'uxTextBox_' + name + 'Interval', 'uxCheckBoxList_' + name]; }
+	function lists(names) { var r = []; for (var i = 0; i < names.length; i++) { r.push(typeof names[i] == 'string' ? ['uxCheckBoxList_' + names[i]] : names[i]); } return r; }
+	var events = {
+		uxDropDownList_Events: lists(['Creation', 'CustomerCreation', 'AddWorkHistory', 'Reassignment', 'Resolve',
+			warning('ScheduledImpDateWarning'), 'ScheduledImpDate', warning('ReviewDateWarning'), 'ReviewDate',
+			warning('DueDateWarning'), 'DueDate', 'ResultsRecorded', 'ScheduledChangeOpening',
+			'ScheduledChangeOpeningWarning', 'ScheduledChangeGenerated', 'AddCustomerWorkHistory']),
+		uxDropDownList_IncidentEvents: lists(['IncidentCreation', 'IncidentCustomerCreation', 'IncidentEmailCreation',
+			'IncidentReopen', 'IncidentRoute', 'IncidentWorkHistorySave', 'ScheduledTicketOpening',
+			'ScheduledTicketOpeningWarning', 'ScheduledTicketGenerated'])
+	};
+	function byId(id) { return document.querySelector('[id="' + id + '"], [id$="_' + id + '"]'); }
+	function showEvent(listId) {
+		var list = byId(listId), groups = events[listId];
+		if (!list) { return; }
+		for (var i = 0; i < groups.length; i++) {
+			for (var j = 0; j < groups[i].length; j++) {
+				var c = byId(groups[i][j]);
+				if (c) { c.style.display = list.value == String(i) ? '' : 'none'; }
+			}
+		}
+	}
 	function init() {
 		var ids = ['ddlType', 'uxCheckBox_IncidentRequireApprovals', 'uxCheckBox_ChangeRequireApprovals'];
 		for (var i = 0; i < ids.length; i++) { var c = el(ids[i]); if (c) { c.addEventListener('change', update); } }
+		for (var listId in events) {
+			var list = byId(listId);
+			if (list) { list.addEventListener('change', (function (id) { return function () { showEvent(id); }; })(listId)); showEvent(listId); }
+		}
 	}
 	if (document.readyState == 'loading') { document.addEventListener('DOMContentLoaded', init); } else { init(); }
 })();
