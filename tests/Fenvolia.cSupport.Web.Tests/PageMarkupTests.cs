@@ -1390,8 +1390,22 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Change/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_RemoveCustomer", "uxButton_InitiateApprovals" } },
 				{ "Problem/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_RouteToSelf", "uxButton_Route", "uxButton_RemoveAssignment", "uxButton_PromptCloseRelatedIncidents" } },
 				{ "Purchase/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_InitiateApprovals", "uxButton_RemoveRecipient", "uxButton_RemoveRequestedBy", "uxButton_RemoveBillTo" } },
+				{ "Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", new[] { "uxButton_CancelApprovals" } },
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
+		}
+
+		/// <summary>
+		/// Choosing a default mapping in the incident, problem and change settings runs the page's handler, which
+		/// shows the mapping's impact, urgency and priority and brings the settings back.
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx")]
+		[InlineData("Desktop/TabbedPages/Configuration/ProblemManagement/ProblemManagement.aspx")]
+		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/ChangeManagement.aspx")]
+		public void DefaultMappingChosenRunsTheSettingsHandler(string page)
+		{
+			Assert.Equal("uxMappingSelect_DefaultMapping_SelectedMappingChanged", Attribute(Element(Markup(page), "uxMappingSelect_DefaultMapping"), "OnSelectedMappingChanged"));
 		}
 
 		/// <summary>
