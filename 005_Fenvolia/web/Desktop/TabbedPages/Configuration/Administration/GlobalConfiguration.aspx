@@ -21,8 +21,9 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewFunctionality" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Functionality" PageViewID="uxPageViewFunctionality" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server">
+<telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:Label ID="uxLabel_TechURL" runat="server" Text="Tech URL:" />
 <asp:TextBox ID="uxTextBox_TechURL" runat="server" />
 <asp:Label ID="uxLabel_LoginTimeOut" runat="server" Text="Login Time Out:" />
@@ -46,28 +47,33 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <asp:HyperLink ID="uxHyperLink_OutboundMailPassword" runat="server" Text="Outbound Mail Password" />
 <asp:Label ID="uxLabel_OutboundMailConnectionEncryptionType" runat="server" Text="Outbound Mail Connection Encryption Type:" />
 <asp:RadioButtonList ID="uxRadioButtonList_OutboundMailConnectionEncryptionType" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewFunctionality" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_MobileDesktop" runat="server">
 <asp:Label ID="uxLabel_UseMobileDesktop" runat="server" Text="Use Mobile Desktop:" />
 <uc:ToggleButton ID="uxToggleButton_UseMobileDesktop" runat="server" />
-<div id="uxDiv_MobileOptions" runat="server"></div>
+<div id="uxDiv_MobileOptions" runat="server">
 <asp:Label ID="uxLabel_MobileDesktopUrl" runat="server" Text="Mobile Desktop URL:" />
 <asp:TextBox ID="uxTextBox_MobileDesktopUrl" runat="server" />
+</div>
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_EndUserDesktop" runat="server">
 <asp:Label ID="uxLabel_UseEUD" runat="server" Text="Use EUD:" />
 <uc:ToggleButton ID="uxToggleButton_UseEUD" runat="server" />
-<div id="uxDiv_EUDOptions" runat="server"></div>
+<div id="uxDiv_EUDOptions" runat="server">
 <asp:Label ID="uxLabel_EUDURL" runat="server" Text="EUD URL:" />
 <asp:TextBox ID="uxTextBox_EUDURL" runat="server" />
+</div>
 </asp:PlaceHolder>
 <asp:Label ID="uxLabel_UsePermissions" runat="server" Text="Use Permissions:" />
 <uc:ToggleButton ID="uxToggleButton_UsePermissions" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_Categories" runat="server">
 <asp:Label ID="uxLabel_UseCategories" runat="server" Text="Use Categories:" />
 <uc:ToggleButton ID="uxToggleButton_UseCategories" runat="server" />
-<div id="uxDiv_CategoryOptions" runat="server"></div>
+<div id="uxDiv_CategoryOptions" runat="server">
 <asp:Label ID="uxLabel_CategoryDepth" runat="server" Text="Category Depth:" />
 <asp:DropDownList ID="uxDropDownList_CategoryDepth" runat="server"><asp:ListItem Value="1">1</asp:ListItem><asp:ListItem Value="2">2</asp:ListItem><asp:ListItem Value="3">3</asp:ListItem><asp:ListItem Value="4">4</asp:ListItem><asp:ListItem Value="5">5</asp:ListItem></asp:DropDownList>
+</div>
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_CMDB" runat="server">
 <asp:Label ID="uxLabel_UseCMDB" runat="server" Text="Use CMDB:" />
@@ -88,13 +94,14 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <asp:PlaceHolder ID="uxPlaceHolder_Survey" runat="server">
 <asp:Label ID="uxLabel_UseSurvey" runat="server" Text="Use Survey:" />
 <uc:ToggleButton ID="uxToggleButton_UseSurvey" runat="server" />
-<div id="uxDiv_SurveyOptions" runat="server"></div>
+<div id="uxDiv_SurveyOptions" runat="server">
 <asp:Label ID="uxLabel_SurveyURL" runat="server" Text="Survey URL:" />
 <asp:TextBox ID="uxTextBox_SurveyURL" runat="server" />
 <asp:Label ID="uxLabel_SurveyExistingQuestionsEdit" runat="server" Text="Survey Existing Questions Edit:" />
 <uc:ToggleButton ID="uxToggleButton_SurveyExistingQuestionsEdit" runat="server" />
 <asp:Label ID="uxLabel_OthersToNotifyQuestion" runat="server" Text="Others to Notify Question:" />
 <uc:ToggleButton ID="uxToggleButton_OthersToNotifyQuestion" runat="server" />
+</div>
 </asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_Approvals" runat="server">
 <asp:Label ID="uxLabel_IncidentApprovals" runat="server" Text="Incident Approvals:" />
@@ -116,10 +123,12 @@ function handleApprovalChange(incidentPending, changePending, purchasePending) {
 <asp:Label ID="uxLabel_UseMultiLevelCompanies" runat="server" Text="Use Multi Level Companies:" />
 <uc:ToggleButton ID="uxToggleButton_UseMultiLevelCompanies" runat="server" />
 </asp:PlaceHolder>
+</telerik:RadPageView>
+</telerik:RadMultiPage>
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <asp:HiddenField ID="uxHiddenField_DictionaryWords" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SCEWithChangeTemplateCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SCEWithPurchaseTemplateCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SCEWithConfigurationItemCount" runat="server" />
-<asp:Button ID="uxButton_CancelApprovals" runat="server" OnClick="uxButton_CancelApprovals_Click" Text="Cancel Approvals" />
+<asp:Button ID="uxButton_CancelApprovals" runat="server" OnClick="uxButton_CancelApprovals_Click" Text="Cancel Approvals" style="display:none" />
 </asp:Content>
