@@ -4,10 +4,11 @@
 <%@ Register Src="~/Desktop/UserControls/Configuration/Administration/EmailProcessingInboxViewer.ascx" TagPrefix="uc" TagName="EmailProcessingInboxViewer" %>
 <%@ Register Src="~/Desktop/UserControls/Configuration/DefaultMappingSelect.ascx" TagPrefix="uc" TagName="DefaultMappingSelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="PageViewInbound" runat="server"></telerik:RadPageView><telerik:RadPageView ID="PageViewOutbound" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Inbound" PageViewID="PageViewInbound" /><telerik:RadTab Text="Outbound" PageViewID="PageViewOutbound" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server">
+<telerik:RadPageView ID="PageViewInbound" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanelMainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_EmailBasics" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_EmailBasics" runat="server">
 <asp:Label ID="lblName" runat="server" Text="Name:" />
 <asp:TextBox ID="txtAccountName" runat="server" />
 <asp:Label ID="lblAccountActive" runat="server" Text="Account Active:" />
@@ -74,12 +75,14 @@
 <asp:Label ID="lblDefaultEmailPriority" runat="server" Text="Default Email Priority:" />
 <asp:DropDownList ID="ddlEmailPriority" runat="server"><asp:ListItem Value="0">Low</asp:ListItem><asp:ListItem Value="1">Medium</asp:ListItem><asp:ListItem Value="2">High</asp:ListItem><asp:ListItem Value="3">Emergency</asp:ListItem></asp:DropDownList>
 </td></tr></table>
+</asp:PlaceHolder>
 <uc:EmailProcessingInboxViewer ID="uxInboxViewer_IncidentEmailProcessing" runat="server" OnCloseClicked="uxInboxViewer_IncidentEmailProcessing_CloseClicked" Visible="false" />
 <uc:DefaultMappingSelect ID="uxMappingSelect_DefaultEmailMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultEmailMapping_SelectedMappingChanged" />
 <input type="hidden" id="txtDefaultEmailOwnerDisplay" runat="server" />
 <input type="hidden" id="txtDefaultEmailOwnerID" runat="server" />
 <input type="hidden" id="txtDefaultEmailOwnerGroupID" runat="server" />
-<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
+</telerik:RadPageView>
+<telerik:RadPageView ID="PageViewOutbound" runat="server">
 <asp:Label ID="lblEmailNotifyAddress" runat="server" Text="Email Notify Address:" />
 <asp:TextBox ID="txtEmailNotifyAddress" runat="server" />
 <asp:Label ID="lblUseLocalIISSMTP" runat="server" Text="Use Local IIS SMTP:" />
@@ -98,6 +101,9 @@
 <asp:HiddenField ID="txtOutboundPasswordHidden" runat="server" />
 <asp:Label ID="lblOutboundMailConnectionEncryptionType" runat="server" Text="Outbound Mail Connection Encryption Type:" />
 <asp:RadioButtonList ID="rbOutboundMailConnectionEncryptionType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">None</asp:ListItem><asp:ListItem Value="1">SSL</asp:ListItem><asp:ListItem Value="2">TLS</asp:ListItem></asp:RadioButtonList>
+</telerik:RadPageView>
+</telerik:RadMultiPage>
+<asp:HiddenField ID="uxHiddenField_Identifier" runat="server" Value="0" />
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <input type="submit" id="btnSubmit" runat="server" value="Submit" onserverclick="Submit_OnClick" />

@@ -6,7 +6,7 @@
 <asp:HyperLink ID="uxHyperLink_SetAutoPurge" runat="server" Text="Set Auto Purge" />
 <asp:TextBox ID="uxTextBox_AutoPurge" runat="server" />
 <div id="uxEventLoggingError" runat="server"></div>
-<div id="uxEventLoggingContainer" runat="server"></div>
+<div id="uxEventLoggingContainer" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_EventLoggingReport" runat="server" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true" PageSize="25" OnRowDataBound="EventLoggingReport_RowDataBound" OnSorting="EventLoggingReport_Sorting">
 <Columns>
 <asp:TemplateField HeaderText="Date" SortExpression="DATE_TIME"><ItemTemplate><asp:LinkButton ID="DateLink" runat="server" Text='<%# Eval("DATE_TIME") %>' /></ItemTemplate></asp:TemplateField>
@@ -16,6 +16,7 @@
 <asp:BoundField DataField="ENTRY" HeaderText="Entry" />
 </Columns>
 </fw:FenvoliaGridView>
+</div>
 <asp:ObjectDataSource ID="DatabaseEventObject" runat="server" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" SelectMethod="DBSelect" SelectCountMethod="DBSelectCount" EnablePaging="true" SortParameterName="sortOrder" />
 <asp:ObjectDataSource ID="WindowsEventObject" runat="server" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.Administration.EventLogPage" SelectMethod="WindowsSelect" SortParameterName="sortOrder" OnSelecting="WindowsEventObject_Selecting" />
 <script type="text/javascript">

@@ -6,10 +6,11 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <asp:ScriptManagerProxy ID="uxScriptManagerProxy" runat="server" />
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewTicketFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="PageViewCustomNumber" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRouting" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Ticket Fields" PageViewID="uxPageViewTicketFields" /><telerik:RadTab Text="Custom Number" PageViewID="PageViewCustomNumber" /><telerik:RadTab Text="Routing" PageViewID="uxPageViewRouting" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server">
+<telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Mapping" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Basics" runat="server">
 <asp:Label ID="lblLookupCustOnCreate" runat="server" Text="Lookup Customer On Create:" />
 <asp:RadioButtonList ID="rbLookupCustOnCreate" runat="server" />
 <asp:Label ID="lblDisplayOpenTicketCustPrompt" runat="server" Text="Display Open Ticket Customer Prompt:" />
@@ -52,6 +53,9 @@
 <asp:RadioButtonList ID="rbDisplayWorkHistoryPrompt" runat="server" />
 <asp:Label ID="uxLabel_EnableAcknowledgement" runat="server" Text="Enable Acknowledgement:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EnableAcknowledgement" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+</asp:PlaceHolder>
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewTicketFields" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_TicketFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabelEnableCustomNumber" runat="server" Text="Enable Custom Number:" />
 <asp:RadioButtonList ID="uxRBLEnableCustomIncidentNumber" runat="server" />
@@ -85,9 +89,10 @@
 <telerik:RadSpell ID="uxRadSpell_txtFollowupMsg" runat="server" />
 <asp:Label ID="uxLabel_ShortDescriptionEnabled" runat="server" Text="Short Description Enabled:" />
 <asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionEnabled" runat="server"><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
-<table><tr id="uxTableRow_ShortDescriptionRequired" runat="server"><td></td></tr></table>
+<table><tr id="uxTableRow_ShortDescriptionRequired" runat="server"><td>
 <asp:Label ID="uxLabel_ShortDescriptionRequired" runat="server" Text="Short Description Required:" />
 <asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionRequired" runat="server"><asp:ListItem Value="1">Yes</asp:ListItem></asp:RadioButtonList>
+</td></tr></table>
 <table><tr id="uxtr_DisplayAssetsTab" runat="server"><td>
 <asp:Label ID="uxLabel_DisplayAssetsTab" runat="server" Text="Display Assets Tab:" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayAssetsTab" runat="server" />
@@ -100,8 +105,12 @@
 <asp:Label ID="uxLabel_DisplayConfigurationItemsTab" runat="server" Text="Display Configuration Items Tab:" />
 <asp:RadioButtonList ID="uxRadioButtonList_DisplayConfigurationItemsTab" runat="server" />
 </td></tr></table>
+</telerik:RadPageView>
+<telerik:RadPageView ID="PageViewCustomNumber" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanelCustomNumber" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:CustomNumberConfig ID="uxCustomNumberConfig" runat="server" />
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewRouting" runat="server">
 <asp:Label ID="lblUseGroupBasedRouting" runat="server" Text="Use Group Based Routing:" />
 <asp:RadioButtonList ID="rbUseGroupBasedRouting" runat="server" />
 <asp:Label ID="lblGroupBasedRoutingMethod" runat="server" Text="Group Based Routing Method:" />
@@ -148,6 +157,8 @@
 <asp:RadioButtonList ID="rbSaveRoutingCommentsToWorkHistory" runat="server" />
 <asp:Label ID="Label3" runat="server" Text="Route Comments To The Same Assignee:" />
 <asp:RadioButtonList ID="rbRouteCommentsToTheSameAssignee" runat="server" />
+</telerik:RadPageView>
+</telerik:RadMultiPage>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <input type="submit" id="Submit1" runat="server" value="Submit" OnServerClick="Submit_OnClick" />

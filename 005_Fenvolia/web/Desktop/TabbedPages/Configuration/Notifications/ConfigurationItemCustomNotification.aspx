@@ -9,14 +9,19 @@
 <asp:Label ID="uxLabel_Subject" runat="server" Text="Subject:" />
 <asp:TextBox ID="uxTextBox_Subject" runat="server" />
 <asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
-<asp:CheckBox ID="checkAttach" runat="server" Text="Include Attachments" />
 <telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage1" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server">
+<telerik:RadPageView ID="uxPageViewBody" runat="server">
 <asp:LinkButton ID="uxLinkButton_Expand" runat="server" Text="Expand" />
 <asp:LinkButton ID="uxLinkButton_Includes" runat="server" Text="Includes" />
 <uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewAttachments" runat="server">
+<asp:CheckBox ID="checkAttach" runat="server" Text="Include Attachments" />
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView>
+</telerik:RadMultiPage>
 <asp:Button ID="uxButton_Submit" runat="server" OnClick="uxButton_Submit_Click" Text="Submit" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />

@@ -11,8 +11,9 @@
 <telerik:RadSpell ID="uxRadSpell_Title" runat="server" />
 <asp:Button ID="btnTo" runat="server" Text="To" />
 <asp:TextBox ID="txtTo" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_IncludeCustomerOption" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_IncludeCustomerOption" runat="server">
 <asp:CheckBox ID="uxCheckBox_IncludeCustomersFromTicket" runat="server" Text="Include Customers From Ticket" />
+</asp:PlaceHolder>
 <asp:PlaceHolder ID="uxPlaceHolder_IncludeCustomerOptionDisabled" runat="server" />
 <asp:Label ID="Label2" runat="server" Text="Modified By:" />
 <asp:Label ID="lblModifiedByValue" runat="server" />
@@ -51,10 +52,17 @@
 <asp:Label ID="uxlbl_UseWithConfigurationItems" runat="server" Text="Configuration Items" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /><telerik:RadTab Text="Associated Categories" PageViewID="uxPageViewAssociatedCategories" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBody" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCategories" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server">
+<telerik:RadPageView ID="uxPageViewBody" runat="server">
 <uc:FENVOLIAEditor ID="gwieMailBody" runat="server" />
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewAttachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewAssociatedCategories" runat="server">
 <uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />
+</telerik:RadPageView>
+</telerik:RadMultiPage>
 <input type="submit" id="btnSave" runat="server" value="Save" OnServerClick="btnSave_Click" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="uxHiddenField_Identifier" runat="server" />

@@ -6,22 +6,21 @@
 <%@ Register Src="~/Common/userControls/CostCenterSelect.ascx" TagPrefix="uc" TagName="CostCenterSelect" %>
 <%@ Register Src="~/Common/userControls/TemplateProductViewer.ascx" TagPrefix="uc" TagName="TemplateProductViewer" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<cs:PurchaseStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Comments" runat="server" />
-<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="updatePanel_MainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
+<cs:PurchaseStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_AvailableToReps" runat="server" Text="Available To Reps:" />
 <asp:RadioButtonList ID="uxRadioButtonList_AvailableToReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_AvailableToEndUsers" runat="server" Text="Available To End Users:" />
@@ -41,10 +40,16 @@
 <asp:Label ID="uxLabel_ReqeustedBy" runat="server" />
 <asp:LinkButton ID="uxLinkButton_BillTo" runat="server" OnClientClick="return pickImportantPerson('BillTo');" Text="Bill To" />
 <asp:Label ID="uxLabel_BillTo" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Comments" runat="server" />
 <asp:ImageButton ID="imgSpellComments" runat="server" />
 <uc:TemplateProductViewer ID="uxTemplateProductViewer" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
+</telerik:RadPageView>
+<telerik:RadPageView ID="uxPageViewAttachments" runat="server">
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView>
+</telerik:RadMultiPage>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
