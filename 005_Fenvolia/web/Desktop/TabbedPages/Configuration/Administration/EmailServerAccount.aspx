@@ -59,8 +59,8 @@
 <asp:Label ID="lblSelectKey" runat="server" />
 <asp:DropDownList ID="ddlSelectKey" runat="server" />
 </asp:PlaceHolder>
-<asp:Label ID="lblDefaultEmailIncidentStatus" runat="server" Text="Default Email Incident Status:" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
+<asp:Label ID="lblDefaultEmailIncidentStatus" runat="server" Text="Default Email Incident Status:" />
 <cs:IncidentStatusDropDownList ID="ddlDefaultEmailIncidentStatus" runat="server" />
 <table><tr id="uxTableRow_DefaultEmailMapping" runat="server"><td>
 <asp:LinkButton ID="uxLinkButton_DefaultEmailMapping" runat="server" OnClick="uxLinkButton_DefaultEmailMapping_Click" Text="Default Email Mapping" />
