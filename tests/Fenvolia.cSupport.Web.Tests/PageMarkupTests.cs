@@ -1392,6 +1392,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Purchase/Default.aspx", new[] { "uxButton_Save", "uxButton_SaveAndClose", "uxButton_InitiateApprovals", "uxButton_RemoveRecipient", "uxButton_RemoveRequestedBy", "uxButton_RemoveBillTo", "uxButton_Delete" } },
 				{ "Common/userControls/CategorySelect.ascx", new[] { "uxHiddenButtonSimulatePostback" } },
 				{ "Common/userControls/CustomFields.ascx", new[] { "btnTest" } },
+				{ "Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", new[] { "uxButton_CancelApprovals" } },
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
 		}
@@ -1415,6 +1416,19 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.All(new[] { "uxLabel_StaticOpenedLabel", "uxLabel_MoreDateInfo_OpenedLabel" }, id => Assert.Equal("Opened:", Attribute(Element(date, id), "Text")));
 			string chart = Markup("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx");
 			Assert.All(new[] { "uxLabel_StepOne", "uxLabel_StepTwo", "uxLabel_StepThree", "uxLabel_ChartTitle" }, id => Assert.StartsWith(id == "uxLabel_ChartTitle" ? "Chart Title" : "Step", Attribute(Element(chart, id), "Text") ?? ""));
+		}
+
+		/// <summary>
+		/// Choosing a default mapping in the incident, problem and change settings runs the page's handler, which
+		/// shows the mapping's impact, urgency and priority and brings the settings back.
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/Configuration/IncidentManagement/IncidentManagement.aspx")]
+		[InlineData("Desktop/TabbedPages/Configuration/ProblemManagement/ProblemManagement.aspx")]
+		[InlineData("Desktop/TabbedPages/Configuration/ChangeManagement/ChangeManagement.aspx")]
+		public void DefaultMappingChosenRunsTheSettingsHandler(string page)
+		{
+			Assert.Equal("uxMappingSelect_DefaultMapping_SelectedMappingChanged", Attribute(Element(Markup(page), "uxMappingSelect_DefaultMapping"), "OnSelectedMappingChanged"));
 		}
 
 		/// <summary>
