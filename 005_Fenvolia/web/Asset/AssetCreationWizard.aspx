@@ -14,8 +14,9 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:Wizard ID="uxCreationWizard" runat="server" OnFinishButtonClick="uxCreationWizard_FinishButtonClick" OnNextButtonClick="uxCreationWizard_NextButtonClick" OnActiveStepChanged="WizardControl_ActiveStepChanged" OnCancelButtonClick="WizardControl_CancelButtonClick" DisplayCancelButton="true"><WizardSteps><asp:WizardStep ID="uxProfileManagementStep" runat="server" Title="Profile Management"></asp:WizardStep><asp:WizardStep ID="uxAssetFieldsStep" runat="server" Title="Asset Fields"></asp:WizardStep><asp:WizardStep ID="uxAssetSavePromptStep" runat="server" Title="Asset Save Prompt"></asp:WizardStep><asp:WizardStep ID="uxFinishStep" runat="server" Title="Finish"></asp:WizardStep></WizardSteps></asp:Wizard>
-<asp:Panel ID="uxPanelProfiles" runat="server" />
+<asp:Wizard ID="uxCreationWizard" runat="server" OnFinishButtonClick="uxCreationWizard_FinishButtonClick" OnNextButtonClick="uxCreationWizard_NextButtonClick" OnActiveStepChanged="WizardControl_ActiveStepChanged" OnCancelButtonClick="WizardControl_CancelButtonClick" DisplayCancelButton="true"><WizardSteps>
+<asp:WizardStep ID="uxProfileManagementStep" runat="server" Title="Profile Management">
+<asp:Panel ID="uxPanelProfiles" runat="server">
 <asp:LinkButton ID="uxLnkNewProfile" runat="server" Text="New Profile" OnClick="uxLnkNewProfile_onClick" />
 <asp:LinkButton ID="uxLnkDeleteProfile" runat="server" Text="Delete Profile" OnClick="uxLnkDeleteProfile_onClick" />
 <fw:FenvoliaGridView ID="uxGridViewProfiles" DataSourceID="uxObjectDataSourceProfiles" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
@@ -25,16 +26,21 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSourceProfiles" runat="server" TypeName="Fenvolia.cSupport.Web.UI.AssetPages.AssetProfileObjectDataSource" SelectMethod="GetAssetProfiles" SortParameterName="sortExpression" />
+</asp:Panel>
+</asp:WizardStep>
+<asp:WizardStep ID="uxAssetFieldsStep" runat="server" Title="Asset Fields">
 <ajax:RoundedCornersExtender ID="uxRoundedCornersExtenderAssetsFieldsStepFeedback" runat="server" TargetControlID="uxPanelAssetsFieldsStepFeedback" />
-<asp:Panel ID="uxPanelAssetsFieldsStepFeedback" runat="server" />
+<asp:Panel ID="uxPanelAssetsFieldsStepFeedback" runat="server">
 <asp:Label ID="uxLabelAssetsFieldsStepFeedback" runat="server" />
-<asp:Panel ID="Panel2" runat="server" />
+</asp:Panel>
+<asp:Panel ID="Panel2" runat="server">
 <asp:DropDownList ID="uxAssetTypeList" runat="server" DataSourceID="uxObjectDataSourceAssetTypes" DataTextField="Type" DataValueField="Identifier" AutoPostBack="true" OnSelectedIndexChanged="uxAssetTypeList_SelectedIndexChanged" />
 <asp:Label ID="uxLabel_Asset" runat="server" Text="Asset Quantity:" />
 <asp:TextBox ID="uxAssetQuantity" runat="server" />
 <ajax:FilteredTextBoxExtender ID="FilteredTextBoxExtender1" runat="server" TargetControlID="uxAssetQuantity" FilterType="Numbers" />
 <asp:ObjectDataSource ID="uxObjectDataSourceAssetTypes" runat="server" TypeName="Fenvolia.cSupport.Web.UI.ProductPages.ProductPage" SelectMethod="uxObjectDataSource_SelectAssetTypes" />
-<asp:Panel ID="uxFieldsPanel" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxFieldsPanel" runat="server">
 <asp:Label ID="uxLblAssetName" runat="server" Text="Asset Name:" />
 <asp:TextBox ID="uxTxtAssetName" runat="server" />
 <asp:RadioButtonList ID="uxRadAssetName" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
@@ -113,12 +119,17 @@
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemListPrice" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_ItemListPrice" runat="server"><asp:ListItem Text="Yes" /><asp:ListItem Text="No" Selected="True" /></asp:RadioButtonList>
 </td></tr></table>
-<asp:Panel ID="uxCustomFieldPanel" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxCustomFieldPanel" runat="server">
 <uc:CustomFields ID="AssetCustomFields" runat="server" />
+</asp:Panel>
+</asp:WizardStep>
+<asp:WizardStep ID="uxAssetSavePromptStep" runat="server" Title="Asset Save Prompt">
 <ajax:RoundedCornersExtender ID="RoundedCornersExtenderAssetSavePromptStepFeedback" runat="server" TargetControlID="uxPanelAssetSavePromptStepFeedback" />
-<asp:Panel ID="uxPanelAssetSavePromptStepFeedback" runat="server" />
+<asp:Panel ID="uxPanelAssetSavePromptStepFeedback" runat="server">
 <asp:Label ID="uxLabelAssetSavePromptStepFeedback" runat="server" />
-<asp:Panel ID="Panel1" runat="server" />
+</asp:Panel>
+<asp:Panel ID="Panel1" runat="server">
 <table><tr id="uxAssetNamePromptRow" runat="server"><td>
 <asp:Label ID="uxLblAssetNamePrompt" runat="server" Text="Asset Name:" />
 <asp:TextBox ID="uxTxtAssetNamePrompt" runat="server" />
@@ -184,35 +195,48 @@
 <asp:Label ID="uxLabel_ItemListPricePrompt" runat="server" Text="Item List Price:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_ItemListPricePrompt" runat="server" />
 </td></tr></table>
-<asp:Panel ID="uxCancelPromptingPanel" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxCancelPromptingPanel" runat="server" style="display:none">
 <asp:Label ID="uxLblAssetsRemaining" runat="server" />
 <asp:RadioButtonList ID="uxRadCancelChoices" runat="server"><asp:ListItem Value="0" Text="Create the remaining assets with these values" Selected="True" /><asp:ListItem Value="1" Text="Create no more assets" /></asp:RadioButtonList>
 <asp:Button ID="OkButton" runat="server" OnClick="ModalOkButtonClick" Text="OK" />
 <asp:Button ID="CancelButton" runat="server" Text="Cancel" />
-<asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Open Cancel Dialog" />
-<input type="button" id="uxBtnModalOk" runat="server" value="OK" />
-<ajax:ModalPopupExtender ID="ModalPopupExtender1" runat="server" TargetControlID="form1" />
+</asp:Panel>
+<asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Open Cancel Dialog" style="display:none" />
+<input type="button" id="uxBtnModalOk" runat="server" value="OK" style="display:none" />
+<ajax:ModalPopupExtender ID="ModalPopupExtender1" runat="server" TargetControlID="uxLnkOpenCancelDialog" PopupControlID="uxCancelPromptingPanel" CancelControlID="CancelButton" />
+</asp:WizardStep>
+<asp:WizardStep ID="uxFinishStep" runat="server" Title="Finish">
 <ajax:RoundedCornersExtender ID="RoundedCornersExtenderPanelFinishStepFeedback" runat="server" TargetControlID="uxPanelFinishStepFeedback" />
-<asp:Panel ID="uxPanelFinishStepFeedback" runat="server" />
+<asp:Panel ID="uxPanelFinishStepFeedback" runat="server">
 <asp:Label ID="uxLabelFinishStepFeedback" runat="server" />
+</asp:Panel>
 <asp:Label ID="uxLblFinalMessage" runat="server" />
-<asp:Panel ID="uxPanelSaveProfile" runat="server" />
+<asp:Panel ID="uxPanelSaveProfile" runat="server">
 <asp:Label ID="uxLblSaveProfile" runat="server" />
-<asp:Panel ID="uxPanelSaveProfileAllFields" runat="server" />
-<asp:Panel ID="uxPanelSaveProfileNoBtnSave" runat="server" />
+<asp:Panel ID="uxPanelSaveProfileAllFields" runat="server">
+<asp:Panel ID="uxPanelSaveProfileNoBtnSave" runat="server">
 <asp:Label ID="uxLabelProfileName" runat="server" Text="Profile Name:" />
 <asp:TextBox ID="uxTxtProfileName" runat="server" />
 <asp:Label ID="uxLabelProfileDescription" runat="server" Text="Profile Description:" />
 <asp:TextBox ID="uxTxtProfileDescription" runat="server" />
+</asp:Panel>
 <asp:Button ID="uxBtnSaveProfile" runat="server" Text="Save Profile" OnClick="uxBtnSaveProfile_onClick" />
-<asp:Panel ID="uxPanelHelp" runat="server" />
+</asp:Panel>
+</asp:Panel>
+</asp:WizardStep>
+</WizardSteps></asp:Wizard>
+<asp:Panel ID="uxPanelHelp" runat="server">
 <ajax:DragPanelExtender ID="uxDragPanelExtender" runat="server" TargetControlID="uxPanelHelp" DragHandleID="uxPanelHelpTitle" />
-<asp:Panel ID="uxPanelHelpTitle" runat="server" />
+<asp:Panel ID="uxPanelHelpTitle" runat="server">
 <div id="uxDiv_Help" runat="server"></div>
 <asp:Image ID="uxImageHelp" runat="server" />
 <asp:Label ID="uxLabelHelpTitle" runat="server" />
-<asp:Panel ID="uxPanelHelpBody" runat="server" />
+</asp:Panel>
+<asp:Panel ID="uxPanelHelpBody" runat="server">
 <asp:MultiView ID="uxMultiViewHelp" runat="server"><asp:View ID="uxView_Default" runat="server"></asp:View><asp:View ID="uxView_uxProfileManagementStep" runat="server"></asp:View><asp:View ID="uxView_uxAssetFieldsStep" runat="server"></asp:View><asp:View ID="uxView_uxAssetSavePromptStep" runat="server"></asp:View><asp:View ID="uxView_uxFinishStep" runat="server"></asp:View><asp:View ID="uxView_uxFinishStepSaveExisting" runat="server"></asp:View><asp:View ID="uxView_uxFinishStepExitWizard" runat="server"></asp:View></asp:MultiView>
+</asp:Panel>
+</asp:Panel>
 <input type="hidden" id="uxCurrentProfileId" runat="server" />
 </form>
 </body>
