@@ -4,15 +4,17 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Src="~/Common/userControls/GroupSelect.ascx" TagPrefix="uc" TagName="GroupSelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" />
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewSupportRepMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageViewDetails" /><telerik:RadTab Text="Membership" PageViewID="uxPageViewMembership" /><telerik:RadTab Text="Group Access" PageViewID="uxPageViewSupportRepMembership" /></Tabs></telerik:RadTabStrip>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <asp:LinkButton ID="uxLinkButtonAddAssets" runat="server" Text="Add Assets" OnClick="uxLinkButtonAddAssets_Click" />
 <asp:LinkButton ID="uxLinkButtonRemoveAssets" runat="server" Text="Remove Assets" OnClick="uxLinkButtonRemoveAssets_Click" />
 <fw:FenvoliaDataGrid ID="viwAssetGroups" SourceXML="~/Common/data/FenvoliaDataGridViews.xml" ViewKey="ASSET_GROUP_ASSETS" runat="server"><Columns><fwc:RowSelectorColumn IdentifierField="Identifier" AllowSelectAll="true" /></Columns></fw:FenvoliaDataGrid>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewSupportRepMembership" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddGroupAccessGroup" runat="server" Text="Add Group Access Group" OnClientClick="return openGroupAccess();" />
 <asp:LinkButton ID="uxLinkButton_RemoveGroupAccessGroup" runat="server" OnClick="uxLinkButton_RemoveGroupAccessGroup_Click" Text="Remove Group Access Group" />
@@ -24,6 +26,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_GroupAccess" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.AssetManagement.AssetGroup" SelectMethod="uxObjectDataSource_GroupAccess_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_GroupAccess_Selecting" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_OnServerClick" />
 <div id="idDeleteGroupButton" runat="server" visible="false"><input type="button" id="btnDeleteGroup" runat="server" value="Delete Group" OnServerClick="btnDeleteGroup_OnServerClick" /></div>
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_GroupAccess" runat="server">
