@@ -8,13 +8,14 @@
 <body id="tbodyAttachments" runat="server">
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<table><tr id="trAddAttachment" runat="server"><td></td></tr></table>
-<table><tr><td id="thDelete" runat="server"></td></tr></table>
+<table><tr id="trAddAttachment" runat="server"><td>
 <asp:Label ID="lblAttachment" runat="server" Text="Attachment:" />
 <input type="file" id="txtFile" runat="server" />
+<input type="button" id="btnAdd" runat="server" value="Add" />
+</td></tr></table>
+<table><tr><td id="thDelete" runat="server"></td></tr></table>
 <input type="hidden" id="txtEntryToDelete" runat="server" />
 <input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" />
-<input type="button" id="btnAdd" runat="server" value="Add" />
 </form>
 </body>
 </html>

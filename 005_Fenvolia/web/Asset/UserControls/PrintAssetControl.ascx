@@ -27,8 +27,9 @@
 <asp:PlaceHolder ID="uxPlaceHolder_ServiceContracts" runat="server" Visible="false">
 <asp:Table ID="uxTable_ServiceContracts" runat="server" />
 </asp:PlaceHolder>
-<table id="tblCustomFields" runat="server"></table>
+<table id="tblCustomFields" runat="server"><tr><td><table>
 <asp:PlaceHolder ID="phCustomFields" runat="server" />
+</table></td></tr></table>
 <asp:Literal ID="literalGroupMembership" runat="server" />
 <table id="Table1" runat="server"></table>
 <cs:HistoryGrid ID="historyGrid" runat="server" />
