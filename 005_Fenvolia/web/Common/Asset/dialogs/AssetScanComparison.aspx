@@ -21,15 +21,17 @@
 <asp:HiddenField ID="uxHiddenField_ScanBIsInventoryScan" runat="server" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <ajax:ConfirmButtonExtender ID="uxConfirmButtonExtender_Delete" runat="server" TargetControlID="uxButton_Delete" />
-<asp:PlaceHolder ID="uxPanel_AssetComparision" runat="server" />
+<asp:PlaceHolder ID="uxPanel_AssetComparision" runat="server">
 <cs:FenvoliaRadMenu ID="uxRadMenu_HeaderMenu" runat="server" />
 <div id="uxDiv_Help" runat="server"></div>
 <ca:Asset ID="uxAsset_Comparison" runat="server" />
-<asp:Panel ID="uxPanel_ScanSelection" runat="server" />
+</asp:PlaceHolder>
+<asp:Panel ID="uxPanel_ScanSelection" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_Help1" runat="server"></div>
 <asp:Label ID="uxLabel_SelectScanText" runat="server" />
 <uc:AssetScanSelect ID="uxScanSelect" runat="server" SearchSettingsCookieName="ScanSearchSettings" />
+</asp:Panel>
 </form>
 </body>
 </html>

@@ -40,9 +40,10 @@
 <asp:TextBox ID="tbUser" runat="server" />
 <asp:TextBox ID="tbPass" runat="server" />
 <asp:TextBox ID="tbComm" runat="server" />
-<asp:PlaceHolder ID="phUseDefaultCredentials" runat="server" />
+<asp:PlaceHolder ID="phUseDefaultCredentials" runat="server" Visible="false">
 <input type="radio" id="rbUseDefaultYes" runat="server" name="UseDefaultCredentials" onclick="UseDefaultCredentials(true)" />
 <input type="radio" id="rbUseDefaultNo" runat="server" name="UseDefaultCredentials" onclick="UseDefaultCredentials(false)" />
+</asp:PlaceHolder>
 <cs:Section ID="computerSystemsSection" runat="server" TitleText="Computer Systems" />
 <cs:Section ID="systemPortsSection" runat="server" TitleText="System Ports" />
 <cs:Section ID="peripheralsSection" runat="server" TitleText="Peripherals" />
