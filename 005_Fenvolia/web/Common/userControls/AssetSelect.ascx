@@ -1,14 +1,15 @@
 <%@ Control Language="C#" Inherits="Fenvolia.cSupport.Web.UI.Common.UserControls.AssetSelect" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
-<asp:Panel ID="uxPanel_AssetSearch" runat="server" />
+<asp:Panel ID="uxPanel_AssetSearch" runat="server">
 <asp:DropDownList ID="uxDropDownList_AssetSearchColumn" runat="server"><asp:ListItem Value="asset.NAME" Text="Name" /><asp:ListItem Value="type.TYPE" Text="Type" /><asp:ListItem Value="asset.TAG_NUMBER" Text="Tag Number" /><asp:ListItem Value="asset.SERIAL_NUMBER" Text="Serial Number" /><asp:ListItem Value="asset.MODEL" Text="Model" /><asp:ListItem Value="asset.MFG" Text="Manufacturer" /><asp:ListItem Value="asset.LOCATION" Text="Location" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_AssetSearchType" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="1" Text="Starts With" /><asp:ListItem Value="2" Text="Ends With" /><asp:ListItem Value="3" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_AssetSearch" runat="server" />
 <asp:Button ID="uxButton_AssetSearch" runat="server" OnClick="uxButton_AssetSearch_Click" Text="Asset Search" />
 <asp:Button ID="uxButton_AssetShowAll" runat="server" OnClick="uxButton_AssetShowAll_Click" Text="Asset Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
-<div id="uxDiv_GridViewWrapper" runat="server"></div>
+</asp:Panel>
+<div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnDataBound="uxGridView_Assets_DataBound" OnRowDataBound="uxGridView_Assets_RowDataBound" DataKeyNames="ID" RowSelectorDataKeyName="ID" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:BoundField DataField="NAME" HeaderText="Name" SortExpression="NAME" />
@@ -26,6 +27,7 @@
 <asp:BoundField DataField="LOCATION" HeaderText="Location" SortExpression="LOCATION" />
 </Columns>
 </fw:FenvoliaGridView>
+</div>
 <asp:HiddenField ID="uxHiddenField_CustomerId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_CustomerSearch" runat="server" Value="False" />
 <asp:HiddenField ID="uxHiddenField_CompanySearch" runat="server" Value="False" />

@@ -3,14 +3,16 @@
 <%@ Register Src="~/Common/userControls/CustomFields.ascx" TagPrefix="uc" TagName="CustomFields" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_AddRemoveUpdateButtons" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AddRemoveUpdateButtons" runat="server">
 <asp:LinkButton ID="uxLinkButton_Add" runat="server" Text="Add" />
 <asp:LinkButton ID="uxLinkButton_Remove" runat="server" OnClick="uxLinkButton_Remove_Click" Text="Remove" />
 <asp:LinkButton ID="uxLinkButton_UpdateItemCounts" runat="server" OnClick="uxLinkButton_UpdateItemCounts_Click" Text="Update Item Counts" />
-<asp:PlaceHolder ID="uxPlaceHolder_UpdateItemCountsButtons" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_UpdateItemCountsButtons" runat="server">
 <asp:LinkButton ID="uxLinkButton_UpdateItemCountsUpdate" runat="server" OnClick="uxLinkButton_UpdateItemCountsUpdate_Click" Text="Update Item Counts Update" />
 <asp:LinkButton ID="uxLinkButton_UpdateItemCountsCancel" runat="server" OnClick="uxLinkButton_UpdateItemCountsCancel_Click" Text="Update Item Counts Cancel" />
-<asp:Panel ID="uxPanel_MultiView" runat="server" />
+</asp:PlaceHolder>
+<asp:Panel ID="uxPanel_MultiView" runat="server">
 <asp:RadioButtonList ID="uxRadioButtonList_AssetDisplay" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AssetDisplay_SelectedIndexChanged"><asp:ListItem Value="0" Text="All" Selected="True" /><asp:ListItem Value="1" Text="Inventory" /><asp:ListItem Value="2" Text="Non-Inventory" /></asp:RadioButtonList>
 <fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" DataKeyNames="Identifier,TotalCostPrice,TotalListPrice" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -27,6 +29,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.Common.userControls.AssetViewer" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
+</asp:Panel>
 <fw:FenvoliaGridView ID="uxFenvoliaGridView_UpdateItemCounts" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false">
 <Columns>
 <asp:BoundField DataField="Name" HeaderText="Name" />
@@ -34,10 +37,12 @@
 <asp:BoundField DataField="UnitLabel" HeaderText="Unit" />
 </Columns>
 </fw:FenvoliaGridView>
-<asp:Panel ID="uxPanel_SingleView" runat="server" />
+<asp:Panel ID="uxPanel_SingleView" runat="server">
 <asp:Table ID="tlbAssetDetails" runat="server"><asp:TableRow><asp:TableCell><asp:Label ID="lblAssetName" runat="server" Text="Name:" /></asp:TableCell><asp:TableCell><asp:LinkButton ID="txtAssetName" runat="server" /></asp:TableCell><asp:TableCell /><asp:TableCell><asp:Label ID="lblAssetType" runat="server" Text="Type:" /></asp:TableCell><asp:TableCell><asp:TextBox ID="txtAssetType" runat="server" ReadOnly="true" /></asp:TableCell></asp:TableRow></asp:Table>
-<asp:PlaceHolder ID="pnlAssetCustomFields" runat="server" />
+<asp:PlaceHolder ID="pnlAssetCustomFields" runat="server">
 <uc:CustomFields ID="AssetCustomFields" runat="server" />
+</asp:PlaceHolder>
+</asp:Panel>
 <asp:HiddenField ID="uxHiddenField_AssetIds" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ContainerType" runat="server" />
 <asp:HiddenField ID="uxHiddenField_WorkItemItemCounts" runat="server" />
