@@ -11,9 +11,10 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="scriptManager" runat="server" EnablePartialRendering="true" />
 <asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_Content" runat="server" />
+<asp:Panel ID="uxPanel_Content" runat="server">
 <div id="uxDiv_NotificationBar" runat="server"></div>
 <cs:ConfigurationItemRelationshipViewer ID="uxConfigurationItemRelationshipViewer" runat="server" OnSelectedConfigurationItemChanged="uxConfigurationItemRelationshipViewer_SelectedConfigurationItemChanged" />
+</asp:Panel>
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
 <asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
