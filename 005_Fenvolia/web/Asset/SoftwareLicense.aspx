@@ -39,7 +39,7 @@
 <asp:DropDownList ID="uxDropDownList_Condition" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
 <asp:Label ID="uxLabel_Quantity" runat="server" Text="Quantity:" />
 <asp:TextBox ID="uxTextBox_Quantity" runat="server" />
-<ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_Quantity" runat="server" TargetControlID="uxTextBox_Quantity" />
+<ajax:FilteredTextBoxExtender ID="uxFilteredTextBoxExtender_Quantity" runat="server" TargetControlID="uxTextBox_Quantity" FilterType="Numbers" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Quantity" runat="server" ControlToValidate="uxTextBox_Quantity" Display="Dynamic" ErrorMessage="*" />
 <div id="uxDiv_ActualQuantity" runat="server" visible="false">
 <asp:Label ID="uxLabel_ActualQuantity" runat="server" Text="Actual Quantity:" />
