@@ -6,20 +6,15 @@
 <%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<asp:PlaceHolder ID="uxPlaceHolder_SelectAssignee" runat="server" />
-<asp:Label ID="uxLabel_SelectAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
-<uc:FENVOLIAEditor ID="uxEditor_Results" runat="server" />
-<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
@@ -28,20 +23,27 @@
 <div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="CategorySelection_ValueChanged" />
 </div>
-<div id="uxDiv_CallScriptOption" runat="server"></div>
+<div id="uxDiv_CallScriptOption" runat="server">
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
+</div>
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ImageButton ID="imgSpellDescription1" runat="server" />
+<uc:FENVOLIAEditor ID="uxEditor_Results" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_AdvancedOptions" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_AdvancedOptions" runat="server">
 <asp:Label ID="uxLabel_DefaultAssignee" runat="server" Text="Default Assignee:" />
 <asp:RadioButtonList ID="uxRadioButtonList_DefaultAssignee" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_DefaultAssignee_SelectedIndexChanged"><asp:ListItem Value="0" Selected="True">Unassigned</asp:ListItem><asp:ListItem Value="1">Author</asp:ListItem><asp:ListItem Value="2">Other</asp:ListItem></asp:RadioButtonList>
+<asp:PlaceHolder ID="uxPlaceHolder_SelectAssignee" runat="server" Visible="false">
 <asp:LinkButton ID="uxLinkButton_SelectAssignee" runat="server" Text="Select Assignee" />
+<asp:Label ID="uxLabel_SelectAssignee" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_RouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">Default</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
@@ -72,7 +74,8 @@
 <asp:TextBox ID="uxTextBox_ScheduleDate" runat="server" />
 <asp:Label ID="uxLabel_ReviewDate" runat="server" Text="Review Date (days):" />
 <asp:TextBox ID="uxTextBox_ReviewDate" runat="server" />
-<div id="uxDiv_GridViewWrapper" runat="server" visible="false"></div>
+</asp:PlaceHolder>
+<div id="uxDiv_GridViewWrapper" runat="server" visible="false">
 <fw:FenvoliaGridView ID="uxGridView_Mappings" DataSourceID="uxObjectDataSource_Mappings" runat="server" Visible="false" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Impact" SortExpression="Impact.Name"><ItemTemplate><asp:LinkButton ID="uxLinkButton_SelectMapping" runat="server" Text='<%# Eval("Impact.Name") %>' CommandArgument='<%# Eval("Identifier") %>' OnCommand="uxGridView_Mapping_Command" /></ItemTemplate></asp:TemplateField>
@@ -80,9 +83,13 @@
 <asp:BoundField DataField="PriorityLabel" HeaderText="Priority" SortExpression="Priority" />
 </Columns>
 </fw:FenvoliaGridView>
+</div>
 <asp:ObjectDataSource ID="uxObjectDataSource_Mappings" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.ChangeTemplates" SelectMethod="uxObjectDataSource_Mappings_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Mappings_Selecting" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server">
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />

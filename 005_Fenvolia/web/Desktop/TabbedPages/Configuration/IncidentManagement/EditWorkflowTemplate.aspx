@@ -18,22 +18,17 @@
 <div id="idAutoRecordTime" runat="server"></div>
 <div id="idTimeWorked" runat="server"></div>
 <asp:PlaceHolder ID="phAutoCloseOptions" runat="server" />
-<uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
-<uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
-<uc:DefaultMappingSelect ID="uxMappingSelect_Default" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_Default_SelectedMappingChanged" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:HiddenField ID="uxHiddenField_DefaultAssignee" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DefaultGroupId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_HasChildren" runat="server" />
-<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
@@ -42,23 +37,28 @@
 <div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 </div>
-<div id="uxDiv_CallScriptOption" runat="server"></div>
+<div id="uxDiv_CallScriptOption" runat="server">
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
+</div>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
+<uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server" />
 <input type="hidden" id="txtDefaultAssigneeDisplay" runat="server" />
 <input type="hidden" id="txtAssigneeID" runat="server" />
 <input type="hidden" id="txtAssigneeGroupID" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server">
 <asp:Label ID="lblDefaultAssignee" runat="server" Text="Default Assignee:" />
 <asp:Label ID="lblDefaultAssigneeValue" runat="server" />
+<asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
 <asp:Label ID="lblRouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
@@ -82,22 +82,29 @@
 <asp:Label ID="lblDaysToFollowup" runat="server" Text="Days To Followup:" />
 <asp:TextBox ID="txtDaysToFollowup" runat="server" />
 </td></tr></table>
-<asp:PlaceHolder ID="phAvailabilityOptions" runat="server" />
 <asp:Label ID="uxLabel_AppendText" runat="server" />
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
+<asp:PlaceHolder ID="phAvailabilityOptions" runat="server">
 <table><tr id="trAvailableToEndUsers" runat="server"><td>
 <asp:Label ID="lblAvailableToEndUsers" runat="server" Text="Available To End Users:" />
 <asp:RadioButtonList ID="rbAvailableToEndUsers" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 </td></tr></table>
 <asp:Label ID="lblAvailableToSupportReps" runat="server" Text="Available To Support Reps:" />
 <asp:RadioButtonList ID="rbAvailableToSupportReps" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1" Selected="True">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
+</asp:PlaceHolder>
 <asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="ddlSLAType" runat="server" />
-<asp:PlaceHolder ID="phDependency" runat="server" />
+<asp:PlaceHolder ID="phDependency" runat="server" Visible="false">
 <asp:Label ID="lblDependency" runat="server" Text="Dependency:" />
 <asp:Label ID="lblDependencyValue" runat="server" />
+</asp:PlaceHolder>
+</asp:PlaceHolder>
+<uc:DefaultMappingSelect ID="uxMappingSelect_Default" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_Default_SelectedMappingChanged" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server">
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />

@@ -6,18 +6,13 @@
 <%@ Register Src="~/Common/userControls/ExpandField.ascx" TagPrefix="uc" TagName="ExpandField" %>
 <%@ Register Src="~/Common/userControls/CategorySelect.ascx" TagPrefix="uc" TagName="CategorySelect" %>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
-<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
-<uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
-<uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
-<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 <input type="hidden" id="txtTemplateGuid" runat="server" />
-<asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
@@ -27,9 +22,10 @@
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 </td></tr></table>
 <table><tr id="trCategoryCallScript" runat="server"><td>
-<div id="uxDiv_CallScriptOption" runat="server"></div>
+<div id="uxDiv_CallScriptOption" runat="server">
 <asp:CheckBox ID="uxCheckBox_DisplayCallScript" runat="server" Text="Display Call Script" />
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
+</div>
 </td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
@@ -37,14 +33,18 @@
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
+<uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
+<uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server" />
-<asp:Label ID="lblDefaultAssignee" runat="server" Text="Default Assignee:" />
 <input type="hidden" id="txtAssigneeID" runat="server" value="0" />
 <input type="hidden" id="txtDefaultAssigneeDisplay" runat="server" />
 <input type="hidden" id="txtAssigneeGroupID" runat="server" value="0" />
+<asp:PlaceHolder ID="uxPlaceHolder_Advanced" runat="server">
+<asp:Label ID="lblDefaultAssignee" runat="server" Text="Default Assignee:" />
 <asp:Label ID="lblDefaultAssigneeValue" runat="server" />
+<asp:LinkButton ID="lbClearAssignee" runat="server" Text="Clear Assignee" />
 <asp:Label ID="lblRouteMethod" runat="server" Text="Route Method:" />
 <asp:RadioButtonList ID="rbRouteMethod" runat="server" AutoPostBack="true" OnSelectedIndexChanged="rbRouteMethod_SelectedIndexChanged"><asp:ListItem Value="-1" Selected="True">None</asp:ListItem><asp:ListItem Value="1">By Name</asp:ListItem><asp:ListItem Value="2">By Group</asp:ListItem><asp:ListItem Value="3">By Location</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblSelectKey" runat="server" />
@@ -94,18 +94,24 @@
 <asp:TextBox ID="txtTimeWorkedMinutes" runat="server" />
 <asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
 <asp:DropDownList ID="ddlSLAType" runat="server" />
+</asp:PlaceHolder>
+<uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server">
+<iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="Submit1" runat="server" OnClick="Submit_OnClick" Text="Submit" />
-<div id="idDeleteButton" runat="server"></div>
+<div id="idDeleteButton" runat="server">
+<input type="button" id="btnDeleteEntry" runat="server" visible="false" value="Delete Entry" OnServerClick="btnDeleteEntry_OnClick" />
+</div>
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
 <asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />
-<input type="button" id="btnDeleteEntry" runat="server" value="Delete Entry" OnServerClick="btnDeleteEntry_OnClick" />
 <input type="hidden" id="originalSlaId" runat="server" />
 <input type="hidden" id="txtCategoryHasCallScript" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ShortDescriptionRequired" runat="server" />
