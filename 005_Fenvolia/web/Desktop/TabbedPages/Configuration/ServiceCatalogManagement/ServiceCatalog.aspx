@@ -11,9 +11,10 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_Dependencies" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Dependencis" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:LinkButton ID="uxLinkButton_UpdateDependencies" runat="server" OnClick="uxLinkButton_UpdateDependencies_Click" Text="Update Dependencies" />
-<div id="uxDiv_AddRemoveDependencies" runat="server"></div>
+<div id="uxDiv_AddRemoveDependencies" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddDependency" runat="server" Text="Add Dependency" />
 <asp:LinkButton ID="uxLinkButton_DeleteDependency" runat="server" OnClick="uxLinkButton_DeleteDependency_Click" Text="Delete Dependency" />
+</div>
 <fw:FenvoliaGridView ID="uxGridView_Dependencies" DataSourceID="uxObjectDataSource_Dependencies" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" />
 <asp:ObjectDataSource ID="uxObjectDataSource_Dependencies" TypeName="Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalogManagement.ServiceCatalogPage" SelectMethod="uxObjectDataSource_Dependencies_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Dependencies_Selecting" />
 <fw:FenvoliaGridView ID="uxGridView_Dependees" DataSourceID="uxObjectDataSource_Dependees" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" />
@@ -51,32 +52,36 @@
 <asp:LinkButton ID="uxLinkButton_ExpandAll" runat="server" OnClick="uxLinkButton_ExpandAll_Click" Text="Expand All" />
 <asp:Label ID="uxLabel_Separator2" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_CollapseAll" runat="server" OnClick="uxLinkButton_CollapseAll_Click" Text="Collapse All" />
-<asp:PlaceHolder ID="uxPlaceHolder_NodeActions" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_NodeActions" runat="server">
 <asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClick="uxLinkButton_Add_Click" Text="Add" />
 <asp:Label ID="uxLabel_Separator3" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_Edit" runat="server" OnClick="uxLinkButton_Edit_Click" Text="Edit" />
 <asp:Label ID="uxLabel_Separator4" runat="server" Text="|" />
 <asp:LinkButton ID="uxLinkButton_Delete" runat="server" OnClick="uxLinkButton_Delete_Click" Text="Delete" />
+</asp:PlaceHolder>
 <telerik:RadTreeView ID="uxRadTreeView_Configure" runat="server" DataTextField="Name" DataValueField="Identifier" DataFieldID="Identifier" DataFieldParentID="ParentID" OnContextMenuItemClick="uxRadTreeView_Configure_ContextMenuItemClick" OnNodeClick="uxRadTreeView_Configure_NodeClick" OnNodeDataBound="uxRadTreeView_Configure_NodeDataBound"><NodeTemplate><asp:Label ID="uxLabel_uxRadTreeView_Configure_NodeTemplate" runat="server" /><asp:Image ID="uxImage_uxRadTreeView_Configure_NodeTemplate" runat="server" /><asp:Image ID="uxImage_uxRadTreeView_GroupAccess_NodeTemplate" runat="server" /></NodeTemplate></telerik:RadTreeView>
 <telerik:RadTreeViewContextMenu ID="uxRadTreeViewContextMenu_MainContextMenu" runat="server" />
-<div id="uxDiv_EditEntry" runat="server"></div>
+<div id="uxDiv_EditEntry" runat="server" visible="false">
 <asp:Label ID="uxLabel_EditName" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_EditName" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
 <asp:Label ID="uxLabel_EditNameView" runat="server" />
-<div id="uxDiv_IsPlaceHolder" runat="server"></div>
+<div id="uxDiv_IsPlaceHolder" runat="server">
 <asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" Text="Is Place Holder:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditIsPlaceHolder" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsPlaceHolderView" runat="server" />
-<div id="uxDiv_IsLink" runat="server"></div>
+</div>
+<div id="uxDiv_IsLink" runat="server">
 <asp:Label ID="uxLabel_EditIsLink" runat="server" Text="Is Link:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditIsLink" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsLinkView" runat="server" />
-<div id="uxDiv_Link" runat="server"></div>
+</div>
+<div id="uxDiv_Link" runat="server">
 <asp:Label ID="uxLabel_EditLink" runat="server" Text="Link:" />
 <asp:TextBox ID="uxTextBox_EditLink" runat="server" />
 <asp:Label ID="uxLabel_EditLinkView" runat="server" />
+</div>
 <div id="uxDiv_TemplateType" runat="server">
 <asp:Label ID="uxLabel_EditTemplate" runat="server" Text="Template:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditTemplate" runat="server" onclick="uxRadioButtonList_EditTemplate_Changed()"><asp:ListItem Value="0">Change Template</asp:ListItem><asp:ListItem Value="1">Purchase Template</asp:ListItem></asp:RadioButtonList>
@@ -88,14 +93,16 @@
 <asp:DropDownList ID="uxDropDownList_PurchaseTemplates" runat="server" DataTextField="Name" DataValueField="Identifier" />
 <asp:Label ID="uxLabel_EditSelectedTemplateView" runat="server" />
 </div>
-<asp:PlaceHolder ID="uxPlaceHolder_RequiredRadio" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_RequiredRadio" runat="server">
 <asp:Label ID="uxLabel_EditRequired" runat="server" Text="Required:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditRequired" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditRequiredView" runat="server" />
-<div id="uxDiv_IsRadioButton" runat="server"></div>
+<div id="uxDiv_IsRadioButton" runat="server">
 <asp:Label ID="uxLabel_EditIsRadioButton" runat="server" Text="Is Radio Button:" />
 <asp:RadioButtonList ID="uxRadioButtonList_EditIsRadioButton" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_EditIsRadioButtonView" runat="server" />
+</div>
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_EditEntryImage" runat="server" Text="Entry Image:" />
 <asp:Image ID="uxImage_EntryImage" runat="server" />
 <asp:LinkButton ID="uxLinkButton_AddEntryImage" runat="server" Text="Add Entry Image" OnClientClick="return openServiceCatalogDialog('uxFenvoliaDialog_AddServiceCatalogEntryImage');" />
@@ -116,15 +123,17 @@
 <asp:LinkButton ID="uxLinkButton_GroupAccess" runat="server" OnClick="uxLinkButton_GroupAccess_Click" Text="Group Access" />
 <asp:Label ID="uxLabel_EditGroupAccessLabel" runat="server" Text="Group Access:" />
 <asp:Label ID="uxLabel_EditGroupAccess" runat="server" />
-<div id="uxDiv_Dependencies" runat="server"></div>
+<div id="uxDiv_Dependencies" runat="server">
 <asp:LinkButton ID="uxLinkButton_Dependencies" runat="server" OnClick="uxLinkButton_Dependencies_Click" Text="Dependencies" />
 <asp:Label ID="uxLabel_EditDependenciesLabel" runat="server" Text="Dependencies:" />
 <asp:Label ID="uxLabel_Dependencies" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_Position" runat="server" />
+</div>
+<asp:PlaceHolder ID="uxPlaceHolder_Position" runat="server">
 <asp:Label ID="uxLabel_EditPosition" runat="server" Text="Position:" />
 <asp:DropDownList ID="uxDropDownList_EditPosition" runat="server" />
 <asp:Label ID="uxLabel_EditPositionView" runat="server" />
-<asp:PlaceHolder ID="uxPlaceHolder_HeaderFooter" runat="server" />
+</asp:PlaceHolder>
+<asp:PlaceHolder ID="uxPlaceHolder_HeaderFooter" runat="server">
 <asp:Label ID="uxLabel_EditHeaderTitle" runat="server" Text="Header Title:" />
 <asp:TextBox ID="uxTextBox_EditHeaderTitle" runat="server" />
 <asp:ImageButton ID="uxImageButton_HeaderTitleSpellCheck" runat="server" />
@@ -143,12 +152,14 @@
 <asp:Label ID="uxLabel_Footer" runat="server" Text="Footer:" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 <asp:ImageButton ID="imgSpellFooter" runat="server" />
+</asp:PlaceHolder>
 <a id="uxA_Description" runat="server">Description</a>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <asp:Button ID="uxButton_UpdateEntry" runat="server" OnClick="uxButton_UpdateEntry_Click" Text="Update Entry" />
 <asp:Button ID="uxButton_CancelUpdateEntry" runat="server" OnClick="uxButton_CancelUpdateEntry_Click" Text="Cancel Update Entry" />
+</div>
 <asp:HiddenField ID="uxHiddenField_MadeUpId" runat="server" Value="-1" />
 <asp:HiddenField ID="uxHiddenField_EditId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_DeleteIds" runat="server" />
