@@ -5,26 +5,29 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolderPageBody" runat="server">
 <asp:PlaceHolder ID="uxPlaceHolder_Main" runat="server">
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Permissions" /><telerik:RadTab Text="Membership" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
-<uc:Permissions ID="permissions" runat="server" />
-<asp:Panel ID="pnlApplyPermissions" runat="server" Visible="false">
-<asp:CheckBox ID="cbApplyPermissions" runat="server" Text="Apply Permissions" />
-</asp:Panel>
-</telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
 <telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
 <asp:TextBox ID="tbDesc" runat="server" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
+<uc:Permissions ID="permissions" runat="server" />
+<asp:Panel ID="pnlApplyPermissions" runat="server" Visible="false">
+<asp:CheckBox ID="cbApplyPermissions" runat="server" Text="Apply Permissions" />
+</asp:Panel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <cs:Section ID="nonMembersSection" runat="server" TitleText="Non Members" />
 <asp:ListBox ID="lbNonMembers" runat="server" SelectionMode="Multiple" />
 <input type="button" value="Add &gt;" onclick="moveMembers('lbNonMembers', 'lbMembersDisplay')" />
 <input type="button" value="&lt; Remove" onclick="moveMembers('lbMembersDisplay', 'lbNonMembers')" />
 <cs:Section ID="membersSection" runat="server" TitleText="Members" />
 <asp:ListBox ID="lbMembersDisplay" runat="server" SelectionMode="Multiple" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbMembersDisplay', 'lbMembers')" OnServerClick="SaveGroup" />
-<div id="idDeleteButton" runat="server"></div>
 <asp:ListBox ID="lbMembers" runat="server" SelectionMode="Multiple" style="display:none" />
+</telerik:RadPageView></telerik:RadMultiPage>
+<input type="submit" id="btnSubmit" runat="server" value="Submit" onclick="selectMembers('lbMembersDisplay', 'lbMembers')" OnServerClick="SaveGroup" />
+<div id="idDeleteButton" runat="server" visible="false">
 <input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_OnClick" />
+</div>
 </asp:PlaceHolder>
 <input type="hidden" id="txtID" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_ApplyGroupPermissions" runat="server" Visible="false">
