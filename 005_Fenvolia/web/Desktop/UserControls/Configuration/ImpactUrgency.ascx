@@ -2,7 +2,7 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="Fenvolia" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fw" %>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage1" SelectedIndex="0"><Tabs><telerik:RadTab Text="Impact" /><telerik:RadTab Text="Urgency" /><telerik:RadTab Text="Mappings" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageViewImpact" runat="server"></telerik:RadPageView><telerik:RadPageView ID="RadPageViewUrgency" runat="server"></telerik:RadPageView><telerik:RadPageView ID="RadPageViewMappins" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage1" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageViewImpact" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Impact" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddImpact" runat="server" OnClick="uxLinkButton_AddImpact_Click" Text="Add Impact" />
 <asp:LinkButton ID="uxLinkButton_DeleteImact" runat="server" OnClick="uxLinkButton_DeleteImpact_Click" Text="Delete Impact" />
@@ -14,6 +14,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Impact" TypeName="Fenvolia.Desktop.UserControls.Configuration.ImpactUrgency" SelectMethod="uxObjectDataSource_Impact_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_Impact_Update" runat="server" OnSelected="uxObjectDataSource_Impact_Selected" OnSelecting="uxObjectDataSource_Impact_Selecting" />
+</telerik:RadPageView><telerik:RadPageView ID="RadPageViewUrgency" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Urgency" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_AddUrgency" runat="server" OnClick="uxLinkButton_AddUrgency_Click" Text="Add Urgency" />
 <asp:LinkButton ID="uxLinkButton_DeleteUrgency" runat="server" OnClick="uxLinkButton_DeleteUrgency_Click" Text="Delete Urgency" />
@@ -25,6 +26,7 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Urgency" TypeName="Fenvolia.Desktop.UserControls.Configuration.ImpactUrgency" SelectMethod="uxObjectDataSource_Urgency_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_Urgency_Update" runat="server" OnSelected="uxObjectDataSource_Urgency_Selected" OnSelecting="uxObjectDataSource_Urgency_Selecting" />
+</telerik:RadPageView><telerik:RadPageView ID="RadPageViewMappins" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_Mapping" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_AddDeleteMappingButtons" runat="server">
 <asp:LinkButton ID="uxLinkButton_AddMapping" runat="server" OnClick="uxLinkButton_AddMapping_Click" Text="Add Mapping" />
@@ -50,3 +52,4 @@ Every impact is mapped to every urgency: add an impact or an urgency, or delete 
 <asp:ObjectDataSource ID="uxObjectDataSource_Mapping" TypeName="Fenvolia.Desktop.UserControls.Configuration.ImpactUrgency" SelectMethod="uxObjectDataSource_Mapping_Select" SortParameterName="sortExpression" UpdateMethod="uxObjectDataSource_Mapping_Update" runat="server" OnSelected="uxObjectDataSource_Mapping_Selected" OnSelecting="uxObjectDataSource_Mapping_Selecting"><UpdateParameters><asp:Parameter Name="Priority" Type="String" /></UpdateParameters></asp:ObjectDataSource>
 <asp:ObjectDataSource ID="uxObjectDataSource_ImpactList" TypeName="Fenvolia.Desktop.UserControls.Configuration.ImpactUrgency" SelectMethod="uxObjectDataSource_ImpactList_Select" runat="server" OnSelecting="uxObjectDataSource_ImpactList_Selecting" />
 <asp:ObjectDataSource ID="uxObjectDataSource_UrgencyList" TypeName="Fenvolia.Desktop.UserControls.Configuration.ImpactUrgency" SelectMethod="uxObjectDataSource_UrgencyList_Select" runat="server" OnSelecting="uxObjectDataSource_UrgencyList_Selecting" />
+</telerik:RadPageView></telerik:RadMultiPage>
