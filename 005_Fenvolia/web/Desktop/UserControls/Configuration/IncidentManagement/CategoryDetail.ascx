@@ -6,10 +6,9 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Assembly="AjaxControlToolkit" Namespace="AjaxControlToolkit" TagPrefix="ajax" %>
 <asp:ObjectDataSource ID="uxObjectDataSource_SkillLevels" TypeName="Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoryDetail" SelectMethod="SelectSkills" runat="server" />
-<uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" TypeOfOTN="Category" ShowAddRemoveLinks="true" />
 <asp:Panel ID="uxPanel_DetailsView" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Custom Fields" PageViewID="uxPageViewCustomFields" /><telerik:RadTab Text="Others To Notify" PageViewID="uxPageViewOthersToNotify" /><telerik:RadTab Text="Rep Skills" PageViewID="uxPageViewRepSkills" /><telerik:RadTab Text="Group Access" PageViewID="uxPageViewGroupAccess" /><telerik:RadTab Text="Correspondence Templates" PageViewID="uxPageViewAssociatedCorrespondenceTemplates" /></Tabs></telerik:RadTabStrip>
-<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewOthersToNotify" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewRepSkills" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroupAccess" runat="server"></telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCorrespondenceTemplates" runat="server"></telerik:RadPageView></telerik:RadMultiPage>
+<telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:Label ID="lblEntry" runat="server" Text="Entry:" />
 <asp:TextBox ID="txtEntry" runat="server" />
 <asp:Label ID="lblSLAType" runat="server" Text="SLA Type:" />
@@ -20,7 +19,11 @@
 <telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
 <asp:TextBox ID="txtCallScript" runat="server" />
 <asp:CheckBox ID="cboAvailableToEUD" runat="server" Text="Available To EUD" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server">
 <iframe id="ifrCustomFields" runat="server" frameborder="0"></iframe>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewOthersToNotify" runat="server">
+<uc:OthersToNotify ID="uxOthersToNotify_Category" runat="server" TypeOfOTN="Category" ShowAddRemoveLinks="true" />
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewRepSkills" runat="server">
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_SkilledRepsGrid" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_SkilledReps" DataSourceID="uxObjectDataSource_SkilledReps" DataKeyNames="RepId,RepDisplayName" RowSelectorDataKeyName="RepId" AutoGenerateRowSelector="true" AutoGenerateColumns="false" runat="server" OnRowUpdating="uxGridView_SkilledReps_RowUpdating">
@@ -37,6 +40,7 @@
 <asp:Panel ID="uxPanel_AddSkills" runat="server" Visible="false">
 <uc:RepSelect ID="uxRepSelect_Skills" runat="server" MultipleSelect="true" SearchSettingsCookieName="RepSearchSettings" />
 </asp:Panel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewGroupAccess" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxAccessGroupsGrid" runat="server">
 <asp:Panel ID="optionsPanel" runat="server">
@@ -52,7 +56,9 @@
 <asp:Panel ID="uxPanel_AddGroups" runat="server" Visible="false">
 <uc:GroupSelect ID="uxGroupSelect" runat="server" MultipleSelect="true" />
 </asp:Panel>
+</telerik:RadPageView><telerik:RadPageView ID="uxPageViewAssociatedCorrespondenceTemplates" runat="server">
 <telerik:RadTreeView ID="uxRadTreeViewCorrTemplates" runat="server" />
+</telerik:RadPageView></telerik:RadMultiPage>
 <asp:Panel ID="uxCancelPromptingPanel" runat="server" />
 <asp:RadioButtonList ID="uxRadGroupSaveChoices" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Add Only</asp:ListItem></asp:RadioButtonList>
 <asp:Button ID="OkButton" runat="server" Text="Ok Button" />
