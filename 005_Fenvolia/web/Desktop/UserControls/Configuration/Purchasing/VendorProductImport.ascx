@@ -12,8 +12,9 @@
 <asp:HiddenField ID="uxHiddenField_FileName" runat="server" />
 <asp:Label ID="uxLabel_Worksheet" runat="server" Text="Worksheet:" />
 <asp:DropDownList ID="uxDropDownList_Worksheets" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxDropDownList_Worksheets_SelectedIndexChanged" />
-<asp:PlaceHolder ID="uxPlaceHolder_MappingMessage" runat="server" />
+<asp:PlaceHolder ID="uxPlaceHolder_MappingMessage" runat="server">
 <asp:Label ID="uxLabel_MappingMessage" runat="server" />
+</asp:PlaceHolder>
 <asp:Label ID="uxLabel_ExcelColumns" runat="server" Text="Excel Columns:" />
 <asp:ListBox ID="uxListBox_ExcelColumns" runat="server" />
 <asp:Label ID="uxLabel_cSupportColumns" runat="server" Text="c.Support Columns:" />
