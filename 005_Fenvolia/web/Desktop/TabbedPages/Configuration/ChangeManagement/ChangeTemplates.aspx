@@ -93,7 +93,7 @@
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_Buttons" runat="server">
 <asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
-<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" Visible="false" OnClick="uxButton_Delete_Click" Text="Delete" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
