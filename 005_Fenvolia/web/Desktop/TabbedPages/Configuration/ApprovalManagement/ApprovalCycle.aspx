@@ -20,7 +20,7 @@
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:RadioButtonList ID="uxRadioButtonList_ApprovalType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_ApprovalType_SelectedIndexChanged"><asp:ListItem Value="1" Selected="True">One approver at a time, in order</asp:ListItem><asp:ListItem Value="0">All approvers at once</asp:ListItem></asp:RadioButtonList>
 <asp:UpdatePanel ID="uxUpdatePanel_ConcurrentCounts" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Panel ID="uxPanel_ConcurrentCounts" runat="server">
+<asp:Panel ID="uxPanel_ConcurrentCounts" runat="server" Enabled="false">
 <asp:Literal ID="Literal1" runat="server" />
 <asp:Label ID="uxLabel_FinalApprovalCount" runat="server" Text="Final Approval Count:" />
 <asp:TextBox ID="uxTextBox_FinalApprovalCount" runat="server" />
