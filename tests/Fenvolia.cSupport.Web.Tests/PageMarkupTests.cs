@@ -40,9 +40,23 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				return open.Value;
 			}
-			string close = "</" + open.Groups[1].Value + ">";
-			int end = markup.IndexOf(close, open.Index, StringComparison.OrdinalIgnoreCase);
-			return markup.Substring(open.Index, end + close.Length - open.Index);
+			Match close = Close(markup, open);
+			return markup.Substring(open.Index, close.Index + close.Length - open.Index);
+		}
+
+		/// <summary>The closing tag of an element, past the elements of its own tag nested in it.</summary>
+		private static Match Close(string markup, Match open)
+		{
+			int depth = 0;
+			for (Match next = new Regex("<(/?)" + open.Groups[1].Value + "\\b[^>]*?(/?)>", RegexOptions.IgnoreCase).Match(markup, open.Index); next.Success; next = next.NextMatch())
+			{
+				depth += next.Groups[1].Value == "/" ? -1 : next.Groups[2].Value == "/" ? 0 : 1;
+				if (depth == 0)
+				{
+					return next;
+				}
+			}
+			return Match.Empty;
 		}
 
 		private static string Attribute(string tag, string name)
@@ -1393,6 +1407,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Common/userControls/CategorySelect.ascx", new[] { "uxHiddenButtonSimulatePostback" } },
 				{ "Common/userControls/CustomFields.ascx", new[] { "btnTest" } },
 				{ "Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", new[] { "uxButton_CancelApprovals" } },
+				{ "Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycle.aspx", new[] { "uxButton_TabAction" } },
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
 		}
