@@ -1415,17 +1415,17 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// <summary>
 		/// Words that the scan below passes because they are not empty, or because some code writes them at times: the
 		/// work-item picker's search columns show names, not their property paths; the category and others-to-notify
-		/// links show words, not their IDs; an opened date, whose caption the code writes only for a generated item,
+		/// links and the pickers' buttons show words, not their IDs; an opened date, whose caption the code writes only for a generated item,
 		/// reads "Opened:"; a new chart, on which the code sets no caption, shows its steps and its title's caption.
 		/// </summary>
 		[Fact]
 		public void PickerLinksAndCaptionsShowWordsNotTheirNames()
 		{
 			Assert.DoesNotMatch(">[\\w]+\\.[\\w.]+</asp:ListItem>", Element(Markup("Common/userControls/WorkItemSelect.ascx"), "uxDropDownList_WorkItemSearchColumn"));
-			foreach (string[] link in new[] { new[] { "Common/userControls/CategorySelect.ascx", "uxLinkButton_ViewCategoryIncidentsIncidentInfoBubble" }, new[] { "Common/userControls/OthersToNotify.ascx", "uxLinkButton_AddOtn" }, new[] { "Common/userControls/OthersToNotify.ascx", "uxLinkButton_RemoveOtn" } })
+			foreach (string[] link in new[] { new[] { "Common/userControls/CategorySelect.ascx", "uxLinkButton_ViewCategoryIncidentsIncidentInfoBubble" }, new[] { "Common/userControls/OthersToNotify.ascx", "uxLinkButton_AddOtn" }, new[] { "Common/userControls/OthersToNotify.ascx", "uxLinkButton_RemoveOtn" }, new[] { "Common/userControls/AssetSelect.ascx", "uxButton_AssetShowAll" } })
 			{
 				string words = Attribute(Element(Markup(link[0]), link[1]), "Text");
-				Assert.False(string.IsNullOrEmpty(words) || Regex.Replace(words, "\\W", "") == link[1].Substring("uxLinkButton_".Length), link[1] + ": " + words);
+				Assert.False(string.IsNullOrEmpty(words) || Regex.Replace(words, "\\W", "") == Regex.Replace(link[1], "^\\w+?_", ""), link[1] + ": " + words);
 			}
 			string date = Markup("Common/userControls/DateInfo.ascx");
 			Assert.All(new[] { "uxLabel_StaticOpenedLabel", "uxLabel_MoreDateInfo_OpenedLabel" }, id => Assert.Equal("Opened:", Attribute(Element(date, id), "Text")));

@@ -72,8 +72,8 @@
 <asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchColumn" runat="server"><asp:ListItem Value="title" Text="Title" /><asp:ListItem Value="publisher" Text="Publisher" /><asp:ListItem Value="version" Text="Version" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_SoftwareTitleSearchType" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_SoftwareTitleSearch" runat="server" />
-<asp:Button ID="uxButton_SoftwareTitleSearch" runat="server" OnClick="uxButton_SoftwareTitleSearch_Click" Text="Software Title Search" />
-<asp:Button ID="uxButton_SoftwareTitleShowAll" runat="server" OnClick="uxButton_SoftwareTitleShowAll_Click" Text="Software Title Show All" />
+<asp:Button ID="uxButton_SoftwareTitleSearch" runat="server" OnClick="uxButton_SoftwareTitleSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_SoftwareTitleShowAll" runat="server" OnClick="uxButton_SoftwareTitleShowAll_Click" Text="Show All" />
 </asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_ScanedSoftwareTitles" DataSourceID="uxObjectDataSource_ScanedSoftwareTitle" runat="server" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">

@@ -6,8 +6,8 @@
 <asp:DropDownList ID="uxDropDownList_ScanSearchColumn" runat="server"><asp:ListItem Value="Title">Title</asp:ListItem><asp:ListItem Value="MachineName">Machine Name</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListScanSearchType" runat="server"><asp:ListItem Value="2">Starts With</asp:ListItem><asp:ListItem Value="1">Contains</asp:ListItem><asp:ListItem Value="3">Ends With</asp:ListItem><asp:ListItem Value="4">Is</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_ScanSearch" runat="server" />
-<asp:Button ID="uxButton_ScanSearch" runat="server" OnClick="uxButton_ScanSearch_Click" Text="Scan Search" />
-<asp:Button ID="uxButton_ScanShowAll" runat="server" OnClick="uxButton_ScanShowAll_Click" Text="Scan Show All" />
+<asp:Button ID="uxButton_ScanSearch" runat="server" OnClick="uxButton_ScanSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_ScanShowAll" runat="server" OnClick="uxButton_ScanShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 </asp:Panel>
 <div id="GridViewWrapper" runat="server">

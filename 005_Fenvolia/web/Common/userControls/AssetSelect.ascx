@@ -5,8 +5,8 @@
 <asp:DropDownList ID="uxDropDownList_AssetSearchColumn" runat="server"><asp:ListItem Value="asset.NAME" Text="Name" /><asp:ListItem Value="type.TYPE" Text="Type" /><asp:ListItem Value="asset.TAG_NUMBER" Text="Tag Number" /><asp:ListItem Value="asset.SERIAL_NUMBER" Text="Serial Number" /><asp:ListItem Value="asset.MODEL" Text="Model" /><asp:ListItem Value="asset.MFG" Text="Manufacturer" /><asp:ListItem Value="asset.LOCATION" Text="Location" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownList_AssetSearchType" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="1" Text="Starts With" /><asp:ListItem Value="2" Text="Ends With" /><asp:ListItem Value="3" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_AssetSearch" runat="server" />
-<asp:Button ID="uxButton_AssetSearch" runat="server" OnClick="uxButton_AssetSearch_Click" Text="Asset Search" />
-<asp:Button ID="uxButton_AssetShowAll" runat="server" OnClick="uxButton_AssetShowAll_Click" Text="Asset Show All" />
+<asp:Button ID="uxButton_AssetSearch" runat="server" OnClick="uxButton_AssetSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_AssetShowAll" runat="server" OnClick="uxButton_AssetShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 </asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">

@@ -4,8 +4,8 @@
 <asp:DropDownList ID="uxDropDownList_CompanySearchColumn" runat="server"><asp:ListItem Value="Name" Text="Name" /><asp:ListItem Value="Phone" Text="Phone" /><asp:ListItem Value="Location" Text="Location" /><asp:ListItem Value="Region" Text="Region" /><asp:ListItem Value="Industry" Text="Industry" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListCompanySearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_CompanySearch" runat="server" />
-<asp:Button ID="uxButton_CompanySearch" runat="server" OnClick="uxButton_CompanySearch_Click" Text="Company Search" />
-<asp:Button ID="uxButton_CompanyShowAll" runat="server" OnClick="uxButton_CompanyShowAll_Click" Text="Company Show All" />
+<asp:Button ID="uxButton_CompanySearch" runat="server" OnClick="uxButton_CompanySearch_Click" Text="Search" />
+<asp:Button ID="uxButton_CompanyShowAll" runat="server" OnClick="uxButton_CompanyShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" /></asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_Companies" DataSourceID="uxObjectDataSource_Companies" runat="server" OnDataBound="uxGridView_Companies_DataBound" OnRowDataBound="uxGridView_Companies_RowDataBound" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">

@@ -4,8 +4,8 @@
 <asp:DropDownList ID="uxDropDownList_ConfigurationItemSearchColumn" runat="server"><asp:ListItem Value="Name" Text="Name" /><asp:ListItem Value="Type.Name" Text="Type" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListConfigurationItemSearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_ConfigurationItemSearch" runat="server" />
-<asp:Button ID="uxButton_ConfigurationItemSearch" runat="server" OnClick="uxButton_ConfigurationItemSearch_Click" Text="Configuration Item Search" />
-<asp:Button ID="uxButton_ConfigurationItemShowAll" runat="server" OnClick="uxButton_ConfigurationItemShowAll_Click" Text="Configuration Item Show All" />
+<asp:Button ID="uxButton_ConfigurationItemSearch" runat="server" OnClick="uxButton_ConfigurationItemSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_ConfigurationItemShowAll" runat="server" OnClick="uxButton_ConfigurationItemShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" />
 </asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">

@@ -4,8 +4,8 @@
 <asp:DropDownList ID="uxDropDownList_CustomerSearchColumn" runat="server"><asp:ListItem Value="LastName" Text="Last Name" /><asp:ListItem Value="FirstName" Text="First Name" /><asp:ListItem Value="EmailAddress" Text="E-mail" /><asp:ListItem Value="Phone" Text="Phone" /><asp:ListItem Value="CustomerID" Text="Customer ID" /><asp:ListItem Value="Company.Name" Text="Company" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListCustomerSearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_CustomerSearch" runat="server" />
-<asp:Button ID="uxButton_CustomerSearch" runat="server" OnClick="uxButton_CustomerSearch_Click" Text="Customer Search" />
-<asp:Button ID="uxButton_CustomerShowAll" runat="server" OnClick="uxButton_CustomerShowAll_Click" Text="Customer Show All" />
+<asp:Button ID="uxButton_CustomerSearch" runat="server" OnClick="uxButton_CustomerSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_CustomerShowAll" runat="server" OnClick="uxButton_CustomerShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" /></asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_Customers" DataSourceID="uxObjectDataSource_Customers" runat="server" OnDataBound="uxGridView_Customers_DataBound" OnRowDataBound="uxGridView_Customers_RowDataBound" DataKeyNames="Identifier,CompanyIdentifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">

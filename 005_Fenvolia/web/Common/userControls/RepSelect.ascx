@@ -4,8 +4,8 @@
 <asp:DropDownList ID="uxDropDownList_RepSearchColumn" runat="server"><asp:ListItem Value="LNAME">Last Name</asp:ListItem><asp:ListItem Value="FNAME">First Name</asp:ListItem><asp:ListItem Value="EMAIL">E-mail</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListRepSearchType" runat="server"><asp:ListItem Value="0">Contains</asp:ListItem><asp:ListItem Value="1">Starts with</asp:ListItem><asp:ListItem Value="2">Ends with</asp:ListItem><asp:ListItem Value="3">Is</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_RepSearch" runat="server" />
-<asp:Button ID="uxButton_RepSearch" runat="server" OnClick="uxButton_RepSearch_Click" Text="Rep Search" />
-<asp:Button ID="uxButton_RepShowAll" runat="server" OnClick="uxButton_RepShowAll_Click" Text="Rep Show All" />
+<asp:Button ID="uxButton_RepSearch" runat="server" OnClick="uxButton_RepSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_RepShowAll" runat="server" OnClick="uxButton_RepShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" /></asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_Reps" DataSourceID="uxObjectDataSource_Reps" runat="server" OnDataBound="uxGridView_Reps_DataBound" OnRowDataBound="uxGridView_Reps_RowDataBound" DataKeyNames="ID" RowSelectorDataKeyName="ID" AutoGenerateColumns="false" AllowSorting="true">

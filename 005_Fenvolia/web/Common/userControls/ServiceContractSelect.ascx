@@ -4,8 +4,8 @@
 <asp:DropDownList ID="uxDropDownList_ServiceContractSearchColumn" runat="server"><asp:ListItem Value="Name" Text="Name" /><asp:ListItem Value="Number" Text="Number" /></asp:DropDownList>
 <asp:DropDownList ID="uxDropDownListServiceContractSearchType" runat="server"><asp:ListItem Value="2" Text="Starts With" /><asp:ListItem Value="1" Text="Contains" /><asp:ListItem Value="3" Text="Ends With" /><asp:ListItem Value="4" Text="Is" /></asp:DropDownList>
 <asp:TextBox ID="uxTextBox_ServiceContractSearch" runat="server" />
-<asp:Button ID="uxButton_ServiceContractSearch" runat="server" OnClick="uxButton_ServiceContractSearch_Click" Text="Service Contract Search" />
-<asp:Button ID="uxButton_ServiceContractShowAll" runat="server" OnClick="uxButton_ServiceContractShowAll_Click" Text="Service Contract Show All" />
+<asp:Button ID="uxButton_ServiceContractSearch" runat="server" OnClick="uxButton_ServiceContractSearch_Click" Text="Search" />
+<asp:Button ID="uxButton_ServiceContractShowAll" runat="server" OnClick="uxButton_ServiceContractShowAll_Click" Text="Show All" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" /></asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">
 <fw:FenvoliaGridView ID="uxGridView_ServiceContracts" DataSourceID="uxObjectDataSource_ServiceContracts" runat="server" OnDataBound="uxGridView_ServiceContracts_DataBound" OnRowDataBound="uxGridView_ServiceContracts_RowDataBound" DataKeyNames="Identifier" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true" AllowPaging="true">

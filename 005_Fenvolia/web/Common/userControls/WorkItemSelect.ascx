@@ -8,8 +8,8 @@
 <asp:TextBox ID="uxTextBox_WorkItemSearch" runat="server" />
 <telerik:RadDatePicker ID="uxDatePicker_StartDate" runat="server" />
 <telerik:RadDatePicker ID="uxDatePicker_EndDate" runat="server" />
-<asp:Button ID="uxButton_WorkItemSearch" runat="server" OnClick="uxButton_WorkItemSearch_Click" Text="Work Item Search" OnClientClick="setFromSearchClick('true');" />
-<asp:Button ID="uxButton_WorkItemShowAll" runat="server" OnClick="uxButton_WorkItemShowAll_Click" Text="Work Item Show All" OnClientClick="setFromSearchClick('true');" />
+<asp:Button ID="uxButton_WorkItemSearch" runat="server" OnClick="uxButton_WorkItemSearch_Click" Text="Search" OnClientClick="setFromSearchClick('true');" />
+<asp:Button ID="uxButton_WorkItemShowAll" runat="server" OnClick="uxButton_WorkItemShowAll_Click" Text="Show All" OnClientClick="setFromSearchClick('true');" />
 <telerik:RadCalendar ID="uxCalendar_SharedCalendar" runat="server" />
 <asp:CheckBox ID="uxCheckBox_SearchWithinResults" runat="server" Text="Search Within Results" /></asp:Panel>
 <div id="uxDiv_GridViewWrapper" runat="server">
