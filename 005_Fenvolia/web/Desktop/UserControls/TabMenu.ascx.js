@@ -30,11 +30,13 @@ function showMenu(e, menuId) {
 		var value = args.get_item().get_value(), i = value.indexOf(':');
 		return { choice: parseInt(i < 0 ? value : value.substring(0, i), 10), rest: i < 0 ? '' : value.substring(i + 1), value: value };
 	}
-	// A tab's own menu: rename, open in a new window, close, delete, move, add a component.
+	// A tab's own menu: rename, sharing and permissions (only on the open tab: its page's availability
+	// options), open in a new window, close, delete, move, add a component.
 	window.contextMenuItemClicked = function (sender, args) {
 		var c = choice(args), parts = c.value.split(':');
 		switch (c.choice) {
 			case 4: var name = prompt('New name of the tab:', ''); if (name) { post(c.value, name); } break;
+			case 5: showAvailability(); break;
 			case 6: case 8: post(c.value); break;
 			case 7: if (confirm(parts.slice(2).join(':'))) { post(c.value); } break;
 			case 9: openInNewWindow(c.rest); break;
