@@ -148,6 +148,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Common/dialogs/Print.aspx?workItemType=incident&ID=7", page.Run("opened[0]").AsString());
 		}
 
+		/// <summary>Print right after a new item's first save: the page's address has no ID yet, the saved id is in its identifier field.</summary>
+		[Fact]
+		public void WorkItemPrintAfterTheFirstSaveNamesTheSavedItem()
+		{
+			ClientScript page = Page("at('/Rep/Incident/Default.aspx'); add('ctl00_uxHiddenField_Identifier', { value: '8' });");
+			page.Run("WorkItem.doPrint('incident')");
+			Assert.Equal("/Common/dialogs/Print.aspx?workItemType=incident&ID=8", page.Run("opened[0]").AsString());
+		}
+
 		/// <summary>
 		/// Save in the data override dialog, closing an item with open children: their resolution as
 		/// answered, or none (Cancel) to leave them open; then the dialog's Submit.

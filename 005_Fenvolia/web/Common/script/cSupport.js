@@ -62,7 +62,7 @@
 			document.cookie = name + '=HistoryType=' + sum + '; path=' + root + '; max-age=2592000';
 			refresh();
 		},
-		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?workItemType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(WorkItem.id())); },
+		doPrint: function (type) { return open(root + 'Common/dialogs/Print.aspx?workItemType=' + encodeURIComponent(type || '') + '&ID=' + encodeURIComponent(itemId())); },
 		// Delete: a problem, change or purchase in the work-item delete dialog, told its kind (the
 		// page's folder unless given) as workItemType; a knowledge entry, headline or product is
 		// posted to its folder's delete dialog (cSupport.doDelete); an FAQ is deleted by its page's
