@@ -12,7 +12,7 @@
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:Label ID="uxLabel_Header" runat="server" Text="Select Vendor" />
-<asp:DropDownList ID="uxDropDownList_Type" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Type" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Text="Customer" /><asp:ListItem Value="1" Text="Representative" /><asp:ListItem Value="2" Text="Company" /></asp:DropDownList>
 <uc:CustomerSelect ID="uxAssociatedItem_Customer" runat="server" SearchSettingsCookieName="CustomerSearchSettings" />
 <uc:RepSelect ID="uxAssociatedItem_Rep" runat="server" SearchSettingsCookieName="RepSearchSettings" />
 <uc:CompanySelect ID="uxAssociatedItem_Company" runat="server" SearchSettingsCookieName="CompanySearchSettings" />
