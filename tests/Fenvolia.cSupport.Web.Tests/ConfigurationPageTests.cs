@@ -161,6 +161,19 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The configuration menu opens only pages that open without an ID: the end-user desktop theme builder
+		/// stops without the ID its designer passes, so the menu has no entry for it.
+		/// </summary>
+		[Fact]
+		public void ConfigurationMenuOpensNoPageThatNeedsAnId()
+		{
+			XElement menu = XElement.Load(Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "Resources", "Data", "Configuration", "Menu.xml"));
+			string builder = File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", "Desktop", "TabbedPages", "Configuration", "CustomerManagement", "EudThemeBuilder.aspx.cs"));
+			Assert.Contains("string.IsNullOrEmpty(Request[\"ID\"])", builder);
+			Assert.DoesNotContain(menu.Descendants("menuItem"), item => ((string)item.Attribute("url")).Contains("/EudThemeBuilder.aspx"));
+		}
+
+		/// <summary>
 		/// The configuration home's tiles (each section with its links) and icons (a section's entries): each
 		/// list's ItemDataBound handler is wired and its template holds the link that the handler fills, the
 		/// tiles' also the repeater of the section's links, each bound to its entry's text and page.

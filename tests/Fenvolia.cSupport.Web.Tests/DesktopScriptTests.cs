@@ -116,6 +116,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("/Desktop/TabbedPages/TabbedDock.aspx?DashboardId=3", page.Run("window.location.href").AsString());
 		}
 
+		/// <summary>A tab's Sharing &amp; Permissions... (TabMenuChoices.SaveTab and the tab) opens the tab page's availability options.</summary>
+		[Fact]
+		public void TabSharingAndPermissionsShowsTheTabsAvailability()
+		{
+			ClientScript page = Page("add('ctl00_uxButton_ShowAvailability');", "005_Fenvolia/web/Desktop/TabbedPages/TabbedDock.aspx.js", "005_Fenvolia/web/Desktop/UserControls/TabMenu.ascx.js");
+			page.Run("contextMenuItemClicked(null, { get_item: function () { return { get_value: function () { return '5:3'; } }; } })");
+			Assert.Equal("ctl00_uxButton_ShowAvailability", page.Run("clicked.join()").AsString());
+		}
+
 		/// <summary>A chart's column opens the chart's view filtered to the column's label on the counted column and date part.</summary>
 		[Fact]
 		public void ChartClickOpensTheViewFilteredToTheColumn()

@@ -444,6 +444,22 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains("Enabled='<%# (int)Eval(\"TypeToNotify\") == Fenvolia.cSupport.Entities.EntityTypes.Customer %>'", link);
 		}
 
+		/// <summary>
+		/// The vendor dialog's type list holds the kinds whose picker its load shows by position (customer, representative,
+		/// company), by their names, and a choice posts back so that the load shows its picker.
+		/// </summary>
+		[Fact]
+		public void VendorTypeListOffersEachPickerItsLoadShows()
+		{
+			string list = Element(Markup("ConfigurationItem/dialogs/SelectVendor.aspx"), "uxDropDownList_Type");
+			Assert.Equal(new[] { "Customer", "Representative", "Company" }, Regex.Matches(list, "<asp:ListItem [^>]*Text=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value));
+			Assert.Equal("true", Attribute(list, "AutoPostBack"));
+			string load = Code("cSupport/Web/UI/ConfigurationItemPages/dialogs/SelectVendor.aspx.cs");
+			Assert.Contains("uxAssociatedItem_Customer.Visible = this.uxDropDownList_Type.SelectedIndex == 0", load);
+			Assert.Contains("uxAssociatedItem_Rep.Visible = this.uxDropDownList_Type.SelectedIndex == 1", load);
+			Assert.Contains("uxAssociatedItem_Company.Visible = this.uxDropDownList_Type.SelectedIndex == 2", load);
+		}
+
 		/// <summary>Radio lists whose chosen text the code compares ("Yes"/"No") hold an item of that text.</summary>
 		[Fact]
 		public void WizardRadioListsHoldTheTextsTheirCodeCompares()
