@@ -219,6 +219,18 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void A_change_and_a_problem_close_their_related_incidents_with_the_seeded_closed_status()
+		{
+			// The status ChangeService.CloseAssociatedIncidents gives each related incident, from the change's or the problem's settings.
+			foreach (int closure in new[] { Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Change.IncidentClosureStatus.Identifier, Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Problem.IncidentClosureStatus.Identifier })
+			{
+				IncidentStatus status = IncidentStatusService.Get(closure, new IncidentStatusLoadSpan(true));
+				Assert.Equal("Closed", status.Label);
+				Assert.True(status.Type == IncidentStatusTypes.Closed);
+			}
+		}
+
+		[Fact]
 		public void A_location_opens_with_its_members_and_the_other_reps_by_name()
 		{
 			int location = NewId("INSERT INTO LOCATIONS (LOCATION_NAME, PENDING_DELETION) VALUES (@p0, 0)", "Branch " + Tag());

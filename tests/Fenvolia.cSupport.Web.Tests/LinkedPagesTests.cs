@@ -240,6 +240,19 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains(resources, answer => answer.Body.StartsWith("\uFFFDPNG"));
 		}
 
+		/// <summary>The toggle buttons' sprites, which ToggleButton names beside it for each text style, enabled and disabled, answer a signed-in rep as images.</summary>
+		[Fact]
+		public void ToggleButtonSpritesAnswer()
+		{
+			CookieContainer cookies = this.SignIn();
+			foreach (string sprite in new[] { "on_off", "yes_no", "true_false", "on_off_disabled", "yes_no_disabled", "true_false_disabled" })
+			{
+				WebHostFixture.Answer image = this.web.Get("Desktop/UserControls/Configuration/Images/ToggleButton/" + sprite + ".png", cookies, null);
+				Assert.Equal(200, image.Status);
+				Assert.StartsWith("\uFFFDPNG", image.Body);
+			}
+		}
+
 		[Fact]
 		public void LibraryImageDownloadsWholeThroughItsHandlerSpelledInAnyCase()
 		{
