@@ -1,6 +1,6 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Common.userControls.DateInfo" %>
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
-<asp:PlaceHolder ID="uxPlaceHolder_StaticOpenedDate" runat="server">
+<asp:PlaceHolder ID="uxPlaceHolder_StaticOpenedDate" runat="server" Visible="false">
 <asp:Label ID="uxLabel_StaticOpenedLabel" runat="server" Text="Opened:" />
 <asp:Label ID="uxLabel_StaticOpened" runat="server" />
 <asp:Label ID="uxLabel_StaticOpenedBy" runat="server" /></asp:PlaceHolder>

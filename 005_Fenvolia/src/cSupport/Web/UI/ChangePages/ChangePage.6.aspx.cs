@@ -78,6 +78,11 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             }
 
             uxChangeSaveDialog.SaveAndCloseWindow = closeWindow;
+            // What the save dialog offers to close, from the fields the page keeps for it.
+            uxChangeSaveDialog.OpenIncidentsExist = uxHiddenField_OpenRelatedIncidentsExist.Value == "true";
+            uxChangeSaveDialog.OpenProblemsExist = uxHiddenField_OpenRelatedProblemsExist.Value == "true";
+            uxChangeSaveDialog.OpenChangesExist = uxHiddenField_OpenChildChangesExist.Value == "true";
+            uxChangeSaveDialog.IsWorkFlowParent = uxHiddenField_IsWorkflowParent.Value == "true";
             // When the save dialog is shown, this postback returns before any transaction begins,
             // so nothing is written.
             if (uxChangeSaveDialog.ShowSaveDialog(CurrentChange, originalChange))
