@@ -24,10 +24,10 @@
 <telerik:RadAjaxManager ID="RadAjaxManager" runat="server" />
 <uc:CompanyStructureDialog ID="uxCompanyStructureDialog" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="divSaveButton" runat="server"></div>
-<div id="divSaveAndCloseButton" runat="server"></div>
-<div id="divPrintButton" runat="server"></div>
-<div id="divNewCompanyButton" runat="server"></div>
+<div id="divSaveButton" runat="server" onclick="handleSubmit();">Save</div>
+<div id="divSaveAndCloseButton" runat="server" onclick="saveAndClose();">Save and Close Window</div>
+<div id="divPrintButton" runat="server" visible="false" onclick="cSupport.openPrintWindow();">Print...</div>
+<div id="divNewCompanyButton" runat="server" onclick="cSupport.openWindow('default.aspx', '795', '558', '', false, false, true, false, false, false, true);">Company...</div>
 <div id="uxToolbar_Help" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblCompanyName" runat="server" Text="Company Name:" />

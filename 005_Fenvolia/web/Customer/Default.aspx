@@ -224,13 +224,13 @@
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
 <input type="button" id="btnRemoveOtn" runat="server" value="Remove Otn" />
 <asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
-<div id="divSaveButton" runat="server"></div>
-<div id="divSaveAndCloseButton" runat="server"></div>
-<div id="divPrintButton" runat="server"></div>
-<div id="divNewCustomerButton" runat="server"></div>
-<div id="divSendSurveyButton" runat="server"></div>
-<div id="divSendCorrespondenceButton" runat="server"></div>
-<div id="divViewCompanyRecordButton" runat="server"></div>
+<div id="divSaveButton" runat="server" onclick="handleSubmit();">Save</div>
+<div id="divSaveAndCloseButton" runat="server" onclick="saveAndClose();">Save and Close Window</div>
+<div id="divPrintButton" runat="server" visible="false" onclick="cSupport.openPrintWindow();">Print...</div>
+<div id="divNewCustomerButton" runat="server" visible="false" onclick="cSupport.openWindow('default.aspx', '795', '558', '', false, false, true, false, false, false, true);">Customer...</div>
+<div id="divSendSurveyButton" runat="server" visible="false" onclick="showSurveySelectionDialog();">Survey...</div>
+<div id="divSendCorrespondenceButton" runat="server" onclick="sendEmail();">Correspondence...</div>
+<div id="divViewCompanyRecordButton" runat="server" onclick="viewCompanyRecord();">View Company...</div>
 </form>
 </body>
 </html>

@@ -17,10 +17,10 @@
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
-<div id="uxToolbar_NewFAQ" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" onclick="__doPostBack('uxButton_Save','');">Save...</div>
+<div id="uxToolbar_SaveAndClose" runat="server" onclick="__doPostBack('uxButton_SaveAndClose','');">Save and Close Window...</div>
+<div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('faq');">Print...</div>
+<div id="uxToolbar_NewFAQ" runat="server" onclick="window.open('Default.aspx');">FAQ...</div>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Group Access" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:Label ID="lblTopic" runat="server" Text="Topic:" />

@@ -23,13 +23,13 @@
 <cs:FenvoliaRadMenu ID="menuBar" runat="server" />
 <input type="hidden" id="txtAlreadyOpened" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" visible="false" onclick="handleSubmit();">Save</div>
+<div id="uxToolbar_SaveAndClose" runat="server" visible="false" onclick="$('#txtSaveAndClose').val('true'); handleSubmit();">Save and Close</div>
+<div id="uxToolbar_Print" runat="server" visible="false" onclick="cSupport.openPrintWindow();">Print...</div>
 <div id="uxToolbar_Separator" runat="server"></div>
-<div id="uxToolbar_Categorize" runat="server"></div>
-<div id="uxToolbar_NewKnowledgeEntry" runat="server"></div>
-<div id="uxToolbar_NewIncident" runat="server"></div>
+<div id="uxToolbar_Categorize" runat="server" visible="false" onclick="CategorySelect.ShowTreeView();">Categorize...</div>
+<div id="uxToolbar_NewKnowledgeEntry" runat="server" onclick="cSupport.openWindow('knowledgeentry.aspx', '795', '558');">Knowledge Entry...</div>
+<div id="uxToolbar_NewIncident" runat="server" visible="false" onclick="if (confirm('Only saved data will transfer to incident. OK to continue?')) window.open('../Incident/Default.aspx?KbaseID=' + $('#txtID').val());">Incident...</div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblEntryNumber" runat="server" Text="Entry Number:" />
 <asp:TextBox ID="txtEntryNumber" runat="server" />

@@ -21,9 +21,9 @@
 <cs:FenvoliaRadMenu ID="uxRadMenu" runat="server" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbarContainer" runat="server"></div>
-<div id="uxToolbar_Save" runat="server"></div>
-<div id="uxToolbar_SaveAndClose" runat="server"></div>
-<div id="uxToolbar_Print" runat="server"></div>
+<div id="uxToolbar_Save" runat="server" onclick="__doPostBack('uxButton_Save','');">Save...</div>
+<div id="uxToolbar_SaveAndClose" runat="server" onclick="__doPostBack('uxButton_SaveAndClose','');">Save and Close Window...</div>
+<div id="uxToolbar_Print" runat="server" onclick="WorkItem.doPrint('servicecontract');">Print...</div>
 <div id="uxToolbar_NewCorrespondence" runat="server"></div>
 <div id="uxToolbar_UseTemplate" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
