@@ -302,7 +302,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 		}
 
-		/// <summary>The work items' toolbar items show their menu entry's text and, where the code sets no onclick of its own, run its script.</summary>
+		/// <summary>The toolbar items of the work items and the entry pages show their menu entry's text and, where the code sets no onclick of its own, run its script.</summary>
 		[Theory]
 		[InlineData("Incident/Default.aspx", "uxToolbar_Route", "Route...", null)]
 		[InlineData("Incident/Default.aspx", "uxToolbar_Save", "Save...", "WorkItem.HandleSave('false');")]
@@ -311,6 +311,13 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "Save", "handleSubmit('false');")]
 		[InlineData("Asset/Asset.aspx", "divSaveButton", "Save", "handleSubmit();")]
 		[InlineData("Asset/Asset.aspx", "divNewAssetSameOwnerButton", "Asset Same Owners...", "openNewAsset(true);")]
+		[InlineData("Customer/Default.aspx", "divSaveButton", "Save", "handleSubmit();")]
+		[InlineData("Company/Default.aspx", "divPrintButton", "Print...", "cSupport.openPrintWindow();")]
+		[InlineData("KBase/KnowledgeEntry.aspx", "uxToolbar_SaveAndClose", "Save and Close", "$('#txtSaveAndClose').val('true'); handleSubmit();")]
+		[InlineData("Headlines/Default.aspx", "uxToolbar_Save", "Save...", "__doPostBack('uxButton_Save','');")]
+		[InlineData("FAQ/Default.aspx", "uxToolbar_Print", "Print...", "WorkItem.doPrint('faq');")]
+		[InlineData("Product/Default.aspx", "uxToolbar_NewProduct", "Product...", "window.open('default.aspx');")]
+		[InlineData("ServiceContract/Default.aspx", "uxToolbar_SaveAndClose", "Save and Close Window...", "__doPostBack('uxButton_SaveAndClose','');")]
 		public void ToolbarItemsShowTheirMenuEntryAndRunIt(string page, string id, string text, string onclick)
 		{
 			string item = Element(Markup(page), id);
