@@ -268,6 +268,15 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(clickedButton, page.Run("clicked.join()").AsString());
 		}
 
+		/// <summary>The product's menu saves through the work items' Save: it asks for no incident's customer or description.</summary>
+		[Fact]
+		public void ProductSaveFromItsMenuSaves()
+		{
+			ClientScript page = Page("at('/Product/Default.aspx'); add('uxFenvoliaEditor_Description_RadEditor2', { value: '' }); add('uxButton_Save');");
+			page.Run("WorkItem.HandleSave('false')");
+			Assert.Equal("uxButton_Save", page.Run("clicked.join()").AsString());
+		}
+
 		/// <summary>Add to Work History on an incident: the note dialog told the rep history and the incident's number and people.</summary>
 		[Fact]
 		public void IncidentWorkHistoryNoteNamesTheIncidentAndItsPeople()

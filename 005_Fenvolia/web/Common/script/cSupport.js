@@ -228,8 +228,9 @@
 		change: [['uxTextBox_Reason', 'a reason']],
 		purchase: [['uxTextBox_ShortDescription', 'a short description']]
 	};
+	// Other pages whose menus save through it (the product's) get the common checks only.
 	WorkItem.HandleSave = function (close) {
-		var k = kind(), need = (requiredFields[k] || []).slice(0);
+		var k = /\/(Incident|Problem|Change|Purchase)\//i.test(window.location.pathname) ? kind() : '', need = (requiredFields[k] || []).slice(0);
 		if (field('uxHiddenField_ShortDescriptionRequired') == 'true') { need.push(['uxTextBox_ShortDescription', 'a short description']); }
 		if (field('uxHiddenField_RequireCustomNumberOnSave') == 'true') { need.push(['uxTextBoxCustomNumber', 'a number']); }
 		if (k == 'incident' && !(parseInt(field('uxHiddenField_CustomerId'), 10) > 0)) { alert('Please select a customer before saving.'); return; }

@@ -275,7 +275,7 @@ namespace Fenvolia.cSupport.Web.UI.HeadlinePages
                 this.uxHistoryViewer.LoadHistory();
 
                 // refresh the window size for a postback
-                ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "resize", "ResizeHeadline()", true);
+                ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "resize", "ResizeHeadline();", true);
             }
         }
 
