@@ -394,5 +394,58 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [GROUP_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
 			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [REP_ACCESS_DASHBOARDS] WHERE [ID_DASHBOARD] = @p0", dashboard)));
 		}
+
+		/// <summary>
+		/// A change closed with open related incidents: its save hands the save dialog what the page's
+		/// hidden fields keep (open incidents, problems, child changes, workflow parent) before it asks
+		/// the dialog to show, as the dialog asks of its host, so the dialog offers to close them.
+		/// </summary>
+		[Fact]
+		public void ChangeSaveHandsTheSaveDialogTheOpenRelatedItemsBeforeShowingIt()
+		{
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext context = new HttpContext(new CapturedRequest("Change/Default.aspx", string.Empty));
+			context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(this.database.AdministratorId.ToString()), new[] { "cSupport_Admin" });
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			// Behind the licence check, as in the host with a full licence and change management on; put back after.
+			var license = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.License;
+			FieldInfo licenseType = license.GetType().GetField("licenseType", BindingFlags.Instance | BindingFlags.NonPublic);
+			var global = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global;
+			FieldInfo useChanges = global.GetType().GetField("useChangeManagement", BindingFlags.Instance | BindingFlags.NonPublic);
+			object oldLicense = licenseType.GetValue(license), oldUseChanges = useChanges.GetValue(global);
+			licenseType.SetValue(license, Fenvolia.cSupport.Data.Proxy.Config.LicenseProvider.LicenseTypes.Full);
+			useChanges.SetValue(global, true);
+			Type type = typeof(Fenvolia.cSupport.Web.UI.ChangePages.ChangePage);
+			object page = Activator.CreateInstance(type);
+			foreach (string hidden in new[] { "uxHiddenField_Identifier", "uxHiddenField_OpenRelatedIncidentsExist", "uxHiddenField_OpenRelatedProblemsExist", "uxHiddenField_OpenChildChangesExist", "uxHiddenField_IsWorkflowParent" })
+			{
+				type.GetField(hidden, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, new System.Web.UI.WebControls.HiddenField { Value = "true" });
+			}
+			// The dialog without its markup: the save stops inside ShowSaveDialog, before anything is written.
+			var dialog = new Fenvolia.cSupport.Web.UI.ChangePages.UserControls.Save();
+			type.GetField("uxChangeSaveDialog", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, dialog);
+			var change = new Fenvolia.cSupport.Entities.Change();
+			change.Status = new Fenvolia.cSupport.Entities.ChangeStatus { Type = Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed };
+			type.GetField("_currentChange", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, change);
+			HttpContext.Current = context;
+			Exception stopped;
+			try
+			{
+				stopped = Record.Exception(() => type.GetMethod("SaveChange", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { false }));
+			}
+			finally
+			{
+				HttpContext.Current = null;
+				licenseType.SetValue(license, oldLicense);
+				useChanges.SetValue(global, oldUseChanges);
+			}
+
+			Assert.Contains("ShowSaveDialog", stopped.InnerException.StackTrace);
+			Assert.True(dialog.OpenIncidentsExist);
+			Assert.True(dialog.OpenProblemsExist);
+			Assert.True(dialog.OpenChangesExist);
+			Assert.True(dialog.IsWorkFlowParent);
+		}
 	}
 }
