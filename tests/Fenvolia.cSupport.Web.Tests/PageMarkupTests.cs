@@ -1304,6 +1304,52 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The page keeps the shape its code gives it: every tab page, multi-view view and wizard step holds controls of
+		/// its own, and every panel, placeholder, row or div that the code (Visible, Style) or the page's script shows or
+		/// hides holds what it shows or hides, so that a tab or step shows only its own and what the code hides is gone.
+		/// A container that the code fills (Controls.Add, InnerHtml), one that loads a page (ContentUrl), a separator and
+		/// a spacer stay empty.
+		/// </summary>
+		[Fact]
+		public void TabPagesStepsAndTheContainersTheCodeShowsOrHidesHoldTheirControls()
+		{
+			string root = Path.Combine(ClientScript.Repo, "005_Fenvolia"), web = Path.Combine(root, "web");
+			string code = string.Concat(new[] { "*.cs", "*.js" }.SelectMany(kind => Directory.GetFiles(root, kind, SearchOption.AllDirectories)).Where(file => !Regex.IsMatch(file, "[\\\\/](bin|obj)[\\\\/]")).Select(File.ReadAllText));
+			var filled = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\s*\\.\\s*(?:(?:Controls|Rows)\\s*\\.\\s*Add(?:At)?|InnerHtml|InnerText)\\b").Cast<Match>().Select(name => name.Groups[1].Value));
+			var reached = new HashSet<string>(Regex.Matches(code, "\\b(\\w+)\\s*\\.\\s*(?:Visible\\b|Style\\s*\\[\\s*(?:HtmlTextWriterStyle\\.Display|\"display\"))").Cast<Match>().Select(name => name.Groups[1].Value));
+			// Left empty: the help icons and help views, whose images and texts the pages do not hold, and containers whose
+			// controls are on no page (the archived incident's closed date is the print control's, by name).
+			var nothingToHold = new Regex("(Help\\d*|: uxView_\\w+|: (idDeleteButton|navigation_left|uxDivTopLinks|tdClosedDate|uxPanel_Close|uxPanel_EditSoftwareTitle|uxPanel_SelectionSummary|uxPlaceHolder_BreadcrumbBreaks|uxPlaceHolder_IncludeCustomerOptionDisabled|uxPlaceHolder_Purchasing|uxPlaceHolder_TimeZoneNote|uxTable_DeleteSingleProblem)"
+				+ "|EudThemeBuilder.aspx: uxToolbar_\\w+|ServiceContract/default.aspx: uxToolbar_(NewCorrespondence|UseTemplate)) is empty$", RegexOptions.IgnoreCase);
+			var pages = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			var missing = new List<string>();
+			foreach (string file in Directory.GetFiles(web, "*.as?x", SearchOption.AllDirectories).Where(file => pages.Add(file.Substring(web.Length))))
+			{
+				string markup = File.ReadAllText(file);
+				string scripts = string.Concat(Regex.Matches(markup, "<script.*?</script>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Cast<Match>().Select(script => script.Value));
+				foreach (Match tag in Regex.Matches(markup, "<(telerik:RadPageView|asp:View|asp:WizardStep|asp:Panel|asp:PlaceHolder|div|td|tr|table|span)\\b[^>]*?(/?)>", RegexOptions.IgnoreCase))
+				{
+					string id = Attribute(tag.Value, "ID");
+					bool step = Regex.IsMatch(tag.Groups[1].Value, "View|Step$", RegexOptions.IgnoreCase);
+					if (id == null || filled.Contains(id) || Attribute(tag.Value, "ContentUrl") != null || Regex.IsMatch(id, "(Separator|Spacer)$")
+						|| (Regex.IsMatch(id, "(Open|Close)$") && markup.Contains(Regex.Replace(id, "(Open|Close)$", "Separator\"")))
+						|| !(step || reached.Contains(id) || Regex.IsMatch(scripts, "(getElementById|\\$get)\\(\\s*['\"]" + id + "['\"]")))
+					{
+						continue;
+					}
+					Match close = tag.Groups[2].Value == "/" ? tag : Close(markup, tag);
+					string inner = Regex.Replace(markup.Substring(tag.Index + tag.Length, Math.Max(0, close.Index - tag.Index - tag.Length)), "<%--.*?--%>|<!--.*?-->", "", RegexOptions.Singleline);
+					string where = file.Substring(web.Length).Replace('\\', '/') + ": " + id + " is empty";
+					if (!Regex.IsMatch(inner, "<\\w|<%|\\w") && !nothingToHold.IsMatch(where))
+					{
+						missing.Add(where);
+					}
+				}
+			}
+			Assert.True(missing.Count == 0, missing.Count + " empty:" + Environment.NewLine + string.Join(Environment.NewLine, missing));
+		}
+
+		/// <summary>
 		/// The containers and tab pages that the code shows or hides by a setting or a rep's right (or swaps for
 		/// another part) hold the controls it shows or hides with them, a tab page its tab's controls: left beside
 		/// it, they stay on the page when the feature is off (the incident's asset viewer, shown with its tab off,

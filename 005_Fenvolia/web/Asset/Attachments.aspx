@@ -13,9 +13,10 @@
 <input type="file" id="txtFile" runat="server" />
 <input type="button" id="btnAdd" runat="server" value="Add" />
 </td></tr></table>
-<table><tr><td id="thDelete" runat="server"></td></tr></table>
+<table><tr><td id="thDelete" runat="server">
 <input type="hidden" id="txtEntryToDelete" runat="server" />
 <input type="button" id="btnDeleteAttachment" runat="server" value="Delete Attachment" />
+</td></tr></table>
 </form>
 </body>
 </html>

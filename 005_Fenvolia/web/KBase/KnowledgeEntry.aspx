@@ -88,7 +88,7 @@
 <asp:Label ID="uxLabel_Total" runat="server" />
 <asp:Label ID="uxLabel_Votes" runat="server" />
 </div>
-<div id="uxDiv_Unrated" runat="server"></div>
+<div id="uxDiv_Unrated" runat="server">Unrated</div>
 <asp:PlaceHolder ID="uxPanel_Feedback" runat="server" Visible="false">
 <asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
 <ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />

@@ -31,6 +31,6 @@
 <asp:Label ID="uxLabel_Total" runat="server" />
 <asp:Label ID="uxLabel_Votes" runat="server" />
 </div>
-<div id="uxDiv_Unrated" runat="server"></div>
+<div id="uxDiv_Unrated" runat="server">Unrated</div>
 <table id="tblComments" runat="server"></table>
 </td></tr></table>
