@@ -44,7 +44,7 @@
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_AddApproverButtons" runat="server">
-<asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Apporvers" />
+<asp:Button ID="uxButton_AddApporvers" runat="server" OnClick="uxButton_AddApporvers_Click" Text="Add Approvers" />
 <asp:Button ID="uxButton_CancelAddApprovers" runat="server" Text="Cancel Add Approvers" />
 </asp:Panel>
 <asp:HiddenField ID="uxHiddenField_IsDisabledEudOk" runat="server" />

@@ -110,7 +110,7 @@
 <div id="idDeleteButton" runat="server"></div>
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
-<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Cancel" />
 </asp:Panel>
 <script type="text/javascript">
 // The Yes/No choices that switch other fields on and off (EmailServerAccount.aspx.cs runs them when

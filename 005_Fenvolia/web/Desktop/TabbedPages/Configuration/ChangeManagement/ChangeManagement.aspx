@@ -100,6 +100,6 @@
 <asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
-<asp:Button ID="uxButton_MappingCancel" runat="server" Text="Mapping Cancel" OnClick="uxButton_MappingCancel_Click" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" Text="Cancel" OnClick="uxButton_MappingCancel_Click" />
 </asp:Panel>
 </asp:Content>

@@ -111,6 +111,6 @@
 </asp:Panel>
 <asp:HiddenField ID="uxHiddenField_HasChildren" runat="server" />
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
-<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Cancel" />
 </asp:Panel>
 </asp:Content>

@@ -114,7 +114,7 @@
 <asp:Button ID="uxButton_CancelDelete" runat="server" Text="Cancel Delete" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingButtons" runat="server" Visible="false">
-<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />
 <input type="hidden" id="txtDependencyID" runat="server" />

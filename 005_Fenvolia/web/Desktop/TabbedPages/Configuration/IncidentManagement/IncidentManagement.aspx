@@ -164,7 +164,7 @@
 <input type="submit" id="Submit1" runat="server" value="Submit" OnServerClick="Submit_OnClick" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
-<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtDefaultOwnerDisplay" runat="server" />
 <input type="hidden" id="txtDefaultOwnerID" runat="server" />

@@ -109,7 +109,7 @@
 </div>
 </asp:Panel>
 <asp:Panel ID="uxPanel_MappingsButtons" runat="server" Visible="false">
-<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Mapping Cancel" />
+<asp:Button ID="uxButton_MappingCancel" runat="server" OnClick="uxButton_MappingCancel_Click" Text="Cancel" />
 </asp:Panel>
 <input type="hidden" id="txtID" runat="server" value="0" />
 <input type="hidden" id="originalSlaId" runat="server" />

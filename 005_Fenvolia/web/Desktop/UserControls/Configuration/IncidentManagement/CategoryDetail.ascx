@@ -61,7 +61,7 @@
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:Panel ID="uxCancelPromptingPanel" runat="server" />
 <asp:RadioButtonList ID="uxRadGroupSaveChoices" runat="server"><asp:ListItem Value="0">None</asp:ListItem><asp:ListItem Value="1">Add Only</asp:ListItem></asp:RadioButtonList>
-<asp:Button ID="OkButton" runat="server" Text="Ok Button" />
+<asp:Button ID="OkButton" runat="server" Text="OK" />
 <asp:Button ID="CancelButton" runat="server" Text="Cancel Button" />
 <asp:LinkButton ID="uxLnkOpenCancelDialog" runat="server" Text="Lnk Open Cancel Dialog" />
 <input type="button" id="uxBtnModalOk" runat="server" value="Btn Modal Ok" />
