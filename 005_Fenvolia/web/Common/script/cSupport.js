@@ -192,7 +192,9 @@
 	// toolbars ("javascript:WorkItem.addWorkItems(…)", "javascript:useTemplate()", …) open the
 	// dialogs below with the values the page keeps in its hidden fields, and the dialogs hand their
 	// choice back through the page's hidden fields and a postback.
-	function kind() { return ((/\/(Incident|Problem|Change|Purchase)\//i.exec(window.location.pathname) || [, 'Incident'])[1]).toLowerCase(); }
+	// The work item of the page's folder ('' elsewhere); the pages and dialogs outside those folders act for an incident.
+	function pageKind() { return ((/\/(Incident|Problem|Change|Purchase)\//i.exec(window.location.pathname) || [, ''])[1]).toLowerCase(); }
+	function kind() { return pageKind() || 'incident'; }
 	var kindName = { incident: 'Incident', problem: 'Problem', change: 'Change', purchase: 'Purchase' };
 	function element(id) { return document.getElementById(id) || document.querySelector('[id$="' + id + '"]'); }
 	function setField(id, value) { var el = element(id); if (el) { el.value = value; } return el; }
@@ -230,7 +232,7 @@
 	};
 	// Other pages whose menus save through it (the product's) get the common checks only.
 	WorkItem.HandleSave = function (close) {
-		var k = /\/(Incident|Problem|Change|Purchase)\//i.test(window.location.pathname) ? kind() : '', need = (requiredFields[k] || []).slice(0);
+		var k = pageKind(), need = (requiredFields[k] || []).slice(0);
 		if (field('uxHiddenField_ShortDescriptionRequired') == 'true') { need.push(['uxTextBox_ShortDescription', 'a short description']); }
 		if (field('uxHiddenField_RequireCustomNumberOnSave') == 'true') { need.push(['uxTextBoxCustomNumber', 'a number']); }
 		if (k == 'incident' && !(parseInt(field('uxHiddenField_CustomerId'), 10) > 0)) { alert('Please select a customer before saving.'); return; }
