@@ -422,6 +422,27 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The restriction grids of the tab's, alert's, chart's and rep's dashboard sharing head their columns Name and
+		/// Type (the restrictor's DisplayName and RestrictorType) and key their rows by the "id:type" that Remove
+		/// Restriction splits and compares with a group's RestrictorType.
+		/// </summary>
+		[Theory]
+		[InlineData("Desktop/TabbedPages/TabbedDock.aspx", "cSupport/Web/Desktop/TabbedPages/TabbedDock.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/Alerts/AlertDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/Alerts/AlertDesigner.aspx.cs")]
+		[InlineData("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx", "cSupport/Web/UI/Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx.cs")]
+		[InlineData("Desktop/UserControls/Configuration/SupportRepresentatives/DashboardsPage.ascx", "cSupport/Web/Desktop/UserControls/Configuration/SupportRepresentatives/DashboardsPage.ascx.cs")]
+		public void RestrictionGridsNameTheirColumnsAndKeyTheRowsRemoveSplits(string page, string code)
+		{
+			string grid = Element(Markup(page), "uxGridView_Restrictions"), source = Code(code);
+
+			Assert.Equal("false|IdentifierAndType|IdentifierAndType|true", Attribute(grid, "AutoGenerateColumns") + "|" + Attribute(grid, "DataKeyNames") + "|" + Attribute(grid, "RowSelectorDataKeyName") + "|" + Attribute(grid, "AutoGenerateRowSelector"));
+			Assert.Equal("DisplayName Name|RestrictorType Type", string.Join("|", Regex.Matches(grid, "<asp:BoundField DataField=\"(\\w+)\" HeaderText=\"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value + " " + m.Groups[2].Value)));
+			Assert.Contains("new Group().RestrictorType", source);
+			Assert.Equal(new[] { "7", new Fenvolia.cSupport.Entities.Group().RestrictorType }, new Fenvolia.cSupport.Entities.Group(7).IdentifierAndType.Split(':'));
+			Assert.Equal(new[] { "7", new Fenvolia.cSupport.Entities.SupportRepresentative().RestrictorType }, new Fenvolia.cSupport.Entities.SupportRepresentative(7).IdentifierAndType.Split(':'));
+		}
+
+		/// <summary>
 		/// Others to notify: Add Otn and Select Company open the control's own pickers (its script's
 		/// functions) with its return handlers for the pickers' answer; the grid binds the recipients'
 		/// properties and keys its row selector by the "id:type" that Remove Otn splits; each page
