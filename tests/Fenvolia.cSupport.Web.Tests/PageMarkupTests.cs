@@ -1516,6 +1516,30 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// Each Spell Check button names in ControlToCheck the text box, text area or editor it stands beside, which is in
+		/// the same page or control; without it the button has nothing to check.
+		/// </summary>
+		[Fact]
+		public void SpellChecksNameTheTextTheyCheck()
+		{
+			string web = Path.Combine(ClientScript.Repo, "005_Fenvolia", "web");
+			var missing = new List<string>();
+			foreach (string file in Directory.GetFiles(web, "*.as?x", SearchOption.AllDirectories).Distinct(StringComparer.OrdinalIgnoreCase))
+			{
+				string markup = File.ReadAllText(file);
+				foreach (Match spell in Regex.Matches(markup, "<telerik:RadSpell\\b[^>]*>", RegexOptions.IgnoreCase))
+				{
+					string target = Attribute(spell.Value, "ControlToCheck");
+					if (string.IsNullOrEmpty(target) || !Regex.IsMatch(markup, "<(asp:TextBox|textarea|telerik:RadEditor|uc:FENVOLIAEditor)\\b[^>]*\\bid=\"" + target + "\"", RegexOptions.IgnoreCase))
+					{
+						missing.Add(file.Substring(web.Length) + " " + Attribute(spell.Value, "ID") + ": " + (target ?? "no ControlToCheck"));
+					}
+				}
+			}
+			Assert.True(missing.Count == 0, string.Join(Environment.NewLine, missing));
+		}
+
+		/// <summary>
 		/// What the user reads to choose is on the screen: a label that no code fills (by its name, FindControl, a
 		/// method it is handed to or the page's script) holds its caption; a list item shows a name, not a bare number, except where the number
 		/// is what it chooses; a radio button no placeholder ("Range 0"); a wizard step its title; a link that the

@@ -33,7 +33,7 @@
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Name" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="uxTextBox_Description" />
 <asp:TextBox ID="uxTextBox_Description" runat="server" />
 <asp:Label ID="uxLabel_Condition" runat="server" Text="Condition:" />
 <asp:DropDownList ID="uxDropDownList_Condition" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
@@ -126,11 +126,11 @@
 <asp:Label ID="uxLabel_NotificationSubject" runat="server" Text="Notification Subject:" />
 <asp:TextBox ID="uxTextBox_NotificationSubject" runat="server" />
 <asp:ImageButton ID="uxImageButton_NotifSubjectSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" ControlToCheck="uxTextBox_NotificationSubject" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NotificationSubject" runat="server" Enabled="false" ControlToValidate="uxTextBox_NotificationSubject" Display="Dynamic" ErrorMessage="*" />
 <asp:Label ID="uxLabel_NotificationBody" runat="server" Text="Notification Body:" />
 <asp:ImageButton ID="uxImageButton_NotifBodySpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" ControlToCheck="uxTextBox_NotificationBody" />
 <asp:TextBox ID="uxTextBox_NotificationBody" runat="server" />
 </ContentTemplate></asp:UpdatePanel>
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server">

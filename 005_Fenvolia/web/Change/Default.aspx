@@ -69,7 +69,7 @@
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 </span>
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" ControlToCheck="uxTextBox_ApprovalComment" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
@@ -137,7 +137,7 @@
 <asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="uxTextBox_Reason" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />

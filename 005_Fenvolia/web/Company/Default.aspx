@@ -137,7 +137,7 @@
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" ControlToCheck="txtComments" />
 <asp:TextBox ID="txtComments" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

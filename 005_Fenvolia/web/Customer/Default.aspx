@@ -178,7 +178,7 @@
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:Label ID="lblComments" runat="server" Text="Comments:" />
 <asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" ControlToCheck="txtComments" />
 <asp:TextBox ID="txtComments" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />

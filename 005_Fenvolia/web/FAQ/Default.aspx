@@ -32,11 +32,11 @@
 <asp:CheckBoxList ID="cbAvailableTo" runat="server"><asp:ListItem Value="0">Reps</asp:ListItem><asp:ListItem Value="1">Customers</asp:ListItem></asp:CheckBoxList>
 <a id="linkQuestion" runat="server">Question:</a>
 <img id="imgSpellCheck" runat="server" alt="" />
-<telerik:RadSpell ID="uxRadSpell_Question" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Question" runat="server" ControlToCheck="txtQuestion" />
 <asp:TextBox ID="txtQuestion" runat="server" />
 <a id="linkAnswer" runat="server">Answer:</a>
 <img id="imgSpellCheck2" runat="server" alt="" />
-<telerik:RadSpell ID="uxRadSpell_Answer" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Answer" runat="server" ControlToCheck="txtAnswer" />
 <asp:TextBox ID="txtAnswer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

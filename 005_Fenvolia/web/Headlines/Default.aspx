@@ -27,10 +27,10 @@
 <telerik:RadDatePicker ID="uxdp_Expiration" runat="server" />
 <telerik:RadCalendar ID="uxrc_SharedCalendar" runat="server" />
 <asp:TextBox ID="tbMessage" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Message" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Message" runat="server" ControlToCheck="tbMessage" />
 <asp:Label ID="lblDetails" runat="server" Text="Details:" />
 <asp:TextBox ID="txtDetails" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Details" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Details" runat="server" ControlToCheck="txtDetails" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <uc:HistoryViewer ID="uxHistoryViewer" runat="server" />

@@ -70,7 +70,7 @@
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 </span>
 <asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" ControlToCheck="uxTextBox_ApprovalComment" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
@@ -129,7 +129,7 @@
 <div id="uxDiv_ShortDescription" runat="server">
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </div>
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -94,7 +94,7 @@
 <ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />
 <asp:Label ID="uxLabel_Feedback" runat="server" Text="Feedback:" />
 <asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" ControlToCheck="uxTextBox_Feedback" />
 <asp:TextBox ID="uxTextBox_Feedback" runat="server" />
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />

@@ -5,7 +5,7 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveChange" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_SpellCheck" runat="server">
-<telerik:RadSpell ID="uxRadSpell" runat="server" />
+<telerik:RadSpell ID="uxRadSpell" runat="server" ControlToCheck="uxTextBox_WorkHistoryEntry" />
 </div>
 <asp:Panel ID="uxPanel_WorkHistory" runat="server">
 <asp:Label ID="uxLabel_WorkHisory" runat="server" Text="Work History" />

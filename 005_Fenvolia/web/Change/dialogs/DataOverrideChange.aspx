@@ -56,7 +56,7 @@
 <div id="uxDiv_Reason" runat="server">
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="txtReason" />
 <asp:TextBox ID="txtReason" runat="server" />
 </div>
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />

@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtDateCreated" runat="server" />
 <asp:Panel ID="uxPanel_MainEntry" runat="server">
 <asp:Label ID="lblHistoryType" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" ControlToCheck="txtHistoryNote" />
 <table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
 <asp:TextBox ID="txtHistoryNote" runat="server" />
 <asp:Panel ID="pnlTimeWorked" runat="server">

@@ -5,7 +5,7 @@
 <fw:FenvoliaDialog ID="dialog" runat="server">
 <div id="divEditorBorder" runat="server"></div>
 <asp:ImageButton ID="uxImageButton_TxtFieldSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_TxtField" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_TxtField" runat="server" ControlToCheck="txtTextField" />
 <asp:TextBox ID="txtTextField" runat="server" />
 <uc:FENVOLIAEditor ID="fenvoliaTxtField" runat="server" />
 </fw:FenvoliaDialog>

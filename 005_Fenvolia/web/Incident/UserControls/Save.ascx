@@ -7,10 +7,10 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Panel ID="uxPanel_SavePortion" runat="server">
 <div id="uxDiv_HistoryNoteSpellCheck" runat="server">
-<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" ControlToCheck="txtWorkHistoryComment" />
 </div>
 <div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server">
-<telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" ControlToCheck="txtCustomerHistoryComment" />
 </div>
 <div id="idMainDialogContent" runat="server">
 <asp:Label ID="lblStatus" runat="server" Text="Status:" />

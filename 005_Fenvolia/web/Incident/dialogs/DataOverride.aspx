@@ -49,7 +49,7 @@
 <table><tr id="uxtr_ShortDescription" runat="server"><td>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </td></tr></table>
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />

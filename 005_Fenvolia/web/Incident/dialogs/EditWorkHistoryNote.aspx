@@ -11,7 +11,7 @@
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
 <asp:Literal ID="ltlTitle" runat="server" />
 <asp:Label ID="lblHistoryType" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" ControlToCheck="txtHistoryNote" />
 <table><tr id="trEditCustHistory" runat="server"><td></td></tr></table>
 <asp:TextBox ID="txtHistoryNote" runat="server" />
 <asp:Panel ID="pnlTimeWorked" runat="server">

@@ -5,7 +5,7 @@
 <fw:FenvoliaDialog ID="uxFenvoliaDialog_SaveProblem" runat="server" OnDialogOpen="function () { $(this).parent().appendTo($('form:first')); }">
 <asp:UpdatePanel ID="uxUpdatePanel_Details" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_HistoryNoteSpellCheck" runat="server">
-<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" ControlToCheck="txtWorkHistoryComment" />
 </div>
 <div id="uxDiv_IncidentResolutionSpellCheck" runat="server">
 <asp:LinkButton ID="uxLinkButton_IncidentResolution" runat="server" Text="Incident Resolution" />

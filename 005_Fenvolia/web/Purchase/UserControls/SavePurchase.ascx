@@ -7,10 +7,10 @@
 <div id="divEditorBorder" runat="server"></div>
 <asp:UpdatePanel ID="uxUpdatePanel_Save" runat="server" UpdateMode="Conditional"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxDiv_HistoryNoteSpellCheck" runat="server">
-<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" ControlToCheck="txtWorkHistoryComment" />
 </div>
 <div id="uxDiv_CustomerHistoryNoteSpellCheck" runat="server">
-<telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_CustomerHistoryNote" runat="server" ControlToCheck="txtCustomerHistoryComment" />
 </div>
 <div id="idMainDialogContent" runat="server">
 <asp:Label ID="lblWorkHistory" runat="server" Text="Work History" />

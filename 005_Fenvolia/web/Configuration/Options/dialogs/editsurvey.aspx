@@ -18,7 +18,7 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_txtTitle" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_txtTitle" runat="server" ControlToCheck="txtTitle" />
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
 <uc:FENVOLIAEditor ID="gwieDescription" runat="server" />
 <asp:ImageButton ID="imgSpellBody" runat="server" />

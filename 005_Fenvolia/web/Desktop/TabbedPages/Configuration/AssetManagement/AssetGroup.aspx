@@ -8,7 +8,7 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" />
 <asp:TextBox ID="tbDesc" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <asp:LinkButton ID="uxLinkButtonAddAssets" runat="server" Text="Add Assets" OnClick="uxLinkButtonAddAssets_Click" />

@@ -19,7 +19,7 @@
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_Name" />
 <div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="CategorySelection_ValueChanged" />
 </div>
@@ -30,7 +30,7 @@
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
 <asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="uxTextBox_Reason" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
 <asp:ImageButton ID="imgSpellDescription1" runat="server" />

@@ -8,7 +8,7 @@
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:DropDownList ID="ddlLocation" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" />
 <asp:TextBox ID="tbDesc" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <a id="lblCreateCustomerGroup" runat="server" href="javascript:addGroupMembers();">Add</a>

@@ -32,7 +32,7 @@
 <asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="txtTemplateName" />
 <div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 </div>
@@ -42,7 +42,7 @@
 </div>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />

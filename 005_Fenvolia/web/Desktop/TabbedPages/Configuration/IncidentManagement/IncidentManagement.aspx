@@ -86,7 +86,7 @@
 <asp:Label ID="lblFollowupMsg" runat="server" Text="Followup Message:" />
 <asp:TextBox ID="txtFollowupMsg" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtFollowupMsgSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_txtFollowupMsg" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_txtFollowupMsg" runat="server" ControlToCheck="txtFollowupMsg" />
 <asp:Label ID="uxLabel_ShortDescriptionEnabled" runat="server" Text="Short Description Enabled:" />
 <asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionEnabled" runat="server"><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="uxTableRow_ShortDescriptionRequired" runat="server"><td>

@@ -17,7 +17,7 @@
 <asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
 <asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="txtTemplateName" />
 <table><tr id="trCategorization" runat="server"><td>
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 </td></tr></table>
@@ -29,7 +29,7 @@
 </td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
 <asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" />

@@ -9,7 +9,7 @@
 <asp:Label ID="uxLabel_Subject" runat="server" Text="Subject:" />
 <asp:TextBox ID="uxTextBox_Subject" runat="server" />
 <asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" ControlToCheck="uxTextBox_Subject" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage1" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server">
 <telerik:RadPageView ID="uxPageViewBody" runat="server">

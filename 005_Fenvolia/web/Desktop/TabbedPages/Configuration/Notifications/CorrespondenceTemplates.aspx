@@ -8,7 +8,7 @@
 <cs:Section ID="basicsSection" runat="server" TitleText="Basics" />
 <asp:Label ID="lblTitle" runat="server" Text="Title:" />
 <asp:TextBox ID="txtTitle" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Title" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Title" runat="server" ControlToCheck="txtTitle" />
 <asp:Button ID="btnTo" runat="server" Text="To" />
 <asp:TextBox ID="txtTo" runat="server" />
 <asp:PlaceHolder ID="uxPlaceHolder_IncludeCustomerOption" runat="server">
@@ -32,7 +32,7 @@
 <asp:CheckBox ID="uxCheckBox_CCOthersToNotify" runat="server" Text="CC Others To Notify" />
 <asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:TextBox ID="txtSubject" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" ControlToCheck="txtSubject" />
 <a id="uxa_CorrespondencePreview" runat="server">Preview</a>
 <asp:DropDownList ID="uxddl_CorrespondencePreviewSelection" runat="server"><asp:ListItem Value="0">Change</asp:ListItem><asp:ListItem Value="1">Customer</asp:ListItem><asp:ListItem Value="2">Incident</asp:ListItem><asp:ListItem Value="3">Problem</asp:ListItem><asp:ListItem Value="4">Purchasing</asp:ListItem><asp:ListItem Value="5">Service Contract</asp:ListItem><asp:ListItem Value="6">Configuration Item</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblUsewith" runat="server" Text="Use With:" />

@@ -18,7 +18,7 @@
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_Name" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
 <cs:PurchaseStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_AvailableToReps" runat="server" Text="Available To Reps:" />
@@ -30,7 +30,7 @@
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />

@@ -65,7 +65,7 @@
 <asp:Label ID="uxLabel_EditName" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_EditName" runat="server" />
 <asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_EditName" />
 <asp:Label ID="uxLabel_EditNameView" runat="server" />
 <div id="uxDiv_IsPlaceHolder" runat="server">
 <asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" Text="Is Place Holder:" />
@@ -137,7 +137,7 @@
 <asp:Label ID="uxLabel_EditHeaderTitle" runat="server" Text="Header Title:" />
 <asp:TextBox ID="uxTextBox_EditHeaderTitle" runat="server" />
 <asp:ImageButton ID="uxImageButton_HeaderTitleSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_HeaderTitle" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HeaderTitle" runat="server" ControlToCheck="uxTextBox_EditHeaderTitle" />
 <asp:Label ID="uxLabel_EditHeaderTitleView" runat="server" />
 <a id="uxA_Header" runat="server">Header</a>
 <asp:Label ID="uxLabel_Header" runat="server" Text="Header:" />
@@ -146,7 +146,7 @@
 <asp:Label ID="uxLabel_EditFooterTitle" runat="server" Text="Footer Title:" />
 <asp:TextBox ID="uxTextBox_EditFooterTitle" runat="server" />
 <asp:ImageButton ID="uxImageButton_FooterTitleSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_FooterTitle" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_FooterTitle" runat="server" ControlToCheck="uxTextBox_EditFooterTitle" />
 <asp:Label ID="uxLabel_EditFooterTitleView" runat="server" />
 <a id="uxA_Footer" runat="server">Footer</a>
 <asp:Label ID="uxLabel_Footer" runat="server" Text="Footer:" />

@@ -8,7 +8,7 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" />
 <asp:TextBox ID="tbDesc" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
 <uc:Permissions ID="permissions" runat="server" />

@@ -16,7 +16,7 @@
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <asp:Label ID="lblCallScript" runat="server" Text="Call Script:" />
-<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" />
+<telerik:RadSpell ID="uxRadSpell_HistoryNote" runat="server" ControlToCheck="txtCallScript" />
 <asp:TextBox ID="txtCallScript" runat="server" />
 <asp:CheckBox ID="cboAvailableToEUD" runat="server" Text="Available To EUD" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewCustomFields" runat="server">
