@@ -276,6 +276,19 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 				"CostCenterSelect", "ConfigurationItemContactSelect"));
 		}
 
+		/// <summary>
+		/// A new change schedule shows the fields of its occurrence choice only: One Time the one-time panel, Recurring (and no
+		/// choice yet, which the OK saves as recurring) the recurring panel.
+		/// </summary>
+		[Fact]
+		public void ScheduleOccurrenceShowsItsOwnPanel()
+		{
+			Assert.Equal("none,|,none|none,", Run("el('div', 's_uxPanel_Single'); el('div', 's_uxPanel_Recurring'); el('input', 's_uxRadioButtonList_Occurrence_0', { value: '1' }); el('input', 's_uxRadioButtonList_Occurrence_1', { value: '2' });",
+				"var single = document.getElementById('s_uxPanel_Single').style, recurring = document.getElementById('s_uxPanel_Recurring').style, choice = document.querySelectorAll('input');" +
+				"function shown() { return single.display + ',' + recurring.display; } ScheduleSetup.Init(); var none = shown(); choice[0].checked = true; choice[0].onclick(); var oneTime = shown();" +
+				"choice[0].checked = false; choice[1].checked = true; choice[1].onclick(); none + '|' + oneTime + '|' + shown();", "ScheduleSetup"));
+		}
+
 		[Fact]
 		public void CustomFieldListDeleteRunsTheKindsDelete()
 		{

@@ -208,6 +208,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					// read according to that type.
 					this.uxRadioButtonList_Occurrence.Enabled = false;
 				}
+				// Only the chosen pattern's panel shows (none on a new schedule), as when the pattern
+				// is picked; before DisableUI, which reads which one is visible.
+				uxRadioButtonList_Pattern_SelectedIndexChanged(this.uxRadioButtonList_Pattern, EventArgs.Empty);
 
 				// Non-admins never see the occurrence choice. A recurring schedule is shown
 				// read-only to them, with Close in place of OK and Cancel.
