@@ -9,6 +9,7 @@ using Fenvolia.cSupport.Entities;
 using Jint;
 using Telerik.Web.UI;
 using Xunit;
+using WebControls = System.Web.UI.WebControls;
 
 namespace Fenvolia.cSupport.Web.Tests
 {
@@ -586,6 +587,50 @@ namespace Fenvolia.cSupport.Web.Tests
 				Assert.Subset(new HashSet<int>(values), new HashSet<int> { IncidentNotificationRecipient.Customer, IncidentNotificationRecipient.IncidentCustomerOthers, IncidentNotificationRecipient.IncidentAssigneeOthers });
 				Assert.True(!element.StartsWith("<asp:ListBox") || Attribute(element, "SelectionMode") == "Multiple", list);
 			}
+		}
+
+		/// <summary>
+		/// The agreement's View Summary shows the summary alone, whose labels (all in its panel) name the change
+		/// recipients ticked in the view that was shown, "No recipients selected." where none is; the plain lists,
+		/// which the save reads while View All is hidden, hold the same ticks.
+		/// </summary>
+		[Fact]
+		public void AgreementSummaryNamesTheRecipientsTicked()
+		{
+			string tab = Element(Markup("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx"), "uxPageViewChangeNotifications");
+			Assert.Equal("uxLinkButton_ViewSummary_Click", Attribute(Element(tab, "uxLinkButton_ViewSummary"), "OnClick"));
+			string code = File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", "cSupport", "Web", "Desktop", "TabbedPages", "Configuration", "SLAManagement", "ServiceLevelAgreementPage.4.aspx.cs"));
+			Assert.All(Regex.Matches(code, "BuildSummary\\(\\w+, (\\w+)\\)").Cast<Match>(), label => Assert.Contains("ID=\"" + label.Groups[1].Value + "\"", Element(tab, "uxPanel_SelectionSummary")));
+
+			// The tab's panels, lists, labels and boxes as its markup declares them.
+			var page = new Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement.ServiceLevelAgreementPage();
+			Func<string, FieldInfo> field = id => page.GetType().GetField(id, BindingFlags.Instance | BindingFlags.NonPublic);
+			foreach (Match tag in Regex.Matches(tab, "<asp:(Panel|CheckBoxList|Label|TextBox) ID=\"(\\w+)\"[^>]*>"))
+			{
+				WebControls.WebControl made = tag.Groups[1].Value == "Panel" ? new WebControls.Panel { Visible = Attribute(tag.Value, "Visible") != "false" }
+					: tag.Groups[1].Value == "Label" ? new WebControls.Label { Text = Attribute(tag.Value, "Text") }
+					: tag.Groups[1].Value == "TextBox" ? (WebControls.WebControl)new WebControls.TextBox() : new WebControls.CheckBoxList();
+				foreach (Match item in Regex.Matches(made is WebControls.CheckBoxList ? Element(tab, tag.Groups[2].Value) : "", "<asp:ListItem Value=\"(\\d+)\" Text=\"([^\"]*)\""))
+				{
+					((WebControls.CheckBoxList)made).Items.Add(new WebControls.ListItem(System.Net.WebUtility.HtmlDecode(item.Groups[2].Value), item.Groups[1].Value));
+				}
+				field(tag.Groups[2].Value).SetValue(page, made);
+			}
+			T Control<T>(string id) => (T)field(id).GetValue(page);
+			Action<string> click = handler => page.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { page, EventArgs.Empty });
+
+			// Ticked in the single view, then in View All, then summed up from View All.
+			Control<WebControls.CheckBoxList>("uxCheckBoxList_Creation").Items.FindByText("Author").Selected = true;
+			click("uxLinkButton_ViewAll_Click");
+			Control<WebControls.CheckBoxList>("uxCheckBoxList_DueDate1").Items.FindByText("Customer").Selected = true;
+			Control<WebControls.CheckBoxList>("uxCheckBoxList_DueDate1").Items.FindByText("Assignee (via email)").Selected = true;
+			click("uxLinkButton_ViewSummary_Click");
+
+			Assert.Equal(new[] { false, false, true }, new[] { "uxPanel_ViewSingle", "uxPanel_ViewAll", "uxPanel_SelectionSummary" }.Select(p => Control<WebControls.Panel>(p).Visible));
+			Assert.Equal("Author", Control<WebControls.Label>("uxLabel_CreationSelectionSummary").Text);
+			Assert.Equal("Customer, Assignee (via email)", Control<WebControls.Label>("uxLabel_DueDateSelectionSummary").Text);
+			Assert.Equal("No recipients selected.", Control<WebControls.Label>("uxLabel_ClosedSelectionSummary").Text);
+			Assert.Equal(new[] { "2", "4" }, Control<WebControls.CheckBoxList>("uxCheckBoxList_DueDate").Items.Cast<WebControls.ListItem>().Where(i => i.Selected).Select(i => i.Value));
 		}
 
 		/// <summary>

@@ -47,7 +47,7 @@
 <asp:UpdatePanel ID="UpdatePanel_Notifications" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:LinkButton ID="uxLinkButton_ViewSingle" runat="server" OnClick="uxLinkButton_ViewSingle_Click" Text="View Single" />
 <asp:LinkButton ID="uxLinkButton_ViewAll" runat="server" OnClick="uxLinkButton_ViewAll_Click" Text="View All" />
-<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" Text="View Summary" />
+<asp:LinkButton ID="uxLinkButton_ViewSummary" runat="server" OnClick="uxLinkButton_ViewSummary_Click" Text="View Summary" />
 <asp:Panel ID="uxPanel_ViewSingle" runat="server">
 <asp:Label ID="uxLabel_Events" runat="server" Text="Events:" />
 <asp:DropDownList ID="uxDropDownList_Events" runat="server"><asp:ListItem Value="0">Initial Change Save</asp:ListItem><asp:ListItem Value="1">Change Customer Creation</asp:ListItem><asp:ListItem Value="2">Change Work History Added</asp:ListItem><asp:ListItem Value="3">Change Route</asp:ListItem><asp:ListItem Value="4">Change Closure</asp:ListItem><asp:ListItem Value="5">Scheduled Implementation Date Warning</asp:ListItem><asp:ListItem Value="6">Scheduled Implementation Date</asp:ListItem><asp:ListItem Value="7">Review Date Warning</asp:ListItem><asp:ListItem Value="8">Review Date</asp:ListItem><asp:ListItem Value="9">Due Date Warning</asp:ListItem><asp:ListItem Value="10">Due Date</asp:ListItem><asp:ListItem Value="11">Results Recorded</asp:ListItem><asp:ListItem Value="12">Scheduled Change Opening</asp:ListItem><asp:ListItem Value="13">Scheduled Change Opening Warning</asp:ListItem><asp:ListItem Value="14">Scheduled Change Generated</asp:ListItem><asp:ListItem Value="15">Change Customer Work History Added</asp:ListItem></asp:DropDownList>

@@ -507,6 +507,24 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
         }
 
         /// <summary>
+        /// Brings the other set of lists in step with the panel in view, fills the summary labels
+        /// from the lists of that panel, then shows the summary alone. The save reads the plain
+        /// lists while the view-all panel is hidden, and the sync keeps them current.
+        /// </summary>
+        protected void uxLinkButton_ViewSummary_Click(object sender, EventArgs e)
+        {
+            if (uxPanel_ViewSingle.Visible)
+                SyncCheckBoxes(false);
+            else if (uxPanel_ViewAll.Visible)
+                SyncCheckBoxes(true);
+
+            InitSummary();
+            this.uxPanel_SelectionSummary.Visible = true;
+            this.uxPanel_ViewAll.Visible = false;
+            this.uxPanel_ViewSingle.Visible = false;
+        }
+
+        /// <summary>
         /// Reads the lists that belong to the panel now in use: the plain lists when view-all is
         /// hidden, the "1" copies when it is shown. Both sets write to the same labels.
         /// </summary>
