@@ -1463,7 +1463,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("false", Attribute(Element(Markup(page), id), "Value"));
 		}
 
-		/// <summary>The work items' server buttons that only the toolbar, its menus or a script click are not shown.</summary>
+		/// <summary>The server buttons that only the toolbar, its menus or a script click are not shown (display:none, so that the script still clicks them).</summary>
 		[Fact]
 		public void ServerButtonsThatOnlyTheToolbarClicksAreHidden()
 		{
@@ -1477,6 +1477,16 @@ namespace Fenvolia.cSupport.Web.Tests
 				{ "Common/userControls/CustomFields.ascx", new[] { "btnTest" } },
 				{ "Desktop/TabbedPages/Configuration/Administration/GlobalConfiguration.aspx", new[] { "uxButton_CancelApprovals" } },
 				{ "Desktop/TabbedPages/Configuration/ApprovalManagement/ApprovalCycle.aspx", new[] { "uxButton_TabAction" } },
+				{ "Desktop/UserControls/TabMenu.ascx", new[] { "uxButton_SelectServices" } },
+				{ "Desktop/UserControls/QueryEngine/Viewer.ascx", new[] { "uxButton_Export", "uxButton_Refresh", "uxButton_CancelSearch" } },
+				{ "Desktop/ComponentPages/QueryChartViewer.aspx", new[] { "uxbtn_Refresh", "uxButton_ResizeAspNetChart", "uxButton_Configuration" } },
+				{ "Desktop/UserControls/TableDesktopContainer.ascx", new[] { "uxButton_FireConfigurationChanged" } },
+				{ "ServiceContract/Default.aspx", new[] { "uxButton_DurationCount", "uxButton_Save", "uxButton_SaveAndClose" } },
+				{ "Asset/SoftwareLicense.aspx", new[] { "uxButton_Save", "uxButton_Delete" } },
+				{ "Customer/Default.aspx", new[] { "btnRefreshGroups" } },
+				{ "KBase/KnowledgeEntry.aspx", new[] { "uxButton_RefreshRating" } },
+				{ "FAQ/Default.aspx", new[] { "uxButtonUpdateTopics" } },
+				{ "Common/userControls/SelectCustomerDialog.ascx", new[] { "uxButton_ShowDialog", "uxButton_AdvanceToServiceCatalogSelection", "uxButton_Ok" } },
 			};
 			Assert.Empty(pages.SelectMany(page => page.Value.Where(id => Attribute(Element(Markup(page.Key), id), "style") != "display:none").Select(id => page.Key + ": " + id)));
 		}

@@ -21,9 +21,9 @@
 <asp:ValidationSummary ID="uxValidationSummary" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SoftwareLicenseIdentifier" runat="server" />
-<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" />
+<asp:Button ID="uxButton_Save" runat="server" OnClick="uxButton_Save_Click" Text="Save" style="display:none" />
 <asp:HiddenField ID="uxHiddenField_SaveAndClose" runat="server" />
-<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" style="display:none" />
 <ajax:ConfirmButtonExtender ID="uxConfirmButtonExtender_Delete" runat="server" TargetControlID="uxButton_Delete" />
 <asp:UpdatePanel ID="updatePanel_MenuAndToolbar" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <div id="uxToolbar_Help" runat="server"></div>

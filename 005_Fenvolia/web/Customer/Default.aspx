@@ -213,7 +213,7 @@
 <input type="hidden" id="originalSlaId" runat="server" />
 <input type="hidden" id="originalCompanyId" runat="server" />
 <input type="hidden" id="txtSaveAndClose" runat="server" />
-<input type="button" id="btnRefreshGroups" runat="server" OnServerClick="btnRefreshGroups_ServerClick" value="Refresh Groups" CausesValidation="false" />
+<input type="button" id="btnRefreshGroups" runat="server" OnServerClick="btnRefreshGroups_ServerClick" value="Refresh Groups" CausesValidation="false" style="display:none" />
 <asp:HiddenField ID="uxHiddenField_IsEudAccesRevokeOk" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CostCenterId" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_JobFunctionId" runat="server" Value="0" />

@@ -63,7 +63,7 @@
 </asp:Panel>
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButtonUpdateTopics" runat="server" OnClick="uxButtonUpdateTopics_Click" Text="Update Topics" />
+<asp:Button ID="uxButtonUpdateTopics" runat="server" OnClick="uxButtonUpdateTopics_Click" Text="Update Topics" style="display:none" />
 <asp:UpdatePanel ID="uxUpdatePanelGroupAccess" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="updatePanel_Buttons" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

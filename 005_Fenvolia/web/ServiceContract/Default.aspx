@@ -41,7 +41,7 @@
 <asp:Label ID="uxLabel_Status" runat="server" Text="Status:" />
 <cs:ServiceContractStatusDropDownList ID="uxDropDownList_Status" runat="server" />
 <asp:Label ID="uxLabel_Type" runat="server" Text="Type:" />
-<asp:DropDownList ID="uxDropDownList_Type" runat="server" />
+<asp:DropDownList ID="uxDropDownList_Type" runat="server" onchange="__doPostBack('uxButton_DurationCount','');" />
 <uc:DateInfo ID="uxDateInfo" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Hours Of Operation" /><telerik:RadTab Text="Blocked Dates" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Contacts" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Attachments" /></Tabs></telerik:RadTabStrip>
@@ -52,7 +52,7 @@
 <asp:Label ID="uxLabel_DurationCount" runat="server" Text="Duration Count:" />
 <telerik:RadNumericTextBox ID="uxRadNumericTextBox_DurationCount" runat="server" />
 <asp:Label ID="uxLabel_DurationCountType" runat="server" Text="Duration Count Type:" />
-<asp:RadioButtonList ID="uxRadioButtonList_DurationCountType" runat="server"><asp:ListItem Value="0" Text="Hours" /><asp:ListItem Value="1" Text="Work Items" /></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_DurationCountType" runat="server" onchange="__doPostBack('uxButton_DurationCount','');"><asp:ListItem Value="0" Text="Hours" /><asp:ListItem Value="1" Text="Work Items" /></asp:RadioButtonList>
 <asp:Label ID="uxLabel_DurationEntitySelection" runat="server" Text="Duration Entity Selection:" />
 <asp:CheckBoxList ID="uxCheckBoxList_DurationEntitySelection" runat="server"><asp:ListItem Value="2" Text="Incidents" /><asp:ListItem Value="4" Text="Changes" /></asp:CheckBoxList>
 <asp:Label ID="uxLabel_DurationStart" runat="server" Text="Duration Start:" />
@@ -223,9 +223,9 @@
 <asp:HiddenField ID="uxHiddenField_UsedCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_CanEditUsedCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_RequireCustomNumberOnSave" runat="server" />
-<asp:Button ID="uxButton_DurationCount" runat="server" OnClick="uxButton_DurationCount_Click" Text="Duration Count" />
-<asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" />
-<asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" OnClick="uxButton_SaveAndClose_Click" />
+<asp:Button ID="uxButton_DurationCount" runat="server" OnClick="uxButton_DurationCount_Click" Text="Duration Count" style="display:none" />
+<asp:Button ID="uxButton_Save" runat="server" Text="Save" OnClick="uxButton_Save_Click" style="display:none" />
+<asp:Button ID="uxButton_SaveAndClose" runat="server" Text="Save And Close" OnClick="uxButton_SaveAndClose_Click" style="display:none" />
 <asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
 </form>
 </body>

@@ -45,8 +45,8 @@
 <asp:HiddenField ID="uxHiddenField_InitiatedFrom" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NoNewCustomer" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ServiceCatalogID" runat="server" />
-<asp:Button ID="uxButton_ShowDialog" runat="server" OnClick="uxButton_ShowDialog_Click" Text="Show Dialog" />
-<asp:Button ID="uxButton_AdvanceToServiceCatalogSelection" runat="server" OnClick="uxButton_AdvanceToServiceCatalogSelection_Click" Text="Advance To Service Catalog Selection" />
-<asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" />
+<asp:Button ID="uxButton_ShowDialog" runat="server" OnClick="uxButton_ShowDialog_Click" Text="Show Dialog" style="display:none" />
+<asp:Button ID="uxButton_AdvanceToServiceCatalogSelection" runat="server" OnClick="uxButton_AdvanceToServiceCatalogSelection_Click" Text="Advance To Service Catalog Selection" style="display:none" />
+<asp:Button ID="uxButton_Ok" runat="server" OnClick="uxButton_Ok_Click" Text="Ok" style="display:none" />
 </ContentTemplate><Triggers><asp:PostBackTrigger ControlID="uxButton_Cancel" /></Triggers></asp:UpdatePanel>
 </fw:FenvoliaDialog>

@@ -17,7 +17,7 @@
 <chart:Chart ID="uxChart" runat="server" />
 </ContentTemplate></asp:UpdatePanel></asp:Panel>
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" style="display:none" />
 <asp:HiddenField ID="uxHiddenField_ChartColumn" runat="server" OnValueChanged="uxHiddenField_ChartColumn_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_ChartColumn2" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ChartFilterColumn" runat="server" />
@@ -29,11 +29,11 @@
 <asp:HiddenField ID="uxHiddenField_AspNetChartHeight" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_AspNetChartWidth" runat="server" Value="0" />
 <asp:HiddenField ID="uxHiddenField_ClickedResizeButton" runat="server" />
-<asp:Button ID="uxButton_ResizeAspNetChart" runat="server" OnClick="uxButton_ResizeAspNetChart_Click" Text="Resize Asp Net Chart" />
+<asp:Button ID="uxButton_ResizeAspNetChart" runat="server" OnClick="uxButton_ResizeAspNetChart_Click" Text="Resize Asp Net Chart" style="display:none" />
 <asp:UpdatePanel ID="uxUpdatePanel_Configuration" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:UpdatePanel ID="uxUpdatePanel_HiddenFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_NeedsSilverlightPostBack" runat="server" Value="false" />
-<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" style="display:none" />
 <asp:Button ID="uxButton_DisableSilverlightCharts" runat="server" OnClick="uxButton_DisableSilverlightCharts_Click" Text="Disable Silverlight Charts" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>

@@ -42,4 +42,4 @@
 <asp:HiddenField ID="uxHiddenField_MenuAction" runat="server" OnValueChanged="uxHiddenField_MenuAction_ValueChanged" />
 <asp:HiddenField ID="uxHiddenField_NewTabName" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SharedTab" runat="server" />
-<asp:Button ID="uxButton_SelectServices" runat="server" OnClick="uxButton_SelectServices_Click" Text="Select Services" />
+<asp:Button ID="uxButton_SelectServices" runat="server" OnClick="uxButton_SelectServices_Click" Text="Select Services" style="display:none" />

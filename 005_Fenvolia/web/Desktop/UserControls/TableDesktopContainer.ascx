@@ -5,4 +5,4 @@
 <asp:Panel ID="uxpn_Content" runat="server">
 <img id="uximg_ProgressBar" runat="server" alt="" />
 <iframe id="uxFrame_Content" runat="server" frameborder="0"></iframe></asp:Panel></asp:Panel></div>
-<asp:Button ID="uxButton_FireConfigurationChanged" runat="server" Text="Fire Configuration Changed" OnClick="uxButton_FireConfigurationChanged_OnClick" />
+<asp:Button ID="uxButton_FireConfigurationChanged" runat="server" Text="Fire Configuration Changed" OnClick="uxButton_FireConfigurationChanged_OnClick" style="display:none" />

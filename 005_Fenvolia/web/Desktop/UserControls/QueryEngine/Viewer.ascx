@@ -34,9 +34,9 @@ function exportResults() {
 <asp:HiddenField ID="uxHiddenField_QueryPickerId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SID" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel3" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButton_Export" runat="server" OnClick="uxButton_Export_Click" Text="Export" />
-<asp:Button ID="uxButton_Refresh" runat="server" OnClick="uxButton_Refresh_Click" Text="Refresh" />
-<asp:Button ID="uxButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" Text="Cancel Search" />
+<asp:Button ID="uxButton_Export" runat="server" OnClick="uxButton_Export_Click" Text="Export" style="display:none" />
+<asp:Button ID="uxButton_Refresh" runat="server" OnClick="uxButton_Refresh_Click" Text="Refresh" style="display:none" />
+<asp:Button ID="uxButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" Text="Cancel Search" style="display:none" />
 <asp:HiddenField ID="uxHiddenField_TotalRecordCount" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ExportOption_StartPageIndex" runat="server" />
 <asp:HiddenField ID="uxHiddenField_ExportOption_RecordCount" runat="server" />

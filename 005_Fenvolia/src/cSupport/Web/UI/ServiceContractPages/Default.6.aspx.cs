@@ -62,6 +62,11 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             return time.Hour * 100 + time.Minute;
         }
 
+        /// <summary>
+        /// The post of a new contract type or duration count type (the lists post through this
+        /// hidden button): Page_Load's InitializeUI, which runs on every post, shows the count, date
+        /// and entity fields of the kind chosen, so the click itself has nothing more to do.
+        /// </summary>
         protected void uxButton_DurationCount_Click(object sender, EventArgs e)
         {
         }
