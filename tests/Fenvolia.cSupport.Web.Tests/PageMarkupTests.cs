@@ -216,6 +216,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		// Shown by the code only while the item waits for approval.
 		[InlineData("Change/Default.aspx", "uxTableRow_ApprovalActions", "visible", "false")]
 		[InlineData("Purchase/Default.aspx", "uxTable_ApprovalActions", "visible", "false")]
+		[InlineData("Incident/Default.aspx", "uxTableRow_ApprovalNotificationBar", "visible", "false")]
 		// The code selects several of its items; the picker of several contracts selects several rows.
 		[InlineData("Desktop/TabbedPages/Configuration/SupportRepresentatives/SupportRepresentatives.aspx", "lbGroupIn", "SelectionMode", "Multiple")]
 		[InlineData("Desktop/TabbedPages/Preferences.aspx", "uxListBox_FavoriteViews", "SelectionMode", "Multiple")]
@@ -946,7 +947,8 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// The delete dialog's prompt rows start hidden and each holds its text and buttons, so the row the code shows
-		/// (one at a time) shows only its own prompt; the entry-only buttons have their text.
+		/// (one at a time) shows only its own prompt; the buttons read the answers their prompt names (Select Yes, No,
+		/// Cancel; OK to delete), and Cancel closes the dialog.
 		/// </summary>
 		[Fact]
 		public void DeleteDialogPromptRowsHoldTheirTextAndButtons()
@@ -955,7 +957,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			foreach (string[] row in new[] {
 				new[] { "uxTableRow_DeleteConfirmation", "uxlbl_MultipleDelete", "uxButton_ConfirmDelete", "uxButton_DenyDelete" },
 				new[] { "uxTableRow_DeleteChildChanges", "uxLiteral_ChildChanges", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
-				new[] { "trDeleteScheduledChanges", "ltlScheduledChanges", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly" },
+				new[] { "trDeleteScheduledChanges", "ltlScheduledChanges", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
 				new[] { "uxTableRow_DeleteRelatedIncidents", "uxLiteral_DeleteRelatedIncidents", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
 				new[] { "trDeleteSourceIncidents", "ltlSourceIncidents", "btnDeleteSourceIncidents" } })
 			{
@@ -966,8 +968,20 @@ namespace Fenvolia.cSupport.Web.Tests
 					Assert.Contains("ID=\"" + id + "\"", tr);
 				}
 			}
-			Assert.Equal("Delete Parent Entry Only", Attribute(Element(markup, "uxButton_DeleteParentEntryOnly"), "Text"));
-			Assert.Equal("Delete Entry Only", Attribute(Element(markup, "uxButton_DeleteEntryOnly"), "Text"));
+			string code = Code("cSupport/Web/UI/Common/Dialogs/DeleteWorkItem.aspx.cs");
+			foreach (string[] answers in new[] {
+				new[] { "DELETE_MESSAGE", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
+				new[] { "DELETE_MESSAGE_MULTIPLE", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
+				new[] { "DELETE_CHILDREN_MESSAGE", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
+				new[] { "DELETE_CHILDREN_MESSAGE_MULTIPLE", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
+				new[] { "DELETE_SCHEDULE_MESSAGE", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" } })
+			{
+				string message = Regex.Match(code, "const string " + answers[0] + " = \"(.*?)\";").Groups[1].Value;
+				Assert.Equal(Regex.Matches(message, "Select (\\w+)").Cast<Match>().Select(m => m.Groups[1].Value), answers.Skip(1).Select(id => Attribute(Element(markup, id), "Text")));
+			}
+			Assert.Contains("uxlbl_MultipleDelete.Text = \"OK to delete selected", code);
+			Assert.Equal(new[] { "OK", "Cancel" }, new[] { "uxButton_ConfirmDelete", "uxButton_DenyDelete" }.Select(id => Attribute(Element(markup, id), "Text")));
+			Assert.All(new[] { "uxButton_DenyDelete", "btnCancelDeleteSchedule" }, id => Assert.Equal("window.close(); return false;", Attribute(Element(markup, id), "OnClientClick")));
 		}
 
 		/// <summary>
@@ -1485,7 +1499,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// Words that the scan below passes because they are not empty, or because some code writes them at times: the
 		/// work-item picker's search columns show names, not their property paths; the category and others-to-notify
 		/// links and the pickers' buttons show words, not their IDs; an opened date, whose caption the code writes only for a generated item,
-		/// reads "Opened:"; a new chart, on which the code sets no caption, shows its steps and its title's caption.
+		/// reads "Opened:"; a new chart, on which the code sets no caption, shows its steps and its title's caption; the knowledge entry's
+		/// editors, whose captions the code writes only for a read-only entry, read those captions while the entry is edited.
 		/// </summary>
 		[Fact]
 		public void PickerLinksAndCaptionsShowWordsNotTheirNames()
@@ -1500,6 +1515,8 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.All(new[] { "uxLabel_StaticOpenedLabel", "uxLabel_MoreDateInfo_OpenedLabel" }, id => Assert.Equal("Opened:", Attribute(Element(date, id), "Text")));
 			string chart = Markup("Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx");
 			Assert.All(new[] { "uxLabel_StepOne", "uxLabel_StepTwo", "uxLabel_StepThree", "uxLabel_ChartTitle" }, id => Assert.StartsWith(id == "uxLabel_ChartTitle" ? "Chart Title" : "Step", Attribute(Element(chart, id), "Text") ?? ""));
+			string entry = Markup("KBase/KnowledgeEntry.aspx"), readOnly = Code("cSupport/Web/UI/KBasePages/KnowledgeEntryPage.cs");
+			Assert.All(new[] { "lblDescription", "lblResolution", "lblCause", "lblSteps", "lblErrorMessage" }, id => Assert.Contains("this." + id + ".Text = \"" + Attribute(Element(entry, id), "Text") + "\";", readOnly));
 		}
 
 		/// <summary>

@@ -61,7 +61,7 @@
 <table><tr id="acknowledgmentBar" runat="server" visible="false"><td>
 <asp:Button ID="uxButton_AcknowledgeIncident" runat="server" OnClick="uxButton_AcknowledgeIncident_Click" Text="Acknowledge Incident" />
 </td></tr></table>
-<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server"><td><asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
+<table><tr id="uxTableRow_ApprovalNotificationBar" runat="server" visible="false"><td><asp:Label ID="uxLabel_ApprovalBarText" runat="server" />
 <asp:Button ID="uxButton_CancelApprovals" runat="server" Text="Cancel Approvals" />
 <asp:Button ID="uxButton_CloseWindow" runat="server" Text="Close Window" />
 <asp:DropDownList ID="uxDropDownList_ApprovalActions" runat="server"><asp:ListItem Value="0">Select an Action</asp:ListItem><asp:ListItem Value="1">Approve</asp:ListItem><asp:ListItem Value="2">Decline</asp:ListItem><asp:ListItem Value="3">Comment Only</asp:ListItem><asp:ListItem Value="4">Cancel Approvals</asp:ListItem></asp:DropDownList>

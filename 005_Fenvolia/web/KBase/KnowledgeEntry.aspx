@@ -49,20 +49,20 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Issue" /><telerik:RadTab Text="Information" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Feedback" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Custom" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
-<asp:Label ID="lblDescription" runat="server" />
+<asp:Label ID="lblDescription" runat="server" Text="Description:" />
 <asp:ImageButton ID="imgSpellDescription" runat="server" />
 <uc:FENVOLIAEditor ID="txtDescription" runat="server" />
-<asp:Label ID="lblResolution" runat="server" />
+<asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
 <asp:ImageButton ID="imgSpellResolution" runat="server" />
 <uc:FENVOLIAEditor ID="txtResolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server">
-<asp:Label ID="lblCause" runat="server" />
+<asp:Label ID="lblCause" runat="server" Text="Causes:" />
 <img id="imgCauseSpell" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxCause" runat="server" />
-<asp:Label ID="lblSteps" runat="server" />
+<asp:Label ID="lblSteps" runat="server" Text="Steps:" />
 <img id="imgStepsSpell" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxSteps" runat="server" />
-<asp:Label ID="lblErrorMessage" runat="server" />
+<asp:Label ID="lblErrorMessage" runat="server" Text="Error Messages:" />
 <img id="imgErrSpell" runat="server" alt="" />
 <uc:FENVOLIAEditor ID="uxTextBoxErrorMessage" runat="server" />
 <asp:Label ID="lblURLs" runat="server" Text="URLs:" />

@@ -11,17 +11,18 @@
 <table id="uxTable_DeleteSingleProblem" runat="server"></table>
 <table><tr><td id="uxtd_Delete" runat="server"></td></tr></table>
 <table><tr id="uxTableRow_DeleteConfirmation" runat="server" visible="false"><td><asp:Label ID="uxlbl_MultipleDelete" runat="server" /><br /><br />
-<asp:Button ID="uxButton_ConfirmDelete" runat="server" OnClick="uxButton_ConfirmDelete_Click" Text="Confirm Delete" />
-<asp:Button ID="uxButton_DenyDelete" runat="server" Text="Deny Delete" /></td></tr></table>
+<asp:Button ID="uxButton_ConfirmDelete" runat="server" OnClick="uxButton_ConfirmDelete_Click" Text="OK" />
+<asp:Button ID="uxButton_DenyDelete" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" /></td></tr></table>
 <table><tr id="uxTableRow_DeleteChildChanges" runat="server" visible="false"><td><asp:Literal ID="uxLiteral_ChildChanges" runat="server" /><br /><br />
-<asp:Button ID="uxButton_DeleteParentEntryAndChildren" runat="server" OnClick="uxButton_DeleteEntryAndChildren_Click" Text="Delete Parent Entry And Children" />
-<asp:Button ID="uxButton_DeleteParentEntryOnly" runat="server" OnClick="uxButton_DeleteParentEntryOnly_Click" Text="Delete Parent Entry Only" /></td></tr></table>
+<asp:Button ID="uxButton_DeleteParentEntryAndChildren" runat="server" OnClick="uxButton_DeleteEntryAndChildren_Click" Text="Yes" />
+<asp:Button ID="uxButton_DeleteParentEntryOnly" runat="server" OnClick="uxButton_DeleteParentEntryOnly_Click" Text="No" /></td></tr></table>
 <table><tr id="trDeleteScheduledChanges" runat="server" visible="false"><td><asp:Literal ID="ltlScheduledChanges" runat="server" /><br /><br />
-<asp:Button ID="btnDeleteScheduledChildren" runat="server" OnClick="btnDeleteScheduledChildren_Click" Text="Delete Scheduled Children" />
-<asp:Button ID="btnDeleteScheduleOnly" runat="server" OnClick="btnDeleteScheduleOnly_Click" Text="Delete Schedule Only" /></td></tr></table>
+<asp:Button ID="btnDeleteScheduledChildren" runat="server" OnClick="btnDeleteScheduledChildren_Click" Text="Yes" />
+<asp:Button ID="btnDeleteScheduleOnly" runat="server" OnClick="btnDeleteScheduleOnly_Click" Text="No" />
+<asp:Button ID="btnCancelDeleteSchedule" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" /></td></tr></table>
 <table><tr id="uxTableRow_DeleteRelatedIncidents" runat="server" visible="false"><td><asp:Literal ID="uxLiteral_DeleteRelatedIncidents" runat="server" /><br /><br />
-<asp:Button ID="uxButton_DeleteEntryAndRelated" runat="server" OnClick="uxButton_DeleteEntryAndRelated_Click" Text="Delete Entry And Related" />
-<asp:Button ID="uxButton_DeleteEntryOnly" runat="server" OnClick="uxButton_DeleteEntryOnly_Click" Text="Delete Entry Only" /></td></tr></table>
+<asp:Button ID="uxButton_DeleteEntryAndRelated" runat="server" OnClick="uxButton_DeleteEntryAndRelated_Click" Text="Yes" />
+<asp:Button ID="uxButton_DeleteEntryOnly" runat="server" OnClick="uxButton_DeleteEntryOnly_Click" Text="No" /></td></tr></table>
 <table><tr id="trDeleteSourceIncidents" runat="server" visible="false"><td><asp:Literal ID="ltlSourceIncidents" runat="server" /><br /><br />
 <asp:Button ID="btnDeleteSourceIncidents" runat="server" Text="Delete Source Incidents" /></td></tr></table>
 <input type="hidden" id="txtSelectedIdentifiers" runat="server" />
