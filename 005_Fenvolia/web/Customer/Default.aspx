@@ -200,8 +200,8 @@
 <asp:Button ID="uxButton_ClearSelectedConfigurationItem" runat="server" OnClick="uxButton_ClearSelectedConfigurationItem_Click" Text="Clear Selected Configuration Item" />
 <asp:Button ID="uxButton_Cancel" runat="server" Text="Cancel" OnClientClick="FenvoliaDialog.close('uxFenvoliaDialog_SelectAssociatedConfigurationItem'); return false;" />
 </fw:FenvoliaDialog>
-<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" CausesValidation="false" />
-<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" CausesValidation="false" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" OnServerClick="btnSubmit_Click" CausesValidation="false" style="display:none" />
+<input type="button" id="btnDelete" runat="server" value="Delete" OnServerClick="btnDelete_Click" CausesValidation="false" style="display:none" />
 <input type="hidden" id="txtID" runat="server" />
 <input type="hidden" id="txtCompanyID" runat="server" />
 <input type="hidden" id="txtIsCompanyDirty" runat="server" />
@@ -222,7 +222,7 @@
 <asp:ListBox ID="lbMembership" runat="server" />
 <asp:TextBox ID="tbGroupPrimaryId" runat="server" />
 <telerik:RadCodeBlock ID="uxRadCodeBlock_JavascriptVariables" runat="server" />
-<input type="button" id="btnRemoveOtn" runat="server" value="Remove Otn" />
+<input type="button" id="btnRemoveOtn" runat="server" value="Remove Otn" style="display:none" />
 <asp:PlaceHolder ID="uxPlaceHolder_Purchasing" runat="server" />
 <div id="divSaveButton" runat="server" onclick="handleSubmit();">Save</div>
 <div id="divSaveAndCloseButton" runat="server" onclick="saveAndClose();">Save and Close Window</div>

@@ -125,8 +125,8 @@
 <uc:CustomFields ID="customFields" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:Button ID="uxButton_RefreshRating" runat="server" OnClick="uxButton_RefreshRating_Click" Text="Refresh Rating" style="display:none" />
-<input type="submit" id="btnSubmit" runat="server" value="Submit" />
-<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" />
+<input type="submit" id="btnSubmit" runat="server" value="Submit" style="display:none" />
+<asp:Button ID="uxButton_Delete" runat="server" OnClick="uxButton_Delete_Click" Text="Delete" style="display:none" />
 <input type="hidden" id="txtHiddenDescription" runat="server" />
 <input type="hidden" id="txtHiddenResolution" runat="server" />
 <input type="hidden" id="txtAuthorID" runat="server" />

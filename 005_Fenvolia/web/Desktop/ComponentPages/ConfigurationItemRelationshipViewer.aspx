@@ -16,8 +16,8 @@
 <cs:ConfigurationItemRelationshipViewer ID="uxConfigurationItemRelationshipViewer" runat="server" OnSelectedConfigurationItemChanged="uxConfigurationItemRelationshipViewer_SelectedConfigurationItemChanged" />
 </asp:Panel>
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
-<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" style="display:none" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>

@@ -12,7 +12,7 @@
 <asp:Image ID="uxImage_Configuration" runat="server" />
 <fw:FenvoliaGridView ID="uxGridView_FavoriteViews" runat="server" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" style="display:none" />
 </form>
 </body>
 </html>

@@ -32,9 +32,9 @@
 </Columns>
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Goals" TypeName="Fenvolia.Desktop.ComponentPages.Goals" SelectMethod="Select" UpdateMethod="Update" DeleteMethod="Delete" SortParameterName="sortExpression" runat="server" OnSelected="uxObjectDataSource_Goals_Selected" OnSelecting="uxObjectDataSource_RepGoals_Selecting" />
-<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" style="display:none" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </ContentTemplate></asp:UpdatePanel>
 </form>

@@ -28,9 +28,9 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Knowledge" TypeName="Fenvolia.Desktop.ComponentPages.KnowledgeSearch" SelectMethod="Select" runat="server" OnSelecting="uxObjectDataSource_Knowledge_Selecting" />
 </asp:Panel>
-<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" style="display:none" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </ContentTemplate></asp:UpdatePanel>
 </form>

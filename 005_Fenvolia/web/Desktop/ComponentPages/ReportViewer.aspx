@@ -55,7 +55,7 @@ function reportTreeNodeClicking(sender, args) {
 </asp:Panel>
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
 <input type="hidden" id="uxHidden_ReportPath" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" style="display:none" />
 </form>
 </body>
 </html>

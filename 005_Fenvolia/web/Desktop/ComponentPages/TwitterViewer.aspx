@@ -18,9 +18,9 @@
 <fw:FenvoliaGridView ID="uxgv_Twitter" DataSourceID="uxods_Twitter" DataKeyNames="Created" AllowPaging="true" runat="server" OnDataBound="uxgv_Twitter_DataBound" OnRowDataBound="uxgv_Twitter_RowDataBound" />
 <asp:ObjectDataSource ID="uxods_Twitter" TypeName="Fenvolia.Desktop.ComponentPages.TwitterViewer" SelectMethod="uxgv_Twitter_SelectMethod" SelectCountMethod="uxgv_Twitter_SelectCount" EnablePaging="true" runat="server" OnSelected="uxods_Twitter_Selected" OnSelecting="uxods_Twitter_Selecting" /></asp:Panel>
 </ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" style="display:none" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" OnClick="uxbtn_Refresh_Click" Text="Refresh" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>

@@ -17,9 +17,9 @@
 </asp:Panel>
 <iframe id="uxif_UrlViewer" runat="server" frameborder="0" width="100%"></iframe></asp:Panel>
 </ContentTemplate></asp:UpdatePanel>
-<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" />
+<asp:Button ID="uxButton_Configuration" runat="server" OnClick="uxButton_Configuration_Click" Text="Configuration" style="display:none" />
 <input type="hidden" id="uxHidden_PortalId" runat="server" />
-<asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" />
+<asp:Button ID="uxbtn_Refresh" runat="server" Text="Refresh" style="display:none" />
 <uc:PortalComponentConfiguration ID="uxConfiguration" runat="server" Visible="false" />
 </form>
 </body>

@@ -71,7 +71,7 @@
 <asp:Button ID="uxButton_AddRestriction" runat="server" OnClick="uxButton_AddRestriction_Click" Text="Add Restriction" />
 <asp:Button ID="uxButton_CancelAdd" runat="server" OnClick="uxButton_CancelAdd_Click" Text="Cancel Add" />
 </asp:Panel>
-<asp:Button ID="uxButton_ShowAvailability" runat="server" Text="Show Availability" OnClick="uxButton_ShowAvailability_OnClick" />
+<asp:Button ID="uxButton_ShowAvailability" runat="server" Text="Show Availability" OnClick="uxButton_ShowAvailability_OnClick" style="display:none" />
 <asp:HiddenField ID="uxHiddenField_MaximizeView" runat="server" OnValueChanged="uxHiddenField_MaximizeView_ValueChanged" />
 <asp:Panel ID="uxPanel_View" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Viewer" runat="server" UpdateMode="Conditional"><ContentTemplate>
