@@ -967,42 +967,66 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// The delete dialog's prompt rows start hidden and each holds its text and buttons, so the row the code shows
-		/// (one at a time) shows only its own prompt; the buttons read the answers their prompt names (Select Yes, No,
-		/// Cancel; OK to delete), and Cancel closes the dialog.
+		/// The delete dialogs' prompt rows (the work items', the incidents' that its Yes and the desktop lead to, and the
+		/// incident's own) each hold their text, buttons and check boxes, and start hidden but the incidents' first question,
+		/// which their code hides on postbacks, so the row the code shows (one at a time) shows only its own prompt; the
+		/// buttons read the answers their prompt names (Select Yes, No, Cancel; OK to delete), a notice that the entry is a
+		/// source reads OK, which deletes the entry only, and Cancel closes the dialog.
 		/// </summary>
 		[Fact]
 		public void DeleteDialogPromptRowsHoldTheirTextAndButtons()
 		{
-			string markup = Markup("Common/dialogs/DeleteWorkItem.aspx");
-			foreach (string[] row in new[] {
-				new[] { "uxTableRow_DeleteConfirmation", "uxlbl_MultipleDelete", "uxButton_ConfirmDelete", "uxButton_DenyDelete" },
-				new[] { "uxTableRow_DeleteChildChanges", "uxLiteral_ChildChanges", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
-				new[] { "trDeleteScheduledChanges", "ltlScheduledChanges", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
-				new[] { "uxTableRow_DeleteRelatedIncidents", "uxLiteral_DeleteRelatedIncidents", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
-				new[] { "trDeleteSourceIncidents", "ltlSourceIncidents", "btnDeleteSourceIncidents" } })
+			foreach (var dialog in new[] {
+				new { Page = "Common/dialogs/DeleteWorkItem.aspx", Code = "cSupport/Web/UI/Common/Dialogs/DeleteWorkItem.aspx.cs", EntryOnly = "uxButton_DeleteEntryOnly", Rows = new[] {
+					new[] { "uxTableRow_DeleteConfirmation", "uxlbl_MultipleDelete", "uxButton_ConfirmDelete", "uxButton_DenyDelete" },
+					new[] { "uxTableRow_DeleteChildChanges", "uxLiteral_ChildChanges", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
+					new[] { "trDeleteScheduledChanges", "ltlScheduledChanges", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
+					new[] { "uxTableRow_DeleteRelatedIncidents", "uxLiteral_DeleteRelatedIncidents", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
+					new[] { "trDeleteSourceIncidents", "ltlSourceIncidents", "btnDeleteSourceIncidents", "btnCancelDeleteSource" } }, Answers = new[] {
+					new[] { "DELETE_MESSAGE", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
+					new[] { "DELETE_MESSAGE_MULTIPLE", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
+					new[] { "DELETE_CHILDREN_MESSAGE", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
+					new[] { "DELETE_CHILDREN_MESSAGE_MULTIPLE", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
+					new[] { "DELETE_SCHEDULE_MESSAGE", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
+					new[] { "OK", "uxButton_ConfirmDelete", "uxButton_DenyDelete" },
+					new[] { "OK", "btnDeleteSourceIncidents", "btnCancelDeleteSource" } } },
+				new { Page = "Incident/dialogs/Delete.aspx", Code = "cSupport/Web/UI/IncidentPages/Dialogs/Delete.aspx.cs", EntryOnly = "btnDeleteEntryOnly", Rows = new[] {
+					new[] { "trConfirmDelete", "lblConfirmDelete", "btnConfirmDelete", "btnCancelDelete" },
+					new[] { "trDeleteChildren", "ltlDeleteChildren", "btnDeleteEntryAndChildren", "btnDeleteEntryOnly", "chkApplyToAll" },
+					new[] { "trDeleteScheduledTickets", "ltlScheduledTickets", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule", "chkApplyToAllScheduled" },
+					new[] { "trDeleteSourceIncidents", "ltlSourceIncidents", "btnDeleteSourceIncidents", "btnCancelDeleteSource" } }, Answers = new[] {
+					new[] { "DELETE_MESSAGE", "btnDeleteEntryAndChildren", "btnDeleteEntryOnly" },
+					new[] { "DELETE_SCHEDULE_MESSAGE", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
+					new[] { "OK", "btnConfirmDelete", "btnCancelDelete" },
+					new[] { "OK", "btnDeleteSourceIncidents", "btnCancelDeleteSource" } } },
+				new { Page = "Incident/dialogs/DeleteIncident.aspx", Code = "cSupport/Web/UI/IncidentPages/Dialogs/DeleteIncident.aspx.cs", EntryOnly = "btnDeleteEntryOnly", Rows = new[] {
+					new[] { "trDeleteChildren", "ltlDeleteChildren", "btnDeleteEntryAndChildren", "btnDeleteEntryOnly" },
+					new[] { "trDeleteScheduledTickets", "ltlScheduledTickets", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
+					new[] { "trDeleteSourceIncidents", "ltlSourceIncidents", "btnDeleteSourceIncidents", "btnCancelDeleteSource" } }, Answers = new[] {
+					new[] { "DELETE_MESSAGE", "btnDeleteEntryAndChildren", "btnDeleteEntryOnly" },
+					new[] { "DELETE_SCHEDULE_MESSAGE", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" },
+					new[] { "OK", "btnDeleteSourceIncidents", "btnCancelDeleteSource" } } } })
 			{
-				string tr = Element(markup, row[0]);
-				Assert.Equal("false", Attribute(tr, "visible"));
-				foreach (string id in row.Skip(1))
+				string markup = Markup(dialog.Page), code = Code(dialog.Code);
+				foreach (string[] row in dialog.Rows)
 				{
-					Assert.Contains("ID=\"" + id + "\"", tr);
+					string tr = Element(markup, row[0]);
+					Assert.True((row[0] == "trConfirmDelete" ? null : "false") == Attribute(tr, "visible"), dialog.Page + " " + row[0]);
+					foreach (string id in row.Skip(1))
+					{
+						Assert.Contains("ID=\"" + id + "\"", tr);
+					}
 				}
+				foreach (string[] answers in dialog.Answers)
+				{
+					IEnumerable<string> words = answers[0] == "OK" ? new[] { "OK", "Cancel" } : Regex.Matches(Regex.Match(code, "const string " + answers[0] + " = \"(.*?)\";").Groups[1].Value, "Select (\\w+)").Cast<Match>().Select(m => m.Groups[1].Value);
+					Assert.Equal(words, answers.Skip(1).Select(id => Attribute(Element(markup, id), "Text")));
+					Assert.All(answers.Skip(1).Where(id => Attribute(Element(markup, id), "Text") == "Cancel"), id => Assert.Equal("window.close(); return false;", Attribute(Element(markup, id), "OnClientClick")));
+				}
+				Assert.Equal(Attribute(Element(markup, dialog.EntryOnly), "OnClick"), Attribute(Element(markup, "btnDeleteSourceIncidents"), "OnClick"));
 			}
-			string code = Code("cSupport/Web/UI/Common/Dialogs/DeleteWorkItem.aspx.cs");
-			foreach (string[] answers in new[] {
-				new[] { "DELETE_MESSAGE", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
-				new[] { "DELETE_MESSAGE_MULTIPLE", "uxButton_DeleteEntryAndRelated", "uxButton_DeleteEntryOnly" },
-				new[] { "DELETE_CHILDREN_MESSAGE", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
-				new[] { "DELETE_CHILDREN_MESSAGE_MULTIPLE", "uxButton_DeleteParentEntryAndChildren", "uxButton_DeleteParentEntryOnly" },
-				new[] { "DELETE_SCHEDULE_MESSAGE", "btnDeleteScheduledChildren", "btnDeleteScheduleOnly", "btnCancelDeleteSchedule" } })
-			{
-				string message = Regex.Match(code, "const string " + answers[0] + " = \"(.*?)\";").Groups[1].Value;
-				Assert.Equal(Regex.Matches(message, "Select (\\w+)").Cast<Match>().Select(m => m.Groups[1].Value), answers.Skip(1).Select(id => Attribute(Element(markup, id), "Text")));
-			}
-			Assert.Contains("uxlbl_MultipleDelete.Text = \"OK to delete selected", code);
-			Assert.Equal(new[] { "OK", "Cancel" }, new[] { "uxButton_ConfirmDelete", "uxButton_DenyDelete" }.Select(id => Attribute(Element(markup, id), "Text")));
-			Assert.All(new[] { "uxButton_DenyDelete", "btnCancelDeleteSchedule" }, id => Assert.Equal("window.close(); return false;", Attribute(Element(markup, id), "OnClientClick")));
+			Assert.Contains("uxlbl_MultipleDelete.Text = \"OK to delete selected", Code("cSupport/Web/UI/Common/Dialogs/DeleteWorkItem.aspx.cs"));
+			Assert.StartsWith("OK to delete", Attribute(Element(Markup("Incident/dialogs/Delete.aspx"), "lblConfirmDelete"), "Text"));
 		}
 
 		/// <summary>

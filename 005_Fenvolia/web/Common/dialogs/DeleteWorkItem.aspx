@@ -24,7 +24,8 @@
 <asp:Button ID="uxButton_DeleteEntryAndRelated" runat="server" OnClick="uxButton_DeleteEntryAndRelated_Click" Text="Yes" />
 <asp:Button ID="uxButton_DeleteEntryOnly" runat="server" OnClick="uxButton_DeleteEntryOnly_Click" Text="No" /></td></tr></table>
 <table><tr id="trDeleteSourceIncidents" runat="server" visible="false"><td><asp:Literal ID="ltlSourceIncidents" runat="server" /><br /><br />
-<asp:Button ID="btnDeleteSourceIncidents" runat="server" Text="Delete Source Incidents" /></td></tr></table>
+<asp:Button ID="btnDeleteSourceIncidents" runat="server" OnClick="uxButton_DeleteEntryOnly_Click" Text="OK" />
+<asp:Button ID="btnCancelDeleteSource" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" /></td></tr></table>
 <input type="hidden" id="txtSelectedIdentifiers" runat="server" />
 <asp:HiddenField ID="uxHiddenField_DeleteChildren" runat="server" />
 </form>

@@ -8,17 +8,16 @@
 <body>
 <form id="frmDeleteIncident" runat="server">
 <asp:ScriptManager ID="uxScriptManager" runat="server" EnablePartialRendering="true" />
-<table><tr id="trDeleteChildren" runat="server"><td></td></tr></table>
-<asp:Literal ID="ltlDeleteChildren" runat="server" />
-<asp:Button ID="btnDeleteEntryAndChildren" runat="server" OnClick="btnDeleteEntryAndChildren_Click" Text="Delete Entry And Children" />
-<asp:Button ID="btnDeleteEntryOnly" runat="server" OnClick="btnDeleteEntryOnly_Click" Text="Delete Entry Only" />
-<table><tr id="trDeleteScheduledTickets" runat="server"><td></td></tr></table>
-<asp:Literal ID="ltlScheduledTickets" runat="server" />
-<asp:Button ID="btnDeleteScheduledChildren" runat="server" OnClick="btnDeleteScheduledChildren_Click" Text="Delete Scheduled Children" />
-<asp:Button ID="btnDeleteScheduleOnly" runat="server" OnClick="btnDeleteScheduleOnly_Click" Text="Delete Schedule Only" />
-<table><tr id="trDeleteSourceIncidents" runat="server"><td></td></tr></table>
-<asp:Literal ID="ltlSourceIncidents" runat="server" />
-<asp:Button ID="btnDeleteSourceIncidents" runat="server" Text="Delete Source Incidents" />
+<table><tr id="trDeleteChildren" runat="server" visible="false"><td><asp:Literal ID="ltlDeleteChildren" runat="server" /><br /><br />
+<asp:Button ID="btnDeleteEntryAndChildren" runat="server" OnClick="btnDeleteEntryAndChildren_Click" Text="Yes" />
+<asp:Button ID="btnDeleteEntryOnly" runat="server" OnClick="btnDeleteEntryOnly_Click" Text="No" /></td></tr></table>
+<table><tr id="trDeleteScheduledTickets" runat="server" visible="false"><td><asp:Literal ID="ltlScheduledTickets" runat="server" /><br /><br />
+<asp:Button ID="btnDeleteScheduledChildren" runat="server" OnClick="btnDeleteScheduledChildren_Click" Text="Yes" />
+<asp:Button ID="btnDeleteScheduleOnly" runat="server" OnClick="btnDeleteScheduleOnly_Click" Text="No" />
+<asp:Button ID="btnCancelDeleteSchedule" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" /></td></tr></table>
+<table><tr id="trDeleteSourceIncidents" runat="server" visible="false"><td><asp:Literal ID="ltlSourceIncidents" runat="server" /><br /><br />
+<asp:Button ID="btnDeleteSourceIncidents" runat="server" OnClick="btnDeleteEntryOnly_Click" Text="OK" />
+<asp:Button ID="btnCancelDeleteSource" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" /></td></tr></table>
 </form>
 </body>
 </html>
