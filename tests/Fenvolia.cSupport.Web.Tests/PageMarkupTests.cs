@@ -1027,9 +1027,6 @@ namespace Fenvolia.cSupport.Web.Tests
 			}
 			Assert.Contains("uxlbl_MultipleDelete.Text = \"OK to delete selected", Code("cSupport/Web/UI/Common/Dialogs/DeleteWorkItem.aspx.cs"));
 			Assert.StartsWith("OK to delete", Attribute(Element(Markup("Incident/dialogs/Delete.aspx"), "lblConfirmDelete"), "Text"));
-			// The incidents' dialog hides its other prompts on each postback, but not the source notice: that row keeps no
-			// view state, so once answered it does not stay beside the next incident's prompt.
-			Assert.Equal("false", Attribute(Element(Markup("Incident/dialogs/Delete.aspx"), "trDeleteSourceIncidents"), "EnableViewState"));
 		}
 
 		/// <summary>

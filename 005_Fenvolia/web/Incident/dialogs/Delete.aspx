@@ -20,7 +20,7 @@
 <asp:Button ID="btnDeleteScheduleOnly" runat="server" OnClick="btnDeleteScheduleOnly_Click" Text="No" />
 <asp:Button ID="btnCancelDeleteSchedule" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" />
 <asp:CheckBox ID="chkApplyToAllScheduled" runat="server" Text="Apply To All Scheduled" /></td></tr></table>
-<table><tr id="trDeleteSourceIncidents" runat="server" visible="false" EnableViewState="false"><td><asp:Literal ID="ltlSourceIncidents" runat="server" /><br /><br />
+<table><tr id="trDeleteSourceIncidents" runat="server" visible="false"><td><asp:Literal ID="ltlSourceIncidents" runat="server" /><br /><br />
 <asp:Button ID="btnDeleteSourceIncidents" runat="server" OnClick="btnDeleteEntryOnly_Click" Text="OK" />
 <asp:Button ID="btnCancelDeleteSource" runat="server" Text="Cancel" OnClientClick="window.close(); return false;" /></td></tr></table>
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />

@@ -70,6 +70,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 				trConfirmDelete.Visible = false;
 				trDeleteChildren.Visible = false;
 				trDeleteScheduledTickets.Visible = false;
+				trDeleteSourceIncidents.Visible = false;
 			}
 
 			if(!IsPostBack && Request.QueryString["RelatedIds"] != null)
