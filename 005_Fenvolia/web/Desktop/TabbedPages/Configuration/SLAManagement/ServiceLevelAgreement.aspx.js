@@ -35,13 +35,12 @@
 			'IncidentReopen', 'IncidentRoute', 'IncidentWorkHistorySave', 'ScheduledTicketOpening',
 			'ScheduledTicketOpeningWarning', 'ScheduledTicketGenerated'])
 	};
-	function byId(id) { return document.querySelector('[id="' + id + '"], [id$="_' + id + '"]'); }
 	function showEvent(listId) {
-		var list = byId(listId), groups = events[listId];
+		var list = el(listId), groups = events[listId];
 		if (!list) { return; }
 		for (var i = 0; i < groups.length; i++) {
 			for (var j = 0; j < groups[i].length; j++) {
-				var c = byId(groups[i][j]);
+				var c = el(groups[i][j]);
 				if (c) { c.style.display = list.value == String(i) ? '' : 'none'; }
 			}
 		}
@@ -50,7 +49,7 @@
 		var ids = ['ddlType', 'uxCheckBox_IncidentRequireApprovals', 'uxCheckBox_ChangeRequireApprovals'];
 		for (var i = 0; i < ids.length; i++) { var c = el(ids[i]); if (c) { c.addEventListener('change', update); } }
 		for (var listId in events) {
-			var list = byId(listId);
+			var list = el(listId);
 			if (list) { list.addEventListener('change', (function (id) { return function () { showEvent(id); }; })(listId)); showEvent(listId); }
 		}
 	}
