@@ -291,6 +291,19 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "visible", "false")]
 		[InlineData("Change/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
 		[InlineData("Problem/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
+		// The delete dialogs ask their question beside Confirm Delete (the asset one words it itself only when some are restricted).
+		[InlineData("Asset/dialogs/DeleteSoftwareLicense.aspx", "lblConfirmDelete", "Text", "OK to delete the selected software licenses?")]
+		[InlineData("Asset/dialogs/Delete.aspx", "lblConfirmDelete", "Text", "OK to delete the selected assets?")]
+		[InlineData("Asset/dialogs/DeleteAsset.aspx", "lblConfirmDelete", "Text", "OK to delete the selected assets?")]
+		[InlineData("Company/dialogs/Delete.aspx", "lblConfirmDelete", "Text", "OK to delete the selected companies?")]
+		// Image buttons that no code gives a picture show their words, not the browser's "Submit"; the categories' Refresh refreshes.
+		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "uxImageButton_Refresh", "AlternateText", "Refresh")]
+		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "uxImageButton_Refresh", "OnClick", "uxButton_Refresh_Click")]
+		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "uxImageButton_CancelSearch", "AlternateText", "Cancel Search")]
+		[InlineData("Desktop/UserControls/QueryEngine/Viewer.ascx", "uxImageButton_Export", "AlternateText", "Export")]
+		[InlineData("Desktop/UserControls/Configuration/Purchasing/VendorProductImport.ascx", "uxImageButton_PushRight", "AlternateText", "Add &gt;")]
+		[InlineData("Desktop/UserControls/Configuration/Purchasing/VendorProductImport.ascx", "uxImageButton_PushLeft", "AlternateText", "&lt; Remove")]
+		[InlineData("Licensing/Sessions.ascx", "imgRefresh", "AlternateText", "Refresh")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

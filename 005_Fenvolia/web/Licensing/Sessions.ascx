@@ -2,7 +2,7 @@
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.Web.UI.WebControls" TagPrefix="fwc" %>
 <asp:Label ID="lblSessions" runat="server" />
-<asp:ImageButton ID="imgRefresh" runat="server" />
+<asp:ImageButton ID="imgRefresh" runat="server" AlternateText="Refresh" />
 <a id="idDelete" runat="server" href="javascript:deleteSessions();">Delete</a>
 <asp:PlaceHolder ID="uxPlaceHolder_CurrentUtcDateTime" runat="server" Visible="false">
 <asp:Label ID="uxLabel_CurrentUtcDateTime" runat="server" /></asp:PlaceHolder>

@@ -9,7 +9,7 @@
 <body>
 <form id="form1" runat="server">
 <asp:ScriptManager ID="ScriptManager1" runat="server" EnablePartialRendering="true"></asp:ScriptManager>
-<asp:Label ID="lblConfirmDelete" runat="server" />
+<asp:Label ID="lblConfirmDelete" runat="server" Text="OK to delete the selected assets?" />
 <asp:Button ID="btnConfirmDelete" runat="server" Text="Confirm Delete" />
 <input type="hidden" id="txtUnprocessedIdentifiers" runat="server" />
 <asp:Panel ID="uxRestrictedAssetsPanel" runat="server" />

@@ -6,9 +6,9 @@
 <asp:PlaceHolder ID="uxPlaceHolder_CategoriesPaneContent" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server" UpdateMode="Conditional"><ContentTemplate>
 <asp:PlaceHolder ID="uxPlaceHolder_CategoryCommands" runat="server">
-<asp:ImageButton ID="uxImageButton_Refresh" runat="server" />
-<asp:ImageButton ID="uxImageButton_CancelSearch" runat="server" OnClick="uxImageButton_CancelSearch_Click" />
-<asp:ImageButton ID="uxImageButton_Export" runat="server" OnClientClick="return openExportOptions();" /></asp:PlaceHolder>
+<asp:ImageButton ID="uxImageButton_Refresh" runat="server" AlternateText="Refresh" OnClick="uxButton_Refresh_Click" />
+<asp:ImageButton ID="uxImageButton_CancelSearch" runat="server" AlternateText="Cancel Search" OnClick="uxImageButton_CancelSearch_Click" />
+<asp:ImageButton ID="uxImageButton_Export" runat="server" AlternateText="Export" OnClientClick="return openExportOptions();" /></asp:PlaceHolder>
 <telerik:RadTreeView ID="uxRadTreeView_Categories" runat="server" OnNodeClick="uxRadTreeView_Categories_NodeClick" OnNodeExpand="uxRadTreeView_Categories_NodeExpand" />
 </ContentTemplate></asp:UpdatePanel></asp:PlaceHolder></telerik:RadPane>
 <telerik:RadSplitBar ID="uxRadSplitBar" runat="server" />

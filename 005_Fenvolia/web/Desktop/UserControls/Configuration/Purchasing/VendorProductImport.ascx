@@ -19,8 +19,8 @@
 <asp:ListBox ID="uxListBox_ExcelColumns" runat="server" />
 <asp:Label ID="uxLabel_cSupportColumns" runat="server" Text="c.Support Columns:" />
 <asp:ListBox ID="uxListBox_cSupportColumns" runat="server" />
-<asp:ImageButton ID="uxImageButton_PushRight" runat="server" OnClick="uxImageButton_PushRight_Click" />
-<asp:ImageButton ID="uxImageButton_PushLeft" runat="server" OnClick="uxImageButton_PushLeft_Click" />
+<asp:ImageButton ID="uxImageButton_PushRight" runat="server" AlternateText="Add &gt;" OnClick="uxImageButton_PushRight_Click" />
+<asp:ImageButton ID="uxImageButton_PushLeft" runat="server" AlternateText="&lt; Remove" OnClick="uxImageButton_PushLeft_Click" />
 <asp:Label ID="uxLabel_MappedColumns" runat="server" Text="Mapped Columns:" />
 <asp:ListBox ID="uxListBox_MappedColumns" runat="server" />
 <asp:Button ID="uxButton_Populate" runat="server" OnClick="uxButton_Populate_Click" Text="Populate" />
