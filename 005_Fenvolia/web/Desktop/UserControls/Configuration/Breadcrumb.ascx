@@ -1,3 +1,3 @@
 <%@ Control Language="C#" Inherits="Fenvolia.Desktop.UserControls.Configuration.Breadcrumb" %>
 <asp:PlaceHolder ID="uxPlaceHolder" runat="server" />
-<asp:ImageButton ID="uxImageButtonHelp" runat="server" />
+<asp:ImageButton ID="uxImageButtonHelp" runat="server" AlternateText="Help" />
