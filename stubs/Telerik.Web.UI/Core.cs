@@ -284,9 +284,13 @@ namespace Telerik.Web.UI
 				"get_selectedNode:function(){var s=t.querySelector('span.rtSelected');return s?radClient.node(s):null}}}," +
 				"node:function(s){return {get_element:function(){return s.parentNode},get_text:function(){return radClient.text(s)}," +
 				"get_value:function(){return s.getAttribute('data-value')},startEdit:function(){if(s.ondblclick)s.ondblclick.call(s)}}}," +
-				// The editor: its HTML, and its shortcuts, of which InsertTab (Tab inserts a tab) can be removed.
+				// The editor: its HTML, its shortcuts, of which InsertTab (Tab inserts a tab) can be removed, and its commands (AjaxSpellCheck).
 				"editor:function(e){return {get_id:function(){return e.id},get_element:function(){return e},get_html:function(){return e.value}," +
-				"set_html:function(h){e.value=h},removeShortCut:function(n){(radClient.cuts[e.id]=radClient.cuts[e.id]||{})[n]=true}}}," +
+				"set_html:function(h){e.value=h},removeShortCut:function(n){(radClient.cuts[e.id]=radClient.cuts[e.id]||{})[n]=true}," +
+				"fire:function(n){if(n=='AjaxSpellCheck')radClient.check(e)}}}," +
+				// The spell check (RadSpell, and an editor's AjaxSpellCheck): the browser's spelling check on the text, focused.
+				"spell:function(s){return {get_id:function(){return s.id},startSpellCheck:function(){radClient.check(document.getElementById(s.getAttribute('data-controltocheck')))}}}," +
+				"check:function(t){if(t){t.spellcheck=true;t.setAttribute('spellcheck','true');t.blur();t.focus()}}," +
 				"insertTab:function(e,ev){if(ev.keyCode!=9||ev.shiftKey||ev.ctrlKey||ev.altKey||(radClient.cuts[e.id]||{}).InsertTab)return true;" +
 				"e.setRangeText('\\t',e.selectionStart,e.selectionEnd,'end');return false}," +
 				// The tab strip: its tabs by text; select() does what a click on the tab does.

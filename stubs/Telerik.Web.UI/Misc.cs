@@ -85,12 +85,26 @@ namespace Telerik.Web.UI
 		}
 	}
 
-	/// <summary>A button that turns on the browser's spelling check for the control to check and moves the focus there.</summary>
+	public enum ButtonType { PushButton, LinkButton, ImageButton, None }
+
+	/// <summary>
+	/// A button that turns on the browser's spelling check for the control to check and moves the focus there. Its
+	/// client object's startSpellCheck does the same; with ButtonType None the button is not shown and a page's own
+	/// button starts the check through $find(id).startSpellCheck().
+	/// </summary>
 	public class RadSpell : RadWebControl
 	{
 		public RadSpell() : base(HtmlTextWriterTag.Input) { }
 		public string ControlToCheck { get { return (string)ViewState["ControlToCheck"] ?? ""; } set { ViewState["ControlToCheck"] = value; } }
 		public string ButtonText { get { return (string)ViewState["ButtonText"] ?? "Spell Check"; } set { ViewState["ButtonText"] = value; } }
+		public ButtonType ButtonType { get { return (ButtonType?)ViewState["ButtonType"] ?? ButtonType.PushButton; } set { ViewState["ButtonType"] = value; } }
+
+		/// <summary>At load, so that a button first shown by a partial postback (a save dialog's) finds the client objects.</summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			ClientScript.ClientObjects(this);
+		}
 
 		protected override void AddAttributesToRender(HtmlTextWriter w)
 		{
@@ -98,7 +112,10 @@ namespace Telerik.Web.UI
 			string target = c == null ? ControlToCheck : c.ClientID;
 			w.AddAttribute(HtmlTextWriterAttribute.Type, "button");
 			w.AddAttribute(HtmlTextWriterAttribute.Value, ButtonText);
-			w.AddAttribute(HtmlTextWriterAttribute.Onclick, "var t=document.getElementById('" + ClientScript.Js(target) + "');if(t){t.spellcheck=true;t.setAttribute('spellcheck','true');t.blur();t.focus();}return false;");
+			w.AddAttribute("data-radclient", "spell");
+			w.AddAttribute("data-controltocheck", target);
+			w.AddAttribute(HtmlTextWriterAttribute.Onclick, "$find(this.id).startSpellCheck();return false;");
+			if (ButtonType == ButtonType.None) w.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 			base.AddAttributesToRender(w);
 		}
 	}

@@ -227,6 +227,16 @@ function fakeDialog(id) { FenvoliaDialog[id] = { dialog: function () { dialogCal
 				"html['uxExpandField_fenvoliaTxtField_RadEditor2'] = '<p>b</p>'; buttons.OK(); buttons.Includes(); shown + '|' + html.body + '|' + document.getElementById('uxExpandField_txtTextField').style.display + '|' + alerts[0];", "ExpandField"));
 		}
 
+		/// <summary>A spell-check image starts the check of its field's RadSpell, or of its editor, and posts nothing.</summary>
+		[Fact]
+		public void SpellCheckImageChecksItsFieldAndPostsNothing()
+		{
+			Assert.Equal("false|p_uxRadSpell_Reason,p_uxEditor_Results_RadEditor2:AjaxSpellCheck|", Run(
+				"el('input', 'p_uxRadSpell_Reason'); el('textarea', 'p_uxEditor_Results_RadEditor2'); var checks = [];" +
+				"window.$find = function (id) { return { startSpellCheck: id.indexOf('Spell') < 0 ? undefined : function () { checks.push(id); }, fire: function (c) { checks.push(id + ':' + c); } }; };",
+				"var r = cSupport.spellCheck('uxRadSpell_Reason'); cSupport.spellCheck('uxEditor_Results'); r + '|' + checks + '|' + posted;"));
+		}
+
 		[Fact]
 		public void EditorWithoutImagesRefusesTheImageManager()
 		{

@@ -1603,7 +1603,9 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// Each Spell Check button names in ControlToCheck the text box, text area or editor it stands beside, which is in
-		/// the same page or control; without it the button has nothing to check.
+		/// the same page or control; without it the button has nothing to check. Each spell-check image shown (an image
+		/// button or image whose ID names Spell) has its picture and starts, without posting, the check of the RadSpell
+		/// that it stands for (which then shows no button of its own) or of the editor it stands beside.
 		/// </summary>
 		[Fact]
 		public void SpellChecksNameTheTextTheyCheck()
@@ -1619,6 +1621,15 @@ namespace Fenvolia.cSupport.Web.Tests
 					if (string.IsNullOrEmpty(target) || !Regex.IsMatch(markup, "<(asp:TextBox|textarea|telerik:RadEditor|uc:FENVOLIAEditor)\\b[^>]*\\bid=\"" + target + "\"", RegexOptions.IgnoreCase))
 					{
 						missing.Add(file.Substring(web.Length) + " " + Attribute(spell.Value, "ID") + ": " + (target ?? "no ControlToCheck"));
+					}
+				}
+				foreach (Match image in Regex.Matches(markup, "<(asp:ImageButton|img)\\b[^>]*\\bid=\"\\w*Spell\\w*\"[^>]*>", RegexOptions.IgnoreCase))
+				{
+					string picture = Attribute(image.Value, "ImageUrl") ?? Attribute(image.Value, "src"), check = Regex.Match(image.Value, "(OnClientClick=\"return |onclick=\")cSupport\\.spellCheck\\('(\\w+)'\\);\"").Groups[2].Value;
+					if (Attribute(image.Value, "Visible") != "false" && (picture == null || !File.Exists(Path.Combine(web, picture.TrimStart('~', '/'))) || check.Length == 0 ||
+						!Regex.IsMatch(markup, "<(?=telerik:RadSpell\\b[^>]*\\bButtonType=\"None\"|uc:FENVOLIAEditor\\b)[^>]*\\bid=\"" + check + "\"", RegexOptions.IgnoreCase)))
+					{
+						missing.Add(file.Substring(web.Length) + " " + Attribute(image.Value, "id") + ": " + (check.Length == 0 ? "no spellCheck" : check));
 					}
 				}
 			}

@@ -32,8 +32,8 @@
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_Name" runat="server" ControlToValidate="uxTextBox_Name" Display="Dynamic" ErrorMessage="*" />
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="uxTextBox_Description" />
+<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Description');" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="uxTextBox_Description" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_Description" runat="server" />
 <asp:Label ID="uxLabel_Condition" runat="server" Text="Condition:" />
 <asp:DropDownList ID="uxDropDownList_Condition" runat="server"><asp:ListItem Value="0" Text="Contains" /><asp:ListItem Value="2" Text="Is" /><asp:ListItem Value="4" Text="Starts With" /><asp:ListItem Value="5" Text="Ends With" /></asp:DropDownList>
@@ -125,12 +125,12 @@
 <asp:RadioButtonList ID="uxRadioButtonList_NotificationPriority" runat="server"><asp:ListItem Value="1" Text="Low" /><asp:ListItem Value="2" Text="Normal" Selected="True" /><asp:ListItem Value="3" Text="High" /></asp:RadioButtonList>
 <asp:Label ID="uxLabel_NotificationSubject" runat="server" Text="Notification Subject:" />
 <asp:TextBox ID="uxTextBox_NotificationSubject" runat="server" />
-<asp:ImageButton ID="uxImageButton_NotifSubjectSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" ControlToCheck="uxTextBox_NotificationSubject" />
+<asp:ImageButton ID="uxImageButton_NotifSubjectSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_NotifSubject');" />
+<telerik:RadSpell ID="uxRadSpell_NotifSubject" runat="server" ControlToCheck="uxTextBox_NotificationSubject" ButtonType="None" />
 <asp:RequiredFieldValidator ID="uxRequiredFieldValidator_NotificationSubject" runat="server" Enabled="false" ControlToValidate="uxTextBox_NotificationSubject" Display="Dynamic" ErrorMessage="*" />
 <asp:Label ID="uxLabel_NotificationBody" runat="server" Text="Notification Body:" />
-<asp:ImageButton ID="uxImageButton_NotifBodySpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" ControlToCheck="uxTextBox_NotificationBody" />
+<asp:ImageButton ID="uxImageButton_NotifBodySpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_NotifBody');" />
+<telerik:RadSpell ID="uxRadSpell_NotifBody" runat="server" ControlToCheck="uxTextBox_NotificationBody" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_NotificationBody" runat="server" />
 </ContentTemplate></asp:UpdatePanel>
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Comments" runat="server">

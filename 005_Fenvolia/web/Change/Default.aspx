@@ -68,8 +68,8 @@
 <asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 </span>
-<asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" ControlToCheck="uxTextBox_ApprovalComment" />
+<asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ApprovalComment');" />
+<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" ControlToCheck="uxTextBox_ApprovalComment" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
@@ -136,15 +136,15 @@
 </div>
 <asp:UpdatePanel ID="uxUpdatePanel_ReasonField" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
-<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="uxTextBox_Reason" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Reason');" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="uxTextBox_Reason" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Description');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
 <asp:Label ID="uxLabel_Results" runat="server" Text="Results:" />
-<asp:ImageButton ID="imgSpellResults" runat="server" />
+<asp:ImageButton ID="imgSpellResults" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Results');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Results" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -136,8 +136,8 @@
 </div>
 <asp:HiddenField ID="uxHiddenField_ConfigurationItemIdentifier" runat="server" Value="0" />
 <asp:Label ID="lblComments" runat="server" Text="Comments:" />
-<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" ControlToCheck="txtComments" />
+<asp:ImageButton ID="uxImageButton_CommentsSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Comments');" />
+<telerik:RadSpell ID="uxRadSpell_Comments" runat="server" ControlToCheck="txtComments" ButtonType="None" />
 <asp:TextBox ID="txtComments" runat="server" />
 </telerik:RadPageView></telerik:RadMultiPage>
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

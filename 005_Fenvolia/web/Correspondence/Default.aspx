@@ -1,5 +1,6 @@
 <%@ Page Language="C#" Inherits="Fenvolia.cSupport.Web.UI.CorrespondencePages.CorrespondencePage" AutoEventWireup="false" %>
 <%@ Register Assembly="Fenvolia.cSupport.Web" Namespace="Fenvolia.cSupport.Web.UI.WebControls" TagPrefix="cs" %>
+<%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <!DOCTYPE html>
 <html>
@@ -40,6 +41,8 @@
 <asp:TextBox ID="txtBCC" runat="server" />
 <a id="lnkPreview" runat="server" href="javascript:OpenPreview();">Preview</a>
 <asp:TextBox ID="txtSubject" runat="server" />
+<asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Subject');" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" ControlToCheck="txtSubject" ButtonType="None" />
 <asp:Label ID="lblSubject" runat="server" Text="Subject:" />
 <asp:DropDownList ID="drdFrom" runat="server" />
 <asp:Label ID="lblDateValue" runat="server" />
@@ -55,7 +58,6 @@
 <asp:CheckBox ID="chkSendToFromTemplate" runat="server" Text="Send To From Template" />
 <asp:TextBox ID="txtSendToFromTemplate" runat="server" />
 <asp:Label ID="lblAlsoSendTo" runat="server" Text="Also Send To:" />
-<asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
 <asp:HiddenField ID="uxHiddenField_gwieMailBody" runat="server" />
 </form>
 </body>

@@ -31,12 +31,12 @@
 <asp:Label ID="lblAvailableTo" runat="server" Text="Available To:" />
 <asp:CheckBoxList ID="cbAvailableTo" runat="server"><asp:ListItem Value="0">Reps</asp:ListItem><asp:ListItem Value="1">Customers</asp:ListItem></asp:CheckBoxList>
 <a id="linkQuestion" runat="server">Question:</a>
-<img id="imgSpellCheck" runat="server" alt="" />
-<telerik:RadSpell ID="uxRadSpell_Question" runat="server" ControlToCheck="txtQuestion" />
+<img id="imgSpellCheck" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxRadSpell_Question');" />
+<telerik:RadSpell ID="uxRadSpell_Question" runat="server" ControlToCheck="txtQuestion" ButtonType="None" />
 <asp:TextBox ID="txtQuestion" runat="server" />
 <a id="linkAnswer" runat="server">Answer:</a>
-<img id="imgSpellCheck2" runat="server" alt="" />
-<telerik:RadSpell ID="uxRadSpell_Answer" runat="server" ControlToCheck="txtAnswer" />
+<img id="imgSpellCheck2" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxRadSpell_Answer');" />
+<telerik:RadSpell ID="uxRadSpell_Answer" runat="server" ControlToCheck="txtAnswer" ButtonType="None" />
 <asp:TextBox ID="txtAnswer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -69,8 +69,8 @@
 <asp:DropDownList ID="uxDropDownList_CurrentApprovers" runat="server" />
 <asp:Label ID="uxLabel_CurrentApprover" runat="server" />
 </span>
-<asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" ControlToCheck="uxTextBox_ApprovalComment" />
+<asp:ImageButton ID="uxImageButton_ApprovalCommentSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ApprovalComment');" />
+<telerik:RadSpell ID="uxRadSpell_ApprovalComment" runat="server" ControlToCheck="uxTextBox_ApprovalComment" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ApprovalComment" runat="server" />
 <asp:Button ID="uxButton_CancelSubmitApproval" runat="server" Text="Cancel Submit Approval" />
 <asp:Button ID="uxButton_SubmitApprovals" runat="server" Text="Submit Approvals" OnClick="uxButton_SubmitApprovals_Click" />
@@ -128,8 +128,8 @@
 <asp:Button ID="uxButton_AdditionalCustomers" runat="server" OnClick="uxButton_AdditionalCustomers_Click" Text="Additional Customers" style="display:none" />
 <div id="uxDiv_ShortDescription" runat="server">
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
-<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </div>
 <asp:UpdatePanel ID="uxUpdatePanel_RadTabString" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -137,10 +137,10 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_EditorFields" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Description');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
 <asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Resolution');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -50,20 +50,20 @@
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('txtDescription');" />
 <uc:FENVOLIAEditor ID="txtDescription" runat="server" />
 <asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('txtResolution');" />
 <uc:FENVOLIAEditor ID="txtResolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_Information" runat="server">
 <asp:Label ID="lblCause" runat="server" Text="Causes:" />
-<img id="imgCauseSpell" runat="server" alt="" />
+<img id="imgCauseSpell" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxTextBoxCause');" />
 <uc:FENVOLIAEditor ID="uxTextBoxCause" runat="server" />
 <asp:Label ID="lblSteps" runat="server" Text="Steps:" />
-<img id="imgStepsSpell" runat="server" alt="" />
+<img id="imgStepsSpell" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxTextBoxSteps');" />
 <uc:FENVOLIAEditor ID="uxTextBoxSteps" runat="server" />
 <asp:Label ID="lblErrorMessage" runat="server" Text="Error Messages:" />
-<img id="imgErrSpell" runat="server" alt="" />
+<img id="imgErrSpell" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxTextBoxErrorMessage');" />
 <uc:FENVOLIAEditor ID="uxTextBoxErrorMessage" runat="server" />
 <asp:Label ID="lblURLs" runat="server" Text="URLs:" />
 <img id="Img1" runat="server" alt="" />
@@ -93,8 +93,8 @@
 <asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
 <ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="ddlKeyword" />
 <asp:Label ID="uxLabel_Feedback" runat="server" Text="Feedback:" />
-<asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" ControlToCheck="uxTextBox_Feedback" />
+<asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_FeedBack');" />
+<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" ControlToCheck="uxTextBox_Feedback" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_Feedback" runat="server" />
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />

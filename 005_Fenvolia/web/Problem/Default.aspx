@@ -61,24 +61,24 @@
 <asp:Label ID="uxLabel_PublishStatus" runat="server" Text="Publish Status:" />
 <asp:CheckBox ID="uxCheckBox_PublishStatus" runat="server" Text="Published" />
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
-<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="History" /><telerik:RadTab Text="Assets" /><telerik:RadTab Text="Scans" /><telerik:RadTab Text="Custom" /><telerik:RadTab Text="Others To Notify" /><telerik:RadTab Text="Attachments" /><telerik:RadTab Text="Related Incidents" /><telerik:RadTab Text="Configuration Items" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageView_Details" runat="server">
 <uc:CategorySelect ID="uxcs_Categories" runat="server" OnCategorySelectionChanged="uxHiddenField_CategoryId_ValueChanged" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Description');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
 <asp:Label ID="uxLabel_WorkAround" runat="server" Text="Workaround:" />
-<asp:ImageButton ID="imgSpellWorkAround" runat="server" />
+<asp:ImageButton ID="imgSpellWorkAround" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_WorkAround');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_WorkAround" runat="server" />
 <asp:Label ID="uxLabel_RootCause" runat="server" Text="Root Cause:" />
-<asp:ImageButton ID="imgSpellRootCause" runat="server" />
+<asp:ImageButton ID="imgSpellRootCause" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_RootCause');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_RootCause" runat="server" />
 <asp:Label ID="uxLabel_Resolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Resolution');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Resolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel_History" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -28,7 +28,7 @@
 <asp:Label ID="uxLabel_AllowPartialQuantities" runat="server" Text="Allow Partial Quantities:" />
 <asp:CheckBox ID="uxCheckBox_AllowPartialQuantities" runat="server" Text="Allow Partial Quantities" />
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Description');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Description" runat="server" />
 <uc:ProductVendorViewer ID="uxProductVendorViewer" runat="server" />
 <uc:ExpandField ID="uxExpandField" runat="server" />

@@ -77,7 +77,7 @@
 <asp:CheckBoxList ID="uxCheckBoxList_AutomatedReminder" runat="server" />
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Comments" runat="server" Text="Comments:" />
-<asp:ImageButton ID="imgSpellComments" runat="server" />
+<asp:ImageButton ID="imgSpellComments" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxFenvoliaEditor_Comments');" />
 <uc:FENVOLIAEditor ID="uxFenvoliaEditor_Comments" runat="server" />
 <asp:UpdatePanel ID="uxUpdatePanel_CustomersAndCompanies" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Literal ID="uxLiteral_Customers" runat="server" />

@@ -24,19 +24,19 @@
 <asp:Panel ID="uxPanel_ChildActions" runat="server">
 <asp:Label ID="uxLabel_UpdateChildChanges" runat="server" Text="Update Child Changes:" />
 <asp:RadioButtonList ID="uxRadioButtonList_UpdateChildChanges" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_ChildResults');" />
 <uc:FENVOLIAEditor ID="uxEditor_ChildResults" runat="server" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_OtherActions" runat="server">
 <asp:Panel ID="uxPanel_UpdateIncidents" runat="server">
 <asp:Label ID="uxLabel_UpdateRelatedIncidents" runat="server" Text="Update Related Incidents:" />
-<asp:ImageButton ID="uxImageButton_IncidentSpellCheck" runat="server" />
+<asp:ImageButton ID="uxImageButton_IncidentSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_IncidentResolution');" />
 <asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedIncidents" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_IncidentResolution" runat="server" />
 </asp:Panel>
 <asp:Panel ID="uxPanel_UpdateProblems" runat="server">
 <asp:Label ID="uxLabel_UpdateRelatedProblems" runat="server" Text="Update Related Problems:" />
-<asp:ImageButton ID="uxImageButton_ProblemSpellCheck" runat="server" />
+<asp:ImageButton ID="uxImageButton_ProblemSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_ProblemResolution');" />
 <asp:RadioButtonList ID="uxRadioButtonList_UpdateRelatedProblems" runat="server"><asp:ListItem Value="0">Yes</asp:ListItem><asp:ListItem Value="1">No</asp:ListItem></asp:RadioButtonList>
 <uc:FENVOLIAEditor ID="uxEditor_ProblemResolution" runat="server" />
 </asp:Panel>

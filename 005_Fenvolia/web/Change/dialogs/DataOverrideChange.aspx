@@ -55,12 +55,12 @@
 <telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
 <div id="uxDiv_Reason" runat="server">
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
-<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="txtReason" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Reason');" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="txtReason" ButtonType="None" />
 <asp:TextBox ID="txtReason" runat="server" />
 </div>
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueDescription');" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
 <asp:Label ID="lblResults" runat="server" Text="Results:" />
 <asp:ImageButton ID="ImageButton1" runat="server" />

@@ -122,7 +122,14 @@
 			for (var i = 0; i < parts.length; i++) { var kv = parts[i].split(':'); spec[kv[0].toLowerCase()] = kv[1]; }
 			return cSupport.openWindow(url, parseInt(spec.width, 10) || 700, parseInt(spec.height, 10) || 500, spec.name);
 		},
-		openChangePassword: function (base, type, numChars, id) { return open(base + '/dialogs/ChangePassword.aspx?type=' + encodeURIComponent(type) + '&numChars=' + (numChars || 0) + '&id=' + encodeURIComponent(id), 400, 250); }
+		openChangePassword: function (base, type, numChars, id) { return open(base + '/dialogs/ChangePassword.aspx?type=' + encodeURIComponent(type) + '&numChars=' + (numChars || 0) + '&id=' + encodeURIComponent(id), 400, 250); },
+		// A spell-check image beside a field or editor ("return cSupport.spellCheck('uxRadSpell_Comments');"): the
+		// field's RadSpell, or the editor of that ID (an FENVOLIAEditor's RadEditor2), checks it; nothing is posted.
+		spellCheck: function (id) {
+			var e = element(id + '_RadEditor2') || element(id), c = e && $find(e.id);
+			if (c && c.startSpellCheck) { c.startSpellCheck(); } else if (c) { c.fire('AjaxSpellCheck'); }
+			return false;
+		}
 	};
 	// The query viewer's action dialogs (doViewAction) end with ViewAction.complete, or after an
 	// error or a deletion finishDeletion: the view that opened them shows the result, and they close.

@@ -4,8 +4,8 @@
 <%@ Register Src="~/Common/userControls/FENVOLIAEditor.ascx" TagPrefix="uc" TagName="FENVOLIAEditor" %>
 <fw:FenvoliaDialog ID="dialog" runat="server">
 <div id="divEditorBorder" runat="server"></div>
-<asp:ImageButton ID="uxImageButton_TxtFieldSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_TxtField" runat="server" ControlToCheck="txtTextField" />
+<asp:ImageButton ID="uxImageButton_TxtFieldSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_TxtField');" />
+<telerik:RadSpell ID="uxRadSpell_TxtField" runat="server" ControlToCheck="txtTextField" ButtonType="None" />
 <asp:TextBox ID="txtTextField" runat="server" />
 <uc:FENVOLIAEditor ID="fenvoliaTxtField" runat="server" />
 </fw:FenvoliaDialog>

@@ -88,7 +88,7 @@
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageView_Signature" runat="server">
 <uc:ExpandField ID="uxExpandField" runat="server" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_SignatureBlock');" />
 <uc:FENVOLIAEditor ID="uxEditor_SignatureBlock" runat="server" />
 </telerik:RadPageView>
 </telerik:RadMultiPage>

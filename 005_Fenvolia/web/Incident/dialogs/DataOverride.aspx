@@ -48,12 +48,12 @@
 <telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
 <table><tr id="uxtr_ShortDescription" runat="server"><td>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
-<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </td></tr></table>
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueDescription');" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
 <asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
 <asp:ImageButton ID="ImageButton1" runat="server" />

@@ -28,8 +28,8 @@
 <asp:Label ID="uxLabel_Rating" runat="server" Text="Rating:" />
 <ajax:Rating ID="uxRating_Kbase" runat="server" TargetControlID="form1" />
 <asp:Label ID="uxLabel_Feedback" runat="server" Text="Feedback:" />
-<asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" ControlToCheck="uxTextBox_Feedback" />
+<asp:ImageButton ID="uxImageButton_FeedBackSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_FeedBack');" />
+<telerik:RadSpell ID="uxRadSpell_FeedBack" runat="server" ControlToCheck="uxTextBox_Feedback" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_Feedback" runat="server" />
 <asp:Button ID="uxButton_AddFeedback" runat="server" OnClick="uxButton_AddFeedback_Click" Text="Add Feedback" />
 <asp:Button ID="uxButton_CancelFeedback" runat="server" OnClick="uxButton_CancelFeedback_Click" Text="Cancel Feedback" />

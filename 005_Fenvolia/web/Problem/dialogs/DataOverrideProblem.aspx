@@ -34,15 +34,15 @@
 <telerik:RadMultiPage ID="uxRadMultiPageBottom" runat="server"><telerik:RadPageView ID="uxPageView_Issue" runat="server">
 <div id="uxDiv_ShortDescription" runat="server">
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
-<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </div>
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueDescription');" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
 <asp:Label ID="lblWorkaround" runat="server" Text="Workaround:" />
-<asp:ImageButton ID="imgSpellWorkAround" runat="server" />
+<asp:ImageButton ID="imgSpellWorkAround" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radWorkAround');" />
 <uc:FENVOLIAEditor ID="radWorkAround" runat="server" />
 <asp:Label ID="lblRootCause" runat="server" Text="Root Cause:" />
 <asp:ImageButton ID="ImageButton3" runat="server" />

@@ -21,7 +21,7 @@
 <telerik:RadSpell ID="uxRadSpell_txtTitle" runat="server" ControlToCheck="txtTitle" />
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
 <uc:FENVOLIAEditor ID="gwieDescription" runat="server" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieDescription');" />
 <asp:Label ID="lblCreatedBy" runat="server" Text="Created By:" />
 <asp:Literal ID="ltlCreatedBy" runat="server" />
 <asp:Label ID="lblDateCreated" runat="server" Text="Date Created:" />

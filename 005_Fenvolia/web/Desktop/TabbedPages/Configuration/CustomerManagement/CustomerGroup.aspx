@@ -7,8 +7,8 @@
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
 <asp:DropDownList ID="ddlLocation" runat="server" />
-<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" />
+<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Description');" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" ButtonType="None" />
 <asp:TextBox ID="tbDesc" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <a id="lblCreateCustomerGroup" runat="server" href="javascript:addGroupMembers();">Add</a>

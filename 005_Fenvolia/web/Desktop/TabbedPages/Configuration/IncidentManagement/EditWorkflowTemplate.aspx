@@ -31,8 +31,8 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
-<asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="txtTemplateName" />
+<asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Name');" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="txtTemplateName" ButtonType="None" />
 <div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 </div>
@@ -41,13 +41,13 @@
 <asp:LinkButton ID="uxLinkButton_ViewCallScript" runat="server" Text="View Call Script" />
 </div>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
-<asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </asp:PlaceHolder>
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieIssueDescription');" />
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
-<asp:ImageButton ID="imgSpellResolution" runat="server" />
+<asp:ImageButton ID="imgSpellResolution" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieIssueResolution');" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -85,8 +85,8 @@
 <asp:TextBox ID="txtFollowupDays" runat="server" />
 <asp:Label ID="lblFollowupMsg" runat="server" Text="Followup Message:" />
 <asp:TextBox ID="txtFollowupMsg" runat="server" />
-<asp:ImageButton ID="uxImageButton_txtFollowupMsgSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_txtFollowupMsg" runat="server" ControlToCheck="txtFollowupMsg" />
+<asp:ImageButton ID="uxImageButton_txtFollowupMsgSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_txtFollowupMsg');" />
+<telerik:RadSpell ID="uxRadSpell_txtFollowupMsg" runat="server" ControlToCheck="txtFollowupMsg" ButtonType="None" />
 <asp:Label ID="uxLabel_ShortDescriptionEnabled" runat="server" Text="Short Description Enabled:" />
 <asp:RadioButtonList ID="uxRadioButtonList_ShortDescriptionEnabled" runat="server"><asp:ListItem Value="0">No</asp:ListItem></asp:RadioButtonList>
 <table><tr id="uxTableRow_ShortDescriptionRequired" runat="server"><td>

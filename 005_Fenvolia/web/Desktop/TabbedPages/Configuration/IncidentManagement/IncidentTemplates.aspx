@@ -16,8 +16,8 @@
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="lblTemplateName" runat="server" Text="Template Name:" />
 <asp:TextBox ID="txtTemplateName" runat="server" />
-<asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="txtTemplateName" />
+<asp:ImageButton ID="uxImageButton_txtTemplateNameSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Name');" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="txtTemplateName" ButtonType="None" />
 <table><tr id="trCategorization" runat="server"><td>
 <uc:CategorySelect ID="uxCategorySelect" runat="server" />
 </td></tr></table>
@@ -28,11 +28,11 @@
 </div>
 </td></tr></table>
 <asp:PlaceHolder ID="uxPlaceHolder_ShortDescription" runat="server">
-<asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_uxTextBox_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
 </asp:PlaceHolder>
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieIssueDescription');" />
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />

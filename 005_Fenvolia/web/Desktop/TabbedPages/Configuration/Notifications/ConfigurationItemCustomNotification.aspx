@@ -8,8 +8,8 @@
 <asp:RadioButtonList ID="uxRadioButtonList_DeliveryPriority" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="3">High</asp:ListItem><asp:ListItem Value="2" Selected="True">Normal</asp:ListItem><asp:ListItem Value="1">Low</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_Subject" runat="server" Text="Subject:" />
 <asp:TextBox ID="uxTextBox_Subject" runat="server" />
-<asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" ControlToCheck="uxTextBox_Subject" />
+<asp:ImageButton ID="uxImageButton_SubjectSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Subject');" />
+<telerik:RadSpell ID="uxRadSpell_Subject" runat="server" ControlToCheck="uxTextBox_Subject" ButtonType="None" />
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage1" SelectedIndex="0"><Tabs><telerik:RadTab Text="Body" PageViewID="uxPageViewBody" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage1" runat="server">
 <telerik:RadPageView ID="uxPageViewBody" runat="server">

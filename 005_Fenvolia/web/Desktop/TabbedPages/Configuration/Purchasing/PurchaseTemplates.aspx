@@ -17,8 +17,8 @@
 <asp:UpdatePanel ID="updatePanel_MainContent" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
-<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_Name" />
+<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Name');" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_Name" ButtonType="None" />
 <asp:Label ID="uxLabel_DefaultStatus" runat="server" Text="Default Status:" />
 <cs:PurchaseStatusDropDownList ID="uxStatusList_DefaultStatus" runat="server" />
 <asp:Label ID="uxLabel_AvailableToReps" runat="server" Text="Available To Reps:" />
@@ -29,8 +29,8 @@
 <asp:RadioButtonList ID="uxRadioButtonList_AppendText" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">Yes</asp:ListItem><asp:ListItem Value="0" Selected="True">No</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="uxLabel_ShortDescription" runat="server" Text="Short Description:" />
 <asp:TextBox ID="uxTextBox_ShortDescription" runat="server" />
-<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" />
+<asp:ImageButton ID="uxImageButton_ShortDescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_ShortDescription');" />
+<telerik:RadSpell ID="uxRadSpell_ShortDescription" runat="server" ControlToCheck="uxTextBox_ShortDescription" ButtonType="None" />
 <asp:Label ID="uxLabel_ApprovalCycle" runat="server" Text="Approval Cycle:" />
 <asp:DropDownList ID="uxDropDownList_ApprovalCycle" runat="server" />
 <uc:CostCenterSelect ID="uxCostCenterSelect" runat="server" />
@@ -41,7 +41,7 @@
 <asp:LinkButton ID="uxLinkButton_BillTo" runat="server" OnClientClick="return pickImportantPerson('BillTo');" Text="Bill To" />
 <asp:Label ID="uxLabel_BillTo" runat="server" />
 <uc:FENVOLIAEditor ID="uxEditor_Comments" runat="server" />
-<asp:ImageButton ID="imgSpellComments" runat="server" />
+<asp:ImageButton ID="imgSpellComments" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Comments');" />
 <uc:TemplateProductViewer ID="uxTemplateProductViewer" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ImageButton3" runat="server" />

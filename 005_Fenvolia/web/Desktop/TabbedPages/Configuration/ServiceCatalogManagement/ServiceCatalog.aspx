@@ -64,8 +64,8 @@
 <div id="uxDiv_EditEntry" runat="server" visible="false">
 <asp:Label ID="uxLabel_EditName" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_EditName" runat="server" />
-<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_EditName" />
+<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Name');" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_EditName" ButtonType="None" />
 <asp:Label ID="uxLabel_EditNameView" runat="server" />
 <div id="uxDiv_IsPlaceHolder" runat="server">
 <asp:Label ID="uxLabel_EditIsPlaceHolder" runat="server" Text="Is Place Holder:" />
@@ -136,27 +136,27 @@
 <asp:PlaceHolder ID="uxPlaceHolder_HeaderFooter" runat="server">
 <asp:Label ID="uxLabel_EditHeaderTitle" runat="server" Text="Header Title:" />
 <asp:TextBox ID="uxTextBox_EditHeaderTitle" runat="server" />
-<asp:ImageButton ID="uxImageButton_HeaderTitleSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_HeaderTitle" runat="server" ControlToCheck="uxTextBox_EditHeaderTitle" />
+<asp:ImageButton ID="uxImageButton_HeaderTitleSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_HeaderTitle');" />
+<telerik:RadSpell ID="uxRadSpell_HeaderTitle" runat="server" ControlToCheck="uxTextBox_EditHeaderTitle" ButtonType="None" />
 <asp:Label ID="uxLabel_EditHeaderTitleView" runat="server" />
 <a id="uxA_Header" runat="server">Header</a>
 <asp:Label ID="uxLabel_Header" runat="server" Text="Header:" />
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
-<asp:ImageButton ID="imgSpellHeader" runat="server" />
+<asp:ImageButton ID="imgSpellHeader" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Header');" />
 <asp:Label ID="uxLabel_EditFooterTitle" runat="server" Text="Footer Title:" />
 <asp:TextBox ID="uxTextBox_EditFooterTitle" runat="server" />
-<asp:ImageButton ID="uxImageButton_FooterTitleSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_FooterTitle" runat="server" ControlToCheck="uxTextBox_EditFooterTitle" />
+<asp:ImageButton ID="uxImageButton_FooterTitleSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_FooterTitle');" />
+<telerik:RadSpell ID="uxRadSpell_FooterTitle" runat="server" ControlToCheck="uxTextBox_EditFooterTitle" ButtonType="None" />
 <asp:Label ID="uxLabel_EditFooterTitleView" runat="server" />
 <a id="uxA_Footer" runat="server">Footer</a>
 <asp:Label ID="uxLabel_Footer" runat="server" Text="Footer:" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
-<asp:ImageButton ID="imgSpellFooter" runat="server" />
+<asp:ImageButton ID="imgSpellFooter" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Footer');" />
 </asp:PlaceHolder>
 <a id="uxA_Description" runat="server">Description</a>
 <asp:Label ID="uxLabel_Description" runat="server" Text="Description:" />
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Description');" />
 <asp:Button ID="uxButton_UpdateEntry" runat="server" OnClick="uxButton_UpdateEntry_Click" Text="Update Entry" />
 <asp:Button ID="uxButton_CancelUpdateEntry" runat="server" OnClick="uxButton_CancelUpdateEntry_Click" Text="Cancel Update Entry" />
 </div>

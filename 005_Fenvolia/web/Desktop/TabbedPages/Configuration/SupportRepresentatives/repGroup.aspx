@@ -7,8 +7,8 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" /><telerik:RadTab Text="Permissions" /><telerik:RadTab Text="Membership" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
-<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" />
+<asp:ImageButton ID="uxImageButton_DescriptionSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Description');" />
+<telerik:RadSpell ID="uxRadSpell_Description" runat="server" ControlToCheck="tbDesc" ButtonType="None" />
 <asp:TextBox ID="tbDesc" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewPermissions" runat="server">
 <uc:Permissions ID="permissions" runat="server" />
