@@ -1604,7 +1604,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// <summary>
 		/// Each Spell Check button names in ControlToCheck the text box, text area or editor it stands beside, which is in
 		/// the same page or control; without it the button has nothing to check. Each spell-check image shown (an image
-		/// button or image whose ID names Spell) has its picture and starts, without posting, the check of the RadSpell
+		/// button or image whose ID names Spell, or the designer's ImageButtonN or ImgN, or the CI group's tbDesc one, that
+		/// stands beside an editor or field) has its picture and starts, without posting, the check of the RadSpell
 		/// that it stands for (which then shows no button of its own) or of the editor it stands beside.
 		/// </summary>
 		[Fact]
@@ -1623,7 +1624,7 @@ namespace Fenvolia.cSupport.Web.Tests
 						missing.Add(file.Substring(web.Length) + " " + Attribute(spell.Value, "ID") + ": " + (target ?? "no ControlToCheck"));
 					}
 				}
-				foreach (Match image in Regex.Matches(markup, "<(asp:ImageButton|img)\\b[^>]*\\bid=\"\\w*Spell\\w*\"[^>]*>", RegexOptions.IgnoreCase))
+				foreach (Match image in Regex.Matches(markup, "<(asp:ImageButton|img)\\b[^>]*\\bid=\"(\\w*Spell\\w*|ImageButton\\d|Img\\d|\\w+_tbDesc)\"[^>]*>", RegexOptions.IgnoreCase))
 				{
 					string picture = Attribute(image.Value, "ImageUrl") ?? Attribute(image.Value, "src"), check = Regex.Match(image.Value, "(OnClientClick=\"return |onclick=\")cSupport\\.spellCheck\\('(\\w+)'\\);\"").Groups[2].Value;
 					if (Attribute(image.Value, "Visible") != "false" && (picture == null || !File.Exists(Path.Combine(web, picture.TrimStart('~', '/'))) || check.Length == 0 ||

@@ -66,7 +66,7 @@
 <img id="imgErrSpell" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxTextBoxErrorMessage');" />
 <uc:FENVOLIAEditor ID="uxTextBoxErrorMessage" runat="server" />
 <asp:Label ID="lblURLs" runat="server" Text="URLs:" />
-<img id="Img1" runat="server" alt="" />
+<img id="Img1" runat="server" src="~/Common/image/spellcheck.png" alt="Spell Check" title="Spell Check" onclick="cSupport.spellCheck('uxTextBoxURLs');" />
 <uc:FENVOLIAEditor ID="uxTextBoxURLs" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="updateHistory" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

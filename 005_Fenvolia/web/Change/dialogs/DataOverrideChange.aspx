@@ -63,7 +63,7 @@
 <asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueDescription');" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
 <asp:Label ID="lblResults" runat="server" Text="Results:" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueResults');" />
 <uc:FENVOLIAEditor ID="radIssueResults" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:Label ID="lblHistoryView" runat="server" Text="History View" />

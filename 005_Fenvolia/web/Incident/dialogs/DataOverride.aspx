@@ -56,7 +56,7 @@
 <asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueDescription');" />
 <uc:FENVOLIAEditor ID="radIssueDescription" runat="server" />
 <asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueResolution');" />
 <uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

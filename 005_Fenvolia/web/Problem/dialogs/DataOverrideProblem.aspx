@@ -45,10 +45,10 @@
 <asp:ImageButton ID="imgSpellWorkAround" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radWorkAround');" />
 <uc:FENVOLIAEditor ID="radWorkAround" runat="server" />
 <asp:Label ID="lblRootCause" runat="server" Text="Root Cause:" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radRootCause');" />
 <uc:FENVOLIAEditor ID="radRootCause" runat="server" />
 <asp:Label ID="lblResolution" runat="server" Text="Resolution:" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('radIssueResolution');" />
 <uc:FENVOLIAEditor ID="radIssueResolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageView_History" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -41,7 +41,7 @@
 <input type="checkbox" id="chkAnonymous" runat="server" />
 <asp:Label ID="lblExpireMessage" runat="server" Text="Expire Message:" />
 <uc:FENVOLIAEditor ID="gwieExpiration" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieExpiration');" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewDistribution" runat="server">
 <table id="uxTable_Categories" runat="server"><tr><td>
 <uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />

@@ -7,8 +7,8 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Details" PageViewID="uxPageViewDetails" /><telerik:RadTab Text="Membership" PageViewID="uxPageViewMembership" /><telerik:RadTab Text="Group Access" PageViewID="uxPageViewSupportRepMembership" /></Tabs></telerik:RadTabStrip>
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server" SelectedIndex="0"><telerik:RadPageView ID="uxPageViewDetails" runat="server">
 <asp:TextBox ID="tbGroup" runat="server" />
-<asp:ImageButton ID="uxImageButton_tbDesc" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_tbDesc" runat="server" ControlToCheck="tbDesc" />
+<asp:ImageButton ID="uxImageButton_tbDesc" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_tbDesc');" />
+<telerik:RadSpell ID="uxRadSpell_tbDesc" runat="server" ControlToCheck="tbDesc" ButtonType="None" />
 <asp:TextBox ID="tbDesc" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewMembership" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Membership" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>

@@ -10,7 +10,9 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<asp:ImageButton ID="ImageButton2" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Header');" />
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Footer');" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -34,7 +36,7 @@
 </asp:PlaceHolder>
 <asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieIssueDescription');" />
 <uc:FENVOLIAEditor ID="gwieIssueDescription" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieIssueResolution');" />
 <uc:FENVOLIAEditor ID="gwieIssueResolution" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server">
 <asp:UpdatePanel ID="UpdatePanel1" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -96,8 +98,6 @@
 <asp:DropDownList ID="ddlSLAType" runat="server" />
 </asp:PlaceHolder>
 <uc:DefaultMappingSelect ID="uxMappingSelect_DefaultMapping" runat="server" Visible="false" OnSelectedMappingChanged="uxMappingSelect_DefaultMapping_SelectedMappingChanged" />
-<asp:ImageButton ID="ImageButton2" runat="server" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 </telerik:RadPageView></telerik:RadMultiPage>

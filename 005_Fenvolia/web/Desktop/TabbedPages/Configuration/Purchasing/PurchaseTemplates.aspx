@@ -10,7 +10,9 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<asp:ImageButton ID="ImageButton2" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Header');" />
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Footer');" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageViewBasics" runat="server">
@@ -43,8 +45,6 @@
 <uc:FENVOLIAEditor ID="uxEditor_Comments" runat="server" />
 <asp:ImageButton ID="imgSpellComments" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Comments');" />
 <uc:TemplateProductViewer ID="uxTemplateProductViewer" runat="server" />
-<asp:ImageButton ID="ImageButton2" runat="server" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
 </telerik:RadPageView>
 <telerik:RadPageView ID="uxPageViewAttachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
