@@ -21,7 +21,7 @@
 <telerik:RadSpell ID="uxRadSpell_txtTitle" runat="server" ControlToCheck="txtTitle" />
 <asp:Label ID="lblDescription" runat="server" Text="Description:" />
 <uc:FENVOLIAEditor ID="gwieDescription" runat="server" />
-<asp:ImageButton ID="imgSpellBody" runat="server" />
+<asp:ImageButton ID="imgSpellBody" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieDescription');" />
 <asp:Label ID="lblCreatedBy" runat="server" Text="Created By:" />
 <asp:Literal ID="ltlCreatedBy" runat="server" />
 <asp:Label ID="lblDateCreated" runat="server" Text="Date Created:" />
@@ -41,7 +41,7 @@
 <input type="checkbox" id="chkAnonymous" runat="server" />
 <asp:Label ID="lblExpireMessage" runat="server" Text="Expire Message:" />
 <uc:FENVOLIAEditor ID="gwieExpiration" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('gwieExpiration');" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewDistribution" runat="server">
 <table id="uxTable_Categories" runat="server"><tr><td>
 <uc:MultiCategorySelector ID="uxMultiCategorySelect" runat="server" />

@@ -12,14 +12,16 @@
 <telerik:RadTabStrip ID="uxRadTabStrip" runat="server" MultiPageID="uxRadMultiPage" SelectedIndex="0"><Tabs><telerik:RadTab Text="Basics" PageViewID="uxPageViewBasics" /><telerik:RadTab Text="Advanced" PageViewID="uxPageViewAdvanced" /><telerik:RadTab Text="Format" PageViewID="uxPageViewFormat" /><telerik:RadTab Text="Attachments" PageViewID="uxPageViewAttachments" /></Tabs></telerik:RadTabStrip>
 <uc:ExpandField ID="uxExpandField" runat="server" />
 <telerik:RadMultiPage ID="uxRadMultiPage" runat="server"><telerik:RadPageView ID="uxPageViewFormat" runat="server">
+<asp:ImageButton ID="ImageButton2" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Header');" />
 <uc:FENVOLIAEditor ID="uxEditor_Header" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Footer');" />
 <uc:FENVOLIAEditor ID="uxEditor_Footer" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewBasics" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Basics" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:Label ID="uxLabel_Name" runat="server" Text="Name:" />
 <asp:TextBox ID="uxTextBox_Name" runat="server" />
-<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_Name" />
+<asp:ImageButton ID="uxImageButton_NameSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Name');" />
+<telerik:RadSpell ID="uxRadSpell_Name" runat="server" ControlToCheck="uxTextBox_Name" ButtonType="None" />
 <div id="uxDiv_Category" runat="server">
 <uc:CategorySelect ID="uxCategorySelect" runat="server" OnCategorySelectionChanged="CategorySelection_ValueChanged" />
 </div>
@@ -29,11 +31,11 @@
 </div>
 <asp:Label ID="uxLabel_Reason" runat="server" Text="Reason:" />
 <asp:TextBox ID="uxTextBox_Reason" runat="server" />
-<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" />
-<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="uxTextBox_Reason" />
-<asp:ImageButton ID="imgSpellDescription" runat="server" />
+<asp:ImageButton ID="uxImageButton_ReasonSpellCheck" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxRadSpell_Reason');" />
+<telerik:RadSpell ID="uxRadSpell_Reason" runat="server" ControlToCheck="uxTextBox_Reason" ButtonType="None" />
+<asp:ImageButton ID="imgSpellDescription" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Description');" />
 <uc:FENVOLIAEditor ID="uxEditor_Description" runat="server" />
-<asp:ImageButton ID="imgSpellDescription1" runat="server" />
+<asp:ImageButton ID="imgSpellDescription1" runat="server" ImageUrl="~/Common/image/spellcheck.png" AlternateText="Spell Check" ToolTip="Spell Check" OnClientClick="return cSupport.spellCheck('uxEditor_Results');" />
 <uc:FENVOLIAEditor ID="uxEditor_Results" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewAdvanced" runat="server">
 <asp:UpdatePanel ID="uxUpdatePanel_Advanced" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
@@ -95,8 +97,6 @@
 </fw:FenvoliaGridView>
 </div>
 <asp:ObjectDataSource ID="uxObjectDataSource_Mappings" TypeName="Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.EditWorkflowItem" SelectMethod="uxObjectDataSource_Mappings_Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Mappings_Selecting" />
-<asp:ImageButton ID="ImageButton2" runat="server" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
 </telerik:RadPageView><telerik:RadPageView ID="uxPageViewAttachments" runat="server">
 <iframe id="ifraAttachments" runat="server" frameborder="0"></iframe>
 </telerik:RadPageView></telerik:RadMultiPage>
