@@ -935,6 +935,18 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The first view chosen on a view tab lists the view: the search box's panel, which the code hides until a view is
+		/// chosen, is refreshed only with the view options around it, so the pick's partial postback names no panel that
+		/// the page does not hold yet (the browser stopped at it before the rows were shown).
+		/// </summary>
+		[Fact]
+		public void FirstViewChosenOnAViewTabListsTheView()
+		{
+			string options = Element(Markup("Desktop/TabbedPages/TabbedDock.aspx"), "uxUpdatePanel_QueryOptions");
+			Assert.Equal("Conditional", Attribute(Element(options, "uxUpdatePanel_Search"), "UpdateMode"));
+		}
+
+		/// <summary>
 		/// Radio buttons that the code reads as one choice share a group of their own, so a click on one unticks the others.
 		/// </summary>
 		[Fact]

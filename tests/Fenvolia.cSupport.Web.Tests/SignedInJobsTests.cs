@@ -396,6 +396,32 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// Remove from Favorites on the rep's last favourite view: the picker drops its copy and emptied folder from the
+		/// favourites, whose root stays (the picker's first root, where Add to Favorites puts views), and selects the view.
+		/// </summary>
+		[Fact]
+		public void RemovingTheLastFavoriteViewKeepsTheFavoritesRoot()
+		{
+			var tree = new Telerik.Web.UI.RadTreeView();
+			foreach (string root in new[] { "0", "-1" })
+			{
+				var folder = new Telerik.Web.UI.RadTreeNode("Companies", "Companies");
+				folder.Nodes.Add(new Telerik.Web.UI.RadTreeNode("Company list", "2"));
+				tree.Nodes.Add(new Telerik.Web.UI.RadTreeNode(root, root));
+				tree.Nodes[tree.Nodes.Count - 1].Nodes.Add(folder);
+			}
+			tree.Nodes[1].Nodes[0].Nodes[0].Selected = true;
+			var picker = new Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.QueryPicker();
+			picker.GetType().GetField("_queryTree", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(picker, tree);
+
+			picker.RemoveFavoriteView();
+
+			Assert.Equal("0", tree.Nodes[0].Value);
+			Assert.Empty(tree.Nodes[0].Nodes);
+			Assert.True(tree.Nodes[1].Nodes[0].Nodes[0].Selected);
+		}
+
+		/// <summary>
 		/// A change closed with open related incidents: its save hands the save dialog what the page's
 		/// hidden fields keep (open incidents, problems, child changes, workflow parent) before it asks
 		/// the dialog to show, as the dialog asks of its host, so the dialog offers to close them.

@@ -11,23 +11,23 @@
 <asp:Panel ID="uxPanel_QueryOptions" runat="server">
 <uc:QueryPicker ID="uxQueryPicker" runat="server" OnSelectedValueChanged="uxQueryPicker_SelectedValueChanged" />
 <div id="uxDiv_MakeDefault" runat="server">
-<asp:ImageButton ID="uxImageButton_MakeDefault" runat="server" OnClick="uxImageButton_MakeDefault_Click" /></div>
+<asp:ImageButton ID="uxImageButton_MakeDefault" runat="server" AlternateText="Make Default" OnClick="uxImageButton_MakeDefault_Click" /></div>
 <div id="uxDiv_AddToFavorites" runat="server">
-<asp:ImageButton ID="uxImageButton_AddToFavorites" runat="server" OnClick="uxImageButton_AddToFavorites_Click" /></div>
+<asp:ImageButton ID="uxImageButton_AddToFavorites" runat="server" AlternateText="Add to Favorites" OnClick="uxImageButton_AddToFavorites_Click" /></div>
 <div id="uxDiv_RemoveFromFavorites" runat="server">
-<asp:ImageButton ID="uxImageButton_RemoveFromFavorites" runat="server" OnClick="uxImageButton_RemoveFromFavorites_Click" /></div>
+<asp:ImageButton ID="uxImageButton_RemoveFromFavorites" runat="server" AlternateText="Remove from Favorites" OnClick="uxImageButton_RemoveFromFavorites_Click" /></div>
 <telerik:RadMenu ID="uxRadMenu_NewChart" runat="server"><Items><telerik:RadMenuItem Text="Charts" PostBack="false" /><telerik:RadMenuItem Text="New Chart" NavigateUrl="javascript:void(window.open(cSupportRoot + 'Desktop/TabbedPages/QueryEngine/ChartDesigner.aspx?QueryId=' + document.querySelector('[id$=uxHiddenField_SelectedViewId]').value));" /></Items></telerik:RadMenu>
-<asp:ImageButton ID="uxImageButton_MinimizeView" runat="server" OnClick="uxImageButton_MinimizeView_Click" />
-<asp:UpdatePanel ID="uxUpdatePanel_Search" runat="server"><ContentTemplate>
-<asp:TextBox ID="uxTextBox_Search" runat="server" />
+<asp:ImageButton ID="uxImageButton_MinimizeView" runat="server" AlternateText="Minimize View" OnClick="uxImageButton_MinimizeView_Click" />
+<asp:UpdatePanel ID="uxUpdatePanel_Search" runat="server" UpdateMode="Conditional"><ContentTemplate>
+<asp:TextBox ID="uxTextBox_Search" runat="server" Text="Search" onfocus="this.select();" onkeypress="return searchViewKeyPress(this, event);" />
 <asp:HiddenField ID="uxHiddenField_Search" runat="server" OnValueChanged="uxHiddenField_Search_ValueChanged" />
-<telerik:RadMenu ID="uxrm_SearchMenu" runat="server" />
+<telerik:RadMenu ID="uxrm_SearchMenu" runat="server"><Items><telerik:RadMenuItem Text="Advanced Search" NavigateUrl="javascript:void(openSearchView());" /></Items></telerik:RadMenu>
 </ContentTemplate></asp:UpdatePanel></asp:Panel>
-</ContentTemplate></asp:UpdatePanel>
 <asp:HiddenField ID="uxHiddenField_SelectedViewId" runat="server" />
 <asp:HiddenField ID="uxHiddenField_SearchWithinResults" runat="server" />
 <asp:HiddenField ID="uxHiddenField_EnableSearchWithinResults" runat="server" />
 <asp:HiddenField ID="uxHiddenField_AdvancedSearchFilter" runat="server" OnValueChanged="uxHiddenField_AdvancedSearchFilter_ValueChanged" />
+</ContentTemplate></asp:UpdatePanel>
 
 <asp:HiddenField ID="uxHiddenField_AddDock" runat="server" OnValueChanged="uxHiddenField_AddDock_ValueChanged" />
 <div id="centercontents" runat="server"></div>

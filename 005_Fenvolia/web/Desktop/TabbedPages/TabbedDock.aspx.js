@@ -51,3 +51,20 @@ function refreshTimer(frameName, interval, start) {
 function redirectTabbedDockToSelf() {
 	window.location.href = window.location.href.replace(/#.*$/, '');
 }
+
+// The view tab's search box: Enter searches the view for the box's words, which go into the page's
+// uxHiddenField_Search, whose change runs the search.
+function searchViewKeyPress(box, e) {
+	if ((e.which || e.keyCode) != 13) { return true; }
+	var field = document.querySelector('[id$="uxHiddenField_Search"]');
+	field.value = box.value;
+	if (window.__doPostBack) { __doPostBack(field.name, ''); } else { document.forms[0].submit(); }
+	return false;
+}
+
+// The search menu's Advanced Search: the view's search dialog (SearchView.aspx, whose return fills
+// uxHiddenField_AdvancedSearchFilter), offering to search within the results while a search is shown.
+function openSearchView() {
+	var existing = document.querySelector('[id$="uxHiddenField_EnableSearchWithinResults"]').value == 'true';
+	window.open(cSupportRoot + 'Desktop/dialogs/SearchView.aspx?ID=' + document.querySelector('[id$="uxHiddenField_SelectedViewId"]').value + (existing ? '&IsExistingSearch=true' : ''));
+}

@@ -701,7 +701,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                 // This walks up from the query and removes each node left without children, so
                 // emptied favourite folders go too. Nodes whose value is "-1" are kept even when
                 // empty.
-                if (node.Nodes.Count == 0 && node.Value != "-1")
+                if (node.Nodes.Count == 0 && node.Value != "-1" && parent != null)
                 {
                     //If we got this node, but the value we have selected does not exist
                     node.ParentNode.Nodes.Remove(node);
