@@ -278,5 +278,39 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(200, saved.Status);
 			Assert.Equal(1, Convert.ToInt32(this.web.Database.Scalar("SELECT COUNT(*) FROM [FAQS] WHERE [QUESTION] = 'Where is the printer?' AND [ID_FAQ_TOPIC] IS NULL")));
 		}
+
+		/// <summary>
+		/// A new incident's asset viewer (its own markup on a page of its own, the incident's being licensed) shows the
+		/// assets that Select Asset hands back (their ids, then its Refresh): one by its name and money in dollars, several
+		/// in its list with their row selectors; Update Item Counts' grid and its Update / Cancel show only when asked for.
+		/// </summary>
+		[Fact]
+		public void AssetsPickedThroughSelectAssetAreListedInTheViewer()
+		{
+			int type = Convert.ToInt32(this.web.Database.Scalar("INSERT INTO [ASSET_TYPES] ([TYPE], [OPTIONAL_FIELDS], [CUSTOM_FIELD_COLLECTION_ID], [IS_INVENTORY_TYPE]) VALUES ('Toner', 2, 0, 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			object[] ids = new[] { "Picked Toner A", "Picked Toner B" }.Select(name => this.web.Database.Scalar("INSERT INTO [ASSET] ([ID_TYPE], [NAME], [ITEM_COST_PRICE]) VALUES (@p0, @p1, 12.5); SELECT CAST(SCOPE_IDENTITY() AS int)", type, name)).ToArray();
+			string file = Path.Combine(ClientScript.Repo, "005_Fenvolia", "web", "AssetViewer" + Guid.NewGuid().ToString("N") + ".aspx");
+			File.WriteAllText(file, "<%@ Page Language=\"C#\" %><%@ Register Src=\"~/Common/userControls/AssetViewer.ascx\" TagPrefix=\"uc\" TagName=\"AssetViewer\" %>" +
+				"<script runat=\"server\">void Page_Load(object s, EventArgs e) { if (!IsPostBack) { v.AssetContainer = new Fenvolia.cSupport.Entities.Incident(); } }</script>" +
+				"<form runat=\"server\"><asp:ScriptManager ID=\"m\" runat=\"server\" /><uc:AssetViewer ID=\"v\" runat=\"server\" /></form>");
+			try
+			{
+				CookieContainer cookies = this.SignIn();
+				string page = this.web.Get(Path.GetFileName(file), cookies, null).Body;
+				Assert.DoesNotContain("uxFenvoliaGridView_UpdateItemCounts", page);
+
+				string single = this.web.Get(Path.GetFileName(file), cookies, PostBack(page, "v%24uxHiddenField_AssetIds=" + ids[0] + "&v%24uxButton_Refresh=Refresh")).Body;
+				// The picker hands back the new asset before those the viewer had.
+				string listed = this.web.Get(Path.GetFileName(file), cookies, PostBack(single, "v%24uxHiddenField_AssetIds=" + ids[1] + "," + ids[0] + "&v%24uxButton_Refresh=Refresh")).Body;
+
+				Assert.Matches("id=\"v_txtAssetName\"[^>]*>Picked Toner A</a>[\\s\\S]*value=\"\\$12\\.50\"", single);
+				Assert.Matches("id=\"v_uxGridView_Assets\"[\\s\\S]*uxCheckBox_FenvoliaRowSelector[\\s\\S]*Picked Toner A[\\s\\S]*Picked Toner B", listed);
+				Assert.DoesNotContain("uxLinkButton_UpdateItemCountsUpdate", single + listed);
+			}
+			finally
+			{
+				File.Delete(file);
+			}
+		}
 	}
 }

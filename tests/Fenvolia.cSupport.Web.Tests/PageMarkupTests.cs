@@ -291,6 +291,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Asset/SoftwareLicense.aspx", "uxToolbar_Save", "visible", "false")]
 		[InlineData("Change/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
 		[InlineData("Problem/Default.aspx", "uxToolbar_Knowledge", "visible", "false")]
+		// The asset viewer's Add opens the asset picker, as its menus' Select Asset... does; its All / Inventory / Non-Inventory lists at once.
+		[InlineData("Common/userControls/AssetViewer.ascx", "uxLinkButton_Add", "OnClientClick", "AssetViewer.selectAsset(); return false;")]
+		[InlineData("Common/userControls/AssetViewer.ascx", "uxRadioButtonList_AssetDisplay", "AutoPostBack", "true")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));

@@ -4,17 +4,17 @@
 <%@ Register Assembly="Telerik.Web.UI" Namespace="Telerik.Web.UI" TagPrefix="telerik" %>
 <asp:UpdatePanel ID="updatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <asp:PlaceHolder ID="uxPlaceHolder_AddRemoveUpdateButtons" runat="server">
-<asp:LinkButton ID="uxLinkButton_Add" runat="server" Text="Add" />
+<asp:LinkButton ID="uxLinkButton_Add" runat="server" OnClientClick="AssetViewer.selectAsset(); return false;" Text="Add" />
 <asp:LinkButton ID="uxLinkButton_Remove" runat="server" OnClick="uxLinkButton_Remove_Click" Text="Remove" />
 <asp:LinkButton ID="uxLinkButton_UpdateItemCounts" runat="server" OnClick="uxLinkButton_UpdateItemCounts_Click" Text="Update Item Counts" />
 </asp:PlaceHolder>
-<asp:PlaceHolder ID="uxPlaceHolder_UpdateItemCountsButtons" runat="server">
-<asp:LinkButton ID="uxLinkButton_UpdateItemCountsUpdate" runat="server" OnClick="uxLinkButton_UpdateItemCountsUpdate_Click" Text="Update Item Counts Update" />
-<asp:LinkButton ID="uxLinkButton_UpdateItemCountsCancel" runat="server" OnClick="uxLinkButton_UpdateItemCountsCancel_Click" Text="Update Item Counts Cancel" />
+<asp:PlaceHolder ID="uxPlaceHolder_UpdateItemCountsButtons" runat="server" Visible="false">
+<asp:LinkButton ID="uxLinkButton_UpdateItemCountsUpdate" runat="server" OnClick="uxLinkButton_UpdateItemCountsUpdate_Click" Text="Update" />
+<asp:LinkButton ID="uxLinkButton_UpdateItemCountsCancel" runat="server" OnClick="uxLinkButton_UpdateItemCountsCancel_Click" Text="Cancel" />
 </asp:PlaceHolder>
 <asp:Panel ID="uxPanel_MultiView" runat="server">
-<asp:RadioButtonList ID="uxRadioButtonList_AssetDisplay" runat="server" OnSelectedIndexChanged="uxRadioButtonList_AssetDisplay_SelectedIndexChanged"><asp:ListItem Value="0" Text="All" Selected="True" /><asp:ListItem Value="1" Text="Inventory" /><asp:ListItem Value="2" Text="Non-Inventory" /></asp:RadioButtonList>
-<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" DataKeyNames="Identifier,TotalCostPrice,TotalListPrice" RowSelectorDataKeyName="Identifier" AutoGenerateColumns="false" AllowSorting="true">
+<asp:RadioButtonList ID="uxRadioButtonList_AssetDisplay" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_AssetDisplay_SelectedIndexChanged"><asp:ListItem Value="0" Text="All" Selected="True" /><asp:ListItem Value="1" Text="Inventory" /><asp:ListItem Value="2" Text="Non-Inventory" /></asp:RadioButtonList>
+<fw:FenvoliaGridView ID="uxGridView_Assets" DataSourceID="uxObjectDataSource_Assets" runat="server" OnRowDataBound="uxGridView_Assets_RowDataBound" DataKeyNames="Identifier,TotalCostPrice,TotalListPrice" RowSelectorDataKeyName="Identifier" AutoGenerateRowSelector="true" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateField HeaderText="Name" SortExpression="Name"><ItemTemplate><asp:LinkButton ID="uxLinkButton_NameItemTemplate" runat="server" Text='<%# Eval("Name") %>' /></ItemTemplate></asp:TemplateField>
 <asp:BoundField DataField="TypeDisplayName" HeaderText="Type" SortExpression="TypeDisplayName" />
@@ -30,7 +30,7 @@
 </fw:FenvoliaGridView>
 <asp:ObjectDataSource ID="uxObjectDataSource_Assets" TypeName="Fenvolia.cSupport.Web.Common.userControls.AssetViewer" SelectMethod="Select" SortParameterName="sortExpression" runat="server" OnSelecting="uxObjectDataSource_Assets_Selecting" />
 </asp:Panel>
-<fw:FenvoliaGridView ID="uxFenvoliaGridView_UpdateItemCounts" runat="server" DataKeyNames="Identifier" AutoGenerateColumns="false">
+<fw:FenvoliaGridView ID="uxFenvoliaGridView_UpdateItemCounts" runat="server" Visible="false" DataKeyNames="Identifier" AutoGenerateColumns="false">
 <Columns>
 <asp:BoundField DataField="Name" HeaderText="Name" />
 <asp:TemplateField HeaderText="Count"><ItemTemplate><telerik:RadNumericTextBox ID="uxRadNumericTextBox_WorkItemItemsCountItemTemplate" runat="server" Value='<%# Convert.ToDouble(Eval("WorkItemItemCount")) %>' /></ItemTemplate></asp:TemplateField>

@@ -14,8 +14,10 @@ var AssetViewer = {
 			'&PreSelectedWorkItemItemCounts=' + encodeURIComponent(f('uxHiddenField_WorkItemItemCounts').value) +
 			(customer ? '&CustomerID=' + encodeURIComponent(customer.value) : '');
 		window.cSupportReturn = function (ids, type, counts) {
+			// The picker hands back the assets the viewer had too; the new ones are those it lacked.
+			var had = ',' + f('uxHiddenField_AssetIds').value + ',';
+			f('uxHiddenField_NewAssetIds').value = ids.split(',').filter(function (id) { return had.indexOf(',' + id + ',') < 0; }).join(',');
 			f('uxHiddenField_AssetIds').value = ids;
-			f('uxHiddenField_NewAssetIds').value = ids;
 			if (counts !== undefined) { f('uxHiddenField_WorkItemItemCounts').value = counts; }
 			f('uxButton_Refresh').click();
 		};

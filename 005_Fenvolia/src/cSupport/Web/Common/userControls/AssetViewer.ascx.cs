@@ -472,6 +472,9 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 			// The first row comes from markup and is kept. Rows built on an earlier call are
 			// cleared so they do not pile up.
 			TableRow firstTr = this.tlbAssetDetails.Rows[0];
+			// Mono's Rows.Clear leaves the rows where Rows.Add looks for a row it holds already, so
+			// the first row is taken out on its own before it is put back.
+			this.tlbAssetDetails.Rows.Remove(firstTr);
 			this.tlbAssetDetails.Rows.Clear();
 			this.tlbAssetDetails.Rows.Add(firstTr);
 
