@@ -304,6 +304,9 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Desktop/UserControls/Configuration/Purchasing/VendorProductImport.ascx", "uxImageButton_PushRight", "AlternateText", "Add &gt;")]
 		[InlineData("Desktop/UserControls/Configuration/Purchasing/VendorProductImport.ascx", "uxImageButton_PushLeft", "AlternateText", "&lt; Remove")]
 		[InlineData("Licensing/Sessions.ascx", "imgRefresh", "AlternateText", "Refresh")]
+		// The asset viewer's Add opens the asset picker, as its menus' Select Asset... does; its All / Inventory / Non-Inventory lists at once.
+		[InlineData("Common/userControls/AssetViewer.ascx", "uxLinkButton_Add", "OnClientClick", "AssetViewer.selectAsset(); return false;")]
+		[InlineData("Common/userControls/AssetViewer.ascx", "uxRadioButtonList_AssetDisplay", "AutoPostBack", "true")]
 		public void MarkupStartsControlsAsTheirCodeExpects(string page, string id, string attribute, string value)
 		{
 			Assert.Equal(value, Attribute(Element(Markup(page), id), attribute));
