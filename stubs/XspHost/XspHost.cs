@@ -281,8 +281,16 @@ namespace Fenvolia.WebHost
 		}
 
 		public override void SendStatus(int statusCode, string statusDescription) { x.Status = statusCode; x.StatusText = statusDescription; }
-		public override void SendKnownResponseHeader(int index, string value) { x.ResponseHeaders.Add(new KeyValuePair<string, string>(GetKnownResponseHeaderName(index), value)); }
-		public override void SendUnknownResponseHeader(string name, string value) { x.ResponseHeaders.Add(new KeyValuePair<string, string>(name, value)); }
+		public override void SendKnownResponseHeader(int index, string value) { SendUnknownResponseHeader(GetKnownResponseHeaderName(index), value); }
+		// Mono names the charset of a text response only once the page has read or set Response.Charset, so a page
+		// would go out as "text/html" and the browser would guess its encoding: it gets the response's encoding
+		// (the configuration's responseEncoding), as IIS sends it.
+		public override void SendUnknownResponseHeader(string name, string value)
+		{
+			if (name.Equals("Content-Type", StringComparison.OrdinalIgnoreCase) && value.StartsWith("text/") && value.IndexOf("charset", StringComparison.OrdinalIgnoreCase) < 0 && HttpContext.Current != null)
+				value += "; charset=" + HttpContext.Current.Response.ContentEncoding.WebName;
+			x.ResponseHeaders.Add(new KeyValuePair<string, string>(name, value));
+		}
 		public override void SendResponseFromMemory(byte[] data, int length) { Output.Write(data, 0, length); }
 		public override void SendResponseFromFile(string filename, long offset, long length)
 		{
