@@ -720,8 +720,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 var trigger = new AsyncPostBackTrigger();
                 trigger.ControlID = this.uxQueryPicker.UniqueID;
                 trigger.EventName = "SelectedValueChanged";
-                this.uxQueryEngine_Viewer.CategorizedTreeViewUpdatePanel.Triggers.Add(trigger);
-                this.uxQueryEngine_Viewer.FlatViewUpdatePanel.Triggers.Add(trigger);
+                // Only the viewer's panels that the page shows already (those of the view shown): the pick refreshes the
+                // viewer's own panel, uxUpdatePanel_Viewer, which brings in the others.
+                var shownQuery = this.uxQueryEngine_Viewer.SelectedQuery;
+                if (shownQuery != null && shownQuery.Categorized)
+                    this.uxQueryEngine_Viewer.CategorizedTreeViewUpdatePanel.Triggers.Add(trigger);
+                if (shownQuery != null && !shownQuery.IsNew)
+                    this.uxQueryEngine_Viewer.FlatViewUpdatePanel.Triggers.Add(trigger);
 
                 uxup_Components.Triggers.Add(trigger);
 
