@@ -380,6 +380,30 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		[Fact]
+		public void DesignedViewsQuickSearchFindsItsRows()
+		{
+			this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME]) VALUES ('Quick RCDN'), ('Quick Other')");
+			HttpContext context = this.SignIn("Desktop/TabbedPages/QueryEngine/Design.aspx");
+			var designer = WithControls(new Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Designer());
+			designer.AppRelativeTemplateSourceDirectory = "~/Desktop/UserControls/QueryEngine/";
+			PageOf(new Page(), context).Controls.Add(designer);
+			Call(designer, "Page_Load", designer, EventArgs.Empty);
+
+			// The rep designs a view of the companies (whose quick search field is CompanyName); the view tab's search box searches it.
+			var entities = Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_Entity");
+			entities.SelectedValue = entities.Items.Cast<System.Web.UI.WebControls.ListItem>().Single(i => i.Text == "Companies").Value;
+			Call(designer, "uxDropDownList_Entity_SelectedIndexChanged", designer, EventArgs.Empty);
+			Field<System.Web.UI.WebControls.CheckBoxList>(designer, "uxCheckBoxList_Columns").Items.FindByText("Company Name").Selected = true;
+			Field<System.Web.UI.WebControls.TextBox>(designer, "uxTextBox_Name").Text = "Searched companies";
+			Call(designer, "uxButton_Save_Click", designer, EventArgs.Empty);
+			var viewer = WithControls(new Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Viewer());
+			viewer.SelectedQuery = QueryService.Get(int.Parse(Field<System.Web.UI.WebControls.HiddenField>(designer, "uxHiddenField_QueryId").Value), new QueryLoadSpan(true));
+			viewer.QuickSearches.Add("RCDN");
+
+			Assert.Equal(1, QueryResultsService.GetQueryRowCount(viewer.SelectedQuery, (string)Call(viewer, "GetFilterExpression", new object[] { null })));
+		}
+
+		[Fact]
 		public void ViewLinkShowsTheViewsRowsAndKeepsItsRecordCount()
 		{
 			this.HeadlinesEntity();

@@ -373,11 +373,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				sortColumn.SortDirection = (QueryColumn.ColumnSortDirection)int.Parse(this.uxDropDownList_SortDirection.SelectedValue);
 			}
 
-			// The required fields (the row key and the permission columns) keep their own names.
+			// The required fields (the row key and the permission columns) keep their own names, and
+			// so do the quick search's fields, which the viewer's search names as they are given.
 			DataTable requiredFields = QueryBuilderService.GetRequiredFieldsForView(this.Entity[0]);
 			if (requiredFields.Rows.Count > 0)
 			{
-				foreach (string field in requiredFields.Rows[0]["RequiredFields"].ToString().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+				foreach (string field in string.Format("{0},{1}", requiredFields.Rows[0]["RequiredFields"], requiredFields.Rows[0]["StaticQuickSearchFields"]).Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					definition.Columns.Add(new QueryColumn { ColumnName = field.Trim(), ColumnAlias = field.Trim(), Caption = field.Trim(), Required = true });
 				}
