@@ -257,7 +257,8 @@ sealed class Tr
 		}
 		string r = name switch
 		{
-			"isnull" => IsNullDomain(fc) is { } dom ? $"CAST(coalesce({args}) AS _tsql.{dom})" : IsVariant(fc) ? $"coalesce({Arg(ps[0])}, CAST({Arg(ps[1])} AS _tsql.citext))" : $"coalesce({args})",
+			"isnull" => IsNullDomain(fc) is { } dom ? $"CAST(coalesce({args}) AS _tsql.{dom})" : IsVariant(fc) ? $"coalesce({Arg(ps[0])}, CAST({Arg(ps[1])} AS _tsql.citext))"
+				: IsNullNumber(fc) ? $"_tsql.isnull({args})" : $"coalesce({args})",
 			"getdate" or "sysdatetime" or "current_timestamp" => "_tsql.getdate()",
 			"getutcdate" or "sysutcdatetime" => "_tsql.getutcdate()",
 			"dateadd" or "datediff" or "datepart" or "datename" or "len" or "charindex" or "datalength" or "object_id" or "db_name" or "db_id"
@@ -370,6 +371,10 @@ sealed class Tr
 		if (fc.Parameters.Count == 0 || fc.Parameters[0] is not ColumnReferenceExpression c) return null;
 		return ColType(c, _from) is var t && t is "tbit" or "ttinyint" ? t : null;
 	}
+
+	/// <summary>ISNULL of a number column and a string, whose string converts to the number's type only where the column is NULL.</summary>
+	bool IsNullNumber(FunctionCall fc) => fc.Parameters.Count == 2 && fc.Parameters[1] is StringLiteral && fc.Parameters[0] is ColumnReferenceExpression c
+		&& ColType(c, _from) is "int2" or "int4" or "int8" or "numeric" or "float8";
 
 	/// <summary>
 	/// A property's value from fn_listextendedproperty, a sql_variant on SQL Server: ISNULL of it takes its replacement as a string,

@@ -36,12 +36,15 @@ CREATE OR REPLACE AGGREGATE _tsql.sum(real) (SFUNC = float4pl, STYPE = real);
 CREATE OR REPLACE AGGREGATE _tsql.sum(double precision) (SFUNC = float8pl, STYPE = double precision);
 
 -- a number compared with a string: the string converts to the number's type, as SQL Server's data type precedence has it
--- (an empty string is 0, but for decimal); a string that is no number fails to convert
+-- (an empty string is 0, but for decimal); a string that is no number fails to convert. ISNULL of a number and a string
+-- converts the string only where the number is NULL (plpgsql, which PostgreSQL does not fold into a constant when it plans)
 DO $$ DECLARE n text; f text; s text; o text[]; BEGIN
   FOREACH n IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric', 'double precision'] LOOP
     f := '_tsql.str_to_' || replace(n, ' ', '_');
     EXECUTE format('CREATE OR REPLACE FUNCTION %s(s text) RETURNS %s LANGUAGE sql IMMUTABLE AS %L', f, n,
       CASE n WHEN 'numeric' THEN 'SELECT s::numeric' ELSE format('SELECT CASE WHEN btrim(s) = '''' THEN 0 ELSE s::%s END', n) END);
+    EXECUTE format('CREATE OR REPLACE FUNCTION _tsql.isnull(a %s, b text) RETURNS %s LANGUAGE plpgsql IMMUTABLE AS %L', n, n,
+      format('BEGIN IF a IS NULL THEN RETURN %s(b); END IF; RETURN a; END', f));
     FOREACH s IN ARRAY ARRAY['_tsql.citext', 'text'] LOOP
       FOREACH o SLICE 1 IN ARRAY ARRAY[['=', 'eq'], ['<>', 'ne'], ['<', 'lt'], ['>', 'gt'], ['<=', 'le'], ['>=', 'ge']] LOOP
         EXECUTE format('CREATE OR REPLACE FUNCTION _tsql.num_%s(a %s, b %s) RETURNS boolean LANGUAGE sql IMMUTABLE AS %L', o[2], n, s, format('SELECT a %s %s(b)', o[1], f));
@@ -50,6 +53,16 @@ DO $$ DECLARE n text; f text; s text; o text[]; BEGIN
         BEGIN EXECUTE format('CREATE OPERATOR _tsql.%s (LEFTARG = %s, RIGHTARG = %s, FUNCTION = _tsql.num_%s)', o[1], s, n, o[2]); EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
       END LOOP;
     END LOOP;
+  END LOOP;
+END $$;
+
+-- a number or datetime matched with LIKE converts to a string, as SQL Server converts it implicitly: a datetime in its default
+-- style 'Mon dd yyyy hh:miAM' (day and hour padded with a blank)
+DO $$ DECLARE t text; BEGIN
+  FOREACH t IN ARRAY ARRAY['smallint', 'integer', 'bigint', 'numeric', 'timestamp'] LOOP
+    EXECUTE format('CREATE OR REPLACE FUNCTION _tsql.like_str(a %s, b text) RETURNS boolean LANGUAGE sql IMMUTABLE AS %L', t,
+      CASE t WHEN 'timestamp' THEN $s$SELECT regexp_replace(to_char(a, 'Mon DD YYYY HH12:MIAM'), ' 0(\d)', '  \1', 'g') ILIKE b$s$ ELSE 'SELECT a::text ILIKE b' END);
+    BEGIN EXECUTE format('CREATE OPERATOR _tsql.~~ (LEFTARG = %s, RIGHTARG = text, FUNCTION = _tsql.like_str)', t); EXCEPTION WHEN duplicate_function OR duplicate_object THEN NULL; END;
   END LOOP;
 END $$;
 

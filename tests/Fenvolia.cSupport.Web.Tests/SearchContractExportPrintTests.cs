@@ -382,23 +382,24 @@ namespace Fenvolia.cSupport.Web.Tests
 		[Fact]
 		public void DesignedViewsQuickSearchFindsItsRows()
 		{
-			this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME]) VALUES ('Quick RCDN'), ('Quick Other')");
+			this.database.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [PRIORITY], [DT_CREATED]) VALUES ('Quick RCDN', 7, '20200101'), ('Quick RCDN', 3, '20200101')");
 			HttpContext context = this.SignIn("Desktop/TabbedPages/QueryEngine/Design.aspx");
 			var designer = WithControls(new Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Designer());
 			designer.AppRelativeTemplateSourceDirectory = "~/Desktop/UserControls/QueryEngine/";
 			PageOf(new Page(), context).Controls.Add(designer);
 			Call(designer, "Page_Load", designer, EventArgs.Empty);
 
-			// The rep designs a view of the companies (whose quick search field is CompanyName); the view tab's search box searches it.
+			// The rep designs a view of the incidents (whose quick search field is Number) with a number and a date column; the view tab's search box searches it for a word and a number.
 			var entities = Field<System.Web.UI.WebControls.DropDownList>(designer, "uxDropDownList_Entity");
-			entities.SelectedValue = entities.Items.Cast<System.Web.UI.WebControls.ListItem>().Single(i => i.Text == "Companies").Value;
+			entities.SelectedValue = entities.Items.Cast<System.Web.UI.WebControls.ListItem>().Single(i => i.Text == "Incidents").Value;
 			Call(designer, "uxDropDownList_Entity_SelectedIndexChanged", designer, EventArgs.Empty);
-			Field<System.Web.UI.WebControls.CheckBoxList>(designer, "uxCheckBoxList_Columns").Items.FindByText("Company Name").Selected = true;
-			Field<System.Web.UI.WebControls.TextBox>(designer, "uxTextBox_Name").Text = "Searched companies";
+			Field<System.Web.UI.WebControls.CheckBoxList>(designer, "uxCheckBoxList_Columns").Items.FindByText("Priority").Selected = true;
+			Field<System.Web.UI.WebControls.CheckBoxList>(designer, "uxCheckBoxList_Columns").Items.FindByText("Created Date").Selected = true;
+			Field<System.Web.UI.WebControls.TextBox>(designer, "uxTextBox_Name").Text = "Searched incidents";
 			Call(designer, "uxButton_Save_Click", designer, EventArgs.Empty);
 			var viewer = WithControls(new Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine.Viewer());
 			viewer.SelectedQuery = QueryService.Get(int.Parse(Field<System.Web.UI.WebControls.HiddenField>(designer, "uxHiddenField_QueryId").Value), new QueryLoadSpan(true));
-			viewer.QuickSearches.Add("RCDN");
+			viewer.QuickSearches.AddRange(new[] { "RCDN", "7" });
 
 			Assert.Equal(1, QueryResultsService.GetQueryRowCount(viewer.SelectedQuery, (string)Call(viewer, "GetFilterExpression", new object[] { null })));
 		}
