@@ -19,9 +19,7 @@ function commandHandler(sender, args) {
 			break;
 		// Maximize in Tab: the tab shows this query alone (the page's MaximizeView handler).
 		case 'Maximize':
-			var field = document.querySelector('[id$="uxHiddenField_MaximizeView"]');
-			field.value = target;
-			if (window.__doPostBack) { __doPostBack(field.name, ''); } else { document.forms[0].submit(); }
+			postHiddenField('uxHiddenField_MaximizeView', target);
 			break;
 	}
 }
@@ -56,10 +54,16 @@ function redirectTabbedDockToSelf() {
 // uxHiddenField_Search, whose change runs the search.
 function searchViewKeyPress(box, e) {
 	if ((e.which || e.keyCode) != 13) { return true; }
-	var field = document.querySelector('[id$="uxHiddenField_Search"]');
-	field.value = box.value;
-	if (window.__doPostBack) { __doPostBack(field.name, ''); } else { document.forms[0].submit(); }
+	postHiddenField('uxHiddenField_Search', box.value);
 	return false;
+}
+
+// A hidden field of the page (by the end of its id) takes the value and is posted, so that its
+// change handler runs (Maximize in Tab, the search box).
+function postHiddenField(idEnd, value) {
+	var field = document.querySelector('[id$="' + idEnd + '"]');
+	field.value = value;
+	if (window.__doPostBack) { __doPostBack(field.name, ''); } else { document.forms[0].submit(); }
 }
 
 // The search menu's Advanced Search: the view's search dialog (SearchView.aspx, whose return fills
