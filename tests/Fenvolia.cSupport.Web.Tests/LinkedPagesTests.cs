@@ -282,7 +282,8 @@ namespace Fenvolia.cSupport.Web.Tests
 		/// <summary>
 		/// A new incident's asset viewer (its own markup on a page of its own, the incident's being licensed) shows the
 		/// assets that Select Asset hands back (their ids, then its Refresh): one by its name and money in dollars, several
-		/// in its list with their row selectors; Update Item Counts' grid and its Update / Cancel show only when asked for.
+		/// in its list with their row selectors; Update Item Counts' grid and its Update / Cancel show only when asked for, and the
+		/// declared-only Customer box not at all.
 		/// </summary>
 		[Fact]
 		public void AssetsPickedThroughSelectAssetAreListedInTheViewer()
@@ -298,6 +299,7 @@ namespace Fenvolia.cSupport.Web.Tests
 				CookieContainer cookies = this.SignIn();
 				string page = this.web.Get(Path.GetFileName(file), cookies, null).Body;
 				Assert.DoesNotContain("uxFenvoliaGridView_UpdateItemCounts", page);
+				Assert.DoesNotContain("txtCustomerName", page);
 
 				string single = this.web.Get(Path.GetFileName(file), cookies, PostBack(page, "v%24uxHiddenField_AssetIds=" + ids[0] + "&v%24uxButton_Refresh=Refresh")).Body;
 				// The picker hands back the new asset before those the viewer had.

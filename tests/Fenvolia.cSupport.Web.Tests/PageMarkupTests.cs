@@ -846,15 +846,17 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// The asset picker's view choice (inventory, the customer's or the company's assets, as Page_Load reads the
-		/// values 3, 0 and 2) shows each by name and posts back on a change, which its SelectedIndexChanged searches on.
+		/// The asset picker's view choice (the customer's, the company's assets or inventory, as Page_Load reads the
+		/// values 0, 2 and 3) shows each by name and posts back on a change, which its SelectedIndexChanged searches on.
+		/// Page_Load addresses the options by index: a problem's or purchase's picker selects the third (Inventory), an
+		/// incident's with only a customer turns off the second (Company) and keeps the first (Customer).
 		/// </summary>
 		[Fact]
 		public void AssetPickerViewChoiceIsNamedAndSearchesOnChange()
 		{
 			string list = Element(Markup("Common/dialogs/SelectAsset.aspx"), "uxRadioButtonList_CustomerSearch");
 			Assert.Equal("true", Attribute(list, "AutoPostBack"));
-			Assert.Contains("<asp:ListItem Value=\"3\" Text=\"Inventory\" /><asp:ListItem Value=\"0\" Text=\"Customer\" /><asp:ListItem Value=\"2\" Text=\"Company\" />", list);
+			Assert.Contains("<asp:ListItem Value=\"0\" Text=\"Customer\" Selected=\"true\" /><asp:ListItem Value=\"2\" Text=\"Company\" /><asp:ListItem Value=\"3\" Text=\"Inventory\" />", list);
 		}
 
 		/// <summary>

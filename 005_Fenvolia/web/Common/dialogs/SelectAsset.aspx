@@ -13,7 +13,7 @@
 <uc:AssetSelect ID="uxAssetSelect" runat="server" SearchSettingsCookieName="AssetSearchSettings" />
 <asp:UpdatePanel ID="uxUpdatePanel" runat="server"><ContentTemplate></ContentTemplate></asp:UpdatePanel>
 <table><tr id="uxtr_ViewSelection" runat="server"><td>
-<asp:RadioButtonList ID="uxRadioButtonList_CustomerSearch" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_CustomerSearch_SelectedIndexChanged"><asp:ListItem Value="3" Text="Inventory" /><asp:ListItem Value="0" Text="Customer" /><asp:ListItem Value="2" Text="Company" /></asp:RadioButtonList>
+<asp:RadioButtonList ID="uxRadioButtonList_CustomerSearch" runat="server" AutoPostBack="true" OnSelectedIndexChanged="uxRadioButtonList_CustomerSearch_SelectedIndexChanged"><asp:ListItem Value="0" Text="Customer" Selected="true" /><asp:ListItem Value="2" Text="Company" /><asp:ListItem Value="3" Text="Inventory" /></asp:RadioButtonList>
 </td></tr></table>
 <table><tr id="uxtr_OpenAssetIncidentFound1" runat="server" visible="false"><td><asp:Label ID="uxLabel_OpenItemsFound" runat="server" /></td></tr></table>
 <div id="uxDiv_GridViewWrapper" runat="server">

@@ -48,5 +48,5 @@
 <asp:HiddenField ID="uxHiddenField_WorkItemItemCounts" runat="server" />
 <asp:HiddenField ID="uxHiddenField_NewAssetIds" runat="server" />
 <asp:Button ID="uxButton_Refresh" runat="server" OnClick="uxButton_Refresh_Click" Text="Refresh" style="display:none" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:Label ID="lblcust" runat="server" Text="Customer:" />
+<asp:TextBox ID="txtCustomerName" runat="server" Visible="false" />
+<asp:Label ID="lblcust" runat="server" Text="Customer:" Visible="false" />
