@@ -1378,10 +1378,10 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 		/// </summary>
 		private void btnOK_Click(object sender, System.EventArgs e)
 		{
-			// _changesApplied is never reset, so after one successful apply OK exits without
-			// calling ApplyChanges again. If ApplyChanges returns false, for example because a
+			// _changesApplied is never reset, so after one successful apply OK calls ApplyChanges
+			// again only when edits are pending. If ApplyChanges returns false, for example because a
 			// failed connection was declined, the form stays open.
-			if (!_changesApplied && !this.ApplyChanges())
+			if ((!_changesApplied || _repAuthMethodChanged || _repDBInfoChanged || _userAuthMethodChanged) && !this.ApplyChanges())
 				return;
 			else
 				Application.Exit();
@@ -1493,8 +1493,8 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			try
 			{
 				// If GetWebConfigFilePath or the constructor throws, this assignment never
-				// happens. The config from the previously loaded path then stays active, and a
-				// later Save writes to that file.
+				// happens. A missing file clears the active config below, so a later Save
+				// cannot write to the previously loaded file.
 				this.RepWebConfig = new WebConfigurationUtil(GetWebConfigFilePath(path));
 			}
 			catch (FileNotFoundException notFoundEx)
@@ -1503,6 +1503,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 				// FileName here is the literal "Web.Config" set by GetWebConfigFilePath, not the
 				// folder that was searched.
 				MessageBox.Show("The specified file path does not exist.\t\nFile Path: " + notFoundEx.FileName);
+				this.RepWebConfig = null;
 				return;
 			}//end - try..catch
 
@@ -1678,6 +1679,9 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			// both strings and the sign-in mode written in a single Save.
 			if (_repAuthMethodChanged || _repDBInfoChanged)
 			{
+				if (this.RepWebConfig == null)
+					return false;
+
 				// Parse connection string fields if they have changed
 				if (_repDBInfoChanged)
 				{
@@ -1779,11 +1783,11 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			btnApply.Enabled = false;
 			// Keeps the SQL Server authentication controls disabled for Windows-authenticated
 			// connections, including when no reload happened above.
-			if (cAssetConnection.AuthenticationMode == ConnectionString.AuthenticationModeEnum.WindowsAuthentication)
+			if (cAssetConnection != null && cAssetConnection.AuthenticationMode == ConnectionString.AuthenticationModeEnum.WindowsAuthentication)
 			{
 				EnableAssetMixedAuthentication(false);
 			}
-			if (cSupportConnection.AuthenticationMode == ConnectionString.AuthenticationModeEnum.WindowsAuthentication)
+			if (cSupportConnection != null && cSupportConnection.AuthenticationMode == ConnectionString.AuthenticationModeEnum.WindowsAuthentication)
 			{
 				EnableSupportMixedAuthentication(false);
 			}
