@@ -62,9 +62,14 @@ namespace Fenvolia.cSupport.Setup.Classes
                 xDB = (DBSortOrder)x;
                 yDB = (DBSortOrder)y;
 
-                // Matching ignores case, and a name holding ".csupport." sorts after the other
-                // item. A null DBName throws here.
-                if (xDB.DBName.ToLower().Contains(".csupport."))
+                // Matching ignores case, and a name holding ".csupport." sorts after an item
+                // without it. A null DBName throws here.
+                bool xHas = xDB.DBName.ToLower().Contains(".csupport.");
+                bool yHas = yDB.DBName.ToLower().Contains(".csupport.");
+                if (xHas && yHas)
+                    return 0;
+
+                if (xHas)
                     return 1;
 
                 if (yDB.DBName.ToLower().Contains(".csupport."))
