@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Setup
 
                     string installDirMetabasePath = string.Format("IIS://localhost/W3SVC/{0}/Root", webSiteID);
                     DirectoryEntry de = new DirectoryEntry(installDirMetabasePath + @"/" + vDirName);
-                    de.Path = crystalReportsInstallDir;
+                    de.Properties["Path"][0] = crystalReportsInstallDir;
                     de.CommitChanges();
                 }
             }
@@ -561,7 +561,7 @@ namespace Fenvolia.cSupport.Setup
 
             iisSite.Properties["AppFriendlyName"][0] = vDirName;
             iisSite.Properties["AppIsolated"][0] = "1";
-            iisSite.Properties["AppRoot"][0] = "/LM" + dePath.Substring(dePath.IndexOf("/", "IIS://".Length));
+            iisSite.Properties["AppRoot"][0] = "/LM" + dePath.Substring(dePath.IndexOf("/", "IIS://".Length)) + "/" + vDirName;
             iisSite.CommitChanges();
             Trace.WriteLine(" Done.");
         }
@@ -657,22 +657,20 @@ namespace Fenvolia.cSupport.Setup
             // set the file extensions to compress
             staticCompression = new DirectoryEntry(compressionMetabasePath + @"/" + "deflate");
             // append new extensions
-            string fileExtensions = staticCompression.Properties["HcFileExtensions"][0].ToString();
+            PropertyValueCollection fileExtensions = staticCompression.Properties["HcFileExtensions"];
             if (!fileExtensions.Contains("css"))
-                fileExtensions += "\r\n        css";
+                fileExtensions.Add("css");
             if (!fileExtensions.Contains("js"))
-                fileExtensions += "\r\n            js";
-            staticCompression.Properties["HcFileExtensions"][0] = fileExtensions;
+                fileExtensions.Add("js");
             staticCompression.CommitChanges();
 
             staticCompression = new DirectoryEntry(compressionMetabasePath + @"/" + "gzip");
             // append new extensions
-            fileExtensions = staticCompression.Properties["HcFileExtensions"][0].ToString();
+            fileExtensions = staticCompression.Properties["HcFileExtensions"];
             if (!fileExtensions.Contains("css"))
-                fileExtensions += "\r\n                css";
+                fileExtensions.Add("css");
             if (!fileExtensions.Contains("js"))
-                fileExtensions += "\r\n                    js";
-            staticCompression.Properties["HcFileExtensions"][0] = fileExtensions;
+                fileExtensions.Add("js");
             staticCompression.CommitChanges();
         }
 
