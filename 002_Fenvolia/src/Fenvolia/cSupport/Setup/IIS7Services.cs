@@ -275,10 +275,11 @@ namespace Fenvolia.cSupport.Setup
 			if (webSite == null)
 				throw new Exception(string.Format("The web site '{0}' does not exist.", webSiteName));
 
-			// The name is used as the application's path, and the indexer below reads it back by
-			// that same string.
-			webSite.Applications.Add(virtualDirectoryName, virtualDirectoryPath);
-			Application newApplication = webSite.Applications[virtualDirectoryName];
+			// The name, with a slash put in front of it, is used as the application's path, and
+			// the indexer below reads it back by that same string.
+			string applicationPath = "/" + virtualDirectoryName.TrimStart(new char[] { '/' });
+			webSite.Applications.Add(applicationPath, virtualDirectoryPath);
+			Application newApplication = webSite.Applications[applicationPath];
 			// The pool is set before the single commit, so the application and its pool assignment
 			// are written together.
 			newApplication.ApplicationPoolName = appPoolName;
@@ -441,9 +442,8 @@ namespace Fenvolia.cSupport.Setup
 							Trace.WriteLine("Enabling Anonymous authenication for the webService directory");
 
 							anonymousSection["enabled"] = true;
-							// Each change is committed on its own, so the anonymous setting is
-							// already saved before the Windows section is handled.
-							serverManager.CommitChanges();
+							// The anonymous setting is saved by the single commit made after the
+							// Windows section is handled.
 						}
 						else
 						{
@@ -464,6 +464,7 @@ namespace Fenvolia.cSupport.Setup
 						else
 						{
 							Trace.WriteLine("Windows authenication was enabled for the webService directory");
+							serverManager.CommitChanges();
 						}
 					}
 					else
