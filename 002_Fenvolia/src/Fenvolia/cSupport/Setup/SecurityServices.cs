@@ -168,7 +168,7 @@ namespace Fenvolia.cSupport.Setup
             }
             else
             {
-                return true;
+                return false;
             }
         }
 
