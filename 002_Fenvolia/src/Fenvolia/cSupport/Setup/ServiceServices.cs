@@ -53,7 +53,7 @@ namespace Fenvolia.cSupport.Setup
 
         public static string GetServiceAccountName()
         {
-            string accountName = (Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\cSupportAgentMgr", "ObjectName", "LocalSystem")).ToString();
+            string accountName = (Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\cSupportAgentMgr", "ObjectName", "LocalSystem") ?? "LocalSystem").ToString();
             if (accountName.StartsWith(@".\"))
             {
                 accountName = accountName.Replace(@".\", System.Environment.MachineName + @"\");
