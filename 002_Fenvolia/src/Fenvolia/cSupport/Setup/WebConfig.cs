@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Setup
         [Obsolete()]
         private void SaveConnectionString(string connectionStringKeyName, ConnectionString connectionString)
         {
-            if (_xmlDocument == null)
+            if (_xmlDocument == null || connectionString == null)
             {
                 return;
             }
