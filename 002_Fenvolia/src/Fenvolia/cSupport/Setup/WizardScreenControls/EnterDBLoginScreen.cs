@@ -136,7 +136,8 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                     if (Context.SetupType != SetupType.Upgrade ||
                         Context.UpgradeSqlReporting)
                     {
-                        string reportServerURL = GetSqlReportServerUrl(GetDBConnectionString().ToString());
+                        ConnectionString repClientConnectionString = GetDBConnectionString();
+                        string reportServerURL = repClientConnectionString != null ? GetSqlReportServerUrl(repClientConnectionString.ToString()) : string.Empty;
                         if (!string.IsNullOrEmpty(reportServerURL))
                         {
                             SQLServerReportingURL.Text = reportServerURL;
@@ -488,6 +489,11 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                             // Adds "Localhost" so it can be chosen once the Express setup
                             // finishes; the method still returns false, so the user must press
                             // Next again.
+                            if (uxComboBoxDBServer.DataSource != null)
+                            {
+                                uxComboBoxDBServer.DataSource = null;
+                                uxComboBoxDBServer.Items.Clear();
+                            }
                             uxComboBoxDBServer.Items.Add("Localhost");
                             System.Diagnostics.Process.Start(sqlServerSetupPath);
                         }
@@ -893,7 +899,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                             List<string> permissions = new List<string>(service.GetPermissions("/"));
                             Context.ReportingServerEdition = service.ServerInfoHeaderValue.ReportServerEdition;
 
-                            string permissionsToCheck = "Create Folder,Create Report,Create Resource,Create data source";
+                            string permissionsToCheck = "Create Folder,Create Report,Create Resource,Create Datasource";
 
                             List<string> permissionsToCheckList = new List<string>(permissionsToCheck.Split(','));
                             if (Context.SupportsReportBuilder)
