@@ -1374,7 +1374,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                     GrantModifyRights(appPoolUser, new FileInfo(path));
 
                     path = Context.RepClientFilePath + @"\Desktop\ComponentPages\ChartPics";
-                    GrantModifyRights(Context.ExistingWebUserAccount, new DirectoryInfo(path));
+                    GrantModifyRights(appPoolUser, new DirectoryInfo(path));
                 }
 
                 if (Context.HandleUserClient) 
