@@ -815,8 +815,14 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 				// step with no try of its own.
 				Context.ErrorOccurred = true;
 
-				LogService.AddEntryToLog("**************************************************");
-				LogService.AddEntryToLog(String.Format("An error occurred during the uninstall:{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)));
+				try
+				{
+					LogService.AddEntryToLog("**************************************************");
+					LogService.AddEntryToLog(String.Format("An error occurred during the uninstall:{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(ex)));
+				}
+				catch
+				{
+				}
 			}
 			finally
 			{
