@@ -5,6 +5,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Net;
 using System.Text;
+using System.Web.Services.Protocols;
 using System.Windows.Forms;
 
 using Fenvolia.cSupport.Setup.WizardScreenControls;
@@ -299,6 +300,26 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                     ermsg = @"The URL specified for the iSupport Desktop could not be verified.";
                     Trace.WriteLine(ermsg);
                     Trace.WriteLine(Fenvolia.Exceptions.ExceptionManager.BuildMessage(webex));
+                    MessageBox.Show(ermsg, "Invalid URL");
+                    txtRepVirDirName.Focus();
+                    uxLabel_Validating.Visible = false;
+                    return;
+                }
+                catch (SoapException soapex)
+                {
+                    ermsg = @"The URL specified for the iSupport Desktop could not be verified.";
+                    Trace.WriteLine(ermsg);
+                    Trace.WriteLine(Fenvolia.Exceptions.ExceptionManager.BuildMessage(soapex));
+                    MessageBox.Show(ermsg, "Invalid URL");
+                    txtRepVirDirName.Focus();
+                    uxLabel_Validating.Visible = false;
+                    return;
+                }
+                catch (InvalidOperationException ioex)
+                {
+                    ermsg = @"The URL specified for the iSupport Desktop could not be verified.";
+                    Trace.WriteLine(ermsg);
+                    Trace.WriteLine(Fenvolia.Exceptions.ExceptionManager.BuildMessage(ioex));
                     MessageBox.Show(ermsg, "Invalid URL");
                     txtRepVirDirName.Focus();
                     uxLabel_Validating.Visible = false;
