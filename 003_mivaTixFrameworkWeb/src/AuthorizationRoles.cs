@@ -269,7 +269,7 @@ namespace mivaTix.Framework.Web
 				// -------------
 				//  Customers
 				// -------------
-				roles.Add(ModuleRoleTypes.Incidents);
+				roles.Add(ModuleRoleTypes.Customers);
 
 				roles.Add(AccessRoleTypes.Customer_Reader);
 				roles.Add(AccessRoleTypes.Customer_Author);
@@ -1236,6 +1236,20 @@ namespace mivaTix.Framework.Web
 
                     break;
 
+                 case PermissionRoleTypes.Incident_Change_Impact:
+                    info = GetAccessRoleInfo(AccessRoleTypes.Incident_Editor);
+
+                    info.Permission.DisplayName = "Change Impact";
+
+                    break;
+
+                 case PermissionRoleTypes.Incident_Change_Urgency:
+                    info = GetAccessRoleInfo(AccessRoleTypes.Incident_Editor);
+
+                    info.Permission.DisplayName = "Change Urgency";
+
+                    break;
+
                  case PermissionRoleTypes.Problem_Change_Priority:
                     info = GetAccessRoleInfo(AccessRoleTypes.Problem_Editor);
 
@@ -1972,6 +1986,7 @@ namespace mivaTix.Framework.Web
 		{
             // Returns the same object every time, which is why the position is shared (see the
             // comment on the class's enumerator).
+            Reset();
             return this;
 		}
 		#endregion
