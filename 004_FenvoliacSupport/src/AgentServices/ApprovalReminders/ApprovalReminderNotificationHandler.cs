@@ -72,7 +72,7 @@ namespace Fenvolia.cSupport.AgentServices.ApprovalReminders
                 {
                     // The reminder is sent before the count and date change. If sending throws,
                     // nothing is updated and the request is retried on the next run.
-                    if (ReminderDue(request))
+                    if (request.ApprovalCycle.RemindersEnabled == true && ReminderDue(request))
                     {
                         SendApprovalReminder(request);
                         request.RemindersSentCount += 1;
@@ -80,7 +80,7 @@ namespace Fenvolia.cSupport.AgentServices.ApprovalReminders
                         // The request is removed once the count reaches the cycle's maximum, so
                         // with a maximum of 3 the third reminder is the last. Otherwise the new
                         // count and date are saved.
-                        if (request.RemindersSentCount == request.ApprovalCycle.MaxNumberOfReminders)
+                        if (request.RemindersSentCount >= request.ApprovalCycle.MaxNumberOfReminders)
                         {
                             PendingApprovalRequestService.Delete(request);
                         }
