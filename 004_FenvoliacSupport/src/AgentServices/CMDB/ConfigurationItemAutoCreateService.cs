@@ -35,7 +35,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             // Same two-template rule as the customer groups: rep members with no item are created
             // from the rep template.
             if (!SysConfig.Agent.ConfigurationItemAutoCreateRepTemplate.IsNew && !SysConfig.Agent.ConfigurationItemAutoCreateRepGroupTemplate.IsNew)
-                Execute(ConfigurationItemAssociatedItemTypes.RepGroup, SysConfig.Agent.ConfigurationItemAutoCreateRepTemplate, SysConfig.Agent.configurationItemAutoCreateRepGroupTemplate, SysConfig.Agent.ConfigurationItemAutoCreateRepGroupRelationship, SysConfig.Agent.ConfigurationItemAutoCreateRepGroupRelationshipIsParent);
+                Execute(ConfigurationItemAssociatedItemTypes.RepGroup, SysConfig.Agent.ConfigurationItemAutoCreateRepTemplate, SysConfig.Agent.ConfigurationItemAutoCreateRepGroupTemplate, SysConfig.Agent.ConfigurationItemAutoCreateRepGroupRelationship, SysConfig.Agent.ConfigurationItemAutoCreateRepGroupRelationshipIsParent);
         }
 
         public static void Execute(ConfigurationItemAssociatedItemTypes type, ConfigurationItem template)
@@ -117,6 +117,13 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                 ConfigurationItemLoadSpan ls = new ConfigurationItemLoadSpan(false);
                 ls.Description.Load = true;
                 ls.Type.Load = true;
+                ls.LoadAllProperties();
+                ls.Type.OptionalFields.Load = true;
+                ls.Relationships.LoadAllProperties();
+                ls.Relationships.Relationship.Label.Load = true;
+                ls.Relationships.Relationship.OppositeLabel.Load = true;
+                ls.Relationships.ParentConfigurationItem.Name.Load = true;
+                ls.Relationships.ChildConfigurationItem.Name.Load = true;
 
                 // Loop through assets and do stuff
                 foreach (Asset asset in assets)
@@ -235,7 +242,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             {
                 // Make sure the loadspans are correct for the relationship management
                 GroupLoadSpan groupls = new GroupLoadSpan();
-                groupls.Name.Load = true;
+                groupls.DisplayName.Load = true;
                 groupls.CustomerMembers.DisplayName.Load = true;
                 groupls.CustomerMembers.AssociatedConfigurationItem.Name.Load = true;
 
