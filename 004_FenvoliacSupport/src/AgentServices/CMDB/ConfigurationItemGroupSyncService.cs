@@ -185,7 +185,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     // in no link is skipped.
                     foreach (var itemToRemove in orphanConfigurationItems)
                     {
-                        var index = parentConfigurationItem.Relationships.FindIndex(map => map.ResolvedRelatedConfigurationItemIdentifier == itemToRemove.Identifier);
+                        var index = parentConfigurationItem.Relationships.FindIndex(map => map.ResolvedRelatedConfigurationItemIdentifier == itemToRemove.Identifier && map.Relationship == relationship &&
+                            (!matchedConfigurationItems.Contains(itemToRemove) || (!useParentRelationship && (parentConfigurationItem != map.ParentConfigurationItem)) || (useParentRelationship && (parentConfigurationItem != map.ChildConfigurationItem))));
 
                         if (index > -1)
                         {
@@ -344,7 +345,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     // Removals are in memory only until the Save inside the transaction below.
                     foreach (var itemToRemove in orphanConfigurationItems)
                     {
-                        var index = parentConfigurationItem.Relationships.FindIndex(map => map.ResolvedRelatedConfigurationItemIdentifier == itemToRemove.Identifier);
+                        var index = parentConfigurationItem.Relationships.FindIndex(map => map.ResolvedRelatedConfigurationItemIdentifier == itemToRemove.Identifier && map.Relationship == relationship &&
+                            (!matchedConfigurationItems.Contains(itemToRemove) || (!useParentRelationship && (parentConfigurationItem != map.ParentConfigurationItem)) || (useParentRelationship && (parentConfigurationItem != map.ChildConfigurationItem))));
 
                         if (index > -1)
                         {
