@@ -332,7 +332,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     Boolean getNotificationAttachments = true;
                     foreach (ConfigurationItem configurationItem in configurationItemCollection)
                     {
-                        if (shouldSendEmail)
+                        if (shouldSendEmail && !String.IsNullOrEmpty(configurationItem.PrimaryOwnerEmailAddress))
                         {
                             mailMessage = new StringBuilder();
                             // The built-in owner body always has a heading, the name, type and
