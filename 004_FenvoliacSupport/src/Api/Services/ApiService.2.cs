@@ -133,8 +133,6 @@ namespace Fenvolia.cSupport.Api.Services
             config.Change.LocationBasedRoutingMethod = (RoutingMethod)SysConfig.Incident.Routing.LocationBased.Method;
             config.Change.NameBasedRoutingEnabled = SysConfig.Incident.Routing.NameBased.Enabled;
             config.Change.NameBasedRoutingMethod = (RoutingMethod)SysConfig.Incident.Routing.NameBased.Method;
-            config.Change.CustomFieldsEnabled = SysConfig.Incident.CustomFields.Enabled;
-            config.Change.CustomFieldsTabName = SysConfig.Incident.CustomFields.TabName;
             config.Change.InsertCallScriptsInWorkHistory = SysConfig.Incident.WorkHistory.PostFromCallScripts;
             config.Change.InsertRouteCommentsInWorkHistory = SysConfig.Incident.WorkHistory.SaveRouteCommentsToWorkHistory;
             config.Change.PromptForCommentsOnRouteToSelf = SysConfig.Incident.Routing.CommentsForSameAssigneeEnabled;
