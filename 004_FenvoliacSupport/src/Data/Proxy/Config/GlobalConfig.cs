@@ -780,12 +780,15 @@ namespace Fenvolia.cSupport.Data.Proxy.Config
 			CategoryCollection returnRootCategories = new CategoryCollection ();
 
 			// Only categories whose IsNew is false are returned.
-			foreach (int rootCategoryIdentifier in this.LoadedRootCategories)
+			lock (this.LoadedRootCategories.SyncRoot)
 			{
-				Category rootCategory = this.GetFromCache(rootCategoryIdentifier, loadSpan);
-				if (!rootCategory.IsNew)
+				foreach (int rootCategoryIdentifier in this.LoadedRootCategories)
 				{
-					returnRootCategories.Add(rootCategory);
+					Category rootCategory = this.GetFromCache(rootCategoryIdentifier, loadSpan);
+					if (!rootCategory.IsNew)
+					{
+						returnRootCategories.Add(rootCategory);
+					}
 				}
 			}
 
