@@ -37,10 +37,10 @@ namespace Fenvolia.cSupport.Data.Proxy
                 das.AddParameter("@url", ParameterDirection.Input, ParameterType.AnsiString, 255, endUserDesktop.Features.URL);
                 das.AddParameter("@theme", ThemeColumn, endUserDesktop.Features.Theme);
                 das.AddParameter("@defaultOwnerID", ParameterDirection.Input, ParameterType.Int32, 4, endUserDesktop.Incident.DefaultOwner);
-                // The default owner group is sent only when a default owner is set. When
-                // DefaultOwner is zero or negative the parameter is left out of the call entirely,
-                // whatever the group value is.
-                if( endUserDesktop.Incident.DefaultOwner > 0)
+                // The default owner group is sent only when a default owner group is set. When
+                // DefaultOwnerGroup is zero or negative the parameter is left out of the call
+                // entirely.
+                if( endUserDesktop.Incident.DefaultOwnerGroup > 0)
                 {
                     das.AddParameter("@defaultOwnerGroupID", ParameterDirection.Input, ParameterType.Int32, 4, endUserDesktop.Incident.DefaultOwnerGroup);
                 }
