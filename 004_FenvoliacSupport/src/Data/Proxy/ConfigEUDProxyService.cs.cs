@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 					entity.Incident.EnableAssetSubmit = DataAccessHelper.GetValueFromDataRow( dr, ASSET_SUBMIT_ENABLED, false ).ToBool();
 					entity.Incident.AllowCustomerCreation = DataAccessHelper.GetValueFromDataRow( dr, CREATE_CUSTOMER_ENABLED, false ).ToBool();
 					entity.Incident.AllowEmailToAssignee = DataAccessHelper.GetValueFromDataRow( dr, OWNER_EMAIL_ENABLED, false ).ToBool();
-					entity.Incident.SubmitMessage = DataAccessHelper.GetValueFromDataRow( dr, SUBMIT_MESSAGE, false ).ToString();
+					entity.Incident.SubmitMessage = DataAccessHelper.GetValueFromDataRow( dr, SUBMIT_MESSAGE, string.Empty ).ToString();
 					entity.Incident.DefaultOwner = DataAccessHelper.GetValueFromDataRow( dr, ID_DEFAULT_OWNER, 0 ).ToInt();
 					entity.Incident.DefaultOwnerGroup = DataAccessHelper.GetValueFromDataRow( dr, ID_DEFAULT_OWNER_GROUP, 0 ).ToInt();
 					entity.Incident.DefaultIncidentStatus = DataAccessHelper.GetValueFromDataRow( dr, ID_DEFAULT_INCIDENT_STATUS, 0 ).ToInt();
