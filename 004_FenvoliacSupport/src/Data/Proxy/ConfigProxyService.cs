@@ -906,7 +906,7 @@ select @error
 			if (globalConfigData.MobileURL.IsDirty)
 			{
 				das.AddParameter("@mobileURL", ParameterDirection.Input, ParameterType.String, 255, globalConfigData.MobileURL.Value);
-				builder.AppendFormat("{0} = @mobileURL, ", ("USER_CLIENT_URL"));
+				builder.AppendFormat("{0} = @mobileURL, ", ("MOBILE_CLIENT_URL"));
 				anyUpdates = true;
 			}
 
