@@ -6,7 +6,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		public const string TABLE = "EMAIL_ATTACHMENT_TEMPLATE";
 		public const string FIELD_ID = "ID";
 		public const string FIELD_FILE_NAME = "FILE_NAME";
-		public const string FIELD_FILE_TYPE = "FILE_SIZE";
+		public const string FIELD_FILE_TYPE = "FILE_TYPE";
 		public const string FIELD_FILE_SIZE = "FILE_SIZE";
 		public const string FIELD_FILE_DATA = "FILE_DATA";
 		/// <summary>
