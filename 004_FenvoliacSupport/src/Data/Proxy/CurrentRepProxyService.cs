@@ -74,7 +74,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                 // The key format must match the one removed in ResetSupportRepresentative.
                 string cacheKey = "CurrentRep:" + cid.ToString();
 
-                object cachedRep = HttpContext.Current.Cache[cacheKey];
+                object cachedRep = HttpContext.Current == null ? null : HttpContext.Current.Cache[cacheKey];
 
                 if (cachedRep != null &&  cachedRep is SupportRepresentative)
                     return (SupportRepresentative)cachedRep;
@@ -116,7 +116,8 @@ namespace Fenvolia.cSupport.Data.Proxy
                 // DateTime.MaxValue is Cache.NoAbsoluteExpiration, which ASP.NET requires
                 // alongside a sliding expiration. The entry is dropped after LoginTimeOut minutes
                 // without a read.
-                HttpContext.Current.Cache.Insert(cacheKey, rep, null, DateTime.MaxValue, TimeSpan.FromMinutes(cSupport.Data.Proxy.Config.SysConfig.Global.LoginTimeOut));
+                if (HttpContext.Current != null)
+                    HttpContext.Current.Cache.Insert(cacheKey, rep, null, DateTime.MaxValue, TimeSpan.FromMinutes(cSupport.Data.Proxy.Config.SysConfig.Global.LoginTimeOut));
 
                 return rep;
             }
