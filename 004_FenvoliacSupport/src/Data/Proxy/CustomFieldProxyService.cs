@@ -346,8 +346,24 @@ namespace Fenvolia.cSupport.Data.Proxy
                 try
                 {
                     //Create The Where Clause.
-                    StringBuilder sbWhere = new StringBuilder("ID IN (");
-                    // For {12, 40, 7}, the loop builds "ID IN (12,40,7," and the Remove below
+                    string strIDColumn = "ID";
+                    switch ( containerType )
+                    {
+                        case CustomCollectionType.INCIDENTS:
+                            strIDColumn = "ID_INCIDENT";
+                            break;
+                        case CustomCollectionType.CUSTOMERS:
+                            strIDColumn = "ID_CUSTOMER";
+                            break;
+                        case CustomCollectionType.COMPANIES:
+                            strIDColumn = "ID_COMPANY";
+                            break;
+                        case CustomCollectionType.ASSETS:
+                            strIDColumn = "ID_ASSET";
+                            break;
+                    }
+                    StringBuilder sbWhere = new StringBuilder(strIDColumn + " IN (");
+                    // For {12, 40, 7}, the loop builds "<column> IN (12,40,7," and the Remove below
                     // drops the trailing comma. The array has at least one element here, so there
                     // is always a comma to remove.
                     foreach ( int i in identifiers )
@@ -358,8 +374,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                     sbWhere.Remove( sbWhere.Length - 1, 1 );
                     sbWhere.Append(")");
 
-                    // The IDs are matched against the ID column of the value table, not against a
-                    // container ID column.
+                    // The IDs are matched against the container ID column of the value table.
                     return InternalGetCustomFieldValues( sbWhere.ToString(), containerType );
                 }
                 finally
@@ -444,8 +459,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                 string strNum = string.Empty;
 
                 // Number-based types send the identifier as @strOwnerNumber with owner ID 0.
-                // ID-based types send the parsed ID with an empty number. ASSET_PROFILES is not
-                // listed here, so it is sent with owner ID 0 and an empty number.
+                // ID-based types send the parsed ID with an empty number.
                 switch (intCollectionType)
                 {
                     case CustomCollectionType.INCIDENTS:
@@ -457,6 +471,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                     case CustomCollectionType.CUSTOMERS:
                     case CustomCollectionType.ASSETS:
                     case CustomCollectionType.COMPANIES:
+                    case CustomCollectionType.ASSET_PROFILES:
                     case CustomCollectionType.SERVICE_CONTRACTS:
                     case CustomCollectionType.CONFIGURATION_ITEMS:
                     case CustomCollectionType.KNOWLEDGE_ENTRY:
