@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		/// </summary>
 		public InboundEmailAddress GetDuplicateEntry(InboundEmailAddress inboundEmailAddress)
 		{
-            string qry = "SELECT ID, EMAIL_ADDRESS, ID_TEMPLATE FROM INBOUND_EMAIL_ADDRESS_DEFINITIONS " +
+            string qry = "SELECT ID, EMAIL_ADDRESS, ID_TEMPLATE, (SELECT TOP 1 INCIDENT_TEMPLATE_TREES.ID FROM INCIDENT_TEMPLATE_TREES WHERE ID_TEMPLATE=emailAddress.ID_TEMPLATE) AS treeId FROM INBOUND_EMAIL_ADDRESS_DEFINITIONS AS emailAddress " +
                          "WHERE ID != @identifier AND EMAIL_ADDRESS = @emailAddress";
 			das.AddParameter("@identifier", ParameterDirection.Input, ParameterType.Int32, inboundEmailAddress.Identifier);
 			das.AddParameter("@emailAddress", ParameterDirection.Input, ParameterType.String, 500, inboundEmailAddress.Address);
