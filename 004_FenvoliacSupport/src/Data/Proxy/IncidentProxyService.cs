@@ -454,6 +454,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 
 			das.AddParameter("@customerIdentifier", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int, 4, (object)customerIdentifier);
 			das.Execute(CommandType.Text, queryStr.ToString(), "CUSTOMERS", out customerList);
+			das.ClearParameters();
 
 			return customerList;
 		}
