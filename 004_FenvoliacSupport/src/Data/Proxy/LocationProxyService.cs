@@ -40,6 +40,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			das.AddParameter("@id", ParameterDirection.Input, ParameterType.Int32, 4, repID);
 			DataSet results;
 			das.Execute(CommandType.StoredProcedure, "GET_LOCATIONS_WITH_AVAILABLE_REPS", "LOCATIONS", out results);
+			das.ClearParameters();
 			return results;
 		}
 
