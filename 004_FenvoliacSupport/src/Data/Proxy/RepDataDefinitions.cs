@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		public const string FIELD_ID_LOCATION = "ID_LOCATION";
 		public const string FIELD_ID_SUPPORT_CENTER = "ID_SUPPORT_CENTER";
 		public const string FIELD_ID_MGR1 = "ID_MGR1";
-		public const string FIELD_ID_MGR2 = "ID_MGR1";
+		public const string FIELD_ID_MGR2 = "ID_MGR2";
 		public const string FIELD_IS_ADMIN = "IS_ADMIN";
 		public const string FIELD_IS_AVAILABLE = "IS_AVAILABLE";
 		public const string FIELD_IS_KB_ADMIN = "IS_KB_ADMIN";
