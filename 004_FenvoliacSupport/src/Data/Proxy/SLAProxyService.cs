@@ -331,13 +331,18 @@ namespace Fenvolia.cSupport.Data.Proxy
 			this.AddIntParameterForProc("@satEndTime", slaData.SatEndTime);
 	
 			das.AddParameter("@return", ParameterDirection.ReturnValue, ParameterType.Int32);
-			das.Execute(CommandType.StoredProcedure, "SAVE_SLA");
-
 			int intReturnValue;
-			das.GetParameterValue("@return", out intReturnValue);
-			// Parameters are cleared before the duplicate check, so the exception below leaves das
-			// clean for the next call.
-			das.ClearParameters();
+			try
+			{
+				das.Execute(CommandType.StoredProcedure, "SAVE_SLA");
+				das.GetParameterValue("@return", out intReturnValue);
+			}
+			finally
+			{
+				// Parameters are cleared before the duplicate check, so the exception below leaves das
+				// clean for the next call.
+				if(das != null) das.ClearParameters();
+			}
 
 			// SAVE_SLA signals a name clash by returning -10001 and does not save. Any other value
 			// is handed back to the caller unchanged.
