@@ -47,7 +47,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			// If re-completing another stat (for example after a re-open, we want to identify other
 			// stats that are already completed so that we don't complete more than one instance)
 			if ( sla.Priority == this.Priority && sla.RepID == this.RepID 
-				&& (object)sla.Status == (object)this.Status &&
+				&& object.Equals(sla.Status, this.Status) &&
 				sla.IncidentIdentifier == this.IncidentIdentifier )
 			{
 				return true;
