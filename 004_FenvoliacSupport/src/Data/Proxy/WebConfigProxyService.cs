@@ -223,8 +223,10 @@ namespace Fenvolia.cSupport.Data.Proxy
 			if (settings == null)
 			{
 				// The workflow connection string is not assigned here and keeps its earlier value.
-				connectionString = CONNECTION_STRING_DEFAULT;
-				assetConnectionString = ASSET_CONNECTION_STRING_DEFAULT;
+				if (connectionString == null)
+					connectionString = CONNECTION_STRING_DEFAULT;
+				if (assetConnectionString == null)
+					assetConnectionString = ASSET_CONNECTION_STRING_DEFAULT;
 				authenticationRolesCookieName = AUTHENTICATION_ROLES_COOKIE_NAME_DEFAULT;
 				sessionCookieName = SESSION_COOKIE_NAME_DEFAULT;
 				
