@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
+using System.Net;
 
 namespace Fenvolia.cSupport.DomainObjects
 {
@@ -233,7 +234,7 @@ namespace Fenvolia.cSupport.DomainObjects
             // children of the item it is given.
             foreach (EudNavigatorItem item in this.Items)
             {
-                stringBuilder.AppendFormat("<div>{0} - {1}</div>", item.Label, item.Type.ToString());
+                stringBuilder.AppendFormat("<div>{0} - {1}</div>", WebUtility.HtmlEncode(item.Label), item.Type.ToString());
                 stringBuilder.Append(this.ToHtmlString(item, 1));
             }
 
@@ -252,11 +253,11 @@ namespace Fenvolia.cSupport.DomainObjects
                 // Only Custom items also show their NavigateUrl.
                 if (item.Type == EudNavigatorItemType.Custom)
                 {
-                    stringBuilder.AppendFormat("<div {0}>{1} - {2} - {3}</div>", style, item.Label, item.Type.ToString(), item.NavigateUrl);
+                    stringBuilder.AppendFormat("<div {0}>{1} - {2} - {3}</div>", style, WebUtility.HtmlEncode(item.Label), item.Type.ToString(), WebUtility.HtmlEncode(item.NavigateUrl));
                 }
                 else
                 {
-                    stringBuilder.AppendFormat("<div {0}>{1} - {2}</div>", style, item.Label, item.Type.ToString());
+                    stringBuilder.AppendFormat("<div {0}>{1} - {2}</div>", style, WebUtility.HtmlEncode(item.Label), item.Type.ToString());
                 }
 
                 if (item.ChildItems.Count > 0)
