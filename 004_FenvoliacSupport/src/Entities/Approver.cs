@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Entities
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Entity.GetType().GetHashCode() ^ Entity.Identifier.GetHashCode();
         }
 
         #endregion
