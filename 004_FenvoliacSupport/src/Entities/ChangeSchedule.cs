@@ -63,10 +63,9 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                // The test reads the field directly, so it never triggers a lazy load; the text
-                // then uses the property. Exactly one of End After and End By is filled for a
-                // recurring schedule.
-                if (ScheduleType == ScheduleType.Recurring && endAfterOcc > 0)
+                // The test reads the property, so it triggers a lazy load when needed. Exactly
+                // one of End After and End By is filled for a recurring schedule.
+                if (ScheduleType == ScheduleType.Recurring && EndAfterOcc > 0)
                     return string.Format("{0} occurrence(s)", EndAfterOcc.ToString());
 
                 return string.Empty;
@@ -82,8 +81,8 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                // Mirror of the End After test on the same field.
-                if (ScheduleType == ScheduleType.Recurring && endAfterOcc <= 0)
+                // Mirror of the End After test on the same property.
+                if (ScheduleType == ScheduleType.Recurring && EndAfterOcc <= 0)
                     return EndDate.ToShortDateString();
 
                 return string.Empty;
