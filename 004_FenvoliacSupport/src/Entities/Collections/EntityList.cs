@@ -486,7 +486,7 @@ namespace Fenvolia.cSupport.Entities.Collections
         {
             HandleEdit();
 
-            if (value is IEntity)
+            if (IsListItemsReadOnly && value is IEntity)
             {
                 (value as IEntity).SetReadOnly();
             }
@@ -559,7 +559,7 @@ namespace Fenvolia.cSupport.Entities.Collections
         {
             HandleEdit();
 
-            if (value is IEntity)
+            if (IsListItemsReadOnly && value is IEntity)
             {
                 (value as IEntity).SetReadOnly();
             }
@@ -614,7 +614,7 @@ namespace Fenvolia.cSupport.Entities.Collections
             {
                 HandleEdit();
 
-                if (value is IEntity)
+                if (IsListItemsReadOnly && value is IEntity)
                 {
                     (value as IEntity).SetReadOnly();
                 }
