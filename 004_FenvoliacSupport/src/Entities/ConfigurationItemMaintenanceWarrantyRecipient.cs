@@ -325,7 +325,7 @@ namespace Fenvolia.cSupport.Entities
         /// <returns>A hash code for the current object.</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return IntValue.GetHashCode();
         }
 
         /// <summary>
