@@ -227,11 +227,16 @@ namespace Fenvolia.cSupport.Entities
 		{
 			base.SetReadOnly();
 						
-			// Only an attachments collection already created is marked here. One created later
+			// Only collections already created are marked here. One created later
 			// takes IsReadOnly from the getter.
 			if (this.attachments != null)
 			{
 				this.attachments.IsReadOnly = true;
+			}
+			
+			if (this.associatedCategories != null)
+			{
+				this.associatedCategories.IsReadOnly = true;
 			}
 
 		}
