@@ -639,6 +639,10 @@ namespace Fenvolia.cSupport.Entities
             {
                 otherCustomersToNotify.IsReadOnly = true;
             }
+            if (otherRepsToNotify != null)
+            {
+                otherRepsToNotify.IsReadOnly = true;
+            }
             if (assets != null)
             {
                 assets.IsReadOnly = true;
