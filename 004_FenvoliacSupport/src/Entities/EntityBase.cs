@@ -234,7 +234,7 @@ namespace Fenvolia.cSupport.Entities
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.GetType().GetHashCode() ^ this.Identifier.GetHashCode();
         }
 
         private static object GetPropertyValue(object container, string propertyName)
