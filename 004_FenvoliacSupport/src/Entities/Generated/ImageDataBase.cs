@@ -5,7 +5,7 @@ namespace Fenvolia.cSupport.Entities.Generated {
   using Fenvolia.cSupport.Entities.LoadSpans;
   using Fenvolia.cSupport.Services;
 
-  public abstract class ImageDataBase : EntityBase {
+  public abstract partial class ImageDataBase : EntityBase {
     public ImageDataBase()
       : this(0) {
     }
