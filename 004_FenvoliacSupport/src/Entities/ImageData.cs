@@ -149,6 +149,9 @@ namespace Fenvolia.cSupport.Entities {
 		internal override void SetReadOnly()
 		{
 			base.SetReadOnly();
+			if (this.groupsWithAccess != null) {
+				this.groupsWithAccess.IsReadOnly = true;
+			}
 		}
 	}
 }
