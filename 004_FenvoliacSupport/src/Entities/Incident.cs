@@ -281,9 +281,14 @@ namespace Fenvolia.cSupport.Entities
 
 				Incident newParent = value;
 
-				// Marks Dirty when the parent was never loaded or a different object is assigned.
+				// While loading the node becomes Loaded. Otherwise marks Dirty when the parent was
+				// never loaded or a different object is assigned.
 				// Assigning the object already held leaves the state as it was.
-				if (this.LoadSpan.Parent.State == LoadSpanState.Unloaded || this.parent != newParent)
+				if (this.IsLoading)
+				{
+					this.LoadSpan.Parent.SetState(LoadSpanState.Loaded);
+				}
+				else if (this.LoadSpan.Parent.State == LoadSpanState.Unloaded || this.parent != newParent)
 				{
 					this.LoadSpan.Parent.SetState(LoadSpanState.Dirty);
 				}
