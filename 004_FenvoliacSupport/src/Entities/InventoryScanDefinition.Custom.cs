@@ -161,7 +161,7 @@ namespace Fenvolia.cSupport.Entities
                 endTime = startTime.Add(new TimeSpan(0, 0, this.ScheduledDuration, 0, 0));
                 startTimeDT = now.Date.AddTicks(startTime.Ticks);
                 endTimeDT = now.Date.AddTicks(endTime.Ticks);
-                if (endTime.Days > 0)
+                if (endTime.Days > 0 && now < startTimeDT)
                 {
                     startTimeDT = startTimeDT.AddDays(-1);
                     endTimeDT = endTimeDT.AddDays(-1);
