@@ -237,7 +237,7 @@ namespace Fenvolia.cSupport.Entities
 		/// <returns>A hash code.</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.IntValue.GetHashCode();
 		}
 
 		/// <summary>
