@@ -101,9 +101,14 @@ namespace Fenvolia.cSupport.Entities
           }
         }
         feedback = variableValue;
+        averageCalculated = false;
+        votesCalculated = false;
 
         if (feedback != null)
         {
+          feedback.Cleared += new Fenvolia.cSupport.Entities.Collections.CollectionClearedDelegate(feedback_Cleared);
+          feedback.Inserted += new Fenvolia.cSupport.Entities.Collections.CollectionChangedDelegate(feedback_Inserted);
+          feedback.Removed += new Fenvolia.cSupport.Entities.Collections.CollectionChangedDelegate(feedback_Removed);
           if (feedback.LoadSpan != LoadSpan.Feedback)
           {
             LoadSpan.Feedback.Merge(feedback.LoadSpan);
@@ -210,7 +215,7 @@ namespace Fenvolia.cSupport.Entities
       {
         if (!IsLoading && !IsNew)
         {
-          if (LoadSpan.Feedback.State == LoadSpanState.Blank)
+          if (LoadSpan.Usefulness.State == LoadSpanState.Blank)
           {
             if (!LoadSpan.Usefulness.Load)
             {
@@ -267,6 +272,7 @@ namespace Fenvolia.cSupport.Entities
         usefulnessTotalVotesCalculated = true;
         KnowledgeEntryUsefulnessLoadSpan loadSpan = new KnowledgeEntryUsefulnessLoadSpan(false);
         loadSpan.KnowledgeEntry.Load = true;
+        loadSpan.IsUseful.Load = true;
         KnowledgeEntryUsefulnessCollection usefulness = KnowledgeEntryUsefulnessCollectionService.Get(loadSpan);
         foreach (KnowledgeEntryUsefulness item in usefulness)
         {
