@@ -84,9 +84,13 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 		internal override void Merge(ApprovalCycleLoadSpan loadSpan)
 		{
 			base.Merge(loadSpan);
-			// Only the Approvers span's own flag is ORed here. Its DisplayName and Guid selections
-			// and its State are not merged.
+			// The Approvers span's own flag is ORed here. Like the nested status spans, its
+			// selections and State are merged through its own Merge when loadSpan loads it.
 			Approvers.Load = (Approvers.Load || loadSpan.Approvers.Load);
+			if (loadSpan.Approvers.Load)
+			{
+				Approvers.Merge(loadSpan.Approvers);
+			}
 		}
 
 
