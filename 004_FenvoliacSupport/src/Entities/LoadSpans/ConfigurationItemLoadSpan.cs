@@ -491,7 +491,9 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
             if(this.AssociatedAsset.State == LoadSpanState.Dirty
                 || this.AssociatedCompany.State == LoadSpanState.Dirty
                 || this.AssociatedCustomer.State == LoadSpanState.Dirty
-                || this.AssociatedRep.State == LoadSpanState.Dirty)
+                || this.AssociatedRep.State == LoadSpanState.Dirty
+                || this.AssociatedRepGroup.State == LoadSpanState.Dirty
+                || this.AssociatedCustomerGroup.State == LoadSpanState.Dirty)
             {
                 this.AssociatedItemDisplayName.SetState(LoadSpanState.Dirty);
             }
