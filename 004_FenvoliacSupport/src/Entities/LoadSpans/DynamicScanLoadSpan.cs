@@ -93,13 +93,13 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 		#region Internal Properties
 
 		/// <summary>
-		/// Adds AssetData to the inherited selection check.
+		/// Adds AssetData, AttachedIncidentNumber and AttachedAssetGuid to the inherited selection check.
 		/// </summary>
 		internal override bool LoadProperties
 		{
 			get
 			{
-				return base.LoadProperties || this.AssetData.Load;
+				return base.LoadProperties || this.AssetData.Load || this.AttachedIncidentNumber.Load || this.AttachedAssetGuid.Load;
 			}
 		}
 
