@@ -28,7 +28,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 		}
 
 		/// <summary>
-		/// Feedback is copied only when the source selects it. Otherwise the field stays null until
+		/// Feedback and Usefulness are copied only when the source selects them. Otherwise the field stays null until
 		/// the getter creates an empty one.
 		/// </summary>
 		internal KnowledgeEntryLoadSpan(KnowledgeEntryLoadSpan loadSpan) : base(loadSpan)
@@ -37,15 +37,19 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 			{
 				feedback = new KnowledgeEntryFeedbackLoadSpan(loadSpan.Feedback);
 			}
+			if (loadSpan.Usefulness.Load)
+			{
+				usefulness = new KnowledgeEntryUsefulnessLoadSpan(loadSpan.Usefulness);
+			}
 		}
 
 		internal override bool LoadProperties
 		{
 			get
 			{
-				// A selected Feedback child is enough for this span to report properties to load,
+				// A selected Feedback or Usefulness child is enough for this span to report properties to load,
 				// even when no base property is chosen.
-				return base.LoadProperties || Feedback.Load;
+				return base.LoadProperties || Feedback.Load || Usefulness.Load;
 			}
 		}
 
@@ -60,19 +64,25 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 		internal override void Merge(KnowledgeEntryLoadSpan loadSpan)
 		{
 			base.Merge(loadSpan);
-			// Feedback is merged only when the other span selects it, but its state is always
+			// Feedback and Usefulness are merged only when the other span selects them, but their state is always
 			// taken from loadSpan afterwards.
 			if (loadSpan.Feedback.Load)
 			{
 				Feedback.Merge(loadSpan.Feedback);
 			}
 			Feedback.SetState(loadSpan.Feedback.State);
+			if (loadSpan.Usefulness.Load)
+			{
+				Usefulness.Merge(loadSpan.Usefulness);
+			}
+			Usefulness.SetState(loadSpan.Usefulness.State);
 		}
 
 		public override void LoadAllProperties()
 		{
 			base.LoadAllProperties();
 			Feedback.Load = true;
+			Usefulness.Load = true;
 		}
 
 		/// <summary>
