@@ -578,7 +578,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
             this.Customers.SetState(loadSpan.Customers.State);
             this.Companies.SetState(loadSpan.Companies.State);
             this.Assets.SetState(loadSpan.Assets.State);
-            this.Assets.Load = true;
+            this.Assets.Load = this.Assets.Load || loadSpan.Assets.Load;
             this.Attachments.SetState(loadSpan.Attachments.State);
             this.Incidents.SetState(loadSpan.Incidents.State);
             this.Changes.SetState(loadSpan.Changes.State);
