@@ -71,6 +71,14 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 			ThirdAutoRouteEnabled.Load = loadSpan.ThirdAutoRouteEnabled.Load;
 			FourthAutoRouteEnabled.Load = loadSpan.FourthAutoRouteEnabled.Load;
 			ClosureExceededEnabled.Load = loadSpan.ClosureExceededEnabled.Load;
+			ChangeLowPriorityIncrementEnabled.Load = loadSpan.ChangeLowPriorityIncrementEnabled.Load;
+			ChangeMediumPriorityIncrementEnabled.Load = loadSpan.ChangeMediumPriorityIncrementEnabled.Load;
+			ChangeHighPriorityIncrementEnabled.Load = loadSpan.ChangeHighPriorityIncrementEnabled.Load;
+			ChangeEmergencyPriorityIncrementEnabled.Load = loadSpan.ChangeEmergencyPriorityIncrementEnabled.Load;
+			ChangeFirstAutoRouteEnabled.Load = loadSpan.ChangeFirstAutoRouteEnabled.Load;
+			ChangeSecondAutoRouteEnabled.Load = loadSpan.ChangeSecondAutoRouteEnabled.Load;
+			ChangeThirdAutoRouteEnabled.Load = loadSpan.ChangeThirdAutoRouteEnabled.Load;
+			ChangeFourthAutoRouteEnabled.Load = loadSpan.ChangeFourthAutoRouteEnabled.Load;
 		}
 
 		/// <summary>
@@ -413,7 +421,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 			SecondAutoRouteEnabled.Load = SecondAutoRouteEnabled.Load || loadSpan.SecondAutoRouteEnabled.Load;
 			ThirdAutoRouteEnabled.Load = ThirdAutoRouteEnabled.Load || loadSpan.ThirdAutoRouteEnabled.Load;
 			FourthAutoRouteEnabled.Load = FourthAutoRouteEnabled.Load || loadSpan.FourthAutoRouteEnabled.Load;
-			ClosureExceededThreshold.Load = ClosureExceededThreshold.Load || loadSpan.ClosureExceededThreshold.Load;
+			ClosureExceededEnabled.Load = ClosureExceededEnabled.Load || loadSpan.ClosureExceededEnabled.Load;
 			ChangeLowPriorityIncrementEnabled.Load = ChangeLowPriorityIncrementEnabled.Load || loadSpan.ChangeLowPriorityIncrementEnabled.Load;
 			ChangeMediumPriorityIncrementEnabled.Load = ChangeMediumPriorityIncrementEnabled.Load || loadSpan.ChangeMediumPriorityIncrementEnabled.Load;
 			ChangeHighPriorityIncrementEnabled.Load = ChangeHighPriorityIncrementEnabled.Load || loadSpan.ChangeHighPriorityIncrementEnabled.Load;
@@ -433,7 +441,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 			SecondAutoRouteEnabled.SetState(loadSpan.SecondAutoRouteEnabled.State);
 			ThirdAutoRouteEnabled.SetState(loadSpan.ThirdAutoRouteEnabled.State);
 			FourthAutoRouteEnabled.SetState(loadSpan.FourthAutoRouteEnabled.State);
-			ClosureExceededThreshold.SetState(loadSpan.ClosureExceededThreshold.State);
+			ClosureExceededEnabled.SetState(loadSpan.ClosureExceededEnabled.State);
 			ChangeLowPriorityIncrementEnabled.SetState(loadSpan.ChangeLowPriorityIncrementEnabled.State);
 			ChangeMediumPriorityIncrementEnabled.SetState(loadSpan.ChangeMediumPriorityIncrementEnabled.State);
 			ChangeHighPriorityIncrementEnabled.SetState(loadSpan.ChangeHighPriorityIncrementEnabled.State);
@@ -459,7 +467,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
 			SecondAutoRouteEnabled.Load = true;
 			ThirdAutoRouteEnabled.Load = true;
 			FourthAutoRouteEnabled.Load = true;
-			ClosureExceededThreshold.Load = true;
+			ClosureExceededEnabled.Load = true;
 			ChangeLowPriorityIncrementEnabled.Load = true;
 			ChangeMediumPriorityIncrementEnabled.Load = true;
 			ChangeHighPriorityIncrementEnabled.Load = true;
