@@ -9,7 +9,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
     #region ServiceLevelAgreementMatrixLoadSpan Load Spans
 
     /// <summary>
-    /// Created on first access with all properties requested and this span as its parent, so this
+    /// Created on first access with no properties requested and this span as its parent, so this
     /// property never returns null.
     /// </summary>
     public ServiceLevelAgreementMatrixEmergencyEntryLoadSpan EmergencyEntries
@@ -18,7 +18,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
       {
         if (emergencyEntries == null)
         {
-          emergencyEntries = new ServiceLevelAgreementMatrixEmergencyEntryLoadSpan(true, this);
+          emergencyEntries = new ServiceLevelAgreementMatrixEmergencyEntryLoadSpan(false, this);
         }
         return emergencyEntries;
       }
