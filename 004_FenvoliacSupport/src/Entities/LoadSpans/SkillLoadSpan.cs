@@ -123,7 +123,9 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
     {
       base.Merge(loadSpan);
 
-			LevelLabel.Load = LevelLabel.Load || loadSpan.LevelLabel.Load || loadSpan.RepDisplayName.Load || loadSpan.RepId.Load;
+			LevelLabel.Load = LevelLabel.Load || loadSpan.LevelLabel.Load;
+			RepDisplayName.Load = RepDisplayName.Load || loadSpan.RepDisplayName.Load;
+			RepId.Load = RepId.Load || loadSpan.RepId.Load;
     }
 
     public override void LoadAllProperties()
