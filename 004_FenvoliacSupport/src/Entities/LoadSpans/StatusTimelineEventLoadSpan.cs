@@ -87,6 +87,7 @@ Title.Load = loadSpan.Title.Load;
 		internal override void Merge(StatusTimelineEventLoadSpan loadSpan)
 		{
 			base.Merge(loadSpan);
+if (loadSpan.Title.Load) Title.Load = true;
 Title.SetState(loadSpan.Title.State);
 }
 		public override void LoadAllProperties()
