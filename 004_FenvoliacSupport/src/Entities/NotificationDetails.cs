@@ -278,7 +278,7 @@ namespace Fenvolia.cSupport.Entities {
         /// <summary>
         /// Text string for BillTo flag.
         /// </summary>
-        public const string BillToStringValue = "Vendor";
+        public const string BillToStringValue = "BillTo";
 
         /// <summary>
         /// Text string for RequestedBy flag.
@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Entities {
                 case TotalAmount:
                     return TotalAmountStringValue;
                 case BillTo:
-                    return "Vendor";
+                    return BillToStringValue;
                 case RequestedBy:
                     return RequestedByStringValue;
                 case Vendor:
