@@ -123,6 +123,7 @@ namespace Fenvolia.cSupport.Entities
 			catch (Exception ex)
 			{
 				string exMessage = ex.Message;
+				throw;
 			}
 			
 			return stringWriter.ToString();
