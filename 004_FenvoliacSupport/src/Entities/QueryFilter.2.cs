@@ -314,7 +314,7 @@ namespace Fenvolia.cSupport.Entities
         /// <returns></returns>
         public override string FilterToString(Boolean includeCombination, QueryColumn column)
         {
-            return ConstructFilterString(Value1.ToString(), Value2.ToString(), includeCombination);
+            return ConstructFilterString(Value1ToInteger.ToString(), Value2ToInteger.ToString(), includeCombination);
         }
 
         #endregion
