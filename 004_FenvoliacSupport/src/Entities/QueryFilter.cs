@@ -73,7 +73,7 @@ namespace Fenvolia.cSupport.Entities
 
 			string text = value.ToString();
 			decimal number;
-			if (decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out number))
+			if (!(value is string) && decimal.TryParse(text, NumberStyles.Number, CultureInfo.InvariantCulture, out number))
 			{
 				return number.ToString(CultureInfo.InvariantCulture);
 			}
