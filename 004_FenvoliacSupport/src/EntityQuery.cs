@@ -227,7 +227,7 @@ namespace Fenvolia.cSupport
                 }
                 else
                 {
-                    whereClause.Insert(0, string.Format("{0} AND ", this.CustomWhereCondition));
+                    whereClause.Insert(0, string.Format("({0}) AND (", this.CustomWhereCondition)).Append(")");
                 }
             }
 
