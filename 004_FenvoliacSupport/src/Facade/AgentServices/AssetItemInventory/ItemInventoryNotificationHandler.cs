@@ -217,7 +217,8 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 							ownerMailMessage.From = new System.Net.Mail.MailAddress(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.DefaultOutboundEmailAccount.OutboundReplyToAddress);
 							foreach (Fenvolia.cSupport.Entities.Customer user in asset.Owners)
 							{
-								ownerMailMessage.To.Add(new System.Net.Mail.MailAddress(user.EmailAddress));
+								if (!string.IsNullOrEmpty(user.EmailAddress))
+									ownerMailMessage.To.Add(new System.Net.Mail.MailAddress(user.EmailAddress));
 							}
 							ownerMailMessage.Subject = ownerMapping.IsNew ? ownerSubject : ccProxy.ReplaceTagsWithValues(new Fenvolia.cSupport.Entities.Asset(asset.Identifier), ownerMapping.AssetCustomNotification.Subject);
 							ownerMailMessage.Priority = ownerMapping.IsNew ? System.Net.Mail.MailPriority.Normal : GetMailPriority(ownerMapping.AssetCustomNotification.DeliveryPriority);
@@ -272,18 +273,17 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 								GetCustomNotificationAttachments(otherMapping, asset, otherMailMessage, addCustomNotificationAttachmentsToOtherMail);
 								addCustomNotificationAttachmentsToOtherMail = false;
 							}
-							// Set as soon as the entry is appended, before the combined message is
-							// sent after the loop.
-							asset.LowUnitCountNotifSent = true;
+							// The flag is set after the loop, once the combined message is sent.
 						}
 
-						// Saved only when either path set the flag. A failed owner send with no
-						// other recipients saves nothing.
+						// Saved here only when the owner send set the flag. Assets in the combined
+						// message are saved after it is sent.
 						if (asset.LowUnitCountNotifSent)
 							Fenvolia.cSupport.Services.AssetService.Save(asset);
 
 						// Add Item Audit History.
-						if (lowUnitCountNotifSentForUser || notifyOther)
+						// With other recipients, the entry is written after the combined message.
+						if (lowUnitCountNotifSentForUser && !notifyOther)
 						{
 							Fenvolia.cSupport.Entities.AssetAuditHistory auditHistory = new Fenvolia.cSupport.Entities.AssetAuditHistory();
 							auditHistory.Asset = new Fenvolia.cSupport.Entities.Asset(asset.Identifier);
@@ -341,15 +341,30 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 						}
 
 						// Notify for low unit count.
+						bool otherNotifSent = false;
 						try
 						{
 							Fenvolia.cSupport.Services.EmailService.SendEmail(newsletterMailMessage);
+							otherNotifSent = true;
 						}
 						catch(Exception ex)
 						{
 							// Reported with the type name and false, whereas owner failures carry
 							// the asset name and true.
 							OnError(new Fenvolia.cSupport.Facade.AgentServices.AssetReminders.AssetNotificationErrorEventArgs(type.Type, evt, false, ex));
+						}
+
+						foreach (Fenvolia.cSupport.Entities.Asset otherAsset in availableAssetsNeedingNotify)
+						{
+							// Only the owner path has set the flag so far.
+							bool ownerSent = otherAsset.LowUnitCountNotifSent;
+							if (otherNotifSent)
+							{
+								otherAsset.LowUnitCountNotifSent = true;
+								Fenvolia.cSupport.Services.AssetService.Save(otherAsset);
+							}
+							if (ownerSent || otherNotifSent)
+								SaveLowUnitCountAuditHistory(otherAsset, ownerSent, otherNotifSent);
 						}
 					}
 				}
@@ -374,6 +389,21 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 					return System.Net.Mail.MailPriority.Normal;
 			}
 	}
+
+		private static void SaveLowUnitCountAuditHistory(Fenvolia.cSupport.Entities.Asset asset, bool owner, bool other)
+		{
+			Fenvolia.cSupport.Entities.AssetAuditHistory auditHistory = new Fenvolia.cSupport.Entities.AssetAuditHistory();
+			auditHistory.Asset = new Fenvolia.cSupport.Entities.Asset(asset.Identifier);
+			auditHistory.CreatedDate = DateTime.Now;
+			auditHistory.Owner = new Fenvolia.cSupport.Entities.SupportRepresentative();
+			System.Text.StringBuilder entry = new System.Text.StringBuilder("- Low Unit Count notification sent to");
+			if (owner)
+				entry.Append(" owner,");
+			if (other)
+				entry.Append(" other,");
+			auditHistory.Entry = entry.ToString().TrimEnd(",".ToCharArray()) + ".";
+			Fenvolia.cSupport.Services.AssetAuditHistoryService.Save(auditHistory);
+		}
 		
 		/// <summary>
 		/// Adds the template's own attachments when getNotificationAttachments is true. When
@@ -435,6 +465,9 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 			assetTypeLoadSpan.LowUnitWhoToNotify.Load = true;
 			assetTypeLoadSpan.LowUnitThreshold.Load = true;
 			assetTypeLoadSpan.LowUnitOtherEmail.Load = true;
+			assetTypeLoadSpan.CustomNotifications.AssetCustomNotification.Subject.Load = true;
+			assetTypeLoadSpan.CustomNotifications.AssetCustomNotification.Message.Load = true;
+			assetTypeLoadSpan.CustomNotifications.AssetCustomNotification.IncludeAttachments.Load = true;
 			assetTypeLoadSpan.CustomNotifications.AssetCustomNotification.DeliveryPriority.Load = true;
 			assetTypeLoadSpan.CustomNotifications.AssetCustomNotification.Guid.Load = true;
 			assetTypeLoadSpan.CustomNotifications.NotificationEvent.Load = true;
