@@ -253,8 +253,47 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
 
       // A null certificate rejects the connection. Otherwise the certificate is accepted only when
       // X509Certificate2.Verify succeeds, which builds its chain against the machine's trust
-      // stores.
-      return new X509Certificate2(cert).Verify();
+      // stores, and one of its names matches the server the connection was made to.
+      X509Certificate2 cert2 = new X509Certificate2(cert);
+      return cert2.Verify() && CertificateMatchesServer(connection, cert2);
+    }
+
+    private static bool CertificateMatchesServer(LdapConnection connection, X509Certificate2 cert)
+    {
+      LdapDirectoryIdentifier identifier = connection == null ? null : connection.Directory as LdapDirectoryIdentifier;
+      if (identifier == null || identifier.Servers == null)
+        return false;
+
+      List<string> names = new List<string>();
+      names.Add(cert.GetNameInfo(X509NameType.DnsName, false));
+      foreach (X509Extension extension in cert.Extensions)
+      {
+        if (extension.Oid != null && extension.Oid.Value == "2.5.29.17")
+        {
+          foreach (string part in extension.Format(false).Split(','))
+          {
+            int eq = part.IndexOf('=');
+            if (eq >= 0)
+              names.Add(part.Substring(eq + 1).Trim());
+          }
+        }
+      }
+
+      foreach (string server in identifier.Servers)
+      {
+        string host = server.Split(':')[0].Trim();
+        int dot = host.IndexOf('.');
+        foreach (string name in names)
+        {
+          if (string.IsNullOrEmpty(name))
+            continue;
+          if (string.Equals(host, name, StringComparison.OrdinalIgnoreCase))
+            return true;
+          if (name.StartsWith("*.") && dot > 0 && string.Equals(host.Substring(dot), name.Substring(1), StringComparison.OrdinalIgnoreCase))
+            return true;
+        }
+      }
+      return false;
     }
 
     #endregion
@@ -775,6 +814,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
         }
         catch (Exception e)
         {
+          asyncState.CustomersSkipped = true;
           LoggingManager.Publish(string.Format(@"An error occured while synchronizing entries for the LDAP Definition: {1}{0}{0}Some entries may not have been synchronized.{0}{0}Error details:{0}{2}", Environment.NewLine, asyncState.LdapDefinition.Label, ExceptionManager.BuildMessage(e)), LogEntryLevel.Error, 20);
         }
       }
@@ -805,6 +845,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
         catch (DirectoryOperationException doe)
         {
           LoggingManager.Publish(string.Format(@"A directory operation exception occured while synchronizing entries for the LDAP Definition: {1}{0}{0}A size limit or time limit on the directory server may have been exceeded.{0}Some entries may not have been synchronized.{0}{0}Error details:{0}{2}", Environment.NewLine, asyncState.LdapDefinition.Label, ExceptionManager.BuildMessage(doe)), LogEntryLevel.Error, 20);
+          asyncState.CustomersSkipped = true;
 
           // This exception still carries the response with the entries received before the server
           // stopped, so those entries are synchronized too.
@@ -829,6 +870,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
         }
         catch (Exception e)
         {
+          asyncState.CustomersSkipped = true;
           LoggingManager.Publish(string.Format(@"An error occured while synchronizing entries for the LDAP Definition: {1}{0}{0}Some entries may not have been synchronized.{0}{0}Error details:{0}{2}", Environment.NewLine, asyncState.LdapDefinition.Label, ExceptionManager.BuildMessage(e)), LogEntryLevel.Error, 20);
         }
         finally
