@@ -1498,7 +1498,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 					try
 					{
 						client.Connect(emailAccount.ServerName, emailAccount.PortNumber, emailAccount.UseSSL);
-						client.Authenticate(emailAccount.Username, emailAccount.Password, false);
+						client.Authenticate(emailAccount.Username, emailAccount.DecryptedPassword, false);
 					}
 					catch ( Exception exc )
 					{
@@ -1549,7 +1549,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.EmailProcessing
 					try
 					{
 						client.Connect(emailAccount.ServerName, emailAccount.PortNumber, emailAccount.UseSSL);
-						client.Login(emailAccount.Username, emailAccount.Password);
+						client.Login(emailAccount.Username, emailAccount.DecryptedPassword);
 					}
 					catch ( Exception exc )
 					{
