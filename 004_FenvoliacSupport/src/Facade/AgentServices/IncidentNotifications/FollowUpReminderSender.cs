@@ -81,6 +81,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.IncidentNotifications
                 StringBuilder builder = null;
 
                 string oldEmail = "";
+                EmailServerAccount oldEmailAcct = null;
                 string currentEmail = "";
 
                 # region Step through the incidents needing followup
@@ -129,7 +130,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.IncidentNotifications
                                 {
                                     // New contact, so send the old email (when in the loop we don't send them since
                                     // we want multiple incidents in a single email)
-                                    SendEmail(oldEmail, msgSubject, builder, emailAcct);
+                                    SendEmail(oldEmail, msgSubject, builder, oldEmailAcct);
                                 }
 
                                 builder = new StringBuilder(msgBody);
@@ -143,6 +144,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.IncidentNotifications
                             proxy.UpdateFollowupForIncident((int)dRow["ID"], followupDate);
 
                             oldEmail = currentEmail;
+                            oldEmailAcct = emailAcct;
                         }
                         # region Send a separate email to each customer contact (to support the variable replacement)
                         else
