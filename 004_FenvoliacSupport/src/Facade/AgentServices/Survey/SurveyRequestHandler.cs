@@ -155,7 +155,6 @@ namespace Fenvolia.cSupport.Facade.AgentServices.Survey
 							else if (intSurveyIncrement < 1)
 							{
 								//no survey interval - no customer interval - one send per incident
-								break;
 							}
 
 							//IF WE GOT THIS FAR WE SEND A SURVEY
