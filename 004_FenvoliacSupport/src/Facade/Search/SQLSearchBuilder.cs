@@ -231,9 +231,11 @@ namespace Fenvolia.cSupport.Facade.Search
                     searchQuery.AppendFormat("[{0}] < CONVERT(DATETIME, '{1}', 0)", condition.ColumnName, FormatDateInput(condition.Value2, 0, 0, 0));
                     break;
                 case SearchOperator.NotBetween:
+                    searchQuery.Insert(0, "(");
                     searchQuery.AppendFormat(" < CONVERT(DATETIME, '{0}', 0)", FormatDateInput(condition.Value1, 0, 0, 0));
                     searchQuery.Append(" OR ");
                     searchQuery.AppendFormat("[{0}] > CONVERT(DATETIME, '{1}', 0)", condition.ColumnName, FormatDateInput(condition.Value2, 0, 0, 0));
+                    searchQuery.Append(")");
                     break;
                 case SearchOperator.EqualTo:
                     searchQuery.Length = 0;
