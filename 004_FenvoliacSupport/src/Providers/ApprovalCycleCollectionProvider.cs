@@ -133,8 +133,23 @@ namespace Fenvolia.cSupport.Providers
 
 			// Drops the comma after the last identifier, e.g. "(3,7," becomes "(3,7" before the
 			// closing bracket is added.
-			whereCondition.Remove(whereCondition.Length - 1, 1);
-			whereCondition.Append(")");
+			if (identifiers.Count > 0)
+			{
+				whereCondition.Remove(whereCondition.Length - 1, 1);
+				whereCondition.Append(")");
+			}
+			else
+			{
+				// An empty list matches no identifier, so IN selects nothing and NOT IN selects every cycle.
+				whereCondition.Length = 0;
+				whereCondition.AppendFormat
+								(
+									"{0}.{1} != 1 AND {2}",
+									"APPROVAL_CYCLES",
+									"PENDING_DELETION",
+									inclusive ? "1 = 0" : "1 = 1"
+								);
+			}
 
 			EntityQuery query = new EntityQuery();
 			query.CustomWhereCondition = whereCondition.ToString();
