@@ -179,7 +179,7 @@ namespace Fenvolia.cSupport.Providers
 
                 // A used count of zero writes the link only, with no history entry and no stock
                 // change.
-                if (asset.WorkItemItemCount != 0.0M)
+                if (deductAssetCount && (asset.WorkItemItemCount != 0.0M))
                 {
                     // GetContainerTableInfo sets cti.HistoryEntry only for incidents, problems,
                     // changes and purchases, so this block relies on the container being one of
