@@ -328,7 +328,7 @@ namespace Fenvolia.cSupport.Providers
                 throw new ArgumentNullException("attachment");
 
             if ( tableInfo.TableName.Length > 0 && tableInfo.ForeignKeyColumn != null
-                 && key.Length > 0 )
+                 && key.Length > 0 && !container.Guid.Equals(Guid.Empty) )
             {
                 StringBuilder insertinfo =
                     new StringBuilder
