@@ -403,6 +403,7 @@ namespace Fenvolia.cSupport.Providers
 				else
 				{
 					whereClause.AppendFormat(" AND {0}", DataDefinitionsBase.ResolvePropertyName(field, "CHANGES"));
+					whereClause.AppendFormat(" LIKE '%{0}%'", searchText.Replace("'", "''"));
 				}
 			}
 			// otherwise, search by date criteria, and only show changes with implementation dates
@@ -729,7 +730,7 @@ namespace Fenvolia.cSupport.Providers
 			sql.AppendFormat(" INNER JOIN {0} ON {1}.{2} = {0}.{3}", "CHANGE_STATUSES", "CHANGES", "ID_STATUS", "ID");
 			// One @id_change parameter fills both comparisons: rows where this change is the
 			// parent, except the row where it is listed as its own child.
-			sql.AppendFormat(" WHERE {0}.{1} != @id_change AND {0}.{2} = @id_change AND {3}.{4} = @status_type",
+			sql.AppendFormat(" WHERE {0}.{1} != @id_change AND {0}.{2} = @id_change AND {3}.{4} != @status_type",
 				"CHANGE_SCHEDULE_RELATIONSHIPS",
 				"ID_CHILD",
 				"ID_PARENT",
@@ -774,7 +775,7 @@ namespace Fenvolia.cSupport.Providers
 				"CHANGE_STATUSES", "CHANGES", "ID_STATUS", "ID"));
 			// These are the same joins and conditions as in GetBaseChangeChildCount, so the list
 			// and the count agree.
-			query.CustomWhereCondition = string.Format("{0}.{1} != @id_change AND {0}.{2} = @id_change AND {3}.{4} = @status_type",
+			query.CustomWhereCondition = string.Format("{0}.{1} != @id_change AND {0}.{2} = @id_change AND {3}.{4} != @status_type",
 				"CHANGE_SCHEDULE_RELATIONSHIPS",
 				"ID_CHILD",
 				"ID_PARENT",
@@ -1531,6 +1532,10 @@ namespace Fenvolia.cSupport.Providers
 				whereClause.Append("ID_CHANGE");
 				whereClause.Append(" FROM ");
 				whereClause.Append("CHANGE_ASSOCIATED_PROBLEMS");
+				whereClause.Append(" WHERE ");
+				whereClause.Append("ID_PROBLEM");
+				whereClause.Append(" = ");
+				whereClause.Append(entity.Identifier.ToString());
 			}
 			else if (entity is Incident)
 			{
