@@ -448,11 +448,18 @@ namespace Fenvolia.cSupport.Providers
 				ServiceContractProvider.DataDefinitions.ServiceContractCompaniesTable,
 				ServiceContractProvider.DataDefinitions.ServiceContractCompaniesServiceContractIdentifierColumn);
 
-			DataAccessService.AddParameter("@serviceContractIdentifier",
-				ServiceContractProvider.DataDefinitions.ServiceContractCompaniesServiceContractIdentifierColumn,
-				serviceContract.Identifier);
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractIdentifier",
+					ServiceContractProvider.DataDefinitions.ServiceContractCompaniesServiceContractIdentifierColumn,
+					serviceContract.Identifier);
 
-			return LoadCollection(loadSpan, query);
+				return LoadCollection(loadSpan, query);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
 		}
 
 		/// <summary>
@@ -475,15 +482,22 @@ namespace Fenvolia.cSupport.Providers
 				ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
 				ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn);
 
-			DataAccessService.AddParameter("@serviceContractIdentifier",
-				ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
-				serviceContract.Identifier);
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractIdentifier",
+					ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
+					serviceContract.Identifier);
 
-			DataAccessService.AddParameter("@serviceContractContactType",
-				ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn,
-				(int)serviceContractContactType);
+				DataAccessService.AddParameter("@serviceContractContactType",
+					ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn,
+					(int)serviceContractContactType);
 
-			return LoadCollection(loadSpan, query);
+				return LoadCollection(loadSpan, query);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
 		}
 
 		/// <summary>
@@ -506,15 +520,22 @@ namespace Fenvolia.cSupport.Providers
 				ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn,
 				ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn);
 
-			DataAccessService.AddParameter("@serviceContractTemplateIdentifier",
-				ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn,
-				serviceContractTemplate.Identifier);
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractTemplateIdentifier",
+					ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn,
+					serviceContractTemplate.Identifier);
 
-			DataAccessService.AddParameter("@serviceContractContactType",
-				ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn,
-				(int)serviceContractContactType);
+				DataAccessService.AddParameter("@serviceContractContactType",
+					ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn,
+					(int)serviceContractContactType);
 
-			return LoadCollection(loadSpan, query);
+				return LoadCollection(loadSpan, query);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
 		}
 
 		internal Entities.Collections.CompanyCollection GetCustomersCompanies(Entities.Customer customer, Entities.LoadSpans.CompanyLoadSpan loadSpan)
@@ -533,11 +554,18 @@ namespace Fenvolia.cSupport.Providers
 				CustomerProvider.DataDefinitions.CustomerCompanyAssociationsTable,
 				CustomerProvider.DataDefinitions.CustomerCompanyAssociationsCustomerIdentifierColumn);
 
-			DataAccessService.AddParameter("@customerIdentifier",
-				CustomerProvider.DataDefinitions.CustomerCompanyAssociationsCustomerIdentifierColumn,
-				customer.Identifier);
+			try
+			{
+				DataAccessService.AddParameter("@customerIdentifier",
+					CustomerProvider.DataDefinitions.CustomerCompanyAssociationsCustomerIdentifierColumn,
+					customer.Identifier);
 
-			return LoadCollection(loadSpan, query);
+				return LoadCollection(loadSpan, query);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
 		}
 
 		internal Entities.Collections.CompanyCollection GetCompaniesWithRelationshipLabel(Entities.CompanyRelationshipLabel relationshipLabel, Entities.LoadSpans.CompanyLoadSpan loadSpan)
@@ -549,11 +577,18 @@ namespace Fenvolia.cSupport.Providers
 									  DataDefinitions.Table,
 									  DataDefinitions.CompanyRelationshipLabelIdentifierColumn);
 
-			DataAccessService.AddParameter("@relationshipLabelIdentifier",
-				DataDefinitions.CompanyRelationshipLabelIdentifierColumn,
-				relationshipLabel.Identifier);
+			try
+			{
+				DataAccessService.AddParameter("@relationshipLabelIdentifier",
+					DataDefinitions.CompanyRelationshipLabelIdentifierColumn,
+					relationshipLabel.Identifier);
 
-			return LoadCollection(loadSpan, query);
+				return LoadCollection(loadSpan, query);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
 		}
 
 		#region DataDefinitions
