@@ -225,7 +225,7 @@ namespace Fenvolia.cSupport.Providers
 						"SERVICE_CONTRACT_TEMPLATE_COMPANY_CONTACTS",
 						ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn,
 						ServiceContractProvider.DataDefinitions.ServiceContractTemplateCompanyContactsCompanyIdentifierColumn,
-						ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn);
+						ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactTypeColumn);
 
 			try
 			{
