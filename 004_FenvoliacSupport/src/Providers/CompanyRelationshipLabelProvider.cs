@@ -157,7 +157,7 @@ namespace Fenvolia.cSupport.Providers
 			{
 				DataAccessService.AddParameter(
 					"@identifier",
-					DataDefinitionsBase.PositionColumn,
+					DataDefinitionsBase.IdentifierColumn,
 					companyRelationshipLabel.Identifier);
 
 				DataAccessService.AddParameter(
