@@ -84,9 +84,9 @@ namespace Fenvolia.cSupport.Providers
                 if (query.CustomWhereCondition.Length > 0)
                 {
                     // Joined with AND so the caller's filter and the deletion filter must both
-                    // hold, e.g. "X = 2" becomes "X = 2 AND  CMDB_STATUSES.PENDING_DELETION != 1
+                    // hold, e.g. "X = 2" becomes "(X = 2) AND  CMDB_STATUSES.PENDING_DELETION != 1
                     // ".
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, pendingDeletion);
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, pendingDeletion);
                 }
                 else
                 {
