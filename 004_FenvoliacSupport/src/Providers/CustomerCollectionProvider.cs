@@ -71,8 +71,8 @@ namespace Fenvolia.cSupport.Providers
             // the setting.
             if (SysConfig.Global.UseMultiLevelCompanies)
             {
-                sql.AppendFormat("{0}.{1} IN ( SELECT {2}.{3} FROM {2} WHERE {2}.{3} = @companyIdentifier)",
-                    CUSTOMERS_TABLE, ID_COMPANY_COLUMN, CUSTOMER_COMPANY_ASSOCIATIONS_TABLE, ID_COMPANY_COLUMN);
+                sql.AppendFormat("{0}.{1} IN ( SELECT {2}.{3} FROM {2} WHERE {2}.{4} = @companyIdentifier)",
+                    CUSTOMERS_TABLE, ID_COLUMN, CUSTOMER_COMPANY_ASSOCIATIONS_TABLE, ID_CUSTOMER_COLUMN, ID_COMPANY_COLUMN);
             }
             else
             {
@@ -314,8 +314,8 @@ namespace Fenvolia.cSupport.Providers
             }
             if (SysConfig.Global.UseMultiLevelCompanies)
             {
-                sb.AppendFormat("{0}.{1} IN ( SELECT {2}.{3} FROM {2} WHERE {2}.{3} = @companyIdentifier)",
-                    CUSTOMERS_TABLE, ID_COMPANY_COLUMN, CUSTOMER_COMPANY_ASSOCIATIONS_TABLE, ID_COMPANY_COLUMN);
+                sb.AppendFormat("{0}.{1} IN ( SELECT {2}.{3} FROM {2} WHERE {2}.{4} = @companyIdentifier)",
+                    CUSTOMERS_TABLE, ID_COLUMN, CUSTOMER_COMPANY_ASSOCIATIONS_TABLE, ID_CUSTOMER_COLUMN, ID_COMPANY_COLUMN);
             }
             else
             {
@@ -1151,12 +1151,19 @@ WHERE {0}.{2} IN
                 "SERVICE_CONTRACT_CUSTOMERS",
                 "ID_SERVICE_CONTRACT");
 
-            DataAccessService.AddParameter(
-                "@serviceContractIdentifier",
-                ServiceContractProvider.DataDefinitions.ServiceContractCustomersServiceContractIdentifierColumn,
-                serviceContract.Identifier);
+            try
+            {
+                DataAccessService.AddParameter(
+                    "@serviceContractIdentifier",
+                    ServiceContractProvider.DataDefinitions.ServiceContractCustomersServiceContractIdentifierColumn,
+                    serviceContract.Identifier);
 
-            return LoadCollection(loadSpan, query);
+                return LoadCollection(loadSpan, query);
+            }
+            finally
+            {
+                DataAccessService.ClearParameters();
+            }
         }
 
         internal CustomerCollection GetServiceContractCustomerContacts(ServiceContract serviceContract, CustomerLoadSpan loadSpan, ServiceContractContactType serviceContractContactType)
@@ -1234,12 +1241,19 @@ WHERE {0}.{2} IN
                 CompanyProvider.DataDefinitions.CUSTOMER_COMPANY_ASSOCIATIONS_TABLE,
                 ID_COMPANY_COLUMN);
 
-            DataAccessService.AddParameter(
-                "@companyIdentifier",
-                CompanyProvider.DataDefinitions.CustomerCompanyAssociationsCompanyIdentifierColumn,
-                company.Identifier);
+            try
+            {
+                DataAccessService.AddParameter(
+                    "@companyIdentifier",
+                    CompanyProvider.DataDefinitions.CustomerCompanyAssociationsCompanyIdentifierColumn,
+                    company.Identifier);
 
-            return LoadCollection(loadSpan, query);
+                return LoadCollection(loadSpan, query);
+            }
+            finally
+            {
+                DataAccessService.ClearParameters();
+            }
         }
         #region Helpers
         /// <summary>
