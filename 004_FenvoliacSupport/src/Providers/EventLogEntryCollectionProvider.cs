@@ -108,9 +108,9 @@ namespace Fenvolia.cSupport.Providers
         // conversion.
         sortExpression = sortExpression.Replace("DATE_TIME", String.Format("CONVERT(nvarchar(25),{0},121)", "DATE_TIME"));
       }
-      else if (sortExpression.IndexOf("ENTRY") != -1)
+      else if (sortExpression.ToUpperInvariant().IndexOf("ENTRY") != -1)
       {
-        sortExpression = sortExpression.Replace("ENTRY", String.Format("CONVERT(nvarchar(max),{0})", "ENTRY"));
+        sortExpression = sortExpression.ToUpperInvariant().Replace("ENTRY", String.Format("CONVERT(nvarchar(max),{0})", "ENTRY"));
       }
 
       DataSet retDataSet;
