@@ -165,7 +165,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// nothing to insert, so we'll use the defaults
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 				
 				
