@@ -762,13 +762,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// Construct the select statement
 			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
+			string originalWhereCondition = (entityQuery != null) ? entityQuery.CustomWhereCondition : null;
 			if (!includePendingDeletion)
 			{
 				if (entityQuery != null)
 				{
-					// With a query, the pending-deletion filter is appended to the caller's
-					// CustomWhereCondition, so the supplied query object is changed by this call.
-					entityQuery.CustomWhereCondition += String.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, ActiveDirectoryDefinitionProviderBase.DataDefinitionsBase.PendingDeletion);
+					// With a query, the pending-deletion filter is joined to the caller's
+					// CustomWhereCondition while the statement is built, then the original is restored.
+					string pendingDeletionFilter = String.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, ActiveDirectoryDefinitionProviderBase.DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = String.IsNullOrEmpty(originalWhereCondition) ? pendingDeletionFilter : String.Format("({0}) AND{1}", originalWhereCondition, pendingDeletionFilter);
 				}
 				else
 				{
@@ -782,8 +784,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				// The join goes before the resolved WHERE clause, and property names in the clause
 				// are turned into columns through ResolvePropertyName.
-				selectStatement.Append(entityQuery.GetJoinStatement(null));
-				selectStatement.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				try
+				{
+					selectStatement.Append(entityQuery.GetJoinStatement(null));
+					selectStatement.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				}
+				finally
+				{
+					entityQuery.CustomWhereCondition = originalWhereCondition;
+				}
 			}
 
 			try
