@@ -164,7 +164,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         else
         {
           // When no property is dirty, the row is created entirely from the column defaults.
-          insertStatement.Append("DEFAULT VALUES");
+          insertStatement.Append(" DEFAULT VALUES");
         }
 
         #region afterInsert
