@@ -190,6 +190,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // the same parameter names again.
                     DataAccessService.ClearParameters();
                     Insert(alertCustomNotification, false);
+                    return;
                 }
                 else
                 {
