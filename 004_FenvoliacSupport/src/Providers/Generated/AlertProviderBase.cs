@@ -338,7 +338,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With nothing dirty, every column takes its table default.
-					insert.Append("DEFAULT VALUES");
+					insert.Append(" DEFAULT VALUES");
 				}
 
 				// @identifier is an output parameter filled by the SET appended to the same batch.
@@ -365,6 +365,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The parameters were cleared just above because the retry adds every
 					// parameter again under the same names.
 					this.Insert(alert, false);
+					return;
 				}
 				else
 				{
