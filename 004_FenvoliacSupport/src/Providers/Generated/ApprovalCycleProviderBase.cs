@@ -1062,6 +1062,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// COUNT over the ID column counts the rows that have a non-null identifier.
 			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
+			string originalWhereCondition = null;
+
 			// PENDING_DELETION != 1 also drops rows where the column is NULL, since a comparison
 			// with NULL is never true in SQL.
 			if (!includePendingDeletion)
@@ -1070,9 +1072,13 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With a query present, the condition goes into the query's
 					// CustomWhereCondition and is resolved into the same WHERE clause as the
-					// caller's conditions. This changes the EntityQuery object the caller passed
-					// in.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					// caller's conditions. The caller's original condition is restored once the
+					// WHERE clause has been built.
+					originalWhereCondition = entityQuery.CustomWhereCondition;
+					string pendingDeletionCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = string.IsNullOrEmpty(originalWhereCondition)
+						? pendingDeletionCondition
+						: "(" + originalWhereCondition + ") AND" + pendingDeletionCondition;
 				}
 				else
 				{
@@ -1086,8 +1092,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				// Joins come before the WHERE clause so that conditions on nested status
 				// properties can refer to the joined aliases.
-				selectStatement.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
-				selectStatement.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				try
+				{
+					selectStatement.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
+					selectStatement.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				}
+				finally
+				{
+					if (!includePendingDeletion)
+					{
+						entityQuery.CustomWhereCondition = originalWhereCondition;
+					}
+				}
 			}
 
 			try
