@@ -906,7 +906,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The new key comes back through an output parameter set in the same batch as the
@@ -937,6 +937,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// cleared first; otherwise the same names would be added twice.
 					DataAccessService.ClearParameters();
 					this.Insert(archivedIncident, false);
+					return;
 				}
 				else
 				{
