@@ -174,7 +174,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				} else {
 					// With no dirty property, a row of column defaults is inserted and only the
 					// new identity is read back.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int, 4);
 				// SCOPE_IDENTITY returns the identity generated in this statement's scope, so a
@@ -192,6 +192,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// to avoid duplicates.
 					DataAccessService.ClearParameters();
 					Insert(assetAttachment, false);
+					return;
 				} else {
 					throw;
 				}
