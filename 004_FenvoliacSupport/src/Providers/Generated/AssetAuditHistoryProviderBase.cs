@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// When no column is dirty, the row is created with the table defaults only.
-					query.Append("DEFAULT VALUES");
+					query.Append(" DEFAULT VALUES");
 				}
 
 				// Setup the output parameters
@@ -176,6 +176,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					this.DataAccessService.ClearParameters();
 	
 					this.Insert(assetAuditHistory, false);
+					return;
 				}
 				else
 				{
