@@ -289,7 +289,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    insertSql.Append("DEFAULT VALUES");
+                    insertSql.Append(" DEFAULT VALUES");
                 }
                 DataAccessService.AddParameter("@identifier", System.Data.ParameterDirection.Output, Fenvolia.Data.Access.ParameterType.Int32, 4);
                 // SCOPE_IDENTITY() returns the identity generated in this batch's scope, so
