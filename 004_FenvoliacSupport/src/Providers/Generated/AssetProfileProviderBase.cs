@@ -447,7 +447,7 @@ else
 {
 // With no Dirty property the statement becomes "INSERT INTO ASSET_PROFILES DEFAULT VALUES", so a
 // row is still created and given an identity.
-insertStatement.Append("DEFAULT VALUES");
+insertStatement.Append(" DEFAULT VALUES");
 }
 
 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -468,6 +468,7 @@ LoggingManager.Publish(string.Format("A SQL deadlock or connection error connect
 DataAccessService.ClearParameters();
 // The second attempt passes false, so a second deadlock is rethrown instead of retried again.
 this.Insert(assetProfile, false);
+return;
 }
 else
 {
