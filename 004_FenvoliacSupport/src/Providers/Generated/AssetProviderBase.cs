@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// SCOPE_IDENTITY returns the identity generated in this statement's scope, so
@@ -401,6 +401,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// list and re-adds each parameter once from the entity.
 					DataAccessService.ClearParameters();
 					this.Insert(asset, false);
+					return;
 				}
 				else
 				{
