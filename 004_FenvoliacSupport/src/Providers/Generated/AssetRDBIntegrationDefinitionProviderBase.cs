@@ -462,7 +462,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no property is dirty, the row is created from the table's column
 					// defaults. The identity is still captured below.
-					updateStatement.Append("DEFAULT VALUES");
+					updateStatement.Append(" DEFAULT VALUES");
 				}
 
 				// Insert the row
@@ -494,6 +494,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// most twice.
 					DataAccessService.ClearParameters();
 					Insert(assetRDBIntegrationDefinition, false);
+					return;
 				}
 				else
 				{
