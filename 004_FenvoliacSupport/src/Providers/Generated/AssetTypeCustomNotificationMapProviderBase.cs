@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With nothing dirty, the row is created from the column defaults of the
 					// table.
-					sql.Append("DEFAULT VALUES");           
+					sql.Append(" DEFAULT VALUES");           
 				}
 
 				// The new identity comes back through an output parameter in the same batch as the
