@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
 					// Used when the load span has no dirty column, so the row takes the defaults
 					// defined in the database.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
                 }
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
