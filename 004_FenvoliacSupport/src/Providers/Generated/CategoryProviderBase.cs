@@ -236,7 +236,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no field is dirty, the row is inserted with every column taking its
 					// database default.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -266,6 +266,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 						DataAccessService.ClearParameters();
 
 						this.Insert(category, false);
+
+						return;
 					}
 					else
 					{
@@ -732,6 +734,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// COUNT of the ID column counts every matching row, because ID is never NULL on a
 			// stored row.
 			sql.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+			string customWhereCondition = entityQuery != null ? entityQuery.CustomWhereCondition : null;
 
 			if (includePendingDeletion == false)
 			{
@@ -743,16 +746,24 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					// The filter is added to the caller's EntityQuery itself, so the passed object
-					// still carries it after this call returns.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					// The filter is joined with AND to the caller's condition, which is restored
+					// once the statement is built.
+					string pendingDeletionCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = string.IsNullOrEmpty(customWhereCondition) ? pendingDeletionCondition : string.Format("({0}) AND{1}", customWhereCondition, pendingDeletionCondition);
 				}
 			}
 
 			if (entityQuery != null)
 			{
-				sql.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
-				sql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				try
+				{
+					sql.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
+					sql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				}
+				finally
+				{
+					entityQuery.CustomWhereCondition = customWhereCondition;
+				}
 			}
 
 			try
@@ -1075,10 +1086,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 				where.AppendFormat("[{0}]", DataDefinitionsBase.Entry);
 				where.Append(") = LOWER(@Entry)");
 
-				DataAccessService.AddParameter("@Parent", DataDefinitionsBase.ParentIdentifierColumn, category.Parent.Identifier);
-				where.Append(" AND ");
-				where.AppendFormat("[{0}]", DataDefinitionsBase.ParentIdentifier);
-				where.Append(" = @Parent");
+				if (category.Parent == null || category.Parent.IsNew == true)
+				{
+					where.Append(" AND (");
+					where.AppendFormat("[{0}] IS NULL OR [{0}] = 0)", DataDefinitionsBase.ParentIdentifier);
+				}
+				else
+				{
+					DataAccessService.AddParameter("@Parent", DataDefinitionsBase.ParentIdentifierColumn, category.Parent.Identifier);
+					where.Append(" AND ");
+					where.AppendFormat("[{0}]", DataDefinitionsBase.ParentIdentifier);
+					where.Append(" = @Parent");
+				}
 
 				where.AppendFormat(" AND {0} != 1", DataDefinitionsBase.PendingDeletion);
 
