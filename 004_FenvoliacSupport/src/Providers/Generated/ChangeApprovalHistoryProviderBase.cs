@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no property is dirty, a row is still inserted so that an identifier can
 					// be returned. All columns then take their table defaults.
-					statement.Append("DEFAULT VALUES");
+					statement.Append(" DEFAULT VALUES");
 				}
 
 				// Specify an output parameter for the identifier, and append a statement for getting the new identifier to the statement
