@@ -783,7 +783,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			// The count uses the same join and WHERE as GetSelectStatement but ignores paging and
 			// sorting. It gives the total number of matching rows, not the size of one page.
-			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+			selectStatement.AppendFormat("SELECT COUNT({0}.{1}) FROM {0} ", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
 			if (entityQuery != null)
 			{
@@ -985,7 +985,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// table is aliased with the table name, so "CHANGE_ATTACHMENTS.ID" still resolves.
 				// RowNum itself is not returned.
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columns));
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table
 					, (entityQuery.StartRowIndex + 1).ToString()
 					, (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()
