@@ -183,7 +183,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty property the statement is "INSERT INTO table DEFAULT VALUES",
 					// which still creates a row and an identity.
-					insertCommand.Append("DEFAULT VALUES");
+					insertCommand.Append(" DEFAULT VALUES");
 				}
 				
 				// An output parameter of 4 bytes holds the new int key. SCOPE_IDENTITY() runs in
