@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// INSERT using default values
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter and the SET after the INSERT run in one batch.
