@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					query.Append("DEFAULT VALUES");
+					query.Append(" DEFAULT VALUES");
 				}
 				
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
