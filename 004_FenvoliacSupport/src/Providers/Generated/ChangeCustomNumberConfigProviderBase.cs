@@ -353,7 +353,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 else
                 {
                     // A span with nothing dirty inserts a row made only of column defaults.
-                    query.Append("DEFAULT VALUES");
+                    query.Append(" DEFAULT VALUES");
                 }
 
                 this.DataAccessService.AddParameter(
