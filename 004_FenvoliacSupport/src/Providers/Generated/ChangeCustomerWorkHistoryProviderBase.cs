@@ -347,7 +347,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
           // With no dirty column the row is built from column defaults alone: INSERT INTO
           // CHANGE_CUSTOMER_WORK_HISTORY DEFAULT VALUES.
-          insertStatement.Append("DEFAULT VALUES");
+          insertStatement.Append(" DEFAULT VALUES");
         }
 
         DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -373,6 +373,7 @@ namespace Fenvolia.cSupport.Providers.Generated
           // @identifier and the others again under the same names.
           DataAccessService.ClearParameters();
           Insert(changeCustomerWorkHistory, false);
+          return;
         }
         else
         {
