@@ -269,6 +269,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// each name would be added a second time.
 					DataAccessService.ClearParameters();
 					Insert(changeNotification, false);
+					return;
 				}
 				else
 				{
