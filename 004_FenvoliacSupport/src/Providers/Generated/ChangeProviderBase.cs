@@ -447,7 +447,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					}
 					else
 					{
-						statement.Append("DEFAULT VALUES");
+						statement.Append(" DEFAULT VALUES");
 					}
 					// This is an output parameter of int size 4, matching the int identity read
 					// back through GetParameterValue below.
@@ -2934,7 +2934,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (valueContainingPropertyName.StartsWith("Assignee."))
 				{
 					string joinTableAlias = string.Format("{0}__{1}", "REPS", AssigneeIdentifier);
-					if (joins.TrueForAll(value => !value.Contains(joinTableAlias)))
+					if (joins.TrueForAll(value => !value.Contains(" AS " + joinTableAlias + " ")))
 					{
 						joins.Add(string.Format(" {0} JOIN {1} AS {2} ON {3}.{4} = {2}.{5}", innerJoin ? "INNER" : "LEFT OUTER", "REPS", joinTableAlias, tableAlias, AssigneeIdentifier, Identifier));
 					}
@@ -2958,7 +2958,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (valueContainingPropertyName.StartsWith("Author."))
 				{
 					string joinTableAlias = string.Format("{0}__{1}", "REPS", AuthorIdentifier);
-					if (joins.TrueForAll(value => !value.Contains(joinTableAlias)))
+					if (joins.TrueForAll(value => !value.Contains(" AS " + joinTableAlias + " ")))
 					{
 						joins.Add(string.Format(" {0} JOIN {1} AS {2} ON {3}.{4} = {2}.{5}", innerJoin ? "INNER" : "LEFT OUTER", "REPS", joinTableAlias, tableAlias, AuthorIdentifier, Identifier));
 					}
@@ -3014,7 +3014,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (valueContainingPropertyName.StartsWith("Customer."))
 				{
 					string joinTableAlias = string.Format("{0}__{1}", "CUSTOMERS", CustomerIdentifier);
-					if (joins.TrueForAll(value => !value.Contains(joinTableAlias)))
+					if (joins.TrueForAll(value => !value.Contains(" AS " + joinTableAlias + " ")))
 					{
 						joins.Add(string.Format(" {0} JOIN {1} AS {2} ON {3}.{4} = {2}.{5}", innerJoin ? "INNER" : "LEFT OUTER", "CUSTOMERS", joinTableAlias, tableAlias, CustomerIdentifier, Identifier));
 					}
