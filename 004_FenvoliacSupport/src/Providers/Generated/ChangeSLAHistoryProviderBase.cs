@@ -756,7 +756,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				cmd.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// ROW_NUMBER starts at 1 while StartRowIndex is zero-based. For example,
 				// StartRowIndex 20 with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				cmd.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CHANGE_SLA_HISTORY", (entityQuery.StartRowIndex + 1), (entityQuery.StartRowIndex + entityQuery.MaximumRows));
+				cmd.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CHANGE_SLA_HISTORY", (entityQuery.StartRowIndex + 1), (entityQuery.StartRowIndex + entityQuery.MaximumRows));
 			}
 
 			return cmd.ToString();
