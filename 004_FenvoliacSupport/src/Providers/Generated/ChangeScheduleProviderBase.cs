@@ -269,6 +269,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// not add @StartDate and the rest a second time to the shared parameter list.
 					DataAccessService.ClearParameters();
 					Insert(changeSchedule, false);
+					return;
 				}
 				else
 				{
