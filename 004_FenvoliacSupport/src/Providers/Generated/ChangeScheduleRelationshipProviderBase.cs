@@ -115,7 +115,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         }
         else
         {
-          insertCommand.Append("DEFAULT VALUES");
+          insertCommand.Append(" DEFAULT VALUES");
         }
 
         // add the ID parameter
