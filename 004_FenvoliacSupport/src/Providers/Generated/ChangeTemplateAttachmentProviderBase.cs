@@ -175,6 +175,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// every parameter again under the same names.
 					DataAccessService.ClearParameters();
 					Insert(changeTemplateAttachment, false);
+					return;
 				}
 				else
 				{
