@@ -437,6 +437,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// call adds every parameter again under the same names.
 					DataAccessService.ClearParameters();
 					Insert(changeTemplate, false);
+					return;
 				}
 				else
 				{
