@@ -364,7 +364,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 else
                 {
                     // With nothing dirty, the row is created from the column defaults.
-                    insert.Append(@"DEFAULT VALUES");
+                    insert.Append(@" DEFAULT VALUES");
                 }    
 			
 				// The output parameter and SCOPE_IDENTITY run in the same batch, so the returned
@@ -394,6 +394,9 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					// Try just one more time.
 					this.Insert(changeWorkHistory, false);
+
+					// The nested call has already set the identifier of the inserted row.
+					return;
 				}
 				else
 				{
