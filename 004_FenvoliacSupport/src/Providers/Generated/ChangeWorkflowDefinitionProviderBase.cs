@@ -175,7 +175,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         }
         else
         {
-          sql.Append("DEFAULT VALUES");
+          sql.Append(" DEFAULT VALUES");
         }
 
         // ...and append a set statement to return the scope_identity. This saves us from having to query it later.
@@ -210,6 +210,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
           // try to insert again, but do not re-try
           this.Insert(changeWorkflowDefinition, false);
+          return;
         }
         else
         {
