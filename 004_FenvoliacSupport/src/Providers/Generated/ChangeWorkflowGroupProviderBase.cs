@@ -271,7 +271,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			    }
 			    else
 			    {
-			        commandText.Append("DEFAULT VALUES");
+			        commandText.Append(" DEFAULT VALUES");
 			    }
 
 				// fetch the new Identifier
