@@ -175,6 +175,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 						// Passing false limits this to a single retry.
 						this.Insert(changeWorkflow, false);
+						return;
 					}
 					else
 					{
