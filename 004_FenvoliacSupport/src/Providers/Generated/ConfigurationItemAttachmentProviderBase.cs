@@ -187,7 +187,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With no dirty properties, the row is inserted with column defaults only.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 				
 				// SCOPE_IDENTITY returns the identity generated in this statement's scope, so an
