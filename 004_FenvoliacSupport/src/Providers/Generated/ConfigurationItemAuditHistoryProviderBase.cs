@@ -168,7 +168,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty fields, the row is inserted with every column taking its
 					// default. An empty column list would not be valid SQL.
-					insert.Append("DEFAULT VALUES");
+					insert.Append(" DEFAULT VALUES");
 				}
 
 				//Adding the IdentifierParameter should be the last parameter added.
