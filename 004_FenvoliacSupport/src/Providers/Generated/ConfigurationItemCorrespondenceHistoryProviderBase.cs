@@ -325,6 +325,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// them all again under the same names.
 					DataAccessService.ClearParameters();
 					Insert(configurationItemCorrespondenceHistory, false);
+					return;
 				}
 				else
 				{
