@@ -164,7 +164,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When nothing on the load span is dirty, the row is inserted with the column
 					// defaults.
-					sqlInsertStatement.Append( "DEFAULT VALUES" );
+					sqlInsertStatement.Append( " DEFAULT VALUES" );
 				}
 
 				// Output parameter sized 4 bytes to match the int identity. It is read back after
