@@ -180,7 +180,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty properties, the row is inserted using only the column
 					// defaults.
-					query.Append("DEFAULT VALUES");
+					query.Append(" DEFAULT VALUES");
 				}
 				
 				// The output parameter is 4 bytes, the size of an Int32. It receives the new row's
