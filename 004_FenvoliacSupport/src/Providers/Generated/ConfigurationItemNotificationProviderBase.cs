@@ -184,7 +184,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// When no field is dirty, the row is inserted with column defaults only.
-					commandText.Append("DEFAULT VALUES");
+					commandText.Append(" DEFAULT VALUES");
 				}            
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -212,6 +212,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The parameters were cleared first because the retry adds the same parameter
 					// names again. It passes false, so a second deadlock is rethrown.
 					this.Insert(configurationItemNotification, false);
+					return;
 				}
 				else
 				{
