@@ -1440,15 +1440,18 @@ namespace Fenvolia.cSupport.Providers.Generated
             // matches the unboxing cast below.
             selectSql.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
+            string originalWhereCondition = entityQuery != null ? entityQuery.CustomWhereCondition : null;
+
             // "!= 1" also excludes rows whose flag is NULL, because a comparison with NULL is
             // never true in SQL.
             if (!includePendingDeletion)
             {
                 if (entityQuery != null)
                 {
-                    // This appends to the caller's EntityQuery object itself, so the added
-                    // predicate stays in its CustomWhereCondition after the call returns.
-                    entityQuery.CustomWhereCondition +=  string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+                    // The predicate is added to the caller's EntityQuery only while the SQL is
+                    // built; its original CustomWhereCondition is restored below.
+                    string pendingDeletionCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+                    entityQuery.CustomWhereCondition = string.IsNullOrEmpty(originalWhereCondition) ? pendingDeletionCondition : originalWhereCondition + " AND" + pendingDeletionCondition;
                 }
                 else
                 {
@@ -1463,8 +1466,15 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // Joins must follow FROM and come before WHERE, so the join text is appended
                 // first. Both the joins and the where clause resolve property names through
                 // DataDefinitionsBase.
-                selectSql.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
-                selectSql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+                try
+                {
+                    selectSql.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
+                    selectSql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+                }
+                finally
+                {
+                    entityQuery.CustomWhereCondition = originalWhereCondition;
+                }
             }
 
             try
