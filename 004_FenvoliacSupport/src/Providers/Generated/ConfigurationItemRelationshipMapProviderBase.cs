@@ -282,7 +282,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no reference is dirty, the row is inserted with column defaults only,
 					// and the identity is still returned.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 				// The output parameter is 4 bytes wide, matching Int32, and is read back after
 				// Execute.
@@ -304,6 +304,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// the failed attempt are cleared first.
 					DataAccessService.ClearParameters();
 					Insert(configurationItemRelationshipMap, false);
+					return;
 				}
 				else
 				{
