@@ -721,6 +721,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		{
 			StringBuilder commandText = new StringBuilder();
 			commandText.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.Table, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.IdentifierColumn);
+			string originalCondition = entityQuery != null ? entityQuery.CustomWhereCondition : null;
 
 			if ( !includePendingDeletion )
 			{
@@ -728,9 +729,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With a query present the filter joins the query's custom condition, so
 					// GetResolvedWhereClause emits it along with the rest of the WHERE clause.
-					// This changes the caller's EntityQuery, and the condition remains on it after
-					// the call.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.Table, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.PendingDeletionColumn);
+					// The caller's condition is restored once the statement text has been built.
+					string pendingFilter = string.Format(" {0}.{1} != 1 ", ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.Table, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.PendingDeletionColumn);
+					if (string.IsNullOrEmpty(originalCondition))
+					{
+						entityQuery.CustomWhereCondition = pendingFilter;
+					}
+					else
+					{
+						entityQuery.CustomWhereCondition = "(" + originalCondition + ") AND" + pendingFilter;
+					}
 				}
 				else
 				{
@@ -745,8 +753,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// they are appended first.
 			if (entityQuery != null)
 			{
-				commandText.Append( entityQuery.GetJoinStatement(null) );
-				commandText.Append( entityQuery.GetResolvedWhereClause( new EntityQuery.ResolvePropertyNameDelegate(ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.ResolvePropertyName) ) );
+				try
+				{
+					commandText.Append( entityQuery.GetJoinStatement(null) );
+					commandText.Append( entityQuery.GetResolvedWhereClause( new EntityQuery.ResolvePropertyNameDelegate(ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.ResolvePropertyName) ) );
+				}
+				finally
+				{
+					entityQuery.CustomWhereCondition = originalCondition;
+				}
 			}
 
 			try
