@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					_insertStatement.Append("DEFAULT VALUES");				
+					_insertStatement.Append(" DEFAULT VALUES");				
 				}
 				
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -146,6 +146,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                     DataAccessService.ClearParameters();
                     Insert(configurationItemStatus, false);
+                    return;
                 }
                 else
                 {
@@ -510,11 +511,13 @@ namespace Fenvolia.cSupport.Providers.Generated
 		{
 			var _builder = new StringBuilder();
 			_builder.AppendFormat("SELECT COUNT({0}.{2}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+			string _originalCondition = entityQuery != null ? entityQuery.CustomWhereCondition : null;
 			if (!includePendingDeletion)
 			{
 				if (entityQuery != null)
 				{
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					string _pendingCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = string.IsNullOrEmpty(_originalCondition) ? _pendingCondition : "(" + _originalCondition + ") AND" + _pendingCondition;
 				}
 				else
 				{
@@ -525,6 +528,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				_builder.Append(entityQuery.GetJoinStatement(null));
 				_builder.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				entityQuery.CustomWhereCondition = _originalCondition;
 			}
 			try
 			{
