@@ -324,6 +324,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // parameter.
                     DataAccessService.ClearParameters();
                     Insert(configurationItemTypeCustomNotificationMap, false);
+                    return;
                 }
                 else
                     throw;
