@@ -121,7 +121,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					insertStatement.Append(")");
 					insertStatement.Append(tempStringForInsertCols.ToString());
 				} else {
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// A 4-byte output parameter receives the new int ID. SCOPE_IDENTITY is in the same
