@@ -653,6 +653,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// statement and adds every parameter again.
 					DataAccessService.ClearParameters();
 					Insert(configurationItemType, false);
+					return;
 				}
 				else
 				{
@@ -1138,13 +1139,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// query would return.
 			sql.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
+			string originalWhereCondition = null;
 			if (!includePendingDeletion)
 			{
 				if (entityQuery != null)
 				{
-					// The pending-deletion condition is appended to the caller's own query object,
-					// so it remains on that object after this call returns.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					// The pending-deletion condition is added to the caller's own query object
+					// while the statement is built, and the original condition is put back after.
+					originalWhereCondition = entityQuery.CustomWhereCondition;
+					string pendingDeletionCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = string.IsNullOrEmpty(originalWhereCondition) ? pendingDeletionCondition : string.Format("({0}) AND{1}", originalWhereCondition, pendingDeletionCondition);
 				}
 				else
 				{
@@ -1156,8 +1160,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 			if (entityQuery != null)
 			{
-				sql.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
-				sql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				try
+				{
+					sql.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
+					sql.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				}
+				finally
+				{
+					if (!includePendingDeletion) entityQuery.CustomWhereCondition = originalWhereCondition;
+				}
 			}
 
 			try
