@@ -351,7 +351,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty column a row is still created, using column defaults, and it
 					// still gets an identity.
-					statement.Append("DEFAULT VALUES");
+					statement.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter carries the new identity back from the same batch.
@@ -387,6 +387,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The retry passes false, so there is at most one retry. A second deadlock, or
 					// any other SqlException, propagates to the caller.
 					Insert(configurationItemWorkHistory, false);
+					return;
 				}
 				else
 				{
