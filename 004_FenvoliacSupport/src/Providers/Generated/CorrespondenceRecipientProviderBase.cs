@@ -516,7 +516,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The column is read as Int16 and narrowed through byte to the enum, mirroring
 					// the write path.
-					correspondenceRecipient.Type = (EmailRecipientType)(byte)(short)DataAccessHelper.GetValueFromReader(reader, "RECIPIENT_TYPE", (byte)0);
+					correspondenceRecipient.Type = (EmailRecipientType)(byte)(short)DataAccessHelper.GetValueFromReader(reader, "RECIPIENT_TYPE", (short)0);
 				}
 
 				if (correspondenceRecipient.LoadSpan.Correspondence.Load && (correspondenceRecipient.LoadSpan.Correspondence.State != LoadSpans.LoadSpanState.Dirty))
