@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insert.Append("DEFAULT VALUES");
+					insert.Append(" DEFAULT VALUES");
 				}
 
 				// The new key is returned through an output parameter set within the same batch.
@@ -704,6 +704,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// afterwards.
 					DataAccessService.ClearParameters();
 					Insert(correspondenceTemplate, false);
+					identifier = correspondenceTemplate.Identifier;
 				}
 				else
 				{
