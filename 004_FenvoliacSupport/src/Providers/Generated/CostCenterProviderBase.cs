@@ -108,7 +108,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty column, an empty column list would be invalid SQL. DEFAULT
 					// VALUES lets the table defaults and the identity fill the row.
-					selectBuilder.Append("DEFAULT VALUES");
+					selectBuilder.Append(" DEFAULT VALUES");
 				}
 				
 				// Return the identifier of the new record.
