@@ -274,7 +274,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 				// The output parameter is a 4-byte Int32 that receives the new identity.
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -736,12 +736,14 @@ namespace Fenvolia.cSupport.Providers.Generated
 		{
 			StringBuilder stringBuilder = new StringBuilder();
 			stringBuilder.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+			string originalWhereCondition = entityQuery != null ? entityQuery.CustomWhereCondition : null;
 
 			if( ! includePendingDeletion )
 			{
 				if( entityQuery != null )
 				{
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					string pendingDeletionFilter = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = string.IsNullOrEmpty(originalWhereCondition) ? pendingDeletionFilter : "(" + originalWhereCondition + ") AND" + pendingDeletionFilter;
 				}
 				else
 				{
@@ -753,8 +755,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if( entityQuery != null )
 			{
-				stringBuilder.Append(entityQuery.GetJoinStatement(null));
-				stringBuilder.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
+				try
+				{
+					stringBuilder.Append(entityQuery.GetJoinStatement(null));
+					stringBuilder.Append(entityQuery.GetResolvedWhereClause(new EntityQuery.ResolvePropertyNameDelegate(DataDefinitionsBase.ResolvePropertyName)));
+				}
+				finally
+				{
+					entityQuery.CustomWhereCondition = originalWhereCondition;
+				}
 			}
 
 			try
