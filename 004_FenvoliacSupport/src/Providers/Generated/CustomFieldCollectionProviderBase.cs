@@ -115,7 +115,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sb.Append("DEFAULT VALUES");
+					sb.Append(" DEFAULT VALUES");
 				}
 
 				// Output parameter that receives the new row's identity from the same batch.
@@ -142,6 +142,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					DataAccessService.ClearParameters();
 
 					Insert(customFieldCollection, false);
+					return;
 				}
 				else
 				{
