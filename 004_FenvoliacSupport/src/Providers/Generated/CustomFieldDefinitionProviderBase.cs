@@ -204,6 +204,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // names again, so the old set must be cleared first.
                     DataAccessService.ClearParameters();
                     Insert(customFieldDefinition, false);
+                    return;
                 }
                 else
                     throw;
@@ -576,7 +577,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             if (!includePendingDeletion)
             {
                 if (entityQuery != null)
-                    entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+                    entityQuery.CustomWhereCondition += string.Format("{0}{1}.{2} != 1 ", string.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
                 else
                     queryBuilder.AppendFormat(" WHERE {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
             }
