@@ -1893,7 +1893,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			else
 			{
 				// All of the entity's properties have their defaults.
-				command.Append("DEFAULT VALUES");
+				command.Append(" DEFAULT VALUES");
 			}
 
 			// A 4-byte output parameter receives the new key. The SET runs in the same batch as
@@ -2766,16 +2766,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// No parameters are added, so the retry needs no clearing.
 			StringBuilder command = new StringBuilder();
 			command.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+			string originalWhereCondition = entityQuery != null ? entityQuery.CustomWhereCondition : null;
 
 			if(includePendingDeletion == false)
 			{
 				if(entityQuery != null)
 				{
-					// The condition is appended to the caller's own EntityQuery and stays on that
-					// object after the call; a retry appends it once more. Rows whose
+					// The condition is joined to the caller's own condition with AND, and the
+					// caller's condition is restored once the WHERE clause is built. Rows whose
 					// PENDING_DELETION is NULL are also left out, because NULL != 1 is not true in
 					// SQL.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					string pendingDeletionCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = String.IsNullOrEmpty(originalWhereCondition) ? pendingDeletionCondition : "(" + originalWhereCondition + ") AND" + pendingDeletionCondition;
 				}
 				else
 				{
@@ -2790,8 +2792,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Joins are added before the WHERE clause so filters on related properties can
 				// refer to the joined aliases. Both steps use this class's resolvers, which must
 				// agree on alias names.
-				command.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
-				command.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				try
+				{
+					command.Append(entityQuery.GetJoinStatement(DataDefinitionsBase.AddJoinsForPropertyName));
+					command.Append(entityQuery.GetResolvedWhereClause(DataDefinitionsBase.ResolvePropertyName));
+				}
+				finally
+				{
+					entityQuery.CustomWhereCondition = originalWhereCondition;
+				}
 			}
 			
 			try
