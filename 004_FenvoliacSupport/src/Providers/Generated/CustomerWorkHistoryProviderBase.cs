@@ -178,7 +178,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					query.Append("DEFAULT VALUES");
+					query.Append(" DEFAULT VALUES");
 				}
 
 				// The identity is fetched in the same batch with SCOPE_IDENTITY, so an identity
