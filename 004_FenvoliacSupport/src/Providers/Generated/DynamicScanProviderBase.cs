@@ -181,6 +181,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     DataAccessService.ClearParameters();
 
                     Insert(dynamicScan, false);
+                    return;
                 }
                 else
                 {
