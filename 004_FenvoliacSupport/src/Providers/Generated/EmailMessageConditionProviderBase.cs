@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty property, the row is created entirely from column defaults,
 					// and no parameters except @identifier are bound.
-					cmdText.Append("DEFAULT VALUES");
+					cmdText.Append(" DEFAULT VALUES");
 				}
 
 				// Output parameter of 4 bytes that receives the new identity.
