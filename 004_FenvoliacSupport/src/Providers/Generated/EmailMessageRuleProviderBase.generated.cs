@@ -140,7 +140,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				this.DataAccessService.AddParameter("@identifier",
