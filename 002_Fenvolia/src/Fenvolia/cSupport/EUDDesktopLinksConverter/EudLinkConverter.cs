@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Net;
 using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
@@ -367,7 +368,7 @@ namespace Fenvolia.cSupport.EUDDesktopLinksConverter
                 StringBuilder sb = new StringBuilder();
                 foreach (EudNavigatorItem rootItem in Items)
                 {
-                    sb.AppendFormat("<div>{0} - {1}</div>", rootItem.Label, rootItem.Type.ToString());
+                    sb.AppendFormat("<div>{0} - {1}</div>", WebUtility.HtmlEncode(rootItem.Label), rootItem.Type.ToString());
                     sb.Append(ToHtmlString(rootItem, 1));
                 }
                 return sb.ToString();
@@ -382,11 +383,11 @@ namespace Fenvolia.cSupport.EUDDesktopLinksConverter
                     // Only Custom items show their URL.
                     if (item.Type == EudNavigatorItemType.Custom)
                     {
-                        sb.AppendFormat("<div {0}>{1} - {2} - {3}</div>", style, item.Label, item.Type.ToString(), item.NavigateUrl);
+                        sb.AppendFormat("<div {0}>{1} - {2} - {3}</div>", style, WebUtility.HtmlEncode(item.Label), item.Type.ToString(), WebUtility.HtmlEncode(item.NavigateUrl));
                     }
                     else
                     {
-                        sb.AppendFormat("<div {0}>{1} - {2}</div>", style, item.Label, item.Type.ToString());
+                        sb.AppendFormat("<div {0}>{1} - {2}</div>", style, WebUtility.HtmlEncode(item.Label), item.Type.ToString());
                     }
                     if (item.ChildItems.Count > 0)
                     {
