@@ -64,7 +64,7 @@ namespace Fenvolia.cSupport.Entities
             get {
                 // End After and End By exclude each other. A positive count shows "3
                 // occurrence(s)"; zero or less falls through to the end date below.
-                if (ScheduleType == ScheduleType.Recurring && endAfterOcc > 0)
+                if (ScheduleType == ScheduleType.Recurring && EndAfterOcc > 0)
                     return string.Format("{0} occurrence(s)", EndAfterOcc.ToString());
                 return string.Empty;
             }
@@ -76,7 +76,7 @@ namespace Fenvolia.cSupport.Entities
             get {
                 // Shown only when no occurrence count is set, so a recurring schedule displays
                 // exactly one end condition.
-                if(ScheduleType == ScheduleType.Recurring && endAfterOcc <= 0)
+                if(ScheduleType == ScheduleType.Recurring && EndAfterOcc <= 0)
                     return EndDate.ToShortDateString();
                 return string.Empty; 
             }
