@@ -251,7 +251,7 @@ namespace Fenvolia.cAsset.Facade.Config {
             endDate = now.Date.AddTicks(end.Ticks);
 
             // start of the scan set started the day before
-            if (end.Days > 0) {
+            if (end.Days > 0 && now < startDate) {
                 startDate = startDate.AddDays(-1);
                 endDate = endDate.AddDays(-1);
             }
@@ -305,7 +305,7 @@ namespace Fenvolia.cAsset.Facade.Config {
             DateTime endDate = startDate.AddMinutes(this.ScheduledDuration);
 
             // start of the scan set started the day before
-            if (startDate.Day != endDate.Day) {
+            if (startDate.Day != endDate.Day && dateTime < startDate) {
                 startDate = startDate.AddDays(-1);
                 endDate = endDate.AddDays(-1);
             }
