@@ -19,5 +19,19 @@ namespace Fenvolia.cSupport.Tests
 
 			Assert.Equal("WHERE [IsVendor] IS NOT NULL AND [Name] IS NULL AND [Phone] != '555'", string.Join(" ", where.Split(new[] { ' ', '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries)));
 		}
+
+		[Fact]
+		public void The_custom_condition_holds_for_every_branch_of_or_filters()
+		{
+			EntityQuery query = new EntityQuery();
+			// CustomWhereCondition is internal; providers set it to restrict every query they run.
+			typeof(EntityQuery).GetProperty("CustomWhereCondition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(query, "[PendingDeletion] = 0");
+			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Name", EntityQuery.SearchFilterCondition.Is, "Smith"));
+			query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Phone", EntityQuery.SearchFilterCondition.Is, "555"));
+
+			string where = query.GetResolvedWhereClause((name, alias) => "[" + name + "]");
+
+			Assert.Equal("WHERE ([PendingDeletion] = 0) AND ([Name] = 'Smith' OR [Phone] = '555' )", string.Join(" ", where.Split(new[] { ' ', '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries)));
+		}
 	}
 }
