@@ -109,6 +109,20 @@ namespace Fenvolia.cAsset.Tests
 		}
 
 		[Fact]
+		public void AWindowCrossingMidnightRunsBeforeAndAfterMidnight()
+		{
+			IpScanSet set = new IpScanSet("Nightly");
+			set.ScheduledFrequency = ScanFrequency.Daily;
+			set.ScheduledStartTime = new DateTime(2000, 1, 1, 23, 0, 0);
+			set.ScheduledDuration = 120;
+
+			// 2024-05-15 is a Wednesday: the window runs from 23:00 to 01:00 on Thursday.
+			Assert.True(set.IsTimeToScanSave(new DateTime(2024, 5, 15, 23, 30, 0)));
+			Assert.True(set.IsTimeToScanSave(new DateTime(2024, 5, 16, 0, 30, 0)));
+			Assert.False(set.IsTimeToScanSave(new DateTime(2024, 5, 16, 1, 30, 0)));
+		}
+
+		[Fact]
 		public void ADailyScanSetSkipsWeekendsUnlessAllowed()
 		{
 			IpScanSet set = new IpScanSet("Daily");
