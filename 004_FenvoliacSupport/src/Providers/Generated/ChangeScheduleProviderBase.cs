@@ -244,7 +244,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With nothing dirty, the row is built from column defaults, and the new
 					// identifier is still returned through @identifier.
-					builder.Append("DEFAULT VALUES");
+					builder.Append(" DEFAULT VALUES");
 				}
 
 				// Output the IDENTITY column to retrieve it on this specific connection.
