@@ -407,7 +407,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With nothing dirty the row is built entirely from the table's column
 					// defaults. The new identity is still returned through @identifier.
-					sqlInsertStatement.Append("DEFAULT VALUES");
+					sqlInsertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// Registered as an Int32 output parameter of size 4. The SET appended below
