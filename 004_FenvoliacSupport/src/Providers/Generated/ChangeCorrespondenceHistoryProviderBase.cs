@@ -693,7 +693,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The derived table takes the table's own name as its alias, so the
 				// table-qualified column list resolves in the outer select. RowNum starts at 1.
 				// For example, StartRowIndex 20 and MaximumRows 10 give rows 21 to 30.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
