@@ -768,7 +768,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				query.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// StartRowIndex is zero-based and RowNum is one-based. For example, StartRowIndex
 				// 20 with MaximumRows 10 gives BETWEEN 21 AND 30.
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return query.ToString();
