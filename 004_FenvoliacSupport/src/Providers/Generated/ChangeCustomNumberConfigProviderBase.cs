@@ -1389,7 +1389,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // StartRowIndex is zero-based and ROW_NUMBER is one-based. With StartRowIndex 20
                 // and MaximumRows 10 the filter is BETWEEN 21 AND 30, which is ten rows.
                 selectStatement.AppendFormat(
-                    ") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+                    ") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
                     DataDefinitionsBase.Table,
                     (entityQuery.StartRowIndex + 1).ToString(),
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
