@@ -1023,7 +1023,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // returned. StartRowIndex is zero-based: StartRowIndex 20 and MaximumRows 10 give RowNum
         // BETWEEN 21 AND 30.
         selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columns));
-        selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+        selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
           DataDefinitionsBase.Table,
           (entityQuery.StartRowIndex + 1).ToString(),
           (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
