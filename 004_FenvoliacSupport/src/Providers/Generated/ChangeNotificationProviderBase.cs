@@ -1066,7 +1066,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// give BETWEEN 21 AND 30, the third page of ten. The derived table is aliased with
 				// the table name, so the table-qualified column names in the outer SELECT still
 				// resolve.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					 DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
