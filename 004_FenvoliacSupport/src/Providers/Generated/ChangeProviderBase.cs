@@ -1665,7 +1665,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// gives "BETWEEN 21 AND 20", which returns no rows. The derived table is aliased
 				// CHANGES so the outer column list, built with the same CHANGES.column names,
 				// still binds to it.
-				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			return statement.ToString();
 		}
