@@ -981,7 +981,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// with MaximumRows 10 gives "RowNum BETWEEN 21 AND 30". The inner query is wrapped
 				// as a derived table aliased with the table name, so the table-prefixed names in
 				// columnsToSelect still resolve in the outer select.
-				builder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				builder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return builder.ToString();
