@@ -689,7 +689,7 @@ namespace Fenvolia.cSupport.Providers.Generated
       if (entityQuery != null && entityQuery.EnablePaging)
       {
         selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-        selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", ChangeScheduleRelationshipProvider.DataDefinitions.Table,
+        selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", ChangeScheduleRelationshipProvider.DataDefinitions.Table,
           (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
       }
 
