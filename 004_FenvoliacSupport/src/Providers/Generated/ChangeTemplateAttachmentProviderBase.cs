@@ -686,7 +686,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// table takes the table name as its alias so that the table-qualified column list
 				// still resolves in the outer select. ROW_NUMBER starts at 1, so StartRowIndex 20
 				// with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlStatement.ToString();
