@@ -1347,7 +1347,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30, which is the third page of
 				// ten. Both bounds are integers formatted into the text rather than sent as
 				// parameters.
-				sqlQuery.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
+				sqlQuery.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
 			}
 			return sqlQuery.ToString();
 		}
