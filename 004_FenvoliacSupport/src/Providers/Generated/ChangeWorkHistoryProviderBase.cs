@@ -1034,7 +1034,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER counts from 1, so StartRowIndex 20 with MaximumRows 10 gives BETWEEN
 				// 21 AND 30. Both bounds come from integers, not from caller text.
 				select.AppendFormat(
-					@") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,
+					@") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
