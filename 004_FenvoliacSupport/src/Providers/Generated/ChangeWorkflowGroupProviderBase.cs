@@ -797,7 +797,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
 				
 				// add in the RowNum criteria
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CHANGE_WORKFLOW_GROUP_RELATIONSHIP", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CHANGE_WORKFLOW_GROUP_RELATIONSHIP", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			#endregion
