@@ -960,7 +960,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// StartRowIndex is zero-based and RowNum is one-based. Example: StartRowIndex 20
 				// and MaximumRows 10 give "RowNum BETWEEN 21 AND 30".
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return query.ToString();
