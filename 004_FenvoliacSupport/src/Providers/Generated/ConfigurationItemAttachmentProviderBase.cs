@@ -817,7 +817,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum is 1-based: StartRowIndex 20 with MaximumRows 10 keeps rows 21 to 30.
 				sqlStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
 				
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()
