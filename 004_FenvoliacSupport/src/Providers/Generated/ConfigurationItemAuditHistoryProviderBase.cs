@@ -785,7 +785,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				select.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// Worked example: StartRowIndex is zero-based and RowNum starts at 1, so
 				// StartRowIndex 20 with MaximumRows 10 gives BETWEEN 21 AND 30.
-				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return select.ToString();
