@@ -864,7 +864,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// qualified with the table name. The derived table is therefore aliased with the
 				// table name so that they still resolve.
 				sb.Insert(0, string.Format("SELECT {0} FROM (", selectedColumns));
-				sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CONFIGURATION_ITEM_CORRESPONDENCE_HISTORY",
+				sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CONFIGURATION_ITEM_CORRESPONDENCE_HISTORY",
 				(entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
