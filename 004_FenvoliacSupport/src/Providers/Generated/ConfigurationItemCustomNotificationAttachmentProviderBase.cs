@@ -798,7 +798,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// resolves. StartRowIndex is zero-based and RowNum starts at 1: StartRowIndex 20
 				// with MaximumRows 10 gives "RowNum BETWEEN 21 AND 30". StartRowIndex 0 with
 				// MaximumRows 0 gives "BETWEEN 1 AND 0", which returns no rows.
-				sqlSelectCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlSelectCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlSelectCommand.ToString();
