@@ -930,7 +930,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based but ROW_NUMBER starts at 1, hence the +1. With
 				// StartRowIndex 20 and MaximumRows 10 this gives BETWEEN 21 AND 30, and both
 				// bounds are inclusive.
-				selectText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectText.ToString();
