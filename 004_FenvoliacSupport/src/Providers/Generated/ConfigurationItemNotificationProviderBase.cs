@@ -795,7 +795,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 commandText.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
                 // RowNum starts at 1 and StartRowIndex is zero-based. For example, StartRowIndex
                 // 20 with MaximumRows 10 selects RowNum 21 to 30.
-                commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
 			return commandText.ToString();
