@@ -2018,7 +2018,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // StartRowIndex 20 and MaximumRows 10 give BETWEEN 21 AND 30. MaximumRows 0 gives
                 // BETWEEN 21 AND 20, which returns no rows. The bounds are formatted into the text
                 // as integers, not bound as parameters.
-                selectSql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectSql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return selectSql.ToString();
