@@ -44,5 +44,16 @@ namespace Fenvolia.cSupport.Tests
 			Assert.Equal(new[] { "CHG-77" }, changes.Cast<Change>().Select(c => c.Number).ToArray());
 		}
 
+		[Fact]
+		public void Configuration_items_counted_twice_with_one_query_leave_out_those_pending_deletion_both_times()
+		{
+			this.db.Scalar("INSERT INTO [CONFIGURATION_ITEMS] ([NAME], [PENDING_DELETION]) VALUES ('Printer-01', 0), ('Printer-02', 1)");
+			int expected = Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [CONFIGURATION_ITEMS] WHERE [PENDING_DELETION] = 0"));
+
+			EntityQuery query = new EntityQuery();
+
+			Assert.Equal(expected, ConfigurationItemCollectionService.GetCount(query, false));
+			Assert.Equal(expected, ConfigurationItemCollectionService.GetCount(query, false));
+		}
 	}
 }
