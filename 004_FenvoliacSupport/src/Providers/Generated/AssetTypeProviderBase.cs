@@ -1247,7 +1247,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // With a query, the filter is added to the query's custom condition so it goes
                     // through the same where-clause building as the caller's own filters. This
                     // changes the EntityQuery object the caller passed in.
-                    entityQuery.CustomWhereCondition += $" {DataDefinitionsBase.Table}.{DataDefinitionsBase.PendingDeletion} != 1 ";
+                    entityQuery.CustomWhereCondition += $"{(string.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ")}{DataDefinitionsBase.Table}.{DataDefinitionsBase.PendingDeletion} != 1 ";
 				}
 				else
 				{
