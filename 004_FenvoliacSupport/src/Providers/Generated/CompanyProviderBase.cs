@@ -1249,7 +1249,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// When a query is given, the exclusion is written into the caller's
 					// EntityQuery object itself. It remains in CustomWhereCondition after this
 					// method returns.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition += string.Format("{0}{1}.{2} != 1 ", string.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 				}
 				else
 				{
