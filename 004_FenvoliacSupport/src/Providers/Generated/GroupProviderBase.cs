@@ -743,7 +743,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				if (entityQuery != null)
 				{
-					entityQuery.CustomWhereCondition += String.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition += String.Format("{0}{1}.{2} != 1 ", String.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 				}
 				else
 				{
