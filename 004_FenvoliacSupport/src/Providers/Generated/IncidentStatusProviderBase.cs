@@ -565,7 +565,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 			// no query, the filter becomes the whole WHERE clause.
 			if (!includePendingDeletion) {
 				if (entityQuery != null) {
-					entityQuery.CustomWhereCondition += String.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition += String.Format("{0}{1}.{2} != 1 ", String.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 				}
 				else {
 					selectStatementBuilder.AppendFormat(" WHERE {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
