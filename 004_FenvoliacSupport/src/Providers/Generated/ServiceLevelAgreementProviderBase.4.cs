@@ -323,7 +323,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// With a query, the pending-deletion filter is added to the caller's
 					// EntityQuery itself, so it reaches the SQL through GetResolvedWhereClause.
 					// The caller's query keeps the added condition afterward.
-					entityQuery.CustomWhereCondition += string.Format(" {0}.{1} != 1 ", "SLA", "PENDING_DELETION");
+					entityQuery.CustomWhereCondition += string.Format("{0}{1}.{2} != 1 ", string.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ", "SLA", "PENDING_DELETION");
 				}
 				else
 				{
