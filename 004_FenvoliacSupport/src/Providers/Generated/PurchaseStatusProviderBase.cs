@@ -462,7 +462,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The pending-deletion filter is appended to the caller's EntityQuery instance
 				// itself, not to a copy.
 				if (entityQuery != null)
-					entityQuery.CustomWhereCondition = entityQuery.CustomWhereCondition + string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
+					entityQuery.CustomWhereCondition = entityQuery.CustomWhereCondition + string.Format("{0}{1}.{2} != 1 ", string.IsNullOrEmpty(entityQuery.CustomWhereCondition) ? " " : " AND ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 				else
 					sql.AppendFormat(" WHERE {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 			}
