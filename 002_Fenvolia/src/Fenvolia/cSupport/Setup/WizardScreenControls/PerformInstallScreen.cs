@@ -888,8 +888,14 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                 // Failures before the first flag (log, accounts) leave RollbackInfo empty, and
                 // nothing is undone.
                 Context.ErrorOccurred = true;
-                LogService.AddEntryToLog("**************************************************");
-                LogService.AddEntryToLog(string.Format("An error occurred during the install:{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(err)));
+                try
+                {
+                    LogService.AddEntryToLog("**************************************************");
+                    LogService.AddEntryToLog(string.Format("An error occurred during the install:{0}{1}", Environment.NewLine, Fenvolia.Exceptions.ExceptionManager.BuildMessage(err)));
+                }
+                catch
+                {
+                }
 
                 //---- Check if this install needs to be rolled back ----//
                 if(RollbackInfo != RollbackStages.None) 
