@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Web.Configuration;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Fenvolia.cSupport.Tools.AccessUtility;
 using Xunit;
@@ -35,6 +37,30 @@ namespace Fenvolia.cSupport.Tools.Tests
 			WebConfigurationUtil reread = new WebConfigurationUtil(path);
 			Assert.Equal(AuthenticationMode.Windows, reread.AuthenticationMethod);
 			Assert.DoesNotContain(".ASPXFORMSAUTH", File.ReadAllText(path));
+		}
+
+		[Fact]
+		public void AccessUtilityAppliesACustomerSiteSignInChangeWithNoDesktopSiteLoaded()
+		{
+			Directory.CreateDirectory(_folder);
+			string path = Path.Combine(_folder, "Web.config");
+			new XDocument(
+				new XElement("configuration",
+					new XElement("system.web",
+						new XElement("authentication", new XAttribute("mode", "Windows")))))
+				.Save(path);
+
+			using (frmMain form = new frmMain())
+			{
+				BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic;
+				((TextBox)typeof(frmMain).GetField("txtEUDFilePath", flags).GetValue(form)).Text = _folder;
+				typeof(frmMain).GetMethod("LoadUserWebConfigSettings", flags).Invoke(form, new object[] { _folder });
+				((RadioButton)typeof(frmMain).GetField("rbUseUserBuiltInAuth", flags).GetValue(form)).Checked = true;
+
+				Assert.True((bool)typeof(frmMain).GetMethod("ApplyChanges", flags).Invoke(form, null));
+			}
+
+			Assert.Equal(AuthenticationMode.Forms, new WebConfigurationUtil(path).AuthenticationMethod);
 		}
 	}
 }
