@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using mivaTix.Framework.Web;
 using Xunit;
 
@@ -32,6 +33,22 @@ namespace Fenvolia.Tests
 
 			Assert.Equal(1, roles.Count);
 			Assert.True(roles.Contains(ModuleRoleTypes.Incidents));
+		}
+
+		[Fact]
+		public void ImpactAndUrgencyPermissionsAreListedUnderIncidentEditing()
+		{
+			AuthorizationRoles roles = new AuthorizationRoles();
+			roles.Add(PermissionRoleTypes.Incident_Change_Impact);
+			roles.Add(PermissionRoleTypes.Incident_Change_Urgency);
+
+			List<string> listed = new List<string>();
+			foreach (AuthorizationRoleInfo info in roles)
+			{
+				listed.Add(info.Module.DisplayName + "/" + info.AccessLevel.DisplayName + "/" + info.Permission.DisplayName);
+			}
+
+			Assert.Equal(new[] { "Incidents/Editor/Change Impact", "Incidents/Editor/Change Urgency" }, listed);
 		}
 	}
 }
