@@ -64,6 +64,26 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void An_approver_is_not_reminded_once_the_cycles_reminders_are_turned_off()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				this.db.Scalar("UPDATE [REPS] SET [EMAIL] = 'approver@fenvolia.example' WHERE [LOGIN] = 'admin'");
+				// The request is overdue, but its cycle's reminders were turned off after it was sent.
+				int cycle = Convert.ToInt32(this.db.Scalar("INSERT INTO [APPROVAL_CYCLES] ([NAME], [REQUEST_REMINDERS_ENABLED], [MAX_NUMBER_OF_REMINDERS], [SEND_REMINDER_THRESH]) VALUES ('Monitor purchase', 0, 3, 60); SELECT SCOPE_IDENTITY()"));
+				int incident = Convert.ToInt32(this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_STATUS], [PRIORITY], [DT_CREATED], [PROBLEM]) VALUES ('7702', 1, 0, @p0, 'A second monitor, please.'); SELECT SCOPE_IDENTITY()", DateTime.Now));
+				this.db.Scalar("INSERT INTO [PENDING_APPROVAL_REQUESTS] ([DT_LAST_REMINDER_SENT], [REMINDER_COUNT], [REMINDER_DELIVERY_METHOD], [ID_ENTITY_PENDING_APPROVAL], [TYPE_ENTITY_PENDING_APPROVAL], [ID_APPROVAL_CYCLE], [ID_REP_RECIPIENT]) " +
+					"SELECT @p0, 0, 0, @p1, 16, @p2, [ID] FROM [REPS] WHERE [LOGIN] = 'admin'", DateTime.Now.AddHours(-2), incident, cycle);
+
+				this.db.Run("Approval Reminder");
+
+				Assert.DoesNotContain(smtp.Messages, m => m.Contains("7702"));
+				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT [REMINDER_COUNT] FROM [PENDING_APPROVAL_REQUESTS] WHERE [ID_APPROVAL_CYCLE] = @p0", cycle)));
+			}
+		}
+
+		[Fact]
 		public void An_inventory_item_below_its_types_low_unit_threshold_is_reported_once()
 		{
 			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
@@ -101,6 +121,23 @@ namespace Fenvolia.cSupport.Tests
 				// The type's contact gets one message that links the due item only (quoted-printable "ID=").
 				string message = Assert.Single(smtp.Messages, m => m.Contains("cmdb@fenvolia.example"));
 				Assert.Equal(new[] { due }, Regex.Matches(message, @"Default\.aspx\?ID=3D(\d+)").Cast<Match>().Select(m => m.Groups[1].Value).Distinct());
+			}
+		}
+
+		[Fact]
+		public void The_contact_of_a_configuration_item_type_is_reminded_of_an_item_that_has_no_owner()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// Warranty reminders go to the owners and to the type's other address; the due item has no owner.
+				int type = Convert.ToInt32(this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_TYPES] ([NAME], [OPTIONAL_FIELDS], [WARRANTY_EXPIRATION_DAYS], [WARRANTY_WHO_TO_NOTIFY], [WARRANTY_OTHER_EMAIL]) " +
+					"VALUES ('Router', 8, 30, 3, 'network@fenvolia.example'); SELECT SCOPE_IDENTITY()"));
+				this.db.Scalar("INSERT INTO [CONFIGURATION_ITEMS] ([ID_CONFIGURATION_ITEM_TYPE], [NAME], [SOURCE], [DT_WARRANTY_END]) VALUES (@p0, 'Edge router', 1, @p1)", type, DateTime.Today.AddDays(30));
+
+				this.db.Run("Configuration Item Reminder");
+
+				Assert.Single(smtp.Messages, m => m.Contains("network@fenvolia.example"));
 			}
 		}
 	}
