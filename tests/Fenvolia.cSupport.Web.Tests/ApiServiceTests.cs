@@ -113,6 +113,26 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		[Fact]
+		public void ConfigurationGivesTheChangeSectionTheChangesOwnCustomFieldsTab()
+		{
+			object changeTab = this.database.Scalar("SELECT [CUSTOM_FIELD_TAB_NAME] FROM [CONFIG_CHANGE]");
+			object incidentTab = this.database.Scalar("SELECT [CUST_FIELDS_TAB_NAME] FROM [CONFIG]");
+			this.database.Scalar("UPDATE [CONFIG_CHANGE] SET [CUSTOM_FIELD_TAB_NAME] = 'Change details'");
+			this.database.Scalar("UPDATE [CONFIG] SET [CUST_FIELDS_TAB_NAME] = 'Incident details'");
+			try
+			{
+				SysConfig.Refresh();
+				Assert.Equal("Change details", new ApiService().GetConfiguration().Change.CustomFieldsTabName);
+			}
+			finally
+			{
+				this.database.Scalar("UPDATE [CONFIG_CHANGE] SET [CUSTOM_FIELD_TAB_NAME] = @p0", changeTab);
+				this.database.Scalar("UPDATE [CONFIG] SET [CUST_FIELDS_TAB_NAME] = @p0", incidentTab);
+				SysConfig.Refresh();
+			}
+		}
+
+		[Fact]
 		public void LoginDeniesARepWithoutMobileAccessWhileTheMobileDesktopIsOn()
 		{
 			this.database.Scalar("UPDATE [CONFIG] SET [USE_MOBILE] = 1");
