@@ -336,7 +336,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatment.Append("DEFAULT VALUES");
+					insertStatment.Append(" DEFAULT VALUES");
 				}
 
 				this.DataAccessService.AddParameter("@identifier", System.Data.ParameterDirection.Output, ParameterType.Int32, 4);
