@@ -153,7 +153,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sb.Append("DEFAULT VALUES");
+					sb.Append(" DEFAULT VALUES");
 				}
 
 				// The new identity comes back through an output parameter set by SCOPE_IDENTITY(),
