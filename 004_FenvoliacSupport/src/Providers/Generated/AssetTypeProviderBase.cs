@@ -634,7 +634,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter must be registered before Execute, because its value is
@@ -664,6 +664,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					DataAccessService.ClearParameters();
 
 					this.Insert(assetType, false);
+					return;
 				}
 				else
 				{
