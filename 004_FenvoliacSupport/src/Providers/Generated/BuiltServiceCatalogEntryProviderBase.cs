@@ -215,7 +215,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     commandText.Append(valuesClause.ToString());
                 }
                 else
-                    commandText.Append("DEFAULT VALUES");
+                    commandText.Append(" DEFAULT VALUES");
 
                 // The output parameter is 4 bytes, the size of an Int32 identity.
                 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -242,6 +242,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // list has to be emptied first.
                     DataAccessService.ClearParameters();
                     Insert(builtServiceCatalogEntry, false);
+                    return;
                 }
                 else
                     throw;
