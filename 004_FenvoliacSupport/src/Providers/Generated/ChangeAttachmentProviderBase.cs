@@ -220,7 +220,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					//Build the insert statement using default values from the database.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// Add output parameter for new Identifier.
