@@ -131,7 +131,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				}
 				else {
 					// When nothing is dirty, a row is inserted with column defaults only.
-					sqlCommandTextColumns.Append("DEFAULT VALUES");
+					sqlCommandTextColumns.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter is filled in the same batch as the INSERT, so
