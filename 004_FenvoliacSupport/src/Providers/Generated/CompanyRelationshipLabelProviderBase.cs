@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // When no column is dirty, the row is inserted with every column at its
                     // default.
-                    comm.Append("DEFAULT VALUES");
+                    comm.Append(" DEFAULT VALUES");
                 }
 
                 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
