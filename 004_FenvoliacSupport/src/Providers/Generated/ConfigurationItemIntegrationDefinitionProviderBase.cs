@@ -841,7 +841,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With no dirty field, every column takes its database default or NULL.
-					command.Append("DEFAULT VALUES");
+					command.Append(" DEFAULT VALUES");
 				}
 
 				// @identifier is an Int32 output parameter of size 4. It is filled by the SET that
