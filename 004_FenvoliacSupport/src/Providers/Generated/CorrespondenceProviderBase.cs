@@ -332,7 +332,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				else {
 					// With no dirty properties, the row is created from column defaults alone. The
 					// identity is still captured below.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter is sized 4 bytes for an Int32 and is read back after
