@@ -125,7 +125,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    sqlCommandText.Append("DEFAULT VALUES");
+                    sqlCommandText.Append(" DEFAULT VALUES");
                 }
 
                 // The output parameter is set inside the same batch as the INSERT. SCOPE_IDENTITY
