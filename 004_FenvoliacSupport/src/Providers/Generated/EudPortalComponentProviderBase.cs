@@ -196,7 +196,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 else
                 {
                     // With no dirty properties, the row is inserted using column defaults only.
-                    sql.Append("DEFAULT VALUES");
+                    sql.Append(" DEFAULT VALUES");
                 }
 
                 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
