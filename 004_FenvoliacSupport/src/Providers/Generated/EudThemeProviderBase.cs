@@ -1103,7 +1103,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When nothing is dirty, the row is inserted with every column at its database
 					// default. The new ID still comes back through SCOPE_IDENTITY.
-					sbCommand.Append("DEFAULT VALUES");
+					sbCommand.Append(" DEFAULT VALUES");
 				}
 				
 				// This is a 4-byte output parameter matching the Int32 ID column. It is added
