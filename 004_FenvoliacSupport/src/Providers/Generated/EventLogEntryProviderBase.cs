@@ -158,7 +158,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append( "DEFAULT VALUES" );
+					insertStatement.Append( " DEFAULT VALUES" );
 				}
 				
 				// The output parameter is added after the column parameters. It is filled by the
