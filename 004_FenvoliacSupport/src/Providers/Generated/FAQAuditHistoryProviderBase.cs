@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With no dirty property, a row is inserted with all column defaults.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// SCOPE_IDENTITY returns the identity created in this scope, and the output
