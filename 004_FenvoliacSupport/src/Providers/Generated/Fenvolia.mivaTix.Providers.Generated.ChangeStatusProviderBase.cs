@@ -181,7 +181,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 			
 				// Output the new identifier.
@@ -213,6 +213,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 					// Re-try the procedure
 					Insert(changeStatus, false);
+					return;
 				}
 				else
 				{
