@@ -157,6 +157,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// parameter names again.
 					DataAccessService.ClearParameters();
 					Insert(frequentlyAskedQuestionTopic, false);
+					return;
 				}
 				else
 				{
