@@ -340,6 +340,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					// insert entity, no longer try to re-insert if still failing
 					Insert(group, false);
+					return;
 				}
 				else
 					throw;
