@@ -311,7 +311,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty column the row is inserted with every column taking its
 					// default.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 				
 				// always set new identity.
