@@ -153,7 +153,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					spName.Append( "DEFAULT VALUES" );
+					spName.Append( " DEFAULT VALUES" );
 				}
 
                 
