@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Integer, 4);
 				// SCOPE_IDENTITY returns the identity generated in this statement's scope, so
@@ -165,6 +165,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					                                     "{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					DataAccessService.ClearParameters();
 					Insert(imageData, false);
+					return;
 				}
 				else
 				{
