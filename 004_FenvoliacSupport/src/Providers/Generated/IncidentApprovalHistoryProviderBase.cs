@@ -275,7 +275,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 				// SCOPE_IDENTITY() runs in the same batch as the INSERT. It therefore returns the
 				// identity created by this statement in this scope, which comes back through the
