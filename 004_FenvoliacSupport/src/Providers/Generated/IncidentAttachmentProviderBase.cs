@@ -199,7 +199,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When the load span has no dirty property, the row is inserted with column
 					// defaults only, and just the identifier comes back.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter is added after the column parameters, and on both branches,
