@@ -175,6 +175,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// same parameter names again.
 					DataAccessService.ClearParameters();
 					this.Insert(incidentCorrespondenceHistory, false);
+					return;
 						}
 					else
 					{
