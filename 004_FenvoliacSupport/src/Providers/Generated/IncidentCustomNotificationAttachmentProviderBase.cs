@@ -219,7 +219,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no field is dirty there is no column list, so the row takes column
 					// defaults and still yields a new identity.
-					commandText.Append("DEFAULT VALUES");
+					commandText.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -240,6 +240,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					DataAccessService.ClearParameters();
 					this.Insert(incidentCustomNotificationAttachment, false);
+					return;
 				}
 				else
 				{
