@@ -173,7 +173,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // With no dirty property, the row is created entirely from the column defaults
                     // and only the new identity is returned.
-                    builder.Append("DEFAULT VALUES");
+                    builder.Append(" DEFAULT VALUES");
                 }
                 
                 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -199,6 +199,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // Again with one retry
                     DataAccessService.ClearParameters();
                     Insert(incidentCustomNotification, false);
+                    return;
                 }
                 else
                 {
