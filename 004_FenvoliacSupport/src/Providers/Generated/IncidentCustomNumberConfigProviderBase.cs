@@ -256,7 +256,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sqlCommand.Append("DEFAULT VALUES");
+					sqlCommand.Append(" DEFAULT VALUES");
 				}
 				
 				// A 4-byte output parameter receives the Int32 identity.
