@@ -238,7 +238,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Nothing dirty: a row is still created from column defaults so that an
 					// identifier is produced.
-					sqlQuery.Append("DEFAULT VALUES");
+					sqlQuery.Append(" DEFAULT VALUES");
 				}
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int, 4);
 				// SCOPE_IDENTITY returns the identity created by this statement's scope, not one
