@@ -197,7 +197,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 					insertStatementBuilder.Append(valuesPortionBuilder.ToString());
 				}
 				else {
-					insertStatementBuilder.Append("DEFAULT VALUES");
+					insertStatementBuilder.Append(" DEFAULT VALUES");
 				}
 
 				this.DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
