@@ -112,7 +112,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With nothing dirty, a row is still inserted, using only column defaults.
-					commandText.Append("DEFAULT VALUES");
+					commandText.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, sizeof(Int32));
