@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 				
 				// The output parameter is a 4-byte Int32, matching the ID column.
