@@ -409,7 +409,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
           // With no dirty field the row is created entirely from the column defaults, and only the
           // identity comes back.
-          sqlCommandText.Append("DEFAULT VALUES");
+          sqlCommandText.Append(" DEFAULT VALUES");
         }
         // The new identity comes back through this output parameter. Four bytes is the size of the
         // Int32 it holds.
@@ -435,6 +435,7 @@ namespace Fenvolia.cSupport.Providers.Generated
           // rebuilt statement then starts from the same empty parameter set as the first attempt.
           DataAccessService.ClearParameters();
           this.Insert(inventoryScanDefinition, false);
+          return;
         }
         else
         {
