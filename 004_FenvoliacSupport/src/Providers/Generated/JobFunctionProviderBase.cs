@@ -185,7 +185,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With nothing dirty, the row is inserted from column defaults alone.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Integer, 4);
@@ -209,6 +209,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// avoid duplicate names.
 					DataAccessService.ClearParameters();
 					this.Insert(jobFunction, false);
+					return;
 				}
 				else
 				{
