@@ -327,7 +327,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// When no property is dirty, the row is created from column defaults only.
-					query.Append("DEFAULT VALUES");
+					query.Append(" DEFAULT VALUES");
 				}
 
 				// SCOPE_IDENTITY() runs in the same batch, so it returns the identity made by this
