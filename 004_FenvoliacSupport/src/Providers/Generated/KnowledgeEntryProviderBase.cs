@@ -332,7 +332,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");					
+					insertStatement.Append(" DEFAULT VALUES");					
 				}
 
 				// The output parameter is four bytes, the size of an Int32 identity.
