@@ -469,7 +469,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sqlProc.Append("DEFAULT VALUES");
+					sqlProc.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, sizeof(int));
@@ -501,6 +501,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Parameters are cleared first because the retry adds every @ name again, and
 					// the same name added twice would collide.
 					Insert(knowledgeEntryUsefulness, false);
+					return;
 				}
 				else
 				{
