@@ -434,7 +434,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty field, the row is inserted with every column at its default,
 					// and the identity is still returned.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 
@@ -460,6 +460,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// again.
 					DataAccessService.ClearParameters();
 					Insert(ldapDefinition, false);
+					return;
 				}
 				else
 				{
