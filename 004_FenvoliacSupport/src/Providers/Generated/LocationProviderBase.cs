@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					statement.Append("DEFAULT VALUES");
+					statement.Append(" DEFAULT VALUES");
 				}
 
 				// This output parameter, 4 bytes for an Int32, carries the new ID back after
@@ -192,6 +192,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// parameters from the failed attempt must be cleared first.
 					DataAccessService.ClearParameters();
 					this.Insert(location, false);
+					return;
 				}
 				else
 				{
