@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// When no field is dirty, the row is created from the table's column defaults.
-					insert.Append("DEFAULT VALUES");
+					insert.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -184,6 +184,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// parameters.
 					DataAccessService.ClearParameters();
 					Insert(mobileSearch, false);
+					return;
 				}
 				else
 				{
