@@ -203,6 +203,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Passing false limits the retry to one attempt; a second deadlock is
 					// rethrown.
 					Insert(newDashboard, false);
+					return;
 				}
 				else
 				{
