@@ -216,7 +216,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // When no property is dirty, no column list is written, and the row takes
                     // every column default. "INSERT INTO t DEFAULT VALUES" allows no column list.
-                    insertStatement.Append("DEFAULT VALUES");
+                    insertStatement.Append(" DEFAULT VALUES");
                 }
                 
                 // The output parameter is declared as a 4-byte Int32. It receives the identity
