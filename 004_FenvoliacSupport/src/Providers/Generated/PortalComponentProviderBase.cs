@@ -329,7 +329,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// When nothing is dirty, the row is created purely from column defaults.
-					insert.Append("DEFAULT VALUES");
+					insert.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -353,6 +353,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// same parameter names again.
 					DataAccessService.ClearParameters();
 					Insert(portalComponent, false);
+					return;
 				}
 				else
 				{
