@@ -206,6 +206,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // attempt are cleared first.
                     DataAccessService.ClearParameters();
                     Insert(priorityTimelineEvent, false);
+                    return;
                 }
                 else
                 {
