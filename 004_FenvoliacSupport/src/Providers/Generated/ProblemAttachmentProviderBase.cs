@@ -331,7 +331,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The appended text has no leading space, so the statement reads "INSERT INTO
 					// PROBLEM_ATTACHMENTS DEFAULT VALUES" only because nothing else was added to
 					// it.
-					commandText.Append("DEFAULT VALUES");
+					commandText.Append(" DEFAULT VALUES");
 				}
 				
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
