@@ -116,7 +116,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					sqlStatement.Append(sqlStatementValues.ToString());
 				} else {
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				// SCOPE_IDENTITY returns the identity created in this batch's scope. Rows inserted
@@ -141,6 +141,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					DataAccessService.ClearParameters();
 
 					Insert(problemAuditHistory, false);
+					return;
 				} else {
 					throw;
 				}
