@@ -633,7 +633,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // With no dirty properties, a row is created entirely from the column defaults
                     // the database defines.
-                    statement.Append("DEFAULT VALUES");
+                    statement.Append(" DEFAULT VALUES");
                 }
 
                 // The identity value comes back through an output parameter. SCOPE_IDENTITY is
