@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With nothing dirty, the row is created from column defaults alone.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 				
 				// SCOPE_IDENTITY returns the identity created in this batch's scope, not one
