@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					commandText.Append(")");
 					commandText.Append(valuesString.ToString());
 				}
-				else { commandText.Append("DEFAULT VALUES"); }
+				else { commandText.Append(" DEFAULT VALUES"); }
 
 				DataAccessService.AddParameter("@identifier", System.Data.ParameterDirection.Output, ParameterType.Int32, 4);
 				// SCOPE_IDENTITY runs in the same batch as the INSERT, so it returns the identity
@@ -247,6 +247,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Passing false means a second deadlock is rethrown, so each statement runs at
 					// most twice.
 					this.Insert(problemCustomNotification, false);
+					return;
 				}
 				else
 				{
