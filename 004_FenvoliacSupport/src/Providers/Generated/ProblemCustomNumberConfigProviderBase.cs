@@ -386,7 +386,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no property is dirty, the row is created entirely from the table's
 					// column defaults. The new ID is still read back below.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The identity is returned through an output parameter of 4 bytes, the size of the
