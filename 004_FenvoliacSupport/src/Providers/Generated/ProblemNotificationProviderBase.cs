@@ -197,7 +197,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With nothing dirty the row is still inserted, using the column defaults, so
 					// an identifier is always produced.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int, 4);
