@@ -481,7 +481,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no field is dirty, the row is inserted with column defaults only, and
 					// the identity is still captured below.
-					insertClause.Append("DEFAULT VALUES");
+					insertClause.Append(" DEFAULT VALUES");
 				}
 
 				// Declared as a 4-byte Int32 output parameter. Its value can be read only after
@@ -510,6 +510,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// such as @Number from being added twice on the shared data access service.
 					base.DataAccessService.ClearParameters();
 					Insert(problem, false);
+					return;
 				}
 				else
 				{
