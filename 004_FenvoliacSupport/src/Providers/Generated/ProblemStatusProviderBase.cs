@@ -227,6 +227,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					DataAccessService.ClearParameters();
 
 					Insert(problemStatus, false);
+					return;
 				}
 				else
 				{
