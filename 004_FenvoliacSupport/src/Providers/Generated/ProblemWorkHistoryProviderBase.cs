@@ -339,7 +339,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // its database default, and still gets an identity. Example of the dirty path:
                     // "INSERT INTO PROBLEM_WORK_HISTORY ([ENTRY],[TIME_WORKED]) VALUES
                     // (@Entry,@TimeWorked) SET @identifier = SCOPE_IDENTITY()".
-                    sql.Append("DEFAULT VALUES");
+                    sql.Append(" DEFAULT VALUES");
                 }
 
                 // Setup variables
