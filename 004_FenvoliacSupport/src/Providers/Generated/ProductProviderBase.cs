@@ -180,6 +180,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// cleared before the call.
 					DataAccessService.ClearParameters();
 					Insert(product, false);
+					return;
 				}
 				else
 				{
