@@ -125,7 +125,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 					insertBuilder.Append(valueBuilder.ToString());
 				}
 				else {
-					insertBuilder.Append("DEFAULT VALUES");
+					insertBuilder.Append(" DEFAULT VALUES");
 				}
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int, 4);
 				// SCOPE_IDENTITY returns the identity created in this statement's scope, so
@@ -149,6 +149,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				  // every parameter again on the same DataAccessService.
 				  DataAccessService.ClearParameters();
 				  Insert(purchaseApprovalHistory, false);
+				  return;
 				} else {
 				    throw;
 				}
