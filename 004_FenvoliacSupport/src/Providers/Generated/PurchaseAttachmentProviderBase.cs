@@ -189,7 +189,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// Otherwise, if the object contains default values only, insert a new row using the database default values.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The new identity value is returned through the @identifier output parameter.
