@@ -139,7 +139,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // When nothing is dirty the row is inserted as INSERT INTO
                     // PURCHASE_AUDIT_HISTORY DEFAULT VALUES.
-                    sql.Append("DEFAULT VALUES");
+                    sql.Append(" DEFAULT VALUES");
                 }
 
                 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -162,6 +162,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // the statement runs at most twice.
                     DataAccessService.ClearParameters();
                     Insert(purchaseAuditHistory, false);
+                    return;
                 }
                 else
                 {
