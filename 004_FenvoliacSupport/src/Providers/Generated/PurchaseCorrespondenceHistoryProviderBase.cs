@@ -265,6 +265,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// same parameter names again.
 					DataAccessService.ClearParameters();
 					Insert(purchaseCorrespondenceHistory, false);
+					return;
 				}
 				else
 				{
