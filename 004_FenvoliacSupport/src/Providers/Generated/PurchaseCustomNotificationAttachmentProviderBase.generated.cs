@@ -130,7 +130,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When nothing is dirty, every column gets its default, and an identity value
 					// is still produced for the output parameter.
-					sqlBuilder.Append("DEFAULT VALUES");
+					sqlBuilder.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, Fenvolia.Data.Access.ParameterType.Int32, 4);
