@@ -290,7 +290,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    insertStatement.Append("DEFAULT VALUES");
+                    insertStatement.Append(" DEFAULT VALUES");
                 }
 
                 DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
