@@ -205,6 +205,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // again under the same names.
                     DataAccessService.ClearParameters();
                     Insert(purchaseProduct, false);
+                    return;
                 }
                 else
                 {
