@@ -531,7 +531,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Nothing is dirty, so the row is created with column defaults only. "INSERT
 					// INTO PURCHASES DEFAULT VALUES" still yields an identity.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				// Output parameter that receives the new row's identity. Size 4 matches an int.
