@@ -140,7 +140,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// When no property is dirty, the row is inserted with the column defaults
 						// only.
-						sql.Append("DEFAULT VALUES");
+						sql.Append(" DEFAULT VALUES");
 					}
 					// SCOPE_IDENTITY returns the identity generated in this scope, and it is
 					// passed back through the output parameter.
@@ -161,6 +161,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						// nested call adds the same parameter names again.
 						DataAccessService.ClearParameters();
 						this.Insert(purchaseStatus, false);
+						return;
 					}
 					else
 					{
