@@ -394,7 +394,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             	{
             		// With no dirty field every column takes its default value. The row still
             		// receives an identity, which the SET below reads back.
-            		sqlInsertFormat.Append("DEFAULT VALUES");
+            		sqlInsertFormat.Append(" DEFAULT VALUES");
             	}
 
             	DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -418,6 +418,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LoggingManager.Publish(string.Format("A SQL deadlock or connection error connection error occurred. The insert statment will be executed one more time.{0}{1}", Environment.NewLine, ExceptionManager.BuildMessage(sqlException)), LogEntryLevel.Warning);
 					DataAccessService.ClearParameters();
 					Insert(purchaseTemplate, false);
+					return;
 				}
 				else
 				{
