@@ -155,7 +155,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// Nothing was changed, so every column takes its database default.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
