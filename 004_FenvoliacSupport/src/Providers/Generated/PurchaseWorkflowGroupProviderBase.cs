@@ -226,6 +226,7 @@ ColumnInfo("ID_PURCHASE", ParameterType.Int32);
                     // retry starts from an empty set.
                     DataAccessService.ClearParameters();
                     Insert(purchaseWorkflowGroup, false);
+                    return;
                 }
                 else
                 {
