@@ -261,7 +261,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				// The size of 4 matches the Int32 identity. The parameter is filled by the SET
