@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty properties, the row is created from column defaults alone and
 					// only the identity value is produced.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter is added after the column parameters, so its name must not
@@ -539,6 +539,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// every parameter again from the start.
 					DataAccessService.ClearParameters();
 					Insert(query, false);
+					return;
 				}
 				else
 				{
