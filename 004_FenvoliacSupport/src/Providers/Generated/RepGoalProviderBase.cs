@@ -139,7 +139,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    insert.Append("DEFAULT VALUES");
+                    insert.Append(" DEFAULT VALUES");
                 }            
                 
                 // SCOPE_IDENTITY returns the identity created in this statement's own scope, and
