@@ -296,7 +296,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// With nothing dirty, a row is still inserted with every column defaulted.
-					spName.Append("DEFAULT VALUES");
+					spName.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
