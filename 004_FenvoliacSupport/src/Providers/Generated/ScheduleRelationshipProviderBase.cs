@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    insertStatement.Append("DEFAULT VALUES");
+                    insertStatement.Append(" DEFAULT VALUES");
                 }
                 // The output parameter returns the identity produced by this insert.
                 // SCOPE_IDENTITY is limited to the current scope, so identities created by
