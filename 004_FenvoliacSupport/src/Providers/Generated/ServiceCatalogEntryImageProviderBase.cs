@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    sql.Append("DEFAULT VALUES");
+                    sql.Append(" DEFAULT VALUES");
                 }
 
                 // SCOPE_IDENTITY is read in the same batch, so it returns the key created by this
