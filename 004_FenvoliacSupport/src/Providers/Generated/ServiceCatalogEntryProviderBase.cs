@@ -334,6 +334,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// attempt are removed first so the names are not duplicated.
 					DataAccessService.ClearParameters();
 					this.Insert(serviceCatalogEntry, false);
+					return;
 				}
 				else
 				{
