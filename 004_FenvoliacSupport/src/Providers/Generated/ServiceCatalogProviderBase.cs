@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append( "DEFAULT VALUES" );
+					insertStatement.Append( " DEFAULT VALUES" );
 				}
 					
 				// SCOPE_IDENTITY runs in the same batch as the INSERT. It therefore returns the
