@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else // IsDirty == false.
                 {
-                    insertSQL.Append("DEFAULT VALUES");
+                    insertSQL.Append(" DEFAULT VALUES");
                 }
 
                 // A 4-byte Int32 output parameter that receives the new ID.
