@@ -147,7 +147,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no field is dirty, a row is still created, and all columns take their
 					// defaults.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int, 4);
