@@ -447,7 +447,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 else
                 {
-                    insertedColumns.Append("DEFAULT VALUES");
+                    insertedColumns.Append(" DEFAULT VALUES");
                 }
 
                 // Declared as a 4-byte Int32 output so the new identity can be read back after
@@ -476,6 +476,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // the failed attempt are cleared first.
                     DataAccessService.ClearParameters();
                     Insert(serviceContractConfiguration, false);
+                    return;
                 }
                 else
                 {
