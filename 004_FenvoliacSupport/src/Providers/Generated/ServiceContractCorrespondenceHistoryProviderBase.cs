@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When nothing is dirty, a row is still created with column defaults, so an
 					// identity is always assigned.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter is filled in the same batch as the INSERT. SCOPE_IDENTITY
@@ -178,6 +178,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Passing false limits the statement to two attempts in total. A second
 					// deadlock is rethrown.
 					Insert(serviceContractCorrespondenceHistory, false);
+					return;
 				}
 				else
 				{ throw; }
