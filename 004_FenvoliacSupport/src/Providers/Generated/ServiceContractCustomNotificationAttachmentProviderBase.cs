@@ -359,7 +359,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty properties the row is inserted using column defaults, so the
 					// statement never has an empty column list.
-					commandText.Append("DEFAULT VALUES");
+					commandText.Append(" DEFAULT VALUES");
 				}									
 
 				DataAccessService.AddParameter("@identifier",
