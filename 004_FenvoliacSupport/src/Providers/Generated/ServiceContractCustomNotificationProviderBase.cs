@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			else
 			{
 				// With no dirty columns the row is created entirely from column defaults.
-				sql.Append("DEFAULT VALUES");
+				sql.Append(" DEFAULT VALUES");
 			}
 
 			// @identifier is a 4-byte Int32 output parameter, and its value becomes the entity's
