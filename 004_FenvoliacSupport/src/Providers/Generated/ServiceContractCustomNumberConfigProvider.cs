@@ -236,7 +236,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					// When no field is dirty, a row is inserted with every column at its default.
-					statement.Append("DEFAULT VALUES");
+					statement.Append(" DEFAULT VALUES");
 				}
 
 				// The output parameter is filled in the same batch as the INSERT. SCOPE_IDENTITY
