@@ -208,7 +208,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sb.Append("DEFAULT VALUES");
+					sb.Append(" DEFAULT VALUES");
 				}
 
 				base.DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int, 4);
@@ -238,6 +238,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The retry passes false, so there is at most one more attempt, and a second
 					// deadlock is rethrown to the caller.
 					this.Insert(serviceContractNotification, false);
+					return;
 				}
 				else
 				{
