@@ -882,7 +882,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With nothing dirty, every column takes its default and only the identity is
 					// generated.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				// SCOPE_IDENTITY returns the identity created in this scope, not one produced by a
@@ -911,6 +911,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// parameter again under the same names.
 					this.DataAccessService.ClearParameters();
 					this.Insert(serviceContract, false);
+					return;
 				}
 				else
 				{
