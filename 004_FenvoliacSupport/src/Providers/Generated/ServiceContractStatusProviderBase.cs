@@ -160,6 +160,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					DataAccessService.ClearParameters();
 
 					this.Insert(serviceContractStatus, false);	// don't retry again
+					return;
 				}
 				else
 					throw; // re-throw
