@@ -399,6 +399,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 					// Execute Insert SQL without deadlock handling in final version.
 					this.Insert(serviceContractTemplate, false);
+					return;
 				}
 				else
 				{
