@@ -709,7 +709,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // This branch is used when the span reports nothing dirty, so every column of
                     // the new row takes its database default.
-                    executeStatement.Append("DEFAULT VALUES");
+                    executeStatement.Append(" DEFAULT VALUES");
                 }
 
                 // The output parameter is added in both branches, because both the column-list
