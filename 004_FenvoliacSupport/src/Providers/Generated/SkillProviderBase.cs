@@ -180,7 +180,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else
 				{
 					//insert a new record with default values (ID column is an Identity column)
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				//add a parameter that will contain the newly assigned identifier (primary key)
