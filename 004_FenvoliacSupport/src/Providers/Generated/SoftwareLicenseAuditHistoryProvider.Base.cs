@@ -273,7 +273,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				else 
 				{
 					// When nothing is dirty, the row is created entirely from column defaults.
-					updateStatement.Append("DEFAULT VALUES");
+					updateStatement.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
