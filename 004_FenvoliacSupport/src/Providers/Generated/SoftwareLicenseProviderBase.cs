@@ -536,7 +536,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // When nothing is dirty, the row is created from column defaults alone: INSERT
                     // INTO SOFTWARE_LICENSES DEFAULT VALUES SET @identifier = SCOPE_IDENTITY().
-                    insertSql.Append("DEFAULT VALUES");
+                    insertSql.Append(" DEFAULT VALUES");
                 }
 
                 // A 4-byte output parameter, matching Int32. Its value is read back only after
