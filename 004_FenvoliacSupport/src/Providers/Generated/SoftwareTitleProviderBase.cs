@@ -158,7 +158,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					query.Append("DEFAULT VALUES");
+					query.Append(" DEFAULT VALUES");
 				}
 
 				// SCOPE_IDENTITY returns the identity made in this batch's scope, so identities
