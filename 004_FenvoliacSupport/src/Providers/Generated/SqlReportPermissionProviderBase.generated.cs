@@ -156,6 +156,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					DataAccessService.ClearParameters();
 
                     Insert(sqlReportPermission, false);
+                    return;
                 }
                 else
                 {
