@@ -216,7 +216,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When nothing in the load span is dirty, the row is created with every column
 					// at its default.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
@@ -244,6 +244,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// twice on the second attempt.
 					DataAccessService.ClearParameters();
 					Insert(statusTimelineEvent, false);
+					return;
 				}
 				else
 				{
