@@ -543,7 +543,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					queryStatement.Append("DEFAULT VALUES");
+					queryStatement.Append(" DEFAULT VALUES");
 				}
 				
 				// Retreive the identity of the inserted row				
