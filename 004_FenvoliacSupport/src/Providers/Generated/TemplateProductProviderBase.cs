@@ -173,6 +173,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 					// command.
 					DataAccessService.ClearParameters();
 					Insert(templateProduct, false);
+					return;
 				}
 				else
 					throw;
