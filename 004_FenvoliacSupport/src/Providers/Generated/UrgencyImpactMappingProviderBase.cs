@@ -141,7 +141,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When nothing is dirty, a row made only of column defaults is inserted, and
 					// it still receives an identity.
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 
 				// This is a 4-byte integer output parameter that receives the new row's identity
