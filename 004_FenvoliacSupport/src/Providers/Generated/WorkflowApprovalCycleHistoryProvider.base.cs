@@ -170,7 +170,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 				// Declared as an output parameter of type Int and size 4, so its value can be read
 				// after Execute.
@@ -192,6 +192,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// parameter names again.
 					DataAccessService.ClearParameters();
 					Insert(workflowApprovalCycleHistory, false);
+					return;
 				}
 				else
 				{
