@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					statement.Append(values.ToString());
 				}
 				else
-					statement.Append("DEFAULT VALUES");
+					statement.Append(" DEFAULT VALUES");
 				
 				// The new identity is returned in the same batch through an output parameter.
 				// SCOPE_IDENTITY limits it to the row inserted by this statement.
