@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With nothing dirty, a row is still inserted from column defaults, and it
 					// still receives a new identity.
-					insertStatement.Append("DEFAULT VALUES");
+					insertStatement.Append(" DEFAULT VALUES");
 				}
 
 				// The identity comes back through an output parameter set in the same batch.
