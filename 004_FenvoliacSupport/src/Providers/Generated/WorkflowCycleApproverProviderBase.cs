@@ -403,7 +403,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // With no dirty column the row is still created, and every column takes its
                     // database default.
-                    sqlStatement.Append("DEFAULT VALUES");
+                    sqlStatement.Append(" DEFAULT VALUES");
                 }
 
                 DataAccessService.AddParameter(
