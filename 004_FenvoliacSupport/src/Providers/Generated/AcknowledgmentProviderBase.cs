@@ -771,7 +771,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum BETWEEN 21 AND 30. The derived table is aliased ACKNOWLEDGMENTS so that
 				// the reused column list, written as ACKNOWLEDGMENTS.ID and so on, still resolves
 				// in the outer SELECT.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "ACKNOWLEDGMENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());				
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "ACKNOWLEDGMENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());				
 			}
 			
 			return sql.ToString();
