@@ -792,7 +792,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 _sql.Insert(0, string.Format("SELECT {0} FROM (", _columnsToSelect));
                 // StartRowIndex is zero-based while RowNum is one-based: StartRowIndex 20 with
                 // MaximumRows 10 gives BETWEEN 21 AND 30.
-                _sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                _sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return _sql.ToString();
