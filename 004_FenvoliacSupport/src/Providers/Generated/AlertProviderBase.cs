@@ -1189,7 +1189,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum from ROW_NUMBER starts at 1, while StartRowIndex is zero-based, hence the
 				// +1. For StartRowIndex 20 and MaximumRows 10 the filter is BETWEEN 21 AND 30.
 				// Both ends are inclusive, so a page holds at most MaximumRows rows.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "ALERTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "ALERTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
