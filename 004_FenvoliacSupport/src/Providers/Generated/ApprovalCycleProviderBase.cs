@@ -1530,7 +1530,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum starts at 1 while StartRowIndex counts from 0, hence the +1; both bounds
 				// of BETWEEN are inclusive. Example: StartRowIndex 20 and MaximumRows 10 give
 				// BETWEEN 21 AND 30, which is rows 21 to 30 of the sort order.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
