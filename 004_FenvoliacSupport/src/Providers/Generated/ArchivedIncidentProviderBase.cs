@@ -2013,7 +2013,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based and ROW_NUMBER is one-based, so the lower bound
 				// shifts by one and both bounds are inclusive. For StartRowIndex 20 and
 				// MaximumRows 10 this gives "RowNum BETWEEN 21 AND 30", which is ten rows.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					"xxQueryArchivedIncidents",
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
