@@ -585,7 +585,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sql.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// RowNum starts at 1 while StartRowIndex is zero-based: StartRowIndex 20 with
 				// MaximumRows 10 gives BETWEEN 21 AND 30.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
