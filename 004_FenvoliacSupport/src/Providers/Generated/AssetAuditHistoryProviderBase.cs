@@ -686,7 +686,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// and MaximumRows 10 give RowNum BETWEEN 21 AND 30. The outer select repeats the
 				// table-qualified column list, and those names still resolve because the derived
 				// table is aliased with the table name. RowNum is left out of the result.
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "ASSET_AUDIT_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "ASSET_AUDIT_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return query.ToString();
