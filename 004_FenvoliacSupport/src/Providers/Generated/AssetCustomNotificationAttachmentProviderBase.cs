@@ -719,7 +719,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// The bounds are 1-based and inclusive. For example, StartRowIndex 20 and
 				// MaximumRows 10 give "BETWEEN 21 AND 30".
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table, 
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
