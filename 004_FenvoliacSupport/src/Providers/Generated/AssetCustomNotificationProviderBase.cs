@@ -903,7 +903,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // range is inclusive: StartRowIndex 20 with MaximumRows 10 gives BETWEEN 21 AND
                 // 30, and StartRowIndex 0 with MaximumRows 25 gives BETWEEN 1 AND 25. The Insert
                 // at position 0 must run after the inner statement is complete.
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "ASSET_CUSTOM_NOTIFICATIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "ASSET_CUSTOM_NOTIFICATIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return sql.ToString();
