@@ -1343,7 +1343,7 @@ if (entityQuery != null && entityQuery.EnablePaging == true)
 // the outer column list. StartRowIndex is zero-based and RowNum starts at 1, so StartRowIndex 20
 // with MaximumRows 10 gives "RowNum BETWEEN 21 AND 30".
 statement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "ASSET_PROFILES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "ASSET_PROFILES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 }
 
 return statement.ToString();
