@@ -1266,7 +1266,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 				    (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
