@@ -1424,7 +1424,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// and MaximumRows 10 give BETWEEN 21 AND 30, which is the third page of ten. The
 				// derived table is aliased with the table's own name, so the table-qualified names
 				// in columnsToSelect still resolve in the outer SELECT.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
 			}
 			return selectStatement.ToString();
