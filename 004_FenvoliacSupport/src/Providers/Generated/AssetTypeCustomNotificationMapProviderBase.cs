@@ -813,7 +813,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum starts at 1 while StartRowIndex starts at 0. So StartRowIndex 20 with
 				// MaximumRows 10 selects RowNum 21 through 30, the third page of ten. MaximumRows
 				// 0 gives BETWEEN 21 AND 20, which is an empty page.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "ASSET_TYPE_CUSTOM_NOTIFICATION_MAP", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "ASSET_TYPE_CUSTOM_NOTIFICATION_MAP", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
