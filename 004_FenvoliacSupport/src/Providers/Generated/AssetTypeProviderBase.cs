@@ -1508,7 +1508,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sqlStatement.Insert(0, $"SELECT {columnsToSelect} FROM (");
 				// StartRowIndex is zero-based and ROW_NUMBER is one-based. For example,
 				// StartRowIndex 20 with MaximumRows 10 gives "RowNum BETWEEN 21 AND 30".
-				sqlStatement.AppendFormat($") as {DataDefinitionsBase.Table} WHERE RowNum BETWEEN {(entityQuery.StartRowIndex + 1)} AND {(entityQuery.StartRowIndex + entityQuery.MaximumRows)}");
+				sqlStatement.AppendFormat($") as {DataDefinitionsBase.Table} WHERE RowNum BETWEEN {(entityQuery.StartRowIndex + 1)} AND {(entityQuery.StartRowIndex + entityQuery.MaximumRows)} ORDER BY RowNum");
 			}
 
 			return sqlStatement.ToString();
