@@ -606,7 +606,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sql.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// The inner row numbers are 1-based while StartRowIndex is 0-based, so
 				// StartRowIndex 20 with MaximumRows 10 selects RowNum 21 to 30.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", AssigneeTimelineEventProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", AssigneeTimelineEventProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
