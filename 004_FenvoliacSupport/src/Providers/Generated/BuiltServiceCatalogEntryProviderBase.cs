@@ -841,7 +841,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // one-based, so StartRowIndex 20 with MaximumRows 10 returns rows 21 to 30. The
                 // derived table is aliased with the table name, so the table-qualified column list
                 // in the outer SELECT still resolves.
-                commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "BUILT_SERVICE_CATALOG_ENTRIES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "BUILT_SERVICE_CATALOG_ENTRIES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return commandText.ToString();
