@@ -990,7 +990,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// 20 and MaximumRows 10 return RowNum 21 to 30. The derived table takes the table
 				// name as its alias so the table-qualified names in the outer column list still
 				// resolve.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
