@@ -955,7 +955,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
       selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnList));
       // RowNum starts at 1 while StartRowIndex starts at 0. StartRowIndex 20 with MaximumRows 10
       // gives BETWEEN 21 AND 30, and MaximumRows 0 gives BETWEEN 21 AND 20, which returns no rows.
-      selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+      selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
     }
 
     #endregion Complete Paging Statement If Paging Is Enabled
