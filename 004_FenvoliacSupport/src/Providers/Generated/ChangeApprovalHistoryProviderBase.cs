@@ -725,7 +725,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// names in selectRows still resolve, and RowNum itself is left out of the result.
 				// The bounds are one-based and inclusive: StartRowIndex 20 with MaximumRows 10
 				// gives RowNum BETWEEN 21 AND 30.
-				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					"CHANGE_APPROVAL_HISTORY", 
 					(entityQuery.StartRowIndex+1).ToString(), 
 					(entityQuery.StartRowIndex+entityQuery.MaximumRows).ToString());
