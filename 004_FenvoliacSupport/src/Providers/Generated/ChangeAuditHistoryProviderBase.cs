@@ -844,7 +844,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectStatement.Insert(0, String.Format("SELECT {0} FROM (",
 					columnsToSelect));
 				// Everything after the WHERE
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					ChangeAuditHistoryProviderBase.DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
