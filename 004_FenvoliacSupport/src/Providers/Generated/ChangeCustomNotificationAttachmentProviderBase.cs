@@ -582,7 +582,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				// name. The table-qualified column list therefore still resolves in the outer
 				// SELECT. With StartRowIndex 20 and MaximumRows 10, rows 21 to 30 are returned.
 				sqlCommandText.Insert(0, string.Format("SELECT {0} FROM (", columns));
-				sqlCommandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CHANGE_CUSTOM_NOTIFICATIONS_ATTACHMENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlCommandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CHANGE_CUSTOM_NOTIFICATIONS_ATTACHMENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlCommandText.ToString();
