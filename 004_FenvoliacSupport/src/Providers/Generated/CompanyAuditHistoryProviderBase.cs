@@ -825,7 +825,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // RowNum starts at 1 and BETWEEN includes both ends, so the zero-based
                 // StartRowIndex is shifted by one. StartRowIndex 20 with MaximumRows 10 gives
                 // BETWEEN 21 AND 30, which is ten rows.
-                sqlString.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+                sqlString.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
                     DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
