@@ -1714,7 +1714,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// "COMPANIES.column" prefixes in columnsToSelect resolve against it in the outer
 				// SELECT. StartRowIndex is zero-based and RowNum is one-based: StartRowIndex 20
 				// with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				commandTextBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				commandTextBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return commandTextBuilder.ToString();
