@@ -691,7 +691,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // table-qualified columns in the outer SELECT still resolve. RowNum is one-based:
                 // StartRowIndex 20 and MaximumRows 10 give BETWEEN 21 AND 30. RowNum is not in the
                 // outer column list, so readers never see it.
-                comm.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "COMPANY_RELATIONSHIP_LABELS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                comm.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "COMPANY_RELATIONSHIP_LABELS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return comm.ToString();
