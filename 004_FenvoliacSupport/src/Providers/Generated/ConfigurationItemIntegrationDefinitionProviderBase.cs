@@ -1700,7 +1700,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum starts at 1 and StartRowIndex is zero-based, hence the +1. For example,
 				// StartRowIndex 20 and MaximumRows 10 give BETWEEN 21 AND 30, which is the third
 				// page of ten. MaximumRows 0 gives BETWEEN 21 AND 20, which returns no rows.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CONFIGURATION_ITEM_INTEGRATION_DEFINITIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CONFIGURATION_ITEM_INTEGRATION_DEFINITIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
