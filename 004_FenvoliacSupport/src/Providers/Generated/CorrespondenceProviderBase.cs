@@ -1317,7 +1317,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				// StartRowIndex 20 and MaximumRows 10 give BETWEEN 21 AND 30, which is the third
 				// page of ten. The derived table is aliased EMAIL_MESSAGE so the outer SELECT can
 				// reuse columnsToSelect, whose entries are all prefixed with that table name.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					"EMAIL_MESSAGE", (entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
