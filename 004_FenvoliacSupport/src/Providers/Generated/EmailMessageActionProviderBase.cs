@@ -602,7 +602,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				queryBuilder.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// StartRowIndex is zero-based. For example, StartRowIndex 20 and MaximumRows 10
 				// give RowNum BETWEEN 21 AND 30.
-				queryBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "RULE_ACTIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				queryBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "RULE_ACTIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			#endregion
 
