@@ -583,7 +583,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // of the result. StartRowIndex is zero-based: StartRowIndex 20 with MaximumRows 10
                 // gives RowNum BETWEEN 21 AND 30.
                 sqlCommandText.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-                sqlCommandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sqlCommandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return sqlCommandText.ToString();
