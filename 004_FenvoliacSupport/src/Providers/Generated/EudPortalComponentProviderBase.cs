@@ -759,7 +759,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// works unchanged in the outer SELECT. For example, StartRowIndex 20 with
 				// MaximumRows 10 yields RowNum BETWEEN 21 AND 30, since ROW_NUMBER starts at 1.
 				sql.Insert(0, String.Format("SELECT {0} FROM (", columnList));
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", EudPortalComponentProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", EudPortalComponentProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
