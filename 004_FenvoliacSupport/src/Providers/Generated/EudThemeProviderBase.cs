@@ -2096,7 +2096,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex counts from zero and RowNum counts from one. For example,
 				// StartRowIndex 20 with MaximumRows 10 gives "RowNum BETWEEN 21 AND 30", which is
 				// the 21st to 30th rows in ROW_NUMBER order.
-				sbCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "EUD_THEMES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sbCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "EUD_THEMES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return sbCommand.ToString();
