@@ -593,7 +593,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Paging keeps rows whose RowNum runs from StartRowIndex + 1 to StartRowIndex +
 				// MaximumRows, because ROW_NUMBER starts at 1 and StartRowIndex counts from 0. For
 				// example, StartRowIndex 20 and MaximumRows 10 give BETWEEN 21 AND 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return selectStatement.ToString();
