@@ -767,7 +767,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Paging wraps the inner select in an outer select that keeps one window of rows.
 				// StartRowIndex is zero-based and RowNum is one-based. For example, StartRowIndex
 				// 20 with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString(); 
