@@ -634,7 +634,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				cmd.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 
 				// Append at the end
-				cmd.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				cmd.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
