@@ -970,7 +970,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// columns are qualified with GROUPS, resolves against it. RowNum is 1-based and
 				// StartRowIndex is 0-based: StartRowIndex 20 and MaximumRows 10 give RowNum
 				// BETWEEN 21 AND 30.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlStatement.ToString();
