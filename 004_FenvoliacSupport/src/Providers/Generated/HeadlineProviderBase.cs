@@ -673,7 +673,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			if( entityQuery != null && entityQuery.EnablePaging == true)
 			{
 				sqlStatement.Insert( 0, string.Format( "SELECT {0} FROM (", columns ) );
-				sqlStatement.AppendFormat( ") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sqlStatement.AppendFormat( ") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 														DataDefinitionsBase.Table,
 														(entityQuery.StartRowIndex + 1).ToString(),
 														(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString() );
