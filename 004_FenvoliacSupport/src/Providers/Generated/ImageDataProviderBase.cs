@@ -653,7 +653,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// ROW_NUMBER starts at 1, while StartRowIndex counts from 0. Example:
 				// StartRowIndex 20 and MaximumRows 10 give BETWEEN 21 AND 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			return selectStatement.ToString();
