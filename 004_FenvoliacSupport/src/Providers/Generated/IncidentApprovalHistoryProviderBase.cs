@@ -1141,7 +1141,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER starts at 1 while StartRowIndex is zero based, hence the +1; BETWEEN
 				// includes both ends. Example: StartRowIndex 20 and MaximumRows 10 give "RowNum
 				// BETWEEN 21 AND 30", the third page of ten.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			// The statement holds no parameter values except the paging bounds, which are written
