@@ -884,7 +884,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// rows 21 to 30. The derived table is aliased with the table name, so the
 				// "INCIDENT_ATTACHMENTS.ID" style qualifiers in the column list still resolve in
 				// the outer SELECT.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlStatement.ToString();
