@@ -709,7 +709,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // a derived table without TOP. ROW_NUMBER starts at 1, so StartRowIndex 20 and
                 // MaximumRows 10 give BETWEEN 21 AND 30.
                 sqlCommand.Insert(0, string.Format("SELECT {0} FROM (", columnNames));
-                sqlCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sqlCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return sqlCommand.ToString();
