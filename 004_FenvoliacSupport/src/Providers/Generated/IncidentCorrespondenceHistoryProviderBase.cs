@@ -746,7 +746,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// SELECT. The outer query keeps only rows StartRowIndex + 1 through StartRowIndex
 				// + MaximumRows; for example, a StartRowIndex of 20 and a MaximumRows of 10 gives
 				// rows 21 to 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 						}
 			
 			return selectStatement.ToString();
