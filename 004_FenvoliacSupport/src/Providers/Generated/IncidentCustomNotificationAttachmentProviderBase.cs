@@ -707,7 +707,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// table name. For example, StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN
 				// 21 AND 30, because ROW_NUMBER starts at 1.
 				selectStatment.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				selectStatment.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatment.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatment.ToString();
