@@ -830,7 +830,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 builder.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
                 // StartRowIndex is zero-based and BETWEEN is inclusive. For example, StartRowIndex
                 // 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30, which is ten rows.
-                builder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", IncidentCustomNotificationProviderBase.DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
+                builder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", IncidentCustomNotificationProviderBase.DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
             }
 
             return builder.ToString();
