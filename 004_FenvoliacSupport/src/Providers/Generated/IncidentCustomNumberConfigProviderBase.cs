@@ -906,7 +906,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sqlCommand.Insert(0, string.Format("SELECT {0} FROM (", columns));
 				// RowNum starts at 1 while StartRowIndex starts at 0. For example, StartRowIndex
 				// 20 with MaximumRows 10 selects RowNum 21 through 30.
-				sqlCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				sqlCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table, 
 					(entityQuery.StartRowIndex + 1).ToString(), 
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
