@@ -2138,7 +2138,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// includes both ends. Example: StartRowIndex 20 and MaximumRows 10 give "RowNum
 				// BETWEEN 21 AND 30", which is the third page of ten rows. StartRowIndex 0 with
 				// MaximumRows 25 gives "BETWEEN 1 AND 25".
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return query.ToString();
