@@ -741,7 +741,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// table-qualified names in columnsToSelect still resolve in the outer SELECT.
 				// RowNum is 1-based: StartRowIndex 20 with MaximumRows 10 gives BETWEEN 21 AND 30.
 				sqlQuery.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
-				sqlQuery.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sqlQuery.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					IncidentSLAHistoryProviderBase.DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
