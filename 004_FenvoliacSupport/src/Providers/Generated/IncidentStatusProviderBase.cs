@@ -714,7 +714,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				// the table-qualified column list reused in the outer SELECT still resolves. The
 				// outer SELECT omits RowNum. ROW_NUMBER starts at 1, so StartRowIndex 20 and
 				// MaximumRows 10 give RowNum BETWEEN 21 AND 30.
-				outerSelectStatementBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				outerSelectStatementBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return outerSelectStatementBuilder.ToString();
