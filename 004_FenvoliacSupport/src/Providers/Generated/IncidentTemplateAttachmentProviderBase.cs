@@ -1007,7 +1007,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // 21 AND 30", which is rows 21 to 30 inclusive. The derived table is aliased with
                 // the table name because the column list selected outside it is qualified with
                 // that name, as in INCIDENT_TEMPLATES_ATTACHMENTS.ID.
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             // When paging is off, the statement is a single SELECT with an optional ORDER BY.
