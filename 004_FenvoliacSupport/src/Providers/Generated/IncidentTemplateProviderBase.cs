@@ -1436,7 +1436,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // AND 30", which is the eleventh page of ten when pages start at zero. The derived
                 // table is aliased with the table name itself, so every
                 // "INCIDENT_TEMPLATES.COLUMN" in the outer column list still resolves against it.
-                statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return statement.ToString();
