@@ -599,7 +599,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The derived table is aliased with the table name so the table-qualified column
 				// list also resolves in the outer query.
 				selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
