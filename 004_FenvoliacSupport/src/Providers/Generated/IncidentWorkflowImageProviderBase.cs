@@ -904,7 +904,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the table-qualified column list from GetColumnsToSelect still resolves in the
 				// outer SELECT and RowNum is left out of the result. ROW_NUMBER is 1-based, so
 				// with StartRowIndex 20 and MaximumRows 10 this keeps rows 21 to 30.
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
