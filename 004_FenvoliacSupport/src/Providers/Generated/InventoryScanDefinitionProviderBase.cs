@@ -1245,7 +1245,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // 20 and MaximumRows 10 this keeps RowNum 21 to 30, the third page of ten. The derived
         // table is aliased with the table name, so the table-qualified column list in the outer
         // SELECT still resolves against it.
-        sqlCommandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+        sqlCommandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
       }
       
       return sqlCommandText.ToString();
