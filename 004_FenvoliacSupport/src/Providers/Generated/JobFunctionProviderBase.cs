@@ -676,7 +676,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The outer SELECT lists the same columns as the inner one, so RowNum is left out
 				// of the result.
 				sql.Insert(0, string.Format("SELECT {0} FROM (", columns));
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
