@@ -1245,7 +1245,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex 20 with MaximumRows 10 gives "WHERE RowNum BETWEEN 21 AND 30",
 				// which is the 21st to 30th rows.
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnList));
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}"
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum"
 					, DataDefinitionsBase.@Table
 					, (entityQuery.StartRowIndex + 1).ToString()
 					, (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
