@@ -908,7 +908,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// name, still resolves. RowNum starts at 1, so StartRowIndex 20 with MaximumRows
 				// 10 keeps rows 21 to 30.
 				query.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
