@@ -1075,7 +1075,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// ROW_NUMBER counts from 1 while StartRowIndex counts from 0. For example,
 				// StartRowIndex 20 with MaximumRows 10 selects RowNum 21 through 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "KBASE", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "KBASE", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
