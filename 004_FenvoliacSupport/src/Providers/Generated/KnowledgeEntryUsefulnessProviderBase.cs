@@ -1056,7 +1056,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// reuse columnsToSelect, whose columns are all qualified as KBASE_USEFULNESS.x.
 				// StartRowIndex is zero-based and ROW_NUMBER starts at 1. For example,
 				// StartRowIndex 20 with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,(entityQuery.StartRowIndex + 1).ToString(),(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,(entityQuery.StartRowIndex + 1).ToString(),(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return selectStatement.ToString();
