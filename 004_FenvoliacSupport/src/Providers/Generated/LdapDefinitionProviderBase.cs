@@ -1072,7 +1072,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum starts at 1 while StartRowIndex is zero-based, hence the +1. For
 				// StartRowIndex 20 and MaximumRows 10 the filter is RowNum BETWEEN 21 AND 30,
 				// which is the 21st to 30th rows.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}"
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum"
 					, DataDefinitionsBase.Table
 					, (entityQuery.StartRowIndex + 1).ToString()
 					, (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
