@@ -839,7 +839,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// list. For example, StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21
 				// AND 30, because ROW_NUMBER starts at 1 while StartRowIndex starts at 0.
 				select.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
