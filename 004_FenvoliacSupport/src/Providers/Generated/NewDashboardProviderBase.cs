@@ -860,7 +860,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sb.Insert(0, string.Format("SELECT {0} FROM (", columns));
 				// RowNum starts at 1 while StartRowIndex starts at 0: StartRowIndex 20 with
 				// MaximumRows 10 gives BETWEEN 21 AND 30.
-				sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sb.ToString();
