@@ -984,7 +984,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30. The derived
                 // table takes the main table's name as its alias, so the table-qualified column
                 // list from GetColumnsToSelect still resolves in the outer SELECT.
-                sqlSelect.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sqlSelect.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 			
 			return sqlSelect.ToString();
