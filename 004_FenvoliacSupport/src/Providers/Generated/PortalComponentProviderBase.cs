@@ -947,7 +947,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// name, so the table-qualified columns from GetColumnsToSelect still resolve in
 				// the outer SELECT. ROW_NUMBER starts at 1, so StartRowIndex 20 with MaximumRows
 				// 10 keeps RowNum 21 to 30.
-				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return select.ToString();
