@@ -832,7 +832,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // column list reused in the outer SELECT still resolves. RowNum is 1-based while
                 // StartRowIndex is 0-based: StartRowIndex 20 with MaximumRows 10 selects RowNum 21
                 // through 30.
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", PriorityTimelineEventProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", PriorityTimelineEventProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return selectStatement.ToString();
