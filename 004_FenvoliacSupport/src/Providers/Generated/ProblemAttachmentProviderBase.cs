@@ -949,7 +949,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30, which is ten
 				// rows.
 				commandText.AppendFormat(
-					") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+					") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					"PROBLEM_ATTACHMENTS",
 					(entityQuery.StartRowIndex + 1).ToString(NumberFormatInfo.CurrentInfo),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString(NumberFormatInfo.CurrentInfo));				
