@@ -524,7 +524,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// because StartRowIndex is zero-based and ROW_NUMBER starts at 1. The derived
 				// table takes the table's own name as its alias, so the qualified names in the
 				// outer column list still resolve against it.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", ProblemAuditHistoryProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1), (entityQuery.StartRowIndex + entityQuery.MaximumRows));
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", ProblemAuditHistoryProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1), (entityQuery.StartRowIndex + entityQuery.MaximumRows));
 			}
 
 			return sqlStatement.ToString();
