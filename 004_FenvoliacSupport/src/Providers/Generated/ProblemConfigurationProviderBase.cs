@@ -1524,7 +1524,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // This lets the table-qualified column list in the outer SELECT (for example
                 // CONFIG_PROBLEM.ID) resolve against the subquery without rewriting it. RowNum is
                 // not in that outer list, so it never reaches the reader.
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return selectStatement.ToString();
