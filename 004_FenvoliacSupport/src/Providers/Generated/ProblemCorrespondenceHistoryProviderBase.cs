@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectStatement.Insert(0, String.Format("SELECT {0} FROM (", selectColumns));
 				// StartRowIndex is zero-based and RowNum starts at 1. StartRowIndex 20 with
 				// MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
