@@ -676,7 +676,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// table-prefixed column list from GetColumnsToSelect still resolves in the outer
 				// select. StartRowIndex is zero-based and RowNum is one-based: StartRowIndex 20
 				// with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				sqlText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", _DATA_DEFINITIONS.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", _DATA_DEFINITIONS.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlText.ToString();
