@@ -778,7 +778,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
 
                 // A row number based paging value cannot start with 0.
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "PROBLEM_CUSTOM_NOTIFICATIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "PROBLEM_CUSTOM_NOTIFICATIONS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             #endregion
