@@ -1074,7 +1074,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// StartRowIndex is zero-based and RowNum starts at 1, so the bounds are
 					// shifted by one. For example, StartRowIndex 20 and MaximumRows 10 give
 					// "RowNum BETWEEN 21 AND 30".
-					selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+					selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 				}
 			}
 
