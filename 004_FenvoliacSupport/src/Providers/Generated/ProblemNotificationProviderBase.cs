@@ -817,7 +817,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sqlStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// StartRowIndex is zero-based and RowNum is one-based, so StartRowIndex 20 with
 				// MaximumRows 10 gives BETWEEN 21 AND 30.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlStatement.ToString();
