@@ -1630,7 +1630,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// is BETWEEN 21 AND 30, which is ten rows. StartRowIndex 0 gives BETWEEN 1 AND
 				// MaximumRows. With MaximumRows 0 the upper bound falls below the lower one, so no
 				// rows come back.
-				selectClause.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectClause.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectClause.ToString();
