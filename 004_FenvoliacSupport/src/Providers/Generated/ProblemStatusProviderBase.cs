@@ -812,7 +812,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// select. StartRowIndex is zero-based while RowNum starts at 1. For example,
 					// StartRowIndex 20 with MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
 					selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columns));
-					selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),
+					selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(),
 																							 (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 				}
 			}
