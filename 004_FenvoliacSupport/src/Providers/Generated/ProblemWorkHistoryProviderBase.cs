@@ -1117,7 +1117,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // 30", which is ten rows. The derived table is aliased with the table name itself,
                 // so the outer SELECT can reuse the same "PROBLEM_WORK_HISTORY."-qualified column
                 // list that was built for the inner query.
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             // Return sql string
