@@ -753,7 +753,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// bound. For example, StartRowIndex 20 with MaximumRows 10 gives BETWEEN 21 AND
 				// 30, which is rows 21 to 30. A MaximumRows of 0 gives BETWEEN 21 AND 20, which
 				// matches no rows.
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return query.ToString();
