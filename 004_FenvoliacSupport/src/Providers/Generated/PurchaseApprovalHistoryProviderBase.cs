@@ -607,7 +607,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 		    selectBuilder.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 		    // StartRowIndex is zero-based and ROW_NUMBER is one-based. Example: StartRowIndex 20
 		    // and MaximumRows 10 give RowNum BETWEEN 21 AND 30.
-		    selectBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+		    selectBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 		  }
 		  		  
 			return selectBuilder.ToString();
