@@ -787,7 +787,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// is zero-based and the range includes both ends: StartRowIndex 20 with
 				// MaximumRows 10 gives RowNum 21 to 30. The outer select lists the same columns
 				// without RowNum.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "PURCHASE_ATTACHMENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "PURCHASE_ATTACHMENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
