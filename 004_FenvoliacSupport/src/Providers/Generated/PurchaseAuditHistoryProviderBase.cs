@@ -618,7 +618,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // MaximumRows 10 keeps RowNum 21 through 30. The derived table is aliased with the
                 // table name so the outer column list, which is qualified with that name, still
                 // resolves.
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", PurchaseAuditHistoryProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", PurchaseAuditHistoryProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return sql.ToString();
