@@ -763,7 +763,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero based and the BETWEEN bounds are inclusive. With
 				// StartRowIndex 20 and MaximumRows 10 the filter is RowNum BETWEEN 21 AND 30,
 				// which is exactly ten rows.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()); 
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()); 
 			}
 
 			return sql.ToString();
