@@ -681,7 +681,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER starts at 1 while StartRowIndex starts at 0, so both bounds are
 				// shifted by one. For example, StartRowIndex 20 and MaximumRows 10 give BETWEEN 21
 				// AND 30, the 21st to 30th rows of the sorted set.
-				sqlBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlBuilder.ToString();
