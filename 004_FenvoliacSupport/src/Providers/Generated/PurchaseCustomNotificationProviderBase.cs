@@ -796,7 +796,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 && entityQuery.EnablePaging)
             {
                 sqlStatement.Insert(0, string.Format("SELECT {0} FROM (",columnsToSelect));
-                sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+                sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
                     DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
