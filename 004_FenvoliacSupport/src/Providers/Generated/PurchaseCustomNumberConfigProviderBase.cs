@@ -973,7 +973,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// "CONFIG_PURCHASE_CUSTOM_NUMBER.ID, ...") still resolves. StartRowIndex is
 				// zero-based: StartRowIndex 20 with MaximumRows 10 gives "RowNum BETWEEN 21 AND
 				// 30".
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1), (entityQuery.StartRowIndex + entityQuery.MaximumRows));
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1), (entityQuery.StartRowIndex + entityQuery.MaximumRows));
 			}
 
 			return selectStatement.ToString();
