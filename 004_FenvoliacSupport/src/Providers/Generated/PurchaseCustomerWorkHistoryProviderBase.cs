@@ -600,7 +600,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER starts at 1 and StartRowIndex is zero-based, so StartRowIndex 20 with
 				// MaximumRows 10 keeps rows 21 to 30. The derived table is aliased with the table
 				// name because columnsToSelect qualifies every column with that name.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "PURCHASE_CUSTOMER_WORK_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "PURCHASE_CUSTOMER_WORK_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
