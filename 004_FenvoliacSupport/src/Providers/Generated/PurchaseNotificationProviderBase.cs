@@ -809,7 +809,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // 21 AND 30, so StartRowIndex counts from zero and RowNum from one. The derived
                 // table takes the base table's name as its alias, so the table-qualified names in
                 // the outer column list still resolve.
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
