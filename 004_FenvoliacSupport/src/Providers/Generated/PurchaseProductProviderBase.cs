@@ -774,7 +774,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // aliased with the table's own name, so the outer column list, which is qualified
                 // as table.column, still resolves against it.
                 selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, entityQuery.StartRowIndex + entityQuery.MaximumRows);
             }
 
             return selectStatement.ToString();
