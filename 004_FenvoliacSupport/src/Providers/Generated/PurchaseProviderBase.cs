@@ -1867,7 +1867,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// lower bound. BETWEEN includes both ends. Example: StartRowIndex 20 with
 					// MaximumRows 10 gives BETWEEN 21 AND 30, which is ten rows. MaximumRows 0
 					// gives a lower bound above the upper bound, so no rows come back.
-					sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+					sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 				}
 			}
 
