@@ -612,7 +612,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					sql.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelet));
 					// ROW_NUMBER starts at 1, so a zero-based StartRowIndex is shifted by one. For
 					// example, StartRowIndex 20 with MaximumRows 10 selects RowNum 21 to 30.
-					sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+					sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
