@@ -677,7 +677,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30. The derived
 				// table is aliased with the table name so the outer column list, qualified with
 				// that name, still resolves.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
