@@ -1382,7 +1382,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// up by one. StartRowIndex 20 with MaximumRows 10 gives BETWEEN 21 AND 30, which
 				// is ten rows because BETWEEN includes both ends. MaximumRows 0 gives BETWEEN 21
 				// AND 20, which is an empty page.
-				columnStringBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				columnStringBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
         	return columnStringBuilder.ToString();
