@@ -659,7 +659,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sqlStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
 				// StartRowIndex is zero-based and RowNum is one-based. For example, StartRowIndex
 				// 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "PURCHASE_WORK_HISTORY", (entityQuery.StartRowIndex+1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "PURCHASE_WORK_HISTORY", (entityQuery.StartRowIndex+1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlStatement.ToString();
