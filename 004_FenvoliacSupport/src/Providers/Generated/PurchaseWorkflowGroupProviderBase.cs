@@ -674,7 +674,7 @@ DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 				// The outer select reuses the same table-qualified column list. It works because
 				// the derived table is aliased with the table name.
 				sql.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 			
 			return sql.ToString();
