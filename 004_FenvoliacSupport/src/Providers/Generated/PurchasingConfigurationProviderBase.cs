@@ -1024,7 +1024,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex 20 with MaximumRows 10 gives rows 21 to 30. The derived table is
 				// aliased with the table name so the outer column list, which is qualified with
 				// CONFIG_PURCHASING, still resolves.
-				sqlCommandToExecute.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlCommandToExecute.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sqlCommandToExecute.ToString();
