@@ -1079,7 +1079,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			if( entityQuery != null && entityQuery.EnablePaging )
 			{
 				sqlStatement.Insert(0, string.Format( "SELECT {0} FROM (", columnsToSelect ) );
-				sqlStatement.AppendFormat( ") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,
+				sqlStatement.AppendFormat( ") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,
 				                           ( entityQuery.StartRowIndex + 1 ).ToString(),
 				                           ( entityQuery.StartRowIndex + entityQuery.MaximumRows ).ToString() );
 			}
