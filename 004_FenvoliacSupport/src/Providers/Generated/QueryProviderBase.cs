@@ -1558,7 +1558,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// StartRowIndex is zero-based and RowNum is one-based, hence the +1. For example,
 				// StartRowIndex 20 with MaximumRows 10 gives "RowNum BETWEEN 21 AND 30".
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					"QUERIES", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 
 			}   
