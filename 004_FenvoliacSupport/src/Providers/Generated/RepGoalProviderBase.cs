@@ -657,7 +657,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             	// list, qualified with that table name, still resolves. For example, StartRowIndex
             	// 20 and MaximumRows 10 keep RowNum 21 through 30.
             	select.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-                select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "REP_GOALS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                select.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "REP_GOALS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return select.ToString();
