@@ -804,7 +804,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Paged rows come from the RowNum column of the inner query. StartRowIndex is
 				// zero-based and RowNum is one-based, so StartRowIndex 20 with MaximumRows 10
 				// gives RowNum BETWEEN 21 AND 30.
-				spName.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "REP_WORK_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				spName.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "REP_WORK_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return spName.ToString();
