@@ -1013,7 +1013,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				sqlCommand.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
 				// StartRowIndex is zero based and RowNum is one based. For example, StartRowIndex
 				// 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30.
-				sqlCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sqlCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 										DataDefinitionsBase.Table,
 										(entityQuery.StartRowIndex + 1).ToString(),
 										(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
