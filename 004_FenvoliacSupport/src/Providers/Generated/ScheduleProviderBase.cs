@@ -1176,7 +1176,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The derived table is aliased with the table name, so qualified columns such as
 				// SCHEDULE.[DT_START] still resolve in the outer SELECT. StartRowIndex is
 				// zero-based: StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					ScheduleProviderBase.DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
