@@ -765,7 +765,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // columns qualified with SCHEDULE_RELATIONSHIPS, which resolves because the
                 // derived table is aliased with that same name.
                 selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "SCHEDULE_RELATIONSHIPS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "SCHEDULE_RELATIONSHIPS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return selectStatement.ToString();
