@@ -617,7 +617,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 sql.Insert(0, string.Format("SELECT {0} FROM (", resolvedSelectStatement));
                 // StartRowIndex is zero-based and RowNum is one-based. For example, StartRowIndex
                 // 20 and MaximumRows 10 give BETWEEN 21 AND 30.
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
                     "SERVICE_CATALOG_ENTRY_IMAGES", 
                     (entityQuery.StartRowIndex + 1).ToString(), 
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
