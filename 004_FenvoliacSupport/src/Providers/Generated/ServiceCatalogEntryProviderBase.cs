@@ -1146,7 +1146,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum starts at 1 while StartRowIndex starts at 0. With StartRowIndex 20 and
 				// MaximumRows 10 the range is 21 to 30, which is the third page of ten.
 				SQLStatement.AppendFormat(
-					") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+					") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()
