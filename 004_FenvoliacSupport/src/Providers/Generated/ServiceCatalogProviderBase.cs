@@ -698,7 +698,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// name so that the table-qualified columns in columnsToSelect still resolve in the
 				// outer select. RowNum itself is not among the returned columns.
 				query.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
