@@ -703,7 +703,7 @@ private ServiceContractAttachment Load(ServiceContractAttachmentLoadSpan loadSpa
                 // BETWEEN 21 AND 30.
                 SQL.Insert(0, string.Format("SELECT {0} FROM (", colsToSelect));
                 // Add the row_number based paging stuff.
-                SQL.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                SQL.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
             return SQL.ToString();
         }
