@@ -683,7 +683,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the outer SELECT. RowNum is 1-based and StartRowIndex is 0-based: StartRowIndex
 				// 20 with MaximumRows 10 gives "BETWEEN 21 AND 30".
 				sql.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
