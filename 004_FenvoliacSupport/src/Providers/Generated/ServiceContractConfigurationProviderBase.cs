@@ -1135,7 +1135,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
                 // ROW_NUMBER starts at 1 and StartRowIndex at 0, hence the +1. With StartRowIndex
                 // 20 and MaximumRows 10, this keeps RowNum 21 through 30.
-                selectStatement.AppendFormat( ") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectStatement.AppendFormat( ") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
 			return selectStatement.ToString();
