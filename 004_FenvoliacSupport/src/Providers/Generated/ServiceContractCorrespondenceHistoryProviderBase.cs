@@ -729,7 +729,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// AND 30". A MaximumRows of 0 gives an empty range such as "BETWEEN 1 AND 0", so
 				// no rows come back. The derived table is aliased with the table's own name so the
 				// table-qualified columns in the outer SELECT still resolve.
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "SERVICE_CONTRACT_CORRESPONDENCE_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "SERVICE_CONTRACT_CORRESPONDENCE_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			#endregion
 
