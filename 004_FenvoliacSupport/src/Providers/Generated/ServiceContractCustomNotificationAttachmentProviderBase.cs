@@ -1018,7 +1018,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// outer list, so callers never see it. StartRowIndex is zero-based: StartRowIndex
 				// 20 with MaximumRows 10 selects RowNum 21 through 30.
 				commandText.Insert(0, string.Format("SELECT {0} FROM (", columns));
-				commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table, 
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
