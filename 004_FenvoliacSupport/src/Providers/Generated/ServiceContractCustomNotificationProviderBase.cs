@@ -686,7 +686,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Paging keeps the rows numbered StartRowIndex + 1 through StartRowIndex +
 				// MaximumRows, both ends inclusive. With StartRowIndex 20 and MaximumRows 10 that
 				// is RowNum 21 to 30.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
