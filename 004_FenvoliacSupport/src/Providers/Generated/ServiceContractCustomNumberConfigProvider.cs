@@ -860,7 +860,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex counts from zero and RowNum counts from one. With StartRowIndex 20
 				// and MaximumRows 10, the filter is "RowNum BETWEEN 21 AND 30", which gives rows
 				// 21 through 30.
-				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					"CONFIG_SERVICE_CONTRACT_CUSTOM_NUMBER", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			return statement.ToString();
