@@ -949,7 +949,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// against the derived table. StartRowIndex is zero-based and ROW_NUMBER starts at
 				// 1: StartRowIndex 20 with MaximumRows 10 gives "WHERE RowNum BETWEEN 21 AND 30".
 				selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
