@@ -1985,7 +1985,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// BETWEEN includes both ends, so at most MaximumRows rows come back. Example:
 				// StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30, the third
 				// page of ten.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();
