@@ -1413,7 +1413,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER counts from 1 while StartRowIndex counts from 0, so the lower bound
 				// gets +1. BETWEEN includes both bounds. With StartRowIndex 20 and MaximumRows 10
 				// the filter is RowNum BETWEEN 21 AND 30, which is exactly ten rows.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, (entityQuery.StartRowIndex + entityQuery.MaximumRows));
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, entityQuery.StartRowIndex + 1, (entityQuery.StartRowIndex + entityQuery.MaximumRows));
 			}
 
 			return sql.ToString();
