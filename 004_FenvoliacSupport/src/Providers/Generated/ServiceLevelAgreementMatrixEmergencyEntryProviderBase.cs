@@ -837,7 +837,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // MaximumRows 10 this gives RowNum BETWEEN 21 AND 30. The derived table is aliased
                 // with the table name so the Table.Column names in columnsToSelect still resolve
                 // in the outer SELECT.
-                sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return sb.ToString();
