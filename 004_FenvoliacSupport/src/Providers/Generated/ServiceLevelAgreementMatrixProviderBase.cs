@@ -2097,7 +2097,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // MaximumRows 10 gives BETWEEN 1 AND 10. MaximumRows 0 gives BETWEEN 21 AND 20,
                 // which matches no row.
                 selectStatement.AppendFormat((") as {0}" +
-                    " WHERE RowNum BETWEEN {1} AND {2}"), DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                    " WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum"), DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return selectStatement.ToString();
