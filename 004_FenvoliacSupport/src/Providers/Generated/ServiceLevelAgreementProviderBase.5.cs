@@ -76,7 +76,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
                 selectStatement.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
                 // StartRowIndex is zero-based and BETWEEN is inclusive, so StartRowIndex 20 with
                 // MaximumRows 10 returns RowNum 21 through 30.
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
                     "SLA",
                     (entityQuery.StartRowIndex + 1).ToString(),
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
