@@ -926,7 +926,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// 20 and MaximumRows 10 give "BETWEEN 21 AND 30". The derived table takes the base
 				// table name as its alias so that the qualified column names in the outer SELECT,
 				// such as REP_SKILLS.ID, still resolve.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					/* new alias */ DataDefinitionsBase.Table,
 					/* begin     */ ((entityQuery.StartRowIndex + 1)).ToString(),
 					/* end       */ ((entityQuery.StartRowIndex + (entityQuery.MaximumRows))).ToString());
