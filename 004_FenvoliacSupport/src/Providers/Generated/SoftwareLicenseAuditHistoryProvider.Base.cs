@@ -900,7 +900,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 	            // derived table is aliased with the real table name so the table-qualified columns
 	            // from GetColumnsToSelect still resolve in the outer SELECT. RowNum is filtered on
 	            // but not returned.
-	            selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+	            selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 		    }
 			
 			return selectStatement.ToString();
