@@ -1605,7 +1605,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // StartRowIndex 20 with MaximumRows 10 yields BETWEEN 21 AND 30, the 21st to 30th
                 // rows in sort order.
                 sql.AppendFormat(
-                    ") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+                    ") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
                     DataDefinitionsBase.Table,
                     (entityQuery.StartRowIndex + 1).ToString(),
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
