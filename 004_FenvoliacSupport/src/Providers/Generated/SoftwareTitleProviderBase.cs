@@ -629,7 +629,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// MaximumRows 10 gives RowNum BETWEEN 21 AND 30. The derived table is given the
 				// alias SOFTWARE_TITLES so the table-qualified outer columns still resolve.
 				query.Insert(0, string.Format("SELECT {0} FROM (", columns));
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,
 				                   (entityQuery.StartRowIndex + 1).ToString(),
 				                   (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
