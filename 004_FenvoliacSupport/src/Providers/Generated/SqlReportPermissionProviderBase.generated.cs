@@ -705,7 +705,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // RowNum is not returned. StartRowIndex is zero-based: 20 with MaximumRows 10
                 // gives RowNum BETWEEN 21 AND 30.
                 sql.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,
+                sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,
                     (entityQuery.StartRowIndex + 1).ToString(),
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
