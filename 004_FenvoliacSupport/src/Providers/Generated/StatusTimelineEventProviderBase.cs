@@ -978,7 +978,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based and ROW_NUMBER is one-based. For example,
 				// StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30. MaximumRows 0
 				// gives BETWEEN 21 AND 20, which returns no rows.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
