@@ -1811,7 +1811,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // lower bound adds 1. With StartRowIndex 20 and MaximumRows 10 the filter is
                 // RowNum BETWEEN 21 AND 30. BETWEEN includes both ends, so that is exactly ten
                 // rows. With MaximumRows 0 the bounds become 21 and 20, and no row is returned.
-                queryStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                queryStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return queryStatement.ToString();
