@@ -655,7 +655,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				// outer select. StartRowIndex is zero-based and RowNum is one-based. For example,
 				// StartRowIndex 20 with MaximumRows 10 selects RowNum 21 to 30.
 				query.Insert(0, String.Format("SELECT {0} FROM (", columnsToSelect));
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			return query.ToString();
 		}
