@@ -783,7 +783,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
 				// StartRowIndex is zero-based and ROW_NUMBER starts at 1. For example,
 				// StartRowIndex 20 and MaximumRows 10 give "RowNum BETWEEN 21 AND 30".
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
