@@ -870,7 +870,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based. Example: StartRowIndex 20 and MaximumRows 10 give
 				// "BETWEEN 21 AND 30". The derived table is aliased URGENCY so the outer
 				// "URGENCY."-prefixed columns still resolve.
-				selectCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectCommand.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table, (entityQuery.StartRowIndex+1).ToString(), (entityQuery.StartRowIndex+entityQuery.MaximumRows).ToString());
 			}
 			return selectCommand.ToString();
