@@ -810,7 +810,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based while ROW_NUMBER starts at 1, hence the +1, and
 				// BETWEEN includes both bounds: StartRowIndex 20 with MaximumRows 10 keeps rows 21
 				// to 30.
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			return query.ToString();
 		} // GetSelectStatement
