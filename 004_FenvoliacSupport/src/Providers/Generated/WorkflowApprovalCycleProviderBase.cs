@@ -727,7 +727,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based and RowNum is one-based. For example, StartRowIndex
 				// 20 with MaximumRows 10 gives BETWEEN 21 AND 30.
 				builder.AppendFormat(
-					") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+					") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 						DataDefinitionsBase.Table,
 						(entityQuery.StartRowIndex + 1).ToString(),
 						(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
