@@ -1125,7 +1125,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER starts at 1, so a zero-based StartRowIndex is shifted by one. For
 				// example, StartRowIndex 20 and MaximumRows 10 give RowNum BETWEEN 21 AND 30,
 				// which is the third page of ten.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "WORKFLOW_CYCLE_APPROVERS_HISTORY_RELATIONSHIP", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "WORKFLOW_CYCLE_APPROVERS_HISTORY_RELATIONSHIP", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
