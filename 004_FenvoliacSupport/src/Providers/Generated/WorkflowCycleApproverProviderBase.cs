@@ -1089,7 +1089,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // 20 and MaximumRows 10 give "RowNum BETWEEN 21 AND 30", which is rows 21 to 30
                 // inclusive.
                 sqlStatement.AppendFormat(
-                    ") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table,
+                    ") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table,
                     (entityQuery.StartRowIndex + 1).ToString(),
                     (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }            
