@@ -103,6 +103,29 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void An_inventory_item_whose_report_could_not_be_mailed_is_reported_on_the_next_run()
+		{
+			int down;
+			using (LoopbackMailServer closed = new LoopbackMailServer(false))
+			{
+				down = closed.Port;
+			}
+			int type = Convert.ToInt32(this.db.Scalar("INSERT INTO [ASSET_TYPES] ([TYPE], [IS_INVENTORY_TYPE], [LOW_UNIT_WHO_TO_NOTIFY], [LOW_UNIT_OTHER_EMAIL], [LOW_UNIT_THRESHOLD]) VALUES ('Paper', 1, 2, 'paper@fenvolia.example', 5); SELECT SCOPE_IDENTITY()"));
+			this.db.Scalar("INSERT INTO [ASSET] ([ID_TYPE], [NAME], [UNIT_COUNT], [LOW_UNIT_COUNT_NOTIF_SENT]) VALUES (@p0, 'Paper A4', 1, 0)", type);
+
+			// The mail server is down on the first run and back on the second.
+			this.db.SendMailThrough(down);
+			this.db.Run("Asset Low Unit Count Notification");
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				this.db.Run("Asset Low Unit Count Notification");
+
+				Assert.Contains("Paper A4", Assert.Single(smtp.Messages, m => m.Contains("paper@fenvolia.example")));
+			}
+		}
+
+		[Fact]
 		public void The_contact_of_a_configuration_item_type_is_reminded_of_a_warranty_ending_in_its_threshold()
 		{
 			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
