@@ -365,6 +365,25 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_survey_with_no_intervals_is_sent_for_each_closed_incident()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				// Neither an incident frequency nor a day interval: one send per incident.
+				int survey = Convert.ToInt32(this.db.Scalar("INSERT INTO cSurvey.dbo.[SURVEY] ([TITLE], [ACTIVE], [DT_ACTIVATED], [MESSAGE_SUBJECT], [MESSAGE_BODY], [FREQUENCY_INCIDENT], [FREQUENCY_DAY]) " +
+					"VALUES ('Every ticket', 1, @p0, 'Was this solved?', 'Please tell us.', 0, 0); SELECT SCOPE_IDENTITY()", DateTime.Now.AddDays(-1)));
+				int customer = Convert.ToInt32(this.db.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME], [EMAIL], [PENDING_DELETION]) VALUES ('Tom', 'Fox', 'tom.fox@customer.example', 0); SELECT SCOPE_IDENTITY()"));
+				this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_CUSTOMER], [ID_STATUS], [PRIORITY], [DT_CREATED], [DT_CLOSED], [PROBLEM]) VALUES ('7311', @p0, 2, 0, @p1, @p2, 'Mouse broken.'), ('7312', @p0, 2, 0, @p1, @p2, 'Screen flickers.')",
+					customer, DateTime.Now.AddHours(-3), DateTime.Now.AddHours(-1));
+
+				AgentDatabase.Run(new SurveyAgentService(), "Survey");
+
+				Assert.Equal(2, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM cSurvey.dbo.[REQUEST] WHERE [ID_SURVEY] = @p0 AND [ID_RECIPIENT] = @p1", survey, customer)));
+			}
+		}
+
+		[Fact]
 		public void A_mailbox_that_refuses_the_login_is_logged_in_the_event_log()
 		{
 			using (LoopbackMailServer pop3 = new LoopbackMailServer(true))
