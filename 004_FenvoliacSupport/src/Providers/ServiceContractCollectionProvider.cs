@@ -209,9 +209,16 @@ namespace Fenvolia.cSupport.Providers
 			query.CustomWhereCondition = String.Format("{0}.{1} = {2}",
 				containerInfo.Table, containerInfo.ContainerColumn, containerInfo.Parameter);
 
-			DataAccessService.AddParameter(containerInfo.Parameter, containerInfo.ContainerColumnInfo, container.Identifier);
+			try
+			{
+				DataAccessService.AddParameter(containerInfo.Parameter, containerInfo.ContainerColumnInfo, container.Identifier);
 
-			return this.LoadCollection(loadSpan, query);
+				return this.LoadCollection(loadSpan, query);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
 		}
 
 		/// <summary>
