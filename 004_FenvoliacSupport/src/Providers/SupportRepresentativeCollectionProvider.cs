@@ -502,10 +502,17 @@ namespace Fenvolia.cSupport.Providers
 			EntityQuery entityQuery = new EntityQuery();
 			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ServiceContractRepContactsTable, DataDefinitions.ServiceContractRepContactsRepIdentifier, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = @serviceContractIdentifier AND {0}.{2} = @serviceContractContactType", DataDefinitions.ServiceContractRepContactsTable, DataDefinitions.ServiceContractRepContactsServiceContractIdentifier, DataDefinitions.ServiceContractRepContactsContactType);
-            DataAccessService.AddParameter("@serviceContractIdentifier", ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn, serviceContract.Identifier);
-			DataAccessService.AddParameter("@serviceContractContactType", ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn, (Int32)serviceContractContactType);
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractIdentifier", ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn, serviceContract.Identifier);
+				DataAccessService.AddParameter("@serviceContractContactType", ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn, (Int32)serviceContractContactType);
 
-			return LoadCollection(loadSpan, entityQuery);
+				return LoadCollection(loadSpan, entityQuery);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
         }
 
         /// <summary>
@@ -516,10 +523,17 @@ namespace Fenvolia.cSupport.Providers
 			EntityQuery entityQuery = new EntityQuery();
 			entityQuery.Joins.Add(string.Format(CultureInfo.InvariantCulture, "INNER JOIN {0} ON {0}.{1} = {2}.{3}", DataDefinitions.ServiceContractTemplateRepContactsTable, DataDefinitions.ServiceContractTemplateRepContactsRepIdentifier, DataDefinitions.Table, DataDefinitions.IdentifierColumn));
 			entityQuery.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0}.{1} = @serviceContractTemplateIdentifier AND {0}.{2} = @serviceContractContactType", DataDefinitions.ServiceContractTemplateRepContactsTable, DataDefinitions.ServiceContractTemplateRepContactsServiceContractIdentifier, DataDefinitions.ServiceContractTemplateRepContactsContactType);
-            DataAccessService.AddParameter("@serviceContractTemplateIdentifier", ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn, serviceContractTemplate.Identifier);
-            DataAccessService.AddParameter("@serviceContractContactType", ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactTypeColumn, (Int32)serviceContractContactType);
+			try
+			{
+				DataAccessService.AddParameter("@serviceContractTemplateIdentifier", ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn, serviceContractTemplate.Identifier);
+				DataAccessService.AddParameter("@serviceContractContactType", ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactTypeColumn, (Int32)serviceContractContactType);
 
-			return LoadCollection(loadSpan, entityQuery);
+				return LoadCollection(loadSpan, entityQuery);
+			}
+			finally
+			{
+				DataAccessService.ClearParameters();
+			}
         }
 
 		#endregion
