@@ -624,7 +624,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// When no property is dirty, the row is inserted with every column taking its
 					// database default.
-					sql.Append("DEFAULT VALUES");
+					sql.Append(" DEFAULT VALUES");
 				}
 
 				// The new key comes back through an output parameter. SCOPE_IDENTITY returns the
