@@ -127,7 +127,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					sqlStatement.Append("DEFAULT VALUES");
+					sqlStatement.Append(" DEFAULT VALUES");
 				}
 				
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
