@@ -177,7 +177,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 else
                 {
                     // With no dirty property, the row is created from the table's column defaults.
-                    queryBuilder.Append("DEFAULT VALUES");
+                    queryBuilder.Append(" DEFAULT VALUES");
                 }
 
                 // Output parameter of 4 bytes for the Int32 identity, filled by the SET appended
