@@ -163,7 +163,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// With no dirty properties there is no column list to build, so the row is
 					// inserted with every column at its default value.
-					stringBuilder.Append("DEFAULT VALUES");
+					stringBuilder.Append(" DEFAULT VALUES");
 				}
 				
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
