@@ -476,7 +476,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else
 				{
-					insertClause.Append("DEFAULT VALUES");
+					insertClause.Append(" DEFAULT VALUES");
 				}
 
 				DataAccessService.AddParameter("@identifier", ParameterDirection.Output, ParameterType.Int32, 4);
