@@ -596,7 +596,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// never selected.
 				if (customFieldCollection.LoadSpan.Type.Load && customFieldCollection.LoadSpan.Type.State != LoadSpanState.Dirty)
 				{
-					customFieldCollection.Type = (byte)DataAccessHelper.GetValueFromReader(reader, "TYPE", 0);
+					customFieldCollection.Type = (byte)DataAccessHelper.GetValueFromReader(reader, "TYPE", (byte)0);
 				}
 				if (customFieldCollection.LoadSpan.Name.Load && customFieldCollection.LoadSpan.Name.State != LoadSpanState.Dirty)
 				{
