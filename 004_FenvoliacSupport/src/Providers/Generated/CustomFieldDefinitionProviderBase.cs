@@ -672,7 +672,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // The column is read as short, then cast to the enum; -1 is the default passed for
                 // a null value.
                 if (customFieldDefinition.LoadSpan.Type.Load && customFieldDefinition.LoadSpan.Type.State != LoadSpanState.Dirty)
-                    customFieldDefinition.Type = (CustomFieldTypes)(short)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, -1);
+                    customFieldDefinition.Type = (CustomFieldTypes)(short)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, (short)-1);
 
                 customFieldDefinition.SetLoadingStatus(false);
             }
