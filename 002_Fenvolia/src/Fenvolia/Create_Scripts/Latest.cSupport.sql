@@ -5760,13 +5760,15 @@ AS
 SET NOCOUNT ON
 -- The custom fields of the collection, by position, each with the owner's value (DATA): the owner is a number
 -- (@strOwnerNumber) for incidents (@type 0), problems (6), changes (7) and purchases (8), an ID (@intOwnerID) for
--- customers (1), assets (2), companies (4), service contracts (9), configuration items (10) and knowledge entries (11).
+-- customers (1), assets (2), companies (4), asset profiles (5), service contracts (9), configuration items (10) and
+-- knowledge entries (11).
 SELECT f.[ID], f.[ID] AS [ID_FIELD], f.[ID_COLLECTION], f.[TYPE], f.[LABEL], f.[POS], f.[OPTIONS], f.[REQUIRED], f.[REQUIRED_ON_CLOSE], f.[DEFAULT_VALUE],
  f.[AVAILABLE_TO_CUSTOMERS],
  CASE @type WHEN 0 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[INCIDENT_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[INCIDENT_NUMBER] = @strOwnerNumber)
   WHEN 1 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[CUSTOMER_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_CUSTOMER] = @intOwnerID)
   WHEN 2 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[ASSET_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_ASSET] = @intOwnerID)
   WHEN 4 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[COMPANY_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_COMPANY] = @intOwnerID)
+  WHEN 5 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[ASSET_PROFILE_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[ID_ASSET_PROFILE] = @intOwnerID)
   WHEN 6 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[PROBLEM_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[PROBLEM_NUMBER] = @strOwnerNumber)
   WHEN 7 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[CHANGE_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[CHANGE_NUMBER] = @strOwnerNumber)
   WHEN 8 THEN (SELECT TOP 1 v.[DATA] FROM [dbo].[PURCHASE_CUSTOM_FIELDS] AS v WHERE v.[ID_FIELD] = f.[ID] AND v.[PURCHASE_NUMBER] = @strOwnerNumber)
