@@ -1540,7 +1540,7 @@ namespace Fenvolia.cSupport.Providers
 					// The derived table is aliased with the table name, so the outer SELECT can
 					// reuse columnsToSelect unchanged. The "CONFIG_CHANGE.[X]" column names still
 					// resolve against the alias.
-					query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", ChangeConfigurationProviderBase.DataDefinitionsBase.Table,
+					query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", ChangeConfigurationProviderBase.DataDefinitionsBase.Table,
 																					(entityQuery.StartRowIndex + 1).ToString(),
 																					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 				}

@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Providers
 				// result, and names the subquery after the table so table-qualified columns still
 				// resolve. StartRowIndex 20 with MaximumRows 10 selects RowNum 21 to 30.
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", tableName, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", tableName, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			// Return the results.

@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Providers
             // Names are made distinct first and then numbered by name, so pages do not overlap.
             // startRowIndex is zero-based: 0 gives rows 1 to 10, and 20 gives rows 21 to 30. The
             // search is a prefix match, and any % or _ in searchText keeps its LIKE meaning.
-            string sql = string.Format(@"SELECT {0}.{1} FROM (SELECT {0}.{1}, ROW_NUMBER() OVER(ORDER BY {0}.{1}) as RowNum FROM (SELECT DISTINCT {0}.{1} FROM {0} WHERE {2}{0}.{1} IS NOT NULL AND {0}.{1} != '') as {0}) as {0} WHERE RowNum BETWEEN {3} AND {4}",
+            string sql = string.Format(@"SELECT {0}.{1} FROM (SELECT {0}.{1}, ROW_NUMBER() OVER(ORDER BY {0}.{1}) as RowNum FROM (SELECT DISTINCT {0}.{1} FROM {0} WHERE {2}{0}.{1} IS NOT NULL AND {0}.{1} != '') as {0}) as {0} WHERE RowNum BETWEEN {3} AND {4} ORDER BY RowNum",
                     QueryProvider.DataDefinitions.Table,
                     QueryProvider.DataDefinitions.SubFolderColumn.Label,
                     // Adds where (Defines search)

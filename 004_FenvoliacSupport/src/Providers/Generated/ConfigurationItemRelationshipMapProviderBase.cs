@@ -882,7 +882,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex 20 and MaximumRows 10 give "RowNum BETWEEN 21 AND 30".
 				// StartRowIndex is zero-based, while ROW_NUMBER starts at 1.
 				sql.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();

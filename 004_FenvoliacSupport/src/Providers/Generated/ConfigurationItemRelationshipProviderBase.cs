@@ -955,7 +955,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// MaximumRows 10 gives RowNum BETWEEN 21 AND 30. The derived table is aliased with
 				// the table name so the table-qualified column list reused in the outer SELECT
 				// still resolves.
-				commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				commandText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			#endregion paging

@@ -656,7 +656,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				_result.Insert(0, string.Format("SELECT {0} FROM (", _loadSpanColumns));
 				
-				_result.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				_result.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table, 
 					(entityQuery.StartRowIndex + 1).ToString(), 
 					(entityQuery.StartRowIndex + (entityQuery.MaximumRows)).ToString());

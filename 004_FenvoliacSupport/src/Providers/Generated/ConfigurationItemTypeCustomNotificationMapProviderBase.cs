@@ -853,7 +853,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // 10 the outer filter is RowNum BETWEEN 21 AND 30. StartRowIndex is therefore
                 // zero-based, and RowNum itself is not returned.
                 selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columns));
-                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
 
             return selectStatement.ToString();

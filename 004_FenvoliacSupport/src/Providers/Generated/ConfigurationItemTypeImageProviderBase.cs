@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// and RowNum one-based, so StartRowIndex 20 with MaximumRows 10 selects RowNum 21
 				// to 30.
 				selectStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();

@@ -1455,7 +1455,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Paging turns the zero-based StartRowIndex into the one-based, inclusive RowNum
 				// range that ROW_NUMBER produces. For example, StartRowIndex 20 and MaximumRows 10
 				// give "RowNum BETWEEN 21 AND 30", which is exactly ten rows.
-				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return sql.ToString();

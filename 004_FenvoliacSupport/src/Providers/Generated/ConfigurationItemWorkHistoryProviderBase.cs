@@ -936,7 +936,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER is 1-based and StartRowIndex is 0-based, so the window is shifted by
 				// one. For example, StartRowIndex 20 and MaximumRows 10 give "RowNum BETWEEN 21
 				// AND 30".
-				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				statement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 

@@ -881,7 +881,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectSQL.Insert(0, string.Format("SELECT {0} FROM (", columnNames));
 				// StartRowIndex is zero-based and RowNum starts at 1. For example, StartRowIndex
 				// 20 and MaximumRows 10 give "BETWEEN 21 AND 30".
-				selectSQL.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectSQL.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectSQL.ToString();

@@ -596,7 +596,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// column list still resolves outside it. StartRowIndex is zero-based and RowNum is
 				// one-based: StartRowIndex 20 with MaximumRows 10 selects rows 21 to 30.
 				sqlStatement.Insert(0, string.Format("SELECT {0} FROM (", columnsToSelect));
-				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "EMAIL_RECIPIENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				sqlStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "EMAIL_RECIPIENTS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 			
 			return sqlStatement.ToString();

@@ -708,7 +708,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // StartRowIndex 20 with MaximumRows 10 keeps RowNum 21 to 30. The outer query reuses the
         // same table-qualified column list, and the derived table is aliased with the table name
         // so those names still resolve. RowNum is left out of the outer result.
-        selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+        selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
       }
       
       return selectStatement.ToString();

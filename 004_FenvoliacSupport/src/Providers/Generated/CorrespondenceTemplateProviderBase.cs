@@ -1558,7 +1558,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// RowNum is one-based and StartRowIndex is zero-based, so StartRowIndex 20 with
 				// MaximumRows 10 gives BETWEEN 21 AND 30. A MaximumRows of zero gives an empty
 				// range, such as BETWEEN 21 AND 20, and so returns no rows.
-				selectStatement.AppendFormat($") as {"EMAIL_MESSAGE_TEMPLATE"} WHERE RowNum BETWEEN {(entityQuery.StartRowIndex + 1).ToString()} AND {(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()}");
+				selectStatement.AppendFormat($") as {"EMAIL_MESSAGE_TEMPLATE"} WHERE RowNum BETWEEN {(entityQuery.StartRowIndex + 1).ToString()} AND {(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString()} ORDER BY RowNum");
 			}
 
 			return selectStatement.ToString();

@@ -702,7 +702,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				selectBuilder.Insert(0, string.Format("SELECT {0} FROM (", columns));
 				// ROW_NUMBER starts at 1 while StartRowIndex is zero-based, so StartRowIndex 20
 				// with MaximumRows 10 gives RowNum BETWEEN 21 AND 30. Both bounds are inclusive.
-				selectBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "COST_CENTERS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectBuilder.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "COST_CENTERS", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectBuilder.ToString();

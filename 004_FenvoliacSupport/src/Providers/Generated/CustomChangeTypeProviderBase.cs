@@ -943,7 +943,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Rows are numbered from 1 by ROW_NUMBER, while StartRowIndex counts from 0. With
 				// StartRowIndex 20 and MaximumRows 10, this keeps RowNum 21 through 30, which is
 				// ten rows. Both bounds are inclusive.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();

@@ -670,7 +670,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// StartRowIndex is zero-based and RowNum is one-based. StartRowIndex 20 with
 				// MaximumRows 10 gives "RowNum BETWEEN 21 AND 30".
-				sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, 
+				sb.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, 
 					(entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 

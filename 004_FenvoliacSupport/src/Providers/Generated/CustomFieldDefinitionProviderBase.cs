@@ -730,7 +730,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // the table-qualified names in columnsToSelect still resolve in the outer SELECT.
                 // ROW_NUMBER starts at 1, so StartRowIndex is zero-based: StartRowIndex 20 with
                 // MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-                query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
             return query.ToString();
         }

@@ -732,7 +732,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// ROW_NUMBER counts from 1 while StartRowIndex counts from 0, so the bounds
 					// are shifted by one. For example, StartRowIndex 20 and MaximumRows 10 give
 					// "RowNum BETWEEN 21 AND 30", which is rows 21 through 30 of the sorted set.
-					sqlQuery.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CUSTOMER_AUDIT_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+					sqlQuery.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CUSTOMER_AUDIT_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 				}
 			}
 			

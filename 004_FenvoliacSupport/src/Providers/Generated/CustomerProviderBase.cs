@@ -3469,7 +3469,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// works in the outer select. RowNum starts at 1 while StartRowIndex counts from 0.
 				// For example, StartRowIndex 20 with MaximumRows 10 gives "RowNum BETWEEN 21 AND
 				// 30". The bounds are written into the text as numbers, not as parameters.
-				columns.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				columns.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return columns.ToString();

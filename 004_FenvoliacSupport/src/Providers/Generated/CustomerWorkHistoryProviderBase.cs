@@ -847,7 +847,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// MaximumRows 10 gives "RowNum BETWEEN 21 AND 30". The outer select reuses the
 				// CUSTOMER_WORK_HISTORY-prefixed column list, which resolves because the derived
 				// table is aliased with that same name, and it leaves RowNum out.
-				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", "CUSTOMER_WORK_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				query.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", "CUSTOMER_WORK_HISTORY", (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return query.ToString();

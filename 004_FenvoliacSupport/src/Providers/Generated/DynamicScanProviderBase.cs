@@ -698,7 +698,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // one-based: StartRowIndex 20 with MaximumRows 10 gives BETWEEN 21 AND 30. The
                 // derived table is aliased with the table name so the table-qualified outer column
                 // list still resolves.
-                selectSql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+                selectSql.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
             }
             
             return selectSql.ToString();

@@ -871,7 +871,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ROW_NUMBER starts at 1 and StartRowIndex starts at 0, so the window is shifted
 				// by one and both ends are inclusive. For example, StartRowIndex 20 with
 				// MaximumRows 10 gives RowNum BETWEEN 21 AND 30.
-				cmdText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", 
+				cmdText.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", 
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());

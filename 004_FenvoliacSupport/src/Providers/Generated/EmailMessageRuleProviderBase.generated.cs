@@ -701,7 +701,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// The derived table is aliased RULES so the outer column list, written as
 				// RULES.ID, RULES.[NAME] and so on, still resolves.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}",
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum",
 					DataDefinitionsBase.Table,
 					(entityQuery.StartRowIndex + 1).ToString(),
 					(entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());

@@ -1570,7 +1570,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// StartRowIndex is zero-based and RowNum one-based. StartRowIndex 20 with
 				// MaximumRows 10 keeps RowNum 21 to 30; MaximumRows 0 gives BETWEEN 21 AND 20, an
 				// empty range.
-				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2}", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
+				selectStatement.AppendFormat(") as {0} WHERE RowNum BETWEEN {1} AND {2} ORDER BY RowNum", DataDefinitionsBase.Table, (entityQuery.StartRowIndex + 1).ToString(), (entityQuery.StartRowIndex + entityQuery.MaximumRows).ToString());
 			}
 
 			return selectStatement.ToString();
