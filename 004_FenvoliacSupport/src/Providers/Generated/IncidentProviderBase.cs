@@ -3105,10 +3105,10 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(valueContainingPropertyName.StartsWith("Assignee."))
 				{
 					string joinTableAlias = string.Format("{0}__{1}", SupportRepresentativeProviderBase.DataDefinitionsBase.Table, AssigneeIdentifier);
-					// A join is skipped when any join already in the list contains the alias text.
+					// A join is skipped when any join already in the list joins under the alias.
 					// That keeps several conditions or sort terms on the same relation from
-					// joining it twice.
-					if(joins.TrueForAll( delegate( string value) { return value.Contains(joinTableAlias) == false; }))
+					// joining it twice, and REPS__ID_ASSIGNEE_OLD does not stand for REPS__ID_ASSIGNEE.
+					if(joins.TrueForAll( delegate( string value) { return value.Contains(" AS " + joinTableAlias + " ") == false; }))
 					{
 						// innerJoin picks INNER, which drops incidents that have no related row,
 						// or LEFT OUTER, which keeps them with NULL related columns.
