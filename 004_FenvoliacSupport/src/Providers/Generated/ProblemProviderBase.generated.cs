@@ -2108,10 +2108,10 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// under different aliases.
 					joinTableAlias = string.Format("{0}__{1}", "REPS", DataDefinitionsBase.AssigneeIdentifier);
 
-					// A join is added only when no entry already in the list contains this alias
-					// text. A property used in both the filter and the sort therefore does not add
-					// the same join twice.
-					if (joins.TrueForAll(delegate (string value) { return !value.Contains(joinTableAlias); }))
+					// A join is added only when no entry already in the list joins under this alias.
+					// A property used in both the filter and the sort therefore does not add the
+					// same join twice, and REPS__ID_ASSIGNEE_OLD does not stand for REPS__ID_ASSIGNEE.
+					if (joins.TrueForAll(delegate (string value) { return !value.Contains(" AS " + joinTableAlias + " "); }))
                     {
 						// INNER drops problems whose foreign key has no matching row, including
 						// NULL links. LEFT OUTER keeps them with NULL linked columns. Example for
