@@ -295,31 +295,11 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                     uxLabel_Validating.Visible = false;
                     return;
                 }
-                catch (WebException webex)
+                catch (Exception webex) when (webex is WebException || webex is SoapException || webex is InvalidOperationException)
                 {
                     ermsg = @"The URL specified for the iSupport Desktop could not be verified.";
                     Trace.WriteLine(ermsg);
                     Trace.WriteLine(Fenvolia.Exceptions.ExceptionManager.BuildMessage(webex));
-                    MessageBox.Show(ermsg, "Invalid URL");
-                    txtRepVirDirName.Focus();
-                    uxLabel_Validating.Visible = false;
-                    return;
-                }
-                catch (SoapException soapex)
-                {
-                    ermsg = @"The URL specified for the iSupport Desktop could not be verified.";
-                    Trace.WriteLine(ermsg);
-                    Trace.WriteLine(Fenvolia.Exceptions.ExceptionManager.BuildMessage(soapex));
-                    MessageBox.Show(ermsg, "Invalid URL");
-                    txtRepVirDirName.Focus();
-                    uxLabel_Validating.Visible = false;
-                    return;
-                }
-                catch (InvalidOperationException ioex)
-                {
-                    ermsg = @"The URL specified for the iSupport Desktop could not be verified.";
-                    Trace.WriteLine(ermsg);
-                    Trace.WriteLine(Fenvolia.Exceptions.ExceptionManager.BuildMessage(ioex));
                     MessageBox.Show(ermsg, "Invalid URL");
                     txtRepVirDirName.Focus();
                     uxLabel_Validating.Visible = false;
