@@ -443,7 +443,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             // The join and where clause match GetSelectStatement, so the count equals the number
             // of rows an unpaged select would return. Paging and sorting are left out because they
             // cannot change a count.
-            sqlCommandText.AppendFormat("SELECT COUNT({0}.{1}) FROM {0}", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
+            sqlCommandText.AppendFormat("SELECT COUNT({0}.{1}) FROM {0} ", DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
             if (entityQuery != null)
             {
                 sqlCommandText.Append(entityQuery.GetJoinStatement(null));
