@@ -777,7 +777,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						tempStatement.Append("@ChangeFirstAutoRouteWarningWhoToNotify,");
 						
 					}
-					if(serviceLevelAgreement.LoadSpan.ChangeChangeFirstAutoRouteWarningWhoToNotify.State == LoadSpanState.Dirty)
+					if(serviceLevelAgreement.LoadSpan.ChangeChangeFirstAutoRouteWarningWhoToNotify.State == LoadSpanState.Dirty && serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 					{
 						DataAccessService.AddParameter("@ChangeChangeFirstAutoRouteWarningWhoToNotify", DataDefinitionsBase.ChangeChangeFirstAutoRouteWarningWhoToNotifyColumn, (int)serviceLevelAgreement.ChangeChangeFirstAutoRouteWarningWhoToNotify);
 						insertStatement.AppendFormat("[{0}],", "CHANGE_AR1_WARNING_NOTIFY_LIST");
