@@ -81,9 +81,9 @@ namespace Fenvolia.cSupport.Providers
                 if (query.CustomWhereCondition.Length > 0)
                 {
                     // The caller's query object is changed in place, and reusing it appends the
-                    // condition again. E.g. "A = 1" becomes "A = 1 AND  GROUPS.PENDING_DELETION !=
+                    // condition again. E.g. "A = 1" becomes "(A = 1) AND  GROUPS.PENDING_DELETION !=
                     // 1 ".
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, condition);
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, condition);
                 }
                 else
                 {
@@ -147,7 +147,7 @@ namespace Fenvolia.cSupport.Providers
             // changes the caller's query object.
             if (query.CustomWhereCondition.Length > 0)
             {
-                query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
+                query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
             }
             else
             {
@@ -210,7 +210,7 @@ namespace Fenvolia.cSupport.Providers
             // query object is changed in place.
             if (query.CustomWhereCondition.Length > 0)
             {
-                query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
+                query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
             }
             else
             {
@@ -272,7 +272,7 @@ namespace Fenvolia.cSupport.Providers
             // Same merge as above, so passing the same query twice repeats the type filter.
             if (query.CustomWhereCondition.Length > 0)
             {
-                query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
+                query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
             }
             else
             {
@@ -332,7 +332,7 @@ namespace Fenvolia.cSupport.Providers
             // Same merge as above. An empty caller condition is replaced by the type filter alone.
             if (query.CustomWhereCondition.Length > 0)
             {
-                query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
+                query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, queryCriteria.ToString());
             }
             else
             {
