@@ -274,6 +274,16 @@ namespace Fenvolia.cSupport.Providers
             sql.Append(" WHERE ");
             sql.Append(DataDefinitions.GroupMembersGroupIdentifier);
             sql.Append(" = @groupIdentifier");
+            sql.Append(@" DELETE FROM ");
+            sql.Append(DataDefinitions.AssetGroupMembersTable);
+            sql.Append(" WHERE ");
+            sql.Append(DataDefinitions.GroupMembersGroupIdentifier);
+            sql.Append(" = @groupIdentifier");
+            sql.Append(@" DELETE FROM ");
+            sql.Append(DataDefinitions.ConfigurationItemGroupMembersTable);
+            sql.Append(" WHERE ");
+            sql.Append(DataDefinitions.GroupMembersGroupIdentifier);
+            sql.Append(" = @groupIdentifier");
 
             try
             {
