@@ -55,7 +55,7 @@ namespace Fenvolia.cSupport.Providers
                 // CustomWhereCondition must not be null here, since its Length is read directly.
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition,
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition,
                         pendingDeletionCondition);
                 }
                 else
