@@ -212,7 +212,7 @@ namespace Fenvolia.cSupport.Providers
 
 			try
 			{
-				DataAccessService.AddParameter("@identifier", DataDefinitions.PositionColumn, impact.Identifier);
+				DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, impact.Identifier);
 				DataAccessService.AddParameter("@newPosition", DataDefinitions.PositionColumn, impact.Position);
 				DataAccessService.AddParameter("@oldPosition", DataDefinitions.PositionColumn, oldPosition);
 				DataAccessService.Execute(CommandType.Text, sqlBuilder.ToString());
