@@ -294,6 +294,12 @@ namespace Fenvolia.cSupport.Providers
                 }
             }
 
+            // With no usable id nothing can match, so an empty collection is returned without a query.
+            if (safeIdList.Length == 0)
+            {
+                return new IncidentCollection();
+            }
+
             // The id list is ANDed after the closing parenthesis of the status subquery, so it
             // applies to the incident, not to INCIDENT_STATUSES.
             whereClause.AppendFormat(" AND {0} IN ({1})", "ID", safeIdList.ToString());
@@ -915,6 +921,10 @@ namespace Fenvolia.cSupport.Providers
                 whereClause.Append("ID_INCIDENT");
                 whereClause.Append(" FROM ");
                 whereClause.Append("PROBLEM_RELATED_INCIDENTS");
+                whereClause.Append(" WHERE ");
+                whereClause.Append("ID_PROBLEM");
+                whereClause.Append(" = ");
+                whereClause.Append(workItem.Identifier.ToString());
             }
             else if (workItem is Change)
             {
