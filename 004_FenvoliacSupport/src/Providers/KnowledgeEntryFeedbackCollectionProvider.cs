@@ -67,7 +67,10 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			// remove the trailing ','
-			customWhere.Remove(customWhere.Length - 1, 1);
+			if (identifiers.Length > 0)
+				customWhere.Remove(customWhere.Length - 1, 1);
+			else
+				customWhere.Append("NULL");
 
 			customWhere.Append(")");
 
