@@ -84,8 +84,11 @@ namespace Fenvolia.cSupport.Providers
                 clause.Append(",");
             }
             // Every identifier is followed by a comma, so the last character is dropped before the
-            // closing parenthesis.
-            clause.Remove(clause.Length - 1, 1);
+            // closing parenthesis. With no identifiers, NULL is written so the list matches nothing.
+            if (identifiers.Length > 0)
+                clause.Remove(clause.Length - 1, 1);
+            else
+                clause.Append("NULL");
             clause.Append(")");
 
             var whereClause = new EntityQuery();
@@ -256,7 +259,7 @@ namespace Fenvolia.cSupport.Providers
             clause.Append(")");
             var ids = new List<string>();
             // A null list counts as empty. Parts that do not parse as ints are dropped, and the
-            // rest are re-formatted from int, so only numbers reach the SQL text. For "12, 5,abc"
+            // rest are re-formatted from int, so only numbers, or NULL when none parse, reach the SQL text. For "12, 5,abc"
             // the ids are "12,5".
             foreach (var part in (idList ?? string.Empty).Split(','))
             {
@@ -264,6 +267,8 @@ namespace Fenvolia.cSupport.Providers
                 if (int.TryParse(part.Trim(), out id))
                     ids.Add(id.ToString());
             }
+            if (ids.Count == 0)
+                ids.Add("NULL");
             clause.AppendFormat(" AND {0} IN ({1})", DataDefinitions.IdentifierColumn, string.Join(",", ids));
             var whereClause = new EntityQuery();
             whereClause.CustomWhereCondition = clause.ToString();
