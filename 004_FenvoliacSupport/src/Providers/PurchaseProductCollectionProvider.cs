@@ -180,6 +180,11 @@ namespace Fenvolia.cSupport.Providers
 		{
 			try
 			{
+				if (preInsertIds.Count == 0)
+				{
+					return;
+				}
+
 				StringBuilder idCommaList = new StringBuilder();
 
 				foreach (int id in preInsertIds)
