@@ -339,7 +339,7 @@ AS
                     {
                         // A details-table column becomes a correlated count of details rows whose
                         // ID equals the owning table's ID. Both tables must expose an ID column.
-                        columnsSqlPart.AppendFormat(@"{3}(SELECT COUNT(1) FROM {0} WHERE ID = {2}.ID) as [{1}]", CheckName(column.DetailsTable), EscapeName(column.ColumnAlias), CheckName(column.TableName), Environment.NewLine);
+                        columnsSqlPart.AppendFormat(@"{3}(SELECT COUNT(1) FROM {0} WHERE ID = {2}.ID) as [{1}]", CheckName(column.DetailsTable), EscapeName(column.ColumnAlias), !string.IsNullOrEmpty(column.TableName) ? CheckName(column.TableName) : @"t0", Environment.NewLine);
                     }
                     else if (column.DateFormat == QueryColumn.DateColumnFormat.Elapsed)
                     {
@@ -364,7 +364,7 @@ AS
                     }
                     else if (!string.IsNullOrEmpty(column.DetailsTable))
                     {
-                        columnsSqlPart.AppendFormat(@",{3}(SELECT COUNT(1) FROM {0} WHERE ID = {2}.ID) as [{1}]", CheckName(column.DetailsTable), EscapeName(column.ColumnAlias), CheckName(column.TableName), Environment.NewLine);
+                        columnsSqlPart.AppendFormat(@",{3}(SELECT COUNT(1) FROM {0} WHERE ID = {2}.ID) as [{1}]", CheckName(column.DetailsTable), EscapeName(column.ColumnAlias), !string.IsNullOrEmpty(column.TableName) ? CheckName(column.TableName) : @"t0", Environment.NewLine);
                     }
                     else if (column.DateFormat == QueryColumn.DateColumnFormat.Elapsed)
                     {
@@ -392,7 +392,7 @@ AS
                     columnsSqlPart.AppendFormat(@",{2}{0} as [{1}]", string.Format("{0}.[{1}]", !string.IsNullOrEmpty(column.TableName) ? CheckName(column.TableName) : @"t0", EscapeName(column.DisplayValue)), EscapeName(string.Format("{0}{1}", !string.IsNullOrEmpty(column.TableName) ? column.TableName : string.Empty, column.DisplayValue)), Environment.NewLine);
                 }
 
-                if (!string.IsNullOrEmpty(column.DetailsTable) && string.IsNullOrEmpty(column.DetailsTable))
+                if (!string.IsNullOrEmpty(column.DetailsTable))
                 {
                     hasDetailsTable = true;
                 }
@@ -410,7 +410,7 @@ AS
                 {
                     BuildColumnFilters(column, query, columnsSqlPart, detailsTableDynamicAndWhereClauses, detailsTableDynamicWhereClausesPart);
 
-                    dynamicWhereClausesPart = new StringBuilder();
+                    detailsTableDynamicAndWhereClauses = new StringBuilder();
                 }
             }
 
@@ -592,9 +592,12 @@ AS
                         }
 
                         filterWhere.Append(currentFilter);
-                    }
 
-                    first = false;
+                        if (currentFilter != string.Empty)
+                        {
+                            first = false;
+                        }
+                    }
                 }
 
                 if (filterWhere.Length > 0)
