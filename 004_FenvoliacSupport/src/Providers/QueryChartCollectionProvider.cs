@@ -69,9 +69,14 @@ namespace Fenvolia.cSupport.Providers
 
             try
             {
-                // This replaces any CustomWhereCondition already on entityQuery, appends two joins
-                // to it and adds the @id_rep parameter.
+                // This combines any CustomWhereCondition already on entityQuery with the availability
+                // condition, appends two joins to it and adds the @id_rep parameter.
+                string customCondition = entityQuery.CustomWhereCondition;
                 this.BuildAvailabilityQuery(currentRep, entityQuery);
+                if (!string.IsNullOrEmpty(customCondition))
+                {
+                    entityQuery.CustomWhereCondition = string.Format("({0}) AND ({1})", entityQuery.CustomWhereCondition, customCondition);
+                }
                 // DISTINCT is needed because the outer joins give one row per share. A chart
                 // shared with 2 agents and 3 groups joins to 2 × 3 = 6 rows.
                 this.GetDistinct(loadSpan, entityQuery, collection);
