@@ -23,9 +23,10 @@ namespace Fenvolia.cSupport.Providers
 
 			if (serviceCatalogEntry.Parent.IsNew)
 			{
-				// Position is loaded so DeletePosition closes the gap at the stored position
-				// before the row itself is removed.
+				// Position and ServiceCatalog are loaded so DeletePosition closes the gap at the
+				// stored position in the entry's catalog before the row itself is removed.
 				serviceCatalogEntry.LoadSpan.Position.Load = true;
+				serviceCatalogEntry.LoadSpan.ServiceCatalog.Load = true;
 
 				DeletePosition(serviceCatalogEntry);
 
