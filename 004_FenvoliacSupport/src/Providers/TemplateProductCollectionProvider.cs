@@ -244,6 +244,9 @@ namespace Fenvolia.cSupport.Providers
 			{
 				// This moves products created before the template was saved onto the template's
 				// identifier. Call it only once the template has one.
+				if(preInsertIds.Count == 0)
+					return;
+
 				StringBuilder customWhereCondition = new StringBuilder();
 
 				foreach(int id in preInsertIds)
