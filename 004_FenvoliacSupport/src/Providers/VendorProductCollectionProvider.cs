@@ -295,6 +295,10 @@ namespace Fenvolia.cSupport.Providers
                 {
                     preInsertIdList = preInsertIdList.Remove(preInsertIdList.ToString().LastIndexOf(", "), 2);
                 }
+                else
+                {
+                    return;
+                }
 
                 StringBuilder query = new StringBuilder();
 
@@ -329,6 +333,10 @@ namespace Fenvolia.cSupport.Providers
                 if (preInsertIds.Count > 0)
                 {
                     preInsertIdList = preInsertIdList.Remove(preInsertIdList.ToString().LastIndexOf(", "), 2);
+                }
+                else
+                {
+                    return;
                 }
 
                 StringBuilder query = new StringBuilder();
