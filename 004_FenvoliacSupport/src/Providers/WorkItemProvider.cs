@@ -481,6 +481,10 @@ namespace Fenvolia.cSupport.Providers
 						{
 							whereClause.AppendFormat("{0}, ", group);
 						}
+						if (groups.Count == 0)
+						{
+							whereClause.Append("NULL, ");
+						}
 						whereClause.Append(")");
 						// StringBuilder.Remove returns this same instance, so the caller's builder
 						// sees the change. It strips the separator after the last id: groups 3 and
