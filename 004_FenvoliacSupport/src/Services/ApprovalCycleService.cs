@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Services
                 }
             }
 
-            if (approvalCycle.LoadSpan.Name.State != LoadSpanState.Dirty)
+            if (approvalCycle.LoadSpan.Name.State == LoadSpanState.Dirty)
             {
 			    throwDuplicateException = true;
             }
@@ -409,7 +409,7 @@ namespace Fenvolia.cSupport.Services
                 using (ApprovalCycleProvider approvalCycleProvider = new ApprovalCycleProvider())
                 {
                     // The pending-deletion save made by Delete arrives with Name not dirty, so the
-                    // flag above is set. This PendingDeletion test keeps that save from running
+                    // flag above is not set. This PendingDeletion test keeps that save from running
                     // the name lookup.
                     if (throwDuplicateException && !approvalCycle.PendingDeletion)
                     {
