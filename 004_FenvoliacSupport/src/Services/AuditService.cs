@@ -613,7 +613,7 @@ namespace Fenvolia.cSupport.Services
                     return string.Format("{0} {1}", entityAsDate.ToString(), WorldTimeZone.LocalTimeZone.TimeZoneOffset);
 			}
 	
-			return entity.ToString();
+			return entity == null ? string.Empty : entity.ToString();
 		}
 
 	}
