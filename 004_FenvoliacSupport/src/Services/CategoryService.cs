@@ -474,11 +474,14 @@ namespace Fenvolia.cSupport.Services
                     {
                         categoryProvider.Insert(category);
 
-                        // A new category sets HasChildren on its parent and updates the parent in
-                        // the same transaction. This lets a later push or merge on that parent
-                        // reach it.
-                        category.Parent.HasChildren = true;
-                        categoryProvider.Update(category.Parent);
+                        // A new category with a stored parent sets HasChildren on that parent and
+                        // updates the parent in the same transaction. This lets a later push or
+                        // merge on that parent reach it.
+                        if (!category.Parent.IsNew)
+                        {
+                            category.Parent.HasChildren = true;
+                            categoryProvider.Update(category.Parent);
+                        }
                     }
                     else
                     {
@@ -490,9 +493,15 @@ namespace Fenvolia.cSupport.Services
                 //Save the others to notify.
                 if (category.LoadSpan.OtherCustomersToNotify.State == LoadSpanState.Dirty)
                 {
-                    // This path writes customers to notify, skills and groups. Reps to notify and
-                    // correspondence templates are written by Save, not here.
+                    // This path writes customers and reps to notify, skills, groups and
+                    // correspondence templates.
                     CustomerService.SaveOthersToNotify(category);
+                }
+
+                //Save the others to notify.
+                if (category.LoadSpan.OtherRepsToNotify.State == LoadSpanState.Dirty)
+                {
+                    SupportRepresentativeService.SaveOthersToNotify(category);
                 }
 
                 //Save the skills
@@ -514,6 +523,12 @@ namespace Fenvolia.cSupport.Services
                     {
                         MergeGroupsWithAccess(category);
                     }
+                }
+
+                //Save the associated correspondence templates
+                if (category.LoadSpan.AssociatedCorrespondenceTemplates.State == LoadSpanState.Dirty)
+                {
+                    SaveAssociatedCorrespondenceTemplates(category);
                 }
 
                 TransactionManager.ActiveTransaction.Commit();
