@@ -115,6 +115,11 @@ namespace Fenvolia.cSupport.Services
                             // first we check if the Change priority should be increased and then check for reassignment
                             case EscalationTypes.IncreasePriorityThenReassign:
                                 this.ProcessChangePriorityEscalation( change, convertedCurDateTime, timeZone );
+                                if ( !change.Assignee.IsNew )
+                                {
+                                    this.ProcessChangeReassignmentEscalation( change, convertedCurDateTime, timeZone );
+                                }
+
                                 break;
                             // if the change is still assigned attempt to reassign it and skip priority escalation, else do nothing
                             case EscalationTypes.Reassign:
