@@ -1007,7 +1007,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case ChangeNotificationEvent.ApprovalRequestApproved:
                         tempSubject = string.Format(APPROVAL_REQUEST_APPROVED_SUBJECT, notification.Change.Number);
-                        if (notification.ApprovalApproverOverrider != null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             tempBody.AppendFormat(APPROVAL_REQUEST_APPROVED_BODY, notification.ApprovalApprover.DisplayName, notification.Change.Number);
                         }
@@ -1019,7 +1019,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case ChangeNotificationEvent.ApprovalRequestDeclined:
                         tempSubject = string.Format(APPROVAL_REQUEST_DECLINED_SUBJECT, notification.Change.Number);
-                        if (notification.ApprovalApproverOverrider != null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             tempBody.AppendFormat(APPROVAL_REQUEST_DECLINED_BODY, notification.ApprovalApprover.DisplayName, notification.Change.Number);
                         }
@@ -1521,7 +1521,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case ChangeNotificationEvent.ApprovalRequestApproved:
                         tempSubject = string.Format(APPROVAL_REQUEST_APPROVED_SUBJECT, notification.Change.Number);
-                        if (notification.ApprovalApproverOverrider != null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             tempBody.AppendFormat(APPROVAL_REQUEST_APPROVED_BODY, notification.ApprovalApprover.DisplayName, notification.Change.Number);
                         }
@@ -1533,7 +1533,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case ChangeNotificationEvent.ApprovalRequestDeclined:
                         tempSubject = string.Format(APPROVAL_REQUEST_DECLINED_SUBJECT, notification.Change.Number);
-                        if (notification.ApprovalApproverOverrider != null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             tempBody.AppendFormat(APPROVAL_REQUEST_DECLINED_BODY, notification.ApprovalApprover.DisplayName, notification.Change.Number);
                         }
