@@ -77,20 +77,20 @@ namespace Fenvolia.cSupport.Services
 			    return;
 			}
 			
-			// Required on every save, not only on insert. An update must reassign both Parent and
-			// Child, or it is rejected even when other fields changed.
-			if (changeScheduleRelationship.LoadSpan.Parent.State != LoadSpanState.Dirty)
+			// Required on every save. An insert must assign both Parent and Child; an update
+			// accepts them either reassigned or as loaded.
+			if (changeScheduleRelationship.LoadSpan.Parent.State != LoadSpanState.Dirty && (changeScheduleRelationship.IsNew || changeScheduleRelationship.LoadSpan.Parent.State != LoadSpanState.Loaded))
 			{
 				throw new ArgumentException("The field is required and must be assigned a value.", "Parent");
 			}	
 			
-			if (changeScheduleRelationship.LoadSpan.Child.State != LoadSpanState.Dirty)
+			if (changeScheduleRelationship.LoadSpan.Child.State != LoadSpanState.Dirty && (changeScheduleRelationship.IsNew || changeScheduleRelationship.LoadSpan.Child.State != LoadSpanState.Loaded))
 			{
 				throw new ArgumentException("The field is required and must be assigned a value.", "Child");
 			}	
 			
-			// Reached only when both ends are dirty, so the provider always gets both Parent and
-			// Child.
+			// Reached only when both ends are dirty or loaded, so the provider always gets both
+			// Parent and Child.
 			using(ChangeScheduleRelationshipProvider provider = new ChangeScheduleRelationshipProvider())
 			{
 				if (changeScheduleRelationship.IsNew)
