@@ -117,7 +117,7 @@ namespace Fenvolia.cSupport.Services
 
 			if (configurationItemCustomNotificationAttachment.LoadSpan.FileSize.State == LoadSpanState.Dirty)
 			{
-				if (configurationItemCustomNotificationAttachment.FileSize > 0)
+				if (configurationItemCustomNotificationAttachment.FileSize <= 0)
 				{
 					throw new System.ArgumentOutOfRangeException("configurationItemCustomNotificationAttachment.FileSize", configurationItemCustomNotificationAttachment.FileSize, "The value is not valid.");
 				}
@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Services
 				{
 					throw new System.ArgumentNullException("configurationItemCustomNotificationAttachment.FileData", "The parameter cannot be null.");
 				}
-				else if (configurationItemCustomNotificationAttachment.FileData.Length > 0)
+				else if (configurationItemCustomNotificationAttachment.FileData.Length == 0)
 				{
 					throw new System.ArgumentOutOfRangeException("configurationItemCustomNotificationAttachment.FileData", configurationItemCustomNotificationAttachment.FileData, "The value is not valid.");
 				}
