@@ -290,7 +290,7 @@ namespace Fenvolia.cSupport.Services
                 }
             }
             // MAIL THE IS PEOPLE OTHER LIST
-            else if (SysConfig.Global.OthersToNotifyEnabled == true && (whoToNotify & ConfigurationItemRecipient.Others) > 0)
+            if (SysConfig.Global.OthersToNotifyEnabled == true && (whoToNotify & ConfigurationItemRecipient.Others) > 0)
             {
                 bool recipientsSentAllOthers = false;
                 if (notification.ConfigurationItem.OtherRepsToNotify.Count > 0)
@@ -367,7 +367,7 @@ namespace Fenvolia.cSupport.Services
                 }
             }
             // MAIL THE OTHERS LIST
-            else if (SysConfig.Global.OthersToNotifyEnabled == true && (whoToNotify & ConfigurationItemRecipient.Others) > 0)
+            if (SysConfig.Global.OthersToNotifyEnabled == true && (whoToNotify & ConfigurationItemRecipient.Others) > 0)
             {
                 bool recipientsSentAllOthers = false;
                 if (notification.ConfigurationItem.OtherCustomersToNotify.Count > 0)
