@@ -71,21 +71,19 @@ namespace Fenvolia.cSupport.Services
 
 			Fenvolia.cSupport.Entities.ConfigurationItemStatus duplicateConfigurationItemStatus = null;
 
-			// Label and LabelOnEud must be Dirty on every save, for existing statuses as well as
-			// new ones.
-			if (configurationItemStatus.LoadSpan.Label.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
+			// Label and LabelOnEud must be Dirty when saving a new status.
+			if (configurationItemStatus.IsNew && configurationItemStatus.LoadSpan.Label.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 			{
 				throw new System.ArgumentException("The field is required and must be assigned a value.", "configurationItemStatus.Label");
 			}
 
-			// Label is always Dirty once past the check above, so every save that gets this far
-			// runs the duplicate lookup.
+			// A save that changes Label runs the duplicate lookup.
 			if (configurationItemStatus.LoadSpan.Label.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 			{
 				checkDuplicate = true;
 			}
 
-			if (configurationItemStatus.LoadSpan.LabelOnEud.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
+			if (configurationItemStatus.IsNew && configurationItemStatus.LoadSpan.LabelOnEud.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 			{
 				throw new System.ArgumentException("The field is required and must be assigned a value.", "configurationItemStatus.LabelOnEud");
 			}
