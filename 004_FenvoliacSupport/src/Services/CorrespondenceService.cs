@@ -764,7 +764,7 @@ namespace Fenvolia.cSupport.Services
 						PurchaseNumber = correspondenceContainer.Number});
             }
             if (correspondence.Body != string.Empty)
-                sb.Append(" <Br/><Br/>" + Fenvolia.Web.Html.HtmlDocument.ConvertHtmlToPlainText(correspondence.Body));
+                sb.Append(" <Br/><Br/>" + HttpUtility.HtmlEncode(Fenvolia.Web.Html.HtmlDocument.ConvertHtmlToPlainText(correspondence.Body)));
             if (correspondenceContainer is Incident)
             {
                 IncidentCorrespondenceHistoryService.Save(new IncidentCorrespondenceHistory(0, new IncidentCorrespondenceHistoryLoadSpan(true))
