@@ -236,7 +236,7 @@ namespace Fenvolia.cSupport.Services
                     // No newline is added after the last field. For example, with 3 fields the
                     // third has counter 3 == Count. If the last field is skipped, the previous
                     // entry keeps its trailing newline.
-                    sbChanges.AppendFormat("Changed custom field {0} <b>From:</b> {1} <b>To:</b> {2}.{3}", field.Label, field.DefaultValue, field.DataValue, customFieldCounter == fields.Count ? string.Empty : Environment.NewLine);
+                    sbChanges.AppendFormat("Changed custom field {0} <b>From:</b> {1} <b>To:</b> {2}.{3}", System.Net.WebUtility.HtmlEncode(field.Label), System.Net.WebUtility.HtmlEncode(field.DefaultValue), System.Net.WebUtility.HtmlEncode(field.DataValue), customFieldCounter == fields.Count ? string.Empty : Environment.NewLine);
                 }
                 dt.Rows.Add(dr);
             }
