@@ -534,6 +534,7 @@ namespace Fenvolia.cSupport.Services
 			// A change merges the category chain before the customer and company lists, which is
 			// the reverse of the incident order.
 			change.LoadSpan.Category.Load = true;
+			change.LoadSpan.Customer.Load = true;
 			change.LoadSpan.Company.Load = true;
 
 			CustomerCollection customers = null;
