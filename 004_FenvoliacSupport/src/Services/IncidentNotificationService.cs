@@ -2267,7 +2267,12 @@ namespace Fenvolia.cSupport.Services
             int startIndex = message.IndexOf("<img");
             for (; startIndex != -1; startIndex = message.IndexOf("<img"))
             {
-                string imageSubString = message.Substring(startIndex, (message.IndexOf(">", startIndex) + 1) - startIndex);
+                int endIndex = message.IndexOf(">", startIndex);
+                if (endIndex == -1)
+                {
+                    break;
+                }
+                string imageSubString = message.Substring(startIndex, (endIndex + 1) - startIndex);
 
                 message = message.Replace(imageSubString, "");
             }
