@@ -196,10 +196,9 @@ namespace Fenvolia.cSupport.Services
 					throw new ArgumentOutOfRangeException( "knowledgeEntryAuditHistory.CreatedDate", knowledgeEntryAuditHistory.CreatedDate, "The value is not valid." );
 				}
 			}
-			// Unlike the other required fields, Entry must be assigned on every save, including an
-			// update of an existing record. An update that changes only CreatedDate is refused
-			// here.
-			if ( knowledgeEntryAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty )
+			// Like the other required fields, Entry must be assigned when a new record is
+			// inserted.
+			if ( knowledgeEntryAuditHistory.IsNew && knowledgeEntryAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty )
 			{
 				throw new ArgumentException( "The field is required and must be assigned a value.", "knowledgeEntryAuditHistory.Entry" );
 			}
