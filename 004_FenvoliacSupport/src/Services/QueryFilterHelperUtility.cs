@@ -398,6 +398,8 @@ namespace Fenvolia.cSupport.Services {
 					filter.FilterCondition != QueryFilter.FilterConditions.IsNull &&
 					filter.FilterCondition != QueryFilter.FilterConditions.IsNotNull))
 					return true;
+				if (!(filter is DateQueryFilter) && ConditionToStringWithValuePlaceholders(filter.FilterCondition).Contains("{0}"))
+					return true;
 			}
 			return false;
 		}
