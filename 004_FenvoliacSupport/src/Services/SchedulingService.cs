@@ -1929,7 +1929,9 @@ namespace Fenvolia.cSupport.Services {
                 if ( nextScheduleDate == DateTime.MinValue
                     && schedule.ScheduleData1 >= schedule.StartDate.Day ) {
                     nextScheduleDate = new DateTime( schedule.StartDate.Year,
-                        schedule.StartDate.Month, schedule.ScheduleData1,
+                        schedule.StartDate.Month, Math.Min( schedule.ScheduleData1,
+                        GetNumberOfDaysInMonth( (Months)schedule.StartDate.Month,
+                        schedule.StartDate.Year ) ),
                         schedule.StartDate.Hour, schedule.StartDate.Minute,
                         schedule.StartDate.Second );
                 }
@@ -2082,14 +2084,14 @@ namespace Fenvolia.cSupport.Services {
                     if ( nextScheduleDate == DateTime.MinValue ) {
                         nextScheduleDate = schedule.StartDate;
                     }
-                    // AddYears(1) keeps the month, then the weekday's date is worked out again for
-                    // that month in the new year.
+                    // AddYears(1) moves to the next year, then the weekday's date is worked out
+                    // again for the configured month in the new year.
                     nextScheduleDate = nextScheduleDate.AddYears( 1 );
                     dayOfMonth = GetDayNumber( (ScheduleRegularity)schedule.ScheduleData1,
                         (DayOfWeek)schedule.ScheduleData2,
-                        (Months)nextScheduleDate.Month, nextScheduleDate.Year );
+                        (Months)schedule.ScheduleData3, nextScheduleDate.Year );
                     nextScheduleDate = new DateTime( nextScheduleDate.Year,
-                        nextScheduleDate.Month, dayOfMonth, nextScheduleDate.Hour,
+                        schedule.ScheduleData3, dayOfMonth, nextScheduleDate.Hour,
                         nextScheduleDate.Minute, nextScheduleDate.Second );
                 }
             }
