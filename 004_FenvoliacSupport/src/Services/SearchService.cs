@@ -984,16 +984,17 @@ namespace Fenvolia.cSupport.Services
                     // Get the data.
                     try
                     {
-                        // The returned page is assigned first and may then be replaced by its
-                        // filtered subset on the next line.
-                        entries = KnowledgeEntryCollectionService.Get(knowledgeEntryQuery, knowledgeEntryLoadSpan, Settings.Default.Fenvolia_cSupport_GlobalSearch_KnowledgeEntryTimeout);
+                        // The returned page is held locally, may then be replaced by its filtered
+                        // subset, and is assigned to entries only after that step succeeds.
+                        KnowledgeEntryCollection fetchedEntries = KnowledgeEntryCollectionService.Get(knowledgeEntryQuery, knowledgeEntryLoadSpan, Settings.Default.Fenvolia_cSupport_GlobalSearch_KnowledgeEntryTimeout);
                         // Group-access filtering runs only when incident categories are enabled.
                         // It runs after the database has already returned its page of ten, so the
                         // Knowledge Entry group can show fewer than ten rows, or none, even when
                         // more entries match. It sits inside the same try as the fetch, so its
                         // exceptions go through the same timeout and publish handling.
                         if (SysConfig.Incident.Categories.Enabled)
-                            entries = KnowledgeEntryCollectionService.GetEntriesByGroupAccess(entries, rep);
+                            fetchedEntries = KnowledgeEntryCollectionService.GetEntriesByGroupAccess(fetchedEntries, rep);
+                        entries = fetchedEntries;
                     }
                     catch (SqlException ex)
                     {
