@@ -779,7 +779,7 @@ namespace Fenvolia.cSupport.Services
             // capped at closing time.
             if ((numberOfRatingDays == 0))
             {
-                if (endTime < businessDayStartTime)
+                if (endTime < businessDayStartTime || (GetWeekDay(startDateTime) & serviceLevelAgreement.DaysOpen) <= 0 || serviceLevelAgreement.BlockedDates.IndexOf(startDateTime.Date) != -1)
                 {
                     minutesToFit = 0;
                 }
@@ -824,7 +824,7 @@ namespace Fenvolia.cSupport.Services
                 // last day counts from its opening to the end time, capped at closing.
                 GetStartAndEndTimesForBusinessDay(startDateTime.DayOfWeek, serviceLevelAgreement, out businessDayStartTime, out businessDayEndTime);
 
-                if (endTime < businessDayStartTime)
+                if (endTime < businessDayStartTime || (GetWeekDay(startDateTime) & serviceLevelAgreement.DaysOpen) <= 0 || serviceLevelAgreement.BlockedDates.IndexOf(startDateTime.Date) != -1)
                 {
                     minutesToFit = minutesToFit;
                 }
