@@ -297,10 +297,10 @@ namespace Fenvolia.cSupport.Services
 				
 				foreach (ServiceCatalogEntry child in entry.TemporaryChildren) 
 				{
-					// Each child's Identifier is added to deleteIds before recursing. Its
+					// Each child's ActiveId is added to deleteIds before recursing. Its
 					// TemporaryChildren are replaced with the stored children, so any in-memory
 					// children of that child are not visited.
-					deleteIds.Add(child.Identifier);
+					deleteIds.Add(child.ActiveId);
 					EntityQuery childrenViaServiceCatalogEntryQuery = new EntityQuery();
 					childrenViaServiceCatalogEntryQuery.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Parent.Identifier", EntityQuery.SearchFilterCondition.Is, child.Identifier));
 					child.TemporaryChildren = ServiceCatalogEntryCollectionService.Get(childrenViaServiceCatalogEntryQuery, child.LoadSpan.Children);
