@@ -222,13 +222,10 @@ namespace Fenvolia.cSupport.Services
                 }
            
                 // Only count time in the sla between the updated time and now
-                if (ServiceLevelAgreementService.IsDateInsideBusinessHours(eventDateInZone, serviceLevelAgreement))
-                {
-                    additionalMinutes = ServiceLevelAgreementService.GetElapsedMinutesDuringBusinessHours(
-                                                                    serviceLevelAgreement,
-                                                                    statUpdateInZone,
-                                                                    eventDateInZone);
-                }
+                additionalMinutes = ServiceLevelAgreementService.GetElapsedMinutesDuringBusinessHours(
+                                                                serviceLevelAgreement,
+                                                                statUpdateInZone,
+                                                                eventDateInZone);
             }
 
             // A zero result causes no write at all. eventDate is passed along with the added
