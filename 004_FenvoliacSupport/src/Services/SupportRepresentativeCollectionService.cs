@@ -233,6 +233,7 @@ namespace Fenvolia.cSupport.Services
     {
       ServiceBase.ValidateEntity((EntityBase) change, nameof (change));
       ServiceBase.ValidateLoadSpan((LoadSpanBase) loadSpan, nameof (loadSpan));
+      change.LoadSpan.Customer.Load = true;
       change.LoadSpan.Category.Load = true;
       change.LoadSpan.Company.Load = true;
       SupportRepresentativeCollection othersToNotify;
