@@ -214,6 +214,8 @@ namespace Fenvolia.cSupport.Services
             catch
             {
 				// vendor-product could not be found
+                if( vendorType != 0 )
+                    throw;
             }
             if( newVendorProduct.IsNew )
             {
