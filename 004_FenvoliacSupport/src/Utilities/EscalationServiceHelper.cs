@@ -224,7 +224,7 @@ namespace Fenvolia.cSupport.Utilities
                         slaEntry = "- " + "Change Review Date Met.";
                         break;
                     case ChangeNotificationEvent.ImplementationDateReached:
-                        slaEntry = "- " + "Change Review Date Met.";
+                        slaEntry = "- " + "Change Implementation Date Met.";
                         break;
                 }
             }
