@@ -340,15 +340,20 @@ namespace Fenvolia.cSupport.Utilities
         /// <returns>The message without any <img> tags</returns>
         public string RemoveImageTags(string message)
         {
-            // Matching is case-sensitive, so "<IMG" stays. Each '<img' needs a later '>';
-            // otherwise the computed length is negative and Substring throws. A null message
+            // Matching is case-sensitive, so "<IMG" stays. An '<img' with no later '>' is left
+            // as it is, together with the text after it. A null message
             // throws.
             int currentIndex = message.IndexOf("<img");
             while (currentIndex != -1)
             {
                 // Example: in "a<img src=x>b", the tag spans index 1 to the '>' at 11, so "<img
                 // src=x>" is removed.
-                string imgTag = message.Substring(currentIndex, message.IndexOf(">", currentIndex) + 1 - currentIndex);
+                int closeIndex = message.IndexOf(">", currentIndex);
+                if (closeIndex == -1)
+                {
+                    break;
+                }
+                string imgTag = message.Substring(currentIndex, closeIndex + 1 - currentIndex);
 
                 // Replace it with nothing
                 message = message.Replace(imgTag, "");
