@@ -612,6 +612,11 @@ namespace Fenvolia.Common.userControls
 
         private static string GetWhereClause(string searchColumn, string searchType, string searchText, bool appendSearch, string previousSearch)
         {
+            if (string.IsNullOrEmpty(searchText))
+            {
+                return string.Empty;
+            }
+
             StringBuilder where = new StringBuilder();
             if ((appendSearch && !string.IsNullOrEmpty(previousSearch)))
             {
