@@ -116,9 +116,9 @@ namespace Fenvolia.Common.userControls
                     ResolveClientUrl("~/Common/userControls/UrgencyImpactPrioritySelect.ascx.js"));
             }
             
-            if (!this.Page.IsPostBack)
+            if (!this.Page.ClientScript.IsClientScriptBlockRegistered(this.GetType(), "UrgencyImpactPrioritySelectClientIdScript"))
             {
-                // This is written only on the first request. It gives the client script this
+                // This is written on every request. It gives the client script this
                 // control's ClientID plus an underscore, as a prefix for child element ids.
                 this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "UrgencyImpactPrioritySelectClientIdScript",
                     string.Format("var UIPS_ClientId = '{0}_';", this.ClientID), true);
