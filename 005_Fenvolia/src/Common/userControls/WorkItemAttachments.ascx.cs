@@ -687,6 +687,8 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
+                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
                     }
 
                 }
