@@ -87,8 +87,8 @@ namespace Fenvolia.Desktop.ComponentPages
 
 			if (IsPostBack == false)
 			{
-				// The role is checked only on the first load, and only after the item lookup. So a
-				// missing item shows its notice even to staff without the role.
+				// The item lookup checks the role too, so staff without the role see the
+				// authorization notice rather than a missing-item notice.
 				if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ConfigurationItem_View) == false)
 				{
 					uxDiv_NotificationBar.Visible = true;
@@ -102,11 +102,21 @@ namespace Fenvolia.Desktop.ComponentPages
 		}
 
 		/// <summary>
-		/// Only EntryNotFoundException is turned into a notice and false. A missing or non-numeric
+		/// A rep without the viewer role and EntryNotFoundException are turned into a notice and false. A missing or non-numeric
 		/// SelectedConfigurationItemId throws from Int32.Parse.
 		/// </summary>
 		private bool LoadConfigurationItem(out ConfigurationItem configurationItem)
 		{
+			if (CurrentRepProxyService.IsInRole(global::mivaTix.Framework.Web.PermissionRoleTypes.ConfigurationItem_View) == false)
+			{
+				uxDiv_NotificationBar.Visible = true;
+				uxDiv_NotificationBar.InnerHtml = "You are not authorized to view configuration items.";
+				uxConfigurationItemRelationshipViewer.CssClass = "hideRelationshipViewer";
+				configurationItem = null;
+
+				return false;
+			}
+
 			try
 			{
 				ConfigurationItemLoadSpan ls = new ConfigurationItemLoadSpan(false);
