@@ -121,6 +121,10 @@ namespace Fenvolia.Desktop.ComponentPages
                 {
                     i.Value = value;
                 }
+                else
+                {
+                    base.Add(new NameValuePair(key, value));
+                }
             }
 
         }
