@@ -511,6 +511,7 @@ namespace Fenvolia.Desktop.ComponentPages
                         {
                             if (control is ListBox)
                             {
+                                ((ListBox)control).ClearSelection();
                                 foreach (string value in values)
                                 {
                                     var selectedItem = ((ListBox)control).Items.FindByValue(value);
@@ -919,8 +920,7 @@ namespace Fenvolia.Desktop.ComponentPages
                 {
                     case ParameterTypeEnum.Boolean:
                         foreach (string parameter in parameters) {
-                            Boolean.TryParse(parameter, out result);
-                            if (!result) {
+                            if (!Boolean.TryParse(parameter, out result)) {
                                 _parametersChanged = true;
                                 break;
                             }
