@@ -28,6 +28,10 @@ namespace Fenvolia.Desktop.ComponentPages
             if (!Page.IsPostBack)
             {
                 rssFeed = HttpUtility.UrlDecode(Request.QueryString["RssFeed"].ToString());
+                if (!IsAllowedFeedUrl(rssFeed))
+                {
+                    rssFeed = string.Empty;
+                }
                 id_Portal = int.Parse(Request.QueryString["id_Portal"].ToString());
 
                 // Check if data was passed from component page view and save through viewstate
@@ -169,6 +173,12 @@ namespace Fenvolia.Desktop.ComponentPages
         protected void uxbtn_Refresh_Click(object sender, EventArgs e)
         {
             uxgv_RssFeed.DataBind();
+        }
+
+        private static bool IsAllowedFeedUrl(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
         }
 
     }
