@@ -48,7 +48,7 @@ namespace Fenvolia.Desktop.ComponentPages
                 {
                     uxPanelMessage.Visible = true;
                     uxif_UrlViewer.Visible = false;
-                    uxLabel_Error.Text = string.Format("The connection to '{0}' cannot be established.", Url);
+                    uxLabel_Error.Text = string.Format("The connection to '{0}' cannot be established.", HttpUtility.HtmlEncode(Url));
                 }
             }
 
