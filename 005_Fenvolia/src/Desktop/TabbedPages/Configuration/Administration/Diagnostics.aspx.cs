@@ -133,7 +133,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
         drDiagnosisTemp = dsDiagnosisTemp.Tables[0].Rows[0];
 
         //SET TXT IN CONTROLS
-        txtRPTTitle.Text = drDiagnosisTemp["TITLE"].ToString();
+        txtRPTTitle.Text = Server.HtmlEncode(drDiagnosisTemp["TITLE"].ToString());
         txtRPTCreated.Text = drDiagnosisTemp["DT_CREATED"].ToString();
         txtRPTName.Text = drDiagnosisTemp["FNAME"].ToString().Trim() + " " + drDiagnosisTemp["LNAME"].ToString().Trim();
         string strComments = drDiagnosisTemp["COMMENTS"].ToString();
