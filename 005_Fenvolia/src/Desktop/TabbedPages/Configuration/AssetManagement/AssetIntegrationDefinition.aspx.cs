@@ -643,6 +643,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
             uxListBox_cSupportColumns.Items.Add(new ListItem("UNIT_COUNT", "UNIT_COUNT"));
             uxListBox_cSupportColumns.Items.Add(new ListItem("ITEM_COST_PRICE", "ITEM_COST_PRICE"));
             uxListBox_cSupportColumns.Items.Add(new ListItem("UNIT_LABEL", "UNIT_LABEL"));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("ITEM_LIST_PRICE", "ITEM_LIST_PRICE"));
         }
 
         private void PopulateCustomFields()
