@@ -275,6 +275,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 // These indices follow the radio order set in LoadFieldValues: 2 routes to a
                 // group, and 3 and 5 route to a location. Index 5 exists only when categories are
                 // enabled, because Page_Load appends the two skill items only then.
+                int routeKeyId;
+                if ((2 == this.rbRouteMethod.SelectedIndex || 3 == this.rbRouteMethod.SelectedIndex || 5 == this.rbRouteMethod.SelectedIndex) && !int.TryParse(this.ddlSelectKey.SelectedValue, out routeKeyId))
+                {
+                    ScriptManager.RegisterClientScriptBlock(this, this.GetType(), "selectKeyJS", "alert('Please select a group or location for the route method.');", true);
+                    return;
+                }
                 if (2 == this.rbRouteMethod.SelectedIndex)
                 {
                     this.CurrentChangeTemplate.LoadBalancedRouteGroup = new Group(int.Parse(ddlSelectKey.SelectedValue));
