@@ -500,11 +500,12 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                             }
                             else // if you're adding to the top level, move the top level to below the selected item and make the new item the top level item
                             {
-                                // Only Items[0] is moved under the new item; after Clear, the top
-                                // level holds the new item alone.
-                                CurrentWorkflowItem.ChildItems.Add(workflowHierarchy.Items[0]);
-                                workflowHierarchy.Items.Clear();
-                                workflowHierarchy.Items.Add(CurrentWorkflowItem);
+                                // The selected top-level item moves under the new item, which takes
+                                // its place; the other top-level items stay where they are.
+                                int index = workflowHierarchy.Items.IndexOf(selectedItem);
+                                CurrentWorkflowItem.ChildItems.Add(selectedItem);
+                                workflowHierarchy.Items.Remove(selectedItem);
+                                workflowHierarchy.Items.Insert(index, CurrentWorkflowItem);
                             }
                         }
                         else
