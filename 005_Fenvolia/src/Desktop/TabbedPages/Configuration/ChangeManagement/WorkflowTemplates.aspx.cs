@@ -134,6 +134,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
         // Copy before attaching, so the moved subtree gets new Guids and its own template copies.
         CopyTemplates(sourceItem, dependancyDictionary);
+        RemapDependencies(sourceItem, dependancyDictionary);
 
         parentTargetItem.ChildItems.Add(sourceItem);
       }
@@ -144,6 +145,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
         WorkflowItem sourceItem = source.FindItem(new Guid(selectedNode.Value));
 
         CopyTemplates(sourceItem, dependancyDictionary);
+        RemapDependencies(sourceItem, dependancyDictionary);
 
         // The index is taken before removal so the source takes the target's old place. Example:
         // children [A, T, B] give [A, S, B], with T now the last child of S.
@@ -156,13 +158,17 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
       }
       else
       {
-        // Only Items[0] survives under the new root. Clear drops any other top-level items.
+        // The source takes the target's place among the top-level items, with the target as its last child.
+        WorkflowItem targetItem = target.FindItem(new Guid(previouslySelectedNode.Value));
         WorkflowItem sourceItem = source.FindItem(new Guid(selectedNode.Value));
         CopyTemplates(sourceItem, dependancyDictionary);
+        RemapDependencies(sourceItem, dependancyDictionary);
 
-        sourceItem.ChildItems.Add(target.Items[0]);
-        target.Items.Clear();
-        target.Items.Add(sourceItem);
+        int index = target.Items.IndexOf(targetItem);
+
+        sourceItem.ChildItems.Add(targetItem);
+        target.Items.Remove(targetItem);
+        target.Items.Insert(index, sourceItem);
       }
 
       targetWorkflow.Workflow = target.Serialize();
@@ -226,6 +232,22 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
     }
 
+    /// <summary>
+    /// Remaps dependencies in a copied subtree once every item in it has its new Guid.
+    /// </summary>
+    private void RemapDependencies(WorkflowItem item, Dictionary<Guid, Guid> dependancyDictionary)
+    {
+      if (item.DependsUponWorkflowItemGuid != Guid.Empty && dependancyDictionary.ContainsKey(item.DependsUponWorkflowItemGuid))
+      {
+        item.DependsUponWorkflowItemGuid = dependancyDictionary[item.DependsUponWorkflowItemGuid];
+      }
+
+      foreach (WorkflowItem childItem in item.ChildItems)
+      {
+        RemapDependencies(childItem, dependancyDictionary);
+      }
+    }
+
     protected void uxLinkButton_Delete_Click(object sender, EventArgs e)
     {
       try
@@ -274,19 +296,19 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
     private void RemoveWorkflowItem(Guid itemToDeleteGuid, List<WorkflowItem> items)
     {
       // Each visited item that depends on the deleted one loses that dependency. Items after the
-      // match in the same list are not visited.
-      foreach (WorkflowItem workflowItem in items)
+      // match in the same list are visited too.
+      foreach (WorkflowItem workflowItem in items.ToArray())
       {
         if (workflowItem.Guid == itemToDeleteGuid)
         {
           DeleteChildrenTemplates(workflowItem.ChildItems);
           ChangeTemplateService.Delete(new ChangeTemplate(workflowItem.TemplateId));
 
-          // The break right after Remove keeps the foreach from advancing over a modified list,
-          // which would throw InvalidOperationException.
+          // The loop runs over a copy, so Remove does not disturb it. The continue skips the
+          // removed item's children.
           items.Remove(workflowItem);
 
-          break;
+          continue;
         }
         else if (workflowItem.DependsUponWorkflowItemGuid == itemToDeleteGuid)
         {
@@ -311,16 +333,16 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
     /// <summary>
     /// Deletes one item and moves its children up a level. At the top level, parentItem is
-    /// Items[0]. When Items[0] itself is deleted, its children join the top-level list. Otherwise
-    /// they are appended to parentItem's children.
+    /// Items[0] and the children join the top-level list. Below it they are appended to
+    /// parentItem's children.
     /// </summary>
     private void RemoveWorkflowItemKeepChildren(Guid itemToDeleteGuid, List<WorkflowItem> items, WorkflowItem parentItem)
     {
-      foreach (WorkflowItem workflowItem in items)
+      foreach (WorkflowItem workflowItem in items.ToArray())
       {
         if (workflowItem.Guid == itemToDeleteGuid)
         {
-          if (parentItem.Guid == itemToDeleteGuid)
+          if (parentItem.Guid == itemToDeleteGuid || parentItem.ChildItems != items)
           {
             items.AddRange(workflowItem.ChildItems);
           }
@@ -331,10 +353,10 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
           ChangeTemplateService.Delete(new ChangeTemplate(workflowItem.TemplateId));
 
-          // Items were added to the list just above, so the break is needed to stop the enumerator
-          // before it advances.
+          // The loop runs over a copy, so the changes to the list above do not disturb it. The
+          // continue skips the removed item's children.
           items.Remove(workflowItem);
-          break;
+          continue;
         }
         else if (workflowItem.DependsUponWorkflowItemGuid == itemToDeleteGuid)
         {
