@@ -1081,7 +1081,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             string childID = Request.QueryString["ChildID"];
             string parentID = Request.QueryString["ParentID"];
 
-            if (txtID.Value != "" || txtID.Value != "0")
+            if (txtID.Value != "" && txtID.Value != "0")
             {
                 template.ID = int.Parse(txtID.Value);
             }
