@@ -192,7 +192,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     ddlPriority.SelectedIndex = (int)SysConfig.Incident.Features.DefaultPriority;
 
                     uxMappingSelect_DefaultMapping.SelectedMapping = SysConfig.Incident.Features.DefaultMapping;
-                    UpdateDefaultMappingLabels(SysConfig.Change.DefaultMapping);
+                    UpdateDefaultMappingLabels(uxMappingSelect_DefaultMapping.SelectedMapping);
 
                     lbClearAssignee.Style[HtmlTextWriterStyle.Display] = "none";
 
