@@ -187,6 +187,10 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
             {
                 // sometimes this will happen if you double click. pop here so the page reloads and doesnt throw errors
             }
+            catch (FormatException)
+            {
+                // same as above when the previously selected node value is empty or not a number
+            }
             LoadHierarchyTree();
         }
 
