@@ -16,7 +16,7 @@ using Fenvolia.cSupport.Entities.LoadSpans;
 namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 {
 	/// <summary>
-	/// Hosts the custom notification tree control for customer entities.
+	/// Hosts the custom notification tree control for change entities.
 	/// </summary>
 	public class ChangeCustomNotifications : LicensedPageBase
 	{
@@ -25,8 +25,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 		protected void Page_Load(object sender, EventArgs e)
 		{
 			// This is set on every request, postbacks included, so the control always works with
-			// the Customer entity type.
-			CustomNotificationTreePage.EntityType = EntityTypes.Customer;
+			// the Change entity type.
+			CustomNotificationTreePage.EntityType = EntityTypes.Change;
         }
     }
 }
