@@ -620,8 +620,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ProblemManagement
 				TransactionManager.BeginTransaction();
 				// The problem configuration is saved before the custom number settings, all in one
 				// transaction. If the custom number save reports failure, everything is rolled
-				// back and the method returns early, so the refresh, the confirmation alert and
-				// the list rebuild below never run for a failed save.
+				// back, the shared configuration is reloaded and the method returns early, so the
+				// confirmation alert and the list rebuild below never run for a failed save.
 				ProblemConfigurationService.Save(SysConfig.Problem);
 				this.uxUpdatePanelCustomNumber.Update();	// the custom number service saves sys config values, so we need to save incident config values first.
 				if (!uxCustomNumberConfig.Save())
@@ -631,6 +631,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ProblemManagement
 					{
 						TransactionManager.ActiveTransaction.Rollback();
 					}
+					SysConfig.Refresh();
 					return;
 				}
 
