@@ -110,6 +110,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing
                     if (TransactionManager.InTransaction)
                         TransactionManager.ActiveTransaction.Rollback();
 
+                    SysConfig.Refresh();
+
                     return;
                 }
 
