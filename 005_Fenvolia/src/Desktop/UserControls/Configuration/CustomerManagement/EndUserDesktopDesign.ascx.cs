@@ -376,6 +376,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             // is shown.
             uxDivFaqTopicLabel.Style.Add("display", "none");
             uxDivNonSpacerFields.Style.Add("display", "inline");
+            uxDivDetailPageTitle.Style.Add("display", "inline");
             uxDivWorkItemType.Style.Add("display", "none");
             uxDivURLViewer.Style.Add("display", "none");
             uxDivKnowledgeSearchBar.Style.Add("display", "none");
