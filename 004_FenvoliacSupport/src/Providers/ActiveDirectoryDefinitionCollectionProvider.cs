@@ -65,7 +65,7 @@ namespace Fenvolia.cSupport.Providers
 				// gains the deletion filter with AND.
 				if( query.CustomWhereCondition.Length > 0 )
 				{
-					query.CustomWhereCondition = String.Format("{0} AND {1}",
+					query.CustomWhereCondition = String.Format("({0}) AND {1}",
 						query.CustomWhereCondition, 
 						condition);
 				}
