@@ -86,11 +86,11 @@ namespace Fenvolia.cSupport.Providers
 									);
 
 				// The caller's query is changed in place. Any condition it already holds is kept
-				// and joined with AND, e.g. "X = 1" becomes "X = 1 AND
+				// and joined with AND, e.g. "X = 1" becomes "(X = 1) AND
 				// APPROVAL_CYCLES.PENDING_DELETION != 1 ".
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, condition);
+					query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, condition);
 				}
 				else
 				{
