@@ -130,7 +130,7 @@ namespace Fenvolia.cSupport.Providers
 				// dangling AND.
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, whereAddend);
+					query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, whereAddend);
 				}
 				else
 				{
@@ -170,7 +170,7 @@ namespace Fenvolia.cSupport.Providers
 					DataDefinitions.Table, DataDefinitions.PendingDeletion);
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, whereAddend);
+					query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, whereAddend);
 				}
 				else
 				{
