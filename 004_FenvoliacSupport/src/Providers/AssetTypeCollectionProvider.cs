@@ -55,7 +55,7 @@ namespace Fenvolia.cSupport.Providers
 				if ( query.CustomWhereCondition.Length > 0 )
 				{
 					query.CustomWhereCondition = 
-						string.Format("{0} AND {1}",
+						string.Format("({0}) AND {1}",
 						query.CustomWhereCondition,
 						appendClause);
 				}
