@@ -94,7 +94,7 @@ namespace Fenvolia.cSupport.Providers
 				// appends the test a second time.
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = String.Format("{0} AND {1}",
+					query.CustomWhereCondition = String.Format("({0}) AND {1}",
 						query.CustomWhereCondition,
 						restriction);
 				}
