@@ -62,10 +62,10 @@ namespace Fenvolia.cSupport.Providers
 
 			// The filter is ANDed onto the caller's condition and written back into the caller's
 			// EntityQuery. A query reused across calls therefore gains the filter again on each
-			// call. Example: "X = 1" becomes "X = 1 AND <table>.<IsWorkflowTemplate> = 0".
+			// call. Example: "X = 1" becomes "(X = 1) AND <table>.<IsWorkflowTemplate> = 0".
 			if (query.CustomWhereCondition.Length > 0)
 			{
-				query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, nonWorkflowTemplateCriterion);
+				query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, nonWorkflowTemplateCriterion);
 			}
 			else
 			{
