@@ -74,9 +74,9 @@ namespace Fenvolia.cSupport.Providers
 
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    // Example: a condition of "X = 5" becomes "X = 5 AND
+                    // Example: a condition of "X = 5" becomes "(X = 5) AND
                     // CMDB_RELATIONSHIPS.PENDING_DELETION != 1 ".
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, sqlForFilter);
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, sqlForFilter);
                 }
                 else
                 {
