@@ -56,11 +56,11 @@ namespace Fenvolia.cSupport.Providers
                     DataDefinitions.Table,
                     DataDefinitions.PendingDeletionColumn);
 
-                // Example: an existing "A.X = 5" becomes "A.X = 5 AND  T.P != 1 ", so both
+                // Example: an existing "A.X = 5" becomes "(A.X = 5) AND  T.P != 1 ", so both
                 // conditions must hold.
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    query.CustomWhereCondition = String.Format("{0} AND {1}", query.CustomWhereCondition, condition);
+                    query.CustomWhereCondition = String.Format("({0}) AND {1}", query.CustomWhereCondition, condition);
                 }
                 else
                 {
