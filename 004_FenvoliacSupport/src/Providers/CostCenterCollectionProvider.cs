@@ -52,7 +52,7 @@ namespace Fenvolia.cSupport.Providers
 				string notPendingDeletionCondition = string.Format(" {0}.{1} != 1 ", "COST_CENTERS", "PENDING_DELETION");
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, notPendingDeletionCondition);
+					query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, notPendingDeletionCondition);
 				}
 				else
 				{
