@@ -54,9 +54,9 @@ namespace Fenvolia.cSupport.Providers
 
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					// Example: "NAME = @n" becomes "NAME = @n AND
+					// Example: "NAME = @n" becomes "(NAME = @n) AND
 					// CUSTOM_FIELD_COLLECTIONS.PENDING_DELETION != 1 ".
-					query.CustomWhereCondition = String.Format("{0} AND {1}", query.CustomWhereCondition, pendingDeletionWhereCondition);
+					query.CustomWhereCondition = String.Format("({0}) AND {1}", query.CustomWhereCondition, pendingDeletionWhereCondition);
 				}
 				else
 				{
