@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Providers
 			// The condition is written back into the caller's query object, so passing the same
 			// query again repeats it.
 			if (query.CustomWhereCondition.Length > 0)
-				query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, where);
+				query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, where);
 			else
 				query.CustomWhereCondition = where;
 
