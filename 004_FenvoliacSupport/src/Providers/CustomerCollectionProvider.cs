@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Providers
                 // and ANDed with the pending-deletion check. The query passed in is changed.
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, customWhereCondition);
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, customWhereCondition);
                 }
                 else
                 {
