@@ -61,7 +61,7 @@ namespace Fenvolia.cSupport.Providers
 				// The filter is appended to the caller's query object, so the query carries it
 				// after the call.
 				if(query.CustomWhereCondition.Length > 0)
-					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, sqlWhere);
+					query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, sqlWhere);
 				else
 					query.CustomWhereCondition = sqlWhere;
 			}
