@@ -47,7 +47,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					// The filter is written into the caller's query, so it remains on that object
 					// after the call.
-					query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, pendingDeletionWhereCondition);
+					query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, pendingDeletionWhereCondition);
 				}
 				else
 				{
