@@ -77,7 +77,7 @@ namespace Fenvolia.cSupport.Providers
                 // appends the filter twice.
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, where);
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, where);
                 }
                 else
                 {
