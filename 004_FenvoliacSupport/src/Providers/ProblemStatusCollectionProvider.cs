@@ -50,7 +50,7 @@ namespace Fenvolia.cSupport.Providers
 				// query again appends it a second time.
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = String.Format("{0} AND {1}",
+					query.CustomWhereCondition = String.Format("({0}) AND {1}",
 					    query.CustomWhereCondition,
 					    pendingDeletionWhere);
 				}
