@@ -75,7 +75,7 @@ namespace Fenvolia.cSupport.Providers
 				// then just use it, otherwise and add it to the end of that
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = String.Format("{0} AND {1}",
+					query.CustomWhereCondition = String.Format("({0}) AND {1}",
 							query.CustomWhereCondition,
 							pendingDeletionStatement);
 				}
