@@ -70,7 +70,7 @@ namespace Fenvolia.cSupport.Providers {
                 // still carries it after the call. An existing condition is kept and the pending
                 // deletion test is joined to it with AND.
                 if (query.CustomWhereCondition.Length > 0) {
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition,
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition,
                         customWhereCondition);
                 } else {
                     query.CustomWhereCondition = customWhereCondition;
