@@ -49,7 +49,7 @@ namespace Fenvolia.cSupport.Providers
 				// changed in place and keeps the added condition afterwards.
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = String.Format("{0} AND {1}",
+					query.CustomWhereCondition = String.Format("({0}) AND {1}",
 						query.CustomWhereCondition, condition);
 				}
 				else
