@@ -70,9 +70,9 @@ namespace Fenvolia.cSupport.Providers
                 // appending pending deletion clause to custom where condition
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    // The existing condition is joined with AND, e.g. "A = 1" becomes "A = 1 AND
+                    // The existing condition is joined with AND, e.g. "A = 1" becomes "(A = 1) AND
                     // SLA_MATRIX_EMERG_ENTRY.PENDING_DELETION != 1 ".
-                    query.CustomWhereCondition = string.Format("{0} AND {1}", query.CustomWhereCondition, pendingClause);
+                    query.CustomWhereCondition = string.Format("({0}) AND {1}", query.CustomWhereCondition, pendingClause);
                 }
                 else
                 {
