@@ -72,7 +72,7 @@ namespace Fenvolia.cSupport.Providers
                 // condition a second time.
                 if (query.CustomWhereCondition.Length > 0)
                 {
-                    query.CustomWhereCondition = String.Format("{0} AND {1}", query.CustomWhereCondition, pendingDeleteCondition);
+                    query.CustomWhereCondition = String.Format("({0}) AND {1}", query.CustomWhereCondition, pendingDeleteCondition);
                 }
                 else
                 {
