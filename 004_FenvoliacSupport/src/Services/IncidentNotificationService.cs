@@ -1434,7 +1434,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case IncidentNotifcationEvent.APResolutionApproved:
                         customerSubject = string.Format(APPROVAL_REQUEST_APPROVED_SUBJECT, notification.IncidentNumber);
-                        if (notification.ApprovalApproverOverrider == null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             customerMessage.AppendFormat(APPROVAL_REQUEST_APPROVED_BODY, notification.ApprovalApprover.DisplayName, notification.IncidentNumber);
                         }
@@ -1445,7 +1445,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case IncidentNotifcationEvent.APResolutionDeclined:
                         customerSubject = string.Format(APPROVAL_REQUEST_DECLINED_SUBJECT, notification.IncidentNumber);
-                        if (notification.ApprovalApproverOverrider == null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             customerMessage.AppendFormat(APPROVAL_REQUEST_DECLINED_BODY, notification.ApprovalApprover.DisplayName, notification.IncidentNumber);
                         }
@@ -1783,7 +1783,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case IncidentNotifcationEvent.APResolutionApproved:
                         repSubject = string.Format(APPROVAL_REQUEST_APPROVED_SUBJECT, notification.IncidentNumber);
-                        if (notification.ApprovalApproverOverrider == null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             repMessage.AppendFormat(APPROVAL_REQUEST_APPROVED_BODY, notification.ApprovalApprover.DisplayName, notification.IncidentNumber);
                         }
@@ -1794,7 +1794,7 @@ namespace Fenvolia.cSupport.Services
                         break;
                     case IncidentNotifcationEvent.APResolutionDeclined:
                         repSubject = string.Format(APPROVAL_REQUEST_DECLINED_SUBJECT, notification.IncidentNumber);
-                        if (notification.ApprovalApproverOverrider == null)
+                        if (notification.ApprovalApproverOverrider.IsNew)
                         {
                             repMessage.AppendFormat(APPROVAL_REQUEST_DECLINED_BODY, notification.ApprovalApprover.DisplayName, notification.IncidentNumber);
                         }
