@@ -208,7 +208,10 @@ namespace Fenvolia.cSupport.Providers
 				where.Append(i.ToString());
 				where.Append(",");
 			}
-			where.Remove(where.Length - 1, 1);
+			if (identifiers.Length > 0)
+				where.Remove(where.Length - 1, 1);
+			else
+				where.Append("NULL");
 			where.Append(")");
 
 			EntityQuery query = new EntityQuery();
