@@ -325,7 +325,10 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			// Remove the trailing comma.
-			whereClause.Remove(whereClause.Length - 1, 1);
+			if (identifiers.Length > 0)
+				whereClause.Remove(whereClause.Length - 1, 1);
+			else
+				whereClause.Append("NULL");
 			whereClause.Append(")");
 			EntityQuery entityQuery = new EntityQuery();
 			entityQuery.CustomWhereCondition = whereClause.ToString();
@@ -1147,7 +1150,11 @@ namespace Fenvolia.cSupport.Providers
 					}
 				}
 			}
-			// Null, empty or all-invalid input yields an empty string.
+			// Null, empty or all-invalid input yields NULL, so "IN (NULL)" matches no row.
+			if (identifiers.Count == 0)
+			{
+				identifiers.Add("NULL");
+			}
 			return string.Join(",", identifiers.ToArray());
 		}
 
