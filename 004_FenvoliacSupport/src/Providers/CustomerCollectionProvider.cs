@@ -145,7 +145,10 @@ namespace Fenvolia.cSupport.Providers
             }
             // Remove drops the comma after the last identifier. For example, {3, 7} gives "ID IN
             // (3,7)". The values are ints, so they are written unquoted.
-            sb.Remove(sb.Length - 1, 1);
+            if (identifiers.Length > 0)
+                sb.Remove(sb.Length - 1, 1);
+            else
+                sb.Append("NULL");
             sb.Append(")");
             EntityQuery query = new EntityQuery();
             query.CustomWhereCondition = sb.ToString();
