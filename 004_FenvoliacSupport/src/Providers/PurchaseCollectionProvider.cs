@@ -164,7 +164,10 @@ namespace Fenvolia.cSupport.Providers
             }
 
             //remove last comma and close parenthesis
-            whereClause.Remove(whereClause.Length - 1, 1);
+            if (identifiers.Length > 0)
+                whereClause.Remove(whereClause.Length - 1, 1);
+            else
+                whereClause.Append("NULL");
             whereClause.Append(")");
 
             //create the entity query
@@ -701,7 +704,7 @@ namespace Fenvolia.cSupport.Providers
         private static string SanitizeIdList(string idList)
         {
             // Any entry that doesn't parse as an Int32 is dropped. For example, " 4, x,12" becomes
-            // "4,12", "07" becomes "7", and a null or empty input gives an empty string.
+            // "4,12", "07" becomes "7", and a null or empty input gives NULL, which matches no row.
             List<string> ids = new List<string>();
             if (!String.IsNullOrEmpty(idList))
             {
@@ -712,6 +715,8 @@ namespace Fenvolia.cSupport.Providers
                         ids.Add(id.ToString());
                 }
             }
+            if (ids.Count == 0)
+                ids.Add("NULL");
             return String.Join(",", ids.ToArray());
         }
         #endregion
