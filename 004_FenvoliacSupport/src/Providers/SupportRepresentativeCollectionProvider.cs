@@ -161,7 +161,10 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			// remove the last comma
-			customWhereCondition.Remove(customWhereCondition.Length - 1, 1);
+			if (identifiers.Length > 0)
+				customWhereCondition.Remove(customWhereCondition.Length - 1, 1);
+			else
+				customWhereCondition.Append("NULL");
 			customWhereCondition.Append(")");
 
 			EntityQuery query = new EntityQuery();
