@@ -9,7 +9,7 @@ using Xunit;
 namespace Fenvolia.cSupport.Tests
 {
 	/// <summary>
-	/// Lists of changes and configuration items asked for with an entity query, on the databases that the setup's scripts create.
+	/// Lists of changes, configuration items, groups and incidents asked for with an entity query or an id list, on the databases that the setup's scripts create.
 	/// </summary>
 	public class EntityQueryJoinTests : IClassFixture<AgentDatabase>
 	{
@@ -54,6 +54,32 @@ namespace Fenvolia.cSupport.Tests
 
 			Assert.Equal(expected, ConfigurationItemCollectionService.GetCount(query, false));
 			Assert.Equal(expected, ConfigurationItemCollectionService.GetCount(query, false));
+		}
+
+		[Fact]
+		public void Groups_asked_for_with_an_or_condition_leave_out_those_pending_deletion()
+		{
+			this.db.Scalar("INSERT INTO [GROUPS] ([GROUP_NAME], [PENDING_DELETION], [GROUP_TYPE]) VALUES ('Night desk', 1, 0), ('Day desk', 0, 0)");
+
+			EntityQuery query = new EntityQuery();
+			// CustomWhereCondition is internal; the group pickers set it to the names they look for.
+			typeof(EntityQuery).GetProperty("CustomWhereCondition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(query, "GROUPS.GROUP_NAME = 'Night desk' OR GROUPS.GROUP_NAME = 'Day desk'");
+			GroupLoadSpan span = new GroupLoadSpan(false);
+			span.Name.Load = true;
+			GroupCollection groups = GroupCollectionService.Get(query, span, false);
+
+			Assert.Equal(new[] { "Day desk" }, groups.Cast<Group>().Select(g => g.Name).ToArray());
+		}
+
+		[Fact]
+		public void Incidents_asked_for_by_an_id_list_with_no_number_are_none()
+		{
+			IncidentLoadSpan span = new IncidentLoadSpan(false);
+			span.Number.Load = true;
+
+			IncidentCollection incidents = IncidentCollectionService.GetByIds(span, IncidentStatusTypes.Open, "none, x");
+
+			Assert.Empty(incidents.Cast<Incident>());
 		}
 	}
 }
