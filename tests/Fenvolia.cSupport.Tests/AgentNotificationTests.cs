@@ -84,6 +84,33 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_changes_approval_is_mailed_with_the_overriders_message_only_when_an_overrider_decided()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				Assert.True(this.db.Manager.LoadConfiguration());
+				int approver = Convert.ToInt32(this.db.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [EMAIL]) VALUES ('Ada', 'Approver', 'ada@fenvolia.example'); SELECT SCOPE_IDENTITY()"));
+				int overrider = Convert.ToInt32(this.db.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [EMAIL]) VALUES ('Otto', 'Overrider', 'otto@fenvolia.example'); SELECT SCOPE_IDENTITY()"));
+				int change = Convert.ToInt32(this.db.Scalar("INSERT INTO [CHANGES] ([NUMBER], [ID_AUTHOR], [ID_ASSIGNEE], [DT_CREATED], [DESCRIPTION], [PRIORITY]) " +
+					"VALUES ('C8104', @p0, @p0, @p1, 'Move the file server.', 0); SELECT SCOPE_IDENTITY()", this.Admin, DateTime.Now));
+				// A cycle that tells the change's author of each approved request.
+				int cycle = Convert.ToInt32(this.db.Scalar("INSERT INTO [APPROVAL_CYCLES] ([NAME], [NOTIFY_ON_REQUEST_APPROVED]) VALUES ('CAB', @p0); SELECT SCOPE_IDENTITY()", IncidentNotificationRecipient.IncidentAuthor));
+				ChangeNotificationService service = new ChangeNotificationService();
+
+				// As the approval workflow sends it: a blank representative stands for no overrider.
+				service.SendNotification(service.GetApprovalNotification(new Change(change), ChangeNotificationEvent.ApprovalRequestApproved, ApprovalCycleNotificationOrderType.Concurrent,
+					new SupportRepresentative(approver), new SupportRepresentative(), new ApprovalCycle(cycle), string.Empty, null));
+				service.SendNotification(service.GetApprovalNotification(new Change(change), ChangeNotificationEvent.ApprovalRequestApproved, ApprovalCycleNotificationOrderType.Concurrent,
+					new SupportRepresentative(approver), new SupportRepresentative(overrider), new ApprovalCycle(cycle), string.Empty, null));
+
+				Assert.Equal(2, smtp.Messages.Count);
+				Assert.Contains("Ada Approver approved Change C8104.", smtp.Messages[0]);
+				Assert.Contains("Otto Overrider approved Change C8104 for Ada Approver.", smtp.Messages[1]);
+			}
+		}
+
+		[Fact]
 		public void A_queued_purchase_request_is_mailed_to_its_author_and_leaves_the_queue()
 		{
 			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
