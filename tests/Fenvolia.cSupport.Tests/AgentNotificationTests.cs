@@ -162,5 +162,29 @@ namespace Fenvolia.cSupport.Tests
 				Assert.Equal(0, Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [CONFIGURATION_ITEM_NOTIFY_QUEUE] WHERE [ID_CONFIGURATION_ITEM] = @p0", item)));
 			}
 		}
+
+		[Fact]
+		public void A_queued_configuration_item_creation_is_mailed_to_its_vendor_and_to_its_others_to_notify()
+		{
+			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
+			{
+				this.db.SendMailThrough(smtp.Port);
+				this.db.Scalar("UPDATE [CONFIG] SET [OTN_ENABLED] = 1");
+				// Items of the type notify their vendor and their others to notify when they are first saved.
+				int type = Convert.ToInt32(this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_TYPES] ([NAME], [NOTIFY_ON_INITIAL_SAVE]) VALUES ('Router', @p0); SELECT SCOPE_IDENTITY()",
+					ConfigurationItemRecipient.Vendor | ConfigurationItemRecipient.OthersToNotify));
+				int vendor = Convert.ToInt32(this.db.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [EMAIL]) VALUES ('Vera', 'Vendor', 'vera@fenvolia.example'); SELECT SCOPE_IDENTITY()"));
+				int other = Convert.ToInt32(this.db.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [EMAIL]) VALUES ('Olga', 'Other', 'olga@fenvolia.example'); SELECT SCOPE_IDENTITY()"));
+				int item = Convert.ToInt32(this.db.Scalar("INSERT INTO [CONFIGURATION_ITEMS] ([NAME], [ID_CONFIGURATION_ITEM_TYPE], [ID_REP_VENDOR]) VALUES ('CI8402', @p0, @p1); SELECT SCOPE_IDENTITY()", type, vendor));
+				this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_OTHER_REPS_TO_NOTIFY] ([ID_CONFIGURATION_ITEM], [ID_REP_OTN]) VALUES (@p0, @p1)", item, other);
+				this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_NOTIFY_QUEUE] ([DT_CREATED], [TYPE], [ID_CONFIGURATION_ITEM]) VALUES (@p0, 1, @p1)", DateTime.Now, item);
+
+				this.db.Run("Configuration Item Notification");
+				this.db.Scalar("UPDATE [CONFIG] SET [OTN_ENABLED] = 0");
+
+				Assert.Contains(smtp.Messages, m => m.Contains("vera@fenvolia.example") && m.Contains("CI8402"));
+				Assert.Contains(smtp.Messages, m => m.Contains("olga@fenvolia.example") && m.Contains("CI8402"));
+			}
+		}
 	}
 }
