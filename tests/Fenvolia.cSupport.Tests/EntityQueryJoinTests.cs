@@ -81,5 +81,17 @@ namespace Fenvolia.cSupport.Tests
 
 			Assert.Empty(incidents.Cast<Incident>());
 		}
+
+		[Fact]
+		public void Reps_counted_twice_with_one_query_leave_out_those_pending_deletion_both_times()
+		{
+			this.db.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN], [PENDING_DELETION]) VALUES ('Cara', 'Lind', 'clind', 0), ('Dan', 'Roe', 'droe', 1)");
+			int expected = Convert.ToInt32(this.db.Scalar("SELECT COUNT(*) FROM [REPS] WHERE [PENDING_DELETION] != 1"));
+
+			EntityQuery query = new EntityQuery();
+
+			Assert.Equal(expected, SupportRepresentativeCollectionService.GetCount(query));
+			Assert.Equal(expected, SupportRepresentativeCollectionService.GetCount(query));
+		}
 	}
 }
