@@ -4,6 +4,7 @@ using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
+using mivaTix.Framework.Web;
 using Xunit;
 
 namespace Fenvolia.cSupport.Tests
@@ -92,6 +93,27 @@ namespace Fenvolia.cSupport.Tests
 
 			Assert.Equal(expected, SupportRepresentativeCollectionService.GetCount(query));
 			Assert.Equal(expected, SupportRepresentativeCollectionService.GetCount(query));
+		}
+
+		[Fact]
+		public void Incidents_offered_to_a_problem_leave_out_only_those_already_related_to_it()
+		{
+			int problem = this.Id("INSERT INTO [PROBLEMS] ([NUMBER]) VALUES ('PRB-81')");
+			int other = this.Id("INSERT INTO [PROBLEMS] ([NUMBER]) VALUES ('PRB-82')");
+			int related = this.Id("INSERT INTO [INCIDENTS] ([NUMBER], [ID_STATUS]) SELECT 'INC-81', MIN([ID]) FROM [INCIDENT_STATUSES] WHERE [TYPE] = 1");
+			int relatedToOther = this.Id("INSERT INTO [INCIDENTS] ([NUMBER], [ID_STATUS]) SELECT 'INC-82', MIN([ID]) FROM [INCIDENT_STATUSES] WHERE [TYPE] = 1");
+			this.db.Scalar("INSERT INTO [PROBLEM_RELATED_INCIDENTS] ([ID_INCIDENT], [ID_PROBLEM]) VALUES (@p0, @p1), (@p2, @p3)", related, problem, relatedToOther, other);
+
+			// As the related documents dialog lists the open incidents a problem can take on.
+			AuthorizationRoles roles = new AuthorizationRoles();
+			roles.Add(PermissionRoleTypes.Incident_View_All);
+			IncidentLoadSpan span = new IncidentLoadSpan(false);
+			span.Number.Load = true;
+			IncidentCollection offered = IncidentCollectionService.GetUnassociatedIncidentsForWorkItem(new Problem(problem), span, roles, new SupportRepresentative(1), IncidentStatusTypes.Open);
+
+			string[] numbers = offered.Cast<Incident>().Select(i => i.Number).ToArray();
+			Assert.Contains("INC-82", numbers);
+			Assert.DoesNotContain("INC-81", numbers);
 		}
 	}
 }
