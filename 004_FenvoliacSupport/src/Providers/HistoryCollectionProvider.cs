@@ -171,7 +171,7 @@ namespace Fenvolia.cSupport.Providers
             }
             
             innerSql.Insert(0, "Select [ID], [ID_OWNER], [DT_CREATED], [ENTRY], [TIME_WORKED], [HISTORY_TYPE] FROM ( Select [ID], [ID_OWNER], [DT_CREATED], [ENTRY], [TIME_WORKED], [HISTORY_TYPE], ROW_NUMBER() OVER(ORDER BY [DT_CREATED] DESC) AS ROW_NUMBER FROM ( ");
-            innerSql.AppendFormat(" ) AS HISTORY_UNION ) AS HISTORY WHERE [ROW_NUMBER] BETWEEN {0} AND {1}", (startRowIndex + 1).ToString(), (startRowIndex + maximumRows).ToString());
+            innerSql.AppendFormat(" ) AS HISTORY_UNION ) AS HISTORY WHERE [ROW_NUMBER] BETWEEN {0} AND {1} ORDER BY [ROW_NUMBER]", (startRowIndex + 1).ToString(), (startRowIndex + maximumRows).ToString());
 
             List<IHistoryContainer> histories = new List<IHistoryContainer>();
             IDataReader reader = null;
