@@ -101,7 +101,7 @@ namespace Fenvolia.cSupport.Providers
 
             builder.AppendLine(string.Format("{0}) as RowNumberResultSet", QueryResultsProvider.tabConstant));
             builder.AppendLine("WHERE");
-            builder.AppendLine(string.Format("{0}RowNumber BETWEEN @startRowIndex + 1 AND (@startRowIndex + @maximumRows)", QueryResultsProvider.tabConstant));
+            builder.AppendLine(string.Format("{0}RowNumber BETWEEN @startRowIndex + 1 AND (@startRowIndex + @maximumRows) ORDER BY RowNumber", QueryResultsProvider.tabConstant));
 
             try
             {
