@@ -556,7 +556,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					}
 					else
 					{
-						entityQuery.CustomWhereCondition = string.Format("{0} AND {1}", entityQuery.CustomWhereCondition, notPendingDeletionCondition);
+						entityQuery.CustomWhereCondition = string.Format("({0}) AND {1}", entityQuery.CustomWhereCondition, notPendingDeletionCondition);
 					}
 				}
 				else
