@@ -511,7 +511,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					if (!String.IsNullOrEmpty(entityQuery.CustomWhereCondition))
 					{
-						entityQuery.CustomWhereCondition = String.Format("{0} AND {1}", entityQuery.CustomWhereCondition, pendingDeletionWhereCondition);
+						entityQuery.CustomWhereCondition = String.Format("({0}) AND {1}", entityQuery.CustomWhereCondition, pendingDeletionWhereCondition);
 					}
 					else
 					{
