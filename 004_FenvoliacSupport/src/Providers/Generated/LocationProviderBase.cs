@@ -537,7 +537,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					string pendingDeletionWhereCondition = string.Format(" {0}.{1} != 1 ", DataDefinitionsBase.Table, DataDefinitionsBase.PendingDeletion);
 					entityQuery.CustomWhereCondition = string.IsNullOrEmpty(entityQuery.CustomWhereCondition)
 						? pendingDeletionWhereCondition
-						: string.Format("{0} AND {1}", entityQuery.CustomWhereCondition, pendingDeletionWhereCondition);
+						: string.Format("({0}) AND {1}", entityQuery.CustomWhereCondition, pendingDeletionWhereCondition);
 				}
 				else
 				{
