@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					sql.AppendFormat("[{0}]{1}", "CHANGE_AR1_WARNING_NOTIFY_LIST", " = @ChangeFirstAutoRouteWarningWhoToNotify,");
 				}
 
-				if (serviceLevelAgreement.LoadSpan.ChangeChangeFirstAutoRouteWarningWhoToNotify.State == LoadSpanState.Dirty)
+				if (serviceLevelAgreement.LoadSpan.ChangeChangeFirstAutoRouteWarningWhoToNotify.State == LoadSpanState.Dirty && serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
 					DataAccessService.AddParameter("@ChangeChangeFirstAutoRouteWarningWhoToNotify", DataDefinitionsBase.ChangeChangeFirstAutoRouteWarningWhoToNotifyColumn, (int)serviceLevelAgreement.ChangeChangeFirstAutoRouteWarningWhoToNotify);
 					sql.AppendFormat("[{0}]{1}", "CHANGE_AR1_WARNING_NOTIFY_LIST", " = @ChangeChangeFirstAutoRouteWarningWhoToNotify,");
