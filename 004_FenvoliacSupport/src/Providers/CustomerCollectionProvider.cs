@@ -1184,17 +1184,24 @@ WHERE {0}.{2} IN
                 "ID_SERVICE_CONTRACT",
                 "CONTACT_TYPE");
 
-            DataAccessService.AddParameter(
-                "@serviceContractIdentifier",
-                ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
-                serviceContract.Identifier);
+            try
+            {
+                DataAccessService.AddParameter(
+                    "@serviceContractIdentifier",
+                    ServiceContractProvider.DataDefinitions.ServiceContractContactsServiceContractIdentifierColumn,
+                    serviceContract.Identifier);
 
-            DataAccessService.AddParameter(
-                "@serviceContractContactType",
-                ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn,
-                (int)serviceContractContactType);
+                DataAccessService.AddParameter(
+                    "@serviceContractContactType",
+                    ServiceContractProvider.DataDefinitions.ServiceContractContactsContactTypeColumn,
+                    (int)serviceContractContactType);
 
-            return LoadCollection(loadSpan, query);
+                return LoadCollection(loadSpan, query);
+            }
+            finally
+            {
+                DataAccessService.ClearParameters();
+            }
         }
 
         internal CustomerCollection GetServiceContractTemplateCustomerContacts(ServiceContractTemplate serviceContractTemplate, CustomerLoadSpan loadSpan, ServiceContractContactType serviceContractContactType)
@@ -1210,17 +1217,24 @@ WHERE {0}.{2} IN
                 "ID_SERVICE_CONTRACT_TEMPLATE",
                 "CONTACT_TYPE");
 
-            DataAccessService.AddParameter(
-                "@serviceContractTemplateIdentifier",
-                ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn,
-                serviceContractTemplate.Identifier);
+            try
+            {
+                DataAccessService.AddParameter(
+                    "@serviceContractTemplateIdentifier",
+                    ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsServiceContractIdentifierColumn,
+                    serviceContractTemplate.Identifier);
 
-            DataAccessService.AddParameter(
-                "@serviceContractContactType",
-                ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactTypeColumn,
-                (int)serviceContractContactType);
+                DataAccessService.AddParameter(
+                    "@serviceContractContactType",
+                    ServiceContractProvider.DataDefinitions.ServiceContractTemplateContactsContactTypeColumn,
+                    (int)serviceContractContactType);
 
-            return LoadCollection(loadSpan, query);
+                return LoadCollection(loadSpan, query);
+            }
+            finally
+            {
+                DataAccessService.ClearParameters();
+            }
         }
 
         /// <summary>
