@@ -685,10 +685,17 @@ namespace Fenvolia.cSupport.Providers
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsTable, 
                 ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifierColumn.Name);
             // The parameter is added to the shared data-access service before LoadCollection runs
-            // the statement.
-            DataAccessService.AddParameter("@serviceContractIdentifier",
-                ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifierColumn, serviceContract.Identifier);
-            return LoadCollection(loadSpan, query);
+            // the statement, and cleared after it.
+            try
+            {
+                DataAccessService.AddParameter("@serviceContractIdentifier",
+                    ServiceContractProvider.DataDefinitions.ServiceContractAssetsServiceContractIdentifierColumn, serviceContract.Identifier);
+                return LoadCollection(loadSpan, query);
+            }
+            finally
+            {
+                DataAccessService.ClearParameters();
+            }
         }
 
 		#endregion
