@@ -48,5 +48,31 @@ namespace Fenvolia.cSupport.Tests
 
 			Assert.Equal(240, minutes);
 		}
+
+		[Fact]
+		public void A_blocked_end_day_counts_no_business_hours()
+		{
+			ServiceLevelAgreement sla = WeekdaysEightToFive();
+			sla.BlockedDates.Add(new DateTime(2026, 12, 14));
+
+			// Friday 15:00 to Monday 10:00 with Monday blocked: two hours on Friday only.
+			int minutes = ServiceLevelAgreementService.GetElapsedMinutesDuringBusinessHours(
+				sla, new DateTime(2026, 12, 11, 15, 0, 0), new DateTime(2026, 12, 14, 10, 0, 0));
+
+			Assert.Equal(120, minutes);
+		}
+
+		[Fact]
+		public void A_span_within_a_blocked_day_counts_no_business_hours()
+		{
+			ServiceLevelAgreement sla = WeekdaysEightToFive();
+			sla.BlockedDates.Add(new DateTime(2026, 12, 14));
+
+			// Monday 09:00 to 11:00, Monday blocked.
+			int minutes = ServiceLevelAgreementService.GetElapsedMinutesDuringBusinessHours(
+				sla, new DateTime(2026, 12, 14, 9, 0, 0), new DateTime(2026, 12, 14, 11, 0, 0));
+
+			Assert.Equal(0, minutes);
+		}
 	}
 }
