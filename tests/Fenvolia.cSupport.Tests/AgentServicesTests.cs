@@ -301,6 +301,23 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_monthly_schedule_on_the_31st_that_starts_in_a_30_day_month_occurs_on_its_last_day()
+		{
+			int incident = Convert.ToInt32(this.db.Scalar(
+				"INSERT INTO [INCIDENTS] ([NUMBER], [ID_ASSIGNEE], [ID_AUTHOR], [ID_STATUS], [PRIORITY], [DT_CREATED], [DT_MODIFIED], [PROBLEM]) " +
+				"SELECT '7601', [ID], [ID], 1, 0, @p0, @p0, 'Check the backups.' FROM [REPS] WHERE [LOGIN] = 'admin'; SELECT SCOPE_IDENTITY()", new DateTime(2026, 11, 1)));
+			// Recurring (2), monthly (3): day 31 of every month, from 10 November on.
+			int schedule = Convert.ToInt32(this.db.Scalar(
+				"INSERT INTO [SCHEDULE] ([DT_START], [WARNING_INTERVAL], [GENERATION_INTERVAL], [END_AFTER_OCC], [OCC_COUNT], [SCHEDULE_DATA_1], [SCHEDULE_DATA_2], [SCHEDULE_DATA_3], [SCHEDULE_COMPLETED], [SCHEDULE_TYPE], [RECURRENCE_TYPE], [ID_INCIDENT], [ID_OPEN_STATUS]) " +
+				"VALUES (@p0, 0, 0, 12, 0, 31, 1, 0, 0, 2, 3, @p1, 1); SELECT SCOPE_IDENTITY()", new DateTime(2026, 11, 10, 9, 0, 0), incident));
+
+			this.db.Run("Ticket Scheduling");
+
+			// November has no 31st, so its occurrence falls on the 30th.
+			Assert.Equal(new DateTime(2026, 11, 30, 9, 0, 0), Convert.ToDateTime(this.db.Scalar("SELECT [DT_LAST_OCC] FROM [SCHEDULE] WHERE [ID] = @p0", schedule)));
+		}
+
+		[Fact]
 		public void A_queued_routing_notification_is_mailed_to_the_assignee_and_leaves_the_queue()
 		{
 			using (LoopbackMailServer smtp = new LoopbackMailServer(false))
