@@ -583,7 +583,7 @@ namespace Fenvolia.cSupport.Services
             break;
           case PurchaseNotificationEvent.PurchaseApprovalRequestApproved:
             subject = string.Format(APPROVAL_REQUEST_APPROVED_SUBJECT, notification.Purchase.Title, notification.Purchase.Number);
-            if (notification.ApprovalApproverOverrider == null)
+            if (notification.ApprovalApproverOverrider.IsNew)
               body.AppendFormat(APPROVAL_REQUEST_APPROVED_BODY, notification.ApprovalApprover.DisplayName, notification.Purchase.Title, notification.Purchase.Number);
             else
               body.AppendFormat(APPROVAL_REQUEST_APPROVED_OVERRIDE_BODY, notification.ApprovalApproverOverrider.DisplayName, notification.Purchase.Title, notification.Purchase.Number, notification.ApprovalApprover.DisplayName);
@@ -591,7 +591,7 @@ namespace Fenvolia.cSupport.Services
             break;
           case PurchaseNotificationEvent.PurchaseApprovalRequestDeclined:
             subject = string.Format(APPROVAL_REQUEST_DECLINED_SUBJECT, notification.Purchase.Title, notification.Purchase.Number);
-            if (notification.ApprovalApproverOverrider == null)
+            if (notification.ApprovalApproverOverrider.IsNew)
               body.AppendFormat(APPROVAL_REQUEST_DECLINED_BODY, notification.ApprovalApprover.DisplayName, notification.Purchase.Title, notification.Purchase.Number);
             else
               body.AppendFormat(APPROVAL_REQUEST_DECLINED_OVERRIDE_BODY, notification.ApprovalApproverOverrider.DisplayName, notification.Purchase.Title, notification.Purchase.Number, notification.ApprovalApprover.DisplayName);
@@ -872,7 +872,7 @@ namespace Fenvolia.cSupport.Services
             break;
           case PurchaseNotificationEvent.PurchaseApprovalRequestApproved:
             subject = string.Format(APPROVAL_REQUEST_APPROVED_SUBJECT, notification.Purchase.Title, notification.Purchase.Number);
-            if (notification.ApprovalApproverOverrider == null)
+            if (notification.ApprovalApproverOverrider.IsNew)
               body.AppendFormat(APPROVAL_REQUEST_APPROVED_BODY, notification.ApprovalApprover.DisplayName, notification.Purchase.Title, notification.Purchase.Number);
             else
               body.AppendFormat(APPROVAL_REQUEST_APPROVED_OVERRIDE_BODY, notification.ApprovalApproverOverrider.DisplayName, notification.Purchase.Title, notification.Purchase.Number, notification.ApprovalApprover.DisplayName);
@@ -880,7 +880,7 @@ namespace Fenvolia.cSupport.Services
             break;
           case PurchaseNotificationEvent.PurchaseApprovalRequestDeclined:
             subject = string.Format(APPROVAL_REQUEST_DECLINED_SUBJECT, notification.Purchase.Title, notification.Purchase.Number);
-            if (notification.ApprovalApproverOverrider == null)
+            if (notification.ApprovalApproverOverrider.IsNew)
               body.AppendFormat(APPROVAL_REQUEST_DECLINED_BODY, notification.ApprovalApprover.DisplayName, notification.Purchase.Title, notification.Purchase.Number);
             else
               body.AppendFormat(APPROVAL_REQUEST_DECLINED_OVERRIDE_BODY, notification.ApprovalApproverOverrider.DisplayName, notification.Purchase.Title, notification.Purchase.Number, notification.ApprovalApprover.DisplayName);
