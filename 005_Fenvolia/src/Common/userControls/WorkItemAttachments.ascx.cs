@@ -753,6 +753,8 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
+                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
                     }
 
                 }
@@ -816,6 +818,8 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
+                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
                     }
 
                 }
@@ -879,6 +883,8 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
+                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
                     }
 
                 }
@@ -942,6 +948,8 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
+                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
                     }
 
                 }
@@ -1005,6 +1013,8 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
+                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
                     }
 
                 }
