@@ -680,7 +680,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
         /// </summary>
         private void RemoveWorkflowItem(Guid itemToDeleteGuid, List<WorkflowItem> items)
         {
-            foreach (WorkflowItem item in items)
+            foreach (WorkflowItem item in items.ToArray())
             {
                 if (item.Guid == itemToDeleteGuid)
                 {
@@ -692,9 +692,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
                     // ensure that this item's WorkflowItem gets deleted
                     items.Remove(item);
-                    // The list was just changed, so the foreach must stop here; continuing would
-                    // throw InvalidOperationException.
-                    break;
+                    // The loop runs over a copy, so it goes on to the later siblings, which may
+                    // depend on the deleted item.
+                    continue;
                 }
 
                 if (item.DependsUponWorkflowItemGuid == itemToDeleteGuid)
@@ -720,16 +720,15 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
         /// <summary>
         /// Works like RemoveWorkflowItem, but the deleted item's children move up to parentItem
         /// instead of being deleted. At the top level, parentItem is Items[0] rather than a real
-        /// parent. Deleting Items[0] lifts its children to the top level, while deleting another
-        /// top-level item moves its children under Items[0].
+        /// parent. Deleting any top-level item lifts its children to the top level.
         /// </summary>
         private void RemoveWorkflowItemKeepChildren(Guid itemToDeleteGuid, List<WorkflowItem> items, WorkflowItem parentItem)
         {
-            foreach (WorkflowItem item in items)
+            foreach (WorkflowItem item in items.ToArray())
             {
                 if (item.Guid == itemToDeleteGuid)
                 {
-                    if (parentItem.Guid == itemToDeleteGuid)
+                    if (parentItem.Guid == itemToDeleteGuid || parentItem.ChildItems != items)
                         items.AddRange(item.ChildItems);
                     else
                         parentItem.ChildItems.AddRange(item.ChildItems);
@@ -739,9 +738,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
                     // ensure that this item's WorkflowItem gets deleted
                     items.Remove(item);
-                    // Stop at once, because AddRange and Remove both changed the list being
-                    // enumerated.
-                    break;
+                    // The loop runs over a copy, so it goes on to the later siblings, which may
+                    // depend on the deleted item.
+                    continue;
                 }
 
                 if (item.DependsUponWorkflowItemGuid == itemToDeleteGuid)
