@@ -455,8 +455,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                     {
                         TransactionManager.ActiveTransaction.Rollback();
                     }
-                    // On this path SysConfig is not refreshed, no confirmation alert is shown and
-                    // the controls are not re-read.
+                    // On this path SysConfig is reloaded to drop the unsaved values, no
+                    // confirmation alert is shown and the controls are not re-read.
+                    SysConfig.Refresh();
                     return; // An error occured.
                 }
                 uxUpdatePanelCustomNumber.Update();
