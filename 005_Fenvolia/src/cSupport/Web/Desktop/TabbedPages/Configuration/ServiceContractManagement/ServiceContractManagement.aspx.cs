@@ -164,7 +164,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceContrac
           if (TransactionManager.InTransaction)
             TransactionManager.ActiveTransaction.Rollback();
 
-          // Returning here skips SysConfig.Refresh and the confirmation alert.
+          // The shared configuration is reloaded to drop the unsaved values; returning here
+          // skips the confirmation alert.
+          SysConfig.Refresh();
           return;
         }
         //Call the Update to indicate that no future validation errors should
