@@ -88,6 +88,43 @@ namespace Fenvolia.cSupport.Web.Tests
 				Field<Microsoft.Reporting.WebForms.ReportViewer>(type, reopened, "ReportViewer1").ServerReport.RenderUrl(false, false, 1));
 		}
 
+		/// <summary>
+		/// A dock's saved Boolean parameter whose value is False is a valid saved value, as True is: the
+		/// dock keeps it and does not ask for its parameters again.
+		/// </summary>
+		[Fact]
+		public void SavedBooleanParameterFalseIsKeptWithoutAskingAgain()
+		{
+			Type type = typeof(Fenvolia.Desktop.ComponentPages.ReportViewer);
+			object page = Activator.CreateInstance(type);
+			var closed = new Fenvolia.cSupport.ReportingService.ReportParameter { Name = "Closed", Type = Fenvolia.cSupport.ReportingService.ParameterTypeEnum.Boolean, Prompt = "Closed", PromptUser = true };
+
+			var merged = (System.Collections.Hashtable)type.GetMethod("MergeParameters", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { new[] { closed }, new System.Collections.Hashtable { { "Closed", "False" } } });
+
+			Assert.False((bool)type.GetField("_parametersChanged", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page));
+			Assert.Equal("False", merged["Closed"]);
+		}
+
+		/// <summary>
+		/// A dock's saved list parameter whose values leave out the list's first item, which the
+		/// built list selects: the list shows the saved values alone.
+		/// </summary>
+		[Fact]
+		public void SavedListParameterIsShownWithOnlyItsSavedValuesSelected()
+		{
+			Type type = typeof(Fenvolia.Desktop.ComponentPages.ReportViewer);
+			Page page = (Page)Activator.CreateInstance(type);
+			PlaceHolder holder = new PlaceHolder { ID = "uxParametersHolder" };
+			ListBox status = new ListBox { ID = "Status", SelectionMode = ListSelectionMode.Multiple };
+			status.Items.AddRange(new[] { new ListItem("Open") { Selected = true }, new ListItem("Closed"), new ListItem("Resolved") });
+			holder.Controls.Add(status);
+			page.Controls.Add(holder);
+
+			type.GetMethod("ApplyParametersToUI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { new System.Collections.Hashtable { { "Status", "Closed\tResolved" } } });
+
+			Assert.Equal(new[] { 1, 2 }, status.GetSelectedIndices());
+		}
+
 		private HttpContext SignedIn(string query)
 		{
 			HttpContext context = new HttpContext(new CapturedRequest("Desktop/ComponentPages/ReportViewer.aspx", query));
