@@ -473,5 +473,36 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.True(dialog.OpenChangesExist);
 			Assert.True(dialog.IsWorkFlowParent);
 		}
+
+		/// <summary>
+		/// A change hierarchy step deleted alone, the second of the top-level steps (from the hierarchy
+		/// templates list or from the step's own page): its child moves up to the top level, and the
+		/// later step that depended on its closure no longer does.
+		/// </summary>
+		[Theory]
+		[InlineData(typeof(Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.WorkflowTemplates))]
+		[InlineData(typeof(Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement.EditWorkflowItem))]
+		public void ChangeHierarchyStepDeletedAloneLiftsItsChildAndFreesTheLaterStep(Type type)
+		{
+			Func<string, Fenvolia.cSupport.Entities.WorkflowItem> step = name => new Fenvolia.cSupport.Entities.WorkflowItem
+			{
+				Guid = Guid.NewGuid(),
+				Name = name,
+				TemplateId = Convert.ToInt32(this.database.Scalar("INSERT INTO [CHANGE_TEMPLATES] ([NAME], [IS_WORKFLOW_TEMPLATE]) VALUES (@p0, 1); SELECT CAST(SCOPE_IDENTITY() AS int)", name + " " + Guid.NewGuid())),
+			};
+			var order = step("Order");
+			var install = step("Install");
+			var test = step("Test");
+			install.ChildItems.Add(test);
+			var handOver = step("Hand over");
+			handOver.DependsUponWorkflowItemGuid = install.Guid;
+			var items = new System.Collections.Generic.List<Fenvolia.cSupport.Entities.WorkflowItem> { order, install, handOver };
+
+			type.GetMethod("RemoveWorkflowItemKeepChildren", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), new object[] { install.Guid, items, items[0] });
+
+			Assert.Equal(new[] { "Order", "Hand over", "Test" }, items.Select(i => i.Name));
+			Assert.Empty(order.ChildItems);
+			Assert.Equal(Guid.Empty, handOver.DependsUponWorkflowItemGuid);
+		}
 	}
 }
