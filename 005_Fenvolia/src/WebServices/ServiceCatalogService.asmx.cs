@@ -1295,7 +1295,7 @@ namespace Fenvolia.WebServices
 
 							if(field.DataValue != field.DefaultValue)
 							{
-								returnString.AppendFormat("Changed custom field {0} <b>From:</b> {1} <b>To:</b> {2}.{3}", new object[] { field.Label, field.DefaultValue, field.DataValue, (i == fields.Length) ? string.Empty : Environment.NewLine });
+								returnString.AppendFormat("Changed custom field {0} <b>From:</b> {1} <b>To:</b> {2}.{3}", new object[] { System.Net.WebUtility.HtmlEncode(field.Label), System.Net.WebUtility.HtmlEncode(field.DefaultValue), System.Net.WebUtility.HtmlEncode(field.DataValue), (i == fields.Length) ? string.Empty : Environment.NewLine });
 							}
 							customFieldsTable.Rows.Add(customFieldRow);
 						}
