@@ -630,6 +630,15 @@ namespace Fenvolia.Common.userControls
             }
         }
 
+        /// <summary>
+        /// Tells the user that a file's attachment failed to save.
+        /// </summary>
+        private void AlertAttachmentNotAdded(string fileName)
+        {
+            string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
+            ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+        }
+
         //////////////////////////////////////////////////////////////////////////////
         private void AddIncidentAttachment()
         {
@@ -687,8 +696,7 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
-                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+                        AlertAttachmentNotAdded(fileName);
                     }
 
                 }
@@ -753,8 +761,7 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
-                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+                        AlertAttachmentNotAdded(fileName);
                     }
 
                 }
@@ -818,8 +825,7 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
-                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+                        AlertAttachmentNotAdded(fileName);
                     }
 
                 }
@@ -883,8 +889,7 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
-                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+                        AlertAttachmentNotAdded(fileName);
                     }
 
                 }
@@ -948,8 +953,7 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
-                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+                        AlertAttachmentNotAdded(fileName);
                     }
 
                 }
@@ -1013,8 +1017,7 @@ namespace Fenvolia.Common.userControls
                         string saveerrorinfo = "";
                         saveerrorinfo += exp.Message;
                         saveerrorinfo += exp.Source;
-                        string script = string.Format("alert('{0} attachment could not be added.');", HttpUtility.JavaScriptStringEncode(fileName));
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "saveAttachErrorJS_" + fileName + DateTime.Now.Ticks, script, true);
+                        AlertAttachmentNotAdded(fileName);
                     }
 
                 }
