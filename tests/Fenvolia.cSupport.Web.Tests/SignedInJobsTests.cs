@@ -498,7 +498,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			handOver.DependsUponWorkflowItemGuid = install.Guid;
 			var items = new System.Collections.Generic.List<Fenvolia.cSupport.Entities.WorkflowItem> { order, install, handOver };
 
-			type.GetMethod("RemoveWorkflowItemKeepChildren", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), new object[] { install.Guid, items, items[0] });
+			type.GetMethod("RemoveWorkflowItemKeepChildren", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), new object[] { install.Guid, items });
 
 			Assert.Equal(new[] { "Order", "Hand over", "Test" }, items.Select(i => i.Name));
 			Assert.Empty(order.ChildItems);

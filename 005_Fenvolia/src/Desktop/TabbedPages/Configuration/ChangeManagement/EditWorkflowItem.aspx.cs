@@ -607,8 +607,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
                     // remove the workflow hierarchy node
                     WorkflowItem workflowItemToDelete = workflow.WorkflowHierarchy.FindItem(CurrentWorkflowItem.Guid);
-                    // Items[0] is passed as parentItem for the top-level list.
-                    RemoveWorkflowItemKeepChildren(workflowItemToDelete.Guid, workflowHierarchy.Items, workflowHierarchy.Items[0]);
+                    RemoveWorkflowItemKeepChildren(workflowItemToDelete.Guid, workflowHierarchy.Items);
 
                     workflow.Workflow = workflowHierarchy.Serialize();
 
@@ -718,20 +717,16 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
         }
 
         /// <summary>
-        /// Works like RemoveWorkflowItem, but the deleted item's children move up to parentItem
-        /// instead of being deleted. At the top level, parentItem is Items[0] rather than a real
-        /// parent. Deleting any top-level item lifts its children to the top level.
+        /// Works like RemoveWorkflowItem, but the deleted item's children move up a level, into
+        /// the list that held it, instead of being deleted.
         /// </summary>
-        private void RemoveWorkflowItemKeepChildren(Guid itemToDeleteGuid, List<WorkflowItem> items, WorkflowItem parentItem)
+        private void RemoveWorkflowItemKeepChildren(Guid itemToDeleteGuid, List<WorkflowItem> items)
         {
             foreach (WorkflowItem item in items.ToArray())
             {
                 if (item.Guid == itemToDeleteGuid)
                 {
-                    if (parentItem.Guid == itemToDeleteGuid || parentItem.ChildItems != items)
-                        items.AddRange(item.ChildItems);
-                    else
-                        parentItem.ChildItems.AddRange(item.ChildItems);
+                    items.AddRange(item.ChildItems);
 
                     // remove this item's template
                     ChangeTemplateService.Delete(new ChangeTemplate(item.TemplateId));
@@ -746,7 +741,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 if (item.DependsUponWorkflowItemGuid == itemToDeleteGuid)
                     item.DependsUponWorkflowItemGuid = Guid.Empty;
 
-                RemoveWorkflowItemKeepChildren(itemToDeleteGuid, item.ChildItems, item);
+                RemoveWorkflowItemKeepChildren(itemToDeleteGuid, item.ChildItems);
             }
         }
 

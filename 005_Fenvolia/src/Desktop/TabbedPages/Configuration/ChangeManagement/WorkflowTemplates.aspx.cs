@@ -332,24 +332,16 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
     }
 
     /// <summary>
-    /// Deletes one item and moves its children up a level. At the top level, parentItem is
-    /// Items[0] and the children join the top-level list. Below it they are appended to
-    /// parentItem's children.
+    /// Deletes one item and moves its children up a level: they are appended to the list that
+    /// held it, the top-level list or its parent's children.
     /// </summary>
-    private void RemoveWorkflowItemKeepChildren(Guid itemToDeleteGuid, List<WorkflowItem> items, WorkflowItem parentItem)
+    private void RemoveWorkflowItemKeepChildren(Guid itemToDeleteGuid, List<WorkflowItem> items)
     {
       foreach (WorkflowItem workflowItem in items.ToArray())
       {
         if (workflowItem.Guid == itemToDeleteGuid)
         {
-          if (parentItem.Guid == itemToDeleteGuid || parentItem.ChildItems != items)
-          {
-            items.AddRange(workflowItem.ChildItems);
-          }
-          else
-          {
-            parentItem.ChildItems.AddRange(workflowItem.ChildItems);
-          }
+          items.AddRange(workflowItem.ChildItems);
 
           ChangeTemplateService.Delete(new ChangeTemplate(workflowItem.TemplateId));
 
@@ -363,7 +355,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
           workflowItem.DependsUponWorkflowItemGuid = Guid.Empty;
         }
 
-        RemoveWorkflowItemKeepChildren(itemToDeleteGuid, workflowItem.ChildItems, workflowItem);
+        RemoveWorkflowItemKeepChildren(itemToDeleteGuid, workflowItem.ChildItems);
       }
 
     }
@@ -401,7 +393,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
 
           WorkflowItem selectedItem = workflow.WorkflowHierarchy.FindItem(new Guid(uxTreeView_Hierarchy.SelectedNode.Value));
 
-          RemoveWorkflowItemKeepChildren(selectedItem.Guid, hierarchy.Items, hierarchy.Items[0]);
+          RemoveWorkflowItemKeepChildren(selectedItem.Guid, hierarchy.Items);
 
           workflow.Workflow = hierarchy.Serialize();
           if (workflow.WorkflowHierarchy.Items.Count == 0)
