@@ -1697,7 +1697,7 @@ namespace Fenvolia.cSupport.Services
 			}
 			if ( ( NotificationDetails.Description & details ) > 0 && change.Description != String.Empty )
 			{
-				changeEventText.AppendFormat( CHANGE_DESCRIPTION_TEXT, Fenvolia.Web.HtmlUtility.EscapeString( RemoveImageTags( change.Description ) ) );
+				changeEventText.AppendFormat( CHANGE_DESCRIPTION_TEXT, Fenvolia.Web.HtmlUtility.EscapeString( this.NotificationHelper.RemoveImageTags( change.Description ) ) );
 			}
 			if ( ( NotificationDetails.Results & details ) > 0 && change.Results != String.Empty )
 			{
@@ -2048,21 +2048,6 @@ namespace Fenvolia.cSupport.Services
 			}
 		}
 		#endregion //Public Static Methods
-
-        private string RemoveImageTags(string message)
-        {
-            for (int i = message.IndexOf("<img"); i != -1; i = message.IndexOf("<img"))
-            {
-                int tagEnd = message.IndexOf(">", i);
-                if (tagEnd == -1)
-                {
-                    break;
-                }
-                string imgTag = message.Substring(i, tagEnd + 1 - i);
-                message = message.Replace(imgTag, "");
-            }
-            return message;
-        }
 
         /// <summary>
         /// Sends a reminder to the given <paramref name="recipient"/> requesting approval of the given <paramref name="change"/>.

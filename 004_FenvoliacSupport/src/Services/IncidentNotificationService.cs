@@ -2264,19 +2264,7 @@ namespace Fenvolia.cSupport.Services
         private string RemoveImageTags(string message)
         {
             //Remove the Image Tag from the Message to prevent Cross Site Scripting Errors.
-            int startIndex = message.IndexOf("<img");
-            for (; startIndex != -1; startIndex = message.IndexOf("<img"))
-            {
-                int endIndex = message.IndexOf(">", startIndex);
-                if (endIndex == -1)
-                {
-                    break;
-                }
-                string imageSubString = message.Substring(startIndex, (endIndex + 1) - startIndex);
-
-                message = message.Replace(imageSubString, "");
-            }
-            return message;
+            return new NotificationServiceHelper().RemoveImageTags(message);
         }
 
         /// <summary>
