@@ -917,7 +917,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
 
                 lblHeader = new Label();
                 lblHeader.ID = lblValueID;
-                lblHeader.Text = OTN.DisplayName;
+                lblHeader.Text = HttpUtility.HtmlEncode(OTN.DisplayName);
                 lblHeader.CssClass = "content";                
 
                 if (lblHeader.Text != string.Empty)
@@ -1569,6 +1569,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
                 Category category = CategoryService.Get(int.Parse(uxTreeView_Categories.SelectedNode.Value), new CategoryLoadSpan(true));
                 category.AvailableToCustomers = false;
                 CategoryService.Save(category);
+                RemoveEudAccessFromChildrenCategories(category);
                 SysConfig.Global.ClearCategoryCache();
                 ChangeEUDAccessForChildrenNodes(uxTreeView_Categories.SelectedNode, false);
                 uxLabel_AvailableToEUD.Text = "No";
@@ -1632,6 +1633,16 @@ namespace Fenvolia.Desktop.UserControls.Configuration.IncidentManagement
                 AddEudAccessToChildrenCategories(category);
             }
         }   
+
+        private void RemoveEudAccessFromChildrenCategories(Category currentCategory)
+        {
+            foreach (Category category in currentCategory.Children)
+            {
+                category.AvailableToCustomers = false;
+                CategoryService.Save(category);
+                RemoveEudAccessFromChildrenCategories(category);
+            }
+        }
 
         private void ChangeEUDAccessForChildrenNodes(RadTreeNode node, bool giveAccess)
         {
