@@ -326,7 +326,10 @@ namespace Fenvolia.Desktop.UserControls.Configuration
 
             var xmlElement = GetXmlNodeFromMenuId(menuId);
 
-            GetParentStack(xmlElement, stack);
+            if (xmlElement != null)
+            {
+                GetParentStack(xmlElement, stack);
+            }
 
             return stack;
         }
