@@ -14,7 +14,7 @@ namespace Fenvolia.Desktop.UserControls.Reports
                 this.ReportViewer1.ServerReport.ReportPath = Request.Params["ItemPath"];
                 string[] oReportItem = Request.Params["ItemPath"].Split('/');
 
-                this.uxReportTitle.Text = oReportItem[oReportItem.GetUpperBound(0)];
+                this.uxReportTitle.Text = Server.HtmlEncode(oReportItem[oReportItem.GetUpperBound(0)]);
             }
         }
         #endregion
