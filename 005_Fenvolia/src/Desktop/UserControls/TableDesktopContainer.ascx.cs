@@ -189,7 +189,7 @@ namespace Fenvolia.Desktop.UserControls
                                                         string.Format("refresh_{0}_{1}", this.id_Portal, this.refreshInterval),
                                                         string.Format("refreshTimer('{0}', {1}, true);",
                                                                 string.Format(TableDesktopContainer.IFrameName, this.id_Portal.ToString()),
-                                                                this.refreshInterval * 1000),
+                                                                Math.Min((long)this.refreshInterval * 1000, Int32.MaxValue)),
                                                         true);
 
             ScriptManager.RegisterClientScriptBlock(this.Page,
