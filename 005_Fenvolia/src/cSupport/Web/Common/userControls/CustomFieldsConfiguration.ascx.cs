@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
             // later in the page can override the tab strip theme. The newline on each side only
             // keeps the rendered markup readable.
             LiteralControl csl = new LiteralControl(string.Format("{1}<link href=\"{0}/RadControls/FenvoliaOffice2007/TabStrip.FenvoliaOffice2007.css\" type=\"text/css\" rel=\"Stylesheet\" />{1}",
-                Request.ApplicationPath, Environment.NewLine));
+                Request.ApplicationPath.TrimEnd('/'), Environment.NewLine));
             Page.Header.Controls.AddAt(0, csl);
         }
 
