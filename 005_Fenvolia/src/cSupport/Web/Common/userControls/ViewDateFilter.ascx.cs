@@ -110,7 +110,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 // Only a month that is present in the list gets selected. Any other value leaves
                 // the selection as it was.
                 if(uxPlaceHolderMonthYear_uxDropDownListMonthStart.Items.FindByValue(value.ToString()) != null)
-                    uxPlaceHolderMonthYear_uxDropDownListMonthStart.Items.FindByValue(value.ToString()).Selected = true;
+                    uxPlaceHolderMonthYear_uxDropDownListMonthStart.SelectedValue = value.ToString();
             }
         }
 
@@ -120,7 +120,7 @@ namespace Fenvolia.cSupport.Web.Common.userControls
             set
             {
                 if (uxPlaceHolderMonthYear_uxDropDownListMonthEnd.Items.FindByValue(value.ToString()) != null)
-                    uxPlaceHolderMonthYear_uxDropDownListMonthEnd.Items.FindByValue(value.ToString()).Selected = true;
+                    uxPlaceHolderMonthYear_uxDropDownListMonthEnd.SelectedValue = value.ToString();
             }
         }
 
