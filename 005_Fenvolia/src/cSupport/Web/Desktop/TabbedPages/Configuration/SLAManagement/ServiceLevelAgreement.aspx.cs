@@ -713,11 +713,12 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
         {
           if (_document == null)
           {
-            _document = new XmlDocument();
+            XmlDocument document = new XmlDocument();
             // MapPath resolves this relative path against the current request's path. The first
             // caller therefore has to be a request from this page's folder for the file to be
             // found.
-            _document.Load(HttpContext.Current.Server.MapPath("../data/SlaApprovalDropDownOptions.xml"));
+            document.Load(HttpContext.Current.Server.MapPath("../data/SlaApprovalDropDownOptions.xml"));
+            _document = document;
           }
         }
 
