@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
             // null SelectedItem would throw.
             CurrentSLA.IncludeResolutionInClosureNotification = rbIncludeResInCustCloseEmail.SelectedItem.Value == "1";
 
-            CurrentSLA.IsDefault = cbIsDefault.Checked;
+            CurrentSLA.IsDefault = !cbIsDefault.Enabled || cbIsDefault.Checked;
 
             #endregion
             // Every field has already been written to CurrentSLA by this point. When validation
