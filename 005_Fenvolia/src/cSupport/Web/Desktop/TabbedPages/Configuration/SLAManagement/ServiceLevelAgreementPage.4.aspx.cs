@@ -335,6 +335,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
             
             // Work History Add
             SetSelectedNotifRecipients(uxCheckBoxList_AddWorkHistory1, (int)CurrentSLA.ChangeWorkHistoryAddWhoToNotify);
+            SetSelectedNotifRecipients(uxCheckBoxList_AddCustomerWorkHistory1, (int)CurrentSLA.ChangeCustomerWorkHistoryAddWhoToNotify);
 
             // Creation
             SetSelectedNotifRecipients(uxCheckBoxList_Creation1, (int)CurrentSLA.ChangeCreationWhoToNotify);
