@@ -350,6 +350,14 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 					{
 						newPassword = FormsAuthentication.HashPasswordForStoringInConfigFile(newPassword, "md5");
 					}
+					else
+					{
+						newPassword = string.Empty;
+					}
+				}
+				else
+				{
+					newPassword = string.Empty;
 				}
 
 				//Create a new Rep Preferences Object
