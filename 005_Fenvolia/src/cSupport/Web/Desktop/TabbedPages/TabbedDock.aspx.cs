@@ -904,7 +904,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
                 ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(),
                      "DuplicateEntryException",
                      String.Format("alert('A tab with the name \"{0}\" already exists.'); ",
-                         HttpUtility.UrlDecode(this.Page.Request.QueryString["DuplicateName"]).Replace("'", @"\'")),
+                         HttpUtility.JavaScriptStringEncode(HttpUtility.UrlDecode(this.Page.Request.QueryString["DuplicateName"]))),
                      true);
             }
 
