@@ -261,6 +261,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Alerts
 			catch
 			{
 				e.Cancel = true;
+				ScriptManager.RegisterClientScriptBlock(this.Page, GetType(), "saveFailed", "alert('The alert could not be saved.');", true);
 				return;
 			}
 		}
