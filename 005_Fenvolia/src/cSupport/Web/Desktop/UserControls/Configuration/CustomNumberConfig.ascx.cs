@@ -102,9 +102,8 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                 }
                 catch (Exception)
                 {
-                    // Any other failure yields a blank IncidentCustomNumberConfig, whatever
-                    // ConfigSource is.
-                    return new IncidentCustomNumberConfig();
+                    // Any other failure is passed on to the caller.
+                    throw;
                 }
             }
 
@@ -270,9 +269,9 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
 
           			uxLabelCustomNumberExample2.Text =
 		                    GetCustomNumberExample(Enabled, uxRBLCustomNumberGenMethod.SelectedIndex == 0,
-		                                           int.Parse(uxRBLPrefix.SelectedValue), uxTextBoxCustomPrefix.Text.Trim(),
+		                                           (int)CurrentConfig.PrefixType, uxTextBoxCustomPrefix.Text.Trim(),
 		                                           uxTextBoxPrefixSeparator.Text.Trim(),
-		                                           int.Parse(uxRBLSuffix.SelectedValue), uxTextBoxCustomSuffix.Text.Trim(),
+		                                           (int)CurrentConfig.SuffixType, uxTextBoxCustomSuffix.Text.Trim(),
 		                                           uxTexBoxSuffixSeparator.Text.Trim(), uxTextBoxSeqStartNumber.Text.Trim(),
 		                                           string.Empty, uxToggleButtonRestartSequence.On);
           		}
