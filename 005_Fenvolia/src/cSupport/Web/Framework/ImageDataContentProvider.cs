@@ -148,7 +148,7 @@ namespace Fenvolia.cSupport.Web.Framework
 
 			// Image is stored on a temporary location first.
 			string tempFileName = Path.GetTempFileName();
-			bitmap.Save(tempFileName);
+			bitmap.Save(tempFileName, format);
 
 			byte[] imageData = null;
 
@@ -165,10 +165,31 @@ namespace Fenvolia.cSupport.Web.Framework
 				File.Delete(tempFileName);
 			}
 
-			// Create image.
-			CreateItem(imageName, imagePath, "image/gif", false, imageData.Length, imageData);
+			// Replace the image if it already exists; otherwise create it.
+			if (!GetItem(imageUrl).IsNew)
+			{
+				ReplaceItemContent(imageUrl, GetMimeType(format), imageData.Length, imageData);
+			}
+			else
+			{
+				CreateItem(imageName, imagePath, GetMimeType(format), false, imageData.Length, imageData);
+			}
 			// An empty string signals success to the file browser.
 			return string.Empty;
+		}
+
+		private static string GetMimeType(ImageFormat format)
+		{
+			foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
+			{
+				if (codec.FormatID == format.Guid)
+				{
+					return codec.MimeType;
+				}
+			}
+
+			// Formats without an encoder are saved as PNG.
+			return "image/png";
 		}
 
 		/// <summary>
@@ -508,7 +529,7 @@ namespace Fenvolia.cSupport.Web.Framework
 					}
 				}
 
-				return files;
+				return Array.FindAll(files, delegate(FileItem file) { return file != null; });
 			}
 			else
 			{
@@ -1115,15 +1136,10 @@ namespace Fenvolia.cSupport.Web.Framework
 				return;
 			}
 
-			checkItem.Name = newName;
-			checkItem.Parent = new ImageData(newParentId);
-			checkItem.MimeType = item.MimeType;
-			checkItem.IsDirectory = item.IsDirectory;
-			checkItem.IsAvailableToEud = item.IsAvailableToEud;
-			checkItem.Size = item.Size;
-			checkItem.Content = item.Content;
+			item.Name = newName;
+			item.Parent = new ImageData(newParentId);
 
-			ImageDataService.Save(checkItem);
+			ImageDataService.Save(item);
 		}
 	}
 }
