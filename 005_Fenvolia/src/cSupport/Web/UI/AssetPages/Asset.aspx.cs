@@ -818,7 +818,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                     }
                     uxLabelAssetSource.Text = string.Format("{0} - {1}", CurrentAsset.Source.ToString(), defName);
 
-                    if (CurrentAsset.RDBIntegrationDefinition.Active)
+                    if (CurrentAsset.RDBIntegrationDefinition != null && CurrentAsset.RDBIntegrationDefinition.Active)
                     { 
                         //lock fields that can't be modified because they are being syncronized
                         this.DisableSyncronizedFields();
@@ -1439,13 +1439,27 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
         public void btnSubmit_Click(object sender, EventArgs e)
         {
+            if (!CurrentAsset.IsNew && (readOnly || !CurrentRepProxyService.HasGroupAccess(this.CurrentAsset)))
+            {
+                DenyPermission();
+                return;
+            }
+
             if (requireOwner && uxOwners.CurrentOTN.Count <= 0)
             {
                 this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(),"RequireCustomer", "<script language=\"JavaScript\">alert('An Owner is required for the selected Asset Type.');</script>");
             }
             else
             {
-                LoadAssetFromUI();
+                try
+                {
+                    LoadAssetFromUI();
+                }
+                catch (FormatException)
+                {
+                    this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "InvalidDate", "<script language=\"JavaScript\">alert('Please enter a valid date.');</script>");
+                    return;
+                }
 
                 try
                 {
@@ -1535,6 +1549,11 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         {
             if (!CurrentAsset.IsNew)
             {
+                if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Delete))
+                {
+                    DenyPermission();
+                    return;
+                }
                 AssetService.Delete(CurrentAsset);
                 Response.Write(" <script language=\"JavaScript\">window.close()</script>");
             }
