@@ -181,6 +181,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                             string str = "";
                             str += ex.Message;
                             str += ex.Source;
+                            Page.ClientScript.RegisterStartupScript(this.GetType(), "saveAttachErrorJS", "alert('The attachment could not be saved.');", true);
                         }
                     }
                 }
