@@ -854,7 +854,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         }
 
         /// <summary>
-        /// Blank text counts as a valid date. Text is parsed only when longer than one character.
+        /// Blank text counts as a valid date. Any other text is parsed.
         /// </summary>
         protected bool IsValidDateField(string dateField)
         {
@@ -862,7 +862,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             DateTime date = DateTime.MinValue;
             StringBuilder messageBuilder = new StringBuilder();
 
-            if ((dateField.Trim().Length > 1) && (!DateTime.TryParse(dateField.Trim(), out date)))
+            if ((dateField.Trim().Length > 0) && (!DateTime.TryParse(dateField.Trim(), out date)))
             {
                 isValid = false;
             }
@@ -1208,6 +1208,10 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
             if (this.AssetCustomFields.GetFieldCount() == 0)
             {
                 this.uxCustomFieldPanel.Style.Add("display", "none");
+            }
+            else
+            {
+                this.uxCustomFieldPanel.Style.Add("display", string.Empty);
             }
         }
 
