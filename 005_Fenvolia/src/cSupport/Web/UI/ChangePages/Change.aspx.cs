@@ -207,6 +207,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
         // Loop through the children of the current item
         foreach (var item in wfi.ChildItems)
         {
+          if (item.ChangeId == 0) continue;
           // Create a separate audit history entry for the change this operation touches
           // so its in its own history log.
           var c = ChangeService.Get(item.ChangeId, cls);
@@ -604,8 +605,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
     {
       this.LoadCustomerFieldValues();
       
-      this.uxAssigneeInfo.ServiceLevelAgreement = this.CurrentChange.EffectiveSla;
       this.LoadEffectiveSla();
+      this.uxAssigneeInfo.ServiceLevelAgreement = this.CurrentChange.EffectiveSla;
 
       // A new service contract is only offered when contracts are in use globally and for changes.
       if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithChanges)
@@ -635,8 +636,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
     {
       this.LoadCustomerFieldValues();
       
-      this.uxAssigneeInfo.ServiceLevelAgreement = this.CurrentChange.EffectiveSla;
       this.LoadEffectiveSla();
+      this.uxAssigneeInfo.ServiceLevelAgreement = this.CurrentChange.EffectiveSla;
 
       if (SysConfig.Global.OthersToNotifyEnabled)
       {
