@@ -229,8 +229,6 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     ChangeCustomerWorkHistoryService.Save(cwh, true);
                     PlaceCWHNotificationsInQueue(ChangeNotificationEvent.CustomerWorkHistoryEntryAdded, cwh);
 
-                    PlaceCWHNotificationsInQueue(ChangeNotificationEvent.CustomerWorkHistoryEntryAdded, cwh);
-
                     // add the route comments as a work history
                     if (uxHiddenField_RoutingComments.Value.Length > 0 && Data.Proxy.Config.SysConfig.Incident.WorkHistory.SaveRouteCommentsToWorkHistory)
                     {
