@@ -202,10 +202,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
         private void PlaceCWHNotificationsInQueue(ChangeNotificationEvent events, ChangeCustomerWorkHistory notification)
         {
             ChangeNotification changeNotification = new ChangeNotification();
-            string auth = string.Empty;
-            string oldAssigneeStr = string.Empty;
-            string assigneeStr = string.Empty;
-            string origId = string.Empty;
+            string auth = CurrentChange.Author.Identifier.ToString();
+            string oldAssigneeStr = CurrentChange.PreviousAssignee.Identifier.ToString();
+            string assigneeStr = CurrentChange.Assignee.Identifier.ToString();
+            string origId = CurrentChange.Identifier.ToString();
 
             int assigneeIntId = (assigneeStr != string.Empty) ? int.Parse(assigneeStr) : 0;
             int changeIntId = (origId != string.Empty) ? int.Parse(origId) : 0;
