@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     // These offsets count back from the last item added in the route block above,
                     // so adding, removing or reordering any of those seven entries, separators
                     // included, changes which items get disabled.
-                    changeMenu.Items[changeMenu.Items.Count - 2].Enabled = false;
+                    changeMenu.Items[changeMenu.Items.Count - 4].Enabled = false;
                     changeMenu.Items[changeMenu.Items.Count - 3].Enabled = false;
                     uxToolbar_RemoveAssignement.Visible = false;
                 }
