@@ -411,7 +411,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
                     {
                         ChangeWorkHistoryService.Delete(delHistoryData);
                     }
-                    catch { }
+                    catch { throw; }
 
                     StringBuilder delEntry = new StringBuilder("Change Data Override - ");
                     delEntry.Append("Work History Deleted.\r\n \r\n--- Deleted History entry ---\r\n");
@@ -459,7 +459,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
                     {
                         ChangeCustomerWorkHistoryService.Delete(delHistoryData);
                     }
-                    catch { }
+                    catch { throw; }
 
                     StringBuilder delEntry = new StringBuilder("Change Data Override - ");
                     delEntry.Append("Work History Deleted.\r\n \r\n--- Deleted History entry ---\r\n");
