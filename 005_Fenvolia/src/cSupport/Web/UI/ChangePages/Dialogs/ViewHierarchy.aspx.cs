@@ -76,7 +76,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 			}
 			else
 			{
-				node.Text = item.Name;
+				node.Text = HttpUtility.HtmlEncode(item.Name);
 				node.ContentCssClass = "BlackText";
 			}
 
