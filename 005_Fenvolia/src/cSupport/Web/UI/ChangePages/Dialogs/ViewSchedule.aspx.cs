@@ -164,9 +164,9 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 			{
 				DateTime start = uxScheduler_Changes.UtcToDisplay(appointment.Start);
 
-				// SelectedDate is midnight, so an entry at 09:00 on the selected day counts as
-				// "after" and keeps that same day selected.
-				if (start > uxScheduler_Changes.SelectedDate)
+				// SelectedDate is midnight, so only entries on a later day than the selected one
+				// count as "after".
+				if (start.Date > uxScheduler_Changes.SelectedDate.Date)
 				{
 					uxScheduler_Changes.SelectedDate = start.Date;
 					return;
