@@ -789,6 +789,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         /// <param name="e"></param>
         protected void uxButton_Save_Click(object sender, EventArgs e)
         {
+            // The role is checked again on the server, as for delete.
+            if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
+            {
+                return;
+            }
+
             // Set name of the scan comparison
             CurrentScanComparison.Title = uxHiddenField_ComparisonName.Value;
 
