@@ -36,6 +36,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages
             {
                 return;
             }
+            catch (FormatException)
+            {
+                return;
+            }
+            catch (OverflowException)
+            {
+                return;
+            }
 
             if (inventoryScan > 0)
             {
