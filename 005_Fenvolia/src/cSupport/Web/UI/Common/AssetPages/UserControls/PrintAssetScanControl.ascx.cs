@@ -135,7 +135,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.UserControls
                 var scan = Services.DynamicScanService.Get(
                     this.m_ScanID, new Entities.LoadSpans.DynamicScanLoadSpan(true));
                 this.m_Title = scan.Title;
-                ltlTitle.Text = this.m_Title;
+                ltlTitle.Text = HttpUtility.HtmlEncode(this.m_Title);
                 this._scanDate = scan.ScanDate;
                 this.asset = scan.AssetData;
                 this.Bind();
