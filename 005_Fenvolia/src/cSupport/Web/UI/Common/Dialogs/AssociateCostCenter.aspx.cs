@@ -41,8 +41,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 if (Request.QueryString["workItemType"] != null)
                 {
-                    var costCenterId = int.Parse(uxHiddenField_CostCenterId.Value);
-                    var jobFunctionId = int.Parse(uxHiddenField_JobFunctionId.Value);
+                    int costCenterId;
+                    int jobFunctionId;
+                    if (!int.TryParse(uxHiddenField_CostCenterId.Value, out costCenterId) ||
+                        !int.TryParse(uxHiddenField_JobFunctionId.Value, out jobFunctionId))
+                        return;
 
                     switch (int.Parse(Request.QueryString["workItemType"]))
                     {
