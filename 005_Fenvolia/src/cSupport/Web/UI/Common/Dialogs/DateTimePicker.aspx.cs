@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             if (m_enableFutureDatesOnly)
             {
                 DateTime visibleDate = e.NewDate;
-                if (visibleDate.Month == DateTime.Now.Month)
+                if (visibleDate.Month == DateTime.Now.Month && visibleDate.Year == DateTime.Now.Year)
                 {
                     datePicker.PrevMonthText = "";
 
@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
             if (m_enablePastDatesOnly)
             {
                 DateTime visibleDate = e.NewDate;
-                if (visibleDate.Month == DateTime.Now.Month)
+                if (visibleDate.Month == DateTime.Now.Month && visibleDate.Year == DateTime.Now.Year)
                 {
                     datePicker.NextMonthText = "";
 
