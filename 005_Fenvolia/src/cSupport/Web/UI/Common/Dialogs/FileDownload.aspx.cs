@@ -376,7 +376,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 foreach (DataColumn column in table.Columns)
                 {
                     builder.Append("<td>");
-                    builder.Append(column.ColumnName);
+                    builder.Append(HttpUtility.HtmlEncode(column.ColumnName));
                     builder.Append("</td>");
                 }
                 builder.Append("</tr>");
@@ -391,7 +391,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     foreach (object item in row.ItemArray)
                     {
                         builder.Append("<td>");
-                        builder.Append(item.ToString());
+                        builder.Append(HttpUtility.HtmlEncode(item.ToString()));
                         builder.Append("</td>");
                     }
                     builder.Append("</tr>");
