@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.dialogs
                 }
             }
 
-            if (sb.Length > 0)
+            if (sb.ToString().EndsWith("; "))
             {
                 sb.Remove(sb.Length - 2, 2);
             }
