@@ -598,7 +598,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // When the search field is '*' a count is sufficient for all properties
                 if (searchText.Trim() == "*")
                 {
-                    if (vendorsOnly || excludeCompaniesWithConfigurationItems)
+                    if (vendorsOnly || excludeCompaniesWithConfigurationItems || companyID > 0)
                     {
                         EntityQuery query = new EntityQuery();
                         if (vendorsOnly)
@@ -624,7 +624,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                             }
                         }
 
-                        count = CustomerCollectionService.GetCount(query);
+                        count = CompanyCollectionService.GetCount(query);
                     }
                     else
                     {
