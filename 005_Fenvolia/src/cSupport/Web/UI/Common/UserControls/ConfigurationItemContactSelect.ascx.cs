@@ -1096,15 +1096,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
         private void HandleSearchWithinState()
         {
-            // if the check box is unchecked and the control is enabled (is should only be enabled
-            // if there is a previous search) then set the previous filters var to null to prevent
-            // an infinite loop of filter combinations
-            if (!uxCheckBox_SearchWithinResults.Checked
-                && uxCheckBox_SearchWithinResults.Enabled)
-            {
-                this.PreviousSearchFilters = null;
-            }
-
             // disable the search within checkbox and uncheck it if the grid contains no records AND
             // we have no filter specified (wildcard).  If we search for * and there are no hits, but there
             // are records in past records, this operation would not make sense
