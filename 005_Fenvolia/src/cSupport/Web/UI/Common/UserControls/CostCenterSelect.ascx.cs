@@ -82,9 +82,15 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
 
             // The fields hold only what was assigned during this request. On a postback where the
-            // properties were not set again, the labels become empty.
-            uxLabel_CostCenter.Text = this.CostCenterText;
-            uxLabel_JobFunction.Text = this.JobFunctionText;
+            // properties were not set again, the labels keep the text restored from view state.
+            if (this.CostCenterText != null)
+            {
+                uxLabel_CostCenter.Text = this.CostCenterText;
+            }
+            if (this.JobFunctionText != null)
+            {
+                uxLabel_JobFunction.Text = this.JobFunctionText;
+            }
 
             // Only the first instance registers this, so the variable holds that instance's
             // ClientID. For example, "ctl00_uxSelect" becomes "ctl00_uxSelect_".
