@@ -768,7 +768,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 listControl.Items.Add(new ListItem("Select", "-1"));
             }
 
-            foreach (string strOption in astrOptions)
+            foreach (string strOption in astrOptions ?? new string[0])
             {
                 listControl.Items.Add(new ListItem(strOption));
             }
