@@ -659,11 +659,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         /// </summary>
         private void HandleSearchWithinState()
         {
-            // Assigning null also stores null in ViewState; the getter then starts a fresh empty
-            // list.
-            if (!uxCheckBox_SearchWithinResults.Checked && uxCheckBox_SearchWithinResults.Enabled)
-                this.PreviousSearchFilters = null;
-
             // The checkbox becomes usable only after a real search (not "*" and not empty)
             // returned rows. Otherwise the stored filters and the checkbox are reset so there is
             // nothing to narrow.
