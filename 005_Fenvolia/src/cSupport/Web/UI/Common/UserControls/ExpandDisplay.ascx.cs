@@ -1,4 +1,5 @@
 using System;
+using System.Web;
 using System.Web.UI;
 
 namespace Fenvolia.cSupport.Web.UI.Common.userControls
@@ -15,13 +16,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 
         public void ShowExpandDisplay(string title, string text)
         {
-            uxLabel_Content.Text = text.Replace("\r\n", "<br />").Replace("\n", "<br />");
+            uxLabel_Content.Text = HttpUtility.HtmlEncode(text).Replace("\r\n", "<br />").Replace("\n", "<br />");
             
             ScriptManager.RegisterStartupScript(
                 Page, 
                 Page.GetType(), 
                 "showExpandDialog", 
-                String.Format("FenvoliaDialog.open('{0}', '{1}');", uxFenvoliaDialog_ExpandDisplay.ClientID, title), 
+                String.Format("FenvoliaDialog.open('{0}', '{1}');", uxFenvoliaDialog_ExpandDisplay.ClientID, HttpUtility.JavaScriptStringEncode(title)), 
                 true);
 
             uxUpdatePanel_Details.Update();
