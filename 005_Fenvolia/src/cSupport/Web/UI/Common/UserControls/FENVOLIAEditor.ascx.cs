@@ -23,6 +23,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
         public event EmptyEventHandler EnabledChanged;
         private bool _fullScreen;
         private bool _allowImages = true;
+        private Unit _enabledWidth = Unit.Empty;
 
         protected System.Web.UI.HtmlControls.HtmlGenericControl divEditorBorder;
         protected System.Web.UI.UpdatePanel uxUpdatePanel_RadEditor;
@@ -114,6 +115,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
             set
             {
                 RadEditor2.Width = value;
+                _enabledWidth = value;
             }
         }
 
@@ -158,7 +160,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
         private void FENVOLIAEditor_EnabledChanged()
         {
             // Read-only look: the content iframe is hidden and the width is released. Re-enabling
-            // restores the width from the Width property.
+            // restores the width held before it was released.
             if (!this.Enabled)
             {
                 RadEditor2.Style[HtmlTextWriterStyle.BorderColor] = "#3b5a82";
@@ -169,6 +171,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
                 RadEditor2.ForeColor = System.Drawing.Color.Black;
                 RadEditor2.BackColor = System.Drawing.Color.White;
                 RadEditor2_contentIframe.Visible = false;
+                if (!RadEditor2.Width.IsEmpty)
+                {
+                    _enabledWidth = RadEditor2.Width;
+                }
                 RadEditor2.Width = Unit.Empty;
                 RadEditor2.Style["padding-left"]="4px";
             }
@@ -181,7 +187,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
                 RadEditor2.Style[HtmlTextWriterStyle.BackgroundColor] = "White";
                 RadEditor2.Style[HtmlTextWriterStyle.Overflow] = "hidden";
                 RadEditor2_contentIframe.Visible = true;
-                RadEditor2.Width = this.Width;
+                if (!_enabledWidth.IsEmpty)
+                {
+                    RadEditor2.Width = _enabledWidth;
+                }
             }
         }
 
