@@ -216,10 +216,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 int id = (int)((GridView)sender).DataKeys[e.Row.RowIndex]["Identifier"];
                 HyperLink link = (HyperLink)e.Row.Cells[1].Controls[0];
                 // Calls handleAssociatedItemReturn(typeCode, id) and then closes the window. The
-                // type code is Group when ShowCustomerGroupsOnly is set and RepGroup otherwise,
-                // whatever source is currently bound.
+                // type code is Group when the customer group source is currently bound and
+                // RepGroup otherwise.
                 link.NavigateUrl = string.Format("javascript:handleAssociatedItemReturn({0}, {1}); window.close();",
-                    (ShowCustomerGroupsOnly ? ((int)Fenvolia.cSupport.Enums.ConfigurationItemType.Group).ToString() : ((int)Fenvolia.cSupport.Enums.ConfigurationItemType.RepGroup).ToString()),
+                    (((GridView)sender).DataSourceID == uxObjectDataSource_CustomerGroups.ID ? ((int)Fenvolia.cSupport.Enums.ConfigurationItemType.Group).ToString() : ((int)Fenvolia.cSupport.Enums.ConfigurationItemType.RepGroup).ToString()),
                         id);
             }
         }
