@@ -591,12 +591,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 					roles.Add(AccessRoleTypes.ARTICLE_ADMIN_ARCH);
 					arTreeChecked = true;
 				}
-				if (roles.Contains(PermissionRoleTypes.ARTICLE_EDIT_SHAREPOINT) || roles.Contains(PermissionRoleTypes.ARTICLE_COIC_SHAREPOINT) || roles.Contains(PermissionRoleTypes.ARTICLE_ARCH_EDIT_SHAREPOINT))
+				if (roles.Contains(PermissionRoleTypes.ARTICLE_EDIT_SHAREPOINT) || roles.Contains(PermissionRoleTypes.ARTICLE_COIC_SHAREPOINT) || roles.Contains(PermissionRoleTypes.ARTICLE_ARCH_EDIT_SHAREPOINT) || roles.Contains(PermissionRoleTypes.ARTICLE_ARCH_COIC_SHAREPOINT))
 				{
 					roles.Add(AccessRoleTypes.ARTICLE_ARCH);
 					hotTreeChecked = true;
 				}
-				if (roles.Contains(PermissionRoleTypes.ARTICLE_EDIT_USER_DATES) || roles.Contains(PermissionRoleTypes.ARTICLE_COIC_USER_DATES) || roles.Contains(PermissionRoleTypes.ARTICLE_ARCH_COIC_SHAREPOINT))
+				if (roles.Contains(PermissionRoleTypes.ARTICLE_EDIT_USER_DATES) || roles.Contains(PermissionRoleTypes.ARTICLE_COIC_USER_DATES))
 				{
 					roles.Add(AccessRoleTypes.ARTICLE_ADMIN_ADMIN);
 					invTreeChecked = true;
