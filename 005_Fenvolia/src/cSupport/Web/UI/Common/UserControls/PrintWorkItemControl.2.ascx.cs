@@ -90,6 +90,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             if ((options & (long)WorkItemPrintOptions.CustomFields) > 0)
             {
                 uxPlaceHolder_CustomFields.Visible = true;
+                ls.Number.Load = true;
                 // Loads the category's parent and both custom field collection identifiers, which
                 // the custom field walk further down reads.
                 ls.Category.Parent.Load = true;
