@@ -61,6 +61,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             // SLA Info
             span.EffectiveSla.Name.Load = this.uxPlaceHolder_EffectiveSla.Visible = ((options & 140737488355328L) > 0); // effective SLA
             span.CurrentSlaMatrix.NextEscalationDate.Load = span.CurrentSlaMatrix.NextEscalationEvent.Load = this.uxTableRow_NextEscalationDate.Visible = ((options & 4398046511104L) > 0); // next escalation date
+            if (this.uxTableRow_NextEscalationDate.Visible) {
+                span.Status.Type.Load = true;
+            }
             span.FollowupDate.Load = this.uxTableRow_FollowupDate.Visible = ((options & 8796093022208L) > 0); // followup date
             // IsPendingApproval loads regardless of the mask.
             span.IsPendingApproval.Load = true;
