@@ -73,10 +73,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			dataSet.Tables.Add( slaHistoryTable );
 			dataSet.Tables.Add( customerWorkHistoryTable );
 
-			// Column types come from the first audit entry and are reused for all six tables, so
-			// every history must supply CreatedDate and TimeWorked values that fit those types.
-			Type dtCreatedType = auditHistoryCollection[0].CreatedDate.GetType();
-			Type timeWorkedType = auditHistoryCollection[0].TimeWorked.GetType();
+			// Column types come from the first audit entry (or are object when there is none) and
+			// are reused for all six tables, so every history must supply CreatedDate and
+			// TimeWorked values that fit those types.
+			Type dtCreatedType = auditHistoryCollection.Count > 0 ? auditHistoryCollection[0].CreatedDate.GetType() : typeof(object);
+			Type timeWorkedType = auditHistoryCollection.Count > 0 ? auditHistoryCollection[0].TimeWorked.GetType() : typeof(object);
 
 			//--- setup audit history grid ---
 			auditHistoryTable.Columns.Add( "DT_CREATED", dtCreatedType );
@@ -325,9 +326,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			dataSet.Tables.Add( auditHistoryTable );
 			dataSet.Tables.Add( correspondenceHistoryTable );
 
-			// The created-date type comes from the first audit entry and is shared with the
-			// correspondence table.
-			Type dtCreatedType = auditHistoryCollection[0].CreatedDate.GetType();
+			// The created-date type comes from the first audit entry (or is object when there is
+			// none) and is shared with the correspondence table.
+			Type dtCreatedType = auditHistoryCollection.Count > 0 ? auditHistoryCollection[0].CreatedDate.GetType() : typeof(object);
 
 			//--- setup audit history grid ---
 			auditHistoryTable.Columns.Add( "DT_CREATED", dtCreatedType );
