@@ -110,6 +110,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			if ((fieldValues & (long)WorkItemPrintOptions.CustomFields) > 0)
 			{
 				uxPlaceHolder_CustomFields.Visible = true;
+				ls.Number.Load = true;
 				// Custom fields exist at each category level. The parent link and collection
 				// identifiers are needed to walk the category chain below.
 				ls.Category.Parent.Load = true;
