@@ -230,6 +230,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			EntityQuery query = new EntityQuery();
 			query.EnablePaging = true;
 			query.MaximumRows = maximumRows;
+			query.StartRowIndex = startRowIndex;
 
 			//Set Load Span
 			VendorProductLoadSpan vendorProductLoadSpan = new VendorProductLoadSpan(false);
