@@ -468,9 +468,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     ScriptManager.RegisterClientScriptBlock(this.Page, GetType(), "assetWizard", string.Format("cSupport.openWindow('{0}', '1024', '768', '', false, false, true, false, false, false, true)", ResolveClientUrl(string.Format("~/Asset/AssetCreationWizard.aspx?purchaseProductId={0}&amountToCreate={1}&purchaseId={2}&purchaseNumber={3}&purchaseRecipientId={4}", purchaseProduct.Identifier, pendingQty, PurchaseId, PurchaseNumber, ForId))), true);
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 e.Cancel = true;
+                Fenvolia.Exceptions.ExceptionManager.Publish(ex);
+                ScriptManager.RegisterClientScriptBlock(this.Page, GetType(), "saveFailed", "alert('The line item could not be saved.');", true);
             }
         }
 
