@@ -183,8 +183,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				catch
 				{
 					Session["CurrentSchedule"] = null;
+					throw;
 				}
-				return new ChangeSchedule();
 			}
 		}
 		#endregion
@@ -331,6 +331,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 		{
 			bool changeStartDate = false;
 			bool startDateIssue = false;
+			double parsedHours;
+			int parsedCount;
 			// The close status is taken for both occurrence types, before the branch.
 			CurrentSchedule.CloseStatus = new ChangeStatus(this.uxDropDownList_ScheduledCloseStatus.SelectedChangeStatus.Identifier);
 			if (this.uxRadioButtonList_Occurrence.SelectedValue == "1")
@@ -355,14 +357,18 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					ErrorMessage += "- A valid open date. It must be on or after today's date.\\n";
 					
 				}
-				if (!string.IsNullOrEmpty(this.uxTextBox_SingleWarningInterval.Text.Trim()))
+				if (!string.IsNullOrEmpty(this.uxTextBox_SingleWarningInterval.Text.Trim()) && double.TryParse(this.uxTextBox_SingleWarningInterval.Text.Trim(), out parsedHours))
 				{
 					// The text box holds hours and the schedule stores whole minutes. For example,
 					// "1.5" becomes 90, and 1.26 hours rounds to 76 minutes.
 					CurrentSchedule.WarningInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_SingleWarningInterval.Text.Trim()) * 60, 0)));
 				}
+				else if (!string.IsNullOrEmpty(this.uxTextBox_SingleWarningInterval.Text.Trim()))
+				{
+					this.ErrorMessage += "- A warning time.\\n";
+				}
 				if (!string.IsNullOrEmpty(this.uxTextBox_SingleGenerateInterval.Text.Trim())
-					&& double.Parse(this.uxTextBox_SingleGenerateInterval.Text.Trim()) >= 0)
+					&& double.TryParse(this.uxTextBox_SingleGenerateInterval.Text.Trim(), out parsedHours) && parsedHours >= 0)
 				{
 					CurrentSchedule.GenerationInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_SingleGenerateInterval.Text.Trim()) * 60, 0)));
 				}
@@ -384,9 +390,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 			{
 				CurrentSchedule.ScheduleType = ScheduleType.Recurring;
 				CurrentSchedule.StartStatus = new ChangeStatus(this.uxDropDownList_ReccurenceOpenStatus.SelectedChangeStatus.Identifier);
-				if (!string.IsNullOrEmpty(this.uxTextBox_RangeWarning.Text.Trim()))
+				if (!string.IsNullOrEmpty(this.uxTextBox_RangeWarning.Text.Trim()) && double.TryParse(this.uxTextBox_RangeWarning.Text.Trim(), out parsedHours))
 				{
 					CurrentSchedule.WarningInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_RangeWarning.Text.Trim()) * 60, 0)));
+				}
+				else if (!string.IsNullOrEmpty(this.uxTextBox_RangeWarning.Text.Trim()))
+				{
+					this.ErrorMessage += "- A warning time.\\n";
 				}
 				try
 				{
@@ -399,7 +409,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					ErrorMessage += "- A valid start date. It must be on or after today's date.\\n";
 				}
 				if (!string.IsNullOrEmpty(this.uxTextBox_RangeGenerate.Text.Trim()) 
-					 && double.Parse(this.uxTextBox_RangeGenerate.Text.Trim()) >= 0)
+					 && double.TryParse(this.uxTextBox_RangeGenerate.Text.Trim(), out parsedHours) && parsedHours >= 0)
 				{
 					CurrentSchedule.GenerationInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_RangeGenerate.Text.Trim()) * 60, 0)));
 				}
@@ -453,7 +463,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				{
 					if (this.uxRadioButton_Daily_0.Checked)
 					{
-						if (!string.IsNullOrEmpty(this.uxTextBox_Daily.Text.Trim()) && int.Parse(this.uxTextBox_Daily.Text.Trim()) >= 1)
+						if (!string.IsNullOrEmpty(this.uxTextBox_Daily.Text.Trim()) && int.TryParse(this.uxTextBox_Daily.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.RecurrenceType = RecurrenceType.Daily;
 							CurrentSchedule.ScheduleData1 = int.Parse(this.uxTextBox_Daily.Text.Trim());
@@ -481,7 +491,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				else if (this.uxRadioButtonList_Pattern.SelectedValue == "2")
 				{
 					int data2 = 0;
-					if (!string.IsNullOrEmpty(this.uxTextBox_Weekly.Text.Trim()) && int.Parse(this.uxTextBox_Weekly.Text.Trim()) >= 1)
+					if (!string.IsNullOrEmpty(this.uxTextBox_Weekly.Text.Trim()) && int.TryParse(this.uxTextBox_Weekly.Text.Trim(), out parsedCount) && parsedCount >= 1)
 					{
 						CurrentSchedule.ScheduleData1 = int.Parse(this.uxTextBox_Weekly.Text.Trim());
 
@@ -537,7 +547,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					CurrentSchedule.RecurrenceType = RecurrenceType.Monthly;
 					if (this.uxRadioButton_Monthly_0.Checked)
 					{
-						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyDay.Text.Trim()) && int.Parse(this.uxTextBox_MonthlyDay.Text.Trim()) >= 1)
+						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyDay.Text.Trim()) && int.TryParse(this.uxTextBox_MonthlyDay.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.ScheduleData1 = int.Parse(this.uxTextBox_MonthlyDay.Text.Trim());
 						}
@@ -545,7 +555,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 						{
 							this.ErrorMessage += "- A day (1-31) for the recurring month count.\\n";
 						}
-						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyMonth_0.Text.Trim()) && int.Parse(this.uxTextBox_MonthlyMonth_0.Text.Trim()) >= 1)
+						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyMonth_0.Text.Trim()) && int.TryParse(this.uxTextBox_MonthlyMonth_0.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.ScheduleData2 = int.Parse(this.uxTextBox_MonthlyMonth_0.Text.Trim());
 						}
@@ -562,7 +572,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 						// In the "on the Nth weekday" form, Data1 and Data2 come from the
 						// drop-downs and the month count goes in Data3. LoadFieldValues tells the
 						// two monthly forms apart by Data3 being above zero.
-						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyMonth_1.Text.Trim()) && int.Parse(this.uxTextBox_MonthlyMonth_1.Text.Trim()) >= 1)
+						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyMonth_1.Text.Trim()) && int.TryParse(this.uxTextBox_MonthlyMonth_1.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.ScheduleData1 = int.Parse(this.uxDropDownList_MonthlyWhen.SelectedValue);
 							CurrentSchedule.ScheduleData2 = int.Parse(this.uxDropDownList_MonthlyDay.SelectedValue);
@@ -580,7 +590,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					CurrentSchedule.RecurrenceType = RecurrenceType.Yearly;
 					if (this.uxRadioButton_Yearly_0.Checked)
 					{
-						if (!string.IsNullOrEmpty(this.uxTextBox_YearlyEveryMonthDay.Text.Trim()) && int.Parse(this.uxTextBox_YearlyEveryMonthDay.Text.Trim()) >= 1)
+						if (!string.IsNullOrEmpty(this.uxTextBox_YearlyEveryMonthDay.Text.Trim()) && int.TryParse(this.uxTextBox_YearlyEveryMonthDay.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.ScheduleData1 = int.Parse(this.uxDropDownList_YearlyMonthEvery.SelectedValue);
 							CurrentSchedule.ScheduleData2 = int.Parse(this.uxTextBox_YearlyEveryMonthDay.Text.Trim());
