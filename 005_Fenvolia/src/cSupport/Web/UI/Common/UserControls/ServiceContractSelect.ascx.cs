@@ -536,15 +536,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         /// </summary>
         private void HandleSearchWithinState()
         {
-
-            // An enabled but unchecked box means the next search starts fresh, so the stored
-            // filters are dropped.
-            if (!uxCheckBox_SearchWithinResults.Checked &&
-                uxCheckBox_SearchWithinResults.Enabled)
-            {
-                this.PreviousSearchFilters = null;
-            }
-
             if (uxTextBox_ServiceContractSearch.Text != "*" &&
                 !string.IsNullOrEmpty(uxTextBox_ServiceContractSearch.Text) &&
                 uxGridView_ServiceContracts.Rows.Count > 0)
