@@ -233,8 +233,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 foreach (var item in (uxHiddenField_NewServiceContracts.Value).Split(','))
                 {
                     serviceContracts.Add(new Fenvolia.cSupport.Entities.ServiceContract(int.Parse(item), load));
-                    uxHiddenField_NewServiceContracts.Value += "," + item;
                 }
+
+                //Clear the pending ids now that they have been added
+                uxHiddenField_NewServiceContracts.Value = "";
             }
 
             //Set the current service contracts to the list
