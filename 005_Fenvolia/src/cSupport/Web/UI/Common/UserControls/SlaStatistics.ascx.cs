@@ -156,7 +156,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
 				Literal repNameLiteral = new Literal() ;
 				Literal timeOfRepBeingAssignedTo = new Literal();
-				repNameLiteral.Text = "&nbsp;&nbsp;&nbsp;" + repName;
+				repNameLiteral.Text = "&nbsp;&nbsp;&nbsp;" + HttpUtility.HtmlEncode(repName);
 				timeOfRepBeingAssignedTo.Text = GetTimeInHours(int.Parse(timeInMinutes));
 				tempTableRowCell = new HtmlTableRow();
 				tempTableCell = new HtmlTableCell();
@@ -216,7 +216,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 					if (timeInMinutes > 0)
 					{
 						templateLiteral =  new Literal();
-						templateLiteral.Text =  "Total Time in " + statusName + " Status:" ;
+						templateLiteral.Text =  "Total Time in " + HttpUtility.HtmlEncode(statusName) + " Status:" ;
 						tempTableRowCell = new HtmlTableRow();
 						tempTableCell = new HtmlTableCell();
 						tempTableCell.Controls.Add(templateLiteral);
