@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
                 VendorProductService.Save(vendorProduct);
 
-                if (VendorId == 0)
+                if (VendorId == 0 && isNew)
                 {
                     if (uxHiddenField_PreInsertIds.Value == string.Empty)
                     {
