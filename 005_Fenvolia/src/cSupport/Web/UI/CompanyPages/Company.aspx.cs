@@ -1179,8 +1179,8 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
 
         protected void txtPrimaryContactID_ValueChanged(object sender, EventArgs e)
         {
-            // "0" means no contact was chosen, and the name box is then left as it is.
-            if (txtPrimaryContactID.Value != "0")
+            // "0" or an empty value means no contact was chosen, and the name box is then left as it is.
+            if (txtPrimaryContactID.Value != "0" && txtPrimaryContactID.Value.Trim().Length > 0)
             {
                 CustomerLoadSpan loadSpans = new CustomerLoadSpan(false);
                 loadSpans.DisplayName.Load = true;
@@ -1243,9 +1243,9 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages
             loadSpans.Assignee.Load = true;
 
             // Determine incident type to be obtained;
-            var type = IncidentStatusTypes.Closed;
-            // The flags are combined with OR, so incidents of all three status types are fetched.
-            type = type | IncidentStatusTypes.Open | IncidentStatusTypes.OnHold;
+            var type = IncidentStatusTypes.Open;
+            // The flags are combined with OR, so open and on-hold incidents are fetched.
+            type = type | IncidentStatusTypes.OnHold;
 
             var incidents = IncidentCollectionService.Get(loadSpans, type, company);
 
