@@ -182,6 +182,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
             loadSpan.ServiceContracts.ContractID.Load = true;
             loadSpan.ServiceContracts.ContractType.Load = true;
             loadSpan.AssociatedConfigurationItem.Name.Load = true;
+            loadSpan.ApprovalCycle.Name.Load = true;
 
             Company thisCompany = CompanyService.Get(identifier, loadSpan);
 
