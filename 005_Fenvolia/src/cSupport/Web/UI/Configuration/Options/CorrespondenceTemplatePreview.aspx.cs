@@ -71,11 +71,11 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options
 
 			txtPriority.Text = EmailService.GetPriorityLabel((EmailPriority)int.Parse(Request["txtPriority"].ToString()));
 
-			lblModifiedByValue.Text = Request["txtModifiedBy"];
-			lblModifiedByValue.ToolTip = lblModifiedByValue.Text;
+			lblModifiedByValue.Text = Server.HtmlEncode(Request["txtModifiedBy"]);
+			lblModifiedByValue.ToolTip = Request["txtModifiedBy"];
 
-			lblModifyDateValue.Text = Request["txtModifiedDate"];
-			lblModifyDateValue.ToolTip = lblModifyDateValue.Text;
+			lblModifyDateValue.Text = Server.HtmlEncode(Request["txtModifiedDate"]);
+			lblModifyDateValue.ToolTip = Request["txtModifiedDate"];
 
             string strGuid = Request["templateGuid"].Trim();
 
