@@ -20,11 +20,12 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
 
 			if(this.IsPostBack)
 			{
-				if (this.txtAutoPurge.Text.Trim().Length > 0)
+				int days;
+				if (this.txtAutoPurge.Text.Trim().Length > 0 && int.TryParse(this.txtAutoPurge.Text.Trim(), out days))
 				{
 					using (ConfigProxyService proxy = new ConfigProxyService())
 					{
-						proxy.SaveDatabaseEventLogDaysToAutoPurge(int.Parse(this.txtAutoPurge.Text.Trim()));
+						proxy.SaveDatabaseEventLogDaysToAutoPurge(days);
 						this.Context.Server.MapPath(this.Context.Request.ApplicationPath );
 						SysConfig.Refresh();
 
