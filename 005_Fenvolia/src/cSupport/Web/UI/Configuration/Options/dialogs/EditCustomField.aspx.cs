@@ -87,7 +87,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 					int fieldsInCollection = dataProxy.GetCountOfCustomFieldsInCollectionID(m_CollectionID);
 					
 					string fieldID = Request.QueryString["ID"];
-					if (fieldID == null)
+					if (fieldID == null || fieldID == "0")
 					{
 						//
 						// No field specified, we are adding a new field.
@@ -340,7 +340,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 				if (defaultValue.Equals("Select"))
 					defaultValue = null;
 				else
-					defaultValue = defaultValue.Replace("\r", "");
+					defaultValue = defaultValue.Replace("\r", "").TrimStart();
 			}
 			else if (ddlType.SelectedValue == "3" || ddlType.SelectedValue == "4")//Multi Selections, Multi-state
 			{
