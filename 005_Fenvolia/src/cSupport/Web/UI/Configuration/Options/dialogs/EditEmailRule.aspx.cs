@@ -298,6 +298,8 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 					loadTemplateList(TemplateTypes.Workflow);
 					break;
 			}
+			if (ddlTemplates.Items.Count > 0) ddlTemplates.SelectedIndex = 0;
+			actionGuid.Value = ddlTemplates.SelectedValue.ToString();
 		}
 
 		private void template_Select(object sender, System.EventArgs e)
