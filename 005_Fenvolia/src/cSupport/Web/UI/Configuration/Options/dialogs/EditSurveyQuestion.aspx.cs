@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
 					return;
 				}
 
-				if (hpf.ContentType.ToLower().IndexOf("image") < 0)
+				if (!hpf.ContentType.ToLower().StartsWith("image/"))
 				{
 					string str = "<script type=\"text/javascript\" language=javascript>alert('Make sure that image file has a valid format.')</script>";
 					this.Page.ClientScript.RegisterStartupScript(this.GetType(), "Invalid File Format", str);
@@ -253,7 +253,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
 				this.SetSelectedListItem(ddlType, ds.Tables[0].Rows[0]["TYPE"].ToString() );
 				txtOptions.Text = ds.Tables[0].Rows[0]["CHOICES"].ToString().Replace(",", ", "); // To fix issue SC00009799
 
-				imgQuestionPicture.Src = Request.Path + "?RenderQuestionImage=True&amp;ID=" + txtID.Value;
+				imgQuestionPicture.Src = Request.Path + "?RenderQuestionImage=True&ID=" + txtID.Value;
 				string imageType = ds.Tables[0].Rows[0]["IMAGE_TYPE"].ToString();
 				if (imageType!=null && !imageType.Equals(string.Empty))
 				{
