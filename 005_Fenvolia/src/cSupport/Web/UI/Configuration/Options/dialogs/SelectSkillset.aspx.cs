@@ -336,6 +336,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 
             // Changing the root category also clears the skill choice.
             this.ddlSkill.ClearSelection();
+            this.btnOk.Disabled = true;
         }
 
         private void ddlCat2_SelectedIndexChanged(object sender, System.EventArgs e)
