@@ -336,12 +336,20 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                     // first action's ActionGuid is used as the incident template's key.
                     IncidentTemplateLoadSpan itls = new IncidentTemplateLoadSpan(false);
                     itls.Name.Load = true;
-                    IncidentTemplate temp = IncidentTemplateService.Get(status.Actions[0].ActionGuid, itls);
+                    IncidentTemplate temp = null;
+                    try
+                    {
+                        temp = status.Actions.Count > 0 ? IncidentTemplateService.Get(status.Actions[0].ActionGuid, itls) : null;
+                    }
+                    catch (Exception)
+                    {
+                        // No template has the key (it was deleted): the rule is listed without one.
+                    }
                     contentRow = new HtmlTableRow();
                     contentRow.Cells.Add(GenerateSpacerCell("5"));
                     contentRow.Cells.Add(GenerateContentCell(status.Name, "250", false));
                     contentRow.Cells.Add(GenerateSpacerCell());
-                    contentRow.Cells.Add(GenerateContentCell(temp.Name, "150", true));
+                    contentRow.Cells.Add(GenerateContentCell(temp != null ? temp.Name : string.Empty, "150", true));
                     contentRow.Cells.Add(GenerateSpacerCell());
                     contentRow.Cells.Add(GenerateContentCell(status.Active ? "Yes" : "No", "20", true));
                     rulesListContent.Rows.Add(contentRow);
