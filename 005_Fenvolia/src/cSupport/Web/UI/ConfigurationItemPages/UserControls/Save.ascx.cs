@@ -203,6 +203,7 @@ namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.UserControls
             {
                 ConfigurationItemSaveDialogEventArgs args = new ConfigurationItemSaveDialogEventArgs(uxTextBox_StatusChangedReason.Text, uxTextBox_WorkHistoryEntry.Text);
                 ScriptManager.RegisterStartupScript(Page, Page.GetType(), "closeSaveDialog", "FenvoliaDialog.close('" + uxFenvoliaDialog_SaveConfigurationItem.ClientID + "');", true);
+                SaveDialogShown = false;
                 OnSaveCompleted(args);
             }
         }
