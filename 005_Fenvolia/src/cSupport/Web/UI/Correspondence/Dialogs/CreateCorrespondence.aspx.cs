@@ -274,10 +274,12 @@ namespace Fenvolia.cSupport.Web.UI.Correspondence.Dialogs
 				{
 					this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "createCorrespondenceJS", "fromViewAction = true;", true);
 				}
-				else if (Request.QueryString["RepEmail"] != null)
+				else if (Request.QueryString["RepEmail"] != null &&
+					(containerType == Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Customer ||
+					containerType == Fenvolia.cSupport.Entities.CorrespondenceTemplateContainerType.Incident))
 				{
-					// RepEmail is tested before the work-item keys, so any request carrying it
-					// opens the editor with CustomerID and IncidentID, either of which may be an
+					// Only a customer or incident request carrying RepEmail comes here. It
+					// opens the editor with CustomerID and IncidentID, and IncidentID may be an
 					// empty string. The editor opens in a 795 by 558 window, and this dialog
 					// closes itself 100 ms later.
 					this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "createCorrespondenceJS",
