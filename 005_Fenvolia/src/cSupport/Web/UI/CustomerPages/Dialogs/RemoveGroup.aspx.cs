@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 			}
 			catch(Exception ex)
 			{
-				error = ex.Message.Replace(@"\",@"\\");
+				error = ex.Message.Replace(@"\",@"\\").Replace("'",@"\'").Replace("\r",@"\r").Replace("\n",@"\n");
 				closeWindowJS = @"<script type=""text/javascript"" language='javascript'>alert('"+error+@"'); finishDeletion();</script>";
 				Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "closeWindowJS", closeWindowJS);
 			}
