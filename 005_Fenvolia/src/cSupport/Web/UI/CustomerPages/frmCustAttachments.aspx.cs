@@ -141,7 +141,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
 			td = new TableCell();
 		    td.CssClass = "clsInnerCell";
-		    td.Text = fileName;
+		    td.Text = HttpUtility.HtmlEncode(fileName);
             tr.Cells.Add(td); 
 
 			td = new TableCell();
@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
 
 			td = new TableCell();
 		    td.CssClass = "clsInnerCell";
-		    td.Text = fileType;
+		    td.Text = HttpUtility.HtmlEncode(fileType);
             tr.Cells.Add(td); 
 
             if(!m_bReadOnly)					
@@ -223,6 +223,11 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
                         }
                         catch(System.Exception)
                         {
+                            this.Page.ClientScript.RegisterStartupScript(this.GetType(), "saveAttachErrJS","alert('The attachment could not be saved.');",true);
+                            if (m_strCustomerGUID != null)
+                            {
+                                WriteOutAttachmentHTML();
+                            }
                         }
                     }			
 		         }
