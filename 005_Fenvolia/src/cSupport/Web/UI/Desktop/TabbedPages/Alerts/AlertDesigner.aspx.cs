@@ -402,9 +402,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                             // otherwise, make it a custom node if it's not total and
                             // it exists
                             RadTreeNode customNode = this.uxRadTreeView_AlertConfig.FindNodeByValue("Custom");
-                            customNode.Text = string.Format("{0} (Custom)", CurrentAlert.ColumnValue);
-                            customNode.Value = CurrentAlert.ColumnValue;
-                            customNode.Selected = true;
+                            if (customNode != null)
+                            {
+                                customNode.Text = string.Format("{0} (Custom)", CurrentAlert.ColumnValue);
+                                customNode.Value = CurrentAlert.ColumnValue;
+                                customNode.Selected = true;
+                            }
                         }
 
                         this.DrawSeries();
@@ -497,7 +500,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 categoryString = "GaugeDateNode";
             }
             {
-                if (DataAccessHelper.DataSetContainsRows(ds))
+                if (DataAccessHelper.DataSetContainsRows(ds) && this.uxRadTreeView_AlertConfig.SelectedNode != null)
                 {
                     Func<DataRow, RadTreeNode> selector =
                         row => new RadTreeNode()
@@ -642,6 +645,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
         private void DrawDemoSeries()
         {
             uxLabel_CurrentValue_Display.Text = string.Empty;
+        }
+
+        private static int ParseInterval(string text)
+        {
+            return text == string.Empty ? 0 : int.Parse(text);
         }
 
         protected void RedrawSeries(object sender, EventArgs e)
@@ -812,8 +820,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 return;
             }
 
-            if (int.Parse(this.uxTextBox_TimeWorkedHr.Text) < 1
-                && int.Parse(this.uxTextBox_TimeWorkedMin.Text) < 1)
+            if (ParseInterval(this.uxTextBox_TimeWorkedHr.Text) < 1
+                && ParseInterval(this.uxTextBox_TimeWorkedMin.Text) < 1)
             {
                 ScriptManager.RegisterClientScriptBlock(
                         this.Page,
@@ -869,7 +877,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             this.CurrentAlert.Query = new Query(alertQuery.Identifier);
             this.CurrentAlert.Title = this.uxTextBox_AlertTitle.Text;
             this.CurrentAlert.Threshold = this.Threshold;
-            this.CurrentAlert.ReinstatementInterval = Int32.Parse(this.uxTextBox_TimeWorkedHr.Text) * 60 + Int32.Parse(this.uxTextBox_TimeWorkedMin.Text);
+            this.CurrentAlert.ReinstatementInterval = ParseInterval(this.uxTextBox_TimeWorkedHr.Text) * 60 + ParseInterval(this.uxTextBox_TimeWorkedMin.Text);
 
             this.CurrentAlert.ColumnValue = this.uxRadTreeView_AlertConfig.SelectedValue;
             this.CurrentAlert.AlertViaDashboard = int.Parse(this.uxRadioButtonList_AlertViaDashboard.SelectedValue) == 0;
@@ -957,7 +965,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                     this.Page,
                     this.GetType(),
                     "duplicateEntryJS",
-                    "alert('An alert with the title \"" + de.Parameters["Title"].Replace("'", "\\'") + "\" for " + de.Parameters["Assignee"].Replace("'", "\\'") + " already exists.')",
+                    "alert('An alert with the title \"" + System.Web.HttpUtility.JavaScriptStringEncode(de.Parameters["Title"]) + "\" for " + System.Web.HttpUtility.JavaScriptStringEncode(de.Parameters["Assignee"]) + " already exists.')",
                     true);
                 return;
             }
