@@ -669,9 +669,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 {
                     // They must have used a custom node
                     RadTreeNode custom = uxRadTreeView_ChartConfig.FindNodeByValue("Custom");
-                    custom.Text = string.Format("{0} (Custom)", CurrentQueryChart.GaugeColumn);
-                    custom.Value = CurrentQueryChart.GaugeColumn;
-                    custom.Selected = true;
+                    if (custom != null)
+                    {
+                        custom.Text = string.Format("{0} (Custom)", CurrentQueryChart.GaugeColumn);
+                        custom.Value = CurrentQueryChart.GaugeColumn;
+                        custom.Selected = true;
+                    }
                 }
 
                 // Set the face color
@@ -755,7 +758,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             uxQueryEngine_Viewer.ChartFilterColumn = nodeValues[0];
             uxQueryEngine_Viewer.ChartFilter = uxHiddenField_ChartColumn.Value;
-            uxQueryEngine_Viewer.DatePart = (DatePart)(uxRadTreeView_ChartConfig.SelectedNode.Category == "DatePart" ? (uxRadTreeView_ChartConfig.SelectedNode.Category == "GaugeDateNode" || uxRadTreeView_ChartConfig.SelectedNode.Category == "CustomDate" ? -1 : int.Parse(uxRadTreeView_ChartConfig.SelectedNode.ParentNode.Value)) : int.Parse(uxRadTreeView_ChartConfig.SelectedValue));
+            uxQueryEngine_Viewer.DatePart = (DatePart)(uxRadTreeView_ChartConfig.SelectedNode.Category == "DatePart" ? int.Parse(uxRadTreeView_ChartConfig.SelectedValue) : (uxRadTreeView_ChartConfig.SelectedNode.Category == "GaugeDateNode" || uxRadTreeView_ChartConfig.SelectedNode.Category == "CustomDate" ? int.Parse(uxRadTreeView_ChartConfig.SelectedNode.ParentNode.Value) : DatePart.Null));
 
             Response.Redirect(Request.Url.ToString(), true);
         }
@@ -1127,7 +1130,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
         {
             foreach (MapArea mapArea in e.MapAreaItems)
             {
-                mapArea.MapAreaAttributes = string.Format("alt=\"{0}\"", mapArea.ToolTip);
+                mapArea.MapAreaAttributes = string.Format("alt=\"{0}\"", HttpUtility.HtmlAttributeEncode(mapArea.ToolTip));
             }
         }
 
@@ -1216,7 +1219,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         sb.Append("<param name=\"background\" value=\"white\" />");
                         sb.Append("<param name=\"windowless\" value=\"true\" />");
                         sb.Append("<param name=\"minRuntimeVersion\" value=\"3.0.40624.0\" />");
-                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, uxTextBox_ChartTitle.Text.Replace(",", ":|:"), startString, endString);
+                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, HttpUtility.HtmlAttributeEncode(uxTextBox_ChartTitle.Text.Replace(",", ":|:")), startString, endString);
                         sb.Append("<a href=\"http://go.microsoft.com/fwlink/?LinkID=124807\" style=\"text-decoration: none;\">");
                         sb.Append("<img src=\"http://go.microsoft.com/fwlink/?LinkId=108181\" alt=\"Get Microsoft Silverlight\" style=\"border-style: none\"/>");
                         sb.Append("</a>");
@@ -1240,7 +1243,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         sb.Append("<param name=\"background\" value=\"white\" />");
                         sb.Append("<param name=\"windowless\" value=\"true\" />");
                         sb.Append("<param name=\"minRuntimeVersion\" value=\"3.0.40624.0\" />");
-                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, uxTextBox_ChartTitle.Text.Replace(",", ":|:"), startString, endString);
+                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, HttpUtility.HtmlAttributeEncode(uxTextBox_ChartTitle.Text.Replace(",", ":|:")), startString, endString);
                         sb.Append("<a href=\"http://go.microsoft.com/fwlink/?LinkID=124807\" style=\"text-decoration: none;\">");
                         sb.Append("<img src=\"http://go.microsoft.com/fwlink/?LinkId=108181\" alt=\"Get Microsoft Silverlight\" style=\"border-style: none\"/>");
                         sb.Append("</a>");
@@ -1264,7 +1267,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         sb.Append("<param name=\"background\" value=\"white\" />");
                         sb.Append("<param name=\"windowless\" value=\"true\" />");
                         sb.Append("<param name=\"minRuntimeVersion\" value=\"3.0.40624.0\" />");
-                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, uxTextBox_ChartTitle.Text.Replace(",", ":|:"), startString, endString);
+                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, HttpUtility.HtmlAttributeEncode(uxTextBox_ChartTitle.Text.Replace(",", ":|:")), startString, endString);
                         sb.Append("<a href=\"http://go.microsoft.com/fwlink/?LinkID=124807\" style=\"text-decoration: none;\">");
                         sb.Append("<img src=\"http://go.microsoft.com/fwlink/?LinkId=108181\" alt=\"Get Microsoft Silverlight\" style=\"border-style: none\"/>");
                         sb.Append("</a>");
@@ -1288,7 +1291,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         sb.Append("<param name=\"background\" value=\"white\" />");
                         sb.Append("<param name=\"windowless\" value=\"true\" />");
                         sb.Append("<param name=\"minRuntimeVersion\" value=\"3.0.40624.0\" />");
-                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, uxTextBox_ChartTitle.Text.Replace(",", ":|:"), startString, endString);
+                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, HttpUtility.HtmlAttributeEncode(uxTextBox_ChartTitle.Text.Replace(",", ":|:")), startString, endString);
                         sb.Append("<a href=\"http://go.microsoft.com/fwlink/?LinkID=124807\" style=\"text-decoration: none;\">");
                         sb.Append("<img src=\"http://go.microsoft.com/fwlink/?LinkId=108181\" alt=\"Get Microsoft Silverlight\" style=\"border-style: none\"/>");
                         sb.Append("</a>");
@@ -1312,7 +1315,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                         sb.Append("<param name=\"background\" value=\"white\" />");
                         sb.Append("<param name=\"windowless\" value=\"true\" />");
                         sb.Append("<param name=\"minRuntimeVersion\" value=\"3.0.40624.0\" />");
-                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, uxTextBox_ChartTitle.Text.Replace(",", ":|:"), startString, endString);
+                        sb.AppendFormat("<param name=\"initParams\" value=\"DisplayValue={0},MaxValue={1},Title={2},FaceColorStart={3},FaceColorEnd={4}\" />", ds.Tables[0].Rows[0]["COUNT"].ToString(), maxValue, HttpUtility.HtmlAttributeEncode(uxTextBox_ChartTitle.Text.Replace(",", ":|:")), startString, endString);
                         sb.Append("<a href=\"http://go.microsoft.com/fwlink/?LinkID=124807\" style=\"text-decoration: none;\">");
                         sb.Append("<img src=\"http://go.microsoft.com/fwlink/?LinkId=108181\" alt=\"Get Microsoft Silverlight\" style=\"border-style: none\"/>");
                         sb.Append("</a>");
