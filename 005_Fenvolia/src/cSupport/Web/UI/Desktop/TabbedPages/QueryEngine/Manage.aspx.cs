@@ -75,7 +75,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                     // A ChartID in the query string opens on charts. Setting SelectedIndex in code
                     // raises no change event, so the handler is called directly; it ignores both
                     // arguments, hence the nulls.
-                    if (!string.IsNullOrEmpty(Page.Request.QueryString["ChartID"]))
+                    if (!string.IsNullOrEmpty(Page.Request.QueryString["ChartID"])
+                        && (CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Author)
+                            || CurrentRepProxyService.IsInRole(AccessRoleTypes.Chart_Editor)))
                     {
                         uxRadioButtonList_ContentType.ClearSelection();
                         uxRadioButtonList_ContentType.SelectedIndex = 1;
