@@ -244,7 +244,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
                         bool edit = false, copy = false, delete = false, shipping = false;
                         foreach (RadTreeNode node in this.QueryTree.SelectedNodes )
                         {
-                            if (node.Category != "folder")
+                            if (node.Category != "folder" && !this.IsDesigner)
                             {
                                 if (!edit)
                                 {
