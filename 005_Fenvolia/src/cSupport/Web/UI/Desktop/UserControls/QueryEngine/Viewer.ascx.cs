@@ -903,7 +903,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 							{
 								groupIdentifiers = groupIdentifiers.TrimEnd(',');
 							}
-							filterExpression.AppendFormat("({0}.RepAccessGroupId IN ({1}) OR {0}.RepAccessGroupId IS NULL)", SelectedQuery.RepGroupAccessTable, groupIdentifiers);
+							filterExpression.AppendFormat(groupIdentifiers.Length > 0 ? "({0}.RepAccessGroupId IN ({1}) OR {0}.RepAccessGroupId IS NULL)" : "({0}.RepAccessGroupId IS NULL)", SelectedQuery.RepGroupAccessTable, groupIdentifiers);
 							break;
                         case QueryEngineModule.Asset:
                             if (SysConfig.Global.PermissionsEnabled)
@@ -1809,7 +1809,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 					NormalizeNodeValues(values);
 					dateFormat = (QueryColumn.DateColumnFormat)int.Parse(values[3]);
 					equalCheckOnly = bool.Parse(values[4]);
-					treatAsNullValue = parentNode.Text.StartsWith(values[2]);
+					treatAsNullValue = string.IsNullOrEmpty(values[2]) ? parentNode.Text.Trim().StartsWith("(") : parentNode.Text.StartsWith(values[2]);
 
 					formattedValue = string.Empty;
 					if (treatAsNullValue)
