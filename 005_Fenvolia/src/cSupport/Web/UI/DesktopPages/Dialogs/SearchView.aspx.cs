@@ -305,7 +305,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
             string conditionNumber = sendingDdl.ID.Substring(sendingDdl.ID.Length - 1);
             string searchColumn = sendingDdl.Items[sendingDdl.SelectedIndex].Value;
             string[] fieldValues = searchColumn.Split(new[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
-            QueryFilter.FilterTypes queryFilter = (QueryFilter.FilterTypes)Int32.Parse(fieldValues[1]);
+            QueryFilter.FilterTypes queryFilter = fieldValues.Length > 1 ? (QueryFilter.FilterTypes)Int32.Parse(fieldValues[1]) : (QueryFilter.FilterTypes)(-1);
 
             // reset all controls
             ddlSearchOperator = (DropDownList)sendingDdl.Parent.FindControl("ddlSearchOperator" + conditionNumber);
@@ -446,7 +446,7 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
 
                     if (sendingDdl.SelectedItem.Text.IndexOf("is not true") > -1)
                     {
-                        txtSearchString1.Text = "false";
+                        txtSearchString1.Text = "true";
                         txtSearchString1.Visible = false;
                     }
 
@@ -599,12 +599,12 @@ namespace Fenvolia.cSupport.Web.UI.DesktopPages.Dialogs
             {
                 searchBuilder.AddCondition(GetSearchCondition(1));
 
-                if (uxtr_AdvancedSearch2.Visible)
+                if (uxtr_AdvancedSearch2.Visible && ddlSearchColumn2.SelectedIndex > 0)
                 {
                     searchBuilder.AddCondition(GetSearchCondition(2));
                 }
 
-                if (uxtr_AdvancedSearch3.Visible)
+                if (uxtr_AdvancedSearch3.Visible && ddlSearchColumn3.SelectedIndex > 0)
                 {
                     searchBuilder.AddCondition(GetSearchCondition(3));
                 }
