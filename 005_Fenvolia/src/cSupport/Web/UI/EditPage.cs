@@ -21,6 +21,9 @@ namespace Fenvolia.cSupport.Web.UI
 
         void EditPage_Load(object sender, EventArgs e)
         {
+            if (this.IsPostBack)
+                return;
+
             // get the entity
             EntityBase entity = this.GetEntity();
 
@@ -39,7 +42,7 @@ namespace Fenvolia.cSupport.Web.UI
 
                 // only set value to textboxes
                 if (propControl is TextBox)
-                    ((TextBox)propControl).Text = prop.GetValue(entity, null).ToString();
+                    ((TextBox)propControl).Text = Convert.ToString(prop.GetValue(entity, null));
             }
         }
     }
