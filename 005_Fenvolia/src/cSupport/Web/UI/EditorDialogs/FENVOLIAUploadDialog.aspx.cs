@@ -100,6 +100,8 @@ namespace Fenvolia.cSupport.Web.UI.EditorDialogs
         {
             //Set the upload configuration
             RadUpload1.OverwriteExistingFiles = uxCheckbox_Overwrite.Checked;
+            if (RadUpload1.UploadedFiles.Count == 0)
+                return;
             UploadedFile uploadedImage = RadUpload1.UploadedFiles[0];
 
             //Validate the file type against the accepted image extensions.
