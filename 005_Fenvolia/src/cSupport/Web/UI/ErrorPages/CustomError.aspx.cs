@@ -93,7 +93,12 @@ namespace Fenvolia.cSupport.Web.UI.ErrorPages
 
         protected void uxButton_Back_Click(object sender, System.EventArgs e)
         {
-            Response.Redirect(HttpUtility.UrlDecode(Request.QueryString["URL"]));
+            string url = HttpUtility.UrlDecode(Request.QueryString["URL"]);
+            // back only to a page of this site (the callers pass Request.Url.PathAndQuery), never to another host
+            if (url != null && url.StartsWith("/") && !url.StartsWith("//") && !url.StartsWith("/\\"))
+            {
+                Response.Redirect(url);
+            }
         }
 
         #region Web Form Designer generated code
