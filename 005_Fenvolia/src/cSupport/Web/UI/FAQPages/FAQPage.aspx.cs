@@ -156,7 +156,6 @@ namespace Fenvolia.cSupport.Web.UI.FAQPages
                     FrequentlyAskedQuestionLoadSpan ls = new FrequentlyAskedQuestionLoadSpan( true );
                     ls.GroupsWithAccess.LoadAllProperties();
                     ls.GroupsWithAccess.GroupType.Load = true;
-                    int.Parse(uxHiddenField_Identifier.Value);
                     
                     if (IsPostBack)
                     {
