@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
             newCycle.InitialChangeStatus = new ChangeStatus(CurrentApprovalCycle.InitialChangeStatus.Identifier);
             newCycle.InitialPurchaseStatus = new PurchaseStatus(CurrentApprovalCycle.InitialPurchaseStatus.Identifier);
             newCycle.InitialStatus = new IncidentStatus(CurrentApprovalCycle.InitialStatus.Identifier);
-            newCycle.IsAdHoc = CurrentApprovalCycle.IsAdHoc;
+            newCycle.IsAdHoc = true;
             // The name is copied unchanged. When Save raises DuplicateEntryException, the caller
             // reports it.
             newCycle.Name = CurrentApprovalCycle.Name;
