@@ -344,17 +344,17 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 							strCriteria.Append("%' OR ");
 							break;
 						case SelectCustomerSearchOption.EndsWith :
-							strCriteria.Append(" NOT LIKE '");
-							strCriteria.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
-							strCriteria.Append("%' OR ");
-							break;
-						case SelectCustomerSearchOption.Contains :
 							strCriteria.Append(" NOT LIKE '%");
 							strCriteria.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
 							strCriteria.Append("' OR ");
 							break;
+						case SelectCustomerSearchOption.Contains :
+							strCriteria.Append(" NOT LIKE '%");
+							strCriteria.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
+							strCriteria.Append("%' OR ");
+							break;
 						case SelectCustomerSearchOption.Is:
-							strCriteria.Append(" NOT = '");
+							strCriteria.Append(" <> '");
 							strCriteria.Append(searchText.Replace("%", "").Replace("*", "").Replace("'", "''"));
 							strCriteria.Append("' OR ");
 							break;
