@@ -203,6 +203,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
             }
             else
             {
+                if (!Data.Proxy.CurrentRepProxyService.AllowDataOverride || !HasIncidentViewPermisson(CurrentIncident.Identifier))
+                {
+                    DenyPermission();
+                }
+
                 CurrentIncident.Assets = uxAssetViewer.CurrentAssets;
 
                 if (Data.Proxy.Config.SysConfig.Incident.Categories.Enabled)
