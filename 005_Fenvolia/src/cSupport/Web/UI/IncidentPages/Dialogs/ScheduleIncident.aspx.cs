@@ -287,6 +287,8 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
             bool reloadDate = false;
             string error = "";
             int chkVal;
+            double parsedTime;
+            int parsedCount;
             if (uxRadioButtonList_Occurrence.SelectedValue == "1") //Single non-recurring Op
             {
                 schedule.ScheduleType = ScheduleType.Single;
@@ -308,12 +310,15 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 if (!string.IsNullOrEmpty(uxTextBox_SingleWarningInterval.Text.Trim()))
                 {
                     // An empty warning box keeps the value already in schedule. 2.5 becomes 150.
-                    schedule.WarningInterval = (int)Math.Round((double.Parse(uxTextBox_SingleWarningInterval.Text.Trim()) * 60), 0);
+                    if (double.TryParse(uxTextBox_SingleWarningInterval.Text.Trim(), out parsedTime))
+                        schedule.WarningInterval = (int)Math.Round((parsedTime * 60), 0);
+                    else
+                        error += "- A warning time. It must be less than the generation time.\\n";
                 }
                 // Zero is accepted as a generation time; negatives are rejected.
-                if (!string.IsNullOrEmpty(uxTextBox_SingleGenerateInterval.Text.Trim()) && double.Parse(uxTextBox_SingleGenerateInterval.Text.Trim()) >= 0)
+                if (!string.IsNullOrEmpty(uxTextBox_SingleGenerateInterval.Text.Trim()) && double.TryParse(uxTextBox_SingleGenerateInterval.Text.Trim(), out parsedTime) && parsedTime >= 0)
                 {
-                    schedule.GenerationInterval = (int)Math.Round((double.Parse(uxTextBox_SingleGenerateInterval.Text.Trim()) * 60), 0);
+                    schedule.GenerationInterval = (int)Math.Round((parsedTime * 60), 0);
                 }
                 else
                 {
@@ -347,9 +352,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     reloadDate = true;
                     error += "- A valid start date. It must be on or after today's date.\\n";
                 }
-                if (!string.IsNullOrEmpty(uxTextBox_RangeGenerate.Text.Trim()) && double.Parse(uxTextBox_RangeGenerate.Text.Trim()) >= 0)
+                if (!string.IsNullOrEmpty(uxTextBox_RangeGenerate.Text.Trim()) && double.TryParse(uxTextBox_RangeGenerate.Text.Trim(), out parsedTime) && parsedTime >= 0)
                 {
-                    schedule.GenerationInterval = (int)Math.Round((double.Parse(uxTextBox_RangeGenerate.Text.Trim()) * 60), 0);
+                    schedule.GenerationInterval = (int)Math.Round((parsedTime * 60), 0);
                 }
                 else
                 {
@@ -402,10 +407,10 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 {
                     if (uxRadioButton_Daily_0.Checked)
                     {
-                        if (!string.IsNullOrEmpty(uxTextBox_Daily.Text.Trim()) && int.Parse(uxTextBox_Daily.Text.Trim()) >= 1)
+                        if (!string.IsNullOrEmpty(uxTextBox_Daily.Text.Trim()) && int.TryParse(uxTextBox_Daily.Text.Trim(), out parsedCount) && parsedCount >= 1)
                         {
                             schedule.RecurrenceType = RecurrenceType.Daily;
-                            schedule.ScheduleData1 = int.Parse(uxTextBox_Daily.Text.Trim());
+                            schedule.ScheduleData1 = parsedCount;
                             schedule.ScheduleData2 = 0;
                             schedule.ScheduleData3 = 0;
                         }
@@ -426,9 +431,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 {
                     // Bit per checked day: Monday, Wednesday and Friday give 2 + 8 + 32 = 42.
                     chkVal = 0;
-                    if (!string.IsNullOrEmpty(uxTextBox_Weekly.Text.Trim()) && int.Parse(uxTextBox_Weekly.Text.Trim()) >= 1)
+                    if (!string.IsNullOrEmpty(uxTextBox_Weekly.Text.Trim()) && int.TryParse(uxTextBox_Weekly.Text.Trim(), out parsedCount) && parsedCount >= 1)
                     {
-                        schedule.ScheduleData1 = int.Parse(uxTextBox_Weekly.Text.Trim());
+                        schedule.ScheduleData1 = parsedCount;
                     }
                     else
                     {
@@ -463,9 +468,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                         {
                             error += "- A day (1-31) for the recurring month count.\\n";
                         }
-                        if (!string.IsNullOrEmpty(uxTextBox_MonthlyMonth_0.Text.Trim()) && int.Parse(uxTextBox_MonthlyMonth_0.Text.Trim()) >= 1)
+                        if (!string.IsNullOrEmpty(uxTextBox_MonthlyMonth_0.Text.Trim()) && int.TryParse(uxTextBox_MonthlyMonth_0.Text.Trim(), out parsedCount) && parsedCount >= 1)
                         {
-                            schedule.ScheduleData2 = int.Parse(uxTextBox_MonthlyMonth_0.Text.Trim());
+                            schedule.ScheduleData2 = parsedCount;
                         }
                         else
                         {
@@ -478,11 +483,11 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     {
                         // Requiring an interval of at least 1 keeps ScheduleData3 above zero,
                         // which LoadValues needs to recognise this form.
-                        if (!string.IsNullOrEmpty(uxTextBox_MonthlyMonth_1.Text.Trim()) && int.Parse(uxTextBox_MonthlyMonth_1.Text.Trim()) >= 1)
+                        if (!string.IsNullOrEmpty(uxTextBox_MonthlyMonth_1.Text.Trim()) && int.TryParse(uxTextBox_MonthlyMonth_1.Text.Trim(), out parsedCount) && parsedCount >= 1)
                         {
                             schedule.ScheduleData1 = int.Parse(uxDropDownList_MonthlyWhen.SelectedValue);
                             schedule.ScheduleData2 = int.Parse(uxDropDownList_MonthlyDay.SelectedValue);
-                            schedule.ScheduleData3 = int.Parse(uxTextBox_MonthlyMonth_1.Text.Trim());
+                            schedule.ScheduleData3 = parsedCount;
                         }
                         else
                         {
