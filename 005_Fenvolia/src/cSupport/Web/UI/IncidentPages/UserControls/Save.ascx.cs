@@ -835,8 +835,13 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 
 		private bool ValidateTimeWorked()
 		{
-			int tmpMinutes = string.IsNullOrEmpty(txtTimeWorkedMin.Text) ? 0 : int.Parse(txtTimeWorkedMin.Text);
-			int tmpHours = string.IsNullOrEmpty(txtTimeWorkedHr.Text) ? 0 : int.Parse(txtTimeWorkedHr.Text);
+			int tmpMinutes;
+			int tmpHours;
+			if (!int.TryParse(string.IsNullOrEmpty(txtTimeWorkedMin.Text) ? "0" : txtTimeWorkedMin.Text, out tmpMinutes)
+				|| !int.TryParse(string.IsNullOrEmpty(txtTimeWorkedHr.Text) ? "0" : txtTimeWorkedHr.Text, out tmpHours)) {
+				ScriptManager.RegisterStartupScript(Page, Page.GetType(), "timeWorkedInvalid", "alert('Time Worked must be entered as whole numbers.'); setSaveDialogFocus();", true);
+				return false;
+			}
 
 			if (SysConfig.Incident.WorkHistory.WorkHistoryTimeRequired) {
 				// Hours and minutes are summed, so 0 h 15 min passes. Only 0 h 0 min, with blanks
