@@ -207,6 +207,8 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
                     }
                     catch (Exception)
                     {
+                        Page.ClientScript.RegisterStartupScript(this.GetType(), "attachErrorJS", "alert('The attachment could not be saved.');", true);
+                        WriteOutAttachmentHTML();
                     }
                     finally
                     {
