@@ -98,12 +98,12 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages.UserControls
         /// <param name="e">Event arguments.</param>
         private void Page_Load(object sender, System.EventArgs e)
         {
-            txtAuthor.Text = CurrentEntry.Author.DisplayName;
+            txtAuthor.Text = HttpUtility.HtmlEncode(CurrentEntry.Author.DisplayName);
             txtIssueDescription.Text = CurrentEntry.Problem;
             txtIssueResolution.Text = CurrentEntry.Resolution;
             txtCreated.Text = DateFormatter.FormatDate(CurrentEntry.CreatedDate);
             txtNumber.Text = CurrentEntry.Number;
-            txtSource.Text = CurrentEntry.Source;
+            txtSource.Text = HttpUtility.HtmlEncode(CurrentEntry.Source);
             txtCause.Text = HttpUtility.HtmlEncode(CurrentEntry.Cause).Replace("\r\n", "<br />").Replace("\r", "<br />");
             txtSteps.Text = HttpUtility.HtmlEncode(CurrentEntry.SolutionSteps).Replace("\r\n", "<br />").Replace("\r", "<br />");
             txtErrorMessages.Text = HttpUtility.HtmlEncode(CurrentEntry.ErrorMessage).Replace("\r\n", "<br />").Replace("\r", "<br />");
