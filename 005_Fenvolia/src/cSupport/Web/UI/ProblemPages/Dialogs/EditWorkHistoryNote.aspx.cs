@@ -265,7 +265,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs
                 {
                     ProblemWorkHistoryService.Delete(entryToLoad);
                 }
-                catch { }
+                catch { throw; }
                                 
                 var auditDetails = _isKnowledgeEntry ?  new StringBuilder("Known Error Data Override - ") :  new StringBuilder("Problem Data Override - ");
                 auditDetails.Append("Work History Deleted.\r\n");
