@@ -245,7 +245,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages {
 		private bool AllowEdit {
 			get {
 				if (!allowEditLoaded) {
-					Group group3 = new Group(int.Parse(this.uxHiddenField_GroupId.Value));
+					// The stored group decides, not the posted group field that a postback has already copied onto CurrentProblem.
+					Group group3 = this.CurrentProblem.IsNew ? ((ProblemBase)this.CurrentProblem).Group : Fenvolia.cSupport.Services.ProblemService.Get(this.CurrentProblem.Identifier, new ProblemLoadSpan(false) { Group = { Load = true } }).Group;
 					if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_All)) {
                         if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Assigned) || !(((ProblemBase)this.CurrentProblem).PreviousAssignee == CurrentRepProxyService.SupportRepresentative)) {
 							if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_My_Authored) || !(((ProblemBase)this.CurrentProblem).Author == CurrentRepProxyService.SupportRepresentative)) {
