@@ -20,7 +20,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
   {
       /// <summary>
       /// The key is shared by every instance of this type, so the script is emitted once per page.
-      /// The generated functions use the ID of whichever instance registers first.
+      /// The generated functions use the client ID of whichever instance registers first.
       /// </summary>
       private const string SCRIPT_KEY = "CustomChangeTypeScripts";
       private bool _displayType = false;
@@ -168,7 +168,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
               script.Append( "function setChangeType( label, type, identifier )\n" );
               script.Append( "{\n" );
               script.Append( "    var changeTypeList = $('#" );
-              script.Append(this.ID);
+              script.Append(this.ClientID);
               script.Append( "');\n");
 
               script.Append( "    var changeTypeValue = type + ':' + identifier;\n" );
@@ -198,7 +198,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
               script.Append( "function getChangeType()\n" );
               script.Append( "{\n" );
               script.Append( "    var changeTypeList = $('#" );
-              script.Append(this.ID);
+              script.Append(this.ClientID);
               script.Append( " option:selected').val();\n" );
               // This returns the type part, so "2:15" gives "2".
               script.Append( "    return changeTypeList.substring(0, changeTypeList.indexOf(':'));\n" );
