@@ -103,9 +103,8 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
         {
             get 
             { 
-                // Unboxing a missing entry throws, so Text must be set before any style
-                // calculation reads this.
-                return (ButtonTextEnum)ViewState["FenvoliaButtonText"]; 
+                // A missing entry means RunNow, matching the documented default text.
+                return (ViewState["FenvoliaButtonText"] == null) ? ButtonTextEnum.RunNow : (ButtonTextEnum)ViewState["FenvoliaButtonText"]; 
             }
             set 
             { 
@@ -426,10 +425,10 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 GetMouseOverClass()));
 
             //remove background image and add the disabled version when the button is clicked
-            Attributes.Add("OnClientClick", String.Format("$({0}).removeClass('{1}');$({0}).addClass('{2}')",
+            Attributes.Add("onclick", String.Format("$({0}).removeClass('{1}');$({0}).addClass('{2}')",
                 ClientID,
-                ".RunNowBackgroundImage",
-                ".RunNowBackgroundImage.cSupportDisabled"));
+                "RunNowBackgroundImage",
+                "RunNowBackgroundImage cSupportDisabled"));
 
             base.Render(writer);
         }
