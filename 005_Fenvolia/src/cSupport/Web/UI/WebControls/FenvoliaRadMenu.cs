@@ -114,9 +114,9 @@ function HideMenu(itemName, menu)
 				imgLogo.Style[HtmlTextWriterStyle.PaddingTop] = "2px";
 
 				//Set image properties
-				imgLogo.ImageUrl = "~/Common/image/logo_isupport_white.png";
-				// The "~" in ImageUrl is resolved against the application root when the image
-				// renders.
+				imgLogo.ImageUrl = this.ResolveUrl("~/Common/image/logo_isupport_white.png");
+				// The "~" is resolved against the application root by the menu, as the image
+				// has no parent control.
 				imgLogo.AlternateText = "iSupport logo";
 
 				//Render logo
