@@ -937,7 +937,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
 					// The ID is written unquoted and the history type inside single quotes. For
 					// example, a RowClick of "openEntry" with ID 7 and type "N" gives
 					// "openEntry(7, 'N');".
-					tr.Attributes.Add("onClick",  RowClick + "(" + this.GetId(dr) + ", '" + this.GetHistoryType(dr) + "');");
+					tr.Attributes.Add("onClick",  RowClick + "(" + this.GetId(dr) + ", '" + HttpUtility.JavaScriptStringEncode(this.GetHistoryType(dr)) + "');");
 				}
 
 				Table tbl2 = new Table();
