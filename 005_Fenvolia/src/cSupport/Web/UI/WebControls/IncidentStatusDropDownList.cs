@@ -149,7 +149,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
 				script.Append("*******************************/\n");
 				script.Append("function setStatus( label, type, identifier )\n");
 				script.Append("{\n");
-				script.Append("    var statusList = $('#"); script.Append(this.ID); script.Append("');\n");
+				script.Append("    var statusList = $('#"); script.Append(this.ClientID); script.Append("');\n");
                 script.Append("    var statusValue = type + ':' + identifier;\n");
 				script.Append("    statusList.attr('selectedIndex', '-1');\n");
 				script.Append("    statusList.children().each(function()\n");
@@ -174,7 +174,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 script.Append("// Retrieves the current type of status\n");
                 script.Append("function getStatusType()\n");
                 script.Append("{\n");
-                script.Append("    var statusList = $('#"); script.Append(this.ID); script.Append(" option:selected').val();\n");
+                script.Append("    var statusList = $('#"); script.Append(this.ClientID); script.Append(" option:selected').val();\n");
                 // Returns the text before the first colon, that is, the type number as a string.
                 script.Append("    return statusList.substring(0, statusList.indexOf(':'));\n");
                 script.Append("}\n");
