@@ -47,14 +47,17 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
 		{
 			foreach(RuleCondition any in List)
 			{
-				if(ruleCondition.Ordering <= any.Ordering)
-				{
-					any.Ordering++;
-				}
-
 				if(ruleCondition.Matching == any.Matching && ruleCondition.Field == any.Field && ruleCondition.Value == any.Value)
 				{
 					return false;
+				}
+			}
+
+			foreach(RuleCondition any in List)
+			{
+				if(ruleCondition.Ordering <= any.Ordering)
+				{
+					any.Ordering++;
 				}
 			}
 
@@ -523,6 +526,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
             if (this.AllChecked)
             {
                 Conditions.Clear();
+                Checklist.Clear();
                 this.AllChecked = false;
             }
             else
@@ -563,6 +567,13 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 if (this.Checklist.Contains(arg))
                 {
                     this.Checklist.Remove(arg);
+                }
+                for (int i = 0; i < this.Checklist.Count; i++)
+                {
+                    if ((int)this.Checklist[i] > arg)
+                    {
+                        this.Checklist[i] = (int)this.Checklist[i] - 1;
+                    }
                 }
 
                 OnConditionClick(new EventArgs());
