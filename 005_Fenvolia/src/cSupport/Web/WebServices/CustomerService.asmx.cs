@@ -417,7 +417,7 @@ namespace Fenvolia.cSupport.Web.WebServices
                     return true;
 
                 //Check to see if the customer is associated with the Company
-                if (!SysConfig.Global.UseMultiLevelCompanies && 
+                if (SysConfig.Global.UseMultiLevelCompanies && 
                     currentCustomer.AllowedToViewCompanyIncidents)
                     foreach (Company cic in currentCustomer.Companies)
                         if (workItem.Company == cic)
