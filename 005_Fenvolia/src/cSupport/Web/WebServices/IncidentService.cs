@@ -303,7 +303,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 
 				publicEntry.Entry +=
 					String.Format("\r\n- Set Customer <b>To:</b> {0}",
-					customer);
+					HttpUtility.HtmlEncode(customer));
 			}
 
 		    #endregion
