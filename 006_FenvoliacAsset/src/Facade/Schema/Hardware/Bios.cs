@@ -83,7 +83,7 @@ namespace Fenvolia.cAsset.Facade.Schema.Hardware
 
 		/// <summary>Gets The PrimaryBIOS property value.</summary>
 		/// <value>Specifies if this is the primary BIOS of the computer system.</value>
-		[AssetPropertyAttribute(Caption="Primary BIOS", Description="Specifies if this is the primary BIOS of the computer system.", Type=typeof(bool), Values=new string[] {"True", "False"}, ValueMap=new string[] {"Yes", "Yes"})]
+		[AssetPropertyAttribute(Caption="Primary BIOS", Description="Specifies if this is the primary BIOS of the computer system.", Type=typeof(bool), Values=new string[] {"True", "False"}, ValueMap=new string[] {"Yes", "No"})]
 		public AssetProperty PrimaryBIOS
 		{
 			// The bool is shown through the map: its text "True" or "False" is looked up in
@@ -135,7 +135,7 @@ namespace Fenvolia.cAsset.Facade.Schema.Hardware
 
 		/// <summary>Gets The SMBIOSPresent property value.</summary>
 		/// <value>Specifies if the SMBIOS is available on this computer system</value>
-		[AssetPropertyAttribute(Caption="SMBIOS Present", Description="Specifies if the SMBIOS is available on this computer system", Type=typeof(bool), Values=new string[] {"True", "False"}, ValueMap=new string[] {"Yes", "Yes"})]
+		[AssetPropertyAttribute(Caption="SMBIOS Present", Description="Specifies if the SMBIOS is available on this computer system", Type=typeof(bool), Values=new string[] {"True", "False"}, ValueMap=new string[] {"Yes", "No"})]
 		public AssetProperty SMBIOSPresent
 		{
 			get { return new AssetProperty(this.GetType(), "SMBIOSPresent", this._smBIOSPresent); }
