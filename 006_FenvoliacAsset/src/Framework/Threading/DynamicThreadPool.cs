@@ -238,7 +238,11 @@ namespace Fenvolia.cAsset.Framework.Threading
 			set
 			{
 				lock (this)
-				{this.autoStop = value;}
+				{
+					this.autoStop = value;
+					// Idle workers wait on the pool, so they are woken to see the new value.
+					Monitor.PulseAll(this);
+				}
 			}
 		}
 
@@ -292,6 +296,7 @@ namespace Fenvolia.cAsset.Framework.Threading
 					return;
 
 				started = true;
+				stopCompleteEvent.Reset();
 				wrapper = new ThreadWrapper(this, this.threadPriority, name + " Thread");
 				wrapper.Start();
 			}
@@ -331,8 +336,7 @@ namespace Fenvolia.cAsset.Framework.Threading
 
 			lock (this)
 			{
-				// While stopping is set, no request is dequeued. A worker exits only if autoStop
-				// is set.
+				// While stopping is set, no request is dequeued and every worker exits.
 				stopping = true;
 				Monitor.PulseAll(this);
 			}
@@ -484,7 +488,7 @@ namespace Fenvolia.cAsset.Framework.Threading
 						// run.
 						timeout = (pool.timeout <= DateTime.Now);
 
-						while (pool.stopping && (timeout == false && pool.threadQueue.Count == 0))
+						while (!pool.stopping && !pool.autoStop && (timeout == false && pool.threadQueue.Count == 0))
 							if (!Monitor.Wait(pool, Timeout.Infinite))
 								timeout = true;
 
@@ -502,8 +506,8 @@ namespace Fenvolia.cAsset.Framework.Threading
 							// this one loops or leaves.
 							Monitor.Pulse(pool);
 
-							//terminate thread if configured for auto stop
-							if (!pool.autoStop)
+							//terminate thread if configured for auto stop or stopping
+							if (!pool.autoStop && !pool.stopping)
 								continue;
 
 							pool.currentThreadCount--;
@@ -517,6 +521,7 @@ namespace Fenvolia.cAsset.Framework.Threading
 								{
 									pool.OnStop(pool);
 								}
+								pool.started = false;
 								pool.stopCompleteEvent.Set();
 							}
 							terminate = true;
@@ -549,6 +554,8 @@ namespace Fenvolia.cAsset.Framework.Threading
 							}
 
 						}
+						else if (nextWrapper != null)
+							nextWrapper.Start();
 				}
 			}
 		}
