@@ -57,10 +57,10 @@ namespace Fenvolia.cAsset.Utilities
 		/// </summary>
 		public static long HostToNetworkOrder(long host)
 		{
-			long left = HostToNetworkOrder((int)host);
+			long left = ((long)HostToNetworkOrder((int)host)) << 32;
 			long leftMask = unchecked((long) 0xFFFFFFFF00000000);
-			long right = HostToNetworkOrder((int)host);
-			long rightMask = -1L;
+			long right = HostToNetworkOrder((int)(host >> 32));
+			long rightMask = 0x00000000FFFFFFFFL;
 
 			// Keep the high half of the left value, then or in the right value.
 			return (left & leftMask) | (right & rightMask);
@@ -73,7 +73,7 @@ namespace Fenvolia.cAsset.Utilities
 		{
 			short left = IPAddress.HostToNetworkOrder((short)host);
 			short right = IPAddress.HostToNetworkOrder((short)(host >> 16));
-			return (int)(left & 0xFFFF0000) | (int)((int)right & 0x0000FFFF);
+			return (int)((left << 16) & 0xFFFF0000) | (int)((int)right & 0x0000FFFF);
 		}
 
 		/// <summary>
@@ -393,12 +393,19 @@ namespace Fenvolia.cAsset.Utilities
 				}
 				else
 				{
-					// Only the first address DNS returns is ever pinged.
+					// Only the first IPv4 address DNS returns is ever pinged.
 					ipHostEntry = Dns.GetHostEntry(host);
 				}
 
 				//Create IPEndPoint based on IPHostentry and return
-				return new IPEndPoint(ipHostEntry.AddressList[0],0);
+				foreach (IPAddress address in ipHostEntry.AddressList)
+				{
+					if (address.AddressFamily == AddressFamily.InterNetwork)
+					{
+						return new IPEndPoint(address,0);
+					}
+				}
+				throw new Fenvolia.Exceptions.FenvoliaException("No IPv4 address found for host.");
 
 			}
 
@@ -819,7 +826,7 @@ namespace Fenvolia.cAsset.Utilities
 					//Convert ushort to int so when they are + we don't overflow
 					for (int i=0;i < bytes.Length;i=i+2)
 					{
-						checkSum += Convert.ToInt32(BitConverter.ToUInt16(bytes,i));
+						checkSum += (i + 1 < bytes.Length) ? Convert.ToInt32(BitConverter.ToUInt16(bytes,i)) : Convert.ToInt32(BitConverter.ToUInt16(new byte[] {bytes[i], 0},0));
 					}
 					
 					// The one's-complement sum gives the same result in either byte order, so
