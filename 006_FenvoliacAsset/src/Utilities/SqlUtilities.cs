@@ -119,8 +119,9 @@ namespace Fenvolia.cAsset.Utilities
 
 			// Get Criteria
 			foreach (DataColumn dc in table.PrimaryKey)
-				sql += dc.ColumnName + "=@" + dc.ColumnName + ",";
-			sql = sql.TrimEnd(',');
+				sql += dc.ColumnName + "=@" + dc.ColumnName + " AND ";
+			if (table.PrimaryKey.Length > 0)
+				sql = sql.Substring(0, sql.Length - 5);
 
 			return sql;
 		}
@@ -139,8 +140,9 @@ namespace Fenvolia.cAsset.Utilities
 
 			// Criteria
 			foreach (DataColumn dc in table.PrimaryKey)
-				sql += dc.ColumnName + "=@" + dc.ColumnName + ",";
-			sql = sql.TrimEnd(',');
+				sql += dc.ColumnName + "=@" + dc.ColumnName + " AND ";
+			if (table.PrimaryKey.Length > 0)
+				sql = sql.Substring(0, sql.Length - 5);
 
 			return sql;
 		}
@@ -199,12 +201,18 @@ namespace Fenvolia.cAsset.Utilities
 			sql += "END" + crlf;
 			sql += "GO" + crlf + crlf;
 			
-			sql += "ALTER TABLE [dbo].[ASSET_CUSTOM_FIELDS] WITH NOCHECK " + crlf;
-			sql += "   ADD CONSTRAINT [PK_ASSET_CUSTOM_FIELDS] PRIMARY KEY  CLUSTERED " + crlf;
-			sql += "   (" + crlf;
-			sql += "      [ID]" + crlf;
-			sql += "   ) ON [PRIMARY] " + crlf;
-			sql += "GO" + crlf;
+			if (table.PrimaryKey.Length > 0)
+			{
+				string pkCols = "";
+				foreach (DataColumn pkCol in table.PrimaryKey)
+					pkCols += "[" + pkCol.ColumnName + "],";
+				sql += "ALTER TABLE [dbo].[" + table.TableName + "] WITH NOCHECK " + crlf;
+				sql += "   ADD CONSTRAINT [PK_" + table.TableName + "] PRIMARY KEY  CLUSTERED " + crlf;
+				sql += "   (" + crlf;
+				sql += "      " + pkCols.TrimEnd(',') + crlf;
+				sql += "   ) ON [PRIMARY] " + crlf;
+				sql += "GO" + crlf;
+			}
 
 
 			return sql;
@@ -274,11 +282,19 @@ namespace Fenvolia.cAsset.Utilities
 
 			try
 			{
-				// Change to Master db
-				con.ChangeDatabase("master");
-
 				string strExists = "select count(name) from sysdatabases where name = @dbName";
-				blnDbExists = SqlUtilities.ExecuteBooleanQuery(con, strExists, new SqlParameter("@dbName", dbName));
+				if (con.State == ConnectionState.Closed)
+				{
+					// A closed connection may name a missing database, so master is queried on its own connection
+					using (SqlConnection master = SqlUtilities.CreateMasterConnection(con))
+						blnDbExists = SqlUtilities.ExecuteBooleanQuery(master, strExists, new SqlParameter("@dbName", dbName));
+				}
+				else
+				{
+					// Change to Master db
+					con.ChangeDatabase("master");
+					blnDbExists = SqlUtilities.ExecuteBooleanQuery(con, strExists, new SqlParameter("@dbName", dbName));
+				}
 			}
 			catch(Exception ex)
 			{
@@ -397,12 +413,20 @@ namespace Fenvolia.cAsset.Utilities
 			string dbName = con.Database;
 			try
 			{
-				// Change to Master db
-				con.ChangeDatabase("master");
-
 				// Create DB
 				string strCreate = "CREATE DATABASE [" + dbName.Replace("]", "]]") + "] ";
-				SqlUtilities.ExecuteQuery(con, strCreate);	
+				if (con.State == ConnectionState.Closed)
+				{
+					// A closed connection cannot open on the missing database, so master gets its own connection
+					using (SqlConnection master = SqlUtilities.CreateMasterConnection(con))
+						SqlUtilities.ExecuteQuery(master, strCreate);
+				}
+				else
+				{
+					// Change to Master db
+					con.ChangeDatabase("master");
+					SqlUtilities.ExecuteQuery(con, strCreate);
+				}
 			}
 			catch(Exception ex)
 			{
@@ -475,12 +499,12 @@ namespace Fenvolia.cAsset.Utilities
 
 				// Add Constraint
 				string strCreate = "";
-				strCreate += "ALTER TABLE [dbo].[" + strParent + "] ADD ";
+				strCreate += "ALTER TABLE [dbo].[" + strChild + "] ADD ";
 				strCreate += "CONSTRAINT [" + dr.RelationName + "] FOREIGN KEY ";
 				strCreate += "("; 
-				strCreate += "   [" + strParColumn + "]";
-				strCreate += ") REFERENCES [dbo].[" + strChild + "] (";
 				strCreate += "   [" + strChildColumn + "]";
+				strCreate += ") REFERENCES [dbo].[" + strParent + "] (";
+				strCreate += "   [" + strParColumn + "]";
 				strCreate += ") ";
     
 				// Note:
@@ -500,6 +524,13 @@ namespace Fenvolia.cAsset.Utilities
 		#endregion
 
 		#region Query Methods
+
+		private static SqlConnection CreateMasterConnection(SqlConnection con)
+		{
+			SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(con.ConnectionString);
+			csb.InitialCatalog = "master";
+			return new SqlConnection(csb.ConnectionString);
+		}
 
 		/// <summary>
 		/// A closed connection is opened here and left open for later calls. Closing it is up to
