@@ -126,6 +126,15 @@ namespace Fenvolia.Data.Access
 				this.BindParameters(_dataAdapter.SelectCommand);
 				dataSet = new DataSet();
 				_dataAdapter.Fill(dataSet, table);
+				// Output values are set on the adapter's copies, so they are copied back to _command
+				// where GetParameterValue reads them.
+				foreach (SqlParameter param in _dataAdapter.SelectCommand.Parameters)
+				{
+					if (param.Direction != ParameterDirection.Input)
+					{
+						_command.Parameters[param.ParameterName].Value = param.Value;
+					}
+				}
 			}
 			catch (SqlException sq)
 			{
