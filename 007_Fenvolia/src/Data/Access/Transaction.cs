@@ -32,6 +32,9 @@ namespace Fenvolia.Data.Access
         //Only the outer transaction will do this.
         private int innerTransactionCount;
 
+        //Inner transactions that have committed but have not yet been disposed.
+        private int committedInnerCount;
+
         const string TEXT_SEPARATOR = "*********************************************";
 
         #endregion
@@ -69,6 +72,7 @@ namespace Fenvolia.Data.Access
 					// nothing; the next Commit commits every connection and clears the active
 					// slot.
 					innerTransactionCount--;
+					committedInnerCount++;
 				}
 				else
 				{
@@ -157,6 +161,13 @@ namespace Fenvolia.Data.Access
 			{
 				// After the outer Commit or any Rollback the slot is empty, so Dispose does
 				// nothing.
+				return;
+			}
+
+			// A committed inner transaction leaves the outer one active and untouched.
+			if (committedInnerCount > 0)
+			{
+				committedInnerCount--;
 				return;
 			}
 
