@@ -183,13 +183,13 @@ namespace Fenvolia.Globalization
                     tzInfo.daylightBias = tziInfo.DaylightBias;
                     tzInfo.daylightDate = tziInfo.DaylightDate.ToDateTime();
                     tzInfo.daylightSystemTime = tziInfo.DaylightDate;
-                    tzInfo.daylightName = ( regkey.GetValue("Std") as string );
+                    tzInfo.daylightName = ( regkey.GetValue("Dlt") as string );
                     tzInfo.mapId = ( regkey.GetValue("MapId") as string );
                     tzInfo.name = ( regkey.GetValue("Display") as string );
                     tzInfo.standardBias = tziInfo.StandardBias;
                     tzInfo.standardDate = tziInfo.StandardDate.ToDateTime();
                     tzInfo.standardSystemTime = tziInfo.StandardDate;
-                    tzInfo.standardName = ( regkey.GetValue("Dlt") as string );
+                    tzInfo.standardName = ( regkey.GetValue("Std") as string );
                     
                     // get the timezone offset (text)
                     Regex rX = new Regex( @"(^\(GMT(\w|\+|\-|\:)*\))" );
