@@ -103,10 +103,22 @@ namespace Fenvolia.Util
 					}
 				}
 				
-				// Not a parameter: must be an unnamed parameter
+				// Not a parameter: a value for a waiting parameter, or else an unnamed parameter
 				else
 				{
-					unnamedParameters.Add( Item );
+					if( parameter != null )
+					{
+						if( !namedParameters.ContainsKey( parameter ) )
+						{
+							namedParameters.Add( parameter, Remover.Replace( Item, "$1" ) );
+						}
+
+						parameter = null;
+					}
+					else
+					{
+						unnamedParameters.Add( Item );
+					}
 				}
 			}
 
