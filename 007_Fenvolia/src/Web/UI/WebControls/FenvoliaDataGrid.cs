@@ -532,17 +532,30 @@ namespace Fenvolia.Web.UI.WebControls
 
 			if (row.ItemType == ListItemType.Item || row.ItemType == ListItemType.AlternatingItem)
 			{
+				for (int i = 0; i < Columns.Count; i++)
+				{
+					if (Columns[i] is BoundColumn && !Columns[i].Visible)
+					{
+						idColumn = ((BoundColumn) Columns[i]).DataField;
+						break;
+					}
+				}
 				
 				//
 				// Format the cells
 				//
 				for (int c=0; c < Columns.Count; c++)
 				{
-					if (Columns[c] is BoundColumn || Columns[c] is HyperLinkColumn)
+					if (Columns[c] is BoundColumn)
 					{
 						// Escaping happens before formatting and before the anchor below is added,
 						// so only the cell value is escaped, not the link markup.
 						row.Cells[c].Text = row.Cells[c].Text.Replace("<", "&lt;").Replace(">", "&gt;");
+					}
+					else if (Columns[c] is HyperLinkColumn && row.Cells[c].Controls.Count > 0 && row.Cells[c].Controls[0] is HyperLink)
+					{
+						HyperLink link = (HyperLink) row.Cells[c].Controls[0];
+						link.Text = link.Text.Replace("<", "&lt;").Replace(">", "&gt;");
 					}
 
 					//
@@ -645,7 +658,7 @@ namespace Fenvolia.Web.UI.WebControls
 
 								StringBuilder sb = new StringBuilder();
 								sb.Append("<a href=\"javascript:");
-								sb.Append(GetRowClick(row, idColumn));
+								sb.Append(HttpUtility.HtmlAttributeEncode(GetRowClick(row, idColumn)));
 								sb.Append("\">");
 								sb.Append(cell.Text);
 								sb.Append("</a>");
@@ -736,6 +749,13 @@ namespace Fenvolia.Web.UI.WebControls
 			//
 			// Set the Columns
 			//
+			for (int i = Columns.Count - 1; i >= 0; i--)
+			{
+				if (Columns[i] is FenvoliaDataGridColumn)
+				{
+					Columns.RemoveAt(i);
+				}
+			}
 			this.Name = GetNodeAttributeValue(xNode, FenvoliaDataGridXmlMap.View_Node_Name_Attrib);
 			FenvoliaDataGridColumn column = null;
 
