@@ -122,7 +122,7 @@ $().ready(function() {{
             DisplayOnLoad.ToString().ToLower(), 
             Height.IsEmpty ? "500" : ((int)Height.Value).ToString(),
             Width.IsEmpty ? "700" : ((int)Width.Value).ToString(),
-            TitleText,
+            System.Web.HttpUtility.JavaScriptStringEncode(TitleText),
             AllowResize.ToString().ToLower(),
             AllowResize && !String.IsNullOrEmpty(OnHandleResize) ? OnHandleResize : "null",
             String.IsNullOrEmpty(OnDialogOpen) ? "null" : OnDialogOpen),
