@@ -198,9 +198,10 @@ namespace Fenvolia.Web.UI.WebControls
             // recorded here so DataBind can restore it after switching it off for an empty result.
             if (!Page.IsPostBack)
             {
-                if (AllowSorting && !String.IsNullOrEmpty(this.InitialSortExpression))
+                bool allowSorting = AllowSorting || SortingDisabledDueToNoRecords;
+                if (allowSorting && !String.IsNullOrEmpty(this.InitialSortExpression))
                     Sort(InitialSortExpression, InitialSortDirection);
-                AllowSortingInitalValue = AllowSorting;
+                AllowSortingInitalValue = allowSorting;
             }
 
             base.OnLoad(e);
@@ -216,14 +217,14 @@ namespace Fenvolia.Web.UI.WebControls
         }
 
         /// <summary>
-        /// Binds a data source to the invoked server control and all its child controls.
+        /// Raises DataBound at the end of every bind, whether the page or the framework bound the grid.
         /// </summary>
-        public void DataBind()
+        protected override void OnDataBound(EventArgs e)
         {
             // An empty result switches sorting off. Sorting comes back on only if it was on at
             // first load and this method turned it off. Example: 0 rows then 12 rows restores it,
             // while a grid that started unsortable stays unsortable.
-            base.DataBind();
+            base.OnDataBound(e);
 
             //disable sorting if there are no records to sort. 
             if (Rows.Count < 1 && AllowSorting)
