@@ -205,7 +205,9 @@ namespace Fenvolia.Web.UI.WebControls
                     {
                         if (checkBox.Checked)
                         {
-                            if (!this.SelectedValues.Contains(hiddenField.Value))
+                            if (!this.SelectedValues.Contains(hiddenField.Value)
+                                && !this.PreSelectedValues.Contains(hiddenField.Value)
+                                && !this.DisabledSelectionValues.Contains(hiddenField.Value))
                                 this.SelectedValues.Add(hiddenField.Value);
                         }
                         else if (this.SelectedValues.Contains(hiddenField.Value))
@@ -367,7 +369,9 @@ namespace Fenvolia.Web.UI.WebControls
                     checkBox.Checked = HeaderCheckBox.Checked;
                     if (checkBox.Checked)
                     {
-                        if (!this.SelectedValues.Contains(hiddenField.Value))
+                        if (!this.SelectedValues.Contains(hiddenField.Value)
+                            && !this.PreSelectedValues.Contains(hiddenField.Value)
+                            && !this.DisabledSelectionValues.Contains(hiddenField.Value))
                             this.SelectedValues.Add(hiddenField.Value);
                     }
                     else if (this.SelectedValues.Contains(hiddenField.Value))
