@@ -227,6 +227,8 @@ namespace Fenvolia.Web.UI.WebControls
 			// 
 			// Render data column headers, if any.
 			// 
+			if (table.Columns.Count > 0)
+				output.RenderBeginTag(HtmlTextWriterTag.Tr);
 			foreach (DataColumn column in table.Columns)
 				{
 				// Each column name is shown in the label style. Names are encoded on output.
@@ -244,6 +246,8 @@ namespace Fenvolia.Web.UI.WebControls
 				output.RenderEndTag();
 				output.RenderEndTag();
 				}
+			if (table.Columns.Count > 0)
+				output.RenderEndTag();
 
 			// 
 			// Render the data table.
