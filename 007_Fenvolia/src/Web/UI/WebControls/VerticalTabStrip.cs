@@ -597,8 +597,8 @@ namespace Fenvolia.Web.UI.WebControls
     " + "{1}" + @"  
 	    var tabCollectionContainer = document.getElementById('{0}_TabCollectionContainer');
 	    var tabCollection = document.getElementById('{0}_TabCollection');
-	    var activeTab = document.getElementById('{0}_TabCollection.activeTab');
-	    var activeContent = document.getElementById('{0}_TabCollection.activeContent');
+	    var activeTab = tabCollection.activeTab;
+	    var activeContent = tabCollection.activeContent;
 	    if (typeof(activeContent) != 'undefined' && activeContent != null &&
             typeof(activeTab) != 'undefined' && activeTab != null)
 	    " + "{1}" + @"   		
@@ -620,15 +620,14 @@ namespace Fenvolia.Web.UI.WebControls
             // links. It is emitted in both display modes.
             scriptBlock.Append("   function PrintSelected()\n");
             scriptBlock.Append("   {\n");
-            scriptBlock.AppendFormat("      if(typeof(document.getElementById('{0}_TabCollection')) == 'undefined')\n", this.ID); scriptBlock.Append("      {\n");
+            scriptBlock.AppendFormat("      if(document.getElementById('{0}_TabCollection') == null)\n", this.ID); scriptBlock.Append("      {\n");
             scriptBlock.Append("         alert('Unable to load content.');\n");
             scriptBlock.Append("         return;\n");
             scriptBlock.Append("      }\n");
             scriptBlock.AppendFormat("      var activeContent = document.getElementById('{0}_TabCollection').activeContent;\n", this.ID);
             scriptBlock.AppendFormat("      if ( typeof(activeContent) == 'undefined' || activeContent == null)\n", this.ID);
             scriptBlock.Append("      {\n");
-            // When no tab has been selected yet, for example in printable mode where SelectTab
-            // never runs, the first section is printed instead.
+            // When no tab has been selected yet, the first section is printed instead.
             scriptBlock.AppendFormat("         activeContent = document.getElementById('{0}_Content0');\n", this.ID);
             scriptBlock.Append("      }\n");
             // Overflow is switched to visible while innerHTML is read and set back to auto
@@ -637,7 +636,7 @@ namespace Fenvolia.Web.UI.WebControls
             scriptBlock.Append("      var output = '';\n");
             scriptBlock.Append("      output += '<html>\\n';\n");
             scriptBlock.Append("      output += '   <head>\\n';\n");
-            scriptBlock.Append("      output += '      <title>" + this.headerCaption + "</title>\\n';\n");
+            scriptBlock.Append("      output += '      <title>" + (this.headerCaption ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'") + "</title>\\n';\n");
             scriptBlock.Append("      output += '      <style type=\"text/css\">\\n';\n");
             scriptBlock.Append("      output += '        A, A:visited { font-family:verdana; FONT-SIZE:11pt; cursor:hand; color:#0000C8; }\\n';\n");
 
@@ -673,11 +672,12 @@ namespace Fenvolia.Web.UI.WebControls
             scriptBlock.Append("   }\n");
             scriptBlock.Append("</script>\n");
 
-            // Registered under a type and key that are the same for every strip. The first strip
-            // to render decides the script for the whole page, including whether SelectTab and
-            // ChangeColors exist.
-            if (this.Page != null && !this.Page.ClientScript.IsStartupScriptRegistered(this.GetType(), "VerticalTabStrip"))
-                this.Page.ClientScript.RegisterStartupScript(this.GetType(), "VerticalTabStrip", scriptBlock.ToString());
+            // Non-printable strips share one key, so the first of them decides that script. A
+            // printable strip registers under its own key only when no block is registered yet,
+            // so SelectTab and ChangeColors exist whenever a non-printable strip renders.
+            string scriptKey = this.PrintableDisplay ? "VerticalTabStripPrintable" : "VerticalTabStrip";
+            if (this.Page != null && !this.Page.ClientScript.IsStartupScriptRegistered(this.GetType(), "VerticalTabStrip") && !this.Page.ClientScript.IsStartupScriptRegistered(this.GetType(), scriptKey))
+                this.Page.ClientScript.RegisterStartupScript(this.GetType(), scriptKey, scriptBlock.ToString());
         }
 
         /// <summary>
@@ -987,8 +987,8 @@ namespace Fenvolia.Web.UI.WebControls
             writer.RenderBeginTag(HtmlTextWriterTag.Tr);
             writer.RenderBeginTag(HtmlTextWriterTag.Td);
 
-            // Printable sections get no ids. PrintSelected then finds no active content and falls
-            // back to an ID_Content0 lookup.
+            // Printable sections get no ids. PrintSelected then finds no tab collection and stops
+            // with an alert.
             if (this.printableDisplay)
             {
                 writer.AddAttribute(HtmlTextWriterAttribute.Width, "100%");
