@@ -682,11 +682,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
         private void HandleSearchWithinState()
         {
-            // An enabled but unchecked box means a fresh search, so the stored filters are dropped
-            // and the next query is not narrowed.
-            if (!uxCheckBox_SearchWithinResults.Checked && uxCheckBox_SearchWithinResults.Enabled)
-                PreviousSearchFilters = null;
-
             // Narrowing is offered only after a real text search (not "*" or blank) that returned
             // rows. Otherwise the stored filters are cleared, and the box is unchecked and
             // disabled.
