@@ -1179,13 +1179,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             if (isSearchClick)
             {
-                if (!uxCheckBox_SearchWithinResults.Checked && uxCheckBox_SearchWithinResults.Enabled)
-                {
-                    // Setting null also clears the ViewState entry; the next read of
-                    // PreviousSearchFilters creates and stores a fresh empty list.
-                    this.PreviousSearchFilters = null;
-                }
-
                 bool isEnumSearch = (uxDropDownList_WorkItemSearchColumn.SelectedValue == "Status.Type" || uxDropDownList_WorkItemSearchColumn.SelectedValue == "Priority");
                 bool isDateSearch = (uxDropDownList_WorkItemSearchColumn.SelectedValue == "CreatedDate");
                 if (isEnumSearch || isDateSearch
