@@ -773,13 +773,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         /// </summary>
         private void HandleSearchWithinState()
         {
-            // Clear the previous search filters cache.
-            if (!uxCheckBox_SearchWithinResults.Checked &&
-                uxCheckBox_SearchWithinResults.Enabled)
-            {
-                PreviousSearchFilters = null;
-            }
-
             // For the search within to be enabled we must have searched and there is at least 1 result.
             if (uxTextBox_ConfigurationItemSearch.Text != "*" &&
                 !String.IsNullOrEmpty(uxTextBox_ConfigurationItemSearch.Text) &&
