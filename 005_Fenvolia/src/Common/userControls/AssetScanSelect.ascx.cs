@@ -348,7 +348,6 @@ namespace Fenvolia.Common.userControls
             if (this.uxCheckBox_SearchWithinResults.Checked == false &&
                 this.uxCheckBox_SearchWithinResults.Enabled == true)
             {
-                this.PreviousSearchFilters = null;
                 this.LastSearch = string.Empty;
             }
 
