@@ -108,11 +108,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 uxPlaceHolder_AdditionalHistory.Visible = true;
             }
 
-            // Custom fields need no load flags in the span, because they are fetched through a
-            // separate proxy service after the purchase is read.
+            // Custom fields are fetched through a separate proxy service after the purchase is
+            // read, by the purchase's number.
             if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.CustomFields) > 0)
             {
                 uxPlaceHolder_CustomFields.Visible = true;
+                purchaseLoadSpan.Number.Load = true;
             }
 
             if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.AssociatedWorkItems) > 0)
