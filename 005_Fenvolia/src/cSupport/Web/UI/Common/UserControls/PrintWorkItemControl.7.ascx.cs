@@ -290,10 +290,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             historyData.Tables.Add(corresHistoryTable);
 
             // All three history tables take their DT_CREATED and TIME_WORKED column types from the
-            // first audit entry, so the audit history must hold at least one entry before any
-            // table is built.
-            Type createdDateType = auditHistory[0].CreatedDate.GetType();
-            Type timeWorkedType = auditHistory[0].TimeWorked.GetType();
+            // first audit entry (or object when there is none).
+            Type createdDateType = auditHistory.Count > 0 ? auditHistory[0].CreatedDate.GetType() : typeof(object);
+            Type timeWorkedType = auditHistory.Count > 0 ? auditHistory[0].TimeWorked.GetType() : typeof(object);
 
             // Add columns to audit history table
             auditHistoryTable.Columns.Add("DT_CREATED", createdDateType);
