@@ -70,10 +70,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			ds.Tables.Add(customerWorkTable);
 
 			// The DT_CREATED and TIME_WORKED column types come from the runtime types of the first
-			// audit entry. This needs at least one audit entry, and every history's CreatedDate
+			// audit entry (or are object when there is none), and every history's CreatedDate
 			// and TimeWorked values must convert to those types when rows are filled.
-			Type dataType = changeAuditHistories[0].CreatedDate.GetType();
-			Type timeType = changeAuditHistories[0].TimeWorked.GetType();
+			Type dataType = changeAuditHistories.Count > 0 ? changeAuditHistories[0].CreatedDate.GetType() : typeof(object);
+			Type timeType = changeAuditHistories.Count > 0 ? changeAuditHistories[0].TimeWorked.GetType() : typeof(object);
 			//Add columns to all the datatables
 			#region
 			auditTable.Columns.Add("DT_CREATED", dataType);
@@ -251,11 +251,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			ds.Tables.Add(purchaseApprovalTable);
 			ds.Tables.Add(purchaseCorrespondenceTable);
 
-			// As in the change overload, column types come from the first purchase audit entry, so
-			// at least one audit entry is needed. All five purchase histories must match these
+			// As in the change overload, column types come from the first purchase audit entry (or
+			// are object when there is none). All five purchase histories must match these
 			// types.
-			Type dataType = purchaseAuditHistories[0].CreatedDate.GetType();
-			Type timeType = purchaseAuditHistories[0].TimeWorked.GetType();
+			Type dataType = purchaseAuditHistories.Count > 0 ? purchaseAuditHistories[0].CreatedDate.GetType() : typeof(object);
+			Type timeType = purchaseAuditHistories.Count > 0 ? purchaseAuditHistories[0].TimeWorked.GetType() : typeof(object);
 			//Add columns to all the datatables
 			#region
 			purchaseAuditTable.Columns.Add("DT_CREATED", dataType);
