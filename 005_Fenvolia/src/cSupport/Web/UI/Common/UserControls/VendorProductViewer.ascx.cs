@@ -298,9 +298,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 e.Cancel = true;
+                ExceptionManager.Publish(ex);
+                ScriptManager.RegisterClientScriptBlock(Page, GetType(), "saveFailed", "alert('The product could not be saved.');", true);
             }
         }
 
