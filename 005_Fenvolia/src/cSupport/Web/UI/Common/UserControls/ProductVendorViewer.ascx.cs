@@ -399,11 +399,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 					}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
 				// Any failure while saving or auditing cancels the update, so the row stays in
 				// edit mode.
 				e.Cancel = true;
+				ExceptionManager.Publish(ex);
+				ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(), "saveFailed", "alert('The vendor could not be saved.');", true);
 			}
 		}
 
