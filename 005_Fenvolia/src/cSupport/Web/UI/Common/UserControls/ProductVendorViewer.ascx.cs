@@ -362,7 +362,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				VendorProductService.Save(tEntity);
 				// A product not yet saved has no id to link to. The new row's id is kept here so
 				// UpdatePreInsertProductVendors can attach it once the product exists.
-				if (ProductId == 0)
+				if (ProductId == 0 && isNew)
 				{
 					if (PreInsertIdsValue == string.Empty)
 					{
