@@ -413,7 +413,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 PurchaseProductService.Save(purchaseProduct);
 
                 //used preinserting - we cannot have a purchase id when we don't have a purchase - arg!
-                if (PurchaseId == 0)
+                if (PurchaseId == 0 && isNew)
                 {
                     if (uxHiddenField_PreInsertIds.Value == string.Empty)
                     {
