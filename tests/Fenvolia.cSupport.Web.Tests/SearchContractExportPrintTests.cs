@@ -142,6 +142,28 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Contains(number, items.Select(i => i.Number));
 		}
 
+		/// <summary>A new search with the search-within box offered but not ticked: the picker's next page lists that search's items.</summary>
+		[Fact]
+		public void WorkItemPickersNextPageOfASecondSearchListsItsItems()
+		{
+			string number = "W" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			this.database.Scalar("INSERT INTO INCIDENTS (ID_ASSIGNEE, ID_STATUS, PRIORITY, NUMBER, DT_CREATED, GUID) VALUES (@p0, 1, 3, @p1, GETDATE(), NEWID()), (@p0, 1, 3, 'Other', GETDATE(), NEWID())", this.database.AdministratorId, number);
+			var picker = WithControls(new WorkItemSelect());
+			Field<System.Web.UI.WebControls.CheckBox>(picker, "uxCheckBox_SearchWithinResults").Enabled = true;
+			Field<System.Web.UI.WebControls.HiddenField>(picker, "uxHiddenField_FromSearchClick").Value = "true";
+			Field<System.Web.UI.WebControls.TextBox>(picker, "uxTextBox_WorkItemSearch").Text = number;
+			Func<string, List<IWorkItem>> select = click => WorkItemSelect.uxObjectDataSource_WorkItems_Select("Number", ((int)EntityQuery.SearchFilterCondition.Is).ToString(), number, null, "Number", 100, 0, false, click, null, null,
+				picker.PreviousSearchFilters, EntityTypes.Incident, EntityTypes.Incident, false, false, false, false, false, 0, 0);
+
+			// Search, the grid bound to what it found, then the next page.
+			var grid = Field<Fenvolia.Web.UI.WebControls.FenvoliaGridView>(picker, "uxGridView_WorkItems");
+			grid.DataSource = select("true").Select(i => i.Number).ToList();
+			grid.DataBind();
+			Call(picker, "HandleSearchWithinState");
+
+			Assert.Equal(new[] { number }, select("false").Select(i => i.Number));
+		}
+
 		[Fact]
 		public void ThemeAskedForWithoutANameIsANewTheme()
 		{
