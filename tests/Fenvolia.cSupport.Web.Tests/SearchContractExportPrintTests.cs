@@ -164,6 +164,20 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new[] { number }, select("false").Select(i => i.Number));
 		}
 
+		/// <summary>Show all in the company picker of a parent company counts the companies it lists: the parent and its child.</summary>
+		[Fact]
+		public void CompanyPickersShowAllWithinAParentCountsTheCompaniesItLists()
+		{
+			int parent = Convert.ToInt32(this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME]) VALUES ('Parent Co'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME], [ID_PARENT]) VALUES ('Child Co', @p0), ('Other Co', NULL)", parent);
+			string startsWith = ((int)EntityQuery.SearchFilterCondition.StartsWith).ToString();
+
+			var listed = CompanySelect.Select("Name", startsWith, "*", "Name", 10, 0, false, new List<EntityQuery.SearchFilter>(), false, false, parent);
+
+			Assert.Equal(2, listed.Count);
+			Assert.Equal(2, CompanySelect.SelectCount("Name", startsWith, "*", false, new List<EntityQuery.SearchFilter>(), false, false, parent));
+		}
+
 		[Fact]
 		public void ThemeAskedForWithoutANameIsANewTheme()
 		{
