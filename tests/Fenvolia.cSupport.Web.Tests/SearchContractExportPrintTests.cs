@@ -178,6 +178,18 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(2, CompanySelect.SelectCount("Name", startsWith, "*", false, new List<EntityQuery.SearchFilter>(), false, false, parent));
 		}
 
+		/// <summary>A drop-down custom field defined with no options shows only its "Select" item.</summary>
+		[Fact]
+		public void CustomDropDownDefinedWithoutOptionsShowsItsSelectItem()
+		{
+			var fields = new CustomFields();
+			typeof(CustomFields).GetField("m_aryControls", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(fields, new System.Collections.ArrayList());
+
+			var list = (System.Web.UI.WebControls.DropDownList)Call(fields, "GetCustomFieldControl", "1", Fenvolia.cSupport.Data.Proxy.CustomFieldType.DROPDOWN, "", false, false, "", false);
+
+			Assert.Equal(new[] { "Select" }, list.Items.Cast<System.Web.UI.WebControls.ListItem>().Select(i => i.Text));
+		}
+
 		[Fact]
 		public void ThemeAskedForWithoutANameIsANewTheme()
 		{
