@@ -361,6 +361,20 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("Mail is down", Field<System.Web.UI.WebControls.Literal>(control, "txtHeadlineMessage").Text);
 			Assert.True(string.IsNullOrEmpty(Field<System.Web.UI.WebControls.Literal>(control, "txtHeadlineDetails").Text));
 		}
+
+		/// <summary>An incident printed with its history before any audit entry is written shows its empty histories.</summary>
+		[Fact]
+		public void IncidentPrintedWithItsHistoryBeforeAnyAuditEntryShowsIt()
+		{
+			Incident incident = new Incident();
+			incident.Number = "H" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			var control = WithControls(new PrintWorkItemControl());
+
+			// As LoadIncidentFieldValues calls it for the print's History option.
+			control.GetType().GetMethod("LoadHistoryFieldValues", BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(Incident) }, null).Invoke(control, new object[] { incident });
+
+			Assert.Equal(0, Field<Fenvolia.cSupport.Web.UI.WebControls.HistoryGrid>(control, "idAuditHistory").DataSourceTable.Rows.Count);
+		}
 	
 
 		#region The view designer, the view link, the query viewer and the service request
