@@ -375,6 +375,23 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.Equal(0, Field<Fenvolia.cSupport.Web.UI.WebControls.HistoryGrid>(control, "idAuditHistory").DataSourceTable.Rows.Count);
 		}
+
+		/// <summary>The SLA statistics show a rep's name as text.</summary>
+		[Fact]
+		public void SlaStatisticsShowARepsNameAsText()
+		{
+			var data = new System.Data.DataSet();
+			data.Tables.Add().Columns.AddRange(new[] { new System.Data.DataColumn("REP_NAME"), new System.Data.DataColumn("MINUTES"), new System.Data.DataColumn("STATUS") });
+			data.Tables[0].Rows.Add("<b>x</b>", "90", "Open");
+			var statistics = WithControls(new SlaStatistics());
+			statistics.DataSource = data;
+
+			Call(statistics, "RenderTimeAssignedToEachRep");
+
+			StringWriter html = new StringWriter();
+			Field<System.Web.UI.HtmlControls.HtmlTable>(statistics, "SLAStatTable").RenderControl(new HtmlTextWriter(html));
+			Assert.Contains("&lt;b&gt;x&lt;/b&gt;", html.ToString());
+		}
 	
 
 		#region The view designer, the view link, the query viewer and the service request
