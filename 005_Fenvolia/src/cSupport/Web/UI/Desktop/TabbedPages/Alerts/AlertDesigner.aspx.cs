@@ -543,9 +543,12 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                     // otherwise, make it a custom node if it's not total and
                     // it exists
                     RadTreeNode customNode = this.uxRadTreeView_AlertConfig.FindNodeByValue("Custom");
-                    customNode.Text = string.Format("{0} (Custom)", chart.GaugeColumn);
-                    customNode.Value = chart.GaugeColumn;
-                    customNode.Selected = true;
+                    if (customNode != null)
+                    {
+                        customNode.Text = string.Format("{0} (Custom)", chart.GaugeColumn);
+                        customNode.Value = chart.GaugeColumn;
+                        customNode.Selected = true;
+                    }
                 }
             }
 
