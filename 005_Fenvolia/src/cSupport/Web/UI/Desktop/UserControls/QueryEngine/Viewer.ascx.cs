@@ -811,7 +811,8 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 									{
 										groups = groups.TrimEnd(',');
 									}
-									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups);
+									// A rep in no group gets IN (NULL), which no row matches (an empty list is not SQL).
+									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups.Length > 0 ? groups : "NULL");
 								}
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_View_My_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
 								{
@@ -846,7 +847,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 									{
 										groups = groups.TrimEnd(',');
 									}
-									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups);
+									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups.Length > 0 ? groups : "NULL");
 								}
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_View_My_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
 								{
@@ -881,7 +882,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 									{
 										groups = groups.TrimEnd(',');
 									}
-									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups);
+									permissionFilter.AppendFormat("{0}{1} IN ({2})", permissionFilter.Length > 0 ? " OR " : string.Empty, SelectedQuery.PermissionsGroupColumnName, groups.Length > 0 ? groups : "NULL");
 								}
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_View_My_Location) && !CurrentRepProxyService.SupportRepresentative.Location.IsNew)
 								{
