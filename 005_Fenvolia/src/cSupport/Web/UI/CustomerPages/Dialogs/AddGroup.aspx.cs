@@ -100,7 +100,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 					}
 					catch(Exception ex)
 					{
-						string error = ex.Message.Replace(@"\",@"\\");
+						string error = ex.Message.Replace(@"\",@"\\").Replace("'",@"\'").Replace("\r",@"\r").Replace("\n",@"\n");
 						string closeWindowJS = @"<script type=""text/javascript"" language='javascript'>alert('"+error+@"');</script>";
 						Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "closeWindowJS", closeWindowJS);
 					}
