@@ -115,7 +115,7 @@ namespace Fenvolia.cSupport.Web.UI.ConfigurationItemPages.dialogs
 						// Backslashes are escaped before quotes so the message fits in a
 						// single-quoted script string, e.g. It's becomes It\'s. Reversing the
 						// order would double the backslash added before the quote.
-						string errMsg = exception.Message.Replace("\\", "\\\\").Replace("'", "\\'");
+						string errMsg = exception.Message.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
 						string jScript = "<script type=\"text/javascript\" language='javascript'>alert('" + errMsg + "');</script>";
 						this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "closeWindowJS", jScript);
 					}
