@@ -120,7 +120,7 @@ namespace Fenvolia.cSupport.Web.ConfigurationItemPages.dialogs
 			{
 				// Backslashes are escaped before quotes so the message fits in a single-quoted
 				// script string, e.g. It's becomes It\'s.
-				string errMsg = ex.Message.Replace("\\", "\\\\").Replace("'", "\\'");
+				string errMsg = ex.Message.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n");
 				string jScript = "<script type=\"text/javascript\" language='javascript'>alert('" + errMsg + "'); finishDeletion();</script>";
 				this.Page.ClientScript.RegisterClientScriptBlock(this.GetType(), "closeWindowJS", jScript);
 			}
