@@ -504,5 +504,24 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Empty(order.ChildItems);
 			Assert.Equal(Guid.Empty, handOver.DependsUponWorkflowItemGuid);
 		}
+
+		/// <summary>
+		/// The configuration's diagnosis report with an e-mail rule whose incident template was deleted since: the
+		/// rule is still listed (its template cell empty), and the report renders.
+		/// </summary>
+		[Fact]
+		public void DiagnosisReportListsARuleWhoseTemplateWasDeleted()
+		{
+			int rule = Convert.ToInt32(this.database.Scalar("INSERT INTO [RULES] ([NAME], [ORDERING], [ACTIVE]) VALUES ('From printers', 1, 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("INSERT INTO [RULE_ACTIONS] ([ACTION_GUID], [RULE_ID], [ORDERING], [ACTION_TYPE]) VALUES (NEWID(), @p0, 1, 0)", rule);
+			Type type = typeof(Fenvolia.cSupport.Web.UI.Configuration.Wizard.WizardPage).Assembly.GetType("Fenvolia.cSupport.Web.UI.Configuration.Utilities");
+			var report = new System.Web.UI.HtmlControls.HtmlTable();
+
+			type.GetMethod("AddRulesReport", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type, true), new object[] { report });
+
+			StringWriter html = new StringWriter();
+			report.RenderControl(new System.Web.UI.HtmlTextWriter(html));
+			Assert.Contains("From printers", html.ToString());
+		}
 	}
 }
