@@ -392,6 +392,26 @@ namespace Fenvolia.cSupport.Web.Tests
 			Field<System.Web.UI.HtmlControls.HtmlTable>(statistics, "SLAStatTable").RenderControl(new HtmlTextWriter(html));
 			Assert.Contains("&lt;b&gt;x&lt;/b&gt;", html.ToString());
 		}
+
+		/// <summary>
+		/// A received mail printed: its body (HTML, the line breaks of a plain-text mail as &lt;br&gt;) shows its text and
+		/// its lines, not its markup.
+		/// </summary>
+		[Fact]
+		public void CorrespondencePrintedShowsTheBodysTextByLine()
+		{
+			int mail = Convert.ToInt32(this.database.Scalar("INSERT INTO [EMAIL_MESSAGE] ([DT_MESSAGE], [SUBJECT], [PRIORITY], [BODY], [FROM], [TYPE]) VALUES (GETDATE(), 'Printer', 1, 'Hello,<br>the <b>printer</b> is down.', 'Ann <ann@example.com>', 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var control = WithControls(new Fenvolia.cSupport.Web.UI.CorrespondencePages.UserControls.Print());
+			HttpContext context = this.SignIn("Correspondence/dialogs/Print.aspx");
+			// The rep's time zone, which the sent date is shown in, is kept in the session.
+			SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("print", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+			PageOf(new Page(), context).Controls.Add(control);
+			control.SourceEntryIdentifier = mail.ToString();
+
+			Call(control, "Load_Existing");
+
+			Assert.Equal("Hello,<br />the printer is down.", Field<System.Web.UI.WebControls.Literal>(control, "txtMailBody").Text);
+		}
 	
 
 		#region The view designer, the view link, the query viewer and the service request
