@@ -4,6 +4,7 @@ using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Web;
 using System.Data;
+using System.Text.RegularExpressions;
 
 namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
 {
@@ -150,8 +151,11 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
 
                     if (!dr.IsNull("ARCH_BODY"))
                     {
-                        string txt = HtmlUtility.EscapeString(dr["ARCH_BODY"].ToString());
-                        txtMailBody.Text = txt;
+                        // The body is HTML (a plain-text mail is kept with <br> for its line breaks): its text is
+                        // shown with its line breaks, and none of the sender's markup, a script included, reaches
+                        // the page.
+                        string txt = Regex.Replace(Regex.Replace(dr["ARCH_BODY"].ToString(), @"\s+", " "), @"<br\s*/?>|</p>", "\n", RegexOptions.IgnoreCase);
+                        txtMailBody.Text = HtmlUtility.EscapeString(HttpUtility.HtmlEncode(HtmlUtility.RemoveHtmlFromText(txt, Server))).Replace("\n", "<br />");
                     }
                 }
             }
