@@ -336,7 +336,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
 					switch (searchParam)
 					{
 						case SelectCustomerSearchOption.StartsWith :
-							strCriteria.Append(" NOT LIKE '%");
+							strCriteria.Append(" NOT LIKE '");
 							// Percent signs and asterisks are stripped because they are wildcards
 							// in DataTable expressions. Single quotes are doubled so the text
 							// stays inside the literal, e.g. "o'b*" becomes "o''b".
