@@ -306,6 +306,11 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
             }
             else
             {
+                if (!(CurrentRepProxyService.AllowDataOverride) || (!HasChangeViewPermisson(CurrentChange.Identifier)))
+                {
+                    DenyPermission();
+                }
+
                 //set the new assets
 
                 CurrentChange.Assets = uxAssetViewer.CurrentAssets;
