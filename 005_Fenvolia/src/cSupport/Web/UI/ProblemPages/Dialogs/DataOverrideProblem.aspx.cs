@@ -256,6 +256,11 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs
             }
             else //if postback
             { 
+                if (!CurrentRepProxyService.AllowDataOverride || !this.HasProblemViewPermisson(CurrentProblem.Identifier))
+                {
+                    this.DenyPermission();
+                }
+
                 //Call the asset control to update asset
                 this.CurrentProblem.Assets = this.uxAssetViewer.CurrentAssets;
 
