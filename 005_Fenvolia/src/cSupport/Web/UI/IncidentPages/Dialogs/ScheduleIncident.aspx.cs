@@ -340,7 +340,10 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                 schedule.ScheduleType = ScheduleType.Recurring;
                 if (!string.IsNullOrEmpty(uxTextBox_RangeWarning.Text.Trim()))
                 {
-                    schedule.WarningInterval = (int)Math.Round((double.Parse(uxTextBox_RangeWarning.Text.Trim()) * 60), 0);
+                    if (double.TryParse(uxTextBox_RangeWarning.Text.Trim(), out parsedTime))
+                        schedule.WarningInterval = (int)Math.Round((parsedTime * 60), 0);
+                    else
+                        error += "- A warning time. It must be less than the generation time.\\n";
                 }
 
                 try
@@ -460,9 +463,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     schedule.RecurrenceType = RecurrenceType.Monthly;
                     if (uxRadioButton_Monthly_0.Checked)
                     {
-                        if (!string.IsNullOrEmpty(uxTextBox_MonthlyDay.Text.Trim()) && int.Parse(uxTextBox_MonthlyDay.Text.Trim()) >= 1)
+                        if (!string.IsNullOrEmpty(uxTextBox_MonthlyDay.Text.Trim()) && int.TryParse(uxTextBox_MonthlyDay.Text.Trim(), out parsedCount) && parsedCount >= 1)
                         {
-                            schedule.ScheduleData1 = int.Parse(uxTextBox_MonthlyDay.Text.Trim());
+                            schedule.ScheduleData1 = parsedCount;
                         }
                         else
                         {
@@ -500,10 +503,10 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
                     schedule.RecurrenceType = RecurrenceType.Yearly;
                     if (uxRadioButton_Yearly_0.Checked)
                     {
-                        if (!string.IsNullOrEmpty(uxTextBox_YearlyEveryMonthDay.Text.Trim()) && int.Parse(uxTextBox_YearlyEveryMonthDay.Text.Trim()) >= 1)
+                        if (!string.IsNullOrEmpty(uxTextBox_YearlyEveryMonthDay.Text.Trim()) && int.TryParse(uxTextBox_YearlyEveryMonthDay.Text.Trim(), out parsedCount) && parsedCount >= 1)
                         {
                             schedule.ScheduleData1 = int.Parse(uxDropDownList_YearlyMonthEvery.SelectedValue);
-                            schedule.ScheduleData2 = int.Parse(uxTextBox_YearlyEveryMonthDay.Text.Trim());
+                            schedule.ScheduleData2 = parsedCount;
                             // Zero here is what makes LoadValues restore the fixed-date form.
                             schedule.ScheduleData3 = 0;
                         }
