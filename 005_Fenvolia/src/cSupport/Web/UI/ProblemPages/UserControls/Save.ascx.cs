@@ -548,8 +548,14 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.UserControls
         private bool ValidateTimeWorked()
         {
             // An empty box counts as 0.
-            int minutes = string.IsNullOrEmpty(txtTimeWorkedMin.Text) ? 0 : int.Parse(txtTimeWorkedMin.Text);
-            int hours = string.IsNullOrEmpty(txtTimeWorkedHr.Text) ? 0 : int.Parse(txtTimeWorkedHr.Text);
+            int minutes;
+            int hours;
+            if (!int.TryParse(string.IsNullOrEmpty(txtTimeWorkedMin.Text) ? "0" : txtTimeWorkedMin.Text, out minutes)
+                || !int.TryParse(string.IsNullOrEmpty(txtTimeWorkedHr.Text) ? "0" : txtTimeWorkedHr.Text, out hours))
+            {
+                ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "timeWorkedInvalid", "alert('Time Worked must be entered as whole numbers.');", true);
+                return false;
+            }
 
             // Only the sum is checked. For example, 0 h 0 min fails, while 1 h 0 min or 0 h 15 min
             // passes.
