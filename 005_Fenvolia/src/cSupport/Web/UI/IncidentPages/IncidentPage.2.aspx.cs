@@ -89,8 +89,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             {
                 if (!allowEditLoaded)
                 {
-                    // Built from the hidden group id only, for the membership check below.
-                    Group group = new Group(GetIntFieldValue(uxHiddenField_GroupId));
+                    // A saved incident's stored group, not the posted group field, is checked
+                    // below; a new incident has only the field.
+                    Group group = CurrentIncident.IsNew ? new Group(GetIntFieldValue(uxHiddenField_GroupId)) : IncidentService.Get(CurrentIncident.Identifier, new IncidentLoadSpan(false) { Group = { Load = true } }).Group;
 
                     // Denied when the status is Closed. Otherwise denied only when the rep
                     // lacks Incident_Edit_All and every scoped role fails: assigned (previous
