@@ -351,7 +351,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             {
                 if (!allowEditLoaded)
                 {
-                    Group changeGroup = new Group(int.Parse(this.uxHiddenField_GroupId.Value));
+                    // A saved change's stored group, not the posted group field, is checked below.
+                    Group changeGroup = this.CurrentChange.IsNew ? new Group(int.Parse(this.uxHiddenField_GroupId.Value)) : Services.ChangeService.Get(this.CurrentChange.Identifier, new ChangeLoadSpan(false) { Group = { Load = true } }).Group;
 
                     // If this user isn't a changes manager, is not the assigned support rep, is not the author and is not in the group or location the change is for, don't allow the user to edit the change
                     if (!Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) &&
