@@ -221,6 +221,23 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The session-expired page's Back, where the pages send a rep with their path and query (URL=): it goes
+		/// back to that page, and not to another site's address.
+		/// </summary>
+		[Fact]
+		public void SessionExpiredBackGoesBackToThePageOfThisSiteOnly()
+		{
+			CookieContainer cookies = this.SignIn();
+			foreach (string url in new[] { "/Rep/FAQ/Default.aspx?id=1", "http://example.com/" })
+			{
+				string path = "ErrorPages/CustomError.aspx?Error=SessionExpired&URL=" + Uri.EscapeDataString(url);
+				WebHostFixture.Answer back = this.web.Get(path, cookies, PostBack(this.web.Get(path, cookies, null).Body, "uxButton_Back=Back"));
+
+				Assert.Equal(url.StartsWith("/") ? url : string.Empty, back.Location);
+			}
+		}
+
+		/// <summary>
 		/// The licence error page as a new user gets it: its section's script, style and images answer
 		/// through WebResource.axd, the section's gradient in one url(...).
 		/// </summary>
