@@ -194,7 +194,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 scriptBuilder.Append("function setStatus( label, type, identifier )\n");
                 scriptBuilder.Append("{\n");
                 scriptBuilder.Append("    var statusList = $('#");
-                scriptBuilder.Append(ID);
+                scriptBuilder.Append(ClientID);
                 scriptBuilder.Append("');\n");
                 scriptBuilder.Append("    var statusValue = type + ':' + identifier;\n");
                 scriptBuilder.Append("    statusList.attr('selectedIndex', '-1');\n");
@@ -220,7 +220,7 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 scriptBuilder.Append("function getStatusType()\n");
                 scriptBuilder.Append("{\n");
                 scriptBuilder.Append("    var selectedStatus = $('#");
-                scriptBuilder.Append(ID);
+                scriptBuilder.Append(ClientID);
                 scriptBuilder.Append(" option:selected').val();\n");
                 scriptBuilder.Append("    return selectedStatus.substring(0, selectedStatus.indexOf(':'));\n");
                 scriptBuilder.Append("}\n");
