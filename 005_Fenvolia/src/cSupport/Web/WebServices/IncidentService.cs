@@ -1734,7 +1734,7 @@ namespace Fenvolia.cSupport.Web.WebServices
                     //add the Customer Name to the database update
                     string customer = fName;
                     if ((lName != null) && (lName.Length > 0)) customer += " " + lName;
-                    publicEntry.Entry += String.Format("\r\n- Set Customer <b>To:</b> {0}", customer);
+                    publicEntry.Entry += String.Format("\r\n- Set Customer <b>To:</b> {0}", HttpUtility.HtmlEncode(customer));
                 }
 			    publicEntry.Owner = new SupportRepresentative();
 			    publicEntry.IncidentNumber = incident.Number;
