@@ -52,6 +52,26 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		[Fact]
+		public void UnderMultiLevelCompaniesACustomerSeesTheIncidentsOfTheCompaniesHeIsAssociatedWith()
+		{
+			int viewer = this.AddCustomer("branchviewer", Guid.NewGuid()), reporter = this.AddCustomer("branchreporter", Guid.NewGuid());
+			int incident = Convert.ToInt32(this.database.Scalar("INSERT INTO COMPANIES (COMPANY_NAME) VALUES ('Branch'); DECLARE @company int = SCOPE_IDENTITY(); " +
+				"UPDATE CUSTOMERS SET CAN_VIEW_COMPANY_INCIDENTS = 1 WHERE ID = @p0; INSERT INTO CUSTOMER_COMPANY_ASSOCIATIONS (ID_COMPANY, ID_CUSTOMER) VALUES (@company, @p0); " +
+				"INSERT INTO INCIDENTS (ID_CUSTOMER, ID_COMPANY, NUMBER) VALUES (@p1, @company, 'MLC1'); SELECT CAST(SCOPE_IDENTITY() AS int)", viewer, reporter));
+			this.database.Scalar("UPDATE CONFIG SET USE_MULTI_LEVEL_COMPANIES = 1");
+			try
+			{
+				Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+				Assert.True(new CustomerService().CustomerIsAuthorized(viewer, incident, Fenvolia.cSupport.WebServices.Entities.EntityTypes.Incident));
+			}
+			finally
+			{
+				this.database.Scalar("UPDATE CONFIG SET USE_MULTI_LEVEL_COMPANIES = 0");
+				Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Refresh();
+			}
+		}
+
+		[Fact]
 		public void AnIdentifierThatIsNoNumberFailsToConvert()
 		{
 			SqlException ex = Assert.Throws<SqlException>(() => new CustomerService().UpdatePassword("first", "x"));
