@@ -1126,6 +1126,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(Regex.Matches(text.ToString(), "<(table|tr|td|div|a)\\b").Count, Regex.Matches(text.ToString(), "</(table|tr|td|div|a)>").Count);
 		}
 
+		/// <summary>A row checked below the one taken out for editing stays checked, so Delete removes that row.</summary>
+		[Fact]
+		public void RuleConditionSelectorDeletesTheCheckedRowAfterAnEdit()
+		{
+			var selector = new Fenvolia.cSupport.Web.UI.WebControls.RuleConditionSelector();
+			foreach (string value in new[] { "a", "b", "c" })
+			{
+				selector.Conditions.Add(new Fenvolia.cSupport.Web.UI.WebControls.RuleCondition { Value = value, Ordering = selector.Conditions.Count + 1 });
+			}
+			selector.RaisePostBackEvent("CHECK_ONE:2");
+			selector.RaisePostBackEvent("EDIT:0");
+			selector.RaisePostBackEvent("DELETE");
+			Assert.Equal("b", Assert.Single(selector.Conditions.Cast<Fenvolia.cSupport.Web.UI.WebControls.RuleCondition>()).Value);
+		}
+
 		/// <summary>
 		/// Associated Configuration Item Select opens the picker dialog that the item-selected handler closes by its ID;
 		/// the dialog holds the configuration item search, whose Search keeps its settings in the cookie named.
