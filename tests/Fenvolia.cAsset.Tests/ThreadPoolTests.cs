@@ -31,6 +31,53 @@ namespace Fenvolia.cAsset.Tests
 		}
 
 		[Fact]
+		public void APausedPoolStopsAndRunsWorkQueuedAfterwards()
+		{
+			DynamicThreadPool pool = new DynamicThreadPool(2, "Database Writer Pool");
+			pool.AutoStop = false;
+			ManualResetEvent ran = new ManualResetEvent(false);
+			pool.QueueUserWorkItem(delegate(object state) { ran.Set(); });
+			Assert.True(ran.WaitOne(TimeSpan.FromSeconds(10)));
+
+			Thread pause = new Thread(pool.Pause);
+			pause.IsBackground = true;
+			pause.Start();
+			Assert.True(pause.Join(TimeSpan.FromSeconds(10)));
+			Assert.False(pool.IsStarted);
+
+			ran.Reset();
+			pool.QueueUserWorkItem(delegate(object state) { ran.Set(); });
+			Assert.True(ran.WaitOne(TimeSpan.FromSeconds(10)));
+		}
+
+		[Fact]
+		public void IdleWorkersStopOnceAutoStopIsTurnedOn()
+		{
+			DynamicThreadPool pool = new DynamicThreadPool(2, "Asset Scan Pool");
+			pool.AutoStop = false;
+			ManualResetEvent ran = new ManualResetEvent(false);
+			pool.QueueUserWorkItem(delegate(object state) { ran.Set(); });
+			Assert.True(ran.WaitOne(TimeSpan.FromSeconds(10)));
+			Thread.Sleep(100);
+
+			pool.AutoStop = true;
+			Assert.True(pool.WaitOne(TimeSpan.FromSeconds(10)));
+		}
+
+		[Fact]
+		public void WorkQueuedAfterThePoolStoppedItselfRuns()
+		{
+			DynamicThreadPool pool = new DynamicThreadPool(2, "Asset Scan Pool");
+			int done = 0;
+			pool.QueueUserWorkItem(delegate(object state) { Interlocked.Increment(ref done); });
+			Assert.True(pool.WaitOne(TimeSpan.FromSeconds(10)));
+
+			pool.QueueUserWorkItem(delegate(object state) { Interlocked.Increment(ref done); });
+			Assert.True(pool.WaitOne(TimeSpan.FromSeconds(10)));
+			Assert.Equal(2, done);
+		}
+
+		[Fact]
 		public void APoolNeedsAName()
 		{
 			Assert.Throws<ArgumentNullException>(() => new DynamicThreadPool(2, ""));
