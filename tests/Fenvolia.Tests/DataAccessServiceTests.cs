@@ -92,6 +92,56 @@ namespace Fenvolia.Tests
 		}
 
 		[Fact]
+		public void DataSetFillGivesItsOutputParameter()
+		{
+			using (DataAccessService das = new DataAccessService(connectionString))
+			{
+				int group = InsertGroup(das, "Printers");
+				das.ClearParameters();
+				das.AddParameter("@group", ParameterDirection.Input, ParameterType.Int, 4, group);
+				das.Execute(CommandType.Text, "INSERT INTO [REPS] ([LOGIN], [ID_GROUP]) VALUES ('printer', @group)");
+
+				das.ClearParameters();
+				das.AddParameter("@id_group", ParameterDirection.Input, ParameterType.Int, 4, group);
+				das.AddParameter("@count", ParameterDirection.Output, ParameterType.Int);
+				DataSet dataSet;
+				das.Execute(CommandType.StoredProcedure, "COUNT_REPS", "REPS", out dataSet);
+				int count;
+				das.GetParameterValue("@count", out count);
+
+				Assert.Equal(1, count);
+			}
+		}
+
+		[Fact]
+		public void CommittedInnerTransactionLeavesTheOuterOneToCommit()
+		{
+			Transaction outer = TransactionManager.BeginTransaction();
+			try
+			{
+				using (DataAccessService das = new DataAccessService(connectionString))
+				{
+					InsertGroup(das, "Nested");
+				}
+				Transaction inner = TransactionManager.BeginTransaction();
+				inner.Commit();
+				inner.Dispose();
+				outer.Commit();
+			}
+			finally
+			{
+				outer.Dispose();
+			}
+
+			using (DataAccessService das = new DataAccessService(connectionString))
+			{
+				das.ClearParameters();
+				das.AddParameter("@name", ParameterDirection.Input, ParameterType.String, 50, "Nested");
+				Assert.Equal(1, Convert.ToInt32(das.ExecuteScalar(CommandType.Text, "SELECT COUNT(*) FROM [GROUPS] WHERE [NAME] = @name")));
+			}
+		}
+
+		[Fact]
 		public void RolledBackTransactionLeavesNoRows()
 		{
 			Transaction transaction = TransactionManager.BeginTransaction();
