@@ -106,7 +106,7 @@ namespace Fenvolia.Web.UI.WebControls
 					output.RenderBeginTag(HtmlTextWriterTag.Div);
 					// An empty header writes a non-breaking space so the header row is still drawn
 					// with content.
-					output.Write(headerText != String.Empty ? headerText : "&nbsp;");
+					output.Write(headerText != String.Empty ? HttpUtility.HtmlEncode(headerText) : "&nbsp;");
 					output.RenderEndTag();
 					output.RenderEndTag();
 
