@@ -51,6 +51,11 @@ namespace Fenvolia.Desktop.UserControls.Configuration
             var shared = new Shared();
             var menuItem = shared.GetXmlNodeFromMenuId(MenuId);
 
+            if (menuItem == null)
+            {
+                return configurationItems;
+            }
+
             foreach (System.Xml.XmlElement xmlElement in menuItem.ChildNodes)
             {
                 var configurationItem = shared.GetConfigurationItemFromXmlElement(xmlElement);
