@@ -51,6 +51,11 @@ namespace Fenvolia.Desktop.UserControls.Configuration
             Shared shared = new Shared();
             System.Xml.XmlElement rootNodeElement = shared.GetXmlNodeFromMenuId(MenuId);
 
+            if (rootNodeElement == null)
+            {
+                return items;
+            }
+
             // for each of the top level nodes in the menu, get them and then add each child node to the collection
             foreach (System.Xml.XmlElement xmlElement in rootNodeElement.ChildNodes)
             {
