@@ -178,7 +178,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                     this.txtTemplateGuid.Value = Guid.NewGuid().ToString();
 
                 string attachmentsType = 16.ToString();
-                this.ifraAttachments.Attributes["src"] = Request.ApplicationPath + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentsType + "&Guid=" + this.txtTemplateGuid.Value;
+                this.ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentsType + "&Guid=" + this.txtTemplateGuid.Value;
             }
             else
             {
