@@ -296,7 +296,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Purchasing {
 
                 Int32 attachmentType = (int)Fenvolia.cSupport.Web.AttachmentTypes.PurchaseTemplate;
                 // The attachments page links files to the template through this GUID.
-                this.ifraAttachments.Attributes["src"] = "" + this.Request.ApplicationPath + "/" + "Common/Pages/Attachments.aspx?AttachmentType=" + attachmentType + "&Guid=" + this.txtTemplateGuid.Value;
+                this.ifraAttachments.Attributes["src"] = "" + this.Request.ApplicationPath.TrimEnd('/') + "/" + "Common/Pages/Attachments.aspx?AttachmentType=" + attachmentType + "&Guid=" + this.txtTemplateGuid.Value;
             }
             else {
                 // handling the post back logic
