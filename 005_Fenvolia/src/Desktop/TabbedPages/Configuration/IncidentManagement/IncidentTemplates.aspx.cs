@@ -255,7 +255,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 string attachmentTypeCode = attachmentType.ToString();
                 // The attachments frame is keyed by the template GUID, so files can be attached
                 // before the template has an ID.
-                ifraAttachments.Attributes["src"] = Request.ApplicationPath + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentTypeCode + "&Guid=" + txtTemplateGuid.Value;
+                ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentTypeCode + "&Guid=" + txtTemplateGuid.Value;
             }
         }
 
