@@ -411,7 +411,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 
                 //Set up the attachments iframe
                 string attachmentType = "15";
-                ifraAttachments.Attributes["src"] = Request.ApplicationPath + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentType + "&Guid=" + txtTemplateGuid.Value;
+                ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentType + "&Guid=" + txtTemplateGuid.Value;
 
                 if (!SysConfig.Incident.Followup.Enabled)
                 {
