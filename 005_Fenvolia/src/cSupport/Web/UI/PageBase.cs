@@ -31,17 +31,17 @@ namespace Fenvolia.cSupport.Web.UI
 			  throw new Exception("The head tag of the page must have runat=\"server\"");
 			}
 
-			LiteralControl inputScript = new LiteralControl(string.Format("{1}<script src=\"{0}/Common/script/Input.js\" type=\"text/javascript\"></script>{1}", Request.ApplicationPath, Environment.NewLine));
+			LiteralControl inputScript = new LiteralControl(string.Format("{1}<script src=\"{0}/Common/script/Input.js\" type=\"text/javascript\"></script>{1}", Request.ApplicationPath.TrimEnd('/'), Environment.NewLine));
 			// Each AddAt(0) goes in front of the previous one, so the header ends up as
 			// stylesheet, jQuery, cSupport.js, Input.js, then the page's own head content. jQuery
 			// therefore loads before both site scripts, and reordering these calls changes that
 			// load order.
 			Header.Controls.AddAt(0, inputScript);
-			LiteralControl supportScript = new LiteralControl(string.Format("{1}<script src=\"{0}/Common/script/cSupport.js\" type=\"text/javascript\"></script>", Request.ApplicationPath, Environment.NewLine));
+			LiteralControl supportScript = new LiteralControl(string.Format("{1}<script src=\"{0}/Common/script/cSupport.js\" type=\"text/javascript\"></script>", Request.ApplicationPath.TrimEnd('/'), Environment.NewLine));
 			Header.Controls.AddAt(0, supportScript);
-			LiteralControl jqueryScript = new LiteralControl(string.Format("{1}<script src=\"{0}/Common/script/jquery-1.3.2.min.js\" type=\"text/javascript\"></script>", Request.ApplicationPath, Environment.NewLine));
+			LiteralControl jqueryScript = new LiteralControl(string.Format("{1}<script src=\"{0}/Common/script/jquery-1.3.2.min.js\" type=\"text/javascript\"></script>", Request.ApplicationPath.TrimEnd('/'), Environment.NewLine));
 			Header.Controls.AddAt(0, jqueryScript);
-			LiteralControl styleSheet = new LiteralControl(string.Format("{1}<link href=\"{0}/Common/style/cSupport.css\"  rel=\"stylesheet\" type=\"text/css\"/>", Request.ApplicationPath, Environment.NewLine));
+			LiteralControl styleSheet = new LiteralControl(string.Format("{1}<link href=\"{0}/Common/style/cSupport.css\"  rel=\"stylesheet\" type=\"text/css\"/>", Request.ApplicationPath.TrimEnd('/'), Environment.NewLine));
 			Header.Controls.AddAt(0, styleSheet);
 			base.OnInit(e);
 		}
