@@ -1305,7 +1305,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
         {
             // Create a new Guid for the email attachments.
             txtEmailGuid.Value = Guid.NewGuid().ToString();
-            ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value;
+            ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value;
 
             // Initialize some date and time fields.
             lblDateValue.Text = DateFormatter.FormatDate(DateTime.Now, DateFormat.ShortDate);
@@ -1602,11 +1602,11 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             
             if (!enabled)
             {
-                ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value + @"&ReadOnly=True";
+                ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value + @"&ReadOnly=True";
             }
             else
             {
-                ifraAttachments.Attributes["src"] = Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value;
+                ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.Correspondence + @"&Guid=" + txtEmailGuid.Value;
             }
 
             lnkPreview.Visible = enabled;
