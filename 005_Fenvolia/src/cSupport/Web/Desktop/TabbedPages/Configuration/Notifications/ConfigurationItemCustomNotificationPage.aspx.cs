@@ -79,7 +79,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Notifications
                 }
 
                 // setup the attachments dialog
-                ifraAttachments.Attributes["src"] = this.Request.ApplicationPath + "/Common/Pages/Attachments.aspx?AttachmentType=" + ((int)AttachmentTypes.ConfigurationItemCustomNotification).ToString() + "&Guid=" + txtNotificationGuid.Value;
+                ifraAttachments.Attributes["src"] = this.Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType=" + ((int)AttachmentTypes.ConfigurationItemCustomNotification).ToString() + "&Guid=" + txtNotificationGuid.Value;
 
                 uxLinkButton_Includes.OnClientClick = "javascript:cSupport.openWindow('../../../../Configuration/Options/dialogs/SelectNotificationTag.aspx?ShowConfigurationItemTags=True&Source=CustomNotification', 660, 350, 'winSelectNotifTag', false, false, true); return false;";
                 uxLinkButton_Expand.OnClientClick = "javascript:expandField.expandResults( 'Body', $find(radEditor), true, true); return false;";
