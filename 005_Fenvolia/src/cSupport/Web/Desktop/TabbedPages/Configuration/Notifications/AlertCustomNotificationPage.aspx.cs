@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Notifications
 
                 // The attachments frame is scoped by the CustomAlert type and the notification's
                 // Guid.
-                ifraAttachments.Attributes["src"] = this.Request.ApplicationPath + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.AlertCustomNotification + @"&Guid=" + txtNotificationGuid.Value;
+                ifraAttachments.Attributes["src"] = this.Request.ApplicationPath.TrimEnd('/') + @"/Common/Pages/Attachments.aspx?AttachmentType=" + (int)AttachmentTypes.AlertCustomNotification + @"&Guid=" + txtNotificationGuid.Value;
                 uxLinkButton_Includes.OnClientClick = @"javascript:cSupport.openWindow('../../../../Configuration/Options/dialogs/SelectNotificationTag.aspx?ShowAlertTags=True&Source=CustomNotification', 660, 350, 'winSelectNotifTag', false, false, true); return false;";
                 uxLinkButton_Expand.OnClientClick = "javascript:expandField.expandResults( 'Body', $find(radEditor), true, true); return false;";
 
