@@ -70,7 +70,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
       LiteralControl link = new LiteralControl(
             string.Format(
             "{1}<link href=\"{0}/RadControls/FenvoliaOffice2007/TabStrip.FenvoliaOffice2007.css\" type=\"text/css\" rel=\"Stylesheet\" />{1}",
-            this.Request.ApplicationPath,
+            this.Request.ApplicationPath.TrimEnd('/'),
             Environment.NewLine));
 
       this.Page.Header.Controls.AddAt(0, link);
