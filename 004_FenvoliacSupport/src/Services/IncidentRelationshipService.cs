@@ -269,7 +269,7 @@ namespace Fenvolia.cSupport.Services
             StringBuilder sbTitle = new StringBuilder();
 
             //construct a url and display part with the title of the record
-            string appPath = HttpContext.Current.Request.ApplicationPath;
+            string appPath = HttpContext.Current.Request.ApplicationPath.TrimEnd('/');
             // HttpContext.Current must be set, so this works only inside a web request. The link
             // opens originator, while the entry is saved against incident.
             string strLink = string.Format("{0}/Incident/default.aspx?ID={1}&Number={2}", appPath, originator.Identifier.ToString(), originator.Number);
