@@ -1218,7 +1218,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
             {
                 ScriptManager.RegisterClientScriptBlock(this.Page, this.GetType(),
                         "DuplicateEntryException",
-                        String.Format("alert('A tab with the name \"{0}\" already exists.'); ", dex.Parameters.Get("Name").Replace("'", @"\'")),
+                        String.Format("alert('A tab with the name \"{0}\" already exists.'); ", HttpUtility.JavaScriptStringEncode(dex.Parameters.Get("Name"))),
                         true);
                 uxLabel_Name.Visible = uxTextBox_Name.Visible = true;
                 uxTextBox_Name.Text = dex.Parameters.Get("Name");
