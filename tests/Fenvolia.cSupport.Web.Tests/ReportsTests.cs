@@ -125,6 +125,25 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(new[] { 1, 2 }, status.GetSelectedIndices());
 		}
 
+		/// <summary>The report page's title, the last part of the report's path, is shown as the text it is.</summary>
+		[Fact]
+		public void ReportTitleShowsTheReportsNameAsText()
+		{
+			Type type = typeof(Fenvolia.Desktop.UserControls.Reports.ReportViewer);
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			var viewer = new Fenvolia.Desktop.UserControls.Reports.ReportViewer { Page = new Page() };
+			type.GetField("ReportViewer1", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, new Microsoft.Reporting.WebForms.ReportViewer());
+			type.GetField("uxReportTitle", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, new Label());
+			HttpContext.Current = SignedIn("ItemPath=" + HttpUtility.UrlEncode("/c.Support/Reports/Open < 2 days"));
+			typeof(Page).GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer.Page, HttpContext.Current);
+			typeof(Page).GetField("_request", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer.Page, HttpContext.Current.Request);
+
+			type.GetMethod("Page_Load", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewer, new object[] { null, EventArgs.Empty });
+			HttpContext.Current = null;
+
+			Assert.Equal("Open &lt; 2 days", Field<Label>(type, viewer, "uxReportTitle").Text);
+		}
+
 		private HttpContext SignedIn(string query)
 		{
 			HttpContext context = new HttpContext(new CapturedRequest("Desktop/ComponentPages/ReportViewer.aspx", query));
