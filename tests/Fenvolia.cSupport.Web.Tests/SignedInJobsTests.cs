@@ -330,6 +330,28 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// Remove EUD Access on a category of the categories tree: its lower-level categories lose the
+		/// access in storage too, as the tree shows them.
+		/// </summary>
+		[Fact]
+		public void EudAccessRemovedFromACategoryIsRemovedFromItsChildren()
+		{
+			int parent = Convert.ToInt32(this.database.Scalar("INSERT INTO [CATEGORIES] ([ENTRY], [CAT_LEVEL], [CHILDREN], [AVAILABLE_TO_CUSTOMERS]) VALUES ('Printers', 1, 1, 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			int child = Convert.ToInt32(this.database.Scalar("INSERT INTO [CATEGORIES] ([ID_PARENT], [ENTRY], [CAT_LEVEL], [CHILDREN], [AVAILABLE_TO_CUSTOMERS]) VALUES (@p0, 'Toner', 2, 0, 1); SELECT CAST(SCOPE_IDENTITY() AS int)", parent));
+			var tree = new Telerik.Web.UI.RadTreeView();
+			tree.Nodes.Add(new Telerik.Web.UI.RadTreeNode("Printers", parent.ToString()) { Selected = true });
+			Type type = typeof(Fenvolia.Desktop.UserControls.Configuration.IncidentManagement.CategoriesTreeView);
+			object control = Activator.CreateInstance(type);
+			type.GetField("uxTreeView_Categories", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(control, tree);
+			type.GetField("uxLabel_AvailableToEUD", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(control, new System.Web.UI.WebControls.Label());
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+
+			type.GetMethod("uxLinkButton_RemoveEUDAccess_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { null, EventArgs.Empty });
+
+			Assert.False(Convert.ToBoolean(this.database.Scalar("SELECT [AVAILABLE_TO_CUSTOMERS] FROM [CATEGORIES] WHERE [ID] = @p0", child)));
+		}
+
+		/// <summary>
 		/// A shared dashboard made private in the dashboards settings: the updating handler empties its
 		/// groups and reps with access, and the save writes both lists, which it does only for a list
 		/// marked Dirty.
