@@ -352,6 +352,28 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// An image moved to another folder of the editor's image manager is stored there alone: it leaves
+		/// the folder it came from.
+		/// </summary>
+		[Fact]
+		public void ImageMovedToAnotherFolderLeavesTheFolderItCameFrom()
+		{
+			int folder = Convert.ToInt32(this.database.Scalar("INSERT INTO [IMAGE_DATA] ([NAME], [IS_DIRECTORY], [PARENT_ID]) VALUES ('Archive', 1, 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("INSERT INTO [IMAGE_DATA] ([NAME], [MIME_TYPE], [IS_DIRECTORY], [SIZE], [CONTENT], [PARENT_ID]) VALUES ('moved.png', 'image/png', 0, 1, 0x00, 1)");
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext.Current = new HttpContext(new CapturedRequest("Common/Pages/Attachments.aspx", string.Empty));
+			HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(this.database.AdministratorId.ToString()), new string[0]);
+			var provider = new Fenvolia.cSupport.Web.Framework.ImageDataContentProvider(HttpContext.Current, new[] { "*.*" }, new string[0], new string[0], new string[0], string.Empty, string.Empty);
+
+			string error = provider.MoveFile("Images/moved.png", "Images/Archive/moved.png");
+			HttpContext.Current = null;
+
+			Assert.Equal(string.Empty, error);
+			Assert.Equal(folder, Convert.ToInt32(this.database.Scalar("SELECT MAX([PARENT_ID]) FROM [IMAGE_DATA] WHERE [NAME] = 'moved.png' HAVING COUNT(*) = 1")));
+		}
+
+		/// <summary>
 		/// A shared dashboard made private in the dashboards settings: the updating handler empties its
 		/// groups and reps with access, and the save writes both lists, which it does only for a list
 		/// marked Dirty.
