@@ -530,10 +530,15 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 
         private void PlaceCWHNotificationsInQueue(ChangeNotificationEvent events, ChangeCustomerWorkHistory notification)
         {
-            string AuthorId = string.Empty;
-            string OldAssigneeId = string.Empty;
-            string supportRepId = string.Empty;
-            string changeId = string.Empty;
+            ChangeLoadSpan ls = new ChangeLoadSpan(false);
+            ls.Author.Load = true;
+            ls.Assignee.Load = true;
+            ls.PreviousAssignee.Load = true;
+            Change change = ChangeService.Get(this.txtChangeNumber.Value, ls);
+            string AuthorId = change.Author.Identifier.ToString();
+            string OldAssigneeId = change.PreviousAssignee.Identifier.ToString();
+            string supportRepId = change.Assignee.Identifier.ToString();
+            string changeId = change.Identifier.ToString();
 
 
             ChangeNotification ntf = new ChangeNotification();
