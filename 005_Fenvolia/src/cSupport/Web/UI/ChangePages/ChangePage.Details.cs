@@ -455,7 +455,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // unavailable.
                 if ( CurrentChange.Customer.IsNew )
                 {
-                    changeMenu.Items[changeMenu.Items.Count - 1].Enabled = false;
+                    changeMenu.Items[changeMenu.Items.Count - 2].Enabled = false;
                 }        
             }
             else
