@@ -156,14 +156,14 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
                 uxAssigneeInfo.LinkOnClientClick = "ToggleRouteTreeView(); event.cancelBubble = true; return false;";
 
-                // If the Problem currently has no assignee, disable the last two menu items
+                // If the Problem currently has no assignee, disable Remove Assignment and Change Assignee's Group
                 if (CurrentProblem.Assignee.IsNew)
                 {
                     // These indexes count from the end, so they rely on the add order above. Count
-                    // - 1 is the separator added last and Count - 2 is "Change Assignee's
-                    // Group...". Inserting an item after "Route to Self" shifts which items get
-                    // disabled.
-                    problemMenu.Items[problemMenu.Items.Count - 1].Enabled = false;
+                    // - 1 is the separator added last, Count - 2 is "Change Assignee's Group..." and
+                    // Count - 3 is "Remove Assignment". Inserting an item after "Route to Self"
+                    // shifts which items get disabled.
+                    problemMenu.Items[problemMenu.Items.Count - 3].Enabled = false;
                     problemMenu.Items[problemMenu.Items.Count - 2].Enabled = false;
 
                     uxToolbar_RemoveAssignement.Visible = false;
