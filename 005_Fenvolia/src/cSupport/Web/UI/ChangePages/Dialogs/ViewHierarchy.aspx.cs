@@ -108,7 +108,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 					}
 					else
 					{
-						dependencyItemName = dependencyItem.Name;
+						dependencyItemName = HttpUtility.HtmlEncode(dependencyItem.Name);
 					}
 
 					node.Text = String.Format("{0} (Depends on closure of {1})", node.Text, dependencyItemName);
@@ -152,7 +152,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
 			}
 			else
 			{
-				return item.Name;
+				return HttpUtility.HtmlEncode(item.Name);
 			}
 		}
 	}
