@@ -243,6 +243,45 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// An asset's Delete posted by a rep without the delete role (his menu has no Delete): the asset stays and
+		/// he is sent to the permission-denied page.
+		/// </summary>
+		[Fact]
+		public void AssetDeletePostedWithoutTheDeleteRoleLeavesTheAsset()
+		{
+			int type = Convert.ToInt32(this.database.Scalar("INSERT INTO [ASSET_TYPES] ([TYPE], [OPTIONAL_FIELDS], [CUSTOM_FIELD_COLLECTION_ID]) VALUES ('Phone', 255, 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var asset = new Fenvolia.cSupport.Entities.Asset { Guid = Guid.NewGuid(), Name = "Phone A", Type = new Fenvolia.cSupport.Entities.AssetType(type), Owners = new Fenvolia.cSupport.Entities.Collections.CustomerCollection() };
+			Fenvolia.cSupport.Services.AssetService.Save(asset);
+			int rep = Convert.ToInt32(this.database.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN], [IS_AVAILABLE], [PENDING_DELETION]) VALUES ('Vic', 'Viewer', 'vic', 1, 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext context = new HttpContext(new CapturedRequest("Asset/Asset.aspx", string.Empty));
+			context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(rep.ToString()), new string[0]);
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			// Permissions on, as the rep's roles count only then; put back after.
+			var global = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global;
+			FieldInfo permissions = global.GetType().GetField("permissionsEnabled", BindingFlags.Instance | BindingFlags.NonPublic);
+			object oldPermissions = permissions.GetValue(global);
+			permissions.SetValue(global, true);
+			var page = new Fenvolia.cSupport.Web.UI.AssetPages.AssetPage();
+			typeof(System.Web.UI.Page).GetField("_response", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, context.Response);
+			typeof(Fenvolia.cSupport.Web.UI.AssetPages.AssetPage).GetField("_currentAsset", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, asset);
+			HttpContext.Current = context;
+			try
+			{
+				page.btnDelete_Click(page, EventArgs.Empty);
+			}
+			finally
+			{
+				HttpContext.Current = null;
+				permissions.SetValue(global, oldPermissions);
+			}
+
+			Assert.Equal(1, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [ASSET] WHERE [ID] = @p0 AND [PENDING_DELETION] = 0", asset.Identifier)));
+			Assert.EndsWith("PermissionDenied.aspx", context.Response.RedirectLocation);
+		}
+
+		/// <summary>
 		/// A profile saved on the wizard's finish step is listed by the profiles grid's data source, by name, and its
 		/// name's link reopens it (CurrentProfile's load) with its type and values.
 		/// </summary>
