@@ -558,6 +558,42 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A customer communication queued by the change page (a route, a reopening): the notice names the change, its
+		/// author, assignee and old assignee, whom the notification agent writes to.
+		/// </summary>
+		[Fact]
+		public void ChangeCustomerCommunicationIsQueuedForTheChangeAndItsPeople()
+		{
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext context = new HttpContext(new CapturedRequest("Change/Default.aspx", string.Empty));
+			context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(this.database.AdministratorId.ToString()), new string[0]);
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			var global = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global;
+			FieldInfo useChanges = global.GetType().GetField("useChangeManagement", BindingFlags.Instance | BindingFlags.NonPublic);
+			object oldUseChanges = useChanges.GetValue(global);
+			useChanges.SetValue(global, true);
+			int other = Convert.ToInt32(this.database.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN], [IS_AVAILABLE], [PENDING_DELETION]) VALUES ('Olly', 'Old', 'olly', 1, 0); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var rep = new Fenvolia.cSupport.Entities.SupportRepresentative(this.database.AdministratorId);
+			var change = new Fenvolia.cSupport.Entities.Change(7) { Number = "7", Author = rep, Assignee = rep, PreviousAssignee = new Fenvolia.cSupport.Entities.SupportRepresentative(other) };
+			Type type = typeof(Fenvolia.cSupport.Web.UI.ChangePages.ChangePage);
+			object page = Activator.CreateInstance(type);
+			type.GetField("_currentChange", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, change);
+			HttpContext.Current = context;
+			try
+			{
+				type.GetMethod("PlaceCWHNotificationsInQueue", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { (Fenvolia.cSupport.Entities.ChangeNotificationEvent)Fenvolia.cSupport.Entities.ChangeNotificationEvent.CustomerWorkHistoryEntryAdded, new Fenvolia.cSupport.Entities.ChangeCustomerWorkHistory { Entry = "Routed to Olly." } });
+			}
+			finally
+			{
+				HttpContext.Current = null;
+				useChanges.SetValue(global, oldUseChanges);
+			}
+
+			Assert.Equal(string.Format("7|{0}|{0}|{1}", this.database.AdministratorId, other), this.database.Scalar("SELECT CONCAT([ID_CHANGE], '|', [ID_AUTHOR], '|', [ID_REP], '|', [ID_OLD_REP]) FROM [CHANGE_NOTIFY_QUEUE] WHERE [MESSAGE] = 'Routed to Olly.'"));
+		}
+
+		/// <summary>
 		/// A change hierarchy step deleted alone, the second of the top-level steps (from the hierarchy
 		/// templates list or from the step's own page): its child moves up to the top level, and the
 		/// later step that depended on its closure no longer does.
