@@ -540,7 +540,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
                 // each quote would be doubled. For example, it's becomes it\'s and C:\x becomes
                 // C:\\x inside the alert string.
                 string errMsg = error.Message.Replace(@"\", @"\\");
-                errMsg = errMsg.Replace(@"'", @"\'");
+                errMsg = errMsg.Replace(@"'", @"\'").Replace("\r", @"\r").Replace("\n", @"\n");
                 string jserrDictload = "alert('" + errMsg + "');";
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "jserrDictload", jserrDictload, true);
             }
@@ -590,7 +590,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration
                 }
                 catch (Exception error) {
                     string errMsg = error.Message.Replace(@"\", @"\\");
-                    errMsg = errMsg.Replace(@"'", @"\'");
+                    errMsg = errMsg.Replace(@"'", @"\'").Replace("\r", @"\r").Replace("\n", @"\n");
                     string jserrDict = "alert('" + errMsg + "');";
                     ScriptManager.RegisterStartupScript(this, this.GetType(), "jserrDict", jserrDict, true);
                 }
