@@ -80,7 +80,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options
             string strGuid = Request["templateGuid"].Trim();
 
             // setup the attachments dialog for the download type
-            ifraAttachments.Attributes["src"] = this.Request.ApplicationPath + "/Common/Pages/Attachments.aspx?AttachmentType=" + ((int)Fenvolia.cSupport.Web.AttachmentTypes.CorrespondenceTemplate).ToString() + "&Guid=" + strGuid + "&ReadOnly=True";
+            ifraAttachments.Attributes["src"] = this.Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType=" + ((int)Fenvolia.cSupport.Web.AttachmentTypes.CorrespondenceTemplate).ToString() + "&Guid=" + strGuid + "&ReadOnly=True";
 		}
 
 		protected override void OnInit(EventArgs e)
