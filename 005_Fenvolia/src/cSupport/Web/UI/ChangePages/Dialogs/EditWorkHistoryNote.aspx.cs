@@ -407,11 +407,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
                     int tmpHrsWorked = delHistoryData.TimeWorked;
                     string tmpNote = delHistoryData.Entry;
 
-                    try
-                    {
-                        ChangeWorkHistoryService.Delete(delHistoryData);
-                    }
-                    catch { throw; }
+                    ChangeWorkHistoryService.Delete(delHistoryData);
 
                     StringBuilder delEntry = new StringBuilder("Change Data Override - ");
                     delEntry.Append("Work History Deleted.\r\n \r\n--- Deleted History entry ---\r\n");
@@ -455,11 +451,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages.Dialogs
                     DateTime tmpDate = delHistoryData.CreatedDate;
                     int tmpOwner = delHistoryData.Owner.Identifier;
                     string tmpNote = delHistoryData.Entry;
-                    try
-                    {
-                        ChangeCustomerWorkHistoryService.Delete(delHistoryData);
-                    }
-                    catch { throw; }
+                    ChangeCustomerWorkHistoryService.Delete(delHistoryData);
 
                     StringBuilder delEntry = new StringBuilder("Change Data Override - ");
                     delEntry.Append("Work History Deleted.\r\n \r\n--- Deleted History entry ---\r\n");

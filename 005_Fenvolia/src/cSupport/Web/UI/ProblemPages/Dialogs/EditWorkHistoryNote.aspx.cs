@@ -261,11 +261,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages.Dialogs
                 var timeWorked = entryToLoad.TimeWorked;
                 var entry = entryToLoad.Entry;
 
-                try
-                {
-                    ProblemWorkHistoryService.Delete(entryToLoad);
-                }
-                catch { throw; }
+                ProblemWorkHistoryService.Delete(entryToLoad);
                                 
                 var auditDetails = _isKnowledgeEntry ?  new StringBuilder("Known Error Data Override - ") :  new StringBuilder("Problem Data Override - ");
                 auditDetails.Append("Work History Deleted.\r\n");
