@@ -361,7 +361,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				{
 					// The text box holds hours and the schedule stores whole minutes. For example,
 					// "1.5" becomes 90, and 1.26 hours rounds to 76 minutes.
-					CurrentSchedule.WarningInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_SingleWarningInterval.Text.Trim()) * 60, 0)));
+					CurrentSchedule.WarningInterval = ((int)(Math.Round(parsedHours * 60, 0)));
 				}
 				else if (!string.IsNullOrEmpty(this.uxTextBox_SingleWarningInterval.Text.Trim()))
 				{
@@ -370,7 +370,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				if (!string.IsNullOrEmpty(this.uxTextBox_SingleGenerateInterval.Text.Trim())
 					&& double.TryParse(this.uxTextBox_SingleGenerateInterval.Text.Trim(), out parsedHours) && parsedHours >= 0)
 				{
-					CurrentSchedule.GenerationInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_SingleGenerateInterval.Text.Trim()) * 60, 0)));
+					CurrentSchedule.GenerationInterval = ((int)(Math.Round(parsedHours * 60, 0)));
 				}
 				else
 				{
@@ -392,7 +392,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				CurrentSchedule.StartStatus = new ChangeStatus(this.uxDropDownList_ReccurenceOpenStatus.SelectedChangeStatus.Identifier);
 				if (!string.IsNullOrEmpty(this.uxTextBox_RangeWarning.Text.Trim()) && double.TryParse(this.uxTextBox_RangeWarning.Text.Trim(), out parsedHours))
 				{
-					CurrentSchedule.WarningInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_RangeWarning.Text.Trim()) * 60, 0)));
+					CurrentSchedule.WarningInterval = ((int)(Math.Round(parsedHours * 60, 0)));
 				}
 				else if (!string.IsNullOrEmpty(this.uxTextBox_RangeWarning.Text.Trim()))
 				{
@@ -411,7 +411,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				if (!string.IsNullOrEmpty(this.uxTextBox_RangeGenerate.Text.Trim()) 
 					 && double.TryParse(this.uxTextBox_RangeGenerate.Text.Trim(), out parsedHours) && parsedHours >= 0)
 				{
-					CurrentSchedule.GenerationInterval = ((int)(Math.Round(double.Parse(this.uxTextBox_RangeGenerate.Text.Trim()) * 60, 0)));
+					CurrentSchedule.GenerationInterval = ((int)(Math.Round(parsedHours * 60, 0)));
 				}
 				else
 				{
@@ -466,7 +466,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 						if (!string.IsNullOrEmpty(this.uxTextBox_Daily.Text.Trim()) && int.TryParse(this.uxTextBox_Daily.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.RecurrenceType = RecurrenceType.Daily;
-							CurrentSchedule.ScheduleData1 = int.Parse(this.uxTextBox_Daily.Text.Trim());
+							CurrentSchedule.ScheduleData1 = parsedCount;
 							CurrentSchedule.ScheduleData2 = 0;
 							CurrentSchedule.ScheduleData3 = 0;
 						}
@@ -493,7 +493,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					int data2 = 0;
 					if (!string.IsNullOrEmpty(this.uxTextBox_Weekly.Text.Trim()) && int.TryParse(this.uxTextBox_Weekly.Text.Trim(), out parsedCount) && parsedCount >= 1)
 					{
-						CurrentSchedule.ScheduleData1 = int.Parse(this.uxTextBox_Weekly.Text.Trim());
+						CurrentSchedule.ScheduleData1 = parsedCount;
 
 					}
 					else
@@ -549,7 +549,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					{
 						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyDay.Text.Trim()) && int.TryParse(this.uxTextBox_MonthlyDay.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
-							CurrentSchedule.ScheduleData1 = int.Parse(this.uxTextBox_MonthlyDay.Text.Trim());
+							CurrentSchedule.ScheduleData1 = parsedCount;
 						}
 						else
 						{
@@ -557,7 +557,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 						}
 						if (!string.IsNullOrEmpty(this.uxTextBox_MonthlyMonth_0.Text.Trim()) && int.TryParse(this.uxTextBox_MonthlyMonth_0.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
-							CurrentSchedule.ScheduleData2 = int.Parse(this.uxTextBox_MonthlyMonth_0.Text.Trim());
+							CurrentSchedule.ScheduleData2 = parsedCount;
 						}
 						else
 						{
@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 						{
 							CurrentSchedule.ScheduleData1 = int.Parse(this.uxDropDownList_MonthlyWhen.SelectedValue);
 							CurrentSchedule.ScheduleData2 = int.Parse(this.uxDropDownList_MonthlyDay.SelectedValue);
-							CurrentSchedule.ScheduleData3 = int.Parse(this.uxTextBox_MonthlyMonth_1.Text.Trim());
+							CurrentSchedule.ScheduleData3 = parsedCount;
 						}
 						else
 						{
@@ -593,7 +593,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 						if (!string.IsNullOrEmpty(this.uxTextBox_YearlyEveryMonthDay.Text.Trim()) && int.TryParse(this.uxTextBox_YearlyEveryMonthDay.Text.Trim(), out parsedCount) && parsedCount >= 1)
 						{
 							CurrentSchedule.ScheduleData1 = int.Parse(this.uxDropDownList_YearlyMonthEvery.SelectedValue);
-							CurrentSchedule.ScheduleData2 = int.Parse(this.uxTextBox_YearlyEveryMonthDay.Text.Trim());
+							CurrentSchedule.ScheduleData2 = parsedCount;
 							CurrentSchedule.ScheduleData3 = 0;
 						}
 						else
