@@ -114,6 +114,21 @@ namespace Fenvolia.Web
 		}
 
 		/// <summary>
+		/// Shows an HTML mail body (a plain-text mail is kept with &lt;br&gt; for its line breaks) as
+		/// its text by line: line breaks and paragraph ends become "&lt;br /&gt;", the text is encoded,
+		/// and none of the body's markup, a script included, is kept
+		/// ("Hello,&lt;br&gt;the &lt;b&gt;printer&lt;/b&gt;" becomes "Hello,&lt;br /&gt;the printer").
+		/// </summary>
+		/// <param name="html">The mail body.</param>
+		/// <param name="server">The server utility that decodes the entities.</param>
+		/// <returns>The encoded text, its lines separated by "&lt;br /&gt;".</returns>
+		public static string HtmlToTextByLine(string html, HttpServerUtility server)
+		{
+			string lines = Regex.Replace(Regex.Replace(html, @"\s+", " "), @"<br\s*/?>|</p>", "\n", RegexOptions.IgnoreCase);
+			return HttpUtility.HtmlEncode(RemoveHtmlFromText(lines, server)).Replace("\n", "<br />");
+		}
+
+		/// <summary>
 		/// Removes script and style blocks and all tags but leaves entities as they are, so the
 		/// result can still be written into a page as HTML ("&lt;b&gt;a &amp;lt; b&lt;/b&gt;"
 		/// becomes "a &amp;lt; b"). A null text gives an empty string.

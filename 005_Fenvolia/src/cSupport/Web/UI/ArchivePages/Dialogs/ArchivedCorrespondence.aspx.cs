@@ -4,7 +4,6 @@ using System.Web.UI.WebControls;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.Web;
 using System.Data;
-using System.Text.RegularExpressions;
 
 namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
 {
@@ -154,8 +153,7 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
                         // The body is HTML (a plain-text mail is kept with <br> for its line breaks): its text is
                         // shown with its line breaks, and none of the sender's markup, a script included, reaches
                         // the page.
-                        string txt = Regex.Replace(Regex.Replace(dr["ARCH_BODY"].ToString(), @"\s+", " "), @"<br\s*/?>|</p>", "\n", RegexOptions.IgnoreCase);
-                        txtMailBody.Text = HtmlUtility.EscapeString(HttpUtility.HtmlEncode(HtmlUtility.RemoveHtmlFromText(txt, Server))).Replace("\n", "<br />");
+                        txtMailBody.Text = HtmlUtility.EscapeString(HtmlUtility.HtmlToTextByLine(dr["ARCH_BODY"].ToString(), Server));
                     }
                 }
             }

@@ -2,7 +2,6 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Net.Mail;
-using System.Text.RegularExpressions;
 using Fenvolia.cSupport.Data;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
@@ -65,8 +64,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages.UserControls
 				// The body is HTML (a plain-text mail is kept with <br> for its line breaks): its text is
 				// shown with its line breaks, and none of the sender's markup, a script included, reaches
 				// the page.
-				string mailBody = Regex.Replace(Regex.Replace(correspondence.Body, @"\s+", " "), @"<br\s*/?>|</p>", "\n", RegexOptions.IgnoreCase);
-                txtMailBody.Text = Server.HtmlEncode(Fenvolia.Web.HtmlUtility.RemoveHtmlFromText(mailBody, Server)).Replace("\n", "<br />");
+                txtMailBody.Text = Fenvolia.Web.HtmlUtility.HtmlToTextByLine(correspondence.Body, Server);
 
 			}
 			else
