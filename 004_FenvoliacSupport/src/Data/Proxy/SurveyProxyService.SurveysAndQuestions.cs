@@ -322,7 +322,6 @@ namespace Fenvolia.cSupport.Data.Proxy
 			}
 			
 			// Defaults to a value of zero for Method by data agent when pobjSurveyRequestData has its Method value set to '-1'
-			// This is done internally because case 70395 was introducing some problems
 			if (pobjSurveyRequestData.Method > 0) 
 			{
 				das.AddParameter("@idSender", ParameterDirection.Input, ParameterType.Int, 4, pobjSurveyRequestData.ID_Sender);
