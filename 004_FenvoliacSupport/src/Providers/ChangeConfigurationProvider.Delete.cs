@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Providers
       {
         DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, changeConfiguration.Identifier);
 
-        DataAccessService.Execute(CommandType.Text, sql.ToString());
+        DataAccessService.Execute(CommandType.Text, sql);
       }
       finally
       {
