@@ -438,7 +438,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					Fenvolia.cSupport.Entities.ServiceLevelAgreement duplicateEntity = new Fenvolia.cSupport.Entities.ServiceLevelAgreement((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+					Fenvolia.cSupport.Entities.ServiceLevelAgreement duplicateEntity = new Fenvolia.cSupport.Entities.ServiceLevelAgreement((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(duplicateEntity, reader);
 				}
 
