@@ -12,7 +12,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
     /// <summary>
     /// The lists the printed work items share: attachments, assets, and the customers, companies,
     /// contacts, hours of operation and blocked dates of a service contract. Each row is built with
-    /// GetTableRow (PrintWorkItemControl.7.ascx.cs), each asset with InitOptionalFields
+    /// GetTableRow (PrintWorkItemControl.AssociatedItems.ascx.cs), each asset with InitOptionalFields
     /// (PrintWorkItemControl.aspx.cs).
     /// </summary>
     public partial class PrintWorkItemControl
