@@ -599,7 +599,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			string tab = Element(Markup("Desktop/TabbedPages/Configuration/SLAManagement/ServiceLevelAgreement.aspx"), "uxPageViewChangeNotifications");
 			Assert.Equal("uxLinkButton_ViewSummary_Click", Attribute(Element(tab, "uxLinkButton_ViewSummary"), "OnClick"));
-			string code = File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", "cSupport", "Web", "Desktop", "TabbedPages", "Configuration", "SLAManagement", "ServiceLevelAgreementPage.4.aspx.cs"));
+			string code = File.ReadAllText(Path.Combine(ClientScript.Repo, "005_Fenvolia", "src", "cSupport", "Web", "Desktop", "TabbedPages", "Configuration", "SLAManagement", "ServiceLevelAgreementPage.Helpers.aspx.cs"));
 			Assert.All(Regex.Matches(code, "BuildSummary\\(\\w+, (\\w+)\\)").Cast<Match>(), label => Assert.Contains("ID=\"" + label.Groups[1].Value + "\"", Element(tab, "uxPanel_SelectionSummary")));
 
 			// The tab's panels, lists, labels and boxes as its markup declares them.
