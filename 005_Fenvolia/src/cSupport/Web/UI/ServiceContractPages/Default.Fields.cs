@@ -12,7 +12,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
     /// <summary>
     /// The first load of the service contract page (new or existing contract), the filling of its
     /// fields from the contract and the state of its controls, read back by HandlePostBack
-    /// (Default.2.aspx.cs) and SaveServiceContract (Default.3.aspx.cs).
+    /// (Default.LoadAndPostBack.aspx.cs) and SaveServiceContract (Default.Save.aspx.cs).
     /// </summary>
     public partial class Default
     {
