@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       // Any selected bit above None reveals the headline section; the individual rows below stay
       // hidden until their own bit is tested.
-      if (headlineFields > (int)WorkItemPrintOptions.None)
+      if (headlineFields > WorkItemPrintOptions.None)
         uxPlaceHolder_Headline.Visible = true;
 
       // The load span must be set up before Get, since the entity is fetched once and every
@@ -32,7 +32,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       // Each field is a separate bit, so a mask holding BasicInformation and Message shows the
       // header, audience and message rows and nothing else.
-      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineAudience) > 0)
+      if ((headlineFields & WorkItemPrintOptions.HeadlineAudience) > 0)
       {
         // Every table-row section turns the header on, so the header appears if at least one row
         // field is selected.
@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         txtHeadlineAudience.Text = headlineEntity.Audience.ToString();
       }
 
-      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineExpiration) > 0)
+      if ((headlineFields & WorkItemPrintOptions.HeadlineExpiration) > 0)
       {
         uxTableRow_HeadlineHeader.Visible = true; 
         uxTableRow_HeadlineExpiration.Visible = true;
@@ -49,14 +49,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         txtHeadlineExpiration.Text = headlineEntity.ExpirationDate.ToShortDateString();
       }
 
-      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineMessage) > 0)
+      if ((headlineFields & WorkItemPrintOptions.HeadlineMessage) > 0)
       {
         uxTableRow_HeadlineHeader.Visible = true;
         uxTableRow_HeadlineMessage.Visible = true;
         txtHeadlineMessage.Text = headlineEntity.Message;
       }
 
-      if ((headlineFields & (long)WorkItemPrintOptions.HeadlineDetails) > 0)
+      if ((headlineFields & WorkItemPrintOptions.HeadlineDetails) > 0)
       {
         uxTableRow_HeadlineHeader.Visible = true;
         uxTableRow_HeadlineDetails.Visible = true;
@@ -65,13 +65,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       // Group access and history sit in their own placeholders and do not turn on the headline
       // header.
-      if ((headlineFields & (long)WorkItemPrintOptions.GroupAccess) > 0)
+      if ((headlineFields & WorkItemPrintOptions.GroupAccess) > 0)
       {
         uxPlaceHolder_Group_Access.Visible = true;
         this.FillGroupAccessTable(this.tableGroupAccess, headlineEntity.GroupsWithAccess);
       }
 
-      if ((headlineFields & (long)WorkItemPrintOptions.History) > 0)
+      if ((headlineFields & WorkItemPrintOptions.History) > 0)
       {
         uxPlaceHolder_History.Visible = true;
         this.LoadHistoryFieldValues(headlineEntity);
@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
       int faqId = int.Parse(SourceEntryIdentifier);
       long faqFields = SelectedOptions;
 
-      if (faqFields > (int)WorkItemPrintOptions.None)
+      if (faqFields > WorkItemPrintOptions.None)
         uxPlaceHolder_FAQ.Visible = true;
 
       Fenvolia.cSupport.Entities.LoadSpans.FrequentlyAskedQuestionLoadSpan faqLoadSpan = new Fenvolia.cSupport.Entities.LoadSpans.FrequentlyAskedQuestionLoadSpan(true);
@@ -93,7 +93,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
       FrequentlyAskedQuestion faqEntity = FrequentlyAskedQuestionService.Get(faqId, faqLoadSpan);
 
-      if ((faqFields & (long)WorkItemPrintOptions.FAQTopic) > 0)
+      if ((faqFields & WorkItemPrintOptions.FAQTopic) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQTopic.Visible = true;
@@ -109,41 +109,41 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
         }
       }
 
-      if ((faqFields & (long)WorkItemPrintOptions.FAQPostion) > 0)
+      if ((faqFields & WorkItemPrintOptions.FAQPostion) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQPosition.Visible = true;
         txtFAQPosition.Text = faqEntity.Position.ToString();
       }
 
-      if ((faqFields & (long)WorkItemPrintOptions.FAQAvailableTo) > 0)
+      if ((faqFields & WorkItemPrintOptions.FAQAvailableTo) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQAvailableTo.Visible = true;
         txtFAQAvailableTo.Text = faqEntity.Audience.ToString();
       }
 
-      if ((faqFields & (long)WorkItemPrintOptions.FAQQuestion) > 0)
+      if ((faqFields & WorkItemPrintOptions.FAQQuestion) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQQuestion.Visible = true;
         txtFAQQuestion.Text = faqEntity.Question;
       }     
 
-      if ((faqFields & (long)WorkItemPrintOptions.FAQAnswer) > 0)
+      if ((faqFields & WorkItemPrintOptions.FAQAnswer) > 0)
       {
         uxTableRow_FAQHeader.Visible = true;
         uxTableRow_FAQAnswer.Visible = true;
         txtFAQAnswer.Text = faqEntity.Answer;
       }
 
-      if ((faqFields & (long)WorkItemPrintOptions.GroupAccess) > 0)
+      if ((faqFields & WorkItemPrintOptions.GroupAccess) > 0)
       {
         uxPlaceHolder_Group_Access.Visible = true;
         this.FillGroupAccessTable(this.tableGroupAccess, faqEntity.GroupsWithAccess);
       }
 
-      if ((faqFields & (long)WorkItemPrintOptions.History) > 0)
+      if ((faqFields & WorkItemPrintOptions.History) > 0)
       {
         uxPlaceHolder_History.Visible = true;
         this.LoadHistoryFieldValues(faqEntity);

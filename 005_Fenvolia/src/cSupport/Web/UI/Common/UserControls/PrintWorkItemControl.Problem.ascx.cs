@@ -28,30 +28,30 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             // Each chained assignment gives the load flag and the row's visibility the same bit
             // test, so a row is shown only when its field is fetched and a field is fetched only
             // when its row is shown.
-            ls.Number.Load = uxTableRow_Number.Visible = (options & (long)WorkItemPrintOptions.Number) > 0;
-            ls.CustomNumber.Load = uxTableRow_AltNumber.Visible = (options & (long)WorkItemPrintOptions.AltNumber) > 0;
+            ls.Number.Load = uxTableRow_Number.Visible = (options & WorkItemPrintOptions.Number) > 0;
+            ls.CustomNumber.Load = uxTableRow_AltNumber.Visible = (options & WorkItemPrintOptions.AltNumber) > 0;
 
-            ls.Number.Load = uxTableRow_Number.Visible = (options & (long)WorkItemPrintOptions.Number) > 0;
-            ls.Status.Label.Load = ls.Status.Type.Load = uxTableRow_Status.Visible = (options & (long)WorkItemPrintOptions.Status) > 0;
-            ls.Priority.Load = uxTableRow_Priority.Visible = (options & (long)WorkItemPrintOptions.Priority) > 0;
-            ls.Impact.Name.Load = uxTableRow_Imact.Visible = (options & (long)WorkItemPrintOptions.Impact) > 0;
-            ls.Urgency.Name.Load =  uxTableRow_Urgency.Visible = (options & (long)WorkItemPrintOptions.Urgency) > 0;
-            ls.PublishedStatus.Load =  uxTableRow_PublishedStatus.Visible = (options & (long)WorkItemPrintOptions.PublishedStatus) > 0;
-            ls.Assignee.DisplayName.Load = uxPlaceHolder_Assignee.Visible = (options & (long)WorkItemPrintOptions.Assignee) > 0;
-            ls.Group.Name.Load = uxPlaceHolder_Group.Visible = (options & (long)WorkItemPrintOptions.Group) > 0;
+            ls.Number.Load = uxTableRow_Number.Visible = (options & WorkItemPrintOptions.Number) > 0;
+            ls.Status.Label.Load = ls.Status.Type.Load = uxTableRow_Status.Visible = (options & WorkItemPrintOptions.Status) > 0;
+            ls.Priority.Load = uxTableRow_Priority.Visible = (options & WorkItemPrintOptions.Priority) > 0;
+            ls.Impact.Name.Load = uxTableRow_Imact.Visible = (options & WorkItemPrintOptions.Impact) > 0;
+            ls.Urgency.Name.Load =  uxTableRow_Urgency.Visible = (options & WorkItemPrintOptions.Urgency) > 0;
+            ls.PublishedStatus.Load =  uxTableRow_PublishedStatus.Visible = (options & WorkItemPrintOptions.PublishedStatus) > 0;
+            ls.Assignee.DisplayName.Load = uxPlaceHolder_Assignee.Visible = (options & WorkItemPrintOptions.Assignee) > 0;
+            ls.Group.Name.Load = uxPlaceHolder_Group.Visible = (options & WorkItemPrintOptions.Group) > 0;
             // One option covers both the date and the person, so the opened date and author are
             // always loaded and shown together. The same holds for modified and closed below.
-            ls.CreatedDate.Load =  uxTableRow_OpenedDate.Visible = ls.Author.DisplayName.Load = (options & (long)WorkItemPrintOptions.OpenedDate) > 0;
-            ls.ModifiedDate.Load =  uxTableRow_ModifiedDate.Visible = ls.ModifiedBy.DisplayName.Load = (options & (long)WorkItemPrintOptions.ModifiedDate) > 0;
-            ls.ClosedDate.Load = uxTableRow_ClosedDate.Visible = ls.ClosedBy.DisplayName.Load = (options & (long)WorkItemPrintOptions.ClosedDate) > 0;
-            ls.Category.Load = uxPlaceHolder_Category.Visible = (options & (long)WorkItemPrintOptions.Category) > 0;
-            ls.ShortDescription.Load = uxPlaceHolder_ShortDescription.Visible = (options & (long)WorkItemPrintOptions.ShortDescription) > 0;
-            ls.LongDescription.Load = uxPlaceHolder_Description.Visible = (options & (long)WorkItemPrintOptions.Description) > 0;
-            ls.WorkAround.Load = uxPlaceHolder_Workaround.Visible = (options & (long)WorkItemPrintOptions.Workaround) > 0;
-            ls.RootCause.Load = uxPlaceHolder_RootCause.Visible = (options & (long)WorkItemPrintOptions.RootCause) > 0;
-            ls.Resolution.Load = uxPlaceHolder_Resolution.Visible = (options & (long)WorkItemPrintOptions.Resolution) > 0;
+            ls.CreatedDate.Load =  uxTableRow_OpenedDate.Visible = ls.Author.DisplayName.Load = (options & WorkItemPrintOptions.OpenedDate) > 0;
+            ls.ModifiedDate.Load =  uxTableRow_ModifiedDate.Visible = ls.ModifiedBy.DisplayName.Load = (options & WorkItemPrintOptions.ModifiedDate) > 0;
+            ls.ClosedDate.Load = uxTableRow_ClosedDate.Visible = ls.ClosedBy.DisplayName.Load = (options & WorkItemPrintOptions.ClosedDate) > 0;
+            ls.Category.Load = uxPlaceHolder_Category.Visible = (options & WorkItemPrintOptions.Category) > 0;
+            ls.ShortDescription.Load = uxPlaceHolder_ShortDescription.Visible = (options & WorkItemPrintOptions.ShortDescription) > 0;
+            ls.LongDescription.Load = uxPlaceHolder_Description.Visible = (options & WorkItemPrintOptions.Description) > 0;
+            ls.WorkAround.Load = uxPlaceHolder_Workaround.Visible = (options & WorkItemPrintOptions.Workaround) > 0;
+            ls.RootCause.Load = uxPlaceHolder_RootCause.Visible = (options & WorkItemPrintOptions.RootCause) > 0;
+            ls.Resolution.Load = uxPlaceHolder_Resolution.Visible = (options & WorkItemPrintOptions.Resolution) > 0;
 
-            if ((options & (long)WorkItemPrintOptions.Attachments) > 0)
+            if ((options & WorkItemPrintOptions.Attachments) > 0)
             {
                 // Number is loaded for this section even when the Number row is hidden. Row
                 // visibility was already fixed above and is not changed by this.
@@ -59,7 +59,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 uxPlaceHolder_Attachments.Visible = true;
                 ls.Attachments.LoadAllProperties();
             }
-            if ((options & (long)WorkItemPrintOptions.Assets) > 0)
+            if ((options & WorkItemPrintOptions.Assets) > 0)
             {
                 uxPlaceHolder_Assets.Visible = true;
                 uxPlaceHolder_Scans.Visible = true;
@@ -68,7 +68,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 ls.Assets.Owners.DisplayName.Load = true;
                 ls.Assets.Type.LoadAllProperties();
             }
-            if ((options & (long)WorkItemPrintOptions.OthersToNotify) > 0)
+            if ((options & WorkItemPrintOptions.OthersToNotify) > 0)
             {
                 uxPlaceHolder_OTN.Visible = true;
                 ls.OtherCustomersToNotify.DisplayName.Load = true;
@@ -80,14 +80,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // lists. Loading it here does not show the category section.
                 ls.Category.Load = true;
             }
-            if ((options & (long)WorkItemPrintOptions.History) > 0)
+            if ((options & WorkItemPrintOptions.History) > 0)
             {
                 ls.Number.Load = true;
                 ls.TotalTimeWorked.Load = true;
                 uxPlaceHolder_History.Visible = true;
                 uxPlaceHolder_AdditionalHistory.Visible = true;
             }
-            if ((options & (long)WorkItemPrintOptions.CustomFields) > 0)
+            if ((options & WorkItemPrintOptions.CustomFields) > 0)
             {
                 uxPlaceHolder_CustomFields.Visible = true;
                 ls.Number.Load = true;
@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 ls.Category.CustomFieldCollectionIdentifier.Load = true;
                 ls.Category.Parent.CustomFieldCollectionIdentifier.Load = true;
             }
-            if ((options & (long)WorkItemPrintOptions.AssociatedWorkItems) > 0)
+            if ((options & WorkItemPrintOptions.AssociatedWorkItems) > 0)
             {
                 uxPlaceHolder_AssociateWorkItems.Visible = true;
 
@@ -124,7 +124,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     = ls.AssociatedPurchases.Number.Load
                     = true;
             }
-            if ((options & (long)WorkItemPrintOptions.AssociatedConfigurationItems) > 0)
+            if ((options & WorkItemPrintOptions.AssociatedConfigurationItems) > 0)
             {
                 uxPlaceHolder_AssociateConfigurationItems.Visible = true;
 

@@ -43,31 +43,31 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             // Each chained assignment sets a load flag and a row's visibility from the same bit.
             // The fill-in code below tests Visible rather than the mask, so a row is filled
             // exactly when its data was requested.
-            purchaseLoadSpan.Number.Load = uxTableRow_Number.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.Number) > 0;
-            purchaseLoadSpan.CustomNumber.Load = uxTableRow_AltNumber.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.AltNumber) > 0;
-            purchaseLoadSpan.Number.Load = uxTableRow_Number.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.Number) > 0;
+            purchaseLoadSpan.Number.Load = uxTableRow_Number.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.Number) > 0;
+            purchaseLoadSpan.CustomNumber.Load = uxTableRow_AltNumber.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.AltNumber) > 0;
+            purchaseLoadSpan.Number.Load = uxTableRow_Number.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.Number) > 0;
 
-            purchaseLoadSpan.RequestNumber.Load = uxTableRow_RequestNumber.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.RequestNumber) > 0;
-            purchaseLoadSpan.Status.Label.Load = purchaseLoadSpan.Status.Type.Load = uxTableRow_Status.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.Status) > 0;
+            purchaseLoadSpan.RequestNumber.Load = uxTableRow_RequestNumber.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.RequestNumber) > 0;
+            purchaseLoadSpan.Status.Label.Load = purchaseLoadSpan.Status.Type.Load = uxTableRow_Status.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.Status) > 0;
 
             // One bit requests the name, email and phone of both the customer and the rep variant,
             // because the recipient may be either. The same holds for requested-by and bill-to
             // below.
-            purchaseLoadSpan.CustomerRecipient.DisplayName.Load = purchaseLoadSpan.RepRecipient.DisplayName.Load = purchaseLoadSpan.CustomerRecipient.EmailAddress.Load = purchaseLoadSpan.RepRecipient.EmailAddress.Load = purchaseLoadSpan.CustomerRecipient.Phone.Load = purchaseLoadSpan.RepRecipient.Phone.Load = uxPlaceHolder_For.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.Recipient) > 0;
-            purchaseLoadSpan.CustomerRequestedBy.DisplayName.Load = purchaseLoadSpan.RepRequestedBy.DisplayName.Load = purchaseLoadSpan.CustomerRequestedBy.EmailAddress.Load = purchaseLoadSpan.RepRequestedBy.EmailAddress.Load = purchaseLoadSpan.CustomerRequestedBy.Phone.Load = purchaseLoadSpan.RepRequestedBy.Phone.Load = uxPlaceHolder_RequestedBy.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.RequestedBy) > 0;
-            purchaseLoadSpan.CustomerBillTo.DisplayName.Load = purchaseLoadSpan.RepBillTo.DisplayName.Load = purchaseLoadSpan.CustomerBillTo.EmailAddress.Load = purchaseLoadSpan.RepBillTo.EmailAddress.Load = purchaseLoadSpan.CustomerBillTo.Phone.Load = purchaseLoadSpan.RepBillTo.Phone.Load = uxPlaceHolder_BillTo.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.BillTo) > 0;
+            purchaseLoadSpan.CustomerRecipient.DisplayName.Load = purchaseLoadSpan.RepRecipient.DisplayName.Load = purchaseLoadSpan.CustomerRecipient.EmailAddress.Load = purchaseLoadSpan.RepRecipient.EmailAddress.Load = purchaseLoadSpan.CustomerRecipient.Phone.Load = purchaseLoadSpan.RepRecipient.Phone.Load = uxPlaceHolder_For.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.Recipient) > 0;
+            purchaseLoadSpan.CustomerRequestedBy.DisplayName.Load = purchaseLoadSpan.RepRequestedBy.DisplayName.Load = purchaseLoadSpan.CustomerRequestedBy.EmailAddress.Load = purchaseLoadSpan.RepRequestedBy.EmailAddress.Load = purchaseLoadSpan.CustomerRequestedBy.Phone.Load = purchaseLoadSpan.RepRequestedBy.Phone.Load = uxPlaceHolder_RequestedBy.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.RequestedBy) > 0;
+            purchaseLoadSpan.CustomerBillTo.DisplayName.Load = purchaseLoadSpan.RepBillTo.DisplayName.Load = purchaseLoadSpan.CustomerBillTo.EmailAddress.Load = purchaseLoadSpan.RepBillTo.EmailAddress.Load = purchaseLoadSpan.CustomerBillTo.Phone.Load = purchaseLoadSpan.RepBillTo.Phone.Load = uxPlaceHolder_BillTo.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.BillTo) > 0;
 
             // The Author bit controls both the created date and the author's name. The
             // LastModified and ClosedOn bits pair date and name the same way.
-            purchaseLoadSpan.CreatedDate.Load = uxTableRow_OpenedDate.Visible = purchaseLoadSpan.Author.DisplayName.Load = (purchaseSelectedOptions & (long)WorkItemPrintOptions.OpenedDate) > 0;
-            purchaseLoadSpan.ModifiedDate.Load = uxTableRow_ModifiedDate.Visible = purchaseLoadSpan.ModifiedBy.DisplayName.Load = (purchaseSelectedOptions & (long)WorkItemPrintOptions.ModifiedDate) > 0;
-            purchaseLoadSpan.ClosedDate.Load = uxTableRow_ClosedDate.Visible = purchaseLoadSpan.ClosedBy.DisplayName.Load = (purchaseSelectedOptions & (long)WorkItemPrintOptions.ClosedDate) > 0;
+            purchaseLoadSpan.CreatedDate.Load = uxTableRow_OpenedDate.Visible = purchaseLoadSpan.Author.DisplayName.Load = (purchaseSelectedOptions & WorkItemPrintOptions.OpenedDate) > 0;
+            purchaseLoadSpan.ModifiedDate.Load = uxTableRow_ModifiedDate.Visible = purchaseLoadSpan.ModifiedBy.DisplayName.Load = (purchaseSelectedOptions & WorkItemPrintOptions.ModifiedDate) > 0;
+            purchaseLoadSpan.ClosedDate.Load = uxTableRow_ClosedDate.Visible = purchaseLoadSpan.ClosedBy.DisplayName.Load = (purchaseSelectedOptions & WorkItemPrintOptions.ClosedDate) > 0;
 
-            purchaseLoadSpan.ShortDescription.Load = uxPlaceHolder_ShortDescription.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.ShortDescription) > 0;
-            purchaseLoadSpan.Comments.Load = uxPlaceHolder_Comments.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.Comments) > 0;
+            purchaseLoadSpan.ShortDescription.Load = uxPlaceHolder_ShortDescription.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.ShortDescription) > 0;
+            purchaseLoadSpan.Comments.Load = uxPlaceHolder_Comments.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.Comments) > 0;
 
-            purchaseLoadSpan.CostCenter.Name.Load = uxTableRow_CostCenter.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.CostCenter) > 0;
-            purchaseLoadSpan.JobFunction.Name.Load = uxTableRow_JobFunction.Visible = (purchaseSelectedOptions & (long)WorkItemPrintOptions.JobFunction) > 0;
+            purchaseLoadSpan.CostCenter.Name.Load = uxTableRow_CostCenter.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.CostCenter) > 0;
+            purchaseLoadSpan.JobFunction.Name.Load = uxTableRow_JobFunction.Visible = (purchaseSelectedOptions & WorkItemPrintOptions.JobFunction) > 0;
 
             // Address fields are requested only for the customer variants, and only when the
             // matching details bit is on. The address blocks below read nothing else.
@@ -80,7 +80,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 if (purchaseLoadSpan.CustomerRecipient.DisplayName.Load)
                     purchaseLoadSpan.CustomerRecipient.LoadAddress();
 
-            if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.Attachments) > 0)
+            if ((purchaseSelectedOptions & WorkItemPrintOptions.Attachments) > 0)
             {
                 // Number is loaded here without showing its row. uxTableRow_Number.Visible keeps
                 // the value it got from the mask.
@@ -89,7 +89,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 purchaseLoadSpan.Attachments.LoadAllProperties();
             }
 
-            if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.Assets) > 0)
+            if ((purchaseSelectedOptions & WorkItemPrintOptions.Assets) > 0)
             {
                 uxPlaceHolder_Assets.Visible = true;
                 purchaseLoadSpan.Assets.LoadAllProperties();
@@ -97,7 +97,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 purchaseLoadSpan.Assets.Type.LoadAllProperties();
             }
 
-            if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.History) > 0)
+            if ((purchaseSelectedOptions & WorkItemPrintOptions.History) > 0)
             {
                 // Number is loaded as for attachments. TotalTimeWorked is needed for the hours and
                 // minutes split further down.
@@ -110,13 +110,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             // Custom fields are fetched through a separate proxy service after the purchase is
             // read, by the purchase's number.
-            if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.CustomFields) > 0)
+            if ((purchaseSelectedOptions & WorkItemPrintOptions.CustomFields) > 0)
             {
                 uxPlaceHolder_CustomFields.Visible = true;
                 purchaseLoadSpan.Number.Load = true;
             }
 
-            if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.AssociatedWorkItems) > 0)
+            if ((purchaseSelectedOptions & WorkItemPrintOptions.AssociatedWorkItems) > 0)
             {
                 uxPlaceHolder_AssociateWorkItems.Visible = true;
 
@@ -142,7 +142,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 purchaseLoadSpan.AssociatedChanges.Status.Label.Load = true;
             }
 
-            if ((purchaseSelectedOptions & (long)WorkItemPrintOptions.LineItems) > 0)
+            if ((purchaseSelectedOptions & WorkItemPrintOptions.LineItems) > 0)
             {
                 uxPlaceHolder_LineItems.Visible = true;
 

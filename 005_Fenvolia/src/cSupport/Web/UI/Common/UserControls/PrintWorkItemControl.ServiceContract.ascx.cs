@@ -39,34 +39,34 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             // The tests use "> 0" on a long, so a flag on bit 63 would give a negative AND result
             // and never count as selected. Flags must stay below that bit.
-            serviceContractLoad.Number.Load = this.uxTableRow_Number.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.Number) > 0;
-            serviceContractLoad.CustomNumber.Load = this.uxTableRow_AltNumber.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.AltNumber) > 0;
+            serviceContractLoad.Number.Load = this.uxTableRow_Number.Visible = (fieldsToLoad & ServiceContractPrintOptions.Number) > 0;
+            serviceContractLoad.CustomNumber.Load = this.uxTableRow_AltNumber.Visible = (fieldsToLoad & ServiceContractPrintOptions.AltNumber) > 0;
             // Both label and type are loaded because the status text compares them.
-            serviceContractLoad.Status.Label.Load = serviceContractLoad.Status.Type.Load = this.uxTableRow_Status.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.Status) > 0;
+            serviceContractLoad.Status.Label.Load = serviceContractLoad.Status.Type.Load = this.uxTableRow_Status.Visible = (fieldsToLoad & ServiceContractPrintOptions.Status) > 0;
             // Author's display name comes with the created-by option because that row shows date
             // and author together.
-            serviceContractLoad.CreatedDate.Load = this.uxTableRow_OpenedDate.Visible = serviceContractLoad.Author.DisplayName.Load = (fieldsToLoad & (long)ServiceContractPrintOptions.OpenedDate) > 0;
+            serviceContractLoad.CreatedDate.Load = this.uxTableRow_OpenedDate.Visible = serviceContractLoad.Author.DisplayName.Load = (fieldsToLoad & ServiceContractPrintOptions.OpenedDate) > 0;
             // ModifiedBy is loaded with the date; the row shows "System" when it comes back new.
-            serviceContractLoad.ModifiedDate.Load = this.uxTableRow_ModifiedDate.Visible = serviceContractLoad.ModifiedBy.DisplayName.Load = (fieldsToLoad & (long)ServiceContractPrintOptions.ModifiedDate) > 0;
-            serviceContractLoad.ExpiredDate.Load = this.uxTableRow_ExpirationDate.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.ExpirationDate) > 0;
-            serviceContractLoad.Comments.Load = this.uxPlaceHolder_Comments.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.Comments) > 0;
-            serviceContractLoad.Name.Load = this.uxTableRow_ServiceContractName.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.ContractName) > 0;
-            serviceContractLoad.ContractID.Load = this.uxTableRow_ContractID.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.ContractID) > 0;
-            serviceContractLoad.Comments.Load = this.uxPlaceHolder_Comments.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.Comments) > 0;
-            serviceContractLoad.DurationStart.Load = this.uxTableRow_DurationStart.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.DurationStart) > 0;
-            serviceContractLoad.DurationEnd.Load = this.uxTableRow_DurationEnd.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.DurationEnd) > 0;
+            serviceContractLoad.ModifiedDate.Load = this.uxTableRow_ModifiedDate.Visible = serviceContractLoad.ModifiedBy.DisplayName.Load = (fieldsToLoad & ServiceContractPrintOptions.ModifiedDate) > 0;
+            serviceContractLoad.ExpiredDate.Load = this.uxTableRow_ExpirationDate.Visible = (fieldsToLoad & ServiceContractPrintOptions.ExpirationDate) > 0;
+            serviceContractLoad.Comments.Load = this.uxPlaceHolder_Comments.Visible = (fieldsToLoad & ServiceContractPrintOptions.Comments) > 0;
+            serviceContractLoad.Name.Load = this.uxTableRow_ServiceContractName.Visible = (fieldsToLoad & ServiceContractPrintOptions.ContractName) > 0;
+            serviceContractLoad.ContractID.Load = this.uxTableRow_ContractID.Visible = (fieldsToLoad & ServiceContractPrintOptions.ContractID) > 0;
+            serviceContractLoad.Comments.Load = this.uxPlaceHolder_Comments.Visible = (fieldsToLoad & ServiceContractPrintOptions.Comments) > 0;
+            serviceContractLoad.DurationStart.Load = this.uxTableRow_DurationStart.Visible = (fieldsToLoad & ServiceContractPrintOptions.DurationStart) > 0;
+            serviceContractLoad.DurationEnd.Load = this.uxTableRow_DurationEnd.Visible = (fieldsToLoad & ServiceContractPrintOptions.DurationEnd) > 0;
             // The duration type is loaded with the count because the row prints them together.
-            serviceContractLoad.AdjustedDurationCount.Load = serviceContractLoad.DurationCountType.Load = this.uxTableRow_DurationCount.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.DurationCount) > 0;
-            serviceContractLoad.EnableAutomatedReminder.Load = this.uxTableRow_EnableAutomatedReminder.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.EnableAutomatedReminder) > 0;
-            serviceContractLoad.AdjustedUsedCount.Load = this.uxTableRow_UsedCount.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.UsedCount) > 0;
-            serviceContractLoad.ContractType.Load = this.uxTableRow_ContractType.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.ContractType) > 0;
-            serviceContractLoad.BlockedDates.Load = this.uxPlaceHolder_BlockedDates.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.BlockedDates) > 0;
+            serviceContractLoad.AdjustedDurationCount.Load = serviceContractLoad.DurationCountType.Load = this.uxTableRow_DurationCount.Visible = (fieldsToLoad & ServiceContractPrintOptions.DurationCount) > 0;
+            serviceContractLoad.EnableAutomatedReminder.Load = this.uxTableRow_EnableAutomatedReminder.Visible = (fieldsToLoad & ServiceContractPrintOptions.EnableAutomatedReminder) > 0;
+            serviceContractLoad.AdjustedUsedCount.Load = this.uxTableRow_UsedCount.Visible = (fieldsToLoad & ServiceContractPrintOptions.UsedCount) > 0;
+            serviceContractLoad.ContractType.Load = this.uxTableRow_ContractType.Visible = (fieldsToLoad & ServiceContractPrintOptions.ContractType) > 0;
+            serviceContractLoad.BlockedDates.Load = this.uxPlaceHolder_BlockedDates.Visible = (fieldsToLoad & ServiceContractPrintOptions.BlockedDates) > 0;
             // Hours of operation need DaysOpen plus the start and end time of all seven days. One
             // option turns on all fifteen.
-            serviceContractLoad.DaysOpen.Load = serviceContractLoad.SundayEndTime.Load = serviceContractLoad.SundayStartTime.Load = serviceContractLoad.MondayEndTime.Load = serviceContractLoad.MondayStartTime.Load = serviceContractLoad.TuesdayEndTime.Load = serviceContractLoad.TuesdayStartTime.Load = serviceContractLoad.WednesdayEndTime.Load = serviceContractLoad.WednesdayStartTime.Load = serviceContractLoad.ThursdayEndTime.Load = serviceContractLoad.ThursdayStartTime.Load = serviceContractLoad.FridayEndTime.Load = serviceContractLoad.FridayStartTime.Load = serviceContractLoad.SaturdayEndTime.Load = serviceContractLoad.SaturdayStartTime.Load = this.uxPlaceHolder_HoursOfOperation.Visible = (fieldsToLoad & (long)ServiceContractPrintOptions.HoursOfOperation) > 0;
+            serviceContractLoad.DaysOpen.Load = serviceContractLoad.SundayEndTime.Load = serviceContractLoad.SundayStartTime.Load = serviceContractLoad.MondayEndTime.Load = serviceContractLoad.MondayStartTime.Load = serviceContractLoad.TuesdayEndTime.Load = serviceContractLoad.TuesdayStartTime.Load = serviceContractLoad.WednesdayEndTime.Load = serviceContractLoad.WednesdayStartTime.Load = serviceContractLoad.ThursdayEndTime.Load = serviceContractLoad.ThursdayStartTime.Load = serviceContractLoad.FridayEndTime.Load = serviceContractLoad.FridayStartTime.Load = serviceContractLoad.SaturdayEndTime.Load = serviceContractLoad.SaturdayStartTime.Load = this.uxPlaceHolder_HoursOfOperation.Visible = (fieldsToLoad & ServiceContractPrintOptions.HoursOfOperation) > 0;
 
             #region Attachments
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.Attachments) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.Attachments) > 0)
             {
                 this.uxPlaceHolder_Attachments.Visible = true;
                 serviceContractLoad.Attachments.LoadAllProperties();
@@ -74,7 +74,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             #endregion
             #region Customers
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.Customers) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.Customers) > 0)
             {
                 this.uxPlaceHolder_Customers.Visible = true;
                 serviceContractLoad.Customers.DisplayName.Load = true;
@@ -84,7 +84,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             #endregion
             #region Companies
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.Companies) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.Companies) > 0)
             {
                 this.uxPlaceHolder_Companies.Visible = true;
                 serviceContractLoad.Companies.Name.Load = true;
@@ -94,7 +94,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             #endregion
             #region Assets
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.Assets) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.Assets) > 0)
             {
                 this.uxPlaceHolder_Assets.Visible = true;
                 serviceContractLoad.Assets.LoadAllProperties();
@@ -103,7 +103,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             #endregion
             #region Internal Contacts
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.InternalContacts) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.InternalContacts) > 0)
             {
                 this.uxPlaceHolder_InternalContacts.Visible = true;
                 serviceContractLoad.CompanyInternalContacts.Name.Load = true;
@@ -117,7 +117,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             }
             #endregion
             #region External Contacts
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.ExternalContacts) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.ExternalContacts) > 0)
             {
                 this.uxPlaceHolder_ExternalContacts.Visible = true;
                 serviceContractLoad.CompanyExternalContacts.Name.Load = true;
@@ -133,14 +133,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             #region History
             // History and custom fields add nothing to the load span. History is built from the
             // contract object, and custom fields are fetched through their own proxy below.
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.History) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.History) > 0)
             {
                 this.uxPlaceHolder_History.Visible = true;
                 this.uxPlaceHolder_AdditionalHistory.Visible = true;
             }
             #endregion
             #region Custom_Fields
-            if ((fieldsToLoad & (long)ServiceContractPrintOptions.CustomFields) > 0)
+            if ((fieldsToLoad & ServiceContractPrintOptions.CustomFields) > 0)
             {
                 this.uxPlaceHolder_CustomFields.Visible = true;
             }
