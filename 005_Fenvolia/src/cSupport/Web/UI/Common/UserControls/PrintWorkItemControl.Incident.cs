@@ -33,53 +33,53 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             // A chained assignment sets the span load flags and the placeholder's Visible from one
             // boolean, so a section is fetched exactly when it is shown. The fill code below tests
             // Visible rather than the mask, so these two must stay tied together.
-            span.Customer.DisplayName.Load = span.Customer.CustomerID.Load = span.Customer.Location.Load = span.Customer.Department.Load = span.Company.DisplayName.Load = span.Customer.EmailAddress.Load = span.Customer.Phone.Load = this.uxPlaceHolder_Customer.Visible = ((options & 2147483648L) > 0);
+            span.Customer.DisplayName.Load = span.Customer.CustomerID.Load = span.Customer.Location.Load = span.Customer.Department.Load = span.Company.DisplayName.Load = span.Customer.EmailAddress.Load = span.Customer.Phone.Load = this.uxPlaceHolder_Customer.Visible = ((options & PrintTypes.Incident.Customer) > 0);
 
             // Header Fields
-            span.Number.Load = this.uxTableRow_Number.Visible = ((options & 1L) > 0); // entry number
-            span.CustomNumber.Load = this.uxTableRow_AltNumber.Visible = ((options & 576460752303423488L) > 0); // alt number
+            span.Number.Load = this.uxTableRow_Number.Visible = ((options & PrintTypes.Incident.Number) > 0); // entry number
+            span.CustomNumber.Load = this.uxTableRow_AltNumber.Visible = ((options & PrintTypes.Incident.AltNumber) > 0); // alt number
 
             // Detail fields
-            span.Status.Label.Load = span.Status.Type.Load = this.uxTableRow_Status.Visible = ((options & 2L) > 0); // status
-            span.Priority.Load = this.uxTableRow_Priority.Visible = ((options & 16L) > 0); // priority
-            span.Impact.Name.Load = this.uxTableRow_Imact.Visible = ((options & 4L) > 0); // impact
-            span.Urgency.Name.Load = this.uxTableRow_Urgency.Visible = ((options & 8L) > 0); // urgency
-            span.Assignee.DisplayName.Load = this.uxPlaceHolder_Assignee.Visible = ((options & 64L) > 0); // assignee
-            span.Group.Name.Load = span.Group.GroupType.Load = this.uxPlaceHolder_Group.Visible = ((options & 128L) > 0); // assigned group
+            span.Status.Label.Load = span.Status.Type.Load = this.uxTableRow_Status.Visible = ((options & PrintTypes.Incident.StatusName) > 0); // status
+            span.Priority.Load = this.uxTableRow_Priority.Visible = ((options & PrintTypes.Incident.PriorityName) > 0); // priority
+            span.Impact.Name.Load = this.uxTableRow_Imact.Visible = ((options & PrintTypes.Incident.ImpactName) > 0); // impact
+            span.Urgency.Name.Load = this.uxTableRow_Urgency.Visible = ((options & PrintTypes.Incident.UrgencyName) > 0); // urgency
+            span.Assignee.DisplayName.Load = this.uxPlaceHolder_Assignee.Visible = ((options & PrintTypes.Incident.AssigneeName) > 0); // assignee
+            span.Group.Name.Load = span.Group.GroupType.Load = this.uxPlaceHolder_Group.Visible = ((options & PrintTypes.Incident.GroupName) > 0); // assigned group
 
             // Opened/Closed Info
-            span.CreatedDate.Load = span.Source.Load = span.GeneratedDate.Load = span.ConversionDate.Load = this.uxTableRow_OpenedDate.Visible = span.Author.DisplayName.Load = ((options & 256L) > 0); // opened on
-            span.ModifiedDate.Load = this.uxTableRow_ModifiedDate.Visible = span.ModifiedBy.DisplayName.Load = ((options & 512L) > 0); // last modified
-            span.ClosedDate.Load = this.uxTableRow_ClosedDate.Visible = span.ClosedBy.DisplayName.Load = ((options & 1024L) > 0); // closed on
-            span.Category.Load = this.uxPlaceHolder_Category.Visible = ((options & 2048L) > 0); // categorization
+            span.CreatedDate.Load = span.Source.Load = span.GeneratedDate.Load = span.ConversionDate.Load = this.uxTableRow_OpenedDate.Visible = span.Author.DisplayName.Load = ((options & PrintTypes.Incident.Opened) > 0); // opened on
+            span.ModifiedDate.Load = this.uxTableRow_ModifiedDate.Visible = span.ModifiedBy.DisplayName.Load = ((options & PrintTypes.Incident.Modified) > 0); // last modified
+            span.ClosedDate.Load = this.uxTableRow_ClosedDate.Visible = span.ClosedBy.DisplayName.Load = ((options & PrintTypes.Incident.Closed) > 0); // closed on
+            span.Category.Load = this.uxPlaceHolder_Category.Visible = ((options & PrintTypes.Incident.CategoryFullName) > 0); // categorization
 
             // Big Fields (text)
-            span.IssueDescription.Load = this.uxPlaceHolder_Description.Visible = ((options & 8192L) > 0); // initial description
-            span.IssueResolution.Load = this.uxPlaceHolder_Resolution.Visible = ((options & 4294967296L) > 0); // resolution
-            span.ShortDescription.Load = this.uxPlaceHolder_ShortDescription.Visible = ((options & 4096L) > 0); // short description
+            span.IssueDescription.Load = this.uxPlaceHolder_Description.Visible = ((options & PrintTypes.Incident.Description) > 0); // initial description
+            span.IssueResolution.Load = this.uxPlaceHolder_Resolution.Visible = ((options & PrintTypes.Incident.Resolution) > 0); // resolution
+            span.ShortDescription.Load = this.uxPlaceHolder_ShortDescription.Visible = ((options & PrintTypes.Incident.ShortDescription) > 0); // short description
 
             // SLA Info
-            span.EffectiveSla.Name.Load = this.uxPlaceHolder_EffectiveSla.Visible = ((options & 140737488355328L) > 0); // effective SLA
-            span.CurrentSlaMatrix.NextEscalationDate.Load = span.CurrentSlaMatrix.NextEscalationEvent.Load = this.uxTableRow_NextEscalationDate.Visible = ((options & 4398046511104L) > 0); // next escalation date
+            span.EffectiveSla.Name.Load = this.uxPlaceHolder_EffectiveSla.Visible = ((options & PrintTypes.Incident.ResolutionSlaName) > 0); // effective SLA
+            span.CurrentSlaMatrix.NextEscalationDate.Load = span.CurrentSlaMatrix.NextEscalationEvent.Load = this.uxTableRow_NextEscalationDate.Visible = ((options & PrintTypes.Incident.NextEscalationDate) > 0); // next escalation date
             if (this.uxTableRow_NextEscalationDate.Visible) {
                 span.Status.Type.Load = true;
             }
-            span.FollowupDate.Load = this.uxTableRow_FollowupDate.Visible = ((options & 8796093022208L) > 0); // followup date
+            span.FollowupDate.Load = this.uxTableRow_FollowupDate.Visible = ((options & PrintTypes.Incident.FollowupDate) > 0); // followup date
             // IsPendingApproval loads regardless of the mask.
             span.IsPendingApproval.Load = true;
 
             // Service Contract & Associated Work Items/Configuration Items
-            span.ServiceContract.Name.Load = this.uxTableRow_ServiceContract.Visible = ((options & 1152921504606846976L) > 0); // service contract
+            span.ServiceContract.Name.Load = this.uxTableRow_ServiceContract.Visible = ((options & PrintTypes.Incident.ServiceContract) > 0); // service contract
 
             // Related Work Items
             span.AssociatedChanges.Number.Load = span.AssociatedChanges.Customer.DisplayName.Load = span.AssociatedChanges.Assignee.DisplayName.Load = span.AssociatedChanges.Status.Label.Load = span.AssociatedChanges.Priority.Load = span.AssociatedChanges.CreatedDate.Load = span.RelatedProblem.Number.Load = span.RelatedProblem.Assignee.DisplayName.Load = span.RelatedProblem.Status.Label.Load = span.RelatedProblem.Priority.Load = span.RelatedProblem.CreatedDate.Load =
-                span.AssociatedPurchases.Status.Label.Load = span.AssociatedPurchases.Status.Type.Load = span.AssociatedPurchases.CreatedDate.Load = span.AssociatedPurchases.IsPendingApproval.Load = span.AssociatedPurchases.ApprovalState.Load = span.AssociatedPurchases.Number.Load = this.uxPlaceHolder_AssociateWorkItems.Visible = ((options & 2199023255552L) > 0); // associated work items
+                span.AssociatedPurchases.Status.Label.Load = span.AssociatedPurchases.Status.Type.Load = span.AssociatedPurchases.CreatedDate.Load = span.AssociatedPurchases.IsPendingApproval.Load = span.AssociatedPurchases.ApprovalState.Load = span.AssociatedPurchases.Number.Load = this.uxPlaceHolder_AssociateWorkItems.Visible = ((options & PrintTypes.Incident.AssociatedWorkItems) > 0); // associated work items
 
             // Parent and Sibling Hierarchy Info
-            this.uxPlaceHolder_RelatedHierarchy.Visible = ((options & 17592186044416L) > 0);
+            this.uxPlaceHolder_RelatedHierarchy.Visible = ((options & PrintTypes.Incident.RelatedIncidents) > 0);
 
             // Attachment Info
-            if ((options & 524288L) > 0) {
+            if ((options & PrintTypes.Incident.Attachments) > 0) {
                 // Attachments, assets, history and custom fields all force Number to load. This
                 // leaves the number row's visibility as set above, so the number can be loaded
                 // without being shown.
@@ -89,7 +89,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             }
 
             // Asset & Scan Info
-            if ((options & 262144L) > 0) {
+            if ((options & PrintTypes.Incident.Assets) > 0) {
                 this.uxPlaceHolder_Assets.Visible = true;
                 this.uxPlaceHolder_Scans.Visible = true;
                 span.Number.Load = true;
@@ -99,7 +99,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             }
 
             // Other Notification Info
-            if ((options & 65536L) > 0) {
+            if ((options & PrintTypes.Incident.OthersToNotify) > 0) {
                 this.uxPlaceHolder_OTN.Visible = true;
                 // The notification lists below test Customer, Company and Category with IsNew and
                 // pass them to GetOthersToNotify, so those entities must load even when their own
@@ -115,7 +115,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             }
 
             // Actions & History Info
-            if ((options & 1048576L) > 0) {
+            if ((options & PrintTypes.Incident.History) > 0) {
                 span.Number.Load = true;
                 span.TotalTimeWorked.Load = true;
                 this.uxPlaceHolder_History.Visible = true;
@@ -123,7 +123,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             }
 
             // SLA Matrix Info
-            if ((options & 70368744177664L) > 0) {
+            if ((options & PrintTypes.Incident.SLAMatrix) > 0) {
                 // Status and CurrentSlaMatrix are loaded here because the code after the Get call
                 // reads incident.Status and CurrentSlaMatrix.IsNew whenever this bit is set.
                 span.Status.Load = true;
@@ -136,19 +136,19 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             }
 
             // Status Icon Info
-            if ((options & 140737488355328L) > 0) {
+            if ((options & PrintTypes.Incident.ResolutionSlaName) > 0) {
                 span.Status.Type.Load = true;
             }
 
             // Closed Date icon Info
-            if ((options & 256L) > 0) {
+            if ((options & PrintTypes.Incident.Opened) > 0) {
                 // The opened-date block tests Status.Type against Closed, so the opened bit must
                 // also load the status type. Without it, that comparison reads an unloaded value.
                 span.Status.Type.Load = true;
             }
 
             // URL Custom Fields
-            if ((options & 131072L) > 0) {
+            if ((options & PrintTypes.Incident.CustomFields) > 0) {
                 this.uxPlaceHolder_CustomFields.Visible = true;
                 span.Number.Load = true;
                 // The custom-field walk climbs the category chain, so each level needs its
@@ -159,7 +159,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
             }
 
             // Associated Configuration Items
-            if ((options & 2305843009213693952L) > 0) {
+            if ((options & PrintTypes.Incident.AssociatedConfigurationItems) > 0) {
                 this.uxPlaceHolder_AssociateConfigurationItems.Visible = true;
                 span.AssociatedConfigurationItems.Name.Load = true;
                 span.AssociatedConfigurationItems.Type.Name.Load = true;
@@ -171,7 +171,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
 
             // isScheduled is true when there is no current SLA matrix. It stops the matrix summary
             // from being filled further down, even when its placeholder is visible.
-            if ((options & 70368744177664L) > 0) {
+            if ((options & PrintTypes.Incident.SLAMatrix) > 0) {
                 this.status = incident.Status;
                 this.isFirstMatrix = false;
                 this.isScheduled = incident.CurrentSlaMatrix.IsNew;
