@@ -194,8 +194,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 , ControlCollection collection)
         {
 
-            var row = (HtmlTableRow)null;
-            var cell = (HtmlTableCell)null;
+            HtmlTableRow row = null;
+            HtmlTableCell cell = null;
 
             string label = "";
             string data = "";
