@@ -61,7 +61,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                         }
 
                         // if checking a category but categories are disabled
-                        if ((int)CurrentSLA.ApprovalEntityToCheckFirst == (int)EntityTypes.Category
+                        if ((int)CurrentSLA.ApprovalEntityToCheckFirst == EntityTypes.Category
                             && !SysConfig.Incident.Categories.Enabled)
                         {
                             // select entity cycles if exist
@@ -82,7 +82,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                             {
                                 // select none
                                 listItem =
-                                    uxDropDownList_FirstConfiguredApprovalCycleToRun.Items.FindByValue(((int)EntityTypes.None).ToString());
+                                    uxDropDownList_FirstConfiguredApprovalCycleToRun.Items.FindByValue(EntityTypes.None.ToString());
 
                                 // This fallback expects the first list to hold an entry for None.
                                 // Unlike the lookups above, its result is used without a null
@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                             // The first entity is shown as stored, but a disabled category in the
                             // second slot is skipped too. The third stored entity then moves into
                             // the second list.
-                            if ((int)CurrentSLA.ApprovalEntityToCheckSecond == (int)EntityTypes.Category
+                            if ((int)CurrentSLA.ApprovalEntityToCheckSecond == EntityTypes.Category
                                 && !SysConfig.Incident.Categories.Enabled)
                             {
                                 ReloadSecondEntityList(((int)CurrentSLA.ApprovalEntityToCheckThird).ToString(),
@@ -132,8 +132,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                         // The fallback list is disabled when nothing is checked first, meaning
                         // None or a category while categories are off. Its selection is then left
                         // as it was.
-                        if ((int)CurrentSLA.ApprovalEntityToCheckFirst == (int)EntityTypes.None 
-                            || ((int)CurrentSLA.ApprovalEntityToCheckFirst == (int)EntityTypes.Category
+                        if ((int)CurrentSLA.ApprovalEntityToCheckFirst == EntityTypes.None 
+                            || ((int)CurrentSLA.ApprovalEntityToCheckFirst == EntityTypes.Category
                             && !SysConfig.Incident.Categories.Enabled))
                         {
                             uxDropDownList_ApprovalCycleToRunIfNoneConfigured.Enabled = false;
@@ -189,7 +189,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                         }
 
                         // if checking a category but categories are disabled
-                        if ((int)CurrentSLA.ChangeApprovalEntityToCheckFirst == (int)EntityTypes.Category
+                        if ((int)CurrentSLA.ChangeApprovalEntityToCheckFirst == EntityTypes.Category
                             && !SysConfig.Incident.Categories.Enabled)
                         {
                             // select entity cycles if exist
@@ -206,7 +206,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                             {
                                 // select none
                                 listItem =
-                                    uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.Items.FindByValue(((int)EntityTypes.None).ToString());
+                                    uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.Items.FindByValue(EntityTypes.None.ToString());
 
                                 uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.ClearSelection();
                                 listItem.Selected = true;
@@ -227,7 +227,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                                 listItem.Selected = true;
                             }
 
-                            if ((int)CurrentSLA.ChangeApprovalEntityToCheckSecond == (int)EntityTypes.Category
+                            if ((int)CurrentSLA.ChangeApprovalEntityToCheckSecond == EntityTypes.Category
                                 && !SysConfig.Incident.Categories.Enabled)
                             {
                                 ReloadSecondEntityList(((int)CurrentSLA.ChangeApprovalEntityToCheckThird).ToString(),
@@ -243,8 +243,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                             }
                         }
 
-                        if ((int)CurrentSLA.ChangeApprovalEntityToCheckFirst == (int)EntityTypes.None
-                            || ((int)CurrentSLA.ChangeApprovalEntityToCheckFirst == (int)EntityTypes.Category
+                        if ((int)CurrentSLA.ChangeApprovalEntityToCheckFirst == EntityTypes.None
+                            || ((int)CurrentSLA.ChangeApprovalEntityToCheckFirst == EntityTypes.Category
                             && !SysConfig.Incident.Categories.Enabled))
                         {
                             uxDropDownList_ChangeApprovalCycleToRunIfNoneConfigured.Enabled = false;
