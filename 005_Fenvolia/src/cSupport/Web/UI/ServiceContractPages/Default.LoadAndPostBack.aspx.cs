@@ -201,17 +201,17 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                     int durationCountTypeSum = 0;
 
                     // check Call Time
-                    ListItem callTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Incidents).ToString());
+                    ListItem callTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(DurationCountType.Incidents.ToString());
                     if (callTimeItem != null && callTimeItem.Selected)
                     {
-                        durationCountTypeSum += (int)DurationCountType.Incidents;
+                        durationCountTypeSum += DurationCountType.Incidents;
                     }
 
                     // check Private Note Time
-                    ListItem workTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Changes).ToString());
+                    ListItem workTimeItem = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(DurationCountType.Changes.ToString());
                     if (workTimeItem != null && workTimeItem.Selected)
                     {
-                        durationCountTypeSum += (int)DurationCountType.Changes;
+                        durationCountTypeSum += DurationCountType.Changes;
                     }
 
                     this.CurrentServiceContract.DurationCountType = (DurationCountType)durationCountTypeSum;
