@@ -19,7 +19,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
         /// The inline styles of the report's plain cells and underlined heading cells, the same
         /// strings the cell builders write.
         /// </summary>
-        private const string CcsTableCellConstant = "FONT-SIZE: 8pt; FONT-FAMILY: Tahoma, Arial, Helvetica, Sans-Serif";
+        private const string CssTableCellConstant = "FONT-SIZE: 8pt; FONT-FAMILY: Tahoma, Arial, Helvetica, Sans-Serif";
         private const string CssHeaderConstant = "FONT-WEIGHT: bold; FONT-SIZE: 8pt; MARGIN-BOTTOM: 0px; FONT-FAMILY: Tahoma, Arial, Helvetica, Sans-Serif; TEXT-DECORATION: underline";
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
             }
             HtmlTableRow contentRow = new HtmlTableRow();
             HtmlTableCell contentCell = new HtmlTableCell("td");
-            contentCell.Attributes.Add("style", CcsTableCellConstant);
+            contentCell.Attributes.Add("style", CssTableCellConstant);
             contentCell.ColSpan = 3;
             contentCell.Controls.Add(section);
             contentRow.Cells.Add(contentCell);

@@ -48,7 +48,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
             customStatusContent.Rows.Add(contentRow);
             contentRow = new HtmlTableRow();
             contentCell = new HtmlTableCell("td");
-            contentCell.Attributes.Add("style", CcsTableCellConstant);
+            contentCell.Attributes.Add("style", CssTableCellConstant);
             contentCell.Controls.Add(customStatusContent);
             // The count block and the list block are each wrapped in a single cell of the outer
             // report table, with different column spans (2 and 3).
@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                 }
                 contentRow = new HtmlTableRow();
                 contentCell = new HtmlTableCell("td");
-                contentCell.Attributes.Add("style", CcsTableCellConstant);
+                contentCell.Attributes.Add("style", CssTableCellConstant);
                 contentCell.Controls.Add(customStatusListContent);
                 contentCell.ColSpan = 3;
                 contentRow.Cells.Add(contentCell);
@@ -112,7 +112,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
             customStatusContent.Rows.Add(contentRow);
             contentRow = new HtmlTableRow();
             contentCell = new HtmlTableCell("td");
-            contentCell.Attributes.Add("style", CcsTableCellConstant);
+            contentCell.Attributes.Add("style", CssTableCellConstant);
             contentCell.Controls.Add(customStatusContent);
             contentCell.ColSpan = 2;
             contentRow.Cells.Add(contentCell);
@@ -144,7 +144,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                 }
                 contentRow = new HtmlTableRow();
                 contentCell = new HtmlTableCell("td");
-                contentCell.Attributes.Add("style", CcsTableCellConstant);
+                contentCell.Attributes.Add("style", CssTableCellConstant);
                 contentCell.Controls.Add(customStatusListContent);
                 contentCell.ColSpan = 3;
                 contentRow.Cells.Add(contentCell);
@@ -177,7 +177,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
             customStatusContent.Rows.Add(contentRow);
             contentRow = new HtmlTableRow();
             contentCell = new HtmlTableCell("td");
-            contentCell.Attributes.Add("style", CcsTableCellConstant);
+            contentCell.Attributes.Add("style", CssTableCellConstant);
             contentCell.Controls.Add(customStatusContent);
             contentCell.ColSpan = 2;
             contentRow.Cells.Add(contentCell);
@@ -207,7 +207,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                 }
                 contentRow = new HtmlTableRow();
                 contentCell = new HtmlTableCell("td");
-                contentCell.Attributes.Add("style", CcsTableCellConstant);
+                contentCell.Attributes.Add("style", CssTableCellConstant);
                 contentCell.Controls.Add(customStatusListContent);
                 contentCell.ColSpan = 3;
                 contentRow.Cells.Add(contentCell);
@@ -236,7 +236,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
             customStatusContent.Rows.Add(contentRow);
             contentRow = new HtmlTableRow();
             contentCell = new HtmlTableCell("td");
-            contentCell.Attributes.Add("style", CcsTableCellConstant);
+            contentCell.Attributes.Add("style", CssTableCellConstant);
             contentCell.Controls.Add(customStatusContent);
             contentCell.ColSpan = 2;
             contentRow.Cells.Add(contentCell);
@@ -268,7 +268,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                 }
                 contentRow = new HtmlTableRow();
                 contentCell = new HtmlTableCell("td");
-                contentCell.Attributes.Add("style", CcsTableCellConstant);
+                contentCell.Attributes.Add("style", CssTableCellConstant);
                 contentCell.Controls.Add(customStatusListContent);
                 contentCell.ColSpan = 3;
                 contentRow.Cells.Add(contentCell);
@@ -308,7 +308,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
             // content cell.
             contentRow.Cells.Add(GenerateSpacerCell());
             contentCell = new HtmlTableCell("td");
-            contentCell.Attributes.Add("style", CcsTableCellConstant);
+            contentCell.Attributes.Add("style", CssTableCellConstant);
             contentCell.Controls.Add(rulesContent);
             contentCell.ColSpan = 6;
             contentRow.Cells.Add(contentCell);
@@ -357,7 +357,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                 contentRow = new HtmlTableRow();
                 contentRow.Cells.Add(GenerateSpacerCell());
                 contentCell = new HtmlTableCell("td");
-                contentCell.Attributes.Add("style", CcsTableCellConstant);
+                contentCell.Attributes.Add("style", CssTableCellConstant);
                 contentCell.Controls.Add(rulesListContent);
                 contentCell.ColSpan = 3;
                 contentRow.Cells.Add(contentCell);
@@ -399,7 +399,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                 // The header spacer has a fixed ID. Row cells add the template id as a suffix, so
                 // they stay distinct from it and from each other as long as the ids are unique.
                 cell.ID = "templateSpacer";
-                cell.Attributes.Add("style", CcsTableCellConstant);
+                cell.Attributes.Add("style", CssTableCellConstant);
                 cell.Width = "5";
                 cell.InnerHtml = "&nbsp;";
                 cell.NoWrap = true;
@@ -421,7 +421,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                     // add the spacer cell
                     cell = new HtmlTableCell("td");
                     cell.ID = "templateSpacer" + id;
-                    cell.Attributes.Add("style", CcsTableCellConstant);
+                    cell.Attributes.Add("style", CssTableCellConstant);
                     cell.Width = "5";
                     cell.InnerHtml = "&nbsp;";
                     cell.NoWrap = true;
@@ -448,7 +448,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration
                     else
                         parent = "";
 
-                    cell.Attributes.Add("style", CcsTableCellConstant);
+                    cell.Attributes.Add("style", CssTableCellConstant);
 
                     sb = new StringBuilder();
                     // Each indent level is 20 px. For example, indent 2 gives "width:40px" and
