@@ -73,7 +73,7 @@ namespace Fenvolia.cAsset.Utilities
 		{
 			short left = IPAddress.HostToNetworkOrder((short)host);
 			short right = IPAddress.HostToNetworkOrder((short)(host >> 16));
-			return (int)((left << 16) & 0xFFFF0000) | (int)((int)right & 0x0000FFFF);
+			return (int)((left << 16) & 0xFFFF0000) | (right & 0x0000FFFF);
 		}
 
 		/// <summary>

@@ -160,7 +160,7 @@ namespace Fenvolia.Win32
 				return new DateTime(year, rule.wMonth, rule.wDay).Add(time);
 			}
 			DateTime first = new DateTime(year, rule.wMonth, 1);
-			int offset = ((int)rule.wDayOfWeek - (int)first.DayOfWeek + 7) % 7;
+			int offset = (rule.wDayOfWeek - (int)first.DayOfWeek + 7) % 7;
 			DateTime day = first.AddDays(offset + (rule.wDay - 1) * 7);
 			while (day.Month != rule.wMonth)
 			{

@@ -137,14 +137,14 @@ namespace Fenvolia.cAsset.Data.Proxy
                     InventoryScanStub stub = new InventoryScanStub();
 
                     stub.Identifier = (int)reader[0];
-                    stub.ScanKey = (string)DataAccessHelper.GetValueFromReader(reader, "SCAN_KEY", "");
-                    stub.PrimaryOwnerName = (string)DataAccessHelper.GetValueFromReader(reader, "PRIMARY_OWNER_NAME", "");
-                    stub.UserName = (string)DataAccessHelper.GetValueFromReader(reader, "USER_NAME", "");
-                    stub.ComputerName = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", "");
-                    stub.Manufacturer = (string)DataAccessHelper.GetValueFromReader(reader, "MANUFACTURER", "");
-                    stub.Model = (string)DataAccessHelper.GetValueFromReader(reader, "MODEL", "");
-                    stub.SerialNumber = (string)DataAccessHelper.GetValueFromReader(reader, "SERIAL_NUMBER", "");
-                    stub.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
+                    stub.ScanKey = DataAccessHelper.GetValueFromReader(reader, "SCAN_KEY", "");
+                    stub.PrimaryOwnerName = DataAccessHelper.GetValueFromReader(reader, "PRIMARY_OWNER_NAME", "");
+                    stub.UserName = DataAccessHelper.GetValueFromReader(reader, "USER_NAME", "");
+                    stub.ComputerName = DataAccessHelper.GetValueFromReader(reader, "NAME", "");
+                    stub.Manufacturer = DataAccessHelper.GetValueFromReader(reader, "MANUFACTURER", "");
+                    stub.Model = DataAccessHelper.GetValueFromReader(reader, "MODEL", "");
+                    stub.SerialNumber = DataAccessHelper.GetValueFromReader(reader, "SERIAL_NUMBER", "");
+                    stub.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
 
                     stubs.Add(stub);
                 }
@@ -532,9 +532,9 @@ namespace Fenvolia.cAsset.Data.Proxy
                             softwareTitle = new InventoryScanSoftwareTitle();
 
                             softwareTitle.Identifier = identifier++;
-                            softwareTitle.Title = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE", string.Empty);
-                            softwareTitle.Publisher = (string)DataAccessHelper.GetValueFromReader(reader, "PUBLISHER", string.Empty);
-                            softwareTitle.Version = (string)DataAccessHelper.GetValueFromReader(reader, "VERSION", string.Empty);
+                            softwareTitle.Title = DataAccessHelper.GetValueFromReader(reader, "TITLE", string.Empty);
+                            softwareTitle.Publisher = DataAccessHelper.GetValueFromReader(reader, "PUBLISHER", string.Empty);
+                            softwareTitle.Version = DataAccessHelper.GetValueFromReader(reader, "VERSION", string.Empty);
 
                             retVal.Add(softwareTitle);
                         }
@@ -582,9 +582,9 @@ namespace Fenvolia.cAsset.Data.Proxy
                             softwareTitle = new InventoryScanSoftwareTitle();
 
                             softwareTitle.Identifier = identifier++;
-                            softwareTitle.Title = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE", string.Empty);
-                            softwareTitle.Publisher = (string)DataAccessHelper.GetValueFromReader(reader, "PUBLISHER", string.Empty);
-                            softwareTitle.Version = (string)DataAccessHelper.GetValueFromReader(reader, "VERSION", string.Empty);
+                            softwareTitle.Title = DataAccessHelper.GetValueFromReader(reader, "TITLE", string.Empty);
+                            softwareTitle.Publisher = DataAccessHelper.GetValueFromReader(reader, "PUBLISHER", string.Empty);
+                            softwareTitle.Version = DataAccessHelper.GetValueFromReader(reader, "VERSION", string.Empty);
 
                             retVal.Add(softwareTitle);
                         }

@@ -346,7 +346,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 				// shows as "2 MB".
 				if(this.Units == AssetPropertyUnitType.KBytes) v = v * 1024;
 
-				return GetDisplayValueFromBytes((UInt64) v);
+				return GetDisplayValueFromBytes(v);
 			}
 
 			return value.ToString() + GetUnitString();

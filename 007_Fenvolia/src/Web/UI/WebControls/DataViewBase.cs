@@ -134,7 +134,7 @@ namespace Fenvolia.Web.UI.WebControls
         /// Read-only. It exposes the header style's FontInfo so the designer edits its
         /// subproperties in place (Content serialization) instead of replacing the object.
         /// </summary>
-        [NotifyParentProperty(true), DefaultValue((string)null), Category("Appearance"), Description("The font used for the header text when enabled."), Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [NotifyParentProperty(true), DefaultValue(null), Category("Appearance"), Description("The font used for the header text when enabled."), Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public FontInfo HeaderFont
 		{
 			get {return this.headerStyle.Font;}
@@ -176,7 +176,7 @@ namespace Fenvolia.Web.UI.WebControls
 			set {this.headerStyle.BorderColor = value;}
 		}
 
-        [NotifyParentProperty(true), DefaultValue((string)null), Category("Appearance"), Description("Specifies the font used for the data labels."), Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [NotifyParentProperty(true), DefaultValue(null), Category("Appearance"), Description("Specifies the font used for the data labels."), Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public FontInfo LabelFont
 		{
 			get {return this.labelStyle.Font;}
@@ -206,7 +206,7 @@ namespace Fenvolia.Web.UI.WebControls
 			set {this.labelStyle.BackColor = value;}
 		}
 
-        [NotifyParentProperty(true), DefaultValue((string)null), Category("Appearance"), Description(""), Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [NotifyParentProperty(true), DefaultValue(null), Category("Appearance"), Description(""), Bindable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public FontInfo DataFont
 		{
 			get {return this.dataStyle.Font;}

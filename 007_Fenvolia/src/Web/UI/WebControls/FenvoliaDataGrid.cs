@@ -484,7 +484,7 @@ namespace Fenvolia.Web.UI.WebControls
 					//
 					// Remove the sorting sequence for all the other columns
 					//
-					else if(((BoundColumn) tempColumn).DataField.Equals(currentSortColumn))
+					else if(tempColumn.DataField.Equals(currentSortColumn))
 					{
 						if (tempColumn.HeaderText.IndexOf("&nbsp;<img") > -1)
 						{
