@@ -100,9 +100,7 @@ namespace Fenvolia.cAsset.Utilities
 				bytes = SwapEndianFourBytes(bytes);
 			}
 
-			int integer = System.BitConverter.ToInt32(bytes, 0);
-
-			return integer;
+			return System.BitConverter.ToInt32(bytes, 0);
 		} 
 
 		//System.Int64
@@ -144,9 +142,7 @@ namespace Fenvolia.cAsset.Utilities
 				bytes = SwapEndianEightBytes(bytes);
 			}
 
-			long integer = System.BitConverter.ToInt64(bytes, 0);
-
-			return integer;
+			return System.BitConverter.ToInt64(bytes, 0);
 		} 
 
 		//System.Float
@@ -189,9 +185,7 @@ namespace Fenvolia.cAsset.Utilities
 				bytes = SwapEndianFourBytes(bytes);
 			}
 
-			float floatNum = System.BitConverter.ToSingle(bytes, 0);
-
-			return floatNum;
+			return System.BitConverter.ToSingle(bytes, 0);
 		} 
 
 		//System.Double
@@ -234,9 +228,7 @@ namespace Fenvolia.cAsset.Utilities
 				bytes = SwapEndianEightBytes(bytes);
 			}
 
-			double doubleNum = System.BitConverter.ToDouble(bytes, 0);
-
-			return doubleNum;
+			return System.BitConverter.ToDouble(bytes, 0);
 		} 
 
 		/// <summary>

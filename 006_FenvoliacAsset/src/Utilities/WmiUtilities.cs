@@ -185,8 +185,7 @@ namespace Fenvolia.cAsset.Utilities
 				millisec = int.Parse(Value);
 			}
 			// Out-of-range parts, such as month 13, throw ArgumentOutOfRangeException here.
-			DateTime dtRet = new DateTime(year, month, day, hour, minute, second, millisec);
-			return dtRet;
+			return new DateTime(year, month, day, hour, minute, second, millisec);
 		}
              
 		/// <summary>

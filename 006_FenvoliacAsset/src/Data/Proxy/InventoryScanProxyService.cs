@@ -78,8 +78,7 @@ namespace Fenvolia.cAsset.Data.Proxy
         {
             try
             {
-                IDataReader dataReader = das.GetSchema(CommandType.Text, query);
-                return dataReader;
+                return das.GetSchema(CommandType.Text, query);
             }
             catch
             {

@@ -109,8 +109,7 @@ namespace Fenvolia.cAsset.Facade.Config {
         public string[] Hosts {
             get {
                 this.InnerList.TrimToSize();
-                string[] hosts = (string[]) InnerList.ToArray(typeof(string));
-                return hosts;
+                return (string[]) InnerList.ToArray(typeof(string));
             }
         }
 	}

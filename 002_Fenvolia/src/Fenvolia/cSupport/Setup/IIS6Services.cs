@@ -85,9 +85,7 @@ namespace Fenvolia.cSupport.Setup
 
             // take first item in collection and assume its app pool is target app pool - 
             DirectoryEntry virtualDirectory = virtualDirectories[0];
-            string appPoolID = virtualDirectory.Properties["AppPoolId"][0].ToString();
-
-            return appPoolID;
+            return virtualDirectory.Properties["AppPoolId"][0].ToString();
         }
 
         /// <summary>
@@ -275,8 +273,7 @@ namespace Fenvolia.cSupport.Setup
         /// <returns></returns>
         public static FileVersionInfo GetIISVersion()
         {
-            FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(Environment.SystemDirectory + "\\inetsrv\\inetinfo.exe");
-            return fvi;
+            return FileVersionInfo.GetVersionInfo(Environment.SystemDirectory + "\\inetsrv\\inetinfo.exe");
         }
 
         public static List<string> GetWebSiteNames()

@@ -168,8 +168,7 @@ namespace Fenvolia.Web.UI.WebControls
 
         protected override DataControlField CreateField()
         {
-            FenvoliaRowSelectorField field = new FenvoliaRowSelectorField();
-            return field;
+            return new FenvoliaRowSelectorField();
         }
 
         /// <summary>

@@ -61,8 +61,7 @@ namespace Fenvolia.Web.UI.WebControls
             {
                 object o = ViewState["Show"];
                 // A value that was never set means hidden.
-                Boolean rtnValue = o != null && (Boolean)o;
-                return rtnValue;
+                return o != null && (Boolean)o;
             }
             set
             {

@@ -48,8 +48,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
             // The name sits inside a quoted literal, so quotes are doubled; for example, O'Neil
             // becomes O''Neil.
             var sqlScript = string.Format(sql, EscapeSqlLiteral(userName));
-            var success = ExecuteSQL(sqlScript, connectionString);
-            return success;
+            return ExecuteSQL(sqlScript, connectionString);
         }
 
         /// <summary>
