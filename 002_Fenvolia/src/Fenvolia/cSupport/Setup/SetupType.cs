@@ -1,8 +1,7 @@
 namespace Fenvolia.cSupport.Setup
 {
 	/// <summary>
-	/// The kind of run the user chose on the welcome screen. Install is zero: the application pool
-	/// screen tests (int)SetupType == 0 for a new install. New and NewInstall are the older names
+	/// The kind of run the user chose on the welcome screen. New and NewInstall are the older names
 	/// of Install that some screens still use.
 	/// </summary>
 	public enum SetupType

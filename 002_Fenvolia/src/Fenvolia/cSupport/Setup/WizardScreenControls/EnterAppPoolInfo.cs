@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 
 				//Add this screen to the install if doing a clean or custom install and 
 				//the client or user type apps are being installed.
-				if ((int)Context.SetupType == 0)
+				if (Context.SetupType == SetupType.Install)
 				{
 					if (Context.HandleRepClient || Context.HandleMobileRepClient || Context.HandleUserClient || Context.HandleSurveyClient)
 					{
