@@ -103,7 +103,7 @@ namespace Fenvolia.cSupport.Setup.Tests
 			Assert.Contains("/RepTest", File.ReadAllText(_store));
 
 			Step(screen, "RollbackClient", "Rep", context.RepClientFilePath);
-			Step(screen, "RollbackMicsFiles");
+			Step(screen, "RollbackMiscFiles");
 
 			Assert.False(Directory.Exists(context.RepClientFilePath));
 			Assert.False(Directory.Exists(context.UtilitiesFilePath));

@@ -1284,21 +1284,21 @@ namespace Fenvolia.cAsset.Facade.Schema
 		/// <returns>
 		/// This method returns a collection of file data objects.
 		///	</returns>
-		private DataFileCollection GetDataFiles(string[] drives, string[] extentsions)
+		private DataFileCollection GetDataFiles(string[] drives, string[] extensions)
 		{
-			string extentionPredicate = "";
+			string extensionPredicate = "";
 			string drivePredicate = "";
 
-			foreach (string eachExtention in extentsions)
+			foreach (string eachExtension in extensions)
 			{
-				if (extentionPredicate.Length != 0)
-					extentionPredicate += " OR";
+				if (extensionPredicate.Length != 0)
+					extensionPredicate += " OR";
 				
-				extentionPredicate += " Extension='" + EscapeWql(eachExtention.ToUpper()) + "'";
+				extensionPredicate += " Extension='" + EscapeWql(eachExtension.ToUpper()) + "'";
 			}
 			
-			if (extentionPredicate.Length > 0)
-				extentionPredicate = "(" + extentionPredicate.Trim() + ")";
+			if (extensionPredicate.Length > 0)
+				extensionPredicate = "(" + extensionPredicate.Trim() + ")";
 
 			foreach (string eachDrive in drives)
 			{
@@ -1313,7 +1313,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 
 			string wql = "SELECT * FROM CIM_DATAFILE";
 			
-			if (extentionPredicate.Length > 0 || drivePredicate.Length > 0)
+			if (extensionPredicate.Length > 0 || drivePredicate.Length > 0)
 				wql += " WHERE ";
 	
 			if (drivePredicate.Length > 0)
@@ -1321,11 +1321,11 @@ namespace Fenvolia.cAsset.Facade.Schema
 
 			// AND appears only when both lists contributed a predicate. A single non-empty list
 			// stands alone after WHERE.
-			if (drivePredicate.Length > 0 && extentionPredicate.Length > 0)
+			if (drivePredicate.Length > 0 && extensionPredicate.Length > 0)
 				wql += " AND ";
 
-			if (extentionPredicate.Length > 0)
-				wql += extentionPredicate;
+			if (extensionPredicate.Length > 0)
+				wql += extensionPredicate;
 
 			// container for class instances
 			DataFileCollection dataFiles = new DataFileCollection();
@@ -2724,19 +2724,19 @@ namespace Fenvolia.cAsset.Facade.Schema
 			// The binder limits which types the stored bytes may name. See AssetDataBinder.
 			formatter.Binder = new AssetDataBinder();
             
-			Asset foo = new Asset();
+			Asset asset = new Asset();
 
 			try
 			{
 				// The cast requires the root object to be AssetData.
-				foo.assetData = (AssetData)formatter.Deserialize(stream);
+				asset.assetData = (AssetData)formatter.Deserialize(stream);
 			}
 			catch (Exception ex)
 			{
 				throw new FenvoliaException("An error occured deserializing asset scan data.", ex);
 			}
 
-            return foo;
+            return asset;
         }
 		#endregion
 	

@@ -193,10 +193,10 @@ namespace Fenvolia.cAsset.Framework.Scanners
 								continue;
 							}
 						}
-						catch(Exception pingExcepetion)
+						catch(Exception pingException)
 						{
 							//publish the xception.
-							OnScanException(new ScanExceptionEventArgs(this, currentHost, inventoryScanDef.Name, pingExcepetion));
+							OnScanException(new ScanExceptionEventArgs(this, currentHost, inventoryScanDef.Name, pingException));
 							//go to next host.
 							continue;
 						}

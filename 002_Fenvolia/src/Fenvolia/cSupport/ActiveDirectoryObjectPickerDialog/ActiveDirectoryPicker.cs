@@ -11,7 +11,7 @@ namespace Fenvolia.cSupport.ActiveDirectoryObjectPickerDialog
 		interface IDSObjectPicker
 		{
 			void Initialize([In] ref dsopInitInfo InitInfo);
-			void InvodeDialog([In] IntPtr hwndParent, ref IDataObject ppdoSelection);
+			void InvokeDialog([In] IntPtr hwndParent, ref IDataObject ppdoSelection);
 		}
 
 		/// <summary>

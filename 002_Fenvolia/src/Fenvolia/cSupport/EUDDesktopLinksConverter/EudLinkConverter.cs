@@ -131,11 +131,11 @@ namespace Fenvolia.cSupport.EUDDesktopLinksConverter
         /// Builds a navigator with up to three sections in the fixed order Solutions, Support,
         /// Resources; a section with no links is left out.
         /// </summary>
-        private EudNavigator GetNavigator(DataTable linksTabel)
+        private EudNavigator GetNavigator(DataTable linksTable)
         {
             EudNavigator navigator = new EudNavigator();
 
-            if (linksTabel.Rows.Count > 0)
+            if (linksTable.Rows.Count > 0)
             {
                 EudNavigatorItem headlinesSection = new EudNavigatorItem();
                 headlinesSection.Guid = Guid.NewGuid();
@@ -159,7 +159,7 @@ namespace Fenvolia.cSupport.EUDDesktopLinksConverter
                 resourcesSection.ShowHeader = true;
 
 
-                foreach (DataRow dataRow in linksTabel.Rows)
+                foreach (DataRow dataRow in linksTable.Rows)
                 {
                     // The stored integer is cast straight to the enum, so the order of
                     // EudNavigatorItemType members must match the stored values.

@@ -246,11 +246,11 @@ namespace Fenvolia.cSupport.Setup
                     Trace.Indent();
                     if (iisChild.SchemaClassName == "IIsApplicationPools")
                     {
-                        foreach (DirectoryEntry appPoold in iisChild.Children)
+                        foreach (DirectoryEntry appPool in iisChild.Children)
                         {
-                            if (appPoold.Name == appPoolAccount)
+                            if (appPool.Name == appPoolAccount)
                             {
-                                userName = appPoold.Properties["WAMUserName"][0].ToString();
+                                userName = appPool.Properties["WAMUserName"][0].ToString();
                             }
                         }
                     }
@@ -627,10 +627,10 @@ namespace Fenvolia.cSupport.Setup
         public static void EnableHttpExpires(string vDirName, string webSiteID)
         {
             Trace.WriteLine(String.Format("{0} - Entering {1}.{2}", DateTime.Now.ToString(), MethodInfo.GetCurrentMethod().DeclaringType, MethodInfo.GetCurrentMethod().Name));
-            string metabatPath = string.Format("IIS://localhost/W3SVC/{0}/Root/{1}", webSiteID, vDirName);
-            Trace.WriteLine(String.Format("Enabling Http Expires for metabataPath: '{0}'", metabatPath));
+            string metabasePath = string.Format("IIS://localhost/W3SVC/{0}/Root/{1}", webSiteID, vDirName);
+            Trace.WriteLine(String.Format("Enabling Http Expires for metabataPath: '{0}'", metabasePath));
 
-            DirectoryEntry iisSite = new DirectoryEntry(metabatPath);
+            DirectoryEntry iisSite = new DirectoryEntry(metabasePath);
             iisSite.Properties["HttpExpires"][0] = "D, 0x384";
             iisSite.CommitChanges();
         }
@@ -700,11 +700,11 @@ namespace Fenvolia.cSupport.Setup
                     {
 
                         metabaseLoc += @"/WebServices";
-                        DirectoryEntry deniisSite = new DirectoryEntry(metabaseLoc);
+                        DirectoryEntry webServicesEntry = new DirectoryEntry(metabaseLoc);
                         int? authFlags = null;
                         try
                         {
-                            authFlags = deniisSite.Properties["AuthFlags"][0] as int?;
+                            authFlags = webServicesEntry.Properties["AuthFlags"][0] as int?;
                         }
                         catch
                         {
@@ -718,8 +718,8 @@ namespace Fenvolia.cSupport.Setup
                             {
                                 Trace.WriteLine(String.Format("Setting Authentication Methods to allow anonymous access and Integrated Windows authentication to metabase path: '{0}'", metabaseLoc));
 
-                                deniisSite.Properties["AuthFlags"][0] = 5;
-                                deniisSite.CommitChanges();
+                                webServicesEntry.Properties["AuthFlags"][0] = 5;
+                                webServicesEntry.CommitChanges();
                             }
                             else
                             {

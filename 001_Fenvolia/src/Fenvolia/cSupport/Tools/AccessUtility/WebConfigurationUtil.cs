@@ -9,7 +9,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
     {
         private const string WEB_CONFIG = "Web.config";
 
-        private const string CSUPPPORT_CONNECTION_STRING_KEY = "Connection.String";
+        private const string CSUPPORT_CONNECTION_STRING_KEY = "Connection.String";
         private const string CASSET_CONNECTION_STRING_KEY = "Asset.Connection.String";
 
         /// <summary>
@@ -31,9 +31,9 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
                     if (this.Config != null &&
                         this.Config.ConnectionStrings != null &&
                         this.Config.ConnectionStrings.ConnectionStrings != null &&
-                        this.Config.ConnectionStrings.ConnectionStrings[CSUPPPORT_CONNECTION_STRING_KEY] != null)
+                        this.Config.ConnectionStrings.ConnectionStrings[CSUPPORT_CONNECTION_STRING_KEY] != null)
                     {
-                        return ConnectionString.Parse(this.Config.ConnectionStrings.ConnectionStrings[CSUPPPORT_CONNECTION_STRING_KEY].ConnectionString, true);
+                        return ConnectionString.Parse(this.Config.ConnectionStrings.ConnectionStrings[CSUPPORT_CONNECTION_STRING_KEY].ConnectionString, true);
                     }
                     else
                     {
@@ -54,7 +54,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
                 {
                     // The entry must already exist. A missing key fails here and surfaces as
                     // InvalidDataException; no entry is added.
-                    this.Config.ConnectionStrings.ConnectionStrings[CSUPPPORT_CONNECTION_STRING_KEY].ConnectionString = value.ToString(true);
+                    this.Config.ConnectionStrings.ConnectionStrings[CSUPPORT_CONNECTION_STRING_KEY].ConnectionString = value.ToString(true);
                 }
                 catch (Exception)
                 {

@@ -672,7 +672,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 				System.Reflection.MethodBase.GetCurrentMethod().DeclaringType,
 				System.Reflection.MethodBase.GetCurrentMethod().Name));
 
-			int definitonCount = 0;
+			int definitionCount = 0;
 
 			SqlCommand command = new SqlCommand("SELECT COUNT(*) FROM CONFIG_LDAP_DEFINITIONS WHERE ACTIVE = 1", connection);
 			command.CommandType = CommandType.Text;
@@ -681,7 +681,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 			// error.
 			try
 			{
-				definitonCount = Convert.ToInt32(command.ExecuteScalar());
+				definitionCount = Convert.ToInt32(command.ExecuteScalar());
 			}
 			catch (Exception ex)
 			{
@@ -690,7 +690,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 				System.Diagnostics.Trace.WriteLine(ExceptionManager.BuildMessage(ex));
 			}
 
-			return (definitonCount > 0);
+			return (definitionCount > 0);
 		}
 
 		private bool DiscoverUseOfCRMContracts(SqlConnection connection)

@@ -1046,7 +1046,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                 {
                     // Only the Utilities subfolder is deleted here. ApplicationFilePath itself
                     // also holds the install log written during this run.
-                    RollbackMicsFiles();
+                    RollbackMiscFiles();
                 }
 
                 //---- Add/Remove program link rollback ----//
@@ -1155,7 +1155,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
         }
         //**********************************************************************
         //**********************************************************************
-        private void RollbackMicsFiles() 
+        private void RollbackMiscFiles() 
         {
             UpdateProgressLabel("Removing the iSupport Utilities Directory.");
             LogService.AddEntryToLog("Removing the c.Support Utilities Directory.");
@@ -2327,7 +2327,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 
             //---- Open the file and read in strings looking for AppServer ----//
             string line              = String.Empty;
-            bool lookForFallThough   = false;
+            bool lookForFallThrough   = false;
             FileStream file          = new FileStream(filePath, FileMode.Open, FileAccess.Read);
             StreamReader textFile    = new StreamReader(file);
             try
@@ -2340,7 +2340,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                     {
                         fileBuffer.Append(newAppServerLine);
                         fileBuffer.Append("\r\n");
-                        lookForFallThough = true;
+                        lookForFallThrough = true;
                     }
                     else 
                     {
@@ -2356,7 +2356,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
             }
 
             //---- Append the new value if it was not found ----//
-            if (!lookForFallThough) 
+            if (!lookForFallThrough) 
             {
                 // When no AppServer line existed, the new line is added at the end.
                 fileBuffer.Append(newAppServerLine);
