@@ -14,7 +14,7 @@ namespace Bootstrapper
             Application.EnableVisualStyles();
             // This must run before the first window is created.
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            Application.Run(new ExtractionForm());
         }
     }
 }

@@ -1,6 +1,6 @@
 namespace Bootstrapper
 {
-    partial class Form1
+    partial class ExtractionForm
     {
         /// <summary>
         /// Required designer variable.
@@ -28,10 +28,10 @@ namespace Bootstrapper
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExtractionForm));
             this.pBar = new System.Windows.Forms.ProgressBar();
             this.lblProgress = new System.Windows.Forms.Label();
-            this.backgroundWorker1 = new System.ComponentModel.BackgroundWorker();
+            this.extractionWorker = new System.ComponentModel.BackgroundWorker();
             this.SuspendLayout();
             // 
             // pBar
@@ -49,15 +49,15 @@ namespace Bootstrapper
             this.lblProgress.Size = new System.Drawing.Size(0, 13);
             this.lblProgress.TabIndex = 1;
             // 
-            // backgroundWorker1
+            // extractionWorker
             // 
-            this.backgroundWorker1.WorkerReportsProgress = true;
-            this.backgroundWorker1.WorkerSupportsCancellation = true;
-            this.backgroundWorker1.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundWorker1_DoWork);
-            this.backgroundWorker1.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundWorker1_RunWorkerCompleted);
-            this.backgroundWorker1.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.backgroundWorker1_ProgressChanged);
+            this.extractionWorker.WorkerReportsProgress = true;
+            this.extractionWorker.WorkerSupportsCancellation = true;
+            this.extractionWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.extractionWorker_DoWork);
+            this.extractionWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.extractionWorker_RunWorkerCompleted);
+            this.extractionWorker.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.extractionWorker_ProgressChanged);
             // 
-            // Form1
+            // ExtractionForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -67,7 +67,7 @@ namespace Bootstrapper
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.SizableToolWindow;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.Name = "Form1";
+            this.Name = "ExtractionForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "iSupport Installation";
             this.ResumeLayout(false);
@@ -79,6 +79,6 @@ namespace Bootstrapper
 
         private System.Windows.Forms.ProgressBar pBar;
         private System.Windows.Forms.Label lblProgress;
-        private System.ComponentModel.BackgroundWorker backgroundWorker1;
+        private System.ComponentModel.BackgroundWorker extractionWorker;
     }
 }

@@ -11,7 +11,7 @@ using Fenvolia.cSupport.Setup.FrameworkDetection;
 
 namespace Bootstrapper
 {
-    public partial class Form1 : Form
+    public partial class ExtractionForm : Form
     {
 
         #region Members
@@ -38,12 +38,12 @@ namespace Bootstrapper
 
         #region Constructors
 
-        public Form1()
+        public ExtractionForm()
         {
             InitializeComponent();
 
-            backgroundWorker1.WorkerReportsProgress = true;
-            backgroundWorker1.WorkerSupportsCancellation = true;
+            extractionWorker.WorkerReportsProgress = true;
+            extractionWorker.WorkerSupportsCancellation = true;
 
             pBar.Minimum = 0;
             pBar.Step = 1;
@@ -54,14 +54,14 @@ namespace Bootstrapper
             pBar.Maximum = resourceNames.Length;
 
             // run bootstrapper as background task
-            backgroundWorker1.RunWorkerAsync();
+            extractionWorker.RunWorkerAsync();
         }
 
         #endregion Constructors
 
         #region Methods
 
-        private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e)
+        private void extractionWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             // Only 5.2, 6.0 and 6.1 pass this check; any other version, older or newer, is
             // rejected. Every early return below still ends in RunWorkerCompleted, which closes
@@ -160,7 +160,7 @@ namespace Bootstrapper
             }
         }
 
-        private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
+        private void extractionWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             // The value passed to ReportProgress is ignored; each report advances one step, e.g.
             // "Extracting files 3 out of 12".
@@ -168,7 +168,7 @@ namespace Bootstrapper
             lblProgress.Text = String.Format("Extracting files {0} out of {1}", pBar.Value, pBar.Maximum);
         }
 
-        private void backgroundWorker1_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void extractionWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             Close();
             Application.Exit();
