@@ -317,7 +317,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		/// <returns>
 		/// The string of the contents fo the requested SNMP field contained on the remote host.
 		/// </returns>
-		private string PreformSnmpQuery(SnmpQuery query)
+		private string PerformSnmpQuery(SnmpQuery query)
 		{
 			OnStatusChange(new StatusEventArgs("Retrieving " + query.Label + "."));
 
@@ -353,7 +353,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			// The five SNMP getters read the standard MIB-II system group: sysDescr, sysName,
 			// sysLocation, sysContact and sysUpTime.
 			SnmpQuery query = new SnmpQuery { Oid = "1.3.6.1.2.1.1.1.0", Label = "Description"};
-			return this.PreformSnmpQuery(query);
+			return this.PerformSnmpQuery(query);
 		}
 		/// <summary>
 		///	SNMP property variables.
@@ -361,7 +361,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		private string GetSnmpName()
 		{
 			SnmpQuery query = new SnmpQuery { Oid = "1.3.6.1.2.1.1.5.0", Label = "Name" };
-			return this.PreformSnmpQuery(query);
+			return this.PerformSnmpQuery(query);
 		}
 		/// <summary>
 		///	SNMP property variables.
@@ -369,7 +369,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		private string GetSnmpLocation()
 		{
 			SnmpQuery query = new SnmpQuery { Oid = "1.3.6.1.2.1.1.6.0", Label = "Location" };
-			return this.PreformSnmpQuery(query);
+			return this.PerformSnmpQuery(query);
 		}
 		/// <summary>
 		///	SNMP property variables.
@@ -377,7 +377,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		private string GetSnmpContact()
 		{
 			SnmpQuery query = new SnmpQuery { Oid = "1.3.6.1.2.1.1.4.0", Label = "Contact" };
-			return this.PreformSnmpQuery(query);
+			return this.PerformSnmpQuery(query);
 		}
 		/// <summary>
 		///	SNMP property variables.
@@ -385,7 +385,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		private string GetSnmpUpTime()
 		{
 			SnmpQuery query = new SnmpQuery { Oid = "1.3.6.1.2.1.1.3.0", Label = "UpTime" };
-			return this.PreformSnmpQuery(query);
+			return this.PerformSnmpQuery(query);
 		}
 		/// <summary>
 		///	Connects WMI management scope for this class instance.
@@ -427,7 +427,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		/// that surface only while a caller enumerates the returned collection are raised in that
 		/// caller's loop instead.
 		/// </summary>
-		private ManagementObjectCollection PreformWmiQuery(string wql)
+		private ManagementObjectCollection PerformWmiQuery(string wql)
 		{
 			// is the WMI connection established?
 			if (! scope.IsConnected)
@@ -496,7 +496,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 		private string[] GetKeyComputerName()
 		{
 			ArrayList aggregateKey = new ArrayList();
-            ManagementObjectCollection collection = this.PreformWmiQuery("Select Name, Domain from Win32_ComputerSystem");
+            ManagementObjectCollection collection = this.PerformWmiQuery("Select Name, Domain from Win32_ComputerSystem");
 			string name;
 			string domain;
 
@@ -533,7 +533,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			InfraredDeviceCollection devices = new InfraredDeviceCollection();
 
 			InfraredDevice device;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT Description, Manufacturer, Name, protocolSupported, Status FROM Win32_InfraredDevice");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT Description, Manufacturer, Name, protocolSupported, Status FROM Win32_InfraredDevice");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -568,7 +568,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			IDEControllerCollection controllers = new IDEControllerCollection();
 
 			IDEController controller;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_IDEController");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_IDEController");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -601,7 +601,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			FloppyDriveCollection drives = new FloppyDriveCollection();
 
 			FloppyDrive drive;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_FloppyDrive");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_FloppyDrive");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -633,7 +633,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			FloppyControllerCollection controllers = new FloppyControllerCollection();
 
 			FloppyController controller;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_FloppyController");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_FloppyController");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -665,7 +665,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			PortConnectorCollection connectors = new PortConnectorCollection();
 
 			PortConnector connector;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_PortConnector");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_PortConnector");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -697,7 +697,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			ProcessCollection processes = new ProcessCollection();
 
 			Process process;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_Process");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_Process");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -745,7 +745,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			ParallelPortCollection ports = new ParallelPortCollection();
 
 			ParallelPort port;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_ParallelPort");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_ParallelPort");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -777,7 +777,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			SerialPortCollection ports = new SerialPortCollection();
 
 			SerialPort port;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_SerialPort");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_SerialPort");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -809,7 +809,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			ModemCollection modems = new ModemCollection();
 
 			Modem modem;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_POTSModem");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_POTSModem");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -845,7 +845,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			SystemSlotCollection slots = new SystemSlotCollection();
 
 			SystemSlot slot = default(SystemSlot);
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_SystemSlot");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_SystemSlot");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -880,7 +880,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			DesktopMonitorCollection monitors = new DesktopMonitorCollection();
 
 			DesktopMonitor monitor;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_DesktopMonitor");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_DesktopMonitor");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -916,7 +916,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			VideoControllerCollection controllers = new VideoControllerCollection();
 
 			VideoController controller;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_VideoController");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_VideoController");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -965,7 +965,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			// container for class instances
 			CdRomDriveCollection cdRomDrives = new CdRomDriveCollection();
 			CdRomDrive cdRom;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_CDROMDrive");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_CDROMDrive");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -997,7 +997,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			BiosCollection bioses = new BiosCollection();
 
 			Bios bios;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_BIOS");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_BIOS");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -1042,7 +1042,7 @@ namespace Fenvolia.cAsset.Facade.Schema
             BaseService service;
             // Win32_BaseService also lists kernel and file-system drivers. Filtering on these
             // three ServiceType values keeps only services that run in a process.
-            ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_BaseService WHERE ServiceType = 'Own Process' OR ServiceType = 'Share Process' OR ServiceType = 'Interactive Process'");
+            ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_BaseService WHERE ServiceType = 'Own Process' OR ServiceType = 'Share Process' OR ServiceType = 'Interactive Process'");
 			
 			foreach (ManagementObject mo in collection)
             {
@@ -1084,7 +1084,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			PcmciaControllerCollection controllers = new PcmciaControllerCollection();
 
 			PcmciaController controller;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_PCMCIAController");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_PCMCIAController");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -1114,7 +1114,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			PointingDeviceCollection devices = new PointingDeviceCollection();
 
 			PointingDevice device;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_PointingDevice");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_PointingDevice");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -1152,7 +1152,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			KeyboardCollection keyboards = new KeyboardCollection();
 
 			Keyboard keyboard;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_Keyboard");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_Keyboard");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -1184,7 +1184,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			PhysicalMemoryCollection memories = new PhysicalMemoryCollection();
 
 			PhysicalMemory memory;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_PhysicalMemory");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_PhysicalMemory");
 			
 			foreach (ManagementObject o in collection)
 			{
@@ -1225,7 +1225,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			// container for class instances
 			ComputerSystem system = new ComputerSystem();
 
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_ComputerSystem");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_ComputerSystem");
 			
 			// There is no break, so if WMI returns several rows each overwrites the same object
 			// and the last one wins. With no rows, a ComputerSystem with default field values is
@@ -1331,7 +1331,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			DataFileCollection dataFiles = new DataFileCollection();
 
 			DataFile dataFile;
-			ManagementObjectCollection collection = this.PreformWmiQuery(wql);
+			ManagementObjectCollection collection = this.PerformWmiQuery(wql);
 
 			foreach (ManagementObject o in collection)
 			{
@@ -1380,7 +1380,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			NetworkAdapterConfiguration adapterConfiguration;
 
 			// Windows OS
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_NetworkAdapter WHERE MACAddress IS NOT NULL AND Manufacturer != 'Microsoft'");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_NetworkAdapter WHERE MACAddress IS NOT NULL AND Manufacturer != 'Microsoft'");
 
 			if (collection != null && collection.Count > 0)
 			{				
@@ -1608,7 +1608,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			ProcessorCollection processors = new ProcessorCollection();
 
 			Processor processor;
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_Processor");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_Processor");
 			
 			foreach (ManagementObject reader in collection)
 			{
@@ -1667,7 +1667,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			DiskDrive drive;
 			DiskPartition part;
 			
-			ManagementObjectCollection driveCollection = this.PreformWmiQuery("SELECT * FROM Win32_DiskDrive");
+			ManagementObjectCollection driveCollection = this.PerformWmiQuery("SELECT * FROM Win32_DiskDrive");
 			ManagementObjectCollection partitionCollection;
 			
 			foreach (ManagementObject oDrive in driveCollection)
@@ -1727,7 +1727,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			LogicalDriveCollection collection = new LogicalDriveCollection();
 
 			LogicalDrive drive;
-			ManagementObjectCollection driveCollection = this.PreformWmiQuery("SELECT * FROM Win32_LogicalDisk");
+			ManagementObjectCollection driveCollection = this.PerformWmiQuery("SELECT * FROM Win32_LogicalDisk");
 			
 			foreach (ManagementObject o in driveCollection)
 			{
@@ -1767,7 +1767,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			try
 			{
 				// check x64 operating system 
-				ManagementObjectCollection c = this.PreformWmiQuery("SELECT OSArchitecture FROM Win32_OperatingSystem");
+				ManagementObjectCollection c = this.PerformWmiQuery("SELECT OSArchitecture FROM Win32_OperatingSystem");
 				if (c != null)
 				{
 					foreach (ManagementObject m in c)
@@ -2042,7 +2042,7 @@ namespace Fenvolia.cAsset.Facade.Schema
 			// container for class instances
 			OperatingSystem.OperatingSystem os = new OperatingSystem.OperatingSystem();
 
-			ManagementObjectCollection collection = this.PreformWmiQuery("SELECT * FROM Win32_OperatingSystem");
+			ManagementObjectCollection collection = this.PerformWmiQuery("SELECT * FROM Win32_OperatingSystem");
 			
 			string cleanOsName;
 			int position;

@@ -982,7 +982,7 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
         return;
       }
 
-      VerticalDataView dataView1 = GetHotFixsDataView(AssetA);
+      VerticalDataView dataView1 = GetHotFixesDataView(AssetA);
       dataView1.HeaderEnabled = PrintableDisplay;
       dataView1.HeaderText = caption;
 
@@ -995,7 +995,7 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
         dataView1.HeaderEnabled = true;
         dataView1.HeaderText = this.AssetATitle;
         dataView2.Items.Add(dataView1);
-        VerticalDataView dataView3 = GetHotFixsDataView(AssetB);
+        VerticalDataView dataView3 = GetHotFixesDataView(AssetB);
         dataView3.HeaderEnabled = true;
         dataView3.HeaderText = this.AssetBTitle;
         dataView2.Items.Add(dataView3);
@@ -1006,7 +1006,7 @@ namespace Fenvolia.cAsset.Web.UI.WebControls
         Tabs.Add(caption, dataView1);
     }
 
-    private VerticalDataView GetHotFixsDataView(Fenvolia.cAsset.Facade.Schema.Asset asset)
+    private VerticalDataView GetHotFixesDataView(Fenvolia.cAsset.Facade.Schema.Asset asset)
     {
       VerticalDataView dataView = CreateVerticalDataViewInstance();
       AddDataViewRow(dataView, "Number of Hot Fixes:", asset.HotFixes.Count.ToString());

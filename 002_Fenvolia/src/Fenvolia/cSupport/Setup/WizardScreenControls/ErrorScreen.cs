@@ -10,7 +10,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 	public class ErrorScreen : WizardScreen
 	{
 		private System.Windows.Forms.RichTextBox txtReview;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnLaunchAccessUtility;
 
 		/// <summary>
 		/// Required designer variable.
@@ -59,13 +59,13 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 			{
 				this.lblScreenBriefDescrip.Text = rm.GetString("Upgrade_CompatibilityErrorBriefDescription");
 
-				button1.Visible = false;
+				btnLaunchAccessUtility.Visible = false;
 			}
 			else
 			{
 				this.lblScreenBriefDescrip.Text = rm.GetString("Install_ErrorBriefDescription");
 
-				button1.Visible = true;
+				btnLaunchAccessUtility.Visible = true;
 			}
 
 			// Each pair of CRLFs leaves a blank line between the error and the advice.
@@ -88,7 +88,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 		private void InitializeComponent()
 		{
 			this.txtReview = new System.Windows.Forms.RichTextBox();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btnLaunchAccessUtility = new System.Windows.Forms.Button();
 			this.pnlScreenHeader.SuspendLayout();
 			this.SuspendLayout();
 			// 
@@ -109,23 +109,23 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 			this.txtReview.Text = "";
 			this.txtReview.LinkClicked += new System.Windows.Forms.LinkClickedEventHandler(this.txtReview_LinkClicked);
 			// 
-			// button1
+			// btnLaunchAccessUtility
 			// 
-			this.button1.Location = new System.Drawing.Point(16, 281);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(184, 23);
-			this.button1.TabIndex = 17;
-			this.button1.Text = "Launch iSupport Access Utility";
-			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnLaunchAccessUtility.Location = new System.Drawing.Point(16, 281);
+			this.btnLaunchAccessUtility.Name = "btnLaunchAccessUtility";
+			this.btnLaunchAccessUtility.Size = new System.Drawing.Size(184, 23);
+			this.btnLaunchAccessUtility.TabIndex = 17;
+			this.btnLaunchAccessUtility.Text = "Launch iSupport Access Utility";
+			this.btnLaunchAccessUtility.UseVisualStyleBackColor = true;
+			this.btnLaunchAccessUtility.Click += new System.EventHandler(this.btnLaunchAccessUtility_Click);
 			// 
 			// ErrorScreen
 			// 
 			this.Controls.Add(this.txtReview);
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.btnLaunchAccessUtility);
 			this.Name = "ErrorScreen";
 			this.Load += new System.EventHandler(this.ErrorScreen_Load);
-			this.Controls.SetChildIndex(this.button1, 0);
+			this.Controls.SetChildIndex(this.btnLaunchAccessUtility, 0);
 			this.Controls.SetChildIndex(this.pnlScreenHeader, 0);
 			this.Controls.SetChildIndex(this.txtReview, 0);
 			this.Controls.SetChildIndex(this.btnNext, 0);
@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
 
 		}
 
-		private void button1_Click(object sender, EventArgs e)
+		private void btnLaunchAccessUtility_Click(object sender, EventArgs e)
 		{
 			Process p = new Process();
 
