@@ -239,8 +239,7 @@ namespace Fenvolia.cSupport.Setup
                 return null;
             }
 
-            string x = connectionString.Attributes["value"].Value;
-            return ConnectionString.Parse(x, true);
+            return ConnectionString.Parse(connectionString.Attributes["value"].Value, true);
         }
     }
 }
