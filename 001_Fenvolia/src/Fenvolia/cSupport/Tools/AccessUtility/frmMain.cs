@@ -175,8 +175,8 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 		#region Controls
 
 		private System.Windows.Forms.FolderBrowserDialog folderBrowserDialog;
-        private System.Windows.Forms.TabPage tabPage1;
-        private System.Windows.Forms.TabPage tabPage2;
+        private System.Windows.Forms.TabPage tabApplication;
+        private System.Windows.Forms.TabPage tabDatabases;
         private System.Windows.Forms.GroupBox gbxUserOptions;
         private System.Windows.Forms.RadioButton rbUseUserWindowsAuth;
         private System.Windows.Forms.RadioButton rbUseUserBuiltInAuth;
@@ -209,7 +209,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 		private Button btnSupportAdvanced;
 		private Button btnAssetAdvanced;
 		private LinkLabel linkLabel1;
-		private TabPage tabPage3;
+		private TabPage tabSqlLogins;
 		private GroupBox groupBox1;
 		private Label label2;
 		private TextBox uxTextBox_cSupportSQLLoginServer;
@@ -282,7 +282,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 		#region InitializeComponent
         private void InitializeComponent()
         {
-			this.tabPage1 = new System.Windows.Forms.TabPage();
+			this.tabApplication = new System.Windows.Forms.TabPage();
 			this.gbxUserOptions = new System.Windows.Forms.GroupBox();
 			this.rbUseUserWindowsAuth = new System.Windows.Forms.RadioButton();
 			this.rbUseUserBuiltInAuth = new System.Windows.Forms.RadioButton();
@@ -297,7 +297,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.lblAuthMethod = new System.Windows.Forms.Label();
 			this.lblRepClientPath = new System.Windows.Forms.Label();
 			this.txtRepClientPath = new System.Windows.Forms.TextBox();
-			this.tabPage2 = new System.Windows.Forms.TabPage();
+			this.tabDatabases = new System.Windows.Forms.TabPage();
 			this.label9 = new System.Windows.Forms.Label();
 			this.gbxAssetDBOptions = new System.Windows.Forms.GroupBox();
 			this.lblAssetDisclaimer = new System.Windows.Forms.Label();
@@ -330,7 +330,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.txtSupportDBServer = new System.Windows.Forms.TextBox();
 			this.lblSupportDBServer = new System.Windows.Forms.Label();
 			this.txtSupportDBName = new System.Windows.Forms.TextBox();
-			this.tabPage3 = new System.Windows.Forms.TabPage();
+			this.tabSqlLogins = new System.Windows.Forms.TabPage();
 			this.groupBox2 = new System.Windows.Forms.GroupBox();
 			this.uxTextBox_cAssetWebApplicationUser = new System.Windows.Forms.TextBox();
 			this.uxButton_cAssetBrowseServicesUser = new System.Windows.Forms.Button();
@@ -355,41 +355,41 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.btnApply = new System.Windows.Forms.Button();
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.btnOK = new System.Windows.Forms.Button();
-			System.Windows.Forms.TabControl tabControl1 = new System.Windows.Forms.TabControl();
-			tabControl1.SuspendLayout();
-			this.tabPage1.SuspendLayout();
+			System.Windows.Forms.TabControl tabControl = new System.Windows.Forms.TabControl();
+			tabControl.SuspendLayout();
+			this.tabApplication.SuspendLayout();
 			this.gbxUserOptions.SuspendLayout();
 			this.gbxRepOptions.SuspendLayout();
-			this.tabPage2.SuspendLayout();
+			this.tabDatabases.SuspendLayout();
 			this.gbxAssetDBOptions.SuspendLayout();
 			this.gbxSupportDBOptions.SuspendLayout();
-			this.tabPage3.SuspendLayout();
+			this.tabSqlLogins.SuspendLayout();
 			this.groupBox2.SuspendLayout();
 			this.groupBox1.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// tabControl1
+			// tabControl
 			// 
-			tabControl1.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top));
-			tabControl1.Controls.Add(this.tabPage1);
-			tabControl1.Controls.Add(this.tabPage2);
-			tabControl1.Controls.Add(this.tabPage3);
-			tabControl1.Location = new System.Drawing.Point(8, 6);
-			tabControl1.Name = "tabControl1";
-			tabControl1.SelectedIndex = 0;
-			tabControl1.Size = new System.Drawing.Size(388, 530);
-			tabControl1.TabIndex = 7;
+			tabControl.Anchor = ((System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Top));
+			tabControl.Controls.Add(this.tabApplication);
+			tabControl.Controls.Add(this.tabDatabases);
+			tabControl.Controls.Add(this.tabSqlLogins);
+			tabControl.Location = new System.Drawing.Point(8, 6);
+			tabControl.Name = "tabControl";
+			tabControl.SelectedIndex = 0;
+			tabControl.Size = new System.Drawing.Size(388, 530);
+			tabControl.TabIndex = 7;
 			// 
-			// tabPage1
+			// tabApplication
 			// 
-			this.tabPage1.BackColor = System.Drawing.SystemColors.Control;
-			this.tabPage1.Controls.Add(this.gbxUserOptions);
-			this.tabPage1.Controls.Add(this.gbxRepOptions);
-			this.tabPage1.Location = new System.Drawing.Point(4, 22);
-			this.tabPage1.Name = "tabPage1";
-			this.tabPage1.Size = new System.Drawing.Size(380, 504);
-			this.tabPage1.TabIndex = 0;
-			this.tabPage1.Text = "Application";
+			this.tabApplication.BackColor = System.Drawing.SystemColors.Control;
+			this.tabApplication.Controls.Add(this.gbxUserOptions);
+			this.tabApplication.Controls.Add(this.gbxRepOptions);
+			this.tabApplication.Location = new System.Drawing.Point(4, 22);
+			this.tabApplication.Name = "tabApplication";
+			this.tabApplication.Size = new System.Drawing.Size(380, 504);
+			this.tabApplication.TabIndex = 0;
+			this.tabApplication.Text = "Application";
 			// 
 			// gbxUserOptions
 			// 
@@ -557,17 +557,17 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.txtRepClientPath.TabIndex = 1;
 			this.txtRepClientPath.Leave += new System.EventHandler(this.txtRepClientPath_Leave);
 			// 
-			// tabPage2
+			// tabDatabases
 			// 
-			this.tabPage2.BackColor = System.Drawing.SystemColors.Control;
-			this.tabPage2.Controls.Add(this.label9);
-			this.tabPage2.Controls.Add(this.gbxAssetDBOptions);
-			this.tabPage2.Controls.Add(this.gbxSupportDBOptions);
-			this.tabPage2.Location = new System.Drawing.Point(4, 22);
-			this.tabPage2.Name = "tabPage2";
-			this.tabPage2.Size = new System.Drawing.Size(380, 504);
-			this.tabPage2.TabIndex = 1;
-			this.tabPage2.Text = "Databases";
+			this.tabDatabases.BackColor = System.Drawing.SystemColors.Control;
+			this.tabDatabases.Controls.Add(this.label9);
+			this.tabDatabases.Controls.Add(this.gbxAssetDBOptions);
+			this.tabDatabases.Controls.Add(this.gbxSupportDBOptions);
+			this.tabDatabases.Location = new System.Drawing.Point(4, 22);
+			this.tabDatabases.Name = "tabDatabases";
+			this.tabDatabases.Size = new System.Drawing.Size(380, 504);
+			this.tabDatabases.TabIndex = 1;
+			this.tabDatabases.Text = "Databases";
 			// 
 			// label9
 			// 
@@ -922,17 +922,17 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.txtSupportDBName.TabIndex = 2;
 			this.txtSupportDBName.TextChanged += new System.EventHandler(this.DBInfo_Changed);
 			// 
-			// tabPage3
+			// tabSqlLogins
 			// 
-			this.tabPage3.BackColor = System.Drawing.SystemColors.Control;
-			this.tabPage3.Controls.Add(this.groupBox2);
-			this.tabPage3.Controls.Add(this.groupBox1);
-			this.tabPage3.Location = new System.Drawing.Point(4, 22);
-			this.tabPage3.Name = "tabPage3";
-			this.tabPage3.Padding = new System.Windows.Forms.Padding(3);
-			this.tabPage3.Size = new System.Drawing.Size(380, 504);
-			this.tabPage3.TabIndex = 2;
-			this.tabPage3.Text = "SQL Logins";
+			this.tabSqlLogins.BackColor = System.Drawing.SystemColors.Control;
+			this.tabSqlLogins.Controls.Add(this.groupBox2);
+			this.tabSqlLogins.Controls.Add(this.groupBox1);
+			this.tabSqlLogins.Location = new System.Drawing.Point(4, 22);
+			this.tabSqlLogins.Name = "tabSqlLogins";
+			this.tabSqlLogins.Padding = new System.Windows.Forms.Padding(3);
+			this.tabSqlLogins.Size = new System.Drawing.Size(380, 504);
+			this.tabSqlLogins.TabIndex = 2;
+			this.tabSqlLogins.Text = "SQL Logins";
 			// 
 			// groupBox2
 			// 
@@ -1190,7 +1190,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			// 
 			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
 			this.ClientSize = new System.Drawing.Size(408, 577);
-			this.Controls.Add(tabControl1);
+			this.Controls.Add(tabControl);
 			this.Controls.Add(this.btnApply);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnOK);
@@ -1200,19 +1200,19 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			this.Name = "frmMain";
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Load += new System.EventHandler(this.frmMain_Load);
-			tabControl1.ResumeLayout(false);
-			this.tabPage1.ResumeLayout(false);
+			tabControl.ResumeLayout(false);
+			this.tabApplication.ResumeLayout(false);
 			this.gbxUserOptions.ResumeLayout(false);
 			this.gbxUserOptions.PerformLayout();
 			this.gbxRepOptions.ResumeLayout(false);
 			this.gbxRepOptions.PerformLayout();
-			this.tabPage2.ResumeLayout(false);
-			this.tabPage2.PerformLayout();
+			this.tabDatabases.ResumeLayout(false);
+			this.tabDatabases.PerformLayout();
 			this.gbxAssetDBOptions.ResumeLayout(false);
 			this.gbxAssetDBOptions.PerformLayout();
 			this.gbxSupportDBOptions.ResumeLayout(false);
 			this.gbxSupportDBOptions.PerformLayout();
-			this.tabPage3.ResumeLayout(false);
+			this.tabSqlLogins.ResumeLayout(false);
 			this.groupBox2.ResumeLayout(false);
 			this.groupBox2.PerformLayout();
 			this.groupBox1.ResumeLayout(false);
@@ -1856,7 +1856,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			else
 			{
 				MessageBox.Show("Connection failed.", APP_NAME, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				tabPage2.Focus();
+				tabDatabases.Focus();
 			}
 		}
 
@@ -1949,7 +1949,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			if (cSupportConnection.DatabaseName.Trim().Length == 0)
 			{
 				MessageBox.Show("Enter the iSupport database name before continuing.  The default iSupport database is named cSupport.", APP_NAME, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				tabPage2.Focus();
+				tabDatabases.Focus();
 				txtSupportDBName.Focus();
 				return false;
 			}//end - if - the db name was empty
@@ -1958,7 +1958,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			if (cSupportConnection.Server.Trim().Length == 0)
 			{
 				MessageBox.Show("Enter the name of the iSupport database server before continuing.", APP_NAME, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				tabPage2.Focus();
+				tabDatabases.Focus();
 				txtSupportDBServer.Focus();
 				return false;
 			}//end - if - the db server was empty
@@ -1968,7 +1968,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			if (!cSupportConnection.Validate() &&
 				(DialogResult.No == MessageBox.Show("Unable to connect to the iSupport database using the specified database information.  Would you like to continue with the change?", APP_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2)))
 			{
-				tabPage2.Focus();
+				tabDatabases.Focus();
 				txtSupportDBServer.Focus();
 				return false;
 			}//end - if - Connection Validate
@@ -1976,14 +1976,14 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 			if (cAssetConnection.DatabaseName.Trim().Length == 0)
 			{
 				MessageBox.Show("Enter the asset database name before continuing.  The default asset database is named cAsset.", APP_NAME, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				tabPage2.Focus();
+				tabDatabases.Focus();
 				txtAssetDBName.Focus();
 				return false;
 			}//end - if - the db name was empty
 			if (cAssetConnection.Server.Trim().Length == 0)
 			{
 				MessageBox.Show("Enter the name of the asset database server before continuing.", APP_NAME, MessageBoxButtons.OK, MessageBoxIcon.Information);
-				tabPage2.Focus();
+				tabDatabases.Focus();
 				txtAssetDBServer.Focus();
 				return false;
 			}//end - if - the db server was empty
@@ -1993,7 +1993,7 @@ namespace Fenvolia.cSupport.Tools.AccessUtility
 				(DialogResult.No == MessageBox.Show("Unable to connect to the asset database using the specified database information.  Would you like to continue with the change?", 
 				APP_NAME, MessageBoxButtons.YesNo, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button2)))
 			{
-				tabPage2.Focus();
+				tabDatabases.Focus();
 				txtAssetDBServer.Focus();
 				return false;
 			}//end - if - Connection Validate
