@@ -13,7 +13,6 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// Create Event Enumeration
         /// </summary>
-        /// <remarks>ST-851</remarks>
         public const long Create = 1;
 
         /// <summary>
@@ -29,7 +28,7 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// This is the event when initial save by customer.
         /// </summary>
-        public const long InitialSaveByCustomer = 8; //ST-10307
+        public const long InitialSaveByCustomer = 8;
 
         /// <summary>
         /// This is the event when a change was closed.
@@ -214,19 +213,16 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// This is the event when the scheduled task cronjob changes the status of an change (81) from a scheduled to an open by removing the scheduled date and maintaining the tasks.
         /// </summary>
-        /// <remarks>ST-15123</remarks>
         public const long SchedulingPendingChangeConverted = 549755813888;
 
         /// <summary>
         /// This is the event notifies the customer that the scheduled change will turn (warn) into an open change (81).
         /// </summary>
-        /// <remarks>ST-15123</remarks>
         public const long SchedulingPendingChangeConvertedWarning = 1099511627776;
 
         /// <summary>
         /// This is the event notifies the rep responsible for the change (81) that the pending change has been assigned.
         /// </summary>
-        /// <remarks>ST-15123</remarks>
         public const long SchedulingPendingChangeAssigned = 2199023255552;
 
         /// <summary>
@@ -363,7 +359,6 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// The string representation of Create
         /// </summary>
-        /// <remarks>ST-851</remarks>
         public const string CreateStringValue = "Initial Change Save";
 
         /// <summary>
@@ -559,19 +554,16 @@ namespace Fenvolia.cSupport.Entities
         /// <summary>
         /// The string representation of SchedulingPendingChangeConverted.
         /// </summary>
-        /// <remarks>ST-15123</remarks>
         public const string SchedulingPendingChangeConvertedStringValue = "Scheduled Change Converted to Open";
 
         /// <summary>
         /// The string representation of SchedulingPendingChangeConvertedWarning.
         /// </summary>
-        /// <remarks>ST-15123</remarks>
         public const string SchedulingPendingChangeConvertedWarningStringValue = "Scheduled Change Converted to Open Warning";
 
         /// <summary>
         /// The string representation of SchedulingPendingChangeAssigned.
         /// </summary>
-        /// <remarks>ST-15123</remarks>
         public const string SchedulingPendingChangeAssignedStringValue = "Scheduled Change Assigned to Rep";
 
         /// <summary>

@@ -51,7 +51,6 @@ namespace Fenvolia.cSupport.Entities
         string approvalComment;
 
         /// <summary>
-        /// Bug # 8851
         /// Property to hold user supplied comments from
         /// within notification service
         /// </summary>
@@ -80,7 +79,6 @@ namespace Fenvolia.cSupport.Entities
         IApprover approvalApprover;
 
         /// <summary>
-        /// Bug # 13112
         /// Property to hold the approver entity in the current
         /// approval cycle.
         /// </summary>
@@ -99,7 +97,6 @@ namespace Fenvolia.cSupport.Entities
 
         SupportRepresentative approvalApproverOverrider;
         
-        // Bug # 13414
         // Property to hold the overrider SupportRepresentative
         // for the current approval cycle 
         public SupportRepresentative ApprovalApproverOverrider
@@ -129,7 +126,6 @@ namespace Fenvolia.cSupport.Entities
         ApprovalCycleNotificationOrderType approvalCycleNotificationOrder;
 
         /// <summary>
-        /// Bug # 13414
         /// Property informs notification subscibers of the customer,
         /// representative notification order type for the approal cycle.
         /// </summary>
@@ -149,7 +145,6 @@ namespace Fenvolia.cSupport.Entities
         ApprovalCycle approvalCycle;
 
         /// <summary>
-        /// Bug # 13414
         /// Property to hold the approval cycle in effect when the
         /// notification occurs.
         /// </summary>
@@ -172,11 +167,10 @@ namespace Fenvolia.cSupport.Entities
         List<IApprover> approvers = new List<IApprover>();
 
         /// <summary>
-        /// Bug # 8851
         /// Property to hold approvers applicable for notifications targeted
         /// to the respective approver.
         /// Note * Only populated for notification events of type
-        /// "*Approver*" (POST-17284)
+        /// "*Approver*"
         /// </summary>
         public List<IApprover> Approvers
         {
@@ -194,7 +188,6 @@ namespace Fenvolia.cSupport.Entities
         string emailSenderAddress;
 
         /// <summary>
-        /// Bug # 8851
         /// Property for holding the email sender address
         /// </summary>
         public string EmailSenderAddress
@@ -221,7 +214,6 @@ namespace Fenvolia.cSupport.Entities
         bool sendNotificationToSender;
 
         /// <summary>
-        /// Bug # 8851
         /// Property to denote if the notification containing the total
         /// should be sent to the "sender" of the approval idea.
         /// </summary>
@@ -240,7 +232,6 @@ namespace Fenvolia.cSupport.Entities
         bool sendNotificationToAssignee;
 
         /// <summary>
-        /// Bug # 8851
         /// Property to denote if the notification containing the total
         /// should be sent to the "assignee" of the approval idea.
         /// </summary>

@@ -170,7 +170,6 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                //Bug 10877 - Quantity is not displayed properly
                 if (this.VendorProduct.Product.AllowPartialQuantities)
                     return String.Format("{0:0.00}", (this.Quantity / 60.0));
                 else
@@ -186,7 +185,6 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                //Bug 10877 - Quantity is not displayed properly
                 if (this.VendorProduct.Product.AllowPartialQuantities)
                     return String.Format("{0:0.00}", (this.QuantityReceived / 60.0));
                 else

@@ -82,7 +82,6 @@ namespace Fenvolia.cSupport.Providers
             // single quotes.
             string freetextString = searchString;
             /*
-            // 2006-09-21 BZ8997
             // replace '[squote]' with '[squote][squote]' in the searchstring as '[squote]' was causing
             // the catalog activation process to fail next service pack when run.
             */
@@ -156,7 +155,6 @@ namespace Fenvolia.cSupport.Providers
                         DataAccessService.AddParameter("@approvalStatus", DataDefinitionsBase.ApprovalStatusColumn, (int)approvalStatusType);
                     }
 
-                    // 2006-09-21 BZ8981
                     // The category queries for the KB apply to all child categories
                     // of the passed-in category.
                     //
@@ -238,7 +236,6 @@ namespace Fenvolia.cSupport.Providers
                         query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(true, "ApprovalStatus", EntityQuery.SearchFilterCondition.Is, (int)approvalStatusType));
                     }
 
-                    // 2006-09-21 BZ8981 
                     // The category queries for the KB apply to all child categories
                     // of the passed-in category.
                     //
@@ -302,7 +299,6 @@ namespace Fenvolia.cSupport.Providers
         {
             string freetextString = searchString;
             /*
-            // 2006-09-21 BZ8997
             // replace '[squote]' with '[squote][squote]' in the searchstring as '[squote]' was causing
             // the catalog activation process to fail next service pack when run.
             */

@@ -37,7 +37,7 @@ namespace Fenvolia.cSupport.Providers
             {
                 // on the first column we don't need to prepend the comma
 
-                // VCTS-3829 - HUGE hack to resolve ambiguous column issue that can still occur if the table has a column named 
+                // HUGE hack to resolve ambiguous column issue that can still occur if the table has a column named 
                 // the same thing.  This is hard to do with the QueryDefinition serialization that only retains 1 which is the 
                 // actual column... but not always with the alias.  This is why only sometimes customers get this issue... it's the
                 // result of the columns being in the same order.  Eventually we need to serialize or somehow retain the 
@@ -570,7 +570,7 @@ namespace Fenvolia.cSupport.Providers
                         case DatePart.Day:
                             if (!isNullValue)
                             {
-                                // VCSWEB-332 - due to locality of date values in SQL for Intelligent List Group Box counts on days, there
+                                // due to locality of date values in SQL for Intelligent List Group Box counts on days, there
                                 // may be an issue when displaying counts for days greater than a value of 12.  To resolve this, we will 
                                 // force format gaugeValue to be in the correct day-month format
                                 DateTime newGaugeValue = DateTime.Parse(gaugeValue);

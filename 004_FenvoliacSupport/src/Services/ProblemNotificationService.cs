@@ -894,7 +894,7 @@ namespace Fenvolia.cSupport.Services
                 email.Body = notificationTemplate.Message;
                 email.Guid = Guid.NewGuid();
 
-                // SCR 32726 - need to copy the attachments over
+                // need to copy the attachments over
                 CorrespondenceAttachmentCollectionService.CopyCustomNoticationAttachments(
                     notificationTemplate, email.Guid, notification.Problem);
             }
@@ -1015,7 +1015,7 @@ namespace Fenvolia.cSupport.Services
             {
                 using (Data.Proxy.CorrespondenceProxyService proxyService = new Data.Proxy.CorrespondenceProxyService())
                 {
-                    // SCR#31776 - run the tags through a last minute filter check
+                    // run the tags through a last minute filter check
                     string subject = notificationTemplate.Subject;
                     if (subject.Trim().Length > 0)
                     {

@@ -66,7 +66,6 @@ namespace Fenvolia.cSupport.AgentServices.ChangeNotifications
             loadSpan.Change.Assets.Owners.EmailAddress.Load = true;
             loadSpan.Change.AssociatedIncidents.Customer.DisplayName.Load = true;
             loadSpan.Change.AssociatedIncidents.Customer.EmailAddress.Load = true;
-            // TFS13706
             loadSpan.Change.ActualImplementationDate.Load = true;
 			loadSpan.Change.DueDate.Load = true;
 			loadSpan.Change.ReviewDate.Load = true;

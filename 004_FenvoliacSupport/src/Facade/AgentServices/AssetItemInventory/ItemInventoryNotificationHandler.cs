@@ -227,7 +227,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 							ownerMailMessage.IsBodyHtml = false;
 							ownerMailMessage.Body = Fenvolia.cSupport.Services.EmailService.StripHTML(ownerBody.ToString());
 
-							// TFS42347: Add alternative view to fix issue with some browser not showing the character '\n' and '\t'.
+							// Add alternative view to fix issue with some browser not showing the character '\n' and '\t'.
 							System.Net.Mail.AlternateView htmlView = System.Net.Mail.AlternateView.CreateAlternateViewFromString(ownerBody.ToString(), System.Text.Encoding.UTF8, System.Net.Mime.MediaTypeNames.Text.Html);
 							ownerMailMessage.AlternateViews.Add(htmlView);
 							// NOTE: To fix issue with main view from AlternateView to be not suitable in MS-Exchange server (.NET 1.1 FCL bug), create a dummy AlternateView with default encoding.
@@ -323,7 +323,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.AssetItemInventory
 						otherBody.Append("</body></html>");
 						newsletterMailMessage.Body = Fenvolia.cSupport.Services.EmailService.StripHTML(otherBody.ToString());
 								
-						// TFS42347: Add alternative view to fix issue with some browser not showing the character '\n' and '\t'.
+						// Add alternative view to fix issue with some browser not showing the character '\n' and '\t'.
 						System.Net.Mail.AlternateView htmlOtherView = System.Net.Mail.AlternateView.CreateAlternateViewFromString(otherBody.ToString(), System.Text.Encoding.UTF8, System.Net.Mime.MediaTypeNames.Text.Html);
 						newsletterMailMessage.AlternateViews.Add(htmlOtherView);
 						// NOTE: To fix issue with main view from AlternateView to be not suitable in MS-Exchange server (.NET 1.1 FCL bug), create a dummy AlternateView with default encoding.

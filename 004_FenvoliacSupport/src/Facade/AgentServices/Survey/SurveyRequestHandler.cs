@@ -42,7 +42,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.Survey
 
                 objMessage.From = new MailAddress(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.DefaultOutboundEmailAccount.OutboundReplyToAddress);
 
-                // Bug#8750 - Allow for multiple outbound email addresses to send to
+                // Allow for multiple outbound email addresses to send to
                 string[] arrEmails = strRecipientAddress.Split(";".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                 foreach (string strEmail in arrEmails)
                 {
