@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A new instance is built from the row's ID, which is 0 if the column is NULL.
 					// Null is returned when no row matches, and rows after the first are ignored.
-					return LoadFromReader(new Fenvolia.cSupport.Entities.Acknowledgment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new Fenvolia.cSupport.Entities.Acknowledgment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -522,7 +522,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Every row gets its own instance, and all of them share the same loadSpan
 						// object.
-						acknowledgment = new Fenvolia.cSupport.Entities.Acknowledgment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						acknowledgment = new Fenvolia.cSupport.Entities.Acknowledgment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(acknowledgment, reader));
 					}while(reader.Read());
 
@@ -659,17 +659,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// stay identical to the ones here.
 				if(acknowledgment.LoadSpan.RouteDate.Load && acknowledgment.LoadSpan.RouteDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					acknowledgment.RouteDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteDate, DateTime.MinValue);
+					acknowledgment.RouteDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteDate, DateTime.MinValue);
 				}
 				
 				if(acknowledgment.LoadSpan.AcknowledgmentDate.Load && acknowledgment.LoadSpan.AcknowledgmentDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					acknowledgment.AcknowledgmentDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentDate, DateTime.MinValue);
+					acknowledgment.AcknowledgmentDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentDate, DateTime.MinValue);
 				}
 				
 				if(acknowledgment.LoadSpan.LastWarningSentDate.Load && acknowledgment.LoadSpan.LastWarningSentDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					acknowledgment.LastWarningSentDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastWarningSentDate, DateTime.MinValue);
+					acknowledgment.LastWarningSentDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastWarningSentDate, DateTime.MinValue);
 				}
 				
 				int identifier = 0;
@@ -680,7 +680,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// already matches; otherwise a new instance is built from the key. NULL or 0
 					// yields a new empty entity, and Insert and Update write a NULL key for an
 					// entity that IsNew.
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentRepIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentRepIdentifier, 0);
 					if(identifier > 0)
 					{
 						if(identifier != acknowledgment.AcknowledgmentRep.Identifier)
@@ -698,7 +698,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The same identifier variable is reused; it is reassigned here before being
 					// read.
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentIncidentIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentIncidentIdentifier, 0);
 					if(identifier > 0)
 					{
 						if(identifier != acknowledgment.AcknowledgmentIncident.Identifier)

@@ -623,7 +623,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ((reader != null) && (reader.Read()))
 				{
 					// The identifier comes from the row, and is 0 if the column is NULL.
-					ActiveDirectoryDefinition activeDirectoryDefinition = new ActiveDirectoryDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+					ActiveDirectoryDefinition activeDirectoryDefinition = new ActiveDirectoryDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(activeDirectoryDefinition, reader);
 				}
 				// Unlike the entity-based overload, a missing row gives null here, not an
@@ -698,7 +698,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Build the entity.
-						activeDirectoryDefinition = new ActiveDirectoryDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+						activeDirectoryDefinition = new ActiveDirectoryDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						// Add the instance to the collection.
 						activeDirectoryDefinitionCollection.Add(LoadFromReader(activeDirectoryDefinition, reader));
 					}
@@ -858,64 +858,64 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (activeDirectoryDefinition.LoadSpan.Label.Load && activeDirectoryDefinition.LoadSpan.Label.State != LoadSpanState.Dirty)
 				{
 					// NULL strings become String.Empty.
-					activeDirectoryDefinition.Label = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, (String)String.Empty);
+					activeDirectoryDefinition.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, String.Empty);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.SearchRoot.Load && activeDirectoryDefinition.LoadSpan.SearchRoot.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.SearchRoot = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchRoot, (String)String.Empty);
+					activeDirectoryDefinition.SearchRoot = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchRoot, String.Empty);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.SearchFilter.Load && activeDirectoryDefinition.LoadSpan.SearchFilter.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.SearchFilter = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchFilter, (String)String.Empty);
+					activeDirectoryDefinition.SearchFilter = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchFilter, String.Empty);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.User.Load && activeDirectoryDefinition.LoadSpan.User.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.User = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.User, (String)String.Empty);
+					activeDirectoryDefinition.User = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.User, String.Empty);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.Password.Load && activeDirectoryDefinition.LoadSpan.Password.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.Password = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, (String)String.Empty);
+					activeDirectoryDefinition.Password = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, String.Empty);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.EudEnabled.Load && activeDirectoryDefinition.LoadSpan.EudEnabled.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.EudEnabled = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudEnabled, (Boolean)false);
+					activeDirectoryDefinition.EudEnabled = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudEnabled, false);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.Active.Load && activeDirectoryDefinition.LoadSpan.Active.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.Active = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Active, (Boolean)false);
+					activeDirectoryDefinition.Active = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Active, false);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.AgentThreshold.Load && activeDirectoryDefinition.LoadSpan.AgentThreshold.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.AgentThreshold = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AgentThreshold, (Int32)0);
+					activeDirectoryDefinition.AgentThreshold = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AgentThreshold, 0);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.DateTimeLastSync.Load && activeDirectoryDefinition.LoadSpan.DateTimeLastSync.State != LoadSpanState.Dirty)
 				{
 					// NULL becomes DateTime.MinValue, the same value Insert and Update write as
 					// NULL.
-					activeDirectoryDefinition.DateTimeLastSync = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateTimeLastSync, (DateTime)DateTime.MinValue);
+					activeDirectoryDefinition.DateTimeLastSync = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateTimeLastSync, DateTime.MinValue);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.OverrideSchedule.Load && activeDirectoryDefinition.LoadSpan.OverrideSchedule.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.OverrideSchedule = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OverrideSchedule, (Boolean)false);
+					activeDirectoryDefinition.OverrideSchedule = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OverrideSchedule, false);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.PendingDeletion.Load && activeDirectoryDefinition.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.PendingDeletion = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, (Boolean)false);
+					activeDirectoryDefinition.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 
 				if (activeDirectoryDefinition.LoadSpan.SynchronizeGroups.Load && activeDirectoryDefinition.LoadSpan.SynchronizeGroups.State != LoadSpanState.Dirty)
 				{
-					activeDirectoryDefinition.SynchronizeGroups = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizeGroups, (Boolean)false);
+					activeDirectoryDefinition.SynchronizeGroups = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizeGroups, false);
 				}
 
 				// Release the ActiveDirectoryDefinition from the load mode.
@@ -1101,7 +1101,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = this.GetReader(loadSpan, entityQuery);
 				if ((reader != null) && (reader.Read()))
 				{
-					ActiveDirectoryDefinition duplicateActiveDirectoryDefinition = new ActiveDirectoryDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+					ActiveDirectoryDefinition duplicateActiveDirectoryDefinition = new ActiveDirectoryDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(duplicateActiveDirectoryDefinition, reader);
 				}
 				return null;

@@ -430,7 +430,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         reader = GetReader(loadSpan, entityQuery);
         if (reader != null && reader.Read())
         {
-          return LoadFromReader(new AlertCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan), reader);
+          return LoadFromReader(new AlertCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
         }
         return null;
       }
@@ -492,7 +492,7 @@ namespace Fenvolia.cSupport.Providers.Generated
           AlertCustomNotificationAttachment item = null;
           do
           {
-            item = new AlertCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan);
+            item = new AlertCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
             collection.Add(LoadFromReader(item, reader));
           } while (reader.Read());
           collection.IsLoading = false;
@@ -601,21 +601,21 @@ namespace Fenvolia.cSupport.Providers.Generated
         #region FileName
         if (alertCustomNotificationAttachment.LoadSpan.FileName.Load && alertCustomNotificationAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)
         {
-          alertCustomNotificationAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
+          alertCustomNotificationAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
         }
         #endregion
 
         #region FileType
         if (alertCustomNotificationAttachment.LoadSpan.FileType.Load && alertCustomNotificationAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
         {
-          alertCustomNotificationAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
+          alertCustomNotificationAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
         }
         #endregion
 
         #region FileSize
         if (alertCustomNotificationAttachment.LoadSpan.FileSize.Load && alertCustomNotificationAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
         {
-          alertCustomNotificationAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
+          alertCustomNotificationAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
         }
         #endregion
 
@@ -631,7 +631,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         #region Guid
         if (alertCustomNotificationAttachment.LoadSpan.Guid.Load && alertCustomNotificationAttachment.LoadSpan.Guid.State != LoadSpanState.Dirty)
         {
-          alertCustomNotificationAttachment.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+          alertCustomNotificationAttachment.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
         }
         #endregion
 

@@ -56,7 +56,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// The reader path casts this object back to AlertCustomNotification. The object passed
 			// must be that type or derived from it; otherwise the cast throws
 			// InvalidCastException.
-			Load((AlertCustomNotificationBase)alertCustomNotification);
+			Load(alertCustomNotification);
 		}
 		#endregion
 
@@ -439,7 +439,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
 	                // ID is always the first selected column, so it can be read whatever
 	                // properties the load span requests.
-	                AlertCustomNotification _alertCustomNotification = new AlertCustomNotification((int)DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+	                AlertCustomNotification _alertCustomNotification = new AlertCustomNotification(DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return LoadFromReader(_alertCustomNotification, _reader);
                 }
                 // Unlike the overload that takes an entity, no match returns null instead of
@@ -534,7 +534,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     AlertCustomNotification _alertCustomNotification = null;
                     do
                     {
-	                    _alertCustomNotification = new AlertCustomNotification((int)DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+	                    _alertCustomNotification = new AlertCustomNotification(DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         _alertCustomNotificationCollection.Add(LoadFromReader(_alertCustomNotification, _reader));
                     }
                     while (_reader.Read());
@@ -702,23 +702,23 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A NULL subject or message reads back as an empty string, so a null written
                     // by Insert comes back as "" rather than null.
-                    alertCustomNotification.Subject = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Subject, String.Empty);
+                    alertCustomNotification.Subject = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Subject, String.Empty);
                 }
                 if (alertCustomNotification.LoadSpan.Message.Load == true && alertCustomNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
                 {
-                    alertCustomNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, String.Empty);
+                    alertCustomNotification.Message = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, String.Empty);
                 }
                 if (alertCustomNotification.LoadSpan.Guid.Load == true && alertCustomNotification.LoadSpan.Guid.State != LoadSpanState.Dirty)
                 {
                     // NULL reads back as Guid.Empty, the value that Insert and Update store as
                     // NULL.
-                    alertCustomNotification.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+                    alertCustomNotification.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
                 }
                 if (alertCustomNotification.LoadSpan.DeliveryPriority.Load == true && alertCustomNotification.LoadSpan.DeliveryPriority.State != LoadSpanState.Dirty)
                 {
                     // The column is read as int and cast to EmailPriority; -1 is the default
                     // passed to GetValueFromReader.
-                    alertCustomNotification.DeliveryPriority = (EmailPriority)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryPriority, -1);
+                    alertCustomNotification.DeliveryPriority = (EmailPriority)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryPriority, -1);
                 }
 				alertCustomNotification.SetLoadingStatus(false);
 			}

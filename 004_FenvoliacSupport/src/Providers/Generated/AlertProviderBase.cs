@@ -749,7 +749,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// GetColumnsToSelect always selects ID first, so it can seed the new alert
 					// before the remaining columns are read.
-					return this.LoadFromReader(new Fenvolia.cSupport.Entities.Alert((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new Fenvolia.cSupport.Entities.Alert(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				// Unlike the entity overload, a missing row yields null here instead of an
@@ -819,7 +819,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.cSupport.Entities.Alert alert = null;
 					do
 					{
-						alert = new Fenvolia.cSupport.Entities.Alert((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						alert = new Fenvolia.cSupport.Entities.Alert(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						alertCollection.Add(this.LoadFromReader(alert, reader));
 					}
 					while (reader.Read());
@@ -951,84 +951,84 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// since a column read here that was not selected there is missing from the reader.
 				if (alert.LoadSpan.CountColumn.Load && alert.LoadSpan.CountColumn.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.CountColumn = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "COUNT_COLUMN", string.Empty);
+					alert.CountColumn = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "COUNT_COLUMN", string.Empty);
 				}
 				if (alert.LoadSpan.ColumnValue.Load && alert.LoadSpan.ColumnValue.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.ColumnValue = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "COLUMN_VALUE", string.Empty);
+					alert.ColumnValue = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "COLUMN_VALUE", string.Empty);
 				}
 				if (alert.LoadSpan.Title.Load && alert.LoadSpan.Title.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.Title = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "TITLE", string.Empty);
+					alert.Title = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "TITLE", string.Empty);
 				}
 				if (alert.LoadSpan.Threshold.Load && alert.LoadSpan.Threshold.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.Threshold = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "THRESHOLD", 0);
+					alert.Threshold = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "THRESHOLD", 0);
 				}
 				if (alert.LoadSpan.Met.Load && alert.LoadSpan.Met.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.Met = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "MET", false);
+					alert.Met = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "MET", false);
 				}
 				if (alert.LoadSpan.AlertViaDashboard.Load && alert.LoadSpan.AlertViaDashboard.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.AlertViaDashboard = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERT_VIA_DASHBOARD", false);
+					alert.AlertViaDashboard = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERT_VIA_DASHBOARD", false);
 				}
 				if (alert.LoadSpan.AlertViaEmail.Load && alert.LoadSpan.AlertViaEmail.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.AlertViaEmail = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERT_VIA_EMAIL", false);
+					alert.AlertViaEmail = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERT_VIA_EMAIL", false);
 				}
 				if (alert.LoadSpan.AlertViaPager.Load && alert.LoadSpan.AlertViaPager.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.AlertViaPager = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERT_VIA_PAGER", false);
+					alert.AlertViaPager = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERT_VIA_PAGER", false);
 				}
 				if (alert.LoadSpan.AlertedViaDashboard.Load && alert.LoadSpan.AlertedViaDashboard.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.AlertedViaDashboard = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERTED_VIA_DASHBOARD", false);
+					alert.AlertedViaDashboard = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERTED_VIA_DASHBOARD", false);
 				}
 				if (alert.LoadSpan.AlertedViaEmail.Load && alert.LoadSpan.AlertedViaEmail.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.AlertedViaEmail = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERTED_VIA_EMAIL", false);
+					alert.AlertedViaEmail = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERTED_VIA_EMAIL", false);
 				}
 				if (alert.LoadSpan.AlertedViaPager.Load && alert.LoadSpan.AlertedViaPager.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.AlertedViaPager = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERTED_VIA_PAGER", false);
+					alert.AlertedViaPager = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ALERTED_VIA_PAGER", false);
 				}
 				if (alert.LoadSpan.ReinstatementDate.Load && alert.LoadSpan.ReinstatementDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.ReinstatementDate = (System.DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DT_REINSTATEMENT", System.DateTime.MinValue);
+					alert.ReinstatementDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DT_REINSTATEMENT", System.DateTime.MinValue);
 				}
 				if (alert.LoadSpan.DateExceeded.Load && alert.LoadSpan.DateExceeded.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.DateExceeded = (System.DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DT_MET", System.DateTime.MinValue);
+					alert.DateExceeded = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DT_MET", System.DateTime.MinValue);
 				}
 				if (alert.LoadSpan.ValueWhenExceeded.Load && alert.LoadSpan.ValueWhenExceeded.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.ValueWhenExceeded = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "VALUE_WHEN_MET", 0);
+					alert.ValueWhenExceeded = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "VALUE_WHEN_MET", 0);
 				}
 				if (alert.LoadSpan.IsTotalAlert.Load && alert.LoadSpan.IsTotalAlert.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.IsTotalAlert = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "IS_TOTAL_ALERT", false);
+					alert.IsTotalAlert = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "IS_TOTAL_ALERT", false);
 				}
 				if (alert.LoadSpan.ReinstatementInterval.Load && alert.LoadSpan.ReinstatementInterval.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.ReinstatementInterval = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "REINSTATEMENT_INTERVAL", 0);
+					alert.ReinstatementInterval = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "REINSTATEMENT_INTERVAL", 0);
 				}
 				if (alert.LoadSpan.AlertComparison.Load && alert.LoadSpan.AlertComparison.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					// A NULL comparison type becomes -1, which is cast to the enum whether or not
 					// a member has that value.
-					alert.AlertComparison = (Fenvolia.cSupport.Entities.AlertComparison)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "COMPARISON_TYPE", -1);
+					alert.AlertComparison = (Fenvolia.cSupport.Entities.AlertComparison)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "COMPARISON_TYPE", -1);
 				}
 				if (alert.LoadSpan.DatePart.Load && alert.LoadSpan.DatePart.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					alert.DatePart = (Fenvolia.cSupport.Entities.DatePart)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DATE_PART", -1);
+					alert.DatePart = (Fenvolia.cSupport.Entities.DatePart)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DATE_PART", -1);
 				}
 
 				// One variable serves every reference below; each block overwrites it before use.
 				int referenceIdentifier = 0;
 				if (alert.LoadSpan.Query.Load && alert.LoadSpan.Query.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					referenceIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_QUERY", 0);
+					referenceIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_QUERY", 0);
 					// A key above zero names a stored row. An unchanged key keeps the existing
 					// reference object, while a changed key replaces it with a new entity holding
 					// only that identifier. Zero or NULL yields a new empty entity, which Insert
@@ -1047,7 +1047,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (alert.LoadSpan.Author.Load && alert.LoadSpan.Author.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					referenceIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
+					referenceIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
 					if (referenceIdentifier > 0)
 					{
 						if (referenceIdentifier != alert.Author.Identifier)
@@ -1062,7 +1062,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (alert.LoadSpan.Assignee.Load && alert.LoadSpan.Assignee.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					referenceIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_ASSIGNEE", 0);
+					referenceIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_ASSIGNEE", 0);
 					if (referenceIdentifier > 0)
 					{
 						if (referenceIdentifier != alert.Assignee.Identifier)
@@ -1077,7 +1077,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (alert.LoadSpan.Parent.Load && alert.LoadSpan.Parent.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					referenceIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
+					referenceIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
 					if (referenceIdentifier > 0)
 					{
 						if (referenceIdentifier != alert.Parent.Identifier)
@@ -1092,7 +1092,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (alert.LoadSpan.EmailCustomNotification.Load && alert.LoadSpan.EmailCustomNotification.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					referenceIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_EMAIL_CUSTOM_NOTIFICATION", 0);
+					referenceIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_EMAIL_CUSTOM_NOTIFICATION", 0);
 					if (referenceIdentifier > 0)
 					{
 						if (referenceIdentifier != alert.EmailCustomNotification.Identifier)
@@ -1107,7 +1107,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (alert.LoadSpan.PagerCustomNotification.Load && alert.LoadSpan.PagerCustomNotification.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					referenceIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_PAGER_CUSTOM_NOTIFICATION", 0);
+					referenceIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_PAGER_CUSTOM_NOTIFICATION", 0);
 					if (referenceIdentifier > 0)
 					{
 						if (referenceIdentifier != alert.PagerCustomNotification.Identifier)
@@ -1346,7 +1346,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first matching row is returned; further duplicates are ignored.
 				if (reader != null && reader.Read())
 				{
-					Fenvolia.cSupport.Entities.Alert duplicateAlert = new Fenvolia.cSupport.Entities.Alert((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					Fenvolia.cSupport.Entities.Alert duplicateAlert = new Fenvolia.cSupport.Entities.Alert(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return this.LoadFromReader(duplicateAlert, reader);
 				}
 

@@ -1381,7 +1381,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The key comes from the ID column, which GetColumnsToSelect always selects. 0
 					// is passed as the fallback.
 					ArchivedIncident archivedIncident = new ArchivedIncident(
-						(int) DataAccessHelper.GetValueFromReader(reader, "ID", 0),
+						DataAccessHelper.GetValueFromReader(reader, "ID", 0),
 						loadSpan);
 
 					return this.LoadFromReader(archivedIncident, reader);
@@ -1495,7 +1495,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						// Each row gets a fresh entity built from its ID and the shared loadSpan,
 						// then filled from the current row.
 						tempArchivedIncident = new ArchivedIncident(
-							(int) DataAccessHelper.GetValueFromReader(reader, "ID", 0),
+							DataAccessHelper.GetValueFromReader(reader, "ID", 0),
 							loadSpan);
 
 						collectionToReturn.Add(this.LoadFromReader(tempArchivedIncident, reader));
@@ -1691,7 +1691,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// string.Empty is the fallback passed for text columns, so the entity never
 					// receives a null from this path.
-					archivedIncident.Company = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Company = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Company",
 						string.Empty);
@@ -1699,7 +1699,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Customer.Load && archivedIncident.LoadSpan.Customer.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Customer = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Customer = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Customer",
 						string.Empty);
@@ -1709,7 +1709,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Read by the column name Location for the property CustomerLocation. Columns
 					// are found by name, so their order in the reader does not matter.
-					archivedIncident.CustomerLocation = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.CustomerLocation = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Location",
 						string.Empty);
@@ -1717,7 +1717,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.CustomerEmail.Load && archivedIncident.LoadSpan.CustomerEmail.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.CustomerEmail = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.CustomerEmail = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Email",
 						string.Empty);
@@ -1725,7 +1725,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.CustomerDepartment.Load && archivedIncident.LoadSpan.CustomerDepartment.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.CustomerDepartment = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.CustomerDepartment = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Department",
 						string.Empty);
@@ -1733,7 +1733,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.CustomerPhone.Load && archivedIncident.LoadSpan.CustomerPhone.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.CustomerPhone = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.CustomerPhone = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Phone",
 						string.Empty);
@@ -1741,7 +1741,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.CustomerAddress.Load && archivedIncident.LoadSpan.CustomerAddress.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.CustomerAddress = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.CustomerAddress = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Address",
 						string.Empty);
@@ -1749,7 +1749,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.CustomerNumber.Load && archivedIncident.LoadSpan.CustomerNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.CustomerNumber = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.CustomerNumber = DataAccessHelper.GetValueFromReader(
 						reader,
 						"CustomerNumber",
 						string.Empty);
@@ -1757,7 +1757,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.IncidentNumber.Load && archivedIncident.LoadSpan.IncidentNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.IncidentNumber = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.IncidentNumber = DataAccessHelper.GetValueFromReader(
 						reader,
 						"IncidentNumber",
 						string.Empty);
@@ -1765,7 +1765,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Priority.Load && archivedIncident.LoadSpan.Priority.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Priority = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Priority = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Priority",
 						string.Empty);
@@ -1773,7 +1773,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Assignee.Load && archivedIncident.LoadSpan.Assignee.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Assignee = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Assignee = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Assignee",
 						string.Empty);
@@ -1782,7 +1782,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (archivedIncident.LoadSpan.Group.Load && archivedIncident.LoadSpan.Group.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					// The property and the column share the name Group.
-					archivedIncident.Group = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Group = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Group",
 						string.Empty);
@@ -1790,7 +1790,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.SLA.Load && archivedIncident.LoadSpan.SLA.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.SLA = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.SLA = DataAccessHelper.GetValueFromReader(
 						reader,
 						"SLA",
 						string.Empty);
@@ -1801,7 +1801,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// DateTime.MinValue is the fallback here and is also the value Insert and
 					// Update write as NULL, so a missing date keeps the same value through a save
 					// and a load.
-					archivedIncident.DateFollowup = (DateTime) DataAccessHelper.GetValueFromReader(
+					archivedIncident.DateFollowup = DataAccessHelper.GetValueFromReader(
 						reader,
 						"DateFollowup",
 						DateTime.MinValue);
@@ -1809,7 +1809,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Source.Load && archivedIncident.LoadSpan.Source.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Source = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Source = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Source",
 						string.Empty);
@@ -1817,7 +1817,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.DateOpened.Load && archivedIncident.LoadSpan.DateOpened.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.DateOpened = (DateTime) DataAccessHelper.GetValueFromReader(
+					archivedIncident.DateOpened = DataAccessHelper.GetValueFromReader(
 						reader,
 						"DateOpened",
 						DateTime.MinValue);
@@ -1825,7 +1825,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.DateClosed.Load && archivedIncident.LoadSpan.DateClosed.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.DateClosed = (DateTime) DataAccessHelper.GetValueFromReader(
+					archivedIncident.DateClosed = DataAccessHelper.GetValueFromReader(
 						reader,
 						"DateClosed",
 						DateTime.MinValue);
@@ -1833,7 +1833,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Author.Load && archivedIncident.LoadSpan.Author.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Author = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Author = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Author",
 						string.Empty);
@@ -1841,7 +1841,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.ClosedBy.Load && archivedIncident.LoadSpan.ClosedBy.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.ClosedBy = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.ClosedBy = DataAccessHelper.GetValueFromReader(
 						reader,
 						"ClosedBy",
 						string.Empty);
@@ -1849,7 +1849,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Category1.Load && archivedIncident.LoadSpan.Category1.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Category1 = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Category1 = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Category1",
 						string.Empty);
@@ -1857,7 +1857,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Category2.Load && archivedIncident.LoadSpan.Category2.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Category2 = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Category2 = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Category2",
 						string.Empty);
@@ -1865,7 +1865,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Category3.Load && archivedIncident.LoadSpan.Category3.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Category3 = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Category3 = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Category3",
 						string.Empty);
@@ -1873,7 +1873,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Category4.Load && archivedIncident.LoadSpan.Category4.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Category4 = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Category4 = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Category4",
 						string.Empty);
@@ -1881,7 +1881,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Category5.Load && archivedIncident.LoadSpan.Category5.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Category5 = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Category5 = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Category5",
 						string.Empty);
@@ -1889,7 +1889,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Description.Load && archivedIncident.LoadSpan.Description.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Description = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Description = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Description",
 						string.Empty);
@@ -1897,7 +1897,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.Resolution.Load && archivedIncident.LoadSpan.Resolution.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.Resolution = (string) DataAccessHelper.GetValueFromReader(
+					archivedIncident.Resolution = DataAccessHelper.GetValueFromReader(
 						reader,
 						"Resolution",
 						string.Empty);
@@ -1906,7 +1906,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (archivedIncident.LoadSpan.RouteCount.Load && archivedIncident.LoadSpan.RouteCount.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					// 0 is the fallback passed for the counters.
-					archivedIncident.RouteCount = (int) DataAccessHelper.GetValueFromReader(
+					archivedIncident.RouteCount = DataAccessHelper.GetValueFromReader(
 						reader,
 						"RouteCount",
 						0);
@@ -1914,7 +1914,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (archivedIncident.LoadSpan.EscalationCount.Load && archivedIncident.LoadSpan.EscalationCount.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					archivedIncident.EscalationCount = (int) DataAccessHelper.GetValueFromReader(
+					archivedIncident.EscalationCount = DataAccessHelper.GetValueFromReader(
 						reader,
 						"EscalationCount",
 						0);

@@ -359,7 +359,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			try {
 				reader = GetReader(loadSpan, entityQuery);
 				if ((reader != null) && reader.Read()) {
-					AssetAttachment returnValue = new AssetAttachment((int)DataAccessHelper.GetValueFromReader(reader, AssetAttachmentProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
+					AssetAttachment returnValue = new AssetAttachment(DataAccessHelper.GetValueFromReader(reader, AssetAttachmentProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(returnValue, reader);
 				} else {
 					return null;
@@ -419,7 +419,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// A do-while because the Read above has already positioned the reader on the
 					// first row.
 					do {
-						assetAttachment = new AssetAttachment((int)DataAccessHelper.GetValueFromReader(reader, AssetAttachmentProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
+						assetAttachment = new AssetAttachment(DataAccessHelper.GetValueFromReader(reader, AssetAttachmentProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
 						returnValue.Add(LoadFromReader(assetAttachment, reader));
 					} while (reader.Read());
 					returnValue.IsLoading = false;
@@ -511,19 +511,19 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// GetColumnsToSelect leaves the same columns out of the select, so the two
 					// checks must stay in step or the reader lookup would miss a column.
 					if (assetAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty) {
-							assetAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
+							assetAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
 						
 					}
 				}
 				if (assetAttachment.LoadSpan.FileType.Load) {
 					if (assetAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty) {
-							assetAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
+							assetAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
 						
 					}
 				}
 				if (assetAttachment.LoadSpan.FileSize.Load) {
 					if (assetAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty) {
-							assetAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
+							assetAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
 						
 					}
 				}
@@ -535,7 +535,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (assetAttachment.LoadSpan.AssetGuid.Load) {
 					if (assetAttachment.LoadSpan.AssetGuid.State != LoadSpanState.Dirty) {
-							assetAttachment.AssetGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, "ASSET_GUID", Guid.Empty);
+							assetAttachment.AssetGuid = DataAccessHelper.GetValueFromReader(reader, "ASSET_GUID", Guid.Empty);
 						
 					}
 				}

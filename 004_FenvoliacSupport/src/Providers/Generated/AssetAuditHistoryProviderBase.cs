@@ -383,7 +383,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = this.GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", (int)0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
 					return this.LoadFromReader(new AssetAuditHistory(identifier, loadSpan), reader);
 				}
 				else
@@ -456,7 +456,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 	
 					do
 					{	
-						int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", (int)0);
+						int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
 						item = new AssetAuditHistory(identifier, loadSpan);
 						collection.Add(this.LoadFromReader(item, reader));
 					}
@@ -590,7 +590,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 					if (assetAuditHistory.LoadSpan.Owner.Load && assetAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 					{
-						identifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", (int)0);
+						identifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 						if (identifier > 0)
 						{
 							// Owner is read here without a null check, so the entity must already
@@ -609,7 +609,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 	
 					if (assetAuditHistory.LoadSpan.Asset.Load && assetAuditHistory.LoadSpan.Asset.State != LoadSpanState.Dirty)
 					{
-						identifier = DataAccessHelper.GetValueFromReader(reader, "ID_ASSET", (int)0);
+						identifier = DataAccessHelper.GetValueFromReader(reader, "ID_ASSET", 0);
 						if (identifier > 0)
 						{
 							if (identifier != assetAuditHistory.Asset.Identifier)

@@ -404,7 +404,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// identifier is taken from the "ID" column, with 0 when none is read.
 				if (reader != null && reader.Read())
 				{
-					return this.LoadFromReader(new AssetCustomNotificationAttachment((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new AssetCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -482,7 +482,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						assetCustomNotificationAttachment = new AssetCustomNotificationAttachment((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						assetCustomNotificationAttachment = new AssetCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						assetCustomNotificationAttachmentCollection.Add(this.LoadFromReader(assetCustomNotificationAttachment, reader));
 					} while (reader.Read());
 
@@ -611,21 +611,21 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ((assetCustomNotificationAttachment.LoadSpan.FileName.Load)
 					&& (assetCustomNotificationAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty))
 				{
-					assetCustomNotificationAttachment.FileName = (String)DataAccessHelper.GetValueFromReader(
+					assetCustomNotificationAttachment.FileName = DataAccessHelper.GetValueFromReader(
 						reader, "FILE_NAME", String.Empty);
 				}
 
 				if ((assetCustomNotificationAttachment.LoadSpan.FileType.Load)
 					&& (assetCustomNotificationAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty))
 				{
-					assetCustomNotificationAttachment.FileType = (String)DataAccessHelper.GetValueFromReader(
+					assetCustomNotificationAttachment.FileType = DataAccessHelper.GetValueFromReader(
 						reader, "FILE_TYPE", String.Empty);
 				}
 
 				if ((assetCustomNotificationAttachment.LoadSpan.FileSize.Load)
 					&& (assetCustomNotificationAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty))
 				{
-					assetCustomNotificationAttachment.FileSize = (Int32)DataAccessHelper.GetValueFromReader(
+					assetCustomNotificationAttachment.FileSize = DataAccessHelper.GetValueFromReader(
 						reader, "FILE_SIZE", 0);
 				}
 
@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL GUID comes back as Guid.Empty. Insert and Update write Guid.Empty as
 					// NULL, so the empty value round-trips.
-					assetCustomNotificationAttachment.Guid = (Guid)DataAccessHelper.GetValueFromReader(
+					assetCustomNotificationAttachment.Guid = DataAccessHelper.GetValueFromReader(
 						reader, "GUID", System.Guid.Empty);
 				}
 

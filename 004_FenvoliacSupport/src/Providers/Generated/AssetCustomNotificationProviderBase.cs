@@ -562,7 +562,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A missing ID falls back to 0. When no row matches, this overload returns
                     // null instead of throwing.
-                    var assetCustomNotification = new Fenvolia.cSupport.Entities.AssetCustomNotification((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    var assetCustomNotification = new Fenvolia.cSupport.Entities.AssetCustomNotification(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return LoadFromReader(assetCustomNotification, reader);
                 }
                 // Null here means "no row", unlike the entity-filling overload, which throws.
@@ -655,7 +655,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // A new instance is created per row, and every instance shares the same
                         // loadSpan object.
-                        assetCustomNotification = new Fenvolia.cSupport.Entities.AssetCustomNotification((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        assetCustomNotification = new Fenvolia.cSupport.Entities.AssetCustomNotification(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                         assetCustomNotificationCollection.Add(LoadFromReader(assetCustomNotification, reader));
                     }
                     while (reader.Read());
@@ -823,25 +823,25 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The third argument is the fallback handed to GetValueFromReader. A NULL
                     // column therefore comes back as string.Empty, false, Guid.Empty, or -1 cast
                     // to EmailPriority.
-                    assetCustomNotification.Subject = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty);
+                    assetCustomNotification.Subject = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty);
                 }
                 if (assetCustomNotification.LoadSpan.Message.Load && assetCustomNotification.LoadSpan.Message.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    assetCustomNotification.Message = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty);
+                    assetCustomNotification.Message = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty);
                 }
                 if (assetCustomNotification.LoadSpan.IncludeAttachments.Load && assetCustomNotification.LoadSpan.IncludeAttachments.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    assetCustomNotification.IncludeAttachments = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_ASSET", false);
+                    assetCustomNotification.IncludeAttachments = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_ASSET", false);
                 }
                 if (assetCustomNotification.LoadSpan.Guid.Load && assetCustomNotification.LoadSpan.Guid.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
                     // Guid.Empty here pairs with Insert and Update, which write Guid.Empty as
                     // NULL, so an empty Guid survives a save-and-load round trip.
-                    assetCustomNotification.Guid = (System.Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+                    assetCustomNotification.Guid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
                 }
                 if (assetCustomNotification.LoadSpan.DeliveryPriority.Load && assetCustomNotification.LoadSpan.DeliveryPriority.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    assetCustomNotification.DeliveryPriority = (Entities.EmailPriority)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DELIV_PRIORITY", -1);
+                    assetCustomNotification.DeliveryPriority = (Entities.EmailPriority)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "DELIV_PRIORITY", -1);
                 }
                 assetCustomNotification.SetLoadingStatus(false);
             }

@@ -798,7 +798,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = this.GetReader(loadSpan, entityQuery);
 
 				if (reader != null && reader.Read())
-					return this.LoadFromReader(new Asset((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new Asset(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				else
 					return null;
 			}
@@ -867,7 +867,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                { 
 						// Each row gets a fresh Asset, and all of them share the same load span
 						// instance.
-						entity = new Asset((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						entity = new Asset(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						collection.Add(this.LoadFromReader(entity, reader));
 
@@ -1010,133 +1010,133 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// as an empty string, not NULL.
 				if (asset.LoadSpan.Guid.Load && asset.LoadSpan.Guid.State != LoadSpanState.Dirty) 
 				{
-					asset.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					asset.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 				#endregion
 
 				#region Name
 				if (asset.LoadSpan.Name.Load && asset.LoadSpan.Name.State != LoadSpanState.Dirty) 
 				{
-					asset.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+					asset.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 				#endregion
 
 				#region InventoryAssetID
 				if (asset.LoadSpan.InventoryAssetID.Load && asset.LoadSpan.InventoryAssetID.State != LoadSpanState.Dirty) 
 				{
-					asset.InventoryAssetID = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InventoryAssetID, 0);
+					asset.InventoryAssetID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InventoryAssetID, 0);
 				}
 				#endregion
 
 				#region Manufacturer
 				if (asset.LoadSpan.Manufacturer.Load && asset.LoadSpan.Manufacturer.State != LoadSpanState.Dirty) 
 				{
-					asset.Manufacturer = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Manufacturer, string.Empty);
+					asset.Manufacturer = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Manufacturer, string.Empty);
 				}
 				#endregion
 
 				#region Model
 				if (asset.LoadSpan.Model.Load && asset.LoadSpan.Model.State != LoadSpanState.Dirty) 
 				{
-					asset.Model = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Model, string.Empty);
+					asset.Model = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Model, string.Empty);
 				}
 				#endregion
 
 				#region Location
 				if (asset.LoadSpan.Location.Load && asset.LoadSpan.Location.State != LoadSpanState.Dirty) 
 				{
-					asset.Location = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Location, string.Empty);
+					asset.Location = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Location, string.Empty);
 				}
 				#endregion
 
 				#region TagNumber
 				if (asset.LoadSpan.TagNumber.Load && asset.LoadSpan.TagNumber.State != LoadSpanState.Dirty) 
 				{
-					asset.TagNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TagNumber, string.Empty);
+					asset.TagNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TagNumber, string.Empty);
 				}
 				#endregion
 
 				#region SerialNumber
 				if (asset.LoadSpan.SerialNumber.Load && asset.LoadSpan.SerialNumber.State != LoadSpanState.Dirty) 
 				{
-					asset.SerialNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SerialNumber, string.Empty);
+					asset.SerialNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SerialNumber, string.Empty);
 				}
 				#endregion
 
 				#region PurchaseDate
 				if (asset.LoadSpan.PurchaseDate.Load && asset.LoadSpan.PurchaseDate.State != LoadSpanState.Dirty) 
 				{
-					asset.PurchaseDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseDate, DateTime.MinValue);
+					asset.PurchaseDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseDate, DateTime.MinValue);
 				}
 				#endregion
 
 				#region WarrantyEndDate
 				if (asset.LoadSpan.WarrantyEndDate.Load && asset.LoadSpan.WarrantyEndDate.State != LoadSpanState.Dirty) 
 				{
-					asset.WarrantyEndDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WarrantyEndDate, DateTime.MinValue);
+					asset.WarrantyEndDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WarrantyEndDate, DateTime.MinValue);
 				}
 				#endregion
 
 				#region MaintenanceEndDate
 				if (asset.LoadSpan.MaintenanceEndDate.Load && asset.LoadSpan.MaintenanceEndDate.State != LoadSpanState.Dirty) 
 				{
-					asset.MaintenanceEndDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MaintenanceEndDate, DateTime.MinValue);
+					asset.MaintenanceEndDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MaintenanceEndDate, DateTime.MinValue);
 				}
 				#endregion
 
 				#region Comments
 				if (asset.LoadSpan.Comments.Load && asset.LoadSpan.Comments.State != LoadSpanState.Dirty) 
 				{
-					asset.Comments = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
+					asset.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
 				}
 				#endregion
 
 				#region PendingDeletion
 				if (asset.LoadSpan.PendingDeletion.Load && asset.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty) 
 				{
-					asset.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					asset.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 				#endregion
 
 				#region SynchronizationKey
 				if (asset.LoadSpan.SynchronizationKey.Load && asset.LoadSpan.SynchronizationKey.State != LoadSpanState.Dirty) 
 				{
-					asset.SynchronizationKey = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizationKey, string.Empty);
+					asset.SynchronizationKey = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizationKey, string.Empty);
 				}
 				#endregion
 
 				#region UnitCount
 				if (asset.LoadSpan.UnitCount.Load && asset.LoadSpan.UnitCount.State != LoadSpanState.Dirty) 
 				{
-					asset.UnitCount = (decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UnitCount, 0.0M);
+					asset.UnitCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UnitCount, 0.0M);
 				}
 				#endregion
 
 				#region UnitLabel
 				if (asset.LoadSpan.UnitLabel.Load && asset.LoadSpan.UnitLabel.State != LoadSpanState.Dirty) 
 				{
-					asset.UnitLabel = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UnitLabel, string.Empty);
+					asset.UnitLabel = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UnitLabel, string.Empty);
 				}
 				#endregion
 
 				#region ItemCostPrice
 				if (asset.LoadSpan.ItemCostPrice.Load && asset.LoadSpan.ItemCostPrice.State != LoadSpanState.Dirty) 
 				{
-					asset.ItemCostPrice = (decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ItemCostPrice, 0.0M);
+					asset.ItemCostPrice = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ItemCostPrice, 0.0M);
 				}
 				#endregion
 
 				#region ItemListPrice
 				if (asset.LoadSpan.ItemListPrice.Load && asset.LoadSpan.ItemListPrice.State != LoadSpanState.Dirty) 
 				{
-					asset.ItemListPrice = (decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ItemListPrice, 0.0M);
+					asset.ItemListPrice = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ItemListPrice, 0.0M);
 				}
 				#endregion
 
 				#region LowUnitCountNotifSent
 				if (asset.LoadSpan.LowUnitCountNotifSent.Load && asset.LoadSpan.LowUnitCountNotifSent.State != LoadSpanState.Dirty) 
 				{
-					asset.LowUnitCountNotifSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowUnitCountNotifSent, false);
+					asset.LowUnitCountNotifSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowUnitCountNotifSent, false);
 				}
 				#endregion
 
@@ -1145,7 +1145,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL source is read as -1 and cast to AssetSource, whether or not that
 					// value is defined in the enum.
-					asset.Source = (AssetSource)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
+					asset.Source = (AssetSource)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
 				}
 				#endregion
 
@@ -1160,7 +1160,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The current related entity must be non-null here, since its Identifier is read.
 				if (asset.LoadSpan.AssociatedConfigurationItem.Load && asset.LoadSpan.AssociatedConfigurationItem.State != LoadSpanState.Dirty) 
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != asset.AssociatedConfigurationItem.Identifier)
@@ -1176,7 +1176,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				#region Type
 				if (asset.LoadSpan.Type.Load && asset.LoadSpan.Type.State != LoadSpanState.Dirty) 
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TypeIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TypeIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != asset.Type.Identifier)
@@ -1192,7 +1192,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				#region RDBIntegrationDefinition
 				if (asset.LoadSpan.RDBIntegrationDefinition.Load && asset.LoadSpan.RDBIntegrationDefinition.State != LoadSpanState.Dirty) 
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RDBIntegrationDefinitionIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RDBIntegrationDefinitionIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != asset.RDBIntegrationDefinition.Identifier)
@@ -1468,7 +1468,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read()) 
 				{
-					Asset entity = new Asset((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Asset entity = new Asset(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					return this.LoadFromReader(entity, reader);
 				} 

@@ -990,7 +990,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ID. No row gives null, not an exception.
 				if (reader != null && reader.Read())
 					return LoadFromReader(
-						new AssetRDBIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", (int) 0), loadSpan), reader);
+						new AssetRDBIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				else
 					return null;
 			}
@@ -1096,7 +1096,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets a new entity built from its own ID and the shared load
 						// span.
-						assetRDBIntegrationDefinition = new AssetRDBIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", (int) 0), loadSpan);
+						assetRDBIntegrationDefinition = new AssetRDBIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						assetRDBIntegrationDefinitionCollection.Add(LoadFromReader(assetRDBIntegrationDefinition, reader));
 					}
 					while (reader.Read());
@@ -1265,47 +1265,47 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// on the entity are never overwritten by database values. GetColumnsToSelect
 				// applies the same test, so the reader only holds these columns.
 				if (assetRDBIntegrationDefinition.LoadSpan.Label.Load && assetRDBIntegrationDefinition.LoadSpan.Label.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.Label = DataAccessHelper.GetValueFromReader(reader, "LABEL", (string) string.Empty);
+					assetRDBIntegrationDefinition.Label = DataAccessHelper.GetValueFromReader(reader, "LABEL", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.ConnectionString.Load && assetRDBIntegrationDefinition.LoadSpan.ConnectionString.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.ConnectionString = DataAccessHelper.GetValueFromReader(reader, "CONNECTION_STRING", (string) string.Empty);
+					assetRDBIntegrationDefinition.ConnectionString = DataAccessHelper.GetValueFromReader(reader, "CONNECTION_STRING", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.WindowsAuthentication.Load && assetRDBIntegrationDefinition.LoadSpan.WindowsAuthentication.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.WindowsAuthentication = DataAccessHelper.GetValueFromReader(reader, "IS_WINDOWS_AUTH", (bool) false);
+					assetRDBIntegrationDefinition.WindowsAuthentication = DataAccessHelper.GetValueFromReader(reader, "IS_WINDOWS_AUTH", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.SQLQuery.Load && assetRDBIntegrationDefinition.LoadSpan.SQLQuery.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.SQLQuery = DataAccessHelper.GetValueFromReader(reader, "SQL_QUERY", (string) string.Empty);
+					assetRDBIntegrationDefinition.SQLQuery = DataAccessHelper.GetValueFromReader(reader, "SQL_QUERY", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.User.Load && assetRDBIntegrationDefinition.LoadSpan.User.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.User = DataAccessHelper.GetValueFromReader(reader, "USERNAME", (string) string.Empty);
+					assetRDBIntegrationDefinition.User = DataAccessHelper.GetValueFromReader(reader, "USERNAME", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.Password.Load && assetRDBIntegrationDefinition.LoadSpan.Password.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.Password = DataAccessHelper.GetValueFromReader(reader, "PASSWORD", (string) string.Empty);
+					assetRDBIntegrationDefinition.Password = DataAccessHelper.GetValueFromReader(reader, "PASSWORD", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.AssetNameColumn.Load && assetRDBIntegrationDefinition.LoadSpan.AssetNameColumn.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.AssetNameColumn = DataAccessHelper.GetValueFromReader(reader, "ASSET_NAME_COLUMN", (string) string.Empty);
+					assetRDBIntegrationDefinition.AssetNameColumn = DataAccessHelper.GetValueFromReader(reader, "ASSET_NAME_COLUMN", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.MapAssetType.Load && assetRDBIntegrationDefinition.LoadSpan.MapAssetType.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.MapAssetType = DataAccessHelper.GetValueFromReader(reader, "MAP_ASSET_TYPE", (bool) false);
+					assetRDBIntegrationDefinition.MapAssetType = DataAccessHelper.GetValueFromReader(reader, "MAP_ASSET_TYPE", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.AssetTypeColumn.Load && assetRDBIntegrationDefinition.LoadSpan.AssetTypeColumn.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.AssetTypeColumn = DataAccessHelper.GetValueFromReader(reader, "ASSET_TYPE_COLUMN", (string) string.Empty);
+					assetRDBIntegrationDefinition.AssetTypeColumn = DataAccessHelper.GetValueFromReader(reader, "ASSET_TYPE_COLUMN", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.MapAssetOwner.Load && assetRDBIntegrationDefinition.LoadSpan.MapAssetOwner.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.MapAssetOwner = DataAccessHelper.GetValueFromReader(reader, "MAP_OWNER", (bool) false);
+					assetRDBIntegrationDefinition.MapAssetOwner = DataAccessHelper.GetValueFromReader(reader, "MAP_OWNER", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.OwnerFirstNameColumn.Load && assetRDBIntegrationDefinition.LoadSpan.OwnerFirstNameColumn.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.OwnerFirstNameColumn = DataAccessHelper.GetValueFromReader(reader, "OWNER_FNAME_COLUMN", (string) string.Empty);
+					assetRDBIntegrationDefinition.OwnerFirstNameColumn = DataAccessHelper.GetValueFromReader(reader, "OWNER_FNAME_COLUMN", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.OwnerLastNameColumn.Load && assetRDBIntegrationDefinition.LoadSpan.OwnerLastNameColumn.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.OwnerLastNameColumn = DataAccessHelper.GetValueFromReader(reader, "OWNER_LNAME_COLUMN", (string) string.Empty);
+					assetRDBIntegrationDefinition.OwnerLastNameColumn = DataAccessHelper.GetValueFromReader(reader, "OWNER_LNAME_COLUMN", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.OwnerEmailColumn.Load && assetRDBIntegrationDefinition.LoadSpan.OwnerEmailColumn.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.OwnerEmailColumn = DataAccessHelper.GetValueFromReader(reader, "OWNER_EMAIL_COLUMN", (string) string.Empty);
+					assetRDBIntegrationDefinition.OwnerEmailColumn = DataAccessHelper.GetValueFromReader(reader, "OWNER_EMAIL_COLUMN", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.CreateOwner.Load && assetRDBIntegrationDefinition.LoadSpan.CreateOwner.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.CreateOwner = DataAccessHelper.GetValueFromReader(reader, "CREATE_OWNER", (bool) false);
+					assetRDBIntegrationDefinition.CreateOwner = DataAccessHelper.GetValueFromReader(reader, "CREATE_OWNER", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.MappedColumns.Load && assetRDBIntegrationDefinition.LoadSpan.MappedColumns.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.MappedColumns = DataAccessHelper.GetValueFromReader(reader, "MAPPED_COLUMNS", (string) string.Empty);
+					assetRDBIntegrationDefinition.MappedColumns = DataAccessHelper.GetValueFromReader(reader, "MAPPED_COLUMNS", string.Empty);
 				if (assetRDBIntegrationDefinition.LoadSpan.Active.Load && assetRDBIntegrationDefinition.LoadSpan.Active.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.Active = DataAccessHelper.GetValueFromReader(reader, "IS_ACTIVE", (bool) false);
+					assetRDBIntegrationDefinition.Active = DataAccessHelper.GetValueFromReader(reader, "IS_ACTIVE", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.AgentThreshold.Load && assetRDBIntegrationDefinition.LoadSpan.AgentThreshold.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.AgentThreshold = DataAccessHelper.GetValueFromReader(reader, "AGENT_THRESHOLD", (int) 0);
+					assetRDBIntegrationDefinition.AgentThreshold = DataAccessHelper.GetValueFromReader(reader, "AGENT_THRESHOLD", 0);
 				if (assetRDBIntegrationDefinition.LoadSpan.DateTimeLastSync.Load && assetRDBIntegrationDefinition.LoadSpan.DateTimeLastSync.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.DateTimeLastSync = DataAccessHelper.GetValueFromReader(reader, "DATE_LAST_RUN", (System.DateTime) DateTime.MinValue);
+					assetRDBIntegrationDefinition.DateTimeLastSync = DataAccessHelper.GetValueFromReader(reader, "DATE_LAST_RUN", DateTime.MinValue);
 				if (assetRDBIntegrationDefinition.LoadSpan.OverrideSchedule.Load && assetRDBIntegrationDefinition.LoadSpan.OverrideSchedule.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.OverrideSchedule = DataAccessHelper.GetValueFromReader(reader, "OVERRIDE_SCHEDULE", (bool) false);
+					assetRDBIntegrationDefinition.OverrideSchedule = DataAccessHelper.GetValueFromReader(reader, "OVERRIDE_SCHEDULE", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.PendingDeletion.Load && assetRDBIntegrationDefinition.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", (bool) false);
+					assetRDBIntegrationDefinition.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				if (assetRDBIntegrationDefinition.LoadSpan.SyncFields.Load && assetRDBIntegrationDefinition.LoadSpan.SyncFields.State != LoadSpanState.Dirty)
-					assetRDBIntegrationDefinition.SyncFields = (AssetImportSynchronizationFields) DataAccessHelper.GetValueFromReader(reader, "SYNC_FIELDS", (int) 0);
+					assetRDBIntegrationDefinition.SyncFields = (AssetImportSynchronizationFields) DataAccessHelper.GetValueFromReader(reader, "SYNC_FIELDS", 0);
 
 				// The same variable holds the DEFAULT_OWNER value first and the DEFAULT_ASSET_TYPE
 				// value after it.
@@ -1313,7 +1313,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (assetRDBIntegrationDefinition.LoadSpan.DefaultOwner.Load && assetRDBIntegrationDefinition.LoadSpan.DefaultOwner.State != LoadSpanState.Dirty)
 				{
-					relationshipIdentifier = DataAccessHelper.GetValueFromReader(reader, "DEFAULT_OWNER", (Int32) 0);
+					relationshipIdentifier = DataAccessHelper.GetValueFromReader(reader, "DEFAULT_OWNER", 0);
 
 					// A value of 0 or less means there is no default owner. The property is then
 					// set to a new Customer() rather than to null.
@@ -1332,7 +1332,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (assetRDBIntegrationDefinition.LoadSpan.DefaultAssetType.Load && assetRDBIntegrationDefinition.LoadSpan.DefaultAssetType.State != LoadSpanState.Dirty)
 				{
-					relationshipIdentifier = DataAccessHelper.GetValueFromReader(reader, "DEFAULT_ASSET_TYPE", (Int32) 0);
+					relationshipIdentifier = DataAccessHelper.GetValueFromReader(reader, "DEFAULT_ASSET_TYPE", 0);
 
 					// The asset type follows the same rule: 0 or less gives a new AssetType(), an
 					// unchanged identifier keeps the existing object, and anything else builds a
@@ -1565,7 +1565,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// ignored.
 				if (reader != null && reader.Read())
 				{
-					AssetRDBIntegrationDefinition returnDefinition = new AssetRDBIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", (int) 0), loadSpan);
+					AssetRDBIntegrationDefinition returnDefinition = new AssetRDBIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(returnDefinition, reader);
 				}
 

@@ -429,7 +429,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the ID in the row. Only the first row is used, even
 					// when the query matches several.
-					Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap assetTypeCustomNotificationMap = new Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap((int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap assetTypeCustomNotificationMap = new Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(assetTypeCustomNotificationMap, reader);
 				}
 				else
@@ -524,7 +524,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do 
 					{
-						assetTypeCustomNotificationMap = new Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap((int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						assetTypeCustomNotificationMap = new Fenvolia.cSupport.Entities.AssetTypeCustomNotificationMap(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						entityCollection.Add(LoadFromReader(assetTypeCustomNotificationMap, reader));
 					}
 					while(reader.Read());
@@ -697,17 +697,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The enum is stored as its int value and cast back through int, with 0 as the
 					// default passed to the read.
-					assetTypeCustomNotificationMap.NotificationEvent = (Fenvolia.cSupport.Entities.AssetNotificationEvent) (int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "EVENT_TYPE", 0);
+					assetTypeCustomNotificationMap.NotificationEvent = (Fenvolia.cSupport.Entities.AssetNotificationEvent) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "EVENT_TYPE", 0);
 				}
 				if(assetTypeCustomNotificationMap.LoadSpan.Recipients.Load &&
 					assetTypeCustomNotificationMap.LoadSpan.Recipients.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					assetTypeCustomNotificationMap.Recipients = (Fenvolia.cSupport.Entities.AssetNotificationRecipient) (int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "RECIPIENTS", 0);
+					assetTypeCustomNotificationMap.Recipients = (Fenvolia.cSupport.Entities.AssetNotificationRecipient) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "RECIPIENTS", 0);
 				}
 				if(assetTypeCustomNotificationMap.LoadSpan.AssetType.Load &&
 					assetTypeCustomNotificationMap.LoadSpan.AssetType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					int foreignKeyIdentifier = (int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_ASSET_TYPE", 0);
+					int foreignKeyIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_ASSET_TYPE", 0);
 					// A key of 0 or below means no related asset type and assigns an empty
 					// AssetType. The default of 0 passed to the read falls into this case.
 					if(foreignKeyIdentifier > 0)
@@ -730,7 +730,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// This follows the same rules as the asset type: a key of 0 or below gives an
 					// empty AssetCustomNotification, and a matching identifier keeps the existing
 					// instance.
-					int foreignKeyIdentifier = (int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_ASSET_CUSTOM_NOTIFICATION", 0);
+					int foreignKeyIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID_ASSET_CUSTOM_NOTIFICATION", 0);
 					if(foreignKeyIdentifier > 0)
 					{
 						if(foreignKeyIdentifier != assetTypeCustomNotificationMap.AssetCustomNotification.Identifier)

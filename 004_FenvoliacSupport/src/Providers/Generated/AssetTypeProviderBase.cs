@@ -1051,7 +1051,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The key is read from the ID column, which GetColumnsToSelect always selects,
 					// and 0 is the fallback passed to the helper. Only the first row is used, and
 					// any further rows are ignored.
-					return LoadFromReader(new AssetType((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new AssetType(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -1164,7 +1164,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets a new entity that shares the same load span instance,
 						// keyed by that row's ID.
-						assetType = new Entities.AssetType((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						assetType = new Entities.AssetType(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						assetTypeCollection.Add(this.LoadFromReader(assetType, reader));
 					}
 					while ( reader.Read() );
@@ -1360,72 +1360,72 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// so that every column read here was selected. The last argument to the helper is
 				// the fallback value: an empty string, false, 0 or 0.0M.
 				if ( assetType.LoadSpan.Type.Load && assetType.LoadSpan.Type.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.Type = (string)DataAccessHelper.GetValueFromReader(reader, "TYPE", string.Empty); }
+                { assetType.Type = DataAccessHelper.GetValueFromReader(reader, "TYPE", string.Empty); }
 
 				if ( assetType.LoadSpan.IsPcAsset.Load && assetType.LoadSpan.IsPcAsset.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.IsPcAsset = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_PC_ASSET", false); }
+                { assetType.IsPcAsset = DataAccessHelper.GetValueFromReader(reader, "IS_PC_ASSET", false); }
 
 				if ( assetType.LoadSpan.ScanID.Load && assetType.LoadSpan.ScanID.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.ScanID = (string)DataAccessHelper.GetValueFromReader(reader, "SCAN_ID", string.Empty); }
+                { assetType.ScanID = DataAccessHelper.GetValueFromReader(reader, "SCAN_ID", string.Empty); }
 
 				if ( assetType.LoadSpan.ScanPassword.Load && assetType.LoadSpan.ScanPassword.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.ScanPassword = (string)DataAccessHelper.GetValueFromReader(reader, "SCAN_PASSWORD", string.Empty); }
+                { assetType.ScanPassword = DataAccessHelper.GetValueFromReader(reader, "SCAN_PASSWORD", string.Empty); }
 
 				if ( assetType.LoadSpan.SnmpCommunityString.Load && assetType.LoadSpan.SnmpCommunityString.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.SnmpCommunityString = (string)DataAccessHelper.GetValueFromReader(reader, "SNMP_COMMUNITY", string.Empty); }
+                { assetType.SnmpCommunityString = DataAccessHelper.GetValueFromReader(reader, "SNMP_COMMUNITY", string.Empty); }
 
 				if ( assetType.LoadSpan.OptionalFields.Load && assetType.LoadSpan.OptionalFields.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.OptionalFields = (int)DataAccessHelper.GetValueFromReader(reader, "OPTIONAL_FIELDS", 0); }
+                { assetType.OptionalFields = DataAccessHelper.GetValueFromReader(reader, "OPTIONAL_FIELDS", 0); }
 
 				if ( assetType.LoadSpan.CustomFieldCollectionID.Load && assetType.LoadSpan.CustomFieldCollectionID.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.CustomFieldCollectionID = (int)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_FIELD_COLLECTION_ID", 0); }
+                { assetType.CustomFieldCollectionID = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_FIELD_COLLECTION_ID", 0); }
 
 				if ( assetType.LoadSpan.WarrantyOtherEmail.Load && assetType.LoadSpan.WarrantyOtherEmail.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.WarrantyOtherEmail = (string)DataAccessHelper.GetValueFromReader(reader, "WARRANTY_OTHER_EMAIL", string.Empty); }
+                { assetType.WarrantyOtherEmail = DataAccessHelper.GetValueFromReader(reader, "WARRANTY_OTHER_EMAIL", string.Empty); }
 
 				if ( assetType.LoadSpan.MaintenanceOtherEmail.Load && assetType.LoadSpan.MaintenanceOtherEmail.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.MaintenanceOtherEmail = (string)DataAccessHelper.GetValueFromReader(reader, "MAINT_OTHER_EMAIL", string.Empty); }
+                { assetType.MaintenanceOtherEmail = DataAccessHelper.GetValueFromReader(reader, "MAINT_OTHER_EMAIL", string.Empty); }
 
 				if ( assetType.LoadSpan.DefaultWarrantyInterval.Load && assetType.LoadSpan.DefaultWarrantyInterval.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.DefaultWarrantyInterval = (int)DataAccessHelper.GetValueFromReader(reader, "DEF_WARRANTY_INTERVAL", 0); }
+                { assetType.DefaultWarrantyInterval = DataAccessHelper.GetValueFromReader(reader, "DEF_WARRANTY_INTERVAL", 0); }
 
 				if ( assetType.LoadSpan.DefaultMaintenanceInterval.Load && assetType.LoadSpan.DefaultMaintenanceInterval.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.DefaultMaintenanceInterval = (int)DataAccessHelper.GetValueFromReader(reader, "DEF_MAINT_INTERVAL", 0); }
+                { assetType.DefaultMaintenanceInterval = DataAccessHelper.GetValueFromReader(reader, "DEF_MAINT_INTERVAL", 0); }
 
 				if ( assetType.LoadSpan.WarrantyExpirationDays.Load && assetType.LoadSpan.WarrantyExpirationDays.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.WarrantyExpirationDays = (int)DataAccessHelper.GetValueFromReader(reader, "WARRANTY_EXIPRY_THRESH", 0); }
+                { assetType.WarrantyExpirationDays = DataAccessHelper.GetValueFromReader(reader, "WARRANTY_EXIPRY_THRESH", 0); }
 
 				if ( assetType.LoadSpan.MaintenanceExpirationDays.Load && assetType.LoadSpan.MaintenanceExpirationDays.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.MaintenanceExpirationDays = (int)DataAccessHelper.GetValueFromReader(reader, "MAINT_EXPIRY_THRESH", 0); }
+                { assetType.MaintenanceExpirationDays = DataAccessHelper.GetValueFromReader(reader, "MAINT_EXPIRY_THRESH", 0); }
 
 				if ( assetType.LoadSpan.TrackWarranty.Load && assetType.LoadSpan.TrackWarranty.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.TrackWarranty = (bool)DataAccessHelper.GetValueFromReader(reader, "TRACK_WARRANTY", false); }
+                { assetType.TrackWarranty = DataAccessHelper.GetValueFromReader(reader, "TRACK_WARRANTY", false); }
 
 				if ( assetType.LoadSpan.TrackMaintenance.Load && assetType.LoadSpan.TrackMaintenance.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.TrackMaintenance = (bool)DataAccessHelper.GetValueFromReader(reader, "TRACK_MAINT", false); }
+                { assetType.TrackMaintenance = DataAccessHelper.GetValueFromReader(reader, "TRACK_MAINT", false); }
 
 				if ( assetType.LoadSpan.PendingDeletion.Load && assetType.LoadSpan.PendingDeletion.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false); }
+                { assetType.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false); }
 
 				if ( assetType.LoadSpan.IsInventoryType.Load && assetType.LoadSpan.IsInventoryType.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.IsInventoryType = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_INVENTORY_TYPE", false); }
+                { assetType.IsInventoryType = DataAccessHelper.GetValueFromReader(reader, "IS_INVENTORY_TYPE", false); }
 
 				if ( assetType.LoadSpan.LowUnitOtherEmail.Load && assetType.LoadSpan.LowUnitOtherEmail.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.LowUnitOtherEmail = (string)DataAccessHelper.GetValueFromReader(reader, "LOW_UNIT_OTHER_EMAIL", string.Empty); }
+                { assetType.LowUnitOtherEmail = DataAccessHelper.GetValueFromReader(reader, "LOW_UNIT_OTHER_EMAIL", string.Empty); }
 
 				if ( assetType.LoadSpan.LowUnitThreshold.Load && assetType.LoadSpan.LowUnitThreshold.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.LowUnitThreshold = (decimal)DataAccessHelper.GetValueFromReader(reader, "LOW_UNIT_THRESHOLD", 0.0M); }
+                { assetType.LowUnitThreshold = DataAccessHelper.GetValueFromReader(reader, "LOW_UNIT_THRESHOLD", 0.0M); }
 
 				// The stored integer is cast back to AssetNotificationRecipient without range
 				// checking, so an unlisted value becomes an enum value with no name.
 				if ( assetType.LoadSpan.MaintenanceWhoToNotify.Load && assetType.LoadSpan.MaintenanceWhoToNotify.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.MaintenanceWhoToNotify = (Entities.AssetNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "MAINT_WHO_TO_NOTIFY", 0); }
+                { assetType.MaintenanceWhoToNotify = (Entities.AssetNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "MAINT_WHO_TO_NOTIFY", 0); }
 
 				if ( assetType.LoadSpan.WarrantyWhoToNotify.Load && assetType.LoadSpan.WarrantyWhoToNotify.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.WarrantyWhoToNotify = (Entities.AssetNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "WARRANTY_WHO_TO_NOTIFY", 0); }
+                { assetType.WarrantyWhoToNotify = (Entities.AssetNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "WARRANTY_WHO_TO_NOTIFY", 0); }
 
 				if ( assetType.LoadSpan.LowUnitWhoToNotify.Load && assetType.LoadSpan.LowUnitWhoToNotify.State != Entities.LoadSpans.LoadSpanState.Dirty ) 
-                { assetType.LowUnitWhoToNotify = (Entities.AssetNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "LOW_UNIT_WHO_TO_NOTIFY", 0); }
+                { assetType.LowUnitWhoToNotify = (Entities.AssetNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "LOW_UNIT_WHO_TO_NOTIFY", 0); }
 
                 assetType.SetLoadingStatus(false);
 			}
@@ -1653,7 +1653,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // Only the first matching row is returned, and null means the name is free.
                 if (reader != null && reader.Read())
                 {
-                    Entities.AssetType entity = new Entities.AssetType((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    Entities.AssetType entity = new Entities.AssetType(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return LoadFromReader(entity, reader);
                 }
 

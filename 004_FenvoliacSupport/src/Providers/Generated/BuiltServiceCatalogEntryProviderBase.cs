@@ -501,7 +501,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // ID is always the first selected column, so the identifier is available to
                     // build the entity. Only the first row is used, and any further rows are
                     // ignored.
-                    return LoadFromReader(new BuiltServiceCatalogEntry((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+                    return LoadFromReader(new BuiltServiceCatalogEntry(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
                 }
                 // No matching row yields null here, unlike the entity overload.
                 return null;
@@ -569,7 +569,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     do
                     {
                         // create the entity.
-                        builtServiceCatalogEntry = new BuiltServiceCatalogEntry((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        builtServiceCatalogEntry = new BuiltServiceCatalogEntry(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
                         builtServiceCatalogEntryCollection.Add(LoadFromReader(builtServiceCatalogEntry, reader));
                     }
@@ -691,24 +691,24 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // stay identical to the ones there, or a property would read a column that was not
                 // selected.
                 if (builtServiceCatalogEntry.LoadSpan.Name.Load && builtServiceCatalogEntry.LoadSpan.Name.State != Entities.LoadSpans.LoadSpanState.Dirty)
-                    builtServiceCatalogEntry.Name = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", String.Empty);
+                    builtServiceCatalogEntry.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", String.Empty);
                 // The fallback for NULL is new Decimal(0, 0, 0, false, 1), which is zero with one
                 // decimal place, 0.0.
                 if (builtServiceCatalogEntry.LoadSpan.AssociatedCost.Load && builtServiceCatalogEntry.LoadSpan.AssociatedCost.State != Entities.LoadSpans.LoadSpanState.Dirty)
-                    builtServiceCatalogEntry.AssociatedCost = (decimal)DataAccessHelper.GetValueFromReader(reader, "ASSOCIATED_COST", new Decimal(0, 0, 0, false, 1));
+                    builtServiceCatalogEntry.AssociatedCost = DataAccessHelper.GetValueFromReader(reader, "ASSOCIATED_COST", new Decimal(0, 0, 0, false, 1));
                 if (builtServiceCatalogEntry.LoadSpan.IsPlaceHolder.Load && builtServiceCatalogEntry.LoadSpan.IsPlaceHolder.State != Entities.LoadSpans.LoadSpanState.Dirty)
-                    builtServiceCatalogEntry.IsPlaceHolder = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_PLACE_HOLDER", false);
+                    builtServiceCatalogEntry.IsPlaceHolder = DataAccessHelper.GetValueFromReader(reader, "IS_PLACE_HOLDER", false);
                 if (builtServiceCatalogEntry.LoadSpan.SelectedTemplateProductIds.Load && builtServiceCatalogEntry.LoadSpan.SelectedTemplateProductIds.State != Entities.LoadSpans.LoadSpanState.Dirty)
-                    builtServiceCatalogEntry.SelectedTemplateProductIds = (string)DataAccessHelper.GetValueFromReader(reader, "SELECTED_TEMPLATE_PRODUCT_IDS", String.Empty);
+                    builtServiceCatalogEntry.SelectedTemplateProductIds = DataAccessHelper.GetValueFromReader(reader, "SELECTED_TEMPLATE_PRODUCT_IDS", String.Empty);
                 if (builtServiceCatalogEntry.LoadSpan.Link.Load && builtServiceCatalogEntry.LoadSpan.Link.State != Entities.LoadSpans.LoadSpanState.Dirty)
-                    builtServiceCatalogEntry.Link = (string)DataAccessHelper.GetValueFromReader(reader, "LINK", String.Empty);
+                    builtServiceCatalogEntry.Link = DataAccessHelper.GetValueFromReader(reader, "LINK", String.Empty);
 
                 // foreign key properties.
                 int identifier = 0;
                 if (builtServiceCatalogEntry.LoadSpan.Change.Load && builtServiceCatalogEntry.LoadSpan.Change.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
                     // A NULL foreign key comes back as the default 0.
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE", 0);
                     if (identifier > 0)
                     {
                         // The existing related object is kept when the stored identifier matches
@@ -722,7 +722,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (builtServiceCatalogEntry.LoadSpan.Purchase.Load && builtServiceCatalogEntry.LoadSpan.Purchase.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE", 0);
                     if (identifier > 0)
                     {
                         if (identifier != builtServiceCatalogEntry.Purchase.Identifier)
@@ -733,7 +733,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (builtServiceCatalogEntry.LoadSpan.ServiceCatalog.Load && builtServiceCatalogEntry.LoadSpan.ServiceCatalog.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_SERVICE_CATALOG", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_SERVICE_CATALOG", 0);
                     if (identifier > 0)
                     {
                         if (identifier != builtServiceCatalogEntry.ServiceCatalog.Identifier)
@@ -744,7 +744,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (builtServiceCatalogEntry.LoadSpan.Parent.Load && builtServiceCatalogEntry.LoadSpan.Parent.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
                     if (identifier > 0)
                     {
                         if (identifier != builtServiceCatalogEntry.Parent.Identifier)
@@ -755,7 +755,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (builtServiceCatalogEntry.LoadSpan.ConfigurationItem.Load && builtServiceCatalogEntry.LoadSpan.ConfigurationItem.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CONFIGURATION_ITEM", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_CONFIGURATION_ITEM", 0);
                     if (identifier > 0)
                     {
                         if (identifier != builtServiceCatalogEntry.ConfigurationItem.Identifier)
@@ -766,7 +766,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (builtServiceCatalogEntry.LoadSpan.ChangeTemplate.Load && builtServiceCatalogEntry.LoadSpan.ChangeTemplate.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_TEMPLATE", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_TEMPLATE", 0);
                     if (identifier > 0)
                     {
                         if (identifier != builtServiceCatalogEntry.ChangeTemplate.Identifier)
@@ -777,7 +777,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (builtServiceCatalogEntry.LoadSpan.PurchaseTemplate.Load && builtServiceCatalogEntry.LoadSpan.PurchaseTemplate.State != Entities.LoadSpans.LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE_TEMPLATE", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE_TEMPLATE", 0);
                     if (identifier > 0)
                     {
                         if (identifier != builtServiceCatalogEntry.PurchaseTemplate.Identifier)

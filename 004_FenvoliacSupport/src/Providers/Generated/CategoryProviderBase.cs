@@ -570,7 +570,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// A NULL ID is read as 0.
-					return this.LoadFromReader(new Category((int)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new Category(DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -666,7 +666,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
                     {
-						item = new Category((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						item = new Category(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						categoryCollection.Add(this.LoadFromReader(item, reader));
 					} while (reader.Read());
@@ -851,47 +851,47 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// returned.
 				if (category.LoadSpan.Guid.Load == true && category.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					category.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Guid, Guid.Empty);
+					category.Guid = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Guid, Guid.Empty);
 				}
 				if (category.LoadSpan.Entry.Load == true && category.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
 					// A NULL entry is loaded as an empty string, not null.
-					category.Entry = (string)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Entry, string.Empty);
+					category.Entry = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Entry, string.Empty);
 				}
 				if (category.LoadSpan.Level.Load == true && category.LoadSpan.Level.State != LoadSpanState.Dirty)
 				{
-					category.Level = (int)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Level, (int)0);
+					category.Level = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.Level, 0);
 				}
 				if (category.LoadSpan.HasChildren.Load == true && category.LoadSpan.HasChildren.State != LoadSpanState.Dirty)
 				{
-					category.HasChildren = (bool)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.HasChildren, false);
+					category.HasChildren = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.HasChildren, false);
 				}
 				if (category.LoadSpan.CallScript.Load == true && category.LoadSpan.CallScript.State != LoadSpanState.Dirty)
 				{
-					category.CallScript = (string)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.CallScript, string.Empty);
+					category.CallScript = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.CallScript, string.Empty);
 				}
 				if (category.LoadSpan.CustomFieldCollectionIdentifier.Load == true && category.LoadSpan.CustomFieldCollectionIdentifier.State != LoadSpanState.Dirty)
 				{
-					category.CustomFieldCollectionIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.CustomFieldCollectionIdentifier, (int)0);
+					category.CustomFieldCollectionIdentifier = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.CustomFieldCollectionIdentifier, 0);
 				}
 				if (category.LoadSpan.AvailableToCustomers.Load == true && category.LoadSpan.AvailableToCustomers.State != LoadSpanState.Dirty)
 				{
-					category.AvailableToCustomers = (bool)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.AvailableToCustomers, false);
+					category.AvailableToCustomers = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.AvailableToCustomers, false);
 				}
 				if (category.LoadSpan.PendingDeletion.Load == true && category.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					category.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.PendingDeletion, false);
+					category.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.PendingDeletion, false);
 				}
 				if (category.LoadSpan.SlaID.Load == true && category.LoadSpan.SlaID.State != LoadSpanState.Dirty)
 				{
-					category.SlaID = (int)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.SlaID, (int)0);
+					category.SlaID = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.SlaID, 0);
 				}
 
 				// This variable is reused for the parent ID and then for the approval cycle ID.
 				int identifier = 0;
 				if (category.LoadSpan.Parent.Load == true && category.LoadSpan.Parent.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.ParentIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.ParentIdentifier, 0);
 
 					// Only a positive ID counts as a real parent. 0 or NULL leaves an empty
 					// Category with no parent.
@@ -911,7 +911,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (category.LoadSpan.ApprovalCycle.Load == true && category.LoadSpan.ApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.ApprovalCycleIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, CategoryProviderBase.DataDefinitionsBase.ApprovalCycleIdentifier, 0);
 
 					// Same rule as for Parent: a positive ID references a row, while 0 or NULL
 					// gives an empty ApprovalCycle.
@@ -1108,7 +1108,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					Category entityToReturn = new Category((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Category entityToReturn = new Category(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(entityToReturn, reader);
 				}
 				else

@@ -507,7 +507,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
       }
 
       // The identifier column is always in the select list, and a NULL would yield 0.
-      int identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+      int identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
       return this.LoadFromReader(new CategoryTimelineEvent(identifier, loadSpan), reader);
     }
     catch (SqlException sqlException)
@@ -601,7 +601,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
 
         do
         {
-          categoryTimelineEvent = new CategoryTimelineEvent((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+          categoryTimelineEvent = new CategoryTimelineEvent(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
           collection.Add(this.LoadFromReader(categoryTimelineEvent, reader));
         }
         while (reader.Read());
@@ -774,7 +774,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
         // step with it.
         if (categoryTimelineEvent.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
         {
-          categoryTimelineEvent.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+          categoryTimelineEvent.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
         }
       }
 
@@ -787,7 +787,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
       {
         if (categoryTimelineEvent.LoadSpan.Incident.State != LoadSpanState.Dirty)
         {
-          lazyLoadIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentIdentifier, 0);
+          lazyLoadIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentIdentifier, 0);
           
           // A positive key keeps the current related object when it already has that identifier,
           // and otherwise replaces it with new Incident(key). A key of 0 or NULL gives a new,
@@ -810,7 +810,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
       {
         if (categoryTimelineEvent.LoadSpan.Category.State != LoadSpanState.Dirty)
         {
-          lazyLoadIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+          lazyLoadIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
           
           if (lazyLoadIdentifier > 0)
           {
@@ -830,7 +830,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
       {
         if (categoryTimelineEvent.LoadSpan.Problem.State != LoadSpanState.Dirty)
         {
-          lazyLoadIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ProblemIdentifier, 0);
+          lazyLoadIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ProblemIdentifier, 0);
           
           if (lazyLoadIdentifier > 0)
           {
@@ -850,7 +850,7 @@ internal abstract class CategoryTimelineEventProviderBase : ProviderBase
       {
         if (categoryTimelineEvent.LoadSpan.Change.State != LoadSpanState.Dirty)
         {
-          lazyLoadIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeIdentifier, 0);
+          lazyLoadIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeIdentifier, 0);
           
           if (lazyLoadIdentifier > 0)
           {

@@ -420,7 +420,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{	
 					// The identifier is read first so that the entity can be constructed. A NULL
 					// ID yields 0.
-					return LoadFromReader(new ChangeApprovalHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new ChangeApprovalHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -493,7 +493,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ChangeApprovalHistory item = null;
 					do
 					{
-						item = new ChangeApprovalHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						item = new ChangeApprovalHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collection.Add(LoadFromReader(item, reader));
 					}
 					while (reader.Read());
@@ -629,20 +629,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if ((changeApprovalHistory.LoadSpan.CreatedDate.Load) && (changeApprovalHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty))
                 {
-                    changeApprovalHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+                    changeApprovalHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
                 }
                 if ((changeApprovalHistory.LoadSpan.Entry.Load) && (changeApprovalHistory.LoadSpan.Entry.State != LoadSpanState.Dirty))
                 {
-                    changeApprovalHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "ENTRY", String.Empty);
+                    changeApprovalHistory.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", String.Empty);
                 }
                 if ((changeApprovalHistory.LoadSpan.ChangeNumber.Load) && (changeApprovalHistory.LoadSpan.ChangeNumber.State != LoadSpanState.Dirty))
                 {
-                    changeApprovalHistory.ChangeNumber = (string)DataAccessHelper.GetValueFromReader(reader, "CHANGE_NUMBER", String.Empty);
+                    changeApprovalHistory.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, "CHANGE_NUMBER", String.Empty);
                 }
                 int ownerId = 0;
 				if ((changeApprovalHistory.LoadSpan.Owner.Load) && (changeApprovalHistory.LoadSpan.Owner.State != LoadSpanState.Dirty))
                 {
-					ownerId = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
+					ownerId = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
                     // A positive ID that matches the current owner keeps the existing owner object
                     // and whatever it has already loaded. A different ID replaces it with a new
                     // reference holding that identifier.

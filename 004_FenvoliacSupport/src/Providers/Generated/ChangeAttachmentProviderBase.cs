@@ -592,7 +592,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Only the first row is used, and any further rows are ignored. The new entity
 					// takes its identifier from the row's ID column.
-					return this.LoadFromReader(new ChangeAttachment((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new ChangeAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				// Unlike the entity-filling Load, no match here returns null instead of throwing.
@@ -702,7 +702,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// A new entity is built for each row from that row's ID, and all entities
 						// share the same loadSpan instance.
-						changeAttachment = new ChangeAttachment((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						changeAttachment = new ChangeAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						
 						returnValue.Add(this.LoadFromReader(changeAttachment, reader));
 					}
@@ -885,19 +885,19 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // selected there are present in the reader.
                 if (changeAttachment.LoadSpan.FileName.Load && changeAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)
                 {
-                    changeAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
+                    changeAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
                 }
                 if (changeAttachment.LoadSpan.FileType.Load && changeAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
                 {
-                    changeAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
+                    changeAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
                 }
                 if (changeAttachment.LoadSpan.FileSize.Load && changeAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
                 {
-                    changeAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
+                    changeAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
                 }
                 if (changeAttachment.LoadSpan.Number.Load && changeAttachment.LoadSpan.Number.State != LoadSpanState.Dirty)
                 {
-                    changeAttachment.Number = (string)DataAccessHelper.GetValueFromReader(reader, "CHANGE_NUMBER", string.Empty);
+                    changeAttachment.Number = DataAccessHelper.GetValueFromReader(reader, "CHANGE_NUMBER", string.Empty);
                 }
                 if (changeAttachment.LoadSpan.FileData.Load && changeAttachment.LoadSpan.FileData.State != LoadSpanState.Dirty)
                 {
@@ -907,7 +907,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (changeAttachment.LoadSpan.CreatedDate.Load && changeAttachment.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
                 {
-                    changeAttachment.CreatedDate = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+                    changeAttachment.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
                 }
 				
 				changeAttachment.SetLoadingStatus(false);

@@ -489,7 +489,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The identifier is taken from the row (0 if NULL) to build a fresh instance
 					// before the other fields are read.
 					return LoadFromReader(
-						new ChangeAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan),
+						new ChangeAuditHistory(DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan),
 						reader);
 				}
 				else
@@ -575,7 +575,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ChangeAuditHistory changeAuditHistoryInstance = null;
 					do 
 					{
-						changeAuditHistoryInstance = new ChangeAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
+						changeAuditHistoryInstance = new ChangeAuditHistory(DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
 						changeAuditHistoryCollection.Add(LoadFromReader(changeAuditHistoryInstance, reader));
 					}
 					while (reader.Read());
@@ -736,7 +736,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL date comes back as DateTime.MinValue, which Insert and Update turn
 					// back into NULL, so an empty date survives a save and reload unchanged.
-					changeAuditHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					changeAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				
 				// Load Entry if required and we are not dirty
@@ -744,20 +744,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL entry is read as String.Empty, so a reloaded and re-inserted row
 					// stores an empty string where NULL was before.
-					changeAuditHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.Entry, String.Empty);
+					changeAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.Entry, String.Empty);
 				}
 				
 				// Load ChangeNumber if required and we are not dirty
 				if (changeAuditHistory.LoadSpan.ChangeNumber.Load && changeAuditHistory.LoadSpan.ChangeNumber.State != LoadSpanState.Dirty)
 				{
-					changeAuditHistory.ChangeNumber = (string)DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.ChangeNumber, String.Empty);
+					changeAuditHistory.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.ChangeNumber, String.Empty);
 				}
 				
 				// Load Owner if required and we are not dirty
 				int ownerIdentifier = 0;
 				if (changeAuditHistory.LoadSpan.Owner.Load && changeAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.OwnerIdentifier, 0);
+					ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, ChangeAuditHistoryProviderBase.DataDefinitionsBase.OwnerIdentifier, 0);
 					
 					if (ownerIdentifier > 0)
 					{

@@ -389,7 +389,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the ID column, which GetColumnsToSelect always
 					// includes.
-					return this.LoadFromReader(new Fenvolia.cSupport.Entities.ChangeCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new Fenvolia.cSupport.Entities.ChangeCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				return null;
@@ -471,7 +471,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.cSupport.Entities.ChangeCorrespondenceHistory item = null;
 					do
 					{
-						item = new Fenvolia.cSupport.Entities.ChangeCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						item = new Fenvolia.cSupport.Entities.ChangeCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						changeCorrespondenceHistoryCollection.Add(this.LoadFromReader(item, reader));
 					} while (reader.Read());
 
@@ -600,20 +600,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect leaves out exactly these columns. Both conditions must stay
 				// identical, or a column is asked for that the reader does not have.
 				if (changeCorrespondenceHistory.LoadSpan.CreatedDate.Load && changeCorrespondenceHistory.LoadSpan.CreatedDate.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
-					changeCorrespondenceHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+					changeCorrespondenceHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 
 				if (changeCorrespondenceHistory.LoadSpan.Entry.Load && changeCorrespondenceHistory.LoadSpan.Entry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
-					changeCorrespondenceHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
+					changeCorrespondenceHistory.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
 
 				if (changeCorrespondenceHistory.LoadSpan.ChangeNumber.Load && changeCorrespondenceHistory.LoadSpan.ChangeNumber.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
-					changeCorrespondenceHistory.ChangeNumber = (string)DataAccessHelper.GetValueFromReader(reader, "CHANGE_NUMBER", string.Empty);
+					changeCorrespondenceHistory.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, "CHANGE_NUMBER", string.Empty);
 
 				// Stays 0 when the owner is not loaded or is dirty. In that case the Owner
 				// property is left as it was.
 				int ownerIdentifier = 0;
 				if (changeCorrespondenceHistory.LoadSpan.Owner.Load && changeCorrespondenceHistory.LoadSpan.Owner.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
+					ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 					// Owner is read here without a null check, so it must not be null. When the
 					// row has no owner (0 or NULL), an empty representative is assigned instead of
 					// null. A new instance is created only when the stored identifier differs.

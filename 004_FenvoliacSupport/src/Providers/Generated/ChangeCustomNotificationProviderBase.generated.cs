@@ -464,7 +464,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					return LoadFromReader(
 						new ChangeCustomNotification(
-							(int)DataAccessHelper.GetValueFromReader(
+							DataAccessHelper.GetValueFromReader(
 								reader, DataDefinitionsBase.Identifier, 0), 
 							loadSpan), 
 						reader);
@@ -545,7 +545,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						changeCustomNotification = new ChangeCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						changeCustomNotification = new ChangeCustomNotification(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						changeCustomNotificationCollection.Add(LoadFromReader(changeCustomNotification, reader));
 
@@ -672,40 +672,40 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeCustomNotification.LoadSpan.Subject.Load && changeCustomNotification.LoadSpan.Subject.State != LoadSpanState.Dirty)
 				{
-					changeCustomNotification.Subject = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Subject, String.Empty);
+					changeCustomNotification.Subject = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Subject, String.Empty);
 				}
 
 				if (changeCustomNotification.LoadSpan.Message.Load && changeCustomNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
 				{
-					changeCustomNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, String.Empty);
+					changeCustomNotification.Message = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, String.Empty);
 				}
 
 				if (changeCustomNotification.LoadSpan.IncludeAttachments.Load && changeCustomNotification.LoadSpan.IncludeAttachments.State != LoadSpanState.Dirty)
 				{
-					changeCustomNotification.IncludeAttachments = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncludeAttachments, false);
+					changeCustomNotification.IncludeAttachments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncludeAttachments, false);
 				}
 
 				if (changeCustomNotification.LoadSpan.Guid.Load && changeCustomNotification.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					changeCustomNotification.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					changeCustomNotification.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 
 				if (changeCustomNotification.LoadSpan.NotificationEvent.Load && changeCustomNotification.LoadSpan.NotificationEvent.State != LoadSpanState.Dirty)
 				{
 					// The column holds Int64, so it is unboxed as long before conversion to the
 					// enum.
-					changeCustomNotification.NotificationEvent = (ChangeNotificationEvent)(long)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotificationEvent, (Int64)0);
+					changeCustomNotification.NotificationEvent = (ChangeNotificationEvent)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotificationEvent, (Int64)0);
 				}
 
 				if (changeCustomNotification.LoadSpan.Recipients.Load && changeCustomNotification.LoadSpan.Recipients.State != LoadSpanState.Dirty)
 				{
-					changeCustomNotification.Recipients = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Recipients, 0);
+					changeCustomNotification.Recipients = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Recipients, 0);
 				}
 
 				if (changeCustomNotification.LoadSpan.DeliveryPriority.Load && changeCustomNotification.LoadSpan.DeliveryPriority.State != LoadSpanState.Dirty)
 				{
 					// A NULL priority becomes (EmailPriority)(-1) rather than 0.
-					changeCustomNotification.DeliveryPriority = (EmailPriority)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryPriority, -1);
+					changeCustomNotification.DeliveryPriority = (EmailPriority)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryPriority, -1);
 				}
 
 				changeCustomNotification.SetLoadingStatus(false);

@@ -835,7 +835,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The identifier comes from the reader and falls back to 0 for NULL.
                     ChangeCustomNumberConfig changeCustomNumberConfig = new ChangeCustomNumberConfig(
-                        (Int32)DataAccessHelper.GetValueFromReader(
+                        DataAccessHelper.GetValueFromReader(
                             reader,
                             DataDefinitionsBase.Identifier,
                             0),
@@ -970,7 +970,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // Every entity in the collection is built with the same load span
                         // instance.
-                        changeCustomNumberConfig = new ChangeCustomNumberConfig((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        changeCustomNumberConfig = new ChangeCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
                         changeCustomNumberConfigCollection.Add(LoadFromReader(changeCustomNumberConfig, reader));
                     }
@@ -1169,7 +1169,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // change together.
                 if (changeCustomNumberConfig.LoadSpan.Enable.Load && changeCustomNumberConfig.LoadSpan.Enable.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.Enable = (Boolean)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.Enable = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.Enable,
                         false);
@@ -1177,7 +1177,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.AutoGenerate.Load && changeCustomNumberConfig.LoadSpan.AutoGenerate.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.AutoGenerate = (Boolean)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.AutoGenerate = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.AutoGenerate,
                         false);
@@ -1185,7 +1185,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.RequireOnSave.Load && changeCustomNumberConfig.LoadSpan.RequireOnSave.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.RequireOnSave = (Boolean)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.RequireOnSave = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.RequireOnSave,
                         false);
@@ -1193,7 +1193,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.Load && changeCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.ReadOnlyOnceSaved = (Boolean)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.ReadOnlyOnceSaved = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.ReadOnlyOnceSaved,
                         false);
@@ -1202,7 +1202,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (changeCustomNumberConfig.LoadSpan.CustomPrefix.Load && changeCustomNumberConfig.LoadSpan.CustomPrefix.State != LoadSpanState.Dirty)
                 {
                     // NULL reads as string.Empty, not null.
-                    changeCustomNumberConfig.CustomPrefix = (String)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.CustomPrefix = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.CustomPrefix,
                         string.Empty);
@@ -1210,7 +1210,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.CustomSuffix.Load && changeCustomNumberConfig.LoadSpan.CustomSuffix.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.CustomSuffix = (String)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.CustomSuffix = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.CustomSuffix,
                         string.Empty);
@@ -1218,7 +1218,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.PrefixSeparator.Load && changeCustomNumberConfig.LoadSpan.PrefixSeparator.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.PrefixSeparator = (String)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.PrefixSeparator = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.PrefixSeparator,
                         string.Empty);
@@ -1226,7 +1226,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.SuffixSeparator.Load && changeCustomNumberConfig.LoadSpan.SuffixSeparator.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.SuffixSeparator = (String)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.SuffixSeparator = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.SuffixSeparator,
                         string.Empty);
@@ -1235,7 +1235,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (changeCustomNumberConfig.LoadSpan.SequenceStart.Load && changeCustomNumberConfig.LoadSpan.SequenceStart.State != LoadSpanState.Dirty)
                 {
                     // NULL reads as 0.
-                    changeCustomNumberConfig.SequenceStart = (Int32)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.SequenceStart = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.SequenceStart,
                         0);
@@ -1243,7 +1243,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.SequenceEnd.Load && changeCustomNumberConfig.LoadSpan.SequenceEnd.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.SequenceEnd = (Int32)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.SequenceEnd = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.SequenceEnd,
                         0);
@@ -1253,7 +1253,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // NULL reads as DateTime.MinValue, matching how Insert and Update write
                     // MinValue as NULL.
-                    changeCustomNumberConfig.LastSequenceDate = (DateTime)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.LastSequenceDate = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.LastSequenceDate,
                         DateTime.MinValue);
@@ -1261,7 +1261,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.LastSequenceNumber.Load && changeCustomNumberConfig.LoadSpan.LastSequenceNumber.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.LastSequenceNumber = (Int32)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.LastSequenceNumber = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.LastSequenceNumber,
                         0);
@@ -1269,7 +1269,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.RestartSequence.Load && changeCustomNumberConfig.LoadSpan.RestartSequence.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.RestartSequence = (Boolean)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.RestartSequence = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.RestartSequence,
                         false);
@@ -1277,7 +1277,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.CustomLabel.Load && changeCustomNumberConfig.LoadSpan.CustomLabel.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.CustomLabel = (String)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.CustomLabel = DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.CustomLabel,
                         string.Empty);
@@ -1287,7 +1287,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The column holds an int. NULL becomes -1 before the cast to
                     // CustomNumberFixTypes.
-                    changeCustomNumberConfig.PrefixType = (CustomNumberFixTypes)(Int32)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.PrefixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.PrefixType,
                         -1);
@@ -1295,7 +1295,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (changeCustomNumberConfig.LoadSpan.SuffixType.Load && changeCustomNumberConfig.LoadSpan.SuffixType.State != LoadSpanState.Dirty)
                 {
-                    changeCustomNumberConfig.SuffixType = (CustomNumberFixTypes)(Int32)DataAccessHelper.GetValueFromReader(
+                    changeCustomNumberConfig.SuffixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(
                         reader,
                         DataDefinitionsBase.SuffixType,
                         -1);

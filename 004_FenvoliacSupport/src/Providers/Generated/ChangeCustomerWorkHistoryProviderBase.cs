@@ -226,7 +226,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
       // Load throws EntryNotFoundException when no row matches, so Get never returns null.
       ChangeCustomerWorkHistory entity = new ChangeCustomerWorkHistory(identifier, loadSpan);
-      return (ChangeCustomerWorkHistory)Load(entity);
+      return Load(entity);
     }
 
     /// <summary>
@@ -632,7 +632,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         if (reader != null && reader.Read())
         {
           ChangeCustomerWorkHistory changeCustomerWorkHistory =
-            new ChangeCustomerWorkHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+            new ChangeCustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
             
           return LoadFromReader(changeCustomerWorkHistory, reader);
         }
@@ -733,7 +733,7 @@ namespace Fenvolia.cSupport.Providers.Generated
           do
           {
             changeCustomerWorkHistory =
-              new ChangeCustomerWorkHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+              new ChangeCustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
             
             entities.Add(LoadFromReader(changeCustomerWorkHistory, reader));
           }
@@ -911,29 +911,29 @@ namespace Fenvolia.cSupport.Providers.Generated
         {
           // A NULL column comes back as the given default: MinValue for the date, an empty string
           // for text, false for the flag, 0 for the owner.
-          changeCustomerWorkHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+          changeCustomerWorkHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
         }
         if (changeCustomerWorkHistory.LoadSpan.Entry.Load &&
           changeCustomerWorkHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
         {
-          changeCustomerWorkHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, String.Empty);
+          changeCustomerWorkHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, String.Empty);
         }
         if (changeCustomerWorkHistory.LoadSpan.ChangeNumber.Load &&
           changeCustomerWorkHistory.LoadSpan.ChangeNumber.State != LoadSpanState.Dirty)
         {
-          changeCustomerWorkHistory.ChangeNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeNumber, String.Empty);
+          changeCustomerWorkHistory.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeNumber, String.Empty);
         }
         if (changeCustomerWorkHistory.LoadSpan.IsSystemCreated.Load &&
           changeCustomerWorkHistory.LoadSpan.IsSystemCreated.State != LoadSpanState.Dirty)
         {
-          changeCustomerWorkHistory.IsSystemCreated = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsSystemCreated, false);
+          changeCustomerWorkHistory.IsSystemCreated = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsSystemCreated, false);
         }
 
         int ownerIdentifier = 0;
         if (changeCustomerWorkHistory.LoadSpan.Owner.Load &&
           changeCustomerWorkHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
         {
-          ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+          ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
           // An owner identifier of 0 or NULL gives an empty SupportRepresentative, never null.
           // When the identifier matches the current Owner, the existing object and whatever it
           // already holds are kept.

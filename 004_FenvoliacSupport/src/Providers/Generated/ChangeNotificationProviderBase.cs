@@ -624,7 +624,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The key is read first so the new entity can be built with it before the
 					// other columns are filled in.
-					System.Int32 identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (System.Int32)0);
+					System.Int32 identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 
 					ChangeNotification changeNotification = new ChangeNotification(identifier, loadSpan);
 					return LoadFromReader(changeNotification, reader);
@@ -720,7 +720,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Each row becomes a new entity that shares the same load span.
-						System.Int32 identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (System.Int32)0);
+						System.Int32 identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 						changeNotification = new ChangeNotification(identifier, loadSpan);
 						collection.Add(LoadFromReader(changeNotification, reader));
 					}
@@ -878,19 +878,19 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.DateCreated.Load
 					&& changeNotification.LoadSpan.DateCreated.State != LoadSpanState.Dirty)
 				{
-					changeNotification.DateCreated = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, (System.DateTime)DateTime.MinValue);
+					changeNotification.DateCreated = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
 				}
 
 				if (changeNotification.LoadSpan.Message.Load
 					&& changeNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
 				{
-					changeNotification.Message = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, (System.String)string.Empty);
+					changeNotification.Message = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, string.Empty);
 				}
 
 				if (changeNotification.LoadSpan.ChangeNumber.Load
 					&& changeNotification.LoadSpan.ChangeNumber.State != LoadSpanState.Dirty)
 				{
-					changeNotification.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeNumber, (System.String)string.Empty);
+					changeNotification.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeNumber, string.Empty);
 				}
 
 				if (changeNotification.LoadSpan.ChangeEvent.Load
@@ -906,7 +906,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.Change.Load
 					&& changeNotification.LoadSpan.Change.State != LoadSpanState.Dirty)
 				{
-					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeIdentifier, (System.Int32)0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeIdentifier, 0);
 					// A key of 0 or NULL gives an empty, new related entity. A key matching the
 					// current reference keeps the existing instance and whatever was already
 					// loaded on it. Any other key replaces the reference with one that holds only
@@ -927,7 +927,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.Assignee.Load
 					&& changeNotification.LoadSpan.Assignee.State != LoadSpanState.Dirty)
 				{
-					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, (System.Int32)0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != changeNotification.Assignee.Identifier)
@@ -944,7 +944,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.OldAssignee.Load
 					&& changeNotification.LoadSpan.OldAssignee.State != LoadSpanState.Dirty)
 				{
-					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OldAssigneeIdentifier, (System.Int32)0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OldAssigneeIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != changeNotification.OldAssignee.Identifier)
@@ -961,7 +961,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.Author.Load
 					&& changeNotification.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, (System.Int32)0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != changeNotification.Author.Identifier)
@@ -978,7 +978,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeNotification.LoadSpan.InitiatingSupportRep.Load
 					&& changeNotification.LoadSpan.InitiatingSupportRep.State != LoadSpanState.Dirty)
 				{
-					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InitiatingSupportRepIdentifier, (System.Int32)0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != changeNotification.InitiatingSupportRep.Identifier)

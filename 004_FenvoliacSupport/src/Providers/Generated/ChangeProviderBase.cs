@@ -961,7 +961,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The Change is built from the row's ID, defaulting to 0 when the column is
 					// NULL, and then filled from the same row.
-					return LoadFromReader(new Change((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new Change(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				// Unlike the overload that takes a ChangeBase, no match returns null rather than
 				// throwing.
@@ -1037,7 +1037,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets its own Change built from that row's ID and the shared
 						// load span.
-						change = new Change((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						change = new Change(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						changes.Add(LoadFromReader(change, reader));
 					}
 					while (reader.Read());
@@ -1171,114 +1171,114 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (change.LoadSpan.Number.Load && change.LoadSpan.Number.State != LoadSpanState.Dirty)
 				{
 					// A NULL NUMBER is loaded as string.Empty, not null.
-					change.Number = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
+					change.Number = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
 				}
 				if (change.LoadSpan.CreatedDate.Load && change.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
 					// A NULL date is loaded as DateTime.MinValue, which Insert and Update write
 					// back as NULL.
-					change.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					change.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.ModifiedDate.Load && change.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
 				{
-					change.ModifiedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
+					change.ModifiedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.ClosedDate.Load && change.LoadSpan.ClosedDate.State != LoadSpanState.Dirty)
 				{
-					change.ClosedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
+					change.ClosedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.AuthorizationDate.Load && change.LoadSpan.AuthorizationDate.State != LoadSpanState.Dirty)
 				{
-					change.AuthorizationDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorizationDate, DateTime.MinValue);
+					change.AuthorizationDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorizationDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.ScheduleImplementationDate.Load && change.LoadSpan.ScheduleImplementationDate.State != LoadSpanState.Dirty)
 				{
-					change.ScheduleImplementationDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleImplementationDate, DateTime.MinValue);
+					change.ScheduleImplementationDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleImplementationDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.ActualImplementationDate.Load && change.LoadSpan.ActualImplementationDate.State != LoadSpanState.Dirty)
 				{
-					change.ActualImplementationDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ActualImplementationDate, DateTime.MinValue);
+					change.ActualImplementationDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ActualImplementationDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.ReviewDate.Load && change.LoadSpan.ReviewDate.State != LoadSpanState.Dirty)
 				{
-					change.ReviewDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReviewDate, DateTime.MinValue);
+					change.ReviewDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReviewDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.DueDate.Load && change.LoadSpan.DueDate.State != LoadSpanState.Dirty)
 				{
-					change.DueDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DueDate, DateTime.MinValue);
+					change.DueDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DueDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.Reason.Load && change.LoadSpan.Reason.State != LoadSpanState.Dirty)
 				{
 					// A NULL REASON is loaded as string.Empty. Writing that value back stores an
 					// empty string, not NULL, because only null is mapped to NULL.
-					change.Reason = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Reason, string.Empty);
+					change.Reason = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Reason, string.Empty);
 				}
 				if (change.LoadSpan.Description.Load && change.LoadSpan.Description.State != LoadSpanState.Dirty)
 				{
-					change.Description = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, string.Empty);
+					change.Description = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, string.Empty);
 				}
 				if (change.LoadSpan.Results.Load && change.LoadSpan.Results.State != LoadSpanState.Dirty)
 				{
-					change.Results = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Results, string.Empty);
+					change.Results = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Results, string.Empty);
 				}
 				if (change.LoadSpan.RouteCount.Load && change.LoadSpan.RouteCount.State != LoadSpanState.Dirty)
 				{
 					// A NULL count loads as 0, and 0 is written back as 0, not NULL.
-					change.RouteCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteCount, 0);
+					change.RouteCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteCount, 0);
 				}
 				if (change.LoadSpan.LastEscalationDate.Load && change.LoadSpan.LastEscalationDate.State != LoadSpanState.Dirty)
 				{
-					change.LastEscalationDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastEscalationDate, DateTime.MinValue);
+					change.LastEscalationDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastEscalationDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.MissedEmergencyEscalationsCount.Load && change.LoadSpan.MissedEmergencyEscalationsCount.State != LoadSpanState.Dirty)
 				{
-					change.MissedEmergencyEscalationsCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MissedEmergencyEscalationsCount, 0);
+					change.MissedEmergencyEscalationsCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MissedEmergencyEscalationsCount, 0);
 				}
 				if (change.LoadSpan.SlaPriorityWarningSent.Load && change.LoadSpan.SlaPriorityWarningSent.State != LoadSpanState.Dirty)
 				{
-					change.SlaPriorityWarningSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaPriorityWarningSent, false);
+					change.SlaPriorityWarningSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaPriorityWarningSent, false);
 				}
 				if (change.LoadSpan.SlaAutoReassignmentWarningSent.Load && change.LoadSpan.SlaAutoReassignmentWarningSent.State != LoadSpanState.Dirty)
 				{
-					change.SlaAutoReassignmentWarningSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaAutoReassignmentWarningSent, false);
+					change.SlaAutoReassignmentWarningSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaAutoReassignmentWarningSent, false);
 				}
 				if (change.LoadSpan.CurrentApprovalWorkflowGuid.Load && change.LoadSpan.CurrentApprovalWorkflowGuid.State != LoadSpanState.Dirty)
 				{
 					// A NULL guid loads as Guid.Empty, which Insert and Update write back as NULL.
-					change.CurrentApprovalWorkflowGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalWorkflowGuid, Guid.Empty);
+					change.CurrentApprovalWorkflowGuid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalWorkflowGuid, Guid.Empty);
 				}
 				if (change.LoadSpan.IsCurrentApprovalCycleAdHoc.Load && change.LoadSpan.IsCurrentApprovalCycleAdHoc.State != LoadSpanState.Dirty)
 				{
-					change.IsCurrentApprovalCycleAdHoc = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCurrentApprovalCycleAdHoc, false);
+					change.IsCurrentApprovalCycleAdHoc = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCurrentApprovalCycleAdHoc, false);
 				}
 				if (change.LoadSpan.ScheduledConversionWarningSent.Load && change.LoadSpan.ScheduledConversionWarningSent.State != LoadSpanState.Dirty)
 				{
-					change.ScheduledConversionWarningSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledConversionWarningSent, false);
+					change.ScheduledConversionWarningSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledConversionWarningSent, false);
 				}
 				if (change.LoadSpan.GeneratedDate.Load && change.LoadSpan.GeneratedDate.State != LoadSpanState.Dirty)
 				{
-					change.GeneratedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GeneratedDate, DateTime.MinValue);
+					change.GeneratedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GeneratedDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.ConversionDate.Load && change.LoadSpan.ConversionDate.State != LoadSpanState.Dirty)
 				{
-					change.ConversionDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConversionDate, DateTime.MinValue);
+					change.ConversionDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConversionDate, DateTime.MinValue);
 				}
 				if (change.LoadSpan.IsCourtesyTicket.Load && change.LoadSpan.IsCourtesyTicket.State != LoadSpanState.Dirty)
 				{
-					change.IsCourtesyTicket = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCourtesyTicket, false);
+					change.IsCourtesyTicket = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCourtesyTicket, false);
 				}
 				if (change.LoadSpan.CustomNumber.Load && change.LoadSpan.CustomNumber.State != LoadSpanState.Dirty)
 				{
-					change.CustomNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
+					change.CustomNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
 				}
 				if (change.LoadSpan.FromServiceCatalog.Load && change.LoadSpan.FromServiceCatalog.State != LoadSpanState.Dirty)
 				{
-					change.FromServiceCatalog = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FromServiceCatalog, false);
+					change.FromServiceCatalog = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FromServiceCatalog, false);
 				}
 				if (change.LoadSpan.AssociatedCost.Load && change.LoadSpan.AssociatedCost.State != LoadSpanState.Dirty)
 				{
 					// A NULL cost loads as 0.0m.
-					change.AssociatedCost = (decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedCost, 0.0m);
+					change.AssociatedCost = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedCost, 0.0m);
 				}
 				// The computed values have no Dirty state because nothing writes them back. They
 				// are read whenever requested.
@@ -1286,46 +1286,46 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// This is the SUM from GetColumnsToSelect. With no work-history rows the SUM
 					// is NULL and loads as 0.
-					change.TotalTimeWorked = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
+					change.TotalTimeWorked = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
 				}
 				if (change.LoadSpan.CurrentWorkflowGroup.Load)
 				{
 					// With no workflow-group row the subquery yields NULL, which loads as
 					// Guid.Empty.
-					change.CurrentWorkflowGroup = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentWorkflowGroup, Guid.Empty);
+					change.CurrentWorkflowGroup = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentWorkflowGroup, Guid.Empty);
 				}
 				if (change.LoadSpan.AutoRouteLevel.Load && change.LoadSpan.AutoRouteLevel.State != LoadSpanState.Dirty)
 				{
 					// A NULL enum column is read as -1 and cast to the enum, so the property holds
 					// whatever value -1 maps to.
-					change.AutoRouteLevel = (IncidentAutoRouteLevel)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoRouteLevel, -1);
+					change.AutoRouteLevel = (IncidentAutoRouteLevel)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoRouteLevel, -1);
 				}
 				if (change.LoadSpan.Priority.Load && change.LoadSpan.Priority.State != LoadSpanState.Dirty)
 				{
-					change.Priority = (IncidentPriority)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Priority, -1);
+					change.Priority = (IncidentPriority)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Priority, -1);
 				}
 				if (change.LoadSpan.ScheduleImplementationExceededStatus.Load && change.LoadSpan.ScheduleImplementationExceededStatus.State != LoadSpanState.Dirty)
 				{
-					change.ScheduleImplementationExceededStatus = (IncidentClosureNotificationStatus)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleImplementationExceededStatus, -1);
+					change.ScheduleImplementationExceededStatus = (IncidentClosureNotificationStatus)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleImplementationExceededStatus, -1);
 				}
 				if (change.LoadSpan.ReviewExceededStatus.Load && change.LoadSpan.ReviewExceededStatus.State != LoadSpanState.Dirty)
 				{
-					change.ReviewExceededStatus = (IncidentClosureNotificationStatus)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReviewExceededStatus, -1);
+					change.ReviewExceededStatus = (IncidentClosureNotificationStatus)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReviewExceededStatus, -1);
 				}
 				if (change.LoadSpan.DueExceededStatus.Load && change.LoadSpan.DueExceededStatus.State != LoadSpanState.Dirty)
 				{
-					change.DueExceededStatus = (IncidentClosureNotificationStatus)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DueExceededStatus, -1);
+					change.DueExceededStatus = (IncidentClosureNotificationStatus)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DueExceededStatus, -1);
 				}
 				if (change.LoadSpan.Source.Load && change.LoadSpan.Source.State != LoadSpanState.Dirty)
 				{
-					change.Source = (IncidentSource)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
+					change.Source = (IncidentSource)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
 				}
 				// This holds the foreign key read for each related entity in turn. A NULL key
 				// reads as 0.
 				int relatedIdentifier = 0;
 				if (change.LoadSpan.ChangeType.Load && change.LoadSpan.ChangeType.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeTypeIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeTypeIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						// A missing key (NULL, 0 or negative) replaces the property with a fresh
@@ -1342,7 +1342,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Assignee.Load && change.LoadSpan.Assignee.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Assignee = new SupportRepresentative();
@@ -1354,7 +1354,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.PreviousAssignee.Load && change.LoadSpan.PreviousAssignee.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PreviousAssigneeIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PreviousAssigneeIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.PreviousAssignee = new SupportRepresentative();
@@ -1366,7 +1366,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Author.Load && change.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Author = new SupportRepresentative();
@@ -1378,7 +1378,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.ModifiedBy.Load && change.LoadSpan.ModifiedBy.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.ModifiedBy = new SupportRepresentative();
@@ -1390,7 +1390,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.ClosedBy.Load && change.LoadSpan.ClosedBy.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.ClosedBy = new SupportRepresentative();
@@ -1402,7 +1402,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Authorizer.Load && change.LoadSpan.Authorizer.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorizerIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorizerIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Authorizer = new SupportRepresentative();
@@ -1414,7 +1414,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.CustomerAuthorizer.Load && change.LoadSpan.CustomerAuthorizer.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerAuthorizerIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerAuthorizerIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.CustomerAuthorizer = new Customer();
@@ -1426,7 +1426,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Customer.Load && change.LoadSpan.Customer.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Customer = new Customer();
@@ -1438,7 +1438,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Company.Load && change.LoadSpan.Company.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Company = new Company();
@@ -1450,7 +1450,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Category.Load && change.LoadSpan.Category.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Category = new Category();
@@ -1462,7 +1462,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Group.Load && change.LoadSpan.Group.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Group = new Group();
@@ -1474,7 +1474,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Status.Load && change.LoadSpan.Status.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Status = new ChangeStatus();
@@ -1486,7 +1486,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.SourceIncident.Load && change.LoadSpan.SourceIncident.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceIncidentIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceIncidentIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.SourceIncident = new Incident();
@@ -1498,7 +1498,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.SourceProblem.Load && change.LoadSpan.SourceProblem.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceProblemIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceProblemIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.SourceProblem = new Problem();
@@ -1510,7 +1510,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.SourcePurchase.Load && change.LoadSpan.SourcePurchase.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourcePurchaseIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourcePurchaseIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.SourcePurchase = new Purchase();
@@ -1522,7 +1522,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Impact.Load && change.LoadSpan.Impact.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Impact = new Impact();
@@ -1534,7 +1534,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Urgency.Load && change.LoadSpan.Urgency.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Urgency = new Urgency();
@@ -1546,7 +1546,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Template.Load && change.LoadSpan.Template.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Template = new ChangeTemplate();
@@ -1558,7 +1558,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.Workflow.Load && change.LoadSpan.Workflow.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkflowIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkflowIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.Workflow = new ChangeWorkflow();
@@ -1570,7 +1570,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.StaticEffectiveSla.Load && change.LoadSpan.StaticEffectiveSla.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StaticEffectiveSlaIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StaticEffectiveSlaIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.StaticEffectiveSla = new ServiceLevelAgreement();
@@ -1582,7 +1582,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.CurrentApprovalCycle.Load && change.LoadSpan.CurrentApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalCycleIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalCycleIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.CurrentApprovalCycle = new ApprovalCycle();
@@ -1594,7 +1594,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (change.LoadSpan.ServiceContract.Load && change.LoadSpan.ServiceContract.State != LoadSpanState.Dirty)
 				{
-					relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractIdentifier, 0);
+					relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractIdentifier, 0);
 					if (relatedIdentifier <= 0)
 					{
 						change.ServiceContract = new ServiceContract();
@@ -1949,7 +1949,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Only the first matching row is returned, and null is returned when there is
 					// none. Unlike the loaders, this query has no deadlock retry.
-					Change duplicate = new Change((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Change duplicate = new Change(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(duplicate, reader);
 				}
 				return null;

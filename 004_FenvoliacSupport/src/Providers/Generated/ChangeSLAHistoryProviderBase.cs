@@ -584,7 +584,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			try
 			{
 				// COUNT returns an int, so the scalar is unboxed directly as Int32.
-				return (Int32)((System.Object)DataAccessService.ExecuteScalar(CommandType.Text, sqlCommand.ToString(), commandTimeout));
+				return (Int32)(DataAccessService.ExecuteScalar(CommandType.Text, sqlCommand.ToString(), commandTimeout));
 			}
 			catch (SqlException ex)
 			{

@@ -601,7 +601,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is keyed by the ID column. Only the first row is read, and any
 					// further rows are ignored.
-					return LoadFromReader(new ChangeSchedule((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new ChangeSchedule(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -672,7 +672,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row becomes a new entity keyed by its own ID column. A NULL ID
 						// would give identifier 0.
-						entity = new ChangeSchedule((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						entity = new ChangeSchedule(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						entities.Add(LoadFromReader(entity, reader));
 					} while (reader.Read());
 					entities.IsLoading = false;
@@ -810,76 +810,76 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// overwritten by the row. GetColumnsToSelect leaves those columns out of the
 				// select by the same rule. A NULL date is read as DateTime.MinValue, the same
 				// value Insert and Update write back as NULL.
-				changeSchedule.StartDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartDate, DateTime.MinValue);
+				changeSchedule.StartDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartDate, DateTime.MinValue);
 			}
 
 			if (changeSchedule.LoadSpan.WarningInterval.Load == true && changeSchedule.LoadSpan.WarningInterval.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.WarningInterval = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WarningInterval, 0);
+				changeSchedule.WarningInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WarningInterval, 0);
 			}
 
 			if (changeSchedule.LoadSpan.GenerationInterval.Load == true && changeSchedule.LoadSpan.GenerationInterval.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.GenerationInterval = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GenerationInterval, 0);
+				changeSchedule.GenerationInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GenerationInterval, 0);
 			}
 
 			if (changeSchedule.LoadSpan.EndAfterOcc.Load == true && changeSchedule.LoadSpan.EndAfterOcc.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.EndAfterOcc = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndAfterOcc, 0);
+				changeSchedule.EndAfterOcc = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndAfterOcc, 0);
 			}
 
 			if (changeSchedule.LoadSpan.EndDate.Load == true && changeSchedule.LoadSpan.EndDate.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.EndDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndDate, DateTime.MinValue);
+				changeSchedule.EndDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndDate, DateTime.MinValue);
 			}
 
 			if (changeSchedule.LoadSpan.OccurrenceCount.Load == true && changeSchedule.LoadSpan.OccurrenceCount.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.OccurrenceCount = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OccurrenceCount, 0);
+				changeSchedule.OccurrenceCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OccurrenceCount, 0);
 			}
 
 			if (changeSchedule.LoadSpan.ScheduleData1.Load == true && changeSchedule.LoadSpan.ScheduleData1.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.ScheduleData1 = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData1, 0);
+				changeSchedule.ScheduleData1 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData1, 0);
 			}
 
 			if (changeSchedule.LoadSpan.ScheduleData2.Load == true && changeSchedule.LoadSpan.ScheduleData2.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.ScheduleData2 = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData2, 0);
+				changeSchedule.ScheduleData2 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData2, 0);
 			}
 
 			if (changeSchedule.LoadSpan.ScheduleData3.Load == true && changeSchedule.LoadSpan.ScheduleData3.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.ScheduleData3 = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData3, 0);
+				changeSchedule.ScheduleData3 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData3, 0);
 			}
 
 			if (changeSchedule.LoadSpan.ScheduleCompleted.Load == true && changeSchedule.LoadSpan.ScheduleCompleted.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.ScheduleCompleted = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleCompleted, false);
+				changeSchedule.ScheduleCompleted = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleCompleted, false);
 			}
 
 			if (changeSchedule.LoadSpan.LastOccurrenceDate.Load == true && changeSchedule.LoadSpan.LastOccurrenceDate.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.LastOccurrenceDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastOccurrenceDate, DateTime.MinValue);
+				changeSchedule.LastOccurrenceDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastOccurrenceDate, DateTime.MinValue);
 			}
 
 			if (changeSchedule.LoadSpan.ScheduleType.Load == true && changeSchedule.LoadSpan.ScheduleType.State != LoadSpanState.Dirty)
 			{
 				// A NULL value is read as -1 and cast to the enum. C# allows this cast even when
 				// the enum defines no member for -1.
-				changeSchedule.ScheduleType = (ScheduleType)(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleType, -1);
+				changeSchedule.ScheduleType = (ScheduleType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleType, -1);
 			}
 
 			if (changeSchedule.LoadSpan.RecurrenceType.Load == true && changeSchedule.LoadSpan.RecurrenceType.State != LoadSpanState.Dirty)
 			{
-				changeSchedule.RecurrenceType = (RecurrenceType)(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RecurrenceType, -1);
+				changeSchedule.RecurrenceType = (RecurrenceType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RecurrenceType, -1);
 			}
 
 			// One variable serves all three foreign keys. Each block assigns it before reading it.
 			Int32 objectIdentifier = 0;
 			if (changeSchedule.LoadSpan.BaseChange.Load == true && changeSchedule.LoadSpan.BaseChange.State != LoadSpanState.Dirty)
 			{
-				objectIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.BaseChangeIdentifier, 0);
+				objectIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.BaseChangeIdentifier, 0);
 				if (objectIdentifier > 0)
 				{
 					// A reference that already carries the same identifier is kept, so a related
@@ -896,7 +896,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if (changeSchedule.LoadSpan.StartStatus.Load == true && changeSchedule.LoadSpan.StartStatus.State != LoadSpanState.Dirty)
 			{
-				objectIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartStatusIdentifier, 0);
+				objectIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartStatusIdentifier, 0);
 				if (objectIdentifier > 0)
 				{
 					if (objectIdentifier != changeSchedule.StartStatus.Identifier) { changeSchedule.StartStatus = new ChangeStatus(objectIdentifier); }
@@ -911,7 +911,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			if (changeSchedule.LoadSpan.CloseStatus.Load == true && changeSchedule.LoadSpan.CloseStatus.State != LoadSpanState.Dirty)
 			{
-				objectIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CloseStatusIdentifier, 0);
+				objectIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CloseStatusIdentifier, 0);
 				if (objectIdentifier > 0)
 				{
 					if (objectIdentifier != changeSchedule.CloseStatus.Identifier) { changeSchedule.CloseStatus = new ChangeStatus(objectIdentifier); }

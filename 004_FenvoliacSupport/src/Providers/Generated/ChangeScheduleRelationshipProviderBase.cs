@@ -365,7 +365,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         if (reader != null && reader.Read())
         {
           ChangeScheduleRelationship changeScheduleRelationship = new Fenvolia.cSupport.Entities.ChangeScheduleRelationship(
-            (int)DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.Identifier, 0), loadSpan);
+            DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.Identifier, 0), loadSpan);
           return LoadFromReader(changeScheduleRelationship, reader);
         }
         else
@@ -460,7 +460,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
           {
             changeScheduleRelationship = new ChangeScheduleRelationship(
-              (int)DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.Identifier, 0), loadSpan);
+              DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.Identifier, 0), loadSpan);
             changeScheduleRelationshipCollection.Add(LoadFromReader(changeScheduleRelationship, reader));
 					}
 					while (reader.Read());
@@ -605,7 +605,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // ID_PARENT
         if (changeScheduleRelationship.LoadSpan.Parent.Load && changeScheduleRelationship.LoadSpan.Parent.State != LoadSpanState.Dirty)
         {
-          linkedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.ParentIdentifier, 0);
+          linkedIdentifier = DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.ParentIdentifier, 0);
           if (linkedIdentifier > 0)
           {
             if (linkedIdentifier != changeScheduleRelationship.Parent.Identifier)
@@ -622,7 +622,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // ID_CHILD
         if (changeScheduleRelationship.LoadSpan.Child.Load && changeScheduleRelationship.LoadSpan.Child.State != LoadSpanState.Dirty)
         {
-          linkedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.ChildIdentifier, 0);
+          linkedIdentifier = DataAccessHelper.GetValueFromReader(reader, ChangeScheduleRelationshipProvider.DataDefinitions.ChildIdentifier, 0);
           if (linkedIdentifier > 0)
           {
             if (linkedIdentifier != changeScheduleRelationship.Child.Identifier)

@@ -393,7 +393,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if ((dataReader != null) && (dataReader.Read()))
 				{
-					return LoadFromReader(new ChangeTemplateAttachment((System.Int32)DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0), loadSpan), dataReader);
+					return LoadFromReader(new ChangeTemplateAttachment(DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0), loadSpan), dataReader);
 				}
 				else
 				{
@@ -476,7 +476,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ChangeTemplateAttachment changeTemplateAttachmentTemp = null;
 					do
 					{
-						changeTemplateAttachmentTemp = new ChangeTemplateAttachment((System.Int32)DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						changeTemplateAttachmentTemp = new ChangeTemplateAttachment(DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						changeTemplateAttachmentCollection.Add(LoadFromReader(changeTemplateAttachmentTemp, dataReader));
 
 					} while (dataReader.Read());
@@ -601,17 +601,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the same reason.
 				if (changeTemplateAttachment.LoadSpan.FileName.Load && changeTemplateAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)
 				{
-					changeTemplateAttachment.FileName = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
+					changeTemplateAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
 				}
 
 				if (changeTemplateAttachment.LoadSpan.FileType.Load && changeTemplateAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
 				{
-					changeTemplateAttachment.FileType = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
+					changeTemplateAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
 				}
 
 				if (changeTemplateAttachment.LoadSpan.FileSize.Load && changeTemplateAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
 				{
-					changeTemplateAttachment.FileSize = (System.Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
+					changeTemplateAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
 				}
 
 				if (changeTemplateAttachment.LoadSpan.FileData.Load && changeTemplateAttachment.LoadSpan.FileData.State != LoadSpanState.Dirty)
@@ -621,7 +621,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplateAttachment.LoadSpan.Guid.Load && changeTemplateAttachment.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					changeTemplateAttachment.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					changeTemplateAttachment.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 
 				changeTemplateAttachment.SetLoadingStatus(false);

@@ -847,7 +847,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if(reader != null && reader.Read())
 				{
-					int loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+					int loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 					return LoadFromReader(new Fenvolia.cSupport.Entities.ChangeTemplate(loadedIdentifier, loadSpan), reader);
 				}
 				else
@@ -925,7 +925,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// The identifier comes from the ID column, which GetColumnsToSelect always
 						// selects first.
-						int loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+						int loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 						entity = new Fenvolia.cSupport.Entities.ChangeTemplate(loadedIdentifier, loadSpan);
 		
 						collection.Add(LoadFromReader(entity, reader));
@@ -1060,78 +1060,78 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The fallback values passed to GetValueFromReader are string.Empty for text,
 					// false for flags, 0 for intervals and identifiers, Guid.Empty for Guid and -1
 					// for the two enums.
-					changeTemplate.Name = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+					changeTemplate.Name = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 				if (changeTemplate.LoadSpan.Reason.Load && changeTemplate.LoadSpan.Reason.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.Reason = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Reason, string.Empty);
+					changeTemplate.Reason = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Reason, string.Empty);
 				}
 				if (changeTemplate.LoadSpan.Description.Load && changeTemplate.LoadSpan.Description.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.Description = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, string.Empty);
+					changeTemplate.Description = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, string.Empty);
 				}
 				if (changeTemplate.LoadSpan.Results.Load && changeTemplate.LoadSpan.Results.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.Results = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Results, string.Empty);
+					changeTemplate.Results = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Results, string.Empty);
 				}
 				if (changeTemplate.LoadSpan.AvailableToCustomers.Load && changeTemplate.LoadSpan.AvailableToCustomers.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.AvailableToCustomers = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
+					changeTemplate.AvailableToCustomers = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
 				}
 				if (changeTemplate.LoadSpan.AvailableToReps.Load && changeTemplate.LoadSpan.AvailableToReps.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.AvailableToReps = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
+					changeTemplate.AvailableToReps = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
 				}
 				if (changeTemplate.LoadSpan.DisplayCallScript.Load && changeTemplate.LoadSpan.DisplayCallScript.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.DisplayCallScript = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayCallScript, false);
+					changeTemplate.DisplayCallScript = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayCallScript, false);
 				}
 				if (changeTemplate.LoadSpan.DefaultScheduledImplementationInterval.Load && changeTemplate.LoadSpan.DefaultScheduledImplementationInterval.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.DefaultScheduledImplementationInterval = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultScheduledImplementationInterval, 0);
+					changeTemplate.DefaultScheduledImplementationInterval = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultScheduledImplementationInterval, 0);
 				}
 				if (changeTemplate.LoadSpan.DefaultReviewInterval.Load && changeTemplate.LoadSpan.DefaultReviewInterval.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.DefaultReviewInterval = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultReviewInterval, 0);
+					changeTemplate.DefaultReviewInterval = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultReviewInterval, 0);
 				}
 				if (changeTemplate.LoadSpan.DefaultDueInterval.Load && changeTemplate.LoadSpan.DefaultDueInterval.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.DefaultDueInterval = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultDueInterval, 0);
+					changeTemplate.DefaultDueInterval = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultDueInterval, 0);
 				}
 				if (changeTemplate.LoadSpan.IsWorkflowTemplate.Load && changeTemplate.LoadSpan.IsWorkflowTemplate.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.IsWorkflowTemplate = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsWorkflowTemplate, false);
+					changeTemplate.IsWorkflowTemplate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsWorkflowTemplate, false);
 				}
 				if (changeTemplate.LoadSpan.Guid.Load && changeTemplate.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.Guid = (Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					changeTemplate.Guid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 				if (changeTemplate.LoadSpan.Header.Load && changeTemplate.LoadSpan.Header.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.Header = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, string.Empty);
+					changeTemplate.Header = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, string.Empty);
 				}
 				if (changeTemplate.LoadSpan.Footer.Load && changeTemplate.LoadSpan.Footer.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.Footer = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, string.Empty);
+					changeTemplate.Footer = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, string.Empty);
 				}
 				if (changeTemplate.LoadSpan.AppendText.Load && changeTemplate.LoadSpan.AppendText.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.AppendText = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendText, false);
+					changeTemplate.AppendText = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendText, false);
 				}
 				if (changeTemplate.LoadSpan.RouteMethod.Load && changeTemplate.LoadSpan.RouteMethod.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.RouteMethod = (Fenvolia.cSupport.Entities.IncidentRouteMethod)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteMethod, -1);
+					changeTemplate.RouteMethod = (Fenvolia.cSupport.Entities.IncidentRouteMethod)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteMethod, -1);
 				}
 				if (changeTemplate.LoadSpan.DefaultAssigneeOption.Load && changeTemplate.LoadSpan.DefaultAssigneeOption.State != LoadSpanState.Dirty)
 				{
-					changeTemplate.DefaultAssigneeOption = (Fenvolia.cSupport.Entities.DefaultAssignee)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultAssigneeOption, -1);
+					changeTemplate.DefaultAssigneeOption = (Fenvolia.cSupport.Entities.DefaultAssignee)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultAssigneeOption, -1);
 				}
 
 				// loadedIdentifier is reused by every reference block below.
 				int loadedIdentifier;
 				if (changeTemplate.LoadSpan.DefaultMapping.Load && changeTemplate.LoadSpan.DefaultMapping.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
 
 					// A positive identifier replaces the reference only when it differs from the
 					// one already held, so a matching instance that is already there is kept as it
@@ -1152,7 +1152,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.DefaultStatus.Load && changeTemplate.LoadSpan.DefaultStatus.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1169,7 +1169,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.DefaultChangeType.Load && changeTemplate.LoadSpan.DefaultChangeType.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultChangeTypeIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultChangeTypeIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1186,7 +1186,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.Assignee.Load && changeTemplate.LoadSpan.Assignee.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1203,7 +1203,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.AssigneeGroup.Load && changeTemplate.LoadSpan.AssigneeGroup.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeGroupIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeGroupIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1220,7 +1220,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.ServiceLevelAgreement.Load && changeTemplate.LoadSpan.ServiceLevelAgreement.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceLevelAgreementIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceLevelAgreementIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1237,7 +1237,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.Category.Load && changeTemplate.LoadSpan.Category.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1254,7 +1254,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.LoadBalancedRouteGroup.Load && changeTemplate.LoadSpan.LoadBalancedRouteGroup.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteGroupIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteGroupIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1271,7 +1271,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeTemplate.LoadSpan.LoadBalancedRouteLocation.Load && changeTemplate.LoadSpan.LoadBalancedRouteLocation.State != LoadSpanState.Dirty)
 				{
-					loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteLocationIdentifier, 0);
+					loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteLocationIdentifier, 0);
 
 					if (loadedIdentifier > 0)
 					{
@@ -1510,7 +1510,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, query);
 				if(reader != null && reader.Read())
 				{
-					int loadedIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+					int loadedIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 					Fenvolia.cSupport.Entities.ChangeTemplate foundChangeTemplate = new Fenvolia.cSupport.Entities.ChangeTemplate(loadedIdentifier, loadSpan);
 					return LoadFromReader(foundChangeTemplate, reader);
 				}

@@ -670,7 +670,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					return this.LoadFromReader(new ChangeWorkHistory((int) DataAccessHelper.GetValueFromReader(reader, @"ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new ChangeWorkHistory(DataAccessHelper.GetValueFromReader(reader, @"ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -753,7 +753,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Every row is built from its ID with the same load span, so all items
 						// share one span.
-						changeWorkHistory = new ChangeWorkHistory((int) DataAccessHelper.GetValueFromReader(reader, @"ID", 0), loadSpan);
+						changeWorkHistory = new ChangeWorkHistory(DataAccessHelper.GetValueFromReader(reader, @"ID", 0), loadSpan);
 						collection.Add(this.LoadFromReader(changeWorkHistory, reader));
 					} 
 					while (reader.Read());
@@ -897,7 +897,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// NULL reads back as DateTime.MinValue, the same value that Insert and Update
 					// write as NULL, so an unset date round-trips.
-					changeWorkHistory.CreatedDate = (DateTime) DataAccessHelper.GetValueFromReader(reader, @"DT_CREATED", DateTime.MinValue);
+					changeWorkHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, @"DT_CREATED", DateTime.MinValue);
 				}
 				
 				#endregion
@@ -907,7 +907,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeWorkHistory.LoadSpan.Entry.Load && changeWorkHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
 					// NULL text columns come back as empty strings, not null.
-					changeWorkHistory.Entry = (string) DataAccessHelper.GetValueFromReader(reader, @"ENTRY", string.Empty);
+					changeWorkHistory.Entry = DataAccessHelper.GetValueFromReader(reader, @"ENTRY", string.Empty);
 				}
 				
 				#endregion
@@ -916,7 +916,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeWorkHistory.LoadSpan.ChangeNumber.Load && changeWorkHistory.LoadSpan.ChangeNumber.State != LoadSpanState.Dirty)
 				{
-					changeWorkHistory.ChangeNumber = (string) DataAccessHelper.GetValueFromReader(reader, @"CHANGE_NUMBER", string.Empty);
+					changeWorkHistory.ChangeNumber = DataAccessHelper.GetValueFromReader(reader, @"CHANGE_NUMBER", string.Empty);
 				}
 				
 				#endregion
@@ -925,7 +925,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (changeWorkHistory.LoadSpan.TimeWorked.Load && changeWorkHistory.LoadSpan.TimeWorked.State != LoadSpanState.Dirty)
 				{
-					changeWorkHistory.TimeWorked = (int) DataAccessHelper.GetValueFromReader(reader, @"TIME_WORKED", 0);
+					changeWorkHistory.TimeWorked = DataAccessHelper.GetValueFromReader(reader, @"TIME_WORKED", 0);
 				}
 				
 				#endregion
@@ -939,7 +939,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (changeWorkHistory.LoadSpan.Owner.Load &&
 					changeWorkHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					ownerFromReader = (int) DataAccessHelper.GetValueFromReader(reader, @"ID_OWNER", 0);
+					ownerFromReader = DataAccessHelper.GetValueFromReader(reader, @"ID_OWNER", 0);
 
 					// An owner id of 0 or NULL becomes an empty SupportRepresentative rather than
 					// null. A matching id keeps the existing Owner object. A different id replaces

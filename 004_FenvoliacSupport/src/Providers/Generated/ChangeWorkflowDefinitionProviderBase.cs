@@ -434,7 +434,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
         if (reader != null && reader.Read())
         {
-          ChangeWorkflowDefinition changeWorkflowDefinition = new ChangeWorkflowDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+          ChangeWorkflowDefinition changeWorkflowDefinition = new ChangeWorkflowDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
           return this.LoadFromReader(changeWorkflowDefinition, reader);
         }
 
@@ -536,7 +536,7 @@ namespace Fenvolia.cSupport.Providers.Generated
           do
           {
             // Each row gets its own entity sharing the same load span, built from that row's ID.
-            changeWorkflowDefinition = new ChangeWorkflowDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+            changeWorkflowDefinition = new ChangeWorkflowDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
             collection.Add(this.LoadFromReader(changeWorkflowDefinition, reader));
           }
@@ -711,7 +711,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         if (changeWorkflowDefinition.LoadSpan.Workflow.Load == true && changeWorkflowDefinition.LoadSpan.Workflow.State != LoadSpanState.Dirty)
         {
           // string.Empty is passed as the fallback value for the column.
-          changeWorkflowDefinition.Workflow = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Workflow, string.Empty);
+          changeWorkflowDefinition.Workflow = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Workflow, string.Empty);
         }
 
         changeWorkflowDefinition.SetLoadingStatus(false);

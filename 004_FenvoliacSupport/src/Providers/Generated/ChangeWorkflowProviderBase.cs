@@ -495,7 +495,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the row's ID column, with 0 used if the value is
 					// null.
-					return this.LoadFromReader(new ChangeWorkflow((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new ChangeWorkflow(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				// Unlike the entity-based overload, an empty result gives null instead of an
@@ -641,7 +641,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						item = new ChangeWorkflow(
-						(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(this.LoadFromReader(item, reader));
 					}
 					while (reader.Read());
@@ -880,7 +880,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// the same condition. Database NULL becomes an empty string.
 				if (changeWorkflow.LoadSpan.Workflow.Load && changeWorkflow.LoadSpan.Workflow.State != LoadSpanState.Dirty)
 				{
-					changeWorkflow.Workflow = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Workflow, String.Empty);
+					changeWorkflow.Workflow = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Workflow, String.Empty);
 				}
 
 				changeWorkflow.SetLoadingStatus(false);

@@ -438,7 +438,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The entity takes its identifier from the ID column, defaulting to 0 when
                     // that column is NULL.
-                    CompanyAuditHistory companyAuditHistory = new CompanyAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                    CompanyAuditHistory companyAuditHistory = new CompanyAuditHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return LoadFromReader(companyAuditHistory, reader);
                 }
                 else
@@ -542,7 +542,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // Each row is keyed by its ID column, which defaults to 0 when NULL, and
                         // is then filled from the same reader position.
-                        companyAuditHistory = new CompanyAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, Convert.ToInt32(0)), loadSpan);
+                        companyAuditHistory = new CompanyAuditHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, Convert.ToInt32(0)), loadSpan);
                         companyAuditHistorys.Add(LoadFromReader(companyAuditHistory, reader));
                     } while (reader.Read());
 
@@ -713,17 +713,17 @@ namespace Fenvolia.cSupport.Providers.Generated
             // column is only in the reader when that method selected it.
             if (companyAuditHistory.LoadSpan.CreatedDate.Load && companyAuditHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
             {
-                companyAuditHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+                companyAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
             }
             if (companyAuditHistory.LoadSpan.Entry.Load && companyAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
             {
                 // A NULL ENTRY becomes string.Empty.
-                companyAuditHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+                companyAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
             }
             Int32 identifier = default(Int32);
             if (companyAuditHistory.LoadSpan.Owner.Load && companyAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
             {
-                identifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+                identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 
                 // A NULL ID_OWNER is read as 0, so any value that is not positive means no owner
                 // and gets an empty SupportRepresentative. An Owner that already has the same
@@ -744,7 +744,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             {
                 // The same rules apply to Company. The identifier variable is reused from the
                 // Owner block.
-                identifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
+                identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
 
                 if (identifier > 0)
                 {

@@ -1105,7 +1105,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(reader != null && reader.Read())
 				{
 					// Create the Company.
-					Company company = new Company((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					Company company = new Company(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					
 					// Hydrate the data from the IDataReader.
 					return LoadFromReader(company, reader);
@@ -1178,7 +1178,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every Company in the collection is given the same loadSpan instance.
-						company = new Company((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						company = new Company(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collection.Add(LoadFromReader(company, reader));
 					} while(reader.Read());
 					collection.IsLoading = false;
@@ -1339,7 +1339,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL GUID reads as Guid.Empty. Insert and Update write Guid.Empty back as
 					// NULL, so the value survives a load-and-save round trip unchanged.
-					company.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
+					company.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
 				}
 
 				if(company.LoadSpan.Name.Load && company.LoadSpan.Name.State != LoadSpanState.Dirty)
@@ -1347,124 +1347,124 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// A NULL column comes back as string.Empty, not null. Insert writes only null
 					// as DBNull, so a reloaded value that is later marked dirty is saved as ''
 					// instead of NULL.
-					company.Name = (string)DataAccessHelper.GetValueFromReader(reader, "COMPANY_NAME", string.Empty);
+					company.Name = DataAccessHelper.GetValueFromReader(reader, "COMPANY_NAME", string.Empty);
 				}
 
 				if(company.LoadSpan.Number.Load && company.LoadSpan.Number.State != LoadSpanState.Dirty)
 				{
-					company.Number = (string)DataAccessHelper.GetValueFromReader(reader, "NUMBER", string.Empty);
+					company.Number = DataAccessHelper.GetValueFromReader(reader, "NUMBER", string.Empty);
 				}
 
 				if(company.LoadSpan.Phone.Load && company.LoadSpan.Phone.State != LoadSpanState.Dirty)
 				{
-					company.Phone = (string)DataAccessHelper.GetValueFromReader(reader, "PHONE", string.Empty);
+					company.Phone = DataAccessHelper.GetValueFromReader(reader, "PHONE", string.Empty);
 				}
 
 				if(company.LoadSpan.Location.Load && company.LoadSpan.Location.State != LoadSpanState.Dirty)
 				{
-					company.Location = (string)DataAccessHelper.GetValueFromReader(reader, "LOCATION", string.Empty);
+					company.Location = DataAccessHelper.GetValueFromReader(reader, "LOCATION", string.Empty);
 				}
 
 				if(company.LoadSpan.Industry.Load && company.LoadSpan.Industry.State != LoadSpanState.Dirty)
 				{
-					company.Industry = (string)DataAccessHelper.GetValueFromReader(reader, "INDUSTRY", string.Empty);
+					company.Industry = DataAccessHelper.GetValueFromReader(reader, "INDUSTRY", string.Empty);
 				}
 
 				if(company.LoadSpan.Region.Load && company.LoadSpan.Region.State != LoadSpanState.Dirty)
 				{
-					company.Region = (string)DataAccessHelper.GetValueFromReader(reader, "REGION", string.Empty);
+					company.Region = DataAccessHelper.GetValueFromReader(reader, "REGION", string.Empty);
 				}
 
 				if(company.LoadSpan.Comments.Load && company.LoadSpan.Comments.State != LoadSpanState.Dirty)
 				{
-					company.Comments = (string)DataAccessHelper.GetValueFromReader(reader, "COMMENTS", string.Empty);
+					company.Comments = DataAccessHelper.GetValueFromReader(reader, "COMMENTS", string.Empty);
 				}
 
 				if(company.LoadSpan.PendingDeletion.Load && company.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-    				company.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+    				company.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				}
 
 				if(company.LoadSpan.StreetAddress1.Load && company.LoadSpan.StreetAddress1.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddress1 = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS1", string.Empty);
+					company.StreetAddress1 = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS1", string.Empty);
 				}
 
 				if(company.LoadSpan.StreetAddress2.Load && company.LoadSpan.StreetAddress2.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddress2 = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS2", string.Empty);
+					company.StreetAddress2 = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS2", string.Empty);
 				}
 
 				if(company.LoadSpan.StreetAddress3.Load && company.LoadSpan.StreetAddress3.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddress3 = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS3", string.Empty);
+					company.StreetAddress3 = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS3", string.Empty);
 				}
 
 				if(company.LoadSpan.StreetAddressCity.Load && company.LoadSpan.StreetAddressCity.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddressCity = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_CITY", string.Empty);
+					company.StreetAddressCity = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_CITY", string.Empty);
 				}
 
 				if(company.LoadSpan.StreetAddressState.Load && company.LoadSpan.StreetAddressState.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddressState = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_STATE", string.Empty);
+					company.StreetAddressState = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_STATE", string.Empty);
 				}
 
 				if(company.LoadSpan.StreetAddressPostalCode.Load && company.LoadSpan.StreetAddressPostalCode.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddressPostalCode = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_POSTAL", string.Empty);
+					company.StreetAddressPostalCode = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_POSTAL", string.Empty);
 				}
 
 				if(company.LoadSpan.StreetAddressCountry.Load && company.LoadSpan.StreetAddressCountry.State != LoadSpanState.Dirty)
 				{
-					company.StreetAddressCountry = (string)DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_COUNTRY", string.Empty);
+					company.StreetAddressCountry = DataAccessHelper.GetValueFromReader(reader, "STREET_ADDRESS_COUNTRY", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddress1.Load && company.LoadSpan.MailingAddress1.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddress1 = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS1", string.Empty);
+					company.MailingAddress1 = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS1", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddress2.Load && company.LoadSpan.MailingAddress2.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddress2 = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS2", string.Empty);
+					company.MailingAddress2 = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS2", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddress3.Load && company.LoadSpan.MailingAddress3.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddress3 = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS3", string.Empty);
+					company.MailingAddress3 = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS3", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddressCity.Load && company.LoadSpan.MailingAddressCity.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddressCity = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_CITY", string.Empty);
+					company.MailingAddressCity = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_CITY", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddressState.Load && company.LoadSpan.MailingAddressState.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddressState = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_STATE", string.Empty);
+					company.MailingAddressState = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_STATE", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddressPostalCode.Load && company.LoadSpan.MailingAddressPostalCode.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddressPostalCode = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_POSTAL", string.Empty);
+					company.MailingAddressPostalCode = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_POSTAL", string.Empty);
 				}
 
 				if(company.LoadSpan.MailingAddressCountry.Load && company.LoadSpan.MailingAddressCountry.State != LoadSpanState.Dirty)
 				{
-					company.MailingAddressCountry = (string)DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_COUNTRY", string.Empty);
+					company.MailingAddressCountry = DataAccessHelper.GetValueFromReader(reader, "MAIL_ADDRESS_COUNTRY", string.Empty);
 				}
 
 				if(company.LoadSpan.IsVendor.Load && company.LoadSpan.IsVendor.State != LoadSpanState.Dirty)
 				{
-					company.IsVendor = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_VENDOR", false);
+					company.IsVendor = DataAccessHelper.GetValueFromReader(reader, "IS_VENDOR", false);
 				}
 
 				if(company.LoadSpan.MemberOfCompanyStructure.Load)
 				{
 				    // There is no Dirty check here because this value is computed by the SELECT
 				    // and is never written by Insert or Update.
-				    company.MemberOfCompanyStructure = (bool)DataAccessHelper.GetValueFromReader(reader, "MemberOfCompanyStructure", false);
+				    company.MemberOfCompanyStructure = DataAccessHelper.GetValueFromReader(reader, "MemberOfCompanyStructure", false);
 				}
 
 				// This one variable is reused for every foreign key below. Each branch assigns it
@@ -1473,7 +1473,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if(company.LoadSpan.PrimaryContact.Load && company.LoadSpan.PrimaryContact.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
 					// A key of 0 or NULL, which GetValueFromReader maps to 0, takes the else
 					// branch. A positive key replaces the related entity only when its identifier
 					// differs. If it matches, the instance already held, with whatever it has
@@ -1495,7 +1495,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.ServiceLevelAgreement.Load && company.LoadSpan.ServiceLevelAgreement.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_SLA", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_SLA", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.ServiceLevelAgreement.Identifier)
@@ -1511,7 +1511,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.ApprovalCycle.Load && company.LoadSpan.ApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.ApprovalCycle.Identifier)
@@ -1527,7 +1527,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.PurchasingApprovalCycle.Load && company.LoadSpan.PurchasingApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASING_APPROVAL_CYCLE", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASING_APPROVAL_CYCLE", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.PurchasingApprovalCycle.Identifier)
@@ -1543,7 +1543,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.PrimaryGroup.Load && company.LoadSpan.PrimaryGroup.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PRIMARY_GROUP", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_PRIMARY_GROUP", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.PrimaryGroup.Identifier)
@@ -1559,7 +1559,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.CostCenter.Load && company.LoadSpan.CostCenter.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_COST_CENTER", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_COST_CENTER", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.CostCenter.Identifier)
@@ -1575,7 +1575,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.JobFunction.Load && company.LoadSpan.JobFunction.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_JOB_FUNCTION", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_JOB_FUNCTION", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.JobFunction.Identifier)
@@ -1591,7 +1591,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.Parent.Load && company.LoadSpan.Parent.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.Parent.Identifier)
@@ -1610,7 +1610,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.CompanyRelationshipLabel.Load && company.LoadSpan.CompanyRelationshipLabel.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_COMPANY_RELATIONSHIP_LABEL", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_COMPANY_RELATIONSHIP_LABEL", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.CompanyRelationshipLabel.Identifier)
@@ -1626,7 +1626,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(company.LoadSpan.AssociatedConfigurationItem.Load && company.LoadSpan.AssociatedConfigurationItem.State != LoadSpanState.Dirty)
 				{
-					foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CONFIGURATION_ITEM", 0);
+					foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_CONFIGURATION_ITEM", 0);
 					if(foreignKey > 0)
 					{
 						if(foreignKey != company.AssociatedConfigurationItem.Identifier)
@@ -1951,7 +1951,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(reader != null && reader.Read())
 				{
 					// Create the Company.
-					Company comp = new Company((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					Company comp = new Company(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					
 					// Hydrate the data from the IDataReader.
 					return LoadFromReader(comp, reader);

@@ -366,7 +366,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (reader != null && reader.Read())
                 {
                     CompanyRelationshipLabel companyRelationshipLabel = new CompanyRelationshipLabel(
-                        (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return LoadFromReader(companyRelationshipLabel, reader);
                 }
                 // Only the first row is used. Extra rows are ignored, and an empty result gives
@@ -464,7 +464,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                         // Each row gets a new entity built from its ID column and the shared load
                         // span.
                         companyRelationshipLabel = new CompanyRelationshipLabel(
-                            (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                            DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         companyRelationshipLabelCollection.Add(LoadFromReader(companyRelationshipLabel, reader));
                     }
                     while (reader.Read());
@@ -626,12 +626,12 @@ namespace Fenvolia.cSupport.Providers.Generated
                 companyRelationshipLabel.SetLoadingStatus(true);
                 if (companyRelationshipLabel.LoadSpan.Label.Load && companyRelationshipLabel.LoadSpan.Label.State != LoadSpanState.Dirty)
                 {
-                    companyRelationshipLabel.Label = (string)DataAccessHelper.GetValueFromReader(reader, "LABEL", string.Empty);
+                    companyRelationshipLabel.Label = DataAccessHelper.GetValueFromReader(reader, "LABEL", string.Empty);
                 }
 
                 if (companyRelationshipLabel.LoadSpan.Position.Load && companyRelationshipLabel.LoadSpan.Position.State != LoadSpanState.Dirty)
                 {
-                    companyRelationshipLabel.Position = (int)DataAccessHelper.GetValueFromReader(reader, "POSITION", 0);
+                    companyRelationshipLabel.Position = DataAccessHelper.GetValueFromReader(reader, "POSITION", 0);
                 }
 
                 companyRelationshipLabel.SetLoadingStatus(false);
@@ -758,7 +758,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (reader != null && reader.Read())
                 {
                     CompanyRelationshipLabel returnCompanyRelationshipLabel = new CompanyRelationshipLabel(
-                        (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return LoadFromReader(returnCompanyRelationshipLabel, reader);
                 }
                 return null;

@@ -477,7 +477,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					return this.LoadFromReader(
-						new ConfigurationItemAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+						new ConfigurationItemAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -563,7 +563,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						// Each row builds a new entity from the identifier in that row and the
 						// shared load span.
 						dummyConfigurationItemAttachment = new ConfigurationItemAttachment(
-							(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+							DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 							loadSpan);
 						
 						coll.Add(this.LoadFromReader(dummyConfigurationItemAttachment, reader));
@@ -697,21 +697,21 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// NULL strings are read as String.Empty, a NULL size as 0 and NULL data as
 					// null.
-					configurationItemAttachment.FileName = (string) DataAccessHelper.GetValueFromReader(
+					configurationItemAttachment.FileName = DataAccessHelper.GetValueFromReader(
 						reader, DataDefinitionsBase.FileName, String.Empty);
 					
 				}
 				if (configurationItemAttachment.LoadSpan.FileType.Load && 
 					configurationItemAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
 				{
-					configurationItemAttachment.FileType = (string) DataAccessHelper.GetValueFromReader(
+					configurationItemAttachment.FileType = DataAccessHelper.GetValueFromReader(
 						reader, DataDefinitionsBase.FileType, String.Empty);
 					
 				}
 				if (configurationItemAttachment.LoadSpan.FileSize.Load && 
 					configurationItemAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
 				{
-					configurationItemAttachment.FileSize = (int) DataAccessHelper.GetValueFromReader(
+					configurationItemAttachment.FileSize = DataAccessHelper.GetValueFromReader(
 						reader, DataDefinitionsBase.FileSize, 0);
 					
 				}
@@ -727,7 +727,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column comes back as Guid.Empty. Insert and Update write Guid.Empty
 					// as NULL, so the value round-trips.
-					configurationItemAttachment.Guid = (Guid) DataAccessHelper.GetValueFromReader(
+					configurationItemAttachment.Guid = DataAccessHelper.GetValueFromReader(
 						reader, DataDefinitionsBase.Guid, Guid.Empty);
 					
 				}

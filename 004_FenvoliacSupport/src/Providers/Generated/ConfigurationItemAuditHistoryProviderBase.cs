@@ -437,7 +437,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					int localIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+					int localIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 
 					return LoadFromReader(new ConfigurationItemAuditHistory(localIdentifier, loadSpan), reader);
 				}
@@ -529,7 +529,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						int localIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+						int localIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 
 						configurationItemAuditHistory = new ConfigurationItemAuditHistory(localIdentifier, loadSpan);
 						collection.Add(LoadFromReader(configurationItemAuditHistory, reader));
@@ -659,7 +659,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemAuditHistory.LoadSpan.CreatedDate.Load && 
 					configurationItemAuditHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					configurationItemAuditHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					configurationItemAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 
 				#endregion CreatedDate
@@ -669,7 +669,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemAuditHistory.LoadSpan.Entry.Load && 
 					configurationItemAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					configurationItemAuditHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+					configurationItemAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
 				}
 
 				#endregion Entry
@@ -683,7 +683,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemAuditHistory.LoadSpan.Owner.Load && 
 					configurationItemAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					localIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+					localIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 
 					// A positive ID that matches the current Owner keeps the existing object and
 					// whatever it already holds. A NULL or 0 column becomes an empty
@@ -708,7 +708,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemAuditHistory.LoadSpan.ConfigurationItem.Load && 
 					configurationItemAuditHistory.LoadSpan.ConfigurationItem.State != LoadSpanState.Dirty)
 				{
-					localIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemIdentifier, 0);
+					localIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemIdentifier, 0);
 
 					if (localIdentifier > 0)
 					{

@@ -548,7 +548,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The new entity takes its identifier from the row. A NULL ID would come back
 					// as 0.
-					return LoadFromReader(new Fenvolia.cSupport.Entities.ConfigurationItemCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new Fenvolia.cSupport.Entities.ConfigurationItemCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -629,7 +629,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.cSupport.Entities.ConfigurationItemCorrespondenceHistory configurationItemCorrespondenceHistory = null;
 					do
 					{
-						configurationItemCorrespondenceHistory = new Fenvolia.cSupport.Entities.ConfigurationItemCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						configurationItemCorrespondenceHistory = new Fenvolia.cSupport.Entities.ConfigurationItemCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						configurationItemCorrespondenceHistoryCollection.Add(LoadFromReader(configurationItemCorrespondenceHistory, reader));
 					} while (reader.Read());
 					configurationItemCorrespondenceHistoryCollection.IsLoading = false;
@@ -758,17 +758,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// is read here exactly when it was selected. Keep the two conditions in step.
 				if (configurationItemCorrespondenceHistory.LoadSpan.CreatedDate.Load && configurationItemCorrespondenceHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					configurationItemCorrespondenceHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+					configurationItemCorrespondenceHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 				}
 				if (configurationItemCorrespondenceHistory.LoadSpan.Entry.Load && configurationItemCorrespondenceHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					configurationItemCorrespondenceHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
+					configurationItemCorrespondenceHistory.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
 				}
 
 				int tempIdentifier = 0;
 				if (configurationItemCorrespondenceHistory.LoadSpan.Owner.Load && configurationItemCorrespondenceHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 					// ID_OWNER read as NULL comes back as the default 0. Any value not above 0
 					// gives an empty SupportRepresentative rather than null. When the identifier
 					// is unchanged, the existing Owner object is kept as it is.
@@ -786,7 +786,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (configurationItemCorrespondenceHistory.LoadSpan.ConfigurationItem.Load && configurationItemCorrespondenceHistory.LoadSpan.ConfigurationItem.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CONFIGURATION_ITEM", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_CONFIGURATION_ITEM", 0);
 					// Same rule as for Owner: a missing or non-positive ID_CONFIGURATION_ITEM
 					// gives an empty ConfigurationItem. An unchanged identifier keeps the current
 					// object.

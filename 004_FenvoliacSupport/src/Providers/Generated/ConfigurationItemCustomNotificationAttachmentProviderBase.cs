@@ -467,7 +467,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// if a record was loaded execute the data load
 				if (reader != null && reader.Read() == true)
-					return this.LoadFromReader(new Fenvolia.cSupport.Entities.ConfigurationItemCustomNotificationAttachment((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new Fenvolia.cSupport.Entities.ConfigurationItemCustomNotificationAttachment(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 
 				// No matching row gives null here, unlike the entity overload, which throws.
 				return null;
@@ -555,7 +555,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row creates a fresh entity from its "ID" column, with 0 as the
 						// fallback, and shares the same load span instance.
-						item = new Fenvolia.cSupport.Entities.ConfigurationItemCustomNotificationAttachment((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						item = new Fenvolia.cSupport.Entities.ConfigurationItemCustomNotificationAttachment(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collection.Add(this.LoadFromReader(item, reader));
 					}
 					while (reader.Read() == true);
@@ -711,22 +711,22 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// overwritten by database values. GetColumnsToSelect applies the same Load/Dirty test,
 			// so every column read here was selected. The two conditions must be changed together.
 			if (configurationItemCustomNotificationAttachment.LoadSpan.FileName.Load == true && configurationItemCustomNotificationAttachment.LoadSpan.FileName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty) {
-				configurationItemCustomNotificationAttachment.FileName = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
+				configurationItemCustomNotificationAttachment.FileName = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
 			}
 			if (configurationItemCustomNotificationAttachment.LoadSpan.FileType.Load == true && configurationItemCustomNotificationAttachment.LoadSpan.FileType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty) {
-				configurationItemCustomNotificationAttachment.FileType = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
+				configurationItemCustomNotificationAttachment.FileType = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
 			}
 			if (configurationItemCustomNotificationAttachment.LoadSpan.FileSize.Load == true && configurationItemCustomNotificationAttachment.LoadSpan.FileSize.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty) {
 				// FileSize defaults to 0 when the column is NULL, so the int cast does not fail on
 				// a missing value.
-				configurationItemCustomNotificationAttachment.FileSize = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
+				configurationItemCustomNotificationAttachment.FileSize = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
 			}
 			if (configurationItemCustomNotificationAttachment.LoadSpan.FileData.Load == true && configurationItemCustomNotificationAttachment.LoadSpan.FileData.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty) {
 				// FileData falls back to null, not an empty array, when the column is NULL.
 				configurationItemCustomNotificationAttachment.FileData = (byte[])Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "FILE_DATA", null);
 			}
 			if (configurationItemCustomNotificationAttachment.LoadSpan.Guid.Load == true && configurationItemCustomNotificationAttachment.LoadSpan.Guid.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty) {
-				configurationItemCustomNotificationAttachment.Guid = (System.Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+				configurationItemCustomNotificationAttachment.Guid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
 			}
 
 			configurationItemCustomNotificationAttachment.SetLoadingStatus(false);

@@ -509,7 +509,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The identifier is read with a default of 0 and used to construct the entity
 					// before the remaining columns are loaded into it. No row returns null rather
 					// than throwing.
-					return LoadFromReader(new ConfigurationItemCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new ConfigurationItemCustomNotification(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				return null;
@@ -630,7 +630,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// A new entity is built for each row, and all of them share the same
 						// loadSpan instance.
-						ConfigurationItemCustomNotification = new ConfigurationItemCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						ConfigurationItemCustomNotification = new ConfigurationItemCustomNotification(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						ConfigurationItemCustomNotifications.Add(this.LoadFromReader(ConfigurationItemCustomNotification, reader));
 					} 
 					while(reader.Read()); 
@@ -829,27 +829,27 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// NULL or absent values fall back to string.Empty, false, Guid.Empty, or -1
 					// for DeliveryPriority. The -1 is cast to EmailPriority whether or not that
 					// enum defines it.
-					configurationItemCustomNotification.Subject = (string)DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty);
+					configurationItemCustomNotification.Subject = DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty);
 				}
 				
 				if (configurationItemCustomNotification.LoadSpan.Message.Load && configurationItemCustomNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
 				{
-					configurationItemCustomNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty);
+					configurationItemCustomNotification.Message = DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty);
 				}
 				
 				if (configurationItemCustomNotification.LoadSpan.IncludeAttachments.Load && configurationItemCustomNotification.LoadSpan.IncludeAttachments.State != LoadSpanState.Dirty)
 				{
-					configurationItemCustomNotification.IncludeAttachments = (bool)DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_CONFIGURATION_ITEM", false);
+					configurationItemCustomNotification.IncludeAttachments = DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_CONFIGURATION_ITEM", false);
 				}
 				
 				if (configurationItemCustomNotification.LoadSpan.Guid.Load && configurationItemCustomNotification.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					configurationItemCustomNotification.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
+					configurationItemCustomNotification.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
 				}
 				
 				if (configurationItemCustomNotification.LoadSpan.DeliveryPriority.Load && configurationItemCustomNotification.LoadSpan.DeliveryPriority.State != LoadSpanState.Dirty)
 				{
-					configurationItemCustomNotification.DeliveryPriority = (EmailPriority)(int)DataAccessHelper.GetValueFromReader(reader, "DELIV_PRIORITY", -1);
+					configurationItemCustomNotification.DeliveryPriority = (EmailPriority)DataAccessHelper.GetValueFromReader(reader, "DELIV_PRIORITY", -1);
 				}
 				
 				configurationItemCustomNotification.SetLoadingStatus(false);

@@ -1286,7 +1286,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 
 				if (reader != null && reader.Read())
-					return LoadFromReader(new ConfigurationItemIntegrationDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new ConfigurationItemIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				else
 					return null;
 			}
@@ -1351,7 +1351,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets its own entity, but all of them share the one loadSpan
 						// instance passed in. An identifier read as NULL becomes 0.
-						configurationItemIntegrationDefinition = new ConfigurationItemIntegrationDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						configurationItemIntegrationDefinition = new ConfigurationItemIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						configurationItemIntegrationDefinitionCollection.Add(LoadFromReader(configurationItemIntegrationDefinition, reader));
 					}
 					while (reader.Read());
@@ -1472,97 +1472,97 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// of the SELECT. Reading such a field here would ask the reader for a column it
 				// does not have.
 				if (configurationItemIntegrationDefinition.LoadSpan.Label.Load && configurationItemIntegrationDefinition.LoadSpan.Label.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.Label = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
+					configurationItemIntegrationDefinition.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
 				
 				// NULL columns come back as the default passed in: string.Empty for text, false
 				// for flags, 0 for numbers and DateTime.MinValue for the date. A loaded entity
 				// therefore never holds null strings.
 				if (configurationItemIntegrationDefinition.LoadSpan.ConnectionString.Load && configurationItemIntegrationDefinition.LoadSpan.ConnectionString.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.ConnectionString = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConnectionString, string.Empty);
+					configurationItemIntegrationDefinition.ConnectionString = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConnectionString, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.WindowsAuthentication.Load && configurationItemIntegrationDefinition.LoadSpan.WindowsAuthentication.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.WindowsAuthentication = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WindowsAuthentication, false);
+					configurationItemIntegrationDefinition.WindowsAuthentication = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WindowsAuthentication, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.SQLQuery.Load && configurationItemIntegrationDefinition.LoadSpan.SQLQuery.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.SQLQuery = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SQLQuery, string.Empty);
+					configurationItemIntegrationDefinition.SQLQuery = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SQLQuery, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.User.Load && configurationItemIntegrationDefinition.LoadSpan.User.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.User = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.User, string.Empty);
+					configurationItemIntegrationDefinition.User = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.User, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.Password.Load && configurationItemIntegrationDefinition.LoadSpan.Password.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.Password = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
+					configurationItemIntegrationDefinition.Password = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.ConfigurationItemNameColumn.Load && configurationItemIntegrationDefinition.LoadSpan.ConfigurationItemNameColumn.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.ConfigurationItemNameColumn = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemNameColumn, string.Empty);
+					configurationItemIntegrationDefinition.ConfigurationItemNameColumn = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemNameColumn, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.MapConfigurationItemType.Load && configurationItemIntegrationDefinition.LoadSpan.MapConfigurationItemType.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.MapConfigurationItemType = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapConfigurationItemType, false);
+					configurationItemIntegrationDefinition.MapConfigurationItemType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapConfigurationItemType, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.ConfigurationItemTypeColumn.Load && configurationItemIntegrationDefinition.LoadSpan.ConfigurationItemTypeColumn.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.ConfigurationItemTypeColumn = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemTypeColumn, string.Empty);
+					configurationItemIntegrationDefinition.ConfigurationItemTypeColumn = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemTypeColumn, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.CreateType.Load && configurationItemIntegrationDefinition.LoadSpan.CreateType.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.CreateType = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateType, false);
+					configurationItemIntegrationDefinition.CreateType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateType, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.MapConfigurationItemStatus.Load && configurationItemIntegrationDefinition.LoadSpan.MapConfigurationItemStatus.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.MapConfigurationItemStatus = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapConfigurationItemStatus, false);
+					configurationItemIntegrationDefinition.MapConfigurationItemStatus = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapConfigurationItemStatus, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.ConfigurationItemStatusColumn.Load && configurationItemIntegrationDefinition.LoadSpan.ConfigurationItemStatusColumn.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.ConfigurationItemStatusColumn = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemStatusColumn, string.Empty);
+					configurationItemIntegrationDefinition.ConfigurationItemStatusColumn = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemStatusColumn, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.CreateStatus.Load && configurationItemIntegrationDefinition.LoadSpan.CreateStatus.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.CreateStatus = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateStatus, false);
+					configurationItemIntegrationDefinition.CreateStatus = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateStatus, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.MapOwner.Load && configurationItemIntegrationDefinition.LoadSpan.MapOwner.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.MapOwner = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapOwner, false);
+					configurationItemIntegrationDefinition.MapOwner = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapOwner, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.OwnerFirstNameColumn.Load && configurationItemIntegrationDefinition.LoadSpan.OwnerFirstNameColumn.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.OwnerFirstNameColumn = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerFirstNameColumn, string.Empty);
+					configurationItemIntegrationDefinition.OwnerFirstNameColumn = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerFirstNameColumn, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.OwnerLastNameColumn.Load && configurationItemIntegrationDefinition.LoadSpan.OwnerLastNameColumn.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.OwnerLastNameColumn = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerLastNameColumn, string.Empty);
+					configurationItemIntegrationDefinition.OwnerLastNameColumn = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerLastNameColumn, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.OwnerEmailColumn.Load && configurationItemIntegrationDefinition.LoadSpan.OwnerEmailColumn.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.OwnerEmailColumn = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerEmailColumn, string.Empty);
+					configurationItemIntegrationDefinition.OwnerEmailColumn = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerEmailColumn, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.CreateCustomerOwner.Load && configurationItemIntegrationDefinition.LoadSpan.CreateCustomerOwner.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.CreateCustomerOwner = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateCustomerOwner, false);
+					configurationItemIntegrationDefinition.CreateCustomerOwner = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateCustomerOwner, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.MappedColumns.Load && configurationItemIntegrationDefinition.LoadSpan.MappedColumns.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.MappedColumns = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MappedColumns, string.Empty);
+					configurationItemIntegrationDefinition.MappedColumns = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MappedColumns, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.MappedCustomFieldColumns.Load && configurationItemIntegrationDefinition.LoadSpan.MappedCustomFieldColumns.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.MappedCustomFieldColumns = (System.String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MappedCustomFieldColumns, string.Empty);
+					configurationItemIntegrationDefinition.MappedCustomFieldColumns = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MappedCustomFieldColumns, string.Empty);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.Active.Load && configurationItemIntegrationDefinition.LoadSpan.Active.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.Active = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Active, false);
+					configurationItemIntegrationDefinition.Active = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Active, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.AgentThreshold.Load && configurationItemIntegrationDefinition.LoadSpan.AgentThreshold.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.AgentThreshold = (System.Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AgentThreshold, 0);
+					configurationItemIntegrationDefinition.AgentThreshold = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AgentThreshold, 0);
 				
 				// MinValue is the no-value marker that Insert and Update write back as NULL.
 				if (configurationItemIntegrationDefinition.LoadSpan.DateTimeLastSync.Load && configurationItemIntegrationDefinition.LoadSpan.DateTimeLastSync.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.DateTimeLastSync = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateTimeLastSync, DateTime.MinValue);
+					configurationItemIntegrationDefinition.DateTimeLastSync = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateTimeLastSync, DateTime.MinValue);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.OverrideSchedule.Load && configurationItemIntegrationDefinition.LoadSpan.OverrideSchedule.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.OverrideSchedule = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OverrideSchedule, false);
+					configurationItemIntegrationDefinition.OverrideSchedule = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OverrideSchedule, false);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.PendingDeletion.Load && configurationItemIntegrationDefinition.LoadSpan.PendingDeletion.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.PendingDeletion = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					configurationItemIntegrationDefinition.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				
 				// The stored integer is cast straight to the enum. A value with no named member is
 				// kept as it is.
 				if (configurationItemIntegrationDefinition.LoadSpan.SyncFields.Load && configurationItemIntegrationDefinition.LoadSpan.SyncFields.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.SyncFields = (ConfigurationItemIntegrationFields)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SyncFields, 0);
+					configurationItemIntegrationDefinition.SyncFields = (ConfigurationItemIntegrationFields)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SyncFields, 0);
 				
 				if (configurationItemIntegrationDefinition.LoadSpan.MapOwnerType.Load && configurationItemIntegrationDefinition.LoadSpan.MapOwnerType.State != LoadSpans.LoadSpanState.Dirty)
-					configurationItemIntegrationDefinition.MapOwnerType = (EntityTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapOwnerType, 0);
+					configurationItemIntegrationDefinition.MapOwnerType = (EntityTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MapOwnerType, 0);
 
 				// value is reused by each of the four related-entity blocks below.
 				int value = 0;
 				if (configurationItemIntegrationDefinition.LoadSpan.DefaultCustomerOwner.Load && configurationItemIntegrationDefinition.LoadSpan.DefaultCustomerOwner.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					value = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultCustomerOwnerIdentifier, 0);
+					value = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultCustomerOwnerIdentifier, 0);
 
 					// A positive value means a linked row. If it equals the identifier already
 					// held, the existing object is kept, along with anything loaded on it.
@@ -1585,7 +1585,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (configurationItemIntegrationDefinition.LoadSpan.DefaultRepOwner.Load && configurationItemIntegrationDefinition.LoadSpan.DefaultRepOwner.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					value = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultRepOwnerIdentifier, 0);
+					value = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultRepOwnerIdentifier, 0);
 
 					if (value > 0)
 					{
@@ -1602,7 +1602,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (configurationItemIntegrationDefinition.LoadSpan.DefaultConfigurationItemType.Load && configurationItemIntegrationDefinition.LoadSpan.DefaultConfigurationItemType.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					value = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultConfigurationItemTypeIdentifier, 0);
+					value = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultConfigurationItemTypeIdentifier, 0);
 
 					if (value > 0)
 					{
@@ -1619,7 +1619,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (configurationItemIntegrationDefinition.LoadSpan.DefaultConfigurationItemStatus.Load && configurationItemIntegrationDefinition.LoadSpan.DefaultConfigurationItemStatus.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					value = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultConfigurationItemStatusIdentifier, 0);
+					value = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultConfigurationItemStatusIdentifier, 0);
 
 					if (value > 0)
 					{
@@ -1916,7 +1916,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// Only the first match is read, and any other duplicates are ignored.
-					var temp = new ConfigurationItemIntegrationDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					var temp = new ConfigurationItemIntegrationDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(temp, reader);
 				}
 				else

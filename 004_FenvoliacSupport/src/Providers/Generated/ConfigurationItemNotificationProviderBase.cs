@@ -458,7 +458,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The identifier is read first so that the entity can be built before its
 					// other fields are filled.
-					int identifier = (int) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Identifier, 0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Identifier, 0);
 					ConfigurationItemNotification entity = new ConfigurationItemNotification(identifier, loadSpan);
 					
 					return this.LoadFromReader(entity, reader);
@@ -538,7 +538,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ConfigurationItemNotification configurationItemNotification;
 					do
 					{
-						int identifier = (int) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Identifier, 0);
+						int identifier = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Identifier, 0);
 						configurationItemNotification = new ConfigurationItemNotification(identifier, loadSpan);
 						configurationItemNotificationCollection.Add(this.LoadFromReader(configurationItemNotification, reader));
 					}
@@ -669,26 +669,26 @@ namespace Fenvolia.cSupport.Providers.Generated
         			
 					// A NULL column yields the fallback value: DateTime.MinValue here,
 					// String.Empty for Message and 0 for the event.
-					configurationItemNotification.DateCreated = (DateTime) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.DateCreated, DateTime.MinValue);
+					configurationItemNotification.DateCreated = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.DateCreated, DateTime.MinValue);
 				}
 
 				if (configurationItemNotification.LoadSpan.Message.Load && (configurationItemNotification.LoadSpan.Message.State != LoadSpanState.Dirty))
 				{
         			
-					configurationItemNotification.Message = (string) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Message, String.Empty);
+					configurationItemNotification.Message = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.Message, String.Empty);
 				}
 
 				if (configurationItemNotification.LoadSpan.NotificationEvent.Load && (configurationItemNotification.LoadSpan.NotificationEvent.State != LoadSpanState.Dirty))
 				{
         			
-					configurationItemNotification.NotificationEvent = (ConfigurationItemNotificationEvent) (int) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.NotificationEvent, 0);
+					configurationItemNotification.NotificationEvent = (ConfigurationItemNotificationEvent) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.NotificationEvent, 0);
 				}
 
                 // identifier is reused for each related key and reassigned before every use.
                 int identifier = 0;
 				if (configurationItemNotification.LoadSpan.ConfigurationItem.Load && (configurationItemNotification.LoadSpan.ConfigurationItem.State != LoadSpanState.Dirty))
 				{
-					identifier = (int) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.ConfigurationItemIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.ConfigurationItemIdentifier, 0);
 					// A positive key replaces the related object only when it differs, so an
 					// already loaded instance with the same identifier is kept. A NULL or 0 key
 					// gives a new empty object rather than null.
@@ -706,7 +706,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (configurationItemNotification.LoadSpan.InitiatingSupportRep.Load && (configurationItemNotification.LoadSpan.InitiatingSupportRep.State != LoadSpanState.Dirty))
 				{
-					identifier = (int) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != configurationItemNotification.InitiatingSupportRep.Identifier)
@@ -721,7 +721,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (configurationItemNotification.LoadSpan.PreviousStatus.Load && (configurationItemNotification.LoadSpan.PreviousStatus.State != LoadSpanState.Dirty))
 				{
-					identifier = (int) DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.PreviousStatusIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemNotificationProviderBase.DataDefinitionsBase.PreviousStatusIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != configurationItemNotification.PreviousStatus.Identifier)

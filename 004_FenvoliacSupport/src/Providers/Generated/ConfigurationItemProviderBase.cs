@@ -1276,7 +1276,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The key is the first selected column, so it can be read before
                     // LoadFromReader runs; a NULL key would give an entity with identifier 0.
-                    return LoadFromReader(new ConfigurationItem((int)reader.GetValueFromReader(DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new ConfigurationItem(reader.GetValueFromReader(DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 else
                 {
@@ -1374,7 +1374,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // Every row gets a new entity constructed with the same loadSpan passed by
                         // the caller.
-                        configurationItem = new ConfigurationItem((int)dataReader.GetValueFromReader(DataDefinitionsBase.Identifier, 0), loadSpan);
+                        configurationItem = new ConfigurationItem(dataReader.GetValueFromReader(DataDefinitionsBase.Identifier, 0), loadSpan);
 
                         configurationItems.Add(LoadFromReader(configurationItem, dataReader));
                     }
@@ -1557,22 +1557,22 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // NULL reads as string.Empty, so a loaded string property is never null, even
                     // when it was inserted as null.
-                    configurationItem.Name = (string)reader.GetValueFromReader(DataDefinitionsBase.Name, string.Empty);
+                    configurationItem.Name = reader.GetValueFromReader(DataDefinitionsBase.Name, string.Empty);
                 }
 
                 if (configurationItem.LoadSpan.Guid.Load && configurationItem.LoadSpan.Guid.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.Guid = (Guid)reader.GetValueFromReader(DataDefinitionsBase.Guid, Guid.Empty);
+                    configurationItem.Guid = reader.GetValueFromReader(DataDefinitionsBase.Guid, Guid.Empty);
                 }
 
                 if (configurationItem.LoadSpan.Description.Load && configurationItem.LoadSpan.Description.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.Description = (string)reader.GetValueFromReader(DataDefinitionsBase.Description, string.Empty);
+                    configurationItem.Description = reader.GetValueFromReader(DataDefinitionsBase.Description, string.Empty);
                 }
 
                 if (configurationItem.LoadSpan.Location.Load && configurationItem.LoadSpan.Location.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.Location = (string)reader.GetValueFromReader(DataDefinitionsBase.Location, string.Empty);
+                    configurationItem.Location = reader.GetValueFromReader(DataDefinitionsBase.Location, string.Empty);
                 }
 
                 if (configurationItem.LoadSpan.WarrantyEndDate.Load && configurationItem.LoadSpan.WarrantyEndDate.State != LoadSpanState.Dirty)
@@ -1580,22 +1580,22 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // NULL reads as DateTime.MinValue, the same sentinel that Insert and Update
                     // write as NULL, so "no date" round-trips. The same holds for the maintenance
                     // and lease end dates below.
-                    configurationItem.WarrantyEndDate = (DateTime)reader.GetValueFromReader(DataDefinitionsBase.WarrantyEndDate, DateTime.MinValue);
+                    configurationItem.WarrantyEndDate = reader.GetValueFromReader(DataDefinitionsBase.WarrantyEndDate, DateTime.MinValue);
                 }
 
                 if (configurationItem.LoadSpan.MaintenanceEndDate.Load && configurationItem.LoadSpan.MaintenanceEndDate.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.MaintenanceEndDate = (DateTime)reader.GetValueFromReader(DataDefinitionsBase.MaintenanceEndDate, DateTime.MinValue);
+                    configurationItem.MaintenanceEndDate = reader.GetValueFromReader(DataDefinitionsBase.MaintenanceEndDate, DateTime.MinValue);
                 }
 
                 if (configurationItem.LoadSpan.LeaseEndDate.Load && configurationItem.LoadSpan.LeaseEndDate.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.LeaseEndDate = (DateTime)reader.GetValueFromReader(DataDefinitionsBase.LeaseEndDate, DateTime.MinValue);
+                    configurationItem.LeaseEndDate = reader.GetValueFromReader(DataDefinitionsBase.LeaseEndDate, DateTime.MinValue);
                 }
 
                 if (configurationItem.LoadSpan.Comments.Load && configurationItem.LoadSpan.Comments.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.Comments = (string)reader.GetValueFromReader(DataDefinitionsBase.Comments, string.Empty);
+                    configurationItem.Comments = reader.GetValueFromReader(DataDefinitionsBase.Comments, string.Empty);
                 }
 
                 if (configurationItem.LoadSpan.SundayStartTime.Load && configurationItem.LoadSpan.SundayStartTime.State != LoadSpanState.Dirty)
@@ -1603,98 +1603,98 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The (int) unboxes the value, so the column must be a SQL int; a smallint or
                     // bigint column would throw InvalidCastException. NULL reads as 0. The same
                     // holds for all the day time columns below.
-                    configurationItem.SundayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.SundayStartTime, 0);
+                    configurationItem.SundayStartTime = reader.GetValueFromReader(DataDefinitionsBase.SundayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.SundayEndTime.Load && configurationItem.LoadSpan.SundayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.SundayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.SundayEndTime, 0);
+                    configurationItem.SundayEndTime = reader.GetValueFromReader(DataDefinitionsBase.SundayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.MondayStartTime.Load && configurationItem.LoadSpan.MondayStartTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.MondayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.MondayStartTime, 0);
+                    configurationItem.MondayStartTime = reader.GetValueFromReader(DataDefinitionsBase.MondayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.MondayEndTime.Load && configurationItem.LoadSpan.MondayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.MondayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.MondayEndTime, 0);
+                    configurationItem.MondayEndTime = reader.GetValueFromReader(DataDefinitionsBase.MondayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.TuesdayStartTime.Load && configurationItem.LoadSpan.TuesdayStartTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.TuesdayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.TuesdayStartTime, 0);
+                    configurationItem.TuesdayStartTime = reader.GetValueFromReader(DataDefinitionsBase.TuesdayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.TuesdayEndTime.Load && configurationItem.LoadSpan.TuesdayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.TuesdayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.TuesdayEndTime, 0);
+                    configurationItem.TuesdayEndTime = reader.GetValueFromReader(DataDefinitionsBase.TuesdayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.WednesdayStartTime.Load && configurationItem.LoadSpan.WednesdayStartTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.WednesdayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.WednesdayStartTime, 0);
+                    configurationItem.WednesdayStartTime = reader.GetValueFromReader(DataDefinitionsBase.WednesdayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.WednesdayEndTime.Load && configurationItem.LoadSpan.WednesdayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.WednesdayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.WednesdayEndTime, 0);
+                    configurationItem.WednesdayEndTime = reader.GetValueFromReader(DataDefinitionsBase.WednesdayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.ThursdayStartTime.Load && configurationItem.LoadSpan.ThursdayStartTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.ThursdayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.ThursdayStartTime, 0);
+                    configurationItem.ThursdayStartTime = reader.GetValueFromReader(DataDefinitionsBase.ThursdayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.ThursdayEndTime.Load && configurationItem.LoadSpan.ThursdayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.ThursdayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.ThursdayEndTime, 0);
+                    configurationItem.ThursdayEndTime = reader.GetValueFromReader(DataDefinitionsBase.ThursdayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.FridayStartTime.Load && configurationItem.LoadSpan.FridayStartTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.FridayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.FridayStartTime, 0);
+                    configurationItem.FridayStartTime = reader.GetValueFromReader(DataDefinitionsBase.FridayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.FridayEndTime.Load && configurationItem.LoadSpan.FridayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.FridayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.FridayEndTime, 0);
+                    configurationItem.FridayEndTime = reader.GetValueFromReader(DataDefinitionsBase.FridayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.SaturdayStartTime.Load && configurationItem.LoadSpan.SaturdayStartTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.SaturdayStartTime = (int)reader.GetValueFromReader(DataDefinitionsBase.SaturdayStartTime, 0);
+                    configurationItem.SaturdayStartTime = reader.GetValueFromReader(DataDefinitionsBase.SaturdayStartTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.SaturdayEndTime.Load && configurationItem.LoadSpan.SaturdayEndTime.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.SaturdayEndTime = (int)reader.GetValueFromReader(DataDefinitionsBase.SaturdayEndTime, 0);
+                    configurationItem.SaturdayEndTime = reader.GetValueFromReader(DataDefinitionsBase.SaturdayEndTime, 0);
                 }
 
                 if (configurationItem.LoadSpan.SynchronizationKey.Load && configurationItem.LoadSpan.SynchronizationKey.State != LoadSpanState.Dirty)
                 {
-                    configurationItem.SynchronizationKey = (string)reader.GetValueFromReader(DataDefinitionsBase.SynchronizationKey, string.Empty);
+                    configurationItem.SynchronizationKey = reader.GetValueFromReader(DataDefinitionsBase.SynchronizationKey, string.Empty);
                 }
 
                 if (configurationItem.LoadSpan.PendingDeletion.Load && configurationItem.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
                 {
                     // NULL reads as false. The count and duplicate queries test this column
                     // against 1.
-                    configurationItem.PendingDeletion = (bool)reader.GetValueFromReader(DataDefinitionsBase.PendingDeletion, false);
+                    configurationItem.PendingDeletion = reader.GetValueFromReader(DataDefinitionsBase.PendingDeletion, false);
                 }
 
                 if (configurationItem.LoadSpan.CriticalDaysOfOperation.Load && configurationItem.LoadSpan.CriticalDaysOfOperation.State != LoadSpanState.Dirty)
                 {
                     // The stored int is converted back to WeekDays, mirroring the (int) cast used
                     // when writing; NULL reads as 0.
-                    configurationItem.CriticalDaysOfOperation = (WeekDays)(int)reader.GetValueFromReader(DataDefinitionsBase.CriticalDaysOfOperation, 0);
+                    configurationItem.CriticalDaysOfOperation = (WeekDays)reader.GetValueFromReader(DataDefinitionsBase.CriticalDaysOfOperation, 0);
                 }
 
                 if (configurationItem.LoadSpan.Source.Load && configurationItem.LoadSpan.Source.State != LoadSpanState.Dirty)
                 {
                     // NULL reads as -1, which is cast to ConfigurationItemSource whether or not
                     // the enum defines that value.
-                    configurationItem.Source = (ConfigurationItemSource)(int)reader.GetValueFromReader(DataDefinitionsBase.Source, -1);
+                    configurationItem.Source = (ConfigurationItemSource)reader.GetValueFromReader(DataDefinitionsBase.Source, -1);
                 }
 
                 // Reused by every reference block below; each block assigns it before reading it.
@@ -1702,7 +1702,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.Type.Load && configurationItem.LoadSpan.Type.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.TypeIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.TypeIdentifier, 0);
 
                     // A positive key that differs from the current reference replaces it with a
                     // new instance holding only that identifier. An equal key keeps the existing
@@ -1726,7 +1726,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.Status.Load && configurationItem.LoadSpan.Status.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.StatusIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.StatusIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1743,7 +1743,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.PrimaryCustomerOwner.Load && configurationItem.LoadSpan.PrimaryCustomerOwner.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.PrimaryCustomerOwnerIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.PrimaryCustomerOwnerIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1760,7 +1760,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.PrimaryRepOwner.Load && configurationItem.LoadSpan.PrimaryRepOwner.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.PrimaryRepOwnerIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.PrimaryRepOwnerIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1777,7 +1777,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.CustomerVendor.Load && configurationItem.LoadSpan.CustomerVendor.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.CustomerVendorIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.CustomerVendorIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1794,7 +1794,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.CompanyVendor.Load && configurationItem.LoadSpan.CompanyVendor.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.CompanyVendorIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.CompanyVendorIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1811,7 +1811,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.RepVendor.Load && configurationItem.LoadSpan.RepVendor.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.RepVendorIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.RepVendorIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1828,7 +1828,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.AssociatedAsset.Load && configurationItem.LoadSpan.AssociatedAsset.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.AssociatedAssetIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.AssociatedAssetIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1845,7 +1845,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.AssociatedCustomer.Load && configurationItem.LoadSpan.AssociatedCustomer.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.AssociatedCustomerIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.AssociatedCustomerIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1862,7 +1862,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.AssociatedCompany.Load && configurationItem.LoadSpan.AssociatedCompany.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.AssociatedCompanyIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.AssociatedCompanyIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1879,7 +1879,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.AssociatedRep.Load && configurationItem.LoadSpan.AssociatedRep.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.AssociatedRepIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.AssociatedRepIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1896,7 +1896,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.AssociatedCustomerGroup.Load && configurationItem.LoadSpan.AssociatedCustomerGroup.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.AssociatedCustomerGroupIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.AssociatedCustomerGroupIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1913,7 +1913,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.AssociatedRepGroup.Load && configurationItem.LoadSpan.AssociatedRepGroup.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.AssociatedRepGroupIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.AssociatedRepGroupIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -1930,7 +1930,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (configurationItem.LoadSpan.IntegrationDefinition.Load && configurationItem.LoadSpan.IntegrationDefinition.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)reader.GetValueFromReader(DataDefinitionsBase.IntegrationDefinitionIdentifier, 0);
+                    identifier = reader.GetValueFromReader(DataDefinitionsBase.IntegrationDefinitionIdentifier, 0);
 
                     if (identifier > 0)
                     {
@@ -2286,7 +2286,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (reader != null && reader.Read())
                 {
-					ConfigurationItem duplicatedConfigurationItem = new ConfigurationItem((int)reader.GetValueFromReader(DataDefinitionsBase.Identifier, 0), loadSpan);
+					ConfigurationItem duplicatedConfigurationItem = new ConfigurationItem(reader.GetValueFromReader(DataDefinitionsBase.Identifier, 0), loadSpan);
 
                     return LoadFromReader(duplicatedConfigurationItem, reader);
                 }

@@ -544,7 +544,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{					
 					// load up the entity and return it
-					return LoadFromReader(new ConfigurationItemRelationshipMap((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new ConfigurationItemRelationshipMap(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				
 				// if we've made it this far than no entry was found for given Identifier, return null
@@ -629,7 +629,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ConfigurationItemRelationshipMap configurationItemRelationshipMap = null;
 					do
 					{
-						configurationItemRelationshipMap = new ConfigurationItemRelationshipMap((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						configurationItemRelationshipMap = new ConfigurationItemRelationshipMap(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						configurationItemRelationshipMapCollection.Add(LoadFromReader(configurationItemRelationshipMap, reader));
 					} while (reader.Read());
 					configurationItemRelationshipMapCollection.IsLoading = false;
@@ -757,7 +757,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemRelationshipMap.LoadSpan.Relationship.Load &&
 					configurationItemRelationshipMap.LoadSpan.Relationship.State != LoadSpanState.Dirty)
 				{												
-					foreignKeyTemp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RelationshipIdentifier, 0);
+					foreignKeyTemp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RelationshipIdentifier, 0);
 					// A NULL column comes back as the default 0, so both 0 and NULL leave a new,
 					// empty ConfigurationItemRelationship. A referenced instance is replaced only
 					// when its Identifier differs, so an instance already holding the same key is
@@ -783,7 +783,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemRelationshipMap.LoadSpan.ParentConfigurationItem.Load &&
 					configurationItemRelationshipMap.LoadSpan.ParentConfigurationItem.State != LoadSpanState.Dirty)
 				{												
-					foreignKeyTemp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ParentConfigurationItemIdentifier, 0);
+					foreignKeyTemp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ParentConfigurationItemIdentifier, 0);
 					if (foreignKeyTemp > 0)
 					{
 						// see if we already have a valid instance for entity...
@@ -805,7 +805,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemRelationshipMap.LoadSpan.ChildConfigurationItem.Load &&
 					configurationItemRelationshipMap.LoadSpan.ChildConfigurationItem.State != LoadSpanState.Dirty)
 				{												
-					foreignKeyTemp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChildConfigurationItemIdentifier, 0);
+					foreignKeyTemp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChildConfigurationItemIdentifier, 0);
 					if (foreignKeyTemp > 0)
 					{
 						// see if we already have a valid instance for entity...

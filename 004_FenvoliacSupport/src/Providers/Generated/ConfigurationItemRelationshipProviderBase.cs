@@ -527,7 +527,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ( reader != null && reader.Read() )
 				{
 					// Only the first row is used; any further rows are ignored.
-					ConfigurationItemRelationship configurationItemRelationship = new ConfigurationItemRelationship( (int)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan );
+					ConfigurationItemRelationship configurationItemRelationship = new ConfigurationItemRelationship( DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan );
 
 					return LoadFromReader(configurationItemRelationship, reader);
 				}
@@ -633,7 +633,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ConfigurationItemRelationship configurationItemRelationship = null;
 					do
 					{
-						configurationItemRelationship = new ConfigurationItemRelationship( (int)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
+						configurationItemRelationship = new ConfigurationItemRelationship( DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
 
 						configurationItemRelationshipCollection.Add(LoadFromReader(configurationItemRelationship, reader));
 					}
@@ -844,37 +844,37 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect, because a column that was not selected cannot be read.
 				if( configurationItemRelationship.LoadSpan.Label.Load && configurationItemRelationship.LoadSpan.Label.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.Label = (string)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.LabelColumn.ColumnName, string.Empty);
+					configurationItemRelationship.Label = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.LabelColumn.ColumnName, string.Empty);
 				}
 
 				if( configurationItemRelationship.LoadSpan.OppositeLabel.Load && configurationItemRelationship.LoadSpan.OppositeLabel.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.OppositeLabel = (string)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.OppositeLabelColumn.ColumnName, string.Empty);
+					configurationItemRelationship.OppositeLabel = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.OppositeLabelColumn.ColumnName, string.Empty);
 				}
 
 				if( configurationItemRelationship.LoadSpan.LineColor.Load && configurationItemRelationship.LoadSpan.LineColor.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.LineColor = (string)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.LineColorColumn.ColumnName, string.Empty);
+					configurationItemRelationship.LineColor = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.LineColorColumn.ColumnName, string.Empty);
 				}
 
 				if( configurationItemRelationship.LoadSpan.OppositeLineColor.Load && configurationItemRelationship.LoadSpan.OppositeLineColor.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.OppositeLineColor = (string)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.OppositeLineColorColumn.ColumnName, string.Empty);
+					configurationItemRelationship.OppositeLineColor = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.OppositeLineColorColumn.ColumnName, string.Empty);
 				}
 
 				if( configurationItemRelationship.LoadSpan.LineStyle.Load && configurationItemRelationship.LoadSpan.LineStyle.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.LineStyle = (int)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.LineStyleColumn.ColumnName, 0);
+					configurationItemRelationship.LineStyle = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.LineStyleColumn.ColumnName, 0);
 				}
 
 				if( configurationItemRelationship.LoadSpan.OppositeLineStyle.Load && configurationItemRelationship.LoadSpan.OppositeLineStyle.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.OppositeLineStyle = (int)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.OppositeLineStyleColumn.ColumnName, 0);
+					configurationItemRelationship.OppositeLineStyle = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.OppositeLineStyleColumn.ColumnName, 0);
 				}
 
 				if( configurationItemRelationship.LoadSpan.PendingDeletion.Load && configurationItemRelationship.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty )
 				{
-					configurationItemRelationship.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.PendingDeletionColumn.ColumnName, false);
+					configurationItemRelationship.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProviderBase.DataDefinitionsBase.PendingDeletionColumn.ColumnName, false);
 				}
 
 				configurationItemRelationship.SetLoadingStatus(false);

@@ -355,7 +355,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (_reader != null && _reader.Read())
 				{
-					return LoadFromReader(new Fenvolia.cSupport.Entities.ConfigurationItemStatus((int) DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan), _reader);
+					return LoadFromReader(new Fenvolia.cSupport.Entities.ConfigurationItemStatus(DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan), _reader);
 				}
 				else
 				{
@@ -437,7 +437,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.cSupport.Entities.ConfigurationItemStatus _lc = null;
 					do
 					{
-						_lc = new Fenvolia.cSupport.Entities.ConfigurationItemStatus((int) DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						_lc = new Fenvolia.cSupport.Entities.ConfigurationItemStatus(DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 				        _rtn.Add(LoadFromReader(_lc, _reader));
 					} while (_reader.Read());
@@ -592,21 +592,21 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemStatus.LoadSpan.Label.Load && configurationItemStatus.LoadSpan.Label.State != LoadSpanState.Dirty) 
 				{
 					
-					configurationItemStatus.Label = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
+					configurationItemStatus.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
 					
 				}
 					
 				if (configurationItemStatus.LoadSpan.LabelOnEud.Load && configurationItemStatus.LoadSpan.LabelOnEud.State != LoadSpanState.Dirty) 
 				{
 					
-					configurationItemStatus.LabelOnEud = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LabelOnEud, string.Empty);
+					configurationItemStatus.LabelOnEud = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LabelOnEud, string.Empty);
 					
 				}
 					
 				if (configurationItemStatus.LoadSpan.PendingDeletion.Load && configurationItemStatus.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty) 
 				{
 					
-					configurationItemStatus.PendingDeletion = (bool) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					configurationItemStatus.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 					
 				}
 					
@@ -726,7 +726,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (_reader != null && _reader.Read())
 				{
-					var _configurationItemStatus = new Fenvolia.cSupport.Entities.ConfigurationItemStatus((int) DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					var _configurationItemStatus = new Fenvolia.cSupport.Entities.ConfigurationItemStatus(DataAccessHelper.GetValueFromReader(_reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(_configurationItemStatus, _reader);
 				}
 

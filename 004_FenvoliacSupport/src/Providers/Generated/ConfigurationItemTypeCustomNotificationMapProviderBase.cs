@@ -546,7 +546,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // which GetColumnsToSelect always selects; a NULL ID would read as 0.
                 if (reader != null && reader.Read())
                 {
-                    int identifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+                    int identifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
                     ConfigurationItemTypeCustomNotificationMap configurationItemTypeCustomNotificationMap = new ConfigurationItemTypeCustomNotificationMap(identifier, loadSpan);
 
                     return LoadFromReader(configurationItemTypeCustomNotificationMap, reader);
@@ -623,7 +623,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     ConfigurationItemTypeCustomNotificationMap configurationItemTypeCustomNotificationMap = null;
                     do
                     {
-                        int identifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+                        int identifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
                         configurationItemTypeCustomNotificationMap = new ConfigurationItemTypeCustomNotificationMap(identifier, loadSpan);
                         configurationItemTypeCustomNotificationMapCollection.Add(LoadFromReader(configurationItemTypeCustomNotificationMap, reader));
                     }
@@ -750,11 +750,11 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // it does not have. A NULL column reads as 0 and is cast to the enum type, giving
                 // whatever that type has for 0.
                 if (configurationItemTypeCustomNotificationMap.LoadSpan.NotificationEvent.Load && configurationItemTypeCustomNotificationMap.LoadSpan.NotificationEvent.State != LoadSpanState.Dirty)
-                    configurationItemTypeCustomNotificationMap.NotificationEvent = (ConfigurationItemNotificationEvent)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotificationEvent, 0);
+                    configurationItemTypeCustomNotificationMap.NotificationEvent = (ConfigurationItemNotificationEvent)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotificationEvent, 0);
                 if (configurationItemTypeCustomNotificationMap.LoadSpan.Recipients.Load && configurationItemTypeCustomNotificationMap.LoadSpan.Recipients.State != LoadSpanState.Dirty)
-                    configurationItemTypeCustomNotificationMap.Recipients = (ConfigurationItemRecipient)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Recipients, 0);
+                    configurationItemTypeCustomNotificationMap.Recipients = (ConfigurationItemRecipient)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Recipients, 0);
                 if (configurationItemTypeCustomNotificationMap.LoadSpan.MaintenanceWarrantyRecipients.Load && configurationItemTypeCustomNotificationMap.LoadSpan.MaintenanceWarrantyRecipients.State != LoadSpanState.Dirty)
-                    configurationItemTypeCustomNotificationMap.MaintenanceWarrantyRecipients = (ConfigurationItemMaintenanceWarrantyRecipient)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MaintenanceWarrantyRecipients, 0);
+                    configurationItemTypeCustomNotificationMap.MaintenanceWarrantyRecipients = (ConfigurationItemMaintenanceWarrantyRecipient)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MaintenanceWarrantyRecipients, 0);
 
                 // establish state for associated objects.
                 int objectIdentifier = 0;
@@ -767,7 +767,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // Identifier keeps that object and whatever it already holds. Any other key
                     // replaces it with an instance carrying only the identifier. When a positive
                     // key is read, the current association is expected to be non-null.
-                    objectIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemTypeIdentifier, 0);
+                    objectIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemTypeIdentifier, 0);
                     if (objectIdentifier > 0)
                     {
                         if (objectIdentifier != configurationItemTypeCustomNotificationMap.ConfigurationItemType.Identifier)
@@ -785,7 +785,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // Same rules as for ConfigurationItemType: 0 gives an empty
                     // ConfigurationItemCustomNotification, an unchanged key keeps the current
                     // object, and a different key replaces it.
-                    objectIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemCustomNotificationIdentifier, 0);
+                    objectIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemCustomNotificationIdentifier, 0);
                     if (objectIdentifier > 0)
                     {
                         if (objectIdentifier != configurationItemTypeCustomNotificationMap.ConfigurationItemCustomNotification.Identifier)

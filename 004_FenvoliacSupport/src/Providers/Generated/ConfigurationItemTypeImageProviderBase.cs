@@ -345,7 +345,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read()) {
 					// Only the first row is used. The identifier is read from the row and defaults
 					// to 0 if the column is NULL.
-					Fenvolia.cSupport.Entities.ConfigurationItemTypeImage configurationItemTypeImage = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Fenvolia.cSupport.Entities.ConfigurationItemTypeImage configurationItemTypeImage = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					
 					return LoadFromReader(configurationItemTypeImage, reader);
 				}
@@ -430,7 +430,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Enumerate thu the records, adding them to the collection
 					do { 
 						// Every entity in the collection shares the same load span instance.
-						configurationItemTypeImage = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						configurationItemTypeImage = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						configurationItemTypeImageCollection.Add(LoadFromReader(configurationItemTypeImage, reader));
 					} while (reader.Read());
 				
@@ -570,7 +570,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemTypeImage.LoadSpan.Name.Load && configurationItemTypeImage.LoadSpan.Name.State != LoadSpanState.Dirty) {
 					// A NULL NAME becomes an empty string, a NULL IMAGE_DATA stays null, and a
 					// NULL IS_DEFAULT becomes false.
-					configurationItemTypeImage.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+					configurationItemTypeImage.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 
 				//IMAGE_DATA
@@ -580,7 +580,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				//IS_DEFAULT
 				if (configurationItemTypeImage.LoadSpan.IsDefault.Load && configurationItemTypeImage.LoadSpan.IsDefault.State != LoadSpanState.Dirty) {
-					configurationItemTypeImage.IsDefault = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsDefault, false);
+					configurationItemTypeImage.IsDefault = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsDefault, false);
 				}
 
 				configurationItemTypeImage.SetLoadingStatus(false);
@@ -709,7 +709,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first duplicate found is returned. The result is null when no other row
 				// has the name.
 				if (reader != null && reader.Read()) {
-					Fenvolia.cSupport.Entities.ConfigurationItemTypeImage duplicateEntity = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);					
+					Fenvolia.cSupport.Entities.ConfigurationItemTypeImage duplicateEntity = new Fenvolia.cSupport.Entities.ConfigurationItemTypeImage(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);					
 					return LoadFromReader(duplicateEntity, reader);
 				}
 				

@@ -285,7 +285,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// A null entry is written as NULL. The read side supplies String.Empty as
 						// its default for this column.
-						if ((string) configurationItemWorkHistory.Entry == null)
+						if (configurationItemWorkHistory.Entry == null)
 						{
 							DataAccessService.AddParameter("@Entry", DataDefinitionsBase.EntryColumn, DBNull.Value);
 						}
@@ -613,7 +613,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The identifier column is read first to construct the entity, with 0 as the
 					// default.
 					return LoadFromReader(
-						new ConfigurationItemWorkHistory((Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+						new ConfigurationItemWorkHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 							   loadSpan),
 						reader);
 				}
@@ -686,7 +686,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						configurationItemWorkHistory = new ConfigurationItemWorkHistory((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), 
+						configurationItemWorkHistory = new ConfigurationItemWorkHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), 
 							  loadSpan);
 						
 						configurationItemWorkHistoryCollection.Add(LoadFromReader(configurationItemWorkHistory, reader));
@@ -814,15 +814,13 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemWorkHistory.LoadSpan.CreatedDate.Load && configurationItemWorkHistory.LoadSpan.CreatedDate.State !=
 					LoadSpanState.Dirty)
 				{
-					configurationItemWorkHistory.CreatedDate = (
-						DateTime)DataAccessHelper.
+					configurationItemWorkHistory.CreatedDate = DataAccessHelper.
 						GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				if (configurationItemWorkHistory.LoadSpan.Entry.Load && configurationItemWorkHistory.LoadSpan.Entry.State !=
 					LoadSpanState.Dirty)
 				{
-					configurationItemWorkHistory.Entry = (
-						String)DataAccessHelper.
+					configurationItemWorkHistory.Entry = DataAccessHelper.
 						GetValueFromReader(reader, DataDefinitionsBase.Entry, String.Empty);
 				}
 				#endregion
@@ -834,8 +832,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemWorkHistory.LoadSpan.Owner.Load && configurationItemWorkHistory.LoadSpan.Owner.State !=
 					LoadSpanState.Dirty)
 				{
-					referencedIdentifier = (
-						Int32)DataAccessHelper.
+					referencedIdentifier = DataAccessHelper.
 						GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 
 					// A positive id matching the current reference keeps the existing object. A
@@ -857,8 +854,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (configurationItemWorkHistory.LoadSpan.ConfigurationItem.Load && configurationItemWorkHistory.LoadSpan.ConfigurationItem.State !=
 					LoadSpanState.Dirty)
 				{
-					referencedIdentifier = (
-						Int32)DataAccessHelper.
+					referencedIdentifier = DataAccessHelper.
 						GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemIdentifier, 0);
 
 					// The same rule applies to ConfigurationItem: reuse on equal id, replace on a

@@ -509,7 +509,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The entity is built from the identifier column, which GetColumnsToSelect
 					// always includes. A NULL identifier becomes 0.
 					CorrespondenceAttachment correspondenceAttachment = new CorrespondenceAttachment(
-						(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+						DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 						loadSpan);
 
 					return LoadFromReader(correspondenceAttachment, reader);
@@ -608,7 +608,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						correspondenceAttachment = new CorrespondenceAttachment(
-							(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+							DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 							loadSpan);
 						correspondenceAttachmentCollection.Add(LoadFromReader(correspondenceAttachment, reader));
 					} while (reader.Read());
@@ -785,18 +785,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// be asked for a column that was not selected.
 				if (correspondenceAttachment.LoadSpan.FileName.Load && (correspondenceAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty))
 				{
-					correspondenceAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
+					correspondenceAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
 				}
 
 				if (correspondenceAttachment.LoadSpan.FileType.Load && (correspondenceAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty))
 				{
-					correspondenceAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
+					correspondenceAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
 				}
 
 				if (correspondenceAttachment.LoadSpan.FileSize.Load && (correspondenceAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty))
 				{
 					// The cast requires FILE_SIZE to be an int column. A NULL value becomes 0.
-					correspondenceAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
+					correspondenceAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
 				}
 
 				if (correspondenceAttachment.LoadSpan.FileData.Load && (correspondenceAttachment.LoadSpan.FileData.State != LoadSpanState.Dirty))
@@ -807,7 +807,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (correspondenceAttachment.LoadSpan.CorrespondenceGuid.Load && (correspondenceAttachment.LoadSpan.CorrespondenceGuid.State != LoadSpanState.Dirty))
 				{
-					correspondenceAttachment.CorrespondenceGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CorrespondenceGuid, Guid.Empty);
+					correspondenceAttachment.CorrespondenceGuid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CorrespondenceGuid, Guid.Empty);
 				}
 
 				correspondenceAttachment.SetLoadingStatus(false);

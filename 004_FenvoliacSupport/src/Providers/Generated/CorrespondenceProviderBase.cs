@@ -790,7 +790,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 					// A new entity is built from the row's ID, which falls back to 0 if the column
 					// is NULL, and then filled from the same row.
 					return this.LoadFromReader(
-						new Correspondence((Int32)DataAccessHelper.GetValueFromReader(reader,
+						new Correspondence(DataAccessHelper.GetValueFromReader(reader,
 							"ID", 0), loadSpan),
 						reader);
 				}
@@ -881,7 +881,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 
 					do {
 						correspondenceEntity =
-							new Correspondence((Int32)DataAccessHelper.GetValueFromReader(reader,
+							new Correspondence(DataAccessHelper.GetValueFromReader(reader,
 								"ID", 0), loadSpan);
 
 						correspondences.Add(this.LoadFromReader(correspondenceEntity, reader));
@@ -1047,11 +1047,11 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				// column read here will not be in the result set.
 				if (correspondence.LoadSpan.Sent.Load
 					&& correspondence.LoadSpan.Sent.State != LoadSpanState.Dirty)
-					correspondence.Sent = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_MESSAGE", System.DateTime.MinValue);
+					correspondence.Sent = DataAccessHelper.GetValueFromReader(reader, "DT_MESSAGE", System.DateTime.MinValue);
 
 				if (correspondence.LoadSpan.Subject.Load
 					&& correspondence.LoadSpan.Subject.State != LoadSpanState.Dirty)
-					correspondence.Subject = (System.String)DataAccessHelper.GetValueFromReader(reader, "SUBJECT", String.Empty);
+					correspondence.Subject = DataAccessHelper.GetValueFromReader(reader, "SUBJECT", String.Empty);
 
 				if (correspondence.LoadSpan.Priority.Load
 					&& correspondence.LoadSpan.Priority.State != LoadSpanState.Dirty)
@@ -1059,15 +1059,15 @@ namespace Fenvolia.cSupport.Providers.Generated {
 
 				if (correspondence.LoadSpan.Body.Load
 					&& correspondence.LoadSpan.Body.State != LoadSpanState.Dirty)
-					correspondence.Body = (System.String)DataAccessHelper.GetValueFromReader(reader, "BODY", String.Empty);
+					correspondence.Body = DataAccessHelper.GetValueFromReader(reader, "BODY", String.Empty);
 
 				if (correspondence.LoadSpan.From.Load
 					&& correspondence.LoadSpan.From.State != LoadSpanState.Dirty)
-					correspondence.From = (System.String)DataAccessHelper.GetValueFromReader(reader, "FROM", String.Empty);
+					correspondence.From = DataAccessHelper.GetValueFromReader(reader, "FROM", String.Empty);
 
 				if (correspondence.LoadSpan.Guid.Load
 					&& correspondence.LoadSpan.Guid.State != LoadSpanState.Dirty)
-					correspondence.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
+					correspondence.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", Guid.Empty);
 
 				// A NULL TYPE column is read as -1 before the cast to CorrespondenceType.
 				if (correspondence.LoadSpan.Type.Load
@@ -1082,7 +1082,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.Incident.Load
 					&& correspondence.LoadSpan.Incident.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_INCIDENT", 0);
 					// Only a positive foreign key names a related row. Zero, which is also the
 					// NULL default, is treated as "no related entity".
@@ -1105,7 +1105,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.SupportRepresentative.Load
 					&& correspondence.LoadSpan.SupportRepresentative.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_REP", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That
@@ -1124,7 +1124,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.Customer.Load
 					&& correspondence.LoadSpan.Customer.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_CUSTOMER", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That
@@ -1143,7 +1143,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.Problem.Load
 					&& correspondence.LoadSpan.Problem.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_PROBLEM", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That
@@ -1162,7 +1162,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.Change.Load
 					&& correspondence.LoadSpan.Change.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_CHANGE", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That
@@ -1181,7 +1181,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.Purchase.Load
 					&& correspondence.LoadSpan.Purchase.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_PURCHASE", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That
@@ -1200,7 +1200,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.ServiceContract.Load
 					&& correspondence.LoadSpan.ServiceContract.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_SERVICE_CONTRACT", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That
@@ -1219,7 +1219,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				if (correspondence.LoadSpan.ConfigurationItem.Load
 					&& correspondence.LoadSpan.ConfigurationItem.State != LoadSpanState.Dirty) {
 
-					identifier = (Int32)DataAccessHelper.GetValueFromReader(reader,
+					identifier = DataAccessHelper.GetValueFromReader(reader,
 						"ID_CONFIGURATION_ITEM", 0);
 					if (identifier > 0) {
 						// The current instance is kept if its identifier already matches. That

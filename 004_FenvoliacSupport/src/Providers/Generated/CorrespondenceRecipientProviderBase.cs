@@ -327,7 +327,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if ((reader != null) && reader.Read())
 				{
-					return LoadFromReader(new CorrespondenceRecipient((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new CorrespondenceRecipient(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 	
 				return null;
@@ -394,7 +394,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// The ID column is always selected, so each entity is built with its
 						// stored identifier.
-						correspondenceRecipient = new CorrespondenceRecipient((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						correspondenceRecipient = new CorrespondenceRecipient(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						correspondenceRecipientCollection.Add(LoadFromReader(correspondenceRecipient, reader));
 					}
 					while(reader.Read());
@@ -509,21 +509,21 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (correspondenceRecipient.LoadSpan.Recipient.Load && (correspondenceRecipient.LoadSpan.Recipient.State != LoadSpans.LoadSpanState.Dirty))
 				{
-					correspondenceRecipient.Recipient = (string)DataAccessHelper.GetValueFromReader(reader, "RECIPIENT", string.Empty);
+					correspondenceRecipient.Recipient = DataAccessHelper.GetValueFromReader(reader, "RECIPIENT", string.Empty);
 				}
 
 				if (correspondenceRecipient.LoadSpan.Type.Load && (correspondenceRecipient.LoadSpan.Type.State != LoadSpans.LoadSpanState.Dirty))
 				{
 					// The column is read as Int16 and narrowed through byte to the enum, mirroring
 					// the write path.
-					correspondenceRecipient.Type = (EmailRecipientType)(byte)(short)DataAccessHelper.GetValueFromReader(reader, "RECIPIENT_TYPE", (short)0);
+					correspondenceRecipient.Type = (EmailRecipientType)(byte)DataAccessHelper.GetValueFromReader(reader, "RECIPIENT_TYPE", (short)0);
 				}
 
 				if (correspondenceRecipient.LoadSpan.Correspondence.Load && (correspondenceRecipient.LoadSpan.Correspondence.State != LoadSpans.LoadSpanState.Dirty))
 				{
 					int identifier;
 					
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_EMAIL_MESSAGE", 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, "ID_EMAIL_MESSAGE", 0);
 					// A positive identifier replaces the linked message only when it differs,
 					// which keeps an instance already attached. Zero or NULL gives a new, empty
 					// Correspondence. Correspondence must be non-null whenever this column is

@@ -410,7 +410,7 @@ namespace Fenvolia.cSupport.Providers.Generated
         // When there is no row the result is null, not an exception.
         if (reader != null && reader.Read())
         {
-          return LoadFromReader(new CorrespondenceTemplateAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+          return LoadFromReader(new CorrespondenceTemplateAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
         }
         else
         {
@@ -491,7 +491,7 @@ namespace Fenvolia.cSupport.Providers.Generated
           {
             // Each row builds a new entity from its identifier and the shared load span, then
             // fills it from the current reader row.
-            correspondenceTemplateAttachment = new CorrespondenceTemplateAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+            correspondenceTemplateAttachment = new CorrespondenceTemplateAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
             rtnCorrespondenceTemplateAttachmentCollection.Add(LoadFromReader(correspondenceTemplateAttachment, reader));
           }
           while (reader.Read());
@@ -623,17 +623,17 @@ namespace Fenvolia.cSupport.Providers.Generated
         // in-memory changes from being overwritten by the stored values.
         if (correspondenceTemplateAttachment.LoadSpan.FileName.Load && correspondenceTemplateAttachment.LoadSpan.FileName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
         {
-          correspondenceTemplateAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
+          correspondenceTemplateAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
         }
 
         if (correspondenceTemplateAttachment.LoadSpan.FileType.Load && correspondenceTemplateAttachment.LoadSpan.FileType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
         {
-          correspondenceTemplateAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
+          correspondenceTemplateAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
         }
 
         if (correspondenceTemplateAttachment.LoadSpan.FileSize.Load && correspondenceTemplateAttachment.LoadSpan.FileSize.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
         {
-          correspondenceTemplateAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
+          correspondenceTemplateAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
         }
 
         if (correspondenceTemplateAttachment.LoadSpan.FileData.Load && correspondenceTemplateAttachment.LoadSpan.FileData.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
@@ -643,7 +643,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
         if (correspondenceTemplateAttachment.LoadSpan.CorrespondenceGuid.Load && correspondenceTemplateAttachment.LoadSpan.CorrespondenceGuid.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
         {
-          correspondenceTemplateAttachment.CorrespondenceGuid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CorrespondenceGuid, System.Guid.Empty);
+          correspondenceTemplateAttachment.CorrespondenceGuid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CorrespondenceGuid, System.Guid.Empty);
         }
 
         correspondenceTemplateAttachment.SetLoadingStatus(false);

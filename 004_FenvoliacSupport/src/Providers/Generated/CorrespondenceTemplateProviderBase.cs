@@ -1057,7 +1057,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// ID is always in the select list, so the 0 fallback applies only if ID is
 					// NULL.
-					CorrespondenceTemplate correspondenceTemplate = new CorrespondenceTemplate((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					CorrespondenceTemplate correspondenceTemplate = new CorrespondenceTemplate(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(correspondenceTemplate, reader);
 				}
 				else
@@ -1171,7 +1171,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Each row gets its own instance sharing the same load span.
-						correspondenceTemplate = new CorrespondenceTemplate((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						correspondenceTemplate = new CorrespondenceTemplate(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						correspondenceTemplateCollection.Add(LoadFromReader(correspondenceTemplate, reader));
 					}
 					while (reader.Read());
@@ -1373,98 +1373,98 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// missing from the result.
 				if (correspondenceTemplate.LoadSpan.Subject.Load && correspondenceTemplate.LoadSpan.Subject.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Subject = (string)DataAccessHelper.GetValueFromReader(reader, "SUBJECT", String.Empty);
+					correspondenceTemplate.Subject = DataAccessHelper.GetValueFromReader(reader, "SUBJECT", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Priority.Load && correspondenceTemplate.LoadSpan.Priority.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Priority = (int)DataAccessHelper.GetValueFromReader(reader, "PRIORITY", 0);
+					correspondenceTemplate.Priority = DataAccessHelper.GetValueFromReader(reader, "PRIORITY", 0);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Body.Load && correspondenceTemplate.LoadSpan.Body.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Body = (string)DataAccessHelper.GetValueFromReader(reader, "BODY", String.Empty);
+					correspondenceTemplate.Body = DataAccessHelper.GetValueFromReader(reader, "BODY", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.To.Load && correspondenceTemplate.LoadSpan.To.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.To = (string)DataAccessHelper.GetValueFromReader(reader, "TO", String.Empty);
+					correspondenceTemplate.To = DataAccessHelper.GetValueFromReader(reader, "TO", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.From.Load && correspondenceTemplate.LoadSpan.From.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.From = (string)DataAccessHelper.GetValueFromReader(reader, "FROM", String.Empty);
+					correspondenceTemplate.From = DataAccessHelper.GetValueFromReader(reader, "FROM", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Cc.Load && correspondenceTemplate.LoadSpan.Cc.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Cc = (string)DataAccessHelper.GetValueFromReader(reader, "CC", String.Empty);
+					correspondenceTemplate.Cc = DataAccessHelper.GetValueFromReader(reader, "CC", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Bcc.Load && correspondenceTemplate.LoadSpan.Bcc.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Bcc = (string)DataAccessHelper.GetValueFromReader(reader, "BCC", String.Empty);
+					correspondenceTemplate.Bcc = DataAccessHelper.GetValueFromReader(reader, "BCC", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.ModifiedDate.Load && correspondenceTemplate.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.ModifiedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_EMAIL_TEMPLATE", DateTime.MinValue);
+					correspondenceTemplate.ModifiedDate = DataAccessHelper.GetValueFromReader(reader, "DT_EMAIL_TEMPLATE", DateTime.MinValue);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Title.Load && correspondenceTemplate.LoadSpan.Title.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Title = (string)DataAccessHelper.GetValueFromReader(reader, "EMAIL_TITLE", String.Empty);
+					correspondenceTemplate.Title = DataAccessHelper.GetValueFromReader(reader, "EMAIL_TITLE", String.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.AllowEdit.Load && correspondenceTemplate.LoadSpan.AllowEdit.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.AllowEdit = (bool)DataAccessHelper.GetValueFromReader(reader, "ALLOW_EDIT", false);
+					correspondenceTemplate.AllowEdit = DataAccessHelper.GetValueFromReader(reader, "ALLOW_EDIT", false);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.TemplateActive.Load && correspondenceTemplate.LoadSpan.TemplateActive.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.TemplateActive = (bool)DataAccessHelper.GetValueFromReader(reader, "TEMPLATE_ACTIVE", false);
+					correspondenceTemplate.TemplateActive = DataAccessHelper.GetValueFromReader(reader, "TEMPLATE_ACTIVE", false);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.CcOthersToNotify.Load && correspondenceTemplate.LoadSpan.CcOthersToNotify.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.CcOthersToNotify = (bool)DataAccessHelper.GetValueFromReader(reader, "CC_OTHERS_TO_NOTIFY", false);
+					correspondenceTemplate.CcOthersToNotify = DataAccessHelper.GetValueFromReader(reader, "CC_OTHERS_TO_NOTIFY", false);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Guid.Load && correspondenceTemplate.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+					correspondenceTemplate.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.IncludeCustomerFromTicket.Load && correspondenceTemplate.LoadSpan.IncludeCustomerFromTicket.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.IncludeCustomerFromTicket = (bool)DataAccessHelper.GetValueFromReader(reader, "INCLUDE_CUSTOMER_FROM_TICKET", false);
+					correspondenceTemplate.IncludeCustomerFromTicket = DataAccessHelper.GetValueFromReader(reader, "INCLUDE_CUSTOMER_FROM_TICKET", false);
 				}
 
 
 				if (correspondenceTemplate.LoadSpan.Containers.Load && correspondenceTemplate.LoadSpan.Containers.State != LoadSpanState.Dirty)
 				{
-					correspondenceTemplate.Containers = (CorrespondenceTemplateContainerType)(int)DataAccessHelper.GetValueFromReader(reader, "RELATED_TO", 0);
+					correspondenceTemplate.Containers = (CorrespondenceTemplateContainerType)DataAccessHelper.GetValueFromReader(reader, "RELATED_TO", 0);
 				}
 
 
 				int modifiedByRepIdentifier = default(int);
 				if (correspondenceTemplate.LoadSpan.ModifiedByRep.Load && correspondenceTemplate.LoadSpan.ModifiedByRep.State != LoadSpanState.Dirty)
 				{
-					modifiedByRepIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
+					modifiedByRepIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
 					// An ID_REP of 0 or below, including NULL read as 0, means there is no rep.
 					if (modifiedByRepIdentifier > 0)
 					{
@@ -1706,7 +1706,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first matching row is returned. If there is none, the result is null.
 				if (reader != null && reader.Read())
 				{
-					CorrespondenceTemplate correspondenceTemplate1 = new CorrespondenceTemplate((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					CorrespondenceTemplate correspondenceTemplate1 = new CorrespondenceTemplate(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 				    return LoadFromReader(correspondenceTemplate1, reader);
 				}
 				else

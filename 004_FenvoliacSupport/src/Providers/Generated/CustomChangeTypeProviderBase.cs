@@ -561,7 +561,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if( null != reader && reader.Read() )
 				{
 					// The identifier comes from the ID column, and a NULL value becomes 0.
-					return LoadFromReader(new CustomChangeType((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan), reader);
+					return LoadFromReader(new CustomChangeType(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -656,7 +656,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						customChangeType = new CustomChangeType((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan);
+						customChangeType = new CustomChangeType(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						customChangeTypeCollection.Add(LoadFromReader(customChangeType, reader));
 					} while( reader.Read() );
 
@@ -848,26 +848,26 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// never returned.
 				if( customChangeType.LoadSpan.PendingDeletion.Load && customChangeType.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty )
 				{
-					customChangeType.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, (bool)false);
+					customChangeType.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 				if( customChangeType.LoadSpan.Label.Load && customChangeType.LoadSpan.Label.State != LoadSpanState.Dirty )
 				{
 					// A NULL label is read back as an empty string, not null. EudLabel below
 					// behaves the same way.
-					customChangeType.Label = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
+					customChangeType.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
 				}
 				if( customChangeType.LoadSpan.Position.Load && customChangeType.LoadSpan.Position.State != LoadSpanState.Dirty )
 				{
-					customChangeType.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, (int)0);
+					customChangeType.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 				}
 				if( customChangeType.LoadSpan.EudLabel.Load && customChangeType.LoadSpan.EudLabel.State != LoadSpanState.Dirty )
 				{
-					customChangeType.EudLabel = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudLabel, string.Empty);
+					customChangeType.EudLabel = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudLabel, string.Empty);
 				}
 				if( customChangeType.LoadSpan.Type.Load && customChangeType.LoadSpan.Type.State != LoadSpanState.Dirty )
 				{
 					// A NULL type becomes enum value 0.
-					customChangeType.Type = (ChangeType)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0));
+					customChangeType.Type = (ChangeType)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0));
 				}
 
 				customChangeType.SetLoadingStatus(false);
@@ -1031,7 +1031,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The duplicate is built with its own identifier from the row and the caller's
 					// load span.
-					CustomChangeType tempCustomChangeType = new CustomChangeType((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan);
+					CustomChangeType tempCustomChangeType = new CustomChangeType(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(tempCustomChangeType, reader);
 				}
 

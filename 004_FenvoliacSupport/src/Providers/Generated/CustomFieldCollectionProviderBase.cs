@@ -349,7 +349,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// No entity is supplied here, so the identifier is taken from the row before
 					// the entity is built.
-					int identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 					CustomFieldCollection entity = new CustomFieldCollection(identifier, loadSpan);
 					return LoadFromReader(entity, reader);
 				}
@@ -433,7 +433,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// The identifier is read from each row because the entity cannot exist
 						// before its ID is known.
-						entity = new CustomFieldCollection((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						entity = new CustomFieldCollection(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						entityCollection.Add(LoadFromReader(entity, reader));
 					}
 					while(reader.Read() == true);
@@ -596,15 +596,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// never selected.
 				if (customFieldCollection.LoadSpan.Type.Load && customFieldCollection.LoadSpan.Type.State != LoadSpanState.Dirty)
 				{
-					customFieldCollection.Type = (byte)DataAccessHelper.GetValueFromReader(reader, "TYPE", (byte)0);
+					customFieldCollection.Type = DataAccessHelper.GetValueFromReader(reader, "TYPE", (byte)0);
 				}
 				if (customFieldCollection.LoadSpan.Name.Load && customFieldCollection.LoadSpan.Name.State != LoadSpanState.Dirty)
 				{
-					customFieldCollection.Name = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", String.Empty);
+					customFieldCollection.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", String.Empty);
 				}
 				if (customFieldCollection.LoadSpan.PendingDeletion.Load && customFieldCollection.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					customFieldCollection.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+					customFieldCollection.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				}
 
 				customFieldCollection.SetLoadingStatus(false);

@@ -446,7 +446,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The new entity's identifier is taken from the row; 0 is used if the column
                     // is null.
-                    return LoadFromReader(new CustomFieldDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new CustomFieldDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 else
                 {
@@ -513,7 +513,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                         CustomFieldDefinition customFieldDefinition = null;
                 do
                 {
-                     customFieldDefinition = new CustomFieldDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                     customFieldDefinition = new CustomFieldDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     customFieldDefinitions.Add(LoadFromReader(customFieldDefinition, reader));
                 }
                         while ((reader.Read()));
@@ -643,36 +643,36 @@ namespace Fenvolia.cSupport.Providers.Generated
                 customFieldDefinition.SetLoadingStatus(true);
 
                 if (customFieldDefinition.LoadSpan.CollectionId.Load && customFieldDefinition.LoadSpan.CollectionId.State != LoadSpanState.Dirty)
-                    customFieldDefinition.CollectionId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CollectionId, 0);
+                    customFieldDefinition.CollectionId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CollectionId, 0);
 
                 if (customFieldDefinition.LoadSpan.Position.Load && customFieldDefinition.LoadSpan.Position.State != LoadSpanState.Dirty)
-                    customFieldDefinition.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+                    customFieldDefinition.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 
                 if (customFieldDefinition.LoadSpan.Label.Load && customFieldDefinition.LoadSpan.Label.State != LoadSpanState.Dirty)
-                    customFieldDefinition.Label = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
+                    customFieldDefinition.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
 
                 if (customFieldDefinition.LoadSpan.Requiered.Load && customFieldDefinition.LoadSpan.Requiered.State != LoadSpanState.Dirty)
-                    customFieldDefinition.Requiered = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Requiered, false);
+                    customFieldDefinition.Requiered = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Requiered, false);
 
                 if (customFieldDefinition.LoadSpan.RequieredOnClose.Load && customFieldDefinition.LoadSpan.RequieredOnClose.State != LoadSpanState.Dirty)
-                    customFieldDefinition.RequieredOnClose = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequieredOnClose, false);
+                    customFieldDefinition.RequieredOnClose = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequieredOnClose, false);
 
                 if (customFieldDefinition.LoadSpan.Options.Load && customFieldDefinition.LoadSpan.Options.State != LoadSpanState.Dirty)
-                    customFieldDefinition.Options = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Options, string.Empty);
+                    customFieldDefinition.Options = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Options, string.Empty);
 
                 if (customFieldDefinition.LoadSpan.DefaultValue.Load && customFieldDefinition.LoadSpan.DefaultValue.State != LoadSpanState.Dirty)
-                    customFieldDefinition.DefaultValue = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultValue, string.Empty);
+                    customFieldDefinition.DefaultValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultValue, string.Empty);
 
                 if (customFieldDefinition.LoadSpan.AvailableToCustomers.Load && customFieldDefinition.LoadSpan.AvailableToCustomers.State != LoadSpanState.Dirty)
-                    customFieldDefinition.AvailableToCustomers = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
+                    customFieldDefinition.AvailableToCustomers = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
 
                 if (customFieldDefinition.LoadSpan.PendingDeletion.Load && customFieldDefinition.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
-                    customFieldDefinition.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+                    customFieldDefinition.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 
                 // The column is read as short, then cast to the enum; -1 is the default passed for
                 // a null value.
                 if (customFieldDefinition.LoadSpan.Type.Load && customFieldDefinition.LoadSpan.Type.State != LoadSpanState.Dirty)
-                    customFieldDefinition.Type = (CustomFieldTypes)(short)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, (short)-1);
+                    customFieldDefinition.Type = (CustomFieldTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, (short)-1);
 
                 customFieldDefinition.SetLoadingStatus(false);
             }

@@ -413,7 +413,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(reader != null && reader.Read())
 				{
 					// If the ID column is NULL, the identifier falls back to 0.
-					CustomerAuditHistory customerAuditHistory = new CustomerAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					CustomerAuditHistory customerAuditHistory = new CustomerAuditHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(customerAuditHistory, reader);
 				}
 
@@ -489,7 +489,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					CustomerAuditHistory customerAuditHistory = null;
 					do
 					{
-						customerAuditHistory = new CustomerAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);	
+						customerAuditHistory = new CustomerAuditHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);	
 						customerAuditHistoryCollection.Add(LoadFromReader(customerAuditHistory, reader));
 					}
 					while(reader.Read());
@@ -626,16 +626,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect, because a skipped column is not in the result set at all.
 				if ((customerAuditHistory.LoadSpan.CreatedDate.Load) & (customerAuditHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty) )
 				{
-				customerAuditHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);   
+				customerAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);   
 				}
 				if ((customerAuditHistory.LoadSpan.Entry.Load) & (customerAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty) )
 				{
-				customerAuditHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);   
+				customerAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);   
 				}
 				int foreignIdentifier = 0;
 				if ((customerAuditHistory.LoadSpan.Owner.Load) & (customerAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty) )
 				{
-				foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
+				foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 				// A foreign key of 0 means NULL or an absent value, and the property then gets an
 				// empty SupportRepresentative. A matching identifier keeps the existing instance.
 				// A different identifier replaces it with a new one that carries only the
@@ -652,7 +652,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if ((customerAuditHistory.LoadSpan.Customer.Load) & (customerAuditHistory.LoadSpan.Customer.State != LoadSpanState.Dirty) )
 				{
-				foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
+				foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
 				if(foreignIdentifier > 0)
 				{
 					if(foreignIdentifier != customerAuditHistory.Customer.Identifier)

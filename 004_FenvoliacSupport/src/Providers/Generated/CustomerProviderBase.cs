@@ -2587,7 +2587,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(reader != null && reader.Read())
 				{
 					// Retrieve a new object.
-					Fenvolia.cSupport.Entities.Customer customer  = new Fenvolia.cSupport.Entities.Customer((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Fenvolia.cSupport.Entities.Customer customer  = new Fenvolia.cSupport.Entities.Customer(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					// Retrieves the data and fills the current instance's properites.
 					return LoadFromReader(customer, reader);
@@ -2684,7 +2684,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do {
 
 						// Retrieve a new object.
-						customer = new Fenvolia.cSupport.Entities.Customer((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						customer = new Fenvolia.cSupport.Entities.Customer(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						// Retrieves the data and fills the current instance's properites.
 						customerCollection.Add(LoadFromReader(customer, reader));
@@ -2881,7 +2881,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Guid.Load == true && customer.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					customer.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, System.Guid.Empty);
+					customer.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, System.Guid.Empty);
 				}
 
 
@@ -2890,7 +2890,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(customer.LoadSpan.FirstName.Load == true && customer.LoadSpan.FirstName.State != LoadSpanState.Dirty)
 				{
 					// A NULL column becomes an empty string, not null.
-					customer.FirstName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstName, string.Empty);
+					customer.FirstName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstName, string.Empty);
 				}
 
 
@@ -2898,7 +2898,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.LastName.Load == true && customer.LoadSpan.LastName.State != LoadSpanState.Dirty)
 				{
-					customer.LastName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastName, string.Empty);
+					customer.LastName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastName, string.Empty);
 				}
 
 
@@ -2906,7 +2906,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.EmailAddress.Load == true && customer.LoadSpan.EmailAddress.State != LoadSpanState.Dirty)
 				{
-					customer.EmailAddress = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailAddress, string.Empty);
+					customer.EmailAddress = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailAddress, string.Empty);
 				}
 
 
@@ -2914,7 +2914,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.CustomerID.Load == true && customer.LoadSpan.CustomerID.State != LoadSpanState.Dirty)
 				{
-					customer.CustomerID = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerID, string.Empty);
+					customer.CustomerID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerID, string.Empty);
 				}
 
 
@@ -2922,7 +2922,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Location.Load == true && customer.LoadSpan.Location.State != LoadSpanState.Dirty)
 				{
-					customer.Location = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Location, string.Empty);
+					customer.Location = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Location, string.Empty);
 				}
 
 
@@ -2930,7 +2930,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Department.Load == true && customer.LoadSpan.Department.State != LoadSpanState.Dirty)
 				{
-					customer.Department = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Department, string.Empty);
+					customer.Department = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Department, string.Empty);
 				}
 
 
@@ -2938,7 +2938,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Phone.Load == true && customer.LoadSpan.Phone.State != LoadSpanState.Dirty)
 				{
-					customer.Phone = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Phone, string.Empty);
+					customer.Phone = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Phone, string.Empty);
 				}
 
 
@@ -2946,7 +2946,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Fax.Load == true && customer.LoadSpan.Fax.State != LoadSpanState.Dirty)
 				{
-					customer.Fax = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Fax, string.Empty);
+					customer.Fax = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Fax, string.Empty);
 				}
 
 
@@ -2954,7 +2954,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Cellular.Load == true && customer.LoadSpan.Cellular.State != LoadSpanState.Dirty)
 				{
-					customer.Cellular = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Cellular, string.Empty);
+					customer.Cellular = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Cellular, string.Empty);
 				}
 
 
@@ -2962,7 +2962,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.SynchronizationKey.Load == true && customer.LoadSpan.SynchronizationKey.State != LoadSpanState.Dirty)
 				{
-					customer.SynchronizationKey = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizationKey, string.Empty);
+					customer.SynchronizationKey = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizationKey, string.Empty);
 				}
 
 
@@ -2972,7 +2972,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column becomes DateTime.MinValue, which Insert and Update turn back
 					// into NULL.
-					customer.SynchronizationTime = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizationTime, DateTime.MinValue);
+					customer.SynchronizationTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SynchronizationTime, DateTime.MinValue);
 				}
 
 
@@ -2980,7 +2980,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Manager.Load == true && customer.LoadSpan.Manager.State != LoadSpanState.Dirty)
 				{
-					customer.Manager = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Manager, string.Empty);
+					customer.Manager = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Manager, string.Empty);
 				}
 
 
@@ -2988,7 +2988,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Title.Load == true && customer.LoadSpan.Title.State != LoadSpanState.Dirty)
 				{
-					customer.Title = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, string.Empty);
+					customer.Title = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, string.Empty);
 				}
 
 
@@ -2996,7 +2996,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Comments.Load == true && customer.LoadSpan.Comments.State != LoadSpanState.Dirty)
 				{
-					customer.Comments = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
+					customer.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
 				}
 
 
@@ -3005,7 +3005,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(customer.LoadSpan.PendingDeletion.Load == true && customer.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
 					// A NULL boolean column reads as false.
-					customer.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					customer.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 
 
@@ -3013,7 +3013,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Address1.Load == true && customer.LoadSpan.Address1.State != LoadSpanState.Dirty)
 				{
-					customer.Address1 = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Address1, string.Empty);
+					customer.Address1 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Address1, string.Empty);
 				}
 
 
@@ -3021,7 +3021,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Address2.Load == true && customer.LoadSpan.Address2.State != LoadSpanState.Dirty)
 				{
-					customer.Address2 = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Address2, string.Empty);
+					customer.Address2 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Address2, string.Empty);
 				}
 
 
@@ -3029,7 +3029,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Address3.Load == true && customer.LoadSpan.Address3.State != LoadSpanState.Dirty)
 				{
-					customer.Address3 = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Address3, string.Empty);
+					customer.Address3 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Address3, string.Empty);
 				}
 
 
@@ -3037,7 +3037,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.City.Load == true && customer.LoadSpan.City.State != LoadSpanState.Dirty)
 				{
-					customer.City = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.City, string.Empty);
+					customer.City = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.City, string.Empty);
 				}
 
 
@@ -3045,7 +3045,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AddressState.Load == true && customer.LoadSpan.AddressState.State != LoadSpanState.Dirty)
 				{
-					customer.AddressState = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AddressState, string.Empty);
+					customer.AddressState = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AddressState, string.Empty);
 				}
 
 
@@ -3053,7 +3053,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.PostalCode.Load == true && customer.LoadSpan.PostalCode.State != LoadSpanState.Dirty)
 				{
-					customer.PostalCode = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PostalCode, string.Empty);
+					customer.PostalCode = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PostalCode, string.Empty);
 				}
 
 
@@ -3061,7 +3061,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Country.Load == true && customer.LoadSpan.Country.State != LoadSpanState.Dirty)
 				{
-					customer.Country = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Country, string.Empty);
+					customer.Country = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Country, string.Empty);
 				}
 
 
@@ -3069,7 +3069,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Login.Load == true && customer.LoadSpan.Login.State != LoadSpanState.Dirty)
 				{
-					customer.Login = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Login, string.Empty);
+					customer.Login = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Login, string.Empty);
 				}
 
 
@@ -3077,7 +3077,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.Password.Load == true && customer.LoadSpan.Password.State != LoadSpanState.Dirty)
 				{
-					customer.Password = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
+					customer.Password = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
 				}
 
 
@@ -3085,7 +3085,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.ApprovedToAccessEUD.Load == true && customer.LoadSpan.ApprovedToAccessEUD.State != LoadSpanState.Dirty)
 				{
-					customer.ApprovedToAccessEUD = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovedToAccessEUD, false);
+					customer.ApprovedToAccessEUD = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovedToAccessEUD, false);
 				}
 
 
@@ -3093,7 +3093,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToViewCompanyIncidents.Load == true && customer.LoadSpan.AllowedToViewCompanyIncidents.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToViewCompanyIncidents = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewCompanyIncidents, false);
+					customer.AllowedToViewCompanyIncidents = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewCompanyIncidents, false);
 				}
 
 
@@ -3101,7 +3101,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToViewDepartmentIncidents.Load == true && customer.LoadSpan.AllowedToViewDepartmentIncidents.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToViewDepartmentIncidents = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewDepartmentIncidents, false);
+					customer.AllowedToViewDepartmentIncidents = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewDepartmentIncidents, false);
 				}
 
 
@@ -3109,7 +3109,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToViewLocationIncidents.Load == true && customer.LoadSpan.AllowedToViewLocationIncidents.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToViewLocationIncidents = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewLocationIncidents, false);
+					customer.AllowedToViewLocationIncidents = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewLocationIncidents, false);
 				}
 
 
@@ -3117,7 +3117,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToViewAssociatedGroupsIncidents.Load == true && customer.LoadSpan.AllowedToViewAssociatedGroupsIncidents.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToViewAssociatedGroupsIncidents = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewAssociatedGroupsIncidents, false);
+					customer.AllowedToViewAssociatedGroupsIncidents = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToViewAssociatedGroupsIncidents, false);
 				}
 
 
@@ -3125,7 +3125,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.SecondaryLogin.Load == true && customer.LoadSpan.SecondaryLogin.State != LoadSpanState.Dirty)
 				{
-					customer.SecondaryLogin = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondaryLogin, string.Empty);
+					customer.SecondaryLogin = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondaryLogin, string.Empty);
 				}
 
 
@@ -3133,7 +3133,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.IsVendor.Load == true && customer.LoadSpan.IsVendor.State != LoadSpanState.Dirty)
 				{
-					customer.IsVendor = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsVendor, false);
+					customer.IsVendor = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsVendor, false);
 				}
 
 
@@ -3141,7 +3141,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToSubmitPurchase.Load == true && customer.LoadSpan.AllowedToSubmitPurchase.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToSubmitPurchase = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToSubmitPurchase, false);
+					customer.AllowedToSubmitPurchase = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToSubmitPurchase, false);
 				}
 
 
@@ -3149,7 +3149,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToSelectVendor.Load == true && customer.LoadSpan.AllowedToSelectVendor.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToSelectVendor = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToSelectVendor, false);
+					customer.AllowedToSelectVendor = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToSelectVendor, false);
 				}
 
 
@@ -3157,7 +3157,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AllowedToEditRate.Load == true && customer.LoadSpan.AllowedToEditRate.State != LoadSpanState.Dirty)
 				{
-					customer.AllowedToEditRate = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToEditRate, false);
+					customer.AllowedToEditRate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowedToEditRate, false);
 				}
 
 
@@ -3165,7 +3165,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.CanViewServiceCost.Load == true && customer.LoadSpan.CanViewServiceCost.State != LoadSpanState.Dirty)
 				{
-					customer.CanViewServiceCost = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CanViewServiceCost, false);
+					customer.CanViewServiceCost = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CanViewServiceCost, false);
 				}
 
 
@@ -3173,7 +3173,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AdditionalEmailAddresses.Load == true && customer.LoadSpan.AdditionalEmailAddresses.State != LoadSpanState.Dirty)
 				{
-					customer.AdditionalEmailAddresses = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AdditionalEmailAddresses, string.Empty);
+					customer.AdditionalEmailAddresses = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AdditionalEmailAddresses, string.Empty);
 				}
 
 
@@ -3182,7 +3182,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if(customer.LoadSpan.Source.Load == true && customer.LoadSpan.Source.State != LoadSpanState.Dirty)
 				{
 					// A NULL source reads as -1 cast to CustomerSource.
-					customer.Source = (CustomerSource)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
+					customer.Source = (CustomerSource)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
 				}
 
 
@@ -3200,7 +3200,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// different key replaces it with a new entity carrying that identifier.
 					// customer.Company.Identifier is read here, so the property must not be null
 					// at this point. The same pattern repeats for every relation below.
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.Company.Identifier)
@@ -3219,7 +3219,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.ServiceLevelAgreement.Load == true && customer.LoadSpan.ServiceLevelAgreement.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceLevelAgreementIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceLevelAgreementIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.ServiceLevelAgreement.Identifier)
@@ -3237,7 +3237,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.PrimaryGroup.Load == true && customer.LoadSpan.PrimaryGroup.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrimaryGroupIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrimaryGroupIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.PrimaryGroup.Identifier)
@@ -3255,7 +3255,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.ApprovalCycle.Load == true && customer.LoadSpan.ApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalCycleIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalCycleIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.ApprovalCycle.Identifier)
@@ -3273,7 +3273,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.PurchasingApprovalCycle.Load == true && customer.LoadSpan.PurchasingApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchasingApprovalCycleIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchasingApprovalCycleIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.PurchasingApprovalCycle.Identifier)
@@ -3291,7 +3291,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.ADSyncSource.Load == true && customer.LoadSpan.ADSyncSource.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADSyncSourceIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADSyncSourceIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.ADSyncSource.Identifier)
@@ -3309,7 +3309,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.LdapSyncSource.Load == true && customer.LoadSpan.LdapSyncSource.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LdapSyncSourceIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LdapSyncSourceIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.LdapSyncSource.Identifier)
@@ -3327,7 +3327,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.CostCenter.Load == true && customer.LoadSpan.CostCenter.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CostCenterIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CostCenterIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.CostCenter.Identifier)
@@ -3345,7 +3345,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.JobFunction.Load == true && customer.LoadSpan.JobFunction.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.JobFunctionIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.JobFunctionIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.JobFunction.Identifier)
@@ -3363,7 +3363,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AssociatedConfigurationItem.Load == true && customer.LoadSpan.AssociatedConfigurationItem.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.AssociatedConfigurationItem.Identifier)
@@ -3381,7 +3381,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if(customer.LoadSpan.AvatarImage.Load == true && customer.LoadSpan.AvatarImage.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvatarImageIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvatarImageIdentifier, 0);
 					if(foreignIdentifier > 0) {
 
 						if(foreignIdentifier != customer.AvatarImage.Identifier)
@@ -3743,7 +3743,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, customerQuery);
 				if(reader != null && reader.Read())
 				{	
-					Fenvolia.cSupport.Entities.Customer loadedCustomer  = new Fenvolia.cSupport.Entities.Customer((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Fenvolia.cSupport.Entities.Customer loadedCustomer  = new Fenvolia.cSupport.Entities.Customer(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(loadedCustomer, reader);
 				}
 				else

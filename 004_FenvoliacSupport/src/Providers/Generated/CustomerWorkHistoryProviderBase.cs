@@ -488,7 +488,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = this.GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					CustomerWorkHistory entity = new CustomerWorkHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					CustomerWorkHistory entity = new CustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 					//delegate to object to load itself
 					return this.LoadFromReader(entity, reader);
@@ -582,7 +582,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					CustomerWorkHistory instance = null;
 					do
 					{
-						instance = new CustomerWorkHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						instance = new CustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collection.Add(this.LoadFromReader(instance, reader));
 					} while (reader.Read());
 
@@ -750,24 +750,24 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// column read here was selected.
 				if (customerWorkHistory.LoadSpan.CreatedDate.Load && customerWorkHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					customerWorkHistory.CreatedDate = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", System.DateTime.MinValue);
+					customerWorkHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", System.DateTime.MinValue);
 				}
 				if (customerWorkHistory.LoadSpan.Entry.Load && customerWorkHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					customerWorkHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
+					customerWorkHistory.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
 				}
 				if (customerWorkHistory.LoadSpan.IncidentNumber.Load && customerWorkHistory.LoadSpan.IncidentNumber.State != LoadSpanState.Dirty)
 				{
-					customerWorkHistory.IncidentNumber = (string)DataAccessHelper.GetValueFromReader(reader, "INCIDENT_NUMBER", string.Empty);
+					customerWorkHistory.IncidentNumber = DataAccessHelper.GetValueFromReader(reader, "INCIDENT_NUMBER", string.Empty);
 				}
 				if (customerWorkHistory.LoadSpan.IsSystemCreated.Load && customerWorkHistory.LoadSpan.IsSystemCreated.State != LoadSpanState.Dirty)
 				{
-					customerWorkHistory.IsSystemCreated = (System.Boolean)DataAccessHelper.GetValueFromReader(reader, "SYSTEM_CREATED", false);
+					customerWorkHistory.IsSystemCreated = DataAccessHelper.GetValueFromReader(reader, "SYSTEM_CREATED", false);
 				}
 				if (customerWorkHistory.LoadSpan.Owner.Load && customerWorkHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
 					//load the foreign key identifier of the owner for this instance
-					int identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 					// A NULL ID_OWNER reads as 0 and becomes an empty SupportRepresentative, never
 					// null.
 					if (identifier > 0)

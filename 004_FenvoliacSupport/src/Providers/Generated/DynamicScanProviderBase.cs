@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The entity is built from the ID column, which GetColumnsToSelect always
                     // includes. A missing ID is read as 0.
-                    return LoadFromReader(new DynamicScan((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new DynamicScan(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 else
                 {
@@ -475,7 +475,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // The retry creates a new collection in the recursive call, so rows read
                         // before the deadlock are not kept.
-                        item = new DynamicScan((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        item = new DynamicScan(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         
                         dynamicScanCollection.Add(LoadFromReader(item, reader));
                     }
@@ -600,30 +600,30 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (dynamicScan.LoadSpan.Title.Load && dynamicScan.LoadSpan.Title.State != LoadSpanState.Dirty)
                 {
                     // A NULL TITLE is read back as an empty string, not null.
-                    dynamicScan.Title = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, String.Empty);
+                    dynamicScan.Title = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, String.Empty);
                 }
                 
                 if (dynamicScan.LoadSpan.ScanDate.Load && dynamicScan.LoadSpan.ScanDate.State != LoadSpanState.Dirty)
                 {
                     // A NULL DT_SCAN is read back as DateTime.MinValue. This matches the writers,
                     // which store MinValue as NULL.
-                    dynamicScan.ScanDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScanDate, DateTime.MinValue);
+                    dynamicScan.ScanDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScanDate, DateTime.MinValue);
                 }
                 
                 if (dynamicScan.LoadSpan.MachineName.Load && dynamicScan.LoadSpan.MachineName.State != LoadSpanState.Dirty)
                 {
-                    dynamicScan.MachineName = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MachineName, String.Empty);
+                    dynamicScan.MachineName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MachineName, String.Empty);
                 }
                 
                 if (dynamicScan.LoadSpan.PendingDeletion.Load && dynamicScan.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
                 {
-                    dynamicScan.PendingDeletion = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+                    dynamicScan.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
                 }
                 
                 Int32 Rep;
                 if (dynamicScan.LoadSpan.Rep.Load && dynamicScan.LoadSpan.Rep.State != LoadSpanState.Dirty)
                 {
-                    Rep = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepIdentifier, 0);
+                    Rep = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepIdentifier, 0);
 
                     // A positive ID_REP replaces the representative only when it differs from the
                     // current one, so a representative with the same identifier keeps its existing
@@ -787,7 +787,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // Only the first matching row is returned, even when several duplicates exist.
                 if (reader != null && reader.Read())
                 {
-                    DynamicScan existingDynamicScan = new DynamicScan((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                    DynamicScan existingDynamicScan = new DynamicScan(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
                     return LoadFromReader(existingDynamicScan, reader);
                 }

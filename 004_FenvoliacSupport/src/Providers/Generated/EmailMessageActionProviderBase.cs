@@ -339,7 +339,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// Only the first row is used, and any further rows are ignored.
-					return LoadFromReader(new EmailMessageAction((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new EmailMessageAction(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				return null;
@@ -402,7 +402,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						emailMessageAction = new EmailMessageAction((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						emailMessageAction = new EmailMessageAction(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						emailMessageActionCollection.Add(LoadFromReader(emailMessageAction, reader));
 
@@ -518,20 +518,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// overwritten by the stored row.
 				if (emailMessageAction.LoadSpan.ActionGuid.Load && emailMessageAction.LoadSpan.ActionGuid.State != LoadSpanState.Dirty)
 				{
-					emailMessageAction.ActionGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ActionGuid, Guid.Empty);
+					emailMessageAction.ActionGuid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ActionGuid, Guid.Empty);
 				}
 				if (emailMessageAction.LoadSpan.RuleID.Load && emailMessageAction.LoadSpan.RuleID.State != LoadSpanState.Dirty)
 				{
-					emailMessageAction.RuleID = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RuleID, 0);
+					emailMessageAction.RuleID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RuleID, 0);
 				}
 				if (emailMessageAction.LoadSpan.Ordering.Load && emailMessageAction.LoadSpan.Ordering.State != LoadSpanState.Dirty)
 				{
-					emailMessageAction.Ordering = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Ordering, 0);
+					emailMessageAction.Ordering = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Ordering, 0);
 				}
 				if (emailMessageAction.LoadSpan.Type.Load && emailMessageAction.LoadSpan.Type.State != LoadSpanState.Dirty)
 				{
 					// The reader is given -1 as the fallback value before the cast to ActionType.
-					emailMessageAction.Type = (global::Fenvolia.cSupport.Entities.ActionType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, -1);
+					emailMessageAction.Type = (global::Fenvolia.cSupport.Entities.ActionType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, -1);
 				}
 				emailMessageAction.SetLoadingStatus(false);
 			}
@@ -684,7 +684,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					EmailMessageAction response = new EmailMessageAction((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					EmailMessageAction response = new EmailMessageAction(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					return LoadFromReader(response, reader);
 				}

@@ -478,7 +478,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Only the first row is used, and any further rows are ignored. The identifier
 					// comes from the reader, defaulting to 0 when it is null.
 					return LoadFromReader(new EmailMessageCondition(
-						(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+						DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 						loadSpan),
 						reader);
 				}
@@ -578,7 +578,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						do
 						{
 							emailMessageCondition = new EmailMessageCondition(
-								(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+								DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 								loadSpan);
 
 							emailMessageConditionCollection.Add(LoadFromReader(
@@ -762,37 +762,37 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (emailMessageCondition.LoadSpan.Value.Load &&
 					(emailMessageCondition.LoadSpan.Value.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.Value = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Value, String.Empty);
+					emailMessageCondition.Value = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Value, String.Empty);
 				}
 				if (emailMessageCondition.LoadSpan.Position.Load &&
 					(emailMessageCondition.LoadSpan.Position.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.Position = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+					emailMessageCondition.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 				}
 				if (emailMessageCondition.LoadSpan.Ordering.Load &&
 					(emailMessageCondition.LoadSpan.Ordering.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.Ordering = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Ordering, 0);
+					emailMessageCondition.Ordering = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Ordering, 0);
 				}
 				if (emailMessageCondition.LoadSpan.RuleID.Load &&
 					(emailMessageCondition.LoadSpan.RuleID.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.RuleID = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RuleID, 0);
+					emailMessageCondition.RuleID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RuleID, 0);
 				}
 				if (emailMessageCondition.LoadSpan.Field.Load &&
 					(emailMessageCondition.LoadSpan.Field.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.Field = (FieldType)(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Field, -1);
+					emailMessageCondition.Field = (FieldType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Field, -1);
 				}
 				if (emailMessageCondition.LoadSpan.Matching.Load &&
 					(emailMessageCondition.LoadSpan.Matching.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.Matching = (MatchingType)(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Matching, -1);
+					emailMessageCondition.Matching = (MatchingType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Matching, -1);
 				}
 				if (emailMessageCondition.LoadSpan.Search.Load &&
 					(emailMessageCondition.LoadSpan.Search.State != LoadSpanState.Dirty))
 				{
-					emailMessageCondition.Search = (SearchType)(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Search, -1);
+					emailMessageCondition.Search = (SearchType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Search, -1);
 				}
 				#endregion
 
@@ -990,7 +990,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					reader.Read())
 				{
 					EmailMessageCondition tmpEntity = new EmailMessageCondition(
-						(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+						DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 						loadSpan);
 					// Only the first matching row is returned, even if several rows match.
 					return LoadFromReader(tmpEntity, reader);

@@ -206,7 +206,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			this.ValidateLoadSpan(emailMessageRule.LoadSpan, "emailMessageRule.LoadSpan");
 
 			// With no dirty base fields no statement is issued and the database is not touched.
-			if (!((EmailMessageRuleLoadSpan)emailMessageRule.LoadSpan).IsBaseDirty)
+			if (!(emailMessageRule.LoadSpan).IsBaseDirty)
 				return;
 
 			StringBuilder updateStatement = new StringBuilder("UPDATE RULES SET ");
@@ -402,7 +402,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					return this.LoadFromReader(
 						new EmailMessageRule(
-						(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+						DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -474,7 +474,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						emailMessageRule = new EmailMessageRule(
-							(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+							DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 						collection.Add(
 							this.LoadFromReader(emailMessageRule, reader));
@@ -610,32 +610,28 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if ( emailMessageRule.LoadSpan.Name.Load && 
                     emailMessageRule.LoadSpan.Name.State != LoadSpanState.Dirty)
                 {
-				    emailMessageRule.Name = (string)
-					    DataAccessHelper.GetValueFromReader(reader, "NAME",
+				    emailMessageRule.Name = DataAccessHelper.GetValueFromReader(reader, "NAME",
 					    string.Empty);
                 }
 
                 if ( emailMessageRule.LoadSpan.Description.Load && 
                     emailMessageRule.LoadSpan.Description.State != LoadSpanState.Dirty)
                 {
-				    emailMessageRule.Description = (string)
-					    DataAccessHelper.GetValueFromReader(reader, "DESCRIPTION",
+				    emailMessageRule.Description = DataAccessHelper.GetValueFromReader(reader, "DESCRIPTION",
 					    string.Empty);
                 }
 
                 if ( emailMessageRule.LoadSpan.Ordering.Load && 
                     emailMessageRule.LoadSpan.Ordering.State != LoadSpanState.Dirty)
                 {
-				    emailMessageRule.Ordering = (int)
-					    DataAccessHelper.GetValueFromReader(reader, "ORDERING",
+				    emailMessageRule.Ordering = DataAccessHelper.GetValueFromReader(reader, "ORDERING",
 					    0);
                 }
 
                 if ( emailMessageRule.LoadSpan.Active.Load && 
                     emailMessageRule.LoadSpan.Active.State != LoadSpanState.Dirty)
                 {
-				    emailMessageRule.Active = (bool)
-					    DataAccessHelper.GetValueFromReader(reader, "ACTIVE",
+				    emailMessageRule.Active = DataAccessHelper.GetValueFromReader(reader, "ACTIVE",
 					    false);
                 }
 
@@ -787,7 +783,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					EmailMessageRule savedEntity =
 						new EmailMessageRule(
-						(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 					return this.LoadFromReader(savedEntity, reader);
 				}

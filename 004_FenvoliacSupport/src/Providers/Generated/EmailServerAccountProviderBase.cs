@@ -998,7 +998,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The identifier column is always selected, so it is read first to construct
 					// the entity; a NULL identifier gives 0. Only the first matching row is used,
 					// and later rows are ignored.
-					return this.LoadFromReader(new EmailServerAccount((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new EmailServerAccount(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				// No match returns null rather than throwing.
@@ -1096,7 +1096,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// A new instance is built for each row, and all of them share the same
 						// loadSpan instance.
-						emailServerAccount = new EmailServerAccount((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						emailServerAccount = new EmailServerAccount(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						emailServerAccountCollection.Add(this.LoadFromReader(emailServerAccount, reader));
 					}
 					while (reader.Read());
@@ -1256,140 +1256,140 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column loads as an empty string, so a value written as NULL comes
 					// back as "" rather than null.
-					emailServerAccount.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+					emailServerAccount.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.Active.Load && emailServerAccount.LoadSpan.Active.State != LoadSpanState.Dirty)
 				{
 					// NULL booleans load as false, and NULL integer columns load as 0.
-					emailServerAccount.Active = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Active, false);
+					emailServerAccount.Active = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Active, false);
 				}
 
 				if (emailServerAccount.LoadSpan.UseSSL.Load && emailServerAccount.LoadSpan.UseSSL.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.UseSSL = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseSSL, false);
+					emailServerAccount.UseSSL = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseSSL, false);
 				}
 
 				if (emailServerAccount.LoadSpan.ServerName.Load && emailServerAccount.LoadSpan.ServerName.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.ServerName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServerName, string.Empty);
+					emailServerAccount.ServerName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServerName, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.Username.Load && emailServerAccount.LoadSpan.Username.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.Username = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Username, string.Empty);
+					emailServerAccount.Username = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Username, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.Password.Load && emailServerAccount.LoadSpan.Password.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.Password = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
+					emailServerAccount.Password = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.PortNumber.Load && emailServerAccount.LoadSpan.PortNumber.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.PortNumber = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PortNumber, 0);
+					emailServerAccount.PortNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PortNumber, 0);
 				}
 
 				if (emailServerAccount.LoadSpan.ConnectionTimeout.Load && emailServerAccount.LoadSpan.ConnectionTimeout.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.ConnectionTimeout = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConnectionTimeout, 0);
+					emailServerAccount.ConnectionTimeout = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConnectionTimeout, 0);
 				}
 
 				if (emailServerAccount.LoadSpan.AttachAlternateVersion.Load && emailServerAccount.LoadSpan.AttachAlternateVersion.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.AttachAlternateVersion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AttachAlternateVersion, false);
+					emailServerAccount.AttachAlternateVersion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AttachAlternateVersion, false);
 				}
 
 				if (emailServerAccount.LoadSpan.IncludeSubject.Load && emailServerAccount.LoadSpan.IncludeSubject.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.IncludeSubject = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncludeSubject, false);
+					emailServerAccount.IncludeSubject = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncludeSubject, false);
 				}
 
 				if (emailServerAccount.LoadSpan.IncludeBody.Load && emailServerAccount.LoadSpan.IncludeBody.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.IncludeBody = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncludeBody, false);
+					emailServerAccount.IncludeBody = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncludeBody, false);
 				}
 
 				if (emailServerAccount.LoadSpan.EnableEUDAccess.Load && emailServerAccount.LoadSpan.EnableEUDAccess.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.EnableEUDAccess = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableEUDAccess, false);
+					emailServerAccount.EnableEUDAccess = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableEUDAccess, false);
 				}
 
 				if (emailServerAccount.LoadSpan.UpdateHistoryOnExistingWorkItem.Load && emailServerAccount.LoadSpan.UpdateHistoryOnExistingWorkItem.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.UpdateHistoryOnExistingWorkItem = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UpdateHistoryOnExistingWorkItem, false);
+					emailServerAccount.UpdateHistoryOnExistingWorkItem = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UpdateHistoryOnExistingWorkItem, false);
 				}
 
 				if (emailServerAccount.LoadSpan.SendIncidentUpdateNotificationToAssignee.Load && emailServerAccount.LoadSpan.SendIncidentUpdateNotificationToAssignee.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.SendIncidentUpdateNotificationToAssignee = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SendIncidentUpdateNotificationToAssignee, false);
+					emailServerAccount.SendIncidentUpdateNotificationToAssignee = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SendIncidentUpdateNotificationToAssignee, false);
 				}
 
 				if (emailServerAccount.LoadSpan.SendIncidentUpdateNotificationToSender.Load && emailServerAccount.LoadSpan.SendIncidentUpdateNotificationToSender.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.SendIncidentUpdateNotificationToSender = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SendIncidentUpdateNotificationToSender, false);
+					emailServerAccount.SendIncidentUpdateNotificationToSender = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SendIncidentUpdateNotificationToSender, false);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundReplyToAddress.Load && emailServerAccount.LoadSpan.OutboundReplyToAddress.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundReplyToAddress = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundReplyToAddress, string.Empty);
+					emailServerAccount.OutboundReplyToAddress = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundReplyToAddress, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundUseLocalSMTP.Load && emailServerAccount.LoadSpan.OutboundUseLocalSMTP.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundUseLocalSMTP = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundUseLocalSMTP, false);
+					emailServerAccount.OutboundUseLocalSMTP = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundUseLocalSMTP, false);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundMailServer.Load && emailServerAccount.LoadSpan.OutboundMailServer.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundMailServer = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundMailServer, string.Empty);
+					emailServerAccount.OutboundMailServer = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundMailServer, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundUsername.Load && emailServerAccount.LoadSpan.OutboundUsername.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundUsername = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundUsername, string.Empty);
+					emailServerAccount.OutboundUsername = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundUsername, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundPassword.Load && emailServerAccount.LoadSpan.OutboundPassword.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundPassword = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundPassword, string.Empty);
+					emailServerAccount.OutboundPassword = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundPassword, string.Empty);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundUseSMTPAuthentication.Load && emailServerAccount.LoadSpan.OutboundUseSMTPAuthentication.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundUseSMTPAuthentication = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundUseSMTPAuthentication, false);
+					emailServerAccount.OutboundUseSMTPAuthentication = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundUseSMTPAuthentication, false);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundPortNumber.Load && emailServerAccount.LoadSpan.OutboundPortNumber.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundPortNumber = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundPortNumber, 0);
+					emailServerAccount.OutboundPortNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundPortNumber, 0);
 				}
 
 				if (emailServerAccount.LoadSpan.AppendAdditionalAddressesToOTN.Load && emailServerAccount.LoadSpan.AppendAdditionalAddressesToOTN.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.AppendAdditionalAddressesToOTN = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendAdditionalAddressesToOTN, false);
+					emailServerAccount.AppendAdditionalAddressesToOTN = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendAdditionalAddressesToOTN, false);
 				}
 
 				if (emailServerAccount.LoadSpan.AccessProtocol.Load && emailServerAccount.LoadSpan.AccessProtocol.State != LoadSpanState.Dirty)
 				{
 					// A NULL enumeration column loads as -1 cast to the enum, whether or not that
 					// value is a defined member.
-					emailServerAccount.AccessProtocol = (EmailAccessProtocol)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AccessProtocol, -1);
+					emailServerAccount.AccessProtocol = (EmailAccessProtocol)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AccessProtocol, -1);
 				}
 
 				if (emailServerAccount.LoadSpan.RouteMethod.Load && emailServerAccount.LoadSpan.RouteMethod.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.RouteMethod = (IncidentRouteMethod)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteMethod, -1);
+					emailServerAccount.RouteMethod = (IncidentRouteMethod)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteMethod, -1);
 				}
 
 				if (emailServerAccount.LoadSpan.DefaultPriority.Load && emailServerAccount.LoadSpan.DefaultPriority.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.DefaultPriority = (IncidentPriority)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultPriority, -1);
+					emailServerAccount.DefaultPriority = (IncidentPriority)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultPriority, -1);
 				}
 
 				if (emailServerAccount.LoadSpan.OutboundMailConnectionEncryptionType.Load && emailServerAccount.LoadSpan.OutboundMailConnectionEncryptionType.State != LoadSpanState.Dirty)
 				{
-					emailServerAccount.OutboundMailConnectionEncryptionType = (OutboundEmailConnectionEncryptionTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundMailConnectionEncryptionType, -1);
+					emailServerAccount.OutboundMailConnectionEncryptionType = (OutboundEmailConnectionEncryptionTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OutboundMailConnectionEncryptionType, -1);
 				}
 
 				// Shared scratch variable; each block below overwrites it before reading it.
@@ -1397,7 +1397,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (emailServerAccount.LoadSpan.DefaultOwnerGroup.Load && emailServerAccount.LoadSpan.DefaultOwnerGroup.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultOwnerGroupIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultOwnerGroupIdentifier, 0);
 
 					// A positive key keeps the current related instance if it already has that
 					// identifier, so anything already loaded on it stays. A different key replaces
@@ -1419,7 +1419,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (emailServerAccount.LoadSpan.RouteGroup.Load && emailServerAccount.LoadSpan.RouteGroup.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteGroupIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteGroupIdentifier, 0);
 
 					if (identifier > 0)
 					{
@@ -1436,7 +1436,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (emailServerAccount.LoadSpan.RouteLocation.Load && emailServerAccount.LoadSpan.RouteLocation.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteLocationIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteLocationIdentifier, 0);
 
 					if (identifier > 0)
 					{
@@ -1453,7 +1453,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (emailServerAccount.LoadSpan.DefaultStatus.Load && emailServerAccount.LoadSpan.DefaultStatus.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
 
 					if (identifier > 0)
 					{
@@ -1470,7 +1470,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (emailServerAccount.LoadSpan.DefaultMapping.Load && emailServerAccount.LoadSpan.DefaultMapping.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
 
 					if (identifier > 0)
 					{
@@ -1487,7 +1487,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (emailServerAccount.LoadSpan.DefaultOwner.Load && emailServerAccount.LoadSpan.DefaultOwner.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultOwnerIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultOwnerIdentifier, 0);
 
 					if (identifier > 0)
 					{
@@ -1802,7 +1802,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// Returns the first match only. This path has no deadlock retry.
-					EmailServerAccount duplicateEmailServerAccount = new EmailServerAccount((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					EmailServerAccount duplicateEmailServerAccount = new EmailServerAccount(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					return this.LoadFromReader(duplicateEmailServerAccount, reader);
 				}

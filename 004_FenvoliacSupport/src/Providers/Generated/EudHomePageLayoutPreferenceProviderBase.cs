@@ -326,7 +326,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The identifier comes from the first column, which GetColumnsToSelect always
                     // includes; any further rows are ignored.
-                    return this.LoadFromReader(new EudHomePageLayoutPreference((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return this.LoadFromReader(new EudHomePageLayoutPreference(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 return null;
             }
@@ -389,7 +389,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // A new entity is built for every row. The load span is shared by all of
                         // them.
-                        eudHomePageLayoutPreference = new EudHomePageLayoutPreference((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        eudHomePageLayoutPreference = new EudHomePageLayoutPreference(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         eudHomePageLayoutPreferenceCollection.Add(this.LoadFromReader(eudHomePageLayoutPreference, reader));
                     }
                     while (reader.Read() == true);
@@ -519,15 +519,15 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // skipped in both places, so unsaved edits are not overwritten by database values.
                 if (eudHomePageLayoutPreference.LoadSpan.EudID.Load == true && eudHomePageLayoutPreference.LoadSpan.EudID.State != LoadSpanState.Dirty)
                 {
-                    eudHomePageLayoutPreference.EudID = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudID, 0);
+                    eudHomePageLayoutPreference.EudID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudID, 0);
                 }
                 if (eudHomePageLayoutPreference.LoadSpan.CustomerID.Load == true && eudHomePageLayoutPreference.LoadSpan.CustomerID.State != LoadSpanState.Dirty)
                 {
-                    eudHomePageLayoutPreference.CustomerID = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerID, 0);
+                    eudHomePageLayoutPreference.CustomerID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerID, 0);
                 }
                 if (eudHomePageLayoutPreference.LoadSpan.HomePageLayout.Load == true && eudHomePageLayoutPreference.LoadSpan.HomePageLayout.State != LoadSpanState.Dirty)
                 {
-                    eudHomePageLayoutPreference.HomePageLayout = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HomePageLayout, string.Empty);
+                    eudHomePageLayoutPreference.HomePageLayout = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HomePageLayout, string.Empty);
                 }
                 eudHomePageLayoutPreference.SetLoadingStatus(false);
             }
@@ -654,7 +654,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 reader = this.GetReader(loadSpan, eudHomePageLayoutPreferenceQuery);
                 if (reader != null && reader.Read() == true)
                 {
-                    EudHomePageLayoutPreference duplicateEudHomePageLayoutPreference = new EudHomePageLayoutPreference((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                    EudHomePageLayoutPreference duplicateEudHomePageLayoutPreference = new EudHomePageLayoutPreference(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return this.LoadFromReader(duplicateEudHomePageLayoutPreference, reader);
                 }
                 return null;

@@ -459,7 +459,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // row is used.
                 if (reader != null && reader.Read())
                 {
-                   return this.LoadFromReader(new EudPortalComponent((System.Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                   return this.LoadFromReader(new EudPortalComponent(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
 				else
 				{
@@ -538,7 +538,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-                        eudPortalComponent = new EudPortalComponent((System.Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        eudPortalComponent = new EudPortalComponent(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         eudPortalComponentCollection.Add(this.LoadFromReader(eudPortalComponent, reader));
 					} while (reader.Read());
                     eudPortalComponentCollection.IsLoading = false;
@@ -655,37 +655,37 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// changes on the entity survive a reload.
 				if (eudPortalComponent.LoadSpan.UniqueName.Load && eudPortalComponent.LoadSpan.UniqueName.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.UniqueName = (System.String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UniqueName, string.Empty);
+					eudPortalComponent.UniqueName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UniqueName, string.Empty);
 				}
 
 				if (eudPortalComponent.LoadSpan.EudID.Load && eudPortalComponent.LoadSpan.EudID.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.EudID = (System.Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudID, 0);
+					eudPortalComponent.EudID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudID, 0);
 				}
 
 				if (eudPortalComponent.LoadSpan.Title.Load && eudPortalComponent.LoadSpan.Title.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.Title = (System.String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, string.Empty);
+					eudPortalComponent.Title = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, string.Empty);
 				}
 
 				if (eudPortalComponent.LoadSpan.DetailPageTitle.Load && eudPortalComponent.LoadSpan.DetailPageTitle.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.DetailPageTitle = (System.String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DetailPageTitle, string.Empty);
+					eudPortalComponent.DetailPageTitle = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DetailPageTitle, string.Empty);
 				}
 
 				if (eudPortalComponent.LoadSpan.Parameter_1.Load && eudPortalComponent.LoadSpan.Parameter_1.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.Parameter_1 = (System.String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Parameter_1, string.Empty);
+					eudPortalComponent.Parameter_1 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Parameter_1, string.Empty);
 				}
 
 				if (eudPortalComponent.LoadSpan.Parameter_2.Load && eudPortalComponent.LoadSpan.Parameter_2.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.Parameter_2 = (System.String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Parameter_2, string.Empty);
+					eudPortalComponent.Parameter_2 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Parameter_2, string.Empty);
 				}
 
 				if (eudPortalComponent.LoadSpan.Parameter_3.Load && eudPortalComponent.LoadSpan.Parameter_3.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					eudPortalComponent.Parameter_3 = (System.String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Parameter_3, string.Empty);
+					eudPortalComponent.Parameter_3 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Parameter_3, string.Empty);
 				}
 
 				if (eudPortalComponent.LoadSpan.Type.Load && eudPortalComponent.LoadSpan.Type.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
@@ -693,13 +693,13 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// GetValueFromReader returns object, so the value is unboxed to int first and
 					// then converted to the enum; a direct enum cast of the boxed value would
 					// fail.
-					eudPortalComponent.Type = (Fenvolia.cSupport.Entities.EudPortalComponentType) (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0);
+					eudPortalComponent.Type = (Fenvolia.cSupport.Entities.EudPortalComponentType) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0);
 				}
 
 				if (eudPortalComponent.LoadSpan.WorkItemQueryType.Load && eudPortalComponent.LoadSpan.WorkItemQueryType.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					// The fallback given for this column is -1, unlike the 0 used for Type.
-					eudPortalComponent.WorkItemQueryType = (Fenvolia.cSupport.Entities.WorkItemViewerQueryType) (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkItemQueryType, -1);
+					eudPortalComponent.WorkItemQueryType = (Fenvolia.cSupport.Entities.WorkItemViewerQueryType) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkItemQueryType, -1);
 				}
 
                 eudPortalComponent.SetLoadingStatus(false);

@@ -1577,7 +1577,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A new entity is created from the row's own ID, with 0 passed as the fallback
 					// for that lookup.
-					return this.LoadFromReader(new Fenvolia.cSupport.Entities.EudTheme((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new Fenvolia.cSupport.Entities.EudTheme(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -1655,7 +1655,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// an empty collection, never null.
 					eudThemeCollection.IsLoading = true;
 	
-					var eudTheme = new EudTheme((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					var eudTheme = new EudTheme(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 	
 					eudThemeCollection.Add(
 						this.LoadFromReader(eudTheme, reader));
@@ -1665,7 +1665,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 	
 						// Each row gets its own entity, and all of them share the same load span
 						// object.
-						eudTheme = new EudTheme((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						eudTheme = new EudTheme(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 	
 						eudThemeCollection.Add(
 							this.LoadFromReader(eudTheme, reader));
@@ -1839,17 +1839,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The third argument is the fallback handed to GetValueFromReader. It is
 					// string.Empty for text, null for images, false for flags and 0 for the two
 					// sizes. Each cast must match the column type declared in DataDefinitionsBase.
-					eudTheme.Name = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);	
+					eudTheme.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderBackgroundColor.Load && eudTheme.LoadSpan.HeaderBackgroundColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderBackgroundColor = (string)DataAccessHelper.GetValueFromReader(reader, "HEADER_BACKGROUND_COLOR", string.Empty);	
+					eudTheme.HeaderBackgroundColor = DataAccessHelper.GetValueFromReader(reader, "HEADER_BACKGROUND_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderBackgroundImageName.Load && eudTheme.LoadSpan.HeaderBackgroundImageName.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderBackgroundImageName = (string)DataAccessHelper.GetValueFromReader(reader, "HEADER_BACKGROUND_IMAGE_NAME", string.Empty);	
+					eudTheme.HeaderBackgroundImageName = DataAccessHelper.GetValueFromReader(reader, "HEADER_BACKGROUND_IMAGE_NAME", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderBackgroundImage.Load && eudTheme.LoadSpan.HeaderBackgroundImage.State != LoadSpanState.Dirty)
@@ -1860,17 +1860,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 				if (eudTheme.LoadSpan.HeaderBackgroundImageEnabled.Load && eudTheme.LoadSpan.HeaderBackgroundImageEnabled.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderBackgroundImageEnabled = (bool)DataAccessHelper.GetValueFromReader(reader, "HEADER_BACKGROUND_IMAGE_ENABLED", false);	
+					eudTheme.HeaderBackgroundImageEnabled = DataAccessHelper.GetValueFromReader(reader, "HEADER_BACKGROUND_IMAGE_ENABLED", false);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderLogoBackgroundColor.Load && eudTheme.LoadSpan.HeaderLogoBackgroundColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderLogoBackgroundColor = (string)DataAccessHelper.GetValueFromReader(reader, "HEADER_LOGO_BACKGROUND_COLOR", string.Empty);	
+					eudTheme.HeaderLogoBackgroundColor = DataAccessHelper.GetValueFromReader(reader, "HEADER_LOGO_BACKGROUND_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderLogoName.Load && eudTheme.LoadSpan.HeaderLogoName.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderLogoName = (string)DataAccessHelper.GetValueFromReader(reader, "HEADER_LOGO_NAME", string.Empty);	
+					eudTheme.HeaderLogoName = DataAccessHelper.GetValueFromReader(reader, "HEADER_LOGO_NAME", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderLogo.Load && eudTheme.LoadSpan.HeaderLogo.State != LoadSpanState.Dirty)
@@ -1880,157 +1880,157 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 				if (eudTheme.LoadSpan.HeaderLogoEnabled.Load && eudTheme.LoadSpan.HeaderLogoEnabled.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderLogoEnabled = (bool)DataAccessHelper.GetValueFromReader(reader, "HEADER_LOGO_ENABLED", false);	
+					eudTheme.HeaderLogoEnabled = DataAccessHelper.GetValueFromReader(reader, "HEADER_LOGO_ENABLED", false);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationBackgroundColor.Load && eudTheme.LoadSpan.NavigationBackgroundColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationBackgroundColor = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_BACKGROUND_COLOR", string.Empty);	
+					eudTheme.NavigationBackgroundColor = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_BACKGROUND_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentBackgroundColor.Load && eudTheme.LoadSpan.NavigationContentBackgroundColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentBackgroundColor = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_BACKGROUND_COLOR", string.Empty);	
+					eudTheme.NavigationContentBackgroundColor = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_BACKGROUND_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentHeaderFontFamily.Load && eudTheme.LoadSpan.NavigationContentHeaderFontFamily.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentHeaderFontFamily = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_FAMILY", string.Empty);	
+					eudTheme.NavigationContentHeaderFontFamily = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_FAMILY", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentHeaderFontSize.Load && eudTheme.LoadSpan.NavigationContentHeaderFontSize.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentHeaderFontSize = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_SIZE", string.Empty);	
+					eudTheme.NavigationContentHeaderFontSize = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_SIZE", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentHeaderFontWeight.Load && eudTheme.LoadSpan.NavigationContentHeaderFontWeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentHeaderFontWeight = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_WEIGHT", string.Empty);	
+					eudTheme.NavigationContentHeaderFontWeight = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_WEIGHT", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentHeaderFontColor.Load && eudTheme.LoadSpan.NavigationContentHeaderFontColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentHeaderFontColor = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_COLOR", string.Empty);	
+					eudTheme.NavigationContentHeaderFontColor = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_HEADER_FONT_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentFontFamily.Load && eudTheme.LoadSpan.NavigationContentFontFamily.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentFontFamily = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_FAMILY", string.Empty);	
+					eudTheme.NavigationContentFontFamily = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_FAMILY", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentFontSize.Load && eudTheme.LoadSpan.NavigationContentFontSize.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentFontSize = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_SIZE", string.Empty);	
+					eudTheme.NavigationContentFontSize = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_SIZE", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentFontWeight.Load && eudTheme.LoadSpan.NavigationContentFontWeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentFontWeight = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_WEIGHT", string.Empty);	
+					eudTheme.NavigationContentFontWeight = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_WEIGHT", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationContentFontColor.Load && eudTheme.LoadSpan.NavigationContentFontColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationContentFontColor = (string)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_COLOR", string.Empty);	
+					eudTheme.NavigationContentFontColor = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_CONTENT_FONT_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BodyBackgroundColor.Load && eudTheme.LoadSpan.BodyBackgroundColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BodyBackgroundColor = (string)DataAccessHelper.GetValueFromReader(reader, "BODY_BACKGROUND_COLOR", string.Empty);	
+					eudTheme.BodyBackgroundColor = DataAccessHelper.GetValueFromReader(reader, "BODY_BACKGROUND_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BodyFontFamily.Load && eudTheme.LoadSpan.BodyFontFamily.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BodyFontFamily = (string)DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_FAMILY", string.Empty);	
+					eudTheme.BodyFontFamily = DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_FAMILY", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BodyFontSize.Load && eudTheme.LoadSpan.BodyFontSize.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BodyFontSize = (string)DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_SIZE", string.Empty);	
+					eudTheme.BodyFontSize = DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_SIZE", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BodyFontWeight.Load && eudTheme.LoadSpan.BodyFontWeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BodyFontWeight = (string)DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_WEIGHT", string.Empty);	
+					eudTheme.BodyFontWeight = DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_WEIGHT", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BodyFontColor.Load && eudTheme.LoadSpan.BodyFontColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BodyFontColor = (string)DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_COLOR", string.Empty);	
+					eudTheme.BodyFontColor = DataAccessHelper.GetValueFromReader(reader, "BODY_FONT_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.NavigationWidth.Load && eudTheme.LoadSpan.NavigationWidth.State != LoadSpanState.Dirty)
 				{
-					eudTheme.NavigationWidth = (int)DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_WIDTH", 0);	
+					eudTheme.NavigationWidth = DataAccessHelper.GetValueFromReader(reader, "NAVIGATION_WIDTH", 0);	
 				}
 			
 				if (eudTheme.LoadSpan.HeaderHeight.Load && eudTheme.LoadSpan.HeaderHeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.HeaderHeight = (int)DataAccessHelper.GetValueFromReader(reader, "HEADER_HEIGHT", 0);	
+					eudTheme.HeaderHeight = DataAccessHelper.GetValueFromReader(reader, "HEADER_HEIGHT", 0);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleFontFamily.Load && eudTheme.LoadSpan.TitleFontFamily.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleFontFamily = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_FAMILY", string.Empty);	
+					eudTheme.TitleFontFamily = DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_FAMILY", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleFontSize.Load && eudTheme.LoadSpan.TitleFontSize.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleFontSize = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_SIZE", string.Empty);	
+					eudTheme.TitleFontSize = DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_SIZE", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleFontWeight.Load && eudTheme.LoadSpan.TitleFontWeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleFontWeight = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_WEIGHT", string.Empty);	
+					eudTheme.TitleFontWeight = DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_WEIGHT", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleFontColor.Load && eudTheme.LoadSpan.TitleFontColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleFontColor = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_COLOR", string.Empty);	
+					eudTheme.TitleFontColor = DataAccessHelper.GetValueFromReader(reader, "TITLE_FONT_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleBackgroundFontFamily.Load && eudTheme.LoadSpan.TitleBackgroundFontFamily.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleBackgroundFontFamily = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_FAMILY", string.Empty);	
+					eudTheme.TitleBackgroundFontFamily = DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_FAMILY", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleBackgroundFontSize.Load && eudTheme.LoadSpan.TitleBackgroundFontSize.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleBackgroundFontSize = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_SIZE", string.Empty);	
+					eudTheme.TitleBackgroundFontSize = DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_SIZE", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleBackgroundFontWeight.Load && eudTheme.LoadSpan.TitleBackgroundFontWeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleBackgroundFontWeight = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_WEIGHT", string.Empty);	
+					eudTheme.TitleBackgroundFontWeight = DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_WEIGHT", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.TitleBackgroundFontColor.Load && eudTheme.LoadSpan.TitleBackgroundFontColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.TitleBackgroundFontColor = (string)DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_COLOR", string.Empty);	
+					eudTheme.TitleBackgroundFontColor = DataAccessHelper.GetValueFromReader(reader, "TITLE_BACKGROUND_FONT_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BreadcrumbBackgroundColor.Load && eudTheme.LoadSpan.BreadcrumbBackgroundColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BreadcrumbBackgroundColor = (string)DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_BACKGROUND_COLOR", string.Empty);	
+					eudTheme.BreadcrumbBackgroundColor = DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_BACKGROUND_COLOR", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BreadcrumbFontFamily.Load && eudTheme.LoadSpan.BreadcrumbFontFamily.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BreadcrumbFontFamily = (string)DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_FAMILY", string.Empty);	
+					eudTheme.BreadcrumbFontFamily = DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_FAMILY", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BreadcrumbFontSize.Load && eudTheme.LoadSpan.BreadcrumbFontSize.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BreadcrumbFontSize = (string)DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_SIZE", string.Empty);	
+					eudTheme.BreadcrumbFontSize = DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_SIZE", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BreadcrumbFontWeight.Load && eudTheme.LoadSpan.BreadcrumbFontWeight.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BreadcrumbFontWeight = (string)DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_WEIGHT", string.Empty);	
+					eudTheme.BreadcrumbFontWeight = DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_WEIGHT", string.Empty);	
 				}
 			
 				if (eudTheme.LoadSpan.BreadcrumbFontColor.Load && eudTheme.LoadSpan.BreadcrumbFontColor.State != LoadSpanState.Dirty)
 				{
-					eudTheme.BreadcrumbFontColor = (string)DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_COLOR", string.Empty);	
+					eudTheme.BreadcrumbFontColor = DataAccessHelper.GetValueFromReader(reader, "BREADCRUMB_FONT_COLOR", string.Empty);	
 				}
 	
 				eudTheme.SetLoadingStatus(false);
@@ -2349,7 +2349,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 	
 					if (null != reader && reader.Read())
 					{
-						var dupItem = new EudTheme((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						var dupItem = new EudTheme(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						return LoadFromReader(dupItem, reader);
 					}
 					else

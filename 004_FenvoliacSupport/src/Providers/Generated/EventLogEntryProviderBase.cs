@@ -432,7 +432,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
-					return LoadFromReader(new EventLogEntry((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new EventLogEntry(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				
 				// Unlike the entity overload, a missing row gives null here, not an
 				// EntryNotFoundException.
@@ -517,7 +517,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					EventLogEntry eventLogEntry = null;
 					do
 					{
-						eventLogEntry = new EventLogEntry((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						eventLogEntry = new EventLogEntry(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						eventLogEntryCollection.Add(LoadFromReader(eventLogEntry, reader));
 					}
 					while(reader.Read());
@@ -676,18 +676,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 			// had.
 			if(eventLogEntry.LoadSpan.LoadProperties)
 			{
-				((EventLogEntry)eventLogEntry).SetLoadingStatus(true);
+				(eventLogEntry).SetLoadingStatus(true);
 
 				// Dirty properties are skipped so unsaved changes are not overwritten by database
 				// values. These conditions must match GetColumnsToSelect exactly, or the reader
 				// lacks the column. NULL reads as DateTime.MinValue, an empty string or 0.
-				if(eventLogEntry.LoadSpan.Date.Load && eventLogEntry.LoadSpan.Date.State != LoadSpanState.Dirty) eventLogEntry.Date = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Date, DateTime.MinValue);
-				if(eventLogEntry.LoadSpan.Type.Load && eventLogEntry.LoadSpan.Type.State != LoadSpanState.Dirty) eventLogEntry.Type = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, string.Empty);
-				if(eventLogEntry.LoadSpan.Source.Load && eventLogEntry.LoadSpan.Source.State != LoadSpanState.Dirty) eventLogEntry.Source = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, string.Empty);
-				if(eventLogEntry.LoadSpan.EventID.Load && eventLogEntry.LoadSpan.EventID.State != LoadSpanState.Dirty) eventLogEntry.EventID = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EventID, 0);
-				if(eventLogEntry.LoadSpan.Entry.Load && eventLogEntry.LoadSpan.Entry.State != LoadSpanState.Dirty) eventLogEntry.Entry = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+				if(eventLogEntry.LoadSpan.Date.Load && eventLogEntry.LoadSpan.Date.State != LoadSpanState.Dirty) eventLogEntry.Date = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Date, DateTime.MinValue);
+				if(eventLogEntry.LoadSpan.Type.Load && eventLogEntry.LoadSpan.Type.State != LoadSpanState.Dirty) eventLogEntry.Type = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, string.Empty);
+				if(eventLogEntry.LoadSpan.Source.Load && eventLogEntry.LoadSpan.Source.State != LoadSpanState.Dirty) eventLogEntry.Source = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, string.Empty);
+				if(eventLogEntry.LoadSpan.EventID.Load && eventLogEntry.LoadSpan.EventID.State != LoadSpanState.Dirty) eventLogEntry.EventID = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EventID, 0);
+				if(eventLogEntry.LoadSpan.Entry.Load && eventLogEntry.LoadSpan.Entry.State != LoadSpanState.Dirty) eventLogEntry.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
 
-				((EventLogEntry)eventLogEntry).SetLoadingStatus(false);
+				(eventLogEntry).SetLoadingStatus(false);
 			}
 
 			return eventLogEntry;

@@ -487,7 +487,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The identifier is read from the row before the other columns.
 					// GetColumnsToSelect always selects ID for this reason.
-					ChangeStatus changeStatus = new ChangeStatus((Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					ChangeStatus changeStatus = new ChangeStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(changeStatus, reader);
 				}
 
@@ -586,7 +586,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						changeStatus = new ChangeStatus((Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						changeStatus = new ChangeStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(changeStatus, reader));
 					} while (reader.Read());
 
@@ -780,27 +780,27 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (changeStatus.LoadSpan.PendingDeletion.Load && changeStatus.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					changeStatus.PendingDeletion = (Boolean) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					changeStatus.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 				
 				if (changeStatus.LoadSpan.Label.Load && changeStatus.LoadSpan.Label.State != LoadSpanState.Dirty)
 				{
-					changeStatus.Label = (String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, String.Empty);
+					changeStatus.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, String.Empty);
 				}
 				
 				if (changeStatus.LoadSpan.Position.Load && changeStatus.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-					changeStatus.Position = (Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+					changeStatus.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 				}
 				
 				if (changeStatus.LoadSpan.EudLabel.Load && changeStatus.LoadSpan.EudLabel.State != LoadSpanState.Dirty)
 				{
-					changeStatus.EudLabel = (String) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudLabel, String.Empty);
+					changeStatus.EudLabel = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudLabel, String.Empty);
 				}
 				
 				if (changeStatus.LoadSpan.Type.Load && changeStatus.LoadSpan.Type.State != LoadSpanState.Dirty)
 				{
-					changeStatus.Type = (ChangeStatusTypes) (Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0);
+					changeStatus.Type = (ChangeStatusTypes) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0);
 				}
 
 				// Lower the flag to indicate you are done loading properties from data source.
@@ -972,7 +972,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					ChangeStatus entity = new ChangeStatus((Int32) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					ChangeStatus entity = new ChangeStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(entity, reader);
 				}
 

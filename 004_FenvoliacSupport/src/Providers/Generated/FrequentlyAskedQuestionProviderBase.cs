@@ -457,7 +457,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is created from the row's own identifier, which falls back to 0
 					// if the column is NULL.
-					FrequentlyAskedQuestion frequentlyAskedQuestion = new FrequentlyAskedQuestion((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+					FrequentlyAskedQuestion frequentlyAskedQuestion = new FrequentlyAskedQuestion(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(frequentlyAskedQuestion, reader);
 				}
 
@@ -530,7 +530,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 					do 
                     {
-						frequentlyAskedQuestion = new FrequentlyAskedQuestion((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+						frequentlyAskedQuestion = new FrequentlyAskedQuestion(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						eCollection.Add(this.LoadFromReader(frequentlyAskedQuestion, reader));
 					} while (reader.Read());
 				
@@ -659,38 +659,38 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// must stay in step, or the reader will be asked for a column it does not return.
 				if (frequentlyAskedQuestion.LoadSpan.Question.Load && frequentlyAskedQuestion.LoadSpan.Question.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestion.Question = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Question, string.Empty);
+					frequentlyAskedQuestion.Question = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Question, string.Empty);
 				}
 	
 				if (frequentlyAskedQuestion.LoadSpan.Answer.Load && frequentlyAskedQuestion.LoadSpan.Answer.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestion.Answer = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Answer, string.Empty);
+					frequentlyAskedQuestion.Answer = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Answer, string.Empty);
 				}
 	
 				if (frequentlyAskedQuestion.LoadSpan.DateCreated.Load && frequentlyAskedQuestion.LoadSpan.DateCreated.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestion.DateCreated = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
+					frequentlyAskedQuestion.DateCreated = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
 				}
 	
 				if (frequentlyAskedQuestion.LoadSpan.AvailableToReps.Load && frequentlyAskedQuestion.LoadSpan.AvailableToReps.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestion.AvailableToReps = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
+					frequentlyAskedQuestion.AvailableToReps = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
 				}
 	
 				if (frequentlyAskedQuestion.LoadSpan.AvailableToCustomers.Load && frequentlyAskedQuestion.LoadSpan.AvailableToCustomers.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestion.AvailableToCustomers = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
+					frequentlyAskedQuestion.AvailableToCustomers = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
 				}
 	
 				if (frequentlyAskedQuestion.LoadSpan.Position.Load && frequentlyAskedQuestion.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestion.Position = (short)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, (short)0);
+					frequentlyAskedQuestion.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, (short)0);
 				}
 	
 				Int32 topicIdentifier = 0;
 				if (frequentlyAskedQuestion.LoadSpan.Topic.Load && frequentlyAskedQuestion.LoadSpan.Topic.State != LoadSpanState.Dirty)
 				{
-					topicIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TopicIdentifier, (Int32)0);
+					topicIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TopicIdentifier, 0);
 					// A topic identifier of 0 or NULL yields a new, unsaved topic. Insert and
 					// Update write such a topic back as NULL. If the identifier is unchanged, the
 					// existing Topic instance and its loaded data are kept.
@@ -853,7 +853,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first matching record is returned, or null if there is none.
 				if (reader != null && reader.Read())
 				{
-					FrequentlyAskedQuestion duplicateEntity = new FrequentlyAskedQuestion((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+					FrequentlyAskedQuestion duplicateEntity = new FrequentlyAskedQuestion(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(duplicateEntity, reader);
 				}
 

@@ -355,7 +355,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if ((reader != null) && (reader.Read()))
 				{
-					return LoadFromReader(new FrequentlyAskedQuestionTopic((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new FrequentlyAskedQuestionTopic(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -429,7 +429,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					FrequentlyAskedQuestionTopic entity = null;
 					do
 					{
-						entity = new FrequentlyAskedQuestionTopic((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						entity = new FrequentlyAskedQuestionTopic(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 	
 						coll.Add(LoadFromReader(entity, reader));
 					} while (reader.Read());
@@ -570,11 +570,11 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL LABEL is read as an empty string and a NULL POS as 0, so a topic
 					// inserted with a null Label comes back with "".
-					frequentlyAskedQuestionTopic.Label = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
+					frequentlyAskedQuestionTopic.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
 				}
 				if (frequentlyAskedQuestionTopic.LoadSpan.Position.Load && frequentlyAskedQuestionTopic.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-					frequentlyAskedQuestionTopic.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+					frequentlyAskedQuestionTopic.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 				}
 
 				frequentlyAskedQuestionTopic.SetLoadingStatus(false);
@@ -704,7 +704,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, query);
 				if ((reader != null) && (reader.Read()))
 				{
-					FrequentlyAskedQuestionTopic dupEntity = new FrequentlyAskedQuestionTopic((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					FrequentlyAskedQuestionTopic dupEntity = new FrequentlyAskedQuestionTopic(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					return LoadFromReader(dupEntity, reader);
 				}

@@ -597,7 +597,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ((reader != null) && reader.Read())
 				{
 					return LoadFromReader(
-						new Group((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan),
+						new Group(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan),
 						reader);
 				}
 
@@ -673,7 +673,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						Group = 
-							new Group((int)DataAccessHelper.GetValueFromReader(
+							new Group(DataAccessHelper.GetValueFromReader(
 							reader, 
 							DataDefinitionsBase.Identifier, 
 							0), 
@@ -846,30 +846,30 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// survive a reload. A database NULL becomes String.Empty for text, false for the
 				// flag, and -1 for the enum columns.
 				if (group.LoadSpan.Name.Load && (group.LoadSpan.Name.State != LoadSpanState.Dirty))
-				group.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, String.Empty);
+				group.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, String.Empty);
 				
 
 				if (group.LoadSpan.Description.Load && (group.LoadSpan.Description.State != LoadSpanState.Dirty))
-				group.Description = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, String.Empty);
+				group.Description = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, String.Empty);
 				
 
 				if (group.LoadSpan.PendingDeletion.Load && (group.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty))
-				group.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+				group.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				
 
 				if (group.LoadSpan.GroupType.Load && (group.LoadSpan.GroupType.State != LoadSpanState.Dirty))
-				group.GroupType = (GroupTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupType, -1);
+				group.GroupType = (GroupTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupType, -1);
 				
 
 				if (group.LoadSpan.Source.Load && (group.LoadSpan.Source.State != LoadSpanState.Dirty))
-				group.Source = (GroupSource)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
+				group.Source = (GroupSource)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
 				
 
 				int foreignIdentifier = 0;
 
 				if (group.LoadSpan.Location.Load && (group.LoadSpan.Location.State != LoadSpanState.Dirty))
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LocationIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LocationIdentifier, 0);
 
   					// A foreign key of 0 or NULL becomes an empty, new Location rather than null.
   					// When the key is unchanged, the existing Location object is kept along with
@@ -887,7 +887,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (group.LoadSpan.AssociatedConfigurationItem.Load && (group.LoadSpan.AssociatedConfigurationItem.State != LoadSpanState.Dirty))
 				{
-					foreignIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
 
   					// Same rule as for Location. A key of 0 or NULL gives a new, empty
   					// ConfigurationItem, and an unchanged key keeps the existing instance.
@@ -1071,7 +1071,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					if ((reader != null) && reader.Read())
 					{
-						Group foundGroup = new Group((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						Group foundGroup = new Group(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						return LoadFromReader(foundGroup, reader);
 					}
 					#endregion

@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// includes. Returns null when nothing matches.
 				if (reader != null && reader.Read())
 				{
-					HeadlineEntryAuditHistory entity = new HeadlineEntryAuditHistory((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					HeadlineEntryAuditHistory entity = new HeadlineEntryAuditHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(entity, reader);
 				}
 				else
@@ -657,7 +657,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Each row gets its own entity, all sharing the same load span.
-						headlineEntryAuditHistory = new HeadlineEntryAuditHistory((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						headlineEntryAuditHistory = new HeadlineEntryAuditHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						headlineEntryAuditHistoryCollection.Add(LoadFromReader(headlineEntryAuditHistory, reader));
 					} while (reader.Read());
 					headlineEntryAuditHistoryCollection.IsLoading = false;
@@ -791,20 +791,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (headlineEntryAuditHistory.LoadSpan.CreatedDate.Load
 					&& headlineEntryAuditHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					headlineEntryAuditHistory.CreatedDate = (System.DateTime) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, System.DateTime.MinValue);
+					headlineEntryAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, System.DateTime.MinValue);
 				}
 		            
 				if (headlineEntryAuditHistory.LoadSpan.Entry.Load
 					&& headlineEntryAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					headlineEntryAuditHistory.Entry = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+					headlineEntryAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
 				}
 		            
 				int secondaryEntityIdentifier = 0;
 				if (headlineEntryAuditHistory.LoadSpan.Owner.Load
 					&& headlineEntryAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					secondaryEntityIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+					secondaryEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 					// A NULL foreign key reads as 0 and yields an empty SupportRepresentative. A
 					// referenced entity with the same identifier is kept, so data already loaded
 					// into it is not replaced.
@@ -823,7 +823,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Same rules as for Owner: 0 gives an empty Headline, an unchanged identifier
 					// keeps the existing instance.
-					secondaryEntityIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HeadlineEntryIdentifier, 0);
+					secondaryEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HeadlineEntryIdentifier, 0);
 					if (secondaryEntityIdentifier > 0)
 					{
 						if (secondaryEntityIdentifier != headlineEntryAuditHistory.HeadlineEntry.Identifier)

@@ -385,7 +385,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (reader != null && reader.Read() == true)
                 {
                     return this.LoadFromReader(
-                            new Headline((int)DataAccessHelper.GetValueFromReader(reader
+                            new Headline(DataAccessHelper.GetValueFromReader(reader
                                                         , DataDefinitionsBase.Identifier
                                                         , 0)
                                 , loadSpan),
@@ -458,7 +458,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     Headline headline = null;
                     do
                     {
-                        headline = new Headline((int)DataAccessHelper.GetValueFromReader(reader
+                        headline = new Headline(DataAccessHelper.GetValueFromReader(reader
                                                                 , DataDefinitionsBase.Identifier
                                                                 , 0)
                                             , loadSpan);
@@ -598,17 +598,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 				if( headline.LoadSpan.Message.Load == true && headline.LoadSpan.Message.State != LoadSpanState.Dirty )
 				{
-					headline.Message = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Message, string.Empty );
+					headline.Message = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Message, string.Empty );
 				}
 
 				if( headline.LoadSpan.Details.Load == true && headline.LoadSpan.Details.State != LoadSpanState.Dirty )
 				{
-					headline.Details = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Details, string.Empty );
+					headline.Details = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Details, string.Empty );
 				}
 
 				if( headline.LoadSpan.ExpirationDate.Load == true && headline.LoadSpan.ExpirationDate.State != LoadSpanState.Dirty )
 				{
-					headline.ExpirationDate = (DateTime)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.ExpirationDate, DateTime.MinValue );
+					headline.ExpirationDate = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.ExpirationDate, DateTime.MinValue );
 				}
 
 				if( headline.LoadSpan.Audience.Load == true && headline.LoadSpan.Audience.State != LoadSpanState.Dirty )
@@ -744,7 +744,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if( reader != null && reader.Read() == true )
 				{
 					Fenvolia.cSupport.Entities.Headline entity 
-						= new Fenvolia.cSupport.Entities.Headline((int)DataAccessHelper.GetValueFromReader( reader
+						= new Fenvolia.cSupport.Entities.Headline(DataAccessHelper.GetValueFromReader( reader
 																, DataDefinitionsBase.Identifier
 																, 0 )
 							, loadSpan);

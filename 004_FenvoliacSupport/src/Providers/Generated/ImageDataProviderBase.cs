@@ -369,7 +369,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The identifier is not known until the row is read, so the entity is created
 					// from the row.
-					int identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 					var imageData = new ImageData(identifier, loadSpan);
 					return LoadFromReader(imageData, reader);
 				}
@@ -439,7 +439,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ImageData imageData = null;
 					do
 					{
-						int identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+						int identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 						imageData = new ImageData(identifier, loadSpan);
 						collection.Add(LoadFromReader(imageData, reader));
                     }
@@ -553,27 +553,27 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column becomes the fallback passed here: an empty string for text,
 					// false for flags, 0 for Size and null for Content.
-					imageData.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+					imageData.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 
 				if (imageData.LoadSpan.MimeType.Load && imageData.LoadSpan.MimeType.State != LoadSpanState.Dirty)
 				{
-					imageData.MimeType = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MimeType, string.Empty);
+					imageData.MimeType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MimeType, string.Empty);
 				}
 
 				if (imageData.LoadSpan.IsDirectory.Load && imageData.LoadSpan.IsDirectory.State != LoadSpanState.Dirty)
 				{
-					imageData.IsDirectory = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsDirectory, false);
+					imageData.IsDirectory = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsDirectory, false);
 				}
 
 				if (imageData.LoadSpan.IsAvailableToEud.Load && imageData.LoadSpan.IsAvailableToEud.State != LoadSpanState.Dirty)
 				{
-					imageData.IsAvailableToEud = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAvailableToEud, false);
+					imageData.IsAvailableToEud = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAvailableToEud, false);
 				}
 
 				if (imageData.LoadSpan.Size.Load && imageData.LoadSpan.Size.State != LoadSpanState.Dirty)
 				{
-					imageData.Size = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Size, 0);
+					imageData.Size = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Size, 0);
 				}
 
 				if (imageData.LoadSpan.Content.Load && imageData.LoadSpan.Content.State != LoadSpanState.Dirty)
@@ -584,7 +584,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				int parentIdentifier = 0;
 				if (imageData.LoadSpan.Parent.Load && imageData.LoadSpan.Parent.State != LoadSpanState.Dirty)
 				{
-					parentIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ParentIdentifier, 0);
+					parentIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ParentIdentifier, 0);
 					// A parent id of 0 or NULL gives an empty ImageData instead of null. A
 					// matching id keeps the existing Parent instance, and any other id replaces it
 					// with a reference holding only that id. The 558 check reads Parent, so Parent
@@ -735,7 +735,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					int identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0);
 					var fooImageData = new ImageData(identifier, loadSpan);
 					return LoadFromReader(fooImageData, reader);
 				}

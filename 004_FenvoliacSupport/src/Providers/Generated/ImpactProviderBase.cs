@@ -374,7 +374,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // Unlike the entity overload, this one returns null instead of throwing when
                     // no row matches. The entity is built from the row's ID, or 0 when the column
                     // is NULL.
-                    return LoadFromReader(new GE.Impact((int) DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+                    return LoadFromReader(new GE.Impact(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
                 }
 
                 return (null);
@@ -477,7 +477,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                     do
                     {
-                        tempImpact = new GE.Impact((int) DataAccessHelper.GetValueFromReader(reader, "ID", 0),
+                        tempImpact = new GE.Impact(DataAccessHelper.GetValueFromReader(reader, "ID", 0),
                             loadSpan);
                         collection.Add(LoadFromReader(tempImpact, reader));
                     } while (reader.Read());
@@ -644,15 +644,15 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (impact.LoadSpan.Name.Load && impact.LoadSpan.Name.State != LoadSpanState.Dirty)
                 {
                     // NULL columns become an empty string, 0 or false respectively.
-                    impact.Name = (string) DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
+                    impact.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
                 }
                 if (impact.LoadSpan.Position.Load && impact.LoadSpan.Position.State != LoadSpanState.Dirty)
                 {
-                    impact.Position = (int) DataAccessHelper.GetValueFromReader(reader, "POSITION", 0);
+                    impact.Position = DataAccessHelper.GetValueFromReader(reader, "POSITION", 0);
                 }
                 if (impact.LoadSpan.PendingDeletion.Load && impact.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
                 {
-                    impact.PendingDeletion = (bool) DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+                    impact.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
                 }
 
                 impact.SetLoadingStatus(false);
@@ -790,7 +790,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 reader = GetReader(loadSpan, entityQuery);
                 if (reader != null && reader.Read())
                 {
-                    GE.Impact duplicateEntity = new GE.Impact((int) DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    GE.Impact duplicateEntity = new GE.Impact(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return LoadFromReader(duplicateEntity, reader);
                 }
 

@@ -160,7 +160,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		{
 			// The identifier must already be set on the instance. The loaded values are written
 			// into it in place.
-			this.Load((IncidentApprovalHistoryBase) incidentApprovalHistory);
+			this.Load(incidentApprovalHistory);
 		}
 		#endregion
 
@@ -657,7 +657,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// The identifier comes from the row itself, or is 0 if the column is NULL.
-					IncidentApprovalHistory incidentApprovalHistory = new IncidentApprovalHistory((int) DataAccessHelper.GetValueFromReader(reader, IncidentApprovalHistoryProvider.DataDefinitionsBase.Identifier, (int) 0), loadSpan);
+					IncidentApprovalHistory incidentApprovalHistory = new IncidentApprovalHistory(DataAccessHelper.GetValueFromReader(reader, IncidentApprovalHistoryProvider.DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(incidentApprovalHistory, reader);
 				}
 				else
@@ -816,7 +816,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					IncidentApprovalHistory incidentApprovalHistory = null;
 					do
 					{
-						incidentApprovalHistory = new IncidentApprovalHistory((int) DataAccessHelper.GetValueFromReader(reader, IncidentApprovalHistoryProvider.DataDefinitionsBase.Identifier, (int) 0), loadSpan);
+						incidentApprovalHistory = new IncidentApprovalHistory(DataAccessHelper.GetValueFromReader(reader, IncidentApprovalHistoryProvider.DataDefinitionsBase.Identifier, 0), loadSpan);
 						incidentApprovalHistoryCollection.Add(this.LoadFromReader(incidentApprovalHistory, reader));
 					} while (reader.Read());
 
@@ -1029,16 +1029,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// A NULL date comes back as DateTime.MinValue. Insert and Update write that
 					// same value as NULL, so the round trip is stable. NULL text columns come back
 					// as empty strings.
-					incidentApprovalHistory.CreatedDate = (DateTime) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					incidentApprovalHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				if (incidentApprovalHistory.LoadSpan.Entry.Load && incidentApprovalHistory.LoadSpan.Entry.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
 					// An empty string stands for a NULL entry.
-					incidentApprovalHistory.Entry = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+					incidentApprovalHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
 				}
 				if (incidentApprovalHistory.LoadSpan.IncidentNumber.Load && incidentApprovalHistory.LoadSpan.IncidentNumber.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					incidentApprovalHistory.IncidentNumber = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumber, string.Empty);
+					incidentApprovalHistory.IncidentNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumber, string.Empty);
 				}
 				if (incidentApprovalHistory.LoadSpan.Owner.Load && incidentApprovalHistory.LoadSpan.Owner.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
@@ -1046,7 +1046,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					// The owner is read as an identifier only, and the representative row itself
 					// is not loaded here.
-					ownerIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, (int) 0);
+					ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 					// GetValueFromReader yields 0 for NULL. Zero and negative ids give an empty
 					// SupportRepresentative rather than a null Owner.
 					if (ownerIdentifier > 0)

@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The entity is created with the identifier read from the row, which falls
 					// back to 0 when the column is NULL. It is then filled according to the
 					// supplied load span.
-					return LoadFromReader(new IncidentAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan), reader);
+					return LoadFromReader(new IncidentAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -611,7 +611,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// A new entity per row, all sharing the same load span instance.
-						incidentAttachment = new IncidentAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+						incidentAttachment = new IncidentAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						incidentAttachmentCollection.Add(LoadFromReader(incidentAttachment, reader));
 					} while (reader.Read());
 
@@ -802,7 +802,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (incidentAttachment.LoadSpan.FileSize.Load && incidentAttachment.LoadSpan.FileSize.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					incidentAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, (Int32)0);
+					incidentAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
 
 				}
 

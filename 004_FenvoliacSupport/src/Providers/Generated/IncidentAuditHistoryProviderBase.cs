@@ -397,7 +397,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (reader != null && reader.Read())
                 {
-                    return LoadFromReader(new IncidentAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new IncidentAuditHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 else
                 {
@@ -477,7 +477,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // The identifier comes from the row (0 if NULL) because the collection
                         // creates each entity itself.
-                        incidentAuditHistory = new IncidentAuditHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        incidentAuditHistory = new IncidentAuditHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
                         incidentAuditHistoryCollection.Add(LoadFromReader(incidentAuditHistory, reader));
                     }
@@ -614,21 +614,21 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A NULL column reads back as DateTime.MinValue, the same value that Insert
                     // and Update write as NULL, so an unset date round-trips.
-                    incidentAuditHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+                    incidentAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
                 }
                 if (incidentAuditHistory.LoadSpan.Entry.Load && (incidentAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty))
                 {
                     // A NULL ENTRY reads back as an empty string, not null.
-                    incidentAuditHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+                    incidentAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
                 }
                 if (incidentAuditHistory.LoadSpan.IncidentNumber.Load && (incidentAuditHistory.LoadSpan.IncidentNumber.State != LoadSpanState.Dirty))
                 {
-                    incidentAuditHistory.IncidentNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumber, string.Empty);
+                    incidentAuditHistory.IncidentNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumber, string.Empty);
                 }
                 if (incidentAuditHistory.LoadSpan.Owner.Load && (incidentAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty))
                 {
                     int ownerIdentifier = 0;
-					ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+					ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 					// An owner id of 0 or a NULL column gives a new, unsaved SupportRepresentative
 					// rather than null. That matches Insert, which writes NULL for a new owner.
 					if (ownerIdentifier > 0)

@@ -397,7 +397,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 									{
 					// The identifier column is always selected first by GetColumnsToSelect, and a
 					// NULL identifier gives 0.
-					return LoadFromReader(new Entities.IncidentCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.Name, 0), loadSpan), reader);
+					return LoadFromReader(new Entities.IncidentCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.Name, 0), loadSpan), reader);
 									}
 
 				return null;
@@ -482,7 +482,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 						do
 							{
-							incidentCorrespondenceHistory = new Entities.IncidentCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.Name, 0), loadSpan);
+							incidentCorrespondenceHistory = new Entities.IncidentCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.Name, 0), loadSpan);
 							incidentCorrespondenceHistoryCollection.Add(LoadFromReader(incidentCorrespondenceHistory, reader));
 							}
 						while(reader.Read());
@@ -646,24 +646,24 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// read here is only in the reader if that method selected its column.
 				if (incidentCorrespondenceHistory.LoadSpan.CreatedDate.Load && incidentCorrespondenceHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 					{
-					incidentCorrespondenceHistory.CreatedDate = (DateTime) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDateColumn.Name, DateTime.MinValue);
+					incidentCorrespondenceHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDateColumn.Name, DateTime.MinValue);
 					}
 				
 				if (incidentCorrespondenceHistory.LoadSpan.Entry.Load && incidentCorrespondenceHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 					{
-					incidentCorrespondenceHistory.Entry = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EntryColumn.Name, string.Empty);
+					incidentCorrespondenceHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EntryColumn.Name, string.Empty);
 					}
 				
 				if (incidentCorrespondenceHistory.LoadSpan.IncidentNumber.Load && incidentCorrespondenceHistory.LoadSpan.IncidentNumber.State != LoadSpanState.Dirty)
 					{
-					incidentCorrespondenceHistory.IncidentNumber = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumberColumn.Name, string.Empty);
+					incidentCorrespondenceHistory.IncidentNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumberColumn.Name, string.Empty);
 					}
 				
 				int ownerIdentifier = 0;
 				
 				if (incidentCorrespondenceHistory.LoadSpan.Owner.Load && incidentCorrespondenceHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 							{
-					ownerIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifierColumn.Name, 0);
+					ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifierColumn.Name, 0);
 					
 					// A positive identifier replaces the owner only when it differs, so an owner
 					// instance already attached for the same representative is kept. A NULL column

@@ -449,7 +449,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// GetColumnsToSelect always puts the identifier first, so it can be read
 					// before the other fields to build the entity.
-					return LoadFromReader(new IncidentCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new IncidentCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -518,7 +518,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					IncidentCustomNotificationAttachment incidentCustomNotificationAttachment = null;
 					do
 					{
-						incidentCustomNotificationAttachment = new IncidentCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						incidentCustomNotificationAttachment = new IncidentCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						incidentCustomNotificationAttachments.Add(LoadFromReader(incidentCustomNotificationAttachment, reader));
 					} while (reader.Read());
 
@@ -629,15 +629,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect so that only selected columns are read here.
 				if (incidentCustomNotificationAttachment.LoadSpan.FileName.Load && (incidentCustomNotificationAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty))
 				{
-					incidentCustomNotificationAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
+					incidentCustomNotificationAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
 				}
 				if (incidentCustomNotificationAttachment.LoadSpan.FileType.Load && (incidentCustomNotificationAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty))
 				{
-					incidentCustomNotificationAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
+					incidentCustomNotificationAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
 				}
 				if (incidentCustomNotificationAttachment.LoadSpan.FileSize.Load && (incidentCustomNotificationAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty))
 				{
-					incidentCustomNotificationAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
+					incidentCustomNotificationAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
 				}
 				if (incidentCustomNotificationAttachment.LoadSpan.FileData.Load && (incidentCustomNotificationAttachment.LoadSpan.FileData.State != LoadSpanState.Dirty))
 				{
@@ -645,7 +645,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (incidentCustomNotificationAttachment.LoadSpan.Guid.Load && (incidentCustomNotificationAttachment.LoadSpan.Guid.State != LoadSpanState.Dirty))
 				{
-					incidentCustomNotificationAttachment.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					incidentCustomNotificationAttachment.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 
 				incidentCustomNotificationAttachment.SetLoadingStatus(false);

@@ -463,7 +463,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The identifier is read by the literal column name "ID". GetColumnsToSelect
                     // always selects that column whatever the load span says.
-                    IncidentCustomNotification incidentCustomNotification = new IncidentCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, "ID", default(int)), loadSpan);
+                    IncidentCustomNotification incidentCustomNotification = new IncidentCustomNotification(DataAccessHelper.GetValueFromReader(reader, "ID", default(int)), loadSpan);
 
                     return LoadFromReader(incidentCustomNotification, reader);
                 }
@@ -562,7 +562,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                     do
                     {
-                        incidentCustomNotification = new IncidentCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, "ID", default(int)), loadSpan);
+                        incidentCustomNotification = new IncidentCustomNotification(DataAccessHelper.GetValueFromReader(reader, "ID", default(int)), loadSpan);
                         incidentCustomNotificationCollection.Add(LoadFromReader(incidentCustomNotification, reader));
 
                     } while (reader.Read());
@@ -731,41 +731,41 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // properties, so a column is read here only if it was selected.
                 if (incidentCustomNotification.LoadSpan.Subject.Load && incidentCustomNotification.LoadSpan.Subject.State != LoadSpanState.Dirty)
                 {
-                    incidentCustomNotification.Subject = ((string)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Subject, string.Empty));
+                    incidentCustomNotification.Subject = (DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Subject, string.Empty));
                 }
 
                 if (incidentCustomNotification.LoadSpan.Message.Load && incidentCustomNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
                 {
-                    incidentCustomNotification.Message = ((string)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Message, string.Empty));
+                    incidentCustomNotification.Message = (DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Message, string.Empty));
                 }
 
                 if (incidentCustomNotification.LoadSpan.IncludeAttachments.Load && incidentCustomNotification.LoadSpan.IncludeAttachments.State != LoadSpanState.Dirty)
                 {
-                    incidentCustomNotification.IncludeAttachments = ((bool)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.IncludeAttachments, default(bool)));
+                    incidentCustomNotification.IncludeAttachments = (DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.IncludeAttachments, default(bool)));
                 }
 
                 if (incidentCustomNotification.LoadSpan.Guid.Load && incidentCustomNotification.LoadSpan.Guid.State != LoadSpanState.Dirty)
                 {
-                    incidentCustomNotification.Guid = ((Guid)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Guid, Guid.Empty));
+                    incidentCustomNotification.Guid = (DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Guid, Guid.Empty));
                 }
 
                 if (incidentCustomNotification.LoadSpan.NotificationEvent.Load && incidentCustomNotification.LoadSpan.NotificationEvent.State != LoadSpanState.Dirty)
                 {
                     // The column is Int64, so the boxed value is unboxed to long before the enum
                     // conversion. Unboxing straight to the enum type would fail.
-                    incidentCustomNotification.NotificationEvent = ((IncidentNotifcationEvent)(long)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.NotificationEvent, default(long)));
+                    incidentCustomNotification.NotificationEvent = ((IncidentNotifcationEvent)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.NotificationEvent, default(long)));
                 }
 
                 if (incidentCustomNotification.LoadSpan.Recipients.Load && incidentCustomNotification.LoadSpan.Recipients.State != LoadSpanState.Dirty)
                 {
-                    incidentCustomNotification.Recipients = ((IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Recipients, default(int)));
+                    incidentCustomNotification.Recipients = ((IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.Recipients, default(int)));
                 }
 
                 if (incidentCustomNotification.LoadSpan.DeliveryPriority.Load && incidentCustomNotification.LoadSpan.DeliveryPriority.State != LoadSpanState.Dirty)
                 {
                     // A NULL column yields -1, which is then converted to EmailPriority. The value
                     // is unboxed to short because the column is Int16.
-                    incidentCustomNotification.DeliveryPriority = ((EmailPriority)(short)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.DeliveryPriority, (short)(-1)));
+                    incidentCustomNotification.DeliveryPriority = ((EmailPriority)DataAccessHelper.GetValueFromReader(reader, IncidentCustomNotificationProviderBase.DataDefinitionsBase.DeliveryPriority, (short)(-1)));
                 }
                 incidentCustomNotification.SetLoadingStatus(false);
             }

@@ -562,7 +562,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 				if (reader != null && reader.Read())
 				{
-					return this.LoadFromReader(new IncidentCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan), reader);
+					return this.LoadFromReader(new IncidentCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -636,7 +636,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// row.
 					do
 					{
-						incidentCustomNumberConfig = new IncidentCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (Int32)0), loadSpan);
+						incidentCustomNumberConfig = new IncidentCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						incidentCustomNumberConfigCollection.Add(this.LoadFromReader(incidentCustomNumberConfig, reader));
 					}
 					while (reader.Read());
@@ -764,22 +764,22 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (incidentCustomNumberConfig.LoadSpan.Enable.Load && incidentCustomNumberConfig.LoadSpan.Enable.State != LoadSpanState.Dirty)
 				{
 					// A NULL bit is read as false.
-					incidentCustomNumberConfig.Enable = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Enable, (Boolean)false);
+					incidentCustomNumberConfig.Enable = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Enable, false);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.AutoGenerate.Load && incidentCustomNumberConfig.LoadSpan.AutoGenerate.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.AutoGenerate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoGenerate, (Boolean)false);
+					incidentCustomNumberConfig.AutoGenerate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoGenerate, false);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.RequireOnSave.Load && incidentCustomNumberConfig.LoadSpan.RequireOnSave.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.RequireOnSave = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequireOnSave, (Boolean)false);
+					incidentCustomNumberConfig.RequireOnSave = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequireOnSave, false);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.Load && incidentCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.ReadOnlyOnceSaved = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReadOnlyOnceSaved, (Boolean)false);
+					incidentCustomNumberConfig.ReadOnlyOnceSaved = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReadOnlyOnceSaved, false);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.CustomPrefix.Load && incidentCustomNumberConfig.LoadSpan.CustomPrefix.State != LoadSpanState.Dirty)
@@ -807,12 +807,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (incidentCustomNumberConfig.LoadSpan.SequenceStart.Load && incidentCustomNumberConfig.LoadSpan.SequenceStart.State != LoadSpanState.Dirty)
 				{
 					// A NULL integer is read as 0.
-					incidentCustomNumberConfig.SequenceStart = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceStart, (Int32)0);
+					incidentCustomNumberConfig.SequenceStart = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceStart, 0);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.SequenceEnd.Load && incidentCustomNumberConfig.LoadSpan.SequenceEnd.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.SequenceEnd = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceEnd, (Int32)0);
+					incidentCustomNumberConfig.SequenceEnd = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceEnd, 0);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.LastSequenceDate.Load && incidentCustomNumberConfig.LoadSpan.LastSequenceDate.State != LoadSpanState.Dirty)
@@ -824,12 +824,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (incidentCustomNumberConfig.LoadSpan.LastSequenceNumber.Load && incidentCustomNumberConfig.LoadSpan.LastSequenceNumber.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.LastSequenceNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastSequenceNumber, (Int32)0);
+					incidentCustomNumberConfig.LastSequenceNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastSequenceNumber, 0);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.RestartSequence.Load && incidentCustomNumberConfig.LoadSpan.RestartSequence.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.RestartSequence = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RestartSequence, (Boolean)false);
+					incidentCustomNumberConfig.RestartSequence = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RestartSequence, false);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.CustomLabel.Load && incidentCustomNumberConfig.LoadSpan.CustomLabel.State != LoadSpanState.Dirty)
@@ -841,12 +841,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL type becomes -1 and is cast to the enum as is, whether or not a
 					// member has that value.
-					incidentCustomNumberConfig.PrefixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrefixType, (Int32)(-1));
+					incidentCustomNumberConfig.PrefixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrefixType, -1);
 				}
 				
 				if (incidentCustomNumberConfig.LoadSpan.SuffixType.Load && incidentCustomNumberConfig.LoadSpan.SuffixType.State != LoadSpanState.Dirty)
 				{
-					incidentCustomNumberConfig.SuffixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SuffixType, (Int32)(-1));
+					incidentCustomNumberConfig.SuffixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SuffixType, -1);
 				}
 				
 				incidentCustomNumberConfig.SetLoadingStatus(false);

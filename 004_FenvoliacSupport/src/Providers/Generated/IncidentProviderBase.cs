@@ -1332,7 +1332,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The identifier is read before LoadFromReader because the constructor needs
 					// it. ID is always the first selected column, and a NULL would become 0.
-					return LoadFromReader( new Fenvolia.cSupport.Entities.Incident((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader( new Fenvolia.cSupport.Entities.Incident(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				return null;
@@ -1436,7 +1436,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// A new Incident is created for every row with the same load span, so all
 						// items share one set of loaded fields.
-						incident = new Fenvolia.cSupport.Entities.Incident((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						incident = new Fenvolia.cSupport.Entities.Incident(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						incidentCollection.Add( LoadFromReader( incident, reader ) );
 
 					} while(reader.Read());
@@ -1616,91 +1616,91 @@ namespace Fenvolia.cSupport.Providers.Generated
             	// of step.
             	if(incident.LoadSpan.Guid.Load && incident.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					incident.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					incident.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
             	if(incident.LoadSpan.RouteCount.Load && incident.LoadSpan.RouteCount.State != LoadSpanState.Dirty)
 				{
-					incident.RouteCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteCount, 0);
+					incident.RouteCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteCount, 0);
 				}
             	if(incident.LoadSpan.ClosedDate.Load && incident.LoadSpan.ClosedDate.State != LoadSpanState.Dirty)
 				{
-					incident.ClosedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
+					incident.ClosedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.CreatedDate.Load && incident.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					incident.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					incident.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.FollowupDate.Load && incident.LoadSpan.FollowupDate.State != LoadSpanState.Dirty)
 				{
-					incident.FollowupDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FollowupDate, DateTime.MinValue);
+					incident.FollowupDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FollowupDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.LastEscalationDate.Load && incident.LoadSpan.LastEscalationDate.State != LoadSpanState.Dirty)
 				{
-					incident.LastEscalationDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastEscalationDate, DateTime.MinValue);
+					incident.LastEscalationDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastEscalationDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.ModifiedDate.Load && incident.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
 				{
-					incident.ModifiedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
+					incident.ModifiedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.Number.Load && incident.LoadSpan.Number.State != LoadSpanState.Dirty)
 				{
-					incident.Number = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
+					incident.Number = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
 				}
             	if(incident.LoadSpan.IssueDescription.Load && incident.LoadSpan.IssueDescription.State != LoadSpanState.Dirty)
 				{
-					incident.IssueDescription = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueDescription, string.Empty);
+					incident.IssueDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueDescription, string.Empty);
 				}
             	if(incident.LoadSpan.IssueResolution.Load && incident.LoadSpan.IssueResolution.State != LoadSpanState.Dirty)
 				{
-					incident.IssueResolution = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueResolution, string.Empty);
+					incident.IssueResolution = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueResolution, string.Empty);
 				}
             	if(incident.LoadSpan.SlaPriorityWarningSent.Load && incident.LoadSpan.SlaPriorityWarningSent.State != LoadSpanState.Dirty)
 				{
-					incident.SlaPriorityWarningSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaPriorityWarningSent, false);
+					incident.SlaPriorityWarningSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaPriorityWarningSent, false);
 				}
             	if(incident.LoadSpan.SlaAutoReassignmentWarningSent.Load && incident.LoadSpan.SlaAutoReassignmentWarningSent.State != LoadSpanState.Dirty)
 				{
-					incident.SlaAutoReassignmentWarningSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaAutoReassignmentWarningSent, false);
+					incident.SlaAutoReassignmentWarningSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaAutoReassignmentWarningSent, false);
 				}
             	if(incident.LoadSpan.ScheduledConversionWarningSent.Load && incident.LoadSpan.ScheduledConversionWarningSent.State != LoadSpanState.Dirty)
 				{
-					incident.ScheduledConversionWarningSent = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledConversionWarningSent, false);
+					incident.ScheduledConversionWarningSent = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledConversionWarningSent, false);
 				}
             	if(incident.LoadSpan.MissedEscalationsCount.Load && incident.LoadSpan.MissedEscalationsCount.State != LoadSpanState.Dirty)
 				{
-					incident.MissedEscalationsCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MissedEscalationsCount, 0);
+					incident.MissedEscalationsCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MissedEscalationsCount, 0);
 				}
             	if(incident.LoadSpan.MissedEmergencyEscalationsCount.Load && incident.LoadSpan.MissedEmergencyEscalationsCount.State != LoadSpanState.Dirty)
 				{
-					incident.MissedEmergencyEscalationsCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MissedEmergencyEscalationsCount, 0);
+					incident.MissedEmergencyEscalationsCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MissedEmergencyEscalationsCount, 0);
 				}
             	if(incident.LoadSpan.GeneratedDate.Load && incident.LoadSpan.GeneratedDate.State != LoadSpanState.Dirty)
 				{
-					incident.GeneratedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GeneratedDate, DateTime.MinValue);
+					incident.GeneratedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GeneratedDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.ConversionDate.Load && incident.LoadSpan.ConversionDate.State != LoadSpanState.Dirty)
 				{
-					incident.ConversionDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConversionDate, DateTime.MinValue);
+					incident.ConversionDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConversionDate, DateTime.MinValue);
 				}
             	if(incident.LoadSpan.CurrentApprovalWorkflowGuid.Load && incident.LoadSpan.CurrentApprovalWorkflowGuid.State != LoadSpanState.Dirty)
 				{
-					incident.CurrentApprovalWorkflowGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalWorkflowGuid, Guid.Empty);
+					incident.CurrentApprovalWorkflowGuid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalWorkflowGuid, Guid.Empty);
 				}
             	if(incident.LoadSpan.IsCurrentApprovalCycleAdHoc.Load && incident.LoadSpan.IsCurrentApprovalCycleAdHoc.State != LoadSpanState.Dirty)
 				{
-					incident.IsCurrentApprovalCycleAdHoc = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCurrentApprovalCycleAdHoc, false);
+					incident.IsCurrentApprovalCycleAdHoc = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCurrentApprovalCycleAdHoc, false);
 				}
             	if(incident.LoadSpan.ShortDescription.Load && incident.LoadSpan.ShortDescription.State != LoadSpanState.Dirty)
 				{
-					incident.ShortDescription = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
+					incident.ShortDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
 				}
             	if(incident.LoadSpan.CustomNumber.Load && incident.LoadSpan.CustomNumber.State != LoadSpanState.Dirty)
 				{
-					incident.CustomNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
+					incident.CustomNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
 				}
 				if(incident.LoadSpan.IsCourtesyTicket.Load && incident.LoadSpan.IsCourtesyTicket.State != LoadSpanState.Dirty)
 				{
-					incident.IsCourtesyTicket = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCourtesyTicket, false);
+					incident.IsCourtesyTicket = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCourtesyTicket, false);
 				}
 				// Computed values are read whenever the span requests them, with no dirty test. No
 				// save path writes them, so they can never hold an unsaved change.
@@ -1708,43 +1708,43 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The subquery gives NULL when the incident has no work history, and 0 is used
 					// in that case.
-					incident.TotalTimeWorked = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
+					incident.TotalTimeWorked = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
 				}
 				if(incident.LoadSpan.CreatedRelatedProblem.Load)
 				{
 					// The column is BIT from the CAST in GetColumnsToSelect and is read as bool.
-					incident.CreatedRelatedProblem = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedRelatedProblem, false);
+					incident.CreatedRelatedProblem = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedRelatedProblem, false);
 				}
 				if (incident.LoadSpan.CurrentWorkflowGroup.Load)
 				{
 					// Empty when the incident has no workflow group relationship row.
-					incident.CurrentWorkflowGroup = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentWorkflowGroup, Guid.Empty);
+					incident.CurrentWorkflowGroup = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentWorkflowGroup, Guid.Empty);
 				}
 
             	if(incident.LoadSpan.AutoRouteLevel.Load && incident.LoadSpan.AutoRouteLevel.State != LoadSpanState.Dirty)
 				{
 					// The stored int is cast to the enum without a range check. A number with no
 					// named member still produces an enum value rather than an error.
-					incident.AutoRouteLevel = (Fenvolia.cSupport.Entities.IncidentAutoRouteLevel)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoRouteLevel, -1);
+					incident.AutoRouteLevel = (Fenvolia.cSupport.Entities.IncidentAutoRouteLevel)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoRouteLevel, -1);
 				}
             	if(incident.LoadSpan.Priority.Load && incident.LoadSpan.Priority.State != LoadSpanState.Dirty)
 				{
-					incident.Priority = (Fenvolia.cSupport.Entities.IncidentPriority)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Priority, -1);
+					incident.Priority = (Fenvolia.cSupport.Entities.IncidentPriority)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Priority, -1);
 				}
             	if(incident.LoadSpan.Source.Load && incident.LoadSpan.Source.State != LoadSpanState.Dirty)
 				{
-					incident.Source = (Fenvolia.cSupport.Entities.IncidentSource)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
+					incident.Source = (Fenvolia.cSupport.Entities.IncidentSource)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Source, -1);
 				}
             	if(incident.LoadSpan.SlaClosureNotificationStatus.Load && incident.LoadSpan.SlaClosureNotificationStatus.State != LoadSpanState.Dirty)
 				{
-					incident.SlaClosureNotificationStatus = (Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaClosureNotificationStatus, -1);
+					incident.SlaClosureNotificationStatus = (Fenvolia.cSupport.Entities.IncidentClosureNotificationStatus)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SlaClosureNotificationStatus, -1);
 				}
             	// One variable is shared by every reference block below, and each block assigns it
             	// before use.
             	int identifier = 0;
             	if(incident.LoadSpan.Assignee.Load && incident.LoadSpan.Assignee.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
 
 					// For a positive key, the existing related instance is kept when it already
 					// carries this identifier, so data loaded into it earlier survives a reload.
@@ -1768,7 +1768,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.PreviousAssignee.Load && incident.LoadSpan.PreviousAssignee.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PreviousAssigneeIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PreviousAssigneeIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1784,7 +1784,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Author.Load && incident.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1800,7 +1800,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.ModifiedBy.Load && incident.LoadSpan.ModifiedBy.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1816,7 +1816,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.ClosedBy.Load && incident.LoadSpan.ClosedBy.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1832,7 +1832,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Customer.Load && incident.LoadSpan.Customer.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1848,7 +1848,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Company.Load && incident.LoadSpan.Company.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1864,7 +1864,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Category.Load && incident.LoadSpan.Category.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1880,7 +1880,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Group.Load && incident.LoadSpan.Group.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1896,7 +1896,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Template.Load && incident.LoadSpan.Template.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1912,7 +1912,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Status.Load && incident.LoadSpan.Status.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1928,7 +1928,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.CurrentSlaMatrix.Load && incident.LoadSpan.CurrentSlaMatrix.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentSlaMatrixIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentSlaMatrixIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1944,7 +1944,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.CurrentAcknowledgment.Load && incident.LoadSpan.CurrentAcknowledgment.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentAcknowledgmentIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentAcknowledgmentIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1960,7 +1960,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.CurrentApprovalCycle.Load && incident.LoadSpan.CurrentApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalCycleIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalCycleIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1976,7 +1976,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.StaticEffectiveSla.Load && incident.LoadSpan.StaticEffectiveSla.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StaticEffectiveSlaIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StaticEffectiveSlaIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -1992,7 +1992,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Impact.Load && incident.LoadSpan.Impact.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -2008,7 +2008,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.Urgency.Load && incident.LoadSpan.Urgency.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -2024,7 +2024,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.EmailServerAccount.Load && incident.LoadSpan.EmailServerAccount.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailServerAccountIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailServerAccountIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -2040,7 +2040,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
             	if(incident.LoadSpan.ServiceContract.Load && incident.LoadSpan.ServiceContract.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractIdentifier, 0);
 
 					if(identifier > 0 )
 					{
@@ -2419,7 +2419,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A new instance is built for the match. The incident passed in is never
 					// modified.
-					Fenvolia.cSupport.Entities.Incident returnIncident = new Fenvolia.cSupport.Entities.Incident((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Fenvolia.cSupport.Entities.Incident returnIncident = new Fenvolia.cSupport.Entities.Incident(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					// The identifier is taken from the matched row, so the returned instance is
 					// the other incident, not the one passed in.
 					return LoadFromReader(returnIncident, reader);

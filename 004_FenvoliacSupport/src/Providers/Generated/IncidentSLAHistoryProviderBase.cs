@@ -471,7 +471,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (dataReader != null && dataReader.Read())
 				{
-					int identifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0);
+					int identifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0);
 					IncidentSLAHistory incidentSLAHistory = new IncidentSLAHistory(identifier, loadSpan);
 					return LoadFromReader(incidentSLAHistory, dataReader);
 				}
@@ -536,7 +536,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					IncidentSLAHistory incidentSLAHistory = null;
 					do
 					{
-						int identifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0);
+						int identifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(dataReader, DataDefinitionsBase.Identifier, 0);
 						incidentSLAHistory = new IncidentSLAHistory(identifier, loadSpan);
 						incidentSLAHistoryCollection.Add(LoadFromReader(incidentSLAHistory, dataReader));
 					} while (dataReader.Read());
@@ -654,20 +654,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// overwritten by stored values.
 				if (incidentSLAHistory.LoadSpan.CreatedDate.Load && incidentSLAHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					incidentSLAHistory.CreatedDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					incidentSLAHistory.CreatedDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				if (incidentSLAHistory.LoadSpan.Entry.Load && incidentSLAHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					incidentSLAHistory.Entry = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
+					incidentSLAHistory.Entry = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, string.Empty);
 				}
 				if (incidentSLAHistory.LoadSpan.IncidentNumber.Load && incidentSLAHistory.LoadSpan.IncidentNumber.State != LoadSpanState.Dirty)
 				{
-					incidentSLAHistory.IncidentNumber = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumber, string.Empty);
+					incidentSLAHistory.IncidentNumber = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentNumber, string.Empty);
 				}
 				int ownerIdentifier = 0;
 				if (incidentSLAHistory.LoadSpan.Owner.Load && incidentSLAHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					ownerIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+					ownerIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 					// The existing owner instance is kept when the identifier is unchanged. A NULL
 					// or zero column becomes an empty SupportRepresentative, never null.
 					if (ownerIdentifier > 0)

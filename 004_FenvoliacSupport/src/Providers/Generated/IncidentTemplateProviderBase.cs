@@ -881,7 +881,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The new entity takes its identifier from the row, or 0 if the column is
                     // NULL, and shares the loadSpan object passed in.
-                    return LoadFromReader(new IncidentTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new IncidentTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
 
                 // No matching row returns null, unlike the entity overload, which throws
@@ -960,7 +960,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // Every entity in the collection is built with the same loadSpan instance
                         // passed in, not a copy per row.
-                        incidentTemplate = new IncidentTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        incidentTemplate = new IncidentTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         collection.Add(LoadFromReader(incidentTemplate, reader));
                     }
                     while (reader.Read());
@@ -1100,105 +1100,105 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A NULL GUID loads as Guid.Empty. This is the value Insert and Update write
                     // as NULL, so the two mappings round-trip.
-                    incidentTemplate.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+                    incidentTemplate.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.Name.Load && incidentTemplate.LoadSpan.Name.State != LoadSpanState.Dirty)
                 {
                     // A NULL string loads as String.Empty. A null written through Insert therefore
                     // comes back as an empty string, not null.
-                    incidentTemplate.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, String.Empty);
+                    incidentTemplate.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, String.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.IssueDescription.Load && incidentTemplate.LoadSpan.IssueDescription.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.IssueDescription = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueDescription, String.Empty);
+                    incidentTemplate.IssueDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueDescription, String.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.IssueResolution.Load && incidentTemplate.LoadSpan.IssueResolution.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.IssueResolution = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueResolution, String.Empty);
+                    incidentTemplate.IssueResolution = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IssueResolution, String.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.DaysToFollowup.Load && incidentTemplate.LoadSpan.DaysToFollowup.State != LoadSpanState.Dirty)
                 {
                     // NULL numeric columns load as 0 and NULL flags as false. The entity cannot
                     // tell a stored zero or false from a missing value.
-                    incidentTemplate.DaysToFollowup = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DaysToFollowup, 0);
+                    incidentTemplate.DaysToFollowup = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DaysToFollowup, 0);
                 }
 
                 if (incidentTemplate.LoadSpan.FollowupEnabled.Load && incidentTemplate.LoadSpan.FollowupEnabled.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.FollowupEnabled = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FollowupEnabled, false);
+                    incidentTemplate.FollowupEnabled = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FollowupEnabled, false);
                 }
 
                 if (incidentTemplate.LoadSpan.AvailableToCustomers.Load && incidentTemplate.LoadSpan.AvailableToCustomers.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.AvailableToCustomers = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
+                    incidentTemplate.AvailableToCustomers = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
                 }
 
                 if (incidentTemplate.LoadSpan.AvailableToReps.Load && incidentTemplate.LoadSpan.AvailableToReps.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.AvailableToReps = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
+                    incidentTemplate.AvailableToReps = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
                 }
 
                 if (incidentTemplate.LoadSpan.AutoClose.Load && incidentTemplate.LoadSpan.AutoClose.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.AutoClose = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoClose, false);
+                    incidentTemplate.AutoClose = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoClose, false);
                 }
 
                 if (incidentTemplate.LoadSpan.AutoRecordTime.Load && incidentTemplate.LoadSpan.AutoRecordTime.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.AutoRecordTime = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoRecordTime, false);
+                    incidentTemplate.AutoRecordTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoRecordTime, false);
                 }
 
                 if (incidentTemplate.LoadSpan.TimeWorkedHours.Load && incidentTemplate.LoadSpan.TimeWorkedHours.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.TimeWorkedHours = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TimeWorkedHours, 0);
+                    incidentTemplate.TimeWorkedHours = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TimeWorkedHours, 0);
                 }
 
                 if (incidentTemplate.LoadSpan.TimeWorkedMinutes.Load && incidentTemplate.LoadSpan.TimeWorkedMinutes.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.TimeWorkedMinutes = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TimeWorkedMinutes, 0);
+                    incidentTemplate.TimeWorkedMinutes = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TimeWorkedMinutes, 0);
                 }
 
                 if (incidentTemplate.LoadSpan.DisplayCallScript.Load && incidentTemplate.LoadSpan.DisplayCallScript.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.DisplayCallScript = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayCallScript, false);
+                    incidentTemplate.DisplayCallScript = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayCallScript, false);
                 }
 
                 if (incidentTemplate.LoadSpan.ShortDescription.Load && incidentTemplate.LoadSpan.ShortDescription.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.ShortDescription = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, String.Empty);
+                    incidentTemplate.ShortDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, String.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.Header.Load && incidentTemplate.LoadSpan.Header.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.Header = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, String.Empty);
+                    incidentTemplate.Header = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, String.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.Footer.Load && incidentTemplate.LoadSpan.Footer.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.Footer = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, String.Empty);
+                    incidentTemplate.Footer = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, String.Empty);
                 }
 
                 if (incidentTemplate.LoadSpan.AppendText.Load && incidentTemplate.LoadSpan.AppendText.State != LoadSpanState.Dirty)
                 {
-                    incidentTemplate.AppendText = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendText, false);
+                    incidentTemplate.AppendText = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendText, false);
                 }
 
                 if (incidentTemplate.LoadSpan.RouteMethod.Load && incidentTemplate.LoadSpan.RouteMethod.State != LoadSpanState.Dirty)
                 {
                     // A NULL route method becomes -1. The cast does not check that -1, or any
                     // other stored number, is a defined IncidentRouteMethod member.
-                    incidentTemplate.RouteMethod = (IncidentRouteMethod)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteMethod, -1);
+                    incidentTemplate.RouteMethod = (IncidentRouteMethod)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteMethod, -1);
                 }
 
                 if (incidentTemplate.LoadSpan.Priority.Load && incidentTemplate.LoadSpan.Priority.State != LoadSpanState.Dirty)
                 {
                     // Same rule as RouteMethod: NULL becomes -1 and is cast to IncidentPriority
                     // without range checking.
-                    incidentTemplate.Priority = (IncidentPriority)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Priority, -1);
+                    incidentTemplate.Priority = (IncidentPriority)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Priority, -1);
                 }
 
                 // Shared by all the related-entity blocks below. Each block assigns it before
@@ -1207,7 +1207,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.OpenStatus.Load && incidentTemplate.LoadSpan.OpenStatus.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OpenStatusIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OpenStatusIdentifier, 0);
 
                     // A positive identifier means the row references a related record. Zero covers
                     // both a stored zero and NULL, because the reader default is 0. After this
@@ -1233,7 +1233,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.ClosedStatus.Load && incidentTemplate.LoadSpan.ClosedStatus.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedStatusIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedStatusIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1250,7 +1250,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.Assignee.Load && incidentTemplate.LoadSpan.Assignee.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1267,7 +1267,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.AssigneeGroup.Load && incidentTemplate.LoadSpan.AssigneeGroup.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeGroupIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeGroupIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1284,7 +1284,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.ServiceLevelAgreement.Load && incidentTemplate.LoadSpan.ServiceLevelAgreement.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceLevelAgreementIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceLevelAgreementIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1301,7 +1301,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.Category.Load && incidentTemplate.LoadSpan.Category.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1318,7 +1318,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.LoadBalancedRouteGroup.Load && incidentTemplate.LoadSpan.LoadBalancedRouteGroup.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteGroupIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteGroupIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1335,7 +1335,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.LoadBalancedRouteLocation.Load && incidentTemplate.LoadSpan.LoadBalancedRouteLocation.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteLocationIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LoadBalancedRouteLocationIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1352,7 +1352,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (incidentTemplate.LoadSpan.DefaultMapping.Load && incidentTemplate.LoadSpan.DefaultMapping.State != LoadSpanState.Dirty)
                 {
-                    relatedIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
+                    relatedIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
 
                     if (relatedIdentifier > 0)
                     {
@@ -1639,7 +1639,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // name.
                 if (reader != null && reader.Read())
                 {
-                    IncidentTemplate duplicate = new IncidentTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                    IncidentTemplate duplicate = new IncidentTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return LoadFromReader(duplicate, reader);
                 }
 

@@ -541,7 +541,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// ID is always selected by GetColumnsToSelect; 0 is only the fallback the
 					// helper returns for a missing value.
-					int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", (int)0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
 					return LoadFromReader(new IncidentWorkflowImage(identifier, loadSpan), reader);
 				}
 				else
@@ -639,7 +639,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 					do
 					{
-						int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", (int)0);
+						int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
 						incidentWorkflowImage = new IncidentWorkflowImage(identifier, loadSpan);
 						incidentWorkflowImageCollection.Add(LoadFromReader(incidentWorkflowImage, reader));
 					} while (reader.Read());
@@ -823,7 +823,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				int foreignIdentifierHolder = 0;
 				if (incidentWorkflowImage.LoadSpan.Incident.Load && incidentWorkflowImage.LoadSpan.Incident.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					foreignIdentifierHolder = DataAccessHelper.GetValueFromReader(reader, "ID_INCIDENT", (int)0);
+					foreignIdentifierHolder = DataAccessHelper.GetValueFromReader(reader, "ID_INCIDENT", 0);
 					
 					// An Incident object is replaced only when the stored identifier differs, so
 					// an Incident that is already loaded with the same identifier is kept. A zero

@@ -804,7 +804,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
           // The identifier is read from the row, defaulting to 0, before the other fields are
           // filled in.
-          return this.LoadFromReader(new InventoryScanDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+          return this.LoadFromReader(new InventoryScanDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -879,7 +879,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
             // Each row gets its own entity, and every entity shares the one load span passed in.
-            newInventoryScanDefinition = new InventoryScanDefinition((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+            newInventoryScanDefinition = new InventoryScanDefinition(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						inventoryScanDefinitionCollection.Add(this.LoadFromReader(newInventoryScanDefinition, reader));
 					} while (reader.Read());
 
@@ -1009,161 +1009,161 @@ namespace Fenvolia.cSupport.Providers.Generated
         // selected there would ask the reader for a column the query never returned.
         if (inventoryScanDefinition.LoadSpan.Name.Load && inventoryScanDefinition.LoadSpan.Name.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+          inventoryScanDefinition.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.IsEnabled.Load && inventoryScanDefinition.LoadSpan.IsEnabled.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.IsEnabled = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsEnabled, false);
+          inventoryScanDefinition.IsEnabled = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsEnabled, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScheduledStartTime.Load && inventoryScanDefinition.LoadSpan.ScheduledStartTime.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ScheduledStartTime = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledStartTime, DateTime.MinValue);
+          inventoryScanDefinition.ScheduledStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledStartTime, DateTime.MinValue);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScheduledDuration.Load && inventoryScanDefinition.LoadSpan.ScheduledDuration.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ScheduledDuration = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledDuration, 0);
+          inventoryScanDefinition.ScheduledDuration = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledDuration, 0);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScheduleOnWeekends.Load && inventoryScanDefinition.LoadSpan.ScheduleOnWeekends.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ScheduleOnWeekends = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleOnWeekends, false);
+          inventoryScanDefinition.ScheduleOnWeekends = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleOnWeekends, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.EmailAddressesToNotify.Load && inventoryScanDefinition.LoadSpan.EmailAddressesToNotify.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.EmailAddressesToNotify = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailAddressesToNotify, string.Empty);
+          inventoryScanDefinition.EmailAddressesToNotify = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailAddressesToNotify, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.WMIImpersonate.Load && inventoryScanDefinition.LoadSpan.WMIImpersonate.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.WMIImpersonate = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WMIImpersonate, false);
+          inventoryScanDefinition.WMIImpersonate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WMIImpersonate, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.WMIUserName.Load && inventoryScanDefinition.LoadSpan.WMIUserName.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.WMIUserName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WMIUserName, string.Empty);
+          inventoryScanDefinition.WMIUserName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WMIUserName, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.WMIPassword.Load && inventoryScanDefinition.LoadSpan.WMIPassword.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.WMIPassword = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WMIPassword, string.Empty);
+          inventoryScanDefinition.WMIPassword = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WMIPassword, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.SnmpCommunityString.Load && inventoryScanDefinition.LoadSpan.SnmpCommunityString.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.SnmpCommunityString = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SnmpCommunityString, string.Empty);
+          inventoryScanDefinition.SnmpCommunityString = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SnmpCommunityString, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.LastRun.Load && inventoryScanDefinition.LoadSpan.LastRun.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.LastRun = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastRun, DateTime.MinValue);
+          inventoryScanDefinition.LastRun = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastRun, DateTime.MinValue);
         }
 
         if (inventoryScanDefinition.LoadSpan.EnableAutoAssetCreate.Load && inventoryScanDefinition.LoadSpan.EnableAutoAssetCreate.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.EnableAutoAssetCreate = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableAutoAssetCreate, false);
+          inventoryScanDefinition.EnableAutoAssetCreate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableAutoAssetCreate, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.PopulateAssetSerialNumber.Load && inventoryScanDefinition.LoadSpan.PopulateAssetSerialNumber.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.PopulateAssetSerialNumber = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PopulateAssetSerialNumber, false);
+          inventoryScanDefinition.PopulateAssetSerialNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PopulateAssetSerialNumber, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.Guid.Load && inventoryScanDefinition.LoadSpan.Guid.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+          inventoryScanDefinition.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.IPAdressesIncluded.Load && inventoryScanDefinition.LoadSpan.IPAdressesIncluded.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.IPAdressesIncluded = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IPAdressesIncluded, string.Empty);
+          inventoryScanDefinition.IPAdressesIncluded = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IPAdressesIncluded, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.IPAdressesExcluded.Load && inventoryScanDefinition.LoadSpan.IPAdressesExcluded.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.IPAdressesExcluded = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IPAdressesExcluded, string.Empty);
+          inventoryScanDefinition.IPAdressesExcluded = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IPAdressesExcluded, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.IPHosts.Load && inventoryScanDefinition.LoadSpan.IPHosts.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.IPHosts = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IPHosts, string.Empty);
+          inventoryScanDefinition.IPHosts = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IPHosts, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.ADPath.Load && inventoryScanDefinition.LoadSpan.ADPath.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ADPath = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADPath, string.Empty);
+          inventoryScanDefinition.ADPath = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADPath, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.ADScanUsingQuery.Load && inventoryScanDefinition.LoadSpan.ADScanUsingQuery.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ADScanUsingQuery = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADScanUsingQuery, false);
+          inventoryScanDefinition.ADScanUsingQuery = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADScanUsingQuery, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.ADQuery.Load && inventoryScanDefinition.LoadSpan.ADQuery.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ADQuery = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADQuery, string.Empty);
+          inventoryScanDefinition.ADQuery = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADQuery, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.ADImpersonate.Load && inventoryScanDefinition.LoadSpan.ADImpersonate.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ADImpersonate = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADImpersonate, false);
+          inventoryScanDefinition.ADImpersonate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADImpersonate, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.ADUserName.Load && inventoryScanDefinition.LoadSpan.ADUserName.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ADUserName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADUserName, string.Empty);
+          inventoryScanDefinition.ADUserName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADUserName, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.ADPassword.Load && inventoryScanDefinition.LoadSpan.ADPassword.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ADPassword = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADPassword, string.Empty);
+          inventoryScanDefinition.ADPassword = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ADPassword, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.DNSHosts.Load && inventoryScanDefinition.LoadSpan.DNSHosts.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.DNSHosts = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DNSHosts, string.Empty);
+          inventoryScanDefinition.DNSHosts = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DNSHosts, string.Empty);
         }
 
         if (inventoryScanDefinition.LoadSpan.OverrideSchedule.Load && inventoryScanDefinition.LoadSpan.OverrideSchedule.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.OverrideSchedule = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OverrideSchedule, false);
+          inventoryScanDefinition.OverrideSchedule = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OverrideSchedule, false);
         }
 
         if (inventoryScanDefinition.LoadSpan.AssetTypes.Load && inventoryScanDefinition.LoadSpan.AssetTypes.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.AssetTypes = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssetTypes, 0);
+          inventoryScanDefinition.AssetTypes = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssetTypes, 0);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScheduledDaysOfWeekToScan.Load && inventoryScanDefinition.LoadSpan.ScheduledDaysOfWeekToScan.State != LoadSpanState.Dirty)
         {
           // The value is unboxed as int first and then converted to the enum type.
-          inventoryScanDefinition.ScheduledDaysOfWeekToScan = (WeekDays)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledDaysOfWeekToScan, 0);
+          inventoryScanDefinition.ScheduledDaysOfWeekToScan = (WeekDays)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledDaysOfWeekToScan, 0);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScheduledDaysOfMonthToScan.Load && inventoryScanDefinition.LoadSpan.ScheduledDaysOfMonthToScan.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ScheduledDaysOfMonthToScan = (InventoryScanDefinitionScheduledMonthlyDaysToScan)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledDaysOfMonthToScan, 0);
+          inventoryScanDefinition.ScheduledDaysOfMonthToScan = (InventoryScanDefinitionScheduledMonthlyDaysToScan)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledDaysOfMonthToScan, 0);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScheduledFrequency.Load && inventoryScanDefinition.LoadSpan.ScheduledFrequency.State != LoadSpanState.Dirty)
         {
           // A NULL frequency or scan type reads back as -1, unlike the week and month columns,
           // which default to 0.
-          inventoryScanDefinition.ScheduledFrequency = (InventoryScanDefinitionFrequency)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledFrequency, -1);
+          inventoryScanDefinition.ScheduledFrequency = (InventoryScanDefinitionFrequency)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduledFrequency, -1);
         }
 
         if (inventoryScanDefinition.LoadSpan.ScanType.Load && inventoryScanDefinition.LoadSpan.ScanType.State != LoadSpanState.Dirty)
         {
-          inventoryScanDefinition.ScanType = (InventoryScanDefinitionScanType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScanType, -1);
+          inventoryScanDefinition.ScanType = (InventoryScanDefinitionScanType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScanType, -1);
         }
 
         int assetIdentifier = 0;
         if (inventoryScanDefinition.LoadSpan.Asset.Load && inventoryScanDefinition.LoadSpan.Asset.State != LoadSpanState.Dirty)
         {
-          assetIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssetIdentifier, 0);
+          assetIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssetIdentifier, 0);
           // A positive identifier that matches the current asset keeps the existing Asset object,
           // so an already loaded asset is not replaced. A different identifier gets a new Asset
           // that holds only that identifier.

@@ -397,7 +397,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// ID is always selected by GetColumnsToSelect, so it can be read before the
 					// other columns.
-					return this.LoadFromReader(new JobFunction((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new JobFunction(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -472,7 +472,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						jobFunction = new JobFunction((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						jobFunction = new JobFunction(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 						resultCollection.Add(
 							this.LoadFromReader(jobFunction, reader));
@@ -613,11 +613,11 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL NAME is read as an empty string, and a NULL PENDING_DELETION as
 					// false.
-					jobFunction.Name = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
+					jobFunction.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
 				}
 				if (jobFunction.LoadSpan.PendingDeletion.Load && jobFunction.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					jobFunction.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+					jobFunction.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				}
 				jobFunction.SetLoadingStatus(false);
 			}
@@ -732,7 +732,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					JobFunction loadedEntity = new JobFunction((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					JobFunction loadedEntity = new JobFunction(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return this.LoadFromReader(loadedEntity, reader);
 				}
 				return null;

@@ -808,7 +808,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					KnowledgeEntryAuditHistory knowledgeEntryAuditHistory = new KnowledgeEntryAuditHistory(
-              (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@Identifier, 0)
+              DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@Identifier, 0)
             , loadSpan
               );
 
@@ -924,7 +924,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						// Each row's ID is read first to construct the entity. GetColumnsToSelect
 						// always selects ID so that this read succeeds.
 						knowledgeEntryAuditHistory = new KnowledgeEntryAuditHistory(
-              (int) Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@Identifier, 0)
+              Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@Identifier, 0)
             , loadSpan
               );
 
@@ -1129,15 +1129,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect, which leaves the same columns out of the SELECT; reading a
 				// column that was not selected would fail.
 				if (knowledgeEntryAuditHistory.LoadSpan.CreatedDate.Load && knowledgeEntryAuditHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
-      		knowledgeEntryAuditHistory.CreatedDate = (DateTime) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@CreatedDate, DateTime.MinValue);
+      		knowledgeEntryAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@CreatedDate, DateTime.MinValue);
 
 				if (knowledgeEntryAuditHistory.LoadSpan.Entry.Load && knowledgeEntryAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
-      		knowledgeEntryAuditHistory.Entry = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@Entry, string.Empty);
+      		knowledgeEntryAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@Entry, string.Empty);
 
 				int foreignKeyValue = 0;
 				if (knowledgeEntryAuditHistory.LoadSpan.Owner.Load && knowledgeEntryAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@OwnerIdentifier, 0);
+					foreignKeyValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@OwnerIdentifier, 0);
 
 					// A NULL foreign key reads as 0 and yields an empty SupportRepresentative. An
 					// existing Owner with the same identifier is kept, so an owner object that is
@@ -1155,7 +1155,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (knowledgeEntryAuditHistory.LoadSpan.KnowledgeEntry.Load && knowledgeEntryAuditHistory.LoadSpan.KnowledgeEntry.State != LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@KnowledgeEntryIdentifier, 0);
+					foreignKeyValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.@KnowledgeEntryIdentifier, 0);
 
 					// The same rule as for Owner applies. NULL or 0 gives an empty KnowledgeEntry,
 					// and a matching one that is already present is kept.

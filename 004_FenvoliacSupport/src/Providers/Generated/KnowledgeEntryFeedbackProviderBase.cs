@@ -598,7 +598,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The identifier comes from the ID column, which GetColumnsToSelect always
 					// selects. A NULL would give 0.
-					return LoadFromReader(new KnowledgeEntryFeedback((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new KnowledgeEntryFeedback(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -668,7 +668,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						knowledgeEntryFeedback = new KnowledgeEntryFeedback((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						knowledgeEntryFeedback = new KnowledgeEntryFeedback(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						knowledgeEntryFeedbackCollection.Add(LoadFromReader(knowledgeEntryFeedback, reader));
 					}
 					while (reader.Read());
@@ -787,22 +787,22 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column gives the defaults used here: an empty string,
 					// DateTime.MinValue or 0.
-					knowledgeEntryFeedback.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
+					knowledgeEntryFeedback.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", string.Empty);
 				}
 				if (knowledgeEntryFeedback.LoadSpan.CreatedDate.Load && knowledgeEntryFeedback.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntryFeedback.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+					knowledgeEntryFeedback.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 				}
 				if (knowledgeEntryFeedback.LoadSpan.Rating.Load && knowledgeEntryFeedback.LoadSpan.Rating.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntryFeedback.Rating = (int)DataAccessHelper.GetValueFromReader(reader, "RATING", 0);
+					knowledgeEntryFeedback.Rating = DataAccessHelper.GetValueFromReader(reader, "RATING", 0);
 				}
 
 				int tempIdentifier = 0;
 
 				if (knowledgeEntryFeedback.LoadSpan.KnowledgeEntry.Load && knowledgeEntryFeedback.LoadSpan.KnowledgeEntry.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_KBASE", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_KBASE", 0);
 
 					// A positive identifier replaces the related object only when it differs, so a
 					// related object already loaded with the same identifier keeps its data. NULL
@@ -819,7 +819,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (knowledgeEntryFeedback.LoadSpan.Customer.Load && knowledgeEntryFeedback.LoadSpan.Customer.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
 
 					if (tempIdentifier > 0)
 					{
@@ -833,7 +833,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (knowledgeEntryFeedback.LoadSpan.SupportRepresentative.Load && knowledgeEntryFeedback.LoadSpan.SupportRepresentative.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
 
 					if (tempIdentifier > 0)
 					{

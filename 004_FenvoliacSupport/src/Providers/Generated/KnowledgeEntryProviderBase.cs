@@ -675,7 +675,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the row's ID, which GetColumnsToSelect always
 					// includes.
-					KnowledgeEntry knowledgeEntry = new KnowledgeEntry((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					KnowledgeEntry knowledgeEntry = new KnowledgeEntry(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return this.LoadFromReader(knowledgeEntry, reader);
 				}
 				
@@ -757,7 +757,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every entity in the collection shares this same loadSpan instance.
-						knowledgeEntry = new KnowledgeEntry((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						knowledgeEntry = new KnowledgeEntry(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						knowledgeEntries.Add(this.LoadFromReader(knowledgeEntry, reader));
 					}
 					while (reader.Read());
@@ -896,69 +896,69 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// select.
 				if (knowledgeEntry.LoadSpan.Problem.Load && knowledgeEntry.LoadSpan.Problem.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.Problem = (string)DataAccessHelper.GetValueFromReader(reader, "PROBLEM", string.Empty);
+					knowledgeEntry.Problem = DataAccessHelper.GetValueFromReader(reader, "PROBLEM", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.Resolution.Load && knowledgeEntry.LoadSpan.Resolution.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.Resolution = (string)DataAccessHelper.GetValueFromReader(reader, "RESOLUTION", string.Empty);
+					knowledgeEntry.Resolution = DataAccessHelper.GetValueFromReader(reader, "RESOLUTION", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.CreatedDate.Load && knowledgeEntry.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+					knowledgeEntry.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 				}
 				
 				if (knowledgeEntry.LoadSpan.Number.Load && knowledgeEntry.LoadSpan.Number.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.Number = (string)DataAccessHelper.GetValueFromReader(reader, "NUMBER", string.Empty);
+					knowledgeEntry.Number = DataAccessHelper.GetValueFromReader(reader, "NUMBER", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.Source.Load && knowledgeEntry.LoadSpan.Source.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.Source = (string)DataAccessHelper.GetValueFromReader(reader, "SOURCE", string.Empty);
+					knowledgeEntry.Source = DataAccessHelper.GetValueFromReader(reader, "SOURCE", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.DeclineComment.Load && knowledgeEntry.LoadSpan.DeclineComment.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.DeclineComment = (string)DataAccessHelper.GetValueFromReader(reader, "DECLINE_COMMENT", string.Empty);
+					knowledgeEntry.DeclineComment = DataAccessHelper.GetValueFromReader(reader, "DECLINE_COMMENT", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.ErrorMessage.Load && knowledgeEntry.LoadSpan.ErrorMessage.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.ErrorMessage = (string)DataAccessHelper.GetValueFromReader(reader, "ERROR_MESSAGE", string.Empty);
+					knowledgeEntry.ErrorMessage = DataAccessHelper.GetValueFromReader(reader, "ERROR_MESSAGE", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.SolutionSteps.Load && knowledgeEntry.LoadSpan.SolutionSteps.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.SolutionSteps = (string)DataAccessHelper.GetValueFromReader(reader, "SOLUTION_STEPS", string.Empty);
+					knowledgeEntry.SolutionSteps = DataAccessHelper.GetValueFromReader(reader, "SOLUTION_STEPS", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.Cause.Load && knowledgeEntry.LoadSpan.Cause.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.Cause = (string)DataAccessHelper.GetValueFromReader(reader, "CAUSE", string.Empty);
+					knowledgeEntry.Cause = DataAccessHelper.GetValueFromReader(reader, "CAUSE", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.WebLink.Load && knowledgeEntry.LoadSpan.WebLink.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.WebLink = (string)DataAccessHelper.GetValueFromReader(reader, "WEBLINK", string.Empty);
+					knowledgeEntry.WebLink = DataAccessHelper.GetValueFromReader(reader, "WEBLINK", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.IncidentNumber.Load && knowledgeEntry.LoadSpan.IncidentNumber.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.IncidentNumber = (string)DataAccessHelper.GetValueFromReader(reader, "INCIDENT_NUMBER", string.Empty);
+					knowledgeEntry.IncidentNumber = DataAccessHelper.GetValueFromReader(reader, "INCIDENT_NUMBER", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.ProblemNumber.Load && knowledgeEntry.LoadSpan.ProblemNumber.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntry.ProblemNumber = (string)DataAccessHelper.GetValueFromReader(reader, "PROBLEM_NUMBER", string.Empty);
+					knowledgeEntry.ProblemNumber = DataAccessHelper.GetValueFromReader(reader, "PROBLEM_NUMBER", string.Empty);
 				}
 				
 				if (knowledgeEntry.LoadSpan.ApprovalStatus.Load && knowledgeEntry.LoadSpan.ApprovalStatus.State != LoadSpanState.Dirty)
 				{
 					// A NULL status reads as -1 and is cast to the enum, whether or not the enum
 					// has a member with that value.
-					knowledgeEntry.ApprovalStatus = (KnowledgeApprovalStatusTypes)(int)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_STATUS", -1);
+					knowledgeEntry.ApprovalStatus = (KnowledgeApprovalStatusTypes)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_STATUS", -1);
 				}
 				
 				// One variable serves both foreign keys, and each branch overwrites it before use.
@@ -966,7 +966,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (knowledgeEntry.LoadSpan.Category.Load && knowledgeEntry.LoadSpan.Category.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CATEGORY", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_CATEGORY", 0);
 					
 					if (tempIdentifier > 0)
 					{
@@ -988,7 +988,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (knowledgeEntry.LoadSpan.Author.Load && knowledgeEntry.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					tempIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
+					tempIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
 					
 					if (tempIdentifier > 0)
 					{

@@ -801,7 +801,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The identifier comes from the ID column, which GetColumnsToSelect always
 					// includes. No matching row returns null here, unlike the entity-based Load,
 					// which throws.
-					return LoadFromReader(new KnowledgeEntryUsefulness((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan), reader);
+					return LoadFromReader(new KnowledgeEntryUsefulness(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -878,7 +878,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						//
 						// Load the base entity from the database.
 						//
-						entity = new KnowledgeEntryUsefulness((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan);
+						entity = new KnowledgeEntryUsefulness(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collectionToReturn.Add(LoadFromReader(entity, reader));
 					}
 					while (reader.Read());
@@ -1129,28 +1129,28 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// NULL comes back as an empty string, so a stored NULL and an empty comment
 					// look the same after loading. The bit columns below read NULL as false.
-					knowledgeEntryUsefulness.Comments = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
+					knowledgeEntryUsefulness.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
 				}
 				if (knowledgeEntryUsefulness.LoadSpan.IsUseful.Load && knowledgeEntryUsefulness.LoadSpan.IsUseful.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntryUsefulness.IsUseful = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsUseful, false);
+					knowledgeEntryUsefulness.IsUseful = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsUseful, false);
 				}
 				if (knowledgeEntryUsefulness.LoadSpan.IsNotUseful.Load && knowledgeEntryUsefulness.LoadSpan.IsNotUseful.State != LoadSpanState.Dirty)
 				{
-					knowledgeEntryUsefulness.IsNotUseful = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsNotUseful, false);
+					knowledgeEntryUsefulness.IsNotUseful = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsNotUseful, false);
 				}
 				if (knowledgeEntryUsefulness.LoadSpan.CreatedDate.Load && knowledgeEntryUsefulness.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
 					// NULL maps to DateTime.MinValue, the same value Insert and Update turn back
 					// into NULL, so an unset date survives a round trip.
-					knowledgeEntryUsefulness.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					knowledgeEntryUsefulness.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				// One variable is reused for all three foreign keys, and each block assigns it
 				// before use.
 				int foriegnIdentifier = 0;
 				if (knowledgeEntryUsefulness.LoadSpan.KnowledgeEntry.Load && knowledgeEntryUsefulness.LoadSpan.KnowledgeEntry.State != LoadSpanState.Dirty)
 				{
-					foriegnIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.KnowledgeEntryIdentifier, 0);
+					foriegnIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.KnowledgeEntryIdentifier, 0);
 					// A foreign key of 0, or NULL (read as 0), becomes an empty related entity.
 					// The same key as the current reference keeps the existing instance and
 					// whatever it already holds. A different key replaces it with a new instance
@@ -1169,7 +1169,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (knowledgeEntryUsefulness.LoadSpan.Customer.Load && knowledgeEntryUsefulness.LoadSpan.Customer.State != LoadSpanState.Dirty)
 				{
-					foriegnIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
+					foriegnIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
 					if (foriegnIdentifier > 0)
 					{
 						if (foriegnIdentifier != knowledgeEntryUsefulness.Customer.Identifier)
@@ -1184,7 +1184,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (knowledgeEntryUsefulness.LoadSpan.SupportRepresentative.Load && knowledgeEntryUsefulness.LoadSpan.SupportRepresentative.State != LoadSpanState.Dirty)
 				{
-					foriegnIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SupportRepresentativeIdentifier, 0);
+					foriegnIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SupportRepresentativeIdentifier, 0);
 					if (foriegnIdentifier > 0)
 					{
 						if (foriegnIdentifier != knowledgeEntryUsefulness.SupportRepresentative.Identifier)

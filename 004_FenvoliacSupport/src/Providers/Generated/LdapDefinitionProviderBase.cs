@@ -726,7 +726,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					return LoadFromReader(new LdapDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new LdapDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				return null;
@@ -799,7 +799,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					LdapDefinition ldapDefinition = null;
 					do
 					{
-						ldapDefinition = new LdapDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						ldapDefinition = new LdapDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						ldapDefinitionCollection.Add(LoadFromReader(ldapDefinition, reader));
 					}
 					while (reader.Read());
@@ -935,77 +935,77 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (ldapDefinition.LoadSpan.Label.Load == true && ldapDefinition.LoadSpan.Label.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.Label = (string)DataAccessHelper.GetValueFromReader(reader, "LABEL", string.Empty);
+					ldapDefinition.Label = DataAccessHelper.GetValueFromReader(reader, "LABEL", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.SearchRoot.Load == true && ldapDefinition.LoadSpan.SearchRoot.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.SearchRoot = (string)DataAccessHelper.GetValueFromReader(reader, "SEARCH_ROOT", string.Empty);
+					ldapDefinition.SearchRoot = DataAccessHelper.GetValueFromReader(reader, "SEARCH_ROOT", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.SearchFilter.Load == true && ldapDefinition.LoadSpan.SearchFilter.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.SearchFilter = (string)DataAccessHelper.GetValueFromReader(reader, "SEARCH_FILTER", string.Empty);
+					ldapDefinition.SearchFilter = DataAccessHelper.GetValueFromReader(reader, "SEARCH_FILTER", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.Server.Load == true && ldapDefinition.LoadSpan.Server.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.Server = (string)DataAccessHelper.GetValueFromReader(reader, "SERVER", string.Empty);
+					ldapDefinition.Server = DataAccessHelper.GetValueFromReader(reader, "SERVER", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.User.Load == true && ldapDefinition.LoadSpan.User.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.User = (string)DataAccessHelper.GetValueFromReader(reader, "USERNAME", string.Empty);
+					ldapDefinition.User = DataAccessHelper.GetValueFromReader(reader, "USERNAME", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.Password.Load == true && ldapDefinition.LoadSpan.Password.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.Password = (string)DataAccessHelper.GetValueFromReader(reader, "PASSWORD", string.Empty);
+					ldapDefinition.Password = DataAccessHelper.GetValueFromReader(reader, "PASSWORD", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.EudEnabled.Load == true && ldapDefinition.LoadSpan.EudEnabled.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.EudEnabled = (bool)DataAccessHelper.GetValueFromReader(reader, "APPROVED", false);
+					ldapDefinition.EudEnabled = DataAccessHelper.GetValueFromReader(reader, "APPROVED", false);
 				}
 
                 if (ldapDefinition.LoadSpan.Active.Load == true && ldapDefinition.LoadSpan.Active.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.Active = (bool)DataAccessHelper.GetValueFromReader(reader, "ACTIVE", false);
+					ldapDefinition.Active = DataAccessHelper.GetValueFromReader(reader, "ACTIVE", false);
 				}
 
                 if (ldapDefinition.LoadSpan.AgentThreshold.Load == true && ldapDefinition.LoadSpan.AgentThreshold.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.AgentThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "AGENT_THRESHOLD", 0);
+					ldapDefinition.AgentThreshold = DataAccessHelper.GetValueFromReader(reader, "AGENT_THRESHOLD", 0);
 				}
 
                 if (ldapDefinition.LoadSpan.DateTimeLastSync.Load == true && ldapDefinition.LoadSpan.DateTimeLastSync.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.DateTimeLastSync = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DATE_LAST_RUN", DateTime.MinValue);
+					ldapDefinition.DateTimeLastSync = DataAccessHelper.GetValueFromReader(reader, "DATE_LAST_RUN", DateTime.MinValue);
 				}
 
                 if (ldapDefinition.LoadSpan.OverrideSchedule.Load == true && ldapDefinition.LoadSpan.OverrideSchedule.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.OverrideSchedule = (bool)DataAccessHelper.GetValueFromReader(reader, "OVERRIDE_SCHEDULE", false);
+					ldapDefinition.OverrideSchedule = DataAccessHelper.GetValueFromReader(reader, "OVERRIDE_SCHEDULE", false);
 				}
 
                 if (ldapDefinition.LoadSpan.PendingDeletion.Load == true && ldapDefinition.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+					ldapDefinition.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				}
 
                 if (ldapDefinition.LoadSpan.MappedColumns.Load == true && ldapDefinition.LoadSpan.MappedColumns.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.MappedColumns = (string)DataAccessHelper.GetValueFromReader(reader, "MAPPED_COLUMNS", string.Empty);
+					ldapDefinition.MappedColumns = DataAccessHelper.GetValueFromReader(reader, "MAPPED_COLUMNS", string.Empty);
 				}
 
                 if (ldapDefinition.LoadSpan.UseSsl.Load == true && ldapDefinition.LoadSpan.UseSsl.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.UseSsl = (bool)DataAccessHelper.GetValueFromReader(reader, "USE_SSL", false);
+					ldapDefinition.UseSsl = DataAccessHelper.GetValueFromReader(reader, "USE_SSL", false);
 				}
 
                 if (ldapDefinition.LoadSpan.SynchronizationRunning.Load == true && ldapDefinition.LoadSpan.SynchronizationRunning.State != LoadSpanState.Dirty)
 				{
-					ldapDefinition.SynchronizationRunning = (bool)DataAccessHelper.GetValueFromReader(reader, "SYNC_RUNNING", false);
+					ldapDefinition.SynchronizationRunning = DataAccessHelper.GetValueFromReader(reader, "SYNC_RUNNING", false);
 				}
 
 
@@ -1209,7 +1209,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					LdapDefinition duplicateEntity = new LdapDefinition((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					LdapDefinition duplicateEntity = new LdapDefinition(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(duplicateEntity, reader);
 				}
 

@@ -375,7 +375,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					return this.LoadFromReader(new Location((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new Location(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				// When no row matches, this returns null instead of throwing.
@@ -458,7 +458,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// ID is always in the column list, so each entity is created with its key
 						// before the other values are read.
-						entity = new Location((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						entity = new Location(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collection.Add(this.LoadFromReader(entity, reader));
 
 					}
@@ -612,12 +612,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A database NULL falls back to the default passed here: an empty string for
 					// Name, false for PendingDeletion.
-					location.Name = (string)DataAccessHelper.GetValueFromReader(reader, "LOCATION_NAME", string.Empty);
+					location.Name = DataAccessHelper.GetValueFromReader(reader, "LOCATION_NAME", string.Empty);
 				}
 
 				if (location.LoadSpan.PendingDeletion.Load && location.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					location.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+					location.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				}
 				#endregion
 
@@ -740,7 +740,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first duplicate found is returned.
 				if (reader != null && reader.Read())
 				{
-					Location foundLocation = new Location((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					Location foundLocation = new Location(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return this.LoadFromReader(foundLocation, reader);
 				}
 

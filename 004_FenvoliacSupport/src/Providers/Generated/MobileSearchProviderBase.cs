@@ -453,7 +453,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The new entity takes its identifier from the row itself. A NULL ID falls
 					// back to 0.
 					return LoadFromReader(new MobileSearch(
-						(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+						DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -560,7 +560,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
          				mobileSearch = new MobileSearch(
-							(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+							DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						mobileSearchCollection.Add(LoadFromReader(mobileSearch, reader));
 					} 
@@ -737,29 +737,29 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (mobileSearch.LoadSpan.Name.Load && mobileSearch.LoadSpan.Name.State != LoadSpanState.Dirty)
 				{
 					// A NULL column falls back to the given default: an empty string, false or 0.
-					mobileSearch.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+					mobileSearch.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 				if (mobileSearch.LoadSpan.DefaultSortPropertyName.Load && mobileSearch.LoadSpan.DefaultSortPropertyName.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.DefaultSortPropertyName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultSortPropertyName, string.Empty);
+					mobileSearch.DefaultSortPropertyName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultSortPropertyName, string.Empty);
 				}
 				if (mobileSearch.LoadSpan.SortAscending.Load && mobileSearch.LoadSpan.SortAscending.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.SortAscending = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SortAscending, false);
+					mobileSearch.SortAscending = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SortAscending, false);
 				}
 				if (mobileSearch.LoadSpan.SearchFiltersXml.Load && mobileSearch.LoadSpan.SearchFiltersXml.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.SearchFiltersXml = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchFiltersXml, string.Empty);
+					mobileSearch.SearchFiltersXml = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SearchFiltersXml, string.Empty);
 				}
 				if (mobileSearch.LoadSpan.EntityType.Load && mobileSearch.LoadSpan.EntityType.State != LoadSpanState.Dirty)
 				{
-					mobileSearch.EntityType = (EntityTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EntityType, 0);
+					mobileSearch.EntityType = (EntityTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EntityType, 0);
 				}
 				{
 					int ownerIdentifier = 0;
 					if (mobileSearch.LoadSpan.Owner.Load && mobileSearch.LoadSpan.Owner.State != LoadSpanState.Dirty)
 					{
-						ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+						ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 
 						// The existing Owner object is kept when the stored identifier matches it.
 						// A 0 or NULL ID_OWNER gives an empty SupportRepresentative rather than

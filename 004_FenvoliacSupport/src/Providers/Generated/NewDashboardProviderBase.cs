@@ -477,7 +477,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					return LoadFromReader(new NewDashboard((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new NewDashboard(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				
 				// No matching row yields null rather than an exception.
@@ -576,7 +576,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row's ID column gives the entity identifier; the fallback value is
 						// 0.
-						newDashboard = new NewDashboard((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						newDashboard = new NewDashboard(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						newDashboardCollection.Add(LoadFromReader(newDashboard, reader));
 					} while (reader.Read());
 					
@@ -736,41 +736,41 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// value is read from a column the query did not return.
 				if (newDashboard.LoadSpan.Name.Load && newDashboard.LoadSpan.Name.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					newDashboard.Name = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
+					newDashboard.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
 				}
 				
 				if (newDashboard.LoadSpan.TeamDashboard.Load && newDashboard.LoadSpan.TeamDashboard.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					newDashboard.TeamDashboard = (bool)DataAccessHelper.GetValueFromReader(reader, "TEAM_DASHBOARD", false);
+					newDashboard.TeamDashboard = DataAccessHelper.GetValueFromReader(reader, "TEAM_DASHBOARD", false);
 				}
 				
 				if (newDashboard.LoadSpan.IsViewTab.Load && newDashboard.LoadSpan.IsViewTab.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					newDashboard.IsViewTab = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_VIEW_TAB", false);
+					newDashboard.IsViewTab = DataAccessHelper.GetValueFromReader(reader, "IS_VIEW_TAB", false);
 				}
 				
 				if (newDashboard.LoadSpan.IsDefault.Load && newDashboard.LoadSpan.IsDefault.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					newDashboard.IsDefault = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_DEFAULT", false);
+					newDashboard.IsDefault = DataAccessHelper.GetValueFromReader(reader, "IS_DEFAULT", false);
 				}
 				
 				if (newDashboard.LoadSpan.DashboardLayout.Load && newDashboard.LoadSpan.DashboardLayout.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					newDashboard.DashboardLayout = (string)DataAccessHelper.GetValueFromReader(reader, "DASHBOARD_LAYOUT", string.Empty);
+					newDashboard.DashboardLayout = DataAccessHelper.GetValueFromReader(reader, "DASHBOARD_LAYOUT", string.Empty);
 				}
 				
 				// RepCount is a computed count with no column of its own, so it has no dirty state
 				// and is read whenever the span asks for it.
 				if (newDashboard.LoadSpan.RepCount.Load)
 				{
-					newDashboard.RepCount = (int)DataAccessHelper.GetValueFromReader(reader, "RepCount", 0);
+					newDashboard.RepCount = DataAccessHelper.GetValueFromReader(reader, "RepCount", 0);
 				}
 				
 				int authorIdentifier = 0;
 
 				if (newDashboard.LoadSpan.Author.Load && newDashboard.LoadSpan.Author.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					authorIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
+					authorIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
 					
 					if (authorIdentifier  > 0)
 					{
@@ -966,7 +966,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// name.
 				if (reader != null && reader.Read())
 				{
-					NewDashboard duplicateNewDashboard = new NewDashboard((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					NewDashboard duplicateNewDashboard = new NewDashboard(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(duplicateNewDashboard, reader);
 				}
 				

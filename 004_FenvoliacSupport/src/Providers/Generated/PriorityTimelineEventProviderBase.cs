@@ -470,7 +470,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The identifier is read first so the entity can be constructed. A NULL
                     // identifier would give 0.
-                    return LoadFromReader(new PriorityTimelineEvent((int)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new PriorityTimelineEvent(DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 else
                 {
@@ -556,7 +556,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // Each row gets a fresh entity, but all of them share the same loadSpan
                         // instance.
-                        priorityTimelineEvent = new PriorityTimelineEvent((int)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
+                        priorityTimelineEvent = new PriorityTimelineEvent(DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
                         priorityTimelineEventCollection.Add(LoadFromReader(priorityTimelineEvent, reader));
                     } while (reader.Read());
 
@@ -692,21 +692,21 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A NULL column comes back as DateTime.MinValue, the same value that Insert
                     // and Update write as NULL.
-                    priorityTimelineEvent.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+                    priorityTimelineEvent.CreatedDate = DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
                 }
                 // Priority
                 if (priorityTimelineEvent.LoadSpan.Priority.Load && priorityTimelineEvent.LoadSpan.Priority.State != LoadSpanState.Dirty)
                 {
                     // NULL is read as -1 before the enum cast, so a missing priority appears as
                     // the enum value -1 instead of failing the unboxing.
-                    priorityTimelineEvent.Priority = (IncidentPriority)(int)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.Priority, -1);
+                    priorityTimelineEvent.Priority = (IncidentPriority)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.Priority, -1);
                 }
                 // IncidentIdentifier
                 int incidentIdentifierFromReader = 0;
                 if (priorityTimelineEvent.LoadSpan.Incident.Load && priorityTimelineEvent.LoadSpan.Incident.State != LoadSpanState.Dirty)
                 {
                     // A NULL reference column reads as 0, which is treated as no incident.
-                    incidentIdentifierFromReader = (int)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.IncidentIdentifier, 0);
+                    incidentIdentifierFromReader = DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.IncidentIdentifier, 0);
 
                     if (incidentIdentifierFromReader > 0)
                     {
@@ -729,7 +729,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 int problemIdentifierFromReader = 0;
                 if (priorityTimelineEvent.LoadSpan.Problem.Load && priorityTimelineEvent.LoadSpan.Problem.State != LoadSpanState.Dirty)
                 {
-                    problemIdentifierFromReader = (int)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.ProblemIdentifier, 0);
+                    problemIdentifierFromReader = DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.ProblemIdentifier, 0);
 
                     if (problemIdentifierFromReader > 0)
                     {
@@ -749,7 +749,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 int changeIdentifierFromReader = 0;
                 if (priorityTimelineEvent.LoadSpan.Change.Load && priorityTimelineEvent.LoadSpan.Change.State != LoadSpanState.Dirty)
                 {
-                    changeIdentifierFromReader = (int)DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.ChangeIdentifier, 0);
+                    changeIdentifierFromReader = DataAccessHelper.GetValueFromReader(reader, PriorityTimelineEventProviderBase.DataDefinitionsBase.ChangeIdentifier, 0);
 
                     if (changeIdentifierFromReader > 0)
                     {

@@ -602,7 +602,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The new entity takes its identifier from the ID column, which
 					// GetColumnsToSelect always includes.
 					return LoadFromReader(new ProblemAttachment(
-						(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+						DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -681,7 +681,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						problemAttachment = new ProblemAttachment(
-							(int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+							DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 							
 						collection.Add(LoadFromReader(problemAttachment, reader));
 					}
@@ -846,25 +846,25 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (problemAttachment.LoadSpan.FileName.Load &&
 				problemAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)				
 					problemAttachment.FileName =
-						(string)DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
+						DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
 				
 				//Fill FileType
 				if (problemAttachment.LoadSpan.FileType.Load &&
 				problemAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)				
 					problemAttachment.FileType =
-						(string)DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
+						DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
 
 				//Fill FileSize
 				if (problemAttachment.LoadSpan.FileSize.Load &&
 				problemAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)				
 					problemAttachment.FileSize =
-						(int)DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
+						DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
 
 				//Fill Number
 				if (problemAttachment.LoadSpan.Number.Load &&
 				problemAttachment.LoadSpan.Number.State != LoadSpanState.Dirty)				
 					problemAttachment.Number =
-						(string)DataAccessHelper.GetValueFromReader(reader, "PROBLEM_NUMBER", string.Empty);
+						DataAccessHelper.GetValueFromReader(reader, "PROBLEM_NUMBER", string.Empty);
 				
 				//Fill FileData
 				if (problemAttachment.LoadSpan.FileData.Load &&
@@ -876,7 +876,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (problemAttachment.LoadSpan.CreatedDate.Load &&
 				problemAttachment.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)				
 					problemAttachment.CreatedDate =
-						(DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+						DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 
 #endregion
 					

@@ -304,7 +304,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read()) {
 					// Only the first row is used and any further rows are ignored. A NULL ID
 					// becomes 0.
-					return this.LoadFromReader(new ProblemAuditHistory((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new ProblemAuditHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 			} catch (SqlException sqlException) {
 				if (reTryOnSqlException && sqlException.Number == 1205) {
@@ -358,7 +358,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					ProblemAuditHistory problemAuditHistory = null;
 					do {
-						problemAuditHistory = new ProblemAuditHistory((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						problemAuditHistory = new ProblemAuditHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						problemAuditHistoryCollection.Add(this.LoadFromReader(problemAuditHistory, reader));
 					} while (reader.Read());
 
@@ -456,16 +456,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect, or the reader will be asked for a column that was never
 				// selected.
 				if (problemAuditHistory.LoadSpan.CreatedDate.Load && (problemAuditHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)) {
-					problemAuditHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					problemAuditHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				if (problemAuditHistory.LoadSpan.Entry.Load && (problemAuditHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)) {
-					problemAuditHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.Entry, string.Empty);
+					problemAuditHistory.Entry = DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.Entry, string.Empty);
 				}
 				if (problemAuditHistory.LoadSpan.ProblemNumber.Load && (problemAuditHistory.LoadSpan.ProblemNumber.State != LoadSpanState.Dirty)) {
-					problemAuditHistory.ProblemNumber = (string)DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.ProblemNumber, string.Empty);
+					problemAuditHistory.ProblemNumber = DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.ProblemNumber, string.Empty);
 				}
 				if (problemAuditHistory.LoadSpan.Owner.Load && (problemAuditHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)) {
-					int ownerIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.OwnerIdentifier, 0);
+					int ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, ProblemAuditHistoryProviderBase.DataDefinitionsBase.OwnerIdentifier, 0);
 					// A NULL or zero owner key becomes an empty SupportRepresentative. When the
 					// key matches the current owner, that object is kept as it is.
 					if (ownerIdentifier > 0) {

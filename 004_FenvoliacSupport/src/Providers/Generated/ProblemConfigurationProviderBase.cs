@@ -1027,7 +1027,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The entity is built from the ID in the row. If the reader gives no ID value,
                     // 0 is used.
-                    return LoadFromReader(new ProblemConfiguration((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+                    return LoadFromReader(new ProblemConfiguration(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
                 }
                 else
                 {
@@ -1131,7 +1131,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // A new entity is created for each row, and every entity shares the same
                         // load span argument.
-                        problemConfiguration = new ProblemConfiguration((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        problemConfiguration = new ProblemConfiguration(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                         problemConfigurations.Add(LoadFromReader(problemConfiguration, reader));
                     }
                     while (reader.Read());
@@ -1306,38 +1306,38 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // identical, or a column would be read that was never selected.
                 if (problemConfiguration.LoadSpan.CloseIncidentOnProblemClose.Load && problemConfiguration.LoadSpan.CloseIncidentOnProblemClose.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.CloseIncidentOnProblemClose = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CloseIncidentOnProblemClose, false);
+                    problemConfiguration.CloseIncidentOnProblemClose = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CloseIncidentOnProblemClose, false);
                 }
 
                 if (problemConfiguration.LoadSpan.UseCustomFields.Load && problemConfiguration.LoadSpan.UseCustomFields.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.UseCustomFields = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseCustomFields, false);
+                    problemConfiguration.UseCustomFields = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseCustomFields, false);
                 }
 
                 if (problemConfiguration.LoadSpan.CustomFieldsTabName.Load && problemConfiguration.LoadSpan.CustomFieldsTabName.State != LoadSpanState.Dirty)
                 {
                     // A NULL column is returned as string.Empty, the default passed here.
-                    problemConfiguration.CustomFieldsTabName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomFieldsTabName, string.Empty);
+                    problemConfiguration.CustomFieldsTabName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomFieldsTabName, string.Empty);
                 }
 
                 if (problemConfiguration.LoadSpan.SetAssigneeAsAuthor.Load && problemConfiguration.LoadSpan.SetAssigneeAsAuthor.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.SetAssigneeAsAuthor = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SetAssigneeAsAuthor, false);
+                    problemConfiguration.SetAssigneeAsAuthor = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SetAssigneeAsAuthor, false);
                 }
 
                 if (problemConfiguration.LoadSpan.DisplayAssetsTab.Load && problemConfiguration.LoadSpan.DisplayAssetsTab.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.DisplayAssetsTab = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayAssetsTab, false);
+                    problemConfiguration.DisplayAssetsTab = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayAssetsTab, false);
                 }
 
                 if (problemConfiguration.LoadSpan.DisplayScansTab.Load && problemConfiguration.LoadSpan.DisplayScansTab.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.DisplayScansTab = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayScansTab, false);
+                    problemConfiguration.DisplayScansTab = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayScansTab, false);
                 }
 
                 if (problemConfiguration.LoadSpan.DisplayConfigurationItemsTab.Load && problemConfiguration.LoadSpan.DisplayConfigurationItemsTab.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.DisplayConfigurationItemsTab = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayConfigurationItemsTab, false);
+                    problemConfiguration.DisplayConfigurationItemsTab = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DisplayConfigurationItemsTab, false);
                 }
 
                 if (problemConfiguration.LoadSpan.NotifyOnCreate.Load && problemConfiguration.LoadSpan.NotifyOnCreate.State != LoadSpanState.Dirty)
@@ -1345,32 +1345,32 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // The column holds the integer value of IncidentNotificationRecipient, and a
                     // NULL reads as 0. The cast is not range-checked, so any stored integer
                     // becomes an enum value.
-                    problemConfiguration.NotifyOnCreate = (IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnCreate, 0));
+                    problemConfiguration.NotifyOnCreate = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnCreate, 0));
                 }
 
                 if (problemConfiguration.LoadSpan.NotifyOnWorkHistoryAdd.Load && problemConfiguration.LoadSpan.NotifyOnWorkHistoryAdd.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.NotifyOnWorkHistoryAdd = (IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnWorkHistoryAdd, 0));
+                    problemConfiguration.NotifyOnWorkHistoryAdd = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnWorkHistoryAdd, 0));
                 }
 
                 if (problemConfiguration.LoadSpan.NotifyOnReassignment.Load && problemConfiguration.LoadSpan.NotifyOnReassignment.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.NotifyOnReassignment = (IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnReassignment, 0));
+                    problemConfiguration.NotifyOnReassignment = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnReassignment, 0));
                 }
 
                 if (problemConfiguration.LoadSpan.NotifyOnWorkaroundFound.Load && problemConfiguration.LoadSpan.NotifyOnWorkaroundFound.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.NotifyOnWorkaroundFound = (IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnWorkaroundFound, 0));
+                    problemConfiguration.NotifyOnWorkaroundFound = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnWorkaroundFound, 0));
                 }
 
                 if (problemConfiguration.LoadSpan.NotifyOnClosed.Load && problemConfiguration.LoadSpan.NotifyOnClosed.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.NotifyOnClosed = (IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnClosed, 0));
+                    problemConfiguration.NotifyOnClosed = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnClosed, 0));
                 }
 
                 if (problemConfiguration.LoadSpan.NotifyOnPublishedToEud.Load && problemConfiguration.LoadSpan.NotifyOnPublishedToEud.State != LoadSpanState.Dirty)
                 {
-                    problemConfiguration.NotifyOnPublishedToEud = (IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnPublishedToEud, 0));
+                    problemConfiguration.NotifyOnPublishedToEud = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NotifyOnPublishedToEud, 0));
                 }
 
                 // This single variable is reused for all four foreign keys. Each block assigns it
@@ -1379,7 +1379,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (problemConfiguration.LoadSpan.DefaultAssignee.Load && problemConfiguration.LoadSpan.DefaultAssignee.State != LoadSpanState.Dirty)
                 {
-                    relatedEntityId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultAssigneeIdentifier, 0);
+                    relatedEntityId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultAssigneeIdentifier, 0);
                     // A positive foreign key replaces the related instance only when its
                     // identifier differs. An instance that already points at the same row is kept,
                     // along with anything already loaded on it and any references to it. A NULL
@@ -1400,7 +1400,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (problemConfiguration.LoadSpan.DefaultMapping.Load && problemConfiguration.LoadSpan.DefaultMapping.State != LoadSpanState.Dirty)
                 {
-                    relatedEntityId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
+                    relatedEntityId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultMappingIdentifier, 0);
                     if (relatedEntityId > 0)
                     {
                         if (relatedEntityId != problemConfiguration.DefaultMapping.Identifier )
@@ -1416,7 +1416,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (problemConfiguration.LoadSpan.DefaultStatus.Load && problemConfiguration.LoadSpan.DefaultStatus.State != LoadSpanState.Dirty)
                 {
-                    relatedEntityId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
+                    relatedEntityId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
                     if (relatedEntityId > 0)
                     {
                         if (relatedEntityId != problemConfiguration.DefaultStatus.Identifier )
@@ -1432,7 +1432,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (problemConfiguration.LoadSpan.IncidentClosureStatus.Load && problemConfiguration.LoadSpan.IncidentClosureStatus.State != LoadSpanState.Dirty)
                 {
-                    relatedEntityId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentClosureStatusIdentifier, 0);
+                    relatedEntityId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentClosureStatusIdentifier, 0);
                     if (relatedEntityId > 0)
                     {
                         if (relatedEntityId != problemConfiguration.IncidentClosureStatus.Identifier )

@@ -381,7 +381,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					return this.LoadFromReader(new ProblemCorrespondenceHistory(((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0)), loadSpan), reader);
+					return this.LoadFromReader(new ProblemCorrespondenceHistory((DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0)), loadSpan), reader);
 				}
 				else
 				{
@@ -458,7 +458,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						problemCorrespondenceHistory = new ProblemCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						problemCorrespondenceHistory = new ProblemCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						problemCorrespondenceHistoryCollection.Add(this.LoadFromReader(problemCorrespondenceHistory, reader));
 					} while (reader.Read());
 					
@@ -579,24 +579,24 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL date comes back as MinValue and NULL strings come back as empty
 					// strings.
-					problemCorrespondenceHistory.CreatedDate = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, System.DateTime.MinValue);
+					problemCorrespondenceHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, System.DateTime.MinValue);
 				}		
 		
 				if (problemCorrespondenceHistory.LoadSpan.Entry.Load && problemCorrespondenceHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					problemCorrespondenceHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, String.Empty);
+					problemCorrespondenceHistory.Entry = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Entry, String.Empty);
 				}		
 		
 				if (problemCorrespondenceHistory.LoadSpan.ProblemNumber.Load && problemCorrespondenceHistory.LoadSpan.ProblemNumber.State != LoadSpanState.Dirty)
 				{
-					problemCorrespondenceHistory.ProblemNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ProblemNumber, String.Empty);
+					problemCorrespondenceHistory.ProblemNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ProblemNumber, String.Empty);
 				}		
 		
 
 				int ownerIdentifier = 0;
 				if (problemCorrespondenceHistory.LoadSpan.Owner.Load && problemCorrespondenceHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					ownerIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
+					ownerIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OwnerIdentifier, 0);
 							
 					// A positive owner identifier keeps the existing Owner object when it already
 					// has that identifier, so loaded owner data is not discarded. NULL or 0 gives

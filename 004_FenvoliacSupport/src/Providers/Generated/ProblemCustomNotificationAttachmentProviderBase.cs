@@ -392,7 +392,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// GetColumnsToSelect always selects the identifier, so it can be read here to
 					// build the entity. NULL becomes 0.
-					return LoadFromReader(new ProblemCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(dataReader,_DATA_DEFINITIONS.Identifier,0),loadSpan), dataReader);
+					return LoadFromReader(new ProblemCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(dataReader,_DATA_DEFINITIONS.Identifier,0),loadSpan), dataReader);
 				}
 				else
 				{
@@ -463,7 +463,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						problemCustomNotificationAttachment = new ProblemCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(dataReader,_DATA_DEFINITIONS.Identifier,0),loadSpan);
+						problemCustomNotificationAttachment = new ProblemCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(dataReader,_DATA_DEFINITIONS.Identifier,0),loadSpan);
 						
 						problemCustomNotificationAttachments.Add(LoadFromReader(problemCustomNotificationAttachment, dataReader));
 					} while (dataReader.Read());
@@ -588,17 +588,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL name comes back as an empty string, so a null FileName saved on
 					// insert reads back as string.Empty.
-					problemCustomNotificationAttachment.FileName = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.FileName, string.Empty);
+					problemCustomNotificationAttachment.FileName = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.FileName, string.Empty);
 				}
 				
                 if (problemCustomNotificationAttachment.LoadSpan.FileType.Load && problemCustomNotificationAttachment.LoadSpan.FileType.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					problemCustomNotificationAttachment.FileType = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.FileType, string.Empty);
+					problemCustomNotificationAttachment.FileType = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.FileType, string.Empty);
 				}
 				
                 if (problemCustomNotificationAttachment.LoadSpan.FileSize.Load && problemCustomNotificationAttachment.LoadSpan.FileSize.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					problemCustomNotificationAttachment.FileSize = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.FileSize, 0);
+					problemCustomNotificationAttachment.FileSize = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.FileSize, 0);
 				}
 				
                 if (problemCustomNotificationAttachment.LoadSpan.FileData.Load && problemCustomNotificationAttachment.LoadSpan.FileData.State != LoadSpans.LoadSpanState.Dirty)
@@ -611,7 +611,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// NULL comes back as Guid.Empty, which mirrors how Insert and Update store
 					// Guid.Empty as NULL.
-					problemCustomNotificationAttachment.Guid = (System.Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.Guid, System.Guid.Empty);
+					problemCustomNotificationAttachment.Guid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, _DATA_DEFINITIONS.Guid, System.Guid.Empty);
 				}
 				
 				problemCustomNotificationAttachment.SetLoadingStatus(false);

@@ -475,7 +475,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// is used.
 				if (reader != null && reader.Read())
 				{
-					ProblemCustomNotification problemCustomNotification = new ProblemCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					ProblemCustomNotification problemCustomNotification = new ProblemCustomNotification(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return this.LoadFromReader(problemCustomNotification, reader);
 				}
 				return null;
@@ -555,7 +555,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets its own entity instance, built from its ID, and all
 						// instances share the same load span object.
-						problemCustomNotification = new ProblemCustomNotification((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						problemCustomNotification = new ProblemCustomNotification(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						problemCustomNotificationCollection.Add(this.LoadFromReader(problemCustomNotification, reader));
 					} while (reader.Read());
 
@@ -682,27 +682,27 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // field, and the two must stay in step or a column is read that was never
                 // selected.
                 if (problemCustomNotification.LoadSpan.Subject.Load && problemCustomNotification.LoadSpan.Subject.State != LoadSpanState.Dirty)
-                { problemCustomNotification.Subject = (string)DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty); }
+                { problemCustomNotification.Subject = DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty); }
 
                 if (problemCustomNotification.LoadSpan.Message.Load && problemCustomNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
-                { problemCustomNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty); }
+                { problemCustomNotification.Message = DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty); }
 
                 if (problemCustomNotification.LoadSpan.IncludeAttachments.Load && problemCustomNotification.LoadSpan.IncludeAttachments.State != LoadSpanState.Dirty)
-                { problemCustomNotification.IncludeAttachments = (bool)DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_PROBLEM", false); }
+                { problemCustomNotification.IncludeAttachments = DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_PROBLEM", false); }
 
                 if (problemCustomNotification.LoadSpan.Guid.Load && problemCustomNotification.LoadSpan.Guid.State != LoadSpanState.Dirty)
-                { problemCustomNotification.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty); }
+                { problemCustomNotification.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty); }
 
                 if (problemCustomNotification.LoadSpan.NotificationEvent.Load && problemCustomNotification.LoadSpan.NotificationEvent.State != LoadSpanState.Dirty)
-                { problemCustomNotification.NotificationEvent = (ProblemNotificationEvent)((int)(DataAccessHelper.GetValueFromReader(reader, "PROBLEM_EVENT_TYPE", 0))); }
+                { problemCustomNotification.NotificationEvent = (ProblemNotificationEvent)(DataAccessHelper.GetValueFromReader(reader, "PROBLEM_EVENT_TYPE", 0)); }
 
                 if (problemCustomNotification.LoadSpan.Recipients.Load && problemCustomNotification.LoadSpan.Recipients.State != LoadSpanState.Dirty)
-                { problemCustomNotification.Recipients = (IncidentNotificationRecipient)((int)(DataAccessHelper.GetValueFromReader(reader, "RECIPIENTS", 0))); }
+                { problemCustomNotification.Recipients = (IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, "RECIPIENTS", 0)); }
 
                 // DeliveryPriority is the only field given -1 rather than 0 as the value passed to
                 // the reader helper.
                 if (problemCustomNotification.LoadSpan.DeliveryPriority.Load && problemCustomNotification.LoadSpan.DeliveryPriority.State != LoadSpanState.Dirty)
-                { problemCustomNotification.DeliveryPriority = (EmailPriority)((int)(DataAccessHelper.GetValueFromReader(reader, "DELIV_PRIORITY", -1))); }
+                { problemCustomNotification.DeliveryPriority = (EmailPriority)(DataAccessHelper.GetValueFromReader(reader, "DELIV_PRIORITY", -1)); }
 
                 problemCustomNotification.SetLoadingStatus(false);
             }

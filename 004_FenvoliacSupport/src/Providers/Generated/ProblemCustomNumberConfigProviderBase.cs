@@ -706,7 +706,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The new entity takes its ID from the ID column, which GetColumnsToSelect
 					// always selects. If that value is NULL, the ID defaults to 0.
-					return LoadFromReader(new ProblemCustomNumberConfig((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new ProblemCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -788,7 +788,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// A new entity is created for each row, all sharing the same load span.
-						problemCustomNumberConfig = new ProblemCustomNumberConfig((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						problemCustomNumberConfig = new ProblemCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						problemCustomNumberConfigCollection.Add(LoadFromReader(problemCustomNumberConfig, reader));
 					} while (reader.Read());
 
@@ -929,85 +929,85 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect, so that no property reads a column that was not selected.
 				if (problemCustomNumberConfig.LoadSpan.Enable.Load == true && problemCustomNumberConfig.LoadSpan.Enable.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.Enable = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Enable, false);
+					problemCustomNumberConfig.Enable = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Enable, false);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.AutoGenerate.Load == true && problemCustomNumberConfig.LoadSpan.AutoGenerate.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.AutoGenerate = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoGenerate, false);
+					problemCustomNumberConfig.AutoGenerate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AutoGenerate, false);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.RequireOnSave.Load == true && problemCustomNumberConfig.LoadSpan.RequireOnSave.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.RequireOnSave = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequireOnSave, false);
+					problemCustomNumberConfig.RequireOnSave = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequireOnSave, false);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.Load == true && problemCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.ReadOnlyOnceSaved = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReadOnlyOnceSaved, false);
+					problemCustomNumberConfig.ReadOnlyOnceSaved = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReadOnlyOnceSaved, false);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.CustomPrefix.Load == true && problemCustomNumberConfig.LoadSpan.CustomPrefix.State != LoadSpanState.Dirty)
 				{
 					// A NULL column is read as string.Empty, never null.
-					problemCustomNumberConfig.CustomPrefix = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomPrefix, string.Empty);
+					problemCustomNumberConfig.CustomPrefix = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomPrefix, string.Empty);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.CustomSuffix.Load == true && problemCustomNumberConfig.LoadSpan.CustomSuffix.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.CustomSuffix = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomSuffix, string.Empty);
+					problemCustomNumberConfig.CustomSuffix = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomSuffix, string.Empty);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.PrefixSeparator.Load == true && problemCustomNumberConfig.LoadSpan.PrefixSeparator.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.PrefixSeparator = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrefixSeparator, string.Empty);
+					problemCustomNumberConfig.PrefixSeparator = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrefixSeparator, string.Empty);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.SuffixSeparator.Load == true && problemCustomNumberConfig.LoadSpan.SuffixSeparator.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.SuffixSeparator = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SuffixSeparator, string.Empty);
+					problemCustomNumberConfig.SuffixSeparator = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SuffixSeparator, string.Empty);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.SequenceStart.Load == true && problemCustomNumberConfig.LoadSpan.SequenceStart.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.SequenceStart = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceStart, 0);
+					problemCustomNumberConfig.SequenceStart = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceStart, 0);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.SequenceEnd.Load == true && problemCustomNumberConfig.LoadSpan.SequenceEnd.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.SequenceEnd = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceEnd, 0);
+					problemCustomNumberConfig.SequenceEnd = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SequenceEnd, 0);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.LastSequenceDate.Load == true && problemCustomNumberConfig.LoadSpan.LastSequenceDate.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.LastSequenceDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastSequenceDate, DateTime.MinValue);
+					problemCustomNumberConfig.LastSequenceDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastSequenceDate, DateTime.MinValue);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.LastSequenceNumber.Load == true && problemCustomNumberConfig.LoadSpan.LastSequenceNumber.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.LastSequenceNumber = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastSequenceNumber, 0);
+					problemCustomNumberConfig.LastSequenceNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastSequenceNumber, 0);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.RestartSequence.Load == true && problemCustomNumberConfig.LoadSpan.RestartSequence.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.RestartSequence = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RestartSequence, false);
+					problemCustomNumberConfig.RestartSequence = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RestartSequence, false);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.CustomLabel.Load == true && problemCustomNumberConfig.LoadSpan.CustomLabel.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.CustomLabel = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomLabel, string.Empty);
+					problemCustomNumberConfig.CustomLabel = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomLabel, string.Empty);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.PrefixType.Load == true && problemCustomNumberConfig.LoadSpan.PrefixType.State != LoadSpanState.Dirty)
 				{
 					// A NULL column becomes -1 before the cast. The C# cast accepts any int,
 					// whether or not CustomNumberFixTypes defines that value.
-					problemCustomNumberConfig.PrefixType = (CustomNumberFixTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrefixType, -1);
+					problemCustomNumberConfig.PrefixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PrefixType, -1);
 				}
 
 				if (problemCustomNumberConfig.LoadSpan.SuffixType.Load == true && problemCustomNumberConfig.LoadSpan.SuffixType.State != LoadSpanState.Dirty)
 				{
-					problemCustomNumberConfig.SuffixType = (CustomNumberFixTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SuffixType, -1);
+					problemCustomNumberConfig.SuffixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SuffixType, -1);
 				}
 
 				problemCustomNumberConfig.SetLoadingStatus(false);

@@ -472,7 +472,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
                     // Only the first row is used; any further rows the query matches are ignored.
-                    ProblemNotification problemNotificationEntity = new ProblemNotification((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    ProblemNotification problemNotificationEntity = new ProblemNotification(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return this.LoadFromReader(problemNotificationEntity, reader);
 				}
 				return null;
@@ -539,7 +539,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					ProblemNotification problemNotificationEntity = null;
 					do  
 					{
-                        problemNotificationEntity = new ProblemNotification((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        problemNotificationEntity = new ProblemNotification(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						problemNotificationCollection.Add(this.LoadFromReader(problemNotificationEntity, reader));
 					} while (reader.Read());
 					problemNotificationCollection.IsLoading = false;
@@ -657,24 +657,24 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The column names here are literals that repeat the DataDefinitionsBase
 					// constants; renaming a column means changing both places.
-					problemNotification.DateCreated = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+					problemNotification.DateCreated = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 				}
 				//Message
 				if (problemNotification.LoadSpan.Message.Load && problemNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
 				{
 					// A NULL message or problem number comes back as an empty string, not null.
-					problemNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, "MESSAGE", string.Empty);
+					problemNotification.Message = DataAccessHelper.GetValueFromReader(reader, "MESSAGE", string.Empty);
 				}
 				//ProblemNumber
 				if (problemNotification.LoadSpan.ProblemNumber.Load && problemNotification.LoadSpan.ProblemNumber.State != LoadSpanState.Dirty)
 				{
-					problemNotification.ProblemNumber = (string)DataAccessHelper.GetValueFromReader(reader, "PROBLEM_NUMBER", string.Empty);
+					problemNotification.ProblemNumber = DataAccessHelper.GetValueFromReader(reader, "PROBLEM_NUMBER", string.Empty);
 				}
 				
 				//ProblemEvent					
 				if (problemNotification.LoadSpan.ProblemEvent.Load && problemNotification.LoadSpan.ProblemEvent.State != LoadSpanState.Dirty)
 				{
-					problemNotification.ProblemEvent = (ProblemNotificationEvent)(int)DataAccessHelper.GetValueFromReader(reader, "TYPE", 0);
+					problemNotification.ProblemEvent = (ProblemNotificationEvent)DataAccessHelper.GetValueFromReader(reader, "TYPE", 0);
 				}
 				
 				// One variable is reused for each foreign key; each block assigns it before
@@ -683,7 +683,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//Problem
 				if (problemNotification.LoadSpan.Problem.Load && problemNotification.LoadSpan.Problem.State != LoadSpanState.Dirty)
 				{
-					supportEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PROBLEM", 0);
+					supportEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_PROBLEM", 0);
 					// An existing related instance is kept when its identifier already matches; it
 					// is replaced only when the key differs. A key of 0 or NULL gives an empty,
 					// unsaved entity in place of null.
@@ -702,7 +702,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//AssigneeIdentifier
 				if (problemNotification.LoadSpan.Assignee.Load && problemNotification.LoadSpan.Assignee.State != LoadSpanState.Dirty)
 				{
-					supportEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
+					supportEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
 					if (supportEntityIdentifier > 0)
 					{
 						if (supportEntityIdentifier != problemNotification.Assignee.Identifier)
@@ -718,7 +718,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//OldAssigneeIdentifier
 				if (problemNotification.LoadSpan.OldAssignee.Load && problemNotification.LoadSpan.OldAssignee.State != LoadSpanState.Dirty)
 				{
-					supportEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OLD_REP", 0);
+					supportEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_OLD_REP", 0);
 					if (supportEntityIdentifier > 0)
 					{
 						if (supportEntityIdentifier != problemNotification.OldAssignee.Identifier)
@@ -734,7 +734,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//AuthorIdentifier
 				if (problemNotification.LoadSpan.Author.Load && problemNotification.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					supportEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
+					supportEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
 					if (supportEntityIdentifier > 0)
 					{
 						if (supportEntityIdentifier != problemNotification.Author.Identifier)
@@ -750,7 +750,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//InitiatingSupportRepIdentifier
 				if (problemNotification.LoadSpan.InitiatingSupportRep.Load && problemNotification.LoadSpan.InitiatingSupportRep.State != LoadSpanState.Dirty)
 				{
-					supportEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_INITIATING_REP", 0);
+					supportEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_INITIATING_REP", 0);
 					if (supportEntityIdentifier > 0)
 					{
 						if (supportEntityIdentifier != problemNotification.InitiatingSupportRep.Identifier)

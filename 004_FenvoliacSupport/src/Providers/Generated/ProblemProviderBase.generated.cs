@@ -1010,7 +1010,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			        // The identifier comes from the row itself, defaulting to 0 when the column is
 			        // DBNull. Unlike the overload that takes a ProblemBase, no match returns null
 			        // rather than throwing.
-			        return this.LoadFromReader(new Problem((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+			        return this.LoadFromReader(new Problem(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 			    }
 
 			    return null;
@@ -1093,7 +1093,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			        {
 			            // Every row gets its own Problem sharing the same load span, and the
 			            // identifier read from the row becomes that problem's identity.
-			            problem = new Problem((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+			            problem = new Problem(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 			            collection.Add(LoadFromReader(problem, reader));
 			        } while (reader.Read());
 
@@ -1256,60 +1256,60 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column becomes string.Empty, not null. A value inserted as null
 					// therefore reads back as an empty string.
-					problem.Number = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
+					problem.Number = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
 				}
 
 				if (problem.LoadSpan.CreatedDate.Load && problem.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
 					// A NULL date becomes DateTime.MinValue, which Insert and Update write back as
 					// NULL.
-					problem.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					problem.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 
 				if (problem.LoadSpan.ModifiedDate.Load && problem.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
 				{
-					problem.ModifiedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
+					problem.ModifiedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
 				}
 
 				if (problem.LoadSpan.ClosedDate.Load && problem.LoadSpan.ClosedDate.State != LoadSpanState.Dirty)
 				{
-					problem.ClosedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
+					problem.ClosedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
 				}
 
 				if (problem.LoadSpan.ShortDescription.Load && problem.LoadSpan.ShortDescription.State != LoadSpanState.Dirty)
 				{
-					problem.ShortDescription = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
+					problem.ShortDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
 				}
 
 				if (problem.LoadSpan.LongDescription.Load && problem.LoadSpan.LongDescription.State != LoadSpanState.Dirty)
 				{
-					problem.LongDescription = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LongDescription, string.Empty);
+					problem.LongDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LongDescription, string.Empty);
 				}
 
 				if (problem.LoadSpan.RootCause.Load && problem.LoadSpan.RootCause.State != LoadSpanState.Dirty)
 				{
-					problem.RootCause = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RootCause, string.Empty);
+					problem.RootCause = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RootCause, string.Empty);
 				}
 
 				if (problem.LoadSpan.WorkAround.Load && problem.LoadSpan.WorkAround.State != LoadSpanState.Dirty)
 				{
-					problem.WorkAround = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkAround, string.Empty);
+					problem.WorkAround = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkAround, string.Empty);
 				}
 
 				if (problem.LoadSpan.Resolution.Load && problem.LoadSpan.Resolution.State != LoadSpanState.Dirty)
 				{
-					problem.Resolution = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Resolution, string.Empty);
+					problem.Resolution = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Resolution, string.Empty);
 				}
 
 				if (problem.LoadSpan.RouteCount.Load && problem.LoadSpan.RouteCount.State != LoadSpanState.Dirty)
 				{
 					// A NULL count becomes 0.
-					problem.RouteCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteCount, 0);
+					problem.RouteCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RouteCount, 0);
 				}
 
 				if (problem.LoadSpan.CustomNumber.Load && problem.LoadSpan.CustomNumber.State != LoadSpanState.Dirty)
 				{
-					problem.CustomNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
+					problem.CustomNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
 				}
 
 				// TotalTimeWorked is computed by the select and never written, so it has no Dirty
@@ -1318,7 +1318,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The SUM subquery yields NULL when no work history rows match, and that
 					// arrives here as 0.
-					problem.TotalTimeWorked = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
+					problem.TotalTimeWorked = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
 				}
 				
 				if (problem.LoadSpan.Priority.Load && problem.LoadSpan.Priority.State != LoadSpanState.Dirty)
@@ -1339,7 +1339,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Assignee.Load && problem.LoadSpan.Assignee.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssigneeIdentifier, 0);
 
 					// When the stored identifier matches the current linked object, that instance
 					// is kept along with whatever it has already loaded. A different identifier
@@ -1363,7 +1363,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.PreviousAssignee.Load && problem.LoadSpan.PreviousAssignee.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PreviousAssigneeIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PreviousAssigneeIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1380,7 +1380,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Author.Load && problem.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1397,7 +1397,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.ModifiedBy.Load && problem.LoadSpan.ModifiedBy.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1414,7 +1414,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.ClosedBy.Load && problem.LoadSpan.ClosedBy.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1431,7 +1431,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Category.Load && problem.LoadSpan.Category.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1448,7 +1448,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Group.Load && problem.LoadSpan.Group.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GroupIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1465,7 +1465,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Status.Load && problem.LoadSpan.Status.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1482,7 +1482,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.SourceIncident.Load && problem.LoadSpan.SourceIncident.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceIncidentIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceIncidentIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1499,7 +1499,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.SourcePurchase.Load && problem.LoadSpan.SourcePurchase.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourcePurchaseIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourcePurchaseIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1516,7 +1516,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Impact.Load && problem.LoadSpan.Impact.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1533,7 +1533,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (problem.LoadSpan.Urgency.Load && problem.LoadSpan.Urgency.State != LoadSpanState.Dirty)
 				{
-					identifierFromLoad = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
+					identifierFromLoad = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
 
 					if (identifierFromLoad > 0)
 					{
@@ -1809,7 +1809,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					Problem loadedProblem = new Problem((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Problem loadedProblem = new Problem(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(loadedProblem, reader);
 				}
 				else

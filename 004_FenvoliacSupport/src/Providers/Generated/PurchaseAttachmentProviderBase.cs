@@ -471,7 +471,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The entity is built from the ID in the row, so the same loadSpan object is
 				// shared by the instance returned.
 				if (reader != null && reader.Read())
-					return LoadFromReader(new PurchaseAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new PurchaseAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 
 				// No matching row gives null here, not an exception.
 				return null;
@@ -554,7 +554,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets a new entity, and all of them share the one loadSpan
 						// passed in.
-						purchaseAttachment = new PurchaseAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseAttachment = new PurchaseAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						purchaseAttachmentCollection.Add(LoadFromReader(purchaseAttachment, reader));
 					}
 					while (reader.Read());
@@ -709,16 +709,16 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// test must stay identical to the one in GetColumnsToSelect, because a column left
 				// out of the SELECT is not in the reader at all.
 				if (purchaseAttachment.LoadSpan.FileName.Load && purchaseAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)
-					purchaseAttachment.FileName = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, String.Empty);
+					purchaseAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, String.Empty);
 
 				if (purchaseAttachment.LoadSpan.FileType.Load && purchaseAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
-					purchaseAttachment.FileType = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, String.Empty);
+					purchaseAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, String.Empty);
 
 				if (purchaseAttachment.LoadSpan.FileSize.Load && purchaseAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
-					purchaseAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
+					purchaseAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
 
 				if (purchaseAttachment.LoadSpan.Number.Load && purchaseAttachment.LoadSpan.Number.State != LoadSpanState.Dirty)
-					purchaseAttachment.Number = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, String.Empty);
+					purchaseAttachment.Number = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, String.Empty);
 
 				if (purchaseAttachment.LoadSpan.FileData.Load && purchaseAttachment.LoadSpan.FileData.State != LoadSpanState.Dirty)
 					purchaseAttachment.FileData = (Byte[])DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileData, null);
@@ -726,7 +726,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// DateTime.MinValue marks a NULL DT_CREATED. The insert and update paths turn it
 				// back into NULL.
 				if (purchaseAttachment.LoadSpan.CreatedDate.Load && purchaseAttachment.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
-					purchaseAttachment.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					purchaseAttachment.CreatedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 
                 // Notify the object that we are finished
                 purchaseAttachment.SetLoadingStatus(false);

@@ -477,7 +477,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A new entity is built from the row's ID, which defaults to 0 if the value is
 					// absent, and the caller's load span.
-					return LoadFromReader(new PurchaseCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new PurchaseCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -549,7 +549,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every row gets its own entity, and all of them share the same load span.
-						purchaseCorrespondenceHistory = new PurchaseCorrespondenceHistory((int)DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseCorrespondenceHistory = new PurchaseCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Identifier, 0), loadSpan);
 						purchaseCorrespondenceHistoryCollection.Add(LoadFromReader(purchaseCorrespondenceHistory, reader));
 					}
 					while (reader.Read());
@@ -676,18 +676,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// identical to the column list, or the reader is asked for a column that was never
 				// selected.
 				if (purchaseCorrespondenceHistory.LoadSpan.CreatedDate.Load && purchaseCorrespondenceHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
-					purchaseCorrespondenceHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+					purchaseCorrespondenceHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				
 				if (purchaseCorrespondenceHistory.LoadSpan.Entry.Load && purchaseCorrespondenceHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
-					purchaseCorrespondenceHistory.Entry = (string)DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Entry, string.Empty);
+					purchaseCorrespondenceHistory.Entry = DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.Entry, string.Empty);
 				
 				if (purchaseCorrespondenceHistory.LoadSpan.PurchaseNumber.Load && purchaseCorrespondenceHistory.LoadSpan.PurchaseNumber.State != LoadSpanState.Dirty)
-					purchaseCorrespondenceHistory.PurchaseNumber = (string)DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.PurchaseNumber, string.Empty);
+					purchaseCorrespondenceHistory.PurchaseNumber = DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.PurchaseNumber, string.Empty);
 				
 				int tempOwner = 0;
 				if (purchaseCorrespondenceHistory.LoadSpan.Owner.Load && purchaseCorrespondenceHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					tempOwner = (int)DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.OwnerIdentifier, 0);
+					tempOwner = DataAccessHelper.GetValueFromReader(reader, PurchaseCorrespondenceHistoryProviderBase.DataDefinitionsBase.OwnerIdentifier, 0);
 					// An owner id of 0 or NULL gives an empty SupportRepresentative rather than
 					// null. A positive id replaces Owner only when it differs, so an owner object
 					// that is already attached with the same id is kept.

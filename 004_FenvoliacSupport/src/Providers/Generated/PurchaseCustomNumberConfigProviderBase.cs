@@ -578,7 +578,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// The identifier comes from the row itself, with 0 used if the column is NULL.
-					return LoadFromReader(new PurchaseCustomNumberConfig((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new PurchaseCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				// No matching row returns null, not an exception.
@@ -661,7 +661,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					PurchaseCustomNumberConfig purchaseCustomNumberConfig = null;
 					do
 					{
-						purchaseCustomNumberConfig = new PurchaseCustomNumberConfig((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseCustomNumberConfig = new PurchaseCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						purchaseCustomNumberConfigCollection.Add(LoadFromReader(purchaseCustomNumberConfig, reader));
 					}
 					while (reader.Read());
@@ -821,72 +821,72 @@ namespace Fenvolia.cSupport.Providers.Generated
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.Enable.Load) && (purchaseCustomNumberConfig.LoadSpan.Enable.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.Enable = (bool)DataAccessHelper.GetValueFromReader(reader, "ENABLE", false);
+					purchaseCustomNumberConfig.Enable = DataAccessHelper.GetValueFromReader(reader, "ENABLE", false);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.AutoGenerate.Load) && (purchaseCustomNumberConfig.LoadSpan.AutoGenerate.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.AutoGenerate = (bool)DataAccessHelper.GetValueFromReader(reader, "AUTO_GENERATE", false);
+					purchaseCustomNumberConfig.AutoGenerate = DataAccessHelper.GetValueFromReader(reader, "AUTO_GENERATE", false);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.RequireOnSave.Load) && (purchaseCustomNumberConfig.LoadSpan.RequireOnSave.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.RequireOnSave = (bool)DataAccessHelper.GetValueFromReader(reader, "REQUIRE_ON_SAVE", false);
+					purchaseCustomNumberConfig.RequireOnSave = DataAccessHelper.GetValueFromReader(reader, "REQUIRE_ON_SAVE", false);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.Load) && (purchaseCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.ReadOnlyOnceSaved = (bool)DataAccessHelper.GetValueFromReader(reader, "READ_ONLY_ONCE_SAVED", false);
+					purchaseCustomNumberConfig.ReadOnlyOnceSaved = DataAccessHelper.GetValueFromReader(reader, "READ_ONLY_ONCE_SAVED", false);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.CustomPrefix.Load) && (purchaseCustomNumberConfig.LoadSpan.CustomPrefix.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.CustomPrefix = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_PREFIX", string.Empty);
+					purchaseCustomNumberConfig.CustomPrefix = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_PREFIX", string.Empty);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.CustomSuffix.Load) && (purchaseCustomNumberConfig.LoadSpan.CustomSuffix.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.CustomSuffix = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_SUFFIX", string.Empty);
+					purchaseCustomNumberConfig.CustomSuffix = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_SUFFIX", string.Empty);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.PrefixSeparator.Load) && (purchaseCustomNumberConfig.LoadSpan.PrefixSeparator.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.PrefixSeparator = (string)DataAccessHelper.GetValueFromReader(reader, "PREFIX_SEPARATOR", string.Empty);
+					purchaseCustomNumberConfig.PrefixSeparator = DataAccessHelper.GetValueFromReader(reader, "PREFIX_SEPARATOR", string.Empty);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.SuffixSeparator.Load) && (purchaseCustomNumberConfig.LoadSpan.SuffixSeparator.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.SuffixSeparator = (string)DataAccessHelper.GetValueFromReader(reader, "SUFFIX_SEPARATOR", string.Empty);
+					purchaseCustomNumberConfig.SuffixSeparator = DataAccessHelper.GetValueFromReader(reader, "SUFFIX_SEPARATOR", string.Empty);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.SequenceStart.Load) && (purchaseCustomNumberConfig.LoadSpan.SequenceStart.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.SequenceStart = (int)DataAccessHelper.GetValueFromReader(reader, "SEQ_START", 0);
+					purchaseCustomNumberConfig.SequenceStart = DataAccessHelper.GetValueFromReader(reader, "SEQ_START", 0);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.SequenceEnd.Load) && (purchaseCustomNumberConfig.LoadSpan.SequenceEnd.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.SequenceEnd = (int)DataAccessHelper.GetValueFromReader(reader, "SEQ_END", 0);
+					purchaseCustomNumberConfig.SequenceEnd = DataAccessHelper.GetValueFromReader(reader, "SEQ_END", 0);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.LastSequenceDate.Load) && (purchaseCustomNumberConfig.LoadSpan.LastSequenceDate.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.LastSequenceDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_DATE", DateTime.MinValue);
+					purchaseCustomNumberConfig.LastSequenceDate = DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_DATE", DateTime.MinValue);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.LastSequenceNumber.Load) && (purchaseCustomNumberConfig.LoadSpan.LastSequenceNumber.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.LastSequenceNumber = (int)DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_NUMBER", 0);
+					purchaseCustomNumberConfig.LastSequenceNumber = DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_NUMBER", 0);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.RestartSequence.Load) && (purchaseCustomNumberConfig.LoadSpan.RestartSequence.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.RestartSequence = (bool)DataAccessHelper.GetValueFromReader(reader, "RESTART_SEQUENCE", false);
+					purchaseCustomNumberConfig.RestartSequence = DataAccessHelper.GetValueFromReader(reader, "RESTART_SEQUENCE", false);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.CustomLabel.Load) && (purchaseCustomNumberConfig.LoadSpan.CustomLabel.State != LoadSpanState.Dirty))
 				{
-					purchaseCustomNumberConfig.CustomLabel = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_NUMBER_LABEL", string.Empty);
+					purchaseCustomNumberConfig.CustomLabel = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_NUMBER_LABEL", string.Empty);
 				}
 			
 				if ((purchaseCustomNumberConfig.LoadSpan.PrefixType.Load) && (purchaseCustomNumberConfig.LoadSpan.PrefixType.State != LoadSpanState.Dirty))

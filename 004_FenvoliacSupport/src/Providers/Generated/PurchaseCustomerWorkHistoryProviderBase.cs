@@ -334,7 +334,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					return LoadFromReader(new PurchaseCustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan), reader);
+					return LoadFromReader(new PurchaseCustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				// No matching row yields null rather than an exception.
@@ -395,7 +395,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 					do
 					{
-						purchaseCustomerWorkHistory = new PurchaseCustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan);
+						purchaseCustomerWorkHistory = new PurchaseCustomerWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						purchaseCustomerWorkHistoryCollection.Add(LoadFromReader(purchaseCustomerWorkHistory, reader));
 					}
 					while (reader.Read());

@@ -531,7 +531,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first row is used and further matches are ignored. No match gives null
 				// here, not an exception.
 				if (reader != null && reader.Read())
-					return LoadFromReader(new PurchaseNotificationEntity((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new PurchaseNotificationEntity(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				else
 					return null;
             }
@@ -588,7 +588,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// A NULL ID would give 0 here.
-						purchaseNotification = new PurchaseNotificationEntity((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseNotification = new PurchaseNotificationEntity(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(purchaseNotification, reader));
 					}
 					while (reader.Read());
@@ -710,17 +710,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Fields marked dirty are skipped, so values changed in memory but not yet saved
 				// are not overwritten by the stored row.
 				if (purchaseNotification.LoadSpan.DateCreated.Load && purchaseNotification.LoadSpan.DateCreated.State != LoadSpanState.Dirty)
-					purchaseNotification.DateCreated = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
+					purchaseNotification.DateCreated = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
 				// NULL text is read as an empty string, not null.
 				if (purchaseNotification.LoadSpan.Message.Load && purchaseNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
-					purchaseNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, String.Empty);
+					purchaseNotification.Message = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, String.Empty);
 				if (purchaseNotification.LoadSpan.PurchaseNumber.Load && purchaseNotification.LoadSpan.PurchaseNumber.State != LoadSpanState.Dirty)
-					purchaseNotification.PurchaseNumber = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseNumber, String.Empty);
+					purchaseNotification.PurchaseNumber = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseNumber, String.Empty);
 				if (purchaseNotification.LoadSpan.PurchaseEvent.Load && purchaseNotification.LoadSpan.PurchaseEvent.State != LoadSpanState.Dirty)
-					purchaseNotification.PurchaseEvent = (PurchaseNotificationEvent)(Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseEvent, 0);
+					purchaseNotification.PurchaseEvent = (PurchaseNotificationEvent)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseEvent, 0);
 				if (purchaseNotification.LoadSpan.Purchase.Load && purchaseNotification.LoadSpan.Purchase.State != LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseIdentifier, 0);
+					foreignKeyValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseIdentifier, 0);
 					
 					// A key of 0 or NULL gives a new, empty related entity. A positive key
 					// replaces the related entity only when it points to a different row, so an
@@ -735,7 +735,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchaseNotification.LoadSpan.Author.Load && purchaseNotification.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
+					foreignKeyValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 					
 					if (foreignKeyValue > 0)
 					{
@@ -747,7 +747,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchaseNotification.LoadSpan.InitiatingSupportRep.Load && purchaseNotification.LoadSpan.InitiatingSupportRep.State != LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
+					foreignKeyValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
 					
 					if (foreignKeyValue > 0)
 					{

@@ -34,7 +34,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             PurchaseProduct purchaseProduct;
             purchaseProduct = new PurchaseProduct(identifier, loadSpan);
-            return (PurchaseProduct)Load(purchaseProduct);
+            return Load(purchaseProduct);
         }
 
         /// <summary>
@@ -366,7 +366,7 @@ namespace Fenvolia.cSupport.Providers.Generated
             try
             {
                 DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, purchaseProduct.Identifier);
-                return (PurchaseProduct)Load(purchaseProduct, entityQuery);
+                return Load(purchaseProduct, entityQuery);
             }
             finally
             {
@@ -449,7 +449,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (reader != null && reader.Read())
                 {
-                    PurchaseProduct purchaseProduct = new PurchaseProduct((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                    PurchaseProduct purchaseProduct = new PurchaseProduct(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                     return LoadFromReader(purchaseProduct, reader);
                 }
                 return null;
@@ -520,7 +520,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     PurchaseProduct purchaseProduct;
                     do
                     {
-                        purchaseProduct = new PurchaseProduct((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        purchaseProduct = new PurchaseProduct(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         purchaseProductCollection.Add(LoadFromReader(purchaseProduct, reader));
                     }
                     while (reader.Read());
@@ -648,40 +648,40 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (purchaseProduct.LoadSpan.Rate.Load && purchaseProduct.LoadSpan.Rate.State != LoadSpanState.Dirty)
                 {
-                    purchaseProduct.Rate = (decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Rate, 0.0M);
+                    purchaseProduct.Rate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Rate, 0.0M);
                 }
                 if (purchaseProduct.LoadSpan.Quantity.Load && purchaseProduct.LoadSpan.Quantity.State != LoadSpanState.Dirty)
                 {
-                    purchaseProduct.Quantity = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Quantity, 0);
+                    purchaseProduct.Quantity = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Quantity, 0);
                 }
                 if (purchaseProduct.LoadSpan.QuantityReceived.Load && purchaseProduct.LoadSpan.QuantityReceived.State != LoadSpanState.Dirty)
                 {
-                    purchaseProduct.QuantityReceived = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.QuantityReceived, 0);
+                    purchaseProduct.QuantityReceived = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.QuantityReceived, 0);
                 }
                 if (purchaseProduct.LoadSpan.CreateAssetRecordUponReceipt.Load && purchaseProduct.LoadSpan.CreateAssetRecordUponReceipt.State != LoadSpanState.Dirty)
                 {
-                    purchaseProduct.CreateAssetRecordUponReceipt = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateAssetRecordUponReceipt, false);
+                    purchaseProduct.CreateAssetRecordUponReceipt = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateAssetRecordUponReceipt, false);
                 }
                 if (purchaseProduct.LoadSpan.DeliveryDate.Load && purchaseProduct.LoadSpan.DeliveryDate.State != LoadSpanState.Dirty)
                 {
-                    purchaseProduct.DeliveryDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryDate, DateTime.MinValue);
+                    purchaseProduct.DeliveryDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryDate, DateTime.MinValue);
                 }
                 if (purchaseProduct.LoadSpan.ExpectedDate.Load && purchaseProduct.LoadSpan.ExpectedDate.State != LoadSpanState.Dirty)
                 {
-                    purchaseProduct.ExpectedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ExpectedDate, DateTime.MinValue);
+                    purchaseProduct.ExpectedDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ExpectedDate, DateTime.MinValue);
                 }
                 if (purchaseProduct.LoadSpan.Comments.Load && purchaseProduct.LoadSpan.Comments.State != LoadSpanState.Dirty)
                 {
                     // A NULL comment loads as string.Empty, not null. A NULL date loads as
                     // DateTime.MinValue, which Insert and Update turn back into NULL.
-                    purchaseProduct.Comments = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
+                    purchaseProduct.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
                 }
                 // One local holds both foreign keys. Each block assigns it before use, so no value
                 // from Purchase reaches the VendorProduct block.
                 int foreignKey = 0;
                 if (purchaseProduct.LoadSpan.Purchase.Load && purchaseProduct.LoadSpan.Purchase.State != LoadSpanState.Dirty)
                 {
-                    foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseIdentifier, 0);
+                    foreignKey = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseIdentifier, 0);
                     // A key of 0 or less, which includes a NULL column since that reads as 0,
                     // gives an empty new Purchase. If the current Purchase already has the same
                     // identifier, it is kept, so anything already loaded on it is not discarded.
@@ -699,7 +699,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 }
                 if (purchaseProduct.LoadSpan.VendorProduct.Load && purchaseProduct.LoadSpan.VendorProduct.State != LoadSpanState.Dirty)
                 {
-                    foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.VendorProductIdentifier, 0);
+                    foreignKey = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.VendorProductIdentifier, 0);
                     if (foreignKey > 0)
                     {
                         if (foreignKey != purchaseProduct.VendorProduct.Identifier)

@@ -1125,7 +1125,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The Purchase is built from the ID in the current row, which
 					// GetColumnsToSelect always selects. A NULL ID would give 0.
-					return LoadFromReader(new Purchase((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan), reader);
+					return LoadFromReader(new Purchase(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -1224,7 +1224,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets its own Purchase, but all of them share the same loadSpan
 						// instance.
-						purchase = new Purchase((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan);
+						purchase = new Purchase(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						purchases.Add(LoadFromReader(purchase,reader));
 					} while (reader.Read());
 					purchases.IsLoading = false;
@@ -1390,81 +1390,81 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// A NULL string column becomes string.Empty, not null. The Insert path only
 					// writes DBNull for a null string, so an empty value that is loaded and then
 					// inserted is stored as an empty string.
-					purchase.Number = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, (string)string.Empty);
+					purchase.Number = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Number, string.Empty);
 				}
 				if (purchase.LoadSpan.CreatedDate.Load && purchase.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
 					// A NULL date becomes DateTime.MinValue. Insert and Update write MinValue back
 					// as DBNull, so NULL survives a load and save.
-					purchase.CreatedDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, (DateTime)DateTime.MinValue);
+					purchase.CreatedDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
 				}
 				if (purchase.LoadSpan.ModifiedDate.Load && purchase.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
 				{
-					purchase.ModifiedDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, (DateTime)DateTime.MinValue);
+					purchase.ModifiedDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
 				}
 				if (purchase.LoadSpan.ClosedDate.Load && purchase.LoadSpan.ClosedDate.State != LoadSpanState.Dirty)
 				{
-					purchase.ClosedDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, (DateTime)DateTime.MinValue);
+					purchase.ClosedDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedDate, DateTime.MinValue);
 				}
 				if (purchase.LoadSpan.ShortDescription.Load && purchase.LoadSpan.ShortDescription.State != LoadSpanState.Dirty)
 				{
-					purchase.ShortDescription = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, (string)string.Empty);
+					purchase.ShortDescription = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
 				}
 				if (purchase.LoadSpan.RequestNumber.Load && purchase.LoadSpan.RequestNumber.State != LoadSpanState.Dirty)
 				{
-					purchase.RequestNumber = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequestNumber, (string)string.Empty);
+					purchase.RequestNumber = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RequestNumber, string.Empty);
 				}
 				if (purchase.LoadSpan.Comments.Load && purchase.LoadSpan.Comments.State != LoadSpanState.Dirty)
 				{
-					purchase.Comments = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, (string)string.Empty);
+					purchase.Comments = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
 				}
 				if (purchase.LoadSpan.CurrentApprovalWorkflowGuid.Load && purchase.LoadSpan.CurrentApprovalWorkflowGuid.State != LoadSpanState.Dirty)
 				{
 					// A NULL GUID becomes Guid.Empty, which Insert and Update turn back into
 					// DBNull.
-					purchase.CurrentApprovalWorkflowGuid = (Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalWorkflowGuid, (Guid)Guid.Empty);
+					purchase.CurrentApprovalWorkflowGuid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalWorkflowGuid, Guid.Empty);
 				}
 				if (purchase.LoadSpan.IsCurrentApprovalCycleAdHoc.Load && purchase.LoadSpan.IsCurrentApprovalCycleAdHoc.State != LoadSpanState.Dirty)
 				{
-					purchase.IsCurrentApprovalCycleAdHoc = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCurrentApprovalCycleAdHoc, (bool)false);
+					purchase.IsCurrentApprovalCycleAdHoc = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsCurrentApprovalCycleAdHoc, false);
 				}
 				if (purchase.LoadSpan.AllItemsReceivedNotificationSent.Load && purchase.LoadSpan.AllItemsReceivedNotificationSent.State != LoadSpanState.Dirty)
 				{
-					purchase.AllItemsReceivedNotificationSent = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllItemsReceivedNotificationSent, (bool)false);
+					purchase.AllItemsReceivedNotificationSent = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllItemsReceivedNotificationSent, false);
 				}
 				if (purchase.LoadSpan.CustomNumber.Load && purchase.LoadSpan.CustomNumber.State != LoadSpanState.Dirty)
 				{
-					purchase.CustomNumber = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, (string)string.Empty);
+					purchase.CustomNumber = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomNumber, string.Empty);
 				}
 				if (purchase.LoadSpan.FromServiceCatalog.Load && purchase.LoadSpan.FromServiceCatalog.State != LoadSpanState.Dirty)
 				{
-					purchase.FromServiceCatalog = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FromServiceCatalog, (bool)false);
+					purchase.FromServiceCatalog = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FromServiceCatalog, false);
 				}
 				if (purchase.LoadSpan.AssociatedCost.Load && purchase.LoadSpan.AssociatedCost.State != LoadSpanState.Dirty)
 				{
-					purchase.AssociatedCost = (decimal)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedCost, (decimal)0m);
+					purchase.AssociatedCost = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedCost, 0m);
 				}
 				// TotalAmount, TotalTimeWorked and CurrentWorkflowGroup are values computed by
 				// subqueries and are never written, so they have no Dirty state and are read
 				// whenever Load is set.
 				if (purchase.LoadSpan.TotalAmount.Load)
 				{
-					purchase.TotalAmount = (decimal)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalAmount, (decimal)0m);
+					purchase.TotalAmount = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalAmount, 0m);
 				}
 				if (purchase.LoadSpan.TotalTimeWorked.Load)
 				{
-					purchase.TotalTimeWorked = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, (int)0);
+					purchase.TotalTimeWorked = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TotalTimeWorked, 0);
 				}
 				if (purchase.LoadSpan.CurrentWorkflowGroup.Load)
 				{
-					purchase.CurrentWorkflowGroup = (Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentWorkflowGroup, (Guid)Guid.Empty);
+					purchase.CurrentWorkflowGroup = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentWorkflowGroup, Guid.Empty);
 				}
 				if (purchase.LoadSpan.ApprovalState.Load && purchase.LoadSpan.ApprovalState.State != LoadSpanState.Dirty)
 				{
 					// A NULL APPROVAL_STATE is read as -1 and cast to ApprovalRequestAction
 					// unchanged. The enum therefore receives -1 even if it defines no member with
 					// that value.
-					purchase.ApprovalState = (ApprovalRequestAction)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalState, -1);
+					purchase.ApprovalState = (ApprovalRequestAction)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalState, -1);
 				}
 
 				// One variable is reused for every related id. Each block overwrites it before
@@ -1473,7 +1473,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchase.LoadSpan.Author.Load && purchase.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 					// Only a positive id counts as a link. A NULL column reads as 0 and is treated
 					// as no related row.
 					if (foreignObjectId > 0)
@@ -1496,7 +1496,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.ModifiedBy.Load && purchase.LoadSpan.ModifiedBy.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedByIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.ModifiedBy.Identifier)
@@ -1511,7 +1511,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.ClosedBy.Load && purchase.LoadSpan.ClosedBy.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosedByIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.ClosedBy.Identifier)
@@ -1526,7 +1526,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.Status.Load && purchase.LoadSpan.Status.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.Status.Identifier)
@@ -1541,7 +1541,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CustomerRequestedBy.Load && purchase.LoadSpan.CustomerRequestedBy.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CustomerRequestedBy.Identifier)
@@ -1556,7 +1556,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CustomerRecipient.Load && purchase.LoadSpan.CustomerRecipient.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CustomerRecipient.Identifier)
@@ -1571,7 +1571,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CustomerBillTo.Load && purchase.LoadSpan.CustomerBillTo.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CustomerBillTo.Identifier)
@@ -1586,7 +1586,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.RepRequestedBy.Load && purchase.LoadSpan.RepRequestedBy.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRequestedByIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRequestedByIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.RepRequestedBy.Identifier)
@@ -1601,7 +1601,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.RepRecipient.Load && purchase.LoadSpan.RepRecipient.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRecipientIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRecipientIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.RepRecipient.Identifier)
@@ -1616,7 +1616,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.RepBillTo.Load && purchase.LoadSpan.RepBillTo.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepBillToIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepBillToIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.RepBillTo.Identifier)
@@ -1631,7 +1631,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CostCenter.Load && purchase.LoadSpan.CostCenter.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CostCenterIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CostCenterIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CostCenter.Identifier)
@@ -1646,7 +1646,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.JobFunction.Load && purchase.LoadSpan.JobFunction.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.JobFunctionIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.JobFunctionIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.JobFunction.Identifier)
@@ -1661,7 +1661,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CurrentApprovalCycle.Load && purchase.LoadSpan.CurrentApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalCycleIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CurrentApprovalCycleIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CurrentApprovalCycle.Identifier)
@@ -1676,7 +1676,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.SourceIncident.Load && purchase.LoadSpan.SourceIncident.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceIncidentIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceIncidentIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.SourceIncident.Identifier)
@@ -1691,7 +1691,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.SourceProblem.Load && purchase.LoadSpan.SourceProblem.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceProblemIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceProblemIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.SourceProblem.Identifier)
@@ -1706,7 +1706,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.SourceChange.Load && purchase.LoadSpan.SourceChange.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceChangeIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceChangeIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.SourceChange.Identifier)
@@ -1721,7 +1721,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.SourceAsset.Load && purchase.LoadSpan.SourceAsset.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceAssetIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SourceAssetIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.SourceAsset.Identifier)
@@ -1736,7 +1736,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.Template.Load && purchase.LoadSpan.Template.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.Template.Identifier)
@@ -1751,7 +1751,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CustomerRequestedByCompany.Load && purchase.LoadSpan.CustomerRequestedByCompany.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByCompanyIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByCompanyIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CustomerRequestedByCompany.Identifier)
@@ -1766,7 +1766,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CustomerRecipientCompany.Load && purchase.LoadSpan.CustomerRecipientCompany.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientCompanyIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientCompanyIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CustomerRecipientCompany.Identifier)
@@ -1781,7 +1781,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (purchase.LoadSpan.CustomerBillToCompany.Load && purchase.LoadSpan.CustomerBillToCompany.State != LoadSpanState.Dirty)
 				{
-					foreignObjectId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToCompanyIdentifier, 0);
+					foreignObjectId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToCompanyIdentifier, 0);
 					if (foreignObjectId > 0)
 					{
 						if (foreignObjectId != purchase.CustomerBillToCompany.Identifier)
@@ -2095,7 +2095,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// Only the first match is returned, or null when no other row has the same
 					// Number.
-					Purchase foundPurchase = new Purchase((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, (int)0), loadSpan);
+					Purchase foundPurchase = new Purchase(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(foundPurchase, reader);
 				}
 				else

@@ -357,7 +357,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// overload that takes an entity.
 				if ((reader != null) && (reader.Read() == true))
 				{
-					PurchaseStatus purchaseStatus = new PurchaseStatus((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					PurchaseStatus purchaseStatus = new PurchaseStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(purchaseStatus, reader);
 				}
 				else
@@ -415,7 +415,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					PurchaseStatus purchaseStatus = null;
 					do
 					{
-						purchaseStatus = new PurchaseStatus((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseStatus = new PurchaseStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						purchaseStatusCollection.Add(LoadFromReader(purchaseStatus, reader));
 					} while (reader.Read());
 					purchaseStatusCollection.IsLoading = false;
@@ -532,23 +532,23 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column is loaded as false, an empty string or 0, depending on the
 					// property's type.
-					purchaseStatus.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.PendingDeletion, false);
+					purchaseStatus.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.PendingDeletion, false);
 				}
 				if (purchaseStatus.LoadSpan.Label.Load && purchaseStatus.LoadSpan.Label.State != LoadSpanState.Dirty)
 				{
-          purchaseStatus.Label = (string)DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.Label, string.Empty);
+          purchaseStatus.Label = DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.Label, string.Empty);
 				}
 				if (purchaseStatus.LoadSpan.Position.Load && purchaseStatus.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-					purchaseStatus.Position = (int)DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.Position, 0);
+					purchaseStatus.Position = DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.Position, 0);
 				}
 				if (purchaseStatus.LoadSpan.EudLabel.Load && purchaseStatus.LoadSpan.EudLabel.State != LoadSpanState.Dirty)
 				{
-          purchaseStatus.EudLabel = (string)DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.EudLabel, string.Empty);
+          purchaseStatus.EudLabel = DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.EudLabel, string.Empty);
 				}
 				if (purchaseStatus.LoadSpan.Type.Load && purchaseStatus.LoadSpan.Type.State != LoadSpanState.Dirty)
 				{
-					purchaseStatus.Type = (PurchaseStatusTypes)(int)DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.Type, 0);
+					purchaseStatus.Type = (PurchaseStatusTypes)DataAccessHelper.GetValueFromReader(reader, PurchaseStatusProviderBase.DataDefinitionsBase.Type, 0);
 				}
 				purchaseStatus.SetLoadingStatus(false);
 			}
@@ -692,7 +692,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first matching row is loaded.
 				if (reader != null && reader.Read())
 				{
-					PurchaseStatus instance = new PurchaseStatus((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					PurchaseStatus instance = new PurchaseStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(instance, reader);
 				}
 				else

@@ -436,7 +436,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// The identifier is read from the row and becomes 0 when the column is NULL.
-					return this.LoadFromReader(new PurchaseTemplateAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new PurchaseTemplateAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -501,7 +501,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					PurchaseTemplateAttachment item = null;
 					do
 					{
-						item = new PurchaseTemplateAttachment((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						item = new PurchaseTemplateAttachment(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						entityCollection.Add(this.LoadFromReader(item, reader));
 					}
 					while (reader.Read());
@@ -608,20 +608,20 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// A property marked dirty is skipped so unsaved changes are not overwritten by
 				// database values.
 				if (purchaseTemplateAttachment.LoadSpan.FileName.Load && purchaseTemplateAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)
-					purchaseTemplateAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
+					purchaseTemplateAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileName, string.Empty);
 
 				if (purchaseTemplateAttachment.LoadSpan.FileType.Load && purchaseTemplateAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
-					purchaseTemplateAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
+					purchaseTemplateAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileType, string.Empty);
 
 				if (purchaseTemplateAttachment.LoadSpan.FileSize.Load && purchaseTemplateAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
-					purchaseTemplateAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
+					purchaseTemplateAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileSize, 0);
 
 				// A NULL FileData is loaded as null, not as an empty array.
 				if (purchaseTemplateAttachment.LoadSpan.FileData.Load && purchaseTemplateAttachment.LoadSpan.FileData.State != LoadSpanState.Dirty)
 					purchaseTemplateAttachment.FileData = (byte[])DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FileData, null);
 
 				if (purchaseTemplateAttachment.LoadSpan.Guid.Load && purchaseTemplateAttachment.LoadSpan.Guid.State != LoadSpanState.Dirty)
-					purchaseTemplateAttachment.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					purchaseTemplateAttachment.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 
 				purchaseTemplateAttachment.SetLoadingStatus(false);
 			}

@@ -837,7 +837,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the identifier read from the row, since the caller
 					// supplied only a load span.
-					return LoadFromReader(new PurchaseTemplate((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new PurchaseTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -915,7 +915,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every row gets its own entity, all sharing the same load span instance.
-						purchaseTemplate = new PurchaseTemplate((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						purchaseTemplate = new PurchaseTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(purchaseTemplate, reader));
 					} while (reader.Read());
 
@@ -1042,50 +1042,50 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
           			// A NULL text column is loaded as an empty string, so these properties are
           			// never null after a load.
-          			purchaseTemplate.Name = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+          			purchaseTemplate.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 
 				if (purchaseTemplate.LoadSpan.ShortDescription.Load && purchaseTemplate.LoadSpan.ShortDescription.State != LoadSpanState.Dirty)
 				{
-          			purchaseTemplate.ShortDescription = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
+          			purchaseTemplate.ShortDescription = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShortDescription, string.Empty);
 				}
 
 				if (purchaseTemplate.LoadSpan.Comments.Load && purchaseTemplate.LoadSpan.Comments.State != LoadSpanState.Dirty)
 				{
-          			purchaseTemplate.Comments = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
+          			purchaseTemplate.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, string.Empty);
 				}
 
 				if (purchaseTemplate.LoadSpan.AvailableToCustomers.Load && purchaseTemplate.LoadSpan.AvailableToCustomers.State != LoadSpanState.Dirty)
 				{
           			// A NULL flag column is loaded as false.
-          			purchaseTemplate.AvailableToCustomers = (bool) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
+          			purchaseTemplate.AvailableToCustomers = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToCustomers, false);
 				}
 
 				if (purchaseTemplate.LoadSpan.AvailableToReps.Load && purchaseTemplate.LoadSpan.AvailableToReps.State != LoadSpanState.Dirty)
 				{
-          			purchaseTemplate.AvailableToReps = (bool) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
+          			purchaseTemplate.AvailableToReps = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToReps, false);
 				}
 
 				if (purchaseTemplate.LoadSpan.Guid.Load && purchaseTemplate.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
           			// A NULL Guid is loaded as Guid.Empty, which Insert and Update write back as
           			// NULL.
-          			purchaseTemplate.Guid = (Guid) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+          			purchaseTemplate.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 
 				if (purchaseTemplate.LoadSpan.Header.Load && purchaseTemplate.LoadSpan.Header.State != LoadSpanState.Dirty)
 				{
-          			purchaseTemplate.Header = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, string.Empty);
+          			purchaseTemplate.Header = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, string.Empty);
 				}
 
 				if (purchaseTemplate.LoadSpan.Footer.Load && purchaseTemplate.LoadSpan.Footer.State != LoadSpanState.Dirty)
 				{
-          			purchaseTemplate.Footer = (string) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, string.Empty);
+          			purchaseTemplate.Footer = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, string.Empty);
 				}
 
 				if (purchaseTemplate.LoadSpan.AppendText.Load && purchaseTemplate.LoadSpan.AppendText.State != LoadSpanState.Dirty)
 				{
-          			purchaseTemplate.AppendText = (bool) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendText, false);
+          			purchaseTemplate.AppendText = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AppendText, false);
 				}
 
 				// A NULL or 0 foreign key gives a new empty related entity rather than null. After
@@ -1095,7 +1095,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.DefaultStatus.Load && purchaseTemplate.LoadSpan.DefaultStatus.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultStatusIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1116,7 +1116,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CostCenter.Load && purchaseTemplate.LoadSpan.CostCenter.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CostCenterIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CostCenterIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1133,7 +1133,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.JobFunction.Load && purchaseTemplate.LoadSpan.JobFunction.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.JobFunctionIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.JobFunctionIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1150,7 +1150,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CustomerRequestedBy.Load && purchaseTemplate.LoadSpan.CustomerRequestedBy.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1167,7 +1167,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CustomerRecipient.Load && purchaseTemplate.LoadSpan.CustomerRecipient.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1184,7 +1184,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CustomerBillTo.Load && purchaseTemplate.LoadSpan.CustomerBillTo.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1201,7 +1201,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.RepRequestedBy.Load && purchaseTemplate.LoadSpan.RepRequestedBy.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRequestedByIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRequestedByIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1218,7 +1218,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.RepRecipient.Load && purchaseTemplate.LoadSpan.RepRecipient.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRecipientIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepRecipientIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1235,7 +1235,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.RepBillTo.Load && purchaseTemplate.LoadSpan.RepBillTo.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepBillToIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RepBillToIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1252,7 +1252,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.ApprovalCycle.Load && purchaseTemplate.LoadSpan.ApprovalCycle.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalCycleIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalCycleIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1269,7 +1269,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CustomerRequestedByCompany.Load && purchaseTemplate.LoadSpan.CustomerRequestedByCompany.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByCompanyIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRequestedByCompanyIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1286,7 +1286,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CustomerRecipientCompany.Load && purchaseTemplate.LoadSpan.CustomerRecipientCompany.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientCompanyIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerRecipientCompanyIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1303,7 +1303,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (purchaseTemplate.LoadSpan.CustomerBillToCompany.Load && purchaseTemplate.LoadSpan.CustomerBillToCompany.State != LoadSpanState.Dirty)
 				{
-          			foreignIdentifierValue = (int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToCompanyIdentifier, 0);
+          			foreignIdentifierValue = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerBillToCompanyIdentifier, 0);
 
 					if (foreignIdentifierValue > 0)
 					{
@@ -1553,7 +1553,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first matching row is returned, even when several rows share the name.
 				if (reader != null && reader.Read())
 				{
-					PurchaseTemplate duplicate = new PurchaseTemplate((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					PurchaseTemplate duplicate = new PurchaseTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(duplicate, reader);
 				}
 				else

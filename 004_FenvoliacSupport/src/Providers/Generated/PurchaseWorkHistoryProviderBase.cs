@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A new entity is built from the row's ID, so the returned instance is never
 					// one the caller already holds.
-					return LoadFromReader(new PurchaseWorkHistory((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", (Int32)0), loadSpan), reader);
+					return LoadFromReader(new PurchaseWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				
 				return null;
@@ -460,7 +460,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 					do
 					{
-						purchaseWorkHistory = new PurchaseWorkHistory((Int32)DataAccessHelper.GetValueFromReader(reader, "ID", (Int32)0), loadSpan);
+						purchaseWorkHistory = new PurchaseWorkHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						purchaseWorkHistorys.Add(LoadFromReader(purchaseWorkHistory, reader));
 					}
 					while(reader.Read());
@@ -564,28 +564,28 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect, or a column would be read that the select did not return.
 				if(purchaseWorkHistory.LoadSpan.CreatedDate.Load && purchaseWorkHistory.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 				{
-					purchaseWorkHistory.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+					purchaseWorkHistory.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 				}
 
 				if(purchaseWorkHistory.LoadSpan.Entry.Load && purchaseWorkHistory.LoadSpan.Entry.State != LoadSpanState.Dirty)
 				{
-					purchaseWorkHistory.Entry = (String)DataAccessHelper.GetValueFromReader(reader, "ENTRY", String.Empty);
+					purchaseWorkHistory.Entry = DataAccessHelper.GetValueFromReader(reader, "ENTRY", String.Empty);
 				}
 
 				if(purchaseWorkHistory.LoadSpan.PurchaseNumber.Load && purchaseWorkHistory.LoadSpan.PurchaseNumber.State != LoadSpanState.Dirty)
 				{
-					purchaseWorkHistory.PurchaseNumber = (String)DataAccessHelper.GetValueFromReader(reader, "PURCHASE_NUMBER", String.Empty);
+					purchaseWorkHistory.PurchaseNumber = DataAccessHelper.GetValueFromReader(reader, "PURCHASE_NUMBER", String.Empty);
 				}
 
 				if(purchaseWorkHistory.LoadSpan.TimeWorked.Load && purchaseWorkHistory.LoadSpan.TimeWorked.State != LoadSpanState.Dirty)
 				{
-					purchaseWorkHistory.TimeWorked = (Int32)DataAccessHelper.GetValueFromReader(reader, "TIME_WORKED", (Int32)0);
+					purchaseWorkHistory.TimeWorked = DataAccessHelper.GetValueFromReader(reader, "TIME_WORKED", 0);
 				}
 
 				if(purchaseWorkHistory.LoadSpan.Owner.Load && purchaseWorkHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
 					Int32 OWNER_ID = 0;
-					OWNER_ID = (Int32)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", (Int32)0);
+					OWNER_ID = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 					
 					// A NULL ID_OWNER comes back as 0, so a missing owner yields an empty
 					// SupportRepresentative rather than null.

@@ -426,7 +426,7 @@ DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
                     if (reader.Read())
                     {
                         // The identifier comes from the ID column, with 0 when it is null.
-                        return LoadFromReader(new PurchaseWorkflowGroup((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                        return LoadFromReader(new PurchaseWorkflowGroup(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                     }
                 }
                 return null;
@@ -487,7 +487,7 @@ DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 
                     do
                     {
-                        purchaseWorkflowGroup = new PurchaseWorkflowGroup((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        purchaseWorkflowGroup = new PurchaseWorkflowGroup(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         purchaseWorkflowGroupCollection.Add(LoadFromReader(purchaseWorkflowGroup, reader));
                     }
                     while (reader.Read());
@@ -598,11 +598,11 @@ DataDefinitionsBase.Table, DataDefinitionsBase.Identifier);
 				// the two must match, or the reader is asked for a column that is absent.
 				if(purchaseWorkflowGroup.LoadSpan.WorkflowGroupGuid.Load && purchaseWorkflowGroup.LoadSpan.WorkflowGroupGuid.State != LoadSpanState.Dirty)
                 {
-                    purchaseWorkflowGroup.WorkflowGroupGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, "WORKFLOW_GROUP_GUID", Guid.Empty);
+                    purchaseWorkflowGroup.WorkflowGroupGuid = DataAccessHelper.GetValueFromReader(reader, "WORKFLOW_GROUP_GUID", Guid.Empty);
                 }
 				if (purchaseWorkflowGroup.LoadSpan.Purchase.Load && purchaseWorkflowGroup.LoadSpan.Purchase.State != LoadSpanState.Dirty)
 				{
-					int purchaseIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE", 0);
+					int purchaseIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE", 0);
 						
 					// A NULL or 0 ID_PURCHASE gives a new empty Purchase. When the identifier
 					// already matches, the attached Purchase instance is kept.

@@ -607,7 +607,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 
 					// ID falls back to 0 if absent, although GetColumnsToSelect always selects it.
-					int identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID", (int)0);
+					int identifier = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
 
 					PurchasingConfiguration purchasingConfiguration = new PurchasingConfiguration(identifier, loadSpan);
 					return LoadFromReader(purchasingConfiguration, reader);
@@ -685,7 +685,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every entity in the collection shares the same load span instance.
-						purchasingConfiguration = new PurchasingConfiguration((int)DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan);
+						purchasingConfiguration = new PurchasingConfiguration(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collectionToReturn.Add(LoadFromReader(purchasingConfiguration, reader));
 					} while (reader.Read());
 
@@ -811,91 +811,91 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (purchasingConfiguration.LoadSpan.IncludeCustomerWorkHistory.Load &&
 					purchasingConfiguration.LoadSpan.IncludeCustomerWorkHistory.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.IncludeCustomerWorkHistory = (bool)DataAccessHelper.GetValueFromReader(reader, "INCLUDE_CUSTOMER_WORK_HISTORY", (bool)false);
+					purchasingConfiguration.IncludeCustomerWorkHistory = DataAccessHelper.GetValueFromReader(reader, "INCLUDE_CUSTOMER_WORK_HISTORY", false);
 				}
 				if (purchasingConfiguration.LoadSpan.UseCustomFields.Load &&
 					purchasingConfiguration.LoadSpan.UseCustomFields.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.UseCustomFields = (bool)DataAccessHelper.GetValueFromReader(reader, "USE_CUSTOM_FIELDS", (bool)false);
+					purchasingConfiguration.UseCustomFields = DataAccessHelper.GetValueFromReader(reader, "USE_CUSTOM_FIELDS", false);
 				}
 				if (purchasingConfiguration.LoadSpan.CustomFieldsTabName.Load &&
 					purchasingConfiguration.LoadSpan.CustomFieldsTabName.State != LoadSpanState.Dirty)
 				{
 					// A NULL tab name comes back as an empty string. After a load and a save, the
 					// column therefore holds an empty string rather than NULL.
-					purchasingConfiguration.CustomFieldsTabName = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_FIELD_TAB_NAME", (string)string.Empty);
+					purchasingConfiguration.CustomFieldsTabName = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_FIELD_TAB_NAME", string.Empty);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnInitiated.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnInitiated.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnInitiated = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_INITIATED", (int)0);
+					purchasingConfiguration.WhoToNotifyOnInitiated = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_INITIATED", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnRequest.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnRequest.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnRequest = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REQUEST", (int)0);
+					purchasingConfiguration.WhoToNotifyOnRequest = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REQUEST", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnRequestApproved.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnRequestApproved.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnRequestApproved = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REQUEST_APPROVED", (int)0);
+					purchasingConfiguration.WhoToNotifyOnRequestApproved = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REQUEST_APPROVED", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnRequestDeclined.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnRequestDeclined.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnRequestDeclined = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REQUEST_DECLINED", (int)0);
+					purchasingConfiguration.WhoToNotifyOnRequestDeclined = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REQUEST_DECLINED", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnFinalApproval.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnFinalApproval.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnFinalApproval = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_FINAL_APPROVAL", (int)0);
+					purchasingConfiguration.WhoToNotifyOnFinalApproval = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_FINAL_APPROVAL", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnFinalDecline.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnFinalDecline.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnFinalDecline = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_FINAL_DECLINE", (int)0);
+					purchasingConfiguration.WhoToNotifyOnFinalDecline = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_FINAL_DECLINE", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnCommentAdded.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnCommentAdded.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnCommentAdded = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_COMMENT_ADDED", (int)0);
+					purchasingConfiguration.WhoToNotifyOnCommentAdded = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_COMMENT_ADDED", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnCanceled.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnCanceled.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnCanceled = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CANCELED", (int)0);
+					purchasingConfiguration.WhoToNotifyOnCanceled = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CANCELED", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnSubmit.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnSubmit.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnSubmit = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_SUBMIT", (int)0);
+					purchasingConfiguration.WhoToNotifyOnSubmit = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_SUBMIT", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnItemsReceived.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnItemsReceived.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnItemsReceived = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_ITEMS_REC", (int)0);
+					purchasingConfiguration.WhoToNotifyOnItemsReceived = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_ITEMS_REC", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnPurchaseStatusChange.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnPurchaseStatusChange.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnPurchaseStatusChange = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_PO_STATUS_CHANGE", (int)0);
+					purchasingConfiguration.WhoToNotifyOnPurchaseStatusChange = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_PO_STATUS_CHANGE", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnAllItemsReceived.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnAllItemsReceived.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnAllItemsReceived = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_ALL_ITEMS_REC", (int)0);
+					purchasingConfiguration.WhoToNotifyOnAllItemsReceived = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_ALL_ITEMS_REC", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.WhoToNotifyOnWorkHistoryAdded.Load &&
 					purchasingConfiguration.LoadSpan.WhoToNotifyOnWorkHistoryAdded.State != LoadSpanState.Dirty)
 				{
-					purchasingConfiguration.WhoToNotifyOnWorkHistoryAdded = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_WORK_HISTORY_ADD", (int)0);
+					purchasingConfiguration.WhoToNotifyOnWorkHistoryAdded = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_WORK_HISTORY_ADD", 0);
 				}
 				if (purchasingConfiguration.LoadSpan.IncludeWorkHistoryNotes.Load &&
 					purchasingConfiguration.LoadSpan.IncludeWorkHistoryNotes.State != LoadSpanState.Dirty)
 				{
 					// A missing or NULL value maps to -1 here, not to 0 as for the notification
 					// recipients above.
-					purchasingConfiguration.IncludeWorkHistoryNotes = (CustomerWorkHistoryPostMethod)((int)DataAccessHelper.GetValueFromReader(reader, "INCLUDE_WORK_HISTORY_NOTES", (int)-1));
+					purchasingConfiguration.IncludeWorkHistoryNotes = (CustomerWorkHistoryPostMethod)(DataAccessHelper.GetValueFromReader(reader, "INCLUDE_WORK_HISTORY_NOTES", -1));
 				}
 
 
@@ -906,7 +906,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (purchasingConfiguration.LoadSpan.DefaultStatus.Load &&
 					purchasingConfiguration.LoadSpan.DefaultStatus.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_DEFAULT_STATUS", 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, "ID_DEFAULT_STATUS", 0);
 					// The value 0, which is the default passed to GetValueFromReader, stands for
 					// no related row. A positive identifier replaces the related object only when
 					// it differs, so an instance already holding that identifier is kept.
@@ -927,7 +927,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (purchasingConfiguration.LoadSpan.DefaultClosedStatus.Load &&
 					purchasingConfiguration.LoadSpan.DefaultClosedStatus.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_DEFAULT_CLOSED_STATUS", 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, "ID_DEFAULT_CLOSED_STATUS", 0);
 					if (identifier > 0)
 					{
 						if (identifier != purchasingConfiguration.DefaultClosedStatus.Identifier)
@@ -943,7 +943,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (purchasingConfiguration.LoadSpan.DefaultApprovalCycle.Load &&
 					purchasingConfiguration.LoadSpan.DefaultApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE", 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE", 0);
 					if (identifier > 0)
 					{
 						if (identifier != purchasingConfiguration.DefaultApprovalCycle.Identifier)

@@ -661,7 +661,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader( loadSpan, entityQuery );
 
 				if( reader != null && reader.Read() )
-					return LoadFromReader( new QueryChart( (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Identifier, 0 ), loadSpan ), reader );
+					return LoadFromReader( new QueryChart( DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Identifier, 0 ), loadSpan ), reader );
 
 				return null;
 			}
@@ -767,7 +767,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				do
 				{
-					queryChart = new QueryChart( (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Identifier, 0 ), loadSpan );
+					queryChart = new QueryChart( DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Identifier, 0 ), loadSpan );
 					collection.Add( LoadFromReader( queryChart, reader ) );
 				}
 				while( reader.Read() );
@@ -920,55 +920,55 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if( queryChart.LoadSpan.CountColumn.Load && queryChart.LoadSpan.CountColumn.State != LoadSpanState.Dirty )
 				{
-					queryChart.CountColumn = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.CountColumn, string.Empty );
+					queryChart.CountColumn = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.CountColumn, string.Empty );
 				}
 				if( queryChart.LoadSpan.GaugeColumn.Load && queryChart.LoadSpan.GaugeColumn.State != LoadSpanState.Dirty )
 				{
-					queryChart.GaugeColumn = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.GaugeColumn, string.Empty );
+					queryChart.GaugeColumn = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.GaugeColumn, string.Empty );
 				}
 				if( queryChart.LoadSpan.MeFilterColumn.Load && queryChart.LoadSpan.MeFilterColumn.State != LoadSpanState.Dirty )
 				{
-					queryChart.MeFilterColumn = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.MeFilterColumn, string.Empty );
+					queryChart.MeFilterColumn = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.MeFilterColumn, string.Empty );
 				}
 				if( queryChart.LoadSpan.OrderByColumn.Load && queryChart.LoadSpan.OrderByColumn.State != LoadSpanState.Dirty )
 				{
-					queryChart.OrderByColumn = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.OrderByColumn, string.Empty );
+					queryChart.OrderByColumn = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.OrderByColumn, string.Empty );
 				}
 				if( queryChart.LoadSpan.Title.Load && queryChart.LoadSpan.Title.State != LoadSpanState.Dirty )
 				{
-					queryChart.Title = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Title, string.Empty );
+					queryChart.Title = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Title, string.Empty );
 				}
 				if( queryChart.LoadSpan.Top.Load && queryChart.LoadSpan.Top.State != LoadSpanState.Dirty )
 				{
-					queryChart.Top = (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Top, 0 );
+					queryChart.Top = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Top, 0 );
 				}
 				if( queryChart.LoadSpan.Take.Load && queryChart.LoadSpan.Take.State != LoadSpanState.Dirty )
 				{
-					queryChart.Take = (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Take, 0 );
+					queryChart.Take = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.Take, 0 );
 				}
 				if( queryChart.LoadSpan.MaxGaugeValue.Load && queryChart.LoadSpan.MaxGaugeValue.State != LoadSpanState.Dirty )
 				{
-					queryChart.MaxGaugeValue = (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.MaxGaugeValue, 0 );
+					queryChart.MaxGaugeValue = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.MaxGaugeValue, 0 );
 				}
 				if( queryChart.LoadSpan.ChartType.Load && queryChart.LoadSpan.ChartType.State != LoadSpanState.Dirty )
 				{
-					queryChart.ChartType = (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.ChartType, 0 );
+					queryChart.ChartType = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.ChartType, 0 );
 				}
 				if( queryChart.LoadSpan.IsChart.Load && queryChart.LoadSpan.IsChart.State != LoadSpanState.Dirty )
 				{
-					queryChart.IsChart = (bool)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.IsChart, false );
+					queryChart.IsChart = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.IsChart, false );
 				}
 				if( queryChart.LoadSpan.TeamChart.Load && queryChart.LoadSpan.TeamChart.State != LoadSpanState.Dirty )
 				{
-					queryChart.TeamChart = (bool)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.TeamChart, false );
+					queryChart.TeamChart = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.TeamChart, false );
 				}
 				if( queryChart.LoadSpan.GaugeColor.Load && queryChart.LoadSpan.GaugeColor.State != LoadSpanState.Dirty )
 				{
-					queryChart.GaugeColor = (string)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.GaugeColor, string.Empty );
+					queryChart.GaugeColor = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.GaugeColor, string.Empty );
 				}
 				if( queryChart.LoadSpan.IsTotalGauge.Load && queryChart.LoadSpan.IsTotalGauge.State != LoadSpanState.Dirty )
 				{
-					queryChart.IsTotalGauge = (bool)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.IsTotalGauge, false );
+					queryChart.IsTotalGauge = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.IsTotalGauge, false );
 				}
 				if( queryChart.LoadSpan.Module.Load && queryChart.LoadSpan.Module.State != LoadSpanState.Dirty )
 				{
@@ -989,7 +989,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				int priKeyValue = 0;
 				if( queryChart.LoadSpan.Query.Load && queryChart.LoadSpan.Query.State != LoadSpanState.Dirty )
 				{
-					priKeyValue = (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.QueryIdentifier, 0 );
+					priKeyValue = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.QueryIdentifier, 0 );
 					if( priKeyValue > 0 )
 					{
 						if( priKeyValue != queryChart.Query.Identifier )
@@ -1004,7 +1004,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if( queryChart.LoadSpan.Author.Load && queryChart.LoadSpan.Author.State != LoadSpanState.Dirty )
 				{
-					priKeyValue = (int)DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.AuthorIdentifier, 0 );
+					priKeyValue = DataAccessHelper.GetValueFromReader( reader, DataDefinitionsBase.AuthorIdentifier, 0 );
 					if( priKeyValue > 0 )
 					{
 						if( priKeyValue != queryChart.Author.Identifier )
@@ -1451,7 +1451,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if( reader != null && reader.Read() )
 				{
 					
-					QueryChart entity = new QueryChart((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan );
+					QueryChart entity = new QueryChart(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan );
 					return LoadFromReader( entity, reader );
 				}
 				return null;

@@ -1011,7 +1011,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// ID is always the first selected column (see GetColumnsToSelect), so it is
 					// present for every load span.
-					return LoadFromReader(new Query((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new Query(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				return null;
@@ -1114,7 +1114,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row becomes a new Query built from that row's ID and the given load
 						// span.
-						item = new Query((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						item = new Query(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 						collection.Add(LoadFromReader(item, reader));
 					} while (reader.Read());
@@ -1294,7 +1294,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// column read here was also selected.
 				if (query.LoadSpan.ViewName.Load && query.LoadSpan.ViewName.State != LoadSpanState.Dirty)
 				{
-					query.ViewName = (string)DataAccessHelper.GetValueFromReader(reader, "VIEW_NAME", string.Empty);
+					query.ViewName = DataAccessHelper.GetValueFromReader(reader, "VIEW_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1302,7 +1302,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.BaseViewName.Load && query.LoadSpan.BaseViewName.State != LoadSpanState.Dirty)
 				{
-					query.BaseViewName = (string)DataAccessHelper.GetValueFromReader(reader, "BASE_VIEW_NAME", string.Empty);
+					query.BaseViewName = DataAccessHelper.GetValueFromReader(reader, "BASE_VIEW_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1310,7 +1310,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.DisplayName.Load && query.LoadSpan.DisplayName.State != LoadSpanState.Dirty)
 				{
-					query.DisplayName = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
+					query.DisplayName = DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
 				}
 
 				#endregion
@@ -1318,7 +1318,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.Query.Load && query.LoadSpan.Query.State != LoadSpanState.Dirty)
 				{
-					query.Query = (string)DataAccessHelper.GetValueFromReader(reader, "SERIALIZED_QUERY", string.Empty);
+					query.Query = DataAccessHelper.GetValueFromReader(reader, "SERIALIZED_QUERY", string.Empty);
 				}
 
 				#endregion
@@ -1326,7 +1326,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.Categorized.Load && query.LoadSpan.Categorized.State != LoadSpanState.Dirty)
 				{
-					query.Categorized = (bool)DataAccessHelper.GetValueFromReader(reader, "CATEGORIZED", false);
+					query.Categorized = DataAccessHelper.GetValueFromReader(reader, "CATEGORIZED", false);
 				}
 
 				#endregion
@@ -1334,7 +1334,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.TeamQuery.Load && query.LoadSpan.TeamQuery.State != LoadSpanState.Dirty)
 				{
-					query.TeamQuery = (bool)DataAccessHelper.GetValueFromReader(reader, "TEAM_QUERY", false);
+					query.TeamQuery = DataAccessHelper.GetValueFromReader(reader, "TEAM_QUERY", false);
 				}
 
 				#endregion
@@ -1342,7 +1342,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.PermissionsAssigneeColumnName.Load && query.LoadSpan.PermissionsAssigneeColumnName.State != LoadSpanState.Dirty)
 				{
-					query.PermissionsAssigneeColumnName = (string)DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_ASSIGNEE_COLUMN_NAME", string.Empty);
+					query.PermissionsAssigneeColumnName = DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_ASSIGNEE_COLUMN_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1350,7 +1350,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.PermissionsAuthorColumnName.Load && query.LoadSpan.PermissionsAuthorColumnName.State != LoadSpanState.Dirty)
 				{
-					query.PermissionsAuthorColumnName = (string)DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_AUTHOR_COLUMN_NAME", string.Empty);
+					query.PermissionsAuthorColumnName = DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_AUTHOR_COLUMN_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1358,7 +1358,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.PermissionsGroupColumnName.Load && query.LoadSpan.PermissionsGroupColumnName.State != LoadSpanState.Dirty)
 				{
-					query.PermissionsGroupColumnName = (string)DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_GROUP_COLUMN_NAME", string.Empty);
+					query.PermissionsGroupColumnName = DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_GROUP_COLUMN_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1366,7 +1366,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.PermissionsLocationColumnName.Load && query.LoadSpan.PermissionsLocationColumnName.State != LoadSpanState.Dirty)
 				{
-					query.PermissionsLocationColumnName = (string)DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_LOCATION_COLUMN_NAME", string.Empty);
+					query.PermissionsLocationColumnName = DataAccessHelper.GetValueFromReader(reader, "PERMISSIONS_LOCATION_COLUMN_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1374,7 +1374,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.IsCustom.Load && query.LoadSpan.IsCustom.State != LoadSpanState.Dirty)
 				{
-					query.IsCustom = (bool)DataAccessHelper.GetValueFromReader(reader, "IS_CUSTOM", false);
+					query.IsCustom = DataAccessHelper.GetValueFromReader(reader, "IS_CUSTOM", false);
 				}
 
 				#endregion
@@ -1382,7 +1382,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.RowHighlightColumn.Load && query.LoadSpan.RowHighlightColumn.State != LoadSpanState.Dirty)
 				{
-					query.RowHighlightColumn = (string)DataAccessHelper.GetValueFromReader(reader, "ROW_HIGHLIGHT_COLUMN", string.Empty);
+					query.RowHighlightColumn = DataAccessHelper.GetValueFromReader(reader, "ROW_HIGHLIGHT_COLUMN", string.Empty);
 				}
 
 				#endregion
@@ -1390,7 +1390,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.RowHighlightCondition.Load && query.LoadSpan.RowHighlightCondition.State != LoadSpanState.Dirty)
 				{
-					query.RowHighlightCondition = (string)DataAccessHelper.GetValueFromReader(reader, "ROW_HIGHLIGHT_CONDITION", string.Empty);
+					query.RowHighlightCondition = DataAccessHelper.GetValueFromReader(reader, "ROW_HIGHLIGHT_CONDITION", string.Empty);
 				}
 
 				#endregion
@@ -1398,7 +1398,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.RowHighlightColor.Load && query.LoadSpan.RowHighlightColor.State != LoadSpanState.Dirty)
 				{
-					query.RowHighlightColor = (string)DataAccessHelper.GetValueFromReader(reader, "ROW_HIGHLIGHT_COLOR", string.Empty);
+					query.RowHighlightColor = DataAccessHelper.GetValueFromReader(reader, "ROW_HIGHLIGHT_COLOR", string.Empty);
 				}
 
 				#endregion
@@ -1406,7 +1406,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.StaticQuickSearchFields.Load && query.LoadSpan.StaticQuickSearchFields.State != LoadSpanState.Dirty)
 				{
-					query.StaticQuickSearchFields = (string)DataAccessHelper.GetValueFromReader(reader, "STATIC_QUICK_SEARCH_FIELDS", string.Empty);
+					query.StaticQuickSearchFields = DataAccessHelper.GetValueFromReader(reader, "STATIC_QUICK_SEARCH_FIELDS", string.Empty);
 				}
 
 				#endregion
@@ -1414,7 +1414,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.Enabled.Load && query.LoadSpan.Enabled.State != LoadSpanState.Dirty)
 				{
-					query.Enabled = (bool)DataAccessHelper.GetValueFromReader(reader, "ENABLED", false);
+					query.Enabled = DataAccessHelper.GetValueFromReader(reader, "ENABLED", false);
 				}
 
 				#endregion
@@ -1422,7 +1422,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.RepGroupAccessTable.Load && query.LoadSpan.RepGroupAccessTable.State != LoadSpanState.Dirty)
 				{
-					query.RepGroupAccessTable = (string)DataAccessHelper.GetValueFromReader(reader, "REP_GROUP_ACCESS_TABLE", string.Empty);
+					query.RepGroupAccessTable = DataAccessHelper.GetValueFromReader(reader, "REP_GROUP_ACCESS_TABLE", string.Empty);
 				}
 
 				#endregion
@@ -1430,7 +1430,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.CategoryGroupAccessColumnName.Load && query.LoadSpan.CategoryGroupAccessColumnName.State != LoadSpanState.Dirty)
 				{
-					query.CategoryGroupAccessColumnName = (string)DataAccessHelper.GetValueFromReader(reader, "CATEGORY_GROUP_ACCESS_COLUMN_NAME", string.Empty);
+					query.CategoryGroupAccessColumnName = DataAccessHelper.GetValueFromReader(reader, "CATEGORY_GROUP_ACCESS_COLUMN_NAME", string.Empty);
 				}
 
 				#endregion
@@ -1438,7 +1438,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.ModifiedDate.Load && query.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
 				{
-					query.ModifiedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_MODIFIED", DateTime.MinValue);
+					query.ModifiedDate = DataAccessHelper.GetValueFromReader(reader, "DT_MODIFIED", DateTime.MinValue);
 				}
 				
 				#endregion
@@ -1446,7 +1446,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (query.LoadSpan.Subfolder.Load && query.LoadSpan.Subfolder.State != LoadSpanState.Dirty)
 				{
-					query.Subfolder = (string)DataAccessHelper.GetValueFromReader(reader, "SUBFOLDER", string.Empty);
+					query.Subfolder = DataAccessHelper.GetValueFromReader(reader, "SUBFOLDER", string.Empty);
 				}
 
 				#endregion
@@ -1456,7 +1456,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The integer is cast to QueryEngineModule without a range check, so values
 					// with no named member, including the -1 fallback, pass through as they are.
-					query.Module = (QueryEngineModule)(int)DataAccessHelper.GetValueFromReader(reader, "MODULE", -1);
+					query.Module = (QueryEngineModule)DataAccessHelper.GetValueFromReader(reader, "MODULE", -1);
 				}
 
 				#endregion
@@ -1465,7 +1465,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				int authorIdentifier = 0;
 				if (query.LoadSpan.Author.Load && query.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					authorIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
+					authorIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
 
 					// Only positive identifiers count as a stored author; zero or less gives an
 					// empty SupportRepresentative.
@@ -1717,7 +1717,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					Query data = new Query((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					Query data = new Query(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(data, reader);
 				}
 

@@ -382,7 +382,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (reader != null && reader.Read())
                 {
-	                return LoadFromReader(new RepGoal((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+	                return LoadFromReader(new RepGoal(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
                 }
                 else
                 {
@@ -451,7 +451,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     RepGoal repGoal = null;
                     do
                     {
-	                    repGoal = new RepGoal((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+	                    repGoal = new RepGoal(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                         repGoalCollection.Add(LoadFromReader(repGoal, reader));                        					
 					}while (reader.Read());
 
@@ -566,25 +566,25 @@ namespace Fenvolia.cSupport.Providers.Generated
 	            // value does not overwrite it.
 	            if (repGoal.LoadSpan.Goal.Load && repGoal.LoadSpan.Goal.State != LoadSpanState.Dirty)
 	            {
-		            repGoal.Goal = (string)DataAccessHelper.GetValueFromReader(reader, "GOAL", string.Empty);
+		            repGoal.Goal = DataAccessHelper.GetValueFromReader(reader, "GOAL", string.Empty);
 	            }
 	            if (repGoal.LoadSpan.CreatedDate.Load && repGoal.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
 	            {
-		            repGoal.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+		            repGoal.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
 	            }
 	            if (repGoal.LoadSpan.DeadlineDate.Load && repGoal.LoadSpan.DeadlineDate.State != LoadSpanState.Dirty)
 	            {
-		            repGoal.DeadlineDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_DEADLINE", DateTime.MinValue);
+		            repGoal.DeadlineDate = DataAccessHelper.GetValueFromReader(reader, "DT_DEADLINE", DateTime.MinValue);
 	            }
 	            if (repGoal.LoadSpan.ActualFinishDate.Load && repGoal.LoadSpan.ActualFinishDate.State != LoadSpanState.Dirty)
 	            {
-		            repGoal.ActualFinishDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_ACTUAL_FINISH", DateTime.MinValue);
+		            repGoal.ActualFinishDate = DataAccessHelper.GetValueFromReader(reader, "DT_ACTUAL_FINISH", DateTime.MinValue);
 	            }
 	            
 	            int identifier = 0;
 	            if (repGoal.LoadSpan.SupportRepresentative.Load && repGoal.LoadSpan.SupportRepresentative.State != LoadSpanState.Dirty)
                 {
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
                     if (identifier > 0)
                     {
                         // When the row points to the representative already attached, the existing

@@ -796,7 +796,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the ID column that GetColumnsToSelect always
 					// includes.
-					return LoadFromReader(new Schedule((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new Schedule(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -870,7 +870,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     Schedule schedule = null;
 					do
 					{
-                        schedule = new Schedule((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        schedule = new Schedule(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(schedule, reader));
 					}
 					while (reader.Read());
@@ -1001,67 +1001,67 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
                     // NULL columns come back as DateTime.MinValue, 0, false or Empty. Insert and
                     // Update write DateTime.MinValue as NULL, so an unset date round-trips.
-                    schedule.StartDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartDate, DateTime.MinValue);
+                    schedule.StartDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartDate, DateTime.MinValue);
 				}
 
 				if (schedule.LoadSpan.WarningInterval.Load && schedule.LoadSpan.WarningInterval.State != LoadSpanState.Dirty)
 				{
-                    schedule.WarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WarningInterval, 0);
+                    schedule.WarningInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WarningInterval, 0);
 				}
 
 				if (schedule.LoadSpan.GenerationInterval.Load && schedule.LoadSpan.GenerationInterval.State != LoadSpanState.Dirty)
 				{
-                    schedule.GenerationInterval = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GenerationInterval, 0);
+                    schedule.GenerationInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GenerationInterval, 0);
 				}
 
 				if (schedule.LoadSpan.EndAfterOcc.Load && schedule.LoadSpan.EndAfterOcc.State != LoadSpanState.Dirty)
 				{
-                    schedule.EndAfterOcc = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndAfterOcc, 0);
+                    schedule.EndAfterOcc = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndAfterOcc, 0);
 				}
 
 				if (schedule.LoadSpan.EndDate.Load && schedule.LoadSpan.EndDate.State != LoadSpanState.Dirty)
 				{
-                    schedule.EndDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndDate, DateTime.MinValue);
+                    schedule.EndDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EndDate, DateTime.MinValue);
 				}
 
 				if (schedule.LoadSpan.OccurrenceCount.Load && schedule.LoadSpan.OccurrenceCount.State != LoadSpanState.Dirty)
 				{
-                    schedule.OccurrenceCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OccurrenceCount, 0);
+                    schedule.OccurrenceCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.OccurrenceCount, 0);
 				}
 
 				if (schedule.LoadSpan.ScheduleData1.Load && schedule.LoadSpan.ScheduleData1.State != LoadSpanState.Dirty)
 				{
-                    schedule.ScheduleData1 = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData1, 0);
+                    schedule.ScheduleData1 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData1, 0);
 				}
 
 				if (schedule.LoadSpan.ScheduleData2.Load && schedule.LoadSpan.ScheduleData2.State != LoadSpanState.Dirty)
 				{
-                    schedule.ScheduleData2 = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData2, 0);
+                    schedule.ScheduleData2 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData2, 0);
 				}
 
 				if (schedule.LoadSpan.ScheduleData3.Load && schedule.LoadSpan.ScheduleData3.State != LoadSpanState.Dirty)
 				{
-                    schedule.ScheduleData3 = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData3, 0);
+                    schedule.ScheduleData3 = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleData3, 0);
 				}
 
 				if (schedule.LoadSpan.ScheduleCompleted.Load && schedule.LoadSpan.ScheduleCompleted.State != LoadSpanState.Dirty)
 				{
-                    schedule.ScheduleCompleted = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleCompleted, false);
+                    schedule.ScheduleCompleted = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleCompleted, false);
 				}
 
 				if (schedule.LoadSpan.LastOccurrenceDate.Load && schedule.LoadSpan.LastOccurrenceDate.State != LoadSpanState.Dirty)
 				{
-                    schedule.LastOccurrenceDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastOccurrenceDate, DateTime.MinValue);
+                    schedule.LastOccurrenceDate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastOccurrenceDate, DateTime.MinValue);
 				}
 
 				if (schedule.LoadSpan.ScheduleType.Load && schedule.LoadSpan.ScheduleType.State != LoadSpanState.Dirty)
 				{
-                    schedule.ScheduleType = (ScheduleType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleType, (int)cSupport.Entities.ScheduleType.Null);
+                    schedule.ScheduleType = (ScheduleType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ScheduleType, cSupport.Entities.ScheduleType.Null);
 				}
 
 				if (schedule.LoadSpan.RecurrenceType.Load && schedule.LoadSpan.RecurrenceType.State != LoadSpanState.Dirty)
 				{
-                    schedule.RecurrenceType = (RecurrenceType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RecurrenceType, (int)cSupport.Entities.RecurrenceType.Null);
+                    schedule.RecurrenceType = (RecurrenceType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.RecurrenceType, cSupport.Entities.RecurrenceType.Null);
 				}
 
 				int internalId;
@@ -1071,7 +1071,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// an empty entity. This path expects the current related entity to be non-null.
 				if (schedule.LoadSpan.BaseIncident.Load && schedule.LoadSpan.BaseIncident.State != LoadSpanState.Dirty)
 				{
-					internalId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.BaseIncidentIdentifier, 0);
+					internalId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.BaseIncidentIdentifier, 0);
 					if (internalId > 0)
 					{
 						if (internalId != schedule.BaseIncident.Identifier)
@@ -1087,7 +1087,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (schedule.LoadSpan.StartStatus.Load && schedule.LoadSpan.StartStatus.State != LoadSpanState.Dirty)
 				{
-					internalId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartStatusIdentifier, 0);
+					internalId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StartStatusIdentifier, 0);
 					if (internalId > 0)
 					{
 						if (internalId != schedule.StartStatus.Identifier)
@@ -1103,7 +1103,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (schedule.LoadSpan.CloseStatus.Load && schedule.LoadSpan.CloseStatus.State != LoadSpanState.Dirty)
 				{
-					internalId = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CloseStatusIdentifier, 0);
+					internalId = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CloseStatusIdentifier, 0);
 					if (internalId > 0)
 					{
 						if (internalId != schedule.CloseStatus.Identifier)

@@ -408,7 +408,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A new entity is built from the ID column of the first row and shares the
                     // caller's loadSpan.
-                    return LoadFromReader(new ScheduleRelationship((int) DataAccessHelper.GetValueFromReader(dataReader, "ID", 0), loadSpan), dataReader);
+                    return LoadFromReader(new ScheduleRelationship(DataAccessHelper.GetValueFromReader(dataReader, "ID", 0), loadSpan), dataReader);
                 }
 
                 // No matching row gives null here, not an exception.
@@ -503,7 +503,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     do
                     {
                         // Every entity in the collection shares the same loadSpan instance.
-                        scheduleRelationship = new ScheduleRelationship((int) DataAccessHelper.GetValueFromReader(dataReader, "ID", 0), loadSpan);
+                        scheduleRelationship = new ScheduleRelationship(DataAccessHelper.GetValueFromReader(dataReader, "ID", 0), loadSpan);
                         returnCollection.Add(LoadFromReader(scheduleRelationship, dataReader));
                     } while (dataReader.Read());
 
@@ -664,7 +664,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // the two must match or the column will be missing from the reader.
                 if (scheduleRelationship.LoadSpan.Parent.Load && scheduleRelationship.LoadSpan.Parent.State != LoadSpanState.Dirty)
                 {
-                    currentIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
+                    currentIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_PARENT", 0);
 
                     // An ID of 0 or less means there is no parent, and an empty Incident is put in
                     // its place.
@@ -687,7 +687,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // GetColumnsToSelect.
                 if (scheduleRelationship.LoadSpan.Child.Load && scheduleRelationship.LoadSpan.Child.State != LoadSpanState.Dirty)
                 {
-                    currentIdentifier = (int) DataAccessHelper.GetValueFromReader(reader, "ID_CHILD", 0);
+                    currentIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_CHILD", 0);
 
                     if (currentIdentifier > 0)
                     {

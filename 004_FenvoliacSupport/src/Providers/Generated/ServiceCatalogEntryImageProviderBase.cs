@@ -348,7 +348,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 reader = GetReader(loadSpan, entityQuery);
                 if (reader != null && reader.Read())
                 {
-                    ServiceCatalogEntryImage serviceCatalogEntryImage = new ServiceCatalogEntryImage((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    ServiceCatalogEntryImage serviceCatalogEntryImage = new ServiceCatalogEntryImage(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return LoadFromReader(serviceCatalogEntryImage, reader);
                 }
                 else
@@ -425,7 +425,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     ServiceCatalogEntryImage serviceCatalogEntryImage = null;
                     do
                     {
-                        serviceCatalogEntryImage = new ServiceCatalogEntryImage((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        serviceCatalogEntryImage = new ServiceCatalogEntryImage(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                         serviceCatalogEntryImageCollection.Add(LoadFromReader(serviceCatalogEntryImage, reader));
                     }
                     while (reader.Read());

@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{					
 					// The entity is built from the row's ID column, which is read as 0 if it is
 					// NULL.
-					return this.LoadFromReader(new ServiceCatalogEntry((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new ServiceCatalogEntry(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{					
@@ -760,7 +760,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
                         // Each row gets its own entity, built with the caller's loadSpan and keyed
                         // by the row's ID.
-                        serviceCatalogEntry = new ServiceCatalogEntry((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        serviceCatalogEntry = new ServiceCatalogEntry(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						serviceCatalogEntryCollection.Add(LoadFromReader(serviceCatalogEntry, reader));
 					} while (reader.Read());
 
@@ -912,48 +912,48 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
                     // A NULL column yields string.Empty, so a stored NULL and an empty string load
                     // the same way.
-                    serviceCatalogEntry.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+                    serviceCatalogEntry.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.Required.Load && serviceCatalogEntry.LoadSpan.Required.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.Required = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Required, false);
+                    serviceCatalogEntry.Required = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Required, false);
 				}
 				if (serviceCatalogEntry.LoadSpan.IsRadioButton.Load && serviceCatalogEntry.LoadSpan.IsRadioButton.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.IsRadioButton = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsRadioButton, false);
+                    serviceCatalogEntry.IsRadioButton = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsRadioButton, false);
 				}
 				if (serviceCatalogEntry.LoadSpan.Description.Load && serviceCatalogEntry.LoadSpan.Description.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.Description = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, string.Empty);
+                    serviceCatalogEntry.Description = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Description, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.HeaderTitle.Load && serviceCatalogEntry.LoadSpan.HeaderTitle.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.HeaderTitle = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HeaderTitle, string.Empty);
+                    serviceCatalogEntry.HeaderTitle = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HeaderTitle, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.Header.Load && serviceCatalogEntry.LoadSpan.Header.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.Header = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, string.Empty);
+                    serviceCatalogEntry.Header = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Header, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.FooterTitle.Load && serviceCatalogEntry.LoadSpan.FooterTitle.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.FooterTitle = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FooterTitle, string.Empty);
+                    serviceCatalogEntry.FooterTitle = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FooterTitle, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.Footer.Load && serviceCatalogEntry.LoadSpan.Footer.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.Footer = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, string.Empty);
+                    serviceCatalogEntry.Footer = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Footer, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.AssociatedCost.Load && serviceCatalogEntry.LoadSpan.AssociatedCost.State != LoadSpanState.Dirty)
 				{
                     // A NULL cost loads as 0.
-                    serviceCatalogEntry.AssociatedCost = (decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedCost, 0.0m);
+                    serviceCatalogEntry.AssociatedCost = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedCost, 0.0m);
 				}
 				if (serviceCatalogEntry.LoadSpan.Link.Load && serviceCatalogEntry.LoadSpan.Link.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.Link = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Link, string.Empty);
+                    serviceCatalogEntry.Link = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Link, string.Empty);
 				}
 				if (serviceCatalogEntry.LoadSpan.Position.Load && serviceCatalogEntry.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-                    serviceCatalogEntry.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+                    serviceCatalogEntry.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 				}
 
             	// This variable is shared by all the reference columns below. Each branch
@@ -963,7 +963,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (serviceCatalogEntry.LoadSpan.ChangeTemplate.Load && serviceCatalogEntry.LoadSpan.ChangeTemplate.State != LoadSpanState.Dirty)
 				{
                     // A NULL or missing key is read as 0.
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeTemplateIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeTemplateIdentifier, 0);
 					if (identifier > 0)
 					{
 						// The existing related object is kept when the key is unchanged, so any
@@ -981,7 +981,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (serviceCatalogEntry.LoadSpan.PurchaseTemplate.Load && serviceCatalogEntry.LoadSpan.PurchaseTemplate.State != LoadSpanState.Dirty)
 				{
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseTemplateIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseTemplateIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != serviceCatalogEntry.PurchaseTemplate.Identifier)
@@ -996,7 +996,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (serviceCatalogEntry.LoadSpan.ServiceCatalog.Load && serviceCatalogEntry.LoadSpan.ServiceCatalog.State != LoadSpanState.Dirty)
 				{
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceCatalogIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceCatalogIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != serviceCatalogEntry.ServiceCatalog.Identifier)
@@ -1011,7 +1011,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (serviceCatalogEntry.LoadSpan.Parent.Load && serviceCatalogEntry.LoadSpan.Parent.State != LoadSpanState.Dirty)
 				{
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ParentIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ParentIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != serviceCatalogEntry.Parent.Identifier)
@@ -1026,7 +1026,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (serviceCatalogEntry.LoadSpan.ConfigurationItem.Load && serviceCatalogEntry.LoadSpan.ConfigurationItem.State != LoadSpanState.Dirty)
 				{
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ConfigurationItemIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != serviceCatalogEntry.ConfigurationItem.Identifier)
@@ -1041,7 +1041,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (serviceCatalogEntry.LoadSpan.ServiceCatalogEntryImage.Load && serviceCatalogEntry.LoadSpan.ServiceCatalogEntryImage.State != LoadSpanState.Dirty)
 				{
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceCatalogEntryImageIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceCatalogEntryImageIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != serviceCatalogEntry.ServiceCatalogEntryImage.Identifier)
@@ -1056,7 +1056,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (serviceCatalogEntry.LoadSpan.ServiceCatalogEntryThumbnail.Load && serviceCatalogEntry.LoadSpan.ServiceCatalogEntryThumbnail.State != LoadSpanState.Dirty)
 				{
-                    identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceCatalogEntryThumbnailIdentifier, 0);
+                    identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceCatalogEntryThumbnailIdentifier, 0);
 					if (identifier > 0)
 					{
 						if (identifier != serviceCatalogEntry.ServiceCatalogEntryThumbnail.Identifier)

@@ -360,8 +360,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// GetColumnsToSelect always selects the identifier column, so the entity can
 					// be built from it whatever the load span holds.
-					ServiceCatalog serviceCatalog = new ServiceCatalog((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
-					return LoadFromReader((ServiceCatalog)serviceCatalog, reader);
+					ServiceCatalog serviceCatalog = new ServiceCatalog(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					return LoadFromReader(serviceCatalog, reader);
 				}
 	
 				// When no row matches, the result is null rather than an exception.
@@ -454,7 +454,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 		
 					do
 					{
-						serviceCatalog = new ServiceCatalog((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						serviceCatalog = new ServiceCatalog(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						serviceCatalogCollection.Add(LoadFromReader(serviceCatalog, reader));
 					}
 					while (reader.Read());
@@ -624,13 +624,13 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (serviceCatalog.LoadSpan.Name.Load && serviceCatalog.LoadSpan.Name.State != LoadSpanState.Dirty)
 				{
 					// A NULL NAME loads as an empty string, and a NULL POSITION loads as 0.
-					serviceCatalog.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, 
+					serviceCatalog.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, 
 						string.Empty);
 				}
 				
 				if (serviceCatalog.LoadSpan.Position.Load && serviceCatalog.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-					serviceCatalog.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 
+					serviceCatalog.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 
 						0);
 				}
 			

@@ -756,7 +756,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// The entity's identifier comes from the ID column, or 0 if it is NULL.
-					ServiceContractConfiguration serviceContractConfiguration = new ServiceContractConfiguration((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					ServiceContractConfiguration serviceContractConfiguration = new ServiceContractConfiguration(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 					return LoadFromReader(serviceContractConfiguration, reader);
 				}
@@ -832,7 +832,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// above.
 					do
 					{
-                        serviceContractConfiguration = new ServiceContractConfiguration((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        serviceContractConfiguration = new ServiceContractConfiguration(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 						serviceContractConfigurationCollection.Add(LoadFromReader(serviceContractConfiguration, reader));
 					}
@@ -970,55 +970,55 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // column is read that the statement never selected.
                 if (serviceContractConfiguration.LoadSpan.UseCustomFields.Load && serviceContractConfiguration.LoadSpan.UseCustomFields.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.UseCustomFields = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseCustomFields, false);
+                    serviceContractConfiguration.UseCustomFields = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseCustomFields, false);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.CustomFieldsTabName.Load && serviceContractConfiguration.LoadSpan.CustomFieldsTabName.State != LoadSpanState.Dirty)
                 {
                     // A NULL tab name loads as an empty string, not null.
-                    serviceContractConfiguration.CustomFieldsTabName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomFieldsTabName, string.Empty);
+                    serviceContractConfiguration.CustomFieldsTabName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomFieldsTabName, string.Empty);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.AllowCourtesyTickets.Load && serviceContractConfiguration.LoadSpan.AllowCourtesyTickets.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.AllowCourtesyTickets = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowCourtesyTickets, false);
+                    serviceContractConfiguration.AllowCourtesyTickets = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowCourtesyTickets, false);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.UseWithIncidents.Load && serviceContractConfiguration.LoadSpan.UseWithIncidents.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.UseWithIncidents = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseWithIncidents, false);
+                    serviceContractConfiguration.UseWithIncidents = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseWithIncidents, false);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.UseWithChanges.Load && serviceContractConfiguration.LoadSpan.UseWithChanges.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.UseWithChanges = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseWithChanges, false);
+                    serviceContractConfiguration.UseWithChanges = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseWithChanges, false);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.WhoToNotifyOnInitialSave.Load && serviceContractConfiguration.LoadSpan.WhoToNotifyOnInitialSave.State != LoadSpanState.Dirty)
                 {
                     // NULL loads as 0 cast to IncidentNotificationRecipient. The column holds the
                     // enum's integer value, as written by Insert and Update.
-                    serviceContractConfiguration.WhoToNotifyOnInitialSave = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnInitialSave, 0);
+                    serviceContractConfiguration.WhoToNotifyOnInitialSave = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnInitialSave, 0);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.WhoToNotifyOnDurationChange.Load && serviceContractConfiguration.LoadSpan.WhoToNotifyOnDurationChange.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.WhoToNotifyOnDurationChange = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnDurationChange, 0);
+                    serviceContractConfiguration.WhoToNotifyOnDurationChange = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnDurationChange, 0);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.WhoToNotifyOnContractDecremented.Load && serviceContractConfiguration.LoadSpan.WhoToNotifyOnContractDecremented.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.WhoToNotifyOnContractDecremented = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnContractDecremented, 0);
+                    serviceContractConfiguration.WhoToNotifyOnContractDecremented = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnContractDecremented, 0);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.WhoToNotifyOnStatusChange.Load && serviceContractConfiguration.LoadSpan.WhoToNotifyOnStatusChange.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.WhoToNotifyOnStatusChange = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnStatusChange, 0);
+                    serviceContractConfiguration.WhoToNotifyOnStatusChange = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnStatusChange, 0);
                 }
 
                 if (serviceContractConfiguration.LoadSpan.WhoToNotifyOnAutomatedReminder.Load && serviceContractConfiguration.LoadSpan.WhoToNotifyOnAutomatedReminder.State != LoadSpanState.Dirty)
                 {
-                    serviceContractConfiguration.WhoToNotifyOnAutomatedReminder = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnAutomatedReminder, 0);
+                    serviceContractConfiguration.WhoToNotifyOnAutomatedReminder = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnAutomatedReminder, 0);
                 }
 
                 int tryParseEntityIdentifier = 0;
@@ -1028,7 +1028,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // not be null whenever the load span asks for this column.
                 if (serviceContractConfiguration.LoadSpan.DefaultCreateStatus.Load && serviceContractConfiguration.LoadSpan.DefaultCreateStatus.State != LoadSpanState.Dirty)
                 {
-                    tryParseEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultCreateStatusIdentifier, 0);
+                    tryParseEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultCreateStatusIdentifier, 0);
 
                     if (tryParseEntityIdentifier > 0)
                     {
@@ -1050,7 +1050,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // status, 0 or NULL gives a new one.
                 if (serviceContractConfiguration.LoadSpan.DefaultEndStatus.Load && serviceContractConfiguration.LoadSpan.DefaultEndStatus.State != LoadSpanState.Dirty)
                 {
-                    tryParseEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultEndStatusIdentifier, 0);
+                    tryParseEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultEndStatusIdentifier, 0);
 
                     if (tryParseEntityIdentifier > 0)
                     {

@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
-				{ return LoadFromReader(new ServiceContractCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan), reader); }
+				{ return LoadFromReader(new ServiceContractCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader); }
 			}
 			catch (SqlException sqlException)
 			{
@@ -478,7 +478,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						entity = new ServiceContractCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", (int)0), loadSpan);
+						entity = new ServiceContractCorrespondenceHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 						serviceContractCorrespondenceHistoryCollection.Add(LoadFromReader(entity, reader));
 					}
@@ -630,7 +630,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceContractCorrespondenceHistory.LoadSpan.Owner.Load && serviceContractCorrespondenceHistory.LoadSpan.Owner.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", (int)0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
 					// A positive key replaces Owner only when it differs from the current
 					// identifier, so an owner instance that is already attached is kept. A key of
 					// 0 sets an empty SupportRepresentative, so Owner is not left null after this
@@ -646,7 +646,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceContractCorrespondenceHistory.LoadSpan.ServiceContract.Load && serviceContractCorrespondenceHistory.LoadSpan.ServiceContract.State != LoadSpanState.Dirty)
 				{
-					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_SERVICE_CONTRACT", (int)0);
+					foreignIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_SERVICE_CONTRACT", 0);
 					if (foreignIdentifier > 0)
 					{
 						if (foreignIdentifier != serviceContractCorrespondenceHistory.ServiceContract.Identifier)

@@ -186,7 +186,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			ValidateLoadSpan(loadSpan, "loadSpan");
           
 			ServiceContractCustomNotificationAttachment serviceContractCustomNotificationAttachment = new ServiceContractCustomNotificationAttachment(identifier, loadSpan);
-			return (ServiceContractCustomNotificationAttachment)Load(serviceContractCustomNotificationAttachment);
+			return Load(serviceContractCustomNotificationAttachment);
 		}
 		#endregion
 
@@ -673,7 +673,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the row's ID. If no row is found, null is returned
 					// rather than an exception.
-					ServiceContractCustomNotificationAttachment serviceContractCustomNotificationAttachment = new ServiceContractCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					ServiceContractCustomNotificationAttachment serviceContractCustomNotificationAttachment = new ServiceContractCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 					return LoadFromReader(serviceContractCustomNotificationAttachment, reader);
 				}
@@ -746,7 +746,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 					do
 					{
-						serviceContractCustomNotificationAttachment = new ServiceContractCustomNotificationAttachment((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						serviceContractCustomNotificationAttachment = new ServiceContractCustomNotificationAttachment(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
 						serviceContractCustomNotificationAttachmentCollection.Add(LoadFromReader(serviceContractCustomNotificationAttachment, reader));
 					} while (reader.Read());
@@ -867,17 +867,17 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceContractCustomNotificationAttachment.LoadSpan.FileName.Load && serviceContractCustomNotificationAttachment.LoadSpan.FileName.State != LoadSpanState.Dirty)
 				{					
-					serviceContractCustomNotificationAttachment.FileName = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
+					serviceContractCustomNotificationAttachment.FileName = DataAccessHelper.GetValueFromReader(reader, "FILE_NAME", string.Empty);
 				}
 
 				if (serviceContractCustomNotificationAttachment.LoadSpan.FileType.Load && serviceContractCustomNotificationAttachment.LoadSpan.FileType.State != LoadSpanState.Dirty)
 				{					
-					serviceContractCustomNotificationAttachment.FileType = (string)DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
+					serviceContractCustomNotificationAttachment.FileType = DataAccessHelper.GetValueFromReader(reader, "FILE_TYPE", string.Empty);
 				}
 
 				if (serviceContractCustomNotificationAttachment.LoadSpan.FileSize.Load && serviceContractCustomNotificationAttachment.LoadSpan.FileSize.State != LoadSpanState.Dirty)
 				{					
-					serviceContractCustomNotificationAttachment.FileSize = (int)DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
+					serviceContractCustomNotificationAttachment.FileSize = DataAccessHelper.GetValueFromReader(reader, "FILE_SIZE", 0);
 				}
 
 				// Any property marked dirty is skipped, so unsaved changes are not overwritten by
@@ -893,7 +893,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{					
 					// A NULL GUID loads as Guid.Empty, and Insert and Update write Guid.Empty back
 					// as NULL, so the value round-trips.
-					serviceContractCustomNotificationAttachment.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+					serviceContractCustomNotificationAttachment.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
 				}
 
 				//

@@ -397,7 +397,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first row is used and any further rows are ignored.
 				if (reader != null && reader.Read())
 				{
-					var serviceContractCustomNotification = new Fenvolia.cSupport.Entities.ServiceContractCustomNotification((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					var serviceContractCustomNotification = new Fenvolia.cSupport.Entities.ServiceContractCustomNotification(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return LoadFromReader(serviceContractCustomNotification, reader);
 				}
 
@@ -469,7 +469,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Fenvolia.cSupport.Entities.ServiceContractCustomNotification serviceContractCustomNotification = null;
 					do
 					{
-						serviceContractCustomNotification = new Fenvolia.cSupport.Entities.ServiceContractCustomNotification((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						serviceContractCustomNotification = new Fenvolia.cSupport.Entities.ServiceContractCustomNotification(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						serviceContractCustomNotifications.Add(LoadFromReader(serviceContractCustomNotification, reader));
 					} while (reader.Read());
 					serviceContractCustomNotifications.IsLoading = false;
@@ -596,19 +596,19 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// The third argument to GetValueFromReader is the fallback value for each column.
 				if (serviceContractCustomNotification.LoadSpan.Subject.Load && serviceContractCustomNotification.LoadSpan.Subject.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractCustomNotification.Subject = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty);
+					serviceContractCustomNotification.Subject = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "SUBJECT", string.Empty);
 				}
 				if (serviceContractCustomNotification.LoadSpan.Message.Load && serviceContractCustomNotification.LoadSpan.Message.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractCustomNotification.Message = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty);
+					serviceContractCustomNotification.Message = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "MESSAGE_TEXT", string.Empty);
 				}
 				if (serviceContractCustomNotification.LoadSpan.IncludeAttachments.Load && serviceContractCustomNotification.LoadSpan.IncludeAttachments.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractCustomNotification.IncludeAttachments = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_SERVICE_CONTRACT", false);
+					serviceContractCustomNotification.IncludeAttachments = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "INCLUDE_ATTACHMENTS_FROM_SERVICE_CONTRACT", false);
 				}
 				if (serviceContractCustomNotification.LoadSpan.Guid.Load && serviceContractCustomNotification.LoadSpan.Guid.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractCustomNotification.Guid = (System.Guid)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+					serviceContractCustomNotification.Guid = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
 				}
 				if (serviceContractCustomNotification.LoadSpan.NotificationEvent.Load && serviceContractCustomNotification.LoadSpan.NotificationEvent.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{

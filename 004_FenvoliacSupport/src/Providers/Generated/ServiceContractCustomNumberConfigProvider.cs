@@ -532,7 +532,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The ID column is always selected by GetColumnsToSelect, so it can be read
 					// here whatever the load span asks for.
-					return this.LoadFromReader(new ServiceContractCustomNumberConfig((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new ServiceContractCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -602,7 +602,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every entity in the collection shares the same load span instance.
-						serviceContractCustomNumberConfig = new ServiceContractCustomNumberConfig((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						serviceContractCustomNumberConfig = new ServiceContractCustomNumberConfig(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						collection.Add(this.LoadFromReader(serviceContractCustomNumberConfig, reader));
 					}
 					while (reader.Read());
@@ -736,72 +736,72 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// identical.
 				if (serviceContractCustomNumberConfig.LoadSpan.Enable.Load && serviceContractCustomNumberConfig.LoadSpan.Enable.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.Enable = (bool)DataAccessHelper.GetValueFromReader(reader, "ENABLE", false);
+					serviceContractCustomNumberConfig.Enable = DataAccessHelper.GetValueFromReader(reader, "ENABLE", false);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.AutoGenerate.Load && serviceContractCustomNumberConfig.LoadSpan.AutoGenerate.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.AutoGenerate = (bool)DataAccessHelper.GetValueFromReader(reader, "AUTO_GENERATE", false);
+					serviceContractCustomNumberConfig.AutoGenerate = DataAccessHelper.GetValueFromReader(reader, "AUTO_GENERATE", false);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.RequireOnSave.Load && serviceContractCustomNumberConfig.LoadSpan.RequireOnSave.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.RequireOnSave = (bool)DataAccessHelper.GetValueFromReader(reader, "REQUIRE_ON_SAVE", false);
+					serviceContractCustomNumberConfig.RequireOnSave = DataAccessHelper.GetValueFromReader(reader, "REQUIRE_ON_SAVE", false);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.Load && serviceContractCustomNumberConfig.LoadSpan.ReadOnlyOnceSaved.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.ReadOnlyOnceSaved = (bool)DataAccessHelper.GetValueFromReader(reader, "READ_ONLY_ONCE_SAVED", false);
+					serviceContractCustomNumberConfig.ReadOnlyOnceSaved = DataAccessHelper.GetValueFromReader(reader, "READ_ONLY_ONCE_SAVED", false);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.CustomPrefix.Load && serviceContractCustomNumberConfig.LoadSpan.CustomPrefix.State != LoadSpanState.Dirty)
 				{
 					// A NULL string column is read as an empty string. A null written by Insert
 					// therefore comes back as "".
-					serviceContractCustomNumberConfig.CustomPrefix = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_PREFIX", string.Empty);
+					serviceContractCustomNumberConfig.CustomPrefix = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_PREFIX", string.Empty);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.CustomSuffix.Load && serviceContractCustomNumberConfig.LoadSpan.CustomSuffix.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.CustomSuffix = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_SUFFIX", string.Empty);
+					serviceContractCustomNumberConfig.CustomSuffix = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_SUFFIX", string.Empty);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.PrefixSeparator.Load && serviceContractCustomNumberConfig.LoadSpan.PrefixSeparator.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.PrefixSeparator = (string)DataAccessHelper.GetValueFromReader(reader, "PREFIX_SEPARATOR", string.Empty);
+					serviceContractCustomNumberConfig.PrefixSeparator = DataAccessHelper.GetValueFromReader(reader, "PREFIX_SEPARATOR", string.Empty);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.SuffixSeparator.Load && serviceContractCustomNumberConfig.LoadSpan.SuffixSeparator.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.SuffixSeparator = (string)DataAccessHelper.GetValueFromReader(reader, "SUFFIX_SEPARATOR", string.Empty);
+					serviceContractCustomNumberConfig.SuffixSeparator = DataAccessHelper.GetValueFromReader(reader, "SUFFIX_SEPARATOR", string.Empty);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.SequenceStart.Load && serviceContractCustomNumberConfig.LoadSpan.SequenceStart.State != LoadSpanState.Dirty)
 				{
 					// A NULL number is read as 0.
-					serviceContractCustomNumberConfig.SequenceStart = (int)DataAccessHelper.GetValueFromReader(reader, "SEQ_START", 0);
+					serviceContractCustomNumberConfig.SequenceStart = DataAccessHelper.GetValueFromReader(reader, "SEQ_START", 0);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.SequenceEnd.Load && serviceContractCustomNumberConfig.LoadSpan.SequenceEnd.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.SequenceEnd = (int)DataAccessHelper.GetValueFromReader(reader, "SEQ_END", 0);
+					serviceContractCustomNumberConfig.SequenceEnd = DataAccessHelper.GetValueFromReader(reader, "SEQ_END", 0);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.LastSequenceDate.Load && serviceContractCustomNumberConfig.LoadSpan.LastSequenceDate.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.LastSequenceDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_DATE", DateTime.MinValue);
+					serviceContractCustomNumberConfig.LastSequenceDate = DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_DATE", DateTime.MinValue);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.LastSequenceNumber.Load && serviceContractCustomNumberConfig.LoadSpan.LastSequenceNumber.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.LastSequenceNumber = (int)DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_NUMBER", 0);
+					serviceContractCustomNumberConfig.LastSequenceNumber = DataAccessHelper.GetValueFromReader(reader, "LAST_SEQ_NUMBER", 0);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.RestartSequence.Load && serviceContractCustomNumberConfig.LoadSpan.RestartSequence.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.RestartSequence = (bool)DataAccessHelper.GetValueFromReader(reader, "RESTART_SEQUENCE", false);
+					serviceContractCustomNumberConfig.RestartSequence = DataAccessHelper.GetValueFromReader(reader, "RESTART_SEQUENCE", false);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.CustomLabel.Load && serviceContractCustomNumberConfig.LoadSpan.CustomLabel.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.CustomLabel = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_NUMBER_LABEL", string.Empty);
+					serviceContractCustomNumberConfig.CustomLabel = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_NUMBER_LABEL", string.Empty);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.PrefixType.Load && serviceContractCustomNumberConfig.LoadSpan.PrefixType.State != LoadSpanState.Dirty)
 				{
 					// A NULL type is read as -1 and cast to CustomNumberFixTypes without checking
 					// that the value is defined.
-					serviceContractCustomNumberConfig.PrefixType = (CustomNumberFixTypes)(int)DataAccessHelper.GetValueFromReader(reader, "PREFIX_TYPE", -1);
+					serviceContractCustomNumberConfig.PrefixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, "PREFIX_TYPE", -1);
 				}
 				if (serviceContractCustomNumberConfig.LoadSpan.SuffixType.Load && serviceContractCustomNumberConfig.LoadSpan.SuffixType.State != LoadSpanState.Dirty)
 				{
-					serviceContractCustomNumberConfig.SuffixType = (CustomNumberFixTypes)(int)DataAccessHelper.GetValueFromReader(reader, "SUFFIX_TYPE", -1);
+					serviceContractCustomNumberConfig.SuffixType = (CustomNumberFixTypes)DataAccessHelper.GetValueFromReader(reader, "SUFFIX_TYPE", -1);
 				}
 
 				serviceContractCustomNumberConfig.SetLoadingStatus(false);

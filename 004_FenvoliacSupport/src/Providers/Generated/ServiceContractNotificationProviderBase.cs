@@ -461,7 +461,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				// The entity's load span is cast to ServiceContractNotificationLoadSpan, so a span
 				// of any other type throws InvalidCastException here.
-				reader = this.GetReader((ServiceContractNotificationLoadSpan)serviceContractNotification.LoadSpan, entityQuery);
+				reader = this.GetReader(serviceContractNotification.LoadSpan, entityQuery);
 
 				if (reader != null && reader.Read())
 				{
@@ -543,7 +543,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The new entity takes its identifier from the ID column, or 0 when that
 					// column is NULL.
-					return this.LoadFromReader(new ServiceContractNotification((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new ServiceContractNotification(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -634,7 +634,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						// Every entity in the collection shares the same loadSpan instance.
-						serviceContractNotification = new ServiceContractNotification((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						serviceContractNotification = new ServiceContractNotification(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						serviceContractNotificationCollection.Add(this.LoadFromReader(serviceContractNotification, reader));
 					}
@@ -800,25 +800,25 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (serviceContractNotification.LoadSpan.DateCreated.Load &&
 					serviceContractNotification.LoadSpan.DateCreated.State != LoadSpanState.Dirty)
 				{
-					serviceContractNotification.DateCreated = (DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
+					serviceContractNotification.DateCreated = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DateCreated, DateTime.MinValue);
 				}
 
                 if (serviceContractNotification.LoadSpan.Message.Load &&
 					serviceContractNotification.LoadSpan.Message.State != LoadSpanState.Dirty)
 				{
-					serviceContractNotification.Message = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, string.Empty);
+					serviceContractNotification.Message = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Message, string.Empty);
 				}
 
                 if (serviceContractNotification.LoadSpan.Guid.Load &&
 					serviceContractNotification.LoadSpan.Guid.State != LoadSpanState.Dirty)
 				{
-					serviceContractNotification.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					serviceContractNotification.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 
                 if (serviceContractNotification.LoadSpan.ServiceContractEvent.Load &&
 					serviceContractNotification.LoadSpan.ServiceContractEvent.State != LoadSpanState.Dirty)
 				{
-					serviceContractNotification.ServiceContractEvent = (ServiceContractNotificationEvent)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractEvent, 0);
+					serviceContractNotification.ServiceContractEvent = (ServiceContractNotificationEvent)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractEvent, 0);
 				}
 
 				// identifier is reused in turn for each of the three foreign keys below.
@@ -827,7 +827,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (serviceContractNotification.LoadSpan.ServiceContract.Load &&
 					serviceContractNotification.LoadSpan.ServiceContract.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ServiceContractIdentifier, 0);
 
 					// A positive key replaces the attached contract only when the identifiers
 					// differ, so a contract already attached with the same key is kept as it is. A
@@ -850,7 +850,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (serviceContractNotification.LoadSpan.Author.Load &&
 					serviceContractNotification.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AuthorIdentifier, 0);
 
 					if (identifier > 0)
 					{
@@ -868,7 +868,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (serviceContractNotification.LoadSpan.InitiatingSupportRep.Load &&
 					serviceContractNotification.LoadSpan.InitiatingSupportRep.State != LoadSpanState.Dirty)
 				{
-					identifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
+					identifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.InitiatingSupportRepIdentifier, 0);
 
 					if (identifier > 0)
 					{

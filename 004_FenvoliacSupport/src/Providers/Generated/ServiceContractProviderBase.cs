@@ -1416,7 +1416,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the row's ID column, which GetColumnsToSelect
 					// always includes. When several rows match, only the first is used.
-					return this.LoadFromReader(new ServiceContract((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return this.LoadFromReader(new ServiceContract(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 
 				return null;
@@ -1498,7 +1498,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets its own entity built from the row's ID and sharing the
 						// same load span.
-						entity = new ServiceContract((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						entity = new ServiceContract(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						entityCollection.Add(this.LoadFromReader(entity, reader));
 					} while (reader.Read());
 
@@ -1642,7 +1642,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
 					// NULL comes back as Guid.Empty, the same value Insert and Update write as
 					// NULL, so an unset GUID round-trips.
-					serviceContract.Guid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
+					serviceContract.Guid = DataAccessHelper.GetValueFromReader(reader, "GUID", System.Guid.Empty);
                 }
 				
 				if (serviceContract.LoadSpan.Number.Load && serviceContract.LoadSpan.Number.State != LoadSpanState.Dirty)
@@ -1650,159 +1650,159 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// A NULL NUMBER comes back as an empty string, not null. A value that Insert
 					// wrote as NULL from a null string therefore reads back as string.Empty. The
 					// same holds for the other string columns.
-					serviceContract.Number = (string)DataAccessHelper.GetValueFromReader(reader, "NUMBER", string.Empty);
+					serviceContract.Number = DataAccessHelper.GetValueFromReader(reader, "NUMBER", string.Empty);
                 }
 				
 				if (serviceContract.LoadSpan.CustomNumber.Load && serviceContract.LoadSpan.CustomNumber.State != LoadSpanState.Dirty)
                 {
-					serviceContract.CustomNumber = (string)DataAccessHelper.GetValueFromReader(reader, "CUSTOM_NUMBER", string.Empty);
+					serviceContract.CustomNumber = DataAccessHelper.GetValueFromReader(reader, "CUSTOM_NUMBER", string.Empty);
                 }
 				
 				if (serviceContract.LoadSpan.EnableAutomatedReminder.Load && serviceContract.LoadSpan.EnableAutomatedReminder.State != LoadSpanState.Dirty)
                 {
-					serviceContract.EnableAutomatedReminder = (bool)DataAccessHelper.GetValueFromReader(reader, "ENABLE_AUTOMATED_REMINDER", false);
+					serviceContract.EnableAutomatedReminder = DataAccessHelper.GetValueFromReader(reader, "ENABLE_AUTOMATED_REMINDER", false);
                 }
 				
 				if (serviceContract.LoadSpan.Comments.Load && serviceContract.LoadSpan.Comments.State != LoadSpanState.Dirty)
                 {
-					serviceContract.Comments = (string)DataAccessHelper.GetValueFromReader(reader, "COMMENTS", string.Empty);
+					serviceContract.Comments = DataAccessHelper.GetValueFromReader(reader, "COMMENTS", string.Empty);
                 }
 				
 				if (serviceContract.LoadSpan.UsedCount.Load && serviceContract.LoadSpan.UsedCount.State != LoadSpanState.Dirty)
                 {
-					serviceContract.UsedCount = (int)DataAccessHelper.GetValueFromReader(reader, "USED_COUNT", 0);
+					serviceContract.UsedCount = DataAccessHelper.GetValueFromReader(reader, "USED_COUNT", 0);
                 }
 				
 				if (serviceContract.LoadSpan.DurationCount.Load && serviceContract.LoadSpan.DurationCount.State != LoadSpanState.Dirty)
                 {
-					serviceContract.DurationCount = (int)DataAccessHelper.GetValueFromReader(reader, "DURATION_COUNT", 0);
+					serviceContract.DurationCount = DataAccessHelper.GetValueFromReader(reader, "DURATION_COUNT", 0);
                 }
 				
 				if (serviceContract.LoadSpan.DurationStart.Load && serviceContract.LoadSpan.DurationStart.State != LoadSpanState.Dirty)
                 {
 					// NULL comes back as DateTime.MinValue, the value Insert and Update turn into
 					// NULL, so an unset date round-trips through the database unchanged.
-					serviceContract.DurationStart = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DURATION_DT_START", System.DateTime.MinValue);
+					serviceContract.DurationStart = DataAccessHelper.GetValueFromReader(reader, "DURATION_DT_START", System.DateTime.MinValue);
                 }
 				
 				if (serviceContract.LoadSpan.DurationEnd.Load && serviceContract.LoadSpan.DurationEnd.State != LoadSpanState.Dirty)
                 {
-					serviceContract.DurationEnd = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DURATION_DT_END", System.DateTime.MinValue);
+					serviceContract.DurationEnd = DataAccessHelper.GetValueFromReader(reader, "DURATION_DT_END", System.DateTime.MinValue);
                 }
 				
 				if (serviceContract.LoadSpan.ContractID.Load && serviceContract.LoadSpan.ContractID.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ContractID = (string)DataAccessHelper.GetValueFromReader(reader, "CONTRACT_ID", string.Empty);
+					serviceContract.ContractID = DataAccessHelper.GetValueFromReader(reader, "CONTRACT_ID", string.Empty);
                 }
 				
 				if (serviceContract.LoadSpan.Name.Load && serviceContract.LoadSpan.Name.State != LoadSpanState.Dirty)
                 {
-					serviceContract.Name = (string)DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
+					serviceContract.Name = DataAccessHelper.GetValueFromReader(reader, "NAME", string.Empty);
                 }
 				
 				if (serviceContract.LoadSpan.SundayStartTime.Load && serviceContract.LoadSpan.SundayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.SundayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_START", 0);
+					serviceContract.SundayStartTime = DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.SundayEndTime.Load && serviceContract.LoadSpan.SundayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.SundayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_END", 0);
+					serviceContract.SundayEndTime = DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.MondayStartTime.Load && serviceContract.LoadSpan.MondayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.MondayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "MON_TIME_START", 0);
+					serviceContract.MondayStartTime = DataAccessHelper.GetValueFromReader(reader, "MON_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.MondayEndTime.Load && serviceContract.LoadSpan.MondayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.MondayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "MON_TIME_END", 0);
+					serviceContract.MondayEndTime = DataAccessHelper.GetValueFromReader(reader, "MON_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.TuesdayStartTime.Load && serviceContract.LoadSpan.TuesdayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.TuesdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_START", 0);
+					serviceContract.TuesdayStartTime = DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.TuesdayEndTime.Load && serviceContract.LoadSpan.TuesdayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.TuesdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_END", 0);
+					serviceContract.TuesdayEndTime = DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.WednesdayStartTime.Load && serviceContract.LoadSpan.WednesdayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WednesdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "WED_TIME_START", 0);
+					serviceContract.WednesdayStartTime = DataAccessHelper.GetValueFromReader(reader, "WED_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.WednesdayEndTime.Load && serviceContract.LoadSpan.WednesdayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WednesdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "WED_TIME_END", 0);
+					serviceContract.WednesdayEndTime = DataAccessHelper.GetValueFromReader(reader, "WED_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.ThursdayStartTime.Load && serviceContract.LoadSpan.ThursdayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ThursdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "THU_TIME_START", 0);
+					serviceContract.ThursdayStartTime = DataAccessHelper.GetValueFromReader(reader, "THU_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.ThursdayEndTime.Load && serviceContract.LoadSpan.ThursdayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ThursdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "THU_TIME_END", 0);
+					serviceContract.ThursdayEndTime = DataAccessHelper.GetValueFromReader(reader, "THU_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.FridayStartTime.Load && serviceContract.LoadSpan.FridayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.FridayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_START", 0);
+					serviceContract.FridayStartTime = DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.FridayEndTime.Load && serviceContract.LoadSpan.FridayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.FridayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_END", 0);
+					serviceContract.FridayEndTime = DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.SaturdayStartTime.Load && serviceContract.LoadSpan.SaturdayStartTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.SaturdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_START", 0);
+					serviceContract.SaturdayStartTime = DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_START", 0);
                 }
 				
 				if (serviceContract.LoadSpan.SaturdayEndTime.Load && serviceContract.LoadSpan.SaturdayEndTime.State != LoadSpanState.Dirty)
                 {
-					serviceContract.SaturdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_END", 0);
+					serviceContract.SaturdayEndTime = DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_END", 0);
                 }
 				
 				if (serviceContract.LoadSpan.CreatedDate.Load && serviceContract.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
                 {
-					serviceContract.CreatedDate = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", System.DateTime.MinValue);
+					serviceContract.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", System.DateTime.MinValue);
                 }
 				
 				if (serviceContract.LoadSpan.ModifiedDate.Load && serviceContract.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ModifiedDate = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_MODIFIED", System.DateTime.MinValue);
+					serviceContract.ModifiedDate = DataAccessHelper.GetValueFromReader(reader, "DT_MODIFIED", System.DateTime.MinValue);
                 }
 				
 				if (serviceContract.LoadSpan.ExpiredDate.Load && serviceContract.LoadSpan.ExpiredDate.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ExpiredDate = (System.DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_EXPIRED", System.DateTime.MinValue);
+					serviceContract.ExpiredDate = DataAccessHelper.GetValueFromReader(reader, "DT_EXPIRED", System.DateTime.MinValue);
                 }
 				
 				if (serviceContract.LoadSpan.ReminderValueOne.Load && serviceContract.LoadSpan.ReminderValueOne.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ReminderValueOne = (int)DataAccessHelper.GetValueFromReader(reader, "REMINDER_VALUE_ONE", 0);
+					serviceContract.ReminderValueOne = DataAccessHelper.GetValueFromReader(reader, "REMINDER_VALUE_ONE", 0);
                 }
 				
 				if (serviceContract.LoadSpan.ReminderValueTwo.Load && serviceContract.LoadSpan.ReminderValueTwo.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ReminderValueTwo = (int)DataAccessHelper.GetValueFromReader(reader, "REMINDER_VALUE_TWO", 0);
+					serviceContract.ReminderValueTwo = DataAccessHelper.GetValueFromReader(reader, "REMINDER_VALUE_TWO", 0);
                 }
 				
 				if (serviceContract.LoadSpan.ReminderOneSent.Load && serviceContract.LoadSpan.ReminderOneSent.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ReminderOneSent = (bool)DataAccessHelper.GetValueFromReader(reader, "REMINDER_ONE_SENT", false);
+					serviceContract.ReminderOneSent = DataAccessHelper.GetValueFromReader(reader, "REMINDER_ONE_SENT", false);
                 }
 				
 				if (serviceContract.LoadSpan.ReminderTwoSent.Load && serviceContract.LoadSpan.ReminderTwoSent.State != LoadSpanState.Dirty)
                 {
-					serviceContract.ReminderTwoSent = (bool)DataAccessHelper.GetValueFromReader(reader, "REMINDER_TWO_SENT", false);
+					serviceContract.ReminderTwoSent = DataAccessHelper.GetValueFromReader(reader, "REMINDER_TWO_SENT", false);
                 }
 				
 				if (serviceContract.LoadSpan.DaysOpen.Load && serviceContract.LoadSpan.DaysOpen.State != LoadSpanState.Dirty)
@@ -1811,7 +1811,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Update write them with (int), so the numeric values of WeekDays and the
 					// other enums are what the database holds. Renumbering a member changes the
 					// meaning of rows already stored.
-					serviceContract.DaysOpen = (Fenvolia.cSupport.Entities.WeekDays)((int)DataAccessHelper.GetValueFromReader(reader, "DAYS_ENABLED", 0));
+					serviceContract.DaysOpen = (Fenvolia.cSupport.Entities.WeekDays)(DataAccessHelper.GetValueFromReader(reader, "DAYS_ENABLED", 0));
                 }
 				
 				if (serviceContract.LoadSpan.ContractType.Load && serviceContract.LoadSpan.ContractType.State != LoadSpanState.Dirty)
@@ -1819,37 +1819,37 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// ContractType alone falls back to -1 when the column is NULL, where the other
 					// enum columns fall back to 0. The cast succeeds even when the number is not a
 					// defined member of ServiceContractType.
-					serviceContract.ContractType = (Fenvolia.cSupport.Entities.ServiceContractType)((int)DataAccessHelper.GetValueFromReader(reader, "SERVICE_CONTRACT_TYPE", -1));
+					serviceContract.ContractType = (Fenvolia.cSupport.Entities.ServiceContractType)(DataAccessHelper.GetValueFromReader(reader, "SERVICE_CONTRACT_TYPE", -1));
                 }
 				
 				if (serviceContract.LoadSpan.WhoToNotifyOnInitialSave.Load && serviceContract.LoadSpan.WhoToNotifyOnInitialSave.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WhoToNotifyOnInitialSave = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_INITIAL_SAVE", 0));
+					serviceContract.WhoToNotifyOnInitialSave = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_INITIAL_SAVE", 0));
                 }
 				
 				if (serviceContract.LoadSpan.WhoToNotifyOnDurationChange.Load && serviceContract.LoadSpan.WhoToNotifyOnDurationChange.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WhoToNotifyOnDurationChange = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_DURATION_CHANGE", 0));
+					serviceContract.WhoToNotifyOnDurationChange = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_DURATION_CHANGE", 0));
                 }
 				
 				if (serviceContract.LoadSpan.WhoToNotifyOnContractDecremented.Load && serviceContract.LoadSpan.WhoToNotifyOnContractDecremented.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WhoToNotifyOnContractDecremented = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CONTRACT_DECREMENTED", 0));
+					serviceContract.WhoToNotifyOnContractDecremented = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CONTRACT_DECREMENTED", 0));
                 }
 				
 				if (serviceContract.LoadSpan.WhoToNotifyOnStatusChange.Load && serviceContract.LoadSpan.WhoToNotifyOnStatusChange.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WhoToNotifyOnStatusChange = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_STATUS_CHANGE", 0));
+					serviceContract.WhoToNotifyOnStatusChange = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_STATUS_CHANGE", 0));
                 }
 				
 				if (serviceContract.LoadSpan.WhoToNotifyOnAutomatedReminder.Load && serviceContract.LoadSpan.WhoToNotifyOnAutomatedReminder.State != LoadSpanState.Dirty)
                 {
-					serviceContract.WhoToNotifyOnAutomatedReminder = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_AUTOMATED_REMINDER", 0));
+					serviceContract.WhoToNotifyOnAutomatedReminder = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)(DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_AUTOMATED_REMINDER", 0));
                 }
 				
 				if (serviceContract.LoadSpan.DurationCountType.Load && serviceContract.LoadSpan.DurationCountType.State != LoadSpanState.Dirty)
                 {
-					serviceContract.DurationCountType = (Fenvolia.cSupport.Entities.DurationCountType)((int)DataAccessHelper.GetValueFromReader(reader, "DURATION_COUNT_TYPE", 0));
+					serviceContract.DurationCountType = (Fenvolia.cSupport.Entities.DurationCountType)(DataAccessHelper.GetValueFromReader(reader, "DURATION_COUNT_TYPE", 0));
                 }
 				
 				// One variable is reused by the four navigation blocks below; each block assigns
@@ -1859,7 +1859,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceContract.LoadSpan.Status.Load && serviceContract.LoadSpan.Status.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_STATUS", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_STATUS", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						// A new stub is created only when the stored key differs from the current
@@ -1877,7 +1877,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (serviceContract.LoadSpan.Author.Load && serviceContract.LoadSpan.Author.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_AUTHOR", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceContract.Author.Identifier) { serviceContract.Author = new SupportRepresentative(navigationPropertyIdentifierValue); }
@@ -1890,7 +1890,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (serviceContract.LoadSpan.ModifiedBy.Load && serviceContract.LoadSpan.ModifiedBy.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_MODIFIED_BY", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_MODIFIED_BY", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceContract.ModifiedBy.Identifier) { serviceContract.ModifiedBy = new SupportRepresentative(navigationPropertyIdentifierValue); }
@@ -1903,7 +1903,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (serviceContract.LoadSpan.Template.Load && serviceContract.LoadSpan.Template.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_TEMPLATE", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_TEMPLATE", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceContract.Template.Identifier) { serviceContract.Template = new ServiceContractTemplate(navigationPropertyIdentifierValue); }
@@ -2270,7 +2270,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the matching row's ID and filled according to the
 					// load span passed in, not the span of the contract being checked.
-					ServiceContract entity = new ServiceContract((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+					ServiceContract entity = new ServiceContract(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 					return this.LoadFromReader(entity, reader);
 				}
 

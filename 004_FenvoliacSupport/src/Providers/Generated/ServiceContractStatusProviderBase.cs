@@ -353,7 +353,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 
 				if (reader != null && reader.Read())
-					return LoadFromReader(new ServiceContractStatus((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new ServiceContractStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				else
 					return null;
 			}
@@ -423,7 +423,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						serviceContractStatus =
 							new ServiceContractStatus(
-							(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+							DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 							loadSpan);
 
 						serviceContractStatusCollection.Add(LoadFromReader(serviceContractStatus, reader));
@@ -570,30 +570,30 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (serviceContractStatus.LoadSpan.PendingDeletion.Load
 					&& serviceContractStatus.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					serviceContractStatus.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					serviceContractStatus.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 				if (serviceContractStatus.LoadSpan.Label.Load
 					&& serviceContractStatus.LoadSpan.Label.State != LoadSpanState.Dirty)
 				{
 					// A NULL label reads back as an empty string, not null.
-					serviceContractStatus.Label = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
+					serviceContractStatus.Label = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Label, string.Empty);
 				}
 				if (serviceContractStatus.LoadSpan.Position.Load
 					&& serviceContractStatus.LoadSpan.Position.State != LoadSpanState.Dirty)
 				{
-					serviceContractStatus.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+					serviceContractStatus.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
 				}
 				if (serviceContractStatus.LoadSpan.EudLabel.Load
 					&& serviceContractStatus.LoadSpan.EudLabel.State != LoadSpanState.Dirty)
 				{
-					serviceContractStatus.EudLabel = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudLabel, string.Empty);
+					serviceContractStatus.EudLabel = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EudLabel, string.Empty);
 				}
 				if (serviceContractStatus.LoadSpan.Type.Load
 					&& serviceContractStatus.LoadSpan.Type.State != LoadSpanState.Dirty)
 				{
 					// The stored int is cast to the enum without a range check, so unknown values
 					// pass through.
-					serviceContractStatus.Type = (ServiceContractStatusTypes)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0);
+					serviceContractStatus.Type = (ServiceContractStatusTypes)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Type, 0);
 				}
 				serviceContractStatus.SetLoadingStatus(false);
 			}
@@ -735,7 +735,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Only the first matching row is returned.
 				if (reader != null && reader.Read())
 				{
-					ServiceContractStatus entity = new ServiceContractStatus((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					ServiceContractStatus entity = new ServiceContractStatus(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(entity, reader);
 				}
 				else

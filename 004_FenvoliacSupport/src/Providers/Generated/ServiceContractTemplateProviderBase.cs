@@ -850,7 +850,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// Only the first row is used and further matching rows are ignored. The
 					// identifier is read before the entity exists, which is why GetColumnsToSelect
 					// always selects it.
-					ServiceContractTemplate serviceContractTemplate = new ServiceContractTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
+					ServiceContractTemplate serviceContractTemplate = new ServiceContractTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
 
 					return this.LoadFromReader(serviceContractTemplate, reader);
 				}
@@ -961,7 +961,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// positioned the reader on the first row.
 					do
 					{
-						newEntity = new ServiceContractTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
+						newEntity = new ServiceContractTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
 						
 						entityCollection.Add(this.LoadFromReader(newEntity, reader));
 					}
@@ -1152,163 +1152,163 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// not overwritten by stored values.
 				if (serviceContractTemplate.LoadSpan.EnableAutomatedReminder.Load && serviceContractTemplate.LoadSpan.EnableAutomatedReminder.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.EnableAutomatedReminder = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableAutomatedReminderColumn.ColumnName, false);
+					serviceContractTemplate.EnableAutomatedReminder = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableAutomatedReminderColumn.ColumnName, false);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.Comments.Load && serviceContractTemplate.LoadSpan.Comments.State != LoadSpans.LoadSpanState.Dirty)
 				{
 					// Comments and Name are read with string.Empty as the default argument, not
 					// null.
-					serviceContractTemplate.Comments = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CommentsColumn.ColumnName, string.Empty);
+					serviceContractTemplate.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CommentsColumn.ColumnName, string.Empty);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.DurationCount.Load && serviceContractTemplate.LoadSpan.DurationCount.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.DurationCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationCountColumn.ColumnName, 0);
+					serviceContractTemplate.DurationCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationCountColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.DurationStartInterval.Load && serviceContractTemplate.LoadSpan.DurationStartInterval.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.DurationStartInterval = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationStartIntervalColumn.ColumnName, 0);
+					serviceContractTemplate.DurationStartInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationStartIntervalColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.DurationEndInterval.Load && serviceContractTemplate.LoadSpan.DurationEndInterval.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.DurationEndInterval = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationEndIntervalColumn.ColumnName, 0);
+					serviceContractTemplate.DurationEndInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationEndIntervalColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.Name.Load && serviceContractTemplate.LoadSpan.Name.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NameColumn.ColumnName, string.Empty);
+					serviceContractTemplate.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NameColumn.ColumnName, string.Empty);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.AvailableToReps.Load && serviceContractTemplate.LoadSpan.AvailableToReps.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.AvailableToReps = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToRepsColumn.ColumnName, false);
+					serviceContractTemplate.AvailableToReps = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvailableToRepsColumn.ColumnName, false);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.ReminderValueOne.Load && serviceContractTemplate.LoadSpan.ReminderValueOne.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.ReminderValueOne = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReminderValueOneColumn.ColumnName, 0);
+					serviceContractTemplate.ReminderValueOne = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReminderValueOneColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.ReminderValueTwo.Load && serviceContractTemplate.LoadSpan.ReminderValueTwo.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.ReminderValueTwo = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReminderValueTwoColumn.ColumnName, 0);
+					serviceContractTemplate.ReminderValueTwo = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ReminderValueTwoColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.SundayStartTime.Load && serviceContractTemplate.LoadSpan.SundayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.SundayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SundayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.SundayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SundayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.SundayEndTime.Load && serviceContractTemplate.LoadSpan.SundayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.SundayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SundayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.SundayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SundayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.MondayStartTime.Load && serviceContractTemplate.LoadSpan.MondayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.MondayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MondayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.MondayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MondayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.MondayEndTime.Load && serviceContractTemplate.LoadSpan.MondayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.MondayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MondayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.MondayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MondayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.TuesdayStartTime.Load && serviceContractTemplate.LoadSpan.TuesdayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.TuesdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TuesdayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.TuesdayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TuesdayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.TuesdayEndTime.Load && serviceContractTemplate.LoadSpan.TuesdayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.TuesdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TuesdayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.TuesdayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TuesdayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WednesdayStartTime.Load && serviceContractTemplate.LoadSpan.WednesdayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WednesdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WednesdayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.WednesdayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WednesdayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WednesdayEndTime.Load && serviceContractTemplate.LoadSpan.WednesdayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WednesdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WednesdayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.WednesdayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WednesdayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.ThursdayStartTime.Load && serviceContractTemplate.LoadSpan.ThursdayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.ThursdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThursdayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.ThursdayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThursdayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.ThursdayEndTime.Load && serviceContractTemplate.LoadSpan.ThursdayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.ThursdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThursdayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.ThursdayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThursdayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.FridayStartTime.Load && serviceContractTemplate.LoadSpan.FridayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.FridayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FridayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.FridayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FridayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.FridayEndTime.Load && serviceContractTemplate.LoadSpan.FridayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.FridayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FridayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.FridayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FridayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.SaturdayStartTime.Load && serviceContractTemplate.LoadSpan.SaturdayStartTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.SaturdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SaturdayStartTimeColumn.ColumnName, 0);
+					serviceContractTemplate.SaturdayStartTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SaturdayStartTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.SaturdayEndTime.Load && serviceContractTemplate.LoadSpan.SaturdayEndTime.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.SaturdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SaturdayEndTimeColumn.ColumnName, 0);
+					serviceContractTemplate.SaturdayEndTime = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SaturdayEndTimeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.DaysOpen.Load && serviceContractTemplate.LoadSpan.DaysOpen.State != LoadSpans.LoadSpanState.Dirty)
 				{
 					// DAYS_ENABLED holds the int value of the WeekDays property, written as
 					// (int)DaysOpen by Insert and Update. Casting the int back restores the enum.
-					serviceContractTemplate.DaysOpen = (WeekDays)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DaysOpenColumn.ColumnName, 0);
+					serviceContractTemplate.DaysOpen = (WeekDays)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DaysOpenColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.ContractType.Load && serviceContractTemplate.LoadSpan.ContractType.State != LoadSpans.LoadSpanState.Dirty)
 				{
 					// ContractType is the only enum here read with -1 instead of 0 as the default
 					// argument, so that default maps to (ServiceContractType)(-1).
-					serviceContractTemplate.ContractType = (ServiceContractType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ContractTypeColumn.ColumnName, -1);
+					serviceContractTemplate.ContractType = (ServiceContractType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ContractTypeColumn.ColumnName, -1);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.DurationCountType.Load && serviceContractTemplate.LoadSpan.DurationCountType.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.DurationCountType = (DurationCountType)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationCountTypeColumn.ColumnName, 0);
+					serviceContractTemplate.DurationCountType = (DurationCountType)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DurationCountTypeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WhoToNotifyOnInitialSave.Load && serviceContractTemplate.LoadSpan.WhoToNotifyOnInitialSave.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WhoToNotifyOnInitialSave = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnInitialSaveColumn.ColumnName, 0);
+					serviceContractTemplate.WhoToNotifyOnInitialSave = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnInitialSaveColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WhoToNotifyOnDurationChange.Load && serviceContractTemplate.LoadSpan.WhoToNotifyOnDurationChange.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WhoToNotifyOnDurationChange = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnDurationChangeColumn.ColumnName, 0);
+					serviceContractTemplate.WhoToNotifyOnDurationChange = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnDurationChangeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WhoToNotifyOnContractDecremented.Load && serviceContractTemplate.LoadSpan.WhoToNotifyOnContractDecremented.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WhoToNotifyOnContractDecremented = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnContractDecrementedColumn.ColumnName, 0);
+					serviceContractTemplate.WhoToNotifyOnContractDecremented = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnContractDecrementedColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WhoToNotifyOnStatusChange.Load && serviceContractTemplate.LoadSpan.WhoToNotifyOnStatusChange.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WhoToNotifyOnStatusChange = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnStatusChangeColumn.ColumnName, 0);
+					serviceContractTemplate.WhoToNotifyOnStatusChange = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnStatusChangeColumn.ColumnName, 0);
 				}
 				
 				if (serviceContractTemplate.LoadSpan.WhoToNotifyOnAutomatedReminder.Load && serviceContractTemplate.LoadSpan.WhoToNotifyOnAutomatedReminder.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					serviceContractTemplate.WhoToNotifyOnAutomatedReminder = (IncidentNotificationRecipient)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnAutomatedReminderColumn.ColumnName, 0);
+					serviceContractTemplate.WhoToNotifyOnAutomatedReminder = (IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WhoToNotifyOnAutomatedReminderColumn.ColumnName, 0);
 				}
 				
 				// statusIdentifier stays 0 when Status is not loaded or is dirty. In that case the
@@ -1317,7 +1317,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceContractTemplate.LoadSpan.Status.Load && serviceContractTemplate.LoadSpan.Status.State != LoadSpans.LoadSpanState.Dirty)
 				{
-					statusIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifierColumn.ColumnName, 0);
+					statusIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.StatusIdentifierColumn.ColumnName, 0);
 
 					// A positive identifier refers to a stored status. Zero or less, including the
 					// default 0, yields an empty ServiceContractStatus rather than null.
@@ -1645,7 +1645,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					ServiceContractTemplate duplicateEntity = new ServiceContractTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
+					ServiceContractTemplate duplicateEntity = new ServiceContractTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IdentifierColumn.ColumnName, 0), loadSpan);
 					return this.LoadFromReader(duplicateEntity, reader);
 				}
 				else

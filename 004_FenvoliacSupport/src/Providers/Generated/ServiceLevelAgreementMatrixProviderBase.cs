@@ -1562,7 +1562,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     // ID is always the first column that GetColumnsToSelect emits, so it is
                     // present whatever the span asks for. Every entity built here refers to the
                     // same loadSpan instance that was passed in.
-                    return LoadFromReader(new Fenvolia.cSupport.Entities.ServiceLevelAgreementMatrix((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+                    return LoadFromReader(new Fenvolia.cSupport.Entities.ServiceLevelAgreementMatrix(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
                 }
                 else
                 {
@@ -1651,7 +1651,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {
                         // Each row gets its own entity, but all of them refer to the one loadSpan
                         // passed in.
-                        serviceLevelAgreementMatrix = new Fenvolia.cSupport.Entities.ServiceLevelAgreementMatrix((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+                        serviceLevelAgreementMatrix = new Fenvolia.cSupport.Entities.ServiceLevelAgreementMatrix(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
                         serviceLevelAgreementMatrixCollection.Add(LoadFromReader(serviceLevelAgreementMatrix, reader));
                     }
                     while (reader.Read());
@@ -1815,201 +1815,201 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // the SELECT, so every column read here is in the result set.
                 if(serviceLevelAgreementMatrix.LoadSpan.IncidentId.Load && serviceLevelAgreementMatrix.LoadSpan.IncidentId.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.IncidentId = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentId, 0);
+                    serviceLevelAgreementMatrix.IncidentId = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentId, 0);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.LowWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.LowWarningExpected.State != LoadSpanState.Dirty)
                 {
                     // DateTime.MinValue here is the same value that Insert and Update write as
                     // NULL. The same holds for every date property that follows.
-                    serviceLevelAgreementMatrix.LowWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.LowWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.LowWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.LowWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.LowWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.LowWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.LowExpected.Load && serviceLevelAgreementMatrix.LoadSpan.LowExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.LowExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.LowExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.LowActual.Load && serviceLevelAgreementMatrix.LoadSpan.LowActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.LowActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.LowActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LowActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.MediumWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.MediumWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.MediumWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.MediumWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.MediumWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.MediumWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.MediumWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.MediumWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.MediumExpected.Load && serviceLevelAgreementMatrix.LoadSpan.MediumExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.MediumExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.MediumExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.MediumActual.Load && serviceLevelAgreementMatrix.LoadSpan.MediumActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.MediumActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.MediumActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MediumActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.HighWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.HighWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.HighWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.HighWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.HighWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.HighWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.HighWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.HighWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.HighExpected.Load && serviceLevelAgreementMatrix.LoadSpan.HighExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.HighExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.HighExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.HighActual.Load && serviceLevelAgreementMatrix.LoadSpan.HighActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.HighActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.HighActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HighActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FirstAutoRouteWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FirstAutoRouteWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FirstAutoRouteWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FirstAutoRouteWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteExpected.Load && serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FirstAutoRouteExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FirstAutoRouteExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteActual.Load && serviceLevelAgreementMatrix.LoadSpan.FirstAutoRouteActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FirstAutoRouteActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FirstAutoRouteActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstAutoRouteActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.SecondAutoRouteWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.SecondAutoRouteWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.SecondAutoRouteWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.SecondAutoRouteWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteExpected.Load && serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.SecondAutoRouteExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.SecondAutoRouteExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteActual.Load && serviceLevelAgreementMatrix.LoadSpan.SecondAutoRouteActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.SecondAutoRouteActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.SecondAutoRouteActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondAutoRouteActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ThirdAutoRouteWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ThirdAutoRouteWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ThirdAutoRouteWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ThirdAutoRouteWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteExpected.Load && serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ThirdAutoRouteExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ThirdAutoRouteExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteActual.Load && serviceLevelAgreementMatrix.LoadSpan.ThirdAutoRouteActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ThirdAutoRouteActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ThirdAutoRouteActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ThirdAutoRouteActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FourthAutoRouteWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FourthAutoRouteWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FourthAutoRouteWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FourthAutoRouteWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteExpected.Load && serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FourthAutoRouteExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FourthAutoRouteExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteActual.Load && serviceLevelAgreementMatrix.LoadSpan.FourthAutoRouteActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.FourthAutoRouteActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.FourthAutoRouteActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FourthAutoRouteActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ClosureWarningExpected.Load && serviceLevelAgreementMatrix.LoadSpan.ClosureWarningExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ClosureWarningExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureWarningExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ClosureWarningExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureWarningExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ClosureWarningActual.Load && serviceLevelAgreementMatrix.LoadSpan.ClosureWarningActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ClosureWarningActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureWarningActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ClosureWarningActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureWarningActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ClosureExpected.Load && serviceLevelAgreementMatrix.LoadSpan.ClosureExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ClosureExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ClosureExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ClosureActual.Load && serviceLevelAgreementMatrix.LoadSpan.ClosureActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ClosureActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ClosureActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ClosureActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ModifiedDate.Load && serviceLevelAgreementMatrix.LoadSpan.ModifiedDate.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.ModifiedDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.ModifiedDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ModifiedDate, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.ChangeMessage.Load && serviceLevelAgreementMatrix.LoadSpan.ChangeMessage.State != LoadSpanState.Dirty)
                 {
                     // The fallback is string.Empty, while Insert writes a null message as NULL.
                     // The two sides therefore use different values for an absent message.
-                    serviceLevelAgreementMatrix.ChangeMessage = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeMessage, string.Empty);
+                    serviceLevelAgreementMatrix.ChangeMessage = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeMessage, string.Empty);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.GenerationMessage.Load && serviceLevelAgreementMatrix.LoadSpan.GenerationMessage.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.GenerationMessage = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GenerationMessage, string.Empty);
+                    serviceLevelAgreementMatrix.GenerationMessage = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.GenerationMessage, string.Empty);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.NextEscalationDate.Load && serviceLevelAgreementMatrix.LoadSpan.NextEscalationDate.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.NextEscalationDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NextEscalationDate, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.NextEscalationDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NextEscalationDate, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.EscalationCount.Load && serviceLevelAgreementMatrix.LoadSpan.EscalationCount.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.EscalationCount = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EscalationCount, 0);
+                    serviceLevelAgreementMatrix.EscalationCount = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EscalationCount, 0);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.IsSuspended.Load && serviceLevelAgreementMatrix.LoadSpan.IsSuspended.State != LoadSpanState.Dirty)
                 {
                     // The fallback is false for this bool, and the same applies to PendingDeletion
                     // below.
-                    serviceLevelAgreementMatrix.IsSuspended = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsSuspended, false);
+                    serviceLevelAgreementMatrix.IsSuspended = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsSuspended, false);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.PendingDeletion.Load && serviceLevelAgreementMatrix.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.PendingDeletion = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+                    serviceLevelAgreementMatrix.PendingDeletion = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.CreatedDate.Load && serviceLevelAgreementMatrix.LoadSpan.CreatedDate.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.CreatedDate = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.CreatedDate = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreatedDate, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.AcknowledgmentExpected.Load && serviceLevelAgreementMatrix.LoadSpan.AcknowledgmentExpected.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.AcknowledgmentExpected = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentExpected, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.AcknowledgmentExpected = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentExpected, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.AcknowledgmentActual.Load && serviceLevelAgreementMatrix.LoadSpan.AcknowledgmentActual.State != LoadSpanState.Dirty)
                 {
-                    serviceLevelAgreementMatrix.AcknowledgmentActual = (DateTime)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentActual, DateTime.MinValue);
+                    serviceLevelAgreementMatrix.AcknowledgmentActual = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AcknowledgmentActual, DateTime.MinValue);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.EscalationType.Load && serviceLevelAgreementMatrix.LoadSpan.EscalationType.State != LoadSpanState.Dirty)
                 {
                     // The fallback here is -1. The enum cast does not check that the int matches a
                     // defined EscalationTypes member, so any stored number comes through as it is.
-                    serviceLevelAgreementMatrix.EscalationType = (Fenvolia.cSupport.Entities.EscalationTypes)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EscalationType, -1);
+                    serviceLevelAgreementMatrix.EscalationType = (Fenvolia.cSupport.Entities.EscalationTypes)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EscalationType, -1);
                 }
                 if(serviceLevelAgreementMatrix.LoadSpan.NextEscalationEvent.Load && serviceLevelAgreementMatrix.LoadSpan.NextEscalationEvent.State != LoadSpanState.Dirty)
                 {
                     // The NextEscalationEvent property is read from NEXT_ESCALATION_TYPE, with a
                     // fallback of 0. As with EscalationType, the cast does not check that the
                     // value matches a defined member.
-                    serviceLevelAgreementMatrix.NextEscalationEvent = (Fenvolia.cSupport.Entities.EscalationEvents)(int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NextEscalationEvent, 0);
+                    serviceLevelAgreementMatrix.NextEscalationEvent = (Fenvolia.cSupport.Entities.EscalationEvents)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.NextEscalationEvent, 0);
                 }
 
                 // Load the EffectiveSla.
                 int effectiveSlaIdentifier = 0;
                 if(serviceLevelAgreementMatrix.LoadSpan.EffectiveSla.Load && serviceLevelAgreementMatrix.LoadSpan.EffectiveSla.State != LoadSpanState.Dirty)
                 {
-                    effectiveSlaIdentifier = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EffectiveSlaIdentifier, 0);
+                    effectiveSlaIdentifier = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EffectiveSlaIdentifier, 0);
                     // Only a positive SLA_ID produces a reference to a specific SLA. Zero or a
                     // negative value gives a blank ServiceLevelAgreement, so this branch always
                     // leaves a non-null object in EffectiveSla.

@@ -512,7 +512,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ((reader != null) && reader.Read())
 				{
 					//extract the identifier (and the load span so we know what to load from the reader)
-					return this.LoadFromReader(new Skill((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new Skill(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				//not found; indicated with a null reference
@@ -608,7 +608,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						//create a new entity and pass the request identifier to the constructor
-						skill = new Skill((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						skill = new Skill(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 						//load the output
 						collection.Add(this.LoadFromReader(skill, reader));
@@ -784,7 +784,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// unsaved changes survive a Fill. GetColumnsToSelect uses the same Load and
 					// not-Dirty test, so every column read here has been selected. The two
 					// conditions must stay in step, or the read fails on a missing column.
-					skill.Level = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Level, 0);
+					skill.Level = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Level, 0);
 				}
 
 				// One variable is reused for both foreign keys. Each branch assigns it before
@@ -793,7 +793,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//process foreign key properties
 				if (skill.LoadSpan.SupportRepresentative.Load && (skill.LoadSpan.SupportRepresentative.State != LoadSpanState.Dirty))
 				{
-					foriegnKeyIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SupportRepresentativeIdentifier, 0);
+					foriegnKeyIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SupportRepresentativeIdentifier, 0);
 					// A database NULL comes back as the default 0, so zero or less means "no
 					// representative". The property then gets a new, unsaved instance instead of a
 					// null reference.
@@ -817,7 +817,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				//process foreign key properties
 				if (skill.LoadSpan.Category.Load && (skill.LoadSpan.Category.State != LoadSpanState.Dirty))
 				{
-					foriegnKeyIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
+					foriegnKeyIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CategoryIdentifier, 0);
 					if (foriegnKeyIdentifier > 0)
 					{
 						//did we get a different reference?

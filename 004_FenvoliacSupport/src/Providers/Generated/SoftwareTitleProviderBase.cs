@@ -370,7 +370,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-							var e = new SoftwareTitle((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+							var e = new SoftwareTitle(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 							return LoadFromReader(e, reader);
 				}
 				return null;
@@ -435,7 +435,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						SoftwareTitle softwareTitle;
 						do
 						{
-							softwareTitle = new SoftwareTitle((int) DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+							softwareTitle = new SoftwareTitle(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 							var addSoftwareTitle = LoadFromReader(softwareTitle, reader);
 							collection.Add(addSoftwareTitle);
 						}
@@ -551,15 +551,15 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if ( softwareTitle.LoadSpan.Title.Load && softwareTitle.LoadSpan.Title.State != LoadSpanState.Dirty)
 				{
 					// string.Empty is passed as the fallback for this column.
-					softwareTitle.Title = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, string.Empty);
+					softwareTitle.Title = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Title, string.Empty);
 				}
 				if ( softwareTitle.LoadSpan.Publisher.Load && softwareTitle.LoadSpan.Publisher.State != LoadSpanState.Dirty)
 				{
-					softwareTitle.Publisher = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Publisher, string.Empty);
+					softwareTitle.Publisher = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Publisher, string.Empty);
 				}
 				if ( softwareTitle.LoadSpan.Version.Load && softwareTitle.LoadSpan.Version.State != LoadSpanState.Dirty)
 				{
-					softwareTitle.Version = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Version, string.Empty);
+					softwareTitle.Version = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Version, string.Empty);
 				}
 				if ( softwareTitle.LoadSpan.License.Load && softwareTitle.LoadSpan.License.State != LoadSpanState.Dirty)
 				{

@@ -388,7 +388,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
                 if (reader != null && reader.Read())
                 {
-                    return LoadFromReader(new SqlReportPermission((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+                    return LoadFromReader(new SqlReportPermission(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
                 }
 
                 return null;
@@ -465,7 +465,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     {                        
                         // The identifier is read from the ID column, which GetColumnsToSelect
                         // always includes.
-                        sqlReportPermission = new SqlReportPermission((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        sqlReportPermission = new SqlReportPermission(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
                         sqlReportPermissionCollection.Add(LoadFromReader(sqlReportPermission, reader));
                     } while (reader.Read());
@@ -622,13 +622,13 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // A NULL report guid comes back as Guid.Empty, the same value Insert and
                     // Update write as NULL.
-                    sqlReportPermission.SqlReportGuid = (Guid)DataAccessHelper.GetValueFromReader(reader, "ID_SQL_REPORT", Guid.Empty);
+                    sqlReportPermission.SqlReportGuid = DataAccessHelper.GetValueFromReader(reader, "ID_SQL_REPORT", Guid.Empty);
                 }
                 				
                 int RepGroupIdentifier = 0;
                 if (sqlReportPermission.LoadSpan.RepGroup.Load && (sqlReportPermission.LoadSpan.RepGroup.State != LoadSpanState.Dirty))
                 {
-                    RepGroupIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_REP_GROUP", 0);
+                    RepGroupIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_REP_GROUP", 0);
 
                     // A stored group identifier of 0 or less, including NULL read as 0, yields an
                     // empty Group instead of null.

@@ -1149,7 +1149,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// A new entity is built from the row's ID, which is 0 if the column is NULL,
 					// using the caller's loadSpan. Only the first row is used, even when the query
 					// matches more than one.
-					return LoadFromReader(new Fenvolia.cSupport.Entities.SupportRepresentative((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new Fenvolia.cSupport.Entities.SupportRepresentative(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 
 				// No matching row gives null here, not an exception.
@@ -1254,7 +1254,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// Each row gets its own entity built from that row's ID, and all the
 						// entities share the one loadSpan instance passed in.
-						supportRepresentative = new Fenvolia.cSupport.Entities.SupportRepresentative((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						supportRepresentative = new Fenvolia.cSupport.Entities.SupportRepresentative(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						supportRepresentatives.Add(this.LoadFromReader(supportRepresentative, reader));
 					} while (reader.Read());
 
@@ -1444,82 +1444,82 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// A NULL column gives Guid.Empty. String columns below default to
 					// string.Empty, so a loaded string property is never null.
-					supportRepresentative.Guid = (Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
+					supportRepresentative.Guid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Guid, Guid.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.FirstName.Load && supportRepresentative.LoadSpan.FirstName.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.FirstName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstName, string.Empty);
+					supportRepresentative.FirstName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstName, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.LastName.Load && supportRepresentative.LoadSpan.LastName.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.LastName = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastName, string.Empty);
+					supportRepresentative.LastName = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LastName, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.EmailAddress.Load && supportRepresentative.LoadSpan.EmailAddress.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.EmailAddress = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailAddress, string.Empty);
+					supportRepresentative.EmailAddress = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EmailAddress, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.Login.Load && supportRepresentative.LoadSpan.Login.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.Login = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Login, string.Empty);
+					supportRepresentative.Login = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Login, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.Password.Load && supportRepresentative.LoadSpan.Password.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.Password = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
+					supportRepresentative.Password = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Password, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.PagerAddress.Load && supportRepresentative.LoadSpan.PagerAddress.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.PagerAddress = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PagerAddress, string.Empty);
+					supportRepresentative.PagerAddress = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PagerAddress, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.HomeView.Load && supportRepresentative.LoadSpan.HomeView.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.HomeView = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HomeView, string.Empty);
+					supportRepresentative.HomeView = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.HomeView, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.PendingDeletion.Load && supportRepresentative.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					supportRepresentative.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 
 				if (supportRepresentative.LoadSpan.ShowConfigurationWizard.Load && supportRepresentative.LoadSpan.ShowConfigurationWizard.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.ShowConfigurationWizard = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShowConfigurationWizard, false);
+					supportRepresentative.ShowConfigurationWizard = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShowConfigurationWizard, false);
 				}
 
 				if (supportRepresentative.LoadSpan.IsAdministrator.Load && supportRepresentative.LoadSpan.IsAdministrator.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.IsAdministrator = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAdministrator, false);
+					supportRepresentative.IsAdministrator = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAdministrator, false);
 				}
 
 				if (supportRepresentative.LoadSpan.IsAvailableForRouting.Load && supportRepresentative.LoadSpan.IsAvailableForRouting.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.IsAvailableForRouting = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAvailableForRouting, false);
+					supportRepresentative.IsAvailableForRouting = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAvailableForRouting, false);
 				}
 
 				if (supportRepresentative.LoadSpan.IsKnowledgeApprover.Load && supportRepresentative.LoadSpan.IsKnowledgeApprover.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.IsKnowledgeApprover = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsKnowledgeApprover, false);
+					supportRepresentative.IsKnowledgeApprover = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsKnowledgeApprover, false);
 				}
 
 				if (supportRepresentative.LoadSpan.AllowIncidentDataOverride.Load && supportRepresentative.LoadSpan.AllowIncidentDataOverride.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.AllowIncidentDataOverride = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowIncidentDataOverride, false);
+					supportRepresentative.AllowIncidentDataOverride = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowIncidentDataOverride, false);
 				}
 
 				if (supportRepresentative.LoadSpan.AllowApproverOverride.Load && supportRepresentative.LoadSpan.AllowApproverOverride.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.AllowApproverOverride = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowApproverOverride, false);
+					supportRepresentative.AllowApproverOverride = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowApproverOverride, false);
 				}
 
 				if (supportRepresentative.LoadSpan.EnableTab.Load && supportRepresentative.LoadSpan.EnableTab.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.EnableTab = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableTab, false);
+					supportRepresentative.EnableTab = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableTab, false);
 				}
 
 				if (supportRepresentative.LoadSpan.ViewPageSize.Load && supportRepresentative.LoadSpan.ViewPageSize.State != LoadSpanState.Dirty)
@@ -1527,70 +1527,70 @@ namespace Fenvolia.cSupport.Providers.Generated
 					// The default must be a boxed short because unboxing requires the exact type.
 					// A plain 0 would be boxed as int and make this cast throw. The column must
 					// also deliver a short, that is, smallint.
-					supportRepresentative.ViewPageSize = (short)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ViewPageSize, (short)0);
+					supportRepresentative.ViewPageSize = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ViewPageSize, (short)0);
 				}
 
 				if (supportRepresentative.LoadSpan.Phone.Load && supportRepresentative.LoadSpan.Phone.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.Phone = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Phone, string.Empty);
+					supportRepresentative.Phone = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Phone, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.IsVendor.Load && supportRepresentative.LoadSpan.IsVendor.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.IsVendor = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsVendor, false);
+					supportRepresentative.IsVendor = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsVendor, false);
 				}
 
 				if (supportRepresentative.LoadSpan.ShowConfigTab.Load && supportRepresentative.LoadSpan.ShowConfigTab.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.ShowConfigTab = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShowConfigTab, false);
+					supportRepresentative.ShowConfigTab = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShowConfigTab, false);
 				}
 
 				if (supportRepresentative.LoadSpan.UseSilverlightCharts.Load && supportRepresentative.LoadSpan.UseSilverlightCharts.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.UseSilverlightCharts = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseSilverlightCharts, false);
+					supportRepresentative.UseSilverlightCharts = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UseSilverlightCharts, false);
 				}
 
 				if (supportRepresentative.LoadSpan.AllowMobileAccess.Load && supportRepresentative.LoadSpan.AllowMobileAccess.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.AllowMobileAccess = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowMobileAccess, false);
+					supportRepresentative.AllowMobileAccess = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AllowMobileAccess, false);
 				}
 
 				if (supportRepresentative.LoadSpan.EnableMobileStyles.Load && supportRepresentative.LoadSpan.EnableMobileStyles.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.EnableMobileStyles = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableMobileStyles, false);
+					supportRepresentative.EnableMobileStyles = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.EnableMobileStyles, false);
 				}
 
 				if (supportRepresentative.LoadSpan.MobileCustomFieldCount.Load && supportRepresentative.LoadSpan.MobileCustomFieldCount.State != LoadSpanState.Dirty)
 				{
 					// The unbox to int requires the column to deliver an int value.
-					supportRepresentative.MobileCustomFieldCount = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MobileCustomFieldCount, 0);
+					supportRepresentative.MobileCustomFieldCount = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.MobileCustomFieldCount, 0);
 				}
 
 				if (supportRepresentative.LoadSpan.ShowReportsTab.Load && supportRepresentative.LoadSpan.ShowReportsTab.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.ShowReportsTab = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShowReportsTab, false);
+					supportRepresentative.ShowReportsTab = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ShowReportsTab, false);
 				}
 
 				if (supportRepresentative.LoadSpan.TimeZoneKey.Load && supportRepresentative.LoadSpan.TimeZoneKey.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.TimeZoneKey = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TimeZoneKey, string.Empty);
+					supportRepresentative.TimeZoneKey = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TimeZoneKey, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.DesktopCreateToolbarSettings.Load && supportRepresentative.LoadSpan.DesktopCreateToolbarSettings.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.DesktopCreateToolbarSettings = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DesktopCreateToolbarSettings, string.Empty);
+					supportRepresentative.DesktopCreateToolbarSettings = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DesktopCreateToolbarSettings, string.Empty);
 				}
 
 				if (supportRepresentative.LoadSpan.ToolbarMode.Load && supportRepresentative.LoadSpan.ToolbarMode.State != LoadSpanState.Dirty)
 				{
 					// A NULL column gives -1, which is cast to the enum whether or not the enum
 					// defines -1.
-					supportRepresentative.ToolbarMode = (Fenvolia.cSupport.Entities.ToolbarMode)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ToolbarMode, -1);
+					supportRepresentative.ToolbarMode = (Fenvolia.cSupport.Entities.ToolbarMode)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ToolbarMode, -1);
 				}
 
 				if (supportRepresentative.LoadSpan.DesktopCreateToolbarLocation.Load && supportRepresentative.LoadSpan.DesktopCreateToolbarLocation.State != LoadSpanState.Dirty)
 				{
-					supportRepresentative.DesktopCreateToolbarLocation = (Fenvolia.cSupport.Entities.DesktopCreateToolbarLocations)(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DesktopCreateToolbarLocation, -1);
+					supportRepresentative.DesktopCreateToolbarLocation = (Fenvolia.cSupport.Entities.DesktopCreateToolbarLocations)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DesktopCreateToolbarLocation, -1);
 				}
 
 				// temp is shared by all the relation blocks below. Each block assigns it before
@@ -1599,7 +1599,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.DefaultDashboard.Load && supportRepresentative.LoadSpan.DefaultDashboard.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultDashboardIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultDashboardIdentifier, 0);
 					// An ID above 0 refers to a row. An ID of 0, a negative ID or NULL gives a new
 					// empty entity, so after this block the property is never null.
 					if (temp > 0)
@@ -1620,7 +1620,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.FirstRepToNotify.Load && supportRepresentative.LoadSpan.FirstRepToNotify.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstRepToNotifyIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.FirstRepToNotifyIdentifier, 0);
 					if (temp > 0)
 					{
 						if (temp != supportRepresentative.FirstRepToNotify.Identifier)
@@ -1638,7 +1638,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.SecondRepToNotify.Load && supportRepresentative.LoadSpan.SecondRepToNotify.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondRepToNotifyIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SecondRepToNotifyIdentifier, 0);
 					if (temp > 0)
 					{
 						if (temp != supportRepresentative.SecondRepToNotify.Identifier)
@@ -1656,7 +1656,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.Location.Load && supportRepresentative.LoadSpan.Location.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LocationIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.LocationIdentifier, 0);
 					if (temp > 0)
 					{
 						if (temp != supportRepresentative.Location.Identifier)
@@ -1672,7 +1672,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.DefaultGroup.Load && supportRepresentative.LoadSpan.DefaultGroup.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultGroupIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DefaultGroupIdentifier, 0);
 					if (temp > 0)
 					{
 						if (temp != supportRepresentative.DefaultGroup.Identifier)
@@ -1688,7 +1688,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.AssociatedConfigurationItem.Load && supportRepresentative.LoadSpan.AssociatedConfigurationItem.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AssociatedConfigurationItemIdentifier, 0);
 					if (temp > 0)
 					{
 						if (temp != supportRepresentative.AssociatedConfigurationItem.Identifier)
@@ -1704,7 +1704,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				
 				if (supportRepresentative.LoadSpan.AvatarImage.Load && supportRepresentative.LoadSpan.AvatarImage.State != LoadSpanState.Dirty)
 				{
-					temp = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvatarImageIdentifier, 0);
+					temp = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.AvatarImageIdentifier, 0);
 					if (temp > 0)
 					{
 						if (temp != supportRepresentative.AvatarImage.Identifier)
@@ -2498,7 +2498,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					Fenvolia.cSupport.Entities.SupportRepresentative instance = new Fenvolia.cSupport.Entities.SupportRepresentative((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Fenvolia.cSupport.Entities.SupportRepresentative instance = new Fenvolia.cSupport.Entities.SupportRepresentative(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(instance, reader);
 				}
 

@@ -382,7 +382,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					return LoadFromReader(new TemplateProduct((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new TemplateProduct(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				return null;
 			}
@@ -442,7 +442,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 					TemplateProduct templateProduct = null;
 					do
 					{
-						templateProduct = new TemplateProduct((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						templateProduct = new TemplateProduct(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						templateProductCollection.Add(LoadFromReader(templateProduct, reader));
 					}
 					while (reader.Read());
@@ -547,35 +547,35 @@ namespace Fenvolia.cSupport.Providers.Generated {
                 templateProduct.SetLoadingStatus(true);
 			    if (templateProduct.LoadSpan.Rate.Load && templateProduct.LoadSpan.Rate.State != LoadSpanState.Dirty)
 			    {
-				    templateProduct.Rate = (Decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Rate, 0.0M);
+				    templateProduct.Rate = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Rate, 0.0M);
 			    }
 			    if (templateProduct.LoadSpan.Quantity.Load && templateProduct.LoadSpan.Quantity.State != LoadSpanState.Dirty)
 			    {
-				    templateProduct.Quantity = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Quantity, 0);
+				    templateProduct.Quantity = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Quantity, 0);
 			    }
 			    if (templateProduct.LoadSpan.CreateAssetRecordUponReceipt.Load && templateProduct.LoadSpan.CreateAssetRecordUponReceipt.State != LoadSpanState.Dirty)
 			    {
-				    templateProduct.CreateAssetRecordUponReceipt = (Boolean)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateAssetRecordUponReceipt, false);
+				    templateProduct.CreateAssetRecordUponReceipt = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CreateAssetRecordUponReceipt, false);
 			    }
 			    if (templateProduct.LoadSpan.DeliveryDateInterval.Load && templateProduct.LoadSpan.DeliveryDateInterval.State != LoadSpanState.Dirty)
 			    {
-				    templateProduct.DeliveryDateInterval = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryDateInterval, 0);
+				    templateProduct.DeliveryDateInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.DeliveryDateInterval, 0);
 			    }
 			    if (templateProduct.LoadSpan.ExpectedDateInterval.Load && templateProduct.LoadSpan.ExpectedDateInterval.State != LoadSpanState.Dirty)
 			    {
-				    templateProduct.ExpectedDateInterval = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ExpectedDateInterval, 0);
+				    templateProduct.ExpectedDateInterval = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ExpectedDateInterval, 0);
 			    }
 			    if (templateProduct.LoadSpan.Comments.Load && templateProduct.LoadSpan.Comments.State != LoadSpanState.Dirty)
 			    {
 				    // String.Empty is the fallback here, so a missing comment loads as empty text
 				    // rather than null.
-				    templateProduct.Comments = (String)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, String.Empty);
+				    templateProduct.Comments = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Comments, String.Empty);
 			    }
 				// Shared by both foreign keys and overwritten by each read below.
 				Int32 fkIdentifier = 0;
 			    if (templateProduct.LoadSpan.Template.Load && templateProduct.LoadSpan.Template.State != LoadSpanState.Dirty)
 			    {
-				    fkIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
+				    fkIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.TemplateIdentifier, 0);
 				    if (fkIdentifier > 0)
 				    {
 				        // The existing related object is kept when the identifier is unchanged, so
@@ -594,7 +594,7 @@ namespace Fenvolia.cSupport.Providers.Generated {
 			    }
 			    if (templateProduct.LoadSpan.VendorProduct.Load && templateProduct.LoadSpan.VendorProduct.State != LoadSpanState.Dirty)
 			    {
-				    fkIdentifier = (Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.VendorProductIdentifier, 0);
+				    fkIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.VendorProductIdentifier, 0);
 				    if (fkIdentifier > 0)
 				    {
 				        if (fkIdentifier != templateProduct.VendorProduct.Identifier)

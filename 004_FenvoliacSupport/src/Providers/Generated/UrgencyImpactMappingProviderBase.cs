@@ -431,7 +431,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the ID column of the row. A NULL value there falls
 					// back to 0.
-					return this.LoadFromReader(new UrgencyImpactMapping((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return this.LoadFromReader(new UrgencyImpactMapping(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				else
 				{
@@ -525,7 +525,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					UrgencyImpactMapping urgencyImpactMapping = null;
 					do
 					{
-						urgencyImpactMapping = new UrgencyImpactMapping((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						urgencyImpactMapping = new UrgencyImpactMapping(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						urgencyImpactMappingCollection.Add(this.LoadFromReader(urgencyImpactMapping, reader));
 					}
 					while (reader.Read());
@@ -671,7 +671,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// is not overwritten with the stored value.
 				if (urgencyImpactMapping.LoadSpan.PendingDeletion.Load && urgencyImpactMapping.LoadSpan.PendingDeletion.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					urgencyImpactMapping.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+					urgencyImpactMapping.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 				}
 				if (urgencyImpactMapping.LoadSpan.Priority.Load && urgencyImpactMapping.LoadSpan.Priority.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
@@ -683,7 +683,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (urgencyImpactMapping.LoadSpan.Urgency.Load && urgencyImpactMapping.LoadSpan.Urgency.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					urgencyIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
+					urgencyIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.UrgencyIdentifier, 0);
 
 					// A positive identifier keeps the existing Urgency object when it already has
 					// the same identifier. Otherwise a new one is created for that identifier.
@@ -704,7 +704,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (urgencyImpactMapping.LoadSpan.Impact.Load && urgencyImpactMapping.LoadSpan.Impact.State != Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					impactIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
+					impactIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ImpactIdentifier, 0);
 
 					// A positive identifier keeps the existing Impact object when it already has
 					// the same identifier. Otherwise a new one is created for that identifier.
@@ -865,7 +865,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (reader != null && reader.Read())
 				{
-					UrgencyImpactMapping foundEntity = new UrgencyImpactMapping((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					UrgencyImpactMapping foundEntity = new UrgencyImpactMapping(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(foundEntity, reader);
 				}
 				else

@@ -465,7 +465,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 				{
 					// The identifier column is read first. A null ID becomes 0.
-					Urgency urgency = new Urgency((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Urgency urgency = new Urgency(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(urgency, reader);
 				}
 
@@ -587,7 +587,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					Urgency urgency = null;
 					do
 					{
-						urgency = new Urgency((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						urgency = new Urgency(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(urgency, reader));
 					}
 					while (reader.Read());
@@ -812,9 +812,9 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				// Dirty properties are skipped so unsaved edits are not overwritten by stored
 				// values. GetColumnsToSelect applies the same rule, so change both together.
-				if(urgency.LoadSpan.Name.Load && urgency.LoadSpan.Name.State != LoadSpanState.Dirty) urgency.Name = (string)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
-				if(urgency.LoadSpan.Position.Load && urgency.LoadSpan.Position.State != LoadSpanState.Dirty) urgency.Position = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
-				if(urgency.LoadSpan.PendingDeletion.Load && urgency.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty) urgency.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
+				if(urgency.LoadSpan.Name.Load && urgency.LoadSpan.Name.State != LoadSpanState.Dirty) urgency.Name = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Name, string.Empty);
+				if(urgency.LoadSpan.Position.Load && urgency.LoadSpan.Position.State != LoadSpanState.Dirty) urgency.Position = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Position, 0);
+				if(urgency.LoadSpan.PendingDeletion.Load && urgency.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty) urgency.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PendingDeletion, false);
 
 				urgency.SetLoadingStatus(false);
 			}
@@ -943,7 +943,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					
 				if (reader != null && reader.Read())
 				{
-					Urgency urgencyFound = new Urgency((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Urgency urgencyFound = new Urgency(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return LoadFromReader(urgencyFound, reader);
 				}
 				

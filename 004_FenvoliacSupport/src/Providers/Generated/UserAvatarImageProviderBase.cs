@@ -306,7 +306,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
         if (reader != null && reader.Read())
         {
-          return this.LoadFromReader(new UserAvatarImage((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+          return this.LoadFromReader(new UserAvatarImage(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
         }
         else
         {
@@ -382,7 +382,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
           do
           {
-            userAvatarImage = new UserAvatarImage((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+            userAvatarImage = new UserAvatarImage(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
             collection.Add(this.LoadFromReader(userAvatarImage, reader));
           }

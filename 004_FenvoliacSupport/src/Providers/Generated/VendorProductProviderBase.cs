@@ -333,7 +333,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					return LoadFromReader(new VendorProduct((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
+					return LoadFromReader(new VendorProduct(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan), reader);
 				}
 				return null;
 			}
@@ -387,7 +387,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					VendorProduct entity = null;
 					do
 					{
-						entity = new VendorProduct((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+						entity = new VendorProduct(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 						collection.Add(LoadFromReader(entity, reader));
 					} while (reader.Read());
 					collection.IsLoading = false;
@@ -476,7 +476,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				vendorProduct.SetLoadingStatus(true);
 				if (vendorProduct.LoadSpan.Price.Load && vendorProduct.LoadSpan.Price.State != LoadSpanState.Dirty)
 				{
-					vendorProduct.Price = (Decimal)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Price, 0.0m);
+					vendorProduct.Price = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Price, 0.0m);
 				}
 				int relatedEntityIdentifier = 0;
 
@@ -484,7 +484,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (vendorProduct.LoadSpan.Customer.Load && vendorProduct.LoadSpan.Customer.State != LoadSpanState.Dirty)
 				{
-					relatedEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
+					relatedEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CustomerIdentifier, 0);
 					if (relatedEntityIdentifier > 0)
 					{
 						if (relatedEntityIdentifier != vendorProduct.Customer.Identifier)
@@ -504,7 +504,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (vendorProduct.LoadSpan.Company.Load && vendorProduct.LoadSpan.Company.State != LoadSpanState.Dirty)
 				{
-					relatedEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
+					relatedEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.CompanyIdentifier, 0);
 					if (relatedEntityIdentifier > 0)
 					{
 						if (relatedEntityIdentifier != vendorProduct.Company.Identifier)
@@ -524,7 +524,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (vendorProduct.LoadSpan.SupportRepresentative.Load && vendorProduct.LoadSpan.SupportRepresentative.State != LoadSpanState.Dirty)
 				{
-					relatedEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SupportRepresentativeIdentifier, 0);
+					relatedEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.SupportRepresentativeIdentifier, 0);
 					if (relatedEntityIdentifier > 0)
 					{
 						if (relatedEntityIdentifier != vendorProduct.SupportRepresentative.Identifier)
@@ -544,7 +544,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (vendorProduct.LoadSpan.Product.Load && vendorProduct.LoadSpan.Product.State != LoadSpanState.Dirty)
 				{
-					relatedEntityIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ProductIdentifier, 0);
+					relatedEntityIdentifier = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ProductIdentifier, 0);
 					if (relatedEntityIdentifier > 0)
 					{
 						if (relatedEntityIdentifier != vendorProduct.Product.Identifier)

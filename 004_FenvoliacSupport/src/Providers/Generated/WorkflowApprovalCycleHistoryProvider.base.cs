@@ -445,7 +445,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					return LoadFromReader(new Fenvolia.cSupport.Entities.WorkflowApprovalCycleHistory((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new Fenvolia.cSupport.Entities.WorkflowApprovalCycleHistory(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				// No matching row gives null here, not an exception. When several rows match, only
 				// the first is used.
@@ -529,7 +529,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// The ID column is read first to construct the entity; GetColumnsToSelect
 						// always includes it.
-						workflowApprovalCycleHistory = new Fenvolia.cSupport.Entities.WorkflowApprovalCycleHistory((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						workflowApprovalCycleHistory = new Fenvolia.cSupport.Entities.WorkflowApprovalCycleHistory(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						workflowApprovalCycleHistories.Add(LoadFromReader(workflowApprovalCycleHistory, reader));
 					} while (reader.Read());
 					workflowApprovalCycleHistories.IsLoading = false;
@@ -671,18 +671,18 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// GetColumnsToSelect leaves the same columns out of the query.
 				if (workflowApprovalCycleHistory.LoadSpan.IsAfter.Load && workflowApprovalCycleHistory.LoadSpan.IsAfter.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					workflowApprovalCycleHistory.IsAfter = (bool)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAfter, false);
+					workflowApprovalCycleHistory.IsAfter = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IsAfter, false);
 				}
 				if (workflowApprovalCycleHistory.LoadSpan.Synopsis.Load && workflowApprovalCycleHistory.LoadSpan.Synopsis.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					workflowApprovalCycleHistory.Synopsis = (string)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Synopsis, string.Empty);
+					workflowApprovalCycleHistory.Synopsis = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Synopsis, string.Empty);
 				}
 				// A single variable is reused for all four foreign keys. Each branch overwrites it
 				// before using it.
 				int foreignKeyValue = 0;
 				if (workflowApprovalCycleHistory.LoadSpan.WorkflowApprovalCycle.Load && workflowApprovalCycleHistory.LoadSpan.WorkflowApprovalCycle.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkflowApprovalCycleIdentifier, 0);
+					foreignKeyValue = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkflowApprovalCycleIdentifier, 0);
 					// A stored key of zero or less means there is no link; 0 is also the fallback
 					// passed to GetValueFromReader above. The property is then set to a new
 					// unsaved entity rather than to null.
@@ -704,7 +704,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (workflowApprovalCycleHistory.LoadSpan.IncidentApprovalHistoryEntry.Load && workflowApprovalCycleHistory.LoadSpan.IncidentApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentApprovalHistoryEntryIdentifier, 0);
+					foreignKeyValue = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.IncidentApprovalHistoryEntryIdentifier, 0);
 					if (foreignKeyValue > 0)
 					{
 						if (foreignKeyValue != workflowApprovalCycleHistory.IncidentApprovalHistoryEntry.Identifier)
@@ -719,7 +719,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (workflowApprovalCycleHistory.LoadSpan.ChangeApprovalHistoryEntry.Load && workflowApprovalCycleHistory.LoadSpan.ChangeApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeApprovalHistoryEntryIdentifier, 0);
+					foreignKeyValue = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ChangeApprovalHistoryEntryIdentifier, 0);
 					if (foreignKeyValue > 0)
 					{
 						if (foreignKeyValue != workflowApprovalCycleHistory.ChangeApprovalHistoryEntry.Identifier)
@@ -734,7 +734,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				if (workflowApprovalCycleHistory.LoadSpan.PurchaseApprovalHistoryEntry.Load && workflowApprovalCycleHistory.LoadSpan.PurchaseApprovalHistoryEntry.State != Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty)
 				{
-					foreignKeyValue = (int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseApprovalHistoryEntryIdentifier, 0);
+					foreignKeyValue = Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.PurchaseApprovalHistoryEntryIdentifier, 0);
 					if (foreignKeyValue > 0)
 					{
 						if (foreignKeyValue != workflowApprovalCycleHistory.PurchaseApprovalHistoryEntry.Identifier)

@@ -384,7 +384,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				if (reader != null && reader.Read())
 					return LoadFromReader(
 						new WorkflowApprovalCycle(
-							(System.Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+							DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 							loadSpan),
 						reader);
 				else
@@ -472,7 +472,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do
 					{
 						workflowApprovalCycle = new WorkflowApprovalCycle(
-							(System.Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
+							DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0),
 							loadSpan);
 						workflowApprovalCycleCollection.Add(LoadFromReader(workflowApprovalCycle, reader));
 					
@@ -646,12 +646,12 @@ namespace Fenvolia.cSupport.Providers.Generated
 				// Dirty properties are skipped so that unsaved in-memory changes are not
 				// overwritten by database values. GetColumnsToSelect omits the same columns.
 				if (workflowApprovalCycle.LoadSpan.WorkflowGroupGuid.Load && workflowApprovalCycle.LoadSpan.WorkflowGroupGuid.State != LoadSpanState.Dirty)
-					workflowApprovalCycle.WorkflowGroupGuid = (System.Guid)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkflowGroupGuid, System.Guid.Empty);
+					workflowApprovalCycle.WorkflowGroupGuid = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.WorkflowGroupGuid, System.Guid.Empty);
 				if (workflowApprovalCycle.LoadSpan.Status.Load && workflowApprovalCycle.LoadSpan.Status.State != LoadSpanState.Dirty)
-					workflowApprovalCycle.Status = (ApprovalStatus)(System.Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Status, -1);
+					workflowApprovalCycle.Status = (ApprovalStatus)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Status, -1);
 				if (workflowApprovalCycle.LoadSpan.ApprovalCycle.Load && workflowApprovalCycle.LoadSpan.ApprovalCycle.State != LoadSpanState.Dirty)
 				{
-					int v = (System.Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalCycleIdentifier, 0);
+					int v = DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.ApprovalCycleIdentifier, 0);
 					// A positive key keeps the existing ApprovalCycle instance when it already has
 					// that identifier. A new instance is created only when the key differs.
 					if (v > 0)

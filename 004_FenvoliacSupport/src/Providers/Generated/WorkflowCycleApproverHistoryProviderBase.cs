@@ -726,7 +726,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				{
 					// The entity is built from the row's ID, which becomes 0 when the value is
 					// NULL, and then filled from the same row.
-					return LoadFromReader(new Fenvolia.cSupport.Entities.WorkflowCycleApproverHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+					return LoadFromReader(new Fenvolia.cSupport.Entities.WorkflowCycleApproverHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
 				}
 				else
 				{
@@ -818,7 +818,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					{
 						// A new entity is created per row, and every entity shares the same load
 						// span instance.
-						workflowCycleApproverHistory = new Fenvolia.cSupport.Entities.WorkflowCycleApproverHistory((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+						workflowCycleApproverHistory = new Fenvolia.cSupport.Entities.WorkflowCycleApproverHistory(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 						workflowCycleApproverHistoryCollection.Add(LoadFromReader(workflowCycleApproverHistory, reader));
 					} while (reader.Read());
 
@@ -977,7 +977,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 						LoadSpanState.Dirty)
 				{
 						// A NULL SYNOPSIS becomes an empty string, not null.
-						workflowCycleApproverHistory.Synopsis = (string)DataAccessHelper.GetValueFromReader(reader, "SYNOPSIS", string.Empty);
+						workflowCycleApproverHistory.Synopsis = DataAccessHelper.GetValueFromReader(reader, "SYNOPSIS", string.Empty);
 				}
 				// This one variable is reused for each of the four foreign key columns in turn.
 				int synopsisentryIdentifier = 0;
@@ -985,7 +985,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					&& workflowCycleApproverHistory.LoadSpan.WorkflowCycleApprover.State !=
 						LoadSpanState.Dirty)
 				{
-					synopsisentryIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_APPROVER", 0);
+					synopsisentryIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_APPROVER", 0);
 					// With a positive key, the existing related instance is kept when its
 					// identifier already matches, and replaced by a new instance carrying only the
 					// key when it does not. A NULL or zero key, which reads as 0, is replaced by a
@@ -1006,7 +1006,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					&& workflowCycleApproverHistory.LoadSpan.IncidentApprovalHistoryEntry.State !=
 						LoadSpanState.Dirty)
 				{
-					synopsisentryIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_INCIDENT_ENTRY", 0);
+					synopsisentryIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_INCIDENT_ENTRY", 0);
 					if (synopsisentryIdentifier > 0)
 					{
 						if (synopsisentryIdentifier != workflowCycleApproverHistory.IncidentApprovalHistoryEntry.Identifier)
@@ -1023,7 +1023,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					&& workflowCycleApproverHistory.LoadSpan.ChangeApprovalHistoryEntry.State !=
 						LoadSpanState.Dirty)
 				{
-					synopsisentryIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_ENTRY", 0);
+					synopsisentryIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_ENTRY", 0);
 					if (synopsisentryIdentifier > 0)
 					{
 						if (synopsisentryIdentifier != workflowCycleApproverHistory.ChangeApprovalHistoryEntry.Identifier)
@@ -1040,7 +1040,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					&& workflowCycleApproverHistory.LoadSpan.PurchaseApprovalHistoryEntry.State !=
 						LoadSpanState.Dirty)
 				{
-					synopsisentryIdentifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE_ENTRY", 0);
+					synopsisentryIdentifier = DataAccessHelper.GetValueFromReader(reader, "ID_PURCHASE_ENTRY", 0);
 					if (synopsisentryIdentifier > 0)
 					{
 						if (synopsisentryIdentifier != workflowCycleApproverHistory.PurchaseApprovalHistoryEntry.Identifier)

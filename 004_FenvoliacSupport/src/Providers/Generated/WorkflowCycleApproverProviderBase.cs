@@ -697,7 +697,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // Each entity takes its identity from the ID column, defaulting to 0. This is
                     // why GetColumnsToSelect always includes ID.
-                    WorkflowCycleApprover workflowCycleApprover = new WorkflowCycleApprover((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    WorkflowCycleApprover workflowCycleApprover = new WorkflowCycleApprover(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
                     return LoadFromReader(workflowCycleApprover, reader);
                 }
@@ -795,7 +795,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                     do
                     {
                         workflowCycleApprover = new WorkflowCycleApprover(
-                            (int)DataAccessHelper.GetValueFromReader(reader, "ID", 0),
+                            DataAccessHelper.GetValueFromReader(reader, "ID", 0),
                             loadSpan);
 
                         workflowCycleApprovers.Add(LoadFromReader(workflowCycleApprover, reader));
@@ -955,7 +955,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 {
                     // The value read is cast straight to ApprovalStatus, and -1 is used when the
                     // column gives no value.
-                    workflowCycleApprover.Status = (ApprovalStatus)(int)DataAccessHelper.GetValueFromReader(reader, "STATUS", -1);
+                    workflowCycleApprover.Status = (ApprovalStatus)DataAccessHelper.GetValueFromReader(reader, "STATUS", -1);
                 }
 
                 int foreignKey = 0;
@@ -963,7 +963,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (workflowCycleApprover.LoadSpan.WorkflowApprovalCycle.Load 
                     && workflowCycleApprover.LoadSpan.WorkflowApprovalCycle.State != LoadSpanState.Dirty)
                 {
-                    foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_WORKFLOW_CYCLE", 0);
+                    foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_WORKFLOW_CYCLE", 0);
 
                     // A null foreign key reads as 0 through the default, so only positive values
                     // are treated as references.
@@ -989,7 +989,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (workflowCycleApprover.LoadSpan.Customer.Load 
                     && workflowCycleApprover.LoadSpan.Customer.State != LoadSpanState.Dirty)
                 {
-                    foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
+                    foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_CUSTOMER", 0);
 
                     if (foreignKey > 0)
                     {
@@ -1007,7 +1007,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 if (workflowCycleApprover.LoadSpan.Rep.Load 
                     && workflowCycleApprover.LoadSpan.Rep.State != LoadSpanState.Dirty)
                 {
-                    foreignKey = (int)DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
+                    foreignKey = DataAccessHelper.GetValueFromReader(reader, "ID_REP", 0);
 
                     if (foreignKey > 0)
                     {
