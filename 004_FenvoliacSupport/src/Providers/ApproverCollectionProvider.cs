@@ -95,10 +95,10 @@ namespace Fenvolia.cSupport.Providers
 
                     do
                     {
-                        identifier = (int)DataAccessHelper.GetValueFromReader(reader, "ID_ENTITY_APPROVER", 0);
+                        identifier = DataAccessHelper.GetValueFromReader(reader, "ID_ENTITY_APPROVER", 0);
                         // APPROVER_TYPE is the literal 1 or 2 written into the query from this
                         // same enum.
-                        approverType = (ApproverType)(int)DataAccessHelper.GetValueFromReader(reader, "APPROVER_TYPE", 0);
+                        approverType = (ApproverType)DataAccessHelper.GetValueFromReader(reader, "APPROVER_TYPE", 0);
 
                         switch (approverType)
                         {
@@ -116,7 +116,7 @@ namespace Fenvolia.cSupport.Providers
                                 throw new NotSupportedException("Suppot has not been added for the type of the Approver.");
                         }
 
-                        sequenceNumber = (int)DataAccessHelper.GetValueFromReader(reader, "SEQUENCE", 0);
+                        sequenceNumber = DataAccessHelper.GetValueFromReader(reader, "SEQUENCE", 0);
                         approver.Sequence = sequenceNumber;
 
                         collection.Add(approver);

@@ -263,14 +263,14 @@ namespace Fenvolia.cSupport.Providers
 								// as a lookup key. Contains and IndexOf depend on Asset equality
 								// matching it to the loaded instance.
 								Asset retrievedAsset = new Asset(
-									(int)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.AssetIdentifier, 0),
+									DataAccessHelper.GetValueFromReader(reader, DataDefinitions.AssetIdentifier, 0),
 									new AssetLoadSpan());
 								// Rows for assets not in the loaded collection are ignored, for
 								// example assets dropped by the inventory-type filter.
 								if (coll.Contains(retrievedAsset))
 								{
 									int collectionIndex = coll.IndexOf(retrievedAsset);
-									coll[collectionIndex].WorkItemItemCount = (decimal)DataAccessHelper.GetValueFromReader(reader,
+									coll[collectionIndex].WorkItemItemCount = DataAccessHelper.GetValueFromReader(reader,
 										DataDefinitions.AssetUnitCount, new decimal(0.1));
 								}
 							}
@@ -418,14 +418,14 @@ namespace Fenvolia.cSupport.Providers
                                 do
                                 {
                                     Asset retrievedAsset = new Asset(
-                                        (int)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.AssetIdentifier, 0),
+                                        DataAccessHelper.GetValueFromReader(reader, DataDefinitions.AssetIdentifier, 0),
                                         new AssetLoadSpan());
                                     // Each matching row sets WorkItemItemCount on the loaded
                                     // asset. Rows for assets not in the collection are skipped.
                                     if (addCollection.Contains(retrievedAsset))
                                     {
                                         int collectionIndex = addCollection.IndexOf(retrievedAsset);
-                                        addCollection[collectionIndex].WorkItemItemCount = (decimal)DataAccessHelper.GetValueFromReader(reader,
+                                        addCollection[collectionIndex].WorkItemItemCount = DataAccessHelper.GetValueFromReader(reader,
                                             DataDefinitions.AssetUnitCount, new decimal(0.1));
                                     }
                                 }

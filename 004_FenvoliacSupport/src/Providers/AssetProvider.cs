@@ -611,7 +611,7 @@ namespace Fenvolia.cSupport.Providers
             try
             {
                 DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, asset.Identifier);
-                DataAccessService.AddParameter("@type", ProblemStatusProvider.DataDefinitions.TypeColumn, (int)ProblemStatusTypes.Closed);
+                DataAccessService.AddParameter("@type", ProblemStatusProvider.DataDefinitions.TypeColumn, ProblemStatusTypes.Closed);
                 Fenvolia.cSupport.Entities.Collections.AssetCollection assets = LoadCollection(new AssetLoadSpan(false), query);
 
                 // Each open problem adds a row, so only whether any row came back matters.
@@ -649,7 +649,7 @@ namespace Fenvolia.cSupport.Providers
             try
             {
                 DataAccessService.AddParameter("@identifier", DataDefinitions.IdentifierColumn, asset.Identifier);
-                DataAccessService.AddParameter("@type", ChangeStatusProvider.DataDefinitions.TypeColumn, (int)ChangeStatusTypes.Closed);
+                DataAccessService.AddParameter("@type", ChangeStatusProvider.DataDefinitions.TypeColumn, ChangeStatusTypes.Closed);
                 Fenvolia.cSupport.Entities.Collections.AssetCollection assets = LoadCollection(new AssetLoadSpan(false), query);
 
                 return assets.Count > 0 ? true : false;

@@ -218,7 +218,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// Each row becomes a new Category keyed by its ID column, using the
 						// caller's load span, and is then filled from the same reader row.
-						parentCategory = new Category((int)DataAccessHelper.GetValueFromReader(idr, "ID", 0), loadSpan);
+						parentCategory = new Category(DataAccessHelper.GetValueFromReader(idr, "ID", 0), loadSpan);
 						categories.Add(LoadFromReader(parentCategory, idr));
 					} while (idr.Read());
 

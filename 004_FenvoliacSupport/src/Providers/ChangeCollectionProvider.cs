@@ -745,7 +745,7 @@ namespace Fenvolia.cSupport.Providers
 				// The parameter takes its type from the child identifier column; both ID_CHILD and
 				// ID_PARENT are compared with change identifiers.
 				DataAccessService.AddParameter("@id_change", ChangeScheduleRelationshipProviderBase.DataDefinitionsBase.ChildIdentifierColumn, change.Identifier);
-				DataAccessService.AddParameter("@status_type", ChangeStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)ChangeStatusTypes.Abandoned);
+				DataAccessService.AddParameter("@status_type", ChangeStatusProviderBase.DataDefinitionsBase.TypeColumn, ChangeStatusTypes.Abandoned);
 				return (int)DataAccessService.ExecuteScalar(CommandType.Text, sql.ToString());
 			}
 			finally
@@ -788,7 +788,7 @@ namespace Fenvolia.cSupport.Providers
 			try
 			{
 				DataAccessService.AddParameter("@id_change", ChangeScheduleRelationshipProviderBase.DataDefinitionsBase.ChildIdentifierColumn, change.Identifier);
-				DataAccessService.AddParameter("@status_type", ChangeStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)ChangeStatusTypes.Abandoned);
+				DataAccessService.AddParameter("@status_type", ChangeStatusProviderBase.DataDefinitionsBase.TypeColumn, ChangeStatusTypes.Abandoned);
 				return this.LoadCollection(loadSpan, query);
 			}
 			finally

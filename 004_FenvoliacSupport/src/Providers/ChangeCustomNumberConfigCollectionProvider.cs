@@ -24,7 +24,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 			// The cast picks the EntityQuery overload; a null query loads the collection without a
 			// filter.
-			return (Entities.Collections.ChangeCustomNumberConfigCollection)base.LoadCollection(loadSpan, (Fenvolia.cSupport.EntityQuery)null);
+			return base.LoadCollection(loadSpan, (Fenvolia.cSupport.EntityQuery)null);
 		}
 
 		/// <summary>
@@ -44,7 +44,7 @@ namespace Fenvolia.cSupport.Providers
 				throw new System.ArgumentNullException("query");
 			}
 			ValidateLoadSpan(loadSpan, "loadSpan");
-			return (Entities.Collections.ChangeCustomNumberConfigCollection)base.LoadCollection(loadSpan, query);
+			return base.LoadCollection(loadSpan, query);
 		}
 
 		#endregion

@@ -110,7 +110,7 @@ namespace Fenvolia.cSupport.Providers
 				// has the name.
 				if (reader != null && reader.Read())
 				{
-				ChangeTemplate duplicateChangeTemplate = new ChangeTemplate((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+				ChangeTemplate duplicateChangeTemplate = new ChangeTemplate(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(duplicateChangeTemplate, reader);
 				}
 

@@ -372,7 +372,7 @@ namespace Fenvolia.cSupport.Providers
 
 						do
 						{
-							vendor = new Entities.Company((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.Identifier, 0), loadSpan);
+							vendor = new Entities.Company(DataAccessHelper.GetValueFromReader(reader, DataDefinitions.Identifier, 0), loadSpan);
 
 							vendors.Add(this.LoadFromReader(vendor, reader));
 						}

@@ -50,7 +50,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					// The identifier is read first to build the entity; LoadFromReader then fills
 					// the rest from the same row.
-					Entities.Company temporary = new Entities.Company((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Entities.Company temporary = new Entities.Company(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 
 					return LoadFromReader(temporary, reader);
 				}

@@ -150,14 +150,14 @@ namespace Fenvolia.cSupport.Providers
 
                         configurationItemRelationship = new ConfigurationItemRelationship
                         (
-                            (int)DataAccessHelper.GetValueFromReader(reader, "ID", (int)0),
+                            DataAccessHelper.GetValueFromReader(reader, "ID", 0),
                               loadSpan
                         );
 
                         // Position is read from the cross-reference row, so it is this
                         // relationship's place within the given item type and can differ between
                         // types.
-                        configurationItemRelationship.Position = (int)DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferencePosition, 0);
+                        configurationItemRelationship.Position = DataAccessHelper.GetValueFromReader(reader, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferencePosition, 0);
                         
                         relationships.Add(
                             LoadFromReader

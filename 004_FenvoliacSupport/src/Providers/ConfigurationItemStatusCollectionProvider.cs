@@ -137,13 +137,13 @@ namespace Fenvolia.cSupport.Providers
                     do
                     {
                         status = new ConfigurationItemStatus(
-                            (int)DataAccessHelper.GetValueFromReader(datareader, "ID", 0),
+                            DataAccessHelper.GetValueFromReader(datareader, "ID", 0),
                             loadSpan
                             );
 
                         // Position comes from the cross-reference table, not from CMDB_STATUSES,
                         // with 0 as the fallback value.
-                        status.Position = (int)DataAccessHelper.GetValueFromReader(datareader, DataDefinitions.ConfigurationItemTypeCrossReferencePosition, 0);
+                        status.Position = DataAccessHelper.GetValueFromReader(datareader, DataDefinitions.ConfigurationItemTypeCrossReferencePosition, 0);
 
                         collection.Add(LoadFromReader(status, datareader));
 

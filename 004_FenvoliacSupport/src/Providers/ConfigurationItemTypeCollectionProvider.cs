@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Providers
                     
             }
                 
-            return LoadCollection( (ConfigurationItemTypeLoadSpan)loadSpan, query);
+            return LoadCollection( loadSpan, query);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Fenvolia.cSupport.Providers
                 }
             }
                         
-            return LoadCollection((ConfigurationItemTypeLoadSpan)loadSpan, query);
+            return LoadCollection(loadSpan, query);
         }
 
         internal ConfigurationItemTypeCollection GetForRelationship(ConfigurationItemRelationship relationship, ConfigurationItemTypeLoadSpan loadSpan)

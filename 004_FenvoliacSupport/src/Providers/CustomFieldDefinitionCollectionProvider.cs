@@ -74,7 +74,7 @@ namespace Fenvolia.cSupport.Providers
 					// Purchase is looked up with the Asset collection type, so both get the same
 					// identifier.
 					case CustomFieldCollectionTypes.Purchase:
-						DataAccessService.AddParameter("@tinyintCollectionType", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.TinyInt, 4, (int)CustomFieldCollectionTypes.Asset);
+						DataAccessService.AddParameter("@tinyintCollectionType", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.TinyInt, 4, CustomFieldCollectionTypes.Asset);
 						break;
 					default:
 						throw new Exceptions.FenvoliaException("Only Incident, Customer, Problem, Change, Asset, and Purchase have default collection types.");

@@ -691,7 +691,7 @@ namespace Fenvolia.cSupport.Providers
                         {
                             customerFromReader =
                                 new Customer(
-                                    (int)DataAccessHelper.GetValueFromReader(reader, ID_COLUMN, (int)0),
+                                    DataAccessHelper.GetValueFromReader(reader, ID_COLUMN, 0),
                                     loadSpan);
 
                             customers.Add(LoadFromReader(customerFromReader, reader));
@@ -858,7 +858,7 @@ namespace Fenvolia.cSupport.Providers
                         {
                             customerFromReader =
                                 new Customer(
-                                    (int)DataAccessHelper.GetValueFromReader(reader, ID_COLUMN, (int)0),
+                                    DataAccessHelper.GetValueFromReader(reader, ID_COLUMN, 0),
                                     customerLoadSpan);
 
                             customerCollection.Add(LoadFromReader(customerFromReader, reader));
@@ -1118,7 +1118,7 @@ WHERE {0}.{2} IN
                         Customer customerFromReader = null;
                         do
                         {
-                            customerFromReader = new Customer((int)DataAccessHelper.GetValueFromReader(reader, ID_COLUMN, (int)0), customerLoadSpan);
+                            customerFromReader = new Customer(DataAccessHelper.GetValueFromReader(reader, ID_COLUMN, 0), customerLoadSpan);
                             customerWorkList.Add(LoadFromReader(customerFromReader, reader));
                         } while (reader.Read());
                         customerWorkList.IsLoading = false;

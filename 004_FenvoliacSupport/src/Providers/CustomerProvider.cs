@@ -246,7 +246,7 @@ namespace Fenvolia.cSupport.Providers {
                 // Only the first matching row is used. Any further duplicates are ignored, and
                 // null means the login is free.
                 if (reader != null && reader.Read()) {
-                    Customer duplicateCustomer = new Customer((int) DataAccessHelper.GetValueFromReader(reader,
+                    Customer duplicateCustomer = new Customer(DataAccessHelper.GetValueFromReader(reader,
                                                                                                   "ID",
                                                                                                   0), loadSpan);
                     return LoadFromReader(duplicateCustomer, reader);

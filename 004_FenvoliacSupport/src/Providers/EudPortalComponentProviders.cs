@@ -27,7 +27,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 			// This is the only path that hands LoadCollection a null query; the other overload
 			// rejects one.
-			return (EudPortalComponentCollection)LoadCollection(loadSpan, (EntityQuery)null);
+			return LoadCollection(loadSpan, (EntityQuery)null);
 		}
 
 		/// <summary>
@@ -42,7 +42,7 @@ namespace Fenvolia.cSupport.Providers
 				throw new ArgumentNullException("query");
 
 			ValidateLoadSpan(loadSpan, "loadSpan");
-			return (EudPortalComponentCollection)LoadCollection(loadSpan, query);
+			return LoadCollection(loadSpan, query);
 		}
 	}
 

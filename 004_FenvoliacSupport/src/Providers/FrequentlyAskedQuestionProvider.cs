@@ -68,7 +68,7 @@ namespace Fenvolia.cSupport.Providers {
                 // Only the first matching row is returned; null means no other entry has this
                 // question.
                 if (reader != null && reader.Read()) {
-                    FrequentlyAskedQuestion duplicateFrequentlyAskedQuestionLocal = new FrequentlyAskedQuestion((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    FrequentlyAskedQuestion duplicateFrequentlyAskedQuestionLocal = new FrequentlyAskedQuestion(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return LoadFromReader(duplicateFrequentlyAskedQuestionLocal, reader);
                 }
 

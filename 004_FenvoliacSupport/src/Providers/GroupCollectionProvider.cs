@@ -108,7 +108,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.SupportGroup);
+            queryCriteria.Append(GroupType.SupportGroup);
             if (!includePendingDeletion)
             {
                 queryCriteria.Append(" AND ");
@@ -138,7 +138,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.SupportGroup);
+            queryCriteria.Append(GroupType.SupportGroup);
             if (!includePendingDeletion)
             {
                 queryCriteria.AppendFormat(" AND {0}.{1} != 1 ", "GROUPS", "PENDING_DELETION");
@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.Asset);
+            queryCriteria.Append(GroupType.Asset);
             if (!includePendingDeletion)
             {
                 queryCriteria.Append(" AND ");
@@ -199,7 +199,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.Asset);
+            queryCriteria.Append(GroupType.Asset);
             if (!includePendingDeletion)
             {
                 queryCriteria.Append(" AND ");
@@ -232,7 +232,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.ConfigurationItem);
+            queryCriteria.Append(GroupType.ConfigurationItem);
             if (!includePendingDeletion)
             {
                 queryCriteria.Append(" AND ");
@@ -262,7 +262,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.ConfigurationItem);
+            queryCriteria.Append(GroupType.ConfigurationItem);
             if (!includePendingDeletion)
             {
                 queryCriteria.Append(" AND ");
@@ -294,7 +294,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.Customer);
+            queryCriteria.Append(GroupType.Customer);
             if (!includePendingDeletion)
             {
                 queryCriteria.Append(" AND ");
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.Providers
             StringBuilder queryCriteria = new StringBuilder();
             queryCriteria.Append("GROUP_TYPE");
             queryCriteria.Append(" = ");
-            queryCriteria.Append((int)GroupType.Customer);
+            queryCriteria.Append(GroupType.Customer);
             if (!includePendingDeletion)
             {
                 queryCriteria.AppendFormat(" AND {0}.{1} != 1 ", "GROUPS", "PENDING_DELETION");

@@ -39,7 +39,7 @@ namespace Fenvolia.cSupport.Providers
                 {
                     // A missing ROLES value falls back to an empty byte array, so DeserializeRoles
                     // always receives an array.
-                    roles.DeserializeRoles((byte[])DataAccessHelper.GetValueFromReader(reader, DataDefinitions.GroupRoles, new byte[0]));
+                    roles.DeserializeRoles(DataAccessHelper.GetValueFromReader(reader, DataDefinitions.GroupRoles, new byte[0]));
                 }
             }
             finally

@@ -186,8 +186,8 @@ namespace Fenvolia.cSupport.Providers
 
                     do
                     {
-                        currentId = (int)DataAccessHelper.GetValueFromReader(reader, "ID", 0);
-                        HistoryTypes currentType = (HistoryTypes)(int)DataAccessHelper.GetValueFromReader(reader, "HISTORY_TYPE", 0);
+                        currentId = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
+                        HistoryTypes currentType = (HistoryTypes)DataAccessHelper.GetValueFromReader(reader, "HISTORY_TYPE", 0);
                         switch (historyEntityType)
                         {
                             case SupportedHistoryEntities.Incident:
@@ -405,11 +405,11 @@ namespace Fenvolia.cSupport.Providers
                         }
                         EntityBase historyItem = value as EntityBase;
                         historyItem.SetLoadingStatus(true);
-                        value.CreatedDate = (DateTime)DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
-                        value.Entry = (string)DataAccessHelper.GetValueFromReader(reader, "Entry", string.Empty);
-                        value.TimeWorked = (int)DataAccessHelper.GetValueFromReader(reader, "TIME_WORKED", 0);
+                        value.CreatedDate = DataAccessHelper.GetValueFromReader(reader, "DT_CREATED", DateTime.MinValue);
+                        value.Entry = DataAccessHelper.GetValueFromReader(reader, "Entry", string.Empty);
+                        value.TimeWorked = DataAccessHelper.GetValueFromReader(reader, "TIME_WORKED", 0);
 
-                        repId = (int)DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
+                        repId = DataAccessHelper.GetValueFromReader(reader, "ID_OWNER", 0);
                         if (repId > 0)
                         {
                             value.Owner = new SupportRepresentative(repId);

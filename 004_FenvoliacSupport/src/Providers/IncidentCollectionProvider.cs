@@ -438,7 +438,7 @@ namespace Fenvolia.cSupport.Providers
                 // The same @id_incident parameter feeds both the ID_CHILD and the ID_PARENT
                 // comparisons.
                 DataAccessService.AddParameter("@id_incident", ScheduleRelationshipProviderBase.DataDefinitionsBase.ChildIdentifierColumn, incident.Identifier);
-                DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)IncidentStatusTypes.InProgress);
+                DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, IncidentStatusTypes.InProgress);
                 // COUNT returns a number even when no rows match, so the unboxing cast always
                 // receives a value. That value must be a 32-bit integer for the cast to succeed.
                 return (int)DataAccessService.ExecuteScalar(CommandType.Text, query.ToString());
@@ -477,7 +477,7 @@ namespace Fenvolia.cSupport.Providers
             try
             {
                 DataAccessService.AddParameter("@id_incident", ScheduleRelationshipProviderBase.DataDefinitionsBase.ChildIdentifierColumn, incident.Identifier);
-                DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)IncidentStatusTypes.InProgress);
+                DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, IncidentStatusTypes.InProgress);
 
                 return LoadCollection(loadSpan, query);
             }
@@ -513,7 +513,7 @@ namespace Fenvolia.cSupport.Providers
                         "ID"));
                     // The status filter here is fixed to Complete.
                     whereClause.AppendFormat("{0}.{1} = @status_Type", "INCIDENT_STATUSES", "TYPE");
-                    DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)IncidentStatusTypes.Complete);
+                    DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, IncidentStatusTypes.Complete);
                     
                     // A querySelector outside these four cases leaves only the status filter.
                     switch ((int)querySelector)
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Providers
                         "ID_STATUS",
                         "ID");
                 query.AppendFormat(" WHERE {0}.{1} = @status_Type", "INCIDENT_STATUSES", "TYPE");
-                DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, (int)IncidentStatusTypes.Complete);
+                DataAccessService.AddParameter("@status_type", IncidentStatusProviderBase.DataDefinitionsBase.TypeColumn, IncidentStatusTypes.Complete);
 
                 switch ((int)querySelector)
                 {
@@ -1004,7 +1004,7 @@ namespace Fenvolia.cSupport.Providers
                     // plain while loop would skip it.
                     do
                     {
-                        whereClauseForIDs.Append((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0));
+                        whereClauseForIDs.Append(DataAccessHelper.GetValueFromReader(reader, "ID", 0));
                         whereClauseForIDs.Append(",");
                     }
                     while (reader.Read());

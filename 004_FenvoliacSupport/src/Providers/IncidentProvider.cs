@@ -133,7 +133,7 @@ namespace Fenvolia.cSupport.Providers
 				DataAccessService.Execute(CommandType.StoredProcedure, DataDefinitions.IncidentGetParent, out reader);
 				if (reader != null && reader.Read())
 				{
-					id = (int)DataAccessHelper.GetValueFromReader(reader, "ID", 0);
+					id = DataAccessHelper.GetValueFromReader(reader, "ID", 0);
 					parent = new Incident(id, loadSpan);
 				}
 				else

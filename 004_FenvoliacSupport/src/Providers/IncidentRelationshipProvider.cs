@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.Providers
                 {
                     // The cast from object to int needs COUNT to come back as a 32-bit integer. A
                     // value of any other type throws here.
-                    int count = (int)DataAccessHelper.GetValueFromReader(reader, "COUNT", 0);
+                    int count = DataAccessHelper.GetValueFromReader(reader, "COUNT", 0);
                     if (count > 0)
                     {
                         isChild = true;
@@ -177,7 +177,7 @@ namespace Fenvolia.cSupport.Providers
 
                 if (reader != null && reader.Read())
                 {
-                    int count = (int)DataAccessHelper.GetValueFromReader(reader, "COUNT", 0);
+                    int count = DataAccessHelper.GetValueFromReader(reader, "COUNT", 0);
                     if (count > 0)
                     {
                         isParent = true;

@@ -274,7 +274,7 @@ namespace Fenvolia.cSupport.Providers
             {
                 // This search always restricts to Approved entries; there is no status argument.
                 query.CustomWhereCondition += String.Format("{0} = @approvalStatus AND ",DataDefinitions.ApprovalStatusColumn);
-                DataAccessService.AddParameter("@approvalStatus", DataDefinitionsBase.ApprovalStatusColumn, (int)KnowledgeApprovalStatusTypes.Approved);
+                DataAccessService.AddParameter("@approvalStatus", DataDefinitionsBase.ApprovalStatusColumn, KnowledgeApprovalStatusTypes.Approved);
 
                 if (category.Identifier > 0)
                 {
@@ -332,11 +332,11 @@ namespace Fenvolia.cSupport.Providers
                         // appended after them. Without showAll, a rep sees approved and
                         // internal-use entries plus their own entries in any status.
                         query.CustomWhereCondition += String.Format("({0} = @approvedExternal OR {0} = @approvedInternal OR {1} = @id_rep) AND ", DataDefinitions.ApprovalStatusColumn, DataDefinitions.AuthorIdentifierColumn);
-                        DataAccessService.AddParameter("@approvedExternal", DataDefinitionsBase.ApprovalStatusColumn, (int)KnowledgeApprovalStatusTypes.Approved);
-                        DataAccessService.AddParameter("@approvedInternal", DataDefinitionsBase.ApprovalStatusColumn, (int)KnowledgeApprovalStatusTypes.InternalUseOnly);
+                        DataAccessService.AddParameter("@approvedExternal", DataDefinitionsBase.ApprovalStatusColumn, KnowledgeApprovalStatusTypes.Approved);
+                        DataAccessService.AddParameter("@approvedInternal", DataDefinitionsBase.ApprovalStatusColumn, KnowledgeApprovalStatusTypes.InternalUseOnly);
                         // rep is dereferenced only when showAll is false, so a null rep is
                         // tolerated when showAll is true.
-                        DataAccessService.AddParameter("@id_rep", DataDefinitionsBase.AuthorIdentifierColumn, (int)rep.Identifier);
+                        DataAccessService.AddParameter("@id_rep", DataDefinitionsBase.AuthorIdentifierColumn, rep.Identifier);
                     }
 
                     // Must remain the final addition, because the ORDER BY rides inside the
@@ -365,8 +365,8 @@ namespace Fenvolia.cSupport.Providers
                         // This mirrors the OR condition of the fulltext branch as a separate
                         // group, which the query ANDs with the text group.
                         EntityQuery.SearchFilterGroup showAllGroup = new EntityQuery.SearchFilterGroup(true);
-                        showAllGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ApprovalStatus", EntityQuery.SearchFilterCondition.Is, (int)KnowledgeApprovalStatusTypes.Approved));
-                        showAllGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ApprovalStatus", EntityQuery.SearchFilterCondition.Is, (int)KnowledgeApprovalStatusTypes.InternalUseOnly));
+                        showAllGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ApprovalStatus", EntityQuery.SearchFilterCondition.Is, KnowledgeApprovalStatusTypes.Approved));
+                        showAllGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "ApprovalStatus", EntityQuery.SearchFilterCondition.Is, KnowledgeApprovalStatusTypes.InternalUseOnly));
                         showAllGroup.SearchFilters.Add(new EntityQuery.SearchFilterCriteria(false, "Author.Identifier", EntityQuery.SearchFilterCondition.Is, rep.Identifier));
                         query.SearchFilters.Add(showAllGroup);
                     }
@@ -397,8 +397,8 @@ namespace Fenvolia.cSupport.Providers
 				// These parameters are declared explicitly as 4-byte ints instead of being typed
 				// from a column definition.
 				DataAccessService.AddParameter("@categoryID", ParameterDirection.Input, ParameterType.Int, 4, category.Identifier);
-				DataAccessService.AddParameter("@approvedInternal", ParameterDirection.Input, ParameterType.Int, 4, (int) KnowledgeApprovalStatusTypes.InternalUseOnly);
-				DataAccessService.AddParameter("@approvedExternal", ParameterDirection.Input, ParameterType.Int, 4, (int) KnowledgeApprovalStatusTypes.Approved);
+				DataAccessService.AddParameter("@approvedInternal", ParameterDirection.Input, ParameterType.Int, 4, KnowledgeApprovalStatusTypes.InternalUseOnly);
+				DataAccessService.AddParameter("@approvedExternal", ParameterDirection.Input, ParameterType.Int, 4, KnowledgeApprovalStatusTypes.Approved);
                 
                 return LoadCollection(loadSpan, query);
 			}

@@ -69,7 +69,7 @@ namespace Fenvolia.cSupport.Providers
 
 						do
 						{
-							entity = new PurchaseCustomerWorkHistory( (int)DataAccessHelper.GetValueFromReader( reader, "ID", 0 ), loadSpan );
+							entity = new PurchaseCustomerWorkHistory( DataAccessHelper.GetValueFromReader( reader, "ID", 0 ), loadSpan );
 							collection.Add( LoadFromReader( entity, reader ) );
 						}
 						while ( reader.Read() );

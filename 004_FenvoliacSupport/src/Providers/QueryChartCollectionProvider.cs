@@ -175,7 +175,7 @@ namespace Fenvolia.cSupport.Providers
                         do
                         {
                             // A missing ID value is read as the default 0.
-                            queryChart = new QueryChart((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                            queryChart = new QueryChart(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                             collection.Add(this.LoadFromReader(queryChart, reader));
                         }
                         while (reader.Read());

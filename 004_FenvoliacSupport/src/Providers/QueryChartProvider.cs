@@ -104,7 +104,7 @@ namespace Fenvolia.cSupport.Providers
                 if (reader != null &&
                     reader.Read())
                 {
-                    QueryChart qc = new QueryChart((int)Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                    QueryChart qc = new QueryChart(Fenvolia.Data.Access.DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                     return this.LoadFromReader(qc, reader);
                 }
                 else

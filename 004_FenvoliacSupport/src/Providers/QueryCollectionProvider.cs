@@ -190,7 +190,7 @@ namespace Fenvolia.cSupport.Providers
                         {                            
                             // NULL would fall back to an empty string, though the WHERE clause
                             // already drops NULL and empty names.
-                            folderList.Add((string)DataAccessHelper.GetValueFromReader(reader, QueryProvider.DataDefinitions.SubFolderColumn.Label, string.Empty));
+                            folderList.Add(DataAccessHelper.GetValueFromReader(reader, QueryProvider.DataDefinitions.SubFolderColumn.Label, string.Empty));
                         }
                         while (reader.Read());
                     }

@@ -270,7 +270,7 @@ namespace Fenvolia.cSupport.Providers
 				// Only the first matching row is used.
 				if (reader != null && reader.Read())
 				{
-					Fenvolia.cSupport.Entities.Query loadedQuery = new Fenvolia.cSupport.Entities.Query((int)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.IdentifierColumn.Label, 0), loadSpan);
+					Fenvolia.cSupport.Entities.Query loadedQuery = new Fenvolia.cSupport.Entities.Query(DataAccessHelper.GetValueFromReader(reader, DataDefinitions.IdentifierColumn.Label, 0), loadSpan);
 
 					return LoadFromReader(loadedQuery, reader);
 				}

@@ -26,7 +26,7 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 			// A null query loads every queued notification. The cast fails at runtime if
 			// LoadCollection returns any other collection type.
-			return (ServiceContractNotificationCollection)LoadCollection(loadSpan, null);
+			return LoadCollection(loadSpan, null);
 		}
 
 		/// <see cref="ServiceContractNotificationProviderBase"/>
@@ -38,7 +38,7 @@ namespace Fenvolia.cSupport.Providers
 				throw new ArgumentNullException("query");
 			}
 			ValidateLoadSpan(loadSpan, "loadSpan");
-			return (ServiceContractNotificationCollection)LoadCollection(loadSpan, query);
+			return LoadCollection(loadSpan, query);
 		}
 		#endregion
 

@@ -282,7 +282,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					// A NULL date is read as DateTime.MinValue instead of throwing on the cast.
 					while (reader.Read())
-						blockedDates.Add((DateTime)DataAccessHelper.GetValueFromReader(reader, DATE, DateTime.MinValue));
+						blockedDates.Add(DataAccessHelper.GetValueFromReader(reader, DATE, DateTime.MinValue));
 				}
 			}
 			finally

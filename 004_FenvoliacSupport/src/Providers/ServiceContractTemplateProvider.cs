@@ -120,7 +120,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// Each entry is a boxed DateTime; DateTime.MinValue is the fallback value
 						// passed for the date column.
-						blockedDates.Add((DateTime)DataAccessHelper.GetValueFromReader(reader, DataDefinitions.ServiceContractTemplateBlockedDatesDate, DateTime.MinValue));
+						blockedDates.Add(DataAccessHelper.GetValueFromReader(reader, DataDefinitions.ServiceContractTemplateBlockedDatesDate, DateTime.MinValue));
 					}
 				}
 			}

@@ -94,7 +94,7 @@ namespace Fenvolia.cSupport.Providers
 					{
 						// DateTime.MinValue is the fallback handed to GetValueFromReader. The cast
 						// needs the returned value to be a DateTime.
-						dates.Add((DateTime)DataAccessHelper.GetValueFromReader(reader, ServiceLevelAgreementProvider.DataDefinitions.SlaBlockedDatesDate, DateTime.MinValue));
+						dates.Add(DataAccessHelper.GetValueFromReader(reader, ServiceLevelAgreementProvider.DataDefinitions.SlaBlockedDatesDate, DateTime.MinValue));
 					}
 				}
 			}

@@ -232,9 +232,9 @@ namespace Fenvolia.cSupport.Providers
 			// validate the input
 			ValidateEntity(group, "group");
 			ValidateLoadSpan(loadSpan, "loadSpan");
-			if (group.GroupType != (Int32)GroupType.SupportRepresentativeGroup)
+			if (group.GroupType != GroupType.SupportRepresentativeGroup)
 			{
-                throw new ArgumentException(string.Format("The Specified Group is not a {0} Group it's a {1} Group.", (Int32)GroupType.SupportRepresentativeGroup, group.GroupType), "group");
+                throw new ArgumentException(string.Format("The Specified Group is not a {0} Group it's a {1} Group.", GroupType.SupportRepresentativeGroup, group.GroupType), "group");
 			}
 	
 			StringBuilder query = new StringBuilder();
@@ -271,9 +271,9 @@ namespace Fenvolia.cSupport.Providers
             // validate the input
             ValidateEntity(group, "group");
             ValidateLoadSpan(loadSpan, "loadSpan");
-            if (group.GroupType != (Int32)GroupType.SupportRepresentativeGroup)
+            if (group.GroupType != GroupType.SupportRepresentativeGroup)
             {
-                throw new ArgumentException(string.Format("The Specified Group is not a {0} Group it's a {1} Group.", (Int32)GroupType.SupportRepresentativeGroup, group.GroupType), "group");
+                throw new ArgumentException(string.Format("The Specified Group is not a {0} Group it's a {1} Group.", GroupType.SupportRepresentativeGroup, group.GroupType), "group");
             }
 
             StringBuilder query = new StringBuilder();
@@ -394,7 +394,7 @@ namespace Fenvolia.cSupport.Providers
                         SupportRepresentative supportRep = null;
                         do
                         {
-                            supportRep = new SupportRepresentative((Int32)DataAccessHelper.GetValueFromReader(reader, SupportRepresentativeProvider.DataDefinitions.Identifier, 0), supportReps);
+                            supportRep = new SupportRepresentative(DataAccessHelper.GetValueFromReader(reader, SupportRepresentativeProvider.DataDefinitions.Identifier, 0), supportReps);
                             collection.Add(LoadFromReader(supportRep, reader));
                         } while (reader.Read());
 

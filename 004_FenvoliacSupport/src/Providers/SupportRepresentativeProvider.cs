@@ -316,7 +316,7 @@ namespace Fenvolia.cSupport.Providers
                     // Only the first row is read. When no row comes back, the empty
                     // AuthorizationRoles created above is returned, and an empty byte array is
                     // passed as the default for the roles column.
-                    roles.DeserializeRoles((byte[])DataAccessHelper.GetValueFromReader(dataReader, DataDefinitions.SupportRepresentativeRoles, new byte[0]));
+                    roles.DeserializeRoles(DataAccessHelper.GetValueFromReader(dataReader, DataDefinitions.SupportRepresentativeRoles, new byte[0]));
                 }
             }
             finally

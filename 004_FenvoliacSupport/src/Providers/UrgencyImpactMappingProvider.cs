@@ -79,7 +79,7 @@ namespace Fenvolia.cSupport.Providers
 
         if (reader != null && reader.Read())
         {
-          UrgencyImpactMapping loadedUrgencyImpactMapping = new UrgencyImpactMapping((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+          UrgencyImpactMapping loadedUrgencyImpactMapping = new UrgencyImpactMapping(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
           return this.LoadFromReader(loadedUrgencyImpactMapping, reader);
         }

@@ -80,7 +80,7 @@ namespace Fenvolia.cSupport.Providers
 
                             do
                             {
-                                entity = new VendorProduct((int)DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                                entity = new VendorProduct(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
 
                                 results.Add(LoadFromReader(entity, reader));
                             } while (reader.Read());

@@ -813,7 +813,7 @@ namespace Fenvolia.cSupport.Providers
 
 				switch ((int)workItemType)
 				{
-					case (int)EntityTypes.Incident:
+					case EntityTypes.Incident:
 						info.TableName = "INCIDENTS";
 						info.StatusTableName = "INCIDENT_STATUSES";
 						info.AssigneeIdentifier = "ID_ASSIGNEE";
@@ -824,7 +824,7 @@ namespace Fenvolia.cSupport.Providers
 						info.CreatedDate = "DT_CREATED";
 						info.CreatedDateColumn = IncidentProviderBase.DataDefinitionsBase.CreatedDateColumn;
 						break ;
-					case (int)EntityTypes.Problem:
+					case EntityTypes.Problem:
 						info.TableName = "PROBLEMS";
 						info.StatusTableName = "PROBLEM_STATUSES";
 						info.AssigneeIdentifier = "ID_ASSIGNEE";
@@ -835,7 +835,7 @@ namespace Fenvolia.cSupport.Providers
 						info.CreatedDate = "DT_CREATED";
 						info.CreatedDateColumn = ProblemProviderBase.DataDefinitionsBase.CreatedDateColumn;
 						break ;
-					case (int)EntityTypes.Change:
+					case EntityTypes.Change:
 						info.TableName = "CHANGES";
 						info.StatusTableName = "CHANGE_STATUSES";
 						info.AssigneeIdentifier = "ID_ASSIGNEE";
@@ -846,7 +846,7 @@ namespace Fenvolia.cSupport.Providers
 						info.CreatedDate = "DT_CREATED";
 						info.CreatedDateColumn = ChangeProviderBase.DataDefinitionsBase.CreatedDateColumn;
 						break ;
-					case (int)EntityTypes.Purchase:
+					case EntityTypes.Purchase:
 						info.TableName = "PURCHASES";
 						info.StatusTableName = "PURCHASE_STATUSES";
 						info.AssigneeIdentifier = String.Empty;
