@@ -1732,7 +1732,7 @@ namespace Fenvolia.cSupport.Entities
         public string DataKey
         {
 			get { return string.Format("{0}:{1}:{2}:{3}",
-				Identifier, (int)EntityTypes.Change, SourceIncident.Identifier, SourcePurchase.Identifier); }
+				Identifier, EntityTypes.Change, SourceIncident.Identifier, SourcePurchase.Identifier); }
         }
 
         #endregion

@@ -794,7 +794,7 @@ namespace Fenvolia.cSupport.Entities
         {
             // An exact single value, or None, returns its label straight from the switch. Only a
             // value with two or more bits set falls through to the list built below.
-            switch ((long) IntValue)
+            switch (IntValue)
             {
                     // Single flag values
                 case Create:

@@ -751,7 +751,7 @@ namespace Fenvolia.cSupport.Entities
 			{
 				// Format is "identifier:entity type number". Company 42 gives "42:" followed by
 				// the numeric value of EntityTypes.Company.
-				return String.Format("{0}:{1}", this.Identifier, (int)EntityTypes.Company);
+				return String.Format("{0}:{1}", this.Identifier, EntityTypes.Company);
 			}
 		}
 
@@ -803,7 +803,7 @@ namespace Fenvolia.cSupport.Entities
 			{
 				// Pairs the primary contact's identifier with the Company entity type, unlike
 				// VendorInfo, which uses the company's own identifier.
-				return String.Format("{0}:{1}", this.PrimaryContact.Identifier, (int)EntityTypes.Company);
+				return String.Format("{0}:{1}", this.PrimaryContact.Identifier, EntityTypes.Company);
 			}
 		}
 

@@ -44,7 +44,7 @@ namespace Fenvolia.cSupport.Entities
             LogLazyLoad();
             this.LoadSpan.Members.Load = true;
           }
-          ConfigurationItemStatusService.Fill((ConfigurationItemStatus)this);
+          ConfigurationItemStatusService.Fill(this);
         }
         // Gives an empty collection when nothing was loaded or assigned, so this getter never
         // returns null.

@@ -711,7 +711,7 @@ namespace Fenvolia.cSupport.Entities
             {
                 // Format is "identifier:type". For example, identifier 42 gives "42:" followed by
                 // the integer value of EntityTypes.Customer.
-                return string.Format("{0}:{1}", Identifier, (int)EntityTypes.Customer);
+                return string.Format("{0}:{1}", Identifier, EntityTypes.Customer);
             }
         }
 
@@ -733,13 +733,13 @@ namespace Fenvolia.cSupport.Entities
 
         public int TypeToNotify
         {
-            get { return (int)EntityTypes.Customer; }
+            get { return EntityTypes.Customer; }
         }
 
         public string OthersToNotifyTypeAndId
         {
             // Same "identifier:type" format as VendorInfo, using the EntityTypes value.
-            get { return string.Format("{0}:{1}", Identifier, (int)EntityTypes.Customer); }
+            get { return string.Format("{0}:{1}", Identifier, EntityTypes.Customer); }
         }
 
         #endregion
@@ -758,7 +758,7 @@ namespace Fenvolia.cSupport.Entities
         public string ContactInfo
         {
             // Same "identifier:type" format, using the EntityTypes value.
-            get { return string.Format("{0}:{1}", Identifier, (int)EntityTypes.Customer); }
+            get { return string.Format("{0}:{1}", Identifier, EntityTypes.Customer); }
         }
 
         #endregion

@@ -104,7 +104,7 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		private int IntValue
 		{
-			get{ return (int)((this.value == null)?(Int32)0:this.value); }
+			get{ return (int)((this.value == null)?0:this.value); }
 		}
 
 		/// <summary>

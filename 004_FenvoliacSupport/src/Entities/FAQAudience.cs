@@ -83,7 +83,7 @@ namespace Fenvolia.cSupport.Entities
 		private int IntValue
 		{
 			// A null value reads as -1, so default(FAQAudience) equals FAQAudience.Null.
-			get{ return (int)((this.value == null)?(Int32)(-1):this.value); }
+			get{ return (int)((this.value == null)?-1:this.value); }
 		}
 
 		/// <summary>

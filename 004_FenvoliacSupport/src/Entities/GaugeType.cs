@@ -112,7 +112,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 			// A null value reads as -1, so default(GaugeType) equals GaugeType.Null rather than
 			// any gauge style.
-			get{ return (int)((this.value == null)?(Int32)(-1):this.value); }
+			get{ return (int)((this.value == null)?-1:this.value); }
 		}
 
 		/// <summary>

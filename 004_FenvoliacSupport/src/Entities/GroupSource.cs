@@ -52,7 +52,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 			// A null value reads as -1. A default instance is therefore Null, not DirectEntry,
 			// even though DirectEntry is 0.
-			get{ return (int)((this.value == null)?(Int32)(-1):this.value); }
+			get{ return (int)((this.value == null)?-1:this.value); }
 		}
 
 		/// <summary>

@@ -52,7 +52,7 @@ namespace Fenvolia.cSupport.Entities {
 						this.LogLazyLoad();
 						this.LoadSpan.GroupsWithAccess.Load = true;
 					}
-					HeadlineService.Fill((Headline)this);
+					HeadlineService.Fill(this);
 				}
 				
 				if (this.groupsWithAccess == null) {

@@ -50,7 +50,7 @@ namespace Fenvolia.cSupport.Entities {
 						this.LogLazyLoad();
 						this.LoadSpan.GroupsWithAccess.Load = true;
 					}
-					ImageDataService.Fill((ImageData)this);
+					ImageDataService.Fill(this);
 				}
 				
 				if (this.groupsWithAccess == null) {

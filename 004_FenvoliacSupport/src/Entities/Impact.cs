@@ -48,7 +48,7 @@ namespace Fenvolia.cSupport.Entities {
 						this.LogLazyLoad();
 						this.LoadSpan.Mappings.Load = true;
 					}
-					ImpactService.Fill((Impact)this);
+					ImpactService.Fill(this);
 				}
 				
 				if (this.mappings == null) {

@@ -1707,7 +1707,7 @@ namespace Fenvolia.cSupport.Entities
 			{
 				// Example: identifier 42 gives "42:N:0:0", where N is the numeric value of
 				// EntityTypes.Incident. For an incident the last two parts are always 0.
-				return string.Format("{0}:{1}:{2}:{3}", this.Identifier, (int)EntityTypes.Incident, 0, 0);
+				return string.Format("{0}:{1}:{2}:{3}", this.Identifier, EntityTypes.Incident, 0, 0);
 			}
 		}
 

@@ -64,7 +64,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 			// A null value reads as -1, so default(InventoryScanDefinitionScanType) equals Null
 			// rather than any scan kind.
-			get{ return (int)((this.value == null)?(Int32)(-1):this.value); }
+			get{ return (int)((this.value == null)?-1:this.value); }
 		}
 
 		/// <summary>

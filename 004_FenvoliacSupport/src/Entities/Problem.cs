@@ -976,7 +976,7 @@ namespace Fenvolia.cSupport.Entities
 				// Both SourceIncident and SourcePurchase must be set, since the Identifier of each
 				// is read. For example, Identifier 12, source incident 34 and source purchase 56
 				// give "12:" + (int)EntityTypes.Problem + ":34:56".
-				return String.Format("{0}:{1}:{2}:{3}", Identifier, ((int)EntityTypes.Problem), SourceIncident.Identifier, SourcePurchase.Identifier);
+				return String.Format("{0}:{1}:{2}:{3}", Identifier, EntityTypes.Problem, SourceIncident.Identifier, SourcePurchase.Identifier);
 			}
 		}
 

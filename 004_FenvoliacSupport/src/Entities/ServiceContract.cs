@@ -805,7 +805,7 @@ namespace Fenvolia.cSupport.Entities
                 string label = string.Empty;
                 // Contract types other than the three listed give an empty label. The count parts
                 // show the adjusted numbers followed by the DurationCountType enum name.
-                switch ((int)((ServiceContractType)this.ContractType))
+                switch ((int)this.ContractType)
                 {
                     case ServiceContractType.Duration:
                         label = string.Format("Start: {0}, End: {1}", this.DurationStart, this.DurationEnd);
@@ -831,7 +831,7 @@ namespace Fenvolia.cSupport.Entities
                 // Sunday to Saturday with its start and end time.
                 string label = string.Empty;
                 /* 24 / 7 */
-                if (DaysOpen == (int)WeekDays.EveryDay)
+                if (DaysOpen == WeekDays.EveryDay)
                 {
                     label = "&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;24/7";
                 }
@@ -839,19 +839,19 @@ namespace Fenvolia.cSupport.Entities
                 {
                     // Sunday assigns instead of appending because it is written first, while the
                     // label is still empty.
-                    if ((DaysOpen & (int)WeekDays.Sunday) > 0)
+                    if ((DaysOpen & WeekDays.Sunday) > 0)
                         label = string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Sunday {0} - {1}<br />", GetTimeDisplay(SundayStartTime), GetTimeDisplay(SundayEndTime));
-                    if ((DaysOpen & (int)WeekDays.Monday) > 0)
+                    if ((DaysOpen & WeekDays.Monday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Monday  {0} - {1}<br />", GetTimeDisplay(MondayStartTime), GetTimeDisplay(MondayEndTime));
-                    if ((DaysOpen & (int)WeekDays.Tuesday) > 0)
+                    if ((DaysOpen & WeekDays.Tuesday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Tuesday {0} - {1}<br />", GetTimeDisplay(TuesdayStartTime), GetTimeDisplay(TuesdayEndTime));
-                    if ((DaysOpen & (int)WeekDays.Wednesday) > 0)
+                    if ((DaysOpen & WeekDays.Wednesday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Wednesday {0} - {1}<br />", GetTimeDisplay(WednesdayStartTime), GetTimeDisplay(WednesdayEndTime));
-                    if ((DaysOpen & (int)WeekDays.Thursday) > 0)
+                    if ((DaysOpen & WeekDays.Thursday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Thursday {0} - {1}<br />", GetTimeDisplay(ThursdayStartTime), GetTimeDisplay(ThursdayEndTime));
-                    if ((DaysOpen & (int)WeekDays.Friday) > 0)
+                    if ((DaysOpen & WeekDays.Friday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Friday {0} - {1}<br />", GetTimeDisplay(FridayStartTime), GetTimeDisplay(FridayEndTime));
-                    if ((DaysOpen & (int)WeekDays.Saturday) > 0)
+                    if ((DaysOpen & WeekDays.Saturday) > 0)
                         label += string.Format("&nbsp;&nbsp;&nbsp;&nbsp;&nbsp;Saturday {0} - {1}<br />", GetTimeDisplay(SaturdayStartTime), GetTimeDisplay(SaturdayEndTime));
                 }
 

@@ -51,7 +51,7 @@ namespace Fenvolia.cSupport.Entities
             // This is the only place the field is assigned, so it holds either a valid code or
             // stays unset.
             if (!ValueIsValid(value))
-                throw new ArgumentOutOfRangeException("value", (int)value, "The specified value is not a valid WorkItemViewerQueryType value.");
+                throw new ArgumentOutOfRangeException("value", value, "The specified value is not a valid WorkItemViewerQueryType value.");
 
             this.value = value;
         }

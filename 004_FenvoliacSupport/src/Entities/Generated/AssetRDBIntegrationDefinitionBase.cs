@@ -784,14 +784,14 @@ namespace Fenvolia.cSupport.Entities.Generated
                 // unchanged.
                 if ((object)defaultOwner == null)
                 {
-                    defaultOwner = (Fenvolia.cSupport.Entities.Customer)new Fenvolia.cSupport.Entities.Customer();
+                    defaultOwner = new Fenvolia.cSupport.Entities.Customer();
                     // Merge runs while the new customer still holds its own span. After
                     // SetLoadSpan, the customer uses this entity's DefaultOwner sub-span instead.
                     LoadSpan.DefaultOwner.Merge(defaultOwner.LoadSpan);
                     defaultOwner.SetLoadSpan(LoadSpan.DefaultOwner);
                     defaultOwner.SetReadOnly();
                 }
-                return (Fenvolia.cSupport.Entities.Customer)defaultOwner;
+                return defaultOwner;
             }
             set
             {

@@ -242,7 +242,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			set
 			{		 
 				VerifyIsEditable();
-				Fenvolia.cSupport.Entities.ChangeStatusTypes intType = (Fenvolia.cSupport.Entities.ChangeStatusTypes)value;
+				Fenvolia.cSupport.Entities.ChangeStatusTypes intType = value;
 		
 				if (IsLoading)
 				{

@@ -81,7 +81,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				// This check runs before any state change, so a read-only entity throws without
 				// marking the field dirty.
 				VerifyIsEditable();
-				System.DateTime compareValue = (System.DateTime)value;
+				System.DateTime compareValue = value;
 				// Values written during a load come from the store, so they mark the field Loaded,
 				// not Dirty. Outside a load, writing to a field that was never loaded always marks
 				// it Dirty, even with an equal value, because the stored value is unknown. Writing

@@ -276,7 +276,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			set
 			{
 				VerifyIsEditable();
-				System.Boolean compareValue = (System.Boolean)value;
+				System.Boolean compareValue = value;
 				if (IsLoading)
 				{
 					LoadSpan.PendingDeletion.SetState(LoadSpanState.Loaded);
@@ -358,9 +358,9 @@ namespace Fenvolia.cSupport.Entities.Generated
 		/// A new relationship has line styles of zero until they are set. The relationship class
 		/// documents zero as meaning the line is not drawn.
 		/// </summary>
-		protected System.Int32 lineStyle = (System.Int32)0;
-		protected System.Int32 oppositeLineStyle = (System.Int32)0;
-		protected System.Boolean pendingDeletion = (System.Boolean)false;
+		protected System.Int32 lineStyle = 0;
+		protected System.Int32 oppositeLineStyle = 0;
+		protected System.Boolean pendingDeletion = false;
 
 		#endregion
 	}

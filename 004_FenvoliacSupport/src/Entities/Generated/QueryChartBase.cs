@@ -926,7 +926,7 @@ protected SupportRepresentative author = null;
                 
 				// Assigning null clears the field, but the next get replaces it with an empty
 				// placeholder, so this property never hands back the null.
-				Fenvolia.cSupport.Entities.Query value_trimmed = ( Fenvolia.cSupport.Entities.Query ) value;
+				Fenvolia.cSupport.Entities.Query value_trimmed = value;
 				if ( this.IsLoading )
 				{
 					this.LoadSpan.Query.SetState( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded );
@@ -1012,7 +1012,7 @@ protected SupportRepresentative author = null;
                 
 				// Assigning null clears the field, but the next get substitutes an empty read-only
 				// SupportRepresentative.
-				Fenvolia.cSupport.Entities.SupportRepresentative value_trimmed = ( Fenvolia.cSupport.Entities.SupportRepresentative ) value;
+				Fenvolia.cSupport.Entities.SupportRepresentative value_trimmed = value;
 				if ( this.IsLoading )
 				{
 					this.LoadSpan.Author.SetState( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded );

@@ -305,7 +305,7 @@ protected SupportRepresentative supportRepresentative = null;
 			{
 				this.VerifyIsEditable();
                 
-				Fenvolia.cSupport.Entities.SupportRepresentative value_trimmed = ( Fenvolia.cSupport.Entities.SupportRepresentative ) value;
+				Fenvolia.cSupport.Entities.SupportRepresentative value_trimmed = value;
 				if ( this.IsLoading )
 				{
 					this.LoadSpan.SupportRepresentative.SetState( Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Loaded );

@@ -164,7 +164,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 				this.isDefault = localValue;
 			}
 		}
-		protected int sundayStartTime = (int)0;
+		protected int sundayStartTime = 0;
 		/// <summary>
 		/// Sunday's start time as a plain int, 0 until set or filled. The class applies no range or
 		/// unit check here.
@@ -202,7 +202,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int sundayEndTime = (int)0;
+		protected int sundayEndTime = 0;
 		/// <summary>
 		/// Sunday's end time, with its own span entry. Changing the start leaves this entry's state
 		/// alone, and this class does not compare the two times.
@@ -240,7 +240,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int mondayStartTime = (int)0;
+		protected int mondayStartTime = 0;
 		/// <summary>
 		/// Monday's start time, 0 until set or filled. It follows the same NotLoaded, Loaded and
 		/// Dirty rules as the other day times.
@@ -278,7 +278,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int mondayEndTime = (int)0;
+		protected int mondayEndTime = 0;
 		/// <summary>
 		/// Monday's end time, stored and tracked apart from the start time. No check here keeps it
 		/// after the start.
@@ -316,7 +316,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int tuesdayStartTime = (int)0;
+		protected int tuesdayStartTime = 0;
 		/// <summary>
 		/// Tuesday's start time, with the int default 0 and its own span entry.
 		/// </summary>
@@ -353,7 +353,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int tuesdayEndTime = (int)0;
+		protected int tuesdayEndTime = 0;
 		/// <summary>
 		/// Tuesday's end time. A write while the entry is NotLoaded marks it Dirty even when the
 		/// value is 0.
@@ -391,7 +391,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int wednesdayStartTime = (int)0;
+		protected int wednesdayStartTime = 0;
 		/// <summary>
 		/// Wednesday's start time, 0 until set or filled. There is no range check in this setter.
 		/// </summary>
@@ -428,7 +428,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int wednesdayEndTime = (int)0;
+		protected int wednesdayEndTime = 0;
 		/// <summary>
 		/// Wednesday's end time, tracked separately from the start time.
 		/// </summary>
@@ -465,7 +465,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int thursdayStartTime = (int)0;
+		protected int thursdayStartTime = 0;
 		/// <summary>
 		/// Thursday's start time. Reading it on a stored entity may fill every field through
 		/// ServiceLevelAgreementService.Fill.
@@ -503,7 +503,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int thursdayEndTime = (int)0;
+		protected int thursdayEndTime = 0;
 		/// <summary>
 		/// Thursday's end time, with its own span entry and the int default 0.
 		/// </summary>
@@ -540,7 +540,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int fridayStartTime = (int)0;
+		protected int fridayStartTime = 0;
 		/// <summary>
 		/// Friday's start time. Writing the loaded value back leaves the entry Loaded.
 		/// </summary>
@@ -577,7 +577,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int fridayEndTime = (int)0;
+		protected int fridayEndTime = 0;
 		/// <summary>
 		/// Friday's end time, stored apart from the start time, with no comparison between them
 		/// here.
@@ -615,7 +615,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int saturdayStartTime = (int)0;
+		protected int saturdayStartTime = 0;
 		/// <summary>
 		/// Saturday's start time, 0 until set or filled.
 		/// </summary>
@@ -652,7 +652,7 @@ namespace Fenvolia.cSupport.Entities.Generated
 			}
 		}
 	
-		protected int saturdayEndTime = (int)0;
+		protected int saturdayEndTime = 0;
 		/// <summary>
 		/// Saturday's end time, with its own span entry. Changes to other days do not affect its
 		/// state.
