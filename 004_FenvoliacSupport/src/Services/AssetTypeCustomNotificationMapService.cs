@@ -169,7 +169,7 @@ namespace Fenvolia.cSupport.Services
 
 			// Dirty statuses are cleared only after the provider write returns. If it throws, the
 			// span stays dirty and a later Save writes the changes again.
-			UpdateDirtyLoadSpanStatuses(((AssetTypeCustomNotificationMap)assetTypeCustomNotificationMap).LoadSpan);		
+			UpdateDirtyLoadSpanStatuses(assetTypeCustomNotificationMap.LoadSpan);		
 		}
 		
 		/// <summary>

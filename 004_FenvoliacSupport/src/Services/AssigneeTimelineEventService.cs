@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Services
 
 			// Dirty statuses are cleared only after a successful insert or update. A failed write
 			// leaves them dirty for a retry.
-			UpdateDirtyLoadSpanStatuses(((AssigneeTimelineEvent)assigneeTimelineEvent).LoadSpan);		
+			UpdateDirtyLoadSpanStatuses(assigneeTimelineEvent.LoadSpan);		
 		}
 		
 		/// <summary>

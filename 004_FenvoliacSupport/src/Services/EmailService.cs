@@ -202,7 +202,7 @@ namespace Fenvolia.cSupport.Services
             msg.AlternateViews.Add(av2);
 
             // end images
-            switch ((int)((EmailPriority)email.Priority))
+            switch ((int)email.Priority)
             {
                 // Values outside the three enum members leave MailMessage's default priority,
                 // Normal.
@@ -402,7 +402,7 @@ namespace Fenvolia.cSupport.Services
                     // This branch is chosen by the default outbound account's server, not by
                     // emailAccount's. It connects to emailAccount's server, or localhost when that
                     // is empty, on the well-known SMTP port rather than OutboundPortNumber.
-                    SmtpClient smtpClient = new SmtpClient(GetSmtpServerAddress(emailAccount), (int)Net.WellKnownPorts.SMTP);
+                    SmtpClient smtpClient = new SmtpClient(GetSmtpServerAddress(emailAccount), Net.WellKnownPorts.SMTP);
                     smtpClient.Send(message);
                 }
                 catch (Exception ex)
@@ -1125,7 +1125,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     //First let make a connection with the the mail server
                     tcpclient = new TcpClient();
-                    tcpclient.Connect(smtpServerAddress, GetSmtpServerAddress() == "localhost" ? (int)Net.WellKnownPorts.SMTP : emailAccount.OutboundPortNumber);
+                    tcpclient.Connect(smtpServerAddress, GetSmtpServerAddress() == "localhost" ? Net.WellKnownPorts.SMTP : emailAccount.OutboundPortNumber);
                 }
                 catch (Exception ex)
                 {   

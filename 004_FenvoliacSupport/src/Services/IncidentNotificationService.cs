@@ -1694,7 +1694,7 @@ namespace Fenvolia.cSupport.Services
                     case IncidentNotifcationEvent.HighPriorityWarning:
                         repSubject = string.Format(WARNING_REP_SUBJECT, notification.Customer.DisplayName
                             , notification.IncidentPriority.ToString());
-                        IncidentPriority escalatedTo = (IncidentPriority)notification.IncidentPriority + 1;
+                        IncidentPriority escalatedTo = notification.IncidentPriority + 1;
                         repMessage.AppendFormat(WARNING_REP_BODY, notification.IncidentPriority.ToString()
                             , escalatedTo.ToString()
                             , notification.NextEscalationDate.ToShortDateString()
@@ -1706,7 +1706,7 @@ namespace Fenvolia.cSupport.Services
                     case IncidentNotifcationEvent.HighPriority:
                         repSubject = string.Format(ESCALATION_REP_SUBJECT, notification.Customer.DisplayName
                             , notification.IncidentPriority.ToString());
-                        IncidentPriority escalatedFrom = (IncidentPriority)notification.IncidentPriority - 1;
+                        IncidentPriority escalatedFrom = notification.IncidentPriority - 1;
                         repMessage.AppendFormat(ESCALATION_REP_BODY, escalatedFrom.ToString()
                             , notification.IncidentPriority.ToString(), DateTime.Now.ToShortDateString()
                             , DateTime.Now.ToShortTimeString());

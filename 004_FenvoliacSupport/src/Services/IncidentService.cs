@@ -1010,7 +1010,7 @@ namespace Fenvolia.cSupport.Services
 
 						if (!incident.EffectiveSla.IsNew)
 						{
-							if (incident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+							if (incident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
 							{
 								// The initial SLA matrix is created only when an effective SLA
 								// exists; the Update at 953 stores its reference.
@@ -1090,7 +1090,7 @@ namespace Fenvolia.cSupport.Services
 							CancelApproval(oldIncident, null, "Effective SLA changed.");
 						}
 
-						if (incident.EffectiveSla.ApprovalRequired && incident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+						if (incident.EffectiveSla.ApprovalRequired && incident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
 						{
 							// A running ad hoc cycle is kept, and the SLA's cycles are appended to
 							// its workflow. In every other case a new approval run is started.
@@ -1127,11 +1127,11 @@ namespace Fenvolia.cSupport.Services
 
 				#region UpdateWorkflowDependencies
 				if (incident.LoadSpan.Status.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty && !incident.Status.IsNew &&
-					incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+					incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
 				{
 					// Dependencies are updated once, on the move into Closed; saving an already
 					// closed incident does not repeat it.
-					if (wasNew || oldIncident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+					if (wasNew || oldIncident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
 					{
 						using (provider = new Fenvolia.cSupport.Providers.IncidentProvider())
 						{
@@ -1597,7 +1597,7 @@ namespace Fenvolia.cSupport.Services
 				if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.UseServiceContracts &&
 					Fenvolia.cSupport.Data.Proxy.Config.SysConfig.ServiceContract.UseWithIncidents &&
 					!incident.ServiceContract.IsNew &&
-					incident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+					incident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
 				{
 					incident.LoadSpan.ServiceContract.UsedCount.Load = true;
 					incident.LoadSpan.ServiceContract.ContractType.Load = true;
@@ -2171,19 +2171,19 @@ namespace Fenvolia.cSupport.Services
 			// A newly created Scheduled ticket gets an acknowledgment only when no schedule is
 			// being saved with it. An existing Scheduled ticket gets one when its GeneratedDate is
 			// dirty.
-			bool generatedChange = isNew && incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Scheduled && !incident.LoadSpan.Schedule.IsDirty;
-			bool generatedDateChange = !isNew && incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Scheduled && incident.LoadSpan.GeneratedDate.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty;
+			bool generatedChange = isNew && incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Scheduled && !incident.LoadSpan.Schedule.IsDirty;
+			bool generatedDateChange = !isNew && incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Scheduled && incident.LoadSpan.GeneratedDate.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty;
 			// repChange and createRouteResp compare the assignee with ModifiedBy. A reassignment
 			// by someone other than the new assignee creates a new acknowledgment. Phone and
 			// web-interface tickets always get one on creation.
 			bool repChange = !isNew && incident.LoadSpan.Assignee.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty && ticketRep != incident.Assignee;
 			bool createRouteResp =
-				isNew && (incident.Source == (int)Fenvolia.cSupport.Entities.IncidentSource.DirectEntry ||
-						  incident.Source == (int)Fenvolia.cSupport.Entities.IncidentSource.EndUserDesktop ||
+				isNew && (incident.Source == Fenvolia.cSupport.Entities.IncidentSource.DirectEntry ||
+						  incident.Source == Fenvolia.cSupport.Entities.IncidentSource.EndUserDesktop ||
 						  ticketRep != incident.Assignee);
 
 			// Closed incidents never receive an acknowledgment, whatever the flags above say.
-			if (incident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
+			if (incident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
 				(createRouteResp || repChange || generatedChange || generatedDateChange))
 			{
 				Fenvolia.cSupport.Entities.Acknowledgment gk = new Fenvolia.cSupport.Entities.Acknowledgment();
@@ -2234,7 +2234,7 @@ namespace Fenvolia.cSupport.Services
 					provider.Update(incident);
 				}
 			}
-			else if (incident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed && !isNew && incident.LoadSpan.Assignee.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty && ticketRep == incident.Assignee)
+			else if (incident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed && !isNew && incident.LoadSpan.Assignee.State == Fenvolia.cSupport.Entities.LoadSpans.LoadSpanState.Dirty && ticketRep == incident.Assignee)
 			{
 				incident.CurrentAcknowledgment = new Fenvolia.cSupport.Entities.Acknowledgment();
 
@@ -2320,7 +2320,7 @@ namespace Fenvolia.cSupport.Services
 							// A closed related incident whose current matrix has an empty change
 							// message is re-saved against this incident with the CloseResetToOpen
 							// event.
-							if (childIncident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
+							if (childIncident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
 								childIncident.CurrentSlaMatrix.ChangeMessage == string.Empty &&
 								!childIncident.CurrentSlaMatrix.IsNew)
 							{
@@ -2343,7 +2343,7 @@ namespace Fenvolia.cSupport.Services
 						// Acknowledgments, approval starts and approval cancels for related
 						// incidents only apply when this incident's Identifier is lower than the
 						// related incident's.
-						if (childIncident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed && incident.Identifier < childIncident.Identifier)
+						if (childIncident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed && incident.Identifier < childIncident.Identifier)
 						{
 							var gk = new Fenvolia.cSupport.Entities.Acknowledgment();
 							gk.AcknowledgmentIncident = new Fenvolia.cSupport.Entities.Incident(childIncident.Identifier);
@@ -2358,7 +2358,7 @@ namespace Fenvolia.cSupport.Services
 
 						if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Incident.Approvals.Enabled)
 						{
-							if (childIncident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
+							if (childIncident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
 								childIncident.IsPendingApproval && incident.Identifier < childIncident.Identifier)
 							{
 								// A closed related incident still pending approval is cancelled
@@ -2366,7 +2366,7 @@ namespace Fenvolia.cSupport.Services
 								// the cycle's cancelled status.
 								CancelApproval(childIncident, new Fenvolia.cSupport.Entities.SupportRepresentative(), "");
 							}
-							else if (childIncident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
+							else if (childIncident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
 									 childIncident.EffectiveSla.ApprovalRequired &&
 									 incident.Identifier < childIncident.Identifier)
 							{
@@ -2380,7 +2380,7 @@ namespace Fenvolia.cSupport.Services
 						if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.UseServiceContracts &&
 							Fenvolia.cSupport.Data.Proxy.Config.SysConfig.ServiceContract.UseWithIncidents &&
 							!incident.ServiceContract.IsNew &&
-							childIncident.Status.Type != (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
+							childIncident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed &&
 							childIncident.ServiceContract.IsNew)
 						{
 							childIncident.ServiceContract = new Fenvolia.cSupport.Entities.ServiceContract(incident.ServiceContract.Identifier);
@@ -2797,7 +2797,7 @@ namespace Fenvolia.cSupport.Services
 
             // Closed incidents never start approval, even when the SLA requires it.
             if (incident.EffectiveSla.ApprovalRequired &&
-            	incident.Status.Type != (int) Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+            	incident.Status.Type != Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
             {
             	InitiateApprovals(incident, initiatingRep, GetApprovalCycles(incident), false, false);
             }
@@ -3617,7 +3617,7 @@ namespace Fenvolia.cSupport.Services
 
 				// When the cancelled status is a closed type, the incident is closed as a system
 				// action. Workflow dependencies are then updated at 3347.
-				if (incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
+				if (incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Closed)
 				{
 					HandleSystemActionClosingIncident(incident, ticketAudit, approver, comment);
 					statusChanged = true;

@@ -263,7 +263,7 @@ namespace Fenvolia.cSupport.Services
 				{
 					// Inserting a new Reopened status is always refused. A Reopened status can
 					// only come back through the revival branch above.
-					if (incidentStatus.Type == (Int32)IncidentStatusTypes.Reopened) {
+					if (incidentStatus.Type == IncidentStatusTypes.Reopened) {
 						throw new FenvoliaConstraintException("Only one IncidentStatus of type reopened should exist.");
 					}
 					provider.Insert( incidentStatus );

@@ -938,19 +938,19 @@ namespace Fenvolia.cSupport.Services
       if (details != NotificationDetails.None && details != NotificationDetails.AllowedSectionLink)
         strDetails.AppendFormat(PURCHASE_DETAILS_TEXT, purchase.Title);
 
-      if (((long)NotificationDetails.PurchaseNumber & (long)details) > 0)
+      if ((NotificationDetails.PurchaseNumber & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_DETAILS_NUMBER_TEXT, purchase.Number);
-      if (((long)NotificationDetails.OpenedBy & (long)details) > 0)
+      if ((NotificationDetails.OpenedBy & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_DETAILS_DATETIMEOPENED_TEXT, purchase.CreatedDate);
-      if (((long)NotificationDetails.Requester & (long)details) > 0)
+      if ((NotificationDetails.Requester & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_DETAILS_REQUESTED_BY_TEXT, purchase.RequestedBy);
-      if (((long)NotificationDetails.Recipient & (long)details) > 0)
+      if ((NotificationDetails.Recipient & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_DETAILS_RECIPIENT_TEXT, purchase.Recipient);
-      if (((long)NotificationDetails.BillToAccount & (long)details) > 0)
+      if ((NotificationDetails.BillToAccount & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_DETAILS_BILL_TO_TEXT, purchase.BillTo);
-      if (((long)NotificationDetails.Total & (long)details) > 0)
+      if ((NotificationDetails.Total & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_DETAILS_TOTAL_AMOUNT_TEXT, purchase.TotalAmount);
-      if (((long)NotificationDetails.Vendor & (long)details) > 0)
+      if ((NotificationDetails.Vendor & (long)details) > 0)
       {
         StringBuilder vendors = new StringBuilder();
         bool insertedVendor = false;
@@ -974,11 +974,11 @@ namespace Fenvolia.cSupport.Services
           vendors.Remove(vendors.Length - 2, 2);
         strDetails.AppendFormat(PURCHASE_DETAILS_VENDOR_TEXT, vendors.ToString());
       }
-      if (((long)NotificationDetails.ShortDescription & (long)details) > 0)
+      if ((NotificationDetails.ShortDescription & (long)details) > 0)
         strDetails.AppendFormat(PURCHASE_SHORT_DESCRIPTION_TEXT, purchase.ShortDescription);
-      if (((long)NotificationDetails.AllowedSectionLink & (long)details) > 0)
+      if ((NotificationDetails.AllowedSectionLink & (long)details) > 0)
         strDetails.AppendFormat(VIEW_PURCHASE_LINK, purchase.Title, UriProvider.GetRepPurchaseUrl(purchase));
-      if (((long)NotificationDetails.AllowedWithRecipient & (long)details) > 0 && Config.SysConfig.Global.EUDEnabled)
+      if ((NotificationDetails.AllowedWithRecipient & (long)details) > 0 && Config.SysConfig.Global.EUDEnabled)
         strDetails.AppendFormat(VIEW_PURCHASE_LINK, purchase.Title, UriProvider.GetUserPurchaseUrl(purchase));
 
       return strDetails.ToString();

@@ -2087,7 +2087,7 @@ namespace Fenvolia.cSupport.Services
                 }
 
                 DateTime now = DateTime.Now;
-                SupportRepresentative rep = (approver is SupportRepresentative) ? (SupportRepresentative)new SupportRepresentative(approver.Identifier) : new SupportRepresentative();
+                SupportRepresentative rep = (approver is SupportRepresentative) ? new SupportRepresentative(approver.Identifier) : new SupportRepresentative();
                 // This is false whenever doStatusChange is false, so no "Changed Status" audit is
                 // produced even if the statuses differ. For example, Save's recipient-change
                 // cancel passes no flag and so takes the default of true.
@@ -2282,11 +2282,11 @@ namespace Fenvolia.cSupport.Services
             //if there is an override it is the only action taken on the final step in the approval, thus closing it.
             if (!overrider.IsNew)
             {
-                rep = (overrider is SupportRepresentative) ? (SupportRepresentative)new SupportRepresentative(overrider.Identifier) : new SupportRepresentative();
+                rep = (overrider is SupportRepresentative) ? new SupportRepresentative(overrider.Identifier) : new SupportRepresentative();
             }
             else
             {
-                rep = (approver is SupportRepresentative) ? (SupportRepresentative)new SupportRepresentative(approver.Identifier) : new SupportRepresentative();
+                rep = (approver is SupportRepresentative) ? new SupportRepresentative(approver.Identifier) : new SupportRepresentative();
             }
 
             purchase.ClosedBy = new SupportRepresentative(rep.Identifier);

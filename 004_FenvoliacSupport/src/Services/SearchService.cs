@@ -1283,7 +1283,7 @@ namespace Fenvolia.cSupport.Services
                 // create role gets "<incident module number>:0:true". Row values below have only
                 // two parts, "<module number>:<identifier>", so a header and a row can be told
                 // apart by their Value.
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Incident).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Incident.ToString(),
                                                                           rep.Roles.Contains(PermissionRoleTypes.Incident_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 // The header tooltip is set only for reps who hold the create role. For others the
@@ -1296,7 +1296,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = incident.Number;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Incident).ToString(), incident.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Incident.ToString(), incident.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // Every tooltip line ends with newLine, and the summary line starts with
                     // another newLine, leaving a blank line before the summary. Outside Firefox
@@ -1329,7 +1329,7 @@ namespace Fenvolia.cSupport.Services
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Archived Incident");
                 // Archived incidents always get "false" as the create flag and never get a header
                 // tooltip. No role is consulted for this group.
-                searchComboBoyItemData.Value = string.Format("{0}:0:false", ((int)QueryEngineModule.ArchivedIncident).ToString());
+                searchComboBoyItemData.Value = string.Format("{0}:0:false", QueryEngineModule.ArchivedIncident.ToString());
                 searchComboBoyItemData.CssClass = "headerItem";
                 results.Add(searchComboBoyItemData);
 
@@ -1337,7 +1337,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = archivedIncident.IncidentNumber;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.ArchivedIncident).ToString(), archivedIncident.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.ArchivedIncident.ToString(), archivedIncident.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // Archived incidents carry the assignee and customer as plain values, so they
                     // are printed directly rather than through a related record's DisplayName.
@@ -1357,7 +1357,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Problem");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Problem).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Problem.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Problem_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Problem_Create_New))
@@ -1368,7 +1368,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = problem.Number;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Problem).ToString(), problem.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Problem.ToString(), problem.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // A new, unsaved assignee is shown as "Unassigned" rather than as an empty
                     // display name. Incident rows above print Assignee.DisplayName with no such
@@ -1390,7 +1390,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Change");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Change).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Change.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Change_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Change_Create_New))
@@ -1401,7 +1401,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = change.Number;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Change).ToString(), change.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Change.ToString(), change.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // Same "Unassigned" rule as for problems.
                     toolTip.AppendFormat("Assignee: {0}{1}", change.Assignee.IsNew ? "Unassigned" : change.Assignee.DisplayName, newLine);
@@ -1421,7 +1421,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Purchase");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Purchase).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Purchase.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Purchasing_Author_Requests).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Purchasing_Author_Requests))
@@ -1432,7 +1432,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = purchase.Number;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Purchase).ToString(), purchase.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Purchase.ToString(), purchase.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     toolTip.AppendFormat("Assignee: {0}{1}", purchase.Assignee.IsNew ? "Unassigned" : purchase.Assignee.DisplayName, newLine);
                     toolTip.AppendFormat("Status: {0}{1}", purchase.Status.Label, newLine);
@@ -1449,7 +1449,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Product");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Product).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Product.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Purchasing_Author_Products).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Purchasing_Author_Products))
@@ -1460,7 +1460,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = product.Name;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Product).ToString(), product.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Product.ToString(), product.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     toolTip.AppendFormat("Asset Type: {0}{1}", product.AssetType.Type, newLine);
                     // The product description is cut at 50 characters after a blank line, under
@@ -1480,7 +1480,7 @@ namespace Fenvolia.cSupport.Services
                 // The create flag in this header's Value is always "true", and the "New Knowledge
                 // Entry..." tooltip is always set. No role is checked here, unlike the other
                 // headers, which take both from a create role.
-                searchComboBoyItemData.Value = string.Format("{0}:0:true", ((int)QueryEngineModule.KnowledgeEntry).ToString());
+                searchComboBoyItemData.Value = string.Format("{0}:0:true", QueryEngineModule.KnowledgeEntry.ToString());
                 searchComboBoyItemData.CssClass = "headerItem";
                 // This tooltip appears for every rep who gets knowledge results, whatever their
                 // roles.
@@ -1491,7 +1491,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = entry.Number;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.KnowledgeEntry).ToString(), entry.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.KnowledgeEntry.ToString(), entry.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     toolTip.AppendFormat("Author: {0}{1}", entry.Author.DisplayName, newLine);
                     toolTip.AppendFormat("Status: {0}{1}", entry.ApprovalStatus, newLine);
@@ -1510,7 +1510,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Customer");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Customer).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Customer.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Customer_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Customer_Create_New))
@@ -1521,7 +1521,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = customer.DisplayName;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Customer).ToString(), customer.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Customer.ToString(), customer.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // The customer tooltip has no blank line and no summary; each line ends with
                     // newLine, including the last.
@@ -1542,7 +1542,7 @@ namespace Fenvolia.cSupport.Services
                 // The Company header's create flag and tooltip depend on the CustomerCreate role,
                 // the same role as the Customer header. No company-specific role is consulted
                 // here.
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Company).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Company.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Customer_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Customer_Create_New))
@@ -1553,7 +1553,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = company.Name;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Company).ToString(), company.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Company.ToString(), company.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // The company tooltip has only phone and primary contact, with no summary
                     // line.
@@ -1570,7 +1570,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Asset");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Asset).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Asset.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Asset_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Asset_Create_New))
@@ -1581,7 +1581,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = asset.Name;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Asset).ToString(), asset.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Asset.ToString(), asset.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // The asset tooltip shows type and location only; the tag and serial numbers
                     // are searched but not shown.
@@ -1598,7 +1598,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Headline");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.Headline).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.Headline.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Headline_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Headline_Create_New))
@@ -1612,7 +1612,7 @@ namespace Fenvolia.cSupport.Services
                     // characters are shortened in the list. The full detail appears only through
                     // the 50-character cut in the tooltip.
                     searchComboBoyItemData.Text = string.Format("{0}", SubstringHelper(headline.Message, 0, 25, "..."));
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.Headline).ToString(), headline.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.Headline.ToString(), headline.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     toolTip.AppendFormat("Audience: {0}{1}", headline.Audience, newLine);
                     toolTip.AppendFormat("{0}{1}", newLine, SubstringHelper(headline.Details, 0, 50, "..."));
@@ -1627,7 +1627,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "FAQ");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.FrequentlyAskedQuestion).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.FrequentlyAskedQuestion.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.FAQ_Create_New_FAQs).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.FAQ_Create_New_FAQs))
@@ -1640,7 +1640,7 @@ namespace Fenvolia.cSupport.Services
                     // FAQ rows show the question cut at 25 characters, and the tooltip shows the
                     // answer cut at 50.
                     searchComboBoyItemData.Text = string.Format("{0}", SubstringHelper(faq.Question, 0, 25, "..."));
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.FrequentlyAskedQuestion).ToString(), faq.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.FrequentlyAskedQuestion.ToString(), faq.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     toolTip.AppendFormat("Topic: {0}{1}", faq.Topic.Label, newLine);
                     toolTip.AppendFormat("{0}{1}", newLine, SubstringHelper(faq.Answer, 0, 50, "..."));
@@ -1655,7 +1655,7 @@ namespace Fenvolia.cSupport.Services
             {
                 searchComboBoyItemData = new SearchComboBoxItemData();
                 searchComboBoyItemData.Text = string.Format("-- {0} --", "Service Contract");
-                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", ((int)QueryEngineModule.ServiceContract).ToString(),
+                searchComboBoyItemData.Value = string.Format("{0}:0:{1}", QueryEngineModule.ServiceContract.ToString(),
                                                              rep.Roles.Contains(PermissionRoleTypes.Service_Contract_Author_Create_New).ToString().ToLower());
                 searchComboBoyItemData.CssClass = "headerItem";
                 if (rep.Roles.Contains(PermissionRoleTypes.Service_Contract_Author_Create_New))
@@ -1666,7 +1666,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     searchComboBoyItemData = new SearchComboBoxItemData();
                     searchComboBoyItemData.Text = serviceContract.Number;
-                    searchComboBoyItemData.Value = string.Format("{0}:{1}", ((int)QueryEngineModule.ServiceContract).ToString(), serviceContract.Identifier.ToString());
+                    searchComboBoyItemData.Value = string.Format("{0}:{1}", QueryEngineModule.ServiceContract.ToString(), serviceContract.Identifier.ToString());
                     searchComboBoyItemData.CssClass = "regularItem";
                     // Name and ContractID are each cut at 25 characters in the tooltip, and the
                     // row text is the untruncated Number.

@@ -193,7 +193,7 @@ namespace Fenvolia.cSupport.Services
             // status check sits behind the same eudIdentifier > 0 test.
             if (eudIdentifier > 0)
             {
-                eud = (cSupportDomainObjects.EndUserDesktop)EndUserDesktopService.Get(eudIdentifier);
+                eud = EndUserDesktopService.Get(eudIdentifier);
                 // The EUD is read only for this status list and is not used after this line.
                 statuses = eud.ServiceContract.StatusesToDisplay;
             }
@@ -532,7 +532,7 @@ namespace Fenvolia.cSupport.Services
                         // entityTypeSearch is Incidents, so a non-perpetual contract whose
                         // DurationCountType includes the Incidents bit passes. The repeated
                         // non-Perpetual tests do not change the result.
-                        if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                        if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                         {
                             serviceContracts.Add(serviceContract);
                         }
@@ -560,7 +560,7 @@ namespace Fenvolia.cSupport.Services
                 {
                     if (serviceContract.Status.Type == ServiceContractStatusTypes.Open)
                     {
-                        if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                        if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                         {
                             serviceContracts.Add(serviceContract);
                         }
@@ -590,7 +590,7 @@ namespace Fenvolia.cSupport.Services
                     {
                         if (serviceContract.Status.Type == ServiceContractStatusTypes.Open)
                         {
-                            if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                            if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                             {
                                 serviceContracts.Add(serviceContract);
                             }
@@ -619,7 +619,7 @@ namespace Fenvolia.cSupport.Services
                     {
                         if (serviceContract.Status.Type == ServiceContractStatusTypes.Open)
                         {
-                            if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                            if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                             {
                                 serviceContracts.Add(serviceContract);
                             }
@@ -651,7 +651,7 @@ namespace Fenvolia.cSupport.Services
                     {
                         if (serviceContract.Status.Type == ServiceContractStatusTypes.Open)
                         {
-                            if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                            if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                             {
                                 serviceContracts.Add(serviceContract);
                             }
@@ -679,7 +679,7 @@ namespace Fenvolia.cSupport.Services
                         {
                             if (serviceContract.Status.Type == ServiceContractStatusTypes.Open)
                             {
-                                if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                                if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                                 {
                                     serviceContracts.Add(serviceContract);
                                 }
@@ -708,7 +708,7 @@ namespace Fenvolia.cSupport.Services
                         {
                             if (serviceContract.Status.Type == ServiceContractStatusTypes.Open)
                             {
-                                if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && ((int)DurationCountType.All & serviceContract.DurationCountType) > 0))))
+                                if (serviceContract.ContractType == ServiceContractType.Duration || (serviceContract.ContractType != ServiceContractType.Duration && (((int)entityTypeSearch & serviceContract.DurationCountType) > 0 || (serviceContract.ContractType != ServiceContractType.Duration && (DurationCountType.All & serviceContract.DurationCountType) > 0))))
                                 {
                                     serviceContracts.Add(serviceContract);
                                 }

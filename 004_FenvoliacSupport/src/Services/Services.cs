@@ -517,7 +517,7 @@ namespace Fenvolia.cSupport.Services
 			GroupCollection repGroupsWithAccess = new GroupCollection();
 			foreach (Group groupWithAccess in serviceCatalogEntry.GroupsWithAccess)
 			{
-				if (groupWithAccess.GroupType == (int)GroupType.RepOnly)
+				if (groupWithAccess.GroupType == GroupType.RepOnly)
 				{
 					repGroupsWithAccess.Add(groupWithAccess);
 				}
@@ -549,7 +549,7 @@ namespace Fenvolia.cSupport.Services
 			GroupCollection customerGroupsWithAccess = new GroupCollection();
 			foreach (Group groupWithAccess in serviceCatalogEntry.GroupsWithAccess)
 			{
-				if (groupWithAccess.GroupType == (int)GroupType.CustomerType)
+				if (groupWithAccess.GroupType == GroupType.CustomerType)
 				{
 					customerGroupsWithAccess.Add(groupWithAccess);
 				}
@@ -856,7 +856,7 @@ namespace Fenvolia.cSupport.Services
 			GroupCollection repGroupsWithAccess = new GroupCollection();
 			foreach (Group groupWithAccess in serviceCatalog.GroupsWithAccess)
 			{
-				if (groupWithAccess.GroupType == (int)GroupType.RepOnly)
+				if (groupWithAccess.GroupType == GroupType.RepOnly)
 				{
 					repGroupsWithAccess.Add(groupWithAccess);
 				}
@@ -887,7 +887,7 @@ namespace Fenvolia.cSupport.Services
 			GroupCollection customerGroupsWithAccess = new GroupCollection();
 			foreach (Group groupWithAccess in serviceCatalog.GroupsWithAccess)
 			{
-				if (groupWithAccess.GroupType == (int)GroupType.CustomerType)
+				if (groupWithAccess.GroupType == GroupType.CustomerType)
 				{
 					customerGroupsWithAccess.Add(groupWithAccess);
 				}

@@ -316,16 +316,16 @@ namespace Fenvolia.cSupport.Services {
 					// Rows whose PRIORITY is not one of the four known values are ignored. A
 					// repeated priority keeps the last row's count.
 					switch (int.Parse(row["PRIORITY"].ToString())) {
-						case (int)IncidentPriority.Low:
+						case IncidentPriority.Low:
 							lowCount = (int)row["COUNT"];
 							break;
-						case (int)IncidentPriority.Medium:
+						case IncidentPriority.Medium:
 							mediumCount = (int)row["COUNT"];
 							break;
-						case (int)IncidentPriority.High:
+						case IncidentPriority.High:
 							highCount = (int)row["COUNT"];
 							break;
-						case (int)IncidentPriority.Emergency:
+						case IncidentPriority.Emergency:
 							emergencyCount = (int)row["COUNT"];
 							break;
 					}

@@ -377,7 +377,7 @@ namespace Fenvolia.cSupport.Services.AgentServices {
             // ASSET.ID_ASSET_RDB_INTEGRATION_DEFINITION = 42".
             AssetImportSyncronizationConfig config = new AssetImportSyncronizationConfig();
             config.query = new EntityQuery();
-            config.query.CustomWhereCondition = string.Format( "{0}.{1} != 1 AND {0}.{2} = {4} AND {0}.{3} = {5}", "ASSET", "PENDING_DELETION", "SOURCE", "ID_ASSET_RDB_INTEGRATION_DEFINITION", ( int )AssetSource.AssetSync, definition.Identifier.ToString() );
+            config.query.CustomWhereCondition = string.Format( "{0}.{1} != 1 AND {0}.{2} = {4} AND {0}.{3} = {5}", "ASSET", "PENDING_DELETION", "SOURCE", "ID_ASSET_RDB_INTEGRATION_DEFINITION", AssetSource.AssetSync, definition.Identifier.ToString() );
 
             // Determine which fields that we are going to sync
             config.syncName = false;

@@ -137,7 +137,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 							if (definition.MapOwner)
 							{
 								// Owners
-								if (definition.MapOwnerType == (int)EntityTypes.Customer)
+								if (definition.MapOwnerType == EntityTypes.Customer)
 								{
 									// Mapping a customer owner replaces the rep owner with an
 									// empty instance, and the other branch does the reverse. The
@@ -194,7 +194,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							// The create path does not check MapOwner here. The owner methods
 							// themselves fall back to the default owner when MapOwner is off.
-							if (definition.MapOwnerType == (int)EntityTypes.Customer)
+							if (definition.MapOwnerType == EntityTypes.Customer)
 							{
 								configurationItem.PrimaryCustomerOwner = this.GetImportCustomerOwner(dr, definition);
 							}
@@ -303,7 +303,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 			searchFilter.IsAndFilter = true;
 			searchFilter.PropertyName = "Source";
 			searchFilter.Condition = EntityQuery.SearchFilterCondition.Is;
-			searchFilter.Value = (int)ConfigurationItemSource.Integration;
+			searchFilter.Value = ConfigurationItemSource.Integration;
 			searchFilters.SearchFilters.Add(searchFilter);
 			searchFilter = new EntityQuery.SearchFilterCriteria();
 			searchFilter.IsAndFilter = true;
@@ -373,7 +373,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 				// An owner type that is neither Customer nor SupportRepresentative adds no owner
 				// filters even when Owner is a sync field.
-				if (definition.MapOwnerType == (int)EntityTypes.Customer)
+				if (definition.MapOwnerType == EntityTypes.Customer)
 				{
 					searchFilter = new EntityQuery.SearchFilterCriteria();
 					searchFilter.IsAndFilter = true;
@@ -396,7 +396,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 					searchFilter.Value = usingDefaultOwner ? definition.DefaultCustomerOwner.EmailAddress : drConfigurationItem[definition.OwnerEmailColumn].ToString();
 					searchFilters.SearchFilters.Add(searchFilter);
 				}
-				else if (definition.MapOwnerType == (int)EntityTypes.SupportRepresentative)
+				else if (definition.MapOwnerType == EntityTypes.SupportRepresentative)
 				{
 					searchFilter = new EntityQuery.SearchFilterCriteria();
 					searchFilter.IsAndFilter = true;
@@ -433,7 +433,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 				// Ids not listed in this switch add no filter.
 				switch (int.Parse(cols[1]))
 				{
-					case ((int)ConfigurationItemIntegrationFields.Location):
+					case ConfigurationItemIntegrationFields.Location:
 						{
 							if ((definition.SyncFields & ConfigurationItemIntegrationFields.Location) > 0)
 							{
@@ -457,7 +457,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.SynchronizationKey):
+					case ConfigurationItemIntegrationFields.SynchronizationKey:
 						{
 							if ((definition.SyncFields & ConfigurationItemIntegrationFields.SynchronizationKey) > 0)
 							{
@@ -479,7 +479,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.WarrantyEndDate):
+					case ConfigurationItemIntegrationFields.WarrantyEndDate:
 						{
 							try
 							{
@@ -510,7 +510,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate):
+					case ConfigurationItemIntegrationFields.MaintenanceEndDate:
 						{
 							try
 							{
@@ -539,7 +539,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.LeaseEndDate):
+					case ConfigurationItemIntegrationFields.LeaseEndDate:
 						{
 							try
 							{
@@ -615,7 +615,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 				switch (int.Parse(cols[1]))
 				{
-					case ((int)ConfigurationItemIntegrationFields.Location):
+					case ConfigurationItemIntegrationFields.Location:
 						{
 							if (!(row[colName] is DBNull))
 							{
@@ -625,7 +625,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 							break;
 						}
 
-					case ((int)ConfigurationItemIntegrationFields.SynchronizationKey):
+					case ConfigurationItemIntegrationFields.SynchronizationKey:
 						{
 
 							if (!(row[colName] is DBNull))
@@ -635,7 +635,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.WarrantyEndDate):
+					case ConfigurationItemIntegrationFields.WarrantyEndDate:
 						{
 							if (!(row[colName] is DBNull))
 							{
@@ -654,7 +654,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate):
+					case ConfigurationItemIntegrationFields.MaintenanceEndDate:
 						{
 							if (!(row[colName] is DBNull))
 							{
@@ -670,7 +670,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 
 							break;
 						}
-					case ((int)ConfigurationItemIntegrationFields.LeaseEndDate):
+					case ConfigurationItemIntegrationFields.LeaseEndDate:
 						{
 							if (!(row[colName] is DBNull))
 							{
