@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                                                };
 
                 // The AND filter on group type limits this pass to customer groups.
-                searchFilterCriteria.Value = (int) (GroupTypes.Customer);
+                searchFilterCriteria.Value = GroupTypes.Customer;
                 query.SearchFilters.Add(searchFilterCriteria);
 
                 GroupCollection groups = GroupCollectionService.Get(query, groupLoadSpan);
@@ -299,7 +299,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                                                };
 
                 // The AND filter on group type limits this pass to staff groups.
-                searchFilterCriteria.Value = (int) (GroupTypes.SupportRepresentative);
+                searchFilterCriteria.Value = GroupTypes.SupportRepresentative;
                 query.SearchFilters.Add(searchFilterCriteria);
 
                 GroupCollection groups = GroupCollectionService.Get(query, groupLoadSpan);
@@ -471,41 +471,41 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
 
             // OptionalFields is a bit set on the template's type. A field group is copied only
             // when its bit is set, and anything else stays at the new record's default.
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0)
             {
                 newConfigurationItem.PrimaryCustomerOwner = template.PrimaryCustomerOwner;
                 newConfigurationItem.PrimaryRepOwner = template.PrimaryRepOwner;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Vendor) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Vendor) > 0)
             {
                 newConfigurationItem.CustomerVendor = template.CustomerVendor;
                 newConfigurationItem.RepVendor = template.RepVendor;
                 newConfigurationItem.CompanyVendor = template.CompanyVendor;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Location) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Location) > 0)
             {
                 newConfigurationItem.Location = template.Location;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Status) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Status) > 0)
             {
                 newConfigurationItem.Status = template.Status;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Maintenance) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Maintenance) > 0)
             {
                 newConfigurationItem.MaintenanceEndDate = template.MaintenanceEndDate;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Warranty) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Warranty) > 0)
             {
                 newConfigurationItem.WarrantyEndDate = template.WarrantyEndDate;
             }
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.Comments) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.Comments) > 0)
             {
                 newConfigurationItem.Comments = template.Comments;
             }
 
             // The weekday start and end times are copied only together with the
             // CriticalDaysOfOperation bit.
-            if (((int) template.Type.OptionalFields & (int) ConfigurationItemTypeOptionalFields.CriticalHours) > 0)
+            if (((int) template.Type.OptionalFields & ConfigurationItemTypeOptionalFields.CriticalHours) > 0)
             {
                 newConfigurationItem.CriticalDaysOfOperation = template.CriticalDaysOfOperation;
 

@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             searchFilterCriteria.PropertyName = "OptionalFields";
             // InFlag matches types whose OptionalFields flag set includes the given value.
             searchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
-            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalFields.Warranty;
+            searchFilterCriteria.Value = ConfigurationItemTypeOptionalFields.Warranty;
             configurationItemTypeQuery.SearchFilters.Add(searchFilterCriteria);
 
             ConfigurationItemTypeCollection configurationItemTypeCollection = ConfigurationItemTypeCollectionService.Get(configurationItemTypeQuery, configurationItemTypeLoadSpan, true);
@@ -119,7 +119,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             searchFilterCriteria.IsAndFilter = false;
             searchFilterCriteria.PropertyName = "OptionalFields";
             searchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
-            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalFields.Maintenance;
+            searchFilterCriteria.Value = ConfigurationItemTypeOptionalFields.Maintenance;
             configurationItemTypeQuery.SearchFilters.Add(searchFilterCriteria);
 
             configurationItemTypeCollection = ConfigurationItemTypeCollectionService.Get(configurationItemTypeQuery, configurationItemTypeLoadSpan, true);
@@ -132,7 +132,7 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
             searchFilterCriteria.IsAndFilter = false;
             searchFilterCriteria.PropertyName = "OptionalFields";
             searchFilterCriteria.Condition = EntityQuery.SearchFilterCondition.InFlag;
-            searchFilterCriteria.Value = (int)ConfigurationItemTypeOptionalFields.Lease;
+            searchFilterCriteria.Value = ConfigurationItemTypeOptionalFields.Lease;
             configurationItemTypeQuery.SearchFilters.Add(searchFilterCriteria);
 
             configurationItemTypeCollection = ConfigurationItemTypeCollectionService.Get(configurationItemTypeQuery, configurationItemTypeLoadSpan, true);
@@ -263,8 +263,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
 
                     // WhoToNotify is a flag set. Both bits may be on, so owner mails and a digest
                     // can go out in the same pass.
-                    shouldSendEmail = (type.MaintenanceWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
-                    shouldSendNewsletter = (type.MaintenanceWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
+                    shouldSendEmail = (type.MaintenanceWhoToNotify & ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
+                    shouldSendNewsletter = (type.MaintenanceWhoToNotify & ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
                     mailTo = type.MaintenanceOtherEmail;
                     // This is the same day as the filter window. ToShortDateString drops the time
                     // of day taken from DateTime.Now.
@@ -281,8 +281,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     searchFilterCriteria.Value2 = DateTime.Now.Date.AddDays(type.WarrantyExpirationDays + 1).Subtract(TimeSpan.FromTicks(1));
                     configurationItemQuery.SearchFilters.Add(searchFilterCriteria);
 
-                    shouldSendEmail = (type.WarrantyWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
-                    shouldSendNewsletter = (type.WarrantyWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
+                    shouldSendEmail = (type.WarrantyWhoToNotify & ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
+                    shouldSendNewsletter = (type.WarrantyWhoToNotify & ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
                     mailTo = type.WarrantyOtherEmail;
                     expirationDate = DateTime.Now.AddDays(type.WarrantyExpirationDays).ToShortDateString();
                 }
@@ -295,8 +295,8 @@ namespace Fenvolia.cSupport.AgentServices.CMDB
                     searchFilterCriteria.Value = DateTime.Now.Date.AddDays(type.LeaseExpirationDays).Date;
                     searchFilterCriteria.Value2 = DateTime.Now.Date.AddDays(type.LeaseExpirationDays + 1).Subtract(TimeSpan.FromTicks(1));
                     configurationItemQuery.SearchFilters.Add(searchFilterCriteria);
-                    shouldSendEmail = (type.LeaseWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
-                    shouldSendNewsletter = (type.LeaseWhoToNotify & (Int32)ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
+                    shouldSendEmail = (type.LeaseWhoToNotify & ConfigurationItemMaintenanceWarrantyRecipient.Owner) > 0;
+                    shouldSendNewsletter = (type.LeaseWhoToNotify & ConfigurationItemMaintenanceWarrantyRecipient.Other) > 0;
                     mailTo = type.LeaseOtherEmail;
                     expirationDate = DateTime.Now.AddDays(type.LeaseExpirationDays).ToShortDateString();
 

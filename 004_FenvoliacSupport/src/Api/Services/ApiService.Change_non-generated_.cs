@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Api.Services
             {
                 // This cast throws if the hierarchy is not a ChangeWorkflowHierarchy. HasChildren
                 // counts child items of any state.
-                ChangeWorkflowHierarchy workflow = (ChangeWorkflowHierarchy)change_.Workflow.WorkflowHierarchy;
+                ChangeWorkflowHierarchy workflow = change_.Workflow.WorkflowHierarchy;
                 WorkflowItem workflowItem = workflow.FindItem(ChangeWorkflowService.FindItemForChange(workflow.Items, change_.Identifier));
                 if (workflowItem != null)
                     change.HasChildren = workflowItem.ChildItems.Count > 0;

@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.Api.Services
                     bEntity.HasOpenIncidents = false;
                     foreach(Incident incident in cEntity.AssociatedIncidents)
                     {
-                        if (incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Open || incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Suspended)
+                        if (incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Open || incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Suspended)
                         {
                             bEntity.HasOpenIncidents = true;
                             break;
@@ -95,7 +95,7 @@ namespace Fenvolia.cSupport.Api.Services
 
                 // Check to see if the change has open problems
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasOpenProblem"))
-                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != (int)Fenvolia.cSupport.Entities.ProblemStatusTypes.Closed );
+                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != Fenvolia.cSupport.Entities.ProblemStatusTypes.Closed );
 
                 // Check to see if the change has children
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasChildren"))
@@ -230,7 +230,7 @@ namespace Fenvolia.cSupport.Api.Services
                     convertedChange.LastEscalationDate = convertedChange.ModifiedDate;
 
                 // Check to see if the new change is closed and the old one was not
-                if (convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed && oldChange.Status.Type != (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed)
+                if (convertedChange.Status.Type == Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed && oldChange.Status.Type != Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed)
                     changeClosed = true;
 
                 // Check to see if the new change has a different assignee to the old one
@@ -254,7 +254,7 @@ namespace Fenvolia.cSupport.Api.Services
                 ChangeService.Save(convertedChange);
 
                 // close original workflow item
-                if (!convertedChange.Workflow.IsNew && convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed)
+                if (!convertedChange.Workflow.IsNew && convertedChange.Status.Type == Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed)
                 { 
                     ChangeWorkflowHierarchy workflow = new ChangeWorkflowHierarchy();
                         
@@ -293,7 +293,7 @@ namespace Fenvolia.cSupport.Api.Services
                     this.SaveChangeNotification(ChangeNotificationEvent.CHANGE_CREATED, convertedChange);
                 if (changeReassigned)
                     this.SaveChangeNotification(ChangeNotificationEvent.CHANGE_ASSIGNED, convertedChange);
-                if (changeClosed || (isNewChange && convertedChange.Status.Type == (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed))
+                if (changeClosed || (isNewChange && convertedChange.Status.Type == Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed))
                     this.SaveChangeNotification(ChangeNotificationEvent.CHANGE_CLOSED, convertedChange);
                 if (changeResultAdded)
                     this.SaveChangeNotification(ChangeNotificationEvent.RESOLUTION_ADDED, convertedChange);
@@ -564,7 +564,7 @@ namespace Fenvolia.cSupport.Api.Services
                     bEntity.HasOpenIncidents = false;
                     foreach(Incident incident in cEntity.AssociatedIncidents)
                     {
-                        if (incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Open || incident.Status.Type == (int)Fenvolia.cSupport.Entities.IncidentStatusTypes.Suspended)
+                        if (incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Open || incident.Status.Type == Fenvolia.cSupport.Entities.IncidentStatusTypes.Suspended)
                         {
                             bEntity.HasOpenIncidents = true;
                             break;
@@ -574,7 +574,7 @@ namespace Fenvolia.cSupport.Api.Services
 
                 // Check to see if the change has open problems
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasOpenProblem"))
-                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != (int)Fenvolia.cSupport.Entities.ProblemStatusTypes.Closed );
+                    bEntity.HasOpenProblem = (cEntity.AssociatedProblems.Count > 0 && cEntity.AssociatedProblems[0].Status.Type != Fenvolia.cSupport.Entities.ProblemStatusTypes.Closed );
 
                 // Check to see if the change has children
                 if (propertiesToLoad.Contains("ALL") || propertiesToLoad.Contains("HasChildren"))

@@ -949,8 +949,8 @@ select @error
 				das.Execute(CommandType.Text, builder.ToString(), out reader);
 				if(reader != null && reader.Read())
 				{
-					wizardConfigurationData.CurrentStepIndex = (int)DataAccessHelper.GetValueFromReader(reader, "CURRENT_STEP_INDEX", wizardConfigurationData.CurrentStepIndex);
-					wizardConfigurationData.Completed = (bool)DataAccessHelper.GetValueFromReader(reader, "COMPLETED", wizardConfigurationData.Completed);
+					wizardConfigurationData.CurrentStepIndex = DataAccessHelper.GetValueFromReader(reader, "CURRENT_STEP_INDEX", wizardConfigurationData.CurrentStepIndex);
+					wizardConfigurationData.Completed = DataAccessHelper.GetValueFromReader(reader, "COMPLETED", wizardConfigurationData.Completed);
 				}
 			}
 			finally

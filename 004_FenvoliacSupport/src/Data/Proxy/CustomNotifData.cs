@@ -67,10 +67,10 @@ namespace Fenvolia.cSupport.Data.Proxy
 				das.AddParameter("@id", ParameterDirection.Input, ParameterType.Int, 4, customNotifData.ID);
 			}
 
-			das.AddParameter("@slaEventType", ParameterDirection.Input, ParameterType.BigInt, 8, (long)customNotifData.SLAEventType);
-			das.AddParameter("@recipients", ParameterDirection.Input, ParameterType.Int, 4, (int)customNotifData.Recipients);
+			das.AddParameter("@slaEventType", ParameterDirection.Input, ParameterType.BigInt, 8, customNotifData.SLAEventType);
+			das.AddParameter("@recipients", ParameterDirection.Input, ParameterType.Int, 4, customNotifData.Recipients);
 			// Declared SmallInt, so only DeliveryPriority values from -32768 to 32767 can be sent.
-			das.AddParameter("@deliveryPriority", ParameterDirection.Input, ParameterType.SmallInt, 4, (int)customNotifData.DeliveryPriority);
+			das.AddParameter("@deliveryPriority", ParameterDirection.Input, ParameterType.SmallInt, 4, customNotifData.DeliveryPriority);
 			das.AddParameter("@subject", ParameterDirection.Input, ParameterType.NVarChar, 255, customNotifData.Subject);
 			das.AddParameter("@messageText", ParameterDirection.Input, ParameterType.NVarChar, 2000, customNotifData.MessageText);
 	

@@ -56,7 +56,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			// text.
 			das.Execute(CommandType.Text, "SELECT * FROM INCIDENTS WHERE ID_STATUS IN " +
 				"(SELECT ID FROM INCIDENT_STATUSES WHERE TYPE = " +
-				(int)cSupport.Entities.IncidentStatusTypes.Open + ")", "INCIDENTS", out ds);
+				cSupport.Entities.IncidentStatusTypes.Open + ")", "INCIDENTS", out ds);
 
 			return ds;
 		}

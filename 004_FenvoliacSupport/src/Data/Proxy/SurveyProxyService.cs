@@ -84,7 +84,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		/// </summary>
 		public SurveyRequestData()
 		{
-			this.Survey = (SurveyData) new SurveyData() ;
+			this.Survey = new SurveyData() ;
 		}
 		#endregion
 
