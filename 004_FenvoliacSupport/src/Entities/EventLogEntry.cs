@@ -45,7 +45,7 @@ namespace Fenvolia.cSupport.Entities
             // VerifyIsEditable and recorded in the load span, and strings are trimmed with null
             // stored as empty. A null argument throws NullReferenceException when Identifier is
             // read.
-            EventLogEntry eventLogEntryEntity = new EventLogEntry(webServiceEventLogEntry.Identifier)
+            return new EventLogEntry(webServiceEventLogEntry.Identifier)
                 {
                     Date = webServiceEventLogEntry.Date,
                     Type = webServiceEventLogEntry.Type,
@@ -53,8 +53,6 @@ namespace Fenvolia.cSupport.Entities
                     EventID = webServiceEventLogEntry.EventID,
                     Entry = webServiceEventLogEntry.Entry
                 };
-
-            return eventLogEntryEntity;
         }
         #endregion CONVERSION
 

@@ -385,8 +385,7 @@ namespace Fenvolia.cSupport.Entities
       /// </summary>
       public static long operator |(IncidentNotifcationEvent incidentNotifcationEventA, IncidentNotifcationEvent incidentNotifcationEventB)
       {
-          long multipleEventValue = incidentNotifcationEventA.IntValue | incidentNotifcationEventB.IntValue;
-          return multipleEventValue;
+          return incidentNotifcationEventA.IntValue | incidentNotifcationEventB.IntValue;
 
       }
       /// <summary>

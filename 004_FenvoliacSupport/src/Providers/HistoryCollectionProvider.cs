@@ -618,8 +618,7 @@ namespace Fenvolia.cSupport.Providers
             innerSql.Insert(0, "SELECT SUM([HISTORY_COUNT]) FROM ( ");
             innerSql.Append(" ) AS HISTORY_COUNT");
 
-            int recordCount = (int)DataAccessService.ExecuteScalar(CommandType.Text, innerSql.ToString());
-            return recordCount;
+            return (int)DataAccessService.ExecuteScalar(CommandType.Text, innerSql.ToString());
         }
 
         private void AppendCountInnerSql(StringBuilder innerSql, int identifier, string number, string table, string whereClauseColumn)

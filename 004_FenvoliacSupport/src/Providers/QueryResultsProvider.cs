@@ -782,9 +782,7 @@ namespace Fenvolia.cSupport.Providers
 
         private QueryColumn GetQueryColumn(Query query, string columnName)
         {
-            QueryColumn queryColumn = query.QueryDefinition.Columns.Find(delegate(QueryColumn column) { return column.ColumnAlias == columnName; });
-
-            return queryColumn;
+            return query.QueryDefinition.Columns.Find(delegate(QueryColumn column) { return column.ColumnAlias == columnName; });
         }
 
         private string GetQueryFromStatement(Query query)

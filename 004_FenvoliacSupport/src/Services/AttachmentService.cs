@@ -163,10 +163,9 @@ namespace Fenvolia.cSupport.Services
             {
                 // loadData decides whether the file content is fetched along with the attachment's
                 // details.
-                DomainObjects.Attachment attachment = attachmentProvider.Get(identifier,
+                return attachmentProvider.Get(identifier,
                                                                              containerType,
                                                                              loadData);
-                return attachment;
             }
         }
 

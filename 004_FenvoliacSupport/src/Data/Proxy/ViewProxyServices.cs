@@ -19,8 +19,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 		{
 			try
 			{
-				IDataReader dataReader = das.GetSchema(CommandType.Text, query);
-				return dataReader;
+				return das.GetSchema(CommandType.Text, query);
 			}
 			catch
 			{

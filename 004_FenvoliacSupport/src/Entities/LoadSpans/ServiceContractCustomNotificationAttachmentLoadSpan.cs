@@ -48,9 +48,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
         {
             get
             {
-                bool returnValue = base.LoadProperties;
-
-                return returnValue;
+                return base.LoadProperties;
             }
         }
 

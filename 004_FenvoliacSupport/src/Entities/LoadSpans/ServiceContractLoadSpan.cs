@@ -423,7 +423,7 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
         {
             get
             {
-                bool returnValue = base.LoadProperties
+                return base.LoadProperties
                     || this.CustomerInternalContacts.Load
                     || this.CustomerExternalContacts.Load
                     || this.CompanyInternalContacts.Load
@@ -443,8 +443,6 @@ namespace Fenvolia.cSupport.Entities.LoadSpans
                     || this.AdjustedRemainderValueOne.Load
                     || this.DurationLabel.Load
                     || this.WithinHoursOfOperation.Load;
-
-                return returnValue;
             }
         }
 

@@ -373,10 +373,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				DataAccessService.AddParameter("@identifier", DataDefinitionsBase.IdentifierColumn, changeAuditHistory.Identifier);
 
 				// Load the fields
-				ChangeAuditHistory derivedInstance = Load(changeAuditHistory, query);
-
-				// Return the instance
-				return derivedInstance;
+				return Load(changeAuditHistory, query);
 			}
 			finally
 			{

@@ -629,8 +629,7 @@ namespace Fenvolia.cSupport.Providers.Generated
       try
       {
         // COUNT returns an int, so the scalar is cast directly.
-        int count = (int)this.DataAccessService.ExecuteScalar(CommandType.Text, sql.ToString(), commandTimeout);
-        return count;
+        return (int)this.DataAccessService.ExecuteScalar(CommandType.Text, sql.ToString(), commandTimeout);
       }
       catch (System.Data.SqlClient.SqlException sqlException)
       {

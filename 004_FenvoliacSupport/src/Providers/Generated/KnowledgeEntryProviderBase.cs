@@ -40,9 +40,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			this.ValidateLoadSpan(loadSpan, "loadSpan");
 
 			KnowledgeEntry knowledgeEntry = new KnowledgeEntry(identifier, loadSpan);
-			KnowledgeEntry entity = this.Load(knowledgeEntry);
-
-			return entity;
+			return this.Load(knowledgeEntry);
 		}
 
 		/// <summary>

@@ -624,8 +624,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
             try
             {
-                int count = (int)DataAccessService.ExecuteScalar(System.Data.CommandType.Text, commandText.ToString(), commandTimeout);
-                return count;
+                return (int)DataAccessService.ExecuteScalar(System.Data.CommandType.Text, commandText.ToString(), commandTimeout);
             }
             catch (System.Data.SqlClient.SqlException sqlException)
             {

@@ -745,9 +745,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 			{
 				// Any parameters that the WHERE clause refers to must already have been added by
 				// the caller. This method neither adds nor clears them.
-				Int32 count = (Int32)DataAccessService.ExecuteScalar(CommandType.Text, selectCountStatement.ToString(), commandTimeout);
-
-				return count;
+				return (Int32)DataAccessService.ExecuteScalar(CommandType.Text, selectCountStatement.ToString(), commandTimeout);
 			}
 			catch (System.Data.SqlClient.SqlException sqlException)
 			{

@@ -852,8 +852,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 			try
 			{
-				int retVal =( int ) DataAccessService.ExecuteScalar( CommandType.Text, sqlStatement.ToString(), commandTimeout );
-				return retVal;
+				return ( int ) DataAccessService.ExecuteScalar( CommandType.Text, sqlStatement.ToString(), commandTimeout );
 			}
 			catch( SqlException sqlEx )
 			{

@@ -1042,9 +1042,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       span.Number.Load = true;
       span.CurrentWorkflowGroup.Load = true;
       span.CurrentApprovalCycle.Load = true;
-      Entities.Incident incident = Services.IncidentService.Get(id, span);
-
-      return incident;
+      return Services.IncidentService.Get(id, span);
     }
 
     private Entities.Change GetChangeEntity(int id)
@@ -1059,9 +1057,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       span.CurrentApprovalWorkflowGuid.Load = true;
       span.CurrentWorkflowGroup.Load = true;
       span.CurrentApprovalCycle.Load = true;
-      Entities.Change change = Services.ChangeService.Get(id, span);
-
-      return change;
+      return Services.ChangeService.Get(id, span);
     }
 
     private Entities.Purchase GetPurchaseEntity(int id)
@@ -1076,9 +1072,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       span.CurrentApprovalWorkflowGuid.Load = true;
       span.CurrentApprovalCycle.Load = true;
       span.CurrentWorkflowGroup.Load = true;
-      Entities.Purchase purchase = Services.PurchaseService.Get(id, span);
-
-      return purchase;
+      return Services.PurchaseService.Get(id, span);
     }
 
     private Entities.Incident GetIncidentEntityForFinalAction(int id)
@@ -1113,9 +1107,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       span.CurrentApprovalWorkflowGuid.Load = true;
       span.CurrentWorkflowGroup.Load = true;
       span.CurrentApprovalCycle.Load = true;
-      Entities.Incident incident = Services.IncidentService.Get(id, span);
-
-      return incident;
+      return Services.IncidentService.Get(id, span);
     }
 
     private Entities.Change GetChangeEntityForFinalAction(int id)
@@ -1149,9 +1141,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       span.CurrentApprovalCycle.Load = true;
       span.Workflow.Workflow.Load = true;
 
-      Entities.Change change = Services.ChangeService.Get(id, span);
-
-      return change;
+      return Services.ChangeService.Get(id, span);
     }
 
     private Entities.Purchase GetPurchaseEntityForFinalAction(int id)
@@ -1171,9 +1161,7 @@ namespace Fenvolia.cSupport.Workflow.LocalServcies
       span.CurrentWorkflowGroup.Load = true;
       span.CurrentApprovalCycle.Load = true;
 
-      Entities.Purchase purchase = Services.PurchaseService.Get(id, span);
-
-      return purchase;
+      return Services.PurchaseService.Get(id, span);
     }
 
     private Entities.ApprovalCycle GetApprovalCycleEntity(int id)

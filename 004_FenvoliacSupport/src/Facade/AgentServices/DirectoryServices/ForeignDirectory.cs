@@ -1477,8 +1477,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
           if (collection[0] is byte[])
           {
             ASCIIEncoding enc = new ASCIIEncoding();
-            string val = enc.GetString((collection[0] as byte[]));
-            return val;
+            return enc.GetString((collection[0] as byte[]));
           }
           return (collection[0].ToString());
         }
@@ -1500,8 +1499,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.DirectoryServices
           if (collection[0] is byte[])
           {
             ASCIIEncoding enc = new ASCIIEncoding();
-            string val = enc.GetString((collection[0] as byte[]));
-            return val;
+            return enc.GetString((collection[0] as byte[]));
           }
           return (collection[0].ToString());
         }

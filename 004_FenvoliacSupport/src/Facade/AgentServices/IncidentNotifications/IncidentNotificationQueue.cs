@@ -243,8 +243,7 @@ namespace Fenvolia.cSupport.Facade.AgentServices.IncidentNotifications
         public IncidentNotification Peek()
         {
             // Also throws on an empty queue; the notification stays queued and in the database.
-            IncidentNotification result = (IncidentNotification)this.m_queThis.Peek();
-            return result;
+            return (IncidentNotification)this.m_queThis.Peek();
         }
 
         public IEnumerator GetEnumerator()
