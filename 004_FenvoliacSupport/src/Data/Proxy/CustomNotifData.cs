@@ -132,11 +132,11 @@ namespace Fenvolia.cSupport.Data.Proxy
 			das.AddParameter("@return", ParameterDirection.ReturnValue, ParameterType.Int, 4);
 			das.Execute(CommandType.StoredProcedure, "GET_CUSTOM_NOTIF_RECIPS_FOR_EVENT");
 
-			int out1;
-			das.GetParameterValue("@return", out out1);
+			int definedRecipients;
+			das.GetParameterValue("@return", out definedRecipients);
 			das.ClearParameters();
 
-			return (IncidentNotificationRecipient)out1;
+			return (IncidentNotificationRecipient)definedRecipients;
 		}
 	}
 }

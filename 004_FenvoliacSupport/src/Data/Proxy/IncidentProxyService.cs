@@ -1149,12 +1149,12 @@ namespace Fenvolia.cSupport.Data.Proxy
 
 			das.Execute(CommandType.StoredProcedure, "GET_TOTAL_TIME_WORKED_FOR_INCIDENT");
 
-			int id2;
+			int totalTimeWorked;
 			// The total comes from the procedure's RETURN value.
-			das.GetParameterValue("@return", out id2);
+			das.GetParameterValue("@return", out totalTimeWorked);
 			das.ClearParameters();
 
-			return id2;
+			return totalTimeWorked;
 		}
 		#endregion
 	}

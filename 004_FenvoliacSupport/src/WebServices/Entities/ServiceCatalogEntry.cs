@@ -180,10 +180,10 @@ namespace Fenvolia.cSupport.WebServices.Entities
 			set { this._isPlaceHolder = value; }
 		}
 
-		private bool _isLinkr = false;
+		private bool _isLink = false;
 		public bool IsLink { 
-			get { return this._isLinkr; }
-			set { this._isLinkr = value; }
+			get { return this._isLink; }
+			set { this._isLink = value; }
 		}
 
 		private List<string> _dependencyStrings = new List<string>();
