@@ -475,9 +475,9 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		public double AdjustedDurationCount
 		{
-            // Divides by 60 only when DurationCountType is 1; any other type returns the count
+            // Divides by 60 only when DurationCountType is Hours; any other type returns the count
             // unchanged. 90 gives 1.5 and 100 gives 1.67. Math.Round rounds midpoints to even.
-            get { return Math.Round((double)DurationCount / (double)(DurationCountType == 1 ? 60 : 1), 2); }
+            get { return Math.Round((double)DurationCount / (double)(DurationCountType == DurationCountType.Hours ? 60 : 1), 2); }
 		}
 
 		/// <summary>
@@ -486,10 +486,10 @@ namespace Fenvolia.cSupport.Entities
 		/// </summary>
 		public double AdjustedRemainderValueOne
 		{
-			// Converts only when DurationCountType is 1 and ContractType is not 0.
-			// ReminderValueOne 45 gives 0.75 then, and 45 when ContractType is 0.
-			get { return Math.Round((double) ReminderValueOne / (double) (DurationCountType == 1 && 
-                    ContractType != 0 ? 60 : 1), 2); }
+			// Converts only when DurationCountType is Hours and ContractType is not Duration.
+			// ReminderValueOne 45 gives 0.75 then, and 45 when ContractType is Duration.
+			get { return Math.Round((double) ReminderValueOne / (double) (DurationCountType == DurationCountType.Hours && 
+                    ContractType != ServiceContractType.Duration ? 60 : 1), 2); }
 		}
 
 		/// <summary>

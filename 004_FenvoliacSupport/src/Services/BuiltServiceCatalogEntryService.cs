@@ -230,9 +230,9 @@ namespace Fenvolia.cSupport.Services {
                     // A dependency is judged by its change when it has one and by its purchase
                     // only otherwise. The loop does not break early, so every dependency is
                     // checked.
-                    if (!dependency.Change.IsNew && dependency.Change.Status.Type != 2) {
+                    if (!dependency.Change.IsNew && dependency.Change.Status.Type != Fenvolia.cSupport.Entities.ChangeStatusTypes.Closed) {
                         skipServiceRequest = false;
-                    } else if (!dependency.Purchase.IsNew && dependency.Purchase.Status.Type != 2) {
+                    } else if (!dependency.Purchase.IsNew && dependency.Purchase.Status.Type != Fenvolia.cSupport.Entities.PurchaseStatusTypes.Closed) {
                         skipServiceRequest = false;
                     }
                 }

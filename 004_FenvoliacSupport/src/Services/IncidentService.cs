@@ -2941,10 +2941,10 @@ namespace Fenvolia.cSupport.Services
 
 					ApprovalCycleService.SetCurrentIncidentApprovalCycles(incident, approvalCyclesToRun);
 
-					// With NotificationOrderType 1, only the approver with the lowest Sequence
+					// With NotificationOrderType Serial, only the approver with the lowest Sequence
 					// becomes current. Any other value makes every approver in the first cycle
 					// current at once.
-					if (firstCycle.NotificationOrderType == 1)
+					if (firstCycle.NotificationOrderType == Fenvolia.cSupport.Entities.ApprovalCycleNotificationOrderType.Serial)
 					{
 						firstCycle.Approvers.Sort("Sequence");
 						ApproverService.SetCurrentApprover(incident, firstCycle.Approvers[0].Entity);

@@ -132,9 +132,9 @@ namespace Fenvolia.cSupport.Services
                 IncidentStatus lastStatus = newStat.Status;
                 // This is a new incident, create a dummy SLAStat to get
                 // things started
-                if ( newStat.Status.Type == 2 )
+                if ( newStat.Status.Type == IncidentStatusTypes.Closed )
                 {
-                     // When the status type is 2, the seed row carries the configured default
+                     // When the status type is Closed, the seed row carries the configured default
                      // status. The span from creation to the first change is therefore recorded
                      // under that status.
                      newStat.Status = SysConfig.Incident.Features.DefaultIncidentStatus;

@@ -498,7 +498,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				return false;
 			}
 
-			if (userType == 1000)
+			if (userType == CustomerSource.ActiveDirectory)
 			{
 				if (bAdDefActive)
 				{
@@ -507,7 +507,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				}
 			}
 
-			if (userType == 1001)
+			if (userType == CustomerSource.LDAP)
 			{
 				if (bLdapDefActive && ldapDefIdentifier > 0)
 				{
