@@ -164,15 +164,15 @@ namespace Fenvolia.cSupport.Services
                 {
                     case 0:
                         throw new Exception();
-                    case 1:
+                    case EntityTypes.Customer:
                         query.SearchFilters.Add( new EntityQuery.SearchFilterCriteria(
                             "Customer.Identifier", EntityQuery.SearchFilterCondition.Is, vendorIdentifier ) );
                         break;
-                    case 2:
+                    case EntityTypes.Company:
                         query.SearchFilters.Add( new EntityQuery.SearchFilterCriteria(
                             "Company.Identifier", EntityQuery.SearchFilterCondition.Is, vendorIdentifier ) );
                         break;
-					case 8:
+					case EntityTypes.SupportRepresentative:
 						query.SearchFilters.Add( new EntityQuery.SearchFilterCriteria(
 							"SupportRepresentative.Identifier", EntityQuery.SearchFilterCondition.Is, vendorIdentifier ) );
 						break;
