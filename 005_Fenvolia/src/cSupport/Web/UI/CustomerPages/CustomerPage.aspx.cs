@@ -1635,7 +1635,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages
       if (SysConfig.Global.OthersToNotifyEnabled)
       {
         this.LoadOthersToNotify();
-        // Fix for bug#19776 - Fixes display issue with tabs and OtherToNotify grid.
+        // Rebinding keeps the tabs and the OtherToNotify grid displayed correctly.
         this.uxOthersToNotify_Customer.BindGrid();
       }
 
