@@ -544,10 +544,10 @@ namespace Fenvolia.Desktop.UserControls
 
 			RadMenuItem rmiAddShared = new RadMenuItem();
 			RadMenuItem rmiAddMy = new RadMenuItem("My Tabs");
-			rmiAddMy.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.AddExistingTab).ToString(), ((Int32)(-1)).ToString());
+			rmiAddMy.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.AddExistingTab).ToString(), (-1).ToString());
 
 			RadMenuItem rmiAddSub = new RadMenuItem("Shared Tabs");
-			rmiAddSub.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.AddExistingTab).ToString(), ((Int32)(-1)).ToString());
+			rmiAddSub.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.AddExistingTab).ToString(), (-1).ToString());
 
 			foreach (NewDashboard ndd in notMyTabs)
 			{
@@ -568,7 +568,7 @@ namespace Fenvolia.Desktop.UserControls
 			}
 
 			RadMenuItem rmiAdd = new RadMenuItem("Add Existing Tab");
-			rmiAdd.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.AddExistingTab).ToString(), ((Int32)(-1)).ToString());
+			rmiAdd.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.AddExistingTab).ToString(), (-1).ToString());
 			rmiAddMy.Enabled = rmiAddMy.Items.Count > 0;
 			rmiAdd.Items.Add(rmiAddMy);
 
@@ -633,7 +633,7 @@ namespace Fenvolia.Desktop.UserControls
 			// chart viewer...
 
 			RadMenuItem components = new RadMenuItem("Chart Viewer");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.QueryChartViewer).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.QueryChartViewer.ToString());
 			rmiAddContent.Items.Add(components);
 
 			// support blog and forum posts...
@@ -661,7 +661,7 @@ namespace Fenvolia.Desktop.UserControls
 			{
 				// don't show if there's nothing to show...
 				components = new RadMenuItem("iSupport Blog");
-				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.cSupportBlog).ToString());
+				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.cSupportBlog.ToString());
 				rmiAddContent.Items.Add(components);
 			}
 
@@ -671,7 +671,7 @@ namespace Fenvolia.Desktop.UserControls
             {
                 components = new RadMenuItem("Knowledge Search");
                 components.Value = String.Format("{0}:{1}", ((Int32) TabMenuChoices.CreateComponent).ToString(),
-                                                  ((Int32)PortalComponentType.KnowledgeSearch).ToString());
+                                                  PortalComponentType.KnowledgeSearch.ToString());
                 rmiAddContent.Items.Add(components);
             }
             
@@ -683,51 +683,51 @@ namespace Fenvolia.Desktop.UserControls
 				)
 			{
 				components = new RadMenuItem("Report Viewer");
-				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.ReportViewer).ToString());
+				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.ReportViewer.ToString());
 				rmiAddContent.Items.Add(components);
 			}
 
 			// rss feed viewer...
 
 			components = new RadMenuItem("RSS Viewer");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.RSSViewer).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.RSSViewer.ToString());
 			rmiAddContent.Items.Add(components);
 
 			// to do list...
 
 			components = new RadMenuItem("To Do List");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.RepGoals).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.RepGoals.ToString());
 			rmiAddContent.Items.Add(components);
 
 			// twitter feed viewer...
 
 			components = new RadMenuItem("Twitter Viewer");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.TwitterViewer).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.TwitterViewer.ToString());
 			rmiAddContent.Items.Add(components);
 
 			// url viewer...
 
 			components = new RadMenuItem("URL Viewer");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.URLViewer).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.URLViewer.ToString());
 			rmiAddContent.Items.Add(components);
 
 			// view viewer...
 
 			components = new RadMenuItem("View");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.QueryViewer).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.QueryViewer.ToString());
 			rmiAddContent.Items.Add(components);
 
 			// weather...
 
 			components = new RadMenuItem("Weather");
-			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.Weather).ToString());
+			components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.Weather.ToString());
 			rmiAddContent.Items.Add(components);
 
 			//configuration item relationship viewer...
 			if (SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_View))
 			{
 				components = new RadMenuItem("Configuration Item Relationship Viewer");
-				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), ((Int32)PortalComponentType.ConfigurationItemRelationshipViewer).ToString());
+				components.Value = string.Format("{0}:{1}", ((Int32)TabMenuChoices.CreateComponent).ToString(), PortalComponentType.ConfigurationItemRelationshipViewer.ToString());
 				rmiAddContent.Items.Add(components);
 			}
 
@@ -874,7 +874,7 @@ namespace Fenvolia.Desktop.UserControls
 
 						int queryId = 0;
 
-						if (fd.IsViewTab && fd.PortalComponents.Count == 1 && fd.PortalComponents[0].Type == ((Int32)PortalComponentType.QueryViewer) && int.TryParse(fd.PortalComponents[0].Parameter_1, out queryId) && queryId > 0)
+						if (fd.IsViewTab && fd.PortalComponents.Count == 1 && fd.PortalComponents[0].Type == PortalComponentType.QueryViewer && int.TryParse(fd.PortalComponents[0].Parameter_1, out queryId) && queryId > 0)
 						{
 							QueryService.SetDefaultQueryForRepDashboard(new Query(queryId), new NewDashboard(newComponentId), new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier));
 						}

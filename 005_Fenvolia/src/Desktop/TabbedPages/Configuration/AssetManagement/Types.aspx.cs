@@ -211,7 +211,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                 treeNode = nodes.Find(rtn => rtn.Text == "Low Unit Count Notification" && rtn.Value == "4");
                 if (treeNode != null && treeNode.ParentNode != null)
                 {
-                    parent = treeNode.ParentNode as RadTreeNode;
+                    parent = treeNode.ParentNode;
                     parent.Nodes.Remove(treeNode);
                 }
             }

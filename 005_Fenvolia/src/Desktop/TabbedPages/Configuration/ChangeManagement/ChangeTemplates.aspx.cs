@@ -141,8 +141,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 // those positions.
                 if (SysConfig.Incident.Categories.Enabled)
                 {
-                    rbRouteMethod.Items.Add(new ListItem("By Skill", ((int)IncidentRouteMethod.BySkill).ToString()));
-                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", ((int)IncidentRouteMethod.ByLocationBySkill).ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Skill", IncidentRouteMethod.BySkill.ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", IncidentRouteMethod.ByLocationBySkill.ToString()));
                 }
                 else
                 {

@@ -448,7 +448,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
                 string[] cols = null;
                 if (txtSqlColumnList.Value.Length > 0)
                 {
-                    cols = ((string)txtSqlColumnList.Value).Split(splitter);
+                    cols = txtSqlColumnList.Value.Split(splitter);
                     for (int i = 0; i < cols.Length; ++i)
                     {
                         Col = new RdbColumn();
@@ -462,7 +462,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
 
                 if (txtcSupportColumnList.Value.Length > 0)
                 {
-                    dCols = ((string)txtcSupportColumnList.Value).Split(splitter);
+                    dCols = txtcSupportColumnList.Value.Split(splitter);
                     for (int i = 0; i < dCols.Length; ++i)
                     {
                         dCol = new RdbColumn();
@@ -482,7 +482,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
 
                 if (txtMappedColumnList.Value.Length > 0)
                 {
-                    mCols = ((string)txtMappedColumnList.Value).Split(splitter);
+                    mCols = txtMappedColumnList.Value.Split(splitter);
                     for (int i = 0; i < mCols.Length; ++i)
                     {
                         mCol = new RdbMappedColumn();
@@ -974,7 +974,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
 
             string[] splitter = { ";" };
             string[] splitter2 = { "," };
-            string[] mapping = ((string)ldapDefinition.MappedColumns).Split(splitter, StringSplitOptions.RemoveEmptyEntries);
+            string[] mapping = ldapDefinition.MappedColumns.Split(splitter, StringSplitOptions.RemoveEmptyEntries);
             foreach (string current in mapping)
             {
                 string[] mappings = current.Split(splitter2, StringSplitOptions.None);

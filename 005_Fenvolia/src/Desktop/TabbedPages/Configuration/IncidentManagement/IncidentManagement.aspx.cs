@@ -375,7 +375,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 				{}
 			}
 
-			incidentConfigData.DefaultIncidentStatus = ((IncidentStatus)ddlDefaultIncidentStatus.SelectedIncidentStatus);
+			incidentConfigData.DefaultIncidentStatus = ddlDefaultIncidentStatus.SelectedIncidentStatus;
 			incidentConfigData.DefaultPriority = int.Parse(ddlDefaultPriority.SelectedItem.Value);
 
 			if (SysConfig.Incident.Categories.Enabled)

@@ -169,8 +169,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                     // These two items are appended after the markup's route options and become
                     // indexes 4 and 5. LoadFieldValues and Submit_OnClick rely on those positions,
                     // and they exist only when categories are enabled.
-                    rbRouteMethod.Items.Add(new ListItem("By Skill", ((int)IncidentRouteMethod.BySkill).ToString()));
-                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", ((int)IncidentRouteMethod.ByLocationBySkill).ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Skill", IncidentRouteMethod.BySkill.ToString()));
+                    rbRouteMethod.Items.Add(new ListItem("By Location By Skill", IncidentRouteMethod.ByLocationBySkill.ToString()));
                 }
 
 
@@ -421,7 +421,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
 
 						if (ds.Tables[0].Rows.Count > 0)
 						{
-							DataRow dr = ds.Tables[0].Rows[0] as DataRow;
+							DataRow dr = ds.Tables[0].Rows[0];
 
 							ddlSLAType.Items.Add(new ListItem(dr["SLA_NAME"].ToString(), dr["ID"].ToString()));
 							ddlSLAType.SelectedIndex = ddlSLAType.Items.Count - 1;

@@ -189,7 +189,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 			chkUseWithConfigurationItems.Checked = SysConfig.Global.UseCMDB;
 			chkUseWithCustomer.Checked = true;
 
-			drdPriority.SelectedValue = ((int)EmailPriority.Normal).ToString();
+			drdPriority.SelectedValue = EmailPriority.Normal.ToString();
 
 			// txtTemplateGuid is used because there is not Entity to carry the guid yet
 			txtTemplateGuid.Value = Guid.NewGuid().ToString();
@@ -299,9 +299,9 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Notifications
 		/// </summary>
 		private void PopulatePriority()
 		{
-			drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.High), ((int)EmailPriority.High).ToString()));
-			drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.Normal), ((int)EmailPriority.Normal).ToString()));
-			drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.Low), ((int)EmailPriority.Low).ToString()));
+			drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.High), EmailPriority.High.ToString()));
+			drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.Normal), EmailPriority.Normal.ToString()));
+			drdPriority.Items.Add(new ListItem(EmailService.GetPriorityLabel((byte)EmailPriority.Low), EmailPriority.Low.ToString()));
 		}
 
 		protected void btnDelete_Click(object sender, EventArgs e)

@@ -284,7 +284,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 			// the empty part, giving rows (15, 21) and (20, 37). The first number goes to
 			// ID_CATEGORY and the second to SKILL_LEVEL. A non-numeric part throws FormatException
 			// before anything is saved.
-			string[] outerParsedStringsArray = ((String)tbSkillValues.Text).Split('|');
+			string[] outerParsedStringsArray = tbSkillValues.Text.Split('|');
 			foreach(string outerquadruple in outerParsedStringsArray)
 			{
 				outerParsedStrings = outerquadruple.Split(':');
@@ -410,10 +410,10 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.SupportRepresentatives
 			//the tbSkillsValues textbox contains serialized skill identifiers and category identifiers.
 			//format -> <skill-identifier>:<category-identifier>|v|
 			//ex.	   15:21|20:37|12:7|4:21|
-			string[] outerParsedStringsArray = ((String)tbSkillValues.Text).Split('|');
+			string[] outerParsedStringsArray = tbSkillValues.Text.Split('|');
 			ListItem item2;
 
-			string[] innerParsedStringsArray = ((String)tbSkillsText.Text).Split('|');
+			string[] innerParsedStringsArray = tbSkillsText.Text.Split('|');
 
 			//clear the boxes
 			lbSkills.Items.Clear();

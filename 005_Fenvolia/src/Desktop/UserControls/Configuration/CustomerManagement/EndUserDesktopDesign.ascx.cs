@@ -550,7 +550,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     }
                     else if (content.ComponentType == EudPortalComponentType.WorkItemViewer)
                     {
-                        content.WorkItemType = (WorkItemViewerQueryType)component.WorkItemQueryType;
+                        content.WorkItemType = component.WorkItemQueryType;
                     }
                     else if (content.ComponentType == EudPortalComponentType.KnowledgeSearch)
                     {
@@ -568,7 +568,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                     content.ComponentLabel = uxTextBoxComponentTitle.Text.Trim();
                     if (content.ComponentType == EudPortalComponentType.Spacer)
                     {
-                        content.ComponentLabel = ((int)EudPortalComponentType.Spacer).ToString();
+                        content.ComponentLabel = EudPortalComponentType.Spacer.ToString();
                     }
                     content.ComponentDetailPageTitle = uxTextBoxComponentDetailPageTitle.Text.Trim();
                     // The value comes from BuildWidthList, for example "98.50" becomes 98.5. It is
@@ -599,7 +599,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 // 98.5 is exact in binary, so this equality holds for a width parsed from "98.50".
                 // A full-width spacer dock is set to 98.3% instead. content_WidthChanged applies
                 // the same rule, so keep the two in step.
-                if (content.Width == (double)98.5)
+                if (content.Width == 98.5)
                 {
                     dock.Width = Unit.Percentage(98.3);
                 }
@@ -663,7 +663,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                 {
                     // This is the same spacer width rule as in LoadDockContent: a spacer at the
                     // 98.5 full width gets 98.3%.
-                    if ((dock.CssClass == "SpacerDock") && (e.Width == (double)98.5))
+                    if ((dock.CssClass == "SpacerDock") && (e.Width == 98.5))
                     {
                         dock.Width = Unit.Percentage(98.3);
                     }
@@ -901,36 +901,36 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
             if (SysConfig.Incident.Approvals.Enabled)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Incidents Pending my Approval", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.IncidentsPendingMyApproval).ToString()));
+                    Fenvolia.cSupport.Entities.WorkItemViewerQueryType.IncidentsPendingMyApproval.ToString()));
             }
 
             if (SysConfig.Global.UseProblemManagement)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Problems", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Problems).ToString()));
+                    Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Problems.ToString()));
             }
 
             if (SysConfig.Global.UseChangeManagement)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Changes", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Changes).ToString()));
+                    Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Changes.ToString()));
 
                 if (SysConfig.Incident.Approvals.Enabled)
                 {
                     uxDropDownListWorkItemType.Items.Add(new ListItem("Changes Pending my Approval", 
-                        ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.ChangesPendingMyApproval).ToString()));
+                        Fenvolia.cSupport.Entities.WorkItemViewerQueryType.ChangesPendingMyApproval.ToString()));
                 }
             }
 
             if (SysConfig.Global.UsePurchasing)
             {
                 uxDropDownListWorkItemType.Items.Add(new ListItem("Purchases", 
-                    ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Purchases).ToString()));
+                    Fenvolia.cSupport.Entities.WorkItemViewerQueryType.Purchases.ToString()));
 
                 if (SysConfig.Incident.Approvals.Enabled)
                 {
                     uxDropDownListWorkItemType.Items.Add(new ListItem("Purchase Requests Pending my Approval",
-                        ((int)Fenvolia.cSupport.Entities.WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval).ToString()));
+                        Fenvolia.cSupport.Entities.WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval.ToString()));
                 }
             }
         }

@@ -162,23 +162,23 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement {
 		
 		private void LoadWorkItemTypes() {
 			if (SysConfig.Incident.Approvals.Enabled) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Incidents Pending my Approval", ((int)WorkItemViewerQueryType.IncidentsPendingMyApproval).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Incidents Pending my Approval", WorkItemViewerQueryType.IncidentsPendingMyApproval.ToString()));
 			}
 			if (SysConfig.Global.UseProblemManagement) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Problems", ((int)WorkItemViewerQueryType.Problems).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Problems", WorkItemViewerQueryType.Problems.ToString()));
 			}
 			if (SysConfig.Global.UseChangeManagement) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Changes", ((int)WorkItemViewerQueryType.Changes).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Changes", WorkItemViewerQueryType.Changes.ToString()));
 				// The pending-approval entries for changes and purchases are also gated by the
 				// incident approvals setting.
 				if (SysConfig.Incident.Approvals.Enabled) {
-					uxDropDownListWorkItemType.Items.Add(new ListItem("Changes Pending my Approval", ((int)WorkItemViewerQueryType.ChangesPendingMyApproval).ToString()));
+					uxDropDownListWorkItemType.Items.Add(new ListItem("Changes Pending my Approval", WorkItemViewerQueryType.ChangesPendingMyApproval.ToString()));
 				}
 			}
 			if (SysConfig.Global.UsePurchasing) {
-				uxDropDownListWorkItemType.Items.Add(new ListItem("Purchases", ((int)WorkItemViewerQueryType.Purchases).ToString()));
+				uxDropDownListWorkItemType.Items.Add(new ListItem("Purchases", WorkItemViewerQueryType.Purchases.ToString()));
 				if (SysConfig.Incident.Approvals.Enabled) {
-					uxDropDownListWorkItemType.Items.Add(new ListItem("Purchase Requests Pending my Approval", ((int)WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval).ToString()));
+					uxDropDownListWorkItemType.Items.Add(new ListItem("Purchase Requests Pending my Approval", WorkItemViewerQueryType.PurchaseRequestsPendingMyApproval.ToString()));
 				}
 			}
 		}
