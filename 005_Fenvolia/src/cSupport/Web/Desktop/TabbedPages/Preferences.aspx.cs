@@ -145,24 +145,24 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 						desktopToolbarSettings.Add(desktopToolbarItem.Split(new[] { '|' })[0]);
 					}
 
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New), ((int)EntityTypes.Incident).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New), ((int)EntityTypes.Problem).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New), ((int)EntityTypes.Change).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests), ((int)EntityTypes.Purchase).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)EntityTypes.Customer).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), ((int)EntityTypes.Company).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New), ((int)EntityTypes.Asset).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard), ((int)EntityTypes.AssetWizard).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)EntityTypes.DynamicAssetScan).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), ((int)EntityTypes.AssetScanComparison).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New), EntityTypes.Incident.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New), EntityTypes.Problem.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New), EntityTypes.Change.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests), EntityTypes.Purchase.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), EntityTypes.Customer.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New), EntityTypes.Company.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New), EntityTypes.Asset.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard), EntityTypes.AssetWizard.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), EntityTypes.DynamicAssetScan.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan), EntityTypes.AssetScanComparison.ToString(), desktopToolbarSettings);
 					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.License_Management_Create_New), ((int)EntityTypes.LicenseProfile).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New), ((int)EntityTypes.Headline).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs), ((int)EntityTypes.FAQ).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New), ((int)EntityTypes.ServiceContract).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create), ((int)EntityTypes.ConfigurationItem).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Global.UseServiceCatalogs, ((int)EntityTypes.ServiceCatalog).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products), ((int)EntityTypes.Product).ToString(), desktopToolbarSettings);
-					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly, ((int)EntityTypes.KnowledgeEntry).ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New), EntityTypes.Headline.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs), EntityTypes.FAQ.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New), EntityTypes.ServiceContract.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create), EntityTypes.ConfigurationItem.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Global.UseServiceCatalogs, EntityTypes.ServiceCatalog.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products), EntityTypes.Product.ToString(), desktopToolbarSettings);
+					InitInactiveToolBarItems(!Config.SysConfig.License.IsAssetManagementOnly, EntityTypes.KnowledgeEntry.ToString(), desktopToolbarSettings);
 
 					//Active Toolbar Items and Short Cut Keys
 					foreach (string desktopToolbarItem in currentToolBarItems)
@@ -173,73 +173,73 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 							case EntityTypes.Incident:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Incident", ((int)EntityTypes.Incident).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Incident", EntityTypes.Incident.ToString()));
 								}
 								break;
 							case EntityTypes.Problem:
 								if (Config.SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Problem", ((int)EntityTypes.Problem).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Problem", EntityTypes.Problem.ToString()));
 								}
 								break;
 							case EntityTypes.Change:
 								if (Config.SysConfig.Global.UseChangeManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Change", ((int)EntityTypes.Change).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Change", EntityTypes.Change.ToString()));
 								}
 								break;
 							case EntityTypes.Purchase:
 								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Requests))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Purchase", ((int)EntityTypes.Purchase).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Purchase", EntityTypes.Purchase.ToString()));
 								}
 								break;
 							case EntityTypes.Customer:
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Customer", ((int)EntityTypes.Customer).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Customer", EntityTypes.Customer.ToString()));
 								}
 								break;
 							case EntityTypes.Company:
 								if (CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Company", ((int)EntityTypes.Company).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Company", EntityTypes.Company.ToString()));
 								}
 								break;
 							case EntityTypes.Asset:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset", ((int)EntityTypes.Asset).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset", EntityTypes.Asset.ToString()));
 								}
 								break;
 							case EntityTypes.Product:
 								if (Config.SysConfig.Asset.Enabled && Config.SysConfig.Global.UsePurchasing && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Purchasing_Author_Products))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Product", ((int)EntityTypes.Product).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Product", EntityTypes.Product.ToString()));
 								}
 								break;
 							case EntityTypes.KnowledgeEntry:
 								if (!Config.SysConfig.License.IsAssetManagementOnly)
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Knowledge Entry", ((int)EntityTypes.KnowledgeEntry).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Knowledge Entry", EntityTypes.KnowledgeEntry.ToString()));
 								}
 								break;
 							case EntityTypes.AssetWizard:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Use_Multiple_Asset_Wizard))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Wizard", ((int)EntityTypes.AssetWizard).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Wizard", EntityTypes.AssetWizard.ToString()));
 								}
 								break;
 							case EntityTypes.DynamicAssetScan:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Dynamic Asset Scan", ((int)EntityTypes.DynamicAssetScan).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Dynamic Asset Scan", EntityTypes.DynamicAssetScan.ToString()));
 								}
 								break;
 							case EntityTypes.AssetScanComparison:
 								if (Config.SysConfig.Asset.Enabled && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Scan Comparison", ((int)EntityTypes.AssetScanComparison).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Asset Scan Comparison", EntityTypes.AssetScanComparison.ToString()));
 								}
 								break;
 							case EntityTypes.LicenseProfile:
@@ -251,31 +251,31 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 							case EntityTypes.Headline:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Headline_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Headline", ((int)EntityTypes.Headline).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Headline", EntityTypes.Headline.ToString()));
 								}
 								break;
 							case EntityTypes.FAQ:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && CurrentRepProxyService.IsInRole(PermissionRoleTypes.FAQ_Create_New_FAQs))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("FAQ", ((int)EntityTypes.FAQ).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("FAQ", EntityTypes.FAQ.ToString()));
 								}
 								break;
 							case EntityTypes.ServiceContract:
 								if (!Config.SysConfig.License.IsAssetManagementOnly && Config.SysConfig.Global.UseServiceContracts && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Author_Create_New))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Contract", ((int)EntityTypes.ServiceContract).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Contract", EntityTypes.ServiceContract.ToString()));
 								}
 								break;
 							case EntityTypes.ConfigurationItem:
 								if (Config.SysConfig.Global.UseCMDB && CurrentRepProxyService.IsInRole(PermissionRoleTypes.ConfigurationItem_Create))
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Configuration Item", ((int)EntityTypes.ConfigurationItem).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Configuration Item", EntityTypes.ConfigurationItem.ToString()));
 								}
 								break;
 							case EntityTypes.ServiceCatalog:
 								if (Config.SysConfig.Global.UseServiceCatalogs)
 								{
-									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Request", ((int)EntityTypes.ServiceCatalog).ToString()));
+									uxListBox_ActiveToolbarItems.Items.Add(new ListItem("Service Request", EntityTypes.ServiceCatalog.ToString()));
 								}
 								break;
 						}

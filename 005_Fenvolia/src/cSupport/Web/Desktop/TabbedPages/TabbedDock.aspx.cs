@@ -482,51 +482,51 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 
             switch (componentValue)
             {
-                case ((int)PortalComponentType.Weather):
+                case PortalComponentType.Weather:
                     portalComponent.Type = PortalComponentType.Weather;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     break;
-                case ((int)PortalComponentType.RSSViewer):
+                case PortalComponentType.RSSViewer:
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.LoadSpan.Parameter_2.Load = true;
                     portalComponent.Type = PortalComponentType.RSSViewer;
                     break;
-                case ((int)PortalComponentType.RepGoals):
+                case PortalComponentType.RepGoals:
                     portalComponent.Type = PortalComponentType.RepGoals;
                     break;
-                case ((int)PortalComponentType.FavoriteQueries):
+                case PortalComponentType.FavoriteQueries:
                     portalComponent.Type = PortalComponentType.FavoriteQueries;
                     break;
-                case ((int)PortalComponentType.KnowledgeSearch):
+                case PortalComponentType.KnowledgeSearch:
                     portalComponent.Type = PortalComponentType.KnowledgeSearch;
                     break;
-                case ((int)PortalComponentType.cSupportBlog):
+                case PortalComponentType.cSupportBlog:
                     portalComponent.Parameter_1 = "BB98D17B-B136-45a3-966A-FE3259124709";
                     portalComponent.Type = PortalComponentType.cSupportBlog;
                     break;
-                case ((int)PortalComponentType.URLViewer):
+                case PortalComponentType.URLViewer:
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.Type = PortalComponentType.URLViewer;
                     break;
-                case ((int)PortalComponentType.ReportViewer):
+                case PortalComponentType.ReportViewer:
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.Type = PortalComponentType.ReportViewer;
                     break;
-                case ((int)PortalComponentType.QueryChartViewer):
+                case PortalComponentType.QueryChartViewer:
                     portalComponent.Type = PortalComponentType.QueryChartViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.LoadSpan.Parameter_2.Load = true;
                     break;
-                case ((int)PortalComponentType.QueryViewer):
+                case PortalComponentType.QueryViewer:
                     portalComponent.Type = PortalComponentType.QueryViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     break;
-                case ((int)PortalComponentType.ConfigurationItemRelationshipViewer):
+                case PortalComponentType.ConfigurationItemRelationshipViewer:
                     portalComponent.Type = PortalComponentType.ConfigurationItemRelationshipViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.Height = 2;
                     break;
-                case ((int)PortalComponentType.TwitterViewer):
+                case PortalComponentType.TwitterViewer:
                     portalComponent.Type = PortalComponentType.TwitterViewer;
                     portalComponent.LoadSpan.Parameter_1.Load = true;
                     portalComponent.LoadSpan.Parameter_2.Load = true;
@@ -562,53 +562,53 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages
 
             switch ((int)portalComponent.Type)
             {
-                case ((int)PortalComponentType.Weather):
+                case PortalComponentType.Weather:
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.Weather;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.Weather;
                     break;
-                case ((int)PortalComponentType.cSupportBlog):
+                case PortalComponentType.cSupportBlog:
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.cSupportBlog;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.cSupportBlog;
                     break;
-                case ((int)PortalComponentType.URLViewer):
+                case PortalComponentType.URLViewer:
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.URLViewer;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.URLViewer;
                     break;
-                case ((int)PortalComponentType.ReportViewer):
+                case PortalComponentType.ReportViewer:
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.ReportViewer;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.ReportViewer;
                     break;
-                case ((int)PortalComponentType.RSSViewer):
-                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.RSSViewer;
-                    break;
-                case ((int)PortalComponentType.RepGoals):
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.RepGoals;
-                    break;
-                case ((int)PortalComponentType.KnowledgeSearch):
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.KnowledgeSearch;
-                    break;
-                case ((int)PortalComponentType.FavoriteQueries):
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.FavoriteQueries;
-                    break;
-                case ((int)PortalComponentType.QueryChartViewer):
+                case PortalComponentType.RSSViewer:
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
                     ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.QueryChartViewer;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.RSSViewer;
                     break;
-                case ((int)PortalComponentType.QueryViewer):
-                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.QueryViewer;
+                case PortalComponentType.RepGoals:
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.RepGoals;
                     break;
-                case ((int)PortalComponentType.ConfigurationItemRelationshipViewer):
-                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.ConfigurationItemRelationshipViewer;
+                case PortalComponentType.KnowledgeSearch:
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.KnowledgeSearch;
                     break;
-                case ((int)PortalComponentType.TwitterViewer):
+                case PortalComponentType.FavoriteQueries:
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.FavoriteQueries;
+                    break;
+                case PortalComponentType.QueryChartViewer:
                     ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
                     ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
-                    ((TableDesktopContainer)control).contentNumber = (int)PortalComponentType.TwitterViewer;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.QueryChartViewer;
+                    break;
+                case PortalComponentType.QueryViewer:
+                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.QueryViewer;
+                    break;
+                case PortalComponentType.ConfigurationItemRelationshipViewer:
+                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.ConfigurationItemRelationshipViewer;
+                    break;
+                case PortalComponentType.TwitterViewer:
+                    ((TableDesktopContainer)control).param1 = portalComponent.Parameter_1;
+                    ((TableDesktopContainer)control).param2 = portalComponent.Parameter_2;
+                    ((TableDesktopContainer)control).contentNumber = PortalComponentType.TwitterViewer;
                     break;
                 default:
                     break;

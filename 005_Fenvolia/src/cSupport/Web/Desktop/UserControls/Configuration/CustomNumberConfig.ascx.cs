@@ -562,9 +562,9 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                         seqNumber = int.Parse(startSeqNumber);
 
                     // Add Custom Prefix
-                    if (prefixType != (int)CustomNumberFixTypes.None)
+                    if (prefixType != CustomNumberFixTypes.None)
                     {
-                        if (prefixType == (int)CustomNumberFixTypes.Custom)
+                        if (prefixType == CustomNumberFixTypes.Custom)
                         {
                             sbCustIncNumber.Append(customPrefix);
                         }
@@ -576,9 +576,9 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
                     }
 
                     // Add Custom Suffix
-                    if (suffixType != (int)CustomNumberFixTypes.None)
+                    if (suffixType != CustomNumberFixTypes.None)
                     {
-                        if (suffixType == (int)CustomNumberFixTypes.Custom)
+                        if (suffixType == CustomNumberFixTypes.Custom)
                         {
                             sbCustIncNumber.Append(customSuffix);
                         }
@@ -604,11 +604,11 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
         {
             DateTime todayDate = DateTime.Today;
 
-            if (fixType == (int)CustomNumberFixTypes.DayMonthYear)
+            if (fixType == CustomNumberFixTypes.DayMonthYear)
                 return todayDate.ToString("ddMMMyy");
-            else if (fixType == (int)CustomNumberFixTypes.MonthYear)
+            else if (fixType == CustomNumberFixTypes.MonthYear)
                 return todayDate.ToString("MMMyy");
-            else if (fixType == (int)CustomNumberFixTypes.Year)
+            else if (fixType == CustomNumberFixTypes.Year)
                 return todayDate.ToString("yyyy");
             else
                 return string.Empty;

@@ -423,7 +423,7 @@ namespace Fenvolia.cSupport.Web.Desktop.UserControls.Configuration
             }
             catch (FenvoliaException fenvoliaEx)
             {
-              if ((ExceptionCodes)fenvoliaEx.ExceptionCode == ExceptionCodes.DeleteNotAllowed)
+              if (fenvoliaEx.ExceptionCode == ExceptionCodes.DeleteNotAllowed)
               {
                 // The service message is shown in an alert, and return stops processing of the
                 // remaining selected groups.

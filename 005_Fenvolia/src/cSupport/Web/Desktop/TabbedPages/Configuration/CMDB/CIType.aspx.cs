@@ -165,14 +165,14 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
       if (!SysConfig.Global.OthersToNotifyEnabled)
       {
         RemoveRecipient(ConfigurationItemRecipient.Others);
-        this.uxTreeView_CustomNotifications.Nodes[0].Nodes.FindNodeByValue(((int)ConfigurationItemNotificationEvent.OnInitialSave).ToString()).Nodes.FindNodeByValue(((int)ConfigurationItemRecipient.Others).ToString()).Visible = false;
-        this.uxTreeView_CustomNotifications.Nodes[0].Nodes.FindNodeByValue(((int)ConfigurationItemNotificationEvent.OnStatusChange).ToString()).Nodes.FindNodeByValue(((int)ConfigurationItemRecipient.Others).ToString()).Visible = false;
-        this.uxTreeView_CustomNotifications.Nodes[0].Nodes.FindNodeByValue(((int)ConfigurationItemNotificationEvent.OnWorkHistoryAdded).ToString()).Nodes.FindNodeByValue(((int)ConfigurationItemRecipient.Others).ToString()).Visible = false;
+        this.uxTreeView_CustomNotifications.Nodes[0].Nodes.FindNodeByValue(ConfigurationItemNotificationEvent.OnInitialSave.ToString()).Nodes.FindNodeByValue(ConfigurationItemRecipient.Others.ToString()).Visible = false;
+        this.uxTreeView_CustomNotifications.Nodes[0].Nodes.FindNodeByValue(ConfigurationItemNotificationEvent.OnStatusChange.ToString()).Nodes.FindNodeByValue(ConfigurationItemRecipient.Others.ToString()).Visible = false;
+        this.uxTreeView_CustomNotifications.Nodes[0].Nodes.FindNodeByValue(ConfigurationItemNotificationEvent.OnWorkHistoryAdded.ToString()).Nodes.FindNodeByValue(ConfigurationItemRecipient.Others.ToString()).Visible = false;
       }
 
       if (!SysConfig.Asset.Enabled)
       {
-        this.uxCheckBoxList_AssociatedItemOptions.Items.Remove(this.uxCheckBoxList_AssociatedItemOptions.Items.FindByValue(((int)ConfigurationItemAssociatedItemTypes.Asset).ToString()));
+        this.uxCheckBoxList_AssociatedItemOptions.Items.Remove(this.uxCheckBoxList_AssociatedItemOptions.Items.FindByValue(ConfigurationItemAssociatedItemTypes.Asset.ToString()));
       }
 
       // The tree must be bound before the loop so that its node templates, and the drop-downs
@@ -194,22 +194,22 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
           bool recipientEnabled = false;
           switch (int.Parse(item.ParentNode.Value))
           {
-            case (int)ConfigurationItemNotificationEvent.OnInitialSave:
+            case ConfigurationItemNotificationEvent.OnInitialSave:
               recipientEnabled = ((int)this.CurrentConfigurationItemType.NotifyOnInitialSave & int.Parse(item.Value)) > 0;
               break;
-            case (int)ConfigurationItemNotificationEvent.OnStatusChange:
+            case ConfigurationItemNotificationEvent.OnStatusChange:
               recipientEnabled = ((int)this.CurrentConfigurationItemType.NotifyOnStatusChange & int.Parse(item.Value)) > 0;
               break;
-            case (int)ConfigurationItemNotificationEvent.OnWorkHistoryAdded:
+            case ConfigurationItemNotificationEvent.OnWorkHistoryAdded:
               recipientEnabled = ((int)this.CurrentConfigurationItemType.NotifyOnWorkHistoryAdded & int.Parse(item.Value)) > 0;
               break;
-            case (int)ConfigurationItemNotificationEvent.OnMaintenanceWindowApproaching:
+            case ConfigurationItemNotificationEvent.OnMaintenanceWindowApproaching:
               recipientEnabled = ((int)this.CurrentConfigurationItemType.MaintenanceWhoToNotify & int.Parse(item.Value)) > 0;
               break;
-            case (int)ConfigurationItemNotificationEvent.OnWarrantyWindowApproaching:
+            case ConfigurationItemNotificationEvent.OnWarrantyWindowApproaching:
               recipientEnabled = ((int)this.CurrentConfigurationItemType.WarrantyWhoToNotify & int.Parse(item.Value)) > 0;
               break;
-            case (int)ConfigurationItemNotificationEvent.OnLeaseWindowApproaching:
+            case ConfigurationItemNotificationEvent.OnLeaseWindowApproaching:
               recipientEnabled = ((int)this.CurrentConfigurationItemType.LeaseWhoToNotify & int.Parse(item.Value)) > 0;
               break;
           }
@@ -361,22 +361,22 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             bool recipientEnabled = false;
             switch (int.Parse(item.ParentNode.Value))
             {
-              case (int)ConfigurationItemNotificationEvent.OnInitialSave:
+              case ConfigurationItemNotificationEvent.OnInitialSave:
                 recipientEnabled = ((int)this.CurrentConfigurationItemType.NotifyOnInitialSave & int.Parse(item.Value)) > 0;
                 break;
-              case (int)ConfigurationItemNotificationEvent.OnStatusChange:
+              case ConfigurationItemNotificationEvent.OnStatusChange:
                 recipientEnabled = ((int)this.CurrentConfigurationItemType.NotifyOnStatusChange & int.Parse(item.Value)) > 0;
                 break;
-              case (int)ConfigurationItemNotificationEvent.OnWorkHistoryAdded:
+              case ConfigurationItemNotificationEvent.OnWorkHistoryAdded:
                 recipientEnabled = ((int)this.CurrentConfigurationItemType.NotifyOnWorkHistoryAdded & int.Parse(item.Value)) > 0;
                 break;
-              case (int)ConfigurationItemNotificationEvent.OnMaintenanceWindowApproaching:
+              case ConfigurationItemNotificationEvent.OnMaintenanceWindowApproaching:
                 recipientEnabled = ((int)this.CurrentConfigurationItemType.MaintenanceWhoToNotify & int.Parse(item.Value)) > 0;
                 break;
-              case (int)ConfigurationItemNotificationEvent.OnWarrantyWindowApproaching:
+              case ConfigurationItemNotificationEvent.OnWarrantyWindowApproaching:
                 recipientEnabled = ((int)this.CurrentConfigurationItemType.WarrantyWhoToNotify & int.Parse(item.Value)) > 0;
                 break;
-              case (int)ConfigurationItemNotificationEvent.OnLeaseWindowApproaching:
+              case ConfigurationItemNotificationEvent.OnLeaseWindowApproaching:
                 recipientEnabled = ((int)this.CurrentConfigurationItemType.LeaseWhoToNotify & int.Parse(item.Value)) > 0;
                 break;
             }

@@ -208,17 +208,17 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                 ownerEnabled = true;
             }
 
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Name).ToString()).Enabled = (uxDropDownList_RdbName.SelectedIndex != 0);
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Type).ToString()).Enabled = uxToggleButtonMapType.On &&
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.Name.ToString()).Enabled = (uxDropDownList_RdbName.SelectedIndex != 0);
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.Type.ToString()).Enabled = uxToggleButtonMapType.On &&
                 (uxDropDownList_RdbType.SelectedIndex != 0);
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Owner).ToString()).Enabled = ownerEnabled;
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Status).ToString()).Enabled = uxToggleButtonMapStatus.On
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.Owner.ToString()).Enabled = ownerEnabled;
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.Status.ToString()).Enabled = uxToggleButtonMapStatus.On
                 && (uxDropDownList_RdbStatus.SelectedIndex != 0);
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.Location).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.Location).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString());
-            this.uxCheckBoxList_Synchronization.Items.FindByValue(((int)ConfigurationItemIntegrationFields.LeaseEndDate).ToString()).Enabled = !ContainsListItem(((int)ConfigurationItemIntegrationFields.LeaseEndDate).ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.Location.ToString()).Enabled = !ContainsListItem(ConfigurationItemIntegrationFields.Location.ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.WarrantyEndDate.ToString()).Enabled = !ContainsListItem(ConfigurationItemIntegrationFields.WarrantyEndDate.ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.MaintenanceEndDate.ToString()).Enabled = !ContainsListItem(ConfigurationItemIntegrationFields.MaintenanceEndDate.ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.SynchronizationKey.ToString()).Enabled = !ContainsListItem(ConfigurationItemIntegrationFields.SynchronizationKey.ToString());
+            this.uxCheckBoxList_Synchronization.Items.FindByValue(ConfigurationItemIntegrationFields.LeaseEndDate.ToString()).Enabled = !ContainsListItem(ConfigurationItemIntegrationFields.LeaseEndDate.ToString());
 
             // clear checkbox selection for disabled items
             foreach (ListItem li in this.uxCheckBoxList_Synchronization.Items)
@@ -431,7 +431,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             this.CurrentDefinition.DefaultConfigurationItemStatus = new ConfigurationItemStatus(valueDefaultStatus == -1 ? 0 : valueDefaultStatus);
             this.CurrentDefinition.MapOwner = uxToggleButtonMapOwner.On;
 
-            if (uxRadioButtonList_OwnerMapType.SelectedValue == ((int)EntityTypes.Customer).ToString())
+            if (uxRadioButtonList_OwnerMapType.SelectedValue == EntityTypes.Customer.ToString())
             {
                 this.CurrentDefinition.MapOwnerType = EntityTypes.Customer;
                 this.CurrentDefinition.CreateCustomerOwner = uxToggleButtonCreateNewCustomer.On;
@@ -494,31 +494,31 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                     switch ((int)col)
                     {
                         case ConfigurationItemIntegrationFields.Name:
-                            returnValue += (int)ConfigurationItemIntegrationFields.Name;
+                            returnValue += ConfigurationItemIntegrationFields.Name;
                             break;
                         case ConfigurationItemIntegrationFields.Type:
-                            returnValue += (int)ConfigurationItemIntegrationFields.Type;
+                            returnValue += ConfigurationItemIntegrationFields.Type;
                             break;
                         case ConfigurationItemIntegrationFields.Owner:
-                            returnValue += (int)ConfigurationItemIntegrationFields.Owner;
+                            returnValue += ConfigurationItemIntegrationFields.Owner;
                             break;
                         case ConfigurationItemIntegrationFields.Location:
-                            returnValue += (int)ConfigurationItemIntegrationFields.Location;
+                            returnValue += ConfigurationItemIntegrationFields.Location;
                             break;
                         case ConfigurationItemIntegrationFields.Status:
-                            returnValue += (int)ConfigurationItemIntegrationFields.Status;
+                            returnValue += ConfigurationItemIntegrationFields.Status;
                             break;
                         case ConfigurationItemIntegrationFields.WarrantyEndDate:
-                            returnValue += (int)ConfigurationItemIntegrationFields.WarrantyEndDate;
+                            returnValue += ConfigurationItemIntegrationFields.WarrantyEndDate;
                             break;
                         case ConfigurationItemIntegrationFields.MaintenanceEndDate:
-                            returnValue += (int)ConfigurationItemIntegrationFields.MaintenanceEndDate;
+                            returnValue += ConfigurationItemIntegrationFields.MaintenanceEndDate;
                             break;
                         case ConfigurationItemIntegrationFields.SynchronizationKey:
-                            returnValue += (int)ConfigurationItemIntegrationFields.SynchronizationKey;
+                            returnValue += ConfigurationItemIntegrationFields.SynchronizationKey;
                             break;
                         case ConfigurationItemIntegrationFields.LeaseEndDate:
-                            returnValue += (int)ConfigurationItemIntegrationFields.LeaseEndDate;
+                            returnValue += ConfigurationItemIntegrationFields.LeaseEndDate;
                             break;
                         default:
                             break;
@@ -663,19 +663,19 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
             uxDropDownList_DefaultStatus.Items.Insert(0, new ListItem("Select Status", "-1"));
 
             uxRadioButtonList_OwnerMapType.Items.Clear();
-            uxRadioButtonList_OwnerMapType.Items.Add(new ListItem(EntityTypes.CustomerStringValue, ((int)EntityTypes.Customer).ToString()));
-            uxRadioButtonList_OwnerMapType.Items.Add(new ListItem("Support Representative", ((int)EntityTypes.SupportRepresentative).ToString()));
+            uxRadioButtonList_OwnerMapType.Items.Add(new ListItem(EntityTypes.CustomerStringValue, EntityTypes.Customer.ToString()));
+            uxRadioButtonList_OwnerMapType.Items.Add(new ListItem("Support Representative", EntityTypes.SupportRepresentative.ToString()));
             uxRadioButtonList_OwnerMapType.Items[0].Selected = true;
         }
 
         private void PopulatecSupportColumns()
         {
             uxListBox_cSupportColumns.Items.Clear();
-            uxListBox_cSupportColumns.Items.Add(new ListItem(ConfigurationItemIntegrationFields.LocationStringValue, ((int)ConfigurationItemIntegrationFields.Location).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Warranty End Date", ((int)ConfigurationItemIntegrationFields.WarrantyEndDate).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Maintenance End Date", ((int)ConfigurationItemIntegrationFields.MaintenanceEndDate).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Synchronization Key", ((int)ConfigurationItemIntegrationFields.SynchronizationKey).ToString()));
-            uxListBox_cSupportColumns.Items.Add(new ListItem("Lease End Date", ((int)ConfigurationItemIntegrationFields.LeaseEndDate).ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem(ConfigurationItemIntegrationFields.LocationStringValue, ConfigurationItemIntegrationFields.Location.ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Warranty End Date", ConfigurationItemIntegrationFields.WarrantyEndDate.ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Maintenance End Date", ConfigurationItemIntegrationFields.MaintenanceEndDate.ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Synchronization Key", ConfigurationItemIntegrationFields.SynchronizationKey.ToString()));
+            uxListBox_cSupportColumns.Items.Add(new ListItem("Lease End Date", ConfigurationItemIntegrationFields.LeaseEndDate.ToString()));
         }
 
         private void PopulateCustomFields()
@@ -819,7 +819,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
 
         protected void uxButton_OwnerChange_Click(object sender, EventArgs e)
         {
-            if (uxRadioButtonList_OwnerMapType.SelectedValue == ((int)EntityTypes.Customer).ToString())
+            if (uxRadioButtonList_OwnerMapType.SelectedValue == EntityTypes.Customer.ToString())
             {
                 var customerLoadSpan = new CustomerLoadSpan(false);
                 customerLoadSpan.DisplayName.Load = true;

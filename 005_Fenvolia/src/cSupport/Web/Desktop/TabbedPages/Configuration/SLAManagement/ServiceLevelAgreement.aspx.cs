@@ -260,9 +260,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
       // lists.
       if (SysConfigProxy.Incident.Categories.Enabled)
       {
-        this.uxDropDownList_FirstConfiguredApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
+        this.uxDropDownList_FirstConfiguredApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, EntityTypes.Category.ToString()));
 
-        this.uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
+        this.uxDropDownList_FirstConfiguredChangeApprovalCycleToRun.Items.Add(new ListItem(AssociatedCategoryText, EntityTypes.Category.ToString()));
       }
       else
       {
@@ -404,7 +404,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
       secondList.Enabled = true;
       secondList.Items.Clear();
-      ListItem noneItem = new ListItem(NoneText, ((int)EntityTypes.None).ToString());
+      ListItem noneItem = new ListItem(NoneText, EntityTypes.None.ToString());
       secondList.Items.Add(noneItem);
 
       // The second list never offers the entity already chosen in the first. For example, first =
@@ -412,40 +412,40 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
       // same Incident entity values.
       switch (int.Parse(firstList.SelectedValue))
       {
-        case (int)EntityTypes.None:
+        case EntityTypes.None:
           {
             secondList.Enabled = false;
             break;
           }
 
-        case (int)EntityTypes.Customer:
+        case EntityTypes.Customer:
           {
-            secondList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCompanyText, EntityTypes.Company.ToString()));
             // this is not an oversite, when a customer is selected only the company and category lists should be available to select
             if (SysConfigProxy.Incident.Categories.Enabled)
             {
-              secondList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
+              secondList.Items.Add(new ListItem(AssociatedCategoryText, EntityTypes.Category.ToString()));
             }
 
             break;
           }
 
-        case (int)EntityTypes.Company:
+        case EntityTypes.Company:
           {
-            secondList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCustomerText, EntityTypes.Customer.ToString()));
             // this is not an oversite, when a company is selected only the customer and category lists should be available to select
             if (SysConfigProxy.Incident.Categories.Enabled)
             {
-              secondList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
+              secondList.Items.Add(new ListItem(AssociatedCategoryText, EntityTypes.Category.ToString()));
             }
 
             break;
           }
 
-        case (int)EntityTypes.Category:
+        case EntityTypes.Category:
           {
-            secondList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
-            secondList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCustomerText, EntityTypes.Customer.ToString()));
+            secondList.Items.Add(new ListItem(AssociatedCompanyText, EntityTypes.Company.ToString()));
 
             break;
           }
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
         thirdList.Enabled = true;
         thirdList.Items.Clear();
-        ListItem noneItem = new ListItem(NoneText, ((int)EntityTypes.None).ToString());
+        ListItem noneItem = new ListItem(NoneText, EntityTypes.None.ToString());
         thirdList.Items.Add(noneItem);
         // The third list offers only the one entity not already chosen in the first two. For
         // example, customer then company leaves category. If either earlier list is None, the
@@ -522,13 +522,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
                 case EntityTypes.Company:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, EntityTypes.Category.ToString()));
                     break;
                   }
 
                 case EntityTypes.Category:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, EntityTypes.Company.ToString()));
                     break;
                   }
               }
@@ -548,14 +548,14 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
 
                 case EntityTypes.Customer:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, ((int)EntityTypes.Category).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCategoryText, EntityTypes.Category.ToString()));
 
                     break;
                   }
 
                 case EntityTypes.Category:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, EntityTypes.Customer.ToString()));
                     break;
                   }
               }
@@ -574,13 +574,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
                   }
                 case EntityTypes.Customer:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, ((int)EntityTypes.Company).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCompanyText, EntityTypes.Company.ToString()));
                     break;
                   }
 
                case EntityTypes.Company:
                   {
-                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, ((int)EntityTypes.Customer).ToString()));
+                    thirdList.Items.Add(new ListItem(AssociatedCustomerText, EntityTypes.Customer.ToString()));
                     break;
                   }
               }
@@ -611,9 +611,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.SLAManagement
     /// These are the recipients' numbers as text, the values the recipient list items hold, so
     /// FindByValue in DisableOtn can match them exactly.
     /// </summary>
-    private readonly string CUSTOMER_CC_OTN = ((int)IncidentNotificationRecipient.IncidentCustomerOthers).ToString();
-    private readonly string ASSIGNEE_CC_OTN = ((int)IncidentNotificationRecipient.IncidentAssigneeOthers).ToString();
-    private readonly string OTN = ((int)IncidentNotificationRecipient.Customer).ToString();
+    private readonly string CUSTOMER_CC_OTN = IncidentNotificationRecipient.IncidentCustomerOthers.ToString();
+    private readonly string ASSIGNEE_CC_OTN = IncidentNotificationRecipient.IncidentAssigneeOthers.ToString();
+    private readonly string OTN = IncidentNotificationRecipient.Customer.ToString();
     private static object _lock = new object();
     #endregion
 

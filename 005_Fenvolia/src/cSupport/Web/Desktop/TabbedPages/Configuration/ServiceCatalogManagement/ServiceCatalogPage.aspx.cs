@@ -1342,7 +1342,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceCatalog
             //Buttons
             uxLinkButton_AddEntryImage.Visible = true;
             // Image removal is offered only when the entry has stored image data.
-            uxLinkButton_RemoveEntryImage.Visible = uxLabel_ImageActionsSeparator.Visible = !((byte[]) entry.ServiceCatalogEntryImage.ImageData == null);
+            uxLinkButton_RemoveEntryImage.Visible = uxLabel_ImageActionsSeparator.Visible = !(entry.ServiceCatalogEntryImage.ImageData == null);
 
             uxLinkButton_AssociatedConfigurationItemSelect.Visible = true;
 

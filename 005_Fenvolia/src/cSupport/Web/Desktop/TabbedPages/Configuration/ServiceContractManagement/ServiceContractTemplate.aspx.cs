@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.ServiceContrac
             }
             template.AvailableToReps = uxCheckBox_AvailableToReps.Checked;
 
-            int durationCountType = (int)DurationCountType.Hours;
+            int durationCountType = DurationCountType.Hours;
             if (uxRadioButtonList_DurationCountType.SelectedIndex != 0)
             {
                 durationCountType = 0;
