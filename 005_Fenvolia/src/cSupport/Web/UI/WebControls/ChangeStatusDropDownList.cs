@@ -181,13 +181,13 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 // Define the status type enum constants
                 scriptBuilder.Append("// Status constants\n");
                 scriptBuilder.Append("var STATUS_TYPE_OPEN       = '");
-                scriptBuilder.Append(((int)ChangeStatusTypes.Open).ToString() + "';\n");
+                scriptBuilder.Append(ChangeStatusTypes.Open.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_CLOSED       = '");
-                scriptBuilder.Append(((int)ChangeStatusTypes.Closed).ToString() + "';\n");
+                scriptBuilder.Append(ChangeStatusTypes.Closed.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_SUSPENDED       = '");
-                scriptBuilder.Append(((int)ChangeStatusTypes.Suspended).ToString() + "';\n");
+                scriptBuilder.Append(ChangeStatusTypes.Suspended.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_SCHEDULED       = '");
-                scriptBuilder.Append(((int)ChangeStatusTypes.Scheduled).ToString() + "';\n\n");
+                scriptBuilder.Append(ChangeStatusTypes.Scheduled.ToString() + "';\n\n");
 
                 // Implement the set state function
                 scriptBuilder.Append("/********************************\n");

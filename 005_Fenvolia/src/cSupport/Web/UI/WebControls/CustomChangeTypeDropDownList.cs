@@ -153,11 +153,11 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
               // The constants are emitted as strings because option values and the switch cases in
               // setChangeType compare as strings.
               script.Append( "var CHANGE_TYPE_NORMAL      = '" );
-              script.Append( ( (int)ChangeType.Normal ).ToString() + "';\n" );
+              script.Append( ChangeType.Normal.ToString() + "';\n" );
               script.Append( "var CHANGE_TYPE_EMERGENCY      = '" );
-              script.Append( ( (int)ChangeType.Emergency ).ToString() + "';\n" );
+              script.Append( ChangeType.Emergency.ToString() + "';\n" );
               script.Append( "var CHANGE_TYPE_STANDARD     = '" );
-              script.Append( ( (int)ChangeType.Standard ).ToString() );
+              script.Append( ChangeType.Standard.ToString() );
               script.Append( "';\n\n" );
 
               script.Append( "/********************************\n" );

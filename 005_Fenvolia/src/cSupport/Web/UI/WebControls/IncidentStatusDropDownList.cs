@@ -136,11 +136,11 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 script.Append("// Status constants\n");
                 // The constants are strings so they compare equal to the text that getStatusType
                 // returns.
-                script.Append("var STATUS_TYPE_OPEN       = '"); script.Append(((int)IncidentStatusTypes.Open).ToString() + "';\n");
-                script.Append("var STATUS_TYPE_CLOSED     = '"); script.Append(((int)IncidentStatusTypes.Closed).ToString()); script.Append("';\n");
-                script.Append("var STATUS_TYPE_SUSPENDED  = '"); script.Append(((int)IncidentStatusTypes.Suspended).ToString()); script.Append("';\n");
-                script.Append("var STATUS_TYPE_REOPENED   = '"); script.Append(((int)IncidentStatusTypes.Reopened).ToString()); script.Append("';\n");
-                script.Append("var STATUS_TYPE_SCHEDULED   = '"); script.Append(((int)IncidentStatusTypes.Scheduled).ToString()); script.Append("';\n\n");
+                script.Append("var STATUS_TYPE_OPEN       = '"); script.Append(IncidentStatusTypes.Open.ToString() + "';\n");
+                script.Append("var STATUS_TYPE_CLOSED     = '"); script.Append(IncidentStatusTypes.Closed.ToString()); script.Append("';\n");
+                script.Append("var STATUS_TYPE_SUSPENDED  = '"); script.Append(IncidentStatusTypes.Suspended.ToString()); script.Append("';\n");
+                script.Append("var STATUS_TYPE_REOPENED   = '"); script.Append(IncidentStatusTypes.Reopened.ToString()); script.Append("';\n");
+                script.Append("var STATUS_TYPE_SCHEDULED   = '"); script.Append(IncidentStatusTypes.Scheduled.ToString()); script.Append("';\n\n");
 
                 script.Append("/********************************\n");
 				script.Append("* Sets the status of the Incident ticket.  If the new\n");

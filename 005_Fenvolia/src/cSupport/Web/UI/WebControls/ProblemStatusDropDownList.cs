@@ -181,9 +181,9 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 // Define the status type enum constants
                 scriptBuilder.Append("// Status constants\n");
                 scriptBuilder.Append("var STATUS_TYPE_OPEN       = '");
-                scriptBuilder.Append(((int)ProblemStatusTypes.Open).ToString() + "';\n");
+                scriptBuilder.Append(ProblemStatusTypes.Open.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_CLOSED       = '");
-                scriptBuilder.Append(((int)ProblemStatusTypes.Closed).ToString() + "';\n\n");
+                scriptBuilder.Append(ProblemStatusTypes.Closed.ToString() + "';\n\n");
 
                 // Implement the set state function
                 scriptBuilder.Append("/********************************\n");

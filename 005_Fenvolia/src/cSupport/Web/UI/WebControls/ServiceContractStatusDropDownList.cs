@@ -181,13 +181,13 @@ namespace Fenvolia.cSupport.Web.UI.WebControls
                 // Define the status type enum constants
                 scriptBuilder.Append("// Status constants\n");
                 scriptBuilder.Append("var STATUS_TYPE_ACTIVE       = '");
-                scriptBuilder.Append(((int)ServiceContractStatusTypes.Active).ToString() + "';\n");
+                scriptBuilder.Append(ServiceContractStatusTypes.Active.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_INACTIVE       = '");
-                scriptBuilder.Append(((int)ServiceContractStatusTypes.Inactive).ToString() + "';\n");
+                scriptBuilder.Append(ServiceContractStatusTypes.Inactive.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_SUSPENDED       = '");
-                scriptBuilder.Append(((int)ServiceContractStatusTypes.Suspended).ToString() + "';\n");
+                scriptBuilder.Append(ServiceContractStatusTypes.Suspended.ToString() + "';\n");
                 scriptBuilder.Append("var STATUS_TYPE_EXPIRED     = '");
-                scriptBuilder.Append(((int)ServiceContractStatusTypes.Expired).ToString());
+                scriptBuilder.Append(ServiceContractStatusTypes.Expired.ToString());
                 scriptBuilder.Append("';\n\n");
 
                 // Implement the set state function

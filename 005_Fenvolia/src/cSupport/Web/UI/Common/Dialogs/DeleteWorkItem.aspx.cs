@@ -253,9 +253,9 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         source = ChangeService.IsSourceChange(new Change(workItem.Identifier));
 
                         // A new Workflow means the change is not part of any hierarchy.
-                        if (!((Change)((workItem as Change))).Workflow.IsNew)
+                        if (!(workItem as Change).Workflow.IsNew)
                         {
-                            ChangeWorkflowHierarchy workflow = ((Change)(workItem as Change)).Workflow.WorkflowHierarchy;
+                            ChangeWorkflowHierarchy workflow = (workItem as Change).Workflow.WorkflowHierarchy;
                             WorkflowItem item = workflow.FindItem(ChangeWorkflowService.FindItemForChange(workflow.Items, workItem.Identifier));
 
                             if (item.ChildItems.Count > 0)
@@ -733,7 +733,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         }
                     }
 
-                    WorkItemService.Delete((IWorkItem)workItem, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier));
+                    WorkItemService.Delete(workItem, new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier));
                 }
 
                 // Removing the node can leave the hierarchy empty or with a childless root. Only a

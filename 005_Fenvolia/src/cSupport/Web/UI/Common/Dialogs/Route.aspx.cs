@@ -1040,7 +1040,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 			{
 				// txtModule must already hold the module number. Page_Load sets it on the first
 				// request of a multi-route.
-				if(Int32.Parse(txtModule.Value) == (int)QueryEngineModule.Incidents)
+				if(Int32.Parse(txtModule.Value) == QueryEngineModule.Incidents)
 				{
                     IncidentLoadSpan incidentLoadSpan = new IncidentLoadSpan(false);
                     incidentLoadSpan.EffectiveSla.IncidentRouteWhoToNotify.Load = true;
@@ -1059,7 +1059,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         if (!incident.IsPendingApproval)
                         {
                             whoToNotify = (int)incident.EffectiveSla.IncidentRouteWhoToNotify; 
-                            if (whoToNotify == (int)IncidentNotificationRecipient.None || whoToNotify == (int)IncidentNotificationRecipient.Customer)
+                            if (whoToNotify == IncidentNotificationRecipient.None || whoToNotify == IncidentNotificationRecipient.Customer)
                             {
                                 txtTakeRoutingComments.Value = "false";
                             }
@@ -1072,7 +1072,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         }
 					}
 				}
-				else if(Int32.Parse(txtModule.Value) == (int)QueryEngineModule.Changes)
+				else if(Int32.Parse(txtModule.Value) == QueryEngineModule.Changes)
 				{
 					ChangeLoadSpan changeLoadSpan = new ChangeLoadSpan(false);
                     changeLoadSpan.EffectiveSla.ChangeReassignmentWhoToNotify.Load = true;
@@ -1090,7 +1090,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         if (!change.IsPendingApproval)
                         {
                             whoToNotify = (int)change.EffectiveSla.ChangeReassignmentWhoToNotify;
-                            if (whoToNotify == (int)IncidentNotificationRecipient.None || whoToNotify == (int)IncidentNotificationRecipient.Customer)
+                            if (whoToNotify == IncidentNotificationRecipient.None || whoToNotify == IncidentNotificationRecipient.Customer)
                             {
                                 txtTakeRoutingComments.Value = "false";
                             }
@@ -1111,7 +1111,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						txtCurrentRepID.Value		= CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
 					}
 
-	                if ((int)SysConfig.Problem.NotifyOnReassignment == (int)IncidentNotificationRecipient.None || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
+	                if ((int)SysConfig.Problem.NotifyOnReassignment == IncidentNotificationRecipient.None || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
 					{
 						txtTakeRoutingComments.Value = "false";
 					}
@@ -1129,7 +1129,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					{
 						txtCurrentRepID.Value		= CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
 					}
-	                if ((int)SysConfig.Problem.NotifyOnReassignment == (int)IncidentNotificationRecipient.None || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
+	                if ((int)SysConfig.Problem.NotifyOnReassignment == IncidentNotificationRecipient.None || (int)SysConfig.Problem.NotifyOnReassignment == PROBLEM_NOTIFY_CUSTOMER_ONLY)
 					{
 						txtTakeRoutingComments.Value = "false";
 					}
@@ -1160,7 +1160,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						txtCurrentRepID.Value		= CurrentRepProxyService.SupportRepresentative.Identifier.ToString();
 					}
 
-					if(whoToNotify == (int)IncidentNotificationRecipient.None || whoToNotify == (int)IncidentNotificationRecipient.Customer)
+					if(whoToNotify == IncidentNotificationRecipient.None || whoToNotify == IncidentNotificationRecipient.Customer)
 					{
 						txtTakeRoutingComments.Value = "false";
 					}
@@ -1197,7 +1197,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 foreach (Incident incident in incidents)
                 {
-                    if (incident.Status.Type == (int)IncidentStatusTypes.Closed)
+                    if (incident.Status.Type == IncidentStatusTypes.Closed)
                     {
                         DataRow drUnroutable = dataTable.NewRow();
                         drUnroutable["NUMBER"] = incident.Number;
@@ -1227,7 +1227,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                 foreach (Change change in changes)
                 {
-                    if (change.Status.Type == (int)ChangeStatusTypes.Closed)
+                    if (change.Status.Type == ChangeStatusTypes.Closed)
                     {
                         DataRow drUnroutable = dataTable.NewRow();
                         drUnroutable["NUMBER"] = change.Number;
@@ -1273,13 +1273,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
         {
             switch (Int32.Parse(txtModule.Value))
             {
-                case (int) QueryEngineModule.Incidents:
+                case QueryEngineModule.Incidents:
                     HandleIncidentMultiRoute();
                     break;
-                case (int) QueryEngineModule.Problems:
+                case QueryEngineModule.Problems:
                     HandleProblemMultiRoute();
                     break;
-                case (int) QueryEngineModule.Changes:
+                case QueryEngineModule.Changes:
                     HandleChangeMultiRoute();
                     break;
             }
@@ -1343,7 +1343,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         // emailCustomer only decides whether the routing comment goes into the
                         // notification message. The notification itself depends on whoToNotify
                         // being above Nobody.
-                        if (whoToNotify == (int)IncidentNotificationRecipient.Customer || whoToNotify == (int)IncidentNotificationRecipient.None)
+                        if (whoToNotify == IncidentNotificationRecipient.Customer || whoToNotify == IncidentNotificationRecipient.None)
                         {
                             emailCustomer = false;
                         }
@@ -1387,7 +1387,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             }
                         }
 
-                        if (whoToNotify > (int)IncidentNotificationRecipient.None)
+                        if (whoToNotify > IncidentNotificationRecipient.None)
                         {
                             IncidentNotification incidentNotification = null;
 
@@ -1469,7 +1469,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     string groupName = problem.Group.Name;
 
                     whoToNotify = (int)SysConfig.Problem.NotifyOnReassignment;
-                    if (whoToNotify == (int)IncidentNotificationRecipient.Customer || whoToNotify == (int)IncidentNotificationRecipient.None)
+                    if (whoToNotify == IncidentNotificationRecipient.Customer || whoToNotify == IncidentNotificationRecipient.None)
                     {
                         emailCustomer = false;
                     }
@@ -1501,7 +1501,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         ProblemWorkHistoryService.Save(pwh);
                     }
 
-                    if (whoToNotify > (int)IncidentNotificationRecipient.None)
+                    if (whoToNotify > IncidentNotificationRecipient.None)
                     {
                         ProblemNotification pn = new ProblemNotification();
                         pn.ProblemEvent = ProblemNotificationEvent.CurrentRep;
@@ -1569,8 +1569,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 					string groupName = change.Group.Name;
 
                     whoToNotify = (int)change.EffectiveSla.ChangeReassignmentWhoToNotify;
-					if (whoToNotify == (int)IncidentNotificationRecipient.Customer ||
-						whoToNotify == (int)IncidentNotificationRecipient.None)
+					if (whoToNotify == IncidentNotificationRecipient.Customer ||
+						whoToNotify == IncidentNotificationRecipient.None)
 					{
 						emailCustomer = false;
 					}
@@ -1602,7 +1602,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						ChangeWorkHistoryService.Save(cwh);
 					}
 
-					if(whoToNotify > (int)IncidentNotificationRecipient.None)
+					if(whoToNotify > IncidentNotificationRecipient.None)
 					{
 						ChangeNotification cn			= new ChangeNotification();
 						cn.ChangeEvent					= ChangeNotificationEvent.CurrentRep;

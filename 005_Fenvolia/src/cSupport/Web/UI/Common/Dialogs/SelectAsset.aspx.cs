@@ -211,28 +211,28 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 containerType = AssetCollectionContainerType.Incident;
                 workItem = new Incident(int.Parse(Request.QueryString["IncidentID"]));
            
-                uxAssetSelect.WorkItem = (IWorkItem)workItem;
+                uxAssetSelect.WorkItem = workItem;
              }
            else if (Request.QueryString["ChangeID"] != null)
             {
                 containerType = AssetCollectionContainerType.Change;
                 workItem = new Change(int.Parse(Request.QueryString["ChangeID"]));
                 
-                uxAssetSelect.WorkItem = (IWorkItem)workItem;
+                uxAssetSelect.WorkItem = workItem;
             }
            else if (Request.QueryString["ProblemID"] != null)
             {
                 containerType = AssetCollectionContainerType.Problem;
                 workItem = new Problem(int.Parse(Request.QueryString["ProblemID"]));
                 
-                uxAssetSelect.WorkItem = (IWorkItem)workItem;
+                uxAssetSelect.WorkItem = workItem;
             }
             else if (Request.QueryString["PurchaseID"] != null)
             {
                 containerType = AssetCollectionContainerType.Purchase;
                 workItem = new Purchase(int.Parse(Request.QueryString["PurchaseID"]));
                 
-                uxAssetSelect.WorkItem = (IWorkItem)workItem;
+                uxAssetSelect.WorkItem = workItem;
             }
 
 			

@@ -145,15 +145,15 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 						eWorkItemType = int.Parse(strKeys[1]);
 						switch (eWorkItemType)
 						{
-							case (int) EntityTypes.Problem:
+							case EntityTypes.Problem:
 								// The identifier is re-parsed rather than copied, so "007" and "7"
 								// both give the key suffix ":7". That suffix is what the lookup in
 								// the UNAFFECTED_WORKITEMS case matches for Identifier 7.
-								strUniqueKey = (String.Format("{0}:{1}",(int)EntityTypes.Problem, int.Parse(strKeys[0])));
+								strUniqueKey = (String.Format("{0}:{1}",EntityTypes.Problem, int.Parse(strKeys[0])));
 								break;
-							case (int) EntityTypes.Incident:
-							case (int) EntityTypes.ArchivedIncident:
-								strUniqueKey = (String.Format("{0}:{1}",(int)EntityTypes.Incident, int.Parse(strKeys[0])));
+							case EntityTypes.Incident:
+							case EntityTypes.ArchivedIncident:
+								strUniqueKey = (String.Format("{0}:{1}",EntityTypes.Incident, int.Parse(strKeys[0])));
 								break;
 						}
 						// A type other than Problem, Incident or ClosedIncident leaves
@@ -204,7 +204,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 			// Entity for the signed-in rep. It is passed along with the role sets so the services
 			// can apply owner and group rights.
-			SupportRepresentative current		= new SupportRepresentative((int)CurrentRepProxyService.SupportRepresentative.Identifier);
+			SupportRepresentative current		= new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
 
 			IncidentCollection	incidents		= null;
 			IncidentCollection	records			= null;
@@ -356,10 +356,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 								int eWorkItemType = int.Parse(items[0]);
 								switch (eWorkItemType)
 								{
-									case (int)EntityTypes.Incident:
+									case EntityTypes.Incident:
 										lstIntIncidents.Add(int.Parse(items[1]));
 										break;
-									case (int)EntityTypes.Problem:
+									case EntityTypes.Problem:
 										lstIntProblems.Add(int.Parse(items[1]));
 										break;
 								}								 
@@ -379,7 +379,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
 								// The key must be rebuilt exactly as at parse time. An incident
 								// with Identifier 42 looks up "<Incident associate type>:42".
-								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}", (int)EntityTypes.Incident ,incident.Identifier)];
+								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}", EntityTypes.Incident ,incident.Identifier)];
 								dr["REASON"] = unaffectedReason.ToString();
 								
 								dt.Rows.Add(dr);
@@ -391,7 +391,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 								dr["TYPE"] = problem.EntityName;
 								dr["ID"] = problem.Identifier;
 
-								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}",(int)EntityTypes.Problem, problem.Identifier)];
+								UnaffectedWorkItemReason unaffectedReason = (UnaffectedWorkItemReason) dicUnaffectedWorkItems[String.Format("{0}:{1}",EntityTypes.Problem, problem.Identifier)];
 								dr["REASON"] = unaffectedReason.ToString();
 								
 								dt.Rows.Add(dr);

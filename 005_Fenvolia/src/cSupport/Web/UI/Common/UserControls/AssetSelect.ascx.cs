@@ -520,7 +520,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls {
                 int id = (int)(sender as System.Web.UI.WebControls.GridView).DataKeys[e.Row.RowIndex]["ID"];
                 System.Web.UI.WebControls.HyperLink hyperLink = (System.Web.UI.WebControls.HyperLink)e.Row.Cells[1].Controls[0];
                 hyperLink.NavigateUrl = string.Format("javascript:returnAsset({0}, {1}); window.close();"
-                    , (int)EntityTypes.Asset, id);
+                    , EntityTypes.Asset, id);
             }
         }
        

@@ -820,7 +820,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 
             // Owner
             if ((configurationItem.Type.OptionalFields &
-               (int)Fenvolia.cSupport.Entities.ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0)
+               Fenvolia.cSupport.Entities.ConfigurationItemTypeOptionalFields.PrimaryOwner) > 0)
             {
                 _contactType = "Owner";
                 // A customer owner takes precedence over a rep owner, so at most one owner is
@@ -847,7 +847,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             
             // Vendor
             if ((configurationItem.Type.OptionalFields &
-               (int)Fenvolia.cSupport.Entities.ConfigurationItemTypeOptionalFields.Vendor) > 0)
+               Fenvolia.cSupport.Entities.ConfigurationItemTypeOptionalFields.Vendor) > 0)
             {
                 _contactType = "Vendor";
                 // The vendor is taken from the first source that is set: customer, then rep, then
@@ -917,7 +917,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // This is an else-if chain, so only the first available kind contributes contacts,
                 // in the order asset, company, customer, representative.
                 if ((configurationItem.Type.AvailableAssociatedItemTypes &
-                    (int)Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Asset) > 0 &&
+                    Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Asset) > 0 &&
                     !configurationItem.AssociatedAsset.IsNew)
                 {
                     // An associated asset contributes its company's primary contact, when there is
@@ -946,7 +946,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 }
                 // Added regardless of customer or rep to test for the associatedcompany and associatedItem Type
                 else if ((configurationItem.Type.AvailableAssociatedItemTypes &
-                    (int)Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Company) > 0 &&
+                    Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Company) > 0 &&
                     !configurationItem.AssociatedCompany.IsNew &&
                     !configurationItem.AssociatedCompany.PrimaryContact.IsNew)
                 {
@@ -959,7 +959,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     }
                 }
                 else if ((configurationItem.Type.AvailableAssociatedItemTypes &
-                    (int)Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Customer) > 0 &&
+                    Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Customer) > 0 &&
                     !configurationItem.AssociatedCustomer.IsNew)
                 {
                     // We don't have to test to see if a customer is null.. we did this already in the original query!
@@ -972,7 +972,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     }
                 }
                 else if ((configurationItem.Type.AvailableAssociatedItemTypes &
-                    (int)Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Representative) > 0 &&
+                    Fenvolia.cSupport.Entities.ConfigurationItemAssociatedItemTypes.Representative) > 0 &&
                     !configurationItem.AssociatedRep.IsNew)
                 {
                     _contact = new ConfigurationItemContact(

@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 // The "Remove" node with value "0" goes first and exists only when there is at
                 // least one cost center. The Category marks which level a node belongs to.
                 RadTreeNode removeNode = new RadTreeNode("Remove", "0");
-                removeNode.Category = ((int)EntityTypes.CostCenter).ToString();
+                removeNode.Category = EntityTypes.CostCenter.ToString();
                 uxRadTreeView_CostCenters.Nodes.Add(removeNode);
 
             }
@@ -131,7 +131,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             {
                 //build the node for the costCenter
                 RadTreeNode costCenterNode = new RadTreeNode(costCenter.Name, costCenter.Identifier.ToString());
-                costCenterNode.Category = ((int)EntityTypes.CostCenter).ToString();
+                costCenterNode.Category = EntityTypes.CostCenter.ToString();
 
                 // A cost center without job functions gets no "Remove" child, so it has no
                 // children at all.
@@ -139,7 +139,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 {
                     //create "remove" option first
                     RadTreeNode jobFunctionRemoveNode = new RadTreeNode("Remove", "0");
-                    jobFunctionRemoveNode.Category = ((int)EntityTypes.JobFunction).ToString();
+                    jobFunctionRemoveNode.Category = EntityTypes.JobFunction.ToString();
                     costCenterNode.Nodes.Add(jobFunctionRemoveNode);
                 }
 
@@ -147,7 +147,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 foreach (JobFunction jobFunction in costCenter.JobFunctions)
                 {
                     RadTreeNode jobFunctionNode = new RadTreeNode(jobFunction.Name, jobFunction.Identifier.ToString());
-                    jobFunctionNode.Category = ((int)EntityTypes.JobFunction).ToString();
+                    jobFunctionNode.Category = EntityTypes.JobFunction.ToString();
                     costCenterNode.Nodes.Add(jobFunctionNode);
                 }
 

@@ -56,26 +56,26 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			// Asset Permissions
 			// If asset management is disabled then hide the asset permissions tree
 			if (!Config.SysConfig.Asset.Enabled)
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Assets")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Assets").Visible = false;
 
 			// Purchasing Permissions
 			if (!Config.SysConfig.Global.UsePurchasing)
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Purchasing")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Purchasing").Visible = false;
 
 			// Survey Permissions
 			// Survey management is disabled for asset management only servers
 			if (Config.SysConfig.License.IsAssetManagementOnly || !Config.SysConfig.Survey.Enabled)
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Surveys")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Surveys").Visible = false;
 
 			// PM Permissions
 			if (!Config.SysConfig.Global.UseProblemManagement)
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Problems")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Problems").Visible = false;
 
 			// CM Permissions
 			if (!Config.SysConfig.Global.UseChangeManagement)
 			{
 				// If change management is disabled then hide the change permissions tree
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Changes")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Changes").Visible = false;
 
 				// Remove the canAssociate permission from Customer Associate list (only used by Change Management)
 				var item = lbCustAuthor.Items.FindByValue(((int)PermissionRoleTypes.Customer_Create_New_From_Change).ToString());
@@ -88,14 +88,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			if (Config.SysConfig.License.IsAssetManagementOnly)
 			{
 				// If asset management only then hide the incidents, archives, faqs, headlines and surveys permissions tree
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Incidents")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Incidents").Visible = false;
 				// The incidents node is hidden here, so the selection moves to Assets. This leaves
 				// the initially selected node one that is still shown.
 				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Incidents").Selected = false;
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Archives")) as RadTreeNode).Visible = false;
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("FAQs")) as RadTreeNode).Visible = false;
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Headlines")) as RadTreeNode).Visible = false;
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Surveys")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Archives").Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("FAQs").Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Headlines").Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Surveys").Visible = false;
 				// FindNodeByText matches on the node's display text. Renaming a node in the markup
 				// makes this lookup return null and the whole load fail.
 				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Assets").Selected = true;
@@ -138,16 +138,16 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				// On asset-management-only licences the node is hidden regardless of the service
 				// contracts setting.
 				if (!Config.SysConfig.Global.UseServiceContracts)
-					((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Service Contracts")) as RadTreeNode).Visible = false;
+					PermissionsTree.Nodes[0].Nodes.FindNodeByText("Service Contracts").Visible = false;
 			}
 			else
 			{
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Service Contracts")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Service Contracts").Visible = false;
 			}
 
 			// CMDB Permissions
 			if (!Config.SysConfig.Global.UseCMDB)
-				((PermissionsTree.Nodes[0].Nodes.FindNodeByText("Configuration Items")) as RadTreeNode).Visible = false;
+				PermissionsTree.Nodes[0].Nodes.FindNodeByText("Configuration Items").Visible = false;
 
 			#endregion 
 		}

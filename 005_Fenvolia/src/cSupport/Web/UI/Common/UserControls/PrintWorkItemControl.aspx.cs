@@ -546,7 +546,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             TableCell tc = null;
 
             // create owner row
-            if ((((int)AssetTypeOptionalFields.Owner) & ((int)m_AssetOptionalFields)) > 0)
+            if ((((int)AssetTypeOptionalFields.Owner) & m_AssetOptionalFields) > 0)
             {
                 tr = new TableRow();
                 tc = new TableCell();

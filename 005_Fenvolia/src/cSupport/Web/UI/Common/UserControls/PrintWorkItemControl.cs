@@ -38,35 +38,35 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 			// Each statement sets a load flag and the matching row's visibility from the same bit.
 			// The code below renders a section only when its control is Visible, so both halves
 			// must change together.
-			ls.Number.Load = uxTableRow_Number.Visible = ((fieldValues & (long)WorkItemPrintOptions.Number) > 0);
+			ls.Number.Load = uxTableRow_Number.Visible = ((fieldValues & WorkItemPrintOptions.Number) > 0);
 
-			ls.CustomNumber.Load = uxTableRow_AltNumber.Visible = ((fieldValues & (long)WorkItemPrintOptions.AltNumber) > 0);
-			ls.Number.Load = uxTableRow_Number.Visible = ((fieldValues & (long)WorkItemPrintOptions.Number) > 0);
-			ls.Status.Label.Load = ls.Status.Type.Load = uxTableRow_Status.Visible = ((fieldValues & (long)WorkItemPrintOptions.Status) > 0);
-			ls.Priority.Load = uxTableRow_Priority.Visible = ((fieldValues & (long)WorkItemPrintOptions.Priority) > 0);
-			ls.Impact.Name.Load = uxTableRow_Imact.Visible = ((fieldValues & (long)WorkItemPrintOptions.Impact) > 0);
-			ls.Urgency.Name.Load = uxTableRow_Urgency.Visible = ((fieldValues & (long)WorkItemPrintOptions.Urgency) > 0);
-			ls.Assignee.DisplayName.Load = uxPlaceHolder_Assignee.Visible = ((fieldValues & (long)WorkItemPrintOptions.Assignee) > 0);
-			ls.Group.Name.Load = uxPlaceHolder_Group.Visible = ((fieldValues & (long)WorkItemPrintOptions.Group) > 0);
+			ls.CustomNumber.Load = uxTableRow_AltNumber.Visible = ((fieldValues & WorkItemPrintOptions.AltNumber) > 0);
+			ls.Number.Load = uxTableRow_Number.Visible = ((fieldValues & WorkItemPrintOptions.Number) > 0);
+			ls.Status.Label.Load = ls.Status.Type.Load = uxTableRow_Status.Visible = ((fieldValues & WorkItemPrintOptions.Status) > 0);
+			ls.Priority.Load = uxTableRow_Priority.Visible = ((fieldValues & WorkItemPrintOptions.Priority) > 0);
+			ls.Impact.Name.Load = uxTableRow_Imact.Visible = ((fieldValues & WorkItemPrintOptions.Impact) > 0);
+			ls.Urgency.Name.Load = uxTableRow_Urgency.Visible = ((fieldValues & WorkItemPrintOptions.Urgency) > 0);
+			ls.Assignee.DisplayName.Load = uxPlaceHolder_Assignee.Visible = ((fieldValues & WorkItemPrintOptions.Assignee) > 0);
+			ls.Group.Name.Load = uxPlaceHolder_Group.Visible = ((fieldValues & WorkItemPrintOptions.Group) > 0);
 			// The opened row also prints the author and the source, so one flag loads all three.
-			ls.CreatedDate.Load = ls.Source.Load = uxTableRow_OpenedDate.Visible = ls.Author.DisplayName.Load = ((fieldValues & (long)WorkItemPrintOptions.OpenedDate) > 0);
-			ls.ModifiedDate.Load = uxTableRow_ModifiedDate.Visible = ls.ModifiedBy.DisplayName.Load = ((fieldValues & (long)WorkItemPrintOptions.ModifiedDate) > 0);
-			ls.ClosedDate.Load = uxTableRow_ClosedDate.Visible = ls.ClosedBy.DisplayName.Load = ((fieldValues & (long)WorkItemPrintOptions.ClosedDate) > 0);
-			ls.Category.Load = uxPlaceHolder_Category.Visible = ((fieldValues & (long)WorkItemPrintOptions.Category) > 0);
-			ls.Description.Load = uxPlaceHolder_Description.Visible = ((fieldValues & (long)WorkItemPrintOptions.Description) > 0);
+			ls.CreatedDate.Load = ls.Source.Load = uxTableRow_OpenedDate.Visible = ls.Author.DisplayName.Load = ((fieldValues & WorkItemPrintOptions.OpenedDate) > 0);
+			ls.ModifiedDate.Load = uxTableRow_ModifiedDate.Visible = ls.ModifiedBy.DisplayName.Load = ((fieldValues & WorkItemPrintOptions.ModifiedDate) > 0);
+			ls.ClosedDate.Load = uxTableRow_ClosedDate.Visible = ls.ClosedBy.DisplayName.Load = ((fieldValues & WorkItemPrintOptions.ClosedDate) > 0);
+			ls.Category.Load = uxPlaceHolder_Category.Visible = ((fieldValues & WorkItemPrintOptions.Category) > 0);
+			ls.Description.Load = uxPlaceHolder_Description.Visible = ((fieldValues & WorkItemPrintOptions.Description) > 0);
 			// Either the rep or the customer authorizer may be printed, so both are loaded.
-			ls.AuthorizationDate.Load = uxTableRow_AuthorizedDate.Visible = ls.Authorizer.DisplayName.Load = ls.CustomerAuthorizer.DisplayName.Load = ((fieldValues & (long)WorkItemPrintOptions.AuthorizationDate) > 0);
-			ls.Customer.DisplayName.Load = ls.Customer.CustomerID.Load = ls.Customer.Location.Load = ls.Customer.Department.Load = ls.Company.DisplayName.Load = ls.Customer.EmailAddress.Load = ls.Customer.Phone.Load = uxPlaceHolder_Customer.Visible = ((fieldValues & (long)WorkItemPrintOptions.Customer) > 0);
-			ls.ChangeType.Label.Load = uxTableRow_ChangeType.Visible = ((fieldValues & (long)WorkItemPrintOptions.ChangeType) > 0);
-			ls.ScheduleImplementationDate.Load = uxTableRow_ScheduledImplementationDate.Visible = ((fieldValues & (long)WorkItemPrintOptions.ScheduledImplementationDate) > 0);
-			ls.ActualImplementationDate.Load = uxTableRow_ActualImplementationDate.Visible = ((fieldValues & (long)WorkItemPrintOptions.ActualImplementationDate) > 0);
-			ls.ReviewDate.Load = uxTableRow_ReviewDate.Visible = ((fieldValues & (long)WorkItemPrintOptions.ReviewDate) > 0);
-			ls.DueDate.Load = uxTableRow_DueDate.Visible = ((fieldValues & (long)WorkItemPrintOptions.DueDate) > 0);
-			ls.Reason.Load = uxPlaceHolder_Reason.Visible = ((fieldValues & (long)WorkItemPrintOptions.Reason) > 0);
-			ls.Results.Load = uxPlaceHolder_Results.Visible = ((fieldValues & (long)WorkItemPrintOptions.Results) > 0);
-			ls.ServiceContract.Name.Load = uxTableRow_ServiceContract.Visible = ((fieldValues & (long)WorkItemPrintOptions.ServiceContract) > 0);
+			ls.AuthorizationDate.Load = uxTableRow_AuthorizedDate.Visible = ls.Authorizer.DisplayName.Load = ls.CustomerAuthorizer.DisplayName.Load = ((fieldValues & WorkItemPrintOptions.AuthorizationDate) > 0);
+			ls.Customer.DisplayName.Load = ls.Customer.CustomerID.Load = ls.Customer.Location.Load = ls.Customer.Department.Load = ls.Company.DisplayName.Load = ls.Customer.EmailAddress.Load = ls.Customer.Phone.Load = uxPlaceHolder_Customer.Visible = ((fieldValues & WorkItemPrintOptions.Customer) > 0);
+			ls.ChangeType.Label.Load = uxTableRow_ChangeType.Visible = ((fieldValues & WorkItemPrintOptions.ChangeType) > 0);
+			ls.ScheduleImplementationDate.Load = uxTableRow_ScheduledImplementationDate.Visible = ((fieldValues & WorkItemPrintOptions.ScheduledImplementationDate) > 0);
+			ls.ActualImplementationDate.Load = uxTableRow_ActualImplementationDate.Visible = ((fieldValues & WorkItemPrintOptions.ActualImplementationDate) > 0);
+			ls.ReviewDate.Load = uxTableRow_ReviewDate.Visible = ((fieldValues & WorkItemPrintOptions.ReviewDate) > 0);
+			ls.DueDate.Load = uxTableRow_DueDate.Visible = ((fieldValues & WorkItemPrintOptions.DueDate) > 0);
+			ls.Reason.Load = uxPlaceHolder_Reason.Visible = ((fieldValues & WorkItemPrintOptions.Reason) > 0);
+			ls.Results.Load = uxPlaceHolder_Results.Visible = ((fieldValues & WorkItemPrintOptions.Results) > 0);
+			ls.ServiceContract.Name.Load = uxTableRow_ServiceContract.Visible = ((fieldValues & WorkItemPrintOptions.ServiceContract) > 0);
 
-			if ((fieldValues & (long)WorkItemPrintOptions.Attachments) > 0)
+			if ((fieldValues & WorkItemPrintOptions.Attachments) > 0)
 			{
 				// Number is loaded for this section even when its own row stays hidden. The row's
 				// visibility was already fixed above and is not changed here.
@@ -75,7 +75,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				ls.Attachments.LoadAllProperties();
 			}
 
-			if ((fieldValues & (long)WorkItemPrintOptions.Assets) > 0)
+			if ((fieldValues & WorkItemPrintOptions.Assets) > 0)
 			{
 				uxPlaceHolder_Assets.Visible = true;
 				uxPlaceHolder_Scans.Visible = true;
@@ -85,7 +85,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				ls.Assets.Type.LoadAllProperties();
 			}
 
-			if ((fieldValues & (long)WorkItemPrintOptions.OthersToNotify) > 0)
+			if ((fieldValues & WorkItemPrintOptions.OthersToNotify) > 0)
 			{
 				uxPlaceHolder_OTN.Visible = true;
 
@@ -99,7 +99,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				ls.Category.Load = true;
 			}
 
-			if ((fieldValues & (long)WorkItemPrintOptions.History) > 0)
+			if ((fieldValues & WorkItemPrintOptions.History) > 0)
 			{
 				ls.Number.Load = true;
 				ls.TotalTimeWorked.Load = true;
@@ -107,7 +107,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				uxPlaceHolder_AdditionalHistory.Visible = true;
 			}
 
-			if ((fieldValues & (long)WorkItemPrintOptions.CustomFields) > 0)
+			if ((fieldValues & WorkItemPrintOptions.CustomFields) > 0)
 			{
 				uxPlaceHolder_CustomFields.Visible = true;
 				ls.Number.Load = true;
@@ -118,7 +118,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				ls.Category.Parent.CustomFieldCollectionIdentifier.Load = true;
 			}
 
-			if ((fieldValues & (long)WorkItemPrintOptions.AssociatedWorkItems) > 0)
+			if ((fieldValues & WorkItemPrintOptions.AssociatedWorkItems) > 0)
 			{
 				uxPlaceHolder_AssociateWorkItems.Visible = true;
 
@@ -136,7 +136,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				ls.AssociatedProblems.Status.Label.Load = true;
 			}
 
-			if ((fieldValues & (long)WorkItemPrintOptions.AssociatedConfigurationItems) > 0)
+			if ((fieldValues & WorkItemPrintOptions.AssociatedConfigurationItems) > 0)
 			{
 				uxPlaceHolder_AssociateConfigurationItems.Visible = true;
 

@@ -205,7 +205,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     {
                         switch (int.Parse(tokens[0]))
                         {
-                            case (int)EntityTypes.Customer:
+                            case EntityTypes.Customer:
                                 CustomerLoadSpan customerLoadSpan = new CustomerLoadSpan(false);
                                 customerLoadSpan.DisplayName.Load = true;
                                 customerLoadSpan.EmailAddress.Load = true;
@@ -214,13 +214,13 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                                 uxCustomerOrCompanyOrRepInfo_Vendor.Person = CustomerService.Get(vendorId, customerLoadSpan);
                                 uxCustomerOrCompanyOrRepInfo_Vendor.EmailClientClick = string.Format("WorkItem.sendEmail('Purchase', '{0}'); return false;", vendorId);
                                 break;
-                            case (int)EntityTypes.Company:
+                            case EntityTypes.Company:
                                 CompanyLoadSpan companyLoadSpan = new CompanyLoadSpan(false);
                                 companyLoadSpan.DisplayName.Load = true;
                                 companyLoadSpan.LoadAddress();
                                 uxCustomerOrCompanyOrRepInfo_Vendor.Person = CompanyService.Get(vendorId, companyLoadSpan);
                                 break;
-                            case (int)EntityTypes.SupportRepresentative:
+                            case EntityTypes.SupportRepresentative:
                                 SupportRepresentativeLoadSpan supportRepresentativeLoadSpan = new SupportRepresentativeLoadSpan(false);
                                 supportRepresentativeLoadSpan.DisplayName.Load = true;
                                 supportRepresentativeLoadSpan.EmailAddress.Load = true;
@@ -407,7 +407,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             try
             {
                 bool isNew = purchaseProduct.IsNew;
-                bool qtyReceivedHasChanged = ((PurchaseProductLoadSpan)purchaseProduct.LoadSpan).QuantityReceived.State == LoadSpanState.Dirty;
+                bool qtyReceivedHasChanged = purchaseProduct.LoadSpan.QuantityReceived.State == LoadSpanState.Dirty;
                 string changeLog = (!purchaseProduct.IsNew) ? AuditService.Audit(purchaseProduct) : string.Empty;
 
                 PurchaseProductService.Save(purchaseProduct);

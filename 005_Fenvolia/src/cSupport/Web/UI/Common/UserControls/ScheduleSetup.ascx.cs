@@ -347,7 +347,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				    // differs, so the past-date check further down skips an existing schedule
 				    // saved again unchanged.
 				    changeStartDate = CurrentSchedule.StartDate != this.uxRadDatePicker_OpenDate.SelectedDate.Value;
-					CurrentSchedule.StartDate = (DateTime)this.uxRadDatePicker_OpenDate.SelectedDate.Value;
+					CurrentSchedule.StartDate = this.uxRadDatePicker_OpenDate.SelectedDate.Value;
 				}
 				catch
 				{
@@ -401,7 +401,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 				try
 				{
 				    changeStartDate = CurrentSchedule.StartDate != this.uxRadDatePicker_StartDateRecurring.SelectedDate.Value;
-                    CurrentSchedule.StartDate = (DateTime)this.uxRadDatePicker_StartDateRecurring.SelectedDate.Value;
+                    CurrentSchedule.StartDate = this.uxRadDatePicker_StartDateRecurring.SelectedDate.Value;
 				}
 				catch
 				{
@@ -446,7 +446,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
 					CurrentSchedule.EndAfterOcc = 0;
 					try
 					{
-                        CurrentSchedule.EndDate = (DateTime)this.uxRadDatePicker_EndByDateRecurring.SelectedDate.Value;
+                        CurrentSchedule.EndDate = this.uxRadDatePicker_EndByDateRecurring.SelectedDate.Value;
                         // Only the dates are compared, so an end on the start day passes.
                         if (CurrentSchedule.EndDate.Date < CurrentSchedule.StartDate.Date)
                         {

@@ -1008,7 +1008,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                     }
                 }
 
-                collection = WorkItemService.GetCollection((EntityTypes)parentEntityType, (EntityTypes)childrenEntityType, query);
+                collection = WorkItemService.GetCollection(parentEntityType, childrenEntityType, query);
 
                 // The list passed in is the same instance that the PreviousSearchFilters getter
                 // stored in ViewState. Clearing and refilling it in place is what carries this
@@ -1120,7 +1120,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
 				// with the case where Select adds no column filter.
 				if (isEnumSearch == false && isDateSearch == false && isSearchClick != false && searchText.Trim() == "*")
 				{
-					count = WorkItemService.GetCount((EntityTypes)parentEntityType, (EntityTypes)childrenEntityType, query);
+					count = WorkItemService.GetCount(parentEntityType, childrenEntityType, query);
 				}
 				else
 				{
@@ -1315,10 +1315,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
                 else if (uxDropDownList_WorkItemSearchColumn.SelectedValue == "Priority")
                 {
                     uxDropDownListWorkItemEnum.Items.Clear();
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Low", ((int)IncidentPriority.Low).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Medium", ((int)IncidentPriority.Medium).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("High", ((int)IncidentPriority.High).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Emergency", ((int)IncidentPriority.Emergency).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Low", IncidentPriority.Low.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Medium", IncidentPriority.Medium.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("High", IncidentPriority.High.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Emergency", IncidentPriority.Emergency.ToString()));
                 }
 
                 InitWorkItemSearchType(true, dateSearch);
@@ -1340,25 +1340,25 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             switch ((int)ChildrenEntityType)
             {
                 case EntityTypes.Incident:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Reopened", ((int)IncidentStatusTypes.Reopened).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", ((int)IncidentStatusTypes.Scheduled).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", ((int)IncidentStatusTypes.Suspended).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", IncidentStatusTypes.Closed.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", IncidentStatusTypes.Open.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Reopened", IncidentStatusTypes.Reopened.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", IncidentStatusTypes.Scheduled.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", IncidentStatusTypes.Suspended.ToString()));
                     break;
                 case EntityTypes.Problem:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", IncidentStatusTypes.Closed.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", IncidentStatusTypes.Open.ToString()));
                     break;
                 case EntityTypes.Change:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", ((int)IncidentStatusTypes.Reopened).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", ((int)IncidentStatusTypes.Suspended).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", IncidentStatusTypes.Closed.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", IncidentStatusTypes.Open.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Scheduled", IncidentStatusTypes.Reopened.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Suspended", IncidentStatusTypes.Suspended.ToString()));
                     break;
                 case EntityTypes.Purchase:
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", ((int)IncidentStatusTypes.Closed).ToString()));
-                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", ((int)IncidentStatusTypes.Open).ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Closed", IncidentStatusTypes.Closed.ToString()));
+                    uxDropDownListWorkItemEnum.Items.Add(new ListItem("Open", IncidentStatusTypes.Open.ToString()));
                     break;
             }
         }

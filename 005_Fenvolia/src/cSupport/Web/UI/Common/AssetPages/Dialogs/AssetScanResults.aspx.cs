@@ -45,11 +45,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                         // Each call returns a new, empty entity. It is only used for its type and
                         // its EntityName, never for its data. A number that matches no case also
                         // gives null.
-                        case (int)gSupportEnts.EntityTypes.Incident:
+                        case gSupportEnts.EntityTypes.Incident:
                             return new gSupportEnts.Incident();
-                        case (int)gSupportEnts.EntityTypes.Problem:
+                        case gSupportEnts.EntityTypes.Problem:
                             return new gSupportEnts.Problem();
-                        case (int)gSupportEnts.EntityTypes.Change:
+                        case gSupportEnts.EntityTypes.Change:
                             return new gSupportEnts.Change();
                         default:
                             return null;

@@ -481,7 +481,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                     if (!(txtIncidentNumber.Value == string.Empty) && (!string.IsNullOrEmpty(uxHidden_WorkItemType.Value)))
                     {
                         string historyEvent = "Scan performed on " + scanResults.ComputerSystem.Name.Text;
-                        if (uxHidden_WorkItemType.Value == ((int)EntityTypes.Incident).ToString())
+                        if (uxHidden_WorkItemType.Value == EntityTypes.Incident.ToString())
                         {
                             HistoryEntryData newHistoryEntry = new HistoryEntryData();
                             newHistoryEntry.DateCreated = e.Timestamp;
@@ -494,7 +494,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                                 SaveHistoryService.SaveEntryToHistory(Fenvolia.cSupport.Data.Proxy.HistoryTypes.IncidentAudit, newHistoryEntry);
                             }
                         }
-                        else if (uxHidden_WorkItemType.Value == ((int)EntityTypes.Problem).ToString())
+                        else if (uxHidden_WorkItemType.Value == EntityTypes.Problem.ToString())
                         {
                             ProblemAuditHistory problemHistory = new ProblemAuditHistory();
                             problemHistory.CreatedDate = e.Timestamp;
@@ -503,7 +503,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                             problemHistory.Entry = historyEvent;
                             ProblemAuditHistoryService.Save(problemHistory);
                         }
-                        else if (uxHidden_WorkItemType.Value == ((int)EntityTypes.Change).ToString())
+                        else if (uxHidden_WorkItemType.Value == EntityTypes.Change.ToString())
                         {
                             ChangeAuditHistory changeAudit = new ChangeAuditHistory();
                             changeAudit.CreatedDate = e.Timestamp;
