@@ -806,8 +806,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                     AssetTypeLoadSpan assetLoadSpan = new AssetTypeLoadSpan(true);
                     AssetType assetType = AssetTypeService.Get(Convert.ToInt32(this.uxAssetTypeList.SelectedValue), assetLoadSpan);
 
-                    if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)) || 
-                        (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)))
+                    if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & AssetNotificationRecipient.Owner) > 0)) || 
+                        (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & AssetNotificationRecipient.Owner) > 0)))
                     {
                         messageBuilder.AppendFormat("<li>{0} required.</li>", this.EmphasizeValue("Owner"));
                         isValid = false;
@@ -1366,8 +1366,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
                 AssetTypeLoadSpan assetLoadSpan = new AssetTypeLoadSpan(true);
                 AssetType assetType = AssetTypeService.Get(Convert.ToInt32(this.uxAssetTypeList.SelectedValue), assetLoadSpan);
 
-                if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)) ||
-                    (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)))
+                if ((assetType.TrackMaintenance && ((assetType.MaintenanceWhoToNotify & AssetNotificationRecipient.Owner) > 0)) ||
+                    (assetType.TrackWarranty && ((assetType.WarrantyWhoToNotify & AssetNotificationRecipient.Owner) > 0)))
                 {
                     this.uxHrefOwnerPrompt.InnerHtml = "*Owner";
                 }
@@ -1457,8 +1457,8 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
 
                 // The asterisk marks Owner as required when warranty or maintenance notices go to
                 // the owner. ValidateAssetFields enforces the same condition.
-                if ((chosenType.TrackMaintenance && ((chosenType.MaintenanceWhoToNotify & (int)AssetNotificationRecipient.Owner) > 0)) ||
-                    (chosenType.TrackWarranty && ((chosenType.WarrantyWhoToNotify & (int) AssetNotificationRecipient.Owner) > 0)))
+                if ((chosenType.TrackMaintenance && ((chosenType.MaintenanceWhoToNotify & AssetNotificationRecipient.Owner) > 0)) ||
+                    (chosenType.TrackWarranty && ((chosenType.WarrantyWhoToNotify & AssetNotificationRecipient.Owner) > 0)))
                 {
                     this.uxHrefOwner.InnerHtml = "*Owner";
                 }

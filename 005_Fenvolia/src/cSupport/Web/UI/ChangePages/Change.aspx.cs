@@ -618,7 +618,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                                             GetType(),
                                             "handleServiceContractSelectionJS",
                                             string.Format("javascript:WorkItem.selectNewServiceContract({0});", 
-                                            (Int32)Fenvolia.cSupport.Entities.EntityTypes.Change),
+                                            Fenvolia.cSupport.Entities.EntityTypes.Change),
                                             true);
       }
 

@@ -113,7 +113,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 uxLinkButton_AssociateExistingPurchase.Visible = true;
                 // The enum values are written into the script as integers, so renumbering either
                 // enum changes what the client sends back.
-                uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedPurchaseIds.ClientID, (int) EntityTypes.Change, (int) EntityTypes.Purchase );
+                uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_AssociatedPurchaseIds.ClientID, EntityTypes.Change, EntityTypes.Purchase );
             }
             else
             {
@@ -218,15 +218,15 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 FenvoliaRadMenuItem associatedIncidentItem = new FenvoliaRadMenuItem( "Associate Incident" );
                 FenvoliaRadMenuItem associatedProblemItem = new FenvoliaRadMenuItem( "Associate Problem", string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}, false)", 
                                                                                                                uxHiddenField_RelatedProblemId.ClientID, 
-                                                                                                               (int) EntityTypes.Change, 
-                                                                                                               (int) EntityTypes.Problem ), 
+                                                                                                               EntityTypes.Change, 
+                                                                                                               EntityTypes.Problem ), 
                                                                                                                menuText, menuClientId );
                 associatedProblemItem.Value = "associateProblem";
 
                 FenvoliaRadMenuItem disassociatedProblemItem = new FenvoliaRadMenuItem( "Disassociate Problem", "javascript:associateProblem(false)", menuText, menuClientId );
 
                 FenvoliaRadMenuItem associatedPurchaseItem = new FenvoliaRadMenuItem( "Associate Purchase", string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2})", 
-                    uxHiddenField_AssociatedPurchaseIds.ClientID, (int) EntityTypes.Change, (int) EntityTypes.Purchase ), menuText, menuClientId );
+                    uxHiddenField_AssociatedPurchaseIds.ClientID, EntityTypes.Change, EntityTypes.Purchase ), menuText, menuClientId );
 
                 // active
                 associatedIncidentItem.Items.Add( GetAddIncidentRelationshipSubMenu( IncidentStatusTypes.Active, menuText, menuClientId ) );
@@ -260,7 +260,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 else
                 {
                     uxLinkButton_AssociateExistingIncident.Visible = true;
-                    uxLinkButton_AssociateExistingIncident.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_RelatedIncidentIds.ClientID, (int) EntityTypes.Change, (int) EntityTypes.Incident );
+                    uxLinkButton_AssociateExistingIncident.OnClientClick = string.Format( "javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;", uxHiddenField_RelatedIncidentIds.ClientID, EntityTypes.Change, EntityTypes.Incident );
                 }
                 
 
@@ -289,7 +289,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                     changeMenu.Items.Add( new FenvoliaRadMenuItem("Select Service Contract...",
                                                              string.Format(
                                                                  "javascript:WorkItem.selectNewServiceContract({0})",
-                                                                 (int) EntityTypes.Change), menuText,
+                                                                 EntityTypes.Change), menuText,
                                                              menuClientId));
                     // The service contract control is enabled only here and is never disabled in
                     // this method.

@@ -444,7 +444,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             //Check to see if it's in the list, and add it if it isn't:
             ListItem checkList = uxDropDownList_ChangeStatus.Items.FindByValue(
-                (int)Fenvolia.cSupport.Entities.ChangeStatusTypes.Scheduled
+                Fenvolia.cSupport.Entities.ChangeStatusTypes.Scheduled
                 + ":" + scheduled.Identifier.ToString());
 
             // Items use the value "type:identifier"; if the Scheduled type were 3 and the status

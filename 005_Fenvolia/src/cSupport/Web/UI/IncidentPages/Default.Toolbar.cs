@@ -43,7 +43,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			// initializing hierarchy link
 			if (incidentIsWorkflowParent || incidentIsWorkflowChild || currentIncidentHasParent || currentIncidentHasDependents)
 				uxLinkButton_ViewHierarchy.Visible = true;
-			else if (CurrentIncident.Status.Type == (int)IncidentStatusTypes.Scheduled || CurrentIncident.GeneratedDate == DateTime.MinValue)
+			else if (CurrentIncident.Status.Type == IncidentStatusTypes.Scheduled || CurrentIncident.GeneratedDate == DateTime.MinValue)
 			{
 				// Templates and ungenerated incidents show the hierarchy link only when their
 				// template is a hierarchy template.
@@ -69,7 +69,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				uxLinkButton_ViewHierarchy.Visible = false;
 
 			// setting up reopen opportunity
-			if (PreviousStatus.Type == (int)IncidentStatusTypes.Closed)
+			if (PreviousStatus.Type == IncidentStatusTypes.Closed)
 			{
 				// A DateTime.MinValue GeneratedDate marks an incident not yet generated, and those
 				// are never offered Reopen.
@@ -167,7 +167,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 
 				// setting up add to hierarchy opportunity
-				if (!CurrentIncident.IsPendingApproval && AllowEdit && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
+				if (!CurrentIncident.IsPendingApproval && AllowEdit && CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled)
 				{
 					// add to hierarcy menu elements
 					// create hierarchy menu item
@@ -257,7 +257,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					// Depends only on configuration, not on approval state or AllowEdit. The
 					// relation type is passed to the client as its integer value.
 					workMenu.Items.Add(new FenvoliaRadMenuItem("Select Service Contract...",
-						string.Format("javascript:WorkItem.selectNewServiceContract({0})", (int)EntityTypes.Incident), parent, menuClientId));
+						string.Format("javascript:WorkItem.selectNewServiceContract({0})", EntityTypes.Incident), parent, menuClientId));
 					uxServiceContractInfo.Enabled = true;
 				}
 
@@ -291,7 +291,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			// setting up use template opportunity
 			if ((CurrentIncident.IsNew || AllowEdit) &&
 				!CurrentIncident.IsPendingApproval &&
-				CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
+				CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled)
 			{
 				// Outside the closed/not-closed split, so an editable closed incident can also use
 				// a template.
@@ -303,7 +303,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				uxToolbar_UseTemplate.Visible = false;
 			}
 			// Same rule as the incident template, plus the Incident_Use_Workflows role.
-			if ((CurrentIncident.IsNew || AllowEdit) && !CurrentIncident.IsPendingApproval && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Use_Workflows) && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
+			if ((CurrentIncident.IsNew || AllowEdit) && !CurrentIncident.IsPendingApproval && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Use_Workflows) && CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled)
 			{
 				workMenu.Items.Add(new FenvoliaRadMenuItem("Use Hierarchy Template...", "javascript:useWorkflowTemplate()", parent, menuClientId));
 				uxToolbar_UseWorkflowTemplate.Visible = true;
@@ -324,7 +324,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 			// setting up schedule opportunity
 			if ((CurrentIncident.IsNew && CurrentIncident.Parent.IsNew && !CurrentIncident.IsPendingApproval) ||
-			    (CurrentIncident.Status.Type == (int)IncidentStatusTypes.Scheduled && CurrentIncident.GeneratedDate == DateTime.MinValue))
+			    (CurrentIncident.Status.Type == IncidentStatusTypes.Scheduled && CurrentIncident.GeneratedDate == DateTime.MinValue))
 			{
 				if (workMenu.Items.Count > 2) workMenu.Items.Add(new FenvoliaRadMenuSeparatorItem());
 				
@@ -357,7 +357,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 			// setting up close related problem opportunity
 			if (SysConfig.Global.UseProblemManagement && CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Change_Status) &&
-				CurrentIncident.Status.Type != (int)IncidentStatusTypes.Closed && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Scheduled)
+				CurrentIncident.Status.Type != IncidentStatusTypes.Closed && CurrentIncident.Status.Type != IncidentStatusTypes.Scheduled)
 			{
 				// The problem query runs only after the configuration, role and status checks
 				// pass.
@@ -381,9 +381,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 			#region Change Management Toolbar
 			// When this condition fails, the change and purchase link buttons are left as they
 			// are. This method does not touch them.
-			if (AllowEdit && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Closed && !CurrentIncident.IsPendingApproval)
+			if (AllowEdit && CurrentIncident.Status.Type != IncidentStatusTypes.Closed && !CurrentIncident.IsPendingApproval)
 			{
-				if (SysConfig.Global.UseChangeManagement && AllowEdit && CurrentIncident.Status.Type != (int)IncidentStatusTypes.Closed)
+				if (SysConfig.Global.UseChangeManagement && AllowEdit && CurrentIncident.Status.Type != IncidentStatusTypes.Closed)
 				{
 					// Needs a saved incident, because its identifier and number are placed in the
 					// new change page's query string.
@@ -400,7 +400,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					// uxHiddenField_AssociatedChangeIds. The two integers are the source and
 					// target work item types.
 					uxLinkButton_AssociateExistingChange.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-					  uxHiddenField_AssociatedChangeIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Change);
+					  uxHiddenField_AssociatedChangeIds.ClientID, EntityTypes.Incident, EntityTypes.Change);
 				}
 				else
 					uxLinkButton_AssociateNewChange.Visible = uxLinkButton_AssociateExistingChange.Visible = false;
@@ -421,7 +421,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 					// Same pattern as the change link, writing purchase ids into
 					// uxHiddenField_AssociatedPurchaseIds.
 					uxLinkButton_AssociateExistingPurchase.OnClientClick = string.Format("javascript:WorkItem.addWorkItems('{0}', {1}, {2}); return false;",
-						uxHiddenField_AssociatedPurchaseIds.ClientID, (int)EntityTypes.Incident, (int)EntityTypes.Purchase);
+						uxHiddenField_AssociatedPurchaseIds.ClientID, EntityTypes.Incident, EntityTypes.Purchase);
 				}
 				else
 				{

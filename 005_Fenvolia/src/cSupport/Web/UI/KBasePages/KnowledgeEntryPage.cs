@@ -307,7 +307,7 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
                 }
             }
 
-            if (this.ddlStatus.SelectedItem.Value == ((int)KnowledgeApprovalStatusTypes.Declined).ToString())
+            if (this.ddlStatus.SelectedItem.Value == KnowledgeApprovalStatusTypes.Declined.ToString())
             {
                 this.divDecline.Style.Add("display", "inline");
             }
@@ -333,10 +333,10 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
             this.CurrentEntry.ApprovalStatus = (KnowledgeApprovalStatusTypes)int.Parse(this.ddlStatus.SelectedItem.Value);
 
             //This case will create knowledge Approve/decline option if user role is knowledge Approver
-            if (this.ddlStatus.Items.FindByValue(((int)KnowledgeApprovalStatusTypes.Declined).ToString()) == null
+            if (this.ddlStatus.Items.FindByValue(KnowledgeApprovalStatusTypes.Declined.ToString()) == null
                 && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.IsKnowledgeApprover)
             {
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Declined", ((int)KnowledgeApprovalStatusTypes.Declined).ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Declined", KnowledgeApprovalStatusTypes.Declined.ToString()));
             }
         }
 
@@ -455,23 +455,23 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
 
             if (!Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Knowledge.UseApproval)
             {
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", ((int)KnowledgeApprovalStatusTypes.InProgress).ToString()));
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", ((int)KnowledgeApprovalStatusTypes.ApprovedExternal).ToString()));
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", ((int)KnowledgeApprovalStatusTypes.ApprovedInternal).ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", KnowledgeApprovalStatusTypes.InProgress.ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", KnowledgeApprovalStatusTypes.ApprovedExternal.ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", KnowledgeApprovalStatusTypes.ApprovedInternal.ToString()));
             }
             else
             {
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", ((int)KnowledgeApprovalStatusTypes.InProgress).ToString()));
-                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Pending Approval", ((int)KnowledgeApprovalStatusTypes.PendingApproval).ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("In Progress", KnowledgeApprovalStatusTypes.InProgress.ToString()));
+                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Pending Approval", KnowledgeApprovalStatusTypes.PendingApproval.ToString()));
 
                 if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.SupportRepresentative.IsKnowledgeApprover)
                 {
-                    this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", ((int)KnowledgeApprovalStatusTypes.ApprovedExternal).ToString()));
-                    this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", ((int)KnowledgeApprovalStatusTypes.ApprovedInternal).ToString()));
+                    this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", KnowledgeApprovalStatusTypes.ApprovedExternal.ToString()));
+                    this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", KnowledgeApprovalStatusTypes.ApprovedInternal.ToString()));
 
                     if (!this.CurrentEntry.IsNew)
                     {
-                        this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Declined", ((int)KnowledgeApprovalStatusTypes.Declined).ToString()));
+                        this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Declined", KnowledgeApprovalStatusTypes.Declined.ToString()));
                     }
                 }
                 else
@@ -480,16 +480,16 @@ namespace Fenvolia.cSupport.Web.UI.KBasePages
                     switch (status.ToString())
                     {
                         case "Approved External":
-                            this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", ((int)KnowledgeApprovalStatusTypes.ApprovedExternal).ToString()));
+                            this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved External", KnowledgeApprovalStatusTypes.ApprovedExternal.ToString()));
                             break;
                         case "Approved Internal":
                             {
-                                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", ((int)KnowledgeApprovalStatusTypes.ApprovedInternal).ToString()));
+                                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Approved Internal", KnowledgeApprovalStatusTypes.ApprovedInternal.ToString()));
                                 break;
                             }
                         case "Declined":
                             {
-                                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Declined", ((int)KnowledgeApprovalStatusTypes.Declined).ToString()));
+                                this.ddlStatus.Items.Add(new System.Web.UI.WebControls.ListItem("Declined", KnowledgeApprovalStatusTypes.Declined.ToString()));
                                 break;
                             }
                     }

@@ -71,14 +71,14 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages {
                 int workItemType = int.Parse(keyValue[1]);
 
                 switch (workItemType) {
-                    case (int)EntityTypes.Incident:
+                    case EntityTypes.Incident:
                         incidentIds.Add(int.Parse(keyValue[0]));
                         break;
-                    case (int)EntityTypes.Problem:
+                    case EntityTypes.Problem:
                         problemIds.Add(int.Parse(keyValue[0]));
                         break;
                     // Unknown type codes are skipped without error.
-                    case (int)EntityTypes.Change:
+                    case EntityTypes.Change:
                         changeIds.Add(int.Parse(keyValue[0]));
                         break;
                 }

@@ -488,7 +488,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
             // contracts are set to be used with changes.
             if (!SysConfig.Global.UseChangeManagement || !SysConfig.ServiceContract.UseWithChanges)
             {
-                ListItem changes = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Changes).ToString());
+                ListItem changes = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(DurationCountType.Changes.ToString());
                 if (changes != null)
                 {
                     this.uxCheckBoxList_DurationEntitySelection.Items.Remove(changes);
@@ -497,7 +497,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 
             if (!SysConfig.ServiceContract.UseWithIncidents)
             {
-                ListItem incidents = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(((int)DurationCountType.Incidents).ToString());
+                ListItem incidents = this.uxCheckBoxList_DurationEntitySelection.Items.FindByValue(DurationCountType.Incidents.ToString());
                 if (incidents != null)
                 {
                     this.uxCheckBoxList_DurationEntitySelection.Items.Remove(incidents);

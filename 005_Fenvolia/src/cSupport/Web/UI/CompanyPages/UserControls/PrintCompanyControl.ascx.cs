@@ -603,7 +603,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
                     // TYPE must parse as an integer or int.Parse throws. For currency fields the
                     // current culture's symbol is prefixed to the stored text, which is not
                     // otherwise reformatted. For example, "12.50" under en-US gives "$12.50".
-                    if (int.Parse(row["TYPE"].ToString()) == (int)Fenvolia.cSupport.Entities.CustomFieldTypes.Currency)
+                    if (int.Parse(row["TYPE"].ToString()) == Fenvolia.cSupport.Entities.CustomFieldTypes.Currency)
                         dataString = NumberFormatInfo.CurrentInfo.CurrencySymbol + row["DATA"].ToString();
                     else
                         dataString = row["DATA"].ToString();
@@ -1050,7 +1050,7 @@ namespace Fenvolia.cSupport.Web.UI.CompanyPages.UserControls
             TableRow row = null;
             TableCell cell = null;
 
-            if ((((int)AssetTypeOptionalFields.Owner) & (int)m_AssetOptionalFields) > 0)
+            if ((((int)AssetTypeOptionalFields.Owner) & m_AssetOptionalFields) > 0)
             {
                 row = new TableRow();
                 cell = new TableCell();

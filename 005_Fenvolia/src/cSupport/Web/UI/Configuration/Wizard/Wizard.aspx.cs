@@ -1013,7 +1013,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
                 }
                 else if (uxTextBoxPasswordEdit.Text != string.Empty)
                 {
-                    e.NewValues.Add(PasswordKeyConstant, (string)uxTextBoxPasswordEdit.Text);
+                    e.NewValues.Add(PasswordKeyConstant, uxTextBoxPasswordEdit.Text);
                 }
             }
 
@@ -1024,10 +1024,10 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
             // this key. Mono hands the old values as the read-only Values of the DetailsView's own key of
             // them, which the data source gets too, so they are made writable, as .NET hands them.
             typeof(System.Collections.Specialized.OrderedDictionary).GetField("_readOnly", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(e.OldValues, false);
-            e.OldValues.Add(DefaultGroupKeyConstant, (string)uxTextBoxEditDefaultGroupOriginalValue.Text);
+            e.OldValues.Add(DefaultGroupKeyConstant, uxTextBoxEditDefaultGroupOriginalValue.Text);
 
             DropDownList uxDropDownListEditDefaultGroup = ((DropDownList)((DetailsView)sender).FindControl("uxDropDownListEditDefaultGroup"));
-            e.NewValues.Add(DefaultGroupKeyConstant, (string)uxDropDownListEditDefaultGroup.SelectedValue);
+            e.NewValues.Add(DefaultGroupKeyConstant, uxDropDownListEditDefaultGroup.SelectedValue);
 
             #endregion
         }

@@ -71,10 +71,10 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 				clsNewCustomer.Source.Load = true;
 				clsNewCustomer.LdapSyncSource.MappedColumns.Load = true;
 
-				Company primaryCompany = (this.uxCompanySelect.PrimaryCompanyIdentifier > 0) ? (Company)CompanyService.Get(this.uxCompanySelect.PrimaryCompanyIdentifier, clsIsInRole) : new Company();
+				Company primaryCompany = (this.uxCompanySelect.PrimaryCompanyIdentifier > 0) ? CompanyService.Get(this.uxCompanySelect.PrimaryCompanyIdentifier, clsIsInRole) : new Company();
 				foreach (string identifier in this.SelectedIdentifiers)
 				{
-					Customer customer = (Customer)CustomerService.Get(int.Parse(identifier), clsNewCustomer);
+					Customer customer = CustomerService.Get(int.Parse(identifier), clsNewCustomer);
 
 					// The main company must not be changed when directory synchronisation owns it:
 					// always for the Active Directory and Domino directory sources, for LDAP when

@@ -77,7 +77,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.Dialogs
 					
 					foreach (string identifier in this.SelectedIdentifiers)
 					{
-						Customer customer = (Customer)CustomerService.Get(int.Parse(identifier), clsNewCustomer);
+						Customer customer = CustomerService.Get(int.Parse(identifier), clsNewCustomer);
 
 						bool isChangable = true;
 						if (customer.Source == CustomerSource.ActiveDirectory ||

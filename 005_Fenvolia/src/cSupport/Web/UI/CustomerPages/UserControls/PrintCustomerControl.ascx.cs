@@ -863,7 +863,7 @@ namespace Fenvolia.cSupport.Web.UI.CustomerPages.UserControls
                     htmlTableCell = new HtmlTableCell("td");
                     htmlTableCell.Width = "99%";
                     // int.Parse throws if TYPE is empty or not a number.
-                    if (int.Parse(row["TYPE"].ToString()) == (int)CustomFieldTypes.Currency)
+                    if (int.Parse(row["TYPE"].ToString()) == CustomFieldTypes.Currency)
                     {
                         // Monetary values get the current culture's currency symbol prefixed to
                         // the stored text. The number itself is not reformatted. Example under

@@ -322,7 +322,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
                 Label label = e.Row.FindControl("uxLabel_NameItemTemplate") as Label;
                 LinkButton selectLink = e.Row.FindControl("uxLinkButton_NameItemTemplate_SelectCommand") as LinkButton;
 
-                if (CurrentApprovalCycle.NotificationOrderType == (int)ApprovalCycleNotificationOrderType.Serial)
+                if (CurrentApprovalCycle.NotificationOrderType == ApprovalCycleNotificationOrderType.Serial)
                 {
                     selectLink.Visible = true;
                     label.Visible = false;
@@ -394,9 +394,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
         /// </summary>
         private void HandleInitialLoad()
         {
-            uxLabel_ApprovalTypeValue.Text = CurrentApprovalCycle.NotificationOrderType == (int)ApprovalCycleNotificationOrderType.Concurrent ? "Concurrent" : "Serial";
+            uxLabel_ApprovalTypeValue.Text = CurrentApprovalCycle.NotificationOrderType == ApprovalCycleNotificationOrderType.Concurrent ? "Concurrent" : "Serial";
 
-            if (CurrentApprovalCycle.NotificationOrderType == (int)ApprovalCycleNotificationOrderType.Concurrent)
+            if (CurrentApprovalCycle.NotificationOrderType == ApprovalCycleNotificationOrderType.Concurrent)
             {
                 uxTableRow_ConcurrentCounts.Visible = true;
                 uxGridView_Approvers.Columns[1].Visible = false;
@@ -438,7 +438,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.dialogs
             // A concurrent cycle needs at least two approvers, and each verdict count must be
             // between 1 and the approver count. For example, with 3 approvers, counts of 2 and 2
             // pass, while 4 or 0 fails. Only the first failing rule is reported.
-            if (CurrentApprovalCycle.NotificationOrderType == (int)ApprovalCycleNotificationOrderType.Concurrent)
+            if (CurrentApprovalCycle.NotificationOrderType == ApprovalCycleNotificationOrderType.Concurrent)
             {
                 approveCount = CurrentApprovalCycle.NumberOfVerdictsToApprove;
                 declineCount = CurrentApprovalCycle.NumberOfVerdictsToDecline;

@@ -834,43 +834,43 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.Dialogs
         public void PopulateHoursOfOperation(ServiceLevelAgreement sla)
         {
             // check if the incident queues sla is open on sunday
-            if (((int)sla.DaysOpen & (int)WeekDays.Sunday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Sunday) > 0)
                 // add sunday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Sunday", sla.SundayStartTime, sla.SundayEndTime));
 
             // check if the incident queues sla is open on monday
-            if (((int)sla.DaysOpen & (int)WeekDays.Monday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Monday) > 0)
                 // add monday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Monday", sla.MondayStartTime, sla.MondayEndTime));
 
             // check if the incident queues sla is open on tuesday
-            if (((int)sla.DaysOpen & (int)WeekDays.Tuesday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Tuesday) > 0)
                 // add tuesday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Tuesday", sla.TuesdayStartTime, sla.TuesdayEndTime));
 
             // check if the incident queues sla is open on wednesday
-            if (((int)sla.DaysOpen & (int)WeekDays.Wednesday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Wednesday) > 0)
                 // add wednesday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Wednesday", sla.WednesdayStartTime, sla.WednesdayEndTime));
 
             // check if the incident queues sla is open on thursday
-            if (((int)sla.DaysOpen & (int)WeekDays.Thursday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Thursday) > 0)
                 // add thursday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Thursday", sla.ThursdayStartTime, sla.ThursdayEndTime));
 
             // check if the incident queues sla is open on friday
-            if (((int)sla.DaysOpen & (int)WeekDays.Friday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Friday) > 0)
                 // add friday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Friday", sla.FridayStartTime, sla.FridayEndTime));
 
             // check if the incident queues sla is open on saturday
-            if (((int)sla.DaysOpen & (int)WeekDays.Saturday) > 0)
+            if (((int)sla.DaysOpen & WeekDays.Saturday) > 0)
                 // add saturday row
                 this.hoursOfOpTable.Rows.Add(
                     CreateHoursOfOperationRow("Saturday", sla.SaturdayStartTime, sla.SaturdayEndTime));

@@ -650,7 +650,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 			// and neither does re-selecting the original status. Only a non-closed original going
 			// to a closed status sets this, and it is recomputed on every Continue.
 			StatusChangedToClosed = (incidentSaveDialogEventArgs.Status.Type == IncidentStatusTypes.Closed
-									&& (OriginalIncidentStatusType != (int)IncidentStatusTypes.Closed
+									&& (OriginalIncidentStatusType != IncidentStatusTypes.Closed
 									&& (incidentSaveDialogEventArgs.Status.Identifier != OriginalIncidentStatusIdentifier)));
 
 			if (ShowEditablePriority) {

@@ -150,18 +150,18 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 
 				EmailMessageRule emailRule = EmailMessageRuleService.Get(int.Parse(ruleID.Value), emailMessageRuleLoadSpan);
 
-				txtName.Text = ((EmailMessageRule)emailRule).Name;
-				txtDescription.Text = ((EmailMessageRule)emailRule).Description;
-				ruleID.Value = ((EmailMessageRule)emailRule).Identifier.ToString();
+				txtName.Text = emailRule.Name;
+				txtDescription.Text = emailRule.Description;
+				ruleID.Value = emailRule.Identifier.ToString();
 
 				loadRuleOrderList(emailRule.Ordering);
 
 				emailMessageConditions = emailRule.EmailMessageConditions;
 				actions = emailRule.Actions;
 
-				actionID.Value = ((EmailMessageAction)emailRule.Actions[0]).Identifier.ToString(); 
+				actionID.Value = emailRule.Actions[0].Identifier.ToString(); 
 
-				if (((EmailMessageAction)actions[0]).Type == ActionType.CreateWorkflowTemplate)
+				if (actions[0].Type == ActionType.CreateWorkflowTemplate)
 				{
 					loadTemplateList(TemplateTypes.Workflow);
 				}
@@ -179,12 +179,12 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.Dialogs
 					ruleActive.SelectedIndex = 1;
 				}
 
-				ListItem item = ddlTemplates.Items.FindByValue(((EmailMessageAction)actions[0]).ActionGuid.ToString());
+				ListItem item = ddlTemplates.Items.FindByValue(actions[0].ActionGuid.ToString());
 
 				if (item != null)
 				{
 					item.Selected = true;
-					actionGuid.Value = ((EmailMessageAction)actions[0]).ActionGuid.ToString();
+					actionGuid.Value = actions[0].ActionGuid.ToString();
 				}
 				else
 				{

@@ -154,7 +154,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Options.dialogs
 			// Save Image related details in database
 			if ( (Request.Files.Count>0) && (!Request.Files[0].FileName.Equals(string.Empty)) )
 			{
-				System.Web.HttpPostedFile hpf = (System.Web.HttpPostedFile)Request.Files[0];
+				System.Web.HttpPostedFile hpf = Request.Files[0];
 				byte[] b = new byte[hpf.ContentLength];
 				System.IO.Stream Stream = hpf.InputStream;
 				Stream.Read(b, 0, hpf.ContentLength);

@@ -265,11 +265,11 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
 
                 this.uxQueryPicker_Manager.ShowManagerLinks = false;
 
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Equal to", ((int)AlertComparison.Equal).ToString()));
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than", ((int)AlertComparison.LessThan).ToString()));
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than", ((int)AlertComparison.GreaterThan).ToString()));
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than or Equal to", ((int)AlertComparison.LessThanOrEqual).ToString()));
-                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than or Equal to", ((int)AlertComparison.GreaterThanOrEqual).ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Equal to", AlertComparison.Equal.ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than", AlertComparison.LessThan.ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than", AlertComparison.GreaterThan.ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Less Than or Equal to", AlertComparison.LessThanOrEqual.ToString()));
+                uxRadComboBox_ComparisonTypes.Items.Add(new RadComboBoxItem("Greater Than or Equal to", AlertComparison.GreaterThanOrEqual.ToString()));
 
                 if (!string.IsNullOrEmpty(Request.QueryString["QueryChartId"]))
                 {
@@ -333,15 +333,15 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                             if (CurrentAlert.DatePart != DatePart.Null)
                             {
                                 alertSelectedNode.Nodes.Clear();
-                                alertSelectedNode.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
+                                alertSelectedNode.Nodes.Add(new RadTreeNode("Day", DatePart.Day.ToString()));
 
                                 alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].Category = "DatePart";
                                 alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].AllowEdit = false;
-                                alertSelectedNode.Nodes.Add(new RadTreeNode("Month", ((int)DatePart.Month).ToString()));
+                                alertSelectedNode.Nodes.Add(new RadTreeNode("Month", DatePart.Month.ToString()));
 
                                 alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].Category = "DatePart";
                                 alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].AllowEdit = false;
-                                alertSelectedNode.Nodes.Add(new RadTreeNode("Year", ((int)DatePart.Year).ToString()));
+                                alertSelectedNode.Nodes.Add(new RadTreeNode("Year", DatePart.Year.ToString()));
 
                                 alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].Category = "DatePart";
                                 alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].AllowEdit = false;
@@ -467,15 +467,15 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 if (chart.DatePart != DatePart.Null)
                 {
                     alertSelectedNode.Nodes.Clear();
-                    alertSelectedNode.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
+                    alertSelectedNode.Nodes.Add(new RadTreeNode("Day", DatePart.Day.ToString()));
 
                     alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].Category = "DatePart";
                     alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].AllowEdit = false;
-                    alertSelectedNode.Nodes.Add(new RadTreeNode("Month", ((int)DatePart.Month).ToString()));
+                    alertSelectedNode.Nodes.Add(new RadTreeNode("Month", DatePart.Month.ToString()));
 
                     alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].Category = "DatePart";
                     alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].AllowEdit = false;
-                    alertSelectedNode.Nodes.Add(new RadTreeNode("Year", ((int)DatePart.Year).ToString()));
+                    alertSelectedNode.Nodes.Add(new RadTreeNode("Year", DatePart.Year.ToString()));
 
                     alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].Category = "DatePart";
                     alertSelectedNode.Nodes[alertSelectedNode.Nodes.Count - 1].AllowEdit = false;
@@ -694,9 +694,9 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
             }
 
             // add a node for total if it does not yet exist
-            if (this.uxRadTreeView_AlertConfig.Nodes.FindNodeByValue(string.Format("{0}:{1}:{2}", string.Empty, string.Empty, (int)DatePart.Null)) == null)
+            if (this.uxRadTreeView_AlertConfig.Nodes.FindNodeByValue(string.Format("{0}:{1}:{2}", string.Empty, string.Empty, DatePart.Null)) == null)
             {
-                RadTreeNode newNode = new RadTreeNode("Total", string.Format("{0}:{1}:{2}", string.Empty, string.Empty, (int)DatePart.Null));
+                RadTreeNode newNode = new RadTreeNode("Total", string.Format("{0}:{1}:{2}", string.Empty, string.Empty, DatePart.Null));
                 newNode.Category = "Total";
                 newNode.AllowEdit = false;
                 this.uxRadTreeView_AlertConfig.Nodes.Add(newNode);
@@ -1047,13 +1047,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.Alerts
                 if (filterType == QueryFilter.FilterTypes.Date)
                 {
                     e.Node.Nodes.Clear();
-                    e.Node.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
+                    e.Node.Nodes.Add(new RadTreeNode("Day", DatePart.Day.ToString()));
                     e.Node.Nodes[e.Node.Nodes.Count - 1].Category = "DatePart";
 
-                    e.Node.Nodes.Add(new RadTreeNode("Month", ((int)DatePart.Month).ToString()));
+                    e.Node.Nodes.Add(new RadTreeNode("Month", DatePart.Month.ToString()));
                     e.Node.Nodes[e.Node.Nodes.Count - 1].Category = "DatePart";
 
-                    e.Node.Nodes.Add(new RadTreeNode("Year", ((int)DatePart.Year).ToString()));
+                    e.Node.Nodes.Add(new RadTreeNode("Year", DatePart.Year.ToString()));
                     e.Node.Nodes[e.Node.Nodes.Count - 1].Category = "DatePart";
                     this.uxRadTreeView_AlertConfig.CollapseAllNodes();
                     e.Node.ExpandParentNodes();

@@ -242,18 +242,18 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
             if (uxRadComboBox_GaugeTypes.Items.Count == 0)
             {
-                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal", ((int)GaugeType.Horizontal).ToString()));
-                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Vertical", ((int)GaugeType.Vertical).ToString()));
+                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal", GaugeType.Horizontal.ToString()));
+                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Vertical", GaugeType.Vertical.ToString()));
 
                 if (useSilverlightCharts)
                 {
-                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Full", ((int)GaugeType.FullColorable).ToString()));
-                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Half", ((int)GaugeType.HalfColorable).ToString()));
-                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Quarter", ((int)GaugeType.QuarterColorable).ToString()));
+                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Full", GaugeType.FullColorable.ToString()));
+                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Half", GaugeType.HalfColorable.ToString()));
+                    uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Quarter", GaugeType.QuarterColorable.ToString()));
                 }
 
-                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal Thermometer", ((int)GaugeType.HorizontalThermometer).ToString()));
-                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Vertical Thermometer", ((int)GaugeType.VerticalThermometer).ToString()));
+                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Horizontal Thermometer", GaugeType.HorizontalThermometer.ToString()));
+                uxRadComboBox_GaugeTypes.Items.Add(new RadComboBoxItem("Vertical Thermometer", GaugeType.VerticalThermometer.ToString()));
             }
         }
         #endregion
@@ -563,13 +563,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 if (CurrentQueryChart.DatePart != DatePart.Null)
                 {
                     groupByNode.Nodes.Clear();
-                    groupByNode.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
+                    groupByNode.Nodes.Add(new RadTreeNode("Day", DatePart.Day.ToString()));
                     groupByNode.Nodes[groupByNode.Nodes.Count - 1].Category = "DatePart";
                     groupByNode.Nodes[groupByNode.Nodes.Count - 1].AllowEdit = false;
-                    groupByNode.Nodes.Add(new RadTreeNode("Month", ((int)DatePart.Month).ToString()));
+                    groupByNode.Nodes.Add(new RadTreeNode("Month", DatePart.Month.ToString()));
                     groupByNode.Nodes[groupByNode.Nodes.Count - 1].Category = "DatePart";
                     groupByNode.Nodes[groupByNode.Nodes.Count - 1].AllowEdit = false;
-                    groupByNode.Nodes.Add(new RadTreeNode("Year", ((int)DatePart.Year).ToString()));
+                    groupByNode.Nodes.Add(new RadTreeNode("Year", DatePart.Year.ToString()));
                     groupByNode.Nodes[groupByNode.Nodes.Count - 1].Category = "DatePart";
                     groupByNode.Nodes[groupByNode.Nodes.Count - 1].AllowEdit = false;
                     uxRadTreeView_ChartConfig.CollapseAllNodes();
@@ -773,7 +773,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
 
         protected void uxRadComboBox_GaugeTypes_SelectedIndexChanged(object o, RadComboBoxSelectedIndexChangedEventArgs e)
         {
-            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.FullColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HalfColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.QuarterColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.VerticalThermometer));
+            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.FullColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.HalfColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.QuarterColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.VerticalThermometer));
             uxRadColorPicker_FaceColor.Visible = uxTextBox_FaceColor.Visible = (int.Parse(uxRadioButtonList_FaceColor.SelectedValue) == 1);
             DrawSeries();
         }
@@ -1519,7 +1519,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
             uxPlaceHolder_ChartTypes.Visible = IsChart;
             uxPlaceHolder_GaugeTypes.Visible = uxPlaceHolder_MaxGaugeValue.Visible = !IsChart;
             uxPlaceHolder_Top.Visible = uxPlaceHolder_Take.Visible = uxPlaceHolder_SortDirection.Visible = IsChart;
-            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.FullColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HalfColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.QuarterColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == (int)GaugeType.VerticalThermometer));
+            uxPlaceHolder_FaceColor.Visible = (!IsChart && (int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.FullColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.HalfColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.QuarterColorable || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.HorizontalThermometer || int.Parse(uxRadComboBox_GaugeTypes.SelectedValue) == GaugeType.VerticalThermometer));
             uxRadColorPicker_FaceColor.Visible = uxTextBox_FaceColor.Visible = (int.Parse(uxRadioButtonList_FaceColor.SelectedValue) == 1);
 
             // Set Labels
@@ -1953,13 +1953,13 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.TabbedPages.QueryEngine
                 if (filterType == QueryFilter.FilterTypes.Date)
                 {
                     e.Node.Nodes.Clear();
-                    e.Node.Nodes.Add(new RadTreeNode("Day", ((int)DatePart.Day).ToString()));
+                    e.Node.Nodes.Add(new RadTreeNode("Day", DatePart.Day.ToString()));
                     e.Node.Nodes[e.Node.Nodes.Count - 1].Category = "DatePart";
                     e.Node.Nodes[e.Node.Nodes.Count - 1].AllowEdit = false;
-                    e.Node.Nodes.Add(new RadTreeNode("Month", ((int)DatePart.Month).ToString()));
+                    e.Node.Nodes.Add(new RadTreeNode("Month", DatePart.Month.ToString()));
                     e.Node.Nodes[e.Node.Nodes.Count - 1].Category = "DatePart";
                     e.Node.Nodes[e.Node.Nodes.Count - 1].AllowEdit = false;
-                    e.Node.Nodes.Add(new RadTreeNode("Year", ((int)DatePart.Year).ToString()));
+                    e.Node.Nodes.Add(new RadTreeNode("Year", DatePart.Year.ToString()));
                     e.Node.Nodes[e.Node.Nodes.Count - 1].Category = "DatePart";
                     e.Node.Nodes[e.Node.Nodes.Count - 1].AllowEdit = false;
                     uxRadTreeView_ChartConfig.CollapseAllNodes();

@@ -1283,7 +1283,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 					}
 					else if (column is GridClientSelectColumn)
 					{
-						CheckBox headerChkbox = (CheckBox)item[column].Controls[0] as CheckBox;
+						CheckBox headerChkbox = (CheckBox)item[column].Controls[0];
 						headerChkbox.InputAttributes["alt"] = "Select";
 					}
 				}
@@ -1297,7 +1297,7 @@ namespace Fenvolia.cSupport.Web.UI.Desktop.UserControls.QueryEngine
 				{
 					if (cell.Controls.Count > 0 && cell.Controls[0] is CheckBox)
 					{
-						CheckBox headerChkbox = (CheckBox)cell.Controls[0] as CheckBox;
+						CheckBox headerChkbox = (CheckBox)cell.Controls[0];
 						headerChkbox.InputAttributes["alt"] = "Select All";
 						break;
 					}
