@@ -324,7 +324,7 @@ namespace Fenvolia.WebServices
                 {
                     if (change.ServiceContract.ContractType != -1 &&
                         change.ServiceContract.ContractType != 0 &&
-                        ((int)DurationCountType.Changes & change.ServiceContract.DurationCountType) > 0)
+                        (DurationCountType.Changes & change.ServiceContract.DurationCountType) > 0)
                     {
                         ServiceContractNotification scNotification = new ServiceContractNotification();
                         scNotification.Author = new Fenvolia.cSupport.Entities.SupportRepresentative();
@@ -332,7 +332,7 @@ namespace Fenvolia.WebServices
                         scNotification.InitiatingSupportRep = new Fenvolia.cSupport.Entities.SupportRepresentative();
                         scNotification.ServiceContract = new ServiceContract(change.ServiceContract.Identifier);
                         scNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
-                        scNotification.Message = string.Format("{0}:{1}", ((int)EntityTypes.Change).ToString(), change.Identifier);
+                        scNotification.Message = string.Format("{0}:{1}", EntityTypes.Change.ToString(), change.Identifier);
 
                         ServiceContract sc = new ServiceContract(change.ServiceContract.Identifier, change.ServiceContract.LoadSpan);
                         sc.UsedCount = sc.UsedCount + 1;
@@ -622,18 +622,18 @@ namespace Fenvolia.WebServices
         /// <param name="idLocation">Identifier of location</param>
         private void SetChangeAssignee(Change change, int[] selectedCategories, EndUserDesktop endUserDesktop, int idCustomer, int idLocation)
         {
-            if (endUserDesktop.Change.RouteMethod != (int)IncidentRouteMethod.None)
+            if (endUserDesktop.Change.RouteMethod != IncidentRouteMethod.None)
             {
                 IncidentRoutingService facade = new IncidentRoutingService();
                 int routeId = 0;
                 int locationRouteId = 0;
                 int customerLocationId = 0;
 
-                if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.ByGroup)
+                if (endUserDesktop.Change.RouteMethod == IncidentRouteMethod.ByGroup)
                 {
                     routeId = endUserDesktop.Incident.LoadBalancedRouteGroup;
                 }
-                else if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.ByLocation)
+                else if (endUserDesktop.Change.RouteMethod == IncidentRouteMethod.ByLocation)
                 {
                     customerLocationId = GetCustomerLocation(idCustomer);
 
@@ -650,14 +650,14 @@ namespace Fenvolia.WebServices
                         routeId = endUserDesktop.Change.LoadBalancedRouteLocation;
                     }
                 }
-                else if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.BySkill)
+                else if (endUserDesktop.Change.RouteMethod == IncidentRouteMethod.BySkill)
                 {
                     if (selectedCategories != null && selectedCategories.Length > 0)
                     {
                         routeId = selectedCategories[selectedCategories.Length - 1];
                     }
                 }
-                else if (endUserDesktop.Change.RouteMethod == (int)IncidentRouteMethod.ByLocationBySkill && selectedCategories != null && selectedCategories.Length > 0)
+                else if (endUserDesktop.Change.RouteMethod == IncidentRouteMethod.ByLocationBySkill && selectedCategories != null && selectedCategories.Length > 0)
                 {
                     routeId = selectedCategories[selectedCategories.Length - 1];
                     customerLocationId = GetCustomerLocation(idCustomer);

@@ -354,7 +354,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 						notify.InitiatingSupportRep = new SupportRepresentative();
 						notify.ServiceContract = new ServiceContract(incident.ServiceContract.Identifier);
 						notify.ServiceContractEvent = ServiceContractNotificationEvent.DecrementContract;
-						notify.Message = String.Format("{0}:{1}", ((int)EntityTypes.Incident).ToString(), incident.Identifier);
+						notify.Message = String.Format("{0}:{1}", EntityTypes.Incident.ToString(), incident.Identifier);
 
 						var sc = new ServiceContract(incident.ServiceContract.Identifier, incident.ServiceContract.LoadSpan);
 						sc.UsedCount += 1;

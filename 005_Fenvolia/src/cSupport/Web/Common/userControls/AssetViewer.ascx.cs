@@ -159,31 +159,31 @@ namespace Fenvolia.cSupport.Web.Common.userControls
 				CurrentAssets = value.Assets;
 				if (_assetContainer is Change)
 				{ 
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.Change).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.Change.ToString();
 				}
 				else if (_assetContainer is Company)
 				{
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.Company).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.Company.ToString();
 				}
 				else if (_assetContainer is Customer)
 				{
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.Customer).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.Customer.ToString();
 				}
 				else if (_assetContainer is Incident)
 				{
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.Incident).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.Incident.ToString();
 				}
 				else if (_assetContainer is Problem)
 				{
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.Problem).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.Problem.ToString();
 				}
 				else if (_assetContainer is Purchase)
 				{
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.Purchase).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.Purchase.ToString();
 				}
 				else if (_assetContainer is ServiceContract)
 				{
-					this.uxHiddenField_ContainerType.Value = ((int)AssetCollectionContainerType.ServiceContract).ToString();
+					this.uxHiddenField_ContainerType.Value = AssetCollectionContainerType.ServiceContract.ToString();
 				}
 				InitUI();
 			}
