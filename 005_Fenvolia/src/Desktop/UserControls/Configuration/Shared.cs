@@ -395,8 +395,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration
             string description = GetAttribute(menuItem, "description");
             string contextHelpID = GetAttribute(menuItem, "contextHelpID");
 
-            var configurationItem = new ConfigurationItem(id, iconImagePath, tileImagePath, text, url, description, contextHelpID);
-            return configurationItem;
+            return new ConfigurationItem(id, iconImagePath, tileImagePath, text, url, description, contextHelpID);
         }
 
         /// <summary>

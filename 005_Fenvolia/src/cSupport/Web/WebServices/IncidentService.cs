@@ -1557,10 +1557,7 @@ namespace Fenvolia.cSupport.Web.WebServices
 			}
 
 			//Get the incident and return the incident num
-			Fenvolia.cSupport.WebServices.Entities.Incident incident =
-				CreateIncidentForCustomerFromProblem(incidentNumber, incidentAltNumber, id_Problem, problemNumber, customerId, fName, lName, eudURL, description, shortDescription, idLocation, idPriority, idAsset, serviceContractId,isCourtesyTicket, configurationItems, multiCompanyId);
-
-			return incident;
+			return CreateIncidentForCustomerFromProblem(incidentNumber, incidentAltNumber, id_Problem, problemNumber, customerId, fName, lName, eudURL, description, shortDescription, idLocation, idPriority, idAsset, serviceContractId,isCourtesyTicket, configurationItems, multiCompanyId);
 		}
 
 		/// <summary>

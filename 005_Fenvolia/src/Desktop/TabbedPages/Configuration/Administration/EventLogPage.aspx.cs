@@ -118,9 +118,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.Administration {
 
     public static int DBSelectCount()
     {
-      int count = EventLogEntryCollectionService.GetCount();
-
-      return count;
+      return EventLogEntryCollectionService.GetCount();
     }
 
     public static DataView WindowsSelect(string sortOrder, EventLogPage EventLoggingPage)

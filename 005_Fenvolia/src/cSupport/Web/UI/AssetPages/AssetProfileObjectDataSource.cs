@@ -15,8 +15,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         public static AssetProfile GetAssetProfile(int identifier)
         {
             AssetProfileLoadSpan loadSpan = new AssetProfileLoadSpan(true);
-            AssetProfile assetProfile = AssetProfileService.Get(identifier, loadSpan);
-            return assetProfile;
+            return AssetProfileService.Get(identifier, loadSpan);
         }//EOM 
 
 

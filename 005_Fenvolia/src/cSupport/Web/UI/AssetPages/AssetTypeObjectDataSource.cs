@@ -16,8 +16,7 @@ namespace Fenvolia.cSupport.Web.UI.AssetPages
         public static AssetType GetAssetType(int identifier)
         {
             AssetTypeLoadSpan loadSpan = new AssetTypeLoadSpan(true);
-            AssetType assetType = AssetTypeService.Get(identifier, loadSpan);
-            return assetType;
+            return AssetTypeService.Get(identifier, loadSpan);
         }
 
         public static List<AssetType> GetAssetTypes()

@@ -2230,8 +2230,7 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
 
             DataSet ds = new fenvolia.CustomerProxyService().GetCustomerByID(strCustomerID);
             DataRow dr = ds.Tables["CUSTOMERS"].Rows[0];
-            string strCustomersEmail = dr["EMAIL"].ToString();
-            return strCustomersEmail;
+            return dr["EMAIL"].ToString();
         }
 
         /// <summary>

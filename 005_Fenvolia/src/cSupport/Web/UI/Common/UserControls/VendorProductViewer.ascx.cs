@@ -171,9 +171,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             loadSpan.Product.Name.Load = true;
             loadSpan.Price.Load = true;
             loadSpan.Product.AssetType.Type.Load = true;
-            var vendorProducts = VendorProductCollectionService.GetForVendor(loadSpan, queryParams, vendorId, vendorType, preInsertIds);
-
-            return vendorProducts;
+            return VendorProductCollectionService.GetForVendor(loadSpan, queryParams, vendorId, vendorType, preInsertIds);
         }
 
         public static int uxObjectDataSource_Products_SelectCount(int vendorId, EntityTypes vendorType, bool addProduct, List<int> preInsertIds)

@@ -1329,9 +1329,7 @@ namespace Fenvolia.cSupport.Web.UI.Configuration.Wizard
             // expected in a data folder beside Wizard.aspx. A missing or malformed file throws
             // outside the try in InstallDefaultEUD.
             navMenuDocument.Load(Server.MapPath(@"data\DefaultEudNavigator.xml"));
-            EudNavigator defaultEUDNavigator = EudNavigator.Deserialize(navMenuDocument.OuterXml);
-
-            return defaultEUDNavigator;
+            return EudNavigator.Deserialize(navMenuDocument.OuterXml);
         }
         #endregion
 
