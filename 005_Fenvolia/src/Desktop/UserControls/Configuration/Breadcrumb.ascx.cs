@@ -218,18 +218,18 @@ namespace Fenvolia.Desktop.UserControls.Configuration
             Int64 notificationEventId = Int64.Parse(Request.QueryString["NotificationEvent"]);
             switch (Int32.Parse(Request.QueryString["EntityType"]))
             {
-                case 64: //Change
+                case Fenvolia.cSupport.Entities.EntityTypes.Change:
                     // Casting a value the enum does not define still works; ToString then returns
                     // the number as text.
                     notificationEventDescription = ((Fenvolia.cSupport.Entities.ChangeNotificationEvent)notificationEventId).ToString();
                     break;
-                case 16: //Incident
+                case Fenvolia.cSupport.Entities.EntityTypes.Incident:
                     notificationEventDescription = ((Fenvolia.cSupport.Entities.IncidentNotifcationEvent)notificationEventId).ToString();
                     break;
-                case 32: //Problem
+                case Fenvolia.cSupport.Entities.EntityTypes.Problem:
                     notificationEventDescription = ((Fenvolia.cSupport.Entities.ProblemNotificationEvent)notificationEventId).ToString();
                     break;
-                case 128://Purchase
+                case Fenvolia.cSupport.Entities.EntityTypes.Purchase:
                     notificationEventDescription = ((Fenvolia.cSupport.Entities.PurchaseNotificationEvent)notificationEventId).ToString();
                     // For purchases, event 8192 replaces the enum name with a fixed label.
                     if (notificationEventId == 8192)
@@ -237,7 +237,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration
                         notificationEventDescription = "Email Update Notification to Recipient"; //group task custom label.
                     }
                     break;
-                case 2111552: //SC
+                case Fenvolia.cSupport.Entities.EntityTypes.ServiceContract:
                     notificationEventDescription = ((Fenvolia.cSupport.Entities.ServiceContractNotificationEvent)notificationEventId).ToString();
                     break;
                 // For unlisted entity types the label is added with empty text.

@@ -236,13 +236,13 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                     bool val = false;
                     switch(int.Parse(node.ParentNode.Value))
                     {
-                        case 1:
+                        case AssetNotificationEvent.MaintenanceExpirationReminder:
                             val = ((CurrentAssetType.MaintenanceWhoToNotify & int.Parse(node.Value)) > 0);
                             break;
-                        case 2:
+                        case AssetNotificationEvent.WarrantyExpirationReminder:
                             val = ((CurrentAssetType.WarrantyWhoToNotify & int.Parse(node.Value)) > 0);
                             break;
-                        case 4:
+                        case AssetNotificationEvent.LowUnitCount:
                             val = ((CurrentAssetType.LowUnitWhoToNotify& int.Parse(node.Value)) > 0);
                             break;
                         default:
@@ -371,13 +371,13 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                             bool val = false;
                             switch (int.Parse(node.ParentNode.Value))
                             {
-                                case 1:
+                                case AssetNotificationEvent.MaintenanceExpirationReminder:
                                     val = ((CurrentAssetType.MaintenanceWhoToNotify & int.Parse(node.Value)) > 0);
                                     break;
-                                case 2:
+                                case AssetNotificationEvent.WarrantyExpirationReminder:
                                     val = ((CurrentAssetType.WarrantyWhoToNotify & int.Parse(node.Value)) > 0);
                                     break;
-                                case 4:
+                                case AssetNotificationEvent.LowUnitCount:
                                     val = ((CurrentAssetType.LowUnitWhoToNotify & int.Parse(node.Value)) > 0);
                                     break;
                                 default:

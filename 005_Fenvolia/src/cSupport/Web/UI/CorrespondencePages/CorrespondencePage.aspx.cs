@@ -1649,13 +1649,13 @@ namespace Fenvolia.cSupport.Web.UI.CorrespondencePages
             {
                 switch ((int)recipient.Type)
                 {
-                    case 1:
+                    case EmailRecipientType.To:
                         txtTo.Text += recipient.Recipient + ", ";
                         break;
-                    case 2:
+                    case EmailRecipientType.Cc:
                         txtCC.Text += recipient.Recipient + ", ";
                         break;
-                    case 3:
+                    case EmailRecipientType.Bcc:
                         txtBCC.Text += recipient.Recipient + ", ";
                         break;
                 }

@@ -313,7 +313,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     switch ((int)SysConfig.Change.IncludeWorkHistoryNotes)
                     {
-                        case 1: //Also2Notes
+                        case CustomerWorkHistoryPostMethod.Automatically: //Also2Notes
                             var workHistory2 = new ChangeCustomerWorkHistory();
                             workHistory2.Entry = workHistory.Entry;
                             workHistory2.CreatedDate = System.DateTime.Now;
@@ -327,7 +327,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             bolShouldClose = true;
                             break;
 
-                        case 2: //RevertButton
+                        case CustomerWorkHistoryPostMethod.WithReview: //RevertButton
                             this.txtHistoryType.Value = "CHANGE_CUST";
                             m_strHistoryType = "CHANGE_CUST";
                             this.UpdateUI();
@@ -494,7 +494,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     switch ((int)SysConfig.Purchasing.IncludeWorkHistoryNotes)
                     {
-                        case 1: //Also2Notes
+                        case CustomerWorkHistoryPostMethod.Automatically: //Also2Notes
                             var workHistory2 = new PurchaseCustomerWorkHistory();
                             workHistory2.Entry = workHistory.Entry;
                             workHistory2.CreatedDate = System.DateTime.Now;
@@ -507,7 +507,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             bolShouldClose = true;
                             break;
 
-                        case 2: //RevertButton
+                        case CustomerWorkHistoryPostMethod.WithReview: //RevertButton
                             this.txtHistoryType.Value = "PURCHASE_CUST";
                             this.m_strHistoryType = "PURCHASE_CUST";
                             this.UpdateUI();

@@ -919,7 +919,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                 // A direct cast of a boxed value needs the column to hold a non-null Int32. Any
                 // other type throws InvalidCastException.
                 gSupportEnts.IncidentStatus status = gSupport.Services.IncidentStatusService.Get((int)firstRow["ID_STATUS"], incidentStatusLS);
-                if (status.Type == 2)
+                if (status.Type == gSupportEnts.IncidentStatusTypes.Closed)
                     return false;
 
                 if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Edit_All) ||
@@ -981,7 +981,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             else if (permission == AccessRoleTypes.Problem_Editor)
             {
                 // Status is closed, can't edit audit
-                if (problem.Status.Type == 2)
+                if (problem.Status.Type == gSupportEnts.ProblemStatusTypes.Closed)
                     return false;
 
                 if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Problem_Edit_All) ||
@@ -1041,7 +1041,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             else if (permission == AccessRoleTypes.Change_Editor)
             {
                 // Status is closed, can't edit audit
-                if (change.Status.Type == 2)
+                if (change.Status.Type == gSupportEnts.ChangeStatusTypes.Closed)
                     return false;
 
                 if (Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Change_Edit_All) ||
