@@ -177,7 +177,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 if (string.IsNullOrEmpty(this.txtTemplateGuid.Value))
                     this.txtTemplateGuid.Value = Guid.NewGuid().ToString();
 
-                string attachmentsType = 16.ToString();
+                string attachmentsType = ((int)Fenvolia.cSupport.Web.AttachmentTypes.ChangeTemplate).ToString();
                 this.ifraAttachments.Attributes["src"] = Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType=" + attachmentsType + "&Guid=" + this.txtTemplateGuid.Value;
             }
             else

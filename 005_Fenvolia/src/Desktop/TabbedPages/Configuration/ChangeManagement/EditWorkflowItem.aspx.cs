@@ -283,7 +283,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.ChangeManagement
                 }
 
                 string source = string.Empty;
-                source = Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType="+ 16.ToString() + "&Guid=" + txtTemplateGuid.Value;   
+                source = Request.ApplicationPath.TrimEnd('/') + "/Common/Pages/Attachments.aspx?AttachmentType="+ ((int)Fenvolia.cSupport.Web.AttachmentTypes.ChangeTemplate).ToString() + "&Guid=" + txtTemplateGuid.Value;   
                 ifraAttachments.Attributes["src"] = source;
 			}
 			else

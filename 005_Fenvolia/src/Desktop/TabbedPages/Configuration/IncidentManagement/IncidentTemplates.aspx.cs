@@ -251,7 +251,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 if (String.IsNullOrEmpty(txtTemplateGuid.Value))
                     txtTemplateGuid.Value = Guid.NewGuid().ToString();
 
-                int attachmentType = 15;
+                int attachmentType = (int)Fenvolia.cSupport.Web.AttachmentTypes.IncidentTemplate;
                 string attachmentTypeCode = attachmentType.ToString();
                 // The attachments frame is keyed by the template GUID, so files can be attached
                 // before the template has an ID.
