@@ -375,9 +375,7 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
         {
             if (srcRow != null)
             {
-                DataRow row = srcRow;
-
-                txtAssignee.Text = HttpUtility.HtmlEncode(GetColumnValue(row, "ARCH_INCIDENT_ASSIGNEE"));
+                txtAssignee.Text = HttpUtility.HtmlEncode(GetColumnValue(srcRow, "ARCH_INCIDENT_ASSIGNEE"));
             }
         }
 
@@ -385,9 +383,7 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
         {
             if (srcRow != null)
             {
-                DataRow row = srcRow;
-
-                txtGroup.Text = HttpUtility.HtmlEncode(GetColumnValue(row, "ARCH_INCIDENT_GROUP"));
+                txtGroup.Text = HttpUtility.HtmlEncode(GetColumnValue(srcRow, "ARCH_INCIDENT_GROUP"));
             }
         }
 
@@ -395,9 +391,7 @@ namespace Fenvolia.cSupport.Web.UI.ArchivePages.Dialogs
         {
             if (srcRow != null)
             {
-                DataRow row = srcRow;
-
-                ltlClosedBy.Text = HttpUtility.HtmlEncode(GetColumnValue(row, "ARCH_INCIDENT_CLOSED_BY", "System"));
+                ltlClosedBy.Text = HttpUtility.HtmlEncode(GetColumnValue(srcRow, "ARCH_INCIDENT_CLOSED_BY", "System"));
             }
         }
 

@@ -252,8 +252,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                         if (Request.QueryString.Get("id") != null && Request.QueryString.Get("id") != string.Empty)
                         {
-                            var password_toSave = password;
-                            var password_encoded = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password_toSave));
+                            var password_encoded = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password));
 
                             id = GetId();
                             if (id > 0)
@@ -281,8 +280,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                         if (Request.QueryString.Get("id") != null && Request.QueryString.Get("id") != string.Empty)
                         {
-                            var passwordtoSave = password;
-                            var passwordEncrypted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(passwordtoSave));
+                            var passwordEncrypted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password));
 
                             id = GetId();
                             if (id > 0)
