@@ -444,11 +444,11 @@ namespace Fenvolia.WebServices
             loadSpan.CreatedDate.Load = true;
             loadSpan.Description.Load = true;
 
-            Change incident = new Change();
+            Change change = new Change();
 
             try
             {
-                incident = Fenvolia.cSupport.Services.ChangeService.Get(changeID, loadSpan);
+                change = Fenvolia.cSupport.Services.ChangeService.Get(changeID, loadSpan);
             }
             catch (EntryNotFoundException ex)
             {
@@ -461,27 +461,27 @@ namespace Fenvolia.WebServices
             string customerInfo = customerName != string.Empty ? customerName + ", " + customerEmail : customerEmail;
             string noteText = string.Format("Update submitted by {0} via the End User Desktop{1}:\n{2}", customerInfo, attachmentSegment, update);
 
-            //only send audits and emails if the incident exists.
-            if (!incident.IsNew)
+            //only send audits and emails if the change exists.
+            if (!change.IsNew)
             {
                 string message = noteText;
-                string incidentNumber = incident.Number;
+                string changeNumber = change.Number;
 
                 string assigneeEmail = string.Empty;
 
-                if (!incident.Assignee.IsNew)
+                if (!change.Assignee.IsNew)
                 {
-                    assigneeEmail = incident.Assignee.EmailAddress;
+                    assigneeEmail = change.Assignee.EmailAddress;
                 }
-                else if (!incident.Author.IsNew)
+                else if (!change.Author.IsNew)
                 {
-                    assigneeEmail = incident.Author.EmailAddress;
+                    assigneeEmail = change.Author.EmailAddress;
                 }
 
                 //Change audit
                 ChangeAuditHistory changeAuditNote = new ChangeAuditHistory();
                 changeAuditNote.CreatedDate = DateTime.Now;
-                changeAuditNote.ChangeNumber = incidentNumber;
+                changeAuditNote.ChangeNumber = changeNumber;
                 changeAuditNote.Entry = noteText.Replace("<", "&lt;").Replace(">", "&gt;").Trim();
                 changeAuditNote.Owner = new Fenvolia.cSupport.Entities.SupportRepresentative();
 
@@ -516,19 +516,19 @@ namespace Fenvolia.WebServices
                             emailSubject = custom.Subject;
                             if (emailSubject.Trim().Length > 0)
                             {
-                                emailSubject = correspProxy.ReplaceTagsWithValues(incident, emailSubject, update);
+                                emailSubject = correspProxy.ReplaceTagsWithValues(change, emailSubject, update);
                             }
                             emailBody = custom.Message;
                             if (emailBody.Trim().Length > 0)
                             {
                                 emailBody = emailBody.Replace("\r\n", "<br>");
-                                emailBody = correspProxy.ReplaceTagsWithValues(incident, emailBody, update);
+                                emailBody = correspProxy.ReplaceTagsWithValues(change, emailBody, update);
                             }
                         }
                     }
 
                     Email email = new Email();
-                    email.Subject = emailSubject == string.Empty ? string.Format("Update regarding change number {0}", incidentNumber) : emailSubject;
+                    email.Subject = emailSubject == string.Empty ? string.Format("Update regarding change number {0}", changeNumber) : emailSubject;
                     email.To = assigneeEmail;
                     email.Body = emailBody == string.Empty ? message : emailBody;
                     
@@ -548,7 +548,7 @@ namespace Fenvolia.WebServices
                     catch (Exception ex)
                     {
                         FenvoliaException eu = new FenvoliaException("Change Update from EUD notification Failed to send.", ex);
-                        eu.AdditionalInformation.Add("Change Number", incidentNumber);
+                        eu.AdditionalInformation.Add("Change Number", changeNumber);
                         ExceptionManager.Publish(eu);
                     }
                 }
@@ -557,11 +557,11 @@ namespace Fenvolia.WebServices
                 {
                     StringBuilder updateReceivedText = new StringBuilder(string.Empty);
                     updateReceivedText.AppendFormat("Your update to this change has been submitted." + "<br><br><b>Change Details</b><br>");
-                    updateReceivedText.AppendFormat("Change Number: {0}<br>" + "Date/Time Opened: {1}<br><br>", incidentNumber, incident.CreatedDate);
-                    updateReceivedText.AppendFormat("<b>Description</b><br>" + "{0}", incident.Description);
+                    updateReceivedText.AppendFormat("Change Number: {0}<br>" + "Date/Time Opened: {1}<br><br>", changeNumber, change.CreatedDate);
+                    updateReceivedText.AppendFormat("<b>Description</b><br>" + "{0}", change.Description);
                     updateReceivedText.AppendFormat(
                         "<p>Click the following link to view this change:<br><a href=\"{0}\">{0}</a>",
-                        UriProvider.GetUserChangeUrl(incident));
+                        UriProvider.GetUserChangeUrl(change));
 
                     message = updateReceivedText.ToString();
                     
@@ -579,20 +579,20 @@ namespace Fenvolia.WebServices
                                 emailSubject = custom.Subject;
                                 if (emailSubject.Trim().Length > 0)
                                 {
-                                    emailSubject = correspProxy.ReplaceTagsWithValues(incident, emailSubject, update);
+                                    emailSubject = correspProxy.ReplaceTagsWithValues(change, emailSubject, update);
                                 }
                                 emailBody = custom.Message;
                                 if (emailBody.Trim().Length > 0)
                                 {
                                     emailBody = emailBody.Replace("\r\n", "<br>");
-                                    emailBody = correspProxy.ReplaceTagsWithValues(incident, emailBody, update);
+                                    emailBody = correspProxy.ReplaceTagsWithValues(change, emailBody, update);
                                 }
                             }
                         }
 
                         Email email = new Email();
 
-                        email.Subject = emailSubject == string.Empty ? string.Format("[iSupport] Change #{0} Updated", incidentNumber) : emailSubject;
+                        email.Subject = emailSubject == string.Empty ? string.Format("[iSupport] Change #{0} Updated", changeNumber) : emailSubject;
                         email.To = customerEmail;
                         email.Body = emailBody == string.Empty ? message : emailBody;
                         email.From = SysConfig.Global.DefaultOutboundEmailAccount.OutboundReplyToAddress;
@@ -604,7 +604,7 @@ namespace Fenvolia.WebServices
                         catch (Exception ex)
                         {
                             FenvoliaException eu = new FenvoliaException("Change Update from EUD notification to Customer Failed to send.", ex);
-                            eu.AdditionalInformation.Add("Change Number", incidentNumber);
+                            eu.AdditionalInformation.Add("Change Number", changeNumber);
                             ExceptionManager.Publish(eu);
                         }
                     }

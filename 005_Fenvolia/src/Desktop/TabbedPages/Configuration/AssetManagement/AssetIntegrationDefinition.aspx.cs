@@ -794,8 +794,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
             {
                 CustomerLoadSpan displayNameLoadSpan = new CustomerLoadSpan(false);
                 displayNameLoadSpan.DisplayName.Load = true;
-                Customer dispName = new Customer(int.Parse(uxHiddenField_OwnerId.Value), displayNameLoadSpan);
-                uxLabel_DefaultOwner.Text = dispName.DisplayName;
+                Customer owner = new Customer(int.Parse(uxHiddenField_OwnerId.Value), displayNameLoadSpan);
+                uxLabel_DefaultOwner.Text = owner.DisplayName;
                 uxLinkButton_ClearOwner.Style[HtmlTextWriterStyle.Display] = "inline";
             }
         }

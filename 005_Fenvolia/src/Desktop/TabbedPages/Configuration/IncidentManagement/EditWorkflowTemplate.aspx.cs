@@ -1203,8 +1203,8 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.IncidentManagement
                 template.AppendText = true;
             }
 
-            var slaId = new ServiceLevelAgreement(int.Parse(ddlSLAType.SelectedValue));
-            template.SLAID = slaId.Identifier;
+            var sla = new ServiceLevelAgreement(int.Parse(ddlSLAType.SelectedValue));
+            template.SLAID = sla.Identifier;
 
             if (txtDependencyID.Value.Trim() != "")
             {

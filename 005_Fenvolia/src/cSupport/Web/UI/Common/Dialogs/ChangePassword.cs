@@ -189,12 +189,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             #region Email account inbound Password
                             passwordToSave = tbPassword.Text;
                             passwordEncrpted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(passwordToSave)); 
-                            var priority = new Entities.EmailServerAccount(id);
-                            priority.Password = passwordEncrpted;
+                            var account = new Entities.EmailServerAccount(id);
+                            account.Password = passwordEncrpted;
                             try
                             {
                                 success = true;
-                                Services.EmailServerAccountService.Save(priority); 
+                                Services.EmailServerAccountService.Save(account); 
                             }
                             catch
                             {
@@ -212,12 +212,12 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             #region Email account outbound Password
                             passwordToSave = tbPassword.Text;
                             passwordEncrpted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(passwordToSave));
-                            var priority = new Entities.EmailServerAccount(id);
-                            priority.OutboundPassword = passwordEncrpted;
+                            var account = new Entities.EmailServerAccount(id);
+                            account.OutboundPassword = passwordEncrpted;
                             try
                             {
                                 success = true;
-                                Services.EmailServerAccountService.Save(priority);
+                                Services.EmailServerAccountService.Save(account);
                             }
                             catch
                             {
@@ -257,11 +257,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                             id = GetId();
                             if (id > 0)
                             {
-                                var priority = new Entities.InventoryScanDefinition(id);
-                                priority.WMIPassword = password_encoded;
+                                var scanDefinition = new Entities.InventoryScanDefinition(id);
+                                scanDefinition.WMIPassword = password_encoded;
                                 try
                                 {
-                                    Fenvolia.cSupport.Services.InventoryScanDefinitionService.Save(priority);
+                                    Fenvolia.cSupport.Services.InventoryScanDefinitionService.Save(scanDefinition);
                                     success = true;
                                 }
                                 catch

@@ -572,11 +572,11 @@ namespace Fenvolia.cSupport.Web.UI.Common.UserControls
             {
                 uxLinkButton_ProductDescriptionEditItemTemplate.Visible = uxRadToolTip_ProductDescriptionEditItemTemplate.Visible = uxDiv_ProductDescriptionEditItemTemplate.Visible = true;
 
-                VendorProductLoadSpan ppLS = new VendorProductLoadSpan();
-                ppLS.Product.Description.Load = true;
-                ppLS.Product.AllowPartialQuantities.Load = true;
+                VendorProductLoadSpan vpLS = new VendorProductLoadSpan();
+                vpLS.Product.Description.Load = true;
+                vpLS.Product.AllowPartialQuantities.Load = true;
 
-                VendorProduct vendorProduct = VendorProductService.Get(int.Parse(tokens[0]), ppLS);
+                VendorProduct vendorProduct = VendorProductService.Get(int.Parse(tokens[0]), vpLS);
 
                 uxDiv_ProductDescriptionEditItemTemplate.InnerHtml = vendorProduct.Product.Description;
 
