@@ -586,7 +586,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		{
 			string views = Markup("Common/data/FenvoliaDataGridViews.xml");
 			var keys = Regex.Matches(Markup(page), "ViewKey=\"(\\w+)\"").Cast<Match>()
-				.Concat(Regex.Matches(Code("cSupport/Web/UI/Common/Dialogs/ViewRelatedDocuments.cs.cs"), "strView\\s*= \"(\\w*CORRESPONDENCE)\"").Cast<Match>())
+				.Concat(Regex.Matches(Code("cSupport/Web/UI/Common/Dialogs/ViewRelatedDocuments.aspx.cs"), "strView\\s*= \"(\\w*CORRESPONDENCE)\"").Cast<Match>())
 				.Select(m => m.Groups[1].Value).ToList();
 			Assert.NotEmpty(keys);
 			foreach (string key in keys)
@@ -1361,7 +1361,7 @@ namespace Fenvolia.cSupport.Web.Tests
 			{
 				Attribute(Element(Markup("Configuration/Options/dialogs/SelectSupportRep.aspx"), "viwSupportReps"), "ViewKey"),
 				Attribute(Element(Markup("Configuration/Options/Resources/CustomFieldsIframe.aspx"), "viwCustomFields"), "ViewKey"),
-				Regex.Match(Code("cSupport/Web/UI/Configuration/Options/dialogs/SelectAsset.cs.cs"), "ViewKey = \"(\\w+)\"").Groups[1].Value,
+				Regex.Match(Code("cSupport/Web/UI/Configuration/Options/dialogs/SelectAsset.aspx.cs"), "ViewKey = \"(\\w+)\"").Groups[1].Value,
 			};
 			foreach (string key in keys)
 			{
