@@ -8,7 +8,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 {
     /// <summary>
     /// The customer panel, the effective SLA and the history of the incident page, written as the
-    /// change page (ChangePage.2.cs, ChangePage.3.aspx.cs, ChangePage.9.aspx.cs) writes them.
+    /// change page (ChangePage.PostBackAndLoad.cs, ChangePage.InitTicket.aspx.cs, ChangePage.Approvals.aspx.cs) writes them.
     /// </summary>
     public partial class IncidentPage
     {

@@ -14,8 +14,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 {
     /// <summary>
     /// The first load of a new or existing problem, its custom fields, assignee and date details,
-    /// and the controls its rep may not change, written as the change page (ChangePage.3.aspx.cs,
-    /// ChangePage.7.aspx.cs, ChangePage.8.aspx.cs) writes its own.
+    /// and the controls its rep may not change, written as the change page (ChangePage.InitTicket.aspx.cs,
+    /// ChangePage.SaveDialog.aspx.cs, ChangePage.RelatedWorkItems.aspx.cs) writes its own.
     /// </summary>
     public partial class ProblemPage
     {

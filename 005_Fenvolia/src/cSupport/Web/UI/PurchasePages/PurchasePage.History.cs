@@ -6,7 +6,7 @@ using Fenvolia.cSupport.Enums;
 namespace Fenvolia.cSupport.Web.UI.PurchasePages
 {
     /// <summary>
-    /// The history options of the purchase page, written as the change page (ChangePage.2.cs)
+    /// The history options of the purchase page, written as the change page (ChangePage.PostBackAndLoad.cs)
     /// reads its own.
     /// </summary>
     public partial class PurchasePage

@@ -10,7 +10,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
     /// <summary>
     /// The history, the opened and modified details, the save dialog's work history and the
     /// notifications of the purchase page, written as the problem page (ProblemPage.2.aspx.cs,
-    /// ProblemPage.3.aspx.cs) and the change page (ChangePage.7.aspx.cs) write theirs.
+    /// ProblemPage.3.aspx.cs) and the change page (ChangePage.SaveDialog.aspx.cs) write theirs.
     /// </summary>
     public partial class PurchasePage
     {
