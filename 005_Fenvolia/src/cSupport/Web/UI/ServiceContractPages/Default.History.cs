@@ -11,7 +11,7 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
 {
     /// <summary>
     /// The status list, the days open and the history of the service contract page, written as
-    /// the incident page (IncidentPage.4.aspx.cs), the SLA page (ServiceLevelAgreementPage.Helpers.aspx.cs) and
+    /// the incident page (IncidentPage.ExistingTicketAndMenus.aspx.cs), the SLA page (ServiceLevelAgreementPage.Helpers.aspx.cs) and
     /// the change page (ChangePage.PostBackAndLoad.cs) write theirs.
     /// </summary>
     public partial class Default
