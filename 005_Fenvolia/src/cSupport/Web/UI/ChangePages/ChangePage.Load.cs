@@ -14,7 +14,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 {
     /// <summary>
     /// The loading of a saved change into the page, the reverse of HandlePostBack
-    /// (ChangePage.PostBackAndLoad.cs), written as the problem page (ProblemPage.3.cs) loads its own, and the
+    /// (ChangePage.PostBackAndLoad.cs), written as the problem page (ProblemPage.FieldsAndMenus.cs) loads its own, and the
     /// small helpers the change page's pieces call.
     /// </summary>
     public partial class ChangePage

@@ -9,8 +9,8 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 {
     /// <summary>
     /// The history, the opened and modified details, the save dialog's work history and the
-    /// notifications of the purchase page, written as the problem page (ProblemPage.2.aspx.cs,
-    /// ProblemPage.3.aspx.cs) and the change page (ChangePage.SaveDialog.aspx.cs) write theirs.
+    /// notifications of the purchase page, written as the problem page (ProblemPage.Save.aspx.cs,
+    /// ProblemPage.RelatedWorkItems.aspx.cs) and the change page (ChangePage.SaveDialog.aspx.cs) write theirs.
     /// </summary>
     public partial class PurchasePage
     {
