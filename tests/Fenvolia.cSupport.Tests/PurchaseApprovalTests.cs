@@ -28,7 +28,7 @@ namespace Fenvolia.cSupport.Tests
 			int purchase = Convert.ToInt32(this.db.Scalar("INSERT INTO [PURCHASES] ([NUMBER], [DT_CREATED], [ID_STATUS], [ID_TEMPLATE]) VALUES ('4102', @p0, 1, @p1); SELECT SCOPE_IDENTITY()", DateTime.Now, template));
 			int admin = Convert.ToInt32(this.db.Scalar("SELECT [ID] FROM [REPS] WHERE [LOGIN] = 'admin'"));
 
-			// The fields of the load span that PurchasePage.2.aspx.cs builds for the button which are read before the workflow is reached.
+			// The fields of the load span that PurchasePage.Approvals.aspx.cs builds for the button which are read before the workflow is reached.
 			PurchaseLoadSpan loadSpan = new PurchaseLoadSpan(false);
 			loadSpan.Number.Load = true;
 			loadSpan.Status.Label.Load = true;

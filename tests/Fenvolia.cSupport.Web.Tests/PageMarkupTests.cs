@@ -145,7 +145,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[InlineData("Common/userControls/PurchaseProductViewer.ascx", "cSupport/Web/UI/Common/UserControls/PurchaseProductViewer.ascx.cs")]
 		[InlineData("Common/userControls/WorkItemSelect.ascx", "cSupport/Web/UI/Common/UserControls/WorkItemSelect.ascx.cs")]
 		[InlineData("Common/userControls/ServiceContractSelect.ascx", "cSupport/Web/UI/Common/UserControls/ServiceContractSelect.ascx.cs")]
-		[InlineData("Purchase/Default.aspx", "cSupport/Web/UI/PurchasePages/PurchasePage.2.aspx.cs")]
+		[InlineData("Purchase/Default.aspx", "cSupport/Web/UI/PurchasePages/PurchasePage.Approvals.aspx.cs")]
 		[InlineData("Problem/Default.aspx", "cSupport/Web/UI/ProblemPages/ProblemPage.Toolbar.cs")]
 		[InlineData("Common/userControls/AssetSelect.ascx", "cSupport/Web/UI/Common/UserControls/AssetSelect.ascx.cs")]
 		[InlineData("KBase/dialogs/Feedback.aspx", "cSupport/Web/UI/KBasePages/Dialogs/Feedback.aspx.cs")]

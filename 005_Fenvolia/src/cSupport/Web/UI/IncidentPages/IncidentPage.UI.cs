@@ -15,7 +15,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
     /// <summary>
     /// The states of the incident page (open, pending approval, closed), reopening, the schedule
     /// kept in the hidden fields and the customer's ticket counts, written as the change page
-    /// (ChangePage.UI.aspx.cs, ChangePage.SaveDialog.aspx.cs) and the purchase page (PurchasePage.6.cs)
+    /// (ChangePage.UI.aspx.cs, ChangePage.SaveDialog.aspx.cs) and the purchase page (PurchasePage.Template.cs)
     /// write theirs.
     /// </summary>
     public partial class IncidentPage
