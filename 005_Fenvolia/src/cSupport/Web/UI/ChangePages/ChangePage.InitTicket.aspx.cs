@@ -231,7 +231,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 				if( Config.SysConfig.Global.UseServiceContracts && Config.SysConfig.ServiceContract.UseWithChanges )
 				{
 					// Make sure that a service contract is selected
-					string src = string.Format( "WorkItem.selectNewServiceContract({0});", 64 );
+					string src = string.Format( "WorkItem.selectNewServiceContract({0});", (int)EntityTypes.Change );
 					// This runs in the browser after the page loads and asks the user to pick a
 					// service contract for the newly set customer.
 					ScriptManager.RegisterStartupScript( Page, Page.GetType(), "promptForServiceContract", src, true );

@@ -160,8 +160,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 //Loop through our incidents
                 foreach (Incident incident in incidents)
                 {
-                    if (incident.Status.Type == 1
-                        || incident.Status.Type == 4)
+                    if (incident.Status.Type == IncidentStatusTypes.Open
+                        || incident.Status.Type == IncidentStatusTypes.Suspended)
                     {
                         if (incident.IsPendingApproval)
                         {
@@ -244,7 +244,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
             Problem problem = CurrentChange.AssociatedProblems[0];
 
-            if (problem.Status.Type == 1)
+            if (problem.Status.Type == ProblemStatusTypes.Open)
             {
                 if (SysConfig.Problem.CloseIncidentOnProblemClose)
                 {
@@ -293,7 +293,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
         private void HandlePermissions()
         {
-            if (CurrentChange.Status.Type != 2)
+            if (CurrentChange.Status.Type != ChangeStatusTypes.Closed)
             {
                 uxLinkButton_RemoveRelatedIncidents.Visible = true;
             }

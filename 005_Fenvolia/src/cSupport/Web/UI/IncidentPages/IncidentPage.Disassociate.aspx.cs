@@ -68,15 +68,15 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     // silently left linked.
                     switch (typeInt)
                     {
-                        case 32:
+                        case EntityTypes.Problem:
                             workItemProblemNumber.Add( int.Parse( tokens[0] ) );
                             break;
 
-                        case 64:
+                        case EntityTypes.Change:
                             workItemChangeNumber.Add(int.Parse(tokens[0]) );
                             break;
 
-                        case 128:
+                        case EntityTypes.Purchase:
                             workItemPurchaseOrderNumber.Add(int.Parse(tokens[0]));
                             break;
                     }

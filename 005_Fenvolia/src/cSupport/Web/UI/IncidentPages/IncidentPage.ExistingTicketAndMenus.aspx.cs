@@ -381,7 +381,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 				}
 
 				uxLinkButton_AssociateExistingProblem.Visible = true;
-				uxLinkButton_AssociateExistingProblem.OnClientClick = $"javascript:WorkItem.addWorkItems('{txtProblemIdFromCategory.ClientID}', {16}, {32}, false); return false;";
+				uxLinkButton_AssociateExistingProblem.OnClientClick = $"javascript:WorkItem.addWorkItems('{txtProblemIdFromCategory.ClientID}', {(int)EntityTypes.Incident}, {(int)EntityTypes.Problem}, false); return false;";
 			}
 			else
 			{

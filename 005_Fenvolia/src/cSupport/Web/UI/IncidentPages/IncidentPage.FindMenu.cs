@@ -265,7 +265,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
         {
             // This value is passed as both the second and the third argument of every addWorkItems
             // call below.
-            const int incidentWorkItemType = 16;
+            const int incidentWorkItemType = EntityTypes.Incident;
             // isNew is true only for the "All" variant. Status filtering is then switched off
             // (false) and 0 is sent in place of a status. For Open, the filter flag is true and
             // the Open enum's integer is sent.

@@ -561,7 +561,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     oNotification.InitiatingSupportRep = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                     oNotification.ServiceContract = new Entities.ServiceContract(CurrentIncident.ServiceContract.Identifier);
                     oNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
-                    oNotification.Message = String.Format("{0}:{1}", 16.ToString(), CurrentIncident.Identifier);
+                    oNotification.Message = String.Format("{0}:{1}", ((int)EntityTypes.Incident).ToString(), CurrentIncident.Identifier);
                     // Swarm #12666 - also set the guid
                     oNotification.Guid = Guid.NewGuid();
                     ServiceContractNotificationService.Save(oNotification);
@@ -699,7 +699,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents)
             {
                 sbScript.Append(Environment.NewLine);
-                sbScript.Append(String.Format("WorkItem.selectNewServiceContract({0});", 16));
+                sbScript.Append(String.Format("WorkItem.selectNewServiceContract({0});", (int)EntityTypes.Incident));
                 // the service contract dialog is displayed instead of the open ticket dialog
                 // since there can only be one of these dialogs at a time
                 //

@@ -301,7 +301,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
                 if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents)
                 {
-                    ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "promptForServiceContract", string.Format("WorkItem.selectNewServiceContract({0});", 16), true);
+                    ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "promptForServiceContract", string.Format("WorkItem.selectNewServiceContract({0});", (int)EntityTypes.Incident), true);
 
                     //this line is required in asp.net version new incidents.
                     uxServiceContractInfo.Enabled = true;

@@ -335,7 +335,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 {
                     if (!string.IsNullOrEmpty(Request.QueryString["ProblemID"]))
                     {
-                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceProblem", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentIncident.Identifier, 32, 16), true);
+                        ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "updateSourceProblem", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentIncident.Identifier, (int)EntityTypes.Problem, (int)EntityTypes.Incident), true);
 
                         ProblemLoadSpan problemLoadSpan = new ProblemLoadSpan();
                         problemLoadSpan.Number.Load = true;
@@ -350,7 +350,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     else if (!string.IsNullOrEmpty(Request.QueryString["ChangeID"]))
                     {
                         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(),
-                            "updateSourceChange", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentIncident.Identifier, 64, 16), true);
+                            "updateSourceChange", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentIncident.Identifier, (int)EntityTypes.Change, (int)EntityTypes.Incident), true);
 
                         ChangeLoadSpan changeLoadSpan = new ChangeLoadSpan();
                         changeLoadSpan.Number.Load = true;
@@ -365,7 +365,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     else if (!string.IsNullOrEmpty(Request.QueryString["PurchaseID"]))
                     {
                         ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(),
-                            "updateSourcePurchase", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentIncident.Identifier, 128, 16), true);
+                            "updateSourcePurchase", string.Format("WorkItem.returnNewWorkItem({0}, {1}, {2})", CurrentIncident.Identifier, (int)EntityTypes.Purchase, (int)EntityTypes.Incident), true);
 
                         PurchaseLoadSpan purchaseLoadSpan = new PurchaseLoadSpan();
                         purchaseLoadSpan.Number.Load = true;
@@ -398,7 +398,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                             scNotification.ServiceContract = new ServiceContract(CurrentIncident.ServiceContract.Identifier);
                             scNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
                             scNotification.Message = string.Format("{0}:{1}",
-                                16,
+                                (int)EntityTypes.Incident,
                                 CurrentIncident.Identifier);
 
                             ServiceContract newServiceContract = new ServiceContract(CurrentIncident.ServiceContract.Identifier, CurrentIncident.ServiceContract.LoadSpan);

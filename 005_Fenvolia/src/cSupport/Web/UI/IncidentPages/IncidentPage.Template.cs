@@ -272,7 +272,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
 
 			IncidentAuditHistory ncih = new IncidentAuditHistory();
 			ncih.CreatedDate = pxa.AcknowledgmentDate;
-			ncih.Entry = String.Format("- {0} acknowledged.", CurrentIncident.Status.Type == 16 ? "Ticket" : "Incident");
+			ncih.Entry = String.Format("- {0} acknowledged.", CurrentIncident.Status.Type == IncidentStatusTypes.Scheduled ? "Ticket" : "Incident");
 			ncih.IncidentNumber = CurrentIncident.Number;
 			ncih.Owner = CurrentIncident.Assignee;
 			IncidentAuditHistoryService.Save(ncih);

@@ -210,15 +210,15 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
               splitID = currentString.Split(separator.ToCharArray());
               int tempEntityID = int.Parse(splitID[1]);
               //based on the string split "EntityID" - we can determin which list to place the number in
-              if (tempEntityID == 16)
+              if (tempEntityID == EntityTypes.Incident)
               {
                   IncidentEntityID.Add(int.Parse(splitID[0]));
               }
-              else if (tempEntityID == 64)
+              else if (tempEntityID == EntityTypes.Change)
               {
                   ChangeEntityID.Add(int.Parse(splitID[0]));
               }
-              else if (tempEntityID == 128)
+              else if (tempEntityID == EntityTypes.Purchase)
               {
                   PurchaseEntityID.Add(int.Parse(splitID[0]));
               }
