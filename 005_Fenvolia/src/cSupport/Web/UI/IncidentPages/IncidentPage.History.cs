@@ -562,7 +562,7 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     oNotification.ServiceContract = new Entities.ServiceContract(CurrentIncident.ServiceContract.Identifier);
                     oNotification.ServiceContractEvent = ServiceContractNotificationEvent.ContractDecremented;
                     oNotification.Message = String.Format("{0}:{1}", ((int)EntityTypes.Incident).ToString(), CurrentIncident.Identifier);
-                    // Swarm #12666 - also set the guid
+                    // also set the guid
                     oNotification.Guid = Guid.NewGuid();
                     ServiceContractNotificationService.Save(oNotification);
                     //add the audit entry
@@ -715,7 +715,6 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                 Customer customer = CustomerService.Get(Int32.Parse(uxHiddenField_CustomerId.Value), loadSpan);
                 int count = customer.Companies.Count;
             }
-            // swarm # 9141 
             if (SysConfig.Incident.Features.DisplayOpenTicketCustPrompt && uxLabel_OpenTicketCount.Text != "0" && !serviceContractsDialogDisplayed) 
             {
                 // The prompt is skipped when the label shows "0" or the service contract dialog
