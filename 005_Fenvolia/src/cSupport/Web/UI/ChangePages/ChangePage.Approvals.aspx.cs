@@ -418,7 +418,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
             // The page is reloaded by a GET for the same change id, which drops all postback
             // state.
             string reloadUrl = string.Format("{0}?ID={1}",
-                Request.Url.AbsolutePath.ToString(),
+                Request.Url.AbsolutePath,
                 CurrentChange.Identifier.ToString());
             // Passing true ends the response here, so no code after this call runs.
             Response.Redirect(reloadUrl, true);

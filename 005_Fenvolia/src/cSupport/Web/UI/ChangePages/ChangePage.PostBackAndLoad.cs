@@ -121,7 +121,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
 
             List<int> tempIds = new List<int>();
-            String items = uxHiddenField_RelatedIncidentIds.Value.ToString();
+            String items = uxHiddenField_RelatedIncidentIds.Value;
             foreach (String item in items.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
             {
                 tempIds.Add(int.Parse(item));

@@ -41,7 +41,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // unset.
                 originalChange = new Change();
                 // Scheduled changes get no Created event or GeneratedDate at this point.
-                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Scheduled)
+                if (CurrentChange.Status.Type != ChangeStatusTypes.Scheduled)
                 {
                     notifyEvent = ChangeNotificationEvent.Created;
                     CurrentChange.GeneratedDate = CurrentChange.CreatedDate;
@@ -123,8 +123,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
  
                 // This step runs only on the transition into Closed. Saving an already closed
                 // change again writes no second close history and does not re-close related items.
-                if ((((ChangeStatus)CurrentChange.Status).Type   == ChangeStatusTypes.Closed)
-                    &&(((ChangeStatus)originalChange.Status).Type != ChangeStatusTypes.Closed))
+                if ((CurrentChange.Status.Type   == ChangeStatusTypes.Closed)
+                    &&(originalChange.Status.Type != ChangeStatusTypes.Closed))
                 {
                     ChangeCustomerWorkHistory cwh = new ChangeCustomerWorkHistory();
                     PopulateCommonHistoryProperties(cwh, DateTime.Now, HISTORY_CHANGE_CLOSED);
@@ -177,8 +177,8 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // This is the reverse transition, from Closed back to open. Route count, missed
                 // emergency escalations and the exceeded statuses start again from zero or None,
                 // so escalation treats the reopened change as fresh.
-                if ((((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Closed) && 
-                    (((ChangeStatus)originalChange.Status).Type == ChangeStatusTypes.Closed))
+                if ((CurrentChange.Status.Type != ChangeStatusTypes.Closed) && 
+                    (originalChange.Status.Type == ChangeStatusTypes.Closed))
                 {
                     //reset the route count back to zero
                     CurrentChange.RouteCount = 0;
@@ -293,7 +293,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // A conversion date is recorded only when the status is Schedule, the schedule's
                 // start date was edited, and the schedule type is Simple.
-                bool convertChangeToSchedule = ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Scheduled && uxScheduleSetup1.CurrentSchedule.LoadSpan.StartDate.State == LoadSpanState.Dirty && uxScheduleSetup1.CurrentSchedule.ScheduleType == ScheduleType.Single;
+                bool convertChangeToSchedule = CurrentChange.Status.Type == ChangeStatusTypes.Scheduled && uxScheduleSetup1.CurrentSchedule.LoadSpan.StartDate.State == LoadSpanState.Dirty && uxScheduleSetup1.CurrentSchedule.ScheduleType == ScheduleType.Single;
                 if (convertChangeToSchedule)
                 {
                     CurrentChange.ConversionDate = uxScheduleSetup1.CurrentSchedule.StartDate;
@@ -380,7 +380,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 }
 
                 // save schedule, if need
-                if (((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Scheduled)
+                if (CurrentChange.Status.Type == ChangeStatusTypes.Scheduled)
                 {
                     // The schedule is saved only when something in it was edited.
                     if (uxScheduleSetup1.CurrentSchedule.LoadSpan.IsDirty)
@@ -419,10 +419,10 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                 // Scheduled changes are left out of workflow handling. For workflow templates,
                 // either a new workflow is built for an open change with none, or the change's
                 // item is completed when the change closes.
-                if (((ChangeTemplate)CurrentChange.Template).IsWorkflowTemplate && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Scheduled)
+                if (CurrentChange.Template.IsWorkflowTemplate && CurrentChange.Status.Type != ChangeStatusTypes.Scheduled)
                 {
                     // if there is no workflow associated with this change, and the change is not closed
-                    if (CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Closed)
+                    if (CurrentChange.Workflow.IsNew && CurrentChange.Status.Type != ChangeStatusTypes.Closed)
                     {
                         // there was no workflow came into creation, however we need to generate a new one
                         ChangeWorkflow wf = new ChangeWorkflow();
@@ -520,7 +520,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                         uxHiddenField_WorkflowHierarchyId.Value = wf.Identifier.ToString();
                     }
                     // if there is a workflow associated with this change but is now closed
-                    else if (!CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Closed)
+                    else if (!CurrentChange.Workflow.IsNew && CurrentChange.Status.Type == ChangeStatusTypes.Closed)
                     {
                         ChangeWorkflowHierarchy wfh = new ChangeWorkflowHierarchy();
                         ChangeWorkflow wf = new ChangeWorkflow(CurrentChange.Workflow.Identifier, CurrentChange.LoadSpan.Workflow);
@@ -550,7 +550,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
                  
                 }                
                 // if the status switched
-                else if (!CurrentChange.Workflow.IsNew && ((ChangeStatus)CurrentChange.Status).Type == ChangeStatusTypes.Closed )
+                else if (!CurrentChange.Workflow.IsNew && CurrentChange.Status.Type == ChangeStatusTypes.Closed )
                 {
                     ChangeWorkflowHierarchy wfh = new ChangeWorkflowHierarchy();
                     ChangeWorkflow wf = new ChangeWorkflow(CurrentChange.Workflow.Identifier, CurrentChange.LoadSpan.Workflow);
@@ -659,7 +659,7 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
                 // Contract usage is adjusted only for non-scheduled changes, and only when both
                 // service-contract settings are on.
-                if (((ChangeStatus)CurrentChange.Status).Type != ChangeStatusTypes.Scheduled)
+                if (CurrentChange.Status.Type != ChangeStatusTypes.Scheduled)
                 { 
                     // process the service contract association/changes.
                     if (Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.UseServiceContracts

@@ -115,19 +115,19 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
             CurrentIncident.Group = new Group(GetIntFieldValue(uxHiddenField_GroupId));
             CurrentIncident.Author = new SupportRepresentative(GetIntFieldValue(uxHiddenField_AuthorId));
             var intlist = new List<int>();
-            foreach (string x in uxHiddenField_AssociatedChangeIds.Value.ToString().Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string x in uxHiddenField_AssociatedChangeIds.Value.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
             {
                 intlist.Add(Int32.Parse(x));
             }
             CurrentIncident.AssociatedChanges = ChangeCollectionService.Get(intlist.ToArray<int>(), CurrentIncident.AssociatedChanges.LoadSpan);
             var intlist2 = new List<int>();
-            foreach (string x in uxHiddenField_AssociatedPurchaseIds.Value.ToString().Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string x in uxHiddenField_AssociatedPurchaseIds.Value.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
             {
                 intlist2.Add(Int32.Parse(x));
             }
             CurrentIncident.AssociatedPurchases = PurchaseCollectionService.Get(intlist2.ToArray<int>(), CurrentIncident.AssociatedPurchases.LoadSpan);
             var intlist3 = new List<int>();
-            foreach (string x in txtProblemIdFromCategory.Value.ToString().Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string x in txtProblemIdFromCategory.Value.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
             {
                 intlist3.Add(Int32.Parse(x));
             }

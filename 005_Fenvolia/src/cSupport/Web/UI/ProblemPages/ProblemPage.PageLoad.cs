@@ -368,7 +368,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
       #region AssociatedIncidents
       List<int> associatedIncidentIds = new List<int>();
-      string assocIds = uxHiddenField_RelatedIncidentIds.Value.ToString();
+      string assocIds = uxHiddenField_RelatedIncidentIds.Value;
 
       foreach (string s in assocIds.Split(new[] {","}, StringSplitOptions.RemoveEmptyEntries))
         associatedIncidentIds.Add(int.Parse(s));
@@ -380,7 +380,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
       #region AssociatedChanges
 
       List<int> associatedChangeIds = new List<int>();
-      string changeIds = uxHiddenField_RelatedChangeIds.Value.ToString();
+      string changeIds = uxHiddenField_RelatedChangeIds.Value;
 
       foreach (string s in changeIds.Split(new[] { "," }, StringSplitOptions.RemoveEmptyEntries))
         associatedChangeIds.Add(int.Parse(s));
@@ -392,7 +392,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
       #region AssociatedPurchases
       List<int> associatedPurchaseIds = new List<int>();
-      string purchaseIds = uxHiddenField_AssociatedPurchaseIds.Value.ToString();
+      string purchaseIds = uxHiddenField_AssociatedPurchaseIds.Value;
 
       foreach(string s in purchaseIds.Split(new[] {","}, StringSplitOptions.RemoveEmptyEntries))
         associatedPurchaseIds.Add(int.Parse(s));

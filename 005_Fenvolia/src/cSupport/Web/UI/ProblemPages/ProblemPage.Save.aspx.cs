@@ -122,7 +122,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
 
                 CurrentProblem.AssociatedConfigurationItems = uxAssociatedConfigurationItems.CurrentConfigurationItems;
 
-                if (CurrentProblem.Status.Type == Convert.ToInt64(ProblemStatusTypes.Closed) && currentProblemClone.Status.Type != Convert.ToInt64(ProblemStatusTypes.Closed))
+                if (CurrentProblem.Status.Type == ProblemStatusTypes.Closed && currentProblemClone.Status.Type != ProblemStatusTypes.Closed)
                 {
                     CurrentProblem.ClosedBy = new SupportRepresentative(CurrentRepProxyService.SupportRepresentative.Identifier);
                     CurrentProblem.ClosedDate = saveTime;
@@ -237,7 +237,7 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 HandleSaveDialogWorkHistory();
 
                 // in case the problem was resolved and knowledge base entry was requested
-                if (CurrentProblem.Status.Type == Convert.ToInt64(ProblemStatusTypes.Closed) &&
+                if (CurrentProblem.Status.Type == ProblemStatusTypes.Closed &&
                     Boolean.Parse(uxHiddenField_SaveKbaseEntry.Value))
                 {
                     CopyProblemToKnowledgeBase(saveTime);
@@ -407,8 +407,8 @@ namespace Fenvolia.cSupport.Web.UI.ProblemPages
                 foreach (Incident incident in CurrentProblem.AssociatedIncidents)
                 {
                     // we only do work for incident that are open or in progress
-                    if (incident.Status.Type == Convert.ToInt64(IncidentStatusTypes.Open) ||
-                        incident.Status.Type == Convert.ToInt64(IncidentStatusTypes.InProgress))
+                    if (incident.Status.Type == IncidentStatusTypes.Open ||
+                        incident.Status.Type == IncidentStatusTypes.InProgress)
                     {
                         if (incident.IsPendingApproval)
                         {

@@ -102,7 +102,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 			//set associated incidents
 			System.Collections.Generic.List<int> incidentIds = new List<int>();
-			string AssociatedIncidentIds = this.uxHiddenField_AssociatedIncidentIds.Value.ToString();
+			string AssociatedIncidentIds = this.uxHiddenField_AssociatedIncidentIds.Value;
 			foreach (string incidentId in AssociatedIncidentIds.Split(new string[] { "," }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				incidentIds.Add(int.Parse(incidentId));
@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 			//set associated problems
 			System.Collections.Generic.List<int> problemIds = new List<int>();
-			string AssociatedProblemIds = this.uxHiddenField_AssociatedProblemIds.Value.ToString();
+			string AssociatedProblemIds = this.uxHiddenField_AssociatedProblemIds.Value;
 			foreach (string problemId in AssociatedProblemIds.Split(new string[] { "," }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				problemIds.Add(int.Parse(problemId));
@@ -120,7 +120,7 @@ namespace Fenvolia.cSupport.Web.UI.PurchasePages
 
 			//set associated changes
 			System.Collections.Generic.List<int> changeIds = new List<int>();
-			string AssociatedChangeIds = this.uxHiddenField_AssociatedChangeIds.Value.ToString();
+			string AssociatedChangeIds = this.uxHiddenField_AssociatedChangeIds.Value;
 			foreach (string changeId in AssociatedChangeIds.Split(new string[] { "," }, System.StringSplitOptions.RemoveEmptyEntries))
 			{
 				changeIds.Add(int.Parse(changeId));
