@@ -80,19 +80,16 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
 
         protected void uxGridView_RelatedIncidents_DataBound(object sender, EventArgs e)
         {
-            int changeIncidentId = CurrentChange.SourceIncident.Identifier;
-            var incidentId = changeIncidentId.ToString();
-            var purchaseId = (CurrentChange.SourcePurchase.Identifier).ToString();
+            var incidentId = CurrentChange.SourceIncident.Identifier.ToString();
+            var purchaseId = CurrentChange.SourcePurchase.Identifier.ToString();
 
             foreach (GridViewRow gridViewRow in ((GridView)sender).Rows)
             {
                 if (gridViewRow.RowType == DataControlRowType.DataRow)
                 {
-                    string delimStr = ":";
-                    char[] delimiter = delimStr.ToCharArray();
                     // The data key has the form "id:type", e.g. "42:3", which gives id "42" and
                     // the EntityTypes value cast from 3. A key without a colon throws here.
-                    var values = ((GridView)sender).DataKeys[gridViewRow.DataItemIndex][0].ToString().Split(delimiter);
+                    var values = ((GridView)sender).DataKeys[gridViewRow.DataItemIndex][0].ToString().Split(':');
                     string workItemId = values[0];
                     var workItemType = (EntityTypes)int.Parse(values[1]);
                     LinkButton workIdLink = gridViewRow.FindControl("uxLinkButton_Number") as LinkButton;
@@ -202,24 +199,15 @@ namespace Fenvolia.cSupport.Web.UI.ChangePages
         private void PlaceCWHNotificationsInQueue(ChangeNotificationEvent events, ChangeCustomerWorkHistory notification)
         {
             ChangeNotification changeNotification = new ChangeNotification();
-            string auth = CurrentChange.Author.Identifier.ToString();
-            string oldAssigneeStr = CurrentChange.PreviousAssignee.Identifier.ToString();
-            string assigneeStr = CurrentChange.Assignee.Identifier.ToString();
-            string origId = CurrentChange.Identifier.ToString();
 
-            int assigneeIntId = (assigneeStr != string.Empty) ? int.Parse(assigneeStr) : 0;
-            int changeIntId = (origId != string.Empty) ? int.Parse(origId) : 0;
-
-            changeNotification.Assignee = new SupportRepresentative(assigneeIntId);
+            changeNotification.Assignee = new SupportRepresentative(CurrentChange.Assignee.Identifier);
             changeNotification.InitiatingSupportRep = new SupportRepresentative(Proxy.CurrentRepProxyService.SupportRepresentative.Identifier);
             changeNotification.ChangeNumber = CurrentChange.Number;
-            changeNotification.Change = new Change(changeIntId);
+            changeNotification.Change = new Change(CurrentChange.Identifier);
 
-            int idAuth = (auth != string.Empty) ? int.Parse(auth) : 0;
-            changeNotification.Author = new SupportRepresentative(idAuth);
+            changeNotification.Author = new SupportRepresentative(CurrentChange.Author.Identifier);
 
-            int idOldAssignee = (oldAssigneeStr != string.Empty) ? int.Parse(oldAssigneeStr) : 0;
-            changeNotification.OldAssignee = new SupportRepresentative(idOldAssignee);
+            changeNotification.OldAssignee = new SupportRepresentative(CurrentChange.PreviousAssignee.Identifier);
 
             changeNotification.DateCreated = DateTime.Now;
 
