@@ -145,7 +145,7 @@ namespace Fenvolia.cSupport.Providers.Generated
                 // falls through to the null return.
                 if ((reader != null) && (reader.Read()))
                 {
-                    return LoadFromReader(new Fenvolia.cSupport.Entities.ServiceLevelAgreement((System.Int32) DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
+                    return LoadFromReader(new Fenvolia.cSupport.Entities.ServiceLevelAgreement(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan), reader);
                 }
             }
             catch (SqlException exception)
@@ -231,7 +231,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 					do {
                         // A new entity is created for each row from its ID column and shares the
                         // same load span.
-                        holder = new Fenvolia.cSupport.Entities.ServiceLevelAgreement((System.Int32) DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
+                        holder = new Fenvolia.cSupport.Entities.ServiceLevelAgreement(DataAccessHelper.GetValueFromReader(reader, "ID", 0), loadSpan);
                         collection.Add(LoadFromReader(holder, reader));
 					} while (reader.Read());
 					collection.IsLoading = false;
@@ -438,7 +438,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 				reader = GetReader(loadSpan, entityQuery);
 				if (reader != null && reader.Read())
 				{
-					Fenvolia.cSupport.Entities.ServiceLevelAgreement duplicateEntity = new Fenvolia.cSupport.Entities.ServiceLevelAgreement((Int32)DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
+					Fenvolia.cSupport.Entities.ServiceLevelAgreement duplicateEntity = new Fenvolia.cSupport.Entities.ServiceLevelAgreement(DataAccessHelper.GetValueFromReader(reader, DataDefinitionsBase.Identifier, 0), loadSpan);
 					return this.LoadFromReader(duplicateEntity, reader);
 				}
 
@@ -480,677 +480,677 @@ namespace Fenvolia.cSupport.Providers.Generated
 				int navigationPropertyIdentifierValue;
 				if (serviceLevelAgreement.LoadSpan.Name.Load && serviceLevelAgreement.LoadSpan.Name.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.Name = (string)DataAccessHelper.GetValueFromReader(reader, "SLA_NAME", string.Empty);
+					serviceLevelAgreement.Name = DataAccessHelper.GetValueFromReader(reader, "SLA_NAME", string.Empty);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.IsDefault.Load && serviceLevelAgreement.LoadSpan.IsDefault.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.IsDefault = (bool)DataAccessHelper.GetValueFromReader(reader, "SLA_IS_DEFAULT", false);
+					serviceLevelAgreement.IsDefault = DataAccessHelper.GetValueFromReader(reader, "SLA_IS_DEFAULT", false);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SundayStartTime.Load && serviceLevelAgreement.LoadSpan.SundayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SundayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_START", 0);
+					serviceLevelAgreement.SundayStartTime = DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SundayEndTime.Load && serviceLevelAgreement.LoadSpan.SundayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SundayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_END", 0);
+					serviceLevelAgreement.SundayEndTime = DataAccessHelper.GetValueFromReader(reader, "SUN_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.MondayStartTime.Load && serviceLevelAgreement.LoadSpan.MondayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.MondayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "MON_TIME_START", 0);
+					serviceLevelAgreement.MondayStartTime = DataAccessHelper.GetValueFromReader(reader, "MON_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.MondayEndTime.Load && serviceLevelAgreement.LoadSpan.MondayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.MondayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "MON_TIME_END", 0);
+					serviceLevelAgreement.MondayEndTime = DataAccessHelper.GetValueFromReader(reader, "MON_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.TuesdayStartTime.Load && serviceLevelAgreement.LoadSpan.TuesdayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.TuesdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_START", 0);
+					serviceLevelAgreement.TuesdayStartTime = DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.TuesdayEndTime.Load && serviceLevelAgreement.LoadSpan.TuesdayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.TuesdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_END", 0);
+					serviceLevelAgreement.TuesdayEndTime = DataAccessHelper.GetValueFromReader(reader, "TUE_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.WednesdayStartTime.Load && serviceLevelAgreement.LoadSpan.WednesdayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.WednesdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "WED_TIME_START", 0);
+					serviceLevelAgreement.WednesdayStartTime = DataAccessHelper.GetValueFromReader(reader, "WED_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.WednesdayEndTime.Load && serviceLevelAgreement.LoadSpan.WednesdayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.WednesdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "WED_TIME_END", 0);
+					serviceLevelAgreement.WednesdayEndTime = DataAccessHelper.GetValueFromReader(reader, "WED_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ThursdayStartTime.Load && serviceLevelAgreement.LoadSpan.ThursdayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ThursdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "THU_TIME_START", 0);
+					serviceLevelAgreement.ThursdayStartTime = DataAccessHelper.GetValueFromReader(reader, "THU_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ThursdayEndTime.Load && serviceLevelAgreement.LoadSpan.ThursdayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ThursdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "THU_TIME_END", 0);
+					serviceLevelAgreement.ThursdayEndTime = DataAccessHelper.GetValueFromReader(reader, "THU_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FridayStartTime.Load && serviceLevelAgreement.LoadSpan.FridayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FridayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_START", 0);
+					serviceLevelAgreement.FridayStartTime = DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FridayEndTime.Load && serviceLevelAgreement.LoadSpan.FridayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FridayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_END", 0);
+					serviceLevelAgreement.FridayEndTime = DataAccessHelper.GetValueFromReader(reader, "FRI_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SaturdayStartTime.Load && serviceLevelAgreement.LoadSpan.SaturdayStartTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SaturdayStartTime = (int)DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_START", 0);
+					serviceLevelAgreement.SaturdayStartTime = DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_START", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SaturdayEndTime.Load && serviceLevelAgreement.LoadSpan.SaturdayEndTime.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SaturdayEndTime = (int)DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_END", 0);
+					serviceLevelAgreement.SaturdayEndTime = DataAccessHelper.GetValueFromReader(reader, "SAT_TIME_END", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.IncludeResolutionInClosureNotification.Load && serviceLevelAgreement.LoadSpan.IncludeResolutionInClosureNotification.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.IncludeResolutionInClosureNotification = (bool)DataAccessHelper.GetValueFromReader(reader, "SEND_CLOSE_RES_TO_CUST", false);
+					serviceLevelAgreement.IncludeResolutionInClosureNotification = DataAccessHelper.GetValueFromReader(reader, "SEND_CLOSE_RES_TO_CUST", false);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.LowPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.LowPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.LowPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "IP1_EXCEED_THRESH", 0);
+					serviceLevelAgreement.LowPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "IP1_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.LowPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.LowPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.LowPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "IP1_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.LowPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "IP1_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.MediumPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.MediumPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.MediumPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "IP2_EXCEED_THRESH", 0);
+					serviceLevelAgreement.MediumPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "IP2_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.MediumPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.MediumPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.MediumPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "IP2_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.MediumPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "IP2_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.HighPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.HighPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.HighPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "IP3_EXCEED_THRESH", 0);
+					serviceLevelAgreement.HighPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "IP3_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.HighPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.HighPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.HighPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "IP3_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.HighPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "IP3_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EmergencyPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.EmergencyPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EmergencyPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "IP4_EXCEED_THRESH", 0);
+					serviceLevelAgreement.EmergencyPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "IP4_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EmergencyPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.EmergencyPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EmergencyPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "IP4_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.EmergencyPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "IP4_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EmergencyPriorityMaxEscalaions.Load && serviceLevelAgreement.LoadSpan.EmergencyPriorityMaxEscalaions.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EmergencyPriorityMaxEscalaions = (int)DataAccessHelper.GetValueFromReader(reader, "IP4_MAX_TIMESTAMP", 0);
+					serviceLevelAgreement.EmergencyPriorityMaxEscalaions = DataAccessHelper.GetValueFromReader(reader, "IP4_MAX_TIMESTAMP", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FirstAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.FirstAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FirstAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "AR1_EXCEED_THRESH", 0);
+					serviceLevelAgreement.FirstAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "AR1_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FirstAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.FirstAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FirstAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "AR1_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.FirstAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "AR1_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SecondAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.SecondAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SecondAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "AR2_EXCEED_THRESH", 0);
+					serviceLevelAgreement.SecondAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "AR2_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SecondAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.SecondAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SecondAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "AR2_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.SecondAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "AR2_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ThirdAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.ThirdAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ThirdAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "AR3_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ThirdAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "AR3_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ThirdAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.ThirdAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ThirdAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "AR3_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ThirdAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "AR3_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FourthAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.FourthAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FourthAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "AR4_EXCEED_THRESH", 0);
+					serviceLevelAgreement.FourthAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "AR4_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FourthAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.FourthAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FourthAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "AR4_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.FourthAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "AR4_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeLowPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeLowPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeLowPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeLowPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeLowPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeLowPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeLowPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeLowPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeMediumPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeMediumPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeMediumPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeMediumPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeMediumPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeMediumPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeMediumPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeMediumPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeHighPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeHighPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeHighPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeHighPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeHighPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeHighPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeHighPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeHighPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeEmergencyPriorityThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeEmergencyPriorityThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeEmergencyPriorityWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeEmergencyPriorityWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityMaxEscalaions.Load && serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityMaxEscalaions.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeEmergencyPriorityMaxEscalaions = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_MAX_TIMESTAMP", 0);
+					serviceLevelAgreement.ChangeEmergencyPriorityMaxEscalaions = DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_MAX_TIMESTAMP", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFirstAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeFirstAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFirstAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeFirstAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeSecondAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeSecondAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeSecondAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeSecondAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeThirdAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeThirdAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeThirdAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeThirdAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteThreshold.Load && serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFourthAutoRouteThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ChangeFourthAutoRouteThreshold = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteWarningInterval.Load && serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFourthAutoRouteWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ChangeFourthAutoRouteWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ClosureExceededThreshold.Load && serviceLevelAgreement.LoadSpan.ClosureExceededThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ClosureExceededThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "CLOSE_EXCEED_THRESH", 0);
+					serviceLevelAgreement.ClosureExceededThreshold = DataAccessHelper.GetValueFromReader(reader, "CLOSE_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ClosureWarningInterval.Load && serviceLevelAgreement.LoadSpan.ClosureWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ClosureWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "CLOSE_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ClosureWarningInterval = DataAccessHelper.GetValueFromReader(reader, "CLOSE_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.AcknowledgmentExceededThreshold.Load && serviceLevelAgreement.LoadSpan.AcknowledgmentExceededThreshold.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.AcknowledgmentExceededThreshold = (int)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLEDGMENT_EXCEED_THRESH", 0);
+					serviceLevelAgreement.AcknowledgmentExceededThreshold = DataAccessHelper.GetValueFromReader(reader, "ACKNOWLEDGMENT_EXCEED_THRESH", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.AcknowledgmentWarningInterval.Load && serviceLevelAgreement.LoadSpan.AcknowledgmentWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.AcknowledgmentWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLEDGMENT_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.AcknowledgmentWarningInterval = DataAccessHelper.GetValueFromReader(reader, "ACKNOWLEDGMENT_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalRequired.Load && serviceLevelAgreement.LoadSpan.ApprovalRequired.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ApprovalRequired = (bool)DataAccessHelper.GetValueFromReader(reader, "REQUIRE_APPROVAL", false);
+					serviceLevelAgreement.ApprovalRequired = DataAccessHelper.GetValueFromReader(reader, "REQUIRE_APPROVAL", false);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalRequired.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalRequired.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeApprovalRequired = (bool)DataAccessHelper.GetValueFromReader(reader, "CHANGE_REQUIRE_APPROVAL", false);
+					serviceLevelAgreement.ChangeApprovalRequired = DataAccessHelper.GetValueFromReader(reader, "CHANGE_REQUIRE_APPROVAL", false);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.PendingDeletion.Load && serviceLevelAgreement.LoadSpan.PendingDeletion.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.PendingDeletion = (bool)DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
+					serviceLevelAgreement.PendingDeletion = DataAccessHelper.GetValueFromReader(reader, "PENDING_DELETION", false);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ScheduledImplementationDateWarningInterval.Load && serviceLevelAgreement.LoadSpan.ScheduledImplementationDateWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ScheduledImplementationDateWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "SCHEDULED_IMP_DATE_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ScheduledImplementationDateWarningInterval = DataAccessHelper.GetValueFromReader(reader, "SCHEDULED_IMP_DATE_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ReviewDateWarningInterval.Load && serviceLevelAgreement.LoadSpan.ReviewDateWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ReviewDateWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "REVIEW_DATE_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.ReviewDateWarningInterval = DataAccessHelper.GetValueFromReader(reader, "REVIEW_DATE_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.DueDateWarningInterval.Load && serviceLevelAgreement.LoadSpan.DueDateWarningInterval.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.DueDateWarningInterval = (int)DataAccessHelper.GetValueFromReader(reader, "DUE_DATE_WARNING_INTERVAL", 0);
+					serviceLevelAgreement.DueDateWarningInterval = DataAccessHelper.GetValueFromReader(reader, "DUE_DATE_WARNING_INTERVAL", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.DaysOpen.Load && serviceLevelAgreement.LoadSpan.DaysOpen.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.DaysOpen = (Fenvolia.cSupport.Entities.WeekDays)((int)DataAccessHelper.GetValueFromReader(reader, "DAYS_ENABLED", 0));
+					serviceLevelAgreement.DaysOpen = (Fenvolia.cSupport.Entities.WeekDays)DataAccessHelper.GetValueFromReader(reader, "DAYS_ENABLED", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EscalationType.Load && serviceLevelAgreement.LoadSpan.EscalationType.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EscalationType = (Fenvolia.cSupport.Entities.EscalationTypes)((int)DataAccessHelper.GetValueFromReader(reader, "TYPE", 0));
+					serviceLevelAgreement.EscalationType = (Fenvolia.cSupport.Entities.EscalationTypes)DataAccessHelper.GetValueFromReader(reader, "TYPE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.RouteMethod.Load && serviceLevelAgreement.LoadSpan.RouteMethod.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.RouteMethod = (Fenvolia.cSupport.Entities.IncidentEscalationRouteMethod)((int)DataAccessHelper.GetValueFromReader(reader, "AR_ROUTING_TYPE", 0));
+					serviceLevelAgreement.RouteMethod = (Fenvolia.cSupport.Entities.IncidentEscalationRouteMethod)DataAccessHelper.GetValueFromReader(reader, "AR_ROUTING_TYPE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.DesktopIncidentCreateWhoToNotify.Load && serviceLevelAgreement.LoadSpan.DesktopIncidentCreateWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.DesktopIncidentCreateWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REP_CREATE", 0));
+					serviceLevelAgreement.DesktopIncidentCreateWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REP_CREATE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EudIncidentCreateWhoToNotify.Load && serviceLevelAgreement.LoadSpan.EudIncidentCreateWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EudIncidentCreateWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CUST_CREATE", 0));
+					serviceLevelAgreement.EudIncidentCreateWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CUST_CREATE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EmailIncidentCreateWhoToNotify.Load && serviceLevelAgreement.LoadSpan.EmailIncidentCreateWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EmailIncidentCreateWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_EMAIL_RECEIVE", 0));
+					serviceLevelAgreement.EmailIncidentCreateWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_EMAIL_RECEIVE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.IncidentRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.IncidentRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.IncidentRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_ROUTE", 0));
+					serviceLevelAgreement.IncidentRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_ROUTE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.CustomerHistoryAddWhoToNotify.Load && serviceLevelAgreement.LoadSpan.CustomerHistoryAddWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.CustomerHistoryAddWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CUST_HISTORY_ADD", 0));
+					serviceLevelAgreement.CustomerHistoryAddWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CUST_HISTORY_ADD", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.IncidentClosureWhoToNotify.Load && serviceLevelAgreement.LoadSpan.IncidentClosureWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.IncidentClosureWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CLOSE", 0));
+					serviceLevelAgreement.IncidentClosureWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_CLOSE", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.IncidentReopenWhoToNotify.Load && serviceLevelAgreement.LoadSpan.IncidentReopenWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.IncidentReopenWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REOPEN", 0));
+					serviceLevelAgreement.IncidentReopenWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "NOTIFY_ON_REOPEN", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.LowPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.LowPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.LowPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP1_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.LowPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP1_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.LowPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.LowPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.LowPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP1_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.LowPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP1_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.MediumPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.MediumPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.MediumPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP2_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.MediumPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP2_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.MediumPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.MediumPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.MediumPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP2_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.MediumPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP2_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.HighPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.HighPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.HighPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP3_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.HighPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP3_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.HighPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.HighPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.HighPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP3_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.HighPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP3_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EmergencyPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.EmergencyPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EmergencyPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP4_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.EmergencyPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP4_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.EmergencyPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.EmergencyPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.EmergencyPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "IP4_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.EmergencyPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "IP4_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FirstAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.FirstAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FirstAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR1_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.FirstAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR1_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FirstAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.FirstAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FirstAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR1_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.FirstAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR1_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SecondAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.SecondAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SecondAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR2_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.SecondAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR2_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.SecondAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.SecondAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.SecondAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR2_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.SecondAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR2_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ThirdAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ThirdAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ThirdAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR3_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ThirdAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR3_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ThirdAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ThirdAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ThirdAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR3_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ThirdAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR3_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FourthAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.FourthAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FourthAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR4_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.FourthAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR4_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.FourthAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.FourthAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.FourthAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "AR4_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.FourthAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "AR4_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeLowPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeLowPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeLowPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeLowPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeLowPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeLowPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeLowPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeLowPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP1_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeMediumPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeMediumPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeMediumPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeMediumPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeMediumPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeMediumPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeMediumPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeMediumPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP2_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeHighPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeHighPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeHighPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeHighPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeHighPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeHighPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeHighPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeHighPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP3_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeEmergencyPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeEmergencyPriorityWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeEmergencyPriorityWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeEmergencyPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeEmergencyPriorityWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_IP4_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFirstAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeFirstAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeFirstAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFirstAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeFirstAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeChangeFirstAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeChangeFirstAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeChangeFirstAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeChangeFirstAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR1_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeSecondAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeSecondAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeSecondAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeSecondAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeSecondAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR2_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeThirdAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeThirdAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeThirdAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeThirdAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeThirdAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR3_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFourthAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeFourthAutoRouteWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeFourthAutoRouteWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeFourthAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeFourthAutoRouteWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_AR4_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ClosureExceededWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ClosureExceededWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ClosureExceededWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CLOSE_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ClosureExceededWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CLOSE_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ClosureWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ClosureWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ClosureWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CLOSE_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ClosureWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CLOSE_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.AcknowledgmentWhoToNotify.Load && serviceLevelAgreement.LoadSpan.AcknowledgmentWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.AcknowledgmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLDEGMENT_NOTIFY_LIST", 0));
+					serviceLevelAgreement.AcknowledgmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLDEGMENT_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.AcknowledgmentExceededWhoToNotify.Load && serviceLevelAgreement.LoadSpan.AcknowledgmentExceededWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.AcknowledgmentExceededWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLDEGMENT_EXCEED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.AcknowledgmentExceededWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLDEGMENT_EXCEED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.AcknowledgmentWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.AcknowledgmentWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.AcknowledgmentWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLDEGMENT_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.AcknowledgmentWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "ACKNOWLDEGMENT_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ConvertedWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ConvertedWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ConvertedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CONVERTED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ConvertedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CONVERTED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ConvertedWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ConvertedWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ConvertedWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CONVERTED_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ConvertedWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CONVERTED_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.PendingAssignmentWhoToNotify.Load && serviceLevelAgreement.LoadSpan.PendingAssignmentWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.PendingAssignmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "PENDING_ASS_NOTIFY_LIST", 0));
+					serviceLevelAgreement.PendingAssignmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "PENDING_ASS_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalEntityToCheckFirst.Load && serviceLevelAgreement.LoadSpan.ApprovalEntityToCheckFirst.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ApprovalEntityToCheckFirst = (Fenvolia.cSupport.Entities.EntityTypes)((int)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_ENTITY_TO_CHECK_FIRST", 0));
+					serviceLevelAgreement.ApprovalEntityToCheckFirst = (Fenvolia.cSupport.Entities.EntityTypes)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_ENTITY_TO_CHECK_FIRST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalEntityToCheckSecond.Load && serviceLevelAgreement.LoadSpan.ApprovalEntityToCheckSecond.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ApprovalEntityToCheckSecond = (Fenvolia.cSupport.Entities.EntityTypes)((int)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_ENTITY_TO_CHECK_SECOND", 0));
+					serviceLevelAgreement.ApprovalEntityToCheckSecond = (Fenvolia.cSupport.Entities.EntityTypes)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_ENTITY_TO_CHECK_SECOND", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalEntityToCheckThird.Load && serviceLevelAgreement.LoadSpan.ApprovalEntityToCheckThird.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ApprovalEntityToCheckThird = (Fenvolia.cSupport.Entities.EntityTypes)((int)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_ENTITY_TO_CHECK_THIRD", 0));
+					serviceLevelAgreement.ApprovalEntityToCheckThird = (Fenvolia.cSupport.Entities.EntityTypes)DataAccessHelper.GetValueFromReader(reader, "APPROVAL_ENTITY_TO_CHECK_THIRD", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalEntityToCheckFirst.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalEntityToCheckFirst.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeApprovalEntityToCheckFirst = (Fenvolia.cSupport.Entities.EntityTypes)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_APPROVAL_ENTITY_TO_CHECK_FIRST", 0));
+					serviceLevelAgreement.ChangeApprovalEntityToCheckFirst = (Fenvolia.cSupport.Entities.EntityTypes)DataAccessHelper.GetValueFromReader(reader, "CHANGE_APPROVAL_ENTITY_TO_CHECK_FIRST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalEntityToCheckSecond.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalEntityToCheckSecond.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeApprovalEntityToCheckSecond = (Fenvolia.cSupport.Entities.EntityTypes)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_APPROVAL_ENTITY_TO_CHECK_SECOND", 0));
+					serviceLevelAgreement.ChangeApprovalEntityToCheckSecond = (Fenvolia.cSupport.Entities.EntityTypes)DataAccessHelper.GetValueFromReader(reader, "CHANGE_APPROVAL_ENTITY_TO_CHECK_SECOND", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalEntityToCheckThird.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalEntityToCheckThird.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeApprovalEntityToCheckThird = (Fenvolia.cSupport.Entities.EntityTypes)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_APPROVAL_ENTITY_TO_CHECK_THIRD", 0));
+					serviceLevelAgreement.ChangeApprovalEntityToCheckThird = (Fenvolia.cSupport.Entities.EntityTypes)DataAccessHelper.GetValueFromReader(reader, "CHANGE_APPROVAL_ENTITY_TO_CHECK_THIRD", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeCreationWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeCreationWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeCreationWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CREATION_NOTIFY", 0));
+					serviceLevelAgreement.ChangeCreationWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CREATION_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeCustomerCreationWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeCustomerCreationWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeCustomerCreationWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CUSTOMER_CREATION_NOTIFY", 0));
+					serviceLevelAgreement.ChangeCustomerCreationWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CUSTOMER_CREATION_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeClosedWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeClosedWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeClosedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CLOSED_NOTIFY", 0));
+					serviceLevelAgreement.ChangeClosedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CLOSED_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeWorkHistoryAddWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeWorkHistoryAddWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeWorkHistoryAddWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_ADD_WH_NOTIFY", 0));
+					serviceLevelAgreement.ChangeWorkHistoryAddWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_ADD_WH_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeCustomerWorkHistoryAddWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeCustomerWorkHistoryAddWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeCustomerWorkHistoryAddWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_ADD_WH_CUSTOMER_NOTIFY", 0));
+					serviceLevelAgreement.ChangeCustomerWorkHistoryAddWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_ADD_WH_CUSTOMER_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeReassignmentWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeReassignmentWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeReassignmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_REASSIGNMENT_NOTIFY", 0));
+					serviceLevelAgreement.ChangeReassignmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_REASSIGNMENT_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ScheduledImplementationWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ScheduledImplementationWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ScheduledImplementationWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "SCHEDULED_IMP_DATE_WARNING_NOTIFY", 0));
+					serviceLevelAgreement.ScheduledImplementationWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "SCHEDULED_IMP_DATE_WARNING_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ScheduledImplementationWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ScheduledImplementationWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ScheduledImplementationWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "SCHEDULED_IMP_DATE_NOTIFY", 0));
+					serviceLevelAgreement.ScheduledImplementationWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "SCHEDULED_IMP_DATE_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ReviewWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ReviewWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ReviewWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "REVIEW_DATE_WARNING_NOTIFY", 0));
+					serviceLevelAgreement.ReviewWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "REVIEW_DATE_WARNING_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ReviewWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ReviewWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ReviewWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "REVIEW_DATE_NOTIFY", 0));
+					serviceLevelAgreement.ReviewWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "REVIEW_DATE_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.DueWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.DueWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.DueWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "DUE_DATE_WARNING_NOTIFY", 0));
+					serviceLevelAgreement.DueWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "DUE_DATE_WARNING_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.DueWhoToNotify.Load && serviceLevelAgreement.LoadSpan.DueWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.DueWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "DUE_DATE_NOTIFY", 0));
+					serviceLevelAgreement.DueWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "DUE_DATE_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ResultsRecordedWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ResultsRecordedWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ResultsRecordedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "RESULTS_RECORDED_NOTIFY", 0));
+					serviceLevelAgreement.ResultsRecordedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "RESULTS_RECORDED_NOTIFY", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeConvertedWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeConvertedWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeConvertedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CONVERTED_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeConvertedWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CONVERTED_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangeConvertedWarningWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangeConvertedWarningWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangeConvertedWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CONVERTED_WARNING_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangeConvertedWarningWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_CONVERTED_WARNING_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ChangePendingAssignmentWhoToNotify.Load && serviceLevelAgreement.LoadSpan.ChangePendingAssignmentWhoToNotify.State != LoadSpanState.Dirty)
 				{
-					serviceLevelAgreement.ChangePendingAssignmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)((int)DataAccessHelper.GetValueFromReader(reader, "CHANGE_PENDING_ASS_NOTIFY_LIST", 0));
+					serviceLevelAgreement.ChangePendingAssignmentWhoToNotify = (Fenvolia.cSupport.Entities.IncidentNotificationRecipient)DataAccessHelper.GetValueFromReader(reader, "CHANGE_PENDING_ASS_NOTIFY_LIST", 0);
 				}
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalCycleToRunFirst.Load && serviceLevelAgreement.LoadSpan.ApprovalCycleToRunFirst.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE_TO_RUN_FIRST", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE_TO_RUN_FIRST", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceLevelAgreement.ApprovalCycleToRunFirst.Identifier) { serviceLevelAgreement.ApprovalCycleToRunFirst = new Fenvolia.cSupport.Entities.ApprovalCycle(navigationPropertyIdentifierValue); }
@@ -1163,7 +1163,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalCycleEntityCheckDefault.Load && serviceLevelAgreement.LoadSpan.ApprovalCycleEntityCheckDefault.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE_ENTITY_CHECK_DEFAULT", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE_ENTITY_CHECK_DEFAULT", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceLevelAgreement.ApprovalCycleEntityCheckDefault.Identifier) { serviceLevelAgreement.ApprovalCycleEntityCheckDefault = new Fenvolia.cSupport.Entities.ApprovalCycle(navigationPropertyIdentifierValue); }
@@ -1176,7 +1176,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceLevelAgreement.LoadSpan.ApprovalCycleToRunLast.Load && serviceLevelAgreement.LoadSpan.ApprovalCycleToRunLast.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE_TO_RUN_LAST", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_APPROVAL_CYCLE_TO_RUN_LAST", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceLevelAgreement.ApprovalCycleToRunLast.Identifier) { serviceLevelAgreement.ApprovalCycleToRunLast = new Fenvolia.cSupport.Entities.ApprovalCycle(navigationPropertyIdentifierValue); }
@@ -1189,7 +1189,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalCycleToRunFirst.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalCycleToRunFirst.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_APPROVAL_CYCLE_TO_RUN_FIRST", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_APPROVAL_CYCLE_TO_RUN_FIRST", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceLevelAgreement.ChangeApprovalCycleToRunFirst.Identifier) { serviceLevelAgreement.ChangeApprovalCycleToRunFirst = new Fenvolia.cSupport.Entities.ApprovalCycle(navigationPropertyIdentifierValue); }
@@ -1202,7 +1202,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalCycleEntityCheckDefault.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalCycleEntityCheckDefault.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_APPROVAL_CYCLE_ENTITY_CHECK_DEFAULT", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_APPROVAL_CYCLE_ENTITY_CHECK_DEFAULT", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceLevelAgreement.ChangeApprovalCycleEntityCheckDefault.Identifier) { serviceLevelAgreement.ChangeApprovalCycleEntityCheckDefault = new Fenvolia.cSupport.Entities.ApprovalCycle(navigationPropertyIdentifierValue); }
@@ -1215,7 +1215,7 @@ namespace Fenvolia.cSupport.Providers.Generated
 
 				if (serviceLevelAgreement.LoadSpan.ChangeApprovalCycleToRunLast.Load && serviceLevelAgreement.LoadSpan.ChangeApprovalCycleToRunLast.State != LoadSpanState.Dirty)
 				{
-					navigationPropertyIdentifierValue = (int)DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_APPROVAL_CYCLE_TO_RUN_LAST", 0);
+					navigationPropertyIdentifierValue = DataAccessHelper.GetValueFromReader(reader, "ID_CHANGE_APPROVAL_CYCLE_TO_RUN_LAST", 0);
 					if (navigationPropertyIdentifierValue > 0)
 					{
 						if (navigationPropertyIdentifierValue != serviceLevelAgreement.ChangeApprovalCycleToRunLast.Identifier) { serviceLevelAgreement.ChangeApprovalCycleToRunLast = new Fenvolia.cSupport.Entities.ApprovalCycle(navigationPropertyIdentifierValue); }
