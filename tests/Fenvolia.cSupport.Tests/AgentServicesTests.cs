@@ -415,6 +415,20 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_default_outbound_mail_password_with_accented_letters_reads_back_as_set()
+		{
+			// As the Change Password dialog sets it, and as the agents read it to log in to the SMTP server.
+			Assert.True(this.db.Manager.LoadConfiguration());
+			using (ConfigProxyService config = new ConfigProxyService())
+			{
+				Assert.True(config.SaveConfigPassword(PasswordType.SMTPServerPassword, "Grüße"));
+			}
+			Assert.True(this.db.Manager.LoadConfiguration());
+
+			Assert.Equal("Grüße", Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global.DefaultOutboundEmailAccount.DecryptedOutboundPassword);
+		}
+
+		[Fact]
 		public void An_agent_that_fails_is_logged_and_the_next_one_runs()
 		{
 			bool nextRan = false;

@@ -39,7 +39,7 @@ namespace Fenvolia.cSupport.Entities
 		{
 			get
 			{
-				return System.Text.Encoding.ASCII.GetString(System.Convert.FromBase64String(Password));
+				return System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(Password));
 			}
 		}
 

@@ -24,7 +24,7 @@ namespace Fenvolia.cSupport.Entities
 		{ 
 			get
 			{
-				return System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(Password));
+				return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(Password));
 			}
 		}
 
@@ -36,7 +36,7 @@ namespace Fenvolia.cSupport.Entities
 		{ 
 			get
 			{
-				return System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(OutboundPassword));
+				return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(OutboundPassword));
 			}
 		}
 

@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                return Encoding.ASCII.GetString(Convert.FromBase64String(this.Password));
+                return Encoding.UTF8.GetString(Convert.FromBase64String(this.Password));
             }
         }
         #endregion

@@ -669,7 +669,7 @@ select @error
 			string columnName = String.Empty;
 			string tableName = String.Empty;
 
-			password = Convert.ToBase64String(Encoding.ASCII.GetBytes(password));
+			password = Convert.ToBase64String(Encoding.UTF8.GetBytes(password));
 			// create the sql string
 			switch(type)
 			{

@@ -61,9 +61,8 @@ namespace Fenvolia.cSupport.Data.Proxy.Config
 		{
 			get
 			{
-				// Decoded on every call. A value that is not valid Base64 throws FormatException,
-				// and bytes above 127 come back as '?'.
-				return System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(nabPassword));
+				// Decoded on every call. A value that is not valid Base64 throws FormatException.
+				return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(nabPassword));
 			}
 		}
 
@@ -103,7 +102,7 @@ namespace Fenvolia.cSupport.Data.Proxy.Config
 		{
 			get
 			{
-				return System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(crmSqlPassword));
+				return System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(crmSqlPassword));
 			}
 		}
 

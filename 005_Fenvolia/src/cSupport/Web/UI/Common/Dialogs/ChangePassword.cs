@@ -188,7 +188,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         {
                             #region Email account inbound Password
                             passwordToSave = tbPassword.Text;
-                            passwordEncrpted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(passwordToSave)); 
+                            passwordEncrpted = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(passwordToSave)); 
                             var account = new Entities.EmailServerAccount(id);
                             account.Password = passwordEncrpted;
                             try
@@ -211,7 +211,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         {
                             #region Email account outbound Password
                             passwordToSave = tbPassword.Text;
-                            passwordEncrpted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(passwordToSave));
+                            passwordEncrpted = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(passwordToSave));
                             var account = new Entities.EmailServerAccount(id);
                             account.OutboundPassword = passwordEncrpted;
                             try

@@ -478,12 +478,12 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
             if (newItem)
             {
                 string clearTextPwd = txtPasswordDisplay.Text;
-                string encodedPwd = Convert.ToBase64String(Encoding.ASCII.GetBytes(clearTextPwd));
+                string encodedPwd = Convert.ToBase64String(Encoding.UTF8.GetBytes(clearTextPwd));
 
                 emailServerAccount.Password = encodedPwd;
 
                 clearTextPwd = txtOutboundMailPassword.Text;
-                encodedPwd = Convert.ToBase64String(Encoding.ASCII.GetBytes(clearTextPwd));
+                encodedPwd = Convert.ToBase64String(Encoding.UTF8.GetBytes(clearTextPwd));
 
                 emailServerAccount.OutboundPassword = encodedPwd;
             }
