@@ -580,7 +580,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
             adDef.AgentThreshold = int.Parse(uxDropDownList_Threshold.SelectedValue);
             adDef.SynchronizeGroups = (uxRadioButtonList_SyncGroups.SelectedIndex == 0);
             if (uxTextBox_Password.Visible)
-                adDef.Password = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(uxTextBox_Password.Text.Trim()));
+                adDef.Password = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(uxTextBox_Password.Text.Trim()));
 
             return adDef;
         }
@@ -824,7 +824,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.CustomerManagement
             ldapDef.UseSsl = (uxRadioButtonList_UseSsl.SelectedIndex == 0);
             ldapDef.AgentThreshold = int.Parse(uxDropDownList_LdapThreshold.SelectedValue);
             if (uxTextBox_LdapPassword.Visible)
-                ldapDef.Password = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(uxTextBox_LdapPassword.Text.Trim()));
+                ldapDef.Password = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(uxTextBox_LdapPassword.Text.Trim()));
             ldapDef.MappedColumns = GetMappedColumns();
 
             return ldapDef;
