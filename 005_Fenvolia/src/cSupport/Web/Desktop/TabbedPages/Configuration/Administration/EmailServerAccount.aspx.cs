@@ -263,12 +263,12 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
 
             if (uxHiddenField_Identifier.Value == "0")
             {
-                uxInboxViewer_IncidentEmailProcessing.EmailServerAccount.Password = txtPasswordDisplay.Text;
+                uxInboxViewer_IncidentEmailProcessing.EmailServerAccount.Password = Convert.ToBase64String(Encoding.UTF8.GetBytes(txtPasswordDisplay.Text));
             }
             else
             {
                 var account = EmailServerAccountService.Get(int.Parse(uxHiddenField_Identifier.Value), new EmailServerAccountLoadSpan(true));
-                uxInboxViewer_IncidentEmailProcessing.EmailServerAccount.Password = account.DecryptedPassword;
+                uxInboxViewer_IncidentEmailProcessing.EmailServerAccount.Password = account.Password;
             }
 
             try
