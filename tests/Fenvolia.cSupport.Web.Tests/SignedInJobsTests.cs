@@ -642,5 +642,54 @@ namespace Fenvolia.cSupport.Web.Tests
 			report.RenderControl(new System.Web.UI.HtmlTextWriter(html));
 			Assert.Contains("From printers", html.ToString());
 		}
+
+		/// <summary>
+		/// The scan selector posted back (its Scan button) by a rep without the scan role, whom its first load
+		/// refuses: he is sent to the permission-denied page, before the button's scan.
+		/// </summary>
+		[Fact]
+		public void AssetScanSelectorPostedBackWithoutTheScanRoleIsRefused()
+		{
+			var page = new Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs.AssetScanSelector();
+			typeof(System.Web.UI.Page).GetField("isPostBack", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, true);
+
+			HttpContext context = this.AsRepWithoutRoles("sid", "Common/Asset/dialogs/AssetScanSelector.aspx", string.Empty, page, "Page_Load");
+
+			Assert.EndsWith("PermissionDenied.aspx", context.Response.RedirectLocation);
+		}
+
+		/// <summary>
+		/// Calls a page's or control's handler, on a request for the page with the query, as a new rep of that
+		/// login who has no roles, with permissions on (the rep's roles count only then; put back after).
+		/// </summary>
+		private HttpContext AsRepWithoutRoles(string login, string page, string query, System.Web.UI.Control target, string handler)
+		{
+			int rep = Convert.ToInt32(this.database.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN], [IS_AVAILABLE], [PENDING_DELETION]) VALUES (@p0, 'Tester', @p0, 1, 0); SELECT CAST(SCOPE_IDENTITY() AS int)", login));
+			AppDomain.CurrentDomain.SetData(".appVPath", "/");
+			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+			HttpContext context = new HttpContext(new CapturedRequest(page, query));
+			context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(rep.ToString()), new string[0]);
+			if (target is System.Web.UI.Page)
+			{
+				typeof(System.Web.UI.Page).GetField("_request", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, context.Request);
+				typeof(System.Web.UI.Page).GetField("_response", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, context.Response);
+			}
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			var global = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global;
+			FieldInfo permissions = global.GetType().GetField("permissionsEnabled", BindingFlags.Instance | BindingFlags.NonPublic);
+			object oldPermissions = permissions.GetValue(global);
+			permissions.SetValue(global, true);
+			HttpContext.Current = context;
+			try
+			{
+				target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty });
+			}
+			finally
+			{
+				HttpContext.Current = null;
+				permissions.SetValue(global, oldPermissions);
+			}
+			return context;
+		}
 	}
 }

@@ -204,8 +204,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         #region Page Events
 
         /// <summary>
-        /// Called by the runtime when the page loads. On the first request the permission
-        /// is checked, the query string values are stored in the hidden controls, the
+        /// Called by the runtime when the page loads. On every request the permission is
+        /// checked; on the first the query string values are stored in the hidden controls, the
         /// default scan credentials of the asset type are offered when available and the
         /// check/uncheck links of the sections are set.
         /// </summary>
@@ -276,6 +276,10 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
 
                 drivesSection.TitleItems = "<img alt=\"Uncheck All\" src=\"../Image/unchecked.gif\" onclick=\"onSectionClick('tblDrives', false)\" />&nbsp;&nbsp;" +
                                                 "<img alt=\"Check All\" src=\"../image/checked.gif\" onclick=\"onSectionClick('tblDrives', true)\" />&nbsp;";
+            }
+            else if (!CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan))
+            {
+                DenyPermission();
             }
         }
 
