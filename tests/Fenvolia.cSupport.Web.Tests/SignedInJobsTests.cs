@@ -659,6 +659,29 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The work item's scan list reloaded by a rep without the scan view role, whose first load lists no
+		/// asset's scans: an asset posted in the list's hidden field does not list that asset's scan either.
+		/// </summary>
+		[Fact]
+		public void ScanViewerReloadedWithoutTheScanViewRoleListsNoPostedAssetsScan()
+		{
+			Guid asset = Guid.NewGuid();
+			this.database.Scalar("INSERT INTO [DYNAMIC_ASSET_SCANS] ([DT_SCAN], [TITLE], [MACHINE_NAME], [PENDING_DELETION]) VALUES (GETDATE(), 'Inventory', 'PC-7', 0); INSERT INTO [DYNAMIC_ASSET_SCAN_RELATIONS] ([ID_SCAN], [ASSET_GUID]) VALUES (SCOPE_IDENTITY(), @p0)", asset);
+			var viewer = new Fenvolia.cSupport.Web.Common.userControls.AssetScanViewer();
+			var grid = new Fenvolia.cSupport.Web.UI.WebControls.cSupportDataGrid { SourceXML = "~/Common/data/FenvoliaDataGridViews.xml", ViewKey = "DYNAMIC_ASSET_SCANS" };
+			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "uxHyperLink_NewScan", new System.Web.UI.WebControls.HyperLink() }, { "uxRadioButtonList_DisplayType", new System.Web.UI.WebControls.RadioButtonList() }, { "dgScans", grid },
+				{ "uxHiddenField_ContainerType", new System.Web.UI.WebControls.HiddenField { Value = ((int)Fenvolia.cSupport.Entities.EntityTypes.Incident).ToString() } }, { "uxHiddenField_WorkItemNumber", new System.Web.UI.WebControls.HiddenField { Value = "7702" } },
+				{ "uxHiddenField_AssetGuids", new System.Web.UI.WebControls.HiddenField { Value = asset.ToString() } }, { "uxHiddenField_AssetTypeIds", new System.Web.UI.WebControls.HiddenField() }, { "uxHiddenField_InventoryAssetID", new System.Web.UI.WebControls.HiddenField() } })
+			{
+				viewer.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(viewer, control.Value);
+			}
+
+			this.AsRepWithoutRoles("sue", "Incident/Default.aspx", string.Empty, viewer, "uxButton_Reload_Click");
+
+			Assert.Empty(((System.Data.DataSet)grid.DataSource).Tables[0].Rows);
+		}
+
+		/// <summary>
 		/// Calls a page's or control's handler, on a request for the page with the query, as a new rep of that
 		/// login who has no roles, with permissions on (the rep's roles count only then; put back after).
 		/// </summary>

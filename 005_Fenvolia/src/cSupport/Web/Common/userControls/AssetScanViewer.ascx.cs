@@ -212,6 +212,8 @@ namespace Fenvolia.cSupport.Web.Common.userControls
                 // get workitem machine info
                 if (Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_View))
                     LoadAssetInfo();
+                else
+                    uxHiddenField_AssetGuids.Value = uxHiddenField_AssetTypeIds.Value = uxHiddenField_InventoryAssetID.Value = String.Empty;
 
                 // populate the data grid
                 LoadScans();
