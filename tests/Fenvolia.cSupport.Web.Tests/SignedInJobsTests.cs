@@ -682,6 +682,26 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The customers picker opened with a source other than an incident or a change, by a rep without the
+		/// customer view role: it offers no new customer, as it does with no source.
+		/// </summary>
+		[Fact]
+		public void MultipleCustomerSelectFromAnotherSourceOffersNoNewCustomerWithoutTheCustomerViewRole()
+		{
+			var page = new Fenvolia.cSupport.Web.UI.Common.Dialogs.MultipleCustomerSelect();
+			var choice = new System.Web.UI.WebControls.RadioButtonList();
+			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "uxRadioButtonList_Customer", choice }, { "uxHiddenField_Source", new System.Web.UI.HtmlControls.HtmlInputHidden() },
+				{ "uxPanel_ExistingCustomer", new System.Web.UI.WebControls.Panel() }, { "uxPanel_NewCustomer", new System.Web.UI.WebControls.Panel() } })
+			{
+				page.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, control.Value);
+			}
+
+			this.AsRepWithoutRoles("nia", "Common/dialogs/MultipleCustomerSelect.aspx", "source=problem", page, "Page_Load");
+
+			Assert.False(choice.Visible);
+		}
+
+		/// <summary>
 		/// Calls a page's or control's handler, on a request for the page with the query, as a new rep of that
 		/// login who has no roles, with permissions on (the rep's roles count only then; put back after).
 		/// </summary>

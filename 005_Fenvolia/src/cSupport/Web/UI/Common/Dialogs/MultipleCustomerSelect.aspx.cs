@@ -68,8 +68,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                 {
                     uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Add_Additional_Customer);
                 }
-
-                if (uxHiddenField_Source.Value == "change")
+                else
                 {
                     uxRadioButtonList_Customer.Visible = CurrentRepProxyService.IsInRole(PermissionRoleTypes.Customer_View);
                 }
