@@ -279,8 +279,9 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     CurrentIncident.RouteCount++;
                 }
 
-                if (!uxHiddenField_GroupId.Value.Equals(uxHiddenField_GroupId.Value) &&
-                    !CurrentIncident.IsNew &&
+                // The group to be saved against the saved incident's stored group.
+                if (!CurrentIncident.IsNew &&
+                    CurrentIncident.Group.Identifier != IncidentService.Get(CurrentIncident.Identifier, new IncidentLoadSpan(false) { Group = { Load = true } }).Group.Identifier &&
                     CurrentIncident.Template.IsNew &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route) &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only))
