@@ -345,6 +345,11 @@ namespace Fenvolia.cSupport.Data.Proxy
 		// Method used to authenticate users synchronized from an external LDAP source.
 		private bool AuthenticateLdapUser(string login, string password, int ldapIdentifier)
 		{
+			// With an empty password the user's bind below would be an unauthenticated bind,
+			// which LDAP servers let succeed without checking any password.
+			if (string.IsNullOrEmpty(password))
+				return false;
+
 			bool success = false;
 			LdapDefinitionLoadSpan span = new LdapDefinitionLoadSpan(false);
 			span.DecryptedPassword.Load = true;
