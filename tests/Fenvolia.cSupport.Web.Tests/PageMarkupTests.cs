@@ -1349,6 +1349,20 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The Windows event log entry's Send Email asks for the addressee as the database entry's
+		/// does (posted without the prompt, its To and From are empty and the send fails); the
+		/// message shows on several lines.
+		/// </summary>
+		[Fact]
+		public void WindowsEventLogEntrySendEmailAsksForTheAddressee()
+		{
+			string entry = Markup("Configuration/Options/dialogs/WindowsEventLogMessage.aspx");
+			Assert.Equal("MultiLine", Attribute(Element(entry, "txtMessageBox"), "TextMode"));
+			Assert.Contains("openSendEmailPrompt()", Attribute(Element(entry, "btnSendEmail"), "onclick"));
+			Assert.Contains("SendEmailPrompt.aspx", entry);
+		}
+
+		/// <summary>
 		/// The configuration dialogs' lists name a view of FenvoliaDataGridViews.xml (the support rep
 		/// picker, an asset type's custom fields, the assets to add to a group), which FenvoliaDataGrid
 		/// needs before it binds.
