@@ -38,6 +38,11 @@ namespace Fenvolia.Desktop.ComponentPages
             {
                 try
                 {
+                    // Only web addresses are fetched: a file path or another scheme is not a page to show.
+                    if (!IsAllowedUrl(Url))
+                    {
+                        throw new NotSupportedException();
+                    }
                     WebClient wClient = new WebClient();
                     wClient.DownloadData(Url);
                     uxif_UrlViewer.Visible = true;
@@ -81,5 +86,11 @@ namespace Fenvolia.Desktop.ComponentPages
             }
         }
         #endregion
+
+        private static bool IsAllowedUrl(string url)
+        {
+            Uri uri;
+            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
+        }
     }
 }
