@@ -21,7 +21,7 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                return Encoding.ASCII.GetString(Convert.FromBase64String(this.WMIPassword));
+                return Encoding.UTF8.GetString(Convert.FromBase64String(this.WMIPassword));
             }
         }
 
@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Entities
         {
             get
             {
-                return Encoding.ASCII.GetString(Convert.FromBase64String(this.ADPassword));
+                return Encoding.UTF8.GetString(Convert.FromBase64String(this.ADPassword));
             }
         }
 

@@ -31,7 +31,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			int intReturn;
 			{
 				string convScanPassword = string.Empty;
-				convScanPassword = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(assetTypeData.ScanPassword));
+				convScanPassword = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(assetTypeData.ScanPassword));
 				// Set Params
 				das.AddParameter( "@id", ParameterDirection.Input, ParameterType.Int, 4, assetTypeData.ID );
 				das.AddParameter( "@type", ParameterDirection.Input, ParameterType.NVarChar, 50, assetTypeData.Type );
@@ -170,7 +170,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 			string convValue = string.Empty;
 
 			// conv
-			convValue = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password));
+			convValue = System.Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(password));
 			// set query
 			das.AddParameter( "@id", ParameterDirection.Input, ParameterType.Int, 4, id );
 			das.AddParameter( "@password", ParameterDirection.Input, ParameterType.NChar, 50, convValue );

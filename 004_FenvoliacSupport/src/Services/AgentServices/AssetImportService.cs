@@ -154,7 +154,7 @@ namespace Fenvolia.cSupport.Services.AgentServices {
             connectionString.Append( ( connectionString.ToString().EndsWith( ";" ) ) ? string.Empty : ";" );
 
             // Gets a valid text string from our encoded password
-            string correctPassword = Encoding.ASCII.GetString( Convert.FromBase64String( definition.Password ) );
+            string correctPassword = Encoding.UTF8.GetString( Convert.FromBase64String( definition.Password ) );
 
             // Check to see if we need to connect to the RDB with credentials or Windows Authentication
             if( definition.WindowsAuthentication ) {

@@ -267,7 +267,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 			// The stored password is Base64 and decoded as ASCII. It is decoded before the
 			// authentication branch, so an invalid Base64 value throws even when Windows
 			// authentication is used.
-			string passwordDecoded = System.Text.Encoding.ASCII.GetString(System.Convert.FromBase64String(definition.Password));
+			string passwordDecoded = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(definition.Password));
 
 			if (definition.WindowsAuthentication)
 			{

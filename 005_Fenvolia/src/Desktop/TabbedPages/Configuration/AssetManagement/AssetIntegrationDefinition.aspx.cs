@@ -391,7 +391,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
 
 				if (uxTextBoxPassword.Visible)
 				{
-					this.CurrentDefinition.Password = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(this.uxTextBoxPassword.Text.Trim()));
+					this.CurrentDefinition.Password = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(this.uxTextBoxPassword.Text.Trim()));
 				}
 				else if (!this.uxTextBoxPassword.Visible && IsCopy)
 				{
@@ -529,7 +529,7 @@ namespace Fenvolia.Desktop.TabbedPages.Configuration.AssetManagement
                 AssetRDBIntegrationDefinitionLoadSpan loadSpan = new AssetRDBIntegrationDefinitionLoadSpan(false);
                 loadSpan.Password.Load = true;
 				AssetRDBIntegrationDefinition copyDefinition = AssetRDBIntegrationDefinitionService.Get(this.IsCopy ? DefinitionToCoopyID : CurrentDefinition.Identifier, loadSpan);
-                password = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(copyDefinition.Password));
+                password = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(copyDefinition.Password));
             }
             connectionString.Append(connectionString.ToString().EndsWith(";") ? string.Empty : ";");
 

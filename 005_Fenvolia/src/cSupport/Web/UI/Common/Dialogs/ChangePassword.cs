@@ -252,7 +252,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                         if (Request.QueryString.Get("id") != null && Request.QueryString.Get("id") != string.Empty)
                         {
-                            var password_encoded = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password));
+                            var password_encoded = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(password));
 
                             id = GetId();
                             if (id > 0)
@@ -280,7 +280,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
 
                         if (Request.QueryString.Get("id") != null && Request.QueryString.Get("id") != string.Empty)
                         {
-                            var passwordEncrypted = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password));
+                            var passwordEncrypted = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(password));
 
                             id = GetId();
                             if (id > 0)
@@ -346,7 +346,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                         var p1 = new Entities.LoadSpans.AssetRDBIntegrationDefinitionLoadSpan(false);
                         p1.Password.Load = true;
                         var definition = Services.AssetRDBIntegrationDefinitionService.Get(GetId(), p1);
-                        definition.Password = Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes(password));
+                        definition.Password = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(password));
                         Services.AssetRDBIntegrationDefinitionService.Save(definition);
                         success = true;
                         break;

@@ -405,7 +405,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
 
                 if (this.uxTextBoxPassword.Visible == true)
                 {
-                    this.CurrentDefinition.Password = Convert.ToBase64String(System.Text.ASCIIEncoding.ASCII.GetBytes(this.uxTextBoxPassword.Text.Trim()));
+                    this.CurrentDefinition.Password = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(this.uxTextBoxPassword.Text.Trim()));
                 }
                 else if (this.uxTextBoxPassword.Visible == false && IsCopy)
                 {
@@ -556,7 +556,7 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CMDB
                     loadSpan.Password.Load = true;
                     var IDefinition = ConfigurationItemIntegrationDefinitionService.Get((IsCopy ? this.DefinitionToCoopyID : this.CurrentDefinition.Identifier), loadSpan);
 
-                    password = System.Text.Encoding.ASCII.GetString(System.Convert.FromBase64String(IDefinition.Password));
+                    password = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(IDefinition.Password));
                 }
             }
             returnString.Append((returnString.ToString().EndsWith(";") ? string.Empty : ";"));

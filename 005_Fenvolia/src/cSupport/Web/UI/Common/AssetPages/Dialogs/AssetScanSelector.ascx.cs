@@ -596,7 +596,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                     DataRow assetType = GetAssetTypeInfo();
                     username = assetType["SCAN_ID"].ToString();
                     password = assetType["SCAN_PASSWORD"].ToString();
-                    password = System.Text.Encoding.ASCII.GetString(System.Convert.FromBase64String(password));
+                    password = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(password));
                     string comm = assetType["SNMP_COMMUNITY"].ToString();
                     snmpCommunityString = string.IsNullOrEmpty(comm) ? "public" : comm;
                 }
