@@ -264,7 +264,7 @@ namespace Fenvolia.cSupport.Services.AgentServices
 			// "Server=s;Database=d" with user "u" becomes "Server=s;Database=d;User
 			// Id=u;Password=...;".
 			connectionStringBuilder.Append(connectionStringBuilder.ToString().EndsWith(";") ? String.Empty : ";");
-			// The stored password is Base64 and decoded as ASCII. It is decoded before the
+			// The stored password is Base64 and decoded as UTF-8. It is decoded before the
 			// authentication branch, so an invalid Base64 value throws even when Windows
 			// authentication is used.
 			string passwordDecoded = System.Text.Encoding.UTF8.GetString(System.Convert.FromBase64String(definition.Password));

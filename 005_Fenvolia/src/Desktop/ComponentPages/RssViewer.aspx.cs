@@ -175,7 +175,7 @@ namespace Fenvolia.Desktop.ComponentPages
             uxgv_RssFeed.DataBind();
         }
 
-        private static bool IsAllowedFeedUrl(string url)
+        internal static bool IsAllowedFeedUrl(string url)
         {
             Uri uri;
             return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);

@@ -39,7 +39,7 @@ namespace Fenvolia.Desktop.ComponentPages
                 try
                 {
                     // Only web addresses are fetched: a file path or another scheme is not a page to show.
-                    if (!IsAllowedUrl(Url))
+                    if (!RssViewer.IsAllowedFeedUrl(Url))
                     {
                         throw new NotSupportedException();
                     }
@@ -86,11 +86,5 @@ namespace Fenvolia.Desktop.ComponentPages
             }
         }
         #endregion
-
-        private static bool IsAllowedUrl(string url)
-        {
-            Uri uri;
-            return Uri.TryCreate(url, UriKind.Absolute, out uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps);
-        }
     }
 }

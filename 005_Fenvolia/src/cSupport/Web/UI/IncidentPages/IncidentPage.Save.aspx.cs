@@ -279,12 +279,12 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages
                     CurrentIncident.RouteCount++;
                 }
 
-                // The group to be saved against the saved incident's stored group.
+                // The group to be saved against the saved incident's stored group, read last.
                 if (!CurrentIncident.IsNew &&
-                    CurrentIncident.Group.Identifier != IncidentService.Get(CurrentIncident.Identifier, new IncidentLoadSpan(false) { Group = { Load = true } }).Group.Identifier &&
                     CurrentIncident.Template.IsNew &&
                     !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route) &&
-                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only))
+                    !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Incident_Route_By_Group_Only) &&
+                    CurrentIncident.Group.Identifier != IncidentService.Get(CurrentIncident.Identifier, new IncidentLoadSpan(false) { Group = { Load = true } }).Group.Identifier)
                 {
                     Response.Redirect("~/ErrorPages/CustomError.aspx?Title=" +
                                       HttpUtility.HtmlEncode("Permission Denied") + "&Message=" +
