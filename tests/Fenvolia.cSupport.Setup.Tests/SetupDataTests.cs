@@ -59,6 +59,15 @@ namespace Fenvolia.cSupport.Setup.Tests
 			Assert.True(data.SupportsReportBuilder);
 		}
 
+		/// <summary>
+		/// A setup started without the /noversioncheck switch (as this runner is) performs the version check.
+		/// </summary>
+		[Fact]
+		public void VersionCheckIsPerformedWithoutTheNoVersionCheckSwitch()
+		{
+			Assert.True(new SetupData().PerformVersionCheck);
+		}
+
 		[Fact]
 		public void NewInstallIsTheInstallSetupType()
 		{

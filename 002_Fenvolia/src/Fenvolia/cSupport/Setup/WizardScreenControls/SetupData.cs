@@ -1132,10 +1132,10 @@ namespace Fenvolia.cSupport.Setup.WizardScreenControls
                 {
                     if (param.ToLower() == "/noversioncheck")
                     {
-                        return true;
+                        return false;
                     }
                 }
-                return false;
+                return true;
             }
         }
 
