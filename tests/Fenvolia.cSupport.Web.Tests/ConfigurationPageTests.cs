@@ -773,6 +773,38 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The designer's Known Issues link, whose Detail Page Title the form shows: the title typed there is what the
+		/// link keeps once another node is clicked or the menu is saved.
+		/// </summary>
+		[Fact]
+		public void DesktopDesignerKeepsTheDetailPageTitleOfAKnownIssuesLink()
+		{
+			Type type = typeof(Fenvolia.Desktop.UserControls.Configuration.CustomerManagement.EUDNavigatorTreeView);
+			object navigator = Activator.CreateInstance(type);
+			var item = new Fenvolia.cSupport.DomainObjects.EudNavigatorItem { Type = Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.KnownIssues };
+			string known = ((int)Fenvolia.cSupport.DomainObjects.EudNavigatorItemType.KnownIssues).ToString();
+			var controls = new Dictionary<string, object>
+			{
+				{ "_lastSelectednavigatorItem", item },
+				{ "NavigatorItemLabelTextBox", new WebControls.TextBox { Text = "Known Issues" } },
+				{ "NavigatorItemTargetDropDownList", new WebControls.DropDownList { Items = { "0" } } },
+				{ "uxRadComboBox_Icon", new RadComboBox() },
+				{ "NavigatorItemPageTitleTextBox", new WebControls.TextBox { Text = "Known Issues" } },
+				{ "NavigatorItemDetailPageTitleTextBox", new WebControls.TextBox { Text = "Outage" } },
+				{ "NavigatorItemTypeDropDownList", new WebControls.DropDownList { Items = { known } } },
+				{ "uxToggleButtonNavigatorItemEnabled", new Fenvolia.Desktop.UserControls.Configuration.ToggleButton() },
+			};
+			foreach (var control in controls)
+			{
+				type.GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(navigator, control.Value);
+			}
+
+			type.GetMethod("UpdateLastSelectedNavigatorItem", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(navigator, null);
+
+			Assert.Equal("Outage", item.DetailPageTitle);
+		}
+
+		/// <summary>
 		/// The configuration-item type's relationship and status grids: the Position column is a drop-down
 		/// of the positions 1 to the grid's row count (its own data source's), the row's position chosen, that
 		/// posts back to the handler moving the row from the position it keeps as a data key.

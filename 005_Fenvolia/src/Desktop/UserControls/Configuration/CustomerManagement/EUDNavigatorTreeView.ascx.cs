@@ -1352,6 +1352,7 @@ namespace Fenvolia.Desktop.UserControls.Configuration.CustomerManagement
                         case EudNavigatorItemType.ViewPurchase:
                         case EudNavigatorItemType.PurchaseViewApprovals:
                         case EudNavigatorItemType.ChangeSubmit:
+                        case EudNavigatorItemType.KnownIssues:
                         case EudNavigatorItemType.ViewServiceContracts:
                         case EudNavigatorItemType.ViewServiceRequests:
                             LastSelectedNavigatorItem.DetailPageTitle = NavigatorItemDetailPageTitleTextBox.Text;
