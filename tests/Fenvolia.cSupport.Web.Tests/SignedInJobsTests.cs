@@ -391,6 +391,30 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A customer group's Add with two companies: the kept member list holds the customers of both, each once.
+		/// </summary>
+		[Fact]
+		public void CustomerGroupAddOfTwoCompaniesKeepsTheCustomersOfBoth()
+		{
+			var ids = new System.Collections.Generic.List<int>();
+			foreach (string name in new[] { "Contoso", "Fabrikam" })
+			{
+				int company = Convert.ToInt32(this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME], [GUID], [PENDING_DELETION]) VALUES (@p0, NEWID(), 0); SELECT CAST(SCOPE_IDENTITY() AS int)", name));
+				ids.Add(company);
+				ids.Add(Convert.ToInt32(this.database.Scalar("INSERT INTO [CUSTOMERS] ([GUID], [FNAME], [LNAME], [ID_COMPANY], [PENDING_DELETION]) VALUES (NEWID(), 'Cy', @p0, @p1, 0); SELECT CAST(SCOPE_IDENTITY() AS int)", name, company)));
+			}
+			Type type = typeof(Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CustomerManagement.CustomerGroup);
+			object page = Activator.CreateInstance(type);
+			var customers = new System.Web.UI.HtmlControls.HtmlInputHidden();
+			type.GetField("txtCustomers", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, customers);
+			type.GetField("txtAddComp", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, new System.Web.UI.HtmlControls.HtmlInputHidden { Value = ids[0] + "," + ids[2] });
+
+			type.GetMethod("btnAdd_ServerClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, EventArgs.Empty });
+
+			Assert.Equal(ids[1] + "," + ids[3], customers.Value);
+		}
+
+		/// <summary>
 		/// An image moved to another folder of the editor's image manager is stored there alone: it leaves
 		/// the folder it came from.
 		/// </summary>

@@ -262,13 +262,13 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.CustomerManage
                         customers.Add( actCust );
                     }
                 }
-                foreach (Customer customer in customers)
-                {
-                    this.txtCustomers.Value += customer.Identifier + ",";
-                }
-
-                this.txtCustomers.Value = this.txtCustomers.Value.TrimEnd(',', ' ');
             }
+            foreach (Customer customer in customers)
+            {
+                this.txtCustomers.Value += customer.Identifier + ",";
+            }
+
+            this.txtCustomers.Value = this.txtCustomers.Value.TrimEnd(',', ' ');
             #endregion
         }
 
