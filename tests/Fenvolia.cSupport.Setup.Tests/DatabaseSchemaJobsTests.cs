@@ -367,6 +367,19 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void A_reps_field_set_to_a_value_that_is_not_text_is_stored()
+		{
+			int rep = NewId("INSERT INTO REPS (LOGIN, IS_VENDOR, PENDING_DELETION) VALUES (@p0, 0, 0)", "field" + Tag());
+
+			using (Fenvolia.cSupport.Data.Proxy.RepProxyService reps = new Fenvolia.cSupport.Data.Proxy.RepProxyService())
+			{
+				reps.SetRepField(rep, "IS_VENDOR", true, false);
+			}
+
+			Assert.True((bool)Scalar("SELECT IS_VENDOR FROM REPS WHERE ID = @p0", rep));
+		}
+
+		[Fact]
 		public void A_companys_and_an_assets_incidents_are_listed_by_status()
 		{
 			string tag = Tag();

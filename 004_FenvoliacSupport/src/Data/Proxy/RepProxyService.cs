@@ -1347,10 +1347,11 @@ namespace Fenvolia.cSupport.Data.Proxy
 			}
 			else
 			{
-				strField = fieldValue.ToString();
+				strField = "@fieldValue";
+				das.AddParameter("@fieldValue", ParameterDirection.Input, ParameterType.Object, fieldValue);
 			}
 
-			sql.AppendFormat("UPDATE {0} SET {1} = {2} WHERE ID = {3}", RepDataDefinitions.TABLE, fieldName, strField, repID.ToString());
+			sql.AppendFormat("UPDATE {0} SET [{1}] = {2} WHERE ID = {3}", RepDataDefinitions.TABLE, fieldName.Replace("]", "]]"), strField, repID.ToString());
 
 			try
 			{
