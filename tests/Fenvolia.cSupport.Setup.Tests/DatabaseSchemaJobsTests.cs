@@ -488,6 +488,20 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void The_send_survey_dialog_lists_a_categorys_surveys_and_the_same_proxy_then_opens_one()
+		{
+			int category = NewId("INSERT INTO CATEGORIES (ID_PARENT, CAT_LEVEL, CHILDREN, ENTRY, PENDING_DELETION) VALUES (0, 1, 0, @p0, 0)", "Surveyed " + Tag());
+			int survey = NewId("INSERT INTO cSurvey.dbo.SURVEY (TITLE, PENDING_DELETION) VALUES (@p0, 0)", "Asked " + Tag());
+			Scalar("INSERT INTO cSurvey.dbo.SURVEY_CATEGORIES (ID_SURVEY, ID_CATEGORY) VALUES (@p0, @p1)", survey, category);
+
+			using (Fenvolia.cSupport.Data.Proxy.SurveyProxyService surveys = new Fenvolia.cSupport.Data.Proxy.SurveyProxyService())
+			{
+				Assert.Equal(survey, Convert.ToInt32(surveys.GetSurveysForaCategory(category).Tables[0].Rows.Cast<System.Data.DataRow>().Single()["ID"]));
+				Assert.Equal(survey, Convert.ToInt32(surveys.GetSurvey(survey).Tables[0].Rows[0]["ID"]));
+			}
+		}
+
+		[Fact]
 		public void A_new_incident_reads_and_saves_only_its_own_custom_field_values_and_they_go_with_their_field()
 		{
 			string tag = Tag();

@@ -660,6 +660,7 @@ namespace Fenvolia.cSupport.Data.Proxy
 				"cSurvey.dbo.GET_SURVEYS_FOR_A_CATEGORY", 
 				"SURVEY", 
 				out ds);
+			das.ClearParameters();
 
 			return ds;
 		}
