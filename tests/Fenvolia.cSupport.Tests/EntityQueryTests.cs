@@ -33,5 +33,13 @@ namespace Fenvolia.cSupport.Tests
 
 			Assert.Equal("WHERE ([PendingDeletion] = 0) AND ([Name] = 'Smith' OR [Phone] = '555' )", string.Join(" ", where.Split(new[] { ' ', '\r', '\n' }, System.StringSplitOptions.RemoveEmptyEntries)));
 		}
+
+		[Fact]
+		public void Combined_entity_kinds_are_named_only_by_the_kinds_they_hold()
+		{
+			Fenvolia.cSupport.Entities.EntityTypes types = Fenvolia.cSupport.Entities.EntityTypes.Customer | Fenvolia.cSupport.Entities.EntityTypes.Category;
+
+			Assert.Equal("Customer, Category", types.ToString());
+		}
 	}
 }

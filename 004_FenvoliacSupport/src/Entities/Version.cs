@@ -29,6 +29,12 @@ namespace Fenvolia.cSupport.Entities
 		public const int DynamicAssetScan = 32768;
 		public const int AssetScanComparison = 65536;
 		
+		/// <summary>
+		/// LicenseProfile through ServiceCatalog are not single bits: each is twice the one before,
+		/// from 131972, and shares bits with the kinds above. The reps' saved toolbar settings and
+		/// the web services hold these numbers, so they stay; a list names one of them only when
+		/// all its bits are set.
+		/// </summary>
 		public const int LicenseProfile = 131972;
 		public const int Headline = 263944;
 		public const int FAQ = 527888;
@@ -366,7 +372,8 @@ namespace Fenvolia.cSupport.Entities
 					}
 				// Reached for any number that matches no single constant. Each constant is tested
 				// against the value in declaration order, so the text order is fixed no matter how
-				// the flags were combined. For example, 17 gives "Customer, Incident".
+				// the flags were combined. For example, 17 gives "Customer, Incident", and 5 gives
+				// "Customer, Category" (LicenseProfile, which holds the bit 4, is not all set).
 				default:
 					{
 						System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
@@ -508,7 +515,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(AssetScanComparisonStringValue);
 						}
-						if (((int)this.IntValue & LicenseProfile) > 0)
+						if (((int)this.IntValue & LicenseProfile) == LicenseProfile)
 						{
 							if (stringBuilder.Length > 0)
 							{
@@ -516,7 +523,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(LicenseProfileStringValue);
 						}
-						if (((int)this.IntValue & Headline) > 0)
+						if (((int)this.IntValue & Headline) == Headline)
 						{
 							if (stringBuilder.Length > 0)
 							{
@@ -524,7 +531,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(HeadlineStringValue);
 						}
-						if (((int)this.IntValue & FAQ) > 0)
+						if (((int)this.IntValue & FAQ) == FAQ)
 						{
 							if (stringBuilder.Length > 0)
 							{
@@ -532,7 +539,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(FAQStringValue);
 						}
-						if (((int)this.IntValue & ArchivedIncident) > 0)
+						if (((int)this.IntValue & ArchivedIncident) == ArchivedIncident)
 						{
 							if (stringBuilder.Length > 0)
 							{
@@ -540,7 +547,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(ArchivedIncidentStringValue);
 						}
-						if (((int)this.IntValue & ServiceContract) > 0)
+						if (((int)this.IntValue & ServiceContract) == ServiceContract)
 						{
 							if (stringBuilder.Length > 0)
 							{
@@ -548,7 +555,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(ServiceContractStringValue);
 						}
-						if (((int)this.IntValue & ConfigurationItem) > 0)
+						if (((int)this.IntValue & ConfigurationItem) == ConfigurationItem)
 						{
 							if (stringBuilder.Length > 0)
 							{
@@ -556,7 +563,7 @@ namespace Fenvolia.cSupport.Entities
 							}
 							stringBuilder.Append(ConfigurationItemStringValue);
 						}
-						if (((int)this.IntValue & ServiceCatalog) > 0)
+						if (((int)this.IntValue & ServiceCatalog) == ServiceCatalog)
 						{
 							if (stringBuilder.Length > 0)
 							{
