@@ -168,6 +168,21 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal("Open Devices and Printers.", faqs[0].Answer);
 		}
 
+		[Fact]
+		public void FaqTopicsForRepsKeepATopicWhoseQuestionsAreForRepsOnly()
+		{
+			int topic = Convert.ToInt32(this.database.Scalar("INSERT INTO [FAQ_TOPICS] ([POS], [LABEL]) VALUES (2, 'Desks'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("INSERT INTO [FAQS] ([ID_FAQ_TOPIC], [QUESTION], [ANSWER], [DT_CREATED], [AVAILABLE_TO_REPS], [AVAILABLE_TO_CUSTOMERS], [POS]) VALUES (@p0, 'Who books the desks?', 'The office manager.', GETDATE(), 1, 0, 1)", topic);
+			int customer = Convert.ToInt32(this.database.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Fay', 'Faq'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var customerLoadSpan = new Fenvolia.cSupport.Entities.LoadSpans.CustomerLoadSpan(true);
+			customerLoadSpan.Groups.Load = true;
+
+			var topics = Fenvolia.cSupport.Services.FrequentlyAskedQuestionTopicCollectionService.Get(new Fenvolia.cSupport.Entities.LoadSpans.FrequentlyAskedQuestionTopicLoadSpan(true),
+				Fenvolia.cSupport.Entities.FAQAudience.SupportRepresentatives, new Fenvolia.cSupport.Entities.Customer(customer, customerLoadSpan));
+
+			Assert.Contains("Desks", topics.Cast<Fenvolia.cSupport.Entities.FrequentlyAskedQuestionTopic>().Select(t => t.Label));
+		}
+
 		/// <summary>
 		/// The company picker's new company, typed with the name of a company that exists already: the
 		/// duplicate names the existing company, whose identifier the picker hands back (txtCompanyID).

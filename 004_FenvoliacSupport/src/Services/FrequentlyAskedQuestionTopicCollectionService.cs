@@ -101,18 +101,18 @@ namespace Fenvolia.cSupport.Services
                 faqTopicCollection = provider.Get(loadSpan, faqAudience);
             }
 
-            // Topics are loaded for the requested audience, but the visibility check below always
-            // uses customer-audience FAQs.
-            return GetAllowedTopics(faqTopicCollection, customer);
+            // Topics are loaded for the requested audience, and the visibility check below reads the
+            // FAQs of the same audience.
+            return GetAllowedTopics(faqTopicCollection, faqAudience, customer);
         }
 
         /// <summary>
-        /// Keeps, in their original order, the topics that have at least one FAQ the customer may
-        /// see. A topic with no visible FAQs is dropped.
+        /// Keeps, in their original order, the topics that have at least one FAQ of the given
+        /// audience the customer may see. A topic with no visible FAQs is dropped.
         /// </summary>
         public static FrequentlyAskedQuestionTopicCollection GetAllowedTopics(
             FrequentlyAskedQuestionTopicCollection allTopics,
-            Customer customer)
+            FAQAudience faqAudience, Customer customer)
         {
             FrequentlyAskedQuestionTopicCollection validTopics = new FrequentlyAskedQuestionTopicCollection();
 
@@ -126,7 +126,7 @@ namespace Fenvolia.cSupport.Services
                 // This makes one FAQ load per topic, so 20 topics cost 20 provider calls, each
                 // followed by group filtering. Only the count is used, so the loaded FAQs are
                 // discarded.
-                if (FrequentlyAskedQuestionCollectionService.Get(loadSpan, topic, FAQAudience.Customers, customer).Count > 0)
+                if (FrequentlyAskedQuestionCollectionService.Get(loadSpan, topic, faqAudience, customer).Count > 0)
                 {
                     validTopics.Add(topic);
                 }
