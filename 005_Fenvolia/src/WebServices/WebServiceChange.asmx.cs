@@ -631,7 +631,7 @@ namespace Fenvolia.WebServices
 
                 if (endUserDesktop.Change.RouteMethod == IncidentRouteMethod.ByGroup)
                 {
-                    routeId = endUserDesktop.Incident.LoadBalancedRouteGroup;
+                    routeId = endUserDesktop.Change.LoadBalancedRouteGroup;
                 }
                 else if (endUserDesktop.Change.RouteMethod == IncidentRouteMethod.ByLocation)
                 {
