@@ -184,6 +184,22 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The knowledge service's attachment, as its entry: given for an entry approved for end users, not for one
+		/// approved for internal use.
+		/// </summary>
+		[Fact]
+		public void KnowledgeServiceGivesTheAttachmentsOfEntriesApprovedForEndUsersOnly()
+		{
+			this.database.Scalar("INSERT INTO [KBASE] ([NUMBER], [PROBLEM], [APPROVAL_STATUS]) VALUES ('KB71', 'Printer jams', 3), ('KB72', 'Server room door code', 4)");
+			string attach = "INSERT INTO [KBASE_ATTACHMENTS] ([FILE_NAME], [FILE_TYPE], [FILE_SIZE], [FILE_DATA], [KB_NUMBER]) VALUES (@p0, 'text/plain', 2, 0x6F6B, @p1); SELECT CAST(SCOPE_IDENTITY() AS int)";
+			int external = Convert.ToInt32(this.database.Scalar(attach, "jam.txt", "KB71")), internalOnly = Convert.ToInt32(this.database.Scalar(attach, "door.txt", "KB72"));
+			var service = new Fenvolia.cSupport.Web.WebServices.KnowledgeService();
+
+			Assert.Equal("jam.txt", service.GetKnowledgeAttachment(external).FileName);
+			Assert.Null(service.GetKnowledgeAttachment(internalOnly));
+		}
+
+		/// <summary>
 		/// The company picker's new company, typed with the name of a company that exists already: the
 		/// duplicate names the existing company, whose identifier the picker hands back (txtCompanyID).
 		/// </summary>

@@ -324,6 +324,16 @@ namespace Fenvolia.cSupport.Web.WebServices
 
             DataRow row = ds.Tables[0].Rows[0];
 
+            //as GetKnowledgeEntry does for the entry, only the attachments of an entry that is approved
+            //for external use are returned
+            EntityQuery query = new EntityQuery();
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("Number", EntityQuery.SearchFilterCondition.Is, row["KB_NUMBER"].ToString()));
+            query.SearchFilters.Add(new EntityQuery.SearchFilterCriteria("ApprovalStatus", EntityQuery.SearchFilterCondition.Is, Fenvolia.cSupport.Entities.KnowledgeApprovalStatusTypes.ApprovedExternal));
+            if (KnowledgeEntryCollectionService.Get(query, new KnowledgeEntryLoadSpan(false)).Count < 1)
+            {
+                return null;
+            }
+
             KnowledgeAttachment att = new KnowledgeAttachment();
             att.FileBytes = (byte[])row["FILE_DATA"];
             att.FileName = (string)row["FILE_NAME"];
