@@ -714,6 +714,29 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The scan results posted back (its Delete button) by a rep who holds the scan delete role but may not edit
+		/// the incident the scan is attached to, for whom the menu offers no Delete: the scan stays.
+		/// </summary>
+		[Fact]
+		public void AssetScanResultsDeletePostedWithoutTheRightToEditTheAttachedIncidentLeavesTheScan()
+		{
+			this.database.Scalar("INSERT INTO [INCIDENTS] ([ID_ASSIGNEE], [ID_STATUS], [PRIORITY], [NUMBER], [DT_CREATED], [GUID]) VALUES (@p0, 1, 0, 'SCN1', GETDATE(), NEWID())", this.database.AdministratorId);
+			int scan = Convert.ToInt32(this.database.Scalar("INSERT INTO [DYNAMIC_ASSET_SCANS] ([DT_SCAN], [TITLE], [MACHINE_NAME], [SCAN], [PENDING_DELETION]) VALUES (GETDATE(), 'Before repair', 'PC-9', @p1, 0); DECLARE @scan int = SCOPE_IDENTITY(); " +
+				"INSERT INTO [DYNAMIC_ASSET_SCAN_RELATIONS] ([ID_SCAN], [INCIDENT_NUMBER], [WORK_ITEM_TYPE]) VALUES (@scan, 'SCN1', @p0); SELECT @scan", (int)Fenvolia.cSupport.Entities.EntityTypes.Incident, new Fenvolia.cAsset.Facade.Schema.Asset().Serialize()));
+			var page = new Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs.AssetScanResults();
+			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "txtDynamicScanIdentifier", new System.Web.UI.HtmlControls.HtmlInputHidden() },
+				{ "uxRadMenu", new Fenvolia.cSupport.Web.UI.WebControls.FenvoliaRadMenu() }, { "assetControl", new Fenvolia.cAsset.Web.UI.WebControls.Asset() } })
+			{
+				page.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, control.Value);
+			}
+
+			this.AsRepWithoutRoles("dee", "Common/Asset/dialogs/AssetScanResults.aspx", "dynamicScanID=" + scan + "&workItemType=" + (int)Fenvolia.cSupport.Entities.EntityTypes.Incident,
+				page, "btnDelete_ServerClick", PermissionRoleTypes.Asset_Scan_Delete);
+
+			Assert.Equal(1, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [DYNAMIC_ASSET_SCANS] WHERE [ID] = @p0 AND [PENDING_DELETION] = 0", scan)));
+		}
+
+		/// <summary>
 		/// The work item's scan list reloaded by a rep without the scan view role, whose first load lists no
 		/// asset's scans: an asset posted in the list's hidden field does not list that asset's scan either.
 		/// </summary>
@@ -758,11 +781,20 @@ namespace Fenvolia.cSupport.Web.Tests
 
 		/// <summary>
 		/// Calls a page's or control's handler, on a request for the page with the query, as a new rep of that
-		/// login who has no roles, with permissions on (the rep's roles count only then; put back after).
+		/// login who has no roles but the given ones, with permissions on (the rep's roles count only then; put back after).
 		/// </summary>
-		private HttpContext AsRepWithoutRoles(string login, string page, string query, System.Web.UI.Control target, string handler)
+		private HttpContext AsRepWithoutRoles(string login, string page, string query, System.Web.UI.Control target, string handler, params PermissionRoleTypes[] only)
 		{
 			int rep = Convert.ToInt32(this.database.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN], [IS_AVAILABLE], [PENDING_DELETION]) VALUES (@p0, 'Tester', @p0, 1, 0); SELECT CAST(SCOPE_IDENTITY() AS int)", login));
+			if (only.Length > 0)
+			{
+				AuthorizationRoles roles = new AuthorizationRoles();
+				foreach (PermissionRoleTypes role in only)
+				{
+					roles.Add(role);
+				}
+				this.database.Scalar("EXEC [SAVE_REP_ROLES] @p0, @p1", rep, roles.SerializeRoles());
+			}
 			AppDomain.CurrentDomain.SetData(".appVPath", "/");
 			AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
 			HttpContext context = new HttpContext(new CapturedRequest(page, query));

@@ -784,7 +784,21 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void btnDelete_ServerClick(object sender, EventArgs e)
         {
-            if (!this.CurrentDynamicScan.PendingDeletion && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete))
+            // The checks of InitMenuBar's Delete: a scan attached to a work item needs the right to
+            // edit that work item, one attached to an asset the attach/detach role.
+            bool hasPermission = string.IsNullOrEmpty(this.CurrentDynamicScan.AttachedIncidentNumber);
+            if (!hasPermission)
+            {
+                if (this.WorkItem is gSupportEnts.Problem)
+                    hasPermission = HasProblemPermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Problem_Editor);
+                else if (this.WorkItem is gSupportEnts.Change)
+                    hasPermission = HasChangePermission(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Change_Editor);
+                else
+                    hasPermission = HasIncidentPermisson(CurrentDynamicScan.AttachedIncidentNumber, AccessRoleTypes.Incident_Editor);
+            }
+
+            if (!this.CurrentDynamicScan.PendingDeletion && Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Scan_Delete) && hasPermission &&
+                (this.CurrentDynamicScan.AttachedAssetGuid == Guid.Empty || Fenvolia.cSupport.Data.Proxy.CurrentRepProxyService.IsInRole(PermissionRoleTypes.Asset_Edit)))
             {
                 TransactionManager.BeginTransaction();
                 try
