@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using Fenvolia.cSupport.Entities;
 using Fenvolia.cSupport.Entities.Collections;
@@ -44,6 +45,38 @@ namespace Fenvolia.cSupport.Tests
 			NewDashboardCollection offered = NewDashboardCollectionService.GetAvailableDashboardsForRep(new SupportRepresentative(rep, repSpan), dashboardSpan);
 
 			Assert.Equal(new[] { "Default", "Shared with Noel" }, offered.Cast<NewDashboard>().Select(d => d.Name).OrderBy(n => n).ToArray());
+		}
+
+		[Fact]
+		public void A_total_gauge_by_month_counts_the_rows_of_a_query_filtered_on_me()
+		{
+			int rep = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Ivy', 'Reed', 'ireed')");
+			this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_ASSIGNEE], [DT_CREATED]) VALUES ('INC-91', @p0, GETDATE()), ('INC-92', @p0, GETDATE()), ('INC-93', NULL, GETDATE())", rep);
+			this.db.Scalar("CREATE VIEW [GAUGE_INCIDENTS] AS SELECT [ID], [DT_CREATED] AS [Created], [ID_ASSIGNEE] AS [t0ID_ASSIGNEE] FROM [INCIDENTS]");
+
+			// As the query designer saves a query whose assignee column is filtered on "Me".
+			Query query = new Query();
+			query.ViewName = "GAUGE_INCIDENTS";
+			query.QueryDefinition = new QueryDefinition();
+			QueryColumn created = new QueryColumn();
+			created.ColumnAlias = "Created";
+			query.QueryDefinition.Columns.Add(created);
+			QueryColumn assignee = new QueryColumn();
+			assignee.ColumnAlias = "Assignee";
+			assignee.TableName = "t1";
+			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
+			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.And));
+			query.QueryDefinition.Columns.Add(assignee);
+			QueryJoin join = new QueryJoin();
+			join.ChildAlias = "t1";
+			join.ParentAlias = "t0";
+			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
+			query.QueryDefinition.Joins.Add(join);
+
+			// As a dashboard's total gauge, shown by month, counts.
+			DataSet counted = QueryResultsService.GetGaugeCount(query, "Created", "", new SupportRepresentative(rep), DatePart.Month, true);
+
+			Assert.Equal(2, (int)counted.Tables[0].Rows[0]["COUNT"]);
 		}
 	}
 }

@@ -591,7 +591,7 @@ namespace Fenvolia.cSupport.Providers
 
                     // Me Filter
                     string meFilter = GetTotalMeFilter(query, rep);
-                    if (!string.IsNullOrEmpty(meFilter))
+                    if (!string.IsNullOrEmpty(meFilter) && !IsTotalGauge)
                     {
                         meFilter = meFilter.Insert(0, " AND ");
                     }
