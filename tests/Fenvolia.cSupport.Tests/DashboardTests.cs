@@ -10,7 +10,7 @@ using Xunit;
 namespace Fenvolia.cSupport.Tests
 {
 	/// <summary>
-	/// The dashboards that the desktop's tab menu offers a rep, on the databases that the setup's scripts create.
+	/// The dashboards that the desktop's tab menu offers a rep, the queries listed for a rep and a gauge's count, on the databases that the setup's scripts create.
 	/// </summary>
 	public class DashboardTests : IClassFixture<AgentDatabase>
 	{
@@ -45,6 +45,26 @@ namespace Fenvolia.cSupport.Tests
 			NewDashboardCollection offered = NewDashboardCollectionService.GetAvailableDashboardsForRep(new SupportRepresentative(rep, repSpan), dashboardSpan);
 
 			Assert.Equal(new[] { "Default", "Shared with Noel" }, offered.Cast<NewDashboard>().Select(d => d.Name).OrderBy(n => n).ToArray());
+		}
+
+		[Fact]
+		public void A_query_shared_with_two_of_the_reps_groups_and_with_another_rep_is_listed_once()
+		{
+			int rep = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Olga', 'Berg', 'oberg')");
+			int other = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Piet', 'Vos', 'pvos')");
+			this.db.Scalar("INSERT INTO [REP_GROUPS] ([ID_MEMBER], [ID_GROUP]) SELECT @p0, [ID] FROM [GROUPS] WHERE [GROUP_NAME] IN ('Administrators', 'Support')", rep);
+			int shared = this.Id("INSERT INTO [QUERIES] ([NAME], [TEAM_QUERY], [ID_AUTHOR]) SELECT 'Open printers', 0, [ID] FROM [REPS] WHERE [LOGIN] = 'admin'");
+			this.db.Scalar("INSERT INTO [GROUP_QUERIES] ([ID_GROUP], [ID_QUERY]) SELECT [ID], @p0 FROM [GROUPS] WHERE [GROUP_NAME] IN ('Administrators', 'Support')", shared);
+			this.db.Scalar("INSERT INTO [REP_QUERIES] ([ID_REP], [ID_QUERY]) VALUES (@p0, @p1), (@p2, @p1)", rep, shared, other);
+
+			// As the favourite views and the query picker list the queries the rep may open.
+			SupportRepresentativeLoadSpan repSpan = new SupportRepresentativeLoadSpan(false);
+			repSpan.Groups.Load = true;
+			QueryLoadSpan querySpan = new QueryLoadSpan(false);
+			querySpan.DisplayName.Load = true;
+			QueryCollection listed = QueryCollectionService.Get(querySpan, new SupportRepresentative(rep, repSpan));
+
+			Assert.Equal(new[] { "Open printers" }, listed.Cast<Query>().Select(q => q.DisplayName).ToArray());
 		}
 
 		[Fact]

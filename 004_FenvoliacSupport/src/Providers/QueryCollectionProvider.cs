@@ -57,18 +57,6 @@ namespace Fenvolia.cSupport.Providers
 			ValidateLoadSpan(loadSpan, "loadSpan");
 
 			Fenvolia.cSupport.EntityQuery query = new Fenvolia.cSupport.EntityQuery();
-			// Outer joins keep queries that have no rep or group share rows, so authored and team
-			// queries still come through; the WHERE clause decides access.
-			query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
-				QueryProvider.DataDefinitions.RepQueriesTable,
-				QueryProvider.DataDefinitions.Table,
-				QueryProvider.DataDefinitions.IdentifierColumn.Label,
-				QueryProvider.DataDefinitions.RepQueriesQueryIdentifierColumn.Label));
-			query.Joins.Add(string.Format(" LEFT OUTER JOIN {0} ON {1}.{2} = {0}.{3}",
-				QueryProvider.DataDefinitions.GroupQueriesTable,
-				QueryProvider.DataDefinitions.Table,
-				QueryProvider.DataDefinitions.IdentifierColumn.Label,
-				QueryProvider.DataDefinitions.GroupQueriesQueryIdentifierColumn.Label));
 
 			// Builds a comma list of the rep's group ids; groups 3 and 7 give "3,7,", and the
 			// trailing comma is trimmed below.
@@ -79,9 +67,11 @@ namespace Fenvolia.cSupport.Providers
 			}
 
 			// A query is allowed if the rep wrote it, it is a team query, it is shared with the
-			// rep, or it is shared with one of the rep's groups. With no groups the list becomes
-			// IN (NULL), which matches no row, so only the other three tests apply.
-			query.CustomWhereCondition = string.Format("{0}.{1} = @id_rep OR {0}.{2} = 1 OR {3}.{4} = @id_rep OR {5}.{6} IN ({7})",
+			// rep, or it is shared with one of the rep's groups. The shares are tested with
+			// subqueries, not joins, so a query shared several times still comes back once. With no
+			// groups the list becomes IN (NULL), which matches no row, so only the other three tests
+			// apply.
+			query.CustomWhereCondition = string.Format("{0}.{1} = @id_rep OR {0}.{2} = 1 OR {0}.{8} IN (SELECT {3}.{9} FROM {3} WHERE {3}.{4} = @id_rep) OR {0}.{8} IN (SELECT {5}.{10} FROM {5} WHERE {5}.{6} IN ({7}))",
 				QueryProvider.DataDefinitions.Table,
 				QueryProvider.DataDefinitions.AuthorIdentifierColumn.Label,
 				QueryProvider.DataDefinitions.TeamQueryColumn.Label,
@@ -89,7 +79,10 @@ namespace Fenvolia.cSupport.Providers
 				QueryProvider.DataDefinitions.RepQueriesRepIdentifierColumn.Label,
 				QueryProvider.DataDefinitions.GroupQueriesTable,
 				QueryProvider.DataDefinitions.GroupQueriesGroupIdentifierColumn.Label,
-				string.IsNullOrEmpty(groupInSql) ? "NULL" : groupInSql.TrimEnd(','));
+				string.IsNullOrEmpty(groupInSql) ? "NULL" : groupInSql.TrimEnd(','),
+				QueryProvider.DataDefinitions.IdentifierColumn.Label,
+				QueryProvider.DataDefinitions.RepQueriesQueryIdentifierColumn.Label,
+				QueryProvider.DataDefinitions.GroupQueriesQueryIdentifierColumn.Label);
 
 			query.SortExpression = "DisplayName ASC";
 
