@@ -10,7 +10,7 @@ using Xunit;
 namespace Fenvolia.cSupport.Tests
 {
 	/// <summary>
-	/// Lists of changes, configuration items, groups and incidents asked for with an entity query or an id list, on the databases that the setup's scripts create.
+	/// Lists of changes, configuration items, groups, reps, companies, statuses, change types, agreements and incidents asked for with an entity query or an id list, on the databases that the setup's scripts create.
 	/// </summary>
 	public class EntityQueryJoinTests : IClassFixture<AgentDatabase>
 	{
@@ -70,6 +70,44 @@ namespace Fenvolia.cSupport.Tests
 			GroupCollection groups = GroupCollectionService.Get(query, span, false);
 
 			Assert.Equal(new[] { "Day desk" }, groups.Cast<Group>().Select(g => g.Name).ToArray());
+		}
+
+		[Fact]
+		public void Configuration_items_asked_for_with_an_or_condition_leave_out_those_pending_deletion()
+		{
+			this.db.Scalar("INSERT INTO [CONFIGURATION_ITEMS] ([NAME], [PENDING_DELETION]) VALUES ('Scanner-01', 1), ('Scanner-02', 0)");
+
+			ConfigurationItemLoadSpan span = new ConfigurationItemLoadSpan(false);
+			span.Name.Load = true;
+			ConfigurationItemCollection items = ConfigurationItemCollectionService.Get(Where("CONFIGURATION_ITEMS.NAME = 'Scanner-01' OR CONFIGURATION_ITEMS.NAME = 'Scanner-02'"), span, false);
+
+			Assert.Equal(new[] { "Scanner-02" }, items.Cast<ConfigurationItem>().Select(i => i.Name).ToArray());
+		}
+
+		[Fact]
+		public void Reps_companies_statuses_change_types_and_agreements_asked_for_with_an_or_condition_leave_out_those_pending_deletion()
+		{
+			// For each table: a row pending deletion, then one that is not; only the second is to come back.
+			Func<string, int[]> rows = table => new[] { 1, 0 }.Select(pending => this.Id(string.Format("INSERT INTO [{0}] ([PENDING_DELETION]) VALUES (@p0)", table), pending)).ToArray();
+			Func<string, int[], EntityQuery> either = (table, ids) => Where(string.Format("{0}.ID = {1} OR {0}.ID = {2}", table, ids[0], ids[1]));
+
+			int[] reps = rows("REPS"), companies = rows("COMPANIES"), incidentStatuses = rows("INCIDENT_STATUSES"), changeStatuses = rows("CHANGE_STATUSES"), changeTypes = rows("CHANGE_TYPES"), agreements = rows("SLA");
+
+			Assert.Equal(new[] { reps[1] }, SupportRepresentativeCollectionService.Get(either("REPS", reps), new SupportRepresentativeLoadSpan(false), false).Cast<SupportRepresentative>().Select(e => e.Identifier).ToArray());
+			Assert.Equal(new[] { companies[1] }, CompanyCollectionService.Get(either("COMPANIES", companies), new CompanyLoadSpan(false), false).Cast<Company>().Select(e => e.Identifier).ToArray());
+			Assert.Equal(new[] { companies[1] }, CompanyCollectionService.Get(either("COMPANIES", companies), new CompanyLoadSpan(false), 30).Cast<Company>().Select(e => e.Identifier).ToArray());
+			Assert.Equal(new[] { incidentStatuses[1] }, IncidentStatusCollectionService.Get(either("INCIDENT_STATUSES", incidentStatuses), new IncidentStatusLoadSpan(false), false).Cast<IncidentStatus>().Select(e => e.Identifier).ToArray());
+			Assert.Equal(new[] { changeStatuses[1] }, ChangeStatusCollectionService.Get(either("CHANGE_STATUSES", changeStatuses), new ChangeStatusLoadSpan(false), false).Cast<ChangeStatus>().Select(e => e.Identifier).ToArray());
+			Assert.Equal(new[] { changeTypes[1] }, CustomChangeTypeCollectionService.Get(either("CHANGE_TYPES", changeTypes), new CustomChangeTypeLoadSpan(false), false).Cast<CustomChangeType>().Select(e => e.Identifier).ToArray());
+			Assert.Equal(new[] { agreements[1] }, ServiceLevelAgreementCollectionService.Get(either("SLA", agreements), new ServiceLevelAgreementLoadSpan(false), false).Cast<ServiceLevelAgreement>().Select(e => e.Identifier).ToArray());
+		}
+
+		/// <summary>A query with the given condition, as the pickers set it (CustomWhereCondition is internal).</summary>
+		private static EntityQuery Where(string condition)
+		{
+			EntityQuery query = new EntityQuery();
+			typeof(EntityQuery).GetProperty("CustomWhereCondition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(query, condition);
+			return query;
 		}
 
 		[Fact]

@@ -50,7 +50,7 @@ namespace Fenvolia.cSupport.Providers {
                 // The caller's query is changed in place. Any existing condition is kept, and the
                 // pending-deletion filter is joined to it with AND.
                 if (query.CustomWhereCondition.Length > 0) {
-                    query.CustomWhereCondition = string.Format ("{0} AND {1}", query.CustomWhereCondition, condition);
+                    query.CustomWhereCondition = string.Format ("({0}) AND {1}", query.CustomWhereCondition, condition);
                 } else {
                     query.CustomWhereCondition = condition;
                 }

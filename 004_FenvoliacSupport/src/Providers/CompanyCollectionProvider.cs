@@ -69,7 +69,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					query.CustomWhereCondition =
 							String.Format(
-								"{0} AND {1}",
+								"({0}) AND {1}",
 								query.CustomWhereCondition,
 								customWhereConditionPending);
 				}
@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.Providers
 				{
 					query.CustomWhereCondition =
 							String.Format(
-								"{0} AND {1}",
+								"({0}) AND {1}",
 								query.CustomWhereCondition,
 								customWhereConditionPending);
 				}

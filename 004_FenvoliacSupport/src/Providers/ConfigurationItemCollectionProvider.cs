@@ -48,10 +48,10 @@ namespace Fenvolia.cSupport.Providers
 			if ( ! includePendingDeletion )
 			{
 				string pendingDeletionJoinStatement = string.Format( " {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
-				// For example, a condition "X = 5" becomes "X = 5 AND  <table>.<pendingColumn> !=
-				// 1 ".
+				// For example, a condition "X = 5 OR Y = 6" becomes "(X = 5 OR Y = 6) AND
+				// <table>.<pendingColumn> != 1 ", so the filter holds for every OR branch.
 				if ( query.CustomWhereCondition.Length > 0 )
-					query.CustomWhereCondition = string.Format( "{0} AND {1}", query.CustomWhereCondition, pendingDeletionJoinStatement );
+					query.CustomWhereCondition = string.Format( "({0}) AND {1}", query.CustomWhereCondition, pendingDeletionJoinStatement );
 				else
 					query.CustomWhereCondition = pendingDeletionJoinStatement;
 			}

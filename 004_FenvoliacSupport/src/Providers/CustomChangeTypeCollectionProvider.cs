@@ -106,7 +106,7 @@ namespace Fenvolia.cSupport.Providers
                     // The caller's query object is changed in place. Passing the same query to a
                     // second call appends the pending deletion condition again.
                     query.CustomWhereCondition = string.Format(
-                        "{0} AND {1}",
+                        "({0}) AND {1}",
                         query.CustomWhereCondition,
                         statement);
                 }

@@ -58,7 +58,7 @@ namespace Fenvolia.cSupport.Providers
 				// The query object passed in is changed.
 				if ( query.CustomWhereCondition.Length > 0 )
 				{
-					query.CustomWhereCondition = string.Format( "{0} AND {1}",
+					query.CustomWhereCondition = string.Format( "({0}) AND {1}",
 						query.CustomWhereCondition,
 						whereClause );
 				}

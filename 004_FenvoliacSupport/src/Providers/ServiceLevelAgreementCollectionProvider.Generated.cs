@@ -74,7 +74,7 @@ namespace Fenvolia.cSupport.Providers
 				if (query.CustomWhereCondition.Length > 0)
 				{
 					query.CustomWhereCondition = String.Format(
-						"{0} AND {1}",
+						"({0}) AND {1}",
 						query.CustomWhereCondition,
 						customWhere);
 				}

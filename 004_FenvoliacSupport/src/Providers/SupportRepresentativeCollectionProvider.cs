@@ -111,7 +111,7 @@ namespace Fenvolia.cSupport.Providers
 
 		/// <summary>
 		/// Adds the pending-deletion filter to the caller's own query object, so the caller's
-		/// CustomWhereCondition is changed. A condition "X" becomes "X AND  T.P != 1 ", where T and
+		/// CustomWhereCondition is changed. A condition "X" becomes "(X) AND  T.P != 1 ", where T and
 		/// P are the table and pending-deletion column.
 		/// </summary>
 		internal SupportRepresentativeCollection Get(EntityQuery query,  SupportRepresentativeLoadSpan loadSpan, bool includePendingDeletion)
@@ -131,7 +131,7 @@ namespace Fenvolia.cSupport.Providers
 				string pendingDeletionCriteria = string.Format(CultureInfo.InvariantCulture, " {0}.{1} != 1 ", DataDefinitions.Table, DataDefinitions.PendingDeletionColumn);
 				if (query.CustomWhereCondition.Length > 0)
 				{
-					query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "{0} AND {1}", query.CustomWhereCondition, pendingDeletionCriteria);
+					query.CustomWhereCondition = string.Format(CultureInfo.InvariantCulture, "({0}) AND {1}", query.CustomWhereCondition, pendingDeletionCriteria);
 				}
 				else
 				{
