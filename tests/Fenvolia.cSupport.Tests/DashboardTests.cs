@@ -10,7 +10,7 @@ using Xunit;
 namespace Fenvolia.cSupport.Tests
 {
 	/// <summary>
-	/// The dashboards that the desktop's tab menu offers a rep, the queries listed for a rep and a gauge's count, on the databases that the setup's scripts create.
+	/// The dashboards that the desktop's tab menu offers a rep, the queries listed for a rep and the counts of gauges and alerts, on the databases that the setup's scripts create.
 	/// </summary>
 	public class DashboardTests : IClassFixture<AgentDatabase>
 	{
@@ -97,6 +97,28 @@ namespace Fenvolia.cSupport.Tests
 			DataSet counted = QueryResultsService.GetGaugeCount(query, "Created", "", new SupportRepresentative(rep), DatePart.Month, true);
 
 			Assert.Equal(2, (int)counted.Tables[0].Rows[0]["COUNT"]);
+		}
+
+		[Fact]
+		public void An_alert_on_a_value_with_an_apostrophe_counts_the_rows_holding_it()
+		{
+			this.db.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Rose', 'O''Neil'), ('Sean', 'O''Neil'), ('Tom', 'Neil')");
+			this.db.Scalar("CREATE VIEW [GAUGE_CUSTOMERS] AS SELECT [ID], [LNAME] AS [LastName] FROM [CUSTOMERS]");
+
+			Query query = new Query();
+			query.ViewName = "GAUGE_CUSTOMERS";
+			query.QueryDefinition = new QueryDefinition();
+			QueryColumn lastName = new QueryColumn();
+			lastName.ColumnAlias = "LastName";
+			query.QueryDefinition.Columns.Add(lastName);
+			Alert alert = new Alert();
+			alert.Query = query;
+			alert.CountColumn = "LastName";
+			alert.ColumnValue = "O'Neil";
+			alert.Assignee = new SupportRepresentative(1);
+			alert.DatePart = DatePart.Null;
+
+			Assert.Equal(2, alert.CurrentValue);
 		}
 	}
 }

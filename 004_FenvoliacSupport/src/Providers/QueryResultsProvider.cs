@@ -530,7 +530,9 @@ namespace Fenvolia.cSupport.Providers
 
                     if (!IsTotalGauge && !isNullValue)
                     {
-                        DataAccessService.AddParameter("@gaugeValue", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.VarChar, 4000, gaugeValue);
+                        // Callers hand the value with its quotes doubled, as for a SQL literal (the
+                        // null text is compared so above); the parameter takes the value itself.
+                        DataAccessService.AddParameter("@gaugeValue", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.VarChar, 4000, gaugeValue.Replace("''", "'"));
                     }
 
                     DataAccessService.Execute(CommandType.Text,
