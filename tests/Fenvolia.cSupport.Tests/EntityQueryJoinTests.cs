@@ -62,12 +62,10 @@ namespace Fenvolia.cSupport.Tests
 		{
 			this.db.Scalar("INSERT INTO [GROUPS] ([GROUP_NAME], [PENDING_DELETION], [GROUP_TYPE]) VALUES ('Night desk', 1, 0), ('Day desk', 0, 0)");
 
-			EntityQuery query = new EntityQuery();
-			// CustomWhereCondition is internal; the group pickers set it to the names they look for.
-			typeof(EntityQuery).GetProperty("CustomWhereCondition", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(query, "GROUPS.GROUP_NAME = 'Night desk' OR GROUPS.GROUP_NAME = 'Day desk'");
+			// The group pickers set the condition to the names they look for.
 			GroupLoadSpan span = new GroupLoadSpan(false);
 			span.Name.Load = true;
-			GroupCollection groups = GroupCollectionService.Get(query, span, false);
+			GroupCollection groups = GroupCollectionService.Get(Where("GROUPS.GROUP_NAME = 'Night desk' OR GROUPS.GROUP_NAME = 'Day desk'"), span, false);
 
 			Assert.Equal(new[] { "Day desk" }, groups.Cast<Group>().Select(g => g.Name).ToArray());
 		}
