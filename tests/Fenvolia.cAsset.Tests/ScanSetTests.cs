@@ -77,6 +77,19 @@ namespace Fenvolia.cAsset.Tests
 		}
 
 		[Fact]
+		public void AScanSetCollectionListsTheHostsOfEachOfItsSets()
+		{
+			IpScanSet ipSet = new IpScanSet("Servers");
+			ipSet.IpAddressesIncluded = new IpAddressRange[] { Range("172.16.0.1", "172.16.0.2") };
+			DnsScanSet dnsSet = new DnsScanSet("Desktops");
+			dnsSet.Hosts = new string[] { "pc-01" };
+			ScanSetCollection sets = new ScanSetCollection(ipSet);
+			sets.Add(dnsSet);
+
+			Assert.Equal(new string[] { "172.16.0.1", "172.16.0.2", "pc-01" }, sets.Hosts);
+		}
+
+		[Fact]
 		public void ScanDefinitionsAreReadBackFromTheirStoredBytes()
 		{
 			ScanDefCollection stored = new ScanDefCollection("Software", new ScanDef("Services", "SELECT * FROM Win32_BaseService"));

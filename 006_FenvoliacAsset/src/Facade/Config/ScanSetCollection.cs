@@ -109,7 +109,11 @@ namespace Fenvolia.cAsset.Facade.Config {
         public string[] Hosts {
             get {
                 this.InnerList.TrimToSize();
-                return (string[]) InnerList.ToArray(typeof(string));
+                ArrayList hosts = new ArrayList();
+                foreach (IScanSet ss in this.List) {
+                    hosts.AddRange(ss.Hosts);
+                }
+                return (string[]) hosts.ToArray(typeof(string));
             }
         }
 	}
