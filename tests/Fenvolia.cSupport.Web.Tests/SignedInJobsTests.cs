@@ -400,6 +400,39 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The incident save dialog opened on an incident whose count contract counts hours: it offers to apply the
+		/// time worked to the contract, which the incident page charges to such a contract only.
+		/// </summary>
+		[Fact]
+		public void IncidentSaveDialogOffersApplyingTimeWorkedToAnHoursContract()
+		{
+			int contract = Convert.ToInt32(this.database.Scalar("INSERT INTO [SERVICE_CONTRACTS] ([NAME], [SERVICE_CONTRACT_TYPE], [DURATION_COUNT_TYPE], [USED_COUNT], [DURATION_COUNT]) VALUES ('Hours pack', 1, 1, 0, 600); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			var global = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global;
+			FieldInfo useContracts = global.GetType().GetField("useServiceContracts", BindingFlags.Instance | BindingFlags.NonPublic);
+			object oldUseContracts = useContracts.GetValue(global);
+			var oldContractSettings = Fenvolia.cSupport.Data.Proxy.Config.SysConfig.ServiceContract;
+			Type type = typeof(Fenvolia.cSupport.Web.UI.IncidentPages.UserControls.Save);
+			object dialog = Activator.CreateInstance(type);
+			var row = new System.Web.UI.HtmlControls.HtmlTableRow();
+			type.GetField("uxTableRow_ApplyToServiceContract", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, row);
+			type.GetProperty("ServiceContractIdentifier", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, contract);
+			useContracts.SetValue(global, true);
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.ServiceContract = new Fenvolia.cSupport.Entities.ServiceContractConfiguration { UseWithIncidents = true };
+			try
+			{
+				type.GetMethod("InitServiceContracts", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog, null);
+			}
+			finally
+			{
+				useContracts.SetValue(global, oldUseContracts);
+				Fenvolia.cSupport.Data.Proxy.Config.SysConfig.ServiceContract = oldContractSettings;
+			}
+
+			Assert.True(row.Visible);
+		}
+
+		/// <summary>
 		/// Remove EUD Access on a category of the categories tree: its lower-level categories lose the
 		/// access in storage too, as the tree shows them.
 		/// </summary>

@@ -772,14 +772,15 @@ namespace Fenvolia.cSupport.Web.UI.IncidentPages.UserControls
 		{
 			// The checkbox row appears only under these conditions: contracts are on globally and
 			// for incidents, and the incident has a contract (identifier above 0). The contract
-			// must also have a type, count usage (not a duration-only contract) and count incidents.
+			// must also have a type, count usage (not a duration-only contract) and count hours, the
+			// time worked that the page charges to it.
 			if (SysConfig.Global.UseServiceContracts && SysConfig.ServiceContract.UseWithIncidents && ServiceContractIdentifier > 0)
 			{
 				var serviceContractLoadSpan = new ServiceContractLoadSpan { ContractType = { Load = true }, DurationCountType = { Load = true } };
 				ServiceContract serviceContract = ServiceContractService.Get(ServiceContractIdentifier, serviceContractLoadSpan);
-				// DurationCountType is tested as flags. The row shows when the Incidents bit is
-				// set, whatever other bits are present.
-				if (serviceContract.ContractType != ServiceContractType.Null && serviceContract.ContractType != ServiceContractType.Duration && DurationCountType.Incidents == (serviceContract.DurationCountType & DurationCountType.Incidents))
+				// DurationCountType is tested as flags. The row shows when the Hours bit is set,
+				// whatever other bits are present.
+				if (serviceContract.ContractType != ServiceContractType.Null && serviceContract.ContractType != ServiceContractType.Duration && DurationCountType.Hours == (serviceContract.DurationCountType & DurationCountType.Hours))
 				{
 					uxTableRow_ApplyToServiceContract.Visible = true;
 				}
