@@ -28,5 +28,11 @@ namespace Fenvolia.Tests
 			Assert.Equal(ConnectionString.AuthenticationModeEnum.WindowsAuthentication, ConnectionString.Parse("Server=.;Integrated Security=true").AuthenticationMode);
 			Assert.Equal(string.Empty, ConnectionString.Parse("this is no connection string", false).ToString());
 		}
+
+		[Fact]
+		public void TextWithAValueOfTheWrongKindParsesWithoutThrowing()
+		{
+			Assert.Equal(string.Empty, ConnectionString.Parse("Server=.;Connect Timeout=thirty", false).ToString());
+		}
 	}
 }

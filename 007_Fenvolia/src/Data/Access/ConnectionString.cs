@@ -44,6 +44,10 @@ namespace Fenvolia.Data.Access
 			{
 				ConnectionBuilder = new SqlConnectionStringBuilder();
 			}
+			catch (FormatException)
+			{
+				ConnectionBuilder = new SqlConnectionStringBuilder();
+			}
 		}
 
 		/// <summary>
