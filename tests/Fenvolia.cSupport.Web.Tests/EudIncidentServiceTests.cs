@@ -34,5 +34,18 @@ namespace Fenvolia.cSupport.Web.Tests
 
 			Assert.Equal(1, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM INCIDENT_AUDIT_HISTORY WHERE INCIDENT_NUMBER = @p0 AND ENTRY LIKE '%Set Customer <b>To:</b> &lt;b&gt;Jane&lt;/b&gt; Doe%'", number)));
 		}
+
+		[Fact]
+		public void An_incident_loaded_by_its_id_carries_its_templates_header_and_footer()
+		{
+			int template = Convert.ToInt32(this.database.Scalar("INSERT INTO INCIDENT_TEMPLATES (NAME, HEADER, FOOTER) VALUES ('Printer', 'Dear customer', 'Kind regards'); SELECT SCOPE_IDENTITY()"));
+			int incident = Convert.ToInt32(this.database.Scalar("INSERT INTO INCIDENTS (NUMBER, ID_STATUS, ID_TEMPLATE) VALUES (@p0, 1, @p1); SELECT SCOPE_IDENTITY()",
+				Fenvolia.Util.UniqueNumberGenerator.GetUniqueNumber(), template));
+
+			WebServiceIncident loaded = new WebServiceIncident(incident);
+
+			Assert.Equal("Dear customer", loaded.Header);
+			Assert.Equal("Kind regards", loaded.Footer);
+		}
 	}
 }

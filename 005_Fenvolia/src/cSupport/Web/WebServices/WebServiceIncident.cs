@@ -180,7 +180,11 @@ namespace Fenvolia.cSupport.Web.WebServices
                     incidentTemplateLoadSpan.Header.Load = true;
                     incidentTemplateLoadSpan.Footer.Load = true;
 
-                    new IncidentTemplate();
+                    // An incident made from no template has a null ID_TEMPLATE, so the cast throws
+                    // and Header and Footer stay String.Empty.
+                    IncidentTemplate incidentTemplate = new IncidentTemplate((int)incidentRow["ID_TEMPLATE"], incidentTemplateLoadSpan);
+                    Header = HtmlUtility.RemoveInvalidHexValues(incidentTemplate.Header);
+                    Footer = HtmlUtility.RemoveInvalidHexValues(incidentTemplate.Footer);
                 }
                 catch { }
 
