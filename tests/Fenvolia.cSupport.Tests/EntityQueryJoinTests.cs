@@ -100,6 +100,21 @@ namespace Fenvolia.cSupport.Tests
 			Assert.Equal(new[] { agreements[1] }, ServiceLevelAgreementCollectionService.Get(either("SLA", agreements), new ServiceLevelAgreementLoadSpan(false), false).Cast<ServiceLevelAgreement>().Select(e => e.Identifier).ToArray());
 		}
 
+		[Fact]
+		public void Configuration_items_of_a_relationships_types_keep_the_condition_they_are_asked_for_with()
+		{
+			int type = this.Id("INSERT INTO [CONFIGURATION_ITEM_TYPES] ([NAME]) VALUES ('Router')");
+			this.db.Scalar("INSERT INTO [CONFIGURATION_ITEMS] ([NAME], [ID_CONFIGURATION_ITEM_TYPE], [PENDING_DELETION]) VALUES ('Router-01', @p0, 0), ('Router-02', @p0, 0)", type);
+			this.db.Scalar("INSERT INTO [CONFIGURATION_ITEM_TYPE_RELATIONSHIPS] ([ID_CMDB_RELATIONSHIP], [ID_CONFIGURATION_ITEM_TYPE]) VALUES (@p0, @p0)", type);
+
+			ConfigurationItemLoadSpan span = new ConfigurationItemLoadSpan(false);
+			span.Name.Load = true;
+			ConfigurationItemCollection items = ConfigurationItemCollectionService.GetByTypesAssociatedRelationships(Where("CONFIGURATION_ITEMS.NAME = 'Router-01'"), span, type);
+
+			Assert.Equal(new[] { "Router-01" }, items.Cast<ConfigurationItem>().Select(i => i.Name).ToArray());
+			Assert.Equal(1, ConfigurationItemCollectionService.GetCountByTypesAssociatedRelationships(Where("CONFIGURATION_ITEMS.NAME = 'Router-01'"), type));
+		}
+
 		/// <summary>A query with the given condition, as the pickers set it (CustomWhereCondition is internal).</summary>
 		private static EntityQuery Where(string condition)
 		{

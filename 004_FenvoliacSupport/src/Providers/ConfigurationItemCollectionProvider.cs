@@ -151,8 +151,8 @@ namespace Fenvolia.cSupport.Providers
 				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentiferColumn.Name ) );
 
 
-				//build up the where clause
-				query.CustomWhereCondition = string.Format( "{0}.{1} = {2}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn.Name, relationshipId );
+				//build up the where clause, after a condition the caller's query already holds
+				query.CustomWhereCondition = string.Format( "{3}{0}.{1} = {2}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn.Name, relationshipId, query.CustomWhereCondition.Length > 0 ? string.Format( "({0}) AND ", query.CustomWhereCondition ) : string.Empty );
 			}
 			// This call appends the pending-deletion filter to whatever where condition the query
 			// holds at this point.
@@ -166,8 +166,8 @@ namespace Fenvolia.cSupport.Providers
 				//build up the join statements
 				query.Joins.Add( string.Format( " INNER JOIN {0} ON {1}.{2} = {0}.{3}", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, DataDefinitions.Table, DataDefinitions.TypeIdentifierColumn.Name, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceConfigurationItemTypeIdentiferColumn.Name ) );
 
-				//build up the where clause
-				query.CustomWhereCondition = string.Format( "{0}.{1} = {2} AND {3}.{4} != 1", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn.Name, relationshipId, DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name );
+				//build up the where clause, after a condition the caller's query already holds
+				query.CustomWhereCondition = string.Format( "{5}{0}.{1} = {2} AND {3}.{4} != 1", ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceTable, ConfigurationItemRelationshipProvider.DataDefinitions.ConfigurationItemTypeCrossReferenceRelationshipIdentiferColumn.Name, relationshipId, DataDefinitions.Table, DataDefinitions.PendingDeletionColumn.Name, query.CustomWhereCondition.Length > 0 ? string.Format( "({0}) AND ", query.CustomWhereCondition ) : string.Empty );
 
 				StringBuilder sqlStatement = new StringBuilder();
 
