@@ -227,6 +227,31 @@ namespace Fenvolia.cSupport.Web.Tests
 			Assert.Equal(number, ServiceContractService.Get(contract.Identifier, new ServiceContractLoadSpan(true)).Number);
 		}
 
+		[Fact]
+		public void ActiveContractOpenedByARepWithoutTheExpiredContractRoleCanBeSaved()
+		{
+			// A rep with the default roles, which hold no edit-expired role, while permissions are in force.
+			int rep = Convert.ToInt32(this.database.Scalar("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Ola', 'Nord', 'onord'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			this.database.Scalar("INSERT INTO [AUTHORIZATION_ROLES] ([ID_REP], [ROLES]) VALUES (@p0, @p1)", rep, mivaTix.Framework.Web.AuthorizationRoles.DefaultRoles.SerializeRoles());
+			Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Initialize(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile);
+			FieldInfo permissions = typeof(Fenvolia.cSupport.Data.Proxy.Config.GlobalConfig).GetField("permissionsEnabled", BindingFlags.Instance | BindingFlags.NonPublic);
+			object enabled = permissions.GetValue(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global);
+			permissions.SetValue(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global, true);
+			try
+			{
+				var page = WithControls(new Fenvolia.cSupport.Web.UI.ServiceContractPages.Default());
+				this.SignIn("ServiceContract/Default.aspx").User = new GenericPrincipal(new GenericIdentity(rep.ToString(), "Forms"), new string[0]);
+				// The contract's status as the page keeps it: the seeded Active.
+				typeof(Fenvolia.cSupport.Web.UI.ServiceContractPages.Default).GetProperty("PreviousStatus", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, ServiceContractStatusService.Get(1, new ServiceContractStatusLoadSpan(true)));
+
+				Assert.True((bool)typeof(Fenvolia.cSupport.Web.UI.ServiceContractPages.Default).GetProperty("AllowEdit", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page));
+			}
+			finally
+			{
+				permissions.SetValue(Fenvolia.cSupport.Data.Proxy.Config.SysConfig.Global, enabled);
+			}
+		}
+
 		/// <summary>
 		/// A company added as a contract's internal or external contact, its row in the contacts grid
 		/// (keyed as the markup keys the row selector) ticked: Delete takes it off the contacts.

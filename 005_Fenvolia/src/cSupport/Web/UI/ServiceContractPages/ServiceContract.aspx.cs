@@ -398,10 +398,10 @@ namespace Fenvolia.cSupport.Web.UI.ServiceContractPages
                 if (!allowEditLoaded)
                 {
                     // The edit flag becomes false if the contract was closed and the rep lacks the
-                    // close role, or if the rep lacks the edit-expired role. Otherwise the field's
-                    // existing value is returned.
+                    // close role, or if it expired and the rep lacks the edit-expired role. Otherwise
+                    // the field's existing value is returned.
                     if ((PreviousStatus.Type == ServiceContractStatusTypes.Closed && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Change_Status))
-                        || !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Expired_Contracts))
+                        || (PreviousStatus.Type == ServiceContractStatusTypes.Expired && !CurrentRepProxyService.IsInRole(PermissionRoleTypes.Service_Contract_Edit_Expired_Contracts)))
                     {
                         _allowEdit = false;
                     }
