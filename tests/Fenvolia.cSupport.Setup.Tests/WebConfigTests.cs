@@ -54,6 +54,12 @@ namespace Fenvolia.cSupport.Setup.Tests
 		}
 
 		[Fact]
+		public void ConnectionTextWithAValueOfTheWrongKindReadsAsAnEmptyConnectionString()
+		{
+			Assert.Equal(string.Empty, ConnectionString.Parse("Server=db1;Connect Timeout=thirty", false).Server);
+		}
+
+		[Fact]
 		public void MissingWebConfigIsReported()
 		{
 			Assert.Throws<FileNotFoundException>(() => new RepClientWebConfig(_path));

@@ -38,6 +38,10 @@ namespace Fenvolia.cSupport.Setup
 			{
 				_builder = new SqlConnectionStringBuilder();
 			}
+			catch (FormatException)
+			{
+				_builder = new SqlConnectionStringBuilder();
+			}
 		}
 
 		public static ConnectionString Parse(string text)
