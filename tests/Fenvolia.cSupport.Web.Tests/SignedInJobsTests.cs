@@ -770,6 +770,52 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// A stored scan attached to an incident, opened from the scans list (no workItemType) by a rep who may edit
+		/// the incident: the menu (as the first load builds it) offers to detach it from the incident.
+		/// </summary>
+		[Fact]
+		public void AssetScanResultsOpenedWithoutAWorkItemTypeOffersToDetachTheAttachedIncident()
+		{
+			var page = this.AssetScanResultsOfAScanAttachedTo("SCN2", out int scan);
+			var menu = (Fenvolia.cSupport.Web.UI.WebControls.FenvoliaRadMenu)page.GetType().GetField("uxRadMenu", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+
+			this.AsRepWithoutRoles("dora", "Common/Asset/dialogs/AssetScanResults.aspx", "dynamicScanID=" + scan, page, "InitMenuBar", PermissionRoleTypes.Asset_Scan, PermissionRoleTypes.Incident_Edit_All);
+
+			Assert.Contains("Detach from Incident", menu.GetAllItems().Select(i => i.Text));
+		}
+
+		/// <summary>
+		/// The same scan deleted (its Delete button) with no workItemType by a rep who may delete scans and edit the
+		/// incident: the scan is deleted.
+		/// </summary>
+		[Fact]
+		public void AssetScanResultsDeleteWithoutAWorkItemTypeDeletesAScanAttachedToAnIncident()
+		{
+			var page = this.AssetScanResultsOfAScanAttachedTo("SCN3", out int scan);
+
+			this.AsRepWithoutRoles("del", "Common/Asset/dialogs/AssetScanResults.aspx", "dynamicScanID=" + scan, page, "btnDelete_ServerClick", PermissionRoleTypes.Asset_Scan_Delete, PermissionRoleTypes.Incident_Edit_All);
+
+			Assert.Equal(0, Convert.ToInt32(this.database.Scalar("SELECT COUNT(*) FROM [DYNAMIC_ASSET_SCANS] WHERE [ID] = @p0 AND [PENDING_DELETION] = 0", scan)));
+		}
+
+		/// <summary>
+		/// The scan results page for a new stored scan attached to a new incident of that number, with the controls its handlers use.
+		/// </summary>
+		private Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs.AssetScanResults AssetScanResultsOfAScanAttachedTo(string incident, out int scan)
+		{
+			this.database.Scalar("INSERT INTO [INCIDENTS] ([ID_ASSIGNEE], [ID_STATUS], [PRIORITY], [NUMBER], [DT_CREATED], [GUID]) VALUES (@p0, 1, 0, @p1, GETDATE(), NEWID())", this.database.AdministratorId, incident);
+			scan = Convert.ToInt32(this.database.Scalar("INSERT INTO [DYNAMIC_ASSET_SCANS] ([DT_SCAN], [TITLE], [MACHINE_NAME], [SCAN], [PENDING_DELETION]) VALUES (GETDATE(), 'After repair', 'PC-8', @p1, 0); DECLARE @scan int = SCOPE_IDENTITY(); " +
+				"INSERT INTO [DYNAMIC_ASSET_SCAN_RELATIONS] ([ID_SCAN], [INCIDENT_NUMBER], [WORK_ITEM_TYPE]) VALUES (@scan, @p2, @p0); SELECT @scan", (int)Fenvolia.cSupport.Entities.EntityTypes.Incident, new Fenvolia.cAsset.Facade.Schema.Asset().Serialize(), incident));
+			var page = new Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs.AssetScanResults();
+			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "txtDynamicScanIdentifier", new System.Web.UI.HtmlControls.HtmlInputHidden() },
+				{ "uxRadMenu", new Fenvolia.cSupport.Web.UI.WebControls.FenvoliaRadMenu() }, { "assetControl", new Fenvolia.cAsset.Web.UI.WebControls.Asset() } })
+			{
+				page.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, control.Value);
+			}
+			return page;
+		}
+
+		/// <summary>
 		/// The work item's scan list reloaded by a rep without the scan view role, whose first load lists no
 		/// asset's scans: an asset posted in the list's hidden field does not list that asset's scan either.
 		/// </summary>
@@ -813,7 +859,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
-		/// Calls a page's or control's handler, on a request for the page with the query, as a new rep of that
+		/// Calls a page's or control's handler (or a method without parameters), on a request for the page with the query, as a new rep of that
 		/// login who has no roles but the given ones, with permissions on (the rep's roles count only then; put back after).
 		/// </summary>
 		private HttpContext AsRepWithoutRoles(string login, string page, string query, System.Web.UI.Control target, string handler, params PermissionRoleTypes[] only)
@@ -845,7 +891,8 @@ namespace Fenvolia.cSupport.Web.Tests
 			HttpContext.Current = context;
 			try
 			{
-				target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { target, EventArgs.Empty });
+				MethodInfo method = target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
+				method.Invoke(target, method.GetParameters().Length == 0 ? null : new object[] { target, EventArgs.Empty });
 			}
 			finally
 			{

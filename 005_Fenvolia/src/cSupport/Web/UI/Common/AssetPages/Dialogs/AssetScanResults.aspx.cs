@@ -37,13 +37,14 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
         {
             get
             {
-                // Any access with no workItemType in the query string gives null. int.Parse throws
+                // With no workItemType in the query string (a scan opened from the scans list), the
+                // work item is an incident, as the permission checks take it. int.Parse throws
                 // FormatException when the value is not numeric.
                 if (this.Request.QueryString["workItemType"] != null)
                     switch (int.Parse(this.Request.QueryString["workItemType"]))
                     {
                         // Each call returns a new, empty entity. It is only used for its type and
-                        // its EntityName, never for its data. A number that matches no case also
+                        // its EntityName, never for its data. A number that matches no case
                         // gives null.
                         case gSupportEnts.EntityTypes.Incident:
                             return new gSupportEnts.Incident();
@@ -55,7 +56,7 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                             return null;
                     }
                 else
-                    return null;
+                    return new gSupportEnts.Incident();
             }
         }
 
@@ -69,8 +70,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
             {
                 // WorkItem builds a fresh instance on every read, so each branch here re-reads the
                 // query string. The result depends only on workItemType. For example, a
-                // workItemType equal to (int)EntityTypes.Problem gives Problem, and a missing or
-                // unmatched value gives Unknown.
+                // workItemType equal to (int)EntityTypes.Problem gives Problem, a missing value
+                // gives Incident, and an unmatched value gives Unknown.
                 if (this.WorkItem != null)
                     if (this.WorkItem is gSupportEnts.Incident)
                         return gSupportEnts.EntityTypes.Incident;
@@ -261,8 +262,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs
                             this.AssetGuidsToAttach.Add(new Guid(guid));
                     }
 
-                    // The number is only taken when workItemType names an Incident, Problem or
-                    // Change. Otherwise WorkItem is null and the number is ignored.
+                    // The number is only taken when workItemType is missing or names an Incident,
+                    // Problem or Change. Otherwise WorkItem is null and the number is ignored.
                     if (this.Request.QueryString["incidentNumber"] != null && this.WorkItem != null)
                     {
                         this.WorkItemNumberToAttach = this.Request.QueryString["incidentNumber"];
