@@ -859,6 +859,28 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The customer picker opened from the configuration with a company: the chosen customer goes back to the
+		/// configuration, as without a company.
+		/// </summary>
+		[Fact]
+		public void SelectCustomerWithACompanyFromTheConfigurationReturnsTheCustomerToIt()
+		{
+			int company = Convert.ToInt32(this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME]) VALUES ('Pick Ltd'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var page = new Fenvolia.cSupport.Web.UI.Common.Dialogs.SelectCustomer();
+			var finish = new System.Web.UI.WebControls.HiddenField();
+			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "uxtr_ViewSelection", new System.Web.UI.HtmlControls.HtmlTableRow() }, { "txtSource", new System.Web.UI.HtmlControls.HtmlInputHidden() },
+				{ "btnOK", new System.Web.UI.HtmlControls.HtmlInputButton() }, { "uxtr_AddNewCustomer", new System.Web.UI.HtmlControls.HtmlTableRow() }, { "boolPromptedScreen", new System.Web.UI.HtmlControls.HtmlInputHidden() },
+				{ "uxCustomerSelect", new Fenvolia.cSupport.Web.UI.Common.UserControls.CustomerSelect() }, { "txtCompanyID", new System.Web.UI.WebControls.HiddenField() }, { "txtCustomerCompany", new System.Web.UI.WebControls.TextBox() }, { "uxHiddenField_Finish", finish } })
+			{
+				page.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, control.Value);
+			}
+
+			this.AsRepWithoutRoles("cal", "Common/dialogs/SelectCustomer.aspx", "source=config&CompanyID=" + company, page, "Page_Load");
+
+			Assert.Equal("returnCustomerToConfig", finish.Value);
+		}
+
+		/// <summary>
 		/// Calls a page's or control's handler (or a method without parameters), on a request for the page with the query, as a new rep of that
 		/// login who has no roles but the given ones, with permissions on (the rep's roles count only then; put back after).
 		/// </summary>

@@ -96,9 +96,8 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     boolPromptedScreen.Value = "false";
                 }
                 // A CompanyID preloads the search with that company's name and fills the
-                // new-customer company fields. The return skips the focus script and also the
-                // initiatedFrom/noNewCustomer/config handling below on first load. A non-numeric
-                // id throws.
+                // new-customer company fields, in place of the focus script. A non-numeric id
+                // throws.
                 if (Request.QueryString["CompanyID"] != null)
                 {
                     CompanyLoadSpan LSCompany = new CompanyLoadSpan(false);
@@ -107,7 +106,6 @@ namespace Fenvolia.cSupport.Web.UI.Common.Dialogs
                     uxCustomerSelect.PerformSearch("Company.Name", "4", Company.Name);
                     txtCompanyID.Value = Company.Identifier.ToString();
                     txtCustomerCompany.Text = Company.Name;
-                    return;
                 }
                 else
                 {
