@@ -881,6 +881,35 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The customer dialog of Select Services shown again with a company chosen: it opens, returning the
+		/// customer to the service catalog.
+		/// </summary>
+		[Fact]
+		public void SelectCustomerDialogShownWithACompanyOpens()
+		{
+			int company = Convert.ToInt32(this.database.Scalar("INSERT INTO [COMPANIES] ([COMPANY_NAME]) VALUES ('Serve Ltd'); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var dialog = new Fenvolia.cSupport.Web.UI.Common.userControls.SelectCustomerDialog { Page = new System.Web.UI.Page() };
+			var scripts = new System.Web.UI.ScriptManager();
+			dialog.Page.Controls.Add(scripts);
+			typeof(System.Web.UI.ScriptManager).GetMethod("OnInit", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scripts, new object[] { EventArgs.Empty });
+			var finish = new System.Web.UI.WebControls.HiddenField();
+			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "txtSource", new System.Web.UI.HtmlControls.HtmlInputHidden { Value = "serviceCatalog" } },
+				{ "boolPromptedScreen", new System.Web.UI.HtmlControls.HtmlInputHidden() }, { "txtCompanyID", new System.Web.UI.WebControls.HiddenField { Value = company.ToString() } }, { "uxHiddenField_InitiatedFrom", new System.Web.UI.WebControls.HiddenField() },
+				{ "uxHiddenField_NoNewCustomer", new System.Web.UI.WebControls.HiddenField() }, { "uxPlaceHolder_SelectCustomer", new System.Web.UI.WebControls.PlaceHolder() }, { "uxPlaceHolder_SelectServiceCatalog", new System.Web.UI.WebControls.PlaceHolder() },
+				{ "uxtr_ViewSelection", new System.Web.UI.HtmlControls.HtmlTableRow() }, { "trOKCancelButtons", new System.Web.UI.HtmlControls.HtmlTableRow() }, { "uxtr_AddNewCustomer", new System.Web.UI.HtmlControls.HtmlTableRow() },
+				{ "uxCustomerSelect", new Fenvolia.cSupport.Web.UI.Common.UserControls.CustomerSelect() }, { "txtCustomerCompany", new System.Web.UI.WebControls.TextBox() }, { "uxHiddenField_Finish", finish },
+				{ "uxFenvoliaDialog_SelectCustomer", new Fenvolia.Web.UI.WebControls.FenvoliaDialog() }, { "uxUpdatePanel_Details", new System.Web.UI.UpdatePanel { UpdateMode = System.Web.UI.UpdatePanelUpdateMode.Conditional } } })
+			{
+				dialog.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, control.Value);
+			}
+
+			this.AsRepWithoutRoles("sam", "Desktop/Default.aspx", string.Empty, dialog, "uxButton_ShowDialog_Click");
+
+			Assert.Equal("returnCustomerForServiceCatalog", finish.Value);
+			Assert.True(dialog.Page.ClientScript.IsStartupScriptRegistered(dialog.Page.GetType(), "showSelectCustomerDialog"));
+		}
+
+		/// <summary>
 		/// Calls a page's or control's handler (or a method without parameters), on a request for the page with the query, as a new rep of that
 		/// login who has no roles but the given ones, with permissions on (the rep's roles count only then; put back after).
 		/// </summary>

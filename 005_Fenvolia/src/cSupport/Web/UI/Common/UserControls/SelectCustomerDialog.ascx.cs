@@ -187,17 +187,16 @@ namespace Fenvolia.cSupport.Web.UI.Common.userControls
             trOKCancelButtons.Visible = false;
             uxtr_AddNewCustomer.Visible = false;
 
-            // With an existing company, only the company-name search runs before returning. The
-            // focus script, finish handler, open script and panel update below are not registered
-            // on this path.
+            // With an existing company, the company-name search runs in place of the focus script.
             if (!Company.IsNew)
             {
                 this.uxCustomerSelect.PerformSearch("Company.Name", "4", Company.Name);
                 this.txtCustomerCompany.Text = company.Name;
-                return;
             }
-
-            ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "focus", "handleLoad();", true);
+            else
+            {
+                ScriptManager.RegisterStartupScript(this.Page, this.Page.GetType(), "focus", "handleLoad();", true);
+            }
 
             // Hide the view selection row if the dialog was initiated from a correspondence template.
             if (InitiatedFrom == "correspondenceTemplate")
