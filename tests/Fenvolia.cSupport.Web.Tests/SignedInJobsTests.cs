@@ -753,15 +753,7 @@ namespace Fenvolia.cSupport.Web.Tests
 		[Fact]
 		public void AssetScanResultsDeletePostedWithoutTheRightToEditTheAttachedIncidentLeavesTheScan()
 		{
-			this.database.Scalar("INSERT INTO [INCIDENTS] ([ID_ASSIGNEE], [ID_STATUS], [PRIORITY], [NUMBER], [DT_CREATED], [GUID]) VALUES (@p0, 1, 0, 'SCN1', GETDATE(), NEWID())", this.database.AdministratorId);
-			int scan = Convert.ToInt32(this.database.Scalar("INSERT INTO [DYNAMIC_ASSET_SCANS] ([DT_SCAN], [TITLE], [MACHINE_NAME], [SCAN], [PENDING_DELETION]) VALUES (GETDATE(), 'Before repair', 'PC-9', @p1, 0); DECLARE @scan int = SCOPE_IDENTITY(); " +
-				"INSERT INTO [DYNAMIC_ASSET_SCAN_RELATIONS] ([ID_SCAN], [INCIDENT_NUMBER], [WORK_ITEM_TYPE]) VALUES (@scan, 'SCN1', @p0); SELECT @scan", (int)Fenvolia.cSupport.Entities.EntityTypes.Incident, new Fenvolia.cAsset.Facade.Schema.Asset().Serialize()));
-			var page = new Fenvolia.cSupport.Web.UI.Common.AssetPages.Dialogs.AssetScanResults();
-			foreach (var control in new System.Collections.Generic.Dictionary<string, System.Web.UI.Control> { { "txtDynamicScanIdentifier", new System.Web.UI.HtmlControls.HtmlInputHidden() },
-				{ "uxRadMenu", new Fenvolia.cSupport.Web.UI.WebControls.FenvoliaRadMenu() }, { "assetControl", new Fenvolia.cAsset.Web.UI.WebControls.Asset() } })
-			{
-				page.GetType().GetField(control.Key, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(page, control.Value);
-			}
+			var page = this.AssetScanResultsOfAScanAttachedTo("SCN1", out int scan);
 
 			this.AsRepWithoutRoles("dee", "Common/Asset/dialogs/AssetScanResults.aspx", "dynamicScanID=" + scan + "&workItemType=" + (int)Fenvolia.cSupport.Entities.EntityTypes.Incident,
 				page, "btnDelete_ServerClick", PermissionRoleTypes.Asset_Scan_Delete);
