@@ -149,5 +149,20 @@ namespace Fenvolia.cAsset.Tests
 			set.ScheduleOnWeekends = true;
 			Assert.True(set.IsTimeToScanSave(saturday));
 		}
+
+		[Fact]
+		public void AMonthlyScanSetForTheLastDayRunsOnlyOnTheLastDay()
+		{
+			IpScanSet set = new IpScanSet("Month end");
+			set.ScheduledFrequency = ScanFrequency.Monthly;
+			set.ScheduledStartTime = new DateTime(2000, 1, 1, 22, 0, 0);
+			set.ScheduledDuration = 60;
+			set.ScheduleOnWeekends = true;
+			set.AddDayToScan(DayOfMonth.Last_Day_of_Month);
+
+			// May 2024 has 31 days.
+			Assert.False(set.IsTimeToScanSave(new DateTime(2024, 5, 29, 22, 30, 0)));
+			Assert.True(set.IsTimeToScanSave(new DateTime(2024, 5, 31, 22, 30, 0)));
+		}
 	}
 }

@@ -228,7 +228,8 @@ namespace Fenvolia.cAsset.Facade.Config {
                     day = DayOfMonth.Last_Day_of_Month;
                 else		
                     day = (DayOfMonth) (100 + date.Day);
-                if (this.ScheduledDaysToScan.Contains(day))
+                // DayOfMonth names days 1 to 28 and the last day, so a 29th or 30th before the last matches none.
+                if ((date.Day < 29 || date.Day == daysInMonth) && this.ScheduledDaysToScan.Contains(day))
                     toScan = true;
             }
             return toScan;
