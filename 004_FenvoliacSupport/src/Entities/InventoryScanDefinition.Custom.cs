@@ -287,7 +287,8 @@ namespace Fenvolia.cSupport.Entities
                 }
 
 
-                if ((this.ScheduledDaysOfMonthToScan & monthDay) > 0)
+                // The flags name days 1 to 28 and the last day, so a 29th or 30th before the last matches none.
+                if ((date.Day < 29 || date.Day == dim) && (this.ScheduledDaysOfMonthToScan & monthDay) > 0)
                 {
                     ret = true;
                 }
