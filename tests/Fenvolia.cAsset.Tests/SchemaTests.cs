@@ -1,8 +1,11 @@
 using System;
+using System.Data;
+using System.Data.SqlClient;
 using Xunit;
 using Fenvolia.cAsset.Facade.Schema;
 using Fenvolia.cAsset.Facade.Schema.Hardware;
 using Fenvolia.cAsset.Facade.Schema.Software;
+using Fenvolia.cAsset.Utilities;
 using Fenvolia.Exceptions;
 using OS = Fenvolia.cAsset.Facade.Schema.OperatingSystem;
 
@@ -102,6 +105,33 @@ namespace Fenvolia.cAsset.Tests
 		public void BytesThatAreNoScanAreRefused()
 		{
 			Assert.Throws<FenvoliaException>(() => Asset.Deserialize(new byte[] { 1, 2, 3, 4 }));
+		}
+
+		[Fact]
+		public void ADecimalColumnAddedToTheSchemaKeepsItsFraction()
+		{
+			const string Server = "Data Source=127.0.0.1,1433;User ID=sa;Password=StandIn!2024;Pooling=false;Initial Catalog=";
+			DataSet schema = new DataSet();
+			DataTable table = schema.Tables.Add("CLOCK_SPEEDS");
+			table.Columns.Add("ID", typeof(int));
+			table.Columns.Add("SPEED", typeof(decimal));
+			using (SqlConnection master = new SqlConnection(Server + "master"))
+			using (SqlCommand command = master.CreateCommand())
+			{
+				master.Open();
+				command.CommandText = "IF DB_ID('cAssetSchema') IS NOT NULL DROP DATABASE [cAssetSchema]; CREATE DATABASE [cAssetSchema]";
+				command.ExecuteNonQuery();
+			}
+
+			SqlUtilities.CreateSchema(new SqlConnection(Server + "cAssetSchema"), schema);
+
+			using (SqlConnection connection = new SqlConnection(Server + "cAssetSchema"))
+			using (SqlCommand command = connection.CreateCommand())
+			{
+				connection.Open();
+				command.CommandText = "INSERT INTO [CLOCK_SPEEDS] ([ID], [SPEED]) VALUES (1, 2.75); SELECT [SPEED] FROM [CLOCK_SPEEDS]";
+				Assert.Equal(2.75m, (decimal)command.ExecuteScalar());
+			}
 		}
 	}
 }

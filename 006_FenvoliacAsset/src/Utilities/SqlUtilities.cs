@@ -179,6 +179,8 @@ namespace Fenvolia.cAsset.Utilities
 					else
 						sql += "(50) ";
 				}
+				else if (dc.DataType == typeof(decimal))
+					sql += "(19,4) ";
 
 				// Primary key columns become IDENTITY using their AutoIncrementSeed and
 				// AutoIncrementStep. The DataColumn defaults of 0 and 1 give "IDENTITY (0,1)".
@@ -471,6 +473,9 @@ namespace Fenvolia.cAsset.Utilities
 				// Length
 				if (!dc.DataType.IsPrimitive && dc.MaxLength > 0 )
 					strCreate += "(" + dc.MaxLength.ToString() + ") ";
+				// Precision and scale of the asset schema's decimal columns; plain decimal has scale 0
+				else if (dc.DataType == typeof(decimal))
+					strCreate += "(19,4) ";
 
 				// Nullable
 				if (!dc.AllowDBNull)
