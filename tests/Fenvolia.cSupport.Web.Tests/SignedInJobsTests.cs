@@ -501,6 +501,26 @@ namespace Fenvolia.cSupport.Web.Tests
 		}
 
 		/// <summary>
+		/// The image manager opened on an image (not a folder of its tree): the root folder is selected and its
+		/// details shown.
+		/// </summary>
+		[Fact]
+		public void ImageManagementOpenedOnAnImageSelectsTheRootFolder()
+		{
+			int image = Convert.ToInt32(this.database.Scalar("INSERT INTO [IMAGE_DATA] ([NAME], [MIME_TYPE], [IS_DIRECTORY], [SIZE], [CONTENT], [PARENT_ID]) VALUES ('opened.png', 'image/png', 0, 1, 0x00, 1); SELECT CAST(SCOPE_IDENTITY() AS int)"));
+			var page = new Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration.ImageManagement();
+			foreach (FieldInfo field in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => typeof(System.Web.UI.Control).IsAssignableFrom(f.FieldType)))
+			{
+				field.SetValue(page, Activator.CreateInstance(field.FieldType));
+			}
+			var tree = (Telerik.Web.UI.RadTreeView)page.GetType().GetField("uxTreeView_ImageDirectories", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page);
+
+			this.AsRepWithoutRoles("imgs", "Desktop/TabbedPages/Configuration/Administration/ImageManagement.aspx", "identifier=" + image, page, "LoadTreeView");
+
+			Assert.Equal("1", tree.SelectedNode.Value);
+		}
+
+		/// <summary>
 		/// A shared dashboard made private in the dashboards settings: the updating handler empties its
 		/// groups and reps with access, and the save writes both lists, which it does only for a list
 		/// marked Dirty.

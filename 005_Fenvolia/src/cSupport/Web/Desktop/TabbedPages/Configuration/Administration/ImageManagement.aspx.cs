@@ -54,8 +54,8 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
             rootNode.AllowDrop = true;
             rootNode.ImageUrl = "~/Desktop/Images/folder.gif";
             rootNode.ContextMenuID = "rootContextMenu";
-            // Identifier 1 is the root folder, so the root starts expanded and selected only when
-            // no other item was requested.
+            // Identifier 1 is the root folder, so the root starts expanded and selected when no
+            // other item was requested, or (below) when the item requested is no folder of the tree.
             if (InitailImageDataNode.Identifier == 1)
             {
                 rootNode.Expanded = true;
@@ -93,6 +93,9 @@ namespace Fenvolia.cSupport.Web.Desktop.TabbedPages.Configuration.Administration
                     AddTreeNode(image, rootNode, false);
                 }
             }
+
+            if (uxTreeView_ImageDirectories.SelectedNode == null)
+                rootNode.Selected = true;
 
             //Make sure everything is properly bound.
             uxTreeView_ImageDirectories_NodeClick(this, null);
