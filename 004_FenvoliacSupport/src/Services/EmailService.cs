@@ -659,6 +659,7 @@ namespace Fenvolia.cSupport.Services
                             {
                                 throw new Exception(@"Not authorized to send mail from the server " + GetSmtpServerAddress(emailAccount) + ", check SMTP server settings.", ex);
                             }
+                            throw;
                         }
                     }
                     else
