@@ -120,20 +120,20 @@ namespace Fenvolia.cSupport.ActiveDirectoryObjectPickerDialog
 			/// sees. Reordering, adding or removing fields changes it.
 			/// </summary>
 			private uint cbSize;
-			internal adPickerOptions DsopFlags;        // bitmask OR'd from DSOP_FLAG... defining misc options
+			/// <summary>
+			/// The target computer's name, passed as a pointer to a null-terminated Unicode string;
+			/// null stands for the local computer.
+			/// </summary>
+			[MarshalAs(UnmanagedType.LPWStr)]
+			internal string pwzTargetComputer;
 			/// <summary>
 			/// This is the count of structures that aDsScopeInfos points to; the two must agree.
 			/// </summary>
 			internal int cDsScopeInfos;
 			internal IntPtr aDsScopeInfos;             //Pointer to scope init info structures
-			/// <summary>
-			/// The title is stored inline as a fixed 255-character buffer, not as a pointer. Longer
-			/// strings are cut to 254 characters plus the terminator. Character width follows the
-			/// struct's CharSet, which is left at its default.
-			/// </summary>
-			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 255)]
-			internal string ScopeTitle;				// null-terminated string containing scope title
-			internal IntPtr FilterFlags;			// pointer to filter flags structure
+			internal adPickerOptions DsopFlags;        // bitmask OR'd from DSOP_FLAG... defining misc options
+			internal int cAttributesToFetch;           // count of the names that apwzAttributeNames points to
+			internal IntPtr apwzAttributeNames;        // pointer to the attribute names to fetch for each object picked
 		}
 		#endregion
 
