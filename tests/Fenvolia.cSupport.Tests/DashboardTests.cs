@@ -100,6 +100,41 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_gauge_on_a_value_counts_only_its_rows_assigned_to_me_or_my_groups()
+		{
+			int rep = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Jon', 'Lake', 'jlake')");
+			int mate = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Kim', 'Lake', 'klake')");
+			int group = this.Id("INSERT INTO [GROUPS] ([GROUP_NAME], [PENDING_DELETION], [GROUP_TYPE]) VALUES ('Lake desk', 0, 0)");
+			this.db.Scalar("INSERT INTO [REP_GROUPS] ([ID_MEMBER], [ID_GROUP]) VALUES (@p0, @p2), (@p1, @p2)", rep, mate, group);
+			this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_ASSIGNEE], [SOURCE]) VALUES ('INC-781', @p0, 'Phone'), ('INC-782', @p1, 'Phone'), ('INC-783', @p1, 'Mail')", rep, mate);
+			this.db.Scalar("CREATE VIEW [GAUGE_LAKE_INCIDENTS] AS SELECT [ID], [SOURCE] AS [Source], [ID_ASSIGNEE] AS [t0ID_ASSIGNEE] FROM [INCIDENTS]");
+
+			// The assignee column is filtered on "Me" or "My Groups".
+			Query query = new Query();
+			query.ViewName = "GAUGE_LAKE_INCIDENTS";
+			query.QueryDefinition = new QueryDefinition();
+			QueryColumn source = new QueryColumn();
+			source.ColumnAlias = "Source";
+			query.QueryDefinition.Columns.Add(source);
+			QueryColumn assignee = new QueryColumn();
+			assignee.ColumnAlias = "Assignee";
+			assignee.TableName = "t1";
+			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
+			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.Or));
+			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.MyGroups, QueryFilter.FilterCombinationTypes.Or));
+			query.QueryDefinition.Columns.Add(assignee);
+			QueryJoin join = new QueryJoin();
+			join.ChildAlias = "t1";
+			join.ParentAlias = "t0";
+			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
+			query.QueryDefinition.Joins.Add(join);
+
+			DataSet counted = QueryResultsService.GetGaugeCount(query, "Source", "Phone", new SupportRepresentative(rep), false);
+
+			Assert.Equal(2, (int)counted.Tables[0].Rows[0]["COUNT"]);
+		}
+
+		[Fact]
 		public void An_alert_on_a_value_with_an_apostrophe_counts_the_rows_holding_it()
 		{
 			this.db.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Rose', 'O''Neil'), ('Sean', 'O''Neil'), ('Tom', 'Neil')");

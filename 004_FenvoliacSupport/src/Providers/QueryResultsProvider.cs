@@ -667,7 +667,7 @@ namespace Fenvolia.cSupport.Providers
                 
                 if (!string.IsNullOrEmpty(statement))
                 {
-                    statementBuilder.AppendFormat(" {0} {1} ", string.IsNullOrEmpty(statementBuilder.ToString()) ? string.Empty : "AND", statement);
+                    statementBuilder.AppendFormat(" {0} ({1}) ", string.IsNullOrEmpty(statementBuilder.ToString()) ? string.Empty : "AND", statement);
                     statement = string.Empty;
                 }
             }
