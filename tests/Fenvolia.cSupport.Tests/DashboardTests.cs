@@ -135,6 +135,41 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_total_gauge_counts_the_rows_of_a_query_filtered_on_my_groups_or_me()
+		{
+			int rep = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Lea', 'Moor', 'lmoor')");
+			int mate = this.Id("INSERT INTO [REPS] ([FNAME], [LNAME], [LOGIN]) VALUES ('Max', 'Moor', 'mmoor')");
+			int group = this.Id("INSERT INTO [GROUPS] ([GROUP_NAME], [PENDING_DELETION], [GROUP_TYPE]) VALUES ('Moor desk', 0, 0)");
+			this.db.Scalar("INSERT INTO [REP_GROUPS] ([ID_MEMBER], [ID_GROUP]) VALUES (@p0, @p2), (@p1, @p2)", rep, mate, group);
+			this.db.Scalar("INSERT INTO [INCIDENTS] ([NUMBER], [ID_ASSIGNEE]) VALUES ('INC-981', @p0), ('INC-982', @p1)", rep, mate);
+			this.db.Scalar("CREATE VIEW [GAUGE_MOOR_INCIDENTS] AS SELECT [ID], [NUMBER] AS [Number], [ID_ASSIGNEE] AS [t0ID_ASSIGNEE] FROM [INCIDENTS]");
+
+			// The assignee column is filtered on "My Groups", then on "Me".
+			Query query = new Query();
+			query.ViewName = "GAUGE_MOOR_INCIDENTS";
+			query.QueryDefinition = new QueryDefinition();
+			QueryColumn number = new QueryColumn();
+			number.ColumnAlias = "Number";
+			query.QueryDefinition.Columns.Add(number);
+			QueryColumn assignee = new QueryColumn();
+			assignee.ColumnAlias = "Assignee";
+			assignee.TableName = "t1";
+			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
+			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.MyGroups, QueryFilter.FilterCombinationTypes.Or));
+			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.Or));
+			query.QueryDefinition.Columns.Add(assignee);
+			QueryJoin join = new QueryJoin();
+			join.ChildAlias = "t1";
+			join.ParentAlias = "t0";
+			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
+			query.QueryDefinition.Joins.Add(join);
+
+			DataSet counted = QueryResultsService.GetGaugeCount(query, "Number", "", new SupportRepresentative(rep), true);
+
+			Assert.Equal(2, (int)counted.Tables[0].Rows[0]["COUNT"]);
+		}
+
+		[Fact]
 		public void An_alert_on_a_value_with_an_apostrophe_counts_the_rows_holding_it()
 		{
 			this.db.Scalar("INSERT INTO [CUSTOMERS] ([FNAME], [LNAME]) VALUES ('Rose', 'O''Neil'), ('Sean', 'O''Neil'), ('Tom', 'Neil')");

@@ -688,7 +688,7 @@ namespace Fenvolia.cSupport.Providers
                     if (filter.FilterCondition == QueryFilter.FilterConditions.Me)
                     {
                         QueryJoin me = query.QueryDefinition.Joins.Find(j => j.ChildAlias == queryColumn.TableName);
-                        statementBuilder.AppendFormat(" {0}{1} = @me", me.ParentAlias, me.ParentRelationalIdentifier);
+                        statementBuilder.AppendFormat(" {0} {1}{2} = @me", string.IsNullOrEmpty(statementBuilder.ToString()) ? string.Empty : "OR", me.ParentAlias, me.ParentRelationalIdentifier);
                         DataAccessService.AddParameter("@me", ParameterDirection.Input, Fenvolia.Data.Access.ParameterType.Int, 4, rep.Identifier);
                     }
 
