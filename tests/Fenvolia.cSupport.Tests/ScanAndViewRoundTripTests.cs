@@ -120,6 +120,18 @@ namespace Fenvolia.cSupport.Tests
 			Assert.Equal(serialized, PortalComponentService.Get(component.Identifier, new PortalComponentLoadSpan(true)).Parameter_2);
 		}
 
+		[Fact]
+		public void A_conditional_join_written_and_rebuilt_keeps_its_condition()
+		{
+			// A custom field's join as the query designer makes it.
+			QueryJoin join = new QueryJoin { ChildAlias = "t3", ChildTable = "INCIDENT_CUSTOM_FIELDS", ChildRelationalIdentifier = "ID_INCIDENT", ParentRelationalIdentifier = "ID", Type = QueryJoin.JoinType.LeftOuter, ConditionalField = "ID_FIELD", ConditionalValue = "7" };
+
+			QueryJoin rebuilt = QueryJoin.RebuildJoin(join.ToString());
+
+			Assert.Equal("ID_FIELD", rebuilt.ConditionalField);
+			Assert.Equal("7", rebuilt.ConditionalValue);
+		}
+
 		/// <summary>
 		/// A dock saved with its width list's value (the configuration's "{0:N2}" of 48, parsed as
 		/// ReportViewer saves it) reads back as that value, which the dock's address hands to the list.

@@ -143,17 +143,18 @@ namespace Fenvolia.cSupport.Entities
         public override string ToString()
         {
             // Gives
-            // ChildAlias:ChildRelationalIdentifier:ChildTable:ParentAlias:ParentRelationalIdentifier:TypeNumber,
-            // for example "t1:AssetId:Asset:t0:Id:0" for an inner join. ConditionalField and
-            // ConditionalValue are not written, so they are lost on a round trip. A ':' inside any
-            // value shifts every later piece.
-            return String.Format("{0}:{1}:{2}:{3}:{4}:{5}",
+            // ChildAlias:ChildRelationalIdentifier:ChildTable:ParentAlias:ParentRelationalIdentifier:TypeNumber:ConditionalField:ConditionalValue,
+            // for example "t1:AssetId:Asset:t0:Id:0::" for an inner join without a condition. A ':'
+            // inside any value shifts every later piece.
+            return String.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}:{7}",
                 this.ChildAlias,
                 this.ChildRelationalIdentifier,
                 this.ChildTable,
                 this.ParentAlias,
                 this.ParentRelationalIdentifier,
-                ((int)Type).ToString());
+                ((int)Type).ToString(),
+                this.ConditionalField,
+                this.ConditionalValue);
         }
 
         /// <summary>
@@ -165,9 +166,9 @@ namespace Fenvolia.cSupport.Entities
         {
             QueryJoin join = new QueryJoin();
 
-            // Null input, fewer than six pieces, or a non-numeric type is swallowed. Fields
-            // assigned before the failure keep their values, and the rest stay at their defaults
-            // (type None, parent alias "t0").
+            // Null input, fewer than eight pieces (a string written without the condition has six),
+            // or a non-numeric type is swallowed. Fields assigned before the failure keep their
+            // values, and the rest stay at their defaults (type None, parent alias "t0", no condition).
             try
             {
                 // default to nothing. let out of bounds do it.
@@ -181,6 +182,8 @@ namespace Fenvolia.cSupport.Entities
                 // Parse does not check the enum range, so a number outside the defined members
                 // becomes an undefined JoinType without an error.
                 join._type = (QueryJoin.JoinType)Int32.Parse(pieces[5]);
+                join._conditionalField = pieces[6];
+                join._conditionalValue = pieces[7];
             }
             catch
             {
