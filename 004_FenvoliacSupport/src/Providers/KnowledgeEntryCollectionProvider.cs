@@ -109,7 +109,7 @@ namespace Fenvolia.cSupport.Providers
                         switch (targetType)
                         {
                             case KnowledgeSearchTargetTypes.All:
-                                filterBuilder.AppendFormat("{0}, {1}, {2}, {3}, {4}, {5}",
+                                filterBuilder.AppendFormat("{0}, {1}, {2}, {3}, {4}, {5}, ",
                                  DataDefinitions.ProblemColumn, DataDefinitions.ResolutionColumn,
                                  DataDefinitions.CauseColumn, DataDefinitions.ErrorMessageColumn,
                                  DataDefinitions.SolutionStepsColumn, DataDefinitions.WebLinkColumn);
