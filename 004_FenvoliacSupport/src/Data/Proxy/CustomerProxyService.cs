@@ -1903,6 +1903,7 @@ namespace Fenvolia.cSupport.Data.Proxy
                 bIsLoginMapped = false;
                 bIsPasswordMapped = false;
                 bIsMappedSyncValMapped = false;
+                dsMappedCustomFields.Tables[0].Rows.Clear();
 			    
 			    // Loop through mappedColumns & assign val to corresponding variables.
 			    for (int i = 0;  i < mappedColumns.MappedCols.Count; i++)
