@@ -43,6 +43,23 @@ namespace Fenvolia.cSupport.Tests
 		}
 
 		[Fact]
+		public void A_configuration_items_custom_field_value_changed_and_saved_reads_back()
+		{
+			int item = this.Id("INSERT INTO [CONFIGURATION_ITEMS] ([NAME], [PENDING_DELETION]) VALUES ('Switch-09', 0)");
+			int field = this.Id("INSERT INTO [CUSTOM_FIELD_DEFS] ([ID_COLLECTION], [TYPE], [LABEL]) VALUES (10, 0, 'Rack')");
+			int value = this.Id("INSERT INTO [CONFIGURATION_ITEM_CUSTOM_FIELDS] ([ID_CONFIGURATION_ITEM], [ID_FIELD], [DATA]) VALUES (@p0, @p1, 'R1')", item, field);
+
+			// The item's values as it reads them, one changed, and saved as the incident and change
+			// services save theirs (SaveCustomFieldValues is internal). The item's table has no
+			// number column.
+			ConfigurationItem configurationItem = ConfigurationItemService.Get(item, new ConfigurationItemLoadSpan(false));
+			configurationItem.CustomFields.Cast<CustomFieldValue>().Single().Value = "R7";
+			typeof(CustomFieldValueService).GetMethod("SaveCustomFieldValues", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { configurationItem });
+
+			Assert.Equal("R7", this.db.Scalar("SELECT [DATA] FROM [CONFIGURATION_ITEM_CUSTOM_FIELDS] WHERE [ID] = @p0", value));
+		}
+
+		[Fact]
 		public void A_workflow_template_with_no_route_method_saves_and_reads_back()
 		{
 			WorkflowTemplateData template = new WorkflowTemplateData();

@@ -108,8 +108,8 @@ namespace Fenvolia.cSupport.Providers
 				{ throw new Exception("The container number column name could no be resolved.", ex); }
 			}
 			/// <summary>
-			/// Only Incident and Change carry a number column; any other type throws, and Insert
-			/// and Update call this for their container.
+			/// Only Incident and Change carry a number column; any other type throws, so Insert
+			/// and Update call this for those two containers only.
 			/// </summary>
 			public static string ResolveContainerNumberColumnName(CustomFieldCollectionTypes collectionType)
 			{
@@ -270,8 +270,8 @@ namespace Fenvolia.cSupport.Providers
 
 					#region Container's Identifier
 
-					// Container columns are always included once anything is dirty, so the column
-					// list is never empty when its trailing comma is trimmed.
+					// The container identifier is always included once anything is dirty, so the
+					// column list is never empty when its trailing comma is trimmed.
 					DataAccessService.AddParameter("@ContainerIdentifier", ParameterDirection.Input, ParameterType.Int, 4, customFieldValue.Container.Identifier);
 
 					insertStatement.AppendFormat("[{0}],", DataDefinitions.ResolveContainerIdentifierColumnName(customFieldValue.Container));
@@ -281,10 +281,14 @@ namespace Fenvolia.cSupport.Providers
 
 					#region Container's Number
 
-					DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.NVarChar, 10, customFieldValue.Container.Number);
+					// Only the incident and change tables have a number column.
+					if (customFieldValue.Container is Incident || customFieldValue.Container is Change)
+					{
+						DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.NVarChar, 10, customFieldValue.Container.Number);
 
-					insertStatement.AppendFormat("[{0}],", DataDefinitions.ResolveContainerNumberColumnName(customFieldValue.Container));
-					valuesStatement.Append("@ContainerNumber,");
+						insertStatement.AppendFormat("[{0}],", DataDefinitions.ResolveContainerNumberColumnName(customFieldValue.Container));
+						valuesStatement.Append("@ContainerNumber,");
+					}
 
 					#endregion
 
@@ -363,8 +367,9 @@ namespace Fenvolia.cSupport.Providers
 
 				#region Container's Identifier
 
-				// Container identifier and number are rewritten on every update, which also keeps
-				// the SET list non-empty before its trailing comma is trimmed.
+				// The container identifier (and number, where the table has one) is rewritten on
+				// every update, which also keeps the SET list non-empty before its trailing comma
+				// is trimmed.
 				DataAccessService.AddParameter("@ContainerIdentifier", ParameterDirection.Input, ParameterType.Int, 4, customFieldValue.Container.Identifier);
 
 				updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.ResolveContainerIdentifierColumnName(customFieldValue.Container), " = @ContainerIdentifier,");
@@ -373,9 +378,13 @@ namespace Fenvolia.cSupport.Providers
 
 				#region Container's Number
 
-				DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.NVarChar, 10, customFieldValue.Container.Number);
+				// Only the incident and change tables have a number column.
+				if (customFieldValue.Container is Incident || customFieldValue.Container is Change)
+				{
+					DataAccessService.AddParameter("@ContainerNumber", ParameterDirection.Input, ParameterType.NVarChar, 10, customFieldValue.Container.Number);
 
-				updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.ResolveContainerNumberColumnName(customFieldValue.Container), " = @ContainerNumber,");
+					updateStatement.AppendFormat("[{0}]{1}", DataDefinitions.ResolveContainerNumberColumnName(customFieldValue.Container), " = @ContainerNumber,");
+				}
 
 				#endregion
 
