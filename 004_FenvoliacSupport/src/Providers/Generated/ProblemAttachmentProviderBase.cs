@@ -328,9 +328,8 @@ namespace Fenvolia.cSupport.Providers.Generated
 				}
 				else //entity is clean; just insert default values.
 				{
-					// The appended text has no leading space, so the statement reads "INSERT INTO
-					// PROBLEM_ATTACHMENTS DEFAULT VALUES" only because nothing else was added to
-					// it.
+					// The appended text begins with a space, so the statement reads "INSERT INTO
+					// PROBLEM_ATTACHMENTS DEFAULT VALUES".
 					commandText.Append(" DEFAULT VALUES");
 				}
 				
