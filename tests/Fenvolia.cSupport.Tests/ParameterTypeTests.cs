@@ -3,6 +3,7 @@ using System.Data;
 using System.Linq;
 using Fenvolia.cSupport.Data.Proxy;
 using Fenvolia.cSupport.Entities;
+using Fenvolia.cSupport.Entities.Collections;
 using Fenvolia.cSupport.Entities.LoadSpans;
 using Fenvolia.cSupport.Services;
 using Xunit;
@@ -57,6 +58,27 @@ namespace Fenvolia.cSupport.Tests
 			typeof(CustomFieldValueService).GetMethod("SaveCustomFieldValues", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { configurationItem });
 
 			Assert.Equal("R7", this.db.Scalar("SELECT [DATA] FROM [CONFIGURATION_ITEM_CUSTOM_FIELDS] WHERE [ID] = @p0", value));
+		}
+
+		[Fact]
+		public void An_incidents_custom_field_value_with_polish_letters_reads_back_as_written()
+		{
+			int incident = this.Id("INSERT INTO [INCIDENTS] ([NUMBER], [ID_STATUS]) SELECT '4711', MIN([ID]) FROM [INCIDENT_STATUSES] WHERE [TYPE] = 1");
+			int field = this.Id("INSERT INTO [CUSTOM_FIELD_DEFS] ([ID_COLLECTION], [TYPE], [LABEL]) VALUES (0, 0, 'Site')");
+			int value = this.Id("INSERT INTO [INCIDENT_CUSTOM_FIELDS] ([ID_INCIDENT], [INCIDENT_NUMBER], [ID_FIELD], [DATA]) VALUES (@p0, '4711', @p1, 'Warsaw')", incident, field);
+
+			// As an incident from the API carries its values, saved as IncidentService.Save saves
+			// them (Container and SaveCustomFieldValues are internal).
+			Incident saved = IncidentService.Get(incident, new IncidentLoadSpan(false));
+			CustomFieldValue site = new CustomFieldValue(value);
+			site.Value = "Łódź";
+			typeof(CustomFieldValue).GetProperty("Container", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(site, new Incident(incident));
+			CustomFieldValueCollection values = new CustomFieldValueCollection();
+			values.Add(site);
+			saved.CustomFields = values;
+			typeof(CustomFieldValueService).GetMethod("SaveCustomFieldValues", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { saved });
+
+			Assert.Equal("Łódź", this.db.Scalar("SELECT [DATA] FROM [INCIDENT_CUSTOM_FIELDS] WHERE [ID] = @p0", value));
 		}
 
 		[Fact]

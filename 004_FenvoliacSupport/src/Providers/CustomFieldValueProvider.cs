@@ -33,7 +33,7 @@ namespace Fenvolia.cSupport.Providers
 			public static readonly ColumnInfo IdentifierColumn = new ColumnInfo(Identifier, ParameterType.Int);
 
 			public const string Value = "DATA";
-			public static readonly ColumnInfo ValueColumn = new ColumnInfo(Value, ParameterType.VarChar, 4000);
+			public static readonly ColumnInfo ValueColumn = new ColumnInfo(Value, ParameterType.NVarChar, 4000);
 
 			public const string DefinitionIdentifier = "ID_FIELD";
 			public static readonly ColumnInfo DefinitionIdentifierColumn = new ColumnInfo(DefinitionIdentifier, ParameterType.Int);
