@@ -27,6 +27,32 @@ namespace Fenvolia.cSupport.Tests
 			return Convert.ToInt32(this.db.Scalar(sql + "; SELECT SCOPE_IDENTITY()", args));
 		}
 
+		/// <summary>
+		/// A query of the view as the query designer saves it: the column counted, and the assignee column (joined as t1 on
+		/// ID_ASSIGNEE) filtered on the rep filters given.
+		/// </summary>
+		private static Query QueryFilteredOnTheAssignee(string viewName, string countedColumn, params SupportRepQueryFilter[] filters)
+		{
+			Query query = new Query();
+			query.ViewName = viewName;
+			query.QueryDefinition = new QueryDefinition();
+			QueryColumn counted = new QueryColumn();
+			counted.ColumnAlias = countedColumn;
+			query.QueryDefinition.Columns.Add(counted);
+			QueryColumn assignee = new QueryColumn();
+			assignee.ColumnAlias = "Assignee";
+			assignee.TableName = "t1";
+			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
+			assignee.Filters.AddRange(filters);
+			query.QueryDefinition.Columns.Add(assignee);
+			QueryJoin join = new QueryJoin();
+			join.ChildAlias = "t1";
+			join.ParentAlias = "t0";
+			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
+			query.QueryDefinition.Joins.Add(join);
+			return query;
+		}
+
 		[Fact]
 		public void A_rep_in_no_group_is_offered_the_team_dashboards_and_those_shared_with_him()
 		{
@@ -75,23 +101,7 @@ namespace Fenvolia.cSupport.Tests
 			this.db.Scalar("CREATE VIEW [GAUGE_INCIDENTS] AS SELECT [ID], [DT_CREATED] AS [Created], [ID_ASSIGNEE] AS [t0ID_ASSIGNEE] FROM [INCIDENTS]");
 
 			// As the query designer saves a query whose assignee column is filtered on "Me".
-			Query query = new Query();
-			query.ViewName = "GAUGE_INCIDENTS";
-			query.QueryDefinition = new QueryDefinition();
-			QueryColumn created = new QueryColumn();
-			created.ColumnAlias = "Created";
-			query.QueryDefinition.Columns.Add(created);
-			QueryColumn assignee = new QueryColumn();
-			assignee.ColumnAlias = "Assignee";
-			assignee.TableName = "t1";
-			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
-			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.And));
-			query.QueryDefinition.Columns.Add(assignee);
-			QueryJoin join = new QueryJoin();
-			join.ChildAlias = "t1";
-			join.ParentAlias = "t0";
-			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
-			query.QueryDefinition.Joins.Add(join);
+			Query query = QueryFilteredOnTheAssignee("GAUGE_INCIDENTS", "Created", new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.And));
 
 			// As a dashboard's total gauge, shown by month, counts.
 			DataSet counted = QueryResultsService.GetGaugeCount(query, "Created", "", new SupportRepresentative(rep), DatePart.Month, true);
@@ -110,24 +120,7 @@ namespace Fenvolia.cSupport.Tests
 			this.db.Scalar("CREATE VIEW [GAUGE_LAKE_INCIDENTS] AS SELECT [ID], [SOURCE] AS [Source], [ID_ASSIGNEE] AS [t0ID_ASSIGNEE] FROM [INCIDENTS]");
 
 			// The assignee column is filtered on "Me" or "My Groups".
-			Query query = new Query();
-			query.ViewName = "GAUGE_LAKE_INCIDENTS";
-			query.QueryDefinition = new QueryDefinition();
-			QueryColumn source = new QueryColumn();
-			source.ColumnAlias = "Source";
-			query.QueryDefinition.Columns.Add(source);
-			QueryColumn assignee = new QueryColumn();
-			assignee.ColumnAlias = "Assignee";
-			assignee.TableName = "t1";
-			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
-			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.Or));
-			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.MyGroups, QueryFilter.FilterCombinationTypes.Or));
-			query.QueryDefinition.Columns.Add(assignee);
-			QueryJoin join = new QueryJoin();
-			join.ChildAlias = "t1";
-			join.ParentAlias = "t0";
-			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
-			query.QueryDefinition.Joins.Add(join);
+			Query query = QueryFilteredOnTheAssignee("GAUGE_LAKE_INCIDENTS", "Source", new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.Or), new SupportRepQueryFilter(QueryFilter.FilterConditions.MyGroups, QueryFilter.FilterCombinationTypes.Or));
 
 			DataSet counted = QueryResultsService.GetGaugeCount(query, "Source", "Phone", new SupportRepresentative(rep), false);
 
@@ -145,24 +138,7 @@ namespace Fenvolia.cSupport.Tests
 			this.db.Scalar("CREATE VIEW [GAUGE_MOOR_INCIDENTS] AS SELECT [ID], [NUMBER] AS [Number], [ID_ASSIGNEE] AS [t0ID_ASSIGNEE] FROM [INCIDENTS]");
 
 			// The assignee column is filtered on "My Groups", then on "Me".
-			Query query = new Query();
-			query.ViewName = "GAUGE_MOOR_INCIDENTS";
-			query.QueryDefinition = new QueryDefinition();
-			QueryColumn number = new QueryColumn();
-			number.ColumnAlias = "Number";
-			query.QueryDefinition.Columns.Add(number);
-			QueryColumn assignee = new QueryColumn();
-			assignee.ColumnAlias = "Assignee";
-			assignee.TableName = "t1";
-			assignee.FilterType = QueryFilter.FilterTypes.SupportRep;
-			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.MyGroups, QueryFilter.FilterCombinationTypes.Or));
-			assignee.Filters.Add(new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.Or));
-			query.QueryDefinition.Columns.Add(assignee);
-			QueryJoin join = new QueryJoin();
-			join.ChildAlias = "t1";
-			join.ParentAlias = "t0";
-			join.ParentRelationalIdentifier = "ID_ASSIGNEE";
-			query.QueryDefinition.Joins.Add(join);
+			Query query = QueryFilteredOnTheAssignee("GAUGE_MOOR_INCIDENTS", "Number", new SupportRepQueryFilter(QueryFilter.FilterConditions.MyGroups, QueryFilter.FilterCombinationTypes.Or), new SupportRepQueryFilter(QueryFilter.FilterConditions.Me, QueryFilter.FilterCombinationTypes.Or));
 
 			DataSet counted = QueryResultsService.GetGaugeCount(query, "Number", "", new SupportRepresentative(rep), true);
 

@@ -43,6 +43,15 @@ namespace Fenvolia.cSupport.Tests
 			Assert.Equal("queue.log", opened.Attachments.Single().FileName);
 		}
 
+		/// <summary>
+		/// Saves a container's custom field values as IncidentService.Save and ChangeService.Save do
+		/// (SaveCustomFieldValues is internal).
+		/// </summary>
+		private static void SaveCustomFieldValues(object container)
+		{
+			typeof(CustomFieldValueService).GetMethod("SaveCustomFieldValues", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { container });
+		}
+
 		[Fact]
 		public void A_configuration_items_custom_field_value_changed_and_saved_reads_back()
 		{
@@ -51,11 +60,10 @@ namespace Fenvolia.cSupport.Tests
 			int value = this.Id("INSERT INTO [CONFIGURATION_ITEM_CUSTOM_FIELDS] ([ID_CONFIGURATION_ITEM], [ID_FIELD], [DATA]) VALUES (@p0, @p1, 'R1')", item, field);
 
 			// The item's values as it reads them, one changed, and saved as the incident and change
-			// services save theirs (SaveCustomFieldValues is internal). The item's table has no
-			// number column.
+			// services save theirs. The item's table has no number column.
 			ConfigurationItem configurationItem = ConfigurationItemService.Get(item, new ConfigurationItemLoadSpan(false));
 			configurationItem.CustomFields.Cast<CustomFieldValue>().Single().Value = "R7";
-			typeof(CustomFieldValueService).GetMethod("SaveCustomFieldValues", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { configurationItem });
+			SaveCustomFieldValues(configurationItem);
 
 			Assert.Equal("R7", this.db.Scalar("SELECT [DATA] FROM [CONFIGURATION_ITEM_CUSTOM_FIELDS] WHERE [ID] = @p0", value));
 		}
@@ -68,7 +76,7 @@ namespace Fenvolia.cSupport.Tests
 			int value = this.Id("INSERT INTO [INCIDENT_CUSTOM_FIELDS] ([ID_INCIDENT], [INCIDENT_NUMBER], [ID_FIELD], [DATA]) VALUES (@p0, '4711', @p1, 'Warsaw')", incident, field);
 
 			// As an incident from the API carries its values, saved as IncidentService.Save saves
-			// them (Container and SaveCustomFieldValues are internal).
+			// them (Container is internal).
 			Incident saved = IncidentService.Get(incident, new IncidentLoadSpan(false));
 			CustomFieldValue site = new CustomFieldValue(value);
 			site.Value = "Łódź";
@@ -76,7 +84,7 @@ namespace Fenvolia.cSupport.Tests
 			CustomFieldValueCollection values = new CustomFieldValueCollection();
 			values.Add(site);
 			saved.CustomFields = values;
-			typeof(CustomFieldValueService).GetMethod("SaveCustomFieldValues", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).Invoke(null, new object[] { saved });
+			SaveCustomFieldValues(saved);
 
 			Assert.Equal("Łódź", this.db.Scalar("SELECT [DATA] FROM [INCIDENT_CUSTOM_FIELDS] WHERE [ID] = @p0", value));
 		}
